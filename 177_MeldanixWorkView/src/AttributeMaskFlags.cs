@@ -23,7 +23,10 @@ namespace Meldanix.WorkView
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         AlwaysEstablish = 2,
-        DisableTextMaskDisplayLeft = 3,
+        DisableTextMaskDisplayLeft = 8,
         StoreValueWithMask = 4,
+        ManagerDisabled = 16,
+        ExcludeUserInterface = 32,
+        ShouldReturnMasked = 64,
     }
 }

@@ -1311,6 +1311,7 @@ namespace Meldanix.WorkView
         StoreAndPublish = 0x2000000000,
         UpdateAttributes = 0x4000000000,
         ValidateValues = 0x8000000000,
+        ReturnIDOnly = 0x10000000000,
     }
 
     public enum StyleValueDisplayTypes

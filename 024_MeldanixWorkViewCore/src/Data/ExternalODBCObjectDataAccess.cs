@@ -149,7 +149,7 @@ namespace Meldanix.WorkView.Core.Data
 					if (ShouldCreateAttributeValue(dbValue))
 					{
 						wvAttributes.Add(AttributeValue.CreateAttributeValue(session, attr, dbValue, null));
-						if (attr.IndexType == IndexTypeValue.ODBC_EXTERNAL_UNIQUE)
+						if (attr.IndexType == (long)IndexTypeValue.ODBC_EXTERNAL_UNIQUE)
 						{
 							// The ODBC_EXTERNAL_UNIQUE column value is negated to form the object
 							// ID, so external key 42 becomes object ID -42; the last such
@@ -334,7 +334,7 @@ namespace Meldanix.WorkView.Core.Data
 				{
 					// Only non-unique attributes may be modified, since unique values identify the
 					// external row.
-					if (attrValue.Attribute.IndexType != IndexTypeValue.INDEX_ATTR_NOT_UNIQUE)
+					if (attrValue.Attribute.IndexType != (long)IndexTypeValue.INDEX_ATTR_NOT_UNIQUE)
 					{
 						throw new Exception("ODBC external class object unique values cannot be modified.");
 					}
@@ -897,7 +897,7 @@ namespace Meldanix.WorkView.Core.Data
 
 					// For pass-through how attribute is indexed is likely applicable
 					// for OdbcExternal class types of "This is a pass through"
-					if (curAttr.IndexType > IndexTypeValue.INDEX_ATTR_NOT_UNIQUE)
+					if (curAttr.IndexType > (long)IndexTypeValue.INDEX_ATTR_NOT_UNIQUE)
 					{
 						indexedColumnName = colName;
 					}

@@ -30,7 +30,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
 		/// '@'.
 		/// </summary>
 		protected internal override void Execute(object _sourceObject) {
-			if (_sourceObject is Meldanix.WorkView.Object) {
+			if (_sourceObject is Meldanix.WorkView.Core.Object) {
 				executeForWorkviewObject(_sourceObject as IObject);
 			} else if (_sourceObject is IViewData) {
 				executeForWorkviewObject(_sourceObject as IViewData);

@@ -80,7 +80,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
             }
 
             // A null source runs the filter unconstrained by any parent object.
-            if (sourceObject is Meldanix.WorkView.Object || sourceObject == null) {
+            if (sourceObject is Meldanix.WorkView.Core.Object || sourceObject == null) {
                 var queryResults = executeFilterForSummary(
                     filterBlockDetail as string,
                     sourceObject as IObject,

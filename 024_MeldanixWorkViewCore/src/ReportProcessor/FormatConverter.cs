@@ -104,7 +104,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
             try
             {
-                FileType fileType = FileType.FromID(Session.DataSourceName, FileTypes.HTML);
+                Meldanix.Core.FileType fileType = Meldanix.Core.FileType.FromID(Session.DataSourceName, FileTypes.HTML);
                 IConverter converter = ConverterFactory.GetConverter(fileType.DisplayType, fileType.FileTypeID);
                 // The license check happens after the converter is obtained, and an unlicensed
                 // converter returns an empty stream instead of throwing.

@@ -130,7 +130,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
 			}
             long count = 0;
             Meldanix.Data.Legacy.GenericDataObject gdo;
-            Meldanix.Data.Legacy.IViewData viewData;
+            IViewData viewData;
             while ((viewData = results.GetNextViewData()) != null)
             {
                 gdo = viewData.GetResultDataObject;

@@ -233,7 +233,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                 this.TemplateFileName = templateFileName;
 
                 bool usefileDb = WVTemplateMigrationValidator.CheckIfTemplateSyncInFileDB(Session.DataSourceName);
-                string extension = Meldanix.WorkView.WorkViewUtility.GetFileExtensionFromFileName(TemplateFileName);
+                string extension = WorkViewUtility.GetFileExtensionFromFileName(TemplateFileName);
                 // The ".tmp" extension selects the other template kind.
                 _template = Meldanix.WorkView.Core.WVTemplateResourceFactory.GetTemplateResourceDataAccess(usefileDb).GetWorkViewMessageTemplateContents(Session.DataSourceName, TemplateFileName, extension == "tmp" ? Meldanix.WorkView.Enumerations.TemplateEnum.Blail : Meldanix.WorkView.Enumerations.TemplateEnum.WorkView);
             }
@@ -863,7 +863,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
                     AttributeValueList attrVals = new AttributeValueList();
                     attrVals.Add(AttributeValue.CreateAttributeValue(Session, attrToSetDocID, newDocID, null));
-                    _dataObjectHelper.ServiceAccess.ObjectService.UpdateObject(Session, sourceObject.Class, sourceObject, attrVals, Data.StoreObjectOptions.ReturnIDOnly);
+                    _dataObjectHelper.ServiceAccess.ObjectService.UpdateObject(Session, sourceObject.Class, sourceObject, attrVals, StoreObjectOptions.ReturnIDOnly);
                 }
                 else if (sourceObject != null)
                 {
@@ -915,19 +915,19 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                 // extension.
                 switch (Style)
                 {
-                    case Core.ReportProcessor.ReportStyle.HTML:
+                    case ReportStyle.HTML:
                         fileType = ftp.GetFileType(Session.DataSourceName, 17);
                         ext = "html";
                         break;
-                    case Core.ReportProcessor.ReportStyle.RTF:
+                    case ReportStyle.RTF:
                         fileType = ftp.GetFileType(Session.DataSourceName, 15);
                         ext = "rtf";
                         break;
-                    case Core.ReportProcessor.ReportStyle.Text:
+                    case ReportStyle.Text:
                         fileType = ftp.GetFileType(Session.DataSourceName, 1);
                         ext = "txt";
                         break;
-                    case Core.ReportProcessor.ReportStyle.Image:
+                    case ReportStyle.Image:
                         fileType = ftp.GetFileType(Session.DataSourceName, 2);
                         ext = "tif";
                         break;
@@ -1184,9 +1184,9 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                     object val = (sourceObject as Entity.EntityItem).GetValue(metaName);
                     retVal = val == null ? "" : val.ToString();
                 }
-                else if (sourceObject is Meldanix.WorkView.ReportableItem)
+                else if (sourceObject is ReportableItem)
                 {
-                    object val = (sourceObject as Meldanix.WorkView.ReportableItem)[metaName];
+                    object val = (sourceObject as ReportableItem)[metaName];
                     retVal = val == null ? "" : val.ToString();
                 }
                 else if (sourceObject is System.Xml.XmlNode)
@@ -1334,7 +1334,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
             {
                 // When the year is missing, the month and day are copied from whichever entry the
                 // map returns first. This assumes every fiscal year ends on the same date.
-                if (!_mapYearToEndOfFiscalYear.TryGetFirstItem(ref kvp))
+                if (!_mapYearToEndOfFiscalYear.TryGetFirstItem(out kvp))
                 {
                     throw new Exception("No Fiscal Year list seems to be empty - cannot determine fiscal end of year");
                 }
@@ -1805,7 +1805,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                 IAttribute attr = ProviderAccess.DottedAddressProvider.CreateDottedAddress(session, wvClass, metaName).GetLastAttribute();
 
                 if (attr.AttributeMaskId != 0 &&
-                    (attr.MaskFlags & Core.AttributeMaskFlags.ManagerDisabled) == 0)
+                    (attr.MaskFlags & AttributeMaskFlags.ManagerDisabled) == 0)
                 {
                     // get this mask from the provider
                     mask = ProviderAccess.AttributeMaskProvider.FromID(session.DataSourceName, attr.AttributeMaskId);
