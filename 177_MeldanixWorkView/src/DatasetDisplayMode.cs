@@ -14,5 +14,9 @@ namespace Meldanix.WorkView
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         DropDown = 3,
+        Full = 4,
+        Label = 5,
+        Lookup = 6,
+        ReadOnly = 7,
     }
 }

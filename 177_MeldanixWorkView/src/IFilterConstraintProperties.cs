@@ -45,7 +45,10 @@ namespace Meldanix.WorkView
         BeginEnd = BothOpen,
         InnerGrouping = BothOpen,
         BothParens = BothOpen,
-        wvGroupingJustAParen = BothOpen
+        wvGroupingJustAParen = BothOpen,
+
+        // A name a caller uses; no caller or data shows its number, so it takes an unused one.
+        EndAndStartOR = 7
     }
 
     /// <summary>

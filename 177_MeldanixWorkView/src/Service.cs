@@ -1171,6 +1171,8 @@ namespace Meldanix.WorkView
         Text = 91,
         SourceAttrID = 92,
         ExtendedClassID = 93,
+        // A name a caller uses; no caller or data shows its number, so it takes an unused one below ObjectTypeID.
+        Institution = 94,
         ClassInternalName = 97,
         ClassDisplayName = 98,
         ClassName = 99,

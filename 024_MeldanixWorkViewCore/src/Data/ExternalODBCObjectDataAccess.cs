@@ -160,7 +160,7 @@ namespace Meldanix.WorkView.Core.Data
 				}
 			}
 
-			var defaultObjectInstance = ObjectFactory.CreateObjectInstance(session, result, result, ObjectProxyFlags.Empty, session.User.Name, DateTime.Now, ObjectStatus.Active, wvAttributes);
+			var defaultObjectInstance = ObjectFactory.CreateObjectInstance(session, result, result, (long)ObjectProxyFlags.Empty, session.User.Name, DateTime.Now, ObjectStatus.Active, wvAttributes);
 			var wvObject = ObjectService.Initialize(session, result, String.Empty, 0, WVClass.ID, session.User.Name, DateTime.Now, 0, 0, ObjectStatus.Active, defaultObjectInstance);
 
 			return wvObject;
@@ -168,7 +168,7 @@ namespace Meldanix.WorkView.Core.Data
 
 		private static string createODBCObjectQuerySQL(IClass wvClass, long id, IEnumerable<long> objectIDs = null)
 		{
-			var queryBuilderDB = Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
+			var queryBuilderDB = Meldanix.Data.Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
 			var providerType = queryBuilderDB.Properties.DatabaseProvider;
 
 			ICoreObjectList<IAttribute> classAttributes = wvClass.Attributes;
@@ -288,7 +288,7 @@ namespace Meldanix.WorkView.Core.Data
 			// See if any attributes were updated
 			if (modifiedAttributes.Count > 0 && wvClass.AllowUpdateForExternalClass)
 			{
-				var queryBuilderDB = Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
+				var queryBuilderDB = Meldanix.Data.Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
 				var dbProperties = queryBuilderDB.Properties;
 				var providerType = dbProperties.DatabaseProvider;
 
@@ -471,7 +471,7 @@ namespace Meldanix.WorkView.Core.Data
 
 		private IObject getODBCExternalObjectWithCompositeKeys(ISession session, IClass wvClass, long objectId)
 		{
-			var queryBuilderDB = Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
+			var queryBuilderDB = Meldanix.Data.Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
 			var dbProperties = queryBuilderDB.Properties;
 			var providerType = dbProperties.DatabaseProvider;
 
@@ -602,7 +602,7 @@ namespace Meldanix.WorkView.Core.Data
 									}
 
 									var defaultObjectInstance = ObjectFactory.CreateObjectInstance(
-										session, objectId, objectId, ObjectProxyFlags.Empty,
+										session, objectId, objectId, (long)ObjectProxyFlags.Empty,
 										session.User.Name, DateTime.Now,
 										ObjectStatus.Active, attrValues);
 									wvObject = ObjectService.Initialize(
@@ -722,7 +722,7 @@ namespace Meldanix.WorkView.Core.Data
 							}
 							CompositeKeyService.AppendWhereClauseFromKeyMash(
 								session.DataSourceName, sb, wvClass, nextKeyMash,
-								true, cloneWhereAlias: false);
+								true);
 						}
 					}
 
@@ -782,7 +782,7 @@ namespace Meldanix.WorkView.Core.Data
 									mashAliasToId.TryGetValue(nextKeyMash, out currId);
 
 									var defaultObjectInstance = ObjectFactory.CreateObjectInstance(
-										session, 0 - currId, 0 - currId, ObjectProxyFlags.Empty,
+										session, 0 - currId, 0 - currId, (long)ObjectProxyFlags.Empty,
 										session.User.Name, DateTime.Now, ObjectStatus.Active, attrValues);
 									var wvObject = ObjectService.Initialize(
 										session, 0 - currId, String.Empty, 0,

@@ -20,6 +20,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
     using Meldanix.WorkView.Shared.Models;
     using Meldanix.WorkView.Fake;
     using Guard = Meldanix.Common.Guard;
+    using AttributeType = Meldanix.WorkView.AttributeType;
 
     /// <summary>
     /// Holds the view attributes, constraints and sorts for one query; subclasses build and run the

@@ -8,6 +8,7 @@ namespace Meldanix.WorkView.Core.Solutions
     using Meldanix.WorkView.Solutions;
     using Meldanix.Types;
     using System;
+    using AttributeType = Meldanix.WorkView.AttributeType;
 
     /// <summary>
     /// An attribute field. Display options are bits in the extension record's flags, and the

@@ -17,6 +17,7 @@ namespace Meldanix.WorkView.Services
         void SetCompositeKeyValue(Meldanix.Data.Legacy.GenericDataObject rdo, Meldanix.WorkView.IClass wvClass);
         long GetExternalObjectID(Meldanix.ISession session, Meldanix.WorkView.IClass wvClass, string objectComponentKeys, bool returnNegative = false);
         void PrepareWhereClauseParamsFromKeyMash(out IDictionary<string, (object, Meldanix.Data.DataType)> whereParams, string dataSourceName, Meldanix.WorkView.IClass wvClass, string objectCompositeKeyMash, bool useExternalColumnNames = false);
+        Meldanix.Data.ParameterInfo[] AppendWhereClauseFromKeyMash(string dataSourceName, System.Text.StringBuilder sb, Meldanix.WorkView.IClass wvClass, string objectCompositeKeyMash, bool useExternalColumnNames = false, bool useParameters = false);
         List<string> GetCompositeKeyMashParts(string source);
         long GenerateBulkIDsForCompositeKeyClass(string dataSourceName, Meldanix.WorkView.IClass wvClass, long count);
         long GetOrCreateExternalObjectBaseID(Meldanix.ISession session, Meldanix.WorkView.IClass wvClass, string objectComponentKeys);
