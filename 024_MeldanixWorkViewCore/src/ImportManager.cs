@@ -617,7 +617,7 @@ namespace Meldanix.WorkView.Core
 						{
 							String infoMessage = String.Format("  {0} : {1}", _strings.GetString("STR_OS_WV_IMP_FAILEDINSERT"), this.GetPropertiesForDisplay(obj));
 							transferLog.AddToItemLog(infoMessage);
-							transferLog.Errors.Add(this.CreateErrorMessage(obj, _strings.GetString("STR_OS_WV_NOCREATERIGHTS")));
+							transferLog.Errors.Add(CreateErrorMessage(obj, _strings.GetString("STR_OS_WV_NOCREATERIGHTS")));
 							return transferLog;
 						}
 						else
@@ -703,7 +703,7 @@ namespace Meldanix.WorkView.Core
 					{
 						String infoMessage = String.Format("  {0} ({1}) : {2}", _strings.GetString("STR_OS_WV_IMP_FAILEDUPDATE"), _strings.GetString("STR_OS_ID_FORMAT", obj.ObjectID), GetPropertiesForDisplay(obj));
 						transferLog.AddToItemLog(infoMessage);
-						transferLog.Errors.Add(this.CreateErrorMessage(obj, _strings.GetString("STR_OS_WV_NOMODIFYRIGHTS")));
+						transferLog.Errors.Add(CreateErrorMessage(obj, _strings.GetString("STR_OS_WV_NOMODIFYRIGHTS")));
 						return transferLog;
 					}
 				}

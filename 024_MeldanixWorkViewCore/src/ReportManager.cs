@@ -834,7 +834,7 @@ namespace Meldanix.WorkView.Core
             // Deep-data columns are left out of the table entirely, so column indexes below follow
             // this filtered list.
             var filterViewAttributes = results.FilterViewAttributes
-                .Where(o => ((Legacy.WVFilters.FilterViewAttributeFlags)o.Flags) != Legacy.WVFilters.FilterViewAttributeFlags.DeepData).ToList();
+                .Where(o => ((FilterViewAttributeFlags)o.Flags) != FilterViewAttributeFlags.DeepData).ToList();
 
             int iRowNum = 0;
 

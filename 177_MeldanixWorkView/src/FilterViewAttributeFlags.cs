@@ -30,5 +30,6 @@ namespace Meldanix.WorkView
     None = 0,
     RightJust = 0x1000,
     Selectable = 0x2000,
+    DeepData = 0x4000,
   }
 }

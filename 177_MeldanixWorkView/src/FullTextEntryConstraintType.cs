@@ -7,5 +7,7 @@ namespace Meldanix.WorkView
   {
     AllFullTextAttributes = 1,
     SpecificAttribute = 2,
+    /// <summary>The name the full-text constraint builder gives a search of all full-text content.</summary>
+    Text = AllFullTextAttributes,
   }
 }

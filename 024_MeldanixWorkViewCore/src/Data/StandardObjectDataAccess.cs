@@ -175,7 +175,7 @@ namespace Meldanix.WorkView.Core.Data
 
         private void updateObjectTableOnly(string dataSourceName, IObject wvObject, params string[] dirtyColumns)
         {
-            ObjectData objectData = ((Core.Providers.IDataObjectContainer<ObjectData>)wvObject).GetDataObjectCopy();
+            ObjectData objectData = ((IDataObjectContainer<ObjectData>)wvObject).GetDataObjectCopy();
             WhereClause whereClause = new WhereClause();
             whereClause.Add(ObjectData.ColumnNames.OBJECTID, wvObject.ID);
 
@@ -280,7 +280,7 @@ namespace Meldanix.WorkView.Core.Data
             {
                 wvObject.ID = KeyGenerator.GenerateKey<FenteLor.rmkey>(dataSourceName, TableDefinitionManager.GetTableDefinition<FenteLor.rmobject>(loadColumns: false)
     .TableName);
-                ObjectData objectData = ((Core.Providers.IDataObjectContainer<ObjectData>)wvObject).GetDataObjectCopy();
+                ObjectData objectData = ((IDataObjectContainer<ObjectData>)wvObject).GetDataObjectCopy();
                 dop.Insert<ObjectData>(objectData);
             }
 

@@ -9,7 +9,6 @@ using Meldanix.WorkView.Core.DataAccess.Utils;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Extensions;
 using Meldanix.WorkView.Providers;
-using Query = Meldanix.Data.DynamicQuery.DynamicQuery;
 using DynamicSelect = Meldanix.Data.DynamicQuery.Select;
 using DynamicWhere = Meldanix.Data.DynamicQuery.Where;
 using Guard = Meldanix.Common.Guard;
@@ -119,7 +118,7 @@ namespace Meldanix.WorkView.Core.DataAccess
             var tableDefinition = getTableDefinition(dataSourceName, seqAttributeClass, false);
             // Table and column names are only known at run time, so the select is built with the
             // dynamic query types rather than a static table type.
-            var query = new Query();
+            var query = new Meldanix.Data.DynamicQuery.DynamicQuery();
             var table = new DynamicTableObject(tableDefinition);
             DatabaseColumn columnKeyValue = DatabaseColumn.Create(keyValueCharName, tableDefinition);
             DatabaseColumn columnKeyWordNum = DatabaseColumn.Create("objectid", tableDefinition);

@@ -257,7 +257,7 @@ namespace Meldanix.WorkView.Core.FullText
                 }
                 // A Text entry ends the loop, so constraints after it are ignored, while field
                 // terms already built stay in the query.
-                if (constraint.Type == Meldanix.WorkView.FullText.FullTextEntryConstraintType.Text)
+                if (constraint.Type == Meldanix.WorkView.FullTextEntryConstraintType.Text)
                 {
                     switch (constraint.Operator)
                     {

@@ -1591,7 +1591,7 @@ namespace Meldanix.WorkView.Core.Services
                 throw diagnosticsHelper.LogException(new Exception("The specified DocTypeAssociation is not a ClassAssociation - UpdateAttributesFromDocument not supported."));
             }
 
-            Providers.IAttributeProvider attributeProvider = _dataObjectHelperPrivate.ProviderAccess.AttributeProvider;
+            Meldanix.WorkView.Providers.IAttributeProvider attributeProvider = _dataObjectHelperPrivate.ProviderAccess.AttributeProvider;
             long classId = updateAssoc.KeyID;
 
             CoreObjectList<IObject> objects = new CoreObjectList<IObject>();
@@ -1602,7 +1602,7 @@ namespace Meldanix.WorkView.Core.Services
             {
                 // use doc type association to get the objects eligible to be updated
                 ICoreObjectList<IObjectDocument> docs = _dataObjectHelperPrivate.ProviderAccess.ObjectDocumentProvider.GetDocuments(session.DataSourceName, document.ID, classId);
-                Providers.IObjectProvider objectProvider = _dataObjectHelperPrivate.ProviderAccess.ObjectProvider;
+                Meldanix.WorkView.Providers.IObjectProvider objectProvider = _dataObjectHelperPrivate.ProviderAccess.ObjectProvider;
 
                 foreach (IObjectDocument objectDoc in docs)
                 {

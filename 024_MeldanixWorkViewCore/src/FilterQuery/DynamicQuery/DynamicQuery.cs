@@ -40,7 +40,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
         /// Shared builder: compile appends to it, so compiling both the row query and the count
         /// query on one instance adds two SELECT statements to the same builder.
         /// </summary>
-        private readonly Meldanix.Data.DynamicQuery.DynamicQuery _dynamicQuery = new Data.DynamicQuery.DynamicQuery();
+        private readonly Meldanix.Data.DynamicQuery.DynamicQuery _dynamicQuery = new Meldanix.Data.DynamicQuery.DynamicQuery();
         private QueryTreeNode _root;
         private List<IDynamicClass> _sortedDynamicClassList;
         private IQuery _compiledExecuteDynamicQuery;

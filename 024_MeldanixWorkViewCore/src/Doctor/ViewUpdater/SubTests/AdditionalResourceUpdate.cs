@@ -39,8 +39,8 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
 				string scriptPath = Path.Combine(_resourceDataAccess.GetResourcePath(_dataSourceName), "scriptLibraries.js");
 				// FromIDNonCache is used so that a resource created earlier in the same run is
 				// seen rather than a stale cached miss.
-				Solutions.IResource customStyle = _resourceProvider.FromIDNonCache(_dataSourceName, 1);
-				Solutions.IResource scriptLibraries = _resourceProvider.FromIDNonCache(_dataSourceName, 2);
+				Meldanix.WorkView.Solutions.IResource customStyle = _resourceProvider.FromIDNonCache(_dataSourceName, 1);
+				Meldanix.WorkView.Solutions.IResource scriptLibraries = _resourceProvider.FromIDNonCache(_dataSourceName, 2);
 
 				if (customStyle == null && File.Exists(stylePath))
 				{

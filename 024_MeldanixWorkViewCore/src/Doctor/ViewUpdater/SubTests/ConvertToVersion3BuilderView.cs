@@ -1238,7 +1238,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
         /// </summary>
         private void processViewItemFilterFromNode(IV2ViewItem viewItem, HtmlNode node, StructComp parentComponent, ref List<StructComp> components)
         {
-            Providers.IClassProvider classProvider = this._dataObjectHelper.ProviderAccess.ClassProvider;
+            Meldanix.WorkView.Providers.IClassProvider classProvider = this._dataObjectHelper.ProviderAccess.ClassProvider;
             IV2ViewItemFilter viewItemFilter = viewItem.Filter;
             Guard.VerifyArgumentNotNull(viewItemFilter, "filter", $"Cannot cast ViewItem {viewItem.ItemName}({viewItem.ID}) to ViewItem filter");
 

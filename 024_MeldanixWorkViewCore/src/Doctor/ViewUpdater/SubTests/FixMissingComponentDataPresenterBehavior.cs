@@ -128,7 +128,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
         // A new row needs its key taken from the table's key generator before it is inserted. One
         // key is requested.
         behaviorProp.ID = componentDataAccess.GenerateKeysForWorkViewTable(_session.DataSourceName,
-          Data.TableDefinitionManager.GetTableDefinition<rmcomponentprop>().TableName, 1);
+          Meldanix.Data.TableDefinitionManager.GetTableDefinition<rmcomponentprop>().TableName, 1);
         behaviorProp.ComponentID = component.ID;
         behaviorProp.ComponentPropertyType = ComponentProperty.DataPresenterBehaviors;
         // The value is stored as numeric text, the same form that Run parses.
