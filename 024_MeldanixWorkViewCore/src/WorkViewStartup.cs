@@ -203,7 +203,7 @@ namespace Meldanix.WorkView.Core
             servicesCollection.TryAddSingleton<IAttributeEncryptionService, AttributeEncryptionService>();
             servicesCollection.TryAddSingleton<IAttributeMappingResolverFactory, AttributeMappingResolverFactory>();
             servicesCollection.TryAddSingleton<IAttributeService, AttributeService>();
-            servicesCollection.TryAddSingleton<ICalendarViewService, CalendarViewService>();
+            servicesCollection.TryAddSingleton<Meldanix.Common.Core.WorkView.Models.FilterModels.ICalendarViewService, CalendarViewService>();
             servicesCollection.TryAddSingleton<IClassTriggerManagerFactory, ClassTriggerManagerFactory>();
             servicesCollection.TryAddSingleton<IComponentFactory, ComponentFactory>();
             servicesCollection.TryAddSingleton<IComponentManager, ComponentManager>();

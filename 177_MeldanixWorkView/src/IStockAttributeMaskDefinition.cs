@@ -5,7 +5,7 @@ namespace Meldanix.WorkView
     /// <summary>
     /// The members of StockAttributeMaskDefinition that its callers use.
     /// </summary>
-    public interface IStockAttributeMaskDefinition
+    public interface IStockAttributeMaskDefinition : IAttributeMaskDefinition
     {
         long ID { get; }
         string Name { get; }

@@ -51,26 +51,26 @@ namespace Meldanix.WorkView.Core.Data
       // As with script-sourced objects, the id doubles as root ID and the version is always 0.
       var objectInstance = ObjectFactory.CreateObjectInstance(
         session,
-        objectID: id, // objectID
-        rootId: id, // rootID
-        objectVersion: 0,
-        modifiedBy: session.User.Name,
-        modifiedDate: DateTime.Now,
-        status: ObjectStatus.ObjectIsValid,
+        objectId: id, // objectID
+        objectInstanceId: id, // rootID
+        revisionId: 0,
+        revisionBy: session.User.Name,
+        revisionDate: DateTime.Now,
+        activeStatus: ObjectStatus.ObjectIsValid,
         attributeValues: data);
 
       obj = ObjectFactory.CreateObject(
         session,
-        objectID: id,
-        objectCompositeKeyString: string.Empty,
-        baseID: 0,
-        classID: WVClass.ID,
+        objectId: id,
+        objectName: string.Empty,
+        parentObjId: 0,
+        classId: WVClass.ID,
         createdBy: session.User.Name,
         createdDate: DateTime.Now,
-        versionAssociationID: 0,
-        instanceAssociationID: 0,
-        status: ObjectStatus.ObjectIsValid,
-        objectInstance: objectInstance);
+        writeStatus: 0,
+        statusID: 0,
+        activeStatus: ObjectStatus.ObjectIsValid,
+        instanceData: objectInstance);
 
       if (autoExtend)
       {

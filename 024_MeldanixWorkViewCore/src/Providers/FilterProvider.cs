@@ -12,7 +12,7 @@ namespace Meldanix.WorkView.Core.Providers
     /// Resolves saved filters from the per-data-source cache, optionally falling back to the
     /// database, and layers user security and user-defined filters on top.
     /// </summary>
-    class FilterProvider : ProviderBase, IFilterProvider
+    class FilterProvider : ProviderBase, IFilterProvider, IFilterConstraintProvider, IFilterEntryAttributeProvider, IFilterSortProvider, IFilterUserOverrideModelProvider, IFilterViewAttributeProvider
     {
         private readonly IApplicationProvider _applicationProvider;
         private readonly ICalendarViewProvider _calendarProvider;

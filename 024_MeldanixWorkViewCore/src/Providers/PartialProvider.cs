@@ -152,7 +152,7 @@ namespace Meldanix.WorkView.Core.Providers
                     IMobileComponent mobileComponent = _dataObjectHelper.ProviderAccess.MobileComponentProvider.FromID(dataSourceName, partial.SourceID);
                     if (mobileComponent != null)
                     {
-                        ICoreObjectList<IMobileComponent> componentProps = _dataObjectHelper.ProviderAccess.MobileComponentProvider.FromMobileComponent(dataSourceName, mobileComponent.ID);
+                        ICoreObjectList<IMobileComponent> componentProps = _dataObjectHelper.ProviderAccess.MobileComponentProvider.FromMobileComponent(dataSourceName, mobileComponent.ID, false);
                         // A component with any FilterControl child takes its columns from that
                         // control's filter; otherwise each child is treated as a list column.
                         if (componentProps.Any(c => c.ComponentType == (long)MobileComponentType.FilterControl))
