@@ -149,12 +149,13 @@ namespace Meldanix.WorkView
     ICoreObjectList<IClassDocType> GetUploadDocumentTypesForUser(ISession session);
 
     /// <summary>
-    /// Takes the ids of the modified attributes, so only those changes are sent for full text.
+    /// Takes the ids of the modified attributes, so only those changes are sent for full text;
+    /// without them the whole object is queued.
     /// </summary>
     bool QueueObjectForFullText(
       ISession session,
       long objectID,
-      IList<long> modifiedAttributeIDs);
+      IList<long> modifiedAttributeIDs = null);
 
     string TransformOptions(ISession session, IObject wvObject);
   }

@@ -2869,7 +2869,7 @@ namespace Meldanix.WorkView.Core.Services
             IClassTriggerManager triggerManager = _triggerFactory.CreateClassTriggerManager(session, id);
             triggerManager.ProcessClassTriggers(ObjectEventType.WORKVIEWON_EVENTLOG_DELETE);
 
-            DeleteObjectResult deleteObjResult = new DeleteObjectResult(id, wvClass);
+            DeleteObjectResult deleteObjResult = new DeleteObjectResult(id, wvClass, DeleteObjectReturnCode.Success);
 
             // And dependents? (Only one level; their code should handle their next level)
             if (deleteDependents(session, wvClass, id) == DeleteDependentsResult.DeleteDependentsFailed)
