@@ -58,5 +58,48 @@ namespace Meldanix.WorkView.Extensions
         {
             return type == AttributeType.Char && dataLen > 256;
         }
+
+        /// <summary>
+        /// The prefix of an attribute's column in the class's instance table, before the attribute
+        /// ID: documents, relations, memo text, formatted text and encrypted alphanumerics point
+        /// into their side tables (dk, fk, mk, ft, ea), as does a long alphanumeric (tk, the text
+        /// table); every other attribute keeps its value in an attr column.
+        /// </summary>
+        public static string AttributePrefix(AttributeType type, bool isLongChar)
+        {
+            switch (type)
+            {
+                case AttributeType.Document:
+                    return "dk";
+                case AttributeType.Relation:
+                    return "fk";
+                case AttributeType.Text:
+                    return "mk";
+                case AttributeType.FormattedText:
+                    return "ft";
+                case AttributeType.EncryptedAlphanumeric:
+                    return "ea";
+                case AttributeType.Char:
+                    return isLongChar ? "tk" : "attr";
+                default:
+                    return "attr";
+            }
+        }
+
+        /// <summary>
+        /// The attribute's column prefix (see AttributePrefix(AttributeType, bool)).
+        /// </summary>
+        public static string AttributePrefix(this IAttribute attribute)
+        {
+            return AttributePrefix(attribute.Type, attribute.IsLongTextAttribute);
+        }
+
+        /// <summary>
+        /// The database type of the attribute's column.
+        /// </summary>
+        public static Meldanix.Data.DataType AttributeDataType(this IAttribute attribute)
+        {
+            return attribute.DBType;
+        }
     }
 }

@@ -337,7 +337,7 @@ namespace Meldanix.WorkView.Core.DataAccess
 
       foreach ( var component in retrieveComponentListForType( dataSourceName, ComponentType.ProfileScreen ) )
       {
-        screens.Add( _componentFactory.GetComponent( component ) );
+        screens.Add( (IScreen)_componentFactory.GetComponent( component ) );
       }
 
       // Components go in first, then version 2 legacy screens, then version 1. AddNewOnlyRange

@@ -69,7 +69,7 @@ namespace Meldanix.WorkView.Core.Solutions
         /// </summary>
         IComponent IComponentFactory.GetComponent(IV3Component component)
         {
-            component.VerifyArgumentNotNull("Component");
+            Guard.VerifyArgumentNotNull(component, "Component");
             var componentType = component.ComponentType;
             switch (componentType)
             {

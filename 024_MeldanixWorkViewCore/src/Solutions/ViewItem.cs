@@ -30,9 +30,11 @@ namespace Meldanix.WorkView.Core.Solutions
             // localized name and the styles are looked up by data source and ID.
             Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
 
-            _styleProvider = Guard.VerifyArgumentNotNull(styleProvider, nameof(styleProvider));
+            Guard.VerifyArgumentNotNull(styleProvider, nameof(styleProvider));
+            _styleProvider = styleProvider;
             DataSourceName = dataSourceName;
-            _localizedConfigItemProvider = Guard.VerifyArgumentNotNull(localizedConfigItemProvider, nameof(localizedConfigItemProvider));
+            Guard.VerifyArgumentNotNull(localizedConfigItemProvider, nameof(localizedConfigItemProvider));
+            _localizedConfigItemProvider = localizedConfigItemProvider;
         }
 
         /// <summary>

@@ -105,7 +105,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                                 // The content type comes from decoding the image itself, not from
                                 // the file extension, so a file that is not an image is treated as
                                 // a read error.
-                                contentType = $"image/{Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.HTMLImg.GetImageFileType(Image.FromStream(Meldanix.Core.PageData.CreatePageDataOnFile(srcStr).Stream))}";
+                                contentType = $"image/{Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.HTMLImgBase64.GetImageFileType(Image.FromStream(Meldanix.Core.PageData.CreatePageDataOnFile(srcStr).Stream))}";
                             }
                             catch
                             {
