@@ -966,6 +966,8 @@ namespace Meldanix.WorkView
         EncodingUsed = 0x20,
         IsStoredOnDB = 0x40,
         WorkViewFolderUsed = 0x80,
+        NoBinaryTransferImport = 0x100,
+        ReadWrite = 0x200,
     }
 
     /// <summary>
@@ -1053,6 +1055,8 @@ namespace Meldanix.WorkView
         Undefined = 5,
         WorkflowProcess = 6,
         Workview = 7,
+        // Tested as a bit: it lies above every value listed before it.
+        DisableSecurity = 8,
     }
 
     /// <summary>

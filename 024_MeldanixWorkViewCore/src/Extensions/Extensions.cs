@@ -54,7 +54,7 @@ namespace Meldanix.WorkView.Core.Extensions
         /// </summary>
         public static CoreObjectList<IViewItemFilterColumn> FindByViewItem_BaseType(this IEnumerable<IV2ViewItemFilterColumn> items, long viewItemID)
         {
-            return new CoreObjectList<IViewItemFilterColumn>(items.findByViewItem(viewItemID));
+            return new CoreObjectList<IViewItemFilterColumn>(System.Linq.Enumerable.Cast<IViewItemFilterColumn>(items.findByViewItem(viewItemID)));
         }
 
         private static IEnumerable<IV2ViewItemFilterColumn> findByViewItem(this IEnumerable<IV2ViewItemFilterColumn> items, long viewItemID)

@@ -359,7 +359,7 @@ namespace Meldanix.WorkView.Core.Services
 
             ITemplateInfo referencedItemsInTemplates = this.ComponentManager.GetReferencedItemsInTemplates(_dataSourceName);
 
-            ICoreObjectList<IScreen> allScreens = ComponentManager.GetAllScreensForUser(_dataSourceName, user);
+            IReadOnlyList<IScreen> allScreens = ComponentManager.GetAllScreensForUser(_dataSourceName, user);
 
             // Each screen is tried on its own; one that fails to load its components is logged and
             // skipped rather than denying access through every other screen.
@@ -748,7 +748,7 @@ namespace Meldanix.WorkView.Core.Services
         {
             foreach(IClass wvClass in application.Classes)
             {
-                ICoreObjectList<IScreen> screens = ComponentManager.GetAllScreensForClass(_dataSourceName, wvClass.ID);
+                IReadOnlyList<IScreen> screens = ComponentManager.GetAllScreensForClass(_dataSourceName, wvClass.ID);
 
                 foreach(IScreen screen in screens)
                 {
@@ -900,7 +900,7 @@ namespace Meldanix.WorkView.Core.Services
         /// </summary>
         private void addViewableAttributes(IClass wvClass, String dottedAddress, HashSet<Int64> viewableAttributes)
         {
-            List<Int64> attributeList = _dataObjectHelper.WorkViewUtility.StringToIDs(dottedAddress, false, '.');
+            List<Int64> attributeList = _dataObjectHelper.WorkViewUtility.StringToIDs(dottedAddress, false, '.').ToList();
             foreach (long attributeId in attributeList)
             {
                 if (!viewableAttributes.Contains(attributeId) && isViewableAttributeForClass(wvClass, attributeId))
@@ -916,7 +916,7 @@ namespace Meldanix.WorkView.Core.Services
         /// </summary>
         private void addViewableAttributes(String dottedAddress, HashSet<Int64> viewableAttributes)
         {
-            List<Int64> attributeList = _dataObjectHelper.WorkViewUtility.StringToIDs(dottedAddress, false, '.');
+            List<Int64> attributeList = _dataObjectHelper.WorkViewUtility.StringToIDs(dottedAddress, false, '.').ToList();
             foreach (long attributeId in attributeList)
             {
                 if (!viewableAttributes.Contains(attributeId))

@@ -44,11 +44,11 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3
                     Resource.ContentType = "text/html";
                     Resource.ResourceData = value.ToString();
                     long tmpflag = 0;
-                    Common.FlagUtility.SetFlag(ref tmpflag, Types.ResourceOption.NoBinaryTransferImport, true);
-                    Common.FlagUtility.SetFlag(ref tmpflag, Types.ResourceOption.ReadWrite, true);
+                    Common.FlagUtility.SetFlag(ref tmpflag, ResourceOption.NoBinaryTransferImport, true);
+                    Common.FlagUtility.SetFlag(ref tmpflag, ResourceOption.ReadWrite, true);
                     // Resource properties are always marked read-write and excluded from
                     // binary-transfer import.
-                    Resource.Flags = (Types.ResourceOption)tmpflag;
+                    Resource.Flags = (ResourceOption)tmpflag;
                     break;
                 default:
                     // The optional name argument is used only for the Resource kind.
