@@ -253,7 +253,7 @@ namespace Meldanix.WorkView.Core
 
             // Assembly and endpoint have to be the cached instances, because the type information
             // read later is resolved against this same assembly.
-            WVInvokeResult invokeResult = _legacyWorkView.Wcf_Execute(methodXMLDoc, endPoint, assembly, serviceClient, serviceProperties);
+            Meldanix.Common.Core.OnDemandDiagnostics.WVInvokeResult invokeResult = _legacyWorkView.Wcf_Execute(methodXMLDoc, endPoint, assembly, serviceClient, serviceProperties);
             if (invokeResult.Success)
             {
                 //Method Call Success, build results
@@ -308,7 +308,7 @@ namespace Meldanix.WorkView.Core
                     // Double Locking Check
                     if (!TryGetCachedConfig(_session.DataSourceName, serviceProperties.ConfigurationID, out cachedConfig))
                     {
-                        AssemblyAndEndPoints assemblyAndEndPoints = _legacyWorkView.Wcf_GetProxyAssembly(_session.DataSourceName, serviceProperties);
+                        Meldanix.Common.Core.AssemblyAndEndPoints assemblyAndEndPoints = _legacyWorkView.Wcf_GetProxyAssembly(_session.DataSourceName, serviceProperties);
                         // A missing endpoint name throws before anything is cached, so the next
                         // call retries proxy generation.
                         if(!assemblyAndEndPoints.EndPointMap.TryGetValue(serviceProperties.EndPointName, out endPoint))
@@ -317,7 +317,7 @@ namespace Meldanix.WorkView.Core
                             LoggingHelper?.WriteToLog(
                                 2,
                                 () => errorMessage);
-                            throw new InvalidEndPointNameException(errorMessage);
+                            throw new Meldanix.Server.Workflow.CallWebServiceHelpers.InvalidEndPointNameException(serviceProperties.EndPointName);
                         }
                         cachedConfig = new CachedConfig();
                         cachedConfig.Assembly = assemblyAndEndPoints.Assembly;

@@ -173,7 +173,7 @@ namespace Meldanix.WorkView.Core
             contentList.Add(content);
             // System tasks are offered only for classes with this flag set, and they come before
             // queue tasks.
-            if (_dataObjectHelper.ProviderAccess.ClassProvider.FromID(session, classID).IsAnyFlagSet(Types.ClassFlags.SenSitivelySecEnabled))
+            if (_dataObjectHelper.ProviderAccess.ClassProvider.FromID(session, classID).IsAnyFlagSet(ClassFlags.ShowSystemTasks))
             {
                 IReadOnlyList<ITaskList> systemTasks = GetSystemTasks(session, classID);
                 foreach (ITaskList systemTask in systemTasks)

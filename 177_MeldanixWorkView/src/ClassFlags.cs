@@ -318,5 +318,15 @@ namespace Meldanix.WorkView
         ISEXTERNAL = External,
         CompositeKeyID = CompositeKeyIDIncludedInView,
         ExtendedClassesInheritConfiguration = InheritsClassTriggers,
+
+        /// <summary>
+        /// The names the object service reads the external data sources under when it loads an
+        /// external object's view data (Unity script, WCF endpoint, LOB broker), and the name the
+        /// calendar gives an external class.
+        /// </summary>
+        UnityOperation = UnityScriptSourced,
+        WCFEndpointActive = WCFExternal,
+        GenericDataActive = LOBBrokerExternal,
+        ExtClass = External,
     }
 }
