@@ -476,10 +476,10 @@ namespace Meldanix.WorkView.Core
 					if (obj.Properties.ContainsKey(mapping.DataAddress))
 					{
 						pval = obj.Properties[mapping.DataAddress];
-						obj.Properties[mapping.DataAddress] = new TransientProperty(value);
+						obj.Properties[mapping.DataAddress] = new TransientProperty(value, false);
 					}
 					else
-						obj.Properties.Add(mapping.DataAddress, new TransientProperty(value));
+						obj.Properties.Add(mapping.DataAddress, new TransientProperty(value, false));
 
 					ITransientObjectInstance valObj = value as ITransientObjectInstance;
 					IAttributeLookupMapping lMapping = mapping as IAttributeLookupMapping;
@@ -593,7 +593,7 @@ namespace Meldanix.WorkView.Core
 									_dataObjectHelper.WorkflowUtility.AddToSpecifiedLifeCycles(_session, lifecycleID, cls.ID, wvObj.ID, false);
 
 							if (string.IsNullOrEmpty(myErrorMessage))
-								_eventLogService.StoreEventLogEntry(Session, EventLogType.Create, wvObj.ID, wvObj.ClassID);
+								_eventLogService.StoreEventLogEntry(Session, EventLogType.Create, wvObj.ID, wvObj.ClassID, "");
 						}
 
 						if (!string.IsNullOrEmpty(myErrorMessage))
@@ -767,7 +767,8 @@ namespace Meldanix.WorkView.Core
 						_eventLogService.StoreEventLogEntry(Session,
 															EventLogType.Modify,
 															wvObj.ID,
-															wvObj.ClassID);
+															wvObj.ClassID,
+															"");
 					}
 				}
 				else

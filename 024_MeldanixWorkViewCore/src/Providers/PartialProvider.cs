@@ -318,7 +318,7 @@ namespace Meldanix.WorkView.Core.Providers
         #endregion
 
         [ExcludeFromCodeCoverage] // Unable to implement mock of typed dotted address when testing
-        private static IPartialAttribute getPartialAttributeFromDottedAddress(DottedAddressProvider dottedAddressProvider, long partialId, string dataSourceName, IClass cls, string dataAddressStr, string displayName = null)
+        private static IPartialAttribute getPartialAttributeFromDottedAddress(IDottedAddressProvider dottedAddressProvider, long partialId, string dataSourceName, IClass cls, string dataAddressStr, string displayName = null)
         {
             // Returns null unless the address resolves to a valid dotted address on the given
             // class.

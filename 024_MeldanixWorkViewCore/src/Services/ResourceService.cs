@@ -46,7 +46,7 @@ namespace Meldanix.WorkView.Core.Services
                 (long)stockResourceType,
                 folderToSaveTo,
                 encoding,
-                createdFromExisting: false);
+                exists: false);
 
             _metadataListDataAccess.Insert(resource);
 
@@ -78,7 +78,7 @@ namespace Meldanix.WorkView.Core.Services
                 (long)stockResourceType,
                 folderToSaveTo,
                 encoding,
-                createdFromExisting: true);
+                exists: true);
 
             _metadataListDataAccess.Insert(resource);
 
