@@ -278,7 +278,7 @@ namespace Meldanix.WorkView.Core.Data
             // to the instance insert.
             if (wvObject.ID == 0)
             {
-                wvObject.ID = KeyGenerator.GenerateKey<FenteLor.rmkey>(dataSourceName, TableDefinitionManager.GetTableDefinition<FenteLor.rmobject>(loadColumns: false)
+                wvObject.ID = KeyGenerator.GenerateKey<FenteLor.rmkey>(dataSourceName, TableDefinitionManager.GetTableDefinition<FenteLor.rmobject>()
     .TableName);
                 ObjectData objectData = ((IDataObjectContainer<ObjectData>)wvObject).GetDataObjectCopy();
                 dop.Insert<ObjectData>(objectData);

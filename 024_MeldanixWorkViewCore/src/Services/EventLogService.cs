@@ -169,7 +169,7 @@ namespace Meldanix.WorkView.Core.Services
 		private void insertEventLogEntry( string dataSourceName, rmeventlog eventLog )
 		{
 			// Set the eventid
-			string tableName = TableDefinitionManager.GetTableDefinition<rmeventlog>( useCache: false ).TableName;
+			string tableName = TableDefinitionManager.GetTableDefinition<rmeventlog>().TableName;
 			// The key is assigned before auditing, so the record and its audit log data both carry
 			// the event ID.
 			eventLog.eventid = _keyGenerator.GenerateKey<rmkey>( dataSourceName, tableName );

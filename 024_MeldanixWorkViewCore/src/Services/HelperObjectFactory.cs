@@ -223,7 +223,7 @@ namespace Meldanix.WorkView.Core.Services
 
             IDottedAddress da = _dataObjectHelper.ProviderAccess.DottedAddressProvider.CreateDottedAddress(session, wvClass, dataAddress);
 
-            IAttribute attribute = da.GetLastAttribute(prefetched: false);
+            IAttribute attribute = da.GetLastAttribute();
             if (attribute == null)
             {
                 return null;

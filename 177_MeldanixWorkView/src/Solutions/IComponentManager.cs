@@ -93,6 +93,11 @@ namespace Meldanix.WorkView.Solutions
         IReadOnlyList<IView> GetViewsForScreen(ISession session, long screenId);
 
         /// <summary>
+        /// Return the Views of a Screen that the user may access.
+        /// </summary>
+        IReadOnlyList<IView> GetViewsForScreen(string dataSourceName, IUser user, long screenId);
+
+        /// <summary>
         /// Returns the view with the given ID.
         /// </summary>
         IView ViewFromID(ISession session, long viewId);
