@@ -211,8 +211,8 @@ namespace Meldanix.WorkView.Core.Data
             // For ids 5 and 7 with attributeId 12 the filter reads "fk12 IN (5,7)". activestatus=0
             // is the value Activate writes, so only active dependents are returned.
             var query = string.Format("Select objectid from dranerel.{0} where activestatus=0 and fk{1} IN ({2})", tableName, attributeId, sb.ToString());
-            TableDefinition tableDefinition = new TableDefinition(tableName, new ColumnDefinition("objectid", DataType.BigInteger));
-            GenericDataObjectList genericDataObjectList = dataOperation.SelectGenericList(tableDefinition, query, Array.Empty<object>());
+            TableDefinition tableDefinition = new TableDefinition(tableName, new[] { new ColumnDefinition("objectid", DataType.BigInteger) });
+            GenericDataObjectList genericDataObjectList = dataOperation.SelectGenericList(tableDefinition, query);
             List<long> list = new List<long>();
             foreach (GenericDataObject item in genericDataObjectList)
             {
@@ -315,11 +315,11 @@ namespace Meldanix.WorkView.Core.Data
                     filterQuery.AddConstraint(new FilterQueryConstraintProps(dataAddress, wvOperator.wvOperatorEQ, value));
                     if (externalClassThatThisExtends.HasCompositeKey)
                     {
-                        filterQuery.AddViewAttribute("1", "", useTechnicalName: true);
+                        filterQuery.AddViewAttribute("1", "");
                     }
 
                     // Execute(1) fetches at most one row, so only the first match is used.
-                    IViewData nextViewData = filterQuery.Execute(1L, bRandomAccess: false).GetNextViewData();
+                    IViewData nextViewData = filterQuery.Execute(1L).GetNextViewData();
                     if (nextViewData != null)
                     {
                         // A matched external row with ID 0 ends the lookup with 0. If no external
@@ -336,16 +336,16 @@ namespace Meldanix.WorkView.Core.Data
                 }
             }
 
-            IFilter filter = _dataObjectHelper.ServiceAccess.FilterService.CreateFilterInstance(session.DataSourceName, classID, bIncludeSystemFilters: true);
+            IFilter filter = _dataObjectHelper.ServiceAccess.FilterService.CreateFilterInstance(session.DataSourceName, classID);
             IFilterQuery matchQuery = _dataObjectHelper.ServiceAccess.FilterQueryService.CreateFilterQuery(new CreateFilterQueryProps(session, filter));
             matchQuery.AddConstraint(new FilterQueryConstraintProps(dataAddressToMatch, wvOperator.wvOperatorEQ, text));
             if (@class.HasCompositeKey)
             {
-                matchQuery.AddViewAttribute("1", "", useTechnicalName: true);
+                matchQuery.AddViewAttribute("1", "");
             }
 
             // The result stays 0 when nothing matches.
-            IViewData matchViewData = matchQuery.Execute(1L, bRandomAccess: false).GetNextViewData();
+            IViewData matchViewData = matchQuery.Execute(1L).GetNextViewData();
             if (matchViewData != null)
             {
                 result = matchViewData.ID;
@@ -362,7 +362,7 @@ namespace Meldanix.WorkView.Core.Data
             var dop = NewUnscopedDataOperation(session.DataSourceName);
             var query = queryBuilder.GetAssociatedObjects(wvClass, distinctAttribute, whereAttribute,
                 inClauseObjects);
-            var gdoList = dop.SelectGenericList(query);
+            var gdoList = dop.SelectGenericList(query, 0);
             // Every row is built as the distinct attribute's related class, and its id is read
             // from that attribute's column.
             return ObjectListFromGDOList(_dataObjectHelper, session, gdoList, distinctAttribute.RelatedClassID,
@@ -374,7 +374,7 @@ namespace Meldanix.WorkView.Core.Data
             DataOperation datOp = NewUnscopedDataOperation(session.DataSourceName);
             ObjectQueryBuilder objectQueryBuilder = new ObjectQueryBuilder();           
             CompiledOperation opRead = objectQueryBuilder.GetInactiveObjectsForUser(username, inclause, constrainbydate, date);
-            GenericDataObjectList gdoList = datOp.SelectGenericList(opRead);
+            GenericDataObjectList gdoList = datOp.SelectGenericList(opRead, 0);
 
             return ObjectListFromGDOList(_dataObjectHelper, session, gdoList);
         }
