@@ -438,7 +438,7 @@ namespace Meldanix.WorkView.Core
         {
             // A document column counts as a thumbnail only when its view attribute has a filter
             // set.
-            if (displayColumn.AttributeType == Types.AttributeType.Document && displayColumn.FilterViewAttribute.Filter != null)
+            if (displayColumn.AttributeType == AttributeType.Document && displayColumn.FilterViewAttribute.Filter != null)
             {
                 return true;
             }

@@ -415,7 +415,7 @@ namespace Meldanix.WorkView.Core.Services
 				// constraint for that keyword.
 				if (strValueUpper.Length > 0)
 				{
-					KeywordOperator kwOperator = keytypeMapValue.Operator.WVOperatorToKeywordOperator ();
+					KeywordOperator kwOperator = WorkViewUtility.WVOperatorToKeywordOperator(keytypeMapValue.Operator);
 					// The negative keyword type numbers stand for built-in document properties
 					// (date, handle, type) and are applied as query properties rather than as
 					// ordinary keywords.
@@ -493,7 +493,7 @@ namespace Meldanix.WorkView.Core.Services
 						// The keyword value is set in upper case, so the search compares against
 						// the upper-cased form of the record data.
 						keyword.SetLocalizedString(strValueUpper);
-						documentQuery.AddKeyword(keyword, kwOperator);
+						documentQuery.AddKeyword(keyword, kwOperator, KeywordRelation.And);
 						add3rdKeywordMatch = true;
 					}
 				}
@@ -565,7 +565,7 @@ namespace Meldanix.WorkView.Core.Services
 			}
 			IKeyword keyword = type.CreateKeyword (session);
 			keyword.SetValue (wvObject.Institution);
-			documentQuery.AddKeyword (keyword, KeywordOperator.Equal);
+			documentQuery.AddKeyword (keyword, KeywordOperator.Equal, KeywordRelation.And);
 			return true;
 		}
 	}

@@ -306,7 +306,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
             string autoNamePattern = GetDefaultAutoNamePattern(session);
             foreach (var result in documentQueryResults.resultRows)
             {
-                var objectDocument = new Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent.ObjectDocument(session.DataSourceName, result.Id, makeName(result,autoNamePattern), result.CreatedDate, objectId, _documentProvider);
+                var objectDocument = new Meldanix.WorkView.Core.ObjectDocument(session.DataSourceName, result.Id, makeName(result,autoNamePattern), result.CreatedDate, objectId, _documentProvider);
                 objectDocuments.Add(objectDocument);
             }
             return objectDocuments;

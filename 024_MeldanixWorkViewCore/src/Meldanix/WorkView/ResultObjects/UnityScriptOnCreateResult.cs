@@ -52,7 +52,7 @@ namespace Meldanix.WorkView.ResultObjects
             // The result starts as not successful with an empty value list, and the OnCreate logic
             // sets Success when it completes.
             Descriptor = new WorkViewCreateObjectScriptDescriptor(session, wvClass, legacyWorkView);
-            AttributeValues = new AttributeValueList();
+            AttributeValues = new Meldanix.WorkView.Core.AttributeValueList();
             Success = false;
         }
 
