@@ -43,5 +43,18 @@ namespace Meldanix.WorkView.Extensions
             children = components.Where(o => o.ParentID == parentID).ToList();
             return children.Count > 0;
         }
+
+        /// <summary>
+        /// Adds the item to the set kept under the key, making the set when the key has none.
+        /// </summary>
+        public static void AddItemToValueCollection<TKey, TItem>(this IDictionary<TKey, HashSet<TItem>> map, TKey key, TItem item)
+        {
+            if (!map.TryGetValue(key, out HashSet<TItem> items))
+            {
+                items = new HashSet<TItem>();
+                map.Add(key, items);
+            }
+            items.Add(item);
+        }
     }
 }

@@ -204,7 +204,7 @@ namespace Meldanix.WorkView.Core.Solutions
         /// </summary>
         public Meldanix.WorkView.Solutions.ITemplateInfo GetReferencedItemsInTemplates(string dataSourceName)
         {
-            PrivateDataSourceCache _cache = _dataSourceCacheProvider.GetPrivateDataSourceCache(dataSourceName);
+            var _cache = _dataSourceCacheProvider.GetPrivateDataSourceCache(dataSourceName);
             return _cache.GetCachedItem<TemplateInfo>(
                 (string dsn) => getReferencedItems_NotCached(dsn),
                 "SecuredItemsByTemplate");
