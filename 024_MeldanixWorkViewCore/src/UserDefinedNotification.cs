@@ -15,9 +15,9 @@ namespace Meldanix.WorkView.Core
     /// </summary>
     class UserDefinedNotification : BasicDataObjectContainer<rmusernotification>, IUserDefinedNotification
     {
-        private readonly IUserProvider _userProvider;
+        private readonly Meldanix.Providers.IUserProvider _userProvider;
 
-        internal UserDefinedNotification(string dataSourceName, rmusernotification dataObject, IUserProvider userProvider)
+        internal UserDefinedNotification(string dataSourceName, rmusernotification dataObject, Meldanix.Providers.IUserProvider userProvider)
                 : base(dataObject)
         {
             Guard.StringIsNotNullOrWhitespace(dataSourceName, "dataSourceName");

@@ -52,9 +52,9 @@ namespace Meldanix.WorkView.Core.DataAccess
                 .Value
             .EndQuery;
 
-        private readonly IUserProvider _userProvider;
+        private readonly Meldanix.Providers.IUserProvider _userProvider;
 
-        public UserDefinedNotificationDataAccess(IDBCommandDataAccess dbCommandDataAccess, IUserProvider userProvider)
+        public UserDefinedNotificationDataAccess(IDBCommandDataAccess dbCommandDataAccess, Meldanix.Providers.IUserProvider userProvider)
 			:base(dbCommandDataAccess)
 		{
 			Guard.VerifyArgumentNotNull(userProvider, nameof(userProvider));

@@ -849,7 +849,7 @@ namespace Meldanix.WorkView.Core.Services
                         encryptedAlphanumeric.Value = attrValue.ActualValue;
                         // Only the copy of the data object is encrypted before it is written, so
                         // the in-memory value keeps the plain text.
-                        FenteLor.rmencryptedalpha dao = encryptedAlphanumeric.DataObject.GetDataObjectCopy();
+                        FenteLor.rmencryptedalpha dao = encryptedAlphanumeric.GetDataObjectCopy();
                         dao.memo = AttributeEncryptionService.EncryptAttributeValue(wvObject.DataSourceName, dao.sourceattrid, dao.memo);
                         EncryptedAlphanumericDataAccess.Update(wvObject.DataSourceName, dao);
                         break;
@@ -949,7 +949,7 @@ namespace Meldanix.WorkView.Core.Services
                             SourceAttrID = attrValue.Attribute.ID
                             };
                         
-                        FenteLor.rmencryptedalpha dao = encryptedAlphanumeric.DataObject.GetDataObjectCopy();
+                        FenteLor.rmencryptedalpha dao = encryptedAlphanumeric.GetDataObjectCopy();
                         dao.memo = AttributeEncryptionService.EncryptAttributeValue(wvObject.DataSourceName, dao.sourceattrid, dao.memo);
                         EncryptedAlphanumericDataAccess.Insert(wvObject.DataSourceName, dao);
                         attrValue.RelatedId = encryptedAlphanumeric.ID;
