@@ -317,7 +317,7 @@ namespace Meldanix.WorkView.Core
                             LoggingHelper?.WriteToLog(
                                 2,
                                 () => errorMessage);
-                            throw new Meldanix.Server.Workflow.CallWebServiceHelpers.InvalidEndPointNameException(serviceProperties.EndPointName);
+                            throw new Meldanix.Server.Workflow.CallWCFServiceHelpers.InvalidEndPointNameException(serviceProperties.EndPointName);
                         }
                         cachedConfig = new CachedConfig();
                         cachedConfig.Assembly = assemblyAndEndPoints.Assembly;

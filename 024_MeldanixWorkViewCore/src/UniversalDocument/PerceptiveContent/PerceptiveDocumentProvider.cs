@@ -18,7 +18,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
         private ILegacyWorkView _legacyWorkView;
         private Meldanix.Providers.IDocumentTypeProvider _documentTypeProvider;
         private IKeywordTypeProvider _keywordTypeProvider;
-        private IDocumentProvider _documentProvider;
+        private Meldanix.Providers.IDocumentProvider _documentProvider;
         private IProviderAccess _providerAccess;
         /// <summary>
         /// Dates sent in queries use this format, e.g. 2021-03-04 13:05:09.250 for a DateTime
@@ -62,7 +62,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
         /// <param name="keywordTypeProvider">A reference to a provider offering access to Keyword Types</param>
         /// <param name="documentProvider">A reference to a provider offering access to Documents</param>
         /// <param name="providerAccess">A reference to a provider offering access to all WorkView Providers</param>
-        public PerceptiveDocumentProvider(ILegacyWorkView legacyWorkView, Meldanix.Providers.IDocumentTypeProvider documentTypeProvider, IKeywordTypeProvider keywordTypeProvider, IDocumentProvider documentProvider, IProviderAccess providerAccess)
+        public PerceptiveDocumentProvider(ILegacyWorkView legacyWorkView, Meldanix.Providers.IDocumentTypeProvider documentTypeProvider, IKeywordTypeProvider keywordTypeProvider, Meldanix.Providers.IDocumentProvider documentProvider, IProviderAccess providerAccess)
         {
             Guard.VerifyArgumentNotNull(legacyWorkView);
             Guard.VerifyArgumentNotNull(documentTypeProvider);
