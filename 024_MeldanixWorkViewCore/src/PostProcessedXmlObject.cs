@@ -189,7 +189,7 @@ namespace Meldanix.WorkView.Core
             var obj = _objectServicePrivate.CreateInMemoryObject(session, cls.ID, objectIDForFilter, GetAttributeValues(session, true));
             var macroStringManager = _macroStringManagerFactory.CreateMacroStringManager(obj);
             var constraintWrapper = new CoreObjectListWrapper<ITruthTableConstraint, IFilterConstraint>(constraints);
-            var result = AdvancedTruthTableEvaulator.EvaluateConstraintsForObject(session, obj, constraintWrapper, macroStringManager) == TruthTableResult.Pass;
+            var result = AdvancedTruthTableEvaulator.EvaluateConstraintsForObject(session, obj, System.Linq.Enumerable.ToList(constraintWrapper), macroStringManager) == TruthTableResult.Pass;
             return result;
         }
 

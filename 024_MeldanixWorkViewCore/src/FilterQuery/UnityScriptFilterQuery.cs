@@ -70,7 +70,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             // maxResults is resolved against the filter, but the script path never uses it to trim
             // rows. It only appears in the generated SQL text that gets logged.
             maxResults = this.Filter.ResolveMaxResults(maxResults);
-            IList<Dictionary<string, Object>> masterColumnsList = this.GetResultsFromUnityScript(this);
+            IList<Dictionary<string, object>> masterColumnsList = this.GetResultsFromUnityScript(this);
 
             // TimeSpan.Milliseconds is only the 0–999 part, so a run of 1.2 s logs as 200ms.
             // Generated SQL is logged only when secured logging is enabled.

@@ -86,7 +86,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 				}
 			}
 
-			WriteProgressToClient(progress, Strings.GetString("STR_WV_DOC_FINDING_ATTRIBUTES_ELLIPSIS"));
+			WriteProgressToClient(progress, Strings.GetString("STR_WV_DOC_FINDING_ATTRIBUTES_ELLIPSIS"), 0);
 
 			long propFixCount = 0;
 			foreach( (long actionNumber, long classId, string actionXml, string actionName) in actionsToCheck)

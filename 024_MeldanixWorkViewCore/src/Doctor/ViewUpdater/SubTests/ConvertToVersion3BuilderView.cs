@@ -1278,7 +1278,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                 permFlags.SetFlag(ComponentPermissionFlags.AllowCreate, false);
                 permFlags.SetFlag(ComponentPermissionFlags.AllowDelete, false);
                 permFlags.SetFlag(ComponentPermissionFlags.AllowInlineSave, false);
-                AccessRight accessRights = this._securityResolver.GetAccessRights(this._session, filter.Class);
+                AccessRight accessRights = this._securityResolver.GetAccessRights(this._session, filter.Class, null);
                 if (filter.Class.IsODBCExternal && accessRights.IsFlagSet(AccessRight.AR_Update))
                 {
                     permFlags.SetFlag(ComponentPermissionFlags.AllowInlineSave, viewItemFilter.IsInlineEdit);
