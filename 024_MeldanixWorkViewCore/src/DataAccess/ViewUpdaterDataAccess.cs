@@ -263,11 +263,11 @@ namespace Meldanix.WorkView.Core.DataAccess
     /// </summary>
     /// <param name="dataSourceName">The data source name.</param>
     /// <returns></returns>
-    CachedScreenList IViewUpdaterDataAccess.GetV2ScreensLegacyQuery( string dataSourceName )
+    ICoreObjectList<ILegacyScreen> IViewUpdaterDataAccess.GetV2ScreensLegacyQuery( string dataSourceName )
     {
       Guard.StringIsNotNullOrWhitespace( dataSourceName, nameof( dataSourceName ) );
 
-      CachedScreenList retList = new CachedScreenList();
+      CoreObjectList<ILegacyScreen> retList = new CoreObjectList<ILegacyScreen>();
       DatabaseContext context = GetNewDatabaseContext( dataSourceName );
       // Unlike GetV2Screens this reads every rmscreen row with no version filter and no ordering.
       var results = context.Execute( _getRmScreenQuery );

@@ -16,10 +16,10 @@ internal interface IViewUpdaterDataAccess : IResourceDataAccess
     IEnumerable<exporttranslate> GetExportTranslateItemsForViewItems(string dataSourceName, long viewid);
 
     /// <summary>
-    /// Returns the same V2 screens as GetV2Screens but through a legacy query, as a list that
-    /// finds a screen by its class ID.
+    /// Returns the same V2 screens as GetV2Screens but through a legacy query, as a core object
+    /// list.
     /// </summary>
-    Meldanix.WorkView.Core.DataAccess.ViewUpdaterDataAccess.CachedScreenList GetV2ScreensLegacyQuery(string dataSourceName);
+    ICoreObjectList<ILegacyScreen> GetV2ScreensLegacyQuery(string dataSourceName);
     IList<ILegacyScreen> GetV2Screens(string dataSourceName);
     IEnumerable<ILegacyView> GetV2Views(string dataSourceName);
 

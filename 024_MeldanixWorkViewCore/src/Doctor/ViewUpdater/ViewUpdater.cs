@@ -369,7 +369,12 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 		private List<Tuple<ILegacyScreen, IClass>> populateScreensToProcess(IReadOnlyList<IV3Component> v3screensToProcess, List<Tuple<IClass, WVResultsLogItem>> logItemsToAdd)
 		{
 			var screensToProcess = new List<Tuple<ILegacyScreen, IClass>>();
-			var legacyScreenQuery = _viewUpdaterDataAccess.GetV2ScreensLegacyQuery(_session.DataSourceName);
+			// Screens are looked up by class ID; the last screen read for a class wins.
+			var legacyScreenQuery = new Meldanix.WorkView.Core.DataAccess.ViewUpdaterDataAccess.CachedScreenList();
+			foreach (var legacyScreen in _viewUpdaterDataAccess.GetV2ScreensLegacyQuery(_session.DataSourceName))
+			{
+				legacyScreenQuery.Add(legacyScreen);
+			}
 			
 			var v3ScreenClassIds = new HashSet<long>();
 			v3ScreenClassIds.AddRange(v3screensToProcess.Select(s => s.GetPropertyValueAsLong(ComponentProperty.ClassId)));
