@@ -45,6 +45,24 @@ namespace Meldanix.WorkView.Extensions
         }
 
         /// <summary>
+        /// The view items that carry a data address, the first item of each address only, in list
+        /// order.
+        /// </summary>
+        public static Meldanix.WorkView.Internal.IDataAddressList ToDistinctDataAddressList(this IEnumerable<IViewItem> items)
+        {
+            var list = new Meldanix.Core.Workview.ViewItemList();
+            var addresses = new HashSet<string>();
+            foreach (IViewItem item in items)
+            {
+                if (item is Meldanix.WorkView.Internal.IDataAddress dataAddress && addresses.Add(dataAddress.DataAddress))
+                {
+                    list.Add(item);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
         /// Adds the item to the set kept under the key, making the set when the key has none.
         /// </summary>
         public static void AddItemToValueCollection<TKey, TItem>(this IDictionary<TKey, HashSet<TItem>> map, TKey key, TItem item)
