@@ -476,10 +476,10 @@ namespace Meldanix.WorkView.Core
 					if (obj.Properties.ContainsKey(mapping.DataAddress))
 					{
 						pval = obj.Properties[mapping.DataAddress];
-						obj.Properties[mapping.DataAddress] = new TransientProperty(value);
+						obj.Properties[mapping.DataAddress] = new TransientProperty(value, false);
 					}
 					else
-						obj.Properties.Add(mapping.DataAddress, new TransientProperty(value));
+						obj.Properties.Add(mapping.DataAddress, new TransientProperty(value, false));
 
 					ITransientObjectInstance valObj = value as ITransientObjectInstance;
 					IAttributeLookupMapping lMapping = mapping as IAttributeLookupMapping;
@@ -593,7 +593,7 @@ namespace Meldanix.WorkView.Core
 									_dataObjectHelper.WorkflowUtility.AddToSpecifiedLifeCycles(_session, lifecycleID, cls.ID, wvObj.ID, false);
 
 							if (string.IsNullOrEmpty(myErrorMessage))
-								_eventLogService.StoreEventLogEntry(Session, EventLogType.Create, wvObj.ID, wvObj.ClassID);
+								_eventLogService.StoreEventLogEntry(Session, EventLogType.Create, wvObj.ID, wvObj.ClassID, "");
 						}
 
 						if (!string.IsNullOrEmpty(myErrorMessage))
@@ -617,7 +617,7 @@ namespace Meldanix.WorkView.Core
 						{
 							String infoMessage = String.Format("  {0} : {1}", _strings.GetString("STR_OS_WV_IMP_FAILEDINSERT"), this.GetPropertiesForDisplay(obj));
 							transferLog.AddToItemLog(infoMessage);
-							transferLog.Errors.Add(this.CreateErrorMessage(obj, _strings.GetString("STR_OS_WV_NOCREATERIGHTS")));
+							transferLog.Errors.Add(CreateErrorMessage(obj, _strings.GetString("STR_OS_WV_NOCREATERIGHTS")));
 							return transferLog;
 						}
 						else
@@ -703,7 +703,7 @@ namespace Meldanix.WorkView.Core
 					{
 						String infoMessage = String.Format("  {0} ({1}) : {2}", _strings.GetString("STR_OS_WV_IMP_FAILEDUPDATE"), _strings.GetString("STR_OS_ID_FORMAT", obj.ObjectID), GetPropertiesForDisplay(obj));
 						transferLog.AddToItemLog(infoMessage);
-						transferLog.Errors.Add(this.CreateErrorMessage(obj, _strings.GetString("STR_OS_WV_NOMODIFYRIGHTS")));
+						transferLog.Errors.Add(CreateErrorMessage(obj, _strings.GetString("STR_OS_WV_NOMODIFYRIGHTS")));
 						return transferLog;
 					}
 				}
@@ -767,7 +767,8 @@ namespace Meldanix.WorkView.Core
 						_eventLogService.StoreEventLogEntry(Session,
 															EventLogType.Modify,
 															wvObj.ID,
-															wvObj.ClassID);
+															wvObj.ClassID,
+															"");
 					}
 				}
 				else

@@ -966,6 +966,8 @@ namespace Meldanix.WorkView
         EncodingUsed = 0x20,
         IsStoredOnDB = 0x40,
         WorkViewFolderUsed = 0x80,
+        NoBinaryTransferImport = 0x100,
+        ReadWrite = 0x200,
     }
 
     /// <summary>
@@ -1053,6 +1055,8 @@ namespace Meldanix.WorkView
         Undefined = 5,
         WorkflowProcess = 6,
         Workview = 7,
+        // Tested as a bit: it lies above every value listed before it.
+        DisableSecurity = 8,
     }
 
     /// <summary>
@@ -1171,6 +1175,8 @@ namespace Meldanix.WorkView
         Text = 91,
         SourceAttrID = 92,
         ExtendedClassID = 93,
+        // A name a caller uses; no caller or data shows its number, so it takes an unused one below ObjectTypeID.
+        Institution = 94,
         ClassInternalName = 97,
         ClassDisplayName = 98,
         ClassName = 99,
@@ -1311,6 +1317,7 @@ namespace Meldanix.WorkView
         StoreAndPublish = 0x2000000000,
         UpdateAttributes = 0x4000000000,
         ValidateValues = 0x8000000000,
+        ReturnIDOnly = 0x10000000000,
     }
 
     public enum StyleValueDisplayTypes

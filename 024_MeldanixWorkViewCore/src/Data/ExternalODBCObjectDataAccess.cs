@@ -149,7 +149,7 @@ namespace Meldanix.WorkView.Core.Data
 					if (ShouldCreateAttributeValue(dbValue))
 					{
 						wvAttributes.Add(AttributeValue.CreateAttributeValue(session, attr, dbValue, null));
-						if (attr.IndexType == IndexTypeValue.ODBC_EXTERNAL_UNIQUE)
+						if (attr.IndexType == (long)IndexTypeValue.ODBC_EXTERNAL_UNIQUE)
 						{
 							// The ODBC_EXTERNAL_UNIQUE column value is negated to form the object
 							// ID, so external key 42 becomes object ID -42; the last such
@@ -160,7 +160,7 @@ namespace Meldanix.WorkView.Core.Data
 				}
 			}
 
-			var defaultObjectInstance = ObjectFactory.CreateObjectInstance(session, result, result, ObjectProxyFlags.Empty, session.User.Name, DateTime.Now, ObjectStatus.Active, wvAttributes);
+			var defaultObjectInstance = ObjectFactory.CreateObjectInstance(session, result, result, (long)ObjectProxyFlags.Empty, session.User.Name, DateTime.Now, ObjectStatus.Active, wvAttributes);
 			var wvObject = ObjectService.Initialize(session, result, String.Empty, 0, WVClass.ID, session.User.Name, DateTime.Now, 0, 0, ObjectStatus.Active, defaultObjectInstance);
 
 			return wvObject;
@@ -168,7 +168,7 @@ namespace Meldanix.WorkView.Core.Data
 
 		private static string createODBCObjectQuerySQL(IClass wvClass, long id, IEnumerable<long> objectIDs = null)
 		{
-			var queryBuilderDB = Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
+			var queryBuilderDB = Meldanix.Data.Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
 			var providerType = queryBuilderDB.Properties.DatabaseProvider;
 
 			ICoreObjectList<IAttribute> classAttributes = wvClass.Attributes;
@@ -288,7 +288,7 @@ namespace Meldanix.WorkView.Core.Data
 			// See if any attributes were updated
 			if (modifiedAttributes.Count > 0 && wvClass.AllowUpdateForExternalClass)
 			{
-				var queryBuilderDB = Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
+				var queryBuilderDB = Meldanix.Data.Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
 				var dbProperties = queryBuilderDB.Properties;
 				var providerType = dbProperties.DatabaseProvider;
 
@@ -334,7 +334,7 @@ namespace Meldanix.WorkView.Core.Data
 				{
 					// Only non-unique attributes may be modified, since unique values identify the
 					// external row.
-					if (attrValue.Attribute.IndexType != IndexTypeValue.INDEX_ATTR_NOT_UNIQUE)
+					if (attrValue.Attribute.IndexType != (long)IndexTypeValue.INDEX_ATTR_NOT_UNIQUE)
 					{
 						throw new Exception("ODBC external class object unique values cannot be modified.");
 					}
@@ -471,7 +471,7 @@ namespace Meldanix.WorkView.Core.Data
 
 		private IObject getODBCExternalObjectWithCompositeKeys(ISession session, IClass wvClass, long objectId)
 		{
-			var queryBuilderDB = Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
+			var queryBuilderDB = Meldanix.Data.Database.DatabaseFactory.CreateExternalDatabase(wvClass.ODBCSourceName, wvClass.ODBCUserName, wvClass.NormalizedODBCPassword);
 			var dbProperties = queryBuilderDB.Properties;
 			var providerType = dbProperties.DatabaseProvider;
 
@@ -602,7 +602,7 @@ namespace Meldanix.WorkView.Core.Data
 									}
 
 									var defaultObjectInstance = ObjectFactory.CreateObjectInstance(
-										session, objectId, objectId, ObjectProxyFlags.Empty,
+										session, objectId, objectId, (long)ObjectProxyFlags.Empty,
 										session.User.Name, DateTime.Now,
 										ObjectStatus.Active, attrValues);
 									wvObject = ObjectService.Initialize(
@@ -722,7 +722,7 @@ namespace Meldanix.WorkView.Core.Data
 							}
 							CompositeKeyService.AppendWhereClauseFromKeyMash(
 								session.DataSourceName, sb, wvClass, nextKeyMash,
-								true, cloneWhereAlias: false);
+								true);
 						}
 					}
 
@@ -782,7 +782,7 @@ namespace Meldanix.WorkView.Core.Data
 									mashAliasToId.TryGetValue(nextKeyMash, out currId);
 
 									var defaultObjectInstance = ObjectFactory.CreateObjectInstance(
-										session, 0 - currId, 0 - currId, ObjectProxyFlags.Empty,
+										session, 0 - currId, 0 - currId, (long)ObjectProxyFlags.Empty,
 										session.User.Name, DateTime.Now, ObjectStatus.Active, attrValues);
 									var wvObject = ObjectService.Initialize(
 										session, 0 - currId, String.Empty, 0,
@@ -897,7 +897,7 @@ namespace Meldanix.WorkView.Core.Data
 
 					// For pass-through how attribute is indexed is likely applicable
 					// for OdbcExternal class types of "This is a pass through"
-					if (curAttr.IndexType > IndexTypeValue.INDEX_ATTR_NOT_UNIQUE)
+					if (curAttr.IndexType > (long)IndexTypeValue.INDEX_ATTR_NOT_UNIQUE)
 					{
 						indexedColumnName = colName;
 					}

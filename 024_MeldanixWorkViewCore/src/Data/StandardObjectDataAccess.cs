@@ -175,7 +175,7 @@ namespace Meldanix.WorkView.Core.Data
 
         private void updateObjectTableOnly(string dataSourceName, IObject wvObject, params string[] dirtyColumns)
         {
-            ObjectData objectData = ((Core.Providers.IDataObjectContainer<ObjectData>)wvObject).GetDataObjectCopy();
+            ObjectData objectData = ((IDataObjectContainer<ObjectData>)wvObject).GetDataObjectCopy();
             WhereClause whereClause = new WhereClause();
             whereClause.Add(ObjectData.ColumnNames.OBJECTID, wvObject.ID);
 
@@ -278,9 +278,9 @@ namespace Meldanix.WorkView.Core.Data
             // to the instance insert.
             if (wvObject.ID == 0)
             {
-                wvObject.ID = KeyGenerator.GenerateKey<FenteLor.rmkey>(dataSourceName, TableDefinitionManager.GetTableDefinition<FenteLor.rmobject>(loadColumns: false)
+                wvObject.ID = KeyGenerator.GenerateKey<FenteLor.rmkey>(dataSourceName, TableDefinitionManager.GetTableDefinition<FenteLor.rmobject>()
     .TableName);
-                ObjectData objectData = ((Core.Providers.IDataObjectContainer<ObjectData>)wvObject).GetDataObjectCopy();
+                ObjectData objectData = ((IDataObjectContainer<ObjectData>)wvObject).GetDataObjectCopy();
                 dop.Insert<ObjectData>(objectData);
             }
 

@@ -152,7 +152,7 @@ namespace Meldanix.WorkView.Core.Providers
                     IMobileComponent mobileComponent = _dataObjectHelper.ProviderAccess.MobileComponentProvider.FromID(dataSourceName, partial.SourceID);
                     if (mobileComponent != null)
                     {
-                        ICoreObjectList<IMobileComponent> componentProps = _dataObjectHelper.ProviderAccess.MobileComponentProvider.FromMobileComponent(dataSourceName, mobileComponent.ID);
+                        ICoreObjectList<IMobileComponent> componentProps = _dataObjectHelper.ProviderAccess.MobileComponentProvider.FromMobileComponent(dataSourceName, mobileComponent.ID, false);
                         // A component with any FilterControl child takes its columns from that
                         // control's filter; otherwise each child is treated as a list column.
                         if (componentProps.Any(c => c.ComponentType == (long)MobileComponentType.FilterControl))
@@ -318,7 +318,7 @@ namespace Meldanix.WorkView.Core.Providers
         #endregion
 
         [ExcludeFromCodeCoverage] // Unable to implement mock of typed dotted address when testing
-        private static IPartialAttribute getPartialAttributeFromDottedAddress(DottedAddressProvider dottedAddressProvider, long partialId, string dataSourceName, IClass cls, string dataAddressStr, string displayName = null)
+        private static IPartialAttribute getPartialAttributeFromDottedAddress(IDottedAddressProvider dottedAddressProvider, long partialId, string dataSourceName, IClass cls, string dataAddressStr, string displayName = null)
         {
             // Returns null unless the address resolves to a valid dotted address on the given
             // class.

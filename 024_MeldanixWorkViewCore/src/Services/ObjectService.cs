@@ -849,7 +849,7 @@ namespace Meldanix.WorkView.Core.Services
                         encryptedAlphanumeric.Value = attrValue.ActualValue;
                         // Only the copy of the data object is encrypted before it is written, so
                         // the in-memory value keeps the plain text.
-                        FenteLor.rmencryptedalpha dao = encryptedAlphanumeric.DataObject.GetDataObjectCopy();
+                        FenteLor.rmencryptedalpha dao = encryptedAlphanumeric.GetDataObjectCopy();
                         dao.memo = AttributeEncryptionService.EncryptAttributeValue(wvObject.DataSourceName, dao.sourceattrid, dao.memo);
                         EncryptedAlphanumericDataAccess.Update(wvObject.DataSourceName, dao);
                         break;
@@ -949,7 +949,7 @@ namespace Meldanix.WorkView.Core.Services
                             SourceAttrID = attrValue.Attribute.ID
                             };
                         
-                        FenteLor.rmencryptedalpha dao = encryptedAlphanumeric.DataObject.GetDataObjectCopy();
+                        FenteLor.rmencryptedalpha dao = encryptedAlphanumeric.GetDataObjectCopy();
                         dao.memo = AttributeEncryptionService.EncryptAttributeValue(wvObject.DataSourceName, dao.sourceattrid, dao.memo);
                         EncryptedAlphanumericDataAccess.Insert(wvObject.DataSourceName, dao);
                         attrValue.RelatedId = encryptedAlphanumeric.ID;
@@ -1591,7 +1591,7 @@ namespace Meldanix.WorkView.Core.Services
                 throw diagnosticsHelper.LogException(new Exception("The specified DocTypeAssociation is not a ClassAssociation - UpdateAttributesFromDocument not supported."));
             }
 
-            Providers.IAttributeProvider attributeProvider = _dataObjectHelperPrivate.ProviderAccess.AttributeProvider;
+            Meldanix.WorkView.Providers.IAttributeProvider attributeProvider = _dataObjectHelperPrivate.ProviderAccess.AttributeProvider;
             long classId = updateAssoc.KeyID;
 
             CoreObjectList<IObject> objects = new CoreObjectList<IObject>();
@@ -1602,7 +1602,7 @@ namespace Meldanix.WorkView.Core.Services
             {
                 // use doc type association to get the objects eligible to be updated
                 ICoreObjectList<IObjectDocument> docs = _dataObjectHelperPrivate.ProviderAccess.ObjectDocumentProvider.GetDocuments(session.DataSourceName, document.ID, classId);
-                Providers.IObjectProvider objectProvider = _dataObjectHelperPrivate.ProviderAccess.ObjectProvider;
+                Meldanix.WorkView.Providers.IObjectProvider objectProvider = _dataObjectHelperPrivate.ProviderAccess.ObjectProvider;
 
                 foreach (IObjectDocument objectDoc in docs)
                 {
@@ -2869,7 +2869,7 @@ namespace Meldanix.WorkView.Core.Services
             IClassTriggerManager triggerManager = _triggerFactory.CreateClassTriggerManager(session, id);
             triggerManager.ProcessClassTriggers(ObjectEventType.WORKVIEWON_EVENTLOG_DELETE);
 
-            DeleteObjectResult deleteObjResult = new DeleteObjectResult(id, wvClass);
+            DeleteObjectResult deleteObjResult = new DeleteObjectResult(id, wvClass, DeleteObjectReturnCode.Success);
 
             // And dependents? (Only one level; their code should handle their next level)
             if (deleteDependents(session, wvClass, id) == DeleteDependentsResult.DeleteDependentsFailed)

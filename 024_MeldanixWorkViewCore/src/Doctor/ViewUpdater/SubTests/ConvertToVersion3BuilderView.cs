@@ -1238,7 +1238,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
         /// </summary>
         private void processViewItemFilterFromNode(IV2ViewItem viewItem, HtmlNode node, StructComp parentComponent, ref List<StructComp> components)
         {
-            Providers.IClassProvider classProvider = this._dataObjectHelper.ProviderAccess.ClassProvider;
+            Meldanix.WorkView.Providers.IClassProvider classProvider = this._dataObjectHelper.ProviderAccess.ClassProvider;
             IV2ViewItemFilter viewItemFilter = viewItem.Filter;
             Guard.VerifyArgumentNotNull(viewItemFilter, "filter", $"Cannot cast ViewItem {viewItem.ItemName}({viewItem.ID}) to ViewItem filter");
 
@@ -1278,7 +1278,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                 permFlags.SetFlag(ComponentPermissionFlags.AllowCreate, false);
                 permFlags.SetFlag(ComponentPermissionFlags.AllowDelete, false);
                 permFlags.SetFlag(ComponentPermissionFlags.AllowInlineSave, false);
-                AccessRight accessRights = this._securityResolver.GetAccessRights(this._session, filter.Class);
+                AccessRight accessRights = this._securityResolver.GetAccessRights(this._session, filter.Class, null);
                 if (filter.Class.IsODBCExternal && accessRights.IsFlagSet(AccessRight.AR_Update))
                 {
                     permFlags.SetFlag(ComponentPermissionFlags.AllowInlineSave, viewItemFilter.IsInlineEdit);
