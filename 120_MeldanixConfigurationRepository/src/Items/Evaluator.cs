@@ -25,7 +25,7 @@ namespace Meldanix.Configuration.Repository.Items
         RepositoryItemType.StatusStep)]
     [RepositoryItemDataObject(typeof(statusevaluator), nameof(statusevaluator.scanprocessxsqnum), RepositoryItemType.ScanProcess)]
     [RepositoryItemScopedTo(RepositoryItemType.ScanProcess)]
-    public class Evaluator : RepositoryItem<statusevaluator>, IScanProcessScope
+    public class Evaluator : RepositoryItem<statusevaluator>, IScanProcessScope, Meldanix.Common.Core.Routing.IProcessEdge
     {
         public bool IsOrphaned()
         {

@@ -54,8 +54,11 @@ namespace Meldanix.Configuration.Repository.Items
     public class StatusStep : RepositoryItem<statusstep>,
         IScanProcessScope,
         IStatusStep,
-        IUserGroupAccess
+        IUserGroupAccess,
+        Meldanix.Common.Core.Routing.IProcessNode
     {
+        long Meldanix.Common.Core.Routing.IProcessNode.ID => ID.DatabaseID;
+
         /// <summary>
         /// The numbers in ActionSettings of the step options the OCR and advanced capture steps
         /// test by these names.
