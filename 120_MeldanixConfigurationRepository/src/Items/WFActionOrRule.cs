@@ -25,6 +25,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Schema = FenteLor;
 
 namespace Meldanix.Configuration.Repository.Items
 {
@@ -54,6 +55,11 @@ namespace Meldanix.Configuration.Repository.Items
 		private EventHandler? _configurationBeforeChangedEventHandler;
 		private EventHandler<TaskConfigurationChangedEventArgs>? _configurationChangedEventHandler;
 		private ITaskConfiguration? _configuration;
+
+		/// <summary>
+		/// Guards the lazy load of the task configuration.
+		/// </summary>
+		private readonly object SyncRoot = new object();
 		private bool? _isUnity = null;
 
 		#endregion
@@ -222,12 +228,52 @@ namespace Meldanix.Configuration.Repository.Items
 
 		#region Instance Methods
 
+		/// <summary>
+		/// Builds the read-only context of a task at the end of the given path: the life cycle,
+		/// queue, approval queue and approval process the path passes through, and the life
+		/// cycle's content types. A null path gives no context.
+		/// </summary>
+		public static async Task<ConfigurationContext?> CreateConfigurationContextAsync(RepositoryPath? path, CancellationToken cancellation)
+		{
+			if (path == null)
+			{
+				return null;
+			}
+
+			var context = new ConfigurationContext(path);
+			foreach (IRepositoryItem item in path)
+			{
+				cancellation.ThrowIfCancellationRequested();
+				switch (item)
+				{
+					case WFLifeCycle lifeCycle:
+						context.LifeCycleID = lifeCycle.ID;
+						context.IsUnity = lifeCycle.IsUnity;
+						context.ContentTypes = new[] { lifeCycle.ContentType };
+						var creators = await lifeCycle.GetContentTypeCreatorItemsAsync(cancellation).ConfigureAwait(false);
+						context.ContentTypeItems = creators.Select(creator => creator.ID).ToList();
+						break;
+					case WFApprovalQueue approvalQueue:
+						context.ApprovalQueueID = approvalQueue.ID;
+						break;
+					case WFQueue queue:
+						context.QueueID = queue.ID;
+						break;
+					case WFApprovalProcess approvalProcess:
+						context.ApprovalProcessID = approvalProcess.ID;
+						break;
+				}
+			}
+			context.IsReadOnly = true;
+			return context;
+		}
+
 		[SuppressMessage("Microsoft.Naming", "CA1716:IdentifiersShouldNotMatchKeywords", MessageId = "Interfaces.IActionOrRule", Justification = "Repetition is intentional.")]
 		private async Task<bool> GetIsUsedInMultipleLocationsAsync(CancellationToken cancellation)
 		{
 			// More than one parent means the same task is reached from several places. Skip(1)
 			// plus HasItems tests for a count of at least 2 without counting the whole sequence.
-			return (await GetParentsAsync<RepositoryItem>().ConfigureAwait(false)).Skip(1).HasItems();
+			return (await GetParentsAsync<RepositoryItem>(cancellation).ConfigureAwait(false)).Skip(1).HasItems();
 		}
 
 		/// <summary>

@@ -866,7 +866,7 @@ namespace Meldanix.Configuration.Repository.Items
             DisplayObjectProp result = null;
             // Matches on both context type and context item; returns null when no row matches.
             var obj = GetDataObjects<rmdisplayobjprops>()
-                .FirstOrDefault(o => o.contexttype == contextType && o.contextdataaddress == contextItemId);
+                .FirstOrDefault(o => o.contexttype == (long)contextType && o.contextid == contextItemId.DatabaseID);
             if (obj != null)
             {
                 result = new DisplayObjectProp(obj);
@@ -875,45 +875,33 @@ namespace Meldanix.Configuration.Repository.Items
             return result;
         }
 
-        public async void SetDisplayObjectPropForContext(
+        public void SetDisplayObjectPropForContext(
             ContextType contextType,
             ItemID contextItemID,
             ItemID screenItemID,
             CancellationToken cancellationToken,
             RepositoryItem relatedRepositoryItem = null)
         {
-            // get the screen name & title
-            var targetScreen = await Repository.TryGetRepositoryItemAsync<WVScreen>(
-                screenItemID,
-                cancellationToken);
-
-            String targetScreenDefTitle = targetScreen?.ScreenTitle;
-
+            // The row holds the context, the class and the screen by their IDs, as the server's
+            // class handler reads them (rmdisplayobjprops has no name, title or data address).
             // SingleOrDefault throws if more than one row exists for the same context.
             var obj = GetDataObjects<rmdisplayobjprops>()
-                .SingleOrDefault(o => o.contexttype == contextType
-                                      && o.contextdataaddress == contextItemID);
+                .SingleOrDefault(o => o.contexttype == (long)contextType
+                                      && o.contextid == contextItemID.DatabaseID);
             if (obj == null)
             {
                 obj = new rmdisplayobjprops
                 {
-                    contexttype = contextType,
-                    contextdataaddress = contextItemID,
-                    displaydataaddress = screenItemID,
-                    defname = targetScreen?.Name,
-                    dataaddress = relatedRepositoryItem?.ID ?? new ItemID(),
-                    deftitle = targetScreenDefTitle
+                    contexttype = (long)contextType,
+                    contextid = contextItemID.DatabaseID,
+                    classid = DatabaseID,
+                    screenid = screenItemID.DatabaseID
                 };
                 AddDataObject(obj);
             }
             else
             {
-                obj.displaydataaddress = screenItemID;
-                obj.deftitle = targetScreenDefTitle;
-                if (relatedRepositoryItem != null)
-                {
-                    obj.dataaddress = relatedRepositoryItem.ID;
-                }
+                obj.screenid = screenItemID.DatabaseID;
             }
 
             // add it here so we can tell it's handled, it would be better if we checked for the existence of this
