@@ -19,6 +19,7 @@ using Meldanix.Configuration.Repository.Items.WorkView;
 using Meldanix.Data;
 using Meldanix.Logging;
 using FenteLor;
+using Schema = FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView;
 
@@ -374,6 +375,15 @@ namespace Meldanix.Configuration.Repository.Items
             {
                 Schema.rmmobileappprop iconProperty = getMobileAppImage();
             }
+        }
+
+        /// <summary>
+        /// The stored row of the app's Image property, or null when the app has none.
+        /// </summary>
+        private Schema.rmmobileappprop getMobileAppImage()
+        {
+            return GetDataObjects<Schema.rmmobileappprop>()
+                .FirstOrDefault(o => o.mobileappproperty == (long)MobileAppProperty.Image);
         }
 
         private async Task<WVMobileApp> copyAsync(WVApplication toApplication, String name, Guid appGuid, CopyOptions options)
@@ -895,7 +905,7 @@ namespace Meldanix.Configuration.Repository.Items
             // The delete command is queued and the app detached before its pages are deleted and
             // the item removed.
             await wvmobileapp.AddDeleteItemRepositoryCommandAsync(parentApplication).ConfigureAwait(false);
-            await parentApplication.DetachMobileAppAsync(wvmobileapp).ConfigureAwait(false);
+            await parentApplication.DetachMobileAppAsync(wvmobileapp, CancellationToken.None).ConfigureAwait(false);
 
             foreach (var appPage in appPages)
             {
@@ -1083,7 +1093,7 @@ namespace Meldanix.Configuration.Repository.Items
             if (changed)
             {
                 child.Data = data.ToElement();
-                await Repository.AddCommandAsync(new SetPagePositionOnLayoutCommand(Repository, this, page, data.XPos, data.YPos, data.Width, data.Height)).ConfigureAwait(false);
+                await Repository.AddCommandAsync(new SetPagePositionOnLayoutCommand(Repository, this, page, data.XPos, data.YPos, data.Width, data.Height), CancellationToken.None).ConfigureAwait(false);
             }
         }
 

@@ -230,7 +230,7 @@ namespace Meldanix.Configuration.Repository.Items
                 }
                 // Every component in the repository is loaded and asked for its dependencies, so
                 // the cost grows with the total component count, not with the size of this page.
-                var dependencies = await component.GetDependenciesAsync().ConfigureAwait( false );
+                var dependencies = await component.GetDependenciesAsync(CancellationToken.None).ConfigureAwait( false );
                 if( dependencies.Contains( this.ID ) )
                 {
                     itemsPreventingDelete.Add( component );

@@ -300,7 +300,8 @@ namespace Meldanix.Configuration.Repository.Items
                 // null when no application parent exists.
                 return Task.Run(() => Repository.RelationshipManager.GetParentsAsync<WVApplication>(
                     this,
-                    RepositoryItemType.Application).Result.FirstOrDefault()).Result;
+                    RepositoryItemType.Application,
+                    CancellationToken.None).Result.FirstOrDefault()).Result;
             }
         }
 

@@ -324,11 +324,11 @@ namespace Meldanix.Configuration.Repository.Items
             switch (OperationProperty)
             {
                 case OperationProperty.Action:
-                    sourceItem = await WVAction.FromIDAsync(repository, GetActionValueID()).ConfigureAwait(false);
+                    sourceItem = await WVAction.FromIDAsync(repository, GetActionValueID(), CancellationToken.None).ConfigureAwait(false);
                     break;
 
                 case OperationProperty.Class:
-                    sourceItem = await WVClass.FromIDAsync(repository, GetClassValueID()).ConfigureAwait(false);
+                    sourceItem = await WVClass.FromIDAsync(repository, GetClassValueID(), CancellationToken.None).ConfigureAwait(false);
                     break;
 
                 case OperationProperty.MobileComponent:
@@ -557,7 +557,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// </summary>
         public async Task CreateResequenceCommandIfRequired(WVOperation childOperation, int toIndex)
         {
-            var from = await Repository.RelationshipManager.IndexOfAsync(this, childOperation, RelationshipKeys.WorkView.Operation.ChildOperation).ConfigureAwait(false);
+            var from = await Repository.RelationshipManager.IndexOfAsync(this, childOperation, RelationshipKeys.WorkView.Operation.ChildOperation, CancellationToken.None).ConfigureAwait(false);
             if (from != toIndex)
             {
                 var command = new UpdateChildOperationSequenceCommand(this, childOperation, toIndex);

@@ -856,7 +856,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl
 			return response;
 		}
 
-		internal Task<Response> ExecuteBeginEndRequestAsync(Request request, CancellationToken cancellation, IProgress<Element> progress)
+		internal Task<Response> ExecuteBeginEndRequestAsync(Request request, CancellationToken cancellation, IProgress<Element> progress = null)
 		{
 			if (String.IsNullOrWhiteSpace(request.ServiceProvider))
 				request.ServiceProvider = SERVICE_PROVIDER;
