@@ -133,6 +133,11 @@ namespace Meldanix.Configuration.Repository
         /// Another item of the same type (and scope) already has the requested name
         /// </summary>
         NameUniqueConstraint = 1 << 5,
+
+        /// <summary>
+        /// A mobile app's draft is saved or made active while the expected draft is no longer a draft
+        /// </summary>
+        CannotSaveDraft = 1 << 6,
     }
 
     public enum CoverageType
@@ -401,6 +406,9 @@ namespace Meldanix.Configuration.Repository
         DomainInteractive,
         ADFS,
         MeldanixIdp,
+        SingleSignOn,
+        SingleSignOnFromCredentials,
+        ExternalAccessToken,
     }
 
     /// <summary>

@@ -199,7 +199,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 					bool inUse = context.GetDataAccess<WFRepositoryDataAccess>().InWFQueueEventNameInUse(LCNum, dataObject.wfeventname, excludeNum);
 					if (inUse)
 					{
-						return new CommandValidationError(new ItemID(RepositoryItemType.WorkflowEventBlock, dataObject.wfeventnum), CommandValidationErrorType.NameNotUnique);
+						return new CommandValidationError(new ItemID(RepositoryItemType.WorkflowEventBlock, dataObject.wfeventnum), CommandValidationErrorType.NameUniqueConstraint);
 					}
 				}
 			}

@@ -167,7 +167,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValida
                 {
                     // The error names the protected application, not the item the caller was
                     // changing.
-                    return new CommandValidationError(new Meldanix.Common.Core.Configuration.ItemID(Meldanix.Common.Core.Repository.RepositoryItemType.Application, long.Parse(applicationId.ToString())), CommandValidationErrorType.ApplicationInUse);
+                    return new CommandValidationError(new Meldanix.Common.Core.Configuration.ItemID(Meldanix.Common.Core.Repository.RepositoryItemType.Application, long.Parse(applicationId.ToString())), CommandValidationErrorType.WorkViewApplicationLocked);
                 }
             }
             return null;
