@@ -763,7 +763,7 @@ namespace Meldanix.Configuration.Repository.Items
 			{
 				// Tokens in the default value refer to other items, and each one becomes a
 				// dependency.
-				IEnumerable<ItemID> dependencies = await this.Repository.GetSequenceIdsFromTokensInStringAsync(DefaultValue, cancellation);
+				IEnumerable<ItemID> dependencies = await RepositoryUtils.GetSequenceIdsFromTokensInStringAsync(this.Repository, DefaultValue, cancellation);
 
 				foreach (ItemID dependency in dependencies)
 				{

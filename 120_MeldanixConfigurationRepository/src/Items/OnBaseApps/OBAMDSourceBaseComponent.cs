@@ -205,7 +205,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
       {
         // Route is compared with ==, which is ordinal and case-sensitive. ignoreItem is matched by
         // reference, so the item being edited does not collide with itself.
-        if ((source.Route == route) && (source != ignoreItem))
+        if (((source as IOBARoutable)?.Route == route) && (source != ignoreItem))
           return true;
       }
       return false;
