@@ -23,7 +23,19 @@ namespace Meldanix.Configuration.Repository
         /// </summary>
         /// <param name="other">MultiValueType to check equality for</param>
         /// <returns>true if other has values assigned the same values for properties as this</returns>
-        public abstract bool Equals(MultiValueType other);
+        public virtual bool Equals(MultiValueType other)
+        {
+            if (ReferenceEquals(this, other))
+            {
+                return true;
+            }
+            if (other == null || other.GetType() != GetType())
+            {
+                return false;
+            }
+            // An unset property reads as null on both sides.
+            return propertyNames().All(name => object.Equals(this[name], other[name]));
+        }
 
         /// <summary>
         /// Derived types must provide their own ToString. MultiValueCollection uses Equals to find
