@@ -512,7 +512,7 @@ namespace Meldanix.Configuration.Repository.Items
             // The format enum is also written into the flags as a bit, on top of formattype.
             dobj.flags = FlagUtility.SetFlag(dobj.flags, msgFormat, true);
 
-            itemData.AddDataObject<eisserializationrule>(dobj);
+            itemData.AddDataObject(dobj);
 
             itemData.SetProperty("CanConfigure", true);
 

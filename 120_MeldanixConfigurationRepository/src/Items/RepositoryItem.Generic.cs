@@ -49,7 +49,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <param name="itemData">The <see cref="RepositoryItemData" /> for this item.</param>
         /// <param name="idColumnName">The column name of the property to use as the ID of this item.</param>
         /// <param name="nameColumnName">The column name of the property to use as the Name of this item.</param>
-        protected RepositoryItem(Repository repositoryBase, RepositoryItemType repositoryItemType, RepositoryItemData itemData, string idColumnName, string nameColumnName)
+        protected RepositoryItem(Repository repositoryBase, RepositoryItemType repositoryItemType, RepositoryItemData itemData, string idColumnName, string nameColumnName = null)
             : base(repositoryBase, repositoryItemType, itemData, idColumnName, nameColumnName)
         {
             _repository = repositoryBase;
