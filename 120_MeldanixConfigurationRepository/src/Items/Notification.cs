@@ -707,7 +707,7 @@ namespace Meldanix.Configuration.Repository.Items
 			{
 				OnBeforeModified();
 				// An empty name is passed because a content change does not rename the item.
-				return OnModifiedAsync(nameUsed: string.Empty);
+				return OnModifiedAsync(propertyName: string.Empty);
 			}
 			return Task.CompletedTask;
 		}

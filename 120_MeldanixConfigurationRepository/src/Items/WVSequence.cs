@@ -103,7 +103,7 @@ namespace Meldanix.Configuration.Repository.Items
                 // because the closing bracket differs.
                 if (StringUtils.IsNotNullOrEmpty(attr.DefaultValue) && attr.DefaultValue.Contains(seqToken))
                 {
-                    var attrApps = await (await attr.GetClassAsync()).GetApplicationsAsync();
+                    var attrApps = await (await attr.GetClassAsync(CancellationToken.None)).GetApplicationsAsync(CancellationToken.None);
                     foreach (var app in attrApps)
                     {
                         // Linear duplicate check keeps the result unique; cost grows with the

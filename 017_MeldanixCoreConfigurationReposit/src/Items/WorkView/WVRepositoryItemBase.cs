@@ -234,8 +234,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         /// <param name="commandData">the repository item data containing the IDs for the users group that will be updated</param>
         /// <param name="objectType">the workview object type (0-50)</param>
         /// <param name="propertyItemType">the type of the object we are making changes to (ie a table id, a queue id, etc.)</param>
-        /// <param name="propertyName">the name of the id property in the command data</param>
-        protected void AddUserGroupToItem(SaveContext context, RepositoryCommandData commandData, long objectType, RepositoryItemType propertyItemType, string propertyName)
+        /// <param name="propertyName">the name of the id property in the command data (ID when not given)</param>
+        protected void AddUserGroupToItem(SaveContext context, RepositoryCommandData commandData, long objectType, RepositoryItemType propertyItemType, string propertyName = "ID")
         {
             // A missing Rights property defaults to 0.
             long rights = commandData.GetProperty("Rights", (long)0);
@@ -329,9 +329,9 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         /// <param name="commandData">the repository item data containing the IDs for the users group that will be updated</param>
         /// <param name="objectType">the workview object type (0-50)</param>
         /// <param name="propertyItemType">the type of the object we are making changes to (ie a table id, a queue id, etc.)</param>
-        /// <param name="propertyName">the name of the id property in the command data</param>
+        /// <param name="propertyName">the name of the id property in the command data (ID when not given)</param>
         protected void RemoveUserGroupFromItem(SaveContext context, RepositoryCommandData commandData, long objectType,
-            RepositoryItemType propertyItemType, string propertyName)
+            RepositoryItemType propertyItemType, string propertyName = "ID")
         {
             // Rights is read here but never used; removal matches only on user group.
             long rights = commandData.GetProperty("Rights", (long)0);

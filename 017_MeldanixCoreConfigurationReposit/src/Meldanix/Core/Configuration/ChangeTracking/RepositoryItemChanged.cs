@@ -159,6 +159,14 @@ namespace Meldanix.Core.Configuration.ChangeTracking
 			return new RepositoryItemChanged(repositoryType, itemName, itemId, changeType);
 		}
 
+		/// <summary>
+		/// The change of an item whose id and name the caller already has; no row is read.
+		/// </summary>
+		public static RepositoryItemChanged FromCommand(RepositoryItemType repositoryType, ChangeType changeType, long itemId, string itemName)
+		{
+			return new RepositoryItemChanged(repositoryType, itemName, itemId, changeType);
+		}
+
 		public static RepositoryItemChanged FromCommand<T>(RepositoryItemType repositoryType, ChangeType changeType, long itemId, string itemName, MigrationItemType overrideType)
 			where T : DataObject, new()
 		{
