@@ -25,6 +25,7 @@ using Meldanix.Workflow.Core.Tasks;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
+using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 {
