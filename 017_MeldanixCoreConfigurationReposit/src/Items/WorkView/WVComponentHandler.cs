@@ -21,6 +21,7 @@ using Meldanix.Configuration.Repository.Commands.WorkView;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Common.Core.Configuration.Repository;
+using UpdateChildSequenceCommandBase = Meldanix.Configuration.Repository.Commands.UpdateChildSequenceCommandBase;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {
@@ -1180,7 +1181,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 					rmcomponentid = mappedCompId
 				};
 				dataAccess.UpdateWVConfigurationObject(dbComp,
-					rmcomponent.Columns.SEQNUM);
+					new[] { rmcomponent.ColumnNames.SEQNUM });
 			}
 		}
 		private RepositoryItemType resolvePropertyValueItemType(

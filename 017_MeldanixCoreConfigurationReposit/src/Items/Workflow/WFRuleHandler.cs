@@ -212,7 +212,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 				}
 				// The change is recorded before the delete, while the name and scope read above
 				// are still current.
-				RecordChange(RepositoryItemChanged.FromCommand<ruletable>(RepositoryItemType.Rule, Meldanix.Common.Core.ChangeTracking.ChangeType.Deleted, id, itemName, itemType));
+				RecordChange(RepositoryItemChanged.FromCommand<ruletable>(RepositoryItemType.Rule, Meldanix.Common.Core.ChangeControl.ChangeType.Deleted, id, itemName, itemType));
 				ApiFactory.CreateApi(context.Session).Configuration.DeleteRule(context.TransactionScope.Transaction, id);
 				break;
 			}
