@@ -384,7 +384,7 @@ namespace Meldanix.Configuration.Repository.Items
             if (source == SerializationTypeSource.ContentComposer)
                 dobj.flags = Meldanix.Workflow.Shared.FlagUtility.SetFlag(dobj.flags, EISGWOperationFlags.ContentComposerSerialization, true);
 
-            itemData.AddDataObject<eisgwoperation>(dobj);
+            itemData.AddDataObject(dobj);
 
 
 

@@ -60,7 +60,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             // The group inherits its parent's root component ID, so the parent must be non-null; a
             // null parent throws before anything is created.
-            var term = await CreateBaseComponentAsync<OBAActionGroup>(repository: repository, parent: parent, rootComponentGuid: parent.RootComponentID, id: Guid.NewGuid(), "acb72e3e-7c2c-4737-a3e2-497b4b1b496d", systemName: systemName, cancellation: cancellation);
+            var term = await CreateBaseComponentAsync<OBAActionGroup>(repository, parent, parent.RootComponentID, Guid.NewGuid(), "acb72e3e-7c2c-4737-a3e2-497b4b1b496d", systemName, cancellation);
             return term;
         }
 

@@ -308,7 +308,7 @@ namespace Meldanix.Configuration.Repository.Items
             // An application is a root component, so it has no parent and no root GUID. The four
             // property setters run only after the base component exists, because each one writes a
             // component property of that item.
-            var app = await CreateBaseComponentAsync<OBAApplication>(repository, parent: null, rootComponentGuid: null, id: Guid.NewGuid(), "922990fd-9c5f-4aa0-a811-682c70e1eb14", systemName, cancellation).ConfigureAwait(false);
+            var app = await CreateBaseComponentAsync<OBAApplication>(repository, null, null, Guid.NewGuid(), "922990fd-9c5f-4aa0-a811-682c70e1eb14", systemName, cancellation).ConfigureAwait(false);
             app.DisplayName = displayName;
             app.Route = route;
             app.ThemePrimaryColor = themePrimaryColor;

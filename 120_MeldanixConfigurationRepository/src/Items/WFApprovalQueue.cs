@@ -47,8 +47,8 @@ namespace Meldanix.Configuration.Repository.Items
             RepositoryItemData itemData = BuildItemDataForNewQueue(repository: repository,
                 lifeCycle: lifeCycle,
                 name: name,
-                checkedOut: true,
-                checkedIn: false,
+                approvalQueue: true,
+                ruleQueue: false,
                 xLocation: xLocation,
                 yLocation: yLocation);
 

@@ -56,9 +56,9 @@ namespace Meldanix.Configuration.Repository.Items
 				// The value is stored as an int. BindingEventArgs.DefaultPeriod is passed along
 				// with it so that bindings to this property get a change notification.
 				SetDataObjectProperty(
-					existingValue: dataObject.defaultperiod,
+					currentValue: dataObject.defaultperiod,
 					newValue: (int)value,
-					setDataObject: v => dataObject.defaultperiod = v,
+					fnSetValue: v => dataObject.defaultperiod = v,
 					eventArgs: BindingEventArgs.DefaultPeriod);
 			}
 		}

@@ -5,6 +5,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
+using Schema = FenteLor;
 
 namespace Meldanix.Configuration.Repository.Commands.Workflow
 {

@@ -91,7 +91,7 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
         };
         // The as-cast yields null if T is not PoolShape or a base of it, so Shape would be null
         // for any other T.
-        _shape = new PoolShape(_lifeCycle, dataObj) as T;
+        _shape = new PoolShape(_lifeCycle, dataObj, null) as T;
       }
       else
         throw new Exception("Unknown shape type");

@@ -213,8 +213,8 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
                     this,
                     new WVComponentChildrenEventArgs
                     (
-                        parent: this,
-                        children: child
+                        component: this,
+                        childComponent: child
                     )
                 ).ConfigureAwait( false );
             }
