@@ -72,7 +72,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 			Dictionary<long, List<rmunityscript>> unityScriptDictionary = dataAccess.LoadRelatedDataObjects<rmunityscript>(rmunityscript.Columns.OBJECTKEY, consolidatedQuery2);
 	
 			//get all applications
-			List<rmapplication> apps = dataAccess.LoadAll2<rmapplication>(this.BuildInitialSerializeWhereClause<rmapplication>(context), dataAccess.DataSourceName);
+			List<rmapplication> apps = dataAccess.LoadAll2<rmapplication>(this.BuildInitialSerializeWhereClause<rmapplication>(context), dataAccess.DataSourceName).ToList();
 			// An application with no scripts has no entry in the dictionary. It is exported with
 			// its row only.
 			foreach (rmapplication app in apps)
@@ -285,7 +285,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 		/// </summary>
 		private void deleteMobileApplications(WVRepositoryDataAccess dataAccess, long applicationId)
 		{
-			List<rmmobileapp> rmMobileApps = dataAccess.GetWVConfigurationObjectByIDList<rmmobileapp>(rmmobileapp.Columns.RMAPPLICATIONID, applicationId);
+			List<rmmobileapp> rmMobileApps = dataAccess.GetWVConfigurationObjectByIDList<rmmobileapp>(rmmobileapp.Columns.RMAPPLICATIONID, applicationId).ToList();
 			foreach(rmmobileapp rmMobileApp in rmMobileApps)
 			{
 				WVMobileAppHandler.DeleteMobileApplication(dataAccess, rmMobileApp);

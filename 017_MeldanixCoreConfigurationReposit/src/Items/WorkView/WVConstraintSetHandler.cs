@@ -68,7 +68,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                       out attributeList))
                     {
                         // The constraints are added in the order the query returned them.
-                        itemData.AddDataObjects<Meldanix.Data.DataObject>(attributeList);
+                        itemData.AddDataObjects(attributeList);
                     }
                     retData.AddItem(itemData);
                 }

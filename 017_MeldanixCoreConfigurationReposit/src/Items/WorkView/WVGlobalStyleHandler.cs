@@ -60,7 +60,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                     }
                 case RepositoryCommandType.DeleteItem:
                     {
-                        rmglobalstyles.Columns column = rmglobalstyles.Columns.GLOBALSTYLEID;
+                        var column = rmglobalstyles.Columns.GLOBALSTYLEID;
                         // The id for deletion comes from the ID property, not the data object, and
                         // goes through the same id mapping. A missing ID gives 0.
                         long val = context.AllocateIDIfRequired(RepositoryItemType.WVGlobalStyle, 0, commandData.GetProperty("ID", 0L));

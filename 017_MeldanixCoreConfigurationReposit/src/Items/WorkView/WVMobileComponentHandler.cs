@@ -14,6 +14,7 @@ using Meldanix.WorkView;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using WVMobileComponent = Meldanix.Configuration.Repository.Items.WVMobileComponent;
 using System.Threading;
 using Meldanix.Common.Core.Configuration.Repository;
 
