@@ -396,7 +396,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             }
         }
 
-        public static bool BackedByDBTable(DataObjectContainer.WVClassType classType)
+        public static bool BackedByDBTable(this DataObjectContainer.WVClassType classType)
         {
             return ((classType == DataObjectContainer.WVClassType.AssociationClass) || (classType == DataObjectContainer.WVClassType.ExtensionClass) || (classType == DataObjectContainer.WVClassType.BaseExtensionClass) || (classType == DataObjectContainer.WVClassType.StandardClass));
         }
