@@ -16,6 +16,7 @@ using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Applications.CaptureProcess.DataAccess;
 using Meldanix.Core.Scheduler.Data;
+using SchedulerDataAccess = Meldanix.Core.Applications.CaptureProcess.DataAccess.SchedulerDataAccess;
 
 namespace Meldanix.Core.Configuration.Repository.Items
 {
