@@ -16,6 +16,7 @@ using Meldanix.Data;
 using FenteLor;
 using Meldanix.WorkView;
 using AttributeType = Meldanix.WorkView.AttributeType;
+using ObjectType = Meldanix.WorkView.ObjectType;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
 using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
