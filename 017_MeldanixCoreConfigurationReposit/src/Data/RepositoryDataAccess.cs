@@ -213,7 +213,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
         /// <summary>
         /// A null where clause loads every row of T.
         /// </summary>
-        public DataObjectList<T> LoadAll2<T>(WhereClause where)
+        public DataObjectList<T> LoadAll2<T>(WhereClause where = null)
             where T : DataObject, new()
         {
             DataOperation dataOperation = NewDataOperation();
