@@ -264,7 +264,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
         settings.Name,
         componentGuid,
         settings.StyleName2Values,
-        creationFilter: null,
+        initialProperties2Values: null,
         cancellation).ConfigureAwait(continueOnCapturedContext: false);
 
       // A null CSSClass from default settings is passed through unchanged to the setter's change

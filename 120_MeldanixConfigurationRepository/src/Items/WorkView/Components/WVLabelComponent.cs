@@ -254,7 +254,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
         settings.Name,
         componentGuid,
         settings.StyleName2Values,
-        creationFilter: null,
+        initialProperties2Values: null,
         cancellation).ConfigureAwait(continueOnCapturedContext: false);
       // Label text is applied before the class; both go through the change-checking setters, so a
       // null text or class is simply passed on.

@@ -319,7 +319,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
                 parentComponent: null,
                 primaryComponentID: null,
                 componentType: ScreenCreationSettings.TopLevelComponent,
-                displayString: settings.Name,
+                name: settings.Name,
                 componentGuid: componentGuid,
                 cancellation: cancellation);
 

@@ -173,7 +173,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
             WVTemplateComponent newComponent = await CreateBaseComponentAsync<WVTemplateComponent>(
                                                    repository, null, null, TopLevelComponentType,
                                                    settings.Name, componentGuid,
-                                                   cancellationToken: cancellation).ConfigureAwait(false);
+                                                   cancellation: cancellation).ConfigureAwait(false);
             // DataSourceType must be set before DataSourceID. The DataSourceID getter converts the
             // stored number using DataSourceType, and the setter reads that getter to get the old
             // value for comparison.
