@@ -274,7 +274,7 @@ namespace Meldanix.Core.Configuration.Repository
 			{
 				cancellation.ThrowIfCancellationRequested();
 				command.Handler.ValidateLicensesAndPrivileges(context.Session,
-					command.CommandType, command.CommandData, isSave: true);
+					command.CommandType, command.CommandData, throwException: true);
 			}
 
 			// The lock check runs first. If any locked item is not held by this user, the content

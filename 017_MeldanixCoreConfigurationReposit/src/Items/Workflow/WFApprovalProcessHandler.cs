@@ -149,7 +149,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
                 orderClause.Add(approvalnotification1.Columns.SEQNUM);
                 var approvalProcessId2Notifs = dataAccess.LoadRelatedDataObjects<approvalnotification1>(
                     approvalnotification1.Columns.APPROVALPROCNUM,
-                    orderClause: orderClause);
+                    order: orderClause);
                 foreach (var relatedFieldToDataObj in approvalProcessId2Notifs)
                 {
                     var dObjs = relatedFieldToDataObj.Value;

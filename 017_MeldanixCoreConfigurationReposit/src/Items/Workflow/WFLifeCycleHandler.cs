@@ -213,7 +213,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
                     dataAccess,
                     FenteLor.lcxstate.Columns.LCNUM,
                     FenteLor.lcxstate.Columns.STATENUM,
-                    orderClause: lcxStateOrderClause);
+                    order: lcxStateOrderClause);
             }
 
             if (relationshipKey == RelationshipKeys.Workflow.LifeCycle.UserGroup_ConfigRights ||
@@ -229,8 +229,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
                     return this.CreateRelationshipList(
                         relationshipKey,
                         userGroupLifeCycleLinks,
-                        rlshipID: o => o.usergroupnum,
-                        filterPredicate: o => o.configrights.IsFlagSet(UserGLCConfigRightsFlags.Configure));
+                        fnGetRelatedId: o => o.usergroupnum,
+                        fnFilter: o => o.configrights.IsFlagSet(UserGLCConfigRightsFlags.Configure));
                 }
 
                 // Rows with configrights equal to None count as user group access. A row with both
@@ -240,8 +240,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
                     return this.CreateRelationshipList(
                         relationshipKey,
                         userGroupLifeCycleLinks,
-                        rlshipID: o => o.usergroupnum,
-                        filterPredicate: o => o.configrights == (long)UserGLCConfigRightsFlags.None || o.configrights.IsFlagSet(UserGLCConfigRightsFlags.UserGroupAccess));
+                        fnGetRelatedId: o => o.usergroupnum,
+                        fnFilter: o => o.configrights == (long)UserGLCConfigRightsFlags.None || o.configrights.IsFlagSet(UserGLCConfigRightsFlags.UserGroupAccess));
                 }
             }
 
