@@ -103,7 +103,7 @@ namespace Meldanix.Configuration.Repository.Items
             {
                 // The context caches copies by source component, so a component reached twice
                 // during one copy run is only copied once.
-                return await context.GetOrAdd( pageComponent, () => pageComponent.CopyInternalAsync( toApplication.Repository, pg, null, options, context ) ).ConfigureAwait( false );
+                return (WVMobileComponent)await context.GetOrAdd( pageComponent, () => pageComponent.CopyInternalAsync( toApplication.Repository, pg, null, options, context ) ).ConfigureAwait( false );
             } ).ConfigureAwait( false );
 
             var newPage = mobilePageAndComponent.Item1;

@@ -181,7 +181,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// </summary>
         public static bool IsTransitionOperationType(OperationType type)
         {
-            if (type == WorkView.OperationType.Script)
+            if (type == Meldanix.WorkView.OperationType.Script)
             {
                 return true;
             }
