@@ -103,7 +103,7 @@ namespace Meldanix.Configuration.Repository.Items
             {
                 // The context caches copies by source component, so a component reached twice
                 // during one copy run is only copied once.
-                return await context.GetOrAdd( pageComponent, () => pageComponent.CopyInternalAsync( toApplication.Repository, pg, null, options, context ) ).ConfigureAwait( false );
+                return (WVMobileComponent)await context.GetOrAdd( pageComponent, () => pageComponent.CopyInternalAsync( toApplication.Repository, pg, null, options, context ) ).ConfigureAwait( false );
             } ).ConfigureAwait( false );
 
             var newPage = mobilePageAndComponent.Item1;
@@ -230,7 +230,7 @@ namespace Meldanix.Configuration.Repository.Items
                 }
                 // Every component in the repository is loaded and asked for its dependencies, so
                 // the cost grows with the total component count, not with the size of this page.
-                var dependencies = await component.GetDependenciesAsync().ConfigureAwait( false );
+                var dependencies = await component.GetDependenciesAsync(CancellationToken.None).ConfigureAwait( false );
                 if( dependencies.Contains( this.ID ) )
                 {
                     itemsPreventingDelete.Add( component );

@@ -25,6 +25,7 @@ using Meldanix.Workflow.Core.Tasks;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
+using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 {
@@ -211,7 +212,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 				}
 				// The change is recorded before the delete, while the name and scope read above
 				// are still current.
-				RecordChange(RepositoryItemChanged.FromCommand<ruletable>(RepositoryItemType.Rule, Meldanix.Common.Core.ChangeTracking.ChangeType.Deleted, id, itemName, itemType));
+				RecordChange(RepositoryItemChanged.FromCommand<ruletable>(RepositoryItemType.Rule, Meldanix.Common.Core.ChangeControl.ChangeType.Deleted, id, itemName, itemType));
 				ApiFactory.CreateApi(context.Session).Configuration.DeleteRule(context.TransactionScope.Transaction, id);
 				break;
 			}
