@@ -85,7 +85,7 @@ namespace Meldanix.Core.Briefcase
                     CreatedByUserRealName = createdByUser != null ? createdByUser.RealName : String.Empty,
                     CreatedByUserEmailAddress = createdByUser != null ? createdByUser.EmailAddress : String.Empty,
                 };
-                dataObject.DisplayType = Utility.GetDisplayTypeString(document.DefaultRenditionOfLatestRevision.FileType.DisplayType, document.DefaultRenditionOfLatestRevision.DisplayExtension, document.DefaultRenditionOfLatestRevision.FileType);
+                dataObject.DisplayType = Meldanix.Core.Briefcase.Sync.Utility.GetDisplayTypeString(document.DefaultRenditionOfLatestRevision.FileType.DisplayType, document.DefaultRenditionOfLatestRevision.DisplayExtension, document.DefaultRenditionOfLatestRevision.FileType);
                 return dataObject;
             }
         }

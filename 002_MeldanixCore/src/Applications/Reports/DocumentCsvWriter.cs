@@ -642,7 +642,7 @@ namespace Meldanix.Core.Applications.Reports
             // record; other records take the first whose type ID matches.
             if (kwRecordType.Type == KeywordStorageType.MultipleInstance)
             {
-                doc.TryGetKeywordRecord(kwRecordType, kwRecordTypeInstanceId, ref kwRecord);
+                doc.TryGetKeywordRecord(kwRecordType, kwRecordTypeInstanceId, out kwRecord);
             }
             else
             {
@@ -662,7 +662,7 @@ namespace Meldanix.Core.Applications.Reports
             {
                 // The value is taken from the document's first keyword of this type, not from the
                 // record found above.
-                if (doc.TryGetFirstKeyword(kwType, ref kw))
+                if (doc.TryGetFirstKeyword(kwType, out kw))
                 {
                     if (kwType.Masked)
                     {

@@ -15,22 +15,22 @@ namespace Meldanix.Core.Canvas.Tiles
     {
       // Admin access needs the license plus at least one of the four document control privileges.
       return Core.License.LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicenseAccessible(session, ServerProductCode.KnowledgeTransfer)
-      && (PermissionHelper.HasPermission(session, DKTPrivilegeType.DocumentControlReadingGroups) 
-      || PermissionHelper.HasPermission(session, DKTPrivilegeType.DocumentControlPolicies) 
-      || PermissionHelper.HasPermission(session, DKTPrivilegeType.DocumentControlStandards) 
-      || PermissionHelper.HasPermission(session, DKTPrivilegeType.DocumentControlApprovalQueue));
+      && (Collaboration.KnowledgeTransfer.PermissionHelper.HasPermission(session, DKTPrivilegeType.DocumentControlReadingGroups) 
+      || Collaboration.KnowledgeTransfer.PermissionHelper.HasPermission(session, DKTPrivilegeType.DocumentControlPolicies) 
+      || Collaboration.KnowledgeTransfer.PermissionHelper.HasPermission(session, DKTPrivilegeType.DocumentControlStandards) 
+      || Collaboration.KnowledgeTransfer.PermissionHelper.HasPermission(session, DKTPrivilegeType.DocumentControlApprovalQueue));
     }
 
     public static bool HasReadingGroupAccess(Session session)
     {
       return Core.License.LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicenseAccessible(session, ServerProductCode.KnowledgeTransfer)
-      && PermissionHelper.HasPermission(session, DKTPrivilegeType.ViewDocumentsInReadingGroups);
+      && Collaboration.KnowledgeTransfer.PermissionHelper.HasPermission(session, DKTPrivilegeType.ViewDocumentsInReadingGroups);
     }
 
     public static bool HasApprovalViewerAccess(Session session)
     {
       return Core.License.LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicenseAccessible(session, ServerProductCode.KnowledgeTransfer)
-      && PermissionHelper.HasPermission(session, DKTPrivilegeType.ViewDocumentsInReadingQueue);
+      && Collaboration.KnowledgeTransfer.PermissionHelper.HasPermission(session, DKTPrivilegeType.ViewDocumentsInReadingQueue);
     }
 
   }

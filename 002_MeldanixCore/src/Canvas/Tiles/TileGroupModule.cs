@@ -230,8 +230,7 @@ namespace Meldanix.Core.Canvas.Tiles
                 // colour.
                 adminTile.Color = tile.DefaultColor;
                 adminTile.TileGroupId = id;
-                var newAdminTile = tileDataAccess.AddTileToTileGroup(Session, adminTile, tileGroup,
-                    refreshCache: true);
+                var newAdminTile = tileDataAccess.AddTileToTileGroup(Session, adminTile, tileGroup);
 
                 result.Add(ToAdminTileModel(newAdminTile));
             }

@@ -152,7 +152,7 @@ namespace Meldanix.Core.Canvas.UserOptions
             IEnumerable<UserOptionPolicy> policies = models.Select(model => model.ToDataObject());
             // Conflicts block the update rather than being resolved silently; the returned flag
             // reports the outcome.
-            return DataAccess.UpdatePolicyPriorities(policies, blockOnPolicyConflict: true);
+            return DataAccess.UpdatePolicyPriorities(policies, useTransactionScope: true);
         }
 
         /// <summary>

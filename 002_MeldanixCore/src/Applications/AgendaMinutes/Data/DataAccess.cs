@@ -612,7 +612,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             // wins when there are several. If none is found, or its target is 0, the lookup falls
             // back to the item type 0 default for the meeting type. It returns 0 when neither
             // exists.
-            if (docMaps.TryGetFirstItem(ref docMap))
+            if (docMaps.TryGetFirstItem(out docMap))
             {
                 targetDocType = docMap.publishitemtypenum;
             }
@@ -626,7 +626,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
                     .OrderDescendingBy.Column(ampublishmap.Columns.AMPUBLISHMAPNUM)
                     .EndQuery
                     .ExecuteList<ampublishmap>(NewDataOperation(), meetingTypeId, 0);
-                if (docMaps.TryGetFirstItem(ref docMap))
+                if (docMaps.TryGetFirstItem(out docMap))
                     targetDocType = docMap.publishitemtypenum;
             }
 

@@ -37,10 +37,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
                 new LinkMeetingTypeToAgendaItemTypeCollection(GetAgendLinks()))
                 .Select(link => link.AgendaItemTypeId);
 
-            // The same id set splits the full list in two: selected: false keeps the models whose
-            // id is not in the set, and selected: true keeps those whose id is in it.
-            IEnumerable<AgendaItemType> available = GetAssociatedModels(selected, AllAgendaItemTypes, selected: false);
-            IEnumerable<AgendaItemType> associated = GetAssociatedModels(selected, AllAgendaItemTypes, selected: true);
+            // The same id set splits the full list in two: contains: false keeps the models whose
+            // id is not in the set, and contains: true keeps those whose id is in it.
+            IEnumerable<AgendaItemType> available = GetAssociatedModels(selected, AllAgendaItemTypes, contains: false);
+            IEnumerable<AgendaItemType> associated = GetAssociatedModels(selected, AllAgendaItemTypes, contains: true);
 
             SetValue("AvailableAgendaItems", new AgendaItemTypeCollection(available).BackingElementList);
             SetValue("SelectedAgendaItems", new AgendaItemTypeCollection(associated).BackingElementList);
@@ -50,8 +50,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
                 new LinkMeetingTypeToDocGenTemplateCollection(this.GetDocGenLinks()))
                 .Select(link => link.DocumentGenTemplateId);
 
-            IEnumerable<AgendaDocumentTemplate> availableDT = GetAssociatedModels(selectedDT, AllAgendaDocumentTemplates, selected: false);
-            IEnumerable<AgendaDocumentTemplate> associatedDT = GetAssociatedModels(selectedDT, AllAgendaDocumentTemplates, selected: true);
+            IEnumerable<AgendaDocumentTemplate> availableDT = GetAssociatedModels(selectedDT, AllAgendaDocumentTemplates, contains: false);
+            IEnumerable<AgendaDocumentTemplate> associatedDT = GetAssociatedModels(selectedDT, AllAgendaDocumentTemplates, contains: true);
             // The display string is written onto the backing element of each template, so it
             // travels with the element list passed to SetValue.
             availableDT.ToList().ForEach(x => x.BackingElement["docgentypestring"] = getDocGenTypeString(x.DocGenType));
@@ -65,8 +65,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
                 new LinkMeetingTypeToPacketTemplateCollection(this.GetPacketTemplateLinks()))
                 .Select(link => link.TemplateId);
 
-            IEnumerable<PacketTemplate> availablePT = GetAssociatedModels(selectedPT, AllPacketTemplates, selected: false);
-            IEnumerable<PacketTemplate> associatedPT = GetAssociatedModels(selectedPT, AllPacketTemplates, selected: true);
+            IEnumerable<PacketTemplate> availablePT = GetAssociatedModels(selectedPT, AllPacketTemplates, contains: false);
+            IEnumerable<PacketTemplate> associatedPT = GetAssociatedModels(selectedPT, AllPacketTemplates, contains: true);
 
             SetValue("AvailablePacketTemplates", new PacketTemplateItemCollection(availablePT).BackingElementList);
             SetValue("SelectedPacketTemplates", new PacketTemplateItemCollection(associatedPT).BackingElementList);

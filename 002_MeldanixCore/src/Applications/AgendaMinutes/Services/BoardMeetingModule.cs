@@ -3,6 +3,7 @@ using Meldanix.Common.Core.AgendaMinutes;
 using Meldanix.Common.Core.Minutes.Data;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Core.Media.Data;
+using MediaEventPoint = Meldanix.Core.Media.Data.MediaEventPoint;
 using System;
 using System.Collections.Generic;
 

@@ -18,6 +18,7 @@ using SpeakerUpdateTypeEnum = Meldanix.Common.Core.Minutes.Enumerations.SpeakerU
 using RollCall = Meldanix.Applications.Minutes.Common.RollCall;
 using RollCallItem = Meldanix.Core.Applications.AgendaMinutes.Data.RollCallItem;
 using PublishStateFlags = Meldanix.Common.Core.Media.PublishStateFlags;
+using MediaEventPoint = Meldanix.Core.Media.Data.MediaEventPoint;
 
 #endregion
 

@@ -10,6 +10,7 @@ using Meldanix.Logging;
 using RollCall = Meldanix.Applications.Minutes.Common.RollCall;
 using RollCallItem = Meldanix.Core.Applications.AgendaMinutes.Data.RollCallItem;
 using AttendanceStatusType = Meldanix.Core.Applications.AgendaMinutes.Data.AttendanceStatusType;
+using Member = Meldanix.Core.Applications.AgendaMinutes.Data.Member;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

@@ -12,6 +12,7 @@ using Meeting = Meldanix.Applications.Minutes.Common.Meeting;
 using AttendanceStatusType = Meldanix.Core.Applications.AgendaMinutes.Data.AttendanceStatusType;
 using Minute = Meldanix.Core.Applications.AgendaMinutes.Data.Minute;
 using RollCall = Meldanix.Core.Applications.AgendaMinutes.Data.RollCall;
+using MediaEventPoint = Meldanix.Core.Media.Data.MediaEventPoint;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

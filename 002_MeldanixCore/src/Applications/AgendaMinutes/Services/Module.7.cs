@@ -23,6 +23,7 @@ using Minute = Meldanix.Applications.AgendaMinutes.Common.Model.Minute;
 using SectionText = Meldanix.Core.Applications.AgendaMinutes.Data.SectionText;
 using MeetingType = Meldanix.Core.Applications.AgendaMinutes.Data.MeetingType;
 using AgendaItemType = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItemType;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

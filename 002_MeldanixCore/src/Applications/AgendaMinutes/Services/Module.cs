@@ -697,7 +697,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
             Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItemList agendaItems = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting.GetPublicAgendaItemList(_session, meetingId, outlineType);
             // The tree is built in publish mode from the public section and item lists, so only
             // public content is walked for attachments.
-            AgendaTree agendaTree = PublicMeetingDocument.BuildAgendaTree(publish: true, rootSectionList: agendaSections, agendaItemList: agendaItems);
+            AgendaTree agendaTree = PublicMeetingDocument.BuildAgendaTree(hideClosedSessions: true, sections: agendaSections, items: agendaItems);
 
             foreach (Meldanix.Core.Applications.AgendaMinutes.Data.SupportingDocument suppDoc in RecurseAgendaTreeForSupportingDocuments(agendaTree, false, false))
             {

@@ -248,7 +248,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.UnityForms
 			if (cancelSet == false)
 			{
 				FieldValue oldValue = null;
-				TryGetValue(field, ref oldValue);
+				TryGetValue(field, out oldValue);
 				if (oldValue != null)
 				{
 					fieldChangeInfo.OldValueRaw = oldValue.GetNormalizedString(ValueFormat.UnityFormStorageFormat);

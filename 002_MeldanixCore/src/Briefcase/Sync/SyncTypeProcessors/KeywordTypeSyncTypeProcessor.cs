@@ -5,6 +5,7 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Disconnected.Core;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.Sync;
+using CurrencyFormat = Meldanix.Common.Core.CurrencyFormat;
 
 namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 {

@@ -184,8 +184,8 @@ namespace Meldanix.Applications.ShareBase
                 decryptedString = _shareBaseCryptographyService.Decrypt(profile);
                 tokenDictionary.TryAdd(key, decryptedString);
             }
-            return new ShareBaseMonitoredFolderDescriptor(monitorID: monitorFolderData.sbmonitornum,
-                   folderID: monitorFolderData.sbfolderid, profile.URL, decryptedString, profile.ID);
+            return new ShareBaseMonitoredFolderDescriptor(monitorId: monitorFolderData.sbmonitornum,
+                   folderId: monitorFolderData.sbfolderid, profile.URL, decryptedString, profile.ID);
         }
 
         /// <summary>
