@@ -94,6 +94,36 @@ namespace Meldanix.Core.Applications.DocumentTransfer
         /// <summary>
         /// The document has been created but has not been added to the queue.
         /// </summary>
-        NoQueue = 99L
+        NoQueue = 99L,
+
+        /// <summary>
+        /// Send package status (xfersend): waiting to be sent; the status of a pending queue item.
+        /// </summary>
+        SendAwaitingTransmission = Pending,
+
+        /// <summary>
+        /// Send package status (xfersend): the package was sent and is done.
+        /// </summary>
+        SendCompleted = Complete,
+
+        /// <summary>
+        /// Send package status (xfersend): the package was sent and waits for the receiver's verification.
+        /// </summary>
+        SendPendingVerification = Queued,
+
+        /// <summary>
+        /// Receive package status (xferrec): received and waiting to be processed.
+        /// </summary>
+        ReceivePendingProcessing = Pending,
+
+        /// <summary>
+        /// Receive package status (xferrec): processed and waiting to be committed.
+        /// </summary>
+        ReceiveAwaitingCommit = Queued,
+
+        /// <summary>
+        /// Receive package status (xferrec): committed to the destination.
+        /// </summary>
+        ReceiveCommitted = Committed
     }
 }
