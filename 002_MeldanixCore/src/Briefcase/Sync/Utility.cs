@@ -104,7 +104,7 @@ namespace Meldanix.Core.Briefcase.Sync
                     Meldanix.DocumentPrivilege.ReadRevision
                 }))
                 {
-                    foreach(Meldanix.DocumentPage page in document.DefaultRenditionOfLatestRevision.Pages)
+                    foreach(Meldanix.Core.DocumentPage page in document.DefaultRenditionOfLatestRevision.Pages)
                     {
                         yield return page.MakeDisconnected(session, factory: factory);
                     }

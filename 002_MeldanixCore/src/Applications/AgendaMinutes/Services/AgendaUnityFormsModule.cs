@@ -782,7 +782,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                                 formInstanceCreationSuccess = true;
                             }
                         }
-                        catch (PlatterManagement.PlatterManagementException pme)
+                        catch (Meldanix.PlatterManagement.PlatterManagementException pme)
                         {
                             LogFormInstanceRetrievalFailure(unityFormDocumentId,
                                 agendaItem.Title,
@@ -844,7 +844,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                         var dataAdapter = repo.GetFormDataAdapterForDocument(unityForm, unityFormDocumentId);
                         formInstance = FormInstance.LoadInstance(unityForm, dataAdapter);
                     }
-                    catch (PlatterManagement.PlatterManagementException pme)
+                    catch (Meldanix.PlatterManagement.PlatterManagementException pme)
                     {
                         ThrowAgendaItemRetrievalFailure(unityFormDocumentId,
                             agendaItem.Title,

@@ -111,8 +111,8 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
                 session,
                 Meldanix.Common.Core.Briefcase.FieldApplicationSettingType.DefaultMaximumAgeInSeconds);
 
-            Meldanix.Common.Core.FieldDocumentTypeList documentTypeList = fieldApp.GetDocumentTypes(session);
-            Meldanix.Common.Core.FieldDocumentType fieldDocumentType = documentTypeList.Find(document.DocumentTypeID);
+            FieldDocumentTypeList documentTypeList = fieldApp.GetDocumentTypes(session);
+            FieldDocumentType fieldDocumentType = documentTypeList.Find(document.DocumentTypeID);
 
             return ShouldExcludeDocumentByAgeCore(document, fieldDocumentType, isDefaultAgeDefined, defaultAge);
         }
@@ -121,7 +121,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
         /// Any missing input makes the document kept, not excluded, so bad configuration never
         /// hides documents by age.
         /// </summary>
-        internal static bool ShouldExcludeDocumentByAgeCore(Document document, Meldanix.Common.Core.FieldDocumentType fieldDocumentType,
+        internal static bool ShouldExcludeDocumentByAgeCore(Document document, FieldDocumentType fieldDocumentType,
             FieldApplicationSetting isDefaultAgeDefined, FieldApplicationSetting defaultAge)
         {
             if (document == null)

@@ -44,7 +44,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
                 IsSynchronizeOnLogin = folioObj.SynchronizeOnLogin,
                 IsSynchronizeOnLogoff = folioObj.SynchronizeOnLogoff,
                 ShouldGroupDocumentsByDocumentType = folioObj.GroupDocumentsByDocumentType,
-                RemoteType = Disconnected.Core.RemoteType.Unity
+                RemoteType = Meldanix.Disconnected.Core.RemoteType.Unity
             };
         }
 
@@ -66,7 +66,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
                 {
                     // Fields the offline queue does not use are zeroed or emptied; both local and
                     // remote image numbers get the same server image IDs.
-                    Disconnected.Core.Data.QueueDataObject obj = new Disconnected.Core.Data.QueueDataObject
+                    Meldanix.Disconnected.Core.Data.QueueDataObject obj = new Meldanix.Disconnected.Core.Data.QueueDataObject
                     {
                         statenum = queue.ID,
                         statename = queue.NameLocalized,

@@ -48,7 +48,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
                 {
                     // Position keeps the server's data set order, starting at 0 and rising by one
                     // per keyword.
-                    yield return new Disconnected.Core.DataSetValue
+                    yield return new Meldanix.Disconnected.Core.DataSetValue
                     {
                         Position = count++,
                         KeywordTypeID = keywordType.ID,

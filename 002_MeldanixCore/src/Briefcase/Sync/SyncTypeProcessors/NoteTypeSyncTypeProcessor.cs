@@ -59,7 +59,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             yield return FontUtility.GetFontInfo(Session.DataSourceName, noteType.FontID);
             // Value holds the whole privilege mask as a long, alongside the four separate flags
             // set on the data object.
-            yield return new Disconnected.Core.NoteTypePrivilege
+            yield return new Meldanix.Disconnected.Core.NoteTypePrivilege
             {
                 NoteTypeId = noteType.ID,
                 Value = (long)noteType.GetPrivileges(Factory.Session)

@@ -49,29 +49,29 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
         {
             foreach (var permission in PermissionUtility.GetAll<ClientPrivilege>(p => User.AccessPermissions(Factory.Session, p)).Where(e => e.Item2))
             {
-                yield return new Disconnected.Core.ClientPrivilege {Name = permission.Item1, Value = permission.Item2};
+                yield return new Meldanix.Disconnected.Core.ClientPrivilege {Name = permission.Item1, Value = permission.Item2};
             }
             
             foreach (var permission in PermissionUtility.GetAll<ConfigurationRight>(p => User.AccessPermissions(Factory.Session, p)).Where(e => e.Item2))
             {
-                yield return new Disconnected.Core.ConfigurationRight { Name = permission.Item1, Value = permission.Item2 };
+                yield return new Meldanix.Disconnected.Core.ConfigurationRight { Name = permission.Item1, Value = permission.Item2 };
             }
             
             foreach (var permission in PermissionUtility.GetAll<ClientProductCode>(p => Meldanix.Core.License.LicenseManager.GetLicenseManager(Factory.Session.DataSourceName).IsClientLicenseAcquired(Factory.Session, p)).Where(e => e.Item2))
             {
-                yield return new Disconnected.Core.ClientProductCode { Name = permission.Item1, Value = permission.Item2 };
+                yield return new Meldanix.Disconnected.Core.ClientProductCode { Name = permission.Item1, Value = permission.Item2 };
             }
             
             foreach (var permission in PermissionUtility.GetAll<ServerProductCode>(p => Meldanix.Core.License.LicenseManager.GetLicenseManager(Factory.Session.DataSourceName).IsServerLicenseAcquired(Factory.Session.DataSourceName, p)).Where(e => e.Item2))
             {
                 // Number is the enum value parsed back from its name, so Item1 must be an exact
                 // ServerProductCode member name or Enum.Parse throws.
-                yield return new Disconnected.Core.ServerProductCode { Name = permission.Item1, Value = permission.Item2, Number = (long)Enum.Parse(typeof(ServerProductCode), permission.Item1) };
+                yield return new Meldanix.Disconnected.Core.ServerProductCode { Name = permission.Item1, Value = permission.Item2, Number = (long)Enum.Parse(typeof(ServerProductCode), permission.Item1) };
             }
             
             foreach (var permission in PermissionUtility.GetAll<ProductType>(p => Meldanix.Core.License.LicenseManager.GetLicenseManager(Factory.Session.DataSourceName).IsProductLicensed(p)).Where(e => e.Item2))
             {
-                yield return new Disconnected.Core.ProductType { Name = permission.Item1, Value = permission.Item2 };
+                yield return new Meldanix.Disconnected.Core.ProductType { Name = permission.Item1, Value = permission.Item2 };
             }
         }
 
