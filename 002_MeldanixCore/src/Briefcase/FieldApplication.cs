@@ -164,7 +164,7 @@ namespace Meldanix.Core.Briefcase
         {
             // Excludes settings that apply only on the client, leaving those editable in the
             // miscellaneous configuration.
-            return this.GetSettings(session).Except(FieldApplicationSetting.IsAClientOnlyFieldApplicationSetting);
+            return this.GetSettings(session).Where(setting => !FieldApplicationSetting.IsAClientOnlyFieldApplicationSetting(setting));
         }
 
         public FieldApplicationSettingList GetAllSettings(Session session)

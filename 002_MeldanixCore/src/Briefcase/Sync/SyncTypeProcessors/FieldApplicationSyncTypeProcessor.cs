@@ -69,7 +69,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
                 {
                     FieldAppID = fat.FieldApplicationID,
                     ItemTypeNum = fat.DocumentType.ID,
-                    Category = fat.Category,
+                    Category = (Meldanix.Disconnected.Core.FieldApplicationImportTypeCategory)fat.Category,
                     UnityFormID = fat.UnityFormID
                 };
 
