@@ -29,7 +29,7 @@ namespace Meldanix.Core.Briefcase.Sync.QueryExecutor
             foreach (Element element in syncQueries)
             {
                 SyncQuery query = new SyncQuery(element);
-                IDisconnectedObjectSyncTypeProcessor proc = Factory.GetProcessor(query.Type);
+                ISyncTypeProcessor proc = Factory.GetProcessor(query.Type);
                 foreach (DisconnectedObject disconnectedObject in proc.ExecuteQuery(query))
                 {
 

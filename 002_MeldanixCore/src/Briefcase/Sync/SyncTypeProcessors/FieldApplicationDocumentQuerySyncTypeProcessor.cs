@@ -107,7 +107,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 				// document is yielded; documents left out get none.
 				if (CanSyncDocument(fieldApp, document))
 				{
-					AuditFieldApplication auditFieldApplication = new AuditBriefcaseFieldApplication(fieldApp.ID, fieldApp.Name);
+					AuditBriefcaseFieldApplication auditFieldApplication = new AuditBriefcaseFieldApplication(fieldApp.ID, fieldApp.Name);
 					BriefcaseDocumentTakenOfflineLogItem logItem = new BriefcaseDocumentTakenOfflineLogItem(Session, auditFieldApplication, document);
 					logItem.Save();
 

@@ -19,7 +19,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
         public static object BuildDisconnectedObject(Session session, string offlineDatabaseId, WrappedObjectType wrappedObjectType, object coreObject)
         {
             SyncTypeProcessorFactory syncTypeProcessorFactory = new SyncTypeProcessorFactory(session, SyncOptions.None, offlineDatabaseId);
-            IDisconnectedObjectSyncTypeProcessor processor = syncTypeProcessorFactory.GetProcessor(wrappedObjectType);
+            ISyncTypeProcessor processor = syncTypeProcessorFactory.GetProcessor(wrappedObjectType);
             return processor.BuildDisconnectedObject(null, coreObject);
         }
         /// <summary>
