@@ -195,7 +195,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 
         private string GetAgendaItemTitle(long agendaItemId)
         {
-            MeetingItemEntity agendaItem = this.GetAgendaItemModel(agendaItemId);
+            Meldanix.Applications.AgendaMinutes.Common.Model.AgendaItem agendaItem = this.GetAgendaItemModel(agendaItemId);
             return agendaItem.Title;
         }
 
