@@ -197,7 +197,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 
             // The document can be split only when its file type is creatable and the user may
             // insert documents of its type.
-            if (!_creatableFileTypes.Contains(defaultRendition.FileTypeID))
+            if (!_creatableFileTypes.Contains((FileTypes)defaultRendition.FileTypeID))
             {
                 check.CanBeSplit = false;
                 return;

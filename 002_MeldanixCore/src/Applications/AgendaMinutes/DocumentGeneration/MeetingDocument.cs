@@ -654,7 +654,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 			if (element != null && element is Paragraph)
 			{
 				_openXML.CurrentParagraph = (Paragraph)element;
-				_openXML.ReplaceTag(_openXML.CurrentParagraph, "<meeting_body>");
+				_openXML.ReplaceTag(_openXML.CurrentParagraph, "<meeting_body>", string.Empty);
 			}
 		}
 
@@ -1687,7 +1687,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 				{
 					_openXML.CurrentTable = null;
 					_openXML.CurrentParagraph = (Paragraph)element;
-					if (_openXML.ReplaceTag(_openXML.CurrentParagraph, "<roll_call>"))
+					if (_openXML.ReplaceTag(_openXML.CurrentParagraph, "<roll_call>", string.Empty))
 					{
 						AddRollCall(0);
 					}

@@ -67,7 +67,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity {
 
                 // Create an agenda for the meeting
                 MeetingEntity meeting = (MeetingEntity)Repository.GetType(new Meeting().TableName).CreateItem(Session, Model.BackingElement);
-                amService.CreateNewAgendaOutline(meeting.Model.MeetingTypeId, meeting);
+                amService.CreateNewAgendaOutline(meeting.Model.MeetingTypeId, meeting, (long)OutlineType.PreMeeting);
 
                 // add meeting series if needed
                 if (Model.IsRecurring == true) {

@@ -44,7 +44,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             if (keywordType.UsesDataSet || keywordType.MustExist)
             {
                 int count = 0;
-                foreach (Keyword keyword in KeywordDataSet.GetDataSet(Session, keywordType))
+                foreach (Keyword keyword in KeywordDataSet.GetDataSet(Session, keywordType, null))
                 {
                     // Position keeps the server's data set order, starting at 0 and rising by one
                     // per keyword.
