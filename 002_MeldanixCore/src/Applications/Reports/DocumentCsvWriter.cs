@@ -59,7 +59,7 @@ namespace Meldanix.Core.Applications.Reports
         {
             // True only when some multiple instance group kept at least one keyword type; an empty
             // group list counts as none.
-            get { return this._mikgKeywordMap.SelectMany(m => m.Value).HasItems(); }
+            get { return this._mikgKeywordMap.SelectMany(m => (IEnumerable<KeywordType>)m.Value).HasItems(); }
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Meldanix.Core.Applications.Reports
         /// </summary>
         public bool ContainsSikg
         {
-            get { return this._sikgKeywordMap.SelectMany(m => m.Value).HasItems(); }
+            get { return this._sikgKeywordMap.SelectMany(m => (IEnumerable<KeywordType>)m.Value).HasItems(); }
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Meldanix.Core.Applications.Reports
         /// </summary>
         public bool ContainsNormalKeywords
         {
-            get { return this._normalKeywords.HasItems(); }
+            get { return ((IEnumerable<KeywordType>)this._normalKeywords).HasItems(); }
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace Meldanix.Core.Applications.Reports
         /// <param name="sb">The output to write</param>
         private void WriteHeaderSikgKw(StringBuilder sb)
         {
-            foreach (KeywordType kwType in this._sikgKeywordMap.SelectMany(s => s.Value))
+            foreach (KeywordType kwType in this._sikgKeywordMap.SelectMany(s => (IEnumerable<KeywordType>)s.Value))
             {
                 sb.Append(kwType.NameLocalized);
                 sb.Append(",");
@@ -242,7 +242,7 @@ namespace Meldanix.Core.Applications.Reports
                 return;
             }
 
-            foreach (KeywordType kwType in this._mikgKeywordMap.SelectMany(m => m.Value))
+            foreach (KeywordType kwType in this._mikgKeywordMap.SelectMany(m => (IEnumerable<KeywordType>)m.Value))
             {
                 sb.Append(kwType.NameLocalized);
                 sb.Append(",");

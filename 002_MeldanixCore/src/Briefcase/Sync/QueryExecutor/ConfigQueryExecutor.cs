@@ -45,7 +45,7 @@ namespace Meldanix.Core.Briefcase.Sync.QueryExecutor
                 // early skips this step and the setting.
                 FieldApplicationUtility.SetConfigurationHashCode(_dataSourceName, _fieldApplicationID, _userID, code);
 
-                FieldApplicationSetting setting = new FieldApplicationSetting();
+                Meldanix.Disconnected.Core.FieldApplicationSetting setting = new Meldanix.Disconnected.Core.FieldApplicationSetting();
                 setting.Setting = Meldanix.Common.Core.Briefcase.FieldApplicationSettingType.SynchronizationHashCode;
                 setting.DataType = Meldanix.Common.Core.Briefcase.FieldApplicationSettingDataType.Integer;
                 setting.FieldAppID = _fieldApplicationID;
