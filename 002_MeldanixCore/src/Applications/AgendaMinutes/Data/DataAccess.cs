@@ -377,7 +377,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         {
             WhereClause where = new WhereClause();
             where.Add(ufforminstance.Columns.UFOBJECTNUM, itemId);
-            where.Add(ufforminstance.Columns.UFINSTANCETYPE, (long)FormType.LegacyFormsManagerForm, DBConnector.And);
+            where.Add(ufforminstance.Columns.UFINSTANCETYPE, (long)Meldanix.Common.Forms.FormType.LegacyFormsManagerForm, DBConnector.And);
 
             return NewDataOperation().Select<AgendaItemFormInstance>(where);
         }
@@ -1341,7 +1341,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
         public CompileOptionList GetCompileOptions(long meetingID)
         {
-            IEndOfQuery query = Select.From<amcompile>()
+            IQuery query = Select.From<amcompile>()
                 .InnerJoin<ammtgtypexcompile>().On(amcompile.Columns.AMCOMPILENUM).Equals(ammtgtypexcompile.Columns.AMCOMPILENUM)
                 .InnerJoin<ammeeting>().On(ammeeting.Columns.AMMEETINGTYPENUM).Equals(ammtgtypexcompile.Columns.AMMEETINGTYPENUM)
                 .Where.Column(ammeeting.Columns.AMMEETINGNUM).Equals.Value
