@@ -486,7 +486,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 			_motionResults = MotionResultTypeList.GetMotionResultTypeList(_session);
 			_votes = MinutesVote.GetMeetingVotesList(_session, meeting.ID, outlineType);
 			_sponsors = Sponsor.GetMeetingItemSponsors(_session, meeting.ID, outlineType);
-			_roles = Role.GetRoleList(_session);
+			_roles = Data.Role.GetRoleList(_session);
 			_attendanceStatusType = AttendanceStatusType.GetAttendanceStatusTypeList(_session);
 
 			// The legacy member-based roll call is built only when there is no stored roll call
