@@ -25,7 +25,7 @@ namespace Meldanix.Core.Applications.DocumentTransfer.Notifications
         {
             _xferRecQ = xferrec;
             _warnings = warnings;
-            ProcessScope = NotificationListProcessScopes.DocTransferReceiveNotificationScope;
+            ProcessScope = NotificationProcessScope.DocumentTransferInbountComplete;
             // Stores the normalized status as the Scope, in the same way as the send notifier.
             Scope = NormalizeErrorStatus(xferrec.Status);
         }

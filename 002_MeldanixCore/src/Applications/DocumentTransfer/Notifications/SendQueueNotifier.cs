@@ -21,7 +21,7 @@ namespace Meldanix.Core.Applications.DocumentTransfer.Notifications
             : base(session)
         {
             _xferSendQ = xfersend;
-            ProcessScope = NotificationListProcessScopes.DocTransferSendNotificationScope;
+            ProcessScope = NotificationProcessScope.DocumentTransferOutboundComplete;
             // The normalized status becomes the notification Scope, so any out-of-range status is
             // grouped under -1 when notification lists are selected by scope.
             Scope = NormalizeErrorStatus(xfersend.Status);
