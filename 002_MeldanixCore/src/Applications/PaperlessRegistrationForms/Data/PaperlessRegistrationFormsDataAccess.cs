@@ -339,7 +339,7 @@ namespace Meldanix.Core.Applications.PaperlessRegistrationForms.Data
     /// </summary>
     static IQuery _getIncompletePrfPendingSetsForDeptID = Select.From<prfpendingset>().Where
       .Column(prfpendingset.Columns.DPTNUM).Equals.Value.And
-        .BeginScope()
+        .BeginScope
         .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.Active ).Or
         .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.SomeDocumentsPurged )
         .EndScope().EndQuery;
@@ -455,7 +455,7 @@ namespace Meldanix.Core.Applications.PaperlessRegistrationForms.Data
           .Where
           .Column( prfpendingset.Columns.PRFMEDRECNUMBER ).Equals.Value
             .And
-            .BeginScope()
+            .BeginScope
             .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.Active ).Or
             .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.SomeDocumentsPurged )
             .EndScope().EndQuery
