@@ -97,7 +97,7 @@ namespace Meldanix.Core.Applications.DICOM.Data
         private static Meldanix.Data.StaticQuery.IQuery _selectJobsPendingOrInProcess =
             Meldanix.Data.StaticQuery.Select
                 .From<FenteLor.rrjob>()
-                .Where.Column(FenteLor.rrjob.Columns.JOBTYPE).Equals.ConstantValue((long)DICOMThumbnailRetrievalJob.ReadingRoomJobTypes.DICOMThumbnailRetrieval)
+                .Where.Column(FenteLor.rrjob.Columns.JOBTYPE).Equals.ConstantValue(DICOMThumbnailRetrievalJob.JOB_TYPE)
                     .And.BeginScope
                         .Column(FenteLor.rrjob.Columns.PROCSTAT).Equals.ConstantValue((long)DICOMThumbnailRetrievalJob.DICOMThumbnailRetrievalJobStatus.NotStarted)
                         .Or.Column(FenteLor.rrjob.Columns.PROCSTAT).Equals.ConstantValue((long)DICOMThumbnailRetrievalJob.DICOMThumbnailRetrievalJobStatus.InProcess)
@@ -118,7 +118,7 @@ namespace Meldanix.Core.Applications.DICOM.Data
         private static Meldanix.Data.StaticQuery.IQuery _selectJobsInError =
             Meldanix.Data.StaticQuery.Select
                 .From<FenteLor.rrjob>()
-                .Where.Column(FenteLor.rrjob.Columns.JOBTYPE).Equals.ConstantValue((long)DICOMThumbnailRetrievalJob.ReadingRoomJobTypes.DICOMThumbnailRetrieval)
+                .Where.Column(FenteLor.rrjob.Columns.JOBTYPE).Equals.ConstantValue(DICOMThumbnailRetrievalJob.JOB_TYPE)
                     .And.BeginScope
                         .Column(FenteLor.rrjob.Columns.PROCSTAT).Equals.ConstantValue((long)DICOMThumbnailRetrievalJob.DICOMThumbnailRetrievalJobStatus.StandardError)
                         .Or.Column(FenteLor.rrjob.Columns.PROCSTAT).Equals.ConstantValue((long)DICOMThumbnailRetrievalJob.DICOMThumbnailRetrievalJobStatus.FatalError)
