@@ -45,10 +45,8 @@ namespace Meldanix.Core.Applications.CaptureProcess.DataAccess
         public void DeleteSPSchedulerTaskConfiguration(long taskId)
         {
             var op = NewDataOperation();
-            var where = new WhereClause
-            {
-                { spschedulertask.Columns.SCHEDTASKNUM, taskId }
-            };
+            var where = new WhereClause();
+            where.Add(spschedulertask.Columns.SCHEDTASKNUM, taskId);
             // This deletes every spschedulertask row for the task. A task with no rows is not an
             // error.
             op.Delete<spschedulertask>(where);
