@@ -183,7 +183,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
                 // Integer division strips the last three digits, e.g. ID 12034 gives parent ID 12.
                 long fieldAppId = long.Parse((fieldApplication.ID / 1000).ToString(CultureInfo.InvariantCulture));
 
-                foreach (FieldApplication iodefapp in FieldApplication.GetFieldApplications(Session.DataSourceName).FindByParentId(fieldAppId))
+                foreach (FieldApplication iodefapp in FieldApplication.GetFieldApplications(Session).FindByParentId(fieldAppId))
                 {
                     yield return FieldApplicationDocumentQuery.FromID(Session, iodefapp.DocumentQueryID);
                 }
