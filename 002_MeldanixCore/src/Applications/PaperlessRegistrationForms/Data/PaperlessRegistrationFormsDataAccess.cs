@@ -342,7 +342,7 @@ namespace Meldanix.Core.Applications.PaperlessRegistrationForms.Data
         .BeginScope
         .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.Active ).Or
         .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.SomeDocumentsPurged )
-        .EndScope().EndQuery;
+        .EndScope.EndQuery;
     /// <summary>
     /// The same two-status rule as the per-department query, applied with no department filter.
     /// </summary>
@@ -458,7 +458,7 @@ namespace Meldanix.Core.Applications.PaperlessRegistrationForms.Data
             .BeginScope
             .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.Active ).Or
             .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.SomeDocumentsPurged )
-            .EndScope().EndQuery
+            .EndScope.EndQuery
         )
         .And
       .Column( prfdocumenthist.Columns.ITEMNUM ).Is.Null.EndQuery;
