@@ -486,7 +486,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 			_motionResults = MotionResultTypeList.GetMotionResultTypeList(_session);
 			_votes = MinutesVote.GetMeetingVotesList(_session, meeting.ID, outlineType);
 			_sponsors = Sponsor.GetMeetingItemSponsors(_session, meeting.ID, outlineType);
-			_roles = Role.GetRoleList(_session);
+			_roles = Data.Role.GetRoleList(_session);
 			_attendanceStatusType = AttendanceStatusType.GetAttendanceStatusTypeList(_session);
 
 			// The legacy member-based roll call is built only when there is no stored roll call
@@ -654,7 +654,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 			if (element != null && element is Paragraph)
 			{
 				_openXML.CurrentParagraph = (Paragraph)element;
-				_openXML.ReplaceTag(_openXML.CurrentParagraph, "<meeting_body>");
+				_openXML.ReplaceTag(_openXML.CurrentParagraph, "<meeting_body>", string.Empty);
 			}
 		}
 
@@ -1687,7 +1687,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 				{
 					_openXML.CurrentTable = null;
 					_openXML.CurrentParagraph = (Paragraph)element;
-					if (_openXML.ReplaceTag(_openXML.CurrentParagraph, "<roll_call>"))
+					if (_openXML.ReplaceTag(_openXML.CurrentParagraph, "<roll_call>", string.Empty))
 					{
 						AddRollCall(0);
 					}

@@ -339,10 +339,10 @@ namespace Meldanix.Core.Applications.PaperlessRegistrationForms.Data
     /// </summary>
     static IQuery _getIncompletePrfPendingSetsForDeptID = Select.From<prfpendingset>().Where
       .Column(prfpendingset.Columns.DPTNUM).Equals.Value.And
-        .BeginScope()
+        .BeginScope
         .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.Active ).Or
         .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.SomeDocumentsPurged )
-        .EndScope().EndQuery;
+        .EndScope.EndQuery;
     /// <summary>
     /// The same two-status rule as the per-department query, applied with no department filter.
     /// </summary>
@@ -455,10 +455,10 @@ namespace Meldanix.Core.Applications.PaperlessRegistrationForms.Data
           .Where
           .Column( prfpendingset.Columns.PRFMEDRECNUMBER ).Equals.Value
             .And
-            .BeginScope()
+            .BeginScope
             .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.Active ).Or
             .Column( prfpendingset.Columns.STATUS ).Equals.ConstantValue( (int) PrfPendingSetStatus.SomeDocumentsPurged )
-            .EndScope().EndQuery
+            .EndScope.EndQuery
         )
         .And
       .Column( prfdocumenthist.Columns.ITEMNUM ).Is.Null.EndQuery;

@@ -5,6 +5,7 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Disconnected.Core;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.Sync;
+using CurrencyFormat = Meldanix.Common.Core.CurrencyFormat;
 
 namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 {
@@ -43,11 +44,11 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             if (keywordType.UsesDataSet || keywordType.MustExist)
             {
                 int count = 0;
-                foreach (Keyword keyword in KeywordDataSet.GetDataSet(Session, keywordType))
+                foreach (Keyword keyword in KeywordDataSet.GetDataSet(Session, keywordType, null))
                 {
                     // Position keeps the server's data set order, starting at 0 and rising by one
                     // per keyword.
-                    yield return new Disconnected.Core.DataSetValue
+                    yield return new Meldanix.Disconnected.Core.DataSetValue
                     {
                         Position = count++,
                         KeywordTypeID = keywordType.ID,
