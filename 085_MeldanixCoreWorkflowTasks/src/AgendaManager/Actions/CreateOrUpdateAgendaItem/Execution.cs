@@ -34,6 +34,7 @@ using CreateOrUpdateAgendaItemConfiguration = Meldanix.Core.Workflow.Tasks.Confi
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.AgendaManager.Actions.CreateOrUpdateAgendaItem
 {

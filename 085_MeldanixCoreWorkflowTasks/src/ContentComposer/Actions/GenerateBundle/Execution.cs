@@ -22,6 +22,7 @@ using ContentComposerSource = Meldanix.Common.Core.Workflow.Enumerations.Content
 namespace Meldanix.Core.Workflow.Tasks.ContentComposer.Actions.GenerateBundle
 {
     using Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.GenerateContentComposerBundle;
+    using Guard = Meldanix.Common.Guard;
     internal class Execution : ExecutionBase<Configuration, IWorkItem>
     {
         private readonly ITaskExecutionUtils _taskExecutionUtils;

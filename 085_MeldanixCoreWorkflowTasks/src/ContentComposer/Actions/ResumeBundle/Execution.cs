@@ -11,6 +11,7 @@ using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.ContentComposer.Actions.ResumeBundle
 {

@@ -21,6 +21,8 @@ using System.Linq;
 using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
 using Meldanix.Core.Security;
+using Guard = Meldanix.Common.Guard;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core.Workflow.Tasks.DocumentComposition.Actions.ComposeDocument
 {

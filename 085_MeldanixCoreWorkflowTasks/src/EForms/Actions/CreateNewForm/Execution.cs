@@ -30,6 +30,7 @@ using Guard = Meldanix.Common.Guard;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
+using SuspendedTaskContainer = Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer;
 
 namespace Meldanix.Core.Workflow.Tasks.EForms.Actions.CreateNewForm
 {

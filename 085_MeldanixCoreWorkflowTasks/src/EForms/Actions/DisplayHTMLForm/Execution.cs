@@ -25,6 +25,7 @@ using Microsoft.Extensions.Options;
 namespace Meldanix.Core.Workflow.Tasks.EForms.Actions.DisplayHTMLForm
 {
 	using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.DisplayHTMLForm.Configuration;
+	using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
 
 	internal class Execution : ExecutionBase<Configuration, IWorkItem>
 	{

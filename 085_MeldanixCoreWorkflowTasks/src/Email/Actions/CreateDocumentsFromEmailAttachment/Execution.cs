@@ -27,6 +27,8 @@ using Microsoft.Extensions.Logging;
 namespace Meldanix.Core.Workflow.Tasks.Email.Actions.CreateDocumentsFromEmailAttachment
 {
     using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.CreateDocumentsFromAttachments.Configuration;
+    using Guard = Meldanix.Common.Guard;
+    using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
     /// <summary>
     /// Defines a task execution worker that creates new documents from mail attachments.

@@ -23,6 +23,7 @@ using Guard = Meldanix.Common.Guard;
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.BurnRedactionNotes
 {
   using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.BurnRedactionNotes.Configuration;
+  using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
   /// <summary>
   /// Methods used to handle Redactions attached to a Document
   /// </summary>	

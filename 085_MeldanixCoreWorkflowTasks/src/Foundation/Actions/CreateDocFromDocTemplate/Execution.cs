@@ -23,6 +23,8 @@ using Meldanix.Workflow.WorkItemQuery.Results;
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.CreateDocFromDocTemplate
 {
     using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateDocFromDocTemplate;
+    using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+    using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
     /// <summary>
     /// Workflow action that asks the client to create a new document from a configured template. It
     /// prefills index values taken from the work item and, on resume, can link the document and add

@@ -19,6 +19,8 @@ namespace Meldanix.Core.Workflow.Tasks.HL7.Actions.UnLinkMRN
 {
     using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMRN.Configuration;
     using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+    using ChartMetaData = Meldanix.Core.MedicalRecords.ChartMetaData;
+    using MedicalRecordHistory = Meldanix.Core.MedicalRecords.MedicalRecordHistory;
 
     // New automation results destination now inserts or updates the new MRN values into the keywords fields.
     // Since the old 'Unlink MRN' action is still available for use with the 'Output To WorkView Object' automation results destination and for backwards compatibility, 
