@@ -493,7 +493,7 @@ namespace Meldanix.Core.Workflow.Tasks
         {
             // Every trace is written at Error level, so these messages appear at any trace
             // setting.
-            WorkflowTrace.GetWorkflowTrace(session).Write(WorkflowTraceLevel.Error, MeldanixTraceLevels.Error, message, args);
+            WorkflowTrace.GetWorkflowTrace(session).Write(WorkflowTraceLevel.Error, message, args);
         }
     }
 }

@@ -1171,7 +1171,7 @@ namespace Meldanix.Core.Workflow.Tasks.AgendaManager.Actions.CreateOrUpdateAgend
 					{
 						// An unparsable value leaves the LegacyForm default, so any setting other
 						// than a valid UnityForm runs the legacy path.
-						Enum<AMFormTypeEnum>.TryParse(temp, ref ret);
+						if (Enum<AMFormTypeEnum>.TryParse(temp, out var parsed)) ret = parsed;
 					}
 
 					return ret;

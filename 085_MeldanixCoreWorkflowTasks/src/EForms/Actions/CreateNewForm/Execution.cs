@@ -1051,7 +1051,7 @@ namespace Meldanix.Core.Workflow.Tasks.EForms.Actions.CreateNewForm
 					{
 						throw new TaskTypeConfigurationException("Property is not configured");
 					}
-					else if (!propertyBag.TryGetValue<string>(configuration.FormTypePropertyName, out docTypeName))
+					else if (!propertyBag.TryGetValue(configuration.FormTypePropertyName, out docTypeName))
 					{
 						throw new TaskTypeConfigurationException("Property " + configuration.FormTypePropertyName + " is not set");
 					}

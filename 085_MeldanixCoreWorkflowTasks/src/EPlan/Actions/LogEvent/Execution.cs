@@ -69,7 +69,7 @@ internal class Execution : Meldanix.Core.Workflow.Tasks.Entity.Actions.CreateRel
             // Get the user ID from user property.
             var userPropertyName = configuration.TaskConfiguration["UserProperty"].ToString();
             var userProperties = this._taskExecutionUtils.PropertyBags.GetPropertyBag(args.Session, configuration.PropertyBagType, eplanProject, args);
-            if (!userProperties.TryGetValue(userPropertyName, out var userPropObj))
+            if (!userProperties.TryGetValue(userPropertyName, out string userPropObj))
             {
                 // throw an exception if the specified field is not present
                 throw new TaskTypeConfigurationException("Task not correctly configured:  invalid property name " + userPropertyName);

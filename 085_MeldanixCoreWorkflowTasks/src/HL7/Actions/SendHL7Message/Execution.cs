@@ -81,7 +81,7 @@ internal class Execution : ExecutionBase<Configuration, IWorkItem>
 
         var msgParameters = new Dictionary<string, string>();
         var transportString = string.Empty;
-        configuration.TaskConfiguration.TryGetValue(nameof(Configuration.HL7Parameters), out transportString);
+        configuration.TaskConfiguration.TryGetValue("HL7Parameters", out transportString);
         // External entity resolution is disabled before loading the configured parameter XML.
         var xmlDocument = new System.Xml.XmlDocument { XmlResolver = null };
         SecureXmlDocument.SecureLoadXml(xmlDocument, transportString);

@@ -69,7 +69,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms.Rules.SignatureIsValid
                         else
                         {
                             // Check the specified signature field only.
-                            if( form.TryGetFieldByID( configuration.FieldID , ref field ) )
+                            if( form.TryGetFieldByID( configuration.FieldID , out field ) )
                             {
                                 // A field that is not a signature field becomes null here, which
                                 // is expected to make the check fail.

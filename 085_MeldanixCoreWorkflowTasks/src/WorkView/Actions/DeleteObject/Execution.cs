@@ -102,7 +102,7 @@ internal class Execution : WorkViewExecutionServiceBase<Configuration, IWorkItem
                                 configuration.PropertyBagType, itemIn, args);
                         // Reads the ID as a number; the lookup below then decides whether such an
                         // object exists.
-                        objectId = GetNumericPropertyValue(propertyBag, propertyName);
+                        objectId = GetNumericPropertyValue(propertyBag, propertyName, 1);
 
                         // Find the workview object so an error message can be generated
                         // if the object doesn't exist
