@@ -211,7 +211,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 
 			// With no keyword group parameter, or with population off, the repeater is shown empty
 			// but the call still reports success.
-			if( _config.PopulateFields && repeater.FieldSource == FieldSource.Keywords && !String.IsNullOrWhiteSpace( repeater.FieldSourceParameter ) )
+			if( _config.PopulateFields && repeater.FieldSource == (long)FieldSource.Keywords && !String.IsNullOrWhiteSpace( repeater.FieldSourceParameter ) )
 			{
 				long keywordTypeID = Convert.ToInt64( repeater.FieldSourceParameter );
 				var records = _keywordRecordList.GetRecordsForGroup( keywordTypeID );
@@ -223,7 +223,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 						RepeaterFieldValue fieldValue = new RepeaterFieldValue();
 						fieldValue.Field = field;
 
-						if( field.FieldSource == FieldSource.Keywords )
+						if( field.FieldSource == (long)FieldSource.Keywords )
 						{
 							// Find the keyword based on the fields parameter.
 							long keywordTypeID2 = Convert.ToInt64( field.FieldSourceParameter );
@@ -275,7 +275,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 
 			if( _config.PopulateFields )
 			{
-				switch( field.FieldSource )
+				switch( (FieldSource) field.FieldSource )
 				{
 					case FieldSource.Keywords:
 						if( !String.IsNullOrWhiteSpace( field.FieldSourceParameter ) )
@@ -304,7 +304,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 
 			//If it is a Document property, default will be ignored.
 			//Need to overwrite the value
-			if( field.FieldSource == FieldSource.DocumentProperty )
+			if( field.FieldSource == (long)FieldSource.DocumentProperty )
 			{
 				DocumentProperty prop = (DocumentProperty) Convert.ToInt64( field.FieldSourceParameter );
 				string propValue = GetDocumentPropertyValue( prop );

@@ -96,7 +96,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
         public bool tryGetRepeaterItems(RepeaterFormField repeater, out long repeaterItemKey, out IEnumerable<RepeaterItem> repeaterItems, bool saveDataObjects)
         {
             List<RepeaterItem> result = new List<RepeaterItem>();
-            if (repeater.FieldSource == (long)FormFieldSourceCode.KeywordField)
+            if (repeater.FieldSource == (long)FieldSource.Keywords)
             {
                 repeaterItemKey = 0;
                 // A keyword-sourced repeater with no group parameter is a template error and
@@ -112,7 +112,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
                         {
                             RepeaterFieldValue item = new RepeaterFieldValue();
                             item.Field = field;
-                            if (field.FieldSource == (long)FormFieldSourceCode.KeywordField)
+                            if (field.FieldSource == (long)FieldSource.Keywords)
                             {
                                 Keyword matchingKeyword = null;
                                 //identify the matching keyword in the group
@@ -192,7 +192,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
             value = field.CreateValue();
 
             valueKeyword = null;
-            if (field.FieldSource == (long)FormFieldSourceCode.KeywordField)
+            if (field.FieldSource == (long)FieldSource.Keywords)
             {
                 // FieldSourceParameter must parse as an integer keyword type id, or Convert
                 // throws.
