@@ -23,6 +23,7 @@ using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.Ca
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Meldanix.Integrations.Messaging.Core.OffRamp;
+using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 
 namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.CallRESTService
 {

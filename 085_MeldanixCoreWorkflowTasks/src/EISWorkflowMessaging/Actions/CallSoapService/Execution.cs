@@ -10,6 +10,7 @@ using Meldanix.Workflow.Tasks;
 using System;
 using System.Linq;
 using System.ServiceModel.Channels;
+using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 
 namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.CallSoapService
 {

@@ -16,6 +16,7 @@ using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.Cr
 using Meldanix.Integrations.Messaging.Core;
 using Meldanix.Integrations.Messaging.Core.OffRamp;
 using Meldanix.Integrations.Messaging.OffRamp;
+using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 
 namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.DownloadExternalContentAndArchive
 {
