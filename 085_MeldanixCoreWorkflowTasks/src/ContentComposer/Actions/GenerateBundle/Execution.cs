@@ -6,6 +6,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using Meldanix.Common;
 using Meldanix.Common.Core.Workflow.Enumerations;
+using Meldanix.ContentComposer;
+using Meldanix.Keywords;
 using Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.GenerateContentComposerBundle;
 using Meldanix.Integrations.Server;
 using Meldanix.Localization;
@@ -462,7 +464,7 @@ namespace Meldanix.Core.Workflow.Tasks.ContentComposer.Actions.GenerateBundle
                                 // The exception is logged and swallowed so that the failure check
                                 // below can delete the process record and abort the remote process
                                 // before rethrowing a general error.
-                                ErrorViewerWriter.Write(e, null, LogLevel.Error);
+                                ErrorViewerWriter.Write(e, null, Microsoft.Extensions.Logging.LogLevel.Error);
                             }
 
                             // If we were unable to archive any document, abort the entire preview
@@ -516,13 +518,13 @@ namespace Meldanix.Core.Workflow.Tasks.ContentComposer.Actions.GenerateBundle
             if (!service.CloseCommunication(accessToken, processId, CommunicationStatus.Aborted))
             {
                 ErrorViewerWriter.WriteMessage(
-                    LogLevel.Error,
+                    Microsoft.Extensions.Logging.LogLevel.Error,
                     $"Failed to close process {processId} with status {CommunicationStatus.Aborted}");
             }
             if (!service.DeleteCommunication(accessToken, processId))
             {
                 ErrorViewerWriter.WriteMessage(
-                    LogLevel.Error,
+                    Microsoft.Extensions.Logging.LogLevel.Error,
                     $"Failed to delete process {processId}");
             }
         }
