@@ -528,6 +528,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 		private Session _session;
 		private Document _document;
 		private IWorkItem _workItem;
+		private UnityForm _unityForm;
 		private Configuration.UnityForms.Actions.DisplayHTMLFormUnityForm.Configuration _config;
 
 		/// <summary>

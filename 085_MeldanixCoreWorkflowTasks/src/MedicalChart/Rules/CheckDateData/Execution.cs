@@ -20,6 +20,7 @@ using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
+using PeriodUnitFlag = Meldanix.Workflow.Shared.Tasks.PeriodUnitFlag;
 
 namespace Meldanix.Core.Workflow.Tasks.MedicalChart.Rules.CheckDateData
 {
