@@ -41,7 +41,7 @@ namespace Meldanix.Core.Workflow.Tasks
 		}
 
 		/// <summary> Get the keyword Values for the provided keywordType from the work item </summary>
-		public static List<object> GetWorkItemKeywordValues(ISession session, ITaskExecutionUtils taskExecutionUtils, IWorkItemWithKeywords workitem, long keywordTypeID, bool stripTimeFromDates, long lifeCycleID)
+		public static List<object> GetWorkItemKeywordValues(ISession session, ITaskExecutionUtils taskExecutionUtils, IWorkItemWithKeywords workitem, long keywordTypeID, bool stripTimeFromDates = false, long lifeCycleID = 0)
 		{
 			List<object> keywordValues = new();
 			// Negative ids are system keywords; they give exactly one value, which may be null,

@@ -48,7 +48,7 @@ namespace Meldanix.Core.Workflow.Tasks.SignatureIntegrations.Rules.CheckAgreemen
 
             if (configuration.TaskConfiguration.TryGetValue("KeywordTypeID", out Meldanix.Common.Core.Configuration.ItemID keywordType))
             {
-                var keywords = _taskExecutionUtils.Keywords.GetWorkItemKeywordValues(session, doc, keywordType.DatabaseID);
+                var keywords = _taskExecutionUtils.Keywords.GetWorkItemKeywordValues(session, doc, keywordType.DatabaseID, false, queue != null ? queue.LifeCycleID : 0);
                 // make sure keywords were found, and the first value isn't null
                 if (keywords == null || keywords.Count() == 0)
                 {
