@@ -62,7 +62,7 @@ namespace Meldanix.Core.Workflow.Tasks
       if (kmd.keywordTypeID < 0)
       {
         if (newDestinationValues.Length != 0)
-          _taskExecutionUtils.WorkItems.SetSystemKeywordValue(_session, workflowTrace, _content, kmd.keywordTypeID, newDestinationValues[0], _args.LifeCycleID);
+          _taskExecutionUtils.WorkItems.SetSystemKeywordValue(_session, workflowTrace, _content, kmd.keywordTypeID, newDestinationValues[0], _args.LifeCycleID, false);
         // Returns false even when a value was written.
         return false;
       }
