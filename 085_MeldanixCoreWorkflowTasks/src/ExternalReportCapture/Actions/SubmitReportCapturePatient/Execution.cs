@@ -141,7 +141,7 @@ namespace Meldanix.Core.Workflow.Tasks.ExternalReportCapture.Actions.SubmitRepor
             finally
             {
                 // Persists the item whether the request succeeded, failed or threw.
-                item.Store(session);
+                item.Store(session, 0, 0, true, false);
             }
 
             return result;

@@ -129,7 +129,7 @@ namespace Meldanix.Core.Workflow.Tasks.ExternalReportCapture.Actions.SubmitRepor
             {
                 // Runs on success and on failure so any Batch ID keyword added above is persisted
                 // either way.
-                item.Store(session);
+                item.Store(session, 0, 0, true, false);
             }
 
             return result;
