@@ -87,7 +87,7 @@ namespace Meldanix.Core.Workflow.Tasks.Notifications.Actions.SendNotification
               configuration2.NotificationPropertyValue,
               configuration2.NotificationPropertyName);
 
-          ErrorViewerWriter.Write(errorMsg);
+          ErrorViewerWriter.Write(0, errorMsg);
           args.WorkflowTrace.Write(
             errorMsg);
         }
@@ -629,7 +629,7 @@ namespace Meldanix.Core.Workflow.Tasks.Notifications.Actions.SendNotification
               string errorMsg = string.Format("The value '{0}' of property {1} does not contain a valid culture name or locale identifier",
                                language,
                                langPropertyName);
-              ErrorViewerWriter.Write(errorMsg);
+              ErrorViewerWriter.Write(0, errorMsg);
               WorkflowTrace.GetWorkflowTrace(session).Write(WorkflowTraceLevel.Error, 1, errorMsg);
             }
           }
