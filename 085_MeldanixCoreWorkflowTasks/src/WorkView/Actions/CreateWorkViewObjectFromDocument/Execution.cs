@@ -65,7 +65,7 @@ internal class Execution : WorkViewExecutionServiceBase<Configuration, IWorkItem
         SessionDiagnosticsHelper logger =
             SessionDiagnosticsHelper.GetHelper(session, SessionLoggingType.CreateWorkViewObjectFromDocument);
 
-        logger.WriteToLog(OnDemandLoggingLevel.Debug, () => "Executing CreateWorkviewObjectFromDocument");
+        logger.WriteToLog((long)OnDemandLoggingLevel.Debug, () => "Executing CreateWorkviewObjectFromDocument");
         TraceEx(session, logger, "Executing CreateWorkviewObjectFromDocument");
 
         // Returned as-is when no association matches or creation returns null, so nothing fails in
