@@ -404,7 +404,7 @@ namespace Meldanix.Core.Workflow.Tasks.ContentComposer.Actions.GenerateBundle
                                     extToFileTypeMimeType.FileTypeID);
                                 // Get document from MWS
                                 if (_composerService.DownloadDocument(accessToken, processId, mwsObject.FileName,
-                                        ref documentBytes))
+                                        out documentBytes))
                                 {
                                     args.WorkflowTrace.Write(
                                         $"Sucessfully downloaded document {mwsObject.Name} {mwsObject.FileName} from Content Composer");
