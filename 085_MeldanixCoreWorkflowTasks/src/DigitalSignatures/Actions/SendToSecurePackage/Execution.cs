@@ -119,7 +119,7 @@ namespace Meldanix.Core.Workflow.Tasks.DigitalSignatures.Actions.SendToSecurePac
             {
                 using (session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege> { DocumentPrivilege.ChangeSignature, DocumentPrivilege.CoSign }))
                 {
-                    using (var streamedPackage = Meldanix.Core.Workflow.Tasks.DigitalSignatures.DigitalSignatureUtility.CreateSignedPackage(session, new List<Rendition>
+                    using (var streamedPackage = Meldanix.Core.DigitalSignatureUtility.CreateSignedPackage(session, new List<Rendition>
                         {
                             document.DefaultRenditionOfLatestRevision
                         }, signOnSend))
