@@ -34,6 +34,7 @@ using CreateOrUpdateAgendaItemConfiguration = Meldanix.Core.Workflow.Tasks.Confi
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.AgendaManager.Actions.CreateOrUpdateAgendaItem
 {
@@ -1170,7 +1171,7 @@ namespace Meldanix.Core.Workflow.Tasks.AgendaManager.Actions.CreateOrUpdateAgend
 					{
 						// An unparsable value leaves the LegacyForm default, so any setting other
 						// than a valid UnityForm runs the legacy path.
-						Enum<AMFormTypeEnum>.TryParse(temp, ref ret);
+						if (Enum<AMFormTypeEnum>.TryParse(temp, out var parsed)) ret = parsed;
 					}
 
 					return ret;

@@ -30,6 +30,7 @@ using Guard = Meldanix.Common.Guard;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
+using SuspendedTaskContainer = Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer;
 
 namespace Meldanix.Core.Workflow.Tasks.EForms.Actions.CreateNewForm
 {
@@ -1050,7 +1051,7 @@ namespace Meldanix.Core.Workflow.Tasks.EForms.Actions.CreateNewForm
 					{
 						throw new TaskTypeConfigurationException("Property is not configured");
 					}
-					else if (!propertyBag.TryGetValue<string>(configuration.FormTypePropertyName, out docTypeName))
+					else if (!propertyBag.TryGetValue(configuration.FormTypePropertyName, out docTypeName))
 					{
 						throw new TaskTypeConfigurationException("Property " + configuration.FormTypePropertyName + " is not set");
 					}
