@@ -9,6 +9,7 @@ using System.Collections.Specialized;
 using System.Security.Cryptography;
 using System.Text;
 using System.Web;
+using Meldanix.Types.Security.Cryptography.Legacy;
 
 namespace Meldanix.Core.DICOM
 {
@@ -89,9 +90,10 @@ namespace Meldanix.Core.DICOM
             string sharedSecret = this._parameters.First(param => param.Name == "Shared Secret").Value;
             PasswordDeriveBytes pdb = new PasswordDeriveBytes(Encoding.ASCII.GetBytes(sharedSecret), null);
             CryptoAlgorithm cryptoAlgorithm = CryptoAlgorithm.TripleDES;
-            using (SymmetricCryptoProvider crypto = new SymmetricCryptoProvider(Key.FromBytes(pdb.CryptDeriveKey(cryptoAlgorithm.ToString(), "SHA1", 192, new byte[8])), CryptoAlgorithm.TripleDES))
+            using (SymmetricCryptoProvider crypto = new SymmetricCryptoProvider(Key.FromBytes(pdb.CryptDeriveKey(cryptoAlgorithm.ToString(), "SHA1", 192, new byte[8])), TripleDES.Create()))
             {
-                return this.getEncryptedQueryString(crypto.Encrypt(queryString, string.Empty));
+                // The key is derived with an all-zero IV, and the query is encrypted with the same.
+                return this.getEncryptedQueryString(crypto.Encrypt(queryString, new byte[8]));
             }
         }
 

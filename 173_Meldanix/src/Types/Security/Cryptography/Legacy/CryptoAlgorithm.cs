@@ -7,7 +7,9 @@ namespace Meldanix.Types.Security.Cryptography.Legacy
 	{
 		RC4 = 1,
 
-		AES256 = 2
+		AES256 = 2,
+
+		TripleDES = 3
 	}
 
 	internal enum OneWayAlgorithm
