@@ -234,6 +234,15 @@ namespace Meldanix.Core
         public bool PlatMgmtReadOnlyIdFile { get; private set; }
 
         /// <summary>
+        /// Whether forms show currency keywords without their symbols. No flag or column holds it,
+        /// so it reads false (as in the disconnected form contexts): currency shows with its symbol.
+        /// </summary>
+        public bool StripCurrencySymbols
+        {
+            get { return false; }
+        }
+
+        /// <summary>
         /// The encryption suite of the data source's crypto configuration.
         /// </summary>
         public Meldanix.Common.Core.EncryptionSuite CryptoConfigEncryptionSuite

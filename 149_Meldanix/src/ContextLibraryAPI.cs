@@ -338,6 +338,16 @@ namespace Meldanix
         EXTREF_HTML = 431,
         MEDIA_STREAMING = 432,
         HtmlForm = 433,
+
+        /// <summary>
+        /// An e-form page whose HTML carries its own field values (the internal HTML form).
+        /// </summary>
+        EditableHtml = InternalHTML,
+
+        /// <summary>
+        /// An e-form page built from an external HTML template.
+        /// </summary>
+        ExternalHtml = ExternalHTML,
         Vol = 434,
         VirtualDocument = 435,
         XmlDoc = 436,

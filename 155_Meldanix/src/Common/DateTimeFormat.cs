@@ -173,6 +173,21 @@ namespace Meldanix.Common
         /// Month and year from the culture (its year month pattern), e.g. December 2026
         /// </summary>
         MonthYear = 31,
+
+        /// <summary>
+        /// Medium date with the abbreviated month name, e.g. Dec 14, 2026
+        /// </summary>
+        LocalMediumDate = 32,
+
+        /// <summary>
+        /// The culture's short date, as SystemDate.
+        /// </summary>
+        LocalShortDate = SystemDate,
+
+        /// <summary>
+        /// ODBC's canonical date time, YYYY-MM-DD HH:MM:SS, as DbDateTime.
+        /// </summary>
+        ODBC = DbDateTime,
         DateAndTimeToString = SystemDateTime,
         DateRoundTrip = DbDateTime,
         DateSortable = DbDateTime,

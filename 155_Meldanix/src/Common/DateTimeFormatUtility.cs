@@ -273,6 +273,8 @@ namespace Meldanix.Common
                     return "yyyyMMddHHmmssfff";
                 case DateTimeFormat.MonthYear:
                     return culture.DateTimeFormat.YearMonthPattern;
+                case DateTimeFormat.LocalMediumDate:
+                    return "MMM d, yyyy";
                 default:
                     // In these custom patterns "/" and ":" are the culture's date and time
                     // separators, so "M/d/yyyy" prints dots under a culture whose separator is
