@@ -22,7 +22,6 @@ using System.Threading.Tasks.Schedulers;
 namespace Meldanix.FullText.Indexing
 {
     using Server = Meldanix.FullText.Models.Server;
-    using QueuedTaskScheduler = System.Threading.Tasks.Schedulers.QueuedTaskScheduler;
 
     internal class IndexingManager
     {
