@@ -92,7 +92,7 @@ namespace Meldanix.ContentComposer.Shared.Services
             }
             catch (Exception ex)
             {
-                ErrorViewerWriter.Write(ex, logLevel: LogLevel.Error);
+                ErrorViewerWriter.Write(ex, level: LogLevel.Error);
                 ErrorViewerWriter.WriteMessage(LogLevel.Error, "Failed to retrieve access token from idp");
                 return null;
             }

@@ -413,7 +413,7 @@ namespace Meldanix.Controls.Web.ActiveSelect
 
             // Only browsers other than Firefox and Chrome give the iframe a src, pointing to
             // blank.aspx.
-            if (Context.Request.GetBrowserType() != BrowserType.FireFox &&
+            if (Context.Request.GetBrowserType() != BrowserType.Firefox &&
                     Context.Request.GetBrowserType() != BrowserType.Chrome)
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Src, GetServerPath("/blank.aspx"));

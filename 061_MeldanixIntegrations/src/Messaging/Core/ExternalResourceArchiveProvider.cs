@@ -55,7 +55,7 @@ namespace Meldanix.Integrations.Messaging.Core
                 }
 
                 documentPageData?.Dispose();
-                ErrorViewerWriter.Write(ex, logLevel: Microsoft.Extensions.Logging.LogLevel.Error);
+                ErrorViewerWriter.Write(ex, level: Microsoft.Extensions.Logging.LogLevel.Error);
                 throw;
             }
 
