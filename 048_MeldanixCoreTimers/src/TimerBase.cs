@@ -428,7 +428,7 @@ namespace Meldanix.Core.Timers
 							thb.DoWork(ctx);
 						}
 						catch ( Exception ex ) {
-							ErrorViewerWriter.Write(ex, true, logLevelValue: LogLevel.Error);
+							ErrorViewerWriter.Write(ex, true, level: LogLevel.Error);
 						}
 
 						DateTime endTime = DateTime.Now;
@@ -450,7 +450,7 @@ namespace Meldanix.Core.Timers
 					}
 					catch ( Exception ex ) 
 					{
-						ErrorViewerWriter.Write(ex, true, logLevelValue: LogLevel.Error);
+						ErrorViewerWriter.Write(ex, true, level: LogLevel.Error);
 					}
 					finally
 					{

@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Model.PlatterManagement;
+using Meldanix.PlatterManagement.Core.Processors.Analysis;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Dependencies;
@@ -136,7 +137,7 @@ namespace Meldanix.PlatterManagement.Core.Services
         private ReportSection BuildResultSection()
         {
             List<string> report = new List<string>();
-            report.Add(Meldanix.Localization.Strings.GetString("STR_PM_ANALYZED_AT_TIME_AFTER_DURATION", _historyEntry.Result.ToLocalizedString(), DateTimeFormatUtility.ToString(_historyEntry.AnalyzedOn, DateTimeFormat.Date), DateTimeFormatUtility.ToString(_historyEntry.AnalyzedOn), GetDurationString(TimeSpan.FromSeconds(_historyEntry.ElapsedSeconds))));
+            report.Add(Meldanix.Localization.Strings.GetString("STR_PM_ANALYZED_AT_TIME_AFTER_DURATION", _historyEntry.Result.ToLocalizedString(), DateTimeFormatUtility.ToString(_historyEntry.AnalyzedOn, DateTimeFormat.Date), DateTimeFormatUtility.ToString(_historyEntry.AnalyzedOn, DateTimeFormat.Time), GetDurationString(TimeSpan.FromSeconds(_historyEntry.ElapsedSeconds))));
             report.Add(Meldanix.Localization.Strings.GetString("STR_PM_ANALYZED_X_OUT_OF_Y_FILES", _historyEntry.FilesAnalyzed, _historyEntry.FilesOnVolume));
             // The problem count is the number of detail rows, and the repaired count is those
             // marked repaired.

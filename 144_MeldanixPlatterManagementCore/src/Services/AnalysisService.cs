@@ -46,7 +46,7 @@ namespace Meldanix.PlatterManagement.Core.Services
                     if (jobConfig.IsValid)
                     {
                         var analyzer = _context.Factory.Analysis.GetVolumeAnalyzer(jobConfig);
-                        results = analyzer.PerformAnalysis(cancellation, progress, AnalysisLogger.AnalysisLogType.Database);
+                        results = analyzer.PerformAnalysis(cancellation, progress);
                     }
                     else
                     {

@@ -46,8 +46,8 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
 		{
 			LogAssemblyVersions(context.Logger);
 
-			// Plain HTTP is allowed unless the provider carries the RequireHttps flag.
-			bool allowHttp = !((S3ProviderFlags)providerData.Flags).HasFlag(S3ProviderFlags.RequireHttps);
+			// Path-style addressing is forced unless the provider carries the UseVirtualHostStyle flag.
+			bool forcePathStyle = !((S3ProviderFlags)providerData.Flags).HasFlag(S3ProviderFlags.UseVirtualHostStyle);
 
 			IObjectStore s3Impl;
 			s3Impl = ObjectStoreFactory.GetObjectStore(providerData.ProviderType,
@@ -55,7 +55,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
 													   providerData.Region,
 													   providerData.GetAccessKey(context),
 													   providerData.GetSecretKey(context),
-													   allowHttp);
+													   forcePathStyle);
 
 			// When the setting is present it overrides the store's multipart threshold; a
 			// non-numeric value makes Convert.ToInt64 throw.
