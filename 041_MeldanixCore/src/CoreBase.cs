@@ -25,6 +25,14 @@ namespace Meldanix.Core
 		bool RecordsParsed { get; set;}
 		CoreDynamicDocument ExternalObject;
 
+		/// <summary>
+		/// Initialize's result when there is no reader or the first read fails.
+		/// </summary>
+		public enum eErrors
+		{
+			Failure = -2
+		}
+
 		public StatementParser(CoreDynamicDocument _externalObject)
 		{
 			FB = new StatementFileBuffer();

@@ -402,5 +402,200 @@ namespace Meldanix.Core
 		public const long ARCHIVE_FORMAT_JPEG = 1L;
 
 		public const long ARCHIVE_FORMAT_BMP = 2L;
+
+		/// <summary>
+		/// Statement object types: the same codes as the OBJ_ types above, which the layout's
+		/// ObjectType holds. TEXT and BARCODE are the two single-point text types (extern and
+		/// static text), drawn alike; LITERAL is the conditional text and CDTABLE the chart.
+		/// </summary>
+		public const long STMTOBJ_TEXT = OBJ_EXTERN_TEXT;
+
+		public const long STMTOBJ_TABLE = OBJ_EXTERN_TABLE;
+
+		public const long STMTOBJ_BARCODE = OBJ_STATIC_TEXT;
+
+		public const long STMTOBJ_DATEINFO = OBJ_FIELD_DATE;
+
+		public const long STMTOBJ_PAGEINFO = OBJ_FIELD_PAGE;
+
+		public const long STMTOBJ_LINE = OBJ_STATIC_LINE;
+
+		public const long STMTOBJ_ROUNDRECT = OBJ_STATIC_RECTANGLE;
+
+		public const long STMTOBJ_CDTABLE = OBJ_EXTERNAL_CHART;
+
+		public const long STMTOBJ_STATICIMAGE = OBJ_STATIC_IMAGE;
+
+		public const long STMTOBJ_SHADING_RECTANGLE = OBJ_STATIC_SHADING;
+
+		public const long STMTOBJ_LITERAL = OBJ_CONDITIONAL_TEXT;
+
+		/// <summary>
+		/// Statement object attribute bits, the OBJ_ATTR_ bits under the names the drawing code
+		/// reads.
+		/// </summary>
+		public const long STATEMENTOBJECT_FRAMED = OBJ_ATTR_FRAMETABLE;
+
+		public const long STATEMENTTABLE_HAS_HEADING = OBJ_ATTR_USEHEADING;
+
+		public const long STATEMENTOBJECT_SEPARATECOLUMNS = OBJ_ATTR_COLUMNSEPARATORS;
+
+		public const long STATEMENTTABLE_BLANKED = OBJ_ATTR_NOFIRSTHEADING;
+
+		public const long STATEMENTTABLE_HAS_COLHEADING = OBJ_ATTR_USECOLUMNHEADERS;
+
+		public const long STATEMENTOBJECT_SUPPRESSIFNOTARGETS = OBJ_ATTR_SUPPRESSNODATA;
+
+		public const long STATEMENTOBJECT_BARCHARTGRID = OBJ_ATTR_DISPLAYLADDER;
+
+		public const long STATEMENTOBJECT_HORIZONTALCHARTLABELS = OBJ_ATTR_PIELABELSRIGHT;
+
+		public const long STATEMENTTABLE_DASHEDSEP = OBJ_ATTR_TOTALSEPARATOR;
+
+		public const long STATEMENTOBJECT_POSTNET = OBJ_ATTR_POSTNETBARCODE;
+
+		public const long STATEMENTOBJECT_3OF9 = OBJ_ATTR_CODE39BARCODE;
+
+		public const long STATEMENTOBJECT_WITHBARTEXT = OBJ_ATTR_CODE39PLAINTEXT;
+
+		public const long STATEMENTOBJECT_VERTICAL = OBJ_ATTR_ROTATEBARCODE;
+
+		public const long STATEMENTTABLE_COLHEADINGWILLPRINT = OBJ_ATTR_NOFIRSTCOLUMNHEADING;
+
+		public const long STATEMENTTABLE_ALWAYSCREATE_SECONDCOLUMNTOTALS = OBJ_ATTR_MULTICOLUMNTOTALSLAST;
+
+		public const long STATEMENTOBJECT_SEPARATEDATALINES = OBJ_ATTR_HORIZONTALSEPARATORS;
+
+		/// <summary>
+		/// Chart bits of a chart object's CustomData, the CHARTTYPE_ values.
+		/// </summary>
+		public const long STATEMENTOBJECT_CHARTMASK = CHARTTYPE_MASK;
+
+		public const long STATEMENTOBJECT_PIECHART = CHARTTYPE_PIE;
+
+		public const long STATEMENTOBJECT_BARCHART = CHARTTYPE_BAR;
+
+		public const long STATEMENTOBJECT_BARCHARTLABELS = CHARTTYPE_XAXISLABELS;
+
+		public const long STATEMENTOBJECT_PIELABELDISPLAYPERCENTAGES = CHARTTYPE_APPENDPERCENT;
+
+		/// <summary>
+		/// Font attribute bits, the OBJ_ style bits; BOTTOMUP is the word-wrap bit.
+		/// </summary>
+		public const long FONT_ITALICS = OBJ_ITALICS;
+
+		public const long FONT_UNDERLINED = OBJ_UNDERLINE;
+
+		public const long FONT_BOLD = OBJ_BOLD;
+
+		public const long FONT_STRIKEOUT = OBJ_STRIKEOUT;
+
+		public const long FONT_TRANSPARENTTEXT = OBJ_TRANSPARENT;
+
+		public const long FONT_BOTTOMUP = OBJ_WORDWRAP;
+
+		/// <summary>
+		/// Font slots of a statement object's font-height cache, the FONT_ numbers.
+		/// </summary>
+		public const int FONTINDENT_OBJECT = (int)FONT_OBJECT;
+
+		public const int FONTINDENT_COLUMNHEADING = (int)FONT_COLUMNHEADING;
+
+		public const int FONTINDENT_OBJECTHEADING = (int)FONT_OBJECTHEADING;
+
+		/// <summary>
+		/// Shading fill kinds (CustomData) and grey patterns (Attributes), the BACKBRUSH_ and
+		/// BACKPATTERN values.
+		/// </summary>
+		public const long DD_PAT_SOLID = BACKBRUSH_SOLID;
+
+		public const long DD_PAT_HATCH = BACKBRUSH_HATCH;
+
+		public const long DD_PAT_PATTERN = BACKBRUSH_PATTERN;
+
+		public const long DD_PAT_GRAY75 = BACKPATTERN1;
+
+		public const long DD_PAT_GRAY50 = BACKPATTERN2;
+
+		public const long DD_PAT_GRAY25 = BACKPATTERN3;
+
+		/// <summary>
+		/// A line object's pen style is its ObjectFontAttrib; solid is the Win32 PS_SOLID.
+		/// </summary>
+		public const long STATEMENTLINE_SOLID_LINE = PS_SOLID;
+
+		/// <summary>
+		/// Win32 GDI values: font weights, background modes, stock objects, pen and hatch styles,
+		/// device caps and DrawText flags.
+		/// </summary>
+		public const int NORMALFONT = 400;
+
+		public const int BOLDFONT = 700;
+
+		public const int TRANSPARENT = 1;
+
+		public const int OPAQUE = 2;
+
+		public const int NULLBRUSH = 5;
+
+		public const int NULLPEN = 8;
+
+		public const int PS_SOLID = 0;
+
+		public const int HS_HORIZONTAL = 0;
+
+		public const int HS_VERTICAL = 1;
+
+		public const int HS_FDIAGONAL = 2;
+
+		public const int HS_BDIAGONAL = 3;
+
+		public const int HS_CROSS = 4;
+
+		public const int HS_DIAGCROSS = 5;
+
+		public const int LOGPIXELSX = 88;
+
+		public const int LOGPIXELSY = 90;
+
+		public const int DT_TOP = 0;
+
+		public const int DT_LEFT = 0;
+
+		public const int DT_CENTER = 1;
+
+		public const int DT_RIGHT = 2;
+
+		public const int DT_CALCRECT = 1024;
+
+		public enum FontCharSet
+		{
+			DEFAULT_CHARSET = 1
+		}
+
+		public enum FontOutPrecision
+		{
+			OUT_TT_PRECIS = 4
+		}
+
+		public enum FontClipPrecision
+		{
+			CLIP_DEFAULT_PRECIS = 0
+		}
+
+		public enum FontQuality
+		{
+			PROOF_QUALITY = 2
+		}
+
+		public enum FontPitch
+		{
+			DEFAULT_PITCH = 0
+		}
+
+		public enum MapMode
+		{
+			MM_TEXT = 1
+		}
 	}
 }

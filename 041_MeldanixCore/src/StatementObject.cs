@@ -7,6 +7,7 @@ using Meldanix.Drawing;
 using Meldanix.Common;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
+using FontWeight = Meldanix.Drawing.FontWeight;
 
 namespace Meldanix.Core
 {
@@ -65,6 +66,75 @@ namespace Meldanix.Core
             secondcol,
             thirdcol,
             allcolumns
+        }
+
+        /// <summary>
+        /// Object types as the rendering engine names them; the values are the layout's ObjectType
+        /// codes (DynamicDocumentConstants.OBJ_ types). CalculatedField has no layout code of its
+        /// own.
+        /// </summary>
+        public enum objectTypes
+        {
+            SingleLineReplacement = 5,
+            SubTable = 10,
+            HeaderText = 15,
+            DateTimeReplacement = 20,
+            InterimSinglePoint = 25,
+            SimpleText = 30,
+            CellText = 35,
+            BoudingRect = 37,
+            SummaryTable = 40,
+            TableHeader = 45,
+            ControlPoint = 50,
+            TableTotals = 55,
+            ConditionalReplacement = 56,
+            CalculatedField = 60
+        }
+
+        /// <summary>
+        /// Attribute bits the engine tests (DynamicDocumentConstants.OBJ_ATTR_ bits).
+        /// </summary>
+        public enum attribType
+        {
+            SuppressEntireObjectIfNoData = 512,
+            BalanceDescriptor = 262144,
+            CreditDebit = 16777216
+        }
+
+        /// <summary>
+        /// A control point's action, held whole in its Attributes (the CONTROL_ codes).
+        /// </summary>
+        public enum controlPointAttribTypes
+        {
+            NonRepeatingPoint = 0,
+            NewPage = 1,
+            VerticalSpace = 2,
+            StopProcessing = 3,
+            BeginRepeatingPoint = 4,
+            NonSuppressedAreaControl = 5
+        }
+
+        /// <summary>
+        /// A new-page control point's condition, in its ObjectFontAttrib (the CONTROL_SUB_ codes).
+        /// </summary>
+        public enum pageBreakConditions
+        {
+            Unconditional = 0,
+            FullPage = 1,
+            HalfPage = 2,
+            Percentage = 3
+        }
+
+        public enum stopProcessingConditions
+        {
+            Unconditional = 0,
+            AfterSticky = 1
+        }
+
+        public enum repeatingConditions
+        {
+            Normal = 0,
+            WaitForStickyExhaustion = 1
         }
 
         public int LocationX
@@ -1594,7 +1664,7 @@ namespace Meldanix.Core
                         POINT pt;
                         pt = default(POINT);
 
-                        GDI32.GetCurrentPositionEx(hDC, ref pt);
+                        GDI32.GetCurrentPositionEx(hDC, out pt);
                         // Which side a label goes on: the angle of the wedge's middle, counted
                         // from the pie's start. Below 180 puts the label on the right. Example: a
                         // first wedge of 60° has its middle at 30 and is labelled on the right; a
@@ -1607,7 +1677,7 @@ namespace Meldanix.Core
                         POINT pt1;
                         pt1 = default(POINT);
 
-                        GDI32.GetCurrentPositionEx(hDC, ref pt1);
+                        GDI32.GetCurrentPositionEx(hDC, out pt1);
                         // Pie fills from ptFrom to pt1 in the arc direction set above. The next
                         // wedge starts at this one's end, so wedges tile the circle starting from
                         // its top centre.

@@ -953,7 +953,7 @@ namespace Meldanix.Core {
                     Right = size.Width,
                     Bottom = size.Height
                 };
-                IntPtr p = GDI32.GetStockObject(StockObjects.WHITE_BRUSH);
+                IntPtr p = GDI32.GetStockObject((int)StockObject.White_Brush);
                 User32.FillRect(hbitDC, ref bk, p);
 
                 IntPtr meta = GDI32.GetEnhMetaFile(fileName);
@@ -1027,7 +1027,7 @@ namespace Meldanix.Core {
                 }
 
                 WinSpool.PRINTER_DEFAULTS sDefaults = new WinSpool.PRINTER_DEFAULTS();
-                if (0 == WinSpool.OpenPrinter(strDeviceName, ref hPrinter, ref sDefaults)) {
+                if (0 == WinSpool.OpenPrinter(strDeviceName, out hPrinter, ref sDefaults)) {
                     throw new ArgumentException();
                 }
 

@@ -35,6 +35,7 @@ namespace Meldanix.Drawing
         None = 0,
         /// <summary>One bit per pixel.</summary>
         OneBitPerPixel = 1,
+        ONEBPP = OneBitPerPixel,
         /// <summary>Four bits per pixel.</summary>
         FourBitsPerPixel = 4,
         /// <summary>Eight bits per pixel.</summary>
@@ -102,5 +103,15 @@ namespace Meldanix.Drawing
         DT_WORDBREAK = 16, // 0x00000010
         DT_WORD_ELLIPSIS = 262144, // 0x00040000
         DT_AUTO_DETECT = 1073741824, // 0x40000000
+        // The same flags under the names the statement drawing code uses.
+        Top = DT_TOP,
+        Left = DT_LEFT,
+        Center = DT_CENTER,
+        Bottom = DT_BOTTOM,
+        WordBreak = DT_WORDBREAK,
+        SingleLine = DT_SINGLELINE,
+        NoClip = DT_NOCLIP,
+        CalcRect = DT_CALCRECT,
+        NoPrefix = DT_NOPREFIX,
     }
 }

@@ -10,9 +10,11 @@ public enum FontWeight
     EXTRALIGHT = 200,
     LIGHT = 300,
     REGULAR = 400,
+    Normal = REGULAR,
     MEDIUM = 500,
     DEMIBOLD = 600,
     BOLD = 700,
+    Bold = BOLD,
     ULTRABOLD = 800,
     HEAVY = 900,
 }

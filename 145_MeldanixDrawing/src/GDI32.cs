@@ -11,6 +11,22 @@ namespace Meldanix.Drawing
     public static class GDI32
     {
         /// <summary>
+        /// Win32 mapping modes, as SetMapMode takes them.
+        /// </summary>
+        public enum MappingModes
+        {
+            MM_TEXT = 1,
+        }
+
+        /// <summary>
+        /// Win32 raster operation codes, as BitBlt takes them.
+        /// </summary>
+        public enum RasterOperations : uint
+        {
+            WHITENESS = 0x00FF0062,
+        }
+
+        /// <summary>
         /// AngleArc also draws a straight line from the current position to the start of the arc
         /// and leaves the current position at the arc's end. Both angles are in degrees.
         /// </summary>

@@ -6,6 +6,7 @@ namespace Meldanix.Drawing;
 public enum GDIBrushStyle : uint
 {
     BS_SOLID = 0U,
+    Solid = BS_SOLID,
     BS_HOLLOW = 1U,
     BS_NULL = 1U,
     BS_HATCHED = 2U,

@@ -6,6 +6,7 @@ namespace Meldanix.Drawing;
 public enum GDIHatchStyle
 {
     HS_HORIZONTAL = 0,
+    HorizontalHatch = HS_HORIZONTAL,
     HS_VERTICAL = 1,
     HS_FDIAGONAL = 2,
     HS_BDIAGONAL = 3,

@@ -7,8 +7,10 @@ namespace Meldanix.Drawing;
 public enum GDIRasterOpCode
 {
     SrcCopy = 13369376,
+    SRCCOPY = SrcCopy,
     SrcPaint = 15597702,
     SrcAND = 8913094,
+    SRCAND = SrcAND,
     SrcInvert = 6684742,
     SrcErase = 4457256,
     NotSrcCopy = 3342344,
