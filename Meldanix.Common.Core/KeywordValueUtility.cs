@@ -50,6 +50,25 @@ namespace Meldanix.Common.Core
         }
 
         /// <summary>
+        /// A blank value of the keyword type for a stored row of the file type (none when null)
+        /// that holds no synonym.
+        /// </summary>
+        public static Meldanix.Core.IKeywordValue CreateKeywordValue(ISession session, Meldanix.Common.Core.Keywords.KeywordType keywordType, long? fileTypeID)
+        {
+            return CreateKeywordValue(session, keywordType, fileTypeID, 0);
+        }
+
+        /// <summary>
+        /// The normalized text of a localized value of the keyword type; the text as given when it
+        /// is not a value of the type.
+        /// </summary>
+        public static string NormalizedFromLocalized(ISession session, Meldanix.Common.Core.Keywords.KeywordType keywordType, string localizedString)
+        {
+            string normalizedString;
+            return TryGetNormalizedFromLocalized(keywordType, null, localizedString, out normalizedString) ? normalizedString : localizedString;
+        }
+
+        /// <summary>
         /// The synonym keywords with their values filled from their keyword type's synonyms: the
         /// value of the keyword's locale, else the first value of its keyword number. A keyword
         /// whose number has no synonym entry is left out.

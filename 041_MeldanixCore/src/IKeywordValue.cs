@@ -36,6 +36,9 @@ namespace Meldanix.Core
 
         int CompareTo(Keyword other);
 
+        /// <summary>Takes the value (and currency format) of the keyword.</summary>
+        void CopyValueFrom(Keyword keyword);
+
         bool TrySetNormalizedValue(string value);
 
         /// <summary>Sets the value from normalized text; on failure throws when the options say so, else returns false.</summary>

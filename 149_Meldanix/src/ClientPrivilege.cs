@@ -779,5 +779,7 @@ namespace Meldanix
         PURGE__SUBSYSTEM_WORKFLOW = 497,
         PURGE__SUBSYSTEM_BATCH_OPTIONAL = 498,
         RenditionTools = 499,
+        // Named by the disconnected session, which grants it; no caller or data gives its number.
+        OverrideRetentionDates = 500,
     }
 }

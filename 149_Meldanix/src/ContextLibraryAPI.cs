@@ -437,6 +437,13 @@ namespace Meldanix
         IPDF = ImageRenderedPdf,
         // No display type, as a placeholder for a whole file.
         NULL = Undefined,
+        // The disconnected core's names of its file types' display types; no caller or data
+        // gives the numbers of Custom and WordMergeDoc.
+        ImageDisplayType = Image,
+        OfficeDisplayType = Office,
+        External = EXTERNAL,
+        Custom = 505,
+        WordMergeDoc = 506,
     }
 
     /// <summary>

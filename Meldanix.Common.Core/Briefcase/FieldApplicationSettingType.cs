@@ -14,5 +14,10 @@ namespace Meldanix.Common.Core.Briefcase {
         Sync_Desktop_AddDataUploadImportTimerInterval = 11,
         Sync_Desktop_AddDataMaximumUploadThreads = 12,
         ConfigurationHash = 13,
+        // The password lockout settings the disconnected field application reads; no caller or
+        // data gives their numbers.
+        PasswordLockoutEnabled = 14,
+        PasswordLockoutDays = 15,
+        PasswordLockoutReminderDays = 16,
     }
 }

@@ -164,6 +164,19 @@ namespace Meldanix.Common.Core.Keywords
             return keyword;
         }
 
+        /// <summary>
+        /// A keyword of the type as read from storage, holding the value: neither new nor changed,
+        /// its old value the one read.
+        /// </summary>
+        public static Keyword LoadKeyword(ISession session, KeywordType keywordType, Meldanix.Core.IKeywordValue keywordValue)
+        {
+            Keyword keyword = CreateNewKeyword(session, keywordType, keywordValue);
+            keyword.IsNew = false;
+            keyword.IsDirty = false;
+            keyword.CopyValueToOld();
+            return keyword;
+        }
+
         public static Keyword CreateKeywordForKeywordType(ISession session, KeywordType keywordType, string localizedValue)
         {
             Keyword keyword = CreateNewKeyword(session, keywordType);
@@ -286,6 +299,18 @@ namespace Meldanix.Common.Core.Keywords
                 return;
             }
             SetNormalizedString(Convert.ToString(value, CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The old value in localized text; empty when it was blank.</summary>
+        public string GetOldLocalizedString()
+        {
+            if (string.IsNullOrEmpty(_oldValue))
+            {
+                return string.Empty;
+            }
+            Keyword old = Clone();
+            old.Assign(_oldValue);
+            return old.GetLocalizedString();
         }
 
         public string GetOldValue()

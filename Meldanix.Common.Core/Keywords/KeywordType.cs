@@ -382,6 +382,14 @@ namespace Meldanix.Common.Core.Keywords
             return value;
         }
 
+        /// <summary>
+        /// A new, blank value of this keyword type.
+        /// </summary>
+        public Meldanix.Core.IKeywordValue CreateKeywordValue(ISession session)
+        {
+            return CreateKeywordValue(session, this);
+        }
+
         public KeywordType Clone()
         {
             return (KeywordType)MemberwiseClone();
@@ -391,6 +399,15 @@ namespace Meldanix.Common.Core.Keywords
         /// Keyword types of the data source that the document type holds.
         /// </summary>
         public static KeywordTypeList GetKeywordTypes(string dataSourceName, Meldanix.Core.DocumentType documentType)
+        {
+            return (KeywordTypeList)new KeywordTypeDataAccess(dataSourceName).GetKeywordTypesForContainer(documentType);
+        }
+
+        /// <summary>
+        /// Keyword types of the data source that a document type of another kind (the
+        /// disconnected core's) holds.
+        /// </summary>
+        public static KeywordTypeList GetKeywordTypes(string dataSourceName, IDocumentType documentType)
         {
             return (KeywordTypeList)new KeywordTypeDataAccess(dataSourceName).GetKeywordTypesForContainer(documentType);
         }

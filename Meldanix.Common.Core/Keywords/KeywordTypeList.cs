@@ -26,6 +26,12 @@ namespace Meldanix.Common.Core.Keywords
             }
         }
 
+        /// <summary>An empty list with room for the given number of keyword types.</summary>
+        public KeywordTypeList(int capacity)
+            : base(capacity)
+        {
+        }
+
         public KeywordTypeList(System.Collections.Generic.IEnumerable<KeywordType> items)
             : base(items)
         {

@@ -22,6 +22,19 @@ namespace Meldanix.Common.Core.Signatures
             DataSourceName = dataSourceName;
         }
 
+        /// <summary>
+        /// A signature instance of a row the disconnected client keeps, which stays reachable
+        /// through <see cref="DisconnectedDataObject"/>.
+        /// </summary>
+        public SignatureInstance(string dataSourceName, signatureinstance instance, ISignatureDataObject disconnectedDataObject)
+            : this(dataSourceName, instance)
+        {
+            DisconnectedDataObject = disconnectedDataObject;
+        }
+
+        /// <summary>The disconnected client's own row of this instance; null for a server row.</summary>
+        public ISignatureDataObject DisconnectedDataObject { get; private set; }
+
         /// <summary>The ID of the document that holds the signature's image.</summary>
         public long SignatureImageDocumentID
         {

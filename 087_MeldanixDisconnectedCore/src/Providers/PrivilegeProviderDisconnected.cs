@@ -38,7 +38,7 @@ namespace Meldanix.Disconnected.Core.Providers
         {
             // Access to encrypted keywords is a client privilege, so it does not depend on any
             // document type.
-            return PermissionHelper.HasClientPrivilege(ClientPrivilege.DecryptKeywordData);
+            return PermissionHelper.HasClientPrivilege(Meldanix.ClientPrivilege.DecryptKeywordData);
         }        
     }
 }

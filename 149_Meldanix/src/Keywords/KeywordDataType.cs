@@ -170,5 +170,10 @@ namespace Meldanix.Keywords
         // or data gives their numbers.
         Item = 110,
         Line = 111,
+        // The disconnected data sets' names of the numeric types: the 20 and 9 digit numbers and
+        // the floating point one.
+        MixedNumeric = LargeNumeric,
+        SingleInteger = SmallNumeric,
+        SingleDecimal = Float,
     }
 }

@@ -120,5 +120,18 @@ namespace Meldanix.Keywords
         SingleOccurrence = SingleInstance,
         UniqueOccurrence = MultiInstance,
         MetaField = MultiInstance,
+        // The disconnected core's names: by the table its records are kept in (keywords alone,
+        // one record a group, a group's instances in columns) and by how many keywords go to how
+        // many records (a stand-alone keyword is stored under record -1, a single instance group
+        // under 0, each multi instance record under its own number).
+        KeywordTable = StandAlone,
+        KeywordRecordTable = SingleInstance,
+        ColumnStoredKeywordRecordTable = MultiInstance,
+        OneToOne = StandAlone,
+        ManyToOne = SingleInstance,
+        ManyToMany = MultiInstance,
+        StandAloneKeywordRecord = StandAlone,
+        // The synchronizer's record that collects keywords freely (the stand-alone one).
+        Autofill = StandAlone,
     }
 }

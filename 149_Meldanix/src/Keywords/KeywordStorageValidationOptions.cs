@@ -26,5 +26,10 @@ namespace Meldanix.Keywords
         All = 255,
         FailInvalidValue = 256,
         Default = None,
+        // The disconnected archiver's storage options; no caller or data gives their bits.
+        DontAutoFillDateAndTimes = 512,
+        TrimStorageStrings = 1024,
+        UpdateDateCreated = 2048,
+        UpdateLastModified = 4096,
     }
 }

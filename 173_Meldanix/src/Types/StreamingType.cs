@@ -12,5 +12,7 @@ namespace Meldanix.Types
         Secured = 3,
         UploadExternal = 4,
         Upload = Uploading,
+        // The disconnected synchronizer's name for a file sent up to the server.
+        Outbound = Uploading,
     }
 }

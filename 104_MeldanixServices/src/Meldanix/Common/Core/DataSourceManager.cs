@@ -8,6 +8,12 @@ namespace Meldanix.Common.Core
     public static class DataSourceManager
     {
         /// <summary>
+        /// The name the disconnected core's local database goes by as a data source; no caller or
+        /// data gives it.
+        /// </summary>
+        public const string DisconnectedDataSourceName = "Disconnected";
+
+        /// <summary>
         /// The data source of that name; a null, empty or whitespace name is rejected.
         /// </summary>
         public static CoreDataSource Get(string dataSourceName)

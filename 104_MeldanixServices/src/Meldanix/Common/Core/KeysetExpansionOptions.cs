@@ -26,5 +26,7 @@ namespace Meldanix.Common.Core
         ExpandKeysets = 1 << 18,
         ExpandKeywords = 1 << 19,
         Interactive = 1 << 20,
+        // The disconnected form filler's expansion into record skeletons; no caller gives its bit.
+        Skeleton = 1 << 21,
     }
 }

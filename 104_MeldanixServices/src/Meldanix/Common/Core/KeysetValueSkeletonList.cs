@@ -1,14 +1,14 @@
 namespace Meldanix.Common.Core
 {
-    public class KeysetValueSkeletonList
+    /// <summary>
+    /// The values of one keyset row, in keyword type order of the row.
+    /// </summary>
+    public class KeysetValueSkeletonList : System.Collections.Generic.List<Meldanix.Common.Core.KeysetValueSkeleton>
     {
-        public void Add(Meldanix.Common.Core.KeysetValueSkeleton arg0)
+        /// <summary>The row's value of the keyword type; null when the row holds none.</summary>
+        public Meldanix.Common.Core.KeysetValueSkeleton Find(long keywordTypeID)
         {
-            throw new System.NotImplementedException();
-        }
-        public object Find(long keysetPrimaryKeywordTypeID)
-        {
-            throw new System.NotImplementedException();
+            return Find(value => value.KeywordType != null && value.KeywordType.ID == keywordTypeID);
         }
     }
 }
