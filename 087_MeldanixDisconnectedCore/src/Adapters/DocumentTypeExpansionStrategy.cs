@@ -228,9 +228,9 @@ namespace Meldanix.Disconnected.Core.Adapters
                         }
 
                         var existingKeywords = keywordList.GetKeywordsOfType(kt.ID);
-                        if (isFillKeywordsOptimized && 1 == existingKeywords.Count())
+                        if (isFillKeywordsOptimized && 1 == existingKeywords.Count<Keyword>())
                         {
-                            keysetValue.CopyValueToKeyword(existingKeywords.First());
+                            keysetValue.CopyValueToKeyword(existingKeywords.First<Keyword>());
                             return;
                         }
 
@@ -250,7 +250,7 @@ namespace Meldanix.Disconnected.Core.Adapters
                         {
                             // Requires at least one primary keyword, since First throws on an
                             // empty sequence. That first primary keyword seeds each cloned record.
-                            var primaryKeyword = CurrentPrimaryKeywords.First();
+                            var primaryKeyword = CurrentPrimaryKeywords.First<Keyword>();
 
                             // When FillKeywordsOptimized is set and this primary value occurs
                             // exactly once across the current record list, the current record is
@@ -320,9 +320,9 @@ namespace Meldanix.Disconnected.Core.Adapters
                             CurrentFilteredKeywordTypes.Add(kt);
 
                             var existingKeywords = targetKrtList[0].Keywords.GetKeywordsOfType(kt.ID);
-                            if (isFillKeywordsOptimized && 1 == existingKeywords.Count())
+                            if (isFillKeywordsOptimized && 1 == existingKeywords.Count<Keyword>())
                             {
-                                keysetValue.CopyValueToKeyword(existingKeywords.First());
+                                keysetValue.CopyValueToKeyword(existingKeywords.First<Keyword>());
                                 return;
                             }
 

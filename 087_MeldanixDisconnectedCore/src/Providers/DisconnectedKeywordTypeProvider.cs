@@ -40,7 +40,7 @@ namespace Meldanix.Disconnected.Core.Providers
                 where doctypexkeytype.KeywordTypeID == keywordType.ID
                 select doctypexkeytype);
 
-            var list = new Meldanix.Core.DocumentTypeXKeywordTypeList();
+            var list = new Meldanix.Common.Core.DocumentTypeXKeywordTypeList();
             list.Load(loader);
             return list;
         }
