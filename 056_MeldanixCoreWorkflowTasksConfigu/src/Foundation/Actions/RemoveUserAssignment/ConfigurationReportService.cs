@@ -6,6 +6,7 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Localization;
+using Meldanix.Workflow.Tasks.Actions.RemoveUserAssignment;
 using System.Threading.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.RemoveUserAssignment

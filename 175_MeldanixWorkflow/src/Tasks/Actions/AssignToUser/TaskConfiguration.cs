@@ -2,6 +2,7 @@ using System;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Shared;
+using Schema = FenteLor;
 
 namespace Meldanix.Workflow.Tasks.Actions.AssignToUser
 {
@@ -396,12 +397,12 @@ namespace Meldanix.Workflow.Tasks.Actions.AssignToUser
             // the task assigns the document itself, with one it assigns the related document.
             if (RelatedConfiguration == null)
             {
-                configWriter.SetTaskType(Meldanix.Workflow.ActionType.Sys_AssignToUser);
+                configWriter.SetTaskType(ActionType.Sys_AssignToUser);
             }
             else
             {
                 configWriter.SetTaskType(
-                    Meldanix.Workflow.ActionType.Sys_AssignRelatedDocumentToUser);
+                    ActionType.Sys_AssignRelatedDocumentToUser);
             }
         }
 

@@ -13,6 +13,18 @@ namespace Meldanix.Workflow.Tasks.Actions.RemoveUserAssignment
     /// </summary>
     public class TaskConfiguration : TaskConfigurationBase
     {
+        /// <summary>The designer key of the queue.</summary>
+        public const string QueueIDConfigurationKey = TaskConfigurationConstants.QueueID;
+
+        /// <summary>The designer key of the assignment type.</summary>
+        public const string AssignmentTypeConfigurationKey = TaskConfigurationConstants.AssignmentType;
+
+        /// <summary>The designer key of the assignee.</summary>
+        public const string AssigneeIDConfigurationKey = TaskConfigurationConstants.AssigneeID;
+
+        /// <summary>The designer key of the remove-all setting.</summary>
+        public const string RemoveAllAssignmentsConfigurationKey = TaskConfigurationConstants.RemoveAllAssignments;
+
         #region Private Fields
 
         private AssignmentType _assignmentType;

@@ -220,7 +220,7 @@ namespace Meldanix.Workflow.Tasks.Actions.SetPriorityOnItem
             // is positive.
             if (RelatedConfiguration != null &&
                 RelatedConfiguration.RelatedTaskConfigurationType ==
-                RelatedTaskConfigurationBase.RelatedTaskConfigurationTypes.PriorityLifeCycle)
+                RelatedTaskConfigurationType.Documents)
             {
                 internalWriter.WriteColumn(action.Columns.LCNUM, LifeCycleID);
                 internalWriter.SetTaskType(
