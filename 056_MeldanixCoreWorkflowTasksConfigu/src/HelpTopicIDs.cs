@@ -396,5 +396,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
         /// </summary>
         LaunchLinkDocumentActivities = 10137,
         WFRule_CheckDatePropertyValue = 10138,
+        WFRule_CheckDocumentCountForQueue = Rule_CheckDocumentCountForQueue,
+        WFRule_CheckDocTypeGroup = Rule_CheckDocumentTypeGroup,
+        WFRule_CheckDocFileFormat = 10139,
     }
 }

@@ -283,7 +283,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         DeleteCommonKeywords                    = 0x00000008,
         DeleteIfNewValueNotBlank                = 0x00000010,
         KeepSelectedKeywords                    = 0x00000040,
-        DeleteSelectedKeywords                  = 0x00000080
+        DeleteSelectedKeywords                  = 0x00000080,
+        IgnoreCommon                            = KeepCommonKeywords,
+        DeleteAll                               = DeleteAllKeywords,
+        DeleteCommon                            = DeleteCommonKeywords
     }
 
     /// <summary>

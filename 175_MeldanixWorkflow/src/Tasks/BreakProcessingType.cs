@@ -15,6 +15,16 @@ namespace Meldanix.Workflow.Tasks
     BreakDocument,
     BreakParent,
     BreakTimer,
-    CurrentTaskList,
+    CurrentTaskList = BreakCurrentTaskList,
+    // Names the configuration reports use for the same kinds of break.
+    DoNotBreak = None,
+    CurrentDocument = BreakAllProcessingCurrentDocument,
+    BreakCurrentWorkflow = BreakAllProcessingCurrentDocument,
+    BreakWorkItemProcess = BreakAllProcessingCurrentDocument,
+    BreakConfigurationProcess = BreakCurrentTaskList,
+    LinkedDocument = BreakAllProcessingTopLevelDocument,
+    BreakAllProcesses = BreakAllProcessingTopLevelDocument,
+    BreakAllProcessesForTopLevelWorkItem = BreakAllProcessingTopLevelDocument,
+    TimerExecution = BreakTimerExecution,
   }
 }

@@ -9,5 +9,7 @@ namespace Meldanix.Common.Core.Workflow.Enumerations
         DocumentType = 1,
         KeywordType = 2,
         Property = 3,
+        TemplateType = DocumentType,
+        Keyword = KeywordType,
     }
 }

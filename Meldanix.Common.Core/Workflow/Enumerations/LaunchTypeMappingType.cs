@@ -6,6 +6,7 @@ namespace Meldanix.Common.Core.Workflow.Enumerations
     public enum LaunchTypeMappingType : long
     {
         Const = 0,
+        ContantValue = Const,
         Property = 1,
         PropertyName = 2,
     }

@@ -9,5 +9,7 @@ namespace Meldanix.Common.Core.Workflow.Flags
     public enum RemoveDocFromRGFlags : long
     {
         OnlyRG = 0x1,
+        /// <summary>The action flags' ReadingGroupAllRevisions bit.</summary>
+        IncludeAllRevisions = 0x8,
     }
 }

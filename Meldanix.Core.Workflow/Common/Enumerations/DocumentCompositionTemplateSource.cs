@@ -11,6 +11,8 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
         Keyword = KeywordTable,
         Property = 2,
         User = 3,
+        /// <summary>The user picks the template when the task runs.</summary>
+        Runtime = User,
         StaticValue = 4,
         KeywordBased = 5,
         RelatedKeywordBased = 6,

@@ -8,5 +8,8 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
         Day = 0,
         Month = 1,
         Year = 2,
+        DAYS = Day,
+        MONTHS = Month,
+        YEARS = Year,
     }
 }

@@ -7,9 +7,9 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
     {
         None = 0,
         NoAttachment = None,
-        AttachCurrentDocument = 0,
-        ThisDoc = AttachCurrentDocument,
         CurrentWorkItem = 1,
+        AttachCurrentDocument = CurrentWorkItem,
+        ThisDoc = AttachCurrentDocument,
         AttachDocuments = 2,
         RelatedDocs = 3,
         RelatedDocument = RelatedDocs,

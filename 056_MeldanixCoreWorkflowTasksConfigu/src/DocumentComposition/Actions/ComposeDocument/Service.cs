@@ -33,7 +33,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentComposition.Actions
 
 		public override long HelpTopicID
 		{
-			get { return (long)HelpTopicEnum.DocCompose; }
+			get { return (long)HelpTopicIDs.Action_ComposeDocument; }
 		}
 
 		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()

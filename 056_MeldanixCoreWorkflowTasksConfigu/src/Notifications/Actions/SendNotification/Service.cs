@@ -25,7 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Notifications.Actions.SendN
 		}
 
 		public override long HelpTopicID {
-			get { return (long)OnBaseAdminHelpTopics.Notification; }
+			get { return (long)HelpTopicIDs.Action_SendNotification; }
 		}
 
 		public override TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo {
