@@ -12,5 +12,9 @@ namespace Meldanix.Workflow {
     Minutes = 3,
     Years = 4,
     Months = 5,
+    Weeks = 6,
+    Quarters = 7,
+    /// <summary>The date equals the expiration date; no count of periods.</summary>
+    EqualExpirationDate = 8,
   }
 }

@@ -15,5 +15,7 @@ namespace Meldanix.Workflow {
     Utility = 6,
     // Named by a caller; no caller or data gives its number.
     CaptureHost = 7,
+    // The web interfaces (the report's "Foundation API" choice); no caller or data gives its number.
+    Web = 8,
   }
 }

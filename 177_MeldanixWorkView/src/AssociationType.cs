@@ -37,5 +37,10 @@ namespace Meldanix.WorkView
         UnityFormAssociation = UnityForm,
         DocumentTypeAssociation = 13,
         KeywordSetAssociation = 14,
+        // The names the workflow validations give a document type association and its filter
+        // (list view) association.
+        DocTypeType = DocumentTypeAssociation,
+        FilterType = Filter,
+        ListView = Filter,
     }
 }

@@ -465,6 +465,7 @@ namespace Meldanix.Workflow.DatabaseFlags
         LogExecution                            = 0x0000000000080000,
         AllMIKSInstances                        = 0x0000000000200000,
         CompareCountToProperty                  = 0x0000000000200000, // 7.0 Added
+        UsesPropertyDatabase                    = CompareCountToProperty, // the related item rules' count comes from the property
         HasPortfolioRelatedConfiguration        = 0x0000000000100000, // 7.0 Added
         HasDocumentRelatedConfiguration         = 0x0000000000400000, // 7.0 Added
         AnywhereInWorkflow                      = 0x0000000000400000,

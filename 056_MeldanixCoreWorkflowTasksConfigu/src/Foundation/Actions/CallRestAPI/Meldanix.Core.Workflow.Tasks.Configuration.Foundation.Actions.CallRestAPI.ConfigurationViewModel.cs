@@ -407,6 +407,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallRest
         /// </summary>
         public ISchemaObject RootRequestObject => GetXmlConfigurationBuilder().RootRequestObject;
 
+        /// <summary>The request body schema: the root request object.</summary>
+        public ISchemaObject RequestSchema => RootRequestObject;
+
         public IReadOnlyList<ISchemaResponse> Responses => GetXmlConfigurationBuilder().Responses;
 
         public ISchemaResponse DefaultResponse => GetXmlConfigurationBuilder().DefaultResponse;

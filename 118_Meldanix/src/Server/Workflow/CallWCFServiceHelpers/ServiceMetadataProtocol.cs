@@ -19,5 +19,10 @@ namespace Meldanix.Server.Workflow.CallWCFServiceHelpers
         /// Use WS-MetadataExchange's mex endpoint to retrieve service metadata.
         /// </summary>
         MetadataExchange,
+
+        /// <summary>
+        /// The name the configuration report uses for MetadataExchange.
+        /// </summary>
+        Mex = MetadataExchange,
     }
 }

@@ -12,4 +12,7 @@ public enum AuthenticationType
   Cookie,
   BasicHttp,
   BearerToken,
+  BasicAuth = Basic,
+  BearerAuth = Bearer,
+  CookieAuth = Cookie,
 }
