@@ -1098,7 +1098,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
 		public enum SortTypeOptions
 		{
 			Ascending,
-			Descending
+			Descending,
+			// A sort by the field's value, in ascending order: the default when none is stored.
+			Field = Ascending
 		}
 
 		private string _name;

@@ -20,5 +20,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
         Constant = 1,
         Property = 2,
         Literal = Constant,
+        Text = Constant,
     }
 }

@@ -227,6 +227,8 @@ namespace Meldanix.Workflow.DatabaseFlags
         SAVE_ON_SUBMIT = SaveOnSubmit,
         UseGroup = ReadingGroupUseGroup,
         UsePrevRevision = ReadingGroupUsePreviousRevision,
+        // The reading group is configured by the administrator, not picked when the task runs.
+        AdministrativeTask = ReadingGroupUseGroup,
         // The names the configuration repository (120) reads these bits under.
         BreakPointEnabled = Breakpoint,
         DisableAction = Disabled,

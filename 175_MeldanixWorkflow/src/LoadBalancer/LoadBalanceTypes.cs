@@ -23,6 +23,7 @@ namespace Meldanix.Workflow.LoadBalancer
         eUser = Users,
         eUserGroup = UserGroups,
         eRole = Roles,
+        SecurityRole = Roles,
         Groups = 5,
         RoleNum = 6,
         Server = 7,

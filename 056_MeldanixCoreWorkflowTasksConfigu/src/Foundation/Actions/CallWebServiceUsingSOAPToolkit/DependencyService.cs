@@ -47,7 +47,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallWebS
                 var nodes = config.SelectNodes(".//Mapping/Keyword");
                 foreach (XmlNode node in nodes)
                 {
-                    dependencies.Add(Repository.Utility.GetPropertyAsItemID(
+                    dependencies.Add(Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(
                         RepositoryItemType.KeywordType, node.InnerText));
                 }
             }

@@ -44,7 +44,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallWebS
                 var nodes = config.SelectNodes("//Mapping/Keyword");
                 foreach (XmlNode node in nodes)
                 {
-                    ids.Add(Repository.Utility.GetPropertyAsItemID(
+                    ids.Add(Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(
                         RepositoryItemType.KeywordType, node.InnerText));
                 }
             }

@@ -161,7 +161,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateNo
                 if (noteType != null)
                 {
                     // The cast assumes the stored ID always refers to a note type item.
-                    isAnnotation = ((NoteType)noteType).IsAnnotation;
+                    isAnnotation = ((Meldanix.Configuration.Repository.Items.NoteType)noteType).IsAnnotation;
                 }
 
                 settingItems.Add(new ConfigReportSettingNameValuePair(

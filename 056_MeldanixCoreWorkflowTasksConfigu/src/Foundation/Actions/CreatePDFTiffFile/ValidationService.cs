@@ -45,7 +45,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreatePD
 
             // Choosing selected keywords with a missing or empty list gives the dedicated
             // NoKeywordTypesSelectedIssue instead of a plain string issue.
-            if (IsFlagSet(flags, TaskConfiguration.CreatePdfTiffFileFlags.InheritSelectedKeywords)
+            if (TasksUtils.IsFlagSet(flags, TaskConfiguration.CreatePdfTiffFileFlags.InheritSelectedKeywords)
                 && (!args.Configuration.TryGetValue(
                         TaskConfiguration.InheritSelectedKeywordTypesPropertyKey,
                         out Meldanix.Common.Core.Configuration.ItemID[] keywordTypes)

@@ -18,8 +18,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PlaceHol
 		/// </summary>
 		public override void SetDefaultConfiguration( ConfigurationArgs args )
 		{
-			args.Configuration.Set( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.HoldSetNumber, new ItemID( ( Meldanix.Common.Core.Repository.RepositoryItemType )Meldanix.Common.Core.Repository.NativeRepositoryItemType.HoldSet, 0 ) );
-			args.Configuration.Set( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.ManagedFolder, new ItemID( ( Meldanix.Common.Core.Repository.RepositoryItemType )Meldanix.Common.Core.Repository.NativeRepositoryItemType.FolderType, 0 ) );
+			args.Configuration.Set( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.HoldSetNumber, new ItemID( ( Meldanix.Common.Core.Repository.RepositoryItemType )Meldanix.Common.Core.Repository.RepositoryItemType.HoldSet, 0 ) );
+			args.Configuration.Set( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.ManagedFolder, new ItemID( ( Meldanix.Common.Core.Repository.RepositoryItemType )Meldanix.Common.Core.Repository.RepositoryItemType.FolderType, 0 ) );
 		}
 	}
 }

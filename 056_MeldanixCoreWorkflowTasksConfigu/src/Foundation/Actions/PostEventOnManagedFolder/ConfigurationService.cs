@@ -17,7 +17,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 		/// </summary>
 		public override void SetDefaultConfiguration( ConfigurationArgs args )
 		{
-			args.Configuration.Set( Meldanix.Workflow.Tasks.Actions.PostEventOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.EventSetNumber, new ItemID((Meldanix.Common.Core.Repository.RepositoryItemType)Meldanix.Common.Core.Repository.NativeRepositoryItemType.ItemConstantOrProperty, 0) );
+			args.Configuration.Set( Meldanix.Workflow.Tasks.Actions.PostEventOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.EventSetNumber, new ItemID((Meldanix.Common.Core.Repository.RepositoryItemType)Meldanix.Common.Core.Repository.RepositoryItemType.RIMEventSet, 0) );
 		}
 
 		/// <summary>

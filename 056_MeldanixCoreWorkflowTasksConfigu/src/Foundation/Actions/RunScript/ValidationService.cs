@@ -14,6 +14,9 @@ using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.RunScript
 {
+    // The repository's script item, not Meldanix.Core.VBScript, which this namespace would find first.
+    using VBScript = Meldanix.Configuration.Repository.Items.VBScript;
+
     /// <summary>
     /// Validates the run-script action and reports which suspended task types it needs, both keyed
     /// on the "ScriptID" setting.

@@ -17,6 +17,9 @@ using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RunScript
 {
+    // The repository's script item, not Meldanix.Core.VBScript, which this namespace would find first.
+    using VBScript = Meldanix.Configuration.Repository.Items.VBScript;
+
     /// <summary>
     /// Validates the server script rule and decides whether it must suspend outside core.
     /// </summary>
@@ -40,7 +43,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RunScript
             }
             else
             {
-                VBScript? vbScript = await VBScript.FromIDAsync(args.Repository, scriptID, cancellation);
+                VBScript? vbScript = await VBScript.FromIDAsync((Meldanix.Configuration.Repository.Repository)args.Repository, scriptID, cancellation);
                 // An ID that no longer resolves is reported the same way as an empty selection.
                 if (vbScript is null)
                 {
@@ -65,7 +68,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RunScript
             // nothing.
             if (args.Configuration.TryGetValue("ScriptID", out ItemID scriptID))
             {
-                VBScript? vbScript = await VBScript.FromIDAsync(args.Repository, scriptID, cancellation);
+                VBScript? vbScript = await VBScript.FromIDAsync((Meldanix.Configuration.Repository.Repository)args.Repository, scriptID, cancellation);
                 // Scripts not marked to execute in core suspend the task.
                 if (vbScript is not null && !vbScript.ExecuteInCore)
                 {
