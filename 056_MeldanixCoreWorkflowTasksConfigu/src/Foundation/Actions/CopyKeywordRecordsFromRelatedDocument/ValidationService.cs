@@ -8,6 +8,7 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;
 using Meldanix.Workflow;
+using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.CopyKeywordRecordsFromRelatedDocument;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyKeywordRecordsFromRelatedDocument

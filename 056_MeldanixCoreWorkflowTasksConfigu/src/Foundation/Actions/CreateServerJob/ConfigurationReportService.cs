@@ -37,11 +37,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateSe
 			}
 			else
 			{
-				long serverEnum = (long)CreateServerJobServerTypes.OnlyHighVolServers;
+				long serverEnum = (long)TaskConfiguration.CreateServerJobServerTypes.OnlyHighVolServers;
 				// A missing server choice defaults to high-volume servers only; the enum name is
 				// shown unlocalised.
 				args.Configuration.TryGetValue(nameof(TaskConfiguration.Server), out serverEnum);
-				var jobServer = (CreateServerJobServerTypes)serverEnum;
+				var jobServer = (TaskConfiguration.CreateServerJobServerTypes)serverEnum;
 				yield return new ConfigReportSettingNameValuePair(Strings.GetString("STR_SEND_JOB_TO_THIS_SERVER"), jobServer.ToString());
 			}
 

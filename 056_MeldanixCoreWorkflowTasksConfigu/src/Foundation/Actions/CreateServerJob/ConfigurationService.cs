@@ -16,7 +16,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateSe
             // An empty description is written on purpose; validation flags it as critical until
             // one is entered.
             args.Configuration.Set(TaskConfiguration.JobDescriptionPropertyKey, string.Empty);
-            args.Configuration.Set(TaskConfiguration.ServerFlagsPropertyKey, (long)TaskConfiguration.ServerFlags.Localhost);
+            args.Configuration.Set(TaskConfiguration.ServerFlagsPropertyKey, (long)TaskConfiguration.CreateServerJobFlags.Localhost);
             // Written even though the Localhost flag above leaves it unused; validation only reads
             // it when the flags equal SpecificServer.
             args.Configuration.Set(TaskConfiguration.ServerPropertyKey, 7L);

@@ -28,12 +28,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateSe
 
             // If the flags key is missing, the TryGetValue out parameter overwrites this with 0,
             // not Localhost.
-            long serverFlags = (long)TaskConfiguration.ServerFlags.Localhost;
+            long serverFlags = (long)TaskConfiguration.CreateServerJobFlags.Localhost;
             args.Configuration.TryGetValue(TaskConfiguration.ServerFlagsPropertyKey, out serverFlags);
 
             // Only the low 32 bits are compared, and only an exact SpecificServer value asks for a
             // server; a server ID of 0 counts as none.
-            if ((int)serverFlags == (int)TaskConfiguration.ServerFlags.SpecificServer
+            if ((int)serverFlags == (int)TaskConfiguration.CreateServerJobFlags.SpecificServer
                 && (!args.Configuration.TryGetValue(TaskConfiguration.ServerPropertyKey, out long serverID) || serverID == 0))
             {
                 result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("Server isn't configured"), ValidationIssueSeverity.Critical, TaskConfiguration.ServerPropertyKey);

@@ -50,6 +50,7 @@ namespace Meldanix.Workflow.Tasks.Actions.AddKeyword
             /// </summary>
             Timestamp = 3,
             Set = 4,
+            System = SystemValue,
         }
 
         /// <summary>
@@ -75,7 +76,8 @@ namespace Meldanix.Workflow.Tasks.Actions.AddKeyword
             /// <summary>
             /// User real name.
             /// </summary>
-            UserRealName = 3
+            UserRealName = 3,
+            UserFullName = UserRealName
         }
 
         private long _keywordTypeID;

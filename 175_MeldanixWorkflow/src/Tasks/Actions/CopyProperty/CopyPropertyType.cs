@@ -18,6 +18,9 @@ namespace Meldanix.Workflow.Tasks.Actions.CopyProperty
         ToXPath,
         CopyProperty = ToAnotherProperty,
         CopyEForm = ToEFormField,
-        CopyXMLPath = ToXPath
+        CopyXMLPath = ToXPath,
+        PropertyToProperty = ToAnotherProperty,
+        EFormFieldToProperty = ToEFormField,
+        XPathToProperty = ToXPath
     }
 }

@@ -38,7 +38,7 @@ namespace Meldanix.Workflow.Tasks.Actions.CreateServerJob
 
         #region Properties
 
-        private string JobDescription
+        public string JobDescription
         {
             get
             {
@@ -203,6 +203,9 @@ namespace Meldanix.Workflow.Tasks.Actions.CreateServerJob
             Choose_Server_Mask = 0x3000000,  // mask of choose server type
             Choose_Server_For_Job = 0x2000000,  // job picks the server
             Use_Document_Source = 0x1000000,  // use document source as destination
+            // The names the configuration services give the two server choices.
+            Localhost = Use_Document_Source,
+            SpecificServer = Choose_Server_For_Job,
         }
 
         #endregion // Flag Enumerations
@@ -220,7 +223,9 @@ namespace Meldanix.Workflow.Tasks.Actions.CreateServerJob
             AutoCD        = 7,
             Fax           = 8,
             EMail         = 9,
-            Web           = 10
+            Web           = 10,
+            // The report's default when no server type is stored; no caller or data gives its number.
+            OnlyHighVolServers = 11
         }
         #endregion // Job Enumerations
 

@@ -16,6 +16,9 @@ namespace Meldanix.Workflow.Tasks.Actions.ReplaceKeyword
         /// <summary>
         /// The configuration keys the studio side reads and writes.
         /// </summary>
+        /// <summary>The action type the task is registered under.</summary>
+        public const ActionType ActionTypeID = ActionType.Key_ReplaceKeywordOnThisDocument;
+
         public const string KeywordTypeIDConfigurationKey = TaskConfigurationConstants.KeywordTypeID;
         public const string OldCurrencyFormatIDConfigurationKey = TaskConfigurationConstants.OldCurrencyFormatID;
         public const string NewCurrencyFormatIDConfigurationKey = TaskConfigurationConstants.NewCurrencyFormatID;

@@ -39,6 +39,8 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             GET = Get,
             POST = Post,
             PUT = Put,
+            Download = Retr,
+            Upload = Stor,
             RETR = Retr,
             STOR = Stor,
         }
@@ -50,6 +52,8 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             Document = 2,
             Text = 3,
             Override = 4,
+            CurrentDocument = Document,
+            SpecifiedText = Text,
         }
 
         public enum AuthType
@@ -61,6 +65,8 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             Users = 4,
             UseCurrentUsersCredentials = UsersCredentials,
             UseSpecifiedCredentials = UseSpecified,
+            // Basic authentication with the specified user name and password.
+            Basic = UseSpecified,
         }
 
         //------------------------------------------------------------------
