@@ -21,6 +21,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
     /// </summary>
     public class ConfigurationModule : WorkflowTaskTypeModuleImpl
     {
+        /// <summary>
+        /// The enterprise healthcare product that licenses the medical chart tasks.
+        /// </summary>
+        public const Meldanix.ProductType ProductTypeIDEnterpriseHealthCare = Meldanix.ProductType.Healthcare;
+
         private readonly IUIService _uiService;
         private readonly IFactoryService _factoryService;
         private readonly IContentTypeProviderService _contentTypeProviderService;

@@ -48,6 +48,7 @@ namespace Meldanix.Common.Core.Repository
         FolderTemplate = 17,
         FolderType = 9,
         HL7Destination = 54,
+        HL7Endpoint = HL7Destination,
         HL7Message = 53,
         HL7SegmentField = 55,
         HoldReason = 38,

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
+using Meldanix.Core.Workflow.MedRec.ChartData;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 
