@@ -15,6 +15,7 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.AssignToUser;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Actions.AssignToUser;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.AssignToUser
 {

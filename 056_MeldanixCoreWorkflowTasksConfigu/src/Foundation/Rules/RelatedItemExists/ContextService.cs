@@ -62,7 +62,7 @@ class ContextService : ContextServiceBase
                         if (await ((Repository)repository).TryGetRepositoryItemAsync<PortfolioType>(
                                 relatedPortfolioConfiguration.PortfolioTypeID, cancellation) is { } portfolioType)
                         {
-                            foreach (var relation in await portfolioType.GetRelationsAsync(cancellation))
+                            foreach (ITargetPortfolioRelationContentInfo relation in await portfolioType.GetRelationsAsync(cancellation))
                             {
                                 // A relation with no content type items allows any item of its
                                 // types, so the merged item list must not narrow the choice.
