@@ -213,6 +213,7 @@ namespace Meldanix.Workflow.Tasks
     AssignToUser = Sys_AssignToUser,
     AssignUserInQueue = Sys_AssignToUser,
     AssignUserInQueueRelated = Sys_AssignRelatedDocumentToUser,
+    WFActionAgendaItemCreateUpdate = Sys_CreateOrUpdateAgendaItem,
     AutoFillDelete = KeySet_DeleteAutoFillValue,
     AutofillKeywordSet = Key_AutofillKeywordSetOnThisDocument,
     AutoFolderDocument = Doc_AutoFolderThisDocument,

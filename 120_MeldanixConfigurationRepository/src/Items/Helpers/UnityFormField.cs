@@ -18,6 +18,27 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
 		private uffield _dataObject;
 		#endregion
 
+		/// <summary>
+		/// The kinds of field (<see cref="Type"/>) the workflow tasks test, as
+		/// Meldanix.Common.Forms.FormsFieldType numbers: a data field, bound to a keyword, and a
+		/// document attachment field.
+		/// </summary>
+		public enum FieldType : long
+		{
+			Keyword = 0,
+			Attachment = 4,
+		}
+
+		/// <summary>
+		/// Where a field's value comes from (<see cref="Source"/>), as Meldanix.Common.Forms.FieldSource
+		/// numbers: the form's own data, or another module (the agenda item's type).
+		/// </summary>
+		public enum KeywordFieldSource : long
+		{
+			EFormField = 0,
+			AgendaTypeFromEFormField = 6,
+		}
+
 		#region Constructors
 		/// <summary>
 		/// Creates a new <see cref="UnityFormField"/> instance.

@@ -15,7 +15,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
     [WorkflowTaskTypeAttributes.SuspendedTaskType( WorkflowTaskTypeAttributes.SuspendedTaskType.ApplicationDataCapture )]
     [WorkflowTaskTypeAttributes.TaskTypeOwner( WorkflowTaskTypeAttributes.TaskTypeOwner.AgendaMinutes )]
     class Service : ServiceBase {
-        public Service( ConfigurationModule module ) : base( module, ActionTypeID, LocalizationStrings.GetString( "STR_RC_WFACTION_SYS_CREATE_UPDATE_AGENDA_ITEM" ), WorkflowTaskTypeAttributes.TaskType.Action ) {
+        public Service( ConfigurationModule module ) : base( module, ActionTypeID, LocalizationStrings.GetString( "STR_RC_WFACTION_SYS_CREATE_UPDATE_AGENDA_ITEM" ), Meldanix.Workflow.TaskType.Action ) {
 
         }
 

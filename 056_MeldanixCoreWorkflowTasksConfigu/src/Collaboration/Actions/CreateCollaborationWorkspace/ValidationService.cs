@@ -21,7 +21,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Collaboration.Actions.Creat
 
         public override Task<IValidationResult> ValidateAsync(ValidationArgs args, CancellationToken cancellation)
         {
-            IValidationResult result = this.Create();
+            IValidationResult result = this.Create<IValidationResult>();
             // The template counts as missing when the key is absent, equals ItemID.None, or has a
             // database ID of 0. All three raise the same error.
             if (!args.Configuration.TryGetValue("TemplateID", out ItemID templateId) || templateId == ItemID.None || templateId.DatabaseID == 0)

@@ -37,7 +37,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.DigitalSignatures.Actions.S
         /// Workflow Action Type ID for "Sign Document"
         /// in guid form.
         /// </summary>
-        public static readonly Guid ActionTypeID = WorkflowUtils.GetActionTypeID( ( long ) ActionType.SignDocument );
+        public static readonly Guid ActionTypeID = WorkflowUtils.GetActionTypeID( ActionType.SignDocument );
         /// <summary>
         /// Each service getter builds a new instance bound to this module, so no state is shared
         /// between calls; the configuration and report services also receive this task type.
