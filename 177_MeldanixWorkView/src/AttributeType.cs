@@ -275,5 +275,15 @@ namespace Meldanix.WorkView
         CrossRef = Relation,
         RelatedObject = Relation,
         RelationTo = Relation,
+        /// <summary>
+        /// The names the workflow's WorkView validation gives the types: the high precision
+        /// decimal, the multi-line, long and memo texts; the US social security number has no
+        /// caller or data giving its number, so it takes the next one.
+        /// </summary>
+        HighPrecisionNumber = Decimal,
+        MultilineText = MultiLineText,
+        VeryLongText = LongText,
+        ExpandableText = Memo,
+        UnitedStatesSocialSecurity = 181,
     }
 }

@@ -199,7 +199,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
                 {
                     // ID 56 is accepted as an Integer attribute only when the repository is at
                     // institution level, and only when the class has no attribute with that ID.
-                    if ((lastAttributeID == 56) && (args.Repository as Repository).InstitutionLevel == Core.Workflow.Common.Enumerations.InstitutionLevel.Institution)
+                    if ((lastAttributeID == 56) && (args.Repository as Repository).InstitutionLevel == global::Meldanix.InstitutionLevel.Institution)
                     {
                         bEditAttributeFound = true;
                         dataType = Meldanix.WorkView.AttributeType.Integer;

@@ -19,7 +19,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Rules.CheckValue
         public override void SetDefaultConfiguration( Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args )
         {
             args.Configuration.Set( "FieldToCheck", string.Empty );
-            args.Configuration.Set( "SourceType", (long)Meldanix.Common.Enumerations.EntityValueSourceType.Const );
+            args.Configuration.Set( "SourceType", (long)Meldanix.Core.Workflow.Common.Enumerations.EntityValueSourceType.Const );
             args.Configuration.Set( "ConstantValue", string.Empty );
             args.Configuration.Set( DEFAULT_PROPERTY_NAME_KEY, string.Empty );
             args.Configuration.Set( "UseRealName", false );

@@ -24,7 +24,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Rules.RelatedEntityE
             args.Configuration.Set( "RelatedEntityTypeId", ItemID.None );
             args.Configuration.Set( "IsFilteringResults", false );
             args.Configuration.Set( "FilterField", string.Empty );
-            args.Configuration.Set( "SourceType", (long)Meldanix.Common.Enumerations.EntityValueSourceType.Const );
+            args.Configuration.Set( "SourceType", (long)Meldanix.Core.Workflow.Common.Enumerations.EntityValueSourceType.Const );
             args.Configuration.Set( "ConstantValue", string.Empty );
             // Written through the base key constant, while validation and the report read the
             // property name as "WorkItemProperty".
