@@ -51,7 +51,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.UnityForms
 
 		public static bool IsImageFormsLicensed(Meldanix.Configuration.Repository.Repository repository)
 		{
-			return repository.IsProductLicensed(KnownProductType.UnityForms);
+			return repository.IsProductLicensed(Meldanix.ProductType.UnityForms);
 		}
 
 		/// <summary>
