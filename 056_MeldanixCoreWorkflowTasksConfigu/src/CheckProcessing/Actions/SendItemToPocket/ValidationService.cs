@@ -20,7 +20,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.CheckProcessing.Actions.Sen
 
         public override Task<IValidationResult> ValidateAsync(ValidationArgs args, CancellationToken cancellation)
         {
-            IValidationResult result = Create();
+            IValidationResult result = Create<IValidationResult>();
 
             string pocket = string.Empty;
             args.Configuration.TryGetValue("SendItemToPocketProperty", out pocket);

@@ -38,7 +38,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.RemoveAttachm
                     result.AddIssue(
                         ValidationCategories.TaskConfigurationIssue,
                         Strings.GetString("STR_RC_WF_NO_DOCUMENT_TYPE"),
-                        Repository.ValidationIssueSeverity.Error,
+                        Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
                         relatedConfigItemKey: "DocTypeID");
                 }
 

@@ -31,7 +31,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.SetPropertyFr
             {
                 result.AddIssue(ValidationCategories.TaskConfigurationIssue,
                     Strings.GetString("STR_EML_PROPERTY_MAPPINGS_NOT_CONFIGURED"),
-                    Repository.ValidationIssueSeverity.Error,
+                    Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
                     "EmailMappings");
             }
             return Task.FromResult(result);

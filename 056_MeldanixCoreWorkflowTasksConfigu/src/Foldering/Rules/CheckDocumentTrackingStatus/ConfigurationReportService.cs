@@ -49,7 +49,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocume
 
       string folderTypeName = string.Empty;
       // The folder type name stays empty when the configured ID does not resolve to a folder type.
-      FolderType ft =
+      Meldanix.Configuration.Repository.Items.FolderType ft =
         await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.FolderType>(args, ConfigurationService.FOLDER_TYPE_KEY);
       if(ft != null)
         folderTypeName = await ft.GetDisplayNameAsync();

@@ -3,6 +3,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPrope
     using Meldanix.Common.Core.Configuration;
     using Meldanix.Common.Core.Repository;
     using Meldanix.Common.Core.Repository.ConfigReport;
+    using Meldanix.Common.Core.Workflow;
     using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Configuration.Repository.ConfigReport;
     using Meldanix.Localization;

@@ -37,7 +37,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.UnityForms.Actions.CreateFo
             // lists can be checked as typed values.
             config.ConvertFromStudioTaskConfiguration(TaskConfigurationSerializationContext.Instance, args.Configuration);
 
-            await UnityFormsCommon.ValidateFormTypeAsync(config.FormID, args.Repository, result, "UnityFormID").ConfigureAwait(false);
+            await UnityFormsCommon.ValidateFormTypeAsync(config.FormID, (Meldanix.Configuration.Repository.Repository)args.Repository, result, "UnityFormID").ConfigureAwait(false);
 
             // A property name is only required when copying the document handle is switched on;
             // blank or whitespace-only names count as missing.
