@@ -16,6 +16,8 @@ namespace Meldanix.Workflow {
     /// </summary>
     Constant = ConstantValue,
     BaseKeyType = Keyword,
+    // The value entered with the task (the message broker's save-as-document keywords).
+    Input = ConstantValue,
     /// <summary>
     /// KeepValue (the keyword of the mapped type already on the item) and WorkflowProperty (a
     /// workflow property) are Keyword and Property under the names the ShareBase folder task uses.

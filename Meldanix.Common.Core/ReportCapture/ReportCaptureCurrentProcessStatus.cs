@@ -4,5 +4,9 @@ namespace Meldanix.Common.Core.ReportCapture {
         Completed = 1,
         Canceled = 2,
         Starting = 3,
+        // The names the workflow's report capture rule uses.
+        InProcess = Starting,
+        ProcessingFailed = ErrorOccurred,
+        Complete = Completed,
     }
 }

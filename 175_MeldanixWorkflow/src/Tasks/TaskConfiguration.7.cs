@@ -22,7 +22,8 @@ namespace Meldanix.Workflow.Tasks
                 public enum GroupOrRoleEnum
                 {
                     Group,
-                    Role
+                    Role,
+                    UserGroup = Group
                 }
 
                 /// <summary>

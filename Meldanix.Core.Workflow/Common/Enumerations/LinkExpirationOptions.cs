@@ -7,11 +7,12 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
     {
         Never = 0,
         NoExpiration = Never,
-        SpecificDate = 0,
         AfterTimePeriod = 1,
         SetTimeFromNow = AfterTimePeriod,
         Property = 2,
         PropertyValue = Property,
         SingleUse = 3,
+        // Its own code: a specific date is not Never. No caller or data gives the number.
+        SpecificDate = 4,
     }
 }

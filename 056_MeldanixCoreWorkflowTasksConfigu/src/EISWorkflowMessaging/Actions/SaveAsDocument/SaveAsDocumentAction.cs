@@ -8,6 +8,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 		EntireMessage = 1,
 		ExtractedContent,
 		GetFromDocTable = 3,
+		// The extracted document is loaded from the file a property names.
+		LoadFromFile = ExtractedContent,
 	}
 
 	public enum OverrideOptions
@@ -20,5 +22,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 		Propertyvalue,
 		DefaultDocTypeFileExtension,
 		FromDocumentFormat = 4,
+		ConstantValue = Constantvalue,
+		PropertyValue = Propertyvalue,
 	}
 }

@@ -16,5 +16,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 		Last,
 		NamedItem,
 		PoP,
+		ItemByName = ItembyName,
 	}
 }

@@ -8,6 +8,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Notifications.Actions.SetNo
     {
         AllReciepients = 0,
         SuccessfulRecipients = 1,
-        UnsuccesfulRecipients = 2
+        UnsuccesfulRecipients = 2,
+        // The names the execution and the configuration report use.
+        All = AllReciepients,
+        Successful = SuccessfulRecipients,
+        Unsuccessful = UnsuccesfulRecipients,
+        Primary = AllReciepients,
+        Carbon = SuccessfulRecipients
     }
 }
