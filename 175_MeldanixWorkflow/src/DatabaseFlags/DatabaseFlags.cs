@@ -229,6 +229,8 @@ namespace Meldanix.Workflow.DatabaseFlags
         UsePrevRevision = ReadingGroupUsePreviousRevision,
         // The reading group is configured by the administrator, not picked when the task runs.
         AdministrativeTask = ReadingGroupUseGroup,
+        // The save-as-document validation's name for the copy-document-handle bit its task writes.
+        ActUseDocHandleError = CopyDocHandleToProp,
         // The names the configuration repository (120) reads these bits under.
         BreakPointEnabled = Breakpoint,
         DisableAction = Disabled,

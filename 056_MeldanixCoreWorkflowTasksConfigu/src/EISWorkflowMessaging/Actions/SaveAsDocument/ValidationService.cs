@@ -44,7 +44,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 			long overrideFileExtOption;
 			// When the option is read but matches neither the property nor the constant choice, no
 			// extension setting is checked at all.
-			if( args.Configuration.TryGetValue( "overrideoption", out overrideFileExtOption ) && overrideFileExtOption == (int)PropertyNames.NewExtensionOptions.PropertyValue )
+			if( args.Configuration.TryGetValue( "overrideoption", out overrideFileExtOption ) && overrideFileExtOption == (int)OverrideOptions.PropertyValue )
 			{
 				var propName = string.Empty;
 				if( !args.Configuration.TryGetValue( "fileExtProp", out propName ) || string.IsNullOrWhiteSpace( propName ) )
@@ -54,7 +54,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 				}
 			}
 			// else if only the constant is selected then make sure that is valid
-			else if( args.Configuration.TryGetValue( "overrideoption", out overrideFileExtOption ) && overrideFileExtOption == (int)PropertyNames.NewExtensionOptions.Constant )
+			else if( args.Configuration.TryGetValue( "overrideoption", out overrideFileExtOption ) && overrideFileExtOption == (int)OverrideOptions.ConstantValue )
 			{
 				var constValue = string.Empty;
 				if( !args.Configuration.TryGetValue( "fileExtension", out constValue ) || string.IsNullOrWhiteSpace( constValue ) )

@@ -6,6 +6,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Email.Mapping;
 using Meldanix.Common.Core.OnBaseStudio;
+using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Workflow.Tasks;

@@ -21,7 +21,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Rules.RelatedEntityE
         {
             var result = Create<IValidationResult>();
 
-            CheckForRequiredField<ItemID>( result, args, "RelatedEntityTypeId", out var _ );
+            CheckForRequiredField( result, args, "RelatedEntityTypeId", out ItemID _ );
 
             // A direct cast, not TryGetValue, so the key must exist as a bool; the defaults ensure
             // that.

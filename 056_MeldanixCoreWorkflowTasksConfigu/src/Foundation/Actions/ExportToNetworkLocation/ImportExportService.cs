@@ -42,7 +42,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
           // we only care about keywords
           if ( fieldOrderTypes[ i ] == (long)FieldType.Keyword && long.TryParse( fieldOrderValues[ i ], out var keywordTypeId ) && keywordTypeId > 0 )
           {
-            var keywordType = KeywordType.FromID( dataSourceName, keywordTypeId );
+            var keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID( dataSourceName, keywordTypeId );
             // A keyword type that no longer exists is left out instead of failing the export.
             if ( keywordType != null )
             {

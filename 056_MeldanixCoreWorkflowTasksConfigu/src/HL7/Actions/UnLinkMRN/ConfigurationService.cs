@@ -25,7 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMRN
         {
             if (args.Context.ContentTypes.Contains(WorkItemType.Folder))
             {
-                args.Configuration.Set("MRNValueSource", (long)Meldanix.Common.Core.Workflow.Enumerations.MedicalRecordNumberValueSource.WorkViewTyped);
+                args.Configuration.Set("MRNValueSource", (long)Meldanix.Common.Core.Workflow.Tasks.MedicalRecordNumberValueSource.WorkViewTyped);
             }
 
             // This check runs after the folder check, so a queue holding both documents and
@@ -33,7 +33,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMRN
             if (args.Context.ContentTypes.Contains(WorkItemType.Document))
             {
                 // Set retrieval method to DocumentKeyword for the Document queue
-                args.Configuration.Set("MRNValueSource", (long)Meldanix.Common.Core.Workflow.Enumerations.MedicalRecordNumberValueSource.DocumentKeyword);
+                args.Configuration.Set("MRNValueSource", (long)Meldanix.Common.Core.Workflow.Tasks.MedicalRecordNumberValueSource.DocumentKeyword);
             }
         }
     }

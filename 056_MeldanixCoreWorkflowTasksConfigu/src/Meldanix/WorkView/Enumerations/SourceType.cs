@@ -9,6 +9,8 @@ namespace Meldanix.WorkView.Enumerations
         ConstantValue = 3,
         AttributeValue = 100,
         TemplateValue = 101,
-        PropertyValue = 103
+        PropertyValue = 103,
+        Attribute = AttributeValue,
+        Template = TemplateValue
     }
 }

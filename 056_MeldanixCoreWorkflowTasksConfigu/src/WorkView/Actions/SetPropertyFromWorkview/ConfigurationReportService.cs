@@ -42,7 +42,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetPropert
 
             var propertyValueSection = new ConfigReportSettingSection(Strings.GetString("STR_RC_PROPERTY_VALUE"));
 
-            foreach (var setting in await GetWVAppAndClassReportSettingsAsync(args, skipPropertyValueValidation: true))
+            foreach (var setting in await GetWVAppAndClassReportSettingsAsync(args, true))
             {
                 propertyValueSection.Items.Add(setting);
             }

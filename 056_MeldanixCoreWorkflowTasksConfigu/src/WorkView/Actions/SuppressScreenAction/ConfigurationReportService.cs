@@ -30,7 +30,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SuppressSc
 
             // Property values are not validated for this report, because the action uses only the
             // application and class.
-            items.AddRange(await GetWVAppAndClassReportSettingsAsync(args, skipPropertyValueValidation: true));
+            items.AddRange(await GetWVAppAndClassReportSettingsAsync(args, true));
 
             var settingCfg = GetWVXmlScreenActionConfig(args);
 
