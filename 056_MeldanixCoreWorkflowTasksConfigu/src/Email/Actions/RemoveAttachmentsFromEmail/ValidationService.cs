@@ -39,7 +39,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.RemoveAttachm
                         ValidationCategories.TaskConfigurationIssue,
                         Strings.GetString("STR_RC_WF_NO_DOCUMENT_TYPE"),
                         Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
-                        relatedConfigItemKey: "DocTypeID");
+                        "DocTypeID");
                 }
 
                 args.Configuration.TryGetValue("InheritKeywords", out bool inheritKeywords);

@@ -10,6 +10,7 @@ namespace Meldanix.Workflow.Tasks.Actions.AssignToUser
         None = 0,
         /// <summary>The current user's assignment is replaced.</summary>
         Current = 1,
+        Self = Current,
         /// <summary>All assignments are replaced.</summary>
         All = 2,
     }
