@@ -47,7 +47,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMPI
             ChartMetaDataExt chartMetaDataExt;
             // The chart metadata extension is read as repository item 1 of its type. If it is not
             // found, assigning authority settings are left out of the report.
-            if ( args.Repository.TryGetRepositoryItem<ChartMetaDataExt>( new ID( (RepoType)ItemType.ChartMetaDataExt, 1 ), out chartMetaDataExt ) )
+            if ( args.Repository.TryGetRepositoryItem<ChartMetaDataExt>( new ID( RepoType.ChartMetaDataExtension, 1 ), out chartMetaDataExt ) )
             {
                 isUsingAssigningAuth = chartMetaDataExt.UsesAssigningAuthority;
             }

@@ -36,7 +36,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMPI
             bool isUsingAssigningAuth = false;
             // Item 1 of the chart metadata extension type is read. If it is missing, assigning
             // authority checks are skipped.
-            var chartMetaDataExt = await args.Repository.TryGetRepositoryItemAsync<ChartMetaDataExt>( new ID( (RepoType)ItemType.ChartMetaDataExt, 1 ) );
+            var chartMetaDataExt = await args.Repository.TryGetRepositoryItemAsync<ChartMetaDataExt>( new ID( RepoType.ChartMetaDataExtension, 1 ) );
             if ( chartMetaDataExt != null )
             {
                 isUsingAssigningAuth = chartMetaDataExt.UsesAssigningAuthority;
