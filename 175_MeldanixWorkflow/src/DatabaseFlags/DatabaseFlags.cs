@@ -227,6 +227,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         SAVE_ON_SUBMIT = SaveOnSubmit,
         UseGroup = ReadingGroupUseGroup,
         UsePrevRevision = ReadingGroupUsePreviousRevision,
+        // The reading group is configured by the administrator, not picked when the task runs.
+        AdministrativeTask = ReadingGroupUseGroup,
+        // The save-as-document validation's name for the copy-document-handle bit its task writes.
+        ActUseDocHandleError = CopyDocHandleToProp,
         // The names the configuration repository (120) reads these bits under.
         BreakPointEnabled = Breakpoint,
         DisableAction = Disabled,
@@ -283,7 +287,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         DeleteCommonKeywords                    = 0x00000008,
         DeleteIfNewValueNotBlank                = 0x00000010,
         KeepSelectedKeywords                    = 0x00000040,
-        DeleteSelectedKeywords                  = 0x00000080
+        DeleteSelectedKeywords                  = 0x00000080,
+        IgnoreCommon                            = KeepCommonKeywords,
+        DeleteAll                               = DeleteAllKeywords,
+        DeleteCommon                            = DeleteCommonKeywords
     }
 
     /// <summary>
@@ -462,6 +469,7 @@ namespace Meldanix.Workflow.DatabaseFlags
         LogExecution                            = 0x0000000000080000,
         AllMIKSInstances                        = 0x0000000000200000,
         CompareCountToProperty                  = 0x0000000000200000, // 7.0 Added
+        UsesPropertyDatabase                    = CompareCountToProperty, // the related item rules' count comes from the property
         HasPortfolioRelatedConfiguration        = 0x0000000000100000, // 7.0 Added
         HasDocumentRelatedConfiguration         = 0x0000000000400000, // 7.0 Added
         AnywhereInWorkflow                      = 0x0000000000400000,

@@ -38,8 +38,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.RemoveAttachm
                     result.AddIssue(
                         ValidationCategories.TaskConfigurationIssue,
                         Strings.GetString("STR_RC_WF_NO_DOCUMENT_TYPE"),
-                        Repository.ValidationIssueSeverity.Error,
-                        relatedConfigItemKey: "DocTypeID");
+                        Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
+                        "DocTypeID");
                 }
 
                 args.Configuration.TryGetValue("InheritKeywords", out bool inheritKeywords);
