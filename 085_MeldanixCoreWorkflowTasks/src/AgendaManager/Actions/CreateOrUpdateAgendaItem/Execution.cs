@@ -35,6 +35,7 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Guard = Meldanix.Common.Guard;
+using FormField = Meldanix.Common.Forms.FormField;
 
 namespace Meldanix.Core.Workflow.Tasks.AgendaManager.Actions.CreateOrUpdateAgendaItem
 {
