@@ -6,7 +6,7 @@ using Meldanix.Common.Core.UnityForms.CustomActions;
 
 namespace Meldanix.Core.DataAccessAdapter
 {
-    public partial class ChangeRecorderWrapper : IFormCustomAction, ICloneable, IFormCondition
+    public partial class ChangeRecorderWrapper
     {
         public virtual void PersistChanges(string dataSource, ChangeEvent changeSet)
         {
@@ -27,8 +27,8 @@ namespace Meldanix.Core.DataAccessAdapter
 
         public long ID { get; set; }
 
-        public ConditionType Type { get; set; }
-        public ConnectorType Connector { get; set; }
+        public long Type { get; set; }
+        public long Connector { get; set; }
         public long Parentnum { get; set; }
     }
 }

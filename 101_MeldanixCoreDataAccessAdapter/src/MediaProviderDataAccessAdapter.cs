@@ -346,9 +346,8 @@ namespace Meldanix.Core.DataAccessAdapter
     {
         public virtual string DecryptPassword(string dataSourceName, mpprovider provider)
         {
-            // A helper is created on every call for the given data source, with internal data and
-            // password options.
-            CryptoHelper cryptoHelper = CryptoHelper.CreateCryptoHelper(dataSourceName, (CryptoContextOptions)(CryptoContextOptions.CryptoContextInternalData | CryptoContextOptions.CryptoContextPassword));
+            // A helper is created on every call for the given data source, in the password context.
+            CryptoHelper cryptoHelper = CryptoHelper.CreateCryptoHelper(dataSourceName, CryptoContext.Password);
             // Password, entropy and algorithm id all come from the provider row, so all three must
             // be stored together.
             CryptoProperties cryptProps = new CryptoProperties

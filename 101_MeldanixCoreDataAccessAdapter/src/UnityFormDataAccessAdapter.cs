@@ -6,6 +6,7 @@ namespace Meldanix.Core.DataAccessAdapter
     using System.Collections.Generic;
     using System.Linq;
     using Meldanix.Common;
+    using Meldanix.Common.Core.ChangeControl;
     using Meldanix.Common.Core.UnityForms;
     using Meldanix.Common.Core.UnityForms.Attachments;
     using Meldanix.Common.Core.UnityForms.CustomActions;
@@ -19,6 +20,7 @@ namespace Meldanix.Core.DataAccessAdapter
     using Meldanix.Core.UnityForms.Data;
     using Meldanix.Data;
     using Meldanix.Data.Legacy;
+    using Meldanix.Data.Legacy.Extensions;
     using Meldanix.Data.StaticQuery;
     using Meldanix.Logging;
     using FenteLor;
@@ -235,7 +237,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <returns>List of form security.</returns>
         public DataObjectList<ufsecurity> GetFormSecurityFormIDandFormRev(long formNum, long revNum)
         {
-            AggregateDataObjectList aggregateDOList = this._context.GetAllFieldsSecurityRightByFormNumAndRevisionNum(formNum, revNum);
+            var aggregateDOList = this._context.GetAllFieldsSecurityRightByFormNumAndRevisionNum(formNum, revNum);
             DataObjectList<ufsecurity> dataObjectList = aggregateDOList.ConvertTo<ufsecurity, DataObjectList<ufsecurity>>(this._dataSourceName);
             return dataObjectList;
         }
@@ -284,7 +286,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <returns>List of form field visuals.</returns>
         public DataObjectList<uffieldvisual> GetFieldVisuals(long formNum, long revNum)
         {
-            AggregateDataObjectList aggregateDOList = this._context.GetFieldVisualsByFormNumAndRevisionNum(formNum, revNum);
+            var aggregateDOList = this._context.GetFieldVisualsByFormNumAndRevisionNum(formNum, revNum);
             DataObjectList<uffieldvisual> dataObjectList = aggregateDOList.ConvertTo<uffieldvisual, DataObjectList<uffieldvisual>>(this._dataSourceName);
             return dataObjectList;
         }
@@ -297,7 +299,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <returns>List of attachment configurations.</returns>
         public DataObjectList<ufattachxdoctype> GetConfiguredAttachedDocuments(long formNum, long revNum)
         {
-            AggregateDataObjectList aggregateDOList = this._context.GetConfiguredAttachedDocumentsByFormNumAndRevisionNum(formNum, revNum);
+            var aggregateDOList = this._context.GetConfiguredAttachedDocumentsByFormNumAndRevisionNum(formNum, revNum);
             DataObjectList<ufattachxdoctype> dataObjectList = aggregateDOList.ConvertTo<ufattachxdoctype, DataObjectList<ufattachxdoctype>>(this._dataSourceName);
             return dataObjectList;
         }
@@ -310,7 +312,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <returns>List of attachment man key mapping to specific attachments.</returns>
         public DataObjectList<ufattachmapping> GetMappedAttachmentKeywords(long formNum, long revNum)
         {
-            AggregateDataObjectList aggregateDOList = this._context.GetAttachmentKeywordMappingByFormNumAndRevisionNum(formNum, revNum);
+            var aggregateDOList = this._context.GetAttachmentKeywordMappingByFormNumAndRevisionNum(formNum, revNum);
             DataObjectList<ufattachmapping> dataObjectList = aggregateDOList.ConvertTo<ufattachmapping, DataObjectList<ufattachmapping>>(this._dataSourceName);
             return dataObjectList;
         }
@@ -456,7 +458,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <returns>Associated form fields.</returns>
         public DataObjectList<uffield> GetApplicationEnablerFormFieldsByFormIDandFormRev(long formNum, long revNum)
         {
-            AggregateDataObjectList aggregateDOList = this._context.GetFormFieldsByFormNumAndRevisionNumAndFieldSource(formNum, revNum, (long)FieldSource.Application);
+            var aggregateDOList = this._context.GetFormFieldsByFormNumAndRevisionNumAndFieldSource(formNum, revNum, (long)FieldSource.Application);
             DataObjectList<uffield> dataObjectList = aggregateDOList.ConvertTo<uffield, DataObjectList<uffield>>(this._dataSourceName);
             return dataObjectList;
         }
@@ -492,7 +494,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <returns>The form's actions.</returns>
         public DataObjectList<ufaction> GetFormActionsByFormIDandFormRev(long formNum, long revNum)
         {
-            AggregateDataObjectList aggregateDOList = this._context.GetFormActionsByFormNumAndRevisionNum(formNum, revNum);
+            var aggregateDOList = this._context.GetFormActionsByFormNumAndRevisionNum(formNum, revNum);
             DataObjectList<ufaction> dataObjectList = aggregateDOList.ConvertTo<ufaction, DataObjectList<ufaction>>(this._dataSourceName);
             return dataObjectList;
         }
@@ -542,14 +544,14 @@ namespace Meldanix.Core.DataAccessAdapter
 
         private DataObjectList<itemlc> getLegacyWorkItemInLifecycleCollection(long documentID)
         {
-            AggregateDataObjectList aggregateDOList = this._context.GetLegacyWorkItems(documentID, (long)WorkItemStatus.InProgress);
+            var aggregateDOList = this._context.GetLegacyWorkItems(documentID, (long)LegacyWorkItemStatus.Active);
             DataObjectList<itemlc> dataObjectList = aggregateDOList.ConvertTo<itemlc, DataObjectList<itemlc>>(this._dataSourceName);
             return dataObjectList;
         }
 
         private DataObjectList<workitemlc> getWorkItemInLifecycleCollection(long contentID, long classID, WorkItemType contentType)
         {
-            AggregateDataObjectList aggregateDOList = this._context.GetGenericWorkItemsByUniqueContentNum(contentID, (long)contentType);
+            var aggregateDOList = this._context.GetGenericWorkItemsByUniqueContentNum(contentID, (long)contentType);
             DataObjectList<workitemlc> dataObjectList = aggregateDOList.ConvertTo<workitemlc, DataObjectList<workitemlc>>(this._dataSourceName);
             return dataObjectList;
         }
@@ -577,7 +579,7 @@ namespace Meldanix.Core.DataAccessAdapter
             if (identifier is EntityItemDataSourceIdentifier)
             {
                 EntityItemDataSourceIdentifier entityItemIdentifier = (EntityItemDataSourceIdentifier)identifier;
-                genericWorkItems = this._context.GetGenericWorkItemsByContentNumAndClass(entityItemIdentifier.ID, entityItemIdentifier.EntityTypeID, (long)WorkItemType.UnityForm);
+                genericWorkItems = this._context.GetGenericWorkItemsByContentNumAndClass(entityItemIdentifier.ID, entityItemIdentifier.EntityTypeID, (long)WorkItemType.EntityItem);
             }
             else if (identifier is DocumentDataSourceIdentifier)
             {
@@ -642,7 +644,7 @@ namespace Meldanix.Core.DataAccessAdapter
 
             // Document instances carry the item number with object number 0, and entity instances
             // carry the reverse, so exactly one of the two identifies the row.
-            this.InsertFormInstanceRecordCore(itemNum, formNum, formRevNum, (long)FormInstanceType.Document, (long)ObjectTypesToUnityOnbase.Document, 0, lang);
+            this.InsertFormInstanceRecordCore(itemNum, formNum, formRevNum, (long)DataSourceType.LocalForm, (long)ObjectTypesToUnityOnbase.Document, 0, lang);
         }
 
         /// <summary>
@@ -672,7 +674,7 @@ namespace Meldanix.Core.DataAccessAdapter
                 throw new ArgumentException("Zero is an invalid value for Document ID");
             }
 
-            this.InsertFormInstanceRecordCore(itemNum, formNum, formRevNum, (long)FormInstanceType.Document, (long)ObjectTypesToUnityOnbase.Agenda, 0, null);
+            this.InsertFormInstanceRecordCore(itemNum, formNum, formRevNum, (long)DataSourceType.LocalForm, (long)ObjectTypesToUnityOnbase.Agenda, 0, null);
         }
 
         /// <summary>
@@ -828,7 +830,7 @@ namespace Meldanix.Core.DataAccessAdapter
             {
                 // Each autofill action gets a new key per insert, and the model's ID is
                 // overwritten to match the stored row.
-                action.ID = this._context.GenerateLegacyKey(LegacyKeys.Ufaction);
+                action.ID = this._context.GenerateLegacyKey(LegacyKeys.LEGACY_KEY_FORM_SYS_ACT);
                 actions.Add(FormMapper.ConvertToUfAction(action, form, field.ID, FormElementType.AutoFill));
             }
         }
@@ -843,7 +845,7 @@ namespace Meldanix.Core.DataAccessAdapter
             List<ufactionlookup> lookups = new List<ufactionlookup>();
             foreach (ReverseLookupAction action in form.ReverseLookupActions)
             {
-                action.ID = this._context.GenerateLegacyKey(LegacyKeys.Ufaction);
+                action.ID = this._context.GenerateLegacyKey(LegacyKeys.LEGACY_KEY_FORM_SYS_ACT);
                 actions.Add(FormMapper.ConvertToUfAction(action, form, action.TargetElementID, FormElementType.ReverseLookup));
                 lookups.AddRange(FormMapper.ConvertToUfActionLookupList(action));
             }
@@ -862,7 +864,7 @@ namespace Meldanix.Core.DataAccessAdapter
             List<ufaction> actions = new List<ufaction>();
             foreach (ReadBarcodeAction action in form.ReadBarcodeActions)
             {
-                action.ID = this._context.GenerateLegacyKey(LegacyKeys.Ufaction);
+                action.ID = this._context.GenerateLegacyKey(LegacyKeys.LEGACY_KEY_FORM_SYS_ACT);
                 // Barcode actions are stored with the ReverseLookup element type.
                 actions.Add(FormMapper.ConvertToUfAction(action, form, action.ActionSourceControlId, FormElementType.ReverseLookup));
             }
@@ -903,7 +905,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <returns>Returns the new dataset ID which is then assigned to elements that utilize the dataset.</returns>
         public long CreateNewDataset(string newDatasetName, IList<string> values)
         {
-            long datasetNum = this._context.GenerateLegacyKey(LegacyKeys.Ufdataset);
+            long datasetNum = this._context.GenerateLegacyKey(LegacyKeys.LEGACY_KEY_UF_DATASET);
 
             // Dataset name and the number are stored in the ufdataset table
             ufdataset ufDataset = new ufdataset();
@@ -1334,7 +1336,7 @@ namespace Meldanix.Core.DataAccessAdapter
                 // The change is queued only after the commit, so a rolled-back transaction never
                 // records a tracked modification.
                 changeSet.QueueChangeForTracking(new ChangeEventItem(
-                    Common.Core.ChangeTracking.ChangeType.Modified,
+                    Common.Core.ChangeControl.ChangeType.Modified,
                     form.formname,
                     ufform.TableName,
                     form.ufformnum,
@@ -1525,8 +1527,8 @@ namespace Meldanix.Core.DataAccessAdapter
                 // row.ufsettingnum is read after the insert; it is used as the tracked record ID,
                 // so the insert is expected to fill it.
                 eventObject.QueueChangeForTracking(new ChangeEventItem(
-                    ChangeType.Created,
-                    Common.Core.MeldanixConvert.ConvertToStringInvariantCulture(setting.Setting),
+                    ChangeType.Add,
+                    MeldanixConvert.ConvertToStringInvariantCulture(setting.Setting),
                     ufsettings.TableName,
                     row.ufsettingnum,
                     Common.Core.ChangeControl.MigrationItemType.UnityFormsSettings));
@@ -1550,7 +1552,7 @@ namespace Meldanix.Core.DataAccessAdapter
             // because the update call does not return them.
             this._context.GetSpecificGlobalSettings(new InClauseList(settings.Select(x => (long)x.Setting))).SafeForEach(z => eventObject.QueueChangeForTracking(new ChangeEventItem(
                 ChangeType.Modified,
-                Common.Core.MeldanixConvert.ConvertToStringInvariantCulture((GlobalSetting)z.ufsettingid),
+                MeldanixConvert.ConvertToStringInvariantCulture((GlobalSetting)z.ufsettingid),
                 ufsettings.TableName,
                 z.ufsettingnum,
                 Common.Core.ChangeControl.MigrationItemType.UnityFormsSettings)));
@@ -1769,7 +1771,7 @@ namespace Meldanix.Core.DataAccessAdapter
                     ufattachxdoctype attachmentType = this._formMapperWrapper.MapAttachedFieldToConfiguredDocTypes(form, attachmentField, doc);
                     // The key is generated before the insert because the keyword mappings below
                     // reference it.
-                    attachmentType.ufattachdtnum = this._context.GenerateLegacyKey(LegacyKeys.Attachment);
+                    attachmentType.ufattachdtnum = this._context.GenerateLegacyKey(LegacyKeys.ufattachxdoctype);
                     attachmentType.seqnum = seqNum;
                     seqNum++;
                     this._context.InsertUFAttachXDocType(attachmentType);
@@ -1811,7 +1813,7 @@ namespace Meldanix.Core.DataAccessAdapter
                 }
             }
 
-            foreach (var dataset in this._context.GetActiveAttachmentsByInstance(itemnum, (long)AttachmentStatus.Published))
+            foreach (var dataset in this._context.GetActiveAttachmentsByInstance(itemnum, (long)DataSourceType.LocalForm))
             {
                 ufformxattach attachInstance = dataset.GetDataObject<ufformxattach>();
                 AttachmentType attachType = null;
@@ -1871,7 +1873,7 @@ namespace Meldanix.Core.DataAccessAdapter
                 status = AttachmentDocumentStatus.Missing;
             }
 
-            var attachmentFieldValue = new AttachmentFieldValue(configuration, id, name, status, seqNum, AttachmentSourceType.Document, false, false);
+            var attachmentFieldValue = new AttachmentFieldValue(configuration, id, name, status, seqNum, AttachmentSourceType.TABLE, false, false);
             return attachmentFieldValue;
         }
         #endregion
@@ -1919,7 +1921,7 @@ namespace Meldanix.Core.DataAccessAdapter
             foreach (IFormAction action in customAction.Actions)
             {
                 ufuseraction actionObject = new ufuseraction();
-                actionObject.ufuseractionnum = this._context.GenerateLegacyKey(LegacyKeys.UserAction);
+                actionObject.ufuseractionnum = this._context.GenerateLegacyKey(LegacyKeys.ufuseraction);
                 actionObject.ufcustomactionnum = customAction.ID;
                 actionObject.ufactiontype = (long)action.Type;
                 actionObject.flags = 0L;
@@ -1961,7 +1963,7 @@ namespace Meldanix.Core.DataAccessAdapter
 
             foreach (ufuseractionoption ufops in useractionoptions)
             {
-                ufops.ufuseractoptnum = this._context.GenerateLegacyKey(LegacyKeys.UserActionOption);
+                ufops.ufuseractoptnum = this._context.GenerateLegacyKey(LegacyKeys.ufuseractionoption);
                 this._context.InsertUfUserActionOption(ufops);
             }
         }
@@ -2023,7 +2025,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <returns>Returns a grouping of modifed, created, and deleted records.</returns>
         public static ChangeEvent QuickRetrieveChangeEvent(IUser user, IUnityFormContext context)
         {
-            return new ChangeEvent(user, string.Empty, context.GetDataSourceTime().DateTime, Common.Core.ChangeTracking.ChangeEventSource.UnityForms);
+            return new ChangeEvent(user, string.Empty, context.GetDataSourceTime().DateTime, Common.Core.ChangeControl.ChangeEventSource.DL);
         }
 
         /// <summary>
@@ -2055,7 +2057,7 @@ namespace Meldanix.Core.DataAccessAdapter
             foreach (IFormCondition condition in customAction.AllConditions)
             {
                 ufusercondition conditionObject = new ufusercondition();
-                conditionObject.ufusercondnum = this._context.GenerateLegacyKey(LegacyKeys.UserCondition);
+                conditionObject.ufusercondnum = this._context.GenerateLegacyKey(LegacyKeys.ufusercondition);
                 conditionObject.ufcustomactionnum = customAction.ID;
                 conditionObject.ufuserconditiontype = (long)condition.Type;
                 conditionObject.connector = (long)condition.Connector;
@@ -2089,7 +2091,7 @@ namespace Meldanix.Core.DataAccessAdapter
             var conditionOptions = this._formMapperWrapper.GetConditionOptionsDataObjects(condition);
             foreach (ufuserconditionoption ufops in conditionOptions)
             {
-                ufops.ufusercondoptnum = this._context.GenerateLegacyKey(LegacyKeys.UserConditionOption);
+                ufops.ufusercondoptnum = this._context.GenerateLegacyKey(LegacyKeys.ufuserconditionoption);
                 this._context.InsertConditionOptions(ufops);
             }
         }

@@ -13,6 +13,9 @@ namespace Meldanix.Common.Forms
         WorkItemPropertyBag = 3,
         // A value another module holds, such as an agenda item's.
         External = 6,
+        // The source the application enabler's field list leaves out (the forms data access
+        // passes 2 to that query).
+        Application = 2,
         Keyword = Keywords,
         ExternalSource = External,
         // The workflow property that the work item's property bag holds.
