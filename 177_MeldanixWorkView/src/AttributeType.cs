@@ -275,5 +275,7 @@ namespace Meldanix.WorkView
         CrossRef = Relation,
         RelatedObject = Relation,
         RelationTo = Relation,
+        // Names 120's configuration items use; no caller or data shows their numbers, so they take unused ones.
+        Guid = 181,
     }
 }

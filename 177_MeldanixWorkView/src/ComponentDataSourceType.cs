@@ -55,5 +55,10 @@ namespace Meldanix.WorkView
         View = 27,
         WorkflowTask = 28,
         V3Processor = 29,
+        // Names 120's configuration items use; no caller or data shows their numbers, so they take unused ones.
+        ConfigurationDataFolder = 30,
+        FormTemplate = 31,
+        RecMan = 32,
+        WSObjectType = 33,
     }
 }

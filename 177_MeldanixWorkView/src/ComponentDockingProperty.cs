@@ -22,5 +22,7 @@ namespace Meldanix.WorkView
 
         [LocalizationAttribute("STR_RC_BOTTOM")]
         Bottom = 0x4,
+        // The names 120's configuration items give these values.
+        Unset = Default,
     }
 }

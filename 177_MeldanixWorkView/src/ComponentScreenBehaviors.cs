@@ -13,6 +13,8 @@ namespace Meldanix.WorkView
         None = 0,
         Default = 0x1,
         // The name the configuration repository's data access reads this bit under.
-        IsDefault = Default
+        IsDefault = Default,
+        // The names 120's configuration items give these values.
+        DefaultScreen = Default,
     }
 }

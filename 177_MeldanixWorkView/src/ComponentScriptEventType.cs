@@ -33,5 +33,18 @@ namespace Meldanix.WorkView
         ScreenBeforeClose = 21,
         ScreenBeforeNavigate = 22,
         SelectionChanged = 23,
+        // Names 120's configuration items use; no caller or data shows their numbers, so they take unused ones.
+        OnAttach = 24,
+        OnCreate = 25,
+        OnPopulate = 26,
+        OnCustomButtonClick = 27,
+        OnSave = 28,
+        BeforeLoad = 29,
+        BeforeUnload = 30,
+        OnBeforeSave = 31,
+        InitCustomActions = 32,
+        PreTransformation = 33,
+        PostRendering = 34,
+        Refresh = OnAfterRefresh,
     }
 }

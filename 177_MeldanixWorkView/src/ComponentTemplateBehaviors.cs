@@ -25,5 +25,9 @@ namespace Meldanix.WorkView
         AlignCenter = 5,
         AlignLeft = 6,
         AlignRight = 7,
+        // The names 120's configuration items give these values.
+        LeftContainer = LeftAlignContent,
+        ContainedContainer = CenterAlignContent,
+        RightContainer = RightAlignContent,
     }
 }

@@ -229,5 +229,9 @@ namespace Meldanix.WorkView
         TABLE = Table,
         TEMPLATE = Template,
         WORKVIEWQUERY = Toolbar,
+        // The names 120's configuration items give these values.
+        COLUMN_COLLECTION = TableColumnCollection,
+        ROW_COLLECTION = TableRowCollection,
+        Region = 98,
     }
 }

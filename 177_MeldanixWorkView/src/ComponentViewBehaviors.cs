@@ -17,6 +17,8 @@ namespace Meldanix.WorkView
         /// the interaction to show the screens in a modal format outside of the current modal instead of
         /// navigating to a completely new screen when going to a child screen.
         /// </summary>
-        Default = 0x1
+        Default = 0x1,
+        // The names 120's configuration items give these values.
+        ViewOnDefaultScreen = Default,
     }
 }

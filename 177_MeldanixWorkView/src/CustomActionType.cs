@@ -19,5 +19,7 @@ namespace Meldanix.WorkView
 
         // The name 120's components give a custom action that is not a rule: a script block.
         Block = Script,
+        // The names 120's configuration items give these values.
+        ClientSideAction = Script,
     }
 }

@@ -58,5 +58,7 @@ namespace Meldanix.WorkView
         Linked = 0x800,
         ProtectedPassword = 0x1000,
         UnityExternalDataSource = 0x2000,
+        // The names 120's configuration items give these values.
+        RetrieveDuplicates = GetNonDistinctResults,
     }
 }

@@ -55,5 +55,10 @@ namespace Meldanix.WorkView
         InvokeKeyTypeNumCheck = 0x40,
         InvokeKeywordRecordCheck = 0x80,
         InvokeRecursiveCreateCheck = 0x100,
+        // The names 120's configuration items give these values.
+        AutoAttachFormForIndexing = AutoAttachDocument,
+        MultipleKeywordToSeparateAttribute = MapMultipleKeywordsToIndividualAttributes,
+        AlwaysNewObject = NewObjectForEachKeywordInstance,
+        AlwaysNewObjectForKeywordGroup = NewObjectForEachKeywordRecordInstance,
     }
 }

@@ -35,5 +35,14 @@ namespace Meldanix.WorkView
     ReportFulltextItemVisible = 0x100000,
     // Another name callers give the flag above.
     DoNotTruncateTextFields = DisableTextFieldTruncation,
+    // The names 120's configuration items give these values.
+    AllowMultiSelect = MultipleSelect,
+    AutoTextSearch = EnableTextSearch,
+    WrapTextValue = ShowEntireTextValues,
+    ShowDeletedAttributeValues = ShowDeletedValues,
+    UseWidgetDisplay = DisplayAsDashboard,
+    WebserviceExternalFilter = WCFExternal,
+    HSLOBExternalFilter = LOBExternal,
+    EnableMaxResults = EnableMaximumResults,
   }
 }

@@ -13,5 +13,7 @@ namespace Meldanix.WorkView
 
     // Names the callers use; no caller or data shows their numbers, so they take unused ones.
     WorkflowInbox = 0x2,
+    // The names 120's configuration items give these values.
+    ShowInQueueConfiguration = ExposeToWFInbox,
   }
 }

@@ -20,5 +20,8 @@ namespace Meldanix.WorkView
     Global = 8,
     ObjectGroup = 9,
     AttributeDefinition = 10,
+    // The names 120's configuration items give these values.
+    AllFolders = All,
+    StaticFolder = Static,
   }
 }

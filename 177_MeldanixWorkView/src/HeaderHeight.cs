@@ -11,5 +11,7 @@ namespace Meldanix.WorkView
     [Localization("STR_WV_MEDIUM")] Medium = 1,
     [Localization("STR_WV_MEDIUM_TALL")] MediumTall = 2,
     [Localization("STR_WV_TALL")] Tall = 3,
+    // The names 120's configuration items give these values.
+    Large = Tall,
   }
 }

@@ -12,6 +12,9 @@ namespace Meldanix.WorkView
         /// <summary>
         /// <para>Indicates a top-level navigation page.</para>
         /// </summary>
-        TopLevelNavigationPage = 1
+        TopLevelNavigationPage = 1,
+        // The names 120's configuration items give these values.
+        None = 0,
+        FlagTopLevelPage = TopLevelNavigationPage,
     }
 }

@@ -26,5 +26,8 @@ namespace Meldanix.WorkView
 		NamedViewAsFilter = 0x10,
 		ShowModuleLobbyAsButtonNavigation = 0x20,
 		UseContextForFilterResults = 0x40,
+		// The names 120's configuration items give these values.
+		WVMCF_KEEP_OBJECT_CONTEXT = KeepObjectContext,
+		WVMCF_ALLOW_ADD_TO_LIST = AllowAddToList,
 	}
 }

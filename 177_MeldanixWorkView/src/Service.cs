@@ -68,7 +68,9 @@ namespace Meldanix.WorkView
         DeepOrange,
         Brown,
         Grey,
-        BlueGrey
+        BlueGrey,
+        // The names 120's configuration items give these values.
+        Default = OnBase,
     }
 
     public enum ModuleType
@@ -689,6 +691,13 @@ namespace Meldanix.WorkView
         CreateObject = 5,
         CustomText = 6,
         TransitionRM = 7,
+        // The names 120's configuration items give these values.
+        Action = WVAction,
+        Class = WVClass,
+        // Names 120's configuration items use; no caller or data shows their numbers, so they take unused ones.
+        MobileProperties = 8,
+        System = 9,
+        MENU_TYPE_COMPONENT_ID = 10,
     }
 
     /// <summary>
@@ -754,6 +763,9 @@ namespace Meldanix.WorkView
         ExecuteChildOperations = 14,
         Kill = 15,
         New = 16,
+        // Names 120's configuration items use; no caller or data shows their numbers, so they take unused ones.
+        Filter = 17,
+        Script = 18,
     }
 
     /// <summary>
@@ -968,6 +980,12 @@ namespace Meldanix.WorkView
         WorkViewFolderUsed = 0x80,
         NoBinaryTransferImport = 0x100,
         ReadWrite = 0x200,
+        // The names 120's configuration items give these values.
+        Item = StoredInDB,
+        Folder = WorkViewFolderUsed,
+        Encoding = EncodingUsed,
+        Component = IsComponentResource,
+        CARS = IsCARSResource,
     }
 
     /// <summary>
@@ -1696,6 +1714,13 @@ namespace Meldanix.WorkView
         OverrideBaseCustomEndPoint = 0x80,
         OverrideBaseRequestTimeOut = 0x100,
         UseRequestTimeout = 0x200,
+        // The names 120's configuration items give these values.
+        HasCredentials = UseAuthentication,
+        CustomEndpoint = UseCustomEndPoint,
+        SpecifyReqTimeout = UseRequestTimeOut,
+        OverrideBaseConfigInfoAuth = OverrideBaseAuthenticationSettings,
+        OverrideBaseConfigInfoCustomEndpoint = OverrideBaseCustomEndPointSettings,
+        OverrideBaseConfigInfoReqTimeout = OverrideBaseRequestTimeOutSettings,
     }
 
     /// <summary>
@@ -2144,6 +2169,9 @@ namespace Meldanix.WorkView
         Solutions = 6,
         StyleSheet = 7,
         ustor_folder = 8,
+        // Names 120's configuration items use; no caller or data shows their numbers, so they take unused ones.
+        WorkView = 9,
+        OnBase = 10,
     }
 
     /// <summary>
