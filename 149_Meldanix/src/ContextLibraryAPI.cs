@@ -558,6 +558,10 @@ namespace Meldanix
         active = Active,
         // A document whose status is DS_DOC_OK is an active one.
         DS_DOC_OK = Active,
+        // The names 120's configuration items give these values.
+        RescanNeeded = NeedsRescan,
+        // No status chosen (120's custom process step writes -1 while its change-status option is off).
+        Unknown = -1,
     }
 
     /// <summary>

@@ -18,5 +18,9 @@ namespace Meldanix.Workflow {
     Persist = PersistentWorkItem,
     Persistent = PersistentWorkItem,
     PersistedVariables = PersistentWorkItem,
+    // The names 120's configuration items give these values.
+    CoreSession = Session,
+    CoreScopedSession = Scoped,
+    CoreStateQueue = PersistentWorkItem,
   }
 }

@@ -10,5 +10,8 @@ namespace Meldanix.Workflow {
     StoredInSystem = 1,
     DocumentStorage = 2,
     LocalFileSystem = 3,
+    // The names 120's configuration items give these values.
+    LocalFile = LoadFromPath,
+    ImaTable = DocumentStorage,
   }
 }

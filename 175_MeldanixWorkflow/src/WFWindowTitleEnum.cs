@@ -26,5 +26,8 @@ namespace Meldanix.Workflow {
     UserInteractionWindow = UserInteraction,
     UserInteractionUserPane = UserInteraction,
     UserInteractionTitle = UserInteraction,
+    // The names 120's configuration items give these values.
+    CurrentDocuments = UserInteraction,
+    Documents = RelatedItems,
   }
 }

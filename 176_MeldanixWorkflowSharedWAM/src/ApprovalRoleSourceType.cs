@@ -13,6 +13,8 @@ namespace Meldanix.Workflow.Shared.WAM
         SQL,
         ExternalConfiguration = SQL,
         UnityScript,
-        SecurityGroup
+        SecurityGroup,
+        // The name 120's configuration items give a role sourced from a security group.
+        Group = SecurityGroup,
     }
 }

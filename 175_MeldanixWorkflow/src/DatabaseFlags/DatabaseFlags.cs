@@ -802,6 +802,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         StoredInSystem = 0x00000002,
         DocumentStore = 4,
         OptionalForm = 8,
+        // The names 120's configuration items give these values.
+        IsLocalFile = LoadFromPath,
+        AttachToDocument = DocumentStore,
     }
 
     [Flags]
