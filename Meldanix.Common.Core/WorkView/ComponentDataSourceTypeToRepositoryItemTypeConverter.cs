@@ -8,7 +8,7 @@ namespace Meldanix.Common.Core.WorkView {
     /// of the item it names, and back. Undefined and a type with no data source are None/Undefined.
     /// </summary>
     public static class ComponentDataSourceTypeToRepositoryItemTypeConverter {
-        public static RepositoryItemType ConvertToRepositoryItemType(ComponentDataSourceType dataSourceType) {
+        public static RepositoryItemType ConvertToRepositoryItemType(this ComponentDataSourceType dataSourceType) {
             switch (dataSourceType) {
                 case ComponentDataSourceType.WVClass: return RepositoryItemType.WVClass;
                 case ComponentDataSourceType.WVScreen: return RepositoryItemType.WVScreen;

@@ -17,6 +17,23 @@ namespace Meldanix.Common.Core.WorkView {
             return dottedString.Split(new[] { '.' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(part => long.Parse(part.Trim(), CultureInfo.InvariantCulture)).ToArray();
         }
+        /// <summary>
+        /// The data type of a stock (system) attribute, by its stock attribute ID as callers cast it
+        /// (WVAttribute.StockAttributes): IDs, class IDs, statuses and institution are numbers, the
+        /// names and users text, the creation and revision dates date-times; any other ID is Unknown.
+        /// </summary>
+        public static Meldanix.WorkView.AttributeType GetDataType(this SystemAttributeType type) {
+            switch ((long)type) {
+                case 1: case 3: case 4: case 7: case 8: case 51: case 52: case 55: case 56:
+                    return Meldanix.WorkView.AttributeType.LargeInt;
+                case 2: case 5: case 54: case 97: case 98: case 99:
+                    return Meldanix.WorkView.AttributeType.Alphanumeric;
+                case 6: case 53:
+                    return Meldanix.WorkView.AttributeType.DateTime;
+                default:
+                    return Meldanix.WorkView.AttributeType.Unknown;
+            }
+        }
         public static object CreateUniversalDocumentId(object arg1, object arg2) { throw new NotImplementedException(); }
         /// <summary>
         /// Whether the current account may write to the directory, by its access rules as

@@ -1645,6 +1645,13 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
             return returnEmptyIfNull ? string.Empty : null;
         }
 
+        // The form the image and label components call: a missing value reads as empty rather
+        // than null when suppressException is set.
+        protected string GetComponentPropertyAsString(ComponentProperty property, bool suppressException)
+        {
+            return GetComponentPropertyAsString(property, returnEmptyIfNull: suppressException, getActualDescriptionText: true);
+        }
+
         protected string GetDescriptionAsString(DescriptionType descriptionType, bool returnEmptyIfNull = true)
         {
             if (_prop2Description == null)

@@ -1,0 +1,32 @@
+using Meldanix.WorkView;
+
+namespace Meldanix.Configuration.Repository
+{
+    /// <summary>
+    /// Names the repository items share: the component properties the image and label components
+    /// keep their values under, and the element and attribute names of the method mapping XML that
+    /// the LOB and WSDL (WCF) items write (Root/Contracts/Contract/Methods/Method).
+    /// </summary>
+    public static class Constants
+    {
+        public static class ComponentDataKeys
+        {
+            public const ComponentProperty CSSClassID = ComponentProperty.CSSClass;
+            public const ComponentProperty LabelID = ComponentProperty.Label;
+            public const ComponentProperty ResourcePropertyID = ComponentProperty.ResourceID;
+        }
+
+        public const string DATA_SOURCE_ATTRIBUTE_NAME = "DataSource";
+        public const string OPERATION_ATTRIBUTE_NAME = "Operation";
+        public const string SERVICE_LOCATION = "ServiceLocation";
+        public const string SERVICE_LOCATION_ID = "ServiceLocationID";
+
+        public const string MaxReceivedMessageSizePropName = "MaxReceivedMessageSize";
+        public const string OverrideMaxReceivedMessageSizePropName = "OverrideMaxReceivedMessageSize";
+
+        public const string WcfRootXmlElementName = "Root";
+        public const string WcfContractsElementName = "Contracts";
+        public const string WcfContractElementName = "Contract";
+        public const string WcfMethodsElementName = "Methods";
+    }
+}
