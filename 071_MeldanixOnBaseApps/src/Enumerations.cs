@@ -34,7 +34,10 @@ namespace Meldanix.OnBaseApps
         /// <summary>
         /// Format-Text "OBAApp.Property.BootstrapScreen", (1654)
         /// </summary>
-        BootstrapScreen = 1000
+        BootstrapScreen = 1000,
+        // The names 120's configuration items give these values.
+        AppIconPath = Icon,
+        StartScreenItemID = BootstrapScreen,
     }
 
     /// <summary>
@@ -140,6 +143,12 @@ namespace Meldanix.OnBaseApps
         /// Format-Text "OBAApp.Property.DisplayWorkflowSystemTasks" (801)
         /// </summary>
         DisplayWorkflowSystemTasks = 801,
+        // The names 120's configuration items give these values.
+        DISPLAY_NAME = DisplayName,
+        HELP_TEXT = HelpText,
+        ROUTE = Route,
+        WF_ADHOC_TASK_DISPLAY = DisplayWorkflowAdhocTasks,
+        WF_SYSTEM_TASK_DISPLAY = DisplayWorkflowSystemTasks,
     }
 
     #endregion
@@ -329,7 +338,11 @@ namespace Meldanix.OnBaseApps
         /// <summary>
         /// Format-Text "OBAApp.Property.HeroBannerSuntitle", (1654)
         /// </summary>
-        HeroBannerSubtitle = 1000
+        HeroBannerSubtitle = 1000,
+        // The names 120's configuration items give these values.
+        SystemBitmapIconId = Icon,
+        // Names 120's configuration items use; no caller or data shows their numbers, so they take unused ones.
+        HeroBannerTitle = 1001,
     }
 
     /// <summary>
@@ -497,7 +510,9 @@ namespace Meldanix.OnBaseApps
         /// <summary>
         ///  component property requires a resource
         /// </summary>
-        RequiresResource = 1
+        RequiresResource = 1,
+        // The names 120's configuration items give these values.
+        RESOURCE = RequiresResource,
     }
     #endregion
 }

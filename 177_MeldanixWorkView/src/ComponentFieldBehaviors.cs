@@ -66,5 +66,14 @@ namespace Meldanix.WorkView
         DisplayTextField = 24,
         DisplayViewerExtensionOptions = 25,
         ShowLinkAsViewer = 26,
+        // The names 120's configuration items give these values.
+        ShowDropdown = DropDown,
+        ShowAsDropdown = DropDown,
+        ShowRadioButton = RadioButtons,
+        AttributeValuesAreAutoCompleted = AutoComplete,
+        MultifieldAutocomplete = AutoComplete,
+        IsDocHandleEmbedded = EmbeddedViewer,
+        // The field shown as a filter drop-down; the next bit after EmbeddedViewer (no caller or data shows its number).
+        ShowFilterDropdown = 0x1 << 5,
     }
 }

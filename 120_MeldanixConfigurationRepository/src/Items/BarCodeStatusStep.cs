@@ -2,6 +2,7 @@ namespace Meldanix.Configuration.Repository.Items
 {
     using System.Linq;
     using Meldanix.Common;
+    using Meldanix.Common.Core;
 
     /// <summary>
     /// Wraps a base status step and exposes its bar-code options as bindable flags; boolean options
@@ -19,20 +20,20 @@ namespace Meldanix.Configuration.Repository.Items
 
         public bool IsBarCodeKeepKeywordsSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeKeepKeywordsEnable);
-            set => this.SetDataObjectProperty(this.IsBarCodeKeepKeywordsSet, value, v => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeKeepKeywordsEnable));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeKeepKeywordsEnable);
+            set => this.SetDataObjectProperty(this.IsBarCodeKeepKeywordsSet, value, v => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeKeepKeywordsEnable));
         }
 
         public bool IsBarCodeKeepCommonKeywordsSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeKeepCommonKeywordsEnable);
-            set => this.SetDataObjectProperty(this.IsBarCodeKeepCommonKeywordsSet, value, v => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeKeepCommonKeywordsEnable));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeKeepCommonKeywordsEnable);
+            set => this.SetDataObjectProperty(this.IsBarCodeKeepCommonKeywordsSet, value, v => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeKeepCommonKeywordsEnable));
         }
 
         public bool IsBarCodeClearKeywordsForFoldersSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeClearForFolders);
-            set => this.SetDataObjectProperty(this.IsBarCodeClearKeywordsForFoldersSet, value, v => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeClearForFolders));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeClearForFolders);
+            set => this.SetDataObjectProperty(this.IsBarCodeClearKeywordsForFoldersSet, value, v => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeClearForFolders));
         }
 
         public bool IsBarCodeNoAppendSet
@@ -60,10 +61,10 @@ namespace Meldanix.Configuration.Repository.Items
 
         public bool IsBarCodeAppendEntireDocumentSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeAppendEntireDocument);
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeAppendEntireDocument);
             set => this.SetDataObjectProperty(this.IsBarCodeAppendEntireDocumentSet, value, (v) =>
             {
-                SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeAppendEntireDocument);
+                SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeAppendEntireDocument);
                 if (v)
                 {
                     // Entire-document and page append are mutually exclusive; turning one on turns
@@ -75,10 +76,10 @@ namespace Meldanix.Configuration.Repository.Items
 
         public bool IsBarCodeAppendPageSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeAppendPage);
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeAppendPage);
             set => this.SetDataObjectProperty(this.IsBarCodeAppendPageSet, value, (v) =>
             {
-                 SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeAppendPage);
+                 SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeAppendPage);
                  if (v)
                  {
                      // Mirror of the entire-document setter, so at most one append mode is ever
@@ -90,34 +91,34 @@ namespace Meldanix.Configuration.Repository.Items
 
         public bool IsBarCodeAppendSameBatchSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeAppendSameBatch);
-            set => this.SetDataObjectProperty(this.IsBarCodeAppendSameBatchSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeAppendSameBatch));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeAppendSameBatch);
+            set => this.SetDataObjectProperty(this.IsBarCodeAppendSameBatchSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeAppendSameBatch));
         }
 
         public bool IsBarCodeAppendToBeginningSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeAppendToBeginningOfDoc);
-            set => this.SetDataObjectProperty(this.IsBarCodeAppendToBeginningSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeAppendToBeginningOfDoc));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeAppendToBeginningOfDoc);
+            set => this.SetDataObjectProperty(this.IsBarCodeAppendToBeginningSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeAppendToBeginningOfDoc));
         }
 
         public bool IsBarCodeQueueNoRenameSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeQueueNoRename);
-            set => this.SetDataObjectProperty(this.IsBarCodeQueueNoRenameSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeQueueNoRename));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeQueueNoRename);
+            set => this.SetDataObjectProperty(this.IsBarCodeQueueNoRenameSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeQueueNoRename));
         }
 
         public bool IsBarCodeSeparateOnBlankSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeSeparateOnBlankPages);
-            set => this.SetDataObjectProperty(this.IsBarCodeSeparateOnBlankSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeSeparateOnBlankPages));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeSeparateOnBlankPages);
+            set => this.SetDataObjectProperty(this.IsBarCodeSeparateOnBlankSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeSeparateOnBlankPages));
         }
 
         public bool IsBarCodeDiscardBlankPageSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeDiscardBlankPage);
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeDiscardBlankPage);
             set => this.SetDataObjectProperty(this.IsBarCodeDiscardBlankPageSet, value, (v) =>
             {
-                SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeDiscardBlankPage);
+                SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeDiscardBlankPage);
 
                 // Maintaining blank pages is tied to discarding them, so turning discard off also
                 // drops the maintain flag.
@@ -130,10 +131,10 @@ namespace Meldanix.Configuration.Repository.Items
 
         public bool IsBarCodeSeparateOnPatchSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeSeparateOnPatchPage);
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeSeparateOnPatchPage);
             set => this.SetDataObjectProperty(this.IsBarCodeSeparateOnPatchSet, value, (v) =>
             {
-                SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeSeparateOnPatchPage);
+                SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeSeparateOnPatchPage);
                 // All patch-page options depend on separating on patch pages, so turning it off
                 // clears them; turning it on restores none of them.
                 if (!v)
@@ -152,32 +153,32 @@ namespace Meldanix.Configuration.Repository.Items
 
         public bool IsBarCodeDiscardPatchPageSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeDiscardPatchPage);
-            set => this.SetDataObjectProperty(this.IsBarCodeDiscardPatchPageSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeDiscardPatchPage));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeDiscardPatchPage);
+            set => this.SetDataObjectProperty(this.IsBarCodeDiscardPatchPageSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeDiscardPatchPage));
         }
 
         public bool IsBarCodeDiscardPatchBackSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeDiscardPatchBack);
-            set => this.SetDataObjectProperty(this.IsBarCodeDiscardPatchBackSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeDiscardPatchBack));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeDiscardPatchBack);
+            set => this.SetDataObjectProperty(this.IsBarCodeDiscardPatchBackSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeDiscardPatchBack));
         }
 
         public bool IsBarCodeMaintainBlankPagesSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeMaintainBlankPages);
-            set => this.SetDataObjectProperty(this.IsBarCodeMaintainBlankPagesSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeMaintainBlankPages));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeMaintainBlankPages);
+            set => this.SetDataObjectProperty(this.IsBarCodeMaintainBlankPagesSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeMaintainBlankPages));
         }
 
         public bool IsBarCodeRevertToInitialDocTypeSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeRevertToInitialDocType);
-            set => this.SetDataObjectProperty(this.IsBarCodeRevertToInitialDocTypeSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeRevertToInitialDocType));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeRevertToInitialDocType);
+            set => this.SetDataObjectProperty(this.IsBarCodeRevertToInitialDocTypeSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeRevertToInitialDocType));
         }
 
         public bool IsBarCodeAudibleFeedbackSet
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.BarCodeAudibleFeedback);
-            set => this.SetDataObjectProperty(this.IsBarCodeAudibleFeedbackSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.BarCodeAudibleFeedback));
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeAudibleFeedback);
+            set => this.SetDataObjectProperty(this.IsBarCodeAudibleFeedbackSet, value, (v) => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.BarCodeAudibleFeedback));
         }
 
         public long BlankPageThreshold
@@ -439,7 +440,7 @@ namespace Meldanix.Configuration.Repository.Items
 
         public bool ProcessBarCodesWithOnBaseClient
         {
-            get => this.Settings.ActionSettings.Contains((long)Settings.ActionSettingsEnum.ProcessBarCodesWithOnBaseClient);
+            get => this.Settings.ActionSettings.Contains((long)BatchDocumentStepSettings.ActionSettingsEnum.ProcessBarCodesWithOnBaseClient);
             set
             {
                 // The reset runs before the flag is stored, so every bar-code option is back at
@@ -449,7 +450,7 @@ namespace Meldanix.Configuration.Repository.Items
                     this.ResetAllBarCodeProperties();
                 }
 
-                this.SetDataObjectProperty(this.ProcessBarCodesWithOnBaseClient, value, v => SetSetting(v, this.Settings.ActionSettings, (long)Settings.ActionSettingsEnum.ProcessBarCodesWithOnBaseClient));
+                this.SetDataObjectProperty(this.ProcessBarCodesWithOnBaseClient, value, v => SetSetting(v, this.Settings.ActionSettings, (long)BatchDocumentStepSettings.ActionSettingsEnum.ProcessBarCodesWithOnBaseClient));
             }
         }
 

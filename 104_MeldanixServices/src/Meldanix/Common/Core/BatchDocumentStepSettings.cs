@@ -4,7 +4,31 @@ namespace Meldanix.Common.Core
     {
         public Meldanix.Common.Core.BatchDocumentAction Action { get; set; }
         public System.Collections.Generic.List<long> ActionSettings { get; set; } = new System.Collections.Generic.List<long>();
-        public object ActionSettingsEnum { get; set; }
+        /// <summary>
+        /// The numbers a bar code step keeps in ActionSettings for its options. They sit above the
+        /// index step options (StatusActions, 1-83) that the same list holds; no caller or data
+        /// shows their numbers, so they take unused ones.
+        /// </summary>
+        public enum ActionSettingsEnum : long
+        {
+            BarCodeKeepKeywordsEnable = 101,
+            BarCodeKeepCommonKeywordsEnable = 102,
+            BarCodeClearForFolders = 103,
+            BarCodeAppendEntireDocument = 104,
+            BarCodeAppendPage = 105,
+            BarCodeAppendSameBatch = 106,
+            BarCodeAppendToBeginningOfDoc = 107,
+            BarCodeQueueNoRename = 108,
+            BarCodeSeparateOnBlankPages = 109,
+            BarCodeDiscardBlankPage = 110,
+            BarCodeSeparateOnPatchPage = 111,
+            BarCodeDiscardPatchPage = 112,
+            BarCodeDiscardPatchBack = 113,
+            BarCodeMaintainBlankPages = 114,
+            BarCodeRevertToInitialDocType = 115,
+            BarCodeAudibleFeedback = 116,
+            ProcessBarCodesWithOnBaseClient = 117,
+        }
         public System.Collections.ObjectModel.ObservableCollection<Meldanix.Common.ConfigurationBase> Configurations { get; set; } = new System.Collections.ObjectModel.ObservableCollection<Meldanix.Common.ConfigurationBase>();
         /// <summary>
         /// A copy whose lists and settings can be changed without touching this one; the
@@ -16,7 +40,6 @@ namespace Meldanix.Common.Core
             {
                 Action = Action,
                 ActionSettings = ActionSettings == null ? null : new System.Collections.Generic.List<long>(ActionSettings),
-                ActionSettingsEnum = ActionSettingsEnum,
                 Configurations = Configurations == null ? null : new System.Collections.ObjectModel.ObservableCollection<Meldanix.Common.ConfigurationBase>(Configurations),
                 MiscSettings = MiscSettings == null ? null : new SerializableDictionary<string, object>(MiscSettings),
                 StepSettings = StepSettings == null ? null : new System.Collections.Generic.List<long>(StepSettings),
