@@ -9,6 +9,8 @@ namespace Meldanix.Services.Client
     {
         Local,
         Soap,
-        Remoting
+        Remoting,
+        // The desktop configuration client's name for its SOAP connection to the application server.
+        Desktop = Soap,
     }
 }

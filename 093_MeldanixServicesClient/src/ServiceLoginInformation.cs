@@ -59,7 +59,11 @@ namespace Meldanix.Services.Client
             FiservUserCode,
             Stored,
             IdpToken,
-            CoreAccessToken
+            CoreAccessToken,
+            // The names the configuration client (120) gives these logins.
+            UserCode = FiservUserCode,
+            MeldanixIdp = IdpToken,
+            OnbaseToken = CoreAccessToken,
         }
 
         public enum AuthUsed
@@ -67,7 +71,12 @@ namespace Meldanix.Services.Client
             Standard,
             Idp,
             NTAuthentication,
-            ADFS
+            ADFS,
+            // The names the configuration client (120) gives these.
+            OnBase = Standard,
+            Domain = NTAuthentication,
+            ADFSImplicit = ADFS,
+            MeldanixIdp = Idp,
         }
 
         public string UserName { get; set; }

@@ -34,7 +34,7 @@ namespace Meldanix.Configuration.Repository.Server
             }
 
             _connectParams = connectParams;
-            _serviceClient = ServiceClientFactory.GetServiceClient(connectParams.AppServerURL, ServiceClientType.Desktop, new DesktopClientState(), "");
+            _serviceClient = ServiceClientFactory.GetServiceClient(connectParams.AppServerURL, Meldanix.Services.Client.ServiceClientType.Desktop, new DesktopClientState(), "");
         }
 
         public bool IsConnected
