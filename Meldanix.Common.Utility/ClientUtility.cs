@@ -88,6 +88,22 @@ namespace Meldanix.Common.Utility
         }
 
         /// <summary>
+        /// Reads an object back from the XML node the server wrote it to with XmlSerializer; a null
+        /// node gives the type's default.
+        /// </summary>
+        public static T Deserialize<T>(System.Xml.XmlNode node)
+        {
+            if (node == null)
+            {
+                return default(T);
+            }
+            using (var reader = new System.Xml.XmlNodeReader(node))
+            {
+                return (T)new System.Xml.Serialization.XmlSerializer(typeof(T)).Deserialize(reader);
+            }
+        }
+
+        /// <summary>
         /// Whether the host name or address names this machine.
         /// </summary>
         public static bool IsLocalHost(string host)

@@ -860,7 +860,7 @@ namespace Meldanix.Configuration.Repository {
             return string.Empty;
         }
 
-        public static string AppendNumberInBracketsToString(string baseName, int maxLength, int number) {
+        public static string AppendNumberInBracketsToString(this string baseName, int maxLength, int number) {
             var bracketed = string.Format("({0})", number);
             // Returns null when the suffix alone exceeds maxLength. Otherwise the base is cut so
             // the whole result is at most maxLength. For example, "Report" with max 8 and number

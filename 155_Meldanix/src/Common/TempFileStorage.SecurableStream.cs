@@ -12,10 +12,16 @@ namespace Meldanix.Common
         {
             private readonly Stream _inner;
 
-            internal SecurableStream(Stream inner)
+            internal SecurableStream(Stream inner, TempFile tempFile = null)
             {
                 _inner = inner;
+                TempFile = tempFile;
             }
+
+            /// <summary>
+            /// The temporary file whose stream this is (callers dispose it to delete the file).
+            /// </summary>
+            public TempFile TempFile { get; }
 
             /// <summary>
             /// The stream a <see cref="SecurableStream"/> wraps, or the stream itself when it is no

@@ -48,7 +48,7 @@ namespace Meldanix.Common
             public Stream GetStream(bool encrypt)
             {
                 Stream stream = new FileStream(FilePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite | FileShare.Delete);
-                return encrypt ? new SecurableStream(stream) : stream;
+                return encrypt ? new SecurableStream(stream, this) : stream;
             }
 
             public void Dispose()

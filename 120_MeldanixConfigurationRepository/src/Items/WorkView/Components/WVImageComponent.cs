@@ -110,7 +110,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
       // The current value is compared in its Int64 property form, so the change check matches what
       // is actually stored rather than comparing ItemID instances.
       set => SetDataObjectProperty(
-        Configuration.Utility.GetItemIDAsInt64PropertyValue(ResourceID),
+        Utility.GetItemIDAsInt64PropertyValue(ResourceID),
         value,
         v => AddOrUpdateComponentProperty(
           Constants.ComponentDataKeys.ResourcePropertyID,
