@@ -54,5 +54,7 @@ namespace Meldanix.Workflow
         WorkItem = 22,
         Core = 23,
         Lifecycle = LifeCycle,
+        // The name 120's WorkView filter gives its event source.
+        WorkView = WorkViewFilter,
     }
 }

@@ -138,5 +138,8 @@ namespace Meldanix.WorkView
         OnLoad = 0x19,
         OnValidSave = 0x1A,
         OnClose = 0x1B,
+        // The workflow inbox events of a filter shown in a queue (120); no caller or data shows their numbers, so they take the next unused ones.
+        InboxOpening = 0x1C,
+        InboxClosing = 0x1D,
     }
 }

@@ -571,7 +571,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// </summary>
         public async Task MoveChildOperationToIndexAsync(WVOperation childOperation, int toIndex)
         {
-            await Repository.RelationshipManager.MoveToIndexAsync(this, childOperation, toIndex, RelationshipKeys.WorkView.Operation.ChildOperation).ConfigureAwait(false);
+            await Repository.RelationshipManager.MoveToIndexAsync(this, childOperation, toIndex, RelationshipKeys.WorkView.Operation.ChildOperation, CancellationToken.None).ConfigureAwait(false);
         }
 
         public bool IsTransitionOperation()

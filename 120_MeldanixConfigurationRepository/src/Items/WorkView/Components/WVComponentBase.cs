@@ -613,7 +613,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 
         // Copies this subtree. CARS rules referenced by rule scripts are duplicated into the
         // in-memory config, and that config is written back only when any rule was duplicated.
-        public async Task<WVComponentBase> CopyAsync(Repository repository, WVComponentBase parentComponent, WVComponentBase primaryComponent)
+        public async Task<WVComponentBase> CopyAsync(Repository repository, WVComponentBase parentComponent = null, WVComponentBase primaryComponent = null)
         {
             var copyContext = new WVCopyContext();
             WVResource carsResource = await getCARSConfig();

@@ -194,7 +194,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
             List<WVComponentBase> components = new List<WVComponentBase>();
             // Every component in the repository is loaded and scanned, so the cost grows with the
             // total component count, not with the number of users of this template.
-            List<WVComponentBase> wvComponents = await this.Repository
+            RepositoryItemList<WVComponentBase> wvComponents = await this.Repository
                      .GetAllItemsAsync<WVComponentBase>(RepositoryItemType.iWVComponent);
             foreach (WVComponentBase wvComponent in wvComponents)
             {
