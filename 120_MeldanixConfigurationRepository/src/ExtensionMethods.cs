@@ -214,6 +214,16 @@ namespace Meldanix.Configuration.Repository
         }
 
         /// <summary>
+        /// Wraps the elements in a new list under ElementList's default name, in enumeration order.
+        /// </summary>
+        public static ElementList ToElementList<T>(this IEnumerable<T> range) where T : Element
+        {
+            var list = new ElementList();
+            list.AddRange(range);
+            return list;
+        }
+
+        /// <summary>
         /// Elements are added one at a time through ElementList.Add, so any rules Add applies also
         /// hold here.
         /// </summary>

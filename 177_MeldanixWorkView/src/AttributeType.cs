@@ -276,6 +276,6 @@ namespace Meldanix.WorkView
         RelatedObject = Relation,
         RelationTo = Relation,
         // Names 120's configuration items use; no caller or data shows their numbers, so they take unused ones.
-        Guid = 181,
+        Guid = 182,
     }
 }

@@ -163,9 +163,31 @@ namespace Meldanix.Common.Core.WorkView {
         /// <summary>Marks a catch block whose exception is deliberately ignored.</summary>
         public static void IgnoreException() {
         }
-        public static object IsValidTextForWorkviewObjectName(object arg1) { throw new NotImplementedException(); }
-        public static object GetMaxPrecisionForType(object arg1) { throw new NotImplementedException(); }
-        public static object GetMinPrecisionForType(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// A WorkView object name is one or more letters, digits and underscores (it becomes an
+        /// identifier in scripts and markup); an empty name is not valid.
+        /// </summary>
+        public static bool IsValidTextForWorkviewObjectName(string name) {
+            return !string.IsNullOrEmpty(name) && name.All(c => char.IsLetterOrDigit(c) || c == '_');
+        }
+        /// <summary>
+        /// The most decimal places a type keeps, as WorkView's attribute service gives them: Float 6,
+        /// Currency 9, any other type 0.
+        /// </summary>
+        public static long GetMaxPrecisionForType(Meldanix.WorkView.AttributeType attrType) {
+            switch (attrType) {
+                case Meldanix.WorkView.AttributeType.Float:
+                    return 6L;
+                case Meldanix.WorkView.AttributeType.Currency:
+                    return 9L;
+                default:
+                    return 0L;
+            }
+        }
+        /// <summary>The fewest decimal places a type keeps: Float and Currency 1, any other type 0.</summary>
+        public static long GetMinPrecisionForType(Meldanix.WorkView.AttributeType attrType) {
+            return attrType == Meldanix.WorkView.AttributeType.Float || attrType == Meldanix.WorkView.AttributeType.Currency ? 1L : 0L;
+        }
         /// <summary>
         /// The text of a WorkView operator, as Meldanix.Common.WorkView.WorkViewUtility writes the
         /// operator of the same name; an operator that has no text there throws.
@@ -207,8 +229,28 @@ namespace Meldanix.Common.Core.WorkView {
                 part.Length > 1 && part.StartsWith("\"") && part.EndsWith("\"") ? part : "\"" + part.Replace("\"", "\"\"") + "\""));
         }
         public static object GetDefaultColumnWidth(object arg1, object arg2, object arg3) { throw new NotImplementedException(); }
-        public static object RemoveSpecialCharacters(object arg1) { throw new NotImplementedException(); }
-        public static object GetDescriptionTypeFromComponentProperty(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The name with every character that IsValidTextForWorkviewObjectName does not allow left
+        /// out.
+        /// </summary>
+        public static string RemoveSpecialCharacters(string name) {
+            if (string.IsNullOrEmpty(name)) return name;
+            return new string(name.Where(c => char.IsLetterOrDigit(c) || c == '_').ToArray());
+        }
+        /// <summary>
+        /// The kind of description a component's description-held property is stored as: the title
+        /// (a component's help text) and the help text properties are help text descriptions.
+        /// </summary>
+        public static Meldanix.WorkView.DescriptionType GetDescriptionTypeFromComponentProperty(Meldanix.WorkView.ComponentProperty property) {
+            switch (property) {
+                case Meldanix.WorkView.ComponentProperty.Title:
+                case Meldanix.WorkView.ComponentProperty.HelpText:
+                case Meldanix.WorkView.ComponentProperty.ComponentPropHelpText:
+                    return Meldanix.WorkView.DescriptionType.ComponentHelpText;
+                default:
+                    throw new ArgumentException("The component property " + property + " is not held in a description.", nameof(property));
+            }
+        }
         /// <summary>Appends the suffix (a unit such as "px") when the value is a whole number.</summary>
         public static string AppendStringIfValueIsLong(object value, string suffix) {
             string text = Convert.ToString(value, CultureInfo.InvariantCulture);
@@ -242,7 +284,16 @@ namespace Meldanix.Common.Core.WorkView {
             }
         }
         public static object WVDataTypeToKeywordDataType(object arg1) { throw new NotImplementedException(); }
-        public static object GetObjectTypeForRepoItemType(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The WorkView object type of a WorkView repository item type (the reverse of
+        /// GetRepoItemTypeForObjectType); a type with no WorkView object type throws.
+        /// </summary>
+        public static Meldanix.WorkView.ObjectType GetObjectTypeForRepoItemType(this Meldanix.Common.Core.Repository.RepositoryItemType itemType) {
+            foreach (var pair in ObjectTypeRepoItemTypes) {
+                if (pair.Value == itemType) return pair.Key;
+            }
+            throw new ArgumentException("The repository item type " + itemType + " has no WorkView object type.", nameof(itemType));
+        }
         /// <summary>
         /// Keeps a text cell from being read as a formula by Excel: a value starting with =, +, - or @
         /// gets a leading apostrophe. Item1 tells whether the value was changed, Item2 is the value.
@@ -266,9 +317,79 @@ namespace Meldanix.Common.Core.WorkView {
                     throw new NotSupportedException($"Layout type {layoutType} not supported.");
             }
         }
-        public static object GetRepoItemTypeForObjectType(object arg1) { throw new NotImplementedException(); }
-        public static object GetBorderCollapseValue(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The WorkView object types that are repository items, with their repository item types
+        /// (the WV-named member of the same item).
+        /// </summary>
+        private static readonly System.Collections.Generic.KeyValuePair<Meldanix.WorkView.ObjectType, Meldanix.Common.Core.Repository.RepositoryItemType>[] ObjectTypeRepoItemTypes =
+            new System.Collections.Generic.Dictionary<Meldanix.WorkView.ObjectType, Meldanix.Common.Core.Repository.RepositoryItemType> {
+                { Meldanix.WorkView.ObjectType.Action, Meldanix.Common.Core.Repository.RepositoryItemType.WVAction },
+                { Meldanix.WorkView.ObjectType.Application, Meldanix.Common.Core.Repository.RepositoryItemType.WVApplication },
+                { Meldanix.WorkView.ObjectType.Attribute, Meldanix.Common.Core.Repository.RepositoryItemType.WVAttribute },
+                { Meldanix.WorkView.ObjectType.Class, Meldanix.Common.Core.Repository.RepositoryItemType.WVClass },
+                { Meldanix.WorkView.ObjectType.DataSet, Meldanix.Common.Core.Repository.RepositoryItemType.WVDataSet },
+                { Meldanix.WorkView.ObjectType.DataSetValue, Meldanix.Common.Core.Repository.RepositoryItemType.WVDataSetValue },
+                { Meldanix.WorkView.ObjectType.Filter, Meldanix.Common.Core.Repository.RepositoryItemType.WVFilter },
+                { Meldanix.WorkView.ObjectType.FilterBar, Meldanix.Common.Core.Repository.RepositoryItemType.WVFilterBar },
+                { Meldanix.WorkView.ObjectType.Resource, Meldanix.Common.Core.Repository.RepositoryItemType.WVResource },
+                { Meldanix.WorkView.ObjectType.Screen, Meldanix.Common.Core.Repository.RepositoryItemType.WVScreen },
+                { Meldanix.WorkView.ObjectType.ScreenAction, Meldanix.Common.Core.Repository.RepositoryItemType.WVScreenAction },
+                { Meldanix.WorkView.ObjectType.View, Meldanix.Common.Core.Repository.RepositoryItemType.WVView },
+                { Meldanix.WorkView.ObjectType.Sequence, Meldanix.Common.Core.Repository.RepositoryItemType.WVSequence },
+                { Meldanix.WorkView.ObjectType.AttributeKeytypeMap, Meldanix.Common.Core.Repository.RepositoryItemType.WVAttributeKeyTypeMap },
+                { Meldanix.WorkView.ObjectType.DocFolder, Meldanix.Common.Core.Repository.RepositoryItemType.WVDocFolder },
+                { Meldanix.WorkView.ObjectType.Notification, Meldanix.Common.Core.Repository.RepositoryItemType.WVNotification },
+                { Meldanix.WorkView.ObjectType.Timer, Meldanix.Common.Core.Repository.RepositoryItemType.WVTimer },
+                { Meldanix.WorkView.ObjectType.GlobalStyles, Meldanix.Common.Core.Repository.RepositoryItemType.WVGlobalStyle },
+                { Meldanix.WorkView.ObjectType.MaskDef, Meldanix.Common.Core.Repository.RepositoryItemType.WVAttributeMaskDefinition },
+                { Meldanix.WorkView.ObjectType.Mask, Meldanix.Common.Core.Repository.RepositoryItemType.WVAttributeMask },
+                { Meldanix.WorkView.ObjectType.LOBInfo, Meldanix.Common.Core.Repository.RepositoryItemType.WVLOBInfo },
+                { Meldanix.WorkView.ObjectType.MobileComponent, Meldanix.Common.Core.Repository.RepositoryItemType.WVMobileComponent },
+                { Meldanix.WorkView.ObjectType.MobileApp, Meldanix.Common.Core.Repository.RepositoryItemType.WVMobileApp },
+                { Meldanix.WorkView.ObjectType.ConstraintSet, Meldanix.Common.Core.Repository.RepositoryItemType.WVConstraintSet },
+                { Meldanix.WorkView.ObjectType.Description, Meldanix.Common.Core.Repository.RepositoryItemType.WVDescription },
+                { Meldanix.WorkView.ObjectType.Operation, Meldanix.Common.Core.Repository.RepositoryItemType.WVOperation },
+                { Meldanix.WorkView.ObjectType.FloatingActionButton, Meldanix.Common.Core.Repository.RepositoryItemType.WVMobileFloatingActionButton },
+                { Meldanix.WorkView.ObjectType.FloatingActionButtonProp, Meldanix.Common.Core.Repository.RepositoryItemType.WVMobileFloatingActionButtonProperty },
+                { Meldanix.WorkView.ObjectType.MobileAppProp, Meldanix.Common.Core.Repository.RepositoryItemType.WVMobileAppProperty },
+                { Meldanix.WorkView.ObjectType.ModuleAssociation, Meldanix.Common.Core.Repository.RepositoryItemType.WVModuleAssociation },
+                { Meldanix.WorkView.ObjectType.Component, Meldanix.Common.Core.Repository.RepositoryItemType.WVComponent },
+                { Meldanix.WorkView.ObjectType.ComponentProp, Meldanix.Common.Core.Repository.RepositoryItemType.WVComponentProperty },
+                { Meldanix.WorkView.ObjectType.ComponentStyle, Meldanix.Common.Core.Repository.RepositoryItemType.WVComponentStyle },
+            }.ToArray();
+        /// <summary>
+        /// The repository item type of a WorkView object type; an object type that is no repository
+        /// item of its own is Unknown.
+        /// </summary>
+        public static Meldanix.Common.Core.Repository.RepositoryItemType GetRepoItemTypeForObjectType(this Meldanix.WorkView.ObjectType objectType) {
+            foreach (var pair in ObjectTypeRepoItemTypes) {
+                if (pair.Key == objectType) return pair.Value;
+            }
+            return Meldanix.Common.Core.Repository.RepositoryItemType.Unknown;
+        }
+        /// <summary>The CSS border-collapse value ("collapse" or "separate").</summary>
+        public static string GetBorderCollapseValue(this Meldanix.WorkView.CSSBorderCollapse collapse) {
+            return CssKeyword(collapse.ToString());
+        }
         public static object CallGenericMethodWithReflection(object arg1, object arg2, object arg3, object arg4, object arg5) { throw new NotImplementedException(); }
-        public static object GetValueRepoItemTypeForOperationProperty(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The repository item type an operation's value names, by the operation property: a class,
+        /// attribute, action or mobile component; any other property's value names no item
+        /// (Unknown).
+        /// </summary>
+        public static Meldanix.Common.Core.Repository.RepositoryItemType GetValueRepoItemTypeForOperationProperty(Meldanix.WorkView.OperationProperty property) {
+            switch (property) {
+                case Meldanix.WorkView.OperationProperty.WVClass:
+                    return Meldanix.Common.Core.Repository.RepositoryItemType.WVClass;
+                case Meldanix.WorkView.OperationProperty.WVAttribute:
+                    return Meldanix.Common.Core.Repository.RepositoryItemType.WVAttribute;
+                case Meldanix.WorkView.OperationProperty.WVAction:
+                    return Meldanix.Common.Core.Repository.RepositoryItemType.WVAction;
+                case Meldanix.WorkView.OperationProperty.MobileComponent:
+                    return Meldanix.Common.Core.Repository.RepositoryItemType.WVMobileComponent;
+                default:
+                    return Meldanix.Common.Core.Repository.RepositoryItemType.Unknown;
+            }
+        }
     }
 }

@@ -675,7 +675,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl
             var response = await _serverMethods.ExecuteBeginEndRequestAsync(request, cancellation, null)
                 .ConfigureAwait(false);
 
-            return new TestApprovalRoleSQLResults(response.Parameters.AccessElement("Results"));
+            return new TestApprovalRoleSQLResults(response.Parameters.AccessElement("Results") as Element);
         }
 
         /// <summary>
@@ -703,7 +703,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl
             }))
                 .ConfigureAwait(false);
 
-            return new WorkItemManagementResults(response.Parameters.AccessElement("Result"));
+            return new WorkItemManagementResults(response.Parameters.AccessElement("Result") as Element);
         }
 
         /// <summary>
@@ -731,7 +731,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl
                 }))
                 .ConfigureAwait(false);
 
-            return new WorkItemManagementResults(response.Parameters.AccessElement("Result"));
+            return new WorkItemManagementResults(response.Parameters.AccessElement("Result") as Element);
         }
 
         /// <summary>
