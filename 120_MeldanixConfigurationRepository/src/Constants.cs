@@ -4,7 +4,7 @@ namespace Meldanix.Configuration.Repository
 {
     /// <summary>
     /// Names the repository items share: the component properties the image and label components
-    /// keep their values under, and the element and attribute names of the method mapping XML that
+    /// keep their values under, the class's display object marker, and the element and attribute names of the method mapping XML that
     /// the LOB and WSDL (WCF) items write (Root/Contracts/Contract/Methods/Method).
     /// </summary>
     public static class Constants
@@ -15,6 +15,12 @@ namespace Meldanix.Configuration.Repository
             public const ComponentProperty LabelID = ComponentProperty.Label;
             public const ComponentProperty ResourcePropertyID = ComponentProperty.ResourceID;
         }
+
+        /// <summary>
+        /// The item data property a class sets once its display object is added, so the save can
+        /// tell the addition was handled.
+        /// </summary>
+        public const string SetProperty_ClassDisplayObjectAdded = "ClassDisplayObjectAdded";
 
         public const string DATA_SOURCE_ATTRIBUTE_NAME = "DataSource";
         public const string OPERATION_ATTRIBUTE_NAME = "Operation";
