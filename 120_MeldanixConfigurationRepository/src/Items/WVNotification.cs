@@ -50,6 +50,15 @@ namespace Meldanix.Configuration.Repository.Items
 			PerRecipient = 1,
 		}
 
+		/// <summary>
+		/// The item kind a condition's testid names; None (the repository's None) for conditions
+		/// that name no item.
+		/// </summary>
+		internal enum NotificationRepositoryItemType : long
+		{
+			None = (long)RepositoryItemType.None,
+		}
+
 		#endregion Static Members
 
 		#region Binding Event Args

@@ -16,6 +16,9 @@ using Meldanix.Localization;
 
 namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 {
+	// The WorkView folder type, not the repository's FolderType item.
+	using FolderType = Meldanix.WorkView.FolderType;
+
 	/// <summary>
 	/// Represents and defines a WorkView configuration folder component.
 	/// </summary>
