@@ -376,7 +376,7 @@ namespace Meldanix.Configuration.Repository.Items
 		/// </summary>
 		protected override Task OnModifiedExistingItemOverrideAsync(ChangeType changeType, string propertyName, CancellationToken cancellation)
 		{
-			return this.Repository.ExecuteCommandAsync(new Repository.Commands.WorkView.UpdateDocTypeAssociationCommand(this, this.Class), cancellation);
+			return this.Repository.ExecuteCommandAsync(new Commands.WorkView.UpdateDocTypeAssociationCommand(this, this.Class), cancellation);
 		}
 
 		/// <summary>
