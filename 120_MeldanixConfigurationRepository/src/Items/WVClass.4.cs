@@ -907,7 +907,7 @@ namespace Meldanix.Configuration.Repository.Items
             // add it here so we can tell it's handled, it would be better if we checked for the existence of this
             // property somehow more elegantly, but we'll have to wait until we are able to not use ItemData
             //      and can refactor this out of the code
-            RepositoryItemData.SetProperty(Meldanix.Configuration.Repository.Constants.SetProperty_ClassDisplayObjectAdded, value: true);
+            RepositoryItemData.SetProperty(Meldanix.Configuration.Repository.RepositoryConstants.SetProperty_ClassDisplayObjectAdded, value: true);
         }
 
         internal async Task OnViewComponentAddedToClass(WVViewComponent view)

@@ -17,6 +17,7 @@ using FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView;
 using Meldanix.Workflow;
+using Constants = Meldanix.Configuration.Repository.RepositoryConstants;
 
 namespace Meldanix.Configuration.Repository.Items
 {

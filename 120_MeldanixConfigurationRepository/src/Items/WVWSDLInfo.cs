@@ -15,6 +15,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Xml;
 using static Meldanix.Common.Core.WorkView.XmlMappingUtility;
+using Constants = Meldanix.Configuration.Repository.RepositoryConstants;
 
 namespace Meldanix.Configuration.Repository.Items
 {

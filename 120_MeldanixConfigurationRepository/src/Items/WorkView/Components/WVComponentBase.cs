@@ -768,6 +768,16 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
             return FromIDAsync<T>(Repository, ParentID, cancellation);
         }
 
+        /// <summary>
+        /// The parent components of type T whose component type is one of the given types; with no
+        /// type given, every parent of type T.
+        /// </summary>
+        public async Task<IEnumerable<T>> GetParentsAsync<T>(CancellationToken cancellation, params ComponentType[] componentTypes) where T : WVComponentBase
+        {
+            var parents = await GetParentsAsync<T>(cancellation, new RepositoryItemType[0]).ConfigureAwait(false);
+            return componentTypes.Length == 0 ? parents : parents.Where(o => componentTypes.Contains(o.ComponentType));
+        }
+
         // _isDeleting is set first so handlers running during the cascade can tell that this item
         // is being deleted.
         public async Task DeleteAsync(CancellationToken cancellation = default)

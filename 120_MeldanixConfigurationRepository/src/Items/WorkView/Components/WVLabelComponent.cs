@@ -13,6 +13,7 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
 using Meldanix.WorkView;
+using Constants = Meldanix.Configuration.Repository.RepositoryConstants;
 
 namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 {

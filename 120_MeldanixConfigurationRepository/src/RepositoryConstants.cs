@@ -4,10 +4,11 @@ namespace Meldanix.Configuration.Repository
 {
     /// <summary>
     /// Names the repository items share: the component properties the image and label components
-    /// keep their values under, the class's display object marker, and the element and attribute names of the method mapping XML that
-    /// the LOB and WSDL (WCF) items write (Root/Contracts/Contract/Methods/Method).
+    /// keep their values under, the class's display object marker, and the element and attribute
+    /// names of the method mapping XML that the LOB and WSDL (WCF) items write
+    /// (Root/Contracts/Contract/Methods/Method). The items name it Constants.
     /// </summary>
-    public static class Constants
+    public static class RepositoryConstants
     {
         public static class ComponentDataKeys
         {
