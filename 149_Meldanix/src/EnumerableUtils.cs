@@ -28,6 +28,23 @@ namespace Meldanix
         }
 
         /// <summary>
+        /// Whether items holds fewer than count items, reading no further than count items. A null
+        /// sequence counts as empty when treatNullAsEmpty is set, and throws otherwise.
+        /// </summary>
+        public static bool HasLessThan<T>(this IEnumerable<T> items, int count, bool treatNullAsEmpty = false)
+        {
+            if (items == null)
+            {
+                if (treatNullAsEmpty)
+                {
+                    return count > 0;
+                }
+                throw new ArgumentNullException(nameof(items));
+            }
+            return items.Take(count).Count() < count;
+        }
+
+        /// <summary>
         /// Whether items is not null and holds at least one item.
         /// </summary>
         public static bool HasItems(IEnumerable items)
