@@ -22,21 +22,22 @@ namespace Meldanix.Configuration.Repository.Items
 		/// <summary>
 		/// The numbers this step keeps in Settings.ActionSettings for its processes. Scripts, document
 		/// status and document type are the process types CustomProcessSettings gives them, which
-		/// its custom process rows are matched by; no caller or data shows the other numbers, so
-		/// they take unused ones above the index step options (StatusActions).
+		/// its custom process rows are matched by; the page separation and discard options are the
+		/// BatchDocumentAction numbers the import step keeps the same options under. No caller or
+		/// data shows the other numbers, so they take unused ones above BatchDocumentAction's.
 		/// </summary>
 		public new static class ActionSettings
 		{
 			public const long ExecuteScripts = (long)CustomProcessSettings.ExecuteScript;
 			public const long ModifyDocStatus = (long)CustomProcessSettings.ModifyDocumentStatus;
 			public const long ModifyDocType = (long)CustomProcessSettings.ModifyDocType;
-			public const long CustomSeparateBlankPages = 201;
-			public const long CustomDiscardBlankPage = 202;
-			public const long CustomMaintainBlankPages = 203;
-			public const long CustomDiscardSuppressedPages = 204;
-			public const long CustomSeparatePatchCode = 205;
-			public const long CustomDiscardPatchPage = 206;
-			public const long CustomDiscardPatchBack = 207;
+			public const long CustomSeparateBlankPages = (long)BatchDocumentAction.SeparateBlankPages;
+			public const long CustomDiscardBlankPage = (long)BatchDocumentAction.DiscardBlankPage;
+			public const long CustomMaintainBlankPages = (long)BatchDocumentAction.MaintainBlankPageCount;
+			public const long CustomDiscardSuppressedPages = (long)BatchDocumentAction.DiscardSuppressedPages;
+			public const long CustomSeparatePatchCode = (long)BatchDocumentAction.SeparatePatchCodes;
+			public const long CustomDiscardPatchPage = (long)BatchDocumentAction.DiscardPatchPage;
+			public const long CustomDiscardPatchBack = (long)BatchDocumentAction.DiscardPatchBack;
 			public const long OnBaseClient = 208;
 			public const long SendToXMLRendition = 209;
 			public const long SendToScanningService = 210;

@@ -5,29 +5,30 @@ namespace Meldanix.Common.Core
         public Meldanix.Common.Core.BatchDocumentAction Action { get; set; }
         public System.Collections.Generic.List<long> ActionSettings { get; set; } = new System.Collections.Generic.List<long>();
         /// <summary>
-        /// The numbers a bar code step keeps in ActionSettings for its options. They sit above the
-        /// index step options (StatusActions, 1-83) that the same list holds; no caller or data
-        /// shows their numbers, so they take unused ones.
+        /// The numbers a bar code step keeps in ActionSettings for its options: the numbers the
+        /// server's bar code step settings (BarCodeStepSettings) read them under, from
+        /// BatchDocumentAction and BatchDocumentActionSettingsFlagOption. No caller or data shows
+        /// the number of ProcessBarCodesWithOnBaseClient, so it takes one above both.
         /// </summary>
         public enum ActionSettingsEnum : long
         {
-            BarCodeKeepKeywordsEnable = 101,
-            BarCodeKeepCommonKeywordsEnable = 102,
-            BarCodeClearForFolders = 103,
-            BarCodeAppendEntireDocument = 104,
-            BarCodeAppendPage = 105,
-            BarCodeAppendSameBatch = 106,
-            BarCodeAppendToBeginningOfDoc = 107,
-            BarCodeQueueNoRename = 108,
-            BarCodeSeparateOnBlankPages = 109,
-            BarCodeDiscardBlankPage = 110,
-            BarCodeSeparateOnPatchPage = 111,
-            BarCodeDiscardPatchPage = 112,
-            BarCodeDiscardPatchBack = 113,
-            BarCodeMaintainBlankPages = 114,
-            BarCodeRevertToInitialDocType = 115,
-            BarCodeAudibleFeedback = 116,
-            ProcessBarCodesWithOnBaseClient = 117,
+            BarCodeKeepKeywordsEnable = (long)BatchDocumentAction.BarCodeKeepAllKeywords,
+            BarCodeKeepCommonKeywordsEnable = (long)BatchDocumentAction.BarCodeRetainCommonKeywords,
+            BarCodeClearForFolders = (long)BatchDocumentAction.BarCodeClearKeywordsForFolders,
+            BarCodeAppendEntireDocument = (long)BatchDocumentActionSettingsFlagOption.BarcodeAppendEntireDocument,
+            BarCodeAppendPage = (long)BatchDocumentActionSettingsFlagOption.BarcodeAppendMatches,
+            BarCodeAppendSameBatch = (long)BatchDocumentActionSettingsFlagOption.BarcodeAppendSameBatch,
+            BarCodeAppendToBeginningOfDoc = (long)BatchDocumentActionSettingsFlagOption.BarcodeAppendToBeginning,
+            BarCodeQueueNoRename = (long)BatchDocumentAction.BarCodeQueueNoRename,
+            BarCodeSeparateOnBlankPages = (long)BatchDocumentAction.SeparateOnBlank,
+            BarCodeDiscardBlankPage = (long)BatchDocumentAction.DiscardBlankPage,
+            BarCodeSeparateOnPatchPage = (long)BatchDocumentAction.SeparateOnPatch,
+            BarCodeDiscardPatchPage = (long)BatchDocumentAction.DiscardPatchPage,
+            BarCodeDiscardPatchBack = (long)BatchDocumentAction.DiscardPatchBack,
+            BarCodeMaintainBlankPages = (long)BatchDocumentAction.MaintainBlankPageCount,
+            BarCodeRevertToInitialDocType = (long)BatchDocumentAction.BarCodeRevertInitialFormat,
+            BarCodeAudibleFeedback = (long)BatchDocumentAction.BarcodeAudibleFeedback,
+            ProcessBarCodesWithOnBaseClient = 212,
         }
         public System.Collections.ObjectModel.ObservableCollection<Meldanix.Common.ConfigurationBase> Configurations { get; set; } = new System.Collections.ObjectModel.ObservableCollection<Meldanix.Common.ConfigurationBase>();
         /// <summary>
