@@ -22,7 +22,8 @@ namespace Meldanix.Configuration.Repository.Items
 		/// <summary>
 		/// The numbers this step keeps in Settings.ActionSettings for its processes. Scripts, document
 		/// status and document type are the process types CustomProcessSettings gives them, which
-		/// its custom process rows are matched by; the page separation and discard options are the
+		/// its custom process rows are matched by, and the XML rendition and scanning service
+		/// exports the server's process types (CustomProcessType); the page separation and discard options are the
 		/// BatchDocumentAction numbers the import step keeps the same options under. No caller or
 		/// data shows the other numbers, so they take unused ones above BatchDocumentAction's.
 		/// </summary>
@@ -39,8 +40,8 @@ namespace Meldanix.Configuration.Repository.Items
 			public const long CustomDiscardPatchPage = (long)BatchDocumentAction.DiscardPatchPage;
 			public const long CustomDiscardPatchBack = (long)BatchDocumentAction.DiscardPatchBack;
 			public const long OnBaseClient = 208;
-			public const long SendToXMLRendition = 209;
-			public const long SendToScanningService = 210;
+			public const long SendToXMLRendition = (long)Meldanix.Core.Batch.Routing.CustomProcessType.ExportDocsAndIndexingXML;
+			public const long SendToScanningService = (long)Meldanix.Core.Batch.Routing.CustomProcessType.ExportScanningServices;
 			public const long SendToEIS = 211;
 		}
 
