@@ -23,9 +23,10 @@ namespace Meldanix.Configuration.Repository.Items
 		/// The numbers this step keeps in Settings.ActionSettings for its processes. Scripts, document
 		/// status and document type are the process types CustomProcessSettings gives them, which
 		/// its custom process rows are matched by, and the XML rendition and scanning service
-		/// exports the server's process types (CustomProcessType); the page separation and discard options are the
-		/// BatchDocumentAction numbers the import step keeps the same options under. No caller or
-		/// data shows the other numbers, so they take unused ones above BatchDocumentAction's.
+		/// exports the server's process types (CustomProcessType); the page separation and discard
+		/// options are the BatchDocumentAction numbers the import step keeps the same options
+		/// under. No caller or data shows the other numbers, so they take unused ones above
+		/// BatchDocumentAction's.
 		/// </summary>
 		public new static class ActionSettings
 		{
