@@ -6,7 +6,9 @@ namespace Meldanix.Configuration.Repository
     /// Names the repository items share: the component properties the image and label components
     /// keep their values under, the class's display object marker, and the element and attribute
     /// names of the method mapping XML that the LOB and WSDL (WCF) items write
-    /// (Root/Contracts/Contract/Methods/Method). The items name it Constants.
+    /// (Root/Contracts/Contract/Methods/Method); the operation and data source attributes are the
+    /// ones WorkView's LOB broker reads (Method/@name, Method/@datasourceName). The items name it
+    /// Constants.
     /// </summary>
     public static class RepositoryConstants
     {
@@ -23,8 +25,8 @@ namespace Meldanix.Configuration.Repository
         /// </summary>
         public const string SetProperty_ClassDisplayObjectAdded = "ClassDisplayObjectAdded";
 
-        public const string DATA_SOURCE_ATTRIBUTE_NAME = "DataSource";
-        public const string OPERATION_ATTRIBUTE_NAME = "Operation";
+        public const string DATA_SOURCE_ATTRIBUTE_NAME = "datasourceName";
+        public const string OPERATION_ATTRIBUTE_NAME = "name";
         public const string SERVICE_LOCATION = "ServiceLocation";
         public const string SERVICE_LOCATION_ID = "ServiceLocationID";
 
