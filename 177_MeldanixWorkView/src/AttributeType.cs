@@ -285,5 +285,7 @@ namespace Meldanix.WorkView
         VeryLongText = LongText,
         ExpandableText = Memo,
         UnitedStatesSocialSecurity = 181,
+        // Names 120's configuration items use; no caller or data shows their numbers, so they take unused ones.
+        Guid = 182,
     }
 }

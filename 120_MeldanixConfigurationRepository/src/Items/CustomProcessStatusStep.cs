@@ -19,6 +19,33 @@ namespace Meldanix.Configuration.Repository.Items
 	/// </summary>
 	public class CustomProcessStatusStep : StatusStep
 	{
+		/// <summary>
+		/// The numbers this step keeps in Settings.ActionSettings for its processes. Scripts, document
+		/// status and document type are the process types CustomProcessSettings gives them, which
+		/// its custom process rows are matched by, and the XML rendition and scanning service
+		/// exports the server's process types (CustomProcessType); the page separation and discard
+		/// options are the BatchDocumentAction numbers the import step keeps the same options
+		/// under. No caller or data shows the other numbers, so they take unused ones above
+		/// BatchDocumentAction's.
+		/// </summary>
+		public new static class ActionSettings
+		{
+			public const long ExecuteScripts = (long)CustomProcessSettings.ExecuteScript;
+			public const long ModifyDocStatus = (long)CustomProcessSettings.ModifyDocumentStatus;
+			public const long ModifyDocType = (long)CustomProcessSettings.ModifyDocType;
+			public const long CustomSeparateBlankPages = (long)BatchDocumentAction.SeparateBlankPages;
+			public const long CustomDiscardBlankPage = (long)BatchDocumentAction.DiscardBlankPage;
+			public const long CustomMaintainBlankPages = (long)BatchDocumentAction.MaintainBlankPageCount;
+			public const long CustomDiscardSuppressedPages = (long)BatchDocumentAction.DiscardSuppressedPages;
+			public const long CustomSeparatePatchCode = (long)BatchDocumentAction.SeparatePatchCodes;
+			public const long CustomDiscardPatchPage = (long)BatchDocumentAction.DiscardPatchPage;
+			public const long CustomDiscardPatchBack = (long)BatchDocumentAction.DiscardPatchBack;
+			public const long OnBaseClient = 208;
+			public const long SendToXMLRendition = (long)Meldanix.Core.Batch.Routing.CustomProcessType.ExportDocsAndIndexingXML;
+			public const long SendToScanningService = (long)Meldanix.Core.Batch.Routing.CustomProcessType.ExportScanningServices;
+			public const long SendToEIS = 211;
+		}
+
 		private List<ScanQueueCustomProcessingScript> _scripts;
 
 		/// <summary>Initializes an instance of CustomProcessStatusStep class.

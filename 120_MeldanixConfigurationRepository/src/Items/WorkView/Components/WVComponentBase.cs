@@ -613,7 +613,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 
         // Copies this subtree. CARS rules referenced by rule scripts are duplicated into the
         // in-memory config, and that config is written back only when any rule was duplicated.
-        public async Task<WVComponentBase> CopyAsync(Repository repository, WVComponentBase parentComponent, WVComponentBase primaryComponent)
+        public async Task<WVComponentBase> CopyAsync(Repository repository, WVComponentBase parentComponent = null, WVComponentBase primaryComponent = null)
         {
             var copyContext = new WVCopyContext();
             WVResource carsResource = await getCARSConfig();
@@ -766,6 +766,16 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
         public Task<T> GetParentComponentAsync<T>(CancellationToken cancellation = default) where T : WVComponentBase
         {
             return FromIDAsync<T>(Repository, ParentID, cancellation);
+        }
+
+        /// <summary>
+        /// The parent components of type T whose component type is one of the given types; with no
+        /// type given, every parent of type T.
+        /// </summary>
+        public async Task<IEnumerable<T>> GetParentsAsync<T>(CancellationToken cancellation, params ComponentType[] componentTypes) where T : WVComponentBase
+        {
+            var parents = await GetParentsAsync<T>(cancellation, new RepositoryItemType[0]).ConfigureAwait(false);
+            return componentTypes.Length == 0 ? parents : parents.Where(o => componentTypes.Contains(o.ComponentType));
         }
 
         // _isDeleting is set first so handlers running during the cascade can tell that this item
@@ -1643,6 +1653,13 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
             }
 
             return returnEmptyIfNull ? string.Empty : null;
+        }
+
+        // The form the image and label components call: a missing value reads as empty rather
+        // than null when suppressException is set.
+        protected string GetComponentPropertyAsString(ComponentProperty property, bool suppressException)
+        {
+            return GetComponentPropertyAsString(property, returnEmptyIfNull: suppressException, getActualDescriptionText: true);
         }
 
         protected string GetDescriptionAsString(DescriptionType descriptionType, bool returnEmptyIfNull = true)
