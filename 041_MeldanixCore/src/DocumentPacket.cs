@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using PacketStorageType = Meldanix.Core.DocumentPacketStorageType;
 
 namespace Meldanix.Core
 {

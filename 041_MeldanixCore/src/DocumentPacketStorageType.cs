@@ -1,11 +1,12 @@
 namespace Meldanix.Core
 {
     /// <summary>
-    /// PDF is the only packet storage type, and it is zero, so a default-initialized value means
-    /// PDF.
+    /// PDF is zero, so a default-initialized value means PDF. TIFF packets are not produced:
+    /// DocumentPacket refuses them.
     /// </summary>
     public enum DocumentPacketStorageType
     {
-        PDF = 0         //our only document packet type for now
+        PDF = 0,
+        TIFF = 1
     }
 }

@@ -18,6 +18,10 @@ namespace Meldanix.PDF
         BottomLeft,
         BottomCenter,
         BottomRight,
+
+        Center,
+        CenterVertical,
+        CenterHorizontal,
     }
 
     // These codes translate into colloquially known error descriptions. Applications wishing to handle

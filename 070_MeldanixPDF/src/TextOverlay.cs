@@ -19,6 +19,9 @@ namespace Meldanix.PDF
             BottomLeft = (int)(TextAlignment.BottomAlign | TextAlignment.LeftAlign),
             BottomCenter = (int)(TextAlignment.BottomAlign | TextAlignment.HCenterAlign),
             BottomRight = (int)(TextAlignment.BottomAlign | TextAlignment.RightAlign),
+            // Centred on one axis only: vertically at the left edge, or horizontally at the top.
+            CenterVertical = (int)(TextAlignment.VCenterAlign | TextAlignment.LeftAlign),
+            CenterHorizontal = (int)(TextAlignment.TopAlign | TextAlignment.HCenterAlign),
 
         };
 
@@ -308,6 +311,10 @@ namespace Meldanix.PDF
                                     break;
                                 case TextAnchor.Center:
                                     xPos = ((pageRect.Right - xExtent) / 2) + offsetInPoints.H;
+                                    yPos = ((pageRect.Top - FontSize) / 2) + offsetInPoints.V;
+                                    break;
+                                case TextAnchor.CenterVertical:
+                                    xPos = offsetInPoints.H;
                                     yPos = ((pageRect.Top - FontSize) / 2) + offsetInPoints.V;
                                     break;
                                 case TextAnchor.BottomCenter:

@@ -26,7 +26,12 @@ namespace Meldanix.PDF
 			/// <summary>
 			/// Apply the watermark only to even pages in the range.
 			/// </summary>
-			Even
+			Even,
+
+			/// <summary>
+			/// Apply the watermark to the pages of the range itself (StartPage to EndPage), as All.
+			/// </summary>
+			CurrentPage
 		}
 
 		/// <summary>
@@ -64,6 +69,11 @@ namespace Meldanix.PDF
 			/// Center the watermark vertically at the provided distance away from the page's top edge.
 			/// </summary>
 			Center, 
+
+			/// <summary>
+			/// The same as Center.
+			/// </summary>
+			Middle = Center, 
 			
 			/// <summary>
 			/// Place the watermark's bottom edge at the provided distance away from the page's bottom edge.

@@ -162,4 +162,6 @@ public enum ImageFileType
     Xbm = XBM,
     Xpm = XPM,
     FaxG42DPerPage = TIFF_G4_FAX,
+    // A monochrome TIFF: bilevel pages are kept as G4 fax TIFF.
+    TIFF_MONO = TIFF_G4_FAX,
 }

@@ -647,5 +647,6 @@ namespace Meldanix.Rendering.Common
         Screen,
         Print,
         screenOnStyles,
+        screen = Screen,
     }
 }

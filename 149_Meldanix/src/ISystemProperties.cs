@@ -46,6 +46,11 @@ namespace Meldanix
 		// The level that the forms service counts as multi-tenant beside Institutional; no code
 		// or data gives its number.
 		SecurityAdministration = 32,
+		// Level 0, no institutions, as the forms compare it.
+		Level0 = None,
+		// The level where institutions follow the user's own institution, which the forms count as
+		// no institution filtering; no code or data gives its number.
+		UserInstitution = 33,
 	}
 
 	/// <summary>

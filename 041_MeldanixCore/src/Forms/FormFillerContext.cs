@@ -27,6 +27,7 @@ using Meldanix.Types;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Guard = Meldanix.Common.Guard;
 using Factory = Meldanix.Core.PlatterManagement.Factory;
+using InstitutionFilteringLevel = Meldanix.InstitutionLevel;
 
 namespace Meldanix.Core.Forms
 {

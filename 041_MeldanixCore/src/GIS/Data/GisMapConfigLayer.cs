@@ -48,7 +48,7 @@ namespace Meldanix.Core.GIS.Data
             // string, empty string and 0.
             if (StringUtils.IsNotNullOrEmpty(se.Password))
             {
-                var cryptoResults = CryptoHelper.CreateCryptoHelper<CryptoDataAccessProvider>(session.DataSourceName, CryptoContext.GISConfiguration)
+                var cryptoResults = CryptoHelper.CreateCryptoHelper(session.DataSourceName, CryptoContext.gisMapConfiglayer_Password)
                     .Encrypt(se.Password);
 
                 passwordencrytpted = cryptoResults.EncryptedValue;
@@ -171,7 +171,7 @@ namespace Meldanix.Core.GIS.Data
                     Entropy = this.passwordEntropy,
                     EncryptedValue = this.passwordsecure
                 };
-                passwordclear = CryptoHelper.CreateCryptoHelper<CryptoDataAccessProvider>(session.DataSourceName, CryptoContext.GISConfiguration)
+                passwordclear = CryptoHelper.CreateCryptoHelper(session.DataSourceName, CryptoContext.gisMapConfiglayer_Password)
                     .Decrypt(encrypt);
 
                 // Clear the password if it contains invalid xml chars

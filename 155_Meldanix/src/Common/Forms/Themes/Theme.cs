@@ -2,8 +2,8 @@ namespace Meldanix.Common.Forms.Themes
 {
     public class Theme
     {
-        public object ColorThemeParts { get; set; }
-        public object FontThemeParts { get; set; }
+        public System.Collections.Generic.Dictionary<Meldanix.Core.ColorThemePartType, System.Drawing.Color> ColorThemeParts { get; set; }
+        public System.Collections.Generic.Dictionary<Meldanix.Core.FontThemePartType, Meldanix.Core.FontDefinition> FontThemeParts { get; set; }
         public long ID { get; set; }
         public bool IsEditable { get; set; }
         public string Name { get; set; }
