@@ -1353,6 +1353,12 @@ namespace Meldanix
         RawPdfFax = 180,
         CreateSpreadsheetFile = 181,
         HYPERMETAFILE = 182,
+        // The native Office files the document module can convert, the stored Outlook e-mail, and
+        // the native file a WOPI test file is stored as.
+        OriginalExcelFile = MsExcel,
+        OriginalWordFile = MsWord,
+        Outlook_Email = MsOutlook,
+        NativeExternalFile = Executable,
     }
 
     /// <summary>
@@ -2074,6 +2080,14 @@ namespace Meldanix
         ViewAnnotations = Annotation,
         CreateRenditionAndNewVersion = StoreDocumentRendition,
         CreateRenditionNoNewVersion = StoreDocumentRendition,
+        // The names WOPI editing and the document module use: saving a copy as a new document,
+        // adding a rendition, storing edited native content as a revision, and deleting or
+        // overwriting a rendition when a document is saved over.
+        SaveCopyAsDocument = DocCreate,
+        AddRendition = StoreDocumentRendition,
+        ReplaceNativeContentOnRevision = CreateDeleteRevisions,
+        DELETE_DOCUMENT_VERSION = DocDeleteRendition,
+        OVERWRITE_AS_RENDITION = StoreDocumentRendition,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

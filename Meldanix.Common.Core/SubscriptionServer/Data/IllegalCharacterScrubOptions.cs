@@ -7,6 +7,8 @@ namespace Meldanix.Common.Core.SubscriptionServer.Data
     {
         None = 0,
         ScrubFileName = 1,
-        ScrubExtension = 2
+        ScrubExtension = 2,
+        // Both parts scrubbed, with nothing reported for what was removed.
+        SilentlyScrub = ScrubFileName | ScrubExtension
     }
 }
