@@ -16,7 +16,7 @@ namespace Meldanix.Core
     /// auth token by a session store (<see cref="TrustedSession"/>). It lasts until
     /// <see cref="Disconnect"/> is called.
     /// </remarks>
-    public partial class Session : Meldanix.ISession, IDisposable
+    public partial class Session : Meldanix.ISession, Meldanix.Common.Core.API.ICommonSession, IDisposable
     {
         #region Fields
 
@@ -124,6 +124,15 @@ namespace Meldanix.Core
                 User user = User;
                 return user == null ? 0 : user.ID;
             }
+        }
+
+        /// <summary>
+        /// The common core context is the offline (briefcase) data layer's; a connected session
+        /// has none, and its providers are reached through its own Context.
+        /// </summary>
+        Meldanix.Common.Core.API.ICommonCoreContext Meldanix.Common.Core.API.ICommonSession.Context
+        {
+            get { throw new NotSupportedException("A connected session has no offline core data context."); }
         }
 
         /// <summary>The user name the session connected with.</summary>

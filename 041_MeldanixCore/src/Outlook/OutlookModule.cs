@@ -10,7 +10,7 @@ using Meldanix.Common.Core.Utility;
 using Path = System.IO.Path;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.SubscriptionServer.Data;
+using IllegalCharacterScrubOptions = Meldanix.Common.Core.SubscriptionServer.Data.IllegalCharacterScrubOptions;
 
 namespace Meldanix.Core.Outlook
 {
