@@ -1,4 +1,5 @@
 using Meldanix.Core.Security.CryptoFactory;
+using CryptoFactory = Meldanix.Core.Security.CryptoFactory;
 using Meldanix.Core.Data;
 using Meldanix.Logging;
 using System.Collections.Generic;

@@ -6,5 +6,9 @@ namespace Meldanix.Common.Core
     /// </summary>
     public enum ShareBaseTokenEncryptionVersion
     {
+        // Version 1 (deprecated) and version 2 of ShareBase token encryption, under the ids
+        // ShareBaseCryptographyService reads (Meldanix.Core.Security.CryptoFactory.AlgorithmIDs).
+        ShareBaseProfile_AuthToken_Version1Legacy_HardcodedAESKeyAndIV = 1,
+        AES256WithDynamicKeyAndIVBinaryData = 2,
     }
 }
