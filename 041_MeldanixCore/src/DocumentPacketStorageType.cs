@@ -7,6 +7,8 @@ namespace Meldanix.Core
     public enum DocumentPacketStorageType
     {
         PDF = 0,
-        TIFF = 1
+        TIFF = 1,
+        // The name the document packet utility stores packets under: the PDF packet.
+        Binary = PDF
     }
 }
