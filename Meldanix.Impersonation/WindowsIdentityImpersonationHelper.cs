@@ -26,6 +26,14 @@ namespace Meldanix.Impersonation
         }
 
         /// <summary>
+        /// Holds the given identity (the workflow core's runs under a saved thread principal).
+        /// </summary>
+        public static WindowsIdentityImpersonationHelper Create(WindowsIdentity identity)
+        {
+            return new WindowsIdentityImpersonationHelper(identity);
+        }
+
+        /// <summary>
         /// Runs the current thread as the captured identity until the result is disposed.
         /// </summary>
         public IDisposable Impersonate()

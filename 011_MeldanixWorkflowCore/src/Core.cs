@@ -129,7 +129,7 @@ namespace Meldanix.Workflow.Core
 				Guard.VerifyArgumentNotNull(sessionIn, "sessionIn");
 				Session session = (Session)sessionIn;
 				SystemProperties systemProperties = SystemProperties.GetSystemProperties(session.DataSourceName);
-				bool isMultiInstitution = systemProperties.InstitutionLevel > InstitutionLevelSetting.NoInstitutions;
+				bool isMultiInstitution = systemProperties.InstitutionLevel > InstitutionLevel.None;
 				bool isAdminUserMode = isMultiInstitution && !session.User.Settings.InstitutionalSuperUser;
 
 				// The member lists are cached once per instance, but the institution split depends

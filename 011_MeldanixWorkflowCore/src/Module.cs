@@ -115,7 +115,7 @@ namespace Meldanix.Workflow.Core
             Guard.DoNotVerify(options);
             Guard.DoNotVerify(eventcategory);
             Guard.DoNotVerify(itemTypeID);
-            return WorkflowEvent.ExecuteSystemEvent((Session)session, item, options, eventsource, eventcategory, itemTypeID);
+            return WorkflowEvent.ExecuteSystemEvent((Session)session, item, options, eventsource, eventcategory, itemTypeID, null);
         }
 
         /// <summary>

@@ -1250,7 +1250,7 @@ namespace Meldanix.Workflow.Core
         {
             Guard.DoNotVerify( dataSourceName );
 
-            bool bResult = SystemProperties.GetSystemProperties(dataSourceName).InstitutionLevel > InstitutionLevelType.None;
+            bool bResult = SystemProperties.GetSystemProperties(dataSourceName).InstitutionLevel > InstitutionLevel.None;
             return bResult;
         }
 
@@ -1447,6 +1447,62 @@ namespace Meldanix.Workflow.Core
 
             keyword.SetNormalizedString(normalizedValue);
             return keywordRecord.SetKeyword(keyword);
+        }
+
+        /// <summary>
+        /// The keyword records an element list from the MergeFields methods describes: one record
+        /// per element, of the keyword record type its GroupID names (0 for standalone keywords),
+        /// with the record number its ID holds. Each keyword of the element's KeywordCollection
+        /// (TypeID, Value, optional currencyFormat) is read as localized or normalized text.
+        /// </summary>
+        private static KeywordRecordList GetKeywordRecordsFromElementList(ISession session, ElementList elementList, bool isLocalized)
+        {
+            Guard.VerifyArgumentNotNull(session, "session");
+            Guard.VerifyArgumentNotNull(elementList, "elementList");
+
+            KeywordRecordList keyRecordList = new KeywordRecordList();
+            KeywordRecordTypeList keyRecordTypes = KeywordRecordType.GetKeywordRecordTypes(session.DataSourceName);
+            KeywordTypeList keywordTypes = KeywordType.GetKeywordTypes(session.DataSourceName);
+            foreach (Element element in elementList)
+            {
+                long groupID = Convert.ToInt64(element["GroupID"]);
+                ElementList elementListKeywordCollection = (ElementList)element["KeywordCollection"];
+                KeywordRecordType recordType = groupID > 0 ? keyRecordTypes.Find(groupID) : KeywordRecordType.StandaloneKeywordRecordType;
+                // Elements of a group the data source does not know, or with no keywords left,
+                // give no record.
+                if (recordType == null || elementListKeywordCollection == null || elementListKeywordCollection.Count == 0)
+                {
+                    continue;
+                }
+
+                KeywordRecord record = recordType.CreateKeywordRecord(session);
+                record.ID = Convert.ToInt64(element["ID"]);
+                foreach (Element subElement in elementListKeywordCollection)
+                {
+                    KeywordType keyType = keywordTypes.Find(Convert.ToInt64(subElement["TypeID"]));
+                    if (keyType == null)
+                    {
+                        continue;
+                    }
+
+                    string rawValue = Convert.ToString(subElement["Value"]);
+                    CurrencyFormat currencyFormat = subElement.ContainsProperty("currencyFormat")
+                        ? (CurrencyFormat)session.CurrencyFormatProvider.GetCurrencyFormatByID(Convert.ToInt64(subElement["currencyFormat"]))
+                        : null;
+                    if (isLocalized)
+                    {
+                        record.SetKeywordLocalized(keyType, rawValue, currencyFormat);
+                    }
+                    else
+                    {
+                        SetNormalizedKeywordInKeywordRecord(session, record, keyType, rawValue, currencyFormat);
+                    }
+                }
+
+                keyRecordList.Add(record);
+            }
+
+            return keyRecordList;
         }
 
         /// <summary>
@@ -2068,7 +2124,7 @@ namespace Meldanix.Workflow.Core
 
                 xmlFileType = docRendition.FileType;
 
-                using (Stream stream = PlatterManagement.Factory.GetRetrieval( (Session)session ).GetStream( docRendition.Pages[0] ))
+                using (Stream stream = global::Meldanix.Core.PlatterManagement.Factory.GetRetrieval( (Session)session ).GetStream( docRendition.Pages[0] ))
                 {
                     xmlDoc = new XmlDocument();
                     // Clearing XmlResolver stops external entities and DTDs from being fetched
@@ -2304,7 +2360,7 @@ namespace Meldanix.Workflow.Core
             Guard.DoNotVerify( defaultInstitutionID );
 
             long institutionID = 0;
-            if (SystemProperties.GetSystemProperties(session.DataSourceName).InstitutionLevel > InstitutionLevelType.None)
+            if (SystemProperties.GetSystemProperties(session.DataSourceName).InstitutionLevel > InstitutionLevel.None)
             {
                 if (CachedUserInfoProvider.GetCachedUserInfo(session.DataSourceName).Find(user.ID).IsSuperUser)
                 {
@@ -3743,9 +3799,9 @@ namespace Meldanix.Workflow.Core
 
                 MaskedString maskedString = new MaskedString();
                 maskedString.SetMask(
-                    maskValue: sourceKey.KeywordType.Mask,
-                    staticValue: sourceKey.KeywordType.Static,
-                    maskValueStyle: MaskedString.Style.Unmasked);
+                    mask: sourceKey.KeywordType.Mask,
+                    maskStatics: sourceKey.KeywordType.Static,
+                    style: MaskedString.Style.Unmasked);
                 maskedString.SetValue(sourceKey.GetLocalizedString( ForceSecurityMask.Default ), MaskedString.Format.Raw);
 
                 string unmaskedString =
@@ -3855,7 +3911,7 @@ namespace Meldanix.Workflow.Core
                     case KeywordDataType.Monetary:
                         // The clone keeps the destination's currency symbols but forces two
                         // decimal digits. The shared CurrencyFormatInfo is not changed.
-                        NumberFormatInfo nfClone = ( NumberFormatInfo )( destKeywordType as KeywordType ).GetCurrencyFormat( session ).CurrencyFormatInfo.Clone();
+                        NumberFormatInfo nfClone = ( NumberFormatInfo )( destKeywordType as KeywordType ).GetCurrencyFormat( (Session)session ).CurrencyFormatInfo.Clone();
                         nfClone.CurrencyDecimalDigits = 2;
                         try
                         {

@@ -39,7 +39,7 @@ namespace Meldanix.Core
     /// <para>It is possible to call Execute() multiple times on the same DocumentQuery.
     /// </para>
     /// </remarks> 
-    public class DocumentQuery : KeywordContainerQuery<DocumentQueryState, DocumentResults>, ISortableDocumentQuery, Meldanix.IDocumentQuery, IQueryHistory
+    public class DocumentQuery : KeywordContainerQuery<DocumentQueryState, DocumentResults>, ISortableDocumentQuery, Meldanix.IDocumentQuery, IQueryHistory, IQueryWithConstraints
     {
         #region Flags Enums
         /// <summary>
@@ -108,6 +108,8 @@ namespace Meldanix.Core
             NotPurgedOrDeleted = (Active | Unidentified | LockBoxDecisioning | LockBoxError | NeedsAttention | NeedsAttentionUnidentified | NeedsManagerAttention | NeedsManagerAttentionUnidentified | NeedsRescan | NeedsRescanUnidentified),
             INACTIVE = 4096,
             NoFilter = 8192,
+            // The workflow core's name for an active document, as DocumentStatus.Normal.
+            Normal = Active,
             ONLINE = 16384,
         }
 

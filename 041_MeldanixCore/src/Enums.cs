@@ -266,6 +266,9 @@ namespace Meldanix.Core
         StoreFields = 35184372088832,
         StoreKeywords = 70368744177664,
         Default = AddToAll,
+        // The workflow core reloads the stored object's properties after a keyword copy; no
+        // caller or data gives its bit, so it takes an unused one.
+        ReloadObjectProperties = 140737488355328,
     }
 
     public enum StorageType : long
@@ -281,6 +284,9 @@ namespace Meldanix.Core
         SynchronousMode = 8,
         SystemCache = 9,
         Reindex = 10,
+        // Storing a document's image without the rest (the workflow core's keyword copy); no
+        // caller or data gives its number, so it takes an unused one.
+        ImageOnly = 11,
     }
 
     [Flags]

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace Meldanix.Core
 {
-    public class FolderQuery : KeywordContainerQuery<FolderQueryState, FolderResults>, ISortableFolderQuery, IQueryHistory
+    public class FolderQuery : KeywordContainerQuery<FolderQueryState, FolderResults>, ISortableFolderQuery, IQueryHistory, IQueryWithConstraints
 
     {
         public FolderQuery(Session session) : base(session)

@@ -304,6 +304,8 @@ namespace Meldanix.Core
             /// Document ID, ascending
             /// </summary>
             DocumentIDAscending = 9,
+            // The related document query's name: sorted by document handle, that is by ID.
+            DocumentHandle = DocumentIDAscending,
             /// <summary>
             /// Document ID, descending
             /// </summary>

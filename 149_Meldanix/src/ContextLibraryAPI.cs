@@ -1686,6 +1686,15 @@ namespace Meldanix
         None = 0,
         Unknown = 64,
         All = 127,
+        // The workflow core's names: the records management, external clinical document and
+        // document retention locks; application, platform and read-only locks are kinds of their
+        // own that no caller or data gives a bit for, so they take unused ones.
+        Rm_Rm_Lock = RecordsManagement,
+        Rm_ExternalClinicalDocument_Retention_Lock = ExternalClinicalDocument,
+        Rm_EDoc_Lock = DocumentRetention,
+        APPLICATIONS = 128,
+        PLATFORM = 256,
+        READONLYLOCK = 512,
     }
 
     /// <summary>
@@ -1987,6 +1996,10 @@ namespace Meldanix
         UsePageData = 144115188075855872,
         // Further names the core's callers use for the privileges above.
         PurgeVersions = PurgeRevisionOfVersionDocument,
+        // The workflow core's names: modifying an existing document is DocModify, viewing its
+        // item data is ViewKeywords.
+        ModifyExisting = DocModify,
+        ItemDataView = ViewKeywords,
         Export = DOC_PRIV_EXPORT,
         ExportDocuments = DOC_PRIV_EXPORT,
         New = DocCreate,

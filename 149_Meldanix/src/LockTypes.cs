@@ -37,6 +37,14 @@ namespace Meldanix
 		DOCUMENT_LOCKED_BY_OTHERS = DocumentCheckOut,
 		// The exclusive lock that form updates and disk group conversion take on a document.
 		Exclusive = DocLock,
+		// The workflow core's names: the document lock under its other spellings (records
+		// management and store locks are document locks of a kind), the keyword lock, and the
+		// check-out a document was automatically given.
+		DOCLOCK = DocLock,
+		RMLock = DocLock,
+		Store = DocLock,
+		KeywordData = Keywords,
+		AutoCheckedOut = Checkout,
 		All = Checkout | Workflow | Reindex | ExclusiveView | AutoFeed | Keywords | DocLock | CheckIn | DocCheckIn | EditPage | FTIndex | ForcedIndexLock | Surrender | Update | Revision | Edit | Annotation,
 	}
 }

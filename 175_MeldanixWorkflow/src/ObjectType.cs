@@ -43,5 +43,29 @@ namespace Meldanix.Workflow {
     UserUnity = 72,
     WFApiTask = 73,
     WorkflowEvent = 74,
+    // The password prompt the task list executor logs; no caller or data gives its number.
+    PromptPassword = 75,
+    // The workflow core's names for the log types above (definitions of actions, rules, task
+    // lists and events, scheduler and queue timers, watermarks, load balancing, MRM queues);
+    // the rest are types of their own that no caller or data gives a number for.
+    ActionDefinition = Action,
+    RuleDefinition = Rule,
+    TaskListDefinition = TaskList,
+    EventDefinition = Event,
+    TimerQueueStart = TimerStarted,
+    TimerQueueEnd = TimerFinished,
+    JobSchedulerTimerStarted = SchedulerTimerStarted,
+    JobSchedulerTimerStopped = SchedulerTimerFinished,
+    QueueWatermarkLimit = QueueLowWatermark,
+    QueueHighWatermarkLimit = QueueHighWatermark,
+    LoadBalancingLogEntry = WorkitemLoadBalancing,
+    MRMQueue = MRMChartCodingQueueLog,
+    Document = 76,
+    ActionOrRuleLWP = 77,
+    Operation = 78,
+    QueueAssignment = 79,
+    UnityFilter = 80,
+    LegacyFilter = 81,
+    LifeCycle = 82,
   }
 }

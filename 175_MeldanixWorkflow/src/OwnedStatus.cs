@@ -11,5 +11,10 @@ namespace Meldanix.Workflow {
     Suspended = 1,
     Active = 2,
     System = 3,
+    // The names the workflow core's ownership changes use: an owned item is active, a released
+    // or available one is not owned.
+    Owned = Active,
+    Released = None,
+    Available = None,
   }
 }

@@ -9,5 +9,14 @@ namespace Meldanix.Workflow {
     None = 0,
     CombinedInbox = 1,
     AutoDisplayAllItems = 2,
+    // The names the workflow core uses: the combined view is the combined inbox, and the
+    // auto-open option is stored as the auto-display-all-items flag (QueueDataAccess). Owned
+    // queues and sorting are options of their own; no caller or data shows their numbers.
+    Combined = CombinedInbox,
+    ShowInCombined = CombinedInbox,
+    IncludeInCombinedView = CombinedInbox,
+    AutoOpenQueue = AutoDisplayAllItems,
+    OwnedQueue = 3,
+    Sorting = 4,
   }
 }

@@ -115,6 +115,44 @@ namespace Meldanix.Common.Core.Keywords
             return SetKeyword(keyword);
         }
 
+        /// <summary>
+        /// As above; a currency keyword takes the given currency format (when there is one) before
+        /// the value is read in it.
+        /// </summary>
+        public bool SetKeywordLocalized(KeywordType keywordType, string value, ICurrencyFormat currencyFormat)
+        {
+            Keyword keyword = Keyword.CreateNewKeyword(null, keywordType);
+            if (keywordType.DataType == KeywordDataType.Currency && currencyFormat != null)
+            {
+                keyword.TrySetCurrencyFormat(currencyFormat);
+            }
+            keyword.SetLocalizedString(value);
+            return SetKeyword(keyword);
+        }
+
+        /// <summary>
+        /// True when the other record holds the same keywords (type and value, in any order);
+        /// unless only the keywords are compared, it must also be the same record (type and ID).
+        /// </summary>
+        public bool Equals(KeywordRecord other, bool compareOnlyKeywords)
+        {
+            if (other == null || (!compareOnlyKeywords && (other.KeywordRecordTypeID != KeywordRecordTypeID || other.ID != ID)))
+            {
+                return false;
+            }
+            List<Keyword> unmatched = other._keywords.ToList();
+            foreach (Keyword keyword in _keywords)
+            {
+                int index = unmatched.FindIndex(o => keyword.Equals(o));
+                if (index < 0)
+                {
+                    return false;
+                }
+                unmatched.RemoveAt(index);
+            }
+            return unmatched.Count == 0;
+        }
+
         public bool RemoveKeyword(Keyword keyword)
         {
             return _keywords.Remove(keyword);

@@ -314,6 +314,15 @@ namespace Meldanix.Common.Core.Keywords
         }
 
         /// <summary>
+        /// A blank keyword of a keyword type the caller holds as its interface (the workflow
+        /// core's keyword copies); a type of another implementation is read by its ID.
+        /// </summary>
+        public static Keyword CreateKeyword(ISession session, IKeywordType keywordType)
+        {
+            return CreateKeyword(session, keywordType as KeywordType ?? FromID(session.DataSourceName, keywordType.ID));
+        }
+
+        /// <summary>
         /// A blank keyword of the type for a stored keyword number in one locale.
         /// </summary>
         public static Keyword CreateKeyword(ISession session, KeywordType keywordType, long keywordNum, long localeID)

@@ -312,7 +312,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 			}
 
 			DocumentHandleQueryElement docHandleQueryElement =
-				new DocumentHandleQueryElement(documentHandleIds.AsEnumerable());
+				new DocumentHandleQueryElement(documentHandleIds.AsEnumerable<long>());
 			return GetDocumentsByDocumentHandle(docHandleQueryElement);
 		}
 
@@ -831,7 +831,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 						}
 
 						// Get keywords from document
-						IEnumerable<Keyword> keywords = documentWithKeywords.GetKeywordsOfType(srcKeywordType);
+						IEnumerable<Keyword> keywords = documentWithKeywords.GetKeywordsOfType(srcKeywordType).Cast<Keyword>();
 
 						foreach (Keyword srcKeyword in keywords)
 						{
@@ -1127,7 +1127,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 
 			bool queryElementAdded = false;
 			// A non-date target type is logged and skipped rather than throwing.
-			if (!targetKeywordType.IsDateKind)
+			if (!targetKeywordType.IsDateKind())
 			{
 
 				_trace.Write(WorkflowTraceLevel.Warning,
@@ -1256,7 +1256,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 					break;
 				default:
 					KeywordType sourceDateType = KeywordType.FromID(_session.DataSourceName, keywordId);
-					if (!sourceDateType.IsDateKind)
+					if (!sourceDateType.IsDateKind())
 					{
 						_trace.Write(WorkflowTraceLevel.Warning,
 							$"Cannot use source {sourceDateType.DataType} keyword type '{sourceDateType}' as date");
@@ -1709,11 +1709,11 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 					// empty, no filter is applied at all and every match comes back.
 					if (legacyQorLCIDs.HasItems())
 					{
-						legacyQueryElement = new LegacyWorkItemInWorkflowQueryElement(session, WorkItemType.Document, 0L, legacyQorLCIDs, isQueue: isSelectedQueue);
+						legacyQueryElement = new LegacyWorkItemInWorkflowQueryElement(session, WorkItemType.Document, 0L, legacyQorLCIDs, filterbyqueues: isSelectedQueue);
 					}
 					if (genericQorLCIDs.HasItems<long>())
 					{
-						queryElement = new UnityWorkItemInWorkflowQueryElement(session, WorkItemType.Document, 0L, genericQorLCIDs, isQueue: isSelectedQueue);
+						queryElement = new UnityWorkItemInWorkflowQueryElement(session, WorkItemType.Document, 0L, genericQorLCIDs, filterbyqueues: isSelectedQueue);
 					}
 					break;
 

@@ -374,7 +374,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
                 _trace.Write(message);
                 ServiceProvider.GetRequiredService<ITransactionLogService>()
                     .CreateEntry(session, _options.LifeCycleID, 0, document,
-                        Meldanix.Types.ObjectType.Document, _options.TaskID, _options.TaskName, 0,
+                        ObjectType.Document, _options.TaskID, _options.TaskName, 0,
                         0, 0, "STR_RC_ACTIONFAILEDDOCLOCKEDBYANOTHERSESSION", true);
             }
 

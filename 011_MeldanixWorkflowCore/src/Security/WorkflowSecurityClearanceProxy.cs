@@ -329,7 +329,7 @@ namespace Meldanix.Workflow.Core.Security
         {
             var retVal = false;
 
-            var securityKeywordTypes = User.GetSecurityKeywordTypes((Session)_session);
+            var securityKeywordTypes = User.GetSecurityKeywordTypes((Session)_session, Meldanix.Keywords.SecurityKeywordType.All);
             foreach (var securityKeywordType in securityKeywordTypes)
             {
                 if (documentType.KeywordTypes.Find(securityKeywordType.ID) != null)

@@ -525,7 +525,7 @@ namespace Meldanix.Workflow.Core.Services
                     // fire exit script here.  we've already made sure the item exists in the life cycle
                     queue.OnExit(session, workItem);
 
-                    queue.LogWorkItemExitingQueue(session, workItem);
+                    queue.LogWorkItemExitingQueue(session, workItem, null);
 
                     Events.ItemLeftLifeCycleEvent itemLeftLifeCycleEvent = new Events.ItemLeftLifeCycleEvent((Meldanix.Core.Session)session, workItem, queue.LifeCycle);
                     Events.WorkflowEvent.ExecuteLifeCycleEvent(session, workItem, new TaskExecutorSettings(), queue, (Meldanix.Workflow.LifeCycleWorkflowEventCategory)itemLeftLifeCycleEvent.WorkflowEventCategory, itemLeftLifeCycleEvent.Callback);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Workflow.Core.TaskExecution;
 
@@ -704,9 +705,9 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
             // always released.
             UnlockCurrentWorkItem();
             AutoCheckInDocuments();
-            if (((Meldanix.Core.Session)_session).Cache.ContainsKey(4920L))
+            if (((Meldanix.Core.Session)_session).Cache.ContainsKey((Meldanix.Core.CacheKey)4920L))
             {
-                ((Meldanix.Core.Session)_session).Cache.RemoveItem(4920L, true);
+                ((Meldanix.Core.Session)_session).Cache.RemoveItem((Meldanix.Core.CacheKey)4920L, true);
             }
         }
     }
@@ -890,9 +891,9 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
                     }
                     else if (unityWorkItem.OwnerID == 0L && _topLevelTaskLists[0].TakesOwnership)
                     {
-                        // onlyIfUnowned keeps this from taking over an item another user claimed
-                        // after the owner check.
-                        OwnershipOperationResult ownershipOperationResult = Meldanix.Workflow.Core.UnityLifeCycles.UnityWorkItem.TakeOwnership(_session, workItem, this.Queue.ID, onlyIfUnowned: true);
+                        // TakeOwnership itself refuses an item another user claimed after the
+                        // owner check; the owned-item limit is not applied to the task list's take.
+                        OwnershipOperationResult ownershipOperationResult = Meldanix.Workflow.Core.UnityLifeCycles.UnityWorkItem.TakeOwnership(_session, workItem, this.Queue.ID, respectMaxOwnedNum: false);
                         flag = ownershipOperationResult == OwnershipOperationResult.Success;
                         if (ownershipOperationResult != OwnershipOperationResult.Success)
                         {

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Workflow.Shared;
@@ -40,7 +41,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
             _fnFieldCount = () => result.FieldCount;
             // The column name is turned into an ordinal first because this path reads values by
             // position only.
-            _fnGetValue = name => result.DataRecord.GetValue(new GetOrdinalHelper().GetOrdinal(name));
+            _fnGetValue = name => result.DataRecord.GetValue(Enumerable.Range(0, result.FieldCount).First(i => string.Equals(result.GetName(i), name, StringComparison.OrdinalIgnoreCase)));
             // Here a null value counts as DB null; a DBNull.Value returned by GetValue would not,
             // since it is not null.
             _fnIsDBNull = index => result.DataRecord.GetValue(index) == null;

@@ -548,7 +548,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
 
             foreach (var obj in collection)
             {
-                var newunavail = new WorkItemInLifecycleDeleted(session, obj.dataObject);
+                var newunavail = new WorkItemInLifecycleDeleted((Meldanix.Core.Session)session, obj.dataObject);
                 dal.Insert(newunavail.GetDataObject());
                 dal.Delete(obj.dataObject);
             }
@@ -630,7 +630,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
             }
             else
             {
-                var newWorkItemLoadBalanceAssignment = new WorkItemLoadBalanceAssignment(session, queue, workItem, assignmentid);
+                var newWorkItemLoadBalanceAssignment = new WorkItemLoadBalanceAssignment((Meldanix.Core.Session)session, queue, workItem, assignmentid);
                 status = newWorkItemLoadBalanceAssignment.Save(true);
                 if (!status)
                 {
@@ -706,7 +706,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
             // Exit logging and the OnExit handler run only when the row was actually removed.
             if (status)
             {
-                Queue.LogWorkItemExitingQueue(Session, WorkItem);
+                Queue.LogWorkItemExitingQueue(Session, WorkItem, null);
                 Queue.OnExit(Session, WorkItem);
             }
 
@@ -785,7 +785,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
             {
                 var e = new AssignmentChangedEvent(Session, WorkItem, Queue, assignment.AssignmentID);
                 WorkflowEvent.ExecuteQueueEvent(Session, WorkItem, new TaskExecutorSettings(),
-                    Queue, e.WorkflowEventCategory, e.Callback);
+                    Queue, (QueueWorkflowEventCategory)e.WorkflowEventCategory, e.Callback);
             }
 
             // The assignment list is enumerated again here; an empty result writes no Add entry.
@@ -861,7 +861,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
                 // Send 'Assignment Changed' Event Callback and Log Assignment
                 var e = new AssignmentChangedEvent(Session, WorkItem, Queue, newmemberid);
                 WorkflowEvent.ExecuteQueueEvent(Session, WorkItem, new TaskExecutorSettings(),
-                    Queue, e.WorkflowEventCategory, e.Callback);
+                    Queue, (QueueWorkflowEventCategory)e.WorkflowEventCategory, e.Callback);
             }
 
             // Update Keywords and Documents Load Balancing Information
@@ -876,7 +876,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
         protected void UpdateLoadBalancingAssignmentKeywords()
         {
             if (Queue.DoesLoadBalancerModifyKeywords
-                && WorkItem.IsKeywordTypeOnDocument(Queue.LoadBalanceAssignedToKeywordTypeID))
+                && WorkflowUtils.IsKeywordTypeOnDocument(WorkItem, Queue.LoadBalanceAssignedToKeywordTypeID))
             {
                 var isKeywordDeleted = DeleteAllExistingLoadBalancingAssignmentKeywords(Session, WorkItem, Queue);
                 var isKeywordInserted = false;
@@ -889,7 +889,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
                     // Insert keywords
                     foreach (WorkItemLoadBalanceAssignment assignedItem in assignedItems)
                     {
-                        if (Queue.InsertLoadBalancedAssigneeKeyword(Session, WorkItem, assignedItem.AssignmentID))
+                        if (Queue.InsertLoadBalancedAssigneeKeyword(Session, WorkItem, assignedItem.AssignmentID, false))
                         {
                             isKeywordInserted = true;
                         }
@@ -1380,7 +1380,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
                         // The ownership-changed queue event runs only after a successful row
                         // update and after the log entry is written.
                         var status = WorkflowEvent.ExecuteQueueEvent(Session, WorkItem,
-                            new TaskExecutorSettings(), Queue, e.WorkflowEventCategory, e.Callback);
+                            new TaskExecutorSettings(), Queue, (QueueWorkflowEventCategory)e.WorkflowEventCategory, e.Callback);
 
                         // When the event has no task list, or completes with True or None, the
                         // method reports QueueNotOwned, not OperationSuccessful; callers see

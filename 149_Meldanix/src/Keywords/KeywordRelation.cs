@@ -19,5 +19,10 @@ namespace Meldanix.Keywords
         NextKeywordAnd = And,
         NextKeywordOr = Or,
         NextKeywordTo = To,
+        // The related document query's names for several values of one keyword type: searched
+        // independently, any value matches (as PortfolioRelationMappingFlags' MatchAnyValue);
+        // searched within the type, all must.
+        SearchIndependently = Or,
+        SearchWithinType = And,
     }
 }

@@ -26,5 +26,8 @@ namespace Meldanix.Keywords
         All = 255,
         FailInvalidValue = 256,
         Default = None,
+        // Unique keyword types are checked unless this is cleared (the workflow core's keyword
+        // copy clears it); no caller or data gives its bit, so it takes an unused one.
+        NonUniqueKwType = 512,
     }
 }

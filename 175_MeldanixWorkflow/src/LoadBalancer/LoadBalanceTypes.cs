@@ -42,6 +42,11 @@ namespace Meldanix.Workflow.LoadBalancer
         RulesBased = 12,
         // Workflow's queue query strategy: load-balanced coverage when the members are users.
         AWFUser = Users,
+        // The legacy assignment columns (WorkItemResultsUtils): the stored member type less one
+        // picks the user (0), group (1) or role (2) column.
+        ExistingSystemMember = None,
+        QueueResponsiblePerson = Users,
+        QueueResponsibleGroup = UserGroups,
     }
 
     /// <summary>
@@ -90,6 +95,26 @@ namespace Meldanix.Workflow.LoadBalancer
         MatchKWToUserName = MatchKeywordToUserName,
         Unity7 = 21,
         CoreUserQueue = 22,
+        // The workflow core's names: match keyword to user name under its other spellings (the
+        // strict keyword matching query element is the match-keyword one), rules-based as
+        // RulesJS, round robin as RoundRobbin; the rest have no caller or data that shows their
+        // numbers, so they take unused ones.
+        NONE = None,
+        KEYWORD_USER = MatchKeywordToUserName,
+        Match_KW_to_UserName = MatchKeywordToUserName,
+        MatchKeywordToOBUserNames = MatchKeywordToUserName,
+        AutomaticMatchKeywordUserName = MatchKeywordToUserName,
+        StrictKeywordMatching = MatchKeywordToUserName,
+        RulesJS = RulesBased,
+        RoundRobbin = InOrder,
+        XMLRules = 23,
+        Document_Actions = 24,
+        Legacy = 25,
+        AutomaticKeywordGroupValue = 26,
+        Push = 27,
+        Workload = 28,
+        Relationship = 29,
+        eAssignToMe = 30,
     }
 
     public enum LoadBalancingOperations

@@ -28,5 +28,20 @@ namespace Meldanix.Workflow.PropertyBags {
         DataChange = 19,
         DatabaseOnly = 20,
         UpdateCacheImmediately = 21,
+
+        // Names the workflow core's bag reads use; NoCaching is NoCache, the others have no
+        // caller or data that shows their numbers, so they take unused ones.
+        NoCaching = NoCache,
+        BagAndStoreSignal = 22,
+        CacheInstance = 23,
+        LeaveCached = 24,
+        WriteThrough = 25,
+        LookupOnly = 26,
+        Allow = 27,
+        DeepClone = 28,
+        CacheRandomAccess = 29,
+        LocalScopeOnly = 30,
+        UseCachedPropertyBag = 31,
+        Normal = 32,
     }
 }

@@ -11,4 +11,8 @@ public enum TaskExecutionContext
   SystemWork,
   UserWork,
   SystemTask,
+  // A run inside the workflow task service, where timers execute (Timer sets it; the executor
+  // stops a batch on a break-timer result in it).
+  Service,
+  TaskService = Service,
 }

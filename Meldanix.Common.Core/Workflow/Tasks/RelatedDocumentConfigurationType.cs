@@ -26,5 +26,13 @@ namespace Meldanix.Common.Core.Workflow.Tasks
         ApplicationReport = 8,
         FolderTypeFromKeyword = 9,
         KeyValue = 10,
+        // The related-document query's names: documents of a document type, or in folders of a
+        // folder type, with common keywords are the DocumentType and FolderType kinds; the others
+        // have no caller or data that shows their numbers, so they take unused ones.
+        DocumentsDocumentsByCommonKeywords = DocumentType,
+        DocumentsFoldersByCommonKeywords = FolderType,
+        DocumentsDocuments = 11,
+        DocumentsWorkItemsByCommonKeywords = 12,
+        DocumentsWorkflowCustomQueryByCommonKeywords = 13,
     }
 }

@@ -427,7 +427,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
         {
             Guard.DoNotVerify(obj);
 
-            return this.Equals<UnityLoadBalancingQueueQueryElement>(obj, this);
+            return Equals<UnityLoadBalancingQueueQueryElement>(obj, this);
         }
 
         private bool GetSelectOrGroupByClause(QueryGeneratorState queryState, QueryClauseDescription desc, long index, bool includeAlias)

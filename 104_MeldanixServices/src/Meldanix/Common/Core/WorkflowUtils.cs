@@ -35,5 +35,25 @@ namespace Meldanix.Common.Core
         {
             return new Guid((int)ruleType, 0, 0, 0, 0, 0, 0, 0, 0, 0, RULE_TYPE_MARK);
         }
+
+        /// <summary>
+        /// Whether an approval role's external SQL may run: a SELECT statement, or an EXEC of a
+        /// stored procedure whose name begins with WAM (ExternalConfigSQL's rule).
+        /// </summary>
+        public static bool ValidateApprovalRoleSQL(string sql)
+        {
+            string[] words = (sql ?? string.Empty).Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return false;
+            }
+            if (words[0].Equals("SELECT", StringComparison.OrdinalIgnoreCase))
+            {
+                return true;
+            }
+            return (words[0].Equals("EXEC", StringComparison.OrdinalIgnoreCase) || words[0].Equals("EXECUTE", StringComparison.OrdinalIgnoreCase))
+                && words.Length > 1
+                && words[1].TrimStart('[').StartsWith("WAM", StringComparison.OrdinalIgnoreCase);
+        }
     }
 }
