@@ -133,7 +133,7 @@ namespace Meldanix.Workflow.Core
             // Session.
             Server.Workflow.IWorkflowTraceByRef trace = new Trace.WorkflowTraceByRef((Meldanix.Core.Session)session);
 
-            return GetProxyAssembly(trace, metadataProtocol, serviceLocation, credentials, requestTimeout);
+            return GetProxyAssembly(trace, (Server.Workflow.CallWCFServiceHelpers.ServiceMetadataProtocol)metadataProtocol, serviceLocation, credentials, requestTimeout);
         } // End:GetProxyAssembly
 
         #region IDisposable Members

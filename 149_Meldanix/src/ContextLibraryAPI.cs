@@ -1085,6 +1085,9 @@ namespace Meldanix
         ThrowOnFailure = ThrowException,
         Throwing = ThrowException,
         WriteToLog = LogError,
+        // The workflow core's names: a failure flagged by the return value, not thrown.
+        Flag = None,
+        AbortAndReturnFalse = None,
     }
     
     public interface IFileType

@@ -140,7 +140,7 @@ namespace Meldanix.Common.Core.Keywords
             {
                 return false;
             }
-            List<Keyword> unmatched = other._keywords.ToList();
+            List<Keyword> unmatched = other._keywords.ToList<Keyword>();
             foreach (Keyword keyword in _keywords)
             {
                 int index = unmatched.FindIndex(o => keyword.Equals(o));

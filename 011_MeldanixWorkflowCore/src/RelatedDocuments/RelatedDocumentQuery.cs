@@ -877,7 +877,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 			{
 				// SearchIndependently lets each value match on its own; SearchWithinType groups
 				// values of the same keyword type.
-				queryElementAdded = documentQuery.AddKeyword(sourceKeyword, operator_: KeywordOperator.Equals, relation_: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
+				queryElementAdded = documentQuery.AddKeyword(sourceKeyword, op: KeywordOperator.Equals, relation: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
 				if (!queryElementAdded)
 				{
 					_trace.Write(WorkflowTraceLevel.Error, $"Failed to add source keyword type [{sourceKeyword.KeywordType.ID}] {sourceKeyword.KeywordType.Name} to query");
@@ -912,7 +912,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 				}
 				else
 				{
-					queryElementAdded = documentQuery.AddKeyword(copiedKeyword, operator_: KeywordOperator.Equals, relation_: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
+					queryElementAdded = documentQuery.AddKeyword(copiedKeyword, op: KeywordOperator.Equals, relation: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
 
 					if (!queryElementAdded)
 					{
@@ -984,7 +984,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 				}
 				else
 				{
-					queryElementAdded = documentQuery.AddKeyword(keyword, operator_: KeywordOperator.Equals, relation_: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
+					queryElementAdded = documentQuery.AddKeyword(keyword, op: KeywordOperator.Equals, relation: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
 					if (!queryElementAdded)
 					{
 						_trace.Write(WorkflowTraceLevel.Error, $"Failed to add target keyword type [{targetKeywordType.ID}] {targetKeywordType.Name} value '{value}' (from String) to query");
@@ -1107,7 +1107,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 			}
 			else
 			{
-				queryElementAdded = documentQuery.AddKeyword(keyword, operator_: KeywordOperator.Equals, relation_: mapping.SearchMultipleValuesIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
+				queryElementAdded = documentQuery.AddKeyword(keyword, op: KeywordOperator.Equals, relation: mapping.SearchMultipleValuesIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
 
 				if (!queryElementAdded)
 				{
@@ -1139,7 +1139,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 				Keyword keyword = KeywordType.CreateKeyword(_session, (IKeywordType)targetKeywordType);
 				// The time of day is dropped, so 2:30 PM on a given day matches that whole day.
 				keyword.SetValue(sourceDate.Date);
-				queryElementAdded = documentQuery.AddKeyword(keyword, operator_: KeywordOperator.Equals, relation_: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
+				queryElementAdded = documentQuery.AddKeyword(keyword, op: KeywordOperator.Equals, relation: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
 
 				if (!queryElementAdded)
 				{

@@ -995,9 +995,12 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                     // if the current level is not unanimous, clear the approvals that are still pending
                     if (nextState != State.Finished && WorkItemApproval.ApprovalLevel.ApprovalType != ApprovalType.UnanimousApproval)
                     {
+                        // Cleared without a second evaluation: this evaluation goes on to the
+                        // next level itself.
                         WorkItemApproval.ReplaceAllUsersApprovalStatus(
                             Session, ApprovalQueue, ApprovalStatusType.NeedsApproval,
-                            ApprovalStatusType.Cleared);
+                            ApprovalStatusType.Cleared, false, _addItemToQueueOptions.AllowedSuspendedTaskTypes,
+                            _addItemToQueueOptions.ScopedPropertyBag);
                     }
                 }
             }

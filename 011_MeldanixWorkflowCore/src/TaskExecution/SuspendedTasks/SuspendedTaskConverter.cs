@@ -1591,7 +1591,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
 
                 // Only the assigned users and roles come back. The available lists are for display
                 // only.
-                typedSuspendedTask.AssignedUsers = new CoreObjectList<IUserInfo>((UserInfoList)suspendedTask.Properties["AssignedUsers"]);
+                typedSuspendedTask.AssignedUsers = new Meldanix.Common.Core.CoreObjectList<IUserInfo>((UserInfoList)suspendedTask.Properties["AssignedUsers"]);
                 typedSuspendedTask.AssignedRoles = (ICoreObjectList<Meldanix.Workflow.WAM.IApprovalRole>)suspendedTask.Properties["AssignedRoles"];
 
                 return typedSuspendedTask;
@@ -1647,7 +1647,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 Guard.VerifyArgumentNotNull(suspendedTaskIn, "suspendedTaskIn");
                 Meldanix.Workflow.SuspendedTasks.SelectKeysetSuspendedTask suspendedTask = (Meldanix.Workflow.SuspendedTasks.SelectKeysetSuspendedTask)suspendedTaskIn;
 
-                var newSuspendedTask = SuspendedTask.Create(session, suspendedTask.WorkItem, Tasks.SuspendedTaskType.SelectKeyset);
+                var newSuspendedTask = SuspendedTask.Create(session, suspendedTask.WorkItem, SuspendedTaskType.SelectKeyset);
                 newSuspendedTask.Properties.Add("KeysetID", suspendedTask.KeysetID);
                 newSuspendedTask.Properties.Add("PrimaryKeywordValue", suspendedTask.PrimaryKeywordValue);
                 newSuspendedTask.Properties.Add("DisplayColumns", CreateSelectKeysetDisplayColumnsElementList(suspendedTask.DisplayColumns));
