@@ -28,6 +28,7 @@ using Meldanix.Workflow.Core.WorkItemQuery;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Core.WorkItemQuery.Results;
 using Meldanix.Workflow.Data;
+using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Providers;
@@ -155,7 +156,7 @@ public class Timer : CoreDataObjectContainerDataSourceBased<lctimer>, ITimer, IC
 					{
 						if (UseBusinessDays)
 						{
-							if (Meldanix.Core.SystemProperties.GetSystemProperties(base.DataSourceName).InstitutionLevel > 1)
+							if ((long)Meldanix.Core.SystemProperties.GetSystemProperties(base.DataSourceName).InstitutionLevel > 1)
 							{
 								if (base.dataObject.defaultcalendar > 0)
 								{

@@ -407,5 +407,15 @@ namespace Meldanix
         // The licence to edit an electronic form; without it a form renders read-only
         // (HtmlFormRenderer); no source gives its number.
         EFormCaveat = 404,
+        // The workflow core's names: Outlook is the Outlook integration, WorkFlow the workflow
+        // licence; the mail-header products and permanent hold have no source for their numbers.
+        Outlook = OutlookIntegration,
+        WorkFlow = Workflow,
+        DigitalShredder = 405,
+        ECMForOutlook = 406,
+        ECMForOutlookServer = 407,
+        OnBaseForOffice10Server = 408,
+        OnBaseForOffice12Server = 409,
+        PermanentHold = 410,
     }
 }

@@ -11,5 +11,7 @@ namespace Meldanix.Workflow.Shared.WAM
         // Note: Only leave the last 4 bit reserved
         SystemAutoApproved = 1,
         AutoApprovedByRule = 2,
+        // The name the workflow core's work item approval reads the first bit under.
+        IsSystemAutoApproved = SystemAutoApproved,
     }
 }

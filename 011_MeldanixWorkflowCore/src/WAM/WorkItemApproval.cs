@@ -1391,9 +1391,9 @@ namespace Meldanix.Workflow.Core.WAM
                          toUserID,
                          GetWorkItem(session),
                          approvalQueue,
-                         sendNotificationForRejectedItem: false,
-                         isSuspendReplyOut: false,
-                         eCMLink: string.Empty);
+                         useSpecificAddress: false,
+                         useUserAddress: false,
+                         senderAddress: string.Empty);
                 }
                 catch (Exception e)
                 {

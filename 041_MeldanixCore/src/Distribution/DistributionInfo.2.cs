@@ -26,6 +26,8 @@ namespace Meldanix.Core.Distribution
         ReplyTo,
         // Another name callers give the recipient type above.
         TO = To,
+        // The workflow notification message's name for the To line.
+        ToLine = To,
 	};	
 
 	/// <summary>

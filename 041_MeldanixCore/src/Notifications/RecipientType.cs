@@ -33,4 +33,13 @@ public enum RecipientType
     External_User = ExternalEmail,
     Email = ExternalEmail,
     Sms = SmsRecipient,
+    // The workflow notification message's names.
+    inUser = User,
+    inGroup = UserGroup,
+    inRole = Role,
+    ViaKeyword = KeyType,
+    ViaProperty = Property,
+    EmailAddress = ExternalEmail,
+    AssigneeInQueue = Assignee,
+    OwnerInQueue = Owner,
 }

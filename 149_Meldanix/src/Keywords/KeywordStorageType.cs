@@ -120,5 +120,13 @@ namespace Meldanix.Keywords
         SingleOccurrence = SingleInstance,
         UniqueOccurrence = MultiInstance,
         MetaField = MultiInstance,
+        // The workflow core's names for the three record kinds (notifications, match keyword to
+        // user name); traditional attributes are the stand-alone keywords on the document.
+        SingleInstanceKeyword = SingleInstance,
+        SingleInstanceKeywordGroup = SingleInstance,
+        MultiInstanceKeyword = MultiInstance,
+        MultiInstanceKeywordGroup = MultiInstance,
+        StandaloneKeyword = StandAlone,
+        TraditionalAttributes = StandAlone,
     }
 }

@@ -764,6 +764,21 @@ namespace Meldanix.Workflow.DatabaseFlags
         TimerMonthlyByDayOfYear                 = 0x0000004000000000,
         TimerMonthlyEndDate                     = 0x0000008000000000,
         TimerMonthlyEndDateAndMonths            = 0x0000010000000000,
+
+        // The names the workflow core's timer (011 Timer) reads these bits under.
+        TimerIsSchedulerTimer                   = SchedulerTimer,
+        TimerExecutedOnOBRQSRule                = RuleQueueTimer,
+        TimerConvertedToSchedulerTimer          = ConvertedToSchedulerTimer,
+        TimerExecutionClearsBagAfterAllItemsInQueue = ServiceExecuteClearsScopedPropertyBagAfterAllItems,
+        TimerObsolete                           = AfterDocInQueue,      // Timer.IsAfterDocInQueueTimer
+        TimerExecFirstDocsOnly                  = FirstDocOnly,
+        TimerLogExecution                       = Log,
+        TimerUsesBusinessDaysOnly               = AfterBusinessDays,
+        TimerExecDaysUsingCalendar              = AfterDocBusinessDays,
+        TimerUsesExecutionWindows               = UseExecutionWindows,
+        TimerStopsWorkingAtExecutionWindow      = ExWindowImmediateStop,
+        TimerHonorsQueueSortOrder               = RespectSortOrder,
+        TimerRespectsOwnership                  = RespectOwnership,
     }
 
     /// <summary>

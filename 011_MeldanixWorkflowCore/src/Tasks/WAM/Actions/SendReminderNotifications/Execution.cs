@@ -85,11 +85,11 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.SendReminderNotifications
 						if (timeElapsedInPendingStatus.TotalDays > daysInterval)
 						{
 							reminderNotification.SendNotification(session: session,
-								userId: workItemApproverStatus.UserID,
-								item: content,
-								queue: approvalQueue,
-								useSpecifiedAddress: configuration.UseSpecifiedAddress,
-								useUsersAddress: configuration.UseUsersAddress,
+								userID: workItemApproverStatus.UserID,
+								content: content,
+								approvalQueue: approvalQueue,
+								useSpecificAddress: configuration.UseSpecifiedAddress,
+								useUserAddress: configuration.UseUsersAddress,
 								senderAddress: configuration.SenderAddress);
 
 							var toBeNotificationSeqNumber = notificationSeqNumber + 1;
