@@ -351,10 +351,10 @@ namespace Meldanix.Workflow.Core
                 // after it runs either way, so a stale keyword is still cleared.
                 if (removedAssignment)
                 {
-                    LogLoadBalancingAssignment(session, document, LoadBalancingOperations.Remove, null, assigneeID.AsEnumerable());
+                    LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.Remove, null, assigneeID.AsEnumerable());
                 }
 
-                DeleteLoadBalancedAssigneeKeyword(session, document, assigneeID, false, true);
+                DeleteLoadBalancedAssigneeKeyword(session, (IWorkItem)document, assigneeID, false, true);
             }
             return removedAssignment;
         }
@@ -384,7 +384,7 @@ namespace Meldanix.Workflow.Core
                     session.DataSourceName, ID, document.ID);
                 if (removedAssignments)
                 {
-                     LogLoadBalancingAssignment(session, document, LoadBalancingOperations.RemoveAll, null, null);
+                     LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.RemoveAll, null, null);
                 }
 
                 // Assignee 0 with the "all" flag set clears every assignee keyword. The keyword is
@@ -448,14 +448,14 @@ namespace Meldanix.Workflow.Core
                 // The keyword insert runs for every ID, including ones already assigned. The
                 // result is ORed in so that any single keyword change triggers one metadata store
                 // after the loop.
-                assignmentUpdated = InsertLoadBalancedAssigneeKeyword(session, document, assignmentID, false) || assignmentUpdated;
+                assignmentUpdated = InsertLoadBalancedAssigneeKeyword(session, (IWorkItem)document, assignmentID, false) || assignmentUpdated;
             }
 
             // All newly added IDs are logged in one Add entry. If no member was new, no log entry
             // is written.
             if (assigneeUpdatedIDs.Count > 0)
             {
-                LogLoadBalancingAssignment(session, document, LoadBalancingOperations.Add, assigneeUpdatedIDs, null);
+                LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.Add, assigneeUpdatedIDs, null);
             }
 
             // Metadata is stored only once, and only if some keyword actually changed.
@@ -831,7 +831,7 @@ namespace Meldanix.Workflow.Core
                 WorkflowEvent.ExecuteQueueEvent(session, legacyWorkItem.WorkItem, new TaskExecutorSettings(), this, (QueueWorkflowEventCategory)assignmentChangedEvent.WorkflowEventCategory, assignmentChangedEvent.Callback);
                 legacyWorkItem.Queue.LogLoadBalancingAssignment(session, legacyWorkItem.WorkItem, LoadBalancingOperations.Remove, null, oldAssigneeID.AsEnumerable());
                 legacyWorkItem.LogLoadBalanceAssignment();
-                UpdateLoadBalancedAssigneeKeyword(session, document);
+                UpdateLoadBalancedAssigneeKeyword(session, (IWorkItem)document);
             }
         }
 
@@ -956,9 +956,9 @@ namespace Meldanix.Workflow.Core
                         _legacyQueueDataAccess.RemoveWorkItemRulesBasedLoadBalanceUserAssignment(session.DataSourceName,
                             queue.LifeCycleID, queue.ID, workItem.DocumentID, existingUserID);
 
-                        queue.LogLoadBalancingAssignment(session, document, LoadBalancingOperations.Remove, null, new[] { existingUserID });
+                        queue.LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.Remove, null, new[] { existingUserID });
 
-                        if (queue.DeleteLoadBalancedAssigneeKeyword(session, document, existingUserID, false, false) &&
+                        if (queue.DeleteLoadBalancedAssigneeKeyword(session, (IWorkItem)document, existingUserID, false, false) &&
                             !updateDoc)
                         {
                             updateDoc =true;
@@ -971,8 +971,8 @@ namespace Meldanix.Workflow.Core
                 {
                     _legacyQueueDataAccess.RemoveWorkItemRulesBasedLoadBalanceAssignments(session.DataSourceName,
                         queue.LifeCycleID, queue.ID, workItem.DocumentID);
-                    queue.LogLoadBalancingAssignment(session, document, LoadBalancingOperations.RemoveAll, null, null);
-                    if (queue.DeleteLoadBalancedAssigneeKeyword(session, document, existingUserID, true, false) && !updateDoc)
+                    queue.LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.RemoveAll, null, null);
+                    if (queue.DeleteLoadBalancedAssigneeKeyword(session, (IWorkItem)document, existingUserID, true, false) && !updateDoc)
                     {
                         updateDoc = true;
                     }
@@ -1015,7 +1015,7 @@ namespace Meldanix.Workflow.Core
                     if (assignmentInfo != null)
                     {
                         assignmentInfo.Save(DataSourceName, _legacyQueueDataAccess, false);
-                        queue.LogLoadBalancingAssignment(session, document, LoadBalancingOperations.Add, new[] { newUserID }, null);
+                        queue.LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.Add, new[] { newUserID }, null);
                         // Trigger an assignment change event
                         AssignmentChangedEvent assignmentChangedEvent = new AssignmentChangedEvent(session, workItem.WorkItem, this, newUserID);
                         WorkflowEvent.ExecuteQueueEvent(session, workItem.WorkItem, new TaskExecutorSettings(), this, (QueueWorkflowEventCategory)assignmentChangedEvent.WorkflowEventCategory, assignmentChangedEvent.Callback);
@@ -1023,7 +1023,7 @@ namespace Meldanix.Workflow.Core
 
                     // The keyword insert runs even when the row already existed. The document is
                     // stored once at the end, and only if a keyword changed.
-                    if (queue.InsertLoadBalancedAssigneeKeyword(session, document, newUserID, false) && !updateDoc)
+                    if (queue.InsertLoadBalancedAssigneeKeyword(session, (IWorkItem)document, newUserID, false) && !updateDoc)
                     {
                         updateDoc =true;
                     }
@@ -1121,8 +1121,8 @@ namespace Meldanix.Workflow.Core
                         // remove the specified existing assignment
                         _legacyQueueDataAccess.RemoveWorkItemRulesBasedLoadBalanceUserGroupAssignment(session.DataSourceName,
                             queue.LifeCycleID, queue.ID, workItem.DocumentID, existingUserGroupID);
-                        queue.LogLoadBalancingAssignment(session, document, LoadBalancingOperations.Remove, null, new[] { existingUserGroupID });
-                        if (queue.DeleteLoadBalancedAssigneeKeyword(session, document, existingUserGroupID, false, false) && !updateDoc)
+                        queue.LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.Remove, null, new[] { existingUserGroupID });
+                        if (queue.DeleteLoadBalancedAssigneeKeyword(session, (IWorkItem)document, existingUserGroupID, false, false) && !updateDoc)
                         {
                             updateDoc =true;
                         }
@@ -1134,8 +1134,8 @@ namespace Meldanix.Workflow.Core
                 {
                     _legacyQueueDataAccess.RemoveWorkItemRulesBasedLoadBalanceAssignments(DataSourceName,
                         queue.LifeCycleID, queue.ID, workItem.DocumentID);
-                    queue.LogLoadBalancingAssignment(session, document, LoadBalancingOperations.RemoveAll, null, null);
-                    if (queue.DeleteLoadBalancedAssigneeKeyword(session, document, existingUserGroupID, true, false) && !updateDoc)
+                    queue.LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.RemoveAll, null, null);
+                    if (queue.DeleteLoadBalancedAssigneeKeyword(session, (IWorkItem)document, existingUserGroupID, true, false) && !updateDoc)
                     {
                         updateDoc =true;
                     }
@@ -1174,12 +1174,12 @@ namespace Meldanix.Workflow.Core
                     if (assignmentInfo != null)
                     {
                         assignmentInfo.Save(DataSourceName, _legacyQueueDataAccess, false);
-                        queue.LogLoadBalancingAssignment(session, document, LoadBalancingOperations.Add, new[] { newUserGroupID }, null);
+                        queue.LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.Add, new[] { newUserGroupID }, null);
                         // Trigger an assignment change event
                         AssignmentChangedEvent assignmentChangedEvent = new AssignmentChangedEvent(session, workItem.WorkItem, this, newUserGroupID);
                         WorkflowEvent.ExecuteQueueEvent(session, workItem.WorkItem, new TaskExecutorSettings(), this, (QueueWorkflowEventCategory)assignmentChangedEvent.WorkflowEventCategory, assignmentChangedEvent.Callback);
                     }
-                    if (queue.InsertLoadBalancedAssigneeKeyword(session, document, newUserGroupID, false) && !updateDoc)
+                    if (queue.InsertLoadBalancedAssigneeKeyword(session, (IWorkItem)document, newUserGroupID, false) && !updateDoc)
                     {
                         updateDoc =true;
                     }
@@ -1272,8 +1272,8 @@ namespace Meldanix.Workflow.Core
                 {
                     // remove the specified existing assignment, or all before adding the new assignment
                     _legacyQueueDataAccess.RemoveWorkItemRulesBasedLoadBalanceRoleAssignment(session.DataSourceName, queue.LifeCycleID, queue.ID, workItem.DocumentID, existingRoleID);
-                    queue.LogLoadBalancingAssignment(session, document, LoadBalancingOperations.Remove, null, new[] { existingRoleID });
-                    if (queue.DeleteLoadBalancedAssigneeKeyword(session, document, existingRoleID, false, false) &&
+                    queue.LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.Remove, null, new[] { existingRoleID });
+                    if (queue.DeleteLoadBalancedAssigneeKeyword(session, (IWorkItem)document, existingRoleID, false, false) &&
                         !updateDoc)
                     {
                         updateDoc =true;
@@ -1285,8 +1285,8 @@ namespace Meldanix.Workflow.Core
             if (reassignType == ReassignType.Reset && existingRoleID != 0)
             {
                 _legacyQueueDataAccess.RemoveWorkItemRulesBasedLoadBalanceAssignments(DataSourceName, queue.LifeCycleID, queue.ID, workItem.DocumentID);
-                queue.LogLoadBalancingAssignment(session, document, LoadBalancingOperations.RemoveAll, null, null);
-                if (queue.DeleteLoadBalancedAssigneeKeyword(session, document, existingRoleID, true, false) && !updateDoc)
+                queue.LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.RemoveAll, null, null);
+                if (queue.DeleteLoadBalancedAssigneeKeyword(session, (IWorkItem)document, existingRoleID, true, false) && !updateDoc)
                 {
                     updateDoc =true;
                 }
@@ -1327,13 +1327,13 @@ namespace Meldanix.Workflow.Core
                 if (assignmentInfo != null)
                 {
                     assignmentInfo.Save(DataSourceName, _legacyQueueDataAccess, false);
-                    queue.LogLoadBalancingAssignment(session, document, LoadBalancingOperations.Add, new[] { newRoleID }, null);
+                    queue.LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.Add, new[] { newRoleID }, null);
                     // Trigger an assignment change event
                     AssignmentChangedEvent assignmentChangedEvent = new AssignmentChangedEvent(session, workItem.WorkItem, this, newRoleID);
                     WorkflowEvent.ExecuteQueueEvent(session, workItem.WorkItem, new TaskExecutorSettings(), this, (QueueWorkflowEventCategory)assignmentChangedEvent.WorkflowEventCategory, assignmentChangedEvent.Callback);
                 }
 
-                if (queue.InsertLoadBalancedAssigneeKeyword(session, document, newRoleID, false) && !updateDoc)
+                if (queue.InsertLoadBalancedAssigneeKeyword(session, (IWorkItem)document, newRoleID, false) && !updateDoc)
                 {
                     updateDoc =true;
                 }
@@ -1471,7 +1471,7 @@ namespace Meldanix.Workflow.Core
             RemoveAllAssignmentsFromWorkItem(session, legacyWorkItem);
             if (LoadBalanceType == LoadBalanceType.Rules)
             {
-                legacyWorkItem.Queue.LogLoadBalancingAssignment(session, document, LoadBalancingOperations.RemoveAll,
+                legacyWorkItem.Queue.LogLoadBalancingAssignment(session, (IWorkItem)document, LoadBalancingOperations.RemoveAll,
                                         null, null);
             }
             ((IWorkItemInQueue)legacyWorkItem).LoadBalance(true);
@@ -1488,7 +1488,7 @@ namespace Meldanix.Workflow.Core
             }
             // The assignee keyword is refreshed for both queue types, after the assignment is
             // stored or rebuilt.
-            UpdateLoadBalancedAssigneeKeyword(session, document);
+            UpdateLoadBalancedAssigneeKeyword(session, (IWorkItem)document);
 
             // Trigger an assignment change event
              AssignmentChangedEvent assignmentChangedEvent =

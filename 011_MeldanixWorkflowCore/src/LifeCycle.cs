@@ -344,9 +344,9 @@ namespace Meldanix.Workflow.Core
             ISystemProperties ssProperties = _systemPropertiesProvider.GetSystemProperties(DataSourceName);
             long institutionID = 0;
             bool isInstitutionalSuperUser = false;
-            // InstitutionLevel is compared as an unsigned value, so any level above
-            // SingleInstitution enables the per-institution branch.
-            if (ssProperties.InstitutionLevel > (uint)InstitutionLevel.SingleInstitution)
+            // InstitutionLevel is compared as a number, so any level above SingleInstitution
+            // enables the per-institution branch.
+            if ((long)ssProperties.InstitutionLevel > (long)InstitutionLevel.SingleInstitution)
             {
                 isInstitutionalSuperUser = WorkflowUtils.IsInstitutionalSuperUser(session.User);
                 if (isInstitutionalSuperUser)

@@ -69,7 +69,8 @@ namespace Meldanix.Workflow.Core
         /// </summary>
         private delegate void AddBatchToLifeCyclesDelegate(Meldanix.ISession session, long batchID, WindowsIdentityImpersonationHelper impHelper, System.EventHandler<SuspendedAddBatchToWorkflow.DocumentProcessedEventArgs> callback);
 
-        private Module()
+        // Protected so the approvals module can derive from it; no one else builds one.
+        protected Module()
         {
         }
         /// <summary>

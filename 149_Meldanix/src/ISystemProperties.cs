@@ -38,6 +38,9 @@ namespace Meldanix
 		Strict = 26,
 		SubInstitution = 27,
 		LifeCycleOnly = 28,
+		// The workflow core's name for the first level, above which institutions apply (as the
+		// timer's "level above 1").
+		SingleInstitution = Level1,
 		LifeCycleQueue = 29,
 		Partitioned = 30,
 		NonInstitutionalQueue = 31,

@@ -16,5 +16,7 @@ namespace Meldanix.Workflow {
     /// The name the approval (WAM) code checks; a queue reports its approval flag as ApprovalQueue.
     /// </summary>
     Approval = ApprovalQueue,
+    // The workflow core's name for the medical records queue.
+    MRM = MRMQueue,
   }
 }

@@ -65,5 +65,9 @@ namespace Meldanix.Workflow
         Creation = Trace,
         Monitor = Trace,
         UserActions = Trace,
+        // The scheduler timer's names: Off writes with no level of detail (always written, the
+        // lowest level), State its state changes at Info.
+        Off = NotEnabled,
+        State = Info,
     }
 }

@@ -7,6 +7,8 @@ namespace Meldanix.Workflow.Shared.WAM
     public enum EscalateToType : long
     {
         ApprovalUser = 0,
-        ApprovalRole = 1
+        ApprovalRole = 1,
+        // The escalation task's name for a single approval user.
+        User = ApprovalUser,
     }
 }

@@ -44,5 +44,9 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         SingleSelection = 39,
         StringList = 40,
         TextEntry = 41,
+        // The approval report engines' names for the number, integer and date-time columns.
+        NumericText = Number,
+        IntegerNumber = Integer,
+        DATETIME = DateTime,
     }
 }

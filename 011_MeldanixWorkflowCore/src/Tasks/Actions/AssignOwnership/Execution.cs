@@ -271,7 +271,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignOwnership
             {
                 // With a related-items configuration, only the related items are handled, never
                 // the triggering item itself. Items in an error state are excluded.
-                using (var relatedItems = _taskExecutionUtils.WorkItems.GetRelatedItems(session, item, includeItemsInErrorState: false, args: args, configuration: configuration.RelatedConfiguration))
+                using (var relatedItems = _taskExecutionUtils.WorkItems.GetRelatedItems(session, item, includeItemsWithReadOnlyKeywords: false, executionArgs: args, relatedConfiguration: configuration.RelatedConfiguration))
                 {
                     while (relatedItems.MoveNext())
                     {

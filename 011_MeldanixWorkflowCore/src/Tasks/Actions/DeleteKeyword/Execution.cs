@@ -62,7 +62,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.DeleteKeyword
                 bool foundRelatedDocuments = false;
 
                 using (Meldanix.Workflow.WorkItemQuery.Results.IRelatedWorkItemResults workItems =
-                    _taskExecutionUtils.WorkItems.GetRelatedItems(session, item, lookUpOnly: false, taskExecutionArgs: args, relatedConfiguration: configuration.RelatedConfiguration))
+                    _taskExecutionUtils.WorkItems.GetRelatedItems(session, item, includeItemsWithReadOnlyKeywords: false, executionArgs: args, relatedConfiguration: configuration.RelatedConfiguration))
                 {
                     // Loop through each related work item
                     while (workItems.MoveNext())

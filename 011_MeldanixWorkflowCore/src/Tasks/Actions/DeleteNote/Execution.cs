@@ -84,7 +84,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.DeleteNote
 			else
 			{
 				using (IRelatedWorkItemResults workItems =
-					_taskExecutionUtils.WorkItems.GetRelatedItems(session, item, lookUpOnly: false, taskExecutionArgs: args, relatedConfiguration: config.RelatedConfiguration))
+					_taskExecutionUtils.WorkItems.GetRelatedItems(session, item, includeItemsWithReadOnlyKeywords: false, executionArgs: args, relatedConfiguration: config.RelatedConfiguration))
 				{
 					// Loop through each related document
 					while (workItems.MoveNext())

@@ -49,18 +49,18 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.DisplayDocument
 
 				if (configuration.RelatedConfiguration == null)
 				{
-					items.Add(document);
+					items.Add((IWorkItem)document);
 					// Each displayed item gets a security clearance, so the viewer can open items
 					// the user's own rights might not cover; with no queue, override rights are
 					// false.
-					WorkflowSecurityClearance.For(session, document, queue != null ? queue.OverridePrimaryItemModificationRights : false).CreateUnmanagedClearance();
+					WorkflowSecurityClearance.For(session, (IWorkItem)document, queue != null ? queue.OverridePrimaryItemModificationRights : false).CreateUnmanagedClearance();
 				}
 				else
 				{
-					// With lookUpOnly set to true, related items are only looked up for display,
-					// not loaded for change.
+					// Related items are only looked up for display, not loaded for change, so
+					// items with read-only keywords are included.
 					using (IRelatedWorkItemResults workItems =
-						_taskExecutionUtils.WorkItems.GetRelatedItems(session, document, lookUpOnly: true, taskExecutionArgs: args, relatedConfiguration: configuration.RelatedConfiguration))
+						_taskExecutionUtils.WorkItems.GetRelatedItems(session, (IWorkItem)document, includeItemsWithReadOnlyKeywords: true, executionArgs: args, relatedConfiguration: configuration.RelatedConfiguration))
 					{
 						while (workItems.MoveNext())
 						{
@@ -80,11 +80,11 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.DisplayDocument
 					{
 						// The suspended task is built on the triggering document even when it
 						// displays related items only.
-						suspendedTask = new DisplaySeparateSuspendedTask(document);
+						suspendedTask = new DisplaySeparateSuspendedTask((IWorkItem)document);
 					}
 					else
 					{
-						suspendedTask = new DisplaySuspendedTask(document);
+						suspendedTask = new DisplaySuspendedTask((IWorkItem)document);
 					}
 					suspendedTask.DisplayType = configuration.DisplayType;
 					suspendedTask.DisplayItems = items;

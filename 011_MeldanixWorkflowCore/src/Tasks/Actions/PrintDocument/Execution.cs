@@ -43,7 +43,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.PrintDocument
         // The result set is disposed before printing; each document is converted into a list entry
         // first so the set need not stay open.
         using (IRelatedWorkItemResults docs = _taskExecutionUtils.WorkItems.GetRelatedItems(session, item,
-          loadChangedWorkItemData: true, args, configuration.RelatedConfiguration))
+          includeItemsWithReadOnlyKeywords: true, args, configuration.RelatedConfiguration))
         {
           while (docs.MoveNext())
           {

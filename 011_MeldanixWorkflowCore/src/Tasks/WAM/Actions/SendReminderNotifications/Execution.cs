@@ -110,14 +110,14 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.SendReminderNotifications
 							}
 
 							_approvalsDataAccess.SetWorkItemApproverNotificationSeqNumber(
-								dataSourceName: session.DataSourceName,
-								approvalProcessID: workItemApproval.ApprovalProcessID,
-								approvalLevelID: workItemApproval.ApprovalLevelID,
-								itemID: content.ID,
-								itemClassID: content.ClassID,
-								workItemType: content.WorkItemType,
+								datasourcename: session.DataSourceName,
+								processID: workItemApproval.ApprovalProcessID,
+								levelID: workItemApproval.ApprovalLevelID,
+								contentID: content.ID,
+								classID: content.ClassID,
+								contentType: content.WorkItemType,
 								userID: workItemApproverStatus.UserID,
-								notificationSeqNumber: toBeNotificationSeqNumber);
+								notifySeqNum: toBeNotificationSeqNumber);
 
 							args.LastExecutionStatus = LastExecutionStatus.Success;
 						}
