@@ -77,7 +77,7 @@ namespace Meldanix.Workflow.Core
 			// The cast requires the session to be an Meldanix.Core.Session; any other ISession
 			// implementation throws InvalidCastException here.
 			Core.History.LogItem logItem = new Core.History.LogItem((Meldanix.Core.Session)session, queue, workItem);
-			var workflowContext = session.GetWorkflowContext();
+			var workflowContext = Module.GetWorkflowContext(session);
 			logItem.AddedByStudio = workflowContext.IsBulkOperationFromStudio;
 			_wfLogsDataAccess.CreateLogEntry(session, logItem);
 
@@ -141,7 +141,7 @@ namespace Meldanix.Workflow.Core
 			{
 				// A null toQueue is recorded as 0, the same value an entry uses.
 				long toQueueID = (toQueue != null) ? toQueue.ID : 0L;
-				var workflowContext = session.GetWorkflowContext();
+				var workflowContext = Module.GetWorkflowContext(session);
 				// The update goes through the service provider's ILogDataAccess, not the
 				// constructor-injected _wfLogsDataAccess.
 				var logServiceDataAccess = ServiceProvider.GetRequiredService<ILogDataAccess>();

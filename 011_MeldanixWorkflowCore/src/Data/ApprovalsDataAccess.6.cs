@@ -7,6 +7,7 @@ using Meldanix.Types;
 using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Meldanix.Workflow.Core.WAM;
 
 namespace Meldanix.Workflow.Core.Data
 {
