@@ -77,7 +77,7 @@ namespace Meldanix.Workflow.Core.Data
 			{
 				// Each task is created through the container, so its constructor receives the data
 				// source name and row, with other dependencies resolved from the service provider.
-				returnVal.Add(ActivatorUtilities.CreateInstance<Core.Tasks.ApiTask>(_serviceProvider, dataSourceName, dataObject));
+				returnVal.Add(ActivatorUtilities.CreateInstance<Core.ApiTask>(_serviceProvider, dataSourceName, dataObject));
 			}
 			return returnVal;
 		}
@@ -123,7 +123,7 @@ namespace Meldanix.Workflow.Core.Data
 			// An ID with no mappings gives an empty list, not an error.
 			foreach (var dataObject in db.Execute(_getApiTaskMappingsQuery, apiTaskID).Select(o => o.GetDataObject<wfapitaskmapping>()))
 			{
-				returnVal.Add(ActivatorUtilities.CreateInstance<Core.Tasks.ApiTaskMapping>(_serviceProvider, dataSourceName, dataObject));
+				returnVal.Add(ActivatorUtilities.CreateInstance<Core.ApiTaskMapping>(_serviceProvider, dataSourceName, dataObject));
 			}
 			return returnVal;
 		}

@@ -45,7 +45,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.HasChildWorkItems
             // The rule is True when the service returns at least one child entry and False for an
             // empty sequence; the child entries themselves are not inspected.
             IEnumerable<Meldanix.Workflow.ChildWorkItems.IChildWorkItemInfo> childWorkItems =
-                _childItemSrvs.GetChildWorkItemIdsForParentItem(session, item);
+                _childItemSrvs.GetChildWorkItemIdsForParentItem(session, item, Meldanix.Workflow.ChildWorkItems.ChildWorkItemCompleteStatus.All);
             // Any() stops at the first element, so a lazily produced sequence is only enumerated
             // as far as needed.
             if (childWorkItems.Any())
