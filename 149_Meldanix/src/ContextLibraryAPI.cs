@@ -2003,6 +2003,10 @@ namespace Meldanix
         // item data is ViewKeywords.
         ModifyExisting = DocModify,
         ItemDataView = ViewKeywords,
+        // Deleting for good is the delete privilege; a document shows in results when it may be
+        // viewed.
+        Delete_Permanent = DocDelete,
+        IncludeInResults = DocView,
         Export = DOC_PRIV_EXPORT,
         ExportDocuments = DOC_PRIV_EXPORT,
         New = DocCreate,

@@ -18,5 +18,7 @@ namespace Meldanix.Workflow {
     Approval = ApprovalQueue,
     // The workflow core's name for the medical records queue.
     MRM = MRMQueue,
+    // A queue of the faceted kind (its flags2 bit); no code or data gives its number.
+    FacetedBasedQueue = 7,
   }
 }

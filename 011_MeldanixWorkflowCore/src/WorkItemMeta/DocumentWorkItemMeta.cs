@@ -43,7 +43,7 @@ namespace Meldanix.Workflow.Core.WorkItemMeta
                                                                                                             itemdata.Columns.ITEMNUM,
                                                                                                             itemdata.Columns.ITEMTYPENUM,
                                                                                                             itemdata.Columns.ITEMNAME,
-                                                                                                            itemDataIsSingleTableStructure: true);
+                                                                                                            itemIdIsUnique: true);
 
         public WorkItemTypeTableInfo GetWorkItemTypeTableInfo(string dataSourceName, long classID)
         {

@@ -235,5 +235,7 @@ namespace Meldanix.Common
         Long = LongDate,
         DateStandard = SystemDate,
         DateTimeLongStandard = SystemDateTime,
+        // The workflow property increment's human-readable date and time (the culture's).
+        DotNetHumanReadable = SystemDateTime,
     }
 }

@@ -567,6 +567,30 @@ namespace Meldanix.Workflow.DatabaseFlags
         EnableWebFilters = 1UL << 35,
         FolderBypass = 1UL << 36,
         SearchBypass = 1UL << 37,
+
+        // The names the workflow core's queue (011 Queue) reads these bits under; the default
+        // filter display has no code or data that gives its bit.
+        QUEUE_SORT_DESCENDING = SortDescending,
+        QUEUE_USE_ASSIGNED_INBOX_FILTERS = UseAssignedFiltersForInbox,
+        QUEUE_COUNT_BASED_ON_FILTER = DisplayFilteredCounts,
+        QUEUE_ENABLE_COVERAGE = ManagerCoverage,
+        QUEUE_ENABLE_ASSIST_COVERAGE = AssistantCoverage,
+        QUEUE_COVERAGE_ASSIST = AssistantCoverage,
+        QUEUE_ENABLE_PEER_GROUP_COVERAGE = PeerCoverage,
+        QUEUE_COVERAGE_PEER = PeerCoverage,
+        QUEUE_NO_OVERRIDE_DOCUMENT_MODIFY = DontOverridePrimaryDocModificationRights,
+        QUEUE_NO_OVERRIDE_DOCUMENT_REF_MODIFY = DontOverrideRelatedDocModificationRights,
+        QUEUE_HIGH_WATERMARK = UseHighWatermark,
+        QUEUE_LOW_WATERMARK = UseLowWatermark,
+        QUEUE_UNITY_LIFECYCLE = UnityLifeCycle,
+        unityqueue = UnityLifeCycle,
+        QUEUE_NO_COMBINED_INBOX = NotAvailableInCombined,
+        QUEUE_AUTO_TAKE_OWNERSHIP = AutomaticOwnershipIfAutoFeed,
+        QUEUE_EXCLUDE_PRIMARYDOC_FROM_DOCREFS = ExcludePrimaryItemFromRelatedList,
+        QUEUE_APPROVAL = ApprovalQueue,
+        approvalqueue = ApprovalQueue,
+        QUEUE_DISABLE_MANUAL_OWNERSHIP = DontAllowManualOwnershipForMeself,
+        QUEUE_DISPLAY_DEFFILTER = 1UL << 38,
     }
 
     /// <summary>
@@ -600,6 +624,14 @@ namespace Meldanix.Workflow.DatabaseFlags
         IsMRMCodingCompletionQueue = CodingCompletionMRMQueue,
         EnableLBLogging = EnableLoadBalancingLog,
         ExecFilterRuleAgainstRelatedItemSelection = ExcuteFilterRuleAgainstRelatedItemSelection,
+
+        // The names the workflow core's queue (011 Queue) reads these bits under. Its
+        // IsLoadbalancingLogged reads the load balancing log bit as QFLAGS2_NO_LOAD_BALANCE_LOGGING.
+        // The faceted queue kind has no code or data that gives its bit.
+        QUEUE_FILTER_USERSELECTION = ExcuteFilterRuleAgainstRelatedItemSelection,
+        QFLAGS2_AUTO_SELECT_NEXT_ITEM = AutoSelectNextDocument,
+        QFLAGS2_NO_LOAD_BALANCE_LOGGING = EnableLoadBalancingLog,
+        QFLAGS2_FACETED_BASED = (ulong)0x0000000000000200,
     }
 
     /// <summary>
@@ -693,6 +725,16 @@ namespace Meldanix.Workflow.DatabaseFlags
         QT_FLAGS_LB_NENTRIES = LoadBalanceQuota,
         QT_FLAGS_LB_USERTOUSER = LoadBalanceInOrder,
         SortByName = SortByDocumentName,
+        // The names the workflow core's queue (011 Queue) reads these bits under.
+        QUETYPE_AUTOFEED = AutoFeed,
+        QUETYPE_HIDDEN = Hidden,
+        QUETYPE_CONTENT_VIEW = ExclusiveView,
+        QUETYPE_DISABLED = ShowDisabled,
+        QUETYPE_INSTITUTIONAL = Institutional,
+        QUETYPE_HIDCOUNT = HideCount,
+        QUETYPE_QUEUE_LOGGING_DISABLED = NoLogging,
+        QUETYPE_SECURITY_VIEW = RespectSecurityKeywords,
+        QUETYPE_AUTOLOADBALANCE = LoadBalanceLoggedInUsers,
 
         // Queue type options the configuration repository sets that the list above lacks; no code
         // or data gives their bits.
