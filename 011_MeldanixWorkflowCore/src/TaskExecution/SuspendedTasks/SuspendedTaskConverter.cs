@@ -2014,7 +2014,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 newSuspendedTask.Properties["LifeCycleName"] = suspendedTask.LifeCycleName;
                 newSuspendedTask.Properties["QueueID"] = suspendedTask.QueueID;
                 newSuspendedTask.Properties["QueueName"] = suspendedTask.QueueName;
-                newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.Types.TaskType.Standard;
+                newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.SuspendedTasks.BreakpointSuspendedTask.TaskTypeEnum.Standard;
                 newSuspendedTask.Properties["TypeName"] = suspendedTask.TaskTypeName;
                 // Type already holds Standard from the line above. This switch overwrites it, and
                 // any enum value not listed also falls to Standard, so Type is always one of the
@@ -2022,14 +2022,14 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 switch(suspendedTask.TaskType)
                 {
                     case Meldanix.Workflow.SuspendedTasks.BreakpointSuspendedTask.TaskTypeEnum.Pull:
-                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.Types.TaskType.Pull;
+                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.SuspendedTasks.BreakpointSuspendedTask.TaskTypeEnum.Pull;
                         break;
                     case Meldanix.Workflow.SuspendedTasks.BreakpointSuspendedTask.TaskTypeEnum.SubFlow:
-                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.Types.TaskType.SubFlow;
+                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.SuspendedTasks.BreakpointSuspendedTask.TaskTypeEnum.SubFlow;
                         break;
                     case Meldanix.Workflow.SuspendedTasks.BreakpointSuspendedTask.TaskTypeEnum.Standard:
                     default:
-                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.Types.TaskType.Standard;
+                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.SuspendedTasks.BreakpointSuspendedTask.TaskTypeEnum.Standard;
                         break;
                 }
 
@@ -2109,19 +2109,19 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 newSuspendedTask.Properties["LifeCycleName"] = suspendedTask.LifeCycleName;
                 newSuspendedTask.Properties["QueueID"] = suspendedTask.QueueID;
                 newSuspendedTask.Properties["QueueName"] = suspendedTask.QueueName;
-                newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.Types.TaskType.Standard;
+                newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.SuspendedTasks.BreakpointSuspendedTask.TaskTypeEnum.Standard;
                 newSuspendedTask.Properties["TypeName"] = suspendedTask.TaskTypeName;
                 switch(suspendedTask.TaskType)
                 {
                     case Meldanix.Workflow.SuspendedTasks.StepBreakpointSuspendedTask.TaskTypeEnum.Pull:
-                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.Types.TaskType.Pull;
+                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.SuspendedTasks.BreakpointSuspendedTask.TaskTypeEnum.Pull;
                         break;
                     case Meldanix.Workflow.SuspendedTasks.StepBreakpointSuspendedTask.TaskTypeEnum.SubFlow:
-                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.Types.TaskType.SubFlow;
+                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.SuspendedTasks.BreakpointSuspendedTask.TaskTypeEnum.SubFlow;
                         break;
                     case Meldanix.Workflow.SuspendedTasks.StepBreakpointSuspendedTask.TaskTypeEnum.Standard:
                     default:
-                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.Types.TaskType.Standard;
+                        newSuspendedTask.Properties["Type"] = (int)Meldanix.Workflow.SuspendedTasks.BreakpointSuspendedTask.TaskTypeEnum.Standard;
                         break;
                 }
 
