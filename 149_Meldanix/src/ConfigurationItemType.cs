@@ -254,5 +254,12 @@ namespace Meldanix
         // The notifications of the table 'notificationlist', under the names 041's notifications use.
         Notification = NotificationList,
         NotificationType = NotificationList,
+        // The workflow core's localized texts: a task's name, its instructions, an assign-to-user
+        // task's text and a history notification's subject; no caller or data shows their
+        // numbers, so they take the next unused ones.
+        Task = 938,
+        TaskInstruction = 939,
+        AssignToUserTask = 940,
+        HistoryNotification = 941,
     }
 }

@@ -62,5 +62,7 @@ namespace Meldanix.Common.Core
         _Open,
         Indexed,
         PreExisting,
+        // Held by an object rather than a session (the workflow lock service counts it locked).
+        LockedByObject,
     }
 }

@@ -134,5 +134,7 @@ namespace Meldanix.Common.Core
         AUTOWORK,
         AUTOFEED,
         WORKITEM,
+        // The workflow lock service's lock on a work item.
+        Workflow,
     }
 }
