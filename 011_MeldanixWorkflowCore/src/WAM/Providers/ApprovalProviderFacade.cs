@@ -33,7 +33,7 @@ namespace Meldanix.Workflow.Core.WAM.Providers
             IServiceProvider serviceProvider,
             IApprovalRoleProvider approvalRoleProvider,
             IKeywordTypeProvider keywordTypeProvider,
-            IDocumentTypeProvider documentTypeProvider,
+            Meldanix.Providers.IDocumentTypeProvider documentTypeProvider,
             IUserGroupProvider userGroupProvider,
             ICachedUserInfoProvider cachedUserInfoProvider,
             IPropertyBagProvider propertyBagProvider,
@@ -99,7 +99,7 @@ namespace Meldanix.Workflow.Core.WAM.Providers
             get;
         }
 
-        public IDocumentTypeProvider DocumentTypeProvider
+        public Meldanix.Providers.IDocumentTypeProvider DocumentTypeProvider
         {
             get;
         }

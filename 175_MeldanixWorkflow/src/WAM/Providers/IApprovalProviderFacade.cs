@@ -18,7 +18,7 @@ namespace Meldanix.Workflow.WAM.Providers
 
         IKeywordTypeProvider KeywordTypeProvider { get; }
 
-        IDocumentTypeProvider DocumentTypeProvider { get; }
+        Meldanix.Providers.IDocumentTypeProvider DocumentTypeProvider { get; }
 
         IUserGroupProvider UserGroupProvider { get; }
 
