@@ -44,7 +44,7 @@ namespace Meldanix.Workflow.Core
             ICachedUserInfoProvider cachedUserInfoProvider,
             ICachedUserGroupInfoProvider cachedUserGroupInfoProvider,
             IRoleProvider roleProvider,
-            IUserGroupProvider userGroupProvider,
+            Meldanix.Providers.IUserGroupProvider userGroupProvider,
             IDataSourceProvider dataSourceProvider,
             ISystemPropertiesProvider systemPropertiesProvider,
             IQueueService queueService,
@@ -149,7 +149,7 @@ namespace Meldanix.Workflow.Core
 
         public IRoleProvider RoleProvider { get; }
 
-        public IUserGroupProvider UserGroupProvider { get; }
+        public Meldanix.Providers.IUserGroupProvider UserGroupProvider { get; }
 
         public IDataSourceProvider DataSourceProvider { get; }
 

@@ -25,7 +25,7 @@ namespace Meldanix.Workflow {
     ICachedUserInfoProvider CachedUserInfoProvider { get; }
     ICachedUserGroupInfoProvider CachedUserGroupInfoProvider { get; }
     IRoleProvider RoleProvider { get; }
-    IUserGroupProvider UserGroupProvider { get; }
+    Meldanix.Providers.IUserGroupProvider UserGroupProvider { get; }
     IDataSourceProvider DataSourceProvider { get; }
     ISystemPropertiesProvider SystemPropertiesProvider { get; }
     IApprovalQueueImplProvider ApprovalQueueImplProvider { get; }

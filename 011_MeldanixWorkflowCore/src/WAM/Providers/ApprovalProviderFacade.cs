@@ -34,7 +34,7 @@ namespace Meldanix.Workflow.Core.WAM.Providers
             IApprovalRoleProvider approvalRoleProvider,
             IKeywordTypeProvider keywordTypeProvider,
             Meldanix.Providers.IDocumentTypeProvider documentTypeProvider,
-            IUserGroupProvider userGroupProvider,
+            Meldanix.Providers.IUserGroupProvider userGroupProvider,
             ICachedUserInfoProvider cachedUserInfoProvider,
             IPropertyBagProvider propertyBagProvider,
             IApprovalAuditLogService approvalAuditLogService,
@@ -104,7 +104,7 @@ namespace Meldanix.Workflow.Core.WAM.Providers
             get;
         }
 
-        public IUserGroupProvider UserGroupProvider
+        public Meldanix.Providers.IUserGroupProvider UserGroupProvider
         {
             get;
         }

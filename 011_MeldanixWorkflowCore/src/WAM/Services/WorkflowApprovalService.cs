@@ -36,7 +36,7 @@ namespace Meldanix.Workflow.Core.WAM.Services
         private readonly IApprovalRoleProvider _approvalRoleProvider;
         private readonly IApprovalProviderFacade _approvalProviderFacade;
         private readonly IQueueProvider _queueProvider;
-        private readonly IUserGroupProvider _userGroupProvider;
+        private readonly Meldanix.Providers.IUserGroupProvider _userGroupProvider;
         private readonly Lazy<IApprovalsDataAccess> _approvalsDataAccess;
 
         public WorkflowApprovalService(
@@ -44,7 +44,7 @@ namespace Meldanix.Workflow.Core.WAM.Services
             IQueueProvider queueProvider,
             IApprovalAuditLogService approvalAuditLogService,
             IApprovalRoleProvider approvalRoleProvider,
-            IUserGroupProvider userGroupProvider,
+            Meldanix.Providers.IUserGroupProvider userGroupProvider,
             IApprovalProcessProvider approvalProcessProvider,
             IApprovalProviderFacade approvalProviderFacade)
         {

@@ -20,7 +20,7 @@ namespace Meldanix.Workflow.WAM.Providers
 
         Meldanix.Providers.IDocumentTypeProvider DocumentTypeProvider { get; }
 
-        IUserGroupProvider UserGroupProvider { get; }
+        Meldanix.Providers.IUserGroupProvider UserGroupProvider { get; }
 
         ICachedUserInfoProvider CachedUserInfoProvider { get; }
 

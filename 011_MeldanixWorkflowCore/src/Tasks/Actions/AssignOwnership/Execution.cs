@@ -23,7 +23,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignOwnership
         private readonly IKeywordTypeProvider _keywordTypeProvider;
         private readonly ITaskExecutionUtils _taskExecutionUtils;
         private readonly IUserInfoProvider _userProvider;
-        private readonly IUserGroupProvider _userGroupProvider;
+        private readonly Meldanix.Providers.IUserGroupProvider _userGroupProvider;
         private readonly ISystemPropertiesProvider _systemPropertiesProvider;
         private readonly IPropertyBagService _propertyBagService;
         #endregion
@@ -33,7 +33,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignOwnership
             IKeywordTypeProvider keywordTypeProvider, 
             ITaskExecutionUtils taskExecutionUtils, 
             IUserInfoProvider userProvider, 
-            IUserGroupProvider userGroupProvider,
+            Meldanix.Providers.IUserGroupProvider userGroupProvider,
             ISystemPropertiesProvider systemPropertiesProvider,
             IPropertyBagService propertyBagService)
         {
