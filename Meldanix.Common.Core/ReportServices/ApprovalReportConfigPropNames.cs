@@ -1,6 +1,10 @@
 namespace Meldanix.Common.Core.ReportServices {
-    public enum ApprovalReportConfigPropNames {
-        SelectProcessAtRunTime = 0,
-        ApprovalProcesses = 1,
+    /// <summary>
+    /// The configuration property names of the approval reports (their query engines read and
+    /// write the configuration property bag under these names).
+    /// </summary>
+    public static class ApprovalReportConfigPropNames {
+        public const string SelectProcessAtRunTime = "SelectProcessAtRunTime";
+        public const string ApprovalProcesses = "ApprovalProcesses";
     }
 }
