@@ -15,5 +15,7 @@ namespace Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag {
         object this[string key] { get; set; }
         bool ContainsKey(string key);
         bool Remove(string key);
+        // Copies every property into the other bag (the query engines copy a configuration so).
+        void CopyTo(IConfigurationPropertyBag other);
     }
 }
