@@ -1031,7 +1031,7 @@ namespace Meldanix.Workflow.Core
 
                 if (updateDoc)
                 {
-                    CoreUtils.StoreDocument(session, document);
+                    CoreUtils.StoreDocument(session, (IWorkItem)document);
                 }
             }
             else
@@ -1187,7 +1187,7 @@ namespace Meldanix.Workflow.Core
 
                 if (updateDoc)
                 {
-                    CoreUtils.StoreDocument(session, document);
+                    CoreUtils.StoreDocument(session, (IWorkItem)document);
                 }
             }
             else
@@ -1341,7 +1341,7 @@ namespace Meldanix.Workflow.Core
 
             if (updateDoc)
             {
-                CoreUtils.StoreDocument(session, document);
+                CoreUtils.StoreDocument(session, (IWorkItem)document);
             }
         }
 

@@ -336,6 +336,15 @@ namespace Meldanix.Core
         /// Whether to store the metadata together with the files.  Call ContentCollection::Store()
         /// for more control over the location of metadata.
         /// </param>
+        /// <summary>
+        /// Stores a changed work item with its metadata: an update with the default options (the
+        /// workflow core stores so after changing an item's keywords).
+        /// </summary>
+        public static void StoreDocument(Meldanix.ISession session, Meldanix.Workflow.IWorkItem content)
+        {
+            StoreDocument(session, content, StorageType.Update, StorageOptions.Default, true);
+        }
+
         public static void StoreDocument(Meldanix.ISession session, Meldanix.Workflow.IWorkItem content, StorageType flags, StorageOptions options, bool storemetadata)
         {
             // Forwards with newitem false, so the quick page count is not skipped.

@@ -70,6 +70,14 @@ namespace Meldanix.Workflow.Core.WorkItemMeta
         }
 
         /// <summary>
+        /// Applies security, as the type-and-ID overload without applySecurity does.
+        /// </summary>
+        public IWorkItem FindWorkItem(Meldanix.ISession session, WorkItemID id)
+        {
+            return FindWorkItem(session, id, true);
+        }
+
+        /// <summary>
         /// Returns a work item for a specified type and ID
         /// </summary>
         public IWorkItem FindWorkItem(Meldanix.ISession session, WorkItemType workItemType, long id, long classID, bool applySecurity)

@@ -59,6 +59,11 @@ namespace Meldanix.Workflow.Services
     /// </summary>
     IWorkItem FindWorkItem(ISession session, WorkItemID id, bool applySecurity);
 
+    /// <summary>
+    /// The same lookup with security applied, as the type-and-ID shorthand below.
+    /// </summary>
+    IWorkItem FindWorkItem(ISession session, WorkItemID id);
+
     IWorkItem FindWorkItem(
       ISession session,
       WorkItemType workItemType,
