@@ -104,6 +104,6 @@ namespace Meldanix.Workflow.Tasks.Utilities
 			IWorkItemWithKeywords workitem,
 			long keywordTypeID,
 			bool stripTimeFromDates,
-			long lifeCycleID);
+			long lifeCycleID = 0);
 	}
 }

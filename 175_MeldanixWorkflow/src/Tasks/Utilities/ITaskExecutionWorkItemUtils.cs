@@ -31,12 +31,12 @@ namespace Meldanix.Workflow.Tasks.Utilities
 		/// <summary>
 		/// createArray makes a multi-value result come back as an array instead of a single value.
 		/// </summary>
-		object GetSystemKeywordValue(ISession session, IWorkItem item, long keywordTypeID, bool stripTimeFromDates, long lifeCycleID, bool createArray);
+		object GetSystemKeywordValue(ISession session, IWorkItem item, long keywordTypeID, bool stripTimeFromDates, long lifeCycleID, bool createArray = false);
 		/// <summary>
 		/// When throwExceptionOnError is false, a failure is reported only through the false return
 		/// value and the trace.
 		/// </summary>
-		bool SetSystemKeywordValue(ISession session, IWorkflowTrace trace, IWorkItem item, long keywordTypeID, object value, long lifeCycleID, bool throwExceptionOnError);
+		bool SetSystemKeywordValue(ISession session, IWorkflowTrace trace, IWorkItem item, long keywordTypeID, object value, long lifeCycleID, bool throwExceptionOnError = false);
 		/// <summary>
 		/// pageStart and pageEnd are used only when printRange is true.
 		/// </summary>
