@@ -28,22 +28,22 @@ namespace Meldanix.Workflow.Core.Data
             .From<actionprops>()
             .InnerJoin<action>().On.Column(actionprops.Columns.ACTIONNUM).Equals.Column(action.Columns.ACTIONNUM)
             .Where.Column(action.Columns.SCOPE).Equals.Value
-            .And.BeginScope()
+            .And.BeginScope
                 .Column(action.Columns.SUBSCOPE).Equals.Value
                 .Or.Column(action.Columns.SUBSCOPE).Equals.ConstantValue(0)
                 .Or.Column(action.Columns.SUBSCOPE).Is.Null
-            .EndScope()
+            .EndScope
             .EndQuery;
 
         private static readonly IQuery _getRulePropertiesByScopeQuery = Select
             .From<ruleprops>()
             .InnerJoin<ruletable>().On.Column(ruleprops.Columns.RULENUM).Equals.Column(ruletable.Columns.RULENUM)
             .Where.Column(ruletable.Columns.SCOPE).Equals.Value
-            .And.BeginScope()
+            .And.BeginScope
                 .Column(ruletable.Columns.SUBSCOPE).Equals.Value
                 .Or.Column(ruletable.Columns.SUBSCOPE).Equals.ConstantValue(0)
                 .Or.Column(ruletable.Columns.SUBSCOPE).Is.Null
-            .EndScope()
+            .EndScope
             .EndQuery;
 
         public IEnumerable<Tpropsdataobject> GetTaskPropertiesInScope<Tpropsdataobject>(string dataSourceName, ScopeAndSubScope scope) where Tpropsdataobject : DataObject
@@ -273,11 +273,11 @@ namespace Meldanix.Workflow.Core.Data
             .From<wfactioncfg>()
             .InnerJoin<action>().On.Column(wfactioncfg.Columns.ACTIONNUM).Equals.Column(action.Columns.ACTIONNUM)
             .Where.Column(action.Columns.SCOPE).Equals.Value
-            .And.BeginScope()
+            .And.BeginScope
                 .Column(action.Columns.SUBSCOPE).Equals.Value
                 .Or.Column(action.Columns.SUBSCOPE).Equals.ConstantValue(0)
                 .Or.Column(action.Columns.SUBSCOPE).Is.Null
-            .EndScope()
+            .EndScope
             .OrderAscendingBy.Column(wfactioncfg.Columns.SEQNUM)
             .EndQuery;
 
@@ -286,11 +286,11 @@ namespace Meldanix.Workflow.Core.Data
             .From<wfrulecfg>()
             .InnerJoin<ruletable>().On.Column(wfrulecfg.Columns.RULENUM).Equals.Column(ruletable.Columns.RULENUM)
             .Where.Column(ruletable.Columns.SCOPE).Equals.Value
-            .And.BeginScope()
+            .And.BeginScope
                 .Column(ruletable.Columns.SUBSCOPE).Equals.Value
                 .Or.Column(ruletable.Columns.SUBSCOPE).Equals.ConstantValue(0)
                 .Or.Column(ruletable.Columns.SUBSCOPE).Is.Null
-            .EndScope()
+            .EndScope
             .OrderAscendingBy.Column(wfrulecfg.Columns.SEQNUM)
             .EndQuery;
 
