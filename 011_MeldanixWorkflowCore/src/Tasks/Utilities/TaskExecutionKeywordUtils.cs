@@ -481,7 +481,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 
                                         foreach (Meldanix.Keywords.IKeyword k in item.GetKeywordsOfType(sKeytype))
                                         {
-                                            if (v.CompareToKeyword(k) == 0)
+                                            if (v.CompareToKeyword((Meldanix.Common.Core.Keywords.Keyword)k) == 0)
                                             {
                                                 include = true;
                                                 break;
@@ -500,12 +500,12 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                                 bool keyFound = false;
                                 foreach (Core.KeysetValue v in r.KeysetValues)
                                 {
-                                    if (v.KeywordType.ID == newKey.KeywordType.ID && v.CompareToKeyword(newKey) != 0)
+                                    if (v.KeywordType.ID == newKey.KeywordType.ID && v.CompareToKeyword((Meldanix.Common.Core.Keywords.Keyword)newKey) != 0)
                                     {
                                         trace.Write(string.Format("Modifying keyword value from '{0}' to '{1}' of type {2}(#{3}) in autofill keyword set", 
                                             v, newKey.LocalizedStringWithSecurityMasking, v.KeywordType.NameLocalized, v.KeywordType.ID)
                                         );
-                                        v.CopyValueFromKeyword(newKey);
+                                        v.CopyValueFromKeyword((Meldanix.Common.Core.Keywords.Keyword)newKey);
                                         keyFound = true;                                        
                                     }
                                 }

@@ -367,7 +367,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CreateAutofillKeySetRecord
 
                                     if (tempKeyword != null)
                                     {
-                                        keysetValue.CopyValueFromKeyword(tempKeyword);
+                                        keysetValue.CopyValueFromKeyword((Meldanix.Common.Core.Keywords.Keyword)tempKeyword);
 
                                         if (!anyDataUpdated)
                                         {
