@@ -14,5 +14,11 @@ namespace Meldanix.Workflow {
     Charts = 5,
     MedicalRecords = 6,
     Workflow = 7,
+    // The MRM queues' kinds as the workflow core names them; no caller or data gives their
+    // numbers, so they take unused ones.
+    None = Unknown,
+    CoderInbox = 8,
+    CodingCompletion = 9,
+    MedicalChart = 10,
   }
 }

@@ -632,6 +632,13 @@ namespace Meldanix.Workflow.DatabaseFlags
         QFLAGS2_AUTO_SELECT_NEXT_ITEM = AutoSelectNextDocument,
         QFLAGS2_NO_LOAD_BALANCE_LOGGING = EnableLoadBalancingLog,
         QFLAGS2_FACETED_BASED = (ulong)0x0000000000000200,
+        // The MRM queues' names: a medical records queue, its three kinds under the type mask
+        // (coder inbox, coding queue, medical chart) and the coding completion bit.
+        MedicalRecords = MRMQueue,
+        CoderInbox = AnalysisMRMQueue,
+        CodingQueue = CodingMRMQueue,
+        MedicalChart = ReanalysisMRMQueue,
+        CodingComplete = CodingCompletionMRMQueue,
     }
 
     /// <summary>
