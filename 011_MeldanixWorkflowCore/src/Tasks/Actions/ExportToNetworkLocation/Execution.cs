@@ -536,7 +536,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ExportToNetworkLocation
 							// item rather than a keyword type.
 							if( currentKeywordID < 0 )
 							{
-								object systemValue = _taskExecutionUtils.WorkItems.GetSystemKeywordValue( session, document, currentKeywordID, true, args.LifeCycleID );
+								object systemValue = _taskExecutionUtils.WorkItems.GetSystemKeywordValue( session, (IWorkItem)document, currentKeywordID, true, args.LifeCycleID );
 								stringBuilder.Append( fieldDelimiter );
 								stringBuilder.Append( Convert.ToString( systemValue ).SanitizeCsvString() );
 								stringBuilder.Append( fieldDelimiter );
