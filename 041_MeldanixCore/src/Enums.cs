@@ -269,6 +269,15 @@ namespace Meldanix.Core
         // The workflow core reloads the stored object's properties after a keyword copy; no
         // caller or data gives its bit, so it takes an unused one.
         ReloadObjectProperties = 140737488355328,
+        // More workflow core names: no options, and storing the keywords, under their other
+        // names; the rest have no caller or data that gives their bits, so they take unused ones.
+        Nothing = AddToAll,
+        Keywords = StoreKeywords,
+        KeywordsOnly = StoreKeywords,
+        NoVerify = 1L << 48,
+        Reindex = 1L << 49,
+        PropertyListData = 1L << 50,
+        AllowUserOverrideForMinKeywords = 1L << 51,
     }
 
     public enum StorageType : long
@@ -287,6 +296,14 @@ namespace Meldanix.Core
         // Storing a document's image without the rest (the workflow core's keyword copy); no
         // caller or data gives its number, so it takes an unused one.
         ImageOnly = 11,
+        // The workflow core's store kinds for keyword and name changes; no caller or data gives
+        // their numbers, so they take unused ones.
+        UseDefault = 12,
+        Keyword = 13,
+        Normal = 14,
+        Server = 15,
+        Full = 16,
+        Workflow = 17,
     }
 
     [Flags]
