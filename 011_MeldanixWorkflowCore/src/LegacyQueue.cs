@@ -461,7 +461,7 @@ namespace Meldanix.Workflow.Core
             // Metadata is stored only once, and only if some keyword actually changed.
             if (assignmentUpdated)
             {
-                document.StoreMetadata();
+                ((IWorkItem)document).StoreMetadata();
             }
         }
 

@@ -165,7 +165,12 @@ namespace Meldanix.Core
             /// The primary document of the folder will not be included in the
             /// folder's subfolder/document counts.
             /// </summary>
-            ExcludePrimaryItem = 0x20000000
+            ExcludePrimaryItem = 0x20000000,
+            /// <summary>
+            /// The legacy queue's name for the flag above: its folder query excludes the primary
+            /// item when this is set.
+            /// </summary>
+            FolderSubFolder = ExcludePrimaryItem
         }
 
         /// <summary>

@@ -128,7 +128,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
         {
             Guard.DoNotVerify(dataSource);
 
-            if (dataSource.IsWorkflowLicensed())
+            if (WorkflowServerUtils.IsWorkflowLicensed(dataSource))
             {
                 message = null;
                 return true;
@@ -282,7 +282,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
                     response["errors"] = Utilities.GetConfiguredUserWithNoAccessToQueues(commandData, session.SafelyCastToSession(), selectedQueueIDs);
                     break;
                 case "GetQueueList":
-                    response["Lifecycles"] = Utilities.GetQueueConfiguration(session, selectedQueueIDs, includeAssignees: false);
+                    response["Lifecycles"] = Utilities.GetQueueConfiguration(session, selectedQueueIDs, includeLoadBalanceInfo: false);
                     break;
                 default:
                     // Only the two command names above are handled. Any other name throws instead
