@@ -8,5 +8,7 @@ namespace Meldanix.Workflow.Shared.WAM
         Level,
         UserRule,
         RuleRow,
+        // The approval configuration report's name for the user rule rows the data access writes.
+        User = UserRule,
     }
 }

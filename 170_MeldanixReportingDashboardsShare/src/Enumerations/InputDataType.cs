@@ -48,5 +48,8 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         NumericText = Number,
         IntegerNumber = Integer,
         DATETIME = DateTime,
+        // A column holding an object (the approval activity report's process and status); no
+        // caller or data gives its number, so it takes the next unused one.
+        Object = 42,
     }
 }
