@@ -170,5 +170,7 @@ namespace Meldanix.Keywords
         // or data gives their numbers.
         Item = 110,
         Line = 111,
+        // The workflow keyword comparison's name for the specific (physical) currency kind.
+        PhysCurrency = SpecificCurrency,
     }
 }
