@@ -138,7 +138,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CopyKeywordFromRelatedItems
                         session,
                         item,
                         StorageType.Workflow,
-                        StorageOptions.PropertyListData);
+                        StorageOptions.PropertyListData, true);
                     args.LastExecutionStatus = LastExecutionStatus.Succeeded;
                 }
             }

@@ -144,7 +144,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CopyKeywordRecordsFromRelatedDocu
                             session,
                             item,
                             Meldanix.Core.StorageType.Workflow,
-                            Meldanix.Core.StorageOptions.PropertyListData);
+                            Meldanix.Core.StorageOptions.PropertyListData, true);
 
                         args.LastExecutionStatus = LastExecutionStatus.Succeeded;
                     }
