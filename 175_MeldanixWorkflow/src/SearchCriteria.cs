@@ -18,5 +18,11 @@ namespace Meldanix.Workflow {
     /// non-blank record of the type passes.
     /// </summary>
     Exists = AllRecords,
+    /// <summary>
+    /// The keyword record copy and modify tasks' names for the search with no conditions.
+    /// </summary>
+    None = AllRecords,
+    All = AllRecords,
+    FindAll = AllRecords,
   }
 }

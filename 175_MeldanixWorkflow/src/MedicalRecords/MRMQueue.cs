@@ -24,6 +24,9 @@ namespace Meldanix.Workflow.MedicalRecords
     {
         None,
         EnterCodingQueue,
-        LeaveCodingQueue
+        LeaveCodingQueue,
+        // The MRM queues' names for the coding queue entry and exit they log.
+        Entry = EnterCodingQueue,
+        Exit = LeaveCodingQueue,
     }
 }

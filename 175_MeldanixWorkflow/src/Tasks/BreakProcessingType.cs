@@ -16,5 +16,9 @@ namespace Meldanix.Workflow.Tasks
     BreakParent,
     BreakTimer,
     CurrentTaskList,
+    // The remove-from-life-cycle tasks' names: stop all processing, or skip the tasks left for
+    // this document.
+    BreakProcessing = BreakAll,
+    SkipSubsequentTasks = BreakAllProcessingCurrentDocument,
   }
 }

@@ -83,7 +83,7 @@ internal class Execution :
             using var relatedItemResults = _taskExecutionUtils.WorkItems.GetRelatedItems(
                 session,
                 item,
-                includeItem: true,
+                includeItemsWithReadOnlyKeywords: true,
                 args,
                 configuration.RelatedConfiguration);
             foreach (var relatedItem in relatedItemResults)
