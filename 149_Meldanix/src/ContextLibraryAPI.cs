@@ -2007,6 +2007,9 @@ namespace Meldanix
         // viewed.
         Delete_Permanent = DocDelete,
         IncludeInResults = DocView,
+        // Automatic printing is the print privilege; managing renditions is the renditions one.
+        AutoPrintEnabled = PrintDocument,
+        ManageRenditions = DocDeleteRendition,
         Export = DOC_PRIV_EXPORT,
         ExportDocuments = DOC_PRIV_EXPORT,
         New = DocCreate,
