@@ -248,7 +248,7 @@ namespace Meldanix.Workflow.Core.Services
 					if (parentLifeCycle != childLifeCycle)
 					{
 						Trace(session, $"Adding child item {childItem.IdentificationStringShort} to life cycle {childLifeCycle} for parent item {parentItem.IdentificationStringShort}...");
-						_workflowService.AddWorkItemToLifeCycle(session, childItem, childLifeCycle);
+						_workflowService.AddWorkItemToLifeCycle(session, childItem, childLifeCycle, Enumerable.Empty<SuspendedTaskType>());
 					}
 					else
 					{
@@ -404,7 +404,7 @@ namespace Meldanix.Workflow.Core.Services
 				if (queue != completionQueue)
 				{
 					// just transition the parent to the completion queue. This will send emails and add task events which do not need to occur (but are not harmful)
-					queue.TransitionWorkItem(session, completionQueue, parentItem);
+					queue.TransitionWorkItem(session, completionQueue, parentItem, Enumerable.Empty<SuspendedTaskType>());
 				}
 			}
 		}
@@ -691,7 +691,7 @@ namespace Meldanix.Workflow.Core.Services
 				if (queue != completionQueue)
 				{
 					// just transition the parent to the completion queue. This will send emails and add task events which do not need to occur (but are not harmful)
-					queue.TransitionWorkItem(session, completionQueue, parentItem);
+					queue.TransitionWorkItem(session, completionQueue, parentItem, Enumerable.Empty<SuspendedTaskType>());
 				}
 			}
 		}
