@@ -16,13 +16,13 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.BeginKeywordRecord
     {
         private readonly ITaskExecutionUtils _taskExecutionUtils;
         private readonly IPropertyBagService _propertyBagService;
-        private readonly IKeywordRecordTypeProvider _keywordRecordTypeProvider;
+        private readonly Meldanix.Providers.IKeywordRecordTypeProvider _keywordRecordTypeProvider;
         private readonly IIntermediateKeywordRecordListProvider _intermediateKeywordRecordListProvider;
 
         public Execution(
             ITaskExecutionUtils taskExecutionUtils,
             IPropertyBagService propertyBagService,
-            IKeywordRecordTypeProvider keywordRecordTypeProvider,
+            Meldanix.Providers.IKeywordRecordTypeProvider keywordRecordTypeProvider,
             IIntermediateKeywordRecordListProvider intermediateKeywordRecordListProvider)
         {
             Guard.VerifyArgumentNotNull(taskExecutionUtils, nameof(taskExecutionUtils));

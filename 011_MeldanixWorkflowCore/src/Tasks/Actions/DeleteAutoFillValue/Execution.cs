@@ -20,7 +20,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.DeleteAutoFillValue
         #region Private Members
 
         private readonly ITaskExecutionUtils _taskExecutionUtils;
-        private readonly IKeysetProvider _keysetProvider;
+        private readonly Meldanix.Providers.IKeysetProvider _keysetProvider;
         private readonly IKeywordTypeProvider _keywordTypeProvider;
         private readonly IPropertyBagService _propertyBagService;
         #endregion
@@ -29,7 +29,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.DeleteAutoFillValue
 
         public Execution(
             ITaskExecutionUtils taskExecutionUtils,
-            IKeysetProvider keysetProvider,
+            Meldanix.Providers.IKeysetProvider keysetProvider,
             IKeywordTypeProvider keywordTypeProvider,
             IPropertyBagService propertyBagService)
         {
