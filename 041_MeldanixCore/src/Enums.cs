@@ -304,6 +304,8 @@ namespace Meldanix.Core
         Server = 15,
         Full = 16,
         Workflow = 17,
+        // The keyword deletion's database store: the database kind above.
+        SqlDatabase = Database,
     }
 
     [Flags]

@@ -172,5 +172,10 @@ namespace Meldanix.Keywords
         Line = 111,
         // The workflow keyword comparison's name for the specific (physical) currency kind.
         PhysCurrency = SpecificCurrency,
+        // The keyword deletion's names for the multi-line text kind and the 20-digit number.
+        MultiLineText = Multiline_String,
+        BigInt = LargeNumeric,
+        // The queue monitor's time-only kind.
+        TimeOnly = Time,
     }
 }
