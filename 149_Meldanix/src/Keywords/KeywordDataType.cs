@@ -175,7 +175,8 @@ namespace Meldanix.Keywords
         // The keyword deletion's names for the multi-line text kind and the 20-digit number.
         MultiLineText = Multiline_String,
         BigInt = LargeNumeric,
-        // The queue monitor's time-only kind.
-        TimeOnly = Time,
+        // The queue monitor's time-only kind, which it lists beside Time; no caller or data
+        // gives its number, so it takes the next unused one.
+        TimeOnly = 112,
     }
 }
