@@ -278,6 +278,7 @@ namespace Meldanix.Core
         Reindex = 1L << 49,
         PropertyListData = 1L << 50,
         AllowUserOverrideForMinKeywords = 1L << 51,
+        NoMarkup = 1L << 52,
     }
 
     public enum StorageType : long
@@ -306,6 +307,9 @@ namespace Meldanix.Core
         Workflow = 17,
         // The keyword deletion's database store: the database kind above.
         SqlDatabase = Database,
+        Document = 18,
+        MetaData = 19,
+        Metadata = MetaData,
     }
 
     [Flags]

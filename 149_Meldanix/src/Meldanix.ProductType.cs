@@ -1390,5 +1390,9 @@ namespace Meldanix
         // type: the Unity Forms module and the workflow client that shows HTML forms.
         UnityFormsModule = UnityForms,
         HtmlWorkflowClient = WorkflowClient,
+        // The MRM queue provider's licences for chart completion and coding queues; no source
+        // gives their numbers, so they take the next unused ones.
+        MedicalRecordsChartCompletion = 1314,
+        MedicalRecordsCoding = 1315,
     }
 }

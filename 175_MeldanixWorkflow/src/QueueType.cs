@@ -20,5 +20,7 @@ namespace Meldanix.Workflow {
     MRM = MRMQueue,
     // A queue of the faceted kind (its flags2 bit); no code or data gives its number.
     FacetedBasedQueue = 7,
+    // The MRM queues' name for an ordinary work queue.
+    Work = StandardQueue,
   }
 }

@@ -35,6 +35,10 @@ namespace Meldanix.Workflow.Tasks.Actions.DeleteAutoFillValue
             DeleteValueFromProperty = Property,
             DeleteValueFromKeyword = Keyword,
             KeywordType = Keyword,
+            // The delete task's names: the value comes from a workflow property or a keyword of
+            // the work item.
+            WorkflowProperty = Property,
+            WorkItemKeyword = Keyword,
         }
 
         private long _keySetID;
