@@ -69,7 +69,8 @@ namespace Meldanix.Workflow.Core
         /// </summary>
         private delegate void AddBatchToLifeCyclesDelegate(Meldanix.ISession session, long batchID, WindowsIdentityImpersonationHelper impHelper, System.EventHandler<SuspendedAddBatchToWorkflow.DocumentProcessedEventArgs> callback);
 
-        private Module()
+        // Protected so the approvals module can derive from it; no one else builds one.
+        protected Module()
         {
         }
         /// <summary>
@@ -115,7 +116,7 @@ namespace Meldanix.Workflow.Core
             Guard.DoNotVerify(options);
             Guard.DoNotVerify(eventcategory);
             Guard.DoNotVerify(itemTypeID);
-            return WorkflowEvent.ExecuteSystemEvent((Session)session, item, options, eventsource, eventcategory, itemTypeID);
+            return WorkflowEvent.ExecuteSystemEvent((Session)session, item, options, eventsource, eventcategory, itemTypeID, null);
         }
 
         /// <summary>

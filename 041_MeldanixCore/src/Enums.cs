@@ -266,6 +266,19 @@ namespace Meldanix.Core
         StoreFields = 35184372088832,
         StoreKeywords = 70368744177664,
         Default = AddToAll,
+        // The workflow core reloads the stored object's properties after a keyword copy; no
+        // caller or data gives its bit, so it takes an unused one.
+        ReloadObjectProperties = 140737488355328,
+        // More workflow core names: no options, and storing the keywords, under their other
+        // names; the rest have no caller or data that gives their bits, so they take unused ones.
+        Nothing = AddToAll,
+        Keywords = StoreKeywords,
+        KeywordsOnly = StoreKeywords,
+        NoVerify = 1L << 48,
+        Reindex = 1L << 49,
+        PropertyListData = 1L << 50,
+        AllowUserOverrideForMinKeywords = 1L << 51,
+        NoMarkup = 1L << 52,
     }
 
     public enum StorageType : long
@@ -281,6 +294,22 @@ namespace Meldanix.Core
         SynchronousMode = 8,
         SystemCache = 9,
         Reindex = 10,
+        // Storing a document's image without the rest (the workflow core's keyword copy); no
+        // caller or data gives its number, so it takes an unused one.
+        ImageOnly = 11,
+        // The workflow core's store kinds for keyword and name changes; no caller or data gives
+        // their numbers, so they take unused ones.
+        UseDefault = 12,
+        Keyword = 13,
+        Normal = 14,
+        Server = 15,
+        Full = 16,
+        Workflow = 17,
+        // The keyword deletion's database store: the database kind above.
+        SqlDatabase = Database,
+        Document = 18,
+        MetaData = 19,
+        Metadata = MetaData,
     }
 
     [Flags]

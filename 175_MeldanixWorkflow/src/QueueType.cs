@@ -16,5 +16,11 @@ namespace Meldanix.Workflow {
     /// The name the approval (WAM) code checks; a queue reports its approval flag as ApprovalQueue.
     /// </summary>
     Approval = ApprovalQueue,
+    // The workflow core's name for the medical records queue.
+    MRM = MRMQueue,
+    // A queue of the faceted kind (its flags2 bit); no code or data gives its number.
+    FacetedBasedQueue = 7,
+    // The MRM queues' name for an ordinary work queue.
+    Work = StandardQueue,
   }
 }

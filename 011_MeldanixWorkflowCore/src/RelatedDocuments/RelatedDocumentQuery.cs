@@ -312,7 +312,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 			}
 
 			DocumentHandleQueryElement docHandleQueryElement =
-				new DocumentHandleQueryElement(documentHandleIds.AsEnumerable());
+				new DocumentHandleQueryElement(documentHandleIds.AsEnumerable<long>());
 			return GetDocumentsByDocumentHandle(docHandleQueryElement);
 		}
 
@@ -831,7 +831,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 						}
 
 						// Get keywords from document
-						IEnumerable<Keyword> keywords = documentWithKeywords.GetKeywordsOfType(srcKeywordType);
+						IEnumerable<Keyword> keywords = documentWithKeywords.GetKeywordsOfType(srcKeywordType).Cast<Keyword>();
 
 						foreach (Keyword srcKeyword in keywords)
 						{
@@ -877,7 +877,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 			{
 				// SearchIndependently lets each value match on its own; SearchWithinType groups
 				// values of the same keyword type.
-				queryElementAdded = documentQuery.AddKeyword(sourceKeyword, operator_: KeywordOperator.Equals, relation_: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
+				queryElementAdded = documentQuery.AddKeyword(sourceKeyword, op: KeywordOperator.Equals, relation: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
 				if (!queryElementAdded)
 				{
 					_trace.Write(WorkflowTraceLevel.Error, $"Failed to add source keyword type [{sourceKeyword.KeywordType.ID}] {sourceKeyword.KeywordType.Name} to query");
@@ -912,7 +912,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 				}
 				else
 				{
-					queryElementAdded = documentQuery.AddKeyword(copiedKeyword, operator_: KeywordOperator.Equals, relation_: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
+					queryElementAdded = documentQuery.AddKeyword(copiedKeyword, op: KeywordOperator.Equals, relation: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
 
 					if (!queryElementAdded)
 					{
@@ -984,7 +984,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 				}
 				else
 				{
-					queryElementAdded = documentQuery.AddKeyword(keyword, operator_: KeywordOperator.Equals, relation_: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
+					queryElementAdded = documentQuery.AddKeyword(keyword, op: KeywordOperator.Equals, relation: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
 					if (!queryElementAdded)
 					{
 						_trace.Write(WorkflowTraceLevel.Error, $"Failed to add target keyword type [{targetKeywordType.ID}] {targetKeywordType.Name} value '{value}' (from String) to query");
@@ -1107,7 +1107,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 			}
 			else
 			{
-				queryElementAdded = documentQuery.AddKeyword(keyword, operator_: KeywordOperator.Equals, relation_: mapping.SearchMultipleValuesIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
+				queryElementAdded = documentQuery.AddKeyword(keyword, op: KeywordOperator.Equals, relation: mapping.SearchMultipleValuesIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
 
 				if (!queryElementAdded)
 				{
@@ -1127,7 +1127,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 
 			bool queryElementAdded = false;
 			// A non-date target type is logged and skipped rather than throwing.
-			if (!targetKeywordType.IsDateKind)
+			if (!targetKeywordType.IsDateKind())
 			{
 
 				_trace.Write(WorkflowTraceLevel.Warning,
@@ -1139,7 +1139,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 				Keyword keyword = KeywordType.CreateKeyword(_session, (IKeywordType)targetKeywordType);
 				// The time of day is dropped, so 2:30 PM on a given day matches that whole day.
 				keyword.SetValue(sourceDate.Date);
-				queryElementAdded = documentQuery.AddKeyword(keyword, operator_: KeywordOperator.Equals, relation_: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
+				queryElementAdded = documentQuery.AddKeyword(keyword, op: KeywordOperator.Equals, relation: searchIndependently ? KeywordRelation.SearchIndependently : KeywordRelation.SearchWithinType);
 
 				if (!queryElementAdded)
 				{
@@ -1256,7 +1256,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 					break;
 				default:
 					KeywordType sourceDateType = KeywordType.FromID(_session.DataSourceName, keywordId);
-					if (!sourceDateType.IsDateKind)
+					if (!sourceDateType.IsDateKind())
 					{
 						_trace.Write(WorkflowTraceLevel.Warning,
 							$"Cannot use source {sourceDateType.DataType} keyword type '{sourceDateType}' as date");
@@ -1709,11 +1709,11 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 					// empty, no filter is applied at all and every match comes back.
 					if (legacyQorLCIDs.HasItems())
 					{
-						legacyQueryElement = new LegacyWorkItemInWorkflowQueryElement(session, WorkItemType.Document, 0L, legacyQorLCIDs, isQueue: isSelectedQueue);
+						legacyQueryElement = new LegacyWorkItemInWorkflowQueryElement(session, WorkItemType.Document, 0L, legacyQorLCIDs, filterbyqueues: isSelectedQueue);
 					}
 					if (genericQorLCIDs.HasItems<long>())
 					{
-						queryElement = new UnityWorkItemInWorkflowQueryElement(session, WorkItemType.Document, 0L, genericQorLCIDs, isQueue: isSelectedQueue);
+						queryElement = new UnityWorkItemInWorkflowQueryElement(session, WorkItemType.Document, 0L, genericQorLCIDs, filterbyqueues: isSelectedQueue);
 					}
 					break;
 

@@ -175,5 +175,13 @@ namespace Meldanix.Keywords
         MixedNumeric = LargeNumeric,
         SingleInteger = SmallNumeric,
         SingleDecimal = Float,
+        // The workflow keyword comparison's name for the specific (physical) currency kind.
+        PhysCurrency = SpecificCurrency,
+        // The keyword deletion's names for the multi-line text kind and the 20-digit number.
+        MultiLineText = Multiline_String,
+        BigInt = LargeNumeric,
+        // The queue monitor's time-only kind, which it lists beside Time; no caller or data
+        // gives its number, so it takes the next unused one.
+        TimeOnly = 112,
     }
 }

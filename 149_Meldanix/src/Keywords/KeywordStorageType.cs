@@ -133,5 +133,13 @@ namespace Meldanix.Keywords
         StandAloneKeywordRecord = StandAlone,
         // The synchronizer's record that collects keywords freely (the stand-alone one).
         Autofill = StandAlone,
+        // The workflow core's names for the three record kinds (notifications, match keyword to
+        // user name); traditional attributes are the stand-alone keywords on the document.
+        SingleInstanceKeyword = SingleInstance,
+        SingleInstanceKeywordGroup = SingleInstance,
+        MultiInstanceKeyword = MultiInstance,
+        MultiInstanceKeywordGroup = MultiInstance,
+        StandaloneKeyword = StandAlone,
+        TraditionalAttributes = StandAlone,
     }
 }

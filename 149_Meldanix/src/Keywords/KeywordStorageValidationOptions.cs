@@ -31,5 +31,8 @@ namespace Meldanix.Keywords
         TrimStorageStrings = 1024,
         UpdateDateCreated = 2048,
         UpdateLastModified = 4096,
+        // Unique keyword types are checked unless this is cleared (the workflow core's keyword
+        // copy clears it); no caller or data gives its bit, so it takes an unused one.
+        NonUniqueKwType = 8192,
     }
 }

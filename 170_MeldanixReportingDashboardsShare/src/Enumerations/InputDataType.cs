@@ -44,5 +44,12 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         SingleSelection = 39,
         StringList = 40,
         TextEntry = 41,
+        // The approval report engines' names for the number, integer and date-time columns.
+        NumericText = Number,
+        IntegerNumber = Integer,
+        DATETIME = DateTime,
+        // A column holding an object (the approval activity report's process and status); no
+        // caller or data gives its number, so it takes the next unused one.
+        Object = 42,
     }
 }

@@ -26,5 +26,9 @@ namespace Meldanix.Workflow.Tasks
     BreakAllProcesses = BreakAllProcessingTopLevelDocument,
     BreakAllProcessesForTopLevelWorkItem = BreakAllProcessingTopLevelDocument,
     TimerExecution = BreakTimerExecution,
+    // The remove-from-life-cycle tasks' names: stop all processing, or skip the tasks left for
+    // this document.
+    BreakProcessing = BreakAll,
+    SkipSubsequentTasks = BreakAllProcessingCurrentDocument,
   }
 }

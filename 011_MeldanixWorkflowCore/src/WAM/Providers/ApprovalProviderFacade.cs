@@ -33,8 +33,8 @@ namespace Meldanix.Workflow.Core.WAM.Providers
             IServiceProvider serviceProvider,
             IApprovalRoleProvider approvalRoleProvider,
             IKeywordTypeProvider keywordTypeProvider,
-            IDocumentTypeProvider documentTypeProvider,
-            IUserGroupProvider userGroupProvider,
+            Meldanix.Providers.IDocumentTypeProvider documentTypeProvider,
+            Meldanix.Providers.IUserGroupProvider userGroupProvider,
             ICachedUserInfoProvider cachedUserInfoProvider,
             IPropertyBagProvider propertyBagProvider,
             IApprovalAuditLogService approvalAuditLogService,
@@ -99,12 +99,12 @@ namespace Meldanix.Workflow.Core.WAM.Providers
             get;
         }
 
-        public IDocumentTypeProvider DocumentTypeProvider
+        public Meldanix.Providers.IDocumentTypeProvider DocumentTypeProvider
         {
             get;
         }
 
-        public IUserGroupProvider UserGroupProvider
+        public Meldanix.Providers.IUserGroupProvider UserGroupProvider
         {
             get;
         }

@@ -18,9 +18,9 @@ namespace Meldanix.Workflow.WAM.Providers
 
         IKeywordTypeProvider KeywordTypeProvider { get; }
 
-        IDocumentTypeProvider DocumentTypeProvider { get; }
+        Meldanix.Providers.IDocumentTypeProvider DocumentTypeProvider { get; }
 
-        IUserGroupProvider UserGroupProvider { get; }
+        Meldanix.Providers.IUserGroupProvider UserGroupProvider { get; }
 
         ICachedUserInfoProvider CachedUserInfoProvider { get; }
 

@@ -85,11 +85,11 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.SendReminderNotifications
 						if (timeElapsedInPendingStatus.TotalDays > daysInterval)
 						{
 							reminderNotification.SendNotification(session: session,
-								userId: workItemApproverStatus.UserID,
-								item: content,
-								queue: approvalQueue,
-								useSpecifiedAddress: configuration.UseSpecifiedAddress,
-								useUsersAddress: configuration.UseUsersAddress,
+								userID: workItemApproverStatus.UserID,
+								content: content,
+								approvalQueue: approvalQueue,
+								useSpecificAddress: configuration.UseSpecifiedAddress,
+								useUserAddress: configuration.UseUsersAddress,
 								senderAddress: configuration.SenderAddress);
 
 							var toBeNotificationSeqNumber = notificationSeqNumber + 1;
@@ -110,14 +110,14 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.SendReminderNotifications
 							}
 
 							_approvalsDataAccess.SetWorkItemApproverNotificationSeqNumber(
-								dataSourceName: session.DataSourceName,
-								approvalProcessID: workItemApproval.ApprovalProcessID,
-								approvalLevelID: workItemApproval.ApprovalLevelID,
-								itemID: content.ID,
-								itemClassID: content.ClassID,
-								workItemType: content.WorkItemType,
+								datasourcename: session.DataSourceName,
+								processID: workItemApproval.ApprovalProcessID,
+								levelID: workItemApproval.ApprovalLevelID,
+								contentID: content.ID,
+								classID: content.ClassID,
+								contentType: content.WorkItemType,
 								userID: workItemApproverStatus.UserID,
-								notificationSeqNumber: toBeNotificationSeqNumber);
+								notifySeqNum: toBeNotificationSeqNumber);
 
 							args.LastExecutionStatus = LastExecutionStatus.Success;
 						}
