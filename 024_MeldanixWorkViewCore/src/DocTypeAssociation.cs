@@ -170,7 +170,7 @@ namespace Meldanix.WorkView.Core
                 if (keywordValue.Value.Length > 0 && keywordValue.Operator == wvOperator.IS)
                 {
                     // A Document Date keyword aborts the whole list rather than being skipped.
-                    if (keywordValue.KeytypeNum == SpecialKeywordTypeIDs.DocumentDate)
+                    if (keywordValue.KeytypeNum == (long)DefaultKeywordTypes.DocumentDate)
                         throw logger.LogException(new Exception("Document Date keyword is not supported. "),
                                                   (long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed);
                     IKeywordType keywordType = keywordTypes.Find(keywordValue.KeytypeNum);

@@ -293,5 +293,9 @@ namespace Meldanix
         RetentionStatus_TransitionedDate = RetentionStatusTransitionedDate,
         Text_HitString = TextHitString,
         ItemDate = DocumentDate,
+        // The names the WorkView work item reads a display item under: the value of a WorkView
+        // attribute column, and the date the item entered its queue (itemlc transdate).
+        AttributeValue = WVAttributeColumn,
+        Date = ItemLifeCycle_TransDate,
     }
 }

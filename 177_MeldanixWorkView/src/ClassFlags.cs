@@ -57,9 +57,6 @@ namespace Meldanix.WorkView
         /// </summary>
         AbstractBaseClass = 0x1 << 7,
 
-        /// <summary>
-        /// Bit 12 is skipped, so 0x1 &lt;&lt; 12 has no member here.
-        /// </summary>
         ExtendableOnCreate = 0x1 << 8,
 
         ValidBaseClassCreateExtension = 0x1 << 9,
@@ -67,6 +64,18 @@ namespace Meldanix.WorkView
         ValidSiblingTransformTarget = 0x1 << 10,
 
         AddToWFLifecyclesOnTransform = 0x1 << 11,
+
+        /// <summary>
+        /// An application class, its template, an attribute group or a case part: the kinds the
+        /// WorkView core tests only together (no stock view attributes are indexed for them, and a
+        /// related attribute of theirs may not constrain or sort a filter). Named with no number
+        /// anywhere, so they share the one unused low bit.
+        /// </summary>
+        Application = 0x1 << 12,
+        ApplicationTemplate = Application,
+        AttributeGroup = Application,
+        CasePartsAttributeGroup = Application,
+        CasePart = Application,
 
         InternalUseOnly = 0x1 << 13,
 
@@ -328,5 +337,57 @@ namespace Meldanix.WorkView
         WCFEndpointActive = WCFExternal,
         GenericDataActive = LOBBrokerExternal,
         ExtClass = External,
+
+        /// <summary>
+        /// The names 024's WorkView core reads the storage-source bits under. An external object
+        /// (negative ID) is read through the object provider when the class's data comes from a
+        /// provider rather than a table (EIS, Unity script, WCF, LOB broker); a Unity script
+        /// sourced class gives the archive and new-data methods. The report, full text and model
+        /// builder tests of an ODBC or external class, and the calendar's refusal of external
+        /// class filters, name the source kinds below.
+        /// </summary>
+        UseExternalDataProvider = EISSourced | UnityScriptSourced | WCFExternal | LOBBrokerExternal,
+        HasArchiveMethod = UnityScriptSourced,
+        HasNewDataMethod = UnityScriptSourced,
+        FdKeyExternalTable = ODBCExternal,
+        FdKeyExternalView = ODBCExternal,
+        FdKeyExternalLink = LinkedExternal,
+        FdKeyExternalIssueOrImportSource = EISSourced,
+        ExternalSharePoint = WCFExternal,
+        ExternalDOTNETAssembly = UnityScriptSourced,
+        ISTABLE = ODBCExternal,
+        ISTABFIELD = LinkedExternal,
+        ECAPI = WCFExternal,
+        DefaultAddressIsExternal = External,
+        UsesExternalImportSystemForUpdation = External,
+        UsesExternalImportSystemForDeletion = External,
+        SyncFileContentsFieldsOnVersion = External,
+        ExtLogin = External,
+        ExtLoginDefault = External,
+        ExtSurveyInvite = External,
+        ExtStoredProcedure = External,
+
+        /// <summary>
+        /// The table layouts the object service and the sequence data access build alike: a marker
+        /// (workflow external) class keeps its rows in its own named external table, an
+        /// always-create (Unity hierarchy) class in rmobjectinstance plus its ID; either adds the
+        /// compositekeyid column when the composite key ID is in the view. The always-create class
+        /// is named with no number anywhere and takes the one unused high bit.
+        /// </summary>
+        MarkerTable = LinkedExternal,
+        WorkflowExternal = MarkerTable,
+        AlwaysCreateTable = long.MinValue,
+        UnityHierarchyClass = AlwaysCreateTable,
+        CompositeKeyMainTable = CompositeKeyIDIncludedInView,
+        GeneratesCompositeKeyBasedOnSiblingCompositeKeys = CompositeKeyIDIncludedInView,
+        UseAsExternalSystemCompositeKeyColumn = CompositeKeyIDIncludedInView,
+
+        /// <summary>
+        /// An object of a class cached as fetched may stand stale in the object cache; an external
+        /// class whose database records are writeable is updated elsewhere than the standard
+        /// object data access.
+        /// </summary>
+        GetObjectCacheable = CacheObjectsAsFetched,
+        MVW = WriteableExternalDatabaseRecords,
     }
 }

@@ -45,7 +45,21 @@ namespace Meldanix.Common.Core.WorkView {
             catch (PlatformNotSupportedException) { return true; }
             catch (SystemException) { return true; }
         }
-        public static object GetWorkViewDatabaseProvider(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The kind of database an ODBC external class's source is, by the provider of the external
+        /// database its ODBC source, user and password open: SQL Server as SQL (the name the
+        /// external queries test), Oracle and DB2 by name, any other source as plain ODBC.
+        /// </summary>
+        public static Meldanix.WorkView.WorkViewDatabaseProvider GetWorkViewDatabaseProvider(Meldanix.WorkView.IClass wvClass) {
+            Meldanix.Data.Database.OnBaseDatabase externalDB = Meldanix.Data.Database.DatabaseFactory.CreateExternalDatabase(
+                wvClass.ODBCSourceName.Trim(), wvClass.ODBCUserName.Trim(), wvClass.NormalizedODBCPassword);
+            switch (externalDB.Properties.DatabaseProvider) {
+                case Meldanix.Data.DatabaseProvider.MSSqlServer: return Meldanix.WorkView.WorkViewDatabaseProvider.SQL;
+                case Meldanix.Data.DatabaseProvider.Oracle: return Meldanix.WorkView.WorkViewDatabaseProvider.Oracle;
+                case Meldanix.Data.DatabaseProvider.DB2: return Meldanix.WorkView.WorkViewDatabaseProvider.DB2;
+                default: return Meldanix.WorkView.WorkViewDatabaseProvider.ODBC;
+            }
+        }
         /// <summary>
         /// The name of the table holding the class's objects, as the configuration repository's
         /// WVUtilities.GetWVClassTableName gives it: an extension class has an underscore before
@@ -189,7 +203,31 @@ namespace Meldanix.Common.Core.WorkView {
             return string.Join(".", name.Split('.').Select(part =>
                 part.Length > 1 && part.StartsWith("\"") && part.EndsWith("\"") ? part : "\"" + part.Replace("\"", "\"\"") + "\""));
         }
-        public static object GetDefaultColumnWidth(object arg1, object arg2, object arg3) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The width in pixels a filter column gets when none is stored: room for the heading or for
+        /// a value of the attribute's type, whichever is longer (an alphanumeric by its data length,
+        /// at most 50 characters), at 7 pixels a character plus 16 of padding.
+        /// </summary>
+        public static int GetDefaultColumnWidth(Meldanix.WorkView.AttributeType attributeType, string heading, long dataLen) {
+            int valueChars;
+            switch (attributeType) {
+                case Meldanix.WorkView.AttributeType.ShortInt: valueChars = 6; break;
+                case Meldanix.WorkView.AttributeType.LargeInt: valueChars = 11; break;
+                case Meldanix.WorkView.AttributeType.Currency:
+                case Meldanix.WorkView.AttributeType.Float:
+                case Meldanix.WorkView.AttributeType.Decimal: valueChars = 15; break;
+                case Meldanix.WorkView.AttributeType.Date: valueChars = 10; break;
+                case Meldanix.WorkView.AttributeType.DateTime: valueChars = 20; break;
+                case Meldanix.WorkView.AttributeType.Boolean: valueChars = 5; break;
+                case Meldanix.WorkView.AttributeType.Char:
+                case Meldanix.WorkView.AttributeType.EncryptedAlphanumeric: valueChars = (int)Math.Min(Math.Max(dataLen, 1L), 50L); break;
+                case Meldanix.WorkView.AttributeType.Text:
+                case Meldanix.WorkView.AttributeType.FormattedText: valueChars = 50; break;
+                default: valueChars = 10; break;
+            }
+            int headingChars = heading == null ? 0 : heading.Length;
+            return Math.Max(valueChars, headingChars) * 7 + 16;
+        }
         public static object RemoveSpecialCharacters(object arg1) { throw new NotImplementedException(); }
         public static object GetDescriptionTypeFromComponentProperty(object arg1) { throw new NotImplementedException(); }
         /// <summary>Appends the suffix (a unit such as "px") when the value is a whole number.</summary>

@@ -120,5 +120,73 @@ namespace Meldanix.WorkView.Core.Extensions
                     return Connector.Undefined;
             }
         }
+
+        /// <summary>
+        /// The operator as the constraint text gives it, the texts of
+        /// WorkViewUtility.OperatorToString ("=", "LIKE", "IS NULL", ...), which
+        /// WorkViewUtility.StringOperatorToWvOperator reads back; a soundex match is written as "="
+        /// as there. An operator with no such text throws, as there.
+        /// </summary>
+        public static string ToSQLString(this wvOperator wvOperator)
+        {
+            switch (wvOperator)
+            {
+                case wvOperator.Equal:
+                case wvOperator.Soundex:
+                    return "=";
+                case wvOperator.LessThan:
+                    return "<";
+                case wvOperator.GreaterThan:
+                    return ">";
+                case wvOperator.LessThanEqual:
+                    return "<=";
+                case wvOperator.GreaterThanEqual:
+                    return ">=";
+                case wvOperator.NotEqual:
+                    return "<>";
+                case wvOperator.Like:
+                    return "LIKE";
+                case wvOperator.NotLike:
+                    return "NOT LIKE";
+                case wvOperator.Null:
+                    return "IS NULL";
+                case wvOperator.NotNull:
+                    return "IS NOT NULL";
+                case wvOperator.In:
+                    return "IN";
+                case wvOperator.NotIn:
+                    return "NOT IN";
+                default:
+                    throw new System.Exception("Invalid operator.");
+            }
+        }
+
+        /// <summary>
+        /// "AND" or "OR", the form WorkViewUtility.StringConnectorToWvConnector reads back; any
+        /// other connector reads as AND there, so it is written as AND.
+        /// </summary>
+        public static string ToSQLString(this wvConnector wvConnector)
+        {
+            return wvConnector == wvConnector.OrConnector ? "OR" : "AND";
+        }
+
+        /// <summary>
+        /// The parentheses of a grouping, "(", ")" or "()", the form
+        /// WorkViewUtility.StringGroupingToWvGrouping reads back; no grouping is an empty string.
+        /// </summary>
+        public static string ToSQLString(this wvGrouping wvGrouping)
+        {
+            switch (wvGrouping)
+            {
+                case wvGrouping.Begin:
+                    return "(";
+                case wvGrouping.End:
+                    return ")";
+                case wvGrouping.BeginEnd:
+                    return "()";
+                default:
+                    return string.Empty;
+            }
+        }
     }
 }

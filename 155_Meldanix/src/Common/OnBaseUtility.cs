@@ -33,7 +33,7 @@ namespace Meldanix.Common
         /// Casts a long to an int; a value out of the int range throws an
         /// <see cref="OverflowException"/> rather than wrapping.
         /// </summary>
-        public static int CastToInt32(long value)
+        public static int CastToInt32(this long value)
         {
             return checked((int)value);
         }

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Text;
 using System.Web;
+using Meldanix.WorkView.Core.Extensions;
 
 namespace Meldanix.WorkView.InterfaceServices.RuleBuilder.OperationTypes
 {
