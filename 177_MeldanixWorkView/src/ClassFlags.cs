@@ -389,5 +389,13 @@ namespace Meldanix.WorkView
         /// </summary>
         GetObjectCacheable = CacheObjectsAsFetched,
         MVW = WriteableExternalDatabaseRecords,
+
+        /// <summary>
+        /// An extension class that may be created through its abstract base class: the model
+        /// builder and the JSON query writer let a user create objects of an abstract class when
+        /// one of its extension classes carries it.
+        /// </summary>
+        UsableClass = ValidBaseClassCreateExtension,
+        MemberOfInterfaceGroup = ValidBaseClassCreateExtension,
     }
 }

@@ -17,7 +17,14 @@ namespace Meldanix.Common.Core.WorkView {
             return dottedString.Split(new[] { '.' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(part => long.Parse(part.Trim(), CultureInfo.InvariantCulture)).ToArray();
         }
-        public static object CreateUniversalDocumentId(object arg1, object arg2) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The id a Central Doc Storage document is written under in place of its item number: the
+        /// number of its source (the key the viewer's open patterns are listed under), a colon,
+        /// and the document's id in that source, e.g. "1:ABC123".
+        /// </summary>
+        public static string CreateUniversalDocumentId(Meldanix.WorkView.DocumentSourceType source, string universalDocumentId) {
+            return ((int)source).ToString(CultureInfo.InvariantCulture) + ":" + universalDocumentId;
+        }
         /// <summary>
         /// Whether the current account may write to the directory, by its access rules as
         /// WorkViewUtility.HasRightsToDirectory reads them: a matching deny of WriteData gives

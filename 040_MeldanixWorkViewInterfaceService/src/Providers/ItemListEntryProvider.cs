@@ -118,7 +118,7 @@ namespace Meldanix.WorkView.InterfaceServices.Providers
         private ICoreObjectList<IItemListEntry> GetObjectListEntriesForType(ISession session, long applicationID,
             ItemListType listType)
         {
-            return _itemListEntryDataAccess.GetObjectListEntriesForType(session, applicationID, listType);
+            return _itemListEntryDataAccess.GetObjectListEntriesForType(session, applicationID, (Enumerations.ItemListType)listType);
         }
     }
 }

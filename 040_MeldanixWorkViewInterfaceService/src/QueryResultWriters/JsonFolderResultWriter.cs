@@ -305,7 +305,7 @@ namespace Meldanix.WorkView.InterfaceServices.QueryResultWriters {
         /// <returns>The resource query for the document type's icon</returns>
 		private string getIconUrl(IDocument doc) {
 			if (doc != null) {
-				var data = Core.DocumentTypeProperties.GetDocumentTypeProperties(doc.DocumentType);
+				var data = global::Meldanix.Core.DocumentTypeProperties.GetDocumentTypeProperties(doc.DocumentType);
 				var iconGUID = data.BitmapID;
 				// A BitmapID of 0 means the type has no icon of its own, and the code falls
 				// through to the default resource. The result is a query-string fragment, not a

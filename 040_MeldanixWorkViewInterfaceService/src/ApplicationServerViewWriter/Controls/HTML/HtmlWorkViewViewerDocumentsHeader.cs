@@ -31,7 +31,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             global_variables.AppendFormat("window.__UseUnicode={0};", IsUnicodeDB(Settings.Session).ToString().ToLower());
             // Tells the client whether the data source stores 64-bit numbers, so scripts know how
             // to handle large identifiers.
-            global_variables.AppendFormat("window.__is64bitDatabase={0};", Core.SystemProperties.GetSystemProperties(Settings.Session.DataSourceName).Use64BitNumbers.ToString().ToLower());
+            global_variables.AppendFormat("window.__is64bitDatabase={0};", global::Meldanix.Core.SystemProperties.GetSystemProperties(Settings.Session.DataSourceName).Use64BitNumbers.ToString().ToLower());
             // Only the browser-hosted viewer types inherit the virtual root. The Legacy type and
             // the others never define window.__VirtualRoot here.
             if (Settings.ViewerType == ViewerType.Standalone || Settings.ViewerType == ViewerType.Solutions ||
