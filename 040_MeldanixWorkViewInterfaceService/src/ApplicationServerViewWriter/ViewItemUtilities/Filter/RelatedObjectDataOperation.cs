@@ -89,7 +89,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
 
                         // Fields the view data cannot resolve are still written, as empty strings,
                         // so the client gets every key.
-                        if (viewData.TryGetFieldValueBy(stripedDataAddress, ref value))
+                        if (viewData.TryGetFieldValueBy(stripedDataAddress, out value))
                         {
                             resultsObject.AppendFormat("\"{0}\":\"{1}\",", viewAttribute.DataAddress, HtmlUtility.EscapeStringForJSON(Filters.updateViewItemValue(value.ToString(), (int)viewAttribute.GetAttribute().Type).ToString()));
                             if(viewAttribute.IsInputVariable)
