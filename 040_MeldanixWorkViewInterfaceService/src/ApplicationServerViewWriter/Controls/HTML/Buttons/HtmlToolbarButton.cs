@@ -28,8 +28,8 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             string tooltip,
             bool disabled,
             string command,
-            string shortcutKey,
-            List<HtmlToolbarButton> dropdownButtons)
+            string shortcutKey = null,
+            List<HtmlToolbarButton> dropdownButtons = null)
         {
             Name = name;
             Label = label;
