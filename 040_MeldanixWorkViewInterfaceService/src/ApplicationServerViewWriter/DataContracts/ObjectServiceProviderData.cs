@@ -716,7 +716,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataCo
         /// </summary>
         private void ProcessComponentDataForScreen()
         {
-            if (_screen.EditorVersion <= (int)Meldanix.WorkView.Solutions.EditorVersion.V2)
+            if (_screen.EditorVersion <= Meldanix.WorkView.EditorVersion.V2)
             {
                 return;
             }
