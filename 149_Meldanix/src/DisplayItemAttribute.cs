@@ -322,5 +322,9 @@ namespace Meldanix
         DocumentApprovalStateDate = 281,
         DocumentPhysicalBoxId = 282,
         PendingStepId = 283,
+        // The names the WorkView work item reads a display item under: the value of a WorkView
+        // attribute column, and the date the item entered its queue (itemlc transdate).
+        AttributeValue = WVAttributeColumn,
+        Date = ItemLifeCycle_TransDate,
     }
 }
