@@ -15,7 +15,7 @@ namespace Meldanix.Core.FullText
     /// Feeds queued items to the indexer one at a time. Deletions are kept apart as source names,
     /// and the handler writes them to a remove list.
     /// </summary>
-    public class DTDataSource : DataSource
+    public class DTDataSource : dtSearch.Engine.DataSource
     {
         List<FullTextData> _items = new List<FullTextData>();
         List<string> _itemsToDelete = new List<string>();

@@ -9,6 +9,7 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using Meldanix.Entity.Common;
+using Meldanix.Types.Security.Cryptography.Legacy;
 
 namespace Meldanix.Entity
 {
@@ -804,17 +805,17 @@ namespace Meldanix.Entity
         internal static string Encrypt(string source)
         {
             using (SymmetricCryptoProvider provider = new SymmetricCryptoProvider(
-                Meldanix.Security.Cryptography.Legacy.Key.FromBytes(Passwords.Key128Bit.Bytes), CryptoAlgorithm.Blowfish))
+                Key.FromBytes(Pas55w04d5.Key128Bit.Bytes), CryptoAlgorithm.Blowfish))
             {
-                return provider.Encrypt(source, Passwords.IV128Bit);
+                return provider.Encrypt(source, Pas55w04d5.IV128Bit);
             }
         }
         internal static string Decrypt(string source)
         {
             using (SymmetricCryptoProvider provider = new SymmetricCryptoProvider(
-                Meldanix.Security.Cryptography.Legacy.Key.FromBytes(Passwords.Key128Bit.Bytes), CryptoAlgorithm.Blowfish))
+                Key.FromBytes(Pas55w04d5.Key128Bit.Bytes), CryptoAlgorithm.Blowfish))
             {
-                return provider.Decrypt(source, Passwords.IV128Bit);
+                return provider.Decrypt(source, Pas55w04d5.IV128Bit);
             }
         }
 

@@ -46,6 +46,9 @@ namespace Meldanix
 		// The level that the forms service counts as multi-tenant beside Institutional; no code
 		// or data gives its number.
 		SecurityAdministration = 32,
+		// The level at which full-text searches keep to the user's institution (025); no code or
+		// data gives its number.
+		Secured = 33,
 	}
 
 	/// <summary>

@@ -19,7 +19,7 @@ namespace Meldanix.Data
     /// <summary>
     /// Provides API for running input queries against the related database
     /// </summary>
-    public class DatabaseContext : IDatabaseContext
+    public class DatabaseContext : IDatabaseContext, IDisposable
     {
         /// <summary>
         /// Holds the sustained connection; while it is open every command reuses it instead of
@@ -594,6 +594,13 @@ namespace Meldanix.Data
             }
 
             return _connection;
+        }
+
+        /// <summary>Releases the sustained connection, if this context holds one.</summary>
+        public void Dispose()
+        {
+            _connection?.Dispose();
+            _connection = null;
         }
 
         /// <summary>

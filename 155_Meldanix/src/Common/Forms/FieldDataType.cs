@@ -14,5 +14,17 @@ namespace Meldanix.Common.Forms
         DateTime = 14,
         String = 15,
         Table = 16,
+        // The field types of a form bound to an entity record (part 146's entity form adapter):
+        // its date, number and currency types are the form's own; the related-record and
+        // key/value types have no number in any code or data.
+        DateType = Date,
+        NumberType = FloatingPoint,
+        CurrencyType = Currency,
+        DecimalNumberType = Decimal,
+        RelatedEntityIdType = 17,
+        ExternalRelatedEntityIdType = 18,
+        ForeignEntityType = 19,
+        KeyValuePair = 20,
+        StringKeyValuePair = 21,
     }
 }

@@ -19,6 +19,11 @@ namespace Meldanix.Common.Forms
         /// <summary>The value; null when it is blank.</summary>
         public object Value { get; set; }
 
+        public void SetValue(object value)
+        {
+            Value = value;
+        }
+
         public bool IsBlank
         {
             get { return Value == null || (Value is string && ((string)Value).Length == 0); }

@@ -38,5 +38,11 @@ namespace Meldanix.Common.Forms
 
         /// <summary>A new form creates the field's autofill keyword record from its value.</summary>
         public bool CreateAutoFillRecordOnCreate { get; set; }
+
+        /// <summary>A blank value of the field's data type.</summary>
+        public FieldValue CreateValue()
+        {
+            return new FieldValue(DataType);
+        }
     }
 }

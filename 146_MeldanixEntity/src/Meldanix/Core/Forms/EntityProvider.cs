@@ -67,7 +67,7 @@ namespace Meldanix.Core.Forms
 				query.AddColumn(entityType.NameField.ColumnName);
 			}
 
-			EntityItemCollection items = query.Execute();
+			Results items = query.Execute();
 			foreach (EntityItem item in items)
 			{
 				long id = item.ID;

@@ -9,7 +9,9 @@ namespace Meldanix.Types.Security.Cryptography.Legacy
 
 		AES256 = 2,
 
-		TripleDES = 3
+		TripleDES = 3,
+
+		Blowfish = 4
 	}
 
 	internal enum OneWayAlgorithm
