@@ -110,7 +110,7 @@ namespace Meldanix.Core.FullText
 				// The stream is requested twice: once read as text into DocFields, and again for
 				// raw bytes. Only a non-empty MemoryStream supplies bytes; otherwise HaveDocBytes
 				// stays false.
-				using(var sr = new StreamReader(item.GetStream(ContentType.FullText)))
+				using(var sr = new StreamReader(item.GetStream(Meldanix.Common.Core.FullText.ContentType.FullText)))
 				{
 					contents = sr.ReadToEnd();
 				}
@@ -121,7 +121,7 @@ namespace Meldanix.Core.FullText
 				HaveDocBytes = false;
 				DocBytes = _emptyByteArray;
 
-				using (var newByteStream = item.GetStream(ContentType.FullText) as MemoryStream)
+				using (var newByteStream = item.GetStream(Meldanix.Common.Core.FullText.ContentType.FullText) as MemoryStream)
 				{
 					if (newByteStream != null && newByteStream.Length > 0)
 					{
