@@ -54,6 +54,9 @@ namespace Meldanix
 		// The level where institutions follow the user's own institution, which the forms count as
 		// no institution filtering; no code or data gives its number.
 		UserInstitution = 33,
+		// The level at which full-text searches keep to the user's institution (025); no code or
+		// data gives its number.
+		Secured = 34,
 	}
 
 	/// <summary>
