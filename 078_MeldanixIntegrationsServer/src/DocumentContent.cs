@@ -248,7 +248,7 @@ namespace Meldanix.Integrations.Server
 
                 // This is a deferred query over KeywordRecords. It is evaluated again by Any() and
                 // again by the foreach below.
-                var keywordRecords = _document.KeywordRecords.Where(kwrec => kwrec.Type == KeywordStorageType.MultipleInstance && kwrec.KeywordRecordType.ID == mikgOpItem.ObjectID);
+                var keywordRecords = _document.KeywordRecords.Where<KeywordRecord>(kwrec => kwrec.Type == KeywordStorageType.MultipleInstance && kwrec.KeywordRecordType.ID == mikgOpItem.ObjectID);
                 // Even though the storage type for a keyword record type is multi instance,
                 // there may not be any keyword records if all the keywords in the group are empty.
                 // If this is the case, we should throw the validation exception.
@@ -320,7 +320,7 @@ namespace Meldanix.Integrations.Server
                     // A standalone keyword type can hold several values, so all matching keywords
                     // are collected in record order.
                     var keywordValueList = standAloneKeyRecord.Keywords
-                        .Where(key => key.KeywordType == keyType)
+                        .Where<Keyword>(key => key.KeywordType == keyType)
                         .Select(key => DocumentUtility.GetKeywordValueAsString(key))
                         .ToList();
 

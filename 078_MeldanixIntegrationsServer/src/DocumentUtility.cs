@@ -130,12 +130,12 @@ namespace Meldanix.Integrations.Server
             {
                 case KeywordDataType.DATE:
                     {
-                        val = keyword.GetValue<DateTime>().GetDateAsString();
+                        val = EISServiceUtil.GetDateAsString(keyword.GetValue<DateTime>());
                         break;
                     }
                 case KeywordDataType.DATETIME:
                     {
-                        val = keyword.GetValue<DateTime>().GetDateTimeAsUTCString();
+                        val = EISServiceUtil.GetDateTimeAsUTCString(keyword.GetValue<DateTime>());
                         break;
                     }
                 default:
@@ -156,7 +156,7 @@ namespace Meldanix.Integrations.Server
 
             if (string.IsNullOrWhiteSpace(mimeType))
             {
-                FileTypeToExtensionMimeType fileTypeXmimeType = document?.DefaultRenditionOfLatestRevision?.FileTypeXExtensionMimeType;
+                Meldanix.Common.Core.FileTypeToExtensionMimeType fileTypeXmimeType = document?.DefaultRenditionOfLatestRevision?.FileTypeXExtensionMimeType;
                 if (null != fileTypeXmimeType)
                 {
                     mimeType = fileTypeXmimeType.MimeType;
@@ -251,7 +251,7 @@ namespace Meldanix.Integrations.Server
                 // default version of ChecksumCreator is used.
                 if (_enableLegacyChecksumCreation)
                 {
-                    url.Append(checksumCreator.CreateChecksum(VersionNumber: 1));
+                    url.Append(checksumCreator.CreateChecksum(version: 1));
                 }
                 else
                 {

@@ -1,4 +1,5 @@
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core;
 using Meldanix.Core.ERS;
 using Meldanix.Data.Legacy;

@@ -60,12 +60,12 @@ namespace Meldanix.Integrations.Server
 
         public bool IsPublished
         {
-            get { return base.dataObject.flags.IsFlagSet(WebProjectFlags.IsPublished); }
+            get { return base.dataObject.flags.IsFlagSet(WebProjectFlags.Prj_Published); }
         }
 
         public bool IsPublishedToApplicationServer
         {
-            get { return base.dataObject.flags.IsFlagSet(WebProjectFlags.IsPublishedToAppServer); }
+            get { return base.dataObject.flags.IsFlagSet(WebProjectFlags.Prj_PublishedToAppServer); }
         }
         #endregion
 

@@ -527,7 +527,7 @@ namespace Meldanix.Integrations.Server
         /// </summary>
         public static Keyword CreateKeywordWithValue(string keywordValue, Session session, Int64 keyTypeId)
         {
-            Keyword keyword = KeywordType.CreateKeyword((Meldanix.Core.ISession)session, keyTypeId);
+            Keyword keyword = KeywordType.CreateKeyword((Meldanix.ISession)session, keyTypeId);
 
             // Only Set the keyword value if its a valid string. else do a set blank.
             if (!String.IsNullOrEmpty(keywordValue))

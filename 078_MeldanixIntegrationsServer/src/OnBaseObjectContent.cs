@@ -87,7 +87,7 @@ namespace Meldanix.Integrations.Server
             return _requiredItemsDictionary.Where(kvp => kvp.Key.ObjectType == fieldType && kvp.Value == false).Select(kv => kv.Key);
         }
 
-        protected IEnumerable<EISGatewayOpItem> GetMissingItemsByParentID(EISFieldType fieldType,long parentID)
+        protected IEnumerable<EISGatewayOpItem> GetMissingItemsByParentID(EISFieldType fieldType,long parentID = 0)
         {
             return _requiredItemsDictionary.Where(kvp => kvp.Key.ObjectType == fieldType && kvp.Key.ParentObjectID == parentID && kvp.Value == false).Select(kv => kv.Key);
         }

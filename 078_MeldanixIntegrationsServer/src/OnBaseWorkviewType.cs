@@ -3,6 +3,7 @@ using System.Xml.Schema;
 using Meldanix.Common.Core;
 using Meldanix.Core;
 using Meldanix.WorkView.Providers;
+using WVAttribute = Meldanix.WorkView.IAttribute;
 
 namespace Meldanix.Integrations.Server
 {

@@ -98,6 +98,19 @@ namespace Meldanix.Integrations.Server
             formatWriter.WriteEndIndicator(FormatWriterTagType.Object);
         }
 
+        /// <summary>
+        /// The form's top-level fields, read from the form instance; fields inside repeaters and
+        /// nested tables are written with those.
+        /// </summary>
+        private void WriteUnityFormFields(IFormatWriter formatWriter)
+        {
+            formatWriter.WriteStartIndicator(FormatWriterTagType.Object, FIELDS);
+
+            WriteFields(formatWriter, _unityFormInstance.Form.Fields, _unityFormInstance.TryGetFieldValue);
+
+            formatWriter.WriteEndIndicator(FormatWriterTagType.Object);
+        }
+
         private void WriteUnityFormRepeaters(IFormatWriter formatWriter)
         {
             formatWriter.WriteStartIndicator(FormatWriterTagType.Object, REPEATERS);

@@ -1360,6 +1360,8 @@ namespace Meldanix
         RawPdfFax = 180,
         CreateSpreadsheetFile = 181,
         HYPERMETAFILE = 182,
+        // The image viewer module converts SVG files for display; no source gives its number.
+        Svg = 183,
     }
 
     /// <summary>
@@ -1676,6 +1678,10 @@ namespace Meldanix
         LockedCheckedOut = DocCheckoutLock,
         // The session asking for the lock already holds it.
         AlreadyLockedBySession = DocumentLockSameSession,
+        // The document viewer's names: locked by another session, and a lock held for a Dvault
+        // (the viewer treats it as acquired); no source gives the latter's number.
+        LockedByAnother = Is_Locked_By_A_Different_Session,
+        Dvault = 24,
     }
     
     /// <summary>
@@ -2081,6 +2087,11 @@ namespace Meldanix
         ViewAnnotations = Annotation,
         CreateRenditionAndNewVersion = StoreDocumentRendition,
         CreateRenditionNoNewVersion = StoreDocumentRendition,
+        // The document viewer's names: reading page data (EIS document utility), editing page
+        // data (rotate, flip) and reading a document's revision information.
+        DV_DP = DocView,
+        ModifyPageData = DocRotate,
+        ManageRevisions = ViewRevisions,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -104,6 +104,9 @@ namespace Meldanix
         WhiteOpaque = 34359738368,
         DisplayOnAllPages = AllPages,
         DisplayOnAllRevisions = AllRevisions,
+        // Note types the system writes as an audit trail; the document viewer offers no privacy
+        // options on them. No source gives its bit, so it takes the next free one.
+        AuditTrail = 68719476736,
     }
 
     /// <summary>

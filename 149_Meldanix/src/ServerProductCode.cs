@@ -407,5 +407,7 @@ namespace Meldanix
         // The licence to edit an electronic form; without it a form renders read-only
         // (HtmlFormRenderer); no source gives its number.
         EFormCaveat = 404,
+        // The document viewer's name for the revision licence.
+        Revision = RevisionManagement,
     }
 }

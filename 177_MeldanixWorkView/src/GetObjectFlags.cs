@@ -22,6 +22,7 @@ namespace Meldanix.WorkView
     CreateTransientObject = 0x400,
     Current = 0x800,
     Default = None,
+    LockNone = None, // reads the object without taking a lock
     DefaultContext = 0x2000,
     DisablePersistence = 0x4000,
     DoNotCheckSecurity = 0x8000,
