@@ -10,6 +10,8 @@ namespace Meldanix.Common.Forms
     public class FormInstance : IDisposable
     {
         private readonly Dictionary<AttachmentFormField, AttachmentCollection> _attachmentsByField = new Dictionary<AttachmentFormField, AttachmentCollection>();
+        private readonly Dictionary<RepeaterFormField, Tuple<long, IEnumerable<RepeaterItem>>> _itemsByRepeater = new Dictionary<RepeaterFormField, Tuple<long, IEnumerable<RepeaterItem>>>();
+        private readonly Dictionary<NestedTableFormField, NestedTableInstance> _instancesByTable = new Dictionary<NestedTableFormField, NestedTableInstance>();
 
         /// <summary>The ID of the form instance.</summary>
         public long ID { get; set; }
@@ -58,6 +60,50 @@ namespace Meldanix.Common.Forms
         }
 
         /// <summary>
+        /// The items of the repeater and the key of its next item, read from the adapter once and
+        /// kept for the instance (read again when <paramref name="reload"/> is set); false when the
+        /// adapter holds none for it.
+        /// </summary>
+        public bool TryGetRepeaterItems(RepeaterFormField repeater, ref long nextItemKey, ref IEnumerable<RepeaterItem> items, bool reload)
+        {
+            Tuple<long, IEnumerable<RepeaterItem>> value;
+            if (reload || !_itemsByRepeater.TryGetValue(repeater, out value))
+            {
+                long key;
+                IEnumerable<RepeaterItem> read;
+                if (DataAdapter == null || !DataAdapter.TryGetRepeaterItems(repeater, out key, out read))
+                {
+                    return false;
+                }
+                value = Tuple.Create(key, read);
+                _itemsByRepeater[repeater] = value;
+            }
+            nextItemKey = value.Item1;
+            items = value.Item2;
+            return true;
+        }
+
+        /// <summary>
+        /// The instance data of the nested table, read from the adapter once and kept for the
+        /// instance (read again when <paramref name="reload"/> is set); false when the adapter
+        /// holds none for it.
+        /// </summary>
+        public bool TryGetNestedTableInstanceData(NestedTableFormField table, ref NestedTableInstance instance, bool reload)
+        {
+            NestedTableInstance value;
+            if (reload || !_instancesByTable.TryGetValue(table, out value))
+            {
+                if (DataAdapter == null || !DataAdapter.TryGetNestedTableInstance(table, out value))
+                {
+                    return false;
+                }
+                _instancesByTable[table] = value;
+            }
+            instance = value;
+            return true;
+        }
+
+        /// <summary>
         /// Has the adapter fetch the attachments the instance read but could not load yet.
         /// </summary>
         public void TryFetchMissingAttachments(UnityFormDataAdapter dataAdapter)
@@ -75,6 +121,8 @@ namespace Meldanix.Common.Forms
         public void Dispose()
         {
             _attachmentsByField.Clear();
+            _itemsByRepeater.Clear();
+            _instancesByTable.Clear();
             (DataAdapter as IDisposable)?.Dispose();
             DataAdapter = null;
         }

@@ -24,6 +24,14 @@ namespace Meldanix.Common.Forms
 
         public IList<RepeaterFieldValue> Values { get; }
 
+        /// <summary>The value of the field in this item; false when the item holds none.</summary>
+        public bool TryGetFieldValue(FormField field, out FieldValue value)
+        {
+            RepeaterFieldValue fieldValue;
+            value = field != null && TryGetRepeaterFieldValue(field.ID, out fieldValue) ? fieldValue.Value : null;
+            return value != null;
+        }
+
         /// <summary>Finds the value of the field with the given ID (field key) in this item.</summary>
         public bool TryGetRepeaterFieldValue(string fieldId, out RepeaterFieldValue value)
         {
