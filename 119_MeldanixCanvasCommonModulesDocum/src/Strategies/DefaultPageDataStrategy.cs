@@ -1,4 +1,5 @@
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Common.Core;
 using Meldanix.Services;
 using Meldanix.Types;
