@@ -1373,6 +1373,8 @@ namespace Meldanix
         OriginalWordFile = MsWord,
         Outlook_Email = MsOutlook,
         NativeExternalFile = Executable,
+        // The image viewer module converts SVG files for display; no source gives its number.
+        Svg = 183,
     }
 
     /// <summary>
@@ -1689,6 +1691,10 @@ namespace Meldanix
         LockedCheckedOut = DocCheckoutLock,
         // The session asking for the lock already holds it.
         AlreadyLockedBySession = DocumentLockSameSession,
+        // The document viewer's names: locked by another session, and a lock held for a Dvault
+        // (the viewer treats it as acquired); no source gives the latter's number.
+        LockedByAnother = Is_Locked_By_A_Different_Session,
+        Dvault = 24,
     }
     
     /// <summary>
@@ -2122,6 +2128,11 @@ namespace Meldanix
         ReplaceNativeContentOnRevision = CreateDeleteRevisions,
         DELETE_DOCUMENT_VERSION = DocDeleteRendition,
         OVERWRITE_AS_RENDITION = StoreDocumentRendition,
+        // The document viewer's names: reading page data (EIS document utility), editing page
+        // data (rotate, flip) and reading a document's revision information.
+        DV_DP = DocView,
+        ModifyPageData = DocRotate,
+        ManageRevisions = ViewRevisions,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

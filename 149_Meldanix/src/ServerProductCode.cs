@@ -417,5 +417,7 @@ namespace Meldanix
         OnBaseForOffice10Server = 408,
         OnBaseForOffice12Server = 409,
         PermanentHold = 410,
+        // The document viewer's name for the revision licence.
+        Revision = RevisionManagement,
     }
 }
