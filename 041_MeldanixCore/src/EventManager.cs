@@ -479,6 +479,10 @@ namespace Meldanix.Core
                 Unknown,
                 FAILED = Failed,
                 SUCCESS = Success,
+                Error,
+                Unavailable,
+                Fail = Failed,
+                Cancel = Canceled,
             }
 
             /// <summary>

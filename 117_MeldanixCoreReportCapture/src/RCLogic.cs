@@ -64,7 +64,7 @@ namespace Meldanix.Core.ReportCapture
 					Request.SetSending();
 					requestsUpdated.Add(Request.RequestID);
 
-					ReportCaptureRequestParameterList ParamsForRequestID = ReportCaptureRequestParameter.GetParametersForRequestID(session, Request.RequestID);
+					ReportCaptureRequestParametersList ParamsForRequestID = ReportCaptureRequestParameter.GetParametersForRequestID(session, Request.RequestID);
 					foreach (ReportCaptureRequestParameter RequestParam in ParamsForRequestID)
 					{
 						switch (RequestParam.Name)

@@ -190,7 +190,7 @@ namespace Meldanix.Core.ReportCapture
         private static ExternalSystem GetExternalSystem(Session session, ExternalSystemType externalSystemType, long facilityID)
         {
             // Returns null when the facility has no external systems record for this type.
-            FacilityExternalSystems facilityExternalSystems = FacilityExternalSystems.GetFacilityExternalSystems(session, externalSystemType, facilityID);
+            FacilityExternalSystems facilityExternalSystems = FacilityExternalSystems.GetFacilityExternalSystems(session, externalSystemType, facilityID, null);
             return facilityExternalSystems?.GetExternalSystem(externalSystemType);
         }
 
@@ -570,7 +570,7 @@ namespace Meldanix.Core.ReportCapture
 
         public static KeywordType GetKeywordTypeFromChartMappings(Session session, ChartMetaDataType fieldNum)
         {
-            var medFacDataAccess = new RCDataAccessBase.MedicalFacilityDataAccess(session);
+            var medFacDataAccess = new Handlers.RCDataAccessBase.MedicalFacilityDataAccess(session);
             // The chart mapping gives a keyword type ID, which is resolved per data source.
             return KeywordType.FromID(session.DataSourceName, medFacDataAccess.GetKeywordTypeIDFromChartMappings(fieldNum));
         }
@@ -601,7 +601,7 @@ namespace Meldanix.Core.ReportCapture
                 {
                     if (keywordTypes != null)
                     {
-                        Meldanix.Data.Legacy.ExternalSystemKeywordType keyword = keywordTypes.Find(keywordType.ID);
+                        ExternalSystemKeywordType keyword = keywordTypes.Find(keywordType.ID);
 
                         if (keyword != null && keyword.MappedName == mappedName)
                         {

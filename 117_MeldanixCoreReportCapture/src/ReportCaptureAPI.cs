@@ -77,10 +77,10 @@ namespace Meldanix.Core.ReportCapture
             long batchId = ReportCaptureData.CreateReportCaptureBatch(
                         session,
                         patients: batch.Patients,
-                        docTypeIDs: FilterDocTypes(session, batch.DocTypeIDs),
-                        workItemName: batch.SourceName,
-                        workItemKeyID: batch.SourceID,
-                        persist: persist,
+                        docTypeIDList: FilterDocTypes(session, batch.DocTypeIDs),
+                        sourceName: batch.SourceName,
+                        sourceID: batch.SourceID,
+                        doNotPurge: persist,
                         printer: batch.Printer
                         );
             // Success is set unconditionally here; any failure in batch creation surfaces as an

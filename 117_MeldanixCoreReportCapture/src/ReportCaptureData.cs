@@ -676,7 +676,7 @@ namespace Meldanix.Core.ReportCapture
                         bool isKwFound = false;
 
                         //We're using the OnBase keyword name, make sure the doc type has a keyword with the mapped name.
-                        foreach (KeywordType kt in mappedDocType.KeywordTypes)
+                        foreach (Meldanix.Common.Core.Keywords.KeywordType kt in mappedDocType.KeywordTypes)
                         {
                             if (kt.Name == externalSearchName)
                             {
@@ -780,7 +780,7 @@ namespace Meldanix.Core.ReportCapture
                 BatchID = batchID,
                 ItemTypeNum = docID
             });
-            RCDataAccessBase.ReportCaptureBatchReportDataAccess reportCaptureBatchReportDataAccess = new RCDataAccessBase.ReportCaptureBatchReportDataAccess(session);
+            Handlers.RCDataAccessBase.ReportCaptureBatchReportDataAccess reportCaptureBatchReportDataAccess = new Handlers.RCDataAccessBase.ReportCaptureBatchReportDataAccess(session);
             reportCaptureBatchReportDataAccess.InsertList(batchReportList);
         }
 

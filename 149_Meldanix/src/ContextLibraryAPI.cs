@@ -1834,6 +1834,7 @@ namespace Meldanix
         DeleteDoc = DocDelete,
         DeleteDocument = DocDelete,
         CanDelete = DocDelete,
+        SystemDelete = DocDelete,
         Modify = DocModify,
         MODIFY = DocModify,
         Edit = DocModify,
