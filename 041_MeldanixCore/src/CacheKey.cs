@@ -967,6 +967,7 @@ namespace Meldanix.Core
     XmlCustomQueryStorage = 5270,
     DocumentTypesWithSignatures = 5271,
     DestinationInformation = 5272,
+    ClientSessionKeywordTimeZoneOverride = 5273,
     EISOffRamp = EisOffRamp,
     WVMapClassIDToWFLifeCycles = WVmapClassIDToWFLifeCycles,
   }

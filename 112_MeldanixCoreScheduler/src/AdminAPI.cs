@@ -11,6 +11,7 @@ using Meldanix.Core.Scheduler.Audit;
 using Meldanix.Core.Scheduler.Data;
 using Meldanix.Core.Scheduler.Meta;
 using Meldanix.Core.Scheduler.Reports;
+using Meldanix.Core.Scheduler.Exceptions;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
@@ -1048,7 +1049,7 @@ namespace Meldanix.Core.Scheduler
       object resultString;
       string results;
       // Falls back to the server's local time zone when no override is cached for the session.
-      if (_session.Cache.TryGetItem(CacheKeys.ClientSessionKeywordTimeZoneOverride, out resultString))
+      if (_session.Cache.TryGetItem(CacheKey.ClientSessionKeywordTimeZoneOverride, out resultString))
       {
         results = System.Convert.ToString(resultString);
       }
@@ -1066,10 +1067,10 @@ namespace Meldanix.Core.Scheduler
     public void SetSessionTimeZoneId(string timezoneinfoidstring)
     {
       //Clear any cached values to ensure the latest retrieval
-      _session.Cache.RemoveItem(CacheKeys.ClientSessionKeywordTimeZoneOverride, true);
+      _session.Cache.RemoveItem(CacheKey.ClientSessionKeywordTimeZoneOverride, true);
 
       object resultString;
-      _session.Cache.TryAddItem(CacheKeys.ClientSessionKeywordTimeZoneOverride, timezoneinfoidstring, out resultString);
+      _session.Cache.TryAddItem(CacheKey.ClientSessionKeywordTimeZoneOverride, timezoneinfoidstring, out resultString);
     }
 
 

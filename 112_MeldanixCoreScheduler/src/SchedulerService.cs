@@ -9,6 +9,7 @@ namespace Meldanix.Core.Scheduler
 {
     using System.Collections.Generic;
     using Common.Core.Scheduler.Flags;
+    using Meldanix.Core.Scheduler.Flags;
     using Common;
     using Meldanix.Core.AdvancedAdmin.Common;
     using Meldanix.Core.Scheduler.Data;

@@ -43,6 +43,7 @@ namespace Meldanix
 		NonInstitutionalQueue = 31,
 		// The level 0 (no level) that 120's WVClass compares a repository's level with.
 		ZeroL = None,
+		NonInstitutional = None,
 		// The level that the forms service counts as multi-tenant beside Institutional; no code
 		// or data gives its number.
 		SecurityAdministration = 32,

@@ -55,5 +55,9 @@ namespace Meldanix.Common.Core.Scheduler {
         public bool IsDayOfWeekSet(DayOfWeek dayOfWeek) {
             return FlagUtility.IsFlagSet(DataObject.daysofweek, (long)_flags[dayOfWeek]);
         }
+
+        public bool IsDayOfWeekSet(DayOfWeekFlags dayOfWeek) {
+            return FlagUtility.IsFlagSet(DataObject.daysofweek, (long)dayOfWeek);
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace Meldanix.Common.Core.Scheduler {
         public object ExecutionEnd { get; set; }
         public object ExecutionStart { get; set; }
         public bool IsManual { get; set; }
-        public int ProcessedCount { get; set; }
+        public long ProcessedCount { get; set; }
         public long ScheduleID { get; set; }
         public string ScheduleName { get; set; }
         public string ServerName { get; set; }

@@ -496,9 +496,9 @@ namespace Meldanix.Core.Scheduler.Data
          var dbTime = _dbContext.GetDatabaseDateTimeOffset().UtcDateTime;
          // System tasks are recorded as created and updated by the system user, all others by the
          // session user, both stamped with the same database time.
-         dbTask.createduser = isSystemSchedulerTask ? (long)AdminUser.SystemUser : _session.User.ID;
+         dbTask.createduser = isSystemSchedulerTask ? (long)Meldanix.Common.Core.Enumerations.SpecialUserID.System : _session.User.ID;
          dbTask.createddate = dbTime;
-         dbTask.updateduser = isSystemSchedulerTask ? (long)AdminUser.SystemUser : _session.User.ID;
+         dbTask.updateduser = isSystemSchedulerTask ? (long)Meldanix.Common.Core.Enumerations.SpecialUserID.System : _session.User.ID;
          dbTask.updateddate = dbTime;
          _dbContext.Insert( dbTask, false );
 
@@ -511,19 +511,19 @@ namespace Meldanix.Core.Scheduler.Data
          // previous group.
          if( dbTask.workerpoolnum != 0 )
          {
-            SchedulerAuditLog.CreateTaskAssignedToTaskGroupLogEntry( _session, taskId, dbTask.workerpoolnum, previousTaskGroupId: 0 );
+            SchedulerAuditLog.CreateTaskAssignedToTaskGroupLogEntry( _session, taskId, dbTask.workerpoolnum, fromTaskGroupId: 0 );
          }
 
          AdminAPI.SetProviderTypeTaskConfiguration( _session, taskInfo.TaskType, taskId, taskInfo.ProviderTypeConfiguration );
 
          // User groups and schedules are linked without audit entries; the task creation entry
          // above covers them.
-         SetAssignedUserGroupIdsForTask( taskId, taskInfo.AsignedUserGroupIDs, recordAuditLog: false );
+         SetAssignedUserGroupIdsForTask( taskId, taskInfo.AsignedUserGroupIDs, deleteExisting: false );
          var adhocScheduleIds = CreateAdHocSchedulesForTask( taskId, taskInfo.AdhocSchedules, false );
          // The named and ad hoc schedule ids are joined before linking so that jobs are created or
          // updated for every schedule of the new task.
          var allScheduleIds = taskInfo.NamedScheduleIDs.Concat( adhocScheduleIds );
-         SetAssignedScheduleIdsForTask( taskId, allScheduleIds, recordAuditLog: false );
+         SetAssignedScheduleIdsForTask( taskId, allScheduleIds, deleteExisting: false );
          foreach (var scheduleId in allScheduleIds)
          {
             CreateOrUpdateJobsForSchedule(scheduleId, taskId, null);

@@ -9,6 +9,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using static Meldanix.Workflow.Shared.ItemEnumerableExtensions;
 using SchemaPds = FenteLor;
 
 namespace Meldanix.Core.Scheduler.Data
@@ -207,7 +208,7 @@ namespace Meldanix.Core.Scheduler.Data
             DateTime endDateUTC =
                 SchedulerCommonUtils.LocalToUTCDateTime(endDate, timeZoneInfo);
 
-            IEnumerable<AggregateDataObject> items;
+            IEnumerable<Meldanix.Data.StaticQuery.AggregateDataObject> items;
             // A task group id of -1 means all task groups; any other value filters by that group.
             if (taskGroupID == -1)
             {
@@ -220,7 +221,7 @@ namespace Meldanix.Core.Scheduler.Data
                     _getTaskHistoryDateRangeForTaskGroupQuery, taskGroupID, startDateUTC, endDateUTC);
             }
 
-            foreach (AggregateDataObject o in items)
+            foreach (Meldanix.Data.StaticQuery.AggregateDataObject o in items)
             {
                 SchemaPds.schedulertaskhistory history = o.GetDataObject<SchemaPds.schedulertaskhistory>();
                 SchemaPds.schedulerschedule schedule = o.GetDataObject<SchemaPds.schedulerschedule>();
@@ -258,7 +259,7 @@ namespace Meldanix.Core.Scheduler.Data
             // Only the upper bound is converted to UTC; there is no lower bound.
             DateTime endDateUtc = SchedulerCommonUtils.LocalToUTCDateTime(endDate, timeZoneInfo);
 
-            IEnumerable<AggregateDataObject> items;
+            IEnumerable<Meldanix.Data.StaticQuery.AggregateDataObject> items;
             if (taskGroupID == -1)
             {
                 items = _dbContext.Execute(_getTaskHistoryBeforeDateQuery, endDateUtc);
@@ -298,7 +299,7 @@ namespace Meldanix.Core.Scheduler.Data
         {
             var list = new ElementList();
 
-            IEnumerable<AggregateDataObject> items;
+            IEnumerable<Meldanix.Data.StaticQuery.AggregateDataObject> items;
             if (taskGroupID == -1)
             {
                 // With -1 every history row is returned, with no date limit.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using static Meldanix.Workflow.Shared.ItemEnumerableExtensions;
 using Meldanix.Logging.Legacy;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;

@@ -478,7 +478,7 @@ namespace Meldanix.Core.Scheduler.Data
             };
 
             // After Insert, workerpoolnum is read back as the id of the new row.
-            _dbContext.Insert(dbTaskGroup, shouldInjectAuditFields: false);
+            _dbContext.Insert(dbTaskGroup, false);
 
             return dbTaskGroup.workerpoolnum;
         }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using static Meldanix.Workflow.Shared.ItemEnumerableExtensions;
 using System.Text;
 using Meldanix.Core.BusinessCalendars;
 using Meldanix.Types;

@@ -210,7 +210,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
                     // here.
                     for ( int day = 0; day < 16; ++day )
                     {
-                        if ( IsFlagSet( flagsitem, _dayOfMonthAsFlagValueCollection[day] ) )
+                        if ( FlagUtility.IsFlagSet( flagsitem, _dayOfMonthAsFlagValueCollection[day] ) )
                         {
                             atleastonedayanymonth = true;
                             break;
@@ -230,7 +230,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
                         if ( monthindex == 1 )
                         {
                             // The last-day-of-February marker counts as a usable day on its own.
-                            if ( IsFlagSet( flagsitem, ( DayOfMonthFlags )LastDayOfMonthFlag ) )
+                            if ( FlagUtility.IsFlagSet( flagsitem, ( DayOfMonthFlags )LastDayOfMonthFlag ) )
                             {
                                 atleastonedayanymonth = true;
                                 continue;
@@ -242,7 +242,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
 
                         for ( int day = 16; day < daysinmonth; ++day )
                         {
-                            if ( IsFlagSet( flagsitem, _dayOfMonthAsFlagValueCollection[day] ) )
+                            if ( FlagUtility.IsFlagSet( flagsitem, _dayOfMonthAsFlagValueCollection[day] ) )
                             {
                                 atleastonedayanymonth = true;
                                 break;
@@ -421,7 +421,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
                         int end = ( daygroupindex == 0 ) ? 16 : daysinmonth;
                         for ( int day = start; day < end; ++day )
                         {
-                            if ( IsFlagSet( flags, _dayOfMonthAsFlagValueCollection[day] ) )
+                            if ( FlagUtility.IsFlagSet( flags, _dayOfMonthAsFlagValueCollection[day] ) )
                             {
                                 DateTime item =
                                     new DateTime( BelviZaEmptyTime.Value.Year, month, day + 1 );
