@@ -69,6 +69,26 @@ namespace Meldanix.Core.DocumentPackets
     }
 
     /// <summary>
+    /// Adds the value to the list's entry for the keyword record (same record type, record ID and
+    /// instance ID), making the entry when there is none yet.
+    /// </summary>
+    private static void trackRestrictedKeyword(List<RestrictedKeywordRecords> restrictedKeywordRecords,
+      Meldanix.Common.Core.Keywords.KeywordRecord keywordRecord, RestrictedKeyword restrictedKeyword)
+    {
+      var record = new RestrictedKeywordRecords(keywordRecord.ID, keywordRecord.KeywordRecordTypeID)
+      {
+        InstanceID = keywordRecord.InstanceID.ToString()
+      };
+      var existing = HashedKeywordDataUtility.findMatchingRestrictedKeywordRecordInList(record, restrictedKeywordRecords);
+      if (existing == null)
+      {
+        restrictedKeywordRecords.Add(record);
+        existing = record;
+      }
+      existing.KeywordValues.Add(restrictedKeyword);
+    }
+
+    /// <summary>
     /// Convert to Keyword Record List
     /// </summary>
     /// <param name="session">ISession</param>

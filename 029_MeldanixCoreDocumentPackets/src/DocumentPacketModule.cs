@@ -318,7 +318,7 @@ namespace Meldanix.Core.DocumentPackets
 
                     // The item is still returned when its file type is unsupported; it is only
                     // flagged.
-                    packetItemModel.InvalidFileType = !Core.DocumentPackets.DocumentPacket.IsTypeSupported(rend.FileType);
+                    packetItemModel.InvalidFileType = !DocumentPacket.IsTypeSupported(rend.FileType);
 
                     packetItemModel.Date = rend.Document.DocumentDate;
                 }

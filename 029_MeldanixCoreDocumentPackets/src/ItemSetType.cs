@@ -36,6 +36,11 @@ namespace Meldanix.Core.DocumentPackets
         /// <summary>
         /// Indicates the content relation is to a table of contents.
         /// </summary>
-        TableOfContents
+        TableOfContents,
+
+        /// <summary>
+        /// The name the item set's lookup uses for <see cref="PrimaryItem"/>.
+        /// </summary>
+        Self = PrimaryItem
     }
 }

@@ -49,7 +49,7 @@ public static class Utility
         KeywordRecordList packetKeywords,
         DateTime documentDate,
         CancellationToken cancellationToken,
-        IProgress<double> progressReporter)
+        IProgress<double> progressReporter = null)
     {
         // The ad hoc template comes back null when the session lacks rights to it, so a null here
         // is treated as a permission failure rather than a missing record.
@@ -121,7 +121,7 @@ public static class Utility
         long archiveDocTypeId,
         string xmlForDocComp,
         CancellationToken cancellationToken,
-        IProgress<double> progressReporter)
+        IProgress<double> progressReporter = null)
     {
         var packet = new DocPacket(session, templateId, primaryDocId, packetItems, xmlForDocComp);
 

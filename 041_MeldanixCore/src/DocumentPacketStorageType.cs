@@ -6,6 +6,7 @@ namespace Meldanix.Core
     /// </summary>
     public enum DocumentPacketStorageType
     {
-        PDF = 0         //our only document packet type for now
+        PDF = 0,        //our only document packet type for now
+        Binary = PDF    //the name the packet builder (029) sets
     }
 }

@@ -175,5 +175,9 @@ namespace Meldanix.Keywords
         MixedNumeric = LargeNumeric,
         SingleInteger = SmallNumeric,
         SingleDecimal = Float,
+        // The document packets' names of the currency types and of date and time.
+        CurrencyNumeric = Currency,
+        CurrencyBaseNumeric = SpecificCurrency,
+        Timestamp = DateTime,
     }
 }

@@ -64,5 +64,15 @@ namespace Meldanix.Common.Core.Model.DocumentPacket
             : base(document)
         {
         }
+        public string RequestedPageRange
+        {
+            get { return GetValue<string>("RequestedPageRange"); }
+            set { SetValue("RequestedPageRange", value); }
+        }
+        public bool IsTableOfContents
+        {
+            get { return GetValue<bool>("IsTableOfContents"); }
+            set { SetValue("IsTableOfContents", value); }
+        }
     }
 }
