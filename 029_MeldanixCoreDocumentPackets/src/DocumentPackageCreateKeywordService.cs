@@ -5,6 +5,7 @@ using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.PlatformRuntimeServices;
 using Meldanix.Types;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -14,6 +14,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Workflow;
 using Microsoft.Extensions.Logging;
 

@@ -717,11 +717,11 @@ namespace Meldanix.Core.ReportCapture.ReportServices.Data
                     repcaprequest.Columns.RCBATCHNUM),
                 DatabaseColumn.Create(
                     "innerData",
-                    SQLMaxOf(repcaprequest.Columns.EXTDOCCOUNT),
+                    FunctionExtensions.SQLMaxOf(repcaprequest.Columns.EXTDOCCOUNT),
                     "expectedCount"),
                 DatabaseColumn.Create(
                     "innerData",
-                    SQLSumOf(repcapdocument.Columns.ITEMNUM),
+                    FunctionExtensions.SQLSumOf(repcapdocument.Columns.ITEMNUM),
                     "docHits"))
             .From(Select
                 .Columns(
@@ -766,7 +766,7 @@ namespace Meldanix.Core.ReportCapture.ReportServices.Data
                     repcaprequest.Columns.RCREQUESTNUM),
                 DatabaseColumn.Create(
                     "innerData",
-                    SQLSumOf(repcapdocument.Columns.ITEMNUM),
+                    FunctionExtensions.SQLSumOf(repcapdocument.Columns.ITEMNUM),
                     "docHits"))
             .From(Select
                 .Columns(

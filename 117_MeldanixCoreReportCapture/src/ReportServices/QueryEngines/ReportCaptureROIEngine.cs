@@ -112,7 +112,7 @@ namespace Meldanix.Core.ReportCapture.ReportServices.QueryEngines
             message = null;
             // Licensing is checked against the given data source rather than the session, so the
             // result can differ between data sources.
-            bool retVal = licMan.IsProductLicensed((ProductType)ProductID.ReportCapture);
+            bool retVal = licMan.IsProductLicensed(ProductType.ReportCapture);
 
             if (false == retVal)
             {
