@@ -223,7 +223,7 @@ namespace Meldanix.Core.Scheduler
 					catch (Exception ex)
 					{
 						string reason = null;
-						if (Utilities.IsDatabaseOffline(ex, ToString(), ref reason))
+						if (Utilities.IsDatabaseOffline(ex, ToString(), out reason))
 						{
 							_exceptionManager.ReportLostConnectionException(_serviceName, ex, true, false, string.Format("{0} Offline: (Execute) [{1}]", ToString(), reason));
 							onDatabaseConnectionLost();
@@ -452,7 +452,7 @@ namespace Meldanix.Core.Scheduler
 				Utilities.Log(LogLevel.Error, "*** handleDueJobs Catch Exception '{0}'", ex.Message);
 
 				string reason = null;
-				if (Utilities.IsDatabaseOffline(ex, ToString(), ref reason))
+				if (Utilities.IsDatabaseOffline(ex, ToString(), out reason))
 				{
 					onDatabaseConnectionLost();
 					_exceptionManager.ReportLostConnectionException(_serviceName, ex, true, false, string.Format("{0} Offline: (handleDueJobs) [{1}]",  ToString(), reason));
@@ -699,7 +699,7 @@ namespace Meldanix.Core.Scheduler
 				Utilities.Log(LogLevel.Error, "*** workerThreadProc Catch Exception '{0}'", ex.Message);
 
 				string reason = null;
-				if (Utilities.IsDatabaseOffline(ex, ToString(), ref reason))
+				if (Utilities.IsDatabaseOffline(ex, ToString(), out reason))
 				{
 					onDatabaseConnectionLost();
 					_exceptionManager.ReportLostConnectionException(_serviceName, ex, true, false, string.Format("{0} Offline: (job {1} task {2}) [{3}]", ToString(), job.ID, job.SchedulerTaskID, reason));

@@ -2,12 +2,12 @@ using System;
 
 namespace Meldanix.Common.Core.Scheduler {
     public interface ISchedulerExecutionProps {
-        object MaxPauseBetweenJobsMilliSec { get; set; }
-        object RetryIntervalMilliSec { get; set; }
+        int MaxPauseBetweenJobsMilliSec { get; set; }
+        int RetryIntervalMilliSec { get; set; }
         int MaxSimultaneousJobs { get; set; }
         bool AllowAnySystemJobs { get; set; }
-        object MaxSimultaneousSystemJobs { get; set; }
-        object PauseIfNoDueJobsMilliSec { get; set; }
-        object MinPauseBetweenJobsMilliSec { get; set; }
+        int MaxSimultaneousSystemJobs { get; set; }
+        int PauseIfNoDueJobsMilliSec { get; set; }
+        int MinPauseBetweenJobsMilliSec { get; set; }
     }
 }
