@@ -255,7 +255,7 @@ namespace Meldanix.Core.DocumentPackets
             Guard.VerifyArgumentGreaterThanZero( dctemplateid, "dctemplateid" );
 
             Document composeddoc = null;
-            var request = new Meldanix.DocumentComposition.Core.Modules.BatchModule( session ).AddBatchRequest( primarydocument.ID, 0, xml, true, true, dctemplateid );
+            var request = new Meldanix.DocumentComposition.Core.Modules.BatchModule( session ).AddBatchRequest( primarydocument.ID, 0, xml, true, true, dctemplateid, false, null );
 
             if ( ( !request.Success.HasValue ) || !request.Success.Value )
             {

@@ -81,7 +81,7 @@ namespace Meldanix.Core.Canvas
                 else
                 {
                     var keyword = GetKeywordFromElement(session, currentKeyword, isLocalized);
-                    IKeywordRecordType recordType;
+                    Meldanix.Keywords.IKeywordRecordType recordType;
                     if (docType.GetKeywordRecordTypeForKeywordType(keyword.KeywordType, out recordType)
                         && recordType.Type == Meldanix.Keywords.KeywordStorageType.MultiInstance)
                     {

@@ -157,7 +157,7 @@ namespace Meldanix.Core.DocumentPackets.Scheduler
 				// Currency keywords also need the format configured for their keyword type.
 				if (kw.DataType == Keywords.KeywordDataType.Currency)
 				{
-					kw.CurrencyFormat = (CurrencyFormat)session.CurrencyFormatProvider.GetCurrencyFormatByID(keyType.CurrencyFormatID);
+					kw.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)session.CurrencyFormatProvider.GetCurrencyFormatByID(keyType.CurrencyFormatID);
 				}
 
 				keywordlist.Add(kw);
