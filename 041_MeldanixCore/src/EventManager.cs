@@ -479,8 +479,8 @@ namespace Meldanix.Core
                 Unknown,
                 FAILED = Failed,
                 SUCCESS = Success,
-                Error,
-                Unavailable,
+                Error = 14,
+                Unavailable = 15,
                 Fail = Failed,
                 Cancel = Canceled,
             }
