@@ -14,6 +14,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Workflow;
 using Microsoft.Extensions.Logging;
 
@@ -318,7 +319,7 @@ namespace Meldanix.Core.DocumentPackets
 
                     // The item is still returned when its file type is unsupported; it is only
                     // flagged.
-                    packetItemModel.InvalidFileType = !Core.DocumentPackets.DocumentPacket.IsTypeSupported(rend.FileType);
+                    packetItemModel.InvalidFileType = !DocumentPacket.IsTypeSupported(rend.FileType);
 
                     packetItemModel.Date = rend.Document.DocumentDate;
                 }

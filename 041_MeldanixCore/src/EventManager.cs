@@ -479,6 +479,10 @@ namespace Meldanix.Core
                 Unknown,
                 FAILED = Failed,
                 SUCCESS = Success,
+                Error = 14,
+                Unavailable = 15,
+                Fail = Failed,
+                Cancel = Canceled,
             }
 
             /// <summary>

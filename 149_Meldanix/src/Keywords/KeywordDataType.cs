@@ -183,5 +183,9 @@ namespace Meldanix.Keywords
         // The queue monitor's time-only kind, which it lists beside Time; no caller or data
         // gives its number, so it takes the next unused one.
         TimeOnly = 112,
+        // The document packets' names of the currency types and of date and time.
+        CurrencyNumeric = Currency,
+        CurrencyBaseNumeric = SpecificCurrency,
+        Timestamp = DateTime,
     }
 }
