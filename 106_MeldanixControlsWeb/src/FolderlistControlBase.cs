@@ -16,7 +16,7 @@ namespace Meldanix.Controls.Web
     /// <summary>
     /// Default leaves overlay use to the control; On and Off force it.
     /// </summary>
-    public enum ForceOverlay { Default, On, Off };
+    public enum ForceOverlay { Default, On, Off, ForceErrorMessage, NoOverlay, None };
     /// <summary>
     /// Writes extra client factory arguments after the standard ones.
     /// </summary>

@@ -16,5 +16,10 @@ namespace Meldanix.Applications.Web.ConfigSections
         return Convert.ToBoolean(this["value"]);
       }
     }
+
+    public static explicit operator bool(CustomBoolValueElement element)
+    {
+      return element.Value;
+    }
   }
 }

@@ -75,6 +75,8 @@ namespace Meldanix.Controls.Web.GenericViewer
         Video = 83,
         Voice = 84,
         WebPage = 85,
+        Word2007 = 86,
+        Default = Undefined,
         Excel = MsExcel,
         Invalid = Undefined,
         PDF = Pdf,

@@ -1106,7 +1106,7 @@ namespace Meldanix.Controls.Web.GenericViewer
                 ViewerCodeBase = this.ViewerCodeBase,
                 VirtualRoot = this.VirtualRoot,
                 FileServiceCodeBase = this.FileServiceCodeBase,
-                FileTypeOverride = (Meldanix.FileTypes)Enum.Parse(typeof(Meldanix.FileTypes), this._overrideFileType.ToString()),
+                FileTypeOverride = (FileTypes)Enum.Parse(typeof(FileTypes), this._overrideFileType.ToString()),
                 HTMLOnlyViewer = this.HtmlOnlyViewer,
                 DisplayFullText = DisplayFullText,
                 LoadFromPrintFormatted = this.LoadFromPrintFormatted,
@@ -1151,7 +1151,7 @@ namespace Meldanix.Controls.Web.GenericViewer
                 ContextLocation = ContextLocation,
                 DisplayType = DisplayType.Default,
                 DocumentId = DocHandle,
-                FileType = (Meldanix.FileTypes)Enum.Parse(typeof(Meldanix.FileTypes), this.FileType.ToString()),
+                FileType = (FileTypes)Enum.Parse(typeof(FileTypes), this.FileType.ToString()),
                 ForceOverlay = this.ForceOverlay,
                 PageId = this.PageId,
                 ReadOnly = this.ReadOnly,
@@ -1223,19 +1223,19 @@ namespace Meldanix.Controls.Web.GenericViewer
         /// Determine if the Web Config Exists to change the Overly Settings
         /// </summary>
         /// <returns></returns>
-        private static Controls.Web.ForceOverlay GetOverlayOverride()
+        private static Meldanix.Controls.Web.ForceOverlay GetOverlayOverride()
         {
             string overriddenOverlay = WebConfigurationManager.AppSettings["overlayOR"];
-            Controls.Web.ForceOverlay forceOverlay = Controls.Web.ForceOverlay.Default;
+            Meldanix.Controls.Web.ForceOverlay forceOverlay = Meldanix.Controls.Web.ForceOverlay.Default;
             // The comparison is case-insensitive. Any value other than true or false, including a
             // missing one, leaves Default.
             if (String.Compare(overriddenOverlay, bool.TrueString, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
             {
-                forceOverlay = Controls.Web.ForceOverlay.On;
+                forceOverlay = Meldanix.Controls.Web.ForceOverlay.On;
             }
             else if (String.Compare(overriddenOverlay, bool.FalseString, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
             {
-                forceOverlay = Controls.Web.ForceOverlay.Off; 
+                forceOverlay = Meldanix.Controls.Web.ForceOverlay.Off; 
             }
 
             return forceOverlay;

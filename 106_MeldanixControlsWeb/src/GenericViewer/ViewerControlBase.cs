@@ -67,8 +67,8 @@ namespace Meldanix.Controls.Web.GenericViewer
         /// Text-encoded display types, except Java, presentation formats and PostScript, which are
         /// left out of this set.
         /// </summary>
-        protected static HashSet<DisplayType> TEXT_ENCODING_DISPLAYTYPES = new HashSet<DisplayType>(StreamUtils.TextEncodedTypes.Where(displayType => displayType != DisplayType.JAVA && displayType != DisplayType.VND_PRESENTATION_ML &&
-            displayType != DisplayType.VND_OPENXMLFORMATS_OFFICEDOCUMENT_PRESENTATIONML_PRESENTATION && displayType != DisplayType.POST_SCRIPT));
+        protected static HashSet<Meldanix.DisplayType> TEXT_ENCODING_DISPLAYTYPES = new HashSet<Meldanix.DisplayType>(StreamUtils.TextEncodedTypes.Where(displayType => displayType != Meldanix.DisplayType.JAVA && displayType != Meldanix.DisplayType.VND_PRESENTATION_ML &&
+            displayType != Meldanix.DisplayType.VND_OPENXMLFORMATS_OFFICEDOCUMENT_PRESENTATIONML_PRESENTATION && displayType != Meldanix.DisplayType.POST_SCRIPT));
 
 
         private ViewerModel _ViewerModel { get; set; }

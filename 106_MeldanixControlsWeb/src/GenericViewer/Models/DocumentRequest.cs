@@ -13,10 +13,10 @@ namespace Meldanix.Controls.Web.GenericViewer.Models
         /// Unknown until the caller says where the request came from.
         /// </summary>
         public Meldanix.Core.ServiceHandlers.Enumerations.Contexts ContextLocation { get; set; } = Contexts.Unknown;
-        public Meldanix.DisplayType DisplayType { get; set; } = Meldanix.DisplayType.Default;
+        public DisplayType DisplayType { get; set; } = DisplayType.Default;
         public long DocumentId { get; set; }
         public long EnvelopeId { get; set; }
-        public Meldanix.FileTypes FileType { get; set; } = Meldanix.FileTypes.Default;
+        public FileTypes FileType { get; set; } = FileTypes.Default;
         /// <summary>
         /// Numeric form of FileType; it always follows FileType and cannot be set apart from it.
         /// </summary>

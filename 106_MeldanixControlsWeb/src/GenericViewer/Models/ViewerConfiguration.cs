@@ -34,7 +34,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models
         /// <summary>
         /// Default leaves the request's own file type in effect.
         /// </summary>
-        public Meldanix.FileTypes FileTypeOverride { get; set; } = Meldanix.FileTypes.Default;
+        public FileTypes FileTypeOverride { get; set; } = FileTypes.Default;
         public bool FocusViewer { get; set; } = false;
         public bool ForceNative { get; set; } = false;
         public bool HTMLOnlyViewer { get; set; } = false;

@@ -36,6 +36,8 @@ namespace Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer
         /// first page
         /// </summary>
         First,
+        AllPages = All,
+        FirstPage = First,
     }
 
     /// <summary>

@@ -46,5 +46,6 @@ namespace Meldanix.Core.ServiceHandlers.Enumerations
 		Web,
 		WopiViewer,
 		BrowserPDF = BrowserPdf,
+		OleControl = OleViewer,
 	}
 }
