@@ -191,5 +191,29 @@ namespace Meldanix.Applications.Web
                 return __maxJsonLength;
             }
         }
+
+        /// <summary>
+        /// Where the browser fetches the viewer's ActiveX controls: web.config's
+        /// "ActiveXControlsCodeBasePath" (empty when not set, so only installed controls load).
+        /// </summary>
+        public static string ActiveXControlsCodeBasePath
+        {
+            get
+            {
+                return WebConfigurationManager.AppSettings["ActiveXControlsCodeBasePath"] ?? string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Where the browser fetches the Application Enabler's ActiveX control: web.config's
+        /// "ActiveXAppEnablerCodeBasePath" (empty when not set).
+        /// </summary>
+        public static string ActiveXAppEnablerCodeBasePath
+        {
+            get
+            {
+                return WebConfigurationManager.AppSettings["ActiveXAppEnablerCodeBasePath"] ?? string.Empty;
+            }
+        }
     }
 }

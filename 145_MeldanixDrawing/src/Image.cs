@@ -500,6 +500,16 @@ namespace Meldanix.Drawing
         }
 
         /// <summary>
+        /// Creates an Image instance from the first page of a memory allocation.
+        /// </summary>
+        /// <param name="memory">The memory.</param>
+        /// <returns>The new image.</returns>
+        public static IImage FromMemory(byte[] memory)
+        {
+            return FromMemory(memory, 0);
+        }
+
+        /// <summary>
         /// Creates an Image instance from a memory allocation.
         /// </summary>
         /// <param name="memory">The memory.</param>

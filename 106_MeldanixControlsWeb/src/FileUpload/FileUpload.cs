@@ -1543,8 +1543,8 @@ namespace Meldanix.Controls.Web.FileUpload
             // The script files are registered before the startup script, which calls
             // __fileUpload.create.
             Page.ClientScript.RegisterClientScriptResource(GetType(), "Meldanix.Controls.Web.FileUpload.Scripts.FileUpload.js");
-            Meldanix.Web.Resources.Scripts.EmbeddedScripts.RegisterClientScriptResource(Page, "Meldanix.Web.Resources.Scripts.OBStorage.js");
-            Meldanix.Web.Resources.Scripts.EmbeddedScripts.RegisterClientScriptResource(Page, "Meldanix.Web.Resources.Scripts.WindowActions.js");
+            Meldanix.Applications.Web.EmbeddedScripts.RegisterClientScriptResource(Page, "Meldanix.Web.Resources.Scripts.OBStorage.js");
+            Meldanix.Applications.Web.EmbeddedScripts.RegisterClientScriptResource(Page, "Meldanix.Web.Resources.Scripts.WindowActions.js");
 
             var startupScript = CreateStartupScript();
 

@@ -25,6 +25,7 @@ using System.Web.SessionState;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Globalization;
+using Utilities = Meldanix.Applications.Web.Utilities;
 
 namespace Meldanix.Controls.Web.GenericViewer
 {

@@ -273,7 +273,7 @@ namespace Meldanix.Controls.Web.GenericViewer
 				displayStaple = _viewerModel.Configuration.StatusBarDisplayProperties.StapleDragDropAreaEnabled
 					&& _viewerModel.DataModel.Note.CreateStaple,
 				overlaySelectionMode = _viewerModel.DataModel.Document.IsOverlayFirstPageOnly ? PageSelectionMode.FirstPage : PageSelectionMode.AllPages,
-				crossReferences = CrossReference.FromElementList(_viewerModel.DataModel.Document.CrossReferences),
+				crossReferences = UtilityControls.ImageViewer.CrossReference.FromElementList(_viewerModel.DataModel.Document.CrossReferences),
 				workflowSystemTasks = WorkflowTask.FromElementList(_viewerModel.DataModel.Workflow.WorkflowSystemTasks),
 				focusViewer = _viewerModel.Configuration.FocusViewer,
 				annotationTypes = AnnotationType.FromElementList(viewerModel.DataModel.Note.annotationTypesElementList),
@@ -287,7 +287,7 @@ namespace Meldanix.Controls.Web.GenericViewer
 			// The feature set is built from docModel and the rights dictionaries gathered at the
 			// top of the constructor, so docModel must be filled in before this call. Later steps
 			// only show or hide features on the result.
-			htmlViewerConfig.feature = Features.Instance.ViewerFeatureSet.CreateFeatureSet(
+			htmlViewerConfig.feature = UtilityControls.ImageViewer.Features.Instance.ViewerFeatureSet.CreateFeatureSet(
 					_viewerModel.DocumentRequest.ContextLocation,
 					docModel,
 					_viewerModel.Configuration.EnableContextMenu,

@@ -589,17 +589,17 @@ namespace Meldanix.Controls.Web.GenericViewer
             // needed only when notes are displayed.
             if (_viewerModel.Configuration.DisplayNotes)
             {
-                Meldanix.Web.Resources.Scripts.EmbeddedScripts.RegisterClientScriptResource(Page, "Meldanix.Web.Resources.Scripts.FilterBox.js");
+                Meldanix.Applications.Web.EmbeddedScripts.RegisterClientScriptResource(Page, "Meldanix.Web.Resources.Scripts.FilterBox.js");
                 Page.ClientScript.RegisterClientScriptResource(typeof(OleAndPDFControl), "Meldanix.Controls.Web.GenericViewer.UtilityControls.OleAndPdfControl.NoteViewerControl.js");
                 embeddedResourceManager.Styles.Include<OleAndPDFControl>("Meldanix.Controls.Web.GenericViewer.UtilityControls.OleAndPdfControl.NoteViewerControl.css");
             }
 
-            Meldanix.Web.Controls.WebControlsScripts.AddMustache(embeddedResourceManager);
+            WebControlsScripts.AddMustache(embeddedResourceManager);
 
             // The stylesheet link built in the static constructor is added as a child control, in
             // addition to the embedded stylesheet included above.
             this.Controls.Add(new LiteralControl(_stylesheetLink));
-            Meldanix.Web.Resources.Scripts.EmbeddedScripts.RegisterClientScriptResource(Page, "Meldanix.Web.Resources.Scripts.FlexResize.js");
+            Meldanix.Applications.Web.EmbeddedScripts.RegisterClientScriptResource(Page, "Meldanix.Web.Resources.Scripts.FlexResize.js");
         }
 
         private string GetClientSideDynamicValuesJSON()
@@ -694,7 +694,7 @@ namespace Meldanix.Controls.Web.GenericViewer
                 initializationValues.Add("wopiseparatewindowmessage", GetWopiSeparateWindowMessage());
             }
 
-            Meldanix.Web.Resources.Scripts.EmbeddedScripts.RegisterClientScriptResource(Page, "Meldanix.Web.Resources.Scripts.MeldanixInterop.js");
+            Meldanix.Applications.Web.EmbeddedScripts.RegisterClientScriptResource(Page, "Meldanix.Web.Resources.Scripts.MeldanixInterop.js");
 
             // The key "initializationParams" is shared with CreatePdfLiteral. Only one of the two
             // runs per render, so only one set of values reaches the client.

@@ -23,6 +23,7 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using Meldanix.Authentication;
 using Meldanix.Applications.Web.OEM.TorsaVel;
+using Utilities = Meldanix.Applications.Web.Utilities;
 
 namespace Meldanix.Controls.Web.Login
 {
@@ -1241,8 +1242,8 @@ namespace Meldanix.Controls.Web.Login
 			// culture values are in place before the target window opens.
 			CacheClientsideData();
 			embeddedResourceManager.Scripts.Include<LoginCtrl>("LoginCtrl", "Meldanix.Controls.Web.Login.LoginCtrl.js");
-			embeddedResourceManager.Scripts.Include<Meldanix.Web.Resources.Scripts.EmbeddedScripts>("CreatePopup", "Meldanix.Web.Resources.Scripts.CreatePopup.js")
-				.Include<Meldanix.Web.Resources.Scripts.EmbeddedScripts>("WindowActions", "Meldanix.Web.Resources.Scripts.WindowActions.js");
+			embeddedResourceManager.Scripts.Include<Meldanix.Applications.Web.EmbeddedScripts>("CreatePopup", "Meldanix.Web.Resources.Scripts.CreatePopup.js")
+				.Include<Meldanix.Applications.Web.EmbeddedScripts>("WindowActions", "Meldanix.Web.Resources.Scripts.WindowActions.js");
 			
 			StringBuilder sb = new StringBuilder(1024);
 

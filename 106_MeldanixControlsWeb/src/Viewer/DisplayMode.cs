@@ -18,6 +18,11 @@ namespace Meldanix.Controls.Web.Viewer
         /// <summary>
         /// The control will be shown on the Document Web Viewer and will be interactive
         /// </summary>
-        Interactive
+        Interactive,
+
+        /// <summary>
+        /// The control is always shown on the Document Web Viewer and is interactive
+        /// </summary>
+        VisibleAlways = Interactive
     }
 }

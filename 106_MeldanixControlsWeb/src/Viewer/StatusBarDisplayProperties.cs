@@ -87,6 +87,24 @@ namespace Meldanix.Controls.Web.Viewer
 			}
 		}
 
+		/// <summary>A status bar with every indicator hidden or turned off.</summary>
+		public static StatusBarDisplayProperties None
+		{
+			get
+			{
+				return new StatusBarDisplayProperties
+				{
+					NotesIndicatorMode = DisplayMode.Hidden,
+					CollaborationThreadsIndicatorMode = DisplayMode.Hidden,
+					PageCountIndicatorEnabled = false,
+					TextSearchHitCountEnabled = false,
+					RevisionInfoEnabled = false,
+					ImageQualityIndicatorEnabled = false,
+					StapleDragDropAreaEnabled = false
+				};
+			}
+		}
+
 		/// <summary>
 		/// Every indicator is shown and interactive unless the caller turns it off.
 		/// </summary>

@@ -46,9 +46,9 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
         protected void Page_Load(object sender, EventArgs e)
         {
             AddJQueryUI();
-            Meldanix.Web.Controls.WebControlsScripts.AddOBSelectList(EmbeddedResourceManager, this.Page);
+            WebControlsScripts.AddOBSelectList(EmbeddedResourceManager, this.Page);
             AddPageVariable("EnableRowColoring", WebConfiguration.EnableRowColoring);
-            Meldanix.Web.Controls.WebControlsScripts.IncludeClientScriptResource(
+            WebControlsScripts.IncludeClientScriptResource(
                 EmbeddedResourceManager,
                 "Meldanix.Web.Controls.DocumentSelect.DocumentHistorySelectList.js",
                 "DocumentHistorySelectList");

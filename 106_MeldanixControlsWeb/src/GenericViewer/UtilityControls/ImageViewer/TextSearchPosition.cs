@@ -18,5 +18,12 @@ namespace Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer
         /// The search text that produced this hit.
         /// </summary>
         public string TextHitSearch { get; set; }
+        /// <summary>
+        /// No search hit: X and Y are -1, so the viewer opens without a search frame.
+        /// </summary>
+        public static TextSearchPosition SearchOverlayFrame
+        {
+            get { return new TextSearchPosition { X = -1, Y = -1 }; }
+        }
     }
 }

@@ -609,7 +609,7 @@ namespace Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer.Featur
                         // for Document file types. On insecure connections it keeps its default.
                         if (IsSecureConnection)
                         {
-                            if (_viewerModel.DataModel.Document.FileTypeId == (long)FileType.Document && IsIE)
+                            if (_viewerModel.DataModel.Document.FileTypeId == (long)FileTypes.Document && IsIE)
                             {
                                 _sendTo.clipboard.Hide();
                             }
@@ -1000,7 +1000,7 @@ namespace Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer.Featur
                     bool hasCreateDocExtPriv = Convert.ToBoolean(_docPrivileges["Create"]);
                     // Page operations apply only to Document file types the user may modify. Other
                     // documents get an empty feature that is still shown below.
-                    if (_viewerModel.DataModel.Document.FileTypeId == (long)FileType.Document && canModify)
+                    if (_viewerModel.DataModel.Document.FileTypeId == (long)FileTypes.Document && canModify)
                     {
                         // Revisable documents need the create/delete revisions right for any page
                         // operation. Non-revisable ones get add and reorder freely, and delete
