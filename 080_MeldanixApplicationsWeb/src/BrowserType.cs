@@ -16,5 +16,6 @@ namespace Meldanix.Applications.Web
         Unknown,
         EdgeHTML,
         InternetExplorer,
+        IEWeb = IE,
     }
 }

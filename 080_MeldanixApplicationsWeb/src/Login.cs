@@ -377,7 +377,8 @@ namespace Meldanix.Applications.Web
             ExternalAccessClient = 2048,
             Sharepoint = 4096,
             PacketPop = 8192,
-            OnBaseApps = 16384
+            OnBaseApps = 16384,
+            KnowledgeTransfer = 32768
         }
 
         public enum OEMType

@@ -707,6 +707,11 @@ namespace Meldanix.Applications.Web
                 return EncodeStrings.Instance.Encode(Strings.GetString(code, formatValues), escapeType);
             }
 
+            public string Localize(string code, params object[] formatValues)
+            {
+                return Localize(code, EscapeType.HTML, formatValues);
+            }
+
             public string Localize(string code, CultureInfo cultureInfo, EscapeType escapeType, params object[] formatValues)
             {
                 return EncodeStrings.Instance.Encode(Strings.GetString(code, cultureInfo, formatValues), escapeType);

@@ -164,8 +164,8 @@ namespace Meldanix.Controls.Web.GenericViewer
             //create the download url
             _fileDownloadLocation =
                 new Uri(FormattableString.Invariant(
-                    $"{_viewerModel.Configuration.VirtualRoot}/DocumentDataHandler.ashx?action=getfile&downloadToken={downloadToken}" +
-                    (StringUtils.IsNullOrEmpty(OBToken) ? string.Empty : "&OBToken=" + OBTokenUrlEncoded)));
+                    $"{_viewerModel.Configuration.VirtualRoot}/DocumentDataHandler.ashx?action=getfile&downloadToken={downloadToken}") +
+                    (StringUtils.IsNullOrEmpty(OBToken) ? string.Empty : "&OBToken=" + OBTokenUrlEncoded));
         }
 
         /// <summary>

@@ -491,7 +491,7 @@ namespace Meldanix.Controls.Web.GenericViewer
             scriptValues.Add( "autoDisplayOverlay", _viewerModel.DataModel.Document.AutoDisplayOverlay.ToString() );
             // The overlay is locked only when the request forces an overlay state and the document
             // is configured to lock it.
-            scriptValues.Add( "lockOverlay", ((_viewerModel.DocumentRequest.ForceOverlay != OverlayState.Empty) && _viewerModel.DataModel.Document.LockOverlay).ToString() );
+            scriptValues.Add( "lockOverlay", ((_viewerModel.DocumentRequest.ForceOverlay != ForceOverlay.Default) && _viewerModel.DataModel.Document.LockOverlay).ToString() );
             scriptValues.Add( "IsLocked", (! _viewerModel.DataModel.DocumentLockStatus.IsLockGranted ).ToString());
             scriptValues.Add( "IsLockedAndEmpty", (!_viewerModel.DataModel.DocumentLockStatus.IsLockGranted).ToString() );
             scriptValues.Add( "textSearch", _viewerModel.DataModel.Document.TextSearchEnabled.ToString() );

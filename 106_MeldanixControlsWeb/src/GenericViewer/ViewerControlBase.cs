@@ -402,6 +402,16 @@ namespace Meldanix.Controls.Web.GenericViewer
 
         }
 
+        protected void AddTranslationToDict(StringDictionary dict, string key, params object[] formatValues)
+        {
+            AddTranslationToDict(dict, key, EscapeType.HTML, formatValues);
+        }
+
+        protected void AddTranslationToDict(Dictionary<string, string> dict, string key, params object[] formatValues)
+        {
+            AddTranslationToDict(dict, key, EscapeType.HTML, formatValues);
+        }
+
         protected void AddTranslationToDict(StringDictionary dict, string key, EscapeType escapeType = EscapeType.HTML, params object[] formatValues)
         {
             string translationValue = Localize(key, escapeType, formatValues);

@@ -37,9 +37,9 @@ namespace Meldanix.Controls.Web.GenericViewer.Extensions.Medical
             try
             {        
                 viewer.AddSOARequest<object>(
-                    createRequest: () => SoaAccessor.Instance.CreateRequest(_HealthcareWebViewerServiceProvider, _HasDocCorrectionActionsServiceMethod),
-                    getResponse: (response) => response.Parameters.Values["hasActions"],
-                    populateFunc: (hasActions, viewerModel) =>
+                    createIRequest: () => SoaAccessor.Instance.CreateRequest(_HealthcareWebViewerServiceProvider, _HasDocCorrectionActionsServiceMethod),
+                    parseIResponse: (response) => response.Parameters.Values["hasActions"],
+                    onComplete: (hasActions, viewerModel) =>
                     {
                         // Logs the raw value exactly as the service returned it.
                         Logger.ILogger.LogInformation($"Document {viewer.DocHandle} has Document Correction Actions - {hasActions}");
