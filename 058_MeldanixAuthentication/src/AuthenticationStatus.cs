@@ -62,6 +62,10 @@ namespace Meldanix.Authentication
         TimedOutOfSync = TimeSynchronizationIssue,
         Unknown = UnknownFailure,
         UserNotFound = InvalidUser,
+        Accepted = Success,
+        ChangePassword = PasswordExpired,
+        Failure = Failed,
+        SoftLicense = EmergencyOverride,
 
     }
 }

@@ -16,6 +16,10 @@ namespace Meldanix.Applications.Web
         Unknown,
         EdgeHTML,
         InternetExplorer,
+        None,
         IEWeb = IE,
+        ChromeIOS = ChromeOniOS,
+        EdgeIOS = EdgeOniOS,
+        Gecko = Firefox,
     }
 }

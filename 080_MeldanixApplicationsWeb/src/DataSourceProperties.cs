@@ -20,7 +20,9 @@ namespace Meldanix.Applications.Web
             Pilot,
             DisasterRecovery,
             Demo,
-            Development
+            Development,
+            Backup,
+            Test
         }
 
         public string DataSourceName;

@@ -5,6 +5,8 @@ namespace Meldanix.Common.Workflow {
     public enum OwnerStatus {
         User,
         Other,
-        None
+        None,
+        MyOwnedItems = User,
+        OthersItems = Other
     }
 }

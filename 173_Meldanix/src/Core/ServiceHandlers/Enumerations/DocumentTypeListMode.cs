@@ -10,6 +10,9 @@ namespace Meldanix.Core.ServiceHandlers.Enumerations
 		Import,
 		DocPopURLCreator,
 		RemoteDesktop,
-		DOD5015
+		DOD5015,
+		Search,
+		DocumentType,
+		TypesOnly
 	}
 }
