@@ -11,6 +11,7 @@ using Meldanix.Controls.Web.BriskSelect;
 using Meldanix.Controls.Web.FileUpload;
 using Meldanix.Core.ServiceHandlers.Enumerations;
 using Meldanix.Types;
+using Meldanix.Public;
 
 namespace Meldanix.Controls.Web.DocumentTypeSelect
 {

@@ -13,6 +13,7 @@ using Meldanix.Core.ServiceHandlers.Enumerations;
 using Meldanix.Types;
 
 using Meldanix.Types.Emit;
+using Meldanix.Public;
 
 
 

@@ -5,6 +5,7 @@ using Meldanix.Applications.Web;
 using Meldanix.Core.ServiceHandlers.Enumerations;
 
 using Meldanix.Types;
+using Meldanix.Public;
 using System.Web.UI;
 
 
