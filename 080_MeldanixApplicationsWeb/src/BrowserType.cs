@@ -17,9 +17,11 @@ namespace Meldanix.Applications.Web
         EdgeHTML,
         InternetExplorer,
         None,
+        Opera,
         IEWeb = IE,
         ChromeIOS = ChromeOniOS,
         EdgeIOS = EdgeOniOS,
+        Explorer = IE,
         Gecko = Firefox,
     }
 }

@@ -91,5 +91,6 @@ namespace Meldanix.Applications.Web
         SharedDebug = 22,
         Stylesheet = 23,
         WebClient = 24,
+        Jquery = 25,
     }
 }

@@ -146,7 +146,7 @@ namespace Meldanix.Controls.Web.AppEnabler
         }
         private string GetDranerelObject()
         {
-            return string.Format("<object id='AEXCommServer' codebase='{0}' classid='clsid:143A07D3-30E5-425F-96DE-2F41589D1310'></object>", Configuration.ActiveXAppEnablerCodeBasePath);
+            return string.Format("<object id='AEXCommServer' codebase='{0}' classid='clsid:143A07D3-30E5-425F-96DE-2F41589D1310'></object>", Meldanix.Applications.Web.Configuration.ActiveXAppEnablerCodeBasePath);
         }
 
         private void TranslateStrings()

@@ -24,6 +24,7 @@ namespace Meldanix.Controls.Web.FileUpload
         /// <summary>
         /// The next flag added must use 64.
         /// </summary>
-        SharePoint = 32
+        SharePoint = 32,
+        OracleDatabase = Oracle
     }
 }

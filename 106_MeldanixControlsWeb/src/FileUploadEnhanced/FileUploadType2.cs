@@ -26,6 +26,7 @@ namespace Meldanix.Controls.Web.FileUploadEnhanced
         /// <summary>
         /// The next flag added must use 256.
         /// </summary>
-        Folders = 128 //Specialized Display Mode for FolderFileUploadDialog that utilizes FileUploadDialogEnhanced 
+        Folders = 128, //Specialized Display Mode for FolderFileUploadDialog that utilizes FileUploadDialogEnhanced 
+        FOLDERS = Folders
     }
 }

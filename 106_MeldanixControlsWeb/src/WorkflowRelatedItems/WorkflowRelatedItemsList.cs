@@ -137,7 +137,7 @@ namespace Meldanix.Controls.Web.WorkflowRelatedItems
 			// AppRelativeCurrentExecutionFilePath starts with "~"; dropping it and prefixing the
 			// virtual root gives a URL the browser can call, e.g. "~/Pages/List.aspx" becomes root
 			// + "/Pages/List.aspx".
-			string saveColumnWidthServiceUrl = Configuration.VirtualRoot + this.Context.Request.AppRelativeCurrentExecutionFilePath.Substring(1); // Removes the leading "~"
+			string saveColumnWidthServiceUrl = Meldanix.Applications.Web.Configuration.VirtualRoot + this.Context.Request.AppRelativeCurrentExecutionFilePath.Substring(1); // Removes the leading "~"
 			// Braces are doubled because this is a format string; {0} is the service URL and {1}
 			// the client ID of the control. Widths are only saved when a previous filter is set,
 			// columns were resized and display columns exist; the keep-alive fetch lets the

@@ -170,6 +170,8 @@ namespace Meldanix.Keywords
         // or data gives their numbers.
         Item = 110,
         Line = 111,
+        // The document history list's name of its plain text columns.
+        Text = 112,
         // The disconnected data sets' names of the numeric types: the 20 and 9 digit numbers and
         // the floating point one.
         MixedNumeric = LargeNumeric,

@@ -13,6 +13,8 @@ namespace Meldanix.Core.ServiceHandlers.Enumerations
 		DOD5015,
 		Search,
 		DocumentType,
-		TypesOnly
+		TypesOnly,
+		DocumentTypeWithGroup,
+		WithGroupNamesIncluded
 	}
 }
