@@ -17,6 +17,12 @@ namespace Meldanix.Common.Core.Workflow
             Alert,
         }
 
+        /// <summary>Gets or sets the id of the queue.</summary>
+        public long QueueID { get; set; }
+
+        /// <summary>Gets or sets the number of items in the queue.</summary>
+        public long QueueItemCount { get; set; }
+
         public Level HighWatermark { get; set; }
 
         public Level LowWatermark { get; set; }

@@ -47,6 +47,14 @@ namespace Meldanix.Controls.Web.UniversalListControl.Columns
         { }
 
         /// <summary>
+        /// A read-only column by named settings; localize is the isBound flag (the workflow select
+        /// list passes the same columns bound exactly where the queue administration list localizes).
+        /// </summary>
+        public Column(string key, ColumnVisibility visibility = ColumnVisibility.VisibleOnClient, string caption = "", Boolean localize = true, Unit width = default(Unit))
+            : this(key, false, visibility, localize, caption, ColumnType.Default, string.Empty, System.Web.UI.WebControls.HorizontalAlign.NotSet, -1, width)
+        { }
+
+        /// <summary>
         /// The type argument is ignored and the base always gets ColumnType.Default.
         /// </summary>
         public Column(string key, Boolean editable, ColumnVisibility visibility, Boolean isBound, string caption, ColumnType type, object defaultValue, System.Web.UI.WebControls.HorizontalAlign alignment, int displayOrder, Unit width)
