@@ -31,10 +31,10 @@ namespace Meldanix.Controls.Web.DocumentSelect
 			{
 				ElementList historyList = new ElementList();
 
-				Request request = Soa.CreateRequest("OnBase\\Client", "ContextMenuActions\\GetSingleAuditLog");
+				IRequest request = Soa.CreateRequest("OnBase\\Client", "ContextMenuActions\\GetSingleAuditLog");
 				request.AddParameter("documentID", documentID);
 
-				Response response = Soa.ExecuteRequest(request);
+				IResponse response = Soa.ExecuteRequest(request);
 
 				// Audit history arrives as XML text and is parsed into a fresh list, while the
 				// batch and workflow calls return lists directly.
@@ -63,10 +63,10 @@ namespace Meldanix.Controls.Web.DocumentSelect
 
 			try
 			{
-				Request request = Soa.CreateRequest("OnBase\\Client", "ContextMenuActions\\GetBatchHistoryLog");
+				IRequest request = Soa.CreateRequest("OnBase\\Client", "ContextMenuActions\\GetBatchHistoryLog");
 				request.AddParameter("documentID", documentID);
 
-				Response response = Soa.ExecuteRequest(request);
+				IResponse response = Soa.ExecuteRequest(request);
 
 				// If the list is absent or not an ElementList the cast yields null; the loop then
 				// throws and the empty data source is returned after logging.
@@ -99,7 +99,7 @@ namespace Meldanix.Controls.Web.DocumentSelect
 
 			try
 			{
-				Request request = Soa.CreateRequest("OnBase\\Workflow", "Workflow\\GetWorkflowHistory");
+				IRequest request = Soa.CreateRequest("OnBase\\Workflow", "Workflow\\GetWorkflowHistory");
 
 				// The work item is identified by document ID alone; the zero second argument is
 				// passed as given.
@@ -107,7 +107,7 @@ namespace Meldanix.Controls.Web.DocumentSelect
 
 				request.AddParameter("WorkItem", workItemContent.ToElement());
 
-				Response response = Soa.ExecuteRequest(request);
+				IResponse response = Soa.ExecuteRequest(request);
 
 				// Queue stays and transaction log come from one response; a failure in either
 				// leaves both grids as their empty defaults unless the first was already set.

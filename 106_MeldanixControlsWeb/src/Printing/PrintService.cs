@@ -1,4 +1,5 @@
 using Meldanix.Applications.Web;
+using Meldanix.Common.Core.Printing;
 using Meldanix.Types;
 using System.Web;
 
