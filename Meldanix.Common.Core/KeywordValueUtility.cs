@@ -69,6 +69,16 @@ namespace Meldanix.Common.Core
         }
 
         /// <summary>
+        /// The localized text of a normalized value of the keyword type, in the type's currency
+        /// format; the text as given when it is not a value of the type.
+        /// </summary>
+        public static string LocalizedFromNormalized(Meldanix.Common.Core.Keywords.KeywordType keywordType, string normalizedString)
+        {
+            string localizedString;
+            return TryGetLocalizedFromNormalized(keywordType, keywordType.CurrencyFormat, normalizedString, out localizedString) ? localizedString : normalizedString;
+        }
+
+        /// <summary>
         /// The synonym keywords with their values filled from their keyword type's synonyms: the
         /// value of the keyword's locale, else the first value of its keyword number. A keyword
         /// whose number has no synonym entry is left out.

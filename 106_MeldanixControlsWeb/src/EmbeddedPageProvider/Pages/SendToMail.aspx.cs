@@ -101,7 +101,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
                 {
                     var emailTemplate = EmailTemplates.FindByProperty("ID", selectedNotificationID.ToString()) as ElementList;
                     Element firstEmailTemplate = null;
-                    if (emailTemplate.TryGetFirstItem(ref firstEmailTemplate))
+                    if (emailTemplate.TryGetFirstItem(out firstEmailTemplate))
                     {
                         lblSampleTextValue.Text = HttpUtility.HtmlEncode(firstEmailTemplate["SampleText"])
                                                              .Replace(Environment.NewLine, "<br/>"); //8172 - account for multi-line messages
@@ -167,7 +167,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
                     requestList.Add(checkRecipientRequest);
                 }
                 var responseList = MeldanixBasePage.Soa.ExecuteRequestList(requestList) as ResponseList;
-                foreach (var response in responseList)
+                foreach (Response response in responseList)
                 {
                     if (Convert.ToBoolean(response.Parameters.Values["hasMailRecipientRights"]))
                     {

@@ -1,7 +1,9 @@
+using System;
+
 namespace Meldanix.Common.Core
 {
     public class DocumentRetentionResult
     {
-        public object DestroyedDate { get; set; }
+        public DateTime DestroyedDate { get; set; }
     }
 }
