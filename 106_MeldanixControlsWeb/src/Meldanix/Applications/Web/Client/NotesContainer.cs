@@ -273,7 +273,7 @@ namespace Meldanix.Applications.Web.Client
             IRequestList requestList = Soa.CreateRequestList();
             IRequest fileTypeRequest = Soa.CreateRequest(@"OnBase\Client", @"DocumentData\GetFileType", Convert.ToString(Context.Session["sessionId"]));
             fileTypeRequest.AddParameter("documentId", DocID.Value);
-            IRequest lockRequest = SOA.CreateLockRequest(Soa, DocID.Value);
+            IRequest lockRequest = Locking.SOA.CreateLockRequest(Soa, DocID.Value);
             requestList.Add(fileTypeRequest);
             requestList.Add(lockRequest);
             IResponseList responses = Soa.ExecuteRequestList(requestList);
@@ -285,7 +285,7 @@ namespace Meldanix.Applications.Web.Client
             _fileTypeId = Convert.ToInt64(fileTypeResponse.Parameters.Values["result"]);
             setRefreshBool();
 
-            var lockInfo = SOA.ParseLockResponse(lockResponse, DocID.Value);
+            var lockInfo = Locking.SOA.ParseLockResponse(lockResponse, DocID.Value);
             _userHasLock = lockInfo.IsLockGranted;
             IsLockedByDocLock = lockInfo.IsLockedByDocLock;
             _lockMessage = lockInfo.ConstructLockMessage("STR_RC_LOCKED_BY_SYSTEM_EDIT_NOTES", "STR_RC_NOTES_READ_ONLY_ANOTHER_USER");
