@@ -98,5 +98,6 @@ namespace Meldanix.Controls.Web.GenericViewer
         HTML = Html,
         PDF = Pdf,
         XML = Xml,
+        Tiff = TIFF,
     }
 }
