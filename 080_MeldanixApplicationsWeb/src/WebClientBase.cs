@@ -366,6 +366,11 @@ namespace Meldanix.Applications.Web
         {
             return Localization.Localize(StringToConvert, escapeType);
         }
+
+        protected string Localize(string StringToConvert, params object[] formatValues)
+        {
+            return Localize(StringToConvert, EscapeType.HTML, formatValues);
+        }
         
         protected string GetScriptPath(string PartialPath)
         {

@@ -403,7 +403,7 @@ namespace Meldanix.Controls.Web.Login
 							// SSO failures never fall back to the credential form. Instead they go
 							// to a configured page or to a fixed localized message, because there
 							// is nothing the user could type in to retry.
-							if (loginResponse.authenticationType == AuthenticationType.SAML || !string.IsNullOrEmpty(_idpUrl)) {
+							if (loginResponse.authenticationType == AuthenticationMethod.Saml || !string.IsNullOrEmpty(_idpUrl)) {
 								if (!string.IsNullOrEmpty(WebConfigurationManager.AppSettings["CustomSSOAuthenticationFailurePage"])) {
 									Context.Response.Redirect(WebConfigurationManager.AppSettings["CustomSSOAuthenticationFailurePage"]);
 									return;
@@ -3914,7 +3914,7 @@ namespace Meldanix.Controls.Web.Login
 				// The Trident token marks IE. Both 7.0 and 8.0 map to "11" in the list. Otherwise
 				// the major version reported by the browser caps is used.
 				Match trident = Regex.Match(userAgent, @"Trident/([0-9\.]+)");
-				if (trident.Groups.HasItems()) {
+				if (trident.Groups.HasItems<System.Text.RegularExpressions.Group>()) {
 					string value = trident.Groups[1].ToString();
 					if ("7.0" == value) //IE showing up to at least 11 (has been through 14 - topping out at 17   https://msdn.microsoft.com/en-us/library/ms537503(v=VS.85).aspx
 					{
