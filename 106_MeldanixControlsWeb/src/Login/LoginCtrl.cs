@@ -3914,7 +3914,7 @@ namespace Meldanix.Controls.Web.Login
 				// The Trident token marks IE. Both 7.0 and 8.0 map to "11" in the list. Otherwise
 				// the major version reported by the browser caps is used.
 				Match trident = Regex.Match(userAgent, @"Trident/([0-9\.]+)");
-				if (trident.Groups.HasItems<System.Text.RegularExpressions.Group>()) {
+				if (EnumerableUtils.HasItems(trident.Groups)) {
 					string value = trident.Groups[1].ToString();
 					if ("7.0" == value) //IE showing up to at least 11 (has been through 14 - topping out at 17   https://msdn.microsoft.com/en-us/library/ms537503(v=VS.85).aspx
 					{
