@@ -16,5 +16,12 @@ namespace Meldanix.Applications.Web
         Unknown,
         EdgeHTML,
         InternetExplorer,
+        None,
+        Opera,
+        IEWeb = IE,
+        ChromeIOS = ChromeOniOS,
+        EdgeIOS = EdgeOniOS,
+        Explorer = IE,
+        Gecko = Firefox,
     }
 }

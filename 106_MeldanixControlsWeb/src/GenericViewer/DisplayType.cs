@@ -92,8 +92,12 @@ namespace Meldanix.Controls.Web.GenericViewer
         VNADicom = 85,
         Visio = 86,
         WordDoc = 87,
+        DISPLAY_TYPE_QPDOC = 88,
+        DISPLAY_TYPE_EPLM = 89,
+        DISPLAY_TYPE_HWXML = 90,
         HTML = Html,
         PDF = Pdf,
         XML = Xml,
+        Tiff = TIFF,
     }
 }

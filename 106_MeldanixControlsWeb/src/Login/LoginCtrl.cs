@@ -23,6 +23,7 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using Meldanix.Authentication;
 using Meldanix.Applications.Web.OEM.TorsaVel;
+using Utilities = Meldanix.Applications.Web.Utilities;
 
 namespace Meldanix.Controls.Web.Login
 {
@@ -402,7 +403,7 @@ namespace Meldanix.Controls.Web.Login
 							// SSO failures never fall back to the credential form. Instead they go
 							// to a configured page or to a fixed localized message, because there
 							// is nothing the user could type in to retry.
-							if (loginResponse.authenticationType == AuthenticationType.SAML || !string.IsNullOrEmpty(_idpUrl)) {
+							if (loginResponse.authenticationType == AuthenticationMethod.Saml || !string.IsNullOrEmpty(_idpUrl)) {
 								if (!string.IsNullOrEmpty(WebConfigurationManager.AppSettings["CustomSSOAuthenticationFailurePage"])) {
 									Context.Response.Redirect(WebConfigurationManager.AppSettings["CustomSSOAuthenticationFailurePage"]);
 									return;
@@ -1241,8 +1242,8 @@ namespace Meldanix.Controls.Web.Login
 			// culture values are in place before the target window opens.
 			CacheClientsideData();
 			embeddedResourceManager.Scripts.Include<LoginCtrl>("LoginCtrl", "Meldanix.Controls.Web.Login.LoginCtrl.js");
-			embeddedResourceManager.Scripts.Include<Meldanix.Web.Resources.Scripts.EmbeddedScripts>("CreatePopup", "Meldanix.Web.Resources.Scripts.CreatePopup.js")
-				.Include<Meldanix.Web.Resources.Scripts.EmbeddedScripts>("WindowActions", "Meldanix.Web.Resources.Scripts.WindowActions.js");
+			embeddedResourceManager.Scripts.Include<Meldanix.Applications.Web.EmbeddedScripts>("CreatePopup", "Meldanix.Web.Resources.Scripts.CreatePopup.js")
+				.Include<Meldanix.Applications.Web.EmbeddedScripts>("WindowActions", "Meldanix.Web.Resources.Scripts.WindowActions.js");
 			
 			StringBuilder sb = new StringBuilder(1024);
 
@@ -3913,7 +3914,7 @@ namespace Meldanix.Controls.Web.Login
 				// The Trident token marks IE. Both 7.0 and 8.0 map to "11" in the list. Otherwise
 				// the major version reported by the browser caps is used.
 				Match trident = Regex.Match(userAgent, @"Trident/([0-9\.]+)");
-				if (trident.Groups.HasItems()) {
+				if (EnumerableUtils.HasItems(trident.Groups)) {
 					string value = trident.Groups[1].ToString();
 					if ("7.0" == value) //IE showing up to at least 11 (has been through 14 - topping out at 17   https://msdn.microsoft.com/en-us/library/ms537503(v=VS.85).aspx
 					{
