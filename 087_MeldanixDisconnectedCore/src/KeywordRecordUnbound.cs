@@ -133,7 +133,7 @@ namespace Meldanix.Disconnected.Core
             throw new NotSupportedException();
         }
 
-        public override object Clone()
+        public override OnBaseCore.Keywords.KeywordRecord Clone()
         {
             // MemberwiseClone would share one keyword list between the clone and the original, so
             // the list is replaced with one holding cloned keywords.

@@ -23,6 +23,16 @@ namespace Meldanix.Common.Core.Keywords
             IsNew = true;
         }
 
+        /// <summary>
+        /// A record of the type for the session; the type is checked by verifyKeywordRecordType.
+        /// </summary>
+        public KeywordRecord(ISession session, KeywordRecordType keywordRecordType)
+        {
+            verifyKeywordRecordType(keywordRecordType);
+            KeywordRecordType = keywordRecordType;
+            IsNew = true;
+        }
+
         public KeywordRecord(KeywordRecordType keywordRecordType, KeywordList keywords)
             : this(keywordRecordType)
         {
@@ -44,16 +54,16 @@ namespace Meldanix.Common.Core.Keywords
 
         public long ID { get; set; }
 
-        public Guid? InstanceID { get; set; }
+        public virtual Guid? InstanceID { get; set; }
 
         public bool IsNew { get; set; }
 
-        public KeywordStorageType Type
+        public virtual KeywordStorageType Type
         {
             get { return KeywordRecordType.Type; }
         }
 
-        public KeywordList Keywords
+        public virtual KeywordList Keywords
         {
             get { return _keywords; }
         }
@@ -63,7 +73,7 @@ namespace Meldanix.Common.Core.Keywords
             get { return _keywords.All<Keyword>(keyword => keyword.IsBlank); }
         }
 
-        public bool AddKeyword(Keyword keyword)
+        public virtual bool AddKeyword(Keyword keyword)
         {
             if (keyword == null)
             {
@@ -76,7 +86,7 @@ namespace Meldanix.Common.Core.Keywords
         /// <summary>
         /// Puts the keyword in place of the first keyword of its type, or adds it.
         /// </summary>
-        public bool SetKeyword(Keyword keyword)
+        public virtual bool SetKeyword(Keyword keyword)
         {
             if (keyword == null)
             {
@@ -153,7 +163,7 @@ namespace Meldanix.Common.Core.Keywords
             return unmatched.Count == 0;
         }
 
-        public bool RemoveKeyword(Keyword keyword)
+        public virtual bool RemoveKeyword(Keyword keyword)
         {
             return _keywords.Remove(keyword);
         }
@@ -163,7 +173,87 @@ namespace Meldanix.Common.Core.Keywords
             return keywordType != null && _keywords.Any<Keyword>(keyword => keyword.KeywordType.ID == keywordType.ID);
         }
 
-        public KeywordRecord Clone()
+        public virtual bool IsKeywordOfTypePresent(IKeywordType keywordType)
+        {
+            return keywordType != null && _keywords.Any<Keyword>(keyword => keyword.KeywordType.ID == keywordType.ID);
+        }
+
+        /// <summary>
+        /// Drops the blank keywords of the record.
+        /// </summary>
+        public virtual void RemoveBlanks()
+        {
+            foreach (Keyword keyword in _keywords.Where<Keyword>(k => k.IsBlank).ToList())
+            {
+                _keywords.Remove(keyword);
+            }
+        }
+
+        /// <summary>
+        /// Drops every keyword equal (type and value) to one before it.
+        /// </summary>
+        public virtual void RemoveDuplicates()
+        {
+            List<Keyword> kept = new List<Keyword>();
+            foreach (Keyword keyword in _keywords.ToList<Keyword>())
+            {
+                if (kept.Any(k => k.Equals(keyword)))
+                {
+                    _keywords.Remove(keyword);
+                }
+                else
+                {
+                    kept.Add(keyword);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds the hidden keywords of the master record whose type this record does not hold yet
+        /// (cloned unless NoClone); true when any were added.
+        /// </summary>
+        public virtual bool AddHiddenKeywordsToRecord(KeywordRecord masterKeys, IKeywordContainer doc, KeywordCopyOptions options)
+        {
+            bool added = false;
+            if (masterKeys == null)
+            {
+                return false;
+            }
+            foreach (Keyword keyword in masterKeys.Keywords.Where<Keyword>(k => k.KeywordType.Invisible).ToList())
+            {
+                if (!IsKeywordOfTypePresent(keyword.KeywordType))
+                {
+                    added |= AddKeyword((options & KeywordCopyOptions.NoClone) != 0 ? keyword : keyword.Clone());
+                }
+            }
+            return added;
+        }
+
+        /// <summary>
+        /// Drops the keywords of the given types; true when any went.
+        /// </summary>
+        protected virtual bool removeKeywordsOfKeywordType(KeywordTypeList keyTypesToRemove)
+        {
+            List<Keyword> gone = _keywords.Where<Keyword>(k => keyTypesToRemove.Any<KeywordType>(t => t.ID == k.KeywordType.ID)).ToList();
+            foreach (Keyword keyword in gone)
+            {
+                _keywords.Remove(keyword);
+            }
+            return gone.Count > 0;
+        }
+
+        /// <summary>
+        /// A record needs a record type.
+        /// </summary>
+        protected virtual void verifyKeywordRecordType(KeywordRecordType keywordRecordType)
+        {
+            if (keywordRecordType == null)
+            {
+                throw new ArgumentNullException("keywordRecordType");
+            }
+        }
+
+        public virtual KeywordRecord Clone()
         {
             KeywordRecord clone = (KeywordRecord)MemberwiseClone();
             clone._keywords = new KeywordList(_keywords.Select<Keyword, Keyword>(keyword => keyword.Clone()));
