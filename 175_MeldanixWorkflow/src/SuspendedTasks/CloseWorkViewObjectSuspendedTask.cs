@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.Workflow.Internal.Security;
+using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.WorkItemQuery.Results;
+
+namespace Meldanix.Workflow.SuspendedTasks
+{
+    /// <summary>
+    /// Waits until the user closes the WorkView object shown.
+    /// </summary>
+    public class CloseWorkViewObjectSuspendedTask : ISuspendedTask
+    {
+        public CloseWorkViewObjectSuspendedTask(IWorkItem workItem)
+        {
+            WorkItem = workItem;
+        }
+
+        public Guid TaskExecutionID { get; set; }
+
+        public SuspendedTaskType Type
+        {
+            get { return SuspendedTaskType.CloseWorkViewObject; }
+        }
+
+        public IWorkItem WorkItem { get; private set; }
+
+        /// <summary>
+        /// The answer of the user, set when the task resumes.
+        /// </summary>
+        public SuspendedTaskResult Result { get; set; }
+
+        public long ObjectID { get; set; }
+
+        public long ClassID { get; set; }
+    }
+}
