@@ -21,7 +21,7 @@ namespace Meldanix.Workflow.SuspendedTasks
 
         public SuspendedTaskType Type
         {
-            get { return SuspendedTaskType.DisplayWorkitemList; }
+            get { return SuspendedTaskType.DisplayWorkItemList; }
         }
 
         public IWorkItem WorkItem { get; private set; }

@@ -110,7 +110,7 @@ public enum SuspendedTaskType : long
   Custom = 100, // 0x0000000000000064
   CustomWithOutcome = 101, // 0x0000000000000065
   DialogFromName = 102, // 0x0000000000000066
-  DisplayCustomInterface = 103, // 0x0000000000000067
+  DisplayCustomInterface = DisplayCustomWebInterface,
   DisplayDocument = 104, // 0x0000000000000068
   DisplayEForm = 105, // 0x0000000000000069
   DisplayEFormForInput = 106, // 0x000000000000006A
@@ -119,7 +119,7 @@ public enum SuspendedTaskType : long
   DisplayHtmlSuspendedTask = 109, // 0x000000000000006D
   DisplayMedicalRecordChartPop = 110, // 0x000000000000006E
   DisplayURL2 = 111, // 0x000000000000006F
-  DisplayWorkItemList = 112, // 0x0000000000000070
+  DisplayWorkItemList = DisplayWorkitemList,
   DisplayWorkItemListSuspendedTask = 113, // 0x0000000000000071
   DisplayWorkView = 114, // 0x0000000000000072
   DocuSignWaitForSigning = 115, // 0x0000000000000073

@@ -1718,9 +1718,9 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                     foreach (var keyword in instance.Keywords)
                     {
                         Element keywordElement = new Element("Keywords");
-                        keywordElement["ID"] = keyword.ID;
+                        keywordElement["ID"] = keyword.KeyTypeID;
                         keywordElement["label"] = keyword.KeyTypeName;
-                        keywordElement["Value"] = keyword.Value;
+                        keywordElement["Value"] = keyword.LocalizedValue;
                         keywords.Add(keywordElement);
                     }
 

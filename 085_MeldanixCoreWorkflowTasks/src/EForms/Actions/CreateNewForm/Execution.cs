@@ -29,6 +29,7 @@ using Meldanix.Workflow.Core.TaskExecution.SuspendedTasks;
 using Guard = Meldanix.Common.Guard;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+using CreateEFormSuspendedTask = Meldanix.Workflow.SuspendedTasks.CreateEFormSuspendedTask;
 using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
 using SuspendedTaskContainer = Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer;
 
