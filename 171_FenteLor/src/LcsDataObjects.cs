@@ -35,6 +35,14 @@ namespace FenteLor
 
 		#endregion Initialization
 
+		/// <summary>
+		/// The kinds of value a propertyvalue holds, numbered as WorkflowPropertyDataType (Int64 is 2).
+		/// </summary>
+		public enum PropertytypeValues : long
+		{
+			AS_LONG = 2,
+		}
+
 		#region Properties
 
 		/// <summary>

@@ -143,7 +143,24 @@ namespace Meldanix.WorkView
         /// 0x0800 lies outside NotificationFlags.ConditionTypeMask (0x07F8), so masking with that
         /// mask always clears this member.
         /// </summary>
-        MeetsFilterCriteria = 0x0800
+        MeetsFilterCriteria = 0x0800,
+
+        // The names the configuration repository (017, 120) reads a condition under, grouped by
+        // the kind of item testid names: a script's item data, a class, a filter, an attribute
+        // (a data dictionary object). Chosen by that kind; 0x0010 is TestWithScriptWhenChanged
+        // in NotificationTestType.
+        ItemData = TestWithScript,
+        RightClick = 0x0010,
+        List = FilterForDependentObjects,
+        Class = FilterForDependentObjects,
+        Folder = TestObjectAgainstFilter,
+        SingleAccessFolder = TestFilterCount,
+        DocumentAttribute = AttributeValueIs,
+        FolderAttribute = AttributeValueWasSetTo,
+        ParameterValue = AttributeValueWasChanged,
+        Table = AttributeValueIs,
+        Ddobject = AttributeValueWasSetTo,
+        SingleAccessClass = AttributeValueWasChanged,
     }
 
     [Flags()]

@@ -9,8 +9,14 @@ namespace Meldanix.Common.Core.Notifications
         /// <summary>A plain text message.</summary>
         Plain = 0,
 
+        /// <summary>The plain kind, under the name the configuration repository's commands use (no client-edited message).</summary>
+        None = Plain,
+
         /// <summary>A formatted (HTML) message, whose tokens are replaced by the formatted-message replacement.</summary>
         Formatted = 1,
+
+        /// <summary>The formatted kind, under the name the configuration repository's commands use (the message is edited in the client and sent as a blob).</summary>
+        Client = Formatted,
 
         /// <summary>The formatted message kind, under the name the notifiers use.</summary>
         FormattedMs = Formatted,

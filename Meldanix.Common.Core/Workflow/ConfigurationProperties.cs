@@ -84,6 +84,24 @@ namespace Meldanix.Common.Core.Workflow
             return defaultValue;
         }
 
+        /// <summary>Gets the names of all properties.</summary>
+        public IEnumerable<string> AllKeys => _properties.Keys.ToList();
+
+        /// <summary>Gets the property's value as text, or null when it is not set.</summary>
+        public object this[string name] => GetPropertyAsString(name);
+
+        /// <summary>Sets the property to the number; a property already set keeps its type.</summary>
+        public void SetProperty(string name, long value)
+        {
+            if (name == null)
+            {
+                throw new ArgumentNullException(nameof(name));
+            }
+            KeyValuePair<string, long> property;
+            long type = _properties.TryGetValue(name, out property) ? property.Value : 0L;
+            _properties[name] = new KeyValuePair<string, long>(Convert.ToString(value, CultureInfo.InvariantCulture), type);
+        }
+
         /// <summary>Gets the values of the properties whose names start with the prefix, by name.</summary>
         public IDictionary<string, object> GetAllPropertiesNamedLike(string prefix)
         {

@@ -516,7 +516,7 @@ namespace Meldanix.Configuration.Repository.Items
 
 		#region Content Support
 
-		public void UpdatePlainText(bool onlyIfModified, bool clearHistory)
+		public void UpdatePlainText(bool onlyIfModified, bool clearHistory = false)
 		{
 			if (DocumentStreamDelegate == null)
 			{
@@ -818,6 +818,15 @@ namespace Meldanix.Configuration.Repository.Items
 			// Unique names are limited to 50 characters and scoped to the target lifecycle, or to
 			// no lifecycle when it is null.
 			return RepositoryUtils.CreateUniqueNameAsync(repository, RepositoryItemType.Notification, lifeCycle?.ID, 50, startingName, cancellation);
+		}
+
+		/// <summary>
+		/// The formatted body as the commands send it: the test (edited) version when useTestVersion,
+		/// which the delegate is asked for as its only-if-modified flag; the history is kept.
+		/// </summary>
+		public Stream GetFormattedMessage(bool useTestVersion)
+		{
+			return GetFormattedMessage(useTestVersion, false);
 		}
 
 		/// <summary>

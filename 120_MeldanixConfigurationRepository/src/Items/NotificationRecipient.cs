@@ -14,5 +14,8 @@ namespace Meldanix.Configuration.Repository.Items
         }
 
         public notification DataObject { get; private set; }
+
+        /// <summary>Whether the recipient gets internal mail, e-mail, both or neither.</summary>
+        public MailType MailType => (MailType)(DataObject.flags & (long)MailType.ToInternalAndExternalUser);
     }
 }

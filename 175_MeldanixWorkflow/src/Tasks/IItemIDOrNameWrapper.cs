@@ -1,3 +1,5 @@
+using Meldanix.Common.Core.Configuration;
+
 namespace Meldanix.Workflow.Tasks
 {
     /// <summary>
@@ -6,5 +8,10 @@ namespace Meldanix.Workflow.Tasks
     /// </summary>
     public interface IItemIDOrNameWrapper
     {
+        /// <summary>ID when the item is named by its ID; else the kind of field the name is.</summary>
+        FieldType FieldType { get; }
+
+        /// <summary>The item's ID when <see cref="FieldType"/> is ID; else null.</summary>
+        ItemID WrappedItemID { get; }
     }
 }

@@ -8,6 +8,9 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Xml;
+using Meldanix.Common.Core.Configuration;
+using Meldanix.Common.Core.Repository.Items;
+using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 
@@ -30,6 +33,39 @@ namespace Meldanix.Common.Core.Workflow.Tasks
         private bool _isReadOnly;
         private int _suspendCount;
         private bool _changedWhileSuspended;
+
+        public TaskConfigurationImpl()
+        {
+        }
+
+        /// <summary>
+        /// Reads a configuration written by <see cref="ToElement"/>. The portfolio relation of a
+        /// related portfolio configuration (an ad hoc relation) is made from its element by
+        /// createPortfolioRelation.
+        /// </summary>
+        public TaskConfigurationImpl(Element element, Func<object, IPortfolioRelation> createPortfolioRelation)
+        {
+            if (element == null)
+            {
+                return;
+            }
+            if (element[PropertiesName] is ElementList properties)
+            {
+                foreach (Element property in properties)
+                {
+                    _properties[Convert.ToString(property[NameName], CultureInfo.InvariantCulture)] = ReadValue((Element)property[ValueName]);
+                }
+            }
+            _xml = element[XmlName] as string;
+            if (element[RelatedConfigurationName] is Element related)
+            {
+                _relatedConfiguration = ReadRelatedConfiguration(related, createPortfolioRelation);
+            }
+            if (element[FormFieldsName] is ElementList formFields)
+            {
+                _formFieldsConfiguration = formFields.Cast<Element>().Select(ReadFormField).ToArray();
+            }
+        }
 
         public event EventHandler BeforeChanged;
 
@@ -436,6 +472,275 @@ namespace Meldanix.Common.Core.Workflow.Tasks
         IEnumerator IEnumerable.GetEnumerator()
         {
             return GetEnumerator();
+        }
+
+        /// <summary>
+        /// The configuration as an element: its values (each with its kind, so that it reads back
+        /// as the same type), XML document, related item configuration and form fields.
+        /// </summary>
+        public Element ToElement()
+        {
+            var element = new Element("Configuration");
+            var properties = new ElementList(PropertyName);
+            foreach (KeyValuePair<string, object> entry in _properties)
+            {
+                var property = new Element(PropertyName);
+                property[NameName] = entry.Key;
+                property[ValueName] = WriteValue(entry.Value);
+                properties.Add(property);
+            }
+            element[PropertiesName] = properties;
+            if (_xml != null)
+            {
+                element[XmlName] = _xml;
+            }
+            if (_relatedConfiguration != null)
+            {
+                element[RelatedConfigurationName] = WriteRelatedConfiguration(_relatedConfiguration);
+            }
+            if (_formFieldsConfiguration != null)
+            {
+                var formFields = new ElementList(FormFieldName);
+                foreach (IFormField field in _formFieldsConfiguration)
+                {
+                    formFields.Add(WriteFormField(field));
+                }
+                element[FormFieldsName] = formFields;
+            }
+            return element;
+        }
+
+        private const string PropertiesName = "Properties";
+        private const string PropertyName = "Property";
+        private const string NameName = "Name";
+        private const string ValueName = "Value";
+        private const string KindName = "Kind";
+        private const string ItemsName = "Items";
+        private const string XmlName = "Xml";
+        private const string RelatedConfigurationName = "RelatedConfiguration";
+        private const string FormFieldsName = "FormFields";
+        private const string FormFieldName = "FormField";
+
+        private static string KindOf(Type type)
+        {
+            if (typeof(ItemID).IsAssignableFrom(type))
+            {
+                return "ItemID";
+            }
+            if (typeof(IItemIDOrNameWrapper).IsAssignableFrom(type))
+            {
+                return "ItemIDOrName";
+            }
+            if (typeof(IFormField).IsAssignableFrom(type))
+            {
+                return FormFieldName;
+            }
+            return type.Name;
+        }
+
+        private static Element WriteValue(object value)
+        {
+            var element = new Element(ValueName);
+            if (value == null)
+            {
+                element[KindName] = "Null";
+            }
+            else if (value is Array array)
+            {
+                element[KindName] = KindOf(array.GetType().GetElementType()) + "[]";
+                var items = new ElementList(ValueName);
+                foreach (object item in array)
+                {
+                    items.Add(WriteValue(item));
+                }
+                element[ItemsName] = items;
+            }
+            else if (value is ItemID itemID)
+            {
+                element[KindName] = "ItemID";
+                element[ValueName] = itemID.ToElement();
+            }
+            else if (value is IItemIDOrNameWrapper wrapper)
+            {
+                element[KindName] = "ItemIDOrName";
+                element["FieldType"] = (long)wrapper.FieldType;
+                if (wrapper.WrappedItemID != null)
+                {
+                    element[ValueName] = wrapper.WrappedItemID.ToElement();
+                }
+                if (wrapper is ItemIDOrNameWrapper named && named.Name != null)
+                {
+                    element[NameName] = named.Name;
+                }
+            }
+            else if (value is IFormField field)
+            {
+                element[KindName] = FormFieldName;
+                element[ValueName] = WriteFormField(field);
+            }
+            else
+            {
+                element[KindName] = value.GetType().Name;
+                element[ValueName] = value;
+            }
+            return element;
+        }
+
+        private static object ReadValue(Element element)
+        {
+            string kind = element == null ? "Null" : Convert.ToString(element[KindName], CultureInfo.InvariantCulture);
+            if (kind.EndsWith("[]", StringComparison.Ordinal))
+            {
+                Type itemType = ArrayItemType(kind.Substring(0, kind.Length - 2));
+                var items = element[ItemsName] as ElementList;
+                Array array = Array.CreateInstance(itemType, items == null ? 0 : items.Count);
+                for (int i = 0; i < array.Length; i++)
+                {
+                    array.SetValue(ReadValue((Element)items[i]), i);
+                }
+                return array;
+            }
+            switch (kind)
+            {
+                case "Null":
+                    return null;
+                case "ItemID":
+                    return new ItemID((Element)element[ValueName]);
+                case "ItemIDOrName":
+                    var fieldType = (FieldType)Convert.ToInt64(element["FieldType"], CultureInfo.InvariantCulture);
+                    return element[ValueName] is Element id
+                        ? new ItemIDOrNameWrapper(new ItemID(id))
+                        : new ItemIDOrNameWrapper(fieldType, element[NameName] as string);
+                case FormFieldName:
+                    return ReadFormField((Element)element[ValueName]);
+                case nameof(Boolean):
+                    return Convert.ToBoolean(element[ValueName], CultureInfo.InvariantCulture);
+                case nameof(Int64):
+                    return Convert.ToInt64(element[ValueName], CultureInfo.InvariantCulture);
+                case nameof(DateTime):
+                    return Convert.ToDateTime(element[ValueName], CultureInfo.InvariantCulture);
+                case nameof(String):
+                    return Convert.ToString(element[ValueName], CultureInfo.InvariantCulture);
+                default:
+                    return element[ValueName];
+            }
+        }
+
+        private static Type ArrayItemType(string kind)
+        {
+            switch (kind)
+            {
+                case nameof(Boolean): return typeof(bool);
+                case nameof(Int64): return typeof(long);
+                case nameof(DateTime): return typeof(DateTime);
+                case nameof(String): return typeof(string);
+                case "ItemID": return typeof(ItemID);
+                case "ItemIDOrName": return typeof(ItemIDOrNameWrapper);
+                case FormFieldName: return typeof(FormField);
+                default: return typeof(object);
+            }
+        }
+
+        private static Element WriteFormField(IFormField field)
+        {
+            var element = new Element(FormFieldName);
+            element["FieldType"] = (long)field.FieldType;
+            element["DisplayName"] = field.DisplayName;
+            element["PropertyName"] = field.PropertyName;
+            element["MultipleRows"] = field.MultipleRows;
+            element["NumRows"] = field.NumRows;
+            element["IsReadOnly"] = field.IsReadOnly;
+            element["IsRequired"] = field.IsRequired;
+            if (field is FormField known && known.KeyTypeItemID != null)
+            {
+                element["KeyTypeName"] = known.KeyTypeName;
+                element["KeyTypeID"] = known.KeyTypeItemID.ToElement();
+            }
+            return element;
+        }
+
+        private static FormField ReadFormField(Element element)
+        {
+            FormField field = element["KeyTypeID"] is Element keyTypeID
+                ? new FormField(element["KeyTypeName"] as string, new ItemID(keyTypeID))
+                : new FormField(element["PropertyName"] as string);
+            field.FieldType = (FieldType)Convert.ToInt64(element["FieldType"], CultureInfo.InvariantCulture);
+            field.DisplayName = element["DisplayName"] as string;
+            field.PropertyName = element["PropertyName"] as string;
+            field.MultipleRows = Convert.ToBoolean(element["MultipleRows"], CultureInfo.InvariantCulture);
+            field.NumRows = Convert.ToInt64(element["NumRows"], CultureInfo.InvariantCulture);
+            field.IsReadOnly = Convert.ToBoolean(element["IsReadOnly"], CultureInfo.InvariantCulture);
+            field.IsRequired = Convert.ToBoolean(element["IsRequired"], CultureInfo.InvariantCulture);
+            return field;
+        }
+
+        private static Element WriteRelatedConfiguration(IRelatedTaskConfiguration related)
+        {
+            var element = new Element(RelatedConfigurationName);
+            element[KindName] = (long)related.RelatedTaskConfigurationType;
+            if (related is IPortfolioTaskConfiguration portfolio)
+            {
+                element["RelatedType"] = (long)portfolio.RelatedType;
+                element["PortfolioTypeID"] = portfolio.PortfolioTypeID?.ToElement();
+                element["PortfolioRelationID"] = portfolio.PortfolioRelationID?.ToElement();
+                element["AdHocPortfolioRelation"] = portfolio.AdHocPortfolioRelation?.ToElement();
+                element["LockRelated"] = portfolio.LockRelated;
+            }
+            else if (related is IRelatedDocumentTaskConfiguration document)
+            {
+                element["RelatedType"] = (long)document.RelatedType;
+                element["DocumentTypeID"] = document.DocumentTypeID?.ToElement();
+                element["FolderTypeID"] = document.FolderTypeID?.ToElement();
+                element["RequireAllCommonKeywords"] = document.RequireAllCommonKeywords;
+                element["LockRelated"] = document.LockRelated;
+                var keywordTypes = new ElementList("CommonKeywordType");
+                foreach (ICommonKeywordType keywordType in document.CommonKeywordTypes ?? Enumerable.Empty<ICommonKeywordType>())
+                {
+                    var item = new Element("CommonKeywordType");
+                    item["KeywordTypeID"] = keywordType.KeywordTypeID?.ToElement();
+                    item["SearchMultipleValuesIndependently"] = keywordType.SearchMultipleValuesIndependently;
+                    keywordTypes.Add(item);
+                }
+                element["CommonKeywordTypes"] = keywordTypes;
+            }
+            return element;
+        }
+
+        private static IRelatedTaskConfiguration ReadRelatedConfiguration(Element element, Func<object, IPortfolioRelation> createPortfolioRelation)
+        {
+            switch ((RelatedTaskConfigurationType)Convert.ToInt64(element[KindName], CultureInfo.InvariantCulture))
+            {
+                case RelatedTaskConfigurationType.Portfolios:
+                    return new PortfolioTaskConfigurationImpl
+                    {
+                        RelatedType = (RelatedPortfolioConfigurationType)Convert.ToInt64(element["RelatedType"], CultureInfo.InvariantCulture),
+                        PortfolioTypeID = ReadItemID(element["PortfolioTypeID"]),
+                        PortfolioRelationID = ReadItemID(element["PortfolioRelationID"]),
+                        AdHocPortfolioRelation = element["AdHocPortfolioRelation"] is Element relation && createPortfolioRelation != null
+                            ? createPortfolioRelation(relation)
+                            : null,
+                        LockRelated = Convert.ToBoolean(element["LockRelated"], CultureInfo.InvariantCulture),
+                    };
+                case RelatedTaskConfigurationType.Documents:
+                    return new RelatedDocumentTaskConfigurationImpl
+                    {
+                        RelatedType = (RelatedDocumentConfigurationType)Convert.ToInt64(element["RelatedType"], CultureInfo.InvariantCulture),
+                        DocumentTypeID = ReadItemID(element["DocumentTypeID"]),
+                        FolderTypeID = ReadItemID(element["FolderTypeID"]),
+                        RequireAllCommonKeywords = Convert.ToBoolean(element["RequireAllCommonKeywords"], CultureInfo.InvariantCulture),
+                        LockRelated = Convert.ToBoolean(element["LockRelated"], CultureInfo.InvariantCulture),
+                        CommonKeywordTypes = (element["CommonKeywordTypes"] as ElementList)?.Cast<Element>()
+                            .Select(o => (ICommonKeywordType)new CommonKeywordTypeImpl(ReadItemID(o["KeywordTypeID"]), Convert.ToBoolean(o["SearchMultipleValuesIndependently"], CultureInfo.InvariantCulture)))
+                            .ToList() ?? new List<ICommonKeywordType>(),
+                    };
+                default:
+                    return null;
+            }
+        }
+
+        private static ItemID ReadItemID(object value)
+        {
+            return value is Element element ? new ItemID(element) : null;
         }
 
         private void SetValue(string key, object value)

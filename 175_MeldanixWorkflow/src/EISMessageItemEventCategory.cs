@@ -1,0 +1,11 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Categories of workflow events raised by an EIS message item.
+  /// </summary>
+  public enum EISMessageItemEventCategory {
+    /// <summary>
+    /// 1, as the core's WorkflowEventCategories.OnCreateObject: an item of the source's kind was created.
+    /// </summary>
+    OnCreateObject = 1,
+  }
+}
