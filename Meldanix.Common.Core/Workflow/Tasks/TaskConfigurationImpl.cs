@@ -43,7 +43,7 @@ namespace Meldanix.Common.Core.Workflow.Tasks
         /// related portfolio configuration (an ad hoc relation) is made from its element by
         /// createPortfolioRelation.
         /// </summary>
-        public TaskConfigurationImpl(Element element, Func<object, IPortfolioRelation> createPortfolioRelation)
+        public TaskConfigurationImpl(Element element, Func<Meldanix.Public.IElement, IPortfolioRelation> createPortfolioRelation)
         {
             if (element == null)
             {
@@ -706,7 +706,7 @@ namespace Meldanix.Common.Core.Workflow.Tasks
             return element;
         }
 
-        private static IRelatedTaskConfiguration ReadRelatedConfiguration(Element element, Func<object, IPortfolioRelation> createPortfolioRelation)
+        private static IRelatedTaskConfiguration ReadRelatedConfiguration(Element element, Func<Meldanix.Public.IElement, IPortfolioRelation> createPortfolioRelation)
         {
             switch ((RelatedTaskConfigurationType)Convert.ToInt64(element[KindName], CultureInfo.InvariantCulture))
             {
