@@ -55,11 +55,17 @@ namespace Meldanix.Services.Client
 
         public bool UseADFS => AuthUsed == ServiceLoginInformation.AuthUsed.ADFS;
 
+        /// <summary>
+        /// True when this location is used for one connection only.
+        /// </summary>
+        public bool SingleConnect { get; private set; }
+
         public bool UseIdp => AuthUsed == ServiceLoginInformation.AuthUsed.Idp;
 
-        public ServiceLocation(string name, string datasource, string serviceLocation, ServiceLoginInformation.AuthUsed authUsed = ServiceLoginInformation.AuthUsed.Standard, bool useInstitution = false, string defaultDomain = null, string idpUrl = null, string idpClientId = null)
+        public ServiceLocation(string name, string datasource, string serviceLocation, ServiceLoginInformation.AuthUsed authUsed = ServiceLoginInformation.AuthUsed.Standard, bool useInstitution = false, string defaultDomain = null, string idpUrl = null, string idpClientId = null, bool singleConnect = false)
         {
             Name = name;
+            SingleConnect = singleConnect;
             DataSource = datasource;
             // URL and IdP values are trimmed, but name, data source and domain are kept as given.
             ServiceUrl = serviceLocation?.Trim();

@@ -42,5 +42,10 @@ namespace Meldanix.WorkView
         DocTypeType = DocumentTypeAssociation,
         FilterType = Filter,
         ListView = Filter,
+        // The kinds of document type associations the WorkView filter constraints and the workflow
+        // document import look for: a filter's document type constraint takes an unused number, and
+        // an uploading association is a class's document type association.
+        WorkView = 15,
+        Uploading = DocumentTypeAssociation,
     }
 }

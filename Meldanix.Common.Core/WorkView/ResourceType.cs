@@ -7,5 +7,12 @@ namespace Meldanix.Common.Core.WorkView {
         URL = 4,
         JavaScriptExtensibility = 5,
         rtExtendedTemplate = 6,
+        // Image resources, which ResourceContentType maps from file extensions and content types.
+        Jpeg = 7,
+        Gif = 8,
+        Png = 9,
+        Bmp = 10,
+        Tiff = 11,
+        Icon = 12,
     }
 }

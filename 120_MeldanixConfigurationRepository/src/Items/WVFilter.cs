@@ -17,6 +17,7 @@ using FenteLor;
 using Meldanix.WorkView;
 using AttributeType = Meldanix.WorkView.AttributeType;
 using ObjectType = Meldanix.WorkView.ObjectType;
+using DocTypeAssociationType = Meldanix.WorkView.AssociationType;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
 using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
