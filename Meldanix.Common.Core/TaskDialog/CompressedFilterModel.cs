@@ -1,10 +1,35 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.Types;
 
 namespace Meldanix.Common.Core.TaskDialog {
     public class CompressedFilterModel {
-        public bool TryGetValue(string arg1, out object arg2) { throw new NotImplementedException(); }
+        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+
+        /// <summary>Reads one of the values the model was built from, by name.</summary>
+        public bool TryGetValue(string arg1, out object arg2) { return _values.TryGetValue(arg1, out arg2); }
         public int Count { get; set; }
         public object flags { get; set; }
-        public static object CreateFromElement(object arg1) { throw new NotImplementedException(); }
+
+        /// <summary>
+        /// Builds the model from the filter results element the server returns: every property of the
+        /// element is kept by name, Count is the number of result rows (the "FilterResults" list, when the
+        /// element holds one) and flags is the element's "flags" value. A null element gives an empty model.
+        /// </summary>
+        public static CompressedFilterModel CreateFromElement(Element element) {
+            var model = new CompressedFilterModel();
+            if (element == null) {
+                return model;
+            }
+            foreach (string name in element.Properties.Keys) {
+                model._values[name] = element[name];
+            }
+            var rows = element.GetRequestProperty("FilterResults", (ElementList)null);
+            model.Count = rows != null ? rows.Count : 0;
+            object flags;
+            model.TryGetValue("flags", out flags);
+            model.flags = flags;
+            return model;
+        }
     }
 }

@@ -2,7 +2,9 @@ using System;
 
 namespace Meldanix.Common.Core.WorkView {
     public class WVDoctorProgressInfo {
-        public object CurrentAction { get; set; }
-        public object ProgressBarFraction { get; set; }
+        /// <summary>The text of the step being run.</summary>
+        public string CurrentAction { get; set; }
+        /// <summary>The progress as the running test gives it (a percentage).</summary>
+        public int ProgressBarFraction { get; set; }
     }
 }
