@@ -624,6 +624,12 @@ namespace Meldanix.WorkView
         System = 1019,
         User = 1020,
         WORKVIEWOBJECT = 1021,
+        // The objects 120's LOB and WSDL configurations belong to: a LOB field or method (no caller
+        // shows their numbers, so they take unused ones), an OnBase keyword type or document type.
+        Field = 1022,
+        Method = 1023,
+        KeywordType = OnBaseKeyType,
+        DocumentType = OnBaseDocType,
     }
 
     /// <summary>

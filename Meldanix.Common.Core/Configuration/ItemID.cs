@@ -68,6 +68,15 @@ namespace Meldanix.Common.Core.Configuration
         }
 
         /// <summary>
+        /// True when the ID names no item: the None marker, or database number 0 (which a data
+        /// object's reference holds when it is not set).
+        /// </summary>
+        public bool IsUnknown()
+        {
+            return Equals(None) || _databaseID == 0L;
+        }
+
+        /// <summary>
         /// Gives this ID the database number its item got when saved; everyone holding the ID
         /// object sees the new number.
         /// </summary>

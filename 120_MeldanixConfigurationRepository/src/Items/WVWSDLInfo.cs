@@ -537,7 +537,7 @@ namespace Meldanix.Configuration.Repository.Items
 				SecureXmlDocument.SecureLoadXml(xmlDoc, _decodedXml);
 				foreach (XmlElement attribute in xmlDoc.SelectNodes("//Attribute"))
 				{
-					DataAddress[] attributeIds = RepositoryUtils.ConvertStringToDataAddress(attribute.InnerText);
+					IEnumerable<long> attributeIds = RepositoryUtils.ConvertStringToDataAddress(attribute.InnerText);
 					foreach (long id in attributeIds)
 					{
 						ItemID attributeItemId = GetDataObjectPropertyAsItemID(RepositoryItemType.WVWSDLATTRIBUTEMAP, id);
