@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Types;
 
-namespace Meldanix.Common.Core.TaskDialog {
-    public class CompressedFilterModel {
+namespace Meldanix.Common.Core.WorkView.Models.FilterModels {
+    /// <summary>
+    /// A filter's results in the compressed form the WorkView filter services send (as the "FilterResults" element).
+    /// </summary>
+    public class CompressedFilterModel : FilterModelBase {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
         /// <summary>Reads one of the values the model was built from, by name.</summary>
