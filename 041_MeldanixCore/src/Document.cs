@@ -2912,6 +2912,11 @@ namespace Meldanix.Core
             AddVersion = 4,
             All = 5,
             None = 6,
+            // The full-text security filter's names for the levels above.
+            Is_owner_and_Supervisor = CreateVersions,
+            Is_owner = ViewAnyRevision,
+            Not_owner = ViewAnyVersion,
+            No_versioning = ViewLatestVersionOnly,
         }
 
         /// <summary>

@@ -23,7 +23,10 @@ namespace Meldanix.FullText
 			PaginatedFile = 3,
 			ImageFolder = 4,
 			Document = 5,
-			UseringIndex = 6
+			UseringIndex = 6,
+			// The names the indexing manager uses for paginated and plain content.
+			Tiff = Pagination,
+			Transient = Content
 		}
 
 		public ContentIndexIdentifier(ContentIndexIdentifierType identifierType, long id, long typeID)

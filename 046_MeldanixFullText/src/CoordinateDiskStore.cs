@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Meldanix.Common.Core;
 using Meldanix.FullText.Models;
+using Index = Meldanix.FullText.Models.Index;
 
 namespace Meldanix.FullText
 {

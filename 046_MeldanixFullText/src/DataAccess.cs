@@ -4,6 +4,7 @@ using FenteLor;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Index = Meldanix.FullText.Models.Index;
 
 namespace Meldanix.FullText
 {

@@ -17,11 +17,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Index = Meldanix.FullText.Models.Index;
 
 
 namespace Meldanix.FullText
 {
     using Server = Meldanix.FullText.Models.Server;
+    using Guard = Meldanix.Common.Guard;
+    using DataSource = Meldanix.Core.DataSource;
 
     /// <summary>
     /// Concrete implementation of <see cref="IFullTextRepository"/>.

@@ -10,6 +10,7 @@ using FenteLor;
 namespace Meldanix.FullText;
 
 using Server = Meldanix.FullText.Models.Server;
+using Index = Meldanix.FullText.Models.Index;
 
 /// <summary>
 /// Interface to abstract access of persisted full text data

@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 
 using DefaultCore = Meldanix.Core;
+using Index = Meldanix.FullText.Models.Index;
 
 namespace Meldanix.FullText
 {

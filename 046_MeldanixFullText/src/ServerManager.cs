@@ -13,6 +13,7 @@ using Meldanix.FullText.Indexing;
 using Meldanix.FullText.Models;
 using Meldanix.Services;
 using System.IO;
+using Index = Meldanix.FullText.Models.Index;
 
 namespace Meldanix.FullText
 {

@@ -8,6 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.FullText
 {

@@ -26,6 +26,8 @@ namespace Meldanix.FullText
     using System.Threading;
     using System.Threading.Tasks;
     using System.Xml;
+    using Index = Meldanix.FullText.Models.Index;
+    using Guard = Meldanix.Common.Guard;
 
     public class dtSearchEngine : IFullTextEngine
     {

@@ -2096,6 +2096,9 @@ namespace Meldanix
         // Platter management reads the pages of a document it commits under both view privileges.
         ViewEdit = DocModify,
         ViewReadOnly = DocView,
+        // The workflow scripting API's overrides: viewing documents in workflow and storing ones it submits.
+        WorkflowView = DocView,
+        WorkflowSubmit = DocCreate,
         // The names part 002's callers add to, override while reading a rendition, its pages,
         // revisions and annotations, or while storing a new rendition.
         Add = DocCreate,

@@ -419,5 +419,8 @@ namespace Meldanix
         PermanentHold = 410,
         // The document viewer's name for the revision licence.
         Revision = RevisionManagement,
+        // The full-text server's names for the full-text search licence.
+        FullTextSearchServer = FullTextSearch,
+        ImagingFullTextSearch = FullTextSearch,
     }
 }

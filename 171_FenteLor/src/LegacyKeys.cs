@@ -108,6 +108,7 @@ namespace FenteLor
         VBScriptNum = 81,
         SessionNum = 82,
         CatalogNum = 83,
+        Catalog = CatalogNum,
         EventLogNum = 84,
         OBMacroNum = 85,
         ExportGroup = 86,

@@ -3,5 +3,7 @@ namespace Meldanix.Common.Core.FullText {
         Document = 0,
         SERVER = 1,
         DtSearch = 2,
+        // The full-text server's name for its own provider.
+        FullText = SERVER,
     }
 }

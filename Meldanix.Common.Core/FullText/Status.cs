@@ -21,5 +21,23 @@ namespace Meldanix.Common.Core.FullText {
         PlaceHolder = 0x4000,
         New = 0x8000,
         Uncommitted = 0x10000,
+        // Names used by 046 (full-text server); the bits not matching a flag above are chosen here.
+        Commit = 0x20000,
+        Backfilled = 0x40000,
+        AddUpdateOnWorkType = 0x80000,
+        AddUpdateOnDateFilter = 0x100000,
+        Completed = None,
+        Failed = ErrorBacklogFlag,
+        BackfillingFile = BackFile,
+        Backfile = BackFile,
+        InProgress = InProgressFlag,
+        Pending = UpdateFlag,
+        Update = UpdateFlag,
+        PendingDelete = PurgeFlag,
+        Delete = PurgeFlag,
+        PendingReIndex = ReIndexFlag,
+        Reindex = ReIndexFlag,
+        Modified = Changed,
+        AttributeChange = MetadataFlag,
     }
 }

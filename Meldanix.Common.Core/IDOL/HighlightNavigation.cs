@@ -20,5 +20,6 @@ namespace Meldanix.Common.Core.IDOL {
         PreviousHit = 17,
         NextHit = 18,
         LastHit = 19,
+        STORYTOEND = 20,
     }
 }

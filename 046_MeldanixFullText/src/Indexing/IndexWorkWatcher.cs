@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Meldanix.FullText.Models;
+using Index = Meldanix.FullText.Models.Index;
 
 namespace Meldanix.FullText.Indexing
 {

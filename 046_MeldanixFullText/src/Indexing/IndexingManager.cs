@@ -18,6 +18,7 @@ using System.Runtime;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Schedulers;
+using Index = Meldanix.FullText.Models.Index;
 
 namespace Meldanix.FullText.Indexing
 {

@@ -19,6 +19,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Index = Meldanix.FullText.Models.Index;
 
 namespace Meldanix.FullText.Indexing
 {
@@ -785,6 +786,7 @@ namespace Meldanix.FullText.Indexing
             /// The status is invalid, the default value.
             /// </summary>
             Invalid,
+            None = Invalid,
 
             /// <summary>
             /// The success.

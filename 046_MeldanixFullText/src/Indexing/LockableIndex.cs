@@ -3,6 +3,7 @@ using Meldanix.Common.Core;
 using Meldanix.Core;
 using Meldanix.FullText.Models;
 using System;
+using Index = Meldanix.FullText.Models.Index;
 
 namespace Meldanix.FullText.Indexing
 {

@@ -18,5 +18,9 @@ public enum ProcessWorkResultStatus
     /// <summary>
     /// Process task failed
     /// </summary>
-    Failed
+    Failed,
+    /// <summary>
+    /// Process task threw
+    /// </summary>
+    Exception
 }

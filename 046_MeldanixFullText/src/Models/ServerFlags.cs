@@ -16,6 +16,8 @@ namespace Meldanix.FullText.Models
 		/// <summary>
 		/// The server is asked to shut down.
 		/// </summary>
-		Shutdown = 0x2
+		Shutdown = 0x2,
+
+		ShutdownRequested = Shutdown
 	}
 }

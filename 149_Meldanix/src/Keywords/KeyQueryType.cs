@@ -31,5 +31,7 @@ namespace Meldanix.Keywords
         FolderKeywords = Folder,
         FolderQuery = Folder,
         DocType = DocumentType,
+        // The full-text security filter's name for a document keyword record query.
+        And = Document,
     }
 }
