@@ -66,5 +66,7 @@ namespace Meldanix.Core
         TiffContent = TiffImage,
         TIFF = TiffImage,
         Unspecified = AutoDetect,
+        // The full-text server's name for a rendition that maps to no content type.
+        NA = None,
     }
 }

@@ -88,6 +88,7 @@ namespace Meldanix.Core
 			Nothing = None,
 			QueryRenderingInfo = Rendering,
 			RenderingInfo = Rendering,
+			GetRenderingInfo = Rendering,
 			Rendition = Rendering,
 			ReturnDisplayInfo = Display,
 			RevisionInfo = RevisionRenditions,

@@ -111,7 +111,7 @@ namespace Meldanix.FullText
                         else
                         {
                             Log.WriteError("User {0} does not have access to DocumentType ID '{1}'.", userId, typeID);
-                            Meldanix.Core.Audit.Log.AuditFailure(string.Format("User {0} attempted to full-text process document type {1} without permission to the document type", userId, typeID));
+                            Log.AuditFailure(string.Format("User {0} attempted to full-text process document type {1} without permission to the document type", userId, typeID));
                         }
                         
                         // update progress
@@ -478,7 +478,7 @@ namespace Meldanix.FullText
                 if (DocumentType.FromID(session, item.DocumentTypeID) == null)
                 {
                     Log.WriteError(string.Format("User {0} attempted to update catalog for document type {1} without permission to document type.", session.User.ID, item.DocumentTypeID));
-                    Meldanix.Core.Audit.Log.AuditFailure(string.Format("User {0} attempted to update catalog for document type {1} without permission to document type.", session.User.ID, item.DocumentTypeID));
+                    Log.AuditFailure(string.Format("User {0} attempted to update catalog for document type {1} without permission to document type.", session.User.ID, item.DocumentTypeID));
                     indexes.Remove(item);
                     continue; // no permission so skip
                 }
@@ -488,7 +488,7 @@ namespace Meldanix.FullText
                 if (index != null && DocumentType.FromID(session, index.DocumentTypeID) == null)
                 {
                     Log.WriteError(string.Format("User {0} attempted to update catalog for document type {1} without permission to document type.", session.User.ID, item.DocumentTypeID));
-                    Meldanix.Core.Audit.Log.AuditFailure(string.Format("User {0} attempted to update catalog for document type {1} without permission to document type.", session.User.ID, item.DocumentTypeID));
+                    Log.AuditFailure(string.Format("User {0} attempted to update catalog for document type {1} without permission to document type.", session.User.ID, item.DocumentTypeID));
                     indexes.Remove(item);
                     continue; // no permission to original doc type so skip
                 }
@@ -570,7 +570,7 @@ namespace Meldanix.FullText
                 if (index is null)
                 {
                     Log.WriteError(string.Format("User {0} attempted to delete catalog {1} but catalog is missing or invalid permissions.", session.User.ID, id));
-                    Meldanix.Core.Audit.Log.AuditFailure(string.Format("User {0} attempted to delete catalog {1} but catalog is missing or invalid permissions.", session.User.ID, id));
+                    Log.AuditFailure(string.Format("User {0} attempted to delete catalog {1} but catalog is missing or invalid permissions.", session.User.ID, id));
                     continue;
                 }
 
@@ -578,7 +578,7 @@ namespace Meldanix.FullText
                 if (DocumentType.FromID(sess, index.DocumentTypeID) == null)
                 {
                     Log.WriteError(string.Format("User {0} attempted to delete catalog {1} for document type {2} but does not have permission to the document type.", session.User.ID, id, index.DocumentTypeID));
-                    Meldanix.Core.Audit.Log.AuditFailure(string.Format("User {0} attempted to delete catalog {1} for document type {2} but does not have permission to the document type.", session.User.ID, id, index.DocumentTypeID));
+                    Log.AuditFailure(string.Format("User {0} attempted to delete catalog {1} for document type {2} but does not have permission to the document type.", session.User.ID, id, index.DocumentTypeID));
                     continue;
                 }
 

@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.IDOL;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.FullText.Models;
 using Meldanix.Keywords;

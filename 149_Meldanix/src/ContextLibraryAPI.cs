@@ -444,6 +444,15 @@ namespace Meldanix
         External = EXTERNAL,
         Custom = 505,
         WordMergeDoc = 506,
+        // The full-text server's names. FileTypeTIFF, CompatibilityDownconvert and BoundBoxAutn
+        // mark its hit-highlight results (a highlighted whole file, a rendered page, a bounded-box
+        // image); no source gives their numbers.
+        PDFImage = ImageRenderedPdf,
+        NativeImage = Image,
+        MultiPageImage = MultipageImageFile,
+        FileTypeTIFF = 507,
+        CompatibilityDownconvert = 508,
+        BoundBoxAutn = 509,
     }
 
     /// <summary>
@@ -1375,6 +1384,11 @@ namespace Meldanix
         NativeExternalFile = Executable,
         // The image viewer module converts SVG files for display; no source gives its number.
         Svg = 183,
+        // The full-text server's names: the Office files whose page count needs the OLE count, and
+        // the image-rendered PDF.
+        XLS = MsExcel,
+        PPT = MsPowerPoint,
+        PDFImage = ImageRenderedPdf,
     }
 
     /// <summary>

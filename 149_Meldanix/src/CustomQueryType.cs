@@ -77,5 +77,7 @@ namespace Meldanix
         SingleDocTypeGroup = DocumentTypeGroup,
         SingleFolderType = FolderType,
         UserDefinedQuery = UserDefined,
+        // The full-text query's name for the HTML keyword query, which it accepts beside Keyword.
+        Keyword2 = HTMLKeyword,
     }
 }

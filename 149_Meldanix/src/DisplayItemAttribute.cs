@@ -326,5 +326,8 @@ namespace Meldanix
         // attribute column, and the date the item entered its queue (itemlc transdate).
         AttributeValue = WVAttributeColumn,
         Date = ItemLifeCycle_TransDate,
+        // The full-text query's names for the score and summary display items.
+        SearchScore = FullTextScore,
+        Summary = FullTextSummary,
     }
 }

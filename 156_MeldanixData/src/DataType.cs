@@ -58,6 +58,9 @@ namespace Meldanix.Data
       /// </summary>
       Unknown = Undefined,
 
+      /// <summary>The legacy name for a date and time value: the same value as <see cref="DateTime"/>.</summary>
+      dbDate = DateTime,
+
       /// <summary>A fixed-length string: the same value as <see cref="StringFixedLength"/>.</summary>
       FixString = StringFixedLength,
 

@@ -3,7 +3,8 @@ using System;
 namespace Meldanix.Common.Core.IDOL {
     public class HighlightParameters {
         public string ViewText { get; set; }
-        public object RequestedPage { get; set; }
-        public object Navigation { get; set; }
+        public int? RequestedPage { get; set; }
+        public HighlightNavigation Navigation { get; set; }
+        public string Client { get; set; }
     }
 }

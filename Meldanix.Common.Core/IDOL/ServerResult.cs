@@ -6,7 +6,7 @@ namespace Meldanix.Common.Core.IDOL {
         public long RenditionID { get; set; }
         public object Score { get; set; }
         public object Summary { get; set; }
-        public string BypassFullText { get; set; }
+        public bool BypassFullText { get; set; }
         public object BypassFullTextRenditionShowLatestAllowed { get; set; }
         public object DisplayItems { get; set; }
         public object DisplayType { get; set; }

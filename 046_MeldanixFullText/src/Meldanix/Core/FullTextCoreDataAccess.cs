@@ -18,6 +18,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using DynamicSelect = Meldanix.Data.DynamicQuery.Select;
+using DatabaseTableFactory = Meldanix.Data.DatabaseTableFactory;
 using Select = Meldanix.Data.StaticQuery.Select;
 using Index = Meldanix.FullText.Models.Index;
 
