@@ -24,5 +24,16 @@ namespace Meldanix.FullText
 		public bool Complete { get; set; }
 
 		public List<T> Items { get; } = new List<T>();
+
+		/// <summary>
+		/// A snapshot of the list as it stands, so a caller can hand it on while the worker still
+		/// adds items.
+		/// </summary>
+		public AsyncList<T> Copy()
+		{
+			var copy = new AsyncList<T> { ExpectedItems = ExpectedItems, Token = Token, Complete = Complete };
+			copy.Items.AddRange(Items.ToArray());
+			return copy;
+		}
 	}
 }

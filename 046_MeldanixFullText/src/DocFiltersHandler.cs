@@ -70,7 +70,7 @@ namespace Meldanix.FullText
         /// Renders every page of source into an HTML temp file and returns a stream over it. The
         /// caller owns the returned stream, and source is closed on success.
         /// </summary>
-        public static System.IO.Stream ConvertToHTML5(System.IO.Stream source, bool embedImages)
+        public static System.IO.Stream ConvertToHTML5(System.IO.Stream source, bool embedImages = false)
         {
             // Stream.Null is rejected along with null because there is nothing to extract.
             if (source == null || source == Stream.Null)

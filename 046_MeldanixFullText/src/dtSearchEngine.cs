@@ -28,6 +28,7 @@ namespace Meldanix.FullText
     using System.Xml;
     using Index = Meldanix.FullText.Models.Index;
     using Guard = Meldanix.Common.Guard;
+    using Schema = FenteLor;
 
     public class dtSearchEngine : IFullTextEngine
     {
@@ -324,7 +325,7 @@ namespace Meldanix.FullText
             {
                 using (IndexJob job = new IndexJob())
                 {
-                    ISession session = _daFactory.Get();
+                    IFullTextDataAccess session = _daFactory.Get();
 
                     // Compression keeps RunCompression set on failure, so the index is retried
                     // later. Only success clears it and persists the change.
@@ -390,7 +391,7 @@ namespace Meldanix.FullText
             {
                 using (IndexJob job = new IndexJob())
                 {
-                    ISession session = _daFactory.Get();
+                    IFullTextDataAccess session = _daFactory.Get();
                     // Cancellation aborts the native indexing thread. The registration is not
                     // disposed, so a later cancel can reach a job that has already been disposed.
                     cancellationToken.Register(() =>

@@ -75,5 +75,7 @@ namespace Meldanix
         UserGroupConfiguration = 63,
         Users = 64,
         crChangeLicenseFileSettings = 65,
+        // The full-text configuration controller's name for the system configuration right.
+        SystemGroup = System,
     }
 }

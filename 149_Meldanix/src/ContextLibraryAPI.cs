@@ -1918,6 +1918,7 @@ namespace Meldanix
         RetrieveDoc = DocView,
         RetrieveDocumentContent = DocView,
         RetrieveDefaultRendition = DocView,
+        RetrieveDefaultRenditionLatestRevision = DocView,
         RetrieveDocument = DocView,
         ModifyNativeDocument = DocModify,
         AppendNewVersion = CreateVersions,

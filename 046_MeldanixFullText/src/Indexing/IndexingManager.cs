@@ -238,7 +238,7 @@ namespace Meldanix.FullText.Indexing
             Log.WriteDebug($"Timer for {workType} work starting.");
             _indexRepository.InvalidateIndexCache();
 
-            var activeIndexes = _indexRepository.GetActiveIndexes();
+            IEnumerable<Index> activeIndexes = _indexRepository.GetActiveIndexes();
             var allowed = Configuration.AllowedCatalogIDs;
             var forbidden = Configuration.DisallowedCatalogIDs;
 

@@ -20,6 +20,8 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Index = Meldanix.FullText.Models.Index;
+using Factory = Meldanix.Core.PlatterManagement.Factory;
+using static Meldanix.Workflow.Shared.ItemEnumerableExtensions;
 
 namespace Meldanix.FullText.Indexing
 {

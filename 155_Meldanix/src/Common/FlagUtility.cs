@@ -66,6 +66,14 @@ namespace Meldanix.Common
         }
 
         /// <summary>
+        /// The enum form of <see cref="IsAnyFlagSet(long, long[])"/>: values are widened to long.
+        /// </summary>
+        public static bool IsAnyFlagSet<T>(this T bitField, params T[] flags) where T : struct, IConvertible
+        {
+            return flags != null && IsAnyFlagSet(bitField.ToInt64(null), System.Array.ConvertAll(flags, f => f.ToInt64(null)));
+        }
+
+        /// <summary>
         /// Returns <paramref name="bitField"/> with the bits of <paramref name="flag"/> set when
         /// <paramref name="add"/> is true, or cleared when it is false. All other bits are kept.
         /// </summary>
