@@ -288,7 +288,7 @@ namespace Meldanix.FullText
 			Core.License.LicenseBase license = null;
 			// Acquiring the server licence is the test; a failure returns false instead of
 			// throwing, unlike ValidateServerInstall.
-			if (licenseManager.TryAcquireServerLicense(ServerProductCode.FullTextSearchServer, ref license))
+			if (licenseManager.TryAcquireServerLicense(ServerProductCode.FullTextSearchServer, out license))
 			{
 				isValid = true;
 			}
@@ -304,7 +304,7 @@ namespace Meldanix.FullText
 		{
 			Core.License.LicenseManager licenseManager = Core.License.LicenseManager.GetLicenseManager(session.DataSourceName);
 			Core.License.LicenseBase license = null;
-			if (!licenseManager.TryAcquireServerLicense(ServerProductCode.FullTextSearchServer, ref license))
+			if (!licenseManager.TryAcquireServerLicense(ServerProductCode.FullTextSearchServer, out license))
 			{
 				throw new System.InvalidOperationException($"Unable to invoke a FullText Search operation without being licensed for {ServerProductCode.FullTextSearchServer}");
 			}

@@ -19,6 +19,7 @@ using System.Linq;
 using System.Text;
 using DynamicSelect = Meldanix.Data.DynamicQuery.Select;
 using DatabaseTableFactory = Meldanix.Data.DatabaseTableFactory;
+using static Meldanix.Workflow.Shared.ItemEnumerableExtensions;
 using Select = Meldanix.Data.StaticQuery.Select;
 using Index = Meldanix.FullText.Models.Index;
 
