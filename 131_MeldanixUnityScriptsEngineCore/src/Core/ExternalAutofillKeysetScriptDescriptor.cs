@@ -6,6 +6,10 @@ using Meldanix.Unity.Scripts.Runtime.EventExecutors.Core;
 
 namespace Meldanix.Unity.Scripts.Engine.Core.Core
 {
+    // The core's keyset and keyword list, not the Unity API's of the same names in Meldanix.Unity.
+    using Keyset = Meldanix.Core.Keyset;
+    using KeywordList = Meldanix.Common.Core.Keywords.KeywordList;
+
     /// <summary>
     /// Passes an autofill keyset ID and the primary keyword value to the script, and reads back
     /// keyword lists.

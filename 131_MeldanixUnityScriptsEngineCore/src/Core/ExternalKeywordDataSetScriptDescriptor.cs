@@ -7,6 +7,11 @@ using Meldanix.Unity.Scripts.Runtime.EventExecutors.Core;
 
 namespace Meldanix.Unity.Scripts.Engine.Core.Core
 {
+    // The core's keyword types, not the Unity API's of the same names in Meldanix.Unity.
+    using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+    using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+    using KeywordRecordList = Meldanix.Common.Core.Keywords.KeywordRecordList;
+
     /// <summary>
     /// Passes the keyword type, search text and related keyword records to the script, and reads
     /// back candidate values.
