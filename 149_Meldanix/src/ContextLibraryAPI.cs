@@ -449,6 +449,15 @@ namespace Meldanix
         VND_OPENXMLFORMATS_OFFICEDOCUMENT_PRESENTATIONML_PRESENTATION = 509,
         POST_SCRIPT = PostScript,
         Tiff = TIFF,
+        // The full-text server's names. FileTypeTIFF, CompatibilityDownconvert and BoundBoxAutn
+        // mark its hit-highlight results (a highlighted whole file, a rendered page, a bounded-box
+        // image); no source gives their numbers.
+        PDFImage = ImageRenderedPdf,
+        NativeImage = Image,
+        MultiPageImage = MultipageImageFile,
+        FileTypeTIFF = 510,
+        CompatibilityDownconvert = 511,
+        BoundBoxAutn = 512,
     }
 
     /// <summary>
@@ -1380,6 +1389,11 @@ namespace Meldanix
         NativeExternalFile = Executable,
         // The image viewer module converts SVG files for display; no source gives its number.
         Svg = 183,
+        // The full-text server's names: the Office files whose page count needs the OLE count, and
+        // the image-rendered PDF.
+        XLS = MsExcel,
+        PPT = MsPowerPoint,
+        PDFImage = ImageRenderedPdf,
     }
 
     /// <summary>
@@ -1909,6 +1923,7 @@ namespace Meldanix
         RetrieveDoc = DocView,
         RetrieveDocumentContent = DocView,
         RetrieveDefaultRendition = DocView,
+        RetrieveDefaultRenditionLatestRevision = DocView,
         RetrieveDocument = DocView,
         ModifyNativeDocument = DocModify,
         AppendNewVersion = CreateVersions,
@@ -2101,6 +2116,9 @@ namespace Meldanix
         // Platter management reads the pages of a document it commits under both view privileges.
         ViewEdit = DocModify,
         ViewReadOnly = DocView,
+        // The workflow scripting API's overrides: viewing documents in workflow and storing ones it submits.
+        WorkflowView = DocView,
+        WorkflowSubmit = DocCreate,
         // The names part 002's callers add to, override while reading a rendition, its pages,
         // revisions and annotations, or while storing a new rendition.
         Add = DocCreate,

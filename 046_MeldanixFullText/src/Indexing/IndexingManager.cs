@@ -18,6 +18,7 @@ using System.Runtime;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Schedulers;
+using Index = Meldanix.FullText.Models.Index;
 
 namespace Meldanix.FullText.Indexing
 {
@@ -237,7 +238,7 @@ namespace Meldanix.FullText.Indexing
             Log.WriteDebug($"Timer for {workType} work starting.");
             _indexRepository.InvalidateIndexCache();
 
-            var activeIndexes = _indexRepository.GetActiveIndexes();
+            IEnumerable<Index> activeIndexes = _indexRepository.GetActiveIndexes();
             var allowed = Configuration.AllowedCatalogIDs;
             var forbidden = Configuration.DisallowedCatalogIDs;
 

@@ -19,6 +19,9 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Index = Meldanix.FullText.Models.Index;
+using Factory = Meldanix.Core.PlatterManagement.Factory;
+using static Meldanix.Workflow.Shared.ItemEnumerableExtensions;
 
 namespace Meldanix.FullText.Indexing
 {
@@ -785,6 +788,7 @@ namespace Meldanix.FullText.Indexing
             /// The status is invalid, the default value.
             /// </summary>
             Invalid,
+            None = Invalid,
 
             /// <summary>
             /// The success.
