@@ -255,16 +255,16 @@ namespace Meldanix.WorkView.Core.Workflow
             {
                 if (LoggingLevel >= (long) WorkflowLoggingLevels.Debug)
                 {
-                    var opGetOrdinal = new global::Meldanix.Common.Core.WorkView.Helper.GetOrdinalHelper();
+                    Func<string, int> getOrdinal = name => Enumerable.Range(0, result.FieldCount).First(i => string.Equals(result.GetName(i), name, StringComparison.OrdinalIgnoreCase));
                     int ixID = 0;
                     try
                     {
                         // Both the first attempt and the fallback look up objectid.
-                        ixID = opGetOrdinal.GetOrdinal("objectid");
+                        ixID = getOrdinal("objectid");
                     }
                     catch (Exception ex)
                     {
-                        ixID = opGetOrdinal.GetOrdinal("objectid");
+                        ixID = getOrdinal("objectid");
                     }
                     LoggingHelper.WriteToLog(
                         (long) WorkflowLoggingLevels.Debug,
