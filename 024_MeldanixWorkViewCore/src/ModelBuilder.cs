@@ -1559,7 +1559,7 @@ namespace Meldanix.WorkView.Core
 							value = Convert.ToDateTime(value).ToShortDateString();
 						}
 					}
-					sharedStringTablePart.SharedStringTable.AppendChild(new SharedStringItem(new Text(value)));
+					sharedStringTablePart.SharedStringTable.AppendChild(new SharedStringItem(new DocumentFormat.OpenXml.Spreadsheet.Text(value)));
 					sharedStringTablePart.SharedStringTable.Save();
 					// The index of the new item is i, which equals the item count before the
 					// append because the loop ran to the end without a match.
@@ -1641,8 +1641,8 @@ namespace Meldanix.WorkView.Core
 						var sanitizedStringValue = WorkViewUtilities.GetSanitizedExcelValue(sharedStringItem.InnerText);
 						if (sanitizedStringValue.Item1)
 						{
-							var text = new Text(sanitizedStringValue.Item2);
-							sharedStringItem.RemoveAllChildren<Text>();
+							var text = new DocumentFormat.OpenXml.Spreadsheet.Text(sanitizedStringValue.Item2);
+							sharedStringItem.RemoveAllChildren<DocumentFormat.OpenXml.Spreadsheet.Text>();
 							sharedStringItem.AppendChild(text);
 						}
 					}

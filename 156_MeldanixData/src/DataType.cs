@@ -85,6 +85,7 @@ namespace Meldanix.Data
       Bigint = Integer,
       BigInteger = Integer,
       Comp = Integer,
+      Counter = Integer,
       DATA_TYPE_INTEGER = Integer,
       DT_INTEGER = Integer,
       DTInteger = Integer,

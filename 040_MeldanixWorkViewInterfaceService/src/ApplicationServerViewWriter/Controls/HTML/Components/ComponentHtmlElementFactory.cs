@@ -1,5 +1,8 @@
 using Meldanix.Common;
+using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Interfaces;
+using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.View_Items;
 using Meldanix.WorkView.Providers;
+using Meldanix.WorkView.Solutions;
 using System;
 using System.Collections.Generic;
 
@@ -17,6 +20,73 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 
         #region Accessors
         private IWorkViewScreenSettings _settings;
+        #endregion
+
+        #region GetHtmlElement Code
+        /// <summary>
+        /// The element that renders a V3 component. Attribute, button, filter and folder components
+        /// render through the view item of the same ID; without one, and for a type with no element,
+        /// the answer is null and the component's subtree is skipped.
+        /// </summary>
+        public IHtmlElement GetHtmlElement(IComponent component, IViewItem viewItem)
+        {
+            Guard.VerifyArgumentNotNull(component, "component");
+            string dataSourceName = _settings.Session.DataSourceName;
+            switch (component.ComponentType)
+            {
+                case ComponentType.Attribute:
+                    return viewItem == null ? null : new HtmlViewItemAttribute(_settings, viewItem);
+                case ComponentType.Button:
+                    return viewItem == null ? null : new HtmlViewItemButton(_settings, viewItem);
+                case ComponentType.Filter:
+                    return viewItem == null ? null : new HtmlViewItemFilter(_settings, viewItem);
+                case ComponentType.Folder:
+                    return viewItem == null ? null : new HtmlViewItemFolder(_settings, viewItem);
+                case ComponentType.Panel:
+                    return new PanelComponent((IPanel)component);
+                case ComponentType.Card:
+                    return new CardComponent((ICard)component);
+                case ComponentType.Label:
+                    return new LabelComponent(new LabelSettings((ILabel)component, dataSourceName));
+                case ComponentType.Image:
+                    return new ImageComponent((IImage)component, dataSourceName);
+                case ComponentType.Separator:
+                    return new SeparatorComponent((ISeparator)component);
+                case ComponentType.LineBreak:
+                    return new LineBreakComponent((ILineBreak)component);
+                case ComponentType.Hyperlink:
+                    return new HyperlinkComponent(_settings, (IHyperlink)component);
+                case ComponentType.IFrame:
+                    return new IFrameComponent(_settings, (IIFrame)component);
+                case ComponentType.Toolbar:
+                    return new ToolbarComponent((IToolbar)component);
+                case ComponentType.Table:
+                    return new TableComponent((ITable)component);
+                case ComponentType.TableRowCollection:
+                    return new TableRowCollectionComponent(component);
+                case ComponentType.TableColumnCollection:
+                    return new TableColumnCollectionComponent(component);
+                case ComponentType.TableRow:
+                    return new TableRowComponent((ITableRow)component);
+                case ComponentType.TableColumn:
+                    return new TableColumnComponent((ITableColumn)component);
+                case ComponentType.TableCell:
+                    return new TableCellComponent((ITableCell)component);
+                case ComponentType.DataPresenter:
+                    // A presenter over a filter lists its results with the list toolbar.
+                    IDataPresenter dataPresenter = (IDataPresenter)component;
+                    return dataPresenter.DataSourceType == ComponentDataSourceType.WVFilter
+                        ? new ListDataPresenterComponent(_settings, dataPresenter)
+                        : new DataPresenterComponent(_settings, dataPresenter);
+                case ComponentType.Document:
+                    return new DocumentViewerComponent((IDocumentViewer)component);
+                case ComponentType.Snippet:
+                    return new SnippetComponent((ISnippet)component, dataSourceName);
+                case ComponentType.ImageButton:
+                    return new ImageButtonComponent(_settings, (IButton)component);
+            }
+            return null;
+        }
         #endregion
 
         #region GetLabel Code
