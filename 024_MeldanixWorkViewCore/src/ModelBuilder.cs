@@ -97,14 +97,14 @@ namespace Meldanix.WorkView.Core
 		/// This is the maximum number of results that the filter will return.
 		/// </param>
 		/// <param name="type">
-		/// This tells the ModelBuilder how to handle serialization.
+		/// This tells the ModelBuilder how to handle serialization; compressed JSON when not given.
 		/// </param>
 		/// <returns>
 		/// The populated FilterModelBase for web transport.
 		/// </returns>
 		public static FilterModelBase Build(IDataSetProvider dataSetProvider, IAttributeService attributeService,
 			IAttributeMaskProvider attributeMaskProvider, ICompositeKeyService compositeKeyService,
-			ICoreAbsStrings coreAbsStrings, IQueryResults queryResults, FilterExecutionContext context, long maxResults, SerializerType type)
+			ICoreAbsStrings coreAbsStrings, IQueryResults queryResults, FilterExecutionContext context, long maxResults, SerializerType type = SerializerType.CompressedJSON)
 		{
 			ModelBuilder modelBuilder = new ModelBuilder(queryResults, compositeKeyService);
 			long currentQueryObjAttrID = 0;

@@ -833,7 +833,7 @@ namespace Meldanix.WorkView.Core.Data
 
 				string message = $"External object not found for recorded composite key [ {keyMash} ] (objectID = {badObj.ToString()})";
 				GetLoggingHelper(session).WriteToLog(
-					Level.Warning,
+					Meldanix.WorkView.Fake.SessionLoggingLevel.Warning,
 					() => message);
 			}
 		}

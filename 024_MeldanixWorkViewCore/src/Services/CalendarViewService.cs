@@ -4,6 +4,7 @@ using System.Linq;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.WorkView;
 using Meldanix.Common.Core.WorkView.Models.FilterModels;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView;
