@@ -1154,7 +1154,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                 if (operationType == BatchFilterOperationTypes.AddExistingItems)
                 {
                     fullIDList = (queryResults as LegacyQueryResults).WriteToNewViewerEmbeddedFilter(new JsonQueryResultWriter2(session, resultsText),
-                    FilterExecutionContext.WebClient, (long)fqCacheResults.paginationDetails.offsetIndex,
+                    FilterExecutionContext.WebClient, fqCacheResults.paginationDetails.offsetIndex,
                     (long)fqCacheResults.paginationDetails.itemsPerPage, fqCacheResults.paginationDetails.numberOfItems,
                     true, null);
 
@@ -1171,14 +1171,14 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                     //in this situation, there can only be one sort in the collection (by definition of only a column header is clickable and not sortable), so
                     var sort = sorts.First();
                     (queryResults as LegacyQueryResults).WriteToNewViewerEmbeddedFilter(new JsonQueryResultWriter2(session, resultsText, editableColList),
-                    FilterExecutionContext.WebClient, (long)fqCacheResults.paginationDetails.offsetIndex,
+                    FilterExecutionContext.WebClient, fqCacheResults.paginationDetails.offsetIndex,
                     (long)fqCacheResults.paginationDetails.itemsPerPage, fqCacheResults.paginationDetails.numberOfItems,
                     false, new Dictionary<string, SortType>() { { sort.Key, sort.Value } });
                 }
                 else
                 {
                     (queryResults as LegacyQueryResults).WriteToNewViewerEmbeddedFilter(new JsonQueryResultWriter2(session, resultsText, editableColList),
-                        FilterExecutionContext.WebClient, (long)fqCacheResults.paginationDetails.offsetIndex,
+                        FilterExecutionContext.WebClient, fqCacheResults.paginationDetails.offsetIndex,
                         (long)fqCacheResults.paginationDetails.itemsPerPage, fqCacheResults.paginationDetails.numberOfItems,
                         false, null);
                 }
