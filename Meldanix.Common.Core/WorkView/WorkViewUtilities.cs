@@ -416,7 +416,18 @@ namespace Meldanix.Common.Core.WorkView {
         public static string GetBorderCollapseValue(this Meldanix.WorkView.CSSBorderCollapse collapse) {
             return CssKeyword(collapse.ToString());
         }
-        public static object CallGenericMethodWithReflection(object arg1, object arg2, object arg3, object arg4, object arg5) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Calls the generic method methodName of type (public or not, instance or static) on
+        /// instance, closed over genericArgument, with parameters; returns what it returns.
+        /// </summary>
+        public static object CallGenericMethodWithReflection(Type type, object instance, string methodName, Type genericArgument, object[] parameters) {
+            System.Reflection.MethodInfo method = type.GetMethod(methodName,
+                System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static);
+            return method.MakeGenericMethod(genericArgument).Invoke(instance, parameters);
+        }
+        public static TResult CallGenericMethodWithReflection<TResult>(Type type, object instance, string methodName, Type genericArgument, object[] parameters) {
+            return (TResult)CallGenericMethodWithReflection(type, instance, methodName, genericArgument, parameters);
+        }
         /// <summary>
         /// The repository item type an operation's value names, by the operation property: a class,
         /// attribute, action or mobile component; any other property's value names no item
