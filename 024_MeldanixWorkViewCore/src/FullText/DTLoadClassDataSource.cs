@@ -153,7 +153,7 @@ namespace Meldanix.WorkView.Core.FullText
 			DocIsFile = false;
 
 			// Lets the Windows Forms message loop run during a long indexing setup.
-			Application.DoEvents();
+			System.Windows.Forms.Application.DoEvents();
 			_start = System.DateTime.Now;
 			_total = 0;
 		}
@@ -167,7 +167,7 @@ namespace Meldanix.WorkView.Core.FullText
 
 		public void Complete()
 		{
-			Application.DoEvents();
+			System.Windows.Forms.Application.DoEvents();
 		}
 
 		private ICoreObjectList<IAttribute> Attributes

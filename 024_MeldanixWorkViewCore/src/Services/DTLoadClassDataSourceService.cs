@@ -112,7 +112,7 @@ namespace Meldanix.WorkView.Core.Services
 				Engine.Log( $"Adding to catalog [{catalog.Name}]" );
 			}
 
-			using ( var options = new Options() )
+			using ( var options = new dtSearch.Engine.Options() )
 			{
 				string binPath = AppDomain.CurrentDomain.BaseDirectory + "bin";
 				options.HomeDir = binPath;
@@ -211,7 +211,7 @@ namespace Meldanix.WorkView.Core.Services
 						searchJob.FileConditions = query;
 						searchJob.IndexesToSearch.Add( catalog.CatalogPath );
 						searchJob.SearchFlags |= (SearchFlags)0x1000;
-						using ( Options options = new Options() )
+						using ( dtSearch.Engine.Options options = new dtSearch.Engine.Options() )
 						{
 							// This path is built with an extra backslash, unlike
 							// LoadClassIntoCatalog, where the bin path comes straight after
