@@ -11,6 +11,7 @@ using Meldanix.Common.Core.WorkView;
 using Meldanix.Core;
 using Meldanix.WorkView.Fake;
 using static Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration;
+using Constants = Meldanix.Configuration.Repository.RepositoryConstants;
 
 namespace Meldanix.WorkView.Core
 {
