@@ -224,7 +224,7 @@ namespace Meldanix.WorkView.Core.Services
 
           // Reads the start value by the first view attribute's id. A missing or null start aborts
           // the lookup, because an event cannot be placed without it.
-          Tuple<long, Object> startDateTuple = objectModel.ColumnValue.Find(x => x.Item1 == startDateViewAttribute.ID);
+          Tuple<long, object> startDateTuple = objectModel.ColumnValue.Find(x => x.Item1 == startDateViewAttribute.ID);
           if (startDateTuple == null || startDateTuple.Item2 == null)
           {
             #region Failure
@@ -234,13 +234,13 @@ namespace Meldanix.WorkView.Core.Services
             #endregion
           }
 
-          Tuple<long, Object> endDateTuple = null;
+          Tuple<long, object> endDateTuple = null;
           if (endDateViewAttribute != null)
           {
             endDateTuple = objectModel.ColumnValue.Find(x => x.Item1 == endDateViewAttribute.ID);
           }
 
-          Tuple<long, Object> classNameTuple = objectModel.ColumnValue.Find(x => x.Item1 == classNameViewAttribute.ID);
+          Tuple<long, object> classNameTuple = objectModel.ColumnValue.Find(x => x.Item1 == classNameViewAttribute.ID);
 
           if (objectModel.ClassID == 0)
           {
