@@ -5,5 +5,7 @@ namespace Meldanix.Common.Core.FullText {
         DtSearch = 2,
         // The full-text server's name for its own provider.
         FullText = SERVER,
+        // WorkView objects (records) registered in a full-text catalog; no caller or data shows its number.
+        RecordManagement = 3,
     }
 }
