@@ -58,6 +58,7 @@ namespace Meldanix.Core
             /// The document identified status is provided or should be used as a constraint.
             /// </summary>
             Active = 1,
+            ActiveDocumentsOnly = Active,
             /// <summary>
             /// The document unidentified status is provided or should be used as a constraint.
             /// </summary>

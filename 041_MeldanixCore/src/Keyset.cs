@@ -818,11 +818,13 @@ namespace Meldanix.Core
         /// <param name="session">The Session object with which to execute the query.</param>
         /// <param name="keywords">The keywords to use for the query.</param>
         /// <param name="useWildCards">Whether wildcards are allowed.</param>
+        /// <param name="checkPermissions">False reads chart based keysets without security checks.</param>
         /// <returns>A KeysetDataResults of the matching objects.</returns>
         public KeysetDataResults FindData(
             Session session,
             KeywordList keywords,
-            bool useWildCards)
+            bool useWildCards = false,
+            bool checkPermissions = true)
         {
             KeysetDataAccess ksdAccess = new KeysetDataAccess(session);
             KeysetDataResults resList = null;
@@ -839,7 +841,7 @@ namespace Meldanix.Core
             }
             else if (ChartBased)
             {
-                resList = ksdAccess.GetResultsChartBasedKeyset(this, keywords, useWildCards, false);
+                resList = ksdAccess.GetResultsChartBasedKeyset(this, keywords, useWildCards, !checkPermissions);
             }
             else if (MasterPatientIndexBased)
             {

@@ -131,6 +131,8 @@ namespace Meldanix
         /// </summary>
         [TableName("ufform")]
         UnityForm = 643,
+        // A form's localized name is kept under the Unity form item (ufform).
+        Form = UnityForm,
         /// <summary>
         /// Workflow action, associated with the table 'action'
         /// </summary>

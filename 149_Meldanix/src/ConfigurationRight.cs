@@ -75,5 +75,7 @@ namespace Meldanix
         UserGroupConfiguration = 63,
         Users = 64,
         crChangeLicenseFileSettings = 65,
+        // The right to configure document types (the briefcase's form list reads all of them with it).
+        CreateDocTypes = Document,
     }
 }

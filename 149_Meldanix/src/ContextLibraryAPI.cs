@@ -2134,6 +2134,10 @@ namespace Meldanix
         DV_DP = DocView,
         ModifyPageData = DocRotate,
         ManageRevisions = ViewRevisions,
+        // The briefcase overrides relationship traversal while it loads a document's signature
+        // instances; the document type reports list a type its users may view.
+        AllowTraverseRelationships = RelatedLinkingOnly,
+        DisplayViewInDocumentTypeReports = DocView,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

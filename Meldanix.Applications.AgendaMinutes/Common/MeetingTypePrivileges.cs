@@ -1,12 +1,18 @@
+using System;
+
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public enum MeetingTypePrivileges {
-        FindOthersAgendaItems = 0,
-        WriteMeetingAttendee = 1,
-        ViewClosedSession = 2,
-        Read = 3,
-        Retrieve = 4,
-        Write = 5,
-        CreateItem = 6,
-        EditMeeting = 7,
+    // Flags: the security rows of several groups are OR-ed together (amsecurity.amprivileges).
+    [Flags]
+    public enum MeetingTypePrivileges : long {
+        None = 0,
+        Read = 0x1,
+        Retrieve = 0x2,
+        Write = 0x4,
+        Administrator = 0x8,
+        CreateItem = 0x10,
+        EditMeeting = 0x20,
+        FindOthersAgendaItems = 0x40,
+        WriteMeetingAttendee = 0x80,
+        ViewClosedSession = 0x100,
     }
 }

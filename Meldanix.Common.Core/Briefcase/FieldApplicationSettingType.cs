@@ -19,5 +19,7 @@ namespace Meldanix.Common.Core.Briefcase {
         PasswordLockoutEnabled = 14,
         PasswordLockoutDays = 15,
         PasswordLockoutReminderDays = 16,
+        // The page quality the sync server reads for page processing; no caller or data gives its number.
+        PageQuality = 17,
     }
 }

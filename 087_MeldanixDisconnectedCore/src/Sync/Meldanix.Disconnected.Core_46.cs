@@ -274,10 +274,13 @@ namespace Meldanix.Disconnected.Core.Sync
         QueueDataObject = 31,
         SynchronizedKeySet = 32,
         /// <summary>
-        /// Values run from 0 to 33 without gaps. default(WrappedObjectType) is Unknown, not None,
+        /// Values run from 0 to 34 without gaps. default(WrappedObjectType) is Unknown, not None,
         /// which is 12.
         /// </summary>
-        User = 33
+        User = 33,
+        // The server's sync query for a page processor's options (page quality); no caller or
+        // data gives its number, so it takes the next one.
+        PageProcessorOptions = 34
     }
 }
 

@@ -48,6 +48,8 @@ namespace Meldanix.Keywords
         No = ForceNoMask,
         NoMask = ForceNoMask,
         DoNotForce = Default,
+        // The briefcase reads a keyword unmasked to match stored keyset data.
+        DisableSecurity = ForceNoMask,
         // Named by a caller; no caller or data gives its number.
         System = 13,
     }
