@@ -444,6 +444,16 @@ namespace Meldanix
         External = EXTERNAL,
         Custom = 505,
         WordMergeDoc = 506,
+        // The briefcase's names when it sorts display types into offline categories; no caller or
+        // data gives the numbers of FilteredPlainText and PcFile.
+        Tiff = TIFF,
+        Jpeg = JPEG,
+        PlainText = Text,
+        FilteredPlainText = 507,
+        VirtualEform = VirtualElectronicForm,
+        PcFile = 508,
+        Wav = AudioWAV,
+        ZippedHtml = ZippedHtmlArchive,
     }
 
     /// <summary>
@@ -1375,6 +1385,14 @@ namespace Meldanix
         NativeExternalFile = Executable,
         // The image viewer module converts SVG files for display; no source gives its number.
         Svg = 183,
+        // Word files: the briefcase counts these as Office documents, agenda/minutes publishes
+        // Word 2007 (Open XML) files; no source gives the numbers of the new ones.
+        Doc = MsWord,
+        DocX = 184,
+        DocTemplate = 185,
+        DocxTemplate = 186,
+        Word2007 = DocX,
+        Word2007Open = DocX,
     }
 
     /// <summary>

@@ -21,5 +21,10 @@ namespace Meldanix.Common.Core.Briefcase {
         PasswordLockoutReminderDays = 16,
         // The page quality the sync server reads for page processing; no caller or data gives its number.
         PageQuality = 17,
+        // The settings the sync server reads to leave out uncommitted or too old documents; no
+        // caller or data gives their numbers.
+        AllowUncommittedDocumentSync = 18,
+        DefaultMaximumAgeDefined = 19,
+        DefaultMaximumAgeInSeconds = 20,
     }
 }

@@ -50,7 +50,13 @@ namespace Meldanix.Disconnected.Core.Sync
         /// <summary>
         /// Indicates that no configuration data should be processed during the sync.
         /// </summary>
-        SkipConfigurationData = 0x2
+        SkipConfigurationData = 0x2,
+
+        // The sync server's names: configuration alone skips instances, instances alone skip
+        // configuration, and both skip nothing.
+        ConfigurationOnly = SkipInstanceData,
+        InstancesOnly = SkipConfigurationData,
+        Both = None
     }
 }
 
