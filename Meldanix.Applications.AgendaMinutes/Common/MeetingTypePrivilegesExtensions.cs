@@ -43,6 +43,14 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
             return ((MeetingTypePrivileges)privileges).HasWriteOrAdministratorAccess();
         }
 
+        public static bool HasRetrieveOrGreaterAccess(this long privileges) {
+            return ((MeetingTypePrivileges)privileges).HasRetrieveOrGreaterAccess();
+        }
+
+        public static bool IsFlagSet(this long privileges, MeetingTypePrivileges flag) {
+            return ((MeetingTypePrivileges)privileges).IsFlagSet(flag);
+        }
+
         public static bool HasReadOrGreaterAccess(this long privileges) {
             return ((MeetingTypePrivileges)privileges).HasReadOrGreaterAccess();
         }

@@ -542,7 +542,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes
             return meetingBodiesWithAttendeeCountsAndNames;
         }
 
-        private bool DoesUserHavePrivilege(MeetingTypePrivileges userPrivileges, MeetingTypePrivileges minimumPrivilege)
+        private bool DoesUserHavePrivilege(long userPrivileges, MeetingTypePrivileges minimumPrivilege)
         {
             bool hasPrivilege = false;
 

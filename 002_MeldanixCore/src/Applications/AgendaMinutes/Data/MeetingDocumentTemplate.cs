@@ -119,7 +119,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             {
                 bool isCompileTemplate = false;
 
-                if (DocGenType == (long)DocumentGenerationType.AcroForm)
+                if (DocGenType == (long)DocumentGenerationTypes.AcroForm)
                 {
                     isCompileTemplate = true;
                 }
