@@ -330,7 +330,7 @@ namespace Meldanix.Core
 		/// <returns>A DocumentProperties object with all the properties</returns>
 		/// <remarks>A faster way to use this function is to build a list of the
 		/// Document classes and call the next function</remarks>
-		public static DocumentProperties GetDocumentProperties( Session session, Document doc, QueryFlags flags )
+		public static DocumentProperties GetDocumentProperties( Session session, Document doc, QueryFlags flags = QueryFlags.All )
 		{
 			ISecurityOverride so = session.Security;
 			List<DocumentPrivilege> overiddenPrivileges = new List<DocumentPrivilege>();

@@ -6,6 +6,7 @@ using Meldanix.Common.Core.Canvas;
 using Meldanix.Common.Core.Model;
 using Meldanix.Common.Core.Model.Tile;
 using Meldanix.Core.Canvas.Tiles;
+using Meldanix.Workflow.Shared;
 
 using static Meldanix.Core.Canvas.Tiles.TileExtensions;
 using static Meldanix.Core.Canvas.Tiles.TileRepository;

@@ -12,7 +12,7 @@ namespace Meldanix.Common.Forms
     /// </summary>
     public static class DataSourceTypeTraits
     {
-        public static bool CanCreateDocuments(DataSourceType dataSourceType, FormType formType = default(FormType))
+        public static bool CanCreateDocuments(this DataSourceType dataSourceType, FormType formType = default(FormType))
         {
             return dataSourceType == DataSourceType.LocalForm || dataSourceType == DataSourceType.Item;
         }

@@ -320,10 +320,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             {
                 // Both aggregate values are converted with the invariant culture, so the result
                 // does not depend on the server locale.
-                var maxSequenceNumber = Common.Core.MeldanixConvert.ConvertToInt64InvariantCulture(result.GetSqlMax(amagendaitemxid.Columns.SEQNUM));
+                var maxSequenceNumber = MeldanixConvert.ConvertToInt64InvariantCulture(result.GetSqlMax(amagendaitemxid.Columns.SEQNUM));
                 // The count, not the maximum, decides whether any rows exist, because the maximum
                 // over no rows cannot tell "no documents" apart from a real 0.
-                if (Common.Core.MeldanixConvert.ConvertToInt64InvariantCulture(result.GetSqlCount(amagendaitemxid.Columns.AGENDAITEMNUM)) > 0)
+                if (MeldanixConvert.ConvertToInt64InvariantCulture(result.GetSqlCount(amagendaitemxid.Columns.AGENDAITEMNUM)) > 0)
                     sequenceNumber = maxSequenceNumber + 1;
             }
 
@@ -344,7 +344,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
             var result = _itemDocumentExistsQuery.Execute(NewDataOperation(), agendaItemID, absoluteId, negativeId);
             if (result != null)
-                exists = Common.Core.MeldanixConvert.ConvertToInt64InvariantCulture(result.GetSqlCount(amagendaitemxid.Columns.ITEMNUM)) > 0;
+                exists = MeldanixConvert.ConvertToInt64InvariantCulture(result.GetSqlCount(amagendaitemxid.Columns.ITEMNUM)) > 0;
             return exists;
         }
 

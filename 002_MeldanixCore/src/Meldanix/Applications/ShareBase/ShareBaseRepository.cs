@@ -592,7 +592,7 @@ namespace Meldanix.Applications.ShareBase
         {
             // The aggregate query yields one row, and only that row is read.
             var result = _dataContext.Execute(Queries.GetMinMaxOfMonitoredFolder).FirstOrDefault();
-            return (result.GetSqlMin(sbmonitorfolder.Columns.SBMONITORNUM), result.GetSqlMax(sbmonitorfolder.Columns.SBMONITORNUM));
+            return (System.Convert.ToInt64(result.GetSqlMin(sbmonitorfolder.Columns.SBMONITORNUM)), System.Convert.ToInt64(result.GetSqlMax(sbmonitorfolder.Columns.SBMONITORNUM)));
         }
 
         /// <summary>
