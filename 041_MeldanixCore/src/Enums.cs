@@ -279,6 +279,14 @@ namespace Meldanix.Core
         PropertyListData = 1L << 50,
         AllowUserOverrideForMinKeywords = 1L << 51,
         NoMarkup = 1L << 52,
+        // Document separation's names: a split document keeps its source's external id, dates and
+        // storing users; an index-only store writes no pages. No caller or data gives their bits.
+        PreserveExternalId = 1L << 53,
+        PreserveDates = 1L << 54,
+        PreserveOnBaseID = 1L << 55,
+        PreserveOnBaseWindowsUserID = 1L << 56,
+        IndexOnly = 1L << 57,
+        None = AddToAll,
     }
 
     public enum StorageType : long

@@ -46,9 +46,9 @@ namespace Meldanix.Common.Core.Model.DocumentSeparation
             get { return GetValue<string>("KeywordGUID"); }
             set { SetValue("KeywordGUID", value); }
         }
-        public object Keywords
+        public Meldanix.Types.ElementList Keywords
         {
-            get { return GetValue<object>("Keywords"); }
+            get { return GetValue<Meldanix.Types.ElementList>("Keywords"); }
             set { SetValue("Keywords", value); }
         }
         public object Modifications
