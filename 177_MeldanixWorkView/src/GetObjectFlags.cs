@@ -68,5 +68,8 @@ namespace Meldanix.WorkView
     WithFlags = 0x80000000000000,
     WithPrimaryUniqueIdentifiersOnly = 0x100000000000000,
     gofReadOnly = 0x200000000000000,
+    // The Canvas open-object tile reads the object with its column values; no caller or data
+    // shows its number, so it takes an unused one.
+    Column = 0x400000000000000,
   }
 }

@@ -433,6 +433,9 @@ namespace Meldanix.WorkView
         Normal = 13,
         InactiveRelated = 14,
         InactiveUnrelated = 15,
+        // An object moved to the wastebasket, which the Canvas tiles treat as gone; no caller or
+        // data shows its number.
+        Wastebasket = 16,
     }
 
     /// <summary>

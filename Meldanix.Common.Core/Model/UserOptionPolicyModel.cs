@@ -12,9 +12,9 @@ namespace Meldanix.Common.Core.Model
             get { return GetValue<long>("Flags"); }
             set { SetValue("Flags", value); }
         }
-        public object Id
+        public long Id
         {
-            get { return GetValue<object>("Id"); }
+            get { return GetValue<long>("Id"); }
             set { SetValue("Id", value); }
         }
         public string Name
@@ -34,6 +34,10 @@ namespace Meldanix.Common.Core.Model
         }
         public UserOptionPolicyModel()
         {
+        }
+        public UserOptionPolicyModel(long id)
+        {
+            Id = id;
         }
         public UserOptionPolicyModel(Meldanix.Types.Element e)
             : base(e)
