@@ -24,5 +24,15 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public object Number { get; set; }
         public bool IsSection { get; set; }
         public long ID { get; set; }
+        public long Flags { get; set; }
+        public long UnityFormDocumentId { get; set; }
+        public long UserGroupID { get; set; }
+        public bool IsNewToTree { get; set; }
+        public bool IsDirty { get; set; }
+        public bool IsReadyForWorkflow { get; set; }
+        /// <summary>True when the item's values are kept in a Unity form document.</summary>
+        public bool IsBackedByUnityForm {
+            get { return UnityFormDocumentId > 0; }
+        }
     }
 }

@@ -6,5 +6,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amagendaitemact"; }
         }
 
+        public long DocumentId { get; set; }
     }
 }

@@ -6,5 +6,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amaitypextexttype"; }
         }
         public long FieldType { get; set; }
+        public string Name { get; set; }
+        public bool IsTitleField { get; set; }
     }
 }

@@ -3,5 +3,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public override string TableName {
             get { return "amaistatustype"; }
         }
+        public bool IsDefault { get; set; }
     }
 }

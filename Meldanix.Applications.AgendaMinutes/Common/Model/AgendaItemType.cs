@@ -3,5 +3,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public override string TableName {
             get { return "amagendaitemtype"; }
         }
+        public string Name { get; set; }
+        public long TemplateId { get; set; }
     }
 }

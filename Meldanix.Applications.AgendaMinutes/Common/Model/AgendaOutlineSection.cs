@@ -21,5 +21,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public long Sequence { get; set; }
         public long ID { get; set; }
         public int ParentID { get; set; }
+        public long OutlineId { get; set; }
     }
 }

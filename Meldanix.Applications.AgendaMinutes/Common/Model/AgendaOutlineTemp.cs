@@ -6,5 +6,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amagendaouttemp"; }
         }
 
+        public string Name { get; set; }
+        public long NumberTypeNum { get; set; }
     }
 }

@@ -6,5 +6,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amagendatext"; }
         }
 
+        public long AgendaItemId { get; set; }
+        public long TextTypeId { get; set; }
     }
 }

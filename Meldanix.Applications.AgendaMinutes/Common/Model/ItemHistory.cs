@@ -6,5 +6,8 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amitemhistory"; }
         }
 
+        public string Description { get; set; }
+        public string EntityFieldName { get; set; }
+        public string EntityTypeName { get; set; }
     }
 }

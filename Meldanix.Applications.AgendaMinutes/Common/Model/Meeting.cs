@@ -13,5 +13,10 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public DateTime Time { get; set; }
         public long NextMeetingTypeId { get; set; }
         public long SeriesId { get; set; }
+        public long Flags { get; set; }
+        public string MeetingTypeName { get; set; }
+        public bool HasBeenRun { get; set; }
+        public bool IsRecurring { get; set; }
+        public bool UseAutoOutlineNumbering { get; set; }
     }
 }

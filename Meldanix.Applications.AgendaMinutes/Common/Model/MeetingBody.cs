@@ -6,5 +6,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amorganization"; }
         }
 
+        public bool AreAppliedToFutureMeetings { get; set; }
     }
 }

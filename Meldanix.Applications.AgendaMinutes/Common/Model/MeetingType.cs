@@ -3,5 +3,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public override string TableName {
             get { return "ammeetingtype"; }
         }
+        public long MediaTypeId { get; set; }
+        public long MeetingBodyNum { get; set; }
     }
 }

@@ -6,5 +6,10 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amaieventorder"; }
         }
 
+        public long AgendaItemID { get; set; }
+        public long SectionID { get; set; }
+        public long AgendaItemEventOrderID { get; set; }
+        public string MinuteText { get; set; }
+        public DateTime Date { get; set; }
     }
 }

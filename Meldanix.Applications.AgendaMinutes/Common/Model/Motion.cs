@@ -23,5 +23,11 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public long MotionSeriesID { get; set; }
         public void SetId(object arg1) { throw new NotImplementedException(); }
         public long ParentID { get; set; }
+        public long AgendaItemId { get; set; }
+        public long SectionID { get; set; }
+        public long AgendaItemEventOrderID { get; set; }
+        public string MotionTypeName { get; set; }
+        public string Notes { get; set; }
+        public DateTime Date { get; set; }
     }
 }

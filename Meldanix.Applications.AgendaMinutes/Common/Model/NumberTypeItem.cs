@@ -6,5 +6,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amnumbertypeitem"; }
         }
 
+        public long NumberTypeID { get; set; }
     }
 }

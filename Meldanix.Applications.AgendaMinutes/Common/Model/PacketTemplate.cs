@@ -6,5 +6,9 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "ampackettemplate"; }
         }
 
+        public bool ExcludeClosedAgendaItems { get; set; }
+        public bool ExcludeClosedSections { get; set; }
+        public bool IncludeBookmarks { get; set; }
+        public bool IncludeConfidential { get; set; }
     }
 }

@@ -6,5 +6,8 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amrollcall"; }
         }
 
+        public long AgendaItemID { get; set; }
+        public long SectionID { get; set; }
+        public long AgendaItemEventOrderID { get; set; }
     }
 }

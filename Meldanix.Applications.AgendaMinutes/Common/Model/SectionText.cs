@@ -7,5 +7,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         }
         public long AgendaSectionId { get; set; }
 
+        public string Description { get; set; }
+        public long TextTypeId { get; set; }
     }
 }

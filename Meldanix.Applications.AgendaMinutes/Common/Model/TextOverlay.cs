@@ -3,5 +3,8 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public override string TableName {
             get { return "amtextoverlay"; }
         }
+        public string FontName { get; set; }
+        public string Text { get; set; }
+        public bool Selected { get; set; }
     }
 }
