@@ -6,5 +6,10 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amdocgentemplate"; }
         }
 
+        /// <summary>The template's generation type (amdocgentemplate.docgentype).</summary>
+        public long DocGenType {
+            get { return BackingElement.GetRequestProperty("docgentype", 0L); }
+            set { BackingElement.SetProperty("docgentype", value); }
+        }
     }
 }

@@ -172,24 +172,24 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
                 // inserted twice, and only linked items that now sit in the available list are
                 // deleted.
                 IEnumerable<long> selectedValues = new LinkMeetingTypeToAgendaItemTypeCollection(GetAgendLinks()).Select(link => link.AgendaItemTypeId);
-                IEnumerable<LinkMeetingTypeToAgendaItemType> selected = GetAssociatedModels(selectedValues, Model.SelectedAgendaItems, selected: false).Select(agenda => new LinkMeetingTypeToAgendaItemType { MeetingTypeId = ID, AgendaItemTypeId = agenda.Id });
-                IEnumerable<LinkMeetingTypeToAgendaItemType> unselected = GetAssociatedModels(selectedValues, Model.AvailableAgendaItems, selected: true).Select(agenda => new LinkMeetingTypeToAgendaItemType { MeetingTypeId = ID, AgendaItemTypeId = agenda.Id });
+                IEnumerable<LinkMeetingTypeToAgendaItemType> selected = GetAssociatedModels(selectedValues, Model.SelectedAgendaItems, contains: false).Select(agenda => new LinkMeetingTypeToAgendaItemType { MeetingTypeId = ID, AgendaItemTypeId = agenda.Id });
+                IEnumerable<LinkMeetingTypeToAgendaItemType> unselected = GetAssociatedModels(selectedValues, Model.AvailableAgendaItems, contains: true).Select(agenda => new LinkMeetingTypeToAgendaItemType { MeetingTypeId = ID, AgendaItemTypeId = agenda.Id });
 
                 SaveNewItems(selected);
                 DeleteItems(unselected);
 
                 IEnumerable<long> selectedValuesDT = new LinkMeetingTypeToDocGenTemplateCollection(GetDocGenLinks()).Select(link => link.DocumentGenTemplateId);
 
-                IEnumerable<LinkMeetingTypeToDocGenTemplate> selectedDT = GetAssociatedModels(selectedValuesDT, Model.SelectedDocumentTemplates, selected: false).Select(doctemplate => new LinkMeetingTypeToDocGenTemplate { MeetingTypeId = ID, DocumentGenTemplateId = doctemplate.Id });
-                IEnumerable<LinkMeetingTypeToDocGenTemplate> unselectedDT = GetAssociatedModels(selectedValuesDT, Model.AvailableDocumentTemplates, selected: true).Select(doctemplate => new LinkMeetingTypeToDocGenTemplate { MeetingTypeId = ID, DocumentGenTemplateId = doctemplate.Id });
+                IEnumerable<LinkMeetingTypeToDocGenTemplate> selectedDT = GetAssociatedModels(selectedValuesDT, Model.SelectedDocumentTemplates, contains: false).Select(doctemplate => new LinkMeetingTypeToDocGenTemplate { MeetingTypeId = ID, DocumentGenTemplateId = doctemplate.Id });
+                IEnumerable<LinkMeetingTypeToDocGenTemplate> unselectedDT = GetAssociatedModels(selectedValuesDT, Model.AvailableDocumentTemplates, contains: true).Select(doctemplate => new LinkMeetingTypeToDocGenTemplate { MeetingTypeId = ID, DocumentGenTemplateId = doctemplate.Id });
 
                 SaveNewItems(selectedDT);
                 DeleteItems(unselectedDT);
 
                 IEnumerable<long> selectedValuesPT = new LinkMeetingTypeToPacketTemplateCollection(GetPacketTemplateLinks()).Select(link => link.TemplateId);
 
-                IEnumerable<LinkMeetingTypeToPacketTemplate> selectedPT = GetAssociatedModels(selectedValuesPT, Model.SelectedPacketTemplates, selected: false).Select(packet => new LinkMeetingTypeToPacketTemplate { MeetingTypeId = ID, TemplateId = packet.Id });
-                IEnumerable<LinkMeetingTypeToPacketTemplate> unselectedPT = GetAssociatedModels(selectedValuesPT, Model.AvailablePacketTemplates, selected: true).Select(packet => new LinkMeetingTypeToPacketTemplate { MeetingTypeId = ID, TemplateId = packet.Id });
+                IEnumerable<LinkMeetingTypeToPacketTemplate> selectedPT = GetAssociatedModels(selectedValuesPT, Model.SelectedPacketTemplates, contains: false).Select(packet => new LinkMeetingTypeToPacketTemplate { MeetingTypeId = ID, TemplateId = packet.Id });
+                IEnumerable<LinkMeetingTypeToPacketTemplate> unselectedPT = GetAssociatedModels(selectedValuesPT, Model.AvailablePacketTemplates, contains: true).Select(packet => new LinkMeetingTypeToPacketTemplate { MeetingTypeId = ID, TemplateId = packet.Id });
 
                 SaveNewItems(selectedPT);
                 DeleteItems(unselectedPT);
