@@ -1,12 +1,15 @@
-using System;
 using System.Collections.Generic;
+using Meldanix.Types;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class LinkPacketTemplateToOverlayCollection {
+    public class LinkPacketTemplateToOverlayCollection : AmModelListBase<LinkPacketTemplateToOverlay> {
         public LinkPacketTemplateToOverlayCollection() { }
-        public LinkPacketTemplateToOverlayCollection(object arg1) { }
-        public object Where(Delegate arg1) { throw new NotImplementedException(); }
-        public void Add(object arg1) { throw new NotImplementedException(); }
-        public string TableName { get; set; }
+        public LinkPacketTemplateToOverlayCollection(IEnumerable<LinkPacketTemplateToOverlay> collection) : base(collection) { }
+        public LinkPacketTemplateToOverlayCollection(ElementList elements) : base(elements) { }
+
+        /// <summary>The link table the collection's rows are saved in.</summary>
+        public string TableName {
+            get { return new LinkPacketTemplateToOverlay().TableName; }
+        }
     }
 }

@@ -1,13 +1,24 @@
-using System;
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.Types;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class TextOverlayItemCollection {
-        public TextOverlayItemCollection(object arg1) { }
-        public object BackingElementList { get; set; }
-        public object Where(Delegate arg1) { throw new NotImplementedException(); }
-        public bool ContainsOverlayOfType(object arg1) { throw new NotImplementedException(); }
-        public object GetOverLaysOfType(object arg1) { throw new NotImplementedException(); }
-        public object GetOverLaysOfType(long arg1, long arg2) { throw new NotImplementedException(); }
-        public object GetTagsThatMatch(object arg1) { throw new NotImplementedException(); }
+    public class TextOverlayItemCollection : AmModelListBase<TextOverlay> {
+        public TextOverlayItemCollection() { }
+        public TextOverlayItemCollection(IEnumerable<TextOverlay> collection) : base(collection) { }
+        public TextOverlayItemCollection(ElementList elements) : base(elements ?? new ElementList()) { }
+
+        public bool ContainsOverlayOfType(long overlayType) {
+            return this.Any(o => o.OverlayType == overlayType);
+        }
+
+        public IEnumerable<TextOverlay> GetOverLaysOfType(IEnumerable<long> overlayTypes) {
+            return this.Where(o => overlayTypes.Contains(o.OverlayType));
+        }
+
+        /// <summary>The tags the pattern matches in any of the overlays' text, each once.</summary>
+        public IEnumerable<string> GetTagsThatMatch(string pattern) {
+            return this.SelectMany(o => o.GetTagsThatMatch(pattern)).Distinct();
+        }
     }
 }
