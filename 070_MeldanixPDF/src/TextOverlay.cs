@@ -44,7 +44,12 @@ namespace Meldanix.PDF
         {
             FirstPage = 0,
             EveryPage,
-            LastPage
+            LastPage,
+            // The agenda packet's names: an overlay stamped on every page of its item, or only on
+            // the first.
+            During = EveryPage,
+            AllPages = EveryPage,
+            FirstPageOnly = FirstPage
         }
 
         public class Color : global::Datalogics.PDFL.Color
