@@ -6,5 +6,8 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amagendaoutline"; }
         }
 
+        public OutlineType OutlineType { get; set; }
+        /// <summary>The outline's top-level sections; each holds its own child sections.</summary>
+        public AgendaOutlineSectionCollection RootSections { get; set; } = new AgendaOutlineSectionCollection();
     }
 }
