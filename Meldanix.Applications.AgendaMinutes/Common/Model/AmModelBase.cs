@@ -20,9 +20,15 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         /// <summary>The model's row ID; zero until the row is saved.</summary>
         public long Id { get; set; }
 
-        /// <summary>True while the model has no stored row.</summary>
+        /// <summary>True while the model has no stored row; setting it true drops the row ID, so
+        /// the model is saved as a new row.</summary>
         public bool IsNew {
             get { return Id <= 0; }
+            set {
+                if (value) {
+                    Id = 0;
+                }
+            }
         }
 
         /// <summary>Makes the given element the model's backing element.</summary>

@@ -1,8 +1,10 @@
-using System;
+using System.Collections.Generic;
+using Meldanix.Types;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class LinkMeetingToMemberCollection {
-        public LinkMeetingToMemberCollection(object arg1) { }
-        public object Find(object arg1) { throw new NotImplementedException(); }
+    public class LinkMeetingToMemberCollection : AmModelListBase<LinkMeetingToMember> {
+        public LinkMeetingToMemberCollection() { }
+        public LinkMeetingToMemberCollection(IEnumerable<LinkMeetingToMember> collection) : base(collection) { }
+        public LinkMeetingToMemberCollection(ElementList elements) : base(elements) { }
     }
 }
