@@ -16,6 +16,14 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             return this.Where(o => overlayTypes.Contains(o.OverlayType));
         }
 
+        public bool ContainsOverlayOfType(TextOverlayContexts overlayType) {
+            return ContainsOverlayOfType((long)overlayType);
+        }
+
+        public IEnumerable<TextOverlay> GetOverLaysOfType(params TextOverlayContexts[] overlayTypes) {
+            return GetOverLaysOfType(overlayTypes.Select(t => (long)t));
+        }
+
         /// <summary>The tags the pattern matches in any of the overlays' text, each once.</summary>
         public IEnumerable<string> GetTagsThatMatch(string pattern) {
             return this.SelectMany(o => o.GetTagsThatMatch(pattern)).Distinct();
