@@ -7,6 +7,11 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         }
         public long FieldType { get; set; }
         public string Name { get; set; }
-        public bool IsTitleField { get; set; }
+        /// <summary>Marks the item type's title field; kept in the element, so the mark travels
+        /// with the field lists the entity hands out and gets back.</summary>
+        public bool IsTitleField {
+            get { return BackingElement.GetRequestProperty("IsTitleField", false); }
+            set { BackingElement.SetProperty("IsTitleField", value); }
+        }
     }
 }
