@@ -17,6 +17,12 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			set { dataObject.amattenddescription = value; }
 		}
 
+		/// <summary>The type's name: its description, the only text the row holds.</summary>
+		public string Name
+		{
+			get { return Description; }
+		}
+
 		public long AttendanceStatus
 		{
 			get { return dataObject.amattendstatus; }
