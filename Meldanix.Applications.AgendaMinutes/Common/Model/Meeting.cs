@@ -18,5 +18,10 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public bool HasBeenRun { get; set; }
         public bool IsRecurring { get; set; }
         public bool UseAutoOutlineNumbering { get; set; }
+        /// <summary>The current user's meeting type privileges for the meeting.</summary>
+        public long Privileges { get; set; }
+        public bool HasClosedSessionAccess {
+            get { return ((MeetingTypePrivileges)Privileges).HasClosedSessionAccess(); }
+        }
     }
 }
