@@ -77,5 +77,7 @@ namespace Meldanix
         crChangeLicenseFileSettings = 65,
         // The full-text configuration controller's name for the system configuration right.
         SystemGroup = System,
+        // The right to configure document types (the briefcase's form list reads all of them with it).
+        CreateDocTypes = Document,
     }
 }

@@ -458,6 +458,15 @@ namespace Meldanix
         FileTypeTIFF = 510,
         CompatibilityDownconvert = 511,
         BoundBoxAutn = 512,
+        // The briefcase's names when it sorts display types into offline categories; no caller or
+        // data gives the numbers of  507=FilteredPlainText = 513and PcFile.
+        Jpeg = JPEG,
+        PlainText = Text,
+         507=FilteredPlainText = 513= 507,
+        VirtualEform = VirtualElectronicForm,
+         508=PcFile = 514= 508,
+        Wav = AudioWAV,
+        ZippedHtml = ZippedHtmlArchive,
     }
 
     /// <summary>
@@ -1394,6 +1403,14 @@ namespace Meldanix
         XLS = MsExcel,
         PPT = MsPowerPoint,
         PDFImage = ImageRenderedPdf,
+        // Word files: the briefcase counts these as Office documents, agenda/minutes publishes
+        // Word 2007 (Open XML) files; no source gives the numbers of the new ones.
+        Doc = MsWord,
+        DocX = 184,
+        DocTemplate = 185,
+        DocxTemplate = 186,
+        Word2007 = DocX,
+        Word2007Open = DocX,
     }
 
     /// <summary>
@@ -2223,6 +2240,10 @@ namespace Meldanix
         ViewGroupKeywordTypesOnly = ViewKeywords,
         ViewHistory = DocumentHistory,
         ViewKeywordsReadOnly = ViewKeywords,
+        // The briefcase overrides relationship traversal while it loads a document's signature
+        // instances; the document type reports list a type its users may view.
+        AllowTraverseRelationships = RelatedLinkingOnly,
+        DisplayViewInDocumentTypeReports = DocView,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

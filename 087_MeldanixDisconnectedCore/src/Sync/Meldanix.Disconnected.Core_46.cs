@@ -50,7 +50,13 @@ namespace Meldanix.Disconnected.Core.Sync
         /// <summary>
         /// Indicates that no configuration data should be processed during the sync.
         /// </summary>
-        SkipConfigurationData = 0x2
+        SkipConfigurationData = 0x2,
+
+        // The sync server's names: configuration alone skips instances, instances alone skip
+        // configuration, and both skip nothing.
+        ConfigurationOnly = SkipInstanceData,
+        InstancesOnly = SkipConfigurationData,
+        Both = None
     }
 }
 
@@ -274,10 +280,13 @@ namespace Meldanix.Disconnected.Core.Sync
         QueueDataObject = 31,
         SynchronizedKeySet = 32,
         /// <summary>
-        /// Values run from 0 to 33 without gaps. default(WrappedObjectType) is Unknown, not None,
+        /// Values run from 0 to 34 without gaps. default(WrappedObjectType) is Unknown, not None,
         /// which is 12.
         /// </summary>
-        User = 33
+        User = 33,
+        // The server's sync query for a page processor's options (page quality); no caller or
+        // data gives its number, so it takes the next one.
+        PageProcessorOptions = 34
     }
 }
 

@@ -13,5 +13,15 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public DateTime Time { get; set; }
         public long NextMeetingTypeId { get; set; }
         public long SeriesId { get; set; }
+        public long Flags { get; set; }
+        public string MeetingTypeName { get; set; }
+        public bool HasBeenRun { get; set; }
+        public bool IsRecurring { get; set; }
+        public bool UseAutoOutlineNumbering { get; set; }
+        /// <summary>The current user's meeting type privileges for the meeting.</summary>
+        public long Privileges { get; set; }
+        public bool HasClosedSessionAccess {
+            get { return ((MeetingTypePrivileges)Privileges).HasClosedSessionAccess(); }
+        }
     }
 }
