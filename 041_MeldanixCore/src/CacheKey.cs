@@ -968,6 +968,7 @@ namespace Meldanix.Core
     DocumentTypesWithSignatures = 5271,
     DestinationInformation = 5272,
     ClientSessionKeywordTimeZoneOverride = 5273,
+    UnityAPIDocuments = 5274,
     EISOffRamp = EisOffRamp,
     WVMapClassIDToWFLifeCycles = WVmapClassIDToWFLifeCycles,
   }

@@ -44,7 +44,7 @@ namespace Meldanix.Core.Unity
 				{
 					// The sequence numbers already set on the rows are kept, because they give the
 					// order used to rebuild the file.
-					_databaseContext.Insert(assemblyDataObject, incrementSeqNum: false);
+					_databaseContext.Insert(assemblyDataObject, overrideMaxNumKey: true);
 				}
 				work.Commit();
 			}

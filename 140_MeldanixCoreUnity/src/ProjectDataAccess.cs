@@ -139,8 +139,8 @@ namespace Meldanix.Core.Unity
             // A left outer join keeps projects with no linked user command; for those, usercmdnum
             // is null. A project linked to several commands yields one row and one Project per
             // link.
-            query.Add(LeftOuterJoin.With<usercmdxunityscript>().On(usercmdxunityscript.Columns.UNITYPROJECTNUM)
-                    .Equals(unityprojectinfo.Columns.UNITYPROJECTNUM)
+            query.Add(LeftOuterJoin.With<usercmdxunityscript>().On.Column(usercmdxunityscript.Columns.UNITYPROJECTNUM)
+                    .Equals.Column(unityprojectinfo.Columns.UNITYPROJECTNUM)
                 .End);
 
             if (!IsUnityAdmin)
@@ -385,8 +385,8 @@ namespace Meldanix.Core.Unity
             // UNION also drops duplicates that differ only by exact value; case-insensitive
             // duplicates are folded by the set below.
             var usedNamesAndAssemblyNamesQuery = Select.Columns(unityscriptedoper.Columns.UNITYOPERNAME).From<unityscriptedoper>()
-                .Union(Select.Columns(unityprojectinfo.Columns.UNITYPROJECTNAME).From<unityprojectinfo>())
-                .Union(Select.Columns(unityassemblyinfo.Columns.ASSEMBLYDISPNAME).From<unityassemblyinfo>()).EndQuery;
+                .Union(Select.Columns(unityprojectinfo.Columns.UNITYPROJECTNAME).From<unityprojectinfo>().EndQuery)
+                .Union(Select.Columns(unityassemblyinfo.Columns.ASSEMBLYDISPNAME).From<unityassemblyinfo>().EndQuery).EndQuery;
 
             IEnumerable<AggregateDataObject> usedNamesAndAssemblyNames = _databaseContext
                 .Execute(usedNamesAndAssemblyNamesQuery);
@@ -632,12 +632,12 @@ namespace Meldanix.Core.Unity
                     unityprojectsec.Columns.FLAGS)
                 .From<unityprojectinfo>().End);
 
-            innerQuery.Add(InnerJoin.With<unityprojectsec>().On(unityprojectsec.Columns.UNITYPROJECTNUM)
-                    .Equals(unityprojectinfo.Columns.UNITYPROJECTNUM)
+            innerQuery.Add(InnerJoin.With<unityprojectsec>().On.Column(unityprojectsec.Columns.UNITYPROJECTNUM)
+                    .Equals.Column(unityprojectinfo.Columns.UNITYPROJECTNUM)
                 .End);
 
-            innerQuery.Add(InnerJoin.With<userxusergroup>().On(unityprojectsec.Columns.USERGROUPNUM)
-                .Equals(userxusergroup.Columns.USERGROUPNUM)
+            innerQuery.Add(InnerJoin.With<userxusergroup>().On.Column(unityprojectsec.Columns.USERGROUPNUM)
+                .Equals.Column(userxusergroup.Columns.USERGROUPNUM)
                 .End);
 
             var innerQueryToRun = innerQuery.Compile();

@@ -2134,6 +2134,22 @@ namespace Meldanix
         DV_DP = DocView,
         ModifyPageData = DocRotate,
         ManageRevisions = ViewRevisions,
+        // The Unity API services' names: retrieving a document, indexing it, storing revisions
+        // and renditions, and the serialized privilege names a client asks for.
+        ViewDocumentPrivilege = DocView,
+        DPRIV_RETRIEVE_DOCUMENT = DocView,
+        UnityClient_Retrieve = DocView,
+        DimProductRetrieve = DocView,
+        Index = ReindexDocument,
+        StoreRevisions = CreateDeleteRevisions,
+        OverrideRetentionOnRevProcess = CreateDeleteRevisions,
+        StoreRenditions = StoreDocumentRendition,
+        ViewEditMetaData = ViewRevisions,
+        ser_priv_addPage = DocModify,
+        ser_priv_modifyDocumentKeywords = ModifyKeywords,
+        ser_priv_modifyDocumentProperties = DocModify,
+        ser_priv_revise = CreateDeleteRevisions,
+        ser_priv_viewDocumentNotes = Note,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -224,7 +224,7 @@ namespace Meldanix.Core.Unity.Services
                 {
                     // Only the first keyword of each Add action is read.
                     Keyword keyword = UnitySerializer.DeserializeKeywordInner((Element)((ElementList)childElement.Properties[UnityConstants.KeywordsKey])[0], session);
-                    KeywordRecordType keywordRecordType = docType.KeywordRecordTypes.IsKeywordTypePresent(keyword.KeywordType);
+                    KeywordRecordType keywordRecordType = (KeywordRecordType)docType.KeywordRecordTypes.IsKeywordTypePresent(keyword.KeywordType);
                     if (keywordRecordType == null)
                     {
                         throw new InvalidOperationException(string.Format("Keyword type #({0}) was not found for document type #({1}).", keyword.KeywordType.ID, docType.ID));
@@ -395,7 +395,7 @@ namespace Meldanix.Core.Unity.Services
 
                 DocumentTypeProperties docTypeProperties = DocumentTypeProperties.GetDocumentTypeProperties(document.DocumentType);
                 KeysetExpansionProperties keyExProperties = new KeysetExpansionProperties(
-                    docTypeProperties.KeysetID, true, -1L, "0", KeysetExpansionOptions.DynamicOnly);
+                    docTypeProperties.KeysetID, true, -1L, "0", Meldanix.Common.Core.KeysetExpansionOptions.DynamicOnly);
 
                 Keyset.ExpandKeysets(session, document, keyExProperties);
                 // The hash is taken again after keyset expansion, so keywords filled in by the

@@ -28,5 +28,7 @@ namespace Meldanix.Common.Core
         Interactive = 1 << 20,
         // The disconnected form filler's expansion into record skeletons; no caller gives its bit.
         Skeleton = 1 << 21,
+        // The Unity document service's expansion of a document's keyset after a keyword change.
+        DynamicOnly = 1 << 22,
     }
 }
