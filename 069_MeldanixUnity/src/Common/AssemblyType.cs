@@ -31,5 +31,13 @@ namespace Meldanix.Unity.Common
         AppServer = 12,
         DWS = 13,
         WorkflowAssembly = 14,
+        /// <summary>A GAC or bin assembly, as the client script service names it.</summary>
+        GlobalAssemblyCache = AppServerGacOrBin,
+        /// <summary>A script library built from a project's source (the same code as Scriplet).</summary>
+        ProjectSource = Scriplet,
+        /// <summary>A binary imported into the database (the same code as ImportedAssembly).</summary>
+        Binary = ImportedAssembly,
+        /// <summary>An imported binary that overrides a service's assembly.</summary>
+        BinarySoaOverride = 15,
     }
 }

@@ -450,7 +450,7 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
             {
                 // Pooled streams may already have been read, so the position is reset to zero. A
                 // stream that cannot seek is returned as it is.
-                var stream = StreamService.GetStreamFromPool(sf.Id.ToString());
+                var stream = StreamService.GetStreamFromPool(sf.Id.ToString(), StreamService.StreamingMode.Read);
                 // ensure that stream is at the beginning so that it can be correctly read
                 if (stream.CanSeek && stream.Position != 0)
                     stream.Position = 0;

@@ -141,7 +141,7 @@ namespace Meldanix.Core.Unity.Services
         private void getAssemblyRecord()
         {
             ServiceUtility.RequireSession(Session);
-            string requestProperty = GetRequestProperty("AssemblyName", null);
+            string requestProperty = GetRequestProperty("AssemblyName", (string)null);
             AssemblyInfoDataAccess assemblyInfoDataAccess = new AssemblyInfoDataAccess(Session.DataSourceName);
             // A null or empty name is handled the same way as an unknown assembly.
             AssemblyInfo assemblyInfo = requestProperty != null && !string.IsNullOrEmpty(requestProperty) ? assemblyInfoDataAccess.GetAssemblyInfo(requestProperty) : null;

@@ -14,5 +14,9 @@ namespace Meldanix.Types
         Upload = Uploading,
         // The disconnected synchronizer's name for a file sent up to the server.
         Outbound = Uploading,
+        // The Unity API's names for bytes the server puts in the stream pool for the client to
+        // read down.
+        ByteStreamToServer = Downloading,
+        FastBinary = Downloading,
     }
 }
