@@ -444,6 +444,11 @@ namespace Meldanix
         External = EXTERNAL,
         Custom = 505,
         WordMergeDoc = 506,
+        // The Unity API's names: ASCII text, a large TIFF image and an OLE picture. No caller or
+        // data gives the large TIFF's number, so it takes the next unused one.
+        ASCII = Text,
+        TIFFImageLarge = 507,
+        OLEPicture = OLEImage,
     }
 
     /// <summary>
@@ -1099,6 +1104,9 @@ namespace Meldanix
         // The workflow core's names: a failure flagged by the return value, not thrown.
         Flag = None,
         AbortAndReturnFalse = None,
+        // The Unity serializer's name when it rebuilds a keyword from a display value: a value
+        // that does not parse leaves the keyword empty instead of throwing.
+        Normalize = None,
     }
     
     public interface IFileType

@@ -255,6 +255,10 @@ namespace Meldanix
         FacesheetNote = 198,
         SystemNote = 199,
         MedicalRecordsChecklistNote = 200,
+        // The Unity API serializes these two besides the flavors below 100; no caller or data
+        // gives their numbers.
+        Pushpin = 201,
+        Hyperlink = 202,
     }
 
     [Flags]

@@ -31,5 +31,8 @@ namespace Meldanix.Keywords
         FolderKeywords = Folder,
         FolderQuery = Folder,
         DocType = DocumentType,
+        // The Unity API's query records over all documents and all folders.
+        AllDocument = Document,
+        AllFolder = Folder,
     }
 }

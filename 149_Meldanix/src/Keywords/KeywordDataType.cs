@@ -187,5 +187,13 @@ namespace Meldanix.Keywords
         CurrencyNumeric = Currency,
         CurrencyBaseNumeric = SpecificCurrency,
         Timestamp = DateTime,
+        // The Unity API's names: masked text, the system keywords' string, date and number kinds,
+        // and URLs. No caller or data gives the numbers of the new ones, so they take the next
+        // unused ones.
+        Masked = 113,
+        SystemString = 114,
+        SystemDate = 115,
+        SystemNumeric = 116,
+        URL = SystemUrl,
     }
 }
