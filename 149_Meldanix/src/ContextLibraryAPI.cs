@@ -1703,6 +1703,13 @@ namespace Meldanix
         // (the viewer treats it as acquired); no source gives the latter's number.
         LockedByAnother = Is_Locked_By_A_Different_Session,
         Dvault = 24,
+        // The Unity API's lock results: obtained, already locked, checked out, locked by another
+        // user, and any other failure (no source gives its number).
+        Success = DocumentLockObtained,
+        ErrorAlreadyLocked = AlreadyLocked,
+        ErrorCheckedOut = DocCheckoutLock,
+        ErrorUserLocked = Is_Locked_By_A_Different_Session,
+        ErrorOther = 25,
     }
     
     /// <summary>

@@ -31,6 +31,8 @@ namespace Meldanix
 		UnityForm = 262144,
 		// The lock Office Online takes on a document while it is edited through WOPI.
 		WOPI = 524288,
+		// The lock the Unity API takes on a document for its client.
+		Unity = 1048576,
 		CheckOut = Checkout,
 		Document = DocLock,
 		DocumentCheckOut = Checkout,

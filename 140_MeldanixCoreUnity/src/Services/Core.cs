@@ -25,6 +25,9 @@ using Meldanix.Core.Unity.ServiceModelLayer;
 using Meldanix.Core.Unity.Utilities;
 using Meldanix.Types.Serialization;
 using Guard = Meldanix.Common.Guard;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using RedactionFlavor = Meldanix.Drawing.RedactionFlavor;
+using RedactionMetric = Meldanix.Drawing.RedactionMetric;
 
 namespace Meldanix.Core.Unity.Services
 {
