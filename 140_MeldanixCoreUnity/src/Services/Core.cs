@@ -1000,6 +1000,19 @@ namespace Meldanix.Core.Unity.Services
 			ServiceUtility.RemoveDocumentFromCache(Session, doc);
 		}
 
+		/// <summary>
+		/// The Unity client sends only Document, Keywords, Pages and PageFiles; any other bit is
+		/// passed on to the purge as it is, with a warning in the log.
+		/// </summary>
+		private static void warnAboutPurgeFlag(PurgeFlags purgeFlags)
+		{
+			if ((purgeFlags & ~PurgeFlags.EverythingButLogs) != 0)
+			{
+				Logger.ILogger.LogTraceProfile(Microsoft.Extensions.Logging.LogLevel.Warning,
+					"PurgeDocument was called with purge flags outside the Unity API's set: " + purgeFlags);
+			}
+		}
+
 		[ServiceMethod("GetDocumentTypePrivileges")]
 		[ServiceParameter("DocumentTypeID", true, ServiceParameterDirection.In)]
 		[ServiceParameter("Privileges", true, ServiceParameterDirection.Out)]
