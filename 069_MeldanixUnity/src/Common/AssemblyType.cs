@@ -39,5 +39,7 @@ namespace Meldanix.Unity.Common
         Binary = ImportedAssembly,
         /// <summary>An imported binary that overrides a service's assembly.</summary>
         BinarySoaOverride = 15,
+        /// <summary>A referenced dll stored with the project (the same code as ImportedAssembly).</summary>
+        Dll = ImportedAssembly,
     }
 }

@@ -178,8 +178,8 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
 				batchElement["Name"] = batch.Name;
 				batchElement["Status"] = (long)batch.Status;
 				batchElement["ID"] = batch.ID;
-				batchElement["StartDate"] = Utility.DateTimeToEpoch(batch.StartDate);
-				batchElement["EndDate"] = Utility.DateTimeToEpoch(batch.EndDate);
+				batchElement["StartDate"] = Meldanix.Public.Utility.DateTimeToEpoch(batch.StartDate);
+				batchElement["EndDate"] = Meldanix.Public.Utility.DateTimeToEpoch(batch.EndDate);
 				batchElement["TotalDocuments"] = batch.TotalDocuments;
 				batchElement[USER_ID] = batch.UserID;
 

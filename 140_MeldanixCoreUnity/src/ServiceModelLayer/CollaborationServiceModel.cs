@@ -46,7 +46,7 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
 						.AddValue("ID", o => o.ID)
 						.AddValue("Subject", o => o.Subject)
 						.AddValue("Message", o => o.Text)
-						.AddValue("CreatedOn", o => Utility.DateTimeToEpoch(o.DatePosted))
+						.AddValue("CreatedOn", o => Meldanix.Public.Utility.DateTimeToEpoch(o.DatePosted))
 						.AddValue(USER_ID, o => o.UserID)
 						.AddValue("Secure", o => o.UseSecurity)
 						.CreateSerializer();
@@ -66,7 +66,7 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
 						.AddValue("ID", o => o.ID)
 						.AddValue("Subject", o => o.Subject)
 						.AddValue("Message", o => o.GetMessageText())
-						.AddValue("CreatedOn", o => Utility.DateTimeToEpoch(o.DatePosted))
+						.AddValue("CreatedOn", o => Meldanix.Public.Utility.DateTimeToEpoch(o.DatePosted))
 						.AddValue(USER_ID, o => o.UserID)
 						.AddValue("Secure", o => o.UseSecurity)
 						.AddValue("Read", o => o.IsRead)

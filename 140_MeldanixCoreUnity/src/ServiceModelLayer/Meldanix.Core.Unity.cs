@@ -498,7 +498,7 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
             // LibraryVersion carry the assembly's owning project and version.
             element.SetProperty(
                 ConfigurationServiceModel.PROJECT_LAST_MODIFIED, 
-                assemblyInfo.LastModified.DateTimeToEpoch());
+                Meldanix.Public.Utility.DateTimeToEpoch(assemblyInfo.LastModified));
             element.SetProperty("LibraryID", assemblyInfo.ProjectID);
             element.SetProperty("LibraryVersion", assemblyInfo.ProjectVersion);
             element.SetProperty("status", (long)assemblyInfo.AssemblyStatus);
@@ -525,7 +525,7 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
                 desc = desc.Substring(0, 250) + "...";
             }
             element.SetProperty(ConfigurationServiceModel.PROJECT_DESCRIPTION, desc);
-            element.SetProperty(ConfigurationServiceModel.PROJECT_LAST_MODIFIED, project.LastModified.DateTimeToEpoch());
+            element.SetProperty(ConfigurationServiceModel.PROJECT_LAST_MODIFIED, Meldanix.Public.Utility.DateTimeToEpoch(project.LastModified));
             element.SetProperty(ConfigurationServiceModel.PROJECT_VERSION_ID, versionNumber);
             element.SetProperty("assemblyid", assemblyID);
             element.SetProperty("status", (long)(Meldanix.Core.Unity.Services.ConfigurationServiceUtility.GetProjectVersionStatus(
@@ -680,8 +680,8 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
         /// </summary>
         public Rendition GetRequestedRendition(Session session)
         {
-            Document doc = Meldanix.Core.Unity.Services.ServiceUtility.GetDocumentByIDWithDeletedCheck(session, this.DocumentID);
-            Revision revision = null;
+            Meldanix.Core.Document doc = Meldanix.Core.Unity.Services.ServiceUtility.GetDocumentByIDWithDeletedCheck(session, this.DocumentID);
+            Meldanix.Core.Revision revision = null;
             // Retrieve privilege checks on the document type are lifted only while the revision is
             // looked up. The rendition lookup after the block runs with normal checks.
             using (session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.Retrieve))
@@ -769,7 +769,7 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
                     _documentLogSerializer = Types.Serialization.ElementSerializerFactory.BuildSerializer<LogTransactionItem.UnityScriptDocumentLog>()
                         .AddValue<string>(LoggingServiceModel.LOG_ACTION, o => o.LogActionName)
                         .AddValue<string>(LoggingServiceModel.LOG_MESSAGE, o => o.CustomMessage)
-                        .AddValue<long>(LoggingServiceModel.LOG_DATE, o => o.LogDate.DateTimeToEpoch())
+                        .AddValue<long>(LoggingServiceModel.LOG_DATE, o => Meldanix.Public.Utility.DateTimeToEpoch(o.LogDate))
                         .AddValue<long>(LoggingServiceModel.LOG_USER, o => o.UserID)
                         .CreateSerializer();
                 }

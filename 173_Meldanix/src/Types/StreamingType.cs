@@ -18,5 +18,6 @@ namespace Meldanix.Types
         // read down.
         ByteStreamToServer = Downloading,
         FastBinary = Downloading,
+        Out = Downloading,
     }
 }
