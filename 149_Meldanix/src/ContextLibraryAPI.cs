@@ -1107,6 +1107,8 @@ namespace Meldanix
         // The Unity serializer's name when it rebuilds a keyword from a display value: a value
         // that does not parse leaves the keyword empty instead of throwing.
         Normalize = None,
+        // The Unity keyword check's name: a bad value gives false, not an exception.
+        ReturnNullOnFailure = None,
     }
     
     public interface IFileType

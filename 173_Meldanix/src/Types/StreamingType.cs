@@ -19,5 +19,6 @@ namespace Meldanix.Types
         ByteStreamToServer = Downloading,
         FastBinary = Downloading,
         Out = Downloading,
+        File = Downloading,
     }
 }
