@@ -449,6 +449,13 @@ namespace Meldanix
         ASCII = Text,
         TIFFImageLarge = 507,
         OLEPicture = OLEImage,
+        // The Unity storage service's names: the simple and complex e-forms are the electronic
+        // and virtual electronic forms; no caller or data gives the SAR and EDR report types'
+        // numbers, so they take the next unused ones.
+        SimpleEForm = ElectronicForm,
+        ComplexEForm = VirtualElectronicForm,
+        SAR = 508,
+        EDR = 509,
     }
 
     /// <summary>

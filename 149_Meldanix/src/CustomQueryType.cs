@@ -77,5 +77,14 @@ namespace Meldanix
         SingleDocTypeGroup = DocumentTypeGroup,
         SingleFolderType = FolderType,
         UserDefinedQuery = UserDefined,
+        // The further kinds the Unity API exposes. Its comments number them 2 to 11, but those
+        // numbers are taken here by other kinds, so they take the next unused ones.
+        WorkView = 55,
+        WorkflowList = 56,
+        QueueList = 57,
+        TaskView = 58,
+        FullTextSearch = 59,
+        CallbackWorkView = 60,
+        HL7ImmunizationNORTH = 61,
     }
 }

@@ -1152,7 +1152,7 @@ namespace Meldanix.Core.Unity.Services
 						defaultValue = string.Empty;
 					}
 				}
-				else if (keywordType.IsDateKind)
+				else if (keywordType.IsDateKind())
 				{
 					try
 					{
@@ -1431,7 +1431,7 @@ namespace Meldanix.Core.Unity.Services
 			var ids   = GetRequestProperty("ids", String.Empty).ToLongList();
 			var names = GetRequestProperty("names", String.Empty).ToStringList();
 
-			var items = ListUtility.GetMatchingList(ids, names, KeywordType.GetKeywordTypes(Session.DataSourceName));
+			var items = ListUtility.GetMatchingList<KeywordType, Meldanix.Common.Core.Keywords.KeywordTypeList>(ids, names, KeywordType.GetKeywordTypes(Session.DataSourceName));
 
 			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
 		}
@@ -1447,7 +1447,7 @@ namespace Meldanix.Core.Unity.Services
 			var ids = GetRequestProperty("ids", String.Empty).ToLongList();
 			var names = GetRequestProperty("names", String.Empty).ToStringList();
 
-			var items = ListUtility.GetMatchingList(ids, names, Meldanix.Common.Core.Keywords.KeywordRecordType.GetKeywordRecordTypes(Session.DataSourceName));
+			var items = ListUtility.GetMatchingList<Meldanix.Common.Core.Keywords.KeywordRecordType, Meldanix.Common.Core.Keywords.KeywordRecordTypeList>(ids, names, Meldanix.Common.Core.Keywords.KeywordRecordType.GetKeywordRecordTypes(Session.DataSourceName));
 
 			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
 		}
@@ -1463,7 +1463,7 @@ namespace Meldanix.Core.Unity.Services
 			var ids = GetRequestProperty("ids", String.Empty).ToLongList();
 			var names = GetRequestProperty("names", String.Empty).ToStringList();
 
-			var items = ListUtility.GetMatchingList(ids, names, FileType.GetFileTypesForSystem(Session.DataSourceName));
+			var items = ListUtility.GetMatchingList<Meldanix.Core.FileType, Meldanix.Core.FileTypeList>(ids, names, FileType.GetFileTypesForSystem(Session.DataSourceName));
 
 			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
 		}
@@ -1538,7 +1538,7 @@ namespace Meldanix.Core.Unity.Services
 			var ids = GetRequestProperty("ids", String.Empty).ToLongList();
 			var names = GetRequestProperty("names", String.Empty).ToStringList();
 
-			var items = ListUtility.GetMatchingList(ids, names, CustomQuery.GetCustomQueries(Session.DataSourceName));
+			var items = ListUtility.GetMatchingList<Meldanix.Core.CustomQuery, Meldanix.Core.CustomQueryList>(ids, names, CustomQuery.GetCustomQueries(Session.DataSourceName));
 
 			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
 		}
@@ -1612,7 +1612,7 @@ namespace Meldanix.Core.Unity.Services
 			var ids = GetRequestProperty("ids", String.Empty).ToLongList();
 			var names = GetRequestProperty("names", String.Empty).ToStringList();
 
-			var items = ListUtility.GetMatchingList(ids, names, (Meldanix.Common.Core.CurrencyFormatList)Session.CurrencyFormatProvider.GetCurrencyFormatsFromDataSource());
+			var items = ListUtility.GetMatchingList<Meldanix.Common.Core.CurrencyFormat, Meldanix.Common.Core.CurrencyFormatList>(ids, names, (Meldanix.Common.Core.CurrencyFormatList)Session.CurrencyFormatProvider.GetCurrencyFormatsFromDataSource());
 
 			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
 		}
