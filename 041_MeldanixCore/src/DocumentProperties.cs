@@ -92,6 +92,9 @@ namespace Meldanix.Core
 			ReturnDisplayInfo = Display,
 			RevisionInfo = RevisionRenditions,
 			RevisionRendition = RevisionRenditions,
+			// The Unity serializer's name for the document's general properties, which a page count
+			// query asks for.
+			Static = Document,
 		}
 
 		#region properties

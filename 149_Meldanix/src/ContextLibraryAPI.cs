@@ -1392,6 +1392,9 @@ namespace Meldanix
         NativeExternalFile = Executable,
         // The image viewer module converts SVG files for display; no source gives its number.
         Svg = 183,
+        // The page image cache's 400 dpi JPG file type, which the Unity API leaves out of its file
+        // type list; no source gives its number.
+        JPGPageImageCached400 = 184,
     }
 
     /// <summary>
