@@ -27,7 +27,7 @@ namespace Meldanix.Core.Unity.Services
       LoggingModule module = new LoggingModule(Session);
       // The document is resolved before the log is created, so the entry is always tied to a
       // document the session can load.
-      Core.Audit.LogTransactionItem.UnityScriptDocumentLog log = module.CreateLog(ServiceUtility.GetDocument(Session, model.DocumentID), model.LogMessage);
+      LogTransactionItem.UnityScriptDocumentLog log = module.CreateLog(ServiceUtility.GetDocument(Session, model.DocumentID), model.LogMessage);
       model.AddToResponse("Log", log);
     }
 

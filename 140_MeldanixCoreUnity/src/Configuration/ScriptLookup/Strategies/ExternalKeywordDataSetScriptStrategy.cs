@@ -4,6 +4,7 @@ using Meldanix.Core.Unity.Data;
 using FenteLor;
 using Meldanix.Unity.Common;
 using Meldanix.Unity.Common.ScriptLookup;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.Unity.Configuration.ScriptLookup.Strategies
 {
