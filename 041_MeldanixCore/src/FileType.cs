@@ -14,7 +14,7 @@ namespace Meldanix.Core
     /// type, plus what documents of that type can do.
     /// </summary>
     [ElementClass(ElementSerialization.Hierarchical)]
-    public class FileType : CoreDataObjectContainerDataSourceBased<FenteLor.filetype>, IFileType
+    public class FileType : CoreDataObjectContainerDataSourceBased<FenteLor.filetype>, IFileType, ICoreObjectIndexedById, ICoreObjectIndexedByName
     {
         /// <summary>
         /// The obsolete error makes any direct call to this constructor fail to compile; instances

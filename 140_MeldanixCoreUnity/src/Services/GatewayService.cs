@@ -57,7 +57,7 @@ namespace Meldanix.Core.Unity.Services
             List<long> idsValue = GetRequestProperty("ids", string.Empty).ToLongList();
             List<string> namesValue = GetRequestProperty("names", string.Empty).ToStringList();
 
-            var gateways = ListUtility.GetMatchingList(idsValue, namesValue, GatewayServer.GetGateways(Session.DataSourceName));
+            var gateways = ListUtility.GetMatchingList<Meldanix.Core.Gateway.GatewayServer, Meldanix.Core.Gateway.GatewayServerList>(idsValue, namesValue, GatewayServer.GetGateways(Session.DataSourceName));
 
             SoaResponse.AddParameter("items", gateways.CreateElementList(UnitySerializer.CreateElement));
         }
