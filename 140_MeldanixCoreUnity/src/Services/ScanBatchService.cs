@@ -7,6 +7,7 @@ using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Unity.ServiceModelLayer;
 using Meldanix.Services;
 using Meldanix.Types;
+using static Meldanix.Configuration.Repository.ExtensionMethods;
 
 namespace Meldanix.Core.Unity.Services
 {

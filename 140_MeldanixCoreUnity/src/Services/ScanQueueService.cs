@@ -8,6 +8,7 @@ using Meldanix.Core.Unity.ServiceModelLayer;
 using Meldanix.Core.Unity.Utilities;
 using Meldanix.Services;
 using Meldanix.Types;
+using static Meldanix.Configuration.Repository.ExtensionMethods;
 
 namespace Meldanix.Core.Unity.Services
 {
