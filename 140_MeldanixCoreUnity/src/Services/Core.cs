@@ -1433,7 +1433,7 @@ namespace Meldanix.Core.Unity.Services
 
 			var items = ListUtility.GetMatchingList<KeywordType, Meldanix.Common.Core.Keywords.KeywordTypeList>(ids, names, KeywordType.GetKeywordTypes(Session.DataSourceName));
 
-			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
+			SoaResponse.AddParameter("items", ListUtility.CreateElementList<KeywordType>(Session, items, UnitySerializer.CreateElement));
 		}
 
 		[ServiceMethod("GetKeywordRecordTypesByIdsOrNames")]
@@ -1449,7 +1449,7 @@ namespace Meldanix.Core.Unity.Services
 
 			var items = ListUtility.GetMatchingList<Meldanix.Common.Core.Keywords.KeywordRecordType, Meldanix.Common.Core.Keywords.KeywordRecordTypeList>(ids, names, Meldanix.Common.Core.Keywords.KeywordRecordType.GetKeywordRecordTypes(Session.DataSourceName));
 
-			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
+			SoaResponse.AddParameter("items", ListUtility.CreateElementList<Meldanix.Common.Core.Keywords.KeywordRecordType>(Session, items, UnitySerializer.CreateElement));
 		}
 
 		[ServiceMethod("GetFileTypesByIdsOrNames")]
@@ -1614,7 +1614,7 @@ namespace Meldanix.Core.Unity.Services
 
 			var items = ListUtility.GetMatchingList<Meldanix.Common.Core.CurrencyFormat, Meldanix.Common.Core.CurrencyFormatList>(ids, names, (Meldanix.Common.Core.CurrencyFormatList)Session.CurrencyFormatProvider.GetCurrencyFormatsFromDataSource());
 
-			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
+			SoaResponse.AddParameter("items", ListUtility.CreateElementList<Meldanix.Common.Core.CurrencyFormat>(Session, items, UnitySerializer.CreateElement));
 		}
 
 		[ServiceMethod("GetKeysetsByIdsOrNames")]
