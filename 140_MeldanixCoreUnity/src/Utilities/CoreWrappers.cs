@@ -301,7 +301,7 @@ namespace Meldanix.Core.Unity.Utilities
             return elementList;
         }
 
-        internal static ElementList CreateElementList<T>(IEnumerable<T> list, Func<T, Element> serializer)
+        internal static ElementList CreateElementList<T>(this IEnumerable<T> list, Func<T, Element> serializer)
             where T : class, ICoreObjectIndexedById, ICoreObjectIndexedByName
         {
             ElementList elementList = new ElementList();
