@@ -157,7 +157,7 @@ namespace Meldanix.Core.Unity.Services
             }
             if (batch != null)
             {
-                batch.GetDocumentCounts(ref totalDocCount, ref unindexedDocCount);
+                batch.GetDocumentCounts(out totalDocCount, out unindexedDocCount);
             }
 
             this.SoaResponse.AddParameter("totalDocCount", totalDocCount);
@@ -302,7 +302,7 @@ namespace Meldanix.Core.Unity.Services
                 {
                     throw new NotImplementedException("The document(s) cannot be added to the batch with existing document sets.");
                 }
-                bool locked = batch.IsLocked(LockType.ScanProcess, ref lockItem) || batch.IsLocked(LockType.ScanPreProcess, ref lockItem);
+                bool locked = batch.IsLocked(LockType.ScanProcess, out lockItem) || batch.IsLocked(LockType.ScanPreProcess, out lockItem);
                 if (!locked || (lockItem.UserID == this.Session.User.ID && lockItem.SessionID == this.Session.SessionID))
                 {
                     foreach (Element doc in docs)
