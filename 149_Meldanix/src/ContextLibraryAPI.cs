@@ -459,14 +459,26 @@ namespace Meldanix
         CompatibilityDownconvert = 511,
         BoundBoxAutn = 512,
         // The briefcase's names when it sorts display types into offline categories; no caller or
-        // data gives the numbers of  507=FilteredPlainText = 513and PcFile.
+        // data gives the numbers of FilteredPlainText and PcFile.
         Jpeg = JPEG,
         PlainText = Text,
-         507=FilteredPlainText = 513= 507,
+        FilteredPlainText = 513,
         VirtualEform = VirtualElectronicForm,
-         508=PcFile = 514= 508,
+        PcFile = 514,
         Wav = AudioWAV,
         ZippedHtml = ZippedHtmlArchive,
+        // The Unity API's names: ASCII text, a large TIFF image and an OLE picture. No caller or
+        // data gives the large TIFF's number, so it takes the next unused one.
+        ASCII = Text,
+        TIFFImageLarge = 515,
+        OLEPicture = OLEImage,
+        // The Unity storage service's names: the simple and complex e-forms are the electronic
+        // and virtual electronic forms; no caller or data gives the SAR and EDR report types'
+        // numbers, so they take the next unused ones.
+        SimpleEForm = ElectronicForm,
+        ComplexEForm = VirtualElectronicForm,
+        SAR = 516,
+        EDR = 517,
     }
 
     /// <summary>
@@ -1122,6 +1134,11 @@ namespace Meldanix
         // The workflow core's names: a failure flagged by the return value, not thrown.
         Flag = None,
         AbortAndReturnFalse = None,
+        // The Unity serializer's name when it rebuilds a keyword from a display value: a value
+        // that does not parse leaves the keyword empty instead of throwing.
+        Normalize = None,
+        // The Unity keyword check's name: a bad value gives false, not an exception.
+        ReturnNullOnFailure = None,
     }
     
     public interface IFileType
@@ -1411,6 +1428,9 @@ namespace Meldanix
         DocxTemplate = 186,
         Word2007 = DocX,
         Word2007Open = DocX,
+        // The page image cache's 400 dpi JPG file type, which the Unity API leaves out of its file
+        // type list; no source gives its number.
+        JPGPageImageCached400 = 187,
     }
 
     /// <summary>
@@ -1731,6 +1751,13 @@ namespace Meldanix
         // (the viewer treats it as acquired); no source gives the latter's number.
         LockedByAnother = Is_Locked_By_A_Different_Session,
         Dvault = 24,
+        // The Unity API's lock results: obtained, already locked, checked out, locked by another
+        // user, and any other failure (no source gives its number).
+        Success = DocumentLockObtained,
+        ErrorAlreadyLocked = AlreadyLocked,
+        ErrorCheckedOut = DocCheckoutLock,
+        ErrorUserLocked = Is_Locked_By_A_Different_Session,
+        ErrorOther = 25,
     }
     
     /// <summary>
@@ -2244,6 +2271,21 @@ namespace Meldanix
         // instances; the document type reports list a type its users may view.
         AllowTraverseRelationships = RelatedLinkingOnly,
         DisplayViewInDocumentTypeReports = DocView,
+        // The Unity API services' names: retrieving a document, indexing it, storing revisions
+        // and renditions, and the serialized privilege names a client asks for.
+        ViewDocumentPrivilege = DocView,
+        DPRIV_RETRIEVE_DOCUMENT = DocView,
+        UnityClient_Retrieve = DocView,
+        DimProductRetrieve = DocView,
+        StoreRevisions = CreateDeleteRevisions,
+        OverrideRetentionOnRevProcess = CreateDeleteRevisions,
+        StoreRenditions = StoreDocumentRendition,
+        ViewEditMetaData = ViewRevisions,
+        ser_priv_addPage = DocModify,
+        ser_priv_modifyDocumentKeywords = ModifyKeywords,
+        ser_priv_modifyDocumentProperties = DocModify,
+        ser_priv_revise = CreateDeleteRevisions,
+        ser_priv_viewDocumentNotes = Note,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -25,6 +25,9 @@ using Meldanix.Core.Unity.ServiceModelLayer;
 using Meldanix.Core.Unity.Utilities;
 using Meldanix.Types.Serialization;
 using Guard = Meldanix.Common.Guard;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using RedactionFlavor = Meldanix.Drawing.RedactionFlavor;
+using RedactionMetric = Meldanix.Drawing.RedactionMetric;
 
 namespace Meldanix.Core.Unity.Services
 {
@@ -997,6 +1000,19 @@ namespace Meldanix.Core.Unity.Services
 			ServiceUtility.RemoveDocumentFromCache(Session, doc);
 		}
 
+		/// <summary>
+		/// The Unity client sends only Document, Keywords, Pages and PageFiles; any other bit is
+		/// passed on to the purge as it is, with a warning in the log.
+		/// </summary>
+		private static void warnAboutPurgeFlag(PurgeFlags purgeFlags)
+		{
+			if ((purgeFlags & ~PurgeFlags.EverythingButLogs) != 0)
+			{
+				Logger.ILogger.LogTraceProfile(Microsoft.Extensions.Logging.LogLevel.Warning,
+					"PurgeDocument was called with purge flags outside the Unity API's set: " + purgeFlags);
+			}
+		}
+
 		[ServiceMethod("GetDocumentTypePrivileges")]
 		[ServiceParameter("DocumentTypeID", true, ServiceParameterDirection.In)]
 		[ServiceParameter("Privileges", true, ServiceParameterDirection.Out)]
@@ -1136,7 +1152,7 @@ namespace Meldanix.Core.Unity.Services
 						defaultValue = string.Empty;
 					}
 				}
-				else if (keywordType.IsDateKind)
+				else if (keywordType.IsDateKind())
 				{
 					try
 					{
@@ -1415,9 +1431,9 @@ namespace Meldanix.Core.Unity.Services
 			var ids   = GetRequestProperty("ids", String.Empty).ToLongList();
 			var names = GetRequestProperty("names", String.Empty).ToStringList();
 
-			var items = ListUtility.GetMatchingList(ids, names, KeywordType.GetKeywordTypes(Session.DataSourceName));
+			var items = ListUtility.GetMatchingList<KeywordType, Meldanix.Common.Core.Keywords.KeywordTypeList>(ids, names, KeywordType.GetKeywordTypes(Session.DataSourceName));
 
-			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
+			SoaResponse.AddParameter("items", ListUtility.CreateElementList<KeywordType>(Session, items, UnitySerializer.CreateElement));
 		}
 
 		[ServiceMethod("GetKeywordRecordTypesByIdsOrNames")]
@@ -1431,9 +1447,9 @@ namespace Meldanix.Core.Unity.Services
 			var ids = GetRequestProperty("ids", String.Empty).ToLongList();
 			var names = GetRequestProperty("names", String.Empty).ToStringList();
 
-			var items = ListUtility.GetMatchingList(ids, names, Meldanix.Common.Core.Keywords.KeywordRecordType.GetKeywordRecordTypes(Session.DataSourceName));
+			var items = ListUtility.GetMatchingList<Meldanix.Common.Core.Keywords.KeywordRecordType, Meldanix.Common.Core.Keywords.KeywordRecordTypeList>(ids, names, Meldanix.Common.Core.Keywords.KeywordRecordType.GetKeywordRecordTypes(Session.DataSourceName));
 
-			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
+			SoaResponse.AddParameter("items", ListUtility.CreateElementList<Meldanix.Common.Core.Keywords.KeywordRecordType>(Session, items, UnitySerializer.CreateElement));
 		}
 
 		[ServiceMethod("GetFileTypesByIdsOrNames")]
@@ -1447,7 +1463,7 @@ namespace Meldanix.Core.Unity.Services
 			var ids = GetRequestProperty("ids", String.Empty).ToLongList();
 			var names = GetRequestProperty("names", String.Empty).ToStringList();
 
-			var items = ListUtility.GetMatchingList(ids, names, FileType.GetFileTypesForSystem(Session.DataSourceName));
+			var items = ListUtility.GetMatchingList<Meldanix.Core.FileType, Meldanix.Core.FileTypeList>(ids, names, FileType.GetFileTypesForSystem(Session.DataSourceName));
 
 			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
 		}
@@ -1522,7 +1538,7 @@ namespace Meldanix.Core.Unity.Services
 			var ids = GetRequestProperty("ids", String.Empty).ToLongList();
 			var names = GetRequestProperty("names", String.Empty).ToStringList();
 
-			var items = ListUtility.GetMatchingList(ids, names, CustomQuery.GetCustomQueries(Session.DataSourceName));
+			var items = ListUtility.GetMatchingList<Meldanix.Core.CustomQuery, Meldanix.Core.CustomQueryList>(ids, names, CustomQuery.GetCustomQueries(Session.DataSourceName));
 
 			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
 		}
@@ -1596,9 +1612,9 @@ namespace Meldanix.Core.Unity.Services
 			var ids = GetRequestProperty("ids", String.Empty).ToLongList();
 			var names = GetRequestProperty("names", String.Empty).ToStringList();
 
-			var items = ListUtility.GetMatchingList(ids, names, (Meldanix.Common.Core.CurrencyFormatList)Session.CurrencyFormatProvider.GetCurrencyFormatsFromDataSource());
+			var items = ListUtility.GetMatchingList<Meldanix.Common.Core.CurrencyFormat, Meldanix.Common.Core.CurrencyFormatList>(ids, names, (Meldanix.Common.Core.CurrencyFormatList)Session.CurrencyFormatProvider.GetCurrencyFormatsFromDataSource());
 
-			SoaResponse.AddParameter("items", ListUtility.CreateElementList(Session, items, UnitySerializer.CreateElement));
+			SoaResponse.AddParameter("items", ListUtility.CreateElementList<Meldanix.Common.Core.CurrencyFormat>(Session, items, UnitySerializer.CreateElement));
 		}
 
 		[ServiceMethod("GetKeysetsByIdsOrNames")]

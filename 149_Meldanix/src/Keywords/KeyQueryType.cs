@@ -33,5 +33,8 @@ namespace Meldanix.Keywords
         DocType = DocumentType,
         // The full-text security filter's name for a document keyword record query.
         And = Document,
+        // The Unity API's query records over all documents and all folders.
+        AllDocument = Document,
+        AllFolder = Folder,
     }
 }
