@@ -184,7 +184,7 @@ namespace Meldanix.Keywords
         BigInt = LargeNumeric,
         // The queue monitor's time-only kind, which it lists beside Time; no caller or data
         // gives its number, so it takes the next unused one.
-        TimeOnly = 112,
+        TimeOnly = 117,
         // The document packets' names of the currency types and of date and time.
         CurrencyNumeric = Currency,
         CurrencyBaseNumeric = SpecificCurrency,
