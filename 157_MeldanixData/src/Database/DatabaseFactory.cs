@@ -21,8 +21,9 @@ namespace Meldanix.Data.Database
         static DatabaseFactory()
         {
             // The options type is looked up by name because DatabaseProperties takes it in a
-            // non-public constructor; the load throws if the assembly or type cannot be found.
-            Type optionsType = Assembly.Load("Meldanix.Data").GetType("Meldanix.Data.OnBaseDatabaseOptions", true);
+            // non-public constructor; the lookup throws if the type cannot be found. The data
+            // parts are built into this assembly.
+            Type optionsType = typeof(DatabaseFactory).Assembly.GetType("Meldanix.Data.OnBaseDatabaseOptions", true);
             _createDatabaseProperties = typeof(DatabaseProperties).GetConstructor(
                 BindingFlags.NonPublic | BindingFlags.Instance,
                 null,
