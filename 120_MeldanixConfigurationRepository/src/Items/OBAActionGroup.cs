@@ -76,7 +76,7 @@ namespace Meldanix.Configuration.Repository.Items
                 // Each entry is the ComponentType of a type marked with
                 // OBAActionComponentAttribute, turned into a string so it can be compared with
                 // OBAComponentBase.ComponentType.
-                _actionTypeComponentGuids = OBAActionComponentAttribute.GetAttributesWithTypes().Select(o => o.attribute.ComponentType.ToString()).ToList();
+                _actionTypeComponentGuids = OBAActionComponentAttribute.GetAttributesWithTypes().Select(o => o.Item2.ComponentType.ToString()).ToList();
             }
 
             Predicate<OBAComponentBase> pred = delegate (OBAComponentBase o)

@@ -42,9 +42,8 @@ namespace Meldanix.Configuration.Repository.Items
         {
             get
             {
-                // Every string getter here passes throwIfNotFound, so reading a property that was
-                // never stored throws instead of returning null.
-                return GetComponentPropertyAsString(OBAApplicationProperties.DisplayName, regex: true, throwIfNotFound: true);
+                // A property that was never stored reads as an empty string.
+                return GetComponentPropertyAsString(OBAApplicationProperties.DisplayName, true, true);
             }
             set
             {
@@ -92,7 +91,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             get
             {
-                return GetComponentPropertyAsString(OBAApplicationProperties.Route, regex: true, throwIfNotFound: true);
+                return GetComponentPropertyAsString(OBAApplicationProperties.Route, true, true);
             }
             set
             {
@@ -109,7 +108,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             get
             {
-                return GetComponentPropertyAsString(OBAApplicationProperties.ThemePrimaryColor, regex: true, throwIfNotFound: true);
+                return GetComponentPropertyAsString(OBAApplicationProperties.ThemePrimaryColor, true, true);
             }
             set
             {
@@ -126,7 +125,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             get
             {
-                return GetComponentPropertyAsString(OBAApplicationProperties.ThemeFontColor, regex: true, throwIfNotFound: true);
+                return GetComponentPropertyAsString(OBAApplicationProperties.ThemeFontColor, true, true);
             }
             set
             {
@@ -143,7 +142,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             get
             {
-                return GetComponentPropertyAsString(OBAApplicationProperties.AppIconPath, regex: true, throwIfNotFound: true);
+                return GetComponentPropertyAsString(OBAApplicationProperties.AppIconPath, true, true);
             }
             set
             {

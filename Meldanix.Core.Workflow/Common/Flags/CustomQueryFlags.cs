@@ -14,5 +14,7 @@ namespace Meldanix.Core.Workflow.Common.Flags
         DocumentGroupType = 0x1000,
         KeywordType = 0x2000,
         WorkflowFilter = 0x4000,
+        // The first bit above the core's CQFlags (UserDefined = 0x1000000).
+        IntelligentGeneric = 0x2000000,
     }
 }
