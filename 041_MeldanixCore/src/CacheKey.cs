@@ -969,6 +969,7 @@ namespace Meldanix.Core
     DestinationInformation = 5272,
     ClientSessionKeywordTimeZoneOverride = 5273,
     UnityAPIDocuments = 5274,
+    PlanReviewCacheMap = 5275,
     EISOffRamp = EisOffRamp,
     WVMapClassIDToWFLifeCycles = WVmapClassIDToWFLifeCycles,
   }

@@ -1988,6 +1988,10 @@ namespace Meldanix
         DOCUMENT_COMMIT = DocCreate,
         DOCUMENT_DELETE = DocDelete,
         DOCUMENT_DELETEPAGE = DocDeletePage,
+        // Plan review: importing or reimporting is creating the document or a revision of it;
+        // full control is every privilege.
+        ManuallyImportOrReimportDocument = DocCreate | CreateDeleteRevisions,
+        FullControl = AllPrivileges,
         DOCUMENT_DELETERENDITION = DocDeleteRendition,
         DOCUMENT_REINDEX = ReindexDocument,
         DOCUMENT_MODIFY_DELETE = CreateDeleteRevisions,

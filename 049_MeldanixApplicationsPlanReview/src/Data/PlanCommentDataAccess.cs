@@ -8,6 +8,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Applications.PlanReview.Data
 {
@@ -817,17 +818,18 @@ namespace Meldanix.Applications.PlanReview.Data
     }
 
     /// <summary>
-    /// Adds one equals condition per value, joined by Or. The first condition opens a parenthesis
-    /// so the group stays separate from earlier conditions. An empty list adds nothing.
+    /// Adds one equals condition per value, joined by Or. The conditions go into a nested clause,
+    /// which stands in parentheses, so the group stays separate from earlier conditions. An empty
+    /// list adds nothing.
     /// </summary>
     private static void AddLongsAsInClause( WhereClause wc, string column, List<long> values )
     {
-      Connector connector = Connector.BeginningParen;
+      WhereClause group = new WhereClause();
       foreach( long num in values )
       {
-        wc.Add( column, ( object ) num, Operator.Equals, connector );
-        connector = Connector.Or;
+        group.Add( column, ( object ) num, Operator.Equals, Connector.Or );
       }
+      wc.Add( group, Connector.And );
     }
 
     /// <summary>

@@ -34,7 +34,10 @@ namespace Meldanix.Applications.PlanReview.Data
             ReviewCycleReferenceDocuments = 6,          // No longer used.
             ApprovedReferenceDocuments = 7,             // No longer used.
             ExternalReviewDocumentsProcessed = 8,       // No longer used.
-            ExternalReviewDocumentsNotProcessed = 9    // No longer used.
+            ExternalReviewDocumentsNotProcessed = 9,   // No longer used.
+            Markup = 10,                                // Reference documents: markups, changes and published sets.
+            Change = 11,
+            Publish = 12
         };
 
         #endregion Nested Types for Static Filtering

@@ -170,15 +170,15 @@ namespace Meldanix.Applications.PlanReview.Data
                 // the last row read wins. Contact types other than mobile, phone and e-mail are
                 // dropped.
                 eplancontact contact = aggregateData.GetDataObject<eplancontact>();
-                if (contact.epcontacttype == (int)ContactType.Mobile)
+                if (contact.epcontacttype == (int)PlanContact.ContactType.Cell)
                 {
                     detail.CellPhone = contact.epcontactinfo;
                 }
-                else if (contact.epcontacttype == (int)ContactType.Phone)
+                else if (contact.epcontacttype == (int)PlanContact.ContactType.Work)
                 {
                     detail.BusinessPhone = contact.epcontactinfo;
                 }
-                else if (contact.epcontacttype == (int)ContactType.Email)
+                else if (contact.epcontacttype == (int)PlanContact.ContactType.Email)
                 {
                     detail.Email = contact.epcontactinfo;
                 }

@@ -334,7 +334,7 @@ namespace Meldanix.Applications.PlanReview.Data
             // overrride, both of these run after we need our projects id or id string.
             //
             //
-            long projectIDComponent = KeyGenerator.GenerateLegacyKey(session.DataSourceName, LegacyKeys.eplanproject);
+            long projectIDComponent = KeyGenerator.GenerateLegacyKey(session.DataSourceName, LegacyKeys.EPProjectNum);
             // set project fields
             project.ProjectName = projectName;
             // ProjectOwnsPartyInfo and InternalViewer are always added, whatever the caller passes

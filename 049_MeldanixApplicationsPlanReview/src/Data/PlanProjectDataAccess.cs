@@ -8,6 +8,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.DynamicQuery;
 using FenteLor;
 using Meldanix.Data.StaticQuery;
+using Join = Meldanix.Data.DynamicQuery.Join;
 
 namespace Meldanix.Applications.PlanReview.Data
 {

@@ -5,6 +5,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using System.Linq;
 using StaticQuery = Meldanix.Data.StaticQuery;
+using Schema = FenteLor;
 
 
 namespace Meldanix.Applications.PlanReview.Data

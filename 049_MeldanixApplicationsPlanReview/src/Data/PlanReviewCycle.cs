@@ -19,7 +19,8 @@ namespace Meldanix.Applications.PlanReview.Data
             None = 0,
             Open = 1,
             Closed = 2,
-            Canceled = 3
+            Canceled = 3,
+            Cancelled = Canceled
         }
 
         public PlanReviewCycle()

@@ -848,7 +848,7 @@ namespace Meldanix.Applications.PlanReview.Data
                     {
                         if (onlyReviewed)
                         {
-                            if (status.Status == (long)PlanReviewStatus.ReviewStatus.Reviewed)
+                            if (status.Status == (long)ReviewStatus.Reviewed)
                             {
                                 docList.Add(status.PlanDocID);
                             }
@@ -891,7 +891,7 @@ namespace Meldanix.Applications.PlanReview.Data
                         status.PlanDocID = doc.ID;
                         status.ReviewCycleNum = reviewCycleID;
                         status.UserNum = _session.User.ID;
-                        status.Status = (long)PlanReviewStatus.ReviewStatus.Reviewed;
+                        status.Status = (long)ReviewStatus.Reviewed;
 
                         if (existingStatusDocIDs.Contains(doc.ID))
                         {
@@ -1671,7 +1671,7 @@ namespace Meldanix.Applications.PlanReview.Data
             // The ID is generated before the type check, so the parcel and base rows share it. A
             // location that is not a PlanParcelLocation still receives a new ID but no rows are
             // inserted.
-            var newLocationID = GetNewDBObjectID(LegacyKeys.EPLANLOCATION);
+            var newLocationID = GetNewDBObjectID(LegacyKeys.EPLocationNum);
             if (p != null)
             {
                 eplanlocationparcel parcelLoc = new eplanlocationparcel()

@@ -256,7 +256,7 @@ namespace Meldanix.Applications.PlanReview.Data
 		{
 			try
 			{
-				var rendition = Meldanix.Core.Canvas.DocumentHelper.GetRenditionFromIds(session, documentId, revisionId);
+				var rendition = Meldanix.Core.Canvas.DocumentHelper.GetRenditionFromIds(session, documentId, revisionId, -1);
 				DisplayType displayType = rendition.FileType.DisplayType;
 
 				if (displayType == DisplayType.AutoCAD ||

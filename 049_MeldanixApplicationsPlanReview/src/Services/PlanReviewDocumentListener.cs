@@ -35,7 +35,7 @@ namespace Meldanix.Applications.PlanReview.Services
       // Only delete events are handled; every other document event passes through unchanged.
       if (eventType == EventManager.DocumentEventType.Deleted)
       { // Handle delete events
-        Meldanix.Applications.PlanReview.Data.PlanDocumentDataAccess pda = new Data.PlanDocumentDataAccess(session);
+        Meldanix.Applications.PlanReview.Data.PlanDocumentDataAccess pda = new Meldanix.Applications.PlanReview.Data.PlanDocumentDataAccess(session);
         // Removes the plan data keyed by the deleted document's ID so no plan record is left
         // pointing at a missing document.
         pda.DeletePlanDocumentData(document.ID);

@@ -39,7 +39,7 @@ namespace Meldanix.Applications.PlanReview.Services
             PlanSetErrors errors = new PlanSetErrors();
             DocumentMergeErrors mergeErrors = errors.MergeErrors;
 
-            using (PDFLibrary pdfLibrary = PDFLibrary.GetPDFLibrary())
+            using (IDisposable pdfLibrary = PDFLibrary.GetPDFLibrary())
             {
                 PDFLibrary.SetBehavior(PlanReviewMgr.EDIT_BYPASS_KEY); //TFS 80270: force page burnin to bypass field markup checks
 
@@ -118,7 +118,7 @@ namespace Meldanix.Applications.PlanReview.Services
                                 }
                             }
                             //COMMENT – 2-220 – start
-                            pMaster.AddBookmarkSet(null, commentSetBookmarks);
+                            pMaster.AddBookmarkSet((PdfBookmark)null, commentSetBookmarks);
                             pMaster.AddCommentSet(documentComments);
 
                             SaveAndAddPlanSetToProject(session, pMaster, projectID, PlanDocumentTypes.ReviewCycleDocuments);
@@ -158,7 +158,7 @@ namespace Meldanix.Applications.PlanReview.Services
             PlanSetErrors errors = new PlanSetErrors();
             DocumentMergeErrors mergeErrors = errors.MergeErrors;
 
-            using (PDFLibrary pdfLibrary = PDFLibrary.GetPDFLibrary())
+            using (IDisposable pdfLibrary = PDFLibrary.GetPDFLibrary())
             {
                 PDFLibrary.SetBehavior(PlanReviewMgr.EDIT_BYPASS_KEY); //TFS 80270: force page burnin to bypass field markup checks
 
@@ -434,14 +434,14 @@ namespace Meldanix.Applications.PlanReview.Services
             if (comment.ResolvedComment == null || comment.ResolvedComment.Text.IsNullOrEmpty())
             {
                 return string.Format(
-                    Strings.GetString("STR_RC_PLANREVIEWDOC_PLANSETCOMMENT", Strings.StringEscapeType.XmlScape),
+                    Strings.GetString("STR_RC_PLANREVIEWDOC_PLANSETCOMMENT", Strings.StringEscapeType.XML),
                     commentIdentifier,
                     comment.UserComment.Text);
             }
             else
             {
                 return string.Format(
-                    Strings.GetString("STR_RC_PLANREVIEWDOC_PLANSETCOMMENT_RESOLVED", Strings.StringEscapeType.XmlScape),
+                    Strings.GetString("STR_RC_PLANREVIEWDOC_PLANSETCOMMENT_RESOLVED", Strings.StringEscapeType.XML),
                     commentIdentifier,
                     comment.UserComment.Text,
                     comment.ResolvedComment.Text);

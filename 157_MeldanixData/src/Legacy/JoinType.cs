@@ -23,6 +23,7 @@ namespace Meldanix.Data.Legacy
 		// Other names callers give the join types above; Normal is the typical inner join.
 		Normal = Inner,
 		InnerJoin = Inner,
-		Left = LeftOuter
+		Left = LeftOuter,
+		LeftOuterJoin = LeftOuter
     }
 }

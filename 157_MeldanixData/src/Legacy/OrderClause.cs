@@ -37,6 +37,15 @@ namespace Meldanix.Data.Legacy
 			_list.Add( item );
 		}
 
+        /// <summary>
+        /// Takes the sort direction of Meldanix.Data, which the plan review callers pass.
+        /// </summary>
+        [Obsolete( "This class has been deprecated. See StaticQuery or DynamicQuery in Meldanix.Data for similar functionality." )]
+        public void Add( string columnName, Meldanix.Data.OrderType type )
+        {
+            Add( columnName, type == Meldanix.Data.OrderType.Ascending ? OrderType.Ascending : OrderType.Descending );
+        }
+
         [Obsolete( "This class has been deprecated. See StaticQuery or DynamicQuery in Meldanix.Data for similar functionality." )]
         public void Add( string columnName )
         {

@@ -44,13 +44,13 @@ namespace Meldanix.Applications.PlanReview.Services.Data
 			user.ID = GenerateId(LegacyKeys.eCuserKey);
 			account.ID = user.ID;
 			user.ID = account.ID;
-			Insert(user.DataObject, returnIdentity: true);
-			Insert(account.DataObject, returnIdentity: true);
+			Insert(user.DataObject);
+			Insert(account.DataObject);
 		}
 
 		public void InsertUserXAccount(EcUserXAccount userXAccount)
 		{
-			Insert(userXAccount.DataObject, returnIdentity: false);
+			Insert(userXAccount.DataObject);
 		}
 
 		public EcAccount GetAccountForUser(long userId)
