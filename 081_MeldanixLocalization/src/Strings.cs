@@ -12,6 +12,19 @@ namespace Meldanix.Localization
 	/// </summary>
 	public static class Strings
 	{
+		// Resource keys that callers name through nameof(Strings.STR_...); each value is its own name.
+		public const string STR_NO_PROPERTY_NAMES_CONFIGURED = "STR_NO_PROPERTY_NAMES_CONFIGURED";
+		public const string STR_OS_PROPERTY = "STR_OS_PROPERTY";
+		public const string STR_RC_HEADER = "STR_RC_HEADER";
+		public const string STR_RC_NO = "STR_RC_NO";
+		public const string STR_RC_ONRAMP_PROPS = "STR_RC_ONRAMP_PROPS";
+		public const string STR_RC_PROPERTY_NAME = "STR_RC_PROPERTY_NAME";
+		public const string STR_RC_QUERY_PARAMETER = "STR_RC_QUERY_PARAMETER";
+		public const string STR_RC_URL_PARAMETER = "STR_RC_URL_PARAMETER";
+		public const string STR_RC_YES = "STR_RC_YES";
+		public const string STR_SET_PROP_ALL_INSTANCES = "STR_SET_PROP_ALL_INSTANCES";
+		public const string STR_WF_SET_PROP_MSGITEM = "STR_WF_SET_PROP_MSGITEM";
+
 		public enum StringEscapeType
 		{
 			None = -1,

@@ -1394,5 +1394,10 @@ namespace Meldanix
         // gives their numbers, so they take the next unused ones.
         MedicalRecordsChartCompletion = 1314,
         MedicalRecordsCoding = 1315,
+        // The SMS server and signature integrations licences that the workflow task configuration
+        // (056) checks through its ProductTypes names; no source gives their numbers,
+        // so they take the next unused ones.
+        SmsServer = 1316,
+        SignatureIntegrations = 1317,
     }
 }

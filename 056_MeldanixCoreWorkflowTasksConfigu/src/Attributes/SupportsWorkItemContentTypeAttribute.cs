@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Attributes
@@ -33,6 +34,20 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Attributes
 		{
 			_type = type;
 		}
+
+		/// <summary>
+		/// Supports process work items whose content is one of <paramref name="processContentType"/>.
+		/// </summary>
+		public SupportsWorkItemContentTypeAttribute(ProcessContentType processContentType)
+			: this(WorkItemType.Process)
+		{
+			ProcessContentType = processContentType;
+		}
+
+		/// <summary>
+		/// The process contents supported, when <see cref="WorkItemType"/> is a process.
+		/// </summary>
+		public ProcessContentType ProcessContentType { get; }
 
 		/// <summary>
 		/// Construct a new <see cref="SupportsWorkItemContentTypeAttribute"/> with

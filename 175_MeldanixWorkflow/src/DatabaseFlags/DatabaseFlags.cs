@@ -274,6 +274,16 @@ namespace Meldanix.Workflow.DatabaseFlags
         SelectedKeywords = FromWorkItemProperty,
         UseDocumentType = ForceDocType,
         HyperpageCancelAll = CancelAllForms,
+        // The names the DocuSign, CIC and collaboration task services (056) read their bits under.
+        // Where no existing member holds the bit, no source gives its number: the DocuSign bits
+        // take the ones after DocuSignLaunchEmbeddedSend, the others the first bit of their action.
+        DocuSignEmbeddedSend = DocuSignLaunchEmbeddedSend,
+        DocusignSuppressNotifications = DocuSignSuppressNotifications,
+        DoucSignEmbeddedDisplayHtml             = 0x00020000,
+        DocuSignActionWaitForViewing            = 0x00040000,
+        DocuSignActionWaitForSigning            = 0x00080000,
+        CIC_DisplayHTML                         = 0x00000001,
+        CreateForDiscussionThreadEditPost       = 0x00000001,
     }
 
     /// <summary>

@@ -22,5 +22,8 @@ namespace Meldanix.Common.Core.ChangeControl.Engine {
         public ObjectIdentifier MapTarget { get; }
 
         public string MaxNumIdColumnName { get; }
+
+        /// <summary>The table the row belongs to, as exported.</summary>
+        public string TableName => DataObject.TableName;
     }
 }

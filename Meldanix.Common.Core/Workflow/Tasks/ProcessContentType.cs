@@ -1,12 +1,15 @@
+using System;
+
 namespace Meldanix.Common.Core.Workflow.Tasks
 {
     /// <summary>
-    /// What a process works on.
+    /// What a process works on. The task attributes combine these with |, so each is a bit.
     /// </summary>
+    [Flags]
     public enum ProcessContentType : long
     {
-        Folder = 0,
-        LaunchProcess = 1,
-        ParkProcess = 2,
+        Folder = 1,
+        LaunchProcess = 2,
+        ParkProcess = 4,
     }
 }
