@@ -23,6 +23,18 @@ namespace Meldanix.Integrations
         private const string MESSAGETYPENAME_FORMAT = "{0}#{1}"; //{0}=TargetNamespace, {1}=RootName
 
         /// <summary>
+        /// The on-ramp properties a message item carries, by the property name the on-ramps
+        /// (EisOnRamp, WebServicePublishingOnRamp) write them under.
+        /// </summary>
+        public static readonly Dictionary<string, OnRampPropertiesType> OnRampPropertiesDict =
+            new Dictionary<string, OnRampPropertiesType>
+            {
+                { "httpMethod", OnRampPropertiesType.HttpMethod },
+                { "OnRampID", OnRampPropertiesType.OnRampID },
+                { "OnRampName", OnRampPropertiesType.OnRampName },
+            };
+
+        /// <summary>
         /// Converts a string into a Stream
         /// </summary>
         public static Stream GenerateStreamFromString(string inputString, bool resetStreamPosition = false, bool forceDocumentEncoding = false)

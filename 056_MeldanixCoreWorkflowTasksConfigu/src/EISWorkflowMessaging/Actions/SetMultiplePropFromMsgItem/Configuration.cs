@@ -1,6 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Integrations;
 using Meldanix.Common.Core.Integrations.Enumerations;
+using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 using OnRampPropertiesType = Meldanix.Integrations.OnRampPropertiesType;
 using Meldanix.Localization;
 using Meldanix.Workflow.Configuration;

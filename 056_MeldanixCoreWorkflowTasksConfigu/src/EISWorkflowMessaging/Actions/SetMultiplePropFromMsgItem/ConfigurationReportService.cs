@@ -1,6 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Integrations;
 using Meldanix.Common.Core.Integrations.Enumerations;
+using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
