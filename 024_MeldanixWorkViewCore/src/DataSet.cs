@@ -405,11 +405,11 @@ namespace Meldanix.WorkView.Core
                 {
                     if (filterResults != null)
                     {
-                        // Each value takes the result row's ID and its Basic_Description text.
+                        // Each value takes the result row's ID and its description (stock view address "2").
                         // Sequence IDs count from 0 in result order, and null rows are skipped
                         // without using up a number. For example, rows A, null, B get sequence IDs
                         // 0 and 1.
-                        IDataSetValue dataSetValue = DataSetValueService.CreateInstance(session.DataSourceName, filterResults.ID, filterResults.GetFieldValueBy(FilterQueryFieldIdentifier.Basic_Description).ToString(), this.ID, sequenceId++);
+                        IDataSetValue dataSetValue = DataSetValueService.CreateInstance(session.DataSourceName, filterResults.ID, filterResults.GetFieldValueBy("2").ToString(), this.ID, sequenceId++);
                         dataSetValues.Add(dataSetValue);
                     }
                 }

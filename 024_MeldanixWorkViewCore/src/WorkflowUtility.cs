@@ -266,8 +266,8 @@ namespace Meldanix.WorkView.Core
                 if (task.ID == actionID)
                 {
                     long queueID = taskLookup[actionID];
-                    // An object not in Read status is passed to the task as new.
-                    return new WorkViewSuspendedTask(this.executeTaskList(session, task, queueID, wvObject, wvObject.ActiveStatus != StatusType.Read));
+                    // An object not in Active status is passed to the task as new.
+                    return new WorkViewSuspendedTask(this.executeTaskList(session, task, queueID, wvObject, wvObject.ActiveStatus != ObjectStatus.Active));
                 }
             }
             // there was nothing to execute.

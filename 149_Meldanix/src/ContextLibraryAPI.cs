@@ -2107,6 +2107,8 @@ namespace Meldanix
         DocumentCreateAnnotation = Annotation,
         DocumentDeleteAnnotation = Annotation,
         CanOverrideGroups = BypassSecurityGroup,
+        // The full text provider overrides the storage-based (security group) checks to read a rendition.
+        StorageBasedSecurity = BypassSecurityGroup,
         DownloadDocument = DocView,
         EditDocumentStorage = DocModify,
         UPDATE_OR_ADD_RENDITIONS = StoreDocumentRendition,

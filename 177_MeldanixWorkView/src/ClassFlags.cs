@@ -397,5 +397,24 @@ namespace Meldanix.WorkView
         /// </summary>
         UsableClass = ValidBaseClassCreateExtension,
         MemberOfInterfaceGroup = ValidBaseClassCreateExtension,
+
+        /// <summary>
+        /// Named by 024's WorkView core with no number anywhere, so each stands on the bit of
+        /// nearest meaning: a base class kept in WorkView's own extension tables, a class whose
+        /// objects are documents or attachments (the report opens them as URLs), a class whose
+        /// default filter hides its ID and name columns, and a class whose ad hoc tasks with no
+        /// queue are offered as workflow actions.
+        /// </summary>
+        WorkView = ExtendedClass,
+        DocumentType = FileCabinetEntity,
+        AttachmentList = FileCabinetEntity,
+        BlobList = FileCabinetEntity,
+        ExternalAttachmentList = IsFileShareClass,
+        NotEnablingName = NoShowCreatedNameDate,
+        HideClass = InternalUseOnly,
+        HideClassName = InternalUseOnly,
+        Security = ConfigurablePermissions,
+        HideCloneReView = RestrictCopyObject,
+        SupportsWorkflow = AddToWFLifecyclesOnTransform,
     }
 }

@@ -10,7 +10,9 @@ namespace dtSearch.Engine
         dtsIndexNoOverwrite = 0x0002,
         dtsIndexMultithreaded = 0x0004,
         dtsIndexAutoCommit = 0x0008,
-        dtsIndexXMLUseHandlers = 0x0010
+        dtsIndexXMLUseHandlers = 0x0010,
+        // Asked for on a new index; this stand-in matches words without regard to case either way.
+        dtsIndexCreateCaseSensitive = 0x0020
     }
 
     [Flags]

@@ -11,7 +11,7 @@ using System.Text.RegularExpressions;
 
 namespace dtSearch.Engine
 {
-    public class JobErrorInfo
+    public class JobErrorInfo : IDisposable
     {
         private readonly List<(int Code, string Message)> _errors = new List<(int, string)>();
 
@@ -24,6 +24,9 @@ namespace dtSearch.Engine
         public int Code(int i) => i >= 0 && i < _errors.Count ? _errors[i].Code : 0;
 
         public bool HasErrorCode(ErrorCodes code) => _errors.Any(e => e.Code == (int)code);
+
+        /// <summary>Lets the error list go; it holds no handle in this stand-in.</summary>
+        public void Dispose() => _errors.Clear();
 
         internal void Add(ErrorCodes code, string message)
         {

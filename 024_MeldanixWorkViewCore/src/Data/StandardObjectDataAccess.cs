@@ -370,12 +370,12 @@ namespace Meldanix.WorkView.Core.Data
             {
                 // The message is built in a lambda, so caller lookups run only if the log call
                 // evaluates it.
-                loggingHelper.WriteToLog((long)LoggingCategory.Diagnosics, () => string.Format("Getting object({3}): class {0} (#{1}), ObjectID {2} (from {4})",
+                loggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Verbose, () => string.Format("Getting object({3}): class {0} (#{1}), ObjectID {2} (from {4})",
                     WVClass.Name, WVClass.ID, id, getMode.ToString(), WorkViewUtility.GetAllMeldanixCallerInfo(5)));                
             }
             else
             {
-                loggingHelper.WriteToLog((long)LoggingCategory.Diagnosics, () => string.Format("Getting object({3}): class {0} (#{1}), ObjectID {2} (from\n\t{4},\n\t{5},\n\t{6} then\n\t{7})",
+                loggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Verbose, () => string.Format("Getting object({3}): class {0} (#{1}), ObjectID {2} (from\n\t{4},\n\t{5},\n\t{6} then\n\t{7})",
                     WVClass.Name, WVClass.ID, id, getMode.ToString(), WorkViewUtility.GetCallerInfo(5), WorkViewUtility.GetCallerInfo(8), WorkViewUtility.GetCallerInfo(9), WorkViewUtility.GetCallerInfo(10)));
             }
 

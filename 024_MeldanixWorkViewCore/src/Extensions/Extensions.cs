@@ -162,6 +162,40 @@ namespace Meldanix.WorkView.Core.Extensions
         }
 
         /// <summary>
+        /// The operator as a Perceptive Content VSL query writes it: the comparison signs, and the
+        /// word forms "like", "notLike", "in" and "notIn" (as the date ranges there are written).
+        /// An operator VSL has no form for throws.
+        /// </summary>
+        public static string ToVSLString(this wvOperator wvOperator)
+        {
+            switch (wvOperator)
+            {
+                case wvOperator.Equal:
+                    return "=";
+                case wvOperator.NotEqual:
+                    return "<>";
+                case wvOperator.LessThan:
+                    return "<";
+                case wvOperator.GreaterThan:
+                    return ">";
+                case wvOperator.LessThanEqual:
+                    return "<=";
+                case wvOperator.GreaterThanEqual:
+                    return ">=";
+                case wvOperator.Like:
+                    return "like";
+                case wvOperator.NotLike:
+                    return "notLike";
+                case wvOperator.In:
+                    return "in";
+                case wvOperator.NotIn:
+                    return "notIn";
+                default:
+                    throw new System.Exception("Invalid operator.");
+            }
+        }
+
+        /// <summary>
         /// "AND" or "OR", the form WorkViewUtility.StringConnectorToWvConnector reads back; any
         /// other connector reads as AND there, so it is written as AND.
         /// </summary>

@@ -200,7 +200,7 @@ namespace Meldanix.WorkView.Core.Solutions
                 ComponentType.Grid,
                 ComponentType.Row,
                 ComponentType.Reference
-            }, includeSecondaryComponentTypes: true);
+            });
 
             var templateGuidToTemplatedComponentsCollection = GetTemplateGuidToTemplatedComponentsCollection(dataSourceName);
             // Groups components by PrimaryComponentID; a template's descendants are those whose

@@ -17,10 +17,10 @@ namespace Meldanix.WorkView.Core.UniversalDocument
         ILegacyWorkView _legacyWorkView = null;
         Meldanix.Providers.IDocumentTypeProvider _documentTypeProvider = null;
         IKeywordTypeProvider _keywordTypeProvider = null;
-        IDocumentProvider _documentProvider = null;
+        Meldanix.Providers.IDocumentProvider _documentProvider = null;
         IProviderAccess _providerAccess = null;
 
-        public UniversalDocumentProviderFactory(ILegacyWorkView legacyWorkView, Meldanix.Providers.IDocumentTypeProvider documentTypeProvider, IKeywordTypeProvider keywordTypeProvider, IDocumentProvider documentProvider, IProviderAccess providerAccess)
+        public UniversalDocumentProviderFactory(ILegacyWorkView legacyWorkView, Meldanix.Providers.IDocumentTypeProvider documentTypeProvider, IKeywordTypeProvider keywordTypeProvider, Meldanix.Providers.IDocumentProvider documentProvider, IProviderAccess providerAccess)
         {
             // Every dependency is checked here so that providers built later never receive a null.
             Guard.VerifyArgumentNotNull(legacyWorkView);

@@ -10,6 +10,7 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Core.Data;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Core.Doctor;
+using PropertySetterType = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.PropertySetterType;
 
 namespace Meldanix.WorkView.Core.Doctor.Maintenance
 {
@@ -115,11 +116,11 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 							{
 								XmlNode attr = null;
 								attr = property.SelectSingleNode("@sourcetype");
-								// A property with no sourcetype attribute counts as a field
+								// A property with no sourcetype attribute counts as an attribute (field)
 								// source, so it is still checked.
-								int propertySourceType = (attr == null) ? (int)PropertySourceType.Field : (int)Convert.ToInt64( attr.InnerText );
+								int propertySourceType = (attr == null) ? (int)PropertySetterType.Attribute : (int)Convert.ToInt64( attr.InnerText );
 
-								if (propertySourceType == (int)PropertySourceType.Field)
+								if (propertySourceType == (int)PropertySetterType.Attribute)
 								{ 
 									attr = property.SelectSingleNode("@name");
 									string propName = (attr != null) ? attr.InnerText : string.Empty;

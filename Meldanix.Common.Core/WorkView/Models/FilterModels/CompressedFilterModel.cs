@@ -6,7 +6,7 @@ namespace Meldanix.Common.Core.WorkView.Models.FilterModels {
     /// <summary>
     /// A filter's results in the compressed form the WorkView filter services send (as the "FilterResults" element).
     /// </summary>
-    public class CompressedFilterModel : FilterModelBase {
+    public class CompressedFilterModel : FilterModel {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
         /// <summary>Reads one of the values the model was built from, by name.</summary>
