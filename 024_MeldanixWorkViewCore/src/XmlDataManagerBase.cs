@@ -864,7 +864,7 @@ namespace Meldanix.WorkView.Core
                 {
                     Array baseObjectArray = (Array)currentSubObject;
 
-                    if (baseObjectArray.HasItems())
+                    if (EnumerableUtils.HasItems(baseObjectArray))
                     {
                         baseObject = baseObjectArray.GetValue(0);
                     }
@@ -899,7 +899,7 @@ namespace Meldanix.WorkView.Core
                 {
                     Array objectArray = (Array)currentSubObject;
 
-                    if (objectArray.HasItems())
+                    if (EnumerableUtils.HasItems(objectArray))
                     {
                         postProcessedObject.SetTemporaryAttributeValue(attribute, objectArray.GetValue(0), true);
                     }

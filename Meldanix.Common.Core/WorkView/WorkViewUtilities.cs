@@ -115,7 +115,13 @@ namespace Meldanix.Common.Core.WorkView {
             string[] parts = list.Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries);
             return parts.Contains(value) ? list : list + separator + value;
         }
-        public static object ConvertLegacyDateFormat(object arg1, object arg2) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The date written in a legacy (core, "%m/%d/%y" style) date format, as the macro and report
+        /// date formatters ask for it; the format is turned into .NET's by DateTimeFormatUtility.
+        /// </summary>
+        public static string ConvertLegacyDateFormat(string legacyFormat, DateTime date) {
+            return date.ToString(Meldanix.Common.DateTimeFormatUtility.GetDateFormatString(legacyFormat));
+        }
         public static object TestAndReportIfIllegalSQLCharacters(object arg1, object arg2) { throw new NotImplementedException(); }
         /// <summary>The CSS border-style value of the style; Blank is no value.</summary>
         public static string GetBorderStyleValue(this Meldanix.WorkView.CSSBorderStyle style) {

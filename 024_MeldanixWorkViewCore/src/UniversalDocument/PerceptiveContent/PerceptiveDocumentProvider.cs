@@ -1,6 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Providers;
 using Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent.DataContracts;
+using Meldanix.WorkView.Core.Extensions;
 using Meldanix.WorkView.Fake;
 using System;
 using System.Collections.Generic;
