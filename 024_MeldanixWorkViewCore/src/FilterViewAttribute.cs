@@ -180,6 +180,9 @@ namespace Meldanix.WorkView.Core
         }
 
         /// <inheritdoc />
+        public bool IsInputVariable { get; set; }
+
+        /// <inheritdoc />
         public IAttribute GetAttribute()
         {
             return GetDottedAddress().GetLastAttribute(false);

@@ -74,6 +74,12 @@ namespace Meldanix.WorkView
         /// Is used to determine if the attribute is a dynamic attribute.
         /// </summary>
         bool IsDynamicAttribute { get; }
+
+        /// <summary>
+        /// Whether the column is an input variable of the filter; the related-object data marks such
+        /// a column's value as input.
+        /// </summary>
+        bool IsInputVariable { get; }
         /// <summary>
         /// Class that holds the attribute.
         /// </summary>

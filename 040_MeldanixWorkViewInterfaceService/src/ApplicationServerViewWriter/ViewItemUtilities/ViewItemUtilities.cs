@@ -235,7 +235,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
 
                 string searchTermCopy = searchTerm;
                 //If it's not a full text filter, add the wildcard character to the search term since no wildcard is the same as '=' so it returns unintended results
-                if (!filter.Class.IsAnyFlagSet(ClassFlags.XTDLive) && !filter.Class.IsAnyFlagSet(ClassFlags.XTDSearchable) && !searchTerm.Contains('*'))
+                if (!filter.Class.IsFullTextIndexed && !searchTerm.Contains('*'))
                 {
                     searchTermCopy = string.Format("{0}*", searchTerm);
                 }
@@ -725,7 +725,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
 
                 if (bindToParent && baseClassId > 0 && baseObjectId > 0)
                 {
-                    fq.ConstrainToRelatedObject(baseClassId, baseObjectId, ignoreTranslations: false);
+                    fq.ConstrainToRelatedObject(baseClassId, baseObjectId);
                 }
 
                 // Attribute ID 2 is added as a "Name" view column when the filter lacks it.
@@ -759,10 +759,10 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                 }
                 else
                 {
-                    IQueryResults qResults = fq.Execute(Convert.ToInt64(Configuration.UnityEditableFilterMaxRows), true);
+                    IQueryResults qResults = fq.Execute(Convert.ToInt64(Meldanix.WorkView.Core.Configuration.UnityEditableFilterMaxRows), true);
                     qResults.TruncateTextFields = false;
                     (qResults as LegacyQueryResults).WriteTo(new JsonQueryResultWriter2(session, filterListResults),
-                        FilterExecutionContext.WebClient, Convert.ToInt64(Configuration.UnityEditableFilterMaxRows));
+                        FilterExecutionContext.WebClient, Convert.ToInt64(Meldanix.WorkView.Core.Configuration.UnityEditableFilterMaxRows));
                 }
 
                 return (filterListResults.ToString());
@@ -1098,7 +1098,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                         var dataObjectHelper = ServiceProvider.GetRequiredService<IDataObjectHelper>();
                         // For a same-class association the source class is passed as 0, so the
                         // constraint uses only the base class and object.
-                        fq.ConstrainToRelatedObject(baseClassId, baseObjectId, ignoreTranslations: false, sourceClassId: (WorkViewUtility.IsSameClassAssociation(session.DataSourceName, strSourceDottedAddress, strLinkedDottedAddress, filterId) ? 0 : sourceClassId));
+                        fq.ConstrainToRelatedObject(baseClassId, baseObjectId, sourceAttributeId: (WorkViewUtility.IsSameClassAssociation(session.DataSourceName, strSourceDottedAddress, strLinkedDottedAddress, filterId) ? 0 : sourceClassId));
                     }
 
                     if (TheFilterBeingExecutedIsConsideredASameClassAssociationFilter(session, wvFilter.Class, bindToParent, isSameClassAssociation, strSourceDottedAddress))
@@ -1484,8 +1484,8 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                 }
                 switch (datatype)
                 {
-                    case (int)Meldanix.Types.VT_TYPE.INTEGER:
-                    case (int)Meldanix.Types.VT_TYPE.EMPSID:
+                    case (int)AttributeType.LargeInt:
+                    case (int)AttributeType.Relation:
                         // If it is an ID, just return the id.
                         if (StringUtils.IsNotNullOrEmpty(value.ToString()))
                         {
@@ -1497,7 +1497,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                             // empty string.
                             return System.DBNull.Value.ToString();
                         }
-                    case (int)Meldanix.Types.VT_TYPE.DATE:
+                    case (int)AttributeType.Date:
                         //Display Date in short date;
                         if (StringUtils.IsNotNullOrEmpty(value.ToString()))
                         {
@@ -1509,7 +1509,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                             }
                         }
                         return System.DBNull.Value.ToString();
-                    case (int)Meldanix.Types.VT_TYPE.DATETIME:
+                    case (int)AttributeType.DateTime:
                         //Display DateTime in short date and time
                         if (StringUtils.IsNotNullOrEmpty(value.ToString()))
                         {
@@ -1520,7 +1520,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                             }
                         }
                         return System.DBNull.Value.ToString();
-                    case (int)Meldanix.Types.VT_TYPE.FLAG:
+                    case (int)AttributeType.Boolean:
                         if (StringUtils.IsNotNullOrEmpty(value.ToString()))
                         {
                             // A flag is true only for "1" or the localized true string; any other

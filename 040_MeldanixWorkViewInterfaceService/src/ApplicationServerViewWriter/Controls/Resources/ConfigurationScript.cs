@@ -255,18 +255,18 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 			WriteEnumerationAsJavaScriptObject(script, typeof(ViewerFeature), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(ObjectEventType), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(ObjectStatus), null);
-			WriteEnumerationAsJavaScriptObject(script, typeof(Types.DataSetValueTypes), null);
+			WriteEnumerationAsJavaScriptObject(script, typeof(Meldanix.WorkView.DataSetValueTypes), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(ObjectViewerEnvironment), null);
-			WriteEnumerationAsJavaScriptObject(script, typeof(Meldanix.Common.Core.WorkView.DisplayObjectType), null);
+			WriteEnumerationAsJavaScriptObject(script, typeof(Meldanix.WorkView.ObjectDisplaySourceType), "DisplayObjectType");
 			WriteEnumerationAsJavaScriptObject(script, typeof(WorkViewClientTarget), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(FolderType), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(ViewerSavePrompt), null);
-			WriteEnumerationAsJavaScriptObject(script, typeof(Enumerations.ActionType), null);
+			WriteEnumerationAsJavaScriptObject(script, typeof(Meldanix.WorkView.ActionType), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(UIActionType), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(MouseButtons), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(JsonQueryResultWriterColumnEnum), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(Enumerations.BatchFilterOperationTypes), null);
-			WriteEnumerationAsJavaScriptObject(script, typeof(Enumerations.ItemType), null);
+			WriteEnumerationAsJavaScriptObject(script, typeof(Meldanix.WorkView.ItemType), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(MessageBoxButton), null);
 			script.Append("window.MessageBoxImage ={" +
 							"None: \"None\"," +
@@ -281,12 +281,12 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 			WriteEnumerationAsJavaScriptObject(script, typeof(MessageBoxResult), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(ButtonMode), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(ScriptScope), null);
-			WriteEnumerationAsJavaScriptObject(script, typeof(Meldanix.WorkView.Providers.AttributeMaskFlags), null);
+			WriteEnumerationAsJavaScriptObject(script, typeof(Meldanix.WorkView.AttributeMaskFlags), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(HttpStatusCode), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(SortType), null);
-			WriteEnumerationAsJavaScriptObject(script, typeof(Meldanix.WorkView.BLL.LookupFilterResult), null);
+			WriteEnumerationAsJavaScriptObject(script, typeof(Meldanix.WorkView.LookupFilterResult), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(PaginationType), null);
-			WriteEnumerationAsJavaScriptObject(script, typeof(Meldanix.Common.Core.WorkView.ApplicationServiceInterfaces.Configuration.SaveObjectOption), null);
+			WriteEnumerationAsJavaScriptObject(script, typeof(Meldanix.WorkView.SaveObjectOption), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(FilterSet), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(FilterExecutionContext), null);
 			WriteEnumerationAsJavaScriptObject(script, typeof(ResizableDirections), null);
@@ -319,10 +319,10 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 			// cannot fail.
 			json.Append("if (!$.mask){ $.mask = { definitions : {}};}");
 
-			foreach (Providers.IAttributeMaskDefinition mask in definitions)
+			foreach (Meldanix.WorkView.IAttributeMaskDefinition mask in definitions)
 			{
 				//First check if it's a system Mask since we don't need to serialize those
-				if (Meldanix.Common.FlagUtility.IsFlagSet(mask.Flags, Providers.AttributeMaskDefinitionFlags.SystemMask)) continue;
+				if (Meldanix.Common.FlagUtility.IsFlagSet(mask.Flags, Meldanix.WorkView.AttributeMaskDefinitionFlags.SystemMask)) continue;
 
 				//This is a workaround since our client uses the [] character to denote an optional character.
 				string definition = mask.Match;

@@ -7,6 +7,7 @@ using Meldanix.Types;
 using  Meldanix.Common.Core;
 using Meldanix.Logging;
 using Meldanix.WorkView.Providers;
+using Meldanix.WorkView.Services;
 using System.Web;
 using Meldanix.WorkView.InterfaceServices.Enumerations;
 using Meldanix.WorkView.Solutions;
@@ -75,7 +76,11 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                 // Keeps the address up to and including its first dot, e.g. "Rel.Name" gives
                 // "Rel."; an address with no dot gives an empty prefix that matches every column.
                 string trimmedSourceDataAddress = _dataaddress.Substring(0, _dataaddress.IndexOf('.') + 1);
-                IViewData viewData = ServiceProvider.GetRequiredService<IViewDataProvider>().GetViewData(_session, _rowWVClass, _screen, _rowWVObject, GetObjectFlags.FullyPopulateAttributes);
+                // The row object's view data is read for the related columns' addresses, each with the
+                // source prefix stripped.
+                string[] addressList = filter.ViewAttributes.Where(X => X.DataAddress.StartsWith(trimmedSourceDataAddress) && X.DataAddress.IndexOf('.') > -1)
+                    .Select(X => X.DataAddress.Remove(0, trimmedSourceDataAddress.Length)).ToArray();
+                IViewData viewData = ServiceProvider.GetRequiredService<IViewDataService>().GetViewDataForObject(_session, _rowWVClass, _rowWVObject.ID, addressList);
                 foreach (IFilterViewAttribute viewAttribute in filter.ViewAttributes.Where(X => X.DataAddress.StartsWith(trimmedSourceDataAddress)))
                 {
                     // Columns with no dot are the row's own attributes, not related values, and
