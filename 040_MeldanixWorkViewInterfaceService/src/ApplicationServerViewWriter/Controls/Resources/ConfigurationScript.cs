@@ -322,7 +322,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 			foreach (Meldanix.WorkView.IAttributeMaskDefinition mask in definitions)
 			{
 				//First check if it's a system Mask since we don't need to serialize those
-				if (Meldanix.Common.FlagUtility.IsFlagSet(mask.Flags, Meldanix.WorkView.AttributeMaskDefinitionFlags.SystemMask)) continue;
+				if (Meldanix.Common.FlagUtility.IsFlagSet(mask.Flags, Meldanix.WorkView.AttributeMaskDefinitionFlags.NotNeededForJavaScript)) continue;
 
 				//This is a workaround since our client uses the [] character to denote an optional character.
 				string definition = mask.Match;
