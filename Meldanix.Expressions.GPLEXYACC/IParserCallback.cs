@@ -12,6 +12,11 @@ namespace Meldanix.Expressions.GPLEXYACC
         int EofTokenId { get; }
 
         /// <summary>
+        /// The arithmetic, comparison and conversion rules the parser's operator actions use.
+        /// </summary>
+        IVariantAPI VariantAPI { get; }
+
+        /// <summary>
         /// Makes the token of a built-in token name (an operator, a literal, a bracket); returns
         /// its id.
         /// </summary>

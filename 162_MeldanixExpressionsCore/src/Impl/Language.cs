@@ -70,7 +70,8 @@ namespace Meldanix.Expressions.Core.Impl
             // fresh lexer and parser instances from the compiled types.
             LanguageParserCallback parserCallback = new LanguageParserCallback(this, options.VariantAPI, _tokenName2Id, _expressionUtils);
 
-            IGPLEX lexer = (IGPLEX)Activator.CreateInstance(_lexerType);
+            // The generated scanner is internal (its buffer classes are), so is its constructor.
+            IGPLEX lexer = (IGPLEX)Activator.CreateInstance(_lexerType, true);
             ScanBaseBase scanBaseBase = (ScanBaseBase)lexer;
             // The scanner must be initialized with the callback before it is wrapped, because the
             // wrapper is built with the callback's end-of-file token id.
@@ -272,7 +273,9 @@ namespace Meldanix.Expressions.Core.Impl
             param.ReferencedAssemblies.Add("System.dll");
             // netstandard.dll is referenced as well as System.dll so generated code can resolve
             // library types built against .NET Standard.
-            param.ReferencedAssemblies.Add("netstandard.dll");
+            // Mono keeps it in its Facades folder, where the compiler does not look by name.
+            string netstandardFacade = Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), "Facades", "netstandard.dll");
+            param.ReferencedAssemblies.Add(File.Exists(netstandardFacade) ? netstandardFacade : "netstandard.dll");
             param.GenerateInMemory = true;
             param.GenerateExecutable = false;
 
