@@ -60,6 +60,7 @@ namespace Meldanix.Services
         /// </summary>
         protected void Application_Start(object sender, EventArgs e)
         {
+            AppDomain.CurrentDomain.AssemblyResolve += ResolvePartAssembly;
             lock (_applicationInitializationLock)
             {
                 if (!_applicationInitialized)
@@ -71,6 +72,18 @@ namespace Meldanix.Services
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Every part of the program is built into this one assembly, so a type named with the
+        /// assembly of its part ("Type, Meldanix.Canvas.Services") is found here.
+        /// </summary>
+        private static Assembly ResolvePartAssembly(object sender, ResolveEventArgs args)
+        {
+            string name = new AssemblyName(args.Name).Name;
+            bool isPart = name.StartsWith("Meldanix.", StringComparison.Ordinal)
+                && !name.EndsWith(".resources", StringComparison.Ordinal) && !name.EndsWith(".XmlSerializers", StringComparison.Ordinal);
+            return isPart ? typeof(Global).Assembly : null;
         }
 
         /// <summary>

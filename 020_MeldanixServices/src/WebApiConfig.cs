@@ -20,6 +20,7 @@ namespace Meldanix.Services
     public static void Register(HttpConfiguration config)
     {
       config.Services.Replace(typeof(System.Web.Http.Dispatcher.IAssembliesResolver), new AppServerRouteAssemblyResolver());
+      config.Services.Replace(typeof(IHttpControllerTypeResolver), new DefaultHttpControllerTypeResolver(IsLoadableControllerType));
 
       // Web API routes
       config.MapHttpAttributeRoutes();
@@ -34,6 +35,25 @@ namespace Meldanix.Services
         routeTemplate: "api/{controller}/{id}",
         defaults: new { id = RouteParameter.Optional }
       );
+    }
+
+    /// <summary>
+    /// Web API's own test for a controller type. Under Mono a few types of Meldanix.Core name
+    /// framework types that Mono does not ship (WIF, WPF, Workflow Foundation, SameSiteMode) and
+    /// cannot be loaded: they are no controllers, and the scan goes on past them.
+    /// </summary>
+    private static bool IsLoadableControllerType(Type type)
+    {
+      try
+      {
+        return type != null && type.IsClass && type.IsVisible && !type.IsAbstract
+          && typeof(System.Web.Http.Controllers.IHttpController).IsAssignableFrom(type)
+          && type.Name.Length > "Controller".Length && type.Name.EndsWith("Controller", StringComparison.OrdinalIgnoreCase);
+      }
+      catch (TypeLoadException)
+      {
+        return false;
+      }
     }
 
     /// <summary>

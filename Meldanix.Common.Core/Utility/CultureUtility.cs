@@ -14,6 +14,12 @@ namespace Meldanix.Common.Core.Utility
         /// </summary>
         public static CultureInfo GetCulture(string cultureNameOrLcid)
         {
+            // A request that names no culture keeps the thread's own.
+            if (string.IsNullOrEmpty(cultureNameOrLcid))
+            {
+                return CultureInfo.CurrentCulture;
+            }
+
             int lcid;
             if (int.TryParse(cultureNameOrLcid, NumberStyles.Integer, CultureInfo.InvariantCulture, out lcid))
             {

@@ -21,6 +21,26 @@ namespace Meldanix.AppServerHost
             _context = context;
         }
 
+        // As IIS does: the file is the path up to its first segment with an extension
+        // (Service.asmx, Provider/Method/HttpServiceHandler.ashx); what follows is the path info.
+        public override string GetFilePath() => SplitPath(out _);
+
+        public override string GetPathInfo()
+        {
+            SplitPath(out string pathInfo);
+            return pathInfo;
+        }
+
+        public override string GetFilePathTranslated() => Path.Combine(GetAppPathTranslated(), GetFilePath().TrimStart('/'));
+
+        private string SplitPath(out string pathInfo)
+        {
+            string path = _context.Request.Url.AbsolutePath;
+            int end = path.IndexOf('/', Math.Max(path.IndexOf('.'), 0));
+            pathInfo = path.IndexOf('.') < 0 || end < 0 ? string.Empty : path.Substring(end);
+            return path.Substring(0, path.Length - pathInfo.Length);
+        }
+
         public override string GetHttpVerbName() => _context.Request.HttpMethod;
 
         public override string GetHttpVersion() => "HTTP/" + _context.Request.ProtocolVersion;
