@@ -33,7 +33,7 @@ namespace Meldanix.ResponsiveApps.Services.Core
             container.Register<IAppsService, AppsService>();
             container.Register<IAuthenticationService, AuthenticationService>();
             container.Register<IStockService, StockService>();
-            container.Register<IDocumentService, Meldanix.ResponsiveApps.Services.Core.Services.DocumentService>();
+            container.Register<Meldanix.ResponsiveApps.Services.Services.IDocumentService, Meldanix.ResponsiveApps.Services.Core.Services.DocumentService>();
             container.Register<IContentService, ContentService>();
 
             return container;
