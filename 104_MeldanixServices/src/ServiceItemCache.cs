@@ -200,7 +200,7 @@ namespace Meldanix.Services
             private static bool getSOATypes(Assembly asm, List<Type> serviceProviders, List<Type> serviceClasses, List<Type> staticServiceClasses) {
                 bool soaTypesFound = false;
                 try {
-                    foreach (var type in asm.GetTypes()) {
+                    foreach (var type in getLoadableTypes(asm)) {
                         if (!type.IsClass)
 							        continue;
 						      // The branches are exclusive, so a type is classified by the first
@@ -221,6 +221,27 @@ namespace Meldanix.Services
                     DiagnosticsLogger.WriteError(e);
                 }
                 return soaTypesFound;
+            }
+
+            /// <summary>
+            /// Under Mono a few types of Meldanix.Core name framework types that Mono does not ship
+            /// (WIF, WPF, Workflow Foundation): GetTypes then throws, and those types, which hold
+            /// no service, are passed over.
+            /// </summary>
+            private static IEnumerable<Type> getLoadableTypes(Assembly asm) {
+                Type[] types;
+                try {
+                    types = asm.GetTypes();
+                } catch (ReflectionTypeLoadException e) {
+                    types = e.Types;
+                }
+                return types.Where(type => {
+                    try {
+                        return type != null && type.IsClass;
+                    } catch (TypeLoadException) {
+                        return false;
+                    }
+                });
             }
 
 		/// <summary>
