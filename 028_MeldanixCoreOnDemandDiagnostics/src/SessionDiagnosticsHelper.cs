@@ -139,6 +139,17 @@ namespace Meldanix.Core.OnDemandDiagnostics
 			WriteToLog(minlevel, SessionDiagnosticsLogOptions.Empty, getmessage);
 		}
 
+		/// <summary>
+		/// Writes the message at the lowest level under the category named: through this helper when
+		/// it serves that category, else through one for the same session or data source.
+		/// </summary>
+		public void WriteToLog(SessionLoggingType loggingType, Func<string> getmessage)
+		{
+			SessionDiagnosticsHelper helper = loggingType == _loggingType ? this
+				: (_session != null ? new SessionDiagnosticsHelper(_session, loggingType) : new SessionDiagnosticsHelper(DataSourceName, loggingType));
+			helper.WriteToLog(1, getmessage);
+		}
+
 		public void WriteToAll(long minLevel, string message, params Object[] parameters)
 		{
 			SessionDiagnostics.LogToAll(this.DataSourceName, minLevel, message, LoggingType, parameters);

@@ -12,5 +12,6 @@ namespace Meldanix.Common.Core.WorkView {
         public string Name { get; set; }
         public bool ProcessAsXmlDocument { get; set; }
         public WSTypeInfo ParentType { get; set; }
+        public bool IsIn { get; set; }
     }
 }

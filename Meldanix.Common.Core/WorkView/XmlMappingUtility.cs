@@ -6,8 +6,8 @@ using System.Xml;
 
 namespace Meldanix.Common.Core.WorkView {
     public class XmlMappingUtility {
-        public static object GetInputAttributeIDs(object arg1) { throw new NotImplementedException(); }
-        public static object ProcessInputAndRefMappings(object arg1, object arg2) { throw new NotImplementedException(); }
+        public static List<long> GetInputAttributeIDs(XmlDocument arg1) { throw new NotImplementedException(); }
+        public static void ProcessInputAndRefMappings(XmlDocument arg1, Dictionary<long, List<string>> arg2) { throw new NotImplementedException(); }
         /// <summary>The name of the mapping element that holds a method's settings as attributes.</summary>
         public const string MethodElementName = "Method";
 
@@ -129,8 +129,8 @@ namespace Meldanix.Common.Core.WorkView {
             }
         }
         public static WSTypeInfo GetTypeInfo(object arg1, object arg2, string arg3) { throw new NotImplementedException(); }
-        public static object GetXsdAssemblyAndRoot(object arg1) { throw new NotImplementedException(); }
-        public static object GetParameterInfoList(object arg1, object arg2) { throw new NotImplementedException(); }
-        public static object GetValue(object arg1) { throw new NotImplementedException(); }
+        public static Tuple<System.Reflection.Assembly, string> GetXsdAssemblyAndRoot(string arg1) { throw new NotImplementedException(); }
+        public static List<WSTypeInfo> GetParameterInfoList(XmlDocument arg1, System.Reflection.Assembly arg2) { throw new NotImplementedException(); }
+        public static object GetValue(WSTypeInfo arg1) { throw new NotImplementedException(); }
     }
 }

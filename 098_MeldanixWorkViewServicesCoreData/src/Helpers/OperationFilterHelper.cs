@@ -399,7 +399,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                     foreach (var item in results)
                     {
                         object objectIdVal = null;
-                        if (item.TryGetFieldValueBy(executeFilterDTA.AddToListLinkedAttribute.ToString(), ref objectIdVal))
+                        if (item.TryGetFieldValueBy(executeFilterDTA.AddToListLinkedAttribute.ToString(), out objectIdVal))
                         {
                             var objectIdParsed = 0L;
                             if (long.TryParse(objectIdVal.ToString(), out objectIdParsed))
@@ -597,7 +597,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                             }
                             else
                             {
-                                GenericDataObject currentResultDataObject = fqResult.GetResultDataObject;
+                                Meldanix.Data.Legacy.GenericDataObject currentResultDataObject = fqResult.GetResultDataObject;
 
                                 var fieldValue =
                                     ModelBuilder.GetFieldDataForColumn(Common.Core.ServiceProvider

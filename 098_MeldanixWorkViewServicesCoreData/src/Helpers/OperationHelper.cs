@@ -1234,12 +1234,12 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                                 ICoreObjectList<IMobileComponent> allChildComponents = ServiceProvider.GetRequiredService<IMobileComponentProvider>().FromMobileComponent(executeOperationDTO.Session.DataSourceName, parentMobileComponent.ID, false, false); //false for logic so we will get children in order by seq num
 
                                 //check for tabs component in list of child components.
-                                if (allChildComponents.Any(c => c.ComponentType == MobileComponentType.TabsComponent))
+                                if (allChildComponents.Any(c => c.ComponentType == (long)MobileComponentType.TabsComponent))
                                 {
                                     shouldTransitionToObjectRoute = true;
                                 }
                                 //we're at a filter, so we need to get the results of that filter to return just the array of objects
-                                if (allChildComponents.Any(c => c.ComponentType == MobileComponentType.FilterComponent))
+                                if (allChildComponents.Any(c => c.ComponentType == (long)MobileComponentType.FilterComponent))
                                 {
                                     // A filter page reached from a child runs in the parent's
                                     // context when both parent ids are set.
@@ -1685,7 +1685,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                         var parentListOfPages = ServiceProvider.GetRequiredService<IMobileComponentProvider>().FromMobileComponent(session.DataSourceName, mobileComponent.ID, false, true);
                         // Only the first child is checked. A tabs component there gives the
                         // default-tab suffix.
-                        if(parentListOfPages?.FirstOrDefault()?.ComponentType == MobileComponentType.TabsComponent)
+                        if(parentListOfPages?.FirstOrDefault()?.ComponentType == (long)MobileComponentType.TabsComponent)
                         {
                             defaultTab = "/default_tab";
                         }
@@ -1704,10 +1704,10 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
         {
             var allChildComponents = ServiceProvider.GetRequiredService<IMobileComponentProvider>().FromMobileComponent(executeOperationDTO.Session.DataSourceName, mobileComponent.ID, false, false); //false for logic so we will get children in order by seq num
 
-            if (allChildComponents.Any(c => c.ComponentType == MobileComponentType.FilterComponent))
+            if (allChildComponents.Any(c => c.ComponentType == (long)MobileComponentType.FilterComponent))
             {
                 // The filter with the lowest SeqNum drives the results.
-                IMobileComponent filterMobileComponent = allChildComponents.OrderBy(c => c.SeqNum).First(c => c.ComponentType == MobileComponentType.FilterComponent);
+                IMobileComponent filterMobileComponent = allChildComponents.OrderBy(c => c.SeqNum).First(c => c.ComponentType == (long)MobileComponentType.FilterComponent);
                 if (filterMobileComponent != null)
                 {
                     ICoreObjectList<IMobileFab> fabs = null;

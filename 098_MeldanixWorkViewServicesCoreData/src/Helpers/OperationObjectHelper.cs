@@ -13,6 +13,7 @@ using Meldanix.WorkView.ResultObjects;
 using Meldanix.WorkView.Services.Core.DataFeedServices.DTOs;
 using Meldanix.WorkView.Services.DataFeedModels;
 using Meldanix.Core.OnDemandDiagnostics;
+using Meldanix.Common.Core.OnDemandDiagnostics;
 using Newtonsoft.Json;
 using Meldanix.Localization;
 using Meldanix.OWIN.Core.Diagnostics;
@@ -538,7 +539,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                         // Only an enabled FAB component can supply the relationship address,
                         // through its FilterSourceType property. An id that does not parse, or a
                         // component of another kind, falls back to scanning the class attributes.
-                        if (contextComponent.ComponentType == MobileComponentType.Fab && FlagUtility.IsFlagSet(contextComponent.Flags, MobileComponentFlags.Enabled))
+                        if (contextComponent.ComponentType == (long)MobileComponentType.Fab && FlagUtility.IsFlagSet(contextComponent.Flags, MobileComponentFlags.Enabled))
                         {
                             // ok, we have a component providing the context. consult its properties to see if the context component knows the builder attribute.
                             var contextProperties = ServiceProvider.GetRequiredService<IMobileComponentPropProvider>().GetMobileComponentPropsForComponentNonCache(createObjectDTO.Session.DataSourceName, contextMobileComponentId);
@@ -841,7 +842,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
             {
                 // Only filter-type child components describe editable attributes, through their
                 // FilterAttribute property.
-                foreach (var cc in pageChildren.Where(x => x.ComponentType == MobileComponentType.Filter))
+                foreach (var cc in pageChildren.Where(x => x.ComponentType == (long)MobileComponentType.Filter))
                 {
                     var props = ServiceProvider.GetRequiredService<IMobileComponentPropProvider>().GetMobileComponentPropsForComponentNonCache(saveObjectDTO.Session.DataSourceName, cc.ID);
                     if (props != null && props.Any())
@@ -1399,7 +1400,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                 var tempProps = ServiceProvider.GetRequiredService<IMobileComponentPropProvider>().GetMobileComponentPropsForComponentNonCache(getObjectDTO.Session.DataSourceName, getObjectDTO.MobileComponentId);
                 var tempFabs = ServiceProvider.GetRequiredService<IMobileFabProvider>().GetMobileFabForMobileComponentNonCache(getObjectDTO.Session.DataSourceName, getObjectDTO.MobileComponentId);
                 toReturn.Operations = OperationHelper.GetOperationDictionary(getObjectDTO.Session, tempProps.Where(p => p.RmOperationId > 0), tempFabs, toReturn);
-                var mobileComponents = ServiceProvider.GetRequiredService<IMobileComponentProvider>().FromMobileComponent(getObjectDTO.Session.DataSourceName, getObjectDTO.MobileComponentId, false, false).Where(x => x.ComponentType == MobileComponentType.Folder);
+                var mobileComponents = ServiceProvider.GetRequiredService<IMobileComponentProvider>().FromMobileComponent(getObjectDTO.Session.DataSourceName, getObjectDTO.MobileComponentId, false, false).Where(x => x.ComponentType == (long)MobileComponentType.Folder);
                 toReturn.FolderDefinition = OperationHelper.GetFolderDefinition(getObjectDTO.Session, mobileComponents);
                 toReturn.Folders = OperationHelper.GetFolders(getObjectDTO.Session, getObjectDTO.ClassId, getObjectDTO.ObjectId, mobileComponents);
             }

@@ -11,7 +11,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
 {
 	public class PartialDefinitionHelper
 	{
-		public static PartialDefinitionModel FetchByMobileComponentIdAndDataAddress(ISession session, long mobileComponentId, string dataAddress)
+		public static PartialDefinitionModel FetchByMobileComponentIdAndDataAddress(ISession session, long mobileComponentId, string dataAddress = null)
 		{
 			IPartial partial = PartialHelper.FetchPartialByMobileComponentId(session, mobileComponentId, dataAddress);
 
