@@ -19,7 +19,7 @@ namespace Meldanix.WorkView.Core
         /// objectId is stored as ObjectId and classId as ClassId. The field names differ from the
         /// property names.
         /// </summary>
-        public UIAction( UIActionType actionType, long objectId, long classId, string uiParameters )
+        public UIAction( UIActionType actionType, long objectId, long classId, string uiParameters = "" )
         {
             this._actionType = actionType;
             this._itemId = objectId;

@@ -91,6 +91,8 @@ using Utility = Meldanix.Public.Utility;
 using IAction = Meldanix.WorkView.IAction;
 using DisplayDataContentType = Meldanix.WorkView.DisplayDataContentType;
 using KeywordDataType = Meldanix.Keywords.KeywordDataType;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using KeywordList = Meldanix.Common.Core.Keywords.KeywordList;
 
 namespace Meldanix.Core.Workview
 {
@@ -679,7 +681,7 @@ namespace Meldanix.Core.Workview
                     }
                 }
 
-                IKeywordValue kValue = Meldanix.Common.Core.KeywordValueUtility.CreateKeywordValue(session, kType, null, 0);
+                IKeywordValue kValue = Meldanix.Common.Core.KeywordValueUtility.CreateKeywordValue(session, (KeywordType)kType, null, 0);
                 // RaiseExceptions makes a value the keyword type rejects throw instead of being
                 // stored blank.
                 kValue.TrySetNormalizedValue(v, FailureOptions.RaiseExceptions);
@@ -1056,7 +1058,7 @@ namespace Meldanix.Core.Workview
             var trace      = new WorkViewWCFTrace();
 
             return proxyCache.GetProxyAssembly(
-                trace, properties.MetadataProtocol, properties.ServiceLocation, properties.AuthCredentials,
+                trace, (Meldanix.Server.Workflow.CallWCFServiceHelpers.ServiceMetadataProtocol)properties.MetadataProtocol, properties.ServiceLocation, properties.AuthCredentials,
                 properties.RequestTimeout);
         }
 
@@ -2097,7 +2099,7 @@ namespace Meldanix.Core.Workview
 
         public bool UserSettings_InstitutionalSuperUser(string dataSourceName, long userId)
         {
-            return ((User)ServiceProvider.GetRequiredService<IUserProvider>().GetUser(dataSourceName, userId)).Settings.InstitutionalSuperUser;
+            return ((User)ServiceProvider.GetRequiredService<Meldanix.Providers.IUserProvider>().GetUser(dataSourceName, userId)).Settings.InstitutionalSuperUser;
         }
 
         /// <summary>

@@ -1113,6 +1113,7 @@ namespace Meldanix
         DoNotLog = None,
         Exception = ThrowException,
         ExceptionIfInvalid = ThrowException,
+        RaiseExceptions = ThrowException,
         Log = LogError,
         LogAndReturnError = LogError,
         LogException = LogError,
@@ -1431,6 +1432,8 @@ namespace Meldanix
         // The page image cache's 400 dpi JPG file type, which the Unity API leaves out of its file
         // type list; no source gives its number.
         JPGPageImageCached400 = 187,
+        // The file type WorkView stores an eForm made from an object as (an electronic form).
+        WebForms = ElectronicForm,
     }
 
     /// <summary>

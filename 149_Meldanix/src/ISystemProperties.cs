@@ -58,6 +58,10 @@ namespace Meldanix
 		// The level at which full-text searches keep to the user's institution (025); no code or
 		// data gives its number.
 		Secured = 34,
+		// Level 3, as WorkView names it: the temp-table delete reads it as "isl3Enabled", and the
+		// portfolio queue query restricts by institution at it.
+		Enabled = Level3,
+		Enhanced = Level3,
 	}
 
 	/// <summary>

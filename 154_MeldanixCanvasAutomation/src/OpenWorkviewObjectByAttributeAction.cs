@@ -6,6 +6,17 @@ namespace Meldanix.Canvas.Automation
     [Serializable]
     public class OpenWorkviewObjectByAttributeAction : UpopAction, ISupportUriSharing
     {
+        public OpenWorkviewObjectByAttributeAction()
+        {
+        }
+
+        public OpenWorkviewObjectByAttributeAction(long classId, string attributeName, string attributeValue)
+        {
+            ClassId = classId;
+            AttributeName = attributeName;
+            AttributeValue = attributeValue;
+        }
+
         public long ClassId { get; set; }
 
         public string AttributeName { get; set; }

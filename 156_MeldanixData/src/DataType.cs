@@ -187,6 +187,7 @@ namespace Meldanix.Data
       VARIABLE_LENGTH_STRING = String,
       VariableLengthString = String,
       VC = String,
+      AlphaString = String,
       // StringFixedLength
       AnsiChar = StringFixedLength,
       AnsiString = StringFixedLength,

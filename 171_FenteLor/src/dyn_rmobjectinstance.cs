@@ -77,6 +77,10 @@ namespace FenteLor
             /// </summary>
             Institution,
             OnlyObjectIDPrimaryKey,
+            /// <summary>
+            /// WorkView's name for including the stock attributes: the same as All.
+            /// </summary>
+            True = All,
         }
 
         /// <summary>

@@ -416,5 +416,10 @@ namespace Meldanix.WorkView
         Security = ConfigurablePermissions,
         HideCloneReView = RestrictCopyObject,
         SupportsWorkflow = AddToWFLifecyclesOnTransform,
+        // The names the class table builder (110) uses: a class whose rows stand in its external
+        // table, a document (file cabinet) class, and a composite key kept as its own id column.
+        Set = ExternalTable,
+        Document = DocumentType,
+        StandardIndexes = CompositeKeyIDIncludedInView,
     }
 }

@@ -24,5 +24,13 @@ namespace Meldanix.WorkView
         RC_OK = 14,
         RC_ONDELETE_CANCELLED = 15,
         WarnChildDeleteFailedLeftOrphans = 16,
+        // The codes of the web delete request (106 WorkViewController): deleted, not deleted, and
+        // the three failures it reports by name; no caller or data shows the last three numbers.
+        ObjectDeleted = Success,
+        ObjectNotDeleted = Error,
+        ObjectNotDeletedInsufficientUserRights = InsufficientRights,
+        ObjectNotDeletedObjectNotFound = 30,
+        ObjectNotDeletedInvalidCodeElement = 31,
+        ObjectNotDeletedObjectAttachedInContent = 32,
     }
 }

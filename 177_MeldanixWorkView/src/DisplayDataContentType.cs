@@ -24,5 +24,8 @@ namespace Meldanix.WorkView
         Unknown = 11,
         UnknownAlpha = 12,
         UnknownIndexed = 13,
+        // The web controller's names: a docx (Word) and an rtf download.
+        OpenXMLWord = MicrosoftWord,
+        RichText = RTF,
     }
 }

@@ -18,5 +18,7 @@ namespace Meldanix.WorkView
 		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
 		Undefined = -1,
 		DataWindow = 2,
+		// The object purge's name for entries that point to WorkView objects.
+		WorkView = Object,
 	}
 }

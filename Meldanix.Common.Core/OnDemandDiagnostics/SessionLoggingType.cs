@@ -36,5 +36,7 @@ namespace Meldanix.Common.Core.OnDemandDiagnostics {
         WorkView = 33,
         Workflow = 34,
         WorkflowDebug = 35,
+        // eForms and Unity Forms that WorkView makes from objects; no source gives its number.
+        EForms = 40,
     }
 }

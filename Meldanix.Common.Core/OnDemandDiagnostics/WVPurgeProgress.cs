@@ -3,7 +3,7 @@ using System;
 namespace Meldanix.Common.Core.OnDemandDiagnostics {
     public class WVPurgeProgress {
         public bool IsPurgeCancelled { get; set; }
-        public int TotalWVObjectToBePurgedCount { get; set; }
-        public int WVObjectsPurgedCount { get; set; }
+        public long TotalWVObjectToBePurgedCount { get; set; }
+        public long WVObjectsPurgedCount { get; set; }
     }
 }

@@ -8,6 +8,8 @@ namespace Meldanix.Core.Collaboration
         DiscussionGroup = 0,
         Document = 1,
         WorkviewObject = 2,
+        // WorkView's name for its objects' posts (the object purge).
+        WorkView = WorkviewObject,
         AgendaManagerAgendaItem = 4
     }
 }

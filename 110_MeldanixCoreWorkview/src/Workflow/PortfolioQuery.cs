@@ -127,12 +127,12 @@ public class PortfolioQuery : IRelatedWorkItemQuery
 					} else if (relation.RelationType == PortfolioRelationType.ObjectRelatedToDocumentViaDataAddressProperty) {
 						if (!Meldanix.Common.Core.ServiceProvider.GetRequiredService<Meldanix.Workflow.PropertyBags.IPropertyBagProvider>().GetSessionPropertyBag(
 							session, PropertyBagCachePolicy.Refresh).TryGetValue(value,
-								ref _dataAddress)) {
+								out _dataAddress)) {
 							throw _loggingHelper.LogException(new Exception(
 								$"Property \"{value}\" not found"), NormalLogLevel);
 						}
 					} else {
-						if (!options.ScopedPropertyBag.TryGetValue(value, ref _dataAddress)) {
+						if (!options.ScopedPropertyBag.TryGetValue(value, out _dataAddress)) {
 							throw _loggingHelper.LogException(new Exception(
 								$"Property \"{value}\" not found"), NormalLogLevel);
 						}
@@ -275,7 +275,7 @@ public class PortfolioQuery : IRelatedWorkItemQuery
 						String value = "";
 						// The property must hold an object ID. Convert.ToInt64 throws when the
 						// value is not numeric.
-						if(!_sourceProperties.TryGetValue(_propertyName, ref value))
+						if(!_sourceProperties.TryGetValue(_propertyName, out value))
 						{
 						throw _loggingHelper.LogException(new Exception(
 							$"Property \"{_propertyName}\" not found"), NormalLogLevel);

@@ -30,6 +30,8 @@ namespace Meldanix.Keywords
         /// The keyset is populated with a Workview filter.
         /// </summary>
         WorkviewFilter = 5,
+        // The auto-fill keyset that WorkView fills from a filter (its WorkviewFilterID).
+        WorkviewAutoFill = WorkviewFilter,
         /// <summary>
         /// The keyset is populated with on OnRamp source.
         /// </summary>
