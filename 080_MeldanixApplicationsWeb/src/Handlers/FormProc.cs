@@ -23,6 +23,7 @@ using Meldanix.Types;
 using static Meldanix.Applications.Web.DataAccess.DataAccess;
 using static Meldanix.Localization.Strings;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
+using Utility = Meldanix.Public.Utility;
 
 
 namespace Meldanix.Applications.Web.Handlers
@@ -31,6 +32,11 @@ namespace Meldanix.Applications.Web.Handlers
 	[WebServiceBinding(ConformsTo=WsiProfiles.BasicProfile1_1)]
 	public class FormProc : MeldanixBaseHandler
 	{
+        private WebClientConfig Configuration
+        {
+            get { return WebClientConfig.Instance; }
+        }
+
         #region private member variables
 
         private NameValueCollection _form;
@@ -955,7 +961,7 @@ namespace Meldanix.Applications.Web.Handlers
             }
             int pos = requestList.Add(requestFormData);
 
-            IResponseList responseList = Meldanix.Public.MeldanixWebBase.Soa.ExecuteRequestList(requestList);
+            IResponseList responseList = MeldanixWebBase.Soa.ExecuteRequestList(requestList);
 
             Meldanix.Types.Response formDataResponse = (Meldanix.Types.Response)responseList[pos];
             _formData = Convert.FromBase64String((string)formDataResponse["DocumentData"]);
@@ -1002,7 +1008,7 @@ namespace Meldanix.Applications.Web.Handlers
             requestValidateDocumentId.AddParameter("DocumentId", this.XRefDocId);
             int posValidateDocumentId = requestList.Add(requestValidateDocumentId);
 
-            IResponseList responseList = Meldanix.Public.MeldanixWebBase.Soa.ExecuteRequestList(requestList);
+            IResponseList responseList = MeldanixWebBase.Soa.ExecuteRequestList(requestList);
 
             Meldanix.Types.Response formDataResponse = (Meldanix.Types.Response)responseList[pos];
             _errorMessage = (string)formDataResponse["ErrorMessage"];
