@@ -247,7 +247,7 @@ namespace Meldanix.Web.ManagementConsole.ThemeDesigner
             this.themePanel.Visible = false;
             // Pumps messages so the "generating" label paints before the preview generation blocks
             // the UI thread.
-            Application.DoEvents();
+            System.Windows.Forms.Application.DoEvents();
 
             _previewGen.InitializeWebBrowserControl(_template, themePartList);
 
