@@ -443,6 +443,21 @@ namespace Meldanix.Applications.Web
             else { _headerElements.AppendLine(ScriptRef); }
         }
 
+        /// <summary>
+        /// Adds a script file to the header; with isUnique, a script whose id the header already
+        /// holds is not added again.
+        /// </summary>
+        protected void AddScriptFile(string id, string ScriptFullPath, bool isUnique, bool globalVariableDependent = false)
+        {
+            string idAttribute = string.Format(" id=\"{0}\"", id);
+            if (isUnique && !StringUtils.IsNullOrEmpty(id)
+                && (_headerElements.ToString().Contains(idAttribute) || _headerEnd.ToString().Contains(idAttribute)))
+            {
+                return;
+            }
+            AddScriptFile(id, ScriptFullPath, globalVariableDependent);
+        }
+
         protected virtual void AddScriptFile(string id, string ScriptFullPath)
         {
             AddScriptFile(id, ScriptFullPath, false);
