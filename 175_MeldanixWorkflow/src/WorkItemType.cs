@@ -138,6 +138,9 @@ namespace Meldanix.Workflow
         // A name WorkView's workflow utility uses (system tasks of a WorkView filter); no caller or
         // data shows its number, so it takes an unused one.
         Filter = 106,
+        // A workflow instance, which the Unity serializer writes as a document; no caller or data
+        // shows its number, so it takes an unused one from the high end.
+        WorkFlowInstance = 150,
         // Other spellings callers use for the members above.
         AllTypes = All,
         AllWorkItemTypes = All,

@@ -2,6 +2,10 @@ using System;
 
 namespace Meldanix.Common.Core.IDOL {
     public class QueryTextFactory {
-        public static object ParseRawQueryText(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Parses the full-text search string a user entered into its words, phrases, operators
+        /// and groups.
+        /// </summary>
+        public static QueryText ParseRawQueryText(string rawQueryText) { return new QueryText(rawQueryText); }
     }
 }

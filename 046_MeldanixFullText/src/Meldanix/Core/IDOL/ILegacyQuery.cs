@@ -142,4 +142,9 @@ public interface ILegacyQuery
     /// the results would need to be run again and the work would need to be redone.
     /// </remarks>
     bool ConsumeQuery { get; set; }
+
+    /// <summary>
+    /// Gets or sets how many pages with hits the search returns for each document (0 for none).
+    /// </summary>
+    long PagesWithHits { get; set; }
 }
