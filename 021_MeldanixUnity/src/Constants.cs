@@ -66,6 +66,14 @@ namespace Meldanix.Unity
         /// The check out operation failed.
         /// </summary>
         CheckOutFailed,
+
+        // The names the application server's EDM service writes these results under.
+        Ok = Succeeded,
+        AlreadyCheckedOutBySameUser = AlreadyCheckedOut,
+        AlreadyCheckedOutByAnotherUser = CheckedOutByDifferentUser,
+        UserNotAuthorized = UserNotAuthorizedToCheckOut,
+        DocTypeMismatch = DocumentDoesNotAllowCheckOuts,
+        Failure = CheckOutFailed,
     }
 
     /// <summary>

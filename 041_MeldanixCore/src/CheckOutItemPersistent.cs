@@ -302,7 +302,16 @@ namespace Meldanix.Core
 			UserNotAuthorizedToCheckOut,
 			DocumentDoesNotAllowCheckOuts,
 			NotCheckedOut,
-			DocumentLocked
+			DocumentLocked,
+			// A check-out that failed for another reason (the Unity EDM service's name); the next
+			// unused number.
+			ObjectFailure,
+			// The Unity EDM service's names for the results above.
+			Ok = Succeeded,
+			AlreadyCheckedOut = PersistentCheckOutExists,
+			Locked = StandardCheckOutExists,
+			UserNotAuthorized = UserNotAuthorizedToCheckOut,
+			NotAllowed = DocumentDoesNotAllowCheckOuts
 		}
 
 		private static bool validateUserPersistentCheckOutRequirements(Session session, Document document)

@@ -1427,7 +1427,7 @@ namespace Meldanix.Core
             base.dataObject = itemdata;
         }
 
-        public void StampVersion(Rendition rendition, bool overridePrivileges, string releaseName, DateTime? releaseDate, long? userID)
+        public void StampVersion(Rendition rendition, bool overridePrivileges, string releaseName, DateTime? releaseDate = null, long? userID = null)
         {
             Guard.VerifyArgumentNotNull(DocumentType, "DocumentType");
             if (!DocumentType.Options.AllowVersioning)

@@ -63,6 +63,7 @@ namespace Meldanix.Core
             /// The document unidentified status is provided or should be used as a constraint.
             /// </summary>
             Unidentified = 2,
+            UnIndexed = Unidentified,
             /// <summary>
             /// The document purged status is provided or should be used as a constraint.
             /// </summary>

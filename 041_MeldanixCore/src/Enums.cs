@@ -287,6 +287,10 @@ namespace Meldanix.Core
         PreserveOnBaseWindowsUserID = 1L << 56,
         IndexOnly = 1L << 57,
         None = AddToAll,
+        // The Unity indexing service's names for the skip options a scan queue's settings choose.
+        DisallowKeywordLogging = SkipKeywordLogging,
+        DisallowAutoFolder = SkipAutoFoldering,
+        DisallowWorkflowInitiation = SkipWorkflow,
     }
 
     public enum StorageType : long
@@ -318,6 +322,9 @@ namespace Meldanix.Core
         Document = 18,
         MetaData = 19,
         Metadata = MetaData,
+        // The Unity indexing service's store into a scan batch's existing unindexed documents; no
+        // caller or data gives its number, so it takes an unused one from the high end.
+        UnindexedDocuments = 30,
     }
 
     [Flags]

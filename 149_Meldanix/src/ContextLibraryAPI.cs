@@ -494,6 +494,10 @@ namespace Meldanix
         /// </summary>
         NVF_COMP = Active,
         Unidentified = 1,
+        /// <summary>
+        /// A document waiting in its scan batch to be indexed: unidentified.
+        /// </summary>
+        UnindexedDocument = Unidentified,
         NeedsAttention = 2,
         NeedsAttentionUnidentified = 3,
         Purged = 4,

@@ -422,5 +422,7 @@ namespace Meldanix
         // The full-text server's names for the full-text search licence.
         FullTextSearchServer = FullTextSearch,
         ImagingFullTextSearch = FullTextSearch,
+        // The Unity EDM service's name for the document management (EDM) licence.
+        Dms = EDM,
     }
 }

@@ -424,6 +424,7 @@ namespace Meldanix.Common.Core.UnityForms
                         var calculated = new CalculatedFormField
                         {
                             ID = data.uffieldkey,
+                            DataType = (FieldDataType)(int)data.fielddatatype,
                             Expression = new CalculatedExpression(row.Expression != null ? row.Expression.uffieldexpression : null)
                         };
                         (container != null ? container.CalculatedFields : template.CalculatedFields).Add(calculated);

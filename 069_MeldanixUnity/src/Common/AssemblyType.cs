@@ -41,5 +41,10 @@ namespace Meldanix.Unity.Common
         BinarySoaOverride = 15,
         /// <summary>A referenced dll stored with the project (the same code as ImportedAssembly).</summary>
         Dll = ImportedAssembly,
+        Imported = ImportedAssembly,
+        Project = ProjectSource,
+        // A code snippet imported as an assembly, which may be patched in place; no file gives its
+        // number, so it takes the next unused one.
+        Snippet = 16,
     }
 }

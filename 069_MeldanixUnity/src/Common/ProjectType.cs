@@ -18,5 +18,9 @@ namespace Meldanix.Unity.Common
         Script = 5,
         Scripting = 6,
         Task = 7,
+        /// <summary>
+        /// Client script project (its handler runs in the client); the next unused number.
+        /// </summary>
+        ClientScript = 8,
     }
 }

@@ -12,7 +12,9 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
 		internal enum BatchTransitionMethod
 		{
 			Default,
-			Manual
+			Manual,
+			// The default transition is the automatic one, made when the batch's documents are stored.
+			Automatic = Default
 		}
 
 		internal const string BATCH_ID = "BatchID";

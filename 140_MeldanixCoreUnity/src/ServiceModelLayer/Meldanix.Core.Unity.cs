@@ -704,17 +704,17 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
 
 
         /// <summary>
-        /// Every server result without a listed case, including success values, is sent to the
-        /// client as RulesNotProvided.
+        /// Maps the server's result onto the client's SignatureValidity, which the client casts the
+        /// value to.
         /// </summary>
         private long TranslateToClientSideEnumeration(DigitalSignatureUtility.SigningResult result)
         {
             switch (result)
             {
-                case DigitalSignatureUtility.SigningResult.Warning: return (long)ModuleDigitalSignatures.Result.Warning;
-                case DigitalSignatureUtility.SigningResult.Error: return (long)ModuleDigitalSignatures.Result.Error;
-                case DigitalSignatureUtility.SigningResult.RulesNotProvided: return (long)ModuleDigitalSignatures.Result.RulesNotProvided;
-                default: return (long)ModuleDigitalSignatures.Result.RulesNotProvided;
+                case DigitalSignatureUtility.SigningResult.Valid:
+                case DigitalSignatureUtility.SigningResult.OK: return (long)Meldanix.Unity.DigitalSignatures.SignatureValidity.Valid;
+                case DigitalSignatureUtility.SigningResult.NoSignature: return (long)Meldanix.Unity.DigitalSignatures.SignatureValidity.NoSignature;
+                default: return (long)Meldanix.Unity.DigitalSignatures.SignatureValidity.Invalid;
             }
         }
     }

@@ -6,6 +6,10 @@ using Meldanix.Public;
 using Meldanix.Core.Batch;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Unity.ServiceModelLayer;
+using BatchStatus = Meldanix.Common.Core.BatchStatus;
+using BatchType = Meldanix.Common.Core.BatchType;
+using ElementList = Meldanix.Types.ElementList;
+using ScanQueue = Meldanix.Core.Batch.ScanQueue;
 
 namespace Meldanix.Core.Unity.Services
 {
@@ -151,8 +155,8 @@ namespace Meldanix.Core.Unity.Services
 			ServiceUtility.RequireSession(this.Session);
 			var servcModel = this.getServiceModelInstance();
 			// A missing ID or Type defaults to 0, which is passed to BatchBase.FromID unchecked.
-			var batchID = base.GetRequestProperty<long>("ID", 0);
-			var batchType = (BatchType)base.GetRequestProperty<long>("Type", 0);
+			var batchID = base.GetRequestProperty("ID", 0L);
+			var batchType = (BatchType)base.GetRequestProperty("Type", 0L);
 			var batch = BatchBase.FromID(this.Session, batchType, batchID);
 
 			switch (batchType)

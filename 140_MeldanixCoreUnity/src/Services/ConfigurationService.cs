@@ -183,7 +183,7 @@ namespace Meldanix.Core.Unity.Services
 
         private void SetUpAutomationDll()
         {
-            string name = base.GetRequestProperty<string>("name", string.Empty);
+            string name = base.GetRequestProperty("name", string.Empty);
 
             if (!string.IsNullOrWhiteSpace(name) &&
                 !AssemblyReplacement.AutomationAssemblyExists(name))
@@ -750,7 +750,7 @@ namespace Meldanix.Core.Unity.Services
             ServiceUtility.RequireSession(this.Session);
             RequireUnityAdminOrDeveloperPrivileges(this.Session);
 
-            var projectID = this.GetRequestProperty<long>("projectID", 0);
+            var projectID = this.GetRequestProperty("projectID", 0L);
             var perms = Project.FromID(this.Session, projectID).GetSecurity();
             var rights = new ElementList("ProjectRights");
             var hiddenRights = new ElementList("ProjectRights");
@@ -808,7 +808,7 @@ namespace Meldanix.Core.Unity.Services
             ServiceUtility.RequireSession(this.Session);
             RequireUnityAdminOrDeveloperPrivileges(this.Session);
 
-            var projectID = this.GetRequestProperty<long>("projectID", 0);
+            var projectID = this.GetRequestProperty("projectID", 0L);
             var project = Project.FromID(this.Session, projectID);
             var oldSecurities = project.GetSecurity().ToList();
             var newSecurities = getProjectSecurityFromRequest(project.ID).ToList();
@@ -1034,7 +1034,7 @@ namespace Meldanix.Core.Unity.Services
             var importType = (AssemblyType)this.SoaRequest.GetParameter<long>("type", -1);
             var assemblyName = this.SoaRequest.GetParameter<string>("name", string.Empty);
 
-            if (Utility.AssemblyNameMatchesScriptPattern(new System.Reflection.AssemblyName(assemblyName)))
+            if (Meldanix.Unity.Common.Utility.AssemblyNameMatchesScriptPattern(new System.Reflection.AssemblyName(assemblyName)))
             {
                 throw new InvalidOperationException($"Imported assemblies cannot follow the same naming pattern as unity script assemblies: '{assemblyName}'");
             }
@@ -1925,11 +1925,11 @@ namespace Meldanix.Core.Unity.Services
 
         private UserCommandDisplayInfo getClientScriptDisplayInfoFromRequest()
         {
-            var id            = this.GetRequestProperty<long>("taskid", -1);
-            var taskname      = this.GetRequestProperty<string>("taskname", string.Empty);
-            var help          = this.GetRequestProperty<string>("help", string.Empty);
-            var icon          = this.GetRequestProperty<long>("icon", -1);
-            var smiconid      = this.GetRequestProperty<long>("smicon", -1);
+            var id            = this.GetRequestProperty("taskid", -1L);
+            var taskname      = this.GetRequestProperty("taskname", string.Empty);
+            var help          = this.GetRequestProperty("help", string.Empty);
+            var icon          = this.GetRequestProperty("icon", -1L);
+            var smiconid      = this.GetRequestProperty("smicon", -1L);
 
             if (!string.IsNullOrWhiteSpace(taskname) ||
                 !string.IsNullOrWhiteSpace(help) ||
@@ -1951,7 +1951,7 @@ namespace Meldanix.Core.Unity.Services
         {
             var security = new UserCommandSecurityList();
 
-            var auth = this.GetRequestProperty<string>("taskauth", string.Empty);
+            var auth = this.GetRequestProperty("taskauth", string.Empty);
             if (!string.IsNullOrWhiteSpace(auth))
             {
                 foreach (var id in auth.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
@@ -2045,7 +2045,7 @@ namespace Meldanix.Core.Unity.Services
             ServiceUtility.RequireSession(this.Session);
             RequireUnityAdminOrDeveloperPrivileges(this.Session);
 
-            var id = this.GetRequestProperty<long>("taskid", -1);
+            var id = this.GetRequestProperty("taskid", -1L);
             if (id != -1)
             {
                 UserCommandDisplayInfo displayInfo = Project.GetClientScriptDisplayInfoForUpdate(this.Session, id);
@@ -2461,7 +2461,7 @@ namespace Meldanix.Core.Unity.Services
 
 
             long projectID = this.GetRequestProperty("id", -1L);
-            string updatedDescription = this.GetRequestProperty<string>("description", null);
+            string updatedDescription = this.GetRequestProperty("description", (string)null);
 
             var projects = Project.GetProjectsAllowedToManage(this.Session);
 
@@ -2658,7 +2658,7 @@ namespace Meldanix.Core.Unity.Services
             ServiceUtility.RequireSession(this.Session);
             RequireUnityAdminPrivileges(this.Session);
 
-            var projectId = this.GetRequestProperty<long>("ProjectID", -1);
+            var projectId = this.GetRequestProperty("ProjectID", -1L);
 
             var project = Project.FromID(this.Session, projectId);
             if (project == null)
@@ -2674,7 +2674,7 @@ namespace Meldanix.Core.Unity.Services
             var version = project.GetCurrentVersion();
             if (version != null)
             {
-                var lookupDataAccess = new Core.Unity.Data.ScriptLookupDataAccess(Session.DataSourceName);
+                var lookupDataAccess = new Meldanix.Core.Unity.Data.ScriptLookupDataAccess(Session.DataSourceName);
                 var scriptDataAccess = new ScriptedOperationDataAccess(Session);
                 var scriptOperation = scriptDataAccess.GetScriptedOperationByProjectVersion(version.ID, version.Version);
                 if (scriptOperation != null)
@@ -2700,7 +2700,7 @@ namespace Meldanix.Core.Unity.Services
             ServiceUtility.RequireSession(this.Session);
             RequireUnityAdminPrivileges(this.Session);
 
-            var projectId = this.GetRequestProperty<long>("ProjectID", -1);
+            var projectId = this.GetRequestProperty("ProjectID", -1L);
 
             var project = Project.FromID(this.Session, projectId);
             if (project == null)
@@ -2717,7 +2717,7 @@ namespace Meldanix.Core.Unity.Services
                 var scriptOperation = scriptDataAccess.GetScriptedOperationByProjectVersion(version.ID, version.Version);
                 if (scriptOperation != null)
                 {
-                    var scriptLookup = new Core.Unity.Configuration.ScriptLookup.ScriptLookup(this.Session);
+                    var scriptLookup = new Meldanix.Core.Unity.Configuration.ScriptLookup.ScriptLookup(this.Session);
                     foreach (HandlerCategory item in version.GetHandler().HandlerCategories)
                     {
                         foreach (ScriptLocation location in scriptLookup.GetScriptLocations(item.InterfaceName, scriptOperation.ID))
@@ -2742,10 +2742,10 @@ namespace Meldanix.Core.Unity.Services
             ServiceUtility.RequireSession(this.Session);
             RequireUnityAdminPrivileges(this.Session);
 
-            var projectId = this.GetRequestProperty<long>("ProjectID", -1);
+            var projectId = this.GetRequestProperty("ProjectID", -1L);
 
             // Enumerate all usages and pack into element list
-            var scriptLookup = new Core.Unity.Configuration.ScriptLookup.ScriptLookup(this.Session);
+            var scriptLookup = new Meldanix.Core.Unity.Configuration.ScriptLookup.ScriptLookup(this.Session);
             var element = UnitySerializer.Serialize(scriptLookup.GetLibraryLocations(projectId));
 
             this.SoaResponse["ScriptLocations"] = element;
@@ -2764,7 +2764,7 @@ namespace Meldanix.Core.Unity.Services
 
             var assemblyID = Convert.ToInt64(this.SoaRequest.Parameters.Values["assemblyID"]);
 
-            var scriptLookup = new Core.Unity.Configuration.ScriptLookup.ScriptLookup(this.Session);
+            var scriptLookup = new Meldanix.Core.Unity.Configuration.ScriptLookup.ScriptLookup(this.Session);
             var element = UnitySerializer.Serialize(scriptLookup.GetImportedAssemblyLocations(assemblyID));
 
             this.SoaResponse["ScriptLocations"] = element;
@@ -2782,8 +2782,8 @@ namespace Meldanix.Core.Unity.Services
             ServiceUtility.RequireSession(this.Session);
             RequireUnityAdminOrDeveloperPrivileges(this.Session);
 
-            var projectId = this.GetRequestProperty<long>("id", -1);
-            var version = this.GetRequestProperty<long>("version", -2); // -2 is a sentinel version, valid versions are 0 and up
+            var projectId = this.GetRequestProperty("id", -1L);
+            var version = this.GetRequestProperty("version", -2L); // -2 is a sentinel version, valid versions are 0 and up
 
             var projectVersion = ProjectVersion.GetProjectVersion(Session, projectId, version);
             if (projectVersion == null)
@@ -2791,7 +2791,7 @@ namespace Meldanix.Core.Unity.Services
                 throw new InvalidOperationException(string.Format("Cannot find project with ID {0} and Version {1}.", projectId, version));
             }
 
-            var stats = Core.Unity.Metrics.ProjectStats.GetStatsForProjectVersion(Session, projectVersion);
+            var stats = Meldanix.Core.Unity.Metrics.ProjectStats.GetStatsForProjectVersion(Session, projectVersion);
             if (stats != null)
             {
                 this.SoaResponse["ProjectStats"] = UnitySerializer.Serialize(stats);
@@ -2809,7 +2809,7 @@ namespace Meldanix.Core.Unity.Services
             ServiceUtility.RequireSession(this.Session);
             RequireUnityAdminOrDeveloperPrivileges(this.Session);
 
-            var projectId = this.GetRequestProperty<long>("id", -1);
+            var projectId = this.GetRequestProperty("id", -1L);
 
             var project = Project.FromID(this.Session, projectId);
             if (project == null)
@@ -2817,7 +2817,7 @@ namespace Meldanix.Core.Unity.Services
                 throw new InvalidOperationException(string.Format("Cannot find project with ID {0}.", projectId));
             }
 
-            var aggregateStats = Core.Unity.Metrics.ProjectStats.GetAggregateStatsForProject(Session, project);
+            var aggregateStats = Meldanix.Core.Unity.Metrics.ProjectStats.GetAggregateStatsForProject(Session, project);
             if (aggregateStats != null)
             {
                 this.SoaResponse["ProjectStats"] = UnitySerializer.Serialize(aggregateStats);
@@ -2834,7 +2834,7 @@ namespace Meldanix.Core.Unity.Services
             ServiceUtility.RequireSession(this.Session);
             RequireUnityAdminPrivileges(this.Session); // Basic developers can't do this
 
-            var projectId = this.GetRequestProperty<long>("id", -1);
+            var projectId = this.GetRequestProperty("id", -1L);
 
             var project = Project.FromID(this.Session, projectId);
             if (project == null)
@@ -2842,7 +2842,7 @@ namespace Meldanix.Core.Unity.Services
                 throw new InvalidOperationException(string.Format("Cannot find project with ID {0}.", projectId));
             }
 
-            Core.Unity.Metrics.ProjectStats.DeleteStatsForProject(this.Session, project);
+            Meldanix.Core.Unity.Metrics.ProjectStats.DeleteStatsForProject(this.Session, project);
         }
     }
 }

@@ -104,7 +104,7 @@ namespace Meldanix.Core.Unity.Services
             {
                 // No previous item so try to check out
                 CheckOutItemPersistent.CheckOutStatus newCOStatus = default(CheckOutItemPersistent.CheckOutStatus);
-                CheckOutItemPersistent.TryCheckOut(this.Session, docID, comment, ref coItemPersist, ref newCOStatus);
+                CheckOutItemPersistent.TryCheckOut(this.Session, docID, comment, out coItemPersist, out newCOStatus);
 
                 // Since multiple CO item can have the same doc ID in persist, it means we will need to do
                 // an extra check for previous.

@@ -19,7 +19,7 @@ namespace Meldanix.Core.Unity.Services
                 DocumentQuery dq = new DocumentQuery(session);
                 dq.ConsumeQuery = false;
                 dq.AddDocumentType(DOCUMENTTYPEID_SYSICONS);
-                dq.AddSortAttribute(KeywordFields.Name);
+                dq.AddSortAttribute(DisplayItemAttribute.Name);
                 DocumentList list = new DocumentList();
                 using (DocumentResults results = dq.Execute())
                 {

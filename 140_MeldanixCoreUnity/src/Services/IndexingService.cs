@@ -528,7 +528,7 @@ namespace Meldanix.Core.Unity.Services
 
         private BatchScan validateAndGetBatch(long batchScanID, bool extended)
         {
-            IBatch batch = BatchScan.FromID(Session, BatchType.Scan, batchScanID);
+            IBatch batch = BatchBase.FromID(Session, BatchType.Scan, batchScanID);
             if (batch == null)
                 throw new ArgumentException("Batch specified is invalid.");
 

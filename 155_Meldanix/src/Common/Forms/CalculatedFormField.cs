@@ -4,5 +4,7 @@ namespace Meldanix.Common.Forms
     {
         /// <summary>The expression the field's value is calculated by.</summary>
         public CalculatedExpression Expression { get; set; }
+
+        public FieldDataType DataType { get; set; }
     }
 }

@@ -4,7 +4,7 @@ using Meldanix.Common.Forms.Themes;
 
 namespace Meldanix.Common.Forms
 {
-    public class UnityForm
+    public class UnityForm : IFormFieldTypeContainer
     {
         private string _titleLocalized;
         private readonly Dictionary<string, FormFieldBase> _fieldsByID = new Dictionary<string, FormFieldBase>();

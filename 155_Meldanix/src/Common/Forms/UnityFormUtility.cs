@@ -76,5 +76,57 @@ namespace Meldanix.Common.Forms
         {
             return securedTemplate.VisibleFields.Select(field => field.ID).ToList();
         }
+
+        /// <summary>The fields of type T that a form template or a repeater (or nested table) holds.</summary>
+        public static System.Collections.Generic.IEnumerable<T> GetFieldTypes<T>(IFormFieldTypeContainer container) where T : FormFieldBase
+        {
+            UnityForm form = container as UnityForm;
+            if (form != null)
+            {
+                return form.Fields.Concat<FormFieldBase>(form.CalculatedFields).Concat(form.Repeaters).Concat(form.NestedTableFields)
+                    .Concat(form.DocumentPropertyFields).Concat(form.Signatures).Concat(form.AttachmentFields).OfType<T>();
+            }
+            RepeaterFormField repeater = container as RepeaterFormField;
+            return repeater != null ? repeater.Fields.Concat<FormFieldBase>(repeater.CalculatedFields).OfType<T>() : Enumerable.Empty<T>();
+        }
+
+        /// <summary>Finds the field whose ID is the name (the name the Unity API gives the field), ignoring case.</summary>
+        public static bool TryGetField<T>(System.Collections.Generic.IEnumerable<T> fields, string name, out T field) where T : FormFieldBase
+        {
+            field = fields.FirstOrDefault(f => ControlBase.IDComparer.Equals(f.ID, name));
+            return field != null;
+        }
+
+        /// <summary>
+        /// Whether the Unity API can show the field's values: its data type is one of the API's
+        /// value field types, which carry the same numbers.
+        /// </summary>
+        public static bool IsFieldSupportedByAPI(FormField field)
+        {
+            return isDataTypeSupportedByAPI(field.DataType);
+        }
+
+        public static bool IsFieldSupportedByAPI(CalculatedFormField field)
+        {
+            return isDataTypeSupportedByAPI(field.DataType);
+        }
+
+        private static bool isDataTypeSupportedByAPI(FieldDataType dataType)
+        {
+            switch (dataType)
+            {
+                case FieldDataType.Numeric9:
+                case FieldDataType.Numeric20:
+                case FieldDataType.FloatingPoint:
+                case FieldDataType.Date:
+                case FieldDataType.AlphaNumeric:
+                case FieldDataType.Currency:
+                case FieldDataType.Decimal:
+                case FieldDataType.Boolean:
+                case FieldDataType.DateTime:
+                    return true;
+            }
+            return false;
+        }
     }
 }
