@@ -62,7 +62,7 @@ namespace Meldanix.Core.Unity.Services
                 // Stays null unless the record type has ID 0, so LooseKeywordTypes is only emitted
                 // for that record type.
                 ElementList looseKeywords = null;
-                foreach (KeywordType kt in krt.KeywordTypes)
+                foreach (Common.Core.Keywords.KeywordType kt in krt.KeywordTypes)
                 {
                     // Record type 0 holds keyword types that belong to no record, and they are
                     // sent as loose keyword types.
@@ -147,7 +147,7 @@ namespace Meldanix.Core.Unity.Services
 
             // Matching runs over the folder types visible to this session, so types the user
             // cannot see never match.
-            var results = ListUtility.GetMatchingList(idsValue, namesValue, FolderType.GetFolderTypes(Session));
+            var results = ListUtility.GetMatchingList<FolderType, FolderTypeList>(idsValue, namesValue, FolderType.GetFolderTypes(Session));
             SoaResponse.AddParameter("items", CreateElementList(results));
         }
 
@@ -226,7 +226,7 @@ namespace Meldanix.Core.Unity.Services
 
             bool retrieveKeywords = GetRequestProperty("retrieveKeywords", false);
             long maxFolders = GetRequestProperty("maxFolders", 0L);
-            FolderQueryState query = UnitySerializer.DeserializeFolderQuery(GetRequestElement("query"), Session);
+            FolderQuery query = UnitySerializer.DeserializeFolderQuery(GetRequestElement("query"), Session);
 
             // The query results are disposed once they are serialized, so nothing may hold on to
             // them past this block.
@@ -264,7 +264,7 @@ namespace Meldanix.Core.Unity.Services
                 fullFolderList.SortByName();
             }
 
-            SoaResponse.AddParameter("folders", UnitySerializer.Serialize(fullFolderList));
+            SoaResponse.AddParameter("folders", UnitySerializer.Serialize(fullFolderList, false));
         }
 
         /// <summary>
@@ -362,7 +362,7 @@ namespace Meldanix.Core.Unity.Services
             if (folder == null)
                 throw new ArgumentException("Can't find folder: " + folderID);
             // Other content types are rejected before the document is looked up.
-            if ((folder.FolderType.FolderContentType & FolderContentType.StaticDocument) == 0)
+            if ((folder.FolderType.FolderContentType & FolderTypeContentType.Static) == 0)
                 throw new ArgumentException("Folder isn't static: " + folderID);
 
             // ServiceUtility.GetDocument handles a document ID it cannot find.
@@ -383,7 +383,7 @@ namespace Meldanix.Core.Unity.Services
             if (folder == null)
                 throw new ArgumentException("Can't find folder: " + folderID);
             // Membership can only change in static folders, the same rule AddDocument uses.
-            if ((folder.FolderType.FolderContentType & FolderContentType.StaticDocument) == 0)
+            if ((folder.FolderType.FolderContentType & FolderTypeContentType.Static) == 0)
                 throw new ArgumentException("Folder isn't static: " + folderID);
 
             folder.RemoveDocument(ServiceUtility.GetDocument(Session, documentID), true);

@@ -97,5 +97,8 @@ namespace Meldanix.Foldering
         // The names FolderType's checks use for the privileges above.
         CreateFolders = FolderCreate,
         QueryAccessToFolders = FolderView,
+        // The Unity folder service's names.
+        AddFolder = FolderCreate,
+        KeywordChange = FolderModifyKeywords,
     }
 }

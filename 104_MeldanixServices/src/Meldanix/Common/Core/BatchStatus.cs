@@ -374,5 +374,11 @@ namespace Meldanix.Common.Core
         ImportError = 1322,
         Comitted = 1323,
         SubmitPendingCommit = 1324,
+        // The Unity batch service's statuses (Any asks for the open batches with Moved, Committing
+        // and CommittedAndReady); no file or data gives their numbers, so they take unused ones
+        // from the high end.
+        Moved = 1397,
+        CommittedAndReady = 1398,
+        Any = 1399,
     }
 }

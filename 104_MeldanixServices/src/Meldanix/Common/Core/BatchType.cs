@@ -12,5 +12,7 @@ namespace Meldanix.Common.Core
         Export,
         Import,
         CommittedBatchScan,
+        // A batch type the Unity batch service cannot serve.
+        Unknown,
     }
 }
