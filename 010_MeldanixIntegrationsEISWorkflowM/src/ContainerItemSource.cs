@@ -15,6 +15,14 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         ChildWorkItem,
         MessageBrokerResponse,
         LOBBrokerResponse, 
-        SerializedObject
+        SerializedObject,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        FromTask = 7,
+        Manual = 8,
+        QueueRuleMessageItem = 9,
+        REST = 10,
+        ResponseMessage = 11,
+        SplitContainerItemTask = 12,
     }
 }

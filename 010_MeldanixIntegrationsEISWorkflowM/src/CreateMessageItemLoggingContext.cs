@@ -39,7 +39,11 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
             /// <summary>
             /// Transition. Created as a result of transition. 
             /// </summary>
-            Transition
+            Transition,
+
+            // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+            Rule = 6,
+            SplitContainerItemTask = 7,
         }
         /// <summary>
         /// Holds the ID passed to the logger: the parent item for most sources, the transition for

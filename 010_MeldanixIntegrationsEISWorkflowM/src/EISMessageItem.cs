@@ -40,7 +40,17 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
             NotProcessed = 0,
             Success = 1,
             Failure = 2,
-            Retrying = 3
+            Retrying = 3,
+
+            // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+            Error = 4,
+            Failed = 5,
+            FailedRetried = 6,
+            Processed = 7,
+            Ready = 8,
+            Retry = 9,
+            Sent = 10,
+            Unprocessed = 11,
         }
         #endregion
 

@@ -19,7 +19,11 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
             QueryParameter,
             OnRampProperty,
             UrlParameter,
-            HttpStatusCode
+            HttpStatusCode,
+
+            // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+            Header = 6,
+            StatusCode = 7,
         }
 
         /// <summary>
@@ -29,7 +33,11 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         {
             None = 0,
             Request,
-            Response
+            Response,
+
+            // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+            All = 3,
+            Writing = 4,
         }
 
         public EisMessageItemProperty()

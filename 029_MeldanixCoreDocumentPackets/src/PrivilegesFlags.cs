@@ -49,6 +49,9 @@ namespace Meldanix.Core.DocumentPackets
         /// Indicates that the document retrieval from the storage device does not take place.
         /// Documents will still be included in the doc packet.
         /// </summary>
-        DisableDocRetrieval = 0x0040
+        DisableDocRetrieval = 0x0040,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ClientConfigurable = 0x80,
     }
 }

@@ -972,5 +972,8 @@ namespace Meldanix.Core
     PlanReviewCacheMap = 5275,
     EISOffRamp = EisOffRamp,
     WVMapClassIDToWFLifeCycles = WVmapClassIDToWFLifeCycles,
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    UnityScriptClientSideExecutionDepth = 5276,
   }
 }

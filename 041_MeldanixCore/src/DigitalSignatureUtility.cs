@@ -507,6 +507,10 @@ namespace Meldanix.Core
 			Invalid = 1,
 			NoSignature = 2,
 			OK = 3,
+
+			// The workflow tasks' names of the results above.
+			NotSigned = NoSignature,
+			Successful = OK,
 		}
 
 		private static string sign(Session session, Rendition rendition, string certThumbprint, string existingSignature, long sequenceNumber, DateTime signTime)
@@ -804,7 +808,11 @@ namespace Meldanix.Core
 		{
 			NewSign = 0,
 			ReSign = 1,
-			CoSign = 2
+			CoSign = 2,
+
+			// The workflow tasks' names of the styles above.
+			Cosign = CoSign,
+			Sign = NewSign,
 		}
 
 		public static SignStyle DetermineSigningStyle(Session session, Rendition rendition, out long sequenceNumber, out string signature, out SigningMethod method, out SigningResult priorSigningResult)

@@ -287,6 +287,33 @@ namespace Meldanix.Core
         PreserveOnBaseWindowsUserID = 1L << 56,
         IndexOnly = 1L << 57,
         None = AddToAll,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ApplyDocTypeHookup = 0x2,
+        AutoGenerateKeywords = 0x4,
+        Checkout = 0x8,
+        CopyDocumentProperties = 0x40,
+        CopyKeywordData = 0x800,
+        DateLocked = 0x1000,
+        DocTypeHookup = 0x2000,
+        InvokeTrigger = 0x4000,
+        KeepCheckedOut = 0x8000,
+        LockForAfterStore = 0x10000,
+        ModifyKeywords = 0x20000,
+        Normal = 0x40000,
+        PerformAutoImportProcessing = 0x80000,
+        RefreshDocument = 0x100000,
+        RetryOnRevStamp = 0x200000,
+        SaveOBTrans = 0x400000,
+        ScanForVirusesIfConfigured = 0x800000,
+        Silent = 0x1000000,
+        SilentIndexCheck = 0x2000000,
+        SkipPackActivation = 0x4000000,
+        SuppressNotifications = 0x8000000,
+        Unlocked = 0x10000000,
+        UpdateDocument = 0x20000000,
+        UpdateDocumentKeywordModifiedDateTime = 0x40000000,
+        UpdateDocumentLastModifiedDateTime = 0x80000000,
     }
 
     public enum StorageType : long
@@ -318,6 +345,13 @@ namespace Meldanix.Core
         Document = 18,
         MetaData = 19,
         Metadata = MetaData,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Immediate = 20,
+        Keywords = 21,
+        LockForFileType = 22,
+        Modify = 23,
+        Primary = 24,
     }
 
     [Flags]

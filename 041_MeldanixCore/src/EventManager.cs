@@ -88,6 +88,10 @@ namespace Meldanix.Core
             Undeletion = UndeleteDocument,
             Update = UpdateDocument,
             Updated = UpdateDocument,
+
+            // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+            MarkedForRetentionPurge = 0x8000000000,
+            ReceivedFromScan = 0x10000000000,
         }
 
         [Flags]

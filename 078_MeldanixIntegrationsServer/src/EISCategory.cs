@@ -19,5 +19,13 @@ namespace Meldanix.Integrations.Server
         MessageBroker = 11,
         EISMessageItemType = 12,
         OnRampForExternalAutofillKeyset = 13,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        EISMessageItem = 14,
+        ExternalSystemPointers = 15,
+        OnBaseDocument = 16,
+        WorkViewObject = 17,
+        WorkviewODBCObject = 18,
+        WorkviewPointers = 19,
     }
 }

@@ -1002,6 +1002,9 @@ namespace Meldanix.Integrations.MessageBroker
             NotReady = 1,
             SendFailure = 2,
             DequeueFailure = 3,
+
+            // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+            NoMessagesLeft = 4,
         }
 
         /*

@@ -339,8 +339,17 @@ namespace Meldanix.Integrations.MessageBroker
 			/// <summary>
 			/// A file has been deleted - purge mode.  Considered to be sort of "un recoverable"
 			/// </summary>
-			PendingPurge = 150
-			
+			PendingPurge = 150,
+
+			// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+			DataError = 151,
+			Fault = 152,
+			Finished = 153,
+			PartialResponseReceived = 154,
+			ResendCued = 155,
+			ResponseReceived = 156,
+			StopLoop = 157,
+			WFTaskCallFailed = 158,
 		}
 
 		/// <summary>
@@ -361,7 +370,10 @@ namespace Meldanix.Integrations.MessageBroker
 			/// <summary>
 			/// The message has been responded, and is basically stale data within the Message Broker, now - and the work is just being cleaned up
 			/// </summary>
-			Finalized = 2
+			Finalized = 2,
+
+			// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+			Success = 3,
 		}
 	}
 }

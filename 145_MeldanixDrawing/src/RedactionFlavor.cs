@@ -29,4 +29,9 @@ public enum RedactionFlavor
     StampImage,
     StampText,
     Text,
-}
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    Freehand = 23,
+    Pushpin = 24,
+    Stamp = 25,
+  }

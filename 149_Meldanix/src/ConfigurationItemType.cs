@@ -263,5 +263,9 @@ namespace Meldanix
         TaskInstruction = 939,
         AssignToUserTask = 940,
         HistoryNotification = 941,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AppendToMessageTextConfiguration = 942,
+        EFormsStepAction = 943,
     }
 }

@@ -479,6 +479,18 @@ namespace Meldanix
         ComplexEForm = VirtualElectronicForm,
         SAR = 516,
         EDR = 517,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        EFormSchemaXml = 518,
+        EFormXmlFragment = 519,
+        HTMLForm = 520,
+        HTMLFormUnicode = 521,
+        OnBase5EForm = 522,
+        Unity = 523,
+        UnityFormsPDFDocument = 524,
+        UnityFormsTiffDocument = 525,
+        WVXML = 526,
+        XMLDocument = 527,
     }
 
     /// <summary>
@@ -1431,6 +1443,16 @@ namespace Meldanix
         // The page image cache's 400 dpi JPG file type, which the Unity API leaves out of its file
         // type list; no source gives its number.
         JPGPageImageCached400 = 187,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AdobePdf = 188,
+        CrformExtensionID = 189,
+        Html = 190,
+        MessageEMail = 191,
+        OutlookMessageFile = 192,
+        PlainText = 193,
+        UnityForm = 194,
+        UnstructuredFileType = 195,
     }
 
     /// <summary>
@@ -2292,6 +2314,27 @@ namespace Meldanix
         ser_priv_modifyDocumentProperties = DocModify,
         ser_priv_revise = CreateDeleteRevisions,
         ser_priv_viewDocumentNotes = Note,
+        // The workflow tasks' names of these privileges; every bit is taken, so each names the
+        // privilege it checks.
+        APFlexFormSubmit = DocCreate,
+        AddNote = Note,
+        Archive = DocCreate,
+        AttachRenditionFile = StoreDocumentRendition,
+        ChangeSignature = SignWithSignaturePad,
+        CoSign = SignWithSignaturePad,
+        DX_STORE = DocCreate,
+        DX_VIEW = DocView,
+        DocumentTypeSecurityBypass = BypassSecurityGroup,
+        ExpandedViewAnnotationHistory = DocumentHistory,
+        Manipulate = DocModify,
+        OverWriteRevision = CreateDeleteRevisions,
+        OverridePageLock = BaseOverride,
+        ReadPermanentRenditions = ViewRevisions,
+        ReadRevisionMetadata = ViewRevisions,
+        RenditionRead = ViewRevisions,
+        ViewByteSource = DocView,
+        ViewFormVersions = ViewVersions,
+        ViewRenditions = ViewRevisions,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

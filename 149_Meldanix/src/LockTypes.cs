@@ -50,5 +50,8 @@ namespace Meldanix
 		KeywordData = Keywords,
 		AutoCheckedOut = Checkout,
 		All = Checkout | Workflow | Reindex | ExclusiveView | AutoFeed | Keywords | DocLock | CheckIn | DocCheckIn | EditPage | FTIndex | ForcedIndexLock | Surrender | Update | Revision | Edit | Annotation,
+
+		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+		TaskUnlock = 0x200000,
 	}
 }

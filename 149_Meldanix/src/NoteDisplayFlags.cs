@@ -107,6 +107,9 @@ namespace Meldanix
         // Note types the system writes as an audit trail; the document viewer offers no privacy
         // options on them. No source gives its bit, so it takes the next free one.
         AuditTrail = 68719476736,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ShowRedaction = 0x2000000000,
     }
 
     /// <summary>
@@ -259,6 +262,15 @@ namespace Meldanix
         // gives their numbers.
         Pushpin = 201,
         Hyperlink = 202,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        CalloutLine = 203,
+        CalloutLineLeft = 204,
+        Free = 205,
+        FreeHand = 206,
+        Label = 207,
+        PushPin = 208,
+        StampText = 209,
     }
 
     [Flags]
@@ -289,5 +301,11 @@ namespace Meldanix
         WriteCreate = 131072,
         All = 262143,
         NewView = 262144,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Private = 0x80000,
+        Public = 0x100000,
+        Systemguided = 0x200000,
+        Workflow = 0x400000,
     }
 }

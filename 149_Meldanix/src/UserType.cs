@@ -40,5 +40,8 @@ namespace Meldanix
         USER = OnBase,
         Unknown = Undetermined,
         User = OnBase,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Normal = 24,
     }
 }

@@ -11,6 +11,15 @@ namespace Meldanix.Workflow
         Date1IsGreaterThanTimePeriodAfterDate2,
         Date1IsBeforeDate2,
         Date1IsEqualToDate2,
-        Date1IsAfterDate2
+        Date1IsAfterDate2,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AreEqual = 7,
+        IsAfter = 8,
+        IsBefore = 9,
+        IsEmpty = 10,
+        IsMoreThan = 11,
+        IsNotEmpty = 12,
+        IsWithin = 13,
     }
 }

@@ -29,5 +29,8 @@ namespace Meldanix.Workflow {
     SetValue = 6,
     WorkflowItemKeyword = 7,
     WorkflowItemProperty = 8,
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    PropertyValue = 9,
   }
 }

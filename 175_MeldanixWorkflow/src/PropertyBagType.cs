@@ -22,5 +22,11 @@ namespace Meldanix.Workflow {
     CoreSession = Session,
     CoreScopedSession = Scoped,
     CoreStateQueue = PersistentWorkItem,
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    Global = 4,
+    ThisAction = 5,
+    ThisInstance = 6,
+    ThisObject = 7,
   }
 }

@@ -287,5 +287,10 @@ namespace Meldanix.WorkView
         UnitedStatesSocialSecurity = 181,
         // Names 120's configuration items use; no caller or data shows their numbers, so they take unused ones.
         Guid = 182,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        DocumentHandle = 183,
+        SmallInt = 184,
+        Unqualified = 185,
     }
 }

@@ -60,5 +60,8 @@ namespace Meldanix.WorkView
         FormTemplate = 31,
         RecMan = 32,
         WSObjectType = 33,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        DataSourceClass = 34,
     }
 }

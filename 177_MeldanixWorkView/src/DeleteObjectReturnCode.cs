@@ -24,5 +24,8 @@ namespace Meldanix.WorkView
         RC_OK = 14,
         RC_ONDELETE_CANCELLED = 15,
         WarnChildDeleteFailedLeftOrphans = 16,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Complete = 17,
     }
 }

@@ -13,6 +13,9 @@ namespace Meldanix.WorkView
         /// A value indicating whether or not to stop the processing of the 
         /// action. 
         /// </summary>
-        BreakExecution = 0x1
+        BreakExecution = 0x1,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        StopRouting = 0x2,
     }
 }

@@ -76,5 +76,9 @@ namespace Meldanix.WorkView
         Undelete = 31,
         View = 32,
         Viewed = 33,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AttributeValuesChanged = 34,
+        PreSaveCreate = 35,
     }
 }

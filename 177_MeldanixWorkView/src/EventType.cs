@@ -141,5 +141,11 @@ namespace Meldanix.WorkView
         // The workflow inbox events of a filter shown in a queue (120); no caller or data shows their numbers, so they take the next unused ones.
         InboxOpening = 0x1C,
         InboxClosing = 0x1D,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AfterSaved = 30,
+        BeforeSaved = 31,
+        OnBeforeCreateObject = 32,
+        OnBeforeSave = 33,
     }
 }

@@ -71,5 +71,12 @@ namespace Meldanix.WorkView
     // The Canvas open-object tile reads the object with its column values; no caller or data
     // shows its number, so it takes an unused one.
     Column = 0x400000000000000,
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    Complete = 0x1000,
+    DoNotPreserveContext = 0x800000000000000,
+    IncludeReadOnlyAttributes = 0x1000000000000000,
+    NotLocked = 0x2000000000000000,
+    ObjTypeFile = 0x4000000000000000,
   }
 }

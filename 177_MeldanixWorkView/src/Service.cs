@@ -318,7 +318,12 @@ namespace Meldanix.WorkView
         /// </summary>
         IDFromPropertyValue = 2,
         CurrentProcessItem = CurrentObject,
-        ProcessPropertyValue = IDFromPropertyValue
+        ProcessPropertyValue = IDFromPropertyValue,
+
+        // The workflow tasks' names of the sources above.
+        DisplayObjectProperty = IDFromPropertyValue,
+        DisplaySourceUnknown = None,
+        DisplayWorkItemType = CurrentObject,
     }
 
     /// <summary>
@@ -384,6 +389,9 @@ namespace Meldanix.WorkView
         // The names 120's WVClassAggregate gives the create and modify events.
         Add = Create,
         Modify = OnModify,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Evaluate = 0x1,
     }
 
     /// <summary>
@@ -410,7 +418,15 @@ namespace Meldanix.WorkView
         CurrentObject = 1,
         IDFromPropertyValue = 2,
         CurrentWorkflowObject = CurrentObject,
-        PropertyValue = IDFromPropertyValue
+        PropertyValue = IDFromPropertyValue,
+
+        // The workflow tasks' names of the sources above.
+        Property = IDFromPropertyValue,
+        SourceObjectProperty = IDFromPropertyValue,
+        SourceTypeUnknown = None,
+        SourceWorkItemType = CurrentObject,
+        Unspecified = None,
+        WorkObject = CurrentObject,
     }
 
     /// <summary>
@@ -1101,6 +1117,9 @@ namespace Meldanix.WorkView
         Workview = 7,
         // Tested as a bit: it lies above every value listed before it.
         DisableSecurity = 8,
+
+        // Named by a caller; no caller or data gives its number, so it takes the bit above DisableSecurity.
+        SessionUser = 16,
     }
 
     /// <summary>
@@ -1152,6 +1171,10 @@ namespace Meldanix.WorkView
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Asc = 2,
         None = 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        DateTimeNewestFirstStringDescNumberDesc = 4,
+        DateTimeOldestFirstStringAscNumberAsc = 5,
     }
 
     public enum StaticFolderSort
@@ -1362,6 +1385,23 @@ namespace Meldanix.WorkView
         UpdateAttributes = 0x4000000000,
         ValidateValues = 0x8000000000,
         ReturnIDOnly = 0x10000000000,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AuditContent = 0x20000000000,
+        CalculateExpressions = 0x40000000000,
+        DisableEvents = 0x80000000000,
+        DoNotLock = 0x100000000000,
+        DoNotVerifyLastChangeDateTime = 0x200000000000,
+        EventMode = 0x400000000000,
+        ForceWriteMode = 0x800000000000,
+        IgnoreMode = 0x1000000000000,
+        NormalEvaluate = 0x2000000000000,
+        SkipFullTextUpdate = 0x4000000000000,
+        StoreNulls = 0x8000000000000,
+        TriggersDeactivated = 0x10000000000000,
+        UpdateFullTextSearch = 0x20000000000000,
+        UpdateIndex = 0x40000000000000,
+        UseStorageLocations = 0x80000000000000,
     }
 
     public enum StyleValueDisplayTypes

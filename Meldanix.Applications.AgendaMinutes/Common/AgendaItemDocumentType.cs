@@ -6,5 +6,8 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
         Attachment = 3,
         SupportingDocument = 4,
         WorkflowPacket = 5,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        MinutesDocument = 6,
     }
 }

@@ -36,5 +36,10 @@ namespace Meldanix.Common.Core.OnDemandDiagnostics {
         WorkView = 33,
         Workflow = 34,
         WorkflowDebug = 35,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        CreateWorkViewObjectFromDocument = 36,
+        Data = 37,
+        WorkflowTask = 38,
     }
 }

@@ -28,6 +28,10 @@ namespace Meldanix.Core.Distribution
         TO = To,
         // The workflow notification message's name for the To line.
         ToLine = To,
+
+        // The workflow notification's names of the copy lines.
+        Bcc = BCC,
+        Cc = CC,
 	};	
 
 	/// <summary>

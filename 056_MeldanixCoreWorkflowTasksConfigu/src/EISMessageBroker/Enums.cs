@@ -10,6 +10,12 @@ public class Enums
         UnSent = 0,
         Completed = 1,
         FailedSend = 2,
-        FailedData = 3
+        FailedData = 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        MessageFault = 4,
+        PartialResponse = 5,
+        ResponsedReceived = 6,
+        Sent = 7,
     }
 }

@@ -9,7 +9,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
         Template = 2,
         Constant = 3,
         Trigger = 4,
-        Calculation = 5
+        Calculation = 5,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ClassTrigger = 6,
+        SourceAttribute = 7,
     }
 
     /// <summary>
@@ -21,5 +25,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
         Property = 2,
         Literal = Constant,
         Text = Constant,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        DataAddress = 3,
+        Resolver = 4,
+        Variable = 5,
     }
 }

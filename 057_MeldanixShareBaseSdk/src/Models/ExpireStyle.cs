@@ -21,6 +21,10 @@ namespace Meldanix.ShareBaseSdk.Models
         Hours = 3,
 
         [EnumMember(Value = "minutes")]
-        Minutes = 4
+        Minutes = 4,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        NoExpiration = 5,
+        SpecificDate = 6,
     }
 }

@@ -32,7 +32,10 @@ namespace Meldanix.Integrations.Messaging.OffRamp
 		/// Localized wrapper
 		/// </summary>
 		[Localization("STR_RC_OFFRAMP_WSSE")]
-		Wsse
+		Wsse,
+
+		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+		Basic = 4,
 	}
 
 	/// <summary>
@@ -63,6 +66,12 @@ namespace Meldanix.Integrations.Messaging.OffRamp
 		/// <summary>
 		/// Soap12
 		/// </summary>
-		Soap12AddressingAug2004
+		Soap12AddressingAug2004,
+
+		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+		Soap11WSAddressing10 = 6,
+		Soap11WSAddressingAugust2004 = 7,
+		Soap12WSAddressing10 = 8,
+		Soap12WSAddressingAugust2004 = 9,
 	}
 }

@@ -87,5 +87,8 @@ namespace Meldanix.DocLock
         // Note's names: changing a note (its privacy) and deleting one.
         MINOR_MODIFY = NoteSave,
         MINOR_DELETE = NoteDelete,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        None = 27,
     }
 }

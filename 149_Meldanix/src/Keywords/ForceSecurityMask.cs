@@ -52,5 +52,9 @@ namespace Meldanix.Keywords
         DisableSecurity = ForceNoMask,
         // Named by a caller; no caller or data gives its number.
         System = 13,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Read = 14,
+        Value = 15,
     }
 }

@@ -31,5 +31,9 @@ namespace Meldanix.Keywords
         SystemClassification = 4096,
         Default = None,
         NoValidation = NoValidate,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        FillKeywordValues = 0x2000,
+        IncludeMissingKeywords = 0x4000,
     }
 }

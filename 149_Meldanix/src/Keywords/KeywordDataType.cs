@@ -197,5 +197,11 @@ namespace Meldanix.Keywords
         SystemDate = 115,
         SystemNumeric = 116,
         URL = SystemUrl,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ASCII = 118,
+        Array = 119,
+        CSV = 120,
+        NumericWhole = 121,
     }
 }

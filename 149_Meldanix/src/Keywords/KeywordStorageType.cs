@@ -141,5 +141,11 @@ namespace Meldanix.Keywords
         MultiInstanceKeywordGroup = MultiInstance,
         StandaloneKeyword = StandAlone,
         TraditionalAttributes = StandAlone,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Chunk = 57,
+        IndexedRecord = 58,
+        Simple = 59,
+        System = 60,
     }
 }

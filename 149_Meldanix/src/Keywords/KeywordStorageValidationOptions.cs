@@ -34,5 +34,9 @@ namespace Meldanix.Keywords
         // Unique keyword types are checked unless this is cleared (the workflow core's keyword
         // copy clears it); no caller or data gives its bit, so it takes an unused one.
         NonUniqueKwType = 8192,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        FailOnMissingRequiredKeywords = 0x4000,
+        StandardForUserDocumentSave = 0x8000,
     }
 }

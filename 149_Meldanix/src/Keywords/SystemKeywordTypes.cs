@@ -416,5 +416,21 @@ namespace Meldanix.Keywords
         ReturnPath = MailReturnPath,
         State = MailState,
         EMailCertificationStatus = MailCertified,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        GeneralKeyword = 246,
+        OnBaseSPSDescription = 247,
+        OnBaseSPSLCID = 248,
+        OnBaseSPSMemberRoleName = 249,
+        OnBaseSPSMembersGroup = 250,
+        OnBaseSPSOwnerRoleName = 251,
+        OnBaseSPSOwnersGroup = 252,
+        OnBaseSPSSiteURL = 253,
+        OnBaseSPSSubsiteURL = 254,
+        OnBaseSPSTemplateName = 255,
+        OnBaseSPSTitle = 256,
+        OnBaseSPSUseUniquePermissions = 257,
+        OnBaseSPSVisitorRoleName = 258,
+        OnBaseSPSVistorsGroup = 259,
     }
 }

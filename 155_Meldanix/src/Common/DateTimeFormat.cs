@@ -237,5 +237,9 @@ namespace Meldanix.Common
         DateTimeLongStandard = SystemDateTime,
         // The workflow property increment's human-readable date and time (the culture's).
         DotNetHumanReadable = SystemDateTime,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        IECTASK_DB = 33,
+        IECTASK_DB_DATETIME = 34,
     }
 }

@@ -282,8 +282,13 @@ namespace Meldanix.Workflow.DatabaseFlags
         DoucSignEmbeddedDisplayHtml             = 0x00020000,
         DocuSignActionWaitForViewing            = 0x00040000,
         DocuSignActionWaitForSigning            = 0x00080000,
+        // The upload-to-DocuSign action's names of its bits.
+        LAUNCH_EMBEDDED_SEND = DocuSignLaunchEmbeddedSend,
+        SUPPRESS_EMAIL_NOTIFICATIONS = DocuSignSuppressNotifications,
+        ALLOW_HTML_FORM = DoucSignEmbeddedDisplayHtml,
         CIC_DisplayHTML                         = 0x00000001,
         CreateForDiscussionThreadEditPost       = 0x00000001,
+        PostDisplayedForEdit = CreateForDiscussionThreadEditPost,
     }
 
     /// <summary>
@@ -530,6 +535,11 @@ namespace Meldanix.Workflow.DatabaseFlags
         ENABLEBREAKBEFORECALC = Breakpoint,
         LOGEXECUTIONENABLED = LogExecution,
         NEED_RECALC_WFCONTENTTYPE = HasContentTypeSet,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        IsCompareAgainstChartData = 0x800000000,
+        IsCompareAgainstSpecificDate = 0x1000000000,
+        IsCompareFromChartData = 0x2000000000,
     }
 
     [Flags]

@@ -59,4 +59,11 @@ public enum LastExecutionStatus
   Suspended = 6,
   OnCondition = 7,
   NoProcessing = 8,
+
+  // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+  Abort = 9,
+  ExceptionOccurred = 10,
+  InternalTaskExecutionFailure = 11,
+  Invalid = 12,
+  StoppedBySystemClient = 13,
 }

@@ -84,7 +84,10 @@ namespace Meldanix.WorkView.Enumerations
         ///<summary>
         ///Notification Widget Component.
         ///</summary>
-        CustomNotification
+        CustomNotification,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AdHocEmail = 3,
     }
 
     ///<summary> Specifies the source type defining how to obtain object data. </summary>
@@ -96,6 +99,9 @@ namespace Meldanix.WorkView.Enumerations
         PropertyValue = 103,
         ///<summary> Obtain object data using the current item. </summary>
         CurrentItem = 104,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ItemContext = 105,
     }
 
     /// <summary>

@@ -11,5 +11,10 @@ namespace Meldanix.Common.Core.Workflow.Enumerations
         Property = 3,
         TemplateType = DocumentType,
         Keyword = KeywordType,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        CWPropertyValue = 4,
+        Fixed = 5,
+        KTValue = 6,
     }
 }

@@ -9,5 +9,8 @@ namespace Meldanix.Common.Core.Workflow.Enumerations
         ContantValue = Const,
         Property = 1,
         PropertyName = 2,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Static = 3,
     }
 }

@@ -11,5 +11,9 @@ namespace Meldanix.Common.Core.Workflow.Flags
         OnlyRG = 0x1,
         /// <summary>The action flags' ReadingGroupAllRevisions bit.</summary>
         IncludeAllRevisions = 0x8,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ReadingGroupModuleConfigured = 0x2,
+        RemoveAllDuplicates = 0x4,
     }
 }

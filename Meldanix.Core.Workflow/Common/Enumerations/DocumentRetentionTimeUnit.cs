@@ -11,5 +11,10 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
         DAYS = Day,
         MONTHS = Month,
         YEARS = Year,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        CalendarDays = 3,
+        CalendarMonths = 4,
+        CalendarYears = 5,
     }
 }

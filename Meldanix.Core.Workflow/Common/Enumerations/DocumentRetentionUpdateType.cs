@@ -17,5 +17,14 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
         IncrementRetentionPeriodByValue = 9,
         MarkDocumentForPurge = 10,
         SetDocumentRetentionStatusThresholdDate = 11,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        RemoveFromProcessingQueue = 12,
+        RetentionPeriodFromCurrentDate = 13,
+        RetentionPeriodFromKeywordValue = 14,
+        RetentionPeriodFromPropertyValue = 15,
+        Unknown = 16,
+        UpdateStatus = 17,
+        UpdateStatusPerDocType = 18,
     }
 }

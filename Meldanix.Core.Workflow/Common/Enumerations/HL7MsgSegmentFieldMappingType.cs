@@ -9,5 +9,10 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
         ReplaceValueWithValue = 1,
         ReplaceValueWithProperty = 2,
         ReplaceValueWithUrl = 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Link = 4,
+        Property = 5,
+        String = 6,
     }
 }

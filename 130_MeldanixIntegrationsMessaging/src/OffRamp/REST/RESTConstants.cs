@@ -55,6 +55,9 @@ namespace Meldanix.Integrations.Messaging.OffRamp.REST
         /// Defines a header value that should be read from the authentication response
         /// </summary>
         AuthResponse,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Content = 3,
     }
     /// <summary>
     /// Defines where to get the value for the http header from. Either set to a constant value or get the value from a named property

@@ -10,6 +10,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.Not
 
         Update,
 
-        Delete
+        Delete,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        PostNew = 3,
+        PutUpdate = 4,
     }
 }

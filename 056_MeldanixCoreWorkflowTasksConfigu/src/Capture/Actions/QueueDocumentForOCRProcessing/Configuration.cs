@@ -44,6 +44,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Capture.Actions.QueueDocume
             None = 0,
             AutoIndex = 1,
             IAI = 2,
+
+            // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+            Invalid = 3,
+            RawOCR = 4,
+            ZonalOCR = 5,
         }
 
         /// <summary>

@@ -7,6 +7,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.CreateEForm
 	{
 		Constant = 0,
 
-		Property = 1
+		Property = 1,
+
+		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+		InvariantCultureText = 2,
 	}
 }

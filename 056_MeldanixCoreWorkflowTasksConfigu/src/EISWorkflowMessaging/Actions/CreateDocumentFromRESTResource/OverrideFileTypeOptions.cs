@@ -8,6 +8,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 		Default,
 		Constantvalue,
 		Propertyvalue,
-		DefaultDocTypeFileExtension
+		DefaultDocTypeFileExtension,
+
+		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+		Constant = 4,
+		Property = 5,
+		UseDocType = 6,
 	}
 }

@@ -10,6 +10,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 		GetFromDocTable = 3,
 		// The extracted document is loaded from the file a property names.
 		LoadFromFile = ExtractedContent,
+
+		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+		ExtractedDocument = 4,
+		MessageItemBlobData = 5,
 	}
 
 	public enum OverrideOptions
@@ -24,5 +28,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 		FromDocumentFormat = 4,
 		ConstantValue = Constantvalue,
 		PropertyValue = Propertyvalue,
+
+		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+		UseDocType = 5,
 	}
 }

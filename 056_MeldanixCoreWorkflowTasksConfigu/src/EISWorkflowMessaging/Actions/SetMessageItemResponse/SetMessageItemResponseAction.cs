@@ -7,7 +7,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 		/// </summary>
 		ActiveContainerItem = 1,
 		ContainerItemByName,
-		MessageText
+		MessageText,
+
+		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+		ContainerMessageItem = 4,
+		MessageItem = 5,
 	}
 	public enum MessageItemResponseValueType : long
 	{
@@ -16,7 +20,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 		/// </summary>
 		Unknown,
 		Property,
-		Constant
+		Constant,
+
+		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+		HardCodedValue = 3,
+		PropertyBag = 4,
 	}
 	public enum MessageItemResponseHeaderType : long
 	{

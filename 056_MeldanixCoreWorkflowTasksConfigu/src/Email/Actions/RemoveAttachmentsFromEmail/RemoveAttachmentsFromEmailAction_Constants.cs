@@ -15,5 +15,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.RemoveAttachm
         Revision,
         New,
         ActiveDocument,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        NewDocument = 4,
+        Overwrite = 5,
     }
 }

@@ -8,6 +8,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Gateway.Actions.AddDocument
     {
         SpecificGateway,
         DocTypeMapping,
-        PropertyValue
+        PropertyValue,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        PropertyBag = 3,
+        RenditionRule = 4,
+        StaticGateway = 5,
     }
 }

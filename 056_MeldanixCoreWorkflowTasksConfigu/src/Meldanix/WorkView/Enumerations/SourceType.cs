@@ -11,6 +11,13 @@ namespace Meldanix.WorkView.Enumerations
         TemplateValue = 101,
         PropertyValue = 103,
         Attribute = AttributeValue,
-        Template = TemplateValue
+        Template = TemplateValue,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Constant = 104,
+        Data = 105,
+        Property = 106,
+        Undefined = 107,
+        Unknown = 108,
     }
 }

@@ -9,6 +9,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SendNotifi
         DocumentAttribute,
         DocumentFolder,
         Portfolio,
-        PortfolioType
+        PortfolioType,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Folder = 5,
+        PortfolioRelation = 6,
     }
 }
