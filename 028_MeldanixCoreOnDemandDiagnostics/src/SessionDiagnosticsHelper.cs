@@ -13,6 +13,10 @@ namespace Meldanix.Core.OnDemandDiagnostics
 	public class SessionDiagnosticsHelper
 	{
 		private const string MODULE = "OnDemandDiagnostics";
+		// The minimum levels the workflow tasks write at: default messages show at the lowest
+		// setting (Minimal), normal ones from Detailed up.
+		public const long DEFAULT_LOGGING = 1;
+		public const long NORMAL_LOGGING = 2;
 		private SessionLoggingType _loggingType;
 		private Meldanix.ISession _session;
 		private bool? _canSeeSensitiveLogging;

@@ -197,6 +197,43 @@ namespace Meldanix.Core
         }
 
         /// <summary>
+        /// The records are added to the container beside its own; none of its records is replaced.
+        /// </summary>
+        public static void AddKeywordRecordsToContainer(IKeywordContainer container, KeywordRecordList records)
+        {
+            if (container == null || records == null)
+            {
+                return;
+            }
+            foreach (KeywordRecord record in records)
+            {
+                container.AddKeywordRecord(record);
+            }
+        }
+
+        /// <summary>
+        /// The records' keywords of a type that the given records hold are blanked.
+        /// </summary>
+        public static void SetKeywordsToBlankInRecordList(IEnumerable<IKeywordRecord> records, KeywordRecordList typesFrom)
+        {
+            if (records != null && typesFrom != null)
+            {
+                setKeywordsToBlank(records, new HashSet<long>(typesFrom.SelectMany<KeywordRecord, Keyword>(record => record.Keywords).Select(keyword => keyword.KeywordType.ID)));
+            }
+        }
+
+        /// <summary>
+        /// The records' keywords of the given types are blanked.
+        /// </summary>
+        public static void SetKeywordsToBlankInRecordList(IEnumerable<IKeywordRecord> records, IEnumerable<IKeywordType> keywordTypes)
+        {
+            if (records != null && keywordTypes != null)
+            {
+                setKeywordsToBlank(records, new HashSet<long>(keywordTypes.Select(keywordType => keywordType.ID)));
+            }
+        }
+
+        /// <summary>
         /// The record type of the list that holds the keyword type, or null when none does.
         /// </summary>
         public static IKeywordRecordType IsKeywordTypePresent(this ICoreObjectList<IKeywordRecordType> recordTypes, IKeywordType keywordType)

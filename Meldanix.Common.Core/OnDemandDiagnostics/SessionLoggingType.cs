@@ -37,9 +37,9 @@ namespace Meldanix.Common.Core.OnDemandDiagnostics {
         Workflow = 34,
         WorkflowDebug = 35,
 
-        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
-        CreateWorkViewObjectFromDocument = 36,
-        Data = 37,
-        WorkflowTask = 38,
+        // The workflow tasks' names of the types above.
+        CreateWorkViewObjectFromDocument = WorkView,
+        Data = DataObject,
+        WorkflowTask = Workflow,
     }
 }

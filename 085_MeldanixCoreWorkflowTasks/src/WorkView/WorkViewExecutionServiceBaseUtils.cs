@@ -8,6 +8,7 @@ using Meldanix.Workflow.PropertyBags;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
 using IWorkItem = Meldanix.Workflow.IWorkItem;
+using SessionLoggingLevel = Meldanix.WorkView.Fake.SessionLoggingLevel;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView
 {

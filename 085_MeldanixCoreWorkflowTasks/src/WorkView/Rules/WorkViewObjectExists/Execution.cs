@@ -5,8 +5,10 @@ using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Providers;
+using Meldanix.WorkView;
 using Meldanix.WorkView.Services;
 using IWorkItem = Meldanix.Workflow.IWorkItem;
+using SessionLoggingLevel = Meldanix.WorkView.Fake.SessionLoggingLevel;
 
 using Meldanix.Workflow.Shared;
 
