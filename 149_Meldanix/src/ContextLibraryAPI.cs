@@ -1445,14 +1445,15 @@ namespace Meldanix
         JPGPageImageCached400 = 187,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
-        AdobePdf = 188,
         CrformExtensionID = 189,
-        Html = 190,
-        MessageEMail = 191,
-        OutlookMessageFile = 192,
-        PlainText = 193,
         UnityForm = 194,
         UnstructuredFileType = 195,
+        // The workflow tasks' names of file types above.
+        AdobePdf = Pdf,
+        Html = HTML,
+        MessageEMail = EMAIL,
+        OutlookMessageFile = MsOutlook,
+        PlainText = Text,
     }
 
     /// <summary>

@@ -47,7 +47,7 @@ namespace Meldanix
         /// <summary>
         /// Whether items is not null and holds at least one item.
         /// </summary>
-        public static bool HasItems(IEnumerable items)
+        public static bool HasItems(this IEnumerable items)
         {
             return items != null && items.GetEnumerator().MoveNext();
         }

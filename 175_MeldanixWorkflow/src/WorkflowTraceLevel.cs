@@ -65,6 +65,8 @@ namespace Meldanix.Workflow
         Creation = Trace,
         Monitor = Trace,
         UserActions = Trace,
+        // The medical chart rules' detail category.
+        RulesEngine = Trace,
         // The scheduler timer's names: Off writes with no level of detail (always written, the
         // lowest level), State its state changes at Info.
         Off = NotEnabled,

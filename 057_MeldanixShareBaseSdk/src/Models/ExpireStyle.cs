@@ -23,8 +23,8 @@ namespace Meldanix.ShareBaseSdk.Models
         [EnumMember(Value = "minutes")]
         Minutes = 4,
 
-        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
-        NoExpiration = 5,
-        SpecificDate = 6,
+        // The workflow task's names of the styles above.
+        NoExpiration = Never,
+        SpecificDate = Date,
     }
 }

@@ -28,6 +28,14 @@ namespace Meldanix.Core.Workflow.Tasks.WorkView
             return Meldanix.WorkView.Core.WorkViewUtility.CompareValues(dataType, attrValue, testValue, op);
         }
 
+        /// <summary>
+        /// Compares 2 values for equality based upon their AttributeType.
+        /// </summary>
+        internal static bool CompareValues(AttributeType dataType, object attrValue, string testValue)
+        {
+            return CompareValues(dataType, attrValue, testValue, wvOperator.Equal);
+        }
+
 
         /// <summary>
         /// Evaluates an infix formula against the record: operands are numbers, attribute names, or

@@ -50,6 +50,6 @@ namespace Meldanix.Workflow.SuspendedTasks
         /// <summary>
         /// The location scanned.
         /// </summary>
-        public long ActualLocation { get; set; }
+        public long? ActualLocation { get; set; }
     }
 }

@@ -62,8 +62,9 @@ public enum LastExecutionStatus
 
   // Names the callers use; no caller or data shows their numbers, so they take unused ones.
   Abort = 9,
-  ExceptionOccurred = 10,
-  InternalTaskExecutionFailure = 11,
   Invalid = 12,
   StoppedBySystemClient = 13,
+  // The workflow tasks' names of an execution that threw.
+  ExceptionOccurred = Exception,
+  InternalTaskExecutionFailure = Exception,
 }

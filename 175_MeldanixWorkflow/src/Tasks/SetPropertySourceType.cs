@@ -26,6 +26,8 @@ public enum SetPropertySourceType : long
   Keyword = CurrentDocumentKeyword,
   KeywordPage = RelatedDocumentKeyword,
   EntityProperty = CurrentEntityField,
+  // The entity set-property-value action's name of the entity field source.
+  EntityValue = CurrentEntityField,
   eForm = FromEformField,
   XMLNode = FromXPath,
   AllKeywordValueInstances = 14,

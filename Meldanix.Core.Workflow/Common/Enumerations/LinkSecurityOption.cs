@@ -7,9 +7,11 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
     {
         NoSecurity = 0,
         Anonymous = NoSecurity,
-        Password = 0,
+        // The three options are distinct: the task switches on them and the report keys a
+        // dictionary by them.
+        Password = 1,
         PasswordProtected = Password,
-        EmailAccessCode = 1,
-        EmailLinks = 2,
+        EmailAccessCode = 2,
+        EmailLinks = EmailAccessCode,
     }
 }

@@ -4,6 +4,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
+using PropertySourceType = Meldanix.Workflow.Tasks.SetPropertySourceType;
 
 namespace Meldanix.Core.Workflow.Tasks.Entity.Actions.SetPropertyValue
 {

@@ -21,6 +21,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using PeriodUnitFlag = Meldanix.Workflow.Shared.Tasks.PeriodUnitFlag;
+using TraceLevel = Meldanix.Workflow.WorkflowTraceLevel;
 
 namespace Meldanix.Core.Workflow.Tasks.MedicalChart.Rules.CheckDateData
 {

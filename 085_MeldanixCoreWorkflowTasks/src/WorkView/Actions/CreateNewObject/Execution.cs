@@ -17,6 +17,7 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using IClassProvider = Meldanix.WorkView.Providers.IClassProvider;
 using Guard = Meldanix.Common.Guard;
+using AttributeValueParameters = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.AttributeValueParameters;
 
 internal class Execution : WorkViewExecutionServiceBase<Configuration, IWorkItem>
 {

@@ -331,7 +331,7 @@ namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.SendNotification
                     RelatedItemQueryOptions relatedItemQueryOptions = new RelatedItemQueryOptions();
                     // The lookup result is passed on unchecked, so an unknown PortfolioID fails
                     // inside the query service rather than here.
-                    PortfolioRelation relation = PortfolioRelation.GetAllPortfolioRelations(session.DataSourceName).Find(configuration.PortfolioID);
+                    IPortfolioRelation relation = PortfolioRelation.GetAllPortfolioRelations(session.DataSourceName).Find(configuration.PortfolioID);
                     var queryService = _workItemMetaService.CreateRelatedItemsQuery(session, relation, relatedItemQueryOptions);
                     var workItems = queryService.GetWorkItems(_workflowUtilityFactory.WorkflowUtility.MakeWorkItem(session, item), Enumerable.Empty<IWorkItem>());
 
