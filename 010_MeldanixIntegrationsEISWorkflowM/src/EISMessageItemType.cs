@@ -28,6 +28,18 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         /// <summary>
         /// Children are added through the Add methods, and duplicates by ID are ignored.
         /// </summary>
+        /// <summary>
+        /// What becomes of a response message item, as the check-published-message rule's
+        /// LifeCycleType setting stores it (the same numbers as its configuration's LifeCycleType:
+        /// 1 the current life cycle, 2 a chosen one, 3 none).
+        /// </summary>
+        public enum MessageItemLifeCycleType : long
+        {
+            UseCurrent = 1,
+            CreateNew = 2,
+            DoNotCreate = 3,
+        }
+
         private EISMessageItemTransformationList _transformations = new EISMessageItemTransformationList();
         private EISMessageItemXPathList _xpaths = new EISMessageItemXPathList();
         private EISMessageItemMappingList _mappings = new EISMessageItemMappingList();

@@ -37,7 +37,7 @@ namespace Meldanix.Integrations
         /// <summary>
         /// Converts a string into a Stream
         /// </summary>
-        public static Stream GenerateStreamFromString(string inputString, bool resetStreamPosition = false, bool forceDocumentEncoding = false)
+        public static Stream GenerateStreamFromString(this string inputString, bool resetStreamPosition = false, bool forceDocumentEncoding = false)
         {
             // The initial capacity is only a hint; the stream grows as the encoded bytes exceed
             // the character count.
@@ -66,7 +66,7 @@ namespace Meldanix.Integrations
         /// <summary>
         /// Converts a stream into a string
         /// </summary>
-        public static string GenerateStringFromStream(Stream inputStream)
+        public static string GenerateStringFromStream(this Stream inputStream)
         {
             String result = String.Empty;
 

@@ -39,6 +39,7 @@ using FormField = Meldanix.Common.Forms.FormField;
 
 namespace Meldanix.Core.Workflow.Tasks.AgendaManager.Actions.CreateOrUpdateAgendaItem
 {
+    using Module = Meldanix.Core.Applications.AgendaMinutes.Services.Module;
 	/// <summary>
 	/// Task plug-in that creates or updates an Agenda Item and its supporting documents
 	/// </summary>

@@ -13,6 +13,7 @@ using System;
 
 namespace Meldanix.Core.Workflow.Tasks.AgendaManager.Actions.GenerateSupportingDocument
 {
+    using Module = Meldanix.Core.Applications.AgendaMinutes.Services.Module;
     using Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.GenerateSupportingDocument;
     using Guard = Meldanix.Common.Guard;
 

@@ -4,6 +4,7 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Shared;
 using System;
 
 namespace Meldanix.Core.Workflow.Tasks.Capture.Actions.AddDocumentToScanQueueProcess

@@ -3,6 +3,7 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Rules.CheckPublishedMessage;
 using static Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Enums;
+using Meldanix.Integrations;
 using Meldanix.Integrations.EISWorkflowMessaging;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow;
 using Meldanix.Integrations.MessageBroker;

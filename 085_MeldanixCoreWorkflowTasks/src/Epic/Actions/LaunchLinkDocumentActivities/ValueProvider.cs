@@ -9,6 +9,7 @@ using Meldanix.Keywords;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Core;
 using IPropertyBag = Meldanix.Workflow.PropertyBags.IPropertyBag;
 
 namespace Meldanix.Core.Workflow.Tasks.Epic.Actions.LaunchLinkDocumentActivities

@@ -25,6 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.CreateDocFromDocTempla
     using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateDocFromDocTemplate;
     using Keyword = Meldanix.Common.Core.Keywords.Keyword;
     using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+    using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
     /// <summary>
     /// Workflow action that asks the client to create a new document from a configured template. It
     /// prefills index values taken from the work item and, on resume, can link the document and add

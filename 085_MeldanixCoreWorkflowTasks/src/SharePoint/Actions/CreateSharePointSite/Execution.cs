@@ -16,6 +16,7 @@ using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.SharePoint.Actions.CreateSharePointSite
 {
+    using Module = Meldanix.Applications.Sharepoint.Services.Module;
   /// <summary>
   /// Workflow action that creates a SharePoint subsite from a document's system keyword values and
   /// the admin account stored in the task XML. Any exception leaves the status at Failed because it
