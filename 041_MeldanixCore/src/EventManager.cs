@@ -301,6 +301,14 @@ namespace Meldanix.Core
             public long? PreviousBatchID { get; set; }
         }
 
+        /// <summary>
+        /// Raises a document event that changes no property of the document.
+        /// </summary>
+        public static void OnDocumentEvent(Session session, Document document, DocumentEventType eventType)
+        {
+            OnDocumentEvent(session, document, eventType, DocumentEventFlags.None, new DocumentEventProperties());
+        }
+
         public static void OnDocumentEvent(Session session, Document document, DocumentEventType eventType, DocumentEventFlags flags, DocumentEventProperties properties)
         {
             //raise event for the datasource

@@ -6,6 +6,7 @@ using Meldanix.Common.Core;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocumentTrackingStatus;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
+using KeywordList = Meldanix.Common.Core.Keywords.KeywordList;
 
 namespace Meldanix.Core.Workflow.Tasks.Foldering.Rules.CheckDocumentTrackingStatus
 {

@@ -19,9 +19,11 @@ using Newtonsoft.Json.Serialization;
 using Meldanix.Drawing;
 using Meldanix.Data;
 using Guard = Meldanix.Common.Guard;
+using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.BurnRedactionNotes
 {
+  using DocumentProperties = Meldanix.Core.DocumentStorageProperties.DSPDocumentProperties;
   using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.BurnRedactionNotes.Configuration;
   using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
   /// <summary>

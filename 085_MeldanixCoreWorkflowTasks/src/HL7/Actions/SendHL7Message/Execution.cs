@@ -20,6 +20,8 @@ namespace Meldanix.Core.Workflow.Tasks.HL7.Actions.SendHL7Message;
 using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.SendHL7Message.Configuration;
 using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using Guard = Meldanix.Common.Guard;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using ForceSecurityMask = Meldanix.Keywords.ForceSecurityMask;
 
 /// <summary>
 /// Workflow action that queues an outbound HL7 message for a configured message definition and

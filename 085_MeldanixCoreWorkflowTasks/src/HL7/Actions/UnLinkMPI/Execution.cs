@@ -14,6 +14,9 @@ namespace Meldanix.Core.Workflow.Tasks.HL7.Actions.UnLinkMPI;
 
 using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMPI.Configuration;
 using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using CodedEntry = Meldanix.Core.Healthcare.CodedEntry;
+using CodedEntryType = Meldanix.Common.Core.CodedEntryType;
+using ChartMetaDataType = Meldanix.Common.Core.Healthcare.ChartMetaDataType;
 
 /// <summary>
 /// Workflow action that removes a master patient index link, reading the MPI number (and, when the

@@ -3,6 +3,7 @@ using Meldanix.Core.MedicalRecords;
 using Meldanix.Logging;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
+using HealthcareFormManager = Meldanix.Core.MedicalRecords.HealthcareFormManager;
 
 namespace Meldanix.Core.Workflow.Tasks.MedicalFormPackets.Rules.DocumentExistsWithinActivePacket
 {

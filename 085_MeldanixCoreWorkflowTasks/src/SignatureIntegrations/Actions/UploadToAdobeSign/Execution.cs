@@ -92,7 +92,7 @@ namespace Meldanix.Core.Workflow.Tasks.SignatureIntegrations.Actions.UploadToAdo
             // referenced only by the agreement created next.
             foreach (Document doc in docsToSend)
             {
-                byte[] downloadedDocument = EndPointService.GetDocumentBytes(doc, session);
+                var downloadedDocument = EndPointService.GetDocumentBytes(doc, session);
                 string transientDocumentId = EndPointService.UpLoadDocument(downloadedDocument);
                 
                 transientDocIds.Add(transientDocumentId);

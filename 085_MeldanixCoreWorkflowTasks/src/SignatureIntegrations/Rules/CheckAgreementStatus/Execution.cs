@@ -5,6 +5,7 @@ using Meldanix.Core.SignatureIntegrations.Services;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using MeldanixConfig = Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Rules.CheckAgreementStatus.Configuration;
+using SignatureStatus = Meldanix.SignatureService.Common.ESignatureStatus;
 
 #pragma warning disable 1591
 
