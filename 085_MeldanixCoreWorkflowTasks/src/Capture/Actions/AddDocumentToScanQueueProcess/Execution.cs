@@ -5,6 +5,7 @@ using Meldanix.Core.Batch.Routing;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Common.Guard;
 using System;
 
 namespace Meldanix.Core.Workflow.Tasks.Capture.Actions.AddDocumentToScanQueueProcess

@@ -117,10 +117,10 @@ namespace Meldanix.Core.Workflow.Tasks.DigitalSignatures.Rules.DocumentWasSigned
                             throw new TaskTypeConfigurationException
                               ("No User Group configured");
                         }
-                        // The signing group is passed through the userGroup parameter. If
-                        // SigningUG is not set, the zero check above throws before this point.
+                        // The signing group is passed as the group ID. If SigningUG is not
+                        // set, the zero check above throws before this point.
                         result = wfDB.IsDocumentSignedByMemberOfGroup(document.ID,
-                          revisionId, userGroup: signingUG);
+                          revisionId, signingUG);
 
                         break;
 

@@ -112,7 +112,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.SerializeObj
 
             // The message item is wrapped as a work item so it can enter the configured life cycle
             // like other content.
-            MessageItemWorkItem messageItemWorkItem = MessageItemWorkItem.CreateNewMessageItemWorkItem(session, createdMessageItem);
+            MessageItemWorkItem messageItemWorkItem = MessageItemWorkItem.CreateNewMessageItemWorkItem(session, createdMessageItem, ContainerItemSource.SerializedObject);
 
             MessagingUtilities.VerifyArgumentNotNull(messageItemWorkItem, "MessageItemWorkItem cannot be null.");
 

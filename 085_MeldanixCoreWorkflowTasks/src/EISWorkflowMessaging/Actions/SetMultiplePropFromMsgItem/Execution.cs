@@ -82,7 +82,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.SetMultipleP
 				string property = config.PropertyValue;
 
 				// This is no longer a blob search; we're only searching message properties!
-				string[] resultSet = messageItem.FindValueInMessageProperties(EisMessageItemProperty.MessageItemPropertyUsage.All, config.SourceType, property);
+				string[] resultSet = messageItem.FindValueInMessageProperties(EisMessageItemProperty.MessageItemPropertyUsage.All, (Meldanix.Integrations.SetPropFromMsgItemSourceType)config.SourceType, property);
 
 				int count = resultSet.Count();
 				// Zero results remove the property rather than leaving a stale value.
