@@ -88,6 +88,10 @@ namespace Meldanix.Core
             Undeletion = UndeleteDocument,
             Update = UpdateDocument,
             Updated = UpdateDocument,
+
+            // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+            MarkedForRetentionPurge = 0x8000000000,
+            ReceivedFromScan = 0x10000000000,
         }
 
         [Flags]
@@ -295,6 +299,14 @@ namespace Meldanix.Core
             public long? RenditionItemDocRevNum { get; set; }
             public long? RenditionItemFileTypeNum { get; set; }
             public long? PreviousBatchID { get; set; }
+        }
+
+        /// <summary>
+        /// Raises a document event that changes no property of the document.
+        /// </summary>
+        public static void OnDocumentEvent(Session session, Document document, DocumentEventType eventType)
+        {
+            OnDocumentEvent(session, document, eventType, DocumentEventFlags.None, new DocumentEventProperties());
         }
 
         public static void OnDocumentEvent(Session session, Document document, DocumentEventType eventType, DocumentEventFlags flags, DocumentEventProperties properties)

@@ -479,6 +479,18 @@ namespace Meldanix
         ComplexEForm = VirtualElectronicForm,
         SAR = 516,
         EDR = 517,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        EFormSchemaXml = 518,
+        EFormXmlFragment = 519,
+        HTMLForm = 520,
+        HTMLFormUnicode = 521,
+        OnBase5EForm = 522,
+        Unity = 523,
+        UnityFormsPDFDocument = 524,
+        UnityFormsTiffDocument = 525,
+        WVXML = 526,
+        XMLDocument = 527,
     }
 
     /// <summary>
@@ -1438,6 +1450,17 @@ namespace Meldanix
         JPGPageImageCached400 = 187,
         // The file type WorkView stores an eForm made from an object as (an electronic form).
         WebForms = ElectronicForm,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        CrformExtensionID = 189,
+        UnityForm = 194,
+        UnstructuredFileType = 195,
+        // The workflow tasks' names of file types above.
+        AdobePdf = Pdf,
+        Html = HTML,
+        MessageEMail = EMAIL,
+        OutlookMessageFile = MsOutlook,
+        PlainText = Text,
     }
 
     /// <summary>
@@ -2299,6 +2322,27 @@ namespace Meldanix
         ser_priv_modifyDocumentProperties = DocModify,
         ser_priv_revise = CreateDeleteRevisions,
         ser_priv_viewDocumentNotes = Note,
+        // The workflow tasks' names of these privileges; every bit is taken, so each names the
+        // privilege it checks.
+        APFlexFormSubmit = DocCreate,
+        AddNote = Note,
+        Archive = DocCreate,
+        AttachRenditionFile = StoreDocumentRendition,
+        ChangeSignature = SignWithSignaturePad,
+        CoSign = SignWithSignaturePad,
+        DX_STORE = DocCreate,
+        DX_VIEW = DocView,
+        DocumentTypeSecurityBypass = BypassSecurityGroup,
+        ExpandedViewAnnotationHistory = DocumentHistory,
+        Manipulate = DocModify,
+        OverWriteRevision = CreateDeleteRevisions,
+        OverridePageLock = BaseOverride,
+        ReadPermanentRenditions = ViewRevisions,
+        ReadRevisionMetadata = ViewRevisions,
+        RenditionRead = ViewRevisions,
+        ViewByteSource = DocView,
+        ViewFormVersions = ViewVersions,
+        ViewRenditions = ViewRevisions,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

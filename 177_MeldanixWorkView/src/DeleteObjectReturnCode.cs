@@ -32,5 +32,8 @@ namespace Meldanix.WorkView
         ObjectNotDeletedObjectNotFound = 30,
         ObjectNotDeletedInvalidCodeElement = 31,
         ObjectNotDeletedObjectAttachedInContent = 32,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Complete = 17,
     }
 }

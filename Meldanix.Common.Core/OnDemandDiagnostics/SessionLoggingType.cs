@@ -38,5 +38,10 @@ namespace Meldanix.Common.Core.OnDemandDiagnostics {
         WorkflowDebug = 35,
         // eForms and Unity Forms that WorkView makes from objects; no source gives its number.
         EForms = 40,
+
+        // The workflow tasks' names of the types above.
+        CreateWorkViewObjectFromDocument = WorkView,
+        Data = DataObject,
+        WorkflowTask = Workflow,
     }
 }

@@ -21,6 +21,10 @@ namespace Meldanix.ShareBaseSdk.Models
         Hours = 3,
 
         [EnumMember(Value = "minutes")]
-        Minutes = 4
+        Minutes = 4,
+
+        // The workflow task's names of the styles above.
+        NoExpiration = Never,
+        SpecificDate = Date,
     }
 }

@@ -59,4 +59,12 @@ public enum LastExecutionStatus
   Suspended = 6,
   OnCondition = 7,
   NoProcessing = 8,
+
+  // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+  Abort = 9,
+  Invalid = 12,
+  StoppedBySystemClient = 13,
+  // The workflow tasks' names of an execution that threw.
+  ExceptionOccurred = Exception,
+  InternalTaskExecutionFailure = Exception,
 }

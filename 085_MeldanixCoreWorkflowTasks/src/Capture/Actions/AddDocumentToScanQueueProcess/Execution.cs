@@ -4,6 +4,8 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Common.Guard;
 using System;
 
 namespace Meldanix.Core.Workflow.Tasks.Capture.Actions.AddDocumentToScanQueueProcess
