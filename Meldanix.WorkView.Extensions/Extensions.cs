@@ -101,5 +101,38 @@ namespace Meldanix.WorkView.Extensions
         {
             return attribute.DBType;
         }
+
+        /// <summary>
+        /// The column prefix of a stored attribute row (see AttributePrefix(AttributeType, bool)).
+        /// </summary>
+        public static string AttributePrefix(this FenteLor.rmattribute attribute)
+        {
+            AttributeType type = (AttributeType)attribute.datatype;
+            return AttributePrefix(type, IsLongTextAttribute(type, attribute.datalength));
+        }
+
+        /// <summary>
+        /// The database type of a stored attribute row's column, as the WorkView attribute's DBType
+        /// gives it.
+        /// </summary>
+        public static Meldanix.Data.DataType AttributeDataType(this FenteLor.rmattribute attribute)
+        {
+            switch ((AttributeType)attribute.datatype)
+            {
+                case AttributeType.Boolean:
+                    return Meldanix.Data.DataType.Boolean;
+                case AttributeType.Float:
+                    return Meldanix.Data.DataType.Double;
+                case AttributeType.Date:
+                case AttributeType.DateTime:
+                    return Meldanix.Data.DataType.DateTime;
+                case AttributeType.Alphanumeric:
+                    return attribute.datalength > 256 ? Meldanix.Data.DataType.Long : Meldanix.Data.DataType.String;
+                case AttributeType.Currency:
+                    return Meldanix.Data.DataType.Decimal;
+                default:
+                    return Meldanix.Data.DataType.Long;
+            }
+        }
     }
 }

@@ -34,6 +34,7 @@ using System.Data;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Workflow.Services;
+using Meldanix.Common.Core.Scheduler;
 
 
 namespace Meldanix.Core.Configuration.Repository
@@ -64,7 +65,7 @@ namespace Meldanix.Core.Configuration.Repository
 
 		public RepositoryHandler(Session session)
 		{
-			_lifeCycleService = Common.Core.ServiceProvider.GetRequiredService<Workflow.Services.ILifeCycleService>();
+			_lifeCycleService = Common.Core.ServiceProvider.GetRequiredService<Meldanix.Workflow.Services.ILifeCycleService>();
 			_session = session;
 		}
 

@@ -972,5 +972,7 @@ namespace Meldanix.Core
     PlanReviewCacheMap = 5275,
     EISOffRamp = EisOffRamp,
     WVMapClassIDToWFLifeCycles = WVmapClassIDToWFLifeCycles,
+      // The repository save's write transaction in a data source's cache (017 RepositoryHandler).
+      DatasourceRepositorySaveWriteTransactionInfo = 5399,
   }
 }

@@ -231,6 +231,14 @@ namespace Meldanix.Core
         }
 
         /// <summary>
+        /// Purges the document entirely (PurgeFlags.All), as the callers that name no flags expect.
+        /// </summary>
+        public static void Purge(Session session, Document document)
+        {
+            Purge(session, document, PurgeFlags.All);
+        }
+
+        /// <summary>
         /// Permanently removes a document. The caller needs both Document Maintenance and API
         /// Administration, or a records management security override. Any document lock must allow
         /// purging. Retention must also permit it, unless a lock was overridden, the user may purge

@@ -79,5 +79,11 @@ namespace Meldanix
         SystemGroup = System,
         // The right to configure document types (the briefcase's form list reads all of them with it).
         CreateDocTypes = Document,
+        // The rights the configuration repository (017) checks for its workflow and scan team items;
+        // the workflow architect's modelling right has no code or data that gives its number, so it
+        // takes an unused one.
+        ManageWorkflow = Workflow,
+        ManageBatchScanning = Scanning,
+        ArchitectModel = 99,
     }
 }

@@ -90,5 +90,8 @@ namespace Meldanix
         Wizard,
         WorkView_EXTODBC,
         WvUnity,
+        // The configuration repository (017) encrypts a class's external ODBC password under this name;
+        // the WorkView class (024) decrypts it with WorkView_EXTODBC.
+        MSSQLODBC = WorkView_EXTODBC,
     }
 }

@@ -25,5 +25,8 @@ namespace Meldanix
         PlatMgmtMultiThreadCenteraBackups = 268435456L,
         PlatMgmtLogDeletes = 536870912L,
         WorkflowConfigurationRights = 1073741824L,
+        // The names the configuration repository (017) sets the workflow options under.
+        USEWFSECOVERRIDECONFIGRIGHTS = WorkflowConfigurationRights,
+        ALWAYS_INIT_WF_ON_IMPORT = ForceInitiateWorkflowOnImport,
     }
 }

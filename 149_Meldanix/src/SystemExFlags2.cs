@@ -34,5 +34,7 @@ namespace Meldanix
         /// Tests with HasFlag or a mask see all of those bits together.
         /// </summary>
         ImageMaskingEnabled = -2147483648L,
+        // The configuration repository (017) sets this when workflow is not always initiated on reindex.
+        WF_ALWAYS_INITIALIZE = DoNotForceInitiateWorkflowOnReindex,
     }
 }

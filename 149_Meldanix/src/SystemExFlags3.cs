@@ -38,5 +38,7 @@ namespace Meldanix
         DefaultPswdEncryptionSet = 8388608L,
         AddPlusZeroToWFStatusQueries = 16777216L,
         EnableEncryptedAutofills = 536870912L,
+        // The name the configuration repository (017) sets this option under.
+        WF_SUPPRESS_AUTOFILL_DURING_INIT = SuppressPromptForAutofillInWFReIndex,
     }
 }

@@ -361,5 +361,20 @@ namespace Meldanix.Data
       Nvarchar = NVarchar,
       REAL = real,
       VarCharType = VarcharType,
+       // The names the configuration repository's WorkView utilities (017) give database column types:
+       // Byte for the whole number columns (number(38,0), bigint, int), Numeric20 for number(20,0).
+       Byte = Integer,
+       Numeric20 = Numeric,
+       NotDefined = Undefined,
+       // The WorkView attribute kinds the configuration repository's data access (017) tells apart
+       // when it rewrites stored values; no code or data gives their numbers, so they take unused ones.
+       Yes_No = 120,
+       AnalogySlider = 121,
+       ExecutableField = 122,
+       File = 123,
+       Identifier = 124,
+       List = 125,
+       Related = 126,
+       RichText = 127,
    }
 }

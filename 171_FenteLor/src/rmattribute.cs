@@ -13,6 +13,14 @@ namespace FenteLor {
         public rmattribute() {
         }
 
+        /// <summary>
+        /// Numbers of the datatype column that callers name: the configuration repository (017)
+        /// alters a RealNumber (high precision decimal) column's precision when its length changes.
+        /// </summary>
+        public static class datatypesEnum {
+            public const long RealNumber = 15;
+        }
+
         #region Static Table Definition Stuff
 
         /// <summary>

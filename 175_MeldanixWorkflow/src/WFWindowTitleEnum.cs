@@ -29,5 +29,7 @@ namespace Meldanix.Workflow {
     // The names 120's configuration items give these values.
     CurrentDocuments = UserInteraction,
     Documents = RelatedItems,
+      // The configuration repository (017) reads the user interaction window's title under this name.
+      Workview = UserInteraction,
   }
 }

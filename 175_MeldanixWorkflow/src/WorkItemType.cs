@@ -172,6 +172,12 @@ namespace Meldanix.Workflow
         WorkView = WorkViewItem,
         workViewObject = WorkViewItem,
         WorkViewObject = WorkViewItem,
-        WVObject = WorkViewItem
+        WVObject = WorkViewItem,
+        // The content type of API work items (017 picks object type 54 for their inbox filter link);
+        // no code or data gives its number, so it takes an unused one.
+        APIWorkItem = 130,
+        // The configuration repository (017) names embedded data work items so; no code or data
+        // gives its number, so it takes an unused one.
+        EmbeddedData = 129,
     }
 }

@@ -108,5 +108,8 @@ namespace Meldanix.WorkView
         ScopeFormula = UseCalculatedSource,
         Absolute = UseLocalAttributeForSource,
         Relative = UseRelatedAttributeForSource,
+        // The configuration repository (017) reads this option; no caller or data shows its bit, so
+        // it takes an unused one.
+        ConstrainedInput = 0x40000000,
     }
 }

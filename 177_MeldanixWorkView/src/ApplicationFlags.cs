@@ -18,6 +18,10 @@ namespace Meldanix.WorkView
         UserPasswordProtected = PasswordProtect,
         // Set while the application's configuration is locked for a change; no caller or data
         // shows its bit, so it takes the next unused one.
-        ConfigurationLocked = 0x1 << 2
+        ConfigurationLocked = 0x1 << 2,
+        // The name the configuration repository's application lock check (017) reads this bit under.
+        Protected = PasswordProtect,
+        // The name the application configuration locking (017) reads this bit under.
+        ApplicationConfigurationLocking = ConfigurationLocked,
     }
 }

@@ -16,5 +16,8 @@ namespace Meldanix.WorkView
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         None = 2,
+        // The configuration repository (017) sets this when an attribute becomes encrypted: the key
+        // store's key with a random init vector.
+        KeyStoreAndRandomInitVector = AES_128IV,
     }
 }

@@ -287,5 +287,15 @@ namespace Meldanix.WorkView
         UnitedStatesSocialSecurity = 181,
         // Names 120's configuration items use; no caller or data shows their numbers, so they take unused ones.
         Guid = 182,
+        // The names the configuration repository's WorkView utilities (017) map column types to; the
+        // last three have no caller or data that shows their numbers, so they take unused ones.
+        SmallInt = Smallint,
+        LongInt = LongInteger,
+        FileTypeGroupKeyword = 197,
+        FloatJulian = 198,
+        MultiKeyword = 199,
+        // The configuration repository's class handler (017) finds an association class's links under
+        // this name: the attributes that relate it to its two classes.
+        Association = Relation,
     }
 }

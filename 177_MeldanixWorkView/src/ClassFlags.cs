@@ -416,5 +416,13 @@ namespace Meldanix.WorkView
         Security = ConfigurablePermissions,
         HideCloneReView = RestrictCopyObject,
         SupportsWorkflow = AddToWFLifecyclesOnTransform,
+        // The names the configuration repository (017) reads the external class kinds under.
+        ExternalLinkedServer = LinkedExternal,
+        ODBCSource = ODBCExternal,
+        ViaCustomProgram = WCFExternal,
+        LOBBrokerSource = LOBBrokerExternal,
+        AlwaysIncludeExternalLinkedServerCompositeKeyName = CompositeKeyIDIncludedInView,
+        // The class handler (017) tests an external class for this to build its linked server view.
+        ExternalObjectStoreInternalExtension = LinkedExternal,
     }
 }

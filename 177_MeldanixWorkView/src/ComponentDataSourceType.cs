@@ -60,5 +60,7 @@ namespace Meldanix.WorkView
         FormTemplate = 31,
         RecMan = 32,
         WSObjectType = 33,
+        // The name the configuration repository's application lock check (017) gives a class source.
+        ComponentClass = WVClass,
     }
 }

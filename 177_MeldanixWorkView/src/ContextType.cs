@@ -13,6 +13,12 @@ namespace Meldanix.WorkView
         /// </summary>
         DirectCreation = 1,
         FilterOpenObject,
-        FilterCreateObject
+        FilterCreateObject,
+        // The display property contexts the configuration repository (017) reads; no caller or data
+        // shows their numbers, so they take unused ones.
+        Class = 101,
+        Filter = 102,
+        FilterBar = 103,
+        FilterBarNavigator = 104,
     }
 }

@@ -15,5 +15,10 @@ namespace Meldanix.WorkView
         /// A database index that forces unique values (AttributeIndexType.Unique).
         /// </summary>
         TextDatabase = AttributeIndexType.Unique,
+        // The unique index types the configuration repository's class handler (017) looks for.
+        Unique = AttributeIndexType.Unique,
+        UniqueRequired = AttributeIndexType.CompositeUnique,
+        // The composite key index the attribute alter checks (017) look for.
+        CompositeKey = AttributeIndexType.CompositeUnique,
     }
 }

@@ -650,6 +650,11 @@ namespace Meldanix.WorkView
         Method = 1023,
         KeywordType = OnBaseKeyType,
         DocumentType = OnBaseDocType,
+        // The names the configuration repository's class handler (017) uses: the user groups that may
+        // directly create a class's objects, a class's default screen, a mobile form's component.
+        DocumentCreation = ClassDirectCreate,
+        WorkViewScreen = Screen,
+        MobileFormComponent = MobileComponent,
     }
 
     /// <summary>
@@ -724,6 +729,12 @@ namespace Meldanix.WorkView
         MobileProperties = 8,
         System = 9,
         MENU_TYPE_COMPONENT_ID = 10,
+        // The operation properties the configuration repository's operation handler (017) remaps; no
+        // caller or data shows their numbers, so they take unused ones.
+        Page = 96,
+        Plugin = 97,
+        Process = 98,
+        Help = 99,
     }
 
     /// <summary>
@@ -1362,6 +1373,11 @@ namespace Meldanix.WorkView
         UpdateAttributes = 0x4000000000,
         ValidateValues = 0x8000000000,
         ReturnIDOnly = 0x10000000000,
+        // The options the configuration repository's item generator (017) stores a new object with: the
+        // usual store, and work item processing, whose bit no caller or data shows, so it takes an
+        // unused one.
+        Store = Default,
+        EnableWorkItemProcessing = 0x800000000000,
     }
 
     public enum StyleValueDisplayTypes
@@ -1998,6 +2014,15 @@ namespace Meldanix.WorkView
         RMFILTERVIEWATTRIBUTE = rmFilterViewAttribute,
         RMUNITYSCRIPT = rmUnityScript,
         RMCONSTRAINT = 183,
+        // The lower-case names the configuration repository's filter handler (017) asks for.
+        rmdoctypeassociation = rmDocTypeAssociation,
+        rmfilterconstraint = rmFilterConstraint,
+        rmfilterentryattribute = rmFilterEntryAttribute,
+        rmfiltersort = rmFilterSort,
+        rmfilterviewattribute = rmFilterViewAttribute,
+        rmunityscript = rmUnityScript,
+        // The constraint set handler (017) asks for ~Unknown, which must name its one table, rmconstraint.
+        Unknown = ~RMCONSTRAINT,
     }
 
     public enum WVTimerAdjustmentType

@@ -847,14 +847,14 @@ namespace Meldanix.Core.Configuration.Repository.Data
             if (attributeName.Equals("sequence1ID") || attributeName.Equals("sequence2ID"))
             {
                 attribute.displayname = attribute.attributename = attributeName;
-                attribute.datatype = (long)Meldanix.WorkView.DataType.Number;
+                attribute.datatype = (long)Meldanix.WorkView.AttributeType.Number;
             }
             else
             {
                 attribute.displayname = attribute.attributename = attributeName;
                 attribute.relatedclassid = relatedClassID;
-                attribute.bparentmustexist = (long)Meldanix.WorkView.Modifier.Required;
-                attribute.datatype = (long)Meldanix.WorkView.DataType.Related;
+                attribute.bparentmustexist = 1;
+                attribute.datatype = (long)Meldanix.WorkView.AttributeType.Relation;
             }
             return attribute;
         }

@@ -338,6 +338,14 @@ namespace Meldanix.Workflow.DatabaseFlags
         IsUnityLifeCycle = UnityLifeCycle,
         // No code or data gives this bit; it takes the lowest unused one.
         IsDesignedForCVS = 0x00000800,
+        // The names the configuration repository (017) reads and sets: the configuration locking
+        // password, queue ownership, and the content type and inbox routing options; the last three
+        // have no code or data that gives their bits, so they take unused ones.
+        INETLUPASS = ConfigLocked,
+        QueueOwningSupport = Ownership,
+        QueueIsDocumentWork = 1L << 46,
+        SupportsMultipleContentTypesPerLC = 1L << 45,
+        InboxRoutingIsFolder = 1L << 44,
     }
 
     /// <summary>
@@ -422,7 +430,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         WFEvent                     = EventTaskList,
         ContentTypeSaved            = HasContentTypeSet,
         // The configuration repository (120) creates a Unity system task with this name.
-        SdkTask                     = GenericSystemTask
+        SdkTask                     = GenericSystemTask,
+        // The configuration repository (017) reads system task lists under this name.
+        SYSTEMTASKLIST = SystemTask,
     }
 
     /// <summary>
@@ -846,6 +856,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         TimerStopsWorkingAtExecutionWindow      = ExWindowImmediateStop,
         TimerHonorsQueueSortOrder               = RespectSortOrder,
         TimerRespectsOwnership                  = RespectOwnership,
+        // Timers the configuration repository (017) leaves out of a queue's timer list; no code or
+        // data gives the bit, so it takes an unused one.
+        OBTimer = 1L << 50,
     }
 
     /// <summary>

@@ -20,5 +20,10 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
         HsUser = 61,
         Process = 62,
         Queue = 63,
+        // The WorkView items whose comments the configuration repository (017) deletes with them; no
+        // code or data gives their numbers, so they take unused ones.
+        Operation = 97,
+        MobileSubMenuItem = 98,
+        mobilecomponent = 99,
     }
 }

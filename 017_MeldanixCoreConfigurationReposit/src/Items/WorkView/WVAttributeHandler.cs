@@ -1,5 +1,6 @@
 using Meldanix.Common.Core;
 using Attribute = Meldanix.WorkView.Core.Attribute;
+using EncryptionType = Meldanix.WorkView.AttributeDataEncryptionType;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Utility;
@@ -90,7 +91,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             if (relationshipKey == RelationshipKeys.WorkView.Attribute.DataSet)
             {
                 // Only attributes with a non-zero dataset ID are exported for this relationship.
-                IDynamicWhereValue notEqualsZeroExpression = Where.Column(rmattribute.Columns.DATASETID)
+                Where notEqualsZeroExpression = Where.Column(rmattribute.Columns.DATASETID)
                                                                   .NotEquals.ConstantValue(0).End;
 
                 RepositoryRelationshipItemDataList relationshipDataList = new RepositoryRelationshipItemDataList(ItemType, relationshipKey);

@@ -24,6 +24,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Class = Meldanix.Core.Configuration.Repository.Items.WorkView.DataObjectContainer.WVClass;
 using IDataObjectHelper = Meldanix.WorkView.IDataObjectHelper;
+using AttributeDataType = Meldanix.WorkView.AttributeType;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {

@@ -21,6 +21,7 @@ using Meldanix.WorkView.Providers;
 using Meldanix.Common.Core.Configuration.Repository;
 using DynamicQuery = Meldanix.Data.DynamicQuery.DynamicQuery;
 using static Meldanix.Common.Core.ServiceProvider;
+using WorkViewUtilities = Meldanix.Common.Core.WorkView.WorkViewUtilities;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {

@@ -45,7 +45,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         {
             rmattribute attr = new rmattribute();
 
-            rmkey key = KeyGenerator.GenerateKey<rmkey>(dataSourceName,
+            long key = KeyGenerator.GenerateKey<rmkey>(dataSourceName,
                 TableDefinitionManager.GetTableDefinition<rmattribute>(false).TableName.ToLower());
 
             attr.attributeid = key;

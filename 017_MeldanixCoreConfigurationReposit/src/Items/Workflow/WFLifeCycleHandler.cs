@@ -100,7 +100,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
             // list is never enumerated, because GetOrgChartAndCalendarIDList takes its
             // single-institution branch on the same test.
             IEnumerable<FenteLor.institutions> institutions;
-            if (systemProperties.InstitutionLevel >= 2)
+            if ((long)systemProperties.InstitutionLevel >= 2)
             {
                 institutions = dataAccess.LoadAll2<FenteLor.institutions>();
             }
@@ -403,7 +403,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
             IEnumerable<FenteLor.businesscalendar> allCalendarList)
         {
             var orgChartAndCalendarIDList = new List<WFLifeCycleOrgChartAndCalendarData>();
-            if (systemProperties.InstitutionLevel >= 2)
+            if ((long)systemProperties.InstitutionLevel >= 2)
             {
                 foreach (FenteLor.institutions dbInst in institutionList)
                 {

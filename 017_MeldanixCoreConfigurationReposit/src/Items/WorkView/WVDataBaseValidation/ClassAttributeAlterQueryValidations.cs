@@ -23,6 +23,7 @@ using System.Threading;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.AlterQueryStructure;
 using Meldanix.Core.Workview.Data;
 using Schema = FenteLor;
+using AttributeType = Meldanix.WorkView.AttributeType;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation
 {

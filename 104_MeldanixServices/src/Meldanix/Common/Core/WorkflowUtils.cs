@@ -1,5 +1,7 @@
 using System;
 using Meldanix.Workflow;
+using Meldanix.Workflow.DatabaseFlags;
+using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Common.Core
@@ -54,6 +56,32 @@ namespace Meldanix.Common.Core
             return (words[0].Equals("EXEC", StringComparison.OrdinalIgnoreCase) || words[0].Equals("EXECUTE", StringComparison.OrdinalIgnoreCase))
                 && words.Length > 1
                 && words[1].TrimStart('[').StartsWith("WAM", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// Whether a queue's stored type number marks it load balanced.
+        /// </summary>
+        public static bool IsQueueLoadBalanced(this long queueType)
+        {
+            return (queueType & (long)QueueTypeFlags.LoadBalanced) != 0;
+        }
+
+        /// <summary>
+        /// Whom a queue's stored type number balances to: the two-bit LoadBalancedByMask field.
+        /// </summary>
+        public static LoadBalanceMemberType GetQueueLoadBalanceMemberType(this long queueType)
+        {
+            switch ((QueueTypeFlags)(queueType & (long)QueueTypeFlags.LoadBalancedByMask))
+            {
+                case QueueTypeFlags.LoadBalancedByUsers:
+                    return LoadBalanceMemberType.Users;
+                case QueueTypeFlags.LoadBalancedByUserGroups:
+                    return LoadBalanceMemberType.UserGroups;
+                case QueueTypeFlags.LoadBalancedByRoles:
+                    return LoadBalanceMemberType.Roles;
+                default:
+                    return LoadBalanceMemberType.None;
+            }
         }
     }
 }

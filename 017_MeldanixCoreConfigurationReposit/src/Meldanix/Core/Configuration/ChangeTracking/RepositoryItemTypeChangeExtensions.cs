@@ -1,0 +1,44 @@
+using System;
+using Meldanix.Common.Core.ChangeControl;
+using Meldanix.Common.Core.Repository;
+using Meldanix.Core.Configuration.Repository;
+using Meldanix.Data;
+
+namespace Meldanix.Core.Configuration.ChangeTracking
+{
+	/// <summary>
+	/// What a change record needs to know of a repository item type: the table its rows live in
+	/// and the migration type the change is filed under.
+	/// </summary>
+	internal static class RepositoryItemTypeChangeExtensions
+	{
+		/// <summary>
+		/// The table of the data object type the item type's handler is declared with, or an
+		/// empty string when no handler serves the item type.
+		/// </summary>
+		public static string GetTable(this RepositoryItemType itemType)
+		{
+			RepositoryItemBase handler;
+			if (!RepositoryItemFactory.TryGetRepositoryItemHandler(itemType, out handler) || handler.DataObjectType == null)
+			{
+				return string.Empty;
+			}
+			DataObject row = (DataObject)Activator.CreateInstance(handler.DataObjectType);
+			return TableDefinitionManager.GetTableDefinition(row).TableName;
+		}
+
+		/// <summary>
+		/// The migration type of the item type: the repository's business object map first, then
+		/// the migration type of the same name, else Unknown.
+		/// </summary>
+		public static MigrationItemType GetMigrationType(this RepositoryItemType itemType)
+		{
+			MigrationItemType migrationType;
+			if (Meldanix.Configuration.Repository.RepositoryItemExtensions.RepoItemToBusinessObjectMap.TryGetValue(itemType, out migrationType))
+			{
+				return migrationType;
+			}
+			return Enum.TryParse(itemType.ToString(), out migrationType) ? migrationType : MigrationItemType.Unknown;
+		}
+	}
+}
