@@ -42,5 +42,11 @@ namespace Meldanix.WorkView
         ModifyExternalObjectType = 109,
         ModifyObjectAttributes = 110,
         ModifyObjectType = 111,
+        // The names the configuration repository's action handler (017) gives the script action types
+        // whose command text it rewrites; its comments give their numbers.
+        RuleQueryAction = 2,
+        RuleViewAction = 3,
+        ReportAction = 4,
+        LaunchScriptAction = 6,
     }
 }

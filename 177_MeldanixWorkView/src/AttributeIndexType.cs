@@ -31,5 +31,7 @@ namespace Meldanix.WorkView
         /// </summary>
         Composite = CompositeUnique,
         CompositeIndex = CompositeUnique,
+        // The key columns of an external class's keys table (017 ImportExportTableViewBuilder).
+        Key = CompositeUnique,
     }
 }

@@ -40,5 +40,7 @@ namespace Meldanix.WorkView
         ACTIVE = 0x10,
         DRAFT = 0x20,
         SHOW_IN_APP_LIST = 0x40,
+        // The name the configuration repository's mobile app handler (017) reads the draft bit under.
+        IsDraft = Draft,
     }
 }

@@ -13,6 +13,7 @@ using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
 using Attribute = Meldanix.WorkView.Core.Attribute;
+using AttrIndexType = Meldanix.WorkView.AttributeIndexType;
 
 #endregion Using Directives
 

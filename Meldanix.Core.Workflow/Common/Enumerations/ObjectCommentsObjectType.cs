@@ -25,5 +25,6 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
         Operation = 97,
         MobileSubMenuItem = 98,
         mobilecomponent = 99,
+        WVMobileApp = 96,
     }
 }

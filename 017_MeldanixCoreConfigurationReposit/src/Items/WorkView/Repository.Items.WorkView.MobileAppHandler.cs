@@ -402,7 +402,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                         rmmobileapppage.Columns.MOBILEAPPID, dbObject.mobileappid);
             foreach (var p in pagesInDb)
             {
-                WVMobileAppPageHandler.DeleteMobileAppPage(dataAccess, p);
+                WVMobileAppPageHandler.DeleteMobileAppPage(dataAccess, p, false, true);
             }
 
             //Delete Comments

@@ -13,6 +13,7 @@ using System.Text.RegularExpressions;
 using Meldanix.Common.Core.Configuration.Repository;
 using System.Reflection;
 using System.Threading;
+using DataExportSecurityType = Meldanix.WorkView.ObjectType;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {

@@ -158,8 +158,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         /// <param name="objectType">the rmobjecttype field used to identify the object type for the user group u.</param>
         /// <param name="itemid">the the primary key for the item we are setting security for</param>
         /// <param name="userGroupNum">the FenteLor.rmusergobject.usergroupnum identifying the user group to add/update.</param>
-        /// <param name="rights">the new rights to set</param>
-	    internal static void UpdateOrAddSecurityEntry(WVRepositoryDataAccess dataAccess, long objectType, long itemid, long userGroupNum, long rights)
+        /// <param name="rights">the new rights to set; callers that name none set 0, as a missing Rights property does</param>
+	    internal static void UpdateOrAddSecurityEntry(WVRepositoryDataAccess dataAccess, long objectType, long itemid, long userGroupNum, long rights = 0)
         {
             bool foundEntry = false;
             //Find the existing entry
