@@ -90,8 +90,12 @@ namespace Meldanix
         Wizard,
         WorkView_EXTODBC,
         WvUnity,
-        // The configuration repository (017) encrypts a class's external ODBC password under this name;
-        // the WorkView class (024) decrypts it with WorkView_EXTODBC.
-        MSSQLODBC = WorkView_EXTODBC,
+        // The names the configuration repository (017) encrypts under: a class's external ODBC
+        // password (the rmclass password), a WSDL info's password, the Adobe Sign client secret.
+        MSSQLODBC = rmclass_Password,
+        WorkViewData = rmwsdlinfo_Password,
+        IdentityProviderClientSecret = adobewebintegrations_clientsecret,
+        // The approval role's external SQL connection string (017 WFApprovalRoleHandler).
+        ExternalSQLConfigurationV2 = approvalrole_connectionstring,
     }
 }

@@ -58,6 +58,9 @@ namespace Meldanix
 		// The level at which full-text searches keep to the user's institution (025); no code or
 		// data gives its number.
 		Secured = 34,
+	    // The level at which the configuration repository's user group handler (017) exports a group's
+	    // institution links; no code or data gives its number, so it takes an unused one.
+	    OrganizationalUnits = 99,
 	}
 
 	/// <summary>

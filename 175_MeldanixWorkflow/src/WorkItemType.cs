@@ -179,5 +179,7 @@ namespace Meldanix.Workflow
         // The configuration repository (017) names embedded data work items so; no code or data
         // gives its number, so it takes an unused one.
         EmbeddedData = 129,
+        // The configuration repository's item management handler (017) names portfolio destinations so.
+        PortfolioObject = Portfolio,
     }
 }

@@ -448,6 +448,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         // The names the configuration repository (120) reads these bits under.
         OnFound = ApiTaskOnFoundTaskList,
         OnNotFound = ApiTaskOnNotFoundTaskList,
+        // The names the configuration repository's API task handler (017) marks its found and not-found
+        // task lists with.
+        FoundResults = ApiTaskOnFoundTaskList,
+        NoResultsFound = ApiTaskOnNotFoundTaskList,
     }
 
     [Flags]
@@ -619,6 +623,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         approvalqueue = ApprovalQueue,
         QUEUE_DISABLE_MANUAL_OWNERSHIP = DontAllowManualOwnershipForMeself,
         QUEUE_DISPLAY_DEFFILTER = 1UL << 38,
+        // A queue whose load balancing members are persistent; the configuration repository's role
+        // handler (017) carries it to the member rows it adds. No code or data gives its bit, so it
+        // takes an unused one.
+        PersistentLBMember = 1UL << 50,
     }
 
     /// <summary>

@@ -11,6 +11,9 @@ using System.Threading;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
+using Element = Meldanix.Types.Element;
+using ElementList = Meldanix.Types.ElementList;
+using IElementList = Meldanix.Public.IElementList;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {

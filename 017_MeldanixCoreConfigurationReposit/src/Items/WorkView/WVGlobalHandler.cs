@@ -267,7 +267,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             // Encrypt the password (may have changed)
             var cryptoHelper =
                 Core.Security.CryptoFactory.CryptoHelper.CreateCryptoHelper(
-                    context.Session.DataSourceName);
+                    context.Session.DataSourceName, CryptoContext.rmPCAPIPassword_value);
             // The crypto helper is created for the session's data source, so the stored value can
             // only be decrypted in that data source.
             var encryptedValues = cryptoHelper.Encrypt(pcapiPassword);
