@@ -13,7 +13,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
 using Element = Meldanix.Types.Element;
 using ElementList = Meldanix.Types.ElementList;
-using IElementList = Meldanix.Public.IElementList;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {
@@ -95,7 +94,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                     data.AddRelationships<rmcalendarxfilter>(dataObjects, (ele, dObj) =>
                     {
                         List<rmusergobject> usergroups;
-                        IElementList userGroupList = new ElementList("ID");
+                        ElementList userGroupList = new ElementList("ID");
                         // A link with no security rows still exports an empty "UserGroupIds" list
                         // rather than omitting the field.
                         if (filter2UserGroupList.TryGetValue(dObj.calendarviewfilterid, out usergroups))

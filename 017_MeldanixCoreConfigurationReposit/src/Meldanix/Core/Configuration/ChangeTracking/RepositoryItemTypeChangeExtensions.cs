@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Core.Configuration.Repository;
@@ -13,17 +14,38 @@ namespace Meldanix.Core.Configuration.ChangeTracking
 	internal static class RepositoryItemTypeChangeExtensions
 	{
 		/// <summary>
+		/// The data object type each item type's handler is declared with (its RepositoryItem
+		/// attribute); the first declaration of an item type wins.
+		/// </summary>
+		private static readonly Lazy<Dictionary<RepositoryItemType, Type>> _dataObjectTypes =
+			new Lazy<Dictionary<RepositoryItemType, Type>>(() =>
+			{
+				var map = new Dictionary<RepositoryItemType, Type>();
+				foreach (Type type in typeof(RepositoryItemAttribute).Assembly.GetTypes())
+				{
+					foreach (RepositoryItemAttribute attribute in type.GetCustomAttributes(typeof(RepositoryItemAttribute), true))
+					{
+						if (attribute.DataObjectType != null && !map.ContainsKey(attribute.ItemType))
+						{
+							map.Add(attribute.ItemType, attribute.DataObjectType);
+						}
+					}
+				}
+				return map;
+			});
+
+		/// <summary>
 		/// The table of the data object type the item type's handler is declared with, or an
-		/// empty string when no handler serves the item type.
+		/// empty string when no handler declares the item type.
 		/// </summary>
 		public static string GetTable(this RepositoryItemType itemType)
 		{
-			RepositoryItemBase handler;
-			if (!RepositoryItemFactory.TryGetRepositoryItemHandler(itemType, out handler) || handler.DataObjectType == null)
+			Type dataObjectType;
+			if (!_dataObjectTypes.Value.TryGetValue(itemType, out dataObjectType))
 			{
 				return string.Empty;
 			}
-			DataObject row = (DataObject)Activator.CreateInstance(handler.DataObjectType);
+			DataObject row = (DataObject)Activator.CreateInstance(dataObjectType);
 			return TableDefinitionManager.GetTableDefinition(row).TableName;
 		}
 
