@@ -975,5 +975,7 @@ namespace Meldanix.Core
 
     // Names the callers use; no caller or data shows their numbers, so they take unused ones.
     UnityScriptClientSideExecutionDepth = 5276,
+      // The repository save's write transaction in a data source's cache (017 RepositoryHandler).
+      DatasourceRepositorySaveWriteTransactionInfo = 5399,
   }
 }

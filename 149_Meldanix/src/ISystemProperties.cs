@@ -62,6 +62,9 @@ namespace Meldanix
 		// portfolio queue query restricts by institution at it.
 		Enabled = Level3,
 		Enhanced = Level3,
+	    // The level at which the configuration repository's user group handler (017) exports a group's
+	    // institution links; no code or data gives its number, so it takes an unused one.
+	    OrganizationalUnits = 99,
 	}
 
 	/// <summary>

@@ -63,5 +63,7 @@ namespace Meldanix.WorkView
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         DataSourceClass = 34,
+        // The name the configuration repository's application lock check (017) gives a class source.
+        ComponentClass = WVClass,
     }
 }

@@ -343,6 +343,14 @@ namespace Meldanix.Workflow.DatabaseFlags
         IsUnityLifeCycle = UnityLifeCycle,
         // No code or data gives this bit; it takes the lowest unused one.
         IsDesignedForCVS = 0x00000800,
+        // The names the configuration repository (017) reads and sets: the configuration locking
+        // password, queue ownership, and the content type and inbox routing options; the last three
+        // have no code or data that gives their bits, so they take unused ones.
+        INETLUPASS = ConfigLocked,
+        QueueOwningSupport = Ownership,
+        QueueIsDocumentWork = 1L << 46,
+        SupportsMultipleContentTypesPerLC = 1L << 45,
+        InboxRoutingIsFolder = 1L << 44,
     }
 
     /// <summary>
@@ -427,7 +435,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         WFEvent                     = EventTaskList,
         ContentTypeSaved            = HasContentTypeSet,
         // The configuration repository (120) creates a Unity system task with this name.
-        SdkTask                     = GenericSystemTask
+        SdkTask                     = GenericSystemTask,
+        // The configuration repository (017) reads system task lists under this name.
+        SYSTEMTASKLIST = SystemTask,
     }
 
     /// <summary>
@@ -443,6 +453,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         // The names the configuration repository (120) reads these bits under.
         OnFound = ApiTaskOnFoundTaskList,
         OnNotFound = ApiTaskOnNotFoundTaskList,
+        // The names the configuration repository's API task handler (017) marks its found and not-found
+        // task lists with.
+        FoundResults = ApiTaskOnFoundTaskList,
+        NoResultsFound = ApiTaskOnNotFoundTaskList,
     }
 
     [Flags]
@@ -619,6 +633,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         approvalqueue = ApprovalQueue,
         QUEUE_DISABLE_MANUAL_OWNERSHIP = DontAllowManualOwnershipForMeself,
         QUEUE_DISPLAY_DEFFILTER = 1UL << 38,
+        // A queue whose load balancing members are persistent; the configuration repository's role
+        // handler (017) carries it to the member rows it adds. No code or data gives its bit, so it
+        // takes an unused one.
+        PersistentLBMember = 1UL << 50,
     }
 
     /// <summary>
@@ -856,6 +874,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         TimerStopsWorkingAtExecutionWindow      = ExWindowImmediateStop,
         TimerHonorsQueueSortOrder               = RespectSortOrder,
         TimerRespectsOwnership                  = RespectOwnership,
+        // Timers the configuration repository (017) leaves out of a queue's timer list; no code or
+        // data gives the bit, so it takes an unused one.
+        OBTimer = 1L << 50,
     }
 
     /// <summary>

@@ -11,6 +11,8 @@ using System.Threading;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
+using Element = Meldanix.Types.Element;
+using ElementList = Meldanix.Types.ElementList;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {
@@ -92,7 +94,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                     data.AddRelationships<rmcalendarxfilter>(dataObjects, (ele, dObj) =>
                     {
                         List<rmusergobject> usergroups;
-                        IElementList userGroupList = new ElementList("ID");
+                        ElementList userGroupList = new ElementList("ID");
                         // A link with no security rows still exports an empty "UserGroupIds" list
                         // rather than omitting the field.
                         if (filter2UserGroupList.TryGetValue(dObj.calendarviewfilterid, out usergroups))
