@@ -138,6 +138,9 @@ namespace Meldanix.Workflow
         // A name WorkView's workflow utility uses (system tasks of a WorkView filter); no caller or
         // data shows its number, so it takes an unused one.
         Filter = 106,
+        // A plain work item with no class (the combined inbox tile lists it by id alone); no
+        // caller or data shows its number, so it takes one well above the others.
+        Simple = 199,
         // Other spellings callers use for the members above.
         AllTypes = All,
         AllWorkItemTypes = All,

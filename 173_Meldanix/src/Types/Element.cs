@@ -164,6 +164,19 @@ namespace Meldanix.Types
             return _properties[name];
         }
 
+        /// <summary>
+        /// The named property as a long: 0 when it is missing, null, DBNull or an empty string.
+        /// </summary>
+        public long GetLongValue(string name)
+        {
+            object value = _properties[name];
+            if (value == null || value is DBNull || string.IsNullOrEmpty(Convert.ToString(value)))
+            {
+                return 0;
+            }
+            return Convert.ToInt64(value);
+        }
+
         #region Get Request Parameters
 
         public Element GetRequestProperty(string propertyName, Element defaultValue)

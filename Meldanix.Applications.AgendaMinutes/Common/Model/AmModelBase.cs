@@ -17,8 +17,27 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return _backingElement; }
         }
 
+        private long _id;
+
+        /// <summary>
+        /// The column that holds the row ID in the backing element, for models read from their
+        /// rows; null where the ID is kept on the model alone.
+        /// </summary>
+        protected virtual string IdColumn {
+            get { return null; }
+        }
+
         /// <summary>The model's row ID; zero until the row is saved.</summary>
-        public long Id { get; set; }
+        public long Id {
+            get { return IdColumn == null ? _id : BackingElement.GetRequestProperty(IdColumn, 0L); }
+            set {
+                if (IdColumn == null) {
+                    _id = value;
+                } else {
+                    BackingElement.SetProperty(IdColumn, value);
+                }
+            }
+        }
 
         /// <summary>True while the model has no stored row; setting it true drops the row ID, so
         /// the model is saved as a new row.</summary>

@@ -3,6 +3,7 @@ using Meldanix.Applications.AgendaMinutes.Common.Model;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Core.Media.Data;
 using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
+using MediaType = Meldanix.Core.Applications.AgendaMinutes.Data.MediaType;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services 
 {
