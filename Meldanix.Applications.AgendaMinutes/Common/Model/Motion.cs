@@ -29,5 +29,9 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public string MotionTypeName { get; set; }
         public string Notes { get; set; }
         public DateTime Date { get; set; }
+        /// <summary>The members' votes, the "votes" list the entity sets on its element.</summary>
+        public MotionVoteCollection Votes {
+            get { return new MotionVoteCollection(BackingElement.GetRequestProperty("votes", new Meldanix.Types.ElementList())); }
+        }
     }
 }
