@@ -10,6 +10,10 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public AgendaItemFieldTypeCollection AvailableFields {
             get { return new AgendaItemFieldTypeCollection(BackingElement.GetRequestProperty("AvailableFields", new Meldanix.Types.ElementList())); }
         }
+        /// <summary>The supporting document types the item type has selected ("SelectDocTypes").</summary>
+        public SupportingDocumentTypeCollection SelectedSuppDocTypes {
+            get { return new SupportingDocumentTypeCollection(BackingElement.GetRequestProperty("SelectDocTypes", new Meldanix.Types.ElementList())); }
+        }
         public AgendaItemFieldTypeCollection SelectedFields {
             get { return new AgendaItemFieldTypeCollection(BackingElement.GetRequestProperty("SelectedFields", new Meldanix.Types.ElementList())); }
         }

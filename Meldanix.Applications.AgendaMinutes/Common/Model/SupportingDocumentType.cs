@@ -6,6 +6,10 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amsupportdoctype"; }
         }
 
+        protected override string IdColumn {
+            get { return "amsuppdoctypenum"; }
+        }
+
         public int DocumentId { get; set; }
         public object StyleSheet { get; set; }
         public object DocumentType { get; set; }
