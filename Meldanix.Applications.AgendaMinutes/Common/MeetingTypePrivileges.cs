@@ -14,5 +14,9 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
         FindOthersAgendaItems = 0x40,
         WriteMeetingAttendee = 0x80,
         ViewClosedSession = 0x100,
+        // Editing agenda items whose status type is read-only, and editing items of other owners;
+        // no data shows their bits, so they take the next free ones.
+        EditReadOnlyAgendaItems = 0x200,
+        EditOthersAgendaItems = 0x400,
     }
 }

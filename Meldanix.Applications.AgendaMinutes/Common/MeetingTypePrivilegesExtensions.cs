@@ -35,6 +35,19 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
             return (privileges & MeetingTypePrivileges.ViewClosedSession) != 0;
         }
 
+        public static bool HasFindOthersAgendaItemsAccess(this MeetingTypePrivileges privileges) {
+            return (privileges & MeetingTypePrivileges.FindOthersAgendaItems) != 0;
+        }
+        /// <summary>Write access to the meeting (its attendees and items), as WriteMeetingAttendee grants it.</summary>
+        public static bool HasWriteMeetingAccess(this MeetingTypePrivileges privileges) {
+            return (privileges & MeetingTypePrivileges.WriteMeetingAttendee) != 0;
+        }
+        public static bool HasEditReadOnlyAgendaItemsAccess(this MeetingTypePrivileges privileges) {
+            return (privileges & MeetingTypePrivileges.EditReadOnlyAgendaItems) != 0;
+        }
+        public static bool HasEditOthersAgendaItemsAccess(this MeetingTypePrivileges privileges) {
+            return (privileges & MeetingTypePrivileges.EditOthersAgendaItems) != 0;
+        }
         public static bool HasAdministratorAccess(this long privileges) {
             return ((MeetingTypePrivileges)privileges).HasAdministratorAccess();
         }
