@@ -4,6 +4,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types.Emit;
 using System.Data.SqlClient;
+using Meldanix.Applications.AgendaMinutes.Common;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Data
 {
@@ -110,6 +111,23 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             get { return this._streamName; }
             set { this._streamName = value; }
         }
+
+        /// <summary>
+        /// The media identifier of the meeting's recording, as the minutes client is given it.
+        /// </summary>
+        public string ID { get; set; }
+
+        /// <summary>
+        /// The media publisher server of the recording: its id, address and display name (alias).
+        /// </summary>
+        public long PublisherServerID { get; set; }
+        public string PublisherServerAddress { get; set; }
+        public string PublisherServerAlias { get; set; }
+
+        /// <summary>
+        /// What is being recorded live for the meeting.
+        /// </summary>
+        public RequestedRecordingType RecordingType { get; set; }
 
         #endregion
         #region ~ Functions ~
