@@ -6,6 +6,10 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amcompile"; }
         }
 
+        protected override string IdColumn {
+            get { return "amcompilenum"; }
+        }
+
         public long Item {
             get { return BackingElement.GetRequestProperty("amcompileitem", 0L); }
             set { BackingElement.SetProperty("amcompileitem", value); }

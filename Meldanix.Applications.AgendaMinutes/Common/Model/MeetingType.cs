@@ -5,6 +5,10 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public override string TableName {
             get { return "ammeetingtype"; }
         }
+
+        protected override string IdColumn {
+            get { return "ammeetingtypenum"; }
+        }
         /// <summary>The media type the entity sets on its element (MediaTypeId); 0 for none.</summary>
         public long MediaTypeId {
             get { return BackingElement.GetRequestProperty("MediaTypeId", 0L); }
