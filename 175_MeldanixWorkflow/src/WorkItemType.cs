@@ -141,6 +141,9 @@ namespace Meldanix.Workflow
         // A workflow instance, which the Unity serializer writes as a document; no caller or data
         // shows its number, so it takes an unused one from the high end.
         WorkFlowInstance = 150,
+        // A plain work item with no class (the combined inbox tile lists it by id alone); no
+        // caller or data shows its number, so it takes one well above the others.
+        Simple = 199,
         // Other spellings callers use for the members above.
         AllTypes = All,
         AllWorkItemTypes = All,
