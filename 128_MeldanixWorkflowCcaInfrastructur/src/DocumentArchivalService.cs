@@ -3,6 +3,7 @@ using Meldanix.Workflow.Cca.ExternalDependencies;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
 using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using KeywordList = Meldanix.Common.Core.Keywords.KeywordList;
 
 namespace Meldanix.Workflow.Cca.Infrastructure.OnBase
 {

@@ -141,7 +141,7 @@ namespace Meldanix.Workflow.Cca.Api
 
         public IOnBaseInformation GetOnBaseInformation()
         {
-            return new OnBaseInformation();
+            return new Infrastructure.OnBase.OnBaseInformation();
         }
 
         public ISystemLockDataAccess GetSystemLockDataAccess(string dataSourceName)
