@@ -282,7 +282,7 @@ namespace Meldanix.Workflow.Core
                     case LoadBalanceMemberType.UserGroup:
                         foreach (IWorkItemLoadBalanceAssignment assignment in assignments)
                         {
-                            IUserInfoForUserGroupCollection usersForGroups = _queueFacade.CachedUserInfoProvider.GetUserInfoByUserGroup(session, assignment.AssignmentID);
+                            ICoreObjectList<IUserInfo> usersForGroups = _queueFacade.CachedUserInfoProvider.GetUserInfoByUserGroup(session, assignment.AssignmentID);
                             if (usersForGroups.Find(session.UserID) != null)
                             {
                                 isLoadBalanced = true;
@@ -523,7 +523,7 @@ namespace Meldanix.Workflow.Core
 
                 if (lifecyclesForItem != null && lifecyclesForItem.HasItems())
                 {
-                    workItemContainer.WorkItemInLifecycleCollection.AddRange(lifecyclesForItem);
+                    ((CoreObjectList<UnityWorkItem>)workItemContainer.WorkItemInLifecycleCollection).AddRange(lifecyclesForItem);
                     trace.Write(WorkflowTraceLevel.Verbose, "No WorkItemContainer for Item {0} (currently in workflow)", workItem.IdentificationStringShort);
                     uic = lifecyclesForItem.Where(o => o.LifeCycleID == LifeCycleID).FirstOrDefault();
 
@@ -552,7 +552,7 @@ namespace Meldanix.Workflow.Core
 
                 // It doesn't yet exist for this queue/lifecycle, create it.
                 uic = new UnityWorkItem(session, this, workItemContainer);
-                workItemContainer.WorkItemInLifecycleCollection.Add(uic);
+                ((CoreObjectList<UnityWorkItem>)workItemContainer.WorkItemInLifecycleCollection).Add(uic);
             }
             else
             {

@@ -289,5 +289,7 @@ namespace Meldanix
         WriteCreate = 131072,
         All = 262143,
         NewView = 262144,
+        // Deleting notes in workflow overrides every note type privilege check.
+        ExemptFromAll = All,
     }
 }

@@ -40,5 +40,6 @@ namespace Meldanix
         USER = OnBase,
         Unknown = Undetermined,
         User = OnBase,
+        Disabled = Inactive,
     }
 }

@@ -6,6 +6,19 @@ namespace Meldanix.Canvas.Automation
     [Serializable]
     public class OpenItemInWorkflowAction : UpopAction, ISupportUriSharing
     {
+        public OpenItemInWorkflowAction()
+        {
+        }
+
+        public OpenItemInWorkflowAction(long id, string contentType, long classId, long lifecycleId, long queueId)
+        {
+            ID = id;
+            ContentType = contentType;
+            ClassID = classId;
+            LifecycleID = lifecycleId;
+            QueueID = queueId;
+        }
+
         public long ID { get; set; }
 
         public long LifecycleID { get; set; }

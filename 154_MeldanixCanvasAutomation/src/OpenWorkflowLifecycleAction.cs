@@ -6,6 +6,16 @@ namespace Meldanix.Canvas.Automation
     [Serializable]
     public class OpenWorkflowLifecycleAction : UpopAction, ISupportUriSharing
     {
+        public OpenWorkflowLifecycleAction()
+        {
+        }
+
+        public OpenWorkflowLifecycleAction(long lifeCycleId, long queueId)
+        {
+            LifeCycleId = lifeCycleId;
+            QueueId = queueId;
+        }
+
         public long QueueId { get; set; }
 
         public long LifeCycleId { get; set; }

@@ -6,7 +6,7 @@ namespace Meldanix.Workflow {
   /// <summary>
   /// Interface corresponding to SchedulerTimer, which represents a custom scheduler timer object in the Workflow Unity Client.
   /// </summary>
-  public interface ISchedulerTimer : ICoreObjectIndexed {
+  public interface ISchedulerTimer : ICoreObjectIndexed, ICoreObjectIndexedById, ICoreObjectIndexedByName {
     /// <see cref="SchedulerTimer.Execute(Session)"/>
     long Execute(ISession session, IProgress<UnitySchedulerTimerProgressInfo> progress);
   }

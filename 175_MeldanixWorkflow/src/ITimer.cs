@@ -4,7 +4,7 @@ namespace Meldanix.Workflow {
   /// <summary>
   /// Interface corresponding to Timer, which represents a WFTimer in the workflow object model
   /// </summary>
-  public interface ITimer : ICoreObjectIndexed {
+  public interface ITimer : ICoreObjectIndexed, ICoreObjectIndexedById, ICoreObjectIndexedByName {
     /// <summary>
     /// ID of the lifecycle that owns this timer.<br/>
     /// The value will be zero if this timer does not belong to a life cycle

@@ -8,5 +8,7 @@ namespace Meldanix.Workflow {
     /// </summary>
     Execution = 0,
     Configuration = 1,
+    UseLifeCycle = Execution,
+    ConfigLifeCycle = Configuration,
   }
 }

@@ -464,6 +464,15 @@ namespace Meldanix.Workflow {
         ApplicationComponent = 241,
         FilterDefinition = 242,
         Form = UnityForm,
+        // The names the permission service, the approver list and the import mapping use.
+        LifeCycle = WFLifeCycle,
+        TaskList = WFTaskList,
+        Rule = WFRule,
+        Timer = WFTimer,
+        Event = WFEvent,
+        ApprovalRole = WFApprovalRole,
+        DocTypeAssociation = WVDocTypeAssociation,
+        AttributeKeyTypeMap = WVAttributeKeyTypeMap,
     }
     
     

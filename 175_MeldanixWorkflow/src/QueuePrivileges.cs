@@ -30,5 +30,12 @@ namespace Meldanix.Workflow {
     AdHocRouting = AdhocRouting,
     OwnershipAdministration = OwnershipAdmin,
     Owner = 256,
+    // The names the workflow core's permission checks use.
+    AllPrivileges = All,
+    CanExecuteSystemTasks = ExecuteSystemWork,
+    CanExecuteTimers = ExecuteTimer,
+    CanPerformLoadBalancingAdministration = LoadBalanceAdministration,
+    CanPerformOwnershipAdministration = OwnershipAdmin,
+    CanRouteQueueItems = AdhocRouting,
   }
 }

@@ -12,5 +12,12 @@ namespace Meldanix.Workflow {
     EntryDate = 3,
     ItemDate = 4,
     Priority = 5,
+    // The queue's names for its stored sort orders (011 Queue.SortBy); document type and page
+    // count have no caller or data that gives their numbers, so they take the next ones.
+    Unsorted = None,
+    DocumentName = ItemName,
+    DateCreated = ItemDate,
+    DocumentType = 6,
+    NumberPages = 7,
   }
 }

@@ -10,5 +10,7 @@ namespace Meldanix.Workflow {
     OwnershipChanged = 3,
     AssignmentChanged = 4,
     WatermarkLimitReached = 5,
+    ItemAssignmentHasChanged = AssignmentChanged,
+    OwnershipHasChanged = OwnershipChanged,
   }
 }

@@ -15,5 +15,12 @@ namespace Meldanix.Workflow {
     BackBelowHighWatermark = 6,
     HighWatermarkHit = 7,
     LowWatermarkHit = 8,
+    // The queue's names (011 Queue.OnEnter and OnExit): entering past the high mark or up to the
+    // low mark, leaving down to the high mark or below the low mark.
+    None = Unknown,
+    HighWatermarkExceeded = ExceedHigh,
+    LowWatermarkMet = BackAboveLow,
+    HighWatermarkMet = BackBelowHigh,
+    LowWatermarkExceeded = BelowLow,
   }
 }

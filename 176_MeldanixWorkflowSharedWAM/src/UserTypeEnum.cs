@@ -17,5 +17,9 @@ namespace Meldanix.Workflow.Shared.WAM
         /// reused.
         /// </summary>
         CurrentUser = 1,
+        // The replace approval status action's names: every approver on the item, or only the
+        // session's user.
+        Group = AllUsers,
+        User = CurrentUser,
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
+using System.Text;
 
 namespace Meldanix.Common.Core.Workflow
 {
@@ -35,6 +37,40 @@ namespace Meldanix.Common.Core.Workflow
                 }
             }
             return rows;
+        }
+
+        /// <summary>
+        /// Joins rows made by <see cref="CreateRowObjects{T}"/> back into the value: the pieces of
+        /// each element in sequence order, each piece padded back to its stored length (the
+        /// database may drop trailing spaces), then converted to the type code. An array gives an
+        /// object[] in element order.
+        /// </summary>
+        public static object GetValue<T>(IEnumerable<T> rows, bool isArray, TypeCode typeCode,
+            Func<T, long> getElementLocation, Func<T, long> getSequenceNumber, Func<T, string> getValue,
+            Action<T, string> setValue, Func<T, long> getValueLength)
+        {
+            var values = new List<object>();
+            foreach (var element in rows.GroupBy(getElementLocation).OrderBy(o => o.Key))
+            {
+                var text = new StringBuilder();
+                foreach (T row in element.OrderBy(getSequenceNumber))
+                {
+                    string piece = getValue(row) ?? String.Empty;
+                    long length = getValueLength(row);
+                    if (piece.Length < length)
+                    {
+                        piece = piece.PadRight((int)length);
+                        setValue(row, piece);
+                    }
+                    text.Append(piece);
+                }
+                values.Add(typeCode == TypeCode.Empty || typeCode == TypeCode.DBNull
+                    ? null
+                    : Convert.ChangeType(text.ToString(), typeCode, CultureInfo.InvariantCulture));
+            }
+            if (isArray)
+                return values.ToArray();
+            return values.Count == 0 ? null : values[0];
         }
     }
 }

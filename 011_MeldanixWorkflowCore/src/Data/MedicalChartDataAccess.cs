@@ -818,7 +818,7 @@ namespace Meldanix.Workflow.Core.Data
 
             // Any failure is reported through failureMsg and the return value; nothing is thrown
             // for it.
-            if (dbContext.Insert(theFlow, persist: false) == false)
+            if (dbContext.Insert(theFlow, failOnConstraintViolation: false) == false)
             {
                 failureMsg = string.Format("Failed to insert a row into dranerel.chartcodeflow - chtnum: {0}, lcnum: {1} and statenum: {2}", chartID, lifeCycleID, queueID);
                 return false;
@@ -883,7 +883,7 @@ namespace Meldanix.Workflow.Core.Data
             theHist.finishdate = theDataSource.GetDataSourceTime();
             theHist.lcnum = flow.lcnum;
             theHist.statenum = flow.statenum;
-            if (dbContext.Insert(theHist, persist: false) == false)
+            if (dbContext.Insert(theHist, failOnConstraintViolation: false) == false)
             {
                 failureMsg = string.Format("Failed to insert a row into chartcodehist - chtnum: {0} and statenum: {1}", chartID, queueID);
                 return false;

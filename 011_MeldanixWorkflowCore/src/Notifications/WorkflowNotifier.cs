@@ -355,7 +355,7 @@ namespace Meldanix.Workflow.Core.Notifications
                                         // Mapping the same type twice into one group therefore
                                         // opens a second instance rather than overwriting the
                                         // first.
-                                        if (!rec.Keywords.Any(kw => kw.KeywordType.ID == destKWType.ID))
+                                        if (!rec.Keywords.Any((Keyword kw) => kw.KeywordType.ID == destKWType.ID))
                                         {
                                             record = rec;
                                             break;

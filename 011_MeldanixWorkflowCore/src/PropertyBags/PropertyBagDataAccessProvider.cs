@@ -71,7 +71,7 @@ namespace Meldanix.Workflow.Core.PropertyBags
         /// <summary>
         /// Builds the data access for the work-item persistent property table. The four match
         /// columns together identify one property bag, and the data access is created with
-        /// isReadOnly set to true.
+        /// the upper-case property name update turned on.
         /// </summary>
         private static IPropertyBagDataAccess CreateDataAccessForWFWorkItemPersistentPropertyBagTable(string dataSource)
         {
@@ -89,7 +89,7 @@ namespace Meldanix.Workflow.Core.PropertyBags
                 WorkItemPersistPropertyBagDataObjectColumnNames.Instance,
                 CreateWorkItemPersistPropertyBagDataObject,
                 WorkItemPersistPropertyBagDataObjectAccessor.Instance,
-                isReadOnly: true
+                requiresUppercasePropertyNameUpdate: true
             );
             return db;
         }

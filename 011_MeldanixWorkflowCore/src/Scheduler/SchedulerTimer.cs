@@ -171,7 +171,7 @@ namespace Meldanix.Workflow.Core.Scheduler
 								// Above institution level 1 the calendar comes only from the
 								// timer's defaultcalendar. If that is 0 no calendar is set and the
 								// getter throws. Otherwise the life cycle's calendar is used.
-								if (Meldanix.Core.SystemProperties.GetSystemProperties(DataSourceName).InstitutionLevel > 1)
+								if ((long)Meldanix.Core.SystemProperties.GetSystemProperties(DataSourceName).InstitutionLevel > 1)
 								{
 									if (dataObject.defaultcalendar > 0)
 									{
@@ -678,7 +678,7 @@ namespace Meldanix.Workflow.Core.Scheduler
 					didTryLock = WorkflowUtils.TryLockWorkItem(session, workitem, LockType.Regular, out lockStatus);
 					if (!didTryLock)
 					{
-						long ls = (lockStatus != null) ? lockStatus.LockStatus : 0;
+						long ls = (lockStatus != null) ? (long)lockStatus.LockStatus : 0;
 						WorkflowTrace.GetWorkflowTrace(session).Write(WorkflowTraceLevel.State, "Timer {0}, Queue {1}: Item {2} Try-Lock Failed {3}", this, queue, workitem.IdentificationStringShort, ls);
 					}
 				}

@@ -36,7 +36,7 @@ namespace Meldanix.Workflow.Core.Scheduler
             Guard.VerifyArgumentNotNull(session, nameof(session));
 
             // ReSharper disable once UnusedVariable -- Need to call User to get the ID so its available
-            int userId = session.User.ID;
+            long userId = session.User.ID;
 
             // Licensing is checked before rights, so an unlicensed data source returns false
             // without consulting the permission service.

@@ -184,7 +184,7 @@ namespace Meldanix.Workflow.Core.WAM
             Guard.DoNotVerify(args);
 
             WorkflowTrace.GetWorkflowTrace(session)
-                .Write(level, ComponentId.WAM, message, args);
+                .Write(level, message, args);
         }
 
         private void Trace(ISession session, string message, params object[] args)

@@ -52,5 +52,15 @@ namespace Meldanix.Keywords
         DisableSecurity = ForceNoMask,
         // Named by a caller; no caller or data gives its number.
         System = 13,
+        // Workflow notifications read keyword values for recipients unmasked, whatever the
+        // sender's rights: as text to send and as user names or addresses.
+        FORCE_APPLICATION_USE = ForceNoMask,
+        ForceReadSecurity = ForceNoMask,
+        // Workflow tasks read these values unmasked as user, group or role names and ids, URL
+        // parameters and web service values.
+        UseTextMask = ForceNoMask,
+        Initialized = ForceNoMask,
+        ForceRead = ForceNoMask,
+        Disable = ForceNoMask,
     }
 }

@@ -352,7 +352,25 @@ namespace Meldanix.Workflow.DatabaseFlags
         RemoveAll                      = 0x00000004,
         User                           = 0x00010000,
         UserGroup                      = 0x00020000,
-        Role                           = 0x00040000
+        Role                           = 0x00040000,
+        // An item moved to another member; no code or data gives its bit, so it takes the next
+        // operation bit.
+        Reassignment                   = 0x00000008,
+
+        // The names the queue (011 Queue) writes and the transaction log (011 TransactionLogs)
+        // reads these bits under.
+        LBL_ADD_ASSIGNMENT             = Add,
+        LBL_REMOVE_ASSIGNMENT          = Remove,
+        LBL_REASSIGNMENT               = Reassignment,
+        LBL_OBJECT_MEMBER              = User,
+        LBL_USERGROUP_MEMBER           = UserGroup,
+        LBL_ROLE_MEMBER                = Role,
+        AssignToInLogMessage           = Add,
+        UnAssignFromInLogMessage       = Remove,
+        ClearAssignments               = RemoveAll,
+        AssigneeTypeUser               = User,
+        AssigneeTypeUserGroup          = UserGroup,
+        AssigneeTypeRole               = Role,
     }
 
     /// <summary>
@@ -846,6 +864,26 @@ namespace Meldanix.Workflow.DatabaseFlags
         TimerStopsWorkingAtExecutionWindow      = ExWindowImmediateStop,
         TimerHonorsQueueSortOrder               = RespectSortOrder,
         TimerRespectsOwnership                  = RespectOwnership,
+
+        // The names the scheduler timer and the timer conversion (011 Scheduler) read these bits
+        // under.
+        QueueForReExecutionOnUpdate             = RuleQueueTimer,       // SchedulerTimer.IsRuleQueueTimer
+        FirstWorkItemOnly                       = FirstDocOnly,
+        LogExecution                            = Log,
+        QueueTimeIsBusinessDay                  = AfterDocBusinessDays,
+        ProcessingIsBusinessDayIgnoringHolidays = AfterBusinessDays,
+        RespectQueueSortOrder                   = RespectSortOrder,
+        RespectQueueOwnership                   = RespectOwnership,
+        UseTimeInQueue                          = AfterDocInQueue,
+        AtCertainTimeTimer                      = AtCertainTime,
+        EveryTimer                              = EveryPeriod,
+        AfterTimeInQueueTimer                   = AfterDocInQueue,
+        EveryNMinutesTimer                      = AfterMinutes,
+        EveryNHoursTimer                        = AfterHours,
+        EveryNDaysTimer                         = AfterDays,
+        EveryNBusinessDaysTimer                 = AfterBusinessDays,
+        ExecuteWithinAWindow                    = UseExecutionWindows,
+        RestrictExecutionWithinWindow           = ExWindowImmediateStop,
     }
 
     /// <summary>
@@ -902,6 +940,8 @@ namespace Meldanix.Workflow.DatabaseFlags
         IsParentItemWithChildrenInProgress = 1,
         ChildrenInProgress = 2,
         WorkItemIsLifecycleParent = 4,
+        // The queue data access names the parent flag by its children.
+        HasChildWorkItems = WorkItemIsLifecycleParent,
     }
     #pragma warning restore RCS1154 // Sort enum members.
 }

@@ -127,5 +127,11 @@ namespace Meldanix.Workflow.LoadBalancer
         // Logged on the previous queue when an assigned item moves to another queue.
         Transferred,
         Removing = Remove,
+        // The names the queue and the unity queue (011) log assignment changes under; an item
+        // handed from one member to another is a reassignment, which takes the next number.
+        AddAssignment = Add,
+        RemoveAssignment = Remove,
+        RemoveAllAssignments = RemoveAll,
+        Reassignment = 5,
     }
 }

@@ -580,12 +580,12 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                         printSuspendedTask.PageEnd = pageEnd;
                     }
 
-                    List<IDocument> docs = new List<IDocument>();
+                    List<IWorkItem> docs = new List<IWorkItem>();
                     List<IWorkflowSecurityClearanceBroker> clearances = new List<IWorkflowSecurityClearanceBroker>();
 
                     foreach (var doc in documentList)
                     {
-                        docs.Add(doc);
+                        docs.Add((IWorkItem)doc);
                         // Each document is cast to IWorkItem to build a serializable security
                         // clearance, and the clearances are kept in the same order as the
                         // documents. A document that does not implement IWorkItem throws

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Meldanix;
 using Meldanix.Common.Core;
+using Meldanix.Configuration.Repository;
 using Meldanix.Localization;
 using Meldanix.Providers;
 using FenteLor;

@@ -57,10 +57,10 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.ReplaceApprovalStatus
             // is not filtered by the old status.
             if ((long)configuration.FromStatus != -1)
             {
-                from = configuration.FromStatus;
+                from = (ApprovalStatusType)configuration.FromStatus;
             }
 
-            ApprovalStatusType to = configuration.ToStatus;
+            ApprovalStatusType to = (ApprovalStatusType)configuration.ToStatus;
 
             ISuspendedTask suspendedTask = null;
             IWorkItemApproval instance

@@ -22,6 +22,8 @@ namespace Meldanix.Workflow.Tasks.WAM.Actions.ReplaceApprovalUser
             PromptForApprover = Prompt,
             GetApproverFromKey = Keyword,
             GetApproverFromProperty = Property,
+            // The action replaces the user running the session (the script user).
+            Script = CurrentUser,
         }
 
         /// <summary>
