@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Meldanix.Workflow.Shared
 {
@@ -15,6 +17,14 @@ namespace Meldanix.Workflow.Shared
         public static IEnumerable<T> AsEnumerable<T>(this T item)
         {
             return EnumerableUtils.AsEnumerable(item);
+        }
+
+        /// <summary>
+        /// The items for which predicate is false (the REST call's mapped values less the nulls).
+        /// </summary>
+        public static IEnumerable<T> Except<T>(this IEnumerable<T> items, Func<T, bool> predicate)
+        {
+            return items.Where(o => !predicate(o));
         }
     }
 }

@@ -19,5 +19,6 @@ namespace Meldanix.Workflow {
     OperationSuccessful = 10,
     PrivilegeInsufficient = 11,
     QueueNotOwned = 12,
+    Succeeded = Success,
   }
 }

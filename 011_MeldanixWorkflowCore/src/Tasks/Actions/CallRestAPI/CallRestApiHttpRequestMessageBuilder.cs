@@ -9,6 +9,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using IdentityModel.Client;
 using System.Text;
 using System.Threading.Tasks;
 using System.IO;

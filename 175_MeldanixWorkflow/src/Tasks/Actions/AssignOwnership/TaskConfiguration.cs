@@ -49,7 +49,12 @@ namespace Meldanix.Workflow.Tasks.Actions.AssignOwnership
             /// <summary>
             /// The owner of the item in a specified queue.
             /// </summary>
-            OwnerInSpecQueue
+            OwnerInSpecQueue,
+            // The names the assign ownership action reads these choices under.
+            SpecificUser = SelectedUser,
+            WorkItemProperty = Property,
+            WorkItemKeyword = Keyword,
+            AnotherQueue = OwnerInSpecQueue,
         }
 
         private SetOwnershipToEnum _setOwnershipTo;
