@@ -552,7 +552,7 @@ namespace Meldanix.Workflow.Core
 
                 // It doesn't yet exist for this queue/lifecycle, create it.
                 uic = new UnityWorkItem(session, this, workItemContainer);
-                ((CoreObjectList<UnityWorkItem>)workItemContainer.WorkItemInLifecycleCollection).Add(uic);
+                ((CoreObjectList<UnityWorkItem>)workItemContainer.WorkItemInLifecycleCollection).Add((UnityWorkItem)uic);
             }
             else
             {
