@@ -171,7 +171,7 @@ namespace Meldanix.Workflow.Core
 		{
 			get
 			{
-				ILocalizedConfigItem localizedName = _queueFacade.LocalizedConfigItemProvider.GetLocalizedName(DataSourceName, qconfigitemtype.queue, ID);
+				ILocalizedConfigItem localizedName = _queueFacade.LocalizedConfigItemProvider.GetLocalizedName(DataSourceName, ConfigurationItemType.WorkflowQueues, ID);
 				if (localizedName != null)
 				{
 					return localizedName.TranslatedValue;
@@ -260,7 +260,7 @@ namespace Meldanix.Workflow.Core
 		{
 			get
 			{
-				ILocalizedConfigItem localizedInstructions = _queueFacade.LocalizedConfigItemProvider.GetLocalizedInstructions(DataSourceName, qconfigitemtype.queue, ID);
+				ILocalizedConfigItem localizedInstructions = _queueFacade.LocalizedConfigItemProvider.GetLocalizedInstructions(DataSourceName, ConfigurationItemType.WorkflowQueues, ID);
 				if (localizedInstructions != null)
 				{
 					return localizedInstructions.TranslatedValue;

@@ -30,6 +30,7 @@ namespace Meldanix.Workflow {
     /// Other spelling of Equal that callers use.
     /// </summary>
     EqualTo = Equal,
+    EQ = Equal,
     // The names 120's operator display strings give the comparisons above.
     IsGreaterThan = GreaterThan,
     IsGreaterThanOrEqualTo = GreaterThanOrEqual,

@@ -45,6 +45,15 @@ namespace Meldanix.Common.Core.Workflow
             }
         }
 
+        /// <summary>
+        /// The properties of one task, read from its property rows (propertyname, propertyvalue,
+        /// propertytype).
+        /// </summary>
+        public static IConfigurationProperties Create(IEnumerable<DataObject> rows)
+        {
+            return new ConfigurationProperties(rows);
+        }
+
         public bool Contains(string name)
         {
             return name != null && _properties.ContainsKey(name);

@@ -461,7 +461,10 @@ namespace Meldanix.Workflow.DatabaseFlags
     [Flags]
     internal enum TaskListUserOptionFlags
     {
-        CustomizedOrder             = 0x1
+        CustomizedOrder             = 0x1,
+        // The user's ad hoc task is listed on the queue's user menu (011 Queue); no code or data
+        // gives its bit, so it takes the next one.
+        TLO_SHOW_ON_PLUSER_MENU     = 0x2,
     }
 
     [Flags]

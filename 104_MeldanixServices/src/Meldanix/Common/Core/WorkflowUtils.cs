@@ -55,5 +55,50 @@ namespace Meldanix.Common.Core
                 && words.Length > 1
                 && words[1].TrimStart('[').StartsWith("WAM", StringComparison.OrdinalIgnoreCase);
         }
+
+        /// <summary>
+        /// Whether a queue's stored type number (lcstate.queuetype) marks it load balanced.
+        /// </summary>
+        public static bool IsQueueLoadBalanced(this long queueType)
+        {
+            return (queueType & (long)Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalanced) != 0;
+        }
+
+        /// <summary>
+        /// The balancing kind a queue's stored type number selects in its load balance type bits;
+        /// a queue that is not load balanced, or whose bits name no kind the workflow core runs,
+        /// gives None.
+        /// </summary>
+        public static Meldanix.Workflow.LoadBalancer.LoadBalanceType GetQueueLoadBalanceType(this long queueType)
+        {
+            if (!queueType.IsQueueLoadBalanced())
+                return Meldanix.Workflow.LoadBalancer.LoadBalanceType.None;
+            switch ((Meldanix.Workflow.DatabaseFlags.QueueTypeFlags)(queueType & (long)Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalanceTypeMask))
+            {
+                case Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalanceInOrder: return Meldanix.Workflow.LoadBalancer.LoadBalanceType.InOrder;
+                case Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalancePriority: return Meldanix.Workflow.LoadBalancer.LoadBalanceType.Priority;
+                case Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalanceRulesBased: return Meldanix.Workflow.LoadBalancer.LoadBalanceType.RulesBased;
+                case Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalanceShortestQueue: return Meldanix.Workflow.LoadBalancer.LoadBalanceType.ShortestQueue;
+                case Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalanceAllocatedPercentage: return Meldanix.Workflow.LoadBalancer.LoadBalanceType.AllocatedPercentage;
+                case Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalanceKeywordBased: return Meldanix.Workflow.LoadBalancer.LoadBalanceType.KeywordBased;
+                case Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalanceMatchKWToUseName: return Meldanix.Workflow.LoadBalancer.LoadBalanceType.MatchKeywordToUserName;
+                default: return Meldanix.Workflow.LoadBalancer.LoadBalanceType.None;
+            }
+        }
+
+        /// <summary>
+        /// The kind of member a queue's stored type number balances to (its two member bits: user
+        /// groups, users, or both for roles); no bit set gives None.
+        /// </summary>
+        public static Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType GetQueueLoadBalanceMemberType(this long queueType)
+        {
+            switch ((Meldanix.Workflow.DatabaseFlags.QueueTypeFlags)(queueType & (long)Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalancedByMask))
+            {
+                case Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalancedByUsers: return Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Users;
+                case Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalancedByUserGroups: return Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.UserGroups;
+                case Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalancedByRoles: return Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Roles;
+                default: return Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.None;
+            }
+        }
     }
 }
