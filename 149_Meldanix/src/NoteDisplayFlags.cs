@@ -307,5 +307,7 @@ namespace Meldanix
         Public = 0x100000,
         Systemguided = 0x200000,
         Workflow = 0x400000,
+        // Deleting notes in workflow overrides every note type privilege check.
+        ExemptFromAll = All,
     }
 }

@@ -43,5 +43,6 @@ namespace Meldanix
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Normal = 24,
+        Disabled = Inactive,
     }
 }

@@ -56,5 +56,15 @@ namespace Meldanix.Keywords
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Read = 14,
         Value = 15,
+        // Workflow notifications read keyword values for recipients unmasked, whatever the
+        // sender's rights: as text to send and as user names or addresses.
+        FORCE_APPLICATION_USE = ForceNoMask,
+        ForceReadSecurity = ForceNoMask,
+        // Workflow tasks read these values unmasked as user, group or role names and ids, URL
+        // parameters and web service values.
+        UseTextMask = ForceNoMask,
+        Initialized = ForceNoMask,
+        ForceRead = ForceNoMask,
+        Disable = ForceNoMask,
     }
 }

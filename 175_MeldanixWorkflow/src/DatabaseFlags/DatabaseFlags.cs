@@ -365,7 +365,25 @@ namespace Meldanix.Workflow.DatabaseFlags
         RemoveAll                      = 0x00000004,
         User                           = 0x00010000,
         UserGroup                      = 0x00020000,
-        Role                           = 0x00040000
+        Role                           = 0x00040000,
+        // An item moved to another member; no code or data gives its bit, so it takes the next
+        // operation bit.
+        Reassignment                   = 0x00000008,
+
+        // The names the queue (011 Queue) writes and the transaction log (011 TransactionLogs)
+        // reads these bits under.
+        LBL_ADD_ASSIGNMENT             = Add,
+        LBL_REMOVE_ASSIGNMENT          = Remove,
+        LBL_REASSIGNMENT               = Reassignment,
+        LBL_OBJECT_MEMBER              = User,
+        LBL_USERGROUP_MEMBER           = UserGroup,
+        LBL_ROLE_MEMBER                = Role,
+        AssignToInLogMessage           = Add,
+        UnAssignFromInLogMessage       = Remove,
+        ClearAssignments               = RemoveAll,
+        AssigneeTypeUser               = User,
+        AssigneeTypeUserGroup          = UserGroup,
+        AssigneeTypeRole               = Role,
     }
 
     /// <summary>
@@ -462,7 +480,10 @@ namespace Meldanix.Workflow.DatabaseFlags
     [Flags]
     internal enum TaskListUserOptionFlags
     {
-        CustomizedOrder             = 0x1
+        CustomizedOrder             = 0x1,
+        // The user's ad hoc task is listed on the queue's user menu (011 Queue); no code or data
+        // gives its bit, so it takes the next one.
+        TLO_SHOW_ON_PLUSER_MENU     = 0x2,
     }
 
     [Flags]
@@ -877,6 +898,26 @@ namespace Meldanix.Workflow.DatabaseFlags
         // Timers the configuration repository (017) leaves out of a queue's timer list; no code or
         // data gives the bit, so it takes an unused one.
         OBTimer = 1L << 50,
+
+        // The names the scheduler timer and the timer conversion (011 Scheduler) read these bits
+        // under.
+        QueueForReExecutionOnUpdate             = RuleQueueTimer,       // SchedulerTimer.IsRuleQueueTimer
+        FirstWorkItemOnly                       = FirstDocOnly,
+        LogExecution                            = Log,
+        QueueTimeIsBusinessDay                  = AfterDocBusinessDays,
+        ProcessingIsBusinessDayIgnoringHolidays = AfterBusinessDays,
+        RespectQueueSortOrder                   = RespectSortOrder,
+        RespectQueueOwnership                   = RespectOwnership,
+        UseTimeInQueue                          = AfterDocInQueue,
+        AtCertainTimeTimer                      = AtCertainTime,
+        EveryTimer                              = EveryPeriod,
+        AfterTimeInQueueTimer                   = AfterDocInQueue,
+        EveryNMinutesTimer                      = AfterMinutes,
+        EveryNHoursTimer                        = AfterHours,
+        EveryNDaysTimer                         = AfterDays,
+        EveryNBusinessDaysTimer                 = AfterBusinessDays,
+        ExecuteWithinAWindow                    = UseExecutionWindows,
+        RestrictExecutionWithinWindow           = ExWindowImmediateStop,
     }
 
     /// <summary>
@@ -933,6 +974,8 @@ namespace Meldanix.Workflow.DatabaseFlags
         IsParentItemWithChildrenInProgress = 1,
         ChildrenInProgress = 2,
         WorkItemIsLifecycleParent = 4,
+        // The queue data access names the parent flag by its children.
+        HasChildWorkItems = WorkItemIsLifecycleParent,
     }
     #pragma warning restore RCS1154 // Sort enum members.
 }
