@@ -253,7 +253,7 @@ namespace Meldanix.Core.MedicalRecords
             {
                 var rcs = new ReanalysisChartSearch(session);
                 MedicalSystemSettings mss = MedicalSystemSettings.GetMedicalSystemSettings(session.DataSourceName);
-                SearchField sf = SearchField.CreateSearchField(ChartMetaData.GetChartMetaData(session.DataSourceName).Find((long)KeywordMetaDataType.ReanalysisDate));
+                SearchField sf = SearchField.CreateSearchField(ChartMetaData.GetChartMetaData(session.DataSourceName).Find((long)ChartMetaDataType.AnalysisStatusDate));
                 ChartList unassignedCharts = rcs.SearchUnassigned(new SearchField[] { sf });
                 // If confidentiality filtering hid every result of a limited search, the search is
                 // run again with no result limit so that a visible chart can still be found.

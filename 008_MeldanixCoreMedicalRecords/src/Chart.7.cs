@@ -93,7 +93,7 @@ namespace Meldanix.Core.MedicalRecords
 				// The CurrentQueueID search field is left without a value when there is no queue,
 				// and is set to the queue ID when one is given.
 				SearchField chartStartedField = SearchField.CreateSearchField(ChartMetaData.GetChartMetaData(session.DataSourceName).Find(
-						(long)ChartTranslator.PsuedoIndexes.CurrentQueueID));
+						(long)ChartMetaDataType.AnalysisQueueID));
 
 				if (workflowQueue != null)
 				{
@@ -160,7 +160,7 @@ namespace Meldanix.Core.MedicalRecords
 					search.MaximumResults = 1;
 				}
 				SearchField chartStartedField = SearchField.CreateSearchField(ChartMetaData.GetChartMetaData(session.DataSourceName).Find(
-						(long)ChartTranslator.PsuedoIndexes.CurrentQueueID));
+						(long)ChartMetaDataType.AnalysisQueueID));
 				retVal = search.SearchUnassigned(new SearchField[] { chartStartedField });
 				//15463:179440: If auto-assign is set to chart started, but confidentiality level is not authorized to see, retry confidentiality security is on and max results was set
 				if (setting.EnableConfidentialityCodesSecurity && retVal.Count == 0 && search.MaximumResults > 0 && search.MaximumResults == retVal.ConfidentialItemsFiltered)
@@ -755,7 +755,7 @@ namespace Meldanix.Core.MedicalRecords
 			long documentTypeID = MedicalRecordsDocumentType.ChartElectronicChart;
 			DocumentType documentType = DocumentType.FromID(Session, documentTypeID);
 			documentProperties.DocumentProperties.DocumentType = documentType;
-			documentProperties.SystemProperties.FileType = FileType.GetFileTypesForSystem(Session).Find(FileTypeSystem.Object_ID);
+			documentProperties.SystemProperties.FileType = FileType.GetFileTypesForSystem(Session).Find((long)global::Meldanix.FileTypes.VirtualElectronicForm);
 			//The eChart is created only when it is needed and does render the same using auto-rendering
 			documentProperties.StorageOptions |= StorageOptions.DoNotAutoRender;
 

@@ -196,7 +196,7 @@ namespace Meldanix.Core.MedicalRecords
 		/// Writes the deficiency log and queue log before inserting, because the new row stores the
 		/// queue log's ID in LogID.
 		/// </summary>
-		internal static void AddCompletion(Session session, long chartID, long physicianID)
+		internal static void AddCompletion(Session session, long chartID, long physicianID, MedicalControlSystem controlSystem = MedicalControlSystem.MRMS)
 		{
 			new DeficiencyTransactionLog(session, chartID, DeficiencyTransactionLogAction.EnterPhysicianCompletion) { ExtraInfo1 = physicianID }.Save();
 			ChartQueueTransactionLog queueTransactionLog = ChartQueueTransactionLog.LogEnterCompletion(session, chartID);
@@ -214,7 +214,7 @@ namespace Meldanix.Core.MedicalRecords
 			chartAnalysis.OpenDeficiencies = true;
 			chartAnalysis.ReanalystID = 0;
 			chartAnalysis.Status = status;
-			chartAnalysis.MRControlSystem = 205;
+			chartAnalysis.MRControlSystem = (long)controlSystem;
 			ChartAnalysisDataAccess chartAnalysisDataAccess = new ChartAnalysisDataAccess(session);
 			chartAnalysisDataAccess.Insert(chartAnalysis);
 		}
@@ -430,9 +430,9 @@ namespace Meldanix.Core.MedicalRecords
 
 		/// <summary>
 		/// Updates the physician's existing row when there is one, otherwise inserts a new
-		/// completion row.
+		/// completion row under the given control system.
 		/// </summary>
-		public static void SetCompletion(Session session, long chartID, long physicianID)
+		public static void SetCompletion(Session session, long chartID, long physicianID, MedicalControlSystem controlSystem = MedicalControlSystem.MRMS)
 		{
 			ChartAnalysisDataAccess chartAnalysisDataAccess = new ChartAnalysisDataAccess(session);
 			ChartAnalysis analysis = chartAnalysisDataAccess.GetAnalysis(chartID, physicianID);
@@ -443,7 +443,7 @@ namespace Meldanix.Core.MedicalRecords
 			}
 			else
 			{
-				AddCompletion(session, chartID, physicianID);
+				AddCompletion(session, chartID, physicianID, controlSystem);
 			}
 		}
 

@@ -617,7 +617,7 @@ namespace Meldanix.Core.MedicalRecords
                     deficiency.PhysicianAssignedID = newPhysicianID;
                     // Signatures are saved without being applied, which leaves applying them to a
                     // later step.
-                    deficiency.Save(autoApplySignatures: false);
+                    deficiency.Save();
                     break;
                 case BurnFailureReason.FailedVerificationResidentEnteredPhysician:
                     bool allowSecondaryOnly = MedicalSystemSettings.GetMedicalSystemSettings(session.DataSourceName).AllowSecondaryOnlyDeficiencies;
@@ -664,14 +664,14 @@ namespace Meldanix.Core.MedicalRecords
                         // signer.
                         deficiency.PhysicianCompletedID = newPhysicianID;
                     }
-                    deficiency.Save(autoApplySignatures: false);
+                    deficiency.Save();
                     break;
                 case BurnFailureReason.ConflictingSecondaryEdit:
                     var docDef = deficiency;
                     // A resident ID wins only when it is positive and belongs to a resident;
                     // otherwise the new physician ID is tried, and its own resident flag decides
                     // which signer slot it fills.
-                    if (newResidentID > 0 && Physician.FromID(session, newResidentID, includeNonPhysicians: true).IsResident)
+                    if (newResidentID > 0 && Physician.FromID(session, newResidentID).IsResident)
                     {
                         docDef.ResidentAssignedID = newResidentID;
                         docDef.ResidentCompletedID = newResidentID;
@@ -685,7 +685,7 @@ namespace Meldanix.Core.MedicalRecords
                     }
                     else if(newPhysicianID > 0)
                     {
-                        if (Physician.FromID(session, newPhysicianID, includeNonPhysicians: true).IsResident)
+                        if (Physician.FromID(session, newPhysicianID).IsResident)
                         {
                             docDef.ResidentAssignedID = newPhysicianID;
                             docDef.ResidentCompletedID = newPhysicianID;
@@ -712,7 +712,7 @@ namespace Meldanix.Core.MedicalRecords
                     
                     // When neither ID qualifies, no assignment changes and the deficiency is still
                     // saved without auto-applying signatures.
-                    docDef.Save(autoApplySignatures: false);
+                    docDef.Save();
                     break;
             }
             return failures;

@@ -2775,7 +2775,7 @@ namespace Meldanix.Core.MedicalRecords
             // the new RTF.
             foreach (Revision revision in coreDocument.Revisions)
             {
-                if (revision.Renditions.FindIndex(rendition => FileTypes.RTF.Equals(rendition.FileType.FileTypeID)) >= 0)
+                if (revision.Renditions.FindIndex<Rendition>(rendition => FileTypes.RTF.Equals(rendition.FileType.FileTypeID)) >= 0)
                 {
                     rtfRevision = revision;
                     break;

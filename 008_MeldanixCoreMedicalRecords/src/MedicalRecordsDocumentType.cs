@@ -23,6 +23,12 @@ namespace Meldanix.Core.MedicalRecords
     /// </summary>
     public static class MedicalRecordsDocumentType
     {
+        /// <summary>
+        /// The system document type of a chart's virtual eForm (the eChart, "SYS Workflow Chart");
+        /// no data here gives its number.
+        /// </summary>
+        public const long ChartElectronicChart = 240;
+
         #region ResidentSignatureDocumentTypes
 
         private static readonly DatasourceLoader<DocumentTypeList> _residentSignatureDocumentTypesLoader =

@@ -245,7 +245,7 @@ namespace Meldanix.Core.MedicalRecords
                 throw new InvalidOperationException("Workflow license required to perform this action");
             }
 
-            var iQueue = ServiceProvider.GetRequiredService<Workflow.Providers.IQueueProvider>().GetQueue(session.DataSourceName, workflowQueueId);
+            var iQueue = ServiceProvider.GetRequiredService<global::Meldanix.Workflow.Providers.IQueueProvider>().GetQueue(session.DataSourceName, workflowQueueId);
             if (iQueue == null)
             {
                 throw new ArgumentException("Invalid workflow Queue ID.");

@@ -131,7 +131,7 @@ namespace Meldanix.Core.MedicalRecords
             IMRMQueueProvider provider = ServiceProvider.GetRequiredService<IMRMQueueProvider>();
             // The extra false argument is passed unchanged to the provider; a coding system needs
             // both the Workflow license and at least one coding queue.
-            return workflowLicensed && (provider.GetMRMQueues(session, MRMQueueType.CodingQueue, false).Count > 0);
+            return workflowLicensed && (provider.GetMRMQueues(session, MRMQueueType.Coding, false).Count > 0);
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace Meldanix.Core.MedicalRecords
             bool workflowLicensed = LicenseManager.GetLicenseManager( session.DataSourceName )
                 .IsProductLicensePresent( Meldanix.ServerProductCode.Workflow );
             IMRMQueueProvider provider = ServiceProvider.GetRequiredService<IMRMQueueProvider>();
-            return workflowLicensed && (provider.GetMRMQueues( session, MRMQueueType.AnalysisQueue, false ).Count > 0);
+            return workflowLicensed && (provider.GetMRMQueues( session, MRMQueueType.Analysis, false ).Count > 0);
         }
 
         /// <summary>
@@ -318,7 +318,7 @@ namespace Meldanix.Core.MedicalRecords
             // present but null first item.
             if (eform.DisplayItems.ElementAt(0) != null)
             {
-                if (eform.DisplayItems.ElementAt(0).KeywordType.DataType != KeywordDataType.UnsignedLong
+                if (eform.DisplayItems.ElementAt(0).KeywordType.DataType != KeywordDataType.LargeNumeric
                     || String.IsNullOrEmpty(eform.DisplayItems.ElementAt(0).Value))
                 {
                     ErrorViewerWriter.Write(-1, String.Format("Virtual eform [{0}] contains invalid keyword data for a SYS Workflow Chart document type.", eform.ID));
@@ -344,8 +344,8 @@ namespace Meldanix.Core.MedicalRecords
             DocumentQuery query = new DocumentQuery(session);
             // The chart keyword is the only display column added, which is why the chart ID is
             // read from the first display item.
-            query.AddDisplayKeywordType((long)Meldanix.Core.MedicalRecords.KeywordCore.EFormChart);
-            query.AddDocumentType((long)Meldanix.Core.MedicalRecords.DocumentTypeCore.VirtualEFormStatus);
+            query.AddDisplayKeywordType(MedicalRecordsKeywordType.ChartID);
+            query.AddDocumentType(MedicalRecordsDocumentType.ChartElectronicChart);
             return query;
         }
         /// <summary>

@@ -2292,6 +2292,11 @@ namespace Meldanix
         ser_priv_modifyDocumentProperties = DocModify,
         ser_priv_revise = CreateDeleteRevisions,
         ser_priv_viewDocumentNotes = Note,
+        // The medical records and Epic callers' names: reading a page's image, exporting the
+        // original file, and finding documents by query.
+        ViewImageText = DocView,
+        EXPORT_ORIGINAL = DOC_PRIV_EXPORT,
+        AllowQuery = DocView,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

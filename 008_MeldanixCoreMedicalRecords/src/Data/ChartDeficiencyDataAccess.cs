@@ -649,7 +649,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             join1.AddSelectColumns(chartDefTable.Columns);
             join1.Condition.Add(chartDefTable[chartdeficiency.Columns.DELINQLEVEL], delinTable[delinquencylevel.Columns.DELINQLEVEL]);
-            join1.AddSelectColumns(delinTable[delinquencylevel.Columns.LEVELABBREVNAME], delinTable[delinquencylevel.Columns.DELINQLEVELCOLOR]);
+            join1.AddSelectColumns(new[] { delinTable[delinquencylevel.Columns.LEVELABBREVNAME], delinTable[delinquencylevel.Columns.DELINQLEVELCOLOR] });
 
             var join2 = new Join(join1, extTable, JoinType.LeftOuter);
 

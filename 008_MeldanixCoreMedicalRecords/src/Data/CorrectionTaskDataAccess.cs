@@ -36,7 +36,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                                                             .InnerJoin<chart>()
                                                             .On(chtcorrection.Columns.CHTNUM)
                                                             .Equals(chart.Columns.CHTNUM)
-                                                            .Where(chtcorrection.Columns.CHTCORRECTIONNUM)
+                                                            .Where.Column(chtcorrection.Columns.CHTCORRECTIONNUM)
                                                             .Equals.Value
                                                             .EndQuery;
         public CorrectionTask GetCorrectionTask(long taskID)
@@ -56,10 +56,10 @@ namespace Meldanix.Core.MedicalRecords.Data
                                                  .InnerJoin<chart>()
                                                  .On(chtcorrection.Columns.CHTNUM)
                                                  .Equals(chart.Columns.CHTNUM)
-                                                 .Where(chtcorrection.Columns.CHTNUM)
+                                                 .Where.Column(chtcorrection.Columns.CHTNUM)
                                                  .Equals.Value
-                                                 .OrderAscendingBy(chtcorrection.Columns.STATUS)
-                                                 .OrderAscendingBy(chtcorrection.Columns.DATECREATED)
+                                                 .OrderAscendingBy.Column(chtcorrection.Columns.STATUS)
+                                                 .OrderAscendingBy.Column(chtcorrection.Columns.DATECREATED)
                                                  .EndQuery;
         public CorrectionTaskList GetCorrectionTasks(long chartID)
         {
@@ -81,7 +81,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         private static readonly IQuery _getTaskDocumentNotesCount = Select.Columns(notetable.Columns.NOTENUM.SQLCountOf())
                                                                          .From<notetable>()
-                                                                         .Where(notetable.Columns.ITEMNUM)
+                                                                         .Where.Column(notetable.Columns.ITEMNUM)
                                                                          .Equals.Value
                                                                          .EndQuery;
         public bool HasNotes(long documentID)
@@ -95,9 +95,9 @@ namespace Meldanix.Core.MedicalRecords.Data
                                                                     chtcorrection.Columns.CHTCORRECTIONNUM.SQLCountOf()
                                                                   )
                                                             .From<chtcorrection>()
-                                                            .Where(chtcorrection.Columns.USERASSIGNED)
+                                                            .Where.Column(chtcorrection.Columns.USERASSIGNED)
                                                             .Equals.Value
-                                                            .And(chtcorrection.Columns.STATUS)
+                                                            .And.Column(chtcorrection.Columns.STATUS)
                                                             .Equals.Value
                                                             .EndQuery;
 
@@ -122,9 +122,9 @@ namespace Meldanix.Core.MedicalRecords.Data
                                                          .InnerJoin<chart>()
                                                          .On(chtcorrection.Columns.CHTNUM)
                                                          .Equals(chart.Columns.CHTNUM)
-                                                         .Where(chtcorrection.Columns.USERASSIGNED)
+                                                         .Where.Column(chtcorrection.Columns.USERASSIGNED)
                                                          .Equals.Value
-                                                         .And(chtcorrection.Columns.STATUS)
+                                                         .And.Column(chtcorrection.Columns.STATUS)
                                                          .Equals.Value
                                                          .EndQuery;
         public CorrectionTaskList GetUnassignedTasks()
@@ -153,9 +153,9 @@ namespace Meldanix.Core.MedicalRecords.Data
                                                          .InnerJoin<chart>()
                                                          .On(chtcorrection.Columns.CHTNUM)
                                                          .Equals(chart.Columns.CHTNUM)
-                                                         .Where(chtcorrection.Columns.STATUS)
+                                                         .Where.Column(chtcorrection.Columns.STATUS)
                                                          .Equals.Value
-                                                         .Or(chtcorrection.Columns.STATUS)
+                                                         .Or.Column(chtcorrection.Columns.STATUS)
                                                          .Equals.Value
                                                          .EndQuery;
         public CorrectionTaskList GetActiveTasks(IEnumerable<long> chartIDs)
@@ -262,8 +262,8 @@ namespace Meldanix.Core.MedicalRecords.Data
         }
 
         private static readonly IQuery _getTasksByDocID = Select.From<chtcorrection>()
-                                                                .Where(chtcorrection.Columns.ITEMNUM).Equals.Value
-                                                                .And(chtcorrection.Columns.REQUESTTYPE).In.Values
+                                                                .Where.Column(chtcorrection.Columns.ITEMNUM).Equals.Value
+                                                                .And.Column(chtcorrection.Columns.REQUESTTYPE).In.Values
                                                                 .EndQuery;
         internal CorrectionTaskList GetTasksByDocID(long docID)
         {
@@ -274,7 +274,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                                                                       new InClauseList(CorrectionTask.DocumentLevelCorrectionTypes));
         }
 
-        private static readonly IModifierQuery<chtcorrection> _deleteTask = Meldanix.Data.Delete<chtcorrection>.Where(chtcorrection.Columns.CHTCORRECTIONNUM).Equals.Value
+        private static readonly IModifierQuery<chtcorrection> _deleteTask = Meldanix.Data.Delete<chtcorrection>.Where.Column(chtcorrection.Columns.CHTCORRECTIONNUM).Equals.Value
                                                        .EndQuery;
         internal void Delete(CorrectionTask task)
         {
@@ -285,24 +285,24 @@ namespace Meldanix.Core.MedicalRecords.Data
           _deleteTask.Execute(this.NewDataOperation(), task.ID);
         }
 
-        private static readonly IModifierQuery<mrjournal> _deleteJournalEntriesForTask = Meldanix.Data.Delete<mrjournal>.Where(mrjournal.Columns.OBJECTID).Equals.Value
+        private static readonly IModifierQuery<mrjournal> _deleteJournalEntriesForTask = Meldanix.Data.Delete<mrjournal>.Where.Column(mrjournal.Columns.OBJECTID).Equals.Value
                                                .EndQuery;
 
 
         private static readonly IQuery _getPendingCorrectionTasksByChartAndTypeAndDocumentType = Select.From<chtcorrection>()
-                                                                        .Where(chtcorrection.Columns.CHTNUM).Equals.Value
-                                                                        .And(chtcorrection.Columns.REQUESTTYPE).Equals.Value
-                                                                        .And(chtcorrection.Columns.STATUS).Equals.ConstantValue(1)
-                                                                        .And(chtcorrection.Columns.ITEMTYPENUM).Equals.Value
+                                                                        .Where.Column(chtcorrection.Columns.CHTNUM).Equals.Value
+                                                                        .And.Column(chtcorrection.Columns.REQUESTTYPE).Equals.Value
+                                                                        .And.Column(chtcorrection.Columns.STATUS).Equals.ConstantValue(1)
+                                                                        .And.Column(chtcorrection.Columns.ITEMTYPENUM).Equals.Value
                                                                         .EndQuery;
 
         /// <summary>
         /// Status is fixed by the query itself; only the user ID and the ID list are passed as
         /// parameters.
         /// </summary>
-        private static readonly IModifierQuery<chtcorrection> _unassignTasks = Meldanix.Data.Update<chtcorrection>.Set(chtcorrection.Columns.USERASSIGNED).Equals.Value
+        private static readonly IModifierQuery<chtcorrection> _unassignTasks = Meldanix.Data.Update<chtcorrection>.Set.Column(chtcorrection.Columns.USERASSIGNED).Equals.Value
                                                                .Column(chtcorrection.Columns.STATUS).Equals.ConstantValue(CorrectionStatus.pending)
-                                                               .Where(chtcorrection.Columns.CHTCORRECTIONNUM).In.Values
+                                                               .Where.Column(chtcorrection.Columns.CHTCORRECTIONNUM).In.Values
                                                                .EndQuery;
 
         internal void UnassignMultiple(IEnumerable<long> taskIDs)
@@ -321,9 +321,9 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Assigning sets the user and the assigned status together, so the task leaves the
         /// unassigned set and counts in that user's GetPendingTasksCount.
         /// </summary>
-        private static readonly IModifierQuery<chtcorrection> _assignTasks = Meldanix.Data.Update<chtcorrection>.Set(chtcorrection.Columns.USERASSIGNED).Equals.Value
+        private static readonly IModifierQuery<chtcorrection> _assignTasks = Meldanix.Data.Update<chtcorrection>.Set.Column(chtcorrection.Columns.USERASSIGNED).Equals.Value
                                                              .Column(chtcorrection.Columns.STATUS).Equals.ConstantValue(CorrectionStatus.assigned)
-                                                             .Where(chtcorrection.Columns.CHTCORRECTIONNUM).Equals.Value
+                                                             .Where.Column(chtcorrection.Columns.CHTCORRECTIONNUM).Equals.Value
                                                              .EndQuery;
 
         internal void Assign(long correctorID, long taskID)

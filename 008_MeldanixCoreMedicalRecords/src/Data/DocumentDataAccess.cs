@@ -51,7 +51,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             new DatabaseColumn[] { mruserxitemdata.Columns.LASTPAGEVIEWED, mruserxitemdata.Columns.VIEWSTATUS, mruserxitemdata.Columns.ITEMNUM, chartxitemdata.Columns.ANALYSISSTATUS, chartxitemdata.Columns.CHTNUM, itemdata.Columns.All }
         ).From<itemdata>()
             .LeftOuterJoin<chartxitemdata>().On(itemdata.Columns.ITEMNUM).Equals(chartxitemdata.Columns.ITEMNUM)
-            .LeftOuterJoin<mruserxitemdata>().On(mruserxitemdata.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM).And(mruserxitemdata.Columns.USERNUM).Equals.Value
+            .LeftOuterJoin<mruserxitemdata>().On(mruserxitemdata.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM).And.Column(mruserxitemdata.Columns.USERNUM).Equals.Value
             .Where(itemdata.Columns.ITEMNUM).In.Values
             .EndQuery;
 

@@ -163,7 +163,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 		internal DocumentDeficiencyList GetEditTranscriptionsForResident(long userID)
 		{
 			IEnumerable<AggregateDataObject> results = _getEditTranscriptionsForResidentQuery.ExecuteList(NewDataOperation(), (int)DeficiencyStatus.TranscribedToChart, (int)DeficiencyType.MRMS_Transcription,
-				userID, userID, (int)ActionOnDeficiency.DataHub_ChartNotifiedOfEditing_FinalAnalysis, (int)ChartStatus.AnalysesInProgress, (int)ChartStatus.AnalysesInProgressWithEmails);
+				userID, userID, (int)MedicalControlSystem.MRMS, (int)ChartStatus.AnalysesInProgress, (int)ChartStatus.AnalysesInProgressWithEmails);
 
 			DocumentDeficiencyList deficiencies = new DocumentDeficiencyList(_session);
 

@@ -70,7 +70,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             foreach (Form form in GetAllForms())
             {
                 if (!FlagUtility.IsFlagSet(form.Flags,
-                (long)(Meldanix.Types.Hmr.FormFlags.DeficiencyHandling)))
+                (long)MedicalRecordFormFlag.PhysicianQueryForm))
                 {
                     missingFormForms.Add(form);
                 }
@@ -88,7 +88,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             foreach (Form form in GetAllForms())
             {
                 if (FlagUtility.IsFlagSet(form.Flags,
-                (long)(Meldanix.Types.Hmr.FormFlags.DeficiencyHandling)))
+                (long)MedicalRecordFormFlag.PhysicianQueryForm))
                 {
                     physicianQueryForms.Add(form);
                 }

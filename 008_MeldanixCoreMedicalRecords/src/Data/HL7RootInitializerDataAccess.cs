@@ -35,7 +35,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             OrderClause order = new OrderClause();
             order.Add( (string)hl7rootinitializererror.Columns.MRIDENTIFIERTYPE, OrderType.Ascending );
             return NewDataOperation().SelectList<RootInitializerErrorList>(
-                (IWhereClause)new WhereClause(),
+                new WhereClause(),
                 order );
         }
 
@@ -44,7 +44,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             OrderClause order = new OrderClause();
             order.Add( (string)hl7rootinitializer.Columns.HL7ROOTINITNUM, OrderType.Ascending );
             return this.NewDataOperation().SelectList<RootInitializerList>(
-                (IWhereClause)new WhereClause(),
+                new WhereClause(),
                 order );
         }
 

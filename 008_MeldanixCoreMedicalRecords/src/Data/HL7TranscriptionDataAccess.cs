@@ -39,7 +39,7 @@ namespace Meldanix.Core.MedicalRecords.Data
       filterClause.Add(  (string)hl7transcription.Columns.TRANSITEMTYPENUM, (object) documentTypeID );
       // Select returns a single record, so this presumes at most one transcription setting per
       // document type.
-      return this.NewDataOperation().Select<HL7Transcription>( (IWhereClause) filterClause );
+      return this.NewDataOperation().Select<HL7Transcription>( filterClause );
     }
 
     protected internal override void OnSessionAttach( ISessionState obj )

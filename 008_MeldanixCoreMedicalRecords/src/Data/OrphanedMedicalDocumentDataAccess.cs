@@ -61,7 +61,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         }
 
         private static IQuery _getOrphanedMedicalDocument =
-            mrorphandocs.DataContext.Select
+            Select
             .From<mrorphandocs>()
             .Where.Column(mrorphandocs.Columns.ITEMNUM).Equals.Value
             .EndQuery;

@@ -76,7 +76,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             {
                 join = SearchDataAccessBase.getLooseSheetsJoin(join, jChart, jChartXItemData);
             }
-            booleanField = fields.GetSubsetHasValue<BooleanField>(ChartItemMetaDataType.CategoryList).FirstOrDefault();
+            booleanField = fields.GetSubsetHasValue<BooleanField>(ChartMetaDataType.ChartItemDataSearchable).FirstOrDefault();
             if (booleanField != null && booleanField.Value)
             {
                 join = SearchDataAccessBase.getChartxItemDataJoin(join, jChart, jChartXItemData);
@@ -222,7 +222,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             {
                 join = SearchDataAccessBase.getLooseSheetsJoin(join, jChart, jChartXItemData);
             }
-            booleanField = fields.GetSubsetHasValue<BooleanField>(ChartItemMetaDataType.CategoryList).FirstOrDefault();
+            booleanField = fields.GetSubsetHasValue<BooleanField>(ChartMetaDataType.ChartItemDataSearchable).FirstOrDefault();
             if (booleanField != null && booleanField.Value)
             {
                 join = SearchDataAccessBase.getChartxItemDataJoin(join, jChart, jChartXItemData);
@@ -319,7 +319,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             {
                 join = SearchDataAccessBase.getLooseSheetsJoin(join, jChart, jChartXItemData);
             }
-            booleanField = fields.GetSubsetHasValue<BooleanField>(ChartItemMetaDataType.CategoryList).FirstOrDefault();
+            booleanField = fields.GetSubsetHasValue<BooleanField>(ChartMetaDataType.ChartItemDataSearchable).FirstOrDefault();
             if (booleanField != null && booleanField.Value)
             {
                 join = SearchDataAccessBase.getChartxItemDataJoin(join, jChart, jChartXItemData);

@@ -33,11 +33,11 @@ namespace Meldanix.Core.MedicalRecords.ROI
       // Rejects zero and negative template IDs before any template lookup happens.
       Guard.VerifyArgumentGreaterThanZero(templateID, "templateID");
 
-      // Tags are loaded here because the template's keyword inheritance and destination document
-      // type are copied into the request data.
-      Template dcTemplate = Utility.GetTemplate(session, templateID, includeTags: true);
+      // The template's keyword inheritance and destination document type are copied into the
+      // request data.
+      Template dcTemplate = Utility.GetTemplate(session, templateID);
 
-      Module dcModule = new Module(session);
+      var dcModule = new Meldanix.DocumentComposition.Core.Modules.Module(session);
 
       DocumentRequestData docReqData = new DocumentRequestData
       {

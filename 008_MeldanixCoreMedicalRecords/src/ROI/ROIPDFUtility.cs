@@ -41,7 +41,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
             ROIFacility facility = ROIFacility.FromID(session, request.FacilityID);
 
             //Create a new PDF Document based on the cover sheeet result.
-            using (PDFLibrary lib = PDFLibrary.GetPDFLibrary())
+            using (PDFLibrary.GetPDFLibrary())
             {
                 // Document query security checks are overridden only inside this block, for the
                 // loads that happen in it.
@@ -132,7 +132,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
 
                     //Finally, save the document to our output stream
                     if (combinedPDF != null)
-                        combinedPDF.Save(stream);
+                        combinedPDF.Save(stream, PDFDocument.PDFContentType.PDF);
                 }
             }
 
@@ -216,7 +216,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
             FileType fileType = FileType.FromID(session.DataSourceName, Meldanix.FileTypes.PDF);
             Meldanix.Rendering.Convertors.IConverter convertor = Meldanix.Rendering.Convertors.ConverterFactory.GetConverter(fileType.DisplayType, fileType.FileTypeID);
             // Only the input buffer is disposed here; the caller owns the stream that is returned.
-            using (var rawStream = new MemoryStream(docReqInfo.DocumentResults))
+            using (var rawStream = new MemoryStream((byte[])docReqInfo.DocumentResults))
             {
                 return convertor.ConvertTo(rawStream, Meldanix.Rendering.Convertors.TargetFileType.Pdf,
                     new Meldanix.Rendering.Convertors.ConversionProperties());

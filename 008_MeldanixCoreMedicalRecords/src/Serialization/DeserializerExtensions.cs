@@ -82,7 +82,7 @@ namespace Meldanix.Core.MedicalRecords.Serialization
         /// </summary>
         public static IPostSetFromValue<T> SetSession<T>(this ISetFromValue<T> ap)
         {
-            return ap.SetFromValue("ONBASE_SESSION", (t, s, o) =>
+            return ap.SetFromValue("ONBASE_SESSION", (T t, string s, object o) =>
             {
                 var mrmObject = t as ISessionState;
                 // Objects without session state are left as they are instead of failing.

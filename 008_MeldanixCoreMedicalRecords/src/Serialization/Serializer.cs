@@ -11,6 +11,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using System.Collections.Generic;
+using Meldanix.Types;
 using Meldanix.Types.Serialization;
 using Meldanix.Common.Canvas;
 
@@ -65,6 +66,23 @@ namespace Meldanix.Core.MedicalRecords.Serialization
             // send.
             point.AddValidation(validation);
             return point;
+        }
+
+        /// <summary>
+        /// Adds the validators as one "Validation" element keyed by field name, as the client
+        /// reads them; no validators add nothing.
+        /// </summary>
+        public static void AddValidation<T>(this IPostAddProperty<T> point, IEnumerable<DataValidator> validation)
+        {
+            if (validation == null)
+                return;
+            point.AddValue(DataValidator.VALIDATION_STORE, t =>
+            {
+                Element container = new Element(DataValidator.VALIDATION_STORE);
+                foreach (DataValidator validator in validation)
+                    container[validator.Name] = validator.Serialize();
+                return container;
+            });
         }
 
     }

@@ -98,7 +98,7 @@ namespace Meldanix.Core.Healthcare.Data
                     {
                         if (!dbContext.Insert(
                             new mrphysstamp() { ccstatus = (long)CCStatus.Unsent, itemnum = document.ID, usernum = physID },
-                            failOnWildcardSave: false))
+                            failOnConstraintViolation: false))
                         {
                             throw new Exception("Insert failed!");
                         }

@@ -73,10 +73,10 @@ namespace Meldanix.Core.FHIR.Wrappers
             // The lock override covers only the PURGE action and is released when the using block
             // ends. The answer then reflects purge rights without the user's own lock
             // restrictions.
-            using (session.Security.OverrideExternalClinicalDocumentLockSecurity(DocLock.DocumentLockActions.PURGE))
+            using (session.Security.OverrideExternalClinicalDocumentLockSecurity(global::Meldanix.DocLock.DocumentLockActions.Purge))
             {
                 var typedDoc = document as Document;
-                return typedDoc.IsActionAllowed(DocLock.DocumentLockActions.PURGE).IsAllowed;
+                return typedDoc.IsActionAllowed(global::Meldanix.DocLock.DocumentLockActions.Purge).IsAllowed;
             }
         }
     }

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix;
 using Meldanix.Common;
+using Meldanix.Common.Capture.XMLImport;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -78,7 +78,7 @@ namespace Meldanix.Epic.ROI.Services
 
                     // If one item is not found, the document is releasable, and we're done now.
                     TraceWriterProvider.Current.WriteInfo(ROITraceCategory.DocumentFilter,
-                        $"Filter key value '{filterKeyword.KeywordTypeID}:{filterKeyword.GetNormalizedString()}' is not present on the document, document '{document.ID}' is releasable.");
+                        $"Filter key value '{filterKeyword.KeywordType.ID}:{filterKeyword.GetNormalizedString()}' is not present on the document, document '{document.ID}' is releasable.");
                     // Any key of this type that differs from the document's value ends the check
                     // as releasable. With two keys of one type and one document value, at least
                     // one of them always differs.
