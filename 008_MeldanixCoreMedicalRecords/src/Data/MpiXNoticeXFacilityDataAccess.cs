@@ -60,15 +60,13 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// parameter order.
         /// </summary>
         private static IModifierQuery<Schema.mpixnoticexfacility> _deleteAll =
-            Schema.mpixnoticexfacility.DataContext
-                .Delete
+            Meldanix.Data.Delete<Schema.mpixnoticexfacility>
                 .Where.Column(Schema.mpixnoticexfacility.Columns.MPINUM).Equals.Value.And
         .Column(Schema.mpixnoticexfacility.Columns.FACILITYNUM).Equals.Value
                 .EndQuery;
 
         private static IQuery _getNoticeCountByFacility =
-            Schema.mpixnoticexfacility.DataContext
-            .Select.Columns(Schema.mpixnoticexfacility.Columns.FACILITYNUM, Schema.mpixnoticexfacility.Columns.NOTICENUM.SQLCountOf())
+            Select.Columns(Schema.mpixnoticexfacility.Columns.FACILITYNUM, Schema.mpixnoticexfacility.Columns.NOTICENUM.SQLCountOf())
         .From<Schema.mpixnoticexfacility>()
             .Where.Column(Schema.mpixnoticexfacility.Columns.MPINUM).Equals.Value
                 .EndQuery;

@@ -83,14 +83,14 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Queries the db for a single job in mrorphandocsjobqueue.
         /// </summary>
         private static IQuery _getNextJobToProcess =
-            mr.mrorphandocsjobqueue.DataContext.Select.From<mr.mrorphandocsjobqueue>().Where.MAXROWCOUNT(1)
+            Select.From<mr.mrorphandocsjobqueue>().Where.MAXROWCOUNT(1)
             .EndQuery;
 
         /// <summary>
         /// Takes two values: the job's ID number first, then the clinical container number.
         /// </summary>
         private static IModifierQuery<mr.mrorphandocsjobqueue> _deleteOrphanedDocumentsJob =
-            mr.mrorphandocsjobqueue.DataContext.Delete.Where
+            Meldanix.Data.Delete<mr.mrorphandocsjobqueue>.Where
                 .Column(mr.mrorphandocsjobqueue.Columns.IDNUMBER).Equals.Value.And
                 .Column(mr.mrorphandocsjobqueue.Columns.CLINICALCONTAINERNUM).Equals.Value
             .EndQuery;
@@ -99,20 +99,20 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Item numbers of the given documents found in the orphaned, chartless, MPI or chart document tables.
         /// </summary>
         private static readonly IQuery _getPreviouslyAttachedItemnums =
-            mr.mrorphandocs.DataContext.Select.Columns(mr.mrorphandocs.Columns.ITEMNUM).From<mr.mrorphandocs>()
+            Select.Columns(mr.mrorphandocs.Columns.ITEMNUM).From<mr.mrorphandocs>()
             .Where.Column(mr.mrorphandocs.Columns.ITEMNUM).In.Values
             .Union(
-                mr.chartlessdocs.DataContext.Select.Columns(mr.chartlessdocs.Columns.ITEMNUM).From<mr.chartlessdocs>()
+                Select.Columns(mr.chartlessdocs.Columns.ITEMNUM).From<mr.chartlessdocs>()
                 .Where.Column(mr.chartlessdocs.Columns.ITEMNUM).In.Values
                 .EndQuery
             )
             .Union(
-                mr.mpixitemdata.DataContext.Select.Columns(mr.mpixitemdata.Columns.ITEMNUM).From<mr.mpixitemdata>()
+                Select.Columns(mr.mpixitemdata.Columns.ITEMNUM).From<mr.mpixitemdata>()
                 .Where.Column(mr.mpixitemdata.Columns.ITEMNUM).In.Values
                 .EndQuery
             )
             .Union(
-                mr.chartxitemdata.DataContext.Select.Columns(mr.chartxitemdata.Columns.ITEMNUM).From<mr.chartxitemdata>()
+                Select.Columns(mr.chartxitemdata.Columns.ITEMNUM).From<mr.chartxitemdata>()
                 .Where.Column(mr.chartxitemdata.Columns.ITEMNUM).In.Values
                 .EndQuery
             )

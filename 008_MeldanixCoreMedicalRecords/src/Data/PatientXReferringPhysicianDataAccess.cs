@@ -57,14 +57,12 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Deletes every referring physician row for one MPI number.
         /// </summary>
         private IModifierQuery<mpixreferringphys> _deleteReferringPhysiciansByPatientMPI =
-            Schema.mpixreferringphys.DataContext
-                .Delete
+            Meldanix.Data.Delete<Schema.mpixreferringphys>
                 .Where.Column(Schema.mpixreferringphys.Columns.MPINUM).Equals.Value
                 .EndQuery;
 
         private static IQuery _referringPhysiciansSelectByPatientMPI =
-            Schema.mpixreferringphys.DataContext
-                .Select
+            Select
                 .From<Schema.mpixreferringphys>()
                 .Where.Column(Schema.mpixreferringphys.Columns.MPINUM).Equals.Value
                 .EndQuery;

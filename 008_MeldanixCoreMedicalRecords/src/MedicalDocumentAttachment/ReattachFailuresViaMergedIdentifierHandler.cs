@@ -87,7 +87,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment {
                 if(mpiExternalID.IsValidID()) {
                     // The "as" cast yields null when the loaded record is not an
                     // IMasterPatientIndex, which makes OnAttachmentFailure return false.
-                    return new RelatedPatientRecords(_recordLookup.FromMasterPatientIndexNumber(mpiExternalID) as IMasterPatientIndex);
+                    return new RelatedPatientRecords(((IMasterPatientIndexProvider)_recordLookup).FromMasterPatientIndexNumber(mpiExternalID) as IMasterPatientIndex);
                 }
                 else if(mrnExternalID.IsValidID()) {
                     // Unlike the branch above, mrnExternalID is not null-checked here; the public
@@ -136,7 +136,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment {
                 //
                 //  Check for the unique ID
                 //
-                return _recordLookup.FromChartIDNumber(chartExternalID);
+                return ((IChartProvider)_recordLookup).FromChartIDNumber(chartExternalID);
             }
         }
 

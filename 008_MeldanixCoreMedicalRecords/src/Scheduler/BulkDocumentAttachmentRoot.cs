@@ -111,8 +111,8 @@ namespace Meldanix.Core.MedicalRecords.Scheduler
                     // Holds at most 1000 entries, and records are re-downloaded after one minute.
                     var patientRecordProvider =
                         new MedicalIdentifiers.Cache.PatientRecordsCache(new PatientRecordProvider(anotherSession),
-                        maxCacheEntries: MAX_CACHE_ENTRIES,
-                        downloadReocrdTimeSpan: TimeSpan.FromMinutes(CACHE_TIMEOUT_MINUTES),
+                        maxCacheSize: MAX_CACHE_ENTRIES,
+                        maxCacheLifetime: TimeSpan.FromMinutes(CACHE_TIMEOUT_MINUTES),
                         accessionIdProvider, mrLinkProvider, aliasIdProvider);
 
                     var attachmentTaskCreator = new AttachmentTaskCreator(statusTask, dataAccessRoot,

@@ -148,7 +148,7 @@ namespace Meldanix.Core.MedicalRecords.WorkflowWrapper
                 IQueue queue = _queueProvider.GetQueue(_session.DataSourceName, Convert.ToInt64(stateNum));
                 if (queue != null)
                 {
-                    WorkItemResultsUtils.PostLoad(_session, _currentBaseItem, new DataReaderAdapter(_backingResults), queue, bIncludeMetadataLoading: false);
+                    WorkItemResultsUtils.PostLoad(_session, _currentBaseItem, new DataReaderAdapter(_backingResults), queue, addAssignments: false);
                 }
             }
             else

@@ -245,7 +245,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
             foreach (var keyword in _document.GetKeywordsOfType(keyType))
             {
                 // Keyword.Value comes back in a variety of formats. We need to parse each keyword to get the correct value.
-                if (keyword.DataType == KeywordDataType.DateTime|| keyword.DataType == KeywordDataType.TimeOfDay)
+                if (keyword.DataType == KeywordDataType.DateTime|| keyword.DataType == KeywordDataType.Time)
                 {
                     var dt = keyword.GetValue<DateTime>();
                     
@@ -358,7 +358,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
             Guard.VerifyArgumentNotNull(root, "root");
 
             IHEWriter.WriteDebug($"Attempting to purge document with ID: {ID}");
-            Document.Purge(root.Session, _document);
+            Document.Purge(root.Session, _document, PurgeFlags.All);
             IHEWriter.WriteInfo($"Successfully purged document with ID: {ID}");
         }
 

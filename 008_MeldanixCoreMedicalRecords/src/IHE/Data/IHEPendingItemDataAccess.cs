@@ -14,6 +14,7 @@ using FenteLor;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Meldanix.Common.Capture.XMLImport;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Data
 {
@@ -209,8 +210,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.Data
 
         public void InsertPendingItem(IHEPendingItem pendingItem)
         {
-            // The row is inserted with autoPermit set to false.
-            _databaseContext.Insert(pendingItem.PendingItem, autoPermit: false);
+            _databaseContext.Insert(pendingItem.PendingItem);
         }
 
         public void ResetPendingItemWithNewRevision(long revisionID, long communityID, long pendingItemID)

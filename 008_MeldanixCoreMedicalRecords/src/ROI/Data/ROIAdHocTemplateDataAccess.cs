@@ -37,7 +37,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
 		/// </summary>
 		internal AdHocTemplateList GetAdHocTemplates(long facilityID)
 		{
-			IEnumerable<roidctemplatexfacility> templates = _adHocTemplatesByFacilityID.ExecuteList<roidctemplatexfacility>(NewDataOperation(), facilityID);
+			DataObjectList<roidctemplatexfacility> templates = _adHocTemplatesByFacilityID.ExecuteList<roidctemplatexfacility>(NewDataOperation(), facilityID);
 			AdHocTemplateList returnList = new AdHocTemplateList();
 			returnList.AddRange(templates.As<roidctemplatexfacility, AdHocTemplate>());
 

@@ -157,7 +157,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer
 					// different session objects so it all needs to stay within this one place.
 					using (session.Security.OverrideExternalClinicalDocumentLockSecurity(DocumentLockActions.AlterKeywords, DocumentLockActions.AlterFiles))
 					using (session.Security.OverrideKeywordSecurityChecks())
-					using (session.Security.OverrideDocumentTypePrivilegeChecks(DocumentTypePrivileges.ReIndex))
+					using (session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.ReindexDocument))
 					{
 						storageProvider.ReindexDocument(properties);
 						// Set only after the reindex returns without throwing, so any caught

@@ -52,8 +52,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
                 return;
             }
 
-            IJobQueuingState currentState = new JobQueuingState();
-            currentState.CurrentMinDocumentID = processingStatus.GetMinDocumentIDForJob();
+            IJobQueuingState currentState = new JobQueuingState { CurrentMinDocumentID = processingStatus.GetMinDocumentIDForJob() };
 
             while (_cancelStatus.WasCancelled == false && processingStatus.IsJobCancelled() == false)
             {
