@@ -449,6 +449,14 @@ namespace Meldanix.Core.MedicalRecords
         }
 
         /// <summary>
+        /// Gets the Chart Metadata field of the given type, or null when there is none.
+        /// </summary>
+        public static ChartMetaData GetChartMetaData(string datasource, ChartMetaDataType type)
+        {
+            return GetChartMetaData(datasource).Find((long)type);
+        }
+
+        /// <summary>
         /// Gets the document confidentiality code field mapped keyword types.
         /// </summary>
         /// <param name="dataSourceName">Name of the data source.</param>

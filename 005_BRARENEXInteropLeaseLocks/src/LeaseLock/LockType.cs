@@ -10,6 +10,8 @@ namespace LeaseLock
         DocumentAttachmentLoad = 2,
         DocumentAttachmentProcess = 3,
         AttachmentProcessingBatch = 4,
-        AssigningAuthorityInitializerLock = 5
+        AssigningAuthorityInitializerLock = 5,
+        // The medical records orphaned document processor's lock; no data gives its number.
+        MedicalRecords = 6
     }
 }

@@ -53,7 +53,7 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
             FormList formList = new FormList();
 
             // Results keep the SEQNUM order because forms are added in row order.
-            AggregateDataObjectCollection rawResults = _getFormsForPacketQuery.ExecuteList(this.NewDataOperation(), packetID);
+            IEnumerable<AggregateDataObject> rawResults = _getFormsForPacketQuery.ExecuteList(this.NewDataOperation(), packetID);
 
             foreach (AggregateDataObject rawQueryResult in rawResults)
             {
@@ -133,7 +133,7 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
         {
             FormList formList = new FormList();
 
-            AggregateDataObjectCollection rawResults = _getAllFormsQuery.ExecuteList(this.NewDataOperation(), userID);
+            IEnumerable<AggregateDataObject> rawResults = _getAllFormsQuery.ExecuteList(this.NewDataOperation(), userID);
 
             foreach (AggregateDataObject rawQueryResult in rawResults)
             {
@@ -191,7 +191,7 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
         {
             List<long> formIDs = new List<long>();
 
-            AggregateDataObjectCollection rawResults = _getUserFavoriteFormIDs.ExecuteList(this.NewDataOperation(), ID);
+            IEnumerable<AggregateDataObject> rawResults = _getUserFavoriteFormIDs.ExecuteList(this.NewDataOperation(), ID);
 
             foreach (AggregateDataObject rawQueryResult in rawResults)
             {

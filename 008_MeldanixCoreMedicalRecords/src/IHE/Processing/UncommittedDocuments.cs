@@ -9,6 +9,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
+using Meldanix.Common.MedicalRecords.IHE;
 namespace Meldanix.Core.MedicalRecords.IHE.Processing
 {
     using System;
@@ -101,7 +102,8 @@ namespace Meldanix.Core.MedicalRecords.IHE.Processing
                 {
                     // The error is rethrown, so one failed purge stops the loop and the clears
                     // below never run, leaving both lists filled.
-                    e.WriteError(throwException: true);
+                    IHEWriter.WriteError(e);
+                    throw;
                 }
             }
 

@@ -96,7 +96,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor
             ILeaseLockProvider leaseLockProvider = serviceCollection.GetRequiredService<ILeaseLockProvider>();
             // A null lock means another holder has the lease. The branch below then returns
             // without starting any workers.
-            ILeaseLock processLock = leaseLockProvider.AcquireLock(LockType.MedicalRecords, orphanDocsLockValue, new Actor(new InternalID<BRARENEX.Interop.LeaseLocks.LeaseLock.IActor>(session.User.ID)));
+            ILeaseLock processLock = leaseLockProvider.AcquireLock(global::LeaseLock.LockType.MedicalRecords, orphanDocsLockValue, new Actor(new InternalID<BRARENEX.Interop.LeaseLocks.LeaseLock.IActor>(session.User.ID)));
 
             if (processLock == null) // processing is already running
             {
