@@ -208,7 +208,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
             bool chartAssigned = false;
             // chartAssigned reports whether the assignment took place; it is false unless the call
             // sets it.
-            Chart.AssignCharts(Session, chartIDs, MedicalRecordsPrivilegeType.AnalysisWork, out chartAssigned);
+            Chart.AssignCharts(Session, chartIDs, MedicalRecordsPrivilegeType.Analysis, out chartAssigned);
             return chartAssigned;
         }
 

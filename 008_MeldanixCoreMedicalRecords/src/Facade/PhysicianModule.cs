@@ -15,6 +15,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 	using Meldanix.Core.Notifications;
 	using Meldanix.Core.PasswordPolicy;
 	using Meldanix.Localization;
+	using Physician = Meldanix.Core.MedicalRecords.Physician;
 
 	/// <summary>
 	/// This is a facade class providing developers a way of accessing certain MRM library methods without having to understand Session object or license restrictions.
