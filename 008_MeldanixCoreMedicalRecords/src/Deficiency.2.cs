@@ -26,6 +26,15 @@ namespace Meldanix.Core.MedicalRecords
     /// </summary>
     public class Deficiency : IComparable<Deficiency>
     {
+        /// <summary>
+        /// The property names a serialized deficiency carries (see DeficiencySerializer).
+        /// </summary>
+        public static class ColumnName
+        {
+            public const string ID = "ID";
+            public const string Type = "Type";
+        }
+
         private IDeficiency _deficiency;
 
         public Deficiency()

@@ -223,7 +223,7 @@ namespace Meldanix.Core.MedicalRecords
                 || FlagUtility.IsFlagSet(flags, EventManager.DocumentEventFlags.DocType))
             {
                 DocumentAttachment da = new DocumentAttachment(session);
-                DocumentAttachment.AttachExistingDocumentResult attachDocResult = da.AttachExistingDocument(document, properties);
+                var attachDocResult = da.AttachExistingDocument(document, properties);
 
                 // When the reattach leaves the document unattached, the HIM view update is
                 // skipped.
@@ -281,7 +281,7 @@ namespace Meldanix.Core.MedicalRecords
         private static void OnCommit(Session session, Document document, EventManager.DocumentEventProperties properties)
         {
             DocumentAttachment da = new DocumentAttachment(session);
-            DocumentAttachment.AttachExistingDocumentResult attachDocResult = da.AttachExistingDocument(document, properties);
+            var attachDocResult = da.AttachExistingDocument(document, properties);
 
             if (attachDocResult.WasDocumentAttached)
             {

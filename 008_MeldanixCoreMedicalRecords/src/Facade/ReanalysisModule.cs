@@ -17,6 +17,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 	using Meldanix.Core.MedicalRecords.Serialization;
 	using Meldanix.Localization;
 	using Meldanix.Types;
+	using ChartMetaDataList = Meldanix.Core.MedicalRecords.ChartMetaDataList;
 
 	/// <summary>
 	/// Provide a module to handle reanalysis functionality.

@@ -31,7 +31,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
     public static void ReportCaptureEventHandler(Session session, EventManager.ReportCaptureEventType type, EventManager.ReportCaptureEventProperties props)
     {
       // Only run if sourcename is 300, type is reportcaptured, and sourceid is > 0
-      if (props.SourceName == EventManager.ReportCaptureEventSources.OnBaseMedicalRecords &&
+      if (props.SourceName == Meldanix.Common.Core.ReportCapture.ReportCaptureSource.MedicalRecordsRequest &&
         type == EventManager.ReportCaptureEventType.ReportCaptured &&
         ToInt64(props.SourceID) > 0)
       {

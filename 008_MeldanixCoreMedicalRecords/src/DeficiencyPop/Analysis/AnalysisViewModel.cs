@@ -402,7 +402,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
             // The note text is built from the physician id passed in, which the callers give as
             // the assigned physician.
             note.Text = Physician.GetPendingSignatureDeficiencyNoteText(_session, physicianID);
-            return note.Save(document) != NoteChangeStatus.None;
+            return note.Save(document) != NoteCreationStatus.Failed;
         }
 
         /// <summary>
@@ -419,7 +419,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
             deficiency.Save(MedicalControlSystem.Epic);
             deficiency.LogCreated();
             note.Text = deficiency.DeficiencyMessage;
-            return note.Save(document) != NoteChangeStatus.None;
+            return note.Save(document) != NoteCreationStatus.Failed;
         }
     }
 }
