@@ -16,6 +16,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 	using Meldanix.Core.PasswordPolicy;
 	using Meldanix.Localization;
 	using Physician = Meldanix.Core.MedicalRecords.Physician;
+	using PhysicianList = Meldanix.Core.MedicalRecords.PhysicianList;
 
 	/// <summary>
 	/// This is a facade class providing developers a way of accessing certain MRM library methods without having to understand Session object or license restrictions.

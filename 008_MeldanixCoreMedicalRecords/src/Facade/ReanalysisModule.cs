@@ -18,6 +18,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 	using Meldanix.Localization;
 	using Meldanix.Types;
 	using ChartMetaDataList = Meldanix.Core.MedicalRecords.ChartMetaDataList;
+	using ChartMetaData = Meldanix.Core.MedicalRecords.ChartMetaData;
 
 	/// <summary>
 	/// Provide a module to handle reanalysis functionality.

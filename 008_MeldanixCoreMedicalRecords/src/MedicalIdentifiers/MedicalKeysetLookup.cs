@@ -538,7 +538,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
             // Reads the field's column from the record and turns it into a keyword; when
             // conversion fails, the keyword is left out instead of throwing.
             string value = meta.GetChartMetadataKeywordValue(session, record.GetColumnValue(meta.QueryColumn));
-            var key = meta.CreateKeyword(session, value, FailureOptions.None);
+            var key = meta.CreateKeyword(session, value, global::Meldanix.FailureOptions.SilentlyIgnoreFailure);
             if (key != null)
             {
                 keyList.Add(key);
@@ -549,7 +549,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
             if (meta.UsesAssigningAuthority)
             {
                 value = meta.GetChartMetadataKeywordValue(session, record.GetColumnValue(meta.AssigningAuthorityQueryColumn));
-                key = meta.CreateAssigningAuthorityKeyword(session, value, FailureOptions.None);
+                key = meta.CreateAssigningAuthorityKeyword(session, value, global::Meldanix.FailureOptions.SilentlyIgnoreFailure);
                 if (key != null)
                 {
                     keyList.Add(key);
