@@ -26,6 +26,15 @@ namespace Meldanix.Core.MedicalRecords
     /// </summary>
     public class Deficiency : IComparable<Deficiency>
     {
+        /// <summary>
+        /// The property names a serialized deficiency carries (see DeficiencySerializer).
+        /// </summary>
+        public static class ColumnName
+        {
+            public const string ID = "ID";
+            public const string Type = "Type";
+        }
+
         private IDeficiency _deficiency;
 
         public Deficiency()
@@ -617,7 +626,7 @@ namespace Meldanix.Core.MedicalRecords
                     deficiency.PhysicianAssignedID = newPhysicianID;
                     // Signatures are saved without being applied, which leaves applying them to a
                     // later step.
-                    deficiency.Save(autoApplySignatures: false);
+                    deficiency.Save();
                     break;
                 case BurnFailureReason.FailedVerificationResidentEnteredPhysician:
                     bool allowSecondaryOnly = MedicalSystemSettings.GetMedicalSystemSettings(session.DataSourceName).AllowSecondaryOnlyDeficiencies;
@@ -664,14 +673,14 @@ namespace Meldanix.Core.MedicalRecords
                         // signer.
                         deficiency.PhysicianCompletedID = newPhysicianID;
                     }
-                    deficiency.Save(autoApplySignatures: false);
+                    deficiency.Save();
                     break;
                 case BurnFailureReason.ConflictingSecondaryEdit:
                     var docDef = deficiency;
                     // A resident ID wins only when it is positive and belongs to a resident;
                     // otherwise the new physician ID is tried, and its own resident flag decides
                     // which signer slot it fills.
-                    if (newResidentID > 0 && Physician.FromID(session, newResidentID, includeNonPhysicians: true).IsResident)
+                    if (newResidentID > 0 && Physician.FromID(session, newResidentID).IsResident)
                     {
                         docDef.ResidentAssignedID = newResidentID;
                         docDef.ResidentCompletedID = newResidentID;
@@ -685,7 +694,7 @@ namespace Meldanix.Core.MedicalRecords
                     }
                     else if(newPhysicianID > 0)
                     {
-                        if (Physician.FromID(session, newPhysicianID, includeNonPhysicians: true).IsResident)
+                        if (Physician.FromID(session, newPhysicianID).IsResident)
                         {
                             docDef.ResidentAssignedID = newPhysicianID;
                             docDef.ResidentCompletedID = newPhysicianID;
@@ -712,7 +721,7 @@ namespace Meldanix.Core.MedicalRecords
                     
                     // When neither ID qualifies, no assignment changes and the deficiency is still
                     // saved without auto-applying signatures.
-                    docDef.Save(autoApplySignatures: false);
+                    docDef.Save();
                     break;
             }
             return failures;

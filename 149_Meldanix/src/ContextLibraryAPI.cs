@@ -2343,6 +2343,11 @@ namespace Meldanix
         ViewByteSource = DocView,
         ViewFormVersions = ViewVersions,
         ViewRenditions = ViewRevisions,
+        // The medical records and Epic callers' names: reading a page's image, exporting the
+        // original file, and finding documents by query.
+        ViewImageText = DocView,
+        EXPORT_ORIGINAL = DOC_PRIV_EXPORT,
+        AllowQuery = DocView,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById
