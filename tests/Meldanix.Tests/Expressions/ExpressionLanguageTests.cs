@@ -24,6 +24,14 @@ namespace Meldanix.Tests.Expressions
         }
 
         [Fact]
+        public void TheWorkflowLanguageWithItsExtensionsIsBuilt()
+        {
+            ILanguage workflowLanguage = Meldanix.Workflow.Core.Module.GetExpressionLanguage();
+
+            Assert.Equal(3L, workflowLanguage.CreateEvaluator().Evaluate("1 + 2"));
+        }
+
+        [Fact]
         public void SyntaxErrorsNameTheTokenOrTheOpenComment()
         {
             IEvaluator evaluator = Language.CreateEvaluator();
