@@ -169,7 +169,7 @@ namespace Meldanix.Core.ReportServices
         {
             // Mode compares against the legacy configuration modes; exactly one of IsPublic,
             // IsNormal and IsAdmin is true.
-            get { return this._dataObject.dashboardmode == (Int64)ConfigDataAccessLegacy.ConfigurationMode.ConfigurePublic; }
+            get { return this._dataObject.dashboardmode == (Int64)Meldanix.Common.Core.ReportServices.Enumerations.ItemMode.Public; }
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace Meldanix.Core.ReportServices
         /// </summary>
         public bool IsNormal
         {
-            get { return this._dataObject.dashboardmode == (Int64)ConfigDataAccessLegacy.ConfigurationMode.ConfigureNormal; }
+            get { return this._dataObject.dashboardmode == (Int64)Meldanix.Common.Core.ReportServices.Enumerations.ItemMode.Normal; }
         }
 
         /// <summary>

@@ -26,6 +26,7 @@ using DataType = Meldanix.Data.DataType;
 using Meldanix.Core.ReportServices.QueryEngines;
 using MeldanixColumn = Meldanix.Core.ReportServices.QueryEngines.QueryColumn;
 using Meldanix.Common.Core.ReportServices.XmlConfig;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.ReportServices
 {

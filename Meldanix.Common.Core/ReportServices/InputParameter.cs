@@ -14,6 +14,12 @@ namespace Meldanix.Common.Core.ReportServices {
             ID = id;
             DataType = dataType;
         }
+        /// <summary>A copy of this parameter under another ID, with the same provider, operators, value and order.</summary>
+        public InputParameter Clone(string id) {
+            var copy = (InputParameter)MemberwiseClone();
+            copy.ID = id;
+            return copy;
+        }
         public string ID { get; set; }
         public long DataProviderID { get; set; }
         public object Count() { throw new NotImplementedException(); }

@@ -3,6 +3,7 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Shared.Data;
+using Enumerations = Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Services;
 using System;
 using System.Collections.Generic;
