@@ -22,6 +22,7 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
 using Meldanix.Types;
 using Guard = Meldanix.Common.Guard;
+using WhereClause = Meldanix.Data.Legacy.WhereClause;
 
 namespace Meldanix.Core.ReportServices
 {

@@ -1,5 +1,6 @@
 namespace Meldanix.Common.Core.ReportServices {
-    public enum ItemTypeConstants {
-        DashboardReport = 0,
+    /// <summary>The object type a reporting item row stores: 0 marks a dashboard, 1 a report.</summary>
+    public static class ItemTypeConstants {
+        public const long DashboardReport = 1L;
     }
 }
