@@ -68,5 +68,8 @@ namespace Meldanix.Core
         Unspecified = AutoDetect,
         // The full-text server's name for a rendition that maps to no content type.
         NA = None,
+        // The canvas page provider's text of a page converted with its annotations and
+        // redactions applied; no source gives its number.
+        AnnotatedRedactedConvertedText = 99,
     }
 }

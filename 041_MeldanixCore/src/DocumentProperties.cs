@@ -96,6 +96,8 @@ namespace Meldanix.Core
 			// The Unity serializer's name for the document's general properties, which a page count
 			// query asks for.
 			Static = Document,
+			// The canvas page metadata's query: the document's general and rendering properties.
+			BaseRendering = Document | Rendering,
 		}
 
 		#region properties

@@ -96,6 +96,7 @@ namespace Meldanix.Core
         Enabled = OverlayOn,
         None = OverlayOff,
         UseOverlay = OverlayOn,
+        PreventOverlay = OverlayOff,
     }
 
     public enum OverlayType : int

@@ -141,6 +141,8 @@ namespace Meldanix.Core
             TextFileChanged = 1099511627776,
             VersionAdded = 2199023255552,
             VersionChanged = 4398046511104,
+            // The canvas privilege cache's name for a change of the document's indexing.
+            UpdateIndexing = Reindex,
         }
 
         public enum FolderEventType : long

@@ -58,6 +58,7 @@ namespace Meldanix.Core
             RestrictiveDocTypeOverrides = isSet(flags, (long)SystemFlags.RestrictiveOverrides);
             RestrictiveFolderTypeOverrides = isSet(flags, (long)SystemFlags.RestrictiveFolderOverrides);
             ChallengeLogon = isSet(flags, (long)SystemFlags.ChallengeLogonCore);
+            PromptUserForUnsignedEULA = isSet(flags, (long)SystemFlags.EulaViewed);
             // Domain auto-login makes the directory service the data source's login; its other two
             // bits pick Active Directory's enhanced mode or LDAP over the basic mode.
             AuthenticationMethod = !isSet(flags, (long)SystemFlags.DomainAutoLogin) ? Meldanix.Authentication.AuthenticationMethod.Normal
@@ -195,6 +196,9 @@ namespace Meldanix.Core
         public bool RestrictiveFolderTypeOverrides { get; private set; }
 
         public bool ChallengeLogon { get; private set; }
+
+        /// <summary>Whether users are asked to accept the EULA they have not signed yet.</summary>
+        public bool PromptUserForUnsignedEULA { get; private set; }
 
         /// <summary>
         /// How the data source's users log in: normally, or through the directory service it is set up for.

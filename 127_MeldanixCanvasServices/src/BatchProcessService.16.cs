@@ -151,8 +151,8 @@ namespace Meldanix.Canvas.Services
             ValueFormat valueFormat = new ValueFormat()
             {
                 Masked = false,
-                NormalizedDateFormat = Common.DateTimeFormat.NoTime,
-                NormalizedDateTimeFormat = Common.DateTimeFormat.FullDateMillisec,
+                NormalizedDateFormat = Meldanix.Common.DateTimeFormat.NoTime,
+                NormalizedDateTimeFormat = Meldanix.Common.DateTimeFormat.FullDateMillisec,
             };
 
             FormField formField = field as FormField;
@@ -596,7 +596,7 @@ namespace Meldanix.Canvas.Services
             if (keyword.DataType == Keywords.KeywordDataType.SpecificCurrency)
             {
                 long currencyFormatId = Convert.ToInt64(kwdElem["CurrencyFormat"]);
-                keyword.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatId);
+                keyword.TrySetCurrencyFormat(session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatId));
             }
 
             return keyword;

@@ -38,6 +38,7 @@ using File = System.IO.File;
 using Path = System.IO.Path;
 using Directory = System.IO.Directory;
 using Meldanix.Core.Compatibility;
+using ScanFlags6 = Meldanix.Common.Acquisition.ScanFlags6;
 
 namespace Meldanix.Canvas.Services
 {

@@ -100,7 +100,7 @@ namespace Meldanix.Canvas.Services {
                         || item.DataType == KeywordDataType.MultiValueTagCloud 
                         || item.DataType == KeywordDataType.MonetaryValue 
                         || item.DataType == KeywordDataType.MultiValueAlphaNumeric;
-                    column.FilterType = item.FilterType;
+                    column.FilterType = (long)item.FilterType;
                     column.FilterIndex = item.FilterIndex;
                     column.GroupIndex = item.GroupIndex;
                     columns.Add(column);

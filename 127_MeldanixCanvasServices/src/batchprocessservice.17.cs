@@ -571,7 +571,7 @@ namespace Meldanix.Canvas.Services
 					element2["ID"] = keyword.KeywordType.ID;
 					element2["label"] = keyword.KeywordType.NameLocalized;
 					element2["Value"] = keyword.GetLocalizedString();
-					element2["ValueAfterExcl"] = keysetValue.KeywordType.IsDateKind ? string.Empty : "0";
+					element2["ValueAfterExcl"] = keysetValue.KeywordType.IsDateKind() ? string.Empty : "0";
 					elementList1.AddFast(element2);
 				}
 				element1.Properties.Add("KeywordElementCol", elementList1);

@@ -2348,6 +2348,14 @@ namespace Meldanix
         ViewImageText = DocView,
         EXPORT_ORIGINAL = DOC_PRIV_EXPORT,
         AllowQuery = DocView,
+        // The canvas viewer's names: viewing a document and its page images, reading its low
+        // resolution and redline renditions, signing it, and reading a stapled reference document.
+        DocumentView = DocView,
+        DocumentViewImage = DocView,
+        LowResReadRendition = DocView,
+        RedlineRead = DocView,
+        AddSignature = SignWithSignaturePad,
+        StaplingBlankReferenceDocuments = CreateReference,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

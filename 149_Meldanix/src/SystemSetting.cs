@@ -158,6 +158,8 @@ namespace Meldanix
         ssDownloadAppServerOffline = 288,
         ssFileServeDisablePiranhaWarning = 289,
         ENABLE_DISABLE_DISTRIBUTION = 290,
+        // Whether the canvas viewer wraps raw JPEG markups in a TIFF; no source gives its number.
+        UseTiffWrapperAroundRawJPEGMarkups = 999,
         OPW_REFERENCE_TAB_CUSTOM_QUERY_ID = OPWReferenceTabCustomQueryID,
         AFPIgnoreNull = AFPIgnoreNullTextCharacter,
         AFPDCRenderRes = AFPDeviceContextRenderResolution,

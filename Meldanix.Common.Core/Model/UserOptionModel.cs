@@ -69,5 +69,30 @@ namespace Meldanix.Common.Core.Model
             get { return GetValue<bool>("IsFromPolicy"); }
             set { SetValue("IsFromPolicy", value); }
         }
+
+        /// <summary>
+        /// The option's value by its data type: a boolean (the integer option not 0), the text,
+        /// the date, or the integer.
+        /// </summary>
+        public object Value
+        {
+            get
+            {
+                switch (DataType)
+                {
+                    case Meldanix.Common.Core.Canvas.CanvasUserOptionDataTypes.BooleanType:
+                    case Meldanix.Common.Core.Canvas.CanvasUserOptionDataTypes.Boolean:
+                        return IntOption != 0;
+                    case Meldanix.Common.Core.Canvas.CanvasUserOptionDataTypes.CharType:
+                    case Meldanix.Common.Core.Canvas.CanvasUserOptionDataTypes.Char:
+                        return CharOption;
+                    case Meldanix.Common.Core.Canvas.CanvasUserOptionDataTypes.EpochDateType:
+                    case Meldanix.Common.Core.Canvas.CanvasUserOptionDataTypes.DateTime:
+                        return DateOption;
+                    default:
+                        return IntOption;
+                }
+            }
+        }
     }
 }

@@ -35,7 +35,7 @@ namespace Meldanix.Canvas.Foundation.Services.Providers
 
         public Uri GetURI(IRendition rendition, string wopiActions, string urlType)
         {
-            return _wopiModule.GetUri(((ICoreObjectIndexedById)rendition.Document).ID, rendition.RevisionID, rendition.FileTypeID, WopiActions.ViewAction, WopiUrlType.FullUrl, "");
+            return _wopiModule.GetUri(((ICoreObjectIndexedById)rendition.Document).ID, rendition.RevisionID, rendition.FileTypeID, DiscoveryActions.View, WopiUrlType.FullUrl, "");
         }
 
         public void InitializeWopiObjects()

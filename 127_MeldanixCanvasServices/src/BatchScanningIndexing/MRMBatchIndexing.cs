@@ -4,6 +4,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
 {
   using System.Linq;
   using Meldanix.Common.Core.Healthcare;
+  using Meldanix.Common.Core.Keywords;
   using Meldanix.Core.Batch;
   using Meldanix.Core.License;
   using Meldanix.Core.MedicalRecords;

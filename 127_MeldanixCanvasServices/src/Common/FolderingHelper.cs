@@ -49,7 +49,7 @@ namespace Meldanix.Canvas.Services.Common
         DateTime oldModifiedDate = folderToFile.FolderModifiedDate; // default ModifiedDate
         // dateString is an epoch value despite its name, converted to a DateTime before
         // comparison.
-        DateTime dateTimeString = Utility.EpochToDateTime(dateString);
+        DateTime dateTimeString = Meldanix.Public.Utility.EpochToDateTime(dateString);
         if (dateTimeString.CompareTo(oldModifiedDate) != 0)
         {
           // Dates differ, change it to the one we got.
@@ -224,7 +224,7 @@ namespace Meldanix.Canvas.Services.Common
         long currencyFormatId = Convert.ToInt64(element["currencyFormat"]);
         if (keyword.DataType == KeywordDataType.Currency && currencyFormatId != 0)
         {
-          keyword.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatId);
+          keyword.TrySetCurrencyFormat(session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatId));
         }
       }
       // The value must be in normalized string form, not a localized display string.

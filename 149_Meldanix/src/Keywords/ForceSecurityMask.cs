@@ -66,5 +66,7 @@ namespace Meldanix.Keywords
         Initialized = ForceNoMask,
         ForceRead = ForceNoMask,
         Disable = ForceNoMask,
+        // The signature helper's name for the user's own masking (the default action).
+        Normal = Default,
     }
 }

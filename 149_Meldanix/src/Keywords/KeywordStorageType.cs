@@ -141,6 +141,10 @@ namespace Meldanix.Keywords
         MultiInstanceKeywordGroup = MultiInstance,
         StandaloneKeyword = StandAlone,
         TraditionalAttributes = StandAlone,
+        // The batch indexing's names: a group whose keywords are gathered into one record (the
+        // single instance group), and the stand-alone keywords, one row each.
+        Auto = SingleInstance,
+        Row = StandAlone,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Chunk = 57,

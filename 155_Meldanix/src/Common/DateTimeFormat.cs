@@ -237,6 +237,10 @@ namespace Meldanix.Common
         DateTimeLongStandard = SystemDateTime,
         // The workflow property increment's human-readable date and time (the culture's).
         DotNetHumanReadable = SystemDateTime,
+        // The batch form values' normalized formats: a date with no time (YYYYMMDD), and the full
+        // date and time to the millisecond (YYYYMMDDHHMMSSfff).
+        NoTime = DbNoSeparatorDate,
+        FullDateMillisec = YearMonthDayWithHourAndMillisecondIndependentOfKind,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         IECTASK_DB = 33,

@@ -17,9 +17,9 @@ namespace Meldanix.Common.Core.Model.Document
             get { return GetValue<long>("RenditionID"); }
             set { SetValue("RenditionID", value); }
         }
-        public object RequestedHeight
+        public long RequestedHeight
         {
-            get { return GetValue<object>("RequestedHeight"); }
+            get { return GetValue<long>("RequestedHeight"); }
             set { SetValue("RequestedHeight", value); }
         }
         public int RequestedWidth
@@ -37,9 +37,10 @@ namespace Meldanix.Common.Core.Model.Document
             get { return GetValue<int>("TextEncoding"); }
             set { SetValue("TextEncoding", value); }
         }
-        public bool UseOverlay
+        /// <summary>The caller's choice of the overlay; null when the request does not say.</summary>
+        public bool? UseOverlay
         {
-            get { return GetValue<bool>("UseOverlay"); }
+            get { return GetValue<bool?>("UseOverlay"); }
             set { SetValue("UseOverlay", value); }
         }
         public GetImagePageDataModel()

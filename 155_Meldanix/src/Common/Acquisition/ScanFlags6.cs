@@ -84,5 +84,8 @@ namespace Meldanix.Common.Acquisition {
         OverrideImportMaxFileSizeTwo = 8796093022208,
         QAImageQualityReviewSecondaryQueueCopy = 17592186044416,
         QueueBarcodingUseFolderName = 35184372088832,
+        // A queue that lets its users suppress pages (the canvas asks whether any queue does); no
+        // source gives its bit, so it takes the next free one.
+        EnablePageSuppressionSetting = 70368744177664,
     }
 }

@@ -24,6 +24,15 @@ namespace Meldanix.Common.Forms
 
         public IList<RepeaterFieldValue> Values { get; }
 
+        /// <summary>The row's ID in the repeater (the batch indexing's RowID): its position.</summary>
+        public long ID => Index;
+
+        /// <summary>The number of the row's stored record (its key); empty or 0 for a new row.</summary>
+        public string RecordNum => Key;
+
+        /// <summary>True when the row was removed; the batch indexing then sends it with no keywords.</summary>
+        public bool Deleted { get; set; }
+
         /// <summary>The value of the field in this item; false when the item holds none.</summary>
         public bool TryGetFieldValue(FormField field, out FieldValue value)
         {
