@@ -20,6 +20,7 @@ using ImageMarkupType = Meldanix.Common.Core.ImageMarkupType;
 using SignatureMarkupsSaveStateModel = Meldanix.Common.Core.Model.Document.SignatureMarkupsSaveStateModel;
 using StandardDocumentLogItem = Meldanix.Core.Audit.StandardDocumentLogItem;
 using DocumentLockStatus = Meldanix.Core.DocumentLockStatus;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Canvas.Foundation.Services
 {

@@ -7,6 +7,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using ImageMarkupType = Meldanix.Common.Core.ImageMarkupType;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Canvas.Foundation.Services
 {

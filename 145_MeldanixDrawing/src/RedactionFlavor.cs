@@ -34,4 +34,14 @@ public enum RedactionFlavor
     Freehand = 23,
     Pushpin = 24,
     Stamp = 25,
+
+    // The canvas markup converter's names for the kinds above: a line, a revision stamp, an
+    // ellipse, an arrow, a check mark, a rectangle, and a plain bitmap (redactions, signatures).
+    FreehandLine = MarkupLine,
+    RevisionStamp = MarkupRevision,
+    Ellipse = MarkupEllipse,
+    Arrow = MarkupArrow,
+    Checkmark = CheckMark,
+    Rectangle = ColorRectangle,
+    Normal = Bitmap,
   }

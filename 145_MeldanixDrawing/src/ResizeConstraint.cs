@@ -9,4 +9,6 @@ public enum ResizeConstraint : long
     ReduceOnly = 1L,
     EnlargeOnly = 2L,
     BestFit = 3,
+    // The thumbnail viewer's name: both sides fit within the extent.
+    BothSides = BestFit,
 }

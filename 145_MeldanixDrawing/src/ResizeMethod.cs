@@ -16,4 +16,6 @@ public enum ResizeMethod : long
     FitWithoutInterpolation = 8,
     GrayConversion = 9,
     Pixels = 10,
+    // The thumbnail viewer's name: fit the image within the extent.
+    FitToExtent = FitWithInterpolation,
 }

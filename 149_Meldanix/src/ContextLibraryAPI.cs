@@ -491,6 +491,21 @@ namespace Meldanix
         UnityFormsTiffDocument = 525,
         WVXML = 526,
         XMLDocument = 527,
+        // The canvas viewers' names: a bitmap page (an image), and the image, web and Office
+        // template kinds the thumbnail viewer lists as cases of their own; no source gives their
+        // numbers, so they take unused ones from the top of the range.
+        Bitmap = Image,
+        PDFForm = 989,
+        JPEG2000 = 990,
+        JBIG2 = 991,
+        WebP = 992,
+        PCX = 993,
+        Website = 994,
+        WebpageTemplate = 995,
+        WebpageTemplate_v2 = 996,
+        WordProcessorTemplate = 997,
+        WordProcessorTemplate_v2 = 998,
+        ExcelWorkSheetTemplate = 999,
     }
 
     /// <summary>
@@ -1461,6 +1476,18 @@ namespace Meldanix
         MessageEMail = EMAIL,
         OutlookMessageFile = MsOutlook,
         PlainText = Text,
+        // The canvas viewer's names: a multi-page bitmap and the TIFF image it is viewed as, a
+        // PowerPoint file, and the PDF kinds the thumbnail viewer tells apart (an image-only PDF
+        // is the image-rendered one); no source gives the numbers of the others, so they take
+        // unused ones from the top of the range.
+        BitmapMultiPage = Multipage,
+        BitmapTIFF = Image,
+        OfficePowerPointDoc = MsPowerPoint,
+        PDFImageOnly = ImageRenderedPdf,
+        PDFFlattened = 996,
+        PDFSearchable = 997,
+        PDFSigned = 998,
+        PDFAnnotated = 999,
     }
 
     /// <summary>
@@ -1788,6 +1815,11 @@ namespace Meldanix
         ErrorCheckedOut = DocCheckoutLock,
         ErrorUserLocked = Is_Locked_By_A_Different_Session,
         ErrorOther = 25,
+        // The document save module's name for a lock this user obtained (and so releases), and
+        // the batch service's status of a document already deleted; no source gives the latter's
+        // number.
+        LockedByUser = DocumentLockObtained,
+        DeletedDocument = 99,
     }
     
     /// <summary>
@@ -2349,13 +2381,18 @@ namespace Meldanix
         EXPORT_ORIGINAL = DOC_PRIV_EXPORT,
         AllowQuery = DocView,
         // The canvas viewer's names: viewing a document and its page images, reading its low
-        // resolution and redline renditions, signing it, and reading a stapled reference document.
+        // resolution and redline renditions and its text, signing it, reading a stapled reference
+        // document, making markups, and rotating or flipping its pages.
         DocumentView = DocView,
         DocumentViewImage = DocView,
         LowResReadRendition = DocView,
         RedlineRead = DocView,
         AddSignature = SignWithSignaturePad,
         StaplingBlankReferenceDocuments = CreateReference,
+        CreateEditMarkup = Annotation,
+        ModifyImages = DocRotate,
+        ViewDocuments = DocView,
+        ViewDocumentText = DocView,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

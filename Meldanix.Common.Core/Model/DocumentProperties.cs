@@ -22,6 +22,11 @@ namespace Meldanix.Common.Core.Model
             get { return GetValue<string>("DisplayType"); }
             set { SetValue("DisplayType", value); }
         }
+        public long DocumentId
+        {
+            get { return GetValue<long>("DocumentId"); }
+            set { SetValue("DocumentId", value); }
+        }
         public string DocumentTypeName
         {
             get { return GetValue<string>("DocumentTypeName"); }

@@ -21,6 +21,7 @@ using Meldanix.Core.Scanning.Data;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
