@@ -97,13 +97,12 @@ namespace Meldanix.Core.Mobile
         {
             get
             {
-                // Stored as an epoch number; reads and writes use the matching conversion
-                // extensions.
-                return dataObject.lastsynctimestamp.EpochToDateTime();
+                // Stored as an epoch number; reads and writes use the matching conversions.
+                return Meldanix.Public.Utility.EpochToDateTime(dataObject.lastsynctimestamp);
             }
             set
             {
-                dataObject.lastsynctimestamp = value.DateTimeToEpoch();
+                dataObject.lastsynctimestamp = Meldanix.Public.Utility.DateTimeToEpoch(value);
             }
         }
         #endregion

@@ -145,6 +145,10 @@ namespace Meldanix.Keywords
         // single instance group), and the stand-alone keywords, one row each.
         Auto = SingleInstance,
         Row = StandAlone,
+        // The mobile keyword module's names: stand-alone keyword values, walked type by type, and
+        // the multi instance group's records of several segments, walked record by record.
+        Value = StandAlone,
+        MultiSegment = MultiInstance,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Chunk = 57,
