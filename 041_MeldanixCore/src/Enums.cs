@@ -319,6 +319,13 @@ namespace Meldanix.Core
         UpdateDocument = 0x20000000,
         UpdateDocumentKeywordModifiedDateTime = 0x40000000,
         UpdateDocumentLastModifiedDateTime = 0x80000000,
+        // The canvas reindex's names for the skip options a scan queue's settings choose, and two
+        // options no caller or data gives the bits of, so they take unused ones from the top.
+        DoNotInitiateWorkflow = SkipWorkflow,
+        DoNotAddToDefaultFolder = SkipAutoFoldering,
+        DoNotLogKeywordModifications = SkipKeywordLogging,
+        IgnoreDefaultForUnconfiguredKeywords = 1L << 61,
+        DoNotApplyAutoKeywords = 1L << 62,
     }
 
     public enum StorageType : long

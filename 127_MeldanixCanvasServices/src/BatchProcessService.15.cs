@@ -523,7 +523,7 @@ namespace Meldanix.Canvas.Services
                 if (batch != null)
                 {
                     Meldanix.Core.Batch.BatchLockStatus lockStatus = null;
-                    gotLock = batch.TryLock(Common.Core.LockType.Modify, out lockStatus);
+                    gotLock = batch.TryLock(Meldanix.Common.Core.LockType.Modify, out lockStatus);
 
                     // Keeps stepping past batches that another session holds locked, starting each
                     // search from the last candidate's ID. It stops when a lock is won or no batch
@@ -542,7 +542,7 @@ namespace Meldanix.Canvas.Services
                             }
                             else
                             {
-                                gotLock = batch.TryLock(Common.Core.LockType.Modify, out lockStatus);
+                                gotLock = batch.TryLock(Meldanix.Common.Core.LockType.Modify, out lockStatus);
                             }
                         }
                     }
@@ -600,7 +600,7 @@ namespace Meldanix.Canvas.Services
                 // no lock is left held on an item the client never receives.
                 if (batch.ID != preferredIdRetrieval)
                 {
-                    batch.TryUnlock(Common.Core.LockType.Modify);
+                    batch.TryUnlock(Meldanix.Common.Core.LockType.Modify);
                     batch = null;
                 }
                 else

@@ -18,6 +18,7 @@ using Meldanix.Common.Core.Forms;
 using Meldanix.Types.Serialization;
 using QueryRecord = Meldanix.Core.QueryRecord;
 using QueryKeyword = Meldanix.Core.QueryKeyword;
+using KeyQueryType = Meldanix.Keywords.KeyQueryType;
 
 namespace Meldanix.Canvas.Services
 {
@@ -52,7 +53,7 @@ namespace Meldanix.Canvas.Services
 
 			//filter any that has workflow or folder filters only
 			this.SoaResponse.AddParameter("queries", _customQuerySerializer.CreateElementList(cqList,
-							filter: new Predicate<CustomQuery>(x => !x.WorkflowFilterOnly && !x.FolderFilter)));
+							null, new Predicate<CustomQuery>(x => !x.WorkflowFilterOnly && !x.FolderFilter)));
 			this.SoaResponse.AddParameter("displaycolumns", getDisplayColumns());
 		}
 
@@ -703,12 +704,12 @@ namespace Meldanix.Canvas.Services
 			// as epoch values.
 			if (info.FromDate != DateTime.MinValue)
 			{
-				SoaResponse.AddParameter("FromDate", info.FromDate.DateTimeToEpoch());
+				SoaResponse.AddParameter("FromDate", Meldanix.Public.Utility.DateTimeToEpoch(info.FromDate));
 			}
 
 			if (info.ToDate != DateTime.MaxValue)
 			{
-				SoaResponse.AddParameter("ToDate", info.ToDate.DateTimeToEpoch());
+				SoaResponse.AddParameter("ToDate", Meldanix.Public.Utility.DateTimeToEpoch(info.ToDate));
 			}
 
 			if (!String.IsNullOrEmpty(info.SearchString))

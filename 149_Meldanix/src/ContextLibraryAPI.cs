@@ -2393,6 +2393,8 @@ namespace Meldanix
         ModifyImages = DocRotate,
         ViewDocuments = DocView,
         ViewDocumentText = DocView,
+        // The canvas WorkView service's name for inserting (creating) a document of the type.
+        AllowInsert = DocCreate,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

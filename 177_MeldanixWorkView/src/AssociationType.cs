@@ -47,5 +47,8 @@ namespace Meldanix.WorkView
         // an uploading association is a class's document type association.
         WorkView = 15,
         Uploading = DocumentTypeAssociation,
+        // The canvas WorkView service's name for a document type association made by keyword
+        // criteria (the keyword set association).
+        ByKeywordCriteria = KeywordSetAssociation,
     }
 }

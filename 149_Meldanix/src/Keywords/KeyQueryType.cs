@@ -36,5 +36,7 @@ namespace Meldanix.Keywords
         // The Unity API's query records over all documents and all folders.
         AllDocument = Document,
         AllFolder = Folder,
+        // The canvas query history's name for a full-text query.
+        FullText = XFtsQuery,
     }
 }

@@ -136,5 +136,7 @@ namespace Meldanix.Common.Core
         WORKITEM,
         // The workflow lock service's lock on a work item.
         Workflow,
+        // The canvas batch service's lock on a batch whose documents it modifies (a write lock).
+        Modify = WriteLock,
     }
 }
