@@ -212,7 +212,7 @@ namespace Meldanix.Canvas.Services
 				catch (Exception e)
 				{
 					SoaResponse.Error = new ServiceError(e);
-					ErrorViewerWriter.Write(e, SoaRequest.Guid.ToString(), LogLevel.Error);
+					ErrorViewerWriter.Write(e, SoaRequest.Guid.ToString(), Microsoft.Extensions.Logging.LogLevel.Error);
 				}
 			}
 
@@ -408,7 +408,7 @@ namespace Meldanix.Canvas.Services
             catch (Exception e)
             {
                 SoaResponse.Error = new ServiceError(e);
-                ErrorViewerWriter.Write(e, SoaRequest.Guid.ToString(), LogLevel.Error);
+                ErrorViewerWriter.Write(e, SoaRequest.Guid.ToString(), Microsoft.Extensions.Logging.LogLevel.Error);
             }
 
             List<ScanQueue> workstationIndexOnlyScanQueues = ScanQueue.GetDisplayedScanQueuesForUserWorkstation(Session).Where(sq => sq.WorkstationIndexOnly).ToList();

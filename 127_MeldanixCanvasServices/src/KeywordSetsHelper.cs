@@ -122,7 +122,7 @@ namespace Meldanix.Canvas.Services
                 // nonzero ID is sent; 0 means none.
                 if (keyword.DataType == KeywordDataType.SpecificCurrency && currencyFormatID != 0)
                 {
-                    keyword.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatID);
+                    keyword.TrySetCurrencyFormat(session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatID));
                 }
             }
             // A missing "value" property is not handled here, so the result depends on the element

@@ -635,6 +635,14 @@ namespace Meldanix
         RescanNeeded = NeedsRescan,
         // No status chosen (120's custom process step writes -1 while its change-status option is off).
         Unknown = -1,
+        // The canvas batch services' names: a document reset to no status, an enabled (active)
+        // one, one with no document type assigned yet, one rejected for attention in QA, and one
+        // being deleted.
+        Undefined = Active,
+        EnabledDocument = Active,
+        Unassigned = Unidentified,
+        Rejected = NeedsAttention,
+        Deleting = PendingDeletion,
     }
 
     /// <summary>
