@@ -22,7 +22,7 @@ namespace Meldanix.Core.Mobile
             string value = null;
             // TryGetItem leaves value null when nothing was cached, so callers receive null for a
             // session that never set a device.
-            session.Cache.TryGetItem<string>(MobileCacheItems.DeviceGuid, out value);
+            session.Cache.TryGetItem<string>(CacheKey.DeviceGuid, out value);
             return value;
         }
 
@@ -35,7 +35,7 @@ namespace Meldanix.Core.Mobile
         {
             // The third argument is passed as true for every write, so each call goes through the
             // same cache path for the one DeviceGuid key.
-            session.Cache.AddItem(MobileCacheItems.DeviceGuid, deviceGuid, true);
+            session.Cache.AddItem(CacheKey.DeviceGuid, deviceGuid, true);
         }
 
         /// <summary>
