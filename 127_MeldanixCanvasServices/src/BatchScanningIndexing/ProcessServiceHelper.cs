@@ -22,6 +22,7 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using FenteLor;
 using Guard = Meldanix.Common.Guard;
+using DocumentSplitCheck = Meldanix.Common.Core.Model.Canvas.DocumentSplitCheck;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
@@ -1173,7 +1174,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
                         _session.Security.AddKeyToSecurityMapList(changeDocScrutiny2);
                     }
 
-                    getDocumentResult.Document = new Common.Core.Model.Document.BatchDocument();
+                    getDocumentResult.Document = new Meldanix.Common.Core.Model.Document.BatchDocument();
 
                     if (isSysDoc)
                     {
@@ -1400,11 +1401,11 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
             Core.DocumentType docType = doc.DocumentType;
             typeContainer = docType;
             KeywordList keywordList = ((KeywordContainerCore)doc).KeywordRecords.Keywords;
-            Common.Core.Keywords.KeywordRecordList keywordRecordList = ((KeywordContainerCore)doc).KeywordRecords;
-            Common.Core.Keywords.KeywordRecordTypeList displayKeywords = KeywordDisplayUtility.GetDisplayKeywords(docType);
+            Meldanix.Common.Core.Keywords.KeywordRecordList keywordRecordList = ((KeywordContainerCore)doc).KeywordRecords;
+            Meldanix.Common.Core.Keywords.KeywordRecordTypeList displayKeywords = KeywordDisplayUtility.GetDisplayKeywords(docType);
             casDataKeywordSupported = docType;
 
-            foreach (Common.Core.Keywords.KeywordRecordType kwrt in displayKeywords)
+            foreach (Meldanix.Common.Core.Keywords.KeywordRecordType kwrt in displayKeywords)
             {
                 if (kwrt.Type == Keywords.KeywordStorageType.SingleKeyword || kwrt.Type == Keywords.KeywordStorageType.Sik)
                 {
@@ -1443,7 +1444,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
                 else if (kwrt.Type == Keywords.KeywordStorageType.SingleKeywordRecord)
                 {
                     bool hasRecord = false;
-                    foreach (Common.Core.Keywords.KeywordRecord kr in keywordRecordList)
+                    foreach (Meldanix.Common.Core.Keywords.KeywordRecord kr in keywordRecordList)
                     {
                         if (kr.KeywordRecordTypeID == kwrt.ID)
                         {
@@ -1452,7 +1453,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
                             keywordElement.SetProperty("ID", kr.ID);
                             ElementList values = new ElementList("Keywords");
 
-                            foreach (Common.Core.Keywords.Keyword kw in kr.Keywords)
+                            foreach (Meldanix.Common.Core.Keywords.Keyword kw in kr.Keywords)
                             {
                                 Meldanix.Common.Core.Keywords.KeywordType keywordType = kw.KeywordType;
                                 Element kwElement = _keywordTypeSerializer.CreateElement(keywordType);

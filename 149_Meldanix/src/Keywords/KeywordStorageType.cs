@@ -149,6 +149,8 @@ namespace Meldanix.Keywords
         // the multi instance group's records of several segments, walked record by record.
         Value = StandAlone,
         MultiSegment = MultiInstance,
+        // The batch indexing's short name of the single instance keyword group.
+        Sik = SingleInstance,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Chunk = 57,
