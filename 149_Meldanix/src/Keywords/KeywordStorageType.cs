@@ -141,6 +141,16 @@ namespace Meldanix.Keywords
         MultiInstanceKeywordGroup = MultiInstance,
         StandaloneKeyword = StandAlone,
         TraditionalAttributes = StandAlone,
+        // The batch indexing's names: a group whose keywords are gathered into one record (the
+        // single instance group), and the stand-alone keywords, one row each.
+        Auto = SingleInstance,
+        Row = StandAlone,
+        // The mobile keyword module's names: stand-alone keyword values, walked type by type, and
+        // the multi instance group's records of several segments, walked record by record.
+        Value = StandAlone,
+        MultiSegment = MultiInstance,
+        // The batch indexing's short name of the single instance keyword group.
+        Sik = SingleInstance,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Chunk = 57,
