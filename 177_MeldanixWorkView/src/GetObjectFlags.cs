@@ -78,5 +78,8 @@ namespace Meldanix.WorkView
     IncludeReadOnlyAttributes = 0x1000000000000000,
     NotLocked = 0x2000000000000000,
     ObjTypeFile = 0x4000000000000000,
+    // Document composition's object context reads the object with all its attributes; no bit is
+    // left unused, so it names the flag that fully populates them.
+    GetAllAttributes = FullyPopulateAttributes,
   }
 }

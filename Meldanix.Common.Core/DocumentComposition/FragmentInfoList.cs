@@ -1,6 +1,7 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.DocumentComposition {
-    public class FragmentInfoList {
+    public class FragmentInfoList : List<FragmentInfo> {
     }
 }

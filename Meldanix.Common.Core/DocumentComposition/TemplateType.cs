@@ -6,5 +6,6 @@ namespace Meldanix.Common.Core.DocumentComposition {
         V1 = 3,
         LabelExpress = 4,
         Office = 5,
+        V3 = 6, // the composition version BaseModule checks; no caller or data shows its number
     }
 }

@@ -34,17 +34,17 @@ namespace Meldanix.DocumentComposition.Core.Composer
             }
             else if (openXmlPart is HeaderPart headerPart)
             {
-                partType = PartType.Header;
+                partType = PartType.HeaderPart;
                 OpenXmlPart = headerPart;
             }
             else if (openXmlPart is FooterPart footerPart)
             {
-                partType = PartType.Footer;
+                partType = PartType.FooterPart;
                 OpenXmlPart = footerPart;
             }
             else
             {
-                partType = PartType.Unknown;
+                partType = PartType.UnknownType;
             }
 
             // Runs in the constructor, so a part is parsed once and XmlDocument is filled before

@@ -58,8 +58,54 @@ namespace Meldanix.DocumentComposition.Core.Composer {
         /// </summary>
         public static string GetTagString(this OpenXmlElement node) =>
             node is SdtElement ? node.GetFirstChild<SdtProperties>()?.GetFirstChild<Tag>()?.Val?.Value : null;
-        public static object GetReferencedStyles(object arg1, object arg2) { throw new NotImplementedException(); }
-        public static object GetReferencedNumberingStyles(object arg1, object arg2) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The styles of the style part that the node uses (paragraph, run and table styles), with the
+        /// styles they are based on or linked to; copies, in the style part's order.
+        /// </summary>
+        public static Styles GetReferencedStyles(OpenXmlElement documentNode, Styles stylePartNodes) {
+            var ids = new HashSet<string>(documentNode.Descendants<ParagraphStyleId>().Select(e => e.Val?.Value)
+                .Concat(documentNode.Descendants<RunStyle>().Select(e => e.Val?.Value))
+                .Concat(documentNode.Descendants<TableStyle>().Select(e => e.Val?.Value))
+                .Where(id => id != null));
+            var styles = stylePartNodes.Elements<Style>().Where(st => st.StyleId?.Value != null)
+                .GroupBy(st => st.StyleId.Value).ToDictionary(g => g.Key, g => g.First());
+            var pending = new Stack<string>(ids);
+            while (pending.Count > 0) {
+                if (!styles.TryGetValue(pending.Pop(), out var style)) {
+                    continue;
+                }
+                foreach (var next in new[] { style.BasedOn?.Val?.Value, style.LinkedStyle?.Val?.Value }) {
+                    if (next != null && ids.Add(next)) {
+                        pending.Push(next);
+                    }
+                }
+            }
+            var referenced = new Styles();
+            foreach (var style in stylePartNodes.Elements<Style>().Where(st => st.StyleId?.Value != null && ids.Contains(st.StyleId.Value))) {
+                referenced.Append(style.CloneNode(true));
+            }
+            return referenced;
+        }
+
+        /// <summary>
+        /// The numbering instances the node's paragraphs use and the abstract numberings behind them;
+        /// copies, abstract numberings first as numbering.xml requires.
+        /// </summary>
+        public static Numbering GetReferencedNumberingStyles(OpenXmlElement documentNode, Numbering numberingPartNodes) {
+            var numIds = new HashSet<int>(documentNode.Descendants<NumberingId>().Where(e => e.Val != null).Select(e => e.Val.Value));
+            var instances = numberingPartNodes.Elements<NumberingInstance>()
+                .Where(num => num.NumberID != null && numIds.Contains(num.NumberID.Value)).ToList();
+            var abstractIds = new HashSet<int>(instances.Select(num => num.AbstractNumId?.Val).Where(v => v != null).Select(v => v.Value));
+            var referenced = new Numbering();
+            foreach (var abstractNum in numberingPartNodes.Elements<AbstractNum>()
+                .Where(an => an.AbstractNumberId != null && abstractIds.Contains(an.AbstractNumberId.Value))) {
+                referenced.Append(abstractNum.CloneNode(true));
+            }
+            foreach (var instance in instances) {
+                referenced.Append(instance.CloneNode(true));
+            }
+            return referenced;
+        }
         public static object InsertRepeatingPlaceholders(object arg1, object arg2, object arg3) { throw new NotImplementedException(); }
         public static object CreateRepeatingTableRowFragment(object arg1, object arg2, object arg3, object arg4, object arg5, bool arg6, bool arg7) { throw new NotImplementedException(); }
         /// <summary>

@@ -1,4 +1,5 @@
 using Meldanix.Types;
+using Meldanix.Configuration.Repository;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.DocumentComposition.Composer;

@@ -12,7 +12,7 @@ namespace Meldanix.ReportingDashboards.Shared.Interfaces {
         LogicalOperator LogicalOperator { get; set; }
         BinaryOperator BinaryOperator { get; set; }
         InputDataType DataType { get; set; }
-        object OrderNumber { get; set; }
+        int OrderNumber { get; set; }
         bool HasItems();
         bool Any();
         bool First();
