@@ -536,7 +536,7 @@ namespace Meldanix.DocumentComposition.Core
         /// A null placeholder is not a prompt; a conditional placeholder is judged by what it
         /// resolves to.
         /// </summary>
-        public static bool IsPrompt(PlaceholderData placeholderData)
+        public static bool IsPrompt(this PlaceholderData placeholderData)
         {
             if (placeholderData == null)
             {

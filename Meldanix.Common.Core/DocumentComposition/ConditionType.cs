@@ -11,5 +11,9 @@ namespace Meldanix.Common.Core.DocumentComposition {
         EndsWith = 8,
         Contains = 9,
         Default = 10,
+        Else = Default, // the otherwise clause, which has no condition text
+        // Names the condition trace uses; no caller or data shows their numbers, so they take unused ones.
+        Results = 11,
+        ExcelExpression = 12,
     }
 }

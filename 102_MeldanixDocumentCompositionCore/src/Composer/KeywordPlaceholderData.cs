@@ -91,7 +91,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
 				// instance.
 				if (IsScoped == false)
 				{
-					document.TryGetFirstKeyword(Meldanix.Common.Core.Keywords.KeywordType.FromID(Session.DataSourceName, this.KeywordTypeID), ref kw);
+					document.TryGetFirstKeyword(Meldanix.Common.Core.Keywords.KeywordType.FromID(Session.DataSourceName, this.KeywordTypeID), out kw);
 				}
 				else
 				{

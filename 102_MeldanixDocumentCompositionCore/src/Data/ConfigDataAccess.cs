@@ -477,7 +477,7 @@ namespace Meldanix.DocumentComposition.Core.Data
                 .From<dctemplate>()
                     .InnerJoin<dccategorytmpl>()
                         .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(dccategorytmpl.Columns.DCTEMPLATENUM)
-                .Where.Column(dctemplate.Columns.TEMPLATETYPE).Equals(TemplateType.WordOpenXml.ConvertToInt32())
+                .Where.Column(dctemplate.Columns.TEMPLATETYPE).Equals.ConstantValue(TemplateType.WordOpenXml.ConvertToInt32())
                     .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
                 .EndQuery;
 
@@ -504,7 +504,7 @@ namespace Meldanix.DocumentComposition.Core.Data
                 .From<dctemplate>()
                     .InnerJoin<dccategorytmpl>()
                         .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(dccategorytmpl.Columns.DCTEMPLATENUM)
-                .Where.Column(dctemplate.Columns.TEMPLATETYPE).Equals(TemplateType.WordOpenXml.ConvertToInt32())
+                .Where.Column(dctemplate.Columns.TEMPLATETYPE).Equals.ConstantValue(TemplateType.WordOpenXml.ConvertToInt32())
                 .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
                 .And.Column(dccategorytmpl.Columns.DCCATEGORYNUM).Equals.Value
                 .EndQuery;
@@ -601,7 +601,7 @@ namespace Meldanix.DocumentComposition.Core.Data
                         .On.Column(userxusergroup.Columns.USERGROUPNUM).Equals.Column(usergdctemplate.Columns.USERGROUPNUM)
                 .Where.Column(userxusergroup.Columns.USERNUM).Equals.Value
                     .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
-                    .And.Column(dctemplate.Columns.TEMPLATETYPE).Equals(TemplateType.WordOpenXml)
+                    .And.Column(dctemplate.Columns.TEMPLATETYPE).Equals.ConstantValue(TemplateType.WordOpenXml)
                 .EndQuery;
 
         /// <summary>
@@ -1461,7 +1461,7 @@ namespace Meldanix.DocumentComposition.Core.Data
         /// Parameter order must match the SaveOdbcInput call: the four values, then the ID.
         /// </summary>
         private static readonly IModifierQuery _updateOdbcInputQuery =
-                Update<dcodbcinput>.Set
+                Meldanix.Data.Update<dcodbcinput>.Set
                     .Column(dcodbcinput.Columns.DCODBCINPUTNAME).Equals.Value
                     .Column(dcodbcinput.Columns.DCSQLTEXT).Equals.Value
                     .Column(dcodbcinput.Columns.ODBCDATASOURCE).Equals.Value

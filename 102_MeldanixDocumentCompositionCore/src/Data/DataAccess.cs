@@ -3,6 +3,7 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.DocumentComposition.Shared.Data;
 using FenteLor;
+using Schema = FenteLor;
 using Meldanix.DocumentComposition.Data;
 
 namespace Meldanix.DocumentComposition.Core.Data

@@ -41,6 +41,7 @@ namespace Meldanix.Keywords
         Secure = 11,
         UTF8 = 12,
         AlwaysMask = ForceMask,
+        Always = ForceMask, // document composition fills a keyword placeholder always masked
         EnforceMasking = ForceMask,
         SecurityMask = ForceMask,
         Yes = ForceMask,

@@ -4,6 +4,8 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         Display = 1,
         EXP_INPUT = 2,
         EXP_OUTPUT = 3,
+        /// <summary>Another name of EXP_OUTPUT (document composition reads its output mappings by it).</summary>
+        Output = EXP_OUTPUT,
         /// <summary>Another name of Display (a display column).</summary>
         Column = Display,
         Columns = 5,
