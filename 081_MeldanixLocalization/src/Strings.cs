@@ -37,6 +37,9 @@ namespace Meldanix.Localization
 			// The short name callers also use.
 			JS = JavaScript,
 			JSON = 6,
+			// Text that is to stand as a composite format string: braces are doubled, so that a later
+			// string.Format shows them literally.
+			FormatItem = 7,
 		}
 
 		/// <summary>
@@ -262,6 +265,9 @@ namespace Meldanix.Localization
 						// afterwards are not escaped a second time.
 						query.Replace("&", "&amp;").Replace(">", "&gt;").Replace("<", "&lt;").Replace("\"", "&quot;").Replace("'", "&apos;");
 						escapedText = query.ToString();
+						break;
+					case StringEscapeType.FormatItem:
+						escapedText = toEscape.Replace("{", "{{").Replace("}", "}}");
 						break;
 					case StringEscapeType.HTMLAttribute:
 						throw new NotImplementedException("HTML Attribute has not been implemented as an escapeType");

@@ -424,5 +424,8 @@ namespace Meldanix
         ImagingFullTextSearch = FullTextSearch,
         // The Unity EDM service's name for the document management (EDM) licence.
         Dms = EDM,
+        // Document composition's batch module asks for its server licence by this name: the OpenXML
+        // composition licence.
+        DocumentComposition = OpenXMLDocumentComposition,
     }
 }

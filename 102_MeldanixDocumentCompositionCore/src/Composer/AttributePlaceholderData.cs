@@ -14,6 +14,7 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
 using Meldanix.DocumentComposition.Composer;
 using ILicenseManager = Meldanix.Core.License.ILicenseManager;
+using AttributeType = Meldanix.WorkView.AttributeType;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {
@@ -32,7 +33,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
             LicenseManager = licenseManager;
         }
 
-        public AttributePlaceholderData(ISession session) : this(session, LicenseManager.GetLicenseManager(session.DataSourceName))
+        public AttributePlaceholderData(ISession session) : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName))
         { }
 
         #endregion Constructors
@@ -68,7 +69,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
         protected override object getValue()
         {
             // An unlicensed product yields an empty string rather than an error.
-            if (!LicenseManager.IsProductLicensed(ServerProductCode.Workview))
+            if (!LicenseManager.IsProductLicensed(ServerProductCode.WorkView))
             {
                 return String.Empty;
             }

@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Meldanix.Core.Audit;
 using Meldanix.Core.Audit.DocumentComposition;
 using Meldanix.Core.License;
 using Meldanix.DocumentComposition.Shared;
@@ -33,7 +34,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
             LicenseManager = licenseManager;
         }
 
-        public FilterPlaceholderData(ISession session) : this(session, LicenseManager.GetLicenseManager(session.DataSourceName)) { }
+        public FilterPlaceholderData(ISession session) : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName)) { }
 
         #endregion
 
@@ -172,7 +173,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
                             object value = null;
                             // Every attribute adds exactly one cell, empty when the row has no
                             // value. This keeps each row the same width as the header.
-                            bool valueFound = result.TryGetFieldValueBy(viewAttribute.DataAddress, ref value);
+                            bool valueFound = result.TryGetFieldValueBy(viewAttribute.DataAddress, out value);
                             // Make conversion based on view attribute's type
                             if (valueFound)
                             {

@@ -82,7 +82,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
 			FragmentList fragments = configDataAccess.GetFragments(templateID);
 			if (fragments != null)
 			{
-				foreach (Fragment fragment in fragments)
+				foreach (var fragment in fragments)
 				{
 					retval.Add(fragment.Name, fragment.ID);
 				}

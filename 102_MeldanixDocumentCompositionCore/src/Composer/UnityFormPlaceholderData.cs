@@ -103,7 +103,7 @@ namespace Meldanix.DocumentComposition.Core.Composer {
 			var unityForm = templateRepository.GetFormTemplateByID(formInstance.Template.ID, formInstance.Template.RevisionNum, true, true);
 			// Visibility is judged against the template secured for the current user, while values
 			// come from the full instance.
-			var securedTemplate = unityForm.Template.GenerateTemplate(unityForm, templateRepository, Meldanix.Core.Forms.Utility.GetIUser((Meldanix.Core.Session)Session), null);
+			var securedTemplate = unityForm.Template.GenerateTemplate(unityForm, (UnityFormRepositoryBase)templateRepository, Meldanix.Core.Forms.Utility.GetIUser((Meldanix.Core.Session)Session), null);
 			var dataAdapter = templateRepository.GetFormDataAdapterForDocument(unityForm, _docID, true);
 			using (var instance = FormInstance.LoadInstance(unityForm, dataAdapter)) {
 				foreach (var field in instance.Form.Fields) {

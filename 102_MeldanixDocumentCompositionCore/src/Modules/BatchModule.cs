@@ -66,7 +66,7 @@ namespace Meldanix.DocumentComposition.Core.Modules
         /// </summary>
         /// <param name="session"></param>
         public BatchModule(ISession session)
-            : this(session, LicenseManager.GetLicenseManager(session.DataSourceName))
+            : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName))
         {
         }
 
@@ -76,7 +76,7 @@ namespace Meldanix.DocumentComposition.Core.Modules
         /// <param name="session"></param>
         /// <param name="templateType">Type of the template.</param>
         public BatchModule(ISession session, TemplateType templateType)
-            : this(session, LicenseManager.GetLicenseManager(session.DataSourceName), templateType)
+            : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName), templateType)
         {
         }
 

@@ -109,11 +109,11 @@ public class Module : BaseModule, IModule, IDisposable
 	{
 	}
 
-	public Module(ISession session) : this(session, LicenseManager.GetLicenseManager(session.DataSourceName))
+	public Module(ISession session) : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName))
 	{
 	}
 
-	public Module(ISession session, TemplateType templateType) : this(session, LicenseManager.GetLicenseManager(session.DataSourceName), templateType)
+	public Module(ISession session, TemplateType templateType) : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName), templateType)
 	{
 	}
 

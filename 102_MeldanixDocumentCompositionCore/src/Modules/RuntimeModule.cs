@@ -54,7 +54,7 @@ namespace Meldanix.DocumentComposition.Core.Modules
         /// </summary>
         /// <param name="session">The user's DirectoryX session context object.</param>
         public RuntimeModule(ISession session)
-            : this(session, LicenseManager.GetLicenseManager(session.DataSourceName))
+            : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName))
         { }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace Meldanix.DocumentComposition.Core.Modules
         /// <param name="session">The user's DirectoryX session context object.</param>
         /// <param name="templateType">The type of template to manipulate.</param>
         public RuntimeModule(ISession session, TemplateType templateType)
-            : this(session, LicenseManager.GetLicenseManager(session.DataSourceName), templateType)
+            : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName), templateType)
         { }
 
         #region IRuntimeModule Members
@@ -90,7 +90,7 @@ namespace Meldanix.DocumentComposition.Core.Modules
             // Printing starts disabled and canEditPreview starts false, so a user in none of the
             // template's groups gets the most restrictive result.
             var isPrintingDisabled = true;
-            var userGroups = Session.User.GetUserGroups();
+            var userGroups = ((Meldanix.Core.Session)Session).User.GetUserGroups();
             foreach (var rights in rightsList)
             {
                 // Rights rows without a user group, or for a group the current user is not in, do

@@ -52,12 +52,12 @@ namespace Meldanix.DocumentComposition.Core.Modules
         }
 
         public ScriptModule(ISession session, DocumentRequestInfo requestInfo, PlaceholderDataList placeholderData)
-            : this(session, LicenseManager.GetLicenseManager(session.DataSourceName), requestInfo, placeholderData)
+            : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName), requestInfo, placeholderData)
         {
         }
 
         public ScriptModule(ISession session, DocumentRequestInfo requestInfo, PlaceholderDataList placeholderData, TemplateType templateType)
-            : this(session, LicenseManager.GetLicenseManager(session.DataSourceName), requestInfo, placeholderData, templateType)
+            : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName), requestInfo, placeholderData, templateType)
         {
         }
 
