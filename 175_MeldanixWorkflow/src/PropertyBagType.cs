@@ -22,6 +22,10 @@ namespace Meldanix.Workflow {
     CoreSession = Session,
     CoreScopedSession = Scoped,
     CoreStateQueue = PersistentWorkItem,
+    // The names document composition's workflow property placeholder gives them.
+    SessionPropertyBag = Session,
+    ScopedPropertyBag = Scoped,
+    PersistentPropertyBag = PersistentWorkItem,
 
     // Names the callers use; no caller or data shows their numbers, so they take unused ones.
     Global = 4,

@@ -5,9 +5,9 @@ namespace Meldanix.Common.Core.DocumentComposition {
         public int DocID { get; set; }
         public int ObjectID { get; set; }
         public string Xml { get; set; }
-        public object TemplateInfo { get; set; }
+        public TemplateInfo TemplateInfo { get; set; }
         public long TemplateID { get; set; }
-        public long ID { get; set; }
+        public Guid ID { get; set; }
         public bool Interactive { get; set; }
         public bool ContainsFormFields { get; set; }
         public long ArchivalCacheID { get; set; }

@@ -123,7 +123,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
 
             // Currency reformatting runs only when the attribute type is known to be currency and
             // there is text to format.
-            if (attributeValue?.Attribute?.Type == AttributeType.CurrencyValue && StringUtils.IsNotNullOrEmpty(attributeValueText))
+            if (attributeValue?.Attribute?.Type == AttributeType.Currency && StringUtils.IsNotNullOrEmpty(attributeValueText))
             {
                 attributeValueText = FilterPlaceholderData.FormatCurrencyValue(attributeValueText);
             }

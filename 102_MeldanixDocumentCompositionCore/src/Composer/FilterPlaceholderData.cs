@@ -144,7 +144,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
                         else
                         {
                             Logger.ILogger.LogWithProfile(LogLevel.Warning, "Document Composition", "Object ID ({ObjectID}) either does not exist or is invalid.", ObjectID);
-                            var entry = AuditEntry.NewEntry<DocCompRuntimeLogItem.InvalidObjectId>(Session);
+                            var entry = AuditEntry.NewEntry<DocCompRuntimeLogItem.InvalidObjectId>((Meldanix.Core.Session)Session);
                             entry.ObjectId = ObjectID;
                             entry.Save();
                         }

@@ -43,5 +43,8 @@ namespace Meldanix.Workflow.PropertyBags {
         LocalScopeOnly = 30,
         UseCachedPropertyBag = 31,
         Normal = 32,
+        // Document composition's workflow property placeholder reads a bag with it; no caller or data
+        // shows its number, so it takes an unused one.
+        CreateIfMissing = 33,
     }
 }
