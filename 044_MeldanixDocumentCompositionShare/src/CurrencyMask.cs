@@ -16,6 +16,19 @@ namespace Meldanix.DocumentComposition.Shared
         LeadingZero             = 0x40,
         GroupSeparator          = 0x80,
         SymbolAfterOnNegative   = 0x100,
-        WhitespaceOnNegative    = 0x200
+        WhitespaceOnNegative    = 0x200,
+        // The names the composer's currency formatting reads the same bits by: the positive
+        // pattern adds 1 for a trailing symbol and 2 for a space; the negative pattern reads the
+        // minus sign before or after, the symbol after and the space on negatives, and the
+        // symbol-inside bit as the parenthesised form.
+        Sign                    = CurrencySymbol,
+        ThousandsSeparator      = GroupSeparator,
+        LeadingChar             = SymbolAfter,
+        LeadingSpace            = Whitespace,
+        NegativeSign            = MinusSign,
+        TrailingNegative        = MinusAfter,
+        TrailingChar            = SymbolAfterOnNegative,
+        SeparateNeg             = WhitespaceOnNegative,
+        ZeroWithParens          = SymbolInsideNegative
     }
 }

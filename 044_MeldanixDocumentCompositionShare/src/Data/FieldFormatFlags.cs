@@ -25,6 +25,10 @@ namespace Meldanix.DocumentComposition.Shared.Data
         /// Equals 0x07, covering all case options. Clear any case setting with flags &amp;
         /// ~CaseCorrectionMask, or test whether one is set with flags &amp; CaseCorrectionMask.
         /// </summary>
-        CaseCorrectionMask = LowerCase | UpperCase | ProperNounCasing
+        CaseCorrectionMask = LowerCase | UpperCase | ProperNounCasing,
+        // The names the composer's case formatting uses.
+        AllLowercase = LowerCase,
+        AllUppercase = UpperCase,
+        FirstLetterCapital = ProperNounCasing
     }
 }

@@ -10,6 +10,10 @@ namespace Meldanix.DocumentComposition.Shared.Data
         Date,
         Currency,
         Mask,
-        Barcode
+        Barcode,
+        // The names the composer's formatting switch uses.
+        Raw = None,
+        DateTime = Date,
+        AlphaNumeric = Mask,
     }
 }

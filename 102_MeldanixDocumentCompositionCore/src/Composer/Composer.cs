@@ -17,6 +17,7 @@ using Microsoft.Extensions.Logging;
 using Meldanix.Common.Core.DocumentComposition;
 using Meldanix.DocumentComposition.Core.Exceptions;
 using System.Xml;
+using ValidationErrorInfo = DocumentFormat.OpenXml.Validation.ValidationErrorInfo;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

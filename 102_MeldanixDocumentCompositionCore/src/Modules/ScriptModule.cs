@@ -118,7 +118,7 @@ namespace Meldanix.DocumentComposition.Core.Modules
                     PlaceholderGuid = RequestInfo.ID
                 };
 
-                UnityScriptServices.LegacyExecuteScript(Session, RequestInfo.TemplateInfo.ScriptID, descriptor);
+                UnityScriptServices.LegacyExecuteScript((Meldanix.Core.Session)Session, RequestInfo.TemplateInfo.ScriptID, descriptor);
                 // The script works on copies of the placeholders in the descriptor, so its results
                 // only reach Placeholders through this step.
                 assignValuesFromProcessedPlaceholders(descriptor.Placeholders);
