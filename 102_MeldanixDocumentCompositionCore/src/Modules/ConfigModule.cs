@@ -46,6 +46,8 @@ using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using Template = Meldanix.DocumentComposition.Shared.Data.Template;
 using Meldanix.DocumentComposition.Modules;
 using ILicenseManager = Meldanix.Core.License.ILicenseManager;
+using ActionType = Meldanix.Common.Core.DocumentComposition.ActionType;
+using Factory = Meldanix.Core.PlatterManagement.Factory;
 
 namespace Meldanix.DocumentComposition.Core.Modules
 {

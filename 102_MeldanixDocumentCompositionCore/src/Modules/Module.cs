@@ -51,6 +51,7 @@ using KeywordDataType = Meldanix.Keywords.KeywordDataType;
 using IKeywordTypeContainer = Meldanix.Keywords.IKeywordTypeContainer;
 using IKeywordRecordType = Meldanix.Keywords.IKeywordRecordType;
 using IRetrieval = Meldanix.Core.PlatterManagement.IRetrieval;
+using ActionType = Meldanix.Common.Core.DocumentComposition.ActionType;
 using PageData = Meldanix.Core.PageData;
 using AuditEntry = Meldanix.Core.Audit.AuditEntry;
 using ItemCacher = Meldanix.Services.ItemCacher;
@@ -3929,7 +3930,7 @@ public class Module : BaseModule, IModule, IDisposable
 	/// <returns></returns>
 	public static bool HasWorkViewLicense(ISession session)
 	{
-		return LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicensed(ServerProductCode.WorkView);
+		return Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicensed(ServerProductCode.WorkView);
 	}
 
 	/// <summary>
@@ -3939,7 +3940,7 @@ public class Module : BaseModule, IModule, IDisposable
 	/// <returns></returns>
 	public static bool HasUnityScriptsLicense(ISession session)
 	{
-		return LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicensed(ProductType.UnityScripts);
+		return Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicensed(ProductType.UnityScripts);
 	}
 
 	/// <summary>
@@ -3949,7 +3950,7 @@ public class Module : BaseModule, IModule, IDisposable
 	/// <returns></returns>
 	public static bool HasUnityFormsLicense(ISession session)
 	{
-		return LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicenseAccessible((Session)session, ProductType.UnityForms);
+		return Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicenseAccessible((Session)session, ProductType.UnityForms);
 	}
 
 	/// <summary>
@@ -3959,7 +3960,7 @@ public class Module : BaseModule, IModule, IDisposable
 	/// <returns></returns>
 	public static bool HasReportingDashboardsLicense(ISession session)
 	{
-		return LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicensed(ProductType.ReportingDashboards);
+		return Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicensed(ProductType.ReportingDashboards);
 	}
 
 	/// <summary>
@@ -3979,7 +3980,7 @@ public class Module : BaseModule, IModule, IDisposable
 	/// <returns></returns>
 	public static bool HasPlanReviewLicense(ISession session)
 	{
-		var licenses = LicenseManager.GetLicenseManager(session.DataSourceName);
+		var licenses = Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName);
 		return licenses.IsProductLicensed(ProductType.PlanReviewEnterpriseCollaboration) || licenses.IsProductLicensed(ProductType.PlanReviewEnterpriseCollaborationCloudUpgrade);
 	}
 
