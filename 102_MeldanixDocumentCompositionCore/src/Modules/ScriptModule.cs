@@ -52,12 +52,12 @@ namespace Meldanix.DocumentComposition.Core.Modules
         }
 
         public ScriptModule(ISession session, DocumentRequestInfo requestInfo, PlaceholderDataList placeholderData)
-            : this(session, LicenseManager.GetLicenseManager(session.DataSourceName), requestInfo, placeholderData)
+            : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName), requestInfo, placeholderData)
         {
         }
 
         public ScriptModule(ISession session, DocumentRequestInfo requestInfo, PlaceholderDataList placeholderData, TemplateType templateType)
-            : this(session, LicenseManager.GetLicenseManager(session.DataSourceName), requestInfo, placeholderData, templateType)
+            : this(session, Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName), requestInfo, placeholderData, templateType)
         {
         }
 
@@ -118,7 +118,7 @@ namespace Meldanix.DocumentComposition.Core.Modules
                     PlaceholderGuid = RequestInfo.ID
                 };
 
-                UnityScriptServices.LegacyExecuteScript(Session, RequestInfo.TemplateInfo.ScriptID, descriptor);
+                UnityScriptServices.LegacyExecuteScript((Meldanix.Core.Session)Session, RequestInfo.TemplateInfo.ScriptID, descriptor);
                 // The script works on copies of the placeholders in the descriptor, so its results
                 // only reach Placeholders through this step.
                 assignValuesFromProcessedPlaceholders(descriptor.Placeholders);
