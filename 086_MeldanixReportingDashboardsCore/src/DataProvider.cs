@@ -345,7 +345,7 @@ namespace Meldanix.ReportingDashboards.Core
 
         void InitConfigurationPropertyBag(IDataProviderDataAccess da, ICoreAbsBlobAccess blobAccess)
         {
-            IDictionary<string, object> propValues = new Dictionary<string, object>();
+            var propValues = new Dictionary<string, object>();
             IConfigurationPropertyBagProvider providerFactory = new ConfigurationPropertyBagProvider();
             IDataProviderConfigurationService settingReader = new DataProviderConfigurationService();
 

@@ -753,7 +753,7 @@ namespace Meldanix.ReportingDashboards.Core
 					}
 				}
 
-				return new Tuple<long, InputDefinition>(DataProviderID, objectToModify).AsEnumerable();
+				return new[] { new Tuple<long, InputDefinition>(DataProviderID, objectToModify) };
 			}
 
 			public void AddDefaultValues(long dataProviderID, ILookup<string, IInputParameter> defaultValueLookup)

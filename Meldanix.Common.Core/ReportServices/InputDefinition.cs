@@ -10,7 +10,7 @@ namespace Meldanix.Common.Core.ReportServices {
     /// user may enter it (domain of values, multiple selections or instances, operators) and the
     /// texts shown with it.
     /// </summary>
-    public class InputDefinition {
+    public class InputDefinition : IInputDefinition {
         public InputDefinition(string id, InputDataType dataType) {
             ID = id;
             DataType = dataType;

@@ -2,7 +2,7 @@ using System;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 
 namespace Meldanix.Common.Core.ReportServices {
-    public class InputParameter {
+    public class InputParameter : Meldanix.ReportingDashboards.Shared.Interfaces.IInputParameter {
         /// <summary>The empty parameter list, for a query run with no dynamic parameters.</summary>
         public static readonly Meldanix.ReportingDashboards.Shared.Interfaces.IInputParameter[] EmptyParams =
             new Meldanix.ReportingDashboards.Shared.Interfaces.IInputParameter[0];
@@ -22,5 +22,12 @@ namespace Meldanix.Common.Core.ReportServices {
         public object Value { get; set; }
         public InputDataType DataType { get; set; }
         public int OrderNumber { get; set; }
+
+        /// <summary>A copy of this parameter under another ID (as a merged input definition's ID).</summary>
+        public Meldanix.ReportingDashboards.Shared.Interfaces.IInputParameter Clone(string id) {
+            var copy = (InputParameter)MemberwiseClone();
+            copy.ID = id;
+            return copy;
+        }
     }
 }

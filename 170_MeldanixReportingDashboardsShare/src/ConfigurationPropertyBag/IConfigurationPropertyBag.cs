@@ -9,7 +9,7 @@ using Meldanix.Common;
 using Meldanix.ReportingDashboards.Shared.Core.Services;
 
 namespace Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag {
-    public interface IConfigurationPropertyBag {
+    public interface IConfigurationPropertyBag : IEnumerable<KeyValuePair<string, object>> {
         XmlDocument GetXmlDocument(string defaultXml = null);
         string Xml { get; set; }
         object this[string key] { get; set; }
@@ -17,5 +17,7 @@ namespace Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag {
         bool Remove(string key);
         // Copies every property into the other bag (the query engines copy a configuration so).
         void CopyTo(IConfigurationPropertyBag other);
+        // A read-only view sharing this bag's values.
+        IConfigurationPropertyBag AsReadOnly();
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace Meldanix.ReportingDashboards.Shared.Enumerations {
     public interface IInputDefinition {
         InputDataType DataType { get; set; }
-        long ID { get; set; }
-        object GetInputDefinition();
+        // The input definition's ID is the column ID.
+        string ID { get; }
     }
 }

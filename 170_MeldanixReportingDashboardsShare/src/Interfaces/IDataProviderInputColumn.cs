@@ -1,9 +1,12 @@
 using System;
+using Meldanix.ReportingDashboards.Shared.Enumerations;
 
 namespace Meldanix.ReportingDashboards.Shared.Interfaces {
     public interface IDataProviderInputColumn {
         String ColumnID { get; }
         long DataProviderID { get; set; }
+        long Sequence { get; }
         IDataProviderInputColumn Clone();
+        bool TryGetValue(IInputDefinition column, out IInputParameter val);
     }
 }
