@@ -3,6 +3,7 @@ using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core.Enumerations;
 using Meldanix.Common.Core;
 using Meldanix.ReportingDashboards.Services;
+using static Meldanix.ReportingDashboards.Core.Module;
 
 namespace Meldanix.ReportingDashboards.Core.Services
 {

@@ -17,5 +17,6 @@ namespace Meldanix.ReportingDashboards.Shared.Interfaces {
         String ColumnID { get; set; }
         long DataProviderID { get; set; }
         IDataProviderDisplayColumn Clone();
+        rptdataproviderxcols GetDataBaseObject();
     }
 }

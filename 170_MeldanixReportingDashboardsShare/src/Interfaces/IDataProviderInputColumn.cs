@@ -1,4 +1,5 @@
 using System;
+using FenteLor;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 
 namespace Meldanix.ReportingDashboards.Shared.Interfaces {
@@ -7,6 +8,7 @@ namespace Meldanix.ReportingDashboards.Shared.Interfaces {
         long DataProviderID { get; set; }
         long Sequence { get; }
         IDataProviderInputColumn Clone();
+        rptdataproviderxcols GetDataBaseObject();
         bool TryGetValue(IInputDefinition column, out IInputParameter val);
     }
 }

@@ -17,6 +17,9 @@ namespace Meldanix.ReportingDashboards.Shared.SqlQueryEngine
     /// </summary>
     internal class SelectList : ISelectList
     {
+        /// <summary>The name of the xml element a select list is written as.</summary>
+        internal const string SelectListElementName = "SelectList";
+
         internal SelectList(XmlElement xmlElem)
         {
             XmlElem = xmlElem ?? throw new ArgumentNullException("xmlElem");

@@ -1,6 +1,7 @@
 namespace Meldanix.Common.Core.ReportServices.Enumerations {
-    public enum ObjectTypeConstants {
-        REPORT = 0,
-        DASHBOARD = 1,
+    // The object type of a dashboard item row, compared and switched on as a long.
+    public static class ObjectTypeConstants {
+        public const long REPORT = 0;
+        public const long DASHBOARD = 1;
     }
 }

@@ -15,6 +15,7 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Interfaces;
 using Meldanix.ReportingDashboards.Shared.Providers.RelativeDateTimeProviders;
 using Meldanix.ReportingDashboards.Shared.RelativeDateTimes;
+using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
 using Meldanix.ReportingDashboards.Shared.Services;
 using Meldanix.ReportingDashboards.Shared.Structs;
 using Meldanix.Types;
@@ -365,7 +366,7 @@ namespace Meldanix.Core.ReportCapture.ReportServices.QueryEngines
                 // filtering enabled never returns null here, even when no date parameter was
                 // supplied.
                 rangeRelativeDateTime = ReportingDashboardsProvider.GetRequiredService<IRangeRelativeDateTimeProvider>()
-                       .CreateRangeRelativeDateTime(RelativeDateTimeRange.AbsoluteDateTime, DateTime.Today.Ticks, 0L);
+                       .CreateRangeRelativeDateTime(RelativeDateTimeRange.UserProvidedRange, DateTime.Today.Ticks, 0L);
 
                 var parameter = args.DynamicParameters.FirstOrDefault(ip => ip.ID.Equals("ByDateRangeInputDefinition"));
                 if (parameter != null && parameter.Value != null)
@@ -374,7 +375,7 @@ namespace Meldanix.Core.ReportCapture.ReportServices.QueryEngines
                     // A value whose two ends both have zero ticks and whose type is absolute
                     // counts as no date chosen. In that case the default built above is kept and
                     // isCreatedDate stays false.
-                    if (value.GetRange().Item1.Ticks != 0 || value.GetRange().Item2.Ticks != 0 || value.RelativeRangeType != RelativeDateTimeRange.AbsoluteDateTime)
+                    if (value.GetRange().Item1.Ticks != 0 || value.GetRange().Item2.Ticks != 0 || value.RelativeRangeType != RelativeDateTimeRange.UserProvidedRange)
                     {
                         rangeRelativeDateTime = value;
                         string dateChoice = ConfigurationPropertyBagService.Get<string>(args.Configuration, "DateSetting");

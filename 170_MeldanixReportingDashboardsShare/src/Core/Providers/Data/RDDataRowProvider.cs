@@ -6,6 +6,7 @@ using Meldanix.ReportingDashboards.Shared.Core.Data;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Providers.Data;
+using Meldanix.ReportingDashboards.Shared.CoreAbstractions.Meldanix.Common.Core;
 
 namespace Meldanix.ReportingDashboards.Shared.Core.Providers.Data
 {
