@@ -30,10 +30,8 @@ namespace Meldanix.Common.Core.ReportServices {
         public int OrderNumber { get; set; }
 
         /// <summary>A copy of this parameter under another ID (as a merged input definition's ID).</summary>
-        public Meldanix.ReportingDashboards.Shared.Interfaces.IInputParameter Clone(string id) {
-            var copy = (InputParameter)MemberwiseClone();
-            copy.ID = id;
-            return copy;
+        Meldanix.ReportingDashboards.Shared.Interfaces.IInputParameter Meldanix.ReportingDashboards.Shared.Interfaces.IInputParameter.Clone(string id) {
+            return Clone(id);
         }
     }
 }
