@@ -665,6 +665,7 @@ namespace Meldanix
         int GetBusinessDaysCountIncludingStartDay(System.DateTime startDateTime, System.DateTime endDateTime);
         int GetBusinessDaysCountExcludingStartDay(System.DateTime startDateTime, System.DateTime endDateTime);
         bool IsBusinessDay(System.DateTime date);
+        System.TimeSpan ElapsedBusinessTime(System.DateTime startDateTime, System.DateTime endDateTime);
     }
 
     /// <summary>
