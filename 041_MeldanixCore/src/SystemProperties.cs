@@ -160,6 +160,12 @@ namespace Meldanix.Core
             return (flags & flag) == flag;
         }
 
+        /// <summary>
+        /// The kind of system the licence makes this one. No table column or setting here gives it,
+        /// so it reads as Production, which keeps the licence meter and production-only checks in force.
+        /// </summary>
+        public SystemType SystemType { get; private set; } = SystemType.Production;
+
         #region systemtable
 
         public string DiskIdName { get; private set; }

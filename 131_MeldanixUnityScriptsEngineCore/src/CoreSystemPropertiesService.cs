@@ -46,8 +46,7 @@ namespace Meldanix.Unity.Scripts.Engine.Core
             _props = new ApplicationConfigurationAccess.SystemProperties();
             Core::SystemProperties coreProps = Meldanix.Core.SystemProperties.GetSystemProperties( _datasource );
             _props.InstallID = coreProps.InstallId;
-            // Core's system properties hold no system type (no column or setting gives it), so
-            // SystemType keeps its default, Unknown.
+            _props.SystemType = getSystemType( coreProps.SystemType );
             _props.Version = getVersion();
             _props.DataSource = _datasource;
             LicenseManager licenseManager = LicenseManager.GetLicenseManager( _datasource );
