@@ -161,7 +161,7 @@ namespace FenteLor
 			array[0].MaxNumKey = 0;
 			// The page settings column holds up to 64000 characters of text, far more than the
 			// varchar columns in these tables.
-			array[1] = new ColumnDefinition("pagesettings", DataType.Text, 64000L);
+			array[1] = new ColumnDefinition("pagesettings", DataType.String, 64000L);
 			array[1].Property = "_pagesettings";
 			array[1].IsPrimary = false;
 			array[1].IsIdentity = false;
@@ -389,7 +389,7 @@ namespace FenteLor
 			array[0].MaxNumKey = 495;
 			// Query names are limited to 200 characters, and the unique index m2wquery3 allows
 			// each name only once.
-			array[1] = new ColumnDefinition("queryname", DataType.Varchar, 200L);
+			array[1] = new ColumnDefinition("queryname", DataType.StringFixedLength, 200L);
 			array[1].Property = "_queryname";
 			array[1].IsPrimary = false;
 			array[1].IsIdentity = false;
@@ -399,7 +399,7 @@ namespace FenteLor
 			array[2].IsPrimary = false;
 			array[2].IsIdentity = false;
 			array[2].MaxNumKey = 0;
-			array[3] = new ColumnDefinition("querytext", DataType.Text, 64000L);
+			array[3] = new ColumnDefinition("querytext", DataType.String, 64000L);
 			array[3].Property = "_querytext";
 			array[3].IsPrimary = false;
 			array[3].IsIdentity = false;
@@ -410,7 +410,7 @@ namespace FenteLor
 			array[4].IsIdentity = false;
 			array[4].MaxNumKey = 0;
 			// Query descriptions are limited to 250 characters.
-			array[5] = new ColumnDefinition("querydesc", DataType.Varchar, 250L);
+			array[5] = new ColumnDefinition("querydesc", DataType.StringFixedLength, 250L);
 			array[5].Property = "_querydesc";
 			array[5].IsPrimary = false;
 			array[5].IsIdentity = false;
@@ -558,7 +558,7 @@ namespace FenteLor
 			array[0].MaxNumKey = 497;
 			// Query column names are limited to 100 characters. No index is set on them, so
 			// duplicate names are allowed.
-			array[1] = new ColumnDefinition("querycolumnname", DataType.Varchar, 100L);
+			array[1] = new ColumnDefinition("querycolumnname", DataType.StringFixedLength, 100L);
 			array[1].Property = "_querycolumnname";
 			array[1].IsPrimary = false;
 			array[1].IsIdentity = false;
@@ -822,12 +822,12 @@ namespace FenteLor
 			array[0].MaxNumKey = 496;
 			// Type names are limited to 100 characters and descriptions to 255. Neither is
 			// indexed, so duplicate names are allowed.
-			array[1] = new ColumnDefinition("querytypename", DataType.Varchar, 100L);
+			array[1] = new ColumnDefinition("querytypename", DataType.StringFixedLength, 100L);
 			array[1].Property = "_querytypename";
 			array[1].IsPrimary = false;
 			array[1].IsIdentity = false;
 			array[1].MaxNumKey = 0;
-			array[2] = new ColumnDefinition("querytypedesc", DataType.Varchar, 255L);
+			array[2] = new ColumnDefinition("querytypedesc", DataType.StringFixedLength, 255L);
 			array[2].Property = "_querytypedesc";
 			array[2].IsPrimary = false;
 			array[2].IsIdentity = false;

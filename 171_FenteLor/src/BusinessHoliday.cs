@@ -121,9 +121,9 @@ public sealed class businessholiday : DataObject {
 		{
 			new ColumnDefinition("wcalnum", DataType.Integer) { Property = "_wcalnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition("holidayname", DataType.VarChar, 60L) { Property = "_holidayname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-			new ColumnDefinition("startdate", DataType.Date) { Property = "_startdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+			new ColumnDefinition("startdate", DataType.DateTime) { Property = "_startdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition("wstarttime", DataType.Integer) { Property = "_wstarttime", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-			new ColumnDefinition("enddate", DataType.Date) { Property = "_enddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+			new ColumnDefinition("enddate", DataType.DateTime) { Property = "_enddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition("wendtime", DataType.Integer) { Property = "_wendtime", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 		};

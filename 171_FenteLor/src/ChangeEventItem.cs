@@ -196,7 +196,7 @@ namespace FenteLor
                 new ColumnDefinition("itemchangedname", DataType.Char, 255){ Property="_itemchangedname", IsPrimary=false, IsIdentity=false, MaxNumKey=0} ,
                 new ColumnDefinition("itemchangedtype", DataType.Int){ Property="_itemchangedtype", IsPrimary=false, IsIdentity=false, MaxNumKey=0} ,
                 new ColumnDefinition("changetype", DataType.Int){ Property="_changetype", IsPrimary=false, IsIdentity=false, MaxNumKey=0} ,
-                new ColumnDefinition("changedetail", DataType.VarChar, 2147483647){ Property="_changedetail", IsPrimary=false, IsIdentity=false, MaxNumKey=0} };
+                new ColumnDefinition("changedetail", DataType.String, 2147483647){ Property="_changedetail", IsPrimary=false, IsIdentity=false, MaxNumKey=0} };
 
             // Neither index is unique, so one event may have many items, and the same item name
             // may recur across events.

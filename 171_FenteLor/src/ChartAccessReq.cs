@@ -304,7 +304,7 @@ namespace FenteLor
             cols[8].IsPrimary = false;
             cols[8].IsIdentity = false;
             cols[8].MaxNumKey = 0;
-            cols[9] = new ColumnDefinition("requestreason", DataType.VarChar, 64000);
+            cols[9] = new ColumnDefinition("requestreason", DataType.String, 64000);
             cols[9].Property = "_requestreason";
             cols[9].IsPrimary = false;
             cols[9].IsIdentity = false;

@@ -231,7 +231,7 @@ namespace FenteLor {
 			cols[6].IsPrimary = false;
 			cols[6].IsIdentity = false;
 			cols[6].MaxNumKey = 0;
-			cols[7] = new ColumnDefinition("createddate", DataType.Date);
+			cols[7] = new ColumnDefinition("createddate", DataType.DateTime);
 			cols[7].Property = "_createddate";
 			cols[7].IsPrimary = false;
 			cols[7].IsIdentity = false;

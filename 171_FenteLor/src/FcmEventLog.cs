@@ -153,7 +153,7 @@ namespace FenteLor
 				new ColumnDefinition("fceventnum", DataType.Integer) { Property = "_fceventnum", IsPrimary = true, MaxNumKey = 637},
 				new ColumnDefinition("entitytypenum", DataType.Integer) { Property = "_entitytypenum"},
 				new ColumnDefinition("etitemid", DataType.Integer) { Property = "_etitemid"},
-				new ColumnDefinition("eteventdate", DataType.Date) { Property = "_eteventdate"},
+				new ColumnDefinition("eteventdate", DataType.DateTime) { Property = "_eteventdate"},
 				new ColumnDefinition("eteventtype", DataType.Integer) { Property = "_eteventtype"},
 				new ColumnDefinition("etsubtype", DataType.Integer) { Property = "_etsubtype"},
 				new ColumnDefinition("etapptype", DataType.Integer) { Property = "_etapptype"},

@@ -143,7 +143,7 @@ namespace FenteLor
 				new ColumnDefinition("fcmsgtype", DataType.Integer) { Property = "_fcmsgtype"},
 				new ColumnDefinition("fcswversion", DataType.Integer) { Property = "_fcswversion"},
 				new ColumnDefinition("fctitle", DataType.Char, 255) { Property = "_fctitle"},
-				new ColumnDefinition("messagecontent", DataType.VarChar, 64000) { Property = "_messagecontent"},
+				new ColumnDefinition("messagecontent", DataType.String, 64000) { Property = "_messagecontent"},
 				new ColumnDefinition("fccolor", DataType.Integer) { Property = "_fccolor"},
 				new ColumnDefinition("flags", DataType.Integer) { Property = "_flags"},
 				new ColumnDefinition("seqnum", DataType.Integer) { Property = "_seqnum"}

@@ -113,7 +113,7 @@ namespace FenteLor {
 			// MaxNumKey marks the primary key column as drawing its values from a numbered key
 			// counter; it stays 0 on the other columns.
 			cols[0].MaxNumKey = 639;
-			cols[1] = new ColumnDefinition("entitytext", DataType.Char, 64000);
+			cols[1] = new ColumnDefinition("entitytext", DataType.String, 64000);
 			cols[1].Property = "_entitytext";
 			cols[1].IsPrimary = false;
 			cols[1].IsIdentity = false;

@@ -96,7 +96,7 @@ namespace FenteLor {
             Meldanix.Data.ColumnDefinition[] columns = new Meldanix.Data.ColumnDefinition[] {
                     new Meldanix.Data.ColumnDefinition("actionnum", Meldanix.Data.DataType.BigInt) {Property = "_actionnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
                     new Meldanix.Data.ColumnDefinition("flags", Meldanix.Data.DataType.BigInt) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                    new Meldanix.Data.ColumnDefinition("configxml", Meldanix.Data.DataType.VarChar, 64000) { Property = "_configxml", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                    new Meldanix.Data.ColumnDefinition("configxml", Meldanix.Data.DataType.String, 64000) { Property = "_configxml", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new Meldanix.Data.ColumnDefinition("seqnum", Meldanix.Data.DataType.BigInt) {Property = "_seqnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 }
             };
             // This index covers only actionnum and is not marked unique, because several seqnum

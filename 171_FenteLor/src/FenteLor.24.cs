@@ -192,7 +192,7 @@ namespace FenteLor
             col0.IsIdentity = false;
             col0.MaxNumKey = 0;
 
-            Meldanix.Data.ColumnDefinition col1 = new Meldanix.Data.ColumnDefinition("keyvaluebig", Meldanix.Data.DataType.Numeric);
+            Meldanix.Data.ColumnDefinition col1 = new Meldanix.Data.ColumnDefinition("keyvaluebig", Meldanix.Data.DataType.Decimal);
             col1.Property = "_keyvaluebig";
             col1.IsPrimary = false;
             col1.IsIdentity = false;
@@ -1214,7 +1214,7 @@ namespace FenteLor
             col0.IsIdentity = false;
             col0.MaxNumKey = 0;
 
-            Meldanix.Data.ColumnDefinition col1 = new Meldanix.Data.ColumnDefinition("keyvaluecurr", Meldanix.Data.DataType.Numeric);
+            Meldanix.Data.ColumnDefinition col1 = new Meldanix.Data.ColumnDefinition("keyvaluecurr", Meldanix.Data.DataType.Decimal);
             col1.Property = "_keyvaluecurr";
             col1.IsPrimary = false;
             col1.IsIdentity = false;
@@ -1481,7 +1481,7 @@ namespace FenteLor
             col0.IsIdentity = false;
             col0.MaxNumKey = 0;
 
-            Meldanix.Data.ColumnDefinition col1 = new Meldanix.Data.ColumnDefinition("keyvaluecurr", Meldanix.Data.DataType.Numeric);
+            Meldanix.Data.ColumnDefinition col1 = new Meldanix.Data.ColumnDefinition("keyvaluecurr", Meldanix.Data.DataType.Decimal);
             col1.Property = "_keyvaluecurr";
             col1.IsPrimary = false;
             col1.IsIdentity = false;

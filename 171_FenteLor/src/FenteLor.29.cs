@@ -115,7 +115,7 @@ namespace FenteLor
 		/// </summary>
 		internal static TableDefinition initTableDef()
 		{
-			ColumnDefinition c0 = new ColumnDefinition("logdate", DataType.Date)
+			ColumnDefinition c0 = new ColumnDefinition("logdate", DataType.DateTime)
 				{ Property = "_logdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
 			// The 30 is the column width. configtablename values longer than that will not fit the
 			// column as defined.

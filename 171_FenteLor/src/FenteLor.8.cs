@@ -126,7 +126,7 @@ namespace FenteLor
             columnDefinitions[1].MaxNumKey = 0L;
             // configxml is a TEXT column with a limit of 64000, much wider than the CHAR columns
             // in the other tables.
-            columnDefinitions[2] = new Meldanix.Data.ColumnDefinition("configxml", Meldanix.Data.DataType.TEXT, 64000L);
+            columnDefinitions[2] = new Meldanix.Data.ColumnDefinition("configxml", Meldanix.Data.DataType.String, 64000L);
             columnDefinitions[2].Property = "_configxml";
             columnDefinitions[2].IsPrimary = false;
             columnDefinitions[2].IsIdentity = false;

@@ -84,7 +84,7 @@ namespace FenteLor {
 					IsIdentity = false,
 					MaxNumKey = 0,
 				},
-				new ColumnDefinition("obblobdata", DataType.Text, 64000) {
+				new ColumnDefinition("obblobdata", DataType.String, 64000) {
 					Property = "_obblobdata",
 					IsPrimary = false,
 					IsIdentity = false,

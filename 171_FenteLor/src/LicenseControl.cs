@@ -430,22 +430,22 @@ namespace FenteLor
       // property names.
       ColumnDefinition[] columnDefArray = new ColumnDefinition[]
       {
-        new ColumnDefinition( "dblogicalname", DataType.char_type, 128L ){ Property = "_dblogicalname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "startdate", DataType.date_type ){ Property = "_startdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "enddate", DataType.date_type ){ Property = "_enddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "address", DataType.char_type, 200L ){ Property = "_address", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "city", DataType.char_type, 200L ){ Property = "_city", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "companyname", DataType.char_type, 200L ){ Property = "_companyname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "country", DataType.char_type, 200L ){ Property = "_country", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "customername", DataType.char_type, 200L ){ Property = "_customername", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "customernumber", DataType.char_type, 100L ){ Property = "_customernumber", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "dbversion", DataType.char_type, 8L ){ Property = "_dbversion", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "dealername", DataType.char_type, 200L ){ Property = "_dealername", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "dealernum", DataType.char_type, 100L ){ Property = "_dealernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "installdate", DataType.date_type ){ Property = "_installdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "serialnum", DataType.char_type, 25L ){ Property = "_serialnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "state", DataType.char_type, 100L ){ Property = "_state", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "zip", DataType.char_type, 50L ){ Property = "_zip", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
+        new ColumnDefinition( "dblogicalname", DataType.StringFixedLength, 128L ){ Property = "_dblogicalname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "startdate", DataType.DateTime ){ Property = "_startdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "enddate", DataType.DateTime ){ Property = "_enddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "address", DataType.StringFixedLength, 200L ){ Property = "_address", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "city", DataType.StringFixedLength, 200L ){ Property = "_city", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "companyname", DataType.StringFixedLength, 200L ){ Property = "_companyname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "country", DataType.StringFixedLength, 200L ){ Property = "_country", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "customername", DataType.StringFixedLength, 200L ){ Property = "_customername", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "customernumber", DataType.StringFixedLength, 100L ){ Property = "_customernumber", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "dbversion", DataType.StringFixedLength, 8L ){ Property = "_dbversion", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "dealername", DataType.StringFixedLength, 200L ){ Property = "_dealername", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "dealernum", DataType.StringFixedLength, 100L ){ Property = "_dealernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "installdate", DataType.DateTime ){ Property = "_installdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "serialnum", DataType.StringFixedLength, 25L ){ Property = "_serialnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "state", DataType.StringFixedLength, 100L ){ Property = "_state", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "zip", DataType.StringFixedLength, 50L ){ Property = "_zip", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
       };
 
       // There is no primary key and an empty index list, so duplicate rows are not prevented at

@@ -295,12 +295,12 @@ namespace FenteLor
       {
         new ColumnDefinition( "storagenum", DataType.integer_type ){ Property = "_storagenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
         new ColumnDefinition( "copynumber", DataType.integer_type ){ Property = "_copynumber", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "basepath", DataType.char_type, 255L ){ Property = "_basepath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "extservertype", DataType.char_type, 20L ){ Property = "_extservertype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "extserveraddr", DataType.char_type, 255L ){ Property = "_extserveraddr", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "basepath", DataType.StringFixedLength, 255L ){ Property = "_basepath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "extservertype", DataType.StringFixedLength, 20L ){ Property = "_extservertype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "extserveraddr", DataType.StringFixedLength, 255L ){ Property = "_extserveraddr", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
         new ColumnDefinition( "extserverport", DataType.integer_type ){ Property = "_extserverport", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "extserverusername", DataType.char_type, 32L ){ Property = "_extserverusername", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-        new ColumnDefinition( "extserveruserpwd", DataType.char_type, 32L ){ Property = "_extserveruserpwd", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "extserverusername", DataType.StringFixedLength, 32L ){ Property = "_extserverusername", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+        new ColumnDefinition( "extserveruserpwd", DataType.StringFixedLength, 32L ){ Property = "_extserveruserpwd", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
         new ColumnDefinition( "storagetype", DataType.integer_type ){ Property = "_storagetype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
       };
 

@@ -965,7 +965,7 @@ namespace FenteLor
             // SetMaxnumKey having filled it in before insert.
             col_cqnum.IsIdentity = false;
             col_cqnum.MaxNumKey = 18;
-            ColumnDefinition col_cqname = new ColumnDefinition("cqname", DataType.String, 51); 
+            ColumnDefinition col_cqname = new ColumnDefinition("cqname", DataType.StringFixedLength, 51); 
             col_cqname.Property = "_cqname";
             col_cqname.IsPrimary = false;
             col_cqname.IsIdentity = false;
@@ -976,7 +976,7 @@ namespace FenteLor
             col_cqusedate.IsPrimary = false;
             col_cqusedate.IsIdentity = false;
             col_cqusedate.MaxNumKey = 0;
-            ColumnDefinition col_cqinst = new ColumnDefinition("cqinst", DataType.String, 250); 
+            ColumnDefinition col_cqinst = new ColumnDefinition("cqinst", DataType.StringFixedLength, 250); 
             col_cqinst.Property = "_cqinst";
             col_cqinst.IsPrimary = false;
             col_cqinst.IsIdentity = false;
@@ -996,7 +996,7 @@ namespace FenteLor
             col_cqsortresult.IsPrimary = false;
             col_cqsortresult.IsIdentity = false;
             col_cqsortresult.MaxNumKey = 0;
-            ColumnDefinition col_searchstr = new ColumnDefinition("searchstr", DataType.String, 200); 
+            ColumnDefinition col_searchstr = new ColumnDefinition("searchstr", DataType.StringFixedLength, 200); 
             col_searchstr.Property = "_searchstr";
             col_searchstr.IsPrimary = false;
             col_searchstr.IsIdentity = false;
@@ -1031,12 +1031,12 @@ namespace FenteLor
             col_usernum.IsPrimary = false;
             col_usernum.IsIdentity = false;
             col_usernum.MaxNumKey = 0;
-            ColumnDefinition col_fromclause = new ColumnDefinition("fromclause", DataType.String, 200); 
+            ColumnDefinition col_fromclause = new ColumnDefinition("fromclause", DataType.StringFixedLength, 200); 
             col_fromclause.Property = "_fromclause";
             col_fromclause.IsPrimary = false;
             col_fromclause.IsIdentity = false;
             col_fromclause.MaxNumKey = 0;
-            ColumnDefinition col_toclause = new ColumnDefinition("toclause", DataType.String, 200); 
+            ColumnDefinition col_toclause = new ColumnDefinition("toclause", DataType.StringFixedLength, 200); 
             col_toclause.Property = "_toclause";
             col_toclause.IsPrimary = false;
             col_toclause.IsIdentity = false;
@@ -1066,19 +1066,19 @@ namespace FenteLor
             col_defaultdatevalue.IsPrimary = false;
             col_defaultdatevalue.IsIdentity = false;
             col_defaultdatevalue.MaxNumKey = 0;
-            ColumnDefinition col_addselectclause = new ColumnDefinition("addselectclause", DataType.String, 250); 
+            ColumnDefinition col_addselectclause = new ColumnDefinition("addselectclause", DataType.StringFixedLength, 250); 
             col_addselectclause.Property = "_addselectclause";
             col_addselectclause.IsPrimary = false;
             col_addselectclause.IsIdentity = false;
             col_addselectclause.MaxNumKey = 0;
             // The only Text column in the table. Its 64000 limit allows a full WHERE clause,
             // whereas the select and sort fragments are capped at 250 characters.
-            ColumnDefinition col_whereclause = new ColumnDefinition("whereclause", DataType.Text, 64000); 
+            ColumnDefinition col_whereclause = new ColumnDefinition("whereclause", DataType.String, 64000); 
             col_whereclause.Property = "_whereclause";
             col_whereclause.IsPrimary = false;
             col_whereclause.IsIdentity = false;
             col_whereclause.MaxNumKey = 0;
-            ColumnDefinition col_sortclause = new ColumnDefinition("sortclause", DataType.String, 250); 
+            ColumnDefinition col_sortclause = new ColumnDefinition("sortclause", DataType.StringFixedLength, 250); 
             col_sortclause.Property = "_sortclause";
             col_sortclause.IsPrimary = false;
             col_sortclause.IsIdentity = false;

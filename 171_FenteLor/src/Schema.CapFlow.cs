@@ -136,12 +136,12 @@ namespace FenteLor
 
 			new ColumnDefinition( "doccapturetypenum", DataType.Long ) { Property = "_doccapturetypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "kwcapturetypenum", DataType.Long ) { Property = "_kwcapturetypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-			new ColumnDefinition( "texttag", DataType.Varchar, columnLength: 255 ) { Property = "_texttag", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+			new ColumnDefinition( "texttag", DataType.StringFixedLength, columnLength: 255 ) { Property = "_texttag", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "tagconfidence", DataType.Long ) { Property = "_tagconfidence", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "valuedatatype", DataType.Long ) { Property = "_valuedatatype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "languagetype", DataType.Long ) { Property = "_languagetype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "ignoretag", DataType.Long ) { Property = "_ignoretag", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-			new ColumnDefinition( "aggregateguid", DataType.Varchar, columnLength: 50 ) { Property = "_aggregateguid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
+			new ColumnDefinition( "aggregateguid", DataType.StringFixedLength, columnLength: 50 ) { Property = "_aggregateguid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 			); 
 			// Index Defintions
 			IndexDefinition[] indexDefs = new IndexDefinition[] {};   
@@ -347,12 +347,12 @@ namespace FenteLor
 			new ColumnDefinition( "keytypenum", DataType.Long ) { Property = "_keytypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "doccapturetype", DataType.Long ) { Property = "_doccapturetype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "itemtypenum", DataType.Long ) { Property = "_itemtypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-			new ColumnDefinition( "keywordtexttag", DataType.Varchar, columnLength: 255 ) { Property = "_keywordtexttag", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+			new ColumnDefinition( "keywordtexttag", DataType.StringFixedLength, columnLength: 255 ) { Property = "_keywordtexttag", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "keywordtagscore", DataType.Long ) { Property = "_keywordtagscore", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "keyworddatatype", DataType.Long ) { Property = "_keyworddatatype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "languagetype", DataType.Long ) { Property = "_languagetype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-			new ColumnDefinition( "learnedtagdata", DataType.Text, columnLength: 64000 ) { Property = "_learnedtagdata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-			new ColumnDefinition( "aggregateguid", DataType.Varchar, columnLength: 50 ) { Property = "_aggregateguid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
+			new ColumnDefinition( "learnedtagdata", DataType.String, columnLength: 64000 ) { Property = "_learnedtagdata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+			new ColumnDefinition( "aggregateguid", DataType.StringFixedLength, columnLength: 50 ) { Property = "_aggregateguid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 			); 
 			// Index Defintions
 			IndexDefinition[] indexDefs = new IndexDefinition[] {};   
@@ -543,7 +543,7 @@ namespace FenteLor
 			new ColumnDefinition( "learningtype", DataType.Long ) { Property = "_learningtype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "languagetype", DataType.Long ) { Property = "_languagetype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			new ColumnDefinition( "obblobnum", DataType.Long ) { Property = "_obblobnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-			new ColumnDefinition( "aggregateguid", DataType.Varchar, columnLength: 50 ) { Property = "_aggregateguid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
+			new ColumnDefinition( "aggregateguid", DataType.StringFixedLength, columnLength: 50 ) { Property = "_aggregateguid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 			); 
 			// Index Defintions
 			IndexDefinition[] indexDefs = new IndexDefinition[] {};   

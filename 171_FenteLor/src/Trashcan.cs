@@ -144,7 +144,7 @@ protected override void InitializeColumns(DatabaseColumnBuilder builder) {
           new ColumnDefinition("username", DataType.Char, 75) { Property = "_username", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
           new ColumnDefinition("itemtypenum", DataType.Integer) { Property = "_itemtypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
           new ColumnDefinition("itemtypename", DataType.Char, 66) { Property = "_itemtypename", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-          new ColumnDefinition("datedeleted", DataType.Date) { Property = "_datedeleted", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("datedeleted", DataType.DateTime) { Property = "_datedeleted", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
           new ColumnDefinition("batchnum", DataType.Integer) { Property = "_batchnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
         };
     TableDefinition ret = new TableDefinition(

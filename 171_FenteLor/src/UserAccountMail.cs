@@ -270,12 +270,12 @@ namespace FenteLor
             // field that MapColumn binds.
             Meldanix.Data.ColumnDefinition[] colDefs = new Meldanix.Data.ColumnDefinition[] {
             new Meldanix.Data.ColumnDefinition("usernum", Meldanix.Data.DataType.INTEGER){ Property="_usernum", IsPrimary=true, IsIdentity=false, MaxNumKey=0 },
-            new Meldanix.Data.ColumnDefinition("postoffice", Meldanix.Data.DataType.VARCHAR, 100){ Property="_postoffice", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
-            new Meldanix.Data.ColumnDefinition("maillogin", Meldanix.Data.DataType.VARCHAR, 100){ Property="_maillogin", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
-            new Meldanix.Data.ColumnDefinition("mailpassword", Meldanix.Data.DataType.VARCHAR, 255){ Property="_mailpassword", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
-            new Meldanix.Data.ColumnDefinition("mailaccount", Meldanix.Data.DataType.VARCHAR, 250){ Property="_mailaccount", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
+            new Meldanix.Data.ColumnDefinition("postoffice", Meldanix.Data.DataType.StringFixedLength, 100){ Property="_postoffice", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
+            new Meldanix.Data.ColumnDefinition("maillogin", Meldanix.Data.DataType.StringFixedLength, 100){ Property="_maillogin", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
+            new Meldanix.Data.ColumnDefinition("mailpassword", Meldanix.Data.DataType.StringFixedLength, 255){ Property="_mailpassword", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
+            new Meldanix.Data.ColumnDefinition("mailaccount", Meldanix.Data.DataType.StringFixedLength, 250){ Property="_mailaccount", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
             new Meldanix.Data.ColumnDefinition("cryptotype", Meldanix.Data.DataType.INTEGER){ Property="_cryptotype", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
-            new Meldanix.Data.ColumnDefinition("initvectordata", Meldanix.Data.DataType.VARCHAR, 255){ Property="_initvectordata", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
+            new Meldanix.Data.ColumnDefinition("initvectordata", Meldanix.Data.DataType.StringFixedLength, 255){ Property="_initvectordata", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
             };
             // A single index on colDefs[0], which is usernum, the same column as the primary key.
             // Reordering colDefs silently moves the index to a different column.

@@ -245,7 +245,7 @@ namespace FenteLor
             new Meldanix.Data.ColumnDefinition("keytypenum", Meldanix.Data.DataType.INTEGER){ Property="_keytypenum", IsPrimary=true, IsIdentity=false, MaxNumKey=0 },
             new Meldanix.Data.ColumnDefinition("usernum", Meldanix.Data.DataType.INTEGER){ Property="_usernum", IsPrimary=true, IsIdentity=false, MaxNumKey=0 },
             new Meldanix.Data.ColumnDefinition("keysetnum", Meldanix.Data.DataType.INTEGER){ Property="_keysetnum", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
-            new Meldanix.Data.ColumnDefinition("keyvaluechar", Meldanix.Data.DataType.VARCHAR, 250){ Property="_keyvaluechar", IsPrimary=true, IsIdentity=false, MaxNumKey=0 },
+            new Meldanix.Data.ColumnDefinition("keyvaluechar", Meldanix.Data.DataType.StringFixedLength, 250){ Property="_keyvaluechar", IsPrimary=true, IsIdentity=false, MaxNumKey=0 },
             new Meldanix.Data.ColumnDefinition("keywordnum", Meldanix.Data.DataType.INTEGER){ Property="_keywordnum", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
             new Meldanix.Data.ColumnDefinition("seckeywordflag", Meldanix.Data.DataType.INTEGER){ Property="_seckeywordflag", IsPrimary=true, IsIdentity=false, MaxNumKey=0 }
             };

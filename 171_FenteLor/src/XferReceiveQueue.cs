@@ -258,7 +258,7 @@ namespace FenteLor {
 
         internal static TableDefinition initTableDef() {
             ColumnDefinition[] columns = {
-                    new ColumnDefinition(Columns.XFERRECIEVENUM.Name, DataType.Integer)
+                    new ColumnDefinition("xferrecievenum", DataType.Integer)
                 {
                     // Property must name the private backing field exactly, because it is matched
                     // by string and a rename will not update it.
@@ -267,77 +267,77 @@ namespace FenteLor {
                     IsIdentity = false,
                     MaxNumKey = 489,
                 },
-                    new ColumnDefinition(Columns.DATERECEIVED.Name, DataType.DateTime)
+                    new ColumnDefinition("datereceived", DataType.DateTime)
                 {
                     Property = "_datereceived",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.XFERPACKAGENUM.Name, DataType.Integer)
+                    new ColumnDefinition("xferpackagenum", DataType.Integer)
                 {
                     Property = "_xferpackagenum",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.XFERSITENUM.Name, DataType.Integer)
+                    new ColumnDefinition("xfersitenum", DataType.Integer)
                 {
                     Property = "_xfersitenum",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.STATUS.Name, DataType.Integer)
+                    new ColumnDefinition("status", DataType.Integer)
                 {
                     Property = "_status",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.LASTSTATUSUPDATE.Name, DataType.DateTime)
+                    new ColumnDefinition("laststatusupdate", DataType.DateTime)
                 {
                     Property = "_laststatusupdate",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.XFERRECEIVENAME.Name, DataType.Char, 200L)
+                    new ColumnDefinition("xferreceivename", DataType.Char, 200L)
                 {
                     Property = "_xferreceivename",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.TOTALDOCS.Name, DataType.Integer)
+                    new ColumnDefinition("totaldocs", DataType.Integer)
                 {
                     Property = "_totaldocs",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.PAGECOUNT.Name, DataType.Integer)
+                    new ColumnDefinition("pagecount", DataType.Integer)
                 {
                     Property = "_pagecount",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.BATCHNUM.Name, DataType.Integer)
+                    new ColumnDefinition("batchnum", DataType.Integer)
                 {
                     Property = "_batchnum",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.USERNUM.Name, DataType.Integer)
+                    new ColumnDefinition("usernum", DataType.Integer)
                 {
                     Property = "_usernum",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.REMOTEQUEUEID.Name, DataType.Integer)
+                    new ColumnDefinition("remotequeueid", DataType.Integer)
                 {
                     Property = "_remotequeueid",
                     IsPrimary = false,

@@ -155,35 +155,35 @@ namespace FenteLor {
 
         internal static TableDefinition initTableDef() {
             ColumnDefinition[] columns = {
-                    new ColumnDefinition(Columns.XFERSENDNUM.Name, DataType.Integer)
+                    new ColumnDefinition("xfersendnum", DataType.Integer)
                 {
                     Property = "_xfersendnum",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.SEQNUM.Name, DataType.Integer)
+                    new ColumnDefinition("seqnum", DataType.Integer)
                 {
                     Property = "_seqnum",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.DETAILTYPE.Name, DataType.Integer)
+                    new ColumnDefinition("detailtype", DataType.Integer)
                 {
                     Property = "_detailtype",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.DETAILDESCRIPTION.Name, DataType.Char, 255L)
+                    new ColumnDefinition("detaildescription", DataType.Char, 255L)
                 {
                     Property = "_detaildescription",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 },
-                    new ColumnDefinition(Columns.DATEMODIFIED.Name, DataType.DateTime)
+                    new ColumnDefinition("datemodified", DataType.DateTime)
                 {
                     Property = "_datemodified",
                     IsPrimary = false,

@@ -52,21 +52,21 @@ namespace FenteLor
         {
             ColumnDefinition[] columns = new ColumnDefinition[]
             {
-                new ColumnDefinition("itemnum", DataType.Numeric)
+                new ColumnDefinition("itemnum", DataType.Integer)
                 {
                     Property = "_itemnum",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("flags", DataType.Numeric)
+                new ColumnDefinition("flags", DataType.Integer)
                 {
                     Property = "_flags",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("status", DataType.Numeric)
+                new ColumnDefinition("status", DataType.Integer)
                 {
                     Property = "_status",
                     IsPrimary = false,

@@ -66,7 +66,7 @@ namespace FenteLor
         {
             ColumnDefinition[] columns = new ColumnDefinition[]
             {
-                new ColumnDefinition("aicapconfignum", DataType.Numeric)
+                new ColumnDefinition("aicapconfignum", DataType.Integer)
                 {
                     // Property must match the backing field name exactly, since it names the field
                     // by string.
@@ -82,21 +82,21 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("aicapconfigtype", DataType.Numeric)
+                new ColumnDefinition("aicapconfigtype", DataType.Integer)
                 {
                     Property = "_aicapconfigtype",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("aicapconfiglevel", DataType.Numeric)
+                new ColumnDefinition("aicapconfiglevel", DataType.Integer)
                 {
                     Property = "_aicapconfiglevel",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("obblobnum", DataType.Numeric)
+                new ColumnDefinition("obblobnum", DataType.Integer)
                 {
                     Property = "_obblobnum",
                     IsPrimary = false,

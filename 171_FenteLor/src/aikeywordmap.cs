@@ -339,15 +339,15 @@ namespace FenteLor
 			ColumnDefinition col1 = new ColumnDefinition("keytypenum", DataType.Int);
 			// Varchar lengths are 255 for parentstring, childstring and dataaddress, and 50 for
 			// aggregateguid. Longer values will not fit the declared column.
-			ColumnDefinition col2 = new ColumnDefinition("parentstring", DataType.Varchar, 255);
-			ColumnDefinition col3 = new ColumnDefinition("childstring", DataType.Varchar, 255);
+			ColumnDefinition col2 = new ColumnDefinition("parentstring", DataType.StringFixedLength, 255);
+			ColumnDefinition col3 = new ColumnDefinition("childstring", DataType.StringFixedLength, 255);
 			ColumnDefinition col4 = new ColumnDefinition("itemtypenum", DataType.Int);
 			ColumnDefinition col5 = new ColumnDefinition("capturedatatypenum", DataType.Int);
-			ColumnDefinition col6 = new ColumnDefinition("aggregateguid", DataType.Varchar, 50);
+			ColumnDefinition col6 = new ColumnDefinition("aggregateguid", DataType.StringFixedLength, 50);
 			ColumnDefinition col7 = new ColumnDefinition("aiconfignum", DataType.Int);
 			ColumnDefinition col8 = new ColumnDefinition("queuenum", DataType.Int);
 			ColumnDefinition col9 = new ColumnDefinition("classid", DataType.Int);
-			ColumnDefinition col10 = new ColumnDefinition("dataaddress", DataType.Varchar, 255);
+			ColumnDefinition col10 = new ColumnDefinition("dataaddress", DataType.StringFixedLength, 255);
 					
 					
 			// Property holds the private backing field name, not the public property name.

@@ -300,9 +300,9 @@ namespace FenteLor
 			ColumnDefinition col1 = new ColumnDefinition("ailayoutnum", DataType.Int);
 			ColumnDefinition col2 = new ColumnDefinition("pagenum", DataType.Int);
 			// aggregateguid is limited to 50 characters and identifiervalue to 255.
-			ColumnDefinition col3 = new ColumnDefinition("aggregateguid", DataType.Varchar, 50);
+			ColumnDefinition col3 = new ColumnDefinition("aggregateguid", DataType.StringFixedLength, 50);
 			ColumnDefinition col4 = new ColumnDefinition("sequencenum", DataType.Int);
-			ColumnDefinition col5 = new ColumnDefinition("identifiervalue", DataType.Varchar, 255);
+			ColumnDefinition col5 = new ColumnDefinition("identifiervalue", DataType.StringFixedLength, 255);
 			ColumnDefinition col6 = new ColumnDefinition("identifiertype", DataType.Int);
 			ColumnDefinition col7 = new ColumnDefinition("zoneregexnum", DataType.Int);
 			ColumnDefinition col8 = new ColumnDefinition("flags", DataType.Int);

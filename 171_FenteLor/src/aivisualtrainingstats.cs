@@ -149,7 +149,7 @@ new ColumnDefinition( "keytypenum", DataType.Integer )
 { Property = "_keytypenum", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
 new ColumnDefinition( "phrasetype", DataType.Integer )
 { Property = "_phrasetype", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
-new ColumnDefinition( "phrasetext", DataType.String, 255 )
+new ColumnDefinition( "phrasetext", DataType.StringFixedLength, 255 )
 { Property = "_phrasetext", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
 new ColumnDefinition( "phrasetop", DataType.Integer )
 { Property = "_phrasetop", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },

@@ -448,7 +448,7 @@ namespace FenteLor
                 MaxNumKey = 0,
             };
             // VarChar with a length of 64000, which sets the limit for minutes text.
-            Meldanix.Data.ColumnDefinition amminutes = new Meldanix.Data.ColumnDefinition(ColumnNames.AMMINUTES, Meldanix.Data.DataType.VarChar, 64000)
+            Meldanix.Data.ColumnDefinition amminutes = new Meldanix.Data.ColumnDefinition(ColumnNames.AMMINUTES, Meldanix.Data.DataType.String, 64000)
             {
                 Property = "_amminutes",
                 IsPrimary = false,

@@ -342,9 +342,9 @@ namespace FenteLor
 				new ColumnDefinition(ColumnNames.AMMEETINGNUM, DataType.LongInteger) { Property = "_ammeetingnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				new ColumnDefinition(ColumnNames.USERNUM, DataType.LongInteger) { Property = "_usernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				new ColumnDefinition(ColumnNames.AMEVENTTIME, DataType.DateTime) { Property = "_ameventtime", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.AMEVENTTYPE, DataType.String, 50) { Property = "_ameventtype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.AMEVENTDETAIL, DataType.String, 50) { Property = "_ameventdetail", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.AMIPADDRESS, DataType.String, 50) { Property = "_amipaddress", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
+				new ColumnDefinition(ColumnNames.AMEVENTTYPE, DataType.StringFixedLength, 50) { Property = "_ameventtype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.AMEVENTDETAIL, DataType.StringFixedLength, 50) { Property = "_ameventdetail", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.AMIPADDRESS, DataType.StringFixedLength, 50) { Property = "_amipaddress", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 			};
 			// The indexes refer to columns by array position: 0 is amminutehistnum and 1 is
 			// ammeetingnum, so reordering the array re-targets them.

@@ -221,8 +221,8 @@ namespace FenteLor
 			ColumnDefinition[] columnArray =
 			{
 				new ColumnDefinition(ColumnNames.AMMINUTETAGNUM, DataType.LongInteger) { Property = "_amminutetagnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 840 },
-				new ColumnDefinition(ColumnNames.AMMINUTETAGNAME, DataType.String, 30) { Property = "_amminutetagname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.AMMINUTETAGVALUE, DataType.String, 255) { Property = "_amminutetagvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
+				new ColumnDefinition(ColumnNames.AMMINUTETAGNAME, DataType.StringFixedLength, 30) { Property = "_amminutetagname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.AMMINUTETAGVALUE, DataType.StringFixedLength, 255) { Property = "_amminutetagvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 			};
 			// Only the primary key is indexed, so lookups by tag name scan the table.
 			IndexDefinition[] indexArray =

@@ -496,7 +496,7 @@ namespace FenteLor
 				new ColumnDefinition(ColumnNames.MOTIONNUM, DataType.LongInteger) { Property = "_motionnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 719 },
 				new ColumnDefinition(ColumnNames.MOTIONTYPENUM, DataType.LongInteger) { Property = "_motiontypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				new ColumnDefinition(ColumnNames.AGENDAITEMNUM, DataType.LongInteger) { Property = "_agendaitemnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.AMNOTES, DataType.Clob, 64000) { Property = "_amnotes", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.AMNOTES, DataType.String, 64000) { Property = "_amnotes", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				new ColumnDefinition(ColumnNames.AMVOTETYPE, DataType.LongInteger) { Property = "_amvotetype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				new ColumnDefinition(ColumnNames.AMMOVEDBY, DataType.LongInteger) { Property = "_ammovedby", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				new ColumnDefinition(ColumnNames.AMSECONDEDBY, DataType.LongInteger) { Property = "_amsecondedby", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },

@@ -222,7 +222,7 @@ namespace FenteLor
             columns[3].MaxNumKey = 0;
             // The only column given a length: sectiontext holds at most 64000 characters, which
             // sets the upper limit for one text block.
-            columns[4] = new Meldanix.Data.ColumnDefinition("sectiontext", Meldanix.Data.DataType.VarChar, 64000);
+            columns[4] = new Meldanix.Data.ColumnDefinition("sectiontext", Meldanix.Data.DataType.String, 64000);
             columns[4].Property = "_sectiontext";
             columns[4].IsPrimary = false;
             columns[4].IsIdentity = false;

@@ -251,7 +251,7 @@ public sealed class amsupportdoctype : DataObject
         cols[0].IsIdentity = false;
         // Only the key column has a nonzero MaxNumKey.
         cols[0].MaxNumKey = 727;
-        cols[1] = new ColumnDefinition("amsuppdoctypename", DataType.String, 100); 
+        cols[1] = new ColumnDefinition("amsuppdoctypename", DataType.StringFixedLength, 100); 
         cols[1].Property = "_amsuppdoctypename";
         cols[1].IsPrimary = false;
         cols[1].IsIdentity = false;
@@ -266,7 +266,7 @@ public sealed class amsupportdoctype : DataObject
         cols[3].IsPrimary = false;
         cols[3].IsIdentity = false;
         cols[3].MaxNumKey = 0;
-        cols[4] = new ColumnDefinition("supdocstylesheet", DataType.String, 255); 
+        cols[4] = new ColumnDefinition("supdocstylesheet", DataType.StringFixedLength, 255); 
         cols[4].Property = "_supdocstylesheet";
         cols[4].IsPrimary = false;
         cols[4].IsIdentity = false;

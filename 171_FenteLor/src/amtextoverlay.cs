@@ -365,7 +365,7 @@ namespace FenteLor
                 // 50.
                 columns[1] = new  ColumnDefinition("overlayname", DataType.Char, 100);columns[1].Property="_overlayname";columns[1].IsPrimary=false;columns[1].IsIdentity=false;columns[1].MaxNumKey=0;
                 // Overlay text is variable length, up to 64000.
-                columns[2] = new  ColumnDefinition("overlaytext", DataType.VarChar, 64000);columns[2].Property="_overlaytext";columns[2].IsPrimary=false;columns[2].IsIdentity=false;columns[2].MaxNumKey=0;
+                columns[2] = new  ColumnDefinition("overlaytext", DataType.String, 64000);columns[2].Property="_overlaytext";columns[2].IsPrimary=false;columns[2].IsIdentity=false;columns[2].MaxNumKey=0;
                 columns[3] = new  ColumnDefinition("overlayencoding", DataType.Integer);columns[3].Property="_overlayencoding";columns[3].IsPrimary=false;columns[3].IsIdentity=false;columns[3].MaxNumKey=0;
                 columns[4] = new  ColumnDefinition("overlaytype", DataType.Integer);columns[4].Property="_overlaytype";columns[4].IsPrimary=false;columns[4].IsIdentity=false;columns[4].MaxNumKey=0;
                 columns[5] = new  ColumnDefinition("anchorpoint", DataType.Integer);columns[5].Property="_anchorpoint";columns[5].IsPrimary=false;columns[5].IsIdentity=false;columns[5].MaxNumKey=0;

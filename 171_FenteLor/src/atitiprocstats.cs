@@ -409,9 +409,9 @@ namespace FenteLor
 					{ Property = "_batchnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0, },
 				new ColumnDefinition("userprompt", DataType.Char, 250)
 					{ Property = "_userprompt", IsPrimary = false, IsIdentity = false, MaxNumKey = 0, },
-				new ColumnDefinition("datestarted", DataType.Date)
+				new ColumnDefinition("datestarted", DataType.DateTime)
 					{ Property = "_datestarted", IsPrimary = false, IsIdentity = false, MaxNumKey = 0, },
-				new ColumnDefinition("dateended", DataType.Date)
+				new ColumnDefinition("dateended", DataType.DateTime)
 					{ Property = "_dateended", IsPrimary = false, IsIdentity = false, MaxNumKey = 0, },
 				new ColumnDefinition("action", DataType.Integer)
 					{ Property = "_action", IsPrimary = false, IsIdentity = false, MaxNumKey = 0, }			};

@@ -150,7 +150,7 @@ namespace FenteLor
                             new ColumnDefinition( ColumnNames.SESSIONID, DataType.Integer ){ Property = "_" + ColumnNames.SESSIONID , IsPrimary = false},
                             new ColumnDefinition( ColumnNames.USERNUM, DataType.Integer ){ Property = "_" + ColumnNames.USERNUM , IsPrimary = false},
                             new ColumnDefinition( ColumnNames.EXPIREDATE, DataType.DateTime ){ Property = "_" + ColumnNames.EXPIREDATE , IsPrimary = false},
-                            new ColumnDefinition( ColumnNames.AUTHPROPS, DataType.VarChar, 2147483647 ){ Property = "_" + ColumnNames.AUTHPROPS , IsPrimary = false},
+                            new ColumnDefinition( ColumnNames.AUTHPROPS, DataType.String, 2147483647 ){ Property = "_" + ColumnNames.AUTHPROPS , IsPrimary = false},
                     };
 
                     IndexDefinition[] inddefs = new IndexDefinition[]

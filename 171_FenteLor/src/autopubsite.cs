@@ -133,13 +133,13 @@ namespace FenteLor {
 			cols[0].MaxNumKey = 272;
 			
 			// Site codes longer than 10 characters do not fit this column.
-			cols[1] = new ColumnDefinition( "sitecode", DataType.String, 10 );
+			cols[1] = new ColumnDefinition( "sitecode", DataType.StringFixedLength, 10 );
 			cols[1].Property = "_sitecode";
 			cols[1].IsPrimary = false;
 			cols[1].IsIdentity = false;
 			cols[1].MaxNumKey = 0;
 			
-			cols[2] = new ColumnDefinition( "sitelocation", DataType.String, 50 );
+			cols[2] = new ColumnDefinition( "sitelocation", DataType.StringFixedLength, 50 );
 			cols[2].Property = "_sitelocation";
 			cols[2].IsPrimary = false;
 			cols[2].IsIdentity = false;

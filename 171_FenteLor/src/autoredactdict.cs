@@ -104,7 +104,7 @@ namespace FenteLor {
 			cols[0].MaxNumKey = 600;
 			
 			// Dictionary names longer than 100 characters do not fit this column.
-			cols[1] = new ColumnDefinition( "autoredactdictname", DataType.String, 100 );
+			cols[1] = new ColumnDefinition( "autoredactdictname", DataType.StringFixedLength, 100 );
 			cols[1].Property = "_autoredactdictname";
 			cols[1].IsPrimary = false;
 			cols[1].IsIdentity = false;

@@ -142,7 +142,7 @@ namespace FenteLor {
 			cols[1].MaxNumKey = 0;
 			
 			// Terms longer than 255 characters do not fit this column.
-			cols[2] = new ColumnDefinition( "dictterm", DataType.String, 255 );
+			cols[2] = new ColumnDefinition( "dictterm", DataType.StringFixedLength, 255 );
 			cols[2].Property = "_dictterm";
 			cols[2].IsPrimary = false;
 			cols[2].IsIdentity = false;

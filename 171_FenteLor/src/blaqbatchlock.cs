@@ -161,7 +161,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("lockdate", DataType.Time) {
+                new ColumnDefinition("lockdate", DataType.DateTime) {
                     Property = "_lockdate",
                     IsPrimary = false,
                     IsIdentity = false,

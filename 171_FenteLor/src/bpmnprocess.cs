@@ -233,9 +233,9 @@ namespace FenteLor
                     // processnum is the primary key and is not an identity column; its values come
                     // from SetMaxnumKey. MaxNumKey 535 ties this column to its key counter.
                     Property = "_processnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 535},
-                new ColumnDefinition("bpmnprocessname", DataType.VARCHAR, 128L){
+                new ColumnDefinition("bpmnprocessname", DataType.StringFixedLength, 128L){
                     Property = "_bpmnprocessname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
-                new ColumnDefinition("description", DataType.VARCHAR, 255L){
+                new ColumnDefinition("description", DataType.StringFixedLength, 255L){
                     Property = "_description", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
                 new ColumnDefinition("flags", DataType.INTEGER){
                     Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},

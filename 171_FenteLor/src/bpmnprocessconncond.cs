@@ -324,11 +324,11 @@ namespace FenteLor
                     Property = "_elementnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
                 new ColumnDefinition("variablenum", DataType.INTEGER){
                     Property = "_variablenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
-                new ColumnDefinition("variablepath", DataType.VARCHAR, 255L){
+                new ColumnDefinition("variablepath", DataType.StringFixedLength, 255L){
                     Property = "_variablepath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
                 new ColumnDefinition("oper", DataType.INTEGER){
                     Property = "_oper", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
-                new ColumnDefinition("compareto", DataType.VARCHAR, 255L){
+                new ColumnDefinition("compareto", DataType.StringFixedLength, 255L){
                     Property = "_compareto", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
                 new ColumnDefinition("col", DataType.INTEGER){
                     Property = "_col", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},

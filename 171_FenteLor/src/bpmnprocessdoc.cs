@@ -271,7 +271,7 @@ namespace FenteLor
             columns[3].IsIdentity = false;
             columns[3].MaxNumKey = 0;
             // Length 64000 matches the varchar(64000) noted on documentation.
-            columns[4] = new ColumnDefinition("documentation", DataType.VarChar, 64000);
+            columns[4] = new ColumnDefinition("documentation", DataType.String, 64000);
             columns[4].Property = "_documentation";
             columns[4].IsPrimary = false;
             columns[4].IsIdentity = false;

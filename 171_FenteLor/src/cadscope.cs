@@ -158,14 +158,14 @@ objectMapper.MapColumn(ref _flags, cadscope.Columns.FLAGS );
 			columncadscopenum.MaxNumKey = 767;
 
 
-			ColumnDefinition columncadscopename = new ColumnDefinition( "cadscopename", DataType.Text, ( long ) 32 );
+			ColumnDefinition columncadscopename = new ColumnDefinition( "cadscopename", DataType.StringFixedLength, ( long ) 32 );
 			columncadscopename.Property = "_cadscopename";
 			columncadscopename.IsPrimary = false;
 			columncadscopename.IsIdentity = false;
 			columncadscopename.MaxNumKey = 0;
 
 
-			ColumnDefinition columncadscopepath = new ColumnDefinition( "cadscopepath", DataType.Text, ( long ) 255 );
+			ColumnDefinition columncadscopepath = new ColumnDefinition( "cadscopepath", DataType.StringFixedLength, ( long ) 255 );
 			columncadscopepath.Property = "_cadscopepath";
 			columncadscopepath.IsPrimary = false;
 			columncadscopepath.IsIdentity = false;

@@ -167,7 +167,7 @@ objectMapper.MapColumn(ref _pathname, caduserpaths.Columns.PATHNAME );
 
 
 			// A length of 255 characters bounds the stored location text.
-			ColumnDefinition columnpathlocation = new ColumnDefinition( "pathlocation", DataType.Text, ( long ) 255 );
+			ColumnDefinition columnpathlocation = new ColumnDefinition( "pathlocation", DataType.StringFixedLength, ( long ) 255 );
 			columnpathlocation.Property = "_pathlocation";
 			columnpathlocation.IsPrimary = false;
 			columnpathlocation.IsIdentity = false;
@@ -182,7 +182,7 @@ objectMapper.MapColumn(ref _pathname, caduserpaths.Columns.PATHNAME );
 
 
 			// The name is limited to 60 characters, much shorter than the location.
-			ColumnDefinition columnpathname = new ColumnDefinition( "pathname", DataType.Text, ( long ) 60 );
+			ColumnDefinition columnpathname = new ColumnDefinition( "pathname", DataType.StringFixedLength, ( long ) 60 );
 			columnpathname.Property = "_pathname";
 			columnpathname.IsPrimary = false;
 			columnpathname.IsIdentity = false;

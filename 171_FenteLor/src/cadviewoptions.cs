@@ -260,7 +260,7 @@ objectMapper.MapColumn(ref _zoomstepsize, cadviewoptions.Columns.ZOOMSTEPSIZE );
 
 			// Text, not a numeric type. The value's format is left to the caller and is limited to
 			// 16 characters.
-			ColumnDefinition columnscalefactor = new ColumnDefinition( "scalefactor", DataType.Text, ( long ) 16 );
+			ColumnDefinition columnscalefactor = new ColumnDefinition( "scalefactor", DataType.StringFixedLength, ( long ) 16 );
 			columnscalefactor.Property = "_scalefactor";
 			columnscalefactor.IsPrimary = false;
 			columnscalefactor.IsIdentity = false;
@@ -282,7 +282,7 @@ objectMapper.MapColumn(ref _zoomstepsize, cadviewoptions.Columns.ZOOMSTEPSIZE );
 
 
 			// Holds the spacing as text. The separate gridspacingdim integer sits beside it.
-			ColumnDefinition columngridspacing = new ColumnDefinition( "gridspacing", DataType.Text, ( long ) 16 );
+			ColumnDefinition columngridspacing = new ColumnDefinition( "gridspacing", DataType.StringFixedLength, ( long ) 16 );
 			columngridspacing.Property = "_gridspacing";
 			columngridspacing.IsPrimary = false;
 			columngridspacing.IsIdentity = false;
@@ -303,14 +303,14 @@ objectMapper.MapColumn(ref _zoomstepsize, cadviewoptions.Columns.ZOOMSTEPSIZE );
 			columngridcolor.MaxNumKey = 0;
 
 
-			ColumnDefinition columnscrollstepsize = new ColumnDefinition( "scrollstepsize", DataType.Text, ( long ) 16 );
+			ColumnDefinition columnscrollstepsize = new ColumnDefinition( "scrollstepsize", DataType.StringFixedLength, ( long ) 16 );
 			columnscrollstepsize.Property = "_scrollstepsize";
 			columnscrollstepsize.IsPrimary = false;
 			columnscrollstepsize.IsIdentity = false;
 			columnscrollstepsize.MaxNumKey = 0;
 
 
-			ColumnDefinition columnzoomstepsize = new ColumnDefinition( "zoomstepsize", DataType.Text, ( long ) 16 );
+			ColumnDefinition columnzoomstepsize = new ColumnDefinition( "zoomstepsize", DataType.StringFixedLength, ( long ) 16 );
 			columnzoomstepsize.Property = "_zoomstepsize";
 			columnzoomstepsize.IsPrimary = false;
 			columnzoomstepsize.IsIdentity = false;

@@ -182,7 +182,7 @@ namespace FenteLor
 			cols[2].IsIdentity=false;
 			cols[2].MaxNumKey=0;
 			// The search text is a long text column capped at 64000 characters.
-			cols[3]=new ColumnDefinition("searchterms", DataType.Text, 64000);
+			cols[3]=new ColumnDefinition("searchterms", DataType.String, 64000);
 			cols[3].Property="_searchterms";
 			cols[3].IsPrimary=false;
 			cols[3].IsIdentity=false;

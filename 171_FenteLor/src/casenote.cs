@@ -223,7 +223,7 @@ namespace FenteLor
 			cols[2].IsIdentity=false;
 			cols[2].MaxNumKey=0;
 			// The note body is a long text column capped at 64000 characters.
-			cols[3]=new ColumnDefinition("casenotetext", DataType.Text, 64000);
+			cols[3]=new ColumnDefinition("casenotetext", DataType.String, 64000);
 			cols[3].Property="_casenotetext";
 			cols[3].IsPrimary=false;
 			cols[3].IsIdentity=false;

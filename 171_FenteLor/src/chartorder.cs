@@ -175,17 +175,17 @@ namespace FenteLor
 			colDef[1].MaxNumKey = 0;
 			// String sizes limit what the column holds: chtordernumber 20, accessionnum and
 			// placrorderid 80, procedureinfo and ordercomment 255 characters.
-			colDef[2] = new ColumnDefinition("chtordernumber", DataType.String, 20); 
+			colDef[2] = new ColumnDefinition("chtordernumber", DataType.StringFixedLength, 20); 
 			colDef[2].Property = "_chtordernumber";
 			colDef[2].IsPrimary = false;
 			colDef[2].IsIdentity = false;
 			colDef[2].MaxNumKey = 0;
-			colDef[3] = new ColumnDefinition("accessionnum", DataType.String, 80); 
+			colDef[3] = new ColumnDefinition("accessionnum", DataType.StringFixedLength, 80); 
 			colDef[3].Property = "_accessionnum";
 			colDef[3].IsPrimary = false;
 			colDef[3].IsIdentity = false;
 			colDef[3].MaxNumKey = 0;
-			colDef[4] = new ColumnDefinition("procedureinfo", DataType.String, 255); 
+			colDef[4] = new ColumnDefinition("procedureinfo", DataType.StringFixedLength, 255); 
 			colDef[4].Property = "_procedureinfo";
 			colDef[4].IsPrimary = false;
 			colDef[4].IsIdentity = false;
@@ -195,7 +195,7 @@ namespace FenteLor
 			colDef[5].IsPrimary = false;
 			colDef[5].IsIdentity = false;
 			colDef[5].MaxNumKey = 0;
-			colDef[6] = new ColumnDefinition("ordercomment", DataType.String, 255); 
+			colDef[6] = new ColumnDefinition("ordercomment", DataType.StringFixedLength, 255); 
 			colDef[6].Property = "_ordercomment";
 			colDef[6].IsPrimary = false;
 			colDef[6].IsIdentity = false;
@@ -215,7 +215,7 @@ namespace FenteLor
 			colDef[9].IsPrimary = false;
 			colDef[9].IsIdentity = false;
 			colDef[9].MaxNumKey = 0;
-			colDef[10] = new ColumnDefinition("placrorderid", DataType.String, 80); 
+			colDef[10] = new ColumnDefinition("placrorderid", DataType.StringFixedLength, 80); 
 			colDef[10].Property = "_placrorderid";
 			colDef[10].IsPrimary = false;
 			colDef[10].IsIdentity = false;

@@ -392,7 +392,7 @@ namespace FenteLor
             new ColumnDefinition("itemnum", DataType.INTEGER) { Property = "_itemnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
             new ColumnDefinition("routingnumber", DataType.INTEGER) { Property = "_routingnumber", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
             new ColumnDefinition("businessdate", DataType.DATETIME) { Property = "_businessdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-            new ColumnDefinition("sequencenumber", DataType.NUMERIC) { Property = "_sequencenumber", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+            new ColumnDefinition("sequencenumber", DataType.Numeric) { Property = "_sequencenumber", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
             new ColumnDefinition("truncationind", DataType.CHAR, 1L) { Property = "_truncationind", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
             new ColumnDefinition("conversionind", DataType.CHAR, 1L) { Property = "_conversionind", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
             new ColumnDefinition("correctionind", DataType.CHAR, 1L) { Property = "_correctionind", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },

@@ -268,13 +268,13 @@ namespace FenteLor
 			// and pocketnum together, not by c21lognum alone.
 			ColumnDefinition _batchnumDef =  new ColumnDefinition(ColumnNames.BATCHNUM, DataType.Long) {Property = "_batchnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0};
 			ColumnDefinition _pocketnumDef =  new ColumnDefinition(ColumnNames.POCKETNUM, DataType.Long) {Property = "_pocketnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0};
-			ColumnDefinition _fullfilepathDef =  new ColumnDefinition(ColumnNames.FULLFILEPATH, DataType.StringVar, 255) {Property = "_fullfilepath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			ColumnDefinition _fullfilepathDef =  new ColumnDefinition(ColumnNames.FULLFILEPATH, DataType.StringFixedLength, 255) {Property = "_fullfilepath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			ColumnDefinition _processdateDef =  new ColumnDefinition(ColumnNames.PROCESSDATE, DataType.DateTime) {Property = "_processdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			ColumnDefinition _statusDef =  new ColumnDefinition(ColumnNames.STATUS, DataType.Long) {Property = "_status", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			ColumnDefinition _usernumDef =  new ColumnDefinition(ColumnNames.USERNUM, DataType.Long) {Property = "_usernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			ColumnDefinition _fileamountDef =  new ColumnDefinition(ColumnNames.FILEAMOUNT, DataType.Currency) {Property = "_fileamount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
-			ColumnDefinition _recipientabaDef =  new ColumnDefinition(ColumnNames.RECIPIENTABA, DataType.StringVar, 10) {Property = "_recipientaba", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
-			ColumnDefinition _senderabaDef =  new ColumnDefinition(ColumnNames.SENDERABA, DataType.StringVar, 10) {Property = "_senderaba", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			ColumnDefinition _recipientabaDef =  new ColumnDefinition(ColumnNames.RECIPIENTABA, DataType.StringFixedLength, 10) {Property = "_recipientaba", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			ColumnDefinition _senderabaDef =  new ColumnDefinition(ColumnNames.SENDERABA, DataType.StringFixedLength, 10) {Property = "_senderaba", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			// Only the variable name differs here; the column name and mapped field still use the
 			// fileidmodifer spelling.
 			ColumnDefinition _fileidmoduferDef =  new ColumnDefinition(ColumnNames.FILEIDMODIFER, DataType.Long) {Property = "_fileidmodifer", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};

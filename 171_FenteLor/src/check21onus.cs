@@ -189,11 +189,11 @@ namespace FenteLor
                   	
             // Column Definitions
 			ColumnDefinition _onusmappingnumDef =  new ColumnDefinition(ColumnNames.ONUSMAPPINGNUM, DataType.Long) {Property = "_onusmappingnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 293};
-			ColumnDefinition _formatnameDef =  new ColumnDefinition(ColumnNames.FORMATNAME, DataType.StringVar, 60) {Property = "_formatname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
-			ColumnDefinition _institutionabaDef =  new ColumnDefinition(ColumnNames.INSTITUTIONABA, DataType.StringVar, 10) {Property = "_institutionaba", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
-			ColumnDefinition _auxonusDef =  new ColumnDefinition(ColumnNames.AUXONUS, DataType.StringVar, 35) {Property = "_auxonus", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
-			ColumnDefinition _businessonusDef =  new ColumnDefinition(ColumnNames.BUSINESSONUS, DataType.StringVar, 80) {Property = "_businessonus", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
-			ColumnDefinition _personalonusDef =  new ColumnDefinition(ColumnNames.PERSONALONUS, DataType.StringVar, 80) {Property = "_personalonus", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			ColumnDefinition _formatnameDef =  new ColumnDefinition(ColumnNames.FORMATNAME, DataType.StringFixedLength, 60) {Property = "_formatname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			ColumnDefinition _institutionabaDef =  new ColumnDefinition(ColumnNames.INSTITUTIONABA, DataType.StringFixedLength, 10) {Property = "_institutionaba", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			ColumnDefinition _auxonusDef =  new ColumnDefinition(ColumnNames.AUXONUS, DataType.StringFixedLength, 35) {Property = "_auxonus", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			ColumnDefinition _businessonusDef =  new ColumnDefinition(ColumnNames.BUSINESSONUS, DataType.StringFixedLength, 80) {Property = "_businessonus", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			ColumnDefinition _personalonusDef =  new ColumnDefinition(ColumnNames.PERSONALONUS, DataType.StringFixedLength, 80) {Property = "_personalonus", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			ColumnDefinition _seqnumDef =  new ColumnDefinition(ColumnNames.SEQNUM, DataType.Long) {Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			ColumnDefinition _flagsDef =  new ColumnDefinition(ColumnNames.FLAGS, DataType.Long) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 

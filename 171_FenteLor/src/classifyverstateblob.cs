@@ -100,7 +100,7 @@ namespace FenteLor
             columns[ 1 ].MaxNumKey = 0;
             // Each chunk holds at most 64000 characters; larger data has to be split over more
             // seqnum rows.
-            columns[ 2 ] = new ColumnDefinition( "obblobdata", DataType.VarChar, 64000 );
+            columns[ 2 ] = new ColumnDefinition( "obblobdata", DataType.String, 64000 );
             columns[ 2 ].Property = "_obblobdata";
             columns[ 2 ].IsPrimary = false;
             columns[ 2 ].IsIdentity = false;

@@ -173,7 +173,7 @@ namespace FenteLor {
                 IsIdentity = false,
                 MaxNumKey = 1024
             };
-            columnDefs[1] = new ColumnDefinition("cloudservername", DataType.String, 100) {
+            columnDefs[1] = new ColumnDefinition("cloudservername", DataType.StringFixedLength, 100) {
                 Property = "_cloudservername",
                 IsPrimary = false,
                 IsIdentity = false,
@@ -185,7 +185,7 @@ namespace FenteLor {
                 IsIdentity = false,
                 MaxNumKey = 0
             };
-            columnDefs[3] = new ColumnDefinition("cloudserverurl", DataType.String, 250) {
+            columnDefs[3] = new ColumnDefinition("cloudserverurl", DataType.StringFixedLength, 250) {
                 Property = "_cloudserverurl",
                 IsPrimary = false,
                 IsIdentity = false,
@@ -197,13 +197,13 @@ namespace FenteLor {
                 IsIdentity = false,
                 MaxNumKey = 0
             };
-            columnDefs[5] = new ColumnDefinition("clouduser", DataType.String, 60) {
+            columnDefs[5] = new ColumnDefinition("clouduser", DataType.StringFixedLength, 60) {
                 Property = "_clouduser",
                 IsPrimary = false,
                 IsIdentity = false,
                 MaxNumKey = 0
             };
-            columnDefs[6] = new ColumnDefinition("cloudpassword", DataType.String, 200) {
+            columnDefs[6] = new ColumnDefinition("cloudpassword", DataType.StringFixedLength, 200) {
                 Property = "_cloudpassword",
                 IsPrimary = false,
                 IsIdentity = false,

@@ -401,11 +401,11 @@ namespace FenteLor {
 				new ColumnDefinition("itempagenum", DataType.Integer) { Property = "_itempagenum", IsPrimary = false, IsIdentity = false, },
 				new ColumnDefinition("notexposcol", DataType.Integer) { Property = "_notexposcol", IsPrimary = false, IsIdentity = false, },
 				new ColumnDefinition("noteyposrow", DataType.Integer) { Property = "_noteyposrow", IsPrimary = false, IsIdentity = false, },
-				new ColumnDefinition("entrytext", DataType.VarChar, 64000) { Property = "_entrytext", IsPrimary = false, IsIdentity = false, },
+				new ColumnDefinition("entrytext", DataType.String, 64000) { Property = "_entrytext", IsPrimary = false, IsIdentity = false, },
 				new ColumnDefinition("userprivilege", DataType.Integer) { Property = "_userprivilege", IsPrimary = false, IsIdentity = false, },
 				new ColumnDefinition("disposition", DataType.Integer) { Property = "_disposition", IsPrimary = false, IsIdentity = false, },
 				new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, },
-				new ColumnDefinition("responsetext", DataType.VarChar, 64000) { Property = "_responsetext", IsPrimary = false, IsIdentity = false, },
+				new ColumnDefinition("responsetext", DataType.String, 64000) { Property = "_responsetext", IsPrimary = false, IsIdentity = false, },
 				new ColumnDefinition("analystnum", DataType.Integer) { Property = "_analystnum", IsPrimary = false, IsIdentity = false, }
 			};
 			// Index entries point into columns by position: 0 is codingnotenum, 2 is chtnum, 5 is

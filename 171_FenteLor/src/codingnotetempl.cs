@@ -239,7 +239,7 @@ namespace FenteLor {
 				new ColumnDefinition("cdgnotetemplnum", DataType.Integer) { Property = "_cdgnotetemplnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 328},
 				new ColumnDefinition("cdgnotetemplname", DataType.Char, 100) { Property = "_cdgnotetemplname", IsPrimary = false, IsIdentity = false, },
 				new ColumnDefinition("codingnotetitle", DataType.Char, 150) { Property = "_codingnotetitle", IsPrimary = false, IsIdentity = false, },
-				new ColumnDefinition("entrytext", DataType.VarChar, 64000) { Property = "_entrytext", IsPrimary = false, IsIdentity = false, },
+				new ColumnDefinition("entrytext", DataType.String, 64000) { Property = "_entrytext", IsPrimary = false, IsIdentity = false, },
 				new ColumnDefinition("userprivilege", DataType.Integer) { Property = "_userprivilege", IsPrimary = false, IsIdentity = false, },
 				new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, }
 			};

@@ -161,19 +161,19 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] cda = new ColumnDefinition[3];
-			cda[0] = new ColumnDefinition("codingqueuenum", Meldanix.Data.DataType.Numeric);
+			cda[0] = new ColumnDefinition("codingqueuenum", Meldanix.Data.DataType.Integer);
 			// Property must be the exact private field name, including the underscore. Renaming
 			// the field without changing this string breaks the mapping.
 			cda[0].Property = "_codingqueuenum";
 			cda[0].IsPrimary = false;
 			cda[0].IsIdentity = false;
 			cda[0].MaxNumKey = 0;
-			cda[1] = new ColumnDefinition("usernum", Meldanix.Data.DataType.Numeric);
+			cda[1] = new ColumnDefinition("usernum", Meldanix.Data.DataType.Integer);
 			cda[1].Property = "_usernum";
 			cda[1].IsPrimary = false;
 			cda[1].IsIdentity = false;
 			cda[1].MaxNumKey = 0;
-			cda[2] = new ColumnDefinition("userprivilege", Meldanix.Data.DataType.Numeric);
+			cda[2] = new ColumnDefinition("userprivilege", Meldanix.Data.DataType.Integer);
 			cda[2].Property = "_userprivilege";
 			cda[2].IsPrimary = false;
 			cda[2].IsIdentity = false;

@@ -195,29 +195,29 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] cda = new ColumnDefinition[5];
-			cda[0] = new ColumnDefinition("itemtypenum", Meldanix.Data.DataType.Numeric);
+			cda[0] = new ColumnDefinition("itemtypenum", Meldanix.Data.DataType.Integer);
 			// Must equal the private field name exactly, or the definition will not match the
 			// mapped field.
 			cda[0].Property = "_itemtypenum";
 			cda[0].IsPrimary = false;
 			cda[0].IsIdentity = false;
 			cda[0].MaxNumKey = 0;
-			cda[1] = new ColumnDefinition("pagenum", Meldanix.Data.DataType.Numeric);
+			cda[1] = new ColumnDefinition("pagenum", Meldanix.Data.DataType.Integer);
 			cda[1].Property = "_pagenum";
 			cda[1].IsPrimary = false;
 			cda[1].IsIdentity = false;
 			cda[1].MaxNumKey = 0;
-			cda[2] = new ColumnDefinition("xpos", Meldanix.Data.DataType.Numeric);
+			cda[2] = new ColumnDefinition("xpos", Meldanix.Data.DataType.Integer);
 			cda[2].Property = "_xpos";
 			cda[2].IsPrimary = false;
 			cda[2].IsIdentity = false;
 			cda[2].MaxNumKey = 0;
-			cda[3] = new ColumnDefinition("ypos", Meldanix.Data.DataType.Numeric);
+			cda[3] = new ColumnDefinition("ypos", Meldanix.Data.DataType.Integer);
 			cda[3].Property = "_ypos";
 			cda[3].IsPrimary = false;
 			cda[3].IsIdentity = false;
 			cda[3].MaxNumKey = 0;
-			cda[4] = new ColumnDefinition("createbasis", Meldanix.Data.DataType.Numeric);
+			cda[4] = new ColumnDefinition("createbasis", Meldanix.Data.DataType.Integer);
 			cda[4].Property = "_createbasis";
 			cda[4].IsPrimary = false;
 			cda[4].IsIdentity = false;

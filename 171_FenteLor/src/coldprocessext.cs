@@ -110,7 +110,7 @@ namespace FenteLor {
                 IsIdentity = false,
                 MaxNumKey = 0
             };
-            columnDefs[2] = new ColumnDefinition("defmatchfilename", DataType.String, 255) {
+            columnDefs[2] = new ColumnDefinition("defmatchfilename", DataType.StringFixedLength, 255) {
                 Property = "_defmatchfilename",
                 IsPrimary = false,
                 IsIdentity = false,

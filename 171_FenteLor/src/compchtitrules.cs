@@ -201,7 +201,7 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] cda = new ColumnDefinition[5];
-			cda[0] = new ColumnDefinition("itemtyperulenum", Meldanix.Data.DataType.Numeric);
+			cda[0] = new ColumnDefinition("itemtyperulenum", Meldanix.Data.DataType.Integer);
 			cda[0].Property = "_itemtyperulenum";
 			// The only primary column. MaxNumKey is nonzero only here, and it goes with the key
 			// that SetMaxnumKey generates.
@@ -209,22 +209,22 @@ namespace FenteLor
 			cda[0].IsIdentity = false;
 			// Left as given. The other columns carry 0.
 			cda[0].MaxNumKey = 200;
-			cda[1] = new ColumnDefinition("facilitynum", Meldanix.Data.DataType.Numeric);
+			cda[1] = new ColumnDefinition("facilitynum", Meldanix.Data.DataType.Integer);
 			cda[1].Property = "_facilitynum";
 			cda[1].IsPrimary = false;
 			cda[1].IsIdentity = false;
 			cda[1].MaxNumKey = 0;
-			cda[2] = new ColumnDefinition("admittypenum", Meldanix.Data.DataType.Numeric);
+			cda[2] = new ColumnDefinition("admittypenum", Meldanix.Data.DataType.Integer);
 			cda[2].Property = "_admittypenum";
 			cda[2].IsPrimary = false;
 			cda[2].IsIdentity = false;
 			cda[2].MaxNumKey = 0;
-			cda[3] = new ColumnDefinition("dptnum", Meldanix.Data.DataType.Numeric);
+			cda[3] = new ColumnDefinition("dptnum", Meldanix.Data.DataType.Integer);
 			cda[3].Property = "_dptnum";
 			cda[3].IsPrimary = false;
 			cda[3].IsIdentity = false;
 			cda[3].MaxNumKey = 0;
-			cda[4] = new ColumnDefinition("itemtypenum", Meldanix.Data.DataType.Numeric);
+			cda[4] = new ColumnDefinition("itemtypenum", Meldanix.Data.DataType.Integer);
 			cda[4].Property = "_itemtypenum";
 			cda[4].IsPrimary = false;
 			cda[4].IsIdentity = false;

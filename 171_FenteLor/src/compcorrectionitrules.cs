@@ -181,23 +181,23 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] cda = new ColumnDefinition[4];
-			cda[0] = new ColumnDefinition("itemtyperulenum", Meldanix.Data.DataType.Numeric);
+			cda[0] = new ColumnDefinition("itemtyperulenum", Meldanix.Data.DataType.Integer);
 			cda[0].Property = "_itemtyperulenum";
 			// Marked primary together with the MaxNumKey setting below. No other column is.
 			cda[0].IsPrimary = true;
 			cda[0].IsIdentity = false;
 			cda[0].MaxNumKey = 200;
-			cda[1] = new ColumnDefinition("facilitynum", Meldanix.Data.DataType.Numeric);
+			cda[1] = new ColumnDefinition("facilitynum", Meldanix.Data.DataType.Integer);
 			cda[1].Property = "_facilitynum";
 			cda[1].IsPrimary = false;
 			cda[1].IsIdentity = false;
 			cda[1].MaxNumKey = 0;
-			cda[2] = new ColumnDefinition("itemtypenum", Meldanix.Data.DataType.Numeric);
+			cda[2] = new ColumnDefinition("itemtypenum", Meldanix.Data.DataType.Integer);
 			cda[2].Property = "_itemtypenum";
 			cda[2].IsPrimary = false;
 			cda[2].IsIdentity = false;
 			cda[2].MaxNumKey = 0;
-			cda[3] = new ColumnDefinition("flags", Meldanix.Data.DataType.Numeric);
+			cda[3] = new ColumnDefinition("flags", Meldanix.Data.DataType.Integer);
 			cda[3].Property = "_flags";
 			cda[3].IsPrimary = false;
 			cda[3].IsIdentity = false;

@@ -524,47 +524,47 @@ namespace FenteLor
 			// Index entries below pick columns by position in this array, so inserting or
 			// reordering a column silently changes which columns each index covers.
 			ColumnDefinition[] columnDefinitions = new ColumnDefinition[25] {
-				new ColumnDefinition("dfcynum", DataType.Numeric){
+				new ColumnDefinition("dfcynum", DataType.Integer){
 					Property = "_dfcynum",
 					IsPrimary = true,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("dfcytype", DataType.Numeric){
+				,new ColumnDefinition("dfcytype", DataType.Integer){
 					Property = "_dfcytype",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("dfcymessage", DataType.Character, 64000){
+				,new ColumnDefinition("dfcymessage", DataType.String, 64000){
 					Property = "_dfcymessage",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("chtnum", DataType.Numeric){
+				,new ColumnDefinition("chtnum", DataType.Integer){
 					Property = "_chtnum",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("itemnum", DataType.Numeric){
+				,new ColumnDefinition("itemnum", DataType.Integer){
 					Property = "_itemnum",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("itemtypenum", DataType.Numeric){
+				,new ColumnDefinition("itemtypenum", DataType.Integer){
 					Property = "_itemtypenum",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("pagenum", DataType.Numeric){
+				,new ColumnDefinition("pagenum", DataType.Integer){
 					Property = "_pagenum",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("notenum", DataType.Numeric){
+				,new ColumnDefinition("notenum", DataType.Integer){
 					Property = "_notenum",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("analystnum", DataType.Numeric){
+				,new ColumnDefinition("analystnum", DataType.Integer){
 					Property = "_analystnum",
 					IsPrimary = false,
 					IsIdentity = false,
@@ -574,12 +574,12 @@ namespace FenteLor
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("physassignednum", DataType.Numeric){
+				,new ColumnDefinition("physassignednum", DataType.Integer){
 					Property = "_physassignednum",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("physcompletednum", DataType.Numeric){
+				,new ColumnDefinition("physcompletednum", DataType.Integer){
 					Property = "_physcompletednum",
 					IsPrimary = false,
 					IsIdentity = false,
@@ -589,7 +589,7 @@ namespace FenteLor
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("reanalystnum", DataType.Numeric){
+				,new ColumnDefinition("reanalystnum", DataType.Integer){
 					Property = "_reanalystnum",
 					IsPrimary = false,
 					IsIdentity = false,
@@ -599,12 +599,12 @@ namespace FenteLor
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("resassignednum", DataType.Numeric){
+				,new ColumnDefinition("resassignednum", DataType.Integer){
 					Property = "_resassignednum",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("rescompletednum", DataType.Numeric){
+				,new ColumnDefinition("rescompletednum", DataType.Integer){
 					Property = "_rescompletednum",
 					IsPrimary = false,
 					IsIdentity = false,
@@ -614,22 +614,22 @@ namespace FenteLor
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("delinqlevel", DataType.Numeric){
+				,new ColumnDefinition("delinqlevel", DataType.Integer){
 					Property = "_delinqlevel",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("flags", DataType.Numeric){
+				,new ColumnDefinition("flags", DataType.Integer){
 					Property = "_flags",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("reviewstatus", DataType.Numeric){
+				,new ColumnDefinition("reviewstatus", DataType.Integer){
 					Property = "_reviewstatus",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("reviewusernum", DataType.Numeric){
+				,new ColumnDefinition("reviewusernum", DataType.Integer){
 					Property = "_reviewusernum",
 					IsPrimary = false,
 					IsIdentity = false,
@@ -639,12 +639,12 @@ namespace FenteLor
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("stat", DataType.Numeric){
+				,new ColumnDefinition("stat", DataType.Integer){
 					Property = "_stat",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("resubmitdfcynum", DataType.Numeric){
+				,new ColumnDefinition("resubmitdfcynum", DataType.Integer){
 					Property = "_resubmitdfcynum",
 					IsPrimary = false,
 					IsIdentity = false,

@@ -131,12 +131,12 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] columnDefinitions = new ColumnDefinition[2] {
-				new ColumnDefinition("usernum", DataType.Numeric){
+				new ColumnDefinition("usernum", DataType.Integer){
 					Property = "_usernum",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0}
-				,new ColumnDefinition("itemnum", DataType.Numeric){
+				,new ColumnDefinition("itemnum", DataType.Integer){
 					Property = "_itemnum",
 					IsPrimary = false,
 					IsIdentity = false,

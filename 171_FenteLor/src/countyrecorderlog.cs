@@ -198,23 +198,23 @@ namespace FenteLor {
         internal static TableDefinition initTableDef() {
             // The Property strings must name the backing fields exactly, since they are given as
             // text and not checked by the compiler.
-            ColumnDefinition _recorderlognum_column = new ColumnDefinition("recorderlognum", DataType.Numeric);
+            ColumnDefinition _recorderlognum_column = new ColumnDefinition("recorderlognum", DataType.Integer);
             _recorderlognum_column.Property = "_recorderlognum";
             _recorderlognum_column.IsPrimary = true;
             _recorderlognum_column.IsIdentity = false;
             // Only the primary key column carries a nonzero MaxNumKey. Every other column uses 0.
             _recorderlognum_column.MaxNumKey = 465;
-            ColumnDefinition _usernum_column = new ColumnDefinition("usernum", DataType.Numeric);
+            ColumnDefinition _usernum_column = new ColumnDefinition("usernum", DataType.Integer);
             _usernum_column.Property = "_usernum";
             _usernum_column.IsPrimary = false;
             _usernum_column.IsIdentity = false;
             _usernum_column.MaxNumKey = 0;
-            ColumnDefinition _registernum_column = new ColumnDefinition("registernum", DataType.Numeric);
+            ColumnDefinition _registernum_column = new ColumnDefinition("registernum", DataType.Integer);
             _registernum_column.Property = "_registernum";
             _registernum_column.IsPrimary = false;
             _registernum_column.IsIdentity = false;
             _registernum_column.MaxNumKey = 0;
-            ColumnDefinition _logdate_column = new ColumnDefinition("logdate", DataType.Date);
+            ColumnDefinition _logdate_column = new ColumnDefinition("logdate", DataType.DateTime);
             _logdate_column.Property = "_logdate";
             _logdate_column.IsPrimary = false;
             _logdate_column.IsIdentity = false;
@@ -225,27 +225,27 @@ namespace FenteLor {
             _messagetext_column.IsPrimary = false;
             _messagetext_column.IsIdentity = false;
             _messagetext_column.MaxNumKey = 0;
-            ColumnDefinition _actionnum_column = new ColumnDefinition("actionnum", DataType.Numeric);
+            ColumnDefinition _actionnum_column = new ColumnDefinition("actionnum", DataType.Integer);
             _actionnum_column.Property = "_actionnum";
             _actionnum_column.IsPrimary = false;
             _actionnum_column.IsIdentity = false;
             _actionnum_column.MaxNumKey = 0;
-            ColumnDefinition _subactionnum_column = new ColumnDefinition("subactionnum", DataType.Numeric);
+            ColumnDefinition _subactionnum_column = new ColumnDefinition("subactionnum", DataType.Integer);
             _subactionnum_column.Property = "_subactionnum";
             _subactionnum_column.IsPrimary = false;
             _subactionnum_column.IsIdentity = false;
             _subactionnum_column.MaxNumKey = 0;
-            ColumnDefinition _extrainfo1_column = new ColumnDefinition("extrainfo1", DataType.Numeric);
+            ColumnDefinition _extrainfo1_column = new ColumnDefinition("extrainfo1", DataType.Integer);
             _extrainfo1_column.Property = "_extrainfo1";
             _extrainfo1_column.IsPrimary = false;
             _extrainfo1_column.IsIdentity = false;
             _extrainfo1_column.MaxNumKey = 0;
-            ColumnDefinition _severityflag_column = new ColumnDefinition("severityflag", DataType.Numeric);
+            ColumnDefinition _severityflag_column = new ColumnDefinition("severityflag", DataType.Integer);
             _severityflag_column.Property = "_severityflag";
             _severityflag_column.IsPrimary = false;
             _severityflag_column.IsIdentity = false;
             _severityflag_column.MaxNumKey = 0;
-            ColumnDefinition _tracelvl_column = new ColumnDefinition("tracelvl", DataType.Numeric);
+            ColumnDefinition _tracelvl_column = new ColumnDefinition("tracelvl", DataType.Integer);
             _tracelvl_column.Property = "_tracelvl";
             _tracelvl_column.IsPrimary = false;
             _tracelvl_column.IsIdentity = false;

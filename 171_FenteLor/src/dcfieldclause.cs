@@ -467,7 +467,7 @@ namespace FenteLor
           
             new ColumnDefinition(
               "conditiontext",
-              DataType.Text,
+              DataType.StringFixedLength,
               255)
             {
               Property = "_conditiontext",
@@ -478,7 +478,7 @@ namespace FenteLor
           
             new ColumnDefinition(
               "staticclausetext",
-              DataType.Text,
+              DataType.StringFixedLength,
               255)
             {
               Property = "_staticclausetext",

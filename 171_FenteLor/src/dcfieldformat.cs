@@ -538,7 +538,7 @@ namespace FenteLor
           
             new ColumnDefinition(
               "destdateformat",
-              DataType.Text,
+              DataType.StringFixedLength,
               40)
             {
               Property = "_destdateformat",
@@ -549,7 +549,7 @@ namespace FenteLor
           
             new ColumnDefinition(
               "srcdateformat",
-              DataType.Text,
+              DataType.StringFixedLength,
               40)
             {
               Property = "_srcdateformat",

@@ -266,14 +266,14 @@ namespace FenteLor
 
 			// The setters do not enforce these Varchar lengths. For example, a 31-character
 			// appentityname passes the setter and is checked only by the database.
-			columns[1] = new ColumnDefinition("appentityname", DataType.Varchar, 30);
+			columns[1] = new ColumnDefinition("appentityname", DataType.StringFixedLength, 30);
 			columns[1].Property = "_appentityname";
 			columns[1].IsPrimary = false;
 			columns[1].IsIdentity = false;
 			columns[1].MaxNumKey = 0;
 
 			// The title column holds at most 16 characters.
-			columns[2] = new ColumnDefinition("appentitytitle", DataType.Varchar, 16);
+			columns[2] = new ColumnDefinition("appentitytitle", DataType.StringFixedLength, 16);
 			columns[2].Property = "_appentitytitle";
 			columns[2].IsPrimary = false;
 			columns[2].IsIdentity = false;

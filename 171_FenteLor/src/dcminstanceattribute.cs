@@ -269,7 +269,7 @@ namespace FenteLor
 			columns[0].IsIdentity = false;
 			columns[0].MaxNumKey = 0;
 
-			columns[1] = new ColumnDefinition("sopinstanceuid", DataType.Varchar, 64);
+			columns[1] = new ColumnDefinition("sopinstanceuid", DataType.StringFixedLength, 64);
 			columns[1].Property = "_sopinstanceuid";
 			columns[1].IsPrimary = false;
 			columns[1].IsIdentity = false;

@@ -245,13 +245,13 @@ namespace FenteLor
 			// Only the key column carries a MaxNumKey value, and all other columns use 0.
 			columns[0].MaxNumKey = 773;
 
-			columns[1] = new ColumnDefinition("localendpointname", DataType.Varchar, 30);
+			columns[1] = new ColumnDefinition("localendpointname", DataType.StringFixedLength, 30);
 			columns[1].Property = "_localendpointname";
 			columns[1].IsPrimary = false;
 			columns[1].IsIdentity = false;
 			columns[1].MaxNumKey = 0;
 
-			columns[2] = new ColumnDefinition("dcmipaddress", DataType.Varchar, 15);
+			columns[2] = new ColumnDefinition("dcmipaddress", DataType.StringFixedLength, 15);
 			columns[2].Property = "_dcmipaddress";
 			columns[2].IsPrimary = false;
 			columns[2].IsIdentity = false;
@@ -263,7 +263,7 @@ namespace FenteLor
 			columns[3].IsIdentity = false;
 			columns[3].MaxNumKey = 0;
 
-			columns[4] = new ColumnDefinition("dcmuri", DataType.Varchar, 64);
+			columns[4] = new ColumnDefinition("dcmuri", DataType.StringFixedLength, 64);
 			columns[4].Property = "_dcmuri";
 			columns[4].IsPrimary = false;
 			columns[4].IsIdentity = false;

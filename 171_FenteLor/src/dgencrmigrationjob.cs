@@ -334,7 +334,7 @@ namespace FenteLor {
             columns[7].IsPrimary = false;
             columns[7].IsIdentity = false;
             columns[7].MaxNumKey = 0;
-            columns[8] = new Meldanix.Data.ColumnDefinition("completeddate", Meldanix.Data.DataType.Date);
+            columns[8] = new Meldanix.Data.ColumnDefinition("completeddate", Meldanix.Data.DataType.DateTime);
             columns[8].Property = "_completeddate";
             columns[8].IsPrimary = false;
             columns[8].IsIdentity = false;

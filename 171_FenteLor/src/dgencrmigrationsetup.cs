@@ -231,12 +231,12 @@ namespace FenteLor {
             columns[2].IsPrimary = false;
             columns[2].IsIdentity = false;
             columns[2].MaxNumKey = 0;
-            columns[3] = new Meldanix.Data.ColumnDefinition("startdate", Meldanix.Data.DataType.Date);
+            columns[3] = new Meldanix.Data.ColumnDefinition("startdate", Meldanix.Data.DataType.DateTime);
             columns[3].Property = "_startdate";
             columns[3].IsPrimary = false;
             columns[3].IsIdentity = false;
             columns[3].MaxNumKey = 0;
-            columns[4] = new Meldanix.Data.ColumnDefinition("enddate", Meldanix.Data.DataType.Date);
+            columns[4] = new Meldanix.Data.ColumnDefinition("enddate", Meldanix.Data.DataType.DateTime);
             columns[4].Property = "_enddate";
             columns[4].IsPrimary = false;
             columns[4].IsIdentity = false;

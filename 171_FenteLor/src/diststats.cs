@@ -355,9 +355,9 @@ namespace FenteLor
 			// Property strings must match the backing field names exactly.
 			ColumnDefinition[] cols = new ColumnDefinition[]
 			{
-				new ColumnDefinition(ColumnNames.JOBNUM, DataType.Numeric) { Property = "_jobnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.INSTITUTION, DataType.Numeric) { Property = "_institution", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.BATCHNUM, DataType.Numeric) { Property = "_batchnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.JOBNUM, DataType.Integer) { Property = "_jobnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.INSTITUTION, DataType.Integer) { Property = "_institution", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.BATCHNUM, DataType.Integer) { Property = "_batchnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				new ColumnDefinition(ColumnNames.PARSEFILENAME, DataType.Char, 100)
 			{
 				Property = "_parsefilename",
@@ -367,11 +367,11 @@ namespace FenteLor
 			},
 				new ColumnDefinition(ColumnNames.DATESTARTED, DataType.DateTime) { Property = "_datestarted", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				new ColumnDefinition(ColumnNames.DATEENDED, DataType.DateTime) { Property = "_dateended", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.TOTALEMAILS, DataType.Numeric) { Property = "_totalemails", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.TOTALNOTIFICATIONS, DataType.Numeric) { Property = "_totalnotifications", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.TOTALAUTOCDS, DataType.Numeric) { Property = "_totalautocds", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.TOTALPRINTED, DataType.Numeric) { Property = "_totalprinted", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.TOTALFAXED, DataType.Numeric) { Property = "_totalfaxed", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.TOTALEMAILS, DataType.Integer) { Property = "_totalemails", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.TOTALNOTIFICATIONS, DataType.Integer) { Property = "_totalnotifications", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.TOTALAUTOCDS, DataType.Integer) { Property = "_totalautocds", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.TOTALPRINTED, DataType.Integer) { Property = "_totalprinted", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.TOTALFAXED, DataType.Integer) { Property = "_totalfaxed", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				new ColumnDefinition(ColumnNames.PQUEUENAME, DataType.Char, 250)
 			{
 				Property = "_pqueuename",
@@ -386,8 +386,8 @@ namespace FenteLor
 				IsIdentity = false,
 				MaxNumKey = 0,
 			},
-				new ColumnDefinition(ColumnNames.ATSTEPEXECNUM, DataType.Numeric) { Property = "_atstepexecnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.STATUS, DataType.Numeric) { Property = "_status", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.ATSTEPEXECNUM, DataType.Integer) { Property = "_atstepexecnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.STATUS, DataType.Integer) { Property = "_status", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			};
 			// cols[13] is atstepexecnum and cols[0] is jobnum, so diststats1 is keyed on
 			// atstepexecnum first, then jobnum.

@@ -466,7 +466,7 @@ namespace FenteLor
       colDef.IsIdentity = false;
       colDef.MaxNumKey = 0;
       columns[8] = colDef;
-      colDef = new ColumnDefinition("dateadded", DataType.Date);
+      colDef = new ColumnDefinition("dateadded", DataType.DateTime);
       colDef.Property = "_dateadded";
       colDef.IsPrimary = false;
       colDef.IsIdentity = false;
@@ -484,7 +484,7 @@ namespace FenteLor
       colDef.IsIdentity = false;
       colDef.MaxNumKey = 0;
       columns[11] = colDef;
-      colDef = new ColumnDefinition("physdecisiondate", DataType.Date);
+      colDef = new ColumnDefinition("physdecisiondate", DataType.DateTime);
       colDef.Property = "_physdecisiondate";
       colDef.IsPrimary = false;
       colDef.IsIdentity = false;
@@ -496,7 +496,7 @@ namespace FenteLor
       colDef.IsIdentity = false;
       colDef.MaxNumKey = 0;
       columns[13] = colDef;
-      colDef = new ColumnDefinition("datereanalyzed", DataType.Date);
+      colDef = new ColumnDefinition("datereanalyzed", DataType.DateTime);
       colDef.Property = "_datereanalyzed";
       colDef.IsPrimary = false;
       colDef.IsIdentity = false;
@@ -534,7 +534,7 @@ namespace FenteLor
       colDef.IsIdentity = false;
       colDef.MaxNumKey = 0;
       columns[19] = colDef;
-      colDef = new ColumnDefinition("resdecisiondate", DataType.Date);
+      colDef = new ColumnDefinition("resdecisiondate", DataType.DateTime);
       colDef.Property = "_resdecisiondate";
       colDef.IsPrimary = false;
       colDef.IsIdentity = false;
@@ -564,7 +564,7 @@ namespace FenteLor
       colDef.IsIdentity = false;
       colDef.MaxNumKey = 0;
       columns[24] = colDef;
-      colDef = new ColumnDefinition("reviewdate", DataType.Date);
+      colDef = new ColumnDefinition("reviewdate", DataType.DateTime);
       colDef.Property = "_reviewdate";
       colDef.IsPrimary = false;
       colDef.IsIdentity = false;

@@ -73,7 +73,7 @@ namespace FenteLor
             // columns changes which column each index covers.
             ColumnDefinition[] columns = new ColumnDefinition[]
             {
-                new ColumnDefinition("doctracmessagenum", DataType.Numeric)
+                new ColumnDefinition("doctracmessagenum", DataType.Integer)
                 {
                     // Property must match the backing field name exactly, since it names the field
                     // by string rather than by reference.
@@ -82,7 +82,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 542
                 },
-                new ColumnDefinition("doctracmessagetype", DataType.Numeric)
+                new ColumnDefinition("doctracmessagetype", DataType.Integer)
                 {
                     Property = "_doctracmessagetype",
                     IsPrimary = false,
@@ -96,7 +96,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("flags", DataType.Numeric)
+                new ColumnDefinition("flags", DataType.Integer)
                 {
                     Property = "_flags",
                     IsPrimary = false,
@@ -110,14 +110,14 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("institution", DataType.Numeric)
+                new ColumnDefinition("institution", DataType.Integer)
                 {
                     Property = "_institution",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("severity", DataType.Numeric)
+                new ColumnDefinition("severity", DataType.Integer)
                 {
                     Property = "_severity",
                     IsPrimary = false,

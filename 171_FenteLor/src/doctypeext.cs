@@ -339,7 +339,7 @@ namespace FenteLor
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("printautoname", DataType.Text, 150)
+				new ColumnDefinition("printautoname", DataType.StringFixedLength, 150)
 				{
 					Property = "_printautoname",
 					IsPrimary = false,
@@ -402,7 +402,7 @@ namespace FenteLor
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("itemdataname", DataType.Text, 35)
+				new ColumnDefinition("itemdataname", DataType.StringFixedLength, 35)
 				{
 					Property = "_itemdataname",
 					IsPrimary = false,

@@ -174,28 +174,28 @@ namespace FenteLor
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("departmentuse", DataType.Text, 255)
+				new ColumnDefinition("departmentuse", DataType.StringFixedLength, 255)
 				{
 					Property = "_departmentuse",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("documentsource", DataType.Text, 255)
+				new ColumnDefinition("documentsource", DataType.StringFixedLength, 255)
 				{
 					Property = "_documentsource",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("businessapp", DataType.Text, 255)
+				new ColumnDefinition("businessapp", DataType.StringFixedLength, 255)
 				{
 					Property = "_businessapp",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("workflowuse", DataType.Text, 255)
+				new ColumnDefinition("workflowuse", DataType.StringFixedLength, 255)
 				{
 					Property = "_workflowuse",
 					IsPrimary = false,

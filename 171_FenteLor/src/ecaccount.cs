@@ -702,7 +702,7 @@ namespace FenteLor
             ColumnDefinition[] tableColumns = new ColumnDefinition[32];
             // This is the only column marked primary, and the only one with a non-zero MaxNumKey.
             // Every other column carries 0.
-            tableColumns[0] = new ColumnDefinition("ecaccountnum", DataType.Numeric)
+            tableColumns[0] = new ColumnDefinition("ecaccountnum", DataType.Integer)
                 {
                     Property = "_ecaccountnum",
                     IsPrimary = true,
@@ -717,14 +717,14 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0,
                 };
-            tableColumns[2] = new ColumnDefinition("ecaccounttype", DataType.Numeric)
+            tableColumns[2] = new ColumnDefinition("ecaccounttype", DataType.Integer)
                 {
                     Property = "_ecaccounttype",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 };
-            tableColumns[3] = new ColumnDefinition("paymentterms", DataType.Numeric)
+            tableColumns[3] = new ColumnDefinition("paymentterms", DataType.Integer)
                 {
                     Property = "_paymentterms",
                     IsPrimary = false,
@@ -834,7 +834,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0,
                 };
-            tableColumns[18] = new ColumnDefinition("accountownernum", DataType.Numeric)
+            tableColumns[18] = new ColumnDefinition("accountownernum", DataType.Integer)
                 {
                     Property = "_accountownernum",
                     IsPrimary = false,
@@ -908,14 +908,14 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0,
                 };
-            tableColumns[28] = new ColumnDefinition("accesslvltypenum", DataType.Numeric)
+            tableColumns[28] = new ColumnDefinition("accesslvltypenum", DataType.Integer)
                 {
                     Property = "_accesslvltypenum",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0,
                 };
-            tableColumns[29] = new ColumnDefinition("flags", DataType.Numeric)
+            tableColumns[29] = new ColumnDefinition("flags", DataType.Integer)
                 {
                     Property = "_flags",
                     IsPrimary = false,
@@ -930,7 +930,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0,
                 };
-            tableColumns[31] = new ColumnDefinition("deleteditem", DataType.Numeric)
+            tableColumns[31] = new ColumnDefinition("deleteditem", DataType.Integer)
                 {
                     Property = "_deleteditem",
                     IsPrimary = false,

@@ -355,7 +355,7 @@ namespace FenteLor
 			pageend.MaxNumKey = 0;
 			// This is the one decimal column; it maps to a CurrencyColumn in Columns, so its field
 			// type must stay decimal.
-			ColumnDefinition ecitemcost = new ColumnDefinition("ecitemcost", DataType.Decimal);
+			ColumnDefinition ecitemcost = new ColumnDefinition("ecitemcost", DataType.Currency);
 			columnDefinitions[7] = ecitemcost;
 			ecitemcost.Property = "_ecitemcost";
 			ecitemcost.IsPrimary = false;

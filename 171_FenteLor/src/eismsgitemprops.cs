@@ -168,7 +168,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("msgitempropvalue", DataType.VarChar, 64000) { 
+                new ColumnDefinition("msgitempropvalue", DataType.String, 64000) { 
                     Property = "_msgitempropvalue",
                     IsPrimary = false,
                     IsIdentity = false,

@@ -239,7 +239,7 @@ namespace FenteLor
             c6.IsPrimary = false;
             c6.IsIdentity = false;
             c6.MaxNumKey = 0;
-            ColumnDefinition c7 = new ColumnDefinition( "logdate", DataType.Date );
+            ColumnDefinition c7 = new ColumnDefinition( "logdate", DataType.DateTime );
             c7.Property = "_logdate";
             c7.IsPrimary = false;
             c7.IsIdentity = false;

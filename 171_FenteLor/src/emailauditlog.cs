@@ -240,7 +240,7 @@ namespace FenteLor
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("eventdate", DataType.Date) 
+				new ColumnDefinition("eventdate", DataType.DateTime) 
 				{
 					Property = "_eventdate",
 					IsPrimary = false,

@@ -182,7 +182,7 @@ namespace FenteLor
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("datecreated", DataType.Date) 
+				new ColumnDefinition("datecreated", DataType.DateTime) 
 				{
 					Property = "_datecreated",
 					IsPrimary = false,

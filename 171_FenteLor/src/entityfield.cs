@@ -819,11 +819,11 @@ namespace FenteLor
                         {
                             Property = "_etdatatypecode", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
-                    new ColumnDefinition("etdisplayname", DataType.Varchar, 100)
+                    new ColumnDefinition("etdisplayname", DataType.StringFixedLength, 100)
                         {
                             Property = "_etdisplayname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
-                    new ColumnDefinition("etcolumnname", DataType.Varchar, 60)
+                    new ColumnDefinition("etcolumnname", DataType.StringFixedLength, 60)
                         {
                             Property = "_etcolumnname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
@@ -839,7 +839,7 @@ namespace FenteLor
                         {
                             Property = "_isprimary", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
-                    new ColumnDefinition("etdescription", DataType.Varchar, 255)
+                    new ColumnDefinition("etdescription", DataType.StringFixedLength, 255)
                         {
                             Property = "_etdescription", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
@@ -847,11 +847,11 @@ namespace FenteLor
                         {
                             Property = "_dependentrelation", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
-                    new ColumnDefinition("etenumeration", DataType.Varchar, 100)
+                    new ColumnDefinition("etenumeration", DataType.StringFixedLength, 100)
                         {
                             Property = "_etenumeration", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
-                    new ColumnDefinition("etdefaultvalue", DataType.Varchar, 255)
+                    new ColumnDefinition("etdefaultvalue", DataType.StringFixedLength, 255)
                         {
                             Property = "_etdefaultvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
@@ -863,11 +863,11 @@ namespace FenteLor
                         {
                             Property = "_istransient", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
-                    new ColumnDefinition("etsource", DataType.Varchar, 255)
+                    new ColumnDefinition("etsource", DataType.StringFixedLength, 255)
                         {
                             Property = "_etsource", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
-                    new ColumnDefinition("etmaxnumkey", DataType.Varchar, 20)
+                    new ColumnDefinition("etmaxnumkey", DataType.StringFixedLength, 20)
                         {
                             Property = "_etmaxnumkey", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
@@ -883,7 +883,7 @@ namespace FenteLor
                         {
                             Property = "_ettrackchanges", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
-                    new ColumnDefinition("etdatasetname", DataType.Varchar, 100)
+                    new ColumnDefinition("etdatasetname", DataType.StringFixedLength, 100)
                         {
                             Property = "_etdatasetname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
@@ -891,11 +891,11 @@ namespace FenteLor
                         {
                             Property = "_etpublishedid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
-                    new ColumnDefinition("etuiparameters", DataType.Varchar, 100)
+                    new ColumnDefinition("etuiparameters", DataType.StringFixedLength, 100)
                         {
                             Property = "_etuiparameters", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },
-                    new ColumnDefinition("etsourcespec", DataType.Long, 64000)
+                    new ColumnDefinition("etsourcespec", DataType.String, 64000)
                         {
                             Property = "_etsourcespec", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
                         },

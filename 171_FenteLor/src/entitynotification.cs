@@ -422,7 +422,7 @@ namespace FenteLor
             IsIdentity = false,
             MaxNumKey = 0
          }, 
-         new ColumnDefinition("entitytext", DataType.CharType, 64000) 
+         new ColumnDefinition("entitytext", DataType.String, 64000) 
          {
             Property = "_entitytext",
             IsPrimary = false,

@@ -262,7 +262,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"clrassemblyname" , 
-				Meldanix.Data.DataType.Varchar , 
+				Meldanix.Data.DataType.StringFixedLength , 
 				255 )
 			{
 				Property = "_clrassemblyname",
@@ -272,7 +272,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etresourcename" , 
-				Meldanix.Data.DataType.Varchar , 
+				Meldanix.Data.DataType.StringFixedLength , 
 				255 )
 			{
 				Property = "_etresourcename",
@@ -282,7 +282,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"eteddcontent" , 
-				Meldanix.Data.DataType.LongVarchar , 
+				Meldanix.Data.DataType.String , 
 				64000 )
 			{
 				Property = "_eteddcontent",

@@ -262,7 +262,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etdisplayname" , 
-				Meldanix.Data.DataType.Varchar , 
+				Meldanix.Data.DataType.StringFixedLength , 
 				100 )
 			{
 				Property = "_etdisplayname",
@@ -272,7 +272,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etdescription" , 
-				Meldanix.Data.DataType.Varchar , 
+				Meldanix.Data.DataType.StringFixedLength , 
 				255 )
 			{
 				Property = "_etdescription",
@@ -291,7 +291,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"contenttype" , 
-				Meldanix.Data.DataType.Varchar , 
+				Meldanix.Data.DataType.StringFixedLength , 
 				80 )
 			{
 				Property = "_contenttype",
@@ -301,7 +301,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"entitytext" , 
-				Meldanix.Data.DataType.LongVarchar , 
+				Meldanix.Data.DataType.String , 
 				64000 )
 			{
 				Property = "_entitytext",

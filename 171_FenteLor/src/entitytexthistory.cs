@@ -113,7 +113,7 @@ public sealed class entitytexthistory : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"entitytext" , 
-				Meldanix.Data.DataType.LongVarchar , 
+				Meldanix.Data.DataType.String , 
 				64000 )
 			{
 				Property = "_entitytext",

@@ -421,7 +421,7 @@ namespace FenteLor
 			columns[6].MaxNumKey = 0;
 			// The text columns are limited to 100 in the table definition, while the string
 			// properties pass values through unchecked.
-			columns[7] = new ColumnDefinition("epexternalidentifier", Meldanix.Data.DataType.SHORTWORD, 100);
+			columns[7] = new ColumnDefinition("epexternalidentifier", Meldanix.Data.DataType.StringFixedLength, 100);
 			columns[7].Property = "_epexternalidentifier";
 			columns[7].IsPrimary = false;
 			columns[7].IsIdentity = false;
@@ -446,7 +446,7 @@ namespace FenteLor
 			columns[11].IsPrimary = false;
 			columns[11].IsIdentity = false;
 			columns[11].MaxNumKey = 0;
-			columns[12] = new ColumnDefinition("epdescription", Meldanix.Data.DataType.SHORTWORD, 100);
+			columns[12] = new ColumnDefinition("epdescription", Meldanix.Data.DataType.StringFixedLength, 100);
 			columns[12].Property = "_epdescription";
 			columns[12].IsPrimary = false;
 			columns[12].IsIdentity = false;

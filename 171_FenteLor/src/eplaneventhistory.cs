@@ -293,7 +293,7 @@ namespace FenteLor
 			columns[5].MaxNumKey = 0;
 			// eventdetail allows 200 characters in the table definition, twice the width of the
 			// eplandoc text columns.
-			columns[6] = new ColumnDefinition("eventdetail", Meldanix.Data.DataType.SHORTWORD, 200);
+			columns[6] = new ColumnDefinition("eventdetail", Meldanix.Data.DataType.StringFixedLength, 200);
 			columns[6].Property = "_eventdetail";
 			columns[6].IsPrimary = false;
 			columns[6].IsIdentity = false;

@@ -219,7 +219,7 @@ namespace FenteLor
                     IsPrimary = true,
                     IsIdentity = false,
                     MaxNumKey = 1413
-                }, new ColumnDefinition("logdate", DataType.Date) { 
+                }, new ColumnDefinition("logdate", DataType.DateTime) { 
                     Property = "_logdate",
                     IsPrimary = false,
                     IsIdentity = false

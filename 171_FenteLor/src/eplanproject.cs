@@ -366,14 +366,14 @@ namespace FenteLor
                         IsIdentity = false,
                         MaxNumKey = 0
                     },
-                    new ColumnDefinition("epprojname", DataType.VARCHAR, 64)
+                    new ColumnDefinition("epprojname", DataType.StringFixedLength, 64)
                     {
                         Property = "_epprojname",
                         IsPrimary = false,
                         IsIdentity = false,
                         MaxNumKey = 0
                     },
-                    new ColumnDefinition("epprojextid", DataType.VARCHAR, 40)
+                    new ColumnDefinition("epprojextid", DataType.StringFixedLength, 40)
                     {
                         Property = "_epprojextid",
                         IsPrimary = false,
@@ -387,7 +387,7 @@ namespace FenteLor
                         IsIdentity = false,
                         MaxNumKey = 0
                     },
-                    new ColumnDefinition("epprojidentifier", DataType.VARCHAR, 64)
+                    new ColumnDefinition("epprojidentifier", DataType.StringFixedLength, 64)
                     {
                         Property = "_epprojidentifier",
                         IsPrimary = false,
@@ -401,7 +401,7 @@ namespace FenteLor
                         IsIdentity = false,
                         MaxNumKey = 0
                     },
-                    new ColumnDefinition("epstatus", DataType.VARCHAR, 100)
+                    new ColumnDefinition("epstatus", DataType.StringFixedLength, 100)
                     {
                         Property = "_epstatus",
                         IsPrimary = false,

@@ -184,7 +184,7 @@ namespace FenteLor
                         IsIdentity = false,
                         MaxNumKey = 813
                     },
-                    new ColumnDefinition("epprojectgroupname", DataType.VARCHAR, 100)
+                    new ColumnDefinition("epprojectgroupname", DataType.StringFixedLength, 100)
                     {
                         Property = "_epprojectgroupname",
                         IsPrimary = false,

@@ -91,7 +91,7 @@ namespace FenteLor {
 			ColumnDefinition exporttranslateblob_obblobnum = new ColumnDefinition("obblobnum", Meldanix.Data.DataType.Integer, null) {Property = "_obblobnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0};
 			ColumnDefinition exporttranslateblob_seqnum = new ColumnDefinition("seqnum", Meldanix.Data.DataType.Integer, null) {Property = "_seqnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0};
 			// Each row's text is capped at 64000 characters.
-			ColumnDefinition exporttranslateblob_obblobdata = new ColumnDefinition("obblobdata", Meldanix.Data.DataType.Text, 64000L) {Property = "_obblobdata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			ColumnDefinition exporttranslateblob_obblobdata = new ColumnDefinition("obblobdata", Meldanix.Data.DataType.String, 64000L) {Property = "_obblobdata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			// Indexes obblobnum alone so that all rows of one blob can be found without knowing
 			// their seqnum values.
 			IndexDefinition exporttranslateblob_exporttranslateblob1 = new IndexDefinition("exporttranslateblob1", new ColumnDefinition[] {exporttranslateblob_obblobnum}, DbSpace.Standard);

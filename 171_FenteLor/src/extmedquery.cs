@@ -205,7 +205,7 @@ protected internal override TableDefinition GetTableDefinition()
          new ColumnDefinition("extmedquerynum", DataType.Integer) { Property = "_extmedquerynum", IsPrimary = true, IsIdentity = false, MaxNumKey = 437 }
         ,new ColumnDefinition("extmedqueryname", DataType.Char, 200) { Property = "_extmedqueryname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
         ,new ColumnDefinition("extmednum", DataType.Integer) { Property = "_extmednum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
-        ,new ColumnDefinition("selectstring", DataType.VarChar, 64000) { Property = "_selectstring", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
+        ,new ColumnDefinition("selectstring", DataType.String, 64000) { Property = "_selectstring", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
         };
 
         // The unique index on the key column backs the primary key, so duplicate numbers are

@@ -367,24 +367,24 @@ namespace FenteLor {
             ColumnDefinition[] columns = new ColumnDefinition[16];
             // No column of this table is marked primary and none carries a MaxNumKey, so rows have
             // no generated key and SetMaxnumKey has nothing to fill.
-            columns[0] = new ColumnDefinition("itemtypenum", DataType.NUMERIC) { Property = "_itemtypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[1] = new ColumnDefinition("columnnum", DataType.NUMERIC) { Property = "_columnnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[2] = new ColumnDefinition("columntype", DataType.NUMERIC) { Property = "_columntype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[3] = new ColumnDefinition("keytypenum", DataType.NUMERIC) { Property = "_keytypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[0] = new ColumnDefinition("itemtypenum", DataType.Integer) { Property = "_itemtypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[1] = new ColumnDefinition("columnnum", DataType.Integer) { Property = "_columnnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[2] = new ColumnDefinition("columntype", DataType.Integer) { Property = "_columntype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[3] = new ColumnDefinition("keytypenum", DataType.Integer) { Property = "_keytypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             // Char columns carry a declared length: statictext holds up to 255 characters, while
             // columndelimiter and tagstring hold up to 51.
             columns[4] = new ColumnDefinition("statictext", DataType.CHAR, 255L) { Property = "_statictext", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             columns[5] = new ColumnDefinition("columndelimiter", DataType.CHAR, 51L) { Property = "_columndelimiter", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[6] = new ColumnDefinition("flags", DataType.NUMERIC) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[7] = new ColumnDefinition("rangex", DataType.NUMERIC) { Property = "_rangex", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[8] = new ColumnDefinition("rangey", DataType.NUMERIC) { Property = "_rangey", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[9] = new ColumnDefinition("rangedx", DataType.NUMERIC) { Property = "_rangedx", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[10] = new ColumnDefinition("rangedy", DataType.NUMERIC) { Property = "_rangedy", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[6] = new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[7] = new ColumnDefinition("rangex", DataType.Integer) { Property = "_rangex", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[8] = new ColumnDefinition("rangey", DataType.Integer) { Property = "_rangey", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[9] = new ColumnDefinition("rangedx", DataType.Integer) { Property = "_rangedx", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[10] = new ColumnDefinition("rangedy", DataType.Integer) { Property = "_rangedy", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             columns[11] = new ColumnDefinition("tagstring", DataType.CHAR, 51L) { Property = "_tagstring", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[12] = new ColumnDefinition("tagx", DataType.NUMERIC) { Property = "_tagx", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[13] = new ColumnDefinition("tagy", DataType.NUMERIC) { Property = "_tagy", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[14] = new ColumnDefinition("tagdx", DataType.NUMERIC) { Property = "_tagdx", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[15] = new ColumnDefinition("tagdy", DataType.NUMERIC) { Property = "_tagdy", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[12] = new ColumnDefinition("tagx", DataType.Integer) { Property = "_tagx", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[13] = new ColumnDefinition("tagy", DataType.Integer) { Property = "_tagy", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[14] = new ColumnDefinition("tagdx", DataType.Integer) { Property = "_tagdx", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[15] = new ColumnDefinition("tagdy", DataType.Integer) { Property = "_tagdy", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             IndexDefinition[] indexMetadata = new IndexDefinition[1];
             // The only index is a composite of itemtypenum then columnnum; queries that filter on
             // itemtypenum alone, or on both, match its leading columns.

@@ -235,15 +235,15 @@ namespace FenteLor {
         internal static TableDefinition initTableDef()
         {
             ColumnDefinition[] columns = new ColumnDefinition[9];
-            columns[0] = new ColumnDefinition("extractnum", DataType.NUMERIC) { Property = "_extractnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[0] = new ColumnDefinition("extractnum", DataType.Integer) { Property = "_extractnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             // columnnum is the sole primary key and the only column with a MaxNumKey, which ties
             // it to the legacy key generated in SetMaxnumKey.
-            columns[1] = new ColumnDefinition("columnnum", DataType.NUMERIC) { Property = "_columnnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 486 };
-            columns[2] = new ColumnDefinition("seqnum", DataType.NUMERIC) { Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[3] = new ColumnDefinition("rangex", DataType.NUMERIC) { Property = "_rangex", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[4] = new ColumnDefinition("rangedx", DataType.NUMERIC) { Property = "_rangedx", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[5] = new ColumnDefinition("sortseqnum", DataType.NUMERIC) { Property = "_sortseqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[6] = new ColumnDefinition("flags", DataType.NUMERIC) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[1] = new ColumnDefinition("columnnum", DataType.Integer) { Property = "_columnnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 486 };
+            columns[2] = new ColumnDefinition("seqnum", DataType.Integer) { Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[3] = new ColumnDefinition("rangex", DataType.Integer) { Property = "_rangex", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[4] = new ColumnDefinition("rangedx", DataType.Integer) { Property = "_rangedx", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[5] = new ColumnDefinition("sortseqnum", DataType.Integer) { Property = "_sortseqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[6] = new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             // columnname and columnheader each hold up to 61 characters.
             columns[7] = new ColumnDefinition("columnname", DataType.CHAR, 61L) { Property = "_columnname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             columns[8] = new ColumnDefinition("columnheader", DataType.CHAR, 61L) { Property = "_columnheader", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };

@@ -136,11 +136,11 @@ namespace FenteLor {
             ColumnDefinition[] columns = new ColumnDefinition[4];
             // extractnum and columnnum together form the primary key, so one filter row exists per
             // extract column pair; neither carries a MaxNumKey, so callers supply both values.
-            columns[0] = new ColumnDefinition("extractnum", DataType.NUMERIC) { Property = "_extractnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 };
-            columns[1] = new ColumnDefinition("columnnum", DataType.NUMERIC) { Property = "_columnnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 };
+            columns[0] = new ColumnDefinition("extractnum", DataType.Integer) { Property = "_extractnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 };
+            columns[1] = new ColumnDefinition("columnnum", DataType.Integer) { Property = "_columnnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 };
             // keyvaluechar holds up to 250 characters.
             columns[2] = new ColumnDefinition("keyvaluechar", DataType.CHAR, 250L) { Property = "_keyvaluechar", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-            columns[3] = new ColumnDefinition("flags", DataType.NUMERIC) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+            columns[3] = new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             IndexDefinition[] indexMetadata = new IndexDefinition[1];
             // The index covers only extractnum, the leading key part, to find all filters of one
             // extract.

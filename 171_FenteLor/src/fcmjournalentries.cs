@@ -2045,7 +2045,7 @@ public
  IsIdentity	=	false,
  MaxNumKey	=	 0
  } ,
-			new	ColumnDefinition	(	"fcreversaldate"	,	Meldanix.Data.DataType.Date )
+			new	ColumnDefinition	(	"fcreversaldate"	,	Meldanix.Data.DataType.DateTime )
  { Property = "_fcreversaldate" ,
  IsPrimary	=	false ,
  IsIdentity	=	false,
@@ -2069,25 +2069,25 @@ public
  IsIdentity	=	false,
  MaxNumKey	=	 0
  } ,
-			new	ColumnDefinition	(	"completeddate"	,	Meldanix.Data.DataType.Date )
+			new	ColumnDefinition	(	"completeddate"	,	Meldanix.Data.DataType.DateTime )
  { Property = "_completeddate" ,
  IsPrimary	=	false ,
  IsIdentity	=	false,
  MaxNumKey	=	 0
  } ,
-			new	ColumnDefinition	(	"preparebydate"	,	Meldanix.Data.DataType.Date )
+			new	ColumnDefinition	(	"preparebydate"	,	Meldanix.Data.DataType.DateTime )
  { Property = "_preparebydate" ,
  IsPrimary	=	false ,
  IsIdentity	=	false,
  MaxNumKey	=	 0
  } ,
-			new	ColumnDefinition	(	"prepareddate"	,	Meldanix.Data.DataType.Date )
+			new	ColumnDefinition	(	"prepareddate"	,	Meldanix.Data.DataType.DateTime )
  { Property = "_prepareddate" ,
  IsPrimary	=	false ,
  IsIdentity	=	false,
  MaxNumKey	=	 0
  } ,
-			new	ColumnDefinition	(	"revieweddate"	,	Meldanix.Data.DataType.Date )
+			new	ColumnDefinition	(	"revieweddate"	,	Meldanix.Data.DataType.DateTime )
  { Property = "_revieweddate" ,
  IsPrimary	=	false ,
  IsIdentity	=	false,
@@ -2165,7 +2165,7 @@ public
  IsIdentity	=	false,
  MaxNumKey	=	 0
  } ,
-			new	ColumnDefinition	(	"fcspecificduedate"	,	Meldanix.Data.DataType.Date )
+			new	ColumnDefinition	(	"fcspecificduedate"	,	Meldanix.Data.DataType.DateTime )
  { Property = "_fcspecificduedate" ,
  IsPrimary	=	false ,
  IsIdentity	=	false,
@@ -2183,7 +2183,7 @@ public
  IsIdentity	=	false,
  MaxNumKey	=	 0
  } ,
-			new	ColumnDefinition	(	"fcpostingdate"	,	Meldanix.Data.DataType.Date )
+			new	ColumnDefinition	(	"fcpostingdate"	,	Meldanix.Data.DataType.DateTime )
  { Property = "_fcpostingdate" ,
  IsPrimary	=	false ,
  IsIdentity	=	false,
@@ -2297,7 +2297,7 @@ public
  IsIdentity	=	false,
  MaxNumKey	=	 0
  } ,
-			new	ColumnDefinition	(	"reviewed2date"	,	Meldanix.Data.DataType.Date )
+			new	ColumnDefinition	(	"reviewed2date"	,	Meldanix.Data.DataType.DateTime )
  { Property = "_reviewed2date" ,
  IsPrimary	=	false ,
  IsIdentity	=	false,
@@ -2327,7 +2327,7 @@ public
  IsIdentity	=	false,
  MaxNumKey	=	 0
  } ,
-			new	ColumnDefinition	(	"fcflexdate1"	,	Meldanix.Data.DataType.Date )
+			new	ColumnDefinition	(	"fcflexdate1"	,	Meldanix.Data.DataType.DateTime )
  { Property = "_fcflexdate1" ,
  IsPrimary	=	false ,
  IsIdentity	=	false,
@@ -2345,7 +2345,7 @@ public
  IsIdentity	=	false,
  MaxNumKey	=	 0
  } ,
-			new	ColumnDefinition	(	"fcflexdate2"	,	Meldanix.Data.DataType.Date )
+			new	ColumnDefinition	(	"fcflexdate2"	,	Meldanix.Data.DataType.DateTime )
  { Property = "_fcflexdate2" ,
  IsPrimary	=	false ,
  IsIdentity	=	false,
@@ -2357,7 +2357,7 @@ public
  IsIdentity	=	false,
  MaxNumKey	=	 0
  } ,
-			new	ColumnDefinition	(	"fcinitprepareddate"	,	Meldanix.Data.DataType.Date )
+			new	ColumnDefinition	(	"fcinitprepareddate"	,	Meldanix.Data.DataType.DateTime )
  { Property = "_fcinitprepareddate" ,
  IsPrimary	=	false ,
  IsIdentity	=	false,

@@ -116,7 +116,7 @@ columns_local[0].IsIdentity = false;
 // largest value in the table.
 columns_local[0].MaxNumKey = 1360;
 // Varchar of up to 64000 characters, so a path text longer than that will not fit this column.
-columns_local[1] = new ColumnDefinition("fhirpathtext", Meldanix.Data.DataType.VarChar, 64000);
+columns_local[1] = new ColumnDefinition("fhirpathtext", Meldanix.Data.DataType.String, 64000);
 columns_local[1].Property = "_fhirpathtext";
 columns_local[1].IsPrimary = false;
 columns_local[1].IsIdentity = false;

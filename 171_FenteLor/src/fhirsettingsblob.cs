@@ -117,7 +117,7 @@ columns_local[1].IsIdentity = false;
 columns_local[1].MaxNumKey = 0;
 // Each chunk holds at most 64000 characters; for example, a 150000 character value needs three
 // rows with seqnum 0, 1 and 2 if numbering starts at zero.
-columns_local[2] = new ColumnDefinition("obblobdata", Meldanix.Data.DataType.VarChar, 64000);
+columns_local[2] = new ColumnDefinition("obblobdata", Meldanix.Data.DataType.String, 64000);
 columns_local[2].Property = "_obblobdata";
 columns_local[2].IsPrimary = false;
 columns_local[2].IsIdentity = false;

@@ -198,7 +198,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("encryptkeydata", DataType.TEXT, columnLength: 64000)
+                new ColumnDefinition("encryptkeydata", DataType.String, columnLength: 64000)
                 {
                     Property = "_encryptkeydata",
                     IsPrimary = false,

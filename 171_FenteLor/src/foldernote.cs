@@ -219,7 +219,7 @@ namespace FenteLor
             // counter.
             _fldfoldernotenum.MaxNumKey = 319;
 
-            ColumnDefinition _fldfoldernotetitle = new ColumnDefinition("foldernotetitle", DataType.VARCHAR, 150);
+            ColumnDefinition _fldfoldernotetitle = new ColumnDefinition("foldernotetitle", DataType.StringFixedLength, 150);
             _fldfoldernotetitle.Property = "_foldernotetitle";
             _fldfoldernotetitle.IsPrimary = false;
             _fldfoldernotetitle.IsIdentity = false;

@@ -307,7 +307,7 @@ namespace FenteLor
                 new ColumnDefinition("iconnum", DataType.Long) { Property = "_iconnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 new ColumnDefinition("bitmapnum", DataType.Long) { Property = "_bitmapnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 new ColumnDefinition("creatorusernum", DataType.Long) { Property = "_creatorusernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                new ColumnDefinition("entrydate", DataType.Date) { Property = "_entrydate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                new ColumnDefinition("entrydate", DataType.DateTime) { Property = "_entrydate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 new ColumnDefinition("flags", DataType.Long) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
             };
 

@@ -231,7 +231,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn
                     MaxNumKey = 0,
                     Property = "_gilocationnum"
                 } ,
-                new ColumnDefinition( ColumnNames.NARRATIVETEXT, DataType.VarChar, 64000 )
+                new ColumnDefinition( ColumnNames.NARRATIVETEXT, DataType.String, 64000 )
                 { 
                     IsPrimary = false,
                     IsIdentity = false,

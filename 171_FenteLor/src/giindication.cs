@@ -183,7 +183,7 @@ namespace FenteLor
             // same order as InitializeColumns and Columns.All.
             ColumnDefinition[] columns = new ColumnDefinition[5]; // used in indexes
             columns[0] = new ColumnDefinition(
-                Columns.GIINDICATIONNUM.Name, Meldanix.Data.DataType.Integer);
+                "giindicationnum", Meldanix.Data.DataType.Integer);
             columns[0].Property = "_giindicationnum";
             columns[0].IsPrimary = true;
             columns[0].IsIdentity = false;
@@ -191,25 +191,25 @@ namespace FenteLor
             // 0.
             columns[0].MaxNumKey = 738;
             columns[1] = new ColumnDefinition(
-                Columns.GIREPORTNUM.Name, Meldanix.Data.DataType.Integer);
+                "gireportnum", Meldanix.Data.DataType.Integer);
             columns[1].Property = "_gireportnum";
             columns[1].IsPrimary = false;
             columns[1].IsIdentity = false;
             columns[1].MaxNumKey = 0;
             columns[2] = new ColumnDefinition(
-                Columns.GIINDICATTYPENUM.Name, Meldanix.Data.DataType.Integer);
+                "giindicattypenum", Meldanix.Data.DataType.Integer);
             columns[2].Property = "_giindicattypenum";
             columns[2].IsPrimary = false;
             columns[2].IsIdentity = false;
             columns[2].MaxNumKey = 0;
             columns[3] = new ColumnDefinition(
-                Columns.GIINDICATIONTEXT.Name, Meldanix.Data.DataType.VarChar, 64000);
+                "giindicationtext", Meldanix.Data.DataType.String, 64000);
             columns[3].Property = "_giindicationtext";
             columns[3].IsPrimary = false;
             columns[3].IsIdentity = false;
             columns[3].MaxNumKey = 0;
             columns[4] = new ColumnDefinition(
-                Columns.FLAGS.Name, Meldanix.Data.DataType.Integer);
+                "flags", Meldanix.Data.DataType.Integer);
             columns[4].Property = "_flags";
             columns[4].IsPrimary = false;
             columns[4].IsIdentity = false;

@@ -194,14 +194,14 @@ namespace FenteLor
             // by position.
             ColumnDefinition[] columns = new ColumnDefinition[6]; // used in indexes
             columns[0] = new ColumnDefinition(
-                Columns.GIINDICATTYPENUM.Name, Meldanix.Data.DataType.Integer);
+                "giindicattypenum", Meldanix.Data.DataType.Integer);
             columns[0].Property = "_giindicattypenum";
             columns[0].IsPrimary = true;
             columns[0].IsIdentity = false;
             // The primary key is the only column with a nonzero MaxNumKey; the other five keep 0.
             columns[0].MaxNumKey = 698;
             columns[1] = new ColumnDefinition(
-                Columns.GIPROCTYPENUM.Name, Meldanix.Data.DataType.Integer);
+                "giproctypenum", Meldanix.Data.DataType.Integer);
             columns[1].Property = "_giproctypenum";
             columns[1].IsPrimary = false;
             columns[1].IsIdentity = false;
@@ -209,25 +209,25 @@ namespace FenteLor
             // indicationtype is declared Char with length 100, a fixed-length type. indicationtext
             // below is VarChar 64000; the two lengths are set independently.
             columns[2] = new ColumnDefinition(
-                Columns.INDICATIONTYPE.Name, Meldanix.Data.DataType.Char, 100);
+                "indicationtype", Meldanix.Data.DataType.Char, 100);
             columns[2].Property = "_indicationtype";
             columns[2].IsPrimary = false;
             columns[2].IsIdentity = false;
             columns[2].MaxNumKey = 0;
             columns[3] = new ColumnDefinition(
-                Columns.FLAGS.Name, Meldanix.Data.DataType.Integer);
+                "flags", Meldanix.Data.DataType.Integer);
             columns[3].Property = "_flags";
             columns[3].IsPrimary = false;
             columns[3].IsIdentity = false;
             columns[3].MaxNumKey = 0;
             columns[4] = new ColumnDefinition(
-                Columns.INDICATIONTEXT.Name, Meldanix.Data.DataType.VarChar, 64000);
+                "indicationtext", Meldanix.Data.DataType.String, 64000);
             columns[4].Property = "_indicationtext";
             columns[4].IsPrimary = false;
             columns[4].IsIdentity = false;
             columns[4].MaxNumKey = 0;
             columns[5] = new ColumnDefinition(
-                Columns.SEQNUM.Name, Meldanix.Data.DataType.Integer);
+                "seqnum", Meldanix.Data.DataType.Integer);
             columns[5].Property = "_seqnum";
             columns[5].IsPrimary = false;
             columns[5].IsIdentity = false;

@@ -181,33 +181,33 @@ namespace FenteLor
             // Columns.All.
             ColumnDefinition[] columns = new ColumnDefinition[5]; // used in indexes
             columns[0] = new ColumnDefinition(
-                Columns.GIINSTRUMTYPENUM.Name, Meldanix.Data.DataType.Integer);
+                "giinstrumtypenum", Meldanix.Data.DataType.Integer);
             columns[0].Property = "_giinstrumtypenum";
             columns[0].IsPrimary = true;
             columns[0].IsIdentity = false;
             // Only the primary key column carries a nonzero MaxNumKey.
             columns[0].MaxNumKey = 700;
             columns[1] = new ColumnDefinition(
-                Columns.GIPROCTYPENUM.Name, Meldanix.Data.DataType.Integer);
+                "giproctypenum", Meldanix.Data.DataType.Integer);
             columns[1].Property = "_giproctypenum";
             columns[1].IsPrimary = false;
             columns[1].IsIdentity = false;
             columns[1].MaxNumKey = 0;
             // Fixed-length Char of 100 for the instrument type name.
             columns[2] = new ColumnDefinition(
-                Columns.GIINSTRUMENTTYPE.Name, Meldanix.Data.DataType.Char, 100);
+                "giinstrumenttype", Meldanix.Data.DataType.Char, 100);
             columns[2].Property = "_giinstrumenttype";
             columns[2].IsPrimary = false;
             columns[2].IsIdentity = false;
             columns[2].MaxNumKey = 0;
             columns[3] = new ColumnDefinition(
-                Columns.FLAGS.Name, Meldanix.Data.DataType.Integer);
+                "flags", Meldanix.Data.DataType.Integer);
             columns[3].Property = "_flags";
             columns[3].IsPrimary = false;
             columns[3].IsIdentity = false;
             columns[3].MaxNumKey = 0;
             columns[4] = new ColumnDefinition(
-                Columns.SEQNUM.Name, Meldanix.Data.DataType.Integer);
+                "seqnum", Meldanix.Data.DataType.Integer);
             columns[4].Property = "_seqnum";
             columns[4].IsPrimary = false;
             columns[4].IsIdentity = false;

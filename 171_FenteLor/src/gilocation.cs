@@ -197,14 +197,14 @@ namespace FenteLor
             // moving columns here shifts what is indexed.
             ColumnDefinition[] columns = new ColumnDefinition[6]; // used in indexes
             columns[0] = new ColumnDefinition(
-                Columns.GILOCATIONNUM.Name, Meldanix.Data.DataType.Integer);
+                "gilocationnum", Meldanix.Data.DataType.Integer);
             columns[0].Property = "_gilocationnum";
             columns[0].IsPrimary = true;
             columns[0].IsIdentity = false;
             // Only the primary key column has a nonzero MaxNumKey; the rest keep 0.
             columns[0].MaxNumKey = 765;
             columns[1] = new ColumnDefinition(
-                Columns.PARENTLOCATIONNUM.Name, Meldanix.Data.DataType.Integer);
+                "parentlocationnum", Meldanix.Data.DataType.Integer);
             columns[1].Property = "_parentlocationnum";
             columns[1].IsPrimary = false;
             columns[1].IsIdentity = false;
@@ -212,25 +212,25 @@ namespace FenteLor
             // The location name is a fixed-length Char of 50, half the width of the type-name
             // columns in the other tables.
             columns[2] = new ColumnDefinition(
-                Columns.GILOCATIONNAME.Name, Meldanix.Data.DataType.Char, 50);
+                "gilocationname", Meldanix.Data.DataType.Char, 50);
             columns[2].Property = "_gilocationname";
             columns[2].IsPrimary = false;
             columns[2].IsIdentity = false;
             columns[2].MaxNumKey = 0;
             columns[3] = new ColumnDefinition(
-                Columns.SEQNUM.Name, Meldanix.Data.DataType.Integer);
+                "seqnum", Meldanix.Data.DataType.Integer);
             columns[3].Property = "_seqnum";
             columns[3].IsPrimary = false;
             columns[3].IsIdentity = false;
             columns[3].MaxNumKey = 0;
             columns[4] = new ColumnDefinition(
-                Columns.FLAGS.Name, Meldanix.Data.DataType.Integer);
+                "flags", Meldanix.Data.DataType.Integer);
             columns[4].Property = "_flags";
             columns[4].IsPrimary = false;
             columns[4].IsIdentity = false;
             columns[4].MaxNumKey = 0;
             columns[5] = new ColumnDefinition(
-                Columns.GIPROCTYPENUM.Name, Meldanix.Data.DataType.Integer);
+                "giproctypenum", Meldanix.Data.DataType.Integer);
             columns[5].Property = "_giproctypenum";
             columns[5].IsPrimary = false;
             columns[5].IsIdentity = false;

@@ -175,7 +175,7 @@ namespace FenteLor {
 			t[3].IsPrimary = false;
 			t[3].IsIdentity = false;
 			t[3].MaxNumKey = 0;
-			t[4] = new ColumnDefinition("logdate", Meldanix.Data.DataType.Date);
+			t[4] = new ColumnDefinition("logdate", Meldanix.Data.DataType.DateTime);
 			t[4].Property = "_logdate";
 			t[4].IsPrimary = false;
 			t[4].IsIdentity = false;

@@ -376,7 +376,7 @@ namespace FenteLor
 			columnDefinitions[5].MaxNumKey = 0;
 
 			// ColumnDefinition for db_visitnumber
-			columnDefinitions[6] = new ColumnDefinition( "visitnumber", DataType.String , 24);
+			columnDefinitions[6] = new ColumnDefinition( "visitnumber", DataType.StringFixedLength , 24);
 			columnDefinitions[6].Property = "_visitnumber";
 			columnDefinitions[6].IsPrimary = false;
 			columnDefinitions[6].IsIdentity = false;
@@ -390,14 +390,14 @@ namespace FenteLor
 			columnDefinitions[7].MaxNumKey = 0;
 
 			// ColumnDefinition for db_inscompanyid
-			columnDefinitions[8] = new ColumnDefinition( "inscompanyid", DataType.String , 20);
+			columnDefinitions[8] = new ColumnDefinition( "inscompanyid", DataType.StringFixedLength , 20);
 			columnDefinitions[8].Property = "_inscompanyid";
 			columnDefinitions[8].IsPrimary = false;
 			columnDefinitions[8].IsIdentity = false;
 			columnDefinitions[8].MaxNumKey = 0;
 
 			// ColumnDefinition for db_inscompanyname
-			columnDefinitions[9] = new ColumnDefinition( "inscompanyname", DataType.String , 100);
+			columnDefinitions[9] = new ColumnDefinition( "inscompanyname", DataType.StringFixedLength , 100);
 			columnDefinitions[9].Property = "_inscompanyname";
 			columnDefinitions[9].IsPrimary = false;
 			columnDefinitions[9].IsIdentity = false;

@@ -318,7 +318,7 @@ namespace FenteLor
 			columnDefinitions[0].MaxNumKey = 690;
 
 			// ColumnDefinition for db_proctype
-			columnDefinitions[1] = new ColumnDefinition( "proctype", DataType.String , 50);
+			columnDefinitions[1] = new ColumnDefinition( "proctype", DataType.StringFixedLength , 50);
 			columnDefinitions[1].Property = "_proctype";
 			columnDefinitions[1].IsPrimary = false;
 			columnDefinitions[1].IsIdentity = false;
@@ -339,21 +339,21 @@ namespace FenteLor
 			columnDefinitions[3].MaxNumKey = 0;
 
 			// ColumnDefinition for db_giordercode
-			columnDefinitions[4] = new ColumnDefinition( "giordercode", DataType.String , 50);
+			columnDefinitions[4] = new ColumnDefinition( "giordercode", DataType.StringFixedLength , 50);
 			columnDefinitions[4].Property = "_giordercode";
 			columnDefinitions[4].IsPrimary = false;
 			columnDefinitions[4].IsIdentity = false;
 			columnDefinitions[4].MaxNumKey = 0;
 
 			// ColumnDefinition for db_giorderdescription
-			columnDefinitions[5] = new ColumnDefinition( "giorderdescription", DataType.String , 150);
+			columnDefinitions[5] = new ColumnDefinition( "giorderdescription", DataType.StringFixedLength , 150);
 			columnDefinitions[5].Property = "_giorderdescription";
 			columnDefinitions[5].IsPrimary = false;
 			columnDefinitions[5].IsIdentity = false;
 			columnDefinitions[5].MaxNumKey = 0;
 
 			// ColumnDefinition for db_systemname
-			columnDefinitions[6] = new ColumnDefinition( "systemname", DataType.String , 50);
+			columnDefinitions[6] = new ColumnDefinition( "systemname", DataType.StringFixedLength , 50);
 			columnDefinitions[6].Property = "_systemname";
 			columnDefinitions[6].IsPrimary = false;
 			columnDefinitions[6].IsIdentity = false;

@@ -140,7 +140,7 @@ namespace FenteLor
             var colDefs = new ColumnDefinition[3] {
                 new ColumnDefinition("obblobnum", DataType.Integer) { Property = "_obblobnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
                 new ColumnDefinition("seqnum", DataType.Integer) { Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
-                new ColumnDefinition("obblobdata", DataType.VarChar, 64000) { Property = "_obblobdata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
+                new ColumnDefinition("obblobdata", DataType.String, 64000) { Property = "_obblobdata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
             };
             // Indexed by obblobnum alone, so seqnum order has to be applied when the rows are
             // read. The index sits in DOCUMENT alongside the table.

@@ -121,7 +121,7 @@ namespace FenteLor {
                         new ColumnDefinition("seqnum", DataType.Integer) { Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                         new ColumnDefinition("hl7v3objectid", DataType.Integer) { Property = "_hl7v3objectid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                         new ColumnDefinition("hl7v3objecttype", DataType.Char, 64) { Property = "_hl7v3objecttype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                        new ColumnDefinition("hl7v3data", DataType.VarChar, 64000) { Property = "_hl7v3data", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
+                        new ColumnDefinition("hl7v3data", DataType.String, 64000) { Property = "_hl7v3data", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
             // The second index lists object id, object type and then seqnum, so lookups that
             // filter on id and type can read the matching rows already sorted by sequence. It is
             // not unique, so two rows with the same id, type and seqnum are allowed. Both indexes

@@ -173,7 +173,7 @@ public sealed class idptoken: DataObject
         columns[3].IsPrimary = false;
         columns[3].IsIdentity = false;
         columns[3].MaxNumKey = 0;
-        columns[4] = new ColumnDefinition("tokenkey", DataType.charcol, 128);
+        columns[4] = new ColumnDefinition("tokenkey", DataType.StringFixedLength, 128);
         columns[4].Property = "_tokenkey";
         columns[4].IsPrimary = false;
         columns[4].IsIdentity = false;

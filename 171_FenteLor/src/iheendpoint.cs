@@ -301,13 +301,13 @@ namespace FenteLor
                     new ColumnDefinition( "ihecommunitynum", DataType.INTEGER ) { Property = "_ihecommunitynum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new ColumnDefinition( "endpointtype", DataType.INTEGER ) { Property = "_endpointtype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new ColumnDefinition( "protocoltype", DataType.INTEGER ) { Property = "_protocoltype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                    new ColumnDefinition( "baseurl", DataType.VARCHAR, (long)250 ) { Property = "_baseurl", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                    new ColumnDefinition( "baseurl", DataType.StringFixedLength, (long)250 ) { Property = "_baseurl", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new ColumnDefinition( "serverport", DataType.INTEGER ) { Property = "_serverport", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                    new ColumnDefinition( "apppath", DataType.VARCHAR, (long)255 ) { Property = "_apppath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                    new ColumnDefinition( "apppath", DataType.StringFixedLength, (long)255 ) { Property = "_apppath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new ColumnDefinition( "flags", DataType.INTEGER ) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new ColumnDefinition( "ihecertificatenum", DataType.INTEGER ) { Property = "_ihecertificatenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                    new ColumnDefinition( "ihedisplayname", DataType.VARCHAR, (long)200 ) { Property = "_ihedisplayname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                    new ColumnDefinition( "ihecertthumbprint", DataType.VARCHAR, (long)200 ) { Property = "_ihecertthumbprint", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
+                    new ColumnDefinition( "ihedisplayname", DataType.StringFixedLength, (long)200 ) { Property = "_ihedisplayname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                    new ColumnDefinition( "ihecertthumbprint", DataType.StringFixedLength, (long)200 ) { Property = "_ihecertthumbprint", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
                 };
             // The index definitions refer to columns by array position. iheendpoint1 is a unique
             // index on columns[0] (iheendpointnum). iheendpoint2 covers columns[1] and columns[2]

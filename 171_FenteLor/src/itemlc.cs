@@ -246,7 +246,7 @@ namespace FenteLor
                 new ColumnDefinition("itemnum", DataType.Integer) { Property = "_itemnum", IsPrimary = true, MaxNumKey = 0 },
                 new ColumnDefinition("foldernum", DataType.Integer) { Property = "_foldernum", MaxNumKey = 0 },
                 new ColumnDefinition("statenum", DataType.Integer) { Property = "_statenum", IsPrimary = true, MaxNumKey = 0 },
-                new ColumnDefinition("transdate", DataType.Date) { Property = "_transdate", MaxNumKey = 0 },
+                new ColumnDefinition("transdate", DataType.DateTime) { Property = "_transdate", MaxNumKey = 0 },
                 new ColumnDefinition("transitnum", DataType.Integer) { Property = "_transitnum", MaxNumKey = 0 },
                 new ColumnDefinition("usernum", DataType.Integer) { Property = "_usernum", MaxNumKey = 0 },
                 new ColumnDefinition("assignedtogroup", DataType.Integer) { Property = "_assignedtogroup", MaxNumKey = 0 },

@@ -210,8 +210,8 @@ namespace FenteLor
                 new ColumnDefinition("statenum", DataType.Integer) { Property = "_statenum", IsPrimary = true, MaxNumKey = 0 },
                 new ColumnDefinition("itemnum", DataType.Integer) { Property = "_itemnum", IsPrimary = true, MaxNumKey = 0 },
                 new ColumnDefinition("usernum", DataType.Integer) { Property = "_usernum", IsPrimary = true, MaxNumKey = 0 },
-                new ColumnDefinition("dateassigned", DataType.Date) { Property = "_dateassigned", MaxNumKey = 0 },
-                new ColumnDefinition("lastupdate", DataType.Date) { Property = "_lastupdate", MaxNumKey = 0 },
+                new ColumnDefinition("dateassigned", DataType.DateTime) { Property = "_dateassigned", MaxNumKey = 0 },
+                new ColumnDefinition("lastupdate", DataType.DateTime) { Property = "_lastupdate", MaxNumKey = 0 },
                 new ColumnDefinition("currentstatus", DataType.Integer) { Property = "_currentstatus", MaxNumKey = 0 },
                 new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", MaxNumKey = 0 }
 			};

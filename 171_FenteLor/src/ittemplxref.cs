@@ -319,7 +319,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new Meldanix.Data.ColumnDefinition("idstr", Meldanix.Data.DataType.VC, 61) {
+                new Meldanix.Data.ColumnDefinition("idstr", Meldanix.Data.DataType.StringFixedLength, 61) {
                     Property = "_idstr",
                     IsPrimary = false,
                     IsIdentity = false,

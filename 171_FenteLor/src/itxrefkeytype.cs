@@ -506,7 +506,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new Meldanix.Data.ColumnDefinition("stripp", Meldanix.Data.DataType.VC, 2) {
+                new Meldanix.Data.ColumnDefinition("stripp", Meldanix.Data.DataType.StringFixedLength, 2) {
                     Property = "_stripp",
                     IsPrimary = false,
                     IsIdentity = false,
@@ -575,7 +575,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new Meldanix.Data.ColumnDefinition("externaldataform", Meldanix.Data.DataType.VC, 250) {
+                new Meldanix.Data.ColumnDefinition("externaldataform", Meldanix.Data.DataType.StringFixedLength, 250) {
                     Property = "_externaldataform",
                     IsPrimary = false,
                     IsIdentity = false,

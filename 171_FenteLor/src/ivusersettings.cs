@@ -151,7 +151,7 @@ namespace FenteLor
             ColumnDefinition[] cols = new ColumnDefinition[] {
 				new ColumnDefinition("usernum", DataType.Integer)
 					{ Property = "_usernum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0, },
-				new ColumnDefinition("configxml", DataType.VarChar, 64000)
+				new ColumnDefinition("configxml", DataType.String, 64000)
 					{ Property = "_configxml", IsPrimary = false, IsIdentity = false, MaxNumKey = 0, },
 				new ColumnDefinition("defaultviewtype", DataType.Integer)
 					{ Property = "_defaultviewtype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0, }			};

@@ -70,21 +70,21 @@ namespace FenteLor
         internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] columns = new ColumnDefinition[] {
-				new ColumnDefinition(Columns.ITEMNUM.Name, DataType.num)
+				new ColumnDefinition("itemnum", DataType.num)
 				{
 					Property = "_itemnum",
 					IsPrimary = true,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition(Columns.KEYVALUECURR.Name, DataType.currency)
+				new ColumnDefinition("keyvaluecurr", DataType.Decimal)
 				{
 					Property = "_keyvaluecurr",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition(Columns.KEYSETNUM.Name, DataType.num)
+				new ColumnDefinition("keysetnum", DataType.num)
 				{
 					Property = "_keysetnum",
 					IsPrimary = false,

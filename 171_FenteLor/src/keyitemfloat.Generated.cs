@@ -66,21 +66,21 @@ namespace FenteLor
         internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] columns = new ColumnDefinition[] {
-				new ColumnDefinition(Columns.ITEMNUM.Name, DataType.num)
+				new ColumnDefinition("itemnum", DataType.num)
 				{
 					Property = "_itemnum",
 					IsPrimary = true,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition(Columns.KEYVALUEFLOAT.Name, DataType.real)
+				new ColumnDefinition("keyvaluefloat", DataType.real)
 				{
 					Property = "_keyvaluefloat",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition(Columns.KEYSETNUM.Name, DataType.num)
+				new ColumnDefinition("keysetnum", DataType.num)
 				{
 					Property = "_keysetnum",
 					IsPrimary = false,

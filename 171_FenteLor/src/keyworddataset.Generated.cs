@@ -240,7 +240,7 @@ namespace FenteLor
       {
         new ColumnDefinition("keytypenum", DataType.Integer) {Property="_keytypenum",IsPrimary=true,IsIdentity=false,MaxNumKey=0},
         new ColumnDefinition("vbscriptnum", DataType.Integer) {Property="_vbscriptnum",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
-        new ColumnDefinition("selectstring", DataType.VarChar, 64000) {Property="_selectstring",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
+        new ColumnDefinition("selectstring", DataType.String, 64000) {Property="_selectstring",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
         new ColumnDefinition("connectstring", DataType.Char, 512) {Property="_connectstring",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
         new ColumnDefinition("keyworddatasettype", DataType.Integer) {Property="_keyworddatasettype",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
         new ColumnDefinition("unityopernum", DataType.Integer) {Property="_unityopernum",IsPrimary=false,IsIdentity=false,MaxNumKey=0},

@@ -386,7 +386,7 @@ namespace FenteLor
         new ColumnDefinition("flags", DataType.Integer) {Property="_flags",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
         new ColumnDefinition("autonamestring", DataType.Char, 150) {Property="_autonamestring",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
         new ColumnDefinition("vbscriptnum", DataType.Integer) {Property="_vbscriptnum",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
-        new ColumnDefinition("selectstring", DataType.VarChar, 64000) {Property="_selectstring",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
+        new ColumnDefinition("selectstring", DataType.String, 64000) {Property="_selectstring",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
         new ColumnDefinition("connectstring", DataType.Char, 512) {Property="_connectstring",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
         new ColumnDefinition("keywordsettype", DataType.Integer) {Property="_keywordsettype",IsPrimary=false,IsIdentity=false,MaxNumKey=0},
         new ColumnDefinition("unityopernum", DataType.Integer) {Property="_unityopernum",IsPrimary=false,IsIdentity=false,MaxNumKey=0},

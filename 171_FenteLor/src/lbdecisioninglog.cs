@@ -369,12 +369,12 @@ namespace FenteLor
 			// This is the counter id tied to the key column. It must stay paired with
 			// LegacyKeys.DecisionLogNum, or keys could be drawn from a different counter.
 			columns[0].MaxNumKey = 309;
-			columns[1] = new ColumnDefinition("logdate", DataType.Date);
+			columns[1] = new ColumnDefinition("logdate", DataType.DateTime);
 			columns[1].Property = "_logdate";
 			columns[1].IsPrimary = false;
 			columns[1].IsIdentity = false;
 			columns[1].MaxNumKey = 0;
-			columns[2] = new ColumnDefinition("depositdate", DataType.Date);
+			columns[2] = new ColumnDefinition("depositdate", DataType.DateTime);
 			columns[2].Property = "_depositdate";
 			columns[2].IsPrimary = false;
 			columns[2].IsIdentity = false;

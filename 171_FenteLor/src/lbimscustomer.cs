@@ -291,7 +291,7 @@ namespace FenteLor
 						IsIdentity=false,
 						MaxNumKey=117,
 					},
-					new ColumnDefinition("customername", DataType.VARCHAR, 200)
+					new ColumnDefinition("customername", DataType.StringFixedLength, 200)
 					{
 						Property="_customername",
 						IsPrimary=false,

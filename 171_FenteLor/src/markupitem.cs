@@ -148,7 +148,7 @@ namespace FenteLor {
 				new ColumnDefinition("maxdocrev",DataType.Integer) {Property = "_maxdocrev", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("itempagenum",DataType.Integer) {Property = "_itempagenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("seqnum",DataType.Integer) {Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
-				new ColumnDefinition("hashdata",DataType.String,250) {Property = "_hashdata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("hashdata",DataType.StringFixedLength,250) {Property = "_hashdata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("datatype",DataType.Integer) {Property = "_datatype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
 		// The only index covers itemnum alone, not the full two-column primary key, so it is not

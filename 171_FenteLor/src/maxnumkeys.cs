@@ -106,7 +106,7 @@ namespace FenteLor {
 	internal static TableDefinition initTableDef() {
 		var columns = new ColumnDefinition[5] {
 				new ColumnDefinition("keykeytype",DataType.Integer) {Property = "_keykeytype", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
-				new ColumnDefinition("keytypename",DataType.String,35) {Property = "_keytypename", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("keytypename",DataType.StringFixedLength,35) {Property = "_keytypename", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("maxnum",DataType.Integer) {Property = "_maxnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("slock",DataType.Integer) {Property = "_slock", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("usernum",DataType.Integer) {Property = "_usernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},

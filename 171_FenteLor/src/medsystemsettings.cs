@@ -715,7 +715,7 @@ namespace FenteLor
             // This is the one variable-length text column, declared with a limit of 64000
             // characters. The other three text columns are fixed-length Char columns with much
             // smaller limits.
-            columns[2] = new Meldanix.Data.ColumnDefinition("confnoticetext", Meldanix.Data.DataType.VarChar, 64000);
+            columns[2] = new Meldanix.Data.ColumnDefinition("confnoticetext", Meldanix.Data.DataType.String, 64000);
             columns[2].Property = "_confnoticetext";
             columns[2].IsPrimary = false;
             columns[2].IsIdentity = false;

@@ -88,7 +88,7 @@ namespace FenteLor {
 		var columns = new ColumnDefinition[3] {
 				new ColumnDefinition("mercaptype",DataType.Integer) {Property = "_mercaptype", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("settingnum",DataType.Integer) {Property = "_settingnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
-				new ColumnDefinition("settingvalue",DataType.String,255) {Property = "_settingvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("settingvalue",DataType.StringFixedLength,255) {Property = "_settingvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
 		// The index spans both key columns in key order, mercaptype first, so lookups by
 		// mercaptype alone can use it.

@@ -107,7 +107,7 @@ namespace FenteLor {
 	internal static TableDefinition initTableDef() {
 		var columns = new ColumnDefinition[5] {
 				new ColumnDefinition("mergenum",DataType.Integer) {Property = "_mergenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 270},
-				new ColumnDefinition("mergename",DataType.String,60) {Property = "_mergename", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("mergename",DataType.StringFixedLength,60) {Property = "_mergename", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("mergetype",DataType.Integer) {Property = "_mergetype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("templateitemnum",DataType.Integer) {Property = "_templateitemnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("fontnum",DataType.Integer) {Property = "_fontnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},

@@ -166,7 +166,7 @@ namespace FenteLor {
 			mkplconfigtype.MaxNumKey = 0;
 			// The value column allows up to 64000 characters, much wider than the 100-character
 			// type column.
-			ColumnDefinition mkplconfigvalue = new ColumnDefinition("mkplconfigvalue", DataType.VarChar, (long)64000);
+			ColumnDefinition mkplconfigvalue = new ColumnDefinition("mkplconfigvalue", DataType.String, (long)64000);
 			mkplconfigvalue.Property = "_mkplconfigvalue";
 			mkplconfigvalue.IsPrimary = false;
 			mkplconfigvalue.IsIdentity = false;

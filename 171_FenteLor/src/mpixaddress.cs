@@ -249,9 +249,9 @@ public sealed class mpixaddress : DataObject {
                                     Property="_ptzip", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                             new ColumnDefinition("countrycode", DataType.Char, 3) {
                                     Property="_countrycode", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                            new ColumnDefinition("startdate", DataType.Date) {
+                            new ColumnDefinition("startdate", DataType.DateTime) {
                                     Property="_startdate", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                            new ColumnDefinition("stopdate", DataType.Date) {
+                            new ColumnDefinition("stopdate", DataType.DateTime) {
                                     Property="_stopdate", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                             new ColumnDefinition("mpixaddressnum", DataType.Longint) {
                                     Property="_mpixaddressnum", IsPrimary=true, IsIdentity=false, MaxNumKey=1240}

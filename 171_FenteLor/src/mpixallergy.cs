@@ -358,7 +358,7 @@ public sealed class mpixallergy : DataObject {
                                     Property="_allergynum1", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                             new ColumnDefinition("allergynum2", DataType.Longint) {
                                     Property="_allergynum2", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                            new ColumnDefinition("daterecognized", DataType.Date) {
+                            new ColumnDefinition("daterecognized", DataType.DateTime) {
                                     Property="_daterecognized", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                             new ColumnDefinition("severity", DataType.Longint) {
                                     Property="_severity", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
@@ -376,15 +376,15 @@ public sealed class mpixallergy : DataObject {
                                     Property="_drugdetail", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                             new ColumnDefinition("routecode", DataType.Longint) {
                                     Property="_routecode", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                            new ColumnDefinition("startdate", DataType.Date) {
+                            new ColumnDefinition("startdate", DataType.DateTime) {
                                     Property="_startdate", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                            new ColumnDefinition("enddate", DataType.Date) {
+                            new ColumnDefinition("enddate", DataType.DateTime) {
                                     Property="_enddate", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                             new ColumnDefinition("drugtype", DataType.Longint) {
                                     Property="_drugtype", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                             new ColumnDefinition("infosourcecode", DataType.Longint) {
                                     Property="_infosourcecode", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                            new ColumnDefinition("onsetdate", DataType.Date) {
+                            new ColumnDefinition("onsetdate", DataType.DateTime) {
                                     Property="_onsetdate", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                             new ColumnDefinition("allergyindicator", DataType.Longint) {
                                     Property="_allergyindicator", IsPrimary=false, IsIdentity=false, MaxNumKey=0},

@@ -209,7 +209,7 @@ namespace FenteLor
 			columns[2].IsIdentity = false;
 			columns[2].MaxNumKey = 0;
 			// casename holds at most 75 characters in storage.
-			columns[3] = new ColumnDefinition("casename", DataType.String, 75);
+			columns[3] = new ColumnDefinition("casename", DataType.StringFixedLength, 75);
 			columns[3].Property = "_casename";
 			columns[3].IsPrimary = false;
 			columns[3].IsIdentity = false;

@@ -242,7 +242,7 @@ namespace FenteLor
             // Only the primary key column carries a nonzero MaxNumKey. Every other column in this
             // table sets it to 0.
             cd1.MaxNumKey = 847;
-            DataType type3 = DataType.NVARCHAR;
+            DataType type3 = DataType.StringFixedLength;
             // The length 30 matches VARCHAR(30) in the table definition above. Values longer than
             // that may not fit the column.
             ColumnDefinition cd2 = new ColumnDefinition( "confcode", type3, 30 );
@@ -250,7 +250,7 @@ namespace FenteLor
             cd2.IsPrimary = false;
             cd2.IsIdentity = false;
             cd2.MaxNumKey = 0;
-            DataType type6 = DataType.NVARCHAR;
+            DataType type6 = DataType.StringFixedLength;
             ColumnDefinition cd3 = new ColumnDefinition( "confcodedesc", type6, 255 );
             cd3.Property = "_confcodedesc";
             cd3.IsPrimary = false;

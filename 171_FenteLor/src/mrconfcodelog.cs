@@ -529,7 +529,7 @@ namespace FenteLor
             cd10.IsPrimary = false;
             cd10.IsIdentity = false;
             cd10.MaxNumKey = 0;
-            DataType type11 = DataType.NVARCHAR;
+            DataType type11 = DataType.StringFixedLength;
             // The length 200 matches messagetext VARCHAR(200) in the table definition.
             ColumnDefinition cd11 = new ColumnDefinition( "messagetext", type11, 200 );
             cd11.Property = "_messagetext";

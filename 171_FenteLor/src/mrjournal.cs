@@ -262,7 +262,7 @@ namespace FenteLor
       };
 
       // other columns
-      ColumnDefinition mrnotetext = new ColumnDefinition("mrnotetext", DataType.VarChar, 64000)
+      ColumnDefinition mrnotetext = new ColumnDefinition("mrnotetext", DataType.String, 64000)
       {
         Property = "_mrnotetext"
       };

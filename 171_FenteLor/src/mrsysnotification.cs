@@ -294,7 +294,7 @@ namespace FenteLor
 	                MaxNumKey = 0
                     }
                 ,
-                new ColumnDefinition("notificationtext", DataType.TEXT, columnLength: 64000)
+                new ColumnDefinition("notificationtext", DataType.String, columnLength: 64000)
                 {
                     Property = "_notificationtext",
 	                IsPrimary = false,

@@ -282,7 +282,7 @@ namespace FenteLor
 	                MaxNumKey = 0
                     }
                 ,
-                new ColumnDefinition("selectstring", DataType.TEXT, columnLength: 64000)
+                new ColumnDefinition("selectstring", DataType.String, columnLength: 64000)
                 {
                     Property = "_selectstring",
 	                IsPrimary = false,

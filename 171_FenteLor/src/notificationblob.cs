@@ -162,7 +162,7 @@ new ColumnDefinition("seqnum",Meldanix.Data.DataType.Int32){
 			        IsPrimary=false,
 			        IsIdentity = false,
 			        MaxNumKey=0},
-new ColumnDefinition("obblobdata",Meldanix.Data.DataType.VarChar,64000){
+new ColumnDefinition("obblobdata",Meldanix.Data.DataType.String,64000){
 			        Property="_obblobdata",
 			        IsPrimary=false,
 			        IsIdentity = false,

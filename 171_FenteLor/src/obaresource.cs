@@ -127,7 +127,7 @@ namespace FenteLor {
 
             // Variable-length up to 64000, far wider than the 255-character value column of
             // obacomponentprop.
-            columns[1] = new ColumnDefinition("obaresource", DataType.VarChar, 64000);
+            columns[1] = new ColumnDefinition("obaresource", DataType.String, 64000);
             columns[1].Property  = "_obaresource";
             columns[1].IsPrimary = false;
             columns[1].IsIdentity = false;

@@ -239,35 +239,35 @@ namespace FenteLor
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("obsvaluetype", DataType.String, 4)
+				new ColumnDefinition("obsvaluetype", DataType.StringFixedLength, 4)
 				{
 					Property = "_obsvaluetype",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("obsidentifier", DataType.String, 20)
+				new ColumnDefinition("obsidentifier", DataType.StringFixedLength, 20)
 				{
 					Property = "_obsidentifier",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("obstext", DataType.String, 200)
+				new ColumnDefinition("obstext", DataType.StringFixedLength, 200)
 				{
 					Property = "_obstext",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("obscodingsys", DataType.String, 20)
+				new ColumnDefinition("obscodingsys", DataType.StringFixedLength, 20)
 				{
 					Property = "_obscodingsys",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("obsvalue", DataType.String, 200)
+				new ColumnDefinition("obsvalue", DataType.StringFixedLength, 200)
 				{
 					Property = "_obsvalue",
 					IsPrimary = false,
@@ -281,28 +281,28 @@ namespace FenteLor
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("obsunit", DataType.String, 60)
+				new ColumnDefinition("obsunit", DataType.StringFixedLength, 60)
 				{
 					Property = "_obsunit",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("obsreferencerange", DataType.String, 60)
+				new ColumnDefinition("obsreferencerange", DataType.StringFixedLength, 60)
 				{
 					Property = "_obsreferencerange",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("obsabnormal", DataType.String, 5)
+				new ColumnDefinition("obsabnormal", DataType.StringFixedLength, 5)
 				{
 					Property = "_obsabnormal",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("obsresultstatus", DataType.String, 1)
+				new ColumnDefinition("obsresultstatus", DataType.StringFixedLength, 1)
 				{
 					Property = "_obsresultstatus",
 					IsPrimary = false,
@@ -316,7 +316,7 @@ namespace FenteLor
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("obsmethodtext", DataType.String, 60)
+				new ColumnDefinition("obsmethodtext", DataType.StringFixedLength, 60)
 				{
 					Property = "_obsmethodtext",
 					IsPrimary = false,

@@ -165,7 +165,7 @@ namespace FenteLor
             columns[0].MaxNumKey = 151;
             // The String length, here 100, is the column width. A longer ssname has to fit inside
             // it.
-            columns[1] = new ColumnDefinition("ssname", DataType.String, 100);
+            columns[1] = new ColumnDefinition("ssname", DataType.StringFixedLength, 100);
             columns[1].Property = "_ssname";
             columns[1].IsPrimary = false;
             columns[1].IsIdentity = false;
@@ -176,7 +176,7 @@ namespace FenteLor
             columns[2].IsIdentity = false;
             columns[2].MaxNumKey = 0;
             // ssfolderpath allows up to 255 characters.
-            columns[3] = new ColumnDefinition("ssfolderpath", DataType.String, 255);
+            columns[3] = new ColumnDefinition("ssfolderpath", DataType.StringFixedLength, 255);
             columns[3].Property = "_ssfolderpath";
             columns[3].IsPrimary = false;
             columns[3].IsIdentity = false;
@@ -515,7 +515,7 @@ namespace FenteLor
             columns[5].IsIdentity = false;
             columns[5].MaxNumKey = 0;
             // A message is limited to 200 characters in this column.
-            columns[6] = new ColumnDefinition("messagetext", DataType.String, 200);
+            columns[6] = new ColumnDefinition("messagetext", DataType.StringFixedLength, 200);
             columns[6].Property = "_messagetext";
             columns[6].IsPrimary = false;
             columns[6].IsIdentity = false;
@@ -940,7 +940,7 @@ namespace FenteLor
             columns[0].MaxNumKey = 468;
             // An action name is limited to 50 characters and help text to 250. A longer value has
             // to fit inside those widths.
-            columns[1] = new ColumnDefinition("sysactionname", DataType.String, 50);
+            columns[1] = new ColumnDefinition("sysactionname", DataType.StringFixedLength, 50);
             columns[1].Property = "_sysactionname";
             columns[1].IsPrimary = false;
             columns[1].IsIdentity = false;
@@ -960,7 +960,7 @@ namespace FenteLor
             columns[4].IsPrimary = false;
             columns[4].IsIdentity = false;
             columns[4].MaxNumKey = 0;
-            columns[5] = new ColumnDefinition("helptext", DataType.String, 250);
+            columns[5] = new ColumnDefinition("helptext", DataType.StringFixedLength, 250);
             columns[5].Property = "_helptext";
             columns[5].IsPrimary = false;
             columns[5].IsIdentity = false;

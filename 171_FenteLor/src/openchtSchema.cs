@@ -466,7 +466,7 @@ namespace FenteLor
 			columns[4].MaxNumKey = 0;
 			//Setting as Regular Column since Maxnum Key Value was 0
 
-			columns[5] = new ColumnDefinition("diagnosisdatetime", DataType.Time);
+			columns[5] = new ColumnDefinition("diagnosisdatetime", DataType.DateTime);
 			columns[5].Property = "_diagnosisdatetime";
 			columns[5].IsPrimary = false;
 			columns[5].IsIdentity = false;
@@ -832,7 +832,7 @@ namespace FenteLor
 			columns[3].MaxNumKey = 0;
 			//Setting as Regular Column since Maxnum Key Value was 0
 
-			columns[4] = new ColumnDefinition("starttime", DataType.Time);
+			columns[4] = new ColumnDefinition("starttime", DataType.DateTime);
 			columns[4].Property = "_starttime";
 			columns[4].IsPrimary = false;
 			columns[4].IsIdentity = false;

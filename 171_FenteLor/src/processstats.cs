@@ -323,20 +323,20 @@ namespace FenteLor
 			// names.
 			ColumnDefinition[] cols = new ColumnDefinition[]
 			{
-				new ColumnDefinition(ColumnNames.BATCHNUM, DataType.Numeric) { Property = "_batchnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.INSTITUTION, DataType.Numeric) { Property = "_institution", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.PARSEFILENUM, DataType.Numeric) { Property = "_parsefilenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.PARSINGMETHOD, DataType.Numeric) { Property = "_parsingmethod", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.BATCHNUM, DataType.Integer) { Property = "_batchnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.INSTITUTION, DataType.Integer) { Property = "_institution", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.PARSEFILENUM, DataType.Integer) { Property = "_parsefilenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.PARSINGMETHOD, DataType.Integer) { Property = "_parsingmethod", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				new ColumnDefinition(ColumnNames.DATEENDED, DataType.DateTime) { Property = "_dateended", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.TOTALDOCUMENTS, DataType.Numeric) { Property = "_totaldocuments", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.TOTALUNIDENTIFIED, DataType.Numeric) { Property = "_totalunidentified", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.TOTALPAGES, DataType.Numeric) { Property = "_totalpages", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.ERRORFLAG, DataType.Numeric) { Property = "_errorflag", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.ATSTEPEXECNUM, DataType.Numeric) { Property = "_atstepexecnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.STATUS, DataType.Numeric) { Property = "_status", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.TOTALDOCUMENTS, DataType.Integer) { Property = "_totaldocuments", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.TOTALUNIDENTIFIED, DataType.Integer) { Property = "_totalunidentified", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.TOTALPAGES, DataType.Integer) { Property = "_totalpages", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.ERRORFLAG, DataType.Integer) { Property = "_errorflag", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.ATSTEPEXECNUM, DataType.Integer) { Property = "_atstepexecnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.STATUS, DataType.Integer) { Property = "_status", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				new ColumnDefinition(ColumnNames.DATESTARTED, DataType.DateTime) { Property = "_datestarted", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.NUMSUCCESSES, DataType.Numeric) { Property = "_numsuccesses", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition(ColumnNames.NUMFAILURES, DataType.Numeric) { Property = "_numfailures", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.NUMSUCCESSES, DataType.Integer) { Property = "_numsuccesses", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition(ColumnNames.NUMFAILURES, DataType.Integer) { Property = "_numfailures", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			};
 			// cols[9] is atstepexecnum, and cols[4], cols[3], cols[1] and cols[2] are dateended,
 			// parsingmethod, institution and parsefilenum, in that key order.

@@ -81,7 +81,7 @@ new ColumnDefinition( "queuenum", DataType.Integer )
 { Property = "_queuenum", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
 new ColumnDefinition( "aierpnum", DataType.Integer )
 { Property = "_aierpnum", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
-new ColumnDefinition( "aggregateguid", DataType.String, 50 )
+new ColumnDefinition( "aggregateguid", DataType.StringFixedLength, 50 )
 { Property = "_aggregateguid", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
             };
             // Unique on queuenum plus aierpnum, so each queue links to a given ERP entry at most

@@ -79,14 +79,14 @@ namespace FenteLor
                 new ColumnDefinition("usernum", DataType.Int) { Property = "_usernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("registernum", DataType.Int) { Property = "_registernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("logdate", DataType.DateTime) { Property = "_logdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
-                new ColumnDefinition("messagetext", DataType.String, 200) { Property = "_messagetext", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
+                new ColumnDefinition("messagetext", DataType.StringFixedLength, 200) { Property = "_messagetext", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("actionnum", DataType.Int) { Property = "_actionnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("subactionnum", DataType.Int) { Property = "_subactionnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("severityflag", DataType.Int) { Property = "_severityflag", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("racclaimnum", DataType.Int) { Property = "_racclaimnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
-                new ColumnDefinition("rafieldchanged", DataType.String, 100) { Property = "_rafieldchanged", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
-                new ColumnDefinition("rapreviousvalue", DataType.String, 200) { Property = "_rapreviousvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
-                new ColumnDefinition("ranewvalue", DataType.String, 200) { Property = "_ranewvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
+                new ColumnDefinition("rafieldchanged", DataType.StringFixedLength, 100) { Property = "_rafieldchanged", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
+                new ColumnDefinition("rapreviousvalue", DataType.StringFixedLength, 200) { Property = "_rapreviousvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
+                new ColumnDefinition("ranewvalue", DataType.StringFixedLength, 200) { Property = "_ranewvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("tracelevel", DataType.Int) { Property = "_tracelevel", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
             };
             // Index 1 is unique on columns[0], the primary key. Index 2 covers columns[1]

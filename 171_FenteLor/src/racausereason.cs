@@ -47,7 +47,7 @@ namespace FenteLor
             // first. Property strings must match the backing field names.
             ColumnDefinition[] columns = new ColumnDefinition[] {
                 new ColumnDefinition("racausereasonnum", DataType.Int) { Property = "_racausereasonnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 585 }, 
-                new ColumnDefinition("causereason", DataType.String, 100) { Property = "_causereason", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
+                new ColumnDefinition("causereason", DataType.StringFixedLength, 100) { Property = "_causereason", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
             };
             // The single unique index covers only the primary key. Duplicate causereason texts are
             // allowed.

@@ -482,43 +482,43 @@ namespace FenteLor
             racontactnum.Property = "_racontactnum"; racontactnum.IsPrimary = true; racontactnum.IsIdentity = false;
             // Only the key column carries a nonzero MaxNumKey. Every other column uses 0.
             racontactnum.MaxNumKey = 442;
-            Meldanix.Data.ColumnDefinition racontactname = new Meldanix.Data.ColumnDefinition("racontactname", Meldanix.Data.DataType.Varchar, ((long)(100)));
+            Meldanix.Data.ColumnDefinition racontactname = new Meldanix.Data.ColumnDefinition("racontactname", Meldanix.Data.DataType.StringFixedLength, ((long)(100)));
             racontactname.Property = "_racontactname"; racontactname.IsPrimary = false; racontactname.IsIdentity = false;
             racontactname.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition raemail = new Meldanix.Data.ColumnDefinition("raemail", Meldanix.Data.DataType.Varchar, ((long)(250)));
+            Meldanix.Data.ColumnDefinition raemail = new Meldanix.Data.ColumnDefinition("raemail", Meldanix.Data.DataType.StringFixedLength, ((long)(250)));
             raemail.Property = "_raemail"; raemail.IsPrimary = false; raemail.IsIdentity = false;
             raemail.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition raphone = new Meldanix.Data.ColumnDefinition("raphone", Meldanix.Data.DataType.Varchar, ((long)(25)));
+            Meldanix.Data.ColumnDefinition raphone = new Meldanix.Data.ColumnDefinition("raphone", Meldanix.Data.DataType.StringFixedLength, ((long)(25)));
             raphone.Property = "_raphone"; raphone.IsPrimary = false; raphone.IsIdentity = false;
             raphone.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition raaddress = new Meldanix.Data.ColumnDefinition("raaddress", Meldanix.Data.DataType.Varchar, ((long)(250)));
+            Meldanix.Data.ColumnDefinition raaddress = new Meldanix.Data.ColumnDefinition("raaddress", Meldanix.Data.DataType.StringFixedLength, ((long)(250)));
             raaddress.Property = "_raaddress"; raaddress.IsPrimary = false; raaddress.IsIdentity = false;
             raaddress.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition raaddress1 = new Meldanix.Data.ColumnDefinition("raaddress1", Meldanix.Data.DataType.Varchar, ((long)(250)));
+            Meldanix.Data.ColumnDefinition raaddress1 = new Meldanix.Data.ColumnDefinition("raaddress1", Meldanix.Data.DataType.StringFixedLength, ((long)(250)));
             raaddress1.Property = "_raaddress1"; raaddress1.IsPrimary = false; raaddress1.IsIdentity = false;
             raaddress1.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition racity = new Meldanix.Data.ColumnDefinition("racity", Meldanix.Data.DataType.Varchar, ((long)(250)));
+            Meldanix.Data.ColumnDefinition racity = new Meldanix.Data.ColumnDefinition("racity", Meldanix.Data.DataType.StringFixedLength, ((long)(250)));
             racity.Property = "_racity"; racity.IsPrimary = false; racity.IsIdentity = false;
             racity.MaxNumKey = 0;
             // The state column holds at most 2 characters. Longer input will not fit the declared
             // width.
-            Meldanix.Data.ColumnDefinition rastate = new Meldanix.Data.ColumnDefinition("rastate", Meldanix.Data.DataType.Varchar, ((long)(2)));
+            Meldanix.Data.ColumnDefinition rastate = new Meldanix.Data.ColumnDefinition("rastate", Meldanix.Data.DataType.StringFixedLength, ((long)(2)));
             rastate.Property = "_rastate"; rastate.IsPrimary = false; rastate.IsIdentity = false;
             rastate.MaxNumKey = 0;
             // The zip column allows up to 10 characters.
-            Meldanix.Data.ColumnDefinition razip = new Meldanix.Data.ColumnDefinition("razip", Meldanix.Data.DataType.Varchar, ((long)(10)));
+            Meldanix.Data.ColumnDefinition razip = new Meldanix.Data.ColumnDefinition("razip", Meldanix.Data.DataType.StringFixedLength, ((long)(10)));
             razip.Property = "_razip"; razip.IsPrimary = false; razip.IsIdentity = false;
             razip.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition racontactname1 = new Meldanix.Data.ColumnDefinition("racontactname1", Meldanix.Data.DataType.Varchar, ((long)(100)));
+            Meldanix.Data.ColumnDefinition racontactname1 = new Meldanix.Data.ColumnDefinition("racontactname1", Meldanix.Data.DataType.StringFixedLength, ((long)(100)));
             racontactname1.Property = "_racontactname1"; racontactname1.IsPrimary = false; racontactname1.IsIdentity = false;
             racontactname1.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition raaddress2 = new Meldanix.Data.ColumnDefinition("raaddress2", Meldanix.Data.DataType.Varchar, ((long)(250)));
+            Meldanix.Data.ColumnDefinition raaddress2 = new Meldanix.Data.ColumnDefinition("raaddress2", Meldanix.Data.DataType.StringFixedLength, ((long)(250)));
             raaddress2.Property = "_raaddress2"; raaddress2.IsPrimary = false; raaddress2.IsIdentity = false;
             raaddress2.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition ramailstop = new Meldanix.Data.ColumnDefinition("ramailstop", Meldanix.Data.DataType.Varchar, ((long)(250)));
+            Meldanix.Data.ColumnDefinition ramailstop = new Meldanix.Data.ColumnDefinition("ramailstop", Meldanix.Data.DataType.StringFixedLength, ((long)(250)));
             ramailstop.Property = "_ramailstop"; ramailstop.IsPrimary = false; ramailstop.IsIdentity = false;
             ramailstop.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition rafax = new Meldanix.Data.ColumnDefinition("rafax", Meldanix.Data.DataType.Varchar, ((long)(25)));
+            Meldanix.Data.ColumnDefinition rafax = new Meldanix.Data.ColumnDefinition("rafax", Meldanix.Data.DataType.StringFixedLength, ((long)(25)));
             rafax.Property = "_rafax"; rafax.IsPrimary = false; rafax.IsIdentity = false;
             rafax.MaxNumKey = 0;
             // This is a Long column with no key generation. Nothing in this class assigns it.

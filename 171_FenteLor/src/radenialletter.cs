@@ -529,7 +529,7 @@ namespace FenteLor
             itemnum.MaxNumKey = 0;
             // The comment is a Text column sized 64000. The field and the Columns handle treat it
             // as an ordinary string.
-            Meldanix.Data.ColumnDefinition racomment = new Meldanix.Data.ColumnDefinition("racomment", Meldanix.Data.DataType.Text, ((long)(64000)));
+            Meldanix.Data.ColumnDefinition racomment = new Meldanix.Data.ColumnDefinition("racomment", Meldanix.Data.DataType.String, ((long)(64000)));
             racomment.Property = "_racomment"; racomment.IsPrimary = false; racomment.IsIdentity = false;
             racomment.MaxNumKey = 0;
             Meldanix.Data.ColumnDefinition racclaimnum = new Meldanix.Data.ColumnDefinition("racclaimnum", Meldanix.Data.DataType.Long);
@@ -537,7 +537,7 @@ namespace FenteLor
             racclaimnum.MaxNumKey = 0;
             // The letter id is free text up to 50 characters. It is separate from the numeric key,
             // and nothing here makes it unique.
-            Meldanix.Data.ColumnDefinition radenialletterid = new Meldanix.Data.ColumnDefinition("radenialletterid", Meldanix.Data.DataType.Varchar, ((long)(50)));
+            Meldanix.Data.ColumnDefinition radenialletterid = new Meldanix.Data.ColumnDefinition("radenialletterid", Meldanix.Data.DataType.StringFixedLength, ((long)(50)));
             radenialletterid.Property = "_radenialletterid"; radenialletterid.IsPrimary = false; radenialletterid.IsIdentity = false;
             radenialletterid.MaxNumKey = 0;
             Meldanix.Data.ColumnDefinition radatecompleted = new Meldanix.Data.ColumnDefinition("radatecompleted", Meldanix.Data.DataType.DateTime);

@@ -267,17 +267,17 @@ namespace FenteLor
         {
             // Only this primary key column is given a nonzero MaxNumKey. All other columns use
             // zero.
-            ColumnDefinition rcmacthistorynum = new ColumnDefinition("rcmacthistorynum", DataType.Numeric);
+            ColumnDefinition rcmacthistorynum = new ColumnDefinition("rcmacthistorynum", DataType.Integer);
             rcmacthistorynum.Property = "_rcmacthistorynum";
             rcmacthistorynum.IsPrimary = true;
             rcmacthistorynum.IsIdentity = false;
             rcmacthistorynum.MaxNumKey = 1113;
-            ColumnDefinition rcmwlcommonnum = new ColumnDefinition("rcmwlcommonnum", DataType.Numeric);
+            ColumnDefinition rcmwlcommonnum = new ColumnDefinition("rcmwlcommonnum", DataType.Integer);
             rcmwlcommonnum.Property = "_rcmwlcommonnum";
             rcmwlcommonnum.IsPrimary = false;
             rcmwlcommonnum.IsIdentity = false;
             rcmwlcommonnum.MaxNumKey = 0;
-            ColumnDefinition rcmactivitynum = new ColumnDefinition("rcmactivitynum", DataType.Numeric);
+            ColumnDefinition rcmactivitynum = new ColumnDefinition("rcmactivitynum", DataType.Integer);
             rcmactivitynum.Property = "_rcmactivitynum";
             rcmactivitynum.IsPrimary = false;
             rcmactivitynum.IsIdentity = false;
@@ -287,12 +287,12 @@ namespace FenteLor
             rcmactivitydate.IsPrimary = false;
             rcmactivitydate.IsIdentity = false;
             rcmactivitydate.MaxNumKey = 0;
-            ColumnDefinition rcmworklistnum = new ColumnDefinition("rcmworklistnum", DataType.Numeric);
+            ColumnDefinition rcmworklistnum = new ColumnDefinition("rcmworklistnum", DataType.Integer);
             rcmworklistnum.Property = "_rcmworklistnum";
             rcmworklistnum.IsPrimary = false;
             rcmworklistnum.IsIdentity = false;
             rcmworklistnum.MaxNumKey = 0;
-            ColumnDefinition rcmwlreasonnum = new ColumnDefinition("rcmwlreasonnum", DataType.Numeric);
+            ColumnDefinition rcmwlreasonnum = new ColumnDefinition("rcmwlreasonnum", DataType.Integer);
             rcmwlreasonnum.Property = "_rcmwlreasonnum";
             rcmwlreasonnum.IsPrimary = false;
             rcmwlreasonnum.IsIdentity = false;
@@ -304,17 +304,17 @@ namespace FenteLor
             rcmnote.IsPrimary = false;
             rcmnote.IsIdentity = false;
             rcmnote.MaxNumKey = 0;
-            ColumnDefinition usernum = new ColumnDefinition("usernum", DataType.Numeric);
+            ColumnDefinition usernum = new ColumnDefinition("usernum", DataType.Integer);
             usernum.Property = "_usernum";
             usernum.IsPrimary = false;
             usernum.IsIdentity = false;
             usernum.MaxNumKey = 0;
-            ColumnDefinition itemnum = new ColumnDefinition("itemnum", DataType.Numeric);
+            ColumnDefinition itemnum = new ColumnDefinition("itemnum", DataType.Integer);
             itemnum.Property = "_itemnum";
             itemnum.IsPrimary = false;
             itemnum.IsIdentity = false;
             itemnum.MaxNumKey = 0;
-            ColumnDefinition rcmdmdenialnum = new ColumnDefinition("rcmdmdenialnum", DataType.Numeric);
+            ColumnDefinition rcmdmdenialnum = new ColumnDefinition("rcmdmdenialnum", DataType.Integer);
             rcmdmdenialnum.Property = "_rcmdmdenialnum";
             rcmdmdenialnum.IsPrimary = false;
             rcmdmdenialnum.IsIdentity = false;

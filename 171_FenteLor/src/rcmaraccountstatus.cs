@@ -135,7 +135,7 @@ namespace FenteLor
 
         internal static TableDefinition initTableDef()
         {
-            ColumnDefinition rcmaracctstatnum = new ColumnDefinition("rcmaracctstatnum", DataType.Numeric);
+            ColumnDefinition rcmaracctstatnum = new ColumnDefinition("rcmaracctstatnum", DataType.Integer);
             rcmaracctstatnum.Property = "_rcmaracctstatnum";
             rcmaracctstatnum.IsPrimary = true;
             rcmaracctstatnum.IsIdentity = false;

@@ -130,7 +130,7 @@ namespace FenteLor
 
         internal static TableDefinition initTableDef()
         {
-            ColumnDefinition rcmaraccttypenum = new ColumnDefinition("rcmaraccttypenum", DataType.Numeric);
+            ColumnDefinition rcmaraccttypenum = new ColumnDefinition("rcmaraccttypenum", DataType.Integer);
             rcmaraccttypenum.Property = "_rcmaraccttypenum";
             rcmaraccttypenum.IsPrimary = true;
             rcmaraccttypenum.IsIdentity = false;

@@ -177,13 +177,13 @@ namespace FenteLor
 
         internal static TableDefinition initTableDef()
         {
-            ColumnDefinition rcmarcoveragenum = new ColumnDefinition("rcmarcoveragenum", DataType.Numeric);
+            ColumnDefinition rcmarcoveragenum = new ColumnDefinition("rcmarcoveragenum", DataType.Integer);
             rcmarcoveragenum.Property = "_rcmarcoveragenum";
             rcmarcoveragenum.IsPrimary = true;
             rcmarcoveragenum.IsIdentity = false;
             // Only the primary key column is given a nonzero MaxNumKey.
             rcmarcoveragenum.MaxNumKey = 1308;
-            ColumnDefinition rcmarinsurancenum = new ColumnDefinition("rcmarinsurancenum", DataType.Numeric);
+            ColumnDefinition rcmarinsurancenum = new ColumnDefinition("rcmarinsurancenum", DataType.Integer);
             rcmarinsurancenum.Property = "_rcmarinsurancenum";
             rcmarinsurancenum.IsPrimary = false;
             rcmarinsurancenum.IsIdentity = false;

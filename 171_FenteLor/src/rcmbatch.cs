@@ -87,7 +87,7 @@ namespace FenteLor
                 // for rcmcomments. Changing a length here does not resize the physical column.
                 ColumnDefinition _arbatchnoCol = new ColumnDefinition
                     ("arbatchno"
-                    ,DataType.String,20L)
+                    ,DataType.StringFixedLength,20L)
                     {
                         Property = "_arbatchno",
                         IsPrimary = false,
@@ -129,7 +129,7 @@ namespace FenteLor
 
                 ColumnDefinition _lockboxcodeCol = new ColumnDefinition
                     ("lockboxcode"
-                    ,DataType.String,20L)
+                    ,DataType.StringFixedLength,20L)
                     {
                         Property = "_lockboxcode",
                         IsPrimary = false,
@@ -139,7 +139,7 @@ namespace FenteLor
 
                 ColumnDefinition _rcmuserinitialsCol = new ColumnDefinition
                     ("rcmuserinitials"
-                    ,DataType.String,10L)
+                    ,DataType.StringFixedLength,10L)
                     {
                         Property = "_rcmuserinitials",
                         IsPrimary = false,
@@ -201,7 +201,7 @@ namespace FenteLor
 
                 ColumnDefinition _rcmcommentsCol = new ColumnDefinition
                     ("rcmcomments"
-                    ,DataType.String,255L)
+                    ,DataType.StringFixedLength,255L)
                     {
                         Property = "_rcmcomments",
                         IsPrimary = false,

@@ -127,7 +127,7 @@ public sealed partial class rcmblobtbl : DataObject {
 
 		// Each chunk holds at most 64000 characters of text. Longer data must be split across rows
 		// with increasing seqnum.
-		ColumnDefinition obblobdataColumn = new ColumnDefinition("obblobdata", DataType.Text,64000L) {
+		ColumnDefinition obblobdataColumn = new ColumnDefinition("obblobdata", DataType.String,64000L) {
 			Property = "_obblobdata",
 			IsPrimary = false,
 			IsIdentity = false,

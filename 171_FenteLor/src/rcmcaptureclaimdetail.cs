@@ -346,17 +346,17 @@ namespace FenteLor
         {
             // Primary key, and unique through index rcmcaptureclaimdetail1. MaxNumKey ties the
             // column to the counter that SetMaxnumKey draws from.
-            var _column_CLMDETAILITEMNUM = new ColumnDefinition("clmdetailitemnum", DataType.Numeric)
+            var _column_CLMDETAILITEMNUM = new ColumnDefinition("clmdetailitemnum", DataType.Integer)
             {
                 Property = "_clmdetailitemnum",
                 IsPrimary = true,
                 MaxNumKey = 1083,
             };
-            var _column_ITEMPAGENUM = new ColumnDefinition("itempagenum", DataType.Numeric)
+            var _column_ITEMPAGENUM = new ColumnDefinition("itempagenum", DataType.Integer)
             {
                 Property = "_itempagenum",
             };
-            var _column_CLAIMITEMNUM = new ColumnDefinition("claimitemnum", DataType.Numeric)
+            var _column_CLAIMITEMNUM = new ColumnDefinition("claimitemnum", DataType.Integer)
             {
                 Property = "_claimitemnum",
             };
@@ -371,23 +371,23 @@ namespace FenteLor
             // Procedure, explanation and diagnosis codes are limited to 20 characters, and
             // modifierdata to 50. The length checks here must stay in step with the database
             // columns.
-            var _column_PROCEDURECODE = new ColumnDefinition("procedurecode", DataType.String, 20)
+            var _column_PROCEDURECODE = new ColumnDefinition("procedurecode", DataType.StringFixedLength, 20)
             {
                 Property = "_procedurecode",
             };
-            var _column_PROCEDUREDESCRIPTION = new ColumnDefinition("proceduredescription", DataType.String, 255)
+            var _column_PROCEDUREDESCRIPTION = new ColumnDefinition("proceduredescription", DataType.StringFixedLength, 255)
             {
                 Property = "_proceduredescription",
             };
-            var _column_UNITCOUNT = new ColumnDefinition("unitcount", DataType.Numeric)
+            var _column_UNITCOUNT = new ColumnDefinition("unitcount", DataType.Integer)
             {
                 Property = "_unitcount",
             };
-            var _column_EXPLANATIONCODE = new ColumnDefinition("explanationcode", DataType.String, 20)
+            var _column_EXPLANATIONCODE = new ColumnDefinition("explanationcode", DataType.StringFixedLength, 20)
             {
                 Property = "_explanationcode",
             };
-            var _column_DIAGNOSISCODE = new ColumnDefinition("diagnosiscode", DataType.String, 20)
+            var _column_DIAGNOSISCODE = new ColumnDefinition("diagnosiscode", DataType.StringFixedLength, 20)
             {
                 Property = "_diagnosiscode",
             };
@@ -429,7 +429,7 @@ namespace FenteLor
             {
                 Property = "_copayamount",
             };
-            var _column_MODIFIERDATA = new ColumnDefinition("modifierdata", DataType.String, 50)
+            var _column_MODIFIERDATA = new ColumnDefinition("modifierdata", DataType.StringFixedLength, 50)
             {
                 Property = "_modifierdata",
             };

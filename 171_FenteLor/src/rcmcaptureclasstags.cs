@@ -159,28 +159,28 @@ namespace FenteLor
 
         internal static TableDefinition initTableDef()
         {
-            var _column_DOCCAPTURETYPENUM = new ColumnDefinition("doccapturetypenum", DataType.Numeric)
+            var _column_DOCCAPTURETYPENUM = new ColumnDefinition("doccapturetypenum", DataType.Integer)
             {
                 Property = "_doccapturetypenum",
             };
-            var _column_PAGETYPENUM = new ColumnDefinition("pagetypenum", DataType.Numeric)
+            var _column_PAGETYPENUM = new ColumnDefinition("pagetypenum", DataType.Integer)
             {
                 Property = "_pagetypenum",
             };
             // A text tag holds at most 255 characters, and aggregateguid holds at most 50.
-            var _column_TEXTTAG = new ColumnDefinition("texttag", DataType.String, 255)
+            var _column_TEXTTAG = new ColumnDefinition("texttag", DataType.StringFixedLength, 255)
             {
                 Property = "_texttag",
             };
-            var _column_TAGWEIGHT = new ColumnDefinition("tagweight", DataType.Numeric)
+            var _column_TAGWEIGHT = new ColumnDefinition("tagweight", DataType.Integer)
             {
                 Property = "_tagweight",
             };
-            var _column_LANGUAGETYPE = new ColumnDefinition("languagetype", DataType.Numeric)
+            var _column_LANGUAGETYPE = new ColumnDefinition("languagetype", DataType.Integer)
             {
                 Property = "_languagetype",
             };
-            var _column_AGGREGATEGUID = new ColumnDefinition("aggregateguid", DataType.String, 50)
+            var _column_AGGREGATEGUID = new ColumnDefinition("aggregateguid", DataType.StringFixedLength, 50)
             {
                 Property = "_aggregateguid",
             };

@@ -162,7 +162,7 @@ namespace FenteLor
 				new ColumnDefinition( "rcmdmexprnum", DataType.Integer ) { Property="_rcmdmexprnum", IsPrimary=true, IsIdentity=false, MaxNumKey=1380 }, 
 				new ColumnDefinition( "exprname", DataType.Char, 50 ) { Property="_exprname", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }, 
 				new ColumnDefinition( "description", DataType.Char, 255 ) { Property="_description", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }, 
-				new ColumnDefinition( "expression", DataType.Blob, 64000 ) { Property="_expression", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }, 
+				new ColumnDefinition( "expression", DataType.String, 64000 ) { Property="_expression", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }, 
 				new ColumnDefinition( "exprnotes", DataType.Char, 255 ) { Property="_exprnotes", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }, 
 				new ColumnDefinition( "seqnum", DataType.Integer ) { Property="_seqnum", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }, 
             };

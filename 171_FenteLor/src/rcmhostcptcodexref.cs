@@ -196,35 +196,35 @@ namespace FenteLor
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("rcmhostcptcodexrefcode", DataType.String, 48)
+				new ColumnDefinition("rcmhostcptcodexrefcode", DataType.StringFixedLength, 48)
 				{
 					Property = "_rcmhostcptcodexrefcode",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("rcmhostsptcodexrefalt1", DataType.String, 48)
+				new ColumnDefinition("rcmhostsptcodexrefalt1", DataType.StringFixedLength, 48)
 				{
 					Property = "_rcmhostsptcodexrefalt1",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("rcmhostsptcodexrefalt2", DataType.String, 48)
+				new ColumnDefinition("rcmhostsptcodexrefalt2", DataType.StringFixedLength, 48)
 				{
 					Property = "_rcmhostsptcodexrefalt2",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("rcmhostcptcodedesc", DataType.String, 128)
+				new ColumnDefinition("rcmhostcptcodedesc", DataType.StringFixedLength, 128)
 				{
 					Property = "_rcmhostcptcodedesc",
 					IsPrimary = false,
 					IsIdentity = false,
 					MaxNumKey = 0
 				},
-				new ColumnDefinition("rcmhostcptcodegroup", DataType.String, 10)
+				new ColumnDefinition("rcmhostcptcodegroup", DataType.StringFixedLength, 10)
 				{
 					Property = "_rcmhostcptcodegroup",
 					IsPrimary = false,

@@ -159,12 +159,12 @@ namespace FenteLor
             // it at zero.
             columnDefs[0].MaxNumKey = 1123;
             // The name holds at most 30 characters and the description at most 50.
-            columnDefs[1] = new ColumnDefinition("rcmhostpostpolicyname", DataType.VARCHAR, 30L);
+            columnDefs[1] = new ColumnDefinition("rcmhostpostpolicyname", DataType.StringFixedLength, 30L);
             columnDefs[1].Property = "_rcmhostpostpolicyname";
             columnDefs[1].IsPrimary = false;
             columnDefs[1].IsIdentity = false;
             columnDefs[1].MaxNumKey = 0;
-            columnDefs[2] = new ColumnDefinition("rcmhostpostpolicydesc", DataType.VARCHAR, 50L);
+            columnDefs[2] = new ColumnDefinition("rcmhostpostpolicydesc", DataType.StringFixedLength, 50L);
             columnDefs[2].Property = "_rcmhostpostpolicydesc";
             columnDefs[2].IsPrimary = false;
             columnDefs[2].IsIdentity = false;

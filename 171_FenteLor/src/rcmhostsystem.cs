@@ -178,7 +178,7 @@ namespace FenteLor
             // Only the primary key column has a nonzero MaxNumKey. All other columns keep zero.
             columnDefs[0].MaxNumKey = 967;
             // A host name may be up to 80 characters.
-            columnDefs[1] = new ColumnDefinition("rcmhostname", DataType.VARCHAR, 80L);
+            columnDefs[1] = new ColumnDefinition("rcmhostname", DataType.StringFixedLength, 80L);
             columnDefs[1].Property = "_rcmhostname";
             columnDefs[1].IsPrimary = false;
             columnDefs[1].IsIdentity = false;

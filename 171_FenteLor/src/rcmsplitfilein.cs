@@ -249,7 +249,7 @@ namespace FenteLor
 			cols[6] = new ColumnDefinition("claimcount", DataType.Int) { Property = "_claimcount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			// Money is stored as Decimal so paid totals keep exact cents; claimcount above is Int
 			// in the table but long in the class.
-			cols[7] = new ColumnDefinition("claimpaidamount", DataType.Decimal) { Property = "_claimpaidamount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			cols[7] = new ColumnDefinition("claimpaidamount", DataType.Currency) { Property = "_claimpaidamount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 
 			IndexDefinition[] indexes = new IndexDefinition[3];
 			// Only the key index is unique; the rcmsplitnum and batchnum indexes allow duplicates,

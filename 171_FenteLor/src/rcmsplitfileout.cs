@@ -214,7 +214,7 @@ namespace FenteLor
 			cols[1] = new ColumnDefinition("splitfileinnum", DataType.Int) { Property = "_splitfileinnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			cols[2] = new ColumnDefinition("batchnum", DataType.Int) { Property = "_batchnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			cols[3] = new ColumnDefinition("claimcount", DataType.Int) { Property = "_claimcount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
-			cols[4] = new ColumnDefinition("claimpaidamount", DataType.Decimal) { Property = "_claimpaidamount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			cols[4] = new ColumnDefinition("claimpaidamount", DataType.Currency) { Property = "_claimpaidamount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			// outputfile is limited to 255 characters in the table.
 			cols[5] = new ColumnDefinition("outputfile", DataType.Char, 255) { Property = "_outputfile", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			cols[6] = new ColumnDefinition("rcmbatchnum", DataType.Int) { Property = "_rcmbatchnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};

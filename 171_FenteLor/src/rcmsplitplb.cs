@@ -260,7 +260,7 @@ namespace FenteLor
 			cols[6] = new ColumnDefinition("plbreason", DataType.Char, 2) { Property = "_plbreason", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			cols[7] = new ColumnDefinition("plbcomment", DataType.Char, 50) { Property = "_plbcomment", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			// plbamount is Decimal so adjustment amounts keep exact cents.
-			cols[8] = new ColumnDefinition("plbamount", DataType.Decimal) { Property = "_plbamount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+			cols[8] = new ColumnDefinition("plbamount", DataType.Currency) { Property = "_plbamount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 
 			IndexDefinition[] indexes = new IndexDefinition[4];
 			// Only splitplbnum is unique; adjustments may repeat per check and per batch, each of

@@ -616,7 +616,7 @@ namespace FenteLor
       // Varchar lengths recorded here bound what the column holds, but the string properties
       // accept any length. Callers must keep, for example, arbatchno within 20 characters and
       // twfinancecomment within 255.
-      var arbatchnoProp = new ColumnDefinition("arbatchno", DataType.Varchar, 20L)
+      var arbatchnoProp = new ColumnDefinition("arbatchno", DataType.StringFixedLength, 20L)
       {
       Property = "_arbatchno",
       IsPrimary = false,
@@ -632,7 +632,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var bankbatchnoProp = new ColumnDefinition("bankbatchno", DataType.Varchar, 50L)
+      var bankbatchnoProp = new ColumnDefinition("bankbatchno", DataType.StringFixedLength, 50L)
       {
       Property = "_bankbatchno",
       IsPrimary = false,
@@ -642,7 +642,7 @@ namespace FenteLor
 
       // The money columns are declared Decimal with no precision or scale given here. The matching
       // backing fields are decimal.
-      var batchamountProp = new ColumnDefinition("batchamount", DataType.Decimal)
+      var batchamountProp = new ColumnDefinition("batchamount", DataType.Currency)
       {
       Property = "_batchamount",
       IsPrimary = false,
@@ -650,7 +650,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var contractadjamountProp = new ColumnDefinition("contractadjamount", DataType.Decimal)
+      var contractadjamountProp = new ColumnDefinition("contractadjamount", DataType.Currency)
       {
       Property = "_contractadjamount",
       IsPrimary = false,
@@ -677,7 +677,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var lockboxcodeProp = new ColumnDefinition("lockboxcode", DataType.Varchar, 20L)
+      var lockboxcodeProp = new ColumnDefinition("lockboxcode", DataType.StringFixedLength, 20L)
       {
       Property = "_lockboxcode",
       IsPrimary = false,
@@ -685,7 +685,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var twfinancecommentProp = new ColumnDefinition("twfinancecomment", DataType.Varchar, 255L)
+      var twfinancecommentProp = new ColumnDefinition("twfinancecomment", DataType.StringFixedLength, 255L)
       {
       Property = "_twfinancecomment",
       IsPrimary = false,
@@ -725,7 +725,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var rcmgroupnumberProp = new ColumnDefinition("rcmgroupnumber", DataType.Varchar, 10L)
+      var rcmgroupnumberProp = new ColumnDefinition("rcmgroupnumber", DataType.StringFixedLength, 10L)
       {
       Property = "_rcmgroupnumber",
       IsPrimary = false,
@@ -741,7 +741,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var batchsequencenoProp = new ColumnDefinition("batchsequenceno", DataType.Varchar, 8L)
+      var batchsequencenoProp = new ColumnDefinition("batchsequenceno", DataType.StringFixedLength, 8L)
       {
       Property = "_batchsequenceno",
       IsPrimary = false,
@@ -749,7 +749,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var rcmuserinitialsProp = new ColumnDefinition("rcmuserinitials", DataType.Varchar, 10L)
+      var rcmuserinitialsProp = new ColumnDefinition("rcmuserinitials", DataType.StringFixedLength, 10L)
       {
       Property = "_rcmuserinitials",
       IsPrimary = false,
@@ -765,7 +765,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var deactivatedcommentProp = new ColumnDefinition("deactivatedcomment", DataType.Varchar, 255L)
+      var deactivatedcommentProp = new ColumnDefinition("deactivatedcomment", DataType.StringFixedLength, 255L)
       {
       Property = "_deactivatedcomment",
       IsPrimary = false,
@@ -805,7 +805,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var depositslipnumberProp = new ColumnDefinition("depositslipnumber", DataType.Varchar, 20L)
+      var depositslipnumberProp = new ColumnDefinition("depositslipnumber", DataType.StringFixedLength, 20L)
       {
       Property = "_depositslipnumber",
       IsPrimary = false,
@@ -813,7 +813,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var depositsliplocationProp = new ColumnDefinition("depositsliplocation", DataType.Varchar, 20L)
+      var depositsliplocationProp = new ColumnDefinition("depositsliplocation", DataType.StringFixedLength, 20L)
       {
       Property = "_depositsliplocation",
       IsPrimary = false,
@@ -821,7 +821,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var rcmchecknumberProp = new ColumnDefinition("rcmchecknumber", DataType.Varchar, 50L)
+      var rcmchecknumberProp = new ColumnDefinition("rcmchecknumber", DataType.StringFixedLength, 50L)
       {
       Property = "_rcmchecknumber",
       IsPrimary = false,
@@ -829,7 +829,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var baimerchantidProp = new ColumnDefinition("baimerchantid", DataType.Varchar, 50L)
+      var baimerchantidProp = new ColumnDefinition("baimerchantid", DataType.StringFixedLength, 50L)
       {
       Property = "_baimerchantid",
       IsPrimary = false,
@@ -837,7 +837,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var rcmmerchanttrannumberProp = new ColumnDefinition("rcmmerchanttrannumber", DataType.Varchar, 50L)
+      var rcmmerchanttrannumberProp = new ColumnDefinition("rcmmerchanttrannumber", DataType.StringFixedLength, 50L)
       {
       Property = "_rcmmerchanttrannumber",
       IsPrimary = false,
@@ -845,7 +845,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var rcmtransactionlocationProp = new ColumnDefinition("rcmtransactionlocation", DataType.Varchar, 50L)
+      var rcmtransactionlocationProp = new ColumnDefinition("rcmtransactionlocation", DataType.StringFixedLength, 50L)
       {
       Property = "_rcmtransactionlocation",
       IsPrimary = false,
@@ -853,7 +853,7 @@ namespace FenteLor
       MaxNumKey = 0,
       };
 
-      var rcmtrancodeProp = new ColumnDefinition("rcmtrancode", DataType.Varchar, 20L)
+      var rcmtrancodeProp = new ColumnDefinition("rcmtrancode", DataType.StringFixedLength, 20L)
       {
       Property = "_rcmtrancode",
       IsPrimary = false,

@@ -337,7 +337,7 @@ namespace FenteLor
             usernum.IsPrimary = false;
             usernum.IsIdentity = false;
             usernum.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition docrevdate = new Meldanix.Data.ColumnDefinition("docrevdate", DataType.Date);
+            Meldanix.Data.ColumnDefinition docrevdate = new Meldanix.Data.ColumnDefinition("docrevdate", DataType.DateTime);
             docrevdate.Property = "_docrevdate";
             docrevdate.IsPrimary = false;
             docrevdate.IsIdentity = false;
@@ -358,7 +358,7 @@ namespace FenteLor
             releasename.IsPrimary = false;
             releasename.IsIdentity = false;
             releasename.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition releasedate = new Meldanix.Data.ColumnDefinition("releasedate", DataType.Date);
+            Meldanix.Data.ColumnDefinition releasedate = new Meldanix.Data.ColumnDefinition("releasedate", DataType.DateTime);
             releasedate.Property = "_releasedate";
             releasedate.IsPrimary = false;
             releasedate.IsIdentity = false;
@@ -373,12 +373,12 @@ namespace FenteLor
             revisionnum.IsPrimary = false;
             revisionnum.IsIdentity = false;
             revisionnum.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition effectivedate = new Meldanix.Data.ColumnDefinition("effectivedate", DataType.Date);
+            Meldanix.Data.ColumnDefinition effectivedate = new Meldanix.Data.ColumnDefinition("effectivedate", DataType.DateTime);
             effectivedate.Property = "_effectivedate";
             effectivedate.IsPrimary = false;
             effectivedate.IsIdentity = false;
             effectivedate.MaxNumKey = 0;
-            Meldanix.Data.ColumnDefinition supercededdate = new Meldanix.Data.ColumnDefinition("supercededdate", DataType.Date);
+            Meldanix.Data.ColumnDefinition supercededdate = new Meldanix.Data.ColumnDefinition("supercededdate", DataType.DateTime);
             supercededdate.Property = "_supercededdate";
             supercededdate.IsPrimary = false;
             supercededdate.IsIdentity = false;

@@ -181,7 +181,7 @@ namespace FenteLor {
       //use this to initialize the table def. This way we can use it both to initialize the static object and to serialize the object when it's called from .net framework
   
       ColumnDefinition[] columns = new ColumnDefinition[6];
-      columns[0] = new ColumnDefinition("rgnotifnum",DataType.NUMERIC); 
+      columns[0] = new ColumnDefinition("rgnotifnum",DataType.Integer); 
       // Property must name the backing field exactly, because the mapper links by this string.
       columns[0].Property = "_rgnotifnum";
       columns[0].IsPrimary = true;
@@ -189,12 +189,12 @@ namespace FenteLor {
       // This links the primary key column to the legacy key sequence used by SetMaxnumKey. The
       // other columns use 0 because they have no generated key.
       columns[0].MaxNumKey = 297;
-      columns[1] = new ColumnDefinition("readinggroupnum",DataType.NUMERIC); 
+      columns[1] = new ColumnDefinition("readinggroupnum",DataType.Integer); 
       columns[1].Property = "_readinggroupnum";
       columns[1].IsPrimary = false;
       columns[1].IsIdentity = false;
       columns[1].MaxNumKey = 0;
-      columns[2] = new ColumnDefinition("daysdelinquent",DataType.NUMERIC); 
+      columns[2] = new ColumnDefinition("daysdelinquent",DataType.Integer); 
       columns[2].Property = "_daysdelinquent";
       columns[2].IsPrimary = false;
       columns[2].IsIdentity = false;
@@ -206,12 +206,12 @@ namespace FenteLor {
       columns[3].IsPrimary = false;
       columns[3].IsIdentity = false;
       columns[3].MaxNumKey = 0;
-      columns[4] = new ColumnDefinition("vbscriptnum",DataType.NUMERIC); 
+      columns[4] = new ColumnDefinition("vbscriptnum",DataType.Integer); 
       columns[4].Property = "_vbscriptnum";
       columns[4].IsPrimary = false;
       columns[4].IsIdentity = false;
       columns[4].MaxNumKey = 0;
-      columns[5] = new ColumnDefinition("flags",DataType.NUMERIC); 
+      columns[5] = new ColumnDefinition("flags",DataType.Integer); 
       columns[5].Property = "_flags";
       columns[5].IsPrimary = false;
       columns[5].IsIdentity = false;

@@ -130,17 +130,17 @@ namespace FenteLor {
       ColumnDefinition[] columns = new ColumnDefinition[4];
       // The three primary columns together identify a row, so one rule can be logged once per user
       // and document.
-      columns[0] = new ColumnDefinition("rgnotifnum",DataType.NUMERIC); 
+      columns[0] = new ColumnDefinition("rgnotifnum",DataType.Integer); 
       columns[0].Property = "_rgnotifnum";
       columns[0].IsPrimary = true;
       columns[0].IsIdentity = false;
       columns[0].MaxNumKey = 0;
-      columns[1] = new ColumnDefinition("usernum",DataType.NUMERIC); 
+      columns[1] = new ColumnDefinition("usernum",DataType.Integer); 
       columns[1].Property = "_usernum";
       columns[1].IsPrimary = true;
       columns[1].IsIdentity = false;
       columns[1].MaxNumKey = 0;
-      columns[2] = new ColumnDefinition("rgdocumentnum",DataType.NUMERIC); 
+      columns[2] = new ColumnDefinition("rgdocumentnum",DataType.Integer); 
       columns[2].Property = "_rgdocumentnum";
       columns[2].IsPrimary = true;
       columns[2].IsIdentity = false;

@@ -154,23 +154,23 @@ namespace FenteLor {
   
       ColumnDefinition[] columns = new ColumnDefinition[6];
       // The three primary columns make one row per user, per group, per document.
-      columns[0] = new ColumnDefinition("rgdocumentnum",DataType.NUMERIC); 
+      columns[0] = new ColumnDefinition("rgdocumentnum",DataType.Integer); 
       columns[0].Property = "_rgdocumentnum";
       columns[0].IsPrimary = true;
       columns[0].IsIdentity = false;
       columns[0].MaxNumKey = 0;
-      columns[1] = new ColumnDefinition("approvalgroupnum",DataType.NUMERIC); 
+      columns[1] = new ColumnDefinition("approvalgroupnum",DataType.Integer); 
       columns[1].Property = "_approvalgroupnum";
       columns[1].IsPrimary = true;
       columns[1].IsIdentity = false;
       columns[1].MaxNumKey = 0;
-      columns[2] = new ColumnDefinition("usernum",DataType.NUMERIC); 
+      columns[2] = new ColumnDefinition("usernum",DataType.Integer); 
       columns[2].Property = "_usernum";
       columns[2].IsPrimary = true;
       columns[2].IsIdentity = false;
       columns[2].MaxNumKey = 0;
       // allowone and status are plain numbers. Their meaning is not set by this class.
-      columns[3] = new ColumnDefinition("allowone",DataType.NUMERIC); 
+      columns[3] = new ColumnDefinition("allowone",DataType.Integer); 
       columns[3].Property = "_allowone";
       columns[3].IsPrimary = false;
       columns[3].IsIdentity = false;
@@ -180,7 +180,7 @@ namespace FenteLor {
       columns[4].IsPrimary = false;
       columns[4].IsIdentity = false;
       columns[4].MaxNumKey = 0;
-      columns[5] = new ColumnDefinition("status",DataType.NUMERIC); 
+      columns[5] = new ColumnDefinition("status",DataType.Integer); 
       columns[5].Property = "_status";
       columns[5].IsPrimary = false;
       columns[5].IsIdentity = false;

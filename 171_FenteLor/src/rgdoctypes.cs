@@ -127,24 +127,24 @@ namespace FenteLor {
       ColumnDefinition[] columns = new ColumnDefinition[4];
       // readinggroupnum and itemtypenum together form the key, so each item type appears at most
       // once per reading group.
-      columns[0] = new ColumnDefinition("readinggroupnum",DataType.NUMERIC); 
+      columns[0] = new ColumnDefinition("readinggroupnum",DataType.Integer); 
       columns[0].Property = "_readinggroupnum";
       columns[0].IsPrimary = true;
       columns[0].IsIdentity = false;
       columns[0].MaxNumKey = 0;
-      columns[1] = new ColumnDefinition("itemtypenum",DataType.NUMERIC); 
+      columns[1] = new ColumnDefinition("itemtypenum",DataType.Integer); 
       columns[1].Property = "_itemtypenum";
       columns[1].IsPrimary = true;
       columns[1].IsIdentity = false;
       columns[1].MaxNumKey = 0;
       // The approval group columns are not part of the key and can be changed without changing the
       // row's identity.
-      columns[2] = new ColumnDefinition("primaryagnum",DataType.NUMERIC); 
+      columns[2] = new ColumnDefinition("primaryagnum",DataType.Integer); 
       columns[2].Property = "_primaryagnum";
       columns[2].IsPrimary = false;
       columns[2].IsIdentity = false;
       columns[2].MaxNumKey = 0;
-      columns[3] = new ColumnDefinition("secondaryagnum",DataType.NUMERIC); 
+      columns[3] = new ColumnDefinition("secondaryagnum",DataType.Integer); 
       columns[3].Property = "_secondaryagnum";
       columns[3].IsPrimary = false;
       columns[3].IsIdentity = false;

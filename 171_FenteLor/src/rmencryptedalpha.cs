@@ -73,7 +73,7 @@ namespace FenteLor {
 	internal static TableDefinition initTableDef() {
 		var columns = new ColumnDefinition[3] {
 				new ColumnDefinition("memoid",DataType.Integer) {Property = "_memoid", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
-				new ColumnDefinition("memo",DataType.VarChar,2147483647) {Property = "_memo", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("memo",DataType.String,2147483647) {Property = "_memo", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("sourceattrid",DataType.Integer) {Property = "_sourceattrid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
 		var tableDef = new TableDefinition("rmencryptedalpha", columns, new IndexDefinition[0], DbSpace.None, typeof(rmencryptedalpha), "dranerel");

@@ -130,7 +130,7 @@ namespace FenteLor
             columnDefs[0].MaxNumKey = 0;
             // Holds up to 255 characters. Widening or narrowing it changes the schema that
             // upgrades produce.
-            columnDefs[1] = new ColumnDefinition("eventdescription", DataType.Varchar_Char, 255);
+            columnDefs[1] = new ColumnDefinition("eventdescription", DataType.StringFixedLength, 255);
             columnDefs[1].Property = "_eventdescription";
             columnDefs[1].IsPrimary = false;
             columnDefs[1].IsIdentity = false;

@@ -174,39 +174,39 @@ namespace FenteLor
             columnDefs[1].IsPrimary = false;
             columnDefs[1].IsIdentity = false;
             columnDefs[1].MaxNumKey = 0;
-            columnDefs[2] = new ColumnDefinition("extcolumnname", DataType.Varchar_Char, 101);
+            columnDefs[2] = new ColumnDefinition("extcolumnname", DataType.StringFixedLength, 101);
             columnDefs[2].Property = "_extcolumnname";
             columnDefs[2].IsPrimary = false;
             columnDefs[2].IsIdentity = false;
             columnDefs[2].MaxNumKey = 0;
-            columnDefs[3] = new ColumnDefinition("exttablename", DataType.Varchar_Char, 101);
+            columnDefs[3] = new ColumnDefinition("exttablename", DataType.StringFixedLength, 101);
             columnDefs[3].Property = "_exttablename";
             columnDefs[3].IsPrimary = false;
             columnDefs[3].IsIdentity = false;
             columnDefs[3].MaxNumKey = 0;
             // Narrower than the other name columns: it holds at most 61 characters against 101.
-            columnDefs[4] = new ColumnDefinition("linkedserverdbname", DataType.Varchar_Char, 61);
+            columnDefs[4] = new ColumnDefinition("linkedserverdbname", DataType.StringFixedLength, 61);
             columnDefs[4].Property = "_linkedserverdbname";
             columnDefs[4].IsPrimary = false;
             columnDefs[4].IsIdentity = false;
             columnDefs[4].MaxNumKey = 0;
-            columnDefs[5] = new ColumnDefinition("linkedservername", DataType.Varchar_Char, 101);
+            columnDefs[5] = new ColumnDefinition("linkedservername", DataType.StringFixedLength, 101);
             columnDefs[5].Property = "_linkedservername";
             columnDefs[5].IsPrimary = false;
             columnDefs[5].IsIdentity = false;
             columnDefs[5].MaxNumKey = 0;
             // Holds up to 128 characters, the same width as rmextodbcusername.
-            columnDefs[6] = new ColumnDefinition("rmextodbcpassword", DataType.Varchar_Char, 128);
+            columnDefs[6] = new ColumnDefinition("rmextodbcpassword", DataType.StringFixedLength, 128);
             columnDefs[6].Property = "_rmextodbcpassword";
             columnDefs[6].IsPrimary = false;
             columnDefs[6].IsIdentity = false;
             columnDefs[6].MaxNumKey = 0;
-            columnDefs[7] = new ColumnDefinition("rmextodbcsourcename", DataType.Varchar_Char, 101);
+            columnDefs[7] = new ColumnDefinition("rmextodbcsourcename", DataType.StringFixedLength, 101);
             columnDefs[7].Property = "_rmextodbcsourcename";
             columnDefs[7].IsPrimary = false;
             columnDefs[7].IsIdentity = false;
             columnDefs[7].MaxNumKey = 0;
-            columnDefs[8] = new ColumnDefinition("rmextodbcusername", DataType.Varchar_Char, 128);
+            columnDefs[8] = new ColumnDefinition("rmextodbcusername", DataType.StringFixedLength, 128);
             columnDefs[8].Property = "_rmextodbcusername";
             columnDefs[8].IsPrimary = false;
             columnDefs[8].IsIdentity = false;
@@ -222,7 +222,7 @@ namespace FenteLor
             columnDefs[10].IsIdentity = false;
             columnDefs[10].MaxNumKey = 0;
             // Holds up to 255 characters, sized like the description column in rmeventtype.
-            columnDefs[11] = new ColumnDefinition("initvectordata", DataType.Varchar_Char, 255);
+            columnDefs[11] = new ColumnDefinition("initvectordata", DataType.StringFixedLength, 255);
             columnDefs[11].Property = "_initvectordata";
             columnDefs[11].IsPrimary = false;
             columnDefs[11].IsIdentity = false;

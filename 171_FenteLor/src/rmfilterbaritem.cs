@@ -248,7 +248,7 @@ namespace FenteLor
       };
 
       // Variable-length text of up to 1024 characters. Longer values will not fit the column.
-      ColumnDefinition colDef_RMDESCRIPTION = new ColumnDefinition("rmdescription", DataType.VarChar, 1024)
+      ColumnDefinition colDef_RMDESCRIPTION = new ColumnDefinition("rmdescription", DataType.String, 1024)
       {
         Property = "_rmdescription",
         IsPrimary = false,

@@ -143,7 +143,7 @@ namespace FenteLor
 			_col[0].MaxNumKey=0;
 			// A size of 2147483647 (int.MaxValue) declares the memo length as effectively
 			// unbounded.
-			_col[1] = new ColumnDefinition("memo", DataType.VarChar,2147483647);
+			_col[1] = new ColumnDefinition("memo", DataType.String,2147483647);
 			_col[1].Property="_memo";
 			_col[1].IsPrimary=false;
 			_col[1].IsIdentity=false;

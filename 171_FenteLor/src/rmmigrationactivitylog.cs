@@ -254,7 +254,7 @@ namespace FenteLor
 			_col[1].IsIdentity=false;
 			_col[1].MaxNumKey=0;
 			// datastring holds up to 2000 characters, and username is Char 75.
-			_col[2] = new ColumnDefinition("datastring", DataType.VarChar,2000);
+			_col[2] = new ColumnDefinition("datastring", DataType.String,2000);
 			_col[2].Property="_datastring";
 			_col[2].IsPrimary=false;
 			_col[2].IsIdentity=false;

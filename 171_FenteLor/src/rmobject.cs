@@ -236,9 +236,9 @@ namespace FenteLor
                 new Meldanix.Data.ColumnDefinition("objectid", Meldanix.Data.DataType.Long) {Property = "_objectid", IsPrimary=true, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("activestatus", Meldanix.Data.DataType.Long) {Property = "_activestatus", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("classid", Meldanix.Data.DataType.Long) {Property = "_classid", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                new Meldanix.Data.ColumnDefinition("rmcreatedby", Meldanix.Data.DataType.String, 30) {Property = "_rmcreatedby", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
+                new Meldanix.Data.ColumnDefinition("rmcreatedby", Meldanix.Data.DataType.StringFixedLength, 30) {Property = "_rmcreatedby", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("createddate", Meldanix.Data.DataType.DateTime) {Property = "_createddate", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                new Meldanix.Data.ColumnDefinition("rmobjectname", Meldanix.Data.DataType.String, 255) {Property = "_rmobjectname", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
+                new Meldanix.Data.ColumnDefinition("rmobjectname", Meldanix.Data.DataType.StringFixedLength, 255) {Property = "_rmobjectname", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("parentobjectid", Meldanix.Data.DataType.Long) {Property = "_parentobjectid", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("statusid", Meldanix.Data.DataType.Long) {Property = "_statusid", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("writestatus", Meldanix.Data.DataType.Long) {Property = "_writestatus", IsPrimary=false, IsIdentity=false, MaxNumKey=0}

@@ -174,7 +174,7 @@ namespace FenteLor
             {
                 new Meldanix.Data.ColumnDefinition("objectdocumentid", Meldanix.Data.DataType.Long) {Property = "_objectdocumentid", IsPrimary=true, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("itemdate", Meldanix.Data.DataType.DateTime) {Property = "_itemdate", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                new Meldanix.Data.ColumnDefinition("itemname", Meldanix.Data.DataType.String, 255) {Property = "_itemname", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
+                new Meldanix.Data.ColumnDefinition("itemname", Meldanix.Data.DataType.StringFixedLength, 255) {Property = "_itemname", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("itemnum", Meldanix.Data.DataType.Long) {Property = "_itemnum", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("objectid", Meldanix.Data.DataType.Long) {Property = "_objectid", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("classid", Meldanix.Data.DataType.Long) {Property = "_classid", IsPrimary=false, IsIdentity=false, MaxNumKey=0}

@@ -207,11 +207,11 @@ namespace FenteLor
             {
                 new Meldanix.Data.ColumnDefinition("transactionid", Meldanix.Data.DataType.Long) {Property = "_transactionid", IsPrimary=true, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("attributeid", Meldanix.Data.DataType.Long) {Property = "_attributeid", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                new Meldanix.Data.ColumnDefinition("endvalue", Meldanix.Data.DataType.String, 255) {Property = "_endvalue", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
+                new Meldanix.Data.ColumnDefinition("endvalue", Meldanix.Data.DataType.StringFixedLength, 255) {Property = "_endvalue", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("objectid", Meldanix.Data.DataType.Long) {Property = "_objectid", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                new Meldanix.Data.ColumnDefinition("startvalue", Meldanix.Data.DataType.String, 255) {Property = "_startvalue", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
+                new Meldanix.Data.ColumnDefinition("startvalue", Meldanix.Data.DataType.StringFixedLength, 255) {Property = "_startvalue", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("transactiondate", Meldanix.Data.DataType.DateTime) {Property = "_transactiondate", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
-                new Meldanix.Data.ColumnDefinition("username", Meldanix.Data.DataType.String, 75) {Property = "_username", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
+                new Meldanix.Data.ColumnDefinition("username", Meldanix.Data.DataType.StringFixedLength, 75) {Property = "_username", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                 new Meldanix.Data.ColumnDefinition("classid", Meldanix.Data.DataType.Long) {Property = "_classid", IsPrimary=false, IsIdentity=false, MaxNumKey=0}
             };
             // Neither index is marked unique, including the one on the primary-key column;

@@ -305,7 +305,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("rmtitle", DataType.VARCHAR, 255)
+                new ColumnDefinition("rmtitle", DataType.StringFixedLength, 255)
                 {
                     Property = "_rmtitle",
                     IsPrimary = false,

@@ -277,7 +277,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("partialname", DataType.VARCHAR, 255)
+                new ColumnDefinition("partialname", DataType.StringFixedLength, 255)
                 {
                     Property = "_partialname",
                     IsPrimary = false,

@@ -261,14 +261,14 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("dataaddress", DataType.VARCHAR, 255)
+                new ColumnDefinition("dataaddress", DataType.StringFixedLength, 255)
                 {
                     Property = "_dataaddress",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("displayname", DataType.VARCHAR, 255)
+                new ColumnDefinition("displayname", DataType.StringFixedLength, 255)
                 {
                     Property = "_displayname",
                     IsPrimary = false,

@@ -300,21 +300,21 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("rmresourcecontenttype", DataType.VARCHAR, 100)
+                new ColumnDefinition("rmresourcecontenttype", DataType.StringFixedLength, 100)
                 {
                     Property = "_rmresourcecontenttype",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("resourcefilename", DataType.VARCHAR, 100)
+                new ColumnDefinition("resourcefilename", DataType.StringFixedLength, 100)
                 {
                     Property = "_resourcefilename",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("resourcename", DataType.VARCHAR, 100)
+                new ColumnDefinition("resourcename", DataType.StringFixedLength, 100)
                 {
                     Property = "_resourcename",
                     IsPrimary = false,

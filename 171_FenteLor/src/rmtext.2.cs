@@ -25,7 +25,7 @@ namespace FenteLor
 		{
 			var columnDef1 = new ColumnDefinition("textid", DataType.Integer) { Property = "_textid", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 };
 			var columnDef2 = new ColumnDefinition("sourceattrid", DataType.Integer) { Property = "_sourceattrid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-			var columnDef3 = new ColumnDefinition("rmtext", DataType.VarChar, 2000) { Property = "_rmtext", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+			var columnDef3 = new ColumnDefinition("rmtext", DataType.String, 2000) { Property = "_rmtext", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
 			var tableDef = new TableDefinition(
 				"rmtext",
 				new ColumnDefinition[]

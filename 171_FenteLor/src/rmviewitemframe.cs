@@ -144,7 +144,7 @@ namespace FenteLor
             cd[1].IsIdentity = false;
             cd[1].MaxNumKey = 0;  // table member property type is long[/INTEGER not bigint]
             // Variable-length up to 1024 characters. A longer URL does not fit the column.
-            cd[2] = new ColumnDefinition("sourceurl", DataType.VarChar, 1024);
+            cd[2] = new ColumnDefinition("sourceurl", DataType.String, 1024);
             cd[2].Property = "_sourceurl";
             cd[2].IsPrimary = false;
             cd[2].IsIdentity = false;

@@ -238,7 +238,7 @@ namespace FenteLor {
         public override bool UseNonStandardKeyGeneration { get { return false; } }
         internal static TableDefinition initTableDef() {
             // Property strings are plain text and must spell the backing field names exactly.
-            ColumnDefinition _rsaccountnum_column = new ColumnDefinition("rsaccountnum", DataType.Numeric);
+            ColumnDefinition _rsaccountnum_column = new ColumnDefinition("rsaccountnum", DataType.Integer);
             _rsaccountnum_column.Property = "_rsaccountnum";
             _rsaccountnum_column.IsPrimary = true;
             _rsaccountnum_column.IsIdentity = false;
@@ -273,12 +273,12 @@ namespace FenteLor {
             _notificationlevel_column.IsPrimary = false;
             _notificationlevel_column.IsIdentity = false;
             _notificationlevel_column.MaxNumKey = 0;
-            ColumnDefinition _defaultpaytype_column = new ColumnDefinition("defaultpaytype", DataType.Numeric);
+            ColumnDefinition _defaultpaytype_column = new ColumnDefinition("defaultpaytype", DataType.Integer);
             _defaultpaytype_column.Property = "_defaultpaytype";
             _defaultpaytype_column.IsPrimary = false;
             _defaultpaytype_column.IsIdentity = false;
             _defaultpaytype_column.MaxNumKey = 0;
-            ColumnDefinition _overdrawallowed_column = new ColumnDefinition("overdrawallowed", DataType.Numeric);
+            ColumnDefinition _overdrawallowed_column = new ColumnDefinition("overdrawallowed", DataType.Integer);
             _overdrawallowed_column.Property = "_overdrawallowed";
             _overdrawallowed_column.IsPrimary = false;
             _overdrawallowed_column.IsIdentity = false;
@@ -293,17 +293,17 @@ namespace FenteLor {
             _treasureracctcode_column.IsPrimary = false;
             _treasureracctcode_column.IsIdentity = false;
             _treasureracctcode_column.MaxNumKey = 0;
-            ColumnDefinition _accountaddrnum_column = new ColumnDefinition("accountaddrnum", DataType.Numeric);
+            ColumnDefinition _accountaddrnum_column = new ColumnDefinition("accountaddrnum", DataType.Integer);
             _accountaddrnum_column.Property = "_accountaddrnum";
             _accountaddrnum_column.IsPrimary = false;
             _accountaddrnum_column.IsIdentity = false;
             _accountaddrnum_column.MaxNumKey = 0;
-            ColumnDefinition _serviceclassnum_column = new ColumnDefinition("serviceclassnum", DataType.Numeric);
+            ColumnDefinition _serviceclassnum_column = new ColumnDefinition("serviceclassnum", DataType.Integer);
             _serviceclassnum_column.Property = "_serviceclassnum";
             _serviceclassnum_column.IsPrimary = false;
             _serviceclassnum_column.IsIdentity = false;
             _serviceclassnum_column.MaxNumKey = 0;
-            ColumnDefinition _active_column = new ColumnDefinition("active", DataType.Numeric);
+            ColumnDefinition _active_column = new ColumnDefinition("active", DataType.Integer);
             _active_column.Property = "_active";
             _active_column.IsPrimary = false;
             _active_column.IsIdentity = false;

@@ -273,7 +273,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                    new ColumnDefinition("lineamount", DataType.Decimal)
+                    new ColumnDefinition("lineamount", DataType.Currency)
                 {
                     Property = "_lineamount",
                     IsPrimary = false,

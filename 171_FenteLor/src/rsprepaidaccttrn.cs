@@ -254,21 +254,21 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                    new ColumnDefinition("debitamount", DataType.Decimal)
+                    new ColumnDefinition("debitamount", DataType.Currency)
                 {
                     Property = "_debitamount",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                    new ColumnDefinition("creditamount", DataType.Decimal)
+                    new ColumnDefinition("creditamount", DataType.Currency)
                 {
                     Property = "_creditamount",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                    new ColumnDefinition("balanceamount", DataType.Decimal)
+                    new ColumnDefinition("balanceamount", DataType.Currency)
                 {
                     Property = "_balanceamount",
                     IsPrimary = false,

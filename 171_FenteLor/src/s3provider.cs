@@ -296,7 +296,7 @@ namespace FenteLor
             }
             { // Init s3providername Column Definition
                 // The display name is limited to 80 characters.
-                ColumnDefinition col = new ColumnDefinition("s3providername", DataType.Text, 80);
+                ColumnDefinition col = new ColumnDefinition("s3providername", DataType.StringFixedLength, 80);
                 col.Property = "_s3providername";
                 col.IsPrimary = false;
                 col.IsIdentity = false;
@@ -306,7 +306,7 @@ namespace FenteLor
             { // Init addressurl Column Definition
                 // The endpoint address, access key, secret key and initialization vector data are
                 // each limited to 255 characters.
-                ColumnDefinition col = new ColumnDefinition("addressurl", DataType.Text, 255);
+                ColumnDefinition col = new ColumnDefinition("addressurl", DataType.StringFixedLength, 255);
                 col.Property = "_addressurl";
                 col.IsPrimary = false;
                 col.IsIdentity = false;
@@ -314,7 +314,7 @@ namespace FenteLor
                 cols[2] = col;
             }
             { // Init accesskey Column Definition
-                ColumnDefinition col = new ColumnDefinition("accesskey", DataType.Text, 255);
+                ColumnDefinition col = new ColumnDefinition("accesskey", DataType.StringFixedLength, 255);
                 col.Property = "_accesskey";
                 col.IsPrimary = false;
                 col.IsIdentity = false;
@@ -322,7 +322,7 @@ namespace FenteLor
                 cols[3] = col;
             }
             { // Init secretkey Column Definition
-                ColumnDefinition col = new ColumnDefinition("secretkey", DataType.Text, 255);
+                ColumnDefinition col = new ColumnDefinition("secretkey", DataType.StringFixedLength, 255);
                 col.Property = "_secretkey";
                 col.IsPrimary = false;
                 col.IsIdentity = false;
@@ -354,7 +354,7 @@ namespace FenteLor
                 cols[7] = col;
             }
             { // Init initvectordata Column Definition
-                ColumnDefinition col = new ColumnDefinition("initvectordata", DataType.Text, 255);
+                ColumnDefinition col = new ColumnDefinition("initvectordata", DataType.StringFixedLength, 255);
                 col.Property = "_initvectordata";
                 col.IsPrimary = false;
                 col.IsIdentity = false;
@@ -371,7 +371,7 @@ namespace FenteLor
             }
             { // Init s3region Column Definition
                 // The region text is limited to 100 characters.
-                ColumnDefinition col = new ColumnDefinition("s3region", DataType.Text, 100);
+                ColumnDefinition col = new ColumnDefinition("s3region", DataType.StringFixedLength, 100);
                 col.Property = "_s3region";
                 col.IsPrimary = false;
                 col.IsIdentity = false;

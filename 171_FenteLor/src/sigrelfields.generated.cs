@@ -15,7 +15,7 @@ namespace FenteLor
 					new ColumnDefinition("sigfieldnum", DataType.Long){ Property = nameof(_sigfieldnum), IsPrimary = false, IsIdentity = false, MaxNumKey = 0}, 
 					new ColumnDefinition("itrevnum", DataType.Long){ Property = nameof(_itrevnum), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 					new ColumnDefinition("formitemnum", DataType.Long){ Property = nameof(_formitemnum), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
-					new ColumnDefinition("sigfieldname", DataType.String, 100){ Property = nameof(_sigfieldname), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+					new ColumnDefinition("sigfieldname", DataType.StringFixedLength, 100){ Property = nameof(_sigfieldname), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 					new ColumnDefinition("seqnum", DataType.Long){ Property = nameof(_seqnum), IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
 				};
 			// Three single-column indexes, one each on sigfieldnum, itrevnum and formitemnum;

@@ -13,12 +13,12 @@ namespace FenteLor
 			// counter used in SetMaxnumKey.
 			ColumnDefinition[] columnDefinitions = new ColumnDefinition[]{
 					new ColumnDefinition("sigtslicensenum", DataType.Long){ Property = nameof(_sigtslicensenum), IsPrimary = true, IsIdentity = false, MaxNumKey = 284}, 
-					new ColumnDefinition("sigtsusername", DataType.String, 60){ Property = nameof(_sigtsusername), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
-					new ColumnDefinition("sigtspassword", DataType.String, 255){ Property = nameof(_sigtspassword), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+					new ColumnDefinition("sigtsusername", DataType.StringFixedLength, 60){ Property = nameof(_sigtsusername), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+					new ColumnDefinition("sigtspassword", DataType.StringFixedLength, 255){ Property = nameof(_sigtspassword), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 					new ColumnDefinition("expired", DataType.Long){ Property = nameof(_expired), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 					new ColumnDefinition("flags", DataType.Long){ Property = nameof(_flags), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 					new ColumnDefinition("sigcount", DataType.Long){ Property = nameof(_sigcount), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
-					new ColumnDefinition("initvectordata", DataType.String, 255){ Property = nameof(_initvectordata), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+					new ColumnDefinition("initvectordata", DataType.StringFixedLength, 255){ Property = nameof(_initvectordata), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 					new ColumnDefinition("cryptotype", DataType.Long){ Property = nameof(_cryptotype), IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
 				};
 			// A composite index on the key followed by expired, in that order; both entries are

@@ -12,8 +12,8 @@ namespace FenteLor
 			// Holds the live and test service addresses plus flags, each address capped at 255
 			// characters.
 			ColumnDefinition[] columnDefinitions = new ColumnDefinition[]{
-					new ColumnDefinition("serverurl", DataType.String, 255){ Property = nameof(_serverurl), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
-					new ColumnDefinition("testurl", DataType.String, 255){ Property = nameof(_testurl), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+					new ColumnDefinition("serverurl", DataType.StringFixedLength, 255){ Property = nameof(_serverurl), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+					new ColumnDefinition("testurl", DataType.StringFixedLength, 255){ Property = nameof(_testurl), IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 					new ColumnDefinition("flags", DataType.Long){ Property = nameof(_flags), IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
 				};
 			// No indexes and no primary key, so nothing in this definition distinguishes one row

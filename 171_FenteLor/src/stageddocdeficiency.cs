@@ -246,7 +246,7 @@ namespace FenteLor {
             ColumnDefinition[] columns = new ColumnDefinition[] {
                     new ColumnDefinition("stageddfcynum", DataType.Integer) { Property = "_stageddfcynum", IsPrimary = true, IsIdentity = false, MaxNumKey = 803 },
                     new ColumnDefinition("dfcytype", DataType.Integer) { Property = "_dfcytype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                    new ColumnDefinition("dfcymessage", DataType.Char, 64000) { Property = "_dfcymessage", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                    new ColumnDefinition("dfcymessage", DataType.String, 64000) { Property = "_dfcymessage", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new ColumnDefinition("itemnum", DataType.Integer) { Property = "_itemnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new ColumnDefinition("pagenum", DataType.Integer) { Property = "_pagenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new ColumnDefinition("notenum", DataType.Integer) { Property = "_notenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },

@@ -123,7 +123,7 @@ namespace FenteLor
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0},
-                new ColumnDefinition("obblobdata", DataType.VarChar, 64000) {
+                new ColumnDefinition("obblobdata", DataType.String, 64000) {
                     Property = "_obblobdata",
                     IsPrimary = false,
                     IsIdentity = false,

@@ -223,7 +223,7 @@ namespace FenteLor
 			};
 			// The column allows up to 100 characters, so longer schedule names must be handled
 			// before saving.
-			ColumnDefinition c_schedname = new ColumnDefinition( "schedname", DataType.String, 100 )
+			ColumnDefinition c_schedname = new ColumnDefinition( "schedname", DataType.StringFixedLength, 100 )
 			{
 				Property = "_schedname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
 			};

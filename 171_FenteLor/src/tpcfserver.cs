@@ -124,7 +124,7 @@ namespace FenteLor
 		{
 			// Create a new TableDefinition and return the object.
 			ColumnDefinition[] columnDefinitions = 
-				new ColumnDefinition[]{new ColumnDefinition("serverurl", DataType.String, 255L)
+				new ColumnDefinition[]{new ColumnDefinition("serverurl", DataType.StringFixedLength, 255L)
 											{ Property = "_serverurl", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
 									new ColumnDefinition("flags", DataType.Int64)
 											{ Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};

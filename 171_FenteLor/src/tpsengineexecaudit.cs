@@ -275,7 +275,7 @@ namespace FenteLor
 											{ Property = "_datestop", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
 									new ColumnDefinition("tpsregnum", DataType.Int64)
 											{ Property = "_tpsregnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
-									new ColumnDefinition("lockvalue", DataType.String, 255L)
+									new ColumnDefinition("lockvalue", DataType.StringFixedLength, 255L)
 											{ Property = "_lockvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
 			IndexDefinition[] indexDefinitions =
 				new IndexDefinition[]{new IndexDefinition("tpsengineexecaudit1", new ColumnDefinition[]{columnDefinitions[0]}, DbSpace.Data){IsUnique = true}};

@@ -170,7 +170,7 @@ protected override void InitializeColumns(DatabaseColumnBuilder builder) {
           new ColumnDefinition("targetstepnum", DataType.Integer) { Property = "_targetstepnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
           new ColumnDefinition("targetsetnum", DataType.Integer) { Property = "_targetsetnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
           new ColumnDefinition("setaction", DataType.Integer) { Property = "_setaction", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-          new ColumnDefinition("logdate", DataType.Date) { Property = "_logdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("logdate", DataType.DateTime) { Property = "_logdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
           new ColumnDefinition("evaluatornum", DataType.Integer) { Property = "_evaluatornum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
           new ColumnDefinition("batchnum", DataType.Integer) { Property = "_batchnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
           new ColumnDefinition("documentcount", DataType.Integer) { Property = "_documentcount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }

@@ -184,7 +184,7 @@ namespace FenteLor
       columns[1].IsPrimary = false;
       columns[1].IsIdentity = false;
       columns[1].MaxNumKey = 0;
-      columns[2] = new Meldanix.Data.ColumnDefinition("tscategorydesc", Meldanix.Data.DataType.Text, (long)(64000));
+      columns[2] = new Meldanix.Data.ColumnDefinition("tscategorydesc", Meldanix.Data.DataType.String, (long)(64000));
       columns[2].Property = "_tscategorydesc";
       columns[2].IsPrimary = false;
       columns[2].IsIdentity = false;

@@ -398,7 +398,7 @@ namespace FenteLor
       columns[4].IsPrimary = false;
       columns[4].IsIdentity = false;
       columns[4].MaxNumKey = 0;
-      columns[5] = new Meldanix.Data.ColumnDefinition("tstesttext", Meldanix.Data.DataType.Text, (long)(64000));
+      columns[5] = new Meldanix.Data.ColumnDefinition("tstesttext", Meldanix.Data.DataType.String, (long)(64000));
       columns[5].Property = "_tstesttext";
       columns[5].IsPrimary = false;
       columns[5].IsIdentity = false;

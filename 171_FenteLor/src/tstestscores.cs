@@ -326,7 +326,7 @@ namespace FenteLor
                 new ColumnDefinition("tsscore", DataType.Int) { Property = "_tsscore", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("tspassed", DataType.Int) { Property = "_tspassed", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("totalquestions", DataType.Int) { Property = "_totalquestions", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
-                new ColumnDefinition("testdatetime", DataType.Date) { Property = "_testdatetime", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
+                new ColumnDefinition("testdatetime", DataType.DateTime) { Property = "_testdatetime", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("practicetest", DataType.Int) { Property = "_practicetest", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("flags", DataType.Int) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                 new ColumnDefinition("itemnum", DataType.Int) { Property = "_itemnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 

@@ -231,7 +231,7 @@ IsPrimary=false,
 IsIdentity=false,
 MaxNumKey=0
 },
-new ColumnDefinition(ColumnNames.UFFIELDEXPRESSION, DataType.VarChar, 64000)
+new ColumnDefinition(ColumnNames.UFFIELDEXPRESSION, DataType.String, 64000)
 {
 Property = "_uffieldexpression",
 IsPrimary=false,

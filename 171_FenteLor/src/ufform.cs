@@ -245,7 +245,7 @@ namespace FenteLor
 			
             // The third argument is the column length. formname allows 80 characters and
             // localename allows 100.
-            colDefs[1] = new ColumnDefinition("formname", DataType.String, 80);
+            colDefs[1] = new ColumnDefinition("formname", DataType.StringFixedLength, 80);
 				colDefs[1].Property = "_formname";
 				colDefs[1].IsPrimary = false;
 				colDefs[1].IsIdentity = false;
@@ -287,7 +287,7 @@ namespace FenteLor
 				colDefs[7].IsIdentity = false;
 				colDefs[7].MaxNumKey = 0;
 			
-            colDefs[8] = new ColumnDefinition("localename", DataType.String, 100);
+            colDefs[8] = new ColumnDefinition("localename", DataType.StringFixedLength, 100);
 				colDefs[8].Property = "_localename";
 				colDefs[8].IsPrimary = false;
 				colDefs[8].IsIdentity = false;

@@ -80,7 +80,7 @@ namespace FenteLor {
 			var colDefs = new ColumnDefinition[] {
 				new ColumnDefinition("ufformnum", DataType.Int64) {Property = "_ufformnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("formrevnum", DataType.Int64) {Property = "_formrevnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
-				new ColumnDefinition("uffieldvisualkey", DataType.String, 75) {Property = "_uffieldvisualkey", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("uffieldvisualkey", DataType.StringFixedLength, 75) {Property = "_uffieldvisualkey", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("usergroupnum", DataType.Int64) {Property = "_usergroupnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("flags", DataType.Int64) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
 			};

@@ -111,7 +111,7 @@ public sealed class userdashboardlayoutblob : Meldanix.Data.DataObject {
             ColumnDefinition[] __obblobnumColDef = new ColumnDefinition[]{
                new ColumnDefinition("obblobnum", DataType.Real){Property = "_obblobnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
                new ColumnDefinition("seqnum", DataType.Real){Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
-               new ColumnDefinition("obblobdata", DataType.Text, 64000){Property = "_obblobdata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
+               new ColumnDefinition("obblobdata", DataType.String, 64000){Property = "_obblobdata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
             };
             IndexDefinition[] idxDef = new IndexDefinition[]
             {

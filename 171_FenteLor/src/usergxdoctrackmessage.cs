@@ -56,21 +56,21 @@ namespace FenteLor
         {
             ColumnDefinition[] columns = new ColumnDefinition[]
             {
-                new ColumnDefinition("usergroupnum", DataType.Numeric)
+                new ColumnDefinition("usergroupnum", DataType.Integer)
                 {
                     Property = "_usergroupnum",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("doctracmessagenum", DataType.Numeric)
+                new ColumnDefinition("doctracmessagenum", DataType.Integer)
                 {
                     Property = "_doctracmessagenum",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("flags", DataType.Numeric)
+                new ColumnDefinition("flags", DataType.Integer)
                 {
                     Property = "_flags",
                     IsPrimary = false,

@@ -49,14 +49,14 @@ namespace FenteLor
         {
             ColumnDefinition[] columns = new ColumnDefinition[]
             {
-                new ColumnDefinition("usergroupnum", DataType.Numeric)
+                new ColumnDefinition("usergroupnum", DataType.Integer)
                 {
                     Property = "_usergroupnum",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("userprivilege0", DataType.Numeric)
+                new ColumnDefinition("userprivilege0", DataType.Integer)
                 {
                     Property = "_userprivilege0",
                     IsPrimary = false,

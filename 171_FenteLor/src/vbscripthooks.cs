@@ -178,13 +178,13 @@ namespace FenteLor
             // reordering entries silently retargets it.
             var columns = new ColumnDefinition[]
             {
-                /*   0 */ new ColumnDefinition("keykeytype", DataType.Numeric) { Property = "_keykeytype", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-                /*   1 */ new ColumnDefinition("keyvalue", DataType.Numeric) { Property = "_keyvalue", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-                /*   2 */ new ColumnDefinition("programlocation", DataType.Numeric) { Property = "_programlocation", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-                /*   3 */ new ColumnDefinition("vbscriptnum", DataType.Numeric) { Property = "_vbscriptnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                /*   4 */ new ColumnDefinition("seqnum", DataType.Numeric) { Property = "_seqnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-                /*   5 */ new ColumnDefinition("usergroupnum", DataType.Numeric) { Property = "_usergroupnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-                /*   6 */ new ColumnDefinition("unityopernum", DataType.Numeric) { Property = "_unityopernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                /*   0 */ new ColumnDefinition("keykeytype", DataType.Integer) { Property = "_keykeytype", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+                /*   1 */ new ColumnDefinition("keyvalue", DataType.Integer) { Property = "_keyvalue", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+                /*   2 */ new ColumnDefinition("programlocation", DataType.Integer) { Property = "_programlocation", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+                /*   3 */ new ColumnDefinition("vbscriptnum", DataType.Integer) { Property = "_vbscriptnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                /*   4 */ new ColumnDefinition("seqnum", DataType.Integer) { Property = "_seqnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+                /*   5 */ new ColumnDefinition("usergroupnum", DataType.Integer) { Property = "_usergroupnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+                /*   6 */ new ColumnDefinition("unityopernum", DataType.Integer) { Property = "_unityopernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
             };
 
             var indices = new IndexDefinition[]

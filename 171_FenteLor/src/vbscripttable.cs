@@ -152,12 +152,12 @@ namespace FenteLor
             // Indexes below address columns by position, so keep this order stable.
             var columns = new ColumnDefinition[]
             {
-                /*   0 */ new ColumnDefinition("vbscriptnum", DataType.Numeric) { Property = "_vbscriptnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 81 },
+                /*   0 */ new ColumnDefinition("vbscriptnum", DataType.Integer) { Property = "_vbscriptnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 81 },
                 /*   1 */ new ColumnDefinition("vbscriptname", DataType.Char, 100) { Property = "_vbscriptname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 /*   2 */ new ColumnDefinition("vbscript", DataType.Varchar, 64000) { Property = "_vbscript", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                /*   3 */ new ColumnDefinition("flags", DataType.Numeric) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                /*   4 */ new ColumnDefinition("apisecuritynum", DataType.Numeric) { Property = "_apisecuritynum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                /*   5 */ new ColumnDefinition("lcnum", DataType.Numeric) { Property = "_lcnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                /*   3 */ new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                /*   4 */ new ColumnDefinition("apisecuritynum", DataType.Integer) { Property = "_apisecuritynum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                /*   5 */ new ColumnDefinition("lcnum", DataType.Integer) { Property = "_lcnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
             };
 
             var indices = new IndexDefinition[]

@@ -101,7 +101,7 @@ namespace FenteLor
             var columns = new ColumnDefinition[]
             {
                 /*   0 */ new ColumnDefinition("vftasrvrhostname", DataType.Char, 60) { Property = "_vftasrvrhostname", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-                /*   1 */ new ColumnDefinition("vftasrvrport", DataType.Numeric) { Property = "_vftasrvrport", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                /*   1 */ new ColumnDefinition("vftasrvrport", DataType.Integer) { Property = "_vftasrvrport", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
             };
 
             // No secondary indexes; lookups go through the host name key.

@@ -151,12 +151,12 @@ namespace FenteLor
         {
             var columns = new ColumnDefinition[]
             {
-                /*   0 */ new ColumnDefinition("vftcollnum", DataType.Numeric) { Property = "_vftcollnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 112 },
+                /*   0 */ new ColumnDefinition("vftcollnum", DataType.Integer) { Property = "_vftcollnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 112 },
                 /*   1 */ new ColumnDefinition("vftcollname", DataType.Char, 60) { Property = "_vftcollname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 /*   2 */ new ColumnDefinition("vftcollalias", DataType.Char, 60) { Property = "_vftcollalias", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                /*   3 */ new ColumnDefinition("vftsrvrnum", DataType.Numeric) { Property = "_vftsrvrnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                /*   4 */ new ColumnDefinition("vftcollflags", DataType.Numeric) { Property = "_vftcollflags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                /*   5 */ new ColumnDefinition("diskgroupnum", DataType.Numeric) { Property = "_diskgroupnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                /*   3 */ new ColumnDefinition("vftsrvrnum", DataType.Integer) { Property = "_vftsrvrnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                /*   4 */ new ColumnDefinition("vftcollflags", DataType.Integer) { Property = "_vftcollflags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                /*   5 */ new ColumnDefinition("diskgroupnum", DataType.Integer) { Property = "_diskgroupnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
             };
 
             // No secondary indexes; lookups by server or name scan the table.

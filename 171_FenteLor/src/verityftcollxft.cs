@@ -101,8 +101,8 @@ namespace FenteLor
             // row.
             var columns = new ColumnDefinition[]
             {
-                /*   0 */ new ColumnDefinition("vftcollnum", DataType.Numeric) { Property = "_vftcollnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-                /*   1 */ new ColumnDefinition("filetypenum", DataType.Numeric) { Property = "_filetypenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+                /*   0 */ new ColumnDefinition("vftcollnum", DataType.Integer) { Property = "_vftcollnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+                /*   1 */ new ColumnDefinition("filetypenum", DataType.Integer) { Property = "_filetypenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
             };
 
             // No extra indexes; the composite key, led by vftcollnum, serves lookups by

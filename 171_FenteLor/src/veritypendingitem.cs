@@ -240,7 +240,7 @@ namespace FenteLor
 		new ColumnDefinition("filetypenumto",DataType.Integer) { Property="_filetypenumto",IsPrimary=false,IsIdentity=false},
 		new ColumnDefinition("docrevnumfrom",DataType.Integer) { Property="_docrevnumfrom",IsPrimary=false,IsIdentity=false},
 		new ColumnDefinition("docrevnumto",DataType.Integer) { Property="_docrevnumto",IsPrimary=false,IsIdentity=false},
-		new ColumnDefinition("requestdate",DataType.Date) { Property="_requestdate",IsPrimary=false,IsIdentity=false},
+		new ColumnDefinition("requestdate",DataType.DateTime) { Property="_requestdate",IsPrimary=false,IsIdentity=false},
 		new ColumnDefinition("opcode",DataType.Integer) { Property="_opcode",IsPrimary=false,IsIdentity=false},
 		new ColumnDefinition("status",DataType.Integer) { Property="_status",IsPrimary=false,IsIdentity=false},
 		new ColumnDefinition("requestid",DataType.Char, 40) { Property="_requestid"},

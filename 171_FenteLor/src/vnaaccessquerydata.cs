@@ -120,7 +120,7 @@ namespace FenteLor
 				MaxNumKey = 0
 			};
 			// Holds long text up to 64000. The Columns entry exposes it as a VarcharColumn.
-			var vnaaccessqueryinputsColumn = new ColumnDefinition("vnaaccessqueryinputs", DataType.LongVarchar, 64000)
+			var vnaaccessqueryinputsColumn = new ColumnDefinition("vnaaccessqueryinputs", DataType.String, 64000)
 			{
 				Property = "_vnaaccessqueryinputs",
 				IsPrimary = false,

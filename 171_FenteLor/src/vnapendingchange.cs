@@ -215,7 +215,7 @@ namespace FenteLor
                 new ColumnDefinition("vnaaccessnum", DataType.Integer) { Property = "_vnaaccessnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 new ColumnDefinition("vnastudynum", DataType.Integer) { Property = "_vnastudynum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 new ColumnDefinition("vnarevnum", DataType.Integer) { Property = "_vnarevnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-                new ColumnDefinition("createdate", DataType.Date) { Property = "_createdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+                new ColumnDefinition("createdate", DataType.DateTime) { Property = "_createdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 new ColumnDefinition("studyinstanceuid", DataType.Char, 80L) { Property = "_studyinstanceuid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 new ColumnDefinition("studyhash", DataType.Char, 250L) { Property = "_studyhash", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 			};

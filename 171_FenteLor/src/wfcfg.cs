@@ -131,7 +131,7 @@ namespace FenteLor
             flagsDef.MaxNumKey = 0;
             // A Clob with a length of 64000, unlike the Char columns elsewhere, which have fixed
             // widths.
-            var configxmlDef = new ColumnDefinition("configxml", DataType.Clob, 64000);
+            var configxmlDef = new ColumnDefinition("configxml", DataType.String, 64000);
             configxmlDef.Property = "_configxml";
             configxmlDef.IsPrimary = false;
             configxmlDef.IsIdentity = false;

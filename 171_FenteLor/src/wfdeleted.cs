@@ -152,7 +152,7 @@ namespace FenteLor
             scopeDef.IsPrimary = false;
             scopeDef.IsIdentity = false;
             scopeDef.MaxNumKey = 0;
-            var deleteddateDef = new ColumnDefinition("deleteddate", DataType.Date);
+            var deleteddateDef = new ColumnDefinition("deleteddate", DataType.DateTime);
             deleteddateDef.Property = "_deleteddate";
             deleteddateDef.IsPrimary = false;
             deleteddateDef.IsIdentity = false;

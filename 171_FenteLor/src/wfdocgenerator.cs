@@ -171,7 +171,7 @@ namespace FenteLor
             generatecountDef.IsIdentity = false;
             generatecountDef.MaxNumKey = 0;
             // Clob of 64000, the same size as the configuration text column in wfcfg.
-            var generatecontentDef = new ColumnDefinition("generatecontent", DataType.Clob, 64000);
+            var generatecontentDef = new ColumnDefinition("generatecontent", DataType.String, 64000);
             generatecontentDef.Property = "_generatecontent";
             generatecontentDef.IsPrimary = false;
             generatecontentDef.IsIdentity = false;

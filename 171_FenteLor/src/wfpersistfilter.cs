@@ -329,7 +329,7 @@ namespace FenteLor
             IsIdentity = false,
             MaxNumKey = 0		
           },
-          new ColumnDefinition ("filterpostdata", DataType.VARCHAR, 1000) 
+          new ColumnDefinition ("filterpostdata", DataType.StringFixedLength, 1000) 
           {
             Property = "_filterpostdata",
             IsPrimary = false,

@@ -129,7 +129,7 @@ namespace FenteLor
             IsIdentity = false,
             MaxNumKey = 1389,
           },
-          new ColumnDefinition ("postdata", DataType.TEXT, 2147483647) 
+          new ColumnDefinition ("postdata", DataType.String, 2147483647) 
           {
             Property = "_postdata",
             IsPrimary = false,

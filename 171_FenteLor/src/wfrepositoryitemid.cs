@@ -189,7 +189,7 @@ namespace FenteLor
             IsIdentity = false,
             MaxNumKey = 0		
           },
-          new ColumnDefinition ("repositoryid", DataType.VARCHAR, 40) 
+          new ColumnDefinition ("repositoryid", DataType.StringFixedLength, 40) 
           {
             Property = "_repositoryid",
             IsPrimary = false,

@@ -179,21 +179,21 @@ namespace FenteLor
             IsIdentity = false,
             MaxNumKey = 1414,
           },
-          new ColumnDefinition ("wfreppropname", DataType.VARCHAR, 255) 
+          new ColumnDefinition ("wfreppropname", DataType.StringFixedLength, 255) 
           {
             Property = "_wfreppropname",
             IsPrimary = false,
             IsIdentity = false,
             MaxNumKey = 0		
           },
-          new ColumnDefinition ("wfreppropvalue", DataType.VARCHAR, 512) 
+          new ColumnDefinition ("wfreppropvalue", DataType.StringFixedLength, 512) 
           {
             Property = "_wfreppropvalue",
             IsPrimary = false,
             IsIdentity = false,
             MaxNumKey = 0		
           },
-          new ColumnDefinition ("description", DataType.VARCHAR, 255) 
+          new ColumnDefinition ("description", DataType.StringFixedLength, 255) 
           {
             Property = "_description",
             IsPrimary = false,

@@ -285,7 +285,7 @@ namespace FenteLor {
 					columns[0] = new Meldanix.Data.ColumnDefinition("sessionid", Meldanix.Data.DataType.Integer) {Property = "_sessionid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 					columns[1] = new Meldanix.Data.ColumnDefinition("propertybagguid", Meldanix.Data.DataType.Char, 32) {Property = "_propertybagguid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 					columns[2] = new Meldanix.Data.ColumnDefinition("propertyname", Meldanix.Data.DataType.Char, 64) {Property = "_propertyname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
-					columns[3] = new Meldanix.Data.ColumnDefinition("wfpropertyvalue", Meldanix.Data.DataType.VarChar, 64000) {Property = "_wfpropertyvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
+					columns[3] = new Meldanix.Data.ColumnDefinition("wfpropertyvalue", Meldanix.Data.DataType.String, 64000) {Property = "_wfpropertyvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 					columns[4] = new Meldanix.Data.ColumnDefinition("wfpropertyvaluelen", Meldanix.Data.DataType.Integer) {Property = "_wfpropertyvaluelen", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 					columns[5] = new Meldanix.Data.ColumnDefinition("propertytype", Meldanix.Data.DataType.Integer) {Property = "_propertytype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 					columns[6] = new Meldanix.Data.ColumnDefinition("elementloc", Meldanix.Data.DataType.Integer) {Property = "_elementloc", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};

@@ -340,7 +340,7 @@ namespace FenteLor
 			columns[4].IsPrimary = false;
 			columns[4].IsIdentity = false;
 			columns[4].MaxNumKey = 0;
-			columns[5] = new ColumnDefinition( "logdate", DataType.Date );
+			columns[5] = new ColumnDefinition( "logdate", DataType.DateTime );
 			columns[5].Property = "_logdate";
 			columns[5].IsPrimary = false;
 			columns[5].IsIdentity = false;

@@ -443,7 +443,7 @@ public sealed class wfuserevents : DataObject
 				IsIdentity = false,
 				MaxNumKey = 0
 			},
-			new ColumnDefinition("messagetext", DataType.String, 200L)
+			new ColumnDefinition("messagetext", DataType.StringFixedLength, 200L)
 			{
 				Property = "_messagetext",
 				IsPrimary = false,

@@ -212,7 +212,7 @@ public sealed class wfuserfavorites : DataObject
 				IsIdentity = false,
 				MaxNumKey = 706
 			},
-			new ColumnDefinition("favoritename", DataType.String, 255L)
+			new ColumnDefinition("favoritename", DataType.StringFixedLength, 255L)
 			{
 				Property = "_favoritename",
 				IsPrimary = false,

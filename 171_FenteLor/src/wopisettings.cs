@@ -205,15 +205,15 @@ namespace FenteLor
         	var tableDef = new TableDefinition(
         		"wopisettings", 
         		new[] { 
-        			new ColumnDefinition("wopiowapath", DataType.String, 255)
+        			new ColumnDefinition("wopiowapath", DataType.StringFixedLength, 255)
 		                { Property = "_wopiowapath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
-					, new ColumnDefinition("wopiserverpath", DataType.String, 255)
+					, new ColumnDefinition("wopiserverpath", DataType.StringFixedLength, 255)
 		                { Property = "_wopiserverpath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
 					, new ColumnDefinition("tempcachenum", DataType.Integer)
 		                { Property = "_tempcachenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
 					, new ColumnDefinition("flags", DataType.Integer)
 		                { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
-					, new ColumnDefinition("systemid", DataType.String, 250)
+					, new ColumnDefinition("systemid", DataType.StringFixedLength, 250)
 		                { Property = "_systemid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
         		},
         		new IndexDefinition[] { },

@@ -363,7 +363,7 @@ namespace FenteLor
 		                { Property = "_wcalnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 242}
 					, new ColumnDefinition("institution", DataType.Integer)
 		                { Property = "_institution", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
-					, new ColumnDefinition("wcalname", DataType.String, 60)
+					, new ColumnDefinition("wcalname", DataType.StringFixedLength, 60)
 		                { Property = "_wcalname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
 					, new ColumnDefinition("monstarttime", DataType.Integer)
 		                { Property = "_monstarttime", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}

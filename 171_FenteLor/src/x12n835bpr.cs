@@ -529,7 +529,7 @@ namespace FenteLor
             // A Date column backed by a DateTime field; until a value is loaded or set, the field
             // holds Common.Default.ONBASE_DEFAULT_DATETIME.
             colDef[19] =
-            new ColumnDefinition("bpr16date", DataType.Date);
+            new ColumnDefinition("bpr16date", DataType.DateTime);
             colDef[19].Property = "_bpr16date";
             colDef[19].IsPrimary = false;
             colDef[19].IsIdentity = false;

@@ -289,7 +289,7 @@ namespace FenteLor
  						IsIdentity = false,
  						MaxNumKey = 0
  					},
- 					new ColumnDefinition("isa09date", DataType.Date)
+ 					new ColumnDefinition("isa09date", DataType.DateTime)
  					{
  						Property = "_isa09date",
  						IsPrimary = false,

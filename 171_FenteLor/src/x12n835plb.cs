@@ -471,7 +471,7 @@ namespace FenteLor
             columns[8].IsIdentity = false;
             columns[8].MaxNumKey = 0;
             // Column Property Name : plb04amount
-            columns[9] = new ColumnDefinition("plb04amount", DataType.Decimal);
+            columns[9] = new ColumnDefinition("plb04amount", DataType.Currency);
             columns[9].Property = "_plb04amount";
             columns[9].IsPrimary = false;
             columns[9].IsIdentity = false;
@@ -489,7 +489,7 @@ namespace FenteLor
             columns[11].IsIdentity = false;
             columns[11].MaxNumKey = 0;
             // Column Property Name : plb06amount
-            columns[12] = new ColumnDefinition("plb06amount", DataType.Decimal);
+            columns[12] = new ColumnDefinition("plb06amount", DataType.Currency);
             columns[12].Property = "_plb06amount";
             columns[12].IsPrimary = false;
             columns[12].IsIdentity = false;
@@ -507,7 +507,7 @@ namespace FenteLor
             columns[14].IsIdentity = false;
             columns[14].MaxNumKey = 0;
             // Column Property Name : plb08amount
-            columns[15] = new ColumnDefinition("plb08amount", DataType.Decimal);
+            columns[15] = new ColumnDefinition("plb08amount", DataType.Currency);
             columns[15].Property = "_plb08amount";
             columns[15].IsPrimary = false;
             columns[15].IsIdentity = false;
@@ -525,7 +525,7 @@ namespace FenteLor
             columns[17].IsIdentity = false;
             columns[17].MaxNumKey = 0;
             // Column Property Name : plb10amount
-            columns[18] = new ColumnDefinition("plb10amount", DataType.Decimal);
+            columns[18] = new ColumnDefinition("plb10amount", DataType.Currency);
             columns[18].Property = "_plb10amount";
             columns[18].IsPrimary = false;
             columns[18].IsIdentity = false;
@@ -543,7 +543,7 @@ namespace FenteLor
             columns[20].IsIdentity = false;
             columns[20].MaxNumKey = 0;
             // Column Property Name : plb12amount
-            columns[21] = new ColumnDefinition("plb12amount", DataType.Decimal);
+            columns[21] = new ColumnDefinition("plb12amount", DataType.Currency);
             columns[21].Property = "_plb12amount";
             columns[21].IsPrimary = false;
             columns[21].IsIdentity = false;
@@ -561,7 +561,7 @@ namespace FenteLor
             columns[23].IsIdentity = false;
             columns[23].MaxNumKey = 0;
             // Column Property Name : plb14amount
-            columns[24] = new ColumnDefinition("plb14amount", DataType.Decimal);
+            columns[24] = new ColumnDefinition("plb14amount", DataType.Currency);
             columns[24].Property = "_plb14amount";
             columns[24].IsPrimary = false;
             columns[24].IsIdentity = false;

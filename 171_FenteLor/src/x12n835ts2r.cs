@@ -554,42 +554,42 @@ namespace FenteLor
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts201amount", DataType.Decimal)
+				new ColumnDefinition("ts201amount", DataType.Currency)
 										{
 																						Property = "_ts201amount",
 											IsPrimary = false,
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts202amount", DataType.Decimal)
+				new ColumnDefinition("ts202amount", DataType.Currency)
 										{
 																						Property = "_ts202amount",
 											IsPrimary = false,
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts203amount", DataType.Decimal)
+				new ColumnDefinition("ts203amount", DataType.Currency)
 										{
 																						Property = "_ts203amount",
 											IsPrimary = false,
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts204amount", DataType.Decimal)
+				new ColumnDefinition("ts204amount", DataType.Currency)
 										{
 																						Property = "_ts204amount",
 											IsPrimary = false,
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts205amount", DataType.Decimal)
+				new ColumnDefinition("ts205amount", DataType.Currency)
 										{
 																						Property = "_ts205amount",
 											IsPrimary = false,
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts206amount", DataType.Decimal)
+				new ColumnDefinition("ts206amount", DataType.Currency)
 										{
 																						Property = "_ts206amount",
 											IsPrimary = false,
@@ -603,14 +603,14 @@ namespace FenteLor
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts208amount", DataType.Decimal)
+				new ColumnDefinition("ts208amount", DataType.Currency)
 										{
 																						Property = "_ts208amount",
 											IsPrimary = false,
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts209amount", DataType.Decimal)
+				new ColumnDefinition("ts209amount", DataType.Currency)
 										{
 																						Property = "_ts209amount",
 											IsPrimary = false,
@@ -652,7 +652,7 @@ namespace FenteLor
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts215amount", DataType.Decimal)
+				new ColumnDefinition("ts215amount", DataType.Currency)
 										{
 																						Property = "_ts215amount",
 											IsPrimary = false,
@@ -666,21 +666,21 @@ namespace FenteLor
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts217amount", DataType.Decimal)
+				new ColumnDefinition("ts217amount", DataType.Currency)
 										{
 																						Property = "_ts217amount",
 											IsPrimary = false,
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts218amount", DataType.Decimal)
+				new ColumnDefinition("ts218amount", DataType.Currency)
 										{
 																						Property = "_ts218amount",
 											IsPrimary = false,
 											IsIdentity = false,
 											MaxNumKey = 0
 										},
-				new ColumnDefinition("ts219amount", DataType.Decimal)
+				new ColumnDefinition("ts219amount", DataType.Currency)
 										{
 																						Property = "_ts219amount",
 											IsPrimary = false,

@@ -194,7 +194,7 @@ namespace FenteLor
 			{
 				Property = "_xfercondition", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
 			};
-			ColumnDefinition c_keyvaluechar = new ColumnDefinition( "keyvaluechar", DataType.String, 250 )
+			ColumnDefinition c_keyvaluechar = new ColumnDefinition( "keyvaluechar", DataType.StringFixedLength, 250 )
 			{
 				Property = "_keyvaluechar", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
 			};

@@ -176,7 +176,7 @@ namespace FenteLor
 			{
 				Property = "_recitemtypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
 			};
-			ColumnDefinition c_recitemtypename = new ColumnDefinition( "recitemtypename", DataType.String, 100 )
+			ColumnDefinition c_recitemtypename = new ColumnDefinition( "recitemtypename", DataType.StringFixedLength, 100 )
 			{
 				Property = "_recitemtypename", IsPrimary = false, IsIdentity = false, MaxNumKey = 0
 			};

@@ -324,7 +324,7 @@ namespace FenteLor
                                  new ColumnDefinition("envelopenum", DataType.Integer) { Property = "_envelopenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                                  new ColumnDefinition("recipaddress", DataType.Char, 30L) { Property = "_recipaddress", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                                  new ColumnDefinition("emailaddress", DataType.Char, 255L) { Property = "_emailaddress", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
-                                 new ColumnDefinition("configxml", DataType.LongVarchar, 64000L) { Property = "_configxml", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
+                                 new ColumnDefinition("configxml", DataType.String, 64000L) { Property = "_configxml", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                                  new ColumnDefinition("fileidversion", DataType.Integer) { Property = "_fileidversion", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                                  new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 
                                  new ColumnDefinition("autonamestring", DataType.Char, 150L) { Property = "_autonamestring", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, 

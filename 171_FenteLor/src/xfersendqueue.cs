@@ -264,7 +264,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("serverpackageid", DataType.String, 100)
+                new ColumnDefinition("serverpackageid", DataType.StringFixedLength, 100)
                 {
                     Property = "_serverpackageid",
                     IsPrimary = false,
@@ -299,7 +299,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("xfersendname", DataType.String, 200)
+                new ColumnDefinition("xfersendname", DataType.StringFixedLength, 200)
                 {
                     Property = "_xfersendname",
                     IsPrimary = false,

@@ -308,70 +308,70 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 490
                 },
-                new ColumnDefinition("xfersitename", DataType.String, 100)
+                new ColumnDefinition("xfersitename", DataType.StringFixedLength, 100)
                 {
                     Property = "_xfersitename",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("serverid", DataType.String, 100)
+                new ColumnDefinition("serverid", DataType.StringFixedLength, 100)
                 {
                     Property = "_serverid",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("reccontactname", DataType.String, 50)
+                new ColumnDefinition("reccontactname", DataType.StringFixedLength, 50)
                 {
                     Property = "_reccontactname",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("phonenumber", DataType.String, 32)
+                new ColumnDefinition("phonenumber", DataType.StringFixedLength, 32)
                 {
                     Property = "_phonenumber",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("address1", DataType.String, 80)
+                new ColumnDefinition("address1", DataType.StringFixedLength, 80)
                 {
                     Property = "_address1",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("city", DataType.String, 200)
+                new ColumnDefinition("city", DataType.StringFixedLength, 200)
                 {
                     Property = "_city",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("state", DataType.String, 100)
+                new ColumnDefinition("state", DataType.StringFixedLength, 100)
                 {
                     Property = "_state",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("zipcode", DataType.String, 10)
+                new ColumnDefinition("zipcode", DataType.StringFixedLength, 10)
                 {
                     Property = "_zipcode",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("country", DataType.String, 200)
+                new ColumnDefinition("country", DataType.StringFixedLength, 200)
                 {
                     Property = "_country",
                     IsPrimary = false,
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("dtipaddress", DataType.String, 40)
+                new ColumnDefinition("dtipaddress", DataType.StringFixedLength, 40)
                 {
                     Property = "_dtipaddress",
                     IsPrimary = false,
@@ -406,7 +406,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0
                 },
-                new ColumnDefinition("dturl", DataType.String, 255)
+                new ColumnDefinition("dturl", DataType.StringFixedLength, 255)
                 {
                     Property = "_dturl",
                     IsPrimary = false,

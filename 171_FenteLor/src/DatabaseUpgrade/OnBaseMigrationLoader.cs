@@ -82,7 +82,17 @@ namespace FenteLor.DatabaseUpgrade
     {
       // Reflection only yields types that MigrationsToExecute accepts, and each type must have a
       // public parameterless constructor for Activator.CreateInstance to succeed.
-      var migrations = typeof(OnBaseMigrationLoader).Assembly.GetTypes().Where(x => MigrationsToExecute(x));
+      Type[] types;
+      try
+      {
+        types = typeof(OnBaseMigrationLoader).Assembly.GetTypes();
+      }
+      catch (ReflectionTypeLoadException e)
+      {
+        // The assembly holds every part; types that name framework pieces this runtime lacks are passed over.
+        types = e.Types.Where(x => x != null).ToArray();
+      }
+      var migrations = types.Where(x => MigrationsToExecute(x));
       SortedList<string, OnBaseDatabaseMigration> databaseMigrationList = new SortedList<string, OnBaseDatabaseMigration>();
       foreach (var migration in migrations)
       {
@@ -103,7 +113,7 @@ namespace FenteLor.DatabaseUpgrade
     {
       // Only direct subclasses of OnBaseDatabaseMigration in exactly this namespace count, and any
       // type marked with PendingMigrationAttribute is left out.
-      return type.Namespace.Equals("FenteLor.Migrations") &&
+      return "FenteLor.Migrations".Equals(type.Namespace) &&
                 type.BaseType == typeof(OnBaseDatabaseMigration) &&
                 !type.IsDefined(typeof(PendingMigrationAttribute));
     }

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using FenteLor;
 using Xunit;
 
@@ -19,6 +21,21 @@ namespace Meldanix.Tests.Data
             Assert.Equal(12L, columns["keytypenum"].GetValue());
             Assert.Equal(0L, columns["itemtypenum"].GetValue());
             Assert.Equal(new[] { "keytypenum" }, row.GetDirtyColumns());
+        }
+
+        [Fact]
+        public void EveryTableObjectsColumnsAgreeWithItsDefinition()
+        {
+            // A column declared as another class than its definition's data type fails the
+            // table's Columns initializer, and with it every query on the table.
+            Type[] types;
+            try { types = typeof(doctypexblockattr).Assembly.GetTypes(); }
+            catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            var failed = types
+                .Where(t => t.Namespace == "FenteLor" && t.IsNested && t.Name == "Columns" && t.DeclaringType.GetField("_tableDef", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic) != null)
+                .Where(t => { try { RuntimeHelpers.RunClassConstructor(t.TypeHandle); return false; } catch (TypeInitializationException) { return true; } })
+                .Select(t => t.DeclaringType.Name).ToList();
+            Assert.Empty(failed);
         }
     }
 }
