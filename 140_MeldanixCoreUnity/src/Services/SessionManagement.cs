@@ -182,7 +182,7 @@ namespace Meldanix.Core.Unity.Services
 			{
 				ArgumentException ex;
 				ex = new ArgumentException("Datasource was not specified");
-				Logger.Exception(ex);
+				Logger.ILogger.LogErrorProfile(ex, null);
 				throw ex;
 			}
 			// The token is checked before authentication, so a bad token fails before any login
@@ -459,7 +459,7 @@ namespace Meldanix.Core.Unity.Services
 			{
 				return false;
 			}
-			string text = Convert.ToString(request.Parameters.AccessElement("ApplicationIdentity").GetProperty("Name") ?? string.Empty);
+			string text = Convert.ToString(request.Parameters.AccessElement("ApplicationIdentity").Properties["Name"] ?? string.Empty);
 			if (string.IsNullOrEmpty(text))
 			{
 				return false;
