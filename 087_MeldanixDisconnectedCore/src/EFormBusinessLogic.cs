@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Meldanix.Common.Config;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Adapters;
 using Meldanix.Common.Core.Forms;

@@ -7,5 +7,6 @@ namespace Meldanix.Common.Core.Data
         Meldanix.Common.Core.Data.IDocumentTypeGroupProviderDataAccess DocumentTypeGroupProviderDataAccess { get; }
         Meldanix.Common.Core.Data.IDocumentTypeProviderDataAccess DocumentTypeProviderDataAccess { get; }
         Meldanix.Common.Core.Data.IKeysetProviderDataAccess KeysetProviderDataAccess { get; }
+        Meldanix.Common.Core.Briefcase.IFolioDataAccess FolioDataAccess { get; }
     }
 }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using FenteLor;
+using Meldanix.Data;
 using Meldanix.Data.Legacy;
 
 namespace Meldanix.Common.Core.Keywords
@@ -8,5 +10,13 @@ namespace Meldanix.Common.Core.Keywords
     /// </summary>
     public class DocumentTypeXKeywordGroupList : DataObjectList<doctypekeyset>, IDocumentTypeXKeywordGroupList
     {
+        /// <summary>Adds the rows that the given keyword group containers hold.</summary>
+        public void AddRange(IEnumerable<IDataObjectContainer<doctypekeyset>> groups)
+        {
+            foreach (IDataObjectContainer<doctypekeyset> group in groups)
+            {
+                Add(group.DataObject);
+            }
+        }
     }
 }

@@ -7,6 +7,8 @@ namespace Meldanix.Common.Forms {
         ElectronicForm,
         Html,
         Mht,
-        Unrecognized
+        Unrecognized,
+        // The disconnected core's name for an e-form page shown in the browser: an electronic form.
+        Browser = ElectronicForm,
     }
 }
