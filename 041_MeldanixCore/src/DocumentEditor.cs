@@ -407,6 +407,10 @@ namespace Meldanix.Core
 			/// </summary>
 			Redaction = 4,
 			PageTreatment = 5,
+			/// <summary>
+			/// Document separation's name for storing the edited pages over the existing rendition.
+			/// </summary>
+			Update = OverwriteRendition,
 		} //public enum Action
 
 		#endregion //Document Storage Actions Enumeration

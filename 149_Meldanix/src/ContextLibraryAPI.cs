@@ -506,6 +506,8 @@ namespace Meldanix
         WordProcessorTemplate = 997,
         WordProcessorTemplate_v2 = 998,
         ExcelWorkSheetTemplate = 999,
+        // The document separation module's name of a plain image (AnnotatedImage is the other).
+        ImageNoAnnotation = Image,
     }
 
     /// <summary>
@@ -643,6 +645,17 @@ namespace Meldanix
         Unassigned = Unidentified,
         Rejected = NeedsAttention,
         Deleting = PendingDeletion,
+        // The document separation module's statuses of scan batch documents: staged (not yet
+        // active), copied and the staged form of a copy, the retained source and the staged part
+        // of a split document, edited, and in first-pass validation. No source gives their
+        // numbers, so they take unused ones from the top of the gap above INDEXSTERN2.
+        Staged = 16777299,
+        Copied = 16777298,
+        CachedStaged = 16777297,
+        SplitDocumentRetained = 16777296,
+        SplitDocumentStaged = 16777295,
+        Edited = 16777294,
+        Pass1Validation = 16777293,
     }
 
     /// <summary>
@@ -1497,6 +1510,23 @@ namespace Meldanix
         PDFSearchable = 997,
         PDFSigned = 998,
         PDFAnnotated = 999,
+        // The document separation module's names of the Office files it asks the page count of
+        // (word processor, spreadsheet, presentation) and of the XPS kinds it leaves out; no source
+        // gives the numbers of the XPS ones, so they take unused ones below the PDF kinds.
+        WordProcessor = MsWord,
+        Spreadsheet = MsExcel,
+        Presentation = MsPowerPoint,
+        Xps = 994,
+        Oxps = 995,
+        // Agenda/minutes: the Word (Open XML) versions it converts, the PDF/A it publishes, the
+        // unset type of a supporting document not yet generated, and the file type of a generated
+        // supporting document, which is filled from a Word (Open XML) template.
+        Word2010 = DocX,
+        Word2013 = DocX,
+        Word2016 = DocX,
+        PDFA = PDF_A,
+        Unknown = Undefined,
+        applications_agendaminutes = DocX,
     }
 
     /// <summary>
@@ -2404,6 +2434,10 @@ namespace Meldanix
         ViewDocumentText = DocView,
         // The canvas WorkView service's name for inserting (creating) a document of the type.
         AllowInsert = DocCreate,
+        // Document separation sets a revision comment; agenda/minutes' public documents override
+        // the modify privilege check of the type.
+        SetComment = RevisionComment,
+        ModifyPermissions = DocModify,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -29,9 +29,9 @@ namespace Meldanix.Common.Core.Model
             get { return GetValue<string>("Description"); }
             set { SetValue("Description", value); }
         }
-        public long Flags
+        public Meldanix.Common.Core.Model.UserOption.PolicyOptionFlags Flags
         {
-            get { return GetValue<long>("Flags"); }
+            get { return GetValue<Meldanix.Common.Core.Model.UserOption.PolicyOptionFlags>("Flags"); }
             set { SetValue("Flags", value); }
         }
         public long IntOption

@@ -11,6 +11,13 @@ namespace Meldanix.Common.Core.Model.DocumentSeparation
             ParamType = OptionalParamType.Batch;
         }
 
+        public BatchOptionalParams(long batchId, long documentSetId)
+            : this()
+        {
+            BatchId = batchId;
+            DocumentSetId = documentSetId;
+        }
+
         public long BatchId
         {
             get { return GetValue<long>("BatchId"); }

@@ -51,10 +51,13 @@ namespace Meldanix.Common.Core.Model.DocumentSeparation
             get { return GetValue<Meldanix.Types.ElementList>("Keywords"); }
             set { SetValue("Keywords", value); }
         }
-        public object Modifications
+        /// <summary>
+        /// The modifications of the document's pages, in the order they are to be applied.
+        /// </summary>
+        public Meldanix.Common.Core.ModelListBase<DocumentModificationInfo> Modifications
         {
-            get { return GetValue<object>("Modifications"); }
-            set { SetValue("Modifications", value); }
+            get { return new Meldanix.Common.Core.ModelListBase<DocumentModificationInfo>(GetValue<Meldanix.Types.ElementList>("Modifications")); }
+            set { SetValue("Modifications", value?.BackingElementList); }
         }
         public DocumentModel()
         {

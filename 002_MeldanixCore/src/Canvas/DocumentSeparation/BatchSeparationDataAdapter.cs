@@ -129,7 +129,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 				return false;
 			}
 			var requiredKeywordTypes = new KeywordTypeList();
-			documentEditor.DocumentProperties.DocumentType.KeywordTypes.SafeForEach(keywordType => 
+			documentEditor.DocumentProperties.DocumentType.KeywordTypes.SafeForEach<KeywordType>(keywordType => 
 			{ 
 				if (keywordType.RequiredForArchival(documentEditor.DocumentProperties.DocumentType)) 
 					requiredKeywordTypes.Add(keywordType); 
@@ -137,7 +137,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 			var satisfiedKeywordTypes = new KeywordTypeList();
 			if (documentEditor.KeywordProperties.KeywordRecords != null)
 			{
-				documentEditor.KeywordProperties.KeywordRecords.Keywords.SafeForEach(keyword =>
+				documentEditor.KeywordProperties.KeywordRecords.Keywords.SafeForEach<Keyword>(keyword =>
 				{
 					// Each required type is counted once, so duplicate keywords cannot push the
 					// satisfied count past the required count.

@@ -336,7 +336,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
             }
 
             var keywordTypesRequiringValue = KeywordDisplayUtility.GetDisplayKeywords(documentType)
-                                                                  .SelectMany(keywordRecordType => keywordRecordType.KeywordTypes)
+                                                                  .SelectMany<KeywordRecordType, KeywordType>(keywordRecordType => keywordRecordType.KeywordTypes)
                                                                   .Where(keywordType => keywordType.RequiredForArchival(documentType));
 
             var enteredKeywordRecordList = indexingProvider == null
@@ -345,7 +345,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 
             foreach (var kt in keywordTypesRequiringValue)
             {
-                var keywordRecordsList = enteredKeywordRecordList.Where(k => k.KeywordType == kt);
+                var keywordRecordsList = enteredKeywordRecordList.Where<Keyword>(k => k.KeywordType == kt);
                 var hasValue = keywordRecordsList.Where(k => !k.IsBlank).Any();
                 if (!hasValue)
                 {

@@ -1,5 +1,6 @@
 using Meldanix.Common.Core.Canvas;
 using Meldanix.Common.Core.Model;
+using Meldanix.Common.Core.Model.UserOption;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using System;

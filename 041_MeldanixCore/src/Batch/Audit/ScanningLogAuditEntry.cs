@@ -670,7 +670,10 @@ namespace Meldanix.Core.Batch.Audit
             ReviewActionsNotSubmitted_Manager = 284,
             ReviewActionsNotSubmitted_ReIndex = 285,
             ReviewActionsNotSubmitted_QA = 286,
-            QaRescanComplete = 287
+            QaRescanComplete = 287,
+            // Document separation saved in a batch; no source gives its number, so it takes an
+            // unused one from the top of the gap above the ones before.
+            SaveDocsep = 299
         }
 
         /// <summary>
