@@ -1,6 +1,5 @@
-using System;
-
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class PublicAccessPageMapList {
+    /// <summary>The public access site's page map: which page each requested page is sent to.</summary>
+    public class PublicAccessPageMapList : System.Collections.Generic.List<Meldanix.Applications.AgendaMinutes.Common.Model.AgendaPublicAccessPageMap> {
     }
 }

@@ -1,6 +1,5 @@
-using System;
-
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class PublicAgendaMinuteList {
+    /// <summary>The minutes of one agenda item or section, as the public access site shows them.</summary>
+    public class PublicAgendaMinuteList : System.Collections.Generic.List<Meldanix.Core.Applications.AgendaMinutes.Data.Minute> {
     }
 }

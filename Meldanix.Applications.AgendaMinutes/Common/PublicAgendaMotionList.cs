@@ -1,6 +1,5 @@
-using System;
-
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class PublicAgendaMotionList {
+    /// <summary>The motions of one agenda item or section, as the public access site shows them.</summary>
+    public class PublicAgendaMotionList : System.Collections.Generic.List<Meldanix.Core.Applications.AgendaMinutes.Data.MinutesMotion> {
     }
 }

@@ -1,6 +1,5 @@
-using System;
-
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class PublicAgendaMotionVoteList {
+    /// <summary>The members' votes on the motions of one agenda item or section, as the public access site shows them.</summary>
+    public class PublicAgendaMotionVoteList : System.Collections.Generic.List<Meldanix.Core.Applications.AgendaMinutes.Data.MinutesMotionVote> {
     }
 }
