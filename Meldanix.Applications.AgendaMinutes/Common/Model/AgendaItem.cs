@@ -17,7 +17,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public long AgendaItemTypeNum { get; set; }
         public int MeetingTypeMeetingCount { get; set; }
         public AgendaTextCollection AgendaTextList { get; set; } = new AgendaTextCollection();
-        public object SupportingDocumentList { get; set; }
+        public AgendaItemAttachmentCollection SupportingDocumentList { get; set; } = new AgendaItemAttachmentCollection();
         public object Motions { get; set; }
         public object Minutes { get; set; }
         public object RollCalls { get; set; }

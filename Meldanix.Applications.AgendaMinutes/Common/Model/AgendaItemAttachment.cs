@@ -1,11 +1,33 @@
-using System;
+using Meldanix.Types;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
+    /// <summary>
+    /// A document attached to an agenda item (an amagendaitemxid row): the document, the item and
+    /// what kind of document it is for the item (AgendaItemDocumentType).
+    /// </summary>
     public class AgendaItemAttachment : AmModelBase {
-        public override string TableName {
-            get { return "amagendaitemact"; }
+        public AgendaItemAttachment() {
         }
 
-        public long DocumentId { get; set; }
+        public AgendaItemAttachment(Element element) {
+            SetBackingElement(element);
+        }
+
+        public override string TableName {
+            get { return "amagendaitemxid"; }
+        }
+
+        public long DocumentId {
+            get { return BackingElement.GetRequestProperty("itemnum", 0L); }
+            set { BackingElement.SetProperty("itemnum", value); }
+        }
+        public long AgendaItemId {
+            get { return BackingElement.GetRequestProperty("agendaitemnum", 0L); }
+            set { BackingElement.SetProperty("agendaitemnum", value); }
+        }
+        public long AgendaItemDocumentType {
+            get { return BackingElement.GetRequestProperty("aidoctypeenum", 0L); }
+            set { BackingElement.SetProperty("aidoctypeenum", value); }
+        }
     }
 }

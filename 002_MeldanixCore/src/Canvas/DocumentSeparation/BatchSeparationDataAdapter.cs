@@ -51,7 +51,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 
 			// Only the first batch document's step decides ClearKeywords for the whole save; an
 			// empty batch leaves it false.
-			var firstDoc = Batch.Documents.FirstOrDefault();
+			var firstDoc = Batch.Documents.FirstOrDefault<Document>();
 			if (firstDoc != null)
 			{
 				var activeBatchDoc = BatchDocument.FromID(session, firstDoc.ID);
@@ -307,7 +307,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 				}
 				totalEditedPages += pageNumbers.LongCount();
 			}
-			ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.SaveDocsep, itemModified: (long)totalEditedDocuments, totalBatchItemCount: (long)totalEditedPages);
+			ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.SaveDocsep, extraInfo1: (long)totalEditedDocuments, extraInfo2: (long)totalEditedPages);
 		}
 
 		public override void DeleteDocument(long documentId)

@@ -345,7 +345,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 
             foreach (var kt in keywordTypesRequiringValue)
             {
-                var keywordRecordsList = enteredKeywordRecordList.Where<Keyword>(k => k.KeywordType == kt);
+                var keywordRecordsList = enteredKeywordRecordList.Where<Meldanix.Common.Core.Keywords.Keyword>(k => k.KeywordType == kt);
                 var hasValue = keywordRecordsList.Where(k => !k.IsBlank).Any();
                 if (!hasValue)
                 {
