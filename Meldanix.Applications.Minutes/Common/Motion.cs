@@ -38,5 +38,9 @@ namespace Meldanix.Applications.Minutes.Common {
             IsNew = false;
         }
         public long ParentID { get; set; }
+        /// <summary>True when a vote has been recorded on the motion.</summary>
+        public bool HasVote() {
+            return MotionVote != null;
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
     /// <summary>
     /// A member's seat in one meeting (ammeetingxmember). The stored values are kept in the
@@ -34,5 +36,18 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public string LastName { get; set; }
         public string Title { get; set; }
         public string RoleName { get; set; }
+        /// <summary>The member's attendance at the meeting (the link's status column).</summary>
+        public AttendanceStatus Attendance {
+            get { return (AttendanceStatus)BackingElement.GetRequestProperty("status", 0L); }
+            set { BackingElement.SetProperty("status", (long)value); }
+        }
+        /// <summary>True when the member's role in the meeting carries voting rights.</summary>
+        public bool HasVotingRights {
+            get { return (RoleFlags & (long)OrgRoleFlags.HasVotingRights) != 0; }
+        }
+        /// <summary>First, middle and last name, separated by single spaces; empty parts are left out.</summary>
+        public string FullName {
+            get { return string.Join(" ", new[] { FirstName, MiddleName, LastName }.Where(n => !string.IsNullOrWhiteSpace(n))); }
+        }
     }
 }

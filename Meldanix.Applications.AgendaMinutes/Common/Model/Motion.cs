@@ -9,9 +9,16 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public string Text { get; set; }
         public DateTime EventTime { get; set; }
         public long TypeID { get; set; }
-        public object MovedBy { get; set; }
-        public object SecondBy { get; set; }
-        public object VoteType { get; set; }
+        public long MovedBy { get; set; }
+        public long SecondBy { get; set; }
+        /// <summary>The member who seconded the motion; the same value as SecondBy.</summary>
+        public long SecondedBy {
+            get { return SecondBy; }
+            set { SecondBy = value; }
+        }
+        public long VoteType { get; set; }
+        /// <summary>The outcome of the motion.</summary>
+        public MotionResult Result { get; set; }
         public long ResultTypeID { get; set; }
         public bool IsDeleted { get; set; }
         public long ID { get; set; }

@@ -557,7 +557,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 			{
 				Meldanix.Applications.AgendaMinutes.Common.Model.Meeting meeting = new Meldanix.Applications.AgendaMinutes.Common.Model.Meeting(GetEntityItem("ammeeting", meetingId, "*"));
 
-				MeetingFieldToKeywordTypeCollection meetingFieldMappings = MeetingType.GetMeetingFieldToKeywordType(_session, meeting.MeetingTypeId);
+				MeetingFieldToKeywordTypeList meetingFieldMappings = MeetingType.GetMeetingFieldToKeywordType(_session, meeting.MeetingTypeId);
 				foreach (MeetingFieldToKeywordType mf in meetingFieldMappings)
 				{
 					keywordMappings?.AddKeywordMapping(mf.KeywordTypeID, mf.MeetingField.ToString(), meeting.GetMeetingFieldValue(mf.MeetingField));
@@ -579,7 +579,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 
 		private void GetItemFieldKeywordMappings(Meldanix.Applications.AgendaMinutes.Common.Model.AgendaItem agendaItem, AgendaFieldToKeywordMappingList keywordMappings)
 		{
-			AgendaItemTypeKeywordMapCollection agendaItemKeywordTypes = AgendaItemType.GetAgendaItemTypeKeywordMaps(_session, agendaItem.AgendaItemTypeNum);
+			AgendaItemTypeKeywordMapList agendaItemKeywordTypes = AgendaItemType.GetAgendaItemTypeKeywordMaps(_session, agendaItem.AgendaItemTypeNum);
 
 			foreach (AgendaItemTypeKeywordMap iTypeMap in agendaItemKeywordTypes)
 			{
@@ -600,7 +600,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 			{
 				// Only the first text row with a matching text type is used; if there is none,
 				// that mapping adds no keyword.
-				AgendaItemField itemText = agendaText.Find(delegate (AgendaItemField p)
+				Meldanix.Applications.AgendaMinutes.Common.Model.AgendaText itemText = agendaText.Find(delegate (Meldanix.Applications.AgendaMinutes.Common.Model.AgendaText p)
 				{
 					if (p.TextTypeId == fieldMapping.TextTypeId)
 						return true;
