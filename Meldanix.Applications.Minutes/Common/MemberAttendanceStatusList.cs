@@ -1,6 +1,7 @@
-using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Applications.Minutes.Common {
-    public class MemberAttendanceStatusList {
+    /// <summary>Attendance changes of meeting members, as the minutes client sends them.</summary>
+    public class MemberAttendanceStatusList : List<MemberAttendanceStatus> {
     }
 }

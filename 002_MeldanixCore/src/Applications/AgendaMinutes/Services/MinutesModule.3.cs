@@ -420,7 +420,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 			{
 				var currentItem = item;
 
-				foreach (Sponsor sponsor in sponsorList.Where(s => s.AgendaitemId == currentItem.ID))
+				foreach (Sponsor sponsor in sponsorList.Where(s => s.ItemID == currentItem.ID))
 				{
 					AddSponsorToItem(currentItem, sponsor);
 				}
@@ -449,7 +449,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 			{
 				var currentItem = item;
 
-				foreach (Meldanix.Core.Applications.AgendaMinutes.Data.ItemSpeaker itemSpeaker in itemSpeakerList.Where(i => i.ParentId == currentItem.ID))
+				foreach (Meldanix.Core.Applications.AgendaMinutes.Data.ItemSpeaker itemSpeaker in itemSpeakerList.Where(i => i.ItemId == currentItem.ID))
 				{
 					// A speaker with a positive MemberId counts as a member speaker even if
 					// ConstituentId is also set; a speaker with neither is skipped.
@@ -520,7 +520,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 
 			if (type != null)
 			{
-				status = type.AttendanceStatus;
+				status = (AttendanceStatus)type.AttendanceStatus;
 			}
 			else
 			{

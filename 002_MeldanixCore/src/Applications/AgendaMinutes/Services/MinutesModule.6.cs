@@ -689,7 +689,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 
             // Create empty fields for each Agenda TextType associated with the Item's Form, we don't worry
             // about mapping destinations/other field info at this time.
-            AgendaTextTypeList textTypes = AgendaTextTypeList.GetFieldTypesForForm(_session,
+            var textTypes = AgendaTextTypeList.GetFieldTypesForForm(_session,
                 item.ItemFormInstance.FormID, item.ItemFormInstance.FormRevisionNumber);
 
             foreach (AgendaTextType field in textTypes.Values)
