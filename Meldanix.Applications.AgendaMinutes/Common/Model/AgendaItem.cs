@@ -1,29 +1,51 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaItem : AmModelBase {
+    public class AgendaItem : AmModelBase, ISequence {
         public override string TableName {
             get { return "amagendaitem"; }
         }
 
         public AgendaItem() { }
-        public AgendaItem(object arg1) { }
-        public string Title { get; set; }
+        public AgendaItem(Meldanix.Types.Element element) {
+            SetBackingElement(element);
+        }
+
+        protected override string IdColumn {
+            get { return "agendaitemnum"; }
+        }
+        public string Title {
+            get { return BackingElement.GetRequestProperty("agendatitle", string.Empty); }
+            set { BackingElement.SetProperty("agendatitle", value); }
+        }
         public bool IsClosedSession { get; set; }
         public bool IsCurrentUserAnItemOwner { get; set; }
         public long SectionId { get; set; }
         public long MeetingId { get; set; }
         public long SequenceNumber { get; set; }
-        public long AgendaItemTypeNum { get; set; }
+        public long AgendaItemTypeNum {
+            get { return BackingElement.GetRequestProperty("agendaitemtypenum", 0L); }
+            set { BackingElement.SetProperty("agendaitemtypenum", value); }
+        }
         public int MeetingTypeMeetingCount { get; set; }
         public AgendaTextCollection AgendaTextList { get; set; } = new AgendaTextCollection();
         public AgendaItemAttachmentCollection SupportingDocumentList { get; set; } = new AgendaItemAttachmentCollection();
         public object Motions { get; set; }
         public object Minutes { get; set; }
         public object RollCalls { get; set; }
-        public object Number { get; set; }
+        public string Number {
+            get { return BackingElement.GetRequestProperty("amnumber", string.Empty); }
+            set { BackingElement.SetProperty("amnumber", value); }
+        }
+        /// <summary>The item's position in its section.</summary>
+        public long SeqNumber {
+            get { return SequenceNumber; }
+        }
         public bool IsSection { get; set; }
-        public long ID { get; set; }
+        public long ID {
+            get { return Id; }
+            set { Id = value; }
+        }
         public long Flags { get; set; }
         public long UnityFormDocumentId { get; set; }
         public long UserGroupID { get; set; }
