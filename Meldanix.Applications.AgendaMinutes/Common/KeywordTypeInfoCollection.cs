@@ -1,7 +1,7 @@
-using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class KeywordTypeInfoCollection {
-        public void Add(object arg1) { throw new NotImplementedException(); }
+    /// <summary>The keyword types the agenda client lists, with what it needs to enter values.</summary>
+    public class KeywordTypeInfoCollection : List<KeywordTypeInfo> {
     }
 }

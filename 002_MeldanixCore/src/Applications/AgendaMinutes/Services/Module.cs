@@ -280,7 +280,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
             // types only primary documents are removed below.
             if (publishType == PublishType.PublicAgenda || publishType == PublishType.PublicMinutes)
             {
-                PublishedDocumentCollection supList = da.GetPublishedSupportingDocumentsList(meetingId);
+                PublishedDocumentList supList = da.GetPublishedSupportingDocumentsList(meetingId);
                 foreach (PublishedDocument publishedSupporting in supList)
                 {
                     // An attachment is removed only when its material flag matches the type being
@@ -300,7 +300,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 }
             }
             // Then the primary
-            PublishedDocumentCollection primaryList = da.GetPublishedPrimaryDocumentsList(meetingId);
+            PublishedDocumentList primaryList = da.GetPublishedPrimaryDocumentsList(meetingId);
             foreach (PublishedDocument publishedPrimary in primaryList)
             {
                 // Only delete it if it is one we want to remove.  eg public meeting packet removal should
@@ -502,7 +502,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 
             // Loop through all the published documents and set flags based on how they were produced
             DataAccess da = ObData;
-            PublishedDocumentCollection resultsList = da.GetPublishedPrimaryDocumentsList(meetingId);
+            PublishedDocumentList resultsList = da.GetPublishedPrimaryDocumentsList(meetingId);
             foreach (PublishedDocument publishedDoc in resultsList)
             {
                 // Publish types not listed below are ignored and add no flag.
