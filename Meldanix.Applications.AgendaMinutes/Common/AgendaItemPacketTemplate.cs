@@ -8,6 +8,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
         public object Type { get; set; }
         public long ClosedDocumentTypeID { get; set; }
         public long FileTypeID { get; set; }
-        public object SelectedTextOverlays { get; set; }
+        public Meldanix.Applications.AgendaMinutes.Common.Model.TextOverlayItemCollection SelectedTextOverlays { get; set; } = new Meldanix.Applications.AgendaMinutes.Common.Model.TextOverlayItemCollection();
     }
 }

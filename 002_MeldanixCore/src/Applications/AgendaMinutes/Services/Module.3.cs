@@ -24,6 +24,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 	using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 	using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
 	using AgendaItemType = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItemType;
+	using MeetingDocument = Meldanix.Applications.AgendaMinutes.Common.Model.MeetingDocument;
 
 	#region Module
 

@@ -29,6 +29,7 @@ using AgendaItem = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaItem;
 using Meeting = Meldanix.Applications.AgendaMinutes.Common.Model.Meeting;
 using AgendaOutlineSection = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaOutlineSection;
 using AgendaOutline = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaOutline;
+using MeetingDocument = Meldanix.Applications.AgendaMinutes.Common.Model.MeetingDocument;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {
