@@ -27,7 +27,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return BackingElement.GetRequestProperty("agendaitemtypenum", 0L); }
             set { BackingElement.SetProperty("agendaitemtypenum", value); }
         }
-        public int MeetingTypeMeetingCount { get; set; }
+        public long MeetingTypeMeetingCount { get; set; }
         public AgendaTextCollection AgendaTextList { get; set; } = new AgendaTextCollection();
         public AgendaItemAttachmentCollection SupportingDocumentList { get; set; } = new AgendaItemAttachmentCollection();
         public object Motions { get; set; }

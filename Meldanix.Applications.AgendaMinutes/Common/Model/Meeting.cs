@@ -62,6 +62,11 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return ((MeetingTypePrivileges)Privileges).HasClosedSessionAccess(); }
         }
 
+        /// <summary>The meeting's date and time in the current culture's short formats.</summary>
+        public string ShortDateTimeString {
+            get { return Time.ToShortDateString() + " " + Time.ToShortTimeString(); }
+        }
+
         /// <summary>
         /// The meeting's value for a meeting field, as text (dates and times in the current
         /// culture); empty for None and for fields the meeting does not hold.

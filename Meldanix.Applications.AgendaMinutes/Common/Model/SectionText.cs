@@ -9,5 +9,10 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
 
         public string Description { get; set; }
         public long TextTypeId { get; set; }
+        /// <summary>The section field's text (the row's sectiontext column).</summary>
+        public string Value {
+            get { return BackingElement.GetRequestProperty("sectiontext", string.Empty); }
+            set { BackingElement.SetProperty("sectiontext", value); }
+        }
     }
 }

@@ -25,8 +25,8 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         }
 
         /// <summary>The tags the pattern matches in any of the overlays' text, each once.</summary>
-        public IEnumerable<string> GetTagsThatMatch(string pattern) {
-            return this.SelectMany(o => o.GetTagsThatMatch(pattern)).Distinct();
+        public List<string> GetTagsThatMatch(string pattern) {
+            return this.SelectMany(o => o.GetTagsThatMatch(pattern)).Distinct().ToList();
         }
     }
 }
