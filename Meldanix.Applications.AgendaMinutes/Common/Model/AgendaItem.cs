@@ -52,6 +52,14 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public bool IsNewToTree { get; set; }
         public bool IsDirty { get; set; }
         public bool IsReadyForWorkflow { get; set; }
+        /// <summary>
+        /// Whether deleting the item also deletes its supporting documents, as the request that
+        /// deletes it says.
+        /// </summary>
+        public bool DeleteSupportingDocuments {
+            get { return BackingElement.GetRequestProperty("DeleteSupportingDocuments", false); }
+            set { BackingElement.SetProperty("DeleteSupportingDocuments", value); }
+        }
         /// <summary>True when the item's values are kept in a Unity form document.</summary>
         public bool IsBackedByUnityForm {
             get { return UnityFormDocumentId > 0; }

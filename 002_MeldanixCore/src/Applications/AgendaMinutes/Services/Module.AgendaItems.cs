@@ -12,6 +12,7 @@ using ElementList = Meldanix.Types.ElementList;
 using Meldanix.Common.Core.Keywords;
 using Microsoft.Extensions.Logging;
 using Meldanix.PDF;
+using TextOccurrence = Meldanix.PDF.TextOverlay.TextOccurrence;
 using System.IO;
 using Meldanix.Rendering.Convertors;
 using FenteLor;
