@@ -34,7 +34,12 @@ namespace Meldanix.Core
       /// <summary>
       /// Extra keywords that are not in the document type are not applied to the document.
       /// </summary>
-      Selected
+      Selected,
+
+      /// <summary>
+      /// The agenda forms module's name when it copies a document with all its keyword instances.
+      /// </summary>
+      CopyAllInstances = All
     }
 
     /// <summary>

@@ -1399,5 +1399,9 @@ namespace Meldanix
         // so they take the next unused ones.
         SmsServer = 1316,
         SignatureIntegrations = 1317,
+        // The agenda forms module's names of the agenda/minutes product and of viewing Unity
+        // Forms.
+        AgendaMinutesRegularProduct = AgendaManagement,
+        UnityFormsViewRegularProduct = UnityForms,
     }
 }

@@ -18,5 +18,7 @@ namespace Meldanix.Common.Core.AgendaMinutes.UnityForms {
         ItemType = 15,
         None = 16,
         Title = 17,
+        // The name the agenda forms module gives a field that binds no agenda field.
+        NotAnAgendaFieldType = None,
     }
 }

@@ -7,6 +7,7 @@ using System.Text;
 using Meldanix;
 using Meldanix.Common;
 using Meldanix.Common.Core.AgendaMinutes;
+using Meldanix.Common.Core.AgendaMinutes.UnityForms;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Core.UnityForms.Attachments;
 using Meldanix.Common.Forms;
