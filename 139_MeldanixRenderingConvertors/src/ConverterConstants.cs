@@ -12,6 +12,10 @@ namespace Meldanix.Rendering.Convertors
         None,
         EmbeddedImages,
         SemanticHtml,
+        /// <summary>
+        /// Agenda/minutes publishing asks for style sheet links relative to the published page.
+        /// </summary>
+        RelativeCssLinks,
     }
 
     public enum TargetFileType
@@ -52,5 +56,8 @@ namespace Meldanix.Rendering.Convertors
         /// Image conversion: the converters write images as TIFF.
         /// </summary>
         Image = Tiff,
+        // Agenda/minutes' names of the Word 2007 (Open XML) document it converts to.
+        Open = Docx,
+        Word2007Open = Docx,
     }
 }
