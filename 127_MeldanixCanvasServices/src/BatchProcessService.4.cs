@@ -428,7 +428,7 @@ namespace Meldanix.Canvas.Services
                     using (this.Session.Security.OverrideKeywordSecurityChecks())
                     using (this.Session.Security.OverrideDocumentQuerySecurityChecks())
                     {
-                        docs = batch.Documents.ToList();
+                        docs = batch.Documents.ToList<Document>();
                     }
 
                     if (docs != null)
@@ -533,7 +533,7 @@ namespace Meldanix.Canvas.Services
                 using (this.Session.Security.OverrideKeywordSecurityChecks())
                 using (this.Session.Security.OverrideDocumentQuerySecurityChecks())
                 {
-                    docs = batch.Documents.ToList();
+                    docs = batch.Documents.ToList<Document>();
                 }
 
                 if (docs != null)

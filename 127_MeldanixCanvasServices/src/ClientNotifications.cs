@@ -94,9 +94,7 @@ namespace Meldanix.Canvas.Services
             notifyMsg.Subject = notification.Subject;
             notifyMsg.MessageText = notification.MessageText;
 
-            // Both strings start empty so that they hold a value even if expansion leaves one of
-            // them unset.
-            notifyMsg.GetExpandedMessageAndSubject(ref subject, ref body);
+            notifyMsg.GetExpandedMessageAndSubject(out subject, out body);
 
             SoaResponse.AddParameter("Subject", subject);
             SoaResponse.AddParameter("Body", body);

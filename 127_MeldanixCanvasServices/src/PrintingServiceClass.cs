@@ -143,7 +143,7 @@ namespace Meldanix.Canvas.Services
             SystemProperties sysProps = SystemProperties.GetSystemProperties(Session.DataSourceName);
             // Institution matching applies only when the system uses institutions above the None
             // level; otherwise every overlay item passes this test.
-            var _hasInstitutions = sysProps.InstitutionLevel > SystemProperties.InstitutionLevels.None;
+            var _hasInstitutions = sysProps.InstitutionLevel > Meldanix.InstitutionLevel.None;
 
             IEnumerable<OverlayItem> overlayItems = OverlayItem.GetOverlayItems(Session.DataSourceName).Where(o =>
             {

@@ -125,7 +125,7 @@ namespace Meldanix.Canvas.Services
                 Folder fld = Common.FolderingHelper.GetFolder(Session, GetPropertyFromElement<long>(element, "ID"), false, oRMAdmin);
                 if (fld != null)
                 {
-                    if (fld.PostEvent(eventId, date) != Foldering.FolderPostEventResult.Success)
+                    if (fld.PostEvent(eventId, date) != Meldanix.Foldering.FolderPostEventResult.Success)
                     {
                         errList.Add(_folderNameSerializer.CreateElement(fld));
                     }

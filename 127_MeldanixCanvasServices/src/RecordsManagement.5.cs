@@ -92,7 +92,7 @@ namespace Meldanix.Canvas.Services
 
             if (SoaRequest.Parameters.Values.ContainsKey("Status"))
             {
-                Foldering.FolderManagedStatus status = (Foldering.FolderManagedStatus)Convert.ToInt64(SoaRequest["Status"]);
+                Meldanix.Foldering.FolderManagedStatus status = (Meldanix.Foldering.FolderManagedStatus)Convert.ToInt64(SoaRequest["Status"]);
                 query.AddManagedStatus(status);
             }
             query.AddDisplayAttribute(DisplayItemAttribute.ManagedStatus);

@@ -508,6 +508,8 @@ namespace Meldanix
         ExcelWorkSheetTemplate = 999,
         // The document separation module's name of a plain image (AnnotatedImage is the other).
         ImageNoAnnotation = Image,
+        // The canvas e-mail service's name of a multi-page image file.
+        ImageMultiPage = MultipageImageFile,
     }
 
     /// <summary>
@@ -2438,6 +2440,8 @@ namespace Meldanix
         // the modify privilege check of the type.
         SetComment = RevisionComment,
         ModifyPermissions = DocModify,
+        // The AutoVue service's name for updating a rendition of the document.
+        updateRendition = DocModify,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -35,6 +35,9 @@ namespace Meldanix.WorkView
 
         History = 0x10,
         CanViewHistory = History,
+        // The canvas WorkView services' names for viewing an object's history.
+        ViewHistory = History,
+        ReadHistory = History,
 
         Control = 0x20,
 

@@ -1117,6 +1117,8 @@ namespace Meldanix.WorkView
     {
         Normal = 0L,
         None = Normal,
+        // The canvas notification bar's name for the normal context.
+        Default = Normal,
         Workflow = 1L,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
