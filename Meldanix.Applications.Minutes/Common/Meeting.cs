@@ -31,8 +31,7 @@ namespace Meldanix.Applications.Minutes.Common {
         public long Id { get; set; }
         public long NextMeetingTypeId { get; set; }
         public long ID { get; set; }
-        /// <summary>The meeting's media recording, as the minutes client is given it.</summary>
-        public Meldanix.Core.Applications.AgendaMinutes.Data.MeetingMedia Media { get; set; }
+        public object Media { get; set; }
         /// <summary>The items at the top of the meeting: those under no other item.</summary>
         public IEnumerable<Item> GetRootItems() {
             return Items.Where(item => item.ParentID == 0);

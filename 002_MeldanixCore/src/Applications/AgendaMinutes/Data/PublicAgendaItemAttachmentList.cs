@@ -1,0 +1,11 @@
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.Core.Applications.AgendaMinutes.Data
+{
+    /// <summary>
+    /// The supporting documents of one agenda item or section, as returned for public access.
+    /// </summary>
+    public class PublicAgendaItemAttachmentList : DataObjectList<SupportingDocument>
+    {
+    }
+}
