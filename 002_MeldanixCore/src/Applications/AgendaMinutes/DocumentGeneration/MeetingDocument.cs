@@ -974,14 +974,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 			//Add all the minutes in time sequence.
 			if (_compileType == CompileType.Minutes)
 			{
-				foreach (Minute minute in _minutes.Where(m => m.AgendaItemID == agendaItem.ID && m.Type == MinuteType.Overall).OrderBy(m => m.Sequence))
+				foreach (Minute minute in _minutes.Where(m => m.AgendaItemID == agendaItem.ID && m.Type == (long)MinuteType.Overall).OrderBy(m => m.Sequence))
 				{
 					lstMinutesMotionsVotes.Add(GetNextSequence(lstMinutesMotionsVotes, minute.Sequence), minute);
 				}
 			}
 
 			//Add all the actions in time sequence.
-			foreach (Minute action in _minutes.Where(m => m.AgendaItemID == agendaItem.ID && m.Type == MinuteType.Action).OrderBy(m => m.Sequence))
+			foreach (Minute action in _minutes.Where(m => m.AgendaItemID == agendaItem.ID && m.Type == (long)MinuteType.Action).OrderBy(m => m.Sequence))
 			{
 				lstMinutesMotionsVotes.Add(
 					GetNextSequence(lstMinutesMotionsVotes, action.Sequence), action);
@@ -1012,7 +1012,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 				if (objItem.Value is Minute)
 				{
 					//Add the correct formatted table.
-					if ((objItem.Value as Minute).Type == MinuteType.Action)
+					if ((objItem.Value as Minute).Type == (long)MinuteType.Action)
 					{
 						AddActionTable(objItem.Value as Minute, _lineSpacingBeforeActions);
 					}
