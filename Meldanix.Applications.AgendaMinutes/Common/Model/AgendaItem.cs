@@ -46,9 +46,20 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return Id; }
             set { Id = value; }
         }
-        public long Flags { get; set; }
+        public long Flags {
+            get { return BackingElement.GetRequestProperty("flags", 0L); }
+            set { BackingElement.SetProperty("flags", value); }
+        }
+        /// <summary>The item's agenda item status (an amaistatustype id).</summary>
+        public long Status {
+            get { return BackingElement.GetRequestProperty("status", 0L); }
+            set { BackingElement.SetProperty("status", value); }
+        }
         public long UnityFormDocumentId { get; set; }
-        public long UserGroupID { get; set; }
+        public long UserGroupID {
+            get { return BackingElement.GetRequestProperty("usergroupnum", 0L); }
+            set { BackingElement.SetProperty("usergroupnum", value); }
+        }
         public bool IsNewToTree { get; set; }
         public bool IsDirty { get; set; }
         public bool IsReadyForWorkflow { get; set; }

@@ -12,6 +12,11 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             return this.Any(o => o.OverlayType == overlayType);
         }
 
+        /// <summary>The overlays whose type lies between the two types, both included.</summary>
+        public IEnumerable<TextOverlay> GetOverLaysOfType(long firstOverlayType, long lastOverlayType) {
+            return this.Where(o => o.OverlayType >= firstOverlayType && o.OverlayType <= lastOverlayType);
+        }
+
         public IEnumerable<TextOverlay> GetOverLaysOfType(IEnumerable<long> overlayTypes) {
             return this.Where(o => overlayTypes.Contains(o.OverlayType));
         }

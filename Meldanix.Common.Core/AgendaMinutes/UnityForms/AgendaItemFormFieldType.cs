@@ -20,5 +20,7 @@ namespace Meldanix.Common.Core.AgendaMinutes.UnityForms {
         Title = 17,
         // The name the agenda forms module gives a field that binds no agenda field.
         NotAnAgendaFieldType = None,
+        // The agenda forms module's name of the item's long name field.
+        LongTitle = LongName,
     }
 }
