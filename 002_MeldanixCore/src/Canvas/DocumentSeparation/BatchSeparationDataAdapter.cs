@@ -51,7 +51,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 
 			// Only the first batch document's step decides ClearKeywords for the whole save; an
 			// empty batch leaves it false.
-			var firstDoc = Batch.Documents.FirstOrDefault();
+			var firstDoc = Batch.Documents.FirstOrDefault<Document>();
 			if (firstDoc != null)
 			{
 				var activeBatchDoc = BatchDocument.FromID(session, firstDoc.ID);
@@ -129,7 +129,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 				return false;
 			}
 			var requiredKeywordTypes = new KeywordTypeList();
-			documentEditor.DocumentProperties.DocumentType.KeywordTypes.SafeForEach(keywordType => 
+			documentEditor.DocumentProperties.DocumentType.KeywordTypes.SafeForEach<KeywordType>(keywordType => 
 			{ 
 				if (keywordType.RequiredForArchival(documentEditor.DocumentProperties.DocumentType)) 
 					requiredKeywordTypes.Add(keywordType); 
@@ -137,7 +137,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 			var satisfiedKeywordTypes = new KeywordTypeList();
 			if (documentEditor.KeywordProperties.KeywordRecords != null)
 			{
-				documentEditor.KeywordProperties.KeywordRecords.Keywords.SafeForEach(keyword =>
+				documentEditor.KeywordProperties.KeywordRecords.Keywords.SafeForEach<Keyword>(keyword =>
 				{
 					// Each required type is counted once, so duplicate keywords cannot push the
 					// satisfied count past the required count.
@@ -307,7 +307,7 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 				}
 				totalEditedPages += pageNumbers.LongCount();
 			}
-			ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.SaveDocsep, itemModified: (long)totalEditedDocuments, totalBatchItemCount: (long)totalEditedPages);
+			ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.SaveDocsep, extraInfo1: (long)totalEditedDocuments, extraInfo2: (long)totalEditedPages);
 		}
 
 		public override void DeleteDocument(long documentId)
