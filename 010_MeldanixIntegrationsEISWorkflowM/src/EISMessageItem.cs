@@ -38,6 +38,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
             /// including ones outside these names.
             /// </summary>
             NotProcessed = 0,
+            New = NotProcessed,
             Success = 1,
             Failure = 2,
             Retrying = 3,

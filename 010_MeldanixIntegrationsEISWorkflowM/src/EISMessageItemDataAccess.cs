@@ -15,6 +15,8 @@ using Meldanix.Integrations.Server;
 using Meldanix.Logging.Legacy;
 using FenteLor;
 using Guard = Meldanix.Common.Guard;
+using Select = Meldanix.Data.StaticQuery.Select;
+using SchedulerJobStatus = Meldanix.Common.Core.Scheduler.Enumerations.JobStatus;
 
 namespace Meldanix.Integrations.EISWorkflowMessaging
 {

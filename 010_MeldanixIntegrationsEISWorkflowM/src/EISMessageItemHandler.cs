@@ -28,6 +28,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
 using Microsoft.Extensions.Logging;
 using Meldanix.Expressions.Extensions.Workflow;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Expressions.Extensions.EISWorkflowMessaging;
 
 namespace Meldanix.Integrations.EISWorkflowMessaging

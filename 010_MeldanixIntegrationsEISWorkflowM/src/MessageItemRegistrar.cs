@@ -39,7 +39,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
             // adds no duplicates.
             if (!foundExpectedArchiveScheduledTasks)
             {
-                dataAccess.CreateMessageItemTask(Strings.GetString("STR_RC_MI_ARCHIVEMESSAGES_TASKNAME"), Strings.GetString("STR_RC_MI_ARCHIVEMESSAGES_TASK_DESCRIPTION"), Common.Core.Scheduler.Enumerations.SchedulerTaskType.EISMessageItemArchiveTask, Strings.GetString("STR_RC_MB_ARCHIVEMESSAGES_SCHEDULENAME"), Strings.GetString("STR_RC_MI_ARCHIVEMESSAGES_SCHEDULE_DESCRIPTION"), dueMinute: 60);
+                dataAccess.CreateMessageItemTask(Strings.GetString("STR_RC_MI_ARCHIVEMESSAGES_TASKNAME"), Strings.GetString("STR_RC_MI_ARCHIVEMESSAGES_TASK_DESCRIPTION"), Common.Core.Scheduler.Enumerations.SchedulerTaskType.EISMessageItemArchiveTask, Strings.GetString("STR_RC_MB_ARCHIVEMESSAGES_SCHEDULENAME"), Strings.GetString("STR_RC_MI_ARCHIVEMESSAGES_SCHEDULE_DESCRIPTION"), interval: 60);
             }
             if (!foundExpectedCleanupScheduledTasks)
             {

@@ -19,6 +19,7 @@ namespace Meldanix.Integrations.Server
         MessageBroker = 11,
         EISMessageItemType = 12,
         OnRampForExternalAutofillKeyset = 13,
+        AutofillKeyset = OnRampForExternalAutofillKeyset,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         EISMessageItem = 14,
@@ -27,5 +28,6 @@ namespace Meldanix.Integrations.Server
         WorkViewObject = 17,
         WorkviewODBCObject = 18,
         WorkviewPointers = 19,
+        Annotation = 20,
     }
 }

@@ -9,7 +9,9 @@ namespace Meldanix.Integrations.Server {
         Array,
         ObjectWithinArray,
         Element,
-        ElementWithinArray
+        ElementWithinArray,
+        /// <summary>The outermost element, written with its target namespace.</summary>
+        Start = OverallSerialization
     }
 
 }

@@ -7,6 +7,7 @@ namespace Meldanix.Integrations.Server
     {
         None = 0,
         Xml = 1,
-        Json = 2
+        Json = 2,
+        XML = Xml
     }
 }

@@ -216,7 +216,9 @@ namespace Meldanix.Configuration.Repository
         Undefined = 0,
         Xml = 1,
         NonXml = 2,
-        XML = Xml
+        XML = Xml,
+        /// <summary>JSON (non-XML) data, checked through the XML messages transformed from it.</summary>
+        JSONXML = NonXml
     }
 
     [Flags]
@@ -339,6 +341,8 @@ namespace Meldanix.Configuration.Repository
         HasProperties = 1 << 0,         // 1
         HasKeywords = 1 << 1,           // 2
         HasAttributes = 1 << 2,         // 4
+        KeywordMapping = HasKeywords,
+        AttributeGroupMapping = HasAttributes,
     }
 
     /// <summary>

@@ -23,6 +23,8 @@ using System.Text;
 using System.Reflection;
 using System.Linq;
 using Guard = Meldanix.Common.Guard;
+using OrderType = Meldanix.Data.Legacy.OrderType;
+using ParameterInfo = Meldanix.Data.ParameterInfo;
 
 namespace Meldanix.Integrations.MessageBroker
 {
@@ -1634,7 +1636,7 @@ namespace Meldanix.Integrations.MessageBroker
 
             // Tasks are created and audited as the internal system user. If that user is missing,
             // this throws before anything is written.
-            User user = User.FromName(dataSourceName, INTERNAL_SYSTEM_USER, UserType.Invalid);
+            User user = User.FromName(dataSourceName, INTERNAL_SYSTEM_USER, UserType.OnBase);
 
             if (user == null)
                 throw new Exception(String.Format("INTERNAL SYSTEM user cannot be found in the datasource '{0}'.", dataSourceName));

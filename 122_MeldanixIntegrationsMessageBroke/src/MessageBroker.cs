@@ -840,7 +840,7 @@ namespace Meldanix.Integrations.MessageBroker
                     // The description keyword type is preferred. The annotation keyword type is
                     // used only when the document type has no description keyword. If neither
                     // exists, the document is stored without keywords.
-                    if (docTypeID.KeywordTypes.Any())
+                    if (docTypeID.KeywordTypes.Count > 0)
                     {
                         // Set description Keyword value if Description Keyword Type present in docType, else set annotation Keyword value 
                         var descriptionKType = docTypeID.KeywordTypes.Find(DESCRIPTION_KEYWORD_TYPE_ID);

@@ -320,6 +320,7 @@ namespace Meldanix.Integrations.MessageBroker
 			/// Meaningful fault generated.
 			/// </summary>
 			ErrorProcessingFailure = 112,
+			ProcessingFailure = ErrorProcessingFailure,
 
 			/// <summary>
 			/// The message has been stopped, and is waiting to move to Archived Message table 

@@ -75,7 +75,7 @@ namespace Meldanix.Integrations.MessageBroker
 			}
 
 			// A limit of -1 is passed together with no caching for each run.
-			IQueryResults results = query.Execute(limit: -1, cache: false);
+			IQueryResults results = query.Execute(maxResults: -1);
 
 			FieldDataList listResult = QueryResultsToFieldDataList(results, canonicalClassName, viewAttributes);
 
@@ -116,7 +116,7 @@ namespace Meldanix.Integrations.MessageBroker
 				query.AddConstraint(xmlFieldName, wvOperator.Equal, dataList.ToArray(), wvConnector.None);
 			}
 			
-			IQueryResults results = query.Execute(limit: -1, cache: false);
+			IQueryResults results = query.Execute(maxResults: -1);
 
 			FieldDataList listResult = QueryResultsToFieldDataList(results, canonicalClassName, viewAttributes);
 

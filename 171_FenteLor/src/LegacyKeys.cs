@@ -1292,6 +1292,7 @@ namespace FenteLor
         EISMessageItemXPathNum = 1247,
         EISOnRampOptionsNum = 1248,
         EISMessageItemNum = 1249,
+        IDBNUM_EISMSGITEM = EISMessageItemNum,
         GISRelatedClassNum = 1250,
         ClassificationSuspectDocumentNum = 1251,
         /// <summary>
@@ -1314,6 +1315,7 @@ namespace FenteLor
         RevenueCycleManagementWorklistPanelNum = 1265,
         RevenueCycleManagementUserLayoutSettingsNum = 1266,
         EISWorkflowContainerNum = 1267,
+        EISWFMessageContainer = EISWorkflowContainerNum,
         EISWorkflowContainerItemNum = 1268,
         JackHenrySearchFilterNum = 1269,
         JackHenryIndexNameNum = 1270,

@@ -33,6 +33,8 @@ namespace Meldanix.Workflow
         Notification = 9,
         Repository = 10,
         Thick = 11,
+        // An EIS on-ramp's system event; no caller or data gives its number.
+        EISOnRamp = 19,
 
         // The names the configuration repository (120) reads these sources under.
         WF_SOURCE_QUEUE = Queue,

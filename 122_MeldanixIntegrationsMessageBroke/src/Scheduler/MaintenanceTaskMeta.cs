@@ -28,7 +28,7 @@ namespace Meldanix.Integrations.MessageBroker.Scheduler
 		{
 			// Tasks are offered only when the session can reach the EIS message broker product
 			// license.
-			return Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicenseAccessible(session, Meldanix.Core.Facts.Products.EISMessageBroker);
+			return Meldanix.Core.License.LicenseManager.GetLicenseManager(session.DataSourceName).IsProductLicenseAccessible(session, Meldanix.ServerProductCode.EISMessageBroker);
 		}
 		
 		/// <summary>

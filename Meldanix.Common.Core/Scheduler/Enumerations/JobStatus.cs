@@ -7,6 +7,8 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         /// <summary>Scheduled: picked up once its next execution start is due.</summary>
         Active = 0,
         SCHEDULED = Active,
+        /// <summary>Its last run succeeded; a finished run leaves a recurring job Active.</summary>
+        Successful = Active,
         /// <summary>Created but held back from running.</summary>
         OnHold = 1,
         /// <summary>Running on a scheduler service.</summary>

@@ -18,6 +18,10 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         MonthlyDayRelative = 15,
         WeekDay = 16,
         Weekly = 17,
+        /// <summary>Repeats every repeatperiod seconds (the EIS message item tasks).</summary>
+        SecondInterval = 18,
+        /// <summary>The message broker's name for the same repeating schedule.</summary>
+        Periodic = SecondInterval,
         SpecificWeekdaysOfMonth = SpecificWeekDaysOfMonth,
     }
 }

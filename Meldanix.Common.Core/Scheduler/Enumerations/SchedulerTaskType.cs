@@ -67,5 +67,7 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         RemoveOrphanedCustomScanQueueDocsTask = 64,
         RemoveOrphanedScanBatchesTask = 65,
         RemoveOrphanedStatusStepsTask = 66,
+        MessageItemsArchiver = EISMessageItemArchiveTask,
+        MessageItemCleanup = EISMessageItemCleanUpTask,
     }
 }
