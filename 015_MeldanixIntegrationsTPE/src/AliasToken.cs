@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core;
 using Meldanix.Core.PlatterManagement;
+using Url = Meldanix.PlatterManagement.Url;
 using FenteLor;
 
 namespace Meldanix.Integrations.TPE

@@ -360,6 +360,9 @@ namespace Meldanix.Core
         // The Unity indexing service's store into a scan batch's existing unindexed documents; no
         // caller or data gives its number, so it takes an unused one from the high end.
         UnindexedDocuments = 30,
+        // The SAP BIC IDoc indexer's store to the secondary storage group; no caller or data gives
+        // its number, so it takes the high end of the gap below 30.
+        SecondaryStorageGroup = 29,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Immediate = 20,

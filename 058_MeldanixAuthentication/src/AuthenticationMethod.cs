@@ -117,5 +117,9 @@ namespace Meldanix.Authentication
         IISSecurityMode = 262912,
         DigitalReader = 394240,
         ADFSAuthentication = ActiveDirectoryFederationServices,
+        // The SharePoint services' (007) service logins: user name and password, or the Windows
+        // domain account.
+        ClassicSecure = Normal,
+        WindowsSecure = WindowsAuthentication,
     }
 }

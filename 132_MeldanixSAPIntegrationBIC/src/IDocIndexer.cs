@@ -10,6 +10,7 @@ using Meldanix.SAPIntegration.Data;
 using Microsoft.Extensions.Logging;
 using Meldanix.Logging; using Meldanix.Types;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.SAPIntegration.BIC
 {

@@ -71,7 +71,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
             PageData pdResult = null;
             using (session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.ViewPermission))
             {
-                DocumentRevision docRev = doc.LatestRevision;
+                var docRev = doc.LatestRevision;
                 try
                 {
                     pdResult = provider.GetDocument(docRev.DefaultRendition, contentType);
@@ -154,7 +154,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
                 {
                     // Exceptions here are swallowed on purpose, so one unreachable page changes
                     // the status and does not end the check.
-                    string url = retrieval.ResolveUrl(dp);
+                    var url = retrieval.ResolveUrl(dp);
                     // if an OSR, url is not specified in the config file, we still complete just fine.
                     // no need to check to stored proc result set
                     if (url != null)

@@ -10,6 +10,7 @@ using Meldanix.SAPIntegration;
 using Meldanix.SAPIntegration.Common.Data;
 using Meldanix.SAPIntegration.Common.SAPTypes;
 using Meldanix.Types;
+using DestinationInfo = Meldanix.SAPIntegration.Common.Data.SAPDestination;
 
 namespace Meldanix.ServiceHandler.ArchiveLink
 {
@@ -120,7 +121,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
             DateTime CreationDate = new DateTime();
             string ContentType = "";
 
-            string result = ArchiveLinkCreateInternalMethods.CreateLinkOnBaseToSAP(documentID, out CreationDate, ref Repository, out ContentType);
+            string result = ArchiveLinkCreateInternalMethods.CreateLinkOnBaseToSAP(documentID, ref CreationDate, ref Repository, ref ContentType);
 
             DataAccess da = new DataAccess(ConfigurationManager.AppSettings["dmsDataSource"]);
             DestinationInfo Destination = da.GetDestinations().Find(Repository.Destination.Name);

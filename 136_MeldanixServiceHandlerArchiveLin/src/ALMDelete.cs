@@ -7,6 +7,7 @@ using Meldanix.Logging;
 using Meldanix.SAPIntegration.Common;
 using Meldanix.SAPIntegration.Common.Data;
 using Meldanix.SAPIntegration.Common.Data.ILM;
+using ArchiveLinkILMServiceResultEnum = Meldanix.SAPIntegration.Common.Data.ILM.ILMConstraint;
 
 namespace Meldanix.ServiceHandler.ArchiveLink
 {
@@ -53,7 +54,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
                 try
                 {
                     IArchiveLinkILMService archiveLinkILMService = new ArchiveLinkILMService();
-                    ArchiveLinkILMServiceResultEnum retValue = archiveLinkILMService.CheckConstraintBeforeDeletion(d.SAPDocID, ref logMsg);
+                    ArchiveLinkILMServiceResultEnum retValue = (ArchiveLinkILMServiceResultEnum)archiveLinkILMService.CheckConstraintBeforeDeletion(d.SAPDocID, out logMsg);
                     if (retValue != ArchiveLinkILMServiceResultEnum.ALLOW_DELETION)
                     {
                         // residence time or retention time is not over, deletion of document end with false

@@ -205,7 +205,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 
             DataAccess da = new DataAccess( session );
 
-            DocumentComponentInfoList Comps = alDocument.Components.GetDocumentComponentInfoList();
+            var Comps = alDocument.Components.GetDocumentComponentInfoList();
             foreach ( DocumentComponentInfo Comp in Comps )
             {
                RemoveComp( session, PartList, Comp, da );

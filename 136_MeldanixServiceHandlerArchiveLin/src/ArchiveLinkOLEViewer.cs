@@ -111,7 +111,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink {
                     writer.WriteStartElement("sapPendingTransfer");
                     try {
                         DataAccess access = new DataAccess(ConfigurationManager.AppSettings["dmsDataSource"]);
-                        long[] docs = access.GetDocsPendingTransfer(batch);
+                        var docs = access.GetDocsPendingTransfer(batch);
                         foreach (long id in docs) {
                             writer.WriteStartElement("document");
                             writer.WriteStartElement("id");

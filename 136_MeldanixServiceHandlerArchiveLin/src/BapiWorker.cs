@@ -10,6 +10,7 @@ using Meldanix.SAPIntegration;
 using Meldanix.SAPIntegration.Common.Data;
 using Meldanix.SAPIntegration.Common.SAPTypes;
 using Meldanix.Services;
+using DestinationInfo = Meldanix.SAPIntegration.Common.Data.SAPDestination;
 
 namespace Meldanix.ServiceHandler.ArchiveLink
 {
@@ -42,7 +43,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
                 {
                     session = sessionPool.Acquire();
                     DataAccess da = new DataAccess(session);
-                    ArchiveLinkBapiRequestInfoList BapiRequestBatches = da.GetBAPIBatches();
+                    BapiRequestBatchList BapiRequestBatches = da.GetBAPIBatches();
 
                     foreach (BapiRequestBatch BapiBatch in BapiRequestBatches.GetBapiRequestBatchList())
                     {
@@ -202,7 +203,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
                         if (status == ArchiveLinkBapiRequestInfo.LinkStatusCode.llNew)
                         {
                             Logger.ILogger.LogTraceProfile("Creating Link");
-                            BapiRequest.SAPDocID = ArchiveLinkCreateInternalMethods.CreateLinkOnBaseToSAP(iId, out dtStoreDate, ref Repository, out strContentType);
+                            BapiRequest.SAPDocID = ArchiveLinkCreateInternalMethods.CreateLinkOnBaseToSAP(iId, ref dtStoreDate, ref Repository, ref strContentType);
                         }
                         BapiRequest.ContentType = strContentType;
                         BapiRequest.Repository = Repository.Name;

@@ -5,6 +5,8 @@ namespace Meldanix.ServiceHandler.ArchiveLink {
     using Meldanix.SAPIntegration.Data;
     using System;
     using System.Configuration;
+    using DestinationManager = Meldanix.SAPIntegration.Common.Data.SAPDestinationList;
+    using DestinationInfo = Meldanix.SAPIntegration.Common.Data.SAPDestination;
     
     public class GenericLinkingServices {
         public GenericLinkingServices() {

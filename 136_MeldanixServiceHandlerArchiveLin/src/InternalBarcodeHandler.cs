@@ -9,6 +9,7 @@ using Meldanix.Data;
 using Meldanix.SAPIntegration;
 using Meldanix.SAPIntegration.Common.Data;
 using Meldanix.SAPIntegration.Data;
+using DestinationInfoList = Meldanix.SAPIntegration.Common.Data.SAPDestinationList;
 
 namespace Meldanix.ServiceHandler.ArchiveLink
 {

@@ -4,6 +4,8 @@ namespace Meldanix.ServiceHandler.ArchiveLink {
     using Meldanix.SAPIntegration.Common.SAPTypes;
     using Meldanix.SAPIntegration.Data;
     using System.Configuration;
+    using DestinationManager = Meldanix.SAPIntegration.Common.Data.SAPDestinationList;
+    using DestinationInfo = Meldanix.SAPIntegration.Common.Data.SAPDestination;
     
     public class InternalOrderServices {
         

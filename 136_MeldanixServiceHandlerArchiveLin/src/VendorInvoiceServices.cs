@@ -3,6 +3,8 @@ namespace Meldanix.ServiceHandler.ArchiveLink {
     using Meldanix.SAPIntegration.Common.Data;
     using Meldanix.SAPIntegration.Data;
     using System.Configuration;
+    using DestinationManager = Meldanix.SAPIntegration.Common.Data.SAPDestinationList;
+    using DestinationInfo = Meldanix.SAPIntegration.Common.Data.SAPDestination;
     
     /// <summary>
     /// Creates vendor invoices and links them under "BKPF".

@@ -152,6 +152,11 @@ namespace Meldanix
         InstantViewerForAmicas = 151L,
         IntegrationForEMR = 152L,
         SiteProvisioningForMicrosoftSharepoint = 154L,
+        // The SharePoint services' (007) names of their products.
+        SHAREPOINT_ARCHIVE_SERVICES = SharepointArchiveServices,
+        SHAREPOINT_CONTENT_CONNECTOR = SharepointContentConnector,
+        ONBASE_TO_SHAREPOINT_CONNECTION = SharepointAdhocScanning,
+        MS_SHAREPOINT_SITE_PROVISIONING = SiteProvisioningForMicrosoftSharepoint,
         ApplicationClientConnectorIntegration = 155L,
         HL7Version3 = 156L,
         MobileAccessForIPhone = 157L,

@@ -48,6 +48,7 @@ namespace Meldanix.Core.Audit
 
         GISAction = 327680,
         GISConfigurationChanged = 327681,
+        AuditGISConfigChanged = GISConfigurationChanged,
 
         DocRetentionAction = 393216,
         DocRetentionTypeChanged = 393217,

@@ -174,7 +174,20 @@ namespace Meldanix.SAPIntegration.Common.Data
             ActivationInProgress = 1,
             Activated = 2,
             Duplicate = 3,
-            Problem = 4
+            Problem = 4,
+
+            // The names the content server's certificate handling (136) uses.
+            saved_not_activate = Deactivated,
+            active = ActivationInProgress,
+            taken_over = Activated,
+            duplicate = Duplicate,
+            failed_to_takeover = Problem,
+            // The names the ArchiveLink admin pages (013) show them under; the two kinds of activation
+            // still in progress have no number in any caller or data, so they take the next ones.
+            Not_Activated = Deactivated,
+            Activatation_in_Progress = ActivationInProgress,
+            ReActivatation_in_Progress = 5,
+            Activatation_in_Progress_Email_Sent = 6,
         }
     }
 }

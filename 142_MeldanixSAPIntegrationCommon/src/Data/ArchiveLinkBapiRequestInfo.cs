@@ -162,6 +162,8 @@ namespace Meldanix.SAPIntegration.Common.Data
             CreatedButNotLinked = 1,
             Linked = 2,
             llNew = 3,
+            // The state the content server (136) gives a request while it links it, and its lock row.
+            llProcessing = 4,
         }
 
         /// <summary>
@@ -175,6 +177,7 @@ namespace Meldanix.SAPIntegration.Common.Data
             NoError = 0,
             Error = 1,
             bsNoError = 2,
+            bsError = Error,
         }
     }
 }

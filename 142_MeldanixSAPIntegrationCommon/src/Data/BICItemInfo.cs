@@ -29,6 +29,7 @@ namespace Meldanix.SAPIntegration.Common.Data
 			ALE = 2,
 			Index = 3,
 			XML = Xml,
+			MELDANIX = Meldanix,
 		}
 
 		private Schema.sapbicqueue dataObject;

@@ -25,6 +25,7 @@ namespace Meldanix.SAPIntegration.Common.Data
 			SUCCESS = 2,
 			Unknown = 3,
 			ERROR = Error,
+			UNKNOWN = Unknown,
 		}
 
 		private Schema.sapbiclog dataObject;

@@ -11,6 +11,10 @@ namespace Meldanix.SAPIntegration.Common.Data
             Online = 0,
             Offline = 1,
             Deleted = 2,
+            // The names the content server (136) gives a stored, available component.
+            Active = Online,
+            active = Online,
+            Open = Online,
         }
 
         private readonly sapdoccomponent dataObject;

@@ -203,5 +203,8 @@ namespace Meldanix.Keywords
         Array = 119,
         CSV = 120,
         NumericWhole = 121,
+        // The GIS document utility's text kinds, read as strings; no caller or data gives their numbers.
+        Special = 122,
+        Discrete = 123,
     }
 }

@@ -13,6 +13,7 @@ namespace Meldanix.Workflow.LoadBalancer
         Approvers = 4,
         UNKNOWN = None,
         Unset = None,
+        NoLoadBalancing = None,
         USER = Users,
         User = Users,
         USERGROUP = UserGroups,

@@ -14,6 +14,7 @@ using Microsoft.Extensions.Logging;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.Services;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.SAPIntegration.Common.Data.ILM
 {

@@ -30,7 +30,9 @@ namespace Meldanix.SAPIntegration.Common.Data.ILM
     {
       EXPIRATIONDATE = 0,
       LEGALHOLD = 1,
-      NONE = 2
+      NONE = 2,
+      // The content server's (136) name for no constraint: the document may be deleted.
+      ALLOW_DELETION = NONE
     };
 
 }
