@@ -6,7 +6,6 @@ using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Web;
-using IExecutable = Meldanix.Types.IExecutable;
 using Request = Meldanix.Types.Request;
 
 namespace Meldanix.ArchiveLink
@@ -134,7 +133,7 @@ namespace Meldanix.ArchiveLink
 
 
                     //blindly call.
-                    IExecutable[] oArlResponse = remoteServiceClient.Execute(rql);
+                    Meldanix.Public.IResponseList oArlResponse = remoteServiceClient.Execute(rql);
                 }
 
             }

@@ -14,5 +14,14 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.EnterpriseIntegrationSer
 
         /// <summary>Name for <see cref="EISMessageItemNormalizationEventExecutor"/>.</summary>
         public static readonly string IEISMessageItemNormalizationScript = typeof(EISMessageItemNormalizationEventExecutor).FullName;
+
+        /// <summary>Name for <see cref="EISMessageBrokerOnMessageFaultEventExecutor"/>.</summary>
+        public static readonly string IEISMessageBrokerOnMessageFaultScript = typeof(EISMessageBrokerOnMessageFaultEventExecutor).FullName;
+
+        /// <summary>Name for <see cref="EISMessageBrokerResponseHandlerDocumentEventExecutor"/>.</summary>
+        public static readonly string IEISMessageBrokerResponseHandlerScript_Document = typeof(EISMessageBrokerResponseHandlerDocumentEventExecutor).FullName;
+
+        /// <summary>Name for <see cref="EISMessageBrokerResponseHandlerWorkViewObjectEventExecutor"/>.</summary>
+        public static readonly string IEISMessageBrokerResponseHandlerScript_WorkViewObject = typeof(EISMessageBrokerResponseHandlerWorkViewObjectEventExecutor).FullName;
     }
 }

@@ -62,7 +62,7 @@ namespace Meldanix.Web.ArchiveLink.Admin
 	{
 	  DataAccess data = new DataAccess(ConfigurationManager.AppSettings["dmsDataSource"]);
 
-	  BapiRequestErrorList errorsList = data.GetBapiRequestErrors();
+	  ArchiveLinkBapiRequestInfoList errorsList = data.GetBapiRequestErrors();
 
       // Build a table
       Table tblPending = new Table();

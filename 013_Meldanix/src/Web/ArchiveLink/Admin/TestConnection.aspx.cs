@@ -115,7 +115,7 @@ namespace Meldanix.Web.ArchiveLink.Admin
             {
                 // The destination is looked up by the dropdown's current text, so the name must
                 // match one returned by GetDestinations.
-                SAPConnection sapConnection = new DataAccess(ConfigurationManager.AppSettings["dmsDataSource"]).GetDestinations().Find(DestinationListDropDown.Text);
+                SAPDestination sapConnection = new DataAccess(ConfigurationManager.AppSettings["dmsDataSource"]).GetDestinations().Find(DestinationListDropDown.Text);
                 IBarcodeWriter Barrier = DataServiceFactory.NewBarcodeWriter(sapConnection, 1);
  
                 ArchiveLinkBapiRequestInfo aRequestInfo = new ArchiveLinkBapiRequestInfo();
@@ -139,7 +139,7 @@ namespace Meldanix.Web.ArchiveLink.Admin
                 // Ten slots are preallocated; WriteBarcodes takes the array by ref and may replace
                 // it.
                 BAPIBARC[] retBarcodes = new BAPIBARC[10];
-                strReturn = Barrier.WriteBarcodes(ref retBarcodes);
+                strReturn = Barrier.WriteBarcodes(out retBarcodes);
                 // An empty return string from WriteBarcodes counts as success; any other text is
                 // shown as the error.
                 if (strReturn == "")

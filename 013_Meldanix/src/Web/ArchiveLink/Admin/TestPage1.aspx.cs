@@ -221,7 +221,7 @@ namespace Meldanix.Web.ArchiveLink.Admin
                         string errorMsgItems = null;
                         // A false result and a thrown exception show the same message to the user;
                         // only the exception is written to the error log.
-                        if (RfcDestinationHelper.Ping(newSapDestination, ref errorMsgItems))
+                        if (RfcDestinationHelper.Ping(newSapDestination, out errorMsgItems))
                         {
                             lblTestConnectionResult.ForeColor = Color.Blue;
                             lblTestConnectionResult.Text = "Test Connection Successful.";
