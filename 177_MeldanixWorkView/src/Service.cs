@@ -1131,6 +1131,8 @@ namespace Meldanix.WorkView
 
         // Named by a caller; no caller or data gives its number, so it takes the bit above DisableSecurity.
         SessionUser = 16,
+        // The web services publishing's (061) name for the same context.
+        UserSession = SessionUser,
     }
 
     /// <summary>
@@ -1356,6 +1358,7 @@ namespace Meldanix.WorkView
         /// holds while every member named here stays a distinct bit.
         /// </summary>
         Default = SendNotifications ^ SaveHistoryChanges ^ Activate ^ CheckFullTextIndex,
+        Defaults = Default,
 
         /// <summary>
         /// The names callers use for the options above.

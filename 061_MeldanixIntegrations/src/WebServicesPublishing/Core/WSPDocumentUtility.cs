@@ -240,7 +240,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
 
 			// Only displayed record types are walked, so hidden keyword groups are never changed;
 			// standalone records are not handled by this loop.
-			foreach (KeywordRecordType krt in docType.GetDisplayKeywords())
+			foreach (KeywordRecordType krt in KeywordDisplayUtility.GetDisplayKeywords(docType))
 			{
 				if (krt.Type == KeywordStorageType.Repeated)
 				{
@@ -319,7 +319,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
 		/// <param name="documentPrivilage"></param>
 		public static void CheckDocumentPrivilege(Session session, Document doc, DocumentPrivilege documentPrivilage)
 		{
-			DocumentPrivilege effectivePrivileges = DocumentUtility.GetDocumentPrivileges(session, doc);
+			DocumentPrivilege effectivePrivileges = Meldanix.Core.DocumentUtility.GetDocumentPrivileges(session, doc);
 			if (documentPrivilage == DocumentPrivilege.ModifyKeywords)
 			{
 				// Only modify-keywords and view-keywords are checked; any other privilege passes

@@ -46,6 +46,22 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
 			return ExecuteTask(session, queue, adHocUserTask, document, propertybag);
 		}
 
+		/// <summary>
+		/// Runs the ad-hoc task on the document in the queue, with the caller's properties in a scoped
+		/// property bag. True when the document was executed on: not missing from the queue, not
+		/// locked or owned elsewhere, and the task not left suspended.
+		/// </summary>
+		private static bool ExecuteTask(Session session, IQueue queue, ITaskList adHocTask, Meldanix.Core.Document document, DisposableConcurrentDictionary<string, object> propertybag)
+		{
+			IScopedPropertyBag scopedPropertyBag;
+			TaskExecutionSettings settings = InitializeTaskExecutorOptions(session, propertybag, out scopedPropertyBag);
+			TaskExecutionResult result = ExecuteAdHocTask(session, new Workflow.IWorkItem[] { document }, queue, adHocTask, settings, UserInterfaceKey);
+			return result.SuspendedTask == null
+				&& (result.FailedNotInQueueWorkItems == null || result.FailedNotInQueueWorkItems.Count == 0)
+				&& (result.FailedLockWorkItems == null || !result.FailedLockWorkItems.Any())
+				&& (result.FailedTakeOwnshipWorkItems == null || result.FailedTakeOwnshipWorkItems.Count == 0);
+		}
+
 		private static TaskExecutionSettings InitializeTaskExecutorOptions(Session session, DisposableConcurrentDictionary<string, object> propertybag, out IScopedPropertyBag scopedPropertyBag)
 		{
 			TaskExecutionSettings settings = new TaskExecutionSettings();
