@@ -20,6 +20,12 @@ namespace Meldanix.Integrations.Server
         EISMessageItemType = 12,
         OnRampForExternalAutofillKeyset = 13,
         AutofillKeyset = OnRampForExternalAutofillKeyset,
+        // The web services publishing's (061) names of the categories its handlers serve.
+        Autofill = AutoFill,
+        ElectronicForm = EForm,
+        Shortcut = UnityForm,
+        WorkviewQuery = WorkView,
+        WorkflowMessaging = EISMessageItemType,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         EISMessageItem = 14,

@@ -22,5 +22,21 @@ namespace Meldanix.Integrations.Server
         WVClass = 14,
         WVRelatedClass = 15,
         EFormRepeatedField = 16,
+        // The web services publishing's (061) names of the same op item kinds.
+        Field = UnityFormField,
+        RepeaterFieldContainer = UnityFormRepeater,
+        NestTableFieldContainer = UnityNestedTable,
+        NestedTableInstance = UnityNestedSubTable,
+        StandAloneField = EFormField,
+        RepeatedSection = EFormRepeatedField,
+        SingleKeywordGroup = SIKG,
+        SingleInstanceKeywordGroup = SIKG,
+        MultiInstanceKeywordGroup = MIKG,
+        KeywordType = Keyword,
+        Attribute = WorkViewAttribute,
+        FilterUserConstraint = UserConstraint,
+        // A custom query's document data field (document properties, as opposed to keyword
+        // display columns); no caller or data gives its number, so it takes the next one.
+        DocumentDataField = 17,
     }
 }

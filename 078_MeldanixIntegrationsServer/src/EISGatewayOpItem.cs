@@ -110,5 +110,13 @@ namespace Meldanix.Integrations.Server
         {
             return Find(opItem => (opItem.ObjectID == objectID && opItem.ObjectType == fieldType));
         }
+
+        /// <summary>
+        /// The op items the predicate accepts, in list order; lazy, as EISServiceUtil.Filter.
+        /// </summary>
+        public IEnumerable<EISGatewayOpItem> Filter(System.Predicate<EISGatewayOpItem> predicate)
+        {
+            return EISServiceUtil.Filter(this, predicate);
+        }
     }
 }

@@ -56,6 +56,17 @@ namespace Meldanix.Data
         }
 
         /// <summary>
+        /// A value parameter of a type that has no column length (a number, a date): length 0.
+        /// </summary>
+        [Obsolete("ParameterInfo is exclusively used for hand-rolled SQL. Consider using " +
+            "Meldanix.Data's query API"
+            )]
+        public ParameterInfo(DataType dataType, object value)
+            : this(dataType, ParameterSize0, value, false, false)
+        {
+        }
+
+        /// <summary>
         /// The public constructors fix the last two flags: the length-only form marks the parameter
         /// dynamic with no value, the value form marks it non-dynamic. Neither sets the in-list
         /// flag.
