@@ -134,7 +134,7 @@ namespace Meldanix.Integrations.TPE
                     });
 
                     // Extract the results into a reusable list.
-                    documents = results.ToList();
+                    documents = results.ToList<Document>();
 
                     // If no documents to process then return empty enumerable and exit.
                     if (documents == null || 0 == documents.Count)

@@ -13,6 +13,7 @@ using System.Security.Principal;
 using Meldanix.Core.ExternalListener;
 using static Meldanix.Core.Document;
 using Meldanix.Core.ERS;
+using ExternalEventFlags = Meldanix.Core.ERS.ERSServerMode;
 using Meldanix.Data.Exceptions;
 using System.Security.Cryptography;
 using Meldanix.Logging.Legacy;
@@ -43,8 +44,8 @@ namespace Meldanix.Integrations.TPE.Data
             // two extra info columns.
             externaleventlog entry = new externaleventlog()
             {
-                actionnum = message.ActionNum,
-                subactionnum = message.SubactionNum,
+                actionnum = (long)message.ActionNum,
+                subactionnum = (long)message.SubactionNum,
                 logdate = DateTime.Now,
                 httpcode = code,
                 guid = message.Guid,
@@ -78,7 +79,7 @@ namespace Meldanix.Integrations.TPE.Data
                 }
             }
 
-            var tpEcm = Factory.GetThirdPartyEcm(document.Session);
+            var tpEcm = Meldanix.Core.PlatterManagement.Factory.GetThirdPartyEcm(document.Session);
             // Pages are checked in groups of 50 ORed conditions per count query, so 120 pages cost
             // at most three queries; the first group with any match returns true without querying
             // the rest.
@@ -116,7 +117,7 @@ namespace Meldanix.Integrations.TPE.Data
         /// </summary>
         public List<string> GetAliasesForPages(Session session, System.Collections.Generic.IEnumerable<DocumentPage> pages)
         {
-            IThirdPartyEcm tpec = Factory.GetThirdPartyEcm(session);
+            IThirdPartyEcm tpec = Meldanix.Core.PlatterManagement.Factory.GetThirdPartyEcm(session);
             List<string> aliasList = new List<string>();
             foreach (DocumentPage page in pages)
             {
@@ -252,7 +253,7 @@ namespace Meldanix.Integrations.TPE.Data
             }
         }
 
-        private static IModifierQuery<dgtpecmpathalias> _updateRow = dgtpecmpathalias.Update.Set
+        private static IModifierQuery<dgtpecmpathalias> _updateRow = Meldanix.Data.Update<dgtpecmpathalias>.Set
                     .Column(dgtpecmpathalias.Columns.ALIASPATH).Equals.Value.Where
                         .Column(dgtpecmpathalias.Columns.DISKGROUPNUM).Equals.Value.And
                         .Column(dgtpecmpathalias.Columns.LOGICALPLATTERNUM).Equals.Value.And

@@ -15,6 +15,8 @@ namespace Meldanix.Core.ERS
         PatientContext,
         MUMPS,
         EIS,
-        EISService
+        EISService,
+        // The third-party ECM integration's (015) name for its servers' mode.
+        TPEServer = ThirdPartyEcm,
     }
 }
