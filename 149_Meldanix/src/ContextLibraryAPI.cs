@@ -2220,6 +2220,8 @@ namespace Meldanix
         DocTypePrivilegeView = DocView,
         STORE_DOCUMENT = DocCreate,
         DocTypePrivilegeScan = DocCreate,
+        GetObjectForFullTextSearch = DocView,
+        GetDocument = DocView,
         DocTypePrivilegeCreate = DocCreate,
         DocTypePrivilegeReIndex = ReindexDocument,
         DocTypePrivilegeRevise = CreateDeleteRevisions,

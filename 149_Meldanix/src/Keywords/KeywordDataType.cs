@@ -205,6 +205,8 @@ namespace Meldanix.Keywords
         NumericWhole = 121,
         // The GIS document utility's text kinds, read as strings; no caller or data gives their numbers.
         Special = 122,
+        // The SharePoint search adapter's name for no type.
+        Unknown = Null,
         Discrete = 123,
     }
 }

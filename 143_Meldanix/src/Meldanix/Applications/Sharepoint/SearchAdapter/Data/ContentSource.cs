@@ -611,6 +611,18 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter.Data
             dop.Insert<ContentLastModified>(contentLastModifiedList);
         }
 
+        internal void InsertContentSource(ContentSource source)
+        {
+            DataOperation dop = base.NewDataOperation();
+            dop.Insert<ContentSource>(source);
+        }
+
+        internal void InsertContent(Content content)
+        {
+            DataOperation dop = base.NewDataOperation();
+            dop.Insert<Content>(content);
+        }
+
         internal void UpdateContent(Content c)
         {
             DataOperation dop = base.NewDataOperation();
