@@ -19,6 +19,13 @@ namespace Meldanix.Integrations.Server
         MessageBroker = 11,
         EISMessageItemType = 12,
         OnRampForExternalAutofillKeyset = 13,
+        AutofillKeyset = OnRampForExternalAutofillKeyset,
+        // The web services publishing's (061) names of the categories its handlers serve.
+        Autofill = AutoFill,
+        ElectronicForm = EForm,
+        Shortcut = UnityForm,
+        WorkviewQuery = WorkView,
+        WorkflowMessaging = EISMessageItemType,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         EISMessageItem = 14,
@@ -27,5 +34,6 @@ namespace Meldanix.Integrations.Server
         WorkViewObject = 17,
         WorkviewODBCObject = 18,
         WorkviewPointers = 19,
+        Annotation = 20,
     }
 }
