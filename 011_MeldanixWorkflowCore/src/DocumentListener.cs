@@ -94,7 +94,7 @@ namespace Meldanix.Workflow.Core
 
             // Archives stored with SuspendEvents set are not added to workflow; this also applies
             // to reindexes routed here.
-            if ((properties.StoreDocumentOptions & (long)StoreDocumentOptions.SuspendEvents) == 0)
+            if ((properties.StoreDocumentOptions & StorageOptions.SuspendEvents) == 0)
             {
                 AddDocumentToWorkflow(session, document);
             }

@@ -450,7 +450,7 @@ namespace Meldanix.Workflow.Core
             // The system task list comes from the session cache, so it reflects whatever that
             // cache holds for the session.
             var sysTaskList = _sessionCache.GetSystemTasks(session);
-            ISystemTask task = sysTaskList.Find(systemTaskId);
+            ITaskList task = sysTaskList.Find(systemTaskId);
             if (task == null)
             {
                 return false;

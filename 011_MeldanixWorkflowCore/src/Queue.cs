@@ -1429,7 +1429,7 @@ namespace Meldanix.Workflow.Core
 				foreach (IKeyword item in workItemWithKeywords.GetKeywordsOfType(keywordType))
 				{
 					bool flag = false;
-					if (!string.IsNullOrWhiteSpace(text) && WorkflowUtils.CompareKeyword(session, (Meldanix.Common.Core.Keywords.Keyword)item, OperatorType.EQ, text, major: false, 0L, assistPending: true))
+					if (!string.IsNullOrWhiteSpace(text) && WorkflowUtils.CompareKeyword(session, (Meldanix.Common.Core.Keywords.Keyword)item, OperatorType.EQ, text, false, 0L, true))
 					{
 						flag = true;
 					}
@@ -1862,7 +1862,7 @@ namespace Meldanix.Workflow.Core
 			if (reassignType == ReassignType.Revert)
 			{
 				IKeywordType keywordType = _queueFacade.KeywordTypeProvider.GetKeywordType(session.DataSourceName, defaultRecipientKeywordtypeNum);
-				ICoreObjectList<IKeyword> keywordsOfType = document.GetKeywordsOfType(keywordType);
+				IEnumerable<IKeyword> keywordsOfType = document.GetKeywordsOfType(keywordType);
 				foreach (IKeyword item in keywordsOfType)
 				{
 					item.SetBlank();
@@ -1872,7 +1872,7 @@ namespace Meldanix.Workflow.Core
 			else if (reassignType == ReassignType.Reassign && userInfo != null)
 			{
 				IKeywordType keywordType2 = _queueFacade.KeywordTypeProvider.GetKeywordType(session.DataSourceName, defaultRecipientKeywordtypeNum);
-				ICoreObjectList<IKeyword> keywordsOfType2 = document.GetKeywordsOfType(keywordType2);
+				IEnumerable<IKeyword> keywordsOfType2 = document.GetKeywordsOfType(keywordType2);
 				foreach (IKeyword item2 in keywordsOfType2)
 				{
 					// Names are matched case-insensitively in the current culture. A Reassign that
@@ -1892,7 +1892,7 @@ namespace Meldanix.Workflow.Core
 			{
 				bool flag2 = false;
 				IKeywordType keywordType3 = _queueFacade.KeywordTypeProvider.GetKeywordType(session.DataSourceName, defaultRecipientKeywordtypeNum);
-				ICoreObjectList<IKeyword> keywordsOfType3 = document.GetKeywordsOfType(keywordType3);
+				IEnumerable<IKeyword> keywordsOfType3 = document.GetKeywordsOfType(keywordType3);
 				foreach (IKeyword item3 in keywordsOfType3)
 				{
 					if (string.Equals(item3.GetLocalizedString(ForceSecurityMask.Bit1), userInfo2.Name, StringComparison.CurrentCultureIgnoreCase))
@@ -2197,7 +2197,7 @@ namespace Meldanix.Workflow.Core
 			if (operation == Meldanix.Workflow.LoadBalancer.LoadBalancingOperations.Reassignment)
 			{
 				long addFlags = FlagUtility.SetFlag(num, DatabaseFlags.LoadBalancingLogFlags.LBL_REASSIGNMENT, value: true);
-				_queueFacade.TransactionLogService.CreateEntryWithSpecDate(session, LifeCycleID, ID, workItem.ID, workItem.ClassID, workItem.WorkItemType, now, ObjectType.LoadBalancingLogEntry, 0L, string.Empty, 0L, 0L, addFlags, string.Empty, forceAuditLog: false);
+				_queueFacade.TransactionLogService.CreateEntryWithSpecDate(session, LifeCycleID, ID, workItem.ID, workItem.ClassID, workItem.WorkItemType, now, ObjectType.LoadBalancingLogEntry, 0L, string.Empty, 0L, 0L, addFlags, string.Empty, false);
 				return;
 			}
 			if (addedAssignments != null)
@@ -2207,7 +2207,7 @@ namespace Meldanix.Workflow.Core
 				{
 					if (addedAssignment > 0)
 					{
-						_queueFacade.TransactionLogService.CreateEntryWithSpecDate(session, LifeCycleID, ID, workItem.ID, workItem.ClassID, workItem.WorkItemType, now, ObjectType.LoadBalancingLogEntry, 0L, string.Empty, addedAssignment, 0L, addFlags2, string.Empty, forceAuditLog: false);
+						_queueFacade.TransactionLogService.CreateEntryWithSpecDate(session, LifeCycleID, ID, workItem.ID, workItem.ClassID, workItem.WorkItemType, now, ObjectType.LoadBalancingLogEntry, 0L, string.Empty, addedAssignment, 0L, addFlags2, string.Empty, false);
 					}
 				}
 			}
@@ -2220,7 +2220,7 @@ namespace Meldanix.Workflow.Core
 			{
 				if (removedAssignment > 0)
 				{
-					_queueFacade.TransactionLogService.CreateEntryWithSpecDate(session, LifeCycleID, ID, workItem.ID, workItem.ClassID, workItem.WorkItemType, now, ObjectType.LoadBalancingLogEntry, 0L, string.Empty, removedAssignment, 0L, addFlags3, string.Empty, forceAuditLog: false);
+					_queueFacade.TransactionLogService.CreateEntryWithSpecDate(session, LifeCycleID, ID, workItem.ID, workItem.ClassID, workItem.WorkItemType, now, ObjectType.LoadBalancingLogEntry, 0L, string.Empty, removedAssignment, 0L, addFlags3, string.Empty, false);
 				}
 			}
 		}

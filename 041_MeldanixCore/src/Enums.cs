@@ -326,6 +326,22 @@ namespace Meldanix.Core
         DoNotLogKeywordModifications = SkipKeywordLogging,
         IgnoreDefaultForUnconfiguredKeywords = 1L << 61,
         DoNotApplyAutoKeywords = 1L << 62,
+        // The load balancer's keyword store keeps the caller's document lock; no caller or data
+        // gives its bit.
+        SO_KEEPLOCK = 1L << 60,
+        // The workflow archive listener's name for a store that fires no add-to-workflow event.
+        SuspendEvents = SkipWorkflow,
+        // The workflow tasks' store options: raising the store's events, an index-only store,
+        // leaving a checked-out document so, and storing without workflow actions under their
+        // names here; replacing the current version, storing no page segments and a temporary
+        // store have no caller or data that gives their bits, so they take the last free ones.
+        TriggerEvents = InvokeTrigger,
+        IndexingOnly = IndexOnly,
+        DontChangeCheckedOutStatus = KeepCheckedOut,
+        SuppressWWActions = SkipWorkflow,
+        ReplaceVersion = 1L << 59,
+        NoSegments = 1L << 58,
+        Temporary = 1L << 63,
     }
 
     public enum StorageType : long
@@ -367,6 +383,18 @@ namespace Meldanix.Core
         LockForFileType = 22,
         Modify = 23,
         Primary = 24,
+        // The load balancer's name for a keywords-only store.
+        ST_KEYWORDS = Keywords,
+        // The workflow tasks' store kinds: a modified document and a keyword modification under
+        // their names here; the rest have no caller or data that gives their numbers, so they
+        // take the free ones between 24 and 30.
+        Modified = Modify,
+        KWM = Keyword,
+        UserData = 25,
+        Latest = 26,
+        Single = 27,
+        Async = 28,
+        SaveOption = 29,
     }
 
     [Flags]

@@ -85,5 +85,9 @@ namespace Meldanix
         ManageWorkflow = Workflow,
         ManageBatchScanning = Scanning,
         ArchitectModel = 99,
+        // The workflow permission service's rights: configuring workflow (the workflow right), and
+        // administering it, whose number no code or data gives, so it takes an unused one.
+        WorkflowConfiguration = Workflow,
+        WorkflowAdministration = 98,
     }
 }

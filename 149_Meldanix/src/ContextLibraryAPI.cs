@@ -2404,6 +2404,9 @@ namespace Meldanix
         ViewDocumentText = DocView,
         // The canvas WorkView service's name for inserting (creating) a document of the type.
         AllowInsert = DocCreate,
+        // The disk group promotion's names: viewing the file and its versions.
+        AllowViewFile = DocView,
+        AllowFileVersioning = ViewVersions,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -88,5 +88,10 @@ namespace Meldanix
         FullTextSearch = 59,
         CallbackWorkView = 60,
         HL7ImmunizationNORTH = 61,
+        // The workflow inbox's kinds of saved, predefined UQL and private queries, which it uses as
+        // filters beside the workflow-only ones; no caller or data gives their numbers.
+        SavedQuery = 97,
+        UQLPreDefined = 98,
+        Private = 99,
     }
 }

@@ -19,5 +19,8 @@ namespace Meldanix.Workflow
 
         /// <summary>Gets the property as an item ID (its row holds the item type and database ID), or the default.</summary>
         ItemID GetPropertyAsItemID(string name, ItemID defaultValue);
+
+        /// <summary>Gets the property's value, or null when it is not set.</summary>
+        object this[string name] { get; }
     }
 }

@@ -10,5 +10,8 @@ namespace Meldanix.Workflow {
     CopyKeyRecordOnThisNotFoundOnRelItemsToKeyRecordOnThis = 0,
     CopyKeyRecordOnRelNotFoundOnThisItemToKeyRecordOnRel = 1,
     OriginalToRelatedKeyRecord = 2,
+    // The names the copy task's execution reads the two directions under.
+    KeyRecordsInThisItemNotFoundOnRelated = CopyKeyRecordOnThisNotFoundOnRelItemsToKeyRecordOnThis,
+    KeyRecordsInRelatedNotFoundOnThisItem = CopyKeyRecordOnRelNotFoundOnThisItemToKeyRecordOnRel,
   }
 }

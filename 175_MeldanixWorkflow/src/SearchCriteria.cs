@@ -24,5 +24,9 @@ namespace Meldanix.Workflow {
     None = AllRecords,
     All = AllRecords,
     FindAll = AllRecords,
+    /// <summary>
+    /// The keyword record deletion's name for it: any record of the type is deleted.
+    /// </summary>
+    Any = AllRecords,
   }
 }

@@ -239,9 +239,9 @@ namespace Meldanix.Workflow.Core.Data
             var item = new repitemtimestamp
             {
                 repitemnum = id,
-                repitemtype = (long)RepItemTypes.WorkflowAdminTimer,
+                repitemtype = (long)RepositoryItemType.WFTimer,
                 createddate = Meldanix.BelviZaEmptyTime.Value,
-                createdusernum = (long)Users.InternalUsers.System,
+                createdusernum = (long)Meldanix.Common.Core.Enumerations.SpecialUserID.System,
                 lastmodifieddate = date,
                 lastmodifiedusernum = userId,
                 flags = (int)flags
@@ -254,7 +254,7 @@ namespace Meldanix.Workflow.Core.Data
                                                 date,
                                                 userId,
                                                 (long)flags,
-                                                (long)RepItemTypes.WorkflowAdminTimer,
+                                                (long)RepositoryItemType.WFTimer,
                                                 id);
 
             if (numberModifed == 0)

@@ -15,6 +15,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
+using KeywordDataType = Meldanix.Keywords.KeywordDataType;
 
 namespace Meldanix.Workflow.Core.Services
 {

@@ -10,11 +10,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using IO = System.IO;
 using ITaskTypeConfigurationService = Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService;
 
 namespace Meldanix.Workflow.Core.Services
 {
+    using IO = System.IO;
+
     /// <summary>
     /// Registered as a singleton, so the constructor runs once and every add-in is loaded before
     /// any lookup is served.

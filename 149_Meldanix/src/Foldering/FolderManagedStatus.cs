@@ -68,5 +68,10 @@ namespace Meldanix.Foldering
         WaitingForApproval = 25,
         Destroying = AwaitingDestruction,
         Open = Opened,
+        Cutoff = CutOff,
+        // The managed folder hold task's further states in which no hold is placed; no caller or
+        // data gives their numbers, so they take the free ones between 9 and 12.
+        Complete = 10,
+        ExternalTransfer = 11,
     }
 }

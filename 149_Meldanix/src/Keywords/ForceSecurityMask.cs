@@ -69,5 +69,11 @@ namespace Meldanix.Keywords
         Disable = ForceNoMask,
         // The signature helper's name for the user's own masking (the default action).
         Normal = Default,
+        // The load balancer's name for value 1 when it reads assigned user names.
+        Bit1 = ForceMask,
+        // The workflow tasks' names: no forcing (the default action), and reading a value
+        // unmasked so that keyword security does not hide it.
+        None = Default,
+        AllowView = ForceNoMask,
     }
 }

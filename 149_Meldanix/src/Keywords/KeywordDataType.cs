@@ -203,5 +203,35 @@ namespace Meldanix.Keywords
         Array = 119,
         CSV = 120,
         NumericWhole = 121,
+        // The load balancer's repeating text and currency kinds, which it matches beside String and
+        // Currency; no caller or data gives their numbers, so they take unused ones from the top.
+        StringRepeating = 198,
+        CurrencyRepeating = 199,
+        // The workflow tasks' names: the document date kind, which a rule reads beside Date, and
+        // the text and phone number kinds a property copy maps to text and numbers. No caller or
+        // data gives their numbers, so they take unused ones from the top.
+        PhoneNumber = 193,
+        SingleString = 194,
+        LongString = 195,
+        MultipleString = 196,
+        DocumentDate = 197,
+        // The autofill value task's names for the date, text and time kinds it sets the current
+        // time into.
+        DateTimeData = DateTime,
+        DateData = Date,
+        AlphaNumericData = AlphaNumeric,
+        MultipleTableMatch = AlphaNumericDualTable,
+        SingleTableMatch = AlphaNumericSingleTable,
+        TimeData = Time,
+        // The keyword replacement's names for links and long text, which it copies unmasked.
+        Hyperlink = SystemUrl,
+        LongText = LongMemo,
+        // The keyword increment task's kinds, each a case of its own: phone numbers (the phone
+        // kind above), and others whose numbers no caller or data gives, so they take unused ones.
+        Phone = PhoneNumber,
+        Other = 188,
+        PersonName = 189,
+        Card = 190,
+        Financial = 191,
     }
 }

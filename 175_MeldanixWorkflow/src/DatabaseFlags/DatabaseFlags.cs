@@ -575,6 +575,8 @@ namespace Meldanix.Workflow.DatabaseFlags
         IsCompareAgainstChartData = 0x800000000,
         IsCompareAgainstSpecificDate = 0x1000000000,
         IsCompareFromChartData = 0x2000000000,
+        // The autofill value rule's full-field match of the keyset value (Equals or NotEqual).
+        KeysetValueEqualsFullField = 0x4000000000,
     }
 
     [Flags]
@@ -918,6 +920,12 @@ namespace Meldanix.Workflow.DatabaseFlags
         EveryNBusinessDaysTimer                 = AfterBusinessDays,
         ExecuteWithinAWindow                    = UseExecutionWindows,
         RestrictExecutionWithinWindow           = ExWindowImmediateStop,
+
+        // The names the timer data access (011) reads: a timer every period, a scheduler timer, and
+        // a timer kept out of the full timer list, whose bit no code or data gives.
+        TimedPeriod                             = EveryPeriod,
+        WorkflowSchedulerEnabled                = SchedulerTimer,
+        HideTimerFromShowAll                    = 1L << 51,
     }
 
     /// <summary>

@@ -67,5 +67,8 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         RemoveOrphanedCustomScanQueueDocsTask = 64,
         RemoveOrphanedScanBatchesTask = 65,
         RemoveOrphanedStatusStepsTask = 66,
+        // A task the workflow timer conversion creates with its own schedule (every converted timer);
+        // no caller or data gives its number, so it takes an unused one from the top.
+        AdHoc = 99,
     }
 }

@@ -101,7 +101,7 @@ namespace Meldanix.Workflow.Core.Scheduler.Conversion {
 
       var timer = _dataAccess.GetTimer(_session.DataSourceName, timerId);
       // Taken before the null check; it is only dereferenced after the timer is known to exist.
-      var dbTimer = timer?.DataObject;
+      var dbTimer = (timer as global::Meldanix.Workflow.Core.Timer)?.DataObject;
 
       if (timer == null) {
         _report.WriteLine(Strings.GetString("STR_RC_UNABLE_CONVTIMER_NOT_EXISTS", timerId));
@@ -278,7 +278,7 @@ namespace Meldanix.Workflow.Core.Scheduler.Conversion {
         return false;
       }
 
-      scheduleItemInfo.SetDaysOfWeek(daysOfWeek);
+      scheduleItemInfo.SetDaysOfWeek(daysOfWeek.ToArray());
 
       var adHocScheduleInfo = new ScheduleInfo(true);
       adHocScheduleInfo.AddItem(scheduleItemInfo);
@@ -469,7 +469,7 @@ namespace Meldanix.Workflow.Core.Scheduler.Conversion {
 
       // The callback returns true when a name is already taken, so "unique" below is its negation.
       name = CreateUniqueName(MaxTaskNameLength, taskBaseName, delegate (string testName) {
-        return context.SchedulerAPI.IsTaskNameInUse(testName);
+        return context.SchedulerAPI.IsTaskNameInUse(testName, 0);
       });
 
       // An empty result means no free name was found within the tries allowed.

@@ -102,7 +102,7 @@ internal class Execution : ExecutionBase<TaskConfiguration, IWorkItem>
                     // The privilege override covers only the hold placement.
                     using (session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.XpAddFolderHold))
                     {
-                        managedFolder.PlaceHold(configuration.HoldReasonNumber, notes);
+                        managedFolder.PlaceHold(configuration.HoldReasonNumber, notes, false);
                     }
 
                     args.LastExecutionStatus = LastExecutionStatus.ExecutionCompleted;

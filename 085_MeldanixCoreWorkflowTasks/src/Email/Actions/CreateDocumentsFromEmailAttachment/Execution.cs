@@ -313,7 +313,7 @@ namespace Meldanix.Core.Workflow.Tasks.Email.Actions.CreateDocumentsFromEmailAtt
 
             foreach (KeywordPropertyMapping mapping in keywordMappings)
             {
-                KeywordType destinationKeywordType = newDocumentType.KeywordTypes.FirstOrDefault(x => x.ID == mapping.PropertyID);
+                KeywordType destinationKeywordType = System.Linq.Enumerable.FirstOrDefault<KeywordType>(newDocumentType.KeywordTypes, x => x.ID == mapping.PropertyID);
 
                 // A mapping whose keyword type is not on the target document type is traced and
                 // skipped. It does not fail the task.

@@ -135,8 +135,8 @@ namespace Meldanix.Core.Workflow.Tasks.ExternalAccess.Actions.CreateUser
         return false;
       EntityType type = repository.Types.Find("externalxusers");
       Query query = repository.CreateQuery((ISession) session, type);
-      query.AddConstraint(Execution.USERNUM, (object) usernum);
-      query.AddConstraint(Execution.EXTERNALCLIENTNUM, (object) portalId);
+      query.AddConstraint(Execution.USERNUM, usernum);
+      query.AddConstraint(Execution.EXTERNALCLIENTNUM, portalId);
       return query.ExecuteForCount() > 0L;
     }
 

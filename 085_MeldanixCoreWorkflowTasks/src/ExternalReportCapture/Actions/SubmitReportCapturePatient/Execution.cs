@@ -167,7 +167,7 @@ namespace Meldanix.Core.Workflow.Tasks.ExternalReportCapture.Actions.SubmitRepor
             Keyword keyword = null;
             if (config.TryGetValue(propertyName, out ktID))
             {
-                if (ktID.Type != ItemID.ItemIDType.None && ktID.DatabaseID != -1)
+                if (ktID.Type != global::Meldanix.Common.Core.Repository.RepositoryItemType.None && ktID.DatabaseID != -1)
                 {
                     keyword = SetPropertyValueFromKeyword(content, keywordTypeList, ktID.DatabaseID);
                 }

@@ -88,7 +88,7 @@ namespace Meldanix.Core.Workflow.Tasks.Foldering.Rules.CheckDocumentTrackingStat
       }
 
       // Add all of our Keywords to the query.
-      keywords.SafeForEach(kw => folderQuery.AddKeyword(kw));
+      keywords.SafeForEach<Meldanix.Common.Core.Keywords.Keyword>(kw => folderQuery.AddKeyword(kw));
 
       using (var folderResults = folderQuery.Execute())
       {

@@ -176,6 +176,10 @@ namespace Meldanix.Workflow.Tasks.Actions.PromoteDiskGroup {
             Specific = 4,
             Document = UseDocumentDiskGroup,
             KeywordBased = UseKeywordForDiskGroup,
+            // The names the task's execution reads.
+            None = Unknown,
+            DocType = UseDocumentDiskGroup,
+            KeywordValue = UseKeywordForDiskGroup,
         }
 
         private static class TaskConfigurationConstants {

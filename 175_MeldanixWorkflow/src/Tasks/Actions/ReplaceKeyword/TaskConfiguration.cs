@@ -56,7 +56,10 @@ namespace Meldanix.Workflow.Tasks.Actions.ReplaceKeyword
             UserRealName = 4,
             CurrentUserID = UserID,
             CurrentUserName = UserName,
-            CurrentUserRealName = UserRealName
+            CurrentUserRealName = UserRealName,
+            // The names the task's execution reads: the data source time, and the real name.
+            CurrentDateTime = CurrentDate,
+            UserRealname = UserRealName,
         }
 
         #endregion

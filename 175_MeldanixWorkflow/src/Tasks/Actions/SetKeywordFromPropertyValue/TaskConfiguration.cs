@@ -28,7 +28,10 @@ namespace Meldanix.Workflow.Tasks.Actions.SetKeywordFromPropertyValue
         public enum SetKeywordFromPropertyStyle
         {
             AddAsNew = 1,
-            ReplaceExistingValue
+            ReplaceExistingValue,
+            // The names the task's execution reads.
+            AddKeyword = AddAsNew,
+            ReplaceExistingKeywordValues = ReplaceExistingValue,
         }
 
         /// <summary>

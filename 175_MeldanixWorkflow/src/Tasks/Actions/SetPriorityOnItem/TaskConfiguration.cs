@@ -114,6 +114,11 @@ namespace Meldanix.Workflow.Tasks.Actions.SetPriorityOnItem
             /// A priority from an augmented keyword has been selected.
             /// </summary>
             Keyword = 3,
+
+            // The names the task's execution reads.
+            Specific = SpecificValue,
+            PropertyValue = Property,
+            KeywordValue = Keyword,
         }
         #endregion
 

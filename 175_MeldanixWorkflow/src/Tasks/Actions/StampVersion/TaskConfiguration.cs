@@ -44,7 +44,13 @@ namespace Meldanix.Workflow.Tasks.Actions.StampVersion
             /// <summary>
             /// An indicator that the stamp should come from a property.
             /// </summary>
-            FromProperty = 3
+            FromProperty = 3,
+
+            // The names the task's execution reads.
+            Messagebox = ShowDialog,
+            Constant = FromConfig,
+            Keyword = FromKeyword,
+            Property = FromProperty,
         }
 
 
