@@ -80,6 +80,9 @@ namespace Meldanix.Core
             FailIfAlreadyExists = 5,
             KeysetTable = 6,
             None = 0,
+            // The workflow keyset tasks' names for updating an existing row and adding a new one.
+            Update = RowUpdate,
+            Insert = AddOnly,
         }
 
         /// <summary>

@@ -67,5 +67,8 @@ namespace Meldanix.Workflow {
     UnityFilter = 80,
     LegacyFilter = 81,
     LifeCycle = 82,
+    // The keyword task utilities' entry for a task that could not run on a locked work item; no
+    // caller or data gives its number.
+    Item = 83,
   }
 }

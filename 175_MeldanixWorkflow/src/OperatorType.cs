@@ -93,5 +93,8 @@ namespace Meldanix.Workflow {
     // GreaterEqual.
     Lesser = Less,
     LesserEqual = LessEqual,
+    // The keyword check's "not equal (like)" of several values, which every value must pass; no
+    // caller or data gives its number.
+    NotEqualsWithLike = 43,
   }
 }

@@ -35,5 +35,7 @@ namespace Meldanix.Keywords
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         FillKeywordValues = 0x2000,
         IncludeMissingKeywords = 0x4000,
+        // The workflow keyword add's option to override the keyword type's own options.
+        OverrideKeyOptions = 0x8000,
     }
 }

@@ -83,7 +83,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                         args.LifeCycleID, 
                         queueID,
                         item,
-                        Meldanix.ObjectType.Item,
+                        ObjectType.Item,
                         args.TaskID,
                         args.TaskName,
                         0,
