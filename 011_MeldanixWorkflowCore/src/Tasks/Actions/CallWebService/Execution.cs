@@ -116,11 +116,12 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWebService
                     {
                         // The document is stored only when a keyword mapping changed it;
                         // property-only output does not trigger a save.
-                        session.StoreDocument(
+                        WorkflowServerUtils.StoreDocument(
+                            session,
                             item,
-                            storageType: StorageType.Native,
-                            storageOptions: StorageOptions.None,
-                            useStoragePolicy: true);
+                            StorageType.Native,
+                            StorageOptions.None,
+                            true);
                     }
                 }
             }

@@ -296,7 +296,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CompareAndCopyKeywordRecordForThi
                 // is stored only if the copy reports a change.
                 if (_taskExecutionUtils.KeywordRecords.CopyKeywordRecordsToOtherWorkItem(session, args.WorkflowTrace, primaryKeyRecordsToBeModified, workItem, destRecordType, config.ModificationKeywordMappings))
                 {
-                    WorkflowServerUtils.StoreDocument(session, workItem, StorageType.UserData, StorageOptions.Temporary, overwrite: true);
+                    WorkflowServerUtils.StoreDocument(session, workItem, StorageType.UserData, StorageOptions.Temporary, true);
                     dataHasBeenStored = true;
                 }
             }
@@ -365,7 +365,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CompareAndCopyKeywordRecordForThi
                             {
                                 // Stores the related item, not the primary one; one stored item is
                                 // enough for the task to be COMPLETED.
-                                WorkflowServerUtils.StoreDocument(session, relItem, StorageType.UserData, StorageOptions.Temporary, overwrite: true);
+                                WorkflowServerUtils.StoreDocument(session, relItem, StorageType.UserData, StorageOptions.Temporary, true);
                                 dataHasBeenStored = true;
                             }
                         }

@@ -102,13 +102,15 @@ internal class Execution : ExecutionBase<TaskConfiguration, IWorkItemWithKeyword
                         // via item.KeywordRecords we only retrieve one of those two keywords instead of both.
                         // When then removing the keyword record the IPP API removes both keywords instead of just
                         // one. So we need to do a RemoveDuplicates here. This is a limitation of IPP.
-                        new KeywordRecordList(item.KeywordRecords.Cast<KeywordRecord>()).RemoveDuplicates().Action(dkr =>
+                        var distinctKeywordRecords = new KeywordRecordList(item.KeywordRecords.Cast<KeywordRecord>());
+                        distinctKeywordRecords.RemoveDuplicates();
+                        distinctKeywordRecords.Action<IKeywordRecord>(dkr =>
                         {
                             _taskExecutionUtils.KeywordRecords.TryRemoveKeywordRecordFromWorkItem(args.WorkflowTrace, item, dkr);
                         });
                         // Metadata is saved only after the duplicates are removed, so the stored
                         // keywords reflect the deduplicated records.
-                        Meldanix.Core.WorkflowServerUtils.StoreDocument(session, item as IWorkItem, Meldanix.Core.StorageType.MetaData);
+                        Meldanix.Core.WorkflowServerUtils.StoreDocument(session, item as IWorkItem, Meldanix.Core.StorageType.MetaData, Meldanix.Core.StorageOptions.Default, true);
                         args.LastExecutionStatus = LastExecutionStatus.ExecutionCompleted;
                     }
                     else
