@@ -2457,6 +2457,9 @@ namespace Meldanix
         ModifyPermissions = DocModify,
         // The AutoVue service's name for updating a rendition of the document.
         updateRendition = DocModify,
+        // The disk group promotion's names: viewing the file and its versions.
+        AllowViewFile = DocView,
+        AllowFileVersioning = ViewVersions,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -69,5 +69,8 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         RemoveOrphanedStatusStepsTask = 66,
         MessageItemsArchiver = EISMessageItemArchiveTask,
         MessageItemCleanup = EISMessageItemCleanUpTask,
+        // A task the workflow timer conversion creates with its own schedule (every converted timer);
+        // no caller or data gives its number, so it takes an unused one from the top.
+        AdHoc = 99,
     }
 }
