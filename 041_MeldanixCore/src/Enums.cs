@@ -390,14 +390,14 @@ namespace Meldanix.Core
         ST_KEYWORDS = Keywords,
         // The workflow tasks' store kinds: a modified document and a keyword modification under
         // their names here; the rest have no caller or data that gives their numbers, so they
-        // take the free ones between 24 and 30.
+        // take the free ones from 25 (SaveOption the next above 30).
         Modified = Modify,
         KWM = Keyword,
         UserData = 25,
         Latest = 26,
         Single = 27,
         Async = 28,
-        SaveOption = 29,
+        SaveOption = 31,
     }
 
     [Flags]
