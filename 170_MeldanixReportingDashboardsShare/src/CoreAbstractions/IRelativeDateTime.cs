@@ -9,5 +9,7 @@ namespace Meldanix.ReportingDashboards.Shared.CoreAbstractions {
         IEnumerable<DateTime> GetDates();
         /// <summary>The "type:param" text the relative date-time providers read back.</summary>
         string ConvertToString();
+        string ToLocalizedString();
+        string ToLocalizedLogString();
     }
 }
