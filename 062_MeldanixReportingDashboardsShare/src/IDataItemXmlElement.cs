@@ -14,7 +14,7 @@ namespace Meldanix.ReportingDashboards.Shared.XmlLayout.Dashboard
         /// </summary>
         bool IsHiddenDimension { get;  set; }
 
-        string DataMember { get; }
+        string DataMember { get; set; }
 
         string UniqueID { get; }
 

@@ -15,6 +15,7 @@ using Meldanix.ReportingDashboards.Services;
 using Meldanix.ReportingDashboards.Shared;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
+using Meldanix.ReportingDashboards.Shared.Core.XmlLayout.Dashboard;
 using FenteLor;
 using Meldanix.Types;
 using Microsoft.Extensions.Logging;
@@ -31,7 +32,7 @@ namespace Meldanix.Core.ReportServices
     /// <summary>
     /// Represents a dashboard item
     /// </summary>
-    public class Dashboard : Item
+    public class Dashboard : Item, IDashboard
     {
         #region Constructor
 

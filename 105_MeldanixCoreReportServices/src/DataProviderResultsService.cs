@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.ReportingDashboards.QueryEngines;
 
 namespace Meldanix.Core.ReportServices
@@ -23,6 +24,32 @@ namespace Meldanix.Core.ReportServices
             // used for the execution being logged.
             var castedexecParams = (DataProviderResultsManager.ExecuteResultParams)execParams;
             DataProviderResultsManager.LogDataProviderAccess(session, castedexecParams, elapsedTime);
+        }
+
+        /// <summary>
+        /// Logs a data provider's run: one data-retrieved entry (the provider and how long it took)
+        /// in the run's log group, and one entry per input value used. This is the results manager's
+        /// access log.
+        /// </summary>
+        internal static void LogAccess(ISession session, DataProviderResultsManager.ExecuteResultParams args, System.TimeSpan elapsedTime)
+        {
+            long sequence = Audit.ExecutionLogEntry.Log(session, new Audit.RetrievedDataLogArgs(
+                string.Format("{0} [#{1}]", args.DataProvider.Name, args.DataProvider.ID),
+                string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} ms", (long)elapsedTime.TotalMilliseconds))
+            {
+                ItemID = args.ItemID,
+                DataProviderID = args.DataProvider.ID,
+                Sequence = args.LoggingSequence
+            });
+
+            foreach (var parameter in args.QueryParams ?? new Meldanix.ReportingDashboards.Shared.Interfaces.IInputParameter[0])
+            {
+                Audit.ExecutionLogEntry.Log(session, new Audit.InputParameterLogArgs(args.DataProvider.ID, parameter.ID, System.Convert.ToString(parameter.Value))
+                {
+                    ItemID = args.ItemID,
+                    Sequence = args.LoggingSequence != 0 ? args.LoggingSequence : sequence
+                });
+            }
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Meldanix.Core.ReportServices
 		internal DevExpressVersion DevExpressVersion { get; private set; }
 		internal List<ExecuteResultParams> ExecuteQueryParameters { get; private set; }
 
-		public static ExportItemDataAsyncState InvokeAsync(Meldanix.ISession session, Int64 itemID, ConfigLockType itemType, List<ExecuteResultParams> executeQueryParameters, DevExpressVersion devExpressVersion)
+		public static ExportItemDataAsyncState InvokeAsync(Meldanix.ISession session, Int64 itemID, ConfigLockType itemType, List<ExecuteResultParams> executeQueryParameters, DevExpressVersion devExpressVersion = DevExpressVersion.Latest)
 		{
 			ExportItemDataAsyncState state = null;
 			try

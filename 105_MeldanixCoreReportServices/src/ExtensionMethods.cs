@@ -27,6 +27,7 @@ namespace Meldanix.Core.ReportServices
             // must be safe to share across requests.
             collection.AddSingleton<IDataProviderResultsService, DataProviderResultsService>()
                 .AddSingleton<IDocumentQueryHelperService, DocumentQueryHelperService>();
+            Meldanix.Common.Core.ReportServices.DataProviderResultsManager.AccessLog = DataProviderResultsService.LogAccess;
         }
 
         /// <summary>

@@ -50,6 +50,8 @@ using Meldanix.Types;
 using Microsoft.Extensions.Logging;
 using static Meldanix.Core.ReportServices.Scheduler.ExcelGenerator;
 using CAKey = Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core.Enumerations.CoreAbsCacheKey;
+// The reporting module's own dictionary (which disposes what it holds), not Meldanix.Core's of the same name.
+using ModuleDictionary = Meldanix.ReportingDashboards.Core.Module.DisposableConcurrentDictionary<string, object>;
 
 namespace Meldanix.Core.ReportServices
 {
@@ -1978,7 +1980,7 @@ namespace Meldanix.Core.ReportServices
             var cache = Common.Core.ReportServices.ReportingDashboardsProvider.GetRequiredService<ISessionCacheService>();
             // All module values for a session live in one concurrent dictionary, created on first
             // use.
-            var moduleData = cache.GetItem<DisposableConcurrentDictionary<string, object>>(session, CAKey.ModuleData, DisposableConcurrentDictionary<string, object>.CreateNew());
+            var moduleData = cache.GetItem<ModuleDictionary>(session, CAKey.ModuleData, ModuleDictionary.CreateNew());
 
             // Without an initializer this is a pure read: a missing key returns default(T), which
             // is null for reference types.
@@ -2013,7 +2015,7 @@ namespace Meldanix.Core.ReportServices
         private static void setModuleData(ICoreAbsSession session, string key, object value)
         {
             var cache = Common.Core.ReportServices.ReportingDashboardsProvider.GetRequiredService<ISessionCacheService>();
-            var moduleData = cache.GetItem<DisposableConcurrentDictionary<string, object>>(session, CAKey.ModuleData, DisposableConcurrentDictionary<string, object>.CreateNew());
+            var moduleData = cache.GetItem<ModuleDictionary>(session, CAKey.ModuleData, ModuleDictionary.CreateNew());
             // Overwrites without disposing any previous value for the key.
             moduleData.AddOrUpdate(key, value, (k, old) => value);
         }
@@ -2029,7 +2031,7 @@ namespace Meldanix.Core.ReportServices
         {
             var cache = Common.Core.ReportServices.ReportingDashboardsProvider.GetRequiredService<ISessionCacheService>();
             // Returns false and does nothing when the session has no module data or no such key.
-            if (!cache.TryGetItem(new CoreAbsSession(session), CAKey.ModuleData, out DisposableConcurrentDictionary<string, object> moduleData))
+            if (!cache.TryGetItem(new CoreAbsSession(session), CAKey.ModuleData, out ModuleDictionary moduleData))
             {
                 // Nothing to remove
                 return false;
@@ -2056,7 +2058,7 @@ namespace Meldanix.Core.ReportServices
             var cache = Common.Core.ReportServices.ReportingDashboardsProvider.GetRequiredService<IDataSourceCacheService>();
             // The same pattern as the session overloads, but shared by every session of the data
             // source.
-            var moduleData = cache.GetItem<DisposableConcurrentDictionary<string, object>>(dataSource, CAKey.ModuleData, DisposableConcurrentDictionary<string, object>.CreateNew());
+            var moduleData = cache.GetItem<ModuleDictionary>(dataSource, CAKey.ModuleData, ModuleDictionary.CreateNew());
             if (defaultValueInit is null)
             {
                 moduleData.TryGetValue(key, out object obj);
@@ -2074,7 +2076,7 @@ namespace Meldanix.Core.ReportServices
         private static void setModuleData(string dataSource, string key, object value)
         {
             var cache = Common.Core.ReportServices.ReportingDashboardsProvider.GetRequiredService<IDataSourceCacheService>();
-            var moduleData = cache.GetItem<DisposableConcurrentDictionary<string, object>>(dataSource, CAKey.ModuleData, DisposableConcurrentDictionary<string, object>.CreateNew());
+            var moduleData = cache.GetItem<ModuleDictionary>(dataSource, CAKey.ModuleData, ModuleDictionary.CreateNew());
             moduleData.AddOrUpdate(key, value, (k, old) => value);
         }
 
@@ -2088,7 +2090,7 @@ namespace Meldanix.Core.ReportServices
         private static bool removeModuleData(string dataSource, string key, bool disposeData = true)
         {
             var cache = Common.Core.ReportServices.ReportingDashboardsProvider.GetRequiredService<IDataSourceCacheService>();
-            if (!cache.TryGetItem(dataSource, CAKey.ModuleData, out DisposableConcurrentDictionary<string, object> moduleData))
+            if (!cache.TryGetItem(dataSource, CAKey.ModuleData, out ModuleDictionary moduleData))
             {
                 // Nothing to remove
                 return false;

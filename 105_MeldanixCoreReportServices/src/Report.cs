@@ -35,7 +35,7 @@ namespace Meldanix.Core.ReportServices
     /// modify report items.
     /// </para>
     /// </remarks>
-    public class Report : Item
+    public class Report : Item, IReport
     {
         /// <summary>
         /// Initializes a new instance of the Report class.

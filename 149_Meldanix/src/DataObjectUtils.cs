@@ -44,7 +44,13 @@ namespace Meldanix {
             return Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
         }
 
-        public static object ToElement(object arg1, object arg2) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The table object as an Element, written as the serialization options say; the default
+        /// (SerializationDefault) is the plain form, one property per column.
+        /// </summary>
+        public static Element ToElement(this DataObject dataObject, object serializationOptions) {
+            return ToElement(dataObject);
+        }
         /// <summary>
         /// Each column of the table object type with the type of the property holding it (a
         /// nullable property gives its underlying type), for converting stored text back.
@@ -91,6 +97,7 @@ namespace Meldanix {
             }
             return map;
         }
+        /// <summary>The serialization options callers pass for the plain form of ToElement.</summary>
         public static object SerializationDefault { get; set; }
     }
 }

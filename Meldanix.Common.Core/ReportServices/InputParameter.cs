@@ -14,6 +14,28 @@ namespace Meldanix.Common.Core.ReportServices {
             ID = id;
             DataType = dataType;
         }
+        /// <summary>
+        /// A parameter as a request sends it (the form <see cref="Utilities.ToElement"/> writes): its
+        /// ID, data provider, data type, operators, order and value, the value as the text of its data
+        /// type where it reads as one.
+        /// </summary>
+        public InputParameter(Meldanix.Types.Element element) {
+            ID = System.Convert.ToString(element["id"]);
+            DataProviderID = ReadLong(element, "dataproviderid");
+            DataType = (InputDataType)ReadLong(element, "datatype");
+            LogicalOperator = (LogicalOperator)ReadLong(element, "logicaloperator");
+            BinaryOperator = (BinaryOperator)ReadLong(element, "binaryoperator");
+            OrderNumber = (int)ReadLong(element, "ordernumber");
+            object value = element.ContainsProperty("value") ? element["value"] : null;
+            string text = value as string;
+            Value = text != null && DataType.IsStringValidValue(text) ? DataType.ConvertStringToValue(text) : value;
+        }
+
+        private static long ReadLong(Meldanix.Types.Element element, string name) {
+            return element.ContainsProperty(name) && element[name] != null
+                ? System.Convert.ToInt64(element[name], System.Globalization.CultureInfo.InvariantCulture)
+                : 0L;
+        }
         /// <summary>A copy of this parameter under another ID, with the same provider, operators, value and order.</summary>
         public InputParameter Clone(string id) {
             var copy = (InputParameter)MemberwiseClone();

@@ -10,6 +10,9 @@ using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.ReportingDashboards.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
+using Meldanix.ReportingDashboards.Shared.Services;
+using Meldanix.ReportingDashboards.Shared.CoreAbstractions.Meldanix.Keywords;
+using KeywordDataType = Meldanix.Keywords.KeywordDataType;
 
 namespace Meldanix.Common.Core.ReportServices {
     /// <summary>Helpers the report query engines share.</summary>
@@ -296,6 +299,127 @@ namespace Meldanix.Common.Core.ReportServices {
                     converted = value;
                     return true;
             }
+        }
+        /// <summary>
+        /// The input data type a keyword of the data type is asked for as. Dates and date-times are
+        /// asked for as ranges where the field supports them (as entity fields are); numbers of either
+        /// size as numbers; any other kind as text.
+        /// </summary>
+        public static InputDataType GetInputDataType(this KeywordDataType type, bool supportsRange) {
+            switch (type) {
+                case KeywordDataType.Currency:
+                case KeywordDataType.SpecificCurrency:
+                    return InputDataType.Currency;
+                case KeywordDataType.Float:
+                    return InputDataType.FloatingPoint;
+                case KeywordDataType.SmallNumeric:
+                case KeywordDataType.LargeNumeric:
+                    return InputDataType.Number;
+                case KeywordDataType.Date:
+                    return supportsRange ? InputDataType.DateRange : InputDataType.Date;
+                case KeywordDataType.DateTime:
+                    return supportsRange ? InputDataType.DateTimeRange : InputDataType.DateTime;
+                default:
+                    return InputDataType.String;
+            }
+        }
+
+        /// <summary>The reporting side's name of a keyword data type; the alphanumeric kinds and any other kind are alphanumeric.</summary>
+        public static CoreAbsKeywordDataType ToCoreAbsKeywordDataType(this KeywordDataType type) {
+            switch (type) {
+                case KeywordDataType.AlphaNumericSingleTable:
+                case KeywordDataType.AlphaNumericSingleTableCSInsensitiveSearch:
+                    return CoreAbsKeywordDataType.AlphanumericSingleTable;
+                case KeywordDataType.AlphaNumericCaseSensitive:
+                    return CoreAbsKeywordDataType.AlphanumericCaseSensitive;
+                case KeywordDataType.AlphaNumericCaseSensitiveSingleTable:
+                    return CoreAbsKeywordDataType.AlphanumericCaseSensitiveSingleTable;
+                case KeywordDataType.Currency:
+                    return CoreAbsKeywordDataType.Currency;
+                case KeywordDataType.SpecificCurrency:
+                    return CoreAbsKeywordDataType.CurrencyLarge;
+                case KeywordDataType.Date:
+                    return CoreAbsKeywordDataType.Date;
+                case KeywordDataType.DateTime:
+                    return CoreAbsKeywordDataType.time;
+                case KeywordDataType.Float:
+                    return CoreAbsKeywordDataType.Fractional;
+                case KeywordDataType.SmallNumeric:
+                    return CoreAbsKeywordDataType.NumericStandard;
+                case KeywordDataType.LargeNumeric:
+                    return CoreAbsKeywordDataType.NumericLarge;
+                default:
+                    return CoreAbsKeywordDataType.Alphanumeric;
+            }
+        }
+
+        /// <summary>The report data type of a keyword data type's column (see <see cref="IReportDataTypeCodeService.GetReportDataTypeCode(CoreAbsKeywordDataType, bool)"/>).</summary>
+        public static ReportDataTypeCode GetReportDataTypeCode(this IReportDataTypeCodeService service, KeywordDataType type, bool currencyForLargeNumeric = false) {
+            return service.GetReportDataTypeCode(type.ToCoreAbsKeywordDataType(), currencyForLargeNumeric);
+        }
+        /// <summary>An input parameter as a response sends it (the form the InputParameter(Element) constructor reads).</summary>
+        public static Meldanix.Types.Element ToElement(this Meldanix.ReportingDashboards.Shared.Interfaces.IInputParameter parameter) {
+            var element = new Meldanix.Types.Element("inputparameter");
+            element["id"] = parameter.ID;
+            var withProvider = parameter as InputParameter;
+            if (withProvider != null) {
+                element["dataproviderid"] = withProvider.DataProviderID;
+            }
+            element["datatype"] = (long)parameter.DataType;
+            element["logicaloperator"] = (long)parameter.LogicalOperator;
+            element["binaryoperator"] = (long)parameter.BinaryOperator;
+            element["ordernumber"] = (long)parameter.OrderNumber;
+            element["value"] = parameter.DataType.ConvertValueToString(parameter.Value);
+            return element;
+        }
+        /// <summary>
+        /// The value a restricted select list's "All" entry carries: the empty value of the data
+        /// type (empty text, zero, the empty date), the placeholder a parameter with no value is
+        /// bound with.
+        /// </summary>
+        public static object GetValueThatMeansAllValues(InputDataType dataType) {
+            switch (dataType) {
+                case InputDataType.Boolean:
+                    return false;
+                case InputDataType.Currency:
+                case InputDataType.Decimal:
+                case InputDataType.Float:
+                case InputDataType.FloatingPoint:
+                    return decimal.Zero;
+                case InputDataType.Integer:
+                case InputDataType.Int:
+                case InputDataType.Long:
+                case InputDataType.Number:
+                case InputDataType.IntegerLookup:
+                    return 0L;
+                case InputDataType.Date:
+                case InputDataType.Time:
+                case InputDataType.DateTime:
+                case InputDataType.DateOnly:
+                case InputDataType.DateWithTime:
+                case InputDataType.DateWithoutTime:
+                    return global::Meldanix.BelviZaEmptyTime.Value;
+                default:
+                    return string.Empty;
+            }
+        }
+        /// <summary>
+        /// A values domain as a response sends it: one value element per entry, with its label and its
+        /// value as the text of the data type.
+        /// </summary>
+        public static Meldanix.Types.ElementList ConvertToElementList(IEnumerable<Meldanix.ReportingDashboards.Shared.Structs.LabeledValue> values, InputDataType dataType) {
+            var list = new Meldanix.Types.ElementList("values");
+            foreach (var labeledValue in values) {
+                var element = new Meldanix.Types.Element("value");
+                element["label"] = labeledValue.Label;
+                element["value"] = dataType.ConvertValueToString(labeledValue.Value);
+                list.AddFast(element);
+            }
+            return list;
+        }
+        /// <summary>A data provider's display column as a response sends it: its table row's element.</summary>
+        public static Meldanix.Types.Element ToElement(this Meldanix.ReportingDashboards.Shared.Interfaces.IDataProviderDisplayColumn column) {
+            return global::Meldanix.DataObjectUtils.ToElement(column.GetDataBaseObject());
         }
     }
 }

@@ -83,9 +83,9 @@ namespace Meldanix.Core.ReportServices.QueryEngines
             // gave a range, so user input always takes precedence.
             if (!anyDateRangesAdded && checkConfigForDefault && documentDate.DefaultValue != null)
             {
-                // The default is cast straight to a range type, so a default value that is not a
-                // range throws here instead of being skipped.
-                Tuple<DateTime, DateTime> rangeDates = ((IRangeRelativeDateTime)(IRelativeDateTime)documentDate.DefaultValue).GetRange();
+                // The stored default is read as a range, so a default value that is not a range
+                // throws here instead of being skipped.
+                Tuple<DateTime, DateTime> rangeDates = ((IRangeRelativeDateTime)Utilities.ConvertStringToValue(InputDataType.RelativeDateRange, documentDate.DefaultValue)).GetRange();
                 docQuery.AddDateRange(rangeDates.Item1, rangeDates.Item2);
                 anyDateRangesAdded = true;
             }

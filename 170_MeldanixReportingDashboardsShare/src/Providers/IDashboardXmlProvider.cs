@@ -10,6 +10,7 @@ namespace Meldanix.ReportingDashboards.Shared.Providers {
         IDashboardGroupsXmlElement CreateDashboardGroupsXmlElement(XmlReader reader);
         ILayoutGroupXmlElement CreateLayoutGroupXmlElement(XmlReader reader, ILayoutGroupXmlElement parentGroup = null);
         IDashboardColorSchemeXmlElement CreateDashboardColorSchemeXmlElement(XmlReader reader);
+        IDashboardXmlLayout CreateDashboardXmlLayout(IDashboardXml parent, XmlReader reader = null, bool isChildDashboardLayout = false);
         ILayoutItemPositionXmlElement CreateLayoutItemPositionXmlElement(XmlReader reader);
     }
 }

@@ -383,7 +383,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 				// offered along with the geo columns.
 				geolocationRequired = true;
 
-				var keywordTypes = KeywordType.GetKeywordTypes(session.DataSourceName).ToList();
+				var keywordTypes = KeywordType.GetKeywordTypes(session.DataSourceName).ToList<KeywordType>();
 				foreach (KeywordType keywordType in keywordTypes)
 				{
 					// Keyword type ID 0 is skipped.

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
+using Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core;
 using Meldanix.Core.ReportServices.QueryEngines.Implementations;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;

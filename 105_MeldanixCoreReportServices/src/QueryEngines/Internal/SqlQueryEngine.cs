@@ -1057,7 +1057,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 
                 private static List<Tuple<string, string>> ExecuteSelectListQuery(string reportingDataSource, CompiledOperation co, ISession session)
                 {
-                    if (Module.DefaultTraceLevel <= Meldanix.Types.TraceLevel.Verbose)
+                    if (Module.DefaultTraceLevel <= LogLevel.Trace)
                     {
                         var props = OnBaseDatabase.GetOnBaseDatabaseProperties(reportingDataSource);
                         // This turns off parameterization on the shared CompiledOperation just to
@@ -1094,7 +1094,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 
                 private static List<Tuple<string, string>> ExecuteExternalSelectListQuery(string dataSourceName, long externalDatabaseId, long dataProviderID, CompiledOperation co, ISession session)
                 {
-                    if (Module.DefaultTraceLevel <= Meldanix.Types.TraceLevel.Verbose)
+                    if (Module.DefaultTraceLevel <= LogLevel.Trace)
                     {
                         var props = OnBaseDatabase.GetOnBaseDatabaseProperties(dataSourceName);
                         co.SuppressParameterization = true;

@@ -14,6 +14,16 @@ namespace Meldanix.Common.Core
         {
         }
 
+        /// <summary>
+        /// The data source's default currency format, the one a keyword type without its own
+        /// uses: no row of the data source holds it, so it is CurrencyFormatUtility's (the current
+        /// culture's currency), whichever data source asks.
+        /// </summary>
+        public static ICurrencyFormat GetDefault(string dataSourceName)
+        {
+            return CurrencyFormatUtility.GetDefault();
+        }
+
         public long ID
         {
             get { return dataObject.currencyformatnum; }

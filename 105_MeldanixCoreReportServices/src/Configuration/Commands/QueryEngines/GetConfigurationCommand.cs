@@ -10,6 +10,7 @@ using Meldanix.ReportingDashboards.Providers;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Shared;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
+using Meldanix.ReportingDashboards.Shared.Interfaces;
 using Meldanix.ReportingDashboards.Shared.Providers;
 using Meldanix.ReportingDashboards.Shared.Services;
 using Meldanix.ReportingDashboards.Shared.Structs;

@@ -2,6 +2,7 @@ using System;
 using Meldanix.Common.Core;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Common.Core.Enumerations;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
+using CoreLockStatus = Meldanix.Common.Core.LockStatus;
 
 namespace Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core
 {
@@ -34,10 +35,40 @@ namespace Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core
 			WorkstationID = item.WorkstationID;
 			KeyID = item.KeyID;
 			LockType = item.LockType;
-			LockStatus = item.LockStatus;
+			LockStatus = ToCoreAbsLockStatus(item.LockStatus);
 			UserID = item.UserID;
 			LockTime = item.LockTime;
 			ID = item.ID;
+		}
+
+		/// <summary>
+		/// The reporting side's status for the core lock manager's: obtained (or re-acquired), held by
+		/// this session, held by this user in another session, held by someone else, released, or
+		/// failed.
+		/// </summary>
+		private static CoreAbsLockStatus ToCoreAbsLockStatus(CoreLockStatus status)
+		{
+			switch (status)
+			{
+				case CoreLockStatus.LockSuccess:
+				case CoreLockStatus.ReAcquireSuccess:
+					return CoreAbsLockStatus.LockObtained;
+				case CoreLockStatus.LockedBySameUserSameSession:
+					return CoreAbsLockStatus.LockedBySameUserSameSession;
+				case CoreLockStatus.LockedBySameUserOtherSession:
+					return CoreAbsLockStatus.LockedBySameUserDifferentSession;
+				case CoreLockStatus.LockedByOther:
+				case CoreLockStatus.Locked:
+					return CoreAbsLockStatus.LockedByDifferentUser;
+				case CoreLockStatus.Unlocked:
+					return CoreAbsLockStatus.LockReleased;
+				case CoreLockStatus.NoLock:
+				case CoreLockStatus.NotLocked:
+				case CoreLockStatus.Empty:
+					return CoreAbsLockStatus.NoLockInPlace;
+				default:
+					return CoreAbsLockStatus.LockFailed;
+			}
 		}
 	}
 }

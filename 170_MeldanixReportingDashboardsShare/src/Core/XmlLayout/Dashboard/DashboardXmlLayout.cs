@@ -313,14 +313,22 @@ namespace Meldanix.ReportingDashboards.Shared.Core.XmlLayout.Dashboard
             return true;
         }
 
-        public bool TryGetDataProviderItemByName(string name, out ILayoutDataProviderXmlElement value)
+        public bool TryGetDataProviderItemByName(string name, out LayoutDataProviderXmlElement value)
         {
-            value = DataProviders.FirstOrDefault(dp => (dp.Name == name));
+            value = (LayoutDataProviderXmlElement)DataProviders.FirstOrDefault(dp => (dp.Name == name));
 
             if (value == null)
                 return false;
 
             return true;
+        }
+
+        bool IDashboardXmlLayout.TryGetDataProviderItemByName(string name, out ILayoutDataProviderXmlElement value)
+        {
+            LayoutDataProviderXmlElement element;
+            bool found = TryGetDataProviderItemByName(name, out element);
+            value = element;
+            return found;
         }
 
         public bool TryRemoveLayoutItem(string id)

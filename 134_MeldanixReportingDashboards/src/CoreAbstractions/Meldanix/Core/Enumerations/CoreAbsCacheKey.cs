@@ -16,6 +16,9 @@ namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core.Enumeratio
 
         /// <summary>Sets the system cache key to "ReportServicesDatabaseUser".</summary>
         ReportServicesDatabaseUser = 4818,
+
+        /// <summary>The reporting database user's cache key, as the module names it.</summary>
+        ReportingDatabase = ReportServicesDatabaseUser,
         ModuleData = 4819,
         ModuleDataCache_Cache9009_FirstAvailableCacheKey = 4820,
         ModuleDataDictionary = 4821,

@@ -20,11 +20,15 @@ namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Common.Core.Enu
       LockFailed,
       LockReleased,
       LockReacquired,
-      ItemLocked,
-      ItemLockedByMe,
-      Locked,
-      LockedByCurrentSession,
-      Ok,
-      SelfLocked,
+      /// <summary>
+      /// The names the lock callers give the two outcomes of a lock attempt that leave the item
+      /// locked for them: obtained now, or already held by this session.
+      /// </summary>
+      ItemLocked = LockObtained,
+      ItemLockedByMe = LockedBySameUserSameSession,
+      Locked = LockObtained,
+      LockedByCurrentSession = LockedBySameUserSameSession,
+      Ok = LockObtained,
+      SelfLocked = LockedBySameUserSameSession,
     }
 }
