@@ -27,6 +27,7 @@ using ISession = Meldanix.ISession;
 using ICurrencyFormat = Meldanix.ICurrencyFormat;
 using ICoreAbsLicenseManager = Meldanix.ReportingDashboards.Shared.CoreAbstractions.Meldanix.Core.ICoreAbsLicenseManager;
 using Guard = Meldanix.Common.Guard;
+using Flags = Meldanix.Common.Core.ReportServices.Flags;
 
 namespace Meldanix.Core.ReportServices
 {
