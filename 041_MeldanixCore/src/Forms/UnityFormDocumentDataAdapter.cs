@@ -44,7 +44,7 @@ namespace Meldanix.Core.Forms
     using SelectFieldsSignatureHashAlgorithm = Meldanix.Common.Forms.Signatures.SelectFieldsSignatureHashAlgorithm;
 
     public class UnityFormDocumentDataAdapter
-        : UnityFormDocumentDataAdapterBase
+        : UnityFormDocumentDataAdapterBase, IDisposable
     {
         /// <summary>
         /// Name of the assembly needed to fire Workflow Events
@@ -374,6 +374,15 @@ namespace Meldanix.Core.Forms
         private ISignatureArchiver _signatureArchiver;
         private UnityFormFieldLogger _logger;
         private long _documentRevisionRequested;
+
+        /// <summary>
+        /// Lets go of the attachments read from the database; they are read again if the adapter
+        /// is used after.
+        /// </summary>
+        public void Dispose()
+        {
+            _attachmentsByFieldID = null;
+        }
 
         #region Storage
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Meldanix.Common.Core.UnityForms.Attachments;
+using Meldanix.Common.Forms.Services;
 
 namespace Meldanix.Common.Forms
 {
@@ -12,6 +14,8 @@ namespace Meldanix.Common.Forms
         private readonly Dictionary<AttachmentFormField, AttachmentCollection> _attachmentsByField = new Dictionary<AttachmentFormField, AttachmentCollection>();
         private readonly Dictionary<RepeaterFormField, Tuple<long, IEnumerable<RepeaterItem>>> _itemsByRepeater = new Dictionary<RepeaterFormField, Tuple<long, IEnumerable<RepeaterItem>>>();
         private readonly Dictionary<NestedTableFormField, NestedTableInstance> _instancesByTable = new Dictionary<NestedTableFormField, NestedTableInstance>();
+        // The values set on the instance and not stored yet; Save writes them to its adapter.
+        private readonly Dictionary<FormField, FieldValue> _valuesByField = new Dictionary<FormField, FieldValue>();
 
         /// <summary>The ID of the form instance.</summary>
         public long ID { get; set; }
@@ -33,11 +37,150 @@ namespace Meldanix.Common.Forms
             return new FormInstance { Form = template, DataAdapter = dataAdapter };
         }
 
-        /// <summary>The field's value as the instance's adapter holds it.</summary>
+        /// <summary>
+        /// A new instance of <paramref name="template"/>, with no adapter; its values are stored
+        /// through the adapter given to <see cref="Save"/>.
+        /// </summary>
+        public static FormInstance CreateInstance(UnityForm template)
+        {
+            return CreateInstance(template, null, CreateInstanceFlags.None);
+        }
+
+        /// <summary>A new instance of <paramref name="template"/> whose data the adapter holds.</summary>
+        public static FormInstance CreateInstance(UnityForm template, UnityFormDataAdapter dataAdapter)
+        {
+            return CreateInstance(template, dataAdapter, CreateInstanceFlags.None);
+        }
+
+        /// <summary>
+        /// A new instance of <paramref name="template"/> whose data the adapter holds; with
+        /// <see cref="CreateInstanceFlags.UpdateSchemaValues"/> the fields the adapter holds no
+        /// value for take the template's default values.
+        /// </summary>
+        public static FormInstance CreateInstance(UnityForm template, UnityFormDataAdapter dataAdapter, CreateInstanceFlags flags)
+        {
+            if (template == null)
+            {
+                throw new ArgumentNullException(nameof(template));
+            }
+            FormInstance instance = new FormInstance { Form = template, DataAdapter = dataAdapter };
+            if ((flags & CreateInstanceFlags.UpdateSchemaValues) != 0)
+            {
+                foreach (FormField field in template.Fields)
+                {
+                    FieldValue held;
+                    if (field.DefaultValue == null || field.DefaultValue.IsBlank ||
+                        (dataAdapter != null && dataAdapter.TryGetValue(field, out held) && held != null && !held.IsBlank))
+                    {
+                        continue;
+                    }
+                    FieldValue value = field.CreateValue();
+                    value.SetValue(field.DefaultValue.Value);
+                    instance._valuesByField[field] = value;
+                }
+            }
+            return instance;
+        }
+
+        /// <summary>The field's value: the one set on the instance, else as the instance's adapter holds it.</summary>
         public bool TryGetFieldValue(FormFieldBase field, out FieldValue value)
         {
             value = null;
-            return field is FormField formField && DataAdapter != null && DataAdapter.TryGetValue(formField, out value);
+            FormField formField = field as FormField;
+            if (formField != null && _valuesByField.TryGetValue(formField, out value))
+            {
+                return true;
+            }
+            return formField != null && DataAdapter != null && DataAdapter.TryGetValue(formField, out value);
+        }
+
+        /// <summary>Sets the field's value on the instance; <see cref="Save"/> stores it.</summary>
+        public void SetFieldValue(FormField field, FieldValue value)
+        {
+            if (field == null)
+            {
+                throw new ArgumentNullException(nameof(field));
+            }
+            _valuesByField[field] = value;
+        }
+
+        /// <summary>
+        /// Stores the instance through the adapter: the values set on the instance are written to
+        /// it, every required field must then hold a value, and the adapter commits (starting
+        /// workflow when <paramref name="initiateWorkflow"/> is set). A value the adapter refuses or
+        /// a blank required field is a storage error, and nothing is committed. The attached files
+        /// given must be on the server; once committed, the files marked for deletion are removed
+        /// and the new ones stored, and what those steps report are the result's warnings. The
+        /// repository is the one the template was read from; storing needs nothing from it.
+        /// </summary>
+        public StoreFormResult Save(bool initiateWorkflow, UnityFormDataAdapter dataAdapter, IUnityFormRepository formRepository = null,
+                                    Dictionary<AttachmentFormField, IList<AttachedFile>> attachedFilesByField = null)
+        {
+            if (dataAdapter == null)
+            {
+                throw new ArgumentNullException(nameof(dataAdapter));
+            }
+            StoreFormResult result = new StoreFormResult();
+            if (dataAdapter.IsReadOnly)
+            {
+                AddStorageError(result, null, "The form is read-only and cannot be stored.");
+                return result;
+            }
+
+            foreach (KeyValuePair<FormField, FieldValue> entry in _valuesByField)
+            {
+                if (!dataAdapter.TrySetValue(entry.Key, entry.Value))
+                {
+                    AddStorageError(result, entry.Key.ID, "The value could not be stored.");
+                }
+            }
+            foreach (FormField field in Form.Fields)
+            {
+                FieldValue value;
+                if (field.Required && (!dataAdapter.TryGetValue(field, out value) || value == null || value.IsBlank))
+                {
+                    AddStorageError(result, field.ID, "A value is required.");
+                }
+            }
+            // A new instance has no ID to store its data under yet, so it gets a unique one.
+            string instanceID = IsNew ? Guid.NewGuid().ToString("N") : ID.ToString(CultureInfo.InvariantCulture);
+            if (attachedFilesByField != null)
+            {
+                StorageError attachmentError = dataAdapter.ValidateAttachmentsExistOnServer(instanceID, attachedFilesByField);
+                if (attachmentError != null)
+                {
+                    result.StorageErrors.Add(attachmentError);
+                }
+            }
+            if (!result.Success)
+            {
+                return result;
+            }
+
+            UnityFormDocumentDataAdapterBase documentAdapter = dataAdapter as UnityFormDocumentDataAdapterBase;
+            if (documentAdapter != null)
+            {
+                documentAdapter.Commit(instanceID, initiateWorkflow, this);
+            }
+            else
+            {
+                dataAdapter.Commit(instanceID, initiateWorkflow);
+            }
+            _valuesByField.Clear();
+            if (attachedFilesByField != null)
+            {
+                result.Warnings.AddRange(dataAdapter.RemoveAttachments(this, attachedFilesByField));
+                result.Warnings.AddRange(dataAdapter.StoreAttachments(this, instanceID, attachedFilesByField));
+            }
+            result.NewDocumentID = dataAdapter.DataSourceID.ID;
+            return result;
+        }
+
+        private static void AddStorageError(StoreFormResult result, string fieldID, string rule)
+        {
+            StorageError error = new StorageError { FieldID = fieldID };
+            error.BrokenRules.Add(rule);
+            result.StorageErrors.Add(error);
         }
 
         /// <summary>
@@ -123,6 +266,7 @@ namespace Meldanix.Common.Forms
             _attachmentsByField.Clear();
             _itemsByRepeater.Clear();
             _instancesByTable.Clear();
+            _valuesByField.Clear();
             (DataAdapter as IDisposable)?.Dispose();
             DataAdapter = null;
         }

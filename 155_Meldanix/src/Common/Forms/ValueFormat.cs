@@ -18,6 +18,17 @@ namespace Meldanix.Common.Forms
             NormalizedDateTimeFormat = DateTimeFormat.DateTime
         };
 
+        /// <summary>
+        /// The format keyword values are written in (a keyword's localized string): unmasked, with
+        /// the culture's short date and short date and time.
+        /// </summary>
+        public static readonly ValueFormat KeywordFormat = new ValueFormat
+        {
+            Masked = false,
+            NormalizedDateFormat = DateTimeFormat.SystemDate,
+            NormalizedDateTimeFormat = DateTimeFormat.SystemDateTime
+        };
+
         /// <summary>True when a value is written with its mask's static characters.</summary>
         public bool Masked { get; set; }
 

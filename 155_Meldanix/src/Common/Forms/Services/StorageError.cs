@@ -7,6 +7,9 @@ namespace Meldanix.Common.Forms.Services
     /// </summary>
     public class StorageError
     {
+        /// <summary>The ID of the field whose data breaks the rules.</summary>
+        public string FieldID { get; set; }
+
         public List<string> BrokenRules { get; } = new List<string>();
     }
 }
