@@ -2404,6 +2404,14 @@ namespace Meldanix
         ViewDocumentText = DocView,
         // The canvas WorkView service's name for inserting (creating) a document of the type.
         AllowInsert = DocCreate,
+        // The configuration item generator's and server methods' overrides: reading a template's
+        // latest and original revisions, adding its pages to a new document, reading an attached
+        // document's pages through a WorkView link, and reading an original document.
+        ReadLatestRevision = DocView,
+        ReadOriginalRevision = ViewRevisions,
+        AnnotateExistingPages = Annotation,
+        LinkAccess = DocView,
+        ViewOriginal = DocView,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -170,6 +170,11 @@ namespace Meldanix.Data.StaticQuery
         /// </summary>
         /// <param name="constval">Object to use as a constant value.</param>
         IPostWhereValue ConstantValue(object constval);
+
+        /// <summary>
+        /// ZENLETRA specify a constant value of the given type to the query.
+        /// </summary>
+        IPostWhereValue ConstantValue<T>(T constval);
     }
 
     /// <summary>
@@ -255,6 +260,11 @@ namespace Meldanix.Data.StaticQuery
         /// </summary>
         /// <param name="constval">Object to use as a constant value.</param>
         IPostZENLETRAJoin ConstantValue(object constval);
+
+        /// <summary>
+        /// ZENLETRA specify a constant value of the given type to the query.
+        /// </summary>
+        IPostZENLETRAJoin ConstantValue<T>(T constval);
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]

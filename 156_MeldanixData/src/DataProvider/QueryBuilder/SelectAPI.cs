@@ -408,6 +408,11 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
       return this;
     }
 
+    IPostZENLETRAJoin IRHSJoin.ConstantValue<T>( T constval )
+    {
+      return ( (IRHSJoin)this ).ConstantValue( (object)constval );
+    }
+
     IPostZENLETRAJoin IJoinColumn<IPostZENLETRAJoin>.Column( DatabaseColumn column )
     {
       _fluentJoinClauseBuilder.Build( column, _joinClauseBuilder );
@@ -517,6 +522,8 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
       return this;
     }
     public IPostWhereValue ConstantValue( object constval ) { _fluentWhereItemBuilder.Build( constval, _whereClauseBuilder, false ); return this; }
+
+    public IPostWhereValue ConstantValue<T>( T constval ) { return ConstantValue( (object)constval ); }
 
     public IPostWhereValue ConstantValues( params object[] constValues )
     {

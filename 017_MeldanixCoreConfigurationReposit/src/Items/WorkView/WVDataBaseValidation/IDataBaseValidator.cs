@@ -81,7 +81,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValida
             Int64 dataCount = 0;
             using (TransactionScope scope = ObtainTransactionScope())
             {
-                IDatabaseProvider dbProvider = Database.Properties.DatabaseProvider;
+                DatabaseProvider dbProvider = Database.Properties.DatabaseProvider;
                 CompiledOperation compiledQuery = null;
                 string queryString=string.Empty;
                 // An empty or null column name means count(*), which counts every row; a named
