@@ -9,6 +9,11 @@ using static Meldanix.Core.AdvancedAdmin.Common.Utilities;
 
 namespace Meldanix.Core.AdvancedAdmin
 {
+    // Services and Authentication name the product's client and authentication namespaces here,
+    // not Meldanix.Core's own.
+    using Services = Meldanix.Services;
+    using Authentication = Meldanix.Authentication;
+
     public class DirectConnection : Connection
     {
         /// <summary>

@@ -12,6 +12,9 @@ using Meldanix.Common.Core;
 
 namespace Meldanix.Core.AdvancedAdmin
 {
+    // Authentication names the product's authentication namespace here, not Meldanix.Core's own.
+    using Authentication = Meldanix.Authentication;
+
     /// <summary>
     /// Opens a new session from a one-time access token minted from an existing session, instead of
     /// logging in with credentials.

@@ -8,6 +8,7 @@ using Meldanix.Common;
 using Meldanix.Core.AdvancedAdmin.Common;
 using Meldanix.Services.Client;
 using Microsoft.Extensions.Logging;
+using AuthenticationTypes = Meldanix.Services.Client.ServiceLoginInformation.AuthType;
 
 namespace Meldanix.Core.AdvancedAdmin
 {

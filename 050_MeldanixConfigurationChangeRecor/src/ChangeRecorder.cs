@@ -29,6 +29,14 @@ namespace Meldanix.Configuration.ChangeRecorder
 			Create(context).PersistChanges(set);
 		}
 
+		/// <summary>
+		/// As the list form, for changes given one by one.
+		/// </summary>
+		public static void PersistChanges(IUser user, DateTime time, ChangeEventSource source, DatabaseContext context, params IChangeEventItem[] changes)
+		{
+			PersistChanges(user, time, source, context, (IEnumerable<IChangeEventItem>)changes);
+		}
+
 		private ChangeRecorder(IEnumerable<IChangeWriter> writers)
 		{
 			_changeWriters = writers;

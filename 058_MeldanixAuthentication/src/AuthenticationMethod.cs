@@ -117,5 +117,9 @@ namespace Meldanix.Authentication
         IISSecurityMode = 262912,
         DigitalReader = 394240,
         ADFSAuthentication = ActiveDirectoryFederationServices,
+        // The advanced admin connections' names: a Windows login the server trusts, and a login
+        // with the access token of an existing core session.
+        WindowsTrusted = WindowsAuthentication,
+        CoreAccessToken = AccessToken,
     }
 }

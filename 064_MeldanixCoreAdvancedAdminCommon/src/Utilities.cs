@@ -259,6 +259,14 @@ namespace Meldanix.Core.AdvancedAdmin.Common
 			reportServiceException(servicename, ex, options);
 		}
 
+		/// <summary>
+		/// Reports the exception with its inner exceptions and stack trace.
+		/// </summary>
+		public static void ReportServiceException(string servicename, string datasourcename, Exception ex)
+		{
+			ReportServiceException(servicename, datasourcename, ex, true, true);
+		}
+
 		public static void ReportConnectionException(
 			string servicename,
 			Exception ex,

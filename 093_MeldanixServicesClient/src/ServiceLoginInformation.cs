@@ -64,6 +64,16 @@ namespace Meldanix.Services.Client
             UserCode = FiservUserCode,
             MeldanixIdp = IdpToken,
             OnbaseToken = CoreAccessToken,
+            // The names the advanced admin connections (009) give these logins: a user name and
+            // password, Windows (domain) trusted, and identity-provider (SAML) tokens; a login as
+            // a service account, and no credentials, have no value above, so they take new ones.
+            UserNameAndPassword = OnBase,
+            Windows = Domain,
+            WindowsOrArSystemOrSrsTrusted = Domain,
+            IdpTokenBased = IdpToken,
+            SAML = IdpToken,
+            ServiceLogin = 30,
+            None = -1,
         }
 
         public enum AuthUsed

@@ -427,5 +427,8 @@ namespace Meldanix
         // Document composition's batch module asks for its server licence by this name: the OpenXML
         // composition licence.
         DocumentComposition = OpenXMLDocumentComposition,
+        // The configuration repository's approval process methods ask for the approvals engine's
+        // licence by this name.
+        Approvals = WorkflowApprovalsEngine,
     }
 }

@@ -65,5 +65,9 @@ namespace Meldanix.WorkView
         DataSourceClass = 34,
         // The name the configuration repository's application lock check (017) gives a class source.
         ComponentClass = WVClass,
+        // The names the configuration repository's component handler (017) gives a component's
+        // legacy screen and view sources.
+        V2Screen = WVScreen,
+        V3View = WVView,
     }
 }

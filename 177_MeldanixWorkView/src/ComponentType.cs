@@ -233,5 +233,8 @@ namespace Meldanix.WorkView
         COLUMN_COLLECTION = TableColumnCollection,
         ROW_COLLECTION = TableRowCollection,
         Region = 98,
+        // The configuration repository's (017) list component, whose objects come from a screen or
+        // view as a grid's do; no caller or data shows its number, so it takes an unused one.
+        List = 99,
     }
 }

@@ -15,6 +15,12 @@ namespace Meldanix.Common.Core.Notifications
         /// <summary>A formatted (HTML) message, whose tokens are replaced by the formatted-message replacement.</summary>
         Formatted = 1,
 
+        /// <summary>
+        /// The formatted kind, under the name the configuration repository's notification data
+        /// access uses: its message is a stored document, kept in numbered versions.
+        /// </summary>
+        Internal = Formatted,
+
         /// <summary>The formatted kind, under the name the configuration repository's commands use (the message is edited in the client and sent as a blob).</summary>
         Client = Formatted,
 

@@ -3,6 +3,8 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using System.Collections.Generic;
 using Meldanix.Logging;
+using AggregateDataObject = Meldanix.Data.StaticQuery.AggregateDataObject;
+using NotificationType = Meldanix.Common.Core.Notifications.NotificationType;
 
 namespace Meldanix.Core.Configuration.Repository.Data
 {
@@ -354,7 +356,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
                                 notiVersion.vercomment,
                                 notiVersion.notiversion,
                                 notiVersion.lastmodified);
-                        Meldanix.Configuration.ChangeRecorder.UserInfo user = CachedUserInfoProvider.GetCachedUserInfo(_session.DataSourceName).Find(notiVersion.usernum);
+                        UserInfo user = CachedUserInfoProvider.GetCachedUserInfo(_session.DataSourceName).Find(notiVersion.usernum);
                         // ModifiedBy stays unset when the user number is not in the cached user
                         // list.
                         if (user != null)

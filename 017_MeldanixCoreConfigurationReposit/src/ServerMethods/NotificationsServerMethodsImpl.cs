@@ -14,6 +14,8 @@ using Meldanix.Data;
 using FenteLor;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Core.Notifications;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using KeywordList = Meldanix.Common.Core.Keywords.KeywordList;
 
 namespace Meldanix.Core.Configuration.Repository.ServerMethods
 {

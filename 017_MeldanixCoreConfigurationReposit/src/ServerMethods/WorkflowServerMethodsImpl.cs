@@ -47,6 +47,8 @@ using Meldanix.Workflow.Core.WAM;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared.WAM;
+using QueueTypeFlags = Meldanix.Workflow.DatabaseFlags.QueueTypeFlags;
+using SystemKeywordTypes = Meldanix.Keywords.SystemKeywordTypes;
 
 namespace Meldanix.Core.Configuration.Repository.ServerMethods
 {

@@ -36,5 +36,7 @@ namespace Meldanix.Core.AdvancedAdmin.Common.Enumerations
         Query = 22,
         ComponentSpecificConfiguration = 23,
         Database = 24,
+        // The advanced admin connections' failure to create a session; no source gives its number.
+        SessionCreationFailed = 25,
     }
 }

@@ -34,5 +34,7 @@ namespace Meldanix.Core.AdvancedAdmin.Common.Enumerations
         Disconnect = 22,
         Compensate = 23,
         Timeout = 24,
+        // The advanced admin connections' name for a failure of no more specific kind.
+        General = Unexpected,
     }
 }

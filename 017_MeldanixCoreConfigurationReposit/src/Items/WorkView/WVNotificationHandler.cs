@@ -92,7 +92,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 
                 // The owner ID is a class ID only when the owner type is Class; any other owner
                 // type is written as it arrived.
-                if (dataObject.ownerobjecttype == (long)Meldanix.WorkView.NotificationOwnerType.Class)
+                if (dataObject.ownerobjecttype == (long)Meldanix.WorkView.ObjectType.Class)
                 {
                     dataObject.ownerobjectid = context.AllocateIDIfRequired(Meldanix.Common.Core.Repository.RepositoryItemType.Class, 0L, dataObject.ownerobjectid);
                 }
@@ -152,7 +152,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             var wvctx = context.GetDataAccess<WVRepositoryDataAccess>();
             var dataObject = commandData.GetDataObject<rmnotification>();
             //if owner type is class then get the class id
-            if (dataObject != null && dataObject.ownerobjecttype == (long)(NotificationOwnerType.Class))
+            if (dataObject != null && dataObject.ownerobjecttype == (long)(Meldanix.WorkView.ObjectType.Class))
             {
                 long classID = dataObject.ownerobjectid;
 
