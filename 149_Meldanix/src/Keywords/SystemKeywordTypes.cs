@@ -432,5 +432,7 @@ namespace Meldanix.Keywords
         OnBaseSPSUseUniquePermissions = 257,
         OnBaseSPSVisitorRoleName = 258,
         OnBaseSPSVistorsGroup = 259,
+        // The configuration repository's (017) name for the keyword that describes a document.
+        DocumentDescriptor = DocumentDescription,
     }
 }

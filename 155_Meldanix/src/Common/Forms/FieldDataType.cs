@@ -14,6 +14,10 @@ namespace Meldanix.Common.Forms
         DateTime = 14,
         String = 15,
         Table = 16,
+        // The names the web services publishing callers give the whole number types: up to 9
+        // and up to 20 digits.
+        Integer = Numeric9,
+        BigInteger = Numeric20,
         // The field types of a form bound to an entity record (part 146's entity form adapter):
         // its date, number and currency types are the form's own; the related-record and
         // key/value types have no number in any code or data.

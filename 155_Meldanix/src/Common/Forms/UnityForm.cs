@@ -156,6 +156,24 @@ namespace Meldanix.Common.Forms
             sorted.Add(field);
         }
 
+        /// <summary>
+        /// The field bound to the keyword type: its source is Keywords and its source parameter the
+        /// type's ID; null when no field is.
+        /// </summary>
+        public FormField GetKeywordField(long keywordTypeID)
+        {
+            foreach (FormField field in Fields)
+            {
+                long parameter;
+                if (field.FieldSource == (long)FieldSource.Keywords &&
+                    long.TryParse(field.FieldSourceParameter, out parameter) && parameter == keywordTypeID)
+                {
+                    return field;
+                }
+            }
+            return null;
+        }
+
         public bool TryGetFieldByID(string fieldID, out FormFieldBase field)
         {
             field = null;
