@@ -121,5 +121,9 @@ namespace Meldanix.Authentication
         // domain account.
         ClassicSecure = Normal,
         WindowsSecure = WindowsAuthentication,
+        // The advanced admin connections' names: a Windows login the server trusts, and a login
+        // with the access token of an existing core session.
+        WindowsTrusted = WindowsAuthentication,
+        CoreAccessToken = AccessToken,
     }
 }

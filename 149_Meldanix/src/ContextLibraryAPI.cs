@@ -2460,6 +2460,14 @@ namespace Meldanix
         // The disk group promotion's names: viewing the file and its versions.
         AllowViewFile = DocView,
         AllowFileVersioning = ViewVersions,
+        // The configuration item generator's and server methods' overrides: reading a template's
+        // latest and original revisions, adding its pages to a new document, reading an attached
+        // document's pages through a WorkView link, and reading an original document.
+        ReadLatestRevision = DocView,
+        ReadOriginalRevision = ViewRevisions,
+        AnnotateExistingPages = Annotation,
+        LinkAccess = DocView,
+        ViewOriginal = DocView,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById
