@@ -61,6 +61,20 @@ namespace Meldanix.Common.Canvas
         public bool IsScrollTipField { get { return GetBool("isscrolltipfield"); } set { SetPropertyDirect("isscrolltipfield", value); } }
         public bool TextWrapping { get { return GetBool("textwrap"); } set { SetPropertyDirect("textwrap", value); } }
         public bool DisableFiltering { get { return GetBool("disablefiltering"); } set { SetPropertyDirect("disablefiltering", value); } }
+        public bool HasToolTip { get { return GetBool("HasToolTip"); } set { SetPropertyDirect("HasToolTip", value); } }
+
+        /// <summary>
+        /// How the column's values are aligned; Left when not set.
+        /// </summary>
+        public global::Meldanix.WorkView.CoreAbstractions.Meldanix.Common.Canvas.CoreAbsHorizontalAlignment ContentHorizontalAlignment
+        {
+            get
+            {
+                object value = GetProperty("ContentHorizontalAlignment");
+                return value != null ? (global::Meldanix.WorkView.CoreAbstractions.Meldanix.Common.Canvas.CoreAbsHorizontalAlignment)value : default;
+            }
+            set { SetPropertyDirect("ContentHorizontalAlignment", value); }
+        }
 
         public bool IsVisible
         {

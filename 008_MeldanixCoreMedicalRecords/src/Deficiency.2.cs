@@ -1229,6 +1229,58 @@ namespace Meldanix.Core.MedicalRecords
         }
 
         /// <summary>
+        /// The session user's note types behind the deficiency types the deficiency creator offers
+        /// in the context (see GetDeficiencyTypesForDeficiencyCreator), matched as the deficiency
+        /// type display names match them.
+        /// </summary>
+        internal static List<NoteType> GetDeficiencyNoteTypes(Session session, DeficiencyContextType deficiencyContextType)
+        {
+            var offeredTypes = new HashSet<DeficiencyType>(GetDeficiencyTypesForDeficiencyCreator(session, deficiencyContextType)
+                .Select(element => (DeficiencyType)Convert.ToInt64(element["Type"])));
+
+            var noteTypes = new List<NoteType>();
+            foreach (NoteType noteType in NoteType.GetNoteTypes(session))
+            {
+                DeficiencyType? deficiencyType = null;
+                switch (noteType.NoteFlavor)
+                {
+                    case NoteTypeFlavor.IncompleteSignature:
+                        deficiencyType = DeficiencyType.MissingSignature;
+                        break;
+                    case NoteTypeFlavor.ChartComment:
+                        if (30 == noteType.ID)
+                        {
+                            deficiencyType = DeficiencyType.Diagnosis;
+                        }
+                        if (31 == noteType.ID)
+                        {
+                            deficiencyType = DeficiencyType.HoldCommentOtherDeficiency;
+                        }
+                        break;
+                    case NoteTypeFlavor.MissingForm:
+                        deficiencyType = DeficiencyType.MissingForm;
+                        break;
+                    case NoteTypeFlavor.AutoComment:
+                        deficiencyType = DeficiencyType.HoldCommentMissingInformationDeficiency;
+                        break;
+                    case NoteTypeFlavor.EditableTranscription:
+                        deficiencyType = DeficiencyType.EditableTranscription;
+                        break;
+                    case NoteTypeFlavor.DualSignature:
+                        deficiencyType = DeficiencyType.DualSignature;
+                        break;
+                }
+
+                if (deficiencyType.HasValue && offeredTypes.Contains(deficiencyType.Value))
+                {
+                    noteTypes.Add(noteType);
+                }
+            }
+
+            return noteTypes;
+        }
+
+        /// <summary>
         /// Attempts to get the display name from the databse.
         /// </summary>
         private static String GetDisplayName(Session session, long userID, string ifNullUser)

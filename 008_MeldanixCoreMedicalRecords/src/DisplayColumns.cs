@@ -9,6 +9,7 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common.Canvas;
 using DisplayColumn = Meldanix.Common.Canvas.DisplayColumn;
+using HorizontalAlignment = Meldanix.WorkView.CoreAbstractions.Meldanix.Common.Canvas.CoreAbsHorizontalAlignment;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using DataConstants = Meldanix.Common.MedicalRecords.DataConstants;

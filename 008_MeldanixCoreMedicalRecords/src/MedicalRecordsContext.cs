@@ -99,6 +99,41 @@ namespace Meldanix.Core.MedicalRecords
             return this.applyAccessRights(da.GetChartsForMR(medicalRecordID, extendedProps, ignoreSecurity));
         }
 
+        /// <summary>
+        /// The charts of a medical record. With allowDuplicateMRNs also the charts of the other
+        /// medical records that carry the same medical record number (at other assigning
+        /// authorities); with allowAllMRs the charts of every medical control system, not only the
+        /// MRMS ones. Access rights are applied as for the other chart lists.
+        /// </summary>
+        public ChartList GetChartsForMR(long medicalRecordID, bool allowDuplicateMRNs, bool allowAllMRs, bool ignoreSecurity = false)
+        {
+            var medicalRecordIDs = new List<long> { medicalRecordID };
+            if (allowDuplicateMRNs)
+            {
+                MedicalRecord medicalRecord = MedicalRecord.FromID(_session, medicalRecordID);
+                if (medicalRecord != null && !string.IsNullOrWhiteSpace(medicalRecord.MedicalRecordNumber))
+                {
+                    medicalRecordIDs.AddRange(MedicalRecord.FromMedicalRecordNumber(_session, medicalRecord.MedicalRecordNumber)
+                        .Select(mr => mr.ID).Where(id => id != medicalRecordID));
+                }
+            }
+
+            ChartDataAccess da = new ChartDataAccess(_session);
+            var charts = new ChartList();
+            if (allowAllMRs)
+            {
+                charts.AddRange(da.GetChartsByMRNNoSecurity(medicalRecordIDs));
+            }
+            else
+            {
+                foreach (long id in medicalRecordIDs)
+                {
+                    charts.AddRange(da.GetChartsForMR(id, ignoreSecurity));
+                }
+            }
+            return this.applyAccessRights(charts);
+        }
+
         public virtual ChartList GetChartsForMR(string medicalRecordNumber)
         {
             ChartDataAccess da = new ChartDataAccess(_session);
@@ -149,6 +184,15 @@ namespace Meldanix.Core.MedicalRecords
         }
 
         // ******************************* static members *****************************************
+
+        /// <summary>
+        /// The context of a caller that works in no particular medical records context: the record
+        /// viewing one, whose access rules hold for any user.
+        /// </summary>
+        public static MedicalRecordsContext GetContext(Session session)
+        {
+            return GetContext(session, MedicalRecordsContextType.RecordViewing);
+        }
 
         public static MedicalRecordsContext GetContext(Session session, MedicalRecordsContextType type)
         {

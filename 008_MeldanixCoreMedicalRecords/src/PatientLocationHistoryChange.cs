@@ -45,9 +45,9 @@ namespace Meldanix.Core.MedicalRecords
         }
 
         /// <summary>
-        /// Just a private method to compile all the objects returned from the db into groups.
+        /// Compiles all the objects returned from the db into groups, one for each history set.
         /// </summary>
-        private static SortedDictionary<long, List<PatientLocationHistoryChange>> compileChangeGroups(
+        internal static SortedDictionary<long, List<PatientLocationHistoryChange>> compileChangeGroups(
             PatientLocationHistoryChangeList changeList)
         {
             SortedDictionary<long, List<PatientLocationHistoryChange>> dictionary =

@@ -976,6 +976,8 @@ namespace Meldanix.Core
     // Names the callers use; no caller or data shows their numbers, so they take unused ones.
     UnityScriptClientSideExecutionDepth = 5276,
       // The repository save's write transaction in a data source's cache (017 RepositoryHandler).
+      // The session's cache map of the Epic deficiency view (document types by facility).
+      SD4ECacheMap = 5398,
       DatasourceRepositorySaveWriteTransactionInfo = 5399,
   }
 }

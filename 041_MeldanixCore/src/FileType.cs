@@ -26,6 +26,12 @@ namespace Meldanix.Core
         /// <summary>The file type of a Unity Form document's pages: the form's data.</summary>
         public const FileTypes UnityFormBinaryData = FileTypes.UnityFormImage;
 
+        /// <summary>The clinical file types the medical records deficiency pop tells apart; Native is the file stored as it came.</summary>
+        public const FileTypes ExtractedCCDA = FileTypes.ExtractedCCDA;
+        public const FileTypes ExtractedHL7 = FileTypes.ExtractedHL7;
+        public const FileTypes EMSPostEvent = FileTypes.EMSPostEvent;
+        public const FileTypes Native = FileTypes.NativeExternalFile;
+
         [ElementField]
         public long ID
         {

@@ -1497,6 +1497,14 @@ namespace Meldanix
         PDFSearchable = 997,
         PDFSigned = 998,
         PDFAnnotated = 999,
+        // The medical records deficiency pop's kinds of clinical file: the text extracted from a
+        // C-CDA or an HL7 message, and the EMS post-event file it leaves out; no source gives
+        // their numbers, so they take unused ones below the canvas viewer's.
+        ExtractedCCDA = 993,
+        ExtractedHL7 = 994,
+        EMSPostEvent = 995,
+        // The snapshot file type the Epic deficiency view leaves out; no source gives its number.
+        Snapshot = 992,
     }
 
     /// <summary>

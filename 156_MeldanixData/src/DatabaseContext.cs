@@ -377,10 +377,20 @@ namespace Meldanix.Data
         /// </summary>
         /// <param name="dataObjects">IEnumerable of DataObjects to be used to for bulk insert into db</param>
         /// <param name="overrideMaxNumKey"></param>
+        /// <param name="duplicateKeyIsError">False to skip the rows whose key is already present instead of failing: each row is then inserted on its own.</param>
         /// <returns>True if the insert was a success otherwise false</returns>
-        public virtual bool BulkInsert<T>(IEnumerable<T> dataObjects, bool overrideMaxNumKey = false) where T : DataObject, new()
+        public virtual bool BulkInsert<T>(IEnumerable<T> dataObjects, bool overrideMaxNumKey = false, bool duplicateKeyIsError = true) where T : DataObject, new()
         {
             Guard.VerifyArgumentNotNull(dataObjects);
+
+            if (!duplicateKeyIsError)
+            {
+                foreach (T dataObject in dataObjects)
+                {
+                    Insert(dataObject, overrideMaxNumKey, failOnConstraintViolation: false);
+                }
+                return true;
+            }
 
             // The first element supplies the table mapping for the whole batch, so all elements
             // are expected to map to the same table; an empty sequence is rejected.

@@ -1,5 +1,11 @@
 namespace Meldanix.Common.Core.Scheduler {
-    public enum MirorioAppDefs {
-        ExternalSystemType = 0,
+    /// <summary>
+    /// Definitions of the Mirorio application: the external system whose values hold the external
+    /// deficiency task's settings, which is the Mirorio external system (ExternalSystemType 12).
+    /// </summary>
+    public static class MirorioAppDefs {
+        public enum ExternalSystemType : long {
+            MirorioExternalDeficiency = 12,
+        }
     }
 }

@@ -29,7 +29,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyAdapter
         /// </summary>
         public static IOnBaseDeficiency ToDeficiencyAdapterDeficiency(this IDeficiencyPopDeficiency deficiency, long physId)
         {
-            return ToDeficiencyAdapterDeficiency(deficiency, physId, deficiency.Status);
+            return ToDeficiencyAdapterDeficiency(deficiency, physId, toAdapterStatus(deficiency.Status));
         }
 
         public static IOnBaseDeficiency ToDeficiencyAdapterDeficiency(this DocumentDeficiency deficiency)
@@ -38,8 +38,8 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyAdapter
                 deficiency.ID,
                 deficiency.DocumentID,
                 deficiency.PhysicianAssignedID,
-                deficiency.Status,
-                deficiency.Type);
+                toAdapterStatus(deficiency.Status),
+                toAdapterType(deficiency.Type));
         }
 
         /// <summary>
@@ -53,7 +53,39 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyAdapter
                 deficiency.DocumentID.GetValueOrDefault(),
                 physId,
                 newStatus,
-                deficiency.Type);
+                toAdapterType(deficiency.Type));
+        }
+
+        /// <summary>
+        /// The adapter names OnBase's statuses as OnBase does; a pending deficiency is one pending
+        /// completion, and a status the adapter does not name maps to none (0).
+        /// </summary>
+        private static DeficiencyStatus toAdapterStatus(Meldanix.Common.MedicalRecords.DeficiencyStatus status)
+        {
+            if (status == Meldanix.Common.MedicalRecords.DeficiencyStatus.Pending)
+            {
+                return DeficiencyStatus.PendingCompletion;
+            }
+            return Enum.TryParse(status.ToString(), out DeficiencyStatus adapterStatus) ? adapterStatus : default;
+        }
+
+        /// <summary>
+        /// The adapter's types are the signature, missing information and document deficiencies,
+        /// under OnBase's names or the names of the missing item; any other type maps to none (0).
+        /// </summary>
+        private static DeficiencyType toAdapterType(Meldanix.Common.MedicalRecords.DeficiencyType type)
+        {
+            switch (type)
+            {
+                case Meldanix.Common.MedicalRecords.DeficiencyType.MissingSignature:
+                    return DeficiencyType.Signature;
+                case Meldanix.Common.MedicalRecords.DeficiencyType.MissingInformation:
+                    return DeficiencyType.MissingInfo;
+                case Meldanix.Common.MedicalRecords.DeficiencyType.MissingDocument:
+                    return DeficiencyType.Document;
+                default:
+                    return Enum.TryParse(type.ToString(), out DeficiencyType adapterType) ? adapterType : default;
+            }
         }
     }
 }

@@ -128,7 +128,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
                     throw new Exception( Strings.GetString( "STR_RC_INSUFFICIENTPRIVILEGES" ) );
             }
 
-            IChart medrecChart = MedicalRecordsContext.GetContext( Session, contextType ).GetChart( chartId );
+            Chart medrecChart = MedicalRecordsContext.GetContext( Session, contextType ).GetChart( chartId );
             UITabList tabList = UITabList.GetViewableTabs( medrecChart, contextType, reviewQueueID ); //this passes the review queue id, which the tab display would syncronize on
 
             if( !tabList.DoesChartHaveZeroDocuments )
@@ -226,7 +226,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
         {
             CheckPrivilege( MedicalRecordsPrivilegeType.PrintTemplate );
 
-            IChart chart = MedicalRecordsContext.GetContext( Session, contextType ).GetChart( chartID );
+            Chart chart = MedicalRecordsContext.GetContext( Session, contextType ).GetChart( chartID );
 
             MedicalRecordsDocumentList printDocs = chart.GetPrintTemplateChartDocuments(templateID, chart.UIPreferenceID);
 
@@ -261,7 +261,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
         internal MedicalRecordsDocumentList GetChartDocumentsKeyValue(long chartID, long reviewQueueID, MedicalRecordsContextType contextType)
         {
             CheckPrivilege( MedicalRecordsPrivilegeType.PrintTemplate );
-            IChart chart = MedicalRecordsContext.GetContext( Session, contextType ).GetChart( chartID );
+            Chart chart = MedicalRecordsContext.GetContext( Session, contextType ).GetChart( chartID );
 
             MedicalRecordsDocumentList printDocs = chart.GetDocuments();
             printDocs = printDocs.GetAuthorizedDocuments( Session, Session.User.ID, chart.UIPreferenceID );
@@ -559,7 +559,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
         {
             CheckPrivilege( MedicalRecordsPrivilegeType.TreeView );
 
-            SortedDictionary<long, List<PatientLocationHistoryChange>> changes = PatientLocationHistoryChange.GetPatientLocationHistoryChangeList( Session, chartID ).compileChangeGroups();
+            SortedDictionary<long, List<PatientLocationHistoryChange>> changes = PatientLocationHistoryChange.compileChangeGroups( PatientLocationHistoryChange.GetPatientLocationHistoryChangeList( Session, chartID ) );
 
             return PatientLocationHistory.GetCurrent( Session, chartID ).applyChangeGroups( changes );
         }

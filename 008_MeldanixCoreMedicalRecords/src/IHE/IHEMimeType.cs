@@ -122,17 +122,17 @@ namespace Meldanix.Core.MedicalRecords.IHE
 		/// <summary>
 		/// Gets the mime type object based on the text of the mime type found in IHE as a rule value.
 		/// </summary>
-		/// <param name="root">Data access object.</param>
+		/// <param name="dar">Data access object.</param>
 		/// <param name="ruleValue">The rules value.</param>
-		/// <param name="communityID">The community ID.</param>
+		/// <param name="communityId">The community ID.</param>
 		/// <returns>Mime Type object.</returns>
-		public static IMimeType GetMimeTypeByValue(IDataAccessRoot root, IRuleValue ruleValue, long communityID)
+		public static IMimeType GetMimeTypeByValue(IDataAccessRoot dar, IRuleValue ruleValue, long communityId)
 		{
 			Guard.VerifyArgumentNotNull(ruleValue, nameof(ruleValue));
 
 			// The match ignores case, and if several mime types match, the first one is returned.
 			return
-				GetMimeTypesByCommunityID(root, communityID)
+				GetMimeTypesByCommunityID(dar, communityId)
 				.FirstOrDefault(m =>
 					string.Equals(m.MimeType, ruleValue.Value, System.StringComparison.OrdinalIgnoreCase));
 		}

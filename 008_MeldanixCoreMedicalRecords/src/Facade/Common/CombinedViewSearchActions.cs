@@ -54,6 +54,17 @@ namespace Meldanix.Core.MedicalRecords.Facade.Common
 		}
 
 		/// <summary>
+		/// The combined view shows the documents of all of a patient's charts, so it is open to the
+		/// users who may view or work charts.
+		/// </summary>
+		private void checkAccessToContexts(Session session)
+		{
+			CheckPrivilegeForContext(MedicalRecordsContextType.RecordViewing, MedicalRecordsContextType.Analysis,
+				MedicalRecordsContextType.ReAnalysis, MedicalRecordsContextType.Coding, MedicalRecordsContextType.QA,
+				MedicalRecordsContextType.Completion);
+		}
+
+		/// <summary>
 		/// Finds every chart sharing the MR number of the given chart, duplicates and all MRs
 		/// included.
 		/// </summary>

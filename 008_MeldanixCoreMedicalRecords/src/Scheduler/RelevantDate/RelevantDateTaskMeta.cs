@@ -369,7 +369,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.RelevantDate
 					{
 						itemTypeCMD.Add( new ItemTypeXClinicalMetaDataModel(
 							job.DocumentTypeID, step.KeywordTypeID,
-							step.StepType.ConvertToInt64InvariantCulture(),
+							Meldanix.Common.Utility.Convert.ConvertToInt64InvariantCulture(step.StepType),
 							valueString ) );
 					}
 

@@ -132,5 +132,6 @@ namespace Meldanix.Common.Core
         DeficiencyCreatorFieldsAdvanced,
         DeficiencyCreatorFindAdvanced,
         DeficiencyCreatorFindField,
+        ManagePhysicians,
     }
 }
