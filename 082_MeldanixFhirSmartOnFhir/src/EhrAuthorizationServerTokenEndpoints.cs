@@ -1,4 +1,5 @@
 using Hl7.Fhir.Model;
+using Hl7.Fhir.Rest;
 using static Meldanix.Fhir.SmartOnFhir.Exceptions;
 using IdentityModel.Client;
 using Microsoft.Extensions.Logging;

@@ -7,14 +7,13 @@ namespace Meldanix.Fhir.SmartOnFhir
     /// </summary>
     internal sealed class FhirClientProvider : IFhirClientProvider
     {
-        public IFhirClient GetFhirClient(string endpoint)
+        public FhirClient GetFhirClient(string endpoint)
         {
             // Rejects null, empty or whitespace endpoints before any client is built.
             Guard.StringIsNotNullOrWhitespace(endpoint, nameof(endpoint));
 
-            // The second argument is passed as false on every call; each call returns a new
-            // client.
-            return new FhirClient(endpoint, false);
+            // Each call returns a new client, which does not check the server's FHIR version.
+            return new FhirClient(endpoint);
         }
     }
 }

@@ -8,6 +8,6 @@ namespace Meldanix.Fhir.SmartOnFhir
     /// </summary>
     internal interface IFhirClientProvider
     {
-        IFhirClient GetFhirClient(string endpoint);
+        FhirClient GetFhirClient(string endpoint);
     }
 }
