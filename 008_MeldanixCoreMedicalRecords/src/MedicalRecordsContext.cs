@@ -248,6 +248,7 @@ namespace Meldanix.Core.MedicalRecords
                 case MedicalRecordsContextType.ChartSearch:
                 case MedicalRecordsContextType.PatientSearch:
                 case MedicalRecordsContextType.DeficiencySearch:
+                case MedicalRecordsContextType.CombinedViewSearch:
                     mrContext = new AdHocSearchContext(session);
                     break;
                 case MedicalRecordsContextType.Completion:
