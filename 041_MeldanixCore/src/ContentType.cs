@@ -56,6 +56,7 @@ namespace Meldanix.Core
         NativeFileFormat = NativeFormat,
         NativeRendition = NativeFormat,
         NotSet = AutoDetect,
+        Undefined = AutoDetect,
         Original = NativeFormat,
         Pdf = PDF,
         Text = PlainText,

@@ -93,6 +93,7 @@ namespace Meldanix.Core
 			ReturnDisplayInfo = Display,
 			RevisionInfo = RevisionRenditions,
 			RevisionRendition = RevisionRenditions,
+			RevisionRenditionInfo = RevisionRenditions,
 			// The Unity serializer's name for the document's general properties, which a page count
 			// query asks for.
 			Static = Document,

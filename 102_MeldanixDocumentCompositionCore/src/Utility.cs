@@ -341,7 +341,7 @@ namespace Meldanix.DocumentComposition.Core
             var licenseManager = LicenseManager.GetLicenseManager(session.DataSourceName);
             return licenseManager.IsProductLicensed(ProductType.DocumentComposition) ||
                    licenseManager.IsProductLicensed(ProductType.PlanReviewTransactionManagement) ||
-                   Module.HasPlanReviewLicense(session);
+                   Modules.Module.HasPlanReviewLicense(session);
         }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace Meldanix.DocumentComposition.Core
         }
         private static void addDocTypeName(ISession session, Template template)
         {
-            var dt = DocumentType.GetDocumentTypes(session.DataSourceName).Find(template.DestDocumentTypeID);
+            var dt = Meldanix.Core.DocumentType.GetDocumentTypes(session.DataSourceName).Find(template.DestDocumentTypeID);
             if (dt != null)
             {
                 template.DestinationDocumentTypeName = dt.NameLocalized;

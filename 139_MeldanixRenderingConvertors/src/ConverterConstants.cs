@@ -52,5 +52,11 @@ namespace Meldanix.Rendering.Convertors
         /// Image conversion: the converters write images as TIFF.
         /// </summary>
         Image = Tiff,
+        /// <summary>
+        /// Document composition's names: an archival PDF is PDF/A-1b; the converters write no
+        /// linearized PDF, so a linearized request gets a plain PDF.
+        /// </summary>
+        PDF_A = PdfA1b,
+        PDFLinear = Pdf,
     }
 }

@@ -1164,6 +1164,9 @@ namespace Meldanix
         ReturnNull = None,
         ReturnFailure = None,
         SilentlyIgnoreFailure = None,
+        // Document composition's name: a value that does not parse is not thrown, and the new
+        // keyword keeps its default (empty) value.
+        StoreDefaultOnCastError = None,
         IgnoreFailures = None,
         Strict = ThrowException,
         Throw = ThrowException,
@@ -1497,6 +1500,10 @@ namespace Meldanix
         PDFSearchable = 997,
         PDFSigned = 998,
         PDFAnnotated = 999,
+        // Document composition's names for the renditions it files and the E-Forms it finds.
+        DOCX2007 = MsWord,
+        G4_TIF = Image,
+        DownloadHtml = HTML,
     }
 
     /// <summary>
@@ -2404,6 +2411,14 @@ namespace Meldanix
         ViewDocumentText = DocView,
         // The canvas WorkView service's name for inserting (creating) a document of the type.
         AllowInsert = DocCreate,
+        // Document composition's names: reading a document (also for its duplicate search),
+        // filing one into a type, exporting or downloading its file.
+        READ = DocView,
+        RETRIEVE = DocView,
+        READ_COLLABORATE = DocView,
+        FILE = DocCreate,
+        EXPORT = DOC_PRIV_EXPORT,
+        Download = DOC_PRIV_EXPORT,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

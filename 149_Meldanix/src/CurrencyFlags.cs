@@ -19,6 +19,12 @@ namespace Meldanix
         LeadingZero = 64,
         GroupSeparator = 128,
         SymbolAfterOnNegative = 256,
-        WhitespaceOnNegative = 512
+        WhitespaceOnNegative = 512,
+        // The names document composition builds the culture's mask by.
+        CurrencySymbolPos = SymbolAfter,
+        CurrencySymbolSpace = Whitespace,
+        NegativeSignPos = MinusSign,
+        NegativeSignSpace = WhitespaceOnNegative,
+        NegativeSignCurrencySymbolSequence = SymbolInsideNegative
     }
 }

@@ -47,6 +47,7 @@ namespace Meldanix
 		DOCLOCK = DocLock,
 		RMLock = DocLock,
 		Store = DocLock,
+		DeleteLock = DocLock,
 		KeywordData = Keywords,
 		AutoCheckedOut = Checkout,
 		All = Checkout | Workflow | Reindex | ExclusiveView | AutoFeed | Keywords | DocLock | CheckIn | DocCheckIn | EditPage | FTIndex | ForcedIndexLock | Surrender | Update | Revision | Edit | Annotation,

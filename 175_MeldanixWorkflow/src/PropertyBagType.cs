@@ -26,6 +26,7 @@ namespace Meldanix.Workflow {
     SessionPropertyBag = Session,
     ScopedPropertyBag = Scoped,
     PersistentPropertyBag = PersistentWorkItem,
+    PersistentWorkItemTaskPropertyBag = PersistentWorkItem,
 
     // Names the callers use; no caller or data shows their numbers, so they take unused ones.
     Global = 4,

@@ -1244,6 +1244,9 @@ namespace Meldanix.WorkView
         WriteStatus = 7,
         StatusID = 8,
         ObjectInstanceID = 51,
+        // Document composition's spellings.
+        ObjectId = ObjectID,
+        ClassId = ClassID,
         RevisionID = 52,
         RevisionDate = 53,
         RevisionBy = 54,

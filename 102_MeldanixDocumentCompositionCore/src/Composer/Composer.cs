@@ -331,7 +331,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
             }
             // Closing the package flushes all part streams into the underlying stream, so nothing
             // can be added to the document after this call.
-            document.Package.Close();
+            document.Close();
         }
 
         /// <summary>

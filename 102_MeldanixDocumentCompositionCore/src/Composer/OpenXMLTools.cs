@@ -9,8 +9,8 @@ namespace Meldanix.DocumentComposition.Core.Composer {
     public static class OpenXMLTools {
         private const string RelationshipsNamespace = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
 
-        public static object GetPlaceholderDataList(object arg1, object arg2, object arg3, object arg4, object arg5) { throw new NotImplementedException(); }
-        public static object GetFragmentOrRepeater(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6, object arg7) { throw new NotImplementedException(); }
+        public static PlaceholderDataList GetPlaceholderDataList(Modules.Module module, Common.Core.DocumentComposition.DocumentRequestInfo requestInfo, WordprocessingDocument templateDocument, long templateID, PlaceholderCache cache) { throw new NotImplementedException(); }
+        public static Fragment GetFragmentOrRepeater(WordprocessingDocument templateDocument, long placeholderID, PlaceholderDataList placeholderDataList, bool keepSourceStyles, Common.Core.DocumentComposition.ContentControlType contentControlType, bool allowInActiveRepeaters, bool exclusiveEdit) { throw new NotImplementedException(); }
         /// <summary>
         /// True for the content element of a content control (block, run, cell or row level).
         /// </summary>
@@ -39,9 +39,8 @@ namespace Meldanix.DocumentComposition.Core.Composer {
             }
             return removed;
         }
-        public static object CreateFragment(object arg1, object arg2, object arg3, object arg4, object arg5) { throw new NotImplementedException(); }
-        public static object CreateFragment(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6, object arg7, bool arg8) { throw new NotImplementedException(); }
-        public static object CreateFragment(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6, bool arg7, bool arg8, bool arg9, bool arg10) { throw new NotImplementedException(); }
+        public static Fragment CreateFragment(OpenXmlElement source, Styles stylePartNodes, Numbering numberingPartNodes, PlaceholderDataList placeholderDataList, WordprocessingDocument document,
+            IEnumerable<HyperlinkRelationship> hyperlinkRelationships = null, bool rebuild = false, bool arg8 = false, bool arg9 = false, bool arg10 = false) { throw new NotImplementedException(); }
         /// <summary>
         /// The placeholders ("ob." content controls) of a part, in document order.
         /// </summary>
@@ -106,8 +105,8 @@ namespace Meldanix.DocumentComposition.Core.Composer {
             }
             return referenced;
         }
-        public static object InsertRepeatingPlaceholders(object arg1, object arg2, object arg3) { throw new NotImplementedException(); }
-        public static object CreateRepeatingTableRowFragment(object arg1, object arg2, object arg3, object arg4, object arg5, bool arg6, bool arg7) { throw new NotImplementedException(); }
+        public static bool InsertRepeatingPlaceholders(PlaceholderDataList placeholderDataList, List<PlaceholderNode> placeholders, RepeatingPlaceholderData scopedRepeater) { throw new NotImplementedException(); }
+        public static Fragment CreateRepeatingTableRowFragment(OpenXmlElement source, Styles stylePartNodes, Numbering numberingPartNodes, PlaceholderDataList placeholderDataList, WordprocessingDocument document, bool arg6, bool arg7) { throw new NotImplementedException(); }
         /// <summary>
         /// The placeholders of all the fragment's nodes, in fragment order.
         /// </summary>
@@ -138,7 +137,10 @@ namespace Meldanix.DocumentComposition.Core.Composer {
         public static object InsertNewTable(object arg1, object arg2) { throw new NotImplementedException(); }
         public static object InsertTable(object arg1, object arg2) { throw new NotImplementedException(); }
         public static object InsertRepeatingTable(object arg1, object arg2) { throw new NotImplementedException(); }
-        public static object DeletePlaceholder(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Removes the placeholder's content control, content and all, from the document.
+        /// </summary>
+        public static void DeletePlaceholder(this PlaceholderNode placeholderNode) => placeholderNode?.OpenXmlNode?.Remove();
         public static List<HeaderPart> GetHeaderParts(WordprocessingDocument document) => document.MainDocumentPart.HeaderParts.ToList();
         public static List<FooterPart> GetFooterParts(WordprocessingDocument document) => document.MainDocumentPart.FooterParts.ToList();
         public static object RemoveFragmentNodes(object arg1, bool arg2) { throw new NotImplementedException(); }
@@ -183,9 +185,23 @@ namespace Meldanix.DocumentComposition.Core.Composer {
                 Enforcement = OnOffValue.FromBoolean(true)
             }, false);
         }
-        public static object IsRepeatingTableContentControl(object arg1) { throw new NotImplementedException(); }
-        public static object IsRepeatingTableInstance(object arg1) { throw new NotImplementedException(); }
-        public static object InsertPlainText(object arg1, object arg2, object arg3, object arg4) { throw new NotImplementedException(); }
+        public static bool IsRepeatingTableContentControl(this PlaceholderNode placeholderNode) { throw new NotImplementedException(); }
+        public static bool IsRepeatingTableInstance(this PlaceholderNode placeholderNode) { throw new NotImplementedException(); }
+        /// <summary>
+        /// True for a table row, which a repeating row fragment is built from.
+        /// </summary>
+        public static bool IsTableRow(this OpenXmlElement element) => element is TableRow;
+        public static void InsertPlainText(this PlaceholderNode placeholderNode, string text, bool testing, Comments comments = null) { throw new NotImplementedException(); }
         public static object InsertBase64Image(object arg1, object arg2, object arg3) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Puts a barcode image in the placeholder's place: the bitmap goes in as PNG, the way an
+        /// image placeholder's base64 value does.
+        /// </summary>
+        public static void InsertBarCodeImage(this PlaceholderNode placeholderNode, System.Drawing.Bitmap barcode, OpenXmlPart documentPart) {
+            using (var stream = new System.IO.MemoryStream()) {
+                barcode.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                InsertBase64Image(placeholderNode, Convert.ToBase64String(stream.ToArray()), documentPart);
+            }
+        }
     }
 }

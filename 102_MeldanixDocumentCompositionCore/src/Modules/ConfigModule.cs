@@ -11,6 +11,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using Meldanix.Common;
+using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.DocumentComposition;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Forms;
@@ -58,6 +59,12 @@ namespace Meldanix.DocumentComposition.Core.Modules
     // ---------------------------------------------------------------------
     public sealed class ConfigModule : BaseModule, IConfigModule
     {
+        /// <summary>
+        /// The module's session as the core session, whose user, cache and services this module
+        /// reads.
+        /// </summary>
+        private new Session Session => (Session)base.Session;
+
         // ---------------------------------------------------------------------
         // Static Regex objects, to search document content for tags
         // ---------------------------------------------------------------------

@@ -52,6 +52,7 @@ using IKeywordTypeContainer = Meldanix.Keywords.IKeywordTypeContainer;
 using IKeywordRecordType = Meldanix.Keywords.IKeywordRecordType;
 using IRetrieval = Meldanix.Core.PlatterManagement.IRetrieval;
 using ActionType = Meldanix.Common.Core.DocumentComposition.ActionType;
+using ConditionType = Meldanix.Common.Core.DocumentComposition.ConditionType;
 using PageData = Meldanix.Core.PageData;
 using AuditEntry = Meldanix.Core.Audit.AuditEntry;
 using ItemCacher = Meldanix.Services.ItemCacher;
@@ -1293,7 +1294,7 @@ public class Module : BaseModule, IModule, IDisposable
 
 			// The package must be closed so its changes are flushed into memoryStream before the
 			// bytes are read.
-			wordProcessingDocument.Package.Close();
+			wordProcessingDocument.Close();
 
 			// The warning below is logged whenever nothing was removed, including when there was
 			// no protection to remove.
@@ -4154,7 +4155,7 @@ public class Module : BaseModule, IModule, IDisposable
 		{
 			var token = CoreAccessTokenManager.GetAccessToken(Session.DataSourceName, accessToken, Session.User.ID,
 				product: CoreAccessTokenProduct.Core,
-				type: CoreAccessTokenType.CollectionOverride,
+				tokenType: CoreAccessTokenType.CollectionOverride,
 				contextData: null);
 
 			if (token?.ContextData is SecurityOverrideContextData contextData && contextData.CollectionOverrides.IsFlagSet(CollectionSecurityOverride.ListGet))

@@ -119,6 +119,7 @@ namespace Meldanix.Keywords
         UFormPassword = 93,
         UnnamedSingle = 94,
         User = 95,
+        UserName = User,
         VariableLengthAlphaNumeric = 96,
         WVAlphaNumeric = 97,
         WVCurrency = 98,

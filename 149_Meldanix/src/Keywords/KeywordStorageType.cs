@@ -74,6 +74,8 @@ namespace Meldanix.Keywords
         SingleInstanceRecord = SingleInstance,
         Standalone = StandAlone,
         StandaloneKeywordType = StandAlone,
+        // Document composition's name for the record of standalone keywords.
+        Unique = StandAlone,
         Unknown = Invalid,
         /// <summary>
         /// The workflow, form and integration callers name the three record kinds by role: the

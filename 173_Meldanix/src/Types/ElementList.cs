@@ -23,6 +23,13 @@ namespace Meldanix.Types
             _collectionType = type;
             _xmlName = type;
         }
+        /// <summary>
+        /// Sorts the elements in place by a comparer of elements.
+        /// </summary>
+        public void Sort(IComparer comparer)
+        {
+            Items.Sort((x, y) => comparer.Compare(x, y));
+        }
         public string CollectionType
         {
             get { return _collectionType; }
