@@ -18,6 +18,14 @@ namespace Meldanix.Core.Forms
         }
 
         /// <summary>
+        /// The session's user, for a caller that holds the session by its interface.
+        /// </summary>
+        public static IUser GetIUser(this ISession session)
+        {
+            return GetIUser((Session)session);
+        }
+
+        /// <summary>
         /// Gets the value of document property.
         /// </summary>
         /// <param name="prop">The document property.</param>

@@ -140,7 +140,7 @@ namespace Meldanix.DocumentComposition.Core.Composer {
         /// <summary>
         /// Removes the placeholder's content control, content and all, from the document.
         /// </summary>
-        public static void DeletePlaceholder(this PlaceholderNode placeholderNode) => placeholderNode?.OpenXmlNode?.Remove();
+        public static void DeletePlaceholder(PlaceholderNode placeholderNode) => placeholderNode?.OpenXmlNode?.Remove();
         public static List<HeaderPart> GetHeaderParts(WordprocessingDocument document) => document.MainDocumentPart.HeaderParts.ToList();
         public static List<FooterPart> GetFooterParts(WordprocessingDocument document) => document.MainDocumentPart.FooterParts.ToList();
         public static object RemoveFragmentNodes(object arg1, bool arg2) { throw new NotImplementedException(); }
@@ -191,7 +191,44 @@ namespace Meldanix.DocumentComposition.Core.Composer {
         /// True for a table row, which a repeating row fragment is built from.
         /// </summary>
         public static bool IsTableRow(this OpenXmlElement element) => element is TableRow;
-        public static void InsertPlainText(this PlaceholderNode placeholderNode, string text, bool testing, Comments comments = null) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Puts the text in the placeholder's place, in the placeholder's run style: a run for a
+        /// run-level control, a paragraph for a block-level one, and the cell's only paragraph for
+        /// a cell. Line breaks in the text become breaks in the run.
+        /// </summary>
+        public static void InsertPlainText(PlaceholderNode placeholderNode, string text, bool testing, Comments comments = null) {
+            var node = placeholderNode.OpenXmlNode;
+            var run = new Run();
+            var runProperties = placeholderNode.RunProperties;
+            if (runProperties != null) {
+                run.AppendChild((RunProperties)runProperties.CloneNode(true));
+            }
+            var lines = (text ?? string.Empty).Replace("\r\n", "\n").Split('\n');
+            for (var i = 0; i < lines.Length; i++) {
+                if (i > 0) {
+                    run.AppendChild(new Break());
+                }
+                run.AppendChild(new Text(lines[i]) { Space = SpaceProcessingModeValues.Preserve });
+            }
+            if (node is TableCell cell) {
+                var cellProperties = cell.TableCellProperties;
+                cell.RemoveAllChildren();
+                if (cellProperties != null) {
+                    cell.AppendChild(cellProperties);
+                }
+                cell.AppendChild(new Paragraph(run));
+                return;
+            }
+            OpenXmlElement replacement = run;
+            if (node is SdtBlock) {
+                replacement = new Paragraph(run);
+            }
+            else if (node is SdtCell) {
+                replacement = new TableCell(new Paragraph(run));
+            }
+            node.InsertBeforeSelf(replacement);
+            node.Remove();
+        }
         public static object InsertBase64Image(object arg1, object arg2, object arg3) { throw new NotImplementedException(); }
         /// <summary>
         /// Puts a barcode image in the placeholder's place: the bitmap goes in as PNG, the way an

@@ -89,6 +89,16 @@ namespace Meldanix.DocumentComposition.Core.Composer
         /// </summary>
         public ContentControlType ContentControlType => _tag.Type;
 
+        /// <summary>
+        /// Puts plain text in the placeholder's place (see <see cref="OpenXMLTools.InsertPlainText"/>).
+        /// </summary>
+        public void InsertPlainText(string text, bool testing, Comments comments = null) => OpenXMLTools.InsertPlainText(this, text, testing, comments);
+
+        /// <summary>
+        /// Removes the placeholder from the document (see <see cref="OpenXMLTools.DeletePlaceholder"/>).
+        /// </summary>
+        public void DeletePlaceholder() => OpenXMLTools.DeletePlaceholder(this);
+
         #region Internal Methods
 
         /// <summary>

@@ -281,7 +281,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
                     int counter = 1;
                     // The keyword records are filtered to those whose record type equals the
                     // repeater's keyword group. Records of other types never produce an instance.
-                    foreach (KeywordRecord kr in new KeywordRecordList((KeywordRecords as KeywordRecordList)?.Where(kr => kr.KeywordRecordTypeID == Repeater.KeywordGroupID))) { //** really important use of casting and not converting
+                    foreach (KeywordRecord kr in new KeywordRecordList((KeywordRecords as KeywordRecordList)?.Where<KeywordRecord>(kr => kr.KeywordRecordTypeID == Repeater.KeywordGroupID))) { //** really important use of casting and not converting
                         if (kr != null) {
                             RepeatingPlaceholderData phData = createAutoGenRepeaterRef(ref counter, mikgInstance: kr);
                             retVal.Add(phData);

@@ -317,7 +317,7 @@ namespace Meldanix.DocumentComposition.Core.Modules
         {
             if (form != null)
             {
-                Common.Forms.Template template = form.Template;
+                Common.Forms.Security.Template template = form.Template;
                 // A null secured template yields no fields at all, not an error.
                 SecuredTemplate securedTemplate = template.GenerateTemplate(form, repository, session.GetIUser(), null);
 
