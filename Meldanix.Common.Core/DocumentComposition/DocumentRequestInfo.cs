@@ -17,7 +17,7 @@ namespace Meldanix.Common.Core.DocumentComposition {
         public List<UserPrompt> UserPrompts { get; set; } = new List<UserPrompt>();
         public bool ForbidPreview { get; set; }
         public bool InheritKeywords { get; set; }
-        public KeywordRecordInfoList KeywordRecords { get; set; } = new KeywordRecordInfoList();
+        public List<Meldanix.Common.Core.Keywords.KeywordRecordInfo> KeywordRecords { get; set; } = new List<Meldanix.Common.Core.Keywords.KeywordRecordInfo>();
         public Meldanix.Workflow.PropertyBagType PropertyBagType { get; set; }
         public string AccessToken { get; set; }
         public string ScopedPropertyBag { get; set; }

@@ -1738,7 +1738,7 @@ public class Module : BaseModule, IModule, IDisposable
 							if (!kw.Value.IsBlank)
 							{
 								// Multi-Instance Keywords may get merged into an existing list of Single-Instance Keywords
-								var destinationRecordType = records.IsKeywordTypePresent(kw.KeywordType);
+								var destinationRecordType = (KeywordRecordType)records.IsKeywordTypePresent(kw.KeywordType);
 								if (destinationRecordType != null)
 								{
 									var destinationKeyRecord = allKeywordRecords.Find(record => record.KeywordRecordTypeID == destinationRecordType.ID);
@@ -1837,7 +1837,7 @@ public class Module : BaseModule, IModule, IDisposable
 							{
 								IKeywordRecordType destinationKeyRecord = null;
 								// make sure we don't place this in a single instance
-								if (KeywordRecordType.GetKeywordRecordTypeForKeywordType(records, kw.KeywordType, ref destinationKeyRecord))
+								if (KeywordRecordType.GetKeywordRecordTypeForKeywordType(records, kw.KeywordType, out destinationKeyRecord))
 								{
 									// Skip the single instance for the moment
 									if (KeywordStorageType.Single != destinationKeyRecord.Type)
@@ -1857,7 +1857,7 @@ public class Module : BaseModule, IModule, IDisposable
 							if (!kw.Value.IsBlank)
 							{
 								IKeywordRecordType destinationKeyRecord = null;
-								if (KeywordRecordType.GetKeywordRecordTypeForKeywordType(records, kw.KeywordType, ref destinationKeyRecord))
+								if (KeywordRecordType.GetKeywordRecordTypeForKeywordType(records, kw.KeywordType, out destinationKeyRecord))
 								{
 									// Skip Unique Instance records for now
 									if (KeywordStorageType.Unique != destinationKeyRecord.Type)
@@ -1934,7 +1934,7 @@ public class Module : BaseModule, IModule, IDisposable
 		var retVal = new KeywordRecordList();
 		if (keywordTypeContainer != null && keywordRecordElements != null)
 		{
-			foreach (var keywordRecordType in keywordTypeContainer.KeywordRecordTypes)
+			foreach (KeywordRecordType keywordRecordType in keywordTypeContainer.KeywordRecordTypes)
 			{
 				var keywordTypeList = keywordRecordType.KeywordTypes;
 				if (keywordRecordType.Type == KeywordStorageType.Multiple)
@@ -2160,7 +2160,7 @@ public class Module : BaseModule, IModule, IDisposable
 			var currencyFormatID = Convert.ToInt64(element["currencyFormat"]);
 			if (currentKeyword.DataType == KeywordDataType.Currency && currencyFormatID != 0)
 			{
-				currentKeyword.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatID);
+				currentKeyword.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatID) as CurrencyFormat;
 			}
 		}
 
