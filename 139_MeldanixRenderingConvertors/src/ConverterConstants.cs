@@ -59,5 +59,11 @@ namespace Meldanix.Rendering.Convertors
         // Agenda/minutes' names of the Word 2007 (Open XML) document it converts to.
         Open = Docx,
         Word2007Open = Docx,
+        /// <summary>
+        /// Document composition's names: an archival PDF is PDF/A-1b; the converters write no
+        /// linearized PDF, so a linearized request gets a plain PDF.
+        /// </summary>
+        PDF_A = PdfA1b,
+        PDFLinear = Pdf,
     }
 }

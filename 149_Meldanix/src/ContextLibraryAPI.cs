@@ -1179,6 +1179,9 @@ namespace Meldanix
         ReturnNull = None,
         ReturnFailure = None,
         SilentlyIgnoreFailure = None,
+        // Document composition's name: a value that does not parse is not thrown, and the new
+        // keyword keeps its default (empty) value.
+        StoreDefaultOnCastError = None,
         IgnoreFailures = None,
         Strict = ThrowException,
         Throw = ThrowException,
@@ -1537,6 +1540,10 @@ namespace Meldanix
         EMSPostEvent = 990,
         // The snapshot file type the Epic deficiency view leaves out; no source gives its number.
         Snapshot = 992,
+        // Document composition's names for the renditions it files and the E-Forms it finds.
+        DOCX2007 = MsWord,
+        G4_TIF = Image,
+        DownloadHtml = HTML,
     }
 
     /// <summary>
@@ -2476,6 +2483,14 @@ namespace Meldanix
         AnnotateExistingPages = Annotation,
         LinkAccess = DocView,
         ViewOriginal = DocView,
+        // Document composition's names: reading a document (also for its duplicate search),
+        // filing one into a type, exporting or downloading its file.
+        READ = DocView,
+        RETRIEVE = DocView,
+        READ_COLLABORATE = DocView,
+        FILE = DocCreate,
+        EXPORT = DOC_PRIV_EXPORT,
+        Download = DOC_PRIV_EXPORT,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById
