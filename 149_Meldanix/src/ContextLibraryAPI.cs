@@ -2484,13 +2484,12 @@ namespace Meldanix
         LinkAccess = DocView,
         ViewOriginal = DocView,
         // Document composition's names: reading a document (also for its duplicate search),
-        // filing one into a type, exporting or downloading its file.
+        // filing one into a type, exporting its file (Download, above, is the viewing right).
         READ = DocView,
         RETRIEVE = DocView,
         READ_COLLABORATE = DocView,
         FILE = DocCreate,
         EXPORT = DOC_PRIV_EXPORT,
-        Download = DOC_PRIV_EXPORT,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById
