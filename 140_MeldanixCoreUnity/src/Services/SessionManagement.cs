@@ -182,7 +182,7 @@ namespace Meldanix.Core.Unity.Services
 			{
 				ArgumentException ex;
 				ex = new ArgumentException("Datasource was not specified");
-				Logger.ILogger.LogErrorProfile(ex, null);
+				Meldanix.Logging.ILoggerLegacyExtensions.LogErrorProfile(Meldanix.Logging.Logger.ILogger, ex, null);
 				throw ex;
 			}
 			// The token is checked before authentication, so a bad token fails before any login
