@@ -110,44 +110,5 @@ namespace Meldanix.Core.MedicalRecords
             result.Room = chart.Room;
             return result;
         }
-
-        /// <summary>
-        /// Walks back from this location through the change groups, the latest history set first:
-        /// a change holds the value its field had before the change, so each group applied to the
-        /// later snapshot gives the location up to the date of that change. Returns this snapshot
-        /// followed by the earlier ones, latest first.
-        /// </summary>
-        internal PatientLocationHistoryList applyChangeGroups(SortedDictionary<long, List<PatientLocationHistoryChange>> changeGroups)
-        {
-            var result = new PatientLocationHistoryList();
-            result.Add(this);
-            PatientLocationHistory later = this;
-            foreach (List<PatientLocationHistoryChange> changes in changeGroups.Values.Reverse())
-            {
-                var earlier = new PatientLocationHistory(later);
-                foreach (PatientLocationHistoryChange change in changes)
-                {
-                    earlier.Date = change.Date;
-                    switch (change.Field)
-                    {
-                        case ChartMetaDataType.Facility:
-                            earlier.Facility = change.Value;
-                            break;
-                        case ChartMetaDataType.Unit:
-                            earlier.Unit = change.Value;
-                            break;
-                        case ChartMetaDataType.Room:
-                            earlier.Room = change.Value;
-                            break;
-                        case ChartMetaDataType.Bed:
-                            earlier.Bed = change.Value;
-                            break;
-                    }
-                }
-                result.Add(earlier);
-                later = earlier;
-            }
-            return result;
-        }
     }
 }

@@ -561,7 +561,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
 
             SortedDictionary<long, List<PatientLocationHistoryChange>> changes = PatientLocationHistoryChange.compileChangeGroups( PatientLocationHistoryChange.GetPatientLocationHistoryChangeList( Session, chartID ) );
 
-            return PatientLocationHistory.GetCurrent( Session, chartID ).applyChangeGroups( changes );
+            return MRMModuleUtilities.applyChangeGroups( PatientLocationHistory.GetCurrent( Session, chartID ), changes );
         }
 
         /// <summary>
