@@ -977,6 +977,10 @@ namespace Meldanix.Core
     UnityScriptClientSideExecutionDepth = 5276,
       // The repository save's write transaction in a data source's cache (017 RepositoryHandler).
       // The session's cache map of the Epic deficiency view (document types by facility).
+      // The data source's cache map of the last authentication response of each messaging Off Ramp.
+      OffRampAuthenticationResponse = 5397,
+      // The session's cache map of the GIS integration's answers (such as its WorkView licence check).
+      GisApplicationCacheMap = 5396,
       SD4ECacheMap = 5398,
       DatasourceRepositorySaveWriteTransactionInfo = 5399,
   }

@@ -475,7 +475,12 @@ namespace Meldanix.Core
 			/// <summary>
 			/// The query allows a date through
 			/// </summary>
-			ToFromDate = 3
+			ToFromDate = 3,
+
+			// The names the Web Services Publishing custom query handler (part 061) uses
+			NONE = NoDate,
+			ON = SingleDate,
+			BETWEEN = ToFromDate
 		}
 
 		/// <summary>

@@ -27,5 +27,20 @@ namespace Meldanix.Integrations.Server
         SubmitMessageItem = 18,
         SubmitMessageItemAsPayload = 19,
         SubmitNonXmlMessageItem = 20,
+        Upsert = 21,
+        // Names the Web Services Publishing handlers (part 061) use for the values above
+        Insert = Create,
+        Index = Read,
+        ReadDocumentAction = Read,
+        UpdateKeywordsAction = Update,
+        ArchiveDocumentAction = Archive,
+        RequestDocumentURLAction = DocumentUrl,
+        RequestDocumentBytesAction = DocumentBytes,
+        ExecuteCustomQueryDocuments = ExecuteSimpleQuery,
+        ExecuteCustomQueryDocumentsAndDisplayColumns = ExecuteDispColQuery,
+        ExecuteScript = Execute,
+        ExecuteAdHocTask = Execute,
+        CompleteAction = SubmitMessageItem,
+        SubmitMessageItemTyped = SubmitMessageItemAsPayload,
     }
 }

@@ -510,6 +510,10 @@ namespace Meldanix
         ImageNoAnnotation = Image,
         // The canvas e-mail service's name of a multi-page image file.
         ImageMultiPage = MultipageImageFile,
+        // The two display types whose file type an e-form stored through Web Services
+        // Publishing keeps; no source gives their numbers.
+        Electronic2 = 987,
+        Flag = 988,
     }
 
     /// <summary>

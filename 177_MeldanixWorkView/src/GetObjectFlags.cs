@@ -71,6 +71,8 @@ namespace Meldanix.WorkView
     // The Canvas open-object tile reads the object with its column values; no caller or data
     // shows its number, so it takes an unused one.
     Column = 0x400000000000000,
+    // The web services publishing's (061) name for the same flag.
+    Columns = Column,
 
     // Names the callers use; no caller or data shows their numbers, so they take unused ones.
     Complete = 0x1000,

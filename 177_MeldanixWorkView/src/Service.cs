@@ -1135,6 +1135,9 @@ namespace Meldanix.WorkView
         SessionUser = 16,
         // The web services publishing's (061) name for the same context.
         UserSession = SessionUser,
+        // The web services publishing's (061) context for checking a user's access to a filter it
+        // runs; no source gives its number, so it takes the next bit up.
+        FilterEdit = 32,
     }
 
     /// <summary>
@@ -1286,6 +1289,9 @@ namespace Meldanix.WorkView
         Sequence = 116,
         SubID = 117,
         Keyword = 118,
+        // The GIS integration's (004) spellings.
+        Object_Name = RMObjectName,
+        Create_Date = CreateDate,
         // The last of the stock attribute IDs: ViewData looks up only attributes above it.
         ObjectTypeID = 119,
     }

@@ -11,6 +11,8 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Schema;
+using KeywordList = Meldanix.Common.Core.Keywords.KeywordList;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Integrations.WebServicesPublishing.Core
 {

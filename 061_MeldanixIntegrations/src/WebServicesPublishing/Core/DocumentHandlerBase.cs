@@ -15,6 +15,8 @@ using Meldanix.Integrations.Server;
 using Meldanix.Keywords;
 using FenteLor;
 using Meldanix.Types;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 using static Meldanix.Integrations.WebServicesPublishing.Core.WSPDocumentUtility;
 
@@ -634,7 +636,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
             msgWriter.WriteStartElement(Keywords, ProjectNamespace);
             msgWriter.WriteStartElement(Mikg, ProjectNamespace);
 
-            foreach (var recordType in recordtypes.FindAll(krt => krt.Type == KeywordStorageType.MIKG))
+            foreach (var recordType in recordtypes.FindAll(krt => krt.Type == KeywordStorageType.MultiInstance))
             {
                 var mikgOpItem = (CurrentOperation.OpItems).Find(opItem => opItem.ObjectID == recordType.ID && opItem.ObjectType == EISFieldType.MultiInstanceKeywordGroup);
 
@@ -666,7 +668,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
 
 
             msgWriter.WriteStartElement(Sikg, ProjectNamespace);
-            foreach (var recordType in recordtypes.FindAll(krt => krt.Type == KeywordStorageType.SIKG))
+            foreach (var recordType in recordtypes.FindAll(krt => krt.Type == KeywordStorageType.SingleInstance))
             {
                 var sikgOpItem = (CurrentOperation.OpItems).Find(opItem => opItem.ObjectID == recordType.ID && opItem.ObjectType == EISFieldType.SingleInstanceKeywordGroup);
                 if (sikgOpItem == null)

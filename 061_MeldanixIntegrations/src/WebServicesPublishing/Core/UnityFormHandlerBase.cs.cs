@@ -6,12 +6,15 @@ using Meldanix.Core.Forms;
 using Meldanix.Core.Forms.UnityAPI;
 using Meldanix.Integrations.Server;
 using Meldanix.WorkView;
+using Meldanix.Workflow.Shared;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Schema;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using DateTimeFormat = Meldanix.Common.DateTimeFormat;
 
 namespace Meldanix.Integrations.WebServicesPublishing.Core
 {
@@ -601,7 +604,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
             }
 
             // Get the Document Entity object for the specified DocumentID
-            Document docEntity = Document.FromID(_session, documentID);
+            Document docEntity = Meldanix.Core.Document.FromID(_session, documentID);
             // Verify that the appropriate document entity is now loaded
             Meldanix.Integrations.Server.EISServiceUtil.VerifyArgumentNotNull(docEntity, Document, documentID);
 
@@ -712,7 +715,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
             }
 
             IUnityFormRepository unityFormRespository = new FormTemplateRepository(_session);
-            Document doc1 = Document.FromID(_session, documentID);
+            Document doc1 = Meldanix.Core.Document.FromID(_session, documentID);
             // Verify that the appropriate document entity is now loaded
             Meldanix.Integrations.Server.EISServiceUtil.VerifyArgumentNotNull(doc1, Document, documentID);
             var formInstanceData = FormInstanceData.GetDocumentInstanceData(documentID);
@@ -965,8 +968,8 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
             msgWriter.WriteEndElement();
             msgWriter.WriteStartElement("NestedTables", ProjectNamespace);
             // The full form instance is loaded only to produce rows for nested tables that have
-            // calculated fields. getCalculatedFieldValues false keeps the stored values rather
-            // than recomputing them.
+            // calculated fields. reload false keeps the values the instance already read rather
+            // than reading them again.
             FormInstance instance = FormInstance.LoadInstance(template, unityFormDataAdapter);
             foreach (EISGatewayOpItem nestedTableOpItem in
                         CurrentOperation.OpItems.Where(opItem => opItem.ObjectType == EISFieldType.NestTableFieldContainer).OrderBy(filteredOpItem => filteredOpItem.CanonicalName, StringComparer.InvariantCultureIgnoreCase))
@@ -977,7 +980,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
                     NestedTableInstance tableInstance = null;
                     if (nestedTableField.CalculatedFields.HasItems())
                     {
-                        instance.TryGetNestedTableInstanceData(nestedTableField, out tableInstance, getCalculatedFieldValues: false);
+                        instance.TryGetNestedTableInstanceData(nestedTableField, ref tableInstance, false);
                     }
                     else
                     {

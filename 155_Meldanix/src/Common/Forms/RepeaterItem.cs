@@ -33,6 +33,18 @@ namespace Meldanix.Common.Forms
         /// <summary>True when the row was removed; the batch indexing then sends it with no keywords.</summary>
         public bool Deleted { get; set; }
 
+        /// <summary>A new item with the given values; it has no stored record yet.</summary>
+        public static RepeaterItem CreateAddedItem(RepeaterFormField repeater, long id, IList<RepeaterFieldValue> values)
+        {
+            return new RepeaterItem(repeater, (int)id, string.Empty, values);
+        }
+
+        /// <summary>A marker that removes the stored item with the given ID and record number.</summary>
+        public static RepeaterItem CreateDeletedItem(RepeaterFormField repeater, long id, string recordNum)
+        {
+            return new RepeaterItem(repeater, (int)id, recordNum, null) { Deleted = true };
+        }
+
         /// <summary>The value of the field in this item; false when the item holds none.</summary>
         public bool TryGetFieldValue(FormField field, out FieldValue value)
         {
