@@ -731,7 +731,7 @@ namespace Meldanix.Integrations.GIS
                 if (kt.RequiredForArchival(docMainType))
                 {
                     // For each required keyword type ensure a value exists.
-                    if (!keywords.Any(kr => kr.Keywords.Any(kw => kw.KeywordType.ID == kt.ID)))
+                    if (!keywords.Any<Meldanix.Common.Core.Keywords.KeywordRecord>(kr => kr.Keywords.Any<Meldanix.Common.Core.Keywords.Keyword>(kw => kw.KeywordType.ID == kt.ID)))
                     {
                         if (sbMissingKeywords.Length == 0)
                         {

@@ -106,7 +106,7 @@ namespace Meldanix.Integrations.GIS
 
 					HashSet<long> kwListLookup = new HashSet<long>();
 					//convert to typeids
-					geoKeywordTypeList.SafeForEach(kt =>
+					geoKeywordTypeList.SafeForEach<KeywordType>(kt =>
 					{
 						if (!kwListLookup.Contains(kt.ID))
 						{

@@ -1671,7 +1671,7 @@ namespace Meldanix.Integrations.GIS
                 if (addrKeywordTypes.Count > 0)
                 {
                     string key = geoCoderProps.AddressLookupKeys.First();
-                    var codableAddresses = doc.GetKeywordsOfType(addrKeywordTypes.First());
+                    var codableAddresses = doc.GetKeywordsOfType(addrKeywordTypes.First<Meldanix.Common.Core.Keywords.KeywordType>());
                     List<string> keyValues = new List<string>();
                     foreach (Keyword addrUnit in codableAddresses)
                     {

@@ -72,5 +72,7 @@ namespace Meldanix.Core
         // The canvas page provider's text of a page converted with its annotations and
         // redactions applied; no source gives its number.
         AnnotatedRedactedConvertedText = 99,
+        // The GIS icon reader's ad hoc conversion of a page to the PNG it hands to Android.
+        Adhoc_Convert = PngImage,
     }
 }

@@ -143,6 +143,8 @@ namespace Meldanix.Core
             VersionChanged = 4398046511104,
             // The canvas privilege cache's name for a change of the document's indexing.
             UpdateIndexing = Reindex,
+            // The GIS document listener's name for an update of the stored keywords.
+            StoredKeywordUpdate = Keywords,
         }
 
         public enum FolderEventType : long

@@ -53,6 +53,14 @@ namespace Meldanix.Core
       ImageMetadata = 4,
       CoordinateKeyword = 5,
       EmbeddedImageMetaData = 6,
+      // The GIS integration's (004) names: a device's location, the geocoder's result for an
+      // address or for coordinate keywords, and the image's EXIF data.
+      DEVICE = Device,
+      GEOPROVIDERADDRESS = Geocoder,
+      GeocoderCoordinate = Geocoder,
+      GEOPROVIDERKEYWORD = CoordinateKeyword,
+      KeywordCoordinate = CoordinateKeyword,
+      GEOPROVIDEREXIF = ImageMetadata,
     }
 
     /// <summary>

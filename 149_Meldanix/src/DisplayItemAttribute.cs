@@ -329,5 +329,7 @@ namespace Meldanix
         // The full-text query's names for the score and summary display items.
         SearchScore = FullTextScore,
         Summary = FullTextSummary,
+        // The GIS integration's name for the document date.
+        DOC_DATE = DocumentDate,
     }
 }

@@ -196,6 +196,15 @@ namespace Meldanix.WorkView
 
         // Another name callers give the operator above.
         Between = opBetween,
+
+        // The GIS integration's (004) names: the range operators, a value that contains the
+        // text, and ones that begin or end with it (no caller or data gives the numbers of these
+        // two, so they take the next unused ones).
+        GreaterEqual = GreaterThanEqual,
+        LessEqual = LessThanEqual,
+        Includes = Like,
+        Begins = 37,
+        Ends = 38,
     }
     
     /// <summary>

@@ -8,5 +8,7 @@ namespace Meldanix.Common.Core.GIS {
         public long ClassId { get; set; }
         public DateTime ObjectDate { get; set; }
         public long ObjectId { get; set; }
+        /// <summary>The name shown for the object: its class's display name.</summary>
+        public string AutoName { get; set; }
     }
 }

@@ -239,5 +239,8 @@ namespace Meldanix.Keywords
         PersonName = 189,
         Card = 190,
         Financial = 191,
+        // The GIS integration's names for the multi-line text and floating point kinds.
+        MultiLine = Multiline_String,
+        DoubleFloatingPoint = Float,
     }
 }

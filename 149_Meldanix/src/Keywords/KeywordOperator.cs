@@ -53,5 +53,17 @@ namespace Meldanix.Keywords
         SearchText = Literal,
         Equals = Equal,
         OnBaseIsNull = IsNull,
+        // The GIS integration's (004) names: the where clause's <>, IN and NOT IN, and its
+        // range and text operators.
+        LessEqual = LessThanEqual,
+        DoesNotEqual = NotEqual,
+        IdentifiedBy = In,
+        NotIdentifiedBy = NotIn,
+        Substring = Contains,
+        // Begins with, ends with, and a value whose '*' wildcards are kept as typed; no caller or
+        // data gives their numbers, so they take the next unused ones.
+        Beginning = 17,
+        End = 18,
+        Auto = 19,
     }
 }

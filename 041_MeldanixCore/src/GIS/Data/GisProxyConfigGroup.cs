@@ -50,6 +50,15 @@ namespace Meldanix.Core.GIS.Data
             IsMustMatch = pxoyObj.MustMatch;
         }
         #endregion // Public Constructors
+
+        /// <summary>
+        /// The proxy configuration stored for a user group. Saving one is still a place marker
+        /// (GISConfigModel.SaveProxyConfig stores nothing), so no group holds one: null.
+        /// </summary>
+        public static GisProxyConfigGroup GetGisProxyConfigGroup(Session session, long groupId)
+        {
+            return null;
+        }
         #endregion // Public methods
 
         #region IConvertGISCommon<GisProxyConfig> Members
