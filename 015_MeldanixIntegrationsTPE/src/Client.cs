@@ -297,7 +297,7 @@ namespace Meldanix.Integrations.TPE
                 return false;
             }
 
-            IThirdPartyEcm thirdPartyEcmDiskGroupManager = Factory.GetThirdPartyEcm(session);
+            IThirdPartyEcm thirdPartyEcmDiskGroupManager = Meldanix.Core.PlatterManagement.Factory.GetThirdPartyEcm(session);
 
             // Pages already on a disk group configured for the external store need no copying.
             if (!thirdPartyEcmDiskGroupManager.PagesExistOnThirdPartyEcm(currentRendition.Pages))
@@ -323,7 +323,7 @@ namespace Meldanix.Integrations.TPE
                 {
                     //Trigger archive to attempt to copy pages to the default disk group. If the document has yet
                     //to be archived, this is not required.
-                    Factory.GetArchival(session).CopyDocumentPageListToDiskGroup(docType.DiskgroupID, currentRendition.Pages);
+                    Meldanix.Core.PlatterManagement.Factory.GetArchival(session).CopyDocumentPageListToDiskGroup(docType.DiskgroupID, currentRendition.Pages);
 
                     //Set ourselves to archived so any pages that do not exist on a TPE disk group are archived properly.
                     DocumentStorageProperties storageProperties = new DocumentStorageProperties();
@@ -404,7 +404,7 @@ namespace Meldanix.Integrations.TPE
 
                     // Document ID resolution runs with privilege checks overridden so lookups do
                     // not fail on the session user's document type rights.
-                    using (session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.ResolveDocumentID))
+                    using (session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.DocView))
                     {
                         Document doc = Document.FromID(session, m.Document.ID);
                         if (doc == null) continue;
@@ -448,7 +448,7 @@ namespace Meldanix.Integrations.TPE
                         //If the datefile is locked/ double locked we can have issues with conflicting lock UIDs
                         documentLock = new LockableItem(session, new DocCheckout(session, currentRendition.Document));
 
-                        if (!lockManager.TryLock(documentLock, ref checkedOutLockableItem))
+                        if (!lockManager.TryLock(documentLock, out checkedOutLockableItem))
                         {
                             string msg = string.Format("Unable to access the document's data (ID # {0}). The document is currently locked. Will retry later.", m.Document.ID);
                             TraceLogWriter.Write(msg);

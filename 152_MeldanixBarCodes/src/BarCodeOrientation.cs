@@ -33,5 +33,12 @@ namespace Meldanix.BarCodes
 		/// All possible orientations.
 		/// </summary>
 		All = Degrees0 | Degrees90 | Degrees180 | Degrees270,
+
+		// The Accusoft conversion's (153) names: the direction the bar code's top points, by the
+		// same counterclockwise turns (a quarter turn puts the top at the left).
+		Up = Degrees0,
+		Left = Degrees90,
+		Down = Degrees180,
+		Right = Degrees270,
 	}
 }

@@ -70,7 +70,7 @@ namespace Meldanix.ArchiveLink
             docPopRequest.Parameters.Add(new Parameter("container", container));
             docPopRequest.Parameters.Add(new Parameter("form", ""));
 
-            Services.LocalServiceClient serviceClient = new Services.LocalServiceClient();
+            Meldanix.Services.LocalServiceClient serviceClient = new Meldanix.Services.LocalServiceClient();
             
             RequestList inputRequests = new RequestList();
             inputRequests.Add(docPopRequest);

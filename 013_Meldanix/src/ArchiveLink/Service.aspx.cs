@@ -218,7 +218,7 @@ namespace Meldanix.ArchiveLink
                 try
                 {
                     ArchiveLinkMethodDefinition.GetMethod(request.Name).ValidateAgainstDefinedParameters(request);
-                    Services.LocalServiceClient serviceClient = new Services.LocalServiceClient();
+                    Meldanix.Services.LocalServiceClient serviceClient = new Meldanix.Services.LocalServiceClient();
 
                     RequestList inputRequests = new RequestList();
                     inputRequests.Add(request);
@@ -371,7 +371,7 @@ namespace Meldanix.ArchiveLink
         {
             List<long> onBaseDocIds = new List<long>();
             
-            Services.LocalServiceClient serviceClient = new Services.LocalServiceClient();
+            Meldanix.Services.LocalServiceClient serviceClient = new Meldanix.Services.LocalServiceClient();
 
             foreach (string sapId in sapIds)
             {
@@ -399,7 +399,7 @@ namespace Meldanix.ArchiveLink
         /// <returns>A boolean that indicates if we are licensed.</returns>
         private static bool IsLicensedForFIORI()
         {
-            Services.LocalServiceClient serviceClient = new Services.LocalServiceClient();
+            Meldanix.Services.LocalServiceClient serviceClient = new Meldanix.Services.LocalServiceClient();
 
             ArchiveLinkRequest docPopRequest = new ArchiveLinkRequest();
             docPopRequest.Name = "IsLicensedForFIORI";

@@ -784,6 +784,8 @@ namespace Meldanix.Applications.Web.Utilities
             EmbeddedForms,
             SignalR,
             NotSet = 7,
+            // The ArchiveLink pages' name for the primary session ID (the login's default).
+            Default = PrimaryId,
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace Meldanix.ArchiveLink.Services
 
                 //perform the query to get the batch list of the process
                 var _QueueManager = new QueueManager(this.Session);
-                ElementList _BatchList = _QueueManager.GetBatchList(_Process, ref csMsg);
+                ElementList _BatchList = _QueueManager.GetBatchList(_Process, out csMsg);
 
                 //Return Complete Batch List
                 SoaResponse.AddParameter("batchList", _BatchList);
@@ -61,7 +61,7 @@ namespace Meldanix.ArchiveLink.Services
 
                 //perform the query to get complete process list
                 var _QueueManager = new QueueManager(this.Session);
-                ElementList _ProcessList = _QueueManager.GetProcessList(ref csMsg);
+                ElementList _ProcessList = _QueueManager.GetProcessList(out csMsg);
 
                 SoaResponse.AddParameter("processList", _ProcessList);
                 SoaResponse.AddParameter("errorMessage", GetMessageElement(csMsg));
@@ -91,7 +91,7 @@ namespace Meldanix.ArchiveLink.Services
                 var _CurrentSession = this.Session;
 
                 var _QueueManager = new QueueManager(this.Session);
-                ElementList _BlaqItemList = _QueueManager.GetDocList(_Process, _BatchNum, ref csMsg);
+                ElementList _BlaqItemList = _QueueManager.GetDocList(_Process, _BatchNum, out csMsg);
 
                 EventLogWriter.WriteEntry("Pass BlaqItemList back.");
 
@@ -126,7 +126,7 @@ namespace Meldanix.ArchiveLink.Services
 
                 //unlock the batch
                 var _QueueManager = new QueueManager(this.Session);
-                _QueueManager.UnlockBatch(_BatchNum, _Process, ref csMsg);
+                _QueueManager.UnlockBatch(_BatchNum, _Process, out csMsg);
 
                 SoaResponse.AddParameter("errorMessage", GetMessageElement(csMsg));
             }
@@ -160,7 +160,7 @@ namespace Meldanix.ArchiveLink.Services
 
                 //transfer the document
                 var _QueueManager = new QueueManager(this.Session);
-                _QueueManager.TransferDocument(_ItemNum, _BatchNum, _Process, ref csMsg);
+                _QueueManager.TransferDocument(_ItemNum, _BatchNum, _Process, out csMsg);
 
                 SoaResponse.AddParameter("errorMessage", GetMessageElement(csMsg));
             }

@@ -8,6 +8,7 @@ using Meldanix.ServiceHandler.ArchiveLink;
 using Meldanix.SAPIntegration.Common.Data;
 using Meldanix.Applications.Web.Utilities;
 using MeldanixConvert = Meldanix.Common.Utility.Convert;
+using SOA = Meldanix.Applications.Web.SOA;
 namespace Meldanix.Web.ArchiveLink.Admin
 {
     /// <summary>
@@ -43,7 +44,7 @@ namespace Meldanix.Web.ArchiveLink.Admin
 				// Convert.ToBoolean turns a missing (null) entry into false, so a session without
 				// the flag is treated as managed.
 				bool sessionIsUnmanaged = System.Convert.ToBoolean(Session["UnmanagedSession"]);
-				Login.RemoveAndClearSessionStateIfLastApplication(Context, SessionManager.ApplicationType.NotSet, "sessionid", sessionIsUnmanaged);
+				Meldanix.Applications.Web.Login.RemoveAndClearSessionStateIfLastApplication(Context, SessionManager.ApplicationType.NotSet, "sessionid", sessionIsUnmanaged);
 				// Abandon comes after the state cleanup because the cleanup still reads the
 				// session it is clearing.
 				Session.Abandon();

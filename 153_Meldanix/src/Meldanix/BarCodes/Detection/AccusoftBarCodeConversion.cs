@@ -6,6 +6,7 @@ using System.Linq;
 using IAccusoftBarcoderCode = Accusoft.BarcodeXpressSdk.BarcodeType;
 using Meldanix.BarCodes;
 using Meldanix.ServiceModel;
+using Meldanix.Workflow.Shared;
 
 namespace Meldanix.BarCodes.Detection
 {

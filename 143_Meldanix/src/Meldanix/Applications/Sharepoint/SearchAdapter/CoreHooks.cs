@@ -15,7 +15,7 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
         {
             getSession(sessionID);
             ContentSourceDataAccess csda = new ContentSourceDataAccess(_session);
-            ContentLastModifiedList contentLastModifiedList = csda.GetContentLastModifiedList(docID, (long)Meldanix.Applications.Sharepoint.SearchAdapter.Data.DocumentType.SharepointContentSource);
+            ContentLastModifiedList contentLastModifiedList = csda.GetContentLastModifiedList(docID, (long)OBContentType.Document);
             for (int i = 0; i < contentLastModifiedList.Count; i++)
                 csda.UpdateChangedContentLastModified(contentLastModifiedList[i], false);
         }
@@ -26,7 +26,7 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
             if (_session != null)
             {
                 ContentSourceDataAccess csda = new ContentSourceDataAccess(_session);
-                Content content = csda.GetContent(docID, (long)Meldanix.Applications.Sharepoint.SearchAdapter.Data.DocumentType.SharepointContentSource, true);
+                Content content = csda.GetContent(docID, (long)OBContentType.Document, true);
                 if (content != null && content.ID != 0)
                 {
                     ContentLastModified cLM = csda.GetContentLastModified(content.LastModifiedID);
