@@ -979,5 +979,9 @@ namespace Meldanix.Core
       // The session's cache map of the Epic deficiency view (document types by facility).
       SD4ECacheMap = 5398,
       DatasourceRepositorySaveWriteTransactionInfo = 5399,
+      // The Unity document service's paged results: document query results and full-text
+      // result groups, each in a cache of its own. No caller or data gives their numbers.
+      AcrossServersUser1_Levy2004Min = 5392,
+      AcrossServersUser1_Levy4800Max = 5393,
   }
 }

@@ -411,6 +411,11 @@ namespace Meldanix.Core
 			/// Document separation's name for storing the edited pages over the existing rendition.
 			/// </summary>
 			Update = OverwriteRendition,
+			/// <summary>
+			/// The Unity document service's name for editing the pages of a rendition in place; it
+			/// refuses revisable documents, whose changes would need a new revision.
+			/// </summary>
+			Revise = OverwriteRendition,
 		} //public enum Action
 
 		#endregion //Document Storage Actions Enumeration

@@ -99,6 +99,9 @@ namespace Meldanix.Core
 			Static = Document,
 			// The canvas page metadata's query: the document's general and rendering properties.
 			BaseRendering = Document | Rendering,
+			// The Unity document service's query for the general properties dialog: every group
+			// this class gathers.
+			BasicFileProperties = Document | Platter | Rendering | RevisionRenditions | Display | Locks | Rights | Print,
 		}
 
 		#region properties

@@ -773,7 +773,11 @@ namespace Meldanix.Core
             NamedOccasionalPremierUserEx = 25,
             NamedEssentialIntegrationOnlyUserEx = 26,
             NamedStandardIntegrationOnlyUserEx = 27,
-            NamedPremierIntegrationOnlyUserEx = 28
+            NamedPremierIntegrationOnlyUserEx = 28,
+            // The Unity administration service's names for the client, workflow and WorkView licenses.
+            Named_Client = NamedUserEx,
+            Named_Workflow_User = NamedWorkflowUserEx,
+            Named_WorkView_User = NamedWorkViewUserEx
         }
         [Flags()]
         public enum PasswordOptions : long

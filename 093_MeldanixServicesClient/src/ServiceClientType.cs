@@ -12,5 +12,8 @@ namespace Meldanix.Services.Client
         Remoting,
         // The desktop configuration client's name for its SOAP connection to the application server.
         Desktop = Soap,
+        // The remote LOB broker's connection to another application server's web service, at the
+        // URL its caller gives.
+        ConfigWcf = Soap,
     }
 }

@@ -301,7 +301,7 @@ namespace Meldanix.Integrations.LOBBroker
             if (request != null && entryInfo.InputArgType != null)
             {
                 parameters.Add(entryInfo.InArgName, request);
-                parameters.Add(nameof(LOBBroker.ConfigSettings), _configSettings);
+                parameters.Add(nameof(ConfigSettings), _configSettings);
             }
 
             /* Invoke */

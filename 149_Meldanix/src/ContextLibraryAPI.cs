@@ -510,6 +510,8 @@ namespace Meldanix
         ImageNoAnnotation = Image,
         // The canvas e-mail service's name of a multi-page image file.
         ImageMultiPage = MultipageImageFile,
+        // The Unity document service's name of the image file format, whose pages it moves.
+        ImageFileFormat = Image,
     }
 
     /// <summary>

@@ -136,5 +136,9 @@ namespace Meldanix
         SIDEWAYSINVERTED = Rotate270,
         RotateLeft = Rotate270,
         RotateRight = Rotate90,
+        // The Unity document service's names.
+        Unrotated = Rotate0,
+        Clockwise180 = Rotate180,
+        Counterclockwise90 = Rotate270,
 	}
 }

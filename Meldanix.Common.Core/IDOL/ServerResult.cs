@@ -10,7 +10,7 @@ namespace Meldanix.Common.Core.IDOL {
         public object BypassFullTextRenditionShowLatestAllowed { get; set; }
         public object DisplayItems { get; set; }
         public object DisplayType { get; set; }
-        public object Document { get; set; }
+        public Meldanix.IDocument Document { get; set; }
         public long DocumentTypeID { get; set; }
         public object FirstHit { get; set; }
         public object Flags { get; set; }

@@ -30,5 +30,8 @@ namespace Meldanix.Core.AdministrationServices
         /// </summary>
         NoLicenseAvailable = 3,
         Success = 4,
+
+        /// <summary>The Unity API's name for <see cref="NoLicenseAvailable"/>.</summary>
+        LicenseUnavailable = NoLicenseAvailable,
     }
 }

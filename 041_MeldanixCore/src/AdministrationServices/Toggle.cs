@@ -13,6 +13,10 @@ namespace Meldanix.Core.AdministrationServices
         /// <summary>
         /// The action is to remove the user the named license or access.
         /// </summary>
-        Remove = 1
+        Remove = 1,
+
+        /// <summary>The Unity API's and the lock administration's names: On assigns, Off removes.</summary>
+        On = Assign,
+        Off = Remove
     }
 }

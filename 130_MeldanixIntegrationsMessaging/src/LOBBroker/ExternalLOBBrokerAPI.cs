@@ -85,6 +85,103 @@ namespace Meldanix.Integrations.Messaging.LOBBroker
 			return this.performOperation(operationID, requestMessage, lobDataSource);
 		}
 
+		object ILOBBrokerAPI.PerformOperation(string lobDataSource, string operationID, object requestMessage)
+		{
+			// The remote service carries text only: a typed request goes out as its XML, and the
+			// response comes back as the XML text the remote broker wrote.
+			string requestXml = requestMessage as string;
+			if (requestXml == null && requestMessage != null)
+			{
+				requestXml = Meldanix.Integrations.LOBBroker.Utilities.ConvertObjectToXml(requestMessage);
+			}
+			return this.performOperation(operationID, requestXml, lobDataSource);
+		}
+
+		System.Collections.Generic.IEnumerable<string> ILOBBrokerAPI.GetOperationList(string lobDataSource)
+		{
+			Meldanix.Types.Request request = createRequest("GetOperationsForDatasource");
+			request.AddParameter("datasource", lobDataSource);
+			return readNames(execute(request), "operationList");
+		}
+
+		System.Collections.Generic.IEnumerable<string> ILOBBrokerAPI.GetDataSourceNameList()
+		{
+			return readNames(execute(createRequest("GetConfiguredDatasources")), "datasources");
+		}
+
+		System.Type ILOBBrokerAPI.GetOperationRequestType(string lobDataSource, string operationID)
+		{
+			// The types live in the remote broker's process; only their schemas cross the wire
+			// (GetRequestXsdForOperation).
+			throw new System.NotSupportedException("The request type of a remote LOB broker operation is not available; use GetRequestXsdForOperation.");
+		}
+
+		System.Type ILOBBrokerAPI.GetOperationResponseType(string lobDataSource, string operationID)
+		{
+			throw new System.NotSupportedException("The response type of a remote LOB broker operation is not available; use GetResponseXsdForOperation.");
+		}
+
+		/// <summary>
+		/// Runs one operation through the remote service's ExecuteOperation and returns its response
+		/// text.
+		/// </summary>
+		private string performOperation(string operationID, string requestMessage, string lobDataSource)
+		{
+			Meldanix.Types.Request request = createRequest("ExecuteOperation");
+			request.AddParameter("datasource", lobDataSource);
+			request.AddParameter("operationid", operationID);
+			request.AddParameter("request", requestMessage ?? string.Empty);
+
+			return execute(request)["response"] as string;
+		}
+
+		/// <summary>
+		/// A request to a method of the remote "LOBBroker" service class, under the "LOBBroker"
+		/// service provider, carrying this session's token.
+		/// </summary>
+		private Meldanix.Types.Request createRequest(string methodName)
+		{
+			Meldanix.Types.Request request = new Meldanix.Types.Request();
+			request.ServiceProvider = "LOBBroker";
+			request.Name = "LOBBroker\\" + methodName;
+			request.AuthenticationToken = createAuthToken();
+			return request;
+		}
+
+		private Meldanix.Types.Response execute(Meldanix.Types.Request request)
+		{
+			Meldanix.Types.RequestList requestList = new Meldanix.Types.RequestList();
+			requestList.Add(request);
+
+			Meldanix.Types.ResponseList responseList = _serviceClient.Execute(requestList);
+			if (responseList == null || responseList.Count == 0)
+			{
+				throw new System.InvalidOperationException(string.Format("LOB broker at '{0}': no response to '{1}'.", _extLOBBUri, request.Name));
+			}
+
+			// A service error on the remote side is thrown here.
+			Meldanix.Types.Response response = (Meldanix.Types.Response)responseList[0];
+			response.Validate();
+			return response;
+		}
+
+		/// <summary>
+		/// The "name" of each element of the list the service returned under parameterName.
+		/// </summary>
+		private static System.Collections.Generic.List<string> readNames(Meldanix.Types.Response response, string parameterName)
+		{
+			System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+			Meldanix.Types.ElementList list = response[parameterName] as Meldanix.Types.ElementList;
+			if (list != null)
+			{
+				foreach (Meldanix.Types.Element element in list)
+				{
+					names.Add(element["name"] as string);
+				}
+			}
+			return names;
+		}
+
 		private Meldanix.Types.AuthenticationToken createAuthToken()
 		{
 			// Each token carries the session ID and the Meldanix datasource name, which stay empty

@@ -552,7 +552,7 @@ namespace Meldanix.Core.Unity.Services
 			// writers then start from no fields.
 			if (page != null)
 			{
-				using (Stream stream = Core.PlatterManagement.Factory.GetRetrieval(Session).GetStream(page))
+				using (Stream stream = Meldanix.Core.PlatterManagement.Factory.GetRetrieval(Session).GetStream(page))
 				{
 					formData = PostData.FromStreamWithEncoding(stream, rend.Pages[0].TextEncoding, false);
 				}

@@ -239,5 +239,11 @@ namespace Meldanix.Keywords
         PersonName = 189,
         Card = 190,
         Financial = 191,
+        // The Unity security keyword list's names: computer and OLE values it sends as text, and the
+        // external ID it sends as a number. No caller or data gives their numbers, so they take
+        // unused ones from the top of the gap below 188.
+        Computer = 187,
+        Ole = 186,
+        ExternalID = 185,
     }
 }

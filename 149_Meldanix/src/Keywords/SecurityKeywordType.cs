@@ -15,5 +15,9 @@ namespace Meldanix.Keywords
         IndexingOnly = 3843,
         NonIndexingOnly = 3844,
         SecurityKeyword = 3845,
+        // The Unity API's names: System is the plain (retrieval) rule it adds, Custom the only
+        // other kind a stored rule's type bits hold.
+        System = Retrieval,
+        Custom = Indexing,
     }
 }

@@ -7,6 +7,8 @@ namespace Meldanix.Types
     {
         None = 0,
         Version1,
-        Version2
+        Version2,
+        // The Unity document service's name for client version 2.
+        V2 = Version2
     }
 }
