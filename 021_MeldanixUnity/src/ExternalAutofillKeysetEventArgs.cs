@@ -10,6 +10,11 @@ namespace Meldanix.Unity
 
         public string PrimaryKeywordValue { get; }
 
+        /// <summary>
+        /// The keyword lists the script adds, one for each set of autofill values.
+        /// </summary>
+        public System.Collections.Generic.List<KeywordList> KeywordSetResults { get; } = new System.Collections.Generic.List<KeywordList>();
+
         internal ExternalAutofillKeysetEventArgs(Keyset autofillKeywordSet, string primaryKeywordValue)
         {
             AutofillKeywordSet = autofillKeywordSet;
