@@ -514,6 +514,8 @@ namespace Meldanix
         // Publishing keeps; no source gives their numbers.
         Electronic2 = 987,
         Flag = 988,
+        // The Unity document service's name of the image file format, whose pages it moves.
+        ImageFileFormat = Image,
     }
 
     /// <summary>
