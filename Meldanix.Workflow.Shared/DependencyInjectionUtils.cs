@@ -11,7 +11,7 @@ namespace Meldanix.Workflow.Shared
         /// <summary>
         /// Adds every class of the assembly that carries a <see cref="DependencyInjectedAttribute"/>
         /// to the collection: once for each attribute, as that attribute's service type, with its
-        /// lifetime.
+        /// lifetime. Types that cannot be loaded are skipped.
         /// </summary>
         /// <param name="assembly">assembly whose classes are registered</param>
         /// <param name="coll">collection the registrations are added to</param>
@@ -20,7 +20,7 @@ namespace Meldanix.Workflow.Shared
             Guard.VerifyArgumentNotNull(assembly, "assembly");
             Guard.VerifyArgumentNotNull(coll, "coll");
 
-            foreach (var type in assembly.GetTypes())
+            foreach (var type in assembly.GetLoadableTypes())
             {
                 foreach (var attribute in type.GetCustomAttributes<DependencyInjectedAttribute>(false))
                 {

@@ -151,9 +151,8 @@ namespace Meldanix.Workflow.Core
 			Guard.VerifyArgumentNotNull( coll, "coll" );
 
 			var taskTypeExecutionInterfaceType = typeof( ITaskTypeExecution );
-			// GetTypes throws if any type cannot be loaded. For files loaded by name, the caller's
-			// catch logs that failure and skips the assembly.
-			var taskTypesToSetup = assembly.GetTypes().Where( o => taskTypeExecutionInterfaceType.IsAssignableFrom( o ) );
+			// Types that cannot be loaded are skipped; the others are scanned.
+			var taskTypesToSetup = assembly.GetLoadableTypes().Where( o => taskTypeExecutionInterfaceType.IsAssignableFrom( o ) );
 			foreach( var taskType in taskTypesToSetup )
 			{
 				if( taskType.IsAbstract )

@@ -5,6 +5,7 @@ using System.Reflection;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Configuration;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
+using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration
@@ -35,7 +36,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
         {
             List<ITaskTypeService> typeServices = new List<ITaskTypeService>();
             Type interfaceType = typeof(ITaskTypeService);
-            foreach (Type taskType in _assembly.GetTypes().Where(o => interfaceType.IsAssignableFrom(o)))
+            foreach (Type taskType in _assembly.GetLoadableTypes().Where(o => interfaceType.IsAssignableFrom(o)))
             {
                 if (!taskType.IsAbstract)
                 {

@@ -43,9 +43,11 @@ namespace Meldanix.Workflow.Core.Services
             _trace = Core.Trace.WorkflowTrace.GetWorkflowTrace();
             _workflowModule = new WorkflowModule();
 
+            // The task types of the add-in Meldanix.Core.Workflow.Tasks.Configuration.dll are
+            // built into this assembly, so the add-in loaded is the running assembly.
             var addinFileNames = new List<String>()
             {
-                "Meldanix.Core.Workflow.Tasks.Configuration.dll",
+                typeof(TaskManagerService).Assembly.Location,
             };
             LoadAddIns(addinFileNames);
         }
@@ -218,9 +220,10 @@ namespace Meldanix.Workflow.Core.Services
                 Assembly assembly = Assembly.Load(addinAssemblyName);
                 Type addinType = typeof(IWorkflowTaskTypeModule);
                 // Only the first type that implements IWorkflowTaskTypeModule is used; any later
-                // ones in the same assembly are ignored. GetTypes throws if a type cannot be
-                // loaded, which ends up in the catch below.
-                Type moduleType = assembly.GetTypes().Where(o => addinType.IsAssignableFrom(o)).FirstOrDefault();
+                // ones in the same assembly are ignored. In the running assembly, which holds the
+                // task type base classes too, the add-in's module is ConfigurationModule.
+                Type moduleType = assembly == typeof(TaskManagerService).Assembly ? typeof(Meldanix.Core.Workflow.Tasks.Configuration.ConfigurationModule)
+                    : assembly.GetLoadableTypes().Where(o => addinType.IsAssignableFrom(o)).FirstOrDefault();
                 if (moduleType == null)
                 {
                     _trace.WriteAlways(WorkflowTraceLevel.Error, "Assembly {0} is not a valid add-in.  No implementation of IWorkflowTaskTypeModule found", fullPath);

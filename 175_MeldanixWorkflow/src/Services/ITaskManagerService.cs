@@ -6,6 +6,11 @@ namespace Meldanix.Workflow.Services
   public interface ITaskManagerService
   {
     /// <summary>
+    /// True if a loaded task type has this ID as its own or as a related ID.
+    /// </summary>
+    bool IsTaskTypeIDSupported(Guid taskTypeID);
+
+    /// <summary>
     /// Looks up a service by task type ID. The overload taking a Type goes the other way, from a
     /// configuration type to its task type ID.
     /// </summary>
