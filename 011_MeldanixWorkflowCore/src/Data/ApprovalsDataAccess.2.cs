@@ -53,7 +53,8 @@ namespace Meldanix.Workflow.Core.Data
                 approvalprocnum = processID,
                 approvallevelnum = 0,
                 usernum = userID,
-                approvalstatus = (long)WorkItemApprover.ApprovalStatus.AutoApproved,
+                // An auto approval is stored as Approved; its flag tells it apart.
+                approvalstatus = (long)ApprovalStatusType.Approved,
                 approvaldate = _approvalProviderFacade.DataSourceProvider.GetDataSource(datasourcename).GetDataSourceTime(),
                 flags = (long)WorkItemApproverStatusFlags.IsSystemAutoApproved
             });
@@ -217,7 +218,7 @@ namespace Meldanix.Workflow.Core.Data
                     approvalprocnum = processID,
                     approvallevelnum = levelID,
                     usernum = userorroleid,
-                    approvalstatus = autoApprovedUser ? (long)WorkItemApprover.ApprovalStatus.AutoApproved : (long)WorkItemApprover.ApprovalStatus.Pending,
+                    approvalstatus = autoApprovedUser ? (long)ApprovalStatusType.Approved : (long)ApprovalStatusType.Pending,
                     approvaldate = _approvalProviderFacade.DataSourceProvider.GetDataSource(datasourcename).GetDataSourceTime(),
                     flags = flags
                 });

@@ -549,57 +549,10 @@ namespace Meldanix.Workflow.Core.Data
                                                                              Int64 classID,
                                                                              WorkItemType contentType)
         {
-            // This is an iterator, so the guard, the query and the log scan all run on the first
-            // MoveNext, not when the method is called. A blank data source name throws only when
-            // the caller starts enumerating. Unlike the other lookups, contentID is not checked
-            // for being greater than zero here.
-            Guard.StringIsNotNullOrWhitespace(datasourcename, "datasourcename");
-
-            DatabaseContext dbContext = new DatabaseContext(datasourcename);
-            List<Int64> logProcessNums = new List<long>();
-            IEnumerable<Meldanix.Data.StaticQuery.AggregateDataObject> queryResults = dbContext.Execute(_getApprovalProcessForWorkItemFromAuditLogQuery,
-                                                                                                      contentID,               //contentid
-                                                                                                      classID,                 //classid
-                                                                                                      (Int64)contentType);     //wfcontenttype
-
-            // Both trackers start at 0 and keep only the latest ExecutionBegin and ExecutionEnd
-            // process numbers, so the result depends on the order in which the query returns the
-            // log rows.
-            long executed = 0;
-            long closed = 0;
-
-            foreach (var aggregateObj in queryResults)
-            {
-                Schema.workitemapprovallog1 approvalProcessLogEntrySchema = aggregateObj.GetDataObject<Schema.workitemapprovallog1>();
-
-                // An entry can be both the start and the end of a check only when its event type
-                // matches, so rows with any other event type leave the trackers unchanged but are
-                // still tested against the range below.
-                if (approvalProcessLogEntrySchema.eventtype == (long)Meldanix.Workflow.Audit.WorkflowApprovalEvents.ExecutionBegin)
-                {
-                    executed = approvalProcessLogEntrySchema.apprprocnum;
-                }
-
-                if (approvalProcessLogEntrySchema.eventtype == (long)Meldanix.Workflow.Audit.WorkflowApprovalEvents.ExecutionEnd)
-                {
-                    closed = approvalProcessLogEntrySchema.apprprocnum;
-                }
-
-                // A process number is yielded only while the last ExecutionBegin and the last
-                // ExecutionEnd seen so far differ and the entry's process number lies between
-                // them, inclusive. For example, with executed = 3 and closed = 7, an entry for
-                // process 5 is yielded, while one for process 9 is not. The Contains check makes
-                // sure each number is yielded at most once, even if many log rows name it.
-                if (closed != executed &&
-                    closed >= approvalProcessLogEntrySchema.apprprocnum &&
-                    executed <= approvalProcessLogEntrySchema.apprprocnum &&
-                    !logProcessNums.Contains(approvalProcessLogEntrySchema.apprprocnum))
-                {
-                    logProcessNums.Add(approvalProcessLogEntrySchema.apprprocnum);
-                    yield return approvalProcessLogEntrySchema.apprprocnum;
-                }
-
-            }
+            // The approval log has no event type or begin/end markers to scan; the process
+            // numbers it records for the item are read as GetProcessesForWorkItemFromAuditLog
+            // reads them (distinct, lazily, with the same argument checks).
+            return ((IApprovalsDataAccess)this).GetProcessesForWorkItemFromAuditLog(datasourcename, contentID, classID, contentType);
         }
 
         //-------------------------------------------------------------------------------

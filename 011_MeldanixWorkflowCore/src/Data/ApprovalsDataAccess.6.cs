@@ -8,6 +8,8 @@ using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Core.WAM;
+using ApprovalStatusType = Meldanix.Workflow.Shared.WAM.ApprovalStatusType;
+using ApprovalUserType = Meldanix.Workflow.Shared.WAM.ApprovalUserType;
 
 namespace Meldanix.Workflow.Core.Data
 {
@@ -316,7 +318,7 @@ namespace Meldanix.Workflow.Core.Data
                         .Equals.Column(approvprocxbusfield.Columns.BUSINESSFIELDNUM)
             .Where
                 .Column(approvprocxbusfield.Columns.BUSINESSFIELDTYPE.UnderlyingColumn).Equals
-                    .ConstantValue((long)BusinessFieldType.KEYWORD)
+                    .ConstantValue((long)Meldanix.Core.Workflow.Common.Enumerations.BusinessFieldType.Keyword)
                 .And.Column(approvprocxbusfield.Columns.APPROVALPROCNUM.UnderlyingColumn).Equals.Value
             .EndQuery;
 
@@ -329,7 +331,7 @@ namespace Meldanix.Workflow.Core.Data
             .Where
                 .Column(approvprocxbusfield.Columns.APPROVALPROCNUM.UnderlyingColumn).Equals.Value
                 .And.Column(approvprocxbusfield.Columns.BUSINESSFIELDTYPE.UnderlyingColumn).Equals
-                    .ConstantValue((long)BusinessFieldType.UNITY_FORM)
+                    .ConstantValue((long)Meldanix.Core.Workflow.Common.Enumerations.BusinessFieldType.UnityForm)
             .EndQuery;
 
         private static IQuery _getConditionPropertiesQuery = Select
@@ -419,7 +421,7 @@ namespace Meldanix.Workflow.Core.Data
             .Where
                 .Column(workitemapproval1.Columns.APPROVALPATHNUM.UnderlyingColumn).Equals.Value
                 .And.Column(workitemapproval1.Columns.APPROVALSTATUS.UnderlyingColumn).Equals
-                    .ConstantValue((long)ItemApprovalStatus.PENDING)
+                    .ConstantValue((long)ApprovalStatusType.Pending)
             .EndQuery;
 
         /// <summary>
@@ -450,7 +452,7 @@ namespace Meldanix.Workflow.Core.Data
             .Where
                 .Column(approvprocxapprovuser.Columns.APPROVALPROCNUM.UnderlyingColumn).Equals.Value
                 .And.Column(approvprocxapprovuser.Columns.APPROVALUSERTYPE.UnderlyingColumn).Equals
-                        .ConstantValue((long)ApprovalUserType.ROLE)
+                        .ConstantValue((long)ApprovalUserType.Role)
             .EndQuery;
 
         /// <summary>
@@ -531,7 +533,7 @@ namespace Meldanix.Workflow.Core.Data
                 .And.Column(workitemapproverstatus1.Columns.CONTENTCLASSNUM.UnderlyingColumn).Equals.Value
                 .And.Column(workitemapproverstatus1.Columns.WFCONTENTTYPE.UnderlyingColumn).Equals.Value
                 .And.Column(workitemapproverstatus1.Columns.APPROVALSTATUS.UnderlyingColumn).Equals
-                    .ConstantValue((long)ItemApprovalStatus.APPROVED)
+                    .ConstantValue((long)ApprovalStatusType.Approved)
                 .And.Column(workitemapproverstatus1.Columns.APPROVALPROCNUM.UnderlyingColumn).Equals.Value
                 .And.Column(workitemapproverstatus1.Columns.USERNUM.UnderlyingColumn).In.Values
             .OrderDescendingBy.Column(workitemapproverstatus1.Columns.APPROVALDATE)
@@ -740,10 +742,10 @@ namespace Meldanix.Workflow.Core.Data
             .From(workitemapprovallog1.TABLE_NAME)
             .Where
                 .Column(workitemapprovallog1.Columns.APPROVALPROCNUM.UnderlyingColumn).In.Values
-                    .And.BeginScope.Column(workitemapprovallog1.Columns.WFCONTENTTYPE.UnderlyingColumn).Equals.ConstantValue((int)WFContentType.DOCUMENT)
-                    .Or.Column(workitemapprovallog1.Columns.WFCONTENTTYPE.UnderlyingColumn).Equals.ConstantValue((int)WFContentType.FOLDER)
+                    .And.BeginScope.Column(workitemapprovallog1.Columns.WFCONTENTTYPE.UnderlyingColumn).Equals.ConstantValue((int)WorkItemType.Document)
+                    .Or.Column(workitemapprovallog1.Columns.WFCONTENTTYPE.UnderlyingColumn).Equals.ConstantValue((int)WorkItemType.Folder)
                     .EndScope.And.Column(workitemapprovallog1.Columns.ACTIONNUM.UnderlyingColumn).Equals
-                        .ConstantValue((long)ApprovalLogActionType.APPROVE)
+                        .ConstantValue((long)Meldanix.Common.Core.Workflow.Flags.ApprovalLogAction.ApprovalProcess)
                     .And.Column(workitemapprovallog1.Columns.SUBACTIONNUM.UnderlyingColumn).In.Values
                     .And.Column(workitemapprovallog1.Columns.LOGDATE.UnderlyingColumn).GreaterThanEquals.Value
             .OrderAscendingBy.Column(workitemapprovallog1.Columns.APPROVALPROCNUM)

@@ -93,9 +93,9 @@ namespace Meldanix.Workflow.WAM.Services
 
 		/// <summary>gets the the approval status name from resx</summary>
 		/// <param name="statusType">Approval status type</param>
-		/// <param name="isAutoApproved">True if automatically approved, otherwise false.</param>
+		/// <param name="isAutoApproved">True if automatically approved, otherwise false (the default).</param>
 		/// <returns>the resx pending status name</returns>
-		string GetApprovalStatusTypeDisplayText( ApprovalStatusType statusType, bool isAutoApproved );
+		string GetApprovalStatusTypeDisplayText( ApprovalStatusType statusType, bool isAutoApproved = false );
 
 		/// <summary>
 		/// Sets a new order for the process items
