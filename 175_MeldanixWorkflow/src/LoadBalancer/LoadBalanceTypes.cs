@@ -49,6 +49,8 @@ namespace Meldanix.Workflow.LoadBalancer
         ExistingSystemMember = None,
         QueueResponsiblePerson = Users,
         QueueResponsibleGroup = UserGroups,
+        // The inbox report's name of queues balanced among users (beside UserGroup and Role).
+        Works = Users,
     }
 
     /// <summary>

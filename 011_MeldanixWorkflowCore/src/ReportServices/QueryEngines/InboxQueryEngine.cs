@@ -1171,7 +1171,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
                         {
                             var cc = CurrencyFormatUtility.GetDefault();
                             Meldanix.Core.DocumentDisplayItem keywordItem = (Meldanix.Core.DocumentDisplayItem)content.DisplayItems.ElementAt(keywordAttributeIndex);
-                            DocumentQueryHelper.SetKeywordColumnValue(dataRow, (ISession)session, keywordKeytypenum, cc, keywordItem);
+                            DocumentQueryHelper.SetKeywordColumnValue(dataRow, session, keywordKeytypenum, cc, keywordItem);
                         }
 
                         break;

@@ -19,6 +19,7 @@ using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Core.Security;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Internal.Security;
+using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.SuspendedTasks;

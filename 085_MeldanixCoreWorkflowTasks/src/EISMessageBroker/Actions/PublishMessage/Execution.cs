@@ -174,7 +174,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISMessageBroker.Actions.PublishMessage
                     while (queryResults.MoveNext())
                     {
                         if(queryResults.Current.WorkItemType == WorkItemType.Document )
-                            options.AddRelatedDocument(queryResults.Current as Meldanix.Workflow.Document );
+                            options.AddRelatedDocument(queryResults.Current as Meldanix.Core.Document );
                     }
                 }
             }

@@ -90,7 +90,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.CreateMessag
             }
             else
             {
-                Meldanix.Types.RenditionList rendlist = sourceDocument.GetRenditions();
+                Meldanix.Core.RenditionList rendlist = sourceDocument.GetRenditions();
                 contentRendition = rendlist.Find(rd => rd.DisplayType == DisplayType.XMLDocument);
                 if (contentRendition == null)
                     contentRendition = rendlist.Find(rd => rd.DisplayType == DisplayType.WVXML);

@@ -89,7 +89,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.DownloadExte
 
             // Create REST message from config
             var offRamp = EisOffRamp.FromID(sessionIn.DataSourceName, configuration.OffRampID);
-            var restOffRampConfig = Common.XmlSerializerUtility.Deserialize<RESTOffRampConfiguration>(offRamp.Configuration);
+            var restOffRampConfig = Meldanix.Common.XmlSerializerUtility.Deserialize<RESTOffRampConfiguration>(offRamp.Configuration);
             MessagingUtilities.VerifyArgumentNotNull<RESTOffRampConfiguration>(restOffRampConfig, "RESTOffRampConfiguration");
             RESTOperation restOp = restOffRampConfig.RESTOperationList.Find(op => op.OperationName == configuration.OperationName);
             MessagingUtilities.VerifyArgumentNotNull<RESTOperation>(restOp, "RESTOperation");

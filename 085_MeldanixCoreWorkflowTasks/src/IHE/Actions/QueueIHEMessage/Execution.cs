@@ -117,7 +117,7 @@ namespace Meldanix.Core.Workflow.Tasks.IHE.Actions.QueueIHEMessage
             }
 
             // Loop through renditions, and insert into table for export
-            IEnumerable<Meldanix.Rendition> renditions = document.LatestRevision.Renditions;
+            IEnumerable<Meldanix.Core.Rendition> renditions = document.LatestRevision.Renditions;
             // With no renditions, nothing is queued, no orphan row is removed, and the action
             // still returns True.
             if (renditions.Any())

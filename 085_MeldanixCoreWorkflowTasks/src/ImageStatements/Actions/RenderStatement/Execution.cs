@@ -29,7 +29,7 @@ namespace Meldanix.Core.Workflow.Tasks.ImageStatements.Actions.RenderStatement
             // Error. Only reaching the end sets it to Completed.
             args.LastExecutionStatus = LastExecutionStatus.Error;
 
-            var document = item as Meldanix.Document;
+            var document = item as Meldanix.Core.Document;
             if (document == null)
             {
                 throw new TaskTypeConfigurationException("The Render Statement task does not support the work item " +

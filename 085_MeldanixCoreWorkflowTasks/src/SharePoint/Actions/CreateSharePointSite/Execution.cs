@@ -143,7 +143,7 @@ namespace Meldanix.Core.Workflow.Tasks.SharePoint.Actions.CreateSharePointSite
       {
         // Any keyword whose type is a system type is excluded, so only custom keywords become site
         // properties. The system type list is fetched again for every keyword.
-        if (!(KeywordType.GetSystemKeywordTypes(session.DataSourceName).ContainsKey(kw.KeywordType)))
+        if (!(KeywordType.GetSystemKeywordTypes(session.DataSourceName).ContainsKey(kw.KeywordType.ID)))
         {
           // Each entry is Name||||Value!!!!. For example, two keywords give
           // "Dept||||HR!!!!Region||||East!!!!".
