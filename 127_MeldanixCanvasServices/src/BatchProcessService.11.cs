@@ -189,9 +189,9 @@ namespace Meldanix.Canvas.Services
                     case BatchIndexingAction.Split:
                         currentDoc.Refresh();
                         DocumentPageList docPages = new DocumentPageList();
-                        using (var _ = Session.Security.OverrideClientPrivilegeChecks(
+                        using (var _ = Session.Security.OverrideClientPrivilegeChecks(new List<ClientPrivilege> {
                             ClientPrivilege.CreateDocument,
-                            ClientPrivilege.Create_Batch))
+                            ClientPrivilege.Create_Batch }))
                         {
                             docPages = currentDoc.DefaultRenditionOfLatestRevision.Pages;
                         }
@@ -366,9 +366,9 @@ namespace Meldanix.Canvas.Services
                     case BatchIndexingAction.Split:
                         currentDoc.Refresh();
                         DocumentPageList docPages = new DocumentPageList();
-                        using (var _ = Session.Security.OverrideClientPrivilegeChecks(
+                        using (var _ = Session.Security.OverrideClientPrivilegeChecks(new List<ClientPrivilege> {
                             ClientPrivilege.CreateDocument,
-                            ClientPrivilege.Create_Batch))
+                            ClientPrivilege.Create_Batch }))
                         {
                             docPages = currentDoc.DefaultRenditionOfLatestRevision.Pages;
                         }
@@ -408,7 +408,7 @@ namespace Meldanix.Canvas.Services
                 if (batch != null)
                 {
                     DocumentList docs = new DocumentList();
-                    docs.AddRange(batch.Documents.Where(doc => doc.Status == DocumentStatus.FirstPass));
+                    docs.AddRange(batch.Documents.Where<Document>(doc => doc.Status == DocumentStatus.FirstPass));
 
                     if (docs.Count > 0)
                     {
@@ -493,7 +493,7 @@ namespace Meldanix.Canvas.Services
                 ElementList kList = this.GetRequestElementList("kList");
                 if (kList == null)
                 {
-                    kList = this.getUnityFormKeywordsAlongWithExtraKeywords(Session, docType, currentDoc, GetRequestElement("ufKwds"));
+                    kList = getUnityFormKeywordsAlongWithExtraKeywords(Session, docType, currentDoc, GetRequestElement("ufKwds"));
                 }
 
                 if (kList != null)
@@ -504,7 +504,7 @@ namespace Meldanix.Canvas.Services
                     }
                     else
                     {
-                        keywords = this.getKeywordRecordListFromElementList(Session, docType, kList);
+                        keywords = getKeywordRecordListFromElementList(Session, docType, kList);
                     }
                 }
 

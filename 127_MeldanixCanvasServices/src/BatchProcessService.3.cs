@@ -440,7 +440,7 @@ namespace Meldanix.Canvas.Services
 				docSetElement.Properties.Add("queuenum", (bds.Batch != null && bds.Batch.ScanQueue != null? bds.Batch.ScanQueue.ID : 0));
 				// A set without a batch sends the epoch value of the empty-time constant rather
 				// than omitting scandate.
-				docSetElement.Properties.Add("scandate", (bds.Batch != null ? bds.Batch.StartDate.DateTimeToEpoch() : BelviZaEmptyTime.Value.DateTimeToEpoch()));
+				docSetElement.Properties.Add("scandate", (bds.Batch != null ? Utility.DateTimeToEpoch(bds.Batch.StartDate) : Utility.DateTimeToEpoch(BelviZaEmptyTime.Value)));
 				docSetElement.Properties.Add("action", bds.StatusStep != null ? (int)bds.StatusStep.Action : 0);
 				docSetElement.Properties.Add("stepnum", bds.StatusStep != null ? bds.StatusStep.ID : 0);
 				docSetElement.Properties.Add("stepname", (bds.StatusStep != null ? bds.StatusStep.Name : string.Empty));
@@ -448,7 +448,7 @@ namespace Meldanix.Canvas.Services
 				docSetElement.Properties.Add("docsetid", bds.DocumentSetID);
 				docSetElement.Properties.Add("queueopondoubleclk", (bds.Batch != null && bds.Batch.ScanQueue != null ? bds.Batch.ScanQueue.DoubleClickIndex : false));
 				docSetElement.Properties.Add("scanprocessid", processID);
-				docSetElement.Properties.Add("status", bds.Batch != null ? (long)bds.Batch.Status : (long)BatchStatus.None);
+				docSetElement.Properties.Add("status", bds.Batch != null ? (long)bds.Batch.Status : (long)Meldanix.Common.Core.BatchStatus.None);
 				if (getDocCounts)
 				{
 					docSetElement.Properties.Add("totaldocuments", bds.DocumentCount);

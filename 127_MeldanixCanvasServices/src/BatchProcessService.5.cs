@@ -113,7 +113,7 @@ namespace Meldanix.Canvas.Services
 
                 // Only select a distinct list for 1 BatchDocSet (two statuses can point to the same step,
                 //     so two rows may be returned for one batch set)
-                IEnumerable<BatchDocumentSet> batchDocSets = BatchDocumentSet.GetBatchDocSetsByAction(Session, action, queues, true)
+                IEnumerable<BatchDocumentSet> batchDocSets = BatchDocumentSet.GetBatchDocSetsByAction(Session, action, queues, true, false)
                     .Distinct(new BatchDocSetEqualityComparerByDocSetID());
 
 
@@ -309,7 +309,7 @@ namespace Meldanix.Canvas.Services
                             batchOfDocument = BatchScan.FromID(Session, doc.BatchID);
                         }
 
-                        if (batchOfDocument != null && (batchOfDocument.Documents.ToList().Any(d => d.ID == newDocID)))
+                        if (batchOfDocument != null && (batchOfDocument.Documents.ToList<Meldanix.Core.Document>().Any(d => d.ID == newDocID)))
                         {
                             BatchDocument? sourceBatchDoc = BatchDocument.FromID(Session, sourceDocID);
                             if (sourceBatchDoc != null)
@@ -377,7 +377,7 @@ namespace Meldanix.Canvas.Services
 			//going to a custom process has to go through import
 			if (targetQueue.CustomScanProcess)
             {
-                DocumentRouter.TryImportAndTransitionToActiveScanProcess(Session, batch, targetQueue.ID);
+                DocumentRouter.TryImportAndTransitionToActiveScanProcess(Session, batch, targetQueue.ID, ImportSettings.None);
             }
             else
             {	//straight scan queue transfer

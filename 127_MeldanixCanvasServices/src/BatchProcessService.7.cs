@@ -364,11 +364,11 @@ namespace Meldanix.Canvas.Services {
             if (batchLoaded == null)
             {
                 var batchCommitted = (Meldanix.Core.Batch.CommittedBatchScan.FromID(Session, GetRequestProperty("batchid", 0L)));
-                SoaResponse.AddParameter("processid", batchCommitted?.GetScanProcessID().Value);
+                SoaResponse.AddParameter("processid", batchCommitted?.GetScanProcessID());
             }
             else
             {
-                SoaResponse.AddParameter("processid", batchLoaded?.GetScanProcessID().Value);
+                SoaResponse.AddParameter("processid", batchLoaded?.GetScanProcessID());
             }
         }
 		#endregion

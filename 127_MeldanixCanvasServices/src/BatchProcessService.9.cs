@@ -189,7 +189,7 @@ namespace Meldanix.Canvas.Services
 			var batch = BatchScan.FromID(this.Session, batchID);
 			if (batch != null)
 			{
-				var isLockedBy = LockableItem.UnspecifiedOwner;
+				LockableItem isLockedBy = null;
 				var isLocked = batch.IsLocked(LockType.BatchCapture, out isLockedBy);
 				this.SoaResponse.AddParameter("isLocked", isLocked);
 			}
@@ -204,7 +204,7 @@ namespace Meldanix.Canvas.Services
 			var batch = BatchScan.FromID(Session, batchID);
 			if (batch != null)
 			{
-				var canScan = batch.Documents.Any(doc => 
+				var canScan = batch.Documents.Any<Document>(doc => 
 				   doc.Status == DocumentStatus.Valid || 
 				   doc.Status == DocumentStatus.Reverification ||
 				   doc.Status == DocumentStatus.Duplicate
@@ -266,7 +266,7 @@ namespace Meldanix.Canvas.Services
 							: processServiceHelper.GetDocumentsByCommittedBatch(options, commitBatch, pageCount);
 						this.SoaResponse.AddParameter("documents", getDocumentsResult.DocumentList);
 						this.SoaResponse.AddParameter("doccount",
-							(long)(batch?.Documents?.Count() ?? commitBatch?.Documents?.Count() ?? 0));
+							(long)(batch?.Documents?.Count<Document>() ?? commitBatch?.Documents?.Count<Document>() ?? 0));
 					}
 				}
 			}
@@ -333,7 +333,7 @@ namespace Meldanix.Canvas.Services
 							var batch = BatchScan.FromID(this.Session, batchID);
 							var doc = Document.FromID(this.Session, docID);
 
-							if (batch != null && doc != null && batch.Documents.Any(batchDoc => batchDoc.ID == doc.ID))
+							if (batch != null && doc != null && batch.Documents.Any<Document>(batchDoc => batchDoc.ID == doc.ID))
 							{
 								Rendition latestRendition;
 								using (Session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege>

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Model.Document;
-using Meldanix.Core.Batch;
 
 namespace Meldanix.Canvas.Services.BatchScanningIndexing
 {

@@ -1400,8 +1400,8 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
             Keywords.IKeywordTypeContainer typeContainer;
             Core.DocumentType docType = doc.DocumentType;
             typeContainer = docType;
-            KeywordList keywordList = ((KeywordContainerCore)doc).KeywordRecords.Keywords;
-            Meldanix.Common.Core.Keywords.KeywordRecordList keywordRecordList = ((KeywordContainerCore)doc).KeywordRecords;
+            Meldanix.Common.Core.Keywords.KeywordList keywordList = doc.KeywordRecords.Keywords;
+            Meldanix.Common.Core.Keywords.KeywordRecordList keywordRecordList = doc.KeywordRecords;
             Meldanix.Common.Core.Keywords.KeywordRecordTypeList displayKeywords = KeywordDisplayUtility.GetDisplayKeywords(docType);
             casDataKeywordSupported = docType;
 

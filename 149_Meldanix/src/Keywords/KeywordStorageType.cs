@@ -144,8 +144,10 @@ namespace Meldanix.Keywords
         StandaloneKeyword = StandAlone,
         TraditionalAttributes = StandAlone,
         // The batch indexing's names: a group whose keywords are gathered into one record (the
-        // single instance group), and the stand-alone keywords, one row each.
+        // single instance group), a group that takes one record per row (the multi instance
+        // group), and the stand-alone keywords, one row each.
         Auto = SingleInstance,
+        Block = MultiInstance,
         Row = StandAlone,
         // The mobile keyword module's names: stand-alone keyword values, walked type by type, and
         // the multi instance group's records of several segments, walked record by record.

@@ -1025,6 +1025,28 @@ namespace Meldanix.Core.Batch.Routing
             }
         }
 
+        /// <summary>
+        /// A change-detection value for a listed document set, built like
+        /// <see cref="BatchDocumentStep.GetHashCode(BatchDocumentStep, string)"/>: each shown field
+        /// followed by "|", hashed with SHA-256 and the four 8-byte pieces XORed together.
+        /// </summary>
+        public static long GetHashCode(BatchDocumentSet docSet, long scanProcessXScanQueueID, bool getDocCounts, string lockedBy)
+        {
+            var key = new System.Text.StringBuilder();
+            key.Append(docSet.DocumentSetID + "|");
+            key.Append(docSet.BatchID + "|");
+            key.Append((docSet.Batch != null ? docSet.Batch.Name : string.Empty) + "|");
+            key.Append((docSet.Batch?.ScanQueue != null ? docSet.Batch.ScanQueue.ID.ToString() : string.Empty) + "|");
+            key.Append(docSet.StatusStepID + "|");
+            key.Append((long)docSet.DocumentSetSubStatus + "|");
+            key.Append(scanProcessXScanQueueID + "|");
+            key.Append((getDocCounts ? docSet.DocumentCount.ToString() : string.Empty) + "|");
+            key.Append(lockedBy + "|");
+            byte[] input = System.Text.Encoding.UTF8.GetBytes(key.ToString());
+            var sha256 = new System.Security.Cryptography.SHA256Cng();
+            return sha256.ComputeHash(input).Slice(8).Select(slice => BitConverter.ToInt64(slice.ToArray(), 0)).Aggregate((sum, index) => sum ^ index);
+        }
+
         ISessionBasedContainer<Document> ISessionBasedContainer<Document>.CreateNewContainer(Session session)
         {
             // The new container copies this set's step, batch and queue but contains no documents.

@@ -204,5 +204,12 @@ namespace Meldanix.Common.Acquisition
         RequireAllRequiredKeywords = 1125899906842624,
         RequireAllRequiredKeywordsTwo = 2251799813685248,
         UseDefaultReportIfPrinterOffline = 4503599627370496,
+        /// <summary>
+        /// Where an ad hoc scan queue puts new pages by default (none set: the front): the back,
+        /// both sides, or ask. No source gives the bits, so they are taken from the top of the free range.
+        /// </summary>
+        AdhocQueueDefaultLocationBack = 1L << 60,
+        AdhocQueueDefaultLocationBoth = 1L << 61,
+        AdhocQueueDefaultLocationPrompt = 1L << 62,
     }
 }

@@ -81,5 +81,9 @@ namespace Meldanix.Common.Acquisition {
         ShowDocumentHistory = 2251799813685248,
         ShowPageThumbnails = 4503599627370496,
         UseDocTypeImportFormat = 9007199254740992,
+        /// <summary>
+        /// The queue offers scan-and-index; no source gives the bit, so it is the top free one.
+        /// </summary>
+        ScanQueueEnableScanAndIndex = 1L << 62,
     }
 }

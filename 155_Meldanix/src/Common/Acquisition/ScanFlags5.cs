@@ -76,6 +76,7 @@ namespace Meldanix.Common.Acquisition {
         OverrideImportSweepSubfolders = 35184372088832,
         PreventFolderAutofill = 70368744177664,
         ShowExportedFlagInQa = 140737488355328,
+        EnableAnnotateExported = ShowExportedFlagInQa,
         StripDocumentKeywords = 281474976710656,
         SweepFolderAsAFolder = 562949953421312,
         UseDataStripOnAutoImport = 1125899906842624,
