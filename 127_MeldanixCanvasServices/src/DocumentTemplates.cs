@@ -58,7 +58,7 @@ namespace Meldanix.Canvas.Services
                 // Read checks on each template document are overridden and the key is registered
                 // in the session's security map list, so the client can later open template
                 // documents the user could not otherwise read.
-                var key = Session.Security.OverrideDocumentPrivilegeChecks( template.TemplateDocumentId, (DocumentPrivilege)DocumentPrivilege.Read.Flag );
+                var key = Session.Security.OverrideDocumentPrivilegeChecks( template.TemplateDocumentId, DocumentPrivilege.Read );
                 Session.Security.AddKeyToSecurityMapList( key );
                 templateList.Add( DocumentTemplateToModel( template ) );
             }
@@ -94,7 +94,7 @@ namespace Meldanix.Canvas.Services
             long fileTypeId;
             using( Session.Security.OverrideDocumentTypePrivilegeChecks( new List<DocumentPrivilege>
             {
-                (DocumentPrivilege)DocumentPrivilege.ImportFile.Flag,
+                DocumentPrivilege.ImportFile,
                 DocumentPrivilege.ExportFile
             } ) )
             {

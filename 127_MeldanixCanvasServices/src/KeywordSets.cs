@@ -95,7 +95,7 @@ namespace Meldanix.Canvas.Services
                 using (var results = keyset.FindData(Session, primaryKey))
                 {
                     var columnElements = KeywordSetsHelper.KeywordTypeColumnSerializer.CreateElementList(keyset.KeywordTypes);
-                    SoaResponse.AddParameter("DisplayColumns", columnElements.ToElementList());
+                    SoaResponse.AddParameter("DisplayColumns", columnElements);
                     SoaResponse.AddParameter("KeywordValues", KeywordSetsHelper.ElementListFromKeysetDataResults(results));
                 }
             }
@@ -104,7 +104,7 @@ namespace Meldanix.Canvas.Services
                 using (var results = keyset.GetKeysetData(Session))
                 {
                     var columnElements = KeywordSetsHelper.KeywordTypeColumnSerializer.CreateElementList(keyset.KeywordTypes);
-                    SoaResponse.AddParameter("DisplayColumns", columnElements.ToElementList());
+                    SoaResponse.AddParameter("DisplayColumns", columnElements);
                     SoaResponse.AddParameter("KeywordValues", KeywordSetsHelper.ElementListFromKeysetDataResults(results));
                 }
             }

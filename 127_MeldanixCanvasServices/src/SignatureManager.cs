@@ -62,7 +62,7 @@ namespace Meldanix.Canvas.Services
 			long revisionID = doc.LatestRevisionID;
 
 			// get the top revision of this document.
-			Meldanix.Core.Security.PrivilegeOverrideScope privOverride = 
+			IDisposable privOverride = 
 				_session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.EditRenditions);
 			// The EditRenditions override only applies inside this block, so revision and
 			// rendition lookups that need it must stay here.
@@ -157,7 +157,7 @@ namespace Meldanix.Canvas.Services
 					StorageProvider(_session);
 				DocumentStorageProperties props = new
 					DocumentStorageProperties();
-				props.SystemProperties.FileType = Meldanix.Core.FileType.FromID(_session.DataSourceName, Meldanix.Core.FileTypes.PDFRendition);
+				props.SystemProperties.FileType = Meldanix.Core.FileType.FromID(_session.DataSourceName, Meldanix.FileTypes.PDFRendition);
 				props.DocumentProperties.Document = doc;
 				props.DocumentProperties.DocumentType = doc.DocumentType;
 

@@ -658,6 +658,11 @@ namespace Meldanix
         SplitDocumentStaged = 16777295,
         Edited = 16777294,
         Pass1Validation = 16777293,
+        // The canvas batch service's statuses of documents a batch may still be scanned into:
+        // one awaiting reverification and one flagged as a duplicate; no source gives their
+        // numbers, so they continue down that gap.
+        Reverification = 16777292,
+        Duplicate = 16777291,
     }
 
     /// <summary>
@@ -1544,6 +1549,8 @@ namespace Meldanix
         DOCX2007 = MsWord,
         G4_TIF = Image,
         DownloadHtml = HTML,
+        // The Canvas signature manager's name for the PDF rendition a signed document is stored as.
+        PDFRendition = Pdf,
     }
 
     /// <summary>
@@ -2490,6 +2497,16 @@ namespace Meldanix
         READ_COLLABORATE = DocView,
         FILE = DocCreate,
         EXPORT = DOC_PRIV_EXPORT,
+        // The Canvas services' names: storing a signed PDF rendition, changing a document's
+        // properties, annotating, uploading and exporting a template's file, and QA review's
+        // overwrite of a revision's pages and change of the system-kept page flags.
+        EditRenditions = StoreDocumentRendition,
+        ModifyDocProperties = ModifyDocumentProperties,
+        AnnotateDocuments = Annotation,
+        ImportFile = FileUpdate,
+        ExportFile = DOC_PRIV_EXPORT,
+        OverwriteData = DocModify,
+        ModifySystemManaged = DocModify,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -1426,6 +1426,9 @@ namespace Meldanix.WorkView
         // unused one.
         Store = Default,
         EnableWorkItemProcessing = 0x100000000000000,
+        // The Canvas object service creates an object and keeps it checked out to the creator; no
+        // caller or data shows the bit, so it takes the top unused one.
+        KeepCheckedOut = 0x4000000000000000,
     }
 
     public enum StyleValueDisplayTypes

@@ -494,7 +494,7 @@ class QAReviewProcessService : ServiceClassBase
             {
                 // With an active QA process the flags go through that process. Otherwise the
                 // document's own batch is loaded and the static setter is used.
-                processHelper.CurrentQAReviewProcess.TrySetDocumentAddPageFlags(Session, docID, updateStrs, addPageID);
+                processHelper.CurrentQAReviewProcess.TrySetDocumentAddPageFlags(Session, docID, updateStrs, addPageID, processHelper.CurrentRescanProcess == null);
             }
             else
             {

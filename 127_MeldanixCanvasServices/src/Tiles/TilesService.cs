@@ -5,6 +5,7 @@ using Meldanix.Core.Canvas.Tiles;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Canvas;
 using Meldanix.Common.Core.Model.Tile;
+using Meldanix.Scanning;
 using Meldanix.Services;
 
 namespace Meldanix.Canvas.Services.Tiles

@@ -434,5 +434,9 @@ namespace Meldanix.Keywords
         OnBaseSPSVistorsGroup = 259,
         // The configuration repository's (017) name for the keyword that describes a document.
         DocumentDescriptor = DocumentDescription,
+        // The Canvas transaction retrieval's names: the remittance transaction keyword, and the
+        // deposit ticket's, whose number no caller or data shows, so it takes an unused one.
+        TransactionNumber = Transaction,
+        DepositTicketNumber = 299,
     }
 }

@@ -664,6 +664,14 @@ namespace Meldanix.Core.Batch.Audit
             MANAGER_RESOLUTION_COMPLETED = EndManagerResolution,
             MoveBatch = ChangeScanQueue,
             StopQARescan = EndQARescan,
+            // The Canvas QA and document separation services' names for opening a batch in a QA
+            // step, by the batch's status, and for opening document separation.
+            QaImgQualPlaced_bt = PerformQAImageQuality,
+            QaRescanResOpen_bt = PerformQARescan,
+            QaOpen_bt = PerformQAReview,
+            QaReindexOpen_bt = PerformQAReindex,
+            QaIrQaOpen_bt = PerformQAReview,
+            OpenDocumentSeparation = PerformDocumentSeparation,
             // Actions that no member above holds: the next unused numbers.
             UploadBatch = 282,
             APPENDED_DOCUMENTS = 283,
