@@ -261,7 +261,7 @@ namespace Meldanix.Canvas.Services
       }
       processServiceHelper.CurrentAdminRepairProcess?.Complete(requestProperty);
       // The process is stopped and cleared even when "adminRepair" is false or no process existed.
-      processServiceHelper.StopProcess(ManualProcess.AdminRepair, (BatchDocumentSet) null, 0L, 0L, false, false);
+      processServiceHelper.StopProcess(ManualProcess.AdminRepair, (ElementList) null, 0L, 0L, false, false);
       processServiceHelper.CurrentAdminRepairProcess = (AdminRepairProcess) null;
     }
 
@@ -347,7 +347,7 @@ namespace Meldanix.Canvas.Services
     internal void GetReverseKeysets()
     {
       Keyset fromId = Keyset.GetKeysets(this.Session.DataSourceName).Find(this.GetRequestProperty("ksId", 0L));
-      KeywordList keywordListFromElementList = BatchProcessService.GetKeywordListFromElementList(this.Session, this.SoaRequest.Parameters.AccessList("keywords") as ElementList);
+      Meldanix.Common.Core.Keywords.KeywordList keywordListFromElementList = BatchProcessService.GetKeywordListFromElementList(this.Session, this.SoaRequest.Parameters.AccessList("keywords") as ElementList);
       Element requestProperty = this.GetRequestProperty("revKSLookupConfig", (Element) null);
       if (requestProperty == null)
         throw new ArgumentException("revKSLookupConfig", "revKSLookupConfig cannot be null");
@@ -374,7 +374,7 @@ namespace Meldanix.Canvas.Services
         using (KeysetDataResults keysetDataResults = fromId.FindData(this.Session, keywordListFromElementList, true))
         {
           this.SoaResponse.AddParameter("chkExcls", flag1);
-          ElementList listFromKeysetDataResults = BatchProcessService.ElementListFromKeysetDataResults(keysetDataResults);
+          ElementList listFromKeysetDataResults = this.ElementListFromKeysetDataResults(keysetDataResults);
           flag2 = ((ServiceObjectList<Element>) listFromKeysetDataResults).Count > 0;
           this.SoaResponse.AddParameter("KeywordSets", (ServiceObject) listFromKeysetDataResults);
         }
@@ -391,7 +391,7 @@ namespace Meldanix.Canvas.Services
           if (lookupColumn.IsResultKeyword)
           {
             KeywordType fromID = KeywordType.FromID(this.Session.DataSourceName, lookupColumn.KeywordTypeID);
-            ((ElementList) displayColumnList).Add((IElement) new DisplayColumn(fromID.NameLocalized, fromID.NameLocalized, lookupColumn.ColumnWidth != 0L ? lookupColumn.ColumnWidth : 100L, fromID.IsDate, fromID.IsDateTime, false, false, false, false, false, false));
+            ((ElementList) displayColumnList).Add((IElement) new DisplayColumn(fromID.NameLocalized, fromID.NameLocalized, lookupColumn.ColumnWidth != 0L ? lookupColumn.ColumnWidth : 100L, fromID.IsDate(), fromID.IsDateTime(), false, false, false, false, false, false));
             if (lookupColumn.IsLastNameExtendedSearch)
               int64_1 = lookupColumn.KeywordTypeID;
             if (lookupColumn.IsFirstNameExtendedSearch)

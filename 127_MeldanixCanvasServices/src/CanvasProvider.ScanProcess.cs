@@ -1,4 +1,6 @@
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Core;
 using static Meldanix.Core.DocumentPacket;
 using Meldanix.Data.Legacy;

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Forms;
 using Meldanix.Localization;
+using Meldanix.Public;
 using Meldanix.Workflow;
 using Meldanix;
 

@@ -106,7 +106,7 @@ namespace Meldanix.Canvas.Services.WorkView
       }
 
       // Create the object
-      ICreateObjectResult createObjectResult = ServiceProvider.GetRequiredService<IObjectService>().CreateObject(Session, objClass, attrValues, StoreObjectOptions.KeepCheckedOut, 0L, actionNum: 0L);
+      ICreateObjectResult createObjectResult = ServiceProvider.GetRequiredService<IObjectService>().CreateObject(Session, objClass, attrValues, StoreObjectOptions.KeepCheckedOut, 0L);
 
       IObject createdObject = createObjectResult.GetObject(Session);
       string errorMessage = createObjectResult.ErrorMessage;
