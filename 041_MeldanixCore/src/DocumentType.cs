@@ -411,6 +411,14 @@ namespace Meldanix.Core
             WarnEitherKeywordOrDate = 23,
             WarnKeywordAndDateRequired = 24,
             WarnKeywordRequired = 25,
+            // The mobile custom query module's names: the levels that cancel a query missing its
+            // date or keywords, and those that only warn.
+            EitherDateOrKeywordRequired = WarnAndCancelEitherDateOrKeywordRequired,
+            BothDateAndKeywordRequired = WarnAndCancelBothDateAndKeywordRequired,
+            DateRequiredWarning = WarnAndRunDateRequired,
+            KeywordRequiredWarning = WarnAndRunKeywordRequired,
+            EitherDateOrKeywordRequiredWarning = WarnAndRunEitherDateOrKeywordRequired,
+            BothDateAndKeywordRequiredWarning = WarnAndRunBothDateAndKeywordRequired,
         }
 
         #endregion

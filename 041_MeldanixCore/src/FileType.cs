@@ -32,6 +32,10 @@ namespace Meldanix.Core
         public const FileTypes EMSPostEvent = FileTypes.EMSPostEvent;
         public const FileTypes Native = FileTypes.NativeExternalFile;
 
+        /// <summary>The file type IDs of a new E-Form document and of a virtual E-Form, which the Canvas E-Form service compares a document type's file type with.</summary>
+        public const long NEW_FORM_FILE_TYPE = (long)FileTypes.ElectronicForm;
+        public const long VIRTUAL_ELECTRONIC_FORM_FILE_TYPE = (long)FileTypes.VirtualElectronicForm;
+
         [ElementField]
         public long ID
         {

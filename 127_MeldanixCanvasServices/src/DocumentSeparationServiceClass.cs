@@ -2,11 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using Meldanix.Common.Core;
 using Meldanix.Common.Core.Canvas;
 using Meldanix.Common.Core.Model;
+using Meldanix.Common.Core.Model.Canvas;
 using Meldanix.Common.Core.Model.DocumentSeparation;
 using Meldanix.Core;
 using Meldanix.Core.Audit;
+using Meldanix.Core.Canvas;
 using Meldanix.Core.Canvas.DocumentSeparation;
 using Meldanix.Logging;
 using FenteLor;
@@ -145,7 +148,7 @@ namespace Meldanix.Canvas.Services
             // A missing cache entry is read as "still running". The same reply comes back when no
             // background save was ever started, so a client polling without calling
             // BeginSaveDocumentsAndFinish keeps getting InProgress true.
-            if (!Session.Cache.TryGetItem(CacheConstants.DocumentSeparationSaveProgress, out result))
+            if (!Session.Cache.TryGetItem(CacheKey.SaveAndFinishError, out result))
             {
                 SoaResponse.AddParameter("InProgress", true);
             }
@@ -153,7 +156,7 @@ namespace Meldanix.Canvas.Services
             {
                 // Removing the cached result before replying makes each finished save reported
                 // once; the next poll finds no entry and reports InProgress true again.
-                Session.Cache.RemoveItem(CacheConstants.DocumentSeparationSaveProgress, true);
+                Session.Cache.RemoveItem(CacheKey.SaveAndFinishError, true);
                 SoaResponse.AddParameter("InProgress", false);
 
                 var renditions = result as RenditionList;

@@ -155,7 +155,7 @@ namespace Meldanix.Canvas.Services
                 }
             }
 
-            var sortedForms = new ModelListBase<FormModel>(forms.OrderBy(f => f.Name, StringComparer.CurrentCulture));
+            var sortedForms = new Meldanix.Common.Core.ModelListBase<FormModel>(forms.OrderBy(f => f.Name, StringComparer.CurrentCulture));
             SoaResponse.AddParameter("forms", sortedForms.GetBackingElementList("items"));
             SoaResponse.AddParameter("displaycolumns", GetDisplayColumns());
         }
@@ -346,9 +346,9 @@ namespace Meldanix.Canvas.Services
             var rendition = DocumentHelper.GetRenditionFromIds(Session, docId, revId, rendId, false, false);
 
             var ext = rendition.FileExtension;
-            if (String.Equals(ext, Common.Core.ExtensionString.xml, StringComparison.OrdinalIgnoreCase))
+            if (String.Equals(ext, Meldanix.Common.Core.ExtensionString.xml, StringComparison.OrdinalIgnoreCase))
             {
-                ext = Common.Core.ExtensionString.tmp;
+                ext = Meldanix.Common.Core.ExtensionString.tmp;
             }
             var forceReadOnly = GetRequestProperty("forceReadOnly", false);
             bool lockAcquired;
@@ -542,8 +542,8 @@ namespace Meldanix.Canvas.Services
         {
             var con = new LockManager(session);
             var lockItem = new LockableItem(session, document);
-            lockItem.LockType = Common.Core.LockType.FormFill;
-            return con.IsLocked(lockItem, out currentLock) && currentLock.LockStatus == Common.Core.LockStatus.User;
+            lockItem.LockType = Meldanix.Common.Core.LockType.FormFill;
+            return con.IsLocked(lockItem, out currentLock) && currentLock.LockStatus == Meldanix.Common.Core.LockStatus.User;
         }
 
         private void ProcessKeysetInternal(ElectronicForm form, long keysetid, long keysetInstanceID, string keysetDataInstanceID, PostData postdata, out byte[] html)

@@ -1883,6 +1883,8 @@ namespace Meldanix
         // number.
         LockedByUser = DocumentLockObtained,
         DeletedDocument = 99,
+        // The Canvas E-Form service's name for a lock the session already holds.
+        ExistingLock = DocumentLockSameSession,
     }
     
     /// <summary>
@@ -2507,6 +2509,12 @@ namespace Meldanix
         ExportFile = DOC_PRIV_EXPORT,
         OverwriteData = DocModify,
         ModifySystemManaged = DocModify,
+        // Document separation reads a separated document's original revision and its resource files.
+        DocTypeProtectedViewOriginalDoc = ReadOriginalRevision,
+        DocTypeViewResourceFiles = DocView,
+        // The Canvas E-Form service's names: filling in a form document and changing its keywords.
+        MODIFY_FORM_FILL = DocModify,
+        MODIFY_METADATA = ModifyKeywords,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -93,5 +93,15 @@ namespace Meldanix
         SavedQuery = 97,
         UQLPreDefined = 98,
         Private = 99,
+        // The mobile custom query module's names: queries on chosen document types, groups and
+        // folder type groups, and the single keyword value query; the queries on unrestricted
+        // document types and groups have no caller or data giving their numbers, so they take the
+        // unused ones below the workflow inbox's.
+        ItemsOnSpecificDocumentTypes = DocumentType,
+        ItemsOnSpecificDocumentTypeGroups = DocumentTypeGroup,
+        ItemsOnSpecificFolderTypeGroups = FolderType,
+        SingleKeywordValue = Keyword,
+        ItemsOnUnrestrictedDocumentTypes = 96,
+        ItemsOnUnrestrictedDocumentTypeGroups = 95,
     }
 }

@@ -29,6 +29,8 @@ namespace Meldanix
 		ProcessConvert = 131072,
 		// The lock a Unity Form document is held under while a form is opened for editing.
 		UnityForm = 262144,
+		// The Canvas E-Form service's name for the lock a form document is held under while filled in.
+		Formfill = UnityForm,
 		// The lock Office Online takes on a document while it is edited through WOPI.
 		WOPI = 524288,
 		// The lock the Unity API takes on a document for its client.

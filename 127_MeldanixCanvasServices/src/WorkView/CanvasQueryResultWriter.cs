@@ -72,7 +72,7 @@ namespace Meldanix.Canvas.Services.WorkView
         {
             // copy: false is passed to the provider's FromID; this method only reads from the
             // filter.
-            var filter = Common.Core.ServiceProvider.GetRequiredService<IFilterProvider>().FromID(Session, filterID, copy: false);
+            var filter = Meldanix.Common.Core.ServiceProvider.GetRequiredService<IFilterProvider>().FromID(Session, filterID, copy: false);
             WriteFilterClassInformation(filter, classID, className);
         }
 

@@ -239,5 +239,7 @@ namespace Meldanix.Keywords
         PersonName = 189,
         Card = 190,
         Financial = 191,
+        // The mobile custom query's name for the list keyword kind, on which wildcards may be used.
+        List = DataList,
     }
 }

@@ -21,5 +21,18 @@ namespace Meldanix.Common.Core.Keywords.Exceptions
             : base(message, innerException)
         {
         }
+
+        public InvalidKeywordValueException(string message, KeywordType keywordType, string value)
+            : base(message)
+        {
+            KeywordType = keywordType;
+            Value = value;
+        }
+
+        /// <summary>The keyword type the value was given for; null when not known.</summary>
+        public KeywordType KeywordType { get; }
+
+        /// <summary>The value that was rejected; null when not known.</summary>
+        public string Value { get; }
     }
 }

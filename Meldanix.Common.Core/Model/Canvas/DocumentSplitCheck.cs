@@ -1,8 +1,27 @@
 namespace Meldanix.Common.Core.Model.Canvas
 {
-    public class DocumentSplitCheck
+    /// <summary>
+    /// Whether a document can be split by document separation; the client sends the document's
+    /// ID and receives the answer on the same element.
+    /// </summary>
+    public class DocumentSplitCheck : ModelBase
     {
-        public bool CanBeSplit { get; set; }
-        public long DocumentId { get; set; }
+        public DocumentSplitCheck()
+        {
+        }
+        public DocumentSplitCheck(Meldanix.Types.Element arg0)
+            : base(arg0)
+        {
+        }
+        public bool CanBeSplit
+        {
+            get { return GetValue<bool>("CanBeSplit"); }
+            set { SetValue("CanBeSplit", value); }
+        }
+        public long DocumentId
+        {
+            get { return GetValue<long>("DocumentId"); }
+            set { SetValue("DocumentId", value); }
+        }
     }
 }

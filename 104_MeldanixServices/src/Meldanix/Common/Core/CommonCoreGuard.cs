@@ -45,7 +45,7 @@ namespace Meldanix.Common.Core
 
         public static void ThrowOptionalInvalidKeywordValueException(string message, IKeywordType keywordType, string value, FailureOptions options)
         {
-            ThrowOptional(new InvalidKeywordValueException(message + " (keyword type '" + keywordType.Name + "', value '" + value + "')"), options);
+            ThrowOptional(new InvalidKeywordValueException(message + " (keyword type '" + keywordType.Name + "', value '" + value + "')", keywordType as Meldanix.Common.Core.Keywords.KeywordType, value), options);
         }
 
         public static void ThrowOptionalInvalidOperationException(string message, FailureOptions options = FailureOptions.ThrowException)

@@ -64,5 +64,7 @@ namespace Meldanix.Common.Core
         PreExisting,
         // Held by an object rather than a session (the workflow lock service counts it locked).
         LockedByObject,
+        // Held by a user (the Canvas E-Form service counts a form locked only then).
+        User,
     }
 }

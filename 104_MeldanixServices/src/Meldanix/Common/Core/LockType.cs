@@ -138,5 +138,7 @@ namespace Meldanix.Common.Core
         Workflow,
         // The canvas batch service's lock on a batch whose documents it modifies (a write lock).
         Modify = WriteLock,
+        // The Canvas E-Form service's lock on a form document while it is filled in.
+        FormFill,
     }
 }
