@@ -664,6 +664,11 @@ namespace Meldanix
         SplitDocumentStaged = 16777295,
         Edited = 16777294,
         Pass1Validation = 16777293,
+        // The canvas batch service's statuses of documents a batch may still be scanned into:
+        // one awaiting reverification and one flagged as a duplicate; no source gives their
+        // numbers, so they continue down that gap.
+        Reverification = 16777292,
+        Duplicate = 16777291,
     }
 
     /// <summary>
@@ -1550,6 +1555,8 @@ namespace Meldanix
         DOCX2007 = MsWord,
         G4_TIF = Image,
         DownloadHtml = HTML,
+        // The Canvas signature manager's name for the PDF rendition a signed document is stored as.
+        PDFRendition = Pdf,
     }
 
     /// <summary>
@@ -1882,6 +1889,8 @@ namespace Meldanix
         // number.
         LockedByUser = DocumentLockObtained,
         DeletedDocument = 99,
+        // The Canvas E-Form service's name for a lock the session already holds.
+        ExistingLock = DocumentLockSameSession,
     }
     
     /// <summary>
@@ -2496,6 +2505,22 @@ namespace Meldanix
         READ_COLLABORATE = DocView,
         FILE = DocCreate,
         EXPORT = DOC_PRIV_EXPORT,
+        // The Canvas services' names: storing a signed PDF rendition, changing a document's
+        // properties, annotating, uploading and exporting a template's file, and QA review's
+        // overwrite of a revision's pages and change of the system-kept page flags.
+        EditRenditions = StoreDocumentRendition,
+        ModifyDocProperties = ModifyDocumentProperties,
+        AnnotateDocuments = Annotation,
+        ImportFile = FileUpdate,
+        ExportFile = DOC_PRIV_EXPORT,
+        OverwriteData = DocModify,
+        ModifySystemManaged = DocModify,
+        // Document separation reads a separated document's original revision and its resource files.
+        DocTypeProtectedViewOriginalDoc = ReadOriginalRevision,
+        DocTypeViewResourceFiles = DocView,
+        // The Canvas E-Form service's names: filling in a form document and changing its keywords.
+        MODIFY_FORM_FILL = DocModify,
+        MODIFY_METADATA = ModifyKeywords,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

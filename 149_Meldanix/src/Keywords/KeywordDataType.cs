@@ -248,5 +248,7 @@ namespace Meldanix.Keywords
         Computer = 187,
         Ole = 186,
         ExternalID = 185,
+        // The mobile custom query's name for the list keyword kind, on which wildcards may be used.
+        List = DataList,
     }
 }
