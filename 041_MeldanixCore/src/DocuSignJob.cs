@@ -2712,6 +2712,21 @@ namespace Meldanix.Core
       {
         SendOnBehalf = 0x100
       }
+
+      /// <summary>
+      /// OBSys_DSA is the credential version of hosted signing (AuthType 2). The others are the
+      /// signature methods stored in cicsigconfig.signaturemethod, which holds
+      /// DocuSignConfigSData.eCICSignatureTypes values; the check box has none there.
+      /// </summary>
+      private enum AuthMethod : long
+      {
+        OBSys_DSA = DocuSignConfigSData.HOSTED_SIGNING_VERSIONID,
+        OBSys_DSLabel = (long)DocuSignConfigSData.eCICSignatureTypes.DS_EMAILADDRESS,
+        OBSys_DSDate = (long)DocuSignConfigSData.eCICSignatureTypes.DS_DATESIGNED,
+        OBSys_DSTextbox = (long)DocuSignConfigSData.eCICSignatureTypes.DS_FULLNAME,
+        OBSys_DSAInit = (long)DocuSignConfigSData.eCICSignatureTypes.DS_INITIALHERE,
+        OBSys_DSCheckbox = 16
+      }
       #endregion
 
       #endregion

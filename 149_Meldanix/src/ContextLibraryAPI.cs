@@ -2176,6 +2176,9 @@ namespace Meldanix
         ModifyDoc = DocModify,
         DocumentModification = DocModify,
         DOC_PRIV_EDIT = DocModify,
+        // DocuSignJob reads a document's renditions with these overridden: viewing and editing its file data.
+        ViewFileData = DocView,
+        EditFileData = DocModify,
         EditKeywords = ModifyKeywords,
         EditIndexValues = ModifyKeywords,
         UpdateIndexValues = ModifyKeywords,

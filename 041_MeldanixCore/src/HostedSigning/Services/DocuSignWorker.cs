@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DocuSignService;
-using DocuSignService.DocuSignWS;
 using Meldanix.Core.HostedSigning.Interfaces;
 using Meldanix.Core.HostedSigning.Models;
 using Meldanix.Localization;
@@ -10,6 +9,9 @@ using Meldanix.Logging;
 
 namespace Meldanix.Core.HostedSigning.Services
 {
+    // Inside the namespace, so that Envelope and Document name the service's types, not Meldanix.Core's.
+    using DocuSignService.DocuSignWS;
+
     /// <summary>
     /// Basic DocuSignSoap Service Worker
     /// NOTE: If there are errors while this service is running they are sent to the ErrorViewer in OnBase

@@ -1,0 +1,27 @@
+namespace DocuSignService.DocuSignWS {
+    
+    
+    /// <summary>
+    /// The result of an asynchronous GetAddressBookItems call: the service's reply, or the error that ended the call.
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class GetAddressBookItemsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal GetAddressBookItemsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        /// <remarks/>
+        public AddressBookItem[] Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((AddressBookItem[])(this.results[0]));
+            }
+        }
+    }
+}

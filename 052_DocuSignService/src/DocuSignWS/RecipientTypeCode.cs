@@ -1,0 +1,15 @@
+namespace DocuSignService.DocuSignWS {
+    
+    
+    /// <summary>
+    /// The kind of a recipient.
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.34234")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.docusign.net/API/3.0")]
+    public enum RecipientTypeCode {
+        
+        /// <remarks/>
+        Signer,
+    }
+}

@@ -1,0 +1,27 @@
+namespace DocuSignService.DocuSignWS {
+    
+    
+    /// <summary>
+    /// The result of an asynchronous RequestDocumentPDFs call: the service's reply, or the error that ended the call.
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class RequestDocumentPDFsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal RequestDocumentPDFsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        /// <remarks/>
+        public DocumentPDFs Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((DocumentPDFs)(this.results[0]));
+            }
+        }
+    }
+}

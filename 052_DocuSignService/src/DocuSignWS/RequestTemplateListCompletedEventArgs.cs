@@ -1,0 +1,27 @@
+namespace DocuSignService.DocuSignWS {
+    
+    
+    /// <summary>
+    /// The result of an asynchronous RequestTemplateList call: the service's reply, or the error that ended the call.
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class RequestTemplateListCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal RequestTemplateListCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        /// <remarks/>
+        public EnvelopeTemplate[] Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((EnvelopeTemplate[])(this.results[0]));
+            }
+        }
+    }
+}

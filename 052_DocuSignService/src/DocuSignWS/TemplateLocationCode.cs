@@ -1,0 +1,21 @@
+namespace DocuSignService.DocuSignWS {
+    
+    
+    /// <summary>
+    /// Where a referenced template is found.
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.34234")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.docusign.net/API/3.0")]
+    public enum TemplateLocationCode {
+        
+        /// <remarks/>
+        SOAP,
+        
+        /// <remarks/>
+        PDFMetaData,
+        
+        /// <remarks/>
+        Server,
+    }
+}
