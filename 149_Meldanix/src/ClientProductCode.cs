@@ -32,13 +32,18 @@ namespace Meldanix
         EnterpriseCoreAPI = 17,
         DisconnectedScanning = 18,
         FrontOfficeScanning = 19,
+        // OfficeIntegration, OfficeLite and OfficeLite2012: the Office add-in's licences; no source gives
+        // their numbers, so each takes the high end of a gap.
+        OfficeIntegration = 27,
         WebScanning = 28,
         IntegrationForECopyShareScan = 30,
+        OfficeLite = 39,
         KnowledgeTransferOnlyClient = 40,
         CADViewOnlyServices = 41,
         CADViewMarkupServices = 42,
         MedicalRecordsSigning = 44,
         OneTouchIntegration = 47,
+        OfficeLite2012 = 50,
         FiservAperioIntegration = 51,
         FieldReporting = 53,
         CountyRecording = 54,

@@ -495,6 +495,10 @@ namespace Meldanix
         // template kinds the thumbnail viewer lists as cases of their own; no source gives their
         // numbers, so they take unused ones from the top of the range.
         Bitmap = Image,
+        // The e-forms service's HTML-family display types; no source gives their numbers, so they
+        // take the high end of the gap below the canvas viewers'.
+        HTMLFragment = 988,
+        WebArchive = 987,
         PDFForm = 989,
         JPEG2000 = 990,
         JBIG2 = 991,
@@ -1540,6 +1544,8 @@ namespace Meldanix
         EMSPostEvent = 990,
         // The snapshot file type the Epic deficiency view leaves out; no source gives its number.
         Snapshot = 992,
+        // The e-forms service's HTML fragment file type; no source gives its number.
+        OTHTMLFragment = 989,
         // Document composition's names for the renditions it files and the E-Forms it finds.
         DOCX2007 = MsWord,
         G4_TIF = Image,
@@ -2179,6 +2185,10 @@ namespace Meldanix
         // DocuSignJob reads a document's renditions with these overridden: viewing and editing its file data.
         ViewFileData = DocView,
         EditFileData = DocModify,
+        // OfficeModule overrides these to describe a document for the Office add-in: checking it out
+        // and reading its rendition's extension and file type.
+        Update = DocModify,
+        ViewRendition = DocView,
         EditKeywords = ModifyKeywords,
         EditIndexValues = ModifyKeywords,
         UpdateIndexValues = ModifyKeywords,

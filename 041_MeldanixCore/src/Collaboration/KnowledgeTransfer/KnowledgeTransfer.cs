@@ -113,6 +113,14 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 			return docs;
 		}
 
+		/// <summary>
+		/// The documents the user approves in every approval group.
+		/// </summary>
+		public DocumentList GetDocumentsToApproveForOBUser(long obusernum)
+		{
+			return GetDocumentsToApproveForOBUser(obusernum, -1);
+		}
+
 		public DocumentList GetDocumentsToApproveForOBUser(long obusernum, long approvalGroupID)
 		{
 			return GetDocumentsToApproveForOBUser(obusernum, approvalGroupID, true);
@@ -213,6 +221,14 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 			DataAccess dao = new DataAccess(_session);
 			DocumentUserAssociation association = dao.GetAcknowledgedDocument(docid, revisionnum, obusernum);
 			return (association != null && association.Viewed ? true : false);
+		}
+
+		/// <summary>
+		/// The documents the user reads in every reading group.
+		/// </summary>
+		public DocumentList GetDocumentsToViewForOBUser(long obusernum)
+		{
+			return GetDocumentsToViewForOBUser(obusernum, -1);
 		}
 
 		public DocumentList GetDocumentsToViewForOBUser(long obusernum, long readingGroupID)

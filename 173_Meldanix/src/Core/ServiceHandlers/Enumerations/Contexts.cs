@@ -58,6 +58,10 @@ namespace Meldanix.Core.ServiceHandlers.Enumerations
 		WorkViewResultsList = 50,
 		WorkflowFullView = 51,
 		tagWF_OPEN_WF_MODE_EFORM_VIEWER = 52,
+		// The e-forms service's knowledge transfer dialog and e-signature contexts; no source gives
+		// their numbers, so they take the high end of the gap above 52.
+		KnowledgeTransferDialog = 98,
+		eSig = 99,
 		docPop = DocPop,
 		undefined = Undefined,
 		Collab = Collaboration,
