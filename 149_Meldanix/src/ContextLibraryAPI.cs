@@ -516,8 +516,8 @@ namespace Meldanix
         ImageMultiPage = MultipageImageFile,
         // The two display types whose file type an e-form stored through Web Services
         // Publishing keeps; no source gives their numbers.
-        Electronic2 = 987,
-        Flag = 988,
+        Electronic2 = 985,
+        Flag = 986,
         // The Unity document service's name of the image file format, whose pages it moves.
         ImageFileFormat = Image,
     }
