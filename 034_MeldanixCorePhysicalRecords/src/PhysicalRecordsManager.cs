@@ -21,7 +21,7 @@ namespace Meldanix.Core.PhysicalRecords
     /// the parent transaction is manipulated. You can always use an AbortTransaction block if you want to use
     /// a new transaction for each method call and ignore the existing transaction.
     /// </summary>
-    public class PhysicalRecordsManager
+    public partial class PhysicalRecordsManager
     {
         private Meldanix.Entity.TypeRepository _typeRepository = null;
         private static long _uniqueIDWidth = 0;
@@ -110,7 +110,7 @@ namespace Meldanix.Core.PhysicalRecords
             get
             {
                 if (0 == _reasonWidth)
-                    _reasonWidth = CoreUtility.GetTableColumnWidth(typeof(prrequest), "reasonforrequest");
+                    _reasonWidth = CoreUtility.GetTableColumnWidth(typeof(FenteLor.prrequest), "reasonforrequest");
 
                 return _reasonWidth;
             }
@@ -124,7 +124,7 @@ namespace Meldanix.Core.PhysicalRecords
             get
             {
                 if (0 == _delivInstWidth)
-                    _delivInstWidth = CoreUtility.GetTableColumnWidth(typeof(prrequest), "delivinstructions");
+                    _delivInstWidth = CoreUtility.GetTableColumnWidth(typeof(FenteLor.prrequest), "delivinstructions");
 
                 return _delivInstWidth;
             }

@@ -2250,6 +2250,10 @@ namespace Meldanix
         DocViewContentInPortalForIndexOnly = DocView,
         Entry = DocCreate,
         ViewAllRenditions = AccessAllRevisionsAndPages,
+        // Physical records: moving a record to another location, and altering a locator document,
+        // modify the document.
+        ChangeLocation = DocModify,
+        ALTER = DocModify,
         // Further names the core's and the compatibility layer's callers override for the privileges above.
         Access = DocView,
         Privileges_Read = DocView,
