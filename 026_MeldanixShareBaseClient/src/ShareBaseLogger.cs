@@ -1,5 +1,5 @@
 using Meldanix.Logging;
-using Microsoft.Extensions.Logging.Abstractions.Internal;
+using Microsoft.Extensions.Logging.Abstractions;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -98,7 +98,7 @@ namespace Meldanix.ShareBaseClient
             // disposed.
             if (state == null)
             {
-                return NullScope.Instance;
+                return NullLogger.Instance.BeginScope(state);
             }
             else
             {
