@@ -4,5 +4,7 @@ namespace Meldanix.Common.Core.WorkView {
         crFullNoNav = 1,
         crNone = 2,
         crNoNav = 3,
+        // A user with a console grant only: sees the logging types and levels the grant lists.
+        ReadOnly = crNoNav,
     }
 }

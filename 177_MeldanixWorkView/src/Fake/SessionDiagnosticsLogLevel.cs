@@ -44,6 +44,11 @@ namespace Meldanix.WorkView.Fake
       LogDebug = 5,
       LogError = 6,
       LogTrace = 7,
+
+      // The on-demand diagnostics console's names: Brief is the minimal level (its string reads
+      // "Brief"), Standard the normal one (SessionLoggingLevel.Normal).
+      Brief = Minimal,
+      Standard = Detailed,
     }
   }
 }

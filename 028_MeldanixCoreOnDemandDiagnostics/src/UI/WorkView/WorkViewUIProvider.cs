@@ -1,5 +1,6 @@
 using Meldanix.Common.Core.OnDemandDiagnostics;
 using Meldanix.Localization;
+using SessionDiagnosticsLogLevel = Meldanix.WorkView.Fake.SessionDiagnosticsLogLevel;
 
 namespace Meldanix.Core.OnDemandDiagnostics.UI.WorkView
 {
