@@ -476,7 +476,7 @@ namespace Meldanix.FullText
             CommittedBatchScan committedBatchScan = CommittedBatchScan.FromID( session, batchID );
 
             if( committedBatchScan == null ||
-                ( ( committedBatchScan.Status & BatchManagementStatus.CommitCompleted ) > 0 ) )
+                ( ( (long)committedBatchScan.Status & (long)BatchManagementStatus.CommitCompleted ) > 0 ) )
             {
                 isUnCommitted = true;
             }
