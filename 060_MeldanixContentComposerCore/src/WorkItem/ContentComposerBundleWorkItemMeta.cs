@@ -8,6 +8,8 @@ using Meldanix.Workflow.WorkItemQuery;
 
 namespace Meldanix.ContentComposer.Core.WorkItem
 {
+    using IDocumentProvider = Meldanix.Providers.IDocumentProvider;
+
 	internal class ContentComposerBundleWorkItemMeta : IContentComposerBundleWorkItemMeta
 	{
 		/// <summary>

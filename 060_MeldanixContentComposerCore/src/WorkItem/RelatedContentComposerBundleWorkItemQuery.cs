@@ -8,6 +8,8 @@ using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Providers;
 
 namespace Meldanix.ContentComposer.Core.WorkItem{
+    using IDocumentProvider = Meldanix.Providers.IDocumentProvider;
+
 
     internal class RelatedContentComposerBundleWorkItemQuery : IRelatedWorkItemQuery{
 
