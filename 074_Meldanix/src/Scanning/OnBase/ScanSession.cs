@@ -282,7 +282,7 @@ namespace Meldanix.Scanning.OnBase
                 {
                     // something went wrong with downstream processing.  Fault the dataflow so that we don't hang
                     // because the TransformBlock furthest downstream terminated early with an exception
-                    acceptPages.Fault(e);
+                    ((IDataflowBlock)acceptPages).Fault(e);
                     // Faulting the head block tears down the linked chain, so the scanner and any
                     // pending SendAsync calls fail instead of waiting forever on full buffers.
                     throw;
