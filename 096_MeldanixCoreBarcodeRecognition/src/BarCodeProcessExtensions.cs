@@ -41,6 +41,14 @@ namespace Meldanix.Core.BarcodeRecognition
             settings.BarCodeTypes.AddRange(BarCodeType.EnumerateBarCodeTypesFromRawValue(process.RawBarcodeType));
         }
 
+        /// <summary>True when the process's stored process type flags hold the option.</summary>
+        public static bool HasProcessType(this IScanBarCodeProcess process, BarcodeProcessType processType)
+        {
+            Guard.VerifyArgumentNotNull(process, nameof(process));
+
+            return (process.RawProcessType & (long)processType) == (long)processType;
+        }
+
         public static BarCodeDetectorSettings ToBarCodeDetectorSettings(this IScanBarCodeProcess process)
         {
             Guard.VerifyArgumentNotNull(process, nameof(process));

@@ -14,6 +14,7 @@ using Meldanix.Localization;
 using Meldanix.Public;
 using Meldanix.Types;
 using Guard = Meldanix.Common.Guard;
+using static Meldanix.Configuration.Repository.ExtensionMethods;
 
 namespace Meldanix.Core.BarcodeRecognition
 {

@@ -33,5 +33,18 @@ namespace Meldanix.BarCodes
 		/// All possible orientations.
 		/// </summary>
 		All = Degrees0 | Degrees90 | Degrees180 | Degrees270,
+
+		// The directions a bar code faces, as its skew is read (clockwise): up is the normal
+		// orientation, right a quarter turn clockwise, down a half turn, left three quarters.
+		Up = Degrees0,
+		Right = Degrees90,
+		Down = Degrees180,
+		Left = Degrees270,
+
+		/// <summary>A bar code facing left that reads mirrored.</summary>
+		LeftInverse = 1 << 4,
+
+		/// <summary>A bar code facing right that reads mirrored.</summary>
+		RightInverse = 1 << 5,
 	}
 }
