@@ -42,6 +42,14 @@ namespace Meldanix.Common.Core.ReportServices {
             }
         }
 
+        /// <summary>
+        /// Drops what is kept of a data provider's earlier results once the provider changes. The
+        /// manager runs the provider's query on every request (see <see cref="GetResult"/>) and keeps
+        /// no results between requests, so nothing stale stays behind.
+        /// </summary>
+        public static void InvalidateCachedResult(ISession session, string reportingDataSource, long dataProviderID) {
+        }
+
         /// <summary>Runs the data provider's query and returns its results.</summary>
         public static IDataProviderResults GetResult(ExecuteResultParams args) {
             args.CancellationToken.ThrowIfCancellationRequested();

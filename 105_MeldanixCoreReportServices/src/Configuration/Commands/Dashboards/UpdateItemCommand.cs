@@ -9,12 +9,14 @@ using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Core.ReportServices.Data;
 using Meldanix.Core.ReportServices.ServiceErrors;
+using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
 using Meldanix.Types;
 using Convert = System.Convert;
+using ReferenceType = Meldanix.ReportingDashboards.Shared.Enumerations.MemberTypes;
 
 namespace Meldanix.Core.ReportServices.Configuration.Commands.Dashboards
 {
