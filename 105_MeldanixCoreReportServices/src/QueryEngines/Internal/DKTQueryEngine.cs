@@ -28,6 +28,9 @@ using static Meldanix.Common.Core.ReportServices.Utilities;
 
 namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 {
+    using Document = Meldanix.Core.Collaboration.KnowledgeTransfer.Document;
+    using User = Meldanix.Core.Collaboration.KnowledgeTransfer.User;
+
     /// <summary>
     /// Query engine for Document Knowledge Transfer
     /// </summary>

@@ -30,7 +30,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 		/// Returned by ExecuteQueryCountImpl in place of a real row count.
 		/// </summary>
 		private const long QueryCount = 200;
-		protected ColumnInfoHandler _columnInfoHandler = new ColumnInfoHandler(withEntityColumn: true);
+		protected ColumnInfoHandler _columnInfoHandler = new ColumnInfoHandler(true);
 		/// <summary>
 		/// Recipient status values used by the success and failed providers when filtering the
 		/// status column.
