@@ -30,7 +30,7 @@ namespace Meldanix.Applications.Web
         protected override void ProcessHandlerRequest(HttpContext context)
         {
             var client = Meldanix.Services.Client.ServiceClientFactory.GetServiceClient(
-                                         authServerPassthrough: true, 
+                                         isForwarding: true, 
                                          clientState: new WebClientState()) as SoapServiceClient;
             ServiceClient serviceClient = new ServiceClient(client);
             CookieContainer cookies = client?.CookieContainer;
