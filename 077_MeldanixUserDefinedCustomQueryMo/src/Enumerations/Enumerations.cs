@@ -41,6 +41,7 @@ namespace Meldanix.UserDefinedCustomQuery.Models.Enumerations
         UserDefined = 0x1000000,                // This is used on the old data modeled SearchConfiguration type
                                                 // User defined queries do not have any bound tokens and any old
                                                 // properties like the DocumentTypes do not form part of the query logic
+        SearchTypeUdcAttributes = UserDefined,  // The query module's name for a user defined query searching attributes
     }
 
     /// <summary>
@@ -108,6 +109,7 @@ namespace Meldanix.UserDefinedCustomQuery.Models.Enumerations
         Keyword = 1,                            // It is a keyword
         Attribute = 2,                          // It is a Document Type attribute
         WVAttribute = 3,                        // It is a Work View attribute
+        KeywordType = Keyword,                  // The query module's name for a keyword type display item
     }
 
     /// <summary>
@@ -182,5 +184,6 @@ namespace Meldanix.UserDefinedCustomQuery.Models.Enumerations
         KeywordSubClause = 12,                      // A Keyword column search subclause
         GroupColumn = 13,                           // An output group by clause
         Filter = 14,                                // Where clause
+        SortColumn = Sort,                          // The query module's name for a sort protocol
     }
 }

@@ -9,6 +9,9 @@ using System.Linq;
 
 namespace Meldanix.UserDefinedCustomQuery.Modules
 {
+    using IDocumentType = Meldanix.UserDefinedCustomQuery.Models.IDocumentType;
+    using IDocumentTypeGroup = Meldanix.UserDefinedCustomQuery.Models.IDocumentTypeGroup;
+
     public class QueryModule : IQueryModule
     {
         // Fields
