@@ -6,6 +6,9 @@ using Meldanix.UserDefinedCustomQuery.Models.Wrappers;
 
 namespace Meldanix.UserDefinedCustomQuery
 {
+    using IDocumentType = Meldanix.UserDefinedCustomQuery.Models.IDocumentType;
+    using IDocumentTypeGroup = Meldanix.UserDefinedCustomQuery.Models.IDocumentTypeGroup;
+
     /// <summary>
     /// An interface to encapsulate core interactions that have not been exposed thru the Meldanix <see cref="Api"/>.
     /// Included in the <see cref="QueryAPI.Modules"/> interface will allow <see cref="CustomQueryModule"/> to gain unmanaged access to the core.

@@ -276,9 +276,7 @@ namespace Meldanix.Core.ReportServices.Configuration
             Meldanix.Common.Core.ReportServices.XmlLayout.Dashboard.DashboardXml dashboardXml = dashboard.GetXml(
                 dataAccess,
                 DevExpressVersion.Latest,
-                ownerOverride: null,
-                ignoreReportCache: false,
-                contentOnly: false
+                userid: null
             );
 
             // Provider ids inside the dashboard XML are rewritten from their source-system ids to
@@ -383,13 +381,11 @@ namespace Meldanix.Core.ReportServices.Configuration
             OnItemPostImport(dataAccess, report, action, session.User.ID);
             bool xmlLayoutChanged = false;
 
-            // ownerOverride makes the generated XML carry the importing user as owner instead of
-            // the source system's owner.
+            // The layout read is the importing user's own one where there is one, else the report's.
             var reportXml = report.GetXml(
                 dataAccess,
                 DevExpressVersion.Latest,
-                ownerOverride: session.User.ID,
-                ignoreReportCache: false
+                userid: session.User.ID
             );
 
             foreach (var row in importedObjects)

@@ -3,6 +3,9 @@ using Meldanix.UserDefinedCustomQuery.Models;
 
 namespace Meldanix.UserDefinedCustomQuery.Modules
 {
+    using IDocumentType = Meldanix.UserDefinedCustomQuery.Models.IDocumentType;
+    using IDocumentTypeGroup = Meldanix.UserDefinedCustomQuery.Models.IDocumentTypeGroup;
+
     /// <summary>
     /// Query operations keyed by custom query ID; the document type groups and types arguments
     /// limit which keyword types, display columns and sort columns are offered.
