@@ -34,11 +34,17 @@ namespace Meldanix.BarCodes
 		/// </summary>
 		All = Degrees0 | Degrees90 | Degrees180 | Degrees270,
 
-		// The Accusoft conversion's (153) names: the direction the bar code's top points, by the
-		// same counterclockwise turns (a quarter turn puts the top at the left).
+		// The directions a bar code faces, as its skew is read (clockwise): up is the normal
+		// orientation, right a quarter turn clockwise, down a half turn, left three quarters.
 		Up = Degrees0,
-		Left = Degrees90,
+		Right = Degrees90,
 		Down = Degrees180,
-		Right = Degrees270,
+		Left = Degrees270,
+
+		/// <summary>A bar code facing left that reads mirrored.</summary>
+		LeftInverse = 1 << 4,
+
+		/// <summary>A bar code facing right that reads mirrored.</summary>
+		RightInverse = 1 << 5,
 	}
 }
