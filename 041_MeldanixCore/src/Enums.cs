@@ -342,6 +342,11 @@ namespace Meldanix.Core
         ReplaceVersion = 1L << 59,
         NoSegments = 1L << 58,
         Temporary = 1L << 63,
+        // The agenda module's copy of a form document names its storing module by these; every
+        // bit is taken and no caller or data gives theirs, so they ask for no option.
+        Agent = Nothing,
+        AgendaDataMngr = Nothing,
+        Terminator = Nothing,
     }
 
     public enum StorageType : long

@@ -143,6 +143,8 @@ namespace Meldanix.PDF
       InsertPagesThreads = 0x0004,
       InsertPagesBookmarks = 0x0008,
       Recalculate = 9,
+      // The caller hands the packet the source streams to close; no source gives the bit.
+      OwnStreams = 0x0010,
     }
     #endregion
 

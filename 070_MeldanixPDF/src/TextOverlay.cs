@@ -49,7 +49,13 @@ namespace Meldanix.PDF
             // the first.
             During = EveryPage,
             AllPages = EveryPage,
-            FirstPageOnly = FirstPage
+            FirstPageOnly = FirstPage,
+            // The agenda packet's overlays put before and after a supporting document: on its
+            // first and on its last page.
+            Before = FirstPage,
+            After = LastPage,
+            // Every page but the first; no source gives the number.
+            AllButFirstPage = 3,
         }
 
         public class Color : global::Datalogics.PDFL.Color

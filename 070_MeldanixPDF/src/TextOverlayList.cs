@@ -35,7 +35,8 @@ namespace Meldanix.PDF
                 {
                     if (overlay.Occurrence == TextOverlay.TextOccurrence.EveryPage ||
                         (overlay.Occurrence == TextOverlay.TextOccurrence.FirstPage && IsFirstPage(ctx)) ||
-                        (overlay.Occurrence == TextOverlay.TextOccurrence.LastPage && IsLastPage(ctx)))
+                        (overlay.Occurrence == TextOverlay.TextOccurrence.LastPage && IsLastPage(ctx)) ||
+                        (overlay.Occurrence == TextOverlay.TextOccurrence.AllButFirstPage && !IsFirstPage(ctx)))
                     {
                         if (overlay.ContainsTotalPacketPagesVariable())
                         {
@@ -77,7 +78,8 @@ namespace Meldanix.PDF
                 {
                     if (overlay.Occurrence == TextOverlay.TextOccurrence.EveryPage ||
                         (overlay.Occurrence == TextOverlay.TextOccurrence.FirstPage && IsFirstPage(ctx)) ||
-                        (overlay.Occurrence == TextOverlay.TextOccurrence.LastPage && IsLastPage(ctx)))
+                        (overlay.Occurrence == TextOverlay.TextOccurrence.LastPage && IsLastPage(ctx)) ||
+                        (overlay.Occurrence == TextOverlay.TextOccurrence.AllButFirstPage && !IsFirstPage(ctx)))
                     {
                         using (var text = overlay.BuildPDFText(ctx, totalPages))
                         {

@@ -435,5 +435,8 @@ namespace Meldanix
         // The configuration repository's approval process methods ask for the approvals engine's
         // licence by this name.
         Approvals = WorkflowApprovalsEngine,
+        // The licence the agenda publisher stores a PDF/A rendition under; no source gives its
+        // number.
+        ImagingAdminConsoleProdID = 411,
     }
 }

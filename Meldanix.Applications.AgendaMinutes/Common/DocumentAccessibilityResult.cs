@@ -18,5 +18,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
         Purged = 15,
         ReadOnly = 16,
         Unauthorized = 17,
+        // The document is in workflow, so it leaves workflow before it is deleted.
+        InWorkflow = 18,
     }
 }

@@ -12,5 +12,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
         Old = 9,
         Agenda = 10,
         Outline = 11,
+        // The agenda item adapter's name of the agenda outline.
+        AgendaOutline = Agenda,
     }
 }

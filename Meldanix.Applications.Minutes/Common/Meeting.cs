@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Xml;
 using Meldanix.Applications.AgendaMinutes.Common;
 
 namespace Meldanix.Applications.Minutes.Common {
@@ -31,7 +33,9 @@ namespace Meldanix.Applications.Minutes.Common {
         public long Id { get; set; }
         public long NextMeetingTypeId { get; set; }
         public long ID { get; set; }
-        public object Media { get; set; }
+        /// <summary>The meeting's media: its stream and the media publisher server.</summary>
+        public Meldanix.Core.Applications.AgendaMinutes.Data.MeetingMedia Media { get; set; }
+        public MeetingType Type { get; set; }
         /// <summary>The items at the top of the meeting: those under no other item.</summary>
         public IEnumerable<Item> GetRootItems() {
             return Items.Where(item => item.ParentID == 0);
@@ -50,5 +54,17 @@ namespace Meldanix.Applications.Minutes.Common {
         public static object GetMeetingItemTitleOverrideText(object arg1, ref object arg2) { throw new NotImplementedException(); }
         public static object GetAgendaOutlineList(object arg1, object arg2) { throw new NotImplementedException(); }
         public long SeriesId { get; set; }
+
+        /// <summary>
+        /// The meeting as XML: its data contract serialization, the form the JSON of the meeting
+        /// takes too.
+        /// </summary>
+        public XmlDocument Serialize() {
+            var document = new XmlDocument();
+            using (XmlWriter writer = document.CreateNavigator().AppendChild()) {
+                new DataContractSerializer(typeof(Meeting)).WriteObject(writer, this);
+            }
+            return document;
+        }
     }
 }

@@ -142,6 +142,14 @@ namespace Meldanix.Common.Core.UnityForms
             }
         }
 
+        /// <summary>
+        /// The keyword mappings of one attachment document type from their stored rows.
+        /// </summary>
+        public List<AttachmentMapping> CreateAttachmentMappingList(UnityForm form, IEnumerable<ufattachmapping> attachmentMappings)
+        {
+            return attachmentMappings.Select(mapping => CreateAttachmentMapping(form, mapping)).ToList();
+        }
+
         private static AttachmentMapping CreateAttachmentMapping(UnityForm form, ufattachmapping row)
         {
             var source = new AttachmentMappingSource

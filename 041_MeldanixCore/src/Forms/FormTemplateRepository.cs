@@ -357,7 +357,7 @@ namespace Meldanix.Core.Forms
             return adapter;
         }
 
-        public UnityFormDataAdapter GetFormDataAdapterForDocument(UnityForm form, long objectTypeId, bool overrideModifyRights)
+        public UnityFormDataAdapter GetFormDataAdapterForDocument(UnityForm form, long objectTypeId, bool overrideModifyRights = false)
         {
             UnityFormDataAdapter adapter;
             DataSourceType dataSourceType = form.DataSourceType;

@@ -36,7 +36,7 @@ namespace Meldanix.Workflow.Services
     ISuspendedTask AddWorkItemToLifeCycles(
       ISession session,
       IWorkItem workItem,
-      IEnumerable<SuspendedTaskType> allowedSuspendedTaskTypes);
+      IEnumerable<SuspendedTaskType> allowedSuspendedTaskTypes = null);
 
     IEnumerable<ILogItem> GetLogItemsForDocument(
       ISession session,

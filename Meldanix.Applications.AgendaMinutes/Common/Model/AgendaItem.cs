@@ -21,6 +21,11 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public bool IsClosedSession { get; set; }
         public bool IsCurrentUserAnItemOwner { get; set; }
         public long SectionId { get; set; }
+        /// <summary>The item's section as its meeting link (ammeetxagendaitem) holds it: what a
+        /// query of items joined to their meeting links returns.</summary>
+        public long SectionId2 {
+            get { return BackingElement.GetRequestProperty("ammeetxagendaitem.agendasectionnum", 0L); }
+        }
         public long MeetingId { get; set; }
         public long SequenceNumber { get; set; }
         public long AgendaItemTypeNum {

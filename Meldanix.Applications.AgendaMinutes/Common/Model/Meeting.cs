@@ -55,6 +55,8 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public string MeetingTypeName { get; set; }
         public bool HasBeenRun { get; set; }
         public bool IsRecurring { get; set; }
+        /// <summary>The recurrence a recurring meeting is saved with.</summary>
+        public MeetingSeries Series { get; set; } = new MeetingSeries();
         public bool UseAutoOutlineNumbering { get; set; }
         /// <summary>The current user's meeting type privileges for the meeting.</summary>
         public long Privileges { get; set; }

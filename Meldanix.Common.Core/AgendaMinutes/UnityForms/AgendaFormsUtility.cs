@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.Common.Forms;
 
 namespace Meldanix.Common.Core.AgendaMinutes.UnityForms {
     public class AgendaFormsUtility {
@@ -28,8 +31,53 @@ namespace Meldanix.Common.Core.AgendaMinutes.UnityForms {
             AgendaItemFormFieldType fieldType;
             return Enum.TryParse(parameter, true, out fieldType) ? fieldType : AgendaItemFormFieldType.Unknown;
         }
-        public static object GetFormFieldValue(object arg1, object arg2) { throw new NotImplementedException(); }
-        public static object GetFieldValueOfAgendaFieldType(object arg1, object arg2) { throw new NotImplementedException(); }
-        public static object GetFieldValuesForNonAgendaFieldTypes(object arg1, object arg2) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The field's value in the form instance as the user's culture shows it (dates in the
+        /// culture's short formats); empty when the instance holds no value for it.
+        /// </summary>
+        public static string GetFormFieldValue(FormField field, FormInstance formInstance)
+        {
+            FieldValue value;
+            if (field == null || formInstance == null || !formInstance.TryGetFieldValue(field, out value) || value == null)
+            {
+                return string.Empty;
+            }
+            return value.GetLocalizedString(ValueFormat.KeywordFormat);
+        }
+
+        /// <summary>
+        /// The value of the first agenda field (a field of the external source) bound to the given
+        /// agenda field type; empty when the form has none.
+        /// </summary>
+        public static string GetFieldValueOfAgendaFieldType(FormInstance formInstance, AgendaItemFormFieldType fieldType)
+        {
+            FormField field = formInstance.Form.Fields.FirstOrDefault(f => IsAgendaField(f)
+                && GetAgendaItemFormFieldTypeFromFieldSourceParameter(f.FieldSourceParameter) == fieldType);
+            return field == null ? string.Empty : GetFormFieldValue(field, formInstance);
+        }
+
+        /// <summary>
+        /// The values of the named fields that are not agenda fields, by field ID; the first
+        /// field with an ID is taken.
+        /// </summary>
+        public static Dictionary<string, string> GetFieldValuesForNonAgendaFieldTypes(FormInstance formInstance, IEnumerable<string> fieldIds)
+        {
+            var ids = new HashSet<string>(fieldIds ?? Enumerable.Empty<string>(), ControlBase.IDComparer);
+            var values = new Dictionary<string, string>(ControlBase.IDComparer);
+            foreach (FormField field in formInstance.Form.Fields)
+            {
+                if (field.ID != null && ids.Contains(field.ID) && !IsAgendaField(field) && !values.ContainsKey(field.ID))
+                {
+                    values.Add(field.ID, GetFormFieldValue(field, formInstance));
+                }
+            }
+            return values;
+        }
+
+        /// <summary>A field whose value the agenda item holds: one of the external source.</summary>
+        private static bool IsAgendaField(FormField field)
+        {
+            return field.FieldSource == (long)FieldSource.External;
+        }
     }
 }

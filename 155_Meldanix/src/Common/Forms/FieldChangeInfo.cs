@@ -27,6 +27,12 @@ namespace Meldanix.Common.Forms
 
         public FieldValue NewValue { get; set; }
 
+        /// <summary>The old and new values in the forms' storage format, as a data adapter that
+        /// writes the form's XML itself records them.</summary>
+        public string OldValueRaw { get; set; }
+
+        public string NewValueRaw { get; set; }
+
         public bool GetHasValueChanged()
         {
             return !string.Equals(GetOldLocalizedValue(), GetNewLocalizedValue(), StringComparison.Ordinal);

@@ -18,6 +18,7 @@ using Meldanix.Rendering.Convertors;
 using Meldanix.Applications.AgendaMinutes.Common;
 using DataAccess = Meldanix.Core.Applications.AgendaMinutes.Data.DataAccess;
 using Settings = Meldanix.Core.Applications.AgendaMinutes.Data.Settings;
+using VoteType = Meldanix.Applications.AgendaMinutes.Common.MotionVoteType;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 {

@@ -25,6 +25,7 @@ using Speaker = Meldanix.Core.Applications.AgendaMinutes.Data.Speaker;
 using Sponsor = Meldanix.Core.Applications.AgendaMinutes.Data.Sponsor;
 using SpeakerLocation = Meldanix.Applications.Minutes.Common.SpeakerLocation;
 using EventOrder = Meldanix.Applications.Minutes.Common.EventOrder;
+using MeetingType = Meldanix.Applications.Minutes.Common.MeetingType;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

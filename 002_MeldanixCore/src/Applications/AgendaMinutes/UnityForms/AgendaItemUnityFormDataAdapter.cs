@@ -179,7 +179,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.UnityForms
 
 		public override bool TryGetValue(FormField field, out FieldValue value)
 		{
-			if (field.FieldSource == FieldSource.ExternalSource)
+			if (field.FieldSource == (long)FieldSource.ExternalSource)
 			{
 				return TryGetValueInternal(field, out value);
 			}
@@ -191,7 +191,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.UnityForms
 
 		public override bool TrySetValue(FormField field, FieldValue value)
 		{
-			if (field.FieldSource == FieldSource.ExternalSource)
+			if (field.FieldSource == (long)FieldSource.ExternalSource)
 			{
 				return TrySetValueInternal(field, value);
 			}
@@ -601,7 +601,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.UnityForms
 		private Dictionary<AgendaItemFormFieldType, string> GetAgendaFieldValues()
 		{
 			Dictionary<AgendaItemFormFieldType, string> agendaFieldValues = new Dictionary<AgendaItemFormFieldType, string>();
-			foreach (FormField field in _form.Fields.Where(f => f.FieldSource == FieldSource.ExternalSource))
+			foreach (FormField field in _form.Fields.Where(f => f.FieldSource == (long)FieldSource.ExternalSource))
 			{
 				AgendaItemFormFieldType fieldType = AgendaFormsUtility.GetAgendaItemFormFieldTypeFromFieldSourceParameter(field.FieldSourceParameter);
 				if (fieldType != AgendaItemFormFieldType.Unknown)
@@ -879,13 +879,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.UnityForms
 		/// <summary>
 		/// Cached on first use. Controls added to the template afterwards are not seen.
 		/// </summary>
-		private IEnumerable<BoundControl> AgendaBoundControls => _boundControls ?? (_boundControls = _form.Template.Controls.OfType<BoundControl>().Where(c => c.BoundField.FieldSource == FieldSource.ExternalSource));
+		private IEnumerable<BoundControl> AgendaBoundControls => _boundControls ?? (_boundControls = _form.Template.Controls.OfType<BoundControl>().Where(c => c.BoundField.FieldSource == (long)FieldSource.ExternalSource));
 
 		public FormField GetFieldFromFieldType(AgendaItemFormFieldType fieldType)
 		{
 			FormField foundfield = null;
 
-			var fields = _form.Fields.Where(f => f.FieldSource == FieldSource.ExternalSource);
+			var fields = _form.Fields.Where(f => f.FieldSource == (long)FieldSource.ExternalSource);
 			foreach (var field in fields)
 			{
 				if (AgendaFormsUtility.GetAgendaItemFormFieldTypeFromFieldSourceParameter(field.FieldSourceParameter) == fieldType)

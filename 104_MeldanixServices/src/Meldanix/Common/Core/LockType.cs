@@ -136,6 +136,8 @@ namespace Meldanix.Common.Core
         WORKITEM,
         // The workflow lock service's lock on a work item.
         Workflow,
+        // The agenda module's lock on an agenda item being edited.
+        AgendaItem,
         // The canvas batch service's lock on a batch whose documents it modifies (a write lock).
         Modify = WriteLock,
     }

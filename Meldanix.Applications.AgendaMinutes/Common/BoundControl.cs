@@ -1,6 +1,0 @@
-using System;
-
-namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class BoundControl {
-    }
-}
