@@ -34,7 +34,7 @@ namespace Meldanix.Applications.Minutes.Common {
         public long NextMeetingTypeId { get; set; }
         public long ID { get; set; }
         /// <summary>The meeting's media: its stream and the media publisher server.</summary>
-        public Meldanix.Core.Applications.AgendaMinutes.Data.MeetingMedia Media { get; set; }
+        public IMeetingMedia Media { get; set; }
         public MeetingType Type { get; set; }
         /// <summary>The items at the top of the meeting: those under no other item.</summary>
         public IEnumerable<Item> GetRootItems() {

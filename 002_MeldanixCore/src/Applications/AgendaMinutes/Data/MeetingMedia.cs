@@ -17,7 +17,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
     [VirtualColumn("ammeetingname", Meldanix.Data.DataType.String, Property = "_meetingName")]
     [VirtualColumn("ammeetingtime", Meldanix.Data.DataType.DateTime, Property = "_meetingDate")]
     [VirtualColumn("mpmediaid", Meldanix.Data.DataType.String, Property = "_streamName")]
-    public class MeetingMedia : CoreDataObjectContainerSessionBased<ammtgxmpmedia>
+    public class MeetingMedia : CoreDataObjectContainerSessionBased<ammtgxmpmedia>, Meldanix.Applications.Minutes.Common.IMeetingMedia
     {
         #region ~ Member Variables ~
         private string _meetingName;
