@@ -138,9 +138,9 @@ namespace Meldanix.Common.Core
         Workflow,
         // The agenda module's lock on an agenda item being edited.
         AgendaItem,
-        // The canvas batch service's lock on a batch whose documents it modifies (a write lock).
-        Modify = WriteLock,
         // The Canvas E-Form service's lock on a form document while it is filled in.
         FormFill,
+        // The canvas batch service's lock on a batch whose documents it modifies (a write lock).
+        Modify = WriteLock,
     }
 }
