@@ -979,5 +979,8 @@ namespace Meldanix.Core
       // The session's cache map of the Epic deficiency view (document types by facility).
       SD4ECacheMap = 5398,
       DatasourceRepositorySaveWriteTransactionInfo = 5399,
+      // The message broker's user group list, which the configuration repository's messaging type
+      // handler (017) drops after each save; no code or data gives its number.
+      MSGBROKERUSERGROUPS = 5999,
   }
 }

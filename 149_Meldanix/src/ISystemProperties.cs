@@ -65,6 +65,9 @@ namespace Meldanix
 	    // The level at which the configuration repository's user group handler (017) exports a group's
 	    // institution links; no code or data gives its number, so it takes an unused one.
 	    OrganizationalUnits = 99,
+		// The level beside Enterprise at which the configuration repository's queue handler (017)
+		// keeps per-institution default recipients apart; no code or data gives its number.
+		Extended = 98,
 	}
 
 	/// <summary>

@@ -31,5 +31,10 @@ namespace Meldanix.Workflow {
     Documents = RelatedItems,
       // The configuration repository (017) reads the user interaction window's title under this name.
       Workview = UserInteraction,
+      // The names the configuration repository's queue handler (017) reads the queue's window titles under.
+      QueueLCHistory = LifeCycleTree,
+      QueueInboxFilteredList = Inbox,
+      QueuePortalMultiFilteredList = RelatedItems,
+      QueueUIWND = UserInteraction,
   }
 }

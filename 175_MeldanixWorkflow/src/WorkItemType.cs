@@ -187,5 +187,10 @@ namespace Meldanix.Workflow
         EmbeddedData = 129,
         // The configuration repository's item management handler (017) names portfolio destinations so.
         PortfolioObject = Portfolio,
+        // The names the configuration repository's task list and queue handlers (017) use; the
+        // queue handler keeps a workflow-default queue's saved search in lcstatexobject. No code or
+        // data gives WorkFlowDefault's number, so it takes an unused one.
+        NONE = None,
+        WorkFlowDefault = 128,
     }
 }

@@ -1,10 +1,11 @@
+using System.Collections.Generic;
+
 namespace Meldanix.Common.Core.Notifications
 {
-    public class NotificationVersionList
+    /// <summary>
+    /// The stored versions of one notification, as the server hands them to the client.
+    /// </summary>
+    public class NotificationVersionList : List<NotificationVersion>
     {
-        public void Add(object versionObject)
-        {
-            throw new System.NotImplementedException();
-        }
     }
 }

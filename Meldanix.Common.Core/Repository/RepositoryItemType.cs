@@ -732,5 +732,7 @@ namespace Meldanix.Common.Core.Repository
         WVClassFolderAssociation = 109,
         WVFolderType = 104,
         WVCalendarView = 1579,
+        // The notification handler (017) remaps a notification's workflow scope under this name.
+        WorkflowLifecycle = LifeCycle,
     }
 }

@@ -74,6 +74,51 @@ namespace Meldanix.Common.Core.Utility
             throw new NotSupportedException("The registered workstation product digest is not available.");
         }
 
+        /// <summary>
+        /// The legacy, case-insensitive password digest: the SHA-1 of the upper-cased text's UTF-8
+        /// bytes, as 40 hexadecimal digits.
+        /// </summary>
+        public static string HashStringWithLegacyAlgorithm(string value)
+        {
+            byte[] digest = HashToSHA1(Encoding.UTF8.GetBytes((value ?? string.Empty).ToUpperInvariant()));
+            var hex = new StringBuilder(digest.Length * 2);
+            foreach (byte b in digest)
+            {
+                hex.Append(b.ToString("X2"));
+            }
+            return hex.ToString();
+        }
+
+        /// <summary>
+        /// A password digest for storage. The legacy algorithms give the legacy digest; the
+        /// case-sensitive ones give the Base64 SHA-1 (28 characters) of the unique ID and the
+        /// password's UTF-8 bytes, so equal passwords stored under different IDs differ.
+        /// </summary>
+        public static string HashPassword(string password, PasswordEncryptionAlgorithm algorithm, long uniqueID)
+        {
+            if (algorithm == PasswordEncryptionAlgorithm.Legacy || algorithm == PasswordEncryptionAlgorithm.OriginalPasswordAlgorithm)
+            {
+                return HashStringWithLegacyAlgorithm(password);
+            }
+            byte[] salted = Encoding.UTF8.GetBytes(uniqueID.ToString(System.Globalization.CultureInfo.InvariantCulture) + (password ?? string.Empty));
+            return Convert.ToBase64String(HashToSHA1(salted));
+        }
+
+        /// <summary>
+        /// A new positive unique ID to hash a case-sensitive password with, from the cryptographic
+        /// random number generator.
+        /// </summary>
+        public static long GenerateUniqueIDForCaseSensitiveAlgorithm()
+        {
+            var bytes = new byte[8];
+            using (var generator = RandomNumberGenerator.Create())
+            {
+                generator.GetBytes(bytes);
+            }
+            long id = BitConverter.ToInt64(bytes, 0) & long.MaxValue;
+            return id == 0 ? 1 : id;
+        }
+
         private static byte[] Hash(HashAlgorithm algorithm, byte[] data)
         {
             using (algorithm)

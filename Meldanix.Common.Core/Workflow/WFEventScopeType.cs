@@ -8,5 +8,7 @@ namespace Meldanix.Common.Core.Workflow
         LifeCycle = 0,
         Queue = 1,
         Collection = 2,
+        // The configuration repository's event handler (017) names a life cycle's events so.
+        Life = LifeCycle,
     }
 }

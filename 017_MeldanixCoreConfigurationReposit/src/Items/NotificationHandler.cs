@@ -132,7 +132,7 @@ namespace Meldanix.Core.Configuration.Repository.Items
                 else if (dbObject.processscope == (long)NotificationTypeEnum.DocumentTrackingResult && command == RC.AddNotification)
                 {
                     //Doc Tracking notifications can only be configured by selecting an existing document type
-                    return NotiDataValidation.DocTrackingNotiValidation.ValidateForDuplication(context, commandData);
+                    return Notifications.NotiDataValidation.DocTrackingNotiValidation.ValidateForDuplication(context, commandData);
                 }
             }
             // At this time, Scope cannot be validated because keyword only notifications will generally not have scope set
@@ -338,7 +338,7 @@ namespace Meldanix.Core.Configuration.Repository.Items
         {
             long institutionID = 0;
             //if has institution level system property (department level)
-            if (SystemProperties.GetSystemProperties(session.DataSourceName).InstitutionLevel > 1)
+            if (SystemProperties.GetSystemProperties(session.DataSourceName).InstitutionLevel > InstitutionLevel.Level1)
             {
                 //don't do this if this user is administrative
                 User user = session.User;

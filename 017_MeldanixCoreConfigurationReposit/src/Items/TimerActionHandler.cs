@@ -156,7 +156,7 @@ namespace Meldanix.Core.Configuration.Repository.Items
                 {
                     // For a workflow action the target step ID is remapped through the WFStep
                     // allocator so the link follows a step created in the same save.
-                    if (spta.actiontype == (long)E_TIMER_ACTION_TYPE.ACTIONTYPE_WORKFLOW)
+                    if (spta.actiontype == (long)TimerActionType.Transition)
                     {
                         if (taSettings.Settings.ContainsKey("TargetStepID"))
                         {
@@ -204,7 +204,7 @@ namespace Meldanix.Core.Configuration.Repository.Items
                 TimerActionSettings taSettings = commandData.GetObject<TimerActionSettings>();
                 if (taSettings.Settings != null)
                 {
-                    if (spta.actiontype == (long)E_TIMER_ACTION_TYPE.ACTIONTYPE_WORKFLOW)
+                    if (spta.actiontype == (long)TimerActionType.Transition)
                     {
                         if (taSettings.Settings.ContainsKey("TargetStepID"))
                         {

@@ -1,6 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Utility;
+using Meldanix.Common.Core.Utility.Extensions;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Workflow.Exceptions;
 using FenteLor;

@@ -123,7 +123,11 @@ namespace Meldanix.Core.Audit
             {
                 None,
                 Delete,
-                Insert
+                Insert,
+                // The configuration repository's messaging type handler (017) logs a blob stored in
+                // place of another, and a blob purged, under these names.
+                Replace = Insert,
+                Purge = Delete
             }
             /// <summary>
             /// The code depends on Operation: Insert gives 5, Delete gives 6.

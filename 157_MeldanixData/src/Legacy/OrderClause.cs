@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Meldanix.Data.Legacy
 {
     [Obsolete( "This class has been deprecated. See StaticQuery or DynamicQuery in Meldanix.Data for similar functionality." )]
-	public sealed class OrderClause
+	public sealed class OrderClause : System.Collections.IEnumerable
 	{
         [Obsolete( "This class has been deprecated. See StaticQuery or DynamicQuery in Meldanix.Data for similar functionality." )]
         private struct OrderItem
@@ -14,6 +14,9 @@ namespace Meldanix.Data.Legacy
 		}
 
 		private List<OrderItem> _list;
+
+        // Lets an order be written as a collection initializer: { column, ... }.
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => _list.GetEnumerator();
 
         [Obsolete( "This class has been deprecated. See StaticQuery or DynamicQuery in Meldanix.Data for similar functionality." )]
         public OrderClause()

@@ -10,13 +10,16 @@ namespace Meldanix.Data.Legacy
     /// renders them as a SQL WHERE clause for the current provider.
     /// </summary>
     [Obsolete("This class has been deprecated. Refer to StaticQuery or DynamicQuery in Meldanix.Data")]
-    public class WhereClause
+    public class WhereClause : System.Collections.IEnumerable
     {
         /// <summary>
         /// Items in the order added. A NestedWhereClause entry stands for a whole bracketed
         /// sub-clause.
         /// </summary>
         private List<WhereItem> _list;
+
+        // Lets a clause be written as a collection initializer: { { column, value }, ... }.
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => _list.GetEnumerator();
 
         internal IEnumerable<WhereItem> WhereItems
         {

@@ -231,6 +231,12 @@ namespace Meldanix.Workflow.DatabaseFlags
         AdministrativeTask = ReadingGroupUseGroup,
         // The save-as-document validation's name for the copy-document-handle bit its task writes.
         ActUseDocHandleError = CopyDocHandleToProp,
+        // The three bits the configuration repository's action handler (017) keeps from the target
+        // environment across a configuration save, as its rule handler keeps the rule's Disabled,
+        // Breakpoint and LogExecution bits; all three are copied back alike.
+        OnlyResubmitProc = Disabled,
+        CanTransferAttributes = Breakpoint,
+        MustTransferAttributes = LogExecution,
         // The names the configuration repository (120) reads these bits under.
         BreakPointEnabled = Breakpoint,
         DisableAction = Disabled,
@@ -456,6 +462,28 @@ namespace Meldanix.Workflow.DatabaseFlags
         SdkTask                     = GenericSystemTask,
         // The configuration repository (017) reads system task lists under this name.
         SYSTEMTASKLIST = SystemTask,
+        // The names the configuration repository's task list, queue and event handlers (017) use.
+        SystemTaskList = SystemTask,
+        SYSTEMTASK = SystemTask,
+        LOADBALANCING = LoadBalancingWork,
+        EVENTABORT = OnAbortTaskList,
+        SYSTEMEVENTTASK = EventTaskList,
+        WORKITEM_CONTENT = HasContentTypeSet,
+        TL_FLAGS_SYSTEMWORK = SystemWorkTaskList,
+        TL_FLAGS_USERWORK = UserWorkTaskList,
+        TL_FLAGS_PREASSIGNWORK = PreAssignmentWorkTaskList,
+        TL_FLAGS_POSTASSIGNWORK = PostAssignmentWorkTaskList,
+        // Kinds the configuration repository (017) tells apart and no other flag stands for; no
+        // source gives their bits, so they take the top of the unused range.
+        INTERNAL                    = (ulong)0x4000000000000000,
+        ADHOC                       = (ulong)0x2000000000000000,
+        EVENTWORKTASKLIST_EXTERNAL  = (ulong)0x1000000000000000,
+        EVENTWORKTASKLIST_INTERNAL  = (ulong)0x0800000000000000,
+        EVENTLOGABORTHANDLER        = (ulong)0x0400000000000000,
+        EVENTHANDLER                = (ulong)0x0200000000000000,
+        EVENTLOG                    = (ulong)0x0100000000000000,
+        EVENTQUERY                  = (ulong)0x0080000000000000,
+        TL_FLAGS_QUEUE_API_TASK     = (ulong)0x0040000000000000,
     }
 
     /// <summary>
@@ -475,6 +503,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         // task lists with.
         FoundResults = ApiTaskOnFoundTaskList,
         NoResultsFound = ApiTaskOnNotFoundTaskList,
+        // System verification task lists the configuration repository (017) tells apart; no
+        // source gives their bits, so they take the top of the unused range.
+        SYSTEMVERIFICATIONTASK      = (ulong)0x4000000000000000,
+        SYSTEMVERIFICATIONBACKUP    = (ulong)0x2000000000000000,
     }
 
     [Flags]
@@ -564,6 +596,13 @@ namespace Meldanix.Workflow.DatabaseFlags
         // The rule runs for every property value and any one may match (the report shows the
         // inverse as "all values must match").
         PerformRuleForAll = AnyValueCanMatch,
+
+        // The three bits the configuration repository's rule handler (017) keeps from the target
+        // environment across a configuration save; its mask (0xA4000) holds exactly the Disabled,
+        // Breakpoint and LogExecution bits, all three copied back alike.
+        CONTINUEIFRULECHANGES = Disabled,
+        SKIPACTIONSONFAILURE = Breakpoint,
+        WAITFORACTIONTOFINISH = LogExecution,
 
         // The names the configuration repository (120) reads these bits under.
         DISABLE = Disabled,
@@ -660,6 +699,13 @@ namespace Meldanix.Workflow.DatabaseFlags
         // handler (017) carries it to the member rows it adds. No code or data gives its bit, so it
         // takes an unused one.
         PersistentLBMember = 1UL << 50,
+        // The names the configuration repository's queue handler (017) reads these bits under.
+        QQ_FLAGS_ALERT_OVER_HIGH = UseHighWatermark,
+        QQ_FLAGS_ALERT_UNDER_LOW = UseLowWatermark,
+        QQ_FLAGS_APPROVAL_QUEUE = ApprovalQueue,
+        // A queue whose qualification saved search is kept in lcstatexobject (017); no code or data
+        // gives its bit, so it takes an unused one.
+        QQ_FLAGS_CQ = 1UL << 62,
     }
 
     /// <summary>
@@ -900,6 +946,7 @@ namespace Meldanix.Workflow.DatabaseFlags
         // Timers the configuration repository (017) leaves out of a queue's timer list; no code or
         // data gives the bit, so it takes an unused one.
         OBTimer = 1L << 50,
+        FLAG_APIMSG = OBTimer,
 
         // The names the scheduler timer and the timer conversion (011 Scheduler) read these bits
         // under.
@@ -926,6 +973,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         TimedPeriod                             = EveryPeriod,
         WorkflowSchedulerEnabled                = SchedulerTimer,
         HideTimerFromShowAll                    = 1L << 51,
+        // A timer whose object name is generated, so the configuration repository's timer handler
+        // (017) skips its unique-name check; no code or data gives the bit, so it takes an unused one.
+        TimerNameAutoGenerate                   = 1L << 62,
     }
 
     /// <summary>

@@ -9,5 +9,16 @@ namespace Meldanix.Common.Core.Utility.Extensions
         {
             return !string.IsNullOrEmpty(value);
         }
+
+        // The names the configuration repository's life cycle locking (017) tests a stored password with.
+        public static bool IsEmptyString(this string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+
+        public static bool IsNotEmptyString(this string value)
+        {
+            return !string.IsNullOrEmpty(value);
+        }
     }
 }

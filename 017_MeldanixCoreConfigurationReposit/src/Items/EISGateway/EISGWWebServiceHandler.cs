@@ -138,7 +138,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
             }
 
             //reset the cache for the Web Services that are stored in session.Cache or session.Globals
-            Meldanix.Core.Configuration.Globals.GetCache(context.Session.DataSourceName).RemoveItem(CacheKeys.ActiveWebServiceInfo, true);
+            Meldanix.Core.Globals.GetCache(context.Session.DataSourceName).RemoveItem(CacheKeys.ActiveWebServiceInfo, true);
 
             // Always returns no extra results, so the client is not told to refresh anything after
             // this save.

@@ -230,7 +230,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
             }
 
             //reset the cache for the Message Dictionary that are stored in session.Cache or session.Globals
-            Meldanix.Core.Configuration.Globals.GetCache(context.Session.DataSourceName).RemoveItem(CacheKeys.WFEISMessageItemTypeList, true);
+            Meldanix.Core.Globals.GetCache(context.Session.DataSourceName).RemoveItem(CacheKeys.WFEISMessageItemTypeList, true);
             context.Session.Cache.RemoveItem(CacheKeys.WFEISMessageItemTypeList, true);
             return results;
         }

@@ -306,7 +306,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
             var taskTypeId = new Guid( dbObject.addintypeid );
             // actiontype is always derived from the task type ID, so any incoming actiontype value
             // is overwritten.
-            dbObject.actiontype = (long) WorkflowUtils.GetActionTypeFromActionTypeID( taskTypeId );
+            dbObject.actiontype = (long) global::Meldanix.Workflow.Core.WorkflowUtils.GetActionTypeFromActionTypeID( taskTypeId );
 
             TaskConfigurationImpl clientTaskConfig = new TaskConfigurationImpl( commandData.GetElement( "Configuration" ), element => PortfolioRelationSerializer.DeserializeToIPortfolioRelation( context, (Element) element ) );
             var taskManagerService = ServiceProvider.GetRequiredService<ITaskManagerService>();

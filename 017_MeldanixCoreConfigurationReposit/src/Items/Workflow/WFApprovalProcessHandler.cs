@@ -12,6 +12,7 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.ChangeTracking;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Exceptions;
+using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types;

@@ -273,7 +273,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 			long num2 = dbObject.flags & 671744L;
 			// addintypeid must be a valid GUID here; the rule type number is derived from it.
 			Guid ruleTypeID = new Guid(dbObject.addintypeid);
-			dbObject.ruletype = (int)WorkflowUtils.GetRuleTypeFromRuleTypeID(ruleTypeID);
+			dbObject.ruletype = (int)global::Meldanix.Workflow.Core.WorkflowUtils.GetRuleTypeFromRuleTypeID(ruleTypeID);
 			ITaskConfiguration taskConfiguration = new TaskConfigurationImpl(commandData.GetElement("Configuration"), (Meldanix.Public.IElement element) => PortfolioRelationSerializer.DeserializeToIPortfolioRelation(context, (Element)element));
 			ITaskManagerService requiredService = ServiceProvider.GetRequiredService<ITaskManagerService>();
 			ITaskConfigurationProvider requiredService2 = ServiceProvider.GetRequiredService<ITaskConfigurationProvider>();

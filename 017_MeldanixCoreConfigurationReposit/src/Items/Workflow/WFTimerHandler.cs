@@ -17,6 +17,7 @@ using Meldanix.Workflow.Cca;
 using Meldanix.Workflow.Cca.Api;
 using Meldanix.Services.Client;
 using TimerFlags = Meldanix.Workflow.DatabaseFlags.TimerFlags;
+using LCTimerFlags = Meldanix.Workflow.DatabaseFlags.TimerFlags;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow;
 
