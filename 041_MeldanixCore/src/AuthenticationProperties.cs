@@ -686,6 +686,9 @@ namespace Meldanix.Core
             XeroxAlternateDeviceDriver = 102,
             XeroxConnector = 103,
             XeroxWorkplaceConnector = 104,
+            // The configuration repository's (017) Studio login, which consumes no licence at
+            // connect; no code or data gives its number, and it is classified as any unlisted one.
+            All = 199,
         }
 
         #endregion Nested Types

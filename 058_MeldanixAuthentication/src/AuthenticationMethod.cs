@@ -125,5 +125,8 @@ namespace Meldanix.Authentication
         // with the access token of an existing core session.
         WindowsTrusted = WindowsAuthentication,
         CoreAccessToken = AccessToken,
+        // The configuration repository's (017) login with an access token from an outside identity
+        // provider.
+        ExternalAccessToken = OAuth2AccessToken,
     }
 }

@@ -6,6 +6,7 @@ using Meldanix.Core.AdvancedAdmin.Common.Enumerations;
 using Meldanix.Services.Client;
 
 using Meldanix.Types;
+using ServiceClientType = Meldanix.Services.Client.ServiceClientType;
 
 namespace Meldanix.Core.AdvancedAdmin.Common
 {

@@ -513,6 +513,9 @@ namespace Meldanix.OnBaseApps
         RequiresResource = 1,
         // The names 120's configuration items give these values.
         RESOURCE = RequiresResource,
+        // The configuration repository's OnBase Apps component handler (017) marks a property whose
+        // value is kept as a resource so.
+        ValueIsResource = RequiresResource,
     }
     #endregion
 }

@@ -12,5 +12,7 @@ namespace Meldanix.Services.Client
         Remoting,
         // The desktop configuration client's name for its SOAP connection to the application server.
         Desktop = Soap,
+        // The advanced admin's application server connection (064) asks for its SOAP client so.
+        Final = Soap,
     }
 }

@@ -74,6 +74,10 @@ namespace Meldanix.Services.Client
             SAML = IdpToken,
             ServiceLogin = 30,
             None = -1,
+            // The advanced admin's application server connection (064) logs in with an Active
+            // Directory user name, password and domain, beside OnBase and Windows logins; no code
+            // or data gives its value, so it takes an unused one.
+            ActiveDirectory = 29,
         }
 
         public enum AuthUsed
@@ -87,6 +91,10 @@ namespace Meldanix.Services.Client
             Domain = NTAuthentication,
             ADFSImplicit = ADFS,
             MeldanixIdp = Idp,
+            // The advanced admin's application server connection (064): no mechanism named, and
+            // a login with a user name and password.
+            NotSet = Standard,
+            UsernamePassword = Standard,
         }
 
         public string UserName { get; set; }

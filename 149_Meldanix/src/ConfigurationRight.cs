@@ -89,5 +89,10 @@ namespace Meldanix
         // administering it, whose number no code or data gives, so it takes an unused one.
         WorkflowConfiguration = Workflow,
         WorkflowAdministration = 98,
+        // The rights the configuration repository's server methods (017) check: OnBase Apps (the
+        // App Builder right), system configuration, and workflow configuration.
+        AllowAccessToOnBaseApps = AppBuilder,
+        Repository = System,
+        AccessToWorkflowConfiguration = Workflow,
     }
 }

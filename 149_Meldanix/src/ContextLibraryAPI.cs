@@ -1271,6 +1271,8 @@ namespace Meldanix
         HPPcl = 10,
         Pdf = 16,
         HTML = 17,
+        // The configuration repository's (017) name for the HTML file type of its templates.
+        HTM = HTML,
         PCLFilter = 21,
         HitHighlights = 23,
         ElectronicForm = 24,

@@ -97,5 +97,9 @@ namespace Meldanix
         IdentityProviderClientSecret = adobewebintegrations_clientsecret,
         // The approval role's external SQL connection string (017 WFApprovalRoleHandler).
         ExternalSQLConfigurationV2 = approvalrole_connectionstring,
+        // The external data set's ODBC password (017 WVDataSetHandler).
+        DataSetPassword = rmexternaldatasetsinfo_Password,
+        // The Perceptive Content API password (017 ServerMethodsImpl, system property pcAPIPassword).
+        PerceptiveContentIntegration = rmPCAPIPassword_value,
     }
 }

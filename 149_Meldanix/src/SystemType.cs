@@ -20,5 +20,7 @@ namespace Meldanix
         Live = 9,
         Test = 10,
         Trial = 11,
+        // The configuration repository's (017) name for a production system.
+        Product = Production,
     }
 }

@@ -75,6 +75,17 @@ namespace FenteLor {
         private long _cryptotype;
 
         public sharebaseprofile() { }
+
+        /// <summary>
+        /// Bits of flags the configuration repository's ShareBase profile handler (017) sets on a
+        /// saved profile: enabled, and brought in by an import. No code or data gives their bits;
+        /// they take unused ones above those of ShareBaseProfile.ShareBaseProfileFlags.
+        /// </summary>
+        [System.Flags]
+        public enum Flags : long {
+            ENABLED = 0x40000000,
+            IMPORTED = 0x20000000,
+        }
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();
         private static string _tableName = null;

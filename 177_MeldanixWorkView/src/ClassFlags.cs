@@ -429,5 +429,9 @@ namespace Meldanix.WorkView
         AlwaysIncludeExternalLinkedServerCompositeKeyName = CompositeKeyIDIncludedInView,
         // The class handler (017) tests an external class for this to build its linked server view.
         ExternalObjectStoreInternalExtension = LinkedExternal,
+        // An external class whose objects are read without being extended automatically (017
+        // WorkView server methods); no code or data gives its bit, and bits 0 to 62 are taken, so
+        // it takes the top one.
+        SuppressAuthoExtension = long.MinValue,
     }
 }

@@ -60,5 +60,9 @@ namespace Meldanix.WorkView
         UnityExternalDataSource = 0x2000,
         // The names 120's configuration items give these values.
         RetrieveDuplicates = GetNonDistinctResults,
+        // The flags the configuration repository's (017) data set previews run with when the client
+        // gives none: the local or linked server preview's own default, and the ODBC preview's.
+        GeneratesRequiredExternalTables = LinkedExternal,
+        IsPreview = ODBCExternal,
     }
 }

@@ -50,5 +50,11 @@ namespace Meldanix.WorkView
         Filter = IsFilterDataSet,
         ODBCConnection = 0x1 << 6,
         KeywordType = 0x1 << 7,
+        // The sources of an external data set whose connection info the configuration repository's
+        // data set handler (017) exports: a SQL database is the remote database, an ODBC database
+        // the ODBC connection; a web service has no bit above, so it takes an unused one.
+        SqlDatabase = RemoteDB,
+        ODBCDatabase = ODBCConnection,
+        WebService = 0x1 << 30,
     }
 }

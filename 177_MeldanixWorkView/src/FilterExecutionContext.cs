@@ -22,5 +22,7 @@ namespace Meldanix.WorkView
     Viewer = 12,
     WebAccess = 13,
     WebClient = 14,
+    // The configuration repository's (017) filter preview runs as the normal WorkView client.
+    WorkView = Normal,
   }
 }

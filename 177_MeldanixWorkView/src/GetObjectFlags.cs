@@ -81,5 +81,9 @@ namespace Meldanix.WorkView
     // Document composition's object context reads the object with all its attributes; no bit is
     // left unused, so it names the flag that fully populates them.
     GetAllAttributes = FullyPopulateAttributes,
+    // The configuration repository's WorkView server methods (017): an object read afresh, and one
+    // read only to be looked at, not to have its data updated.
+    Reload = Refresh,
+    NoUpdateObjectData = ReadOnly,
   }
 }

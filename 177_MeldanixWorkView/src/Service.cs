@@ -1165,6 +1165,8 @@ namespace Meldanix.WorkView
         Excel = 5,
         JSON = 6,
         LoadFileCompressed = 7,
+        // The configuration repository's (017) name for the JSON serializer.
+        JsonNewtonsoft = JSON,
     }
 
     public enum SimpleObjectType
@@ -1190,6 +1192,9 @@ namespace Meldanix.WorkView
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         DateTimeNewestFirstStringDescNumberDesc = 4,
         DateTimeOldestFirstStringAscNumberAsc = 5,
+        // The configuration repository's (017) names for the two directions.
+        Ascending = ASC,
+        Descending = DESC,
     }
 
     public enum StaticFolderSort

@@ -145,6 +145,14 @@ namespace Meldanix.Core.Configuration.Repository.Data
             return true;
         }
 
+        /// <summary>
+        /// Updates the one given column, as the component handler writes a component's sequence.
+        /// </summary>
+        public bool UpdateOBAConfigurationObject<T>(T dbobject, WhereClause where, DatabaseColumn setColumn) where T : class, IDataState, IDataLoadable
+        {
+            return UpdateOBAConfigurationObject(dbobject, where, new[] { setColumn.ColumnName });
+        }
+
         public bool DeleteOBAConfigurationObject<T>(T dbobject) where T : class, IDataState, IDataLoadable
         {
             // delete the provided object if it exists in the table

@@ -64,6 +64,11 @@ using Meldanix.Workflow.Shared;
 using Microsoft.Extensions.Logging;
 using Version = System.Version;
 using WorkflowIDType = Meldanix.Workflow.IDType;
+using ClientUtility = Meldanix.Common.Utility.ClientUtility;
+using CryptoFactory = Meldanix.Core.Security.CryptoFactory;
+using LicenseManager = Meldanix.Core.License.LicenseManager;
+using Factory = Meldanix.Core.PlatterManagement.Factory;
+using IPermissionService = Meldanix.Workflow.Services.IPermissionService;
 
 namespace Meldanix.Core.Configuration.Repository.ServerMethods
 {
@@ -915,7 +920,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
             RepositoryDataAccess repositoryDataAccess = new RepositoryDataAccess(_session);
             foreach (var grouping in groupedIdList)
             {
-                result.AddRange(repositoryDataAccess.GetDocumentationForItems(grouping.Key, grouping.Value));
+                result.AddRange(repositoryDataAccess.GetDocumentationForItems((RepositoryItemType)grouping.Key, grouping.Value));
             }
 
             return result;

@@ -40,6 +40,12 @@ using Meldanix.WorkView.Core.Mobile;
 using Meldanix.WorkView.Core.Validation;
 using Meldanix.WorkView.Extensions;
 using Newtonsoft.Json;
+using WVPurgeProgress = Meldanix.Common.Core.OnDemandDiagnostics.WVPurgeProgress;
+using Factory = Meldanix.Core.PlatterManagement.Factory;
+using Utility = Meldanix.Public.Utility;
+using ObjectStatus = Meldanix.WorkView.ObjectStatus;
+using EventLogType = Meldanix.WorkView.EventLogType;
+using ObjectEventType = Meldanix.WorkView.ObjectEventType;
 
 namespace Meldanix.Core.Configuration.Repository.ServerMethods
 {
@@ -237,7 +243,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
         {
             // The extension picks the template kind: "tmp" reads a message template file and any
             // other extension reads a message template resource.
-            string fileExtension = fileName.GetFileExtensionFromFileName();
+            string fileExtension = WorkViewUtility.GetFileExtensionFromFileName(fileName);
 			var temResource = WVTemplateResourceFactory.GetTemplateResourceDataAccess(CheckIfTemplateSyncInFileDB());
 			return temResource.GetWorkViewMessageTemplateContents(_session.DataSourceName, fileName, fileExtension == "tmp" ? Meldanix.WorkView.Enumerations.TemplateEnum.MESSAGE_TEMPLATE_FILE : Meldanix.WorkView.Enumerations.TemplateEnum.MESSAGE_TEMPLATE_RESOURCE);
         }
@@ -702,7 +708,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                         {
                             // Any active object that already has the same unique value blocks the
                             // undelete; uniqValue receives the value that clashed, for the report.
-                            if (objectDataAccess.GetCountOfActiveObjectsWithUniqueAttributeValue(_session, obj, uniqueAttribute, ref uniqValue) > 0)
+                            if (objectDataAccess.GetCountOfActiveObjectsWithUniqueAttributeValue(_session, obj, uniqueAttribute, out uniqValue) > 0)
                             {
                                 // The heading is written only once, before the first skipped
                                 // object.
@@ -743,7 +749,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                     // The report is stored as a system document so it can be opened after the task
                     // ends; only its display name goes back to the caller.
                     Document data = WVUtilities.StoreDataAsOnbaseSystemDocument(_session, errorReportText.ToString());
-                    return $"{data.DisplayName}";
+                    return $"{data.NameLocalized}";
                 }
 
                 return string.Empty;
@@ -1671,7 +1677,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                             GetObject(_session, classID, Convert.ToInt64(v), GetObjectFlags.NoUpdateObjectData);
                         obj.Name = ServiceProvider.GetRequiredService<Meldanix.WorkView.IWorkViewUtility>().
                             ResolveStringValue(obj, cls.ObjectNamePatternLocalized, true);
-                        Schema.rmobject robj = ((IDataObjectContainer<Schema.rmobject>)obj).GetDataObjectCopy();
+                        Schema.rmobject robj = ((Meldanix.WorkView.IDataObjectContainer<Schema.rmobject>)obj).GetDataObjectCopy();
                         // Only the name column is updated, so the other object fields are left as
                         // they were.
                         operation.Update<Schema.rmobject>(robj, new WhereClause(Schema.rmobject.Columns.OBJECTID, obj.ID), Schema.rmobject.Columns.RMOBJECTNAME);
@@ -2180,7 +2186,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                     if (filterQuery.UseDistinct)
                         result.Count = queryResults.Count;
                     else
-                        result.Count = filterQuery.ExecuteForCount();
+                        result.Count = (int)filterQuery.ExecuteForCount();
                 }
 
                 return result;

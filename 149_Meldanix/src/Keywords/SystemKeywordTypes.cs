@@ -434,5 +434,8 @@ namespace Meldanix.Keywords
         OnBaseSPSVistorsGroup = 259,
         // The configuration repository's (017) name for the keyword that describes a document.
         DocumentDescriptor = DocumentDescription,
+        // The keyword the configuration repository's OnBase Apps component handler (017) stores an
+        // imported app's ID under; no code or data gives its number, so it takes an unused one.
+        OnBase_ApplicationID = 260,
     }
 }

@@ -137,6 +137,10 @@ namespace Meldanix.WorkView.Enumerations
         Txt = 9,
         WHEREClause = 10,
         WorkView = 11,
+        // The configuration repository's (017) names for a message template's kinds: a "tmp"
+        // file is an HTML template, any other a text one (as the WorkView doctor copies them).
+        MESSAGE_TEMPLATE_FILE = HTML,
+        MESSAGE_TEMPLATE_RESOURCE = Txt,
     }
 
     ///<summary> Specifies how the filter column will be represented in the user interface. </summary>

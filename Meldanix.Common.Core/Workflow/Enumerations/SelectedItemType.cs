@@ -10,5 +10,7 @@ namespace Meldanix.Common.Core.Workflow.Enumerations
         UnityForm = 2,
         Workview = 3,
         WorkviewObject = 4,
+        // A workflow item generator (017 ServerMethodsImpl); no code or data gives its number.
+        Workflow = 5,
     }
 }

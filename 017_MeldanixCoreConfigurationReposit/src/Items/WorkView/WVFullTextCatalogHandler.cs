@@ -5,6 +5,7 @@ using Meldanix.Core.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;
 using Meldanix.Configuration.Repository;
+using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using FenteLor;
 using Meldanix.WorkView.Providers;

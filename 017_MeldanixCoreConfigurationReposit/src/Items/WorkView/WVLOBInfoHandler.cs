@@ -44,7 +44,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             {
                 var attrib = new WVUtilities.MethodAttributeToRepoItemType();
                 attrib.RepositoryItemType = RepositoryItemType.Method;
-                attrib.XmlAttributeName = Meldanix.WorkView.Constants.SERVICE_LOCATION_ID;
+                attrib.XmlAttributeName = Meldanix.Configuration.Repository.RepositoryConstants.SERVICE_LOCATION_ID;
                 yield return attrib;
             }
         }

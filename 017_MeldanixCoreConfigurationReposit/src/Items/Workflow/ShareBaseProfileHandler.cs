@@ -13,6 +13,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Services;
+using CryptoFactory = Meldanix.Core.Security.CryptoFactory;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 {
