@@ -392,6 +392,9 @@ namespace Meldanix.WorkView
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Evaluate = 0x1,
+        // The configuration repository's (017) name for the modify event it runs a class's
+        // aggregates for.
+        ObjectModified = OnModify,
     }
 
     /// <summary>

@@ -243,7 +243,15 @@ namespace Meldanix.Common.Core.WorkView {
         public static void LogAndIgnoreException(Exception exception) {
             if (exception != null) Trace.TraceWarning(exception.ToString());
         }
-        public static object GetColumnName(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The attribute's column in its class's instance table: its type's prefix and its ID (an
+        /// alphanumeric longer than 256 characters is kept in the text table, prefix tk).
+        /// </summary>
+        public static string GetColumnName(FenteLor.rmattribute attribute) {
+            var type = (Meldanix.WorkView.AttributeType)attribute.datatype;
+            bool isLongChar = type == Meldanix.WorkView.AttributeType.Char && attribute.datalength > 256;
+            return Meldanix.WorkView.Extensions.Extensions.AttributePrefix(type, isLongChar) + attribute.attributeid.ToString(CultureInfo.InvariantCulture);
+        }
         /// <summary>True when a (possibly dotted) database name has a part that is not a plain identifier.</summary>
         public static bool DBIdentifierShouldBeEscaped(string identifier) {
             if (string.IsNullOrEmpty(identifier)) return false;

@@ -243,7 +243,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
         {
             // The extension picks the template kind: "tmp" reads a message template file and any
             // other extension reads a message template resource.
-            string fileExtension = WorkViewUtility.GetFileExtensionFromFileName(fileName);
+            string fileExtension = Meldanix.WorkView.Core.WorkViewUtility.GetFileExtensionFromFileName(fileName);
 			var temResource = WVTemplateResourceFactory.GetTemplateResourceDataAccess(CheckIfTemplateSyncInFileDB());
 			return temResource.GetWorkViewMessageTemplateContents(_session.DataSourceName, fileName, fileExtension == "tmp" ? Meldanix.WorkView.Enumerations.TemplateEnum.MESSAGE_TEMPLATE_FILE : Meldanix.WorkView.Enumerations.TemplateEnum.MESSAGE_TEMPLATE_RESOURCE);
         }
