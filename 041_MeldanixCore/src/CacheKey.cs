@@ -987,5 +987,8 @@ namespace Meldanix.Core
       // result groups, each in a cache of its own. No caller or data gives their numbers.
       AcrossServersUser1_Levy2004Min = 5392,
       AcrossServersUser1_Levy4800Max = 5393,
+      // The message broker's user group list, which the configuration repository's messaging type
+      // handler (017) drops after each save; no code or data gives its number.
+      MSGBROKERUSERGROUPS = 5999,
   }
 }

@@ -15,5 +15,7 @@ namespace Meldanix.Services.Client
         // The remote LOB broker's connection to another application server's web service, at the
         // URL its caller gives.
         ConfigWcf = Soap,
+        // The advanced admin's application server connection (064) asks for its SOAP client so.
+        Final = Soap,
     }
 }

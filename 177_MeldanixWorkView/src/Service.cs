@@ -392,6 +392,9 @@ namespace Meldanix.WorkView
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Evaluate = 0x1,
+        // The configuration repository's (017) name for the modify event it runs a class's
+        // aggregates for.
+        ObjectModified = OnModify,
     }
 
     /// <summary>
@@ -1168,6 +1171,8 @@ namespace Meldanix.WorkView
         Excel = 5,
         JSON = 6,
         LoadFileCompressed = 7,
+        // The configuration repository's (017) name for the JSON serializer.
+        JsonNewtonsoft = JSON,
     }
 
     public enum SimpleObjectType
@@ -1193,6 +1198,9 @@ namespace Meldanix.WorkView
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         DateTimeNewestFirstStringDescNumberDesc = 4,
         DateTimeOldestFirstStringAscNumberAsc = 5,
+        // The configuration repository's (017) names for the two directions.
+        Ascending = ASC,
+        Descending = DESC,
     }
 
     public enum StaticFolderSort

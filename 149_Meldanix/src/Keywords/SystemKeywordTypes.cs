@@ -438,5 +438,8 @@ namespace Meldanix.Keywords
         // deposit ticket's, whose number no caller or data shows, so it takes an unused one.
         TransactionNumber = Transaction,
         DepositTicketNumber = 299,
+        // The keyword the configuration repository's OnBase Apps component handler (017) stores an
+        // imported app's ID under; no code or data gives its number, so it takes an unused one.
+        OnBase_ApplicationID = 260,
     }
 }
