@@ -74,5 +74,11 @@ namespace Meldanix.Core
         AnnotatedRedactedConvertedText = 99,
         // The GIS icon reader's ad hoc conversion of a page to the PNG it hands to Android.
         Adhoc_Convert = PngImage,
+        // The ShareBase archiver's request for an image with its annotations applied.
+        AnnotatedImage = ImageAnnotatedRedacted,
+        // The briefcase's requests: a page's raw stored bytes, and a print stream page rendered as
+        // a dynamic page (no source gives its number, so it takes the free one below 99).
+        Bytes = NativeFormat,
+        OnBaseDynamicPage = 98,
     }
 }

@@ -102,6 +102,12 @@ namespace Meldanix.Core
 			// The Unity document service's query for the general properties dialog: every group
 			// this class gathers.
 			BasicFileProperties = Document | Platter | Rendering | RevisionRenditions | Display | Locks | Rights | Print,
+			// The ShareBase archiver leaves out the text locale and form fields; no source gives
+			// their bits, so they take free ones from the top, outside All.
+			// The briefcase asks for the OCR engine's font metrics, which the rendering properties hold.
+			OCREngine = Rendering,
+			ExcludeTextLocale = 1L << 62,
+			ExcludeFormFields = 1L << 61,
 		}
 
 		#region properties

@@ -21,6 +21,9 @@ namespace Meldanix.Core
         TreeLosslessDynamic = 11,
         TryCacheThenStream = 12,
         TryLinkThenCache = 13,
+        // The briefcase's page fetch: every image page converted to JPEG; no source gives its
+        // number.
+        ConvertTiffToJpegAlways = 14,
     }
 
     public enum ImageType : long
@@ -97,6 +100,11 @@ namespace Meldanix.Core
         None = OverlayOff,
         UseOverlay = OverlayOn,
         PreventOverlay = OverlayOff,
+        // The ShareBase archiver's name: pages come with their overlay applied.
+        Annotated = OverlayOn,
+        // The briefcase's names for a page fetched with or without its overlay.
+        UseOverlay_ApplyToEntirePage = OverlayOn,
+        NoOverlay_ApplyToEntirePage = OverlayOff,
     }
 
     public enum OverlayType : int
@@ -344,6 +352,9 @@ namespace Meldanix.Core
         Temporary = 1L << 63,
         // The agenda module's copy of a form document names its storing module by these; every
         // bit is taken and no caller or data gives theirs, so they ask for no option.
+        // The ShareBase archiver stores in deposited status, for the index queue, when the scan
+        // queue does not initiate workflow: the store skips workflow. Every bit is taken.
+        DepositedStatus = SkipWorkflow,
         Agent = Nothing,
         AgendaDataMngr = Nothing,
         Terminator = Nothing,

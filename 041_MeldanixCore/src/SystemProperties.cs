@@ -320,6 +320,23 @@ namespace Meldanix.Core
 
         public string ActiveDirectoryUserNameAttribute { get; private set; }
 
+        /// <summary>
+        /// The domains searched when only specified domains are checked: the data source's trusted
+        /// LDAP domains.
+        /// </summary>
+        public System.Collections.Generic.List<string> SpecifiedDomains
+        {
+            get
+            {
+                var domains = new System.Collections.Generic.List<string>();
+                foreach (ldapdomains domain in Meldanix.Core.Authentication.Ldap.LdapTrustedDomainList.GetLdapTrustedDomains(_dataSourceName))
+                {
+                    domains.Add(domain.validdomain.Trim());
+                }
+                return domains;
+            }
+        }
+
         public string CaptchaSiteKey { get; private set; }
 
         public string CaptchaSecret { get; private set; }

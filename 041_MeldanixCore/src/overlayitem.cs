@@ -34,6 +34,13 @@ namespace Meldanix.Core
             /// <summary>The page is shown with its pre-processed (suppressed) overlay; values chosen here.</summary>
             UsePreProcessedTextOverlay = 0x00001000,
             UsePreProcessedImageOverlay = 0x00002000,
+            // When the overlay is shown: over a print stream's build or always, and for digital
+            // pages with the user number or current date. No source gives their bits, so they take
+            // free ones from the top.
+            AddOverBuild = 1L << 62,
+            AlwaysUse = 1L << 61,
+            UsedUserNumber = 1L << 60,
+            UsedCurrentDate = 1L << 59,
         }
         public enum Type : long
         {

@@ -206,6 +206,13 @@ namespace Meldanix
         ExternalHTML = 299,
         ExternalTextDisplay = 300,
         ExternalTextDisplayAnnotated = 301,
+        // The ShareBase archiver's name for a text file displayed with its annotations.
+        AnnotatedText = ExternalTextDisplayAnnotated,
+        // The briefcase's name for the display type of form post data pages.
+        FormPost = HTMLForm,
+        // The briefcase's XFDF form display type (shown in the viewer as HTML); no source gives its
+        // number, so it takes the highest free one below Electronic2.
+        XFDF = 984,
         Fax = 302,
         Folder = 303,
         FormPage = 304,
@@ -539,6 +546,10 @@ namespace Meldanix
         /// A document waiting in its scan batch to be indexed: unidentified.
         /// </summary>
         UnindexedDocument = Unidentified,
+        /// <summary>
+        /// A document stored without a document type, left for indexing: unidentified.
+        /// </summary>
+        Incomplete = Unidentified,
         NeedsAttention = 2,
         NeedsAttentionUnidentified = 3,
         Purged = 4,
@@ -1565,6 +1576,16 @@ namespace Meldanix
         DownloadHtml = HTML,
         // The Canvas signature manager's name for the PDF rendition a signed document is stored as.
         PDFRendition = Pdf,
+        // The briefcase's file types: form post data, group files, the journal log and its own
+        // forms. No source gives their numbers, so they take free ones below OTHTMLFragment.
+        FileTypeLegacyIncluded_ASCII_PostDataString = 988,
+        FileTypeReplacementPost_XWWWFormUrl = 987,
+        GroupFile = 986,
+        OBGroupFile = 985,
+        JournalLog = 984,
+        BriefcaseForm = 983,
+        SandboxWithTheme = 982,
+        UnityForms = UnityForm,
     }
 
     /// <summary>
@@ -2540,6 +2561,9 @@ namespace Meldanix
         // The Canvas E-Form service's names: filling in a form document and changing its keywords.
         MODIFY_FORM_FILL = DocModify,
         MODIFY_METADATA = ModifyKeywords,
+        // The briefcase overrides this to read documents of hidden types; no source gives its bit,
+        // so it takes the highest free one.
+        ViewHiddenItemTypes = 4611686018427387904,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -6,6 +6,7 @@ using Meldanix.Logging;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Unity;
+using Meldanix.Workflow.Shared;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;

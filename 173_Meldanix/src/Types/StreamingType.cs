@@ -20,5 +20,7 @@ namespace Meldanix.Types
         FastBinary = Downloading,
         Out = Downloading,
         File = Downloading,
+        // The briefcase's name for a page the client reads down over WCF.
+        WCF = Downloading,
     }
 }

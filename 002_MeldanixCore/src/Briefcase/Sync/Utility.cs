@@ -104,9 +104,13 @@ namespace Meldanix.Core.Briefcase.Sync
                     Meldanix.DocumentPrivilege.ReadRevision
                 }))
                 {
+                    // With no field application at hand, the page quality is the one set for ID -1,
+                    // as the factory reads it when a query has none.
+                    long quality = Convert.ToInt64(FieldApplicationSetting.GetSetting(session, -1,
+                        FieldApplicationSettingType.PageQuality.ToString()).GetValue());
                     foreach(Meldanix.Core.DocumentPage page in document.DefaultRenditionOfLatestRevision.Pages)
                     {
-                        yield return page.MakeDisconnected(session, factory: factory);
+                        yield return page.MakeDisconnected(session, factory, quality);
                     }
                 }
 

@@ -662,7 +662,7 @@ namespace Meldanix.Applications.ShareBase
             {
                 // When several documents match, the first result is the one revised. The result
                 // order is the query's own.
-                Document doc = dRes.FirstOrDefault();
+                Document doc = dRes.FirstOrDefault<Document>();
                 if (doc != null)
                 {
                     // locked?
@@ -746,8 +746,8 @@ namespace Meldanix.Applications.ShareBase
             // None is the default result, so types outside these cases are requested in their
             // native content form.
             ContentType requestedContentType = ContentType.None;
-            if (fileType.DisplayType == Meldanix.Types.DisplayType.Image
-                || fileType.DisplayType == Meldanix.Types.DisplayType.AnnotatedText)
+            if (fileType.DisplayType == Meldanix.DisplayType.Image
+                || fileType.DisplayType == Meldanix.DisplayType.AnnotatedText)
             {
                 // set content type
                 if (documentHasOverlay)

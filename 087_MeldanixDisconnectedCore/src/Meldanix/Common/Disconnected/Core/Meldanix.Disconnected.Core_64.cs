@@ -252,6 +252,19 @@ namespace Meldanix.Disconnected.Core
         /// Remote Configuration
         /// </summary>
         Configuration,
+
+        /// <summary>
+        /// An electronic form, sent as both instance and configuration.
+        /// </summary>
+        ElectronicForm,
+
+        // The briefcase's names: no type set yet (or no override), objects of the OnBase instance
+        // and documents, and Unity configuration.
+        Invalid = Undefined,
+        NONE = Undefined,
+        Onbase = Instance,
+        Document = Instance,
+        Unity = Configuration,
     }
 }
 
