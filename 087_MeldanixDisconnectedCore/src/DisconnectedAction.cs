@@ -57,7 +57,15 @@ namespace Meldanix.Disconnected.Core
             /// <summary>
             /// The physical document was removed by a retention policy, leaving behind an unloaded document.
             /// </summary>
-            RemovedDocument
+            RemovedDocument,
+            /// <summary>
+            /// The document is only removed from the briefcase's synchronization.
+            /// </summary>
+            DeleteFromSynchronization,
+            /// <summary>
+            /// The document, back in normal use on the server, is checked in on the client.
+            /// </summary>
+            CheckIn
         }
 
         /// <summary>

@@ -550,6 +550,10 @@ namespace Meldanix
         /// A document stored without a document type, left for indexing: unidentified.
         /// </summary>
         Incomplete = Unidentified,
+        /// <summary>
+        /// The briefcase's name for a document back in normal use on the server: active.
+        /// </summary>
+        Checked_In = Active,
         NeedsAttention = 2,
         NeedsAttentionUnidentified = 3,
         Purged = 4,
@@ -2564,6 +2568,10 @@ namespace Meldanix
         // The briefcase overrides this to read documents of hidden types; no source gives its bit,
         // so it takes the highest free one.
         ViewHiddenItemTypes = 4611686018427387904,
+        // The briefcase skips these when it lists a document type's privileges: the masks of the
+        // document privileges (bits 0 to 31) and the document type privileges (bits 32 to 51).
+        DocumentTypePrivilegeMask = 0xFFFFFFFFL,
+        DocumentSubtypePrivilegeMask = 0xFFFFF00000000L,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -93,6 +93,11 @@ namespace Meldanix
         SavedQuery = 97,
         UQLPreDefined = 98,
         Private = 99,
+        // The file-backed query types whose content the briefcase streams; no source gives their
+        // numbers, so they take free ones below ItemsOnUnrestrictedDocumentTypeGroups.
+        FileReference = 94,
+        DataContents = 93,
+        FileAttachment = 92,
         // The mobile custom query module's names: queries on chosen document types, groups and
         // folder type groups, and the single keyword value query; the queries on unrestricted
         // document types and groups have no caller or data giving their numbers, so they take the

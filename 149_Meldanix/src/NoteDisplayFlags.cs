@@ -285,6 +285,11 @@ namespace Meldanix
         /// All four bits together equal 15.
         /// </summary>
         AllPrivileges     = (View | Create | Modify | Delete),
+        // The briefcase's names for the four note type privileges.
+        CanCreate = Create,
+        CanModify = Modify,
+        CanView = View,
+        CanDelete = Delete,
         Add = 16,
         CompleteCorrect = 32,
         DeficiencyView = 64,

@@ -7,5 +7,7 @@ namespace Meldanix.Common.Core.Briefcase {
         Int = 2,
         String = 3,
         Date = 4,
+        // The briefcase's name for a whole-number setting.
+        Integer = Int,
     }
 }

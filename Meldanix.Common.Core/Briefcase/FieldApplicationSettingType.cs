@@ -26,5 +26,10 @@ namespace Meldanix.Common.Core.Briefcase {
         AllowUncommittedDocumentSync = 18,
         DefaultMaximumAgeDefined = 19,
         DefaultMaximumAgeInSeconds = 20,
+        // The briefcase's name for the configuration hash it sends to the client.
+        SynchronizationHashCode = ConfigurationHash,
+        // The form template the briefcase syncs Unity Forms documents with; no caller or data
+        // gives its number, so it takes the next one.
+        UnityFormsFormTemplate = 21,
     }
 }

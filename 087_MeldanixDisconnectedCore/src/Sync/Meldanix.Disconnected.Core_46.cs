@@ -56,7 +56,9 @@ namespace Meldanix.Disconnected.Core.Sync
         // configuration, and both skip nothing.
         ConfigurationOnly = SkipInstanceData,
         InstancesOnly = SkipConfigurationData,
-        Both = None
+        Both = None,
+        // The briefcase's configuration query executor's name.
+        Configuration = ConfigurationOnly
     }
 }
 
@@ -286,7 +288,11 @@ namespace Meldanix.Disconnected.Core.Sync
         User = 33,
         // The server's sync query for a page processor's options (page quality); no caller or
         // data gives its number, so it takes the next one.
-        PageProcessorOptions = 34
+        PageProcessorOptions = 34,
+        // The briefcase's Unity form processor wraps the Unity form data object; its processor
+        // for plain disconnected objects has no number in any source, so it takes the next one.
+        UnityForm = UnityFormDataObject,
+        DisconnectedObject = 35
     }
 }
 

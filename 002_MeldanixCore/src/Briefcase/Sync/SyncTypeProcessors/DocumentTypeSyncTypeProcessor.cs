@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.Keywords;
 using System;
 using System.Collections.Generic;
 using Meldanix.Common.Core.Briefcase;

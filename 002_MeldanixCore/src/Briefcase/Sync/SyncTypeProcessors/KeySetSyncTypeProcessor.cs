@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.Keywords;
 using System.Collections.Generic;
 using Meldanix.Core.Briefcase.Sync.Wrapper;
 using Meldanix.Disconnected.Core;

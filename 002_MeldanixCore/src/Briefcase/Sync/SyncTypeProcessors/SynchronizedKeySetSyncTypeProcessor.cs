@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Disconnected.Core;
 using Meldanix.Disconnected.Core.Sync;
 using Meldanix.Disconnected.Core.Sync.Actions;
@@ -66,7 +67,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             {
                 KeySetID = ks.ID
             };
-            KeysetDataList keysetDataList = ks.GetKeysetData(Session);
+            KeysetDataResults keysetDataList = ks.GetKeysetData(Session);
             foreach (KeysetData keysetData in keysetDataList)
             {
                 List<KeysetValue> keysetValues = keysetData.KeysetValues;

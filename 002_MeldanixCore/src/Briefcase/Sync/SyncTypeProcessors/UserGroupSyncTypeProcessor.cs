@@ -41,7 +41,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
                 yield break;
             }
             Meldanix.Core.UserGroup group = item;
-            UserGroups groups = Session.User.GetUserGroups();
+            UserGroupList groups = Session.User.GetUserGroups();
             bool belongsToGroup = groups.Contains(item);
             if (belongsToGroup)
             {
