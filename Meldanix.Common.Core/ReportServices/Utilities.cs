@@ -251,26 +251,19 @@ namespace Meldanix.Common.Core.ReportServices {
                     return true;
                 }
                 case InputDataType.Integer:
-                case InputDataType.Int:
-                case InputDataType.Long:
-                case InputDataType.Number:
                 case InputDataType.IntegerLookup: {
                     long l;
                     if (!long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out l)) return false;
                     converted = l;
                     return true;
                 }
-                case InputDataType.FloatingPoint:
-                case InputDataType.Float: {
+                case InputDataType.FloatingPoint: {
                     double f;
                     if (!double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return false;
                     converted = f;
                     return true;
                 }
-                case InputDataType.Date:
                 case InputDataType.Time:
-                case InputDataType.DateTime:
-                case InputDataType.DateOnly:
                 case InputDataType.DateWithTime:
                 case InputDataType.DateWithoutTime:
                 case InputDataType.DateWithoutTime_SpecificDayAsStart:
@@ -383,19 +376,12 @@ namespace Meldanix.Common.Core.ReportServices {
                     return false;
                 case InputDataType.Currency:
                 case InputDataType.Decimal:
-                case InputDataType.Float:
                 case InputDataType.FloatingPoint:
                     return decimal.Zero;
                 case InputDataType.Integer:
-                case InputDataType.Int:
-                case InputDataType.Long:
-                case InputDataType.Number:
                 case InputDataType.IntegerLookup:
                     return 0L;
-                case InputDataType.Date:
                 case InputDataType.Time:
-                case InputDataType.DateTime:
-                case InputDataType.DateOnly:
                 case InputDataType.DateWithTime:
                 case InputDataType.DateWithoutTime:
                     return global::Meldanix.BelviZaEmptyTime.Value;
