@@ -32,7 +32,12 @@ namespace Meldanix.Core.ReportServices.Configuration
         static CommandHandler()
         {
             _commandType2Type = new Dictionary<CommandType, Type>();
-            foreach(Type type in Assembly.GetExecutingAssembly().GetTypes())
+            // The report services' own types (once their own assembly) that load; the other parts'
+            // types of this assembly are not searched, as some cannot be loaded here.
+            Type[] types;
+            try { types = Assembly.GetExecutingAssembly().GetTypes(); }
+            catch(ReflectionTypeLoadException e) { types = e.Types; }
+            foreach(Type type in types.Where(t => t != null && (t.Namespace ?? "").StartsWith("Meldanix.Core.ReportServices")))
             {
                 // Inherit is true here, so a subclass of a tagged handler is registered under the
                 // same CommandType as its base and collides with it.
