@@ -14,7 +14,7 @@ namespace Meldanix.SAPIntegration.Data
   class TableReader : SAPTableReader
   {
     #region Private members
-    private IRfcFunction _bapiRfcFunction = null;
+    protected IRfcFunction _bapiRfcFunction = null;
     #endregion
 
     #region Protected members

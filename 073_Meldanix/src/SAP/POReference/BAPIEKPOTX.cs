@@ -1,0 +1,11 @@
+namespace Meldanix.SAP.POReference {
+    /// <summary>
+    /// The XI service's BAPIEKPOTX rows: the same fields, under the same element names, as the RFC
+    /// structure BAPIEKPOTX in Meldanix.SAPIntegration.Common.SAPTypes, so the service rows convert to it
+    /// by name.
+    /// </summary>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:sap-com:document:sap:rfc:functions")]
+    public class BAPIEKPOTX : global::Meldanix.SAPIntegration.Common.SAPTypes.BAPIEKPOTX {
+    }
+}
