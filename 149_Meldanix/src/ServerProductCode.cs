@@ -378,6 +378,8 @@ namespace Meldanix
         CollaborationServer = 372,
         CollaborationService = 373,
         ContentServerBarcodesServer = 374,
+        // The ArchiveLink index server's name for the barcode server licence.
+        BarCodes = ContentServerBarcodesServer,
         CrossEnterpriseDocumentSharing = 375,
         DocumentAssembler = 376,
         ExternalDocumentRetrieval = 377,

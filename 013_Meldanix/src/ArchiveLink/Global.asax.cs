@@ -16,7 +16,6 @@ using System.Timers;
 using System.Web;
 using System.Web.Security;
 using System.Web.SessionState;
-using IExecutable = Meldanix.Types.IExecutable;
 using Request = Meldanix.Types.Request;
 using Meldanix.Core.Root;
 

@@ -786,6 +786,8 @@ namespace Meldanix.Applications.Web.Utilities
             NotSet = 7,
             // The ArchiveLink pages' name for the primary session ID (the login's default).
             Default = PrimaryId,
+            // ArchiveLink's Global: the web client's own login, the primary session ID.
+            Web = PrimaryId,
         }
 
         /// <summary>
