@@ -72,6 +72,9 @@ namespace Meldanix.Core.DocumentPackets
 
         public const long ADHOC_TEMPLATENUM = 1;
 
+        /// <summary>The canvas services' name of <see cref="ADHOC_TEMPLATENUM"/>.</summary>
+        public const long AdHocTemplateID = ADHOC_TEMPLATENUM;
+
 
         [Obsolete("The parameterless constructor is to be used only by Meldanix.Data", true)]
         public DocPacketTemplate()

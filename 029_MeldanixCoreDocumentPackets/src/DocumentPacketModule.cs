@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.DocumentPackets;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Model.DocumentPacket;
 using Meldanix.Core.Applications;
@@ -16,6 +17,8 @@ using FenteLor;
 using Meldanix.Types;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Workflow;
+using Meldanix.Workflow.Shared;
+using Meldanix.Configuration.Repository;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.DocumentPackets
@@ -346,7 +349,7 @@ namespace Meldanix.Core.DocumentPackets
                 Rendition rendition = null;
                 try
                 {
-                    rendition = DocumentHelper.GetRenditionFromIds(_session, docModel.DocumentID, docModel.RevisionID, docModel.RenditionID, getConvertedRendForViewing: false, getEformPdfVersion: false);
+                    rendition = DocumentHelper.GetRenditionFromIds(_session, docModel.DocumentID, docModel.RevisionID, docModel.RenditionID);
                 }
                 catch (Exception e)
                 {

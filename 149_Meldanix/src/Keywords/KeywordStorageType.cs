@@ -155,6 +155,9 @@ namespace Meldanix.Keywords
         MultiSegment = MultiInstance,
         // The batch indexing's short name of the single instance keyword group.
         Sik = SingleInstance,
+        // The document packets' name of a keyword group whose records hold one keyword of every
+        // type in the group (each missing type is filled with a blank keyword).
+        Set = SingleInstance,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Chunk = 57,
