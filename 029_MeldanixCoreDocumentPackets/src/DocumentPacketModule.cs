@@ -600,7 +600,7 @@ namespace Meldanix.Core.DocumentPackets
             }
 
             // This projection is evaluated lazily, when InsertNewDocumentPacketJob enumerates it.
-            var jobKeywords = keywordRecords.Keywords.Select(k => new DocumentPacketJobKeyword(k));
+            var jobKeywords = keywordRecords.Keywords.Select<Meldanix.Common.Core.Keywords.Keyword, DocumentPacketJobKeyword>(k => new DocumentPacketJobKeyword(k));
 
             Utility.InsertNewDocumentPacketJob(_session, newJob, jobItems, jobKeywords);
         }

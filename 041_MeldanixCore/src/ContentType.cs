@@ -74,5 +74,8 @@ namespace Meldanix.Core
         AnnotatedRedactedConvertedText = 99,
         // The GIS icon reader's ad hoc conversion of a page to the PNG it hands to Android.
         Adhoc_Convert = PngImage,
+        // The canvas save-to-file service's names: HTML output, and stored HTML returned as it is.
+        HTML = TextHtml,
+        NativeHTML = NativeFormat,
     }
 }

@@ -102,6 +102,10 @@ namespace Meldanix.Core
 			// The Unity document service's query for the general properties dialog: every group
 			// this class gathers.
 			BasicFileProperties = Document | Platter | Rendering | RevisionRenditions | Display | Locks | Rights | Print,
+			// The canvas save-to-file service's names: the rendering group, and the display group
+			// that holds the overlay setting.
+			RenderingProperties = Rendering,
+			OverlayInfo = Display,
 		}
 
 		#region properties

@@ -97,6 +97,7 @@ namespace Meldanix.Core
         None = OverlayOff,
         UseOverlay = OverlayOn,
         PreventOverlay = OverlayOff,
+        Apply = OverlayOn,
     }
 
     public enum OverlayType : int

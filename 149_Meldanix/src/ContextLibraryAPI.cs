@@ -510,6 +510,16 @@ namespace Meldanix
         WordProcessorTemplate = 997,
         WordProcessorTemplate_v2 = 998,
         ExcelWorkSheetTemplate = 999,
+        // The canvas save-to-file service's names: HTML stored in chunks, Excel, Office, OLE and
+        // e-mail files it converts to HTML; Hybrid (fetched as native) and Lists (stored HTML
+        // lists) have no source number and take the high end of the gap 528-984.
+        HtmlChunks = HTMLFragment,
+        Excel = MSExcel,
+        MicrosoftOffice = Office,
+        OLEDocument = OLE,
+        EmailPreview = EML,
+        Hybrid = 984,
+        Lists = 983,
         // The document separation module's name of a plain image (AnnotatedImage is the other).
         ImageNoAnnotation = Image,
         // The canvas e-mail service's name of a multi-page image file.
