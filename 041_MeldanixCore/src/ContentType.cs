@@ -80,5 +80,8 @@ namespace Meldanix.Core
         // a dynamic page (no source gives its number, so it takes the free one below 99).
         Bytes = NativeFormat,
         OnBaseDynamicPage = 98,
+        // The canvas save-to-file service's names: HTML output, and stored HTML returned as it is.
+        HTML = TextHtml,
+        NativeHTML = NativeFormat,
     }
 }

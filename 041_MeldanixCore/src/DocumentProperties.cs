@@ -108,6 +108,10 @@ namespace Meldanix.Core
 			OCREngine = Rendering,
 			ExcludeTextLocale = 1L << 62,
 			ExcludeFormFields = 1L << 61,
+			// The canvas save-to-file service's names: the rendering group, and the display group
+			// that holds the overlay setting.
+			RenderingProperties = Rendering,
+			OverlayInfo = Display,
 		}
 
 		#region properties

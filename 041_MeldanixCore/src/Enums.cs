@@ -105,6 +105,7 @@ namespace Meldanix.Core
         // The briefcase's names for a page fetched with or without its overlay.
         UseOverlay_ApplyToEntirePage = OverlayOn,
         NoOverlay_ApplyToEntirePage = OverlayOff,
+        Apply = OverlayOn,
     }
 
     public enum OverlayType : int
