@@ -44,5 +44,12 @@ namespace Meldanix.Common.Forms
         {
             return new FieldValue(DataType);
         }
+
+        /// <summary>The field's value in the context's instance; null when the instance holds none.</summary>
+        public FieldValue GetFieldValueFromContext(FormContext context)
+        {
+            FieldValue value;
+            return context.Instance != null && context.Instance.TryGetFieldValue(this, out value) ? value : null;
+        }
     }
 }

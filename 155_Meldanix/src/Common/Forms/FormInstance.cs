@@ -27,7 +27,10 @@ namespace Meldanix.Common.Forms
         public UnityForm Form { get; set; }
 
         /// <summary>The adapter that holds the instance's data.</summary>
-        public UnityFormDataAdapter DataAdapter { get; private set; }
+        public UnityFormDataAdapter DataAdapter { get; protected set; }
+
+        /// <summary>True when the instance's adapter does not let its data be stored.</summary>
+        public bool ReadOnly => DataAdapter != null && DataAdapter.IsReadOnly;
 
         /// <summary>
         /// The instance of <paramref name="template"/> whose data the adapter holds.

@@ -20,5 +20,8 @@ namespace Meldanix.Common.Forms
 
         /// <summary>The address of the form's own resources, ending with the "resourceid=" query key the resource's ID follows.</summary>
         public string DynamicResourcePath { get; set; }
+
+        /// <summary>The repository the form's own resources are read from.</summary>
+        public IUnityFormRepository ResourceProvider { get; set; }
     }
 }

@@ -157,6 +157,15 @@ namespace Meldanix.Common.Forms
         }
 
         /// <summary>
+        /// The form for the user: the fields the user may see and edit (see
+        /// <see cref="Security.Template.CreateSecuredTemplateFromPageData"/>).
+        /// </summary>
+        public SecuredTemplate CreateSecuredTemplate(Meldanix.IUser user, FormInstance instance, UnityFormRepositoryBase repository)
+        {
+            return Security.Template.CreateSecuredTemplateFromPageData(repository, user, this);
+        }
+
+        /// <summary>
         /// The field bound to the keyword type: its source is Keywords and its source parameter the
         /// type's ID; null when no field is.
         /// </summary>
