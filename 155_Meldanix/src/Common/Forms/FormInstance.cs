@@ -29,8 +29,13 @@ namespace Meldanix.Common.Forms
         /// <summary>The adapter that holds the instance's data.</summary>
         public UnityFormDataAdapter DataAdapter { get; protected set; }
 
-        /// <summary>True when the instance's adapter does not let its data be stored.</summary>
-        public bool ReadOnly => DataAdapter != null && DataAdapter.IsReadOnly;
+        private bool _readOnly;
+
+        /// <summary>
+        /// True when the instance was loaded read-only or its adapter does not let its data be
+        /// stored.
+        /// </summary>
+        public bool ReadOnly => _readOnly || (DataAdapter != null && DataAdapter.IsReadOnly);
 
         /// <summary>
         /// The instance of <paramref name="template"/> whose data the adapter holds.
@@ -38,6 +43,15 @@ namespace Meldanix.Common.Forms
         public static FormInstance LoadInstance(UnityForm template, UnityFormDataAdapter dataAdapter)
         {
             return new FormInstance { Form = template, DataAdapter = dataAdapter };
+        }
+
+        /// <summary>
+        /// The instance of <paramref name="template"/> whose data the adapter holds, loaded
+        /// read-only when <paramref name="readOnly"/> is set (the document is locked elsewhere).
+        /// </summary>
+        public static FormInstance LoadInstance(UnityForm template, UnityFormDataAdapter dataAdapter, bool readOnly)
+        {
+            return new FormInstance { Form = template, DataAdapter = dataAdapter, _readOnly = readOnly };
         }
 
         /// <summary>
