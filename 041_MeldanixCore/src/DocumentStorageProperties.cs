@@ -39,7 +39,13 @@ namespace Meldanix.Core
       /// <summary>
       /// The agenda forms module's name when it copies a document with all its keyword instances.
       /// </summary>
-      CopyAllInstances = All
+      CopyAllInstances = All,
+
+      // The workflow copy and split tasks' names: inheriting every keyword (limited by a type list
+      // where one is given) is All.
+      InheritAll = All,
+      AllKeywordTypes = All,
+      AllKeywordRecords = All
     }
 
     /// <summary>

@@ -347,6 +347,24 @@ namespace Meldanix.Core
         Agent = Nothing,
         AgendaDataMngr = Nothing,
         Terminator = Nothing,
+        // The workflow tasks' stores: adding to the review folder puts the document into folders;
+        // caching, writing annotation text to an attachment, checking name lengths, an async
+        // create, setting the work status, backing up and clearing have no free bit and no
+        // caller or data that gives theirs, so they ask for no option.
+        AddToReviewFolder = PutIntoFolders,
+        Cache = Nothing,
+        WriteAnnTextToAttachment = Nothing,
+        CheckNameLengthLimits = Nothing,
+        CreateAsync = Nothing,
+        SetWorkStatus = Nothing,
+        Backup = Nothing,
+        Clear = Nothing,
+        // Split and copy: skipping keyword type validation is no verify; keeping the user identity
+        // keeps the storing user; the default official and hidden settings have no free bit.
+        SkipKeywordTypeValidation = NoVerify,
+        PersistUserIdentity = PreserveOnBaseID,
+        DefaultOfficialDocument = Nothing,
+        DefaultHidden = Nothing,
     }
 
     public enum StorageType : long

@@ -2540,6 +2540,24 @@ namespace Meldanix
         // The Canvas E-Form service's names: filling in a form document and changing its keywords.
         MODIFY_FORM_FILL = DocModify,
         MODIFY_METADATA = ModifyKeywords,
+        // The workflow tasks' names: reading a document's files, pages, PDF and sections, and the
+        // full view a note's creation overrides; splitting a rendition is separating; import's
+        // conversion choice and an import outside workflow are storing; updating and transforming
+        // are modifying; reading indexes is viewing keywords; check-out and check-in is checking
+        // out; a server administrator's purge is deleting.
+        FileRetrieval = DocView,
+        RETRIEVE_PAGES = DocView,
+        ViewPdf = DocView,
+        NavigateDocSections = DocView,
+        AcquireFullAccessorDocView = DocView,
+        SplitRendition = DocSeparate,
+        SelectConversion = DocCreate,
+        ImportWithoutWorkflowContext = DocCreate,
+        UPDATE = DocModify,
+        Transform = DocModify,
+        ReadIndexes = ViewKeywords,
+        PERFORM_CHECKOUT_CHECKIN = CheckOut,
+        ServerAdministratorPurge = DocDelete,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -271,6 +271,12 @@ namespace Meldanix
         Label = 207,
         PushPin = 208,
         StampText = 209,
+        // The workflow note task's image-only flavors; no caller or data gives their numbers, so
+        // they take the top of the gap below the staples.
+        Drawing = 96,
+        Multi = 97,
+        Rubber = 98,
+        Transparent = 99,
     }
 
     [Flags]
@@ -309,5 +315,12 @@ namespace Meldanix
         Workflow = 0x400000,
         // Deleting notes in workflow overrides every note type privilege check.
         ExemptFromAll = All,
+        // The workflow note tasks' names: annotating and resizing a note are modifying it, moving
+        // it is Move; notifying the group's members has no caller or data that gives its bit, so it
+        // takes the next free one.
+        AnnotateAll = Modify,
+        ResizeAll = Modify,
+        MoveAll = Move,
+        NotifyGroupMembers = 0x800000,
     }
 }

@@ -19,5 +19,21 @@ namespace Meldanix.Workflow {
     ItemID = -211,
     CurrentLifeCycleID = -212,
     CurrentLifeCycleName = -213,
+    // The property bag utilities' names: the work item's life cycle ID property gives the ID of
+    // the queue holding the item. The owner's user ID and the due date have no number from any
+    // caller or data, so they take the next ones below -213.
+    WorkItemType = ContentType,
+    WorkItemTypeId = ItemTypeID,
+    WorkItemID = ItemID,
+    WorkItemLifeCycleID = CurrentQueueID,
+    WorkItemQueueName = CurrentQueueName,
+    LifeCycleID = CurrentLifeCycleID,
+    WorkItemLifeCycleNameLocalized = CurrentLifeCycleName,
+    WorkItemPriority = Priority,
+    WorkItemOwner = OwnedBy,
+    WorkItemOwnedStatus = OwnershipStatus,
+    WorkItemAssignmentNames = AssignedTo,
+    WorkItemOwnerID = -214,
+    WorkItemDueDate = -215,
   }
 }

@@ -180,6 +180,12 @@ namespace Meldanix.Keywords
         SingleDecimal = Float,
         // The workflow keyword comparison's name for the specific (physical) currency kind.
         PhysCurrency = SpecificCurrency,
+        // The workflow related-document keyword comparison's names of the string and text kinds
+        // (dual and single table alphanumeric) and of the two currency kinds.
+        STRING_KEYWORD = AlphaNumeric,
+        TEXT_KEYWORD = AlphaNumericSingleTable,
+        CURRENCY_KEYWORD = Currency,
+        WHOLE_CURRENCY_KEYWORD = SpecificCurrency,
         // The keyword deletion's names for the multi-line text kind and the 20-digit number.
         MultiLineText = Multiline_String,
         BigInt = LargeNumeric,
@@ -250,5 +256,11 @@ namespace Meldanix.Keywords
         ExternalID = 185,
         // The mobile custom query's name for the list keyword kind, on which wildcards may be used.
         List = DataList,
+        // The workflow property bag utilities' names: links (the system URL kind) and birth dates
+        // (a date); e-mail addresses have no number from any caller or data, so they take the
+        // next unused one below 185.
+        Url = SystemUrl,
+        DateOfBirth = Date,
+        EmailAddress = 184,
     }
 }

@@ -44,6 +44,9 @@ namespace Meldanix.Keywords
         BatchNumber = 18L,
 
         DocumentHandle = 19L,
+        // The workflow copy and split tasks' names of the document handle.
+        DocHandle = DocumentHandle,
+        DocumentHandling = DocumentHandle,
 
         StartColumn = 20L,
 

@@ -41,4 +41,16 @@ public enum SetPropertySourceType : long
   CurrentUsername = CurrentUserName,
   FromConstant = ConstantValue,
   RelatedDocByKeyword = RelatedDocumentKeyword,
+  // The property bag utilities' names of the sources above.
+  None = Unknown,
+  ObjectKeyword = CurrentDocumentKeyword,
+  ObjectRelated = RelatedDocumentKeyword,
+  ObjectProperty = WorkItemProperty,
+  XPath = FromXPath,
+  SessionCurrentTime = CurrentDateTime,
+  SessionRealName = CurrentUserName,
+  SessionUserEmailAddress = CurrentUserEmail,
+  SessionUserGroups = CurrentUserGroupName,
+  SessionUserRoles = CurrentUserRoleName,
+  Constant = ConstantValue,
 }

@@ -39,7 +39,12 @@ namespace Meldanix.Workflow.Tasks.Actions.SplitDocument
             /// <summary>
             /// Break the document on each page.
             /// </summary>
-            BreakDocOnEachPage = 1
+            BreakDocOnEachPage = 1,
+
+            // The execution's names: a manual split lets the user pick the pages; an automatic one
+            // breaks the document on each page.
+            Manual = CreateDocFromSelectedPages,
+            Automatic = BreakDocOnEachPage
         }
 
 
