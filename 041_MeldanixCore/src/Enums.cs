@@ -365,6 +365,15 @@ namespace Meldanix.Core
         PersistUserIdentity = PreserveOnBaseID,
         DefaultOfficialDocument = Nothing,
         DefaultHidden = Nothing,
+        // The REST API call's compressed store, and the PDF/TIFF file task's native and default
+        // views and new revision, have no free bit either. A new revision is
+        // CreateAsNormalDocRev.
+        ForceCompression = Nothing,
+        NativeView = Nothing,
+        DefaultView = Nothing,
+        NewRevision = CreateAsNormalDocRev,
+        // Re-indexing stores a reindex.
+        ReindexDocument = Reindex,
     }
 
     public enum StorageType : long

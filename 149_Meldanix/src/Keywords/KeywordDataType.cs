@@ -262,5 +262,11 @@ namespace Meldanix.Keywords
         Url = SystemUrl,
         DateOfBirth = Date,
         EmailAddress = 184,
+        // The REST API call's names: multi-line text and links; time zones and culture information
+        // have no number from any caller or data, so they take the next unused ones below 184.
+        MultilineText = Multiline_String,
+        HyperLink = SystemUrl,
+        TimeZone = 183,
+        CultureInformation = 182,
     }
 }

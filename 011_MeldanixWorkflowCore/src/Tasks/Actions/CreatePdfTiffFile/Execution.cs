@@ -206,7 +206,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CreatePdfTiffFile
                     {
                         var generatorProps = new Meldanix.Core.PdfTiffRenditionGeneratorProperties();
                         //Whether PDF file or TIFF file to be generated
-                        generatorProps.TargetFileType = configuration.TargetFileType;
+                        generatorProps.TargetFileType = (Meldanix.Core.PdfTiffRenditionGeneratorProperties.TargetFileTypeEnum)configuration.TargetFileType;
                         //Whether colr kept
                         generatorProps.KeepColor = configuration.IsColorKept;
                         //Dpi of new files

@@ -14,4 +14,7 @@ public enum MappingType
   PropertyName,
   /// <summary>No mapping, as a field without a mapping attribute reads.</summary>
   Unmapped = None,
+  /// <summary>The execution's names: a response field written to a property or to a keyword.</summary>
+  ResponseMapping = Property,
+  KeywordMapping = Keyword,
 }

@@ -10,4 +10,6 @@ public enum ProcessResponseResultType
   UnsupportedMediaType,
   NonJsonResponse,
   NotJsonObject,
+  /// <summary>The execution's name of a response that is not valid JSON.</summary>
+  NotValidResponse = NotValidJson,
 }

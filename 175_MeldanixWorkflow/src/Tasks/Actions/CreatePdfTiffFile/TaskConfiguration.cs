@@ -587,7 +587,9 @@ namespace Meldanix.Workflow.Tasks.Actions.CreatePdfTiffFile
         public enum PdfTiffGenerationTargetFileType
         {
             RG_PDF = 0,
-            RG_TIFF = 1
+            RG_TIFF = 1,
+            // The execution's name of the PDF target.
+            GeneratePDF = RG_PDF
         }
 
         internal static class TaskConfigurationConstants
