@@ -14,7 +14,7 @@ namespace Meldanix.Workflow
         /// </summary>
         /// <param name="value">The value to compress.</param>
         /// <returns> The compressed value. </returns>
-        public static byte[] Compress(string value)
+        public static byte[] Compress(this string value)
         {
             // Null and empty both give an empty array, and Uncompress maps that back to empty, so
             // null does not round-trip.
@@ -41,7 +41,7 @@ namespace Meldanix.Workflow
         /// </summary>
         /// <param name="compressedValue">The compressed value.</param>
         /// <returns> The uncompresssed string. </returns>
-        public static string Uncompress(byte[] compressedValue)
+        public static string Uncompress(this byte[] compressedValue)
         {
             // Input that is not gzip data throws when it is read.
             if (compressedValue == null || compressedValue.Length == 0)

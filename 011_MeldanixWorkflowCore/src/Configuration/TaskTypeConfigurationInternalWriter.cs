@@ -225,7 +225,7 @@ namespace Meldanix.Workflow.Core.Configuration
 
         public void Set( String key, IDType idType, Int64 id )
         {
-            ItemID value = new( idType, id );
+            ItemID value = new( (RepositoryItemType)idType, id );
             SetRefValue( key, value );
         }
 
@@ -269,7 +269,7 @@ namespace Meldanix.Workflow.Core.Configuration
             List<ItemID> values = new();
             foreach ( Int64 id in ids )
             {
-                ItemID value = new( idType, id );
+                ItemID value = new( (RepositoryItemType)idType, id );
                 values.Add( value );
             }
 
@@ -281,7 +281,7 @@ namespace Meldanix.Workflow.Core.Configuration
             List<ItemID> itemIDValues = new();
             foreach ( Tuple<IDType, Int64> value in values )
             {
-                ItemID itemIDValue = new( value.Item1, value.Item2 );
+                ItemID itemIDValue = new( (RepositoryItemType)value.Item1, value.Item2 );
                 itemIDValues.Add( itemIDValue );
             }
 
@@ -1031,7 +1031,7 @@ namespace Meldanix.Workflow.Core.Configuration
                 {
                     // The related configuration and the XML are copied across as they are and
                     // replace any earlier values. A null XML clears what was set before.
-                    Set( propertyName, id.Type, id.DatabaseID );
+                    Set( propertyName, (IDType)id.Type, id.DatabaseID );
                 }
                 else if ( value.Value is String[] strValues )
                 {
@@ -1047,7 +1047,7 @@ namespace Meldanix.Workflow.Core.Configuration
                 }
                 else if ( value.Value is ItemID[] idValues )
                 {
-                    IEnumerable<Tuple<IDType, Int64>> mappedValues = idValues.Select( o => Tuple.Create( o.Type, o.DatabaseID ) );
+                    IEnumerable<Tuple<IDType, Int64>> mappedValues = idValues.Select( o => Tuple.Create( (IDType)o.Type, o.DatabaseID ) );
                     Set( propertyName, mappedValues );
                 }
             }

@@ -1035,5 +1035,16 @@ namespace Meldanix.Workflow.DatabaseFlags
         // The queue data access names the parent flag by its children.
         HasChildWorkItems = WorkItemIsLifecycleParent,
     }
+
+    /// <summary>
+    /// The bits of a rule's "RelDocQueryOptions" property, as the task configuration reader reads
+    /// them: a keyword query's hit list, and a query that requires all common keywords.
+    /// </summary>
+    [Flags]
+    public enum RelatedDocumentQueryFlag : long
+    {
+        RelatedQueryCreateHitlist = (long)RuleTableFlags.RelatedDocKeywordQuery,
+        RelatedQueryAnyKeywords = (long)RuleTableFlags.RelatedDocAll,
+    }
     #pragma warning restore RCS1154 // Sort enum members.
 }
