@@ -374,6 +374,8 @@ namespace Meldanix.Core
         NewRevision = CreateAsNormalDocRev,
         // Re-indexing stores a reindex.
         ReindexDocument = Reindex,
+        // The keyword add task's workflow store has no free bit either.
+        WorkflowStore = Nothing,
     }
 
     public enum StorageType : long

@@ -51,6 +51,8 @@ namespace Meldanix.Workflow.Tasks.Actions.AddKeyword
             Timestamp = 3,
             Set = 4,
             System = SystemValue,
+            // The execution's name of the time stamp: the data source's current date and time.
+            Current_DateTime = Timestamp,
         }
 
         /// <summary>
