@@ -345,6 +345,12 @@ namespace Meldanix.Core
             StoreDocument(session, content, StorageType.Update, StorageOptions.Default, true);
         }
 
+        /// <summary>Stores the work item with its metadata (the workflow tasks' short form).</summary>
+        public static void StoreDocument(Meldanix.ISession session, Meldanix.Workflow.IWorkItem content, StorageType flags, StorageOptions options)
+        {
+            StoreDocument(session, content, flags, options, true);
+        }
+
         public static void StoreDocument(Meldanix.ISession session, Meldanix.Workflow.IWorkItem content, StorageType flags, StorageOptions options, bool storemetadata)
         {
             // Forwards with newitem false, so the quick page count is not skipped.

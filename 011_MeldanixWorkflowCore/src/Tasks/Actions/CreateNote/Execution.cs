@@ -61,7 +61,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CreateNote
                 
                 try
                 {
-                    relatedItems = _taskExecutionUtils.WorkItems.GetRelatedItems(session, item, updateRelationship: false, args: args, configuration.RelatedConfiguration);
+                    relatedItems = _taskExecutionUtils.WorkItems.GetRelatedItems(session, item, false, args, configuration.RelatedConfiguration);
                     while (relatedItems.MoveNext())
                     {
                         relatedItemsFound = true;
@@ -253,7 +253,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CreateNote
                 long x = 0, y = 0;
                 newNote.GetPosition(out x, out y);
                 long width = 0, height = 0;
-                newNote.GetSize(ref width, ref height);
+                newNote.GetSize(out width, out height);
 
                 createNoteData.XPosition = x;
                 createNoteData.YPosition = y;
