@@ -2582,6 +2582,24 @@ namespace Meldanix
         // document privileges (bits 0 to 31) and the document type privileges (bits 32 to 51).
         DocumentTypePrivilegeMask = 0xFFFFFFFFL,
         DocumentSubtypePrivilegeMask = 0xFFFFF00000000L,
+        // The workflow tasks' names: reading a document's files, pages, PDF and sections, and the
+        // full view a note's creation overrides; splitting a rendition is separating; import's
+        // conversion choice and an import outside workflow are storing; updating and transforming
+        // are modifying; reading indexes is viewing keywords; check-out and check-in is checking
+        // out; a server administrator's purge is deleting.
+        FileRetrieval = DocView,
+        RETRIEVE_PAGES = DocView,
+        ViewPdf = DocView,
+        NavigateDocSections = DocView,
+        AcquireFullAccessorDocView = DocView,
+        SplitRendition = DocSeparate,
+        SelectConversion = DocCreate,
+        ImportWithoutWorkflowContext = DocCreate,
+        UPDATE = DocModify,
+        Transform = DocModify,
+        ReadIndexes = ViewKeywords,
+        PERFORM_CHECKOUT_CHECKIN = CheckOut,
+        ServerAdministratorPurge = DocDelete,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById
