@@ -20,10 +20,10 @@ namespace Meldanix.WorkView.Core.Providers
     /// </summary>
     internal class PartialProvider : ProviderBase, IPartialProvider, IPartialAttributeProvider
     {
-        private DescriptionProvider _descriptionProvider;
+        private Meldanix.WorkView.Providers.IDescriptionProvider _descriptionProvider;
         private IDataObjectHelper _dataObjectHelper;
 
-        public PartialProvider(IDataSourceCacheProvider dataSourceCacheProvider, UserSecurityService userSecurityService, DescriptionProvider descriptionProvider, IDataObjectHelper dataObjectHelper) : base(dataSourceCacheProvider, userSecurityService)
+        public PartialProvider(IDataSourceCacheProvider dataSourceCacheProvider, UserSecurityService userSecurityService, Meldanix.WorkView.Providers.IDescriptionProvider descriptionProvider, IDataObjectHelper dataObjectHelper) : base(dataSourceCacheProvider, userSecurityService)
         {
             Guard.VerifyArgumentNotNull(descriptionProvider, nameof(descriptionProvider));
             Guard.VerifyArgumentNotNull(dataObjectHelper, nameof(dataObjectHelper));
