@@ -70,7 +70,7 @@ namespace Meldanix.WorkView.Core.Doctor
             Assembly currentAssembly = Assembly.GetExecutingAssembly();
 
             // Find tests and save them in our dictionary.
-            foreach (Type type in currentAssembly.GetTypes())
+            foreach (Type type in Meldanix.Workflow.Shared.AssemblyExtensions.GetLoadableTypes(currentAssembly))
             {
                 // Inherited attributes are not considered (false), so only a class that carries
                 // the attribute itself is registered.

@@ -25,13 +25,10 @@ namespace Meldanix.Tests.WorkView
                     try { ServiceProvider.Provider.GetRequiredService(t); return null; }
                     catch (Exception ex) { return t.FullName + ": " + ex.GetBaseException().Message; }
                 })
-                .Where(m => m != null)
-                // No part holds an implementation of workflow's IPropertyBagValueProvider yet
-                // (a gap outside WorkView); every other failure is WorkView's own.
-                .Where(m => !m.Contains("IPropertyBagValueProvider")).ToList();
+                .Where(m => m != null).ToList();
 
             Assert.True(coll.Count > 300, coll.Count.ToString());
-            Assert.Empty(failed);
+            Assert.True(failed.Count == 0, string.Join("\n", failed));
         }
     }
 }
