@@ -221,8 +221,8 @@ namespace Meldanix.Integrations.LOBBroker
         /// <returns></returns>
         public static string GetExecutingAssemblyBasePath()
         {
-            string assemblyPath = Assembly.GetExecutingAssembly().CodeBase.Substring(8);
-            return assemblyPath.Substring(0, assemblyPath.LastIndexOf('/') + 1);
+            string assemblyPath = new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath;
+            return Path.GetDirectoryName(assemblyPath) + Path.DirectorySeparatorChar;
         }
 
         /// <summary>

@@ -54,8 +54,9 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         HxcImportTask = 51,
         DETypeMonitorArchiverID = 52,
         DETypeMonitorCleanerID = 53,
-        EISMessageItemArchiveTask = 54,
-        EISMessageItemCleanUpTask = 55,
+        // The EIS message item registrar creates its tasks under these names; the scheduler runs them as these.
+        EISMessageItemArchiveTask = EISArchiver,
+        EISMessageItemCleanUpTask = EISCleaner,
         ImportOrphanedCustomScanQueueDocsTask = 56,
         MessageBrokerArchiveMessages = 57,
         MessageBrokerCleanup = 58,

@@ -1,0 +1,80 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Meldanix.Common.Core.Scheduler.Enumerations;
+using Meldanix.Core;
+using Meldanix.Core.Registration;
+using Meldanix.Core.Scheduler.Meta;
+using Meldanix.Integrations.EISWorkflowMessaging.Scheduler;
+using Xunit;
+
+namespace Meldanix.Tests.Integrations
+{
+    /// <summary>
+    /// How the program starts the integration parts' listeners, registrar and scheduled tasks:
+    /// RegistrationManager's registrars name them by "class, assembly" strings that its assembly
+    /// scan resolves, and the scheduler finds a task's runner by its task type.
+    /// </summary>
+    public class IntegrationRegistrationTests
+    {
+        private static readonly Assembly Core = typeof(RegistrationManager).Assembly;
+
+        /// <summary>
+        /// What AssemblyRegistration does for each assembly it loads: offers it, then each of its
+        /// types, to the registrar.
+        /// </summary>
+        private static Func<string, Type> Scan(string registrarName)
+        {
+            object registrar = Activator.CreateInstance(Core.GetType(registrarName, true), true);
+            var identifier = (ITypeIdentifier)registrar;
+            Assert.True(identifier.ScanAssembly(Core));
+            Type[] types;
+            // Under Mono some types of the assembly do not load (System.Activities is not there);
+            // the others are scanned.
+            try { types = Core.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types; }
+            foreach (Type type in types.Where(t => t != null))
+            {
+                identifier.ScanType(type);
+            }
+            MethodInfo getType = typeof(RegistrationManager).Assembly.GetType("Meldanix.Core.Registration.Registrar")
+                .GetMethod("GetType", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null);
+            return name => (Type)getType.Invoke(registrar, new object[] { name });
+        }
+
+        [Fact]
+        public void TheDocumentListenersOfGisTpeAndSharePointAndTheEisMessageItemRegistrarAreFoundAndCreated()
+        {
+            var listeners = Scan("Meldanix.Core.Registration.DocumentEventListenerRegistrar");
+            foreach (string listener in new[]
+            {
+                "Meldanix.Integrations.GIS.GeoLocationDocumentListener, Meldanix.Integrations.GIS",
+                "Meldanix.Integrations.TPE.EventListener, Meldanix.Integrations.TPE",
+                "Meldanix.Applications.Sharepoint.SearchAdapter.DocumentListener, Meldanix.Applications.Sharepoint.SearchAdapter",
+            })
+            {
+                Type type = listeners(listener);
+                Assert.True(type != null, listener + " is not found by the scan");
+                // What DocumentEventListenerRegistrar hands to the event manager.
+                var created = (IDocumentListener)Activator.CreateInstance(type);
+                Assert.NotNull(created.GetDocumentEventHandler());
+            }
+
+            var integrations = Scan("Meldanix.Core.Registration.IntegrationServicesRegistrar");
+            Type registrar = integrations("Meldanix.Integrations.EISWorkflowMessaging.MessageItemRegistrar, Meldanix.Integrations.EISWorkflowMessaging");
+            Assert.NotNull(registrar);
+            Assert.IsAssignableFrom<IIntegrationRegistrar>(Activator.CreateInstance(registrar));
+        }
+
+        [Fact]
+        public void TheTasksTheEisMessageItemRegistrarCreatesAreRunByTheEisMaintenanceTasks()
+        {
+            // MessageItemRegistrar stores its archive and cleanup tasks with these task types; the
+            // scheduler looks up the task's runner by the stored type.
+            Assert.IsType<MaintenanceTaskMetaArchiver>(
+                SchedulerTaskMetaController.GetSchedulerTaskMetaForTaskType(SchedulerTaskType.EISMessageItemArchiveTask));
+            Assert.IsType<MaintenanceTaskMetaCleaner>(
+                SchedulerTaskMetaController.GetSchedulerTaskMetaForTaskType(SchedulerTaskType.EISMessageItemCleanUpTask));
+        }
+    }
+}
