@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Meldanix.Common.Core.Scheduler.Enumerations;
 using Meldanix.Core;
 using Meldanix.Core.Registration;
+using Meldanix.Core.ReportServices;
+using Meldanix.Core.ReportServices.QueryEngines;
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.Core.Scheduler.Meta;
 using Meldanix.Integrations.EISWorkflowMessaging.Scheduler;
 using Xunit;
@@ -75,6 +79,19 @@ namespace Meldanix.Tests.Integrations
                 SchedulerTaskMetaController.GetSchedulerTaskMetaForTaskType(SchedulerTaskType.EISMessageItemArchiveTask));
             Assert.IsType<MaintenanceTaskMetaCleaner>(
                 SchedulerTaskMetaController.GetSchedulerTaskMetaForTaskType(SchedulerTaskType.EISMessageItemCleanUpTask));
+        }
+
+        [Fact]
+        public void TheEisMessagingReportAddInRegistersItsMessageItemEngines()
+        {
+            // QueryEngineManager's static scan of the program's assembly for report add-ins finds
+            // EIS messaging's AddIn; the reports list its engines by catalog.
+            var getAll = typeof(QueryEngineManager).GetMethod("GetAllByCatalog", BindingFlags.Static | BindingFlags.NonPublic);
+            var engines = ((IEnumerable<QueryEngine>)getAll.Invoke(null, new object[] { QueryEngineCatalog.EisCatalog }))
+                .Select(e => e.GetType().Name).ToList();
+            Assert.Contains("EisActiveMsgItemsQueryEngine", engines);
+            Assert.Contains("EisCompletedMsgItemsQueryEngine", engines);
+            Assert.Contains("EisMsgItemArchiveTimestampQueryEngine", engines);
         }
     }
 }

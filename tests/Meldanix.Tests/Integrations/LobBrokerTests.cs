@@ -56,6 +56,19 @@ namespace Meldanix.Tests.Integrations
             }
         }
 
+        [Fact]
+        public void TheLobBrokerServiceClassAnswersUnderItsProviderAndChecksItsParameters()
+        {
+            // Service.asmx finds the class by its [ServiceClass] provider and name, LOBBroker\...
+            string response = System.Net.WebUtility.UrlDecode(Meldanix.Services.Web.Service.Execute(
+                "<requestList lcid=\"1033\" lcidui=\"1033\">" +
+                "<request><action>LOBBroker\\ExecuteOperation</action><serviceProvider>LOBBroker</serviceProvider><parameters /></request>" +
+                "</requestList>",
+                SerializationContext.ClientDefault));
+            Assert.Contains("Required input parameter 'datasource' is missing for: ExecuteOperation", response);
+            Assert.Contains("LOBBrokerServiceClass", response);
+        }
+
         /// <summary>
         /// Runs inside the broker's application domain.
         /// </summary>
