@@ -34,14 +34,14 @@ namespace Meldanix.Tests.Integrations
             Assert.True(identifier.ScanAssembly(Core));
             Type[] types;
             // Under Mono some types of the assembly do not load (System.Activities is not there);
-            // the others are scanned.
+            // the others are scanned. AssemblyRegistration itself still stops at this exception.
             try { types = Core.GetTypes(); }
             catch (ReflectionTypeLoadException e) { types = e.Types; }
             foreach (Type type in types.Where(t => t != null))
             {
                 identifier.ScanType(type);
             }
-            MethodInfo getType = typeof(RegistrationManager).Assembly.GetType("Meldanix.Core.Registration.Registrar")
+            MethodInfo getType = Core.GetType("Meldanix.Core.Registration.Registrar")
                 .GetMethod("GetType", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null);
             return name => (Type)getType.Invoke(registrar, new object[] { name });
         }
