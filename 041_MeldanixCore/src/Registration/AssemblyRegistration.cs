@@ -16,6 +16,7 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
+using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Core.Registration
 {
@@ -137,7 +138,7 @@ namespace Meldanix.Core.Registration
                         // together with the key of the identifier that accepted it.
                         if (ident.Value.ScanAssembly(assembly))
                         {
-                            foreach(var type in assembly.GetTypes())
+                            foreach(var type in assembly.GetLoadableTypes())
                             {
                                 if (ident.Value.ScanType(type))
                                     moduleInfo.TypeInfos.Add(new TypeSaveInfo(type, ident.Key));

@@ -58,8 +58,9 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         EISMessageItemArchiveTask = EISArchiver,
         EISMessageItemCleanUpTask = EISCleaner,
         ImportOrphanedCustomScanQueueDocsTask = 56,
-        MessageBrokerArchiveMessages = 57,
-        MessageBrokerCleanup = 58,
+        // The message broker registrar creates its tasks under these names; the scheduler runs them as these.
+        MessageBrokerArchiveMessages = MessageBrokerArchiver,
+        MessageBrokerCleanup = MessageBrokerCleaner,
         PMS3UploadCacheProcessing = 59,
         PurgeExecutionHistoryTask = 60,
         PurgeWorkstationMonitorTask = 61,

@@ -24,23 +24,14 @@ namespace Meldanix.Tests.Integrations
         private static readonly Assembly Core = typeof(RegistrationManager).Assembly;
 
         /// <summary>
-        /// What AssemblyRegistration does for each assembly it loads: offers it, then each of its
-        /// types, to the registrar.
+        /// The program's assembly scan (AssemblyRegistration, as RegistrationManager starts it),
+        /// with the one registrar; then the registrar's lookup of a "class, assembly" name.
         /// </summary>
         private static Func<string, Type> Scan(string registrarName)
         {
             object registrar = Activator.CreateInstance(Core.GetType(registrarName, true), true);
-            var identifier = (ITypeIdentifier)registrar;
-            Assert.True(identifier.ScanAssembly(Core));
-            Type[] types;
-            // Under Mono some types of the assembly do not load (System.Activities is not there);
-            // the others are scanned. AssemblyRegistration itself still stops at this exception.
-            try { types = Core.GetTypes(); }
-            catch (ReflectionTypeLoadException e) { types = e.Types; }
-            foreach (Type type in types.Where(t => t != null))
-            {
-                identifier.ScanType(type);
-            }
+            Activator.CreateInstance(Core.GetType("Meldanix.Core.Registration.AssemblyRegistration", true),
+                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new[] { (ITypeIdentifier)registrar } }, null);
             MethodInfo getType = Core.GetType("Meldanix.Core.Registration.Registrar")
                 .GetMethod("GetType", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null);
             return name => (Type)getType.Invoke(registrar, new object[] { name });
