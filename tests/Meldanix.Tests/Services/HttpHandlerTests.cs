@@ -19,7 +19,7 @@ namespace Meldanix.Tests.Services
     public class HttpHandlerTests
     {
         // The request an ASP.NET host would hand the handler; no server is started.
-        private sealed class Request : HttpWorkerRequest
+        private sealed class WorkerRequest : HttpWorkerRequest
         {
             private readonly string _verb, _path, _query;
             private readonly byte[] _body;
@@ -27,7 +27,7 @@ namespace Meldanix.Tests.Services
             public readonly MemoryStream Output = new MemoryStream();
             public readonly Dictionary<string, string> ResponseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
-            public Request(string verb, string path, string query, byte[] body, Dictionary<string, string> headers)
+            public WorkerRequest(string verb, string path, string query, byte[] body, Dictionary<string, string> headers)
             {
                 _verb = verb; _path = path; _query = query; _body = body ?? new byte[0];
                 _headers = headers ?? new Dictionary<string, string>();
@@ -66,11 +66,12 @@ namespace Meldanix.Tests.Services
             public override void EndOfRequest() { }
         }
 
-        private static HttpContext Run(IHttpHandler handler, Request request)
+        private static HttpContext Run(IHttpHandler handler, WorkerRequest request)
         {
-            // Read the logging configuration first: outside a hosted site, configuration read while a
-            // request is current looks for a Web.config of that request.
+            // Read the configuration first: outside a hosted site, configuration read while a request
+            // is current looks for a Web.config of that request.
             Assert.NotNull(Meldanix.Logging.Logger.ILogger);
+            Assert.NotNull(Meldanix.Services.Configuration.Config);
             var context = new HttpContext(request);
             HttpContext.Current = context;
             try
@@ -105,16 +106,16 @@ namespace Meldanix.Tests.Services
             string guid = PoolStream(target);
             try
             {
-                var upload = new Request("POST", "/OptUploadHandler.ashx", "", body,
+                var upload = new WorkerRequest("POST", "/OptUploadHandler.ashx", "", body,
                     new Dictionary<string, string> { ["guid"] = guid, ["checksum"] = checksum });
                 Assert.Equal(200, Run(new FileUploadHandler(), upload).Response.StatusCode);
                 Assert.Equal(body, target.ToArray());
 
-                var corrupted = new Request("POST", "/OptUploadHandler.ashx", "", body,
+                var corrupted = new WorkerRequest("POST", "/OptUploadHandler.ashx", "", body,
                     new Dictionary<string, string> { ["guid"] = guid, ["checksum"] = new string('0', 64) });
                 Assert.Equal(417, Run(new FileUploadHandler(), corrupted).Response.StatusCode);
 
-                var unknown = new Request("POST", "/OptUploadHandler.ashx", "", body,
+                var unknown = new WorkerRequest("POST", "/OptUploadHandler.ashx", "", body,
                     new Dictionary<string, string> { ["guid"] = Guid.NewGuid().ToString() });
                 HttpContext refused = Run(new FileUploadHandler(), unknown);
                 Assert.Equal(400, refused.Response.StatusCode);
@@ -131,13 +132,57 @@ namespace Meldanix.Tests.Services
         {
             string guid = PoolStream(new MemoryStream(Encoding.ASCII.GetBytes("0123456789")));
 
-            var download = new Request("GET", "/DownloadHandler.ashx", "guid=" + guid + "&seek=4&org=Begin", null, null);
+            var download = new WorkerRequest("GET", "/DownloadHandler.ashx", "guid=" + guid + "&seek=4&org=Begin", null, null);
             Run(new FileDownloadHandler(), download);
             Assert.Equal("456789", Encoding.ASCII.GetString(download.Output.ToArray()));
             Assert.Equal("4", download.ResponseHeaders["pos"]);
 
-            Run(new FileDownloadHandler(), new Request("GET", "/DownloadHandler.ashx", "guid=" + guid + "&removeOnly=1", null, null));
+            Run(new FileDownloadHandler(), new WorkerRequest("GET", "/DownloadHandler.ashx", "guid=" + guid + "&removeOnly=1", null, null));
             Assert.False(StreamService.DoesStreamedFileFromPoolExist(guid));
+        }
+
+        [Fact]
+        public void TheOptimizedPipelineAnswersACompressedRequestListFromTheClientsSerializer()
+        {
+            // What OptimizedSoapServiceClient sends for a version 2 client with compression on.
+            var requests = new RequestList { LanguageCode = "1033", LanguageCodeUI = "1033" };
+            requests.Add(new Request { ServiceProvider = "CANVAS", Name = "Diagnostics\\Tracer" });
+            byte[] body;
+            using (var serializer = new DRANERELSerializerV2())
+            using (var buffer = new MemoryStream())
+            {
+                serializer.Serialize(requests, buffer);
+                body = buffer.ToArray();
+            }
+            var lzf = new Meldanix.Types.Lzf.LZF();
+            var compressed = new byte[body.Length - 1];
+            int compressedLength = lzf.Compress(body, body.Length, compressed, compressed.Length);
+            Assert.True(compressedLength > 0);
+            Array.Resize(ref compressed, compressedLength);
+
+            var flags = (int)(SerializationFlags.ClientVersion2 | SerializationFlags.Compression);
+            var post = new WorkerRequest("POST", "/OptimizedServicePipeline.ashx", "", compressed, new Dictionary<string, string>
+            {
+                ["x-hylandtypesflags"] = flags.ToString(),
+                ["COMPRESSION"] = body.Length.ToString(),
+            });
+            Run(new ServicePipeline(), post);
+
+            byte[] answer = post.Output.ToArray();
+            int size = int.Parse(post.ResponseHeaders["COMPRESSION"]);
+            if (size > 0)
+            {
+                var expanded = new byte[size];
+                Assert.Equal(size, lzf.Decompress(answer, answer.Length, expanded, size));
+                answer = expanded;
+            }
+            ResponseList responses;
+            using (var serializer = new DRANERELSerializerV2())
+            {
+                responses = serializer.DeserializeResponseList(new MemoryStream(answer));
+            }
+            Assert.Equal(1, responses.Count);
+            Assert.Contains("Required input parameter 'delay' is missing for: Tracer", ((Response)responses[0]).Error.Message);
         }
 
         // A context for a request that comes in process (named pipe, in-proc client), which
