@@ -72,6 +72,12 @@ namespace Meldanix.DocumentFilters
         public void Dispose() { }
     }
 
+    /// <summary>The kinds of output canvas; the value is the device passed to MakeOutputCanvas.</summary>
+    public enum CanvasType
+    {
+        PDF
+    }
+
     /// <summary>The library's constants that callers pass (open flags and output devices).</summary>
     public static class isys_docfilters
     {

@@ -4,21 +4,25 @@ using System.IO;
 namespace Meldanix.ServiceModel.Streaming
 {
     /// <summary>
-    /// One end of a connected pipe: the stream to read or write, and the connector it came from.
+    /// A connected pipe: the end to read from, the end to write to, and the connector it came from.
+    /// Disposing the connection closes both ends.
     /// </summary>
-    public class PipeConnection
+    public class PipeConnection : IDisposable
     {
-        public PipeConnection(IPipeConnector connector, Stream stream, int maxCacheBytes = int.MaxValue)
+        public PipeConnection(IPipeConnector connector, Stream source, Stream target, int maxCacheBytes = int.MaxValue)
         {
             if (connector == null)
                 throw new ArgumentNullException(nameof(connector));
-            if (stream == null)
-                throw new ArgumentNullException(nameof(stream));
+            if (source == null)
+                throw new ArgumentNullException(nameof(source));
+            if (target == null)
+                throw new ArgumentNullException(nameof(target));
             if (maxCacheBytes < 0)
                 throw new ArgumentOutOfRangeException(nameof(maxCacheBytes));
 
             Connector = connector;
-            Stream = stream;
+            Source = source;
+            Target = target;
             MaxCacheBytes = maxCacheBytes;
         }
 
@@ -28,13 +32,24 @@ namespace Meldanix.ServiceModel.Streaming
         public IPipeConnector Connector { get; }
 
         /// <summary>
-        /// The stream of the connection.
+        /// The read end of the pipe.
         /// </summary>
-        public Stream Stream { get; }
+        public Stream Source { get; }
+
+        /// <summary>
+        /// The write end of the pipe.
+        /// </summary>
+        public Stream Target { get; }
 
         /// <summary>
         /// How many bytes written to the pipe may wait for the reader before the writer waits.
         /// </summary>
         public int MaxCacheBytes { get; }
+
+        public void Dispose()
+        {
+            Target.Dispose();
+            Source.Dispose();
+        }
     }
 }
