@@ -11,6 +11,7 @@ namespace Meldanix.Common.Core.ChangeControl {
         // of the change each one means.
         New = Create,
         Added = Add,
+        AddNew = Add,
         Modified = Modify,
         MODIFIED = Modify,
         Modification = Modify,

@@ -3,9 +3,30 @@ namespace Meldanix.Common.Core.UnityForms.Translations
     public class TranslationReference
     {
         public long AttachedDocTypeId { get; set; }
-        public static object Create(object iD, object revisionNum, long attachedDocTypeNum, Meldanix.Common.Forms.UnityFormStringType attachmentButtonText)
+        /// <summary>
+        /// A reference to a form element's string, found by the element's ID.
+        /// </summary>
+        public static TranslationReference Create(long formId, long revisionNum, string elementId, Meldanix.Common.Forms.UnityFormStringType stringType)
         {
-            throw new System.NotImplementedException();
+            return new TranslationReference(formId, revisionNum, 0, 0, elementId, stringType);
+        }
+
+        /// <summary>
+        /// A reference to a string of a database row: an attachment type for the attachment string
+        /// types, an action option otherwise.
+        /// </summary>
+        public static TranslationReference Create(long formId, long revisionNum, long databaseObjectKey, Meldanix.Common.Forms.UnityFormStringType stringType)
+        {
+            switch (stringType)
+            {
+                case Meldanix.Common.Forms.UnityFormStringType.ActionOption:
+                case Meldanix.Common.Forms.UnityFormStringType.ChildActionOption:
+                case Meldanix.Common.Forms.UnityFormStringType.OptionText:
+                case Meldanix.Common.Forms.UnityFormStringType.EventOption:
+                    return new TranslationReference(formId, revisionNum, 0, databaseObjectKey, null, stringType);
+                default:
+                    return new TranslationReference(formId, revisionNum, databaseObjectKey, 0, null, stringType);
+            }
         }
         public long CustomActionOptionId { get; set; }
         public string ElementId { get; set; }
@@ -36,9 +57,15 @@ namespace Meldanix.Common.Core.UnityForms.Translations
                     return true;
             }
         }
-        public object IdToString()
+        /// <summary>
+        /// The ID the reference is written under in a translation file: the element ID, or the
+        /// database object key for a reference that is not to an element.
+        /// </summary>
+        public string IdToString()
         {
-            throw new System.NotImplementedException();
+            return IsElementReference
+                ? ElementId
+                : GetDatabaseObjectKey().ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         public long ReferenceType { get; set; }
 
@@ -62,6 +89,12 @@ namespace Meldanix.Common.Core.UnityForms.Translations
         }
         public TranslationReference(long ufformnum, long formrevnum, long ufattachdtnum, long ufuseractoptnum, string uffieldkey, Meldanix.Common.Forms.UnityFormStringType arg5)
         {
+            FormId = ufformnum;
+            RevisionNum = formrevnum;
+            AttachedDocTypeId = ufattachdtnum;
+            CustomActionOptionId = ufuseractoptnum;
+            ElementId = uffieldkey;
+            ReferenceType = (long)arg5;
         }
     }
 }

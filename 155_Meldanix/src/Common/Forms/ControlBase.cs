@@ -8,6 +8,18 @@ namespace Meldanix.Common.Forms
         /// <summary>The control's label as the designer entered it; it may hold markup.</summary>
         public string Label { get; set; }
 
+        /// <summary>
+        /// The label as formatted (rich) text markup, when the designer formatted it; see
+        /// <see cref="CompositeBuilder.TrySavePlainText"/>.
+        /// </summary>
+        public string FormattedLabel { get; set; }
+
+        /// <summary>True when the label was formatted.</summary>
+        public bool IsLabelFormatted
+        {
+            get { return !string.IsNullOrEmpty(FormattedLabel); }
+        }
+
         /// <summary>The label as plain text: markup tags dropped and entities decoded.</summary>
         public string GetPlainTextLabel()
         {
