@@ -2147,6 +2147,7 @@ namespace Meldanix
         RetrieveDocument = DocView,
         ModifyNativeDocument = DocModify,
         AppendNewVersion = CreateVersions,
+        SwitchDefaultRendition = DocModify,
         Delete_Document = DocDelete,
         DOCUMENT_MODIFY = DocModify,
         DOC_PRIV_MODIFY = DocModify,

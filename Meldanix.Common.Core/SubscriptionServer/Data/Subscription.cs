@@ -13,5 +13,22 @@ namespace Meldanix.Common.Core.SubscriptionServer.Data
         public bool SaveAsPlainText { get; set; }
         public bool IncludeEmbeddedAttachments { get; set; }
         public SubscriptionRuleList Rules { get; set; }
+
+        /// <summary>
+        /// What an email is archived by when no subscription of its account matches: no rules,
+        /// no document types set, embedded attachments included.
+        /// </summary>
+        public static Subscription DefaultSubscription
+        {
+            get
+            {
+                return new Subscription
+                {
+                    Name = "Default",
+                    IncludeEmbeddedAttachments = true,
+                    Rules = new SubscriptionRuleList()
+                };
+            }
+        }
     }
 }

@@ -3,6 +3,7 @@ namespace Meldanix.Common.Core.SubscriptionServer.Data
     public class SubscriptionRule
     {
         public ComparisonOperator Comparison { get; set; }
+        public RuleConnector Connector { get; set; }
         public long MailKeyTypeID { get; set; }
         public long SeqNum { get; set; }
         public long SubscriptionID { get; set; }

@@ -149,7 +149,7 @@ namespace Meldanix.Core.SubscriptionServer.Data
         private static IQuery _getAllMailboxImporterOAuthProfiles =
             Select
                 .From<webintegrationsettings>()
-                .Where.Column(webintegrationsettings.Columns.INTEGRATIONTYPE).Equals.ConstantValue((long)OAuth.IntegrationType.ImapEmail)
+                .Where.Column(webintegrationsettings.Columns.INTEGRATIONTYPE).Equals.ConstantValue((long)Meldanix.Common.Core.WebIntegrationsIntegrationType.ImapEmail)
                 .EndQuery;
 
         internal List<webintegrationsettings> GetAllMailboxImporterOAuthProfiles()
