@@ -19,7 +19,7 @@ namespace Meldanix.Core.Scanning
     /// <summary>
     /// Represents a ScannedFile during the scanning process.
     /// </summary>
-    public sealed class ScanningServicePage : IPageInfo
+    public sealed class ScanningServicePage : IPageInfo, IDisposable
     {
         /// <summary>
         /// Kept so the temp file is read under the same Windows identity that was used to scan it.
