@@ -1042,6 +1042,7 @@ namespace Meldanix.WorkView
         Encoding = EncodingUsed,
         Component = IsComponentResource,
         CARS = IsCARSResource,
+        CARSResourceFlag = IsCARSResource,
     }
 
     /// <summary>

@@ -66,7 +66,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView.Utilities
             //Get Operation Type from Map
             if(!_operationType2OperationWVMappings.TryGetValue(operationType, out operationWVMappings))
             {
-                //if not found from Map, get from DB and save to map for faster performance in the future
+                //if not found from Map, get its definition and save to map for faster performance in the future
                 operationWVMappings = ((IDictionary<string, object>)JsonConvert.DeserializeObject<ExpandoObject>(OperationTypes.GetOperationTypeByName(operationType)))[WORKVIEW_MAPPINGS] as IDictionary<string, object>;
                 // Add throws if the name is already present, so each type name is stored once.
                 _operationType2OperationWVMappings.Add(operationType, operationWVMappings);

@@ -192,6 +192,30 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValida
         }
 
         /// <summary>
+        /// Helper method to validation the application when a resource is locked
+        /// </summary>
+        /// <param name="dataAccess">The data access.</param>
+        /// <param name="resourceId">The id of the resource.</param>
+        /// <returns>A command validation error if the application is in use or null if it is not</returns>
+        internal static CommandValidationError ValidateResource(IWVRepositoryDataAccess dataAccess, long resourceId)
+        {
+            // A resource is checked through the classes it is linked to.
+            var links = dataAccess.GetWVConfigurationObjects<rmresourcexresource>(rmresourcexresource.Columns.RESOURCEID, resourceId);
+            if (links != null)
+            {
+                foreach (var link in links.Where(l => l.parenttype == (long)Meldanix.WorkView.ObjectType.WorkViewClass))
+                {
+                    var classValidation = ValidateClass(dataAccess, link.parentresourceid);
+                    if (classValidation != null)
+                    {
+                        return classValidation;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Helper method to validation the application when an mobile app is locked
         /// </summary>
         /// <param name="dataAccess">The data access.</param>
