@@ -1,3 +1,4 @@
+using Meldanix.Integrations.Fax.Interfaces;
 using RFCOMAPILib;
 using System;
 using System.IO;

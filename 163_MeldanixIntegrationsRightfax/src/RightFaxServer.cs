@@ -1,4 +1,7 @@
+using Meldanix.Integrations.Fax;
+using Meldanix.Integrations.Fax.Interfaces;
 using RFCOMAPILib;
+using static Meldanix.Integrations.Fax.Diagnostics;
 using System;
 using System.Collections;
 using System.Collections.Generic;
