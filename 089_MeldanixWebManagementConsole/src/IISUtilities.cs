@@ -96,9 +96,9 @@ namespace Meldanix.Web.ManagementConsole
                 serverManager = new Microsoft.Web.Administration.ServerManager();
                 foreach (Site site in serverManager.Sites)
                 {
-                    foreach (Application app in site.Applications)
+                    foreach (Microsoft.Web.Administration.Application app in site.Applications)
                     {
-                        foreach (VirtualDirectory vdir in app.VirtualDirectories)
+                        foreach (Microsoft.Web.Administration.VirtualDirectory vdir in app.VirtualDirectories)
                         {
                             string vdirName = vdir.Name;
                             // The root virtual directory of an application may have an empty name.

@@ -1,5 +1,4 @@
 // Stand-in for Microsoft.Web.Administration (not served by any registry here).
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Microsoft.Web.Administration
@@ -25,17 +24,16 @@ namespace Microsoft.Web.Administration
         /// The site's applications; one without an applicationPool attribute runs in the pool of
         /// the site's applicationDefaults.
         /// </summary>
-        public IEnumerable<Application> Applications
+        public ApplicationCollection Applications
         {
             get
             {
                 string defaultPool = _site.GetChildElement("applicationDefaults")?.GetAttributeValue("applicationPool") as string;
-                return _site.GetCollection()
+                return new ApplicationCollection(_site.GetCollection()
                     .Where(e => e.Element.Name.LocalName == "application")
                     .Select(e => new Application(
-                        e.GetAttributeValue("path") as string,
-                        e.GetAttributeValue("applicationPool") as string ?? defaultPool))
-                    .ToList();
+                        e,
+                        e.GetAttributeValue("applicationPool") as string ?? defaultPool)));
             }
         }
     }

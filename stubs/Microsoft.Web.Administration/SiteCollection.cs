@@ -1,5 +1,7 @@
 // Stand-in for Microsoft.Web.Administration (not served by any registry here).
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Microsoft.Web.Administration
@@ -7,7 +9,7 @@ namespace Microsoft.Web.Administration
     /// <summary>
     /// The sites of system.applicationHost/sites.
     /// </summary>
-    public sealed class SiteCollection
+    public sealed class SiteCollection : IEnumerable<Site>
     {
         private readonly ConfigurationElement _sites;
 
@@ -28,6 +30,19 @@ namespace Microsoft.Web.Administration
                     string.Equals(e.GetAttributeValue("name") as string, name, StringComparison.OrdinalIgnoreCase));
                 return site == null ? null : new Site(site);
             }
+        }
+
+        public IEnumerator<Site> GetEnumerator()
+        {
+            return _sites.GetCollection()
+                .Where(e => e.Element.Name.LocalName == "site")
+                .Select(e => new Site(e))
+                .GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 }
