@@ -23,6 +23,7 @@ namespace Meldanix.Controls.Web.Workview
   using Meldanix.WorkView;
   using Meldanix.WorkView.Shared.Models;
   using SimpleObject = Meldanix.Controls.Web.Workview.Contracts.SimpleObject;
+  using FormData = Meldanix.Controls.Web.Workview.Contracts.FormData;
 
   public class WorkViewController : MeldanixBaseHandler
   {
