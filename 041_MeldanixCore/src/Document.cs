@@ -2925,6 +2925,8 @@ namespace Meldanix.Core
             Is_owner = ViewAnyRevision,
             Not_owner = ViewAnyVersion,
             No_versioning = ViewLatestVersionOnly,
+            // The Canvas document service's name for the level that may create versions.
+            Create = CreateVersions,
         }
 
         /// <summary>

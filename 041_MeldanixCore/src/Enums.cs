@@ -388,6 +388,11 @@ namespace Meldanix.Core
         ReindexDocument = Reindex,
         // The keyword add task's workflow store has no free bit either.
         WorkflowStore = Nothing,
+        // The Canvas services' explicit (not workflow) store, a store with no reference category
+        // check, and the mobile form store's mark of form data have no free bit either.
+        Explicit = Nothing,
+        DisableRefCategoryValidation = Nothing,
+        HasFormData = Nothing,
     }
 
     public enum StorageType : long

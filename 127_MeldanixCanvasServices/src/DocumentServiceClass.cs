@@ -41,6 +41,9 @@ using Rectangle = System.Drawing.Rectangle;
 using Size = System.Drawing.Size;
 using Point = System.Drawing.Point;
 using Version = Meldanix.Core.Version;
+using DocumentProperties = Meldanix.Core.DocumentProperties;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using Enumerations = Meldanix.Common.Core.Enumerations;
 using UserInformation = Meldanix.Common.Core.Model.CheckoutManagement.UserInformation;
 using CfgRetentionType = Meldanix.Common.Core.RetentionType;
 using Meldanix.Common.Core.Model;
@@ -594,7 +597,7 @@ namespace Meldanix.Canvas.Services
             bool supportSustainedLock = GetRequestProperty("supportSustainedLock", false);
             long docid = GetRequestProperty("docid", 0);
             
-            Document document = DocumentHelper.GetDocument(Session, docid, loadMetadata: false, useCache: true);
+            Document document = DocumentHelper.GetDocument(Session, docid);
             if (document != null)
             {
                 DocumentPage firstPage;
@@ -798,7 +801,7 @@ namespace Meldanix.Canvas.Services
 
                 if (file.DocumentType.Options.Renditionable ||
                     file.DocumentType.Options.Revisable ||
-                    renditionList.HasAtLeast(2))
+                    renditionList.HasAtLeast<Rendition>(2))
                 {
                     if (rendition.RevisionDate == BelviZaEmptyTime.Value)
                     {
@@ -1092,7 +1095,7 @@ namespace Meldanix.Canvas.Services
             if (isText && hasOverlay)
             {
                 OverlayItem overlayItem = rendition.Document.GetOverlayItem();
-                Size size = FontUtility.GetFontInfo(Session.DataSourceName, overlayItem.FontIDView).MeasureCharSize(dpiX);
+                Size size = FontUtility.GetFontInfo(Session.DataSourceName, overlayItem.FontIDView).GetFontSizeForDPI(dpiX);
 
                 state.Add("fontWidth", Convert.ToDouble(size.Width, CultureInfo.InvariantCulture));
                 state.Add("fontHeight", Convert.ToDouble(size.Height, CultureInfo.InvariantCulture));
@@ -1214,7 +1217,7 @@ namespace Meldanix.Canvas.Services
 
             if (hasOverlay && isText)
             {
-                Size fontSize = FontUtility.GetFontInfo(Session.DataSourceName, rendition.Document.GetOverlayItem().FontIDView).MeasureCharSize(dpiX);
+                Size fontSize = FontUtility.GetFontInfo(Session.DataSourceName, rendition.Document.GetOverlayItem().FontIDView).GetFontSizeForDPI(dpiX);
 
                 state.Add("fontWidth", Convert.ToDouble(fontSize.Width, CultureInfo.InvariantCulture));
                 state.Add("fontHeight", Convert.ToDouble(fontSize.Height, CultureInfo.InvariantCulture));
@@ -2764,7 +2767,7 @@ namespace Meldanix.Canvas.Services
                     {
                         if (hasOverlay)
                         {
-                            Size size = FontUtility.GetFontInfo(Session.DataSourceName, rendition.Document.GetOverlayItem().FontIDView).MeasureCharSize(dpiX);
+                            Size size = FontUtility.GetFontInfo(Session.DataSourceName, rendition.Document.GetOverlayItem().FontIDView).GetFontSizeForDPI(dpiX);
                             long fontWidth = size.Width;
                             long fontHeight = size.Height;
                         }
@@ -2914,7 +2917,7 @@ namespace Meldanix.Canvas.Services
                 retentionPeriod = 1;
             }
 
-            DocRetentionUtility.GetRetentionPeriod(retentionPeriod, ref years, ref months, ref days);
+            DocRetentionUtility.GetRetentionPeriod(retentionPeriod, out years, out months, out days);
 
             // Display the period in text format.
             return Strings.GetString(

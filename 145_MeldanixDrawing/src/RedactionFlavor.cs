@@ -44,4 +44,11 @@ public enum RedactionFlavor
     Checkmark = CheckMark,
     Rectangle = ColorRectangle,
     Normal = Bitmap,
+
+    // The Canvas document service's redaction kinds: a line, under its name above; an
+    // automatic image, inline text, and a stamp of field values take unused numbers.
+    Line = MarkupLine,
+    AutoImage = 26,
+    InlineText = 27,
+    StampFields = 28,
   }

@@ -8,5 +8,7 @@ public enum RedactionMetric
 {
     Pixels,
     Inches,
-    Centimeters
+    Centimeters,
+    // The Canvas document service's redactions give their location normalized to the page.
+    Normalized
 }

@@ -537,6 +537,10 @@ namespace Meldanix
         Flag = 986,
         // The Unity document service's name of the image file format, whose pages it moves.
         ImageFileFormat = Image,
+        // The Canvas document service's spreadsheet display, and its spreadsheet formula display,
+        // which no source gives the number of.
+        SpreadSheetFormat = Spreadsheet,
+        FormulaFormat = 981,
     }
 
     /// <summary>
@@ -1600,6 +1604,13 @@ namespace Meldanix
         BriefcaseForm = 983,
         SandboxWithTheme = 982,
         UnityForms = UnityForm,
+        // The Canvas document service's name for an Excel file, and the system's own files it
+        // leaves out of a document's revision list; no source gives the latter's numbers.
+        NativeMSExcel = MsExcel,
+        SystemDB = 981,
+        SystemStore = 980,
+        SystemStoreTemp = 979,
+        TransFile = 978,
     }
 
     /// <summary>
@@ -1934,6 +1945,10 @@ namespace Meldanix
         DeletedDocument = 99,
         // The Canvas E-Form service's name for a lock the session already holds.
         ExistingLock = DocumentLockSameSession,
+        // The Canvas document service's names: a lock the session already holds, and a lock this
+        // call itself obtained (and so releases).
+        LockedByThisSession = DocumentLockSameSession,
+        LockedByThisApplication = DocumentLockObtained,
     }
     
     /// <summary>
@@ -2600,6 +2615,27 @@ namespace Meldanix
         ReadIndexes = ViewKeywords,
         PERFORM_CHECKOUT_CHECKIN = CheckOut,
         ServerAdministratorPurge = DocDelete,
+        // The Canvas services' names: persistent check-out is the check-out document type
+        // privilege; reindexing, restricted keyword access, viewing and modifying under their
+        // other spellings; modifying the original revision and working on a document modify it;
+        // rendering with annotations or redactions is their viewing.
+        PersistentCheckout = DTP_CHECKOUT_DOCUMENT,
+        DPRIV_REINDEX = ReindexDocument,
+        DPRIV_OVERRIDE_RESTRICTED_KEYWORDS = AccessRestrictedKeywords,
+        DPRIV_ACCESS_RESTRICTED_KEYWORDS = AccessRestrictedKeywords,
+        DPRIV_CREATE_DOCUMENTS = DocCreate,
+        DPRIV_EDIT_KEYWORDS = ModifyKeywords,
+        DPRIV_VIEW_MASKED_KEYWORDS = ViewUnmaskedDocument,
+        DPRIV_VIEW_HIDDEN_KEYWORDS = BypassHiddenKeywordsForDocument,
+        ViewPrivileges = DocView,
+        ModifyPrivileges = DocModify,
+        ModifyOriginal = DocModify,
+        WorkOn = DocModify,
+        RenderWithAnnotations = Annotation,
+        RenderWithRedactions = VIEW_REDACTIONS,
+        // The Canvas document service's privilege to view a document's dynamic tables. No source
+        // gives its bit and every other bit is taken, so it takes the sign bit.
+        AllowDynamicTables = long.MinValue,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -56,5 +56,13 @@ namespace Meldanix
 
 		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
 		TaskUnlock = 0x200000,
+		// The Canvas services' names: a persistent check-out, the keyword, note and indexing
+		// locks, and inserting pages under their names above.
+		PersistentLock = Checkout,
+		KeywordValueLock = Keywords,
+		KeywordLock = Keywords,
+		NoteLock = Annotation,
+		DocumentIndexing = Reindex,
+		InsertPages = EditPage,
 	}
 }

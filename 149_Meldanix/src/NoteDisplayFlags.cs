@@ -110,6 +110,25 @@ namespace Meldanix
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         ShowRedaction = 0x2000000000,
+
+        // The Canvas document service's names for the bits above: the note type's privacy
+        // options, the note window shown on creation or hidden, open when the document is opened,
+        // opaque in the viewer, a stamp kept at its native size, and moving (for an annotation,
+        // the bit allows dragging; for a note, it forbids it).
+        DisallowNoteDelete = PrivacyNoDelete,
+        DisallowNoteUpdate = PrivacyNoModify,
+        DisallowNoteView = PrivacyNoView,
+        OpenOnCreation = CreateOpenNoteWindow,
+        NoWindow = HideNoteWindow,
+        OpenOnInquire = Open,
+        ViewerTransparent = OpaqueInViewer,
+        StampOneClickCreate = StampKeepOriginalSize,
+        NoDrag = Moveable,
+        // Its names with no bit above: a redaction stamped with text or with field values, and a
+        // note type whose notes keep bounds in the viewer. No source gives their bits.
+        RedactionStampText = 0x4000000000,
+        RedactionStampFields = 0x8000000000,
+        UseBounds = 0x10000000000,
     }
 
     /// <summary>
@@ -159,6 +178,10 @@ namespace Meldanix
         Rotated = 67108864,
         ViewPrivate = 134217728,
         WhiteOpaque = 268435456,
+        // The Canvas document service's marks of a note whose position is stored in pixels, or
+        // relative to the page (as a percentage). No source gives the latter's bit.
+        PixelAbsolute = PositionAbsolute,
+        PixelRelative = 0x40000000,
     }
 
     /// <summary>
@@ -277,6 +300,36 @@ namespace Meldanix
         Multi = 97,
         Rubber = 98,
         Transparent = 99,
+        // The Canvas document and mobile notes services' names: a stamp, the medical records
+        // missing-information and note flavors above.
+        Stamp = IconStamp,
+        MedicalRecordsMissingInfo = MedRecMissingInfo,
+        MedicalRecordNote = MedicalRecordsNote,
+        // Their names with no number above; no caller or data gives their numbers, so they take
+        // unused ones after the others.
+        MedicalRecordsDetails = 210,
+        MedicalRecordsMissingInfoText = 211,
+        SpreadsheetFormula = 212,
+        MedicalRecordsAlert = 213,
+        MedicalRecordsAlertWithReviewAndAckReq = 214,
+        Line = 215,
+        AutoImage = 216,
+        InlineText = 217,
+        EditMedicalRecord = 218,
+        Anonymizer = 219,
+        NpiBlackout = 220,
+        NpiBurnedIn = 221,
+        NpiGenerateAutomatic = 222,
+        NpiGenerateManually = 223,
+        PhiBlackout = 224,
+        PhiBurnedIn = 225,
+        PhiGenerateAutomatic = 226,
+        PhiGenerateManually = 227,
+        BarcodeBlackout = 228,
+        BarcodeBurnedIn = 229,
+        Cover = 230,
+        CoverLastPage = 231,
+        MedRecordsMissingPageInfo = 232,
     }
 
     [Flags]
@@ -312,6 +365,8 @@ namespace Meldanix
         WriteCreate = 131072,
         All = 262143,
         NewView = 262144,
+        // The Canvas document service's name for creating a note of the type.
+        New = Create,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Private = 0x80000,
