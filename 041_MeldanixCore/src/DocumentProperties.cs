@@ -112,6 +112,9 @@ namespace Meldanix.Core
 			// that holds the overlay setting.
 			RenderingProperties = Rendering,
 			OverlayInfo = Display,
+			// The Canvas batch service's query for an OLE file's page count, which it reads from
+			// the rendering properties.
+			Invalid = Rendering,
 		}
 
 		#region properties

@@ -22,6 +22,8 @@ using Meldanix.Services;
 using Meldanix.Services.Common;
 using Meldanix.Services.Common.Services.Http;
 using Meldanix.Types;
+using Version = System.Version;
+using Utility = Meldanix.Core.Forms.Utility;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
@@ -122,7 +124,7 @@ namespace Meldanix.Canvas.Services
         }
       }
 
-      UnityFormKeywordPanelDataAdapter dataAdapter = new UnityFormKeywordPanelDataAdapter(Session, template, keywordRecordList, null, updateDocumentKeywordRecords: false, replaceExtras: replaceKeywords);
+      UnityFormKeywordPanelDataAdapter dataAdapter = new UnityFormKeywordPanelDataAdapter(Session, template, keywordRecordList, null, keepKeywords: false, replaceKeywords: replaceKeywords);
       FormReader formReader = new FormReader(template, dataAdapter, false, repository);
       XmlFormInput xmlFormInput = new XmlFormInput(xml);
       // When clearing, the posted form data is not saved; only the values applied below reach the
@@ -142,7 +144,7 @@ namespace Meldanix.Canvas.Services
         // Values whose keyword type is not on the document type are ignored. A value goes into a
         // form field if one accepts it; otherwise it is collected for the multi-instance keyword
         // groups.
-        if (dt.KeywordTypes.Any(type => type.ID == id))
+        if (dt.KeywordTypes.Any<KeywordType>(type => type.ID == id))
         {
           if (!dataAdapter.TryAddAEValueToFormField(clearKeywords, xmlFormInput, id, value))
           {

@@ -15,6 +15,8 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
 		private readonly bool _keepKeywords;
 		private readonly bool _replaceKeywords;
 		private readonly Session _session;
+		// The keyword record each repeater row read from the document's records was built from.
+		private readonly Dictionary<RepeaterItem, KeywordRecord> MikgRecordByRepeaterItem = new Dictionary<RepeaterItem, KeywordRecord>();
 
 		#region Constructor
 
@@ -335,14 +337,14 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
 
 					if (recordType != null)
 					{
-						var mikgType = recordType.KeywordTypes.FirstOrDefault(k => k.ID == id);
+						var mikgType = recordType.KeywordTypes.FirstOrDefault<KeywordType>(k => k.ID == id);
 						if (mikgType != null)
 						{
 							fieldUsed = true;
 
 							// find or create a record for this type and set the field data
 							bool keyWordfound = false;
-							foreach (var keywordRecord in aeMIKGList.Where(k => k.KeywordRecordType == recordType))
+							foreach (var keywordRecord in aeMIKGList.Where<KeywordRecord>(k => k.KeywordRecordType == recordType))
 							{
 								// Only a blank keyword slot counts. Each captured value for a type
 								// fills the next record that still has that type empty, so

@@ -681,7 +681,15 @@ namespace Meldanix.Core.Batch.Audit
             QaRescanComplete = 287,
             // Document separation saved in a batch; no source gives its number, so it takes an
             // unused one from the top of the gap above the ones before.
-            SaveDocsep = 299
+            SaveDocsep = 299,
+            // The Canvas batch services' names: scanning appended to a batch, the end of scanning,
+            // and opening and closing document preparation, under their names above; scanning
+            // appended to a document takes the next unused number.
+            AppendToBatch = APPENDED_DOCUMENTS,
+            ScanningEnded = CompleteAcquisition,
+            BatchOpenedDocPrep = PerformDocPrep,
+            BatchClosedDocPrep = StopDocPrep,
+            AppendToDocument = 288,
         }
 
         /// <summary>

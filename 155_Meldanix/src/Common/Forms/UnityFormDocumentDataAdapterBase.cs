@@ -30,6 +30,9 @@ namespace Meldanix.Common.Forms
         private readonly Dictionary<NestedTableFormField, NestedTableInstance> _nestedTables = new Dictionary<NestedTableFormField, NestedTableInstance>();
         private readonly List<Tuple<string, RepeaterFieldChangeTracker>> _newMikgTrackers = new List<Tuple<string, RepeaterFieldChangeTracker>>();
 
+        /// <summary>The keyword records the keyword-bound fields read and write.</summary>
+        protected KeywordRecordList KeywordRecordList => _keywordRecordList;
+
         protected abstract KeywordRecordList StoreDocument( List<Tuple<string, RepeaterFieldChangeTracker>> newMikgTrackers, bool initiateWorkflow, FormInstance formInstance);
         protected abstract Meldanix.Core.PageData GetDocumentPageData();
         protected abstract void OnBeforeSetField(out bool preserveOldValue);
