@@ -258,15 +258,15 @@ namespace Meldanix.Canvas.Services
         {
           // An append to a document records the document type ID and the document ID of the last
           // matched document, not counts, alongside the total page count.
-          ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.AppendToDocument, docCountBeforeAction: docTypeId, pageCountAfterAction: totalPageCount, affectedKeyIndex: docId);
+          ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.AppendToDocument, extraInfo1: docTypeId, extraInfo2: totalPageCount, docID: docId);
         }
         else if (appendToBatch)
         {
-          ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.AppendToBatch, docCountBeforeAction: pageCount, pageCountAfterAction: totalPageCount);
+          ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.AppendToBatch, extraInfo1: pageCount, extraInfo2: totalPageCount);
         }
         else
         {
-          ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.ScanningEnded, docCountBeforeAction: pageCount, pageCountAfterAction: totalPageCount);
+          ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.ScanningEnded, extraInfo1: pageCount, extraInfo2: totalPageCount);
         }
       }
     }

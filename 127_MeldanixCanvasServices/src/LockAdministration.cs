@@ -24,6 +24,8 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
 using Meldanix.Core.AdministrationServices;
 using Action = System.Action;
+using Guard = Meldanix.Common.Guard;
+using PasswordPolicy = Meldanix.Core.PasswordPolicy;
 
 namespace Meldanix.Canvas.Services
 {

@@ -94,5 +94,12 @@ namespace Meldanix
         AllowAccessToOnBaseApps = AppBuilder,
         Repository = System,
         AccessToWorkflowConfiguration = Workflow,
+        // The Canvas lock administration's rights to administer system security and users, under
+        // their names above; administering applications and locks have no code or data that
+        // gives their numbers, so they take unused ones.
+        SA_ADMINISTRATE_SYSTEM = MayAdministerSystemSecurity,
+        UA_ADMINISTRATE_USERS = MayAdministerUsers,
+        AC_ADMINISTRATE_APPLICATIONS = 97,
+        LA_ADMINISTRATE_LOCKS = 96,
     }
 }

@@ -68,6 +68,9 @@ namespace Meldanix
 		// The level beside Enterprise at which the configuration repository's queue handler (017)
 		// keeps per-institution default recipients apart; no code or data gives its number.
 		Extended = 98,
+		// The level the Canvas lock administration counts as institutional beside Institutional,
+		// where users authenticate by institution; no code or data gives its number.
+		InstitutionalAuthentication = 35,
 	}
 
 	/// <summary>

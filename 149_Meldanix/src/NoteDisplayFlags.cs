@@ -124,6 +124,8 @@ namespace Meldanix
         ViewerTransparent = OpaqueInViewer,
         StampOneClickCreate = StampKeepOriginalSize,
         NoDrag = Moveable,
+        // The mobile notes module's name for the same bit: notes of the type may be moved and resized.
+        EnableRepositionResize = Moveable,
         // Its names with no bit above: a redaction stamped with text or with field values, and a
         // note type whose notes keep bounds in the viewer. No source gives their bits.
         RedactionStampText = 0x4000000000,
@@ -182,6 +184,11 @@ namespace Meldanix
         // relative to the page (as a percentage). No source gives the latter's bit.
         PixelAbsolute = PositionAbsolute,
         PixelRelative = 0x40000000,
+        // The mobile notes module's names for the same marks, and for a note turned on its side
+        // (its width and height swapped), which is the 90 degree rotation.
+        Shape = PixelAbsolute,
+        Ellipse = PixelRelative,
+        Horizontal = Rotate90,
     }
 
     /// <summary>

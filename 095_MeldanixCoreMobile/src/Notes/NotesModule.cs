@@ -6,6 +6,7 @@ using Meldanix.Common;
 using Meldanix.Core.Forms;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
+using NoteFlags = Meldanix.NoteDisplayFlags;
 
 namespace Meldanix.Core.Mobile.Notes
 {
@@ -150,7 +151,8 @@ namespace Meldanix.Core.Mobile.Notes
             var width = note.Size.Width;
             var height = note.Size.Height;
 
-            // A note counts as an annotation when neither the Shape nor the Ellipse flag is set.
+            // Like the Canvas document service, a note whose position is stored neither in pixels
+            // nor relative to the page is scaled down on greyscale pages.
             var isAnnotationNote = (note.NoteFlags & (NoteFlags.Shape | NoteFlags.Ellipse)) == 0;
             var hasGreyScale = mpp.BitDepth > 1;
             var isCorrectOverlayType = !(mpp.IsText && mpp.HasOverlay);

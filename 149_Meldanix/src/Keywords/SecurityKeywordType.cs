@@ -19,5 +19,7 @@ namespace Meldanix.Keywords
         // other kind a stored rule's type bits hold.
         System = Retrieval,
         Custom = Indexing,
+        // The Canvas lock administration's name for the rules that limit what a user may view.
+        CanView = Retrieval,
     }
 }
