@@ -71,7 +71,7 @@ namespace Meldanix.Canvas.Services
             long requestProperty2 = GetRequestProperty("statusStepID", 0L);
             // Returns whether the batch ended up locked for document preparation, and clients see
             // that as isLocked.
-            bool parameter = new Meldanix.Canvas.Services.BatchScanningIndexing.ProcessServiceHelper(Session, false).StartProcess(Meldanix.Common.Core.ManualProcess.DocumentPreparation, requestProperty1, requestProperty2);
+            bool parameter = new Meldanix.Canvas.Services.BatchScanningIndexing.ProcessServiceHelper(Session, false).StartProcess(ManualProcess.DocumentPreparation, requestProperty1, requestProperty2);
             SoaResponse.AddParameter("isLocked", parameter);
         }
 
@@ -171,7 +171,7 @@ namespace Meldanix.Canvas.Services
             // already cached for the session, the response leaves that value out.
             if (CurrentDocPrepProcess == null)
             {
-                processServiceHelper.StartProcess(Meldanix.Common.Core.ManualProcess.DocumentPreparation, batchNum, statusStepID);
+                processServiceHelper.StartProcess(ManualProcess.DocumentPreparation, batchNum, statusStepID);
                 SoaResponse.AddParameter("isValidStatus", processServiceHelper.CurrentDocPrepProcess?.IsValidStatus(Meldanix.Common.Core.BatchDocumentAction.DocumentPreparation));
             }
 
@@ -278,8 +278,8 @@ namespace Meldanix.Canvas.Services
                     SoaResponse.AddParameter("docModifiedOutsideOfClassification", docModifiedOutsideOfClassification);
                 }
 
-                SoaResponse.AddParameter("evals", processServiceHelper.GetEvaluators(Meldanix.Common.Core.ManualProcess.DocumentPreparation, statusStepID));
-                SoaResponse.AddParameter("evalTargets", processServiceHelper.GetDelimitedEvaluatorTargets(Meldanix.Common.Core.ManualProcess.DocumentPreparation));
+                SoaResponse.AddParameter("evals", processServiceHelper.GetEvaluators(ManualProcess.DocumentPreparation, statusStepID));
+                SoaResponse.AddParameter("evalTargets", processServiceHelper.GetDelimitedEvaluatorTargets(ManualProcess.DocumentPreparation));
                 SoaResponse.AddParameter("batchname", processServiceHelper.CurrentDocPrepProcess.Batch.Name);
                 SoaResponse.AddParameter("rescan", processServiceHelper.CurrentDocPrepProcess.DoesCaptureProcessContainAction(Meldanix.Common.Core.BatchDocumentAction.Rescan));
 
@@ -357,7 +357,7 @@ namespace Meldanix.Canvas.Services
 
                 // The document set is unlocked only if it is locked. This runs whether or not
                 // results were saved.
-                if (processServiceHelper.CurrentDocPrepProcess.BatchDocumentSet.IsLocked(Session, ref lockedBy))
+                if (processServiceHelper.CurrentDocPrepProcess.BatchDocumentSet.IsLocked(Session, out lockedBy))
                     processServiceHelper.CurrentDocPrepProcess.BatchDocumentSet.TryUnlock(Session);
 
                 var newDocTypeOrder = GetRequestProperty("newDocTypeOrder", string.Empty);
@@ -390,7 +390,7 @@ namespace Meldanix.Canvas.Services
 
             // Closing and transitioning runs even when the batch was not found, so the session's
             // process is always wound down at the end.
-            processServiceHelper.CloseAndTransitionProcess(Meldanix.Common.Core.ManualProcess.DocumentPreparation, false, false, 0, null, false, false);
+            processServiceHelper.CloseAndTransitionProcess(ManualProcess.DocumentPreparation, false, false, 0, null, false, false);
         }
     }
 }

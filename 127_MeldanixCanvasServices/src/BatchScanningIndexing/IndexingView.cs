@@ -77,7 +77,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
 
       // Only keyword-sourced fields can map to captured data, since FieldSourceParameter is parsed
       // as a keyword type ID further down.
-      if (field.FieldSource == FieldSource.FileType)
+      if (field.FieldSource == FormKeyName.FieldSourceType.KEYWORD)
       {
         if (_aiFormFieldList != null || _aiDataFieldList != null)
         {
@@ -124,7 +124,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
       string KeywordDisplayColor = string.Empty;
 
 
-      if (field.FieldSource == FieldSource.FileType)
+      if (field.FieldSource == FormKeyName.FieldSourceType.KEYWORD)
       {
         if (_aiFormFieldList != null || _aiDataFieldList != null)
         {
@@ -237,8 +237,8 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
         && _aiDataFieldList.Count > 0)
       {
         DataCaptureDataAccess.FindIndexingField(_aiDataFieldList,
-          _aiFormFieldList, parentId, kt.ID, value, kt, ref matchingdef,
-          ref matchinginst);
+          _aiFormFieldList, parentId, kt.ID, value, kt, out matchingdef,
+          out matchinginst);
       }
     }
 
