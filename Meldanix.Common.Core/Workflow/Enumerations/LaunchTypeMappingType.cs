@@ -8,9 +8,9 @@ namespace Meldanix.Common.Core.Workflow.Enumerations
         Const = 0,
         ContantValue = Const,
         Property = 1,
-        PropertyName = 2,
-
-        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
-        Static = 3,
+        // The configuration's default and report name the property mode PropertyName, and the action
+        // runs a configured constant (Const) as Static: the same modes.
+        PropertyName = Property,
+        Static = Const,
     }
 }
