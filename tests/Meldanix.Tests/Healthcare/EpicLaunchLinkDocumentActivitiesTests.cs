@@ -1,7 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IdentityModel.Tokens.Jwt;
+using System.Net;
+using System.Net.Http;
 using System.Reflection;
+using System.Security.Claims;
+using System.Security.Cryptography;
+using System.Threading;
 using System.Threading.Tasks;
+using IdentityModel.Client;
+using Microsoft.IdentityModel.Tokens;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Core.Workflow.Tasks.Configuration.Epic.Actions.LaunchLinkDocumentActivities;
@@ -50,10 +58,65 @@ namespace Meldanix.Tests.Healthcare
             public Task<string> DoAddendumExchangeAsync(string meldanixAccessToken, string metadata) => throw new NotSupportedException();
         }
 
-        private static IEpicLaunchRequestHelper Helper() => (IEpicLaunchRequestHelper)Activator.CreateInstance(
+        /// <summary>Stands in for the Meldanix identity provider: its token and key set endpoints.</summary>
+        private sealed class IdentityProvider : HttpMessageHandler
+        {
+            public const string Authority = "https://idp.invalid";
+            private readonly RsaSecurityKey _key = new RsaSecurityKey(RSA.Create(2048)) { KeyId = "k1" };
+            public string Form;
+            public bool Refuse;
+
+            private static HttpResponseMessage Json(string json, HttpStatusCode status = HttpStatusCode.OK) =>
+                new HttpResponseMessage(status) { Content = new StringContent(json, System.Text.Encoding.UTF8, "application/json") };
+
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                if (request.RequestUri.AbsolutePath == "/jwks")
+                {
+                    JsonWebKey jwk = JsonWebKeyConverter.ConvertFromRSASecurityKey(_key);
+                    return Json("{\"keys\":[{\"kty\":\"RSA\",\"use\":\"sig\",\"alg\":\"RS256\",\"kid\":\"" + jwk.Kid + "\",\"n\":\"" + jwk.N + "\",\"e\":\"" + jwk.E + "\"}]}");
+                }
+                Form = await request.Content.ReadAsStringAsync();
+                if (Refuse)
+                    return Json("{\"error\":\"invalid_grant\"}", HttpStatusCode.BadRequest);
+                string token = new JwtSecurityTokenHandler().CreateEncodedJwt(Authority, null, new ClaimsIdentity(new[] { new Claim("sub", "u1") }),
+                    DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(5), DateTime.UtcNow, new SigningCredentials(_key, SecurityAlgorithms.RsaSha256));
+                return Json("{\"access_token\":\"" + token + "\",\"token_type\":\"Bearer\",\"expires_in\":300,\"fhir_access_token\":\"epic-token\"}");
+            }
+        }
+
+        private static IEpicLaunchRequestHelper Helper(IIdentityProviderClient idp = null) => (IEpicLaunchRequestHelper)Activator.CreateInstance(
             typeof(TaskConfiguration).Assembly.GetType("Meldanix.Core.Workflow.Tasks.Epic.Actions.LaunchLinkDocumentActivities.EpicLaunchRequestHelper", true),
             BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
-            new object[] { new NoIdentityProvider(), new Facility() }, null);
+            new object[] { idp ?? new NoIdentityProvider(), new Facility() }, null);
+
+        [Fact]
+        public async Task TheBearerHeaderCarriesTheEhrTokenOfTheJwtBearerExchangeWithTheMeldanixIdentityProvider()
+        {
+            // The identity provider client as the action's Execution.BuildIDPClient builds it.
+            var endpoints = new IdentityProviderClientConfigurationEndpoints
+            {
+                DiscoveryEndpoint = IdentityProvider.Authority + "/.well-known/openid-configuration",
+                JwksEndpoint = IdentityProvider.Authority + "/jwks",
+                TokenEndpoint = IdentityProvider.Authority + "/token",
+            };
+            var configuration = new IdentityProviderClientConfiguration(IdentityProvider.Authority, "meldanix-client", "secret", "openid", "ehr_username", endpoints);
+            var idp = new IdentityProvider();
+            var http = new HttpClient(idp);
+            var client = new MeldanixIdentityProviderClient(configuration,
+                new IdentityProviderServerEndpoints(new DiscoveryCache(endpoints.DiscoveryEndpoint), Meldanix.Logging.Logger.ILogger, endpoints),
+                Meldanix.Logging.Logger.ILogger, () => http);
+
+            var header = await Helper(client).GetAuthenticationAsync("epic-client", "launch");
+            Assert.Equal("Bearer epic-token", header.ToString());
+            Assert.Contains("grant_type=urn%3Ameldanix%3Aparams%3Aoauth%3Agrant-type%3Afhir-jwt-bearer", idp.Form);
+            Assert.Contains("fhir_auth_client_id=epic-client", idp.Form);
+            Assert.Contains("fhir_auth_scope=launch", idp.Form);
+
+            idp.Refuse = true;
+            var refused = await Assert.ThrowsAnyAsync<Exception>(() => Helper(client).GetAuthenticationAsync("epic-client", "launch"));
+            Assert.Equal("ErrorFromJwtBearerException", refused.GetType().Name);
+        }
 
         [Fact]
         public void TheConfiguredLaunchTypeModesBuildTheRequestWithTheFacilityPrefixedDocumentKey()
