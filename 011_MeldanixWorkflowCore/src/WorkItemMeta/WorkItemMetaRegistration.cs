@@ -57,8 +57,6 @@ namespace Meldanix.Workflow.Core.WorkItemMeta
             foreach (string persistentWorkItemMetaDll in persistentWorkItemMetaDlls)
             {
                 string fullPath;
-                // If a name cannot be resolved, the loop stops there. Add-ons listed later are
-                // then never loaded, but the ones already added stay registered.
                 if(AssemblyUtils.TryGetFullPathToAssembly(persistentWorkItemMetaDll, out fullPath))
                 {
                     // An assembly that loads but yields no metas is skipped without ending the
@@ -73,9 +71,15 @@ namespace Meldanix.Workflow.Core.WorkItemMeta
                 }
                 else
                 {
-                    trace.WriteAlways(WorkflowTraceLevel.Error, $"Failed to find assembly: {persistentWorkItemMetaDll}");
-                    // if this has failed, it means there's a deeper problem with finding assemblies and no reason to continue
-                    return;
+                    // Every part is built into this assembly, so an add-on that is no file of its
+                    // own is found here, under its namespace.
+                    string addOnNamespace = System.IO.Path.GetFileNameWithoutExtension(persistentWorkItemMetaDll) + ".";
+                    foreach (Type workItemMetaClass in typeof(WorkItemMetaRegistration).Assembly.GetLoadableTypes()
+                        .Where(t => typeof(IWorkItemMeta).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract
+                            && (t.Namespace ?? string.Empty).StartsWith(addOnNamespace, StringComparison.Ordinal)))
+                    {
+                        AddWorkItemMeta((IWorkItemMeta)Activator.CreateInstance(workItemMetaClass));
+                    }
                 }
             }
         }
