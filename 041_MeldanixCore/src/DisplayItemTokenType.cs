@@ -16,5 +16,6 @@ namespace Meldanix.Core
         DisplayType = 5,
         KeywordType = 6,
         None = 0,
+        Display = Attribute,    // The inbox query engine's name for an attribute display item.
     }
 }

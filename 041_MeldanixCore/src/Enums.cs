@@ -33,6 +33,8 @@ namespace Meldanix.Core
         /// </summary>
         ReadOnlyHTMLForm = -126877696L,
         None = 0L,
+        // Workflow's name for the page type of a read-only eForm.
+        EFormReadOnly = ReadOnlyHTMLForm,
     }
 
     internal enum InstitutionSuperUser : long

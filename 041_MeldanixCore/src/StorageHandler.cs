@@ -2433,7 +2433,7 @@ namespace Meldanix.Core
 		///		the pending document revision.</param>
 		/// <param name="comment">Revision comment</param>
 		/// <returns><see cref="Revision"/> created from archival process.</returns>
-		public static Revision StoreDocumentRevision(Session session, Document document, DocumentPageList pages, KeywordRecordList records, string comment, bool applyKeywordRecords)
+		public static Revision StoreDocumentRevision(Session session, Document document, DocumentPageList pages, KeywordRecordList records, string comment, bool applyKeywordRecords = true)
 		{
 			return StoreDocumentRevision(session, document, pages, records, comment, applyKeywordRecords, true, false);
 		}

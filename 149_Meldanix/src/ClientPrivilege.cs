@@ -781,5 +781,10 @@ namespace Meldanix
         RenditionTools = 499,
         // Named by the disconnected session, which grants it; no caller or data gives its number.
         OverrideRetentionDates = 500,
+        // Overridden while workflow makes a PDF/TIFF rendition: the publishing prompt is not shown
+        // and another user's check-out does not stop it (AdminDocumentCheckout). No caller or data
+        // gives SuppressPublishingPrompt's number.
+        SuppressPublishingPrompt = 509,
+        BypassCheckOut = AdminDocumentCheckout,
     }
 }

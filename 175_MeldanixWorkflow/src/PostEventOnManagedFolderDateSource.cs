@@ -15,5 +15,9 @@ namespace Meldanix.Workflow {
     ConstantDate = SpecificDate,
     PropertyDate = FromProperty,
     KeywordDate = FromKeyword,
+    // The names the Post Event on Managed Folder task reads them under.
+    Constant = SpecificDate,
+    PropertyOfWorkItem = FromProperty,
+    KeywordOfWorkItem = FromKeyword,
   }
 }

@@ -541,7 +541,7 @@ namespace Meldanix.Common.Core.UnityForms
         /// </summary>
         public UnityFormInstance CreateFormInstance(ufforminstance instance, ufform form, ufformrev revision)
         {
-            return new UnityFormInstance { Template = CreateFormHeader(form, revision) };
+            return new UnityFormInstance { Template = CreateFormHeader(form, revision), PersistedLanguage = instance.uflang };
         }
     }
 }

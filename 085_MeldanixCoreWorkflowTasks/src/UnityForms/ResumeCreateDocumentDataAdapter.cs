@@ -18,7 +18,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 	internal class ResumeCreateDocumentDataAdapter : UnityFormDocumentDataAdapter
 	{
 		private ResumeCreateDocumentDataAdapter( Session session, UnityForm unityForm, KeywordRecordList keywordRecordList )
-			: base(session, unityForm, keywordRecordList, allowKeywordTransferAttempt: true)
+			: base(session, unityForm, keywordRecordList, overrideModifyRights: true)
 		{
 			//Other constructor work is done in base class.
 		}
@@ -37,7 +37,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 			DocumentType documentType = DocumentType.FromID( session.DataSourceName, unityForm.ObjectTypeID );
 			// Keywords are inherited from the work item through a copy strategy that keeps the
 			// source record IDs.
-			KeywordRecordList keywordRecordList = Utility.CreateInheritedKeywordRecordList( session, documentType, workitem, configuration, propertyBag, new ResumeCreateKeywordRecordCopyCreationStrategy(), allowKeywordTransferAttempt: true );
+			KeywordRecordList keywordRecordList = Utility.CreateInheritedKeywordRecordList( session, documentType, workitem, configuration, propertyBag, new ResumeCreateKeywordRecordCopyCreationStrategy(), assignUniqueRecordIDs: true );
 			return new ResumeCreateDocumentDataAdapter( session, unityForm, keywordRecordList );
 		}
 

@@ -27,7 +27,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
         /// configured keywords are added to them, and only then are group ids reassigned and
         /// auto-increment keys cleared, so values from either source are covered by both steps.
         /// </summary>
-        public static Meldanix.Common.Core.Keywords.KeywordRecordList CreateInheritedKeywordRecordList(Session session, DocumentType targetDocumentType, Meldanix.Workflow.IWorkItem workitem, Configuration configuration, IPropertyBag propertyBag, IKeywordRecordCopyCreationStrategy copyStrategy, bool assignUniqueRecordIDs)
+        public static Meldanix.Common.Core.Keywords.KeywordRecordList CreateInheritedKeywordRecordList(Session session, DocumentType targetDocumentType, Meldanix.Workflow.IWorkItem workitem, Configuration configuration, IPropertyBag propertyBag, IKeywordRecordCopyCreationStrategy copyStrategy, bool assignUniqueRecordIDs = false)
         {
             // A work item that is not a Document inherits nothing, so this empty list is where the
             // configured keywords go.

@@ -197,5 +197,10 @@ namespace Meldanix.ReportingDashboards.QueryEngines
         UseInQuery = Execution,
         View = Execution,
         ViewInputsAndOutputs = Execution,
+        // The inbox engine's names for the access it refuses; together they make All.
+        FullControl = AdminRights,
+        ObjectModified = AdminRights,
+        PreviewPage = AdminRights,
+        ExportPage = AdminRights,
     }
 }

@@ -40,5 +40,10 @@ namespace Meldanix.Foldering
         InvalidFolder = 11,
         NonManagedFolder = 12,
         WrongFolderStatus = 13,
+        // Workflow's names for the results the records module returns.
+        CannotPostOnHeldFolder = FolderOnHold,
+        CannotPostOnFolderWithFinalDispositionStatus = WrongFolderStatus,
+        EventTypeNotFoundOnFolder = EventNotFoundOnFolder,
+        NotTodayDateNotAllowed = ForceInvalid,
     }
 }

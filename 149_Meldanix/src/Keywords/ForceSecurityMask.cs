@@ -75,5 +75,9 @@ namespace Meldanix.Keywords
         // unmasked so that keyword security does not hide it.
         None = Default,
         AllowView = ForceNoMask,
+        // Workflow reads these unmasked: a keyword value as a user name to assign to, and one
+        // sent in a web request.
+        DisplayForced = ForceNoMask,
+        DecryptKeywordValue = ForceNoMask,
     }
 }

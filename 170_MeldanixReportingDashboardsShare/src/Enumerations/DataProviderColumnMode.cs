@@ -26,5 +26,7 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         Prompt = 17,
         Select = 18,
         Static = 19,
+        /// <summary>Another name of Filter (columns asked for with their runtime parameters).</summary>
+        Parameterized = Filter,
     }
 }

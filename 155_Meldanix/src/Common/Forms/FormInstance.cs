@@ -17,11 +17,14 @@ namespace Meldanix.Common.Forms
         // The values set on the instance and not stored yet; Save writes them to its adapter.
         private readonly Dictionary<FormField, FieldValue> _valuesByField = new Dictionary<FormField, FieldValue>();
 
-        /// <summary>The ID of the form instance.</summary>
-        public long ID { get; set; }
+        /// <summary>
+        /// The ID of the form instance: a new unique one for every instance made or loaded, under
+        /// which a repository keeps it while it is open (<see cref="IUnityFormRepository.AddFormInstance"/>).
+        /// </summary>
+        public string ID { get; set; } = Guid.NewGuid().ToString("N");
 
-        /// <summary>True until the instance is stored (it has no ID yet).</summary>
-        public bool IsNew => ID <= 0;
+        /// <summary>True for an instance made from its template and not yet stored.</summary>
+        public bool IsNew { get; internal set; }
 
         /// <summary>The form template (revision) the instance was filled in on.</summary>
         public UnityForm Form { get; set; }
@@ -55,6 +58,16 @@ namespace Meldanix.Common.Forms
         }
 
         /// <summary>
+        /// The instance of <paramref name="template"/> whose data the adapter holds. The flags say
+        /// how the caller uses it (<see cref="LoadInstanceFlags.LockInstance"/>: kept in a
+        /// repository for its user while it is shown); the instance is loaded the same way.
+        /// </summary>
+        public static FormInstance LoadInstance(UnityForm template, UnityFormDataAdapter dataAdapter, LoadInstanceFlags flags)
+        {
+            return LoadInstance(template, dataAdapter);
+        }
+
+        /// <summary>
         /// A new instance of <paramref name="template"/>, with no adapter; its values are stored
         /// through the adapter given to <see cref="Save"/>.
         /// </summary>
@@ -80,7 +93,7 @@ namespace Meldanix.Common.Forms
             {
                 throw new ArgumentNullException(nameof(template));
             }
-            FormInstance instance = new FormInstance { Form = template, DataAdapter = dataAdapter };
+            FormInstance instance = new FormInstance { Form = template, DataAdapter = dataAdapter, IsNew = true };
             if ((flags & CreateInstanceFlags.UpdateSchemaValues) != 0)
             {
                 foreach (FormField field in template.Fields)
@@ -159,8 +172,8 @@ namespace Meldanix.Common.Forms
                     AddStorageError(result, field.ID, "A value is required.");
                 }
             }
-            // A new instance has no ID to store its data under yet, so it gets a unique one.
-            string instanceID = IsNew ? Guid.NewGuid().ToString("N") : ID.ToString(CultureInfo.InvariantCulture);
+            // An instance whose ID was cleared gets a unique one to store its data under.
+            string instanceID = string.IsNullOrEmpty(ID) ? Guid.NewGuid().ToString("N") : ID;
             if (attachedFilesByField != null)
             {
                 StorageError attachmentError = dataAdapter.ValidateAttachmentsExistOnServer(instanceID, attachedFilesByField);

@@ -153,7 +153,9 @@ namespace Meldanix.Common.Forms
             long id;
             if (long.TryParse(instanceID, NumberStyles.Integer, CultureInfo.InvariantCulture, out id))
             {
-                instance.ID = id;
+                // A stored instance's ID: its data is stored again under it.
+                instance.ID = instanceID;
+                instance.IsNew = false;
             }
             return instance;
         }

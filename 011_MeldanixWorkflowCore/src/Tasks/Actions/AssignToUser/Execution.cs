@@ -13,6 +13,7 @@ using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.AssignToUser;
 using Meldanix.Workflow.SuspendedTasks;
+using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Localization;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.AssignToUser
@@ -106,7 +107,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignToUser
             if (configuration.AssignmentType == AssignmentType.UserSelectionWithPrompt)
             {
                 // Clients that do not support a suspended task leave the item unassigned.
-                if (!WorkflowUtils.DoesClientSupportSuspendedTask((long)SuspendedTaskType.UserSelect, args))
+                if (!WorkflowUtils.DoesClientSupportSuspendedTask(SuspendedTaskType.UserSelect, args))
                 {
                     args.WorkflowTrace.Write(
                         "Client does not support the prompt for user assignment type. Item "
@@ -222,7 +223,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignToUser
                     // stays empty and no assignee results.
                     if (configuration.KeywordTypeIDForLoadBalanceAssign > 0)
                     {
-                        IKeywordType keywordTypeForAssignment = _keywordTypeProvider.GetKeywordType(session.DataSourceName,
+                        Meldanix.Keywords.IKeywordType keywordTypeForAssignment = _keywordTypeProvider.GetKeywordType(session.DataSourceName,
                             configuration.KeywordTypeIDForLoadBalanceAssign);
                         IWorkItemWithKeywords itemwithkeywords = _taskExecutionUtils.WorkItems.GetWorkItemAs<IWorkItemWithKeywords>(item);
                         foreach (Meldanix.Keywords.IKeyword keyword in itemwithkeywords.GetKeywordsOfType(keywordTypeForAssignment))

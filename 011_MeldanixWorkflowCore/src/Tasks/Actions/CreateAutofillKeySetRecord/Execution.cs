@@ -136,9 +136,9 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CreateAutofillKeySetRecord
                 using (IRelatedWorkItemResults relatedItems = _taskExecutionUtils.WorkItems.GetRelatedItems(
                     session,
                     item,
-                    errThrow: false,
-                    args: args,
-                    relatedTaskConfiguration: configuration.RelatedConfiguration))
+                    false,
+                    args,
+                    configuration.RelatedConfiguration))
                 {
                     var hasRelated = false;
                     while (relatedItems.MoveNext())
@@ -182,7 +182,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CreateAutofillKeySetRecord
             var primaryKeywordType = KeywordType.FromID(session.DataSourceName, keySet.PrimaryKeywordTypeID);
 
             IKeywordRecordType keywordRecordType = null;
-            Common.Core.Keywords.KeywordRecordType.GetKeywordRecordTypeForKeywordType(item.KeywordRecordTypes, primaryKeywordType, ref keywordRecordType);
+            Common.Core.Keywords.KeywordRecordType.GetKeywordRecordTypeForKeywordType(item.KeywordRecordTypes, primaryKeywordType, out keywordRecordType);
 
             // Items with no record type for the primary keyword type, or with storage type None,
             // produce nothing and return false.

@@ -240,7 +240,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CreatePdfTiffFile
                         Meldanix.Core.PdfTiffRenditionGenerator generator;
                         // Publishing prompts are suppressed and check-out is bypassed only while
                         // the generator runs.
-                        using (session.Security.OverrideClientPrivilegeChecks(Meldanix.ClientPrivilege.SuppressPublishingPrompt | Meldanix.ClientPrivilege.BypassCheckOut))
+                        using (session.Security.OverrideClientPrivilegeChecks(new List<Meldanix.ClientPrivilege> { Meldanix.ClientPrivilege.SuppressPublishingPrompt, Meldanix.ClientPrivilege.BypassCheckOut }))
                         {
                             generator = new Meldanix.Core.PdfTiffRenditionGenerator(session, document, generatorProps);
                             newPdfTiffDocument = generator.Process();

@@ -92,7 +92,7 @@ internal class Execution : ExecutionBase<TaskConfiguration, IWorkItem>
             // block is disposed.
             using (session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.PostEventOnFolder))
             {
-                result = managedFolder.PostEvent(config.EventTypeNumber, eventDate);
+                result = managedFolder.PostEvent(config.EventTypeNumber, eventDate, false);
             }
             if (result == FolderPostEventResult.CannotPostOnHeldFolder)
             {
@@ -209,7 +209,7 @@ internal class Execution : ExecutionBase<TaskConfiguration, IWorkItem>
                 }
                 else
                 {
-                    var kwType = KeywordType.FromID(session.DataSourceName, keywordTypeID);
+                    var kwType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keywordTypeID);
                     if (workItemContainer.TryGetFirstKeyword(kwType, out var kw))
                     {
                         // Parsing uses the localized display string with the current culture, so

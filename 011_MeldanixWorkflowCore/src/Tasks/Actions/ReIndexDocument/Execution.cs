@@ -443,9 +443,9 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ReIndexDocument
                 _workflowService.RemoveFromWorkflow(
                     session,
                     document,
-                    suppressCancelTask: false,
-                    suppressFaultTask: false,
-                    expireJobs: false);
+                    removeUserAssignments: false,
+                    removePersistProps: false,
+                    itemPurged: false);
                 terminatedCurrentDocument = true;
             }
 
@@ -508,9 +508,9 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ReIndexDocument
                 session,
                 rendition,
                 parentDocument,
-                keyRecs: krList,
+                records: krList,
                 comment: comment,
-                isReindexOperation: true);
+                commitDocument: parentDocument.IsCommitted);
             
             // indicate that we should kick this document out of the current search and execute 
             // the next document in the search.

@@ -89,14 +89,14 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.StampVersion
                             var versionName = GetVersionName(session, item, configuration, args);
                             // This inner scope also overrides the StampVersion privilege check,
                             // which the outer scope does not cover.
-                            using (session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.CreateVersion, DocumentPrivilege.StampVersion))
+                            using (session.Security.OverrideDocumentTypePrivilegeChecks(new System.Collections.Generic.List<DocumentPrivilege> { DocumentPrivilege.CreateVersion, DocumentPrivilege.StampVersion }))
                             {
                                 document.StampVersion(
-                                    renditionID: document.DefaultRenditionOfLatestRevision,
-                                    usePageHashValues: true,
-                                    versionName:versionName,
+                                    rendition: document.DefaultRenditionOfLatestRevision,
+                                    overridePrivileges: true,
+                                    releaseName: versionName,
                                     releaseDate: _taskExecutionUtils.GetDataSourceTime(session),
-                                    releaseUserID: session.User.ID);
+                                    userID: session.User.ID);
                             }
 
                             // Success is judged by comparing the highest version before and after,
@@ -149,11 +149,11 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.StampVersion
                     // The release date comes from the suspended task, so the version carries the
                     // time captured when the prompt was built, not the time of the answer.
                     document.StampVersion(
-                        renditionID: document.Revisions[revisionNumber - 1].DefaultRendition,
-                        usePageHashValues: true,
-                        versionName: resumedTask.VersionName,
+                        rendition: document.Revisions[revisionNumber - 1].DefaultRendition,
+                        overridePrivileges: true,
+                        releaseName: resumedTask.VersionName,
                         releaseDate: releaseDate,
-                        releaseUserID: session.User.ID);
+                        userID: session.User.ID);
                 }
 
                 // As in Execute, the status becomes Normal only if the highest version grew;

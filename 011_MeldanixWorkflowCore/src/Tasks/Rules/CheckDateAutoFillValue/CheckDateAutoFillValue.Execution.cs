@@ -79,7 +79,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDateAutoFillValue
 			else
 			{
 				IBusinessCalendar fromLifeCycle = null;
-				if (configuration.PeriodUnit == Meldanix.Workflow.Core.PeriodUnit.BusinessDays && queue != null)
+				if (configuration.PeriodUnit == global::Meldanix.Workflow.PeriodUnit.BusinessDays && queue != null)
 				{
 					fromLifeCycle = queue.LifeCycle.GetCalendar(session, item.Institution);
 				}
@@ -142,7 +142,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDateAutoFillValue
 						session.DataSourceName,
 						keysetKeyTypeID)))
 			{
-				using (var keysetDatas = keyset.FindData(session, keyword))
+				using (var keysetDatas = ((global::Meldanix.IKeyset)keyset).FindData(session, keyword))
 				{
 					// A null result means no keyset row matched this keyword, and that keyword is
 					// skipped.

@@ -209,9 +209,9 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms.Actions.DisplayFormforInput
                 
                 // Clearances are captured now and serialized with the suspended task so the client
                 // can act on the document with this session's rights.
-                ISecurityClearance clearance = WorkflowSecurityClearance.For(session, item, false)
+                Meldanix.Workflow.Internal.Security.IWorkflowSecurityClearance clearance = WorkflowSecurityClearance.For(session, item, false)
                     .CreateUnmanagedClearance();
-                task.SuspendedTask.SecurityClearances = clearance.AsSerializable().AsEnumerable();
+                task.SuspendedTask.SecurityClearances = Meldanix.Workflow.Shared.ItemEnumerableExtensions.AsEnumerable(clearance.AsSerializable());
 
                 result = new ExecutionResult(task.SuspendedTask);
             }
