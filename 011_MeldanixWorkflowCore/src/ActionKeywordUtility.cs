@@ -19,7 +19,7 @@ namespace Meldanix.Workflow.Core {
   public class ActionKeywordUtility {
     public static void AddKeywordToKeyRecordCollection(Session session,
       DocumentType docType, KeywordRecordList keyRecordColl, Keyword keyword,
-      bool bAlwaysAdd) {
+      bool bAlwaysAdd = false) {
       Guard.DoNotVerify<Session>(session);
       Guard.DoNotVerify<DocumentType>(docType);
       Guard.DoNotVerify<KeywordRecordList>(keyRecordColl);

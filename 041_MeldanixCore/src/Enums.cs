@@ -390,6 +390,17 @@ namespace Meldanix.Core
         ReindexDocument = Reindex,
         // The keyword add task's workflow store has no free bit either.
         WorkflowStore = Nothing,
+        // More workflow task stores: saving the OnBase transaction and leaving a check-out
+        // unlocked under their names here; overwriting, checking in, skipping the document type's
+        // retention and the eForm client synchronization and transaction options have no free bit
+        // and no caller or data that gives theirs, so they ask for no option.
+        SaveTransaction = SaveOBTrans,
+        UnlockCheckedOutDocuments = Unlocked,
+        ForceOverwrite = Nothing,
+        DoCheckIn = Nothing,
+        DoNotApplyDocTypeRetention = Nothing,
+        SuppressSynchEClientData = Nothing,
+        ProcessKeywordAndDocTypeTransactions = Nothing,
     }
 
     public enum StorageType : long
@@ -446,6 +457,17 @@ namespace Meldanix.Core
         Single = 27,
         Async = 28,
         SaveOption = 31,
+        // More workflow task store kinds: a keyword data store is the keywords store, and a store
+        // of no particular kind is a new one; the web service call's direct store, the web
+        // request's page store and the question box's store have no caller or data that gives
+        // their numbers, so they take unused ones from 40.
+        KeywordData = Keywords,
+        None = New,
+        // The Adobe Sign retrieval's store of a new signed document.
+        BuiltIn = New,
+        Direct = 40,
+        Pages = 41,
+        Password = 42,
     }
 
     [Flags]

@@ -127,6 +127,8 @@ namespace Meldanix
         ImageRenderedPdf = 59,
         // ImageDocumentEditor's names: image files (one or many pages) and image-rendered PDFs.
         MultipageImageFile = Image,
+  // The eForm child task's name for the electronic form display type.
+  ScanPlus = ElectronicForm,
         ImageRenderedPDF = ImageRenderedPdf,
         
         ZippedHtmlArchive = 60,
@@ -1529,6 +1531,11 @@ namespace Meldanix
         DocxTemplate = 186,
         Word2007 = DocX,
         Word2007Open = DocX,
+        // The purge document task's names for the Office file types it may purge.
+        DisplayString_AppWordDocument = MsWord,
+        DisplayString_AppExcelWorkbook = MsExcel,
+        DisplayString_AppPowerPointPresentation = MsPowerPoint,
+        DisplayString_AppWorksWordDocument = DocX,
         // The page image cache's 400 dpi JPG file type, which the Unity API leaves out of its file
         // type list; no source gives its number.
         JPGPageImageCached400 = 187,

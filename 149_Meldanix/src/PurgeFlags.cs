@@ -67,5 +67,10 @@ namespace Meldanix
         SearchTrees = 549755813888L,
         Renditions = 1099511627776L,
         AllRenditions = 2199023255552L,
+        // The purge document task's names: taking the document out of its folders, reclaiming
+        // its files' disk space (deleting them from the file system), and its page files.
+        RemoveFolderReferences = FolderEntries,
+        Reclaim = DeleteFileSystemFiles,
+        Files = PageFiles,
     }
 }

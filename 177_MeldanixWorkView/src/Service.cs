@@ -1443,6 +1443,10 @@ namespace Meldanix.WorkView
         // The Canvas object service creates an object and keeps it checked out to the creator; no
         // caller or data shows the bit, so it takes the top unused one.
         KeepCheckedOut = 0x4000000000000000,
+        // Workflow's API task stores a new object's file to the content server and overwrites the
+        // selected page types; no caller or data shows their bits, so they take the highest free.
+        CreateObjectFileToContentServer = 0x2000000000000000,
+        OverwriteSelectedPageTypes = 0x1000000000000000,
     }
 
     public enum StyleValueDisplayTypes
@@ -1637,6 +1641,8 @@ namespace Meldanix.WorkView
         RC_INSTITUTIONMISMATCH = 17,
         RC_NORIGHTSFORUPDATE = 18,
         RC_OK = 19,
+        // Workflow's API task's name for a success with no warnings.
+        SuccessNoWarnings = Success,
     }
 
     public enum UserPermissions

@@ -291,6 +291,15 @@ namespace Meldanix.Common.Core.Keywords
             return true;
         }
 
+        /// <summary>
+        /// True when the keyword's data type holds values of <typeparamref name="T"/> (the CLR type
+        /// <see cref="KeywordType.CreateKeywordValue(ISession, KeywordType)"/> gives its values).
+        /// </summary>
+        public bool IsValidType<T>()
+        {
+            return KeywordType.CreateKeywordValue(null, KeywordType) is Meldanix.Core.IKeywordValue<T>;
+        }
+
         public void SetValue<T>(T value)
         {
             if (value == null)

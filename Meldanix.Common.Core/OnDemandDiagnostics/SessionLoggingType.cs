@@ -43,5 +43,8 @@ namespace Meldanix.Common.Core.OnDemandDiagnostics {
         CreateWorkViewObjectFromDocument = WorkView,
         Data = DataObject,
         WorkflowTask = Workflow,
+        // Workflow's API task logs its WorkView object creation under it; no source gives its
+        // number, so it takes the high end of the gap below EForms.
+        MiscInternal = 39,
     }
 }

@@ -97,7 +97,7 @@ namespace Meldanix.Workflow.Core.Services
             // Document type privilege checks for storing are overridden only inside this block, so
             // the API task can store a document of its configured type even if the user lacks that
             // privilege.
-            using (session.Security.OverrideDocumentTypePrivilegeChecks(Meldanix.FullDocumentPrivileges.StoreDocument))
+            using (session.Security.OverrideDocumentTypePrivilegeChecks(Meldanix.DocumentPrivilege.Store))
             {
                 var dt = Meldanix.Core.DocumentType.FromID(session.DataSourceName, apiTask.DocumentTypeID);
                 var krl = new Meldanix.Common.Core.Keywords.KeywordRecordList();
@@ -149,9 +149,9 @@ namespace Meldanix.Workflow.Core.Services
                     throw new TaskTypeConfigurationException($"Invalid Target Class: class with ID {apiTask.ClassID} could not be found");
                 }
 
-                var wvObjResult = objectService.CreateObject(session, cls);
+                var wvObjResult = objectService.CreateObject(session, cls, null, Meldanix.WorkView.StoreObjectOptions.None);
                 var wvObj = wvObjResult.GetObject(session);
-                eventLogService.StoreEventLogEntry(session, Meldanix.WorkView.EventLogType.Create, wvObj.ID, wvObj.ClassID);
+                eventLogService.StoreEventLogEntry(session, Meldanix.WorkView.EventLogType.Create, wvObj.ID, wvObj.ClassID, "");
 
                 wvObj.OriginatesFromWorkflow = true;
                 var av = wvObj.AttributeValues.Clone();
@@ -461,7 +461,7 @@ namespace Meldanix.Workflow.Core.Services
                 {
                     var msg = $"Failed to evaluate filter rule for task: [{task.ID}] {task.Name}";
                     WorkflowTrace.GetWorkflowTrace(session).Write(msg);
-                    ErrorViewerWriter.Write(LogCategory.Workflow, msg, LogLevel.Error);
+                    ErrorViewerWriter.Write(TraceCategory.WorkflowTaskType, msg, LogLevel.Error);
                     ErrorViewerWriter.Write(e, null, LogLevel.Error);
                 }
             }

@@ -268,5 +268,11 @@ namespace Meldanix.Keywords
         HyperLink = SystemUrl,
         TimeZone = 183,
         CultureInformation = 182,
+        // The question box rule's names for the four alphanumeric kinds and currency.
+        CharacterString = AlphaNumeric,
+        MultiValuedKeyword = AlphaNumericSingleTable,
+        SingleValuedKeyword = AlphaNumericCSInsensitiveSearch,
+        SingleSelection = AlphaNumericSingleTableCSInsensitiveSearch,
+        CurrencyValue = Currency,
     }
 }

@@ -164,5 +164,9 @@ namespace Meldanix.Keywords
         IndexedRecord = 58,
         Simple = 59,
         System = 60,
+        // The document import's names for a child record's kinds: the single instance group and
+        // the stand-alone keywords, whose values it replaces.
+        Integer = SingleInstance,
+        DateTime = StandAlone,
     }
 }

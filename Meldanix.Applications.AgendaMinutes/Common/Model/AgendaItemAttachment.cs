@@ -25,6 +25,15 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return BackingElement.GetRequestProperty("agendaitemnum", 0L); }
             set { BackingElement.SetProperty("agendaitemnum", value); }
         }
+        public long Flags {
+            get { return BackingElement.GetRequestProperty("flags", 0L); }
+            set { BackingElement.SetProperty("flags", value); }
+        }
+        /// <summary>The attachment's place among the item's attachments (seqnum).</summary>
+        public long SequenceNumber {
+            get { return BackingElement.GetRequestProperty("seqnum", 0L); }
+            set { BackingElement.SetProperty("seqnum", value); }
+        }
         public long AgendaItemDocumentType {
             get { return BackingElement.GetRequestProperty("aidoctypeenum", 0L); }
             set { BackingElement.SetProperty("aidoctypeenum", value); }

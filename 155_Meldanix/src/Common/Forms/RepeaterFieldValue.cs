@@ -8,5 +8,11 @@ namespace Meldanix.Common.Forms
 
         /// <summary>The field's value in this item; null when the item holds none.</summary>
         public FieldValue Value { get; set; }
+
+        /// <summary>
+        /// The data object the value was read from (a copy of the keyword), kept when the adapter
+        /// is asked to save its data objects; null otherwise.
+        /// </summary>
+        public object ValueDataObject { get; set; }
     }
 }

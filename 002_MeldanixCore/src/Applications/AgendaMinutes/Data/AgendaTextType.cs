@@ -9,6 +9,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 	/// </summary>
 	public class AgendaTextType : CoreDataObjectContainerDataSourceBased<amagendatexttype>
 	{
+		/// <summary>The IDs of the built-in description and recommended action text types.</summary>
+		public const long Description = 2;
+		public const long Action = 4;
+
 		public AgendaTextType()
 		{
             

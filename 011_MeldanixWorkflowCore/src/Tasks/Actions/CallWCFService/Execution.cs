@@ -151,7 +151,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
             Meldanix.Workflow.Shared.Guard.VerifyArgumentNotNull(args, "args");
             Meldanix.Workflow.Shared.Guard.VerifyArgumentNotNull(xmlConfigDoc, "xmlConfigDoc");
             args.WorkflowTrace.Write("Processing input and by ref mappings...");
-            IPropertyBag propertyBag = ((Meldanix.Workflow.Tasks.PropertyBags.IPropertyBagProvider)this._taskExecutionUtils.PropertyBags).GetPropertyBag(session, configuration.PropertyBagType, item, args);
+            IPropertyBag propertyBag = this._taskExecutionUtils.PropertyBags.GetPropertyBag(session, configuration.PropertyBagType, item, args);
             foreach (XmlNode xmlMappingValueNode in xmlConfigDoc.SelectNodes("child::*//Mapping/Keyword|child::*//Mapping/Property|child::*//Mapping/Value"))
             {
                 bool isIn;
@@ -171,14 +171,14 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
                         // that type on the item.
                         if ((keywordTypeID < 0))
                         {
-                            object systemKeywordValue = ((Meldanix.Workflow.Tasks.WorkItems.IWorkItemProvider)this._taskExecutionUtils.WorkItems).GetSystemKeywordValue(session, item, keywordTypeID, true, args.LifeCycleID, true);
+                            object systemKeywordValue = this._taskExecutionUtils.WorkItems.GetSystemKeywordValue(session, item, keywordTypeID, true, args.LifeCycleID, true);
                             XmlElement xmlValueNode = xmlConfigDoc.CreateElement("Value");
                             xmlValueNode.InnerText = Convert.ToString(systemKeywordValue);
                             xmlMappingValueNode.ParentNode.AppendChild(xmlValueNode);
                         }
                         else
                         {
-                            IWorkItemWithKeywords documentOrFolder = ((Meldanix.Workflow.Tasks.WorkItems.IWorkItemProvider)this._taskExecutionUtils.WorkItems).GetWorkItemAs<IWorkItemWithKeywords>(item);
+                            IWorkItemWithKeywords documentOrFolder = this._taskExecutionUtils.WorkItems.GetWorkItemAs<IWorkItemWithKeywords>(item);
                             IKeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keywordTypeID);
                             var keywordList = documentOrFolder.GetKeywordsOfType(keywordType);
                             foreach (IKeyword keyword in keywordList)
@@ -208,7 +208,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
                         // Literal Value nodes go through text expansion, so tokens in the
                         // configured text are replaced from the item, life cycle, queue and
                         // property bag before the call.
-                        Meldanix.Workflow.Providers.ITextFormatter formatter = this._textFormatterProvider.Create(session, item, args.LifeCycle, args.Queue, propertyBag, false);
+                        Meldanix.Workflow.ITextFormatter formatter = this._textFormatterProvider.Create(session, item, args.LifeCycle, args.Queue, propertyBag, false);
                         Func<string, string> expandTextFunction = ((string val) => formatter.ExpandText(val));
                         this._serviceInvokerProvider.HandleParseTokensAndIsArrayAttribute(xmlMappingValueNode, expandTextFunction);
                     }
@@ -286,7 +286,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
                 args.WorkflowTrace.Write("Processing output and by ref mappings...");
             }
             bool isDocumentChanged = false;
-            IPropertyBag propertyBag = ((Meldanix.Workflow.Tasks.PropertyBags.IPropertyBagProvider)this._taskExecutionUtils.PropertyBags).GetPropertyBag(session, configuration.PropertyBagType, item, args);
+            IPropertyBag propertyBag = this._taskExecutionUtils.PropertyBags.GetPropertyBag(session, configuration.PropertyBagType, item, args);
             foreach (XmlNode xmlMappingValueNode in xmlMappingList)
             {
                 // Fault mappings skip the direction check, so every keyword in a fault is added
@@ -310,7 +310,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
                 xmlMappingNodeList = xmlMappingValueNode.ParentNode.SelectNodes("Value");
                 if ((string.Compare(xmlMappingValueNode.LocalName, "Keyword") == 0))
                 {
-                    IWorkItemWithKeywords documentOrFolder = ((Meldanix.Workflow.Tasks.WorkItems.IWorkItemProvider)this._taskExecutionUtils.WorkItems).GetWorkItemAs<IWorkItemWithKeywords>(item);
+                    IWorkItemWithKeywords documentOrFolder = this._taskExecutionUtils.WorkItems.GetWorkItemAs<IWorkItemWithKeywords>(item);
                     Meldanix.ICoreObjectList<IKeywordType> keywordTypeList = documentOrFolder.KeywordTypes;
                     long keywordTypeID = Convert.ToInt64(xmlMappingValueNode.InnerText);
                     // Keywords locked by records management are only traced, never changed, and
@@ -326,7 +326,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
                         // are ignored.
                         if ((xmlMappingNodeList.Count > 0))
                         {
-                            ((Meldanix.Workflow.Tasks.WorkItems.IWorkItemProvider)this._taskExecutionUtils.WorkItems).SetSystemKeywordValue(session, args.WorkflowTrace, documentOrFolder, keywordTypeID, xmlMappingNodeList[0].InnerText, args.LifeCycleID, false);
+                            this._taskExecutionUtils.WorkItems.SetSystemKeywordValue(session, args.WorkflowTrace, documentOrFolder, keywordTypeID, xmlMappingNodeList[0].InnerText, args.LifeCycleID, false);
                         }
                     }
                     else
@@ -345,7 +345,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
                                     args.WorkflowTrace.Write(string.Format("Adding keyword [{0}] {1} with the value {2}", keywordType.ID, keywordType.Name, xmlValueNode.InnerText));
                                     IKeyword keyword = keywordType.CreateKeyword(session);
                                     keyword.SetLocalizedString(xmlValueNode.InnerText);
-                                    ((Meldanix.Workflow.Tasks.Keywords.IKeywordProvider)this._taskExecutionUtils.Keywords).TryAddKeywordToDocument(session, args.WorkflowTrace, documentOrFolder, keyword);
+                                    this._taskExecutionUtils.Keywords.TryAddKeywordToDocument(session, args.WorkflowTrace, documentOrFolder, keyword);
                                     isDocumentChanged = true;
                                 }
                             }
@@ -382,7 +382,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
                                         args.WorkflowTrace.Write(string.Format("Adding keyword [{0}] {1} with the value {2}", keywordType.ID, keywordType.Name, xmlValueNode.InnerText));
                                         IKeyword keyword = keywordType.CreateKeyword(session);
                                         keyword.SetLocalizedString(xmlValueNode.InnerText);
-                                        ((Meldanix.Workflow.Tasks.Keywords.IKeywordProvider)this._taskExecutionUtils.Keywords).TryAddKeywordToDocument(session, args.WorkflowTrace, documentOrFolder, keyword);
+                                        this._taskExecutionUtils.Keywords.TryAddKeywordToDocument(session, args.WorkflowTrace, documentOrFolder, keyword);
                                     }
                                 }
                                 isDocumentChanged = true;
@@ -608,7 +608,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
                         
                         IWCFServiceClientProxyCache proxyCache = this._dataSourceCache.GetWCFServiceClientProxyCache(session.DataSourceName);
                         NetworkCredential creds = configuration.GetNetworkCredentials(this._serviceInvokerProvider);
-                        AssemblyAndEndPoints proxyDll = proxyCache.GetProxyAssembly(session, configuration.MetaDataProtocol, new Uri(serviceLocation), creds, configuration.RequestTimeOut);
+                        Meldanix.Common.Core.AssemblyAndEndPoints proxyDll = proxyCache.GetProxyAssembly(session, configuration.MetaDataProtocol, new Uri(serviceLocation), creds, configuration.RequestTimeOut);
 
                         cachedValue = new CachedConfig();
                         cachedValue.Assembly = proxyDll.Assembly;

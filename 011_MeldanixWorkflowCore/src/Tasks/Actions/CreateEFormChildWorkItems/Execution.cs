@@ -77,11 +77,11 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CreateEFormChildWorkItems
 			// the parent can end up holding several handle values.
 			if (configuration.FillDocumentHandleKeywords
 				&& !document.IsLocked(LockTypes.KeywordData)
-				&& WorkflowUtils.IsKeywordTypeOnDocument(item, KeywordTypeIDs.DocumentHandle))
+				&& WorkflowUtils.IsKeywordTypeOnDocument(item, (long)Meldanix.Common.Core.DefaultKeywordTypes.DocumentHandle))
 			{
 				foreach (var newDocument in childWIs)
 				{
-					_taskExecutionUtils.Keywords.TryAddKeywordToDocument(session, args.WorkflowTrace, item, KeywordTypeIDs.DocumentHandle,
+					_taskExecutionUtils.Keywords.TryAddKeywordToDocument(session, args.WorkflowTrace, item, (long)Meldanix.Common.Core.DefaultKeywordTypes.DocumentHandle,
 						Convert.ToDecimal(newDocument.ID));
 				}
 
@@ -199,7 +199,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CreateEFormChildWorkItems
 				// The parent's ID is stored as text in the child's handle keyword, which is how
 				// the child points back to its parent.
 				string handleToString = parentDocument.ID.ToString();
-				var keyword = KeywordType.FromID(session.DataSourceName, KeywordTypeIDs.DocumentHandle).CreateKeyword(session);
+				var keyword = KeywordType.FromID(session.DataSourceName, (long)Meldanix.Common.Core.DefaultKeywordTypes.DocumentHandle).CreateKeyword(session);
 				keyword.SetNormalizedString(handleToString);
 				ActionKeywordUtility.AddKeywordToKeyRecordCollection(session, eformDocumentType, keywordRecords, keyword, true);
 			}

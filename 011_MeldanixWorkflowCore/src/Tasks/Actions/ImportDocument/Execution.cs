@@ -14,6 +14,7 @@ using Meldanix.Workflow.Tasks.Actions.ImportDocument;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DocTypeAssociationType = Meldanix.WorkView.AssociationType;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.ImportDocument
 {

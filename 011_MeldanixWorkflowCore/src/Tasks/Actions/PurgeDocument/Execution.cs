@@ -32,7 +32,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.PurgeDocument
             IBatchProcessProvider batchProcessProvider,
             ICheckOutItemStandardService checkoutItemStandardService,
             ICheckOutItemPersistentService checkoutItemPersistentService,
-            IDocumentService documentService,
+            Meldanix.Services.IDocumentService documentService,
             ISystemPropertiesProvider systemPropertiesProvider,
             ILegacyWorkflow legacyWorkflow,
             ITaskExecutionUtils taskExecutionUtils,
@@ -358,7 +358,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.PurgeDocument
 
         private readonly ICheckOutItemStandardService _checkoutItemStandardService;
 
-        private readonly IDocumentService documentService;
+        private readonly Meldanix.Services.IDocumentService documentService;
 
         private readonly ISystemPropertiesProvider _systemPropertiesProvider;
 

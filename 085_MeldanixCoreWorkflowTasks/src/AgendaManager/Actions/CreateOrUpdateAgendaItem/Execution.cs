@@ -789,7 +789,7 @@ namespace Meldanix.Core.Workflow.Tasks.AgendaManager.Actions.CreateOrUpdateAgend
 			if (keywordType != null && (keywordType.DataType == KeywordDataType.NumericWhole ||
 										keywordType.DataType == KeywordDataType.Currency)) 
 			{
-				IKeyword retrievedKeyword;
+				Meldanix.Common.Core.Keywords.Keyword retrievedKeyword;
 				if (document.TryGetFirstKeyword(keywordType, out retrievedKeyword))
 				{
 					// The keyword text is parsed as a whole number. Text that does not parse

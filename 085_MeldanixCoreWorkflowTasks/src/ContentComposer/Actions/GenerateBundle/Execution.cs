@@ -34,8 +34,8 @@ namespace Meldanix.Core.Workflow.Tasks.ContentComposer.Actions.GenerateBundle
         private readonly ICoreAbsDocumentStoragePropertiesProvider _storagePropertiesProvider;
         private readonly ICoreAbsStorageProviderProvider _storageProviderProvider;
         private readonly ICoreAbsDataSourceProvider _dataSourceProvider;
-        private readonly IDocumentTypeProvider _documentTypeProvider;
-        private readonly IFileTypeProvider _fileTypeProvider;
+        private readonly Meldanix.Providers.IDocumentTypeProvider _documentTypeProvider;
+        private readonly Meldanix.Providers.IFileTypeProvider _fileTypeProvider;
         private readonly IPageDataProvider _pageDataProvider;
         private readonly IKeywordTypeProvider _keywordTypeProvider;
         private readonly ICoreAbsKeywordRecordProvider _keywordRecordProvider;
@@ -56,8 +56,8 @@ namespace Meldanix.Core.Workflow.Tasks.ContentComposer.Actions.GenerateBundle
             ICoreAbsDocumentStoragePropertiesProvider storagePropertiesProvider,
             ICoreAbsStorageProviderProvider storageProviderProvider,
             ICoreAbsDataSourceProvider dataSourceProvider,
-            IDocumentTypeProvider documentTypeProvider,
-            IFileTypeProvider fileTypeProvider,
+            Meldanix.Providers.IDocumentTypeProvider documentTypeProvider,
+            Meldanix.Providers.IFileTypeProvider fileTypeProvider,
             IPageDataProvider pageDataProvider,
             IKeywordTypeProvider keywordTypeProvider,
             ICoreAbsKeywordRecordProvider keywordRecordProvider,

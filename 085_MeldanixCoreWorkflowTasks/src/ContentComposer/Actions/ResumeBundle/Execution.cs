@@ -25,7 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.ContentComposer.Actions.ResumeBundle
     private readonly IContentComposerProcessProvider _composerProcessProvider;
     private readonly IContentComposerDocumentProvider _composerDocumentProvider;
     private readonly ICoreAbsPlatterMangementProvider _platterManagementProvider;
-    private readonly IDocumentProvider _documentProvider;
+    private readonly Meldanix.Providers.IDocumentProvider _documentProvider;
     private readonly ITokenService _tokenService;
     private readonly IContentComposerService _composerService;
 
@@ -35,7 +35,7 @@ namespace Meldanix.Core.Workflow.Tasks.ContentComposer.Actions.ResumeBundle
       IContentComposerProcessProvider composerProcessProvider,
       IContentComposerDocumentProvider composerDocumentProvider,
       ICoreAbsPlatterMangementProvider platterManagementProvider,
-      IDocumentProvider documentProvider,
+      Meldanix.Providers.IDocumentProvider documentProvider,
       IContentComposerService composerService,
       ITokenService tokenService)
     {

@@ -78,9 +78,7 @@ namespace Meldanix.Core.Workflow.Tasks.DKT.Actions.AssignDocumentToReadingGroup
                 args.LastExecutionStatus = LastExecutionStatus.Failure;
                 try
                 {
-                    // Passing true for throwExceptionWhenTypeIsNotValid makes a related item of
-                    // the wrong type throw instead of being skipped.
-                    relatedQueryResults = _taskExecutionUtils.WorkItems.GetRelatedItems(session, primaryDocument, throwExceptionWhenTypeIsNotValid: true, args: args, configuration: configuration.RelatedConfiguration);
+                    relatedQueryResults = _taskExecutionUtils.WorkItems.GetRelatedItems(session, primaryDocument, true, args, configuration.RelatedConfiguration);
                     while (relatedQueryResults.MoveNext())
                     {
                         // Only the last related item's result is returned. Earlier results are
@@ -290,13 +288,13 @@ namespace Meldanix.Core.Workflow.Tasks.DKT.Actions.AssignDocumentToReadingGroup
                         }
 
                         dkt.AddDocument(
-                          itemNum: content.ID,
-                          revNum: latestRevisionID,
-                          readingGroupID: readingGroupID,
-                          demoted: false,
-                          important: important,
-                          readByDate: BelviZaEmptyTime.Value,
-                          mustReadByDate: mustReadByDate,
+                          docID: content.ID,
+                          revID: latestRevisionID,
+                          rgID: readingGroupID,
+                          isAutoSubmit: false,
+                          isReference: important,
+                          availableDate: BelviZaEmptyTime.Value,
+                          deadline: mustReadByDate,
                           approvalGroupIDs: approvers.ToArray());
                         args.LastExecutionStatus = LastExecutionStatus.Success;
                     }

@@ -50,7 +50,7 @@ namespace Meldanix.Core.Workflow.Tasks.ExternalAccess.Actions.ModifySecurityKeyw
       // propagating the exception.
       try
       {
-        services.AddSecurityKeyword(user, keyword, (SecurityKeywordOperator) keywordOperator);
+        services.AddSecurityKeyword(user, keyword, (SecurityKeywordOperator) keywordOperator, SecurityKeywordType.System);
         return ExecutionResult.True;
       }
       catch (Exception ex)

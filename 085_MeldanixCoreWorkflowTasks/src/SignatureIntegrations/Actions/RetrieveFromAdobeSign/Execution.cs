@@ -148,7 +148,7 @@ namespace Meldanix.Core.Workflow.Tasks.SignatureIntegrations.Actions.RetrieveFro
             Document newDoc = null;
             DocumentStorageProperties properties = new DocumentStorageProperties();
             properties.DocumentProperties.DocumentType = newDocumentType;
-            properties.DocumentProperties.StorageType = Meldanix.Types.StorageType.BuiltIn;
+            properties.DocumentProperties.StorageType = Meldanix.Core.StorageType.BuiltIn;
             properties.SystemProperties.FileType =
                 FileType.FromID(session.DataSourceName, Meldanix.FileTypes.AdobePdf);
             properties.KeywordProperties.Keywords = new KeywordList();

@@ -241,7 +241,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms.Actions.CreateForm
         {
             if (!args.IsKeywordsReadOnly)
             {
-                var keywordType = primaryDocument.DocumentType.KeywordTypes.Find(DocumentKeyword.DocumentHandle);
+                var keywordType = primaryDocument.DocumentType.KeywordTypes.Find((long)Meldanix.Common.Core.DefaultKeywordTypes.DocumentHandle);
                 if (keywordType != null)
                 {
                     var keyword = KeywordType.CreateKeyword(session, keywordType);

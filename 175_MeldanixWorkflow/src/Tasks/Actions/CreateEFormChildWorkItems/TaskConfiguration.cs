@@ -302,7 +302,9 @@ namespace Meldanix.Workflow.Tasks.Actions.CreateEFormChildWorkItems
 			Selected = 1,
 			Everything = All,
 			Select = Selected,
-			SelectorKeywordTypes = Selected
+			SelectorKeywordTypes = Selected,
+			AllKeywordRecords = All,
+			SelectedKeywordTypes = Selected
 		}
 	}
 }

@@ -899,7 +899,10 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 			/// <summary>
 			/// keep current
 			/// </summary>
-			None
+			None,
+			// The import task's names for the check box the prompt shows set or clear.
+			Checked = On,
+			Unchecked = Off
 		}
 		#endregion
 	}
