@@ -58,6 +58,11 @@ namespace Meldanix.Core
         NotSet = AutoDetect,
         Undefined = AutoDetect,
         Original = NativeFormat,
+        // The export task's names: pages rendered as PNG, a generated PDF, the native viewable file.
+        Png = PngImage,
+        PNG = PngImage,
+        GeneratedPdf = PDF,
+        NativeViewable = NativeFormat,
         Pdf = PDF,
         Text = PlainText,
         TextContent = PlainText,

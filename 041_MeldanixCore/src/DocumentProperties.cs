@@ -91,6 +91,10 @@ namespace Meldanix.Core
 			GetRenderingInfo = Rendering,
 			Rendition = Rendering,
 			ReturnDisplayInfo = Display,
+			// The export task's names: the display information, and the note text (no caller or
+			// data gives its bit, so it takes the high end of the free ones below 1 << 31).
+			DisplayInfo = Display,
+			NoteText = 0x40000000,
 			RevisionInfo = RevisionRenditions,
 			RevisionRendition = RevisionRenditions,
 			RevisionRenditionInfo = RevisionRenditions,

@@ -108,6 +108,8 @@ namespace Meldanix.Core
         UseOverlay_ApplyToEntirePage = OverlayOn,
         NoOverlay_ApplyToEntirePage = OverlayOff,
         Apply = OverlayOn,
+        // The export task's name for pages with their redactions and notes burned in.
+        RedactsAndNotes = All,
     }
 
     public enum OverlayType : int

@@ -129,6 +129,13 @@ namespace Meldanix
         MultipageImageFile = Image,
   // The eForm child task's name for the electronic form display type.
   ScanPlus = ElectronicForm,
+  // The export task's names for sound, container, map, e-mail image and markup display types.
+  Sound = Audio,
+  AudioEx = AudioVideo,
+  Container = ZipCompressionArchive,
+  GIS = GeolocationMapState,
+  ImageEmail = OLEImageEmail,
+  MARKUP = PageMarkup,
         ImageRenderedPDF = ImageRenderedPdf,
         
         ZippedHtmlArchive = 60,

@@ -79,5 +79,7 @@ namespace Meldanix.Keywords
         // sent in a web request.
         DisplayForced = ForceNoMask,
         DecryptKeywordValue = ForceNoMask,
+        // The export task writes a keyword as the user sees it.
+        DisplayedValue = Default,
     }
 }

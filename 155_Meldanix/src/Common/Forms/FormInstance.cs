@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Meldanix.Common.Core.UnityForms.Attachments;
 using Meldanix.Common.Forms.Services;
 
@@ -274,6 +275,54 @@ namespace Meldanix.Common.Forms
             }
             instance = value;
             return true;
+        }
+
+        /// <summary>
+        /// Expands the auto-fill keysets of the fields that hold a value: each auto-fill action
+        /// names its keyset, whose data for the field's value the repository finds; when one data
+        /// row matches, its values are set on the action's keyword-bound fields (by the keyword type
+        /// each field names). A value with no row, or with several to choose from, fills nothing.
+        /// </summary>
+        public void ExpandAutoFillKeysets(IUnityFormRepository formRepository)
+        {
+            if (formRepository == null)
+            {
+                throw new ArgumentNullException(nameof(formRepository));
+            }
+            foreach (FormField field in Form.Fields)
+            {
+                FieldValue value;
+                if (field.AutoFillActions.Count == 0 || !TryGetFieldValue(field, out value) || value == null || value.IsBlank)
+                {
+                    continue;
+                }
+                string primaryValue = value.GetNormalizedString(ValueFormat.KeywordFormat);
+                foreach (ExpandAutofillSystemAction action in field.AutoFillActions.OfType<ExpandAutofillSystemAction>())
+                {
+                    long keysetID;
+                    if (!long.TryParse(action.SystemActionParameter, NumberStyles.Integer, CultureInfo.InvariantCulture, out keysetID))
+                    {
+                        continue;
+                    }
+                    string primaryKeywordTypeID;
+                    IList<KeysetResult> rows = formRepository.FindKeysetData(keysetID, primaryValue, action.ObjectTypeID, out primaryKeywordTypeID);
+                    if (rows == null || rows.Count != 1)
+                    {
+                        continue;
+                    }
+                    foreach (FormField target in action.KeywordFields)
+                    {
+                        string keywordValue;
+                        if (target.FieldSourceParameter == null || !rows[0].Values.TryGetValue(target.FieldSourceParameter, out keywordValue))
+                        {
+                            continue;
+                        }
+                        FieldValue targetValue = target.CreateValue();
+                        targetValue.SetValue(keywordValue);
+                        SetFieldValue(target, targetValue);
+                    }
+                }
+            }
         }
 
         /// <summary>

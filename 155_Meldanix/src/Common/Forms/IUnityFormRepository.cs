@@ -16,6 +16,7 @@ namespace Meldanix.Common.Forms
         void AddFormInstance(string identifier, FormInstance instance);
         bool TryGetFormInstance(string identifier, out FormInstance instance);
         void RemoveFormInstance(string identifier);
+        IList<KeysetResult> FindKeysetData(long keysetID, string primaryValue, long targetDocumentTypeID, out string primaryKeywordTypeID);
         UnityFormDataAdapter GetFormDataAdapter(UnityForm form, bool overrideModifyRights);
         UnityFormDataAdapter GetFormDataAdapterForDocument(UnityForm form, long documentID, bool overrideModifyRights = false);
         UnityFormDataAdapter GetFormDataAdapterForDocument(UnityForm form, long documentID, long documentRevisionID, bool overrideModifyRights);

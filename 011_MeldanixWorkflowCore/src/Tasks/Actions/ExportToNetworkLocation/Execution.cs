@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Packaging;
 using System.Linq;
 using System.Text;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 using Meldanix.Core;
 using Meldanix.Keywords;

@@ -51,7 +51,12 @@ namespace Meldanix.Workflow.Tasks.Actions.ExportToNetworkLocation
             Text = 2,
             Custom = 3,
             Pdf = 4,
-            OtherFormat = Custom
+            OtherFormat = Custom,
+            // The export task's names; a property format takes its extension from a property or a
+            // constant (the custom format).
+            TIFF = Tiff,
+            PDF = Pdf,
+            Property = Custom
         }
 
         /// <summary>
@@ -61,7 +66,10 @@ namespace Meldanix.Workflow.Tasks.Actions.ExportToNetworkLocation
         {
             None = 0,
             SingleQuote = 1,
-            DoubleQuote = 2
+            DoubleQuote = 2,
+            // The export task's names for them.
+            Tilde = SingleQuote,
+            Quote = DoubleQuote
         }
 
         /// <summary>
@@ -73,6 +81,10 @@ namespace Meldanix.Workflow.Tasks.Actions.ExportToNetworkLocation
             Append = 1,
             CreateNew = 2,
             AppendToExisting = Append,
+            // The export task's names: appending (creating the index when missing) and writing a
+            // new index over an existing one.
+            CreateOrAppend = Append,
+            Overwrite = Create,
         }
 
         /// <summary>
@@ -85,6 +97,8 @@ namespace Meldanix.Workflow.Tasks.Actions.ExportToNetworkLocation
             Custom = 2,
             None = 3,
             NewLine = Newline,
+            // The export task's comma separator; no caller or data gives its number.
+            Comma = 4,
         }
 
         /// <summary>
