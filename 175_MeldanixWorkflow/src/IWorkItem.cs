@@ -34,6 +34,8 @@ namespace Meldanix.Workflow {
     ApplyStrictDataTypeValidation = 3,
     ValidateAllKeywordTypesProvided = 4,
     ValidateUniquenessConstraints = 5,
+    // The web request task's name: keyword values not valid for the item's type are not stored.
+    ValidateKeywordValues = ValidateAgainstType,
   }
   /// <summary>
   /// Interface corresponding to Work Item.

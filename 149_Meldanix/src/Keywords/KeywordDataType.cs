@@ -274,5 +274,15 @@ namespace Meldanix.Keywords
         SingleValuedKeyword = AlphaNumericCSInsensitiveSearch,
         SingleSelection = AlphaNumericSingleTableCSInsensitiveSearch,
         CurrencyValue = Currency,
+        // The web request task's names: two more alphanumeric kinds, date and time, and no type;
+        // the logical and variable maxima it refuses have no number from any caller or data, so
+        // they take the next unused ones above 199.
+        Varchar = AlphaNumericSingleTable,
+        VariableFile = AlphaNumericSingleTableCSInsensitiveSearch,
+        Date_Time = DateTime,
+        Invalid = Null,
+        LogicalMax = 200,
+        Logical_Old = 201,
+        VariableMax = 202,
     }
 }

@@ -537,7 +537,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SendWebRequest
             // Find may not match the configured type ID; documentType is then dereferenced
             // directly below.
             var documentType = DocumentType.GetDocumentTypes(session.DataSourceName).Find(configuration.ResponseDocumentTypeID);
-            var documentToStore = new Document();
+            var documentToStore = new CoreDocument(session, documentType, false);
 
             var documentProperties = new DocumentStorageProperties();
             var defaultFileType = FileType.FromID(session.DataSourceName, documentType.FileTypeID);

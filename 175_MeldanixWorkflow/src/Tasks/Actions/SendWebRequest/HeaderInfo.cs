@@ -26,6 +26,10 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             /// Use the value specified in the ConstantValue member variable
             /// </summary>
             ConstantValue = 2,
+            // The web request task's names for them.
+            Keyword = KeywordType,
+            PropertyBag = Property,
+            Constant = ConstantValue,
         }
 
         #endregion

@@ -43,6 +43,8 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             Upload = Stor,
             RETR = Retr,
             STOR = Stor,
+            Retrieve = Retr,
+            Store = Stor,
         }
 
         public enum RequestSettingTypeEnum
@@ -54,6 +56,8 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             Override = 4,
             CurrentDocument = Document,
             SpecifiedText = Text,
+            // The web request task's name for the specified (constant) text.
+            Constant = Text,
         }
 
         public enum AuthType
@@ -67,6 +71,10 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             UseSpecifiedCredentials = UseSpecified,
             // Basic authentication with the specified user name and password.
             Basic = UseSpecified,
+            // The web request task's names: the default (current) credentials and basic
+            // authentication with the specified ones.
+            Default = UsersCredentials,
+            BasicAuth = Basic,
         }
 
         //------------------------------------------------------------------
