@@ -75,5 +75,11 @@ namespace Meldanix.Keywords
         // unmasked so that keyword security does not hide it.
         None = Default,
         AllowView = ForceNoMask,
+        // Workflow reads these unmasked: a keyword value as a user name to assign to, and one
+        // sent in a web request.
+        DisplayForced = ForceNoMask,
+        DecryptKeywordValue = ForceNoMask,
+        // The export task writes a keyword as the user sees it.
+        DisplayedValue = Default,
     }
 }

@@ -268,5 +268,21 @@ namespace Meldanix.Keywords
         HyperLink = SystemUrl,
         TimeZone = 183,
         CultureInformation = 182,
+        // The question box rule's names for the four alphanumeric kinds and currency.
+        CharacterString = AlphaNumeric,
+        MultiValuedKeyword = AlphaNumericSingleTable,
+        SingleValuedKeyword = AlphaNumericCSInsensitiveSearch,
+        SingleSelection = AlphaNumericSingleTableCSInsensitiveSearch,
+        CurrencyValue = Currency,
+        // The web request task's names: two more alphanumeric kinds, date and time, and no type;
+        // the logical and variable maxima it refuses have no number from any caller or data, so
+        // they take the next unused ones above 199.
+        Varchar = AlphaNumericSingleTable,
+        VariableFile = AlphaNumericSingleTableCSInsensitiveSearch,
+        Date_Time = DateTime,
+        Invalid = Null,
+        LogicalMax = 200,
+        Logical_Old = 201,
+        VariableMax = 202,
     }
 }

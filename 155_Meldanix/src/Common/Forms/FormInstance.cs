@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Meldanix.Common.Core.UnityForms.Attachments;
 using Meldanix.Common.Forms.Services;
 
@@ -17,11 +18,14 @@ namespace Meldanix.Common.Forms
         // The values set on the instance and not stored yet; Save writes them to its adapter.
         private readonly Dictionary<FormField, FieldValue> _valuesByField = new Dictionary<FormField, FieldValue>();
 
-        /// <summary>The ID of the form instance.</summary>
-        public long ID { get; set; }
+        /// <summary>
+        /// The ID of the form instance: a new unique one for every instance made or loaded, under
+        /// which a repository keeps it while it is open (<see cref="IUnityFormRepository.AddFormInstance"/>).
+        /// </summary>
+        public string ID { get; set; } = Guid.NewGuid().ToString("N");
 
-        /// <summary>True until the instance is stored (it has no ID yet).</summary>
-        public bool IsNew => ID <= 0;
+        /// <summary>True for an instance made from its template and not yet stored.</summary>
+        public bool IsNew { get; internal set; }
 
         /// <summary>The form template (revision) the instance was filled in on.</summary>
         public UnityForm Form { get; set; }
@@ -55,6 +59,16 @@ namespace Meldanix.Common.Forms
         }
 
         /// <summary>
+        /// The instance of <paramref name="template"/> whose data the adapter holds. The flags say
+        /// how the caller uses it (<see cref="LoadInstanceFlags.LockInstance"/>: kept in a
+        /// repository for its user while it is shown); the instance is loaded the same way.
+        /// </summary>
+        public static FormInstance LoadInstance(UnityForm template, UnityFormDataAdapter dataAdapter, LoadInstanceFlags flags)
+        {
+            return LoadInstance(template, dataAdapter);
+        }
+
+        /// <summary>
         /// A new instance of <paramref name="template"/>, with no adapter; its values are stored
         /// through the adapter given to <see cref="Save"/>.
         /// </summary>
@@ -80,7 +94,7 @@ namespace Meldanix.Common.Forms
             {
                 throw new ArgumentNullException(nameof(template));
             }
-            FormInstance instance = new FormInstance { Form = template, DataAdapter = dataAdapter };
+            FormInstance instance = new FormInstance { Form = template, DataAdapter = dataAdapter, IsNew = true };
             if ((flags & CreateInstanceFlags.UpdateSchemaValues) != 0)
             {
                 foreach (FormField field in template.Fields)
@@ -159,8 +173,8 @@ namespace Meldanix.Common.Forms
                     AddStorageError(result, field.ID, "A value is required.");
                 }
             }
-            // A new instance has no ID to store its data under yet, so it gets a unique one.
-            string instanceID = IsNew ? Guid.NewGuid().ToString("N") : ID.ToString(CultureInfo.InvariantCulture);
+            // An instance whose ID was cleared gets a unique one to store its data under.
+            string instanceID = string.IsNullOrEmpty(ID) ? Guid.NewGuid().ToString("N") : ID;
             if (attachedFilesByField != null)
             {
                 StorageError attachmentError = dataAdapter.ValidateAttachmentsExistOnServer(instanceID, attachedFilesByField);
@@ -261,6 +275,54 @@ namespace Meldanix.Common.Forms
             }
             instance = value;
             return true;
+        }
+
+        /// <summary>
+        /// Expands the auto-fill keysets of the fields that hold a value: each auto-fill action
+        /// names its keyset, whose data for the field's value the repository finds; when one data
+        /// row matches, its values are set on the action's keyword-bound fields (by the keyword type
+        /// each field names). A value with no row, or with several to choose from, fills nothing.
+        /// </summary>
+        public void ExpandAutoFillKeysets(IUnityFormRepository formRepository)
+        {
+            if (formRepository == null)
+            {
+                throw new ArgumentNullException(nameof(formRepository));
+            }
+            foreach (FormField field in Form.Fields)
+            {
+                FieldValue value;
+                if (field.AutoFillActions.Count == 0 || !TryGetFieldValue(field, out value) || value == null || value.IsBlank)
+                {
+                    continue;
+                }
+                string primaryValue = value.GetNormalizedString(ValueFormat.KeywordFormat);
+                foreach (ExpandAutofillSystemAction action in field.AutoFillActions.OfType<ExpandAutofillSystemAction>())
+                {
+                    long keysetID;
+                    if (!long.TryParse(action.SystemActionParameter, NumberStyles.Integer, CultureInfo.InvariantCulture, out keysetID))
+                    {
+                        continue;
+                    }
+                    string primaryKeywordTypeID;
+                    IList<KeysetResult> rows = formRepository.FindKeysetData(keysetID, primaryValue, action.ObjectTypeID, out primaryKeywordTypeID);
+                    if (rows == null || rows.Count != 1)
+                    {
+                        continue;
+                    }
+                    foreach (FormField target in action.KeywordFields)
+                    {
+                        string keywordValue;
+                        if (target.FieldSourceParameter == null || !rows[0].Values.TryGetValue(target.FieldSourceParameter, out keywordValue))
+                        {
+                            continue;
+                        }
+                        FieldValue targetValue = target.CreateValue();
+                        targetValue.SetValue(keywordValue);
+                        SetFieldValue(target, targetValue);
+                    }
+                }
+            }
         }
 
         /// <summary>
