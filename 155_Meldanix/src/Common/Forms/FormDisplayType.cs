@@ -8,6 +8,8 @@ namespace Meldanix.Common.Forms {
         Html,
         Mht,
         Unrecognized,
+        // A form shown in the document viewer (the briefcase's XFDF pages, sent as HTML).
+        Viewer = 5,
         // The disconnected core's name for an e-form page shown in the browser: an electronic form.
         Browser = ElectronicForm,
     }
