@@ -378,7 +378,7 @@ namespace Meldanix.Core.Briefcase.Data
         Folio CreateWorkflowQueueFolioCore(long queueID, bool synchronizeOnLogin, bool synchronizeOnLogout)
         {
             // check rights to see if user can create system folios
-            if (_session.User.AccessPermissions(Meldanix.ConfigurationRight.EditSystemFolders))
+            if (User.AccessPermissions(_session, Meldanix.ConfigurationRight.EditSystemFolders))
             {
                 var flags = FolioFlags.FilterByQueue;
                 flags = flags.SetFlag(FolioFlags.SynchronizeOnLogin, synchronizeOnLogin);

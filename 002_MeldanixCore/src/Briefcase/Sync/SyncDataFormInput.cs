@@ -3,6 +3,7 @@ using System.Linq;
 using Meldanix.Common.Core.UnityForms.Attachments;
 using Meldanix.Common.Forms;
 using Meldanix.Core.Forms;
+using FieldSourceType = Meldanix.Common.Forms.FormKeyName.FieldSourceType;
 
 namespace Meldanix.Core.Briefcase.Sync
 {

@@ -18,6 +18,7 @@ namespace Meldanix.Common.Forms
         private const string FieldName = "Field";
         private const string RepeaterName = "Repeater";
         private const string ItemName = "Item";
+        private const string NestedTableName = "NestedTable";
         private const string IdName = "id";
         private const string KeyName = "key";
 
@@ -99,6 +100,41 @@ namespace Meldanix.Common.Forms
                 element.Remove();
             }
             _document.Root.Add(WriteItems(repeater, repeaterItemKey, repeaterItems));
+        }
+
+        /// <summary>
+        /// A nested table is held like a repeater: one item element a row (its key the row's ID),
+        /// and in a row the element of its child table, if it has one.
+        /// </summary>
+        public bool TryGetNestedTableInstance(NestedTableFormField nestedTableField, out NestedTableInstance instance)
+        {
+            instance = ReadNestedTable(nestedTableField, FindChild(_document.Root, NestedTableName, nestedTableField.ID));
+            return instance != null;
+        }
+
+        private static NestedTableInstance ReadNestedTable(NestedTableFormField nestedTableField, XElement element)
+        {
+            if (nestedTableField == null || element == null)
+            {
+                return null;
+            }
+            NestedTableInstance instance = new NestedTableInstance(nestedTableField);
+            foreach (XElement itemElement in element.Elements(ItemName))
+            {
+                long id;
+                long.TryParse((string)itemElement.Attribute(KeyName), out id);
+                List<RepeaterFieldValue> values = new List<RepeaterFieldValue>();
+                foreach (FormField field in nestedTableField.Fields)
+                {
+                    XElement fieldElement = FindChild(itemElement, FieldName, field.ID);
+                    values.Add(new RepeaterFieldValue { Field = field, Value = fieldElement == null ? null : ReadValue(field, fieldElement) });
+                }
+                NestedTableFormField child = nestedTableField.ChildNestedTable;
+                NestedTableInstance subTable = child == null ? null : ReadNestedTable(child, FindChild(itemElement, NestedTableName, child.ID));
+                instance.Items.Add(NestedTableItemInstance.CreateAddedItem(nestedTableField, id, values, subTable));
+                instance.ItemIDCounter = Math.Max(instance.ItemIDCounter, id + 1);
+            }
+            return instance;
         }
 
         private static XElement WriteItems(RepeaterFormField repeater, long repeaterItemKey, IEnumerable<RepeaterItem> repeaterItems)

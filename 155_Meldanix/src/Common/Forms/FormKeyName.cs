@@ -9,6 +9,9 @@ namespace Meldanix.Common.Forms
         public static class FieldSourceType
         {
             public const long KEYWORD = FormFieldSource.Keyword;
+            // The briefcase's name for a field with no keyword or property source: a value the
+            // user enters.
+            public const long Undefined = FormFieldSource.UserInput;
         }
     }
 }

@@ -3,7 +3,6 @@ using Meldanix.Disconnected.Core;
 using Meldanix.Disconnected.Core.Sync;
 using Meldanix.Disconnected.Core.Sync.Actions;
 using Meldanix.Types;
-using UserGroup = Meldanix.Disconnected.Core.UserGroup;
 
 namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 {
@@ -42,10 +41,10 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             // The clear action is sent before the memberships so the client drops old group links
             // and keeps only the current set.
             yield return new ClearUserGroupAssociationsAction() { UserID = user.ID };
-            UserGroups groups = user.GetUserGroups();
-            foreach (Meldanix.Types.UserGroup userGroup in groups)
+            UserGroupList groups = user.GetUserGroups();
+            foreach (Meldanix.Core.UserGroup userGroup in groups)
             {
-                UserGroup disconnectedGroup = new UserGroup() { LocalID = userGroup.ID };
+                var disconnectedGroup = new Meldanix.Disconnected.Core.UserGroup() { LocalID = userGroup.ID };
                 ((DisconnectedObject)disconnectedGroup).Name = userGroup.Name;
                 yield return disconnectedGroup;
                 yield return new UserInfoUserGroup() { UserGroupID = userGroup.ID, UserID = user.ID };

@@ -46,6 +46,19 @@ namespace Meldanix.Common.Core
 
         public bool FullFieldEntry { get; set; }
 
+        /// <summary>
+        /// The character that unfilled positions of the mask show (a blank unless set).
+        /// </summary>
+        public char FillCharacter { get; set; } = ' ';
+
+        /// <summary>
+        /// The value as entered.
+        /// </summary>
+        public string Text
+        {
+            get { return _value; }
+        }
+
         public int StaticCharacterCount
         {
             get { return string.IsNullOrEmpty(Static) ? 0 : Static.Length; }
