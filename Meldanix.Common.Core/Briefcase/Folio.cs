@@ -10,7 +10,7 @@ namespace Meldanix.Common.Core.Briefcase {
     /// queue folio holds its queue's ID as its name and takes its icon, user groups and documents
     /// from the queue; any other folio takes them from its own rows.
     /// </summary>
-    public class Folio {
+    public partial class Folio {
         private readonly ICommonSession _session;
         private readonly FenteLor.folio _data;
 
@@ -41,16 +41,17 @@ namespace Meldanix.Common.Core.Briefcase {
         }
 
         /// <summary>
-        /// A connected session reads folios from the database; the offline session through its
-        /// core data context.
+        /// A connected session reads folios from the database (the server's folio data access,
+        /// beside it); the offline session through its core data context.
         /// </summary>
         private static IFolioDataAccess GetDataAccess(ICommonSession session)
         {
-            var connected = session as Meldanix.Core.Session;
-            return connected != null
-                ? new Meldanix.Core.Briefcase.Data.FolioDataAccess(connected)
-                : session.Context.DataContext.FolioDataAccess;
+            IFolioDataAccess dataAccess = null;
+            GetConnectedDataAccess(session, ref dataAccess);
+            return dataAccess ?? session.Context.DataContext.FolioDataAccess;
         }
+
+        static partial void GetConnectedDataAccess(ICommonSession session, ref IFolioDataAccess dataAccess);
 
         public void SetUserGroups(IEnumerable<IUserGroup> userGroups)
         {

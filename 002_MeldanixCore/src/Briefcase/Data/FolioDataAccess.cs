@@ -403,3 +403,19 @@ namespace Meldanix.Core.Briefcase.Data
         }
     }
 }
+
+namespace Meldanix.Common.Core.Briefcase
+{
+    public partial class Folio
+    {
+        /// <summary>A connected session's folios are read through <see cref="Meldanix.Core.Briefcase.Data.FolioDataAccess"/>.</summary>
+        static partial void GetConnectedDataAccess(ICommonSession session, ref IFolioDataAccess dataAccess)
+        {
+            var connected = session as Meldanix.Core.Session;
+            if (connected != null)
+            {
+                dataAccess = new Meldanix.Core.Briefcase.Data.FolioDataAccess(connected);
+            }
+        }
+    }
+}
