@@ -378,7 +378,7 @@ namespace Meldanix.Core.Briefcase.Data
         Folio CreateWorkflowQueueFolioCore(long queueID, bool synchronizeOnLogin, bool synchronizeOnLogout)
         {
             // check rights to see if user can create system folios
-            if (_session.User.AccessPermissions(Meldanix.ConfigurationRight.EditSystemFolders))
+            if (User.AccessPermissions(_session, Meldanix.ConfigurationRight.EditSystemFolders))
             {
                 var flags = FolioFlags.FilterByQueue;
                 flags = flags.SetFlag(FolioFlags.SynchronizeOnLogin, synchronizeOnLogin);
@@ -399,6 +399,22 @@ namespace Meldanix.Core.Briefcase.Data
             else
             {
                 throw new ArgumentException("User cannot create a system folio.");
+            }
+        }
+    }
+}
+
+namespace Meldanix.Common.Core.Briefcase
+{
+    public partial class Folio
+    {
+        /// <summary>A connected session's folios are read through <see cref="Meldanix.Core.Briefcase.Data.FolioDataAccess"/>.</summary>
+        static partial void GetConnectedDataAccess(ICommonSession session, ref IFolioDataAccess dataAccess)
+        {
+            var connected = session as Meldanix.Core.Session;
+            if (connected != null)
+            {
+                dataAccess = new Meldanix.Core.Briefcase.Data.FolioDataAccess(connected);
             }
         }
     }
