@@ -13,9 +13,10 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         ReportingServices = 10,
         ReportExport = 11,
         AdvancedAdmin = 12,
-        ExportPluginSendQueueMonitor = 13,
-        ExportPluginArchiver = 14,
-        ExportPluginCleaner = 15,
+        // The scheduler registers the message broker's runners under these names; its registrar stores them as these.
+        ExportPluginSendQueueMonitor = MessageBrokerSendQueueMonitor,
+        ExportPluginArchiver = MessageBrokerArchiver,
+        ExportPluginCleaner = MessageBrokerCleaner,
         RelativityOne = 16,
         EISArchiver = 17,
         EISCleaner = 18,
