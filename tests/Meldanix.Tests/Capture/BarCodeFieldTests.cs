@@ -1,0 +1,50 @@
+using System.Drawing;
+using System.Linq;
+using Meldanix.BarCodes;
+using Meldanix.BarCodes.Recognition;
+using Meldanix.Core.BarcodeRecognition;
+using Meldanix.ServiceModel;
+using Xunit;
+
+namespace Meldanix.Tests.Capture
+{
+    /// <summary>
+    /// The rules barcode processing (BarcodeManager) rests on once barcodes are read from a page:
+    /// which configured field a barcode fills, and the fields a self-configured barcode names.
+    /// </summary>
+    public class BarCodeFieldTests
+    {
+        private static BarCode Code(string value, float x, float y)
+            => new BarCode(BarCodeType.Code39Extended, value, new RectangleF(x, y, 0.1f, 0.02f), new Percent(100), true);
+
+        [Fact]
+        public void ADocumentTypeFieldMatchesABarcodeInsideItsAreaWhoseDecodedValueIsItsData()
+        {
+            // As stored: position and tolerance in percent of the page, the document type field flag.
+            IBarCodeField field = new ScanBarcodeField
+            {
+                TopX = 40, DeltaX = 5, TopY = 10, DeltaY = 5,
+                DataMatch = "inv!; ", KeywordFlag = (long)DocKeyBarcode.DocTypeId,
+            };
+            var inside = Code("INV/A%F", 0.42f, 0.12f);        // Code 39 extended for "INV!;"
+            var outside = Code("INV/A%F", 0.46f, 0.12f);
+            var otherData = Code("INV/A", 0.42f, 0.12f);
+
+            var matches = BarCodeFieldUtility.FindMatches(new[] { outside, otherData, inside }, new[] { field }, true).ToList();
+            Assert.Same(inside, matches.Single().BarCode);
+
+            // Without the data check, the location alone decides.
+            Assert.Equal(new[] { otherData, inside },
+                BarCodeFieldUtility.FindMatches(new[] { outside, otherData, inside }, new[] { field }, false).Select(m => m.BarCode));
+        }
+
+        [Fact]
+        public void ASelfConfiguredBarcodeNamesItsKeywordTypeInItsFirstFourHexDigits()
+        {
+            var matches = BarCodeFieldUtility.CreateSelfConfiguredMatches(new[] { Code("00A1 2024-05-06", 0, 0), Code("XYZW123", 0, 0) }).ToList();
+            var match = matches.Single();
+            Assert.Equal(161, match.Field.KeyTypeID);
+            Assert.Equal(" 2024-05-06", match.BarCode.Value);
+        }
+    }
+}
