@@ -46,5 +46,16 @@ namespace Meldanix.Tests.Capture
             Assert.Equal(161, match.Field.KeyTypeID);
             Assert.Equal(" 2024-05-06", match.BarCode.Value);
         }
+
+        [Fact]
+        public void AKeywordBarcodesDateIsReadInItsFieldsOrderAndSeparatorAroundThePivotYear()
+        {
+            // The stored field: day first, '.' between the parts.
+            IBarCodeField field = new ScanBarcodeField { DateFormat = (long)DateFormatting.DO_DDMMYY, DateSeparator = '.' };
+            Assert.Equal("2049-05-06", KeywordBarCodeUtility.ParseValue(" 06.05.49 ", "06.05.49", KeywordDataType.Date, field, 10, 50, false, true));
+            Assert.Equal("1950-05-06", KeywordBarCodeUtility.ParseValue("06.05.50", "06.05.50", KeywordDataType.Date, field, 10, 50, false, true));
+            // A self-configured time without colons gets them before its minutes and seconds.
+            Assert.Equal("2024-05-06 12:30:45", KeywordBarCodeUtility.ParseValue("2024-05-06 123045", "", KeywordDataType.DateTime, null, 20, 50, true, true));
+        }
     }
 }
