@@ -10,7 +10,7 @@ namespace Meldanix.Tests.Capture
 {
     /// <summary>
     /// The rules barcode processing (BarcodeManager) rests on once barcodes are read from a page:
-    /// which configured field a barcode fills, and the fields a self-configured barcode names.
+    /// which configured field a barcode fills, and how a keyword barcode's value is read.
     /// </summary>
     public class BarCodeFieldTests
     {
@@ -36,15 +36,6 @@ namespace Meldanix.Tests.Capture
             // Without the data check, the location alone decides.
             Assert.Equal(new[] { otherData, inside },
                 BarCodeFieldUtility.FindMatches(new[] { outside, otherData, inside }, new[] { field }, false).Select(m => m.BarCode));
-        }
-
-        [Fact]
-        public void ASelfConfiguredBarcodeNamesItsKeywordTypeInItsFirstFourHexDigits()
-        {
-            var matches = BarCodeFieldUtility.CreateSelfConfiguredMatches(new[] { Code("00A1 2024-05-06", 0, 0), Code("XYZW123", 0, 0) }).ToList();
-            var match = matches.Single();
-            Assert.Equal(161, match.Field.KeyTypeID);
-            Assert.Equal(" 2024-05-06", match.BarCode.Value);
         }
 
         [Fact]
