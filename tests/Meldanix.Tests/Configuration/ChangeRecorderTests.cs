@@ -55,7 +55,7 @@ namespace Meldanix.Tests.Configuration
                 Assert.Empty(factory.Logger.Messages);
 
                 var changes = new ChangeEvent(user, null, DateTime.Now, ChangeEventSource.UserInterface);
-                changes.QueueChangeForTracking(new ChangeEventItem(ChangeType.Add, "ShowTitle", "ufsettings", 7, MigrationItemType.None));
+                changes.QueueChangeForTracking(new ChangeEventItem(ChangeType.Insert, "ShowTitle", "ufsettings", 7, MigrationItemType.None));
                 // No database answers here, so the row insert fails after the log lines are made.
                 Assert.ThrowsAny<Exception>(() => new ChangeRecorderWrapper().PersistChanges("S17J18_NO_SUCH_DATASOURCE", changes));
             }
@@ -68,7 +68,7 @@ namespace Meldanix.Tests.Configuration
             var lines = factory.Logger.Messages.Select(m => m.Message).ToList();
             Assert.Equal(2, lines.Count);
             Assert.Equal("Change made by User Jo Admin (42) from UserInterface", lines[0]);
-            Assert.Equal("Action taken on an item.\nAction: Add\nItem: None.ShowTitle (7)", lines[1]);
+            Assert.Equal("Action taken on an item.\nAction: Insert\nItem: None.ShowTitle (7)", lines[1]);
             Assert.All(factory.Logger.Messages, m => Assert.Equal("Change Tracking", m.Profile));
         }
     }
