@@ -6,6 +6,8 @@ namespace Meldanix.Integrations.Fax
     public enum FaxServerType
     {
         /// <summary>A RightFax server.</summary>
-        FaxServer
+        FaxServer,
+        /// <summary>No fax server is connected.</summary>
+        Unknown
     }
 }

@@ -5,6 +5,9 @@ namespace Meldanix.Integrations.Fax
     /// </summary>
     public class RulesEngineStatus
     {
+        /// <summary>What the engine is doing now.</summary>
+        public RulesEngineAction Action { get; set; }
+
         /// <summary>How many users the current poll processes.</summary>
         public int TotalUserCount { get; set; }
 

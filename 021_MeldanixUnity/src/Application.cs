@@ -233,6 +233,14 @@ namespace Meldanix.Unity
         }
 
         /// <summary>
+        /// Creates properties to connect with a user name and password to a data source.
+        /// </summary>
+        public static OnBaseAuthenticationProperties CreateOnBaseAuthenticationProperties(string url, string username, string password, string datasource)
+        {
+            return new OnBaseAuthenticationProperties(url, username, password, datasource);
+        }
+
+        /// <summary>
         /// Creates properties to connect to an existing session by its ID.
         /// </summary>
         public static SessionIDAuthenticationProperties CreateSessionIDAuthenticationProperties(string url, string sessionID, bool isDisconnectEnabled)

@@ -7,7 +7,7 @@ namespace Meldanix.Integrations.Fax.Interfaces
     /// <summary>
     /// A fax received by a fax server, as the fax connector's rules and archiving see it.
     /// </summary>
-    public interface IFax
+    public interface IFax : IDisposable
     {
         /// <summary>The fax server's handle of the fax.</summary>
         object Handle { get; }
