@@ -6,6 +6,11 @@ namespace Meldanix.Integrations.Fax
     /// </summary>
     public class PermissionObject
     {
+        /// <summary>For the remote configuration's serializer, which needs a parameterless constructor.</summary>
+        public PermissionObject()
+        {
+        }
+
         public PermissionObject(string name, string id, string parentID)
         {
             Name = name;
