@@ -145,6 +145,10 @@ namespace Meldanix.PDF
       Recalculate = 9,
       // The caller hands the packet the source streams to close; no source gives the bit.
       OwnStreams = 0x0010,
+      // The ROI packet task's print-on-demand mode and annotation splitting; nothing reads them and
+      // no source gives their bits, so they take the highest free ones.
+      Pod = 0x40000000,
+      SplitAnnotations = 0x20000000,
     }
     #endregion
 

@@ -1625,6 +1625,9 @@ namespace Meldanix
         SystemStore = 980,
         SystemStoreTemp = 979,
         TransFile = 978,
+        // The ROI packet task's CAR image file type, converted to PDF like TIFF; no source gives its
+        // number, so it takes the free one below TransFile.
+        CAR = 977,
     }
 
     /// <summary>
@@ -2345,6 +2348,8 @@ namespace Meldanix
         DocViewContentInPortalForIndexOnly = DocView,
         Entry = DocCreate,
         ViewAllRenditions = AccessAllRevisionsAndPages,
+        // The ROI packet task's name: putting a document into a print-on-demand (POD) packet prints it.
+        IncludeInPODPacket = PrintDocument,
         // Physical records: moving a record to another location, and altering a locator document,
         // modify the document.
         ChangeLocation = DocModify,

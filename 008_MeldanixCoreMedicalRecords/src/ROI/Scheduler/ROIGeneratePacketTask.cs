@@ -41,7 +41,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 		/// <summary>
 		/// Logging Writer.
 		/// </summary>
-		private static readonly ContextualTraceLogWriter _traceWriter = new ContextualTraceLogWriter(DisplayTypeIds.None, "ROI Packet Generator", "");
+		private static readonly ContextualTraceLogWriter _traceWriter = new ContextualTraceLogWriter("None", "ROI Packet Generator", "");
 
 		/// <summary>
 		/// The number of packet items to process before creating a new packet section.
@@ -405,7 +405,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 
 											activeComposedDocID = 0;
 											_traceWriter.WriteDebug("Request [{0}]: Saving Packet to temporary storage...", pkt.RequestID);
-											pdfDoc.Save(fs, Meldanix.PDF.PDFDocument.PDFContentType.Compact);
+											pdfDoc.Save(fs, Meldanix.PDF.PDFDocument.PDFContentType.PDF);
 										}
 									}
 								}
@@ -419,7 +419,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 								// Looking up the template name is best effort; any failure falls
 								// back to the unknown text so the audit entry is still saved.
 								try {
-									var module = new Module(session);
+									var module = new ConfigModule(session);
 									var template = module.GetTemplate(activeComposedDocID);
 									templateName = template.Name;
 								} catch (Exception) {
@@ -563,7 +563,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 
 				//Setup POD Properties
 				var props = new GetDocumentProperties() {
-					OverlaySettings = Meldanix.Types.OverlaySetting.DefaultOverlay,
+					OverlaySettings = OverlaySetting.SystemDefault,
 					RenderNoteAnnotations = false,
 					RenderNoteText = false,
 					PageRanges = pageRange
@@ -573,7 +573,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 				if (_standardizeDpi) {
 					props.DotsPerInch = STANDARD_DPI;
 					// 8.0 × 300 = 2400 and 11.5 × 300 = 3450 pixels, keeping the aspect ratio.
-					var resizeInformation = new Drawing.ResizeStyle(Drawing.ResizeMethod.PreserveAspectRatio, (long)(STANDARD_WIDTH * STANDARD_DPI), (long)(STANDARD_HEIGHT * STANDARD_DPI));
+					var resizeInformation = new Drawing.ResizeStyle(Drawing.ResizeMethod.FitToExtent, (long)(STANDARD_WIDTH * STANDARD_DPI), (long)(STANDARD_HEIGHT * STANDARD_DPI));
 					props.ResizeInformation = resizeInformation;
 				}
 				var docProvider = new DocumentDataProvider(session);
@@ -614,14 +614,14 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 					//Exclude image documents from the handler image converter
 					//Instead, convert them to PDF first to make use of special PDF Rendering options.
 					if (rendition.FileType.FileTypeID == FileTypes.CAR ||
-						rendition.FileType.FileTypeID == FileTypes.TIFFG4 ||
+						rendition.FileType.FileTypeID == FileTypes.G4_TIF ||
 						rendition.FileType.FileTypeID == FileTypes.TIFF) {
 
-						using (var data = docProvider.GetDocument(rendition, ContentType.ImageContent)) {
+						using (var data = docProvider.GetDocument(rendition, ContentType.TiffImage)) {
 							ConversionProperties properties = new ConversionProperties();
 
 							//Setup conversion props for standardized size
-							if (rendition.FileType.FileTypeID == FileTypes.TIFFG4 && _standardizeDpi) {
+							if (rendition.FileType.FileTypeID == FileTypes.G4_TIF && _standardizeDpi) {
 								// Converts pixels to PDF points at 72 per inch: 2400 / 300 × 72 =
 								// 576 and 3450 / 300 × 72 = 828. This assumes the values are
 								// integers that divide evenly.
@@ -633,7 +633,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 							using (var pdf = ConverterFactory.GetConverter(rendition.FileType.DisplayType, rendition.FileType.FileTypeID).ConvertTo(data.Stream, TargetFileType.PDF, properties)) {
 
 								// Create Packet Item
-								pktItem = new PDFStreamPacketItem(pdf, needsDisposed: true);
+								pktItem = new PDFStreamPacketItem(pdf, demandLoad: true);
 
 								//Remove excluded pages, last page first
 								for (int i = document.ExcludedPagesList.Count; i > 0; i--) {
@@ -645,17 +645,17 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 					} else {
 						// Here page exclusion and resizing come from props, not from deleting
 						// pages afterwards.
-						pktItem = new PDFStreamPacketItem(docProvider.GetDocument(rendition, ContentType.PODDocument, props).Stream, needsDisposed: false);
+						pktItem = new PDFStreamPacketItem(docProvider.GetDocument(rendition, ContentType.PDF, props).Stream, demandLoad: false);
 					}
 
 					if (pktItem.Permissions != PDFDocument.PDFPermissionsFlags.None) {
 						_traceWriter.WriteInfo("Request [{0}]: Document [{1}] has special PDF permissions [{2}], converting to image...", document.RequestID, document.ItemID, pktItem.Permissions);
 						// A PDF with any permission flags is rebuilt from raster images so it can
 						// be merged.
-						using (var data = docProvider.GetDocument(rendition, ContentType.ImageContentRaw, props)) 
-						using (var pdf = PDFUtility.CreatePDFFromImageStream(data.Stream, new Drawing.Rendering.PDFGeneratorProperties())) {
+						using (var data = docProvider.GetDocument(rendition, ContentType.TiffImage, props)) 
+						using (var pdf = PDFUtility.CreatePDFFromImageStream(data.Stream, new PDFGeneratorProperties())) {
 							pktItem.Dispose();
-							pktItem = new PDFStreamPacketItem(pdf, needsDisposed: true);
+							pktItem = new PDFStreamPacketItem(pdf, demandLoad: true);
 						}
 					}
 
@@ -667,15 +667,15 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 					foreach (var image in NoteDrawer.RenderNoteTextAsSeparateImage(session, rendition, props.PageRanges, props)) {
 						using (image) {
 							ImageSaveProps saveProps = new ImageSaveProps() {
-								FileType = Meldanix.Drawing.ImageFileType.TIFFTHUMB,
+								FileType = Meldanix.Drawing.ImageFileType.OBTiff,
 								//Converting image to a PDF
 								//PDF Renderer checks for JPEG/TIFF classic threshold
-								//setting when the TIFFTHUMB image type is specified.
+								//setting when the OBTiff image type is specified.
 								JPEGTIFFSystemSetting = false
 							};
 
 							var data = image.SaveToMemoryStream(saveProps);
-							retVal.Add( new PDFStreamPacketItem(data, needsDisposed: true));
+							retVal.Add( new PDFStreamPacketItem(data, demandLoad: true));
 						}
 					}			
 				}
