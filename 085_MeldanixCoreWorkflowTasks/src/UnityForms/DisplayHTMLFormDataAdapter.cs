@@ -230,7 +230,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 							// Only the first non-blank keyword of the matching type fills the
 							// column; blank instances are skipped, so the cell stays empty when
 							// all of them are blank.
-							Keyword keyword = record.Keywords.FirstOrDefault( k => k.KeywordType.ID == keywordTypeID2 && !k.IsBlank );
+							Keyword keyword = record.Keywords.Cast<Keyword>().FirstOrDefault( k => k.KeywordType.ID == keywordTypeID2 && !k.IsBlank );
 							if( keyword != null )
 							{
 								fieldValue.Value = field.CreateValue();
@@ -329,7 +329,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 		{
 			// Keyword values from the input are applied from their localized string form, whereas
 			// TrySetValue applies raw values.
-			return base.TrySetKeywordValue( keywordValue.KeywordType, keywordValue.Value, null, TryApplyLocalizedStringToKeyword, out Keyword _ );
+			return base.TrySetKeywordValue( keywordValue.KeywordType.ID, keywordValue.Value, null, TryApplyLocalizedStringToKeyword, out Keyword _ );
 		}
 
 		public override bool TrySetRepeaterValue( RepeaterFormField repeater, long repeaterItemKey, IEnumerable<RepeaterItem> repeaterItems )
@@ -438,13 +438,13 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 			{
 				// Keywords are merged into a list shaped for the work item's own keyword
 				// container, not for the form's document type.
-				kwrList = KeywordRecordUtility.TransferKeywordRecords( _session, ( (IWorkItemWithKeywords) _workItem ).KeywordTypeContainer, _keywordRecordList, out bool requiresUpdate, out bool recordRemoved );
+				kwrList = KeywordRecordUtility.TransferKeywordRecords( _session, ( (IWorkItemWithKeywords) _workItem ).KeywordTypeContainer, _keywordRecordList );
 
 				if ( _config.PopulateFields )
 				{
 					//Prepare temporary keyword record for any keywords that aren't mapped to form fields
 					//Ignore this if there is a system kwr mapped to a form field
-					var tempStandaloneKwr = kwrList.FirstOrDefault( kr => kr.Type == KeywordStorageType.IndexedRecord );
+					var tempStandaloneKwr = kwrList.Cast<KeywordRecord>().FirstOrDefault( kr => kr.Type == KeywordStorageType.IndexedRecord );
 
 					if ( tempStandaloneKwr == null )
 					{
@@ -453,7 +453,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 					}
 
 					//Map any existing keywords not mapped to form fields to the temp record
-					var keywordTypesMappedToFormFields = ( (KeywordRecordTypeList) ( (IKeywordTypeContainer) _formDocumentType ).KeywordRecordTypes ).Where( krt => krt.Type == KeywordStorageType.IndexedRecord || krt.Type == KeywordStorageType.Standalone ).SelectMany( krt => krt.KeywordTypes ).ToHashSet();
+					var keywordTypesMappedToFormFields = ( (KeywordRecordTypeList) ( (IKeywordTypeContainer) _formDocumentType ).KeywordRecordTypes ).Cast<KeywordRecordType>().Where( krt => krt.Type == KeywordStorageType.IndexedRecord || krt.Type == KeywordStorageType.Standalone ).SelectMany( krt => krt.KeywordTypes.Cast<KeywordType>() ).ToHashSet();
 
 					foreach ( KeywordRecord excludedKwr in ( (IWorkItemWithKeywords) _workItem ).KeywordRecords )
 					{
@@ -468,7 +468,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 										continue;
 									}
 
-									var existingKwr = kwrList.GetRecordsForGroup( excludedKwr.KeywordRecordType ).FirstOrDefault();
+									var existingKwr = kwrList.GetRecordsForGroup( excludedKwr.KeywordRecordType ).Cast<KeywordRecord>().FirstOrDefault();
 
 									if ( existingKwr != null )
 									{

@@ -53,6 +53,29 @@ namespace Meldanix.Common.Forms
             return CanCreateDocuments(dataSourceType, formType) || IsBackedByEntityItem(dataSourceType, formType);
         }
 
+        /// <summary>
+        /// The field sources the data source type's forms read and write. A local form keeps its
+        /// values in its document (its XML, keywords and properties); a workflow form (indexed
+        /// record) in the work item's keywords, properties and property bag, and a field of a
+        /// source it cannot hold is treated as external (not written back); agenda item and
+        /// entity forms take their own values from the module that holds them (external).
+        /// </summary>
+        public static Meldanix.Common.Core.AgendaMinutes.UnityForms.FieldSourcePropertyProvider GetFieldSourceProvider(DataSourceType dataSourceType, FormType formType = default(FormType))
+        {
+            switch (dataSourceType)
+            {
+                case DataSourceType.IndexedRecord:
+                    return new Meldanix.Common.Core.AgendaMinutes.UnityForms.FieldSourcePropertyProvider(
+                        new[] { FieldSource.Keywords, FieldSource.DocumentProperty, FieldSource.WorkItemPropertyBag, FieldSource.External }, FieldSource.External);
+                case DataSourceType.LocalForm:
+                    return new Meldanix.Common.Core.AgendaMinutes.UnityForms.FieldSourcePropertyProvider(
+                        new[] { FieldSource.Data, FieldSource.Keywords, FieldSource.DocumentProperty }, FieldSource.Data);
+                default:
+                    return new Meldanix.Common.Core.AgendaMinutes.UnityForms.FieldSourcePropertyProvider(
+                        new[] { FieldSource.Data, FieldSource.External }, FieldSource.Data);
+            }
+        }
+
         public static IEnumerable<DataSourceType> GetDataSourceTypesThatCanCreateDocuments(FormType formType = default(FormType))
         {
             return Enum.GetValues(typeof(DataSourceType)).Cast<DataSourceType>().Where(t => CanCreateDocuments(t, formType)).ToList();

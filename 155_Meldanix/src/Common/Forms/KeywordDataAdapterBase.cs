@@ -94,6 +94,59 @@ namespace Meldanix.Common.Forms
         }
 
         /// <summary>
+        /// Writes a repeater's items to the records of its multi-instance keyword group: an item
+        /// keyed by a record's ID updates that record, an item without one adds a record, and
+        /// records no item names are removed. With a tracker, the changes to the new records wait
+        /// there until the records have their IDs. False when the group is not one of the
+        /// adapter's or a value does not apply.
+        /// </summary>
+        protected bool TrySetMultiInstanceRepeaterValue( long keywordRecordTypeID, IEnumerable<RepeaterItem> repeaterItems, RepeaterFieldChangeTracker changeTracker )
+        {
+            KeywordRecordType recordType = KeywordRecordTypes == null ? null : KeywordRecordTypes.Find( keywordRecordTypeID );
+            if( recordType == null || _keywordRecordList == null )
+            {
+                return false;
+            }
+
+            KeywordRecordList records = _keywordRecordList.GetRecordsForGroup( keywordRecordTypeID );
+            HashSet<KeywordRecord> kept = new HashSet<KeywordRecord>();
+            foreach( RepeaterItem item in ( repeaterItems ?? Enumerable.Empty<RepeaterItem>() ).Where( i => !i.Deleted ) )
+            {
+                KeywordRecord record = records.Cast<KeywordRecord>().FirstOrDefault( r => r.ID > 0 && r.ID.ToString( System.Globalization.CultureInfo.InvariantCulture ) == item.Key );
+                bool isNew = record == null;
+                if( isNew )
+                {
+                    record = recordType.CreateKeywordRecord( Session );
+                    _keywordRecordList.Add( record );
+                }
+                kept.Add( record );
+                foreach( RepeaterFieldValue fieldValue in item.Values )
+                {
+                    FormField field = fieldValue.Field as FormField;
+                    if( field == null || (FieldSource) field.FieldSource != FieldSource.Keywords )
+                    {
+                        continue;
+                    }
+                    Keyword keyword;
+                    if( !TrySetKeywordValue( Convert.ToInt64( field.FieldSourceParameter ), fieldValue.Value == null ? null : fieldValue.Value.Value, record, TryApplyRawValueToKeyword, out keyword ) )
+                    {
+                        return false;
+                    }
+                    if( isNew && changeTracker != null )
+                    {
+                        changeTracker.AddPendingChange( record, new RepeaterFieldChangeInfo( item.Repeater == null ? null : item.Repeater.ID, null, field, null, fieldValue.Value, Actions.Added ) );
+                    }
+                }
+            }
+
+            foreach( KeywordRecord removed in records.Cast<KeywordRecord>().Where( r => !kept.Contains( r ) ).ToList() )
+            {
+                _keywordRecordList.RemoveExact( removed );
+            }
+            return true;
+        }
+
+        /// <summary>
         /// The record a keyword of the type goes in: the stand-alone record, or the record of the
         /// single-instance group holding the type, made when the list has none.
         /// </summary>
