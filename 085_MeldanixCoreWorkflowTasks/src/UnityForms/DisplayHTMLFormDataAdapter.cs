@@ -537,7 +537,6 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 		private readonly WorkItemDataSourceIdentifier _sourceIdentifier;
 		private KeywordRecordTypeList _keywordRecordTypes;
 		private DocumentType _formDocumentType;
-		private KeywordRecordList _keywordRecordList;
 
 		private readonly FieldValuePropertyProcessor _propertyProcessor;
 
