@@ -72,6 +72,7 @@ namespace Meldanix.Tests.Healthcare
         [InlineData(SchedulerTaskType.RelevantDateTask, "Meldanix.Core.MedicalRecords.Scheduler.RelevantDate.RelevantDateTaskMeta")]
         [InlineData(SchedulerTaskType.HDIPOrphanedDocumentProcessor, "Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor.OrphanedDocumentsProcessorTaskMeta")]
         [InlineData(SchedulerTaskType.AssigningAuthorityInitializerTask, "Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer.AssigningAuthorityInitializerTaskMeta")]
+        [InlineData(SchedulerTaskType.RelativityOne, "Meldanix.Core.MedicalRecords.ROI.Scheduler.ROIGeneratePacketTaskMeta")]
         public void TheSchedulerFindsTheMedicalRecordsTaskByItsTaskType(SchedulerTaskType taskType, string meta)
         {
             Assert.Equal(meta, SchedulerTaskMetaController.GetSchedulerTaskMetaForTaskType(taskType)?.GetType().FullName);
