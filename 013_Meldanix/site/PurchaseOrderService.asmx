@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Meldanix.ArchiveLink.PurchaseOrderService, Meldanix.Core" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Meldanix.ArchiveLink.ServiceMirror" %>
