@@ -40,9 +40,9 @@ namespace Meldanix.Services
     /// <summary>
     /// Web API's own test for a controller type. Under Mono a few types of Meldanix.Core name
     /// framework types that Mono does not ship (WIF, WPF, Workflow Foundation, SameSiteMode) and
-    /// cannot be loaded: they are no controllers, and the scan goes on past them.
+    /// cannot be loaded: they are no controllers, and the scan goes on past them. The ArchiveLink site (part 013) scans with it too.
     /// </summary>
-    private static bool IsLoadableControllerType(Type type)
+    internal static bool IsLoadableControllerType(Type type)
     {
       try
       {

@@ -49,7 +49,8 @@ public class Global : Meldanix.Applications.Web.ClientBase.Global
         role.FriendlyName = System.Web.Configuration.WebConfigurationManager.AppSettings["dmsVirtualRoot"];
         role.DataSourceName = System.Web.Configuration.WebConfigurationManager.AppSettings["dmsDataSource"];
         heartbeat = ProcessMonitor.CreateHeartbeat(role, ServiceClientFactory.Url);
-        Meldanix.Applications.Web.WebApi.MeldanixWebApiBaseConfig.Register();
+        // The controller scan passes over the types Mono cannot load, as the application server's does.
+        Meldanix.Applications.Web.WebApi.MeldanixWebApiBaseConfig.Register(config => config.Services.Replace(typeof(System.Web.Http.Dispatcher.IHttpControllerTypeResolver), new System.Web.Http.Dispatcher.DefaultHttpControllerTypeResolver(Meldanix.Services.WebApiConfig.IsLoadableControllerType)));
         // register the connection string with the database factory
         foreach (ConnectionStringSettings connection in ConfigurationManager.ConnectionStrings)
         {
