@@ -19,7 +19,7 @@ namespace Meldanix.Common.Core.ProcessMonitor
 
         public override Response Execute(Request r)
         {
-            IServiceClientInternal client = ServiceClientFactory.GetServiceClient(_url, ServiceClientFactory.ServiceClientType, null);
+            IServiceClientInternal client = ServiceClientFactory.GetServiceClient(_url, ServiceClientFactory.ServiceClientType, new StatelessClientState());
             RequestList requests = new RequestList();
             requests.Add(r);
             return client.Execute(requests)[0] as Response;
