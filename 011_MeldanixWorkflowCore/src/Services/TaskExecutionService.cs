@@ -27,7 +27,8 @@ namespace Meldanix.Workflow.Core.Services
 {
     [DependencyInjected(ServiceLifetime.Transient, typeof(ITaskExecutionService))]
     [DependencyInjected(ServiceLifetime.Transient, typeof(ITaskExecutionServiceInternal))]
-    internal class TaskExecutionService : ITaskExecutionService, ITaskExecutionServiceInternal
+    [DependencyInjected(ServiceLifetime.Transient, typeof(IFilterRuleService))]
+    internal class TaskExecutionService : ITaskExecutionService, ITaskExecutionServiceInternal, IFilterRuleService
     {
         private readonly IPropertyBagProvider _propertyBagProvider;
         private readonly ISessionCache _sessionCache;
@@ -406,6 +407,9 @@ namespace Meldanix.Workflow.Core.Services
 
             ((SuspendedTask)suspendedTask).Abort();
         }
+
+        public ICoreObjectList<ITaskList> Filter(ISession session, IQueue queue, IEnumerable<ITaskList> taskList, IEnumerable<IWorkItem> items)
+            => ExecuteFilterRules(session, queue, items, taskList);
 
         public ICoreObjectList<ITaskList> ExecuteFilterRules(ISession session, IQueue queue, IEnumerable<IWorkItem> workItems, IEnumerable<ITaskList> adhocTasks)
         {

@@ -46,16 +46,12 @@ namespace Meldanix.Tests.Healthcare
                 "Meldanix.Core.MedicalRecords.ROI.DocumentListener, Meldanix.Core.MedicalRecords",
                 "Meldanix.Core.MedicalRecords.IHE.XDSDocumentListener, Meldanix.Core.MedicalRecords",
                 "Meldanix.Core.FHIR.Binary.DocumentListener, Meldanix.Core.FHIR",
+                "Meldanix.Core.MedicalRecords.EpicWorkflowNotifier.API.EpicChartSearchDocumentListener, Meldanix.Core.MedicalRecords",
             })
             {
                 // What DocumentEventListenerRegistrar hands to the event manager.
                 Assert.NotNull(((IDocumentListener)Create(documents, listener)).GetDocumentEventHandler());
             }
-
-            // Found, not created: its static services need the workflow's IFilterRuleService, which
-            // nothing implements yet.
-            Assert.True(typeof(IDocumentListener).IsAssignableFrom(documents(
-                "Meldanix.Core.MedicalRecords.EpicWorkflowNotifier.API.EpicChartSearchDocumentListener, Meldanix.Core.MedicalRecords")));
 
             var admin = Scan("Meldanix.Core.Registration.AdminEventListenerRegistrar");
             Assert.NotNull(((IAdminListener)Create(admin, "Meldanix.Core.MedicalRecords.AdminListener, Meldanix.Core.MedicalRecords"))
