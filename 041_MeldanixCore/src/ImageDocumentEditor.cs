@@ -833,7 +833,9 @@ namespace Meldanix.Core
                 // type throws on first use.
                 if (_methodInfoForMedRecsMetaData == null)
                 {
-                    _methodInfoForMedRecsMetaData = Assembly.LoadFrom(FilePathUtils.CurrentExecutingDirectory + "Meldanix.Core.MedicalRecords.dll"
+                    // Medical records are built into this assembly where they are no file of their own.
+                    string path = FilePathUtils.CurrentExecutingDirectory + "Meldanix.Core.MedicalRecords.dll";
+                    _methodInfoForMedRecsMetaData = (System.IO.File.Exists(path) ? Assembly.LoadFrom(path) : typeof(ImageDocumentEditor).Assembly
                         ).GetType(
                         "Meldanix.Core.MedicalRecords.Facade.IntegrationModule", true).GetMethod(
                             "GetPageMetaDataFromRendition", new Type[] { typeof(Session), typeof(Rendition) });

@@ -478,7 +478,9 @@ namespace Meldanix.Core
             string searchValue)
         {
             IEnumerable<string> data;
-            MethodInfo mi = Assembly.LoadFrom(FilePathUtils.CurrentExecutingDirectory + pEISAssembly)
+            // The EIS server is built into this assembly where it is no file of its own.
+            string path = FilePathUtils.CurrentExecutingDirectory + pEISAssembly;
+            MethodInfo mi = (System.IO.File.Exists(path) ? Assembly.LoadFrom(path) : typeof(KeywordDataSet).Assembly)
                 .GetType(pEISAssemblyHandler).GetMethod(pEISExternalDataSetMethod,
                 new System.Type[] { typeof(Session), typeof(KeywordType), typeof(string) });
             data = mi.Invoke(null, new object[] { session, keywordType, searchValue })

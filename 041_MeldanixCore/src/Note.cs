@@ -1778,8 +1778,10 @@ namespace Meldanix.Core
                 // The medical records assembly is loaded by path from the executing directory the
                 // first time this is used, and the method is cached for all notes. A missing type
                 // throws, because GetType is called with throwOnError set to true.
+                // Medical records are built into this assembly where they are no file of their own.
+                string path = Common.FilePathUtils.CurrentExecutingDirectory + @"Meldanix.Core.MedicalRecords.dll";
                 if (_methodInforForCloneDeficiencyForNewNote == null)
-                    _methodInforForCloneDeficiencyForNewNote = Assembly.LoadFrom(Common.FilePathUtils.CurrentExecutingDirectory + @"Meldanix.Core.MedicalRecords.dll").GetType("Meldanix.Core.MedicalRecords.Facade.IntegrationModule", true).GetMethod("CreateDeficiencyForClone", new Type[] { typeof(Note), typeof(MedicalDeficiencyProperties) });
+                    _methodInforForCloneDeficiencyForNewNote = (System.IO.File.Exists(path) ? Assembly.LoadFrom(path) : typeof(Note).Assembly).GetType("Meldanix.Core.MedicalRecords.Facade.IntegrationModule", true).GetMethod("CreateDeficiencyForClone", new Type[] { typeof(Note), typeof(MedicalDeficiencyProperties) });
 
                 return _methodInforForCloneDeficiencyForNewNote;
             }

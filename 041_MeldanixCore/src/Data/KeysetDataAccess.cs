@@ -588,9 +588,11 @@ namespace Meldanix.Core.Data
         /// <returns>The type needed or throws an exception if not found.</returns>
         private static Type getTypeByReflection(string assemblyName, string type)
         {
-            // The assembly is loaded from the executing directory at call time. GetType with
-            // throwOnError true throws if the type is missing.
-            return System.Reflection.Assembly.LoadFrom(FilePathUtils.CurrentExecutingDirectory + assemblyName).GetType(type, true);
+            // The assembly is loaded from the executing directory at call time; an add-on that is no
+            // file of its own is built into this assembly. GetType with throwOnError true throws if
+            // the type is missing.
+            string path = FilePathUtils.CurrentExecutingDirectory + assemblyName;
+            return (System.IO.File.Exists(path) ? System.Reflection.Assembly.LoadFrom(path) : typeof(KeysetDataAccess).Assembly).GetType(type, true);
         }
 
         private KeysetDataResults getExternalResultsWVFilter(Keyset keyset, string primaryValue, long filterID)

@@ -1344,8 +1344,9 @@ namespace Meldanix.Core.Forms
         /// <returns>The assembly of all workflow events</returns>
         private Assembly getWorkflowAssembly()
         {
-            // If the file is missing, LoadFrom throws. It does not return null.
-            return Assembly.LoadFrom(this.GetAssemblyPath() + _workflowAssemblyName);
+            // Workflow is built into this assembly where it is no file of its own.
+            string path = this.GetAssemblyPath() + _workflowAssemblyName;
+            return System.IO.File.Exists(path) ? Assembly.LoadFrom(path) : typeof(UnityFormDocumentDataAdapter).Assembly;
         }
 
         private bool IsSkipWorkflowSet()

@@ -38,8 +38,10 @@ namespace Meldanix.Core.UnityAPI
                 if ( _instance == null )
                 {
                     // GetType with true throws if the class is missing, so a wrong assembly fails
-                    // here rather than later.
-                    Type utils = Assembly.LoadFrom( FilePathUtils.CurrentExecutingDirectory + ASSEMBLY ).GetType( CLASS, true );
+                    // here rather than later. The script engine is built into this assembly where it
+                    // is no file of its own.
+                    string path = FilePathUtils.CurrentExecutingDirectory + ASSEMBLY;
+                    Type utils = ( System.IO.File.Exists( path ) ? Assembly.LoadFrom( path ) : typeof( UnityClientEventHandler ).Assembly ).GetType( CLASS, true );
                     // All three handlers must take exactly (Session, UnityClientEventArguments);
                     // GetMethod returns null on a signature mismatch and the later Invoke then
                     // throws.
