@@ -58,18 +58,19 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         // The EIS message item registrar creates its tasks under these names; the scheduler runs them as these.
         EISMessageItemArchiveTask = EISArchiver,
         EISMessageItemCleanUpTask = EISCleaner,
-        ImportOrphanedCustomScanQueueDocsTask = 56,
+        // SchedulerSystemTasks stores the system tasks under these names; the scheduler runs them as these.
+        ImportOrphanedCustomScanQueueDocsTask = ClearOrphanedScanQueueDocs,
         // The message broker registrar creates its tasks under these names; the scheduler runs them as these.
         MessageBrokerArchiveMessages = MessageBrokerArchiver,
         MessageBrokerCleanup = MessageBrokerCleaner,
-        PMS3UploadCacheProcessing = 59,
-        PurgeExecutionHistoryTask = 60,
-        PurgeWorkstationMonitorTask = 61,
-        RemoveExpiredSessionInfoTask = 62,
-        RemoveOrphanedCustomBatchesTask = 63,
-        RemoveOrphanedCustomScanQueueDocsTask = 64,
-        RemoveOrphanedScanBatchesTask = 65,
-        RemoveOrphanedStatusStepsTask = 66,
+        PMS3UploadCacheProcessing = S3UploadCacheTask,
+        PurgeExecutionHistoryTask = PurgeTaskExecutionHistory,
+        PurgeWorkstationMonitorTask = WorkstationMonitorTask,
+        RemoveExpiredSessionInfoTask = RemoveExpiredSessionInfo,
+        RemoveOrphanedCustomBatchesTask = RemoveOrphanedCustomBatches,
+        RemoveOrphanedCustomScanQueueDocsTask = RemoveOrphanedCustomScanQueueDocs,
+        RemoveOrphanedScanBatchesTask = RemoveOrphanedScanBatches,
+        RemoveOrphanedStatusStepsTask = RemoveOrphanedStatusSteps,
         MessageItemsArchiver = EISMessageItemArchiveTask,
         MessageItemCleanup = EISMessageItemCleanUpTask,
         // A task the workflow timer conversion creates with its own schedule (every converted timer);
