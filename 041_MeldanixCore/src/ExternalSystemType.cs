@@ -28,6 +28,10 @@ namespace Meldanix.Core
         OnBase = 18,
         OnBaseExternal = 19,
         UNSET = Unset,
+        /// <summary>
+        /// The Canvas scanning client's keyword mapping (batch indexing); no file gives its number.
+        /// </summary>
+        CanvasATSS = 15,
     }
 
     /// <summary>

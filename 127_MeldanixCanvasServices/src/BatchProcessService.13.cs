@@ -287,7 +287,7 @@ namespace Meldanix.Canvas.Services
 
     private static IUnityFormRepository GetFormRepository(HttpServiceContext context)
     {
-      return GetCoreContext(context).DataContext.CreateDataAccess<IUnityFormRepository>();
+      return new FormTemplateRepository(GetSession(context));
     }
 
     private static ICoreContext GetCoreContext(HttpServiceContext context)
@@ -561,9 +561,9 @@ namespace Meldanix.Canvas.Services
                       LockableItem lockedBDS = null;
                       if (bds.TryLock(this.Session, out lockedBDS) && lockedBDS != null && lockedBDS.LockStatus == LockStatus.NotLocked)
                       {
-                        // The documents stay locked through routing, and the set lock is released
-                        // afterwards.
-                        DocumentRouter.RouteDocumentSet(this.Session, bds, routeToNextNode: true, keepDocumentLocked: true);
+                        // Skipping is a manual transition, so a waiting step lets the set go on to
+                        // the next node; the set lock is released afterwards.
+                        DocumentRouter.RouteDocumentSet(this.Session, bds, isManualTransition: true);
                         bds.TryUnlock(this.Session);
                       }
                       else

@@ -4,6 +4,9 @@ using Meldanix.Common.Core.Keywords;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Common.DataCapture;
+using Meldanix.Common.DataCapture.Configuration;
+using ICConfigurationType = Meldanix.Common.DataCapture.ConfigurationType;
+using ExternalSystemId = Meldanix.Core.ExternalSystemType;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Compatibility;
@@ -67,7 +70,7 @@ namespace Meldanix.Canvas.Services
                             // SingleOrDefault throws if a record type lists the same keyword type
                             // twice. Otherwise it returns null when this record type does not
                             // contain the mapped type.
-                            KeywordType onBaseKeyType = doctypeKeyRecType.KeywordTypes.Where(keyType => keyType.ID == extKeyType.ID).SingleOrDefault();
+                            KeywordType onBaseKeyType = doctypeKeyRecType.KeywordTypes.Where<KeywordType>(keyType => keyType.ID == extKeyType.ID).SingleOrDefault();
                             if (onBaseKeyType != null)
                             {
                                 if (doctypeKeyRecType.Type == KeywordStorageType.Block)
@@ -84,7 +87,7 @@ namespace Meldanix.Canvas.Services
                                             // for the same type therefore starts a new row instead
                                             // of overwriting the first. For example, three values
                                             // for one block type give three records.
-                                            if (keyRec.Keywords.Where(key => key.KeywordType.ID == extKeyType.ID && key.IsBlank).SingleOrDefault() != null)
+                                            if (keyRec.Keywords.Where<Keyword>(key => key.KeywordType.ID == extKeyType.ID && key.IsBlank).SingleOrDefault() != null)
                                             {
                                                 matchingBlockKeyRec = keyRec;
                                                 break;
@@ -115,7 +118,7 @@ namespace Meldanix.Canvas.Services
 
                                     if (matchingBlockKeyRec != null)
                                     {
-                                        matchingBlockKeyRec.SetKeyword(onBaseKeyType, valueKeyValue);
+                                        matchingBlockKeyRec.SetKeyword(CreateMappedKeyword(onBaseKeyType, valueKeyValue));
                                     }
                                     // Only newly created block records are added to the results.
                                     // Reused ones are already in the list, and adding them again
@@ -138,7 +141,7 @@ namespace Meldanix.Canvas.Services
                                         results.Add(autoKeywordRecord);
                                     }
 
-                                    autoKeywordRecord.SetKeyword(onBaseKeyType, valueKeyValue);
+                                    autoKeywordRecord.SetKeyword(CreateMappedKeyword(onBaseKeyType, valueKeyValue));
                                 }
                                 else if (doctypeKeyRecType.Type == KeywordStorageType.StandAlone)
                                 {
@@ -164,6 +167,17 @@ namespace Meldanix.Canvas.Services
                 }
             }
             return results;
+        }
+
+        /// <summary>
+        /// A keyword of the mapped type holding the external value, read as a normalized string as
+        /// the stand-alone keywords are.
+        /// </summary>
+        private Keyword CreateMappedKeyword(KeywordType keywordType, object value)
+        {
+            Keyword kwd = KeywordType.CreateKeyword(Session, keywordType);
+            kwd.SetNormalizedString(value?.ToString());
+            return kwd;
         }
 
         #region ICAP Scan Queue Setting Helpers

@@ -6,5 +6,11 @@ namespace Meldanix.Common.DataCapture.Configuration
     public class ICAPScanQueueConfiguration
     {
         public long ScanQueueID { get; set; }
+
+        /// <summary>The company ID a scan or sweep into the queue starts with.</summary>
+        public string DefaultCompanyID { get; set; }
+
+        /// <summary>Whether a company ID must be chosen before a scan or sweep into the queue.</summary>
+        public bool RequireCompanyIDPriorToScanSweep { get; set; }
     }
 }

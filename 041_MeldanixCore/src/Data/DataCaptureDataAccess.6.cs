@@ -302,7 +302,7 @@ namespace Meldanix.Core.Data
             }
         }
         /// <summary>
-        /// Only the three listed types get DeserializedConfiguration. For any other type, or a null
+        /// Only the listed types get DeserializedConfiguration. For any other type, or a null
         /// record, the property is left unchanged.
         /// </summary>
         private void DeserializeConfigurationFromXML(ICCaptureConfiguration configRecord)
@@ -310,6 +310,7 @@ namespace Meldanix.Core.Data
             switch (configRecord?.ConfigurationType)
             {
                 case ConfigurationType.ScanqueueCaptureCPDefinition:
+                case ConfigurationType.ScanQueue:
                     configRecord.DeserializedConfiguration = WCFDataObjectSerializer<ICAPScanQueueConfiguration>.FromXml(configRecord.SerializedConfigurationXml);
                     break;
                 case ConfigurationType.ERPLOBBrokerDefinition:
