@@ -416,6 +416,12 @@ namespace Meldanix.Core
 			/// refuses revisable documents, whose changes would need a new revision.
 			/// </summary>
 			Revise = OverwriteRendition,
+			/// <summary>
+			/// The scan storage's names: storing rescanned pages as a new revision, or over the
+			/// rendition in place.
+			/// </summary>
+			EditNewRevision = NewRevision,
+			EditRendition = OverwriteRendition,
 		} //public enum Action
 
 		#endregion //Document Storage Actions Enumeration

@@ -23,5 +23,21 @@ namespace Meldanix.Core.BarcodeRecognition
         ErrorOnMultipleDocTypes = 512,
         KeywordsAreSeparators = 1024,
         DocTypeFromScript = 2048,
+        // The scanning pipeline's (041 bar code processing filter) names for the options above.
+        SeparateDocumentsOnDocumentType = IdentifyDocType,
+        BarCodeOnNewDocument = KeepSeparator,
+        DiscardDocumentTypeBackOfPage = DiscardBack,
+        DiscardPageWithKeywords = DiscardKeywords,
+        DiscardKeywordBackOfPage = DiscardKeywordBack,
+        SetNewDocumentTypeOnPage = DoNotStartNewDocumentAtDocType,
+        SeparateDocuments = KeywordsAreSeparators,
+        // The bar code processor's (041) names for them.
+        CHECK_IS_NEW_DOC_TYPE = IdentifyDocType,
+        DOC_TYPE = KeepSeparator,
+        DISCARD_DOC_TYPE_PAGE_BACK = DiscardBack,
+        KEYWORDS = DiscardKeywords,
+        DISCARD_KEYWORD_PAGE_BACK = DiscardKeywordBack,
+        NEW_DOCUMENT_SKIP_IF_NOT_NEW_DOC_TYPE = DoNotStartNewDocumentAtDocType,
+        NEW_KEYWORD_SKIP_IF_NOT_NEW_KEYWORD = KeywordsAreSeparators,
     }
 }

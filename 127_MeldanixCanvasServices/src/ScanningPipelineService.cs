@@ -28,6 +28,8 @@ using Meldanix.Services;
 using Meldanix.Types;
 using Document = Meldanix.Core.Document;
 using DocumentInfo = Meldanix.Scanning.OnBase.DocumentInfo;
+using Guard = Meldanix.Common.Guard;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Canvas.Services
 {
@@ -262,7 +264,7 @@ namespace Meldanix.Canvas.Services
                     }
                     List<DocumentInfo> documentsByBatch = GetDocumentsByBatch(batchScan, statusStepID, docsReceived, getMatches);
                     SoaResponse.AddParameter("documents", documentsByBatch.Serialize());
-                    SoaResponse.AddParameter("doccount", (Int64)batchScan.Documents.Count());
+                    SoaResponse.AddParameter("doccount", (Int64)batchScan.Documents.Count<Document>());
                 }
             }
         }
@@ -291,7 +293,7 @@ namespace Meldanix.Canvas.Services
                 {
                     // Example: docCount 500 skips 500 documents and returns at most the next 250.
                     // ConvertToInt32 bounds the skip to the Int32 range.
-                    documentList.AddRange(batchDocuments.Skip(docCount.ConvertToInt32()).Take(DOCUMENTRESPONSELIMIT).ToList());
+                    documentList.AddRange(batchDocuments.Skip<Document>(docCount.ConvertToInt32()).Take(DOCUMENTRESPONSELIMIT).ToList());
                 } 
                 else 
                 {
@@ -609,7 +611,7 @@ namespace Meldanix.Canvas.Services
 
             if (!isLicensed)
             {
-                bool doesWorkstationLookLikeOBDirect = session.Workstation.RegisteredProducts.Find(p => p.ProductType is (ProductType)ProductID.PDI or (ProductType)ProductID.NamedUser or ProductType.PDIImage or ProductType.ProductionImaging) != null;
+                bool doesWorkstationLookLikeOBDirect = session.Workstation.RegisteredProducts.Find(p => p.ProductType is ProductType.ProductionDocumentImagingTwainWorkstationClient or ProductType.NamedUser or ProductType.PDIImage or ProductType.ProductionImaging) != null;
                 isLicensed = doesWorkstationLookLikeOBDirect || IsLicensedForEnterprisePDI(session);
             }
 

@@ -711,6 +711,21 @@ namespace Meldanix
         // numbers, so they continue down that gap.
         Reverification = 16777292,
         Duplicate = 16777291,
+        // The scanning pipeline's names (041 scan storage and bar code processor, 127 scanning
+        // pipeline service): a scanned document whose keywords are not complete awaits approval
+        // of its index (unidentified), and a checked-in one is active. The others have no value
+        // in any source, so they take the rest of the gap above INDEXSTERN2.
+        Approval = Unidentified,
+        DocumentNeedsKeywords = NeedsKeywords,
+        CheckedIn = Checked_In,
+        Routing = 16777290,
+        Business = 16777289,
+        Import = 16777288,
+        DocumentNeedsScanningOrIndexing = 16777287,
+        Barcoded = 16777286,
+        Permanent = 16777285,
+        Retained = 16777284,
+        Stored = 16777283,
     }
 
     /// <summary>
@@ -2656,6 +2671,10 @@ namespace Meldanix
         // The Canvas document service's privilege to view a document's dynamic tables. No source
         // gives its bit and every other bit is taken, so it takes the sign bit.
         AllowDynamicTables = long.MinValue,
+        // The scan storage's (041) names for reading a document's revisions and renditions and
+        // its versions while it stores scanned pages.
+        Renditions = ViewRevisions,
+        Versions = ViewVersions,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -6,6 +6,8 @@ namespace Meldanix.Common.Core.Scanning
     public interface IBarcodeProcessorSettings : IProcessorSettings
     {
         IScanBarCodeProcess BarcodeProcess { get; }
+        bool BarcodeAppendEntireDocument { get; }
+        bool BarcodeAppendMatches { get; }
         bool ClearFolderKeywords { get; }
         bool KeepCommonKeywords { get; }
         bool KeepCommonPreIndex { get; }

@@ -14,6 +14,9 @@ using Meldanix.Logging;
 using Meldanix.Public;
 using Microsoft.Extensions.Logging;
 using MeldanixConvert = Meldanix.Common.Utility.Convert;
+using Meldanix.Scanning;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using ProcessType = Meldanix.Core.BarcodeRecognition.BarcodeProcessType;
 
 namespace Meldanix.Core.Scanning
 {
@@ -33,6 +36,10 @@ namespace Meldanix.Core.Scanning
     using Types;
 
     using BarcodeMapping = Core.BarcodeRecognition.BarcodeMapping;
+
+    using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+
+    using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
     public class BarcodeProcessor
     {
@@ -108,7 +115,7 @@ namespace Meldanix.Core.Scanning
         {
             ScanningLogAuditEntry.LogBatchAction(
                 batch,
-                ScanningLogAuditEntry.Actions.RUN_BARCODE_PROCESS,
+                ScanningLogAuditEntry.Actions.PerformBarcodeProcessing,
                 null,
                 null,
                 null,
@@ -121,7 +128,7 @@ namespace Meldanix.Core.Scanning
             using (var batchDocuments = batch.Documents)
             {
                 // Only documents whose latest default rendition is a page image are processed.
-                documents = batchDocuments.Where(doc => doc.DefaultRenditionOfLatestRevision.FileTypeID == (long)Meldanix.FileTypes.PAGE_IMAGE).ToList();
+                documents = batchDocuments.Where<Document>(doc => doc.DefaultRenditionOfLatestRevision.FileTypeID == (long)Meldanix.FileTypes.Image).ToList();
             }
 
             return
@@ -239,7 +246,7 @@ namespace Meldanix.Core.Scanning
                     _currentDocumentProperties.KeywordProperties.KeywordRecords =
                         currentPage.Document.KeywordRecords;
                 }
-                Factory.GetRetrieval(session);
+                PlatterManagement.Factory.GetRetrieval(session);
 
                 BarCodeProcessResult result = new BarCodeProcessResult();
 
@@ -281,7 +288,7 @@ namespace Meldanix.Core.Scanning
                                                            ? Task.Run(
                                                                    () => detector.FindPatchCodes(
                                                                        imageData,
-                                                                       settings.PatchExclude))
+                                                                       (long)settings.PatchExclude))
                                                            : Task.FromResult(
                                                                      new List<BarCode>() as ICollection<BarCode>));
                         }).ReadAhead(2);
@@ -396,7 +403,7 @@ namespace Meldanix.Core.Scanning
         public static BarcodeProperties PrepareBarcodeProperties(
             Session session,
             IBarcodeProcessorSettings settings,
-            TextWriter logWriter)
+            TextWriter logWriter = null)
         {
             Guard.VerifyArgumentNotNull(session, "session");
             Guard.VerifyArgumentNotNull(settings, "settings");
@@ -683,7 +690,7 @@ namespace Meldanix.Core.Scanning
                 && _barcodeManager.ProcessPatchCodes(
                     patchCodes,
                     ref isContinueWithPage,
-                    settings.PatchExclude,
+                    (long)settings.PatchExclude,
                     settings.SeparateOnPatchPage,
                     settings.DiscardPatchPage,
                     barcodeProperties.WriteMessage))
@@ -1005,7 +1012,7 @@ namespace Meldanix.Core.Scanning
             }
             else if (_barcodeManager.KeywordsUpdatedByScript)
             {
-                barcodeProperties.CurrentKeywordSet = _barcodeManager.KeywordsAddedByScript.ToElementList();
+                barcodeProperties.CurrentKeywordSet = (ElementList)_barcodeManager.KeywordsAddedByScript.Clone();
                 _barcodeManager.KeywordsAddedByScript.Clear();
             }
             else if (!barcodeProperties.Settings.ClearFolderKeywords && !barcodeProperties.Settings.KeepCommonKeywords)
@@ -1537,7 +1544,7 @@ namespace Meldanix.Core.Scanning
                 // Only specific-currency keywords read a CurrencyFormat, so their elements must
                 // carry one.
                 var currencyFormatId = Convert.ToInt64(kwdElem["CurrencyFormat"]);
-                keyword.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatId);
+                keyword.TrySetCurrencyFormat(session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatId));
             }
 
             return keyword;
@@ -1750,13 +1757,13 @@ namespace Meldanix.Core.Scanning
 
             var properties = new DocumentStorageProperties
             {
-                SystemProperties = { FileType = FileType.FromID(session.DataSourceName, Meldanix.FileTypes.PAGE_IMAGE) },
+                SystemProperties = { FileType = FileType.FromID(session.DataSourceName, Meldanix.FileTypes.Image) },
                 KeywordProperties = { KeywordRecords = new KeywordRecordList(), ApplyDefaultKeywords = false }
             };
 
             // Workflow runs on new documents only when the queue starts workflow. Batch creation,
             // closing, transition and locking are all left off.
-            properties.StorageOptions = scanQueue.InitiateWorkflow ? StorageOptions.Normal : StorageOptions.NoWorkflow;
+            properties.StorageOptions = scanQueue.InitiateWorkflow ? StorageOptions.Normal : StorageOptions.SkipWorkflow;
             properties.BatchProperties.ScanQueue = scanQueue;
             properties.BatchProperties.CreateBatch = false;
             properties.BatchProperties.CloseBatch = false;

@@ -309,7 +309,7 @@ namespace Meldanix.Core.Scanning
 							BatchScan batch = BatchScan.FromID( _session, _currentDocument.BatchID );
 							using( _session.Security.OverrideClientPrivilegeChecks( ClientPrivilege.DeleteBatches ) )
 							using( _session.Security.OverrideClientPrivilegeChecks( ClientPrivilege.ModifyBatches ) )
-								batch?.DeleteBatchDocument( _currentDocument.ID, restackBatch: true );
+								batch?.DeleteBatchDocument( _currentDocument.ID );
 						}
 
 						if( _currentDocumentStoredPageIDs.Any() )
@@ -473,7 +473,7 @@ namespace Meldanix.Core.Scanning
 					batch.AutoName();
 				batch.Name = batch.Name.Replace( "%#", batch.ID.ToString() );
 
-				batch.Close( includePastCompletedSteps: false );
+				batch.Close();
 
 				if( this.ScanStart.ScanMode == OnBase.ScanMode.FullIndex )
 				{
@@ -695,7 +695,7 @@ namespace Meldanix.Core.Scanning
 							// For a revision above 0, the new pages are those beyond the page
 							// count of the previous committed revision, for example 5 old and 8
 							// now gives the last 3 pages.
-							int pagesStored = resultDocument.GetRenditionForRevision( storedRendition.RevisionID - 1, StandardRevision.Committed ).Pages.Count;
+							int pagesStored = resultDocument.GetRenditionForRevision( storedRendition.RevisionID - 1, storedRendition.FileTypeID ).Pages.Count;
 							storedPages = storedRendition.Pages.Skip( pagesStored ).ToList();
 						}
 						else if( _initialAppendAction == AppendAction.AppendDocument )
@@ -1379,7 +1379,7 @@ namespace Meldanix.Core.Scanning
 			{
 				long currencyFormatID = Convert.ToInt64( kwdElem["CurrencyFormat"] );
 
-				keyword.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID( currencyFormatID );
+				keyword.TrySetCurrencyFormat( session.CurrencyFormatProvider.GetCurrencyFormatByID( currencyFormatID ) );
 			}
 			return keyword;
 		}

@@ -168,5 +168,11 @@ namespace Meldanix.Keywords
         // the stand-alone keywords, whose values it replaces.
         Integer = SingleInstance,
         DateTime = StandAlone,
+        // The scanning pipeline's names (041 bar code processor and scan storage): the single
+        // instance (shared index) group, whose keywords are listed flat, and the multi instance
+        // group, whose keywords go to a record of their own.
+        SharedIndexKeywordGroup = SingleInstance,
+        KeywordGroup = MultiInstance,
+        MultiKeywordRecord = MultiInstance,
     }
 }

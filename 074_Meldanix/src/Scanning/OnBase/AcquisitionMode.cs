@@ -7,6 +7,12 @@ namespace Meldanix.Scanning.OnBase
     {
         Scan,
         Sweep,
-        ScanFromDisk
+        ScanFromDisk,
+        /// <summary>A scan from a TWAIN device.</summary>
+        ScanFromTWAIN = Scan,
+        /// <summary>A scan from the device itself (TWAIN), whose user may delete the last page.</summary>
+        Native = Scan,
+        /// <summary>A clean scan: pages exported by another scan step.</summary>
+        CleanScan = 3
     }
 }

@@ -59,7 +59,7 @@ namespace Meldanix.Scanning.OnBase
         /// <summary>
         /// Writes the list as XML through DataContractSerializer and returns it as a string.
         /// </summary>
-        public static string Serialize(List<DocumentInfo> documentInfoList)
+        public static string Serialize(this List<DocumentInfo> documentInfoList)
         {
             DataContractSerializer serializer = new DataContractSerializer(typeof(List<DocumentInfo>));
 

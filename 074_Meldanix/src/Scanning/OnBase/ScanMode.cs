@@ -23,6 +23,21 @@ namespace Meldanix.Scanning.OnBase
         /// <summary>
         /// Scan and index.
         /// </summary>
-        FullIndex
+        FullIndex,
+
+        /// <summary>
+        /// Scan and index: the bar codes index the documents (the scanning pipeline's name).
+        /// </summary>
+        AutoIndex = FullIndex,
+
+        /// <summary>
+        /// Index only: the pages are stored without bar code processing.
+        /// </summary>
+        IndexOnly = 4,
+
+        /// <summary>
+        /// OCR only: the pages are read without bar code processing.
+        /// </summary>
+        OCR = 5
     }
 }
