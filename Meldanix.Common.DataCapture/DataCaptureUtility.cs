@@ -6,7 +6,7 @@ namespace Meldanix.Common.DataCapture
     /// <summary>
     /// Helpers over the data capture data types that the capture services share.
     /// </summary>
-    public static class DataCaptureUtility
+    public static partial class DataCaptureUtility
     {
         private static readonly CaptureDataTypes[] _companyCaptureTypes = { CaptureDataTypes.CompanyID };
 
