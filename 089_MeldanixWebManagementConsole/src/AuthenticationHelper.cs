@@ -481,13 +481,13 @@ namespace Meldanix.Web.ManagementConsole
             {
                 // ApplicationCollection is simply a list of Application objects, which
                 // relate more-or-less to the virtual directories on each site
-                ApplicationCollection appCollection = site.Applications;
+                Microsoft.Web.Administration.ApplicationCollection appCollection = site.Applications;
 
                 // Loop through each of the Application objects so we can find the right one
-                foreach (Application app in appCollection)
+                foreach (Microsoft.Web.Administration.Application app in appCollection)
                 {
                     // The main application will not have a name, so we check the location to see if it uses the root
-                    foreach (VirtualDirectory virtDir in app.VirtualDirectories)
+                    foreach (Microsoft.Web.Administration.VirtualDirectory virtDir in app.VirtualDirectories)
                     {
                         // Find the name of the virtual directory (or app object)
                         string name = virtDir.Name;
@@ -500,7 +500,11 @@ namespace Meldanix.Web.ManagementConsole
                         // Check to see if this is our application
                         if (string.Compare(name, virtualFolder, StringComparison.CurrentCultureIgnoreCase) == 0)
                         {
-                            retVal = app;
+                            // The console's own Application wraps the match: it reads and commits
+                            // the authentication settings of the site's location.
+                            ServerManager consoleServerManager = new ServerManager();
+                            retVal = new Application(consoleServerManager, app.Name, app.Path,
+                                consoleServerManager.MicrosoftServerManager.Sites[site.Name].Id, site.Name);
                             break;
                         }
                     }

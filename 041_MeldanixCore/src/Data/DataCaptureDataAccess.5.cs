@@ -78,11 +78,11 @@ namespace Meldanix.Core.Data {
 			// Collect the data, partition by partition
 			int partitionNum = 0;
 			IQuery getKwValueQuery = Select
-				.From( aisuspectkeys.GetTable( ) )
-				.Where( aisuspectkeys.Columns.ITEMNUM ).Equals( )
-				.And( aisuspectkeys.Columns.SEQUENCENUM ).Equals( )
-				.And( aisuspectkeys.Columns.KEYTYPENUM ).Equals( )
-				.OrderAscendingBy( aisuspectkeys.Columns.ITEMPAGENUM )
+				.From<aisuspectkeys>( )
+				.Where.Column( aisuspectkeys.Columns.ITEMNUM ).Equals.Value
+				.And.Column( aisuspectkeys.Columns.SEQUENCENUM ).Equals.Value
+				.And.Column( aisuspectkeys.Columns.KEYTYPENUM ).Equals.Value
+				.OrderAscendingBy.Column( aisuspectkeys.Columns.ITEMPAGENUM )
 				.EndQuery;
 			bool finished = false;
 			// Reads one partition per query until a lookup returns nothing. A gap in the partition
@@ -517,14 +517,14 @@ namespace Meldanix.Core.Data {
 
 			// A new rule is created only when no cross-reference row already exists for this exact
 			// combination. A repeat call does nothing and returns true.
-			if ( Select.From( aiconfigxitem.GetTable( ) )
-					.Where( aiconfigxitem.Columns.PRODUCTFLAG ).Equals( )
-					.And( aiconfigxitem.Columns.QUEUENUM ).Equals( )
-					.And( aiconfigxitem.Columns.AILAYOUTNUM ).Equals( )
-					.And( aiconfigxitem.Columns.ITEMTYPENUM ).Equals( )
-					.And( aiconfigxitem.Columns.KEYTYPENUM ).Equals( )
-					.And( aiconfigxitem.Columns.RECORDNUM ).Equals( )
-					.And( aiconfigxitem.Columns.CAPTURETYPENUM ).Equals( )
+			if ( Select.From<aiconfigxitem>( )
+					.Where.Column( aiconfigxitem.Columns.PRODUCTFLAG ).Equals.Value
+					.And.Column( aiconfigxitem.Columns.QUEUENUM ).Equals.Value
+					.And.Column( aiconfigxitem.Columns.AILAYOUTNUM ).Equals.Value
+					.And.Column( aiconfigxitem.Columns.ITEMTYPENUM ).Equals.Value
+					.And.Column( aiconfigxitem.Columns.KEYTYPENUM ).Equals.Value
+					.And.Column( aiconfigxitem.Columns.RECORDNUM ).Equals.Value
+					.And.Column( aiconfigxitem.Columns.CAPTURETYPENUM ).Equals.Value
 				.EndQuery
 				.ExecuteAs<ICConfigurationOptionItem>( operation, 
 					package.Product.Product, package.Level.ScanQueueID, 
