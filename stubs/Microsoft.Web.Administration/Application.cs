@@ -6,11 +6,12 @@ namespace Microsoft.Web.Administration
     /// <summary>
     /// An application of a site.
     /// </summary>
-    public sealed class Application
+    public sealed class Application : ConfigurationElement
     {
         private readonly ConfigurationElement _application;
 
         internal Application(ConfigurationElement application, string applicationPoolName)
+            : base(application.Element)
         {
             _application = application;
             Path = application.GetAttributeValue("path") as string;

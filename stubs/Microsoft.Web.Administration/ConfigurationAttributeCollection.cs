@@ -17,6 +17,14 @@ namespace Microsoft.Web.Administration
             _attributes = attributes.ToList();
         }
 
+        /// <summary>
+        /// The attribute of that name, or null when the element has none.
+        /// </summary>
+        public ConfigurationAttribute this[string name]
+        {
+            get { return _attributes.FirstOrDefault(a => a.Name == name); }
+        }
+
         public IEnumerator<ConfigurationAttribute> GetEnumerator()
         {
             return _attributes.GetEnumerator();

@@ -30,6 +30,14 @@ namespace Microsoft.Web.Administration
         }
 
         /// <summary>
+        /// Sets the named attribute in the loaded file; the server manager's CommitChanges writes it.
+        /// </summary>
+        public void SetAttributeValue(string attributeName, object value)
+        {
+            Element.SetAttributeValue(attributeName, value is bool ? value.ToString().ToLowerInvariant() : value?.ToString());
+        }
+
+        /// <summary>
         /// The named child element, or null when there is none.
         /// </summary>
         public ConfigurationElement GetChildElement(string elementName)

@@ -34,6 +34,25 @@ namespace Microsoft.Web.Administration
             get { return new SiteCollection(GetApplicationHostConfiguration().GetSection("system.applicationHost/sites")); }
         }
 
+        /// <summary>
+        /// The application pools of system.applicationHost/applicationPools.
+        /// </summary>
+        public ApplicationPoolCollection ApplicationPools
+        {
+            get { return new ApplicationPoolCollection(GetApplicationHostConfiguration().GetSection("system.applicationHost/applicationPools")); }
+        }
+
+        /// <summary>
+        /// Writes the changes made through this manager's elements back to applicationHost.config.
+        /// </summary>
+        public void CommitChanges()
+        {
+            if (_document != null)
+            {
+                _document.Save(ApplicationHostConfigurationPath);
+            }
+        }
+
         public Configuration GetApplicationHostConfiguration()
         {
             if (_document == null)
