@@ -24,6 +24,14 @@ namespace Meldanix.Common.Core.Model.Tile
         }
 
         /// <summary>
+        /// Marks the model as unchanged before its tile is copied (the tile group module). The
+        /// model keeps its values in its backing element and no change state, so nothing is reset.
+        /// </summary>
+        public void Clean()
+        {
+        }
+
+        /// <summary>
         /// The tile model's values, as the tile of the given group; the two share one backing
         /// element.
         /// </summary>

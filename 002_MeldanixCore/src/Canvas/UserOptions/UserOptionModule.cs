@@ -357,9 +357,9 @@ namespace Meldanix.Core.Canvas.UserOptions
         /// </summary>
         private void EnsureIsPolicyAdmin()
         {
-            // Both the user-rights privilege and the policy-admin right are required.
-            bool accessGranted = User.AccessPermissions(Session, ACCLib.lib_privilege.PRIVNUM_USERRIGHTS) &&
-                 User.AccessPermissions(Session, ACCLib.lib_right.RIGHT_POLICYADMIN);
+            // Both the rights-administration privilege and the policy configuration privilege are required.
+            bool accessGranted = User.AccessPermissions(Session, ClientPrivilege.SYS_RIGHTS_ADMIN) &&
+                 User.AccessPermissions(Session, ClientPrivilege.ConfigurePolicies);
 
             if (!accessGranted)
             {
