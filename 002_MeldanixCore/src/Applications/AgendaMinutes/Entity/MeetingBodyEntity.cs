@@ -307,7 +307,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
             var deleteQuery = CreateUnnamedQuery("ammeetingxmember");
             // Deletes member links for future meetings of this body's meeting types, found through
             // a subquery.
-            deleteQuery.AddSubQueryConstraint("ammeetingnum", QueryOperator.WithIn, resultQuery, QueryConnector.And);
+            deleteQuery.AddSubQueryConstraint("ammeetingnum", QueryOperator.WithIn, resultQuery, QueryConnector.And, 0, 0);
 
             deleteQuery.ExecuteForDelete(true);
         }
