@@ -22,7 +22,7 @@ namespace Meldanix.Workflow.Cca
                     if (!_types.TryGetValue(myType, out types))
                     {
                         var typeList = new List<Type>();
-                        var allTypes = typeof(TypeUtils).Assembly.GetTypes();
+                        var allTypes = Meldanix.Workflow.Shared.AssemblyExtensions.GetLoadableTypes(typeof(TypeUtils).Assembly);
                         foreach (var type in allTypes)
                         {
                             if (!type.IsAbstract && myType.IsAssignableFrom(type))
