@@ -75,7 +75,10 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Workview
                 // up in the same folder as this assembly. For example, "C:/app/bin/X.dll" gives
                 // "C:/app/bin/".
                 var end = path.LastIndexOf('/');
-                Assembly assembly = Assembly.LoadFrom(path.Substring(0, end + 1) + "Meldanix.WorkView.Core.dll");
+                // Every part is built into this assembly, so where the WorkView add-on is no file of
+                // its own its class is found here.
+                string file = path.Substring(0, end + 1) + "Meldanix.WorkView.Core.dll";
+                Assembly assembly = System.IO.File.Exists(file) ? Assembly.LoadFrom(file) : typeof(WorkviewProxy).Assembly;
                 if (assembly == null)
                 {
                     throw new Exception("Failed to load Meldanix.WorkView.Core.dll assembly");
