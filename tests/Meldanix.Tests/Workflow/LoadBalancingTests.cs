@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core;
+using Meldanix.Keywords;
 using Meldanix.Workflow;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Services;
@@ -20,13 +21,29 @@ namespace Meldanix.Tests.Workflow
         private static ILoadBalanceSetting Share(long id, long percentage) =>
             Fakes.Of<ILoadBalanceSetting>((member, args) => member == "get_ID" ? id : member == "get_Percentage" ? (object)percentage : null);
 
+        private static ILoadBalanceSetting Rule(long id, long keywordTypeId, OperatorType op, string value) =>
+            Fakes.Of<ILoadBalanceSetting>((member, args) => member == "get_ID" ? id : member == "get_KeywordTypeID" ? keywordTypeId
+                : member == "get_KeyOperator" ? op : member == "get_KeywordValue" ? (object)value : null);
+
+        private static IWorkItemInQueue ItemWithKeyword(long keywordTypeId, string value)
+        {
+            var type = Fakes.Of<IKeywordType>((member, args) => member == "get_ID" ? (object)keywordTypeId : null);
+            var keyword = Fakes.Of<IKeyword>((member, args) => member == "get_KeywordType" ? type
+                : member == "get_DataType" ? KeywordDataType.LargeNumeric : member == "get_LocalizedStringWithoutSecurityMasking" ? (object)value : null);
+            var item = Fakes.Of<IWorkItemWithKeywords>((member, args) => member == "get_Keywords" ? new CoreObjectList<IKeyword> { keyword } : null);
+            return Fakes.Of<IWorkItemInQueue>((member, args) => member == "get_WorkItem" ? item : null);
+        }
+
         private static IQueue Queue(LoadBalanceMemberType memberType, params ILoadBalanceSetting[] shares)
+            => Queue(LoadBalanceType.AllocatedPercentage, memberType, shares);
+
+        private static IQueue Queue(LoadBalanceType type, LoadBalanceMemberType memberType, params ILoadBalanceSetting[] shares)
         {
             var users = new CoreObjectList<IUserInfo> { User(1, "Ann"), User(2, "Bob"), User(3, "Cy") };
             var configuration = Fakes.Of<IQueueLoadBalanceConfiguration>((member, args) =>
                 member == "GetLoadBalancedMemberUsers" ? users : member == "get_Settings" ? (object)shares : null);
             return Fakes.Of<IQueue>((member, args) =>
-                member == "get_LoadBalanceType" ? LoadBalanceType.AllocatedPercentage :
+                member == "get_LoadBalanceType" ? type :
                 member == "get_LoadBalanceMemberType" ? memberType :
                 member == "get_LoadBalanceConfiguration" ? (object)configuration : null);
         }
@@ -50,6 +67,21 @@ namespace Meldanix.Tests.Workflow
             // No member with a share, or a member type the percentage split does not serve: no one.
             Assert.Null(loadBalancing.GetNextLoadBalanceMemberAssignment(session, Queue(LoadBalanceMemberType.Users, Share(1, 0)), null));
             Assert.Null(loadBalancing.GetNextLoadBalanceMemberAssignment(session, Queue(LoadBalanceMemberType.Roles, Share(2, 40)), null));
+        }
+
+        [Fact]
+        public void AKeywordQueueAssignsTheFirstMemberWhoseRuleTheItemsKeywordMeets()
+        {
+            var loadBalancing = ServiceProvider.GetRequiredService<IQueueLoadBalanceService>();
+            var session = Fakes.Of<ISession>();
+            // Amounts (keyword type 7) over 100 go to Ann, the others to Bob; numbers compare as
+            // numbers ("50" is less than "100").
+            IQueue queue = Queue(LoadBalanceType.Keyword, LoadBalanceMemberType.Users,
+                Rule(1, 7, OperatorType.GreaterThan, "100"), Rule(2, 7, OperatorType.LessThanOrEqual, "100"));
+
+            Assert.Equal("Ann", loadBalancing.GetNextLoadBalanceMemberAssignment(session, queue, ItemWithKeyword(7, "150")).Name);
+            Assert.Equal("Bob", loadBalancing.GetNextLoadBalanceMemberAssignment(session, queue, ItemWithKeyword(7, "50")).Name);
+            Assert.Null(loadBalancing.GetNextLoadBalanceMemberAssignment(session, queue, ItemWithKeyword(8, "50")));
         }
     }
 }
