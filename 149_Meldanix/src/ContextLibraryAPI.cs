@@ -1628,6 +1628,13 @@ namespace Meldanix
         // The ROI packet task's CAR image file type, converted to PDF like TIFF; no source gives its
         // number, so it takes the free one below TransFile.
         CAR = 977,
+        // The Canvas full-text results' names of the renditions left out of revision lists (text,
+        // XML, the XDC document and the medical records server data); no source gives the numbers
+        // of the last two, so they take the free ones below CAR.
+        Txt = Text,
+        xml = XML,
+        xdcdoc = 976,
+        MDServerData = 975,
     }
 
     /// <summary>

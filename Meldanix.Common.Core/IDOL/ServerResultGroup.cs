@@ -1,7 +1,8 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.IDOL {
-    public class ServerResultGroup {
+    public class ServerResultGroup : List<ServerResult> {
         public ServerResult HighestScore { get; set; }
     }
 }

@@ -83,7 +83,7 @@ namespace Meldanix.Canvas.Services.IDOL
 
 				if (currencyID != 0)
 				{
-					var currencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyID);
+					var currencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyID) as Meldanix.Common.Core.CurrencyFormat;
 					searchKey.CurrencyFormat = currencyFormat;
 				}
 
@@ -151,7 +151,7 @@ namespace Meldanix.Canvas.Services.IDOL
 
 					if (currencyID != 0)
 					{
-						var currencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyID);
+						var currencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyID) as Meldanix.Common.Core.CurrencyFormat;
 						searchKey.CurrencyFormat = currencyFormat;
 					}
 
@@ -184,7 +184,7 @@ namespace Meldanix.Canvas.Services.IDOL
 
 			var fileTypes = FileType.GetFileTypesForSystem(session.DataSourceName);
 
-			foreach (var hits in results)
+			foreach (var hits in results.GetAsList())
 			{
 				var doc = new Element("doc");
 
@@ -272,7 +272,7 @@ namespace Meldanix.Canvas.Services.IDOL
 
                 if (hit.Document is Document ourDocument)
                 {
-                    if (ourDocument.DocumentType.Options.AllowVersioning && ourDocument.GetVersioningPrivilegeLevel() <= DocumentVersioning.Versions)
+                    if (ourDocument.DocumentType.Options.AllowVersioning && ourDocument.GetVersioningPrivilegeLevel() <= Document.VersionPrivilegeLevel.All)
                     {
                         maxDocumentVersion = ourDocument.HighestVersion;
                     }
@@ -342,7 +342,7 @@ namespace Meldanix.Canvas.Services.IDOL
 
 				DisplayItemIndexer indexer = new DisplayItemIndexer(queryDisplayItemList);
 
-				foreach (var hits in results)
+				foreach (var hits in results.GetAsList())
 				{
 					var document = docDisplayColumns.Serializer.CreateElement(hits.HighestScore.Document, indexer.GetEnumerator());
 					createResults(
@@ -466,10 +466,10 @@ namespace Meldanix.Canvas.Services.IDOL
 		{
 			// Text, XML, xdcdoc and MDServerData renditions are left out of revision and version
 			// lists.
-			return (type == Meldanix.Core.FileTypes.Txt
-					|| type == Meldanix.Core.FileTypes.xml
-					|| type == Meldanix.Core.FileTypes.xdcdoc
-					|| type == Meldanix.Core.FileTypes.MDServerData);
+			return (type == Meldanix.FileTypes.Txt
+					|| type == Meldanix.FileTypes.xml
+					|| type == Meldanix.FileTypes.xdcdoc
+					|| type == Meldanix.FileTypes.MDServerData);
 		}
 
 		/// <summary>
