@@ -1924,7 +1924,7 @@ namespace Meldanix.Core
 		/// <summary>
 		/// Saves display and group sequence numbers and column width (user visibility is taken care of indirectly)
 		/// </summary>
-		public void SaveUserColumns(Session session, long displaySequenceNum, long width, long groupSequenceNum)
+		public void SaveUserColumns(Session session, long displaySequenceNum, long width, long groupSequenceNum = -1)
 		{
 			CQUserColumnListContainer userColumnListContainer = CustomQuery.GetUserCustomQueryColumns(session);
 			ICustomQueryDataAccess dal = CustomQueryDataAccessRegistry.Instance.GetService().Create(session.DataSourceName);

@@ -113,6 +113,10 @@ namespace Meldanix.Core
             // The workflow core's name for an active document, as DocumentStatus.Normal.
             Normal = Active,
             ONLINE = 16384,
+            // The Canvas document query's names: a document by handle as the default query finds
+            // it (active), and active or unidentified documents for a results export.
+            OnlyLatestRevision = Active,
+            Both = Active | Unidentified,
         }
 
         /// <summary>

@@ -418,6 +418,15 @@ namespace Meldanix.Core
             DateRequiredWarning = WarnAndRunDateRequired,
             KeywordRequiredWarning = WarnAndRunKeywordRequired,
             EitherDateOrKeywordRequiredWarning = WarnAndRunEitherDateOrKeywordRequired,
+            // The Canvas document query's names.
+            DateOnlyWarn = WarnAndRunDateRequired,
+            KeywordOnlyWarn = WarnAndRunKeywordRequired,
+            EitherWarn = WarnAndRunEitherDateOrKeywordRequired,
+            BothWarn = WarnAndRunBothDateAndKeywordRequired,
+            DateOnlyCancel = WarnAndCancelDateRequired,
+            KeywordOnlyCancel = WarnAndCancelKeywordRequired,
+            EitherCancel = WarnAndCancelEitherDateOrKeywordRequired,
+            BothCancel = WarnAndCancelBothDateAndKeywordRequired,
             BothDateAndKeywordRequiredWarning = WarnAndRunBothDateAndKeywordRequired,
         }
 

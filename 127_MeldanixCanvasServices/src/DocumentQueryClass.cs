@@ -40,6 +40,10 @@ namespace Meldanix.Canvas.Services
 	[ServiceClass(typeof(CanvasProvider), "Core\\DocumentQuery")]
 	public class DocumentQueryClass : ServiceClassBase
 	{
+		// How many documents the integration UI's query returns at once; no source gives the number,
+		// so it takes the chunk the other integration paths read.
+		private const long IntegrationUIResultsChunk = 100;
+
 		private static long _documentQueryWarningThreshold = 0;
 
 		public static long DocumentQueryWarningThreshold
@@ -371,7 +375,7 @@ namespace Meldanix.Canvas.Services
 			}
 
 
-			Core.IQuery queryObjectToCache = docQuery;
+			object queryObjectToCache = docQuery;
 
 			var textSearch = GetRequestElement("textSearchSettings");
 
@@ -1306,10 +1310,9 @@ namespace Meldanix.Canvas.Services
 
 			var bypassWarning = Convert.ToBoolean(SoaRequest["bypassWarning"]);
 
-			var countHeader = $"{SoaRequest.Guid.ToString()}{CoreConstants.QueryResultsToken}";
 			// The count runs on the cached instance, not the clone, so the threshold prompt is
 			// decided before any rows are fetched or history is written.
-			var queryCount = cachedQuery.ExecuteCount(countHeader);
+			var queryCount = cachedQuery.ExecuteCount();
 			if (!PassesThresholdChecks(queryCount, bypassWarning))
 				return;
 
@@ -1506,7 +1509,7 @@ namespace Meldanix.Canvas.Services
 			using (var results = cachedQuery.Execute())
 			{
 				// Only the first chunk of results is returned, with no count or threshold check.
-				var docs = results.MoveNext(CoreConstants.IntegrationUIResultsChunk);
+				var docs = results.MoveNext(IntegrationUIResultsChunk);
 				var displayColumns = DocumentDisplayColumnsHelper.FromResults(results);
 				
 				DisplayItemIndexer displayItemIndexer = null;
@@ -1562,7 +1565,6 @@ namespace Meldanix.Canvas.Services
 		private void AddDocumentsToReport(Core.ListReport listReport)
 		{
 			// Get the appropriate documents list from the cache based on the query token.
-			var countHeader = $"{SoaRequest.Guid.ToString()}{CoreConstants.QueryResultsToken}";
 			var token = GetRequestProperty("token", string.Empty);
 			// A non-empty token reports on the whole cached query; otherwise the comma-separated
 			// documentIDs are used.
@@ -1582,11 +1584,11 @@ namespace Meldanix.Canvas.Services
 						var query = cachedQueryObject as Core.DocumentQuery;
 						// The results object is handed to the report, which reads from it during
 						// generation.
-						listReport.DocumentResults = query.Execute(countHeader);
+						listReport.DocumentResults = query.Execute();
 					}
 					else if (cachedQueryObject is Core.Text.ExternalTextQuery)
 					{
-						using (var results = (cachedQueryObject as Core.Text.ExternalTextQuery).Execute(countHeader))
+						using (var results = (cachedQueryObject as Core.Text.ExternalTextQuery).Execute())
 						{
 							foreach (Core.ITextSearchItem textSearchItem in results)
 							{
@@ -1642,7 +1644,7 @@ namespace Meldanix.Canvas.Services
 			// setter threw before the hand-off to the caller.
 			try
 			{
-				listReport = new Core.ListReport(Session, Core.Reporting.ReportFormat.PDF);
+				listReport = new Core.ListReport(Session, Core.Reporting.ReportFormat.Pdf);
 				listReport.ShowPageHeaders = pageData;
 				listReport.ShowSummaryInfo = summaryData;
 				listReport.ReportSummaryText = summary;
@@ -1736,10 +1738,9 @@ namespace Meldanix.Canvas.Services
 			var tempFileStorage = Core.CoreUtility.GetTempFileStorage(Session);
 			var tempFile = tempFileStorage.CreateNewTempFile();
 
-			var header = $"{SoaRequest.Guid.ToString()}{CoreConstants.QueryResultsToken}";
 			// The results are walked once to gather distinct document types for the writer, then
 			// reset with Refresh before rows are written.
-			using (var docResults = query.Execute(header))
+			using (var docResults = query.Execute())
 			{
 				// list of doctypes
 				var docTypes = docResults.Cast<Core.Document>().Select(d => d.DocumentTypeID).Distinct().ToList();

@@ -2274,6 +2274,8 @@ namespace Meldanix
         ModifyDoc = DocModify,
         DocumentModification = DocModify,
         DOC_PRIV_EDIT = DocModify,
+        // The Canvas document query overrides viewing a document's text with editing while it reads a hit's file type.
+        DOC_PRIV_TEXT_VIEW = DocView,
         // DocuSignJob reads a document's renditions with these overridden: viewing and editing its file data.
         ViewFileData = DocView,
         EditFileData = DocModify,

@@ -145,6 +145,8 @@ namespace Meldanix
         DocType = 132,
         DocTypeName = 133,
         DocumentHandle = 134,
+        // The Canvas document query's name for the document handle it sorts by.
+        Handle = DocumentHandle,
         DocumentMaintenanceDate = 135,
         DocumentMaintenanceUsername = 136,
         DocumentSummary = 137,

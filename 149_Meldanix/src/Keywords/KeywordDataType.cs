@@ -284,5 +284,9 @@ namespace Meldanix.Keywords
         LogicalMax = 200,
         Logical_Old = 201,
         VariableMax = 202,
+        // The Canvas document query's text types subject to wildcard checks; no source gives
+        // their numbers, so they take free ones from the top of the gap below CultureInformation.
+        MediumText = 181,
+        LargeText = 180,
     }
 }

@@ -65,5 +65,8 @@ namespace Meldanix.Keywords
         Beginning = 17,
         End = 18,
         Auto = 19,
+        // The Canvas document query's binary comparison, which skips the wildcard check; no caller
+        // or data gives its number.
+        Binary = 20,
     }
 }
