@@ -88,5 +88,9 @@ namespace Meldanix.Core
         // The canvas save-to-file service's names: HTML output, and stored HTML returned as it is.
         HTML = TextHtml,
         NativeHTML = NativeFormat,
+        // The Canvas viewer's names: a TIFF or JPEG page, and a VNA DICOM study's URL.
+        Tif = TiffImage,
+        JPG = JpegImage,
+        VNADICOM = VNADICOMUrl,
     }
 }

@@ -416,6 +416,8 @@ namespace Meldanix.Core
 			/// refuses revisable documents, whose changes would need a new revision.
 			/// </summary>
 			Revise = OverwriteRendition,
+			// The Canvas viewer's name for transforming the pages of a rendition in place.
+			Modify = OverwriteRendition,
 		} //public enum Action
 
 		#endregion //Document Storage Actions Enumeration

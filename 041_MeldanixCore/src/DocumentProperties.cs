@@ -103,6 +103,11 @@ namespace Meldanix.Core
 			Static = Document,
 			// The canvas page metadata's query: the document's general and rendering properties.
 			BaseRendering = Document | Rendering,
+			// The Canvas viewer's queries: the document, its type's rendering properties (font
+			// size) and its display information.
+			QueryDirect = Document,
+			QueryDocumentType = Document | Rendering,
+			QueryCaptureReview = Display,
 			// The Unity document service's query for the general properties dialog: every group
 			// this class gathers.
 			BasicFileProperties = Document | Platter | Rendering | RevisionRenditions | Display | Locks | Rights | Print,

@@ -24,6 +24,10 @@ namespace Meldanix.Core
         // The briefcase's page fetch: every image page converted to JPEG; no source gives its
         // number.
         ConvertTiffToJpegAlways = 14,
+        // The Canvas viewer's names: page images with color ones as JPEG (bitonal ones stay
+        // TIFF), and thumbnails as JPEG.
+        BitonalColorOnly = ColorImageAsJpegTiff,
+        ColorMask = ColorImageAsJpeg,
     }
 
     public enum ImageType : long
@@ -110,6 +114,9 @@ namespace Meldanix.Core
         Apply = OverlayOn,
         // The export task's name for pages with their redactions and notes burned in.
         RedactsAndNotes = All,
+        // The Canvas viewer's names for a page with or without its overlay.
+        Overlay = OverlayOn,
+        NoOverlay = OverlayOff,
     }
 
     public enum OverlayType : int

@@ -537,7 +537,7 @@ namespace Meldanix.Canvas.Services
             if (rendition.Document.AutoDisplayKeywords.Count() > 0)
             {
                 ElementList autoDisplayKeywordElements = _autoDisplayKeywordSerializer.CreateElementList(rendition.Document.AutoDisplayKeywords);
-                documentProperties["AutoDisplayKw"] = autoDisplayKeywordElements;
+                documentProperties.SetValue("AutoDisplayKw", autoDisplayKeywordElements);
             }
 
             documentProperties.PageCount = DeterminePageCountForRendition(rendition);
@@ -990,16 +990,16 @@ namespace Meldanix.Canvas.Services
             bool displayOverlay = false;
             if (overlayItem != null)
             {
-                if ((isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItemViewFlags.PCLOverlayOnView) == OverlayItemViewFlags.PCLOverlayOnView)
-                    || (!isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItemViewFlags.ImageOverlayOnView) == OverlayItemViewFlags.ImageOverlayOnView))
+                if ((isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItem.Flags.ViewOnText) == OverlayItem.Flags.ViewOnText)
+                    || (!isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItem.Flags.ViewOnImages) == OverlayItem.Flags.ViewOnImages))
                 {
                     displayOverlay = true;
                 }
                 else
                 {
                     displayOverlay = GetRequestProperty("applyOverlay", isPrintStreamFileType
-                      && (overlayItem.ViewFlags & OverlayItemViewFlags.PCLOverlayDefCheckView) == OverlayItemViewFlags.PCLOverlayDefCheckView
-                      || !isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItemViewFlags.ImageOverlayDefCheckView) == OverlayItemViewFlags.ImageOverlayDefCheckView);
+                      && (overlayItem.ViewFlags & OverlayItem.Flags.TextDefaultOn) == OverlayItem.Flags.TextDefaultOn
+                      || !isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItem.Flags.ImageDefaultOn) == OverlayItem.Flags.ImageDefaultOn);
                 }
             }
 
@@ -1132,16 +1132,16 @@ namespace Meldanix.Canvas.Services
             }
             if (overlayItem != null)
             {
-                if ((isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItemViewFlags.PCLOverlayOnView) == OverlayItemViewFlags.PCLOverlayOnView)
-                    || (!isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItemViewFlags.ImageOverlayOnView) == OverlayItemViewFlags.ImageOverlayOnView))
+                if ((isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItem.Flags.ViewOnText) == OverlayItem.Flags.ViewOnText)
+                    || (!isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItem.Flags.ViewOnImages) == OverlayItem.Flags.ViewOnImages))
                 {
                     displayOverlay = true;
                 }
                 else
                 {
                     displayOverlay = GetRequestProperty("applyOverlay", isPrintStreamFileType
-                      && (overlayItem.ViewFlags & OverlayItemViewFlags.PCLOverlayDefCheckView) == OverlayItemViewFlags.PCLOverlayDefCheckView
-                      || !isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItemViewFlags.ImageOverlayDefCheckView) == OverlayItemViewFlags.ImageOverlayDefCheckView);
+                      && (overlayItem.ViewFlags & OverlayItem.Flags.TextDefaultOn) == OverlayItem.Flags.TextDefaultOn
+                      || !isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItem.Flags.ImageDefaultOn) == OverlayItem.Flags.ImageDefaultOn);
                 }
             }
 
@@ -1205,21 +1205,21 @@ namespace Meldanix.Canvas.Services
 
                 if (overlayItem != null)
                 {
-                    if ((isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItemViewFlags.PCLOverlayOnView)
-                        == OverlayItemViewFlags.PCLOverlayOnView)
-                        || (!isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItemViewFlags.ImageOverlayOnView)
-                        == OverlayItemViewFlags.ImageOverlayOnView))
+                    if ((isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItem.Flags.ViewOnText)
+                        == OverlayItem.Flags.ViewOnText)
+                        || (!isPrintStreamFileType && (overlayItem.ViewFlags & OverlayItem.Flags.ViewOnImages)
+                        == OverlayItem.Flags.ViewOnImages))
                     {
                         displayOverlay = true;
                     }
                     else
                     {
                         displayOverlay = GetRequestProperty("applyOverlay", isPrintStreamFileType
-                          && (overlayItem.ViewFlags & OverlayItemViewFlags.PCLOverlayDefCheckView) ==
-                          OverlayItemViewFlags.PCLOverlayDefCheckView
+                          && (overlayItem.ViewFlags & OverlayItem.Flags.TextDefaultOn) ==
+                          OverlayItem.Flags.TextDefaultOn
                           || !isPrintStreamFileType
-                          && (overlayItem.ViewFlags & OverlayItemViewFlags.ImageOverlayDefCheckView) ==
-                          OverlayItemViewFlags.ImageOverlayDefCheckView);
+                          && (overlayItem.ViewFlags & OverlayItem.Flags.ImageDefaultOn) ==
+                          OverlayItem.Flags.ImageDefaultOn);
                     }
                 }
 
@@ -1409,7 +1409,7 @@ namespace Meldanix.Canvas.Services
 
             // Do not show the message if the configuration has been turned off (i.e. RevisionFlags is the bitmask flag checked).
             bool showMsg = FlagUtility.IsFlagSet(DocumentType.FromID(Session.DataSourceName, docTypeId).RawRevisionFlags,
-               Meldanix.Common.Core.Enumerations.RevisionFlags.
+               Meldanix.RevisionFlags.
                RevCheckoutShowMsgOnSaveWht);
             SoaResponse.AddParameter("showLockMsg", showMsg);
         }
@@ -1489,7 +1489,7 @@ namespace Meldanix.Canvas.Services
                 options.GetPageCountForText = true;
             }
 
-            ViewerModule viewerModule = new ViewerModule(Session);
+            var viewerModule = new Meldanix.Core.Canvas.Viewer.ViewerModule(Session);
             pageCount = viewerModule.DeterminePageCount(rendition, options);
             return pageCount <= 0 ? 0 : pageCount;
         }
@@ -1599,7 +1599,7 @@ namespace Meldanix.Canvas.Services
 
             FontSettings fontInfo = FontUtility.GetFontInfo(((Session)stateTable["session"]).DataSourceName, overlayItem.FontIDView);
 
-            return fontInfo.MeasureCharSize((stateTable[name] as long?) ?? 96);
+            return fontInfo.GetFontSizeForDPI((stateTable[name] as long?) ?? 96);
         }
 
         internal static bool isDocumentActive(Session session, long documentId)
@@ -1720,13 +1720,13 @@ namespace Meldanix.Canvas.Services
 
                     if (textFormat && overlayItem != null)
                     {
-                        return (((overlayItem.ViewFlags & OverlayItemViewFlags.TextOverlayOnView) != OverlayItemViewFlags.TextOverlayOnView)
-                            && ((overlayItem.ViewFlags & OverlayItemViewFlags.PCLOverlayOnView) != OverlayItemViewFlags.PCLOverlayOnView));
+                        return (((overlayItem.ViewFlags & OverlayItem.Flags.ViewOnText) != OverlayItem.Flags.ViewOnText)
+                            && ((overlayItem.ViewFlags & OverlayItem.Flags.ViewOnText) != OverlayItem.Flags.ViewOnText));
                     }
                     else if (!textFormat && overlayItem != null)
                     {
-                        return (((overlayItem.ViewFlags & OverlayItemViewFlags.ImageOverlayOnPrint) != OverlayItemViewFlags.ImageOverlayOnPrint)
-                                && ((overlayItem.ViewFlags & OverlayItemViewFlags.ImageOverlayOnView) != OverlayItemViewFlags.ImageOverlayOnView));
+                        return (((overlayItem.ViewFlags & OverlayItem.Flags.PrintOnImages) != OverlayItem.Flags.PrintOnImages)
+                                && ((overlayItem.ViewFlags & OverlayItem.Flags.ViewOnImages) != OverlayItem.Flags.ViewOnImages));
                     }
 
                     return false;

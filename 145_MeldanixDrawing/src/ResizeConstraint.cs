@@ -11,4 +11,6 @@ public enum ResizeConstraint : long
     BestFit = 3,
     // The thumbnail viewer's name: both sides fit within the extent.
     BothSides = BestFit,
+    // The Canvas viewer's name: the image fits within the given size.
+    MaxSize = BestFit,
 }

@@ -18,4 +18,6 @@ public enum ResizeMethod : long
     Pixels = 10,
     // The thumbnail viewer's name: fit the image within the extent.
     FitToExtent = FitWithInterpolation,
+    // The Canvas viewer's name: fit the image within the given size.
+    Bestfit = FitWithInterpolation,
 }

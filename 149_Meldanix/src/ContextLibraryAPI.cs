@@ -550,6 +550,20 @@ namespace Meldanix
         // which no source gives the number of.
         SpreadSheetFormat = Spreadsheet,
         FormulaFormat = 981,
+        // The Canvas viewer's names. Its comments give the numbers of the first six (2, 14, 44, 24,
+        // 16, 65); the others are the display types it maps to the same client view.
+        ASCMF = Image,
+        ExternalForms = OleActivePage,
+        CompoundFile = SpicerDocument,
+        PCLFormatted = ElectronicForm,
+        Mixed = Pdf,
+        WIRMediaStreamCodec = MediaStream,
+        UnityForms = UnityForm,
+        HTMLStream = HTML,
+        MIMEHTMLStream = MIME,
+        PCLPrinter = PhysicalRecord,
+        ZippedMHTML = ZippedHtmlArchive,
+        DGN = CADDocument,
     }
 
     /// <summary>
@@ -1635,6 +1649,27 @@ namespace Meldanix
         xml = XML,
         xdcdoc = 976,
         MDServerData = 975,
+        // The Canvas viewer's names: the DICOM studies, the text report its ModifyTextReports
+        // privilege edits, the Office files under their extensions, the RTF and HTML kinds it can
+        // search, and the image-rendered PDF of an audit trail (it is viewed as an image and takes
+        // no markups). No source gives the numbers of the others, so they take the free ones below.
+        DICOM = DICOMStudy,
+        VNADICOM = VNADICOMStudy,
+        TextReport = Text,
+        Ppt = MsPowerPoint,
+        Xls = MsExcel,
+        Docx = DocX,
+        RtfFrmtd = Rtf,
+        HTMLFamily = HTMLUnicode,
+        DocumentAuditTrail = ImageRenderedPdf,
+        PdfPortableDocumentFormat = Pdf,
+        MIMEHTML = 974,
+        Xlsx = 973,
+        Pptx = 972,
+        Pub = 971,
+        MPEG = 970,
+        AuditReport = 969,
+        WordRtf = 968,
     }
 
     /// <summary>
@@ -1973,6 +2008,9 @@ namespace Meldanix
         // call itself obtained (and so releases).
         LockedByThisSession = DocumentLockSameSession,
         LockedByThisApplication = DocumentLockObtained,
+        // The Canvas viewer's and upload service's names for a lock the session already holds.
+        AlreadyLockedByUser = DocumentLockSameSession,
+        LockedBySession = DocumentLockSameSession,
     }
     
     /// <summary>

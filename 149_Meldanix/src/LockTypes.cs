@@ -64,5 +64,7 @@ namespace Meldanix
 		NoteLock = Annotation,
 		DocumentIndexing = Reindex,
 		InsertPages = EditPage,
+		// The Canvas viewer's name for the lock an Office document is edited under.
+		OfficeEdit = Edit,
 	}
 }

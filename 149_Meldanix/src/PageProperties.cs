@@ -95,6 +95,9 @@ namespace Meldanix
         // image's FlipX), up to down vertically (FlipY).
         InvertLeftRight = Horizontal,
         InvertUpDown = Vertical,
+        // The Canvas viewer's names.
+        FlipHorizontal = Horizontal,
+        FlipVertical = Vertical,
 	}
 
 	/// <summary>

@@ -35,6 +35,8 @@ namespace Meldanix
         IsDocRevisable = Revisable,
         AlwaysAssumeNewRevision = AssumeNewRevision,
         ForceComments = ForceComment,
-        SaveFirstRevisionNoComments = SaveFirstRevisionNoComment
+        SaveFirstRevisionNoComments = SaveFirstRevisionNoComment,
+        // The Canvas viewer's name: show the lock message on save while checked out.
+        RevCheckoutShowMsgOnSaveWht = DisplayDocumentLockMessage
     }
 }

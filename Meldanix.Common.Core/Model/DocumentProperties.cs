@@ -57,6 +57,11 @@ namespace Meldanix.Common.Core.Model
             get { return GetValue<bool>("IsRenditionable"); }
             set { SetValue("IsRenditionable", value); }
         }
+        public bool IsReadOnly
+        {
+            get { return GetValue<bool>("IsReadOnly"); }
+            set { SetValue("IsReadOnly", value); }
+        }
         public bool IsRevisable
         {
             get { return GetValue<bool>("IsRevisable"); }
@@ -87,9 +92,9 @@ namespace Meldanix.Common.Core.Model
             get { return GetValue<int>("NoteCount"); }
             set { SetValue("NoteCount", value); }
         }
-        public int PageCount
+        public long PageCount
         {
-            get { return GetValue<int>("PageCount"); }
+            get { return GetValue<long>("PageCount"); }
             set { SetValue("PageCount", value); }
         }
         public long RenditionId
