@@ -42,7 +42,10 @@ namespace Meldanix.Core
 		[Flags]
 		public enum LockTypes : long
 		{
-			Keywords = 32
+			Keywords = 32,
+			// The Canvas foldering and keyword panel services' names for the keyword lock.
+			KeywordEdit = Keywords,
+			KeywordLock = Keywords,
 		}
 		private enum SealedValues : long
 		{

@@ -37,6 +37,11 @@ namespace Meldanix.Core {
             /// </summary>
             FolderLockSameSession = 2,
             FolderLockSuccess = 3,
+            // The Canvas services' names: the lock this session already holds (its keyword lock), and
+            // a lock another holds.
+            LockedByCurrentUser = FolderLockSameSession,
+            KeywordLock = FolderLockSameSession,
+            LockedByOtherUser = FolderLock,
         }
 
         /// <summary>

@@ -375,7 +375,9 @@ namespace Meldanix.Core
             /// <summary>
             /// This folder is associated with a Records Management System.
             /// </summary>
-            RecordsManaged = 2
+            RecordsManaged = 2,
+            // The Canvas foldering service's name.
+            RecordsManagement = RecordsManaged
         }
 
         /// <summary>
@@ -419,6 +421,9 @@ namespace Meldanix.Core
             QuarterOfAYear = 12,
             Week = 13,
             Year = 14,
+            // The Canvas foldering service's names.
+            BiAnnually = SemiAnnually,
+            Yearly = Annually,
         }
 
         #endregion

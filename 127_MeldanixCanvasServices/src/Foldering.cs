@@ -764,7 +764,7 @@ namespace Meldanix.Canvas.Services
             {
                 // A lock the current user already holds counts as acquired, so calling this again
                 // is harmless.
-                lockAcquired = folder.TryLock(Folder.LockTypes.KeywordEdit, ref lockStatus)
+                lockAcquired = folder.TryLock(Folder.LockTypes.KeywordEdit, out lockStatus)
                     || lockStatus.Status == FolderLockStatus.FolderLock.LockedByCurrentUser;
                 // The holder's name is returned only when another user holds the lock and that
                 // user is known.
@@ -1071,7 +1071,7 @@ namespace Meldanix.Canvas.Services
             {
                 long currencyFormatId = Convert.ToInt64(element["currencyFormat"]);
                 if (keyword.DataType == KeywordDataType.SpecificCurrency && currencyFormatId != 0L)
-                    keyword.CurrencyFormat = Session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatId);
+                    keyword.CurrencyFormat = Session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatId) as Meldanix.Common.Core.CurrencyFormat;
             }
             // The value must be in normalized string form. A missing "value" property makes
             // ToString throw.
@@ -1239,7 +1239,7 @@ namespace Meldanix.Canvas.Services
                     || item.DataType == KeywordDataType.AlphanumericCSInsensitive
                     || item.DataType == KeywordDataType.AlphanumericSingleTable
                     || item.DataType == KeywordDataType.AlphanumericCSInsensitiveSingleTable;
-                column.FilterType = item.FilterType;
+                column.FilterType = (long)item.FilterType;
                 column.FilterIndex = item.FilterIndex;
                 column.GroupIndex = item.GroupIndex;
                 columns.Add(column);

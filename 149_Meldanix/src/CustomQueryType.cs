@@ -69,6 +69,10 @@ namespace Meldanix
         HtmlFolderType = HTMLFolderType,
         HtmlFullText = HTMLFullText,
         HtmlKeyword = HTMLKeyword,
+        // The Canvas foldering service's names of the HTML form queries: by document type, and by
+        // keyword type.
+        HtmlForm = HTMLDocumentType,
+        HtmlFormWithKeywordTypes = HTMLKeyword,
         KeywordSearch = Keyword,
         OnDocumentTypeGroups = DocumentTypeGroup,
         OnDocumentTypes = DocumentType,

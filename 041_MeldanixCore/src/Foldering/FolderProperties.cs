@@ -37,6 +37,8 @@ namespace Meldanix.Core.Foldering
         public enum FolderQueryFlags : long
         {
             General = 1 << 0,
+            // The Canvas foldering service's name.
+            GeneralInfo = General,
             /// <summary>
             /// All is Int32.MaxValue, so every bit below 31 is set, for example General (1).
             /// </summary>

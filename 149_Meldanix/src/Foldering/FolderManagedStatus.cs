@@ -73,5 +73,7 @@ namespace Meldanix.Foldering
         // data gives their numbers, so they take the free ones between 9 and 12.
         Complete = 10,
         ExternalTransfer = 11,
+        // The Canvas keyword panel's name for a managed folder that is open to keyword changes.
+        Managed = Opened,
     }
 }

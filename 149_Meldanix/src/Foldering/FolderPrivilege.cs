@@ -100,5 +100,9 @@ namespace Meldanix.Foldering
         // The Unity folder service's names.
         AddFolder = FolderCreate,
         KeywordChange = FolderModifyKeywords,
+        // The Canvas foldering and keyword panel services' names.
+        Create = FolderCreate,
+        FPRIV_VIEW_KEYWORDS = FolderViewKeywords,
+        FPRIV_MODIFY_KEYWORDS = FolderModifyKeywords,
     }
 }

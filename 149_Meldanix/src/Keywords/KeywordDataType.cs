@@ -287,6 +287,9 @@ namespace Meldanix.Keywords
         // The Canvas document query's text types subject to wildcard checks; no source gives
         // their numbers, so they take free ones from the top of the gap below CultureInformation.
         MediumText = 181,
+        // The Canvas foldering service's names of the case-insensitive alphanumeric types.
+        AlphanumericCSInsensitive = AlphaNumericCSInsensitiveSearch,
+        AlphanumericCSInsensitiveSingleTable = AlphaNumericSingleTableCSInsensitiveSearch,
         LargeText = 180,
     }
 }
