@@ -116,6 +116,9 @@ namespace Meldanix.Core
     /// </summary>
     CacheKeys = 95L,
     CanvasCoreUploadID = 96L,
+    // The Canvas upload service keeps which uploads (CanvasCoreUploadID_<id>) it handled under
+    // its service class's key.
+    MiscellaneousServiceClass = CanvasCoreUploadID,
     CanvasCoreUploadInfo = 97L,
     CascadingDataSets = 98L,
     ChartMetaDataList = 99L,

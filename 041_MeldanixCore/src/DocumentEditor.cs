@@ -418,6 +418,9 @@ namespace Meldanix.Core
 			Revise = OverwriteRendition,
 			// The Canvas viewer's name for transforming the pages of a rendition in place.
 			Modify = OverwriteRendition,
+			// The Canvas upload service's save types: overwrite, and save as a new document.
+			Save = OverwriteRendition,
+			SaveAsNew = NewDocument,
 		} //public enum Action
 
 		#endregion //Document Storage Actions Enumeration

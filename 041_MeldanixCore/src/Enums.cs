@@ -28,6 +28,9 @@ namespace Meldanix.Core
         // TIFF), and thumbnails as JPEG.
         BitonalColorOnly = ColorImageAsJpegTiff,
         ColorMask = ColorImageAsJpeg,
+        // The Canvas upload service's copy of a page into another document: the image as stored,
+        // only rotated and cropped; no source gives its number.
+        RotateAndCropOnly = 15,
     }
 
     public enum ImageType : long

@@ -44,6 +44,11 @@ namespace Meldanix.Canvas.Services
     internal class UploadServiceClass : ServiceClassBase
     {
         private const string UPLOAD_DOCUMENT_KEY_PREFIX = "CanvasCoreUploadID_";
+        // The session cache key of the temp files of streamed uploads.
+        private const CacheKey CUSTOM_CACHE_KEY_STREAMEDFILE_LIST = CacheKey.StreamingUploadInfo;
+        // Scripts of these hooks run beside those of a created or changed document; no source names
+        // any, so none are added.
+        private const ScriptHooks WorkflowHooks = 0;
 
         #region Keyword Validation
 
@@ -356,7 +361,7 @@ namespace Meldanix.Canvas.Services
             var streamedFileElements = new StreamedFileList();
             streamedFileElements.ReadXml(filesToUpload, SerializationContext.GetClientSerializationContext(HttpContext.Current.Request.Headers));
 
-            if (streamedFileElements.Any() && streamedFileElements.Count != fileExts.Length)
+            if (streamedFileElements.Count > 0 && streamedFileElements.Count != fileExts.Length)
             {
                 throw new ArgumentOutOfRangeException("Extensions do not equal Uploaded Files");
             }
@@ -386,14 +391,14 @@ namespace Meldanix.Canvas.Services
 
             if (isBypassKeywordValidationToken)
             {
-                this.SoaResponse.AddParameter("keywordGuid", cache.CreateAndStoreDefaultKeywordData(keywordCacheGuid));
+                this.SoaResponse.AddParameter("keywordGuid", cache.CreateAndStoreDefaultKeywordData(keywordCacheGuid, null));
                 return;
             }
 
             TrackedKeywordData cachedKeywordData = null;
 
             if (!isBypassKeywordValidationToken
-                && !cache.ValidateRestrictedKeywordData(keywordCacheGuid, documentType, keywordRecordList, documentID, ref cachedKeywordData))
+                && !cache.ValidateRestrictedKeywordData(keywordCacheGuid, documentType, keywordRecordList, documentID, out cachedKeywordData))
             {
                 throw new InvalidOperationException("An unauthorized attempt to modify or create a hidden and/or read-only keyword has been made. This user session does not have the required Access Restricted Keyword privilege.");
             }
@@ -422,7 +427,7 @@ namespace Meldanix.Canvas.Services
             {
                 // If we don't clear the keywords afterwards, update the cache so that any modifications to the document and/or keywords will reset them anyways
                 // (and also still require the AccessRestrictedKeyword privilege)
-                newKeywordGuid = cache.CreateAndStoreRestrictedKeywordData(documentType, keywordRecordList);
+                newKeywordGuid = cache.CreateAndStoreRestrictedKeywordData(documentType, keywordRecordList, documentID);
                 cache.ClearReadOnlyProcessingFileNameKeywords(newKeywordGuid);
             }
 
@@ -1645,7 +1650,7 @@ namespace Meldanix.Canvas.Services
                 var serializationState = state as CheckRevisionsSerializationState;
 
                 ISecurityOverride security = d.Session.Security;
-                using (security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.View, DocumentPrivilege.WorkOn))
+                using (security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege> { DocumentPrivilege.View, DocumentPrivilege.WorkOn }))
                 {
                     return serializationState.AllowRevisions
                            && serializationState.NewFileTypeID == (long)FileTypes.PdfPortableDocumentFormat
@@ -1894,7 +1899,7 @@ namespace Meldanix.Canvas.Services
 
                                 if (keywordList.Count > 0)
                                 {
-                                    QueryRecord kwdRec = new QueryRecord(this.Session, Convert.ToInt64(kwd["GroupID"]), KeyQueryType.KeywordRecord);
+                                    Meldanix.Core.QueryRecord kwdRec = new Meldanix.Core.QueryRecord(this.Session, Convert.ToInt64(kwd["GroupID"]), KeyQueryType.KeywordRecord);
                                     foreach (var tempKwd in keywordList)
                                     {
                                         kwdRec.AddKeyword(tempKwd);

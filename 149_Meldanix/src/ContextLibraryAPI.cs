@@ -578,6 +578,10 @@ namespace Meldanix
         /// A stored composite (compound) document: active, as the composite document context reads it.
         /// </summary>
         NVF_COMP = Active,
+        /// <summary>
+        /// The Canvas upload service's name for a batch document that has been archived (stored): active.
+        /// </summary>
+        Archived = Active,
         Unidentified = 1,
         /// <summary>
         /// A document waiting in its scan batch to be indexed: unidentified.
@@ -1669,6 +1673,9 @@ namespace Meldanix
         Pub = 971,
         MPEG = 970,
         AuditReport = 969,
+        // The Canvas upload service's name for a loose image file, which it saves redactions on
+        // as on an image.
+        LooseImage = Image,
         WordRtf = 968,
     }
 

@@ -66,5 +66,13 @@ namespace Meldanix
 		InsertPages = EditPage,
 		// The Canvas viewer's name for the lock an Office document is edited under.
 		OfficeEdit = Edit,
+		// The Canvas upload service's names for the page and annotation edits a document is
+		// locked for: moving and burning annotations, burning redactions (annotation locks),
+		// and moving and deleting pages (page edit locks).
+		MoveAnnotations = Annotation,
+		BurnAnnotations = Annotation,
+		BurnRedactions = Annotation,
+		MovePages = EditPage,
+		DeletePages = EditPage,
 	}
 }

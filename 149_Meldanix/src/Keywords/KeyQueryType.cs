@@ -38,5 +38,7 @@ namespace Meldanix.Keywords
         AllFolder = Folder,
         // The canvas query history's name for a full-text query.
         FullText = XFtsQuery,
+        // The Canvas upload service's query of a document's keyword record.
+        KeywordRecord = Document,
     }
 }

@@ -51,6 +51,14 @@ namespace Meldanix.Common
                 return encrypt ? new SecurableStream(stream, this) : stream;
             }
 
+            /// <summary>
+            /// The file keeps no stream of its own: every stream <see cref="GetStream()"/> hands out
+            /// writes to the file itself, so there is nothing left to write before its length is read.
+            /// </summary>
+            public void Flush()
+            {
+            }
+
             public void Dispose()
             {
                 if (_disposed)
