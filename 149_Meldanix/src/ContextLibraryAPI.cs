@@ -550,6 +550,20 @@ namespace Meldanix
         // which no source gives the number of.
         SpreadSheetFormat = Spreadsheet,
         FormulaFormat = 981,
+        // The Canvas viewer's names. Its comments give the numbers of the first six (2, 14, 44, 24,
+        // 16, 65); the others are the display types it maps to the same client view.
+        ASCMF = Image,
+        ExternalForms = OleActivePage,
+        CompoundFile = SpicerDocument,
+        PCLFormatted = ElectronicForm,
+        Mixed = Pdf,
+        WIRMediaStreamCodec = MediaStream,
+        UnityForms = UnityForm,
+        HTMLStream = HTML,
+        MIMEHTMLStream = MIME,
+        PCLPrinter = PhysicalRecord,
+        ZippedMHTML = ZippedHtmlArchive,
+        DGN = CADDocument,
     }
 
     /// <summary>
@@ -564,6 +578,10 @@ namespace Meldanix
         /// A stored composite (compound) document: active, as the composite document context reads it.
         /// </summary>
         NVF_COMP = Active,
+        /// <summary>
+        /// The Canvas upload service's name for a batch document that has been archived (stored): active.
+        /// </summary>
+        Archived = Active,
         Unidentified = 1,
         /// <summary>
         /// A document waiting in its scan batch to be indexed: unidentified.
@@ -1643,6 +1661,37 @@ namespace Meldanix
         // The ROI packet task's CAR image file type, converted to PDF like TIFF; no source gives its
         // number, so it takes the free one below TransFile.
         CAR = 977,
+        // The Canvas full-text results' names of the renditions left out of revision lists (text,
+        // XML, the XDC document and the medical records server data); no source gives the numbers
+        // of the last two, so they take the free ones below CAR.
+        Txt = Text,
+        xml = XML,
+        xdcdoc = 976,
+        MDServerData = 975,
+        // The Canvas viewer's names: the DICOM studies, the text report its ModifyTextReports
+        // privilege edits, the Office files under their extensions, the RTF and HTML kinds it can
+        // search, and the image-rendered PDF of an audit trail (it is viewed as an image and takes
+        // no markups). No source gives the numbers of the others, so they take the free ones below.
+        DICOM = DICOMStudy,
+        VNADICOM = VNADICOMStudy,
+        TextReport = Text,
+        Ppt = MsPowerPoint,
+        Xls = MsExcel,
+        Docx = DocX,
+        RtfFrmtd = Rtf,
+        HTMLFamily = HTMLUnicode,
+        DocumentAuditTrail = ImageRenderedPdf,
+        PdfPortableDocumentFormat = Pdf,
+        MIMEHTML = 974,
+        Xlsx = 973,
+        Pptx = 972,
+        Pub = 971,
+        MPEG = 970,
+        AuditReport = 969,
+        // The Canvas upload service's name for a loose image file, which it saves redactions on
+        // as on an image.
+        LooseImage = Image,
+        WordRtf = 968,
     }
 
     /// <summary>
@@ -1981,6 +2030,9 @@ namespace Meldanix
         // call itself obtained (and so releases).
         LockedByThisSession = DocumentLockSameSession,
         LockedByThisApplication = DocumentLockObtained,
+        // The Canvas viewer's and upload service's names for a lock the session already holds.
+        AlreadyLockedByUser = DocumentLockSameSession,
+        LockedBySession = DocumentLockSameSession,
     }
     
     /// <summary>
@@ -2282,6 +2334,8 @@ namespace Meldanix
         ModifyDoc = DocModify,
         DocumentModification = DocModify,
         DOC_PRIV_EDIT = DocModify,
+        // The Canvas document query overrides viewing a document's text with editing while it reads a hit's file type.
+        DOC_PRIV_TEXT_VIEW = DocView,
         // DocuSignJob reads a document's renditions with these overridden: viewing and editing its file data.
         ViewFileData = DocView,
         EditFileData = DocModify,
