@@ -14,8 +14,10 @@ namespace Meldanix.ContentComposer
 		printDocument,
 		printAndArchive,
 		continueLastAction,
-		FastClose,
-		StartPreview,
-		ResumeProcessEverything,
+		// The bundle actions' names: a bundle run to the end without preview, its documents made
+		// for the preview download, and a previewed bundle taken on from where it stopped.
+		FastClose = printAndArchive,
+		StartPreview = createDocuments,
+		ResumeProcessEverything = continueLastAction,
 	}
 }

@@ -36,6 +36,13 @@ namespace Meldanix.Tests.Canvas
                 Assert.Contains("\"objectdata\":\"<data/>\"", server.Asked[0].Body);
                 Assert.Contains("\"name\":\"DATASELECTION\"", server.Asked[0].Body);
                 Assert.Contains("\"action\":\"close\"", server.Asked[1].Body);
+
+                // The commands the Generate and Resume bundle actions start a communication with.
+                foreach (var command in new[] { StartCommand.FastClose, StartCommand.StartPreview, StartCommand.ResumeProcessEverything })
+                {
+                    Assert.True(service.StartCommunication("tok", id, command, out _, out _));
+                }
+                Assert.Contains("\"command\":\"PRINT_AND_ARCHIVE\"", server.Asked[2].Body);
             }
         }
     }
