@@ -170,7 +170,7 @@ namespace Meldanix.Common.Core.Keywords
             set { dataObject.currencyformatnum = value; }
         }
 
-        public CurrencyFormat CurrencyFormat { get; set; }
+        public ICurrencyFormat CurrencyFormat { get; set; }
 
         public long DistributionType
         {
@@ -593,7 +593,7 @@ namespace Meldanix.Common.Core.Keywords
 
         ICurrencyFormat IKeywordType.CurrencyFormat
         {
-            get { return CurrencyFormat as ICurrencyFormat; }
+            get { return CurrencyFormat; }
         }
 
         IMaskedString IKeywordType.MaskedString
