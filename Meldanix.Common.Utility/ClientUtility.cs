@@ -104,6 +104,25 @@ namespace Meldanix.Common.Utility
         }
 
         /// <summary>
+        /// Reads an object from the JSON a web page sent (JavaScriptSerializer, no length limit);
+        /// an empty text gives the type's default.
+        /// </summary>
+        public static T DeserializeJson<T>(string json)
+        {
+            if (String.IsNullOrEmpty(json))
+            {
+                return default(T);
+            }
+            return new System.Web.Script.Serialization.JavaScriptSerializer { MaxJsonLength = Int32.MaxValue }.Deserialize<T>(json);
+        }
+
+        /// <summary>Writes an object as JSON for a web page (JavaScriptSerializer, no length limit).</summary>
+        public static string SerializeJson<T>(T value)
+        {
+            return new System.Web.Script.Serialization.JavaScriptSerializer { MaxJsonLength = Int32.MaxValue }.Serialize(value);
+        }
+
+        /// <summary>
         /// Whether the host name or address names this machine.
         /// </summary>
         public static bool IsLocalHost(string host)

@@ -25,6 +25,7 @@ using Meldanix.Common.Forms;
 using Meldanix.Common.Forms.Services;
 using Meldanix.Applications.Web.Locking.Extensions;
 using Meldanix.Applications.Web.Utilities;
+using ClientUtility = Meldanix.Common.Utility.ClientUtility;
 
 namespace Meldanix.Applications.Web.Handlers
 {

@@ -26,6 +26,15 @@ namespace Meldanix.Common.Forms.Services
         public List<string> Warnings { get; } = new List<string>();
 
         /// <summary>
+        /// Reads a result from the JSON text a store service sends it as; an empty text gives
+        /// null.
+        /// </summary>
+        public static StoreFormResult Deserialize(string json)
+        {
+            return string.IsNullOrEmpty(json) ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<StoreFormResult>(json);
+        }
+
+        /// <summary>
         /// The storage errors as text, one line for each broken rule: "Field {field} : {rule}".
         /// </summary>
         public string GetStorageErrors
