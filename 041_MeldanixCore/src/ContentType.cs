@@ -77,6 +77,8 @@ namespace Meldanix.Core
         // The canvas page provider's text of a page converted with its annotations and
         // redactions applied; no source gives its number.
         AnnotatedRedactedConvertedText = 99,
+        // The signature pad service's name for a page's own file bytes.
+        Binary = NativeFormat,
         // The GIS icon reader's ad hoc conversion of a page to the PNG it hands to Android.
         Adhoc_Convert = PngImage,
         // The ShareBase archiver's request for an image with its annotations applied.

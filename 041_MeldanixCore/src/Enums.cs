@@ -120,6 +120,9 @@ namespace Meldanix.Core
         // The Canvas viewer's names for a page with or without its overlay.
         Overlay = OverlayOn,
         NoOverlay = OverlayOff,
+        // The signature pad service's name for a stored signature's page as it was stored, with
+        // no overlay laid over it.
+        AddedOnly = OverlayOff,
     }
 
     public enum OverlayType : int

@@ -24,6 +24,7 @@ using Meldanix.Logging;
 using Meldanix.Core.Audit;
 using Meldanix.Core.PlatformRuntimeServicesExtensions;
 using System.Diagnostics.CodeAnalysis;
+using SignatureHashType = Meldanix.Core.DigitalSignatureUtility.SigningMethod;
 
 namespace Meldanix.Canvas.Services
 {
@@ -294,7 +295,7 @@ namespace Meldanix.Canvas.Services
                     rendition = doc.Revisions[revision.ID].Renditions[defaultRenditionID];
                 }
                 var queryParams = new Meldanix.Core.DocumentProperties.QueryParameters();
-                if (Meldanix.Core.License.LicenseManager.GetLicenseManager(this.Session.DataSourceName).IsProductLicensed(Meldanix.Core.License.ProductType.OleObjects))
+                if (Meldanix.Core.License.LicenseManager.GetLicenseManager(this.Session.DataSourceName).IsProductLicensed(Meldanix.ProductType.OLEDocumentType))
                 {
                     queryParams.GetPageCountForOLE = true;
                 }
@@ -1223,8 +1224,7 @@ namespace Meldanix.Canvas.Services
                     DocumentPrivileges = DocumentPrivilege.CreateDocumentsAndRevise | DocumentPrivilege.Add,
                     CollectionOverrides = Meldanix.Common.Core.CollectionSecurityOverride.Manage,
                     SessionOverrides = Meldanix.Common.Core.SessionSecurityOverride.None
-                },
-                (long)AccessTokenType.SingleTask);
+                });
 
             var stateStoreProvider = Meldanix.PlatformRuntimeServices.PlatformRuntimeServicesFactory.Instance.GetServices(this.Session.AsAuthContext()).StateStore;
             var cache = new HashedKeywordDataCache(this.Session, stateStoreProvider);

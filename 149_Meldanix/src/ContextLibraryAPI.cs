@@ -1692,6 +1692,9 @@ namespace Meldanix
         // as on an image.
         LooseImage = Image,
         WordRtf = 968,
+        // The signature pad administration leaves out document types of e-mail attachments; no
+        // source gives the number, so it takes the high end of a free gap.
+        EmailAttachment = 193,
     }
 
     /// <summary>
@@ -2679,6 +2682,9 @@ namespace Meldanix
         // The Canvas E-Form service's names: filling in a form document and changing its keywords.
         MODIFY_FORM_FILL = DocModify,
         MODIFY_METADATA = ModifyKeywords,
+        // The signature pad service's security override token: storing the signed document as a new
+        // document or a new revision.
+        CreateDocumentsAndRevise = DocCreate | CreateDeleteRevisions,
         // The briefcase overrides this to read documents of hidden types; no source gives its bit,
         // so it takes the highest free one.
         ViewHiddenItemTypes = 4611686018427387904,

@@ -38,5 +38,12 @@ namespace Meldanix.Common.Core.Signatures
             get { return dataObject.signaturetypenum; }
             set { dataObject.signaturetypenum = value; }
         }
+
+        /// <summary>The document type the definition belongs to (itemtypenum).</summary>
+        public long ItemTypeNum
+        {
+            get { return dataObject.itemtypenum; }
+            set { dataObject.itemtypenum = value; }
+        }
     }
 }
