@@ -106,6 +106,12 @@ namespace Meldanix.Workflow.Core.PropertyBags
             var typeCode = (TypeCode)Enum.Parse(typeof(TypeCode), (string)element.Attribute(TypeCodeAttribute) ?? "Empty");
             bool isArray = (bool?)element.Attribute(IsArrayAttribute) ?? false;
             List<string> values = element.Elements(ValueElement).Select(v => v.Value).ToList();
+            if (typeCode == TypeCode.DateTime)
+            {
+                // Dates keep the kind their round-trip text names.
+                DateTime[] dates = values.Select(v => DateTime.Parse(v, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind)).ToArray();
+                return isArray ? valueProvider.Create(dates) : valueProvider.Create(dates.FirstOrDefault());
+            }
             if (isArray)
             {
                 return valueProvider.Create(typeCode, values);
