@@ -57,6 +57,9 @@ namespace Meldanix.Common.Canvas
         public bool IsMarkup { get { return GetBool("ismarkup"); } set { SetPropertyDirect("ismarkup", value); } }
         public bool IsCurrency { get { return GetBool("isCurrency"); } set { SetPropertyDirect("isCurrency", value); } }
         public bool IsInteger { get { return GetBool("isInteger"); } set { SetPropertyDirect("isInteger", value); } }
+        public bool IsFloat { get { return GetBool("isfloat"); } set { SetPropertyDirect("isfloat", value); } }
+        public bool IsDecimal { get { return GetBool("isdecimal"); } set { SetPropertyDirect("isdecimal", value); } }
+        public bool IsBool { get { return GetBool("isbool"); } set { SetPropertyDirect("isbool", value); } }
         public bool IsResource { get { return GetBool("isresource"); } set { SetPropertyDirect("isresource", value); } }
         public bool IsScrollTipField { get { return GetBool("isscrolltipfield"); } set { SetPropertyDirect("isscrolltipfield", value); } }
         public bool TextWrapping { get { return GetBool("textwrap"); } set { SetPropertyDirect("textwrap", value); } }

@@ -6,6 +6,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Core;
 using Meldanix.Core.Audit;
 using static Meldanix.Core.Audit.LogTransactionItem;
@@ -205,8 +206,7 @@ namespace Meldanix.Canvas.Services
 					bool flag5 = !folder.DisableKeywordEditing && (!folder.IsManaged || !(folder.FolderManagedStatus != FolderManagedStatus.Managed));
 					if (flag5 && applyKWLock)
 					{
-						FolderLockStatus currentLock2 = default;
-						if (folder.TryLock(Folder.LockTypes.KeywordLock, ref currentLock2) || currentLock2.Status == FolderLockStatus.FolderLock.KeywordLock)
+						if (folder.TryLock(Folder.LockTypes.KeywordLock, out FolderLockStatus currentLock2) || currentLock2.Status == FolderLockStatus.FolderLock.KeywordLock)
 						{
 							base.SoaResponse.AddParameter("keywordLockAcquired", true);
 						}
@@ -305,7 +305,7 @@ namespace Meldanix.Canvas.Services
 			};
 			long parameter = base.SoaRequest.GetParameter<long>("documentTypeId", 0L);
 			DocumentType documentType = addDocumentDateDisplayNameToResponse(parameter);
-			bool setting = Meldanix.Core.SystemSettings.GetSystemSettings(Session.DataSourceName).GetSetting(SystemSetting.IndexingDefaultsKeywordValues);
+			bool setting = Meldanix.Core.SystemSettings.GetSystemSettings(Session.DataSourceName).GetSetting(SystemSetting.IndexingDefaultsKeywordValues, false);
 			if (!flag3)
 			{
 				createImportKeywordHash(flag ? documentType : null);
@@ -471,7 +471,7 @@ namespace Meldanix.Canvas.Services
 				});
 			}
 			long requestProperty2 = GetRequestProperty("doctypeId", -1L);
-			long requestProperty3 = base.SoaRequest["documentId"].AsLong();
+			long requestProperty3 = System.Convert.ToInt64(base.SoaRequest["documentId"]);
 			Document document = Meldanix.Core.Canvas.DocumentHelper.GetDocument(Session, requestProperty3, false);
 			DocumentType documentType = (flag ? DocumentType.FromID(Session.DataSourceName, requestProperty2) : DocumentType.FromID(Session, requestProperty2));
 			long requestProperty4 = GetRequestProperty("keysetId", -1L);
@@ -491,7 +491,7 @@ namespace Meldanix.Canvas.Services
 				List<ReadOnlyAFKSKeyword> list = new List<ReadOnlyAFKSKeyword>();
 				KeywordRecordList keywordRecordListFromElementList = getKeywordRecordListFromElementList(keywordRecordList, documentType, list);
 				TrackedKeywordData trackingInformation = null;
-				if (!string.IsNullOrEmpty(inlineKeywordCacheKey) && !keywordDataCache.ValidateRestrictedKeywordData(inlineKeywordCacheKey, documentType, keywordRecordListFromElementList, requestProperty3, ref trackingInformation))
+				if (!string.IsNullOrEmpty(inlineKeywordCacheKey) && !keywordDataCache.ValidateRestrictedKeywordData(inlineKeywordCacheKey, documentType, keywordRecordListFromElementList, requestProperty3, out trackingInformation))
 				{
 					// This could be the result of a user explicitly editing a keyword via keyword panel, but doesn't have access
 					// to hidden/read-only keywords, or it could be an API call.
@@ -972,7 +972,7 @@ namespace Meldanix.Canvas.Services
 						["ismarkup"] = false
 					};
 				});
-				base.SoaResponse.AddParameter("columns", TypesExtensions.ToElementList(columns));
+				base.SoaResponse.AddParameter("columns", Meldanix.Configuration.Repository.ExtensionMethods.ToElementList(columns));
 				base.SoaResponse.AddParameter("foundKeywordSets", ElementListFromKeysetDataResults(keysetDataList, docType));
 			}
 		}
@@ -1084,7 +1084,7 @@ namespace Meldanix.Canvas.Services
 				base.SoaResponse.AddParameter("DTpriv", true);
 				bool firstTransferResult = false;
 				bool secondTransferResult = false;
-				KeywordRecordList keywordRecords = KeywordRecordUtility.TransferKeywordRecords(Session, documentType, folder, ref firstTransferResult, ref secondTransferResult);
+				KeywordRecordList keywordRecords = KeywordRecordUtility.TransferKeywordRecords(Session, documentType, folder, out firstTransferResult, out secondTransferResult);
 				ElementList keywords = getKeywordsWithStructure(documentType, ContainerType.CT_DOCUMENT, keywordRecords, KeywordDisplayUtility.GetDisplayKeywords(folder.FolderType), KeywordFetchOptions.Default);
 				base.SoaResponse.AddParameter("keywords", keywords);
 				HashedKeywordDataCache keywordDataCache = GetKeywordDataCache();
@@ -1386,6 +1386,101 @@ namespace Meldanix.Canvas.Services
 			{
 				markElementReadOnlyAFKSFromKeyset(keywordInfo, readOnlySecondaryInfo.KeySetDataList);
 			}
+		}
+
+		/// <summary>
+		/// The keyword records the client sends back: an element with a "GroupID" is one record of
+		/// that keyword record type (its "InstanceID", if any, names the instance) with its
+		/// "keywords"; a loose keyword of a single instance record type goes to that type's one
+		/// record, any other to the standalone record. Keywords the client marks "ReadOnlyAFKS" are
+		/// collected in readOnlyAFKS when it is given.
+		/// </summary>
+		private KeywordRecordList getKeywordRecordListFromElementList(ElementList keywordElements, IKeywordTypeContainer ktContainer, List<ReadOnlyAFKSKeyword> readOnlyAFKS)
+		{
+			KeywordRecordList keywordRecords = new KeywordRecordList();
+			KeywordList standaloneKeywords = new KeywordList();
+			Dictionary<long, KeywordRecord> singleInstanceRecords = new Dictionary<long, KeywordRecord>();
+			foreach (Element element in keywordElements)
+			{
+				if (element.ContainsProperty("GroupID"))
+				{
+					long groupId = System.Convert.ToInt64(element["GroupID"]);
+					KeywordRecordType recordType = ktContainer.KeywordRecordTypes.OfType<KeywordRecordType>().FirstOrDefault((KeywordRecordType krt) => krt.ID == groupId);
+					if (recordType != null)
+					{
+						string instanceId = element.ContainsProperty("InstanceID") ? System.Convert.ToString(element["InstanceID"]) : string.Empty;
+						KeywordRecord keywordRecord = recordType.CreateKeywordRecord(Session);
+						foreach (Element keywordElement in (ElementList)element["keywords"])
+						{
+							KeywordType keywordType = KeywordType.FromID(Session.DataSourceName, System.Convert.ToInt64(keywordElement["ID"]));
+							keywordRecord.SetKeyword(KeywordFromElement(keywordType, keywordElement, readOnlyAFKS, instanceId));
+						}
+						keywordRecords.Add(keywordRecord);
+					}
+				}
+				else
+				{
+					KeywordType keywordType = KeywordType.FromID(Session.DataSourceName, System.Convert.ToInt64(element["ID"]));
+					Keyword keyword = KeywordFromElement(keywordType, element, readOnlyAFKS);
+					if (ktContainer.GetKeywordRecordTypeForKeywordType(keywordType, out IKeywordRecordType recordType) && recordType.Type == KeywordStorageType.SingleInstance)
+					{
+						if (!singleInstanceRecords.TryGetValue(recordType.ID, out KeywordRecord keywordRecord))
+						{
+							keywordRecord = ((KeywordRecordType)recordType).CreateKeywordRecord(Session);
+							singleInstanceRecords.Add(recordType.ID, keywordRecord);
+							keywordRecords.Add(keywordRecord);
+						}
+						keywordRecord.SetKeyword(keyword);
+					}
+					else
+					{
+						standaloneKeywords.Add(keyword);
+					}
+				}
+			}
+			if (standaloneKeywords.Count > 0)
+			{
+				keywordRecords.Add(KeywordRecordType.StandaloneKeywordRecordType.CreateKeywordRecord(Session, standaloneKeywords));
+			}
+			return keywordRecords;
+		}
+
+		private ElementList getKeywordsWithStructure(Document document, ContainerType type, KeywordFetchOptions options)
+		{
+			return getKeywordsWithStructure(document, type, options, document.DocumentType, document.KeywordRecords, null);
+		}
+
+		private ElementList getKeywordsWithStructure(Folder folder, ContainerType type, KeywordFetchOptions options)
+		{
+			return getKeywordsWithStructure(folder.FolderType, type, folder.KeywordRecords, null, options);
+		}
+
+		/// <summary>
+		/// The keywords of the given records laid out by the document type's display structure;
+		/// with readOnlySecondaryInfo, the keywords an autofill keyset filled read-only are marked
+		/// "ReadOnlyAFKS".
+		/// </summary>
+		private ElementList getKeywordsWithStructure(Document document, ContainerType type, KeywordFetchOptions options, DocumentType documentType, KeywordRecordList keywordRecordList, ReadOnlySecondaryInfo readOnlySecondaryInfo)
+		{
+			ElementList keywordRecordElements = getKeywordsWithStructure(documentType, type, keywordRecordList, null, options);
+			if (readOnlySecondaryInfo != null)
+			{
+				foreach (Element element in keywordRecordElements)
+				{
+					if (element.ContainsProperty("GroupID"))
+					{
+						foreach (Element keywordElement in (ElementList)element["keywords"])
+						{
+							markElementWithRoAFKSFromContext(keywordElement, readOnlySecondaryInfo);
+						}
+					}
+					else
+					{
+						markElementWithRoAFKSFromContext(element, readOnlySecondaryInfo);
+					}
+				}
+			}
+			return keywordRecordElements;
 		}
 
 		private ElementList getKeywordsWithStructure(IKeywordTypeContainer ktContainer, ContainerType type, KeywordRecordList keywordRecordList, KeywordRecordTypeList recordTypes, KeywordFetchOptions options)
@@ -1895,7 +1990,7 @@ namespace Meldanix.Canvas.Services
 				long currencyFormatId = System.Convert.ToInt64(element["currencyFormat"]);
 				if (keyword.DataType == KeywordDataType.SpecificCurrency && currencyFormatId != 0L)
 				{
-					keyword.CurrencyFormat = Session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatId);
+					keyword.CurrencyFormat = (CurrencyFormat)Session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormatId);
 				}
 			}
 			if (readOnlyAFKS != null && element.ContainsProperty("ReadOnlyAFKS") && System.Convert.ToBoolean(element["ReadOnlyAFKS"]))

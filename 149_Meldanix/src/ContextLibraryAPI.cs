@@ -2033,6 +2033,9 @@ namespace Meldanix
         // The Canvas viewer's and upload service's names for a lock the session already holds.
         AlreadyLockedByUser = DocumentLockSameSession,
         LockedBySession = DocumentLockSameSession,
+        // The Canvas keyword panel's name for the keyword lock the session already holds (as
+        // FolderLockStatus.FolderLock.KeywordLock).
+        KeywordLock = DocumentLockSameSession,
     }
     
     /// <summary>
@@ -2716,6 +2719,8 @@ namespace Meldanix
         DPRIV_EDIT_KEYWORDS = ModifyKeywords,
         DPRIV_VIEW_MASKED_KEYWORDS = ViewUnmaskedDocument,
         DPRIV_VIEW_HIDDEN_KEYWORDS = BypassHiddenKeywordsForDocument,
+        // The keyword panel's privilege to index (key) documents of the type: their reindexing.
+        DPRIV_ENABLE_INDEXING_DOCUMENTS = ReindexDocument,
         ViewPrivileges = DocView,
         ModifyPrivileges = DocModify,
         ModifyOriginal = DocModify,

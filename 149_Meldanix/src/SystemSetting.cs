@@ -115,6 +115,8 @@ namespace Meldanix
         DocPacketsDateKeyTypeNum = 245L,
         OPWClinicallyRelevantDateFilterDuration = 246L,
         KeywordPanelKeepsKeywordValues = 247L,
+        // The Canvas keyword panel's name: indexing keeps the keyword values entered.
+        IndexingDefaultsKeywordValues = KeywordPanelKeepsKeywordValues,
         DynamicDocumentLetterPageSize = 248L,
         CenteraOtherClipName = 249L,
         CenteraOtherTagName = 250L,

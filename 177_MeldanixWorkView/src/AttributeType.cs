@@ -301,5 +301,10 @@ namespace Meldanix.WorkView
         // The configuration repository's class handler (017) finds an association class's links under
         // this name: the attributes that relate it to its two classes.
         Association = Relation,
+        // The Canvas query result writer's (127) names: the long and plain texts it wraps, and a
+        // document attribute found by its parent object.
+        ItemTextData = LongText,
+        PlainTextData = PlainText,
+        DocumentByParentObjectId = Document,
     }
 }

@@ -433,5 +433,13 @@ namespace Meldanix.WorkView
         // WorkView server methods); no code or data gives its bit, and bits 0 to 62 are taken, so
         // it takes the top one.
         SuppressAuthoExtension = long.MinValue,
+        // The Canvas query result writer's (127) external kinds: classes backed by documents or
+        // folders (file cabinets) and by SharePoint; and the extension class a user may create
+        // through its abstract base class.
+        OnBaseDocument = DocumentType,
+        OnBaseFolder = FileCabinetEntity,
+        SharePointDocument = ExternalSharePoint,
+        SharePointFolder = ExternalSharePoint,
+        UserDirectiveToCreateObject = UsableClass,
     }
 }

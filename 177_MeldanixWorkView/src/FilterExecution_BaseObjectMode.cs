@@ -13,5 +13,7 @@ namespace Meldanix.WorkView
 
     // Names the callers use; no caller or data shows their numbers, so they take unused ones.
     Filter = 0x2,
+    // The Canvas filter service's (127) name: the results constrained to the related objects.
+    RelatedObjects = ConstrainToRelated,
   }
 }

@@ -31,5 +31,9 @@ namespace Meldanix.WorkView
     RightJust = 0x1000,
     Selectable = 0x2000,
     DeepData = 0x4000,
+    // The Canvas filter service's (127) names for the justifications.
+    AlignLeft = LeftJustified,
+    AlignRight = RightJustified,
+    AlignCenter = CenterJustified,
   }
 }

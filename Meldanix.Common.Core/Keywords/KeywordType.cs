@@ -465,6 +465,12 @@ namespace Meldanix.Common.Core.Keywords
             return map != null && map.RequiredForRetrieval;
         }
 
+        public bool RequiredForRetrieval(long folderTypeID)
+        {
+            FolderTypeXKeywordType map = GetFTKeywordType(folderTypeID);
+            return map != null && map.RetrievalRequired;
+        }
+
         public bool RequiredForArchival(IDocumentType documentType)
         {
             DocumentTypeXKeywordType map = GetDTKeywordType(documentType);

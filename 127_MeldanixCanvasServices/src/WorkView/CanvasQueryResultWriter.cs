@@ -70,9 +70,8 @@ namespace Meldanix.Canvas.Services.WorkView
         /// <param name="className">Name of the class.</param>
         public override void WriteFilterClassInformation(long filterID, long classID, string className)
         {
-            // copy: false is passed to the provider's FromID; this method only reads from the
-            // filter.
-            var filter = Meldanix.Common.Core.ServiceProvider.GetRequiredService<IFilterProvider>().FromID(Session, filterID, copy: false);
+            // This method only reads from the filter.
+            var filter = Meldanix.Common.Core.ServiceProvider.GetRequiredService<IFilterProvider>().FromID(Session, filterID);
             WriteFilterClassInformation(filter, classID, className);
         }
 

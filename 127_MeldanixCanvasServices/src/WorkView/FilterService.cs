@@ -336,7 +336,7 @@ namespace Meldanix.Canvas.Services.WorkView
             SoaResponse.AddParameter(@"Filter", _filterSerializer.CreateElement(filter));
 
             //Check for user-overrides
-            ICoreObjectList<Meldanix.WorkView.IFilterUserOverride> userOverrides = ServiceProvider.GetRequiredService<Meldanix.WorkView.Data.IFilterUserOverrideDataAccess>().GetUserOverrides(Session.DataSourceName, filter.ID, Session.User.ID);
+            ICoreObjectList<Meldanix.WorkView.IFilterUserOverride> userOverrides = ServiceProvider.GetRequiredService<Meldanix.WorkView.Data.IFilterUserOverrideDataAccess>().GetUserOverrides(Session.DataSourceName, filter.ID, Session.User.ID, FilterExecutionContext.WorkView);
             if (userOverrides != null && userOverrides.Count > 0)
             {
                 foreach (Meldanix.WorkView.IFilterUserOverride uo in userOverrides)
@@ -466,7 +466,7 @@ namespace Meldanix.Canvas.Services.WorkView
             else
             {
                 newFilter = true;
-                filter = filterService.CreateAndInsertUserDefinedFilter(Session, GetRequestProperty("Name", ""), GetRequestProperty("ClassID", 0L));
+                filter = filterService.CreateAndInsertUserDefinedFilter(Session, GetRequestProperty("Name", ""), GetRequestProperty("ClassID", 0L), false);
                 filter.Name = GetRequestProperty("Name", "");
                 filter.UserNum = Session.User.ID;
             }
@@ -1351,7 +1351,7 @@ namespace Meldanix.Canvas.Services.WorkView
 
             IFilter filter = null;
             var filterService = Meldanix.Common.Core.ServiceProvider.GetRequiredService<Meldanix.WorkView.Services.IFilterService>();
-            filter = filterService.CreateAndInsertUserDefinedFilter(Session, GetRequestProperty("Name", ""), GetRequestProperty("ClassID", 0L));
+            filter = filterService.CreateAndInsertUserDefinedFilter(Session, GetRequestProperty("Name", ""), GetRequestProperty("ClassID", 0L), false);
             filter.Name = GetRequestProperty("Name", "");
             filter.UserNum = Session.User.ID;
 
