@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Meldanix.Core;
@@ -48,6 +49,32 @@ namespace Meldanix.Tests.Core
                 ? (Delegate)admin.GetAdminEventHandler()
                 : ((IDocumentListener)created).GetDocumentEventHandler();
             Assert.NotNull(handler);
+        }
+            [Fact]
+        public void ALaterStartTakesTheScanFromTheCacheTheFirstStartWrote()
+        {
+            // AssemblyRegistration keeps the scan in a cache file; every start after the first reads
+            // the registrars' types from it instead of scanning the assemblies again.
+            Type registration = Core.GetType("Meldanix.Core.Registration.AssemblyRegistration", true);
+            string cache = (string)registration.GetField("_file", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            const string listener = "Meldanix.Integrations.Meditech.DocumentListener, Meldanix.Core";
+            MethodInfo getType = Core.GetType("Meldanix.Core.Registration.Registrar")
+                .GetMethod("GetType", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null);
+            Func<Type> start = () =>
+            {
+                object registrar = Activator.CreateInstance(Core.GetType("Meldanix.Core.Registration.DocumentEventListenerRegistrar", true), true);
+                Activator.CreateInstance(registration, BindingFlags.Instance | BindingFlags.NonPublic, null,
+                    new object[] { new[] { (ITypeIdentifier)registrar } }, null);
+                return (Type)getType.Invoke(registrar, new object[] { listener });
+            };
+
+            File.Delete(cache);
+            Assert.NotNull(start());
+            Assert.True(File.Exists(cache));
+            DateTime written = File.GetLastWriteTimeUtc(cache);
+
+            Assert.Equal(typeof(IDocumentListener), start()?.GetInterface(nameof(IDocumentListener)));
+            Assert.Equal(written, File.GetLastWriteTimeUtc(cache));
         }
     }
 }
