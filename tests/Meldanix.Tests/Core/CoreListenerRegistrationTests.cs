@@ -50,7 +50,8 @@ namespace Meldanix.Tests.Core
                 : ((IDocumentListener)created).GetDocumentEventHandler();
             Assert.NotNull(handler);
         }
-            [Fact]
+
+        [Fact]
         public void ALaterStartTakesTheScanFromTheCacheTheFirstStartWrote()
         {
             // AssemblyRegistration keeps the scan in a cache file; every start after the first reads
