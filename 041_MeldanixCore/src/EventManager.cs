@@ -238,7 +238,7 @@ namespace Meldanix.Core
             {
                 foreach (Delegate del in em._documentEvent.GetInvocationList())
                 {
-                    if (del == eventHandler)
+                    if (del.Equals(eventHandler))
                     {
                         return;
                     }
@@ -254,7 +254,7 @@ namespace Meldanix.Core
             {
                 foreach (Delegate del in em._cloudFileDownloadJobEvent.GetInvocationList())
                 {
-                    if (del == eventHandler)
+                    if (del.Equals(eventHandler))
                     {
                         return;
                     }
@@ -271,7 +271,7 @@ namespace Meldanix.Core
             {
                 foreach (Delegate del in em._fileLocalityChangeEvent.GetInvocationList())
                 {
-                    if (del == eventHandler)
+                    if (del.Equals(eventHandler))
                     {
                         return;
                     }
@@ -376,7 +376,7 @@ namespace Meldanix.Core
             {
                 foreach (Delegate del in em._adminEvent.GetInvocationList())
                 {
-                    if (del == eventHandler)
+                    if (del.Equals(eventHandler))
                     {
                         return;
                     }
@@ -412,7 +412,7 @@ namespace Meldanix.Core
             {
                 foreach (Delegate del in em._entityEvent.GetInvocationList())
                 {
-                    if (del == eventHandler)
+                    if (del.Equals(eventHandler))
                     {
                         return;
                     }
@@ -447,7 +447,7 @@ namespace Meldanix.Core
             {
                 foreach (Delegate del in em._folderEvent.GetInvocationList())
                 {
-                    if (del == eventHandler)
+                    if (del.Equals(eventHandler))
                     {
                         return;
                     }
@@ -550,7 +550,7 @@ namespace Meldanix.Core
             {
                 foreach (Delegate del in em._reportCaptureEvent.GetInvocationList())
                 {
-                    if (del == eventHandler)
+                    if (del.Equals(eventHandler))
                     {
                         return;
                     }

@@ -77,5 +77,31 @@ namespace Meldanix.Tests.Core
             Assert.Equal(typeof(IDocumentListener), start()?.GetInterface(nameof(IDocumentListener)));
             Assert.Equal(written, File.GetLastWriteTimeUtc(cache));
         }
+
+        [Fact]
+        public void AListenerNamedForSeveralProductsGetsOneHandlerPerDataSource()
+        {
+            // DocumentEventListenerRegistrar names the Meditech listener for three products, so with all
+            // three licensed Register creates it three times and hands each handler to the data
+            // source's event manager; an archive must still reach it once.
+            object registrar = Activator.CreateInstance(Core.GetType("Meldanix.Core.Registration.DocumentEventListenerRegistrar", true), true);
+            MethodInfo register = registrar.GetType().GetMethod("RegisterEventListener", BindingFlags.Instance | BindingFlags.NonPublic);
+            Type listener = Core.GetType("Meldanix.Integrations.Meditech.DocumentListener", true);
+            string first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            foreach (string dataSource in new[] { first, first, first, second })
+            {
+                register.Invoke(registrar, new[] { dataSource, Activator.CreateInstance(listener) });
+            }
+
+            Func<string, Delegate[]> handlers = dataSource =>
+            {
+                object manager = typeof(EventManager).GetMethod("getDataSourceEventManager", BindingFlags.Static | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { dataSource });
+                var handler = (Delegate)typeof(EventManager).GetField("_documentEvent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
+                return handler.GetInvocationList();
+            };
+            Assert.Equal("OnDocumentEvent", Assert.Single(handlers(first)).Method.Name);
+            Assert.Single(handlers(second));
+        }
     }
 }
