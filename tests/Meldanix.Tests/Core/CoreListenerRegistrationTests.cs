@@ -18,6 +18,8 @@ namespace Meldanix.Tests.Core
     public class CoreListenerRegistrationTests
     {
         private static readonly Assembly Core = typeof(RegistrationManager).Assembly;
+        private static readonly Type Registration = Core.GetType("Meldanix.Core.Registration.AssemblyRegistration", true);
+        private static readonly string CacheFile = (string)Registration.GetField("_file", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 
         [Theory]
         [InlineData("DocumentEventListenerRegistrar", "Meldanix.Integrations.Meditech.DocumentListener, Meldanix.Core")]
@@ -32,6 +34,8 @@ namespace Meldanix.Tests.Core
         [InlineData("AdminEventListenerRegistrar", "Meldanix.Core.Collaboration.KnowledgeTransfer.AdminListener, Meldanix.Core")]
         public void TheResolverTheSessionStartsFindsTheCoresListenerAndItHandsItsHandler(string registrarName, string listener)
         {
+            // A first start: the other tests' scans, each with one registrar, leave their own cache.
+            File.Delete(CacheFile);
             ListenerResolverFactory.GetResolver().Initialize();
 
             // The registrar RegistrationManager.Initialize added, and its lookup of the name after the scan.
@@ -56,26 +60,24 @@ namespace Meldanix.Tests.Core
         {
             // AssemblyRegistration keeps the scan in a cache file; every start after the first reads
             // the registrars' types from it instead of scanning the assemblies again.
-            Type registration = Core.GetType("Meldanix.Core.Registration.AssemblyRegistration", true);
-            string cache = (string)registration.GetField("_file", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             const string listener = "Meldanix.Integrations.Meditech.DocumentListener, Meldanix.Core";
             MethodInfo getType = Core.GetType("Meldanix.Core.Registration.Registrar")
                 .GetMethod("GetType", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null);
             Func<Type> start = () =>
             {
                 object registrar = Activator.CreateInstance(Core.GetType("Meldanix.Core.Registration.DocumentEventListenerRegistrar", true), true);
-                Activator.CreateInstance(registration, BindingFlags.Instance | BindingFlags.NonPublic, null,
+                Activator.CreateInstance(Registration, BindingFlags.Instance | BindingFlags.NonPublic, null,
                     new object[] { new[] { (ITypeIdentifier)registrar } }, null);
                 return (Type)getType.Invoke(registrar, new object[] { listener });
             };
 
-            File.Delete(cache);
+            File.Delete(CacheFile);
             Assert.NotNull(start());
-            Assert.True(File.Exists(cache));
-            DateTime written = File.GetLastWriteTimeUtc(cache);
+            Assert.True(File.Exists(CacheFile));
+            DateTime written = File.GetLastWriteTimeUtc(CacheFile);
 
             Assert.Equal(typeof(IDocumentListener), start()?.GetInterface(nameof(IDocumentListener)));
-            Assert.Equal(written, File.GetLastWriteTimeUtc(cache));
+            Assert.Equal(written, File.GetLastWriteTimeUtc(CacheFile));
         }
 
         [Fact]
