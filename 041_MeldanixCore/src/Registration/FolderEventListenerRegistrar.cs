@@ -2,7 +2,8 @@ namespace Meldanix.Core.Registration
 {
     /// <summary>
     /// Registers the same workflow folder listener under each product that uses it. With two of
-    /// these products licensed, the listener is created and attached twice for the data source.
+    /// these products licensed, the listener is created twice; the event manager keeps its handler
+    /// once for the data source.
     /// </summary>
     class FolderEventListenerRegistrar : EventListenerRegistrar<IFolderListener>
     {
