@@ -178,7 +178,7 @@ namespace Meldanix.Applications.Web.DataAccess
         {
             var dataAssembly = typeof(DataService).Assembly;
             var retVal = new Dictionary<DataService, IEnumerable<HttpMethod>>();
-            foreach (var type in dataAssembly.GetTypes())
+            foreach (var type in Meldanix.Workflow.Shared.AssemblyExtensions.GetLoadableTypes(dataAssembly))
             {
                 // Attributes are searched with inherit set to true here but read with false below;
                 // on a subclass that only inherits the attribute, ds is null and Add throws.
@@ -257,7 +257,7 @@ namespace Meldanix.Applications.Web.DataAccess
             var type = typeof(DataService);
 
             // find all types with the attribute DataService in the assembly that declares it
-            foreach (var assemblyType in type.Assembly.GetTypes())
+            foreach (var assemblyType in Meldanix.Workflow.Shared.AssemblyExtensions.GetLoadableTypes(type.Assembly))
             {
                 if (assemblyType.GetCustomAttributes(type, true).Length > 0)
                 {
