@@ -7,6 +7,7 @@ namespace Meldanix.Common.DataCapture
         public ExtractedDocument()
         {
             EOBCheckList = new List<EOBCheck>();
+            LineItemTableList = new ExtractedTableList();
         }
 
         /// <summary>
@@ -18,5 +19,20 @@ namespace Meldanix.Common.DataCapture
         /// The checks extracted from the EOB document.
         /// </summary>
         public List<EOBCheck> EOBCheckList { get; set; }
+
+        /// <summary>
+        /// The line item tables found on the document.
+        /// </summary>
+        public ExtractedTableList LineItemTableList { get; set; }
+
+        /// <summary>
+        /// Index in <see cref="LineItemTableList"/> of the table chosen as the document's line items.
+        /// </summary>
+        public int WinningExtractedTableIndex { get; set; }
+
+        /// <summary>
+        /// Names of the cultures the document's values may be written in.
+        /// </summary>
+        public List<string> PotentialCultureNames { get; set; }
     }
 }
