@@ -8,6 +8,6 @@ namespace Meldanix.Common.DataCapture
         /// <summary>
         /// Index of the recognized page the table was found on.
         /// </summary>
-        public int PageFound { get; set; }
+        public long PageFound { get; set; }
     }
 }

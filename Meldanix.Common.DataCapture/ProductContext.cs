@@ -24,6 +24,7 @@ namespace Meldanix.Common.DataCapture
         EPROCESSING_KEYING,
         EPROCESSING_VERIFY,
         PAYMENT_POSTING,
-        RemittanceAdvice
+        RemittanceAdvice,
+        ShowIntegration
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using Meldanix.Common.DataCapture.Client;
 using Meldanix.Types;
 
 namespace Meldanix.Common.DataCapture
@@ -40,6 +41,16 @@ namespace Meldanix.Common.DataCapture
         public static ExtractedDocument DeserializeExtractedDocument(Element element)
         {
             return (ExtractedDocument)fromElement(element, typeof(ExtractedDocument));
+        }
+
+        public static Element SerializePageRecognitionResults(RecognizedPage page)
+        {
+            return page == null ? null : toElement("pr", page);
+        }
+
+        public static RecognizedPage DeserializePageOcrResults(Element element)
+        {
+            return (RecognizedPage)fromElement(element, typeof(RecognizedPage));
         }
 
         private static bool isSimple(Type type)

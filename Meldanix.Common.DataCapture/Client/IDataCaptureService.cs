@@ -1,0 +1,17 @@
+using System.ServiceModel;
+
+namespace Meldanix.Common.DataCapture.Client
+{
+    /// <summary>
+    /// The calls the application server makes on the data capture server.
+    /// </summary>
+    [ServiceContract]
+    public interface IDataCaptureService
+    {
+        [OperationContract]
+        EmptyResponse Ping();
+
+        [OperationContract]
+        Response<RecognizedDocument> SingleFileRecognizeRequest(RecognitionRequest request);
+    }
+}
