@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Meldanix.Common.DataCapture.Client;
+
 namespace Meldanix.Common.DataCapture
 {
     /// <summary>
@@ -16,5 +19,25 @@ namespace Meldanix.Common.DataCapture
         public ICEOBLearnedTagList EOBFieldLearnedTagList { get; set; }
 
         public ICEOBLearnedTagList EOBKeywordLearnedTagList { get; set; }
+
+        public long BatchID { get; set; }
+
+        public long DocumentID { get; set; }
+
+        public long ScanQueueID { get; set; }
+
+        /// <summary>
+        /// The <see cref="EOBLearningType"/> of the submission, as its number.
+        /// </summary>
+        public long LearningTypeNum { get; set; }
+
+        /// <summary>
+        /// The recognition results of the document's pages, by page ID.
+        /// </summary>
+        public IDictionary<long, RecognizedPage> LearnedPageDictionary { get; set; }
+
+        public IList<LearnedEOBFieldData> LearnedEOBFieldDataList { get; set; }
+
+        public IList<LearnedEOBKeywordData> LearnedEOBKeywordDataList { get; set; }
     }
 }

@@ -16,6 +16,18 @@ namespace Meldanix.Common.DataCapture
             set { base.dataObject.payoritemnum = value; }
         }
 
+        public long ParentPayorID
+        {
+            get { return base.dataObject.parentpayoritemnum; }
+            set { base.dataObject.parentpayoritemnum = value; }
+        }
+
+        public long Status
+        {
+            get { return base.dataObject.status; }
+            set { base.dataObject.status = value; }
+        }
+
         public string PayorName
         {
             get { return base.dataObject.payorname; }

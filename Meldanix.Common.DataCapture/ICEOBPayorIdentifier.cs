@@ -28,10 +28,16 @@ namespace Meldanix.Common.DataCapture
             set { base.dataObject.identifiervalue = value; }
         }
 
-        public long IdentifierType
+        public IdentifierDataTypes IdentifierType
         {
-            get { return base.dataObject.identifiertype; }
-            set { base.dataObject.identifiertype = value; }
+            get { return (IdentifierDataTypes)base.dataObject.identifiertype; }
+            set { base.dataObject.identifiertype = (long)value; }
+        }
+
+        public long Flags
+        {
+            get { return base.dataObject.flags; }
+            set { base.dataObject.flags = value; }
         }
 
         public long RegExID

@@ -53,6 +53,26 @@ namespace Meldanix.Common.DataCapture
             return (RecognizedPage)fromElement(element, typeof(RecognizedPage));
         }
 
+        public static List<EOBSnippetDocumentData> DeserializeEOBSnippetDocumentDataList(ElementList elements)
+        {
+            return elements == null ? null : (List<EOBSnippetDocumentData>)fromElementList(elements, typeof(List<EOBSnippetDocumentData>));
+        }
+
+        public static ParsedLineItemTable DeserializeParsedLineItemTable(Element element)
+        {
+            return (ParsedLineItemTable)fromElement(element, typeof(ParsedLineItemTable));
+        }
+
+        public static IList<LearnedEOBFieldData> DeserializeLearnedEOBFieldDataList(ElementList elements)
+        {
+            return elements == null ? null : (IList<LearnedEOBFieldData>)fromElementList(elements, typeof(List<LearnedEOBFieldData>));
+        }
+
+        public static IList<LearnedEOBKeywordData> DeserializeLearnedEOBKeywordDataList(ElementList elements)
+        {
+            return elements == null ? null : (IList<LearnedEOBKeywordData>)fromElementList(elements, typeof(List<LearnedEOBKeywordData>));
+        }
+
         private static bool isSimple(Type type)
         {
             type = Nullable.GetUnderlyingType(type) ?? type;

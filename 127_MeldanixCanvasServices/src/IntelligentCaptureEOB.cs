@@ -601,7 +601,7 @@ namespace Meldanix.Canvas.Services
                     foreach (Element payorIdent in GetRequestElementList("idntLst"))
                     {
                         IdentifierDataTypes ident_type = IdentifierDataTypes.Undefined;
-                        Enum<IdentifierDataTypes>.TryParse(payorIdent.GetProperty("idntType") as string, ref ident_type);
+                        Enum<IdentifierDataTypes>.TryParse(payorIdent.GetProperty("idntType") as string, out ident_type);
 
                         string ident_value = payorIdent.GetProperty("idntVal") as string;
                         long ident_rgx = 0;

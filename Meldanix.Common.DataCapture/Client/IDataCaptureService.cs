@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ServiceModel;
 
 namespace Meldanix.Common.DataCapture.Client
@@ -13,5 +14,14 @@ namespace Meldanix.Common.DataCapture.Client
 
         [OperationContract]
         Response<RecognizedDocument> SingleFileRecognizeRequest(RecognitionRequest request);
+
+        /// <summary>
+        /// Creates the claim snippet documents; the answer holds their document IDs.
+        /// </summary>
+        [OperationContract]
+        Response<List<long>> SubmitClaimSnippetDataForCreation(EOBSnippetDocumentCreationPackage package);
+
+        [OperationContract]
+        EmptyResponse SubmitEOBLearnedData(EOBLearnedDataPackage package);
     }
 }
