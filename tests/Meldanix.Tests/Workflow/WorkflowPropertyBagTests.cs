@@ -66,7 +66,7 @@ namespace Meldanix.Tests.Workflow
             }
 
             var list = changes.ToList();
-            Assert.Equal(new[] { PropertyBagChangeType.Update, PropertyBagChangeType.Remove, PropertyBagChangeType.Add }, list.Select(o => o.Type));
+            Assert.Equal(new[] { PropertyBagChangeType.Update, PropertyBagChangeType.Remove, PropertyBagChangeType.Add }, list.Select(o => o.Type).ToArray());
             Assert.Equal("x", ((IPropertyBagChangeUpdate)list[0]).OldValue.Value);
 
             // The change set survives the serialization a suspended task carries.
