@@ -9,7 +9,8 @@ namespace Meldanix.Workflow.PropertyBags {
         AllowGet = 3,
         Bypass = 4,
         Cache = 5,
-        CacheAndSave = 6,
+        // The session bag's policy: its reads are cached, as the Unity script bag requires.
+        CacheAndSave = CacheReads,
         CacheRetrievals = 7,
         Current = 8,
         Lazy = 9,

@@ -104,6 +104,9 @@ namespace Meldanix.Tests.Workflow
             var args = (ITaskExecutionArgs)field("_executionArgs").GetValue(executor);
             Assert.True(args.SessionPropertyBag.TryGetValue("FromEarlier", out string kept));
             Assert.Equal("kept", kept);
+
+            // Unity scripts (WorkView's script services) see the session bag through their wrapper.
+            Assert.True(new Meldanix.Workflow.Unity.UnityScriptPropertyBag(Bags.GetSessionPropertyBag(session)).ContainsKey("FromEarlier"));
         }
     }
 }
