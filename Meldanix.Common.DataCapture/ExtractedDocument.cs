@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Meldanix.Common.DataCapture.Client;
 
 namespace Meldanix.Common.DataCapture
 {
@@ -8,6 +9,9 @@ namespace Meldanix.Common.DataCapture
         {
             EOBCheckList = new List<EOBCheck>();
             LineItemTableList = new ExtractedTableList();
+            SingleInstanceKeywords = new List<ExtractedKeywordValue>();
+            APLineItemDetailResults = new List<LineItemDetailResult>();
+            MIKGMappingData = new Dictionary<long, MIKGMappingDataList>();
         }
 
         /// <summary>
@@ -34,5 +38,30 @@ namespace Meldanix.Common.DataCapture
         /// Names of the cultures the document's values may be written in.
         /// </summary>
         public List<string> PotentialCultureNames { get; set; }
+
+        /// <summary>
+        /// The layout of the line item table learned for the document.
+        /// </summary>
+        public ParsedLineItemTable LineItemTableDefinition { get; set; }
+
+        /// <summary>
+        /// The values extracted for single-instance keywords.
+        /// </summary>
+        public List<ExtractedKeywordValue> SingleInstanceKeywords { get; set; }
+
+        /// <summary>
+        /// The vendors identified on an AP document.
+        /// </summary>
+        public VendorIdentificationData VendorIdentificationData { get; set; }
+
+        /// <summary>
+        /// The values of an AP document's line items, one entry per line item.
+        /// </summary>
+        public List<LineItemDetailResult> APLineItemDetailResults { get; set; }
+
+        /// <summary>
+        /// The mapped keyword types of each multi-instance keyword group, by keyword record type ID.
+        /// </summary>
+        public Dictionary<long, MIKGMappingDataList> MIKGMappingData { get; set; }
     }
 }

@@ -9,5 +9,13 @@ namespace Meldanix.Common.DataCapture
         /// Index of the recognized page the table was found on.
         /// </summary>
         public long PageFound { get; set; }
+
+        /// <summary>
+        /// The table's layout as a line item table definition, for a page of the given resolution.
+        /// </summary>
+        public ParsedLineItemTable GetLineItemTableDefinition(double xDpi, double yDpi, string name)
+        {
+            return new ParsedLineItemTable();
+        }
     }
 }

@@ -73,6 +73,34 @@ namespace Meldanix.Common.DataCapture
             return elements == null ? null : (IList<LearnedEOBKeywordData>)fromElementList(elements, typeof(List<LearnedEOBKeywordData>));
         }
 
+        public static Element SerializeSendForwardResult(SendForwardResult result)
+        {
+            return result == null ? null : toElement("out", result);
+        }
+
+        /// <summary>
+        /// A recognized document from the list of its pages' results (page elements), with its
+        /// pages by page ID.
+        /// </summary>
+        public static RecognizedDocument DeserializeRecognizedDocument(ElementList pages)
+        {
+            if (pages == null)
+                return null;
+            RecognizedDocument document = new RecognizedDocument();
+            foreach (Element element in pages)
+            {
+                RecognizedPage page = DeserializePageOcrResults(element);
+                if (page != null)
+                    document.RecognizedPageList[page.PageID] = page;
+            }
+            return document;
+        }
+
+        public static List<RecognizedWord> DeserializeRecognizedWordList(ElementList words)
+        {
+            return words == null ? null : (List<RecognizedWord>)fromElementList(words, typeof(List<RecognizedWord>));
+        }
+
         private static bool isSimple(Type type)
         {
             type = Nullable.GetUnderlyingType(type) ?? type;

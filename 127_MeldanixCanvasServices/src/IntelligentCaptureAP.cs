@@ -626,7 +626,7 @@ namespace Meldanix.Canvas.Services
                     {
                         foreach( var krt in doctype.KeywordRecordTypes )
                         {
-                            if( krt.Type == KeywordStorageType.MultiInstance &&
+                            if( krt.Type == Meldanix.Keywords.KeywordStorageType.MultiInstance &&
                                    krt.KeywordTypes.ContainsID( kt.KeywordTypeID ) )
                             {
                                 mapped = true;
@@ -687,7 +687,7 @@ namespace Meldanix.Canvas.Services
                         {
                             foreach( var krt in doctype.KeywordRecordTypes )
                             {
-                                if( krt.Type == KeywordStorageType.MultiInstance &&
+                                if( krt.Type == Meldanix.Keywords.KeywordStorageType.MultiInstance &&
                                        krt.KeywordTypes.ContainsID( mDT.KeywordTypeID ) )
                                 {
                                     mapped = true;
@@ -1020,7 +1020,7 @@ namespace Meldanix.Canvas.Services
                             var kwXSuspectDataList = new List<ExtractedKeywordValue>();
                             foreach (ICMappedDataType mappedDataType in mappedKwTypes)
                             {
-                                var keywordType = docType.KeywordTypes.Where(x => x.ID == mappedDataType.KeywordTypeID).FirstOrDefault();
+                                var keywordType = docType.KeywordTypes.Where<KeywordType>(x => x.ID == mappedDataType.KeywordTypeID).FirstOrDefault();
                                 if (keywordType != null)
                                 {
                                     CaptureDataTypes captureDataType = CaptureDataTypes.DataNoMatch;
@@ -1095,13 +1095,26 @@ namespace Meldanix.Canvas.Services
                                 // status is kept.
                                 var statusToIndexWith = sendForward ? DocumentStatus.Pending : doc.Status;
 
+                                // Stored as QA review indexes: without workflow and Meditech, and
+                                // without storage's keyword logging where the queue logs keyword
+                                // changes itself.
+                                var storageProperties = new DocumentStorageProperties
+                                {
+                                    StorageOptions = StorageOptions.SkipWorkflow | StorageOptions.SkipMeditech
+                                };
+                                if (procHelper.CurrentIndexProcess.Batch.ScanQueue.LogKeywordModifications)
+                                {
+                                    storageProperties.StorageOptions |= StorageOptions.SkipKeywordLogging;
+                                }
+
                                 IndexProcess.IndexDocument(
                                     doc,
                                     docType,
                                     DataSource.GetDataSourceTime( Session.DataSourceName ),
                                     statusToIndexWith,
                                     extractedRecords,
-                                    procHelper.CurrentIndexProcess.Batch 
+                                    procHelper.CurrentIndexProcess.Batch,
+                                    storageProperties
                                 );
                                 
                                 // Extraction data is stored after indexing, so a failed index
@@ -2156,7 +2169,7 @@ namespace Meldanix.Canvas.Services
             }
 
             //Get LOB Broker configuration for Scan Queue
-            captureConfigurationForLOBBroker = generalCaptureConfigurationListForScanQueue?.FirstOrDefault(c => c.ConfigurationType == CaptureConfigurationType.ERPLOBBroker);
+            captureConfigurationForLOBBroker = generalCaptureConfigurationListForScanQueue?.FirstOrDefault(c => c.ConfigurationType == ConfigurationType.ERPLOBBrokerDefinition);
 
             // if found, verify that the LOBBroker configuration can be deserialized for the scan queue
             if (captureConfigurationForLOBBroker != null)

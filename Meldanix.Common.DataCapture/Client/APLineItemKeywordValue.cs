@@ -1,6 +1,9 @@
 namespace Meldanix.Common.DataCapture.Client
 {
-    public class APLineItemKeywordValue
+    /// <summary>
+    /// A keyword value taken from one line item of an AP document.
+    /// </summary>
+    public class APLineItemKeywordValue : ExtractedKeywordValue
     {
     }
 }

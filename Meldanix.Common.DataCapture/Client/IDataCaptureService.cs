@@ -23,5 +23,11 @@ namespace Meldanix.Common.DataCapture.Client
 
         [OperationContract]
         EmptyResponse SubmitEOBLearnedData(EOBLearnedDataPackage package);
+
+        /// <summary>
+        /// Hands the learned data of an AP document to the server for analysis.
+        /// </summary>
+        [OperationContract]
+        EmptyResponse SubmitLearnedDataForAnalysis(TagLearningPackage package);
     }
 }

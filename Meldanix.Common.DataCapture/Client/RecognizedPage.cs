@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Meldanix.Common.DataCapture.Client
 {
     /// <summary>
@@ -6,5 +8,17 @@ namespace Meldanix.Common.DataCapture.Client
     public class RecognizedPage
     {
         public long PageID { get; set; }
+
+        /// <summary>
+        /// The page image's horizontal and vertical resolution (dots per inch).
+        /// </summary>
+        public double XDpi { get; set; }
+
+        public double YDpi { get; set; }
+
+        /// <summary>
+        /// The words recognized on the page.
+        /// </summary>
+        public List<RecognizedWord> Words { get; set; }
     }
 }
