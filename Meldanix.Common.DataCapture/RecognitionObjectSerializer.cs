@@ -19,6 +19,7 @@ namespace Meldanix.Common.DataCapture
     {
         private const string POTENTIAL_CULTURE_NAMES = "PotentialCultureNames";
         private const string ITEM_VALUE = "v";
+        private const string ITEM_KEY = "k";
 
         public static Element SerializeExtractedDocument(ExtractedDocument document)
         {
@@ -124,6 +125,21 @@ namespace Meldanix.Common.DataCapture
             if (items == null)
                 return toElement(name, value);
             ElementList list = new ElementList(name);
+            IDictionary dictionary = value as IDictionary;
+            if (dictionary != null)
+            {
+                // A dictionary becomes a list of entries, each with its key and value.
+                foreach (DictionaryEntry entry in dictionary)
+                {
+                    if (entry.Value == null)
+                        continue;
+                    Element item = new Element(name);
+                    item[ITEM_KEY] = toValue(name, entry.Key);
+                    item[ITEM_VALUE] = toValue(name, entry.Value);
+                    list.Add(item);
+                }
+                return list;
+            }
             foreach (object item in items)
             {
                 if (item == null)
@@ -182,6 +198,21 @@ namespace Meldanix.Common.DataCapture
 
         private static object fromElementList(ElementList elements, Type listType)
         {
+            Type dictionaryType = listType.IsGenericType && listType.GetGenericTypeDefinition() == typeof(IDictionary<,>)
+                ? listType
+                : listType.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IDictionary<,>));
+            if (dictionaryType != null)
+            {
+                Type[] arguments = dictionaryType.GetGenericArguments();
+                IDictionary dictionary = (IDictionary)Activator.CreateInstance(listType.IsInterface ? typeof(Dictionary<,>).MakeGenericType(arguments) : listType);
+                foreach (Element element in elements)
+                {
+                    object key = fromValue(element[ITEM_KEY], arguments[0]);
+                    if (key != null)
+                        dictionary[key] = fromValue(element[ITEM_VALUE], arguments[1]);
+                }
+                return dictionary;
+            }
             Type item = itemType(listType);
             IList list = (IList)Activator.CreateInstance(listType.IsInterface ? typeof(List<>).MakeGenericType(item) : listType);
             foreach (Element element in elements)
