@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Xml.Linq;
 using Meldanix.Services;
+using Meldanix.Workflow.Shared;
 using Xunit;
 
 namespace Meldanix.Tests.Canvas
@@ -17,7 +18,7 @@ namespace Meldanix.Tests.Canvas
     public class CanvasServiceClassesTests
     {
         public static IEnumerable<object[]> CanvasServiceClasses() =>
-            LoadableTypes()
+            typeof(ServiceClassSkeleton).Assembly.GetLoadableTypes()
                 .Where(t => t.Namespace != null && t.Namespace.StartsWith("Meldanix.Canvas.", StringComparison.Ordinal)
                             && !t.IsAbstract && t.IsSubclassOf(typeof(ServiceClassSkeleton))
                             && t.GetCustomAttributes(typeof(ServiceClassAttribute), false).Length == 1
@@ -26,13 +27,6 @@ namespace Meldanix.Tests.Canvas
                             && t.Name != "DocumentServiceClass")
                 .OrderBy(t => t.FullName)
                 .Select(t => new object[] { t.FullName });
-
-        private static IEnumerable<Type> LoadableTypes()
-        {
-            // Under Mono a few types of the assembly name framework types Mono does not ship.
-            try { return typeof(ServiceClassSkeleton).Assembly.GetTypes(); }
-            catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
-        }
 
         [Theory]
         [MemberData(nameof(CanvasServiceClasses))]

@@ -28,10 +28,7 @@ namespace Meldanix.Tests.Data
         {
             // A column declared as another class than its definition's data type fails the
             // table's Columns initializer, and with it every query on the table.
-            Type[] types;
-            try { types = typeof(doctypexblockattr).Assembly.GetTypes(); }
-            catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-            var failed = types
+            var failed = Meldanix.Workflow.Shared.AssemblyExtensions.GetLoadableTypes(typeof(doctypexblockattr).Assembly)
                 .Where(t => t.Namespace == "FenteLor" && t.IsNested && t.Name == "Columns" && t.DeclaringType.GetField("_tableDef", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic) != null)
                 .Where(t => { try { RuntimeHelpers.RunClassConstructor(t.TypeHandle); return false; } catch (TypeInitializationException) { return true; } })
                 .Select(t => t.DeclaringType.Name).ToList();
