@@ -656,12 +656,28 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
     internal class DigitalSignaturesServiceModel : UnityServiceModel
     {
         public const string SIGNATURE_VALIDITY = "Validity";
+        public const string SIGNATURES = "Signatures";
 
         #region Response Properties
         public DigitalSignatureUtility.SigningResult SignatureValidity
         {
             // Translate our server-side enum values for client-side enum values
             set { this.Response.AddParameter(SIGNATURE_VALIDITY, TranslateToClientSideEnumeration(value)); }
+        }
+
+        /// <summary>
+        /// Who signed (ID and name), when (epoch seconds) and in which sequence, one element a signature.
+        /// </summary>
+        public void SetSignatures(Session session, DigitalSignatureList signatures)
+        {
+            var list = new ElementList(SIGNATURES);
+            foreach (DigitalSignature signature in signatures)
+            {
+                UserInfo user = UserInfo.FromID(session, signature.UserID);
+                list.Add(new Element("Signature", "SequenceNumber", signature.SequenceNumber, "UserID", signature.UserID,
+                    "UserName", user != null ? user.Name : string.Empty, "Timestamp", Meldanix.Public.Utility.DateTimeToEpoch(signature.Timestamp)));
+            }
+            this.Response.AddParameter(SIGNATURES, list);
         }
         #endregion
 

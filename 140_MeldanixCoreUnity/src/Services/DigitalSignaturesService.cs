@@ -71,5 +71,25 @@ namespace Meldanix.Core.Unity.Services
 			// The result goes back to the client through the Validity out parameter.
 			model.SignatureValidity = DigitalSignatureUtility.VerifyDigitalSignature( Session, rendition );
 		}
+
+		// List the signatures on a document and return them, newest first, with the validity
+		[ServiceMethod( "GetDocumentSignatures" )]
+		[ServiceParameter( "DocumentID", true, ServiceParameterDirection.In )]
+		[ServiceParameter( "RevisionID", true, ServiceParameterDirection.In )]
+		[ServiceParameter( "FileTypeID", true, ServiceParameterDirection.In )]
+		[ServiceParameter( "Signatures", true, ServiceParameterDirection.Out )]
+		[ServiceParameter( "Validity", true, ServiceParameterDirection.Out )]
+		private void GetDocumentSignatures()
+		{
+			ServiceUtility.RequireSession( Session );
+			var model = new DigitalSignaturesServiceModel( this,
+				SoaRequest, SoaResponse );
+
+			var rendition = model.GetRequestedRendition( Session );
+			model.SetSignatures( Session, rendition.GetDigitalSignaturesByType( DigitalSignature.SignatureTypes.AllTypes ) );
+			// Viewing the signatures is not a verification, so nothing is logged to the audit trail.
+			DigitalSignatureUtility.SigningMethod method;
+			model.SignatureValidity = DigitalSignatureUtility.VerifyDigitalSignature( Session, rendition, false, out method );
+		}
 	}
 }
