@@ -117,14 +117,40 @@ namespace Meldanix.Public {
 		/// </param>
 		private static void LoadFactory(Assembly asm, string factoryClass) {
 			try {
-				// If the class is missing or is not an IFactory, null is stored for that assembly.
+				// If the class is missing or is not an IFactory, null is stored for that assembly,
+				// unless one was loaded for it before. Every part is built into one assembly, so
+				// its factories are chained there.
 				IFactory factory = asm.CreateInstance(factoryClass) as IFactory;
-				_factories[asm] = factory;
+				IFactory loaded = _factories[asm] as IFactory;
+				_factories[asm] = loaded == null || factory == null ? factory ?? loaded : new FactoryChain(loaded, factory);
 			} catch { // Squelch any errors.  
 			}
 		} // (overloaded) LoadFactory
 		#endregion
 
+		#endregion
+
+		#region FactoryChain
+		/// <summary>
+		/// The factories of one assembly: the first that creates the type answers.
+		/// </summary>
+		private sealed class FactoryChain : IFactory {
+			private readonly IFactory _first;
+			private readonly IFactory _second;
+
+			public FactoryChain(IFactory first, IFactory second) {
+				_first = first;
+				_second = second;
+			}
+
+			public object CreateObject(Type type) {
+				try {
+					return _first.CreateObject(type);
+				} catch {
+					return _second.CreateObject(type);
+				}
+			}
+		}
 		#endregion
 
 		#region public static methods
