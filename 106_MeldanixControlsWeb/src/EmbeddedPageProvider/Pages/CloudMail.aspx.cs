@@ -550,7 +550,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
                 // add extension
                 fileName += string.Format(".{0}", extension);
 
-                var fileBytes = StreamServerUtility.CopyFileTransferStreamToBase64String(Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamID);
+                var fileBytes = Meldanix.Applications.Web.Utilities.StreamServerUtility.CopyFileTransferStreamToBase64String(Soa.ServiceClient, Meldanix.Services.Client.ServiceClientConfiguration.Instance.Url, streamID);
 
                 // We should be receiving the authorization token from the session
                 accesstoken = this.GetSessionToken(tokenParam);
