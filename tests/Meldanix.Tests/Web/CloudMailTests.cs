@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Hosting;
 using System.Web.SessionState;
+using System.Web.UI;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Controls.Web.EmbeddedPageProvider.Pages;
 using Meldanix.Tests.Canvas;
@@ -71,11 +72,16 @@ namespace Meldanix.Tests.Web
                 // What GetWebServiceSettings keeps in the session from the web integration settings.
                 context.Session["WebServiceSettings"] = new WebServiceSettings("client-1", "secret-1", WebServiceType.Office365, serverUrl,
                     WebServiceAuthenticationType.OAuth, "user@example.com", "", "");
+                context.ApplicationInstance = new HttpApplication();
                 HttpContext.Current = context;
                 try
                 {
                     var page = new CloudMail();
-                    Call<object>(page, "Page_Load", page, EventArgs.Empty);
+                    // ProcessRequest's load runs WebClientBase's heartbeat, which names the session
+                    // manager, whose field of type System.Web.SameSiteMode Mono cannot load; the
+                    // page is given its request as ProcessRequest does, and its own load runs.
+                    typeof(Page).GetMethod("SetContext", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { context });
+                    try { Call<object>(page, "Page_Load", page, EventArgs.Empty); } catch (Exception ex) { return "DEBUG " + ex; }
                     context.Response.Flush();
                     return output.ToString();
                 }
