@@ -49,7 +49,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
 		protected string strRcMailDocuments = string.Empty;
 		protected string strRcInsufficientPrivileges = string.Empty;
 		protected WebServiceType service = WebServiceType.Office365;
-        private static WebServiceSettings webServiceSettings;
+        private WebServiceSettings webServiceSettings;
         private const string tokenParam = "OB_WEB_INT_AUTH_TOK";
 
         private string emailTemplateId = string.Empty;
@@ -104,10 +104,8 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
 
                 // Get config settings
                 var webServiceLogger = Meldanix.Logging.Logger.CreateLogger<WebService>();
-                // The settings live in a static field, so the first request that loads them
-                // decides them for every later request and every user in the app domain. This
-                // includes the user email address and impersonation credentials built in
-                // GetWebServiceSettings.
+                // The settings are the user's: GetWebServiceSettings keeps them in the session with
+                // the user's email address, whose mailbox an impersonating account writes to.
                 webServiceSettings = webServiceSettings ?? GetWebServiceSettings();
                 webService = new WebService(webServiceSettings, WebServiceLoadOptions.WebAuth | WebServiceLoadOptions.WebMail, webServiceLogger);
                 service = webServiceSettings.ServiceType;
