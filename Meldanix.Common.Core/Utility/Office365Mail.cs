@@ -37,8 +37,8 @@ namespace Meldanix.Common.Core.Utility
         }
 
         /// <summary>
-        /// Saves the draft in the signed-in user's mailbox; without the user's token, in the
-        /// settings' user's mailbox as the impersonating account (or unsigned with NoAuth).
+        /// Saves the draft in the signed-in user's mailbox (OAuth); otherwise in the settings' user's
+        /// mailbox, signed in as the impersonating account (Impersonated) or unsigned (NoAuth).
         /// </summary>
         public WebMailDraft CreateDraft(WebMailMessage mail, WebMailAttachment[] attachments, string accessToken)
         {
