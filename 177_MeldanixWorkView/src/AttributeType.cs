@@ -306,5 +306,10 @@ namespace Meldanix.WorkView
         ItemTextData = LongText,
         PlainTextData = PlainText,
         DocumentByParentObjectId = Document,
+        // The Canvas filter service's (127) names: the drop-down lists the administrator (global
+        // choice list) and the user define, and free-form text.
+        DropdownAdmin = GlobalChoice,
+        DropdownUser = UserDefinedChoiceList,
+        FreeForm = FreeformText,
     }
 }

@@ -441,5 +441,9 @@ namespace Meldanix.WorkView
         SharePointDocument = ExternalSharePoint,
         SharePointFolder = ExternalSharePoint,
         UserDirectiveToCreateObject = UsableClass,
+        // The Canvas filter service's (127) out-of-box note and email classes, whose results are
+        // not paged: WorkView's stock extension lists, which the query does not walk as tables.
+        OutOfBoxNote = WvStockExtListData,
+        OutOfBoxEmail = WvStockExtListData,
     }
 }

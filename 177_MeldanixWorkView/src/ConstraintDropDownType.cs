@@ -37,5 +37,11 @@ namespace Meldanix.WorkView
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         DataSetList = 4,
         Never = 5,
+
+        // The Canvas filter service's (127) search types of a relationship constraint's lookahead:
+        // the search wizard looks in all objects of the attribute's class, the tabbed one in the
+        // filter's results (its fixed constraints applied).
+        OpenSearchWizard = SearchAllClassResults,
+        Tabbed = SearchFilterResultsOnly,
     }
 }

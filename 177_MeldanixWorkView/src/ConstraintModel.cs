@@ -5,6 +5,8 @@ namespace Meldanix.WorkView
     /// </summary>
     public class ConstraintModel
     {
+        public string DottedAddress { get; set; }
+
         public string Value { get; set; }
 
         public wvOperator Operator { get; set; }

@@ -205,6 +205,12 @@ namespace Meldanix.WorkView
         Includes = Like,
         Begins = 37,
         Ends = 38,
+
+        // The Canvas filter service's (127) names: the operator a constraint takes when none is
+        // chosen (Equal, as the query's joins and 098's operator strings default to), and the
+        // client's open parenthesis, a sub group's opening as the calendar view (024) writes it.
+        Default = Equal,
+        OpenParentheses = BeginSubGroup,
     }
     
     /// <summary>

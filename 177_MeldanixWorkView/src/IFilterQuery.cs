@@ -259,10 +259,10 @@ namespace Meldanix.WorkView
         /// This maps to 'BY' in webquery and enables an orderby clause to be applied to the query.
         /// </summary>
         /// <param name="dottedAddress">The DottedAddress: mandatory.</param>
-        /// <param name="sortType">The sorttype of either ascending or descending.</param>
+        /// <param name="sortType">The sorttype of either ascending or descending; ascending when not given.</param>
         /// <exception cref="ArgumentNullException">Thrown if DottedAddress is empty or null.</exception>
         /// <exception cref="ObjectNotFoundException">Thrown if the dotted address is invalid.</exception>
-        IFilterSort AddSort(string dottedAddress, SortType sortType);
+        IFilterSort AddSort(string dottedAddress, SortType sortType = SortType.ASC);
 
         /// <summary>
         /// Removes runtime sorts and fixed sorts alike, so the results come back in an unspecified

@@ -92,6 +92,9 @@ namespace Meldanix.WorkView
         WorkView = 6,
         // The Canvas tiles' name for a check bound to no module.
         Unspecified = Unknown,
+        // The Canvas WorkView filter service's (127) name for the filter bar's search: the WorkView
+        // module, as the WorkView API's filter execution (098) names it.
+        Search = WorkView,
     }
 
     /// <summary>
@@ -1174,6 +1177,9 @@ namespace Meldanix.WorkView
         LoadFileCompressed = 7,
         // The configuration repository's (017) name for the JSON serializer.
         JsonNewtonsoft = JSON,
+        // The Canvas WorkView filter service's (127) name for the compressed model it reads back
+        // as a CompressedFilterModel.
+        Dynamic = CompressedJSON,
     }
 
     public enum SimpleObjectType

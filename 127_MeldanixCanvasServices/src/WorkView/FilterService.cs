@@ -1239,7 +1239,7 @@ namespace Meldanix.Canvas.Services.WorkView
 
                 for (int ix = 0; ix < constraintValues.Count; ++ix)
                 {
-                    Element ele = constraintValues[ix];
+                    Element ele = (Element)constraintValues[ix];
                     var constraintValue = (ele.GetProperty("value") == null ? string.Empty : ele.GetProperty("value")).ToString();
                     var dottedAddress = ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IDottedAddressProvider>().CreateDottedAddress(Session, 
                                                                                                    query.Filter.Class, 

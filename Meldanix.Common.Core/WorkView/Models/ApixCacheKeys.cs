@@ -1,5 +1,11 @@
+using Meldanix.Core;
+
 namespace Meldanix.Common.Core.WorkView.Models {
-    public enum ApixCacheKeys {
-        QueryCursor = 0,
+    /// <summary>
+    /// The session cache keys the WorkView filter services keep their entries under.
+    /// </summary>
+    public static class ApixCacheKeys {
+        /// <summary>The session's open filter cursors, by cursor id.</summary>
+        public const CacheKey QueryCursor = CacheKey.WVFilterCursor;
     }
 }

@@ -11,13 +11,31 @@ namespace Meldanix.Common.Core.WorkView.Models.FilterModels {
 
         /// <summary>Reads one of the values the model was built from, by name.</summary>
         public bool TryGetValue(string arg1, out object arg2) { return _values.TryGetValue(arg1, out arg2); }
-        public int Count { get; set; }
         public object flags { get; set; }
+
+        /// <summary>The name of the object the results are related to (a sub filter's object).</summary>
+        public string ObjectName { get; set; }
+
+        /// <summary>Whether the query that gave the results held full-text constraints.</summary>
+        public bool ContainsFullTextConstraints { get; set; }
+
+        /// <summary>
+        /// The results element (see FilterModel.CreateElement) with the total count, the related
+        /// object's name and whether full-text constraints were applied.
+        /// </summary>
+        public static Element CreateElement(CompressedFilterModel model) {
+            Element element = FilterModel.CreateElement(model);
+            element["Count"] = model.Count;
+            element["ObjectName"] = model.ObjectName;
+            element["ContainsFullTextConstraints"] = model.ContainsFullTextConstraints;
+            return element;
+        }
 
         /// <summary>
         /// Builds the model from the filter results element the server returns: every property of the
-        /// element is kept by name, Count is the number of result rows (the "FilterResults" list, when the
-        /// element holds one) and flags is the element's "flags" value. A null element gives an empty model.
+        /// element is kept by name, Count is the element's total "Count" or else the number of result rows
+        /// (the "FilterResults" list, when the element holds one) and flags is the element's "flags" value.
+        /// A null element gives an empty model.
         /// </summary>
         public static CompressedFilterModel CreateFromElement(Element element) {
             var model = new CompressedFilterModel();
@@ -28,7 +46,7 @@ namespace Meldanix.Common.Core.WorkView.Models.FilterModels {
                 model._values[name] = element[name];
             }
             var rows = element.GetRequestProperty("FilterResults", (ElementList)null);
-            model.Count = rows != null ? rows.Count : 0;
+            model.Count = element.GetRequestProperty("Count", rows != null ? rows.Count : 0L);
             object flags;
             model.TryGetValue("flags", out flags);
             model.flags = flags;
