@@ -1175,10 +1175,10 @@ namespace Meldanix.WorkView
         Excel = 5,
         JSON = 6,
         LoadFileCompressed = 7,
-        // The configuration repository's (017) name for the JSON serializer.
-        JsonNewtonsoft = JSON,
-        // The Canvas WorkView filter service's (127) name for the compressed model it reads back
-        // as a CompressedFilterModel.
+        // The names the configuration repository's filter preview (017) and the Canvas WorkView
+        // filter service (127) give the compressed serializer: both read the model back as a
+        // CompressedFilterModel.
+        JsonNewtonsoft = CompressedJSON,
         Dynamic = CompressedJSON,
     }
 
