@@ -41,6 +41,8 @@ namespace Meldanix.Tests.Canvas
 
             Assert.NotNull(found);
             Assert.IsType(type, found);
+            // The class's static serializers, which its first request builds.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
         }
     
         [Fact]
