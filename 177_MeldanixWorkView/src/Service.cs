@@ -92,6 +92,9 @@ namespace Meldanix.WorkView
         WorkView = 6,
         // The Canvas tiles' name for a check bound to no module.
         Unspecified = Unknown,
+        // The Canvas WorkView filter service's (127) name for the filter bar's search: the WorkView
+        // module, as the WorkView API's filter execution (098) names it.
+        Search = WorkView,
     }
 
     /// <summary>
@@ -1172,8 +1175,11 @@ namespace Meldanix.WorkView
         Excel = 5,
         JSON = 6,
         LoadFileCompressed = 7,
-        // The configuration repository's (017) name for the JSON serializer.
-        JsonNewtonsoft = JSON,
+        // The names the configuration repository's filter preview (017) and the Canvas WorkView
+        // filter service (127) give the compressed serializer: both read the model back as a
+        // CompressedFilterModel.
+        JsonNewtonsoft = CompressedJSON,
+        Dynamic = CompressedJSON,
     }
 
     public enum SimpleObjectType
