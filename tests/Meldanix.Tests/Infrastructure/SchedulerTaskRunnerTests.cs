@@ -11,7 +11,8 @@ namespace Meldanix.Tests.Infrastructure
     /// The scheduler runs a stored task through the runner SchedulerTaskMetaController finds for the
     /// task's type (SchedulerTask.Execute → FindSchedulableTask): the system tasks that
     /// SchedulerSystemTasks.EnsureDatabaseUpdated stores when a scheduler service starts, and the
-    /// tasks an administrator stores for the applications (Unity scripts, capture processes, DICOM).
+    /// tasks an administrator stores for the applications (Unity scripts, capture processes, DICOM)
+    /// and for platter management.
     /// </summary>
     public class SchedulerTaskRunnerTests
     {
@@ -35,6 +36,7 @@ namespace Meldanix.Tests.Infrastructure
         [InlineData("RemoveOrphanedCustomBatches", "Meldanix.Core.Applications.CaptureProcess.SchedulerSystemTasks.RemoveOrphanedCustomBatchesTaskMeta")]
         [InlineData("RemoveOrphanedScanBatches", "Meldanix.Core.Applications.CaptureProcess.SchedulerSystemTasks.RemoveOrphanedScanBatchesTaskMeta")]
         [InlineData("PurgeWorkstationMonitorTable", "Meldanix.Core.Applications.WorkstationMonitor.WorkstationMonitorTaskMeta")]
+        [InlineData("PMS3UploadCacheProcessing", "Meldanix.Core.PlatterManagementProcesses.Scheduler.S3UploadCacheTaskMeta")]
         public void EachSystemTaskIsRunByItsOwnRunner(string systemTask, string meta)
         {
             Assert.Equal(meta, SchedulerTaskMetaController.GetSchedulerTaskMetaForTaskType(StoredTaskType(systemTask)).GetType().FullName);
@@ -44,6 +46,13 @@ namespace Meldanix.Tests.Infrastructure
         [InlineData(SchedulerTaskType.AdvancedAdmin, "Meldanix.Core.Applications.Unity.Scheduler.ExecuteScriptSchedulerTaskMeta")]
         [InlineData(SchedulerTaskType.CaptureProcessSchedulerTask, "Meldanix.Core.Applications.CaptureProcess.Scheduler.CaptureProcessSchedulerTaskMeta")]
         [InlineData(SchedulerTaskType.DICOMThumbnail, "Meldanix.Core.Applications.DICOM.Scheduler.DICOMThumbnailRetrievalTaskMeta")]
+        [InlineData(SchedulerTaskType.PlatterAnalysisTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.AnalysisTaskMeta")]
+        [InlineData(SchedulerTaskType.PlatterIncompleteCommitTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.IncompleteCommitTaskMeta")]
+        [InlineData(SchedulerTaskType.PlatterIncompleteDeleteTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.IncompleteDeleteTaskMeta")]
+        [InlineData(SchedulerTaskType.PlatterDeletionTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.PlatterDeletionTaskMeta")]
+        [InlineData(SchedulerTaskType.DGMigrationTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.DiskGroupMigrationTaskMeta")]
+        [InlineData(SchedulerTaskType.ConversionDGMigrationTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.ConversionDGMigrationTaskMeta")]
+        [InlineData(SchedulerTaskType.S3DGAnalysisTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.S3DGAnalysisTaskMeta")]
         public void TheApplicationsTasksAreRunByTheirOwnRunners(SchedulerTaskType taskType, string meta)
         {
             Assert.Equal(meta, SchedulerTaskMetaController.GetSchedulerTaskMetaForTaskType(taskType).GetType().FullName);
