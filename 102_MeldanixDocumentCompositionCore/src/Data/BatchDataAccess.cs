@@ -91,6 +91,15 @@ namespace Meldanix.DocumentComposition.Core.Data
             }
         }
 
+        /// <summary>
+        /// How many queued requests one batch run claims: the WorkBatchSize setting, or 1000 when
+        /// it is missing or not above zero.
+        /// </summary>
+        public static int WorkBatchSize
+        {
+            get { return _workSize > 0 ? _workSize : 1000; }
+        }
+
         internal BatchDataAccess(DatabaseContext context)
         {
             _context = context;
