@@ -1234,7 +1234,7 @@ namespace Meldanix.Core.ReportServices
             return true;
         }
 
-        private static string validateWorksheetName(string name, HashSet<string> existingNames)
+        internal static string validateWorksheetName(string name, HashSet<string> existingNames)
         {
             // Each of / \ : ? * [ ] becomes "_", so "Q1/Q2" becomes "Q1_Q2". The name is then cut
             // to 31 characters and made unique among the sheets already named.
