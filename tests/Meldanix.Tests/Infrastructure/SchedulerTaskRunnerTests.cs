@@ -53,6 +53,7 @@ namespace Meldanix.Tests.Infrastructure
         [InlineData(SchedulerTaskType.DGMigrationTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.DiskGroupMigrationTaskMeta")]
         [InlineData(SchedulerTaskType.ConversionDGMigrationTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.ConversionDGMigrationTaskMeta")]
         [InlineData(SchedulerTaskType.S3DGAnalysisTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.S3DGAnalysisTaskMeta")]
+        [InlineData(SchedulerTaskType.ReportingServices, "Meldanix.Core.ReportServices.Scheduler.RSDataProviderSchedulerTaskMeta")]
         public void TheApplicationsTasksAreRunByTheirOwnRunners(SchedulerTaskType taskType, string meta)
         {
             Assert.Equal(meta, SchedulerTaskMetaController.GetSchedulerTaskMetaForTaskType(taskType).GetType().FullName);
