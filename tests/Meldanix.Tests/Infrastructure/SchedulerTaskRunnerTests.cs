@@ -54,6 +54,7 @@ namespace Meldanix.Tests.Infrastructure
         [InlineData(SchedulerTaskType.ConversionDGMigrationTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.ConversionDGMigrationTaskMeta")]
         [InlineData(SchedulerTaskType.S3DGAnalysisTask, "Meldanix.Core.PlatterManagementProcesses.Scheduler.S3DGAnalysisTaskMeta")]
         [InlineData(SchedulerTaskType.DocumentCompositionTask, "Meldanix.Office.DocumentComposition.DocumentCompositionTaskMeta")]
+        [InlineData(SchedulerTaskType.ReportingServices, "Meldanix.Core.ReportServices.Scheduler.RSDataProviderSchedulerTaskMeta")]
         public void TheApplicationsTasksAreRunByTheirOwnRunners(SchedulerTaskType taskType, string meta)
         {
             Assert.Equal(meta, SchedulerTaskMetaController.GetSchedulerTaskMetaForTaskType(taskType).GetType().FullName);
