@@ -21,7 +21,6 @@ namespace Meldanix.Workflow.Core.PropertyBags
         private const string ChangesElement = "PropertyBagChanges";
         private const string ChangeElement = "Change";
         private const string TypeAttribute = "Type";
-        private const string ValueElement = "Value";
         private const string OldValueElement = "OldValue";
         private const string NewValueElement = "NewValue";
 
@@ -47,7 +46,7 @@ namespace Meldanix.Workflow.Core.PropertyBags
                 switch (change.Type)
                 {
                     case PropertyBagChangeType.Add:
-                        element.Add(XmlPropertyBagTransform.ToElement(ValueElement, ((IPropertyBagChangeAdd)change).Value));
+                        element.Add(XmlPropertyBagTransform.ToElement(XmlPropertyBagTransform.ValueElement, ((IPropertyBagChangeAdd)change).Value));
                         break;
                     case PropertyBagChangeType.Update:
                         var update = (IPropertyBagChangeUpdate)change;
@@ -55,7 +54,7 @@ namespace Meldanix.Workflow.Core.PropertyBags
                             XmlPropertyBagTransform.ToElement(NewValueElement, update.NewValue));
                         break;
                     case PropertyBagChangeType.Remove:
-                        element.Add(XmlPropertyBagTransform.ToElement(ValueElement, ((IPropertyBagChangeRemove)change).Value));
+                        element.Add(XmlPropertyBagTransform.ToElement(XmlPropertyBagTransform.ValueElement, ((IPropertyBagChangeRemove)change).Value));
                         break;
                 }
                 root.Add(element);
@@ -86,11 +85,11 @@ namespace Meldanix.Workflow.Core.PropertyBags
             switch (type)
             {
                 case PropertyBagChangeType.Add:
-                    return _changesProvider.CreateAddChange(name, ReadValue(element, ValueElement));
+                    return _changesProvider.CreateAddChange(name, ReadValue(element, XmlPropertyBagTransform.ValueElement));
                 case PropertyBagChangeType.Update:
                     return _changesProvider.CreateUpdateChange(name, ReadValue(element, OldValueElement), ReadValue(element, NewValueElement));
                 case PropertyBagChangeType.Remove:
-                    return _changesProvider.CreateRemoveChange(name, ReadValue(element, ValueElement));
+                    return _changesProvider.CreateRemoveChange(name, ReadValue(element, XmlPropertyBagTransform.ValueElement));
                 default:
                     throw new FormatException(string.Format("Unsupported property bag change type: {0}", type));
             }
