@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Threading;
 
 namespace PIM
 {
@@ -12,7 +14,13 @@ namespace PIM
     public static class PIMManager
     {
         private static readonly object _syncLock = new object();
+        private static readonly HashSet<IDisposable> _runningWorkers = new HashSet<IDisposable>();
         private static string _tempDirectory;
+
+        /// <summary>
+        /// The environment variable that names the host's process id to an isolated process.
+        /// </summary>
+        internal const string HostVariable = "PIM_HOST";
 
         /// <summary>
         /// True between <see cref="Start"/> and <see cref="Stop"/>.
@@ -55,10 +63,20 @@ namespace PIM
         }
 
         /// <summary>
-        /// Stops the manager and removes its temporary directory.
+        /// Stops the manager: ends the isolated processes still running and removes its temporary
+        /// directory.
         /// </summary>
         public static void Stop()
         {
+            List<IDisposable> workers;
+            lock (_runningWorkers)
+            {
+                workers = new List<IDisposable>(_runningWorkers);
+            }
+            foreach (IDisposable worker in workers)
+            {
+                worker.Dispose();
+            }
             lock (_syncLock)
             {
                 if (!IsStarted)
@@ -92,11 +110,52 @@ namespace PIM
         }
 
         /// <summary>
-        /// The directory holding the isolated processes' executables: the application's own.
+        /// The directory holding the isolated processes' executables: the application's own (a web
+        /// application's bin).
         /// </summary>
         internal static string ExecutableDirectory
         {
-            get { return AppDomain.CurrentDomain.RelativeSearchPath ?? AppDomain.CurrentDomain.BaseDirectory; }
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AppDomain.CurrentDomain.RelativeSearchPath ?? ""); }
+        }
+
+        /// <summary>
+        /// Records a worker whose process runs (<paramref name="running"/>) or has ended.
+        /// </summary>
+        internal static void Track(IDisposable worker, bool running)
+        {
+            lock (_runningWorkers)
+            {
+                if (running)
+                {
+                    _runningWorkers.Add(worker);
+                }
+                else
+                {
+                    _runningWorkers.Remove(worker);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Called by an isolated process at its start: when a host started it, the process ends
+        /// once the host closes the process's standard input, as a worker does when disposed or
+        /// when the host ends.
+        /// </summary>
+        public static void EndWithHost()
+        {
+            if (Environment.GetEnvironmentVariable(HostVariable) == null)
+            {
+                return;
+            }
+            var watcher = new Thread(() =>
+            {
+                while (Console.In.ReadLine() != null)
+                {
+                }
+                Environment.Exit(0);
+            });
+            watcher.IsBackground = true;
+            watcher.Start();
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace PIM
         where TSend : TransmissionPacket
         where TReceive : TransmissionPacket
     {
+        private const int ExitWait = 5000;
         private readonly object _syncLock = new object();
         private readonly string _executable;
         private Process _process;
@@ -58,8 +59,13 @@ namespace PIM
                 UseShellExecute = false,
                 CreateNoWindow = true,
                 WorkingDirectory = PIMManager.ExecutableDirectory,
+                // The process's standard input stays open while this worker holds it; the process
+                // ends when it closes (PIMManager.EndWithHost), so it never outlives its host.
+                RedirectStandardInput = true,
             };
+            startInfo.EnvironmentVariables[PIMManager.HostVariable] = Process.GetCurrentProcess().Id.ToString();
             _process = Process.Start(startInfo);
+            PIMManager.Track(this, true);
             _client = new NamedPipeClient<TReceive, TSend>(pipeName, ".");
             _client.Start();
         }
@@ -74,9 +80,12 @@ namespace PIM
             }
             if (_process != null)
             {
+                PIMManager.Track(this, false);
                 try
                 {
-                    if (!_process.HasExited)
+                    // Closing its input asks the process to end; one that does not is killed.
+                    _process.StandardInput.Close();
+                    if (!_process.WaitForExit(ExitWait))
                     {
                         _process.Kill();
                     }

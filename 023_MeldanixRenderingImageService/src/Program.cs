@@ -50,6 +50,7 @@ namespace Meldanix.Rendering.ImageService
             _server = new NamedPipeServer<ImageProperties, ImageProperties>(_pipeName, ClientMessage);
             
             ImageServiceLogging.LogInfoMessage(String.Format("Meldanix Image Rendering Service [{0}] online.", _pipeName));
+            PIM.PIMManager.EndWithHost();
             _server.Start();
         }
 

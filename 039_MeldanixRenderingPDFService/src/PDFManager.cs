@@ -45,7 +45,7 @@ namespace Meldanix.Rendering.PDFService
             }
             catch (Exception e)
             {
-                props.Response.Exception = e.Message;
+                props.Response.Exception = (e as TargetInvocationException)?.InnerException?.Message ?? e.Message;
                 props.Response.Error = true;
             }
         }

@@ -20,6 +20,7 @@ namespace Meldanix.Rendering.PDFService
             _pdfManager = new PDFManager(Directory.GetCurrentDirectory());
             _server = new NamedPipeServer<PDFProperties, PDFProperties>(_pipeName, ClientMessage);
             PDFServiceLogging.LogInfoMessage($"Meldanix PDF Rendering Service [{_pipeName}] online.");
+            PIM.PIMManager.EndWithHost();
             _server.Start();
         }
 

@@ -78,8 +78,9 @@ namespace Meldanix.PDF
         }
 
         /// <summary>
-        /// Joins the PDF files <paramref name="listOfFiles"/>, in their order, into one new PDF
-        /// file and returns its path; the caller owns the file.
+        /// Joins the files <paramref name="listOfFiles"/>, in their order, into one new PDF file and
+        /// returns its path; the caller owns the file. A file that is not a PDF is an image: each of
+        /// its pages becomes a page.
         /// </summary>
         public string CreatePDF(List<string> listOfFiles)
         {
@@ -87,10 +88,12 @@ namespace Meldanix.PDF
             {
                 foreach (string file in listOfFiles)
                 {
-                    using (var source = new PDFDocument(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read)))
+                    var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read);
+                    using (var source = new PDFDocument(isPDF(stream) ? stream : global::Meldanix.Core.PDF.Datalogics.PDFUtility.CreatePDFFromImageStream(stream, new global::Meldanix.Core.PDFGeneratorProperties())))
                     {
                         document.Append(source);
                     }
+                    stream.Dispose();
                 }
                 return document.Save(PDFDocument.PDFContentType.PDF);
             }
@@ -240,6 +243,14 @@ namespace Meldanix.PDF
                 }
                 return document.Save(PDFDocument.PDFContentType.PDF);
             }
+        }
+
+        private static bool isPDF(Stream stream)
+        {
+            var signature = new byte[4];
+            int read = stream.Read(signature, 0, signature.Length);
+            stream.Position = 0;
+            return read == 4 && signature[0] == '%' && signature[1] == 'P' && signature[2] == 'D' && signature[3] == 'F';
         }
 
         private static FileStream openTemporary(string fileName)

@@ -24,6 +24,7 @@ namespace Meldanix.Rendering.Chromium
             _server = new NamedPipeServer<BrowserProperties, BrowserProperties>(_pipeName, ClientMessage);
             WebBrowserServiceLogging.LogInformationMessage($"Meldanix Chromium Rendering Service [{_pipeName}] online.");
             // The process runs until this call returns.
+            PIM.PIMManager.EndWithHost();
             _server.Start();
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for OBIMGLIB, the product's native imaging library, which is not available here.
 // It keeps the library's handle-based calling form and does, through System.Drawing, the work
 // System.Drawing can do (load, page count, file type, size, flip, invert, gray, resize, rotate by
-// quarter turns, crop, erase, merge, save to a file). Everything else answers
+// quarter turns, crop, erase, merge, save to a file or to memory). Everything else answers
 // NOT_SUPPORTED_IN_THIS_VERSION, as the library does for a feature its build lacks.
 using System;
 using System.Collections.Generic;
@@ -85,14 +85,23 @@ namespace Meldanix.Drawing
 
         private static Bitmap redraw(System.Drawing.Image source, int width, int height, InterpolationMode mode, PixelFormat format = PixelFormat.Format32bppArgb, ImageAttributes attributes = null)
         {
-            var target = new Bitmap(width, height, format);
-            target.SetResolution(source.HorizontalResolution, source.VerticalResolution);
+            var target = keepResolution(new Bitmap(width, height, format), source);
             using (var g = Graphics.FromImage(target))
             {
                 g.InterpolationMode = mode;
                 g.DrawImage(source, new Rectangle(0, 0, width, height), 0, 0, source.Width, source.Height, GraphicsUnit.Pixel, attributes);
             }
             return target;
+        }
+
+        /// <summary>
+        /// Gives a copy the resolution of its source, else 96 dpi: libgdiplus leaves a copy at 0 dpi,
+        /// which SetResolution refuses.
+        /// </summary>
+        private static Bitmap keepResolution(Bitmap copy, System.Drawing.Image source)
+        {
+            copy.SetResolution(source.HorizontalResolution > 0 ? source.HorizontalResolution : 96, source.VerticalResolution > 0 ? source.VerticalResolution : 96);
+            return copy;
         }
 
         private static int bitDepth(Bitmap bitmap)
@@ -129,7 +138,7 @@ namespace Meldanix.Drawing
                     return (int)ObImgLibErrors.PAGE_NOT_FOUND;
                 if (pages > 1)
                     image.SelectActiveFrame(FrameDimension.Page, page);
-                return add(new Bitmap(image));
+                return add(keepResolution(new Bitmap(image), image));
             }
         }
 
@@ -470,6 +479,47 @@ namespace Meldanix.Drawing
 
         internal static int IMG_save_bitmap(int handle, string fileName, int fileType)
         {
+            return save(handle, fileType, (bitmap, format, codec, parameters) =>
+            {
+                if (codec == null)
+                    bitmap.Save(fileName, format);
+                else
+                    bitmap.Save(fileName, codec, parameters);
+            });
+        }
+
+        /// <summary>
+        /// Writes the image, as <paramref name="buffer"/>'s block can hold it, and answers the bytes
+        /// used, or DISK_FULL when the block is too small: the block's size is the one its allocator
+        /// reports (Marshal.AllocHGlobal allocates with malloc under Mono).
+        /// </summary>
+        internal static int IMG_save_bitmap_mem(int handle, IntPtr buffer, int fileType)
+        {
+            byte[] bytes = null;
+            int result = save(handle, fileType, (bitmap, format, codec, parameters) =>
+            {
+                using (var stream = new MemoryStream())
+                {
+                    if (codec == null)
+                        bitmap.Save(stream, format);
+                    else
+                        bitmap.Save(stream, codec, parameters);
+                    bytes = stream.ToArray();
+                }
+            });
+            if (result < 0)
+                return result;
+            if ((ulong)bytes.Length >= malloc_usable_size(buffer).ToUInt64())
+                return (int)ObImgLibErrors.DISK_FULL;
+            Marshal.Copy(bytes, 0, buffer, bytes.Length);
+            return bytes.Length;
+        }
+
+        [DllImport("libc")]
+        private static extern UIntPtr malloc_usable_size(IntPtr block);
+
+        private static int save(int handle, int fileType, Action<Bitmap, ImageFormat, ImageCodecInfo, EncoderParameters> write)
+        {
             var entry = get(handle);
             if (entry == null)
                 return (int)ObImgLibErrors.BAD_HANDLE;
@@ -499,22 +549,13 @@ namespace Meldanix.Drawing
             var codec = ImageCodecInfo.GetImageEncoders().FirstOrDefault(c => c.FormatID == format.Guid);
             try
             {
-                if (codec == null || parameters.Param[0] == null)
-                    entry.Bitmap.Save(fileName, format);
-                else
-                    entry.Bitmap.Save(fileName, codec, parameters);
+                write(entry.Bitmap, format, parameters.Param[0] == null ? null : codec, parameters);
             }
             catch (ExternalException)
             {
                 return (int)ObImgLibErrors.CANT_CREATE_FILE;
             }
             return 0;
-        }
-
-        internal static int IMG_save_bitmap_mem(int handle, IntPtr buffer, int fileType)
-        {
-            // The buffer comes without its size, so nothing can be written into it safely.
-            return NotSupported;
         }
 
         internal static int IMG_bayer_mono(int handle) { return NotSupported; }

@@ -1,7 +1,10 @@
-// Stand-in for CefSharp.Core's Cef: the initialization state and the global cookie store. No
-// Chromium runtime stands behind it: initializing only records the settings.
+// Stand-in for CefSharp.Core's Cef: initializing starts one headless Chromium for the process
+// (DevTools: Debian's /usr/bin/chromium in a fresh profile under the settings' cache path); Shutdown,
+// or the end of the process, closes it and removes the profile. The global cookie store is kept
+// here, not handed to Chromium.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -10,20 +13,44 @@ namespace CefSharp
     public static class Cef
     {
         private static readonly CookieManager _cookieManager = new CookieManager();
+        private static readonly object _syncLock = new object();
 
         public static bool IsInitialized { get; private set; }
 
-        /// <summary>No Chromium is loaded, so no version is known.</summary>
-        public static string ChromiumVersion => "0.0.0.0";
+        /// <summary>The running Chromium, while initialized.</summary>
+        internal static DevTools Chromium { get; private set; }
+
+        /// <summary>Chromium's version, once initialized.</summary>
+        public static string ChromiumVersion => Chromium == null ? "0.0.0.0" : ((string)Chromium.Call("Browser.getVersion").GetAwaiter().GetResult()["product"]).Split('/').Last();
 
         public static bool Initialize(CefSettingsBase settings)
         {
-            if (IsInitialized)
+            lock (_syncLock)
             {
-                throw new Exception("Cef can only be initialized once per process.");
+                if (IsInitialized)
+                {
+                    throw new Exception("Cef can only be initialized once per process.");
+                }
+                Chromium = DevTools.Start(Path.Combine(settings.CachePath ?? Path.GetTempPath(), "chromium-" + Guid.NewGuid().ToString("N")));
+                AppDomain.CurrentDomain.ProcessExit += (sender, e) => Shutdown();
+                IsInitialized = true;
+                return true;
             }
-            IsInitialized = true;
-            return true;
+        }
+
+        /// <summary>Closes Chromium and removes its profile.</summary>
+        public static void Shutdown()
+        {
+            lock (_syncLock)
+            {
+                if (!IsInitialized)
+                {
+                    return;
+                }
+                IsInitialized = false;
+                Chromium.Dispose();
+                Chromium = null;
+            }
         }
 
         public static ICookieManager GetGlobalCookieManager()

@@ -1,5 +1,6 @@
 // Stand-in for CefSharp's browser, frame, request and response interfaces, the handler interfaces
-// that parts 031/053 implement, and their callbacks. With no renderer, nothing calls the handlers.
+// that parts 031/053 implement, and their callbacks. The browsers of CefSharp.OffScreen call none of
+// the handlers.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;

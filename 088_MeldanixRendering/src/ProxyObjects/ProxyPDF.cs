@@ -47,8 +47,7 @@ namespace Meldanix.Rendering.ProxyObjects
 			IImage image = null;
 			IssueProxyCommand(stream, PDFCommand.GetImage, delegate(PDFProperties props)
 			{
-				// The page to render travels to the worker in the PageCount field.
-				props.PageCount = page;
+				props.PageNumber = page;
 				props.ImageRenderingProperties = imageProps;
 			}, delegate(PDFProperties props)
 			{
@@ -223,15 +222,21 @@ namespace Meldanix.Rendering.ProxyObjects
 		}
 
 		/// <summary>
-		/// This asks the worker to drop the state it holds under _key. Each call sends the command
-		/// again.
+		/// This asks the worker to drop the state it holds under _key, then ends the worker.
 		/// </summary>
 		public void Dispose()
 		{
 			PDFProperties pdfProp = new PDFProperties();
 			pdfProp.Key = _key;
 			pdfProp.PDFCommand = PDFCommand.Dispose;
-			_worker.Send(pdfProp);
+			try
+			{
+				_worker.Send(pdfProp);
+			}
+			finally
+			{
+				_worker.Dispose();
+			}
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using Meldanix.Drawing;
 using Meldanix.Rendering.ProxyObjects;
 using Xunit;
 
@@ -10,6 +11,15 @@ namespace Meldanix.Tests.Rendering
     // isolation manager and sends it each command over a named pipe.
     public class IsolatedImageProcessTests
     {
+        public IsolatedImageProcessTests()
+        {
+            // The proxy hands files over under ONBASETEMP or TEMP, which the server's start command sets.
+            if (System.Environment.GetEnvironmentVariable("TEMP") == null)
+            {
+                System.Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath());
+            }
+        }
+
         [Fact]
         public void ProxyImageIsLoadedAndRotatedInTheImageServiceProcess()
         {
@@ -25,6 +35,36 @@ namespace Meldanix.Tests.Rendering
                 Assert.Equal(new Size(40, 20), image.CurrentSize);
                 image.Rotate(9000);
                 Assert.Equal(new Size(20, 40), image.CurrentSize);
+            }
+        }
+
+        [Fact]
+        public void ProxyImageTurnedGrayAndResizedComesBackWithItsSizeAndPixels()
+        {
+            var png = new MemoryStream();
+            using (var bmp = new Bitmap(40, 20))
+            {
+                using (var g = Graphics.FromImage(bmp))
+                {
+                    g.FillRectangle(Brushes.Red, 0, 0, 20, 20);
+                    g.FillRectangle(Brushes.Blue, 20, 0, 20, 20);
+                }
+                bmp.Save(png, ImageFormat.Png);
+            }
+            png.Position = 0;
+
+            using (var image = ProxyImage.FromStream(png, 0, 0, false, null))
+            {
+                image.ColorGray();
+                image.Resize(20, 10);
+                using (var saved = image.SaveToMemoryStream(new ImageSaveProps { FileType = ImageFileType.PNG }))
+                using (var bmp = new Bitmap(saved))
+                {
+                    Assert.Equal(new Size(20, 10), bmp.Size);
+                    // Gray is 0.299 R + 0.587 G + 0.114 B.
+                    Assert.Equal(Color.FromArgb(76, 76, 76).ToArgb(), bmp.GetPixel(2, 5).ToArgb());
+                    Assert.Equal(Color.FromArgb(29, 29, 29).ToArgb(), bmp.GetPixel(17, 5).ToArgb());
+                }
             }
         }
     }
