@@ -6,7 +6,7 @@ namespace Meldanix.ADCU
 	public enum TablespaceOptions
 	{
 		Single, Default, Custom,
-		// No table space option set: the same as Default.
-		None = Default
+		// No tablespaces: the schema's tablespaces are not made.
+		None
 	}	
 }

@@ -250,11 +250,11 @@ namespace Meldanix.Data
       DateTimeTimeZone = DateTimeOffset,
       DateTimeTz = DateTimeOffset,
       DateTimeWithTimeZone = DateTimeOffset,
+      D = DateTimeOffset,
       Time = DateTimeOffset,
       TIME = DateTimeOffset,
       // DateTime
       AbsTime = DateTime,
-      D = DateTime,
       DATA_TYPE_DATETIME = DateTime,
       DATE = DateTime,
       DATE_TIME = DateTime,

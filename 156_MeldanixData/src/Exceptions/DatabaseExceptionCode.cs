@@ -34,6 +34,7 @@ namespace Meldanix.Data.Exceptions {
         Integrity = 64,
         RecordExists = 128,
         Timeout = 256,
-        UniqueConstraintViolated = 512,
+        // A row refused by a unique constraint or a unique index.
+        UniqueConstraintViolated = UniqueConstraint | UniqueIndex,
     }
 }

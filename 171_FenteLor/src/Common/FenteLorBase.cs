@@ -172,10 +172,10 @@ namespace FenteLor.Common
 		{
 			var dataObjects = new List<DataObject>();
 
-			// Only direct subclasses of DataObject in this assembly become tables; deeper
-			// subclasses are not picked up.
-			var types = typeof( FenteLorBase ).Assembly.GetTypes().Where(
-				t => t.BaseType == typeof( DataObject ) && this.CheckAttributes( t.GetCustomAttributesData() ) );
+			// Only direct subclasses of DataObject among the table objects (namespace FenteLor, in
+			// the assembly that holds every part) become tables; deeper subclasses are not picked up.
+			var types = Meldanix.Workflow.Shared.AssemblyExtensions.GetLoadableTypes( typeof( FenteLorBase ).Assembly ).Where(
+				t => t.Namespace == "FenteLor" && t.BaseType == typeof( DataObject ) && this.CheckAttributes( t.GetCustomAttributesData() ) );
 
 			foreach ( var type in types )
 			{
