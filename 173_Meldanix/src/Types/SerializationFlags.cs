@@ -37,6 +37,10 @@ namespace Meldanix.Types
 
         ValidationVersion1      = 0x00000100,
 		Columns = 4,
-		ValidateRequestSignature_v3 = 8,
+        /// <summary>
+        /// What the ASMX service reads a request with when its minimum validation version is
+        /// None and the client's header names a serialization: URL-encoded, as those clients write.
+        /// </summary>
+        ValidateRequestSignature_v3 = SerializationFlags.V1URLEncode,
 	}
 }

@@ -19,7 +19,7 @@ namespace Meldanix.Tests.Services
     public class HttpHandlerTests
     {
         // The request an ASP.NET host would hand the handler; no server is started.
-        private sealed class WorkerRequest : HttpWorkerRequest
+        internal sealed class WorkerRequest : HttpWorkerRequest
         {
             private readonly string _verb, _path, _query;
             private readonly byte[] _body;

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Meldanix.Services.Web.Service, Meldanix.Core" %>
