@@ -69,9 +69,11 @@ namespace Meldanix.Tests.Services
         private static HttpContext Run(IHttpHandler handler, WorkerRequest request)
         {
             // Read the configuration first: outside a hosted site, configuration read while a request
-            // is current looks for a Web.config of that request.
+            // is current looks for a Web.config of that request. So does the service class scan
+            // (some classes read settings as they load): it runs first too.
             Assert.NotNull(Meldanix.Logging.Logger.ILogger);
             Assert.NotNull(Meldanix.Services.Configuration.Config);
+            Assert.True(Meldanix.Services.ServiceItemCache.IsServiceProviderDefined("CANVAS"));
             var context = new HttpContext(request);
             HttpContext.Current = context;
             try
