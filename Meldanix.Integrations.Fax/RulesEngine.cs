@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
+using System.Xml.Linq;
 using Meldanix.Integrations.Fax.Interfaces;
 
 namespace Meldanix.Integrations.Fax
@@ -61,6 +62,36 @@ namespace Meldanix.Integrations.Fax
             {
                 _activity = value;
                 ActivityChanged?.Invoke(value, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Replaces the rules with those of a faxrules.xml file: under its root, one Rule element a
+        /// rule (attributes Name and DocumentTypeID, the document type its faxes are archived to),
+        /// holding a Permitted element for each user or group it applies to (attributes ID and
+        /// ParentID as the fax server's permission objects have them, and Name) and a Condition
+        /// element for each fax property value it tests (attributes Property and Value).
+        /// </summary>
+        public void LoadRules(string path)
+        {
+            Rules.Clear();
+            foreach (XElement element in XDocument.Load(path).Root.Elements("Rule"))
+            {
+                var rule = new FaxRule
+                {
+                    Name = (string)element.Attribute("Name"),
+                    ArchivalInfo = (long)element.Attribute("DocumentTypeID")
+                };
+                foreach (XElement permitted in element.Elements("Permitted"))
+                {
+                    rule.Permissions.Permitted.Add(new PermissionObject((string)permitted.Attribute("Name"),
+                        (string)permitted.Attribute("ID") ?? string.Empty, (string)permitted.Attribute("ParentID") ?? string.Empty));
+                }
+                foreach (XElement condition in element.Elements("Condition"))
+                {
+                    rule.Conditions[(string)condition.Attribute("Property")] = (string)condition.Attribute("Value");
+                }
+                Rules.Add(rule);
             }
         }
 

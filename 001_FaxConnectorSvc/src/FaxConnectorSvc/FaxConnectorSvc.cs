@@ -168,6 +168,8 @@ namespace FaxConnectorSvc
                 foreach (OperationDescription ops in operationDescriptions)
                 {
                     //set the ItemsInObjectGraph to the max to ensure all data can be returned
+                    if (ops.Behaviors.Find<DataContractSerializerOperationBehavior>() == null)
+                        ops.Behaviors.Add(new DataContractSerializerOperationBehavior(ops));
                     ops.Behaviors.Find<System.ServiceModel.Description.DataContractSerializerOperationBehavior>().MaxItemsInObjectGraph = int.MaxValue;
                 }
 
@@ -274,6 +276,7 @@ namespace FaxConnectorSvc
                     //Create a new Rules Engine.
                     _rulesEngine = new RulesEngine(faxServer, onBaseServer, _configuration);
                     _rulesEngine.ActivityChanged += new RulesEngine.ActivityChangedEventHandler(ActivityChanged);
+                    _rulesEngine.LoadRules(LocalConfiguration.RulesPath);
 
                     if (_heartbeat is object)
                     {

@@ -13,6 +13,7 @@ namespace FaxConnectorSvc {
         /// </summary>
         static LocalConfiguration() {
             configPath = string.Format(@"{0}\config.xml", Path.GetDirectoryName(Assembly.GetEntryAssembly().Location));
+            RulesPath = string.Format(@"{0}\faxrules.xml", Path.GetDirectoryName(Assembly.GetEntryAssembly().Location));
             _configString = null;
 
             if(File.Exists(configPath)) {
@@ -34,6 +35,12 @@ namespace FaxConnectorSvc {
         #endregion
 
         static public bool Loaded {
+            get;
+            private set;
+        }
+
+        /// <summary>The fax rules file, faxrules.xml beside config.xml.</summary>
+        static public string RulesPath {
             get;
             private set;
         }
