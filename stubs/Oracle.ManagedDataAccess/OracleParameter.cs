@@ -101,6 +101,10 @@ namespace Oracle.ManagedDataAccess.Client
                 case char _:
                     value = Convert.ToString(value, CultureInfo.InvariantCulture);
                     break;
+                case IConvertible convertible when convertible.GetType().Assembly != typeof(object).Assembly:
+                    // A value of the program's own type goes as the framework value it converts to.
+                    value = Convert.ChangeType(value, convertible.GetTypeCode(), CultureInfo.InvariantCulture);
+                    break;
             }
             bool textType = IsTyped && (OracleDbType == OracleDbType.Varchar2 || OracleDbType == OracleDbType.NVarchar2
                 || OracleDbType == OracleDbType.Char || OracleDbType == OracleDbType.NChar || OracleDbType == OracleDbType.Clob
