@@ -38,8 +38,11 @@ namespace ResponsiveApps
             {
                 string sessionId = appServices.Connect(dataSource, args[1], args[2]);
                 Console.WriteLine("Signed in: session " + sessionId);
+                // Made before the request: outside a web application Mono reads a cookie's settings
+                // from the program's configuration only while no HttpContext is current.
+                var cookie = new HttpCookie(SessionCookie.KEY, new SessionCookie(dataSource, sessionId).Value);
                 HttpContext.Current = new HttpContext(new HttpRequest(string.Empty, "http://127.0.0.1/", string.Empty), new HttpResponse(TextWriter.Null));
-                HttpContext.Current.Request.Cookies.Add(new HttpCookie(SessionCookie.KEY, new SessionCookie(dataSource, sessionId).Value));
+                HttpContext.Current.Request.Cookies.Add(cookie);
                 using (AsyncScopedLifestyle.BeginScope(container))
                 {
                     Session session = container.GetInstance<Session>();
