@@ -101,6 +101,10 @@ namespace Oracle.ManagedDataAccess.Client
                 case char _:
                     value = Convert.ToString(value, CultureInfo.InvariantCulture);
                     break;
+                // An enum or the code's own convertible type (an id) goes as the value it converts to.
+                case IConvertible convertible when value.GetType().IsEnum || Type.GetTypeCode(value.GetType()) == TypeCode.Object:
+                    value = Convert.ChangeType(value, convertible.GetTypeCode(), CultureInfo.InvariantCulture);
+                    break;
             }
             bool textType = IsTyped && (OracleDbType == OracleDbType.Varchar2 || OracleDbType == OracleDbType.NVarchar2
                 || OracleDbType == OracleDbType.Char || OracleDbType == OracleDbType.NChar || OracleDbType == OracleDbType.Clob
