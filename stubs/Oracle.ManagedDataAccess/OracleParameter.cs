@@ -101,8 +101,8 @@ namespace Oracle.ManagedDataAccess.Client
                 case char _:
                     value = Convert.ToString(value, CultureInfo.InvariantCulture);
                     break;
-                case IConvertible convertible when convertible.GetType().Assembly != typeof(object).Assembly:
-                    // A value of the program's own type goes as the framework value it converts to.
+                // An enum or the code's own convertible type (an id) goes as the value it converts to.
+                case IConvertible convertible when value.GetType().IsEnum || Type.GetTypeCode(value.GetType()) == TypeCode.Object:
                     value = Convert.ChangeType(value, convertible.GetTypeCode(), CultureInfo.InvariantCulture);
                     break;
             }
