@@ -134,9 +134,9 @@ namespace Meldanix.Core.Timers
 			}
             // The built-in handlers go in first, so config entries cannot override "Workview" or
             // "Script".
-            TimerHandlerInfo handler=new TimerHandlerInfo("Workview","Meldanix.Core.Timers.dll","Meldanix.Core.Timers.WorkViewTimerHandler");
+            TimerHandlerInfo handler=new TimerHandlerInfo("Workview","Meldanix.Core.dll","Meldanix.Core.Timers.WorkViewTimerHandler");
 			handlerInfo.Add(handler);
-			handler=new TimerHandlerInfo("Script","Meldanix.Core.Timers.dll","Meldanix.Core.Timers.ScriptTimerHandler");
+			handler=new TimerHandlerInfo("Script","Meldanix.Core.dll","Meldanix.Core.Timers.ScriptTimerHandler");
 			handlerInfo.Add(handler);
             var handlerNode=section.SelectSingleNode("TimerHandlers");
 			if (handlerNode!=null)

@@ -605,7 +605,7 @@ namespace Meldanix.Core.Timers
 			if ( i < 0 ) {
 				string location = System.Reflection.Assembly.GetExecutingAssembly().Location;
 				
-				i = location.LastIndexOf('\\');
+				i = location.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 				this.assemblyName = location.Substring(0, i+1) + assemblyName;
 			} else {
 				this.assemblyName = assemblyName ;

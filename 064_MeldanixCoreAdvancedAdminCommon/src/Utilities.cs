@@ -508,6 +508,12 @@ namespace Meldanix.Core.AdvancedAdmin.Common
 		/// </summary>
 		private static bool gotConsole()
 		{
+			// Unix has no console window API (kernel32, user32); a console program there writes
+			// to its terminal.
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+			{
+				return true;
+			}
 			IntPtr consoleWindow = GetConsoleWindow();
 			IntPtr consoleProcessId = IntPtr.Zero;
 			GetWindowThreadProcessId(consoleWindow, ref consoleProcessId);

@@ -32,9 +32,9 @@ namespace Meldanix.Core.ERS
         // Single throws if the plugin exports none or more than one direct subclass; the subclass
         // needs a public parameterless constructor for Activator.
         // Every plugin is built into this one assembly: the plugin's factory is the subclass in the
-        // namespace that the plugin assembly is named after.
+        // namespace that the plugin assembly is named after, among the assembly's types that load.
         string plugin = System.IO.Path.GetFileNameWithoutExtension(config.PluginAssembly.Replace('\\', '/'));
-        factory = (ERSFactoryBase)Activator.CreateInstance(typeof(ERSFactoryBase).Assembly.GetExportedTypes().Single(t => t.BaseType == typeof(ERSFactoryBase) && t.Namespace.StartsWith(plugin)));
+        factory = (ERSFactoryBase)Activator.CreateInstance(Meldanix.Workflow.Shared.AssemblyExtensions.GetLoadableTypes(typeof(ERSFactoryBase).Assembly).Single(t => t.BaseType == typeof(ERSFactoryBase) && t.Namespace.StartsWith(plugin)));
         // Config is assigned after construction, so a plugin constructor cannot read it.
         factory.Config = config;
 
