@@ -76,6 +76,8 @@ namespace Meldanix.Tests.Data
                     throw new InvalidOperationException("prepare-database.sh failed: " + output);
                 }
             }
+            // The pooled connections of a database made earlier in this process were ended with it.
+            Npgsql.NpgsqlConnection.ClearAllPools();
         }
     }
 }
