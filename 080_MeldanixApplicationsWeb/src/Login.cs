@@ -1114,7 +1114,7 @@ namespace Meldanix.Applications.Web
                 if (Utility.IsVirtualRootSecure)
                     cookie.Secure = true;
 
-                cookie.SameSite = SessionManager.currentSameSiteMode;
+                SessionManager.ApplySameSite(cookie);
 
                 currentContext.Response.Cookies.Add(cookie);
             }
@@ -1133,7 +1133,7 @@ namespace Meldanix.Applications.Web
             if (Utility.IsVirtualRootSecure)
                 authCookie.Secure = true;
 
-            authCookie.SameSite = SessionManager.currentSameSiteMode;
+            SessionManager.ApplySameSite(authCookie);
 
             currentContext.Response.Cookies.Set(authCookie);
 
@@ -1173,7 +1173,7 @@ namespace Meldanix.Applications.Web
                 emptyCookie.HttpOnly = true;
                 if (Utility.IsVirtualRootSecure)
                     emptyCookie.Secure = true;
-                emptyCookie.SameSite = SessionManager.currentSameSiteMode;
+                SessionManager.ApplySameSite(emptyCookie);
 
 
                 currentContext.Response.Cookies.Set(emptyCookie);
@@ -1313,7 +1313,7 @@ namespace Meldanix.Applications.Web
                     if (Utility.IsVirtualRootSecure)
                         cookie.Secure = true;
 
-                    cookie.SameSite = SessionManager.currentSameSiteMode;
+                    SessionManager.ApplySameSite(cookie);
 
                     //make sure that headers are not written out, because we can't do anything about that at this point in the code
                     if(!currentContext.Response.HeadersWritten)

@@ -662,6 +662,14 @@ namespace Meldanix.Applications.Web
                         return XmlEncode(val);
                     case EscapeType.None:
                         return val;
+                    case EscapeType.All:
+                        // HTML encoding, then the escaping a JavaScript string needs.
+                        return HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(val));
+                    case EscapeType.CSharpStringOctal:
+                        // Every character but letters, digits and spaces as an octal escape
+                        // (\ooo), or \uXXXX above \377, for a quoted script string.
+                        return string.Concat(System.Linq.Enumerable.Select(val ?? string.Empty, c => char.IsLetterOrDigit(c) || c == ' ' ? c.ToString()
+                            : c <= '\xFF' ? "\\" + Convert.ToString(c, 8).PadLeft(3, '0') : "\\u" + ((int)c).ToString("X4")));
                     default:
                         // Reached only for an EscapeType value not listed here, such as one cast
                         // from an integer.

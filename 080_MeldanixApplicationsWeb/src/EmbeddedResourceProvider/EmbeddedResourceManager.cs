@@ -262,13 +262,13 @@ namespace Meldanix.Applications.Web.EmbeddedResourceProvider
             // as well.
             if (HttpContext.Current.ApplicationInstance.Modules.AllKeys.Contains(routingModule))
             {
-                // Reads private HttpApplication fields through reflection; a framework whose field
-                // names differ would make this throw instead of returning false.
+                // Reads private HttpApplication fields through reflection; a framework without
+                // that field (Mono) leaves the value false.
                 var moduleInfo = typeof(HttpApplication)
                     .GetField("_moduleConfigInfo", BindingFlags.Static | BindingFlags.NonPublic)
-                    .GetValue(HttpContext.Current.ApplicationInstance);
+                    ?.GetValue(HttpContext.Current.ApplicationInstance) as IEnumerable<object>;
 
-                foreach (var info in (IEnumerable<object>)moduleInfo)
+                foreach (var info in moduleInfo ?? Enumerable.Empty<object>())
                 {
                     var name = (String)info.GetType().GetField("_name", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(info);
                     var precondition = (String)info.GetType().GetField("_precondition", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(info);

@@ -25,12 +25,13 @@ namespace Meldanix.Applications.Web.Utilities
         private const string NOT_SET = "<NOT_SET>";
 
         /// <summary>
-        /// Gets the current SameSite mode setting from the web.config
+        /// Gets the current SameSite mode setting from the web.config, by its name
         /// </summary>
         /// <remarks>
-        /// On any error, it will revert to Lax.
+        /// On any error, it will revert to Lax. The name is kept rather than a SameSiteMode,
+        /// which runtimes without that type (Mono) cannot load.
         /// </remarks>
-        public static readonly SameSiteMode currentSameSiteMode = SameSiteMode.Lax;
+        public static readonly string currentSameSiteMode = "Lax";
 
         /// <summary>
         /// Initializes a new instance of the <see cref="SessionManager"/> class.
@@ -48,12 +49,24 @@ namespace Meldanix.Applications.Web.Utilities
             {
                 System.Configuration.Configuration webConfigurationManager = WebConfigurationManager.OpenWebConfiguration("~");
                 SessionStateSection sessionState = (SessionStateSection)webConfigurationManager.GetSection("system.web/sessionState");
-                currentSameSiteMode = sessionState.CookieSameSite;
+                currentSameSiteMode = sessionState.ElementInformation.Properties["cookieSameSite"]?.Value?.ToString() ?? "Lax";
             }
             catch (Exception)
             {
                 //If we can't access the web.config, just revert to Lax. Don't do anything more complex here.
-                currentSameSiteMode = SameSiteMode.Lax;
+                currentSameSiteMode = "Lax";
+            }
+        }
+
+        /// <summary>
+        /// Sets the current SameSite mode on the cookie where the runtime's cookie has one.
+        /// </summary>
+        public static void ApplySameSite(HttpCookie cookie)
+        {
+            var sameSite = typeof(HttpCookie).GetProperty("SameSite");
+            if (sameSite != null)
+            {
+                sameSite.SetValue(cookie, Enum.Parse(sameSite.PropertyType, currentSameSiteMode));
             }
         }
 
@@ -193,7 +206,7 @@ namespace Meldanix.Applications.Web.Utilities
             {
                 httpResponse.Cookies[GUID_COOKIE_NAME].Secure = true;
             }
-            httpResponse.Cookies[GUID_COOKIE_NAME].SameSite = currentSameSiteMode;
+            ApplySameSite(httpResponse.Cookies[GUID_COOKIE_NAME]);
         }
 
         public TimeSpan TimeSinceLastRequest

@@ -1,0 +1,6 @@
+<%@ Page Language="C#" LinePragmas="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.Close" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><title><%= strRcCloseTitle %></title></head>
+<body><p><%= strRcCloseMessage %></p></body>
+</html>

@@ -1,0 +1,152 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Web;
+using System.Web.Routing;
+using System.Xml.Linq;
+using Meldanix.Applications.Web.DataAccess;
+using Meldanix.Controls.Web.EmbeddedPageProvider;
+using Meldanix.Tests.Data;
+using Meldanix.Types;
+using Xunit;
+
+namespace Meldanix.Tests.Web
+{
+    /// <summary>
+    /// The web client's login and logout requests (provider OnBase\Client), as its Login class
+    /// builds them, sent to the application server's service in this process against the created
+    /// database; and the web client site's handlers, routes and embedded pages.
+    /// </summary>
+    public class ClientLoginTests : IClassFixture<CreatedDatabase>
+    {
+        private static readonly string SiteFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+            "..", "..", "..", "..", "..", "080_MeldanixApplicationsWeb", "site");
+
+        public ClientLoginTests(CreatedDatabase database)
+        {
+            Assert.True(database.Created);
+        }
+
+        private static Response Execute(string name, params (string Name, object Value)[] parameters)
+        {
+            var request = new Request { ServiceProvider = "OnBase\\Client", Name = name };
+            foreach (var parameter in parameters)
+            {
+                request.AddParameter(parameter.Name, parameter.Value);
+            }
+            var requests = new RequestList();
+            requests.Add(request);
+            string xml = Meldanix.Services.Web.Service.Execute(
+                Meldanix.Public.Utility.ServiceObjectToXml(requests, SerializationContext.ClientDefault), SerializationContext.ClientDefault);
+            var responses = new ResponseList();
+            responses.ReadXml(xml, SerializationContext.Empty);
+            return (Response)responses[0];
+        }
+
+        [Fact]
+        public void AWrongPasswordIsAnsweredWithTheCoresOwnLoginMessageAndALogoutOfNoSessionEndsNothing()
+        {
+            var authProps = new Element("AuthProps");
+            authProps["DataSource"] = CreatedDatabase.DataSourceName;
+            authProps["UserName"] = "MANAGER";
+            authProps["Password"] = "wrong";
+            authProps["idpToken"] = null;
+            authProps["SecurityLogClientType"] = Meldanix.Common.Core.LoginClientType.Html;
+            authProps["InstitutionID"] = 0L;
+            authProps["DomainName"] = null;
+            var props = new Element("Properties");
+            props["SessionID"] = null;
+            props["LocaleName"] = "en-US";
+
+            Response login = Execute("Login\\Authenticate", ("AuthProps", authProps), ("Properties", props));
+
+            Assert.Null(login.Error);
+            Assert.Null(login.Parameters.Values["SessionId"]);
+            // The message that the core's logon handler gives for a failed authentication, and a
+            // login type that the web client's HandleAuthenticationResponse parses.
+            Assert.Equal(Meldanix.Localization.Strings.GetString("STR_RC_GLOBAL_LOGIN_FAILED"), login.Parameters.Values["ErrorMessage"]);
+            Enum.Parse(typeof(Meldanix.Authentication.AuthenticationMethod), (string)login.Parameters.Values["loginType"]);
+
+            Response logout = Execute("Logout\\DisconnectSession", ("SessionID", Guid.NewGuid().ToString()));
+            Assert.Null(logout.Error);
+            Response valid = Execute("Login\\ValidateSessionId", ("SessionID", Guid.NewGuid().ToString()));
+            Assert.False(Convert.ToBoolean(valid.Parameters.Values["IsValid"]));
+        }
+
+        [Fact]
+        public void TheWebServerLicenceStaysInForceAndAnUnreachableDataSourceIsNotAlive()
+        {
+            // The created database holds no licence: the licence manager refuses, and no
+            // licence is reported.
+            Response licence = Execute("Login\\CheckForWebServerLicense", ("DataSourceName", CreatedDatabase.DataSourceName));
+            Assert.NotNull(licence.Error);
+            Assert.False(Convert.ToBoolean(licence.Parameters.Values["Licensed"]));
+
+            Response alive = Execute("Utility\\IsAlive", ("datasource", "NoSuchDataSource"));
+            Assert.Null(alive.Error);
+            Assert.False(Convert.ToBoolean(alive.Parameters.Values["IsAlive"]));
+
+            // A parameter outside the contract is refused, so every parameter the web client
+            // sends must be declared.
+            Assert.NotNull(Execute("Utility\\IsAlive", ("datasource", "NoSuchDataSource"), ("extra", 1L)).Error);
+        }
+
+        [Fact]
+        public void TheSiteRegistersHandlersOfTheCoreAndItsRoutesAndPagesResolve()
+        {
+            XDocument config = XDocument.Load(Path.Combine(SiteFolder, "Web.config"));
+            var handlers = config.Descendants("httpHandlers").Elements("add").ToList();
+            Assert.NotEmpty(handlers);
+            Assert.All(handlers, add => Assert.True(typeof(IHttpHandler).IsAssignableFrom(Type.GetType((string)add.Attribute("type"), true)), (string)add.Attribute("path")));
+            Assert.Contains(handlers, add => (string)add.Attribute("path") == "Login.ashx");
+
+            var routes = new RouteCollection();
+            typeof(DataAccessRouter).GetMethod("RegisterRoutes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { routes });
+            Assert.Equal(typeof(Meldanix.Applications.Web.DataAccess.Handlers.LanguageHandler), HandlerTypeOf(routes, "~/Strings/STR_RC_LOGIN"));
+            Assert.Equal(typeof(Meldanix.Applications.Web.DataAccess.Handlers.EmbeddedResourceHandler), HandlerTypeOf(routes, "~/Resources/DialogManager"));
+            Assert.Null(routes.GetRouteData(new RequestFor("~/Nothing/Here")));
+
+            var pages = new EmbeddedPageVirtualPathProvider();
+            Assert.True(pages.FileExists("/EmbeddedPage/Close.aspx"));
+            Assert.True(pages.FileExists("/EmbeddedPage/SessionExpire.aspx"));
+            Assert.True(pages.FileExists("/EmbeddedPage/SessionOverride.aspx"));
+            using (var reader = new StreamReader(pages.GetFile("/EmbeddedPage/close.aspx").Open()))
+            {
+                Assert.Contains("Inherits=\"Meldanix.Controls.Web.EmbeddedPageProvider.Pages.Close\"", reader.ReadToEnd());
+            }
+        }
+
+        private static Type HandlerTypeOf(RouteCollection routes, string path)
+        {
+            RouteData data = routes.GetRouteData(new RequestFor(path));
+            Assert.NotNull(data);
+            return ((DataAccessRouter)data.RouteHandler).HandlerType;
+        }
+
+        private sealed class RequestFor : HttpContextBase
+        {
+            private readonly HttpRequestBase _request;
+
+            public RequestFor(string path)
+            {
+                _request = new PathRequest(path);
+            }
+
+            public override HttpRequestBase Request => _request;
+
+            private sealed class PathRequest : HttpRequestBase
+            {
+                private readonly string _path;
+
+                public PathRequest(string path)
+                {
+                    _path = path;
+                }
+
+                public override string AppRelativeCurrentExecutionFilePath => _path;
+                public override string PathInfo => string.Empty;
+            }
+        }
+    }
+}
