@@ -10,9 +10,10 @@ namespace Meldanix.Tests.Data
 {
     /// <summary>
     /// The data layer against the database the Oracle client stand-in reaches; the database is
-    /// made and created once for the class (creation takes about half a minute).
+    /// made and created once for the run (creation takes about half a minute).
     /// </summary>
-    public class OracleDatabaseTests : IClassFixture<CreatedDatabase>
+    [Collection(CreatedDatabaseCollection.Name)]
+    public class OracleDatabaseTests
     {
         private readonly CreatedDatabase _database;
 

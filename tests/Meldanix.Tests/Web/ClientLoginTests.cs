@@ -17,7 +17,8 @@ namespace Meldanix.Tests.Web
     /// builds them, sent to the application server's service in this process against the created
     /// database; and the web client site's handlers, routes and embedded pages.
     /// </summary>
-    public class ClientLoginTests : IClassFixture<CreatedDatabase>
+    [Collection(CreatedDatabaseCollection.Name)]
+    public class ClientLoginTests
     {
         private static readonly string SiteFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
             "..", "..", "..", "..", "..", "080_MeldanixApplicationsWeb", "site");
