@@ -48,8 +48,8 @@ namespace Meldanix.Web.ManagementConsole
         {
             string target = System.Environment.MachineName;
             List<ApplicationConfiguration> virtualDirs = new List<ApplicationConfiguration>();
-            // The machine name is passed, not "localhost", so the version is read through the
-            // remote-registry branch of GetIISVersion, even for the local host.
+            // The machine name is passed, not "localhost"; GetIISVersion reads this machine's own
+            // name from the local registry.
             int version = GetIISVersion(target);
 
             // A version of 0, meaning the value was not found, also takes the metabase path.
@@ -223,14 +223,15 @@ namespace Meldanix.Web.ManagementConsole
 
         /// <summary>
         /// Reads MajorVersion under InetStp. The cast expects a DWORD value, and 0 is returned when
-        /// the value is absent. Only an exact "localhost" name, ignoring case, reads the local
+        /// the value is absent. "localhost" or this machine's name, ignoring case, reads the local
         /// registry.
         /// </summary>
         public static int GetIISVersion(string serverName)
         {
             int version = 0;
 
-            if (serverName.Equals("localhost", StringComparison.CurrentCultureIgnoreCase))
+            if (serverName.Equals("localhost", StringComparison.CurrentCultureIgnoreCase)
+                || serverName.Equals(Environment.MachineName, StringComparison.CurrentCultureIgnoreCase))
             {
                 using (Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\InetStp"))
                 {

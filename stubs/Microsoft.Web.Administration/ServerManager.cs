@@ -6,8 +6,9 @@ using System.Xml.Linq;
 namespace Microsoft.Web.Administration
 {
     /// <summary>
-    /// Reads IIS's applicationHost.config (under %windir%\System32\inetsrv\config). The file is
-    /// read on first use; when it is absent, that use throws <see cref="FileNotFoundException"/>.
+    /// Reads IIS's applicationHost.config: the file that the environment variable
+    /// IIS_APPLICATIONHOST_CONFIG names, else the one under %windir%\System32\inetsrv\config. The
+    /// file is read on first use; when it is absent, that use throws <see cref="FileNotFoundException"/>.
     /// Attribute values are the strings the file holds.
     /// </summary>
     public sealed class ServerManager : IDisposable
@@ -21,6 +22,12 @@ namespace Microsoft.Web.Administration
         {
             get
             {
+                string configured = Environment.GetEnvironmentVariable("IIS_APPLICATIONHOST_CONFIG");
+                if (!string.IsNullOrEmpty(configured))
+                {
+                    return configured;
+                }
+
                 string windir = Environment.GetEnvironmentVariable("windir") ?? string.Empty;
                 return Path.Combine(windir, "System32", "inetsrv", "config", "applicationHost.config");
             }

@@ -1,4 +1,6 @@
 // Stand-in for Microsoft.Web.Administration (not served by any registry here).
+using System;
+
 namespace Microsoft.Web.Administration
 {
     /// <summary>
@@ -9,7 +11,12 @@ namespace Microsoft.Web.Administration
         internal VirtualDirectory(ConfigurationElement virtualDirectory)
         {
             Path = virtualDirectory.GetAttributeValue("path") as string;
-            PhysicalPath = virtualDirectory.GetAttributeValue("physicalPath") as string;
+            // IIS expands environment variables in the path; this stand-in also takes a relative
+            // path from the folder of applicationHost.config.
+            string physicalPath = virtualDirectory.GetAttributeValue("physicalPath") as string;
+            PhysicalPath = physicalPath == null ? null : System.IO.Path.GetFullPath(System.IO.Path.Combine(
+                System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(ServerManager.ApplicationHostConfigurationPath)),
+                Environment.ExpandEnvironmentVariables(physicalPath)));
         }
 
         public string Path { get; }
