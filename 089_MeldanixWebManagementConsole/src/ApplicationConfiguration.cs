@@ -2,14 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Reflection.Metadata;
+using System.Reflection.PortableExecutable;
 using Meldanix.Applications.Web.ConfigSections;
 
 namespace Meldanix.Web.ManagementConsole
 {
     /// <summary>
-    /// Describes one installed web application, whose kind is inferred from which marker DLL is
-    /// present in its bin folder.
+    /// Describes one installed web application, whose kind is inferred from which part's marker
+    /// its bin folder holds.
     /// </summary>
     public class ApplicationConfiguration
     {
@@ -79,13 +82,13 @@ namespace Meldanix.Web.ManagementConsole
             Name = name;
             LocalPath = localPath;
 
-            // Builds "<LocalPath>\Web.Config" whether or not LocalPath already ends with a
+            // Builds "<LocalPath>\Web.config" whether or not LocalPath already ends with a
             // backslash.
             WebConfigPath = LocalPath;
 
             if (!LocalPath.EndsWith("\\"))
                 WebConfigPath += "\\";
-            WebConfigPath += "Web.Config";
+            WebConfigPath += "Web.config";
 
             // Default schema lives under Schema\; PDS1450 and JackHenryServer override it with a
             // schema in the application root.
@@ -103,7 +106,7 @@ namespace Meldanix.Web.ManagementConsole
                 SchemaFilePath = string.Format("{0}\\{1}", LocalPath, "WebConfigSchema.xsd");
                 EnableDiagnostics = true;
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Applications.Web.Client.dll"))
+            else if (HoldsPart(AssemblyProxy.WEB_SERVER_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.WebServer;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.WEB_SERVER_ASSEMBLY_NAME);
@@ -120,7 +123,7 @@ namespace Meldanix.Web.ManagementConsole
                 this.CustomSections.Add(new FormPopConfigSection());
                 this.CustomSections.Add(new LoginFormProcConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Applications.Server.dll"))
+            else if (HoldsPart(AssemblyProxy.APPLICATION_SERVER_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.ApplicationServer;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.APPLICATION_SERVER_ASSEMBLY_NAME);
@@ -133,7 +136,7 @@ namespace Meldanix.Web.ManagementConsole
                 this.CustomSections.Add(new MediaHostedConfigSection());
                 this.CustomSections.Add(new AppServerPopConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Applications.ApplicationServerGateway.dll"))
+            else if (HoldsPart(AssemblyProxy.APPSERVER_GATEWAY_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.ApplicationServerGateway;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.APPSERVER_GATEWAY_ASSEMBLY_NAME);
@@ -141,14 +144,14 @@ namespace Meldanix.Web.ManagementConsole
 
                 this.CustomSections.Add(new ASGConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Applications.AgendaPubAccess.Client.dll"))
+            else if (HoldsPart(AssemblyProxy.AGENDA_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.AgendaPubAccess;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.AGENDA_ASSEMBLY_NAME);
                 Schema = AssemblyProxy.AGENDA_SCHEMA_FILE;
                 this.CustomSections.Add(new AgendaPubAccessConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Web.PublicAccess.Server.dll"))
+            else if (HoldsPart(AssemblyProxy.PUBLIC_ACCESS_SCHEMA_FILE))
             {
                 // Both Public Access kinds share one custom section type; only the assembly and
                 // schema differ.
@@ -158,7 +161,7 @@ namespace Meldanix.Web.ManagementConsole
 
                 this.CustomSections.Add(new PublicAccessConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Web.PublicAccess.dll"))
+            else if (HoldsPart(AssemblyProxy.PUBLIC_ACCESS_LEGACY_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.PublicAccessLegacy;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.PUBLIC_ACCESS_LEGACY_ASSEMBLY_NAME);
@@ -166,7 +169,7 @@ namespace Meldanix.Web.ManagementConsole
 
                 this.CustomSections.Add(new PublicAccessConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Applications.Web.DashboardViewer.dll"))
+            else if (HoldsPart(AssemblyProxy.DASHBOARD_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.ReportingViewer;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.DASHBOARD_ASSEMBLY_NAME);
@@ -175,7 +178,7 @@ namespace Meldanix.Web.ManagementConsole
 
                 this.CustomSections.Add(new ReportingViewerConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Applications.PlanReview.Client.dll"))
+            else if (HoldsPart(AssemblyProxy.PLAN_REVIEW_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.PlanReview;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.PLAN_REVIEW_ASSEMBLY_NAME);
@@ -183,20 +186,20 @@ namespace Meldanix.Web.ManagementConsole
 
                 this.CustomSections.Add(new PlanReviewConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Mobile.WCF.Service.dll"))
+            else if (HoldsPart(AssemblyProxy.MOBILE_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.MobileBroker;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.MOBILE_ASSEMBLY_NAME);
                 Schema = AssemblyProxy.MOBILE_SCHEMA_FILE;
                 EnableDiagnostics = true;
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.WopiServer.dll"))
+            else if (HoldsPart(AssemblyProxy.WOPI_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.WOPI;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.WOPI_ASSEMBLY_NAME);
                 Schema = AssemblyProxy.WOPI_SCHEMA_FILE;
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.IdentityModel.Server.dll"))
+            else if (HoldsPart(AssemblyProxy.IDP_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.IdentityProvider;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.IDP_ASSEMBLY_NAME);
@@ -212,7 +215,7 @@ namespace Meldanix.Web.ManagementConsole
 
                 this.CustomSections.Add(new JackHenryIntegrationConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Integrations.WebServicesPublishing.dll"))
+            else if (HoldsPart(AssemblyProxy.WEB_SERVICE_PUBLISHING_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.WebServicePublishing;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.WEB_SERVICE_PUBLISHING_ASSEMBLY_NAME);
@@ -220,7 +223,7 @@ namespace Meldanix.Web.ManagementConsole
 
                 this.CustomSections.Add(new WebServicePublishingConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Applications.Web.DeficiencyPop.dll"))
+            else if (HoldsPart(AssemblyProxy.DEFICIENCYPOP_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.DeficiencyPop;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.DEFICIENCYPOP_ASSEMBLY_NAME);
@@ -230,7 +233,7 @@ namespace Meldanix.Web.ManagementConsole
                 // healthcare custom section.
                 this.CustomSections.Add(new HealthcarePopConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Applications.Web.PatientWindow.dll"))
+            else if (HoldsPart(AssemblyProxy.PATIENTWINDOW_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.PatientWindow;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.PATIENTWINDOW_ASSEMBLY_NAME);
@@ -238,7 +241,7 @@ namespace Meldanix.Web.ManagementConsole
                 EnableDiagnostics = true;
                 this.CustomSections.Add(new HealthcarePopConfigSection());
             }
-            else if (File.Exists(LocalPath + "\\bin\\Meldanix.Applications.Web.HealthcareFormManager.dll"))
+            else if (HoldsPart(AssemblyProxy.HEALTHCAREFORMMANAGER_SCHEMA_FILE))
             {
                 ConfigType = ConfigurationType.HealthcareFormManager;
                 AssemblyPath = GetAssemblyPath(AssemblyProxy.HEALTHCAREFORMMANAGER_ASSEMBLY_NAME);
@@ -260,7 +263,28 @@ namespace Meldanix.Web.ManagementConsole
         /// </summary>
         private string GetAssemblyPath(string assemblyName)
         {
+            // Every part of the program is built into one assembly, Meldanix.Core, as Global's
+            // part-name resolution has it.
+            if (assemblyName.StartsWith("Meldanix.", StringComparison.Ordinal))
+                assemblyName = "Meldanix.Core";
             return string.Format("{0}\\bin\\{1}.dll", LocalPath, assemblyName);
+        }
+
+        /// <summary>
+        /// A part's marker is Meldanix.Core.dll in the bin folder, which holds every part; the
+        /// application is of the part whose schema that assembly embeds (read from its metadata,
+        /// without loading it).
+        /// </summary>
+        private bool HoldsPart(string schema)
+        {
+            string path = GetAssemblyPath("Meldanix.Core");
+            if (!File.Exists(path))
+                return false;
+            using (var reader = new PEReader(File.OpenRead(path)))
+            {
+                MetadataReader metadata = reader.GetMetadataReader();
+                return metadata.ManifestResources.Any(handle => metadata.StringComparer.Equals(metadata.GetManifestResource(handle).Name, schema));
+            }
         }
 
         private string GetDefaultSchemaPath()

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace Meldanix.Web.ManagementConsole
@@ -139,9 +140,18 @@ namespace Meldanix.Web.ManagementConsole
             {
                 get { return _assembly.FullName; }
             }
+
+            public string[] GetManifestResourceNames()
+            {
+                return _assembly.GetManifestResourceNames();
+            }
         }
 
         private readonly string _assemblyFullName;
+
+        // The name the assembly is known by: its full name, or, for Meldanix.Core, which holds
+        // every part of the program, the part whose schema it embeds.
+        private readonly string _partName;
         private readonly Stream _xsdStream;
 
         private MemoryStream _stream;
@@ -162,6 +172,8 @@ namespace Meldanix.Web.ManagementConsole
 
             loader.ReflectionOnlyLoadFrom(assemblyFile);
             _assemblyFullName = loader.FullName;
+            string partSchema = loader.GetManifestResourceNames().FirstOrDefault(name => name.EndsWith(".Schema.WebConfigSchema.xsd", StringComparison.Ordinal));
+            _partName = partSchema == null ? _assemblyFullName : partSchema.Remove(partSchema.Length - ".Schema.WebConfigSchema.xsd".Length);
 
             string resourceName = GetResourceName();
 
@@ -246,8 +258,8 @@ namespace Meldanix.Web.ManagementConsole
             get
             {
                 // Check if the assembly is the web server or application server
-                return _assemblyFullName.Contains(WEB_SERVER_ASSEMBLY_NAME)
-                    || _assemblyFullName.Contains(APPLICATION_SERVER_ASSEMBLY_NAME);
+                return _partName.Contains(WEB_SERVER_ASSEMBLY_NAME)
+                    || _partName.Contains(APPLICATION_SERVER_ASSEMBLY_NAME);
             }
         }
 
@@ -261,71 +273,71 @@ namespace Meldanix.Web.ManagementConsole
             // Matching is by substring, so order matters. Meldanix.Web.PublicAccess.Server also
             // contains Meldanix.Web.PublicAccess, which is why the newer public access name is
             // tested before the legacy one.
-            if (_assemblyFullName.Contains(WEB_SERVER_ASSEMBLY_NAME))
+            if (_partName.Contains(WEB_SERVER_ASSEMBLY_NAME))
             {
                 return WEB_SERVER_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(APPLICATION_SERVER_ASSEMBLY_NAME))
+            else if (_partName.Contains(APPLICATION_SERVER_ASSEMBLY_NAME))
             {
                 return APPLICATION_SERVER_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(APPSERVER_GATEWAY_ASSEMBLY_NAME))
+            else if (_partName.Contains(APPSERVER_GATEWAY_ASSEMBLY_NAME))
             {
                 return APPSERVER_GATEWAY_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(AGENDA_ASSEMBLY_NAME))
+            else if (_partName.Contains(AGENDA_ASSEMBLY_NAME))
             {
                 return AGENDA_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(PUBLIC_ACCESS_ASSEMBLY_NAME))
+            else if (_partName.Contains(PUBLIC_ACCESS_ASSEMBLY_NAME))
             {
                 return PUBLIC_ACCESS_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(PUBLIC_ACCESS_LEGACY_ASSEMBLY_NAME))
+            else if (_partName.Contains(PUBLIC_ACCESS_LEGACY_ASSEMBLY_NAME))
             {
                 return PUBLIC_ACCESS_LEGACY_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(DASHBOARD_ASSEMBLY_NAME))
+            else if (_partName.Contains(DASHBOARD_ASSEMBLY_NAME))
             {
                 return DASHBOARD_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(PLAN_REVIEW_ASSEMBLY_NAME))
+            else if (_partName.Contains(PLAN_REVIEW_ASSEMBLY_NAME))
             {
                 return PLAN_REVIEW_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(MOBILE_ASSEMBLY_NAME))
+            else if (_partName.Contains(MOBILE_ASSEMBLY_NAME))
             {
                 return MOBILE_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(WOPI_ASSEMBLY_NAME))
+            else if (_partName.Contains(WOPI_ASSEMBLY_NAME))
             {
                 return WOPI_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(IDP_ASSEMBLY_NAME))
+            else if (_partName.Contains(IDP_ASSEMBLY_NAME))
             {
                 return IDP_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(JACK_HENRY_ASSEMBLY_NAME))
+            else if (_partName.Contains(JACK_HENRY_ASSEMBLY_NAME))
             {
                 return JACK_HENRY_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(PDS1450_ASSEMBLY_NAME))
+            else if (_partName.Contains(PDS1450_ASSEMBLY_NAME))
             {
                 return PDS1450_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(WEB_SERVICE_PUBLISHING_ASSEMBLY_NAME))
+            else if (_partName.Contains(WEB_SERVICE_PUBLISHING_ASSEMBLY_NAME))
             {
                 return WEB_SERVICE_PUBLISHING_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(DEFICIENCYPOP_ASSEMBLY_NAME))
+            else if (_partName.Contains(DEFICIENCYPOP_ASSEMBLY_NAME))
             {
                 return DEFICIENCYPOP_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(PATIENTWINDOW_ASSEMBLY_NAME))
+            else if (_partName.Contains(PATIENTWINDOW_ASSEMBLY_NAME))
             {
                 return PATIENTWINDOW_SCHEMA_FILE;
             }
-            else if (_assemblyFullName.Contains(HEALTHCAREFORMMANAGER_ASSEMBLY_NAME))
+            else if (_partName.Contains(HEALTHCAREFORMMANAGER_ASSEMBLY_NAME))
             {
                 return HEALTHCAREFORMMANAGER_SCHEMA_FILE;
             }
