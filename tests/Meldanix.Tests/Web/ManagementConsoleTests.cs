@@ -71,6 +71,36 @@ namespace Meldanix.Tests.Web
             }
         }
 
+        [Fact]
+        public void TheApplicationServerSiteIsKnownByTheSchemaItsMeldanixCoreEmbedsWhichNamesTheSettingsOfItsWebConfig()
+        {
+            string sitePath = Path.Combine(Path.GetTempPath(), "console-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(sitePath, "bin"));
+            try
+            {
+                File.Copy(Path.Combine(Root, "020_MeldanixServices", "site", "Web.config"), Path.Combine(sitePath, "Web.config"));
+                File.Copy(typeof(AdminConsole).Assembly.Location, Path.Combine(sitePath, "bin", "Meldanix.Core.dll"));
+
+                var configuration = new ApplicationConfiguration("AppServer", sitePath);
+                Assert.Equal(ConfigurationType.ApplicationServer, configuration.ConfigType);
+                Assert.True(configuration.IsValid);
+
+                using (var assembly = new AssemblyProxy(configuration.AssemblyPath))
+                {
+                    Assert.True(assembly.IsAppServerOrWebServer);
+                    var editor = new XmlEditor(configuration.WebConfigPath, assembly, configuration.CustomSections);
+                    Assert.Equal(new[] { "Application Server", "Integrations" }, editor.GetTabsFromXSD());
+                    string[] keys = editor.GetKeysFromCategory("Application Server");
+                    Assert.NotEmpty(keys);
+                    Assert.All(keys, key => Assert.NotEmpty(editor.GetWebConfigValue(key, null)));
+                }
+            }
+            finally
+            {
+                Directory.Delete(sitePath, true);
+            }
+        }
+
         /// <summary>
         /// The console's IISUtilities in a domain of its own, whose registry is the one its start
         /// names.
