@@ -110,6 +110,17 @@ namespace Meldanix.Tests.Web
             }
         }
 
+        [Fact]
+        public void TheIlmWebDavHandlerRefusesARequestWhileNoLicenceIsAcquired()
+        {
+            // The ArchiveLink site's ILMDataArchiveHandler.ashx entry: a WebDAV PROPFIND from SAP ILM.
+            var request = new WorkerRequest("PROPFIND", "/ILMDataArchiveHandler.ashx/ilm/", string.Empty);
+            var error = Assert.Throws<Meldanix.ArchiveLink.ilmwebdav.Exceptions.WebDavInternalServerException>(
+                () => new Meldanix.ArchiveLink.ilmwebdav.ILMDataArchiveHandler().ProcessRequest(new HttpContext(request)));
+            Assert.Contains("LicenseManager", error.InnerException.StackTrace);
+            Assert.Equal(0, request.Output.Length);
+        }
+
         // The route lookup sees only the application-relative path.
         private sealed class RouteContext : HttpContextBase
         {
