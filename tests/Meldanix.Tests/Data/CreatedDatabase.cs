@@ -22,10 +22,20 @@ namespace Meldanix.Tests.Data
     {
         public const string DataSourceName = "OnBaseTests";
 
+        // Made once for the test run: preparing the database anew ends the connections that an
+        // earlier fixture's pool still holds.
+        private static readonly Lazy<(string ConnectionString, bool Created, TimeSpan CreationTime)> _once =
+            new Lazy<(string, bool, TimeSpan)>(Create);
+
         public CreatedDatabase()
         {
+            (ConnectionString, Created, CreationTime) = _once.Value;
+        }
+
+        private static (string, bool, TimeSpan) Create()
+        {
             string Setting(string name, string fallback) => Environment.GetEnvironmentVariable("MELDANIX_DB_" + name) ?? fallback;
-            ConnectionString = "Data Source=" + Setting("HOST", "127.0.0.1") + ":" + Setting("PORT", "5432") + "/" + Setting("NAME", "meldanix")
+            string connectionString = "Data Source=" + Setting("HOST", "127.0.0.1") + ":" + Setting("PORT", "5432") + "/" + Setting("NAME", "meldanix")
                 + ";User Id=" + Setting("USER", "meldanix") + ";Password=" + Setting("PASSWORD", "meldanix");
             Prepare();
 
@@ -35,15 +45,15 @@ namespace Meldanix.Tests.Data
             creation.Map(new Microsoft.Extensions.Configuration.ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
             {
                 ["datasource"] = DataSourceName,
-                ["ConnectionStrings:" + DataSourceName + ":ConnectionString"] = ConnectionString,
+                ["ConnectionStrings:" + DataSourceName + ":ConnectionString"] = connectionString,
                 ["ConnectionStrings:" + DataSourceName + ":providername"] = "Oracle.ManagedDataAccess.Client",
                 ["UserInfo:dranerelpassword"] = "dranerel",
                 ["UserInfo:viewerpassword"] = "viewer",
             }).Build());
             var watch = Stopwatch.StartNew();
-            Created = DatabaseCreation.Create(creation, log).Execute();
-            CreationTime = watch.Elapsed;
-            DatabasePropertiesCache.AddConnectionString(new ConnectionStringSettings(DataSourceName, ConnectionString, "Oracle.ManagedDataAccess.Client"));
+            bool created = DatabaseCreation.Create(creation, log).Execute();
+            DatabasePropertiesCache.AddConnectionString(new ConnectionStringSettings(DataSourceName, connectionString, "Oracle.ManagedDataAccess.Client"));
+            return (connectionString, created, watch.Elapsed);
         }
 
         public string ConnectionString { get; }
