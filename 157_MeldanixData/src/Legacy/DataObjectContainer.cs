@@ -30,8 +30,9 @@ namespace Meldanix.Data.Legacy
     public virtual void Load(IDataObjectLoader loader)
     {
       // An ADOLoader supplies the whole data object, which replaces the wrapped one. Other loaders
-      // fill the existing wrapped object, so it must not be null for them. A LoaderType other than
-      // Single or Multiple is ignored.
+      // fill the existing wrapped object, so it must not be null for them: the legacy data
+      // operations' loader (Basic) fills it as a Single one does, and the container's own virtual
+      // columns after. Any other LoaderType is ignored.
       var sadLoader = loader as StaticQueryExt.ADOLoader;
       if (sadLoader != null)
       {
@@ -42,6 +43,7 @@ namespace Meldanix.Data.Legacy
         switch (loader.LoaderType)
         {
           case DataObjectLoaderType.Single:
+          case DataObjectLoaderType.Basic:
             _dataObject.Load(loader);
             break;
 

@@ -12,6 +12,7 @@ namespace Meldanix.Tests.Data
     /// The data layer against the database the Oracle client stand-in reaches; the database is
     /// made and created once for the class (creation takes about half a minute).
     /// </summary>
+    [Collection("Database")]
     public class OracleDatabaseTests : IClassFixture<CreatedDatabase>
     {
         private readonly CreatedDatabase _database;

@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using System.Linq;
+using XmlDocument = System.Xml.XmlDocument;
+using FenteLor;
+using Meldanix.Common.Core.OnDemandDiagnostics;
+using Meldanix.Common.Core.WorkView;
+using Meldanix.Core.OnDemandDiagnostics;
+using Meldanix.Core.OnDemandDiagnostics.UI;
+using Meldanix.Core.XML.FormatProvider;
+using Meldanix.Core.XML.Indexing;
+using Meldanix.Data;
+using Meldanix.Tests.Data;
+using Meldanix.Tests.Workflow;
+using Meldanix.Types;
+using Xunit;
+
+namespace Meldanix.Tests.Core
+{
+    /// <summary>
+    /// XML archive indexing's format recognition (016) and the on-demand diagnostics console's grants
+    /// (028), over the configuration rows of the created database.
+    /// </summary>
+    [Collection("Database")]
+    public class XmlArchiveAndDiagnosticsTests : IClassFixture<CreatedDatabase>
+    {
+        private static ISession SessionOf(long user, bool administrator) => Fakes.Of<ISession>((name, args) =>
+            name == "get_DataSourceName" ? CreatedDatabase.DataSourceName
+            : name == "get_ID" ? "session" + user
+            : name == "HasPermission" ? (object)administrator
+            : name == "get_User" ? Fakes.Of<IUser>((n, a) => n == "get_ID" ? user : n == "get_IsManagerOrAdministrator" ? (object)administrator : null)
+            : null);
+
+        private static XmlDocument Xml(string text)
+        {
+            var document = new XmlDocument();
+            document.LoadXml(text);
+            return document;
+        }
+
+        [Fact]
+        public void ArchivedXmlIsRecognizedByEveryIdentifierOfAFormatInItsNamespace()
+        {
+            using (var context = new DatabaseContext(CreatedDatabase.DataSourceName))
+            {
+                Assert.True(context.Insert(new obxmlformat { xmlformatnum = 501, itemtypenum = 11, ediname = "Invoice", xmldateformat = "", filetypenum = 2 }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new obxmlformat { xmlformatnum = 502, itemtypenum = 12, ediname = "Order", xmldateformat = "", filetypenum = 2 }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new xmlformatdef { xmlformatdefnum = 1, xmlformatnum = 501, tagtype = (long)XmlTagType.Identifier, xpath = "/inv:invoice/inv:number" }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new xmlformatdef { xmlformatdefnum = 2, xmlformatnum = 501, tagtype = (long)XmlTagType.Identifier, xpath = "/inv:invoice/inv:total" }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new xmlformatdef { xmlformatdefnum = 3, xmlformatnum = 502, tagtype = (long)XmlTagType.Identifier, xpath = "/ord:order" }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new xmlformatns { xmlformatnum = 501, xmlprefix = "inv", xmluri = "urn:invoice" }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new xmlformatns { xmlformatnum = 502, xmlprefix = "ord", xmluri = "urn:order" }, overrideMaxNumKey: true));
+            }
+            XmlFormatList formats = XmlFormatProvider.GetFormats(CreatedDatabase.DataSourceName);
+            var recognizer = new XmlRecognitionEngine(null);
+
+            Assert.Equal(501L, recognizer.GetFormat(Xml("<invoice xmlns='urn:invoice'><number>7</number><total>9</total></invoice>"), formats).ID);
+            Assert.Equal(502L, recognizer.GetFormat(Xml("<order xmlns='urn:order'/>"), formats).ID);
+            // One identifier missing, or the right names in another namespace: the unknown format,
+            // which IndexArchive archives under the port's unidentified document type.
+            Assert.Equal(-1L, recognizer.GetIndexData(Xml("<invoice xmlns='urn:invoice'><number>7</number></invoice>"), formats).Format.ID);
+            Assert.Equal(-1L, recognizer.GetIndexData(Xml("<invoice><number>7</number><total>9</total></invoice>"), formats).Format.ID);
+        }
+
+        [Fact]
+        public void AConsoleGrantLongerThanOneRowIsReadBackWholeAndLimitsTheLoggingScreen()
+        {
+            // Every WorkView log at level 2: far more than the 255 characters one row holds.
+            string[] names = { "Authentication", "BundleObject", "ClientTiming", "ClientTraffic", "ClientTrafficAsync", "DataObject", "Database",
+                "Documents", "DocumentsDms", "DocumentsLso", "DocumentsStorage", "DocumentsStorageLso", "Exceptions", "Extensions", "HyperLinkObject",
+                "IndexClient", "Indexing", "LicenseValidations", "Messaging", "MessagingParser", "Metadata", "Rendition", "Search", "Security" };
+            string grant = string.Join(",", names.Select(n => n + ":2"));
+            Assert.True(grant.Length > 255);
+
+            ISession user = SessionOf(7, false);
+            Assert.Equal(ODDConsoleAccessRight.crNone, SessionDiagnostics.GetUserConsoleAccess(user, true));
+            SessionDiagnostics.AddDiagnosticPrivilegeForUser(SessionOf(1, true), 7, 60, grant, 1);
+
+            Assert.Equal(names.OrderBy(n => n), SessionDiagnosticsPrivilegeToken.GetUserConsoleTokenPrivileges(user).Keys.OrderBy(n => n));
+            Assert.Equal(ODDConsoleAccessRight.ReadOnly, SessionDiagnostics.GetUserConsoleAccess(user, true));
+            var shown = UIManager.Instance.GetElementList(user).Cast<Element>()
+                .SelectMany(g => ((ElementList)g["Sources"]).Cast<Element>())
+                .ToDictionary(s => (string)s["Key"], s => (long)s["Value"]);
+            Assert.Equal(names.OrderBy(n => n), shown.Keys.OrderBy(n => n));
+            Assert.All(shown.Values, level => Assert.Equal(2L, level));
+        }
+    }
+}
