@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Configuration;
+using System.Linq;
 using Meldanix.Common.Core;
 using Meldanix.Core;
 using Meldanix.Core.ReportServices.Configuration;
@@ -37,10 +38,12 @@ namespace ReportConfiguration
             var package = new CommandHandlerPackage(new Element("e", "Commands", new ElementList { command }));
             try
             {
+                IServiceMethodHandler handler = ServiceProvider.GetRequiredService<IServiceMethodHandler>();
+                Console.WriteLine("Handler " + handler.GetType().Name + "; commands: " + string.Join(", ", package.Commands.Select(c => c.GetType().Name)));
                 using (Session session = Session.Connect(dataSource, args[1], args[2], true))
                 {
                     Console.WriteLine("Session " + session.ID + " for user " + session.User.Name);
-                    foreach (var format in ServiceProvider.GetRequiredService<IServiceMethodHandler>().GetCurrencyFormats(session))
+                    foreach (var format in handler.GetCurrencyFormats(session))
                     {
                         Console.WriteLine("Currency format " + format.CurrencyName + " " + format.CurrencySymbol);
                     }

@@ -21,7 +21,7 @@ namespace Meldanix.Tests.Core
     /// (028), over the configuration rows of the created database.
     /// </summary>
     [Collection("Database")]
-    public class XmlArchiveAndDiagnosticsTests : IClassFixture<CreatedDatabase>
+    public class XmlArchiveAndDiagnosticsTests
     {
         private static ISession SessionOf(long user, bool administrator) => Fakes.Of<ISession>((name, args) =>
             name == "get_DataSourceName" ? CreatedDatabase.DataSourceName

@@ -78,4 +78,10 @@ namespace Meldanix.Tests.Data
             }
         }
     }
+
+    /// <summary>The test classes that use the database share one, made once.</summary>
+    [Xunit.CollectionDefinition("Database")]
+    public sealed class DatabaseCollection : Xunit.ICollectionFixture<CreatedDatabase>
+    {
+    }
 }

@@ -13,7 +13,7 @@ namespace Meldanix.Tests.Data
     /// made and created once for the class (creation takes about half a minute).
     /// </summary>
     [Collection("Database")]
-    public class OracleDatabaseTests : IClassFixture<CreatedDatabase>
+    public class OracleDatabaseTests
     {
         private readonly CreatedDatabase _database;
 
