@@ -16,7 +16,8 @@ namespace Meldanix.Tests.Applications
     /// Jobs of the paperless registration forms, the mobile service's connect call and the plan
     /// review configuration, run against the created database by its data source name.
     /// </summary>
-    public class ApplicationDataTests : IClassFixture<CreatedDatabase>
+    [Collection(CreatedDatabaseCollection.Name)]
+    public class ApplicationDataTests
     {
         private const string DataSource = CreatedDatabase.DataSourceName;
 
