@@ -9,15 +9,28 @@ namespace Meldanix.Tests.Rendering
 {
     // The image proxy (part 088) starts the image service (program 023) through the process
     // isolation manager and sends it each command over a named pipe.
+    [Collection("Logging")]
     public class IsolatedImageProcessTests
     {
         public IsolatedImageProcessTests()
         {
+            UseCurrentLogger();
             // The proxy hands files over under ONBASETEMP or TEMP, which the server's start command sets.
             if (System.Environment.GetEnvironmentVariable("TEMP") == null)
             {
                 System.Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath());
             }
+        }
+
+        /// <summary>
+        /// The pipes' logger keeps the static logger it first read; the tests of this collection
+        /// that close the static logger leave it disposed, so each class hands the pipes the
+        /// current one.
+        /// </summary>
+        internal static void UseCurrentLogger()
+        {
+            typeof(NamedPipeCore.NamedPipeLogger).GetField("_loggy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, Meldanix.Logging.Logger.ILogger);
         }
 
         [Fact]

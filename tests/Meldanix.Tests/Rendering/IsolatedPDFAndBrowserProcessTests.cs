@@ -11,8 +11,14 @@ namespace Meldanix.Tests.Rendering
 {
     // The PDF proxy and the browser proxy (part 088) start the PDF service (program 039) and the
     // Chromium service (program 114) through the process isolation manager.
+    [Collection("Logging")]
     public class IsolatedPDFAndBrowserProcessTests
     {
+        public IsolatedPDFAndBrowserProcessTests()
+        {
+            IsolatedImageProcessTests.UseCurrentLogger();
+        }
+
         private static string write(string extension, System.Action<string> save)
         {
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + extension);
