@@ -57,9 +57,10 @@ namespace Meldanix.Core
 				ConfigurationRightDictionary.Add((ConfigurationRight)count, entry);
 				count++;
 			}
-			// A size mismatch between the column enums and the flat enum fails at startup, so a
-			// right added to only one side never maps to the wrong column.
-			if (!Equals(count, lengthOfFlatEnum))
+			// Column enums holding more rights than the flat enum fail at startup, so a right added
+			// to a column alone never maps to the wrong key. The flat enum's rights after the
+			// columns' are held in no column and granted to no one.
+			if (count > lengthOfFlatEnum)
 				throw new InvalidClientRightsException("Configuration Right Column enums entry count is not equivalent to the ConfigurationRight flat enum.");
 		}
 

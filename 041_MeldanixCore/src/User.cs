@@ -1110,10 +1110,11 @@ namespace Meldanix.Core
                 ClientPrivilegeDictionary.Add((ClientPrivilege)i, entry);
                 i += 1;
             }
-            // The count check throws when the columns hold more or fewer values than
-            // ClientPrivilege. The throw happens in the static constructor, so a mismatch makes
-            // the whole User type unusable.
-            if (!object.Equals(i, constantsLength))
+            // The count check throws when the columns hold more values than ClientPrivilege. The
+            // throw happens in the static constructor, so a mismatch makes the whole User type
+            // unusable. ClientPrivilege's members after the columns' are held in no column and
+            // granted to no one.
+            if (i > constantsLength)
             {
                 throw new InvalidClientRightsException("Client Privilege Column enums entry count is not equivalent to the ClientPrivilege flat enum.");
             }

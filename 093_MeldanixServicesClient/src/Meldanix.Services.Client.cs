@@ -455,7 +455,15 @@ namespace Meldanix.Services.Client
 		{
 			var token = (CancellationToken)param;
 
-			WindowsFormsSynchronizationContext.AutoInstall = false;
+			try
+			{
+				WindowsFormsSynchronizationContext.AutoInstall = false;
+			}
+			catch (TypeInitializationException)
+			{
+				// Windows Forms cannot start without a display (Mono with no X server), so no
+				// control can install its context on this thread either.
+			}
 			ClientCultureSettings.SetOnThread(Thread.CurrentThread);
 
 			while (true)

@@ -9,6 +9,7 @@ using Meldanix.Data.Database;
 using Meldanix.Data.Oracle;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging.Abstractions;
+using Xunit;
 
 namespace Meldanix.Tests.Data
 {
@@ -21,6 +22,9 @@ namespace Meldanix.Tests.Data
     public sealed class CreatedDatabase
     {
         public const string DataSourceName = "OnBaseTests";
+
+        /// <summary>The tests that share one created database, one after another.</summary>
+        public const string Collection = "Created database";
 
         public CreatedDatabase()
         {
@@ -77,5 +81,10 @@ namespace Meldanix.Tests.Data
                 }
             }
         }
+    }
+
+    [CollectionDefinition(CreatedDatabase.Collection)]
+    public sealed class CreatedDatabaseCollection : ICollectionFixture<CreatedDatabase>
+    {
     }
 }

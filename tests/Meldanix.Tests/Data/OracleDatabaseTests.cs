@@ -12,7 +12,8 @@ namespace Meldanix.Tests.Data
     /// The data layer against the database the Oracle client stand-in reaches; the database is
     /// made and created once for the class (creation takes about half a minute).
     /// </summary>
-    public class OracleDatabaseTests : IClassFixture<CreatedDatabase>
+    [Collection(CreatedDatabase.Collection)]
+    public class OracleDatabaseTests
     {
         private readonly CreatedDatabase _database;
 
