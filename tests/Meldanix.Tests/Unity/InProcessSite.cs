@@ -58,9 +58,11 @@ namespace Meldanix.Tests.Unity
             object[] arguments = method.GetParameters().Select(p => (object)(string)call.Element(ns + p.Name)).ToArray();
 
             // Read the configuration first: outside a hosted site, configuration read while a request
-            // is current looks for a Web.config of that request.
+            // is current looks for a Web.config of that request. The service classes, whose type
+            // initializers read it too, are found as the site's start finds them.
             Assert.NotNull(Meldanix.Logging.Logger.ILogger);
             Assert.NotNull(Meldanix.Services.Configuration.Config);
+            Meldanix.Services.ServiceItemCache.GetFullPath("ONBASE\\DESKTOP", "DESKTOP", "CONNECT");
             HttpContext.Current = new HttpContext(new HttpHandlerTests.WorkerRequest("POST", uri.AbsolutePath, "", body,
                 headers.AllKeys.ToDictionary(key => key, key => headers[key], StringComparer.OrdinalIgnoreCase)));
             try

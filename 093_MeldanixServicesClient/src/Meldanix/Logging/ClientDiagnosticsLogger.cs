@@ -85,7 +85,15 @@ namespace Meldanix.Logging
         private bool IsEventLogServiceRunning()
         {
             var status = new System.ServiceProcess.ServiceController("EventLog");
-            return status.Status == System.ServiceProcess.ServiceControllerStatus.Running;
+            try
+            {
+                return status.Status == System.ServiceProcess.ServiceControllerStatus.Running;
+            }
+            catch (NotImplementedException)
+            {
+                // Mono's service controller on Unix knows no Windows services: no EventLog runs.
+                return false;
+            }
         }
     }
 }
