@@ -9,6 +9,7 @@ using Meldanix.Data.Database;
 using Meldanix.Data.Oracle;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging.Abstractions;
+using Xunit;
 
 namespace Meldanix.Tests.Data
 {
