@@ -26,6 +26,26 @@ namespace Meldanix.Core.AdvancedAdmin
     sealed class SensitiveDataSerializationBinder : SensitiveDataBinder
     {
         /// <summary>
+        /// Writes SensitiveData and AuthType under the assembly and type names that
+        /// SensitiveDataDeserializationBinder reads, whichever assembly holds them.
+        /// </summary>
+        public override void BindToName(Type serializedType, out string assemblyName, out string typeName)
+        {
+            assemblyName = null;
+            typeName = null;
+            if (serializedType == typeof(SensitiveData))
+            {
+                assemblyName = CurrentSensitiveDataAssemblyAndNamespace;
+                typeName = CurrentSensitiveDataAssemblyAndNamespace + ".SensitiveData";
+            }
+            else if (serializedType == typeof(Meldanix.Services.Client.ServiceLoginInformation.AuthType))
+            {
+                assemblyName = AuthTypeAssemblyAndNamespace;
+                typeName = AuthTypeAssemblyAndNamespace + ".AuthType";
+            }
+        }
+
+        /// <summary>
         /// Writing allows only the current assembly name for SensitiveData.
         /// </summary>
         public override Type BindToType(string assemblyfullname, string typefullname)
