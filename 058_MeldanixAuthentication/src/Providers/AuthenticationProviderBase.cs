@@ -32,13 +32,11 @@ namespace Meldanix.Authentication.Providers
 
             Trace.WriteLine("AuthenticationProviderBase.Authenticate authenticating user.");
 
-            // The trace line below reads claimsIdentity.Name, so AuthenticateUser must not return
-            // null here.
             var claimsIdentity = AuthenticateUser(parameters);
 
             logIdentity(claimsIdentity);
 
-            Trace.WriteLine($"AuthenticationProviderBase.Authenticate returned identity: {claimsIdentity.Name}.");
+            Trace.WriteLine($"AuthenticationProviderBase.Authenticate returned identity: {claimsIdentity?.Name}.");
 
             return claimsIdentity;
         }
