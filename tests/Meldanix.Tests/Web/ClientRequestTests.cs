@@ -90,12 +90,13 @@ namespace Meldanix.Tests.Web
         }
 
         [Fact]
-        public void TheUploadAndFormLookupsNeedASession()
+        public void TheUploadFormAndNoteLookupsNeedASession()
         {
             Assert.Contains("'docTypeName' is missing", ErrorOf(Execute(null, "DocumentData\\GetDocTypeIdByName")));
             AssertHeldButNeedsASession("DocumentData\\GetDocTypeIdByName", ("docTypeName", "Any"));
             AssertHeldButNeedsASession("DocumentImport\\GetFileTypes");
             AssertHeldButNeedsASession("DocumentImport\\IsEDMPresent");
+            AssertHeldButNeedsASession("ContextMenuActions\\GetNoteTypes");
         }
     }
 }
