@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Meldanix.Core;
+using Meldanix.Common.Core.Keywords;
+using Meldanix.Core.Compatibility;
 using Meldanix.Core.ServiceHandlers.Enumerations;
 using Meldanix.Core.Unity;
 using Meldanix.Types;
@@ -107,6 +111,42 @@ namespace Meldanix.Services
 			{
 				SoaResponse.AddParameter("revisable", type.IsRevisable);
 			}
+		}
+
+		/// <summary>
+		/// The keyword groups (with their keyword types) that the document types given (elements
+		/// with an ID) all hold, to search them by; one document type adds its own keyword options.
+		/// The keywords come back as the element XML that the panel reads.
+		/// </summary>
+		[ServiceMethod("RetrievalKeywords")]
+		[ServiceParameter("documentTypes", true, ServiceParameterDirection.In)]
+		[ServiceParameter("returnKeywordsAsElementCollection", false, ServiceParameterDirection.In)]
+		[ServiceParameter("keywords", true, ServiceParameterDirection.Output)]
+		private void RetrievalKeywords()
+		{
+			var types = new List<DocumentType>();
+			foreach (Element id in GetRequestProperty("documentTypes", new ElementList()))
+			{
+				DocumentType type = DocumentType.FromID(Session, Convert.ToInt64(id["ID"]));
+				if (type == null)
+				{
+					throw new ArgumentException("Unknown document type: " + id["ID"]);
+				}
+				types.Add(type);
+			}
+			var groups = new VerboseElementList();
+			groups.Initialize(Session, "KeywordGroup");
+			if (types.Count > 0)
+			{
+				foreach (KeywordRecordType group in types[0].KeywordRecordTypes)
+				{
+					if (types.All(type => type.KeywordRecordTypes.Find(group.ID) != null))
+					{
+						ElementProviderUtility<VerboseElement, VerboseElementList>.CreateElement(Session, group, groups, types.Count == 1 ? types[0] : null);
+					}
+				}
+			}
+			SoaResponse.AddParameter("keywords", ElementProvider.Format<VerboseElement, VerboseElementList>(Session, groups));
 		}
 
 		/// <summary>

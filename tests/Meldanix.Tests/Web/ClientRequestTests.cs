@@ -67,6 +67,7 @@ namespace Meldanix.Tests.Web
             Response groups = Execute(Guid.NewGuid().ToString(), "Retrieve\\GetDocumentTypeGroups");
             Assert.Contains("Session not found", ErrorOf(groups));
             Assert.False(groups.Parameters.Values.ContainsKey("documentTypeGroups"));
+            Assert.Contains("'documentTypes' is missing", ErrorOf(Execute(null, "Retrieve\\RetrievalKeywords")));
         }
 
         [Fact]
@@ -87,6 +88,11 @@ namespace Meldanix.Tests.Web
             Assert.Contains("'docTypes' is missing", ErrorOf(Execute(null, "KeywordPanel\\GetAutoExpandMIKGOption")));
             AssertHeldButNeedsASession("KeywordPanel\\GetAutoExpandMIKGOption", ("docTypes", docTypes), ("documentId", 5L));
             AssertHeldButNeedsASession("KeywordPanel\\GetCheckAllRequiredKeywordsInMIKGOption", ("docTypeId", 1L), ("wfUserInterfaceKey", Guid.NewGuid().ToString()));
+            Assert.Contains("'context' is missing", ErrorOf(Execute(null, "KeywordPanel\\GetExistingKeywordValues", ("contextId", 5L))));
+            AssertHeldButNeedsASession("KeywordPanel\\GetExistingKeywordValues",
+                ("contextId", 5L), ("context", "Document"), ("blockMasked", "ForceMask"), ("useXmlStyleLight", false));
+            AssertHeldButNeedsASession("KeywordPanel\\GetIndexingKeywords", ("documentTypeId", 1L), ("getHiddenKeywords", true), ("secondary", false));
+            AssertHeldButNeedsASession("ViewKeywordsDlg\\InitializeKeywordPanel", ("docID", 5L));
         }
 
         [Fact]
