@@ -96,6 +96,14 @@ namespace Meldanix.Tests.Web
         }
 
         [Fact]
+        public void TheDocumentLockRequestsNeedTheDocumentIdAndASession()
+        {
+            Assert.Contains("'documentID' is missing", ErrorOf(Execute(null, "DocumentLockManager\\Lock")));
+            AssertHeldButNeedsASession("DocumentLockManager\\Lock", ("documentID", 5L));
+            Assert.Contains("Session not found", ErrorOf(Execute(Guid.NewGuid().ToString(), "DocumentLockManager\\Unlock", ("documentID", 5L))));
+        }
+
+        [Fact]
         public void TheUploadFormAndNoteLookupsNeedASession()
         {
             Assert.Contains("'docTypeName' is missing", ErrorOf(Execute(null, "DocumentData\\GetDocTypeIdByName")));
