@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Meldanix.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Compatibility;
@@ -148,6 +149,66 @@ namespace Meldanix.Services
 		private void GetSecurityKeywords()
 		{
 			SoaResponse.AddParameter("securityKeywords", GetElements("securityKeywords", null, "none", null));
+		}
+
+		/// <summary>
+		/// The document type's autofill keyset (0: none) and, where it has one, the keyset's
+		/// primary keyword type, its keyword types (comma separated IDs) and whether it replaces
+		/// existing values and leaves its secondaries read-only.
+		/// </summary>
+		[ServiceMethod("GetDocTypeAutofillInfo")]
+		[ServiceParameter("docTypeId", true, ServiceParameterDirection.In)]
+		[ServiceParameter("wfUserInterfaceKey", false, ServiceParameterDirection.In)]
+		[ServiceParameter("documentId", false, ServiceParameterDirection.In)]
+		[ServiceParameter("keysetId", true, ServiceParameterDirection.Output)]
+		[ServiceParameter("primaryKeywordTypeId", false, ServiceParameterDirection.Output)]
+		[ServiceParameter("replaceExisting", false, ServiceParameterDirection.Output)]
+		[ServiceParameter("readOnlySecondaries", false, ServiceParameterDirection.Output)]
+		[ServiceParameter("keywordTypeIDs", false, ServiceParameterDirection.Output)]
+		private void GetDocTypeAutofillInfo()
+		{
+			long keysetId = FindDocumentType(GetRequestProperty("docTypeId", 0L)).AutofillKeysetID;
+			SoaResponse.AddParameter("keysetId", keysetId);
+			if (keysetId != 0)
+			{
+				Keyset keyset = FindKeyset(keysetId);
+				SoaResponse.AddParameter("primaryKeywordTypeId", keyset.PrimaryKeywordTypeID);
+				SoaResponse.AddParameter("replaceExisting", keyset.ReplaceExistingKeywords);
+				SoaResponse.AddParameter("readOnlySecondaries", keyset.ReadOnlySecondaries);
+				SoaResponse.AddParameter("keywordTypeIDs", string.Join(",", keyset.KeywordTypes.Cast<KeywordType>().Select(type => type.ID)));
+			}
+		}
+
+		/// <summary>
+		/// The rows of an autofill keyset whose primary value is the one given, as element XML,
+		/// with whether the user may pick several and whether all matches are taken.
+		/// </summary>
+		[ServiceMethod("ExpandAutofillKeyset")]
+		[ServiceParameter("keywordSetID", true, ServiceParameterDirection.In)]
+		[ServiceParameter("primaryKeywordValue", true, ServiceParameterDirection.In)]
+		[ServiceParameter("returnAsElementList", false, ServiceParameterDirection.In)]
+		[ServiceParameter("foundKeywordSets", true, ServiceParameterDirection.Output)]
+		[ServiceParameter("allowMultiSelect", true, ServiceParameterDirection.Output)]
+		[ServiceParameter("expandAllMatches", true, ServiceParameterDirection.Output)]
+		private void ExpandAutofillKeyset()
+		{
+			Keyset keyset = FindKeyset(GetRequestProperty("keywordSetID", 0L));
+			using (KeysetDataResults rows = keyset.FindData(Session, GetRequestProperty("primaryKeywordValue", string.Empty)))
+			{
+				SoaResponse.AddParameter("foundKeywordSets", ElementProvider.Format<VerboseElement, VerboseElementList>(Session, rows));
+			}
+			SoaResponse.AddParameter("allowMultiSelect", keyset.AllowMultipleSelect);
+			SoaResponse.AddParameter("expandAllMatches", keyset.ExpandAllMatches);
+		}
+
+		private Keyset FindKeyset(long id)
+		{
+			Keyset keyset = Keyset.GetKeysets(Session.DataSourceName).Find(id);
+			if (keyset == null)
+			{
+				throw new ArgumentException("Unknown keyset: " + id);
+			}
+			return keyset;
 		}
 
 		/// <summary>
