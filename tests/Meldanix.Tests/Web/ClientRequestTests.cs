@@ -93,6 +93,8 @@ namespace Meldanix.Tests.Web
                 ("contextId", 5L), ("context", "Document"), ("blockMasked", "ForceMask"), ("useXmlStyleLight", false));
             AssertHeldButNeedsASession("KeywordPanel\\GetIndexingKeywords", ("documentTypeId", 1L), ("getHiddenKeywords", true), ("secondary", false));
             AssertHeldButNeedsASession("ViewKeywordsDlg\\InitializeKeywordPanel", ("docID", 5L));
+            Assert.Contains("'keywordXml' is missing", ErrorOf(Execute(null, "ViewKeywordsDlg\\SaveKeywords", ("documentId", 5L))));
+            AssertHeldButNeedsASession("ViewKeywordsDlg\\SaveKeywords", ("documentId", 5L), ("documentDate", ""), ("keywordXml", "<ElementCollection />"), ("uuid", ""));
         }
 
         [Fact]
