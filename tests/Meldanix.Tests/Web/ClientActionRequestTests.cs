@@ -63,5 +63,19 @@ namespace Meldanix.Tests.Web
             Assert.Contains("'VerifyPassword' is missing", ErrorOf(null, "UserOptions\\ChangePassword", ("OldPassword", "a"), ("NewPassword", "b")));
             AssertHeldButNeedsASession("UserOptions\\ChangePassword", ("OldPassword", "a"), ("NewPassword", "b"), ("VerifyPassword", "b"));
         }
+
+        [Fact]
+        public void SavingMarkupsAndRedactionsNeedsTheShapesAndASession()
+        {
+            var shapes = new ElementList("redaction");
+            var shape = new Element("redaction");
+            shape["pageID"] = 0L;
+            shapes.Add(shape);
+            Assert.Contains("'redactions' is missing", ErrorOf(null, "Redactions\\SaveRedactions", ("documentID", 1L), ("revisionID", 0L), ("fileTypeID", 2L)));
+            AssertHeldButNeedsASession("Redactions\\SaveRedactions",
+                ("documentID", 1L), ("revisionID", 0L), ("fileTypeID", 2L), ("isOverlaid", true), ("comment", "c"), ("redactions", shapes));
+            AssertHeldButNeedsASession("Markups\\SaveMarkups",
+                ("documentID", 1L), ("revisionID", 0L), ("fileTypeID", 2L), ("comment", "c"), ("markups", shapes));
+        }
     }
 }
