@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using Meldanix.Common.Core;
 using Meldanix.Core;
 using Meldanix.Localization;
 using Meldanix.Types;
@@ -86,6 +87,124 @@ namespace Meldanix.Services
 				}
 			}
 			SoaResponse.AddParameter("docHistoryList", history);
+		}
+
+		/// <summary>
+		/// The server print page's lists: the session's print queues other than local ones (ID,
+		/// Name), its print formats with their defaults, the documents' names (value) and the
+		/// default print format of the first document's type (docPrintFormat).
+		/// </summary>
+		[ServiceMethod("InitServerPrintQueue")]
+		[ServiceParameter("documentIDs", true, ServiceParameterDirection.In)]
+		[ServiceParameter("docPrintFormat", true, ServiceParameterDirection.Output)]
+		[ServiceParameter("documentNamesLocalized", true, ServiceParameterDirection.Output)]
+		[ServiceParameter("printQueueList", true, ServiceParameterDirection.Output)]
+		[ServiceParameter("printFormatList", true, ServiceParameterDirection.Output)]
+		private void InitServerPrintQueue()
+		{
+			var names = new ElementList("documentNamesLocalized");
+			long printFormatId = 0;
+			foreach (string id in GetRequestProperty("documentIDs", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				Document document = FindDocument(Session, Convert.ToInt64(id));
+				if (names.Count == 0)
+				{
+					printFormatId = DocumentTypeProperties.GetDocumentTypeProperties(document).DefaultPrintFormatID;
+				}
+				var name = new Element("document");
+				name["value"] = document.NameLocalized;
+				names.Add(name);
+			}
+			var queues = new ElementList("printQueueList");
+			foreach (PrintQueue queue in PrintQueue.GetPrintQueues(Session))
+			{
+				if (queue.PrintQueueType != PrintQueueType.Local)
+				{
+					var element = new Element("printQueue");
+					element["ID"] = queue.ID;
+					element["Name"] = queue.NameLocalized;
+					queues.Add(element);
+				}
+			}
+			var formats = new ElementList("printFormatList");
+			foreach (PrintFormat format in PrintFormat.GetPrintFormats(Session))
+			{
+				var element = new Element("printFormat");
+				element["ID"] = format.ID;
+				element["Name"] = format.NameLocalized;
+				element["Orientation"] = format.Orientation;
+				element["PrintAnnotation"] = format.PrintAnnotationOnDocument;
+				element["PrintNote"] = format.PrintNoteWindowOnDocument;
+				element["PrintNoteText"] = format.PrintNoteTextAfterDocument;
+				element["PrintOverlay"] = format.ShowDocumentOverlay;
+				element["IsSingleJob"] = format.SingleJob;
+				element["FaxCompatible"] = format.OverlayFaxCompatible;
+				formats.Add(element);
+			}
+			SoaResponse.AddParameter("docPrintFormat", printFormatId);
+			SoaResponse.AddParameter("documentNamesLocalized", names);
+			SoaResponse.AddParameter("printQueueList", queues);
+			SoaResponse.AddParameter("printFormatList", formats);
+		}
+
+		/// <summary>
+		/// Queues a print job of the documents on the session's server print queue in the print
+		/// format, with the page's choices (printProperties) over the format's, and answers the
+		/// queue's and format's names.
+		/// </summary>
+		[ServiceMethod("ProcessServerPrintRequest")]
+		[ServiceParameter("queueID", true, ServiceParameterDirection.In)]
+		[ServiceParameter("formatID", true, ServiceParameterDirection.In)]
+		[ServiceParameter("documentIDs", true, ServiceParameterDirection.In)]
+		[ServiceParameter("printProperties", true, ServiceParameterDirection.In)]
+		[ServiceParameter("printQueueName", true, ServiceParameterDirection.Output)]
+		[ServiceParameter("printFormatName", true, ServiceParameterDirection.Output)]
+		private void ProcessServerPrintRequest()
+		{
+			PrintQueue queue = PrintQueue.GetPrintQueues(Session).Find(GetRequestProperty("queueID", 0L));
+			PrintFormat format = PrintFormat.GetPrintFormats(Session).Find(GetRequestProperty("formatID", 0L));
+			if (queue == null || format == null || queue.PrintQueueType == PrintQueueType.Local)
+			{
+				throw new InvalidOperationException("Print queue or format not available: " + GetRequestProperty("queueID", 0L) + ", " + GetRequestProperty("formatID", 0L));
+			}
+			var properties = (Element)SoaRequest.Parameters.AccessElement("printProperties");
+			var request = new PrintRequest(Session) { PrintQueue = queue, PrintFormat = format, RevisionID = -1 };
+			request.NumberOfCopies = Convert.ToInt64(properties["NumberOfCopies"]);
+			string revisions = Convert.ToString(properties["PrintRevisions"]);
+			request.PrintRevisions = string.Equals(revisions, "on", StringComparison.OrdinalIgnoreCase) || string.Equals(revisions, "true", StringComparison.OrdinalIgnoreCase);
+			request.PrintRange = Convert.ToString(properties["PageRange"]).ToLowerInvariant();
+			if (request.PrintRange == PrintRequest.Range)
+			{
+				request.PageStart = Convert.ToInt64(properties["PageStart"]);
+				request.PageEnd = Convert.ToInt64(properties["PageEnd"]);
+				if (request.PageStart == 0 || request.PageStart > request.PageEnd)
+				{
+					throw new ArgumentException("Invalid page range: " + request.PageStart + "-" + request.PageEnd);
+				}
+			}
+			request.SingleJob = Convert.ToBoolean(properties["IsSingleJob"]);
+			request.ContinuousFlow = Convert.ToBoolean(properties["ContinousFlow"]);
+			request.PrintOverlay = Convert.ToBoolean(properties["PrintOverlay"]);
+			request.FaxCompatible = Convert.ToBoolean(properties["IsFaxCompatible"]);
+			request.PrintNoteTextAfterDocument = Convert.ToBoolean(properties["PrintNoteText"]);
+			request.PrintNoteWindowOnDocument = Convert.ToBoolean(properties["PrintNote"]);
+			request.PrintAnnotationOnDocument = Convert.ToBoolean(properties["printAnnotation"]);
+			string orientation = Convert.ToString(properties["Orientation"]);
+			if (string.Equals(orientation, "portrait", StringComparison.OrdinalIgnoreCase))
+			{
+				request.Orientation = 1;
+			}
+			else if (string.Equals(orientation, "landscape", StringComparison.OrdinalIgnoreCase))
+			{
+				request.Orientation = 2;
+			}
+			foreach (string id in GetRequestProperty("documentIDs", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				request.AddDocument(FindDocument(Session, Convert.ToInt64(id)).ID);
+			}
+			request.Execute();
+			SoaResponse.AddParameter("printQueueName", queue.NameLocalized);
+			SoaResponse.AddParameter("printFormatName", format.NameLocalized);
 		}
 
 		/// <summary>

@@ -55,6 +55,9 @@ namespace Meldanix.Tests.Web
             AssertHeldButNeedsASession("ContextMenuActions\\CheckMailRecipientRights", ("documentID", "7"));
             AssertHeldButNeedsASession("ContextMenuActions\\RevisionRenditionDlg", ("documentId", 7L));
             AssertHeldButNeedsASession("ContextMenuActions\\GetSingleAuditLog", ("documentID", 7L));
+            AssertHeldButNeedsASession("ContextMenuActions\\InitServerPrintQueue", ("documentIDs", "7,8"));
+            Assert.Contains("'printProperties' is missing", ErrorOf(null, "ContextMenuActions\\ProcessServerPrintRequest",
+                ("queueID", 1L), ("formatID", 1L), ("documentIDs", "7")));
         }
 
         [Fact]
