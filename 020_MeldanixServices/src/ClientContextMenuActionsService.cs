@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Threading;
+using System.Xml;
 using Meldanix.Common.Core;
 using Meldanix.Core;
 using Meldanix.Localization;
@@ -205,6 +207,67 @@ namespace Meldanix.Services
 			request.Execute();
 			SoaResponse.AddParameter("printQueueName", queue.NameLocalized);
 			SoaResponse.AddParameter("printFormatName", format.NameLocalized);
+		}
+
+		/// <summary>
+		/// The document's properties and those of each page of the revision's rendition (the
+		/// latest and default when none is sent) as the properties page reads them: an XML
+		/// document of "document" and "documentPage" elements of named PROPERTY values, dates
+		/// as epoch seconds.
+		/// </summary>
+		[ServiceMethod("GetDocumentProperties")]
+		[ServiceParameter("documentID", true, ServiceParameterDirection.In)]
+		[ServiceParameter("revisionID", false, ServiceParameterDirection.In)]
+		[ServiceParameter("fileTypeID", false, ServiceParameterDirection.In)]
+		[ServiceParameter("documentPropertiesXml", true, ServiceParameterDirection.Output)]
+		private void GetDocumentProperties()
+		{
+			Document document = GetDocument();
+			Revision revision = document.Revisions[GetRequestProperty("revisionID", document.LatestRevisionID)] ?? document.LatestRevision;
+			Rendition rendition = revision.Renditions[GetRequestProperty("fileTypeID", 0L)] ?? revision.DefaultRendition;
+			UserInfo creator = UserInfo.FromID(Session, document.UserID);
+			var text = new StringWriter();
+			using (XmlWriter xml = XmlWriter.Create(text, new XmlWriterSettings { OmitXmlDeclaration = true }))
+			{
+				xml.WriteStartElement("DocumentProperties");
+				xml.WriteStartElement("ElementCollection");
+				WriteProperties(xml, "document",
+					("Name", document.NameLocalized), ("batchID", document.BatchID),
+					("DocumentDate", Meldanix.Public.Utility.DateTimeToEpoch(document.DocumentDate)),
+					("ArchivalDate", Meldanix.Public.Utility.DateTimeToEpoch(document.DateStored)),
+					("DocumentTypeID", document.DocumentTypeID), ("DocumentTypeName", document.DocumentType.NameLocalized),
+					("DocumentTypeIconID", document.DocumentType.IconID), ("status", (long)document.Status),
+					("revisionable", document.DocumentType.Options.Revisable), ("documentTypeRevisionID", document.DocumentTypeRevisionID),
+					("revisionID", revision.ID), ("createdUserID", document.UserID),
+					("createdUserName", creator == null ? string.Empty : creator.DisplayName));
+				foreach (DocumentPage page in rendition.Pages)
+				{
+					WriteProperties(xml, "documentPage",
+						("DiskGroupID", page.DiskgroupID), ("LogicalPlatter", page.LogicalPlatterID), ("pageCount", page.PageCount),
+						("LineCount", page.TextLineCount), ("FileTypeID", page.FileTypeID), ("Offset", page.Offset),
+						("Size", page.Size), ("RelativePath", page.RelativePath));
+				}
+				xml.WriteEndElement();
+				xml.WriteEndElement();
+			}
+			SoaResponse.AddParameter("documentPropertiesXml", text.ToString());
+		}
+
+		/// <summary>
+		/// Writes an Element of that NAME holding a PROPERTY of each name and its invariant text.
+		/// </summary>
+		private static void WriteProperties(XmlWriter xml, string name, params (string Name, object Value)[] properties)
+		{
+			xml.WriteStartElement("Element");
+			xml.WriteAttributeString("NAME", name);
+			foreach (var property in properties)
+			{
+				xml.WriteStartElement("PROPERTY");
+				xml.WriteAttributeString("NAME", property.Name);
+				xml.WriteString(Convert.ToString(property.Value, System.Globalization.CultureInfo.InvariantCulture));
+				xml.WriteEndElement();
+			}
+			xml.WriteEndElement();
 		}
 
 		/// <summary>

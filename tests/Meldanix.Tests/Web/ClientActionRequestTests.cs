@@ -56,6 +56,7 @@ namespace Meldanix.Tests.Web
             AssertHeldButNeedsASession("ContextMenuActions\\RevisionRenditionDlg", ("documentId", 7L));
             AssertHeldButNeedsASession("ContextMenuActions\\GetSingleAuditLog", ("documentID", 7L));
             AssertHeldButNeedsASession("ContextMenuActions\\InitServerPrintQueue", ("documentIDs", "7,8"));
+            AssertHeldButNeedsASession("ContextMenuActions\\GetDocumentProperties", ("documentID", 7L));
             Assert.Contains("'printProperties' is missing", ErrorOf(null, "ContextMenuActions\\ProcessServerPrintRequest",
                 ("queueID", 1L), ("formatID", 1L), ("documentIDs", "7")));
         }
