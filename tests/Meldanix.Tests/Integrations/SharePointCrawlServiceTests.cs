@@ -34,7 +34,11 @@ namespace Meldanix.Tests.Integrations
             try
             {
                 var host = (Host)domain.CreateInstanceAndUnwrap(typeof(Host).Assembly.FullName, typeof(Host).FullName);
-                Assert.Equal(7, host.GetFolderThroughTheService("http://127.0.0.1:18461/SearchService.svc", 7));
+                var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                probe.Start();
+                int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                Assert.Equal(7, host.GetFolderThroughTheService("http://127.0.0.1:" + port + "/SearchService.svc", 7));
             }
             finally
             {
