@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Meldanix.Tests.Data;
 using Meldanix.Types;
 using Xunit;
@@ -20,9 +19,7 @@ namespace Meldanix.Tests.Web
 
         private static string ErrorOf(string sessionId, string name, params (string Name, object Value)[] parameters)
         {
-            const BindingFlags Helper = BindingFlags.NonPublic | BindingFlags.Static;
-            object response = typeof(ClientRequestTests).GetMethod("Execute", Helper).Invoke(null, new object[] { sessionId, name, parameters });
-            return (string)typeof(ClientRequestTests).GetMethod("ErrorOf", Helper).Invoke(null, new[] { response });
+            return ClientRequestTests.ErrorOf(ClientRequestTests.Execute(sessionId, name, parameters));
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace Meldanix.Tests.Web
             Assert.True(database.Created);
         }
 
-        private static Response Execute(string sessionId, string name, params (string Name, object Value)[] parameters)
+        internal static Response Execute(string sessionId, string name, params (string Name, object Value)[] parameters)
         {
             var request = new Request { ServiceProvider = "OnBase\\Client", Name = name };
             if (sessionId != null)
@@ -40,7 +40,7 @@ namespace Meldanix.Tests.Web
             return (Response)responses[0];
         }
 
-        private static string ErrorOf(Response response)
+        internal static string ErrorOf(Response response)
         {
             Assert.NotNull(response.Error);
             return Uri.UnescapeDataString(response.Error.Message.Replace('+', ' '));
