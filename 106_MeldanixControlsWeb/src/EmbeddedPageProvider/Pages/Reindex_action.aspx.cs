@@ -162,7 +162,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
         {
             // Convert.ToString turns a missing field into an empty string, so ToLowerInvariant
             // never sees null.
-            get { return Convert.ToString( Request.Form["action"] ).ToLowerInvariant(); }
+            get { return Convert.ToString( (object)Request.Form["action"] ).ToLowerInvariant(); }
         }
 
         protected   long DocumentID
