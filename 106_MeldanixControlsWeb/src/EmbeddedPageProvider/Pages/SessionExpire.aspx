@@ -1,4 +1,4 @@
-<%@ Page Language="C#" LinePragmas="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.SessionExpire" %>
+<%@ Page Language="C#" LinePragmas="false" AutoEventWireup="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.SessionExpire" %>
 <!DOCTYPE html>
 <html>
 <head runat="server"><title><%= STR_RC_AUTOLOGOUTINPROGRESS %></title></head>
