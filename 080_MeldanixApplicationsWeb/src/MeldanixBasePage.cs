@@ -398,6 +398,10 @@ namespace Meldanix.Applications.Web
                 case ResourceType.LoadIndicator:
                     resourceToLoad = EmbeddedScripts.LoadIndicator;
                     break;
+                case ResourceType.Jquery:
+                    // jQuery is one of the site's script files, not an embedded resource.
+                    _embeddedResourceManager.Scripts.IncludeUrl(WebClientConfig.Instance.JQueryPath);
+                    return;
             }
 
             _embeddedResourceManager.Scripts.Include<EmbeddedScripts>(Name.ToString(), resourceToLoad);
