@@ -1,4 +1,4 @@
-<%@ Page Language="C#" LinePragmas="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.AddNoteToForm" %>
+<%@ Page Language="C#" LinePragmas="false" AutoEventWireup="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.AddNoteToForm" %>
 <!DOCTYPE html>
 <html>
 <head runat="server"><title><%= strRcAddNote %></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" LinePragmas="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.CreateNewDocument" %>
+<%@ Page Language="C#" LinePragmas="false" AutoEventWireup="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.CreateNewDocument" %>
 <%@ Register TagPrefix="ob" Namespace="Meldanix.Controls.Web.DocumentTypeSelect" Assembly="Meldanix.Core" %>
 <%@ Register TagPrefix="ob" Namespace="Meldanix.Controls.Web.DatePicker" Assembly="Meldanix.Core" %>
 <%@ Register TagPrefix="ob" Namespace="Meldanix.Controls.Web.KeywordPanel" Assembly="Meldanix.Core" %>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" LinePragmas="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.DocumentProperties" %>
+<%@ Page Language="C#" LinePragmas="false" AutoEventWireup="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.DocumentProperties" %>
 <!DOCTYPE html>
 <html>
 <head runat="server"><title><%= GetPageTitle() %></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" LinePragmas="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.DocumentRevisionDlg" %>
+<%@ Page Language="C#" LinePragmas="false" AutoEventWireup="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.DocumentRevisionDlg" %>
 <!DOCTYPE html>
 <html>
 <head runat="server"><title><%= dialogTitle %></title></head>

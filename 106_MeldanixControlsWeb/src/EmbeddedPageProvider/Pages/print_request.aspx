@@ -1,4 +1,4 @@
-<%@ Page Language="C#" LinePragmas="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.print_request" %>
+<%@ Page Language="C#" LinePragmas="false" AutoEventWireup="false" Inherits="Meldanix.Controls.Web.EmbeddedPageProvider.Pages.print_request" %>
 <!DOCTYPE html>
 <html>
 <head runat="server"><title><%= strRcSendToServerPrintQueue %></title></head>
