@@ -402,6 +402,9 @@ namespace Meldanix.Applications.Web
                     // jQuery is one of the site's script files, not an embedded resource.
                     _embeddedResourceManager.Scripts.IncludeUrl(WebClientConfig.Instance.JQueryPath);
                     return;
+                default:
+                    // The script bundles the other resource types name are embedded in no assembly.
+                    return;
             }
 
             _embeddedResourceManager.Scripts.Include<EmbeddedScripts>(Name.ToString(), resourceToLoad);

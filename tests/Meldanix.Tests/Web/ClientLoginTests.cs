@@ -108,14 +108,21 @@ namespace Meldanix.Tests.Web
             Assert.Equal(typeof(Meldanix.Applications.Web.DataAccess.Handlers.EmbeddedResourceHandler), HandlerTypeOf(routes, "~/Resources/DialogManager"));
             Assert.Null(routes.GetRouteData(new RequestFor("~/Nothing/Here")));
 
+            // Every page the helper accepts is served with markup whose class is a page of the core
+            // (CaptureSignatureDialog has no class in any part).
             var pages = new EmbeddedPageVirtualPathProvider();
-            Assert.True(pages.FileExists("/EmbeddedPage/Close.aspx"));
-            Assert.True(pages.FileExists("/EmbeddedPage/SessionExpire.aspx"));
-            Assert.True(pages.FileExists("/EmbeddedPage/SessionOverride.aspx"));
-            using (var reader = new StreamReader(pages.GetFile("/EmbeddedPage/close.aspx").Open()))
+            var accepted = (System.Collections.Generic.List<string>)typeof(EmbeddedPageVirtualPathProvider).Assembly
+                .GetType("Meldanix.Controls.Web.EmbeddedPageProvider.EmbeddedPageHelper")
+                .GetField("ACCEPTED_PAGES", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            Assert.All(accepted.Where(page => page != "CaptureSignatureDialog.aspx"), page =>
             {
-                Assert.Contains("Inherits=\"Meldanix.Controls.Web.EmbeddedPageProvider.Pages.Close\"", reader.ReadToEnd());
-            }
+                Assert.True(pages.FileExists("/EmbeddedPage/" + page.ToLowerInvariant()), page);
+                using (var reader = new StreamReader(pages.GetFile("/EmbeddedPage/" + page).Open()))
+                {
+                    string inherits = System.Text.RegularExpressions.Regex.Match(reader.ReadToEnd(), "Inherits=\"([^\"]+)\"").Groups[1].Value;
+                    Assert.True(typeof(System.Web.UI.Page).IsAssignableFrom(typeof(EmbeddedPageVirtualPathProvider).Assembly.GetType(inherits, true)), page);
+                }
+            });
         }
 
         private static Type HandlerTypeOf(RouteCollection routes, string path)
