@@ -1004,8 +1004,8 @@ namespace Meldanix.Applications.Web.Handlers
             int pos = requestList.Add(requestFormData);
 
 
-            IRequest requestValidateDocumentId = MeldanixWebBase.Soa.CreateRequest("OnBase\\Client", "Form\\ValidateDocumentId", this.SessionId);
-            requestValidateDocumentId.AddParameter("DocumentId", this.XRefDocId);
+            IRequest requestValidateDocumentId = MeldanixWebBase.Soa.CreateRequest("CANVAS", "Core\\Document\\GetIfDocumentIsValid", this.SessionId);
+            requestValidateDocumentId.AddParameter("id", this.XRefDocId);
             int posValidateDocumentId = requestList.Add(requestValidateDocumentId);
 
             IResponseList responseList = MeldanixWebBase.Soa.ExecuteRequestList(requestList);
@@ -1018,7 +1018,7 @@ namespace Meldanix.Applications.Web.Handlers
                 _contentType = (string)formDataResponse["ContentType"];
 
                 Meldanix.Types.Response validateDocumentIdResponse = (Meldanix.Types.Response)responseList[posValidateDocumentId];
-                _xrefDocIdValid = Convert.ToBoolean(validateDocumentIdResponse["ValidDoc"]);
+                _xrefDocIdValid = Convert.ToBoolean(validateDocumentIdResponse["valid"]);
             }
         }
 

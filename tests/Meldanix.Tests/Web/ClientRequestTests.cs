@@ -31,6 +31,11 @@ namespace Meldanix.Tests.Web
             {
                 request.AddParameter(parameter.Name, parameter.Value);
             }
+            return Execute(request);
+        }
+
+        internal static Response Execute(Request request)
+        {
             var requests = new RequestList();
             requests.Add(request);
             string xml = Meldanix.Services.Web.Service.Execute(
