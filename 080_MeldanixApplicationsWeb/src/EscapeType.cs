@@ -64,12 +64,13 @@ namespace Meldanix.Applications.Web
         /// </summary>
         None = -1,        
         All = 6,
-        EscapeDoubleQuotes = 7,
-        EscapeJsMessageString = 8,
-        ForSingleQuoteJavascript = 9,
+        // Text placed inside a quoted script string: JavaScript string escaping.
+        EscapeDoubleQuotes = JavaScript,
+        EscapeJsMessageString = JavaScript,
+        ForSingleQuoteJavascript = JavaScript,
         JavaScriptEncodeAndQuote = 10,
-        JavaScriptEscapeQuotesAndMoreModern = 11,
-        StringEscapeJS = 12,
+        JavaScriptEscapeQuotesAndMoreModern = JavaScript,
+        StringEscapeJS = JavaScript,
         CSharpStringOctal = 13,
         EscapeJsString = JavaScript,
         JavaScriptEncode = JavaScript,

@@ -665,14 +665,6 @@ namespace Meldanix.Applications.Web
                     case EscapeType.All:
                         // HTML encoding, then the escaping a JavaScript string needs.
                         return HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(val));
-                    case EscapeType.EscapeDoubleQuotes:
-                    case EscapeType.EscapeJsMessageString:
-                    case EscapeType.ForSingleQuoteJavascript:
-                    case EscapeType.JavaScriptEscapeQuotesAndMoreModern:
-                    case EscapeType.StringEscapeJS:
-                        // Text placed inside a quoted script string: backslashes, both quote marks
-                        // and control characters escaped.
-                        return HttpUtility.JavaScriptStringEncode(val);
                     case EscapeType.JavaScriptEncodeAndQuote:
                         return HttpUtility.JavaScriptStringEncode(val, true);
                     case EscapeType.CSharpStringOctal:
