@@ -25,6 +25,9 @@ using Meldanix.Authentication;
 using Meldanix.Applications.Web.OEM.TorsaVel;
 using Utilities = Meldanix.Applications.Web.Utilities;
 
+// WebResource.axd serves an embedded resource only where its assembly declares it.
+[assembly: WebResource("Meldanix.Controls.Web.Login.LoginCtrl.js", "text/javascript")]
+
 namespace Meldanix.Controls.Web.Login
 {
 	using Login = Meldanix.Applications.Web.Login;
