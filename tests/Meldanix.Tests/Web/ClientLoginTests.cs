@@ -125,6 +125,23 @@ namespace Meldanix.Tests.Web
             });
         }
 
+        [Fact]
+        public void TheLoginPageScriptIsEmbeddedAndServedUnderTheNameTheControlIncludes()
+        {
+            // WebResource.axd serves only the resources that the assembly declares.
+            const string name = "Meldanix.Controls.Web.Login.LoginCtrl.js";
+            var assembly = typeof(Meldanix.Controls.Web.Login.LoginCtrl).Assembly;
+            Assert.Contains(assembly.GetCustomAttributes(typeof(System.Web.UI.WebResourceAttribute), false)
+                .Cast<System.Web.UI.WebResourceAttribute>(), attribute => attribute.WebResource == name && attribute.ContentType == "text/javascript");
+            using (var reader = new StreamReader(assembly.GetManifestResourceStream(name)))
+            {
+                string script = reader.ReadToEnd();
+                // The functions that the control's script blocks and login panel call.
+                Assert.All(new[] { "LoadInitInfo", "Window_OnLoad", "captureKey", "submitForm" },
+                    function => Assert.Contains("function " + function + "(", script));
+            }
+        }
+
         private static Type HandlerTypeOf(RouteCollection routes, string path)
         {
             RouteData data = routes.GetRouteData(new RequestFor(path));
