@@ -22,7 +22,7 @@ namespace BriefcaseSync
                 return 2;
             }
             const string dataSource = "OnBase";
-            Meldanix.Data.Oracle.OracleDatabaseProviderFactory.Initialize();
+            Meldanix.Core.Root.CoreCompositionRoot.Initialize();
             DatabasePropertiesCache.AddConnectionString(new ConnectionStringSettings(dataSource, args[0], "Oracle.ManagedDataAccess.Client"));
             long fieldApplicationId = long.Parse(args[3]);
             try

@@ -21,7 +21,7 @@ namespace InfoPathArchive
                 return 2;
             }
             const string dataSource = "OnBase";
-            Meldanix.Data.Oracle.OracleDatabaseProviderFactory.Initialize();
+            Meldanix.Core.Root.CoreCompositionRoot.Initialize();
             DatabasePropertiesCache.AddConnectionString(new ConnectionStringSettings(dataSource, args[0], "Oracle.ManagedDataAccess.Client"));
             try
             {

@@ -52,7 +52,7 @@ namespace MedicalServices
         private static int ListDeficiencyAdapters(string connectionString, string user, string password, string launch)
         {
             const string dataSource = "OnBase";
-            Meldanix.Data.Oracle.OracleDatabaseProviderFactory.Initialize();
+            Meldanix.Core.Root.CoreCompositionRoot.Initialize();
             DatabasePropertiesCache.AddConnectionString(new ConnectionStringSettings(dataSource, connectionString, "Oracle.ManagedDataAccess.Client"));
             try
             {

@@ -27,7 +27,7 @@ namespace ReportConfiguration
                 return 2;
             }
             const string dataSource = "OnBase";
-            Meldanix.Data.Oracle.OracleDatabaseProviderFactory.Initialize();
+            Meldanix.Core.Root.CoreCompositionRoot.Initialize();
             DatabasePropertiesCache.AddConnectionString(new ConnectionStringSettings(dataSource, args[0], "Oracle.ManagedDataAccess.Client"));
             var command = new Element("e", "__Type__", args[3], "__Tag__", "1");
             for (int i = 4; i < args.Length; i++)

@@ -27,7 +27,7 @@ namespace WorkViewDataFeed
                 return 2;
             }
             const string dataSource = "OnBase";
-            Meldanix.Data.Oracle.OracleDatabaseProviderFactory.Initialize();
+            Meldanix.Core.Root.CoreCompositionRoot.Initialize();
             DatabasePropertiesCache.AddConnectionString(new ConnectionStringSettings(dataSource, args[0], "Oracle.ManagedDataAccess.Client"));
 
             var container = new Container();
