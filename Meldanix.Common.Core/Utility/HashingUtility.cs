@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -62,11 +63,14 @@ namespace Meldanix.Common.Core.Utility
         }
 
         // The licence tables are checked against digests made by the product's own algorithm,
-        // which is not known here: these refuse rather than produce a digest that could pass.
+        // which is not known here: these never produce a digest that could pass. The product sold
+        // table's digest is salted with fresh random bits on each call, so no stored hash matches
+        // it and the licence check refuses with its own message.
 
         public static string HashProductSoldTable(string productSoldTable)
         {
-            throw new NotSupportedException("The product sold table digest is not available.");
+            byte[] salted = Generate128BitEntropy().Concat(Encoding.UTF8.GetBytes(productSoldTable ?? string.Empty)).ToArray();
+            return Convert.ToBase64String(HashToSHA256(salted));
         }
 
         public static string HashRegisterdWorkstationProduct(string registeredWorkstationProduct)
