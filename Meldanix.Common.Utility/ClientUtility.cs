@@ -21,8 +21,9 @@ namespace Meldanix.Common.Utility
         private static extern int GetSystemMetrics(int index);
 
         /// <summary>
-        /// The MAC addresses of the network adapters that carry IP, '~'-separated, or an empty
-        /// string when there is none.
+        /// The MAC addresses of the network adapters that carry IP, each as 12 hexadecimal digits
+        /// (the form of the workstation's MAC address column), '~'-separated, or an empty string
+        /// when there is none.
         /// </summary>
         public static string GetMacAddresses()
         {
@@ -37,7 +38,7 @@ namespace Meldanix.Common.Utility
                 byte[] address = adapter.GetPhysicalAddress().GetAddressBytes();
                 if (address.Length > 0)
                 {
-                    macs.Add(String.Join(":", address.Select(b => b.ToString("X2"))));
+                    macs.Add(String.Concat(address.Select(b => b.ToString("X2"))));
                 }
             }
             return String.Join("~", macs.Distinct());

@@ -386,10 +386,10 @@ namespace Meldanix.Core
 				// Assign the next available user number
 				user.dataObject.usernum = KeyGenerator.GenerateLegacyKey(datasource, LegacyKeys.UserNumber);
 
-				// The initial password is 20 random bytes written as 40 hexadecimal characters, so
-				// no one knows a usable password until one is set.
+				// The initial password is 10 random bytes written as 20 hexadecimal characters (the
+				// column's width), so no one knows a usable password until one is set.
 				RandomNumberGenerator random = RandomNumberGenerator.Create();
-				byte[] bits = new byte[20];
+				byte[] bits = new byte[10];
 				random.GetBytes(bits);
 				user.dataObject.userpassword = Converters.ConvertToBase16String(bits);
 

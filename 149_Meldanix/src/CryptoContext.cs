@@ -80,7 +80,6 @@ namespace Meldanix
         TPCFParams,
         UnityConnectionInfo,
         UnityScripting,
-        UserPassword,
         UserPasswordHistory,
         UserPin,
         WebIntegrationClientSecret,
@@ -101,5 +100,7 @@ namespace Meldanix
         DataSetPassword = rmexternaldatasetsinfo_Password,
         // The Perceptive Content API password (017 ServerMethodsImpl, system property pcAPIPassword).
         PerceptiveContentIntegration = rmPCAPIPassword_value,
+        // The user's login password (User's password check and password change).
+        UserPassword = useraccount_HashedPassword,
     }
 }

@@ -14,7 +14,9 @@ namespace Meldanix
         External = 3L,
         Portal = 4L,
         ExternalPhysician = 5L,
-        Undetermined = -1L,   // not yet known: set by a new AuthenticationProperties until the user is found
+        // A new AuthenticationProperties' type: a password login with no type given looks the
+        // name up among the standard (OnBase) users.
+        Undetermined = OnBase,
         All = 6,
         Application = 7,
         Business = 8,

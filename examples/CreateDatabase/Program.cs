@@ -3,7 +3,12 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using FenteLor.Common;
+using Meldanix;
 using Meldanix.ADCU;
+using Meldanix.Core;
+using Meldanix.Core.Data;
+using Meldanix.Core.Root;
+using Meldanix.Data.Database;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Oracle.ManagedDataAccess.Client;
@@ -14,10 +19,13 @@ namespace CreateDatabase
     /// Creates a new database: CreateDatabase "connection string" [Key=Value ...]. The connection
     /// string is the Oracle data source's (Data Source=host:port/database;User Id=...;Password=...);
     /// each Key=Value is a creation setting, such as UserInfo:dranerelpassword=... or
-    /// TablespaceOption=None. It prints what it created.
+    /// TablespaceOption=None. UserAccount:NAME=PASSWORD makes a user account of that name and
+    /// password in the created database, for signing in. It prints what it created.
     /// </summary>
     internal static class Program
     {
+        private const string UserAccountKey = "UserAccount:";
+
         private static int Main(string[] args)
         {
             if (args.Length == 0)
@@ -49,8 +57,27 @@ namespace CreateDatabase
                 string[] users = creation.GetUserNames().ToArray();
                 Console.WriteLine("Users: {0}; tablespaces: {1}", string.Join(", ", users), creation.GetTablespaceNames().Count());
                 PrintObjects(args[0], users);
+                foreach (KeyValuePair<string, string> account in settings.Where(s => s.Key.StartsWith(UserAccountKey, StringComparison.OrdinalIgnoreCase)))
+                {
+                    Console.WriteLine("User account: {0}", CreateUserAccount(args[0], account.Key.Substring(UserAccountKey.Length), account.Value));
+                }
             }
             return created ? 0 : 1;
+        }
+
+        /// <summary>
+        /// Makes a user account through the core's own user creation (the next user number, the
+        /// account's defaults) and sets its password as a password change does; gives its name.
+        /// </summary>
+        private static string CreateUserAccount(string connectionString, string name, string password)
+        {
+            const string dataSource = "OnBase";
+            CoreCompositionRoot.Initialize();
+            DatabasePropertiesCache.AddConnectionString(new System.Configuration.ConnectionStringSettings(dataSource, connectionString, "Oracle.ManagedDataAccess.Client"));
+            User user = User.CreateUser(dataSource, name, UserType.OnBase, SignedPropertyUtility.CreateSignedProperty(name, dataSource));
+            user.OemUser.SetPassword(user, password);
+            new UserDataAccess(dataSource).Save(user);
+            return user.Name;
         }
 
         /// <summary>The tables, indexes and rows of the users' schemas, as the data dictionary gives them.</summary>

@@ -97,6 +97,12 @@ namespace Oracle.ManagedDataAccess.Client
                 case bool b:
                     value = b ? 1 : 0;
                     break;
+                // Oracle takes an unsigned number as a NUMBER; PostgreSQL has no unsigned types.
+                case ushort _:
+                case uint _:
+                case ulong _:
+                    value = Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+                    break;
                 case Guid _:
                 case char _:
                     value = Convert.ToString(value, CultureInfo.InvariantCulture);

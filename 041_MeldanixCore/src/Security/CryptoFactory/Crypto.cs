@@ -55,6 +55,7 @@ namespace Meldanix.Core.Security.CryptoFactory
                 new HashingAlgorithm(CryptoObjectType.Generic_SHA1_NoSalt, "SHA1"),
                 new HashingAlgorithm(CryptoObjectType.KeyCheckString_SHA1_Base64_Encoded, "SHA1"),
                 new HashingAlgorithm(CryptoObjectType.KeyCheckString_SHA256_Base64_Encoded, "SHA256"),
+                new Pbkdf2Algorithm(),
                 new AesAlgorithm(CryptoObjectType.FIPS1402_AES_128IV_DynamicKey, false),
                 new AesAlgorithm(CryptoObjectType.AES256WithDynamicKeyAndIVBinaryData, true),
             }.ToDictionary(a => a.CryptoObjectType);

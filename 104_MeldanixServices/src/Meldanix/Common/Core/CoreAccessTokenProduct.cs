@@ -3,7 +3,6 @@ namespace Meldanix.Common.Core
     public enum CoreAccessTokenProduct
     {
         Core,
-        MeldanixIdentityService,
         IdP,
         WebDav,
         ACB,
@@ -26,5 +25,7 @@ namespace Meldanix.Common.Core
         FullText,
         DocumentComposition,
         DocumentPackager,
+        // The identity service's product: the IdP tokens that the sign-in makes and redeems.
+        MeldanixIdentityService = IdP,
     }
 }

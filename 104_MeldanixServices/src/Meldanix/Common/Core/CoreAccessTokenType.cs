@@ -9,7 +9,8 @@ namespace Meldanix.Common.Core
         TrustedService = 1 << 1,
         SecurityOverrideDelegation = 1 << 2,
         Login = 1 << 3,
-        IdPAccess = 1 << 4,
+        // The IdP token that the sign-in makes and redeems.
+        IdPAccess = IdP,
         Idp = 1 << 5,
         RSS = 1 << 6,
         Workflow = 1 << 7,
@@ -21,7 +22,8 @@ namespace Meldanix.Common.Core
         UnityDocument = 1 << 13,
         ExternalUser = 1 << 14,
         Administration = 1 << 15,
-        ShareBase = 1 << 16,
+        // The token type whose context is the IdP's (CoreAccessToken's context data): the IdP token.
+        ShareBase = IdP,
         SecurityOverride = 1 << 17,
         APS = 1 << 18,
         SecurityOverrideContext = 1 << 19,
