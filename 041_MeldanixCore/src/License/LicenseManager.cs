@@ -92,15 +92,8 @@ namespace Meldanix.Core.License
             }
 
             // Ordinal comparison, so case or culture differences in the stored hash count as a
-            // mismatch. A digest that cannot be made matches no stored hash.
-            string licenseHash;
-            try {
-                licenseHash = HashingUtility.HashProductSoldTable(licenseText.ToString());
-            }
-            catch (NotSupportedException) {
-                licenseHash = null;
-            }
-            if (licenseHash == null || licenseHash.Equals(dbSystemProperties.PasswordHash, StringComparison.Ordinal) == false) {
+            // mismatch.
+            if (HashingUtility.HashProductSoldTable(licenseText.ToString()).Equals(dbSystemProperties.PasswordHash, StringComparison.Ordinal) == false) {
                 throw new InvalidLicensingException("A fatal error was encountered during the registration process. " + // @CSI-14233
                     "Please contact Technical Support to resolve the issue");
             }
