@@ -54,10 +54,20 @@ namespace Meldanix.Services
 			}
 			SoaResponse.AddParameter("SpecifiedDomains", domains);
 
-			LicenseManager licenseManager = LicenseManager.GetLicenseManager(dataSource);
 			var licenses = new Element("InstitutionalLicenses");
-			licenses.Properties["HasEDM"] = licenseManager.IsProductLicensed(ServerProductCode.EDM);
-			licenses.Properties["HasUnityIntegration"] = licenseManager.IsProductLicensed(ServerProductCode.UnityIntegrationServerControls);
+			try
+			{
+				LicenseManager licenseManager = LicenseManager.GetLicenseManager(dataSource);
+				licenses.Properties["HasEDM"] = licenseManager.IsProductLicensed(ServerProductCode.EDM);
+				licenses.Properties["HasUnityIntegration"] = licenseManager.IsProductLicensed(ServerProductCode.UnityIntegrationServerControls);
+			}
+			catch (InvalidLicensingException)
+			{
+				// A data source whose licences the manager refuses holds neither; the login's web
+				// server licence check reports the refusal.
+				licenses.Properties["HasEDM"] = false;
+				licenses.Properties["HasUnityIntegration"] = false;
+			}
 			SoaResponse.AddParameter("InstitutionalLicenses", licenses);
 		}
 
