@@ -93,6 +93,27 @@ namespace Meldanix.Tests.Web
         }
 
         [Fact]
+        public void TheSystemPropertiesAnswerWhileTheLicenceIsRefusedAndTheSitesVersionMatchesTheServers()
+        {
+            // The login page reads these before its licence check: a refused licence reports no
+            // EDM or Unity integration licence rather than a data source that cannot be loaded.
+            Response properties = Execute("Login\\GetSystemProperties", ("Datasource", CreatedDatabase.DataSourceName));
+            Assert.Null(properties.Error);
+            // Each element comes back as its URL-encoded XML.
+            XElement Read(string name) => XElement.Parse(Uri.UnescapeDataString(((string)properties.Parameters.Values[name]).Replace('+', ' ')));
+            XElement licences = Read("InstitutionalLicenses");
+            Assert.Equal("False", (string)licences.Element("HasEDM"));
+            Assert.Equal("False", (string)licences.Element("HasUnityIntegration"));
+
+            // Login compares the major and minor parts of the site's version_num, split at commas,
+            // with the server's CoreVersion.
+            string coreVersion = (string)Read("SystemProps").Element("CoreVersion");
+            string siteVersion = (string)XDocument.Load(Path.Combine(SiteFolder, "Web.config")).Descendants("appSettings").Elements("add")
+                .Single(add => (string)add.Attribute("key") == "version_num").Attribute("value");
+            Assert.Equal(coreVersion.Split(',').Take(2), siteVersion.Split(',').Take(2));
+        }
+
+        [Fact]
         public void TheSiteRegistersHandlersOfTheCoreAndItsRoutesAndPagesResolve()
         {
             XDocument config = XDocument.Load(Path.Combine(SiteFolder, "Web.config"));
