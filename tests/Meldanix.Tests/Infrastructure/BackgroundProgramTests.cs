@@ -5,7 +5,10 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Xml;
+using Meldanix.Core;
+using Meldanix.Core.Data;
 using Meldanix.Core.ERS;
+using Meldanix.Core.Root;
 using Meldanix.Core.Timers;
 using Meldanix.Tests.Data;
 using Xunit;
@@ -15,17 +18,30 @@ namespace Meldanix.Tests.Infrastructure
     /// <summary>
     /// The background programs (scheduler 112, timer server 048, full-text server 046, event relay
     /// service 125) as their starts run them: each program's build with its App.config, against the
-    /// created database (the MELDANIX_DB_* settings pass on to the Oracle client stand-in). The
-    /// database holds no licence, so each start stops where its first session or the licence
-    /// manager reads the licence table; nothing is written before that.
+    /// created database (the MELDANIX_DB_* settings pass on to the Oracle client stand-in), given
+    /// the service account that the configs name. The database holds no product licence, so each
+    /// start signs in and stops at the licence manager's refusal; nothing is written before that.
     /// </summary>
     public class BackgroundProgramTests : IClassFixture<CreatedDatabase>
     {
         private readonly CreatedDatabase _database;
 
+        // The account of the programs' App.config files, made once through the core's own user
+        // creation and password setting, as examples/CreateDatabase makes it.
+        private static readonly Lazy<long> _serviceAccount = new Lazy<long>(() =>
+        {
+            CoreCompositionRoot.Initialize();
+            string dataSource = CreatedDatabase.DataSourceName;
+            User user = User.CreateUser(dataSource, "MANAGER", UserType.OnBase, SignedPropertyUtility.CreateSignedProperty("MANAGER", dataSource));
+            user.OemUser.SetPassword(user, "password");
+            new UserDataAccess(dataSource).Save(user);
+            return user.ID;
+        });
+
         public BackgroundProgramTests(CreatedDatabase database)
         {
             _database = database;
+            Assert.True(_serviceAccount.Value > 0);
         }
 
         /// <summary>Runs a program under mono; gives its exit code, console output and log file.</summary>
@@ -75,7 +91,8 @@ namespace Meldanix.Tests.Infrastructure
 
             Assert.Equal(1, run.ExitCode);
             Assert.Contains("Code=\"SessionCreationFailed\"", run.Console);
-            Assert.Contains("Meldanix.Core.Data.SystemDataAccess.GetSystemTables", run.Log);
+            Assert.Contains("Type=\"Meldanix.Core.InvalidLicensingException\"", run.Console);
+            Assert.Contains("Meldanix.Core.License.LicenseManager.load", run.Log);
             Assert.Equal(0, Count("schedulerservice"));
         }
 
@@ -87,7 +104,8 @@ namespace Meldanix.Tests.Infrastructure
             Assert.Equal(1, run.ExitCode);
             Assert.Contains("Registration: OnBase", run.Console);
             Assert.Contains("No valid registrations/connections found", run.Console);
-            Assert.Contains("Meldanix.Core.Data.SystemDataAccess.GetSystemTables", run.Log);
+            Assert.Contains("Meldanix.Core.InvalidLicensingException", run.Log);
+            Assert.Contains("Meldanix.Core.Timers.Registration.Connect", run.Log);
         }
 
         [Fact]
@@ -97,6 +115,7 @@ namespace Meldanix.Tests.Infrastructure
 
             Assert.Equal(1, run.ExitCode);
             Assert.Contains("Full-Text server is starting.", run.Log);
+            Assert.Contains("Meldanix.Core.InvalidLicensingException", run.Log);
             Assert.Contains("Meldanix.Core.License.LicenseManager.load", run.Log);
             Assert.Equal(0, Count("hsftserver"));
         }
@@ -108,8 +127,8 @@ namespace Meldanix.Tests.Infrastructure
 
             Assert.Equal(1, run.ExitCode);
             Assert.Contains("Failed to start due to an unrecoverable error.", run.Log);
-            Assert.Contains("Meldanix.Core.Authentication.CoreAuthnResult..ctor", run.Log);
-            Assert.Contains("Meldanix.Core.Data.SystemDataAccess.GetSystemTables", run.Log);
+            Assert.Contains("Meldanix.Core.InvalidLicensingException", run.Log);
+            Assert.Contains("Meldanix.Core.ERS.EventRelayService.Start", run.Log);
         }
 
         /// <summary>
