@@ -10,12 +10,8 @@ var $OB = window.$OB || function (target) {
     };
 };
 
-function LoginCtrl_Field(id) {
-    return document.getElementById(id);
-}
-
 function LoginCtrl_SetValue(id, value) {
-    var field = LoginCtrl_Field(id);
+    var field = document.getElementById(id);
     if (field && value !== null && value !== undefined) {
         field.value = value;
     }
@@ -50,7 +46,7 @@ function LoadInitInfo() {
 // The login pass: the language list shows the UI language in use, and the first empty field
 // takes the focus.
 function Window_OnLoad() {
-    var language = LoginCtrl_Field("languageUIParam");
+    var language = document.getElementById("languageUIParam");
     if (_DisplayOverrideUILanguage && language && _LocaleUIName) {
         var name = _LocaleUIName.toLowerCase();
         for (var i = 0; i < language.options.length; i++) {
@@ -63,7 +59,7 @@ function Window_OnLoad() {
 
     var ids = ["domain", "username", "password"];
     for (var j = 0; j < ids.length; j++) {
-        var field = LoginCtrl_Field(ids[j]);
+        var field = document.getElementById(ids[j]);
         if (field && !field.value) {
             field.focus();
             return;
@@ -80,12 +76,12 @@ function captureKey(e) {
 
 // Shows a message in the control's error box (_loginErrorBox) and its warning image.
 function LoginCtrl_ShowError(text) {
-    var box = LoginCtrl_Field("_loginErrorBox");
+    var box = document.getElementById("_loginErrorBox");
     if (box) {
         box.textContent = text;
         box.style.visibility = "visible";
     }
-    var image = LoginCtrl_Field("imgExclamation");
+    var image = document.getElementById("imgExclamation");
     if (image) {
         image.style.visibility = "visible";
     }
@@ -94,20 +90,20 @@ function LoginCtrl_ShowError(text) {
 // The login button: the user name, the password (not asked for by the ITI user code login) and,
 // where the control shows it, the domain must be given; then the form is posted.
 function submitForm() {
-    var user = LoginCtrl_Field("username");
-    var password = LoginCtrl_Field("password");
-    var domain = LoginCtrl_Field("domain");
+    var user = document.getElementById("username");
+    var password = document.getElementById("password");
+    var domain = document.getElementById("domain");
     if (!user.value || (!_itiOEM && !password.value) || (domain && !domain.value)) {
         LoginCtrl_ShowError(domain ? _strRcInvalidUserNameAndPasswordAndDomain : _strRcInvalidUserNameAndPassword);
         return;
     }
 
-    var button = LoginCtrl_Field("loginButton");
+    var button = document.getElementById("loginButton");
     if (button) {
         button.disabled = true;
         button.style.display = "none";
     }
-    var wait = LoginCtrl_Field("SPANLoggingIn");
+    var wait = document.getElementById("SPANLoggingIn");
     if (wait) {
         wait.style.display = "";
     }
