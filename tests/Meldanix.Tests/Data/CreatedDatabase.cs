@@ -5,6 +5,8 @@ using System.Diagnostics;
 using System.IO;
 using FenteLor.Common;
 using Meldanix.ADCU;
+using Meldanix.Core;
+using Meldanix.Core.Root;
 using Meldanix.Data.Database;
 using Meldanix.Data.Oracle;
 using Microsoft.Extensions.Configuration;
@@ -17,11 +19,17 @@ namespace Meldanix.Tests.Data
     /// The PostgreSQL database that the Oracle client stand-in reaches, found by the environment
     /// variables of stubs/Oracle.ManagedDataAccess/prepare-database.sh (with its defaults), made
     /// anew by that script and created by the library's database creation, as a data source of
-    /// provider Oracle.ManagedDataAccess.Client.
+    /// provider Oracle.ManagedDataAccess.Client, with one user account (<see cref="UserName"/>,
+    /// a password made for the run) to sign in with, made as examples/CreateDatabase makes it.
     /// </summary>
     public sealed class CreatedDatabase
     {
         public const string DataSourceName = "OnBaseTests";
+
+        public const string UserName = "MANAGER";
+
+        /// <summary>The user account's password, made anew for each run.</summary>
+        public static readonly string UserPassword = Guid.NewGuid().ToString("N");
 
         // Made once for the test run: preparing the database anew ends the connections that an
         // earlier fixture's pool still holds.
@@ -54,6 +62,13 @@ namespace Meldanix.Tests.Data
             var watch = Stopwatch.StartNew();
             bool created = DatabaseCreation.Create(creation, log).Execute();
             DatabasePropertiesCache.AddConnectionString(new ConnectionStringSettings(DataSourceName, connectionString, "Oracle.ManagedDataAccess.Client"));
+            if (created)
+            {
+                CoreCompositionRoot.Initialize();
+                Meldanix.Core.User user = Meldanix.Core.User.CreateUser(DataSourceName, UserName, UserType.OnBase, SignedPropertyUtility.CreateSignedProperty(UserName, DataSourceName));
+                user.OemUser.SetPassword(user, UserPassword);
+                new Meldanix.Core.Data.UserDataAccess(DataSourceName).Save(user);
+            }
             return (connectionString, created, watch.Elapsed);
         }
 

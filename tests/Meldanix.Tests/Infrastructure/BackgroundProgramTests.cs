@@ -16,8 +16,9 @@ namespace Meldanix.Tests.Infrastructure
     /// The background programs (scheduler 112, timer server 048, full-text server 046, event relay
     /// service 125) as their starts run them: each program's build with its App.config, against the
     /// created database (the MELDANIX_DB_* settings pass on to the Oracle client stand-in). The
-    /// database holds no licence, so each start stops where its first session or the licence
-    /// manager reads the licence table; nothing is written before that.
+    /// database's user account has a password of its own, not the one the programs are configured
+    /// with, so the programs that sign in stop at the sign-in's refusal; the full-text server, which
+    /// checks its licence first, stops at the licence manager. Nothing is written before that.
     /// </summary>
     public class BackgroundProgramTests : IClassFixture<CreatedDatabase>
     {
@@ -69,25 +70,25 @@ namespace Meldanix.Tests.Infrastructure
         }
 
         [Fact]
-        public void TheSchedulerStopsAtItsFirstSessionWithoutALicence()
+        public void TheSchedulerStopsWhereItsFirstSessionIsRefused()
         {
             var run = Run("112_MeldanixCoreScheduler", "Meldanix.SchedulerHost", "/tmp/meldanix-scheduler/Scheduler.log");
 
             Assert.Equal(1, run.ExitCode);
             Assert.Contains("Code=\"SessionCreationFailed\"", run.Console);
-            Assert.Contains("Meldanix.Core.Data.SystemDataAccess.GetSystemTables", run.Log);
+            Assert.Contains("Meldanix.Core.Authentication.Authenticator.processFailedLoginAttempt", run.Log);
             Assert.Equal(0, Count("schedulerservice"));
         }
 
         [Fact]
-        public void TheTimerServerHasNoValidRegistrationWithoutALicence()
+        public void TheTimerServerHasNoValidRegistrationWhenItsSessionIsRefused()
         {
             var run = Run("048_MeldanixCoreTimers", "Meldanix.TimerServer", "/tmp/meldanix-timers/Timers.log");
 
             Assert.Equal(1, run.ExitCode);
             Assert.Contains("Registration: OnBase", run.Console);
             Assert.Contains("No valid registrations/connections found", run.Console);
-            Assert.Contains("Meldanix.Core.Data.SystemDataAccess.GetSystemTables", run.Log);
+            Assert.Contains("Meldanix.Core.Authentication.Authenticator.processFailedLoginAttempt", run.Log);
         }
 
         [Fact]
@@ -102,14 +103,13 @@ namespace Meldanix.Tests.Infrastructure
         }
 
         [Fact]
-        public void TheEventRelayServiceStopsAtItsSessionPoolWithoutALicence()
+        public void TheEventRelayServiceStopsWhereItsSessionPoolIsRefused()
         {
             var run = Run("125_MeldanixCore", "Meldanix.EventRelayServer", "/tmp/meldanix-eventrelay/EventRelay.log");
 
             Assert.Equal(1, run.ExitCode);
             Assert.Contains("Failed to start due to an unrecoverable error.", run.Log);
-            Assert.Contains("Meldanix.Core.Authentication.CoreAuthnResult..ctor", run.Log);
-            Assert.Contains("Meldanix.Core.Data.SystemDataAccess.GetSystemTables", run.Log);
+            Assert.Contains("Meldanix.Core.Authentication.Authenticator.processFailedLoginAttempt", run.Log);
         }
 
         /// <summary>
