@@ -64,12 +64,22 @@ namespace Meldanix.Tests.Data
             DatabasePropertiesCache.AddConnectionString(new ConnectionStringSettings(DataSourceName, connectionString, "Oracle.ManagedDataAccess.Client"));
             if (created)
             {
-                CoreCompositionRoot.Initialize();
-                Meldanix.Core.User user = Meldanix.Core.User.CreateUser(DataSourceName, UserName, UserType.OnBase, SignedPropertyUtility.CreateSignedProperty(UserName, DataSourceName));
-                user.OemUser.SetPassword(user, UserPassword);
-                new Meldanix.Core.Data.UserDataAccess(DataSourceName).Save(user);
+                AddUserAccount(UserName, UserPassword);
             }
             return (connectionString, created, watch.Elapsed);
+        }
+
+        /// <summary>
+        /// Makes a user account through the core's own user creation and password setting, as
+        /// examples/CreateDatabase makes it; gives its user number.
+        /// </summary>
+        internal static long AddUserAccount(string name, string password)
+        {
+            CoreCompositionRoot.Initialize();
+            Meldanix.Core.User user = Meldanix.Core.User.CreateUser(DataSourceName, name, UserType.OnBase, SignedPropertyUtility.CreateSignedProperty(name, DataSourceName));
+            user.OemUser.SetPassword(user, password);
+            new Meldanix.Core.Data.UserDataAccess(DataSourceName).Save(user);
+            return user.ID;
         }
 
         public string ConnectionString { get; }

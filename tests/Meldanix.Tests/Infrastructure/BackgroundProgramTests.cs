@@ -5,10 +5,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Xml;
-using Meldanix.Core;
-using Meldanix.Core.Data;
 using Meldanix.Core.ERS;
-using Meldanix.Core.Root;
 using Meldanix.Core.Timers;
 using Meldanix.Tests.Data;
 using Xunit;
@@ -26,17 +23,8 @@ namespace Meldanix.Tests.Infrastructure
     {
         private readonly CreatedDatabase _database;
 
-        // The account of the programs' App.config files, made once through the core's own user
-        // creation and password setting, as examples/CreateDatabase makes it.
-        private static readonly Lazy<long> _serviceAccount = new Lazy<long>(() =>
-        {
-            CoreCompositionRoot.Initialize();
-            string dataSource = CreatedDatabase.DataSourceName;
-            User user = User.CreateUser(dataSource, "MANAGER", UserType.OnBase, SignedPropertyUtility.CreateSignedProperty("MANAGER", dataSource));
-            user.OemUser.SetPassword(user, "password");
-            new UserDataAccess(dataSource).Save(user);
-            return user.ID;
-        });
+        // The account of the programs' App.config files, made once.
+        private static readonly Lazy<long> _serviceAccount = new Lazy<long>(() => CreatedDatabase.AddUserAccount("MANAGER", "password"));
 
         public BackgroundProgramTests(CreatedDatabase database)
         {
