@@ -9,8 +9,8 @@ namespace Meldanix.Common.Core.ProcessMonitor
     /// </summary>
     public abstract class HeartbeatChannel : IHeartbeatChannel
     {
-        private const string ServiceProviderName = "ProcessMonitor";
-        private const string HeartbeatMethodName = "Heartbeat";
+        private const string ServiceProviderName = "Utility";
+        private const string HeartbeatMethodName = "ProcessMonitor\\Heartbeat";
 
         public abstract Response Execute(Request r);
 
