@@ -41,30 +41,30 @@ namespace Meldanix.Services
 		[ServiceParameter("datasourcename", true, ServiceParameterDirection.Output)]
 		private void Heartbeat()
 		{
-			ReportedRole role = new ReportedRole(Convert.ToString(SoaRequest["role"]));
+			ReportedRole role = new ReportedRole(GetRequestProperty("role", string.Empty));
 			ProcessData data = role.Data;
-			data.WorkstationID = Convert.ToInt64(SoaRequest["workstationid"]);
-			data.ProcessID = Convert.ToInt64(SoaRequest["processid"]);
-			data.ProcessName = Convert.ToString(SoaRequest["processname"]);
-			data.ProcessRoleName = Convert.ToString(SoaRequest["processrolename"]);
-			data.MachineName = Convert.ToString(SoaRequest["machinename"]);
-			data.OSName = Convert.ToString(SoaRequest["osname"]);
-			data.Is64bitOS = Convert.ToBoolean(SoaRequest["is64bitos"]);
-			data.Is64bitProcess = Convert.ToBoolean(SoaRequest["is64bitprocess"]);
-			data.AppDomainID = Convert.ToInt64(SoaRequest["appdomainid"]);
-			data.AppDomainName = Convert.ToString(SoaRequest["appdomainname"]);
-			data.IdentityName = Convert.ToString(SoaRequest["identityname"]);
-			data.FriendlyName = Convert.ToString(SoaRequest["friendlyname"]);
-			data.DataSourceName = Convert.ToString(SoaRequest["datasourcename"]);
-			data.BuildVersion = Convert.ToString(SoaRequest["buildversion"]);
-			data.ProcessTime = Convert.ToInt64(SoaRequest["processtime"]);
-			data.ThreadCount = Convert.ToInt64(SoaRequest["threadcount"]);
-			data.MemorySize = Convert.ToInt64(SoaRequest["memorysize"]);
-			data.FirstChanceExceptions = Convert.ToInt64(SoaRequest["firstchanceexceptions"]);
-			data.UnhandledExceptions = Convert.ToInt64(SoaRequest["unhandledexceptions"]);
-			data.LastHeartbeat = Convert.ToDateTime(SoaRequest["lastheartbeat"]);
+			data.WorkstationID = GetRequestProperty("workstationid", 0L);
+			data.ProcessID = GetRequestProperty("processid", 0L);
+			data.ProcessName = GetRequestProperty("processname", string.Empty);
+			data.ProcessRoleName = GetRequestProperty("processrolename", string.Empty);
+			data.MachineName = GetRequestProperty("machinename", string.Empty);
+			data.OSName = GetRequestProperty("osname", string.Empty);
+			data.Is64bitOS = GetRequestProperty("is64bitos", false);
+			data.Is64bitProcess = GetRequestProperty("is64bitprocess", false);
+			data.AppDomainID = GetRequestProperty("appdomainid", 0L);
+			data.AppDomainName = GetRequestProperty("appdomainname", string.Empty);
+			data.IdentityName = GetRequestProperty("identityname", string.Empty);
+			data.FriendlyName = GetRequestProperty("friendlyname", string.Empty);
+			data.DataSourceName = GetRequestProperty("datasourcename", string.Empty);
+			data.BuildVersion = GetRequestProperty("buildversion", string.Empty);
+			data.ProcessTime = GetRequestProperty("processtime", 0L);
+			data.ThreadCount = GetRequestProperty("threadcount", 0L);
+			data.MemorySize = GetRequestProperty("memorysize", 0L);
+			data.FirstChanceExceptions = GetRequestProperty("firstchanceexceptions", 0L);
+			data.UnhandledExceptions = GetRequestProperty("unhandledexceptions", 0L);
+			data.LastHeartbeat = GetRequestProperty("lastheartbeat", default(DateTime));
 
-			ServerHeartBeatArgs answer = new LocalCoreHeartbeatChannel().SendAndReceiveFeedback(Convert.ToInt64(SoaRequest["heartbeatid"]), role);
+			ServerHeartBeatArgs answer = new LocalCoreHeartbeatChannel().SendAndReceiveFeedback(GetRequestProperty("heartbeatid", 0L), role);
 			SoaResponse.AddParameter("heartbeatid", answer.HeartbeatId);
 			SoaResponse.AddParameter("resetcache", answer.ResetCache);
 			SoaResponse.AddParameter("isdsnvalid", answer.IsDSNValid);
