@@ -62,7 +62,7 @@ namespace Meldanix.Services
 			data.MemorySize = Convert.ToInt64(SoaRequest["memorysize"]);
 			data.FirstChanceExceptions = Convert.ToInt64(SoaRequest["firstchanceexceptions"]);
 			data.UnhandledExceptions = Convert.ToInt64(SoaRequest["unhandledexceptions"]);
-			data.LastHeartbeat = Convert.ToDateTime(SoaRequest["lastheartbeat"]);
+			data.LastHeartbeat = SoaRequest.GetDateTime("lastheartbeat");
 
 			ServerHeartBeatArgs answer = new LocalCoreHeartbeatChannel().SendAndReceiveFeedback(Convert.ToInt64(SoaRequest["heartbeatid"]), role);
 			SoaResponse.AddParameter("heartbeatid", answer.HeartbeatId);
