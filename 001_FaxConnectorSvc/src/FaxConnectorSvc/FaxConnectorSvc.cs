@@ -383,6 +383,7 @@ namespace FaxConnectorSvc
                 if (_sc.Status == ServiceControllerStatus.Running)
                 {
                     _sc.Pause();
+                    _sc.WaitForStatus(ServiceControllerStatus.Paused);
                     bStopped = true;
                 }
 
@@ -624,11 +625,17 @@ namespace FaxConnectorSvc
         {
             lock (_callBackSet)
             {
-                foreach (IClientCallback callback in _callBackSet)
+                foreach (IClientCallback callback in _callBackSet.ToList())
                 {
                     if ((callback != null) && (sender != null))
                     {
-                        callback.SetActivity(sender.ToString());
+                        try
+                        {
+                            callback.SetActivity(sender.ToString());
+                        }
+                        catch (CommunicationException)
+                        {
+                        }
                     }
                 }
             }
