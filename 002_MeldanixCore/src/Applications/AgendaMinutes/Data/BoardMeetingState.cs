@@ -26,7 +26,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 		    dataObject = meetingState;
 			// Prefers the real name and falls back to the user name when the real name is null or
 			// empty.
-			_ownerName = StringUtils.IsNotNullOrEmpty(userAccount.realname) ? userAccount.realname : userAccount.username;
+			if (userAccount != null)
+				_ownerName = StringUtils.IsNotNullOrEmpty(userAccount.realname) ? userAccount.realname : userAccount.username;
 		}
 
 		#region Properties
