@@ -78,10 +78,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         {
             ID = Convert.ToInt64(meetingElm[ammeeting.Columns.AMMEETINGNUM]);
             Name = meetingElm[ammeeting.Columns.AMMEETINGNAME].ToString();
-            // The time is read as a number and converted with EpochToDateTime, while ToElement
-            // writes Time as a DateTime, so elements from ToElement do not round-trip through this
-            // constructor unless the value is converted in between.
-            Time = Utility.EpochToDateTime(Convert.ToInt64(meetingElm[ammeeting.Columns.AMMEETINGTIME]));
+            // The time is taken as is when it is a DateTime, as ToElement writes it; otherwise it is
+            // read as a number and converted with EpochToDateTime.
+            object timeValue = meetingElm[ammeeting.Columns.AMMEETINGTIME];
+            Time = timeValue is DateTime ? (DateTime)timeValue : Utility.EpochToDateTime(Convert.ToInt64(timeValue));
             Location = meetingElm[ammeeting.Columns.AMMEETINGLOC].ToString();
             Organization = meetingElm[ammeeting.Columns.AMMEETINGORGAN].ToString();
             MeetingTypeID = Convert.ToInt64(meetingElm[ammeeting.Columns.AMMEETINGTYPENUM]);
