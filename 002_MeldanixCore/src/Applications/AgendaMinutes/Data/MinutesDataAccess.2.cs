@@ -269,10 +269,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 												  (m.ID == meeting.ID));
 					// Unlike the date-range list, this list never takes read-only meetings, and it
 					// adds a meeting only when its media identifier is in the list passed in. A
-					// null or empty list therefore yields an empty result even though the query
-					// itself was not filtered by identifier, and a null list throws here once any
-					// row passes the privilege check.
-					if (result == null && mediaIdentifiers.Contains(meeting.MediaIdentifier))
+					// null or empty list leaves the result unfiltered by identifier, matching the
+					// query.
+					if (result == null && (mediaIdentifiers == null || mediaIdentifiers.Count == 0 || mediaIdentifiers.Contains(meeting.MediaIdentifier)))
 						meetingList.Add(meeting);
 				}
 			}
