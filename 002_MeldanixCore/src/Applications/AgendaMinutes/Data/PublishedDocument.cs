@@ -130,8 +130,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             }
             set
             {
-                // The result of SetFlag is not assigned back to Flags.
-                FlagUtility.SetFlag(Flags, PublishFlags.AgendaSupportingMaterial, value);
+                // The result of SetFlag is assigned back to Flags.
+                Flags = FlagUtility.SetFlag(Flags, PublishFlags.AgendaSupportingMaterial, value);
             }
         }
 
@@ -143,7 +143,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             }
             set
             {
-                FlagUtility.SetFlag(Flags, PublishFlags.MinutesSupportingMaterial, value);
+                Flags = FlagUtility.SetFlag(Flags, PublishFlags.MinutesSupportingMaterial, value);
             }
         }
 
