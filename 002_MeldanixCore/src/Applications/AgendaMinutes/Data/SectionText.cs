@@ -187,9 +187,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
       sText.TextTypeID = Convert.ToInt64(sectionTextElm[amsectiontext.Columns.TEXTTYPENUM]);
       sText.Sequence = Convert.ToInt64(sectionTextElm[amsectiontext.Columns.SEQNUM]);
       sText.Flags = Convert.ToInt64(sectionTextElm[amsectiontext.Columns.FLAGS]);
-      // Reads the key "Description", which is a different key from the one ToElement writes for
-      // the description.
-      sText.Description = sectionTextElm["Description"].ToString();
+      // Reads the same dotted key that ToElement writes for the description.
+      sText.Description = sectionTextElm["texttypenum.agendatextdesc"].ToString();
       return sText;
     }
 
