@@ -42,7 +42,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
                 /// at the first closing '&gt;'.
                 /// </summary>
                 public const String TAG_REGEX = @"<{0}(>|\s+.*?>)";
-                public const String TEXT_TAG_REGEX = @"<{0}>.*?</{0}>)";
+                public const String TEXT_TAG_REGEX = @"<{0}>(.*?)</{0}>";
                 public const String TAG_START_REGEX = "<{0}>";
                 public const String TAG_END_REGEX = "</{0}>";
                 /// <summary>
