@@ -1,10 +1,22 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
+using Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration;
 using Xunit;
+using Text = DocumentFormat.OpenXml.Wordprocessing.Text;
 
 namespace Meldanix.Tests.Applications
 {
     /// <summary>
-    /// Agenda and minutes: the published document row as the services set it.
+    /// Agenda and minutes: the published document row as the services set it, and the document
+    /// generation over small Word documents made here (OpenXML and MeetingDocument on an opened
+    /// template).
     /// </summary>
     public class AgendaMinutesTests
     {
@@ -20,6 +32,52 @@ namespace Meldanix.Tests.Applications
             Assert.False(document.IsAgendaSupportingMaterial);
             Assert.True(document.IsMinutesSupportingMaterial);
             Assert.Equal(4L, document.Flags);
+        }
+
+        [Fact]
+        public void TheEndFormattingTagRemovesTheFormattingTablesAfterItAndKeepsTheAgendaAndPageSetup()
+        {
+            using (var stream = Template(Paragraph("Agenda"), Paragraph("<end_formatting>"), new Table(new TableRow(new TableCell(Paragraph("Section table"))))))
+            using (var openXml = Open(stream))
+            {
+                MeetingDocument document = (MeetingDocument)FormatterServices.GetUninitializedObject(typeof(MeetingDocument));
+                typeof(MeetingDocument).GetField("_openXML", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(document, openXml);
+
+                typeof(MeetingDocument).GetMethod("RemoveFormattingTables", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(document, null);
+
+                Body body = Body(openXml);
+                Assert.Equal("Agenda", body.InnerText);
+                Assert.Empty(body.Elements<Table>());
+                Assert.IsType<SectionProperties>(body.LastChild);
+            }
+        }
+
+        private static Paragraph Paragraph(string text)
+        {
+            return new Paragraph(new Run(new Text(text) { Space = SpaceProcessingModeValues.Preserve }));
+        }
+
+        /// <summary>A document whose body holds the given elements and then its section properties.</summary>
+        private static MemoryStream Template(params OpenXmlElement[] content)
+        {
+            var stream = new MemoryStream();
+            using (WordprocessingDocument document = WordprocessingDocument.Create(stream, WordprocessingDocumentType.Document))
+            {
+                document.AddMainDocumentPart().Document = new Document(new Body(content.Concat(new[] { new SectionProperties(new PageSize { Width = 12240, Height = 15840 }) })));
+            }
+            return stream;
+        }
+
+        private static OpenXML Open(MemoryStream stream)
+        {
+            var openXml = new OpenXML();
+            openXml.OpenDocument(stream);
+            return openXml;
+        }
+
+        private static Body Body(OpenXML openXml)
+        {
+            return openXml.GetAllElementsOfType<Body>().Single();
         }
     }
 }

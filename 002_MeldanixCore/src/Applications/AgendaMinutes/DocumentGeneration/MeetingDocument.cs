@@ -685,7 +685,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 		/// <summary>
 		/// Any tables and their contents added after
 		/// the formatting tables tag (everything from the tag, to the end of the page),
-		/// will be removed.
+		/// will be removed. The body's closing section properties (page setup, headers and
+		/// footers) stay.
 		/// </summary>
 		private void RemoveFormattingTables()
 		{
@@ -693,11 +694,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 
 			if (element != null)
 			{
-				element = element.NextSibling();
-
-				while (element != null)
+				while (element != null && !(element is SectionProperties))
 				{
-					OpenXmlElement temp = element.PreviousSibling();
+					OpenXmlElement temp = element.NextSibling();
 					element.Remove();
 					element = temp;
 				}
