@@ -52,6 +52,37 @@ namespace Meldanix.Tests.Applications
             }
         }
 
+        [Fact]
+        public void RemovingATextSectionInsideOneRunKeepsTheTextAfterIt()
+        {
+            using (var stream = Template(new Paragraph(
+                new Run(new Text("Moved by Ann<seconder_text>, seconded by Bob</seconder_text>. Carried.") { Space = SpaceProcessingModeValues.Preserve }),
+                new Run(new Text(" Next item"))
+            )))
+            using (var openXml = Open(stream))
+            {
+                openXml.Remove_TextTags(Body(openXml), "seconder_text");
+
+                Assert.Equal("Moved by Ann. Carried. Next item", Body(openXml).InnerText);
+            }
+        }
+
+        [Fact]
+        public void ATableAfterAnEmptiedTableGoesAfterTheTextBeforeIt()
+        {
+            var section = new Table(new TableRow(new TableCell(Paragraph(""))));
+            using (var stream = Template(Paragraph("Agenda")))
+            using (var openXml = Open(stream))
+            {
+                openXml.CleanTable(openXml.InsertTable(section, 1));
+                openXml.InsertTable(new Table(new TableRow(new TableCell(Paragraph("Item 1")))), 1);
+
+                Body body = Body(openXml);
+                Assert.Equal("AgendaItem 1", body.InnerText);
+                Assert.Single(body.Elements<Table>());
+            }
+        }
+
         private static Paragraph Paragraph(string text)
         {
             return new Paragraph(new Run(new Text(text) { Space = SpaceProcessingModeValues.Preserve }));

@@ -231,11 +231,23 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
         }
 
         /// <summary>
-        /// The bookmark spans the whole run that holds textNode. The id is a new GUID string.
+        /// The bookmark spans the whole run that holds textNode. The id is one more than the
+        /// highest numeric bookmark id in the document.
         /// </summary>
         public void AddBookmark(Text textNode, String bookmarkName)
         {
-            String bookmarkID = Guid.NewGuid().ToString();
+            Int32 maxBookmarkId = 0;
+            foreach (BookmarkStart existingBookmark in GetAllElementsOfType<BookmarkStart>())
+            {
+                Int32 existingId;
+                if (existingBookmark.Id != null &&
+                    Int32.TryParse(existingBookmark.Id.Value, out existingId) &&
+                    existingId > maxBookmarkId)
+                {
+                    maxBookmarkId = existingId;
+                }
+            }
+            String bookmarkID = (maxBookmarkId + 1).ToString();
 
             // add bookmark start element
             textNode.Parent.InsertBeforeSelf(new BookmarkStart()
@@ -418,16 +430,6 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
                 //If and after all the removal of the empty rows - there is no code left in the table remove the table
                 if (table.Descendants<TableRow>().Count() == 0)
                 {
-                    //If this table was being used as the current table - change the use back to the paragraph
-                    if (this._currentTable == table)
-                    {
-                        this._currentTable = table.PreviousSibling<Table>();
-                        if (this._currentTable == null)
-                        {
-                            this._currentParagraph = table.PreviousSibling<Paragraph>();
-                        }
-                    }
-
                     //Removes empty paragraphs before table
                     OpenXmlElement previousElement = table.PreviousSibling();
                     while (previousElement != null &&
@@ -442,6 +444,16 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
                         else
                         {
                             previousElement = null;
+                        }
+                    }
+
+                    //If this table was being used as the current table - change the use back to the paragraph
+                    if (this._currentTable == table)
+                    {
+                        this._currentTable = table.PreviousSibling<Table>();
+                        if (this._currentTable == null)
+                        {
+                            this._currentParagraph = table.PreviousSibling<Paragraph>();
                         }
                     }
 
@@ -749,6 +761,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
                             // removed paragraph.
                             endNode.Parent.Parent.Remove();
                             endNode = null;
+                        }
+                    }
+                    else if (startNode.Parent == endNode.Parent)
+                    {
+                        while (startNode.NextSibling() != null &&
+                            startNode.NextSibling() != endNode)
+                        {
+                            startNode.NextSibling().Remove();
                         }
                     }
                     else
@@ -1195,6 +1215,15 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
                     if (!foundStartNode &&
                         textNode == textNodes[textNodes.Count - 1])
                     {
+                        if (textNode == textNodes[0])
+                        {
+                            Int32 tagEnd = textNode.Text.IndexOf(GREATERTHAN);
+                            Int32 tagStart = textNode.Text.LastIndexOf(LESSTHAN, tagEnd);
+                            textNode.Text = textNode.Text.Substring(0, tagStart) + textNode.Text.Substring(tagEnd + 1);
+                            resultantRelativeRun = textNode.Parent as Run;
+                            break;
+                        }
+
                         // Keeps only the text after the first ">". The text before the last "<" is
                         // cut away further below.
                         textNode.Text = textNode.Text.Substring(textNode.Text.IndexOf(GREATERTHAN) + 1);
