@@ -17,7 +17,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration {
       T fooStream = new T();
       DocumentService documentService = new DocumentService(session);
       Document document;
-      DocumentAccessibilityResult result = documentService.TryGetDocument(documentId, out document, true);
+      DocumentAccessibilityResult result = documentService.TryGetDocument(documentId, out document, overrideDocumentSecurity);
       if(result == DocumentAccessibilityResult.Accessible) {
         Rendition rendition;
         // The rendition is read inside this scope so the document-type view privilege is not
