@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Threading.Tasks;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
@@ -15,8 +16,8 @@ namespace Meldanix.Tests.Applications
 {
     /// <summary>
     /// Agenda and minutes: the published document row as the services set it, and the document
-    /// generation over small Word documents made here (OpenXML and MeetingDocument on an opened
-    /// template).
+    /// generation over small Word documents made here (OpenXML, MeetingDocument and
+    /// SupportingDocumentGeneration on an opened template).
     /// </summary>
     public class AgendaMinutesTests
     {
@@ -80,6 +81,21 @@ namespace Meldanix.Tests.Applications
                 Body body = Body(openXml);
                 Assert.Equal("AgendaItem 1", body.InnerText);
                 Assert.Single(body.Elements<Table>());
+            }
+        }
+
+        [Fact]
+        public void ReplacingTheMeetingDateTagsEndsOnATagWrittenWithANonBreakingSpace()
+        {
+            using (var stream = Template(Paragraph("Date: <meeting_date\u00A0format=\"MMMM d\">")))
+            using (var openXml = Open(stream))
+            {
+                var generation = (SupportingDocumentGeneration)FormatterServices.GetUninitializedObject(typeof(SupportingDocumentGeneration));
+                typeof(SupportingDocumentGeneration).GetField("_openXML", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(generation, openXml);
+
+                Task replacing = Task.Run(() => generation.ReplaceAllMeetingDateTimeTags(new DateTime(2026, 3, 2), "meeting_date", "d"));
+
+                Assert.True(replacing.Wait(TimeSpan.FromSeconds(30)));
             }
         }
 

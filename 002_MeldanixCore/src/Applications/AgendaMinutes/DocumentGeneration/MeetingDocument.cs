@@ -1132,7 +1132,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 		/// <summary>
 		/// The pattern matches the bare tag and the tag with attributes. The search restarts after
 		/// every replacement, because replacing changes the document. A match for which no tag text
-		/// is found is not replaced.
+		/// is found is not replaced and ends the search.
 		/// </summary>
 		private void ReplaceAllMeetingDateTimeTags(DateTime dateTime, string tagName, string defaultValue)
 		{
@@ -1146,6 +1146,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 				if (StringUtils.IsNotNullOrEmpty(tag))
 				{
 					_openXML.ReplaceTag(element, tag, GetDateTimeFormat(dateTime, tag, defaultValue));
+				}
+				else
+				{
+					break;
 				}
 
 				element = _openXML.FindText(regexMeetingDateTime, false, true);

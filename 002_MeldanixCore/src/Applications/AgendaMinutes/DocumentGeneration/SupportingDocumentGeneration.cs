@@ -197,12 +197,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration {
       // lazy .*? stops at the first closing bracket.
       DocumentFormat.OpenXml.OpenXmlElement tagLocation = _openXML.FindText(tagSearchExpression, false, true);
 
-      // Each pass searches again from the top, so the loop ends only when no match remains; a
-      // match whose tag comes back empty is left in place and found again on the next pass.
+      // Each pass searches again from the top, so the loop ends when no match remains; a
+      // match whose tag comes back empty is left in place and ends the loop.
       while(tagLocation != null) {
         string tag = _openXML.GetXMLTag(tagLocation, tagValue);
         if(!string.IsNullOrEmpty(tag)) {
           _openXML.ReplaceTag(tagLocation, tag, getDateTimeFormat(dateTime, tag, defaultValue), "");
+        } else {
+          break;
         }
         tagLocation = _openXML.FindText(tagSearchExpression, false, true);
       }
