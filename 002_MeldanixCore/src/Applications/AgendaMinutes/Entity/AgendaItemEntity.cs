@@ -369,9 +369,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
 				Query selectLinkages = CreateUnnamedQuery("ammeetxagendaitem");
 				selectLinkages.AddConstraint("agendasectionnum", Model.SectionId);
 				Results links = selectLinkages.Execute();
-				// With one link or none the number is 1. That single link may be this item's own,
-				// so it gets 1 as well; with links at 3 and 5 the result is 6.
-				if (links.Count() > 1)
+				// With no links the number is 1; otherwise it is one past the highest, so with
+				// links at 3 and 5 the result is 6.
+				if (links.Count() > 0)
 				{
 					ElementList elems = links.ToElementList();
 					LinkMeetingToAgendaItemCollection meetAgendaCollect = new LinkMeetingToAgendaItemCollection(elems);
