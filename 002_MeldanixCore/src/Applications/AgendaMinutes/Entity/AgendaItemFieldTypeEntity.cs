@@ -82,8 +82,11 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
 			bool saved = base.Save();
 			// The old entry is removed before the new one is added, so an edited type replaces its
 			// cached copy instead of sitting beside it.
-			RemoveFromCache(this.ID);
-			AddToCache(this.Model);
+			if (saved == true)
+			{
+				RemoveFromCache(this.ID);
+				AddToCache(this.Model);
+			}
 			return saved;
 		}
 
