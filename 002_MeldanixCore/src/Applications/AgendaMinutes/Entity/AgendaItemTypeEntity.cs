@@ -110,6 +110,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
             // chosen afterwards.
             bool isCreateMode = IsNew;
             bool result = base.Save();
+            if( !result )
+            {
+                return result;
+            }
             if( isCreateMode )
             {
                 activeTypes.TryAdd( Model );
