@@ -61,21 +61,24 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
             // The key is "Type.Field". The static cache is shared by all instances, so a type's
             // field names are read only once per process.
             string key = string.Format("{0}.{1}", this.Model.EntityTypeName, this.Model.EntityFieldName);
-            if (FieldDisplayName.TryGetValue(key, out fieldDisplayName))
+            lock (FieldDisplayName)
             {
-                return fieldDisplayName;
-            }
+                if (FieldDisplayName.TryGetValue(key, out fieldDisplayName))
+                {
+                    return fieldDisplayName;
+                }
 
-            EntityField field;
-            if (this.Repository.GetType(this.Model.EntityTypeName).TryGetField(this.Model.EntityFieldName, out field))
-            {
-                FieldDisplayName.Add(key, field.DisplayName);
-                return field.DisplayName;
-            }
+                EntityField field;
+                if (this.Repository.GetType(this.Model.EntityTypeName).TryGetField(this.Model.EntityFieldName, out field))
+                {
+                    FieldDisplayName.Add(key, field.DisplayName);
+                    return field.DisplayName;
+                }
 
-            // When the field is not found, the raw field name is cached and shown instead.
-            FieldDisplayName.Add(key, this.Model.EntityFieldName);
-            return this.Model.EntityFieldName;
+                // When the field is not found, the raw field name is cached and shown instead.
+                FieldDisplayName.Add(key, this.Model.EntityFieldName);
+                return this.Model.EntityFieldName;
+            }
         }
     }
 }
