@@ -167,7 +167,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
 
 			// The base save must run first, because the link and text rows below need the item's
 			// ID.
-			base.Save();
+			if (!base.Save())
+			{
+				return false;
+			}
 
 			// Link the agenda item to the section
 			if ((Model.MeetingId != 0) && (Model.SectionId != 0))

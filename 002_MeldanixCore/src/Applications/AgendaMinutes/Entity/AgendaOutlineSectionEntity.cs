@@ -58,9 +58,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
         /// <returns><value>True</value> if saved; otherwise, <value>False</value>.</returns>
         public override bool Save()
         {
-            // Section text is saved even when the base save fails, but the linked agenda item is
-            // only touched once the section itself saved.
+            // Section text and the linked agenda item are touched only once the section itself
+            // saved.
             bool saved = base.Save();
+            if (!saved)
+            {
+                return saved;
+            }
 
             // If section text exists and is new or changed update in db
             foreach (SectionText st in this.Model.SectionTextList)

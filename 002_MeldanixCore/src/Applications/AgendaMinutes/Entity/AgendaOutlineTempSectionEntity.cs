@@ -34,6 +34,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
         public override bool Save()
         {
             bool saved = base.Save();
+            if (!saved)
+            {
+                return saved;
+            }
 
             // If section text exists and is new or changed update in db
             foreach (SectionText st in this.Model.SectionTextList)

@@ -62,7 +62,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity {
 
             bool save = base.Save();
 
-            if (isNew) {
+            if (save && isNew) {
                 Services.Module amService = new Services.Module(Session);
 
                 // Create an agenda for the meeting

@@ -79,6 +79,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
             // The base save runs first so a new motion has an ID before its votes are linked to
             // it.
             var retVal = base.Save();
+            if (!retVal)
+            {
+                return retVal;
+            }
 
             var votes = Model.Votes;
             foreach(var vote in votes)

@@ -73,6 +73,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
 
             //Saving the roll call
             var retVal = base.Save();
+            if (!retVal)
+            {
+                return retVal;
+            }
 
             //Saving all the roll call items
             var items = Model.RollCallItems;
