@@ -92,6 +92,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
         {
             //Save the item first so we can get the packet template ID
             bool bSuccess = base.Save();
+            if (!bSuccess)
+                return bSuccess;
 
             //Delete existing associated text overlays
             DeleteAssociatedTextOverlays();
