@@ -71,9 +71,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
             bool isNew = IsNew;
             var returnVal = base.Save();
 
-            if (isNew == true)
+            if (returnVal && isNew == true)
                 firstAdd.TryAdd(Model);
-            else
+            else if (returnVal)
             {
                 // On an update the cached entry is replaced so the list holds the model that was
                 // just saved.

@@ -48,11 +48,11 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
             var retVal = base.Save();
 
             //Saving the new object to the AM doc type collection
-            if (bNew)
+            if (retVal && bNew)
             {
                 docTypeItems.TryAdd(Model);
             }
-            else
+            else if (retVal)
             {
                 // An existing type is swapped out so the shared list holds the saved values.
                 var itemToRemove = docTypeItems.Find(m => m.Id == ID);
