@@ -490,6 +490,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
 
             SaveNewItems(association);
             DeleteItemsById(deassociated);
+
+            // Maps already in the store are saved again so that edits to them are kept.
+            foreach (PublishMap existing in GetAssociatedModels(alSelected, Model.PublishMappings, true))
+            {
+                existing.MeetingTypeId = ID;
+                existing.IsNew = false;
+                SaveItem(existing);
+            }
         }
 
         private ElementList GetMediaTypeLinks()
