@@ -103,7 +103,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes
         /// </summary>
         public MeetingType GetMeetingTypeById(long meetingTypeId)
         {            
-            return new MeetingType(_meetingTypeByIdQuery.Execute(NewDataOperation(), meetingTypeId).GetDataObject<ammeetingtype>());
+            AggregateDataObject aggObj = _meetingTypeByIdQuery.Execute(NewDataOperation(), meetingTypeId);
+            if (aggObj != null)
+            {
+                return new MeetingType(aggObj.GetDataObject<ammeetingtype>());
+            }
+
+            return null;
         }
 
         /// <summary>
