@@ -104,13 +104,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes
             PublicDataAccess publicDataAccess = new PublicDataAccess(session);
             bool isAgendaPacketPublished = false;
             MeetingType meetingType = publicDataAccess.GetMeetingTypeByMeetingId(meetingId);
-            // Only the agenda case also requires the meeting itself to be publishable. The other
-            // document types check just their own flag.
-            if ((meetingType.IsMeetingPublishable && agendaDocumentType == PublishType.PublishAgenda && meetingType.IsAgendaPublishable) ||
+            // Every document type requires the meeting itself to be publishable as well as its
+            // own flag.
+            if (meetingType.IsMeetingPublishable && ((agendaDocumentType == PublishType.PublishAgenda && meetingType.IsAgendaPublishable) ||
                 (agendaDocumentType == PublishType.PublishAgendaPacket && meetingType.IsAgendaPacketPublishable) ||
                 (agendaDocumentType == PublishType.PublishMinutesPacket && meetingType.IsMinutesPacketPublishable) ||
                 (agendaDocumentType == PublishType.PublishMinutes && meetingType.IsMinutesPublishable) ||
-                (agendaDocumentType == PublishType.PublishSummary && meetingType.IsSummaryPublishable)
+                (agendaDocumentType == PublishType.PublishSummary && meetingType.IsSummaryPublishable))
                 )
             {
                 //Get Latest document id of the agenda document. Agenda publish results should be created when the agenda is published   
