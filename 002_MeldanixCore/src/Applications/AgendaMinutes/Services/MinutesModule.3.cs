@@ -545,8 +545,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 					if (sectionTextList != null)
 					{
 						// Section text is keyed by section ID, which a section item carries in
-						// ParentID, not in its ID.
-						foreach (SectionText text in sectionTextList.Where(t => t.AgendaSectionID == currentItem.ParentID))
+						// SectionID, not in its ID.
+						foreach (SectionText text in sectionTextList.Where(t => t.AgendaSectionID == currentItem.SectionID))
 						{
 							currentItem.Fields.Add(new ItemField(text.ID)
 								{
