@@ -627,7 +627,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 							RollCallID = rollCallId,
 							MemberID = newRollCallItems[i].MemberID,
 							RoleID = newRollCallItems[i].RoleID,
-							AttendanceTypeID = attendanceType.ID,
+							AttendanceTypeID = attendanceType?.ID ?? 0,
 							Sequence = newRollCallItems[i].Sequence,
 						});
 					}
@@ -651,7 +651,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 							RollCallID = rollCallId,
 							MemberID = updatedRollCallItems[i].MemberID,
 							RoleID = updatedRollCallItems[i].RoleID,
-							AttendanceTypeID = attendanceType.ID,
+							AttendanceTypeID = attendanceType?.ID ?? 0,
 							Sequence = updatedRollCallItems[i].Sequence,
 						});
 					}
