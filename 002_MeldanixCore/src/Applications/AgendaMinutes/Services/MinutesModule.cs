@@ -141,8 +141,12 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 AddItemTypesToMeeting(theseItemTypes, itemTypeList);
             }
 
-            // Outline is read here without a null check, so a meeting with no current outline
-            // fails at this point.
+            // A meeting with no current outline has no sections or items to load.
+            if (minutesMeeting.Outline == null)
+            {
+                return minutesMeeting;
+            }
+
             var sectionList = Meeting.GetAgendaSectionList(_session, meetingId, minutesMeeting.Outline.Type);
             var itemList = Meeting.GetAgendaItemList(_session, meetingId, minutesMeeting.Outline.Type);
             Meeting.GetMeetingItemTitleOverrideText(_session, ref itemList);
