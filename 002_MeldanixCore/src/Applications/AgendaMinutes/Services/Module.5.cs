@@ -59,8 +59,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
             var copiedAgendaAttachmentDocuments = new Dictionary<long, long>();
             foreach (var attachmentCollection in formattachments.Values)
             {
-                // The sequence is reset to zero for each attachment field and is never incremented
-                // inside the loop, so every attachment added for a field is given sequence 0.
+                // The sequence is reset to zero for each attachment field and is incremented for
+                // each attachment added, so attachments keep their relative order within a field.
                 long sequence = 0;
                 foreach (AttachmentFieldValue attachment in attachmentCollection)
                 {
@@ -91,7 +91,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                     if (doCopy)
                     {
                         var attachmentId = attachment.DocumentID;
-                        AgendaUnityFormsModule.AddAttachment(attachment.AttachmentType.AttachedDocTypeNum, copyToItem.UnityFormDocumentId, attachmentId, sequence);
+                        AgendaUnityFormsModule.AddAttachment(attachment.AttachmentType.AttachedDocTypeNum, copyToItem.UnityFormDocumentId, attachmentId, sequence++);
                     }
                 }
             }
@@ -509,7 +509,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 fileTypeId = (FileTypes)template.FileTypeId;
             }
             // if the file type id is not set or if the property is not to save the file to OnBase
-            else if (fileTypeId == FileTypes.None || !template.IsSaveToOnbase)
+            if (fileTypeId == FileTypes.None || !template.IsSaveToOnbase)
             {
                 // get the extension from the file name
                 var extension = System.IO.Path.GetExtension(template.SaveFilePath);
