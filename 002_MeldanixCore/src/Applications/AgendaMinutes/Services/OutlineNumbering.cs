@@ -169,11 +169,12 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
         }
 
         /// <summary>
-        /// Adds to the existing list without clearing it; if a level appears twice, lookup by level
+        /// Rebuilds the list from the current configuration; if a level appears twice, lookup by level
         /// picks the first entry.
         /// </summary>
         private void SetupOutlineNumberingList()
         {
+            _outlineNumberingList.Clear();
             foreach (NumberTypeItem numberTypeItem in _numberTypeItemList)
             {
                 _outlineNumberingList.Add(new OutlineNumberingItem(numberTypeItem));
