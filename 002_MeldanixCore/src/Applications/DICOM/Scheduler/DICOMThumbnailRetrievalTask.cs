@@ -27,10 +27,10 @@ namespace Meldanix.Core.Applications.DICOM.Scheduler
     public class DICOMThumbnailRetrievalTask : ISchedulable
     {
         /// <summary>
-        /// One source per task instance; OnCancel trips it so an in-flight HTTP request and the
-        /// wait on it both end.
+        /// Replaced at the start of a run once tripped; OnCancel trips it so an in-flight HTTP
+        /// request and the wait on it both end.
         /// </summary>
-        private readonly CancellationTokenSource _cancelTokenSource = new CancellationTokenSource();
+        private CancellationTokenSource _cancelTokenSource = new CancellationTokenSource();
         private static readonly ContextualTraceLogWriter _traceWriter = new ContextualTraceLogWriter("None", "DICOM Thumbnail Retrieval", string.Empty, false, LogLevel.Trace);
         /// <summary>
         /// Shared across all task instances so repeated runs reuse one client and its connections
@@ -73,6 +73,10 @@ namespace Meldanix.Core.Applications.DICOM.Scheduler
             // Reset per run so a cancel from an earlier run does not stop this one.
             _cancelRequested = false;
             _executionCancelled = false;
+            if (_cancelTokenSource.IsCancellationRequested)
+            {
+                _cancelTokenSource = new CancellationTokenSource();
+            }
             long numTotalProcessed = 0;
             DICOMThumbnailRetrievalJob jobItem = null;
             _thumbnailImageFileType = FileType.FromID(session.DataSourceName, FileTypes.Thumbnail);
