@@ -40,8 +40,8 @@ namespace Meldanix.Core.Applications.Marketplace.Notifier
             // the result.
             if (_tokens != null)
                 return _tokens;
-            else
-                _tokens = new Dictionary<string, Dictionary<string, string>>();
+
+            Dictionary<string, Dictionary<string, string>> tokens = new Dictionary<string, Dictionary<string, string>>();
 
             Dictionary<string, string> BidTokens = new Dictionary<string, string>();
 
@@ -97,13 +97,14 @@ namespace Meldanix.Core.Applications.Marketplace.Notifier
             UserTokens.Add(Strings.GetString("STR_MP_USERNAME"), "%User.Username");
 
 
-            _tokens.Add(Strings.GetString("STR_MP_BID"), BidTokens);
-            _tokens.Add(Strings.GetString("STR_MP_CASE"), CaseTokens);
-            _tokens.Add(Strings.GetString("STR_MP_CONTACT"), ContactTokens);
-            _tokens.Add(Strings.GetString("STR_MP_REINSURER"), ReinsurerTokens);
-            _tokens.Add(Strings.GetString("STR_MP_USER"), UserTokens);
+            tokens.Add(Strings.GetString("STR_MP_BID"), BidTokens);
+            tokens.Add(Strings.GetString("STR_MP_CASE"), CaseTokens);
+            tokens.Add(Strings.GetString("STR_MP_CONTACT"), ContactTokens);
+            tokens.Add(Strings.GetString("STR_MP_REINSURER"), ReinsurerTokens);
+            tokens.Add(Strings.GetString("STR_MP_USER"), UserTokens);
 
-            return _tokens;
+            _tokens = tokens;
+            return tokens;
         }
 
         public Notification Notification { get { return _notification; } }
