@@ -461,7 +461,7 @@ namespace Meldanix.Core.Briefcase
 
                     // Blank values are skipped so an empty key never runs an unfiltered search for
                     // that type.
-                    if (keyword.IsBlank)
+                    if (keyword == null || keyword.IsBlank)
                         continue;
 
                     documentQuery.AddKeyword(keyword);
@@ -585,9 +585,9 @@ namespace Meldanix.Core.Briefcase
             var chartMetaData =
                 ChartMetaData.GetChartMetaData(dataSourceName).FirstOrDefault(c => c.KeywordTypeID == primaryKeytypeID);
 
-            // chartMetaData is null when the primary type has no chart metadata, so this line
-            // assumes metadata exists.
-            if (ChartMetaData.IsAssigningAuthorityEnabled(dataSourceName, chartMetaData.Type))
+            // chartMetaData is null when the primary type has no chart metadata, and then no
+            // secondary key is returned.
+            if (chartMetaData != null && ChartMetaData.IsAssigningAuthorityEnabled(dataSourceName, chartMetaData.Type))
             {
                 return keysetValues.Find(chartMetaData.AssigningAuthorityKeywordTypeID);
             }
