@@ -8,6 +8,7 @@ namespace Meldanix.Core.Briefcase
     /// </summary>
     public static class FieldApplicationUtility
     {
+        private static readonly object configurationHashCodeLock = new object();
         /// <summary>
         /// Gets OnBase Username Based on the External Field Application Username
         /// </summary>
@@ -64,13 +65,19 @@ namespace Meldanix.Core.Briefcase
         {
             int hashCode = 0;
             // TryGetValue leaves hashCode at 0 when there is no entry, and 0 means not found.
-            FindConfigurationHashCodeDictionary(dataSourceName, fieldApplicationID).TryGetValue(userID, out hashCode);
+            lock (configurationHashCodeLock)
+            {
+                FindConfigurationHashCodeDictionary(dataSourceName, fieldApplicationID).TryGetValue(userID, out hashCode);
+            }
             return hashCode;
         }
 
         internal static void SetConfigurationHashCode(string dataSourceName, long fieldApplicationID, long userID, int configurationHashCode)
         {
-            FindConfigurationHashCodeDictionary(dataSourceName, fieldApplicationID)[userID] = configurationHashCode;
+            lock (configurationHashCodeLock)
+            {
+                FindConfigurationHashCodeDictionary(dataSourceName, fieldApplicationID)[userID] = configurationHashCode;
+            }
         }
         
         /// <summary>
@@ -81,7 +88,10 @@ namespace Meldanix.Core.Briefcase
         public static void ClearConfigurationHashCodes(string dataSourceName, long fieldApplicationID)
         {
             // Clears only this field application's user entries; the outer cache entry remains.
-            FindConfigurationHashCodeDictionary(dataSourceName, fieldApplicationID).Clear();
+            lock (configurationHashCodeLock)
+            {
+                FindConfigurationHashCodeDictionary(dataSourceName, fieldApplicationID).Clear();
+            }
         }
 
         private static IDictionary<long, int> FindConfigurationHashCodeDictionary(string dataSourceName, long fieldApplicationID)
@@ -89,7 +99,7 @@ namespace Meldanix.Core.Briefcase
             IDictionary<long, IDictionary<long, int>> fieldApplicationHashCodes = null;
             // The per-data-source cache holds a map from field application ID to a map from user
             // ID to hash code, created on first use. The Dictionary is not synchronised, so
-            // concurrent writers share it without a lock.
+            // callers hold configurationHashCodeLock while using it.
             if (! DataSource.GetCache(dataSourceName).TryGetItem(CacheKey.FieldApplicationUserConfigId, out fieldApplicationHashCodes))
             {
                 fieldApplicationHashCodes = new Dictionary<long, IDictionary<long, int>>();
