@@ -6,7 +6,7 @@ using FenteLor;
 namespace Meldanix.Core.Briefcase.Folios
 {
     /// <summary>
-    /// Two items are equal when their item numbers match, but the hash also mixes in the folio ID.
+    /// Two items are equal when their item numbers match, and the hash uses the item number alone.
     /// </summary>
     public class FolioItem : DataObjectContainer<folioxitem>, IEquatable<FolioItem>
     {
@@ -49,7 +49,7 @@ namespace Meldanix.Core.Briefcase.Folios
 
         public override int GetHashCode()
         {
-            return CompareUtils.GetHashCode(this.ItemNum, this.FolioID);
+            return this.ItemNum.GetHashCode();
         }
     }
 
