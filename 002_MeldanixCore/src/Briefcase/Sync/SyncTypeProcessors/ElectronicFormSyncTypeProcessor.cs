@@ -43,7 +43,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 				DocumentType docType = DocumentType.FromID(this.Session, eForm.DocumentTypeID);
 				if (docType != null)
 				{
-					yield return new Wrapper.ObjectWrapper(docType, Wrapper.ObjectWrapper.WrapperOptions.AsConfig) { RemoteTypeOverride = RemoteType.ElectronicForm };
+					yield return new Wrapper.ObjectWrapper(docType, Wrapper.ObjectWrapper.WrapperOptions.AsConfig);
 				}
 			}
 		}
