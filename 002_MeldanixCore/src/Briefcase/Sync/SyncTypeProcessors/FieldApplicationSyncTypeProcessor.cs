@@ -87,10 +87,11 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
                 FieldApplicationImportTypeList importTypeList = fieldApplication.GetImportTypes(Session);
                 foreach (FieldApplicationImportType impType in importTypeList)
                 {
-                    // Permissions are cleared for every import type, including ones filtered out
-                    // below, so stale offline permissions are removed before the allowed types are
-                    // resent.
-                    yield return new ClearDocumentTypePermissionsAction { DocumentTypeID = impType.DocumentType.ID };
+                    // Permissions are cleared for every import type with a document type, including
+                    // ones filtered out below, so stale offline permissions are removed before the
+                    // allowed types are resent.
+                    if (impType.DocumentType is not null)
+                        yield return new ClearDocumentTypePermissionsAction { DocumentTypeID = impType.DocumentType.ID };
                 }
                 IEnumerable<Meldanix.Disconnected.Core.FieldApplicationImportType> convertedIATs = ConvertFieldApplicationImportTypesToDisconnected(importTypeList);
                 foreach (Meldanix.Disconnected.Core.FieldApplicationImportType convertedIAT in convertedIATs)
