@@ -291,8 +291,8 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             if (o == null)
                 return true;
 
-            // The cache is keyed by the wrapped object's type, but ExistsInLoadedObjectCache uses
-            // the wrapper's own type, so the two lookups go to different sets.
+            // The cache is keyed by the wrapped object's type, and ExistsInLoadedObjectCache uses
+            // the same type, so the two lookups go to the same set.
             var t = o is ObjectWrapper ? (o as ObjectWrapper).Object.GetType() : o.GetType();
 
             var p = GetProcessorTry(t);
@@ -312,7 +312,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             if (o == null)
                 return true;
 
-            var t = o.GetType();
+            var t = o is ObjectWrapper ? (o as ObjectWrapper).Object.GetType() : o.GetType();
             return GetLoadedObjectSet(t).Contains(o.GetHashCode());
         }
 
