@@ -301,14 +301,14 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
             // reads these files for new pages.
             foreach (StreamedFile file in streamedFiles)
             {
+                var extension = extensions[c++];
                 if (StreamService.DoesStreamedFileFromPoolExist(file.Id.ToString()))
                 {
-                    // A file already in the stream pool is skipped, and c is not advanced. From
-                    // there on, later files take the extension of an earlier position.
+                    // A file already in the stream pool is skipped.
                     continue;
                 }
 
-                var tempFile = storage.CreateNewTempFile(extensions[c++]);
+                var tempFile = storage.CreateNewTempFile(extension);
                 StreamService.AddStreamedFileToPool(file, tempFile.GetStream());
                 cache.Add(file.Id.ToString(), tempFile);
             }
@@ -670,8 +670,10 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
                 var kwRecords = indexValues == null
                                 ? KeywordUtility.GetKeywordRecordListFromElementList(Session, document.DocumentType, documentModel.Keywords)
                                 : indexValues.GetKeywords(documentModel, document.DocumentType);
-                // Keywords go through the ModifyKeywords privilege check. Here they are not
-                // checked against restricted keywords.
+                // Keywords go through the ModifyKeywords privilege check. Outside a batch, keywords
+                // that will be stored are also checked against restricted keywords.
+                if (!(dataAdapter is BatchSeparationDataAdapter) && User.GetDocumentTypePrivileges(Session, DocumentPrivilege.ModifyKeywords, document))
+                    validateRestrictedKeywords(documentModel.KeywordGUID, document.DocumentType, kwRecords, documentModel.DocumentId);
                 SaveKeywordsOfExistingDocument(document, kwRecords, false);
 
                 editor.DocumentProperties.Document.DocumentDate = documentModel.DocumentDate;
