@@ -91,8 +91,8 @@ namespace Meldanix.Core.Canvas.Tiles
                 // Value types
                 TileId = TileId,
                 // Reference types (deep copied)
-                Title = string.Copy(Title),
-                Description = string.Copy(Description),
+                Title = Title == null ? null : string.Copy(Title),
+                Description = Description == null ? null : string.Copy(Description),
                 TileType = TileType,
                 IconId = IconId,
                 Row = Row,
