@@ -31,6 +31,7 @@ namespace Meldanix.Core.Canvas.Tiles
                 .On.Column(tilegroupitems.Columns.TILEGROUPITEMNUM)
                     .Equals.Column(tilegroupitemsparams.Columns.TILEGROUPITEMNUM)
                 .Where.Column(tilegroupitems.Columns.TILEGROUPNUM).Equals.Value
+                .OrderAscendingBy.Column(tilegroupitems.Columns.TILEGROUPITEMNUM)
                 .EndQuery;
             // This returns the tile only if the user belongs to a user group that the tile's group
             // is granted to. Otherwise no rows come back and the caller gets null.
@@ -605,11 +606,11 @@ namespace Meldanix.Core.Canvas.Tiles
                             Key = kvp.Key,
                             Value = kvp.Value
                         }).Select(param => param).ToArray();
-                    // With no parameters left, this returns true without reaching Commit at the
-                    // end, so disposing the scope may undo the row update and the parameter
-                    // deletes above.
+                    // With no parameters left, this commits the row update and the parameter
+                    // deletes above and returns true at once.
                     if (parameters.Length == 0)
                     {
+                        transactionScope.Commit();
                         return true;
                     }
                     foreach (var param in parameters)
