@@ -528,7 +528,7 @@ namespace Meldanix.Core.Canvas.Tiles
                 throw new InvalidOperationException($"The administrator tile does not exist.  AdminTileId: {adminTileId}");
             }
             templatedPersonalTile.TileType = adminTile.TileType;            
-            var newModel = AddSeveredTileAsPersonal(templatedPersonalTile);
+            var newModel = templatedPersonalTile;
             Meldanix.Common.Core.ModelListBase<TileModel> newTileResults = AddPersonalTiles(templatedPersonalTile.AsEnumerable(), UseDefaults: false);
             templatedPersonalTile.TileId = newTileResults[0].TileId;
             return newModel;
