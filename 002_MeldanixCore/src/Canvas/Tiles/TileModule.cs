@@ -74,6 +74,10 @@ namespace Meldanix.Core.Canvas.Tiles
         {
             TileGroupRepository tileGroupRepository = new TileGroupRepository(Session);
             AdminTile adminTile = tileGroupRepository.AdminTileByGroupCache.GetTile(tileId);
+            if (adminTile == null)
+            {
+                return null;
+            }
             TileBase nonPersistentTile = TileRepository.CreateAndInitialize(adminTile);
             return AdminTileModel.FromTileModel(adminTile.TileGroupId, nonPersistentTile.ToModel());
         }

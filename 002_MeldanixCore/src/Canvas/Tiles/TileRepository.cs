@@ -28,6 +28,10 @@ namespace Meldanix.Core.Canvas.Tiles
                 long adminTileId = Convert.ToInt64(tile.CustomParameters[HARD_LINKED_TILE_PARAMETER_STRING]);
                 TileGroupRepository tileGroupRepository = new TileGroupRepository(Session);    
                 AdminTile uninitialzedTile = tileGroupRepository.AdminTileByGroupCache.GetTile(adminTileId);
+                if (uninitialzedTile == null)
+                {
+                    return null;
+                }
                 refreshedTileBase = CreateUninitialized(uninitialzedTile);
                 var adminTileModel = AdminTileModel.FromTileModel(uninitialzedTile.TileGroupId, refreshedTileBase.ToModel());
 
