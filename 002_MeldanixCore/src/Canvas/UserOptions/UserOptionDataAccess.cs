@@ -256,13 +256,20 @@ namespace Meldanix.Core.Canvas.UserOptions
 		{
 			using (ObtainSustainedConnection())
 			{
-				// The options are replaced, not merged. All old children are deleted and the
-				// current UserOptions are inserted again.
-				Update( policy );
+				using (var transaction = ObtainTransactionScope())
+				{
+					// The options are replaced, not merged. All old children are deleted and the
+					// current UserOptions are inserted again.
+					Update( policy );
 
-				DeletePolicyChildren( policy.Id );
+					DeletePolicyChildren( policy.Id );
 
-				InsertPolicyOptions( policy.UserOptions, policy.Id );
+					if (!InsertPolicyOptions( policy.UserOptions, policy.Id ))
+					{
+						return null;
+					}
+					transaction.Commit();
+				}
 			}
 			return policy;
 		}
