@@ -102,12 +102,16 @@ namespace Meldanix.Integrations.GIS
             
             Dictionary<long, GISConfigGroupObject> groupConfigCache = GetDataSourceConfigCache(session.DataSourceName);                            
 
-            // An empty dictionary means the cache has not been loaded. The check runs outside the
-            // lock, so two callers that both see zero can each run the load below in turn.
+            // An empty dictionary means the cache has not been loaded. The check is repeated
+            // inside the lock, and the load fills a new dictionary that is registered when done.
             if (groupConfigCache.Count == 0)
             {
                 lock (_lockGISConfigObject)
                 {
+                    groupConfigCache = GetDataSourceConfigCache(session.DataSourceName);
+                    if (groupConfigCache.Count == 0)
+                    {
+                    groupConfigCache = new Dictionary<long, GISConfigGroupObject>();
                     //Get group required data first
                     Dictionary<long, List<ConfiguredLayer>> configuredLayers = GetAllConfiguredLayers(session);
 
@@ -179,9 +183,10 @@ namespace Meldanix.Integrations.GIS
                         }
                     }
 
-                    // The dictionary is registered again even if it came from the cache. If no
+                    // The newly filled dictionary is registered. If no
                     // group was found, it is stored empty, and the next call loads again.
                     SetDataSourceConfigCache(session.DataSourceName, groupConfigCache);
+                    }
                 }
             }
             else
@@ -231,7 +236,7 @@ namespace Meldanix.Integrations.GIS
                             ProxyConfigObject = new GisProxyConfig()
                         };
 
-                        groupConfigCache.Add(0, groupObject);
+                        groupConfigCache[0] = groupObject;
                         SetDataSourceConfigCache(session.DataSourceName, groupConfigCache);
                     }
                 }
@@ -475,16 +480,18 @@ namespace Meldanix.Integrations.GIS
         private static void SaveMapConfigByGroupId(Session session, GeoCodingService mapServices, long groupId)
         {
             // The group's map configuration is deleted and then recreated. If mapServices is null,
-            // the constructor call throws a NullReferenceException after the old row is already
-            // gone.
+            // the old row is deleted and no new row is created.
             GisMapConfiguration mapConfig = GisMapConfiguration.GetGisMapConfiguration(session, groupId);
             if (mapConfig != null)
             {
                 mapConfig.Delete(session);
             }
 
-            GisMapConfiguration mc = new GisMapConfiguration(session, mapServices.serviceConfig, groupId);
-            mc.Save(session);
+            if (mapServices != null)
+            {
+                GisMapConfiguration mc = new GisMapConfiguration(session, mapServices.serviceConfig, groupId);
+                mc.Save(session);
+            }
         }
 
         private static void SaveEsriLayers(Session session, List<GISMapLayerJson> esriLayers)
