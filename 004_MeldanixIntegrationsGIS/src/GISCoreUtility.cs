@@ -708,6 +708,7 @@ namespace Meldanix.Integrations.GIS
             if (docType == null && isFromWorkflow)
             {
                 docTypeFromSystemUser = true;
+                docType = DocumentType.FromID(session.DataSourceName, importDocument.DocumentTypeID);
             }
 
             DocumentStorageProperties docStoreProps = new DocumentStorageProperties();
@@ -2253,7 +2254,7 @@ namespace Meldanix.Integrations.GIS
                 numericValues = new List<long>();
 
                 // Convert list values to longs
-                numericData.ForEach(v => numericValues.Add(long.Parse(v)));
+                numericData.ForEach(v => numericValues.Add(long.TryParse(v, out var parsedLong) ? parsedLong : (long)(isMax ? Math.Ceiling(double.Parse(v)) : Math.Floor(double.Parse(v)))));
 
                 // Sort list for min value or max value for a given max or min configured value
                 valueFromList = Convert.ToString((isMax) ? numericValues.Max() : numericValues.Min());
