@@ -591,8 +591,8 @@ namespace Meldanix.Integrations.GIS
                         Core.GeoLocationList geoLocList = doc.GeoLocations;
                         bool isRegeocodeable = true;
                         // Documents that already have coordinates are put in the result before any
-                        // geocoding. A new lookup later adds its lookup-only points to this same
-                        // entry.
+                        // geocoding. A new lookup later replaces this entry's points with the stored
+                        // and lookup-only ones.
                         if (geoLocList != null && geoLocList.Count > 0)
                         {
                             AddGeoCodeDocumentToList(doc, geoDocuments);
@@ -1205,12 +1205,17 @@ namespace Meldanix.Integrations.GIS
         private static KeywordOperator GetKeywordOperatorFromWhereClause(Meldanix.Common.Core.Keywords.KeywordType kt, string keyClause)
         {
             // The operator is the text between the first and last space. For example, "KT_12 >= 5"
-            // gives ">=" and "KT_12 IS NULL" gives "IS". This means a quoted value that contains
-            // spaces changes the result.
+            // gives ">=" and "KT_12 IS NULL" gives "IS NULL". For a quoted value the operator ends
+            // at the last space before the first quote, so spaces inside the quotes are ignored.
             int startIndex = keyClause.IndexOf(" ");
-            int opLen = keyClause.LastIndexOf(" ") - startIndex;
+            int endIndex = keyClause.Contains("'") ? keyClause.Substring(0, keyClause.IndexOf("'")).LastIndexOf(" ") : keyClause.LastIndexOf(" ");
+            int opLen = endIndex - startIndex;
 
             string strOp = keyClause.Substring(startIndex, opLen).Trim();
+            if (keyClause.TrimEnd(')').TrimEnd().EndsWith(" IS NULL", StringComparison.OrdinalIgnoreCase))
+            {
+                strOp = "IS NULL";
+            }
 
             KeywordOperator opr = KeywordOperator.Equal;
             switch (strOp.ToUpper())
@@ -1609,6 +1614,7 @@ namespace Meldanix.Integrations.GIS
             Meldanix.GIS.Common.Models.Geocoding.GeocodedDocument existingGeoDoc = geoDocs.Where(d => d.Id == doc.ID).FirstOrDefault();
             if (existingGeoDoc != null)
             {
+                existingGeoDoc.Coordinates.Clear();
                 foreach (Meldanix.GIS.Common.Models.Geocoding.GeoCoordinate coord in geoDoc.Coordinates)
                 {
                     existingGeoDoc.Coordinates.Add(coord);

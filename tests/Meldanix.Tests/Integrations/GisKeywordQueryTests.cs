@@ -24,5 +24,12 @@ namespace Meldanix.Tests.Integrations
             Assert.Equal("7", Call(typeof(GISCoreUtility), "ConvertListToSingleValue", values, RelatedDocumentTypes.FloatingPointAccuracy.None, KeywordDataType.Numeric20, false));
             Assert.Equal("13", Call(typeof(GISCoreUtility), "ConvertListToSingleValue", new List<string> { "12.5", "3" }, RelatedDocumentTypes.FloatingPointAccuracy.None, KeywordDataType.Numeric20, true));
         }
+
+        [Fact]
+        public void AWhereClauseOperatorIsReadBeforeItsQuotedValue()
+        {
+            Assert.Equal(KeywordOperator.DoesNotEqual, Call(typeof(GeoUtility), "GetKeywordOperatorFromWhereClause", null, "KT_3 <> 'Main St'"));
+            Assert.Equal(KeywordOperator.IsNull, Call(typeof(GeoUtility), "GetKeywordOperatorFromWhereClause", null, "KT_12 IS NULL"));
+        }
     }
 }
