@@ -147,6 +147,12 @@ namespace Meldanix.Integrations.GIS.Services
                         settings.ServiceUrl, settings.AddressFormat.ToString(), addrStr.ToString());
                 }
 
+                if (_geocoder == null)
+                {
+                    ErrorViewerWriter.WriteMessage($"ArcGisRuntime geocoder for '{settings.ServiceUrl}' is not initiated");
+                    return results;
+                }
+
                 locatorTask = _geocoder.GeocodeAsync(addresses, parameters);
 
                 // Blocks for up to 5000 ms. On timeout or failure, any results already resolved
