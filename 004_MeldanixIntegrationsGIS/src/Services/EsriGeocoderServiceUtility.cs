@@ -136,15 +136,15 @@ namespace Meldanix.Integrations.GIS.Services
                                         gisConfig.serviceConfig.PortalTokenUri :
                                         _OAuthRedirectUrl;
 
-                                    // The client id here always comes from the service config,
-                                    // even when clientId above was taken from the app setting.
+                                    // The client id here is the one resolved above, from the app
+                                    // setting or else the service config.
                                     ServerInfo serverInfo = new ServerInfo()
                                     {
                                         ServerUri = portalServerUrl,
                                         TokenAuthenticationType = TokenAuthenticationType.OAuthAuthorizationCode,
                                         OAuthClientInfo = new OAuthClientInfo()
                                         {
-                                            ClientId = gisConfig.serviceConfig.EsriRuntimeClientId,
+                                            ClientId = clientId,
                                             ClientSecret = clientSecret,
                                             RedirectUri = new Uri(portalServerTokenUrl)
                                         }
