@@ -97,8 +97,8 @@ namespace Meldanix.Unity.Scripts.Engine
             {
                 StatisticsUpdate currentUpdate;
                 currentUpdate = StatisticsUpdateCache.TryRemove(key, out currentUpdate)
-                    ? MergeIntoStatisticsUpdate(currentUpdate, metrics)
-                    : CreateStatisticsUpdate(metrics);
+                    ? (pendingMergeUpdate != null ? currentUpdate : MergeIntoStatisticsUpdate(currentUpdate, metrics))
+                    : (pendingMergeUpdate != null ? new StatisticsUpdate(metrics.OperationId) : CreateStatisticsUpdate(metrics));
                 if (pendingMergeUpdate != null) currentUpdate = MergeStatisticsUpdates(currentUpdate, pendingMergeUpdate);
                 bool succeeded = StatisticsUpdateCache.TryAdd(key, currentUpdate);
                 pendingMergeUpdate = succeeded ? null : currentUpdate;
