@@ -34,8 +34,8 @@ namespace Meldanix.Unity.Scripts.Engine
         public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
             System.Runtime.Serialization.StreamingContext context)
         {
-            // The ID is stored as a long here but read back as LongID in the protected
-            // constructor, so the two types must stay convertible.
+            // The ID is stored as a long here and read back as a long in the protected
+            // constructor, then converted to LongID, so the two types must stay convertible.
             info.AddValue(OperationIDSerializationKey, OperationID);
             base.GetObjectData(info, context);
         }
@@ -57,7 +57,7 @@ namespace Meldanix.Unity.Scripts.Engine
         {
             // Mirrors GetObjectData; renaming the key breaks reading exceptions serialized by the
             // other side.
-            _operationID = (LongID)info.GetValue(OperationIDSerializationKey, typeof(LongID));
+            _operationID = (LongID)info.GetInt64(OperationIDSerializationKey);
         }
         private static string CreateMessage(long operationID)
         {
