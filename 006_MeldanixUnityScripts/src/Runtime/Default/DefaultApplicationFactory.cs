@@ -101,11 +101,12 @@ namespace Meldanix.Unity.Scripts.Runtime.Default
             // disposed.
             ResetScopedConfigurationCollections(application);
 
-            // Removes and disposes the cached entry; line 805 then disposes the same instance
-            // again, so dispose has to tolerate a second call.
+            // Removes and disposes the cached entry; the instance is disposed below only if it
+            // was not that cached entry.
+            bool wasCached = ApplicationCache.TryGetValue(contextId, out var cachedApplication) && ReferenceEquals(cachedApplication, application);
             CleanupApplication(contextId);
 
-            if (application != null)
+            if (application != null && !wasCached)
             {
                 DisposeApplicationWithSharedCaches(application);
             }
