@@ -139,6 +139,14 @@ namespace Meldanix.Unity.Scripts.Runtime.Default
         {
             if (this.Application != null)
             {
+                // The settings saved at bind are put back here unless a run already restored them.
+                if (this.ScopedConfigurationObjects.Count > 0)
+                {
+                    var saved = this.ScopedConfigurationObjects.Pop();
+                    this.Application.Configuration.ScopedConfigurationItems = saved.ConfigurationItems;
+                    this.Application.Configuration.ScopedConnectionStrings = saved.ConnectionStrings;
+                }
+
                 ApplicationFactory.ReleaseApplication(this.Application, this.RuntimeContextID);
             }
 
