@@ -134,7 +134,10 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView
 
             // This runs during SetParameters, before the null check on ClientFilterQuery in
             // BeforeExecuteEvent.
-            this.ClientFilterQuery.SetFilter(constraints);
+            if (this.ClientFilterQuery != null)
+            {
+                this.ClientFilterQuery.SetFilter(constraints);
+            }
 
             IDictionary<string, object> parameterValue_SessionPropertyBag = paramsCollection.GetParameter<IDictionary<string, object>>("SessionPropertyBag");
             this.SessionPropertyBag = parameterValue_SessionPropertyBag != null ? 
