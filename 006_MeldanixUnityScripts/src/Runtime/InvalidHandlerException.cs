@@ -897,10 +897,10 @@ namespace Meldanix.Unity.Scripts.Runtime
 
             public override Type BindToType(string assemblyName, string typeName)
             {
-                // First throws if no loaded assembly has exactly this full name, so the null check
-                // that follows never skips.
+                // If no loaded assembly has exactly this full name, the assembly is null and the
+                // type falls back to UnknownClass.
                 var assembly = AppDomain.CurrentDomain.GetAssemblies()
-                    .First(candidate => string.Equals(candidate.FullName, assemblyName, StringComparison.Ordinal));
+                    .FirstOrDefault(candidate => string.Equals(candidate.FullName, assemblyName, StringComparison.Ordinal));
                 var type = assembly?.GetType(typeName, false);
                 if (type != null && typeof(Exception).IsAssignableFrom(type))
                 {
