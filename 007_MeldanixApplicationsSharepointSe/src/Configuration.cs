@@ -37,7 +37,7 @@ namespace Meldanix.Applications.Sharepoint.Services
 
 			XmlNode expandKeysets = logsNode.SelectSingleNode("ExpandKeysets");
 
-			if (expandKeysets.Attributes["value"] != null)
+			if (expandKeysets != null && expandKeysets.Attributes["value"] != null)
 				_expandKeysets = Convert.ToBoolean(expandKeysets.Attributes["value"].Value);
 
             // Look for the appSetting "dmsdatasource"
