@@ -191,6 +191,7 @@ namespace Meldanix.Applications.Sharepoint.Services
 
         //store session state in a static dictionary. Other methods can use these stored sessions
         private static Dictionary<string, string> _sessionDictionary = new Dictionary<string, string>();
+        private static readonly object _sessionDictionaryLock = new object();
 
         /// <summary>
         /// A new guid is created on every call, so calling this twice for one session leaves two
@@ -199,7 +200,10 @@ namespace Meldanix.Applications.Sharepoint.Services
         public string GetSessionGuid(Session session)
         {
             string sessionGuid = Guid.NewGuid().ToString();
-            _sessionDictionary.Add(sessionGuid, session.ID);
+            lock (_sessionDictionaryLock)
+            {
+                _sessionDictionary.Add(sessionGuid, session.ID);
+            }
             return sessionGuid;
         }
 
@@ -207,21 +211,24 @@ namespace Meldanix.Applications.Sharepoint.Services
         {
             AppServices ap = new AppServices();
             // An unknown guid throws KeyNotFoundException from the dictionary lookup.
-            string sessionId = _sessionDictionary[sessionGuid];
+            string sessionId;
+            lock (_sessionDictionaryLock) { sessionId = _sessionDictionary[sessionGuid]; }
             _session = ap.GetSession(sessionId);
         }
 
         public Session GetSession(string sessionGuid)
         {
             AppServices ap = new AppServices();
-            string sessionId = _sessionDictionary[sessionGuid];
+            string sessionId;
+            lock (_sessionDictionaryLock) { sessionId = _sessionDictionary[sessionGuid]; }
             return ap.GetSession(sessionId);
         }
 
         public void CloseArchiveSession(string sessionGuid)
         {
             AppServices ap = new AppServices();
-            string sessionId = _sessionDictionary[sessionGuid];
+            string sessionId;
+            lock (_sessionDictionaryLock) { sessionId = _sessionDictionary[sessionGuid]; }
             // This disconnects the server session. The guid entry is left in the dictionary.
             ap.Disconnect(sessionId);    
         }
@@ -1726,7 +1733,7 @@ namespace Meldanix.Applications.Sharepoint.Services
         }
         private bool filterMappings(SpsConfig config, SpsContentTypeId contenttype, ref SpsMappingList mappings, out SpsMappingList deleteMappings)
         {
-            mappings = filterDuplicates(config, contenttype, mappings);
+            mappings = filterDuplicates(config, contenttype, mappings) ?? new SpsMappingList();
             bool updateExisting = filterExisting(config, contenttype, mappings, out deleteMappings);
             // True when new mappings remain or any stored mapping was matched.
             return (mappings.Count > 0 || updateExisting);
