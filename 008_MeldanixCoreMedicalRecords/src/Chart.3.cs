@@ -737,7 +737,7 @@ namespace Meldanix.Core.MedicalRecords
 			else if (inAnalysis && updateToAnalysis && !updateToDecisioning)
 			{
 				// Chart is being actively analyzed
-				calculatedChartStatus = (this.Status != ChartStatus.Inactive ? ChartStatus.InCoding :
+				calculatedChartStatus = (this.Status != ChartStatus.Inactive ? ChartStatus.InAnalysis :
 					this.Status);
 			}
 
