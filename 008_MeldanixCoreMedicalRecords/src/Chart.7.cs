@@ -146,8 +146,7 @@ namespace Meldanix.Core.MedicalRecords
 			//threads and none of them should try to assign the same chart.
 			ChartList retVal;
 
-			// Only the search runs under the lock here. AssignCharts is called after the lock is
-			// released.
+			// The search and the call to AssignCharts both run under the lock here.
 			lock (_autoAssignReanalysisLock)
 			{
 				ReanalysisChartSearch search = new ReanalysisChartSearch(session);
@@ -168,13 +167,11 @@ namespace Meldanix.Core.MedicalRecords
 					search.MaximumResults = 0;
 					retVal = search.SearchUnassigned(new SearchField[] { chartStartedField });
 				}
-			}
-			// The result of AssignCharts is ignored here, so the returned chart may have been
-			// assigned to another user at the same moment.
-			if (retVal.Count > 0)
-			{
-				long[] chartIDs = new long[] { retVal[0].ID };
-				AssignCharts(session, chartIDs, MedicalRecordsPrivilegeType.Reanalysis, session.User.ID);
+				if (retVal.Count > 0)
+				{
+					long[] chartIDs = new long[] { retVal[0].ID };
+					AssignCharts(session, chartIDs, MedicalRecordsPrivilegeType.Reanalysis, session.User.ID);
+				}
 			}
 			if ((retVal != null) && (retVal.Count > 1))
 			{
@@ -346,7 +343,7 @@ namespace Meldanix.Core.MedicalRecords
 				{
 					if (charts.Count > maxRecords)
 					{
-						IEnumerable<Chart> trimList = charts.Take(maxRecords);
+						IEnumerable<Chart> trimList = charts.Take(maxRecords).ToList();
 						charts.Clear();
 						charts.AddRange(trimList);
 					}
@@ -695,6 +692,7 @@ namespace Meldanix.Core.MedicalRecords
 							{
 								chc.Complete();
 							}
+							cCodeFlowForUser = ChartCodeFlow.GetChartCodeFlowForUser(session, chartID, mrmqueueID, userID, workflowCodingQueue);
 							// Both paths record the coder change and the new code history. Only a
 							// route that is not a chart-coding route also writes a deficiency
 							// transaction log entry.
