@@ -98,7 +98,7 @@ namespace Meldanix.Core.MedicalRecords
         public static ChartChtExtension FromChartID(string DataSourceName, string ChartId, string assigningAuthority)
         {
             ChartChtExtensionDataAccess chartDataAccessLayer = new ChartChtExtensionDataAccess(DataSourceName);
-            return chartDataAccessLayer.GetChartChtExtensionFromID(ChartId, "");
+            return chartDataAccessLayer.GetChartChtExtensionFromID(ChartId, assigningAuthority);
         }
 
         /// <summary>
