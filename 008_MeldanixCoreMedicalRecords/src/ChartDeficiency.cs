@@ -2375,9 +2375,7 @@ namespace Meldanix.Core.MedicalRecords
                 case ChartMetaDataType.DocumentType:
                     return DocumentTypeName;
                 case ChartMetaDataType.MedicalRecordNumber:
-                    // MedicalRecordNumber always yields null here, even though the field is
-                    // loaded.
-                    return null;
+                    return MedicalRecordNumber;
                 case ChartMetaDataType.PatientFirstName:
                     return PatientFirstName;
                 case ChartMetaDataType.PatientLastName:
