@@ -886,11 +886,13 @@ namespace Meldanix.Core.MedicalRecords
                 }
                 else
                 {
-                    // Coding holds are compared by coding queue ID. Every other queue type is
-                    // compared by queue type alone.
+                    // Coding holds are compared by coding queue ID and workflow queue ID. Every
+                    // other queue type is compared by queue type alone.
                     if (ChartHoldQueueType.Coding == hold.QueueType)
                     {
-                        if (!holdsByUserID[hold.UserID].Any(h => h.CodingQueueID == hold.CodingQueueID))
+                        if (!holdsByUserID[hold.UserID].Any(h => h.QueueType == hold.QueueType &&
+                                                                  h.CodingQueueID == hold.CodingQueueID &&
+                                                                  h.WorkflowQueueID == hold.WorkflowQueueID))
                         {
                             notifyThisUser.Add(hold); //no more holds for this user in the same queue
                         }
