@@ -585,12 +585,12 @@ namespace Meldanix.Core.MedicalRecords
                     matchedChartMetaData = allChartMetaData.GetAssigningAuthorityMetaDataForKeywordType(keywordType.ID);
                     if (matchedChartMetaData != null && matchedChartMetaData.UsesAssigningAuthority)
                     {
-                        // For assigning authority mappings this stores the identifier's own
-                        // QueryColumn, not the HL7ROOT column.
+                        // For assigning authority mappings this stores the assigning authority
+                        // query column (HL7ROOT), not the identifier's own QueryColumn.
                         if (matchedChartMetaData.Type == ChartMetaDataType.MedicalRecordNumber
                             || matchedChartMetaData.Type == ChartMetaDataType.MasterPatientIndexNumber
                             || matchedChartMetaData.Type == ChartMetaDataType.ChartIDNumber)
-                            results.Add(keywordType, matchedChartMetaData.QueryColumn);
+                            results.Add(keywordType, matchedChartMetaData.AssigningAuthorityQueryColumn);
                     }
                 }
             }
