@@ -83,7 +83,7 @@ namespace Meldanix.Core.MedicalRecords
                         //Document ID somehow switched, so remove any messages for this ID.
                         Delete(rend);
                     }
-                    if (isDirty)
+                    else if (isDirty)
                     {
                         DeficiencyTransactionLog dtl = new DeficiencyTransactionLog(chartMessage.Session, chartMessage.ChartID, DeficiencyTransactionLogAction.ChartMessagePageMoved);
                         dtl.DocumentID = chartMessage.DocumentID;

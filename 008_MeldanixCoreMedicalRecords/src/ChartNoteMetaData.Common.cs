@@ -100,14 +100,12 @@ namespace Meldanix.Core.MedicalRecords
                 if (docRendition.Document.DocumentType.IsMedicalOrPatientDocumentType(chartNote.Session.DataSourceName))
                 {
                     // The note no longer belongs to this document, so its page is reset.
-                    // Processing then goes on to the dirty check, and the note may be updated
-                    // again.
+                    // The dirty check is then skipped, so the note is not updated again.
                     if (chartNote.DocumentID != docRendition.DocumentID)
                     {
                         this.Delete(rend);
                     }
-
-                    if (this.isDirty)
+                    else if (this.isDirty)
                     {
                         DeficiencyTransactionLog auditEvent = new DeficiencyTransactionLog(
                             chartNote.Session, chartNote.ChartID, DeficiencyTransactionLogAction.AnalystReviewNotePageChanged);
