@@ -433,7 +433,7 @@ namespace Meldanix.Core.MedicalRecords
 
         /// <summary>
         /// Returns true when any search criterion is set. The checks run in this order, and only
-        /// the first non-null criterion decides the result. A drop-down ID counts as set only when
+        /// the first criterion that is set decides the result. A drop-down ID counts as set only when
         /// it is not the "Select" placeholder.
         /// </summary>
         public bool HasItems()
@@ -447,29 +447,29 @@ namespace Meldanix.Core.MedicalRecords
                 hasItems = true;
             else if (AdmitSource.IsNullOrEmpty() == false)
                 hasItems = true;
-            else if (AdmittingPhysicianID != null)
+            else if (AdmittingPhysicianID != null && IsSelectDropDownOptionType(AdmittingPhysicianID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(AdmittingPhysicianID.Value) == false);
-            else if (AdmitTypeID != null)
+            else if (AdmitTypeID != null && IsSelectDropDownOptionType(AdmitTypeID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(AdmitTypeID.Value) == false);
-            else if (AssignedPhysicianID != null)
+            else if (AssignedPhysicianID != null && IsSelectDropDownOptionType(AssignedPhysicianID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(AssignedPhysicianID.Value) == false);
-            else if (AttendingPhysicianID != null)
+            else if (AttendingPhysicianID != null && IsSelectDropDownOptionType(AttendingPhysicianID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(AttendingPhysicianID.Value) == false);
             else if (ChartID != null)
                 hasItems = true;
             else if (ChartIDNumber.IsNullOrEmpty() == false)
                 hasItems = true;
-            else if (CoderID != null)
+            else if (CoderID != null && IsSelectDropDownOptionType(CoderID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(CoderID.Value) == false);
-            else if (CodingQueueID != null)
+            else if (CodingQueueID != null && IsSelectDropDownOptionType(CodingQueueID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(CodingQueueID.Value) == false);
-            else if (ConsultingPhysicianID != null)
+            else if (ConsultingPhysicianID != null && IsSelectDropDownOptionType(ConsultingPhysicianID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(ConsultingPhysicianID.Value) == false);
             else if (DateOfBirth != null)
                 hasItems = true;
-            else if (DeficiencyStatus != null)
+            else if (DeficiencyStatus != null && IsSelectDropDownOptionType(Convert.ToInt64(DeficiencyStatus.Value)) == false)
                 hasItems = (IsSelectDropDownOptionType(Convert.ToInt64(DeficiencyStatus.Value)) == false);
-            else if (DepartmentID != null)
+            else if (DepartmentID != null && IsSelectDropDownOptionType(DepartmentID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(DepartmentID.Value) == false);
             else if (DiagnosisCode.IsNullOrEmpty() == false)
                 hasItems = true;
@@ -481,7 +481,7 @@ namespace Meldanix.Core.MedicalRecords
                 hasItems = true;
             else if (DOBTo != null)
                 hasItems = true;
-            else if (FacilityID != null)
+            else if (FacilityID != null && IsSelectDropDownOptionType(FacilityID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(FacilityID.Value) == false);
             else if (FinancialClass.IsNullOrEmpty() == false)
                 hasItems = true;
@@ -501,17 +501,17 @@ namespace Meldanix.Core.MedicalRecords
                 hasItems = true;
             else if (MedicalRecordNumberOld.IsNullOrEmpty() == false)
                 hasItems = true;
-            else if (PayorID != null)
+            else if (PayorID != null && IsSelectDropDownOptionType(PayorID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(PayorID.Value) == false);
-            else if (PrimaryCarePhysicianID != null)
+            else if (PrimaryCarePhysicianID != null && IsSelectDropDownOptionType(PrimaryCarePhysicianID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(PrimaryCarePhysicianID.Value) == false);
             else if (ProcedureCode.IsNullOrEmpty() == false)
                 hasItems = true;
-            else if (QAType != null)
+            else if (QAType != null && IsSelectDropDownOptionType(Convert.ToInt64(QAType)) == false)
                 hasItems = (IsSelectDropDownOptionType(Convert.ToInt64(QAType)) == false);
-            else if (ReferringPhysicianID != null)
+            else if (ReferringPhysicianID != null && IsSelectDropDownOptionType(ReferringPhysicianID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(ReferringPhysicianID.Value) == false);
-            else if (ServiceID != null)
+            else if (ServiceID != null && IsSelectDropDownOptionType(ServiceID.Value) == false)
                 hasItems = (IsSelectDropDownOptionType(ServiceID.Value) == false);
             else if (SocialSecurityNumber.IsNullOrEmpty() == false)
                 hasItems = true;
