@@ -118,7 +118,8 @@ namespace Meldanix.Core.MedicalRecords {
                     // Assigning through DocumentID clears _document when the ID differs. The
                     // assignment on the next line of the enclosing setter restores it, so the
                     // order of these statements matters.
-                    this.DocumentID = _document.ID;
+                    this.DocumentID = value.ID;
+                    _document = value;
                     // The type ID is copied from the document so filtering by type can work
                     // without loading the document.
                     this.DocumentTypeID = _document.DocumentTypeID;
@@ -355,11 +356,11 @@ namespace Meldanix.Core.MedicalRecords {
             // Perform security check against those documents
             var preference = UIPreference.GetUIPreferences(session.DataSourceName).FindForFacilityID(chart.FacilityNumber);
             // Returns the set of document type IDs this user may see under the facility's
-            // preference.
-            var securelyFilteredDocuments = UIPreference.GetAuthorizedDocumentTypes(session, preference.ID, session.User.ID);
+            // preference, or null when the facility has no preference and no filtering applies.
+            var securelyFilteredDocuments = preference != null ? UIPreference.GetAuthorizedDocumentTypes(session, preference.ID, session.User.ID) : null;
             var returnDocuments = new MedicalRecordsDocumentList();
             // Filter the documents and add the approved ones to the return set of documents
-            returnDocuments.AddRange(documents.Where(a => securelyFilteredDocuments.Contains(a.DocumentTypeID)));
+            returnDocuments.AddRange(documents.Where(a => securelyFilteredDocuments == null || securelyFilteredDocuments.Contains(a.DocumentTypeID)));
             returnDocuments.AddRange(MedicalRecordsDocument.GetPatientDocuments(chart));
             return returnDocuments;
         }
@@ -414,8 +415,8 @@ namespace Meldanix.Core.MedicalRecords {
 
             //Get all charts, get the facilities, add the patient docs, and create a group of doc/facility pairs
             ChartList charts = Chart.GetChartsNoMRControlSys(session, chartIDs);
-            // Charts with facility number 0 contribute no facility. Their chart documents are
-            // added only through the branch below where a facility has no preference.
+            // Charts with facility number 0 contribute no facility; their chart documents are
+            // added without filtering after the loop below.
             facilityIDs.AddRange(
                 charts
                     .Where(a => a.FacilityNumber != 0)
@@ -453,13 +454,14 @@ namespace Meldanix.Core.MedicalRecords {
                     // Using Linq Concat rather than AddRange since we don't want to modify the list types
                     authorizedDocumentTypes = authorizedDocumentTypes.Concat(authorizedDocTypesForFacility).Distinct();
                     // Add the results of any authorized document types for facilities to the combined list
-                    combinedDocs.AddRange(docsForFacility.Where(a => authorizedDocumentTypes.Contains(a.DocumentTypeID)));
+                    combinedDocs.AddRange(docsForFacility.Where(a => authorizedDocTypesForFacility.Contains(a.DocumentTypeID)));
                 } else { //When dealing with charts with no facility, preferences wouldn't be found so we determined no filtering is needed
-                    // Adds all chart documents, not only this facility's. The dedupe step below
-                    // absorbs the repeats.
-                    combinedDocs.AddRange(cxdDocs);
+                    // Adds this facility's chart documents without filtering.
+                    combinedDocs.AddRange(docsForFacility);
                 }
             }
+            IEnumerable<long> chartsWithoutFacility = charts.Where(a => a.FacilityNumber == 0).Convert(a => a.ID);
+            combinedDocs.AddRange(cxdDocs.Where(a => chartsWithoutFacility.Contains(a.ChartID)));
 
             //Return distinct list of docs - similar process to that of bookmarks
             returnList.AddRange(
@@ -501,11 +503,14 @@ namespace Meldanix.Core.MedicalRecords {
                     .Where(a => a.FacilityNumber != 0)
                     .Convert(a => a.Facility.ID)
             );
-            // Starts from all document types, and types accumulate across facilities, so the count
-            // comparison below cannot differ.
+            // Starts from all document types, and types accumulate across facilities. The count
+            // comparison below uses each facility's own authorized types.
             IEnumerable<long> authorizedDocumentTypes = DocumentType.GetDocumentTypes(session).Convert(a => a.ID);
             foreach (long facilityID in facilityIDs) {
                 UIPreference preference = UIPreference.GetUIPreferences(session.DataSourceName).FindForFacilityID(facilityID);
+                if (preference == null) {
+                    continue;
+                }
                 IList<long> chartsForFacility = charts.Where(a => a.Facility.ID == facilityID).Select(a => a.ID).ToList();
                 //Get authorized doc types for this facility
                 List<long> authorizedDocTypesForFacility = UIPreference.GetAuthorizedDocumentTypes(session, preference.ID, session.User.ID);
@@ -513,7 +518,7 @@ namespace Meldanix.Core.MedicalRecords {
                 authorizedDocumentTypes = authorizedDocumentTypes.Concat(authorizedDocTypesForFacility).Distinct();
                 List<IROIDocumentValidationData> docsForFacilityByChart = docs.Where(a => chartsForFacility.Contains(a.ChartID)).ToList();
                 int cnt = docsForFacilityByChart.Count();
-                int cntFiltered = docsForFacilityByChart.Where(a => authorizedDocumentTypes.Contains(a.DocumentTypeID)).Count();
+                int cntFiltered = docsForFacilityByChart.Where(a => authorizedDocTypesForFacility.Contains(a.DocumentTypeID)).Count();
                 // Any difference in count means at least one document of this facility has an
                 // unauthorized type. The method stops at the first such facility.
                 if (cnt != cntFiltered) {
