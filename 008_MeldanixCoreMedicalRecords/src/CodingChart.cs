@@ -115,6 +115,9 @@ namespace Meldanix.Core.MedicalRecords
 					ChartChangeHistory.Insert(session, ChartChangeHistoryType.CoderChange, chart.ID, prevCoderID, newCoderID);
 					// Starts a new history entry from the code flow after the old one has been
 					// completed.
+					codeFlow = workflowqid > 0
+						? ChartCodeFlow.GetWorkflowBasedChartCodeFlow(session, chart.ID, chart.QueueID)
+						: ChartCodeFlow.GetChartCodeFlow(session, chart.ID, chart.QueueID);
 					ChartCodeHistory.Insert(session, codeFlow);
 					// Only one of qid and workflowqid is nonzero, depending on which coding system
 					// ran.
