@@ -83,7 +83,11 @@ namespace Meldanix.Core.MedicalRecords
 					}
 				}
 				// The second pass runs only when the first was not cut short. If the first pass
-				// found no data source field, chartList is still null here.
+				// found no data source field or returned no list, chartList starts empty here.
+				if (chartList == null)
+				{
+					chartList = new ChartList();
+				}
 				if (!flag)
 				{
 					using (ChartResults chartResults2 = dataAccess.GetOldestAdmitDateUnassignedChartResults(fields))
