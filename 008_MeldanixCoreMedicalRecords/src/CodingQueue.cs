@@ -88,15 +88,16 @@ namespace Meldanix.Core.MedicalRecords
 		public static CodingQueueList GetQueues(string datasource)
 		{
 			var list = CoreUtility.GetDatasourceCollection(datasource, _queuesLoader, CacheKey.MedicalRecordsQueues);
-			// Sorts the cached list in place by name, ignoring case, on every call.
-			list.Sort(new CodingQueueComparer());
 			return list;
 		}
 
 		private static CodingQueueList QueuesLoader(string datasource)
 		{
 			var dao = new CodingQueueDataAccess(datasource);
-			return dao.GetQueues();
+			var list = dao.GetQueues();
+			// Sorts the list by name, ignoring case, once when it is loaded.
+			list.Sort(new CodingQueueComparer());
+			return list;
 		}
 
 		/// <summary>
