@@ -46,7 +46,8 @@ namespace Meldanix.Core.MedicalRecords.Data.AssigningAuthorityInitializer
             if (this.Database.Properties.DatabaseProvider == DatabaseProvider.Oracle)
             {
                 sqlBuilder.Append("SELECT " + primaryColumnName + " FROM ");
-                sqlBuilder.Append("(SELECT dranerel." + tableName + "." + primaryColumnName + ", rownum rn ");
+                sqlBuilder.Append("(SELECT " + primaryColumnName + ", rownum rn FROM ");
+                sqlBuilder.Append("(SELECT dranerel." + tableName + "." + primaryColumnName + " ");
                 sqlBuilder.Append("FROM dranerel." + tableName + " WHERE dranerel." + tableName + "." + primaryColumnName + " > ? ");
             }
             else
@@ -57,20 +58,29 @@ namespace Meldanix.Core.MedicalRecords.Data.AssigningAuthorityInitializer
             }
 
             // Extra conditions are appended after the "> ?" test and before the closing
-            // parenthesis, so they filter the rows being numbered, not the boundaries.
+            // parenthesis, grouped in their own parentheses, so they filter the rows being
+            // numbered, not the boundaries.
             if (whereClause != null)
             {
+                bool first = true;
                 foreach (WhereItem where in whereClause)
                 {
+                    if (first)
+                    {
+                        sqlBuilder.Append(where.Connector == Connector.OR ? "AND (1=0 " : "AND (1=1 ");
+                        first = false;
+                    }
                     addWhereItem(sqlBuilder, tableName, where);
                 }
+                if (!first)
+                    sqlBuilder.Append(") ");
             }
 
             if (this.Database.Properties.DatabaseProvider == DatabaseProvider.Oracle)
             {
-                // On Oracle, rownum is assigned before ORDER BY runs in the same SELECT, so rn
-                // only follows key order when the inner rows already come back in that order.
-                sqlBuilder.Append("ORDER BY " + primaryColumnName + ") ");
+                // On Oracle, rownum is assigned before ORDER BY runs in the same SELECT, so the
+                // rows are ordered in an inner query and numbered one level up.
+                sqlBuilder.Append("ORDER BY " + primaryColumnName + ")) ");
                 sqlBuilder.Append("WHERE MOD(rn, ?) = 0");
             }
             else
