@@ -86,7 +86,7 @@ namespace Meldanix.Core.MedicalRecords.Data.AssigningAuthorityInitializer
 
             sqlBuilder.Append("UPDATE dranerel." + _primaryTableName + " ");
             sqlBuilder.Append("SET hl7root = ? ");
-            sqlBuilder.Append(string.Format("WHERE {0} > ? AND {1} <= ? AND (hl7root = '' OR hl7root = ' ' OR hl7root IS NULL) AND EXISTS ( ", _primaryColumnName, _primaryColumnName));
+            sqlBuilder.Append(string.Format("WHERE {0} > ? AND {1} <= ? AND (hl7root = '' OR hl7root = ' ' OR hl7root IS NULL) AND {2} IN ( ", _primaryColumnName, _primaryColumnName, _primaryColumnName));
             sqlBuilder.Append(string.Format("SELECT {0} FROM dranerel.{1} ", _primaryColumnName, _primaryTableName));
             sqlBuilder.Append(string.Format("WHERE {0} > ? AND {1} <= ? AND (hl7root = '' OR hl7root = ' ' OR hl7root IS NULL) ", _primaryColumnName, _primaryColumnName));
 
