@@ -469,12 +469,9 @@ namespace Meldanix.Core.MedicalRecords
 			return chartAnalysisDataAccess.AssignAnalyst(this);
 		}
 
-		/// <summary>
-		/// Stores the reanalyst in AnalystID, not ReanalystID, before calling the data access.
-		/// </summary>
 		public bool AssignReanalyst(long reanalystID)
 		{
-			AnalystID = reanalystID;
+			ReanalystID = reanalystID;
 			ChartAnalysisDataAccess chartAnalysisDataAccess = new ChartAnalysisDataAccess(Session);
 			return chartAnalysisDataAccess.AssignReanalyst(this);
 		}

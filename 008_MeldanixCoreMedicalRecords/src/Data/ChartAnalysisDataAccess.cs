@@ -508,10 +508,10 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         public bool AssignReanalyst(ChartAnalysis analysis)
         {
-            // This runs the same query as AssignAnalyst, passing ReanalystID as the value to set.
+            // This works like AssignAnalyst, setting REANALYSTNUM to ReanalystID on rows with no reanalyst yet.
             long psID = 0;
 
-            return (_assignAnalyst.Execute(
+            return (_assignReanalyst.Execute(
                 this.NewDataOperation(),
                 analysis.ReanalystID,
                 analysis.ChartID,
@@ -561,6 +561,15 @@ namespace Meldanix.Core.MedicalRecords.Data
                     .Column(chartanalysis.Columns.CHTNUM).Equals.Value.And
                     .Column(chartanalysis.Columns.CHTSTATUS).Equals.Value.And
                     .Column(chartanalysis.Columns.ANALYSTNUM).Equals.Value
+                .EndQuery;
+
+        static IModifierQuery<chartanalysis> _assignReanalyst =
+            Meldanix.Data.Update<chartanalysis>
+                .Set.Column(chartanalysis.Columns.REANALYSTNUM).Equals.Value
+                .Where
+                    .Column(chartanalysis.Columns.CHTNUM).Equals.Value.And
+                    .Column(chartanalysis.Columns.CHTSTATUS).Equals.Value.And
+                    .Column(chartanalysis.Columns.REANALYSTNUM).Equals.Value
                 .EndQuery;
 
         /// <summary>
