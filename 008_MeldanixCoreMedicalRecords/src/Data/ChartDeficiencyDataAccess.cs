@@ -1726,11 +1726,11 @@ namespace Meldanix.Core.MedicalRecords.Data
                 {
                     if (p.IsResident)
                     {
-                        wcOC.Add(chartDefTable[chartdeficiency.Columns.RESASSIGNEDNUM], p.UserID);
+                        wcOC.Add(chartDefTable[chartdeficiency.Columns.RESASSIGNEDNUM], p.UserID, Connector.Or);
                     }
                     else
                     {
-                        wcOC.Add(chartDefTable[chartdeficiency.Columns.PHYSASSIGNEDNUM], p.UserID);
+                        wcOC.Add(chartDefTable[chartdeficiency.Columns.PHYSASSIGNEDNUM], p.UserID, Connector.Or);
                     }
                 }
             }
@@ -1803,11 +1803,11 @@ namespace Meldanix.Core.MedicalRecords.Data
                 {
                     if (p.IsResident)
                     {
-                        wcOC.Add(chartDefTable[chartdeficiency.Columns.RESASSIGNEDNUM], p.UserID);
+                        wcOC.Add(chartDefTable[chartdeficiency.Columns.RESASSIGNEDNUM], p.UserID, Connector.Or);
                     }
                     else
                     {
-                        wcOC.Add(chartDefTable[chartdeficiency.Columns.PHYSASSIGNEDNUM], p.UserID);
+                        wcOC.Add(chartDefTable[chartdeficiency.Columns.PHYSASSIGNEDNUM], p.UserID, Connector.Or);
                     }
                 }
             }
@@ -1881,11 +1881,11 @@ namespace Meldanix.Core.MedicalRecords.Data
                 {
                     if (p.IsResident)
                     {
-                        wcOC.Add(chartDefTable[chartdeficiency.Columns.RESASSIGNEDNUM], p.UserID);
+                        wcOC.Add(chartDefTable[chartdeficiency.Columns.RESASSIGNEDNUM], p.UserID, Connector.Or);
                     }
                     else
                     {
-                        wcOC.Add(chartDefTable[chartdeficiency.Columns.PHYSASSIGNEDNUM], p.UserID);
+                        wcOC.Add(chartDefTable[chartdeficiency.Columns.PHYSASSIGNEDNUM], p.UserID, Connector.Or);
                     }
                 }
             }
