@@ -86,9 +86,9 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             foreach (string chartIDNumber in wildcardChartIDNumbers)
             {
-                // Wildcard identifiers are matched with Between rather than equality, so each one
-                // must already be shaped as a range bound.
-                whereClause.Add(charthistory.Columns.PREVCHTIDNUMBER, chartIDNumber, Operator.Between, Connector.Or);
+                // Wildcard identifiers are matched with Like rather than equality, so each one
+                // is treated as a pattern.
+                whereClause.Add(charthistory.Columns.PREVCHTIDNUMBER, chartIDNumber, Operator.Like, Connector.Or);
             }
 
             // The row cap comes from MaxChartSearchResultLimit, so matches beyond it are dropped
