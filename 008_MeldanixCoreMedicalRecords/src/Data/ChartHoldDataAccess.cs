@@ -923,7 +923,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         internal long GetChartHoldCountForCoding(long userID, long chartID, long queueID)
         {
             long result = 0;
-            result = _getPendingChartHoldCountQuery.Execute(this.NewDataOperation(), userID, chartID, 2, queueID).GetSqlCount(mrusercharthold.Columns.USERCHTHOLDNUM).Value;
+            result = this.GetPendingChartHoldCount(userID, chartID, queueID, 0, (ChartHoldQueueType)2);
             return result;
         }
 
