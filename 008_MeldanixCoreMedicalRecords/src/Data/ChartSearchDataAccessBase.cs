@@ -356,6 +356,13 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             //count of the charts to which "we" have been granted chart access
             long charts2Count = GetChartCountForUserAccessGranted(fields);
+            foreach (var grantedChart in GetChartsForUserAccessGranted(fields))
+            {
+                if (charts1.Find(grantedChart.ID) == null)
+                {
+                    charts1.Add(grantedChart);
+                }
+            }
 
             // Consulting physician charts are added to the list only when their ID is not already
             // in it.
