@@ -53,7 +53,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         }
 
         /// <summary>
-        /// Reads completed chart deficiencies of the physician query type, then keeps those whose
+        /// Reads completed document deficiencies of the physician query type, then keeps those whose
         /// document type is a physician query form.
         /// </summary>
         internal CompletedDocumentDeficiencyList GetCompletedPhysicianQueryDeficiencies(long chartID)
@@ -138,9 +138,9 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// The two placeholders are the chart ID and the deficiency type, in that order.
         /// </summary>
         private static IQuery _getCompletedDocDeficienciesForChartByTypeQuery
-            = Select.From<completedchtdfcy>().Where
-            .Column(completedchtdfcy.Columns.CHTNUM).Equals.Value.And
-            .Column(completedchtdfcy.Columns.DFCYTYPE).Equals.Value
+            = Select.From<completeddocdfcy>().Where
+            .Column(completeddocdfcy.Columns.CHTNUM).Equals.Value.And
+            .Column(completeddocdfcy.Columns.DFCYTYPE).Equals.Value
             .EndQuery;
 
         /// <summary>
