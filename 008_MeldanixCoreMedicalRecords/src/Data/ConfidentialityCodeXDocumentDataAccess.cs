@@ -20,17 +20,18 @@ namespace Meldanix.Core.MedicalRecords.Data
             Select.From<mrconfcodexitemdata>().Where.Column(mrconfcodexitemdata.Columns.ITEMNUM).Equals.Value.EndQuery;
 
         /// <summary>
-        /// AND binds tighter than OR, so the VVIP exclusion applies only to the MPI link branch; a
-        /// document reached through a chart returns its VVIP code too.
+        /// AND binds tighter than OR, so the VVIP exclusion is repeated on both the MPI link branch
+        /// and the chart link branch.
         /// </summary>
         private static IQuery _getConfidentialityCodesForMasterPatientIndexID = Select
             .From<mrconfcodexitemdata>()
             .LeftOuterJoin<chartxitemdata>().On.Column(mrconfcodexitemdata.Columns.ITEMNUM).Equals.Column(chartxitemdata.Columns.ITEMNUM)
             .LeftOuterJoin<chart>().On.Column(chartxitemdata.Columns.CHTNUM).Equals.Column(chart.Columns.CHTNUM)
             .LeftOuterJoin<mpixitemdata>().On.Column(mrconfcodexitemdata.Columns.ITEMNUM).Equals.Column(mpixitemdata.Columns.ITEMNUM)
-            .Where.Column(mrconfcodexitemdata.Columns.CONFCODENUM).NotEquals.Value
-            .And.Column(mpixitemdata.Columns.MPINUM).Equals.Value
+            .Where.Column(mpixitemdata.Columns.MPINUM).Equals.Value
+            .And.Column(mrconfcodexitemdata.Columns.CONFCODENUM).NotEquals.Value
             .Or.Column(chart.Columns.MPINUM).Equals.Value
+            .And.Column(mrconfcodexitemdata.Columns.CONFCODENUM).NotEquals.Value
             .EndQuery;
 
         private IQuery _getAllConfidentialityCodesForDocumentIDs =
@@ -111,8 +112,8 @@ namespace Meldanix.Core.MedicalRecords.Data
             var vvipConfCodeID = SystemSettings.GetSystemSettings(this.DataSourceName).GetVVIPConfidentialityCodeID();
             var ccidsByDocID = new ConfidentialityCodesByDocumentID();
             // mpiID is passed twice, once for the direct patient link and once for the chart link;
-            // the VVIP ID must come first to match the NotEquals clause.
-            var rows = _getConfidentialityCodesForMasterPatientIndexID.ExecuteList(this.NewDataOperation(), vvipConfCodeID, mpiID, mpiID);
+            // each is followed by the VVIP ID to match its NotEquals clause.
+            var rows = _getConfidentialityCodesForMasterPatientIndexID.ExecuteList(this.NewDataOperation(), mpiID, vvipConfCodeID, mpiID, vvipConfCodeID);
 
             foreach (var row in rows)
             {
