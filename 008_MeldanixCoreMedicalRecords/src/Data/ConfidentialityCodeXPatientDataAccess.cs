@@ -38,8 +38,8 @@ namespace Meldanix.Core.MedicalRecords.Data
             Select.From<mrconfcodexpatient>().Where.Column(mrconfcodexpatient.Columns.MPINUM).Equals.Value.And.Column(mrconfcodexpatient.Columns.CONFCODENUM).NotEquals.Value.EndQuery;
 
         /// <summary>
-        /// Here the excluding code binds after the IN list, the reverse of the chart query, though
-        /// the call still passes vvipid first.
+        /// Here the excluding code binds after the IN list, the reverse of the chart query, so
+        /// the call passes the ID list first.
         /// </summary>
         private static readonly IQuery _getNonVVIPConfidentialityCodesByMpis =
             Select.From<mrconfcodexpatient>().Where.Column(mrconfcodexpatient.Columns.MPINUM).In.Values.And.Column(mrconfcodexpatient.Columns.CONFCODENUM).NotEquals.Value.EndQuery;
@@ -100,7 +100,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             foreach (var idList in mpiids.Slice().AsInClauseList())
             {
                 // Patients whose only code is VVIP, or who have none, get no key in the result.
-                foreach (var cc in _getNonVVIPConfidentialityCodesByMpis.ExecuteListAs<ConfidentialityCodeXPatientList>(this.NewDataOperation(), vvipid, idList))
+                foreach (var cc in _getNonVVIPConfidentialityCodesByMpis.ExecuteListAs<ConfidentialityCodeXPatientList>(this.NewDataOperation(), idList, vvipid))
                 {
                     if (!ccListsByMpis.ContainsKey(cc.MpiID))
                     {
