@@ -123,6 +123,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                     // User IDs are formatted into the SQL text instead of bound, which is why no
                     // parameters are passed.
                     querySb.AppendFormat("and anlys.physusernum = {0} and (anlys.chtstatus = {1} or anlys.chtstatus = {2}) ", userID, 22, -22);
+                    querySb.AppendFormat(" and anlys.{0} = {1} ", chartanalysis.Columns.MRCONTROLSYS, Convert.ToInt64(MedicalControlSystem.MRMS));
                     active = Convert.ToInt64(
                         dataOp.ExecuteScalar(
                             new CompiledOperation(
@@ -144,8 +145,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                     }
 
                     querySb.AppendFormat("and anlys.physusernum = {0} and ( anlys.chtstatus = {1} or anlys.chtstatus = {2}) ", userID, 22, -22);
-                    // Only the chart-level count is limited to the MRMS control system; the
-                    // document-level count above is not.
+                    // The chart-level count, like the document-level count above, is limited to
+                    // the MRMS control system.
                     querySb.AppendFormat(" and anlys.{0} = {1} ", chartanalysis.Columns.MRCONTROLSYS, Convert.ToInt64(MedicalControlSystem.MRMS));
                     history = Convert.ToInt64(
                         dataOp.ExecuteScalar(
