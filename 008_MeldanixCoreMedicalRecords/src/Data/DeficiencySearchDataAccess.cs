@@ -100,9 +100,6 @@ namespace Meldanix.Core.MedicalRecords.Data
                 join = getDiagnosisJoin(join, jChart, jDiagnosis);
             if (fields.HasFieldValue(ChartMetaDataType.ProcedureNum))
                 join = getProcedureJoin(join, jChart, jMedProcedure);
-            // Repeats the procedure join when a procedure number is given.
-            if (fields.HasFieldValue(ChartMetaDataType.ProcedureNum))
-                join = getProcedureJoin(join, jChart, jMedProcedure);
             if (fields.HasFieldValue(ChartMetaDataType.ConsultingPhysicianNum))
                 join = getConsultPhysicianAccessJoin(join, jChart, jConsltPhysAcc);
             //check if we need to restrict the search to external charts only
