@@ -992,8 +992,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 whClause.Add(chartTable[chart.Columns.CHTIDNUMBER], chartIdentifier);
             }
 
-            // A missing DeficiencyID key converts to 0. Only an explicit -1 skips this filter.
-            var deficiencyID = Convert.ToInt64(requestInfo["DeficiencyID"]);
+            // A missing DeficiencyID key is treated as -1, so no deficiency number filter is applied.
+            var deficiencyID = requestInfo["DeficiencyID"] == null ? -1 : Convert.ToInt64(requestInfo["DeficiencyID"]);
             if (deficiencyID != -1)
             {
                 whClause.Add(chartDefTable[chartdeficiency.Columns.DFCYNUM], deficiencyID);
@@ -1088,6 +1088,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 }
             }
 
+            if (wcOC.IsEmpty)
+                return new ChartDeficiencyList();
             whClause.Add(wcOC);
 
             if (residentViewingSelfDeficiencies)
@@ -1164,6 +1166,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 }
             }
 
+            if (wcOC.IsEmpty)
+                return new ChartDeficiencyList();
             whClause.Add(wcOC);
 
             // A negative document type ID selects the missing-item types, and its absolute value
@@ -1267,6 +1271,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 }
             }
 
+            if (wcOC.IsEmpty)
+                return new ChartDeficiencyList();
             whClause.Add(wcOC);
             whClause.Add(chartDefTable[chartdeficiency.Columns.DFCYTYPE], (int)deficiencyType);
 
@@ -1368,6 +1374,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 whClause.Add(whOtherDeficiencies);
             }
 
+            if (wcOC.IsEmpty)
+                return new ChartDeficiencyList();
             whClause.Add(wcOC);
             whClause.Add(chartDefTable[chartdeficiency.Columns.ITEMTYPENUM], documentTypeID);
             // The fixed deficiency type is ANDed with the missing or non-missing type group, so a
@@ -1462,6 +1470,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 }
             }
 
+            if (wcOC.IsEmpty)
+                return new ChartDeficiencyList();
             whClause.Add(wcOC);
 
             // The deficiency view leaves out the three missing-item types.
@@ -1735,6 +1745,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 }
             }
 
+            if (wcOC.IsEmpty)
+                return new ChartDeficiencyList();
             whClause.Add(wcOC);
             whClause.Add(chartDefTable[chartdeficiency.Columns.ITEMTYPENUM], documentTypeID);
 
@@ -1812,6 +1824,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 }
             }
 
+            if (wcOC.IsEmpty)
+                return new ChartDeficiencyList();
             whClause.Add(wcOC);
             whClause.Add(chartDefTable[chartdeficiency.Columns.DFCYTYPE], (int)deficiencyType);
 
@@ -1890,6 +1904,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 }
             }
 
+            if (wcOC.IsEmpty)
+                return new ChartDeficiencyList();
             whClause.Add(wcOC);
             whClause.Add(chartDefTable[chartdeficiency.Columns.ITEMTYPENUM], documentTypeID);
             whClause.Add(chartDefTable[chartdeficiency.Columns.DFCYTYPE], (int)deficiencyType);

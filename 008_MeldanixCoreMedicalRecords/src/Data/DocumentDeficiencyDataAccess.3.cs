@@ -344,10 +344,9 @@ namespace Meldanix.Core.MedicalRecords.Data
                 joinWhereClause.Add(chartTable[chart.Columns.CHTIDNUMBER], strAcctVal);
             }
             // if a deficiency id is included as part of the query
-            long deficiencyID =
+            long deficiencyID = requestInfo["DeficiencyID"] == null ? -1 :
                 Convert.ToInt64(requestInfo["DeficiencyID"]);
-            // Convert.ToInt64 turns a missing key (null) into 0, not -1. Without an explicit -1 in
-            // the request, this filters on deficiency number 0.
+            // A missing key is treated as -1, so no deficiency number filter is applied.
             if (deficiencyID != -1)
             {
                 joinWhereClause.Add(
@@ -508,11 +507,13 @@ namespace Meldanix.Core.MedicalRecords.Data
             {
                 JoinWhereClause physicianCompare = new JoinWhereClause();
                 // Each physician the caller may act for is ORed in. Physicians without rights are
-                // skipped silently unless they are the only one.
+                // skipped silently, and an empty list is returned when none remain.
+                bool anyPhysicianAdded = false;
                 foreach (Physician ph in physicians)
                 {
                     if (isProxy || this.HasFullRightsForPhysician(ph.UserID))
                     {
+                        anyPhysicianAdded = true;
                         physicianCompare.Add(
                             deficiencyTable[
                                 docdeficiency.Columns.PHYSASSIGNEDNUM],
@@ -522,6 +523,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                     else if (physicians.Count == 1)
                         return new DocumentDeficiencyList();
                 }
+                if (!anyPhysicianAdded)
+                    return new DocumentDeficiencyList();
                 joinWhereClause.Add(physicianCompare);
                 // The status filter depends on which access windows are configured. Both windows
                 // combine the transcription and dual-signature categories, each window alone uses

@@ -92,8 +92,9 @@ namespace Meldanix.Core.MedicalRecords.Data
                     }
 
                 }
-                // If no physician passed the rights check, this group holds no conditions; what an
-                // empty group contributes to the WHERE text is decided by JoinWhereClause.
+                // If no physician passed the rights check, an empty list is returned.
+                if (physiciansWhereClause.IsEmpty)
+                    return new DocumentDeficiencyList();
                 whereClause.Add(physiciansWhereClause);
 
                 //The second branch of this OR statement is intended to be part of the AND statement from the first OR branch; separate OR applied below due to irremovable OR condition (comes from Transcription wards in access)
@@ -187,6 +188,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                     }
 
                 }
+                if (physiciansWhereClause.IsEmpty)
+                    return new DocumentDeficiencyList();
                 whereClause.Add(physiciansWhereClause);
 
                 //check if document is Resident Signature
@@ -301,6 +304,8 @@ namespace Meldanix.Core.MedicalRecords.Data
 
                 }
 
+                if (physiciansWhereClause.IsEmpty)
+                    return new DocumentDeficiencyList();
                 whereClause.Add(physiciansWhereClause);
 
                 //check if only trans deficiencies should be returned based on resident access days
@@ -412,6 +417,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                     }
 
                 }
+                if (physiciansWhereClause.IsEmpty)
+                    return new DocumentDeficiencyList();
                 whereClause.Add(physiciansWhereClause);
 
                 //check if document is Resident Signature
