@@ -215,8 +215,8 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         /// <summary>
         /// Like the ad hoc query, but limited to charts the current user has an access grant for
-        /// that has not yet expired. The consulting join is left out, so ConsultingPhysicianID is
-        /// not applied as a join here.
+        /// that has not yet expired. The consulting join is added only when ConsultingPhysicianID
+        /// is set.
         /// </summary>
         protected void GetChartsForUserAccessGrantedQuery( ChartSearchProperties properties, out Join join, out JoinWhereClause joinWhereClause, out bool useDistinct )
         {
@@ -250,6 +250,12 @@ namespace Meldanix.Core.MedicalRecords.Data
             if ( !StringUtils.IsNullOrEmpty( properties.ProcedureCode ) )
             {
                 join = getProcedureJoin( join, jChart, jProcedure );
+                useDistinct = true;
+            }
+
+            if ( properties.ConsultingPhysicianID.HasValue )
+            {
+                join = getConsultPhysicianAccessJoin( join, jChart, jConsultPhysicianAccess );
                 useDistinct = true;
             }
 
