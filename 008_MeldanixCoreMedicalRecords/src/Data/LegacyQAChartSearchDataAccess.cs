@@ -85,13 +85,13 @@ namespace Meldanix.Core.MedicalRecords.Data
                     case QAType.Reanalysis:
                         joinWhereClause.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(ChartAnalysisStatus.QAReanalysis));
                         break;
-                    // For any other QA type, charts in Analysis, Coding or Reanalysis status are
+                    // For any other QA type, charts in QA Analysis, QA Coding or QA Reanalysis status are
                     // matched through one OR group that is AND-ed into the main clause.
                     default:
                         JoinWhereClause orWhere = new JoinWhereClause();
-                        orWhere.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(ChartAnalysisStatus.Analysis), Connector.Or);
-                        orWhere.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(ChartAnalysisStatus.Coding), Connector.Or);
-                        orWhere.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(ChartAnalysisStatus.Reanalysis), Connector.Or);
+                        orWhere.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(ChartAnalysisStatus.QAAnalysis), Connector.Or);
+                        orWhere.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(ChartAnalysisStatus.QACoding), Connector.Or);
+                        orWhere.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(ChartAnalysisStatus.QAReanalysis), Connector.Or);
                         joinWhereClause.Add(orWhere, Connector.And);
                         break;
                 }
