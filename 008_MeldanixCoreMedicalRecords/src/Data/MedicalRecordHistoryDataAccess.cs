@@ -126,7 +126,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             .Where.Column(medrechistory.Columns.PREVMEDREC).Equals.Value.And.Column(medrechistory.Columns.HL7ROOT).Equals.Value.EndQuery;
 
         private static IQuery _getMedRecFromMergedID = Meldanix.Data.StaticQuery.Select.Columns(mstrptindex.Columns.All, medrec.Columns.All)
-            .From<mstrptindex>().InnerJoin<medrec>().On.Column(medrec.Columns.MPINUM).Equals.Column(mstrptindex.Columns.MPINUMBER).InnerJoin<medrechistory>().On.Column(medrec.Columns.MRNUM).Equals.Column(medrechistory.Columns.MRNUM)
+            .From<mstrptindex>().InnerJoin<medrec>().On.Column(medrec.Columns.MPINUM).Equals.Column(mstrptindex.Columns.MPINUM).InnerJoin<medrechistory>().On.Column(medrec.Columns.MRNUM).Equals.Column(medrechistory.Columns.MRNUM)
             .Where.Column(medrechistory.Columns.PREVMEDREC).Equals.Value.EndQuery;
 
         #endregion
