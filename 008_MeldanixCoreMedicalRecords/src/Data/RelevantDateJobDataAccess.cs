@@ -360,6 +360,8 @@ namespace Meldanix.Core.MedicalRecords.Data
             .Column(mrrelevantdatejob.Columns.STATUS).Equals.ConstantValue((long)RelevantDateJobStatus.Scheduled)
             .Or
             .Column(mrrelevantdatejob.Columns.STATUS).Equals.ConstantValue((long)RelevantDateJobStatus.Paused)
+            .Or
+            .Column(mrrelevantdatejob.Columns.STATUS).Equals.ConstantValue((long)RelevantDateJobStatus.Processing)
             .EndScope
             .EndQuery;
 
