@@ -208,12 +208,12 @@ namespace Meldanix.Core.MedicalRecords.Data
                 query.AppendFormat("{0} ", keywordQuery);
             }
 
-            // This INNER JOIN follows the LEFT JOIN, so documents without a chart drop out of the
-            // update whenever any chart date is a step.
+            // Both chart joins are LEFT JOINs, so documents without a chart stay in the update and
+            // take a date from their other steps.
             if (hasChartColumn)
             {
                 query.Append("LEFT JOIN dranerel.chartxitemdata ON (dranerel.chartxitemdata.itemnum = dranerel.itemdata.itemnum) ");
-                query.Append("INNER JOIN dranerel.chart ON (dranerel.chart.chtnum = dranerel.chartxitemdata.chtnum) ");
+                query.Append("LEFT JOIN dranerel.chart ON (dranerel.chart.chtnum = dranerel.chartxitemdata.chtnum) ");
             }
 
             // The range is open at minDocID and closed at maxDocID, so adjacent batches such as
