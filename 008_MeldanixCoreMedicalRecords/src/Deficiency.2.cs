@@ -580,6 +580,11 @@ namespace Meldanix.Core.MedicalRecords
                 if (!deficiencyIDAndTypePair.Item2.IsExternalDeficiency())
                 {
                     IDeficiency deficiency = GetDeficiency(session, deficiencyIDAndTypePair.Item1, deficiencyIDAndTypePair.Item2);
+                    if (deficiency == null)
+                    {
+                        failures.Add(new ChangeDeficiencyFailureReason(deficiencyIDAndTypePair.Item1, Strings.GetString("STR_RC_ASSIGN_DEFICIENCY_FAILED_NOT_FOUND")));
+                        continue;
+                    }
                     // Only New or Analyzed deficiencies can be reassigned.
                     if (deficiency.Status != DeficiencyStatus.New && deficiency.Status != DeficiencyStatus.Analyzed)
                     {
@@ -1401,10 +1406,9 @@ namespace Meldanix.Core.MedicalRecords
         /// </summary>
         public int CompareTo(Deficiency other)
         {
-            // Orders by comparing the other item's MedicalRecordNumber against this item's ID, so
-            // the result depends on those two values only and not on both records' numbers; the
-            // other item and its IDeficiency must not be null, or this throws.
-            return other.IDeficiency.MedicalRecordNumber.CompareTo(this.IDeficiency.ID);
+            // Orders by comparing the other item's MedicalRecordNumber against this item's
+            // MedicalRecordNumber; the other item and its IDeficiency must not be null, or this throws.
+            return other.IDeficiency.MedicalRecordNumber.CompareTo(this.IDeficiency.MedicalRecordNumber);
         }
 
         /// <summary>

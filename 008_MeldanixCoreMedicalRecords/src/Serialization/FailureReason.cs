@@ -55,16 +55,25 @@ namespace Meldanix.Core.MedicalRecords.Serialization
             Deficiency = deficiency;
         }
 
+        /// <summary>
+        /// For a deficiency that could not be loaded: only the ID is known, and the properties
+        /// below read as empty.
+        /// </summary>
+        public ChangeDeficiencyFailureReason(long deficiencyID, string reason)
+            : base (deficiencyID, reason)
+        {
+        }
+
         public IDeficiency Deficiency { get; private set; }
         /// <summary>
         /// These read through to the live deficiency, so the reason reflects its current state when
         /// read, not when the failure was recorded.
         /// </summary>
-        public string StatusAbbreviation { get { return Deficiency.StatusAbbreviation; } }
-        public long DocumentTypeID { get { return Deficiency.DocumentTypeID; } }
-        public string DocumentTypeName { get { return Deficiency.DocumentTypeName; } }
-        public long PhysicianAssignedID { get { return Deficiency.PhysicianAssignedID; } }
-        public long ReanalystID { get { return Deficiency.ReanalystID; } }
+        public string StatusAbbreviation { get { return Deficiency?.StatusAbbreviation; } }
+        public long DocumentTypeID { get { return Deficiency?.DocumentTypeID ?? 0; } }
+        public string DocumentTypeName { get { return Deficiency?.DocumentTypeName; } }
+        public long PhysicianAssignedID { get { return Deficiency?.PhysicianAssignedID ?? 0; } }
+        public long ReanalystID { get { return Deficiency?.ReanalystID ?? 0; } }
     }
 
     public class ChangeCorrectionFailureReason : FailureReasonBase
