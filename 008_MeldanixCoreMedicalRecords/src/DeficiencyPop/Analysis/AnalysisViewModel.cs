@@ -111,7 +111,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
                 throw new MedicalRecordsInvalidOptionException(message);
 
             var deficiency = DocumentDeficiency.GetDeficiency(_session, deficiencyID);
-            if (deficiency == null || (deficiency.Type != DeficiencyType.MissingSignature && deficiency.Type != DeficiencyType.MissingInformation) || deficiency.Status == DeficiencyStatus.Closed)
+            if (deficiency == null || deficiency.ChartID != _chart.ID || (deficiency.Type != DeficiencyType.MissingSignature && deficiency.Type != DeficiencyType.MissingInformation) || deficiency.Status == DeficiencyStatus.Closed)
                 throw new MedicalRecordsInvalidOptionException(message);
 
             deficiency.DeficiencyMessage = deficiencyText;
@@ -324,7 +324,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
         internal void DeleteDeficiency(long deficiencyID)
         {
             var deficiency = DocumentDeficiency.GetDeficiency(_session, deficiencyID);
-            if (deficiency == null || (deficiency.Type != DeficiencyType.MissingSignature && deficiency.Type != DeficiencyType.MissingInformation))
+            if (deficiency == null || deficiency.ChartID != _chart.ID || (deficiency.Type != DeficiencyType.MissingSignature && deficiency.Type != DeficiencyType.MissingInformation))
                 throw new MedicalRecordsInvalidOptionException("The deficiency cannot be deleted.");
 
             var adapterDeficiency = deficiency.ToDeficiencyAdapterDeficiency();
