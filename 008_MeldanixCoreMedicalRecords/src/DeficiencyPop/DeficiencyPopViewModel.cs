@@ -347,7 +347,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 
             // The external record is updated before the local accept. If Accept throws, the
             // external change is rolled back, so both sides stay in step. A reassignment found
-            // after this update returns without rolling the external record back.
+            // after this update also rolls the external record back.
             var ehrDeficiency = deficiency.ToDeficiencyAdapterDeficiency(_loggedInPhysician.ID, EhrDeficiencyStatus.InActEoe);
             var updateResult = _deficiencyAdapter.Update(ehrDeficiency.AsEnumerable());
             if (updateResult?.HasErrors ?? false)
@@ -357,6 +357,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 
             if (CheckDeficiencyReAssignment(deficiency))
             {
+                RollbackEhr(deficiency);
                 _activePhysicianDeficiencyProvider.RemoveDeficiency(deficiencyID);
                 return failed(CompletionStatus.DeficiencyReassigned);
             }
@@ -409,6 +410,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 
             if (CheckDeficiencyReAssignment(deficiency))
             {
+                RollbackEhr(deficiency);
                 _activePhysicianDeficiencyProvider.RemoveDeficiency(deficiencyID);
                 return failed(CompletionStatus.DeficiencyReassigned);
             }
