@@ -104,7 +104,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop
             { "head", new[] { "profile" } },
             { "html", new[] { "manifest" } },
             { "iframe", new[] { "longdesc", "src" } },
-            { "image", new[] { "sdfs" } },
+            { "image", new[] { "src" } },
             { "img", new[] { "longdesc", "src", "usemap", "srcset" } },
             { "input", new[] { "src", "usemap", "formaction" } },
             { "ins", new[] { "cite" } },
