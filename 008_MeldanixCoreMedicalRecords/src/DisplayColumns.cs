@@ -1362,14 +1362,19 @@ namespace Meldanix.Core.MedicalRecords
 						break;
 					}
 
-				// These fields, DocumentDayCount included, are formatted as dates without time.
+				// These fields are formatted as dates without time.
 				case ChartMetaDataType.AnalysisStatusDate:
 				case ChartMetaDataType.AnalysisStatusAssignedDate:
 				case ChartMetaDataType.DateCheckedIn:
 				case ChartMetaDataType.ChartsDateAdded:
-				case ChartMetaDataType.DocumentDayCount:
 					{
 						col.IsDate = true;
+						break;
+					}
+
+				// The document day count is a number and keeps the default formatting.
+				case ChartMetaDataType.DocumentDayCount:
+					{
 						break;
 					}
 
