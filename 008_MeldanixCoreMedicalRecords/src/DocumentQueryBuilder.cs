@@ -182,7 +182,7 @@ namespace Meldanix.Core.MedicalRecords
                             Meldanix.Keywords.KeywordOperator.NotIn,
                             Meldanix.Keywords.KeywordRelation.Or);
 
-                        Query.AddKeyword(type.ID, string.Empty, Meldanix.Keywords.KeywordOperator.IsNull, Meldanix.Keywords.KeywordRelation.And);
+                        Query.AddKeyword(type.ID, string.Empty, Meldanix.Keywords.KeywordOperator.IsNull, Meldanix.Keywords.KeywordRelation.Or);
 
                         // Only in a medical document type
                         if (!_constraints.ContainsKey(ChartlessDocumentSearchField.DocumentTypeID))
