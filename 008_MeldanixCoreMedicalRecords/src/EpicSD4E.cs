@@ -324,6 +324,8 @@ namespace Meldanix.Core.MedicalRecords
 
 			if (EpicChart != null)
 			{
+				validateSessionHasAccessToChart();
+
 				attributes.Add("fN", EpicChart.PatientFirstName ?? "Unknown");
 				attributes.Add("lN", EpicChart.PatientLastName ?? "Unknown");
 				attributes.Add("fac", EpicChart.Facility == null ? "Unknown" : EpicChart.Facility.Name);
@@ -359,6 +361,8 @@ namespace Meldanix.Core.MedicalRecords
 
 			if (EpicChart != null)
 			{
+				validateSessionHasAccessToChart();
+
 				List<long> analysisDocTypes;
 				if (EpicChart.FacilityNumber <= 0)
 				{
