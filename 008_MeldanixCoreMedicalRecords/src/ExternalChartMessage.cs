@@ -54,7 +54,7 @@ namespace Meldanix.Core.MedicalRecords
         /// </summary>
         public override void Send()
         {
-            // Errors from insert, enqueue or logging are written to the error log and not
+            // Errors from insert, enqueue or logging are written to the error log and then
             // rethrown. A failure after the insert leaves a stored message with no e-mail or log
             // entry.
             try
@@ -67,6 +67,7 @@ namespace Meldanix.Core.MedicalRecords
             catch (Exception ex)
             {
                 ErrorViewerWriter.Write(ex, true, null, Microsoft.Extensions.Logging.LogLevel.Error);
+                throw;
             }
         }
 
