@@ -238,8 +238,8 @@ namespace Meldanix.Core.MedicalRecords.Facade.Burn
                 case PageRotation.Rotate0:
                     // Transform xdpi -> /72, ydpi -> / 72, then transform it from upper left to
                     // bottom left.
-                    pointToPixel_X = 72.0 / pageYDPI;
-                    pointToPixel_Y = 72.0 / pageXDPI;
+                    pointToPixel_X = 72.0 / pageXDPI;
+                    pointToPixel_Y = 72.0 / pageYDPI;
                     x1 = pointToPixel_X * defNote.XPos;
                     x2 = x1 + pointToPixel_X * defNote.Width;
                     y1 = pointToPixel_Y * defNote.YPos;
