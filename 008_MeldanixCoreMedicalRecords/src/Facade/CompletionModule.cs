@@ -92,9 +92,9 @@ namespace Meldanix.Core.MedicalRecords.Facade
 
       DisplayColumn documentColumn = new("DocumentName", "DocumentName") { Name = "DisplayColumn", GroupIndex = 0 };
 
-      // Tuple order differs from the local order: FindColumns is columnsFind, FindMissingColumns
-      // is columnsFindForms and FindMissingFormsColumns is columnsFindMissing.
-      return (statusColumn, documentColumn, columns, columnsFind, columnsFindForms, columnsFindMissing);
+      // Tuple order: FindColumns is columnsFind, FindMissingColumns
+      // is columnsFindMissing and FindMissingFormsColumns is columnsFindForms.
+      return (statusColumn, documentColumn, columns, columnsFind, columnsFindMissing, columnsFindForms);
     }
   }
 }
