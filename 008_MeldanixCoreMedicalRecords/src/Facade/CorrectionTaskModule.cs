@@ -106,8 +106,8 @@ namespace Meldanix.Core.MedicalRecords.Facade
 
         // Shift the primary to a secondary if secondary-only deficiencies are allowed, the primary is a resident and no secondary is given
         var settings = MedicalSystemSettings.GetMedicalSystemSettings(this.Session.DataSourceName);
-        // primaryOwnerID.Value throws if no primary owner is given, whatever the settings.
-        if (settings.AllowSecondaryOnlyDeficiencies && Physician.FromID(this.Session, primaryOwnerID.Value).IsResident && !secondaryOwnerID.HasValue)
+        // primaryOwnerID.Value is read only when a primary owner is given.
+        if (settings.AllowSecondaryOnlyDeficiencies && primaryOwnerID.HasValue && Physician.FromID(this.Session, primaryOwnerID.Value).IsResident && !secondaryOwnerID.HasValue)
         {
           // The resident moves to the secondary slot and the deficiency has no primary owner.
           secondaryOwnerID = primaryOwnerID.Value;
