@@ -288,13 +288,18 @@ namespace Meldanix.Core.MedicalRecords.Facade
     /// <param name="rights">The collection of rights being checked</param>
     internal void CheckUser(params ConfigurationRight[] rights)
     {
-      // With an empty rights array the loop never runs and nothing is checked, so the call returns
-      // without throwing.
+      // An empty or null rights array is treated as missing rights and throws; otherwise every
+      // right passed in must be held.
+      if (rights == null || rights.Length == 0)
+      {
+        throw new Exception(Strings.GetString("STR_RC_INSUFFICIENTPRIVILEGES"));
+      }
+
       foreach (var element in rights)
       {
         var dummy = element;
 
-        if (!User.AccessPermissions(Session, ConfigurationRight.EditConfiguration))
+        if (!User.AccessPermissions(Session, element))
         {
           throw new Exception(Strings.GetString("STR_RC_INSUFFICIENTPRIVILEGES"));
         }
