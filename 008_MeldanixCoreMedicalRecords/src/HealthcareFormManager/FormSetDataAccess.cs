@@ -74,7 +74,7 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
                 Insert(pendingSet);
 
                 long sequenceNumber = 0;
-                var dualSignatures = getDualSignatureByForms(formSet.FormIDs);
+                var dualSignatures = getDualSignatureByForms(formSet.FormIDs, formSet.PacketID);
                 // Items are numbered 0, 1, 2… in the order of FormIDs. A duplicate form ID is
                 // still inserted again as its own item with its own document.
                 foreach (long formID in formSet.FormIDs)
@@ -135,7 +135,7 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
             return pendingSet.prfpendingsetnum;
         }
 
-        private Dictionary<long, long> getDualSignatureByForms(IEnumerable<long> formIDList)
+        private Dictionary<long, long> getDualSignatureByForms(IEnumerable<long> formIDList, long packetID)
         {
             Dictionary<long, long> dualSignatureByForms = new Dictionary<long, long>();
             // Duplicate form IDs are removed before querying so that each ID appears once in the
@@ -145,14 +145,14 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
             // Slice/AsInClauseList enforce; each slice runs as its own query.
             foreach (var formIDList2 in formIDsDistinct.Slice().AsInClauseList())
             {
-                // The packet number is passed as the constant 2, so dual-signature flags come only
-                // from packet 2's form rows; forms not in that packet get no entry here.
-                var aggregateList = _getDualSignatures.ExecuteList(NewDataOperation(), 2L, formIDList2);
+                // Dual-signature flags come only from the given packet's form rows; forms not in
+                // that packet get no entry here.
+                var aggregateList = _getDualSignatures.ExecuteList(NewDataOperation(), packetID, formIDList2);
                 foreach (var aggregateData in aggregateList)
                 {
                     var packetXUffform = aggregateData.GetDataObject<prfpacketxufform>();
                     // Dictionary.Add throws on a duplicate key, so if the query returns two rows
-                    // for the same form in packet 2, the whole lookup fails with an exception.
+                    // for the same form in the packet, the whole lookup fails with an exception.
                     dualSignatureByForms.Add(packetXUffform.ufformnum, packetXUffform.dualsignature);
                 }
             }
@@ -281,9 +281,9 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
         {
             List<Int64> formIDs = new List<Int64>() { FormID };
             long dualSignature;
-            // This reuses the same packet-2 lookup as CreateFormSet, so only forms listed in that
+            // This reuses the same packet lookup as CreateFormSet, so only forms listed in that
             // packet get a nonzero dual signature.
-            var dualSignatures = getDualSignatureByForms(formIDs);
+            var dualSignatures = getDualSignatureByForms(formIDs, packetID);
             if (!dualSignatures.TryGetValue(FormID, out dualSignature))
             {
                 dualSignature = 0;
