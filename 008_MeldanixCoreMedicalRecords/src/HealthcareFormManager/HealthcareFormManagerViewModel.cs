@@ -230,7 +230,7 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
             //It will store all of the individual packets in the "All" packet for viewing.
             Category allCategory = new Category
                 {
-                    ID = 2,
+                    ID = _packetsByCategoryID.Keys.DefaultIfEmpty(0).Min() - 1,
                     Name = Strings.GetString("STR_RC_ALL")
                 };
            
