@@ -151,7 +151,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
                     case KeywordDataType.Float:
                         // Invariant culture means "." is always the decimal separator: "12.5"
                         // parses as 12.5, while "12,5" throws and the value is dropped.
-                        var floatValue = double.Parse(value, CultureInfo.InvariantCulture);
+                        var floatValue = double.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture);
                         keyword.SetValue(floatValue);
                         break;
                     case KeywordDataType.Numeric:
