@@ -62,8 +62,9 @@ namespace Meldanix.Core.MedicalRecords.IHE.Data
         .EndQuery;
 
         /// <summary>
-        /// The bound value is compared with the source column. There is no type filter, so any
-        /// association type can match, and only the first row is used.
+        /// The bound value is compared with the source column. Only replacement associations
+        /// (RPLC and RPLC_XFRM, as DocumentDeprecationProvider counts them) match, and only the
+        /// first row is used.
         /// </summary>
         private static readonly IQuery _getReplacedTarget = Select
         .Columns(iheassociation.Columns.IHETARGETNUM, iheassociation.Columns.IHESOURCENUM)
@@ -71,6 +72,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.Data
         .Where
         .Column(iheassociation.Columns.IHESOURCENUM)
         .Equals.Value
+        .And.Column(iheassociation.Columns.IHEASSOCIATIONTYPE).In.Values
         .EndQuery;
 
         #region Modifier Queries
@@ -178,7 +180,8 @@ namespace Meldanix.Core.MedicalRecords.IHE.Data
         public IMetadataRelationship GetReplacedTargetID(long targetID)
         {
             // The argument binds to the source-id filter. Null is returned when no row matches.
-            AggregateDataObject dbResult = _databaseContext.Execute(_getReplacedTarget, targetID)
+            AggregateDataObject dbResult = _databaseContext.Execute(_getReplacedTarget, targetID,
+                                                                    new InClauseList(new List<AssociationType>() { AssociationType.RPLC, AssociationType.RPLC_XFRM }))
                                                            .FirstOrDefault();
 
             if (dbResult == null)
