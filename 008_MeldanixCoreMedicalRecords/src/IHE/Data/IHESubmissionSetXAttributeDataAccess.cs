@@ -58,10 +58,10 @@ namespace Meldanix.Core.MedicalRecords.IHE.Data
             .Where.Column(ihesubmissionsetxattr.Columns.IHEREGISTRYOBJNUM).Equals.Value.EndQuery;
 
         /// <summary>
-        /// The WHERE column is taken from the ihedocumententryxattr schema type while the delete
-        /// targets ihesubmissionsetxattr.
+        /// The WHERE column is taken from the ihesubmissionsetxattr schema type, the same table
+        /// the delete targets.
         /// </summary>
         private static IModifierQuery _deleteSubmissionSetXAttribute =
-            Delete<ihesubmissionsetxattr>.Where.Column(ihedocumententryxattr.Columns.IHEREGISTRYOBJNUM).Equals.Value.EndQuery;
+            Delete<ihesubmissionsetxattr>.Where.Column(ihesubmissionsetxattr.Columns.IHEREGISTRYOBJNUM).Equals.Value.EndQuery;
     }
 }
