@@ -35,12 +35,19 @@ namespace Meldanix.Core.MedicalRecords.IHE
             var result = new Collection<LogItem>();
             foreach (var transactionRecord in retrieveTransactions)
             {
-                var item = provider.RetrieveDocumentForLogging(transactionRecord.ID).ResultItem;
-                // Documents that cannot be retrieved for logging are skipped rather than failing
-                // the audit.
-                if (item != null)
+                try
                 {
-                    result.Add(item);
+                    var item = provider.RetrieveDocumentForLogging(transactionRecord.ID).ResultItem;
+                    // Documents that cannot be retrieved for logging are skipped rather than failing
+                    // the audit.
+                    if (item != null)
+                    {
+                        result.Add(item);
+                    }
+                }
+                catch (System.Exception ex)
+                {
+                    IHEWriter.WriteError($"Could not load document for logging from transaction record {transactionRecord.ID}: {ex.Message}");
                 }
             }
 
