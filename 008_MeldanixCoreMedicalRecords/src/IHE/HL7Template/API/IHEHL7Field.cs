@@ -194,7 +194,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.HL7Template.API
         {
             // The template fields are looked up here only to decide whether the template exists
             // before any groups are built.
-            if (GetSourceTemplateByID(transRoot.DataAccessRoot, templateID) == null)
+            if (!GetSourceTemplateByID(transRoot.DataAccessRoot, templateID).Any())
             {
                 throw new InvalidConfigurationException($"Template with ID [{templateID}] could not be found.");
             }
