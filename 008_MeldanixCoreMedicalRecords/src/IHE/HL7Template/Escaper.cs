@@ -82,17 +82,28 @@ namespace Meldanix.Core.MedicalRecords.IHE.HL7Template
 		}
 
 		/// <summary>
-		/// Replaces whole tokens over the whole string. A literal backslash arrives as "\E\", and
-		/// the order of replacement across entries is the dictionary's enumeration order.
+		/// Reads the string once from left to right and replaces each whole token where it starts.
+		/// A literal backslash arrives as "\E\".
 		/// </summary>
 		public static string RepositoryEscapeValue(string value)
 		{
 			Guard.VerifyArgumentNotNull(value, nameof(value));
-			var builder = new StringBuilder(value);
+			var builder = new StringBuilder();
 
-			foreach(var pair in _repositoryEscapeMap)
+			int index = 0;
+			while(index < value.Length)
 			{
-				builder = builder.Replace(pair.Key, pair.Value);
+				if(value[index] == '\\' && index + 3 <= value.Length
+					&& _repositoryEscapeMap.TryGetValue(value.Substring(index, 3), out string original))
+				{
+					builder.Append(original);
+					index += 3;
+				}
+				else
+				{
+					builder.Append(value[index]);
+					index++;
+				}
 			}
 
 			string retVal = builder.ToString();
