@@ -279,6 +279,8 @@ namespace Meldanix.Core.MedicalRecords.IHE
 
             private IDictionary<long, ICollection<IHECodedValue>> CodedValuesBySetID { get; set; }
 
+            private readonly object addLock = new object();
+
             public CodedValueProvider(IDataAccessRoot root)
             {
                 initializeAllCodedValues(root);
@@ -287,17 +289,25 @@ namespace Meldanix.Core.MedicalRecords.IHE
             public void AddNewCodedValue(IHECodedValue newCodedValue)
             {
                 long codedValueSetID = newCodedValue.CodedValueSetID;
-                // A new collection replaces the set's entry instead of adding to the shared one.
-                // Callers already enumerating the old collection therefore do not see it change
-                // mid-loop.
-                ICollection<IHECodedValue> newListCodedValuesForSetID = new Collection<IHECodedValue>();
-                newListCodedValuesForSetID.AddRange(GetCodedValuesBySetID(codedValueSetID));
-                newListCodedValuesForSetID.Add(newCodedValue);
+                lock (addLock)
+                {
+                    // A new collection replaces the set's entry instead of adding to the shared one.
+                    // Callers already enumerating the old collection therefore do not see it change
+                    // mid-loop.
+                    ICollection<IHECodedValue> newListCodedValuesForSetID = new Collection<IHECodedValue>();
+                    newListCodedValuesForSetID.AddRange(GetCodedValuesBySetID(codedValueSetID));
+                    newListCodedValuesForSetID.Add(newCodedValue);
 
-                CodedValuesBySetID[codedValueSetID] = newListCodedValuesForSetID;
-                // AllCodedValues is added to in place and is not guarded, so it must be kept in
-                // step with CodedValuesBySetID by hand.
-                AllCodedValues.Add(newCodedValue);
+                    var newCodedValuesBySetID = new Dictionary<long, ICollection<IHECodedValue>>(CodedValuesBySetID);
+                    newCodedValuesBySetID[codedValueSetID] = newListCodedValuesForSetID;
+                    // AllCodedValues is replaced by a copy rather than added to in place, and must
+                    // be kept in step with CodedValuesBySetID by hand.
+                    var newAllCodedValues = new List<IHECodedValue>(AllCodedValues);
+                    newAllCodedValues.Add(newCodedValue);
+
+                    CodedValuesBySetID = newCodedValuesBySetID;
+                    AllCodedValues = newAllCodedValues;
+                }
             }
 
             /// <summary>
