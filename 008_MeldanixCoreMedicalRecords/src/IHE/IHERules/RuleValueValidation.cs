@@ -183,10 +183,9 @@ namespace Meldanix.Core.MedicalRecords.IHE.IHERules
             /// <returns>The HashCode for the object</returns>
             public int GetHashCode( IRuleValueRelationship obj )
             {
-                // Equality compares only IDs, but the hash comes from the object itself, so
-                // equal-ID objects only fall into the same lookup group if their own hash codes
-                // also agree.
-                return obj.GetHashCode();
+                // Equality compares only IDs, and the hash comes from the ID as well, so
+                // equal-ID objects always fall into the same lookup group.
+                return obj.ID.GetHashCode();
             }
         }
 
