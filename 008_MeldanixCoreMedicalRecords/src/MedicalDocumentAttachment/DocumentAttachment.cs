@@ -214,7 +214,9 @@ namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
                 return new DocAttachResults(DocAttachResults.PatientAttachmentResult.NotInValidStateToAttemptAttachment, DocAttachResults.ChartAttachmentResult.NotInValidStateToAttemptAttachment);
             }
 
-            DocAttachResults results = null;
+            // A medical or patient document type outside the chart and patient containers, with
+            // no event properties, is reported as neither patient nor chart level.
+            DocAttachResults results = new DocAttachResults(DocAttachResults.PatientAttachmentResult.NotPatientLevelDocument, DocAttachResults.ChartAttachmentResult.NotChartLevelDocument);
 
             using (AttachmentLockManager lockManager = new AttachmentLockManager(Session, source == DocumentSource.CustomSource))
             {
@@ -384,6 +386,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
                 return;
 
             HashSet<Tuple<long, long>> attachedCodesRelatedToKeywords = new HashSet<Tuple<long, long>>();
+            HashSet<long> appliedCodeIDs = new HashSet<long>();
             CodedEntryList confCodes = CodedEntry.GetCodedEntriesByType(Session.DataSourceName, CodedEntryType.ConfidentialityCode);
 
             foreach (Keyword confCodeFieldMappedKeyword in document.GetKeywordsOfType(confCodeFieldMappedKeywordTypes))
@@ -394,6 +397,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
                 if (codedEntry != null)
                 {
                     ConfidentialityCodeXDocument.ApplyConfidentialityCodeForKeyword(Session.DataSourceName, document.ID, codedEntry.ID);
+                    appliedCodeIDs.Add(codedEntry.ID);
                     // An "added" audit row is written only for a code that was not on the document
                     // before the rebuild. Codes that were re-applied unchanged produce no audit
                     // entry.
@@ -418,10 +422,8 @@ namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
                 DBAuditBase<mrconfcodelog>.SaveList(auditItems, this.Session.DataSourceName);
             }
 
-            // A previous code counts as removed only if no keyword re-applied it. Previous codes
-            // that were re-applied are never in attachedCodesRelatedToKeywords, however, so every
-            // previous non-admin code ends up in this set.
-            var removedCodes = addedCodesXDoc.Except(attachedCodesRelatedToKeywords.Select(cc => cc.Item1));
+            // A previous code counts as removed only if no keyword re-applied it.
+            var removedCodes = addedCodesXDoc.Except(appliedCodeIDs);
             if (removedCodes.HasItems())
             {
                 List<Core.MedicalRecords.Audit.ConfidentialityCodes.DocumentLogItem.Removed.ByKeyword> auditItems = new List<Core.MedicalRecords.Audit.ConfidentialityCodes.DocumentLogItem.Removed.ByKeyword>();
