@@ -126,13 +126,17 @@ namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
         {
             var type = KeywordType.GetKeywordTypes(_document.Session.DataSourceName).Find(keywordTypeID);
 
-            // Only a document with exactly one keyword of this type is changed; with none or
-            // several the value is silently left as it was.
-            if (doc.GetKeywordsOfType(type).ToList().Count == 1)   //update single
+            // Only a document with at most one keyword of this type is changed; with several the
+            // value is silently left as it was.
+            var existingKeywords = doc.GetKeywordsOfType(type).ToList();
+            if (existingKeywords.Count <= 1)   //add or update single
             {
                 // The old keyword is removed before the new one is added so the document still has
                 // exactly one keyword of this type afterwards.
-                doc.TryRemoveKeyword(doc.GetKeywordsOfType(type).ToList().First());
+                if (existingKeywords.Count == 1)
+                {
+                    doc.TryRemoveKeyword(existingKeywords.First());
+                }
 
                 var value1 = type.CreateKeywordValue(_document.Session);
                 // A value that cannot be set for this keyword type throws rather than writing a
