@@ -38,7 +38,11 @@ namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
 
             foreach (var keyset in keysetsToExpand)
             {
-                expandedKeysets.Add(expandKeyset(keyset, (MasterPatientIndex)mpi, (MedicalRecord)mrn, (Chart)chart));
+                var expandedKeyset = expandKeyset(keyset, (MasterPatientIndex)mpi, (MedicalRecord)mrn, (Chart)chart);
+                if (expandedKeyset != null)
+                {
+                    expandedKeysets.Add(expandedKeyset);
+                }
             }
 
             // Order the keyset data by the primary keyword type then sort - keysets with lower IDs should
@@ -76,7 +80,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
             {
                 return expandMPIKeyset(keyset, mpi);
             }
-            // A keyset at none of the three levels yields a null entry in the result list.
+            // A keyset at none of the three levels yields null.
             return null;
         }
 
