@@ -118,7 +118,15 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache
                 }
                 else if (IsPastMaximumAge(item))
                 {
-                    item = RefreshItemInCache(item);
+                    if (item.Item == null && System.Collections.Generic.EqualityComparer<TKey>.Default.Equals(item.ExternalID, default))
+                    {
+                        _internalIDCache.TryRemove(key, out _);
+                        item = QueryAndAddToCache(key);
+                    }
+                    else
+                    {
+                        item = RefreshItemInCache(item);
+                    }
                 }
             }
 
@@ -148,6 +156,17 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache
         private ICacheItem<TDataType, TKey> QueryAndAddToCache(long key)
         {
             TDataType data = LoadItemByKey(key);
+
+            if (data == null)
+            {
+                ICacheItem<TDataType, TKey> nullItem = new CacheItem(default, key, default);
+                lock (_iterationLock)
+                {
+                    _internalIDCache.TryAdd(key, nullItem);
+                }
+
+                return nullItem;
+            }
 
             TKey externalID = GetKeyForData(data);
 
