@@ -316,10 +316,9 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers.Data
             foreach (IQueryToken token in queryTokens)
             {
                 // A strict foreign key token on another table forces an inner join, so rows
-                // without a match in that table are dropped. Only an existing inner join prevents
-                // it. A left outer join added earlier for result columns does not, so that table
-                // can end up joined twice.
-                if (token.StrictForeignKey && typeof(PrimaryTable) != token.Table.GetType() && !joinedTables.Any(t => t.Item1 == token.Table.GetType() && t.Item2 == JoinType.Inner))
+                // without a match in that table are dropped. A table already joined, in either
+                // form, is not joined again; its WHERE condition then drops rows without a match.
+                if (token.StrictForeignKey && typeof(PrimaryTable) != token.Table.GetType() && !joinedTables.Any(t => t.Item1 == token.Table.GetType()))
                 {
                     DatabaseColumn lookupColumnID = DatabaseColumn.Create(getPrimaryColumnForTable<PrimaryTable>(token.Table.GetType()), TableDefinitionManager.GetTableDefinition<PrimaryTable>());
                     DatabaseColumn secondaryColumnID = DatabaseColumn.Create(getPrimaryColumnForTable<PrimaryTable>(token.Table.GetType()), TableDefinitionManager.GetTableDefinition(token.Table.GetType()));
