@@ -97,9 +97,9 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentif
 
         public bool IsPopulated()
         {
-            // A non-blank ID is enough to return true, and so is any type that has no authority.
+            // Any value counts: a non-blank ID, or a non-blank authority when the type uses one.
             return !string.IsNullOrWhiteSpace(PrimaryID) ||
-                (!UsesAssigningAuthority || !string.IsNullOrWhiteSpace(AssigningAuthority));
+                (UsesAssigningAuthority && !string.IsNullOrWhiteSpace(AssigningAuthority));
         }
 
         private string ToString()
