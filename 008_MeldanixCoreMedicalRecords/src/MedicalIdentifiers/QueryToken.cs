@@ -57,7 +57,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
         public override int GetHashCode()
         {
             return
-                (((((unchecked((13 * 7) + Table.GetHashCode())) * 7) + Column.GetHashCode()) * 7) + Operator.GetHashCode()) * 7 + StrictForeignKey.GetHashCode();
+                (((((unchecked((13 * 7) + typeof(T).GetHashCode())) * 7) + Column.GetHashCode()) * 7) + Operator.GetHashCode()) * 7 + StrictForeignKey.GetHashCode();
         }
 
         public override bool Equals(object obj)
