@@ -43,12 +43,13 @@ namespace Meldanix.Core.MedicalRecords
 		}
 
 		/// <summary>
-		/// This overload does not set Session, so members that use Session, such as
-		/// MedicalRecordNumberWithAssigningAuthorityDescription, need it set by the caller.
+		/// This overload sets Session, so members that use Session, such as
+		/// MedicalRecordNumberWithAssigningAuthorityDescription, can use it.
 		/// </summary>
 		internal MedicalRecord( Session session, medrec dataObject, mstrptindex masterPatientIndexDataObject )
 		{
 			this.dataObject = dataObject;
+			this.Session = session;
 			_masterPatientIndexDataObject = masterPatientIndexDataObject;
 		}
   
