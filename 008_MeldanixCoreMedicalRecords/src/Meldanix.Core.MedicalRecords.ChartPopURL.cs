@@ -55,12 +55,12 @@ namespace Meldanix.Core.MedicalRecords
 
             if (!Meldanix.StringUtils.IsNullOrEmpty(properties.UserName))
             {
-                urlBuilder.AppendFormat("&userName={0}", properties.UserName);
+                urlBuilder.AppendFormat("&userName={0}", System.Uri.EscapeDataString(properties.UserName));
             }
 
             if (!Meldanix.StringUtils.IsNullOrEmpty(properties.Password))
             {
-                urlBuilder.AppendFormat("&password={0}", properties.Password);
+                urlBuilder.AppendFormat("&password={0}", System.Uri.EscapeDataString(properties.Password));
             }
 
             if (properties.DocumentID.HasValue)
@@ -75,14 +75,14 @@ namespace Meldanix.Core.MedicalRecords
 
             if (!Meldanix.StringUtils.IsNullOrEmpty(properties.Context))
             {
-                urlBuilder.AppendFormat("&context={0}", properties.Context);
+                urlBuilder.AppendFormat("&context={0}", System.Uri.EscapeDataString(properties.Context));
             }
 
             urlBuilder.AppendFormat("&isChildWindow={0}", properties.IsChildWindow);
 
             if (!Meldanix.StringUtils.IsNullOrEmpty(properties.ContextFramePage))
             {
-                urlBuilder.AppendFormat("&contextFramePage={0}", properties.ContextFramePage);
+                urlBuilder.AppendFormat("&contextFramePage={0}", System.Uri.EscapeDataString(properties.ContextFramePage));
             }
 
             return urlBuilder.ToString();
