@@ -113,10 +113,9 @@ namespace Meldanix.Core.MedicalRecords
             OrphanedMedicalDocumentDataAccess dataAccess =
                 new OrphanedMedicalDocumentDataAccess(session);
 
-            // The type argument is not used: every row added here is recorded as a Patient
-            // container.
+            // The row is recorded with the container type passed in.
             OrphanedMedicalDocument orphaned = new OrphanedMedicalDocument(session);
-            orphaned.ContainerType = Meldanix.Common.MedicalRecords.ClinicalContainerType.Patient;
+            orphaned.ContainerType = type;
             orphaned.DocumentID = documentID;
             
             dataAccess.Insert(orphaned);
