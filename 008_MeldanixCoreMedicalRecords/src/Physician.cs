@@ -582,11 +582,11 @@ namespace Meldanix.Core.MedicalRecords
         public static PhysicianList GetPhysiciansForFacilityID(Session session, long facilityID, bool includeUser = false)
         {
             PhysicianList answer = null;
-            var key = "Physicians-facility-" + facilityID;
+            var key = "Physicians-facility-" + facilityID + (includeUser ? "-user" : "");
             CacheMap map;
 
-            // The cached list is keyed on facility ID only. The first includeUser value requested
-            // decides which list later callers get for that facility, until the cache is cleared.
+            // The cached list is keyed on facility ID and the includeUser option, so each option
+            // keeps its own list for that facility until the cache is cleared.
             if (session.Cache.TryGetItem(CacheKey.PhysiciansFacility, out map)) // cache getter/setter
             {
                 if (!map.TryGetValue(key, out answer))
