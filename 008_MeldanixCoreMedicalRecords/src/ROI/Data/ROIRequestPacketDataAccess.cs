@@ -45,6 +45,12 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
                 foreach (var packetItem in packet)
                 {
                     var packetItemDataObject = packetItem.GetDataObject<roirequestitemxpacket>();
+                    // The empty row of a packet without items carries no link to this packet.
+                    if (packetItemDataObject.roirequestpktnum != packet.Key)
+                    {
+                        continue;
+                    }
+
                     var requestItemDataObject = packetItem.GetDataObject<roirequestitems>();
 
                     var requestItem = new RequestItem(this.Session, requestItemDataObject);
