@@ -41,7 +41,10 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
                 // With the left outer join, a request type with no document types still yields a
                 // row, and the value read here comes from the unmatched side.
                 var roiRequestTypeXITDO = data.GetDataObject<roirequesttypexit>();
-                requestDict[roiRequestTypeDO.roirequesttypenum].Item2.Add(roiRequestTypeXITDO.itemtypenum);
+                if (roiRequestTypeXITDO.roirequesttypenum == roiRequestTypeDO.roirequesttypenum)
+                {
+                    requestDict[roiRequestTypeDO.roirequesttypenum].Item2.Add(roiRequestTypeXITDO.itemtypenum);
+                }
             }
 
             var requestList = new RequestTypeList();
@@ -69,7 +72,10 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
                 }
 
                 var roiRequestTypeXITDO = data.GetDataObject<roirequesttypexit>();
-                requestDict[roiRequestTypeDO.roirequesttypenum].Item2.Add(roiRequestTypeXITDO.itemtypenum);
+                if (roiRequestTypeXITDO.roirequesttypenum == roiRequestTypeDO.roirequesttypenum)
+                {
+                    requestDict[roiRequestTypeDO.roirequesttypenum].Item2.Add(roiRequestTypeXITDO.itemtypenum);
+                }
             }
 
             var requestList = new RequestTypeList();
