@@ -65,7 +65,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
 
             // A PacketID of zero or less means no packet exists, so nothing is archived. The
             // packet is archived before completion runs.
-            if( request.PacketID > 0 && ROIFacility.FromID( Session, request.FacilityID ).ArchiveFullPacket )
+            if( request.PacketID > 0 && ROIFacility.FromID( Session, request.FacilityID ).ArchiveFullPacket && !request.CreateMultiplePackets )
                 request.MarkFullPacketArchived();
 
             request.CompleteWithActions();
