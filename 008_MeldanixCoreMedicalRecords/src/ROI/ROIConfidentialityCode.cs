@@ -94,7 +94,11 @@ namespace Meldanix.Core.MedicalRecords.ROI
                 //Related Patients - Documents that are associated with the Patient that came from domain "related records" documents, etc
                 // These documents would have MPIID's associated with but will not have ItemID with the domain
                 items.Where(i => i.MasterPatientIndexID > 0).Select(i => i.MasterPatientIndexID).Distinct().Action(
-                    mpiid => codes.AddRange(ConfidentialityCodeXDocument.GetConfidentialityCodesByMasterPatientIndex(session.DataSourceName, mpiid)));
+                    mpiid =>
+                    {
+                        var mpiCodes = ConfidentialityCodeXDocument.GetConfidentialityCodesByMasterPatientIndex(session.DataSourceName, mpiid);
+                        codes.AddRange(GetConfidentialityCodesInternal(session, mpiCodes.Keys, mpiCodes));
+                    });
 
                 // Items with no master patient index are looked up by their ItemID as documents,
                 // and duplicates are removed first.
