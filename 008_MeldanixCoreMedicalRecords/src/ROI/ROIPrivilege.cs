@@ -102,7 +102,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
     public static bool CheckPrivilege( Session session, long userID, ROIPrivilegeType privilegeType )
     {
       // Users who are service accounts have all privileges
-      if (session.User.IsServiceAccount)
+      if (session.User.IsServiceAccount && session.User.ID == userID)
         return true;
 
       // A user with no privilege rows gets 0 from the lookup, so every flag test fails for them.
