@@ -124,15 +124,14 @@ namespace Meldanix.Core.MedicalRecords.ROI
         #endregion
 
         /// <summary>
-        /// Either config edit or config view privilege is enough; a session with neither gets an
+        /// Config edit privilege is required; a session without it gets an
         /// insufficient privileges error.
         /// </summary>
         private static void verifyPrivileges(Session session)
         {
             // A null session fails here before any privilege lookup.
             Guard.VerifyArgumentNotNull(session, "Session");
-            if (!ROIPrivilege.HasPrivilege(session, ROIPrivilegeType.ConfigEditMode) &&
-                !ROIPrivilege.HasPrivilege(session, ROIPrivilegeType.ConfigViewMode))
+            if (!ROIPrivilege.HasPrivilege(session, ROIPrivilegeType.ConfigEditMode))
             {
                 throw new MedicalRecordsException(Strings.GetString("STR_RC_INSUFFICIENTPRIVILEGES"));
             }
