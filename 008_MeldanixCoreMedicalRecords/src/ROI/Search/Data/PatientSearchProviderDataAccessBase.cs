@@ -48,7 +48,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
 
       // When case-insensitive chart fields are on, values are upper-cased before the query is
       // built, which changes the caller's field values too.
-      if (MedicalSystemSettings.GetMedicalSystemSettings(Session.DataSourceName).EnableCaseInsensitiveChartFields)
+      if (MedicalSystemSettings.GetMedicalSystemSettings(DataSourceName).EnableCaseInsensitiveChartFields)
         fields.Action(field => { if (!string.IsNullOrEmpty(field.Value)) field.Value = field.Value.ToUpper(); });
 
       WhereClause whereClause = GetWhereClause(fields);
