@@ -74,6 +74,10 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
                 requestJoin.Condition.Add(requestXMrnTable[roirequestxmrn.Columns.MRNUM], medrecTable[medrec.Columns.MRNUM]);
                 addTextFieldConstraint(whereClause, fields, RequestMetaDataType.PatientID, medrecTable[medrec.Columns.MEDRECNUMBER], requestSearchTable[roirequestsearch.Columns.ROIPATIENTID]);
             }
+            else
+            {
+                addTextFieldConstraint(whereClause, fields, RequestMetaDataType.PatientID, requestSearchTable[roirequestsearch.Columns.ROIPATIENTID]);
+            }
 
             // With patients present, names are matched against the patient index and the stored
             // name; otherwise only the stored name is searched.
