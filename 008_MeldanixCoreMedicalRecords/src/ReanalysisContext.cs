@@ -69,7 +69,7 @@ namespace Meldanix.Core.MedicalRecords
                     isCurrentReanalyst = true;
                     chart.ReanalystID = Session.User.ID; // This isn't really used but resolves bugs in some places
                 }
-                if (!isAssigned && reanalysisRow.ReanalystID != 0)
+                if (!isAssigned && isStillInQueue && reanalysisRow.ReanalystID != 0)
                 {
                     isAssigned = true;
                 }
