@@ -86,7 +86,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
             // with no types nothing is inserted.
             if (config.AttachmentMode == DocumentAttachmentJobAttachmentMode.DIPFormat && !documentAttachmentJobs.Any<IDocumentAttachmentJob>())
                 jobsToInsert = this.CreateJobsForDIPFormat(taskID, config);
-            else if (config.DocumentTypes != null && ((ModelListBase<ProcessingDocumentTypeModel>)config.DocumentTypes).Count > 0)
+            else if (config.DocumentTypes != null && (((ModelListBase<ProcessingDocumentTypeModel>)config.DocumentTypes).Count > 0 || config.AttachmentMode != DocumentAttachmentJobAttachmentMode.DIPFormat))
                 jobsToInsert = this.CreateJobsFromDocTypes(taskID, dataAccess, config);
             // May receive an empty sequence when neither branch applies.
             dataAccess.AttachmentJobDataAccess.InsertNewJobs(jobsToInsert);
