@@ -141,6 +141,10 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
                 // from RunJob skips this line.
                 DisposeBatchLock( batchLeaseLock );
             }
+            else
+            {
+                DisposeProcessLock( processLock );
+            }
         }
 
         private ILeaseLock GetNewProcessLock( IDocumentAttachmentJob batchJob )
