@@ -69,6 +69,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler
 
             // Reset here so a cancellation from a previous run does not carry over to this one.
             _executionCancelled = false;
+            _taskController.CancelRequested = false;
 
             MirorioExtDfcyTaskResults results = ProcessExternalDeficiencies(session, _configuration.StartTime, _configuration.UseFacilityCode, _configuration.RequireChartInAnalysis, _taskController);
 
