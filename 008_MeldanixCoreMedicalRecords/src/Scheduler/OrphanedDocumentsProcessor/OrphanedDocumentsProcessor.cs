@@ -267,7 +267,10 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor
             if (mpiQueryID > 0)
             {
                 CustomQuery query = CustomQuery.GetCustomQueries(Session.DataSourceName).Find(mpiQueryID);
-                MedicalDocumentTypes.AddRange(query.GetDocumentTypes());
+                if (query != null)
+                {
+                    MedicalDocumentTypes.AddRange(query.GetDocumentTypes());
+                }
             }
 
             return MedicalDocumentTypes.Any();
@@ -343,11 +346,11 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor
                 switch (keywordType.DataType)
                 {
                     case KeywordDataType.Numeric:
-                        // Parse throws on a non-numeric ID number; process catches and logs the
-                        // exception, which ends the whole run.
-                        return docQuery.AddKeyword<Decimal>(keywordType.ID, Decimal.Parse(job.IDNumber));
+                        // A non-numeric ID number adds no keyword, so the job yields no
+                        // documents.
+                        return Decimal.TryParse(job.IDNumber, out Decimal decimalID) && docQuery.AddKeyword<Decimal>(keywordType.ID, decimalID);
                     case KeywordDataType.Integer:
-                        return docQuery.AddKeyword<Int64>(keywordType.ID, Int64.Parse(job.IDNumber));
+                        return Int64.TryParse(job.IDNumber, out Int64 integerID) && docQuery.AddKeyword<Int64>(keywordType.ID, integerID);
                     default:
                         return false;
                 }
