@@ -110,8 +110,8 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor
             try
             {
                 AttachmentSession = new AttachmentSession(session);
-                // The queue manager is disposed when the loop ends, but the crawler thread and
-                // both timers keep their references to it. Those timers are never stopped here.
+                // The queue manager is disposed when the loop ends, but the crawler thread keeps
+                // its reference to it. Both timers are disposed when Execute returns.
                 using (_queueManager = new ProcessingQueueManager(new LargeProcessQueueRunner(32), AttachmentSession))
                 {
                     launchOrphanedDocumentCrawler();
@@ -150,6 +150,8 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor
             {
                 // The lease is released on every exit path, including exceptions logged by the
                 // catch above.
+                _processorIntervalTimer?.Dispose();
+                _lockTimer?.Dispose();
                 processLock.Dispose();
                 serviceCollection.Dispose();
             }
@@ -260,7 +262,11 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor
             }
 
             //restart timer
-            _lockTimer.Change(PROCESSOR_TIMER_INTERVAL, Timeout.Infinite);
+            if (!WasCancelled)
+            {
+                try { _lockTimer.Change(PROCESSOR_TIMER_INTERVAL, Timeout.Infinite); }
+                catch (ObjectDisposedException) { }
+            }
         }
     }
 }
