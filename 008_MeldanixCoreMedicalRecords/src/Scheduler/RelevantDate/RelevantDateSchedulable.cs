@@ -391,6 +391,10 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.RelevantDate
                     // pending.
                     if (!_cancelRequested && currentChunk == null)
                     {
+                        // The cursor goes back to 0 so the next step group starts from the
+                        // beginning.
+                        job.LastItemIDUpdated = 0;
+                        job.Save();
                         UpdateJobStepStatus(jobSteps, RelevantDateJobStatus.Complete);
                     }
                 }
