@@ -1477,8 +1477,9 @@ namespace Meldanix.Core.MedicalRecords
             {
                 if (dfcy != null)
                 {
-                    // only invalid deficiencies
-                    if (dfcy.DisplayStatus == DeficiencyDisplayStatus.Open)
+                    // only invalid deficiencies. Validated lists keep the reason set by batch validation.
+                    if (documentTypeID > 0 ? dfcy.DeficiencyFailureReason != DeficiencyFailureReason.Valid
+                                           : dfcy.DisplayStatus == DeficiencyDisplayStatus.Open)
                     {
                         invalidDefCount++;
                     }
