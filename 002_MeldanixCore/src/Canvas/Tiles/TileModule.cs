@@ -74,6 +74,10 @@ namespace Meldanix.Core.Canvas.Tiles
         {
             TileGroupRepository tileGroupRepository = new TileGroupRepository(Session);
             AdminTile adminTile = tileGroupRepository.AdminTileByGroupCache.GetTile(tileId);
+            if (adminTile == null)
+            {
+                return null;
+            }
             TileBase nonPersistentTile = TileRepository.CreateAndInitialize(adminTile);
             return AdminTileModel.FromTileModel(adminTile.TileGroupId, nonPersistentTile.ToModel());
         }
@@ -528,7 +532,7 @@ namespace Meldanix.Core.Canvas.Tiles
                 throw new InvalidOperationException($"The administrator tile does not exist.  AdminTileId: {adminTileId}");
             }
             templatedPersonalTile.TileType = adminTile.TileType;            
-            var newModel = AddSeveredTileAsPersonal(templatedPersonalTile);
+            var newModel = templatedPersonalTile;
             Meldanix.Common.Core.ModelListBase<TileModel> newTileResults = AddPersonalTiles(templatedPersonalTile.AsEnumerable(), UseDefaults: false);
             templatedPersonalTile.TileId = newTileResults[0].TileId;
             return newModel;

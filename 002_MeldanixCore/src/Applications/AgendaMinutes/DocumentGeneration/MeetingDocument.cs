@@ -685,7 +685,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 		/// <summary>
 		/// Any tables and their contents added after
 		/// the formatting tables tag (everything from the tag, to the end of the page),
-		/// will be removed.
+		/// will be removed. The body's closing section properties (page setup, headers and
+		/// footers) stay.
 		/// </summary>
 		private void RemoveFormattingTables()
 		{
@@ -693,11 +694,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 
 			if (element != null)
 			{
-				element = element.NextSibling();
-
-				while (element != null)
+				while (element != null && !(element is SectionProperties))
 				{
-					OpenXmlElement temp = element.PreviousSibling();
+					OpenXmlElement temp = element.NextSibling();
 					element.Remove();
 					element = temp;
 				}
@@ -1133,7 +1132,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 		/// <summary>
 		/// The pattern matches the bare tag and the tag with attributes. The search restarts after
 		/// every replacement, because replacing changes the document. A match for which no tag text
-		/// is found is not replaced.
+		/// is found is not replaced and ends the search.
 		/// </summary>
 		private void ReplaceAllMeetingDateTimeTags(DateTime dateTime, string tagName, string defaultValue)
 		{
@@ -1147,6 +1146,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 				if (StringUtils.IsNotNullOrEmpty(tag))
 				{
 					_openXML.ReplaceTag(element, tag, GetDateTimeFormat(dateTime, tag, defaultValue));
+				}
+				else
+				{
+					break;
 				}
 
 				element = _openXML.FindText(regexMeetingDateTime, false, true);
