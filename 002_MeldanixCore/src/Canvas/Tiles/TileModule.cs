@@ -532,23 +532,9 @@ namespace Meldanix.Core.Canvas.Tiles
                 throw new InvalidOperationException($"The administrator tile does not exist.  AdminTileId: {adminTileId}");
             }
             templatedPersonalTile.TileType = adminTile.TileType;            
-            var newModel = templatedPersonalTile;
             Meldanix.Common.Core.ModelListBase<TileModel> newTileResults = AddPersonalTiles(templatedPersonalTile.AsEnumerable(), UseDefaults: false);
             templatedPersonalTile.TileId = newTileResults[0].TileId;
-            return newModel;
-        }
-
-        /// <summary>
-        /// Creates a new personal tile where the <param name="tileModel"> represents a severed tile </param>
-        /// </summary>
-        /// <param name="tileModel"></param>
-        /// <returns>The new personal tile.</returns>
-        private TileModel AddSeveredTileAsPersonal(TileModel tileModel)
-        {
-            PersonalTile tile = new PersonalTile(tileModel, copyTileId: false);
-            DataAccess.AddPersonalTile(tile);
-            tileModel.TileId = tile.TileId;
-            return tileModel;
+            return templatedPersonalTile;
         }
 
         ///<summary>
