@@ -453,7 +453,7 @@ namespace Meldanix.Configuration.Repository.Server
             try
             {
                 // This flag makes any running begin/end poll loop send a cancel request on its
-                // next poll. It is never reset.
+                // next poll. It is reset once the disconnect has finished.
                 this._disconnectPending = true; // inform processes to cancel
 
                 // A failed disconnect request is ignored. The local session is dropped either way.
@@ -464,6 +464,7 @@ namespace Meldanix.Configuration.Repository.Server
 
             }
             _serviceConnection = null;
+            this._disconnectPending = false;
         }
         public Response ExecuteRequest(Request request)
         {
@@ -692,21 +693,13 @@ namespace Meldanix.Configuration.Repository.Server
                 endRequest.AddParameter("CancelRequested", cancellationRequested);
 
                 var endResponse = await UnsafeExecuteRequestAsync(endRequest).ConfigureAwait(false);
-                // A server cancellation that neither the caller nor a disconnect asked for throws
-                // nothing, so the loop keeps polling.
+                // A server cancellation always ends the loop with OperationCanceledException,
+                // whatever its cause.
                 if (Convert.ToBoolean(endResponse["IsCancelled"]))
                 {
-                    if (cancellationRequested)
-                    {
-                        // Here cancellationRequested may be true only because of
-                        // _disconnectPending. In that case the token is not cancelled, this throws
-                        // nothing, and the loop goes on.
-                        cancellation.ThrowIfCancellationRequested();
-                    }
-                    else if (_disconnectPending)
-                    {
-                        throw new OperationCanceledException();
-                    }
+                    // When the caller's token was cancelled, the exception carries that token.
+                    cancellation.ThrowIfCancellationRequested();
+                    throw new OperationCanceledException();
                 }
                 else if (Convert.ToBoolean(endResponse["IsComplete"]))
                 {
