@@ -719,12 +719,12 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl
 		}
 
 		/// <summary>
-		/// The download process is disposed when this method returns, which is before the returned
-		/// task completes. Callers await the task and then read the stream. The buffer is 100 KB
+		/// The download process is disposed once the download completes, before the returned task
+		/// completes. Callers await the task and then read the stream. The buffer is 100 KB
 		/// (1024 * 100 bytes), and exceptions raised during streaming are logged rather than
 		/// rethrown here.
 		/// </summary>
-		public Task DownloadFileAsync(StreamedFile sf, Stream stream, FileDownloadProcess.FileDownloadProcessProgressHandler progress)
+		public async Task DownloadFileAsync(StreamedFile sf, Stream stream, FileDownloadProcess.FileDownloadProcessProgressHandler progress)
 		{
 			using (FileDownloadProcess d = new FileDownloadProcess(sf.Id, stream, new byte[1024 * 100], false, (object s, FileStreamExceptionArgs a) =>
 			{
@@ -736,7 +736,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl
 				if (progress != null)
 					d.FileDownloadProgress += progress;
 
-				return ExecuteProcessAsync(d);
+				await ExecuteProcessAsync(d).ConfigureAwait(false);
 			}
 		}
 		
@@ -1292,6 +1292,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl
 										if (!Enum.TryParse(xmlReader.Value, out relatedType))
 										{ // Not supported by client, emptying out relationship
 											xmlReader.Skip();
+											break;
 										}
 										else
 										{
