@@ -146,7 +146,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl {
 			request.Name = @"WorkView\GetFilterPreviewResults";
 			request.AddParameter(@"FilterDataObjects", dataObjectsXml);
 			request.AddParameter(@"GetOnlyDeletedResults", getOnlyDeletedResults);
-			request.AddParameter(@"MaxResults", 50L);
+			request.AddParameter(@"MaxResults", maxResults);
 
 			var response = this._serverMethods.ExecuteRequest(request);
 			return CompressedFilterModel.CreateFromElement(response.Parameters.AccessElement(@"FilterResults") as Element);
@@ -736,7 +736,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl {
             request.Name = @"WorkView\WorkViewDoctorPerformAnalysis";
 			request.AddParameter("Flags", testFlags);
 			request.AddParameter("Mode", mode);
-			Response response = await _serverMethods.ExecuteBeginEndRequestAsync(request, System.Threading.CancellationToken.None, new Progress<Element>(
+			Response response = await _serverMethods.ExecuteBeginEndRequestAsync(request, token, new Progress<Element>(
 			element =>
 			{
 				// progress must not be null; every server element is converted and reported
