@@ -123,8 +123,7 @@ namespace Meldanix.Configuration.Repository
 		}
 
 		/// <summary>
-		/// This yields 22 of the 23 categories. The scan process category (ID 21) is never
-		/// enumerated, so code that walks this list will not see it. The order of the list does not
+		/// This yields all 23 categories. The order of the list does not
 		/// follow the IDs.
 		/// </summary>
 		public static IEnumerable<IValidationCategory> Categories
@@ -152,6 +151,7 @@ namespace Meldanix.Configuration.Repository
 				yield return _wfEventDisabled;
 				yield return _wfEventConfigurationIssue;
 				yield return _wvConfigurationIssue;
+				yield return _spConfigurationIssue;
 				yield return _wfApiTaskConfigurationIssue;
 				yield return _wfDisabledApiTaskIssue;
 				yield return _obaConfigurationIssue;
