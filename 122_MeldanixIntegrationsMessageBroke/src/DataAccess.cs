@@ -606,7 +606,7 @@ namespace Meldanix.Integrations.MessageBroker
             }
 
 
-            return messageList.GetRange(inx, len);
+            return messageList.GetRange(Math.Min(inx, messageList.Count), Math.Max(0, len));
         }
 
         /// <summary>
@@ -653,7 +653,7 @@ namespace Meldanix.Integrations.MessageBroker
             {
                 len = Math.Min((count * pageNumber), messageList.Count - count * (pageNumber - 1));
             }
-            return messageList.GetRange(inx, len);
+            return messageList.GetRange(Math.Min(inx, messageList.Count), Math.Max(0, len));
         }
 
         /// <summary>
