@@ -20,10 +20,10 @@ namespace Meldanix.Integrations.MessageBroker
             private set;
         }
         /// <summary>
-        /// The base is given EISCategory.WorkViewObject, not EISMessageItem, so the base object's
-        /// category differs from the factory's ObjectType.
+        /// The base is given EISCategory.EISMessageItem, so the base object's
+        /// category matches the factory's ObjectType.
         /// </summary>
-        public EISMessageItemObject(long id, EISMessageItem doc) : base(id, EISCategory.WorkViewObject )
+        public EISMessageItemObject(long id, EISMessageItem doc) : base(id, EISCategory.EISMessageItem )
         {
             MessageItem = doc;
         }
