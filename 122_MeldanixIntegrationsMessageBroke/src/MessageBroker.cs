@@ -136,8 +136,9 @@ namespace Meldanix.Integrations.MessageBroker
                         if (_msgProjects == null)
                         {
                             DataAccess da = new DataAccess(_dataSourceName);
-                            _msgProjects = da.GetMessageProjects();
+                            var projects = da.GetMessageProjects();
                             _msgXuserGroups = da.GetMessageTypeGroups();
+                            _msgProjects = projects;
 
                         }
                     }
