@@ -302,8 +302,7 @@ namespace Meldanix.Integrations.MessageBroker.MessageBrokerScriptHandler
             parameters.SetParameter("ScopedPropertyBag", ScopedPropertyBag);
             parameters.SetParameter("PersistentPropertyBag", PersistentPropertyBag);
             // The payload is passed only when it is non-empty. A payload that is not well-formed
-            // XML makes SecureLoadXml throw, which ends parameter building instead of skipping the
-            // payload.
+            // XML is skipped rather than passed.
             if (isValidXml(ResponsePayload))
             {
                 parameters.SetParameter("ResponsePayload", ResponsePayload);
@@ -312,10 +311,11 @@ namespace Meldanix.Integrations.MessageBroker.MessageBrokerScriptHandler
 
         public override void SetResults(ISetResultsCollection results)
         {
-            // If the script returns no ScriptResult, TryGetResult leaves false, which overwrites
-            // the default set before execution and keeps the item in the queue.
-            results.TryGetResult("ScriptResult", out bool result);
-            ScriptResult = result;
+            // If the script returns no ScriptResult, the default set before execution is kept.
+            if (results.TryGetResult("ScriptResult", out bool result))
+            {
+                ScriptResult = result;
+            }
 
             base.SetResults(results);
         }
@@ -372,8 +372,15 @@ namespace Meldanix.Integrations.MessageBroker.MessageBrokerScriptHandler
                 {
                     XmlResolver = null
                 };
-                xDoc.SecureLoadXml(responsePayload);
-                isValid = true;
+                try
+                {
+                    xDoc.SecureLoadXml(responsePayload);
+                    isValid = true;
+                }
+                catch (XmlException)
+                {
+                    isValid = false;
+                }
             }
 
             return isValid;
