@@ -78,19 +78,29 @@ namespace Meldanix.Integrations.MessageBroker
 			val.Add(schema);
 			val.Add(typeSchema);
 
-			// Compiling both schemas together throws if the reference above does not resolve
-			// against the stored schema's namespace.
-			val.Compile();
-
 			//import schema for any complex types
 			XmlSchemaImport import = new XmlSchemaImport();
 			import.Namespace = typeSchema.TargetNamespace;
 			import.SchemaLocation = (_msgItemType.Name + ".xsd");
 			import.Schema = typeSchema;
 
-			// The import is added only after compiling, so the written output names the stored
-			// schema by location rather than inlining its content.
-			schema.Includes.Add(import);
+			// A reference into another namespace resolves only through an import, so the import
+			// is present while compiling in that case.
+			if (typeSchema.TargetNamespace != schema.TargetNamespace)
+			{
+				schema.Includes.Add(import);
+			}
+
+			// Compiling both schemas together throws if the reference above does not resolve
+			// against the stored schema's namespace.
+			val.Compile();
+
+			// The written output names the stored schema by location rather than inlining its
+			// content.
+			if (!schema.Includes.Contains(import))
+			{
+				schema.Includes.Add(import);
+			}
 
 			StringBuilder sb = new StringBuilder();
 
