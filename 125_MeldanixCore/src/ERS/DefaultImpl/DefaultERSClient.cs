@@ -484,12 +484,12 @@ namespace Meldanix.Core.ERS.DefaultImpl {
         }
 
         /// <summary>
-        /// Messages of the Meditech type use the parsed StatusCode and ignore both the HTTP status
-        /// and the retransmit flag.
+        /// Messages of the Meditech type answered with a 2xx status use the parsed StatusCode and
+        /// ignore the retransmit flag. Other outcomes are recorded like any other failed message.
         /// </summary>
         protected virtual void logToDB(ERSDefaultMessage m, bool redeliverOnSuccess, int status) {
             ERSMeditechMessage meditech = m as ERSMeditechMessage;
-            if (meditech != null) {
+            if (meditech != null && (status >= 200) && (status < 300)) {
                 logMeditechMessage(meditech);
             } else {
                 logDefaultERSMessage(m, redeliverOnSuccess, status);
