@@ -49,15 +49,19 @@ namespace Meldanix.Core.ERS.DefaultImpl
 
         //Deletes only those events that have been processed by their UrlXexternalEvent's.
         private static CompiledOperation _deleteQuery1 = new CompiledOperation(@"Delete from dranerel.externalevents where EXISTS (select null from dranerel.urlxexternalevent ur
-	                             where ur.processflag = 2 and ur.externaleventnum = dranerel.externalevents.externaleventnum )", new List<ParameterInfo>());
+	                             where ur.processflag = 2 and ur.externaleventnum = dranerel.externalevents.externaleventnum )
+	                             and NOT EXISTS (select null from dranerel.urlxexternalevent ur
+	                             where ur.processflag <> 2 and ur.externaleventnum = dranerel.externalevents.externaleventnum )", new List<ParameterInfo>());
 
         /// <summary>
-        /// Removes the endpoint rows of any event where at least one endpoint row has processflag
+        /// Removes the endpoint rows of any event where every endpoint row has processflag
         /// 2, so it must run after the event delete, whose EXISTS test needs these rows to still be
         /// present.
         /// </summary>
         private static CompiledOperation _deleteQuery2 = new CompiledOperation(@"Delete from dranerel.urlxexternalevent where EXISTS (select null from dranerel.urlxexternalevent ur
-	                                    where ur.processflag = 2 and ur.externaleventnum = dranerel.urlxexternalevent.externaleventnum)", new List<ParameterInfo>());
+	                                    where ur.processflag = 2 and ur.externaleventnum = dranerel.urlxexternalevent.externaleventnum)
+	                                    and NOT EXISTS (select null from dranerel.urlxexternalevent ur
+	                                    where ur.processflag <> 2 and ur.externaleventnum = dranerel.urlxexternalevent.externaleventnum)", new List<ParameterInfo>());
 
         /// <summary>
         /// The trailing processflag condition makes this a compare-and-set: a row whose flag has
