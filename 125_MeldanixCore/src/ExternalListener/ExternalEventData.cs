@@ -36,6 +36,7 @@ namespace Meldanix.Core.ExternalListener
         internal ExternalEventData(string datasource)
         {
             this.DbContext = new DatabaseContext(datasource);
+            this.DbUtilities = new ExternalDatabaseUtilities(this.DbContext.DataSourceName);
         }
 
         /// <summary>
