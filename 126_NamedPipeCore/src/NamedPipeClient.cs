@@ -31,7 +31,7 @@ namespace NamedPipeCore
         {
             try
             {
-                var client = new NamedPipeClientStream(".", _pipeName, PipeDirection.InOut, PipeOptions.Asynchronous, TokenImpersonationLevel.Impersonation);
+                var client = new NamedPipeClientStream(string.IsNullOrEmpty(_serverName) ? "." : _serverName, _pipeName, PipeDirection.InOut, PipeOptions.Asynchronous, TokenImpersonationLevel.Impersonation);
                 await client.ConnectAsync(_timeoutInMs).ConfigureAwait(false);
 
                 _connection = new NamedPipeConnection<TRead, TWrite>(client);
@@ -48,7 +48,7 @@ namespace NamedPipeCore
         {
             try
             {
-                var client = new NamedPipeClientStream(".", _pipeName, PipeDirection.InOut, PipeOptions.Asynchronous, TokenImpersonationLevel.Impersonation);
+                var client = new NamedPipeClientStream(string.IsNullOrEmpty(_serverName) ? "." : _serverName, _pipeName, PipeDirection.InOut, PipeOptions.Asynchronous, TokenImpersonationLevel.Impersonation);
                 client.Connect(_timeoutInMs);
 
                 _connection = new NamedPipeConnection<TRead, TWrite>(client);
@@ -65,7 +65,7 @@ namespace NamedPipeCore
         {
             try
             {
-                var client = new NamedPipeClientStream(".", _pipeName, PipeDirection.InOut, PipeOptions.Asynchronous, TokenImpersonationLevel.Impersonation);
+                var client = new NamedPipeClientStream(string.IsNullOrEmpty(_serverName) ? "." : _serverName, _pipeName, PipeDirection.InOut, PipeOptions.Asynchronous, TokenImpersonationLevel.Impersonation);
                 await client.ConnectAsync(timeout, cancellationToken).ConfigureAwait(false);
 
                 _connection = new NamedPipeConnection<TRead, TWrite>(client);
@@ -85,7 +85,7 @@ namespace NamedPipeCore
         {
             try
             {
-                var client = new NamedPipeClientStream(".", _pipeName, PipeDirection.InOut, PipeOptions.Asynchronous, TokenImpersonationLevel.Impersonation);
+                var client = new NamedPipeClientStream(string.IsNullOrEmpty(_serverName) ? "." : _serverName, _pipeName, PipeDirection.InOut, PipeOptions.Asynchronous, TokenImpersonationLevel.Impersonation);
                 client.Connect(timeout);
 
                 _connection = new NamedPipeConnection<TRead, TWrite>(client);
