@@ -97,9 +97,10 @@ namespace NamedPipeCore
                     _connections.TryAdd(connection.GUID, connection);
 
                     var taskGuid = Guid.NewGuid();
-                    _taskbagtory[taskGuid] = new Task(()   => listenToConnection(pipeStream, connection), _cancellationToken);
+                    var outerTask = new Task<Task>(() => listenToConnection(pipeStream, connection), _cancellationToken);
+                    _taskbagtory[taskGuid] = outerTask.Unwrap();
                     _taskbagtory[taskGuid].ContinueWith(c => taskComplete(taskGuid));
-                    _taskbagtory[taskGuid].Start();
+                    outerTask.Start();
                 }
                 catch (Exception ex)
                 {
@@ -160,7 +161,7 @@ namespace NamedPipeCore
             }
         }
 
-        private async void listenToConnection(NamedPipeServerStream pipeStream, NamedPipeConnection<TRead, TWrite> connection)
+        private async Task listenToConnection(NamedPipeServerStream pipeStream, NamedPipeConnection<TRead, TWrite> connection)
         {
             Console.WriteLine($"Client connected, waiting to read.");
             try
