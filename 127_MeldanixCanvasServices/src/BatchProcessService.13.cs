@@ -113,7 +113,7 @@ namespace Meldanix.Canvas.Services
 
       // Clearing blanks every keyword value in the record list before the adapter is built, so the
       // form is filled from empty values.
-      if (clearKeywords)
+      if (clearKeywords && keywordRecordList != null)
       {
         foreach (KeywordRecord recordToClear in keywordRecordList)
         {
