@@ -171,7 +171,7 @@ namespace Meldanix.Canvas.Services
                             {
                                 BatchDocumentSet docSet = BatchDocumentSet.FromID( Session, docSetID );
 
-                                if( docSet != null )
+                                if( docSet != null && docSet.BatchID == batchID )
                                 {
                                     DocumentRouter.RouteDocumentSet( Session, docSet, true, true );
                                 }
