@@ -52,7 +52,12 @@ namespace Meldanix.Canvas.Services
                     batch = BatchScan.FromID(Session, batchNum);
                 }
 
-                if (batch != null && batch.IsProcessing())
+                if (batch == null)
+                {
+                    continue;
+                }
+
+                if (batch.IsProcessing())
                 {
                     hasLocks = true;
                     break;
