@@ -316,6 +316,7 @@ namespace Meldanix.Canvas.Services
 			catch (Exception ex)
 			{
 				ErrorViewerWriter.Write(ex);
+				SoaResponse.Error = new ServiceError(ex);
 			}
 		}
 
