@@ -316,7 +316,10 @@ namespace Meldanix.Canvas.Services
                 using (Session.Security.OverrideBatchQuerySecurityChecks())
                 {
                     Core.Batch.BatchScan batch = Core.Batch.BatchScan.FromID(Session, batchid);
-                    SoaResponse.AddParameter("Count", batch.GetPageCount());
+                    if (batch != null)
+                    {
+                        SoaResponse.AddParameter("Count", batch.GetPageCount());
+                    }
                 }
             }
         }

@@ -216,7 +216,9 @@ namespace Meldanix.Canvas.Services {
 			// Disposing the scope at the end of the using block puts the checks back.
 			using (Session.Security.OverrideBatchQuerySecurityChecks()) {
 				BatchScan batch = BatchScan.FromID(Session, GetRequestProperty("batchnum", 0L));
-				SoaResponse.AddParameter("status", (long)batch.Status);
+				if (batch != null) {
+					SoaResponse.AddParameter("status", (long)batch.Status);
+				}
 			}
 		}
 
@@ -243,7 +245,7 @@ namespace Meldanix.Canvas.Services {
 
 			// Lock data is loaded only on the standard branch, so batches from a custom scan
 			// process queue never get lockedByUser.
-			if (scanQueue.CustomScanProcess)
+			if (scanQueue != null && scanQueue.CustomScanProcess)
 			{
 				batches = BatchScan.GetScanBatchesByCustomScanQueue(Session, queueNum);
 			}
