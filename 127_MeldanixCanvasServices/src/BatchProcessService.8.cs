@@ -241,7 +241,7 @@ namespace Meldanix.Canvas.Services
                 while (committedBatchResults.MoveNext())
                 {
                     var batchScan = committedBatchResults.CurrentBatch;
-                    if (batchScan != null)
+                    if (batchScan?.ScanQueue != null)
                     {
                         // Batches outside the displayed queues are dropped and logged instead of
                         // returned.
