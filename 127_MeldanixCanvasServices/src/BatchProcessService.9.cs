@@ -113,7 +113,7 @@ namespace Meldanix.Canvas.Services
 						scanBatchElement.Properties.Add("totaldocuments", aq.TotalDocuments);
 
 					}
-					if (mappingInfo.BatchDocumentAction == BatchDocumentAction.Commit || mappingInfo.BatchDocumentAction == BatchDocumentAction.CommitFix)
+					if (mappingInfo?.BatchDocumentAction == BatchDocumentAction.Commit || mappingInfo?.BatchDocumentAction == BatchDocumentAction.CommitFix)
 					{
 						//nothing is in error state, so check if this batch is ready for commit
 						scanBatchElement.Properties.Add("commitready",commitReadyBatchIds.Contains(aq.ID));
@@ -172,7 +172,7 @@ namespace Meldanix.Canvas.Services
 						scanBatchElement.Properties.Add("reorderrestricted", reorderAllowed);
 					}
 					scanBatchElement.Properties.Add("hashcode",
-						BatchScan.GetHashCode(aq, (long)mappingInfo.BatchDocumentAction, aq?.ScanQueue?.DoubleClickIndex ?? false,
+						BatchScan.GetHashCode(aq, (long?)mappingInfo?.BatchDocumentAction ?? 0L, aq?.ScanQueue?.DoubleClickIndex ?? false,
 							getDocCounts ? aq.TotalDocuments : new long?(), allowManualReorder));
 					scanBatchElements.AddFast(scanBatchElement);
 				}
