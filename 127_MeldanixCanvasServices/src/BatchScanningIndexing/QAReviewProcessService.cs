@@ -608,7 +608,10 @@ class QAReviewProcessService : ServiceClassBase
                 }
                 
                 SoaResponse.AddParameter("isLocked", isLocked);
-                SoaResponse.AddParameter("isValidStatus", processHelper.CurrentQAReviewProcess.IsValidStatus(BatchDocumentAction.QAReview));
+                if (processHelper.CurrentQAReviewProcess != null)
+                {
+                    SoaResponse.AddParameter("isValidStatus", processHelper.CurrentQAReviewProcess.IsValidStatus(BatchDocumentAction.QAReview));
+                }
                 if (batch.Status == BatchStatus.Rescan)
                 {
                     // The audit action depends on the batch status at open time. Rescan, QA
