@@ -319,6 +319,10 @@ namespace Meldanix.Canvas.Services
         private ElementList getPrivs(PrivilegeSource source)
         {
             ElementList privs;
+            if (source.PrivilegeCache == null)
+            {
+                return new ElementList("p");
+            }
             if (!source.PrivilegeCache.TryGetValue(source.Id, out privs))
             {
                 privs = new ElementList("p");
