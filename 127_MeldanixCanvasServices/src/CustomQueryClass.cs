@@ -700,6 +700,13 @@ namespace Meldanix.Canvas.Services
 				info = HTMLServices.GetPostDataInfoForHTMLCustomQuery(Session, data, cq);
 			}
 
+			if (info == null)
+			{
+				SoaResponse.AddParameter("keywords", workResult);
+				SoaResponse.AddParameter("excluded", new ElementList());
+				return;
+			}
+
 			// Dates still at their MinValue/MaxValue defaults are omitted. Present dates are sent
 			// as epoch values.
 			if (info.FromDate != DateTime.MinValue)
