@@ -69,9 +69,9 @@ namespace Meldanix.Canvas.Services {
                     var column = new DisplayColumn(nodeName, nodeLabel);
                     column.IsDate = item.DataType == KeywordDataType.Date;
                     column.IsDateTime = item.DataType == KeywordDataType.DateTime;
-                    // DataList columns are flagged as currency here too, so they pick up the
+                    // Only currency columns are flagged as currency, so only they pick up the
                     // keyword type's currency format below.
-                    column.IsCurrency = item.DataType == KeywordDataType.Currency || item.DataType == KeywordDataType.DataList;
+                    column.IsCurrency = item.DataType == KeywordDataType.Currency;
                     // The format element is only attached when the keyword type and its currency
                     // format both exist; a currency column without them carries no format.
                     if (column.IsCurrency && item.KeywordType != null && item.KeywordType.CurrencyFormat != null) {
