@@ -1576,8 +1576,8 @@ namespace Meldanix.Canvas.Services
                 catch (Exception ex)
                 {
                     Element elem = new Element("document");
-                    elem["name"] = doc.NameLocalized;
-                    elem["id"] = doc.ID;
+                    elem["name"] = doc?.NameLocalized;
+                    elem["id"] = docID;
                     elem["errorcode"] = ex.HResult;
                     failedDocs.Add(elem);
                 }
