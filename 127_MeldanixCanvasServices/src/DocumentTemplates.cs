@@ -132,9 +132,12 @@ namespace Meldanix.Canvas.Services
                 var docType = DocumentType.FromID( session.DataSourceName, template.DefaultDocumentTypeId );
                 var dtgList = new DocumentTypeGroupList();
                 // Only the group of the default document type is returned, looked up in the full
-                // group list. If that group is not found, Find's result is added to the list as it
-                // stands.
-                dtgList.Add( DocumentTypeGroup.GetDocumentTypeGroups( session.DataSourceName ).Find( docType.DocumentTypeGroupID ) );
+                // group list. If that group is not found, the group list is left empty.
+                var docTypeGroup = DocumentTypeGroup.GetDocumentTypeGroups( session.DataSourceName ).Find( docType.DocumentTypeGroupID );
+                if( docTypeGroup != null )
+                {
+                    dtgList.Add( docTypeGroup );
+                }
                 dtgs = dtgList;
                 var dtList = new DocumentTypeList();
                 dtList.Add( docType );
