@@ -793,8 +793,8 @@ namespace Meldanix.Canvas.Services
             var vendorData = GetRequestProperty( "vd", string.Empty );
             var vendorId = 0L;
 
-            // Only ERP IDs above 100 are looked up; smaller IDs return vendor ID 0.
-            if( erpId > 100 && StringUtils.IsNotNullOrEmpty( vendorData ) )
+            // Only positive ERP IDs are looked up; other IDs return vendor ID 0.
+            if( erpId > 0 && StringUtils.IsNotNullOrEmpty( vendorData ) )
             {
                 vendorId = new DataCaptureDataAccess( this.Session.DataSourceName ).GetVendorIdFromERPVendorData( erpId, vendorData );
             }
@@ -2840,10 +2840,9 @@ namespace Meldanix.Canvas.Services
                         }
                     }
 
-                    // This loop ignores lineItemDetail and uses rowIndex, so each mapping's
-                    // keyword is created once per line item row and the record gets that many
-                    // copies.
-                    foreach (var lineItemDetail in extractedDoc.APLineItemDetailResults)
+                    // This loop visits only the row at rowIndex, so each mapping's keyword is
+                    // created once for the record.
+                    foreach (var lineItemDetail in extractedDoc.APLineItemDetailResults.Skip(rowIndex).Take(1))
                     {
                         foreach (var mappingData in mapping.Value)
                         {
