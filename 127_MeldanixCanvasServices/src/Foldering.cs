@@ -512,14 +512,21 @@ namespace Meldanix.Canvas.Services
         {
             ElementList deletionList = GetRequestElementList("DeletionList");
             FolderQuery query = new FolderQuery(Session);
+            bool hasIds = false;
             // Gathers all requested IDs into a single query. IDs of 0 or less are skipped. Folders
             // are deleted as the results are read, and only folders the query returns are deleted.
             foreach (Element element in deletionList)
             {
                 long folderId = GetPropertyFromElement(element, "ID", 0L);
                 if (folderId > 0L)
+                {
                     query.AddIDRange(folderId, folderId);
+                    hasIds = true;
+                }
             }
+
+            if (!hasIds)
+                return;
 
             using (FolderResults results = query.Execute())
             {

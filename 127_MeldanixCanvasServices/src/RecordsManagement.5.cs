@@ -153,16 +153,19 @@ namespace Meldanix.Canvas.Services
                     Session.Security.OverrideFolderQuerySecurityChecks() : null)
                 {
                     var query = new FolderQuery(Session);
+                    bool hasIds = false;
                     foreach (Meldanix.Types.Element element in idList)
                     {
                         long folderId = GetPropertyFromElement<long>(element, "ID");
                         if (folderId > 0)
                         {
                             query.AddIDRange(folderId, folderId);
+                            hasIds = true;
                         }
                     }
 
-                    deleteRMFolders(query);
+                    if (hasIds)
+                        deleteRMFolders(query);
                 }
             }
         }
