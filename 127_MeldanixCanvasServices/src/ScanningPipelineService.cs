@@ -101,11 +101,13 @@ namespace Meldanix.Canvas.Services
         {
             public Guid ID { get; } = SecureGuid.NewGuid();
 
+            public TempFileStorage Storage { get; private set; }
+
             private TempFile TemporaryFile { get; set; }
 
             public static UploadTempFileHandle Reserve(TempFileStorage storage)
             {
-                var tempFile = new UploadTempFileHandle();
+                var tempFile = new UploadTempFileHandle { Storage = storage };
                 // The handle is registered before its temp file exists, so a failure in
                 // CreateNewTempFile leaves a registered handle with no file.
                 _uploadHandles.AddOrThrow(tempFile.ID, tempFile);
@@ -515,6 +517,16 @@ namespace Meldanix.Canvas.Services
         private static void DisposePipeline(Guid pipelineID)
         {
             _pipelines.TryRemove(pipelineID, out var context);
+            if (context != null)
+            {
+                foreach (var entry in _uploadHandles.Where(h => ReferenceEquals(h.Value.Storage, context.TempFileStorage)).ToList())
+                {
+                    if (_uploadHandles.TryRemove(entry.Key, out var handle))
+                    {
+                        handle.CompleteUpload();
+                    }
+                }
+            }
             context?.Dispose();
         }
 
