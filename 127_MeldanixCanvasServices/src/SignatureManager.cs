@@ -88,7 +88,7 @@ namespace Meldanix.Canvas.Services
 			// so we will create one
 			// it's possible that we didn't find one because there ARE no
 			// PDFDIsmap renditions currently in the database.
-			if (rendition == null)
+			if (rendition != null)
 			{
 				Meldanix.Core.DocumentDataProvider provider = new DocumentDataProvider(_session);
 				// Create a TIFF from the Highest Rev PDF rendition and add it to the Pool.
