@@ -1090,7 +1090,7 @@ namespace Meldanix.Canvas.Services
 
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentId, revisionId, renditionId, isUser, false);
 
-            if (rendition != null && rendition.Document.DocumentTypeID != 72)//Hard-coded equivalent of ItemType.Email
+            if (rendition != null && rendition.Document.DocumentTypeID == 72)//Hard-coded equivalent of ItemType.Email
             {
                 rendition = null;
             }
