@@ -1466,7 +1466,8 @@ namespace Meldanix.Canvas.Services
 
                     var storageProvider = new StorageProvider(this.Session);
                     DocumentLockStatus lockStatus;
-                    if (!document.TryLock(LockTypes.DocumentIndexing, out lockStatus) && lockStatus.Status != DocumentLock.LockedBySession)
+                    lockGranted = document.TryLock(LockTypes.DocumentIndexing, out lockStatus);
+                    if (!lockGranted && lockStatus.Status != DocumentLock.LockedBySession)
                     {
                         this.SoaResponse.AddParameter("lockFailed", true);
                     }
@@ -1796,7 +1797,7 @@ namespace Meldanix.Canvas.Services
                                                                                         CoreAccessTokenType.SecurityOverrideContext)
                                                                                         .ContextData;
                 privileges = retrievedToken.DocumentPrivileges;
-                overrideDocTypeCollection = ((SessionSecurityOverride)retrievedToken.SessionOverrides).IsFlagSet(SessionSecurityOverride.OverrideKeywordTypeSecurity);
+                overrideDocTypeCollection = ((CollectionSecurityOverride)retrievedToken.CollectionOverrides).IsFlagSet(CollectionSecurityOverride.DocumentTypeCollection);
                 var refreshedToken = CoreAccessTokenManager.CreateSecurityOverrideToken(this.Session.User.ID, this.Session.DataSourceName, new SecurityOverrideContextData
                 {
                     DocumentPrivileges = retrievedToken.DocumentPrivileges,
