@@ -119,7 +119,7 @@ namespace Meldanix.Canvas.Services
                 StringBuilder highlightCoordinate = new StringBuilder(32);
                 foreach (Rectangle rectangle in highlightResult.Coordinates)
                 {
-                    highlightCoordinate.AppendFormat("{0},{1},{2},{3};", rectangle.Left, rectangle.Right, rectangle.Width, rectangle.Height);
+                    highlightCoordinate.AppendFormat("{0},{1},{2},{3};", rectangle.Left, rectangle.Top, rectangle.Width, rectangle.Height);
 
                 }
                 highlightCoordinate.Remove(highlightCoordinate.Length - 1, 1);
@@ -1060,7 +1060,7 @@ namespace Meldanix.Canvas.Services
             noteEle.Properties.Add("noteTypeID", type.ID);
             noteEle.Properties.Add("noteTypeName", type.NameLocalized);
             noteEle.Properties.Add("pageID", note.Page);
-            noteEle.Properties.Add("privileges", Convert.ToInt64(note.GetPrivileges() | NoteTypePrivilege.Edit));
+            noteEle.Properties.Add("privileges", Convert.ToInt64(note.GetPrivileges()));
             switch (type.NoteFlavor)
             {
                 case NoteTypeFlavor.Cover:
