@@ -1337,7 +1337,10 @@ namespace Meldanix.Canvas.Services.WorkView
                 fp.DataAddress = dataAddress;
                 fp.HeadingName = headingName;
                 fp.SequenceID = seqNo;
-                fp.Flags = (FilterViewAttributeFlags)halign;
+                fp.Flags = halign == 0 ? FilterViewAttributeFlags.AlignLeft
+                         : halign == 1 ? FilterViewAttributeFlags.AlignCenter
+                         : halign == 2 ? FilterViewAttributeFlags.AlignRight
+                         : default(FilterViewAttributeFlags);
                 filterViewAttributeProperties.Add(fp);
             }
 
