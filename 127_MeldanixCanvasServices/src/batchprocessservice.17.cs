@@ -241,12 +241,11 @@ namespace Meldanix.Canvas.Services
 			batch.Properties.Add("action", actionForBatch != null ? (int)actionForBatch.BatchDocumentAction : 0);
 			batch.Properties.Add("scanprocessid", dict.ContainsKey(batchScan.ID) ? dict[batchScan.ID] : 0);
 
-			// Status is compared with the combined flag value, so a batch matches only when its
-			// status equals ReadyForQA and ReadyForValidation together, not either one alone. The
+			// A batch matches when its status is either ReadyForQA or ReadyForValidation. The
 			// "reorderrestricted" property is only added when that match holds and the queue
 			// restricts QA rescans; otherwise the element has no such property at all.
 			if (
-				batchScan.Status == (BatchStatus.ReadyForQA | BatchStatus.ReadyForValidation) &&
+				(batchScan.Status == BatchStatus.ReadyForQA || batchScan.Status == BatchStatus.ReadyForValidation) &&
 				batchScan.ScanQueue != null &&
 				batchScan.ScanQueue.RestrictedQARescan)
 			{
@@ -309,9 +308,9 @@ namespace Meldanix.Canvas.Services
 			set.Properties.Add("docsetid", docSet.DocumentSetID);
 			set.Properties.Add("queueopondoubleclk",
 				docSet.Batch != null && docSet.Batch.ScanQueue != null ? docSet.Batch.ScanQueue.DoubleClickIndex : false);
-			// The indexer throws when the batch ID is missing from the scan process lookup.
-			// CreateBatchScanElement falls back to 0 in the same case.
-			set.Properties.Add("scanprocessid", dict[docSet.BatchID]);
+			// A batch ID missing from the scan process lookup falls back to 0, as in
+			// CreateBatchScanElement.
+			set.Properties.Add("scanprocessid", dict.ContainsKey(docSet.BatchID) ? dict[docSet.BatchID] : 0);
 			return set;
 		}
 
