@@ -26,13 +26,13 @@ namespace Meldanix.OWIN.Core.Common
         }
 
         /// <summary>
-        /// Throws when Href, Rel or Name is null, which curies with no name would hit in a HashSet.
+        /// A null Href, Rel or Name contributes zero, so curies with no name hash safely in a HashSet.
         /// </summary>
         public override int GetHashCode()
         {
-            return Href.GetHashCode() ^
-                    Rel.GetHashCode() ^
-                    Name.GetHashCode() ^
+            return (Href == null ? 0 : Href.GetHashCode()) ^
+                    (ReferenceEquals(Rel, null) ? 0 : Rel.GetHashCode()) ^
+                    (Name == null ? 0 : Name.GetHashCode()) ^
                     Templated.GetHashCode();
         }
     }
