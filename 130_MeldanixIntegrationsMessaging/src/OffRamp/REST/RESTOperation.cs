@@ -106,9 +106,9 @@ namespace Meldanix.Integrations.Messaging.OffRamp.REST
         /// <returns></returns>
         public int GetHashCode(RESTOperation obj)
         {
-            // This returns the object's own hash, not one built from the name, so two operations
-            // that Equals calls equal can get different hashes in a hashed collection.
-            return obj.GetHashCode();
+            // The hash is built from the name ignoring case, so two operations that Equals calls
+            // equal get the same hash in a hashed collection.
+            return obj.OperationName == null ? 0 : StringComparer.InvariantCultureIgnoreCase.GetHashCode(obj.OperationName);
         }
     }
 
