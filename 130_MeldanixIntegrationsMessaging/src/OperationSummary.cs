@@ -38,9 +38,8 @@ namespace Meldanix.Integrations.Messaging
                 if (style == SoapBindingStyle.Default &&
                     FindExtension<SoapBinding>(_operationBinding.Binding.Extensions) != null)
                 {
-                    // This reassigns the same value, so a Default style stays Default and is
-                    // treated as document style.
-                    style = operationExt.Style;
+                    // Fall back to the style declared on the binding itself.
+                    style = FindExtension<SoapBinding>(_operationBinding.Binding.Extensions).Style;
                 }
             }
 
