@@ -249,9 +249,10 @@ namespace Meldanix.Integrations.Messaging.Transport
 						}
 						catch
 						{
-							// A write failure is swallowed after the stream is disposed, and the
-							// disposed stream is then passed on to populateExternalResource.
+							// A write failure disposes the stream and is rethrown, so the caller
+							// can remove the staged file.
 							contentStream?.Dispose();
+							throw;
 						}
 					}
 					else
@@ -321,6 +322,7 @@ namespace Meldanix.Integrations.Messaging.Transport
 						{
 							Thread.Sleep(RetryIntervalInSeconds * 1000);
 							ErrorViewerWriter.WriteMessage(string.Format("Retrying the GET request with range {0}-{1}", start, end - 1));
+							continue;
 						}
 						else
 						{
@@ -330,16 +332,25 @@ namespace Meldanix.Integrations.Messaging.Transport
 						}
 
 					}
-					// If the one permitted retry followed a thrown send, response may still hold
-					// the previous chunk's response, so the chunk is not always re-requested.
+					// A thrown send is retried from the top of the loop, so response here always
+					// holds the response to this iteration's request.
 					if (response.IsSuccessStatusCode)
 					{
 						var content = response?.Content;
-						var stream = response != null ? content.ReadAsStreamAsync().GetAwaiter().GetResult() : null;
-						// Each chunk is appended at the current end of the file, which assumes
-						// chunks arrive in order with no overlap.
-						contentStream.Position = contentStream.Length;
-						stream.CopyTo(contentStream);
+						try
+						{
+							var stream = response != null ? content.ReadAsStreamAsync().GetAwaiter().GetResult() : null;
+							// Each chunk is appended at the current end of the file, which assumes
+							// chunks arrive in order with no overlap.
+							contentStream.Position = contentStream.Length;
+							stream.CopyTo(contentStream);
+						}
+						catch
+						{
+							contentStream?.Dispose();
+							contentStream = null;
+							throw;
+						}
 
 						if (string.IsNullOrEmpty(fileName))
 						{
