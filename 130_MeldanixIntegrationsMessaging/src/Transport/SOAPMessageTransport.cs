@@ -142,10 +142,37 @@ namespace Meldanix.Integrations.Messaging.Transport
 			}
 			finally
 			{
-				// Close can throw on a faulted channel, and a throw here would replace the
-				// original exception.
-				channel?.Close();
-				channelFactory.Close();
+				// Close can throw on a faulted channel, so the channel and factory are aborted
+				// instead when closing them is not possible.
+				CloseOrAbort(channel);
+				CloseOrAbort(channelFactory);
+			}
+		}
+
+		private static void CloseOrAbort(ICommunicationObject communicationObject)
+		{
+			if (communicationObject == null)
+			{
+				return;
+			}
+			try
+			{
+				if (communicationObject.State == CommunicationState.Faulted)
+				{
+					communicationObject.Abort();
+				}
+				else
+				{
+					communicationObject.Close();
+				}
+			}
+			catch (CommunicationException)
+			{
+				communicationObject.Abort();
+			}
+			catch (TimeoutException)
+			{
+				communicationObject.Abort();
 			}
 		}
 
