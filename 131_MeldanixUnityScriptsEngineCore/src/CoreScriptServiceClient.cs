@@ -39,7 +39,8 @@ namespace Meldanix.Unity.Scripts.Engine.Core
             var profile = new OSPWebServiceProfile();
             MaybeWriteWebServiceProfile( profile, requests );
             // The profile travels inside the wrapper result so that EndExecute can finish it.
-            return ( new AsyncResult( base.BeginExecute( requests , callback , asyncState ), profile ) );
+            AsyncCallback wrappedCallback = callback == null ? null : (AsyncCallback)( ar => callback( new AsyncResult( ar, profile ) ) );
+            return ( new AsyncResult( base.BeginExecute( requests , wrappedCallback , asyncState ), profile ) );
         }
 
         public override Core::IResponseList EndExecute( IAsyncResult asyncResult )
@@ -49,8 +50,8 @@ namespace Meldanix.Unity.Scripts.Engine.Core
             // Only results returned by this client's BeginExecute can be passed here; any other
             // IAsyncResult fails this cast.
             OSPWebServiceProfile profile = ((AsyncResult)asyncResult).WebServiceProfile;
-            // The wrapper itself is passed to the base EndExecute, not the inner result.
-            Core::IResponseList responses = base.EndExecute( asyncResult );
+            // The inner result is passed to the base EndExecute, not the wrapper itself.
+            Core::IResponseList responses = base.EndExecute( ((AsyncResult)asyncResult).InnerResult );
             MaybeWriteWebServiceProfile( profile, responses );
             return responses;
         }
