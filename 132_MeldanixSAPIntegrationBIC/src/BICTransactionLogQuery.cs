@@ -147,11 +147,11 @@ namespace Meldanix.SAPIntegration.BIC
 					NameValueCollection keywordData = bicObj.KeywordPairs;
 					foreach(string key in keywordData.Keys)
 					{
-						// Only the keyword names are written, each indented by five spaces. The
-						// values are not written.
+						// Each keyword name and its value are written, indented by five spaces.
 						sb.Append(' ', 5);
-						sb.Append(": ");
 						sb.Append(key);
+						sb.Append(": ");
+						sb.Append(keywordData[key]);
 						sb.Append('\n');
 					}
 
