@@ -412,6 +412,7 @@ namespace Meldanix.SAPIntegration.BIC
                                         }
                                         else 
                                         {
+                                            reader.MoveToElement();
                                             string retVal = reader.ReadInnerXml();
                                             current.AddObjectKey(retVal);
                                         }
@@ -420,34 +421,40 @@ namespace Meldanix.SAPIntegration.BIC
                                     {
                                         string nodeName = "";
                                         reader.Read();
-                                        if (reader.Name.ToUpper() == "FILTER")
+                                        do
                                         {
-                                            // Only the first Filter child is read, and it is
-                                            // expected directly under Filters; with none, nodeName
-                                            // stays empty and any values are added under that
-                                            // name.
-                                            nodeName = reader.GetAttribute("nodeName");
-                                            reader.Read();
-                                        }
-                                        while (reader.Name.ToUpper() == "VALUE")
-                                        {
-                                            string strVal = reader.ReadInnerXml();
-                                            current.AddFilterValue(nodeName, strVal);
-                                            // ReadInnerXml has already moved to the next sibling,
-                                            // and on an element node MoveToElement leaves the
-                                            // position unchanged, so this loop steps through
-                                            // consecutive Value elements.
-                                            reader.MoveToElement();
-                                        }
-                                        while (reader.Name.ToUpper() == "XPATH")
-                                        {
-                                            string strXpth = reader.ReadInnerXml();
-                                            if (strXpth.Length > 0)
+                                            if (reader.Name.ToUpper() == "FILTER")
                                             {
-                                                current.AddFilterXPath(nodeName, strXpth);
+                                                // Each Filter child is expected directly under
+                                                // Filters; with none, nodeName stays empty and any
+                                                // values are added under that name.
+                                                nodeName = reader.GetAttribute("nodeName");
+                                                reader.Read();
                                             }
-                                            reader.MoveToElement();
-                                        }
+                                            while (reader.Name.ToUpper() == "VALUE")
+                                            {
+                                                string strVal = reader.ReadInnerXml();
+                                                current.AddFilterValue(nodeName, strVal);
+                                                // ReadInnerXml has already moved to the next sibling,
+                                                // and on an element node MoveToElement leaves the
+                                                // position unchanged, so this loop steps through
+                                                // consecutive Value elements.
+                                                reader.MoveToElement();
+                                            }
+                                            while (reader.Name.ToUpper() == "XPATH")
+                                            {
+                                                string strXpth = reader.ReadInnerXml();
+                                                if (strXpth.Length > 0)
+                                                {
+                                                    current.AddFilterXPath(nodeName, strXpth);
+                                                }
+                                                reader.MoveToElement();
+                                            }
+                                            if (reader.NodeType == XmlNodeType.EndElement && reader.Name.ToUpper() == "FILTER")
+                                            {
+                                                reader.Read();
+                                            }
+                                        } while (reader.NodeType == XmlNodeType.Element && reader.Name.ToUpper() == "FILTER");
                                     }
                                     else
                                     {
