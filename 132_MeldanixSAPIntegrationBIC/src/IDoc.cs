@@ -215,8 +215,20 @@ namespace Meldanix.SAPIntegration.BIC
       {
         SortedDictionary<long, string> sortedDictionary = new SortedDictionary<long, string>();
         foreach (string docId in docIds)
-          sortedDictionary.Add(Convert.ToInt64(docId), docId);
-        if(selection == QueryKey.RecordSelection.First)
+        {
+          long key;
+          if(long.TryParse(docId, out key))
+            sortedDictionary[key] = docId;
+        }
+        if(sortedDictionary.Count == 0)
+        {
+          List<string> ordered = docIds.OrderBy(id => id, StringComparer.Ordinal).ToList();
+          if(selection == QueryKey.RecordSelection.First)
+            str = ordered.First();
+          else if(selection == QueryKey.RecordSelection.Last)
+            str = ordered.Last();
+        }
+        else if(selection == QueryKey.RecordSelection.First)
           str = sortedDictionary.First<KeyValuePair<long, string>>().Value;
         else if(selection == QueryKey.RecordSelection.Last)
           str = sortedDictionary.Last<KeyValuePair<long, string>>().Value;
