@@ -283,6 +283,7 @@ namespace Meldanix.SAPIntegration.BIC
                     reader.Clear();
 
                     i++;
+                    break;
                 }
                 else
                 {
@@ -575,7 +576,10 @@ namespace Meldanix.SAPIntegration.BIC
             // the raw IDoc value.
             if (KeywordType.DataType == Meldanix.Keywords.KeywordDataType.Date)
             {
-                strVal = ParseDate(strVal, "####/##/##");
+                if (!String.IsNullOrEmpty(strVal))
+                {
+                    strVal = ParseDate(strVal, "####/##/##");
+                }
 
             }
             else if (KeywordType.DataType == Meldanix.Keywords.KeywordDataType.DateTime)
