@@ -72,10 +72,11 @@ namespace Meldanix.SAPIntegration.BIC
 			if(!da.LockBicProcess())
 				return;
 
-			BicItemInfoList list = new BicItemInfoList(da.GetBicItems().GetBicItemInfoList());
+			BicItemInfoList list = null;
 			ArrayList Errors = new ArrayList();
 			try
 			{
+				list = new BicItemInfoList(da.GetBicItems().GetBicItemInfoList());
 				Hashtable ErrorItems = new Hashtable();
 				for (int i = 0; i < list.Count; i++)
 					ProcessItem(list, ref Errors, ref ErrorItems, i, da);
@@ -83,7 +84,8 @@ namespace Meldanix.SAPIntegration.BIC
 			finally
 			{
 				da.UnlockBicProcess();
-				AttemptNotify(Errors, list, da);
+				if (list != null)
+					AttemptNotify(Errors, list, da);
 			}
 		}
 
