@@ -58,6 +58,7 @@ namespace Meldanix.SAPIntegration.BIC
 				XPathQueryElement currentElement = (XPathQueryElement)_queryElements[currentIndex];
 				_queryElements.Remove(currentElement);
 				_queryElements.Insert(destinationIndex, currentElement);
+				Dirty = true;
 				fireConfigChanged();
 			}
 		}
@@ -71,6 +72,7 @@ namespace Meldanix.SAPIntegration.BIC
 			int index = _queryElements.IndexOf(oldElement);
 			_queryElements.Remove(oldElement);
 			_queryElements.Insert(index, modifiedElement);
+			Dirty = true;
 			fireConfigChanged();
 		}
 
