@@ -147,7 +147,7 @@ namespace Meldanix.ObjectStorage.S3Base
                 var findUploadResult = FindMultipartUploadForKey(key, logger);
                 if (!findUploadResult.IsSuccess) { return findUploadResult.CopyError<IOStoreObject>(); }
 
-                if (findUploadResult.Result != null)
+                if (findUploadResult.Result != null && findUploadResult.Result.Key == key)
                 {
                     if (logger != null)
                     {
@@ -238,6 +238,7 @@ namespace Meldanix.ObjectStorage.S3Base
                         else
                         {
                             partETags.Add(new PartETagData { PartNumber = partNumber, ETag = alreadyUploadedPart.ETag });
+                            stream.Position += partSize;
                         }
                     }
 
@@ -248,7 +249,7 @@ namespace Meldanix.ObjectStorage.S3Base
                     if (partialPartSize > 0)
                     {
                         int lastPartNumber = fullParts + 1;
-                        var uploadPartResult = UploadPart(key, uploadId, lastPartNumber, partialPartSize, source, logger);
+                        var uploadPartResult = UploadPart(key, uploadId, lastPartNumber, partialPartSize, stream, logger);
                         if (!uploadPartResult.IsSuccess) { return uploadPartResult.CopyError<IOStoreObject>(); }
 
                         partETags.Add(new PartETagData {PartNumber = lastPartNumber, ETag = uploadPartResult.Result});

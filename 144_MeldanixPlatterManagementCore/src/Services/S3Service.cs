@@ -52,9 +52,10 @@ namespace Meldanix.PlatterManagement.Core.Services
                     ObjectStoreResult<MultipartUploadData> multipartUploadFindResult = uploader.FindMultipartUploadForKey(key, logger);
                     if (multipartUploadFindResult.IsSuccess)
                     {
-                        // A successful lookup with no result means no upload exists for the key.
+                        // A successful lookup with no result, or only another key's upload under this key as
+                        // prefix, means no upload exists for the key.
                         // That case is logged and returns normally, without an error.
-                        if (multipartUploadFindResult.Result == null)
+                        if (multipartUploadFindResult.Result == null || multipartUploadFindResult.Result.Key != key)
                         {
                             _context.Logger.LogMessage($"Could not find multipart upload {key} ({uploadID})");
                             return;

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Net;
 using Meldanix.ObjectStorage;
 using Xunit;
@@ -38,6 +40,40 @@ namespace Meldanix.Tests.Integrations
                 var data = store.GetBucket("disk-group-1").GetObjectData("v1/12.tif");
                 Assert.True(data.IsSuccess);
                 Assert.False(data.Result.Exists);
+            }
+        }
+
+        [Fact]
+        public void AResumedUploadSendsEachMissingPartFromItsOwnOffset()
+        {
+            // Part 1 (5 MB of X) is already stored; part 2 (Y) and the 100-byte tail (Z) are not.
+            const int mb5 = 5 * 1024 * 1024;
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, new string('X', mb5) + new string('Y', mb5) + new string('Z', 100));
+            const string ns = " xmlns=\"http://s3.amazonaws.com/doc/2006-03-01/\"";
+            try
+            {
+                using (var s3 = new LoopbackServer(r =>
+                    r.HttpMethod == "PUT" ? Tuple.Create(200, "")
+                    : r.Url.Query.Contains("uploads") ? Tuple.Create(200, "<ListMultipartUploadsResult" + ns + "><Bucket>b</Bucket>" +
+                        "<Upload><Key>v1/13.tif</Key><UploadId>u1</UploadId></Upload></ListMultipartUploadsResult>")
+                    : r.HttpMethod == "GET" ? Tuple.Create(200, "<ListPartsResult" + ns + "><Bucket>b</Bucket><Key>v1/13.tif</Key><UploadId>u1</UploadId>" +
+                        "<IsTruncated>false</IsTruncated><Part><PartNumber>1</PartNumber><ETag>\"e1\"</ETag><Size>" + mb5 + "</Size></Part></ListPartsResult>")
+                    : Tuple.Create(200, "<CompleteMultipartUploadResult" + ns + "><Bucket>b</Bucket><Key>v1/13.tif</Key><ETag>\"e\"</ETag></CompleteMultipartUploadResult>")))
+                {
+                    IObjectStore store = ObjectStoreFactory.GetObjectStore(ObjectStoreType.S3Multipart, s3.Url, "us-east-1", "access", "secret", true);
+                    var result = store.GetBucket("b").GetMultipartUploader().ResumeOrStartMultipartUpload("v1/13.tif", new Source(path));
+                    Assert.True(result.IsSuccess, result.ErrorStr);
+
+                    string part2 = s3.Received.Single(x => x.StartsWith("PUT ") && x.Contains("partNumber=2"));
+                    string part3 = s3.Received.Single(x => x.StartsWith("PUT ") && x.Contains("partNumber=3"));
+                    Assert.True(part2.Contains("YYYY") && !part2.Contains("X"), "part 2 holds bytes from the wrong offset");
+                    Assert.True(part3.Contains("ZZZZ") && !part3.Contains("X") && !part3.Contains("Y"), "part 3 holds bytes from the wrong offset");
+                }
+            }
+            finally
+            {
+                File.Delete(path);
             }
         }
     }
