@@ -49,13 +49,15 @@ namespace Meldanix.ObjectStorage
 
                     logger?.WriteError("WebException: {0}", ex.Message);
                     logger?.WriteError("  Status = {0}", ex.Status.ToString());
-                    logger?.WriteError("  StatusCode = {0} {1}",
-                                 (int)errorResponse.StatusCode,
-                                 errorResponse.StatusCode.ToString());
+                    if (errorResponse != null)
+                        logger?.WriteError("  StatusCode = {0} {1}",
+                                     (int)errorResponse.StatusCode,
+                                     errorResponse.StatusCode.ToString());
                     if (ex.InnerException != null)
                         logger?.WriteError("  InnerException = {0}", ex.InnerException.Message);
 
-                    return ObjectStoreResult<bool>.Error(ResultCode.Error, errorResponse.StatusCode);
+                    return ObjectStoreResult<bool>.Error(ResultCode.Error,
+                        errorResponse != null ? errorResponse.StatusCode : default(HttpStatusCode));
                 }
             }
             catch (Exception ex)
