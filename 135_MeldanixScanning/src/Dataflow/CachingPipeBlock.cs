@@ -262,9 +262,9 @@ namespace Meldanix.Scanning.Dataflow
         /// </remarks>
         public IDisposable LinkTo(ITargetBlock<T> target, DataflowLinkOptions linkOptions)
         {
-            // Targets link to the reader directly, so messages delivered through the link bypass
-            // ConsumeMessage below and do not decrement the count.
-            return _reader.LinkTo(target, linkOptions);
+            // Targets are linked through a counting wrapper, so messages delivered through the link
+            // decrement the count.
+            return _reader.LinkTo(new CountingTarget(this, target), linkOptions);
         }
 
         T ISourceBlock<T>.ConsumeMessage(DataflowMessageHeader messageHeader, ITargetBlock<T> target, out Boolean messageConsumed)
@@ -283,6 +283,35 @@ namespace Meldanix.Scanning.Dataflow
         void ISourceBlock<T>.ReleaseReservation(DataflowMessageHeader messageHeader, ITargetBlock<T> target)
         {
             _reader.ReleaseReservation(messageHeader, target);
+        }
+
+        /// <summary>
+        /// Forwards offers to a linked target with this block as source, so consumption is counted.
+        /// </summary>
+        private sealed class CountingTarget : ITargetBlock<T>
+        {
+            private readonly CachingPipeBlock<T> _owner;
+            private readonly ITargetBlock<T> _target;
+
+            public CountingTarget(CachingPipeBlock<T> owner, ITargetBlock<T> target)
+            {
+                _owner = owner;
+                _target = target;
+            }
+
+            public Task Completion { get { return _target.Completion; } }
+
+            public void Complete() { _target.Complete(); }
+
+            public void Fault(Exception exception) { _target.Fault(exception); }
+
+            public DataflowMessageStatus OfferMessage(DataflowMessageHeader messageHeader, T messageValue, ISourceBlock<T> source, bool consumeToAccept)
+            {
+                var result = _target.OfferMessage(messageHeader, messageValue, _owner, consumeToAccept);
+                if (result == DataflowMessageStatus.Accepted && !consumeToAccept)
+                    Interlocked.Decrement(ref _owner._count);
+                return result;
+            }
         }
 
         #endregion
