@@ -57,7 +57,10 @@ namespace Meldanix.Scanning.Interop
             {
                 // The DIB stores resolution per meter while GDI+ wants DPI; 11811 pixels per meter
                 // is about 300 DPI.
-                bitmap.SetResolution((float)header.biXPelsPerMeter / InchesPerMeter, (float)header.biYPelsPerMeter / InchesPerMeter);
+                if ((header.biXPelsPerMeter > 0) && (header.biYPelsPerMeter > 0))
+                {
+                    bitmap.SetResolution((float)header.biXPelsPerMeter / InchesPerMeter, (float)header.biYPelsPerMeter / InchesPerMeter);
+                }
 
                 using (var graphics = Graphics.FromImage(bitmap))
                 {
