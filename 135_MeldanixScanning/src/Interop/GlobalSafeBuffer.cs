@@ -14,6 +14,8 @@ namespace Meldanix.Scanning.Interop
     public sealed class GlobalSafeBuffer
         : SafeBuffer
     {
+        private readonly IntPtr globalHandle;
+
         /// <summary>Initializes a new instance of the <see cref="GlobalSafeBuffer" /> class.</summary>
         /// <param name="numBytes">Size of the num bytes.</param>
         /// <exception cref="ArgumentOutOfRangeException">numBytes</exception>
@@ -42,6 +44,7 @@ namespace Meldanix.Scanning.Interop
 
             // The handle is replaced by the locked pointer, so the buffer addresses the memory
             // itself rather than the GlobalAlloc handle.
+            globalHandle = handle;
             handle = GlobalLock(handle);
 
             SetHandle(handle);
@@ -59,9 +62,9 @@ namespace Meldanix.Scanning.Interop
         [ReliabilityContract(Consistency.WillNotCorruptState, Cer.MayFail)]
         protected override bool ReleaseHandle()
         {
-            // Unlock comes before free, and both act on the stored pointer.
-            GlobalUnlock(handle);
-            Marshal.FreeHGlobal(handle);
+            // Unlock comes before free, and both act on the original GlobalAlloc handle.
+            GlobalUnlock(globalHandle);
+            Marshal.FreeHGlobal(globalHandle);
             
             // Marking the handle invalid stops a second release from freeing the same memory
             // again.
