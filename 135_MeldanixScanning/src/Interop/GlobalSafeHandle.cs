@@ -21,12 +21,15 @@ namespace Meldanix.Scanning.Interop
     /// </remarks>
     public class GlobalSafeHandle<T> : SafeHandle
     {
+        private readonly IntPtr globalHandle;
+
         /// <summary>
         /// Stores the locked pointer, not the handle given; a zero handle stays zero, which
         /// IsInvalid reports as invalid.
         /// </summary>
         public GlobalSafeHandle(IntPtr handle) : base(IntPtr.Zero, ownsHandle: true)
         {
+            globalHandle = handle;
             this.handle = Kernel32.NativeMethods.GlobalLock(handle);
         }
 
@@ -67,9 +70,9 @@ namespace Meldanix.Scanning.Interop
         protected override bool ReleaseHandle()
         {
             // Unlock and free the global memory handle.
-            Kernel32.NativeMethods.GlobalUnlock(handle);
+            Kernel32.NativeMethods.GlobalUnlock(globalHandle);
             // Memory from AllocHGlobal is released with FreeHGlobal.
-            Marshal.FreeHGlobal(handle);
+            Marshal.FreeHGlobal(globalHandle);
             SetHandleAsInvalid();
             // Returning true reports the release as successful to the runtime.
             return true;
