@@ -61,7 +61,14 @@ namespace Meldanix.Scanning
 					{
 						// Waits for the earlier open to finish and then for that scanner to be
 						// disposed before opening again.
-						await (await existingTask.ConfigureAwait(false)).ConfigureAwait(false);
+						try
+						{
+							await (await existingTask.ConfigureAwait(false)).ConfigureAwait(false);
+						}
+						catch (Exception)
+						{
+							// An earlier open that failed leaves no scanner to wait for.
+						}
 						newScanner = await _baseProvider.OpenScannerAsync(sd, settings).ConfigureAwait(false);
 						return newScanner.WhenDisposed;
 					});
