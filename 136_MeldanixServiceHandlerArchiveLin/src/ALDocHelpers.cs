@@ -93,7 +93,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
             Stream objStream = GetXMLRenditionPageData(documentID,renditionID).Stream;
             var by=new byte[objStream.Length];
             objStream.Read(by, 0, Convert.ToInt32(objStream.Length));          
-            return Encoding.ASCII.GetString(by);
+            return Encoding.UTF8.GetString(by);
         }
 
         internal static PageData GetXMLRenditionPageData(long docID, long fileTypeID)
