@@ -91,8 +91,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
         public static string GetRenditionAsXMLString(long documentID, long renditionID)
         {
             Stream objStream = GetXMLRenditionPageData(documentID,renditionID).Stream;
-            var by=new byte[objStream.Length];
-            objStream.Read(by, 0, Convert.ToInt32(objStream.Length));          
+            var by=new BinaryReader(objStream).ReadBytes(Convert.ToInt32(objStream.Length));
             return Encoding.UTF8.GetString(by);
         }
 
@@ -195,8 +194,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
         {
             System.IO.Stream stream = GetTextDocStream(session, onbaseDocId);
 
-            byte[] bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, Convert.ToInt32(stream.Length));
+            byte[] bytes = new BinaryReader(stream).ReadBytes(Convert.ToInt32(stream.Length));
             return bytes;
         }
 

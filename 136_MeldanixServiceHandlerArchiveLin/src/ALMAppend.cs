@@ -82,7 +82,14 @@ namespace Meldanix.ServiceHandler.ArchiveLink
                     stream = pdPrimary.Stream;
                     docData = new byte[stream.Length];
 
-                    stream.Read(docData, 0, Convert.ToInt32(stream.Length));
+                    int total = 0;
+                    while (total < docData.Length)
+                    {
+                        int n = stream.Read(docData, total, docData.Length - total);
+                        if (n <= 0)
+                            throw new EndOfStreamException();
+                        total += n;
+                    }
                 }
                 // Old content first, then the new bytes, e.g. 1000 stored bytes plus 200 sent give
                 // 1200 bytes with the new data starting at offset 1000.

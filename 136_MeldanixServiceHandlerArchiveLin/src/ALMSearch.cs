@@ -102,8 +102,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 
             int readlen = Convert.ToInt32(Math.Abs(toOffset - fromOffset)) + 1;
 
-            byte[] bytesread = new Byte[readlen];
-            textProvider.Read(bytesread, 0, readlen);
+            byte[] bytesread = new BinaryReader(textProvider).ReadBytes(readlen);
             ASCIIEncoding encode = new ASCIIEncoding();
             string text = encode.GetString(bytesread);  // Search only in correct stream bytes
 
