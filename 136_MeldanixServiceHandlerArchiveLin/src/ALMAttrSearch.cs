@@ -341,7 +341,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
                                 foreach (SearchPattern sp in list)
                                 {
                                     string search = caseSensitive ? sp.String : sp.String.ToUpper();
-                                    if (DAIN.IndexOf(search, sp.Column, sp.Length) != -1)
+                                    if (sp.Column + sp.Length <= DAIN.Length && DAIN.IndexOf(search, sp.Column, sp.Length) != -1)
                                     {
                                         matches++;
                                     }
