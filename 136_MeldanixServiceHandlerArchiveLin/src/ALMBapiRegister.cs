@@ -20,6 +20,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
         {
         }
 
+        [ThreadStatic]
         public static XmlWriter XMLStream;
 
         public static void Execute(Request request, Response response)
