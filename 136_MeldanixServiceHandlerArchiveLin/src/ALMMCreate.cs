@@ -50,7 +50,6 @@ namespace Meldanix.ServiceHandler.ArchiveLink
             bool boolDocF = false;
             foreach (MultipartFormPart part in formParts)
             {
-                deleteDoc = false;
                 System.Collections.Hashtable header = part.Headers;
 
                 DocumentComponentInfo c = new DocumentComponentInfo();
@@ -88,18 +87,13 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 
                     document.Components = component;
 
-                    if (doc != null)
+                    if (!deleteDoc)
                     {
-                        responseText += "docId=\"" + docIdTmp + "\";retCode=\"403\";errorDescription=\"create failed: docId " + docIdTmp + " already exists\";\r\n";
-                        status = ArchiveLinkStatus.OperationFailed_Error;
-                        deleteDoc = true;
-                        docId = docIdTmp;
-                        continue;
+                        da.StoreSAPDocument(document);
+
+                        responseText += "docId=\"" + docId + "\";retCode=\"201\";errorDescription=\"\";\r\n";
                     }
-
-                    da.StoreSAPDocument(document);
-
-                    responseText += "docId=\"" + docId + "\";retCode=\"201\";errorDescription=\"\";\r\n";
+                    deleteDoc = false;
 
                     docId = docIdTmp;
                     document = new SAPDocumentInfo();
@@ -115,6 +109,14 @@ namespace Meldanix.ServiceHandler.ArchiveLink
                     document.SAPDocID = docIdTmp;
                     document.Repository = contRep;
                     document.ID = newKey;
+
+                    if (doc != null)
+                    {
+                        responseText += "docId=\"" + docIdTmp + "\";retCode=\"403\";errorDescription=\"create failed: docId " + docIdTmp + " already exists\";\r\n";
+                        status = ArchiveLinkStatus.OperationFailed_Error;
+                        deleteDoc = true;
+                        continue;
+                    }
                 }
                 else //save only component
                 {
