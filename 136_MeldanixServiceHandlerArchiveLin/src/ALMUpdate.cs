@@ -62,7 +62,26 @@ namespace Meldanix.ServiceHandler.ArchiveLink
             MultipartFormPartList formParts = mpForm.Parts;
 
             string total = formParts.Count.ToString();
+
+            // Store every new part first, so previous content is only
+            // removed once all of the new content has been stored.
+            System.Collections.Generic.List<long> newOnBaseDocIds = new System.Collections.Generic.List<long>();
+            foreach ( MultipartFormPart formPart in formParts )
+            {
+               long newOnBaseDocId = 0;
+               if ( formPart.Body.Length != 0 )
+               {
+                  string partContentType = "";
+                  if ( formPart.Headers.Contains("CONTENT-TYPE") )
+                  {
+                     partContentType = ((HeaderItem)formPart.Headers["CONTENT-TYPE"]).Values.Keys[0];
+                  }
+                  newOnBaseDocId = ArchiveLinkCreateInternalMethods.InternalCreate(formPart.Body, repository, partContentType);
+               }
+               newOnBaseDocIds.Add(newOnBaseDocId);
+            }
             DestroyPreviousComponents(alDocument, formParts);
+            int partIndex = 0;
 
             // loop through all the parts inside request and
             // add each component to the document
@@ -70,6 +89,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
             foreach ( MultipartFormPart formPart in formParts )
             {
                ASCIIEncoding encoding = new ASCIIEncoding();
+               int currentPart = partIndex++;
                byte[] inBody = formPart.Body;
                if ( inBody.Length == 0 )
                {
@@ -92,7 +112,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
                   if ( version == null ) { version = ""; }
                }
 
-               long OnBaseDocId = ArchiveLinkCreateInternalMethods.InternalCreate(inBody, repository, CONTENT_TYPE);
+               long OnBaseDocId = newOnBaseDocIds[currentPart];
 
                String sapCompId = "";
                if ( innerHeaders.Contains("X-compId") )
