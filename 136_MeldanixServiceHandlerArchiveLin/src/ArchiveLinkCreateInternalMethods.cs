@@ -178,10 +178,9 @@ namespace Meldanix.ServiceHandler.ArchiveLink
             properties.KeywordProperties.KeywordRecords = new KeywordRecordList();
 
 
-            // The AddToWorkflow option is set only when UsesWorkFlow returns false; when the
-            // setting is true or absent-then-false logic applies, StorageOptions is left at its
-            // default otherwise.
-            if(!UsesWorkFlow())
+            // The AddToWorkflow option is set only when UsesWorkFlow returns true; otherwise
+            // StorageOptions is left at its default.
+            if(UsesWorkFlow())
                 properties.StorageOptions = Meldanix.Core.StorageOptions.AddToWorkflow;
             
             iID = provider.StoreNewDocument(pd, properties).ID;
