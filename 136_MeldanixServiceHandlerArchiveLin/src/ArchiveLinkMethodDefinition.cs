@@ -789,6 +789,11 @@ namespace Meldanix.ServiceHandler.ArchiveLink
             {
                 bSecurityParamsAreMandatory = true;
             }
+            else
+            {
+                Logger.ILogger.LogTraceProfile(LogLevel.Trace, "Request contains an empty security key. Reject request");
+                throw new ArchiveLinkException(ArchiveLinkStatus.Unauthenticated, "Security parameter is required.");
+            }
 
             // Validate the methods security class and definition
             if (!validateSecurityClass(accessMode))
