@@ -49,17 +49,18 @@ namespace Meldanix.ServiceHandler.ArchiveLink
                     {
                         // Loops over batches
                         bool bCurrentBatchLocked = false;
+                        currentBatchStatus = ArchiveFlags.None;
                         CommittedBatchScan currentInternalBatch = null;
                         try
                         {
-                            using (session.Security.OverrideBatchQuerySecurityChecks())
-                            {
-                                currentInternalBatch = CommittedBatchScan.FromID(session, BapiBatch.BatchNum);
-                            }
                             if (BapiBatch.BatchNum != 0)
                             {
                                 if (GetBatchStatus(BapiBatch.BatchNum, session, da) == BatchStatus.batchStatusCommitted)
                                 {
+                                    using (session.Security.OverrideBatchQuerySecurityChecks())
+                                    {
+                                        currentInternalBatch = CommittedBatchScan.FromID(session, BapiBatch.BatchNum);
+                                    }
                                     currentBatchStatus = currentInternalBatch.BatchIndexStatus;
                                     bCurrentBatchLocked = LockInternalBatch(session, currentInternalBatch);
                                 }
