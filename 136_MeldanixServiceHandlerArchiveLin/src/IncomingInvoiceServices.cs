@@ -35,9 +35,9 @@ namespace Meldanix.ServiceHandler.ArchiveLink {
             string objectID = "";
             // Any error from the service skips linking and returns an empty string.
             if ((errorResults.Length < 1)) {
-                // The object key is fiscal year followed by document number, e.g. "2024" +
-                // "5105600123" -> "20245105600123".
-                objectID = FYear + invoiceDocNum;
+                // The object key is document number followed by fiscal year, e.g. "5105600123" +
+                // "2024" -> "51056001232024".
+                objectID = invoiceDocNum + FYear;
                 // We have a valid SAP invoice, go ahead and create the bi-directional link.
                 GenericLinkingServices.GenerateCompleteLink(documentID, objectID, sapDocType, "BUS2081", out errorResults);
             }
@@ -73,7 +73,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink {
 
             string objectID = "";
             if ((errorResults.Length < 1)) {
-                objectID = FYear + invoiceDocNum;
+                objectID = invoiceDocNum + FYear;
                 // We have a valid SAP invoice, go ahead and create the bi-directional link.
                 GenericLinkingServices.GenerateCompleteLink(documentID, objectID, sapDocType, "BUS2081", out errorResults);
             }
@@ -94,7 +94,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink {
         public static bool GetInvoiceDetails(string objID, string senderID, out BAPI_INCINV_DETAIL_HEADER headerData, out BAPI_INCINV_DETAIL_ADDRESSDATA addressData, out BAPI_INCINV_DETAIL_ACCOUNT[] accountData, out BAPI_INCINV_DETAIL_GL_ACCOUNT[] glAccountData, out BAPI_INCINV_DETAIL_ITEM[] lineItemData, out BAPI_INCINV_DETAIL_MATERIAL[] materialData, out BAPI_INCINV_DETAIL_TAX[] taxData, out BAPI_INCINV_DETAIL_VENDORSPLIT[] vendorItemSplitData, out BAPI_INCINV_DETAIL_WITHTAX[] withTax) {
             // Splits on a fixed 10-character document number at the start, so the key must be
             // number-first, e.g. "51056001232024" -> number "5105600123", year "2024". Strings
-            // shorter than 10 characters throw. This is the reverse of the year-first order built
+            // shorter than 10 characters throw. This matches the number-first order built
             // by GenerateInvoice and ParkInvoice.
             string FYear = objID.Substring(10);
             string iDocNum = objID.Substring(0, 10);

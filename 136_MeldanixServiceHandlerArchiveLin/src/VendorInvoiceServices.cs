@@ -27,7 +27,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink {
             
             string objectID = "";
             if ((errorResults.Length < 1)) {
-                // Only the document number forms the object id, unlike the fiscal year plus number
+                // Only the document number forms the object id, unlike the number plus fiscal year
                 // key used for incoming invoices.
                 objectID = invoiceDocNum;
                 // We have a valid SAP invoice, go ahead and create the bi-directional link.
