@@ -75,12 +75,18 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 				Hashtable requestDestinations = new Hashtable();
 
 				// Groups barcodes by destination name so that each destination gets a single
-				// writer connection. A doc type with no repository would fail here with a null
-				// dereference and stop the whole run.
+				// writer connection. A doc type with no repository is skipped and its barcode
+				// stays stored for a later run.
 				foreach (ArchiveLinkBarcodeInternalInfo internalBarcode in internalBarcodes.GetArchiveLinkBarcodeInternalInfoList()) 
 				{
 					//Find out which document type we are working with
 					long docTypeNum = internalBarcode.DocumentTypeNum;
+					
+					//Skip barcodes whose document type has no configured repository
+					if (repos.GetRepositoryByDoctypeID(docTypeNum) == null) 
+					{
+						continue;
+					}//end if
 					
 					//Which destination is this document type going to?
 					string destinationKey = repos.GetRepositoryByDoctypeID(docTypeNum).Destination.Name;
