@@ -28,9 +28,16 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 		#region Methods
 		public void AppendSubStream(OBALSubstream subStream) 
 		{
+			if(_stream != null) 
+			{
+				ContentLength -= _stream.Size;
+				if(!ReferenceEquals(_stream, subStream)) 
+				{
+					((System.IDisposable)_stream).Dispose();
+				}//end if
+			}//end if
 			_stream = subStream;
-			// Adds to the existing length instead of setting it, so appending more than once makes
-			// the length larger than the single stream kept.
+			// Replaces the previous stream's size with the new one, so the length matches the single stream kept.
 			ContentLength += subStream.Size;
 		}//end AppendSubStream()
 
