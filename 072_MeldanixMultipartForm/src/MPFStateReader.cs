@@ -178,7 +178,7 @@ namespace Meldanix.MultipartForm
                 return item;
             }
 
-            string[] nvArr = line.Split(colonDelimiter);
+            string[] nvArr = line.Split(colonDelimiter, 2);
             if (nvArr.Length < 1)
             {
                 throw new Exception("Malformed header line.");

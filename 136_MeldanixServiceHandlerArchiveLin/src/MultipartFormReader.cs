@@ -58,9 +58,8 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 
 			if( line.Length > 0 )
 			{
-				// Splits on every colon, so a value that contains ':' loses everything after the
-				// second colon.
-				string[] tokens = line.Split(colonDelimiter);
+				// Splits on the first colon only, so a value that contains ':' is kept whole.
+				string[] tokens = line.Split(colonDelimiter, 2);
 
 				if( tokens.Length < 1 )
 					throw new System.Exception("Malformed header line.");
