@@ -40,7 +40,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 
 		/// <summary>
 		/// When streams are queued, the raw ranges are written with no boundaries. Otherwise each
-		/// part is framed by the boundary, and the last marker is the same opening form.
+		/// part is framed by the boundary, and the last marker is the closing form.
 		/// </summary>
 		public void WriteSelf(HttpResponse response) 
 		{
@@ -49,6 +49,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 
 			if(_streamList.Count > 0) 
 			{
+				response.AddHeader("Content-Length", ContentLength.ToString());
 				foreach(OBALSubstream stream in _streamList) 
 				{
 					writeStream(response, stream);
@@ -67,14 +68,14 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 					part.WriteSelf(response);
 				}//end foreach
 
-				response.BinaryWrite(boundaryBytes);
+				response.BinaryWrite(Encoding.ASCII.GetBytes(
+					string.Format("--{0}--\r\n", Boundary)));
 			}//end else
 		}//end WriteSelf()
 
 
 		/// <summary>
-		/// Adds a Content-Length header for each stream before writing it. With several streams,
-		/// this adds the header more than once.
+		/// Writes the stream's range; WriteSelf sends the Content-Length header for all the streams.
 		/// </summary>
 		public static void writeStream(HttpResponse response, OBALSubstream stream) 
 		{
@@ -88,9 +89,6 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 
 					//Get the content-length
 					int remainingBytes = stream.Size;
-
-					//Write headers
-					response.AddHeader("Content-Length", remainingBytes.ToString());
 
 					do 
 					{
