@@ -65,7 +65,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 
 		/// <summary>
 		/// Builds the whole multipart body in memory: each part is boundary, headers and body,
-		/// followed by one final boundary. No CRLF comes between a body and the next boundary.
+		/// followed by the closing boundary. A CRLF ends each body before the next boundary.
 		/// </summary>
 		public static byte[] GetData(MultipartFormPartList parts, string boundary)
 		{
@@ -84,10 +84,13 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 
 					//Write the body
 					writeBody(stream, part.Body);
+					stream.Write(Encoding.ASCII.GetBytes(CRLF), 0, CRLF.Length);
 				}//end foreach
 
 				//Write ending boundary marker
-				stream.Write(boundaryBytes, 0, boundaryBytes.Length);
+				byte[] endBoundaryBytes = Encoding.ASCII.GetBytes(
+					string.Format("--{0}--\r\n", boundary));
+				stream.Write(endBoundaryBytes, 0, endBoundaryBytes.Length);
 
 				//Get the bytes of the stream
 				ret = stream.ToArray();
