@@ -70,9 +70,17 @@ namespace Meldanix.ServiceHandler.ArchiveLink
 			}//end else
 
 			byte[] buffer = new byte[length];
-			// The number of bytes actually read is ignored, so a short read leaves zero bytes at
-			// the end of the buffer.
-			_baseStream.Read(buffer, 0, length);
+			// Reads repeatedly until the buffer is full or the base stream ends.
+			int totalRead = 0;
+			while(totalRead < length) 
+			{
+				int bytesRead = _baseStream.Read(buffer, totalRead, length - totalRead);
+				if(bytesRead <= 0) 
+				{
+					break;
+				}//end if
+				totalRead += bytesRead;
+			}//end while
 
 			return buffer;
 		}//end Read()
