@@ -687,6 +687,7 @@ namespace Meldanix.Rendering.Convertors
             protected override FileStream performConversion(Stream originalStream, TargetFileType targetFileType, ConversionProperties conversionProperties)
             {
                 _conversionProperties = conversionProperties;
+                _targetFileType = targetFileType;
                 _reformattedStream = createNewFileStream();
 
                 try
@@ -1478,9 +1479,9 @@ namespace Meldanix.Rendering.Convertors
 
             private string streamToString(Stream stream)
             {
-                // Disposing the reader also closes the input stream, so the base class cannot
-                // restore the caller's stream position afterwards.
-                using (TextReader textReader = new StreamReader(stream))
+                // The reader leaves the input stream open, so the base class can restore the
+                // caller's stream position afterwards.
+                using (TextReader textReader = new StreamReader(stream, System.Text.Encoding.UTF8, true, 1024, true))
                 {
                     return textReader.ReadToEnd();
                 }
