@@ -329,7 +329,7 @@ namespace Meldanix.Core.Unity
         public IEnumerable<AssemblyInfo> GetImportedAssemblies()
         {
             IQuery query = Select.From<unityassemblyinfo>()
-                .Where.Column(unityassemblyinfo.Columns.ASSEMBLYTYPE).Equals.Value
+                .Where.Column(unityassemblyinfo.Columns.ASSEMBLYTYPE).NotEquals.Value
                 .OrderAscendingBy.Column(unityassemblyinfo.Columns.ASSEMBLYDISPNAME)
                     .OrderDescendingBy.Column(unityassemblyinfo.Columns.ASSEMBLYFULLNAME)
                 .EndQuery;
@@ -364,7 +364,7 @@ namespace Meldanix.Core.Unity
             // Both conditions are bound in order: the type, then the status. The status enum is
             // cast to long for the same reason as the type value.
             IQuery query = Select.From<unityassemblyinfo>()
-                .Where.Column(unityassemblyinfo.Columns.ASSEMBLYTYPE).Equals.Value
+                .Where.Column(unityassemblyinfo.Columns.ASSEMBLYTYPE).NotEquals.Value
                 .And.Column(unityassemblyinfo.Columns.ASSEMBLYSTATUS).Equals.Value
                 .OrderAscendingBy.Column(unityassemblyinfo.Columns.ASSEMBLYDISPNAME)
                 .OrderDescendingBy.Column(unityassemblyinfo.Columns.ASSEMBLYFULLNAME)
@@ -419,7 +419,9 @@ namespace Meldanix.Core.Unity
                 unityprojectver versionInfo = result?.GetDataObject<unityprojectver>();
                 if (resultAssemblyInfo != null)
                 {
-                    assemblies.Add(new AssemblyInfo(resultAssemblyInfo, versionInfo.unityprojectnum, versionInfo.projectversionnum));
+                    assemblies.Add(versionInfo != null
+                        ? new AssemblyInfo(resultAssemblyInfo, versionInfo.unityprojectnum, versionInfo.projectversionnum)
+                        : new AssemblyInfo(resultAssemblyInfo));
                 }
             }
 
