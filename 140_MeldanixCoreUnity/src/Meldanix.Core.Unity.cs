@@ -205,10 +205,9 @@ namespace Meldanix.Core.Unity
 							}
 							else
 							{
-								// Every automation assembly is written to this one fixed file
-								// name, so two such references in one compile overwrite each
-								// other.
-								var assemblyPath = Path.Combine(_compilationPath, "Meldanix.Unity.Automation.dll");
+								// Each automation assembly is written to a file named after its
+								// simple assembly name.
+								var assemblyPath = Path.Combine(_compilationPath, name.Name + ".dll");
 								using (var stream = File.OpenWrite(assemblyPath))
 								{
 									stream.Write(assemblyBytes, 0, assemblyBytes.Length);
