@@ -25,13 +25,9 @@ namespace Meldanix.Core.Unity.Modules
         public Integration Authenticate(string identity)
         {
             identity = (identity ?? string.Empty).Trim().Normalize();
-            // A disabled match is treated as unknown, so the request falls back to the default
-            // integration.
-            Integration result =
-                GetByIdentityNameSafe(identity) is Integration candidate &&
-                candidate.Status != Integration.Statuses.Disabled ?
-                candidate :
-                null;
+            // A matching record, including a disabled one, is authenticated on its own status;
+            // only identities with no record fall back to the default integration.
+            Integration result = GetByIdentityNameSafe(identity);
 
             result = result != null ? AuthenticateKnown(result) : AuthenticateUnknown(identity);
 
@@ -58,8 +54,8 @@ namespace Meldanix.Core.Unity.Modules
 
         private Integration AuthenticateKnown(Integration candidate)
         {
-            // This branch is not reached from Authenticate, which has already filtered out
-            // disabled matches.
+            // A disabled match gives null without an error, as a disabled default does; it does
+            // not fall back to the default integration.
             if (candidate.Status == Integration.Statuses.Disabled)
             {
                 return null;
