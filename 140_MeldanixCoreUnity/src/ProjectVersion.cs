@@ -141,7 +141,10 @@ namespace Meldanix.Core.Unity
                             file.Version = srcDataAccess.GetLatestSourceInfoVersionNum(file.ID);
                         }
 
-                        data = srcDataAccess.CreateSourceFileParts(session.DataSourceName, file);
+                        foreach (var part in srcDataAccess.CreateSourceFileParts(session.DataSourceName, file))
+                        {
+                            data.Add(part);
+                        }
                     }
                 }
 
