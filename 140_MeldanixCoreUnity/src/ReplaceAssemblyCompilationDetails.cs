@@ -116,9 +116,10 @@ namespace Meldanix.Core.Unity
 		{
 			get
 			{
-				if (_references == null)
+				if (_references == null
+					&& CurrentVersion != null)
 				{
-					// Unlike the other getters, this one does not check CurrentVersion for null
+					// Like the other getters, this one checks CurrentVersion for null
 					// before calling it.
 					_references = CurrentVersion.GetReferences();
 				}
