@@ -63,10 +63,11 @@ namespace Meldanix.Core.Unity
         public IEnumerable<ScriptedOperation> GetScriptedOperations(string interfaceName)
         {
             // Operations are linked to an interface through their handler category, matched on
-            // handler number only.
+            // handler number and category number.
             IQuery query = Select.From<unityscriptedoper>()
                 .InnerJoin<unityhandlercat>()
                 .On.Column(unityhandlercat.Columns.UNITYHANDLERNUM).Equals.Column(unityscriptedoper.Columns.UNITYHANDLERNUM)
+                .And.Column(unityscriptedoper.Columns.UNITYHANDCATNUM).Equals.Column(unityhandlercat.Columns.UNITYHANDCATNUM)
                 .Where.Column(unityhandlercat.Columns.INTERFACENAME).Equals.Value
                 .EndQuery;
 
