@@ -388,6 +388,7 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
                     Stream stream = streams[streamIndexCounter++];
                     byte[] buffer = new byte[stream.Length];
                     stream.Read(buffer, 0, buffer.Length);
+                    stream.Close();
                     // Uploaded code is decoded as UTF-16 little endian, matching how
                     // AddCodeToResponse encodes it.
                     string code = Encoding.Unicode.GetString(buffer);
@@ -396,6 +397,7 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
                 codeFiles.Add(info);
             }
 
+            StreamService.RemoveStreamedFileListFromPool(filelist);
             return codeFiles;
         }
 
