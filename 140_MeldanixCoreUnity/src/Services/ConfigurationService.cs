@@ -479,6 +479,7 @@ namespace Meldanix.Core.Unity.Services
 
             var connInfo = UnityConnectionInfo.GetConnectionInfo(this.Session, id);
 
+            this.SoaResponse.AddParameter("connectionName", connInfo.Name);
             this.SoaResponse.AddParameter("connectionType", connInfo.ConnectionType);
             this.SoaResponse.AddParameter("connectionString", connInfo.ConnectionString);
             this.SoaResponse.AddParameter("connectionDescription", connInfo.Description);
@@ -1755,6 +1756,10 @@ namespace Meldanix.Core.Unity.Services
                     if (projects.FirstOrDefault(p => p.ID.Equals(project.ID)) != null)
                     {
                         projectVersion = Project.Store(this.Session, project, comments, sourceFiles, references);
+                    }
+                    else
+                    {
+                        saveScript = false;
                     }
                 }
             }
