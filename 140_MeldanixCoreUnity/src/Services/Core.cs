@@ -322,7 +322,7 @@ namespace Meldanix.Core.Unity.Services
 				{
 					// The override is released in finally, so it can never outlive this request,
 					// even when storing throws.
-					overrideDocPrivDisposable = Session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.StoreRenditions);
+					overrideDocPrivDisposable = Session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.StoreRevisions);
 				}
 
 				Document doc = ServiceUtility.GetDocumentByIDWithDeletedCheck(this.Session, sm.DocumentID);
@@ -930,10 +930,12 @@ namespace Meldanix.Core.Unity.Services
 			else
 				if (prevLock.Status == DocumentLock.ErrorAlreadyLocked || prevLock.Status == DocumentLock.ErrorUserLocked)
 				{
-					// UserID here is the current session's user, not the user recorded as holding
-					// the lock.
+					// UserID here is the user recorded as holding the lock, when one is known.
 					SoaResponse.AddParameter("Status", prevLock.Status);
-					SoaResponse.AddParameter("UserID", this.Session.User.ID);
+					if (prevLock.UserWithLock != null)
+					{
+						SoaResponse.AddParameter("UserID", prevLock.UserWithLock.ID);
+					}
 				}
 			if (prevLock.LockTime.HasValue)
 			{
