@@ -631,7 +631,7 @@ namespace Meldanix.Core.Unity.Services
 			}
 			foreach (DictionaryEntry de in fieldsElement.Properties)
 			{
-				string value = (string)de.Value;
+				string value = de.Value as string;
 				// In Version2 the first character of each incoming key is a prefix that is
 				// stripped before use, so "xName" becomes "Name". A key of null stays null.
 				string key = fieldSerializationVersion == FieldSerializationVersion.Version2 ? ((string)de.Key)?.Substring(1) : (string)de.Key;
