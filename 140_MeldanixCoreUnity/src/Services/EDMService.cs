@@ -112,12 +112,13 @@ namespace Meldanix.Core.Unity.Services
                 if (newCOStatus == CheckOutItemPersistent.CheckOutStatus.AlreadyCheckedOut)
                 {
                     // Reloads the competing item so CheckedOutUserID can name its owner; the
-                    // status it sets is overwritten right below by the converted value.
+                    // status it sets is kept as the result for this case.
                     checkPreviousCheckout(docID, ref status, out coItemPersist);
                 }
 
                 // Convert CheckOutStatus to Unity's and Write to diagnostics
-                status = convertToUnityEnum(newCOStatus);
+                if (newCOStatus != CheckOutItemPersistent.CheckOutStatus.AlreadyCheckedOut)
+                    status = convertToUnityEnum(newCOStatus);
                 // Called with the item from the re-check, so for AlreadyCheckedOut the logged user
                 // is the one who won the race.
                 writeToDiagnostics(docID, newCOStatus, coItemPersist);
@@ -237,8 +238,8 @@ namespace Meldanix.Core.Unity.Services
                 case CheckOutItemPersistent.CheckOutStatus.DocumentLocked:
                     return CheckOutStatus.Failure;
                 default:
-                    // AlreadyCheckedOut has no case here; checkOut only reaches this for it in the
-                    // race path, so adding cases changes what clients receive there.
+                    // AlreadyCheckedOut has no case here; checkOut keeps the status from its
+                    // re-check for it instead of converting.
                     throw new InvalidOperationException("Cannot convert CheckoutStatus - " + coStatus.ToString() + " to Unity CheckOutStatus");
             }
         }
