@@ -333,10 +333,11 @@ namespace Meldanix.Core.Unity.Services {
 			{
 				while( ksdResults.MoveNext() )
 				{
-					ksData = ksdResults.Current;
-
-					if( ksData.ID == reqKeysetDataID )
+					if( ksdResults.Current.ID == reqKeysetDataID )
+					{
+						ksData = ksdResults.Current;
 						break;
+					}
 				}
 			}
 
