@@ -76,8 +76,8 @@ namespace Meldanix.Core.Unity.Services
           element.Properties.Add("act", Localization.Strings.GetString(entry.ActionStringConstant, System.Threading.Thread.CurrentThread.CurrentCulture));
           elementList.Add(element);
         }
-        // The response is written under "log" while the declared out parameter is "Log".
-        SoaResponse.AddParameter("log", elementList);
+        // The response is written under the declared out parameter name "Log".
+        SoaResponse.AddParameter("Log", elementList);
       }
     }
   }
