@@ -395,6 +395,10 @@ namespace Meldanix.Core.Unity.Services
                 if (User.AccessPermissionsWithOverrides(this.Session, ClientPrivilege.BatchScanQueueRw))
                 {
                     ScanQueue sq = ScanQueue.GetScanQueues(this.Session).Find(scanQueueId);
+                    if (sq == null)
+                    {
+                        throw new InvalidOperationException($"Cannot find the specified scan queue# {scanQueueId}");
+                    }
                     if(batch is BatchScan)
                     {
                         (batch as BatchScan).ScanQueue = sq;
