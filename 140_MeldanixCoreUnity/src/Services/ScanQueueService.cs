@@ -127,6 +127,11 @@ namespace Meldanix.Core.Unity.Services
 
             // 1.  Get the sscan queue that was requested
             ScanQueue queue = ScanQueue.GetScanQueues(this.Session).Find(GetRequestProperty("ID", (long)0));
+            if (queue == null)
+            {
+                SoaResponse.AddParameter("list", BatchServiceModel.CreateElementList(new BatchScanList()));
+                return;
+            }
 
             // 2.  Query for all BatchScans and CommittedBatchScans associated with that scan queue
             BatchQuery query = new BatchQuery(this.Session);
