@@ -268,7 +268,7 @@ namespace Meldanix.Core.Unity
 
 			Meldanix.Common.Guard.StringIsNotNullOrEmpty(name, nameof(name));
 
-			string sanitizedName = SanitizeItemName(session, name, configItem);
+			string sanitizedName = scopeId != configItem.ScopeId ? SanitizeItemName(session, name, scopeId) : SanitizeItemName(session, name, configItem);
 
 			ConfigurationItemDataAccess cisda = new ConfigurationItemDataAccess(session);
 
