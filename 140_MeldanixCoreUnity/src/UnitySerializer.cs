@@ -816,6 +816,10 @@ namespace Meldanix.Core.Unity
 						IWorkItemWithKeywords kwWorkItem = wiContent as IWorkItemWithKeywords;
 						if( kwWorkItem != null )
 						{
+							if( wisXmlContent == null )
+							{
+								wisXmlContent = new Types.Element();
+							}
 							ElementList xmlKwRecords = Serialize( kwWorkItem.KeywordRecords.Cast<Meldanix.Common.Core.Keywords.KeywordRecord>(), session );
 							wisXmlContent.SetProperty( "KeywordRecords", xmlKwRecords );
 						}
