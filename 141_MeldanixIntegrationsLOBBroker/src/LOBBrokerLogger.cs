@@ -50,8 +50,8 @@ namespace Meldanix.Integrations.LOBBroker
 		}
 
 		/// <summary>
-		/// Sends a property dictionary as the state with a null formatter. Sinks therefore receive
-		/// structured fields, and the formatted message text depends on the provider.
+		/// Sends a property dictionary as the state with a formatter that returns the message. Sinks
+		/// therefore receive structured fields, and the formatted message text is the message.
 		/// </summary>
 		internal virtual void Log(
 			LogLevel level, 
@@ -68,7 +68,7 @@ namespace Meldanix.Integrations.LOBBroker
 				properties["Message"] = message;
 				properties["DataSource"] = dataSource;
 				properties["Context"] = context;
-				ILogger.Log(level, eventId, properties, ex, null);
+				ILogger.Log(level, eventId, properties, ex, (state, error) => message);
 			}
 		}
 
