@@ -73,6 +73,7 @@ namespace Meldanix.Integrations.LOBBroker
 			// Reset must re-run priming, because Clear leaves _root in place with emptied fields
 			// rather than nulling it.
 			ClearNode (_root);
+			_numNodes = 0;
 			PrimeTree ();
 		}
 
@@ -603,13 +604,13 @@ namespace Meldanix.Integrations.LOBBroker
 		}
 
 		/// <summary>
-		/// Reports true, but no method here takes _syncObject.
+		/// Reports false, because no method here takes _syncObject.
 		/// </summary>
 		public bool IsSynchronized
 		{
 			get
 			{
-				return true;
+				return false;
 			}
 		}
 
