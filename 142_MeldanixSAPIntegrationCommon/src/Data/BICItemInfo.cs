@@ -70,8 +70,8 @@ namespace Meldanix.SAPIntegration.Common.Data
 		public BicItemInfo()
 		{
 
-			// The DataFormat setter below runs UpdateFileName before fileName is assigned, so the
-			// name it builds here is only the extension; line 75 rebuilds it once the GUID is set.
+			// The DataFormat setter below runs UpdateFileName before fileName is assigned, so it
+			// leaves the name unset here; line 75 builds it once the GUID is set.
 			dataObject = new Schema.sapbicqueue();
 			DataFormat = IDocType.Xml;
 
@@ -147,8 +147,8 @@ namespace Meldanix.SAPIntegration.Common.Data
 						_extension = ".bin";
 						break;
 				}
-				// Every format change rewrites bicfilename from fileName, so a FileName set by
-				// hand is replaced.
+				// Every format change rewrites bicfilename from fileName when it is set, so a
+				// FileName set by hand is replaced.
 				UpdateFileName();
 			}
 		}
@@ -166,10 +166,12 @@ namespace Meldanix.SAPIntegration.Common.Data
 
 
 		/// <summary>
-		/// bicfilename is always fileName followed by the current extension.
+		/// bicfilename is fileName followed by the current extension; a stored name is kept while fileName is unset.
 		/// </summary>
 		private void UpdateFileName()
 		{
+			if (fileName == null)
+				return;
 			dataObject.bicfilename = fileName + _extension;
 		}
 
