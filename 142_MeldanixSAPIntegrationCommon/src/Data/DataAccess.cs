@@ -65,17 +65,20 @@ namespace Meldanix.SAPIntegration.Common.Data
 		{
             get
             {
-                // The count is checked without the lock, so concurrent first callers may each run
-                // a load inside the lock in turn. LoadConfigurationInfo fills the static
+                // The count is checked without the lock and again inside it, so only the first
+                // caller runs the load. LoadConfigurationInfo fills the static
                 // _configInfo directly rather than returning a new list.
                 if (_configInfo.Count < 1)
                 {
                     lock (_configInfo)
                     {
-                        // The static getter has no session, so the data source name comes from the
-                        // "dmsDataSource" app setting.
-                        DataAccess da = new DataAccess(ConfigurationManager.AppSettings["dmsDataSource"]);
-                        da.LoadConfigurationInfo();
+                        if (_configInfo.Count < 1)
+                        {
+                            // The static getter has no session, so the data source name comes from the
+                            // "dmsDataSource" app setting.
+                            DataAccess da = new DataAccess(ConfigurationManager.AppSettings["dmsDataSource"]);
+                            da.LoadConfigurationInfo();
+                        }
                     }
                 }
                 return _configInfo;
@@ -176,6 +179,7 @@ namespace Meldanix.SAPIntegration.Common.Data
             // The flag is set before loading. Getters that arrive during the load skip the lock
             // and may see a partly filled list. If the load throws, the flag stays true and no
             // reload happens until InvalidateCache clears it.
+            _barcodeconfigInfo = new BarCodeConfigInfo();
             _barcodeconfigInfo.Initialized = true;
             IQuery selectQuery = Select.From<sapbarcodeconfig>().EndQuery;
             try
@@ -232,19 +236,21 @@ namespace Meldanix.SAPIntegration.Common.Data
                         Where.Column(sapbarcodeconfig.Columns.PROPERTY).Equals.Value.End.AddParameters(ei.Name);
                         if (ei.Name == "Password")
                         {
-							BarCodeConfigInfoItem newEi = new BarCodeConfigInfoItem();
+							BarCodeConfigInfoItem newEi = new BarCodeConfigInfoItem(ei.DataObject);
+							string plainPassword = ei.Value;
 							newEi.Value = cpPbaPassword.EncryptedValue;
                             _dbContext.Update<sapbarcodeconfig>(newEi.DataObject);
+							ei.Value = plainPassword;
                         }
 						else if (ei.Name == "PwCryptotype")
 						{
-							BarCodeConfigInfoItem newEi = new BarCodeConfigInfoItem();
+							BarCodeConfigInfoItem newEi = new BarCodeConfigInfoItem(ei.DataObject);
 							newEi.Value = cpPbaPassword.AlgorithmID.Value.ToString();
 							_dbContext.Update<sapbarcodeconfig>(newEi.DataObject);
 						}
 						else if (ei.Name == "PwInitvectordata")
 						{
-							BarCodeConfigInfoItem newEi = new BarCodeConfigInfoItem();
+							BarCodeConfigInfoItem newEi = new BarCodeConfigInfoItem(ei.DataObject);
 							newEi.Value = cpPbaPassword.Entropy;
 							_dbContext.Update<sapbarcodeconfig>(newEi.DataObject);
 						}
@@ -303,11 +309,10 @@ namespace Meldanix.SAPIntegration.Common.Data
                         }
 						else if (ei.Name == "pwCryptotype")
 						{
-							// A crypto-type row is written only when its value differs from the
-							// one currently cached.
-							SAPConfigInfoItem newEi = new SAPConfigInfoItem(_configInfo.Find(ei.Name).DataObject);
-							if (newEi.DataObject.propvalue != ei.DataObject.propvalue)
-								_dbContext.Update<sapconfig>(ei.DataObject);
+							// A crypto-type row always records the algorithm of the encryption
+							// made above.
+							ei.Value = cp.AlgorithmID.Value.ToString();
+							_dbContext.Update<sapconfig>(ei.DataObject);
 						}
 						else if (ei.Name == "pwInitvectordata")
 						{
@@ -324,9 +329,8 @@ namespace Meldanix.SAPIntegration.Common.Data
 						}
 						else if (ei.Name == "pbaCryptotype")
 						{
-							SAPConfigInfoItem newEi = new SAPConfigInfoItem(_configInfo.Find(ei.Name).DataObject);
-							if (newEi.DataObject.propvalue != ei.DataObject.propvalue)
-								_dbContext.Update<sapconfig>(ei.DataObject);
+							ei.Value = cpPbaPassword.AlgorithmID.Value.ToString();
+							_dbContext.Update<sapconfig>(ei.DataObject);
 						}
 						else if (ei.Name == "pbaInitvectordata")
 						{
