@@ -29,7 +29,7 @@ namespace Meldanix.SAPIntegration.Common.Data.ILM
         ArchiveLinkILMReference alinkilm_ref = null;
         var qry = Meldanix.Data.StaticQuery.Select.Columns(FenteLor.sapilmretention.Columns.All, FenteLor.sapilmlegalhold.Columns.All)
                                             .From<FenteLor.sapilmretention>().LeftOuterJoin<FenteLor.sapilmlegalhold>()
-                                            .On.Column(FenteLor.sapilmretention.Columns.SAPDOCID).Equals.Column(FenteLor.sapilmlegalhold.Columns.SAPDOCID).And.Column(FenteLor.sapilmretention.Columns.ARCHIVELINKDOCNUM).Equals.Column(FenteLor.sapilmlegalhold.Columns.ARCHIVELINKDOCNUM)
+                                            .On.Column(FenteLor.sapilmretention.Columns.SAPDOCID).Equals.Column(FenteLor.sapilmlegalhold.Columns.SAPDOCID).And.Column(FenteLor.sapilmretention.Columns.ARCHIVELINKDOCNUM).Equals.Column(FenteLor.sapilmlegalhold.Columns.ARCHIVELINKDOCNUM).And.Column(FenteLor.sapilmlegalhold.Columns.LEGALHOLDSTATUS).Equals.ConstantValue(1)
                                             .Where.Column(FenteLor.sapilmretention.Columns.EMPTYBINRESOURCE).Equals.Value.And.Column(FenteLor.sapilmretention.Columns.ILMSTATUS).Equals.ConstantValue(1).EndQuery;
 
         // SingleOrDefault throws if more than one active retention row matches the resource name,
@@ -295,7 +295,7 @@ namespace Meldanix.SAPIntegration.Common.Data.ILM
         var qry = Meldanix.Data.StaticQuery.Select.Columns(FenteLor.sapdocument.Columns.All, FenteLor.sapilmretention.Columns.All, FenteLor.sapilmlegalhold.Columns.All)
                                             .From<FenteLor.sapdocument>().LeftOuterJoin<FenteLor.sapilmretention>()
                                             .On.Column(FenteLor.sapdocument.Columns.SAPDOCID).Equals.Column(FenteLor.sapilmretention.Columns.SAPDOCID).And.Column(FenteLor.sapdocument.Columns.ARCHIVELINKDOCNUM).Equals.Column(FenteLor.sapilmretention.Columns.ARCHIVELINKDOCNUM)
-                                            .LeftOuterJoin<FenteLor.sapilmlegalhold>().On.Column(FenteLor.sapilmretention.Columns.SAPDOCID).Equals.Column(FenteLor.sapilmlegalhold.Columns.SAPDOCID).And.Column(FenteLor.sapilmretention.Columns.ARCHIVELINKDOCNUM).Equals.Column(FenteLor.sapilmlegalhold.Columns.ARCHIVELINKDOCNUM)
+                                            .LeftOuterJoin<FenteLor.sapilmlegalhold>().On.Column(FenteLor.sapilmretention.Columns.SAPDOCID).Equals.Column(FenteLor.sapilmlegalhold.Columns.SAPDOCID).And.Column(FenteLor.sapilmretention.Columns.ARCHIVELINKDOCNUM).Equals.Column(FenteLor.sapilmlegalhold.Columns.ARCHIVELINKDOCNUM).And.Column(FenteLor.sapilmlegalhold.Columns.LEGALHOLDSTATUS).Equals.ConstantValue(1)
                                             .Where.Column(FenteLor.sapdocument.Columns.SAPDOCID).Equals.Value.And.Column(FenteLor.sapdocument.Columns.RETENTIONACTIVE).Equals.ConstantValue(1)
                                             .And.Column(FenteLor.sapilmretention.Columns.ILMSTATUS).Equals.ConstantValue(1)
                                             .EndQuery;
