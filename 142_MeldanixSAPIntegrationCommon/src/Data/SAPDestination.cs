@@ -246,9 +246,8 @@ namespace Meldanix.SAPIntegration.Common.Data
 		public DestinationOptions Options
 		{
 			get{ return (DestinationOptions)dataObject.flags; }
-			// XORs the stored flags with the given value instead of replacing them. For example,
-			// with flags 1, setting HTTPS (1) gives 0.
-			set{ dataObject.flags = dataObject.flags ^ Convert.ToInt64(value); }
+			// Replaces the stored flags with the given value.
+			set{ dataObject.flags = Convert.ToInt64(value); }
 		}
 
 		/// <summary>
@@ -257,8 +256,8 @@ namespace Meldanix.SAPIntegration.Common.Data
 		public bool HTTPS
 		{
 			get{ return IsOn(DestinationOptions.HTTPS); }
-			// ORs in 1 for true and 0 for false. Setting false therefore never clears HTTPS.
-			set{ dataObject.flags = dataObject.flags | Convert.ToInt64(value); }
+			// Sets the HTTPS flag for true and clears it for false.
+			set{ dataObject.flags = value ? (dataObject.flags | (long)DestinationOptions.HTTPS) : (dataObject.flags & ~(long)DestinationOptions.HTTPS); }
 		}
 
 		/// <summary>
@@ -266,8 +265,7 @@ namespace Meldanix.SAPIntegration.Common.Data
 		/// </summary>
 		public void ToggleOption(DestinationOptions option)
 		{
-			// Options applies XOR itself, so this line sets flags to flags ^ (flags ^ option),
-			// which is just option; every other flag is cleared.
+			// Options replaces the stored flags, so only the given option is flipped.
 			this.Options = this.Options ^ option;
 		}
 
