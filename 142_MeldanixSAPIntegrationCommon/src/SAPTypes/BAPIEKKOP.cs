@@ -26,31 +26,31 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
 		private string _Delete_Ind;
 
 		/// <summary>
-		/// These elements omit the explicit unqualified form used in the header and text records,
-		/// so their namespace follows the serializer's default.
+		/// These elements use the explicit unqualified form used in the header and text records,
+		/// so they carry no namespace.
 		/// </summary>
-		[XmlElement( "PARTNERDESC" )]
+		[XmlElement( "PARTNERDESC", Form = XmlSchemaForm.Unqualified )]
 		public string Partnerdesc
 		{
 			get { return _Partnerdesc; }
 			set { _Partnerdesc = value; }
 		}
 
-		[XmlElement( "LANGU" )]
+		[XmlElement( "LANGU", Form = XmlSchemaForm.Unqualified )]
 		public string Langu
 		{
 			get { return _Langu; }
 			set { _Langu = value; }
 		}
 
-		[XmlElement( "BUSPARTNO" )]
+		[XmlElement( "BUSPARTNO", Form = XmlSchemaForm.Unqualified )]
 		public string Buspartno
 		{
 			get { return _Buspartno; }
 			set { _Buspartno = value; }
 		}
 
-		[XmlElement( "DELETE_IND" )]
+		[XmlElement( "DELETE_IND", Form = XmlSchemaForm.Unqualified )]
 		public string Delete_Ind
 		{
 			get { return _Delete_Ind; }
