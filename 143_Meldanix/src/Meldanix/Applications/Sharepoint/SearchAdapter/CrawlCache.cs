@@ -41,7 +41,11 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
         public static void Remove(long ContentLastModID)
         {
             // remove the item from cache
-            GetCache().Remove(ContentLastModID);
+            Hashtable ht = GetCache();
+            lock (ht.SyncRoot)
+            {
+                ht.Remove(ContentLastModID);
+            }
             DocResultsTimer.Stop();
             DocResultsTimer.Start();
         }
