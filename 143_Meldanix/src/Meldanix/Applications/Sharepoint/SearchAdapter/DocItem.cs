@@ -333,6 +333,8 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
 				privileges.Add(DocumentPrivilege.GetObjectForFullTextSearch);
 				privileges.Add(DocumentPrivilege.GetDocument);
 				Rendition docRend;
+				if (obDocument == null)
+					return string.Empty;
 				// Only fetching the rendition needs the override. The checks after the block run
 				// with normal privileges.
 				using(securityOverride.OverrideDocumentTypePrivilegeChecks(privileges))
@@ -411,6 +413,8 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
 			privileges.Add(DocumentPrivilege.GetObjectForFullTextSearch);
 			privileges.Add(DocumentPrivilege.GetDocument);
 			Rendition docRend;
+			if (obDocument == null)
+				return new MemoryStream();
 			using (securityOverride.OverrideDocumentTypePrivilegeChecks(privileges))
 			{
 				docRend = obDocument.DefaultRenditionOfLatestRevision;
@@ -465,7 +469,7 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
 			{
 				// Reading the document here runs the lazy load, so a deleted document is removed
 				// from the crawl records as a side effect of building the link.
-				return POPURL + this.obDocument.ID.ToString();
+				return this.obDocument == null ? string.Empty : POPURL + this.obDocument.ID.ToString();
 			}
 		}
 		
@@ -476,7 +480,7 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
 		{
 			get
 			{
-				return this.obDocument.Name;
+				return this.obDocument == null ? string.Empty : this.obDocument.Name;
 			}
 		}
 
@@ -500,6 +504,8 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
 			get
 			{
 				List<FilterProperty> fieldsToReturn = new List<FilterProperty>();
+				if (this.obDocument == null)
+					return fieldsToReturn;
 
 				// Encrypted keywords are skipped so their values never reach the index.
 				foreach (Keyword sysKeyword in this.obDocument.KeywordRecords.Keywords)
@@ -565,7 +571,7 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
 		{
 			get
 			{
-				return this.obDocument.Name;
+				return this.obDocument == null ? string.Empty : this.obDocument.Name;
 			}
 		}
 
