@@ -115,7 +115,7 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
                 if (record.ParentLastModID != 0)
                 {
                     ContentLastModified topLevelContentLastModified = GetTopLevelContentLastModified(da, record);
-                    if ((topLevelContentLastModified.ObjectType == OBContentType.DocumentTypeGroup) || (topLevelContentLastModified.ObjectType == OBContentType.DocumentType))
+                    if (topLevelContentLastModified != null && ((topLevelContentLastModified.ObjectType == OBContentType.DocumentTypeGroup) || (topLevelContentLastModified.ObjectType == OBContentType.DocumentType)))
                     {
                         // The record is deleted during the loop, but the list was already fetched,
                         // so the loop still runs over every entry it started with.
@@ -127,8 +127,8 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
 
         /// <summary>
         /// Follows ParentLastModID up until a record has no positive parent ID and returns that
-        /// record. The result is null if a parent lookup finds nothing, and the caller reads its
-        /// ObjectType without checking for null.
+        /// record. The result is null if a parent lookup finds nothing, and the caller checks for
+        /// null before reading its ObjectType.
         /// </summary>
         private static ContentLastModified GetTopLevelContentLastModified(ContentSourceDataAccess da, ContentLastModified documentRecord)
         {
