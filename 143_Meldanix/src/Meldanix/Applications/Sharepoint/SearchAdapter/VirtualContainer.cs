@@ -118,7 +118,7 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
 					//it contained a segment of items less than the SQLBatchSize
                     if (!hasMore && CrawlCache.Contains(CrawlItem.ParentLastModID))
                     {
-                        CrawlCache.Remove(CrawlItem.ID);
+                        CrawlCache.Remove(CrawlItem.ParentLastModID);
                     }
                 }
             }
