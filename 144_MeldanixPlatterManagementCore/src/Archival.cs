@@ -102,17 +102,23 @@ namespace Meldanix.PlatterManagement.Core
                     }
 
 
-                    // Pages that resolve to the same unique source path share one copied file, and
+                    // Pages that resolve to the same unique source path (and, for IPDF pages, the same
+                    // offset) share one copied file, and
                     // only the first one is actually copied. The mapping lives only for this call,
                     // so sharing never spans separate calls.
-                    if (!pageListDocDataMapping.TryGetValue(sourceInfo.GetUniquePath(), out storageRef))
+                    string mappingKey = sourceInfo.GetUniquePath();
+                    if (pageInfo.DisplayType == DisplayType.IPDF)
+                    {
+                        mappingKey += "|" + pageInfo.Offset;
+                    }
+                    if (!pageListDocDataMapping.TryGetValue(mappingKey, out storageRef))
                     {
                         using (Stream stream = getStreamForStorageAndPrepDocPage(sourceInfo, pageInfo))
                         {
                             StorageRef storage = CopyStreamToDiskgroup(diskgroupId, stream,
                                 sourceInfo.GetFileExtension(), pageInfo.FileType, pageInfo.TextEncoding);
                             storageRef = pageInfo.Create(storage);
-                            pageListDocDataMapping.Add(sourceInfo.GetUniquePath(), storageRef);
+                            pageListDocDataMapping.Add(mappingKey, storageRef);
                         }
                     }
                 }
