@@ -252,7 +252,7 @@ namespace Meldanix.PlatterManagement.Core
                 // A non-secure partial delete leaves the bytes in place and counts as success,
                 // since the other pages still reference the file.
                 if( bSecure )
-                    scrubbed = _context.Factory.GetFileAccessImpl().ScrubFile( _context, fileInfo.FilePath, fileInfo.Offset, fileInfo.Size );
+                    scrubbed = _context.Factory.GetFileAccessImpl().ScrubFile( _context, resolvedFile.UniquePath, fileInfo.Offset, fileInfo.Size );
 
                 if( !scrubbed && !processingIncompleteDelete )
                 {
