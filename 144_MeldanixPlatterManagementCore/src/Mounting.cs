@@ -108,9 +108,13 @@ namespace Meldanix.PlatterManagement.Core
         {
             platterMounted = false;
             var volumeAccess = _context.Factory.GetAccessProvider().GetVolumeAccess(file.DiskGroupNum, file.LogicalPlatterNum);
-            // If no copy in the search order has this number, platterAccess is null, and the calls
-            // that follow will fault.
+            // If no copy in the search order has this number, platterAccess is null, and null is
+            // returned.
             var platterAccess = volumeAccess.PlatterAccessInSearchOrder.FirstOrDefault(x => x.PlatterNum == physicalplatternum);
+            if (platterAccess == null)
+            {
+                return null;
+            }
 
             MountResults results = null;
             try
