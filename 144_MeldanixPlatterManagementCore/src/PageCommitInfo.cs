@@ -43,11 +43,12 @@ namespace Meldanix.PlatterManagement.Core
         }
 
         /// <summary>
-        /// ItemNum is left at 0 here; itemNum is stored only inside DGFileInfo.
+        /// itemNum is stored in ItemNum and inside DGFileInfo.
         /// </summary>
         internal PageCommitInfo(StorageRef storageRef, long itemNum = 0)
         {
             FileID = new DGFileID(storageRef.DiskgroupId, storageRef.LogicalPlatterId, storageRef.RelativePath);
+            ItemNum = itemNum;
             DGFileInfo = new DGFileInfo(FileID, 0, storageRef.Length, itemNum, 0);
         }
 
