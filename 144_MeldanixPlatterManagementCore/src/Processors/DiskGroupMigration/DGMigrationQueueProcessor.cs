@@ -113,7 +113,7 @@ namespace Meldanix.PlatterManagement.Core.Processors.DiskGroupMigration
                 PlatterManagement.DataObjects.DGMigratorJob                   lockedJob   = _migrationDataAccess.GetMigrationJob( job.JobNum );
                 // A job already closed is not updated again and does not count as completed by
                 // this run.
-                if ( lockedJob.Status == DGMJobStatus.Completed || lockedJob.Status == DGMJobStatus.EncounteredErrors )
+                if ( lockedJob == null || lockedJob.Status == DGMJobStatus.Completed || lockedJob.Status == DGMJobStatus.EncounteredErrors )
                 {
                     return false;
                 }
