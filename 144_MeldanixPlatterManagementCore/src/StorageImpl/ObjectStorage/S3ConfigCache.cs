@@ -54,8 +54,10 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
 
         internal void DumpCache()
         {
-            // _dgCacheInfos and _kmsKeys are not cleared here, so they keep their values across a
+            // _dgCacheInfos and _kmsKeys are cleared here too, so they are reread after a
             // dump.
+            _dgCacheInfos.Clear();
+            _kmsKeys.Clear();
             _cachePaths.Clear();
             _platterBuckets.Clear();
             _providers.Clear();
