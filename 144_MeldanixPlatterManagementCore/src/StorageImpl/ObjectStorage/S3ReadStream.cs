@@ -39,15 +39,24 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
         public override long Position { get { return _baseStream.Position; } set { _baseStream.Position = value; } }
 
         /// <summary>
-        /// This hides Stream.Dispose instead of overriding it, so the object store is released only
-        /// when Dispose is called through an S3ReadStream reference, including a using block on
-        /// that type; a using on a Stream or IDisposable reference releases neither.
+        /// This hides Stream.Dispose and forwards to it, so the base stream and the object store are
+        /// released by Dispose(bool) whichever reference or Close call is used.
         /// </summary>
         public new void Dispose()
         {
-            // The base stream is disposed before the object store it reads from.
-            _baseStream.Dispose();
-            ((IDisposable)_objectStore).Dispose();
+            base.Dispose();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                // The base stream is disposed before the object store it reads from.
+                _baseStream.Dispose();
+                ((IDisposable)_objectStore).Dispose();
+            }
+
+            base.Dispose(disposing);
         }
 
         public override void Flush()
