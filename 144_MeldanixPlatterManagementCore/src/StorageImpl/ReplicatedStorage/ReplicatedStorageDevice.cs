@@ -59,6 +59,10 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ReplicatedStorage
             {
                 string fakeFullPath = GetFakeReplPathForFile(fileID);
                 Directory.CreateDirectory(Path.GetDirectoryName(fakeFullPath));
+                if (File.Exists(fakeFullPath))
+                {
+                    File.SetAttributes(fakeFullPath, File.GetAttributes(fakeFullPath) & ~FileAttributes.ReadOnly);
+                }
                 File.Copy(sourceFullPath, fakeFullPath, true);
                 File.SetAttributes(fakeFullPath, File.GetAttributes(fakeFullPath) | FileAttributes.ReadOnly);
                 return true;
