@@ -141,8 +141,8 @@ namespace Meldanix.PlatterManagement.Core.Streams
 		/// <returns></returns>
 		public override long Seek(long offset, SeekOrigin origin)
 		{
-			// Offsets are turned into absolute parent offsets. The return value is the absolute
-			// parent position, not a window-relative one.
+			// Offsets are turned into absolute parent offsets. The return value is the
+			// window-relative position.
 			long newOffset = 0;
 
 			switch (origin)
@@ -204,7 +204,7 @@ namespace Meldanix.PlatterManagement.Core.Streams
 			// so that _curBasePosition is continuously valid
 
 			_curBasePosition = _stream.Seek(newOffset, origin);
-			return _curBasePosition;
+			return _curBasePosition - _startOffset;
 		}
 
 		/// <summary>
@@ -236,8 +236,12 @@ namespace Meldanix.PlatterManagement.Core.Streams
 		/// <remarks>This just passes the actual read through to the real stream</remarks>
 		public override IAsyncResult BeginRead(byte[] buffer, int offset, int count, AsyncCallback callback, object state)
 		{
-			// Async reads go straight to the parent: no clipping, and _curBasePosition is not
-			// updated.
+			// Async reads are clipped to the window; _curBasePosition is updated in EndRead.
+			if (_curBasePosition + count >= _endOffset)
+			{
+				count = (int) Math.Max(0, _endOffset - _curBasePosition);
+			}
+
 			return _stream.BeginRead(buffer, offset, count, callback, state);
 		}
 
@@ -253,7 +257,13 @@ namespace Meldanix.PlatterManagement.Core.Streams
 		/// <returns>How much I should read this time</returns>
 		public override int EndRead(IAsyncResult asyncResult)
 		{
-			return _stream.EndRead(asyncResult);
+			int bytesRead = _stream.EndRead(asyncResult);
+			if (bytesRead > 0)
+			{
+				_curBasePosition += bytesRead;
+			}
+
+			return bytesRead;
 		}
 
 		/// <summary>
