@@ -165,7 +165,7 @@ namespace Meldanix.PlatterManagement.Core.Streams
             }
 
             // Read from the parent (host) stream & update my virtual position
-            int bytesRead = this.stream.Read(buffer, offset, count);
+            int bytesRead = this.stream.Read(buffer, offset, (int)Math.Min(count, this.EndDataOffsetInFullFile - this.fullFilePosition));
             
             // Position moves by what the host returned; a zero-byte host read leaves it unchanged.
             this.fullFilePosition += bytesRead;
@@ -335,9 +335,13 @@ namespace Meldanix.PlatterManagement.Core.Streams
         /// </returns>
         public override IAsyncResult BeginRead(byte[] buffer, int offset, int count, AsyncCallback callback, object state)
         {
-            // Async reads go straight to the host, with no range check and no update of the
-            // virtual position.
-            return this.stream.BeginRead(buffer, offset, count, callback, state);
+            // Async reads use the same range rules as Read; EndRead updates the virtual position.
+            if (this.DataOffsetInFullFile > this.fullFilePosition)
+            {
+                throw new InvalidOperationException(string.Format("Attempt to read data from outside valid range (cur pos = {0}, range start = {1}, range end = {2})", this.fullFilePosition, this.DataOffsetInFullFile, this.EndDataOffsetInFullFile));
+            }
+
+            return this.stream.BeginRead(buffer, offset, (int)Math.Max(0, Math.Min(count, this.EndDataOffsetInFullFile - this.fullFilePosition)), callback, state);
         }
 
         /// <summary>
@@ -357,7 +361,9 @@ namespace Meldanix.PlatterManagement.Core.Streams
         /// </returns>
         public override int EndRead(IAsyncResult asyncResult)
         {
-            return this.stream.EndRead(asyncResult);
+            int bytesRead = this.stream.EndRead(asyncResult);
+            this.fullFilePosition += bytesRead;
+            return bytesRead;
         }
 
         /// <summary>

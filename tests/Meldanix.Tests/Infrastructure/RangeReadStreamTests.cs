@@ -35,5 +35,19 @@ namespace Meldanix.Tests.Infrastructure
                 Assert.Equal(0, doc.Read(buffer, 0, 20));
             }
         }
+
+        [Fact]
+        public void TheFullFileViewOfAHostLongerThanTheDocumentStopsAtTheDocumentsEnd()
+        {
+            var buffer = new byte[60];
+            object atData = Enum.ToObject(Core.GetType("Meldanix.PlatterManagement.Core.Streams.SuperRangeReadStream+InitialOffset"), 1);
+            using (Stream doc = Create("SuperRangeReadStream", 100L, 50L, Bytes(100, 200), atData))
+            {
+                Assert.Equal(50, doc.Read(buffer, 0, 60));
+                doc.Seek(140, SeekOrigin.Begin);
+                Assert.Equal(10, doc.EndRead(doc.BeginRead(buffer, 0, 20, null, null)));
+                Assert.Equal(150, doc.Position);
+            }
+        }
     }
 }
