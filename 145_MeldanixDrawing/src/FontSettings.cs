@@ -261,7 +261,7 @@ namespace Meldanix.Drawing {
             IntPtr oldFont = fontPtr;
             var tmpFontPtr = GDI32.SelectObject(muhDC, oldFont);
 
-            if (tmpFontPtr != IntPtr.Zero)
+            if (tmpFontPtr != IntPtr.Zero && tmpFontPtr != fontPtr)
             {
                 GDI32.DeleteObject(tmpFontPtr);
                 tmpFontPtr = IntPtr.Zero;
@@ -277,7 +277,7 @@ namespace Meldanix.Drawing {
                 if (!ret)
                     throw new GDIException("Unable to obtain text size.");
                 // The SIZE read back from unmanaged memory is cast to System.Drawing.Size.
-                size = (Size)Marshal.PtrToStructure(sizePtr, typeof(SIZE));
+                size = (Size)Marshal.PtrToStructure(sizePtr, typeof(Size));
             }
             finally
             {
