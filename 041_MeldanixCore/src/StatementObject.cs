@@ -1170,9 +1170,7 @@ namespace Meldanix.Core
                 IntPtr hObjPen = GDI32.SelectObject(hDC, ObjectPen);
                 IntPtr hOldBrush = GDI32.GetStockObject(DynamicDocumentConstants.NULLBRUSH);
                 GDI32.SelectObject(hDC, hOldBrush);
-                POINT[] p = new POINT[1];
-                p[0] = PointRoundRect;
-                GDI32.RoundRect(hDC, r, p, 1);
+                GDI32.RoundRect(hDC, r.Left, r.Top, r.Right, r.Bottom, PointRoundRect.X, PointRoundRect.Y);
                 GDI32.SelectObject(hDC, hObjPen);
             }
         }
@@ -1280,10 +1278,7 @@ namespace Meldanix.Core
                     IntPtr hOldBrush = GDI32.GetStockObject(DynamicDocumentConstants.NULLBRUSH);
                     GDI32.SelectObject(hDC, hOldBrush);
                     RECT r = new RECT(LocationX, LocationY, Location2X, Location2Y);
-                    POINT pRound = new POINT(PointRoundRect.X, PointRoundRect.Y);
-                    POINT[] arrPoints = new POINT[1];
-                    arrPoints[0] = pRound;
-                    GDI32.RoundRect(hDC, r, arrPoints, 1);
+                    GDI32.RoundRect(hDC, r.Left, r.Top, r.Right, r.Bottom, PointRoundRect.X, PointRoundRect.Y);
                     GDI32.SelectObject(hDC, objPenRounRect);
                     break;
                 case DynamicDocumentConstants.STMTOBJ_STATICIMAGE:

@@ -364,9 +364,12 @@ namespace Meldanix.Drawing
         [DllImport("gdi32.dll")]
         public static extern bool RoundRect(
             IntPtr hDC,             // handle to device context
-            RECT lpRect,
-            POINT[] lpPoints,               // rounding
-            int nCount                      // number of points
+            int nLeftRect,                  // x-coord of upper-left corner of rectangle
+            int nTopRect,                   // y-coord of upper-left corner of rectangle
+            int nRightRect,                 // x-coord of lower-right corner of rectangle
+            int nBottomRect,                // y-coord of lower-right corner of rectangle
+            int nWidth,                     // width of rounding ellipse
+            int nHeight                     // height of rounding ellipse
             );
 
         /// <summary>
