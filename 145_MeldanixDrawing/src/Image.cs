@@ -24,6 +24,7 @@ namespace Meldanix.Drawing
         /// Instance indicator allowing an instance to request that size reduction
         /// behavior be ignored when loading images.
         /// </summary>
+        [ThreadStatic]
         private static bool _preventSizeReductionOnInstance = false;
         /// <summary>
         /// A handle of -1 means no native image. Dispose deletes only handles of zero or more.
@@ -207,8 +208,16 @@ namespace Meldanix.Drawing
         /// <returns>The new image.</returns>
         private Image(Stream stream, long offset, long pageNumber, bool bParseTifHeader, TiffHeaderInfoCacheItem cacheItem, bool preventSizeReduction)
         {
+            bool previousPreventSizeReduction = _preventSizeReductionOnInstance;
             _preventSizeReductionOnInstance = preventSizeReduction;
-            this.fromStream(stream, offset, pageNumber, bParseTifHeader, cacheItem);
+            try
+            {
+                this.fromStream(stream, offset, pageNumber, bParseTifHeader, cacheItem);
+            }
+            finally
+            {
+                _preventSizeReductionOnInstance = previousPreventSizeReduction;
+            }
             this.initialize();
         }
 
@@ -653,9 +662,8 @@ namespace Meldanix.Drawing
                 // bit-depth step has run. The intended order is 75%, then 50%, then a lower bit
                 // depth.
                 bool allowedToSizeDown = sizeReductionAttempts < 2 || bitDepthReductionAttempts == 0;
-                // Both the per-thread flag and the static instance flag must be clear. The
-                // instance flag is static, so the value last set by any constructor applies to all
-                // loads.
+                // Both the per-thread flag and the instance flag must be clear. The instance flag
+                // is set per thread only for the duration of the constructor's load.
                 return !PreventSizeReductionOnThread && !_preventSizeReductionOnInstance && allowedToSizeDown;
             }
             return false;
@@ -738,7 +746,6 @@ namespace Meldanix.Drawing
             int overlayDCWidth;
             int overlayDCHeight;
 
-            scaleToOverlay = true;
             if (scaleToOverlay)
             {
                 overlayDCWidth = overlayImageInfo.Width;
@@ -1678,7 +1685,13 @@ namespace Meldanix.Drawing
 
                 // The native handle is replaced with one built from the drawn page. This must
                 // happen before the finally block deletes the GDI bitmap.
+                int oldHandle = _properties.Handle;
                 ImageUtility.VerifyReturnValue(this.privateFromBitmap(bitmapHandle));
+                if (oldHandle >= 0)
+                {
+                    OBIMGLIBNative.IMG_delete_bitmap(oldHandle);
+                }
+                setCurrentHeightAndWidthAndBitDepth();
                 // DPI is set after the handle is replaced, so it lands on the new fax page.
                 this.SetDPI((int)horizontalResolution, (int)verticalResolution);
             }

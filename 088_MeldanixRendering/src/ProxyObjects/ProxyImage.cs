@@ -322,6 +322,7 @@ namespace Meldanix.Rendering.ProxyObjects
             {
                 props.ParameterImageKey = overlay._key;
                 props.OverlayProperties = properties;
+                props.ScaleOverlay = scaleToOverlay;
             });
             // Size reported by the worker for the overlaid result.
             toOverlaid = overlayResult.SizeF;
