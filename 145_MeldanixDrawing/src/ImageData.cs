@@ -94,9 +94,10 @@ namespace Meldanix.Drawing
 
         public void Reset()
         {
-            // Reset goes through the same Dispose path. Because _isDisposed then becomes true, any
-            // later Reset or Dispose does nothing.
+            // Reset goes through the same Dispose path, then clears _isDisposed so that a later
+            // Reset or Dispose still clears the state.
             Dispose(true);
+            _isDisposed = false;
         }
 
         /// <summary>
@@ -132,9 +133,24 @@ namespace Meldanix.Drawing
             if (stream.CanSeek)
             {
                 startPos = stream.Position;
-                // The offset is applied only on seekable streams. A non-seekable stream is copied
-                // from its current position, and the offset is ignored.
+                // On seekable streams the offset is applied by moving the position. A non-seekable
+                // stream has the offset bytes read and discarded instead.
                 stream.Position += (long)offset;
+            }
+            else
+            {
+                byte[] skipBuffer = new byte[4096];
+                ulong remaining = offset;
+                while (remaining > 0)
+                {
+                    int read = stream.Read(skipBuffer, 0, (int)Math.Min((ulong)skipBuffer.Length, remaining));
+                    if (read <= 0)
+                    {
+                        break;
+                    }
+
+                    remaining -= (ulong)read;
+                }
             }
 
             try
