@@ -161,6 +161,8 @@ namespace Meldanix.Drawing
             // We've merged our 24 bpp image so let's switch back to our original 1bpp, but this time RAW regarding resolution
             // and pixel dimensions not just image mods of the DC we were earlier applying to. This allows includes redactions in our modification bits.
             // Store it as tag modifications if we change down bits, and save it to a stream and update the users stream.
+            // Put the DC's original bitmap back so the page bitmap is no longer selected.
+            GDI32.SelectObject(hOutParamCompat1OutDcRecievesBitmap, hOldBmpInDc);
             using (var resultImg = Image.FromBitmap(bitmap))
             {
                 // save our bits
