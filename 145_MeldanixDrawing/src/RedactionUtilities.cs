@@ -250,8 +250,8 @@ namespace Meldanix.Drawing
 
                 foreach (IImage image in images)
                 {
-                    // Releases the bitmap from the previous pass; it has already been deleted once
-                    // after FromBitmap, so the variable holds a stale handle at this point.
+                    // Releases any bitmap left from the previous pass; after FromBitmap the handle
+                    // is deleted and cleared, so this normally has nothing to release.
                     DeleteObject(hBitmap);
 
                     image.GetBitmapInfoHeader();
@@ -297,6 +297,7 @@ namespace Meldanix.Drawing
 
                     IImage ret = Image.FromBitmap(hBitmap);
                     DeleteObject(hBitmap);
+                    hBitmap = IntPtr.Zero;
 
                     // If this display is in CMYK colorspace, lets convert to RGB first, so that
                     // we get valuable color data from the device (Otherwise it'll be all black)
