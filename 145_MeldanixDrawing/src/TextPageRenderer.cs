@@ -96,6 +96,7 @@ namespace Meldanix.Drawing
 
                     //by changing the lines per page(vertical count), change the image height
                     updateHeightAndWidth();
+                    releaseOldBitmap();
                 }
             }
         }
@@ -152,6 +153,7 @@ namespace Meldanix.Drawing
 
                     //by changing the characters per line(horizontal count), change the image width
                     updateHeightAndWidth();
+                    releaseOldBitmap();
                 }
             }
         }
@@ -305,6 +307,7 @@ namespace Meldanix.Drawing
         {
             get
             {
+                initialize();
                 return getCurrentSizeOfChar().Height;
             }
         }
@@ -316,6 +319,7 @@ namespace Meldanix.Drawing
         {
             get
             {
+                initialize();
                 return getCurrentSizeOfChar().Width;
             }
         }
@@ -326,6 +330,7 @@ namespace Meldanix.Drawing
         /// <param name="s">String to measure</param>
         public int StringWidth(string s)
         {
+            initialize();
             return getCurrentSizeOfString(s).Width;
         }
 
