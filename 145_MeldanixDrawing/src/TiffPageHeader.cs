@@ -120,12 +120,11 @@ namespace Meldanix.Drawing
                 {
                     UInt16 numberOfEntries = 0;
                     long ifdPos = 0;
-                    if (ifdPosition != null && ifdPosition.Position >= 0)
+                    if (ifdPosition != null && ifdPosition.Position >= 0 && ifdPosition.PageNumber <= pageNum)
                     {
                         // The cursor's Position points at the entry-count word of the IFD for
                         // cursor PageNumber, so the page delta is counted from there. A requested
-                        // page earlier than the cursor page gives a negative delta, the skip loop
-                        // does not run, and the cursor's IFD is read.
+                        // page earlier than the cursor page walks from the first IFD instead.
                         stream.Position = ifdPosition.Position;
                         numberOfEntries = skipToSpecificIFD(stream, pageNum - ifdPosition.PageNumber,
                             tiffStartOffset, isLittleEndian, out ifdPos);
