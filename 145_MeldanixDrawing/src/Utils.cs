@@ -599,9 +599,9 @@ namespace Meldanix.Drawing
         /// <returns>An unsigned int of the RGB value in that order.</returns>
         public static uint MAKERGB(int r, int g, int b)
         {
-            // Bytes are packed with b lowest, then r, then g, which is not COLORREF order. For
-            // example, MAKERGB(1,2,3) gives 0x00020103.
-            return (uint)((b & byte.MaxValue) | (r & byte.MaxValue) << 8 | (g & byte.MaxValue) << 16);
+            // Bytes are packed with r lowest, then g, then b, which is COLORREF order. For
+            // example, MAKERGB(1,2,3) gives 0x00030201.
+            return (uint)((r & byte.MaxValue) | (g & byte.MaxValue) << 8 | (b & byte.MaxValue) << 16);
         }
 
         /// <summary>
