@@ -249,6 +249,10 @@ namespace Meldanix.Entity
                         throw new Exception("Unable to perform a distinct query because no columns exist (Query: " + _query.Type.Name + ")");
                     }
 
+                    string significantColumn = adjustForAssocs(significantAddresss);
+                    recordJoins(significantColumn, 0);
+                    significantAddresss = makeAliasedColumnName(significantColumn, false);
+
                     string countSQL = Compiler.COUNT_TOKEN;
                     string overrideCountSQL = "(DISTINCT " + significantAddresss + ")";
 
@@ -493,7 +497,7 @@ namespace Meldanix.Entity
                 }
                 else
                 {
-                    sb.Insert(6, " TOP (" + _query.MaximumDesiredResults + ")");
+                    sb.Insert(6 + (distinctOn.Length > 0 ? distinctOn.Length + 1 : 0), " TOP (" + _query.MaximumDesiredResults + ")");
                 }
             }
 
@@ -557,9 +561,9 @@ namespace Meldanix.Entity
                     if (part[0] == '[')
                     {
                         var x = part.Substring(1, part.Length - 2);
-                        if (x[1] == '~')
+                        if (x[0] == '~')
                         {
-                            sb.Append(Utility.EscapeForSQL(
+                            lsb.Append(Utility.EscapeForSQL(
                                 Utility.ResolveMacros(this._query.Session,
                                     EntityFieldType.String, x).ToString()));
                         }
@@ -585,9 +589,9 @@ namespace Meldanix.Entity
                     if (part[0] == '[')
                     {
                         var x = part.Substring(1, part.Length - 2);
-                        if (x[1] == '~')
+                        if (x[0] == '~')
                         {
-                            sb.Append(Utility.EscapeForSQL(
+                            rsb.Append(Utility.EscapeForSQL(
                                 Utility.ResolveMacros(this._query.Session,
                                     EntityFieldType.String, x).ToString()));
                         }
@@ -761,7 +765,7 @@ namespace Meldanix.Entity
                 }
                 else
                 {
-                    dataAddress.Insert(idx, "." + lastType.PrimaryKey.ColumnName);
+                    dataAddress = dataAddress.Insert(idx, "." + lastType.PrimaryKey.ColumnName);
                 }
             }
 
