@@ -375,6 +375,7 @@ namespace Meldanix.Entity
                 // switched to it; Add throws on a repeated address.
                 _addressToAliasMap.Add(column.DataAddress, resultAlias);
                 colInfoRec.elementKey = resultAlias;
+                _columnInfo[resultAlias] = colInfoRec;
             }
 
             DisplayColumns.AddFast(elem);
