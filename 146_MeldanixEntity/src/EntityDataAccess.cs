@@ -415,12 +415,14 @@ namespace Meldanix.Entity
                     // The retry drops the lock predicate, so the write happens regardless of what
                     // another writer stored; only the key clause remains.
                     sql = string.Format ("Update {0} set {1} where {2}", Compiler.PrependTableOwner (tableName), fieldParamPair.SQL, whereClause);
-                    // Remove the txid value from the whereArgs
-                    whereArgs.Remove (whereArgs[whereArgs.Count - 1]);
+                    // Remove the txid value from the statement parameters
+                    if (optLockColumn != null)
+                    {
+                        fieldParamPair.Parameters.RemoveAt (fieldParamPair.Parameters.Count - 1);
+                    }
 
-                    // The parameter array is rebuilt from fieldParamPair, and the lock value was
-                    // appended to its list together with whereArgs, so the extra trailing
-                    // parameter depends on what Parameters and ParameterArray share.
+                    // The parameter array is rebuilt from fieldParamPair, whose list no longer
+                    // holds the trailing lock value.
                     pia = fieldParamPair.ParameterArray;
                     compiledOperation = new CompiledOperation (sql, pia);
                     op.ExecuteNonQuery (compiledOperation, new object[] { pia });
@@ -1010,7 +1012,7 @@ namespace Meldanix.Entity
 
 			if(StringUtils.IsNotNullOrEmpty(schema))
 			{
-				sql += string.Format(" and table_schema = '{0}'", escapeLiteral(schema));
+				sql += string.Format(" and {1} = '{0}'", escapeLiteral(schema), DatabaseProvider == DatabaseProvider.Oracle ? "owner" : "table_schema");
 			}
 
 			object val = dataOp.ExecuteScalar (new CompiledOperation (sql, new ParameterInfo [0]), new object [0]);
