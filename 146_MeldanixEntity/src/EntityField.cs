@@ -805,10 +805,9 @@ namespace Meldanix.Entity
 							char nextOp = ' ';
 							while ((opStack.Count > 0) && ((nextOp = opStack.Peek()) != '('))
 							{
-								// Only operators on the stack with strictly higher precedence are
-								// popped. One of equal precedence stays on the stack below the new
-								// operator.
-								if (opPrecendence(nextOp) <= opPrecendence(ch))
+								// Operators on the stack with higher or equal precedence are
+								// popped, so operators of equal precedence group left to right.
+								if (opPrecendence(nextOp) < opPrecendence(ch))
 									break;
 								postfix.Add(opStack.Pop());
 							}
@@ -934,12 +933,9 @@ namespace Meldanix.Entity
 						literal.Append(ch);
 						while ((i < source.Length) && (source[i] != '"'))
 						{
-							literal.Append(source[i++]);
 							if (source[i] == '\\')
-							{
 								i++;
-								literal.Append(source[i++]);
-							}
+							literal.Append(source[i++]);
 						}
 						// This steps past the closing quote. The quote char is then appended so
 						// the literal keeps both quotes.

@@ -1,0 +1,31 @@
+using System;
+using Meldanix.Entity;
+using Meldanix.Entity.Common;
+using Meldanix.Types;
+using Xunit;
+
+namespace Meldanix.Tests.Data
+{
+    // Entity field lists, concatenated field sources and query results written as XML.
+    public class EntityTests
+    {
+        [Fact]
+        public void ConcatenatedSourceKeepsEscapedQuotesAndUnclosedSegments()
+        {
+            Func<string, object[]> manifest = source => new EntityField(new Element("Field",
+                "id", 7L, "etcolumnname", "label", "istransient", 0x40L, "etsource", source)).TransientValueManifest.ToArray();
+
+            Assert.Equal(new object[] { "\"\"a\"", "b" }, manifest("\"\\\"a\" & b"));
+            Assert.Equal(new object[] { "a", "\"bc\"" }, manifest("a & \"bc"));
+        }
+
+        [Fact]
+        public void FormulaOperatorsOfEqualPrecedenceGroupLeftToRight()
+        {
+            var field = new EntityField(new Element("Field",
+                "id", 8L, "etcolumnname", "total", "istransient", 0x20L, "etsource", "a - b - c"));
+
+            Assert.Equal(new object[] { "a", "b", '-', "c", '-' }, field.TransientValueManifest.ToArray());
+        }
+    }
+}
