@@ -71,8 +71,9 @@ namespace Meldanix.Entity
                 if (_idToField.ContainsKey(item.ID))
                     throw new Exception(string.Format("Duplicate field ID encountered: #{0}-{1}", item.ID, item.ColumnName));
                 // Both index checks run before the list is touched, so a field with a duplicate
-                // name throws without reaching the list. Its ID may already have been indexed by
-                // then.
+                // name throws without reaching the list, and before its ID is indexed.
+                if (SuppressIndexByName == false && _nameToField.ContainsKey(item.ColumnName))
+                    throw new Exception(string.Format("Duplicate field name encountered: #{0}-{1}", item.ID, item.ColumnName));
                 _idToField.Add(item.ID, item);
             }
 

@@ -10,6 +10,18 @@ namespace Meldanix.Tests.Data
     public class EntityTests
     {
         [Fact]
+        public void FieldWithDuplicateNameIsRefusedWithoutKeepingItsID()
+        {
+            var fields = new EntityFieldList();
+            fields.Add(new EntityField(1, "name", EntityFieldType.Text, 20));
+
+            Assert.Throws<Exception>(() => fields.Add(new EntityField(2, "NAME", EntityFieldType.Text, 20)));
+            Assert.Null(fields.Find(2));
+            fields.Add(new EntityField(2, "title", EntityFieldType.Text, 20));
+            Assert.Equal("title", fields.Find(2).Name);
+        }
+
+        [Fact]
         public void ConcatenatedSourceKeepsEscapedQuotesAndUnclosedSegments()
         {
             Func<string, object[]> manifest = source => new EntityField(new Element("Field",
