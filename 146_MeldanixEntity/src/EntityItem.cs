@@ -960,7 +960,7 @@ namespace Meldanix.Entity
                 int atPos = logicallyRelatedType.IndexOf('@');
                 if (atPos == -1)
                 {
-                    idPart = 1;
+                    idPart = 2;
                 }
                 else
                 {
@@ -1090,6 +1090,7 @@ namespace Meldanix.Entity
                 }
                 else
                 {
+                    value = null;
                     long relItemID = GetLongValue(dataAddress);
                     if (relItemID != 0L)
                     {
