@@ -214,9 +214,9 @@ namespace Meldanix.Entity
             foreach (string entry in toc)
             {
                 // get third field "00000:  FILE:    NAME:    X000003    SIZE:   YYYYY"
-                string[] fields = entry.Split(new char[] { ' ', ':', '-' });
-                // The split on ' ', ':' and '-' yields empty strings between repeated separators,
-                // so fields[2] depends on exact spacing in the entry.
+                string[] fields = entry.Split(new char[] { ' ', ':', '-' }, StringSplitOptions.RemoveEmptyEntries);
+                // The split on ' ', ':' and '-' drops empty strings between repeated separators,
+                // so fields[2] does not depend on exact spacing in the entry.
                 long fileOffset = Convert.ToInt64(fields[2]);
 
                 // seek to correct position to start reading (tricky way to dynamically get file name))
@@ -387,7 +387,7 @@ namespace Meldanix.Entity
         /// for the given <see cref="EntityType"/>.</returns>
         public static TableDefinition MakeTableDefinitionForType(EntityType type)
         {
-            // No definition is ever added to this list, so the table is built with no columns.
+            // Each column definition is added to this list to build the table.
             List<ColumnDefinition> columnDefinitions = new List<ColumnDefinition>();
 
             if (type.PrimaryKey != null)
@@ -400,6 +400,7 @@ namespace Meldanix.Entity
                     IsIdentity = false,
                     MaxNumKey = Convert.ToInt32(field.MaxNumKey)
                 };
+                columnDefinitions.Add(column);
             }
 
             // The primary key is skipped here because it is handled above with IsPrimary set.
@@ -414,6 +415,7 @@ namespace Meldanix.Entity
                         IsIdentity = false,
                         MaxNumKey = 0
                     };
+                    columnDefinitions.Add(column);
                 }
             }
 
