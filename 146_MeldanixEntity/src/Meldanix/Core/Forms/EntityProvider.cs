@@ -192,7 +192,7 @@ namespace Meldanix.Core.Forms
 
 			// A blank value uses the field default. Every value is split on ':' so that "12: Name"
 			// pick-list entries give their ID in values[0].
-			string[] values = value.IsBlank ? GetFormFieldDefault(field).ToString().Split(new[] { ':' }) : ((object)value.Value).ToString().Split(new[] { ':' });
+			string[] values = value.IsBlank ? (field.DataType == FieldDataType.RelatedEntityIdType || field.DataType == FieldDataType.StringKeyValuePair ? GetFormFieldDefault(field).ToString() : string.Empty).Split(new[] { ':' }) : ((object)value.Value).ToString().Split(new[] { ':' });
 
 			switch(field.DataType)
 			{
