@@ -161,9 +161,8 @@ namespace Meldanix.Entity
 
 		public void CheckConditionsAndExecute(EntityItem item, EventLogType actionType, Element parameters)
 		{
-			// The method is read from the source item, not from NotificationMethod, so this
-			// overload needs an instance built from an EntityItem. Only method 1 sends.
-			if (shouldFire(item, actionType, parameters) && _sourceItem.GetLongValue("etnotificationmethod") == 1)
+			// Only method 1 sends.
+			if (shouldFire(item, actionType, parameters) && NotificationMethod == 1)
 				Execute(item, actionType, parameters);
 		}
 
@@ -542,8 +541,7 @@ namespace Meldanix.Entity
 
 		/// <summary>
 		/// Opt-in subscribers are appended with a trailing comma. Opt-out subscribers have
-		/// "address," removed, which only matches an address that already ends with a comma in the
-		/// list.
+		/// every matching address removed from the list.
 		/// </summary>
 		private string adjustForOptionalRecipients(EntityItem source, string recipients, EventLogType actionType)
 		{
@@ -554,17 +552,18 @@ namespace Meldanix.Entity
 			{
 				string userEmailAddress = string.Empty;
 				bool defaultMatch = subscription.GetBooleanValue("etoptin");
-				// The result of evaluateMatches is discarded, so only etoptin decides whether a
-				// subscriber is added or removed.
-				evaluateMatches(subscription, source, actionType, defaultMatch);
+				// etoptin is the default, and evaluateMatches decides whether a subscriber is
+				// added or removed.
+				defaultMatch = evaluateMatches(subscription, source, actionType, defaultMatch);
 				//first, check if we have a user from subscription
 				long subuser = subscription.GetLongValue("usernum");
 				if (subuser > 0)
 				{
 					DataObjectListBase<Meldanix.Core.User> userList = Meldanix.Core.User.GetUsers(source.Session);
-					// This assumes the user number exists, because user is dereferenced without a
-					// null check.
+					// A user number that no longer exists is skipped.
 					Meldanix.Core.User user = userList.Find(subuser);
+					if (user == null)
+						continue;
 					userEmailAddress = user.EmailAddress;
 				}
 				else
@@ -578,7 +577,16 @@ namespace Meldanix.Entity
 				}
 				else
 				{
-					recipientList.Replace(userEmailAddress + ",", string.Empty);
+					string[] addresses = recipientList.ToString().Split(',', ';');
+					recipientList.Length = 0;
+					foreach (string address in addresses)
+					{
+						if (address.Trim() != userEmailAddress.Trim())
+						{
+							recipientList.Append(address);
+							recipientList.Append(",");
+						}
+					}
 				}
 			}
 			return recipientList.ToString();
@@ -601,14 +609,14 @@ namespace Meldanix.Entity
 				QueryOperator op = (QueryOperator)subscription.GetLongValue("etnotifytestoperator");
 				string fromValue = subscription.GetStringValue("etnotifytestfromvalue");
 				QueryOperator fromOp = (QueryOperator)subscription.GetLongValue("etnotifyfromtestop");
-				EntityFieldType dataType = item.Type.Fields.Find(TestSource).DataType;
+				EntityFieldType dataType = item.Type.Fields.Find(testSource).DataType;
 				ChangedItem change = null;
 				if (item.RecentChangeHistory != null)
 				{
-					item.RecentChangeHistory.TryGetValue(TestSource, out change);
+					item.RecentChangeHistory.TryGetValue(testSource, out change);
 				}
 				string value = item.GetStringValue(testSource);
-				result = evaluateTest(value, testValue, (QueryOperator)TestOperator, dataType);
+				result = evaluateTest(value, testValue, op, dataType);
 				if (result)
 				{
 					result = false;
@@ -619,9 +627,9 @@ namespace Meldanix.Entity
 					}
 					else if (actionType == EventLogType.Delete)
 					{
-						strcompare = item.GetStringValue(TestSource);
+						strcompare = item.GetStringValue(testSource);
 					}
-					result = evaluateTest(strcompare, FromValue, (QueryOperator)FromOperator, dataType);
+					result = evaluateTest(strcompare, fromValue, fromOp, dataType);
 				}
 			}
 			return result;
