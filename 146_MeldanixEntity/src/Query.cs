@@ -1501,10 +1501,10 @@ namespace Meldanix.Entity
             }
 
             TypeRepository tr = TypeRepository.GetRepository(session.DataSourceName);
-            // This loops over all types, not only the targetTypes kept above. Types without a
+            // This loops over only the targetTypes kept above. Types without a
             // shared field get a null static column, so every union branch keeps the same column
             // layout.
-            foreach (EntityType type in types)
+            foreach (EntityType type in targetTypes)
             {
                 Query q = new Query(tr, session, type);
                 // A type ID column comes first, so union rows can be traced back to their type.
@@ -1567,9 +1567,9 @@ namespace Meldanix.Entity
             string secureIDColumn = secureID.Name;
             AddColumn(secureIDColumn);
 
-            Results results = Execute();
             StringBuilder idListBuilder = new StringBuilder("(");
             bool firstRow = true;
+            using (Results results = Execute())
             foreach (EntityItem item in results)
             {
                 long itemID = item.GetLongValue(secureIDColumn);
