@@ -55,7 +55,7 @@ namespace Meldanix.Entity
             }
             else
             {
-                whereSQL = sourceSQL.Substring(whereIndex - 1, orderByIndex - whereIndex);
+                whereSQL = sourceSQL.Substring(whereIndex - 1, orderByIndex - whereIndex + 1);
                 orderBySQL = sourceSQL.Substring(orderByIndex);
             }
             // The assembly order is: original select list, comma, query columns, original FROM,
