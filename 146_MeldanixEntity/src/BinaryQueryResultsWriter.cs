@@ -61,6 +61,8 @@ namespace Meldanix.Entity
 			{
 				writeResultItem(item);
 			}
+			// The rows have been read, so the results kept open for them are released here.
+			_queryResults.Dispose();
 			write('%');
 		}
 

@@ -20,6 +20,7 @@ namespace Meldanix.Entity
         private Query               _sourceQuery;
         private List<Column>        _overriddenColumns;
         private EntityItemList      _sourceCollection;
+        private bool                _keepOpenAfterWrite;
 
         /// <summary>
         /// Default constructor.
@@ -280,9 +281,12 @@ namespace Meldanix.Entity
             }
             ReturnItemsAsSourceType = orig;
 
-            // The results are disposed after writing, so a Results object can be written only
-            // once.
-            Dispose();
+            // Unless kept open for a later reader, the results are disposed after writing, so a
+            // Results object can be written only once.
+            if (!_keepOpenAfterWrite)
+            {
+                Dispose();
+            }
         }
 
         /// <summary>
@@ -323,7 +327,15 @@ namespace Meldanix.Entity
                 using (CompressedQueryResultWriter writer = new CompressedQueryResultWriter(this, elementFormatOptions))
                 {
                     writer.PerformActionName = performActionName;
-                    Write(writer, 0);
+                    _keepOpenAfterWrite = true;
+                    try
+                    {
+                        Write(writer, 0);
+                    }
+                    finally
+                    {
+                        _keepOpenAfterWrite = false;
+                    }
                     ret = writer.Result;
                     ret["Results"] = new BinaryQueryResultsWriter(this);
                 }
@@ -443,13 +455,13 @@ namespace Meldanix.Entity
                         xmlWriter.Flush();
 
                         // The writer is flushed first, then the stream is rewound so the whole
-                        // buffer is read back. Bytes are decoded as ASCII, so non-ASCII characters
-                        // do not round-trip.
+                        // buffer is read back. Bytes are decoded as UTF-8, matching the writer's
+                        // encoding.
                         memStream.Seek(0, SeekOrigin.Begin);
                         byte[] byteArray = new byte[memStream.Length];
                         memStream.Read(byteArray, 0, (int)memStream.Length);
 
-                        return ASCIIEncoding.ASCII.GetString(byteArray);
+                        return Encoding.UTF8.GetString(byteArray);
                     }
                 }
             }

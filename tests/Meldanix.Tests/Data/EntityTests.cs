@@ -39,5 +39,13 @@ namespace Meldanix.Tests.Data
 
             Assert.Equal(new object[] { "a", "b", '-', "c", '-' }, field.TransientValueManifest.ToArray());
         }
+
+        [Fact]
+        public void ElementWrittenAsXmlKeepsNonAsciiText()
+        {
+            string xml = new Results().ElementToXML(new Element("Item", "name", "Zoë Müller"));
+
+            Assert.Contains("Zoë Müller", xml);
+        }
     }
 }
