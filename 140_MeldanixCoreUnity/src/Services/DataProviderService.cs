@@ -111,7 +111,7 @@ namespace Meldanix.Core.Unity.Services
 			GetDocumentProperties docProps = new GetDocumentProperties();
 			docProps.PreserveFormFeeds = this.GetRequestProperty("PreserveFormFeeds", false);
 			docProps.ConvertSpaceToTab = this.GetRequestProperty("ConvertSpaceToTab", false);
-			if (this.SoaRequest.Parameters.Contains("SpaceToTabCount"))
+			if (this.SoaRequest.Parameters.Values.Contains("SpaceToTabCount"))
 			{
 				docProps.SpaceToTabCount = this.GetRequestProperty("SpaceToTabCount", 0L);
 			}
