@@ -54,6 +54,7 @@ namespace Meldanix.Entity
         {
             this.Template = templateText;
             _level = 0;
+            _itemList = null;
 
             EntityItem item = null;
 
@@ -71,7 +72,7 @@ namespace Meldanix.Entity
                 else if (refObject is EntityItemList)
                 {
                     _itemList = refObject as EntityItemList;
-                    item = _itemList[0];
+                    item = _itemList.Count > 0 ? _itemList[0] : null;
                 }
                 else
                 {
@@ -331,6 +332,11 @@ namespace Meldanix.Entity
                     break;
 
                 case '*':  // <<*[id]>> Lookup single record
+                    if (id.Length == 3 && string.Compare(id, "End", true, CultureInfo.InvariantCulture) == 0)  //case Insensitive match
+                    {
+                        return true;
+                    }
+
                     processLookupBlock(sb, id, obj, ref iCur);
                     break;
 
@@ -445,7 +451,7 @@ namespace Meldanix.Entity
 
             // A leading '+' is dropped first and then a '~'. So "+~Type" turns the context filter
             // off, but "~+Type" leaves a '+' and keeps the filter on. The query is built from the
-            // raw macro, not from the stripped name.
+            // stripped name.
             attrib = macro.Substring(0);
             testAndRemove(ref attrib, '+');
             contextFilter = !testAndRemove(ref attrib, '~');
@@ -457,7 +463,7 @@ namespace Meldanix.Entity
             }
 
             // Build the query
-            query = this.Repository.CreateQuery(this.Session, macro);
+            query = this.Repository.CreateQuery(this.Session, attrib);
 
             // Add the context filter; i.e. Filter only for related objects
             if (contextFilter && item != null)
@@ -551,7 +557,7 @@ namespace Meldanix.Entity
                     // ">>". That is exactly a four-character tag body such as "@End".
                     if ((end - iCur) == 6 && ch == matchCommand && string.Compare(this.Template.Substring(iCur + 1, 3), "End", true, CultureInfo.InvariantCulture) == 0)
                         return end;  //Begining of <<Z/y/x/@End/>>
-                    else if (ch == '@' || ch == '*' || ch == '!')
+                    else if (ch == '@' || ch == '*' || ch == '!' || ch == '$' || ch == '^')
                         iCur = skipSubSection(end, ch);
                     else
                         iCur = end;
@@ -578,7 +584,9 @@ namespace Meldanix.Entity
 
             string temp = attrib;
             testAndRemove(ref temp, '+');
-            executeFilter(macro, obj as EntityItem);
+            using (executeFilter(macro, obj as EntityItem))
+            {
+            }
         }
 
         /// <summary>
@@ -626,7 +634,7 @@ namespace Meldanix.Entity
                 retval = retval.Replace("%p", "tt");
                 retval = retval.Replace("%m", "M");
                 retval = retval.Replace("%y", "yy");
-                retval = retval.Replace("%M", "MM");
+                retval = retval.Replace("%M", "mm");
                 retval = retval.Replace("%S", "ss");
                 retval = retval.Replace("%b", "MMM");
                 retval = retval.Replace("%B", "MMMM");
