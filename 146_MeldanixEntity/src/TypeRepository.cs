@@ -194,10 +194,10 @@ namespace Meldanix.Entity
 					if (repoItem.GetLongValue("etsourcetype") == 2)
 					{
 						var prop = this.GetResourceContentByName(this.DataSourceName, resName);
-						// The resource text is turned back into bytes with the system default
-						// encoding so LoadFromStream can read it from a seekable MemoryStream,
-						// which the two-pass reader needs.
-						using (MemoryStream ms = new MemoryStream(System.Text.Encoding.Default.GetBytes(prop)))
+						// The resource text is turned back into bytes with the UTF-8 encoding,
+						// which the StreamReader below expects, so LoadFromStream can read it
+						// from a seekable MemoryStream, which the two-pass reader needs.
+						using (MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(prop)))
 						using (StreamReader reader = new StreamReader(ms))
 							this.LoadFromStream(reader);
 						continue;
@@ -732,16 +732,16 @@ namespace Meldanix.Entity
 						r.IsLocal=true;
 						try
 						{
+							// Add throws on a duplicate name before the relationship is added to
+							// the type or to relList, so the map keeps the first relationship
+							// with that name and the skipped ID is recorded for its constraints.
+							this._relationshipsMap.Add(r.Name,r);
 							qType.Relationships.Add(r);
 							relList.Add(r);
-							// Add throws on a duplicate name. The relationship has already been
-							// added to the type and to relList at that point, so those two
-							// additions stay in place while the map keeps the first relationship
-							// with that name.
-							this._relationshipsMap.Add(r.Name,r);
 						}
 						catch(Exception ex)
 						{
+							this._duplicateRelationshipIDs.Add(item.ID);
 							ErrorViewerWriter.WriteMessage("Failed to add local relationship: " + r.Name + " - skipping\r\n" + ex.Message);
 						}
 					}
@@ -1357,7 +1357,7 @@ namespace Meldanix.Entity
 		
 		public static TypeRepository GetRepository(string dataSourceName, string binaryFileName)
 		{
-			// The unlocked lookup is repeated under the lock, so two threads that both miss do not
+			// The lookup is done under the lock, so two threads that both miss do not
 			// build the repository twice. Update packages run after the repository has been
 			// published in the map, and still inside the lock.
 			if (_mapDataSourceToTR == null)
@@ -1366,9 +1366,9 @@ namespace Meldanix.Entity
 			}
 
 			TypeRepository TR = null;
-			if (!_mapDataSourceToTR.TryGetValue(dataSourceName, out TR))
+			lock (_mapDataSourceToTR)
 			{
-				lock (_mapDataSourceToTR)
+				if (!_mapDataSourceToTR.TryGetValue(dataSourceName, out TR))
 				{
 					if (!_mapDataSourceToTR.TryGetValue(dataSourceName, out TR))
 					{
@@ -1404,13 +1404,16 @@ namespace Meldanix.Entity
 			// Removing an entry only forgets the cached instance. The next GetRepository call
 			// builds a new one. _previouslyLoadedRepositories is not reset, so duplicate warnings
 			// stay silent after a reload.
-			if (_mapDataSourceToTR.Remove(dataSourceName))
+			lock (_mapDataSourceToTR)
 			{
-				return true;
-			}
-			else
-			{
-				return false;
+				if (_mapDataSourceToTR.Remove(dataSourceName))
+				{
+					return true;
+				}
+				else
+				{
+					return false;
+				}
 			}
 		}
 
@@ -1808,11 +1811,10 @@ namespace Meldanix.Entity
 			DataSet currentDS = null;
 			List<string> deferredViewLoads = new List<string>();     // View definitions need fields from a type that haven't yet been defined
 
-			// typeIndex records how many types existed before this stream. In the second pass each
-			// '>' line takes the next type by position from that offset, so the order of types in
-			// the first pass and the second pass must match exactly. A duplicate name that AddType
-			// rejects shifts this mapping.
-			int typeIndex = this.Types.Count;
+			// The types parsed in the first pass are kept in streamTypes in file order, and in the
+			// second pass each '>' line takes the next entry of that list. A duplicate name that
+			// AddType rejects keeps its place in the list, so the mapping does not shift.
+			List<EntityType> streamTypes = new List<EntityType>();
 
 			// First: testing for Type derivations
 			while((ddline=sr.ReadLine())!=null)
@@ -1844,6 +1846,7 @@ namespace Meldanix.Entity
 						currentType.PersistAsNew(DataSourceName);
 					}
 					AddType(currentType);
+					streamTypes.Add(currentType);
 					continue;
 				}
 
@@ -1872,7 +1875,7 @@ namespace Meldanix.Entity
 			bool first=true;
 			currentType=null;
 
-			int listIndex=typeIndex;
+			int listIndex=0;
 
 			// Second: the actual definitions
 			while((ddline=sr.ReadLine())!= null)
@@ -1931,12 +1934,11 @@ namespace Meldanix.Entity
 								edda.SynchronizeDatabaseTable(currentType.TableName, currentType.Fields);
 							}
 
-							// This picks up the type by list position rather than by parsing the
-							// line again. For example, if 12 types were loaded before this stream,
-							// the third '>' line in the file maps to Types[14]. Types enumerates
-							// the name dictionary, so this relies on that enumeration keeping
-							// insertion order.
-							currentType = this.Types[listIndex++];
+							// This picks up the type by position in streamTypes rather than by
+							// parsing the line again. For example, the third '>' line in the file
+							// maps to streamTypes[2], the type parsed from that line in the first
+							// pass.
+							currentType = streamTypes[listIndex++];
 							currentType.resolveSecurityType(this);
 							break;
 						}
@@ -2086,7 +2088,7 @@ namespace Meldanix.Entity
 				}
 				if (currentQuery!=null)
 				{
-					currentType.IsUserDefined = true;
+					currentQuery.IsLocal = true;
 					currentQuery.PersistAsNew(DataSourceName);
 				}
 				this.postProcessing(importMode);
