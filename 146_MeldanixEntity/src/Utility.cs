@@ -58,6 +58,8 @@ namespace Meldanix.Entity
                 case EntityFieldType.Date:
                 case EntityFieldType.Timestamp:
                     {
+                        if (op == QueryOperator.IsNull || op == QueryOperator.IsNotNull)
+                            break;
                         DateTime srcData = DateTime.Parse(sourceData);
                         DateTime valData = DateTime.Parse(testValue);
                         compareValue = DateTime.Compare(srcData, valData);
@@ -103,8 +105,8 @@ namespace Meldanix.Entity
                 case QueryOperator.GreaterThanOrEqual:
                     result = compareValue >= 0;
                     break;
-                // IsNull and IsNotNull look only at sourceData's length, but the type switch above
-                // still runs first, so a Date field with empty data throws during parsing.
+                // IsNull and IsNotNull look only at sourceData's length; the type switch above
+                // skips date parsing for them.
                 case QueryOperator.IsNull:
                     result = sourceData.Length == 0;
                     break;
@@ -385,7 +387,7 @@ namespace Meldanix.Entity
                     case "~parameter":
                         {
                             var param = format;
-                            if (!variableValues.ContainsKey(param))
+                            if (variableValues == null || !variableValues.ContainsKey(param))
                                 break;
 
                             result = variableValues[param];
@@ -500,14 +502,14 @@ namespace Meldanix.Entity
 
         private static string getDateMathInfo(string source, ref long days, ref string format)
         {
-            int plus = source.IndexOf('+');
-            int minus = source.IndexOf('-');
             int pipe = source.IndexOf(':');
             if (pipe > 0)
             {
                 format = source.Substring(pipe + 1);
                 source = source.Substring(0, pipe);
             }
+            int plus = source.IndexOf('+');
+            int minus = source.IndexOf('-');
 
             // ~verbatim text may itself contain '+' or '-', so no day offset is taken from it.
             if (source.ToLower() != "~verbatim")

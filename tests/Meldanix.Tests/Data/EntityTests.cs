@@ -47,5 +47,13 @@ namespace Meldanix.Tests.Data
 
             Assert.Contains("Zoë Müller", xml);
         }
+
+        [Fact]
+        public void DateMacroFormatMayHoldDashesAndNullTestsOnDatesParseNothing()
+        {
+            Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), Utility.ResolveMacros(null, EntityFieldType.Date, "~today:yyyy-MM-dd"));
+            Assert.True(Utility.CompareValues(EntityFieldType.Date, "", "", QueryOperator.IsNull));
+            Assert.True(Utility.CompareValues(EntityFieldType.Timestamp, "2024-01-02", "", QueryOperator.IsNotNull));
+        }
     }
 }
