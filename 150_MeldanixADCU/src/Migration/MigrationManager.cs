@@ -256,11 +256,14 @@ namespace Meldanix.ADCU.Migration
       DatabaseBuilder builder = Repository.CreateBuilder();
       migration.ExecutePostMigration(new PostMigrationBuilder(Repository.DatabaseContext, builder));
 
-      // The completion callback below runs even when the build fails.
+      // The completion callback below runs only when the build succeeds.
       bool successful = TryExecuteBuilder(builder);
 
       // Got to the end successfully, we should notify the migration it is complete
-      migration.OnMigrationCompleted(EventDispatcher.PostMigrationContext);
+      if (successful)
+      {
+        migration.OnMigrationCompleted(EventDispatcher.PostMigrationContext);
+      }
 
       return successful;
     }
