@@ -807,12 +807,12 @@ namespace Meldanix.Applications.AppEnabler.Connector
 			foreach ( KeyValuePair<long, XmlNode> entry in _receivedUniqueKeywords )
 			{
 				XmlNode node = entry.Value;
-				// Only the value goes through ValidateXML; id, name, indexonly and dataType are
+				// Only the name and value go through ValidateXML; id, indexonly and dataType are
 				// copied as received. All five attributes are present on every stored node,
 				// because ProcessKeyword reads each of them before the node is added to the map.
 				string formattedString = string.Format( "<KEYWORD id={0} name={1} value={2} indexonly={3}  dataType={4} />\r\n", 
 															"\"" + node.Attributes["id"].Value + "\"", 
-															"\"" + node.Attributes["name"].Value + "\"", 
+															"\"" + ValidateXML( node.Attributes["name"].Value ) + "\"", 
 															"\"" + ValidateXML( node.Attributes["value"].Value ) + "\"", 
 															"\"" + node.Attributes["indexonly"].Value + "\"",
 															"\"" + node.Attributes["dataType"].Value + "\"" );
@@ -822,7 +822,7 @@ namespace Meldanix.Applications.AppEnabler.Connector
 
 			foreach ( DocType docType in _docTypeList )
 			{
-				string formattedString = string.Format( "<DOCTYPE id={0} name={1}/>", "\"" + docType.ID.ToString() + "\"", "\"" + docType.Name + "\"" );
+				string formattedString = string.Format( "<DOCTYPE id={0} name={1}/>", "\"" + docType.ID.ToString() + "\"", "\"" + ValidateXML( docType.Name ) + "\"" );
 
 				content.Append( formattedString );
 			}
