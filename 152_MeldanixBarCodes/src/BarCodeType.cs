@@ -77,7 +77,7 @@ namespace Meldanix.BarCodes
         /// <summary>
         /// Code 39 Extended.
         /// </summary>
-        public static readonly BarCodeType Code39Extended = new BarCodeType("Code 39(3 of 9)");
+        public static readonly BarCodeType Code39Extended = new BarCodeType("Code 39 Extended");
 
         /// <summary>
         /// Interleaved 2 of 5.
