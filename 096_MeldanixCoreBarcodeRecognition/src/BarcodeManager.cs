@@ -2455,9 +2455,7 @@ namespace Meldanix.Core.BarcodeRecognition
                         {
                             if (c2 == 'H' || c2 == 'h')
                             {
-                                // Regex.Replace changes every occurrence in the string, not just
-                                // the one at i, and then i advances past the shortened text.
-                                result = Regex.Replace(result, Regex.Escape("$" + c2), "H");
+                                result = result.Substring(0, i) + "H" + result.Substring(i + 2);
                                 i++;
                             }
                             else
@@ -2502,8 +2500,7 @@ namespace Meldanix.Core.BarcodeRecognition
 
                             if (c != null)
                             {
-                                // The pattern is not escaped.
-                                result = Regex.Replace(result, c1.ToString() + c2, c.ToString());
+                                result = result.Substring(0, i) + c.ToString() + result.Substring(i + 2);
                             }
                             i++;
                             break;
@@ -2527,7 +2524,7 @@ namespace Meldanix.Core.BarcodeRecognition
                                 case 'O':
                                 case 'Z':
                                     // c2 - 32 turns 'A' into '!'.
-                                    result = Regex.Replace(result, c1.ToString() + c2, ((char)(c2 - 32)).ToString());
+                                    result = result.Substring(0, i) + ((char)(c2 - 32)).ToString() + result.Substring(i + 2);
                                     i++;
                                     break;
                                 default:

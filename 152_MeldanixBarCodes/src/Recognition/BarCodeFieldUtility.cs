@@ -128,9 +128,7 @@ namespace Meldanix.BarCodes.Recognition
 					case '$':
 						if (nextIndex.Equals('H') || nextIndex.Equals('h'))
 						{
-							// Replaces every occurrence of this pair in the whole string, not just
-							// at the current index.
-							result = Regex.Replace(result, Regex.Escape($"{currentIndex}{nextIndex}"), "H");
+							result = result.Substring(0, i) + "H" + result.Substring(i + 2);
 							i++;
 						}
 						else
@@ -176,8 +174,7 @@ namespace Meldanix.BarCodes.Recognition
 
 						if (modifiedChar.HasValue)
 						{
-							// Replacement covers all occurrences of the pair at once.
-							result = Regex.Replace(result, currentIndex + nextIndex.ToString(), modifiedChar.ToString());
+							result = result.Substring(0, i) + modifiedChar.ToString() + result.Substring(i + 2);
 						}
 
 						i++;
@@ -203,7 +200,7 @@ namespace Meldanix.BarCodes.Recognition
 							case 'Z':
 								// Subtracting 32 shifts the letter down by 32 code points into
 								// another range.
-								result = Regex.Replace(result, FString.Format($"{currentIndex}{nextIndex}", CultureInfo.InvariantCulture), ((Char)(nextIndex - 32)).ToString());
+								result = result.Substring(0, i) + ((Char)(nextIndex - 32)).ToString() + result.Substring(i + 2);
 								i++;
 								break;
 							default:

@@ -36,6 +36,10 @@ namespace Meldanix.Tests.Capture
             // Without the data check, the location alone decides.
             Assert.Equal(new[] { otherData, inside },
                 BarCodeFieldUtility.FindMatches(new[] { outside, otherData, inside }, new[] { field }, false).Select(m => m.BarCode));
+
+            // Each pair is decoded where it stands: the '/' that "/O" gives starts no new pair.
+            IBarCodeField urlField = new ScanBarcodeField { TopX = 40, DeltaX = 5, TopY = 10, DeltaY = 5, DataMatch = "http://A" };
+            Assert.Single(BarCodeFieldUtility.FindMatches(new[] { Code("+H+T+T+P/Z/O/OA", 0.42f, 0.12f) }, new[] { urlField }, true));
         }
 
         [Fact]
