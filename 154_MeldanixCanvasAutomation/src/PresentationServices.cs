@@ -21,10 +21,10 @@ namespace Meldanix.Canvas.Automation
     public class PresentationServices
     {
         /// <summary>
-        /// The GUID makes the pipe name different for each process that loads this class, and it
-        /// stays fixed for that process's lifetime. GetPipeName appends a session suffix to it.
+        /// The name is fixed, so every process that loads this class computes the same pipe name.
+        /// GetPipeName appends a session suffix to it.
         /// </summary>
-        private static readonly string PIPE_NAME = "net.pipe://localhost/UnityAutomation/" + Guid.NewGuid().ToString();
+        private static readonly string PIPE_NAME = "net.pipe://localhost/UnityAutomation";
 
         private dynamic aeCommServices = null;
         private static bool runAsLegacyAppEnabler = false; //set to true to use Legacy Engine
@@ -99,7 +99,13 @@ namespace Meldanix.Canvas.Automation
         {
             //Return any/all instances of the current process
             Process[] processes = Process.GetProcessesByName(appName);
-            return processes.Length > 0;
+            WindowsIdentity user = WindowsIdentity.GetCurrent();
+            foreach (Process p in processes)
+            {
+                if (IsCurrentUserProcess(p.Id, user))
+                    return true;
+            }
+            return false;
         }
 
         static private bool IsCurrentUserProcess(int ProcessID, WindowsIdentity user)
@@ -234,8 +240,8 @@ namespace Meldanix.Canvas.Automation
         /// <param name="OnUserExit">Event that triggers when unity is closed by user</param>
         public static void LaunchUnity(Action OnUserExit)
         {
-            // The check is by process name only, so a client started by any user on this machine
-            // counts as running and no new one is started.
+            // The check is by process name and owner, so only a client started by the current
+            // user counts as running and then no new one is started.
             if (!IsUnityRunning())
             {
                 //not running already
