@@ -192,7 +192,7 @@ namespace Meldanix.Canvas.Automation
             {
                 return TestWithThisKey((key) =>
                 {
-                    return TestEachValueInKey(key, ((rv) => { return true; }));
+                    return TestKeyExists(key) && (Values == null || TestEachValueInKey(key, ((rv) => { return true; })));
                 });
             }
 
