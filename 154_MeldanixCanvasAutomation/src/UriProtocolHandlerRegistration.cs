@@ -96,7 +96,7 @@ namespace Meldanix.Canvas.Automation
                         Path = $"{path}\\{URLProtocol}\\shell\\open\\command",
                         Root = RegistryHive.CurrentUser,
                         DefaultKind = RegistryValueKind.String,
-                        Default = $"{ExecutablePath} \"%1\""
+                        Default = $"\"{ExecutablePath}\" \"%1\""
                     }
                 };
             });
