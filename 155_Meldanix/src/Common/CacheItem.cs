@@ -86,9 +86,9 @@ namespace Meldanix.Common
 		{
 			if (!_isDisposed)
 			{
-                // Checks the unwrapped object, so a COM object is disposed here only if it
-                // implements IDisposable itself.
-                IDisposable iDisp = this.Object as IDisposable;
+                // Checks the stored object, so for a COM object the ComWrapper that
+                // releases it is disposed here.
+                IDisposable iDisp = _obj as IDisposable;
 				if (iDisp != null)
 				{
 					iDisp.Dispose();
