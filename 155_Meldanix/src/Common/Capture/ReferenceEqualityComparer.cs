@@ -14,7 +14,7 @@ namespace Meldanix.Common.Capture
             // Null hashes to 0, so null keys are allowed and equal only each other.
             if (obj == null)
                 return 0;
-            return obj.GetHashCode();
+            return RuntimeHelpers.GetHashCode(obj);
         }
     }
 }
