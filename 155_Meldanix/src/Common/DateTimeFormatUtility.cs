@@ -453,7 +453,7 @@ namespace Meldanix.Common
 
                 String dateSeperator = culture.DateTimeFormat.DateSeparator;
                 // Search for date format [numeric][seperator][numeric][seperator][numeric]
-                var reg = new Regex(@"\d{1,2}" + dateSeperator + @"\d{1,2}" + dateSeperator + @"\d{2}");
+                var reg = new Regex(@"\d{1,2}" + Regex.Escape(dateSeperator) + @"\d{1,2}" + Regex.Escape(dateSeperator) + @"\d{2}");
                 var matchList = reg.Matches(autoname);
                 foreach (Match match in matchList)
                 {
