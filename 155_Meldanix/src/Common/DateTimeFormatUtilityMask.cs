@@ -43,7 +43,7 @@ namespace Meldanix.Common
                 }
 
                 // separator is taken as a UTF-16 code and truncated to 16 bits, e.g. 47 gives "/".
-                String sepString = Convert.ToString((char) separator);
+                String sepString = ((char) separator) == '\0' ? String.Empty : Convert.ToString((char) separator);
                 // COMMA takes precedence over the order flags and is always month first, e.g. "MMM
                 // d, yyyy".
                 if (FlagUtility.IsFlagSet(format, ParseFieldDateFormat.COMMA))
