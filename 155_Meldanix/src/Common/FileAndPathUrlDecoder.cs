@@ -28,9 +28,9 @@ namespace Meldanix.Common
                 throw new ArgumentNullException("The provided file name was null or empty.");
             }
 
-            // Also rejects anything Path.GetInvalidFileNameChars lists.
+            // Also rejects anything Path.GetInvalidFileNameChars lists, and "..", the parent folder.
             if (decodedString.IndexOfAny(Path.GetInvalidFileNameChars()) > -1 ||
-                !decodedString.Equals(fileName))
+                !decodedString.Equals(fileName) || decodedString.Equals(".."))
             {
                 throw new ArgumentException("The provided file name is not valid.");
             }
