@@ -65,9 +65,9 @@ namespace Meldanix.Common.MedicalRecords.IHE
                 Exception e = exception;
                 while (e != null)
                 {
-                    WriteError(e.Message);
+                    CreateAndWriteIHEMessage(Microsoft.Extensions.Logging.LogLevel.Error, e.Message, 1);
                     if (displayStack)
-                        WriteError(e.StackTrace);
+                        CreateAndWriteIHEMessage(Microsoft.Extensions.Logging.LogLevel.Error, e.StackTrace, 1);
 
                     e = e.InnerException;
                 }
@@ -167,7 +167,7 @@ namespace Meldanix.Common.MedicalRecords.IHE
         {
             // Invariant culture keeps numbers and dates in the log independent of the user's
             // locale, so 1.5 is written "1.5", not "1,5".
-            CreateAndWriteIHEMessage(type, message.ToString(System.Globalization.CultureInfo.InvariantCulture), skipFrameCount);
+            CreateAndWriteIHEMessage(type, message.ToString(System.Globalization.CultureInfo.InvariantCulture), skipFrameCount + 1);
         }
 #pragma warning restore RS0030
     }
