@@ -199,9 +199,9 @@ namespace Meldanix.Common
                 fileName.Append(SendToFileConfiguration.GENERICFILEEXTENSION);
             }
 
-            // With no parts configured, the result is empty when ui is false and ".xxx" when ui is
-            // true.
-            return fileName.ToString() == null ? documentID.ToString() : fileName.ToString();
+            // With no parts configured, the result is the document id when ui is false and ".xxx"
+            // when ui is true.
+            return fileName.Length == 0 ? documentID.ToString() : fileName.ToString();
         }
     }
 
