@@ -64,15 +64,15 @@ namespace Meldanix.Common.WorkView
                     op = ">=";
                     break;
                 // "==" becomes "=", which matches index 0 (Equal) first, so the duplicate "=" at
-                // index 6 (Soundex) can never be returned.
+                // index 6 (Soundex) is never matched by text; Soundex is read from its code "6".
                 case "==":
                     op = "=";
                     break;
                 case "!=":
                     op = "<>";
                     break;
-                // The numeric codes 9 and 10 are translated here, but other numeric strings such
-                // as "0" are not and end up rejected below.
+                // The numeric codes 9 and 10 are translated here; other numeric strings such
+                // as "0" are matched against the list index below.
                 case "9":
                 case "NULL":
                     op = "IS NULL";
@@ -89,7 +89,7 @@ namespace Meldanix.Common.WorkView
             for (int i = 0; i < opList.Length; i++)
             {
                 string testOperatorString = Convert.ToString(opList.GetValue(i));
-                if (testOperatorString == op)
+                if (testOperatorString == op || Convert.ToString(i) == op)
                 {
                     retVal = (wvOperator)i;
                     break;
