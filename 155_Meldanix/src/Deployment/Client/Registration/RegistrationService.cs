@@ -194,11 +194,10 @@ namespace Meldanix.Deployment.Client.Registration
             {
                 if (registrationKeyInLocalMachine != null)
                 {
-                    // An HKLM key with no instances returns empty even when an HKCU path was
-                    // already found.
+                    // An HKLM key with no instances returns whatever HKCU path was already found.
                     if (registrationKeyInLocalMachine.SubKeyCount == 0)
                     {
-                        return string.Empty;
+                        return latestInstallPath ?? string.Empty;
                     }
 
                     foreach (string subKeyName in registrationKeyInLocalMachine.GetSubKeyNames())
