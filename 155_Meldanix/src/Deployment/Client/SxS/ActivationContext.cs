@@ -21,7 +21,7 @@ namespace Meldanix.Deployment.Client.SxS
 		/// The cookie is per instance, and 0 means nothing is active. The context data and handle
 		/// below are static and shared by every instance.
 		/// </summary>
-		private uint _cookie;
+		private IntPtr _cookie;
 
 		private static ACTCTX _activationContext;
 		private static IntPtr _contextHandle;
@@ -65,7 +65,7 @@ namespace Meldanix.Deployment.Client.SxS
 		/// <para>NOTE: Requires sufficient trust level to allow calling unmanaged code.</para>
 		/// </summary>
 		[DllImport("Kernel32.dll")]
-		private extern static bool ActivateActCtx(IntPtr hActCtx, out uint lpCookie);
+		private extern static bool ActivateActCtx(IntPtr hActCtx, out IntPtr lpCookie);
 
 		/// <summary>
 		/// Deactivate a given activation context.
@@ -73,7 +73,7 @@ namespace Meldanix.Deployment.Client.SxS
 		/// <para>NOTE: Requires sufficient trust level to allow calling unmanaged code.</para>
 		/// </summary>
 		[DllImport("Kernel32.dll")]
-		private extern static bool DeactivateActCtx(UInt32 dwFlags, UInt32 lpCookie);
+		private extern static bool DeactivateActCtx(UInt32 dwFlags, IntPtr lpCookie);
 		#endregion
 
 		#region Implementation
@@ -93,7 +93,7 @@ namespace Meldanix.Deployment.Client.SxS
 		internal ActivationContext(string manifestName)
 		{
 			_manifestName = manifestName;
-			_cookie = 0;
+			_cookie = IntPtr.Zero;
 
 			_wasContextCreated = CreateContext();
 			if (!_wasContextCreated)
@@ -115,7 +115,7 @@ namespace Meldanix.Deployment.Client.SxS
 			// treats as nothing to undo.
 			if (!ActivateActCtx(_contextHandle, out _cookie))
 			{
-				_cookie = 0;
+				_cookie = IntPtr.Zero;
 			}
 		}
 
@@ -132,9 +132,9 @@ namespace Meldanix.Deployment.Client.SxS
 
 			// The cookie is cleared only after a successful deactivation, so a failed call can be
 			// retried.
-			if (_cookie != 0 && DeactivateActCtx(0, _cookie))
+			if (_cookie != IntPtr.Zero && DeactivateActCtx(0, _cookie))
 			{
-				_cookie = 0;
+				_cookie = IntPtr.Zero;
 			}
 		}
 		#endregion
@@ -183,7 +183,7 @@ namespace Meldanix.Deployment.Client.SxS
 					return _contextHandle != new IntPtr(-1);
 				}
 				else
-					return false;
+					return true;
 			}
 		}
 		#endregion
