@@ -146,6 +146,8 @@ namespace Meldanix.Runtime
 				}
 
 				sizeInBytes = memoryStrategy != null ? memoryStrategy(sizeInBytes) : sizeInBytes;
+				mbValue = (uint)(sizeInBytes * 1.25) / 1048576;
+				if (mbValue == 0) mbValue = 1;
 			} while (!attempt);
 
 			return result;
