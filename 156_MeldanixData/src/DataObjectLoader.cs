@@ -246,7 +246,7 @@ namespace Meldanix.Data
             set
             {
                 // This will need to re-fetch the collection.
-                if (value == null || _filterAlias != null && !_filterAlias.Equals(value))
+                if (value == null || !string.Equals(_filterAlias, value))
                 {
                     _filteredColumnNames = null;
                 }
