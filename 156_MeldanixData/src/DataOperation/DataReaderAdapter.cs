@@ -73,7 +73,7 @@ namespace Meldanix.Data.DataOperation
 
         public override long GetInt32(int i)
         {
-            return _dataReader.GetInt64(i);
+            return Convert.ToInt64(_dataReader.GetValue(i));
         }
 
         public override long GetInt64(int i)
