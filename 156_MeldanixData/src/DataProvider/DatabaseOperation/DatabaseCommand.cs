@@ -114,6 +114,6 @@ namespace Meldanix.Data.DataProvider.DatabaseOperation
         /// </returns>
         public abstract IDataReader ExecuteStoredProcedureReader();
 
-        protected Logger Logger { get; }
+        protected Logger Logger { get; set; }
     }
 }
