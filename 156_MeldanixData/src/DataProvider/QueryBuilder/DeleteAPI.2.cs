@@ -332,8 +332,8 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
         private IModifierConnector<T> addQuery(ISubQuery query)
         {
             this._fluentWhereItemBuilder.Build(query.Properties.SubQueryBuilder, this._whereClauseBuilder);
-            // Only the last sub-query's requirement is kept.
-            this.SuppressParameterization = query.Properties.IsParameterSuppressionRequired;
+            // Suppression stays on once any sub-query requires it.
+            this.SuppressParameterization = this.SuppressParameterization || query.Properties.IsParameterSuppressionRequired;
             return this;
         }
 
