@@ -45,7 +45,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 
         public override int GetHashCode()
         {
-            return HashCodeHelper.Combine(_sql);
+            return HashCodeHelper.Combine(_sql?.ToUpperInvariant());
         }
 
         #endregion
