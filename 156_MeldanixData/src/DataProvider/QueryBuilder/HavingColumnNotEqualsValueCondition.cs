@@ -95,7 +95,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
             // Both the column and the value must match. Value.Equals uses the runtime type's
             // equality, so a boxed int 5 and a boxed long 5 compare unequal.
             return Column.Equals(other.Column)
-                && Value.Equals(other.Value);
+                && object.Equals(Value, other.Value);
         }
 
         /// <summary>
