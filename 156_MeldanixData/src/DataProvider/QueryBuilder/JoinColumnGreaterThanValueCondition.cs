@@ -50,7 +50,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
             // 1.0 differ.
             return
                 Column.Equals(other.Column) &&
-                Value.Equals(other.Value);
+                object.Equals(Value, other.Value);
         }
 
         public override bool Equals(object obj)

@@ -50,7 +50,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
             // case-sensitive: "A%" differs from "a%".
             return
                 Column.Equals(other.Column) &&
-                Value.Equals(other.Value);
+                object.Equals(Value, other.Value);
         }
 
         public override bool Equals(object obj)
