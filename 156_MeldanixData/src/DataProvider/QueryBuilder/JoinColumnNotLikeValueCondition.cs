@@ -81,7 +81,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
             // boxed int 1 and a boxed long 1L.
             return
                 this.m_column.Equals(other.m_column) &&
-                this.m_value.Equals(other.m_value);
+                object.Equals(this.m_value, other.m_value);
         }
 
         /// <inheritdoc />
