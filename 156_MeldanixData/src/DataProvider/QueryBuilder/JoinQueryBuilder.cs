@@ -674,7 +674,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
                 {
                     foreach (var joinClause in _aliasedJoinClauses)
                     {
-                        if (AddFunctionToTable(sqlFunction, joinClause.Table))
+                        if (joinClause.Table != null && AddFunctionToTable(sqlFunction, joinClause.Table))
                         {
                             break;
                         }
