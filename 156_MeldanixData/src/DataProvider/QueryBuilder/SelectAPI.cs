@@ -578,9 +578,8 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
     private IPostWhereValue addQuery( ISubQuery query )
     {
       _fluentWhereItemBuilder.Build( query.Properties.SubQueryBuilder, _whereClauseBuilder );
-      // The outer query copies the subquery's parameter-suppression flag by assignment, so the
-      // most recently added subquery decides the value.
-      SuppressParameterization = query.Properties.IsParameterSuppressionRequired;
+      // The outer query keeps parameter suppression once any added subquery requires it.
+      SuppressParameterization = SuppressParameterization || query.Properties.IsParameterSuppressionRequired;
       return this;
     }
 
