@@ -425,9 +425,9 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
         private IModifierConnector<T> addQuery(ISubQuery query)
         {
             _fluentWhereItemBuilder.Build(query.Properties.SubQueryBuilder, _whereClauseBuilder);
-            // The subquery's suppression setting replaces the current one, so the last subquery
-            // added decides it.
-            SuppressParameterization = query.Properties.IsParameterSuppressionRequired;
+            // The subquery's suppression setting is combined with the current one, so any subquery
+            // that requires suppression keeps it on.
+            SuppressParameterization = SuppressParameterization || query.Properties.IsParameterSuppressionRequired;
             return this;
         }
 
