@@ -446,7 +446,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
             // Value is compared through its own Equals, so boxed values of different types differ.
             // An int 1 and a long 1 give two unequal conditions, even though a database would
             // match them alike.
-            return Column.Equals(other.Column) && Value.Equals(other.Value) && IsCaseInsensitive == other.IsCaseInsensitive;
+            return Column.Equals(other.Column) && object.Equals(Value, other.Value) && IsCaseInsensitive == other.IsCaseInsensitive;
         }
 
         /// <inheritdoc/>
@@ -877,7 +877,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
             }
             // Value is compared through its own Equals, so an int 1 and a long 1 make two unequal
             // conditions.
-            return Column.Equals(other.Column) && Value.Equals(other.Value);
+            return Column.Equals(other.Column) && object.Equals(Value, other.Value);
         }
 
         /// <inheritdoc/>
@@ -961,7 +961,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
             }
             // Value is compared through its own Equals, so an int 1 and a long 1 make two unequal
             // conditions.
-            return Column.Equals(other.Column) && Value.Equals(other.Value);
+            return Column.Equals(other.Column) && object.Equals(Value, other.Value);
         }
 
         /// <inheritdoc/>

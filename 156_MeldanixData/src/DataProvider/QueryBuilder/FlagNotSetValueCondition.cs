@@ -93,7 +93,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
             // Boxed values compare by type as well as number. A boxed short 1 does not equal a
             // boxed int 1, so such conditions differ even on the same column.
             return Column.Equals(other.Column)
-                && Value.Equals(other.Value);
+                && object.Equals(Value, other.Value);
         }
 
         /// <inheritdoc />

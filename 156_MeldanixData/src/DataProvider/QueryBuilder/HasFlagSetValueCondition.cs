@@ -93,7 +93,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
             // are not equal, so two conditions on the same column match only when their values
             // share a type.
             return Column.Equals(other.Column)
-                && Value.Equals(other.Value);
+                && object.Equals(Value, other.Value);
         }
 
         /// <inheritdoc />

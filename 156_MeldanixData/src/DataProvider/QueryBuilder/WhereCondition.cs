@@ -401,7 +401,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 
             // Value is compared with its own Equals, so boxed values of different types are
             // unequal. An int 5 and a long 5 make two distinct conditions.
-            return this.Column.Equals(other.Column) && this.Value.Equals(other.Value);
+            return this.Column.Equals(other.Column) && object.Equals(this.Value, other.Value);
         }
 
         /// <summary>
@@ -494,7 +494,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 
             // Both column and value must match. A boxed int 5 and a boxed long 5 do not match,
             // because Value uses its own Equals.
-            return this.Column.Equals(other.Column) && this.Value.Equals(other.Value);
+            return this.Column.Equals(other.Column) && object.Equals(this.Value, other.Value);
         }
 
         /// <summary>
@@ -704,7 +704,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 
             // All three parts must match. A pattern "a%" with case-insensitive matching is a
             // different condition from "a%" with case-sensitive matching.
-            return this.Column.Equals(other.Column) && this.Value.Equals(other.Value) && this.IsCaseInsensitive == other.IsCaseInsensitive;
+            return this.Column.Equals(other.Column) && object.Equals(this.Value, other.Value) && this.IsCaseInsensitive == other.IsCaseInsensitive;
         }
 
         /// <summary>
@@ -1014,7 +1014,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 
             // Column, value and case flag must all match. Value uses its own Equals, so values of
             // different runtime types never match.
-            return this.Column.Equals(other.Column) && this.Value.Equals(other.Value) && this.IsCaseInsensitive == other.IsCaseInsensitive;
+            return this.Column.Equals(other.Column) && object.Equals(this.Value, other.Value) && this.IsCaseInsensitive == other.IsCaseInsensitive;
         }
 
         /// <summary>
@@ -1568,7 +1568,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 
             // Column, value and case flag must all match. Value uses its own Equals, so an int and
             // a long with the same number differ.
-            return this.Column.Equals(other.Column) && this.Value.Equals(other.Value) && this.IsCaseInsensitive == other.IsCaseInsensitive;
+            return this.Column.Equals(other.Column) && object.Equals(this.Value, other.Value) && this.IsCaseInsensitive == other.IsCaseInsensitive;
         }
 
         /// <summary>
