@@ -205,8 +205,8 @@ namespace Meldanix.Data.Database
         /// <inheritdoc />
         public bool Equals(DatabaseProperties other)
         {
-            // Equal objects differ only by case in name, connection string or provider name, yet
-            // GetHashCode is case-sensitive, so such pairs can hash differently.
+            // Name, connection string and provider name compare ignoring case, and GetHashCode
+            // hashes them the same way.
             if (other == null)
             {
                 return false;
@@ -238,9 +238,9 @@ namespace Meldanix.Data.Database
                 // FNV-1a style constants: 2166136261 as the offset basis, 16777619 as the prime;
                 // unchecked allows the multiply to wrap.
                 int hashCode = (int)2166136261;
-                hashCode = (hashCode * 16777619) ^ ConnectionStringSettings.Name.GetHashCode();
-                hashCode = (hashCode * 16777619) ^ ConnectionStringSettings.ConnectionString.GetHashCode();
-                hashCode = (hashCode * 16777619) ^ ConnectionStringSettings.ProviderName.GetHashCode();
+                hashCode = (hashCode * 16777619) ^ StringComparer.OrdinalIgnoreCase.GetHashCode(ConnectionStringSettings.Name);
+                hashCode = (hashCode * 16777619) ^ StringComparer.OrdinalIgnoreCase.GetHashCode(ConnectionStringSettings.ConnectionString);
+                hashCode = (hashCode * 16777619) ^ StringComparer.OrdinalIgnoreCase.GetHashCode(ConnectionStringSettings.ProviderName);
                 hashCode = (hashCode * 16777619) ^ OnBaseDatabaseOptions.GetHashCode();
                 return hashCode;
             }
