@@ -125,8 +125,13 @@ namespace Meldanix.Data
             }
             else if (value == null)
             {
-                // A null argument leaves the column as it is. It neither clears the value nor sets
-                // the NULL state.
+                // A null argument puts the column in the NULL state and marks it dirty if it was
+                // not NULL already.
+                if (!IsNull)
+                {
+                    IsNull = true;
+                    IsDirty = true;
+                }
                 return;
             }
             else
