@@ -666,14 +666,14 @@ namespace Meldanix.Data
             var first = columns.First();
             // This set starts with every column name of the table. Each input column must remove
             // exactly one name from it.
-            var valid = new HashSet<string>(first.TableDefinition.Columns.Select(x => x.ColumnName));
+            var valid = new HashSet<string>(first.TableDefinition.Columns.Select(x => x.ColumnName), StringComparer.OrdinalIgnoreCase);
             foreach (var column in columns) {
                 // Every column must come from the same table definition as the first one.
                 if (!column.TableDefinition.Equals(first.TableDefinition)) {
                     throw new ArgumentException("Cannot add column '" + column.Name + "' because it does not exist in table '" + first.TableDefinition.TableName + "'");
                 }
                 // Remove returns false for a duplicate or for a name outside the table. Matching
-                // here is case-sensitive.
+                // here ignores case.
                 if (!valid.Remove(column.Name)) {
                     throw new ArgumentException("Column '" + column.Name + "' already included for AllColumns instance in '" + first.TableDefinition.TableName + "'");
                 }
