@@ -77,9 +77,9 @@ namespace Meldanix.Data.DynamicQuery
                 }
 
                 item.Key.MergeTo(ws, con);
-                // Only the last merged item's flag is kept. An earlier sub-query that required
-                // suppression is overwritten by later items.
-                suppressParameterization = item.Key.SuppressParameterization;
+                // Any merged item that requires suppression keeps the flag set for the
+                // whole clause.
+                suppressParameterization |= item.Key.SuppressParameterization;
                 firstItem = false;
             }
 
