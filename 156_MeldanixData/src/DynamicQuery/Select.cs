@@ -131,12 +131,9 @@ namespace Meldanix.Data.DynamicQuery
 					var allCols = col as AllColumns;
 					if (allCols != null)
 					{
-						foreach (var dbcol in allCols)
-						{
-							// Unlike the non-distinct Columns, each expanded column here is
-							// re-qualified with the AllColumns table alias.
-							lcolumns.Add(DatabaseColumn.Create(allCols.TableAlias, dbcol));
-						}
+						// As in the non-distinct Columns, the expanded columns keep their own table
+						// alias.
+						lcolumns.AddRange(allCols);
 					}
 					else
 					{
