@@ -41,6 +41,8 @@ namespace Meldanix.Data
         // this flag controls the cancellation of the async load
         volatile bool _cancel = false;
         volatile bool _done = false;
+        // set by the background loader when reading or compressing rows fails
+        volatile Exception _loadError;
         long _maxResults = 0;
         Chunk _chunk;
         object[] _currRow;
@@ -372,11 +374,17 @@ namespace Meldanix.Data
                 }
                 while ((--_maxResults) > 0 && reader.Read());
             }
+            catch (Exception ex)
+            {
+                _loadError = ex;
+            }
             finally
             {
                 // This always runs, even on cancel or error, so the consumer's wait loop sees the
                 // final chunk as ready and last and does not spin forever.
-                vals.Compress(); vals.IsLast = true;
+                try { vals.Compress(); }
+                catch (Exception ex) { if (_loadError == null) _loadError = ex; }
+                vals.IsLast = true;
                 vals.IsReady = true;
 
                 if (!reader.IsClosed) { reader.Dispose(); reader = null; }
@@ -411,6 +419,8 @@ namespace Meldanix.Data
                 if (_chunk.IsReady) break;
                 Thread.Sleep(2);
             }
+            if (_chunk.IsLast && _loadError != null)
+                throw new InvalidOperationException("The background load of the result set failed.", _loadError);
             _chunk.Decompress();
             return this.Read();
         }
@@ -427,7 +437,7 @@ namespace Meldanix.Data
                 // Cancelling first lets the loader stop after its current row. A dedicated thread
                 // is raised to Normal priority and joined. A thread-pool loader is waited on by
                 // polling _done.
-                _cancel = true;
+                if (!_endOfResults) _cancel = true;
                 if (_thread != null)
                 {
                     // only bump up the thread priority if it's working
