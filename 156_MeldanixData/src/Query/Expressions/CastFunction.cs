@@ -163,7 +163,14 @@ namespace Meldanix.Data.Query.Expressions
             // under any thread culture.
             if (!column.IsNull)
             {
-                var tempValue = Convert.ChangeType(column.GetValue(), DataTypeHandler.GetSystemTypeFromDataType(conversionType), CultureInfo.InvariantCulture);
+                var sourceValue = column.GetValue();
+                object tempValue;
+                if (conversionType == DataType.DateTimeOffset)
+                    tempValue = sourceValue is DateTimeOffset ? sourceValue
+                        : sourceValue is DateTime dateTimeValue ? new DateTimeOffset(dateTimeValue)
+                        : DateTimeOffset.Parse(Convert.ToString(sourceValue, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+                else
+                    tempValue = Convert.ChangeType(sourceValue, DataTypeHandler.GetSystemTypeFromDataType(conversionType), CultureInfo.InvariantCulture);
                 newColumn.SetValue(tempValue);
             }
             // Carries over alias and dirty flags, so the converted column renders and tracks
