@@ -97,8 +97,11 @@ namespace Meldanix.Data.Query.Expressions
             // A shallow copy, so the WHEN column is the same instance as in the original.
             SimpleCaseExpression copy = (SimpleCaseExpression)MemberwiseClone();
 
-            var literalColumn = LiteralColumn<object>.CreateWithConstantValue(WhenDatabaseColumn.DataType,
-                dynamicParameters.Dequeue());
+            // The THEN literal takes its value's own type, as a constant THEN does; a null value
+            // takes the WHEN column's type.
+            var value = dynamicParameters.Dequeue();
+            var literalColumn = LiteralColumn<object>.CreateWithConstantValue(
+                value == null ? WhenDatabaseColumn.DataType : LiteralColumn<object>.GetDataTypeFromType(value.GetType()), value);
             copy.ThenDatabaseColumn = literalColumn;
 
             return copy;
