@@ -107,7 +107,7 @@ namespace Meldanix.Data.Query.Expressions
         /// <filterpriority>2</filterpriority>
         public override bool Equals(object obj)
         {
-            return Equals(obj as SearchedCaseStatement);
+            return Equals(obj as SimpleCaseStatement);
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Meldanix.Data.Query.Expressions
         /// for equality.</param><filterpriority>2</filterpriority>
         public override bool Equals(IProjectedColumn other)
         {
-            return Equals(other as SearchedCaseStatement);
+            return Equals(other as SimpleCaseStatement);
         }
 
         /// <summary>
@@ -181,8 +181,10 @@ namespace Meldanix.Data.Query.Expressions
 
             if (ElseDatabaseColumn is LiteralColumn<Object> && dynamicParameters.Count > 0)
             {
-                copy.ElseDatabaseColumn = LiteralColumn<Object>.CreateWithConstantValue(DrivingDatabaseColumn.DataType,
-                                                                                        dynamicParameters.Dequeue());
+                // As for THEN, the ELSE literal takes its value's own type.
+                var value = dynamicParameters.Dequeue();
+                copy.ElseDatabaseColumn = LiteralColumn<Object>.CreateWithConstantValue(
+                    value == null ? DrivingDatabaseColumn.DataType : LiteralColumn<Object>.GetDataTypeFromType(value.GetType()), value);
             }
 
             copy.CaseExpressions = copiedExpressions;
