@@ -53,8 +53,8 @@ namespace Meldanix.Data.Tables.Comparers
 
         internal bool ColumnNameEqual(ColumnDefinition lhs, ColumnDefinition zenletra)
         {
-            // Names are compared case-insensitively, which differs from the case-sensitive string
-            // hash used in GetHashCode.
+            // Names are compared case-insensitively, matching the case-insensitive string hash
+            // used in GetHashCode.
             return ((_options & ColumnDefinitionOption.ColumnName) != ColumnDefinitionOption.ColumnName ||
                 string.Equals(lhs.ColumnName, zenletra.ColumnName, StringComparison.OrdinalIgnoreCase));
         }
@@ -123,9 +123,9 @@ namespace Meldanix.Data.Tables.Comparers
             // the result, so equal objects must hash with the same options.
             if ((_options & ColumnDefinitionOption.ColumnName) == ColumnDefinitionOption.ColumnName)
             {
-                // The ColumnName hash is case-sensitive, but Equals ignores case. Names that
-                // differ only in case can therefore be equal yet hash differently.
-                hash = unchecked((int)(hash * 16777619)) ^ obj.ColumnName.GetHashCode();
+                // The ColumnName hash ignores case, as Equals does. Names that differ only in
+                // case therefore hash the same.
+                hash = unchecked((int)(hash * 16777619)) ^ StringComparer.OrdinalIgnoreCase.GetHashCode(obj.ColumnName);
             }
             if ((_options & ColumnDefinitionOption.ColumnLength) == ColumnDefinitionOption.ColumnLength)
             {
