@@ -132,12 +132,11 @@ namespace Meldanix.Data.Tables.Comparers
                     hashCode = (hashCode * 16777619) ^ obj.IsUnique.GetHashCode();
                 }
 
-                // Columns are always mixed into the hash, even when column options are 0 and
-                // Equals ignores them. Whether equal indexes then hash alike depends on
-                // ColumnDefinitionComparer.GetHashCode with empty options.
+                // Columns are mixed into the hash only when column options are set, matching
+                // Equals, which ignores them when column options are 0.
                 ColumnDefinitionComparer columndefinitionComparer = new ColumnDefinitionComparer(_options.ColumnDefinitionOptions);
 
-                for (int i = 0; i < obj.Columns.Length; i++)
+                for (int i = 0; _options.ColumnDefinitionOptions != 0 && i < obj.Columns.Length; i++)
                 {
                     hashCode = (hashCode * 16777619) ^ columndefinitionComparer.GetHashCode(obj.Columns[i]);
                 }
