@@ -157,19 +157,26 @@ namespace Meldanix.Data.Tables.Comparers
                     hashCode = (hashCode * 16777619) ^ obj.DbSpace.GetHashCode();
                 }
 
-                // Columns and indexes are always hashed, even when their comparisons are turned
-                // off by the options.
-                ColumnDefinitionComparer columndefinitionComparer = new ColumnDefinitionComparer(_options.ColumnDefinitionOptions);
-
-                for (int i = 0; i < obj.Columns.Length; i++)
+                // Columns and indexes are hashed only when their comparisons are turned on by the
+                // options.
+                if (_options.ColumnDefinitionOptions != 0)
                 {
-                    hashCode = (hashCode * 16777619) ^ columndefinitionComparer.GetHashCode(obj.Columns[i]);
+                    ColumnDefinitionComparer columndefinitionComparer = new ColumnDefinitionComparer(_options.ColumnDefinitionOptions);
+
+                    for (int i = 0; i < obj.Columns.Length; i++)
+                    {
+                        hashCode = (hashCode * 16777619) ^ columndefinitionComparer.GetHashCode(obj.Columns[i]);
+                    }
                 }
 
-                IndexDefinitionComparer indexDefinitionComparer = new IndexDefinitionComparer(_options.IndexDefinitionComparerOptions);
-                for (int i = 0; i < obj.Indexes.Length; i++)
+                if ((_options.IndexDefinitionComparerOptions.IndexDefinitionOptions != IndexDefinitionOption.None)
+                    || (_options.IndexDefinitionComparerOptions.ColumnDefinitionOptions != ColumnDefinitionOption.None))
                 {
-                    hashCode = (hashCode * 16777619) ^ indexDefinitionComparer.GetHashCode(obj.Indexes[i]);
+                    IndexDefinitionComparer indexDefinitionComparer = new IndexDefinitionComparer(_options.IndexDefinitionComparerOptions);
+                    for (int i = 0; i < obj.Indexes.Length; i++)
+                    {
+                        hashCode = (hashCode * 16777619) ^ indexDefinitionComparer.GetHashCode(obj.Indexes[i]);
+                    }
                 }
 
                 return hashCode;
