@@ -359,8 +359,8 @@ namespace Meldanix.Data.Utils
             public void Dispose()
             {
                 // IsEnabled is checked again here. If the level becomes enabled between
-                // construction and Dispose, _watch is null and Stop throws.
-                if (_logger.IsEnabled(_logLevel))
+                // construction and Dispose, _watch is null and nothing is logged.
+                if (_watch != null && _logger.IsEnabled(_logLevel))
                 {
                     _watch.Stop();
                     // The dictionary is copied before it is modified, so the dictionary already
