@@ -185,9 +185,8 @@ namespace Meldanix.Data
             }
 
             var builder = db.CreateTextCommandBuilder(sqlSelect);
-            // The DateTime is converted implicitly to DateTimeOffset, and its offset follows the
-            // DateTime's Kind.
-            return Convert.ToDateTime(db.ExecuteScalar(builder), CultureInfo.InvariantCulture);
+            // The DateTime is marked as UTC before conversion, so the offset is always zero.
+            return new DateTimeOffset(DateTime.SpecifyKind(Convert.ToDateTime(db.ExecuteScalar(builder), CultureInfo.InvariantCulture), DateTimeKind.Utc));
         }
 
         /// <summary>
@@ -970,13 +969,15 @@ namespace Meldanix.Data
                         return string.Format(CultureInfo.InvariantCulture, "N'{0}'", GetSqlEscapedString(value.ToString()));
                     }
                     return string.Format(CultureInfo.InvariantCulture, "'{0}'", GetSqlEscapedString(value.ToString()));
+                case DataType.DateTime:
                 case DataType.DateTimeOffset:
                 case DataType.DateTimeZone:
                     string dateTimeContent = null;
+                    DateTime dateValue = value is DateTimeOffset offsetValue ? offsetValue.DateTime : Convert.ToDateTime(value, CultureInfo.InvariantCulture);
 
                     if (properties.IsODBC)
                     {
-                        dateTimeContent = GetODBCTimeStamp(Convert.ToDateTime(value, CultureInfo.InvariantCulture));
+                        dateTimeContent = GetODBCTimeStamp(dateValue);
                     }
                     else
                     {
@@ -984,11 +985,11 @@ namespace Meldanix.Data
                         {
                             case DatabaseProvider.Oracle:
                                 // Seconds precision only. Milliseconds are not written.
-                                string converted = Convert.ToDateTime(value, CultureInfo.InvariantCulture).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                                string converted = dateValue.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                                 dateTimeContent = string.Format("TO_TIMESTAMP('{0}', 'YYYY-MM-DD HH24:MI:SS')", converted);
                                 break;
                             case DatabaseProvider.SqlServer:
-                                string converted2 = Convert.ToDateTime(value, CultureInfo.InvariantCulture).ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+                                string converted2 = dateValue.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
                                 dateTimeContent = string.Format(CultureInfo.InvariantCulture, "CONVERT(datetime, '{0}', 121)", converted2);
                                 break;
                             default:
