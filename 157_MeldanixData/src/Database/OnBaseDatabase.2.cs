@@ -87,9 +87,14 @@ namespace Meldanix.Data.Database
             string lookupKey = Properties.DataSourceName + "|" + tableName + "|" + columnDef.ColumnName;
             bool isIdentity;
 
-            // Double-checked lookup: the first read is taken without the lock, and the check is
+            // Double-checked lookup: the first read is taken under the lock, and the check is
             // repeated inside the lock so only one thread queries and adds each key.
-            if (!_identityColumns.TryGetValue(lookupKey, out isIdentity))
+            bool found;
+            lock (_syncObj)
+            {
+                found = _identityColumns.TryGetValue(lookupKey, out isIdentity);
+            }
+            if (!found)
             {
                 lock (_syncObj)
                 {
