@@ -122,7 +122,7 @@ namespace Meldanix.Data
                 ParameterInfo pi = (ParameterInfo)obj;
                 if (_dataType == pi._dataType &&
                     _isDynamicParameter == pi._isDynamicParameter &&
-                    _length == pi._length && _value == pi._value)
+                    _length == pi._length && object.Equals(_value, pi._value))
                 {
                     return true;
                 }
