@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Reflection;
+using System.Threading;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Meldanix.Data.Legacy
@@ -53,7 +54,9 @@ namespace Meldanix.Data.Legacy
 							addFieldAccessors(type, obj, cols);
 						}
 
-						_fieldAccessors.Add(type, obj);
+						Dictionary<Type, DataObjectFieldAccessor> copy = new Dictionary<Type, DataObjectFieldAccessor>(_fieldAccessors);
+						copy.Add(type, obj);
+						Volatile.Write(ref _fieldAccessors, copy);
 					}
 				}
 			}
