@@ -519,6 +519,7 @@ namespace Meldanix.Data.Legacy
             set
             {
                 verifyReadonly();
+                removeFromMap(_list[index]);
                 _list[index] = value;
                 map(value);
             }
@@ -540,6 +541,7 @@ namespace Meldanix.Data.Legacy
             // lists then share contents. Each exchange is atomic on its own, but the group is not.
             // A concurrent reader may briefly see the new list paired with old maps.
             Interlocked.Exchange(ref _list, list._list);
+            Interlocked.Exchange(ref _writableList, list._writableList);
 
             if (_indexedById)
             {
@@ -562,6 +564,7 @@ namespace Meldanix.Data.Legacy
         {
             verifyReadonly();
             _list.Clear();
+            clearMaps();
         }
 
         [System.Obsolete("This class is deprecated. Refer to AggregateDataObject in Meldanix.Data for corresponding functionality.")]
@@ -627,9 +630,10 @@ namespace Meldanix.Data.Legacy
             clone._idToItem = new Dictionary<long, T>();
             // The clone gets a plain List<T>, so it starts writable even when the source is
             // read-only.
-            clone._list = new List<T>();
-            clone._nameToItem = new Dictionary<string, T>();
-            clone._nameToItems = (_nameToItems == null) ? null : new Dictionary<string, List<T>>();
+            clone._writableList = new List<T>();
+            clone._list = clone._writableList;
+            clone._nameToItem = new Dictionary<string, T>(StringComparer.CurrentCultureIgnoreCase);
+            clone._nameToItems = (_nameToItems == null) ? null : new Dictionary<string, List<T>>(StringComparer.CurrentCultureIgnoreCase);
             // Adding one item at a time rebuilds the clone's maps through map as items go in.
             for (int i = 0; i < this.Count; i++)
             {
