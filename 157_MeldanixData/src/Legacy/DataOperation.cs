@@ -188,13 +188,13 @@ namespace Meldanix.Data.Legacy
 			TableDefinition tableDef = LegacyTableDefinitionManager.GetTableDefinition<DataObject>(dataObject);
 			WhereClause whereClause = wc as WhereClause;
 
-			// Unlike delete, only a null clause throws after the fallback. An empty primary-key
-			// clause still reaches GenerateUpdateSql.
+			// As with delete, a null or empty clause after the fallback throws, so no UPDATE is
+			// ever sent without a filter.
 			if ((whereClause == null) || whereClause.IsEmpty) {
 				whereClause = DataObjectHandler.GetPrimaryWhereClause<DataObject>(dataObject, tableDef);
 			}
 
-			if (whereClause == null) { throw new InvalidOperationException("Updates must have a where clause."); }
+			if (whereClause == null || whereClause.IsEmpty) { throw new InvalidOperationException("Updates must have a where clause."); }
 
 			ColumnDefinition[] cols = null;
 			// Explicit setColumns take priority over the dirty-column tracking. Each name is
