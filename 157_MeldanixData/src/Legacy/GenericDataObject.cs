@@ -339,8 +339,7 @@ namespace Meldanix.Data.Legacy
 				if (!_values.ContainsKey(column))
 				{
 					// Each new column is seeded with a typed default so the store always holds the
-					// column's type. Types outside this list throw, so, for example, byte arrays
-					// and Guids cannot be stored.
+					// column's type. Types outside this list throw.
 					var typeCode = System.Type.GetTypeCode(value.GetType());
 					switch (typeCode)
 					{
@@ -383,7 +382,26 @@ namespace Meldanix.Data.Legacy
 						case TypeCode.Boolean:
 							_values.Add(column, false);
 							break;
+						case TypeCode.Int16:
+							_values.Add(column, (short)0);
+							break;
+						case TypeCode.Single:
+							_values.Add(column, 0f);
+							break;
+						case TypeCode.Byte:
+							_values.Add(column, (byte)0);
+							break;
 						default:
+							if (value is Guid)
+							{
+								_values.Add(column, Guid.Empty);
+								break;
+							}
+							if (value is byte[])
+							{
+								_values.Add(column, new byte[0]);
+								break;
+							}
 							throw new ArgumentException("Column value contains an invalid type");
 					}
 

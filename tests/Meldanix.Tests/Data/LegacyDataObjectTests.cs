@@ -1,3 +1,4 @@
+using System;
 using Meldanix.Data.Legacy;
 using Xunit;
 
@@ -17,6 +18,24 @@ namespace Meldanix.Tests.Data
         private sealed class ItemList : DataObjectListBase<Item>
         {
             protected override Item createObject(object tag) => new Item();
+        }
+
+        [Fact]
+        public void AGenericRowTakesTheColumnTypesAReaderGives()
+        {
+            var row = new GenericDataObject();
+            var id = Guid.NewGuid();
+            row["small"] = (short)7;
+            row["single"] = 1.5f;
+            row["tiny"] = (byte)3;
+            row["guid"] = id;
+            row["raw"] = new byte[] { 1, 2 };
+
+            Assert.Equal((short)7, row["small"]);
+            Assert.Equal(1.5f, row["single"]);
+            Assert.Equal((byte)3, row["tiny"]);
+            Assert.Equal(id, row["guid"]);
+            Assert.Equal(new byte[] { 1, 2 }, row["raw"]);
         }
 
         [Fact]
