@@ -438,8 +438,7 @@ namespace Meldanix.Data.Legacy
         }
 
         /// <summary>
-        /// The result passes through Convert.ToInt64, so any fractional part is rounded before it
-        /// is returned.
+        /// The value is returned as read, with any fractional part kept.
         /// </summary>
         public double GetDouble(int ordinal)
         {
@@ -447,13 +446,13 @@ namespace Meldanix.Data.Legacy
                 return 0;
 
             if (_reader != null)
-                return Convert.ToInt64(this.executeFunction(_reader.GetFloat, ordinal));
+                return this.executeFunction(_reader.GetDouble, ordinal);
 
-            return Convert.ToInt64(this.executeFunction(_dispReader.DataRecord.GetDouble, ordinal));
+            return this.executeFunction(_dispReader.DataRecord.GetDouble, ordinal);
         }
 
         /// <summary>
-        /// This also passes through Convert.ToInt64, so the result is always a whole number.
+        /// The value is returned as read, with any fractional part kept.
         /// </summary>
         public decimal GetDecimal(int ordinal)
         {
@@ -461,9 +460,9 @@ namespace Meldanix.Data.Legacy
                 return 0;
 
             if (_reader != null)
-                return Convert.ToInt64(executeFunction(_reader.GetDecimal, ordinal));
+                return executeFunction(_reader.GetDecimal, ordinal);
 
-            return Convert.ToInt64(executeFunction(_dispReader.DataRecord.GetDecimal, ordinal));
+            return executeFunction(_dispReader.DataRecord.GetDecimal, ordinal);
         }
 
         /// <summary>
