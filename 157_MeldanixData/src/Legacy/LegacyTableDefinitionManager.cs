@@ -54,12 +54,11 @@ namespace Meldanix.Data.Legacy
                 // depends on what Empty holds.
                 TableDefinition tableDefInternal = getTableDefinitionForDataObjectType(getDefinedType(type));
 
-                // Check for cached virtual table definition to prevent running crazy reflection again. Mind you
-                // this is a cheap dictionary lookup that might not be locked if the Dto is already in the table
-                // and the definitions get built at the same time. That's fine because if it's there we're going
+                // Check for cached virtual table definition to prevent running crazy reflection again. This is
+                // a cheap dictionary lookup taken under the lock so it never overlaps a write. If it's there we're going
                 // to use it. If we reach into the if condition and it still isn't there then we can pay the price
                 // to lock and build it.
-                if (!_virtualTableDefMap.TryGetValue(virtualObjMapKey, out tableDef))
+                if (!tryGetLocked(_virtualTableDefMap, _tableDefLock, virtualObjMapKey, out tableDef))
                 {
                     lock (_tableDefLock)
                     {
@@ -178,7 +177,7 @@ namespace Meldanix.Data.Legacy
         private static Type getDefinedType(Type type)
         {
             Type definedType = null;
-            if (!_resolvedDataObjectTypeMap.TryGetValue(type, out definedType))
+            if (!tryGetLocked(_resolvedDataObjectTypeMap, _resolvedDataObjectTypeLock, type, out definedType))
             {
                 lock (_resolvedDataObjectTypeLock)
                 {
@@ -208,7 +207,7 @@ namespace Meldanix.Data.Legacy
         private static Type getLoadableType(Type type)
         {
             Type loadableType = null;
-            if (!_resolvedContainerTypeMap.TryGetValue(type, out loadableType))
+            if (!tryGetLocked(_resolvedContainerTypeMap, _resolvedContainerTypeLock, type, out loadableType))
             {
                 lock (_resolvedContainerTypeLock)
                 {
@@ -237,15 +236,14 @@ namespace Meldanix.Data.Legacy
         /// <returns>The associated table definition</returns>
         private static TableDefinition getTableDefinitionForDataObjectType(Type type)
         {
-            // The cache is keyed by the simple type name, so two DTOs with the same name in
-            // different namespaces share one entry.
+            // The cache is keyed by the assembly qualified type name, so each DTO type has its own entry.
             if (type == null || !type.IsSubclassOf(_dataObjectType))
                 return TableDefinition.Empty;
 
             TableDefinition tableDef;
-            string typeName = type.Name;
+            string typeName = type.AssemblyQualifiedName;
 
-            if (!_tableDefMap.TryGetValue(typeName, out tableDef))
+            if (!tryGetLocked(_tableDefMap, _tableDefLock, typeName, out tableDef))
             {
                 lock (_tableDefLock)
                 {
@@ -308,9 +306,12 @@ namespace Meldanix.Data.Legacy
             Type tempType = type;
             Type NextType = null;
             bool isTypeFound = false;
+            HashSet<Type> visitedTypes = new HashSet<Type>();
 
             while (tempType.IsGenericType || containsGenericBaseType(tempType, out NextType))
             {
+                if (!visitedTypes.Add(tempType))
+                    break;
                 if (NextType != null)
                 {
                     tempType = NextType;
@@ -359,6 +360,14 @@ namespace Meldanix.Data.Legacy
                 }
             }
             return false;
+        }
+
+        private static bool tryGetLocked<TKey, TValue>(Dictionary<TKey, TValue> map, object mapLock, TKey key, out TValue value)
+        {
+            lock (mapLock)
+            {
+                return map.TryGetValue(key, out value);
+            }
         }
 
         // A quick lookup for the requested type and the associated data
