@@ -207,17 +207,12 @@ namespace Meldanix.Data.Legacy
             JoinTable joinTable = null;
             // The instance returned is shared, so changes made to it are seen by every later
             // caller for the same type.
-            if (!_map.TryGetValue(type, out joinTable))
+            lock (_lock)
             {
-                lock (_lock)
+                if (!_map.TryGetValue(type, out joinTable))
                 {
-                    // The second lookup under the lock stops two racing callers from both adding
-                    // the type, which Dictionary.Add would reject with an exception.
-                    if(!_map.TryGetValue(type,out joinTable))
-                    {
-                        joinTable = new JoinTable(type);
-                        _map.Add(type, joinTable);
-                    }
+                    joinTable = new JoinTable(type);
+                    _map.Add(type, joinTable);
                 }
             }
             return joinTable;
@@ -759,7 +754,7 @@ namespace Meldanix.Data.Legacy
                     // The bound value is also upper-cased in .NET with the current culture before
                     // NLS_UPPER is applied to it on the server. For example, "abc" is bound as
                     // "ABC".
-                    val = ColumnValue.ToString().ToUpper(CultureInfo.CurrentCulture);
+                    val = ColumnValue?.ToString().ToUpper(CultureInfo.CurrentCulture);
                 }
                 co.AddWhereValue(Op, Column.DataType, Column.ColumnLength, val);
             }
