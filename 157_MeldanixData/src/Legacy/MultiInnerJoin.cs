@@ -65,12 +65,11 @@ namespace Meldanix.Data.Legacy
 
                 JoinConditionItem item = _joinCondition.Items[c];
 
-                // Aliases come from this join's own map, not the context's, which can differ when
-                // the context already had one.
-                co.Builder.Append(AliasMap.GetAlias(item.leftColumn.Table)).Append(".").
+                // Aliases come from the context's map, the same one used for the FROM list.
+                co.Builder.Append(co.AliasMap.GetAlias(item.leftColumn.Table)).Append(".").
                     Append(item.leftColumn.ColumnName).
                     Append(" ").Append(DBUtils.GetOperatorString(item.op)).
-                    Append(" ").Append(AliasMap.GetAlias(item.rightColumn.Table)).Append(".").
+                    Append(" ").Append(co.AliasMap.GetAlias(item.rightColumn.Table)).Append(".").
                     Append(item.rightColumn.ColumnName).Append(" ");
             }
 
