@@ -166,7 +166,7 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
         /// </summary>
         internal void CheckUserAndLoginCreationPrivileges()
         {
-            if( !_skipUserCreation && _users.Any() )
+            if( !_skipUserCreation && !_onlyAssignObjectPrivileges && _users.Any() )
             {
                 _requiredPrivileges.AddCheckUserAndLoginCreationPrivileges();
             }
