@@ -19,15 +19,11 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
         {
             var schemaServices = createSchemServices( executionContext );
 
-            // Created once per provider from the first request's schema services and then shared
-            // by every later database model, so the checks that models add all go into the same
-            // object.
-            if( _requiredPrivileges == null ) // cache the object on database model requests only
-            {
-                _requiredPrivileges = new OracleRequiredPrivileges( OraclePrivilegeFactory.Instance, schemaServices );
-            }
+            // Created per database model from this request's schema services, so each model
+            // collects its own checks.
+            var requiredPrivileges = new OracleRequiredPrivileges( OraclePrivilegeFactory.Instance, schemaServices );
 
-            return new OracleDatabase( schemaServices, loggingContext, executionContext, _requiredPrivileges );
+            return new OracleDatabase( schemaServices, loggingContext, executionContext, requiredPrivileges );
         }
 
         public override DatabaseServices CreateDatabaseServices( ExecutionContext executionContext )
@@ -83,6 +79,5 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
 
         private readonly DatabaseManagementConfiguration _databaseManagementConfiguration;
         private readonly QueryNodeBuilderFactory _queryNodeBuilderFactory;
-        private OracleRequiredPrivileges _requiredPrivileges;
     }
 }

@@ -11,7 +11,6 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
     internal class SqlServerDatabaseManagementProvider : DatabaseManagementProvider
     {
         private readonly DatabaseManagementConfiguration _databaseManagementConfiguration;
-        private SqlServerRequiredPrivileges _sqlServerRequiredPrivileges;
         private readonly QueryNodeBuilderFactory _queryNodeBuilderFactory;
 
         public SqlServerDatabaseManagementProvider(DatabaseManagementConfiguration databaseManagementConfiguration, QueryNodeBuilderFactory queryNodeBuilderFactory)
@@ -26,12 +25,9 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
             LoggingContext loggingContext)
         {
             SqlServerSchemaServices schemaServices = createSchemaService(executionContext);
-            // The privilege collector is created once and reused by later models. It keeps the
-            // schema services of the first call, so checks run against that connection.
-            if (_sqlServerRequiredPrivileges == null)
-            {
-                _sqlServerRequiredPrivileges = new SqlServerRequiredPrivileges(SqlServerPrivilegeFactory.Instance, schemaServices);
-            }
+            // Created per database model from this request's schema services, so each model
+            // collects its own checks.
+            SqlServerRequiredPrivileges requiredPrivileges = new SqlServerRequiredPrivileges(SqlServerPrivilegeFactory.Instance, schemaServices);
             // The database type and contained flag are read once here and passed to the user and
             // filegroup strategy factories.
             SqlServerDatabaseType SqlServerDatabaseType = schemaServices.GetDatabaseType();
@@ -41,7 +37,7 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
             UserCreationStrategyFactory userCreationStrategyFactory = new UserCreationStrategyFactory(schemaServices, loggingContext,
                 SqlServerDatabaseType, schemaServices.IsContainedDatabase());
             FileGroupStrategyFactory fileGroupStrategyFactory = new FileGroupStrategyFactory(schemaServices, loggingContext, tablespaceCache, SqlServerDatabaseType);
-            return new SqlServerDatabase(schemaServices, loggingContext, executionContext, _sqlServerRequiredPrivileges, tablespaceCache, 
+            return new SqlServerDatabase(schemaServices, loggingContext, executionContext, requiredPrivileges, tablespaceCache, 
                 fileGroupStrategyFactory.Create(), userCreationStrategyFactory);
         }
 
