@@ -45,11 +45,11 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
         /// <exception cref="OracleDatabaseException">An error occurred querying information from the database.</exception>
         public override IEnumerable<IdentityColumn> GetAllIdentityColumns()
         {
-            // The join keeps only identity columns whose table name also appears in all_tables, so
+            // The join keeps only identity columns whose owner and table name also appear in all_tables, so
             // identity columns of tables the user cannot see are dropped.
             const string identityColumnsQuery = "SELECT a.table_name, a.column_name, a.owner " +
                                                 "FROM all_tab_identity_cols a " +
-                                                "LEFT OUTER JOIN all_tables t on a.table_name = t.table_name " +
+                                                "LEFT OUTER JOIN all_tables t on a.table_name = t.table_name and a.owner = t.owner " +
                                                 "WHERE t.table_name is not null";
             // The list starts empty so that a database with no identity columns gives a list with
             // a count of 0 rather than null.
@@ -207,7 +207,14 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
                                     var oraResult = new object[3];
                                     long bitField = 0;
                                     oraReader.GetValues(oraResult);
-                                    // Convert.ToInt64 of a database null gives 0, so a null flags
+                                    for (int i = 0; i < oraResult.Length; i++)
+                                    {
+                                        if (oraResult[i] == DBNull.Value)
+                                        {
+                                            oraResult[i] = 0L;
+                                        }
+                                    }
+                                    // A database null is replaced by 0 above, so a null flags
                                     // column counts as no flags set.
                                     bitField = Convert.ToInt64(oraResult[0], CultureInfo.InvariantCulture);
                                     var bitField3 = Convert.ToInt64(oraResult[1], CultureInfo.InvariantCulture);
