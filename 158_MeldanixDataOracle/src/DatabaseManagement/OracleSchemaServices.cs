@@ -99,8 +99,8 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
         }
 
         /// <summary>
-        /// Matches on index and table name; both are upper-cased to match the catalog's stored
-        /// names.
+        /// Matches on index, table and table owner names; all are upper-cased to match the
+        /// catalog's stored names.
         /// </summary>
         public override bool DoesIndexExist(IndexDefinition indexDefinition)
         {
@@ -115,6 +115,8 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
             builder.AddUpperParameter(OracleDataType.Varchar2, 0, indexDefinition.IndexName);
             builder.Append(" AND table_name = ");
             builder.AddUpperParameter(OracleDataType.Varchar2, 0, indexDefinition.ParentTable.TableName);
+            builder.Append(" AND table_owner = ");
+            builder.AddUpperParameter(OracleDataType.Varchar2, 0, indexDefinition.ParentTable.SchemaName);
 
             CompiledQuery query = new OracleQueryNodeCompiledQuery(builder);
 
@@ -214,9 +216,9 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
 				                    CASE ALL_INDEXES.UNIQUENESS WHEN 'UNIQUE' THEN 1 ELSE 0 END IsUnique, 
 				                    CASE ALL_IND_COLUMNS.DESCEND WHEN 'DESC' THEN 1 ELSE 0 END IsDescending 
 				            FROM ALL_TABLES 
-				            JOIN ALL_TAB_COLUMNS ON ALL_TAB_COLUMNS.TABLE_NAME = ALL_TABLES.TABLE_NAME 
-				            LEFT OUTER JOIN ALL_IND_COLUMNS ON ALL_IND_COLUMNS.TABLE_NAME = ALL_TABLES.TABLE_NAME AND ALL_IND_COLUMNS.COLUMN_NAME = ALL_TAB_COLUMNS.COLUMN_NAME 
-				            LEFT OUTER JOIN ALL_INDEXES ON ALL_INDEXES.INDEX_NAME = ALL_IND_COLUMNS.INDEX_NAME 
+				            JOIN ALL_TAB_COLUMNS ON ALL_TAB_COLUMNS.TABLE_NAME = ALL_TABLES.TABLE_NAME AND ALL_TAB_COLUMNS.OWNER = ALL_TABLES.OWNER 
+				            LEFT OUTER JOIN ALL_IND_COLUMNS ON ALL_IND_COLUMNS.TABLE_NAME = ALL_TABLES.TABLE_NAME AND ALL_IND_COLUMNS.TABLE_OWNER = ALL_TABLES.OWNER AND ALL_IND_COLUMNS.COLUMN_NAME = ALL_TAB_COLUMNS.COLUMN_NAME 
+				            LEFT OUTER JOIN ALL_INDEXES ON ALL_INDEXES.INDEX_NAME = ALL_IND_COLUMNS.INDEX_NAME AND ALL_INDEXES.OWNER = ALL_IND_COLUMNS.INDEX_OWNER 
 				            WHERE ALL_TABLES.OWNER = ");
             builder.AddUpperParameter(OracleDataType.Varchar2, 0, schemaName);
             builder.Append(" ORDER BY ALL_TABLES.TABLE_NAME, ALL_TAB_COLUMNS.COLUMN_ID");
@@ -501,8 +503,8 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
 				                        CASE ALL_INDEXES.UNIQUENESS WHEN 'UNIQUE' THEN 1 ELSE 0 END IsUnique, 
 				                        CASE ALL_IND_COLUMNS.DESCEND WHEN 'DESC' THEN 1 ELSE 0 END IsDescending 
 				                 FROM ALL_IND_EXPRESSIONS 
-				                 JOIN ALL_IND_COLUMNS ON ALL_IND_COLUMNS.INDEX_NAME = ALL_IND_EXPRESSIONS.INDEX_NAME AND ALL_IND_COLUMNS.COLUMN_POSITION = ALL_IND_EXPRESSIONS.COLUMN_POSITION 
-				                 JOIN ALL_INDEXES ON ALL_INDEXES.INDEX_NAME = ALL_IND_EXPRESSIONS.INDEX_NAME 
+				                 JOIN ALL_IND_COLUMNS ON ALL_IND_COLUMNS.INDEX_NAME = ALL_IND_EXPRESSIONS.INDEX_NAME AND ALL_IND_COLUMNS.INDEX_OWNER = ALL_IND_EXPRESSIONS.INDEX_OWNER AND ALL_IND_COLUMNS.COLUMN_POSITION = ALL_IND_EXPRESSIONS.COLUMN_POSITION 
+				                 JOIN ALL_INDEXES ON ALL_INDEXES.INDEX_NAME = ALL_IND_EXPRESSIONS.INDEX_NAME AND ALL_INDEXES.OWNER = ALL_IND_EXPRESSIONS.INDEX_OWNER 
 				                 WHERE ALL_IND_COLUMNS.INDEX_OWNER = ");
             builder.AddUpperParameter(OracleDataType.Varchar2, 0, schemaName);
 
@@ -777,9 +779,9 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
 				                    CASE ALL_INDEXES.UNIQUENESS WHEN 'UNIQUE' THEN 1 ELSE 0 END IsUnique, 
 				                    CASE ALL_IND_COLUMNS.DESCEND WHEN 'DESC' THEN 1 ELSE 0 END IsDescending 
 				            FROM ALL_TABLES 
-				            JOIN ALL_TAB_COLUMNS ON ALL_TAB_COLUMNS.TABLE_NAME = ALL_TABLES.TABLE_NAME 
-				            LEFT OUTER JOIN ALL_IND_COLUMNS ON ALL_IND_COLUMNS.TABLE_NAME = ALL_TABLES.TABLE_NAME AND ALL_IND_COLUMNS.COLUMN_NAME = ALL_TAB_COLUMNS.COLUMN_NAME 
-				            LEFT OUTER JOIN ALL_INDEXES ON ALL_INDEXES.INDEX_NAME = ALL_IND_COLUMNS.INDEX_NAME 
+				            JOIN ALL_TAB_COLUMNS ON ALL_TAB_COLUMNS.TABLE_NAME = ALL_TABLES.TABLE_NAME AND ALL_TAB_COLUMNS.OWNER = ALL_TABLES.OWNER 
+				            LEFT OUTER JOIN ALL_IND_COLUMNS ON ALL_IND_COLUMNS.TABLE_NAME = ALL_TABLES.TABLE_NAME AND ALL_IND_COLUMNS.TABLE_OWNER = ALL_TABLES.OWNER AND ALL_IND_COLUMNS.COLUMN_NAME = ALL_TAB_COLUMNS.COLUMN_NAME 
+				            LEFT OUTER JOIN ALL_INDEXES ON ALL_INDEXES.INDEX_NAME = ALL_IND_COLUMNS.INDEX_NAME AND ALL_INDEXES.OWNER = ALL_IND_COLUMNS.INDEX_OWNER 
 				            WHERE ALL_TABLES.OWNER = ");
             builder.AddUpperParameter(OracleDataType.Varchar2, 0, schemaName);
             builder.Append(" AND ALL_TABLES.TABLE_NAME = ");
