@@ -337,12 +337,13 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
                             // DateTime values are round-tripped through an invariant string into
                             // DATE_FORMAT so TO_DATE can read them with ORA_DATE_FORMAT; other
                             // values are XML-escaped.
-                            string val = DateTime.Parse(Convert.ToString(table.Rows[i][j], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture).ToString(DATE_FORMAT, CultureInfo.InvariantCulture);
+                            string val = table.Rows[i][j] == DBNull.Value ? string.Empty : DateTime.Parse(Convert.ToString(table.Rows[i][j], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture).ToString(DATE_FORMAT, CultureInfo.InvariantCulture);
                             xmlData.AppendFormat(CultureInfo.InvariantCulture, "<C{0}>{1}</C{0}>", j, val);
                         }
                         else
                         {
-                            string val = SecurityElement.Escape(Convert.ToString(table.Rows[i][j], CultureInfo.InvariantCulture));
+                            object cell = table.Rows[i][j];
+                            string val = SecurityElement.Escape(Convert.ToString(cell is bool b ? (b ? 1 : 0) : cell, CultureInfo.InvariantCulture));
                             xmlData.AppendFormat(CultureInfo.InvariantCulture, "<C{0}>{1}</C{0}>", j, val);
                         }
                     }

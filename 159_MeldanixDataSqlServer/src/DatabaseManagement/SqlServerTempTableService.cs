@@ -241,8 +241,9 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
                         {
                             // SecurityElement.Escape replaces XML markup characters so cell text
                             // cannot break the document; DBNull becomes an empty element.
+                            object cell = table.Rows[i][j];
                             query.AppendFormat(CultureInfo.InvariantCulture, "<C{0}>{1}</C{0}>", j,
-                                SecurityElement.Escape(Convert.ToString(table.Rows[i][j], CultureInfo.InvariantCulture)));
+                                SecurityElement.Escape(Convert.ToString(cell is bool b ? (b ? 1 : 0) : cell, CultureInfo.InvariantCulture)));
                         }
                     }
                     query.Append("</ROW>");
