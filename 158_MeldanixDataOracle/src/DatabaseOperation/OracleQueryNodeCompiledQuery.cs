@@ -36,8 +36,8 @@ namespace Meldanix.Data.Oracle.DatabaseOperation
                 if (_sqlText == null)
                 {
                     var queryBuilder = new OracleQueryStringBuilder();
-                    // The build is given the value queue and may consume it.
-                    _queryBuilder.Build(queryBuilder, _suppressParameterization, _valueQueue);
+                    // The build is given a copy of the value queue and may consume it.
+                    _queryBuilder.Build(queryBuilder, _suppressParameterization, new Queue<object>(_valueQueue));
                     _sqlText = queryBuilder.ToString();
                     _dbParameters = queryBuilder.Parameters;
                 }
@@ -60,6 +60,7 @@ namespace Meldanix.Data.Oracle.DatabaseOperation
             return new OracleQueryNodeCompiledQuery(_queryBuilder)
             {
                 _valueQueue = queue,
+                _suppressParameterization = _suppressParameterization,
             };
         }
 

@@ -69,7 +69,8 @@ namespace Meldanix.Data.SqlServer.DatabaseOperation
         {
             Queue<object> valueQueue = _valueQueue.Any() ? new Queue<object>(_valueQueue) : _emptyQuery;
             return new SqlServerQueryNodeCompiledQuery(_queryBuilder){
-                _valueQueue = valueQueue
+                _valueQueue = valueQueue,
+                _suppressParameterization = _suppressParameterization
             };
         }
 
