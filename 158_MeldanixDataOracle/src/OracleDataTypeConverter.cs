@@ -68,8 +68,9 @@ namespace Meldanix.Data.Oracle
                     return OracleDataType.Decimal;
                 case TypeCode.Double:
                     return OracleDataType.Double;
-                case TypeCode.Int32:
                 case TypeCode.Int64:
+                    return OracleDataType.Int64;
+                case TypeCode.Int32:
                 case TypeCode.Boolean:
                     return OracleDataType.Int32;
                 case TypeCode.Object:

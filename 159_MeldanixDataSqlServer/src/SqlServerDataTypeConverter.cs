@@ -65,11 +65,10 @@ namespace Meldanix.Data.SqlServer
                 case TypeCode.Single:
                 case TypeCode.Double:
                     return SqlDbType.Float;
-                // Int64 also maps to Int, so values above 2,147,483,647 do not fit the parameter
-                // type.
+                case TypeCode.Int64:
+                    return SqlDbType.BigInt;
                 case TypeCode.Boolean:
                 case TypeCode.Int32:
-                case TypeCode.Int64:
                     return SqlDbType.Int;
                 default:
                     throw new ArgumentException("Invalid type for SQL Server data type conversion");
