@@ -76,10 +76,9 @@ namespace Meldanix.Data.Oracle.QueryBuilder
 			}
 
 			var builder = _factory.Create();
-			// Only the column list is used for the single insert; rows added through AddValues are
-			// not read here.
+			// The single insert takes its values from the first row added through AddValues.
 			builder.Append("INSERT").Append(getInsertFragment());
-			appendValueListNode(builder, _databaseColumns);
+			appendValueListNode(builder, _values[0]);
 
 			return new OracleQueryNodeCompiledQuery(builder);
 		}
