@@ -174,11 +174,11 @@ namespace Meldanix.Data.Oracle.QueryBuilder
             switch (type)
             {
                 case ODP.OracleDbType.TimeStampTZ:
-                    // A value that is not a DateTimeOffset leaves escapedParameter null, so
-                    // nothing is written for this case.
-                    if (obj is DateTimeOffset)
+                    // A value that is neither a DateTimeOffset nor a DateTime leaves
+                    // escapedParameter null, so nothing is written for this case.
+                    if (obj is DateTimeOffset || obj is DateTime)
                     {
-                        var dateConstant = (DateTimeOffset)obj;
+                        var dateConstant = obj is DateTime ? new DateTimeOffset((DateTime)obj) : (DateTimeOffset)obj;
                         // Invariant culture plus a matching TO_TIMESTAMP_TZ mask keep the literal
                         // independent of server and client settings, e.g. '2020-01-02
                         // 03:04:05.000000 +01:00'.
