@@ -52,7 +52,7 @@ namespace Meldanix.Data.Oracle.QueryBuilder
                     value = SubstringOfByteSize(stringValue, maxBytes);
                 }
             }
-            else if (dataType == OracleDataType.DateOnly)
+            else if (dataType == OracleDataType.DateOnly && value != null && !(value is DBNull))
             {
                 // Ensure that only the date part was passed in, excluding any set time value
                 // The ODAC does not remove the time and it is persisted in the database for this OracleDbType
