@@ -35,12 +35,9 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
 			}
 		}
 
-		/// <summary>
-		/// Generates the script without setting ParentTable, so it relies on Execute or a caller
-		/// having set it already.
-		/// </summary>
 		internal string GenerateScript(OracleSchemaServices schemaServices, TablespaceCache tablespaceCache)
 		{
+			_index.ParentTable = _tableDefinition;
 			return schemaServices.GenerateCreateIndexStatement(_index, tablespaceCache.DoesTablespaceExist(_index.DbSpace.ToString()));
 		}
 	}

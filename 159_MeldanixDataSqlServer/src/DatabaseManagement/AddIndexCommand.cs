@@ -43,6 +43,8 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
         /// </summary>
         internal string GenerateScript(SqlServerSchemaServices schemaServices, TablespaceCache tablespaceCache)
         {
+            _index.ParentTable = _tableDefinition;
+
             return schemaServices.GenerateCreateIndexStatement(_index, tablespaceCache.DoesTablespaceExist(_index.DbSpace.ToString()));
         }
     }
