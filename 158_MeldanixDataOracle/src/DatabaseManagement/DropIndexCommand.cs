@@ -29,11 +29,9 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
 			}
 		}
 
-		/// <summary>
-		/// The script does not set ParentTable and relies on it having been set before.
-		/// </summary>
 		internal string GenerateScript(OracleSchemaServices schemaServices)
 		{
+			_index.ParentTable = _tableDefinition;
 			return schemaServices.GenerateDropIndexStatement(_index);
 		}
 	}

@@ -33,6 +33,7 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
 
         internal string GenerateScript(SqlServerSchemaServices schemaServices)
         {
+            _index.ParentTable = _tableDefinition;
             return schemaServices.GenerateDropIndexStatement(_index);
         }
     }
