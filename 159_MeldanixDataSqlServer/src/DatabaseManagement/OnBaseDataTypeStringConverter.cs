@@ -62,11 +62,16 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
                     if(_databaseManagementConfiguration.UseUnicode)
                     {
                         // A length of 64000 or more becomes the legacy unbounded ntext or text
-                        // type. Anything shorter keeps its exact length, for example 255 gives
-                        // nvarchar(255).
+                        // type. Anything shorter keeps its exact length up to the server limit
+                        // (4000 for nvarchar, 8000 for varchar) and uses the max form above it,
+                        // for example 255 gives nvarchar(255).
                         if(columnDefinition.ColumnLength >= 64000)
                         {
                             return "ntext";
+                        }
+                        else if(columnDefinition.ColumnLength > 4000)
+                        {
+                            return "nvarchar(max)";
                         }
                         else
                         {
@@ -78,6 +83,10 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
                         if(columnDefinition.ColumnLength >= 64000)
                         {
                             return "text";
+                        }
+                        else if(columnDefinition.ColumnLength > 8000)
+                        {
+                            return "varchar(max)";
                         }
                         else
                         {

@@ -45,6 +45,10 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
                 case DataType.VariableLengthString:
                     // String.Format uses the current culture here, unlike the invariant formatting
                     // above; the length arrives as a plain number.
+                    if (columnDefinition.ColumnLength > 8000)
+                    {
+                        return "varchar(max)";
+                    }
                     return String.Format("varchar({0})", columnDefinition.ColumnLength);
                 case DataType.FixedLengthString:
                     return String.Format("char({0})", columnDefinition.ColumnLength);
