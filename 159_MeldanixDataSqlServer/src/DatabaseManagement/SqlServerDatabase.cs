@@ -129,7 +129,7 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
                     _requiredPrivileges.AddCheckUserAndRoleManagementPrivileges();
                 }
             }
-            if (_users.Any())
+            if (!_onlyAssignObjectPrivileges && _users.Any())
             {
                 UserCreationStrategy.AddPrivilegeChecks(_requiredPrivileges);
             }
