@@ -225,7 +225,7 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
                     query.Append("<ROW>");
                     for (var j = 0; j < table.Columns.Count; j++)
                     {
-                        if (table.Columns[j].DataType == typeof(DateTime))
+                        if (table.Columns[j].DataType == typeof(DateTime) && table.Rows[i][j] != DBNull.Value)
                         {
                             // The check runs before any XML is written; dates earlier than
                             // 1753-01-01 are rejected because the datetime type cannot hold them.
@@ -257,7 +257,7 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
                     var columnType = table.Columns[i].DataType;
                     xmlParameters.AppendFormat(CultureInfo.InvariantCulture, "xmlcol.value('(C{0})[1]', '{1}{2}')", i.ToString(CultureInfo.InvariantCulture),
                         _dataTypeConverter.Convert(GetDataTypeFromType(columnType)),
-                        (columnType == typeof(string)) ? "(" + table.Columns[i].MaxLength.ToString(CultureInfo.InvariantCulture) + ")" : string.Empty);
+                        (columnType == typeof(string)) ? "(" + (table.Columns[i].MaxLength == -1 ? "max" : table.Columns[i].MaxLength.ToString(CultureInfo.InvariantCulture)) + ")" : string.Empty);
                     if (i < table.Columns.Count - 1)
                     {
                         columnNamesString.Append(", ");
