@@ -35,9 +35,9 @@ namespace Meldanix.Data.SqlServer.DatabaseOperation
                 if (_sqlText == null)
                 {
                     SqlServerQueryStringBuilder builder = new SqlServerQueryStringBuilder();
-                    // Build consumes values from the queue, so this runs at most once per set of
-                    // values.
-                    _queryBuilder.Build(builder, _suppressParameterization, _valueQueue);
+                    // Build consumes values from the queue it is given, so it gets a copy and the
+                    // stored values stay available to DeepCopy.
+                    _queryBuilder.Build(builder, _suppressParameterization, new Queue<object>(_valueQueue));
                     _sqlText = builder.ToString();
                     _SqlParameters = builder.Parameters;
                 }
