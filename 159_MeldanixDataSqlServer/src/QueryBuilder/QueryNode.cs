@@ -42,9 +42,12 @@ namespace Meldanix.Data.SqlServer.QueryBuilder
           break;
         case SqlDbType.Date:
           {
-            // Date values lose their time part; a null value becomes DateTime.MinValue.
-            var dateTimeValue = Convert.ToDateTime(value, CultureInfo.InvariantCulture);
-            value = dateTimeValue.Date;
+            // Date values lose their time part; null and database null values are left as they are.
+            if (value != null && !(value is DBNull))
+            {
+              var dateTimeValue = Convert.ToDateTime(value, CultureInfo.InvariantCulture);
+              value = dateTimeValue.Date;
+            }
           }
           break;
       }
