@@ -83,7 +83,8 @@ namespace Meldanix.Data.SqlServer.QueryBuilder
                 var columnSqlWithTableAlias = hasTableAlias ? $"{databaseColumn.TableAlias}.{columnSql}" : columnSql;
                 // The cast expression has no name of its own, so the column name stands in as the
                 // result name when no alias is given.
-                var columnNameOrAlias = hasAlias ? databaseColumn.Alias : columnSql;
+                var columnNameOrAlias = hasAlias ? databaseColumn.Alias
+                    : columnSql.StartsWith("\"") && columnSql.EndsWith("\"") && columnSql.Length > 1 ? columnSql.Substring(1, columnSql.Length - 2) : columnSql;
                 return @"CAST(" + columnSqlWithTableAlias + " AS NVARCHAR(MAX)) \"" + columnNameOrAlias + "\"";
             }
 
