@@ -184,9 +184,9 @@ namespace Meldanix.Deployment.Client.Registration
             {
                 if (registrationKey != null)
                 {
-                    // An HKLM key with no instances returns empty at once, even if an HKCU path
-                    // was already found above.
-                    if (registrationKey.SubKeyCount == 0) return string.Empty;
+                    // An HKLM key with no instances returns at once, keeping any HKCU path
+                    // already found above.
+                    if (registrationKey.SubKeyCount == 0) return lastInstallPath ?? string.Empty;
 
                     foreach (string instanceName in registrationKey.GetSubKeyNames())
                     {
