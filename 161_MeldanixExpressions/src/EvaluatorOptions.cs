@@ -66,11 +66,11 @@ namespace Meldanix.Expressions
 		/// </summary>
 		public EvaluatorOptions AsReadOnly()
 		{
-			// The copy starts from a new VariantAPI obtained from the provider, then takes this
-			// Trace. Trace is set before _isReadOnly because its setter throws once the flag is
-			// true.
+			// The copy takes this VariantAPI and this Trace. Both are set before _isReadOnly because
+			// their setters throw once the flag is true.
 			var readOnlyOptions = new EvaluatorOptions(_variantAPIProvider)
 								  {
+									  VariantAPI = _variantAPI,
 									  Trace = _traceDelegate,
 
 									  // Because this line is at the end, it must be the last assigned property.
