@@ -21,7 +21,7 @@ namespace Meldanix.Expressions.Core
         public static Type[] GetInterfaces( Type forType )
         {
             // Check to see if we already have cached the list of interface types per requested type
-            if( !_type2ModuleEvaluateContext.TryGetValue( forType, out var iTypes ) )
+            if( !TryGetCached( forType, out var iTypes ) )
             {
                 lock( _slock )
                 {
@@ -46,6 +46,15 @@ namespace Meldanix.Expressions.Core
             }
 
             return iTypes;
+        }
+
+        //***********************************************
+        private static bool TryGetCached( Type forType, out Type[] iTypes )
+        {
+            lock( _slock )
+            {
+                return _type2ModuleEvaluateContext.TryGetValue( forType, out iTypes );
+            }
         }
     }
 }
