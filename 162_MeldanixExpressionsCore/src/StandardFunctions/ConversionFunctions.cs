@@ -43,6 +43,8 @@ namespace Meldanix.Expressions.Core.StandardFunctions
 					{
 						if( DateTime.TryParse( Convert.ToString( o ), out outVal ) )
 							cdateVals.Add( outVal );
+						else
+							cdateVals.Add( new DateTime() );
 					}
 					retVal = cdateVals.ToArray();
 				}
