@@ -317,13 +317,13 @@ namespace Meldanix.Expressions.Core.StandardFunctions
       // culture; a value that fails to parse counts as 0 with a warning.
       if( v1Code != v2Code || ( ( v1Code == TypeCode.String ) && ( v2Code == TypeCode.String ) ) )
       {
-        if( !Decimal.TryParse( Convert.ToString( value1, NumberFormatInfo.InvariantInfo ), NumberStyles.Number, NumberFormatInfo.InvariantInfo, out decimal dummyValue ) )
+        if( !Decimal.TryParse( Convert.ToString( value1, NumberFormatInfo.InvariantInfo ), NumberStyles.Number | NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo, out decimal dummyValue ) )
         {
           dummyValue = 0;
           context.Trace.Write( string.Format( "WARNING: Unable to convert '{0}' to a number, value will be treated as zero", value1 ) );
         }
 
-        if( !Decimal.TryParse( Convert.ToString( value2, NumberFormatInfo.InvariantInfo ), NumberStyles.Number, NumberFormatInfo.InvariantInfo, out decimal dummyValue2 ) )
+        if( !Decimal.TryParse( Convert.ToString( value2, NumberFormatInfo.InvariantInfo ), NumberStyles.Number | NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo, out decimal dummyValue2 ) )
         {
           dummyValue2 = 0;
           context.Trace.Write( string.Format( "WARNING: Unable to convert '{0}' to a number, value will be treated as zero", value2 ) );
