@@ -33,22 +33,20 @@ namespace Meldanix.Expressions.Core
         {
             Guard.StringIsNotNullOrWhitespace( name, nameof( name ) );
 
-            // Unlocked lookup first, then a second check under the lock so two threads do not both
+            // Lookup and add both happen under the lock so two threads do not both
             // add the same name.
-            if( !_name2Content.TryGetValue( name, out var result ) )
+            string result;
+            lock( _slock )
             {
-                lock( _slock )
+                if( !_name2Content.TryGetValue( name, out result ) )
                 {
-                    if( !_name2Content.TryGetValue( name, out result ) )
+                    using( var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream( name) )
                     {
-                        using( var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream( name) )
+                        if( stream == null ) throw new Exception( "Unable to find resource stream " + name );
+                        using( var reader = new StreamReader( stream ) )
                         {
-                            if( stream == null ) throw new Exception( "Unable to find resource stream " + name );
-                            using( var reader = new StreamReader( stream ) )
-                            {
-                                result = reader.ReadToEnd();
-                                _name2Content.Add( name, result );
-                            }
+                            result = reader.ReadToEnd();
+                            _name2Content.Add( name, result );
                         }
                     }
                 }
