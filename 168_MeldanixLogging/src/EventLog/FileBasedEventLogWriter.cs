@@ -64,6 +64,8 @@ namespace Meldanix.Logging.EventLog
 
         private bool isDisposed = false;
 
+        private readonly object _syncRoot = new object();
+
         public FileBasedEventLogWriter(string directory, int minCheck, long maxFiles, long maxSize)
         {
             Directory = directory;
@@ -117,6 +119,8 @@ namespace Meldanix.Logging.EventLog
 
         public void WriteEntry(string source, string message, EventLogEntryType type, int id)
         {
+            lock (_syncRoot)
+            {
             if (checkFile(Filepath))
             {
                 newFile();
@@ -181,6 +185,7 @@ namespace Meldanix.Logging.EventLog
                 // Setting the handle again releases the next waiter. This runs even when the wait
                 // timed out or an exception was logged.
                 mre?.Set();
+            }
             }
         }
 
