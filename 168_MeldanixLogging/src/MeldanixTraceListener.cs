@@ -39,8 +39,8 @@ namespace Meldanix.Logging
 		/// <param name="o">An Object whose fully qualified class name you want to write.</param>
 		public override void Write(object o)
 		{
-			// A null object throws here, because ToString is called with no null check.
-			Write(o.ToString());
+			// A null object is passed on as a null message.
+			Write(o?.ToString());
 		}
 
 		/// <summary>
@@ -51,7 +51,7 @@ namespace Meldanix.Logging
 		/// <param name="category">A category name used to organize the output.</param>
 		public override void Write(object o, string category)
 		{
-			Write(o.ToString(), category);
+			Write(o?.ToString(), category);
 		}
 
 		/// <summary>
