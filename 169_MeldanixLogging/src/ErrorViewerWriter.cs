@@ -148,9 +148,9 @@ namespace Meldanix.Logging
                 }
                 else
                 {
-                    // This branch ignores the level argument and always logs at Error.
+                    // This branch logs at the requested level without a full stack trace.
                     result = ErrorViewerWriter.Write(errorCode, message,
-                                                     ErrorViewerWriter.SINGLE_FRAME, LogLevel.Error);
+                                                     ErrorViewerWriter.SINGLE_FRAME, level);
                 }               
                 return result;
             }
