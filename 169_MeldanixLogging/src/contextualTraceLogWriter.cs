@@ -83,9 +83,7 @@ namespace Meldanix.Logging
         {
             // LogLevel.None means "use the writer's default level" throughout this class.
             var actualLevel = level == LogLevel.None ? _level : level;
-            // This path goes through TraceLogWriter, so it loses Category, Context and Tag, unlike
-            // the Write methods.
-            TraceLogWriter.WriteFormattable(message, actualLevel);
+            WriteMessage(actualLevel, message.Format, message.GetArguments());
         }
 
         /// <summary>
