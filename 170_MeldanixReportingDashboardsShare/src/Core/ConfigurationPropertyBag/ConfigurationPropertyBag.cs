@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 using System.Xml.Schema;
@@ -408,7 +409,7 @@ namespace Meldanix.ReportingDashboards.Shared.Core.ConfigurationPropertyBag
                // types.
                return (Convert.ChangeType(reader.GetAttribute(XmlNames.ValueAttr), typeof(bool)));
             case ConfigurationPropertyTypeCode.DateTimeValue:
-               return (Convert.ChangeType(reader.GetAttribute(XmlNames.ValueAttr), typeof(DateTime)));
+               return (DateTime.Parse(reader.GetAttribute(XmlNames.ValueAttr), CultureInfo.CurrentCulture, DateTimeStyles.RoundtripKind));
             case ConfigurationPropertyTypeCode.DoubleValue:
                return (Convert.ChangeType(reader.GetAttribute(XmlNames.ValueAttr), typeof(double)));
             case ConfigurationPropertyTypeCode.Int64Value:
@@ -531,16 +532,16 @@ namespace Meldanix.ReportingDashboards.Shared.Core.ConfigurationPropertyBag
             foreach (var item in (IEnumerable)value)
             {
                writer.WriteStartElement(XmlNames.ItemElement);
-               writer.WriteAttributeString(XmlNames.ValueAttr, Convert.ToString(item));
+               writer.WriteAttributeString(XmlNames.ValueAttr, item is DateTime ? ((DateTime)item).ToString("o", CultureInfo.InvariantCulture) : Convert.ToString(item));
                writer.WriteEndElement();
             }
             writer.WriteEndElement();
          }
          else
          {
-            // Convert.ToString formats with the current culture, and ReadXmlValue parses with it
-            // too.
-            writer.WriteAttributeString(XmlNames.ValueAttr, Convert.ToString(value));
+            // DateTime uses the round-trip format; other values are formatted by Convert.ToString
+            // with the current culture, and ReadXmlValue parses with it too.
+            writer.WriteAttributeString(XmlNames.ValueAttr, value is DateTime ? ((DateTime)value).ToString("o", CultureInfo.InvariantCulture) : Convert.ToString(value));
          }
 
          writer.WriteEndElement();

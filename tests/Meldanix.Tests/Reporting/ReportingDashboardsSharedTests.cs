@@ -1,0 +1,28 @@
+using System;
+using System.Linq;
+using Meldanix.ReportingDashboards.Shared.Core.Services;
+using Xunit;
+
+namespace Meldanix.Tests.Reporting
+{
+    // The reporting dashboards' shared XML: configuration property bags, query configurations and
+    // dashboard layouts as they are read back.
+    public class ReportingDashboardsSharedTests
+    {
+        [Fact]
+        public void PropertyBagDatesReadBackWithTheirMillisecondsAndKind()
+        {
+            var service = new ConfigurationPropertyBagService();
+            var when = new DateTime(2024, 3, 5, 14, 7, 9, 123, DateTimeKind.Utc);
+            var bag = new ConfigurationPropertyBagProvider().CreateConfigurationPropertyBag();
+            service.Set(bag, "at", when);
+            service.SetList(bag, "list", new[] { when });
+
+            var read = service.Deserialize(service.Serialize(bag));
+
+            Assert.Equal(DateTimeKind.Utc, service.Get<DateTime>(read, "at").Kind);
+            Assert.Equal(when, service.Get<DateTime>(read, "at"));
+            Assert.Equal(new[] { when }, service.GetList<DateTime>(read, "list").ToArray());
+        }
+    }
+}
