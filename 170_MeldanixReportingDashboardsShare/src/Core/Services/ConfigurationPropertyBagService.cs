@@ -276,8 +276,8 @@ namespace Meldanix.ReportingDashboards.Shared.Core.Services
 			else
 			{
 				// Type exists but isn't an assignable type in the bag - try to store it as the type it already exists as, otherwise convert to a string.
-				Type copyType = (propBag.ContainsKey(key)) ? propBag[key].GetType() : typeof(string);
-				// A key already holding a null value makes GetType fail here; ChangeType throws
+				Type copyType = (propBag.ContainsKey(key) && propBag[key] != null) ? propBag[key].GetType() : typeof(string);
+				// A key already holding a null value is converted to a string; ChangeType throws
 				// when the value cannot become the existing type.
 				object convertedValue = Convert.ChangeType(value, copyType);
 				propBag[key] = convertedValue;
