@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using Meldanix.Common.Core;
 using Meldanix.ReportingDashboards.Shared.Core.Services;
+using Meldanix.ReportingDashboards.Shared.Providers.SqlQueryEngine;
 using Xunit;
 
 namespace Meldanix.Tests.Reporting
@@ -23,6 +25,14 @@ namespace Meldanix.Tests.Reporting
             Assert.Equal(DateTimeKind.Utc, service.Get<DateTime>(read, "at").Kind);
             Assert.Equal(when, service.Get<DateTime>(read, "at"));
             Assert.Equal(new[] { when }, service.GetList<DateTime>(read, "list").ToArray());
+        }
+
+        [Fact]
+        public void QueryConfigurationOfAnOlderVersionLoads()
+        {
+            var provider = ServiceProvider.GetRequiredService<ISqlQueryXmlConfigProvider>();
+
+            Assert.Equal("9.0", provider.CreateSqlQueryXmlConfig("<SqlQuery obversion=\"9.0\"/>").ObXmlVersion);
         }
     }
 }

@@ -106,17 +106,26 @@ namespace Meldanix.ReportingDashboards.Shared.Core.SqlQueryEngine
             if (UtilityMethods.IsNotNullOrEmpty(xmlDoc.OuterXml))
             {
                 XmlAttribute versionAttrib = xmlDoc.DocumentElement.Attributes["obversion"];
-                // string.Compare returns 1 only when the stored version sorts after OBXMLVERSION,
-                // so newer configs are rejected while equal or older ones load. The comparison is
-                // culture-aware string ordering, not numeric, so "9.0" sorts after "13.1" and
-                // would be refused.
-                if ((versionAttrib != null) && string.Compare(versionAttrib.Value, OBXMLVERSION) == 1)
+                // CompareVersions is positive only when the stored version is after OBXMLVERSION,
+                // so newer configs are rejected while equal or older ones load. Versions are
+                // compared numerically, so "9.0" is older than "13.1".
+                if ((versionAttrib != null) && CompareVersions(versionAttrib.Value, OBXMLVERSION) > 0)
                 {
                     throw new UnsupportedConfigVersionException(versionAttrib.Value, OBXMLVERSION, _coreAbsStrings, "SqlQueryXmlConfig");
                 }
             }
 
             return xmlDoc;
+        }
+
+        private static int CompareVersions(string left, string right)
+        {
+            Version leftVersion, rightVersion;
+            if (Version.TryParse(left, out leftVersion) && Version.TryParse(right, out rightVersion))
+            {
+                return leftVersion.CompareTo(rightVersion);
+            }
+            return string.Compare(left, right);
         }
 
         /// <summary>
