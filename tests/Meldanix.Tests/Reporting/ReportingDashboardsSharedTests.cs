@@ -1,6 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Xml;
 using Meldanix.Common.Core;
+using Meldanix.ReportingDashboards.Shared.Core.Providers;
 using Meldanix.ReportingDashboards.Shared.Core.Services;
 using Meldanix.ReportingDashboards.Shared.Providers.SqlQueryEngine;
 using Xunit;
@@ -33,6 +36,16 @@ namespace Meldanix.Tests.Reporting
             var provider = ServiceProvider.GetRequiredService<ISqlQueryXmlConfigProvider>();
 
             Assert.Equal("9.0", provider.CreateSqlQueryXmlConfig("<SqlQuery obversion=\"9.0\"/>").ObXmlVersion);
+        }
+
+        [Fact]
+        public void AnEmptyGroupsElementLeavesTheReaderOnItsNextSibling()
+        {
+            XmlReader reader = XmlReader.Create(new StringReader("<Dashboard><Groups /><Items /></Dashboard>"));
+            reader.ReadToFollowing("Groups");
+
+            Assert.Empty(new DashboardXmlProvider().CreateDashboardGroupsXmlElement(reader));
+            Assert.Equal("Items", reader.Name);
         }
     }
 }

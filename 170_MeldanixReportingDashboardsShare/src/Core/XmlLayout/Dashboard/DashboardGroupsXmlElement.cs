@@ -34,6 +34,13 @@ namespace Meldanix.ReportingDashboards.Shared.Core.XmlLayout.Dashboard
         {
             _groups.Clear();
 
+            // An empty Groups element has no children and no separate end tag.
+            if (reader.IsEmptyElement)
+            {
+                reader.Read();
+                return;
+            }
+
             // Steps from Groups onto its first child. Each DashboardGroupXmlElement then advances
             // past its own element.
             reader.Read(); ;
