@@ -138,7 +138,7 @@ namespace Meldanix.ReportingDashboards.Shared.Core.XmlLayout.Dashboard
             dataItemDoc.SecureLoadXml(_xml);
 
             // translate displayname
-            string strKey = dataItemDoc.FirstChild.Attributes["Name"].Value;
+            string strKey = dataItemDoc.FirstChild.Attributes["Name"]?.Value;
             if (strKey?.StartsWith("STR_") == true)
                 dataItemDoc.FirstChild.Attributes["Name"].Value = coreAbsStrings.GetString(strKey);
 
