@@ -3739,7 +3739,7 @@ namespace FenteLor
         /// </summary>
         private static IQuery _checkQuery = Select.Columns(itemtype.Columns.ITEMTYPENUM.SQLCountOf())
             .From<itemtype>()
-            .Where.Column(itemdata.Columns.ITEMTYPENUM).Equals.ConstantValue(10L)
+            .Where.Column(itemtype.Columns.ITEMTYPENUM).Equals.ConstantValue(10L)
             .EndQuery;
     }
 }
