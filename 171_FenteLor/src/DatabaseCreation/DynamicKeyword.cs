@@ -48,9 +48,11 @@ namespace FenteLor.DatabaseCreation
         throw new InvalidOperationException($"A column keytypenum has already had value of {keytypetable.keytypenum} set for {keytypetable.keytype}");
       }
 
-      // The result of TryGetNextMaxNumKey is ignored. If it returns false, keyTypeNum keeps
-      // whatever value the out parameter was given.
-      maxNumKeys.TryGetNextMaxNumKey(LegacyKeys.KeyTypeNum, out long keyTypeNum);
+      // If TryGetNextMaxNumKey returns false, no keytypenum could be generated, so no keyword is built.
+      if (!maxNumKeys.TryGetNextMaxNumKey(LegacyKeys.KeyTypeNum, out long keyTypeNum))
+      {
+        throw new InvalidOperationException($"A keytypenum could not be generated for {keytypetable.keytype}");
+      }
 
       keytypetable.keytypenum = keyTypeNum;
       // The number must be assigned before the builder runs, because the dependent DataObjects are
