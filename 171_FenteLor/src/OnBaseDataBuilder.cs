@@ -26,10 +26,11 @@ namespace FenteLor
 
         internal OnBaseDataBuilder SetDefaultData<T>(IEnumerable<T> dataObjects) where T : DataObject, new()
         {
-            SetCharColumnsToSingleSpace(dataObjects);
-            // The enumerable is walked twice, once to pad and once by ToArray, so a lazy sequence
-            // must yield the same objects both times or the padding is lost.
-            _dataBuilder.Table<T>().SetData(dataObjects.ToArray());
+            var dataArray = dataObjects.ToArray();
+            SetCharColumnsToSingleSpace(dataArray);
+            // The enumerable is walked once by ToArray, so the padded objects are the ones stored
+            // even when a lazy sequence is passed.
+            _dataBuilder.Table<T>().SetData(dataArray);
             return this;
         }
 
