@@ -156,13 +156,13 @@ namespace FenteLor
               new ColumnDefinition("packetcontentsnum", DataType.Integer)
             };
             columns[0].Property = "_packettemplatenum";
-            // Only packettemplatenum is primary. A template number alone identifies a row, so each
-            // template holds a single packetcontentsnum under this definition.
+            // Both packettemplatenum and packetcontentsnum are primary. The pair identifies a row, so a
+            // template may link to many packetcontentsnum values under this definition.
             columns[0].IsPrimary = true;
             columns[0].IsIdentity = false;
             columns[0].MaxNumKey = 0;
             columns[1].Property = "_packetcontentsnum";
-            columns[1].IsPrimary = false;
+            columns[1].IsPrimary = true;
             columns[1].IsIdentity = false;
             columns[1].MaxNumKey = 0;
             
