@@ -228,8 +228,8 @@ namespace FenteLor {
             ColumnDefinition[] myColumns = new ColumnDefinition[9];
             myColumns[0] = new ColumnDefinition("itemtypenum", DataType.Int64);
             myColumns[0].Property = "_itemtypenum";
-            // This is the only table in this group with a primary column: itemtypenum identifies
-            // the row.
+            // This is the only table in this group with primary columns: itemtypenum together with
+            // ailayoutnum identifies the row.
             myColumns[0].IsPrimary = true;
             myColumns[0].IsIdentity = false;
             myColumns[0].MaxNumKey = (long) 0;
@@ -260,7 +260,7 @@ namespace FenteLor {
 
             myColumns[5] = new ColumnDefinition("ailayoutnum", DataType.Int64);
             myColumns[5].Property = "_ailayoutnum";
-            myColumns[5].IsPrimary = false;
+            myColumns[5].IsPrimary = true;
             myColumns[5].IsIdentity = false;
             myColumns[5].MaxNumKey = (long) 0;
 
