@@ -67,8 +67,8 @@ namespace FenteLor
 		}
 
 		/// <summary>
-		/// Left empty: blaqprocessnum is the primary key but is copied from an existing process,
-		/// not generated, so MaxNumKey stays 0.
+		/// Left empty: blaqprocessnum and usergroupnum form the primary key but are copied from
+		/// existing records, not generated, so MaxNumKey stays 0.
 		/// </summary>
 		public override void SetMaxnumKey(string dataSourceName)
 		{
@@ -91,7 +91,7 @@ namespace FenteLor
 			columns[0].MaxNumKey = 0;
 			columns[1] = new ColumnDefinition("usergroupnum", DataType.Integer);
 			columns[1].Property = "_usergroupnum";
-			columns[1].IsPrimary = false;
+			columns[1].IsPrimary = true;
 			columns[1].IsIdentity = false;
 			columns[1].MaxNumKey = 0;
 			columns[2] = new ColumnDefinition("flags", DataType.Integer);
