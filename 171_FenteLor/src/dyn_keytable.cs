@@ -146,6 +146,16 @@ namespace FenteLor
 					};
 					tableIndexes = extTableIndexes;
 				}
+				else
+				{
+					//Give the template indexes names of their own for this keytable
+					var csRegex = new Regex("[^0-9]"); //Find all non-digit characters
+					for (int i = 0; i < tableIndexes.Length; i++)
+					{
+						var index = tableIndexes[i];
+						index.IndexName = keyTableName + csRegex.Replace(index.IndexName, String.Empty);
+					}
+				}
 			}
 			else if (tableIndexes.Length != 0)
 			{
