@@ -125,7 +125,7 @@ namespace FenteLor
 						break;
 					case AttributeType.Date:
 					case AttributeType.DateTime:
-						dataType = DataType.TimeOfDay;
+						dataType = DataType.DateTime;
 						break;
 					case AttributeType.Currency:
 						dataType = DataType.Currency;
