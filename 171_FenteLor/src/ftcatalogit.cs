@@ -105,7 +105,7 @@ namespace FenteLor {
         {
             ColumnDefinition[] cols =  new ColumnDefinition[]{
                 new ColumnDefinition("itemtypenum", DataType.Integer) {Property="_itemtypenum", IsPrimary = true, IsIdentity=false, MaxNumKey=0},
-                new ColumnDefinition("catalognum", DataType.Integer) {Property="_catalognum", IsPrimary = false, IsIdentity=false, MaxNumKey=0}
+                new ColumnDefinition("catalognum", DataType.Integer) {Property="_catalognum", IsPrimary = true, IsIdentity=false, MaxNumKey=0}
                 };
             IndexDefinition[] idxs = new IndexDefinition[]{
                     new IndexDefinition("ftcatalogit1",  new ColumnDefinition[] { cols[0], cols[1] }, DbSpace.Schema),
