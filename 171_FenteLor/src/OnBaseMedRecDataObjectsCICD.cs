@@ -710,7 +710,7 @@ namespace FenteLor
                 return this._mrpteventdetail;
             }
             set {
-                this.setFieldIfDifferent<string>(ref this._mrpteventdetail, value, "mrpteventdetail_");
+                this.setFieldIfDifferent<string>(ref this._mrpteventdetail, value, "mrpteventdetail");
             }
         }
 

@@ -37,12 +37,11 @@ public sealed class amminute : DataObject {
 		set { setFieldIfDifferent(ref _agendaitemnum, value, "agendaitemnum"); }
 	}
 	/// <summary>
-	/// The change name passed here is "amminute_", while the column and ColumnNames use "amminute".
-	/// Anything matching change names to columns has to allow for this difference.
+	/// The change is recorded under the column name "amminute", which ColumnNames also uses.
 	/// </summary>
 	public string amminute_ {
 		get { return _amminute; }
-		set { setFieldIfDifferent(ref _amminute, value, "amminute_"); }
+		set { setFieldIfDifferent(ref _amminute, value, "amminute"); }
 	}
 	public long amaieventordernum {
 		get { return _amaieventordernum; }

@@ -195,7 +195,7 @@ namespace FenteLor
         public string rcmartransacthash_
         { 
             get { return _rcmartransacthash; } 
-            set { setFieldIfDifferent<string>(ref _rcmartransacthash, value, "rcmartransacthash_"); }
+            set { setFieldIfDifferent<string>(ref _rcmartransacthash, value, "rcmartransacthash"); }
         }
 
         #endregion

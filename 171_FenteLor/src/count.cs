@@ -39,9 +39,7 @@ namespace FenteLor
 		public long count_
 		{
 			get { return _count; }
-			// The changed-field name passed here is "count_", the property name, not the column
-			// name "count".
-			set { setFieldIfDifferent(ref _count, value, "count_"); }
+			set { setFieldIfDifferent(ref _count, value, "count"); }
 		}
 
 		[NonSerialized]

@@ -61,7 +61,7 @@ namespace FenteLor
         public string giinstrumenttype_
         {
             get { return _giinstrumenttype; }
-            set { setFieldIfDifferent(ref _giinstrumenttype, value, "giinstrumenttype_"); }
+            set { setFieldIfDifferent(ref _giinstrumenttype, value, Columns.GIINSTRUMENTTYPE.Name); }
         }
         public long flags
         {

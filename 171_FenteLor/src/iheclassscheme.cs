@@ -54,9 +54,7 @@ namespace FenteLor
       public string iheclassscheme_
       {
         get { return _iheclassscheme; }
-        // The name passed to setFieldIfDifferent is the property name, with the underscore, not
-        // the column name.
-        set { this.setFieldIfDifferent(ref _iheclassscheme, value, "iheclassscheme_"); }
+        set { this.setFieldIfDifferent(ref _iheclassscheme, value, "iheclassscheme"); }
       }
 
       /// <summary>

@@ -104,13 +104,12 @@ namespace FenteLor
 
 		/// <summary>
 		/// The property carries a trailing underscore because a member cannot share the class's
-		/// name; its change is recorded under "liccertificate_", not the column name
-		/// "liccertificate".
+		/// name; its change is recorded under the column name "liccertificate".
 		/// </summary>
 		public string liccertificate_
 		{
 			get { return _liccertificate; }
-			set { setFieldIfDifferent(ref _liccertificate, value, "liccertificate_"); }
+			set { setFieldIfDifferent(ref _liccertificate, value, "liccertificate"); }
 		}
 
 		public long flags

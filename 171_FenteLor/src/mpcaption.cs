@@ -57,9 +57,7 @@ namespace FenteLor
         public string mpcaption_
         {
             get { return _mpcaption; }
-            // The change is recorded under the property name "mpcaption_", not under the column
-            // name "mpcaption".
-            set { setFieldIfDifferent<string>(ref _mpcaption, value, "mpcaption_"); }
+            set { setFieldIfDifferent<string>(ref _mpcaption, value, "mpcaption"); }
         }
 
         private static string _tableName;

@@ -51,9 +51,7 @@ namespace FenteLor {
         public string obaresource_ { 
           get { return _obaresource; }
           set {
-            // Change tracking records the property name obaresource_, not the column name
-            // obaresource.
-            setFieldIfDifferent(ref _obaresource, value, nameof(obaresource_));
+            setFieldIfDifferent(ref _obaresource, value, "obaresource");
           }
         }
 

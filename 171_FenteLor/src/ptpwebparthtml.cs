@@ -44,7 +44,7 @@ namespace FenteLor
         public string ptpwebparthtml_
         {
             get { return _ptpwebparthtml; }
-            set { setFieldIfDifferent(ref _ptpwebparthtml, value, "ptpwebparthtml_"); }
+            set { setFieldIfDifferent(ref _ptpwebparthtml, value, "ptpwebparthtml"); }
         }
         #endregion
 

@@ -58,10 +58,9 @@ namespace FenteLor
             get
             { return _rcmaraccountstatus; }
             // The property has a trailing underscore because C# does not allow a member to share
-            // its enclosing type's name. Change notifications therefore use "rcmaraccountstatus_",
-            // while the column itself is named "rcmaraccountstatus".
+            // its enclosing type's name. Change notifications use the column name.
             set
-            { setFieldIfDifferent(ref _rcmaraccountstatus, value, "rcmaraccountstatus_"); }
+            { setFieldIfDifferent(ref _rcmaraccountstatus, value, "rcmaraccountstatus"); }
         }
 
         /// <summary>

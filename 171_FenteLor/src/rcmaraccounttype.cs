@@ -58,9 +58,9 @@ namespace FenteLor
             get
             { return _rcmaraccounttype; }
             // Trailing underscore for the same reason as the status table: the member cannot share
-            // the class name. Notifications use this name, not the column name.
+            // the class name. Notifications use the column name.
             set
-            { setFieldIfDifferent(ref _rcmaraccounttype, value, "rcmaraccounttype_"); }
+            { setFieldIfDifferent(ref _rcmaraccounttype, value, "rcmaraccounttype"); }
         }
 
         /// <summary>

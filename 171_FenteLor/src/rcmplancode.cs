@@ -55,9 +55,7 @@ namespace FenteLor
 		public string rcmplancode_
 		{
 			get { return _rcmplancode; }
-			// The change-tracking name passed here is "rcmplancode_", the property name, while the
-			// column name stays "rcmplancode".
-			set { setFieldIfDifferent<string>(ref _rcmplancode, value, "rcmplancode_"); }
+			set { setFieldIfDifferent<string>(ref _rcmplancode, value, "rcmplancode"); }
 		}
 
 		public long active

@@ -81,10 +81,7 @@ namespace FenteLor
             }
             set
             {
-                // nameof gives "rcmtwglcode_", so the reported change name differs from the column
-                // name "rcmtwglcode". Anything that matches change names to columns must allow for
-                // this.
-                setFieldIfDifferent(ref _rcmtwglcode, value, nameof(rcmtwglcode_));
+                setFieldIfDifferent(ref _rcmtwglcode, value, "rcmtwglcode");
             }
         }
 

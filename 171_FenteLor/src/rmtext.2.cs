@@ -78,7 +78,7 @@ namespace FenteLor
       public string rmtext_
       {
          get { return _rmtext; }
-         set { this.setFieldIfDifferent(ref _rmtext, value, "rmtext_"); }
+         set { this.setFieldIfDifferent(ref _rmtext, value, "rmtext"); }
       }
 		
 		#endregion

@@ -61,7 +61,7 @@ namespace FenteLor {
 				return _rmtext;
 			}
 			set {
-				this.setFieldIfDifferent(ref _rmtext, value, "rmtext_");
+				this.setFieldIfDifferent(ref _rmtext, value, "rmtext");
 			}
 		}
 		

@@ -82,9 +82,7 @@ namespace FenteLor
       public string workitemcomment_
       {
         get { return _workitemcomment; }
-        // The change name passed here is the property name with its trailing underscore, not the
-        // column name workitemcomment; change tracking is keyed by property name.
-        set { this.setFieldIfDifferent(ref _workitemcomment, value, "workitemcomment_");}
+        set { this.setFieldIfDifferent(ref _workitemcomment, value, "workitemcomment");}
       }
       /// <summary>
       /// Gets or sets the value for property flags.                    
