@@ -183,19 +183,18 @@ namespace FenteLor
             // Initialize the columns
             ColumnDefinition[] columnDefs = new ColumnDefinition[3];
 
-            // IsPrimary is false on every column of this table, even though the properties' doc
-            // comments and the index name refer to a primary key.
+            // IsPrimary is true on the two columns of the primary key index ihecommunityxvalueset1.
             columnDefs[0] = new ColumnDefinition("ihecommunitynum", Meldanix.Data.DataType.INTEGER)
             {
                 Property = "_ihecommunitynum",
-                IsPrimary = false,
+                IsPrimary = true,
                 IsIdentity = false,
                 MaxNumKey = 0,
             };
             columnDefs[1] = new ColumnDefinition("iheclassschemenum", Meldanix.Data.DataType.INTEGER)
             {
                 Property = "_iheclassschemenum",
-                IsPrimary = false,
+                IsPrimary = true,
                 IsIdentity = false,
                 MaxNumKey = 0,
             };
