@@ -31,7 +31,7 @@ namespace FenteLor
 			get { return _rcmarfinclass; }
 			// The member carries a trailing underscore because a C# member cannot share its
 			// enclosing type's name. The column name passed here has no underscore.
-			set { setFieldIfDifferent(ref _rcmarfinclass, value, "rcmarfinclass_"); }
+			set { setFieldIfDifferent(ref _rcmarfinclass, value, "rcmarfinclass"); }
 		}
 		#endregion
 
