@@ -321,19 +321,19 @@ namespace FenteLor
 			ca[0] = new ColumnDefinition("filterid", DataType.Integer);
 			// This holds the backing field's name as text. Renaming the field does not update it.
 			ca[0].Property = "_filterid";
-			// filterid is the only column flagged primary, yet one filter can have many rows, one
-			// for each user and context.
+			// filterid, usernum, context and filterviewattributeid are flagged primary together,
+			// since one filter can have many rows, one for each user, context and view attribute.
 			ca[0].IsPrimary = true;
 			ca[0].IsIdentity = false;
 			ca[0].MaxNumKey = 0;
 			ca[1] = new ColumnDefinition("usernum", DataType.Integer);
 			ca[1].Property = "_usernum";
-			ca[1].IsPrimary = false;
+			ca[1].IsPrimary = true;
 			ca[1].IsIdentity = false;
 			ca[1].MaxNumKey = 0;
 			ca[2] = new ColumnDefinition("context", DataType.Integer);
 			ca[2].Property = "_context";
-			ca[2].IsPrimary = false;
+			ca[2].IsPrimary = true;
 			ca[2].IsIdentity = false;
 			ca[2].MaxNumKey = 0;
 			ca[3] = new ColumnDefinition("columnwidth", DataType.Integer);
@@ -343,7 +343,7 @@ namespace FenteLor
 			ca[3].MaxNumKey = 0;
 			ca[4] = new ColumnDefinition("filterviewattributeid", DataType.Integer);
 			ca[4].Property = "_filterviewattributeid";
-			ca[4].IsPrimary = false;
+			ca[4].IsPrimary = true;
 			ca[4].IsIdentity = false;
 			ca[4].MaxNumKey = 0;
 			ca[5] = new ColumnDefinition("groupnum", DataType.Integer);
