@@ -81,7 +81,7 @@ namespace FenteLor {
 				new ColumnDefinition("ufformnum", DataType.Int64) {Property = "_ufformnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("formrevnum", DataType.Int64) {Property = "_formrevnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("uffieldvisualkey", DataType.StringFixedLength, 75) {Property = "_uffieldvisualkey", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
-				new ColumnDefinition("usergroupnum", DataType.Int64) {Property = "_usergroupnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("usergroupnum", DataType.Int64) {Property = "_usergroupnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("flags", DataType.Int64) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}
 			};
 			// The ufsecurity2 index orders its columns as form, revision, group, then field, which
