@@ -114,7 +114,7 @@ namespace Meldanix.ServiceModel
 					// To avoid buffering the source content, we must consume it in a streaming
 					// manner; therefore, we must inspect each node as we pull it out of the reader.
 					if ((reader.NodeType == XmlNodeType.Element)
-						&& (reader.Name == TypeName))
+						&& _serializerCache.GetSerializer().IsStartObject(reader))
 					{
 						// This XmlDictionaryReader is encapsulated in this class, such that it only
 						// contains serialized objects of type T. Therefore, it is expected that such
