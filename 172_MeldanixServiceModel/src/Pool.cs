@@ -289,7 +289,7 @@ namespace Meldanix.ServiceModel
 		public async Task<ClaimedItem> ClaimAsync(CancellationToken token = default)
 		{
 			TaskCompletionSource<PooledItem> request
-				= new TaskCompletionSource<PooledItem>();
+				= new TaskCompletionSource<PooledItem>(TaskCreationOptions.RunContinuationsAsynchronously);
 
 			lock (this._lock)
 			{
@@ -400,8 +400,8 @@ namespace Meldanix.ServiceModel
 					return true;
 				}
 
-				// Eviction criterion: the pool holds more items than its cache size.
-				if (this._items.Count > this._options.CacheSize)
+				// Eviction criterion: the pool holds more items than its capacity plus its cache size.
+				if (this._items.Count - this._options.Capacity > this._options.CacheSize)
 				{
 					return true;
 				}
