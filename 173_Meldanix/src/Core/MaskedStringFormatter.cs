@@ -209,6 +209,10 @@ namespace Meldanix.Core
                      }
                      maskPos++;
                   }
+                  if (strPos < str.Length)
+                  {
+                     retVal = false;
+                  }
                }
             }
          }
