@@ -168,9 +168,10 @@ namespace Meldanix.Public
          for (int i = 0; i < collection.Count; ++i)
          {
             string key = collection.Keys[i];
-            // GetValues returns null for a key with no values, and the loop below then throws.
+            // GetValues returns null for a key with no values, which then gives one element with an
+            // empty value.
             string[] values = collection.GetValues(key);
-            foreach (string value in values)
+            foreach (string value in values ?? new string[] { string.Empty })
             {
                Meldanix.Types.Element element = new Meldanix.Types.Element();
                element.Properties.Add("name", key);
@@ -188,8 +189,8 @@ namespace Meldanix.Public
          {
             Meldanix.Types.Element element = new Meldanix.Types.Element();
             element.Properties.Add("name", entry.Key.ToString());
-            // A null value in the dictionary throws NullReferenceException here.
-            element.Properties.Add("value", entry.Value.ToString());
+            // A null value in the dictionary is written as an empty string.
+            element.Properties.Add("value", Convert.ToString(entry.Value));
             list.Add(element);
          }
          return list;
