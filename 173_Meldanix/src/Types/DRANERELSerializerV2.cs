@@ -307,6 +307,7 @@ namespace Meldanix.Types
 					if (p.Value is IBinaryParameterDataWriter)
 					{
 						IBinaryParameterDataWriter bpdw = p.Value as IBinaryParameterDataWriter;
+						WriteCode(ControlCodeIndex.StreamedParameterValue);
 						WriteValue(bpdw.BinaryParameterDataReaderTypeName);
 						bpdw.WriteValue(_writer);
 					}
