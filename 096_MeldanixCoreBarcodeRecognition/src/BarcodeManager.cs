@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Meldanix.BarCodes;
 using Meldanix.BarCodes.Recognition;
 using Meldanix.Common;

@@ -1370,19 +1370,16 @@ namespace Meldanix.Entity
 			{
 				if (!_mapDataSourceToTR.TryGetValue(dataSourceName, out TR))
 				{
-					if (!_mapDataSourceToTR.TryGetValue(dataSourceName, out TR))
+					if ((binaryFileName == null) || (binaryFileName.Length == 0))
 					{
-						if ((binaryFileName == null) || (binaryFileName.Length == 0))
-						{
-							TR = new TypeRepository(dataSourceName);
-						}
-						else
-						{
-							TR = new TypeRepository(dataSourceName, binaryFileName);
-						}
-						_mapDataSourceToTR.Add(dataSourceName, TR);
-						TR.runNecessaryUpdates();
+						TR = new TypeRepository(dataSourceName);
 					}
+					else
+					{
+						TR = new TypeRepository(dataSourceName, binaryFileName);
+					}
+					_mapDataSourceToTR.Add(dataSourceName, TR);
+					TR.runNecessaryUpdates();
 				}
 			}
 

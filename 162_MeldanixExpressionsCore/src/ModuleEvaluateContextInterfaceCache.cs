@@ -20,41 +20,30 @@ namespace Meldanix.Expressions.Core
         //***********************************************
         public static Type[] GetInterfaces( Type forType )
         {
-            // Check to see if we already have cached the list of interface types per requested type
-            if( !TryGetCached( forType, out var iTypes ) )
+            // The lookup and the add are both done under the lock, so two threads do not both add
+            // the same type.
+            Type[] iTypes;
+            lock( _slock )
             {
-                lock( _slock )
+                if( !_type2ModuleEvaluateContext.TryGetValue( forType, out iTypes ) )
                 {
-                    // Recheck after lock
-                    if( !_type2ModuleEvaluateContext.TryGetValue( forType, out iTypes ) )
+                    List<Type> ifTypes = new List<Type>();
+                    foreach( var iType in forType.GetInterfaces() )
                     {
-                        List<Type> ifTypes = new List<Type>();
-                        foreach( var iType in forType.GetInterfaces() )
+                        // Skip the root IModuleEvaluateContext since everyone derives from it
+                        if( iType == typeof(IModuleEvaluateContext) ) 
                         {
-                            // Skip the root IModuleEvaluateContext since everyone derives from it
-                            if( iType == typeof(IModuleEvaluateContext) ) 
-                            {
-                                continue;
-                            }
-                            ifTypes.Add( iType );
+                            continue;
                         }
-
-                        iTypes = ifTypes.ToArray();
-                        _type2ModuleEvaluateContext.Add( forType, iTypes );
+                        ifTypes.Add( iType );
                     }
+
+                    iTypes = ifTypes.ToArray();
+                    _type2ModuleEvaluateContext.Add( forType, iTypes );
                 }
             }
 
             return iTypes;
-        }
-
-        //***********************************************
-        private static bool TryGetCached( Type forType, out Type[] iTypes )
-        {
-            lock( _slock )
-            {
-                return _type2ModuleEvaluateContext.TryGetValue( forType, out iTypes );
-            }
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Meldanix.ServiceModel;
 
 namespace Meldanix.BarCodes.Recognition
