@@ -389,6 +389,7 @@ namespace Meldanix.Types
             bool isElement = reader.MoveToAttribute("isElement");
             bool isList = reader.MoveToAttribute("isList");
             bool isError = reader.MoveToAttribute("isError");
+            bool isStream = reader.MoveToAttribute("isStream");
             reader.MoveToElement();
 
             string name = context.Decontextualize(reader.LocalName);
@@ -416,6 +417,17 @@ namespace Meldanix.Types
                 error.IsChild = true;
                 error.ReadXml(reader, context);
                 _properties.Add(name, error);
+                return;
+            }
+            else if (isStream)
+            {
+                StreamedFile file = new StreamedFile();
+                file.IsChild = true;
+                // The file's own element sits inside the property's; reading stops on the property's end tag.
+                reader.Read();
+                file.ReadXml(reader, context);
+                reader.Read();
+                _properties.Add(name, file);
                 return;
             }
 
