@@ -71,6 +71,7 @@ namespace Meldanix.Types
         public IElementList FindByProperty(string name, string val)
         {
             ElementList found = new ElementList(CollectionType);
+            found.IsChild = this.IsChild;
             foreach (Element el in this)
             {   
                 if(String.Compare(Convert.ToString(el.GetProperty(name)), val, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
@@ -223,7 +224,7 @@ namespace Meldanix.Types
         {
             if (oldValue != newValue)
             {
-                FireListChanged(ListChangedType.ItemAdded, index);
+                FireListChanged(ListChangedType.ItemChanged, index);
             }
         }
         #endregion
@@ -248,7 +249,7 @@ namespace Meldanix.Types
             int ndx = 0;
             foreach (DictionaryEntry de in e.Properties)
             {
-                ElementPropertyDescriptor etpd = new ElementPropertyDescriptor(de.Value.GetType(), (string)de.Key);
+                ElementPropertyDescriptor etpd = new ElementPropertyDescriptor(de.Value != null ? de.Value.GetType() : typeof(object), (string)de.Key);
                 propertyDescriptors[ndx++] = etpd;
             }
             return new PropertyDescriptorCollection(propertyDescriptors);
@@ -268,7 +269,7 @@ namespace Meldanix.Types
                     }
                 }
             }
-            return count == pdc.Count;
+            return count == pdc.Count && count == e.Properties.Count;
         }
 
         private static PropertyDescriptorCollection GetNestedCurrentPropertyDescriptors(Element e, PropertyDescriptor nestedAccessor)
