@@ -352,7 +352,7 @@ namespace Meldanix.Types
                             {  // summaryPercentage
                                 // Reads characters up to the next "-" or symbol; text that is not
                                 // a number throws FormatException.
-                                dSummaryPercentage = Convert.ToDecimal(ElementTable.getStringValue(rowData, ref index, '-'));
+                                dSummaryPercentage = Convert.ToDecimal(ElementTable.getStringValue(rowData, ref index, '-'), System.Globalization.CultureInfo.InvariantCulture);
                             }
                             break;
                     }
