@@ -49,6 +49,7 @@ namespace Meldanix.Types
                 // Changing the id closes any open stream and response for the previous id, which
                 // may finish a pending upload or remove the old download from the server.
                 cleanupStream();
+                initUrls(_upload.AbsoluteUri, value);
             }
         }
 
@@ -197,7 +198,7 @@ namespace Meldanix.Types
         public override void WriteByte(byte value)
         {
             primeStreamIfNeeded(StreamingType.Uploading);
-            _webStream.WriteByte(value);
+            Write(new[] { value }, 0, 1);
         }
 
         public override void Write(byte[] buffer, int offset, int count)
@@ -487,11 +488,18 @@ namespace Meldanix.Types
         {
             if (this._isAborted)
                 return;
-            // An exception from EndGetResponse here is raised on the callback thread and is not
-            // caught.
-            HttpWebResponse response = (result.AsyncState as HttpWebRequest).EndGetResponse(result) as HttpWebResponse;
-            if (response != null)
-                response.Close();
+            // An exception from EndGetResponse here is logged on the callback thread and is not
+            // rethrown.
+            try
+            {
+                HttpWebResponse response = (result.AsyncState as HttpWebRequest).EndGetResponse(result) as HttpWebResponse;
+                if (response != null)
+                    response.Close();
+            }
+            catch (Exception e)
+            {
+                Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage(e.Message);
+            }
         }
         protected override void Dispose(bool disposing)
         {
@@ -593,9 +601,14 @@ namespace Meldanix.Types
             catch (Exception e)
             {
                 Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage(e.Message);
-                // Any failure during cleanup is logged and swallowed, so Close and Dispose do not
-                // throw from here.
+                // Any failure during cleanup is logged; it is swallowed except for uploads, where
+                // it is rethrown so the caller learns that the upload did not complete.
                 _webStream = null;
+                if (_streamType == StreamingType.Uploading)
+                {
+                    _request = null;
+                    throw;
+                }
             }
         }
     }
