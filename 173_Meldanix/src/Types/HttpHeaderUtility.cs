@@ -183,7 +183,7 @@ namespace Meldanix.Types
         /// <summary>
         /// Builds the client chain in order. It takes the incoming Forwarded "for" values, then the
         /// last incoming "by" value, and uses X-Forwarded-For only when the Forwarded header gave
-        /// nothing. The result is never empty, because REMOTE_ADDR is used as a last resort.
+        /// nothing. The peer's REMOTE_ADDR is appended last, and the result is never empty.
         /// </summary>
         internal static IList<string> GetForwardedIPs(HttpRequestBase request)
         {
@@ -198,9 +198,9 @@ namespace Meldanix.Types
 
             if (!string.IsNullOrEmpty(forwardedHeaderValue))
             {
-                // Directives are split on ';' only. A "for=a,for=b" list inside one directive is
-                // split further on ',' in parseDirectiveValues.
-                IEnumerable<string> forwardedDirectives = forwardedHeaderValue.Split(';');
+                // Directives are split on both ';' and ',' and trimmed, so every element's pairs
+                // are seen, whatever name each piece starts with.
+                IEnumerable<string> forwardedDirectives = forwardedHeaderValue.Split(';', ',').Select(d => d.Trim());
                 foreach (string forwardedDirective in forwardedDirectives)
                 {
                     parseDirectiveValues(forwardedDirective, ref forwardedIps, ref byValue);
@@ -240,8 +240,12 @@ namespace Meldanix.Types
             }
 
             string remoteAddrValue = formatIdentifierValue(request != null ? request.ServerVariables?[Constants.REMOTE_ADDR] : null) ?? Constants.UNKNOWN_IDENTIFIER;
-            // DefaultIfEmpty adds REMOTE_ADDR only when the list is empty. Otherwise the peer's
-            // own address is not included.
+            // The peer's own address is always appended last when known. DefaultIfEmpty keeps the
+            // list non-empty otherwise.
+            if (!string.IsNullOrEmpty(remoteAddrValue))
+            {
+                forwardedIps.Add(remoteAddrValue);
+            }
             forwardedIps = forwardedIps.DefaultIfEmpty(remoteAddrValue).ToList();
             return forwardedIps;
         }
@@ -252,13 +256,13 @@ namespace Meldanix.Types
         {
             result = result ?? new List<string>();
 
-            // The directive name is the text before the first '=', compared case-sensitively and
-            // without trimming. As a result, " for" after "; " or "For" is ignored.
+            // The directive name is the text before the first '=', compared case-sensitively. As a
+            // result, "For" is ignored.
             string directiveName = directive.Split('=').DefaultIfEmpty(string.Empty).FirstOrDefault();
             if (directiveName.Equals("for") || directiveName.Equals("by"))
             {
-                // For "for=a, for=b" each comma-separated piece is split on '=' and its second
-                // part is trimmed. Incoming values are taken as-is, quotes included.
+                // Each piece is split on '=' and its second part is trimmed. Incoming values are
+                // taken as-is, quotes included.
                 IEnumerable<string> directiveValues = directive.Split(',');
                 foreach (string directiveValue in directiveValues)
                 {
