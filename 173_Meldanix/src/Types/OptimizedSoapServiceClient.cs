@@ -244,10 +244,10 @@ namespace Meldanix.Types
                             if (decompressedSize > 0)
                             {
                                 BinaryReader streamReader = new BinaryReader(responseStream);
-                                // This relies on ContentLength being set. A value of -1, meaning
-                                // unknown, gives an empty read after the cast.
+                                // A ContentLength of -1, meaning unknown, reads the stream to
+                                // its end instead.
                                 int byteCountResult = (int)response.ContentLength;
-                                byte[] inputBuffer = streamReader.ReadBytes(byteCountResult);
+                                byte[] inputBuffer = byteCountResult >= 0 ? streamReader.ReadBytes(byteCountResult) : readToEnd(responseStream);
 
                                 byte[] outputBuffer = new byte[(int)decompressedSize];
                                 int initialValue = 0;
@@ -351,6 +351,15 @@ namespace Meldanix.Types
             }
             // On this path the query string is dropped.
             return new Uri(new Uri(URL), currentPage);
+        }
+
+        private static byte[] readToEnd(Stream stream)
+        {
+            using (MemoryStream result = new MemoryStream())
+            {
+                stream.CopyTo(result);
+                return result.ToArray();
+            }
         }
 
         #region IServiceClient explicit implementation
