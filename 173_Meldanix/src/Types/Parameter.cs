@@ -125,7 +125,10 @@ namespace Meldanix.Types
                 }
             }
             else if(String.Compare(_name, "pageReturned", true, System.Globalization.CultureInfo.InvariantCulture) == 0)
-                writer.WriteRaw(context.Contextualize(_value.ToString()));
+            {
+                if (_value != null)
+                    writer.WriteRaw(context.Contextualize(_value.ToString()));
+            }
             else if (_value != null)
             {
                 // Service objects write their own XML inside the value element; all other values
