@@ -47,6 +47,8 @@ namespace Meldanix.Types
                 // second window.
                 if (_timer == null)
                     _timer = new Timer(timeoutTime, null, _readTimeout, Timeout.Infinite);
+                else
+                    _timer.Change(_readTimeout, Timeout.Infinite);
 
                 Int32 total = temp;
                 do
