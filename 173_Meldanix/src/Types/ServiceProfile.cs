@@ -97,6 +97,11 @@ namespace Meldanix.Types
         {
             var profiles = new ServiceProfileCollection();
 
+            if (json.Length == 0)
+            {
+                return profiles;
+            }
+
             foreach (var p in json.Split(';'))
             {
                 var profile = new ServiceProfile(long.Parse(p));
