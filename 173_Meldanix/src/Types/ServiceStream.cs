@@ -85,7 +85,7 @@ namespace Meldanix.Types
 
         public override bool CanWrite
         {
-            get { return false; }
+            get { return true; }
         }
 
         public override void Close()
