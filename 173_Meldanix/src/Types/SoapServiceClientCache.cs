@@ -43,12 +43,15 @@ namespace Meldanix.Types
             // container and cookie set.
             string key = GetClientStateKeyForUrl(url, state, OBToken);
 
-            // The unlocked check is a fast path; the lock re-checks before creating, so two
+            // The check and lookup run under the lock; the lock re-checks before creating, so two
             // threads never add two clients for one key and type.
-            if (!IsServiceClientCached(key, type))
-                SetupServiceClientWithLock(key, url, state, type, OBToken);
+            lock (_syncObject)
+            {
+                if (!IsServiceClientCached(key, type))
+                    SetupServiceClientWithLock(key, url, state, type, OBToken);
 
-            return _urlToServiceClientContainer[key].Get(type);
+                return _urlToServiceClientContainer[key].Get(type);
+            }
         }
 
         private bool IsServiceClientCached(string key, ServiceClientType type)
