@@ -73,16 +73,22 @@ namespace Meldanix.Types
         private IStandardSoapServiceClient GetSoapServiceClient(string url, ClientState state, ServiceClientType type, string OBToken = "")
         {
             string key = GetClientStateKeyForUrl(url, state, OBToken);
-            // This first check runs without the lock, so a hit returns quickly; a miss falls
+            // This first check runs before setup, so a hit returns quickly; a miss falls
             // through to the locked setup, which checks again.
-            if (IsServiceClientCached(key, type))
+            lock (_syncObject)
             {
-                return _urlToServiceClientContainer[key].Get(type);
+                if (IsServiceClientCached(key, type))
+                {
+                    return _urlToServiceClientContainer[key].Get(type);
+                }
             }
             SetupServiceClientWithLock(key, url, state, type, OBToken);
             // The container is read again after setup because the locked path may have returned
             // early when another thread had already added the client.
-            return _urlToServiceClientContainer[key].Get(type);
+            lock (_syncObject)
+            {
+                return _urlToServiceClientContainer[key].Get(type);
+            }
         }
         /// <summary>
         /// Determines whether the SoapService for a given key and service
