@@ -114,9 +114,9 @@ namespace Meldanix.Types
             if (clientState is StatelessClientState
                 || clientState is PublicAPIClientState)
                 return null;
-            // This passes ServiceClientType.Standard, so the cached client is keyed as a standard
-            // client rather than an optimized one.
-            return StandardSoapServiceClientCache.Instance.GetServiceClient(url, clientState, ServiceClientType.Standard, obToken);
+            // This passes ServiceClientType.Optimized, so the cached client is keyed as an optimized
+            // client rather than a standard one.
+            return StandardSoapServiceClientCache.Instance.GetServiceClient(url, clientState, ServiceClientType.Optimized, obToken);
         }
     }
 }
