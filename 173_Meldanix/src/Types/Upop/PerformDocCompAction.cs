@@ -166,9 +166,9 @@ namespace Meldanix.Types.Upop
             if (!string.IsNullOrEmpty(Xml))
             {
                 builder.Append("&xml=");
-                // Xml, LibraryName and TemplateName are appended without URL-encoding, so
-                // characters such as "&" or "=" in them change how the query is split.
-                builder.Append(Xml);
+                // Xml, LibraryName and TemplateName are URL-encoded, so characters such as
+                // "&" or "=" in them do not change how the query is split.
+                builder.Append(Uri.EscapeDataString(Xml));
             }
 
             if (ForceDocType != null)
@@ -212,13 +212,13 @@ namespace Meldanix.Types.Upop
             if (!string.IsNullOrEmpty(LibraryName))
             {
                 builder.Append("&libraryName=");
-                builder.Append(LibraryName);
+                builder.Append(Uri.EscapeDataString(LibraryName));
             }
 
             if (!string.IsNullOrEmpty(TemplateName))
             {
                 builder.Append("&templateName=");
-                builder.Append(TemplateName);
+                builder.Append(Uri.EscapeDataString(TemplateName));
             }
 
             // The signature is appended last, after all parameters.
