@@ -129,9 +129,12 @@ namespace Meldanix.Types
         protected SerializationContext getSerializationFlagsFromServer()
         {
             SerializationContext sc = null;
-            // Contexts are cached per URL for the whole process. The first lookup happens without
-            // a lock and is repeated inside it, which avoids a second round trip.
-            if (!_contextMap.TryGetValue(URL, out sc))
+            // Contexts are cached per URL for the whole process. The first lookup takes a short
+            // lock and is repeated inside the longer one, which avoids a second round trip.
+            bool found;
+            lock (_contextMap)
+                found = _contextMap.TryGetValue(URL, out sc);
+            if (!found)
             {
                 lock (_contextMap)
                 {
