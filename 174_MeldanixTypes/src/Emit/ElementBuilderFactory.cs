@@ -33,10 +33,23 @@ namespace Meldanix.Types.Emit
             {
                 // Multiplication binds tighter than XOR, so each name's hash is scaled by 29^i
                 // before the XOR: the first by 1, the second by 29, the third by 841.
-                hashCode = hashCode ^ str.GetHashCode() * ((int)Math.Pow(29, i++));
+                hashCode = hashCode ^ str.GetHashCode() * pow29(i++);
             }
 
             return new ElementBuilder<T>(getSerializer(hashCode, t, null, null, false, excludedMembers));
+        }
+
+        /// <summary>
+        /// Returns 29 raised to the given power, wrapping within the int range.
+        /// </summary>
+        private static int pow29(int exponent)
+        {
+            int result = 1;
+            for (int k = 0; k < exponent; k++)
+            {
+                result = unchecked(result * 29);
+            }
+            return result;
         }
 
 
@@ -81,6 +94,10 @@ namespace Meldanix.Types.Emit
                 // changes the result.
                 hashCode = hashCode ^ (kvp.Key.GetHashCode()) ^ (kvp.Value.GetHashCode() * 29);
             }
+            if (!keepUnmappedParameters)
+            {
+                hashCode = ~hashCode;
+            }
 
             return new ElementBuilder<T>(getSerializer(hashCode, t, null, map.Map, keepUnmappedParameters, null));
         }
@@ -105,7 +122,7 @@ namespace Meldanix.Types.Emit
             Array.Sort(parametersToSerialize);
             foreach (string str in parametersToSerialize)
             {
-                hashCode = hashCode ^ str.GetHashCode() * ((int)Math.Pow(29, i++));
+                hashCode = hashCode ^ str.GetHashCode() * pow29(i++);
             }
 
             return new ElementBuilder<T>(getSerializer(hashCode, t, parametersToSerialize, null, false, null));
@@ -126,7 +143,12 @@ namespace Meldanix.Types.Emit
             Dictionary<Type, IElementBuilder> typeToSerializer = null;
             // Check, lock, then check again, so only one thread creates the inner dictionary for a
             // hash code.
-            if (!_paramsToTypeToSerializer.TryGetValue(hashCode, out typeToSerializer))
+            bool found;
+            lock (_paramsToTypeToSerializer)
+            {
+                found = _paramsToTypeToSerializer.TryGetValue(hashCode, out typeToSerializer);
+            }
+            if (!found)
             {
                 lock (_paramsToTypeToSerializer)
                 {
@@ -139,7 +161,12 @@ namespace Meldanix.Types.Emit
             }
 
             IElementBuilder curBuilder = null;
-            if (!typeToSerializer.TryGetValue(type, out curBuilder))
+            bool hasBuilder;
+            lock (typeToSerializer)
+            {
+                hasBuilder = typeToSerializer.TryGetValue(type, out curBuilder);
+            }
+            if (!hasBuilder)
             {
                 // Locking the inner dictionary rather than the outer one lets builders for other
                 // hash codes be created at the same time.
