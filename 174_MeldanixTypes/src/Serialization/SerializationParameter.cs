@@ -211,6 +211,12 @@ namespace Meldanix.Types.Serialization
             }
             else if (propInfo.PropertyType != SerializationTypes.STRING && hashCode.HasValue)
             {
+                LocalBuilder parent = null;
+                if (!pushTypeToStack)
+                {
+                    parent = il.DeclareLocal(propInfo.DeclaringType);
+                    il.Emit(OpCodes.Stloc, parent);
+                }
                 //Get the serialzier off the stack
                 //push the argument needed for the serialziermethod
                 il.Emit(OpCodes.Ldc_I4, hashCode.GetHashCode());
@@ -219,7 +225,7 @@ namespace Meldanix.Types.Serialization
                     null);
 
                 //Get value
-                il.Emit(OpCodes.Ldloc, type);
+                il.Emit(OpCodes.Ldloc, parent ?? type);
                 il.EmitCall(OpCodes.Callvirt, propInfo.GetGetMethod(true), null);
 
                 MethodInfo method = SerializationTypes.ELEMENTSERIALIZER.MakeGenericType(propInfo.PropertyType).GetMethod("CreateElement",
@@ -242,13 +248,19 @@ namespace Meldanix.Types.Serialization
 
         private void EmitNestedSerializeProperty(ILGenerator il, PropertyInfo propInfo, LocalBuilder type, Type genericListType, SerializerKey hashCode)
         {
+            LocalBuilder parent = null;
+            if (_path.Length > 1)
+            {
+                parent = il.DeclareLocal(propInfo.DeclaringType);
+                il.Emit(OpCodes.Stloc, parent);
+            }
             il.Emit(OpCodes.Ldc_I4, hashCode.GetHashCode());
             il.EmitCall(OpCodes.Call,
                     SerializationTypes.ELEMENTSERIALIZERFACTORYIMPL_GETELEMENTSERIALIZER.MakeGenericMethod(genericListType),
                     null);
 
             //get value
-            il.Emit(OpCodes.Ldloc, type);
+            il.Emit(OpCodes.Ldloc, parent ?? type);
             il.EmitCall(OpCodes.Callvirt, propInfo.GetGetMethod(true), null);
 
             //call create
