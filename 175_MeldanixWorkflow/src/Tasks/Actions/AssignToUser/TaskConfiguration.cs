@@ -219,12 +219,15 @@ namespace Meldanix.Workflow.Tasks.Actions.AssignToUser
                     break;
             }
 
-            // Only the manager types copy the role read above, and none of the three read it in
-            // the first switch, so RequiredRoleID is set to 0 for them; the prompt and
-            // load-balance cases read a role but leave RequiredRoleID untouched.
+            // The manager types and the prompt and load-balance types copy the role read above;
+            // the manager types do not read it in the first switch, so RequiredRoleID is set to 0
+            // for them.
             if (AssignmentType == AssignmentType.Manager
                 || AssignmentType == AssignmentType.ManagerFromKeyword
-                || AssignmentType == AssignmentType.ManagerFromProperty)
+                || AssignmentType == AssignmentType.ManagerFromProperty
+                || AssignmentType == AssignmentType.PromptForUser
+                || AssignmentType == AssignmentType.Enterprise_LoadBalance_AssignTo_ByKeyword
+                || AssignmentType == AssignmentType.Enterprise_LoadBalance_AssignTo_ByProperty)
             {
                 RequiredRoleID = requiredRole;
             }
