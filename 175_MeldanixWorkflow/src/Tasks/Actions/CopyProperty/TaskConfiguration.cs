@@ -156,8 +156,12 @@ namespace Meldanix.Workflow.Tasks.Actions.CopyProperty
                     if ( !OverwriteIfExists )
                     {
                         // Writing 1 is assumed by the read path to be the InheritKeywords bit;
-                        // when overwriting is allowed the FLAGS column is left unwritten.
+                        // when overwriting is allowed the FLAGS column is written as 0.
                         internalWriter.WriteColumn( action.Columns.FLAGS, 1L );
+                    }
+                    else
+                    {
+                        internalWriter.WriteColumn( action.Columns.FLAGS, 0L );
                     }
 
                     internalWriter.SetTaskType( ActionType.Prop_CopyProperty );
