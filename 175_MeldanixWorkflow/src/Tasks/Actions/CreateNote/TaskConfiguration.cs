@@ -233,10 +233,10 @@ namespace Meldanix.Workflow.Tasks.Actions.CreateNote
 			string noteContent = NoteContent ?? string.Empty;
 
 			// Bare line feeds are widened to CRLF before storage, e.g. "a\nb" becomes "a\r\nb".
-			// Text that already contains "\r\n" gains an extra carriage return, giving "\r\r\n".
+			// Existing "\r\n" pairs are kept as they are.
 			if( !string.IsNullOrEmpty( noteContent ) )
 			{
-				noteContent = noteContent.Replace( "\n", "\r\n" );
+				noteContent = noteContent.Replace( "\r\n", "\n" ).Replace( "\n", "\r\n" );
 			}
 
 			writer.Set( "NoteText", noteContent );
