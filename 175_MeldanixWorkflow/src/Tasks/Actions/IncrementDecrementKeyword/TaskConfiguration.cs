@@ -168,16 +168,15 @@ namespace Meldanix.Workflow.Tasks.Actions.IncrementDecrementKeyword
             internalWriter.WriteColumn(action.Columns.KEYTYPENUM, KeywordTypeID);
             internalWriter.WriteColumn(action.Columns.NOTETYPENUM, Amount);
 
-            // Direction is saved by choosing the task type rather than a column; the "on this
-            // document" variant is always written, even if the value was read from a
-            // related-document type.
+            // Direction is saved by choosing the task type rather than a column; with a related
+            // configuration the related-document variant is written.
             if (Increment)
             {
-                internalWriter.SetTaskType(ActionType.Key_IncrementKeywordOnThisDocument);
+                internalWriter.SetTaskType(RelatedConfiguration == null ? ActionType.Key_IncrementKeywordOnThisDocument : ActionType.Key_IncrementKeywordOnRelatedDocument);
             }
             else
             {
-                internalWriter.SetTaskType(ActionType.Key_DecrementKeywordOnThisDocument);
+                internalWriter.SetTaskType(RelatedConfiguration == null ? ActionType.Key_DecrementKeywordOnThisDocument : ActionType.Key_DecrementKeywordOnRelatedDocument);
             }
 
             // Calendar values are written only when both UseCalendar is true and CalendarID is
