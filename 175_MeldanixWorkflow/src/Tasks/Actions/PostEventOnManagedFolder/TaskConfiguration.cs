@@ -177,7 +177,7 @@ namespace Meldanix.Workflow.Tasks.Actions.PostEventOnManagedFolder
       writerInternal.WriteColumn(action.Columns.FLAGS, getDateFromFlags);
 
       if (ConstantDate.HasValue && GetDateFrom == PostEventOnManagedFolderDateSource.SpecificDate)
-        writer.Set(TaskConfigurationConstants.ConstantDate, ConstantDate.Value.ToString("yyyy-MM-dd"));
+        writer.Set(TaskConfigurationConstants.ConstantDate, ConstantDate.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
 
       if (!string.IsNullOrWhiteSpace(PropertyName) && GetDateFrom == PostEventOnManagedFolderDateSource.FromProperty)
         writer.Set(TaskConfigurationConstants.PropertyName, PropertyName);
