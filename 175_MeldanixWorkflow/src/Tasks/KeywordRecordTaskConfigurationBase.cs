@@ -362,8 +362,8 @@ namespace Meldanix.Workflow.Tasks
         {
             foreach (var keyValueSetting in keyValueSettings)
             {
-                // Sources not listed here, such as Unknown, produce no value, which shortens the
-                // value array compared with the other arrays written with it.
+                // Sources not listed here, such as Unknown, produce an empty value, which keeps the
+                // value array the same length as the other arrays written with it.
                 switch (keyValueSetting.ValueSource)
                 {
                     case KeyValueSource.Constant:
@@ -379,6 +379,9 @@ namespace Meldanix.Workflow.Tasks
                         yield return Convert.ToString(
                             keyTypeId, 
                             CultureInfo.InvariantCulture);
+                        break;
+                    default:
+                        yield return string.Empty;
                         break;
                 }
             }

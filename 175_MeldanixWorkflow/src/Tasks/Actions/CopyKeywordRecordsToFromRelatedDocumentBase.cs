@@ -390,9 +390,8 @@ namespace Meldanix.Workflow.Tasks.Actions
                     searchCurrencyFormatIDs.Add(setting.CurrencyFormatID);
                     searchValueSources.Add((long)setting.ValueSource);
 
-                    // A value source outside these three cases adds no search value. The value
-                    // array then ends up shorter than the others, and the read side discards every
-                    // setting.
+                    // A value source outside these three cases adds an empty search value, which
+                    // keeps the value array as long as the others.
                     switch (setting.ValueSource)
                     {
                         case KeyValueSource.Constant:
@@ -407,6 +406,10 @@ namespace Meldanix.Workflow.Tasks.Actions
                             // Invariant culture keeps the ID as plain digits so long.TryParse can
                             // read it back.
                             searchValues.Add(setting.MappedKeyTypeID.ToString(CultureInfo.InvariantCulture));
+                            break;
+
+                        default:
+                            searchValues.Add(string.Empty);
                             break;
                     }
 
