@@ -140,14 +140,14 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDocumentType
 
             var internalWriter = GetWriterAs<ITaskTypeConfigurationInternalWriter>(writer);
             // This mirrors the read: exactly one ID goes to the column, and zero or several go to
-            // the indexed list. A null array throws here.
-            if (DocumentTypeIDArray.Length == 1)
+            // the indexed list. A null array is written as an empty list.
+            if (DocumentTypeIDArray != null && DocumentTypeIDArray.Length == 1)
             {
                 internalWriter.WriteColumn(ruletable.Columns.ITEMTYPENUM, DocumentTypeIDArray[0]);
             }
             else
             {
-                writer.Set("DocTypeID{0}", IDType.DocumentType, DocumentTypeIDArray);
+                writer.Set("DocTypeID{0}", IDType.DocumentType, DocumentTypeIDArray ?? new long[0]);
             }
 
             // "PropertyName" is written only when the setting is on, so that the next read gets
