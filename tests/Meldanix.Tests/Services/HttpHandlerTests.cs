@@ -144,6 +144,19 @@ namespace Meldanix.Tests.Services
         }
 
         [Fact]
+        public void AnUploadThatTheServerRefusesFailsOnClose()
+        {
+            // The loopback server answers 404 to the upload handler it does not know.
+            using (var server = new Meldanix.Tests.Canvas.LoopbackServer(new Dictionary<string, string>()))
+            {
+                var upload = new FileTransferStream(server.Url + "/AppServer/Service.asmx", (System.Net.CookieContainer)null, Guid.NewGuid());
+                upload.SetLength(4);
+                upload.Write(new byte[4], 0, 4);
+                Assert.Throws<System.Net.WebException>(() => upload.Close());
+            }
+        }
+
+        [Fact]
         public void TheOptimizedPipelineAnswersACompressedRequestListFromTheClientsSerializer()
         {
             // What OptimizedSoapServiceClient sends for a version 2 client with compression on.
