@@ -21,6 +21,13 @@ namespace Meldanix.Tests.Workflow
             Assert.Equal(ActionType.Key_IncrementKeywordOnRelatedDocument, Written(increment)["TaskType"]);
         }
 
+        [Fact]
+        public void ANotesTextReadBackFromStorageIsStoredAgainUnchanged()
+        {
+            var note = new Meldanix.Workflow.Tasks.Actions.CreateNote.TaskConfiguration { NoteContent = "a\r\nb" };
+            Assert.Equal("a\r\nb", Written(note)["NoteText"]);
+        }
+
         private static Dictionary<string, object> Written(TaskConfigurationBase configuration)
         {
             var written = new Dictionary<string, object>();
