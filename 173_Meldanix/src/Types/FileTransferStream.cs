@@ -197,7 +197,6 @@ namespace Meldanix.Types
 
         public override void WriteByte(byte value)
         {
-            primeStreamIfNeeded(StreamingType.Uploading);
             Write(new[] { value }, 0, 1);
         }
 
