@@ -131,8 +131,8 @@ namespace Meldanix.Core.MedicalRecords
 
         public override int GetHashCode()
         {
-            // Throws when Value is null, although Equals accepts two null Values as equal.
-            return (base.GetHashCode() ^ this.Value.GetHashCode()).GetHashCode();
+            // A null Value hashes as zero, since Equals accepts two null Values as equal.
+            return (base.GetHashCode() ^ (this.Value == null ? 0 : this.Value.GetHashCode())).GetHashCode();
         }
 
         #endregion
