@@ -27,7 +27,8 @@ namespace Aspose.Words
         HeaderFooter,
         Run,
         FieldStart,
-        FieldEnd
+        FieldEnd,
+        Any
     }
 
     /// <summary>
@@ -150,6 +151,16 @@ namespace Aspose.Words
             Children.Insert(Children.IndexOf(refChild), newChild);
             newChild.ParentNode = this;
             return newChild;
+        }
+
+        /// <summary>
+        /// The child nodes of the given type, or all of them for NodeType.Any; a deep search takes
+        /// every descendant, depth first.
+        /// </summary>
+        public IEnumerable<Node> GetChildNodes(NodeType nodeType, bool isDeep)
+        {
+            IEnumerable<Node> nodes = isDeep ? Descendants() : Children;
+            return nodes.Where(node => nodeType == NodeType.Any || node.NodeType == nodeType).ToList();
         }
 
         public void RemoveAllChildren()

@@ -137,7 +137,7 @@ namespace Meldanix.Core.MedicalRecords.TranscriptionEditor
                 return;
             }
 
-            var paragraphs = headerFooterToCopy.Paragraphs;
+            var paragraphs = headerFooterToCopy.GetChildNodes(NodeType.Any, false);
             foreach (var paragraph in paragraphs)
             {
                 // Deep clone, because appending the original node would move it out of the source
