@@ -293,13 +293,13 @@ namespace Meldanix.Core.MedicalRecords
         internal DocumentTypeList GetDocumentTypes(Session session)
         {
             // The list is filled on the first call and kept on this instance. Later calls return
-            // the same list whatever session is passed, including the personal-tab case keyed by
-            // the first caller's user ID.
+            // the same list whatever session is passed. A personal tab's list is not kept; it is
+            // loaded on each call for the calling session's user ID.
             if (_documentTypes == null)
             {
                 if(this.IsPersonalTab)
                 {
-                    _documentTypes = PersonalTabDocumentTypeSettings.GetDocumentTypes(session.DataSourceName, session.User.ID);
+                    return PersonalTabDocumentTypeSettings.GetDocumentTypes(session.DataSourceName, session.User.ID);
                 }
                 else
                 {
