@@ -313,7 +313,7 @@ namespace Meldanix.Core.MedicalRecords
         /// <summary>
         /// The tabs come from this.GetTabs, and each one gets a document count. The session is
         /// cleared on ordinary tabs after counting but left set on the personal tab. The session
-        /// argument chooses the tabs, while this.Session does the counting.
+        /// argument both chooses the tabs and does the counting.
         /// </summary>
         public UITabList GetCrossFacilityTabsWithCounts(Session session, string masterPatientIndexNumber, string medicalRecordNumber, long userID)
         {
@@ -321,16 +321,16 @@ namespace Meldanix.Core.MedicalRecords
             UITabList tabs = GetTabs(session, userID);
             foreach (UITab tab in tabs)
             {                
-                tab.Session = this.Session;
+                tab.Session = session;
 				tab.Count = tab.GetCrossFacilityDocuments(masterPatientIndexNumber, medicalRecordNumber).Count;
                 tab.Session = null;
                 crossPreferenceTabs.Add(tab);
             }
 
-            if (PersonalTabDocumentTypeSettings.IsConfigured(this.Session.DataSourceName, userID))
+            if (PersonalTabDocumentTypeSettings.IsConfigured(session.DataSourceName, userID))
             {
                 var tab = this.GetPersonalTab();
-                tab.Session = this.Session;
+                tab.Session = session;
 				tab.Count = tab.GetCrossFacilityDocuments(masterPatientIndexNumber, medicalRecordNumber).Count;
                 crossPreferenceTabs.Add(tab);
             }
