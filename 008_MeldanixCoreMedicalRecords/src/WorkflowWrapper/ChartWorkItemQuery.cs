@@ -362,7 +362,7 @@ namespace Meldanix.Core.MedicalRecords.WorkflowWrapper
 
             if (orderByIndex != -1)
             {
-                sql = sql.Substring(0, orderByIndex);
+                sql = sql.Substring(0, orderByIndex + 1);
             }
 
             // Removes the outer-join escape braces so the text can run directly.
