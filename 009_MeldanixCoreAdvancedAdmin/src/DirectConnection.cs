@@ -67,8 +67,8 @@ namespace Meldanix.Core.AdvancedAdmin
         /// </summary>
         public override void Connect()
         {
-            // This check is outside the lock, so two callers can both pass it and then run Connect
-            // one after the other.
+            // This check is outside the lock, so two callers can both pass it; the check under the
+            // lock stops the second one from creating another session.
             if (IsConnected)
             {
                 Utilities.Log(Microsoft.Extensions.Logging.LogLevel.Information, "Already connected: " + ToString() + " Session Id '" + SessionGUID + "'");
@@ -80,9 +80,12 @@ namespace Meldanix.Core.AdvancedAdmin
             Session session = null;
 
             // Session creation runs under the lock. The result is kept in a local and published
-            // only after the lock is released.
+            // before the lock is released.
             lock (_createSessionLock)
             {
+                if (_session != null)
+                    return;
+
                 try
                 {
                     string sessionid = null;
@@ -127,9 +130,9 @@ namespace Meldanix.Core.AdvancedAdmin
 
                     throw new DeployerException(DeployerMessageCode.SessionCreationFailed, DeployerMessageSubCode.General, e, e.Message);
                 }
-            }
 
-            _session = session;
+                _session = session;
+            }
         }
 
         /// <summary>
