@@ -636,8 +636,8 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         private static readonly IQuery _updateCompletedMessagesSubQuery = Select.Columns(eiswfcontainritem.Columns.CONTENTNUM)
                 .From<eiswfcontainritem>().LeftOuterJoin<workitemlc>().On.Column(eiswfcontainritem.Columns.WFCONTAINERNUM)
                 .Equals.Column(workitemlc.Columns.CONTENTNUM).And.Column(workitemlc.Columns.WFCONTENTTYPE).Equals.ConstantValue((long)WorkitemContentType.Queue)
-                .And.Column(eiswfcontainritem.Columns.WFCONTENTTYPE).Equals.ConstantValue((long)WorkitemContentType.Queue)
-                .Where.Column(workitemlc.Columns.CONTENTNUM).Is.Null.EndQuery;
+                .Where.Column(eiswfcontainritem.Columns.WFCONTENTTYPE).Equals.ConstantValue((long)WorkitemContentType.Queue)
+                .And.Column(workitemlc.Columns.CONTENTNUM).Is.Null.EndQuery;
         /// <summary>
         /// The update sets the completion date only where it still holds the empty time. An item
         /// that is already completed keeps its original date, and repeated runs are harmless.
