@@ -279,8 +279,8 @@ namespace Meldanix.Workflow.Core
         /// <returns>The result code returned by the task.</returns>
         public ExecutionResult Resume(ISession session, IWorkItem item, ISuspendedTask resumedTask, string resumedTaskState, ITaskExecutionArgs executionArgs)
         {
-            // Resume assumes the task was initialized by an earlier Execute, since it uses the
-            // cached type service, configuration and execution service directly.
+            // Resume initializes the task if no earlier call has, then uses the cached type
+            // service, configuration and execution service directly.
             Guard.VerifyArgumentNotNull(session, "session");
             Guard.VerifyArgumentNotNull(item, "item");
             Guard.VerifyArgumentNotNull(resumedTask, "resumedTask");
@@ -301,6 +301,8 @@ namespace Meldanix.Workflow.Core
                 // and the transaction log entry.
                 try
                 {
+                    EnsureInitialized();
+
                     //update the execution args (this-action, actionType, etc.)
                     executionArgs.UpdateTaskInfo(this, _taskTypeService, _taskConfiguration, resumedTaskState);
 
