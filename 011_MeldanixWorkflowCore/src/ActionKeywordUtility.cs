@@ -65,9 +65,10 @@ namespace Meldanix.Workflow.Core {
         (keyRecType.Type == KeywordStorageType.SingleInstanceInstanceSpecific ||
         keyRecType.Type == KeywordStorageType.MultiInstanceInstanceSpecific)) {
         KeywordRecord keywordRecord = null;
-        // Only multi-instance records are looked up for reuse. A single-instance specific value
-        // always gets a fresh record, so every call adds a new record to the list.
+        // An existing record of the same record type is looked up for reuse, and a new record is
+        // added to the list only when none is found.
         if (keyRecType.Type ==
+          KeywordStorageType.SingleInstanceInstanceSpecific || keyRecType.Type ==
           KeywordStorageType.MultiInstanceInstanceSpecific) {
           for (int index = 0; index < keyRecordColl.Count; ++index) {
             if (keyRecordColl[index].KeywordRecordTypeID == keyRecType.ID) {
