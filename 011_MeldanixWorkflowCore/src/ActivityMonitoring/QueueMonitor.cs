@@ -334,8 +334,11 @@ namespace Meldanix.Workflow.Core.ActivityMonitoring
                         AddKeywordToSum(kt, strValue, ref decimalsum, ref longsum, ref stringsum);
                     }
 
-                    // If the queue is empty, kt is still null and CreateDataPointForSum throws.
-                    answer = CreateDataPointForSum(kt, decimalsum, longsum, stringsum);  
+                    // If the queue is empty, kt is still null and the answer stays null.
+                    if (kt != null)
+                    {
+                        answer = CreateDataPointForSum(kt, decimalsum, longsum, stringsum);  
+                    }
                 }
             }
 
@@ -519,9 +522,12 @@ namespace Meldanix.Workflow.Core.ActivityMonitoring
         internal Dictionary<IQueue, long> GetDestinationQueues(TimeFrameUnits units, long timeFrame)
         {
             Shared.Guard.DoNotVerify(timeFrame);
+            if (!this.HasPermissions)
+            {
+                return new Dictionary<IQueue, long>();
+            }
             //get the minimum datetime for the timeframe
             var minTime = this.GetMinTime(units, timeFrame);
-            // Unlike the methods above, this one does not check HasPermissions first.
             return this._monitoringDataAccess.GetDocumentDestinationQueues(this._session.DataSourceName, this._queue.ID, minTime);
         }
         #endregion
