@@ -106,9 +106,11 @@ namespace Meldanix.Workflow.Core.Canvas
             get
             {
                 var element = this.LayoutDataXml.GetXPath("//Layout", false) as System.Xml.XmlElement;
-                // A missing attribute reads as an empty string, and Convert.ToBoolean throws on
-                // that, so a Layout element without this attribute makes the getter throw.
-                return element != null && System.Convert.ToBoolean(element.GetAttribute("hasFloatingWindows"));
+                // A missing attribute reads as an empty string, which Convert.ToBoolean cannot
+                // parse, so a Layout element without this attribute reads as false.
+                return element != null &&
+                    element.HasAttribute("hasFloatingWindows") &&
+                    System.Convert.ToBoolean(element.GetAttribute("hasFloatingWindows"));
             }
             set
             {
@@ -123,7 +125,9 @@ namespace Meldanix.Workflow.Core.Canvas
             get
             {
                 var element = this.LayoutDataXml.GetXPath("//Layout", false) as System.Xml.XmlElement;
-                return element != null && System.Convert.ToBoolean(element.GetAttribute("isRelatedViewerVisible"));
+                return element != null &&
+                    element.HasAttribute("isRelatedViewerVisible") &&
+                    System.Convert.ToBoolean(element.GetAttribute("isRelatedViewerVisible"));
             }
             set
             {
