@@ -109,9 +109,10 @@ namespace Meldanix.Workflow.Core.Canvas
             get
             {
                 var element = this.LayoutDataXml.GetXPath("//Layout", false) as XmlElement;
-                // Convert.ToBoolean throws on the empty string that GetAttribute returns when the
-                // attribute is missing.
-                return element != null && Convert.ToBoolean(element.GetAttribute("hasFloatingWindows"));
+                // GetAttribute returns the empty string when the attribute is missing, which
+                // Convert.ToBoolean cannot parse, so a missing attribute means false.
+                return element != null && element.HasAttribute("hasFloatingWindows") &&
+                    Convert.ToBoolean(element.GetAttribute("hasFloatingWindows"));
             }
             set
             {
@@ -126,9 +127,10 @@ namespace Meldanix.Workflow.Core.Canvas
             get
             {
                 var element = this.LayoutDataXml.GetXPath("//Layout", false) as XmlElement;
-                // Same as HasFloatingWindows: a Layout element without this attribute makes the
-                // getter throw.
-                return element != null && Convert.ToBoolean(element.GetAttribute("isRelatedViewerVisible"));
+                // Same as HasFloatingWindows: a Layout element without this attribute means
+                // false.
+                return element != null && element.HasAttribute("isRelatedViewerVisible") &&
+                    Convert.ToBoolean(element.GetAttribute("isRelatedViewerVisible"));
             }
             set
             {
