@@ -1115,15 +1115,15 @@ namespace Meldanix.Workflow.Core.Data
                 trace.WriteAlways(WorkflowTraceLevel.Verbose, "Deleted {0} Rows from workitemlc for Item {1} Type {2} LC {3}", rowCount, contentid, contenttype, lifecycleid);
             }
 
-            // Zero deleted rows gives false even if the container is later removed.
+            // Zero deleted rows gives false, and the container is then left in place.
             removed = rowCount == 1;
 
-            if (countRow != null)
+            if (countRow != null && removed)
             {
                 rowCount = countRow.GetSqlCount(workitemlc.Columns.CONTENTNUM).Value;
                 // With two lifecycles the count is 2 and the container stays. With one lifecycle
-                // the count is 1, and the container is deleted even if the delete above removed
-                // nothing.
+                // the count is 1, and the container is deleted because the delete above removed
+                // that last lifecycle row.
                 if (rowCount == 1)
                 {
                     if (_workItemMetaService.DoesWorkItemTypeRequireClassID(contenttype, classid))
