@@ -238,10 +238,13 @@ namespace Meldanix.Workflow.Core.Data
             {
                 lifecycle lifeCycle = aggregateDataObject.GetDataObject<lifecycle>();
                 userglc userGroupLifeCycle = aggregateDataObject.GetDataObject<userglc>();
+                if (userGroupLifeCycle == null || userGroupLifeCycle.lcnum != lifeCycleId)
+                {
+                    continue;
+                }
 
                 // Item1 is the user group number and Item2 the configuration rights for that group
-                // on the life cycle; a life cycle with no group rows still yields a row from the
-                // outer join.
+                // on the life cycle; an outer join row with no group part is skipped.
                 yield return new Tuple<long, long>(userGroupLifeCycle.usergroupnum, userGroupLifeCycle.configrights);
             }
         }
