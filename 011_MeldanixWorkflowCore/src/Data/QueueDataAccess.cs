@@ -739,6 +739,17 @@ namespace Meldanix.Workflow.Core.Data
 							foreach( AggregateDataObject dbEntry in dbContext.Execute( _getPersistFilterDataQuery, filter.postdataid ) )
 							{
 								dbContext.Execute( _updatePersistFilterDataQuery, postData, filter.postdataid );
+								dbContext.Execute( _updatePersistFilterForContextAndUserQuery
+											, filterID
+											, string.Empty
+											, filter.postdataid
+											, contextFrom
+											, queueID
+											, lifeCycleID
+											, relatedKeyID
+											, portfolioRelationID
+											, userID
+											);
 								needInsert = true;
 							}
 
