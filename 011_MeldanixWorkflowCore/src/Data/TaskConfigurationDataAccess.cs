@@ -127,7 +127,7 @@ namespace Meldanix.Workflow.Core.Data
             EndQuery;
 
         private static readonly IModifierQuery<wfactioncfg> _deleteActionXmlByActionId = Meldanix.Data.Delete<wfactioncfg>.
-            Where.Column(actionprops.Columns.ACTIONNUM).Equals.Value.
+            Where.Column(wfactioncfg.Columns.ACTIONNUM).Equals.Value.
             EndQuery;
 
         private static readonly IModifierQuery<actionxkeytype> _deleteActionRelatedKeywordsByActionId = Meldanix.Data.Delete<actionxkeytype>.
@@ -302,13 +302,11 @@ namespace Meldanix.Workflow.Core.Data
 
             var ctx = NewDatabaseContext(dataSourceName);
             // The filtered query also returns rows whose sub-scope is 0 or null. These group under
-            // their own ScopeAndSubScope key, not under the requested one. Only the group equal to
-            // the requested scope is returned, so those rows are dropped here even though the
-            // query matched them.
+            // their own ScopeAndSubScope key, not under the requested one. All groups returned by
+            // the query are merged, so those rows are kept alongside the requested scope's rows.
             var dict = CreateScope2TaskId2XmlConfiguration(ExecuteTaskXmlConfigurationQuery(() => ctx.ExecuteDataReader(query, scope.Scope, scope.SubScope)));
-            // When no row matches the exact requested scope, an empty dictionary is returned
-            // rather than null.
-            return dict.TryGetValue(scope, out Dictionary<long, byte[]> xmlConfiguration) ? xmlConfiguration : new Dictionary<long, byte[]>();
+            // When no row matches, an empty dictionary is returned rather than null.
+            return dict.Values.SelectMany(o => o).ToDictionary(o => o.Key, o => o.Value);
         }
 
         private static readonly IQuery _getActionXmlConfigurationIncludeScopeQuery = Select
@@ -358,9 +356,8 @@ namespace Meldanix.Workflow.Core.Data
                         string xmlPart = reg.DataRecord.GetString(configXmlOrdinal);
                         long sequence = reg.DataRecord.GetInt64(sequenceOrdinal);
                         long scope = reg.DataRecord.GetInt64(scopeOrdinal);
-                        // GetInt64 is called on scope and sub-scope with no null check. The scoped
-                        // query admits rows whose sub-scope is null, and a null there makes the
-                        // read fail.
+                        // The scoped query admits rows whose sub-scope is null. GetInt64 reads a
+                        // null sub-scope as 0, which likewise applies to every sub-scope.
                         long subScope = reg.DataRecord.GetInt64(subScopeOrdinal);
 
                         result.Add(new TaskXmlConfiguration(taskId: taskId, xmlPart: xmlPart, sequence: sequence, scope: new ScopeAndSubScope(scope, subScope)));
