@@ -189,9 +189,10 @@ namespace Meldanix.Workflow.Core.Data
             Guard.VerifyArgumentNotNull(setting, nameof(setting));
 
             // Existing rows for this user and type are removed first, so the save below leaves one
-            // row per user and type. Be aware that this also deletes the blob numbered
-            // setting.BlobNum before that same number is reused below.
+            // row per user and type. This also deletes the blob numbered setting.BlobNum, so a
+            // new blob is inserted below.
             CvsDeleteUserLayoutSetting(dataSourceName, setting);
+            setting.BlobNum = 0;
 
             using (System.IO.Stream blobStream = setting.CreateLayoutBlobStream())
             {
@@ -362,6 +363,7 @@ namespace Meldanix.Workflow.Core.Data
             // then rebuilt from setting.UserGroups, so any group missing from that list loses the
             // layout.
             DeleteNamedLayoutSetting(dataSourceName, setting);
+            setting.BlobNum = 0;
 
             using (System.IO.Stream blobStream = setting.CreateLayoutBlobStream())
             {
