@@ -150,11 +150,11 @@ namespace Meldanix.Workflow.Core.Expressions.LanguageExtensions
             Guard.DoNotVerify(functionName);
             Guard.DoNotVerify(args);
 
-            // This function returns an int in normal mode, but in Check and Preview modes it
-            // returns a DateTime placeholder.
+            // This function returns an int in normal mode, and in Check and Preview modes it
+            // returns an int placeholder.
             if (context.Mode == EvaluatorMode.Check || context.Mode == EvaluatorMode.Preview)
             {
-                return DateTime.Now;
+                return 0;
             }
 
             ContextImpl contextImpl = context.GetContext<ContextImpl>() ?? throw new Exception("Workflow function context was not specified");
