@@ -409,10 +409,10 @@ namespace Meldanix.Workflow.Core
                     fillangle = Convert.ToInt64(styleElement["FillAngle"]),
                     strokecolor = Convert.ToInt64(styleElement["LineClr"]),
                     fontcolor = Convert.ToInt64(styleElement["TextClr"]),
-                    strokethickness = (long) (Convert.ToDouble(styleElement["LineThickness"],
+                    strokethickness = (long) ((decimal) Convert.ToDouble(styleElement["LineThickness"],
                         CultureInfo.InvariantCulture)*100),
                     fontface = Convert.ToString(styleElement["FontFamily"]),
-                    fontsize = (long) (Convert.ToDouble(styleElement["FontSize"],
+                    fontsize = (long) ((decimal) Convert.ToDouble(styleElement["FontSize"],
                         CultureInfo.InvariantCulture)*100),
                     flags = Convert.ToInt64(styleElement["Flags"])
                 };
