@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Keywords;
@@ -63,7 +64,7 @@ namespace Meldanix.Workflow.Core
                         case JTokenType.Integer:
                             propertyValues.Add(value.Value<long>());
                             // Mixing kinds demotes the common type to String, so integers followed
-                            // by a float give String even though the values stay long and float.
+                            // by a float give String, and the values are later turned into strings.
                             commonType = commonType is null or TypeCode.Int64 ? TypeCode.Int64 : TypeCode.String;
                             break;
                         case JTokenType.Float:
@@ -94,10 +95,15 @@ namespace Meldanix.Workflow.Core
             // the appropriate format.
             if (commonType is TypeCode.String)
             {
+                for (var i = 0; i < propertyValues.Count; i++)
+                {
+                    propertyValues[i] = Convert.ToString(propertyValues[i], CultureInfo.InvariantCulture);
+                }
+
                 var valuesAsDateTimes = new List<DateTime>();
                 var allMatchedAreDateTimes = true;
-                // Cast<string> assumes every value is a string; a mixed list whose common type
-                // became String holds boxed numbers or bools, and the cast then throws.
+                // A mixed list whose common type became String has had its boxed numbers and
+                // bools turned into strings above, so every value is a string here.
                 foreach (var stringValue in propertyValues.Cast<string>())
                 {
                     // A full date-time is tried before a date-only form, and one failure keeps the
@@ -453,8 +459,7 @@ namespace Meldanix.Workflow.Core
             }
             catch (Exception)
             {
-                // Any exception, including a failed Cast on mixed values, reports false; the
-                // property may then keep its earlier value.
+                // Any exception reports false; the property may then keep its earlier value.
                 return false;
             }
             

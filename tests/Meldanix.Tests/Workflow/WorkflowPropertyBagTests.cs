@@ -86,6 +86,17 @@ namespace Meldanix.Tests.Workflow
         }
 
         [Fact]
+        public void AJsonPathMatchingNumbersAndTextSetsTheValuesAsText()
+        {
+            IScopedPropertyBag bag = Bags.CreateScopedPropertyBag(Fakes.Of<ISession>());
+            var item = new Meldanix.Workflow.Core.WorkItemMeta.JsonWorkItem("{\"ids\": [7, \"A8\"]}");
+
+            Assert.True(item.TrySetPropertyFromJsonPath("$.ids", "Ids", bag));
+            Assert.True(bag.TryGetValue("Ids", out string[] ids));
+            Assert.Equal(new[] { "7", "A8" }, ids);
+        }
+
+        [Fact]
         public void TheTaskExecutorConstructsWithItsSessionAndScopedBags()
         {
             ISession session = NewSession();
