@@ -296,8 +296,12 @@ namespace Meldanix.Workflow.Core
                         foreach (long assignmentID in assignmentIDs)
                         {
                             IRole role = _queueFacade.RoleProvider.GetRole(session.DataSourceName, assignmentID);
-                            // The role returned by GetRole is dereferenced without a null check
-                            // here, unlike the other role lookups in this class.
+                            // Roles that GetRole no longer resolves are skipped, like the other
+                            // role lookups in this class.
+                            if (role == null)
+                            {
+                                continue;
+                            }
                             var users = role.GetUsersInfo();
 
                             if (users.Find(session.UserID) != null)
