@@ -285,10 +285,11 @@ namespace Meldanix.Workflow.Core.Notifications
         {
             Guard.DoNotVerify(noti);
 
-            // _kwRecords is rebuilt on each call, but the two instance maps are fields and are
-            // never cleared. Records from an earlier call on this notifier are reused, and new
-            // keywords are set on them without being listed again.
+            // _kwRecords and the two instance maps are rebuilt on each call, so records from an
+            // earlier call on this notifier are not reused.
             _kwRecords = new KeywordRecordList();
+            _sikgInstanceMap.Clear();
+            _mikgInstanceMap.Clear();
 
             KeywordType destKWType = null;
             KeywordList dynamicKwList = null;
@@ -958,10 +959,10 @@ namespace Meldanix.Workflow.Core.Notifications
                     continue;
                 }
 
-                // Unlike the user, group and keyword handlers, a zero direction here matches
-                // neither branch. A role recipient with no direction bits therefore reaches nobody
-                // and writes no trace.
-                if (flagExternal == RecipientFlags.Internal || flagExternal == RecipientFlags.Both)
+                // As in the user, group and keyword handlers, a zero direction here is treated as
+                // internal only.
+                if (flagExternal == RecipientFlags.Internal || flagExternal == RecipientFlags.Both ||
+                    flagExternal == 0)
                     this.AddInternalRecipient(u, recipient.NotiID);
 
                 if (flagExternal == RecipientFlags.External || flagExternal == RecipientFlags.Both)
