@@ -78,7 +78,7 @@ namespace Meldanix.Workflow.Core
 						}
 					}
 				}
-				return _users;
+				return _users ?? new CoreObjectList<IUserInfo>();
 			}
 		}
 
