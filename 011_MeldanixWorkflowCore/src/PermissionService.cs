@@ -1667,19 +1667,17 @@ namespace Meldanix.Workflow.Core
             {
                 Guard.VerifyArgumentGreaterThanEqualZero(userId, nameof(userId));
                 // Group memberships are loaded per user on first use and kept for the life of this
-                // cached instance. The second TryGetValue under the lock stops two threads from
+                // cached instance. The TryGetValue under the lock stops two threads from
                 // both adding the same user, which would make Dictionary.Add throw.
-                if (!_userId2UserGroupIdList.TryGetValue(userId, out HashSet<long> idList))
+                HashSet<long> idList;
+                lock (_lock)
                 {
-                    lock (_lock)
+                    if (!_userId2UserGroupIdList.TryGetValue(userId, out idList))
                     {
-                        if (!_userId2UserGroupIdList.TryGetValue(userId, out idList))
-                        {
-                            // A user with no groups gets an empty set, not null. A user ID seen
-                            // once is never queried again.
-                            idList = new HashSet<long>(_permissionsServiceDataAccess.GetUserGroupIdsForUser(_dataSourceName, userId));
-                            _userId2UserGroupIdList.Add(userId, idList);
-                        }
+                        // A user with no groups gets an empty set, not null. A user ID seen
+                        // once is never queried again.
+                        idList = new HashSet<long>(_permissionsServiceDataAccess.GetUserGroupIdsForUser(_dataSourceName, userId));
+                        _userId2UserGroupIdList.Add(userId, idList);
                     }
                 }
                 return idList;
