@@ -1049,10 +1049,17 @@ namespace Meldanix.Workflow.Core.Providers
             Guard.VerifyArgumentNotNull(cache, nameof(cache));
             Guard.DoNotVerify(scope);
 
-            // Lock-free fast path; on a miss the lookup is repeated under the lock so only one
-            // caller builds a scope's configurations while others wait and then reuse the cached
-            // result.
-            if (!cache.TryGetTaskConfigurations<Tdataobject>(scope, out IReadOnlyDictionary<long, ITaskTypeConfiguration> result))
+            // The first lookup is also made under the lock, since a cache may hold its
+            // configurations in a plain dictionary; on a miss the lookup is repeated under the lock
+            // so only one caller builds a scope's configurations while others wait and then reuse
+            // the cached result.
+            IReadOnlyDictionary<long, ITaskTypeConfiguration> result;
+            bool found;
+            lock (cache)
+            {
+                found = cache.TryGetTaskConfigurations<Tdataobject>(scope, out result);
+            }
+            if (!found)
             {
                 // The lock is taken on the cache instance itself, so two different cache objects
                 // for the same data source can build the same scope at the same time.
