@@ -1792,8 +1792,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 									{
 										// The break leaves only the mapping loop. The abort still
 										// happens because commonKeywordPresenceCheck stays false;
-										// the keyword check below can reset it only if earlier
-										// mappings added IDs.
+										// the keyword check below is then skipped.
 										break;
 									}
 								}
@@ -1843,7 +1842,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
 				}
 
 				// With no IDs to check, the result stays true, or false if a JSON field was empty.
-				if (mappedKeywordIDs.Count > 0)
+				if (commonKeywordPresenceCheck && mappedKeywordIDs.Count > 0)
 				{
 					commonKeywordPresenceCheck = WorkflowUtils.AreAllCommonKeywordsPresent(workItem, mappedKeywordIDs);
 				}
