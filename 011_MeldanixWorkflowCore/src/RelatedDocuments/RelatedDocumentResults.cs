@@ -216,6 +216,8 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
                     }
                 }
 
+                moveOccurred = canUseDoc;
+
                 // The first document will not be set in the constructor
                 if (canUseDoc == false && _results != null)
                 {
