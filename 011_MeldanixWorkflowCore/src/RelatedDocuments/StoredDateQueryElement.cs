@@ -130,7 +130,7 @@ namespace Meldanix.Workflow.Core.RelatedDocuments
         public override bool Equals(object obj)
         {
             Guard.DoNotVerify(obj);
-            return Equals(obj, this);
+            return obj is StoredDateQueryElement && Equals((StoredDateQueryElement)obj);
         }
 
         /// <summary>
