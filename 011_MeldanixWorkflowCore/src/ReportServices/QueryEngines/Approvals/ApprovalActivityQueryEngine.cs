@@ -246,6 +246,12 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                             yield return CreateDataRow((Meldanix.Core.Session)session, args, curRow, currentDateTime);
                         }
 
+                        if (entry.DateTime > endEntryDateTime)
+                        {
+                            curRow = null;
+                            break;
+                        }
+
                         // A new row starts pending with an empty exit time; CreateDataRow then
                         // measures its duration up to the database time.
                         curRow = new RowData
