@@ -371,7 +371,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                 // This will allow certain columns to show in the list when they should not yet.
                 if (inputDefinition != null)
                 {
-                    string displayName = null;
+                    string displayName = column?.NameLocalized;
                     if (args.ColumnID.StartsWith("keyword"))
                         displayName = KeywordType.FromID(session1.DataSourceName, Convert.ToInt64(args.ColumnID.Substring("keyword".Length)))?.NameLocalized;
 
@@ -635,7 +635,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                     // The process is looked up only when a column needs data that the query itself
                     // does not return. The process ID attribute is requested for every such column
                     // in ApprovalQuerySettings.Create.
-                    if(settings.IncludeProcessName || settings.IncludePathName || settings.IncludePathPriority || settings.IncludeLevelName || settings.IncludeLevelNumber)
+                    if(settings.IncludeProcessName || settings.IncludePathName || settings.IncludePathPriority || settings.IncludeLevelName || settings.IncludeLevelNumber || settings.IncludeApproverLevelName || settings.IncludeApproverLevelNumber)
                     {
                         if(dispAttrib2ColIdAndIndexMap.TryGetValue(DisplayItemAttribute.DocumentApprovalProcessId, out var approvalProcessIdColIdAndIndex))
                         {
@@ -658,7 +658,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                             Meldanix.Common.Core.ReportServices.Utilities.TrySetColumnValue(results, ColumnIds.ProcessName, approvalProcess.Name);
 
                         IApprovalPath approvalPath = null;
-                        if(settings.IncludePathName || settings.IncludePathPriority)
+                        if(settings.IncludePathName || settings.IncludePathPriority || settings.IncludeLevelName || settings.IncludeLevelNumber || settings.IncludeApproverLevelName || settings.IncludeApproverLevelNumber)
                         {
                             if (dispAttrib2ColIdAndIndexMap.TryGetValue(DisplayItemAttribute.DocumentApprovalProcessPathId, out var approvalPathIdColIdAndIndex))
                             {
@@ -1084,15 +1084,17 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                     else if (String.Equals(docField.ID, ColumnIds.ApproverLevelName, StringComparison.Ordinal))
                     {
                         settings.IncludeApproverLevelName = true;
-                        // Approver level columns add the pending level ID. Resolving them also
-                        // relies on the path ID, which this branch does not add itself.
+                        // Approver level columns add the path and pending level IDs, because a
+                        // level is found within its path.
                         attributes.Add(DisplayItemAttribute.DocumentApprovalProcessId);
+                        attributes.Add(DisplayItemAttribute.DocumentApprovalProcessPathId);
                         attributes.Add(DisplayItemAttribute.DocumentApprovalPendingLevelId);
                     }
                     else if (String.Equals(docField.ID, ColumnIds.ApproverLevelNumber, StringComparison.Ordinal))
                     {
                         settings.IncludeApproverLevelNumber = true;
                         attributes.Add(DisplayItemAttribute.DocumentApprovalProcessId);
+                        attributes.Add(DisplayItemAttribute.DocumentApprovalProcessPathId);
                         attributes.Add(DisplayItemAttribute.DocumentApprovalPendingLevelId);
                     }
                 }
