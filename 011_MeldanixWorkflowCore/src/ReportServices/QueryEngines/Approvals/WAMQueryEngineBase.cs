@@ -388,14 +388,18 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
 				foreach ( long processID in ConfigurationPropertyBagService.GetList<long>( dpConfig.Configuration, ApprovalReportConfigPropNames.ApprovalProcesses ) )
 				{
 					long newProcessID;
-					// Only processes found in the old-to-new map are kept. An ID with no mapping
-					// is dropped, and the list is only rewritten if at least one ID was mapped.
-					// For example, with [5, 9] and a map {5→12}, the list becomes [12]. With no
+					// Processes found in the old-to-new map are replaced. An ID with no mapping
+					// is kept, and the list is only rewritten if at least one ID was mapped.
+					// For example, with [5, 9] and a map {5→12}, the list becomes [12, 9]. With no
 					// mapped IDs the list is left as copied, so unmapped IDs stay.
 					if ( old2NewIDsMap.TryGetValue( processID, out newProcessID ) )
 					{
 						processes.Add( newProcessID );
 						configurationChanged = true;
+					}
+					else
+					{
+						processes.Add( processID );
 					}
 				}
 
