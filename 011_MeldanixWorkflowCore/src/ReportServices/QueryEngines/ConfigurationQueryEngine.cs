@@ -780,9 +780,11 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
                 // stored ids {"5","9"} with one modifier 5→"42" become ["42","9"].
                 if (modifiedObject.TableName == "lcstate" && modifiedObject.ColumnName == (string)lcstate.Columns.STATENUM)
                 {
-                    queueIDs.Remove(modifiedObject.ColumnValue);
-                    updatedQueueIDs.Add(modifiedObject.UpdatedColumnValue);
-                    changesWereMade = true;
+                    if (queueIDs.Remove(modifiedObject.ColumnValue))
+                    {
+                        updatedQueueIDs.Add(modifiedObject.UpdatedColumnValue);
+                        changesWereMade = true;
+                    }
                 }
             }
 
@@ -796,8 +798,8 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
                 configurationPropertyBag,
                 dpConfig.DisplayColumns,
                 dpConfig.InputColumns);
-            // The caller uses this flag to decide whether to re-save. It is true whenever any
-            // stage record was in the modified list, whether or not that id was stored here.
+            // The caller uses this flag to decide whether to re-save. It is true whenever a
+            // stage id stored here was in the modified list.
             return changesWereMade;
         }
 
