@@ -490,11 +490,12 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
             Guard.DoNotVerify(dataSourceName);
             Guard.DoNotVerify(propBag);
             // Each configured ID must parse as a long. A queue that no longer exists yields null
-            // from GetQueue and would throw in the LoadBalanceMemberType filters below.
+            // from GetQueue and is left out of the list.
             var queues = new CoreObjectList<IQueue>(
                 ConfigurationPropertyBagService.GetList<string>(propBag, ConfigPropName.QueueIDs)
                     .Select(id => Convert.ToInt64(id))
-                    .Select(id => _queueProvider.GetQueue(dataSourceName, id)));
+                    .Select(id => _queueProvider.GetQueue(dataSourceName, id))
+                    .Where(queue => queue != null));
             InputDefinition input = null;
             long works = queues.Where(queue => queue.LoadBalanceMemberType == LoadBalanceMemberType.Works).Count();
             long usergroups = queues.Where(queue => queue.LoadBalanceMemberType == LoadBalanceMemberType.UserGroup).Count();
@@ -1574,9 +1575,11 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
                 {
                     // A remapped queue ID replaces its old ID. New IDs are listed first, followed
                     // by the IDs that were not remapped.
-                    queueIds.Remove(modified1.ColumnValue);
-                    newQueueIds.Add(modified1.UpdatedColumnValue);
-                    modified = true;
+                    if (queueIds.Remove(modified1.ColumnValue))
+                    {
+                        newQueueIds.Add(modified1.UpdatedColumnValue);
+                        modified = true;
+                    }
                 }
                 else if (modified1.TableName == "keytypetable"
                     && modified1.ColumnName == (string)FenteLor.keytypetable.Columns.KEYTYPENUM
