@@ -1280,8 +1280,8 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
                 }
                 foreach (var queueKVP in queueConversionMap.ToArray())
                 {
-                    // This indexer throws if the new queue has no task lists in the query result.
-                    var updatedTaskListList = updatedTaskListQueue[queueKVP.Value];
+                    // A new queue with no task lists in the query result gets an empty list, so none of its tasks match.
+                    var updatedTaskListList = updatedTaskListQueue.ContainsKey(queueKVP.Value) ? updatedTaskListQueue[queueKVP.Value] : new List<KeyValuePair<long, string>>();
                     var taskListList = tasksXQueues.Where(kvp => kvp.Value.Contains(queueKVP.Key)).Select(kvp => kvp.Key);
                     var mappedTaskListIDList = mappedTasksXQueues[queueKVP.Value];
 
