@@ -401,6 +401,10 @@ namespace Meldanix.Workflow.Core.ReportServices
                     // Each task id here is a key of dictionary3, so the indexer lookup cannot
                     // miss.
                     ITaskList tl = dictionary3[item3];
+                    if (tl == null)
+                    {
+                        continue;
+                    }
                     foreach (long item4 in dictionary[item3])
                     {
                         // Each queue id here was added to dictionary2 from the same ids, so this
@@ -433,6 +437,10 @@ namespace Meldanix.Workflow.Core.ReportServices
                 foreach (long item5 in enumerable3)
                 {
                     ITaskList tl2 = dictionary3[item5];
+                    if (tl2 == null)
+                    {
+                        continue;
+                    }
                     foreach (long item6 in dictionary[item5])
                     {
                         IQueue q2 = dictionary2[item6];
