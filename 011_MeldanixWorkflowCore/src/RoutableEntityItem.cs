@@ -263,8 +263,8 @@ namespace Meldanix.Workflow.Core
             if (_backingItem == null)
                 throw new ArgumentException("Invalid Session, EntityType, or ID supplied");
 
-            // Once this is set, GetProperty stops using the _props cache, so values stored there
-            // before loading can no longer be read.
+            // Once this is set, GetProperty reads the loaded entity for any name that has no
+            // value in the _props cache.
             _isHydrated = true;
         }
 
@@ -344,17 +344,17 @@ namespace Meldanix.Workflow.Core
         }
 
         /// <summary>
-        /// Properties are looked up in this order: the loaded entity, then the local cache, then
-        /// the queue values, then an entity field, which forces a load. If none of these applies,
-        /// the result is null.
+        /// Properties are looked up in this order: the loaded entity (for names not in the local
+        /// cache), then the local cache, then the queue values, then an entity field, which forces
+        /// a load. If none of these applies, the result is null.
         /// </summary>
         private object GetProperty(string propertyName)
         {
             Guard.DoNotVerify(propertyName);
 
-            // If the EntityItem object has been loaded then just retrieve the 
-            // EntityField value.
-            if (_isHydrated)
+            // If the EntityItem object has been loaded and no local value is cached
+            // then just retrieve the EntityField value.
+            if (_isHydrated && !_props.ContainsKey(propertyName))
                 return BackingItem.GetValueEx(propertyName);
 
             // Otherwise see if this RoutableEntityItem object has a cached value
