@@ -105,8 +105,8 @@ namespace Meldanix.Workflow.Core.Security.Implementation
                     var meetsSeurityConditions =
                         !queue.RespectSecurityKeywords ||
                         (queue.SecurityKeywordDocumentTypes.Count <= 0 || queue.SecurityKeywordDocumentTypes.Find(document.DocumentTypeID) != null) &&
-                        (queue.SecurityKeywordDocumentTypes.Count != 0 && queue.SecurityKeywordDocumentTypes.Find(document.DocumentTypeID) == null ||
-                        SecurityManager.GetSecurityManager(GetSession()).CheckRetrievalSecurityKeywordsOnDocument(document, true));
+                        SecurityManager.GetSecurityManager(GetSession()).CheckRetrievalSecurityKeywordsOnDocument(document, true) ||
+                        (queue.SecurityKeywordDocumentTypes.Count != 0 && queue.SecurityKeywordDocumentTypes.Find(document.DocumentTypeID) == null);
 
                     if (meetsSeurityConditions)
                     {
