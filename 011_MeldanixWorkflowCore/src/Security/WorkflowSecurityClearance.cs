@@ -186,9 +186,10 @@ namespace Meldanix.Workflow.Core.Security {
         return result;
       }
       catch (NotImplementedException) {
-        // Clearances that do not implement ValidateImpl count as valid. The finally block still
-        // stores false as the last result, so a cached repeat within the threshold returns false.
-        return true;
+        // Clearances that do not implement ValidateImpl count as valid. The finally block stores
+        // true as the last result, so a cached repeat within the threshold returns true.
+        result = true;
+        return result;
       }
       finally {
         // The time and result are stored on every path, including when ValidateImpl throws, and
