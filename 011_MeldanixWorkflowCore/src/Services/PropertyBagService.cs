@@ -238,7 +238,7 @@ namespace Meldanix.Workflow.Core.Services
                         catch (Exception)
                         {
                             if (trace != null)
-                                trace.Write(WorkflowTraceLevel.Warning, "Failed to convert property {0} array element to data type {1}, its current value is: {2}", propertyName, typeof(T), result.ToString());
+                                trace.Write(WorkflowTraceLevel.Warning, "Failed to convert property {0} array element to data type {1}, its current value is: {2}", propertyName, typeof(T), result?.ToString() ?? "null");
                             return false;
                         }
                         tempArray.SetValue(result, i);
