@@ -190,9 +190,9 @@ namespace Meldanix.Workflow.Core.Services
                 currencyValue = currencyValue.Insert(0, "-");
             }
 
-            // The parse uses the current culture rather than formatProvider. "(1,234.50)" in a
+            // The parse uses the invariant culture, since the decimal separator is now ".". "(1,234.50)" in a
             // dollar culture becomes "-1234.50".
-            return decimal.TryParse(currencyValue, out decimalValue);
+            return decimal.TryParse(currencyValue, NumberStyles.Number, CultureInfo.InvariantCulture, out decimalValue);
         }
 
         /// <summary>

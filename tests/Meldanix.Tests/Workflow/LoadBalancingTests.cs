@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Meldanix.Common.Core;
 using Meldanix.Keywords;
 using Meldanix.Workflow;
@@ -25,11 +26,11 @@ namespace Meldanix.Tests.Workflow
             Fakes.Of<ILoadBalanceSetting>((member, args) => member == "get_ID" ? id : member == "get_KeywordTypeID" ? keywordTypeId
                 : member == "get_KeyOperator" ? op : member == "get_KeywordValue" ? (object)value : null);
 
-        private static IWorkItemInQueue ItemWithKeyword(long keywordTypeId, string value)
+        private static IWorkItemInQueue ItemWithKeyword(long keywordTypeId, string value, KeywordDataType dataType = KeywordDataType.LargeNumeric)
         {
             var type = Fakes.Of<IKeywordType>((member, args) => member == "get_ID" ? (object)keywordTypeId : null);
             var keyword = Fakes.Of<IKeyword>((member, args) => member == "get_KeywordType" ? type
-                : member == "get_DataType" ? KeywordDataType.LargeNumeric : member == "get_LocalizedStringWithoutSecurityMasking" ? (object)value : null);
+                : member == "get_DataType" ? dataType : member == "get_LocalizedStringWithoutSecurityMasking" ? (object)value : null);
             var item = Fakes.Of<IWorkItemWithKeywords>((member, args) => member == "get_Keywords" ? new CoreObjectList<IKeyword> { keyword } : null);
             return Fakes.Of<IWorkItemInQueue>((member, args) => member == "get_WorkItem" ? item : null);
         }
@@ -82,6 +83,28 @@ namespace Meldanix.Tests.Workflow
             Assert.Equal("Ann", loadBalancing.GetNextLoadBalanceMemberAssignment(session, queue, ItemWithKeyword(7, "150")).Name);
             Assert.Equal("Bob", loadBalancing.GetNextLoadBalanceMemberAssignment(session, queue, ItemWithKeyword(7, "50")).Name);
             Assert.Null(loadBalancing.GetNextLoadBalanceMemberAssignment(session, queue, ItemWithKeyword(8, "50")));
+        }
+
+        [Fact]
+        public void AKeywordQueueReadsCurrencyAmountsInTheUsersCulture()
+        {
+            var loadBalancing = ServiceProvider.GetRequiredService<IQueueLoadBalanceService>();
+            var session = Fakes.Of<ISession>();
+            IQueue queue = Queue(LoadBalanceType.Keyword, LoadBalanceMemberType.Users,
+                Rule(1, 7, OperatorType.GreaterThan, "100"), Rule(2, 7, OperatorType.LessThanOrEqual, "100"));
+
+            // In German "5,50" is five and a half, so the amount goes to Bob.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal("Bob", loadBalancing.GetNextLoadBalanceMemberAssignment(session, queue, ItemWithKeyword(7, "5,50", KeywordDataType.Currency)).Name);
+                Assert.Equal("Ann", loadBalancing.GetNextLoadBalanceMemberAssignment(session, queue, ItemWithKeyword(7, "1.234,50", KeywordDataType.Currency)).Name);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
