@@ -77,9 +77,9 @@ namespace Meldanix.Workflow.Core.Services
         public bool TryGetServiceForTaskType<Tservice>(System.Guid id, out Tservice service) where Tservice : class
         {
             var tservice = typeof(Tservice);
-            // The first lookup runs without the lock; on a miss the lock is taken and the lookup
-            // repeated, so two callers racing on the same service type never both call Add.
-            if (!(_serviceType2IdAndService.TryGetValue(tservice, out var dictionary)))
+            // Every lookup runs under the lock, so two callers racing on the same service type
+            // never both call Add and no reader sees a map while it is written.
+            Dictionary<Guid, Object> dictionary;
             {
                 lock (_lock)
                 {
@@ -93,13 +93,13 @@ namespace Meldanix.Workflow.Core.Services
 
             // Each per-service dictionary maps a task type id, primary or related, to the resolved
             // service, or to null when the task type cannot supply that service.
-            if (!(dictionary.TryGetValue(id, out Object serviceAsObject)))
+            Object serviceAsObject;
             {
                 // This will be a new taskTypeType (or a Tservice at least)
                 lock (_lock)
                 {
                     // A miss here can also mean the id is unknown to every add-in; nothing is
-                    // cached then, so such lookups take the lock on every call.
+                    // cached then, so such lookups reach the add-in map on every call.
                     if (!(dictionary.TryGetValue(id, out serviceAsObject)) && _id2TaskTypeService.TryGetValue(id, out var taskTypeService))
                     {
                         if (taskTypeService.TryResolve<Tservice>(out service))
@@ -108,15 +108,15 @@ namespace Meldanix.Workflow.Core.Services
                             // Keyed by the primary ID and every related id, not by the requested
                             // id, so one resolve answers later lookups through any alias of the
                             // same task type.
-                            dictionary.Add(taskTypeService.ID, serviceAsObject);
+                            dictionary[taskTypeService.ID] = serviceAsObject;
                             foreach (var relatedTaskTypeID in taskTypeService.RelatedTaskTypes)
                             {
-                                dictionary.Add(relatedTaskTypeID, serviceAsObject);
+                                dictionary[relatedTaskTypeID] = serviceAsObject;
                             }
                         }
                         else
                         {
-                            // Cache the fact that this TaskType does not support TService so next time we can bypass the lock and tryResolve
+                            // Cache the fact that this TaskType does not support TService so next time we can bypass tryResolve
                             dictionary.Add(id, null);
                         }
                     }
