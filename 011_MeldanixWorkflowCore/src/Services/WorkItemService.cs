@@ -198,7 +198,7 @@ namespace Meldanix.Workflow.Core.Services
             {
                 if (workItem is ILegacyWorkItem legacyItem)
                 {
-                    legacyItem.Status = (long)LegacyWorkItemStatus.Deleted;
+                    legacyItem.Status = (long)LegacyWorkItemStatus.NotAcknowledged;
                 }
 
                 ILegacyQueueDataAccess legacyQueueDataAccess = Common.Core.ServiceProvider.GetRequiredService<ILegacyQueueDataAccess>();
