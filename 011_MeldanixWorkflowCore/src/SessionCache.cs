@@ -189,9 +189,9 @@ namespace Meldanix.Workflow.Core
         {
             Guard.VerifyArgumentNotNull(session, nameof(session));
 
-            // Only the combined inbox entry is dropped, whatever option is passed; the next
-            // GetQueues call rebuilds it.
-            GetSessionCache(session).RemoveItem(CombinedInboxQueuesKey, true);
+            // The owned-queue entry is dropped for OwnedQueue, otherwise the combined inbox entry;
+            // the next GetQueues call rebuilds it.
+            GetSessionCache(session).RemoveItem(option == QueueUserOption.OwnedQueue ? OwnedQueuesKey : CombinedInboxQueuesKey, true);
         }
 
         public ICoreObjectList<IQueue> GetMRMQueues(ISession session)
