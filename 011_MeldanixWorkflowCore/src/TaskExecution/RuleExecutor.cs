@@ -74,6 +74,7 @@ namespace Meldanix.Workflow.Core.TaskExecution
                             }
 
                             state.State = RuleState.StateType.StepBreakpoint;
+                            state.ExecutionResult = ExecutionResult.False;
                             executionResult = ExecutionResult.False;
                         }
                         else
@@ -108,10 +109,11 @@ namespace Meldanix.Workflow.Core.TaskExecution
                 _taskExecutor.ResumeTask = null;
                 _taskExecutor.ResumeTaskState = null;
 
-                // ExecuteChildTaskList is not in this list, so the loop keeps going after a list
-                // is pushed. The next step already has its state set, and because these outcomes
-                // are returned to the caller, state is saved below.
+                // ExecuteChildTaskList is in this list, so the loop stops after a list is pushed.
+                // The next step already has its state set, and because these outcomes are
+                // returned to the caller, state is saved below.
                 if (executionResult.Type == ExecutionResultType.EndList ||
+                    executionResult.Type == ExecutionResultType.ExecuteChildTaskList ||
                     executionResult.Type == ExecutionResultType.Passed ||
                     executionResult.Type == ExecutionResultType.ItemDeleted ||
                     executionResult.Type == ExecutionResultType.Failed ||
@@ -280,9 +282,14 @@ namespace Meldanix.Workflow.Core.TaskExecution
                 ruleState.State = RuleState.StateType.ExecuteOnTrueTaskListOnRelatedDocuments;
                 if (executionResult.RelatedItems != null)
                 {
-                    // When RelatedItems is null, no enumerator is stored. The related-items step
-                    // reads it without a check, so that step needs a non-null enumerator.
+                    // When RelatedItems is null, an empty list's enumerator is stored. The related-items
+                    // step reads it and its Current without a check, so that step needs a non-null
+                    // enumerator whose Current is null before the first move.
                     ruleState.RelatedItems = executionResult.RelatedItems.Cast<IWorkItem>().GetEnumerator();
+                }
+                else
+                {
+                    ruleState.RelatedItems = new List<IWorkItem>().GetEnumerator();
                 }
 
                 // Stored as True so that the final rule result reports the on-true outcome after
