@@ -1040,7 +1040,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                         Trace(Session, WorkflowTraceLevel.Warning,
                             "{0} Approval Path {1} Rule {2} Seq {3} no longer triggered", TraceLinePrefix,
                             WorkItemApproval.ApprovalPath,
-                            WorkItemApproval.ApprovalPath.ApprovalRuleID, WorkItemApproval.ApprovalPath.Sequence);
+                            WorkItemApproval.ApprovalPath?.ApprovalRuleID, WorkItemApproval.ApprovalPath?.Sequence);
 
                         // remove the approval status's
                         if (WorkItemApproval.RemoveCurrentWorkItemApprovers(Session))
