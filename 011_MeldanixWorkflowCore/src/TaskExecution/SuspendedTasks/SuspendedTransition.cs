@@ -197,9 +197,9 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 {
                     ruleResult = _preTransitionRuleTaskList.LastRuleResult;
                 }
-                // InnerSuspendedTask was just checked to be null, so this value is null and the
-                // two flag updates below have no effect.
-                SuspendedTask suspendedTransition = InnerSuspendedTask;
+                // The flags are read from the inner task that was just resumed, since
+                // InnerSuspendedTask is now null.
+                SuspendedTask suspendedTransition = innerSuspendedTask;
                 if (_documentTransitioned == false && suspendedTransition != null)
                 {
                     _documentTransitioned = suspendedTransition.TaskExecutor.DocumentTransitioned;
