@@ -60,19 +60,21 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AddKeyword
             else
             {
                 // With a related-items configuration, failure is the default; success is recorded
-                // only if at least one related item was enumerated, and each InternalExecute call
-                // may overwrite the status along the way, so the last item processed decides when
-                // any item is found.
+                // only if at least one related item was enumerated and no InternalExecute call
+                // reported a failure for any item.
                 args.LastExecutionStatus = LastExecutionStatus.Failure;
                 using (IRelatedWorkItemResults relatedItems = _taskExecutionUtils.WorkItems.GetRelatedItems(session, item, false, args, configuration.RelatedConfiguration))
                 {
                     bool foundRelated = false;
+                    bool anyFailed = false;
                     while (relatedItems.MoveNext())
                     {
                         foundRelated = true;
                         InternalExecute(session, _taskExecutionUtils.WorkItems.GetWorkItemAs<IWorkItemWithKeywords>(relatedItems.Current), args.LifeCycleID, configuration, args);
+                        if (args.LastExecutionStatus == LastExecutionStatus.Failure)
+                            anyFailed = true;
                     }
-                    if (foundRelated)
+                    if (foundRelated && !anyFailed)
                         args.LastExecutionStatus = LastExecutionStatus.Success;
                 }
             }
