@@ -150,9 +150,8 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignOwnership
                         args.WorkflowTrace.Write(string.Format("Assign Ownership: item {0}, property {1}:  '{2}' Properties found. First one only will be used", item.IdentificationStringShort, configuration.PropertyName, properties.Length));
                     }
 
-                    // A property that exists but holds an empty array throws here, because index 0
-                    // is read without a length check.
-                    userNameOrID = properties.GetValue(0) as string;
+                    // A property that exists but holds an empty array leaves userNameOrID empty.
+                    userNameOrID = properties.Length > 0 ? properties.GetValue(0) as string : string.Empty;
                     break;
                 case TaskConfiguration.SetOwnershipToEnum.AnotherQueue:
                     var queueID = configuration.OtherQueueID;
@@ -177,10 +176,9 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignOwnership
                         throw new TaskTypeConfigurationException(string.Format("Assign Ownership: Invalid queue {0}", queueID));
                     }
                     var useLastOwner = false;
-                    // Dereferences the queue parameter without a null check. With a positive
-                    // OtherQueueID in a system task, queue is null and this throws
-                    // NullReferenceException.
-                    if (queueID == queue.ID)
+                    // In a system task the queue parameter is null, so the other queue can never
+                    // be the current one.
+                    if (queue != null && queueID == queue.ID)
                     {
                         useLastOwner = true;
                     }
@@ -197,7 +195,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignOwnership
                                 // The item is unowned in the other queue, so it is released as
                                 // Available in the current queue. userID stays 0, so no grant
                                 // follows.
-                                queue.GetWorkItemInLifeCycle(session, item)?.ChangeOwnership(0, OwnedStatus.Available, false, false);
+                                queue?.GetWorkItemInLifeCycle(session, item)?.ChangeOwnership(0, OwnedStatus.Available, false, false);
                             }
                         }
                         else
