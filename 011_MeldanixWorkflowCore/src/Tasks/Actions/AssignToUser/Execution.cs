@@ -162,10 +162,9 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignToUser
                         {
                             if (!isPerItem)
                             {
-                                // This lookup uses the parent item, not results.Current. Keyword-
-                                // and property-based names therefore come from the parent for
-                                // every related item.
-                                dataretrieved = GetAssignmentInfo(session, item, configuration, out assignmentids, args,
+                                // This lookup uses results.Current, so keyword- and property-based
+                                // names come from each related item itself.
+                                dataretrieved = GetAssignmentInfo(session, results.Current, configuration, out assignmentids, args,
                                     configuredQueue);
                                 if (dataretrieved)
                                 {
@@ -689,8 +688,8 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignToUser
             if (!string.IsNullOrEmpty(username))
             {
                 // False means the name need not be a queue member; any known user can have
-                // assistants looked up. An unresolved name yields 0, which the guard in the id
-                // overload then rejects.
+                // assistants looked up. An unresolved name yields 0, which the id overload then
+                // traces and skips.
                 long userid = AssignmentIdFromName(session, queue, username, false, args);
                 datafound = AddUserIdsForAssistantsOfUser(session, queue, userid, ref assistantids, args);
             }
@@ -712,8 +711,8 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignToUser
         {
             Guard.VerifyArgumentNotNull(session, "session");
             Guard.VerifyArgumentNotNull(queue, "queue");
-            // Zero fails the guard, so the userid <= 0 branch below only traces negative ids.
-            Guard.VerifyArgumentNotZero(userid, "userid");
+            // Ids of 0 or less are traced and skipped by the userid <= 0 branch below.
+            Guard.DoNotVerify(userid);
             Guard.VerifyArgumentNotNull(assistantids, "assistantids");
             Guard.VerifyArgumentNotNull(args, "args");
 
@@ -785,7 +784,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignToUser
             if (!string.IsNullOrEmpty(username))
             {
                 // False means any known user name resolves. An unresolved name yields 0, which the
-                // guard in the id overload then rejects.
+                // id overload then traces and skips.
                 long userid = AssignmentIdFromName(session, queue, username, false, args);
                 manager = GetManagerOfUser(session, queue, userid, requiredroleid, args);
             }
@@ -807,8 +806,8 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AssignToUser
         {
             Guard.VerifyArgumentNotNull(session, "session");
             Guard.VerifyArgumentNotNull(queue, "queue");
-            // Zero fails the guard, so the userID <= 0 branch below only traces negative ids.
-            Guard.VerifyArgumentNotZero(userID, "userID");
+            // Ids of 0 or less are traced and skipped by the userID <= 0 branch below.
+            Guard.DoNotVerify(userID);
             Guard.DoNotVerify(requiredRoleID);
             Guard.VerifyArgumentNotNull(args, "args");
 
