@@ -360,7 +360,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AutofillKeywordSet
                     var primaryKW = keywordRecord.Keywords.Cast<Keyword>()
                         .Where(k => k.KeywordType.ID == primaryKeyType.ID)
                         .FirstOrDefault();
-                    if (!primaryKW.IsBlank)
+                    if (primaryKW != null && !primaryKW.IsBlank)
                     {
                         var secondaryKW = keywordRecord.Keywords.Cast<Keyword>()
                             .Where(k => k.KeywordType.ID == secondaryKeyType.ID)
