@@ -2,6 +2,7 @@ using System;
 using Meldanix.Common.Core;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Actions.CallRestAPI;
 using Xunit;
 using ITaskTypeConfigurationService = Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService;
 
@@ -31,6 +32,18 @@ namespace Meldanix.Tests.Workflow
 
             Type executionInterface = typeof(ITaskTypeExecution<>).MakeGenericType(configuration.ConfigurationType);
             Assert.Equal(execution, ServiceProvider.Provider.GetService(executionInterface)?.GetType().FullName);
+        }
+
+        [Fact]
+        public void ARestCallWithoutABaseUrlReportsItInsteadOfThrowing()
+        {
+            var configuration = Fakes.Of<ICallRestApiTaskConfiguration>((name, a) => name == "get_Path" ? "items" : null);
+
+            bool built = ServiceProvider.GetRequiredService<ICallRestApiHttpRequestMessageBuilder>()
+                .TryBuildUrl(configuration, Fakes.Of<ICallRestApiValueProvider>(), null, out Uri _, out var issues);
+
+            Assert.False(built);
+            Assert.Contains(issues, o => o is Meldanix.Workflow.Tasks.Actions.CallRestAPI.ValidationIssues.RestApiBaseUrlNotConfiguredValidationIssue);
         }
     }
 }

@@ -67,6 +67,8 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallRestAPI
                 }
             }
 
+            baseUrl = baseUrl ?? string.Empty;
+
             if (string.IsNullOrWhiteSpace(configuration.Path))
             {
                 try
@@ -1052,12 +1054,12 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallRestAPI
                 switch (jsonToken.Type)
                 {
                     case JTokenType.Integer:
-                        // Integers are read as Int64 and floats as float, and are then converted
+                        // Integers are read as Int64 and floats as double, and are then converted
                         // to the schema type below.
                         fieldValue = jsonToken.Value<Int64>();
                         break;
                     case JTokenType.Float:
-                        fieldValue = jsonToken.Value<float>();
+                        fieldValue = jsonToken.Value<double>();
                         break;
                     case JTokenType.String:
                         fieldValue = jsonToken.Value<string>();
