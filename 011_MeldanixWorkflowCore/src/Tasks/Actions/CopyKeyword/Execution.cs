@@ -118,8 +118,8 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CopyKeyword
 						}
 						catch( Exception ex )
 						{
-							args.WorkflowTrace.Write( ex.InnerException.Message );
-							ErrorViewerWriter.Write( 0, ex.InnerException.Message, Microsoft.Extensions.Logging.LogLevel.Error );
+							args.WorkflowTrace.Write( ( ex.InnerException ?? ex ).Message );
+							ErrorViewerWriter.Write( 0, ( ex.InnerException ?? ex ).Message, Microsoft.Extensions.Logging.LogLevel.Error );
 						}
 					}
 				}
