@@ -201,9 +201,11 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CopyProperty
 					throw new TaskTypeConfigurationException( "Destination EForm field name was not configured" );
 			}
 
-			// The return value is ignored, so a missing property still writes the field with
-			// whatever sourceValue holds.
-			_propertyBagService.TryGetProperty( propertyBag, args.WorkflowTrace, configuration.PropertyName, out string sourceValue );
+			// A missing property leaves the e-form untouched and the status Failed.
+			if ( !_propertyBagService.TryGetProperty( propertyBag, args.WorkflowTrace, configuration.PropertyName, out string sourceValue ) )
+			{
+				return;
+			}
 
 			PostData formData = null;
 			// The page is decoded with the latest revision's own text encoding so saved text keeps
