@@ -62,17 +62,20 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.DeleteAllKeywordsOfCertainType
                 using (Meldanix.Workflow.WorkItemQuery.Results.IRelatedWorkItemResults workItemResults = this._taskExecutionUtils.WorkItems.GetRelatedItems(session, (IWorkItem)item, false, args, configuration.RelatedConfiguration))
                 {
                     // Error is set before the loop; each related InternalExecute overwrites the
-                    // status, and any success in this loop restores Success, so one success among
-                    // the items reports Success overall.
+                    // status, and any success in this loop restores Success after it, so one success
+                    // among the items reports Success overall.
                     args.LastExecutionStatus = Workflow.Tasks.LastExecutionStatus.Error;
+                    bool anySuccess = false;
                     while (workItemResults.MoveNext())
                     {
                         // Related items are not checked for read-only keywords before being
                         // blanked.
                         IWorkItemWithKeywords workItemAs = this._taskExecutionUtils.WorkItems.GetWorkItemAs<IWorkItemWithKeywords>(workItemResults.Current);
                         if (this.InternalExecute(session, workItemAs, keywordTypeToDelete, args.LifeCycleID, args) > 0)
-                            args.LastExecutionStatus = Workflow.Tasks.LastExecutionStatus.Success;
+                            anySuccess = true;
                     }
+                    if (anySuccess)
+                        args.LastExecutionStatus = Workflow.Tasks.LastExecutionStatus.Success;
                 }
             }
             return executionResult;
