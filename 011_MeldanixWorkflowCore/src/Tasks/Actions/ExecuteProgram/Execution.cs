@@ -153,7 +153,13 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ExecuteProgram
 
                 folderPath = Path.GetDirectoryName(commandLine);
 
-                if (Path.GetExtension(commandLine).TrimStart().Length > 0)
+                var firstDotIndex = commandLine.IndexOf('.');
+                var spaceAfterDotIndex = firstDotIndex == -1 ? -1 : commandLine.IndexOf(' ', firstDotIndex);
+
+                if (Path.GetExtension(commandLine).TrimStart().Length > 0
+                    || (spaceAfterDotIndex != -1
+                        && commandLine.Substring(folderPath.Length).IndexOf(' ') == -1
+                        && Path.GetExtension(commandLine.Substring(0, spaceAfterDotIndex)).TrimStart().Length > 0))
                 {
                     endIndex = commandLine.IndexOf('.');
 
