@@ -608,7 +608,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ExportToNetworkLocation
 								// A keyword group not on the document type adds no field at all,
 								// but the primary separator after it is still appended, leaving an
 								// empty column.
-								continue;
+								break;
 							}
 
 							var keyTypes = keyRecordType.KeywordTypes;
