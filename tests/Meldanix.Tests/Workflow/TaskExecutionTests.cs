@@ -1,5 +1,7 @@
 using System;
 using Meldanix.Common.Core;
+using Meldanix.Workflow;
+using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.CallRestAPI;
@@ -32,6 +34,24 @@ namespace Meldanix.Tests.Workflow
 
             Type executionInterface = typeof(ITaskTypeExecution<>).MakeGenericType(configuration.ConfigurationType);
             Assert.Equal(execution, ServiceProvider.Provider.GetService(executionInterface)?.GetType().FullName);
+        }
+
+        [Fact]
+        public void DecrementingAnUnsignedPropertyPastZeroStopsAtZero()
+        {
+            IScopedPropertyBag bag = ServiceProvider.GetRequiredService<IPropertyBagProvider>().CreateScopedPropertyBag(Fakes.Of<ISession>());
+            bag.Set("Counter", 3UL);
+            var args = Fakes.Of<ITaskExecutionArgs>((name, a) => name == "get_ScopedPropertyBag" ? bag : null);
+            var configuration = new Meldanix.Workflow.Tasks.Actions.IncrementDecrementPropertyValue.TaskConfiguration
+            {
+                PropertyName = "Counter", Amount = 5, DecrementValue = true, PropertyBagType = PropertyBagType.Scoped
+            };
+
+            var action = ServiceProvider.GetRequiredService<ITaskTypeExecution<Meldanix.Workflow.Tasks.Actions.IncrementDecrementPropertyValue.TaskConfiguration>>();
+            action.Execute(Fakes.Of<ISession>(), Fakes.Of<IWorkItem>(), null, configuration, args);
+
+            Assert.True(bag.TryGetValue("Counter", out ulong counter));
+            Assert.Equal(0UL, counter);
         }
 
         [Fact]

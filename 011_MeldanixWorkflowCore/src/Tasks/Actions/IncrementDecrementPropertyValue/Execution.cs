@@ -184,9 +184,10 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.IncrementDecrementPropertyValue
                 ulong incremental;
                 if (incrementAmount < 0)
                 {
-                    // Unsigned subtraction is unchecked and wraps below zero; for example 3 - 5
-                    // gives 18446744073709551614.
-                    incremental = value - Convert.ToUInt64(Math.Abs(incrementAmount));
+                    // Unsigned subtraction cannot go below zero, so the result is clamped at zero;
+                    // for example 3 - 5 gives 0.
+                    var decrement = Convert.ToUInt64(Math.Abs(incrementAmount));
+                    incremental = value > decrement ? value - decrement : 0UL;
                 }
                 else
                 {
