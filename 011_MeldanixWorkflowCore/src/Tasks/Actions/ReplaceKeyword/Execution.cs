@@ -432,9 +432,14 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ReplaceKeyword
 			}
 			else
 			{
-				// A failed conversion here is neither traced nor reported, for example a user name
-				// set into a numeric type.
-				newKey.TrySetLocalizedString(val);
+				// A failed conversion here is traced and reported as a configuration error, for
+				// example a user name set into a numeric type.
+				if (!newKey.TrySetLocalizedString(val))
+				{
+					string errMessage = string.Format("System value '{0}' invalid for Keyword Type {1}", val, newKey.KeywordType);
+					args.WorkflowTrace.Write(WorkflowTraceLevel.Error, errMessage);
+					throw new TaskTypeConfigurationException(errMessage);
+				}
 			}
 
 			return null;
