@@ -106,6 +106,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.RunScript
 				UpdateAutoNameAndRefreshDocument(session, item);
 			}
 
+			args.LastExecutionStatus = LastExecutionStatus.Success;
 			return ExecutionResult.None;
 		}
 
