@@ -246,8 +246,10 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SendWebRequest
             WebResponse response = null;
             args.WorkflowTrace.Write($"Connecting to {request.RequestUri} using method {request.Method}");
             // A non-success HTTP status throws WebException here, and that is handled as a failure
-            // in Execute. The response is never disposed in this method; only its stream is.
+            // in Execute. The response is closed once it has been handled.
             response = request.GetResponse();
+            try
+            {
 
             if (response != null)
             {
@@ -297,7 +299,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SendWebRequest
 
                                 var responseFileType = string.Empty;
                                 // A file extension can only be taken from file URIs. HTTP/FTP
-                                // responses fall back to the document type's file type extension
+                                // responses fall back to the extension of the response file type
                                 // inside CreateNewDocumentFromData.
                                 if (response.ResponseUri != null && response.ResponseUri.IsAbsoluteUri && response.ResponseUri.IsFile)
                                 {
@@ -395,6 +397,14 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SendWebRequest
                                 propBag);
                         }
                     }
+                }
+            }
+            }
+            finally
+            {
+                if (response != null)
+                {
+                    response.Close();
                 }
             }
 
@@ -514,8 +524,8 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SendWebRequest
         /// Builds and stores a new document of the configured response type from the response
         /// bytes. The caller still stores pages, checks it in and maps headers. The file type comes
         /// from fileTypeID when it is above zero, and otherwise from the document type. The page
-        /// extension comes from fileExtension when it is non-blank, and otherwise from the document
-        /// type's file type.
+        /// extension comes from fileExtension when it is non-blank, and otherwise from the file type
+        /// chosen above.
         /// </summary>
         private Document CreateNewDocumentFromData(
             Session session,
@@ -562,7 +572,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SendWebRequest
 
             using (var memoryStream = new MemoryStream(data))
             {
-                var extension = string.IsNullOrWhiteSpace(fileExtension) ? defaultFileType.Extension : fileExtension;
+                var extension = string.IsNullOrWhiteSpace(fileExtension) ? dataFileType.Extension : fileExtension;
 
                 using (var pageData = new PageData(memoryStream, extension))
                 {
