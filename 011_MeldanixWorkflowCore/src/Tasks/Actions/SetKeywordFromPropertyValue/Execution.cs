@@ -278,7 +278,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetKeywordFromPropertyValue
       Guard.DoNotVerify(lifeCycleID);
       Guard.VerifyArgumentNotNull(args, "args");
       bool added = false;
-      addedKeywords = true;
+      addedKeywords = false;
       IWorkflowTrace wft = args.WorkflowTrace;
 
       // Negative keyword type IDs mean system keywords. Only the first value is applied and the
@@ -293,6 +293,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetKeywordFromPropertyValue
           newKeywordValues.GetValue(0),
           lifeCycleID,
           false);
+        addedKeywords = added;
       }
       else
       {
@@ -538,9 +539,11 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetKeywordFromPropertyValue
         // This is a delete followed by an add, not a position-by-position swap. For example,
         // replacing {A, B} with {C, D, E} blanks any A and B and then adds C, D and E.
         changedDoc |= DeleteExistingKeywordValues(session, item, keywordTypeID, existingValues, args);
-        // Without a property value, newValues is null here, and the add step requires a non-null
-        // array.
-        changedDoc |= AddKeywordsToDocument(session, item, keywordTypeID, newValues, lifecycleid, args, out addedKeywords);
+        // Without a property value, newValues is null or empty here, and the add step is skipped.
+        if (newValues != null && newValues.Length > 0)
+        {
+          changedDoc |= AddKeywordsToDocument(session, item, keywordTypeID, newValues, lifecycleid, args, out addedKeywords);
+        }
       }
 
       return changedDoc;
