@@ -71,6 +71,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetPropertyToRepositoryValue
                 _propertyBagService.SetProperty(propertyBag, args.WorkflowTrace, configuration.PropertyName, null);
             }
 
+            args.LastExecutionStatus = LastExecutionStatus.Executed;
             return result;
         }
     }
