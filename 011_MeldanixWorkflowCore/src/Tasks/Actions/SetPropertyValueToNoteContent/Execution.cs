@@ -81,6 +81,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetPropertyValueToNoteContent
                 _propertyBagService.SetProperty(propertyBag, args.WorkflowTrace, configuration.PropertyName, null);
             }
 
+            args.LastExecutionStatus = LastExecutionStatus.Succeeded;
             return result;
         }
     }
