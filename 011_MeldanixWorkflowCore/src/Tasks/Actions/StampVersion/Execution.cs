@@ -144,7 +144,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.StampVersion
 
                 long highestVersion = document.HighestVersion;
 
-                using (session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.CreateVersion))
+                using (session.Security.OverrideDocumentTypePrivilegeChecks(new System.Collections.Generic.List<DocumentPrivilege> { DocumentPrivilege.CreateVersion, DocumentPrivilege.StampVersion }))
                 {
                     // The release date comes from the suspended task, so the version carries the
                     // time captured when the prompt was built, not the time of the answer.
