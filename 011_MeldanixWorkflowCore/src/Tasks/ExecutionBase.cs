@@ -171,9 +171,9 @@ namespace Meldanix.Workflow.Core.Tasks
                 );
             }
 
-            // Without a synchronization context there is nothing for awaited continuations to post
-            // back to, so blocking directly on the task cannot deadlock on a captured context.
-            if (SynchronizationContext.Current is null)
+            // Without a synchronization context or a non-default scheduler there is nothing for awaited
+            // continuations to post back to, so blocking directly on the task cannot deadlock.
+            if (SynchronizationContext.Current is null && TaskScheduler.Current == TaskScheduler.Default)
             {
                 // GetAwaiter().GetResult() rethrows the original exception rather than wrapping it
                 // in an AggregateException.
@@ -258,7 +258,7 @@ namespace Meldanix.Workflow.Core.Tasks
 
             // Same context handling as Execute. Resume must stay consistent with it so that
             // suspended tasks avoid the same deadlock.
-            if (SynchronizationContext.Current is null)
+            if (SynchronizationContext.Current is null && TaskScheduler.Current == TaskScheduler.Default)
             {
                 return ResumeAsync(
                         session,
