@@ -261,7 +261,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckAutoFillValue
                   // The first row that passes ends the search, and further rows are never read.
                   if (returnValue)
                   {
-                    break;
+                    return returnValue;
                   }
                 }
               }
