@@ -203,10 +203,20 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDateAutoFillValue
 									if (keysetValue.KeywordType.ID
 										== configuration.CheckedKeyTypeID)
 									{
-										// Autofill values are added without truncation or second
-										// stripping, whatever CompareAsDateTime says.
+										// Autofill values are truncated to midnight unless
+										// CompareAsDateTime is set.
 										DateTime compareDate = keysetValue
 											.GetValue<DateTime>();
+										if (!configuration.CompareAsDateTime)
+										{
+											compareDate = new DateTime(
+												compareDate.Year,
+												compareDate.Month,
+												compareDate.Day,
+												0,
+												0,
+												0);
+										}
 										compareFromValues.Add(compareDate);
 									}
 								}
