@@ -67,8 +67,8 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDocumentFileFormat
 
                 if (configuration.LatestRevisionOnly)
                 {
-                    // The override covers only collecting revisions; the later reads of Renditions
-                    // and DefaultRendition run after it is disposed.
+                    // The override covers collecting revisions; the later reads of Renditions
+                    // and DefaultRendition run under their own override.
                     using (session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.ManageRenditions))
                     {
                         revisions.Add(document.LatestRevision);
@@ -83,20 +83,23 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDocumentFileFormat
                 }
 
                 List<IRendition> renditions = new List<IRendition>();
-                foreach (IRevision revision in revisions)
+                using (session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.ManageRenditions))
                 {
-                    if (configuration.DefRenditionOnly)
+                    foreach (IRevision revision in revisions)
                     {
-                        // Revisions without renditions are skipped, so DefaultRendition is only
-                        // read when at least one rendition exists.
-                        if (revision.Renditions.Count > 0)
+                        if (configuration.DefRenditionOnly)
                         {
-                            renditions.Add(revision.DefaultRendition);
+                            // Revisions without renditions are skipped, so DefaultRendition is only
+                            // read when at least one rendition exists.
+                            if (revision.Renditions.Count > 0)
+                            {
+                                renditions.Add(revision.DefaultRendition);
+                            }
                         }
-                    }
-                    else
-                    {
-                        renditions.AddRange(revision.Renditions);
+                        else
+                        {
+                            renditions.AddRange(revision.Renditions);
+                        }
                     }
                 }
 
