@@ -80,7 +80,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckKeywordValue
             Guard.VerifyArgumentNotNull(item, "item");
             Guard.VerifyArgumentNotNull(configuration, "configuration");
             Guard.VerifyArgumentNotNull(args, "args");
-            // None marks that no keyword decided the outcome yet. It is returned as is for
+            // None marks that no keyword decided the outcome yet. It becomes False for
             // operators other than NotEquals when nothing matches.
             ExecutionResult checkStatus = ExecutionResult.None;
             // The keyword type check runs per item, so it only throws once there is an item to
@@ -214,10 +214,10 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckKeywordValue
             }
 
             // When NotEquals found no non-blank keyword to test, nothing differs, so it counts as
-            // True.
-            if (checkStatus == ExecutionResult.None && candidateOperator == OperatorType.NotEquals)
+            // True. For other operators nothing matched, so it counts as False.
+            if (checkStatus == ExecutionResult.None)
             {
-                checkStatus = ExecutionResult.True;
+                checkStatus = candidateOperator == OperatorType.NotEquals ? ExecutionResult.True : ExecutionResult.False;
             }
 
             return checkStatus;
