@@ -100,6 +100,7 @@ internal class Execution : ExecutionBase<Workflow.Tasks.Rules.RelatedItemExists.
                 {
                     // A matching empty result is still passed on as a list, so later actions that
                     // use related items get an empty set rather than nothing.
+                    relatedItems.Dispose();
                     returnValue = new ExecutionResult(new EmptyRelatedWorkItemResults());
                 }
             }
