@@ -11,8 +11,8 @@ namespace Meldanix.Workflow.Core.Tasks
     internal static class TaskTypeExecutionTypedConfigurationHelper
     {
         /// <summary>
-        /// The read outside the lock is not synchronised with the Add inside it; the second lookup
-        /// under the lock stops the same key from being added twice.
+        /// Every lookup and the Add run under the lock, so a read never overlaps an Add and the same
+        /// key is never added twice.
         /// </summary>
         private static readonly object _slock = new object();
         private static readonly Type TYPE_ITaskTypeExecution_WithGenericArg = typeof(ITaskTypeExecution<>);
@@ -27,15 +27,12 @@ namespace Meldanix.Workflow.Core.Tasks
             Guard.VerifyArgumentNotNull(configurationType, nameof(configurationType));
 
             Type iface;
-            if (!_configTypeToTypedITaskExecutionIface.TryGetValue(configurationType, out iface))
+            lock (_slock)
             {
-                lock (_slock)
+                if (!_configTypeToTypedITaskExecutionIface.TryGetValue(configurationType, out iface))
                 {
-                    if (!_configTypeToTypedITaskExecutionIface.TryGetValue(configurationType, out iface))
-                    {
-                        iface = TYPE_ITaskTypeExecution_WithGenericArg.MakeGenericType(configurationType);
-                        _configTypeToTypedITaskExecutionIface.Add(configurationType, iface);
-                    }
+                    iface = TYPE_ITaskTypeExecution_WithGenericArg.MakeGenericType(configurationType);
+                    _configTypeToTypedITaskExecutionIface.Add(configurationType, iface);
                 }
             }
 
