@@ -1173,6 +1173,10 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                         }
                     }
                 }//end override security
+                if (result)
+                {
+                    break;
+                }
             }
             return result;
         }
