@@ -629,6 +629,10 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 				var multipleValues = new List<object>();
 				foreach ( var value in values )
 				{
+					if ( value == null )
+					{
+						continue;
+					}
 					if ( value.GetType().IsArray )
 					{
 						foreach ( var arrayValue in ( Array )value )
