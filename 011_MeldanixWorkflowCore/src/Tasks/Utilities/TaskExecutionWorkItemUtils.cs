@@ -539,19 +539,19 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 
             Session session = (Session)sessionIn;
             ExecutionResult result = ExecutionResult.None;
-            // The queue lookup may return null. In that case only the dialog or queue-ID-1
+            // The queue lookup may return null. In that case only the dialog or queue-ID-0-or-1
             // conditions can select the suspended task path.
             DataObjectListBase<PrintQueue> printQueues = PrintQueue.GetPrintQueues(session);
 
             PrintQueue printQueue = printQueues.Find(printQueueID);
 
-            // The code sends a print suspended task to the client when the queue ID is 1, when a
+            // The code sends a print suspended task to the client when the queue ID is 0 (default) or 1, when a
             // Desktop or Web client targets a queue of type Printer or shows the print dialog, or
             // when a REST API caller (by platform or by flag) shows the print dialog. In every
             // other case the documents are added to the server-side print queue. The && in the
             // REST API clause binds tighter than the surrounding ||, so isPrintDlgShowed is needed
             // for both REST API checks.
-            if ((printQueueID == 1) ||
+            if ((printQueueID == 0 || printQueueID == 1) ||
                 ((
                 (args.ClientPlatform == ClientPlatforms.Desktop) || (args.ClientPlatform == ClientPlatforms.Web))
                 && ((printQueue != null && printQueue.PrintQueueType == PrintQueueType.Printer)

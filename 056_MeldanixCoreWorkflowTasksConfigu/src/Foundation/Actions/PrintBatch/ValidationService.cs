@@ -54,7 +54,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PrintBat
 
             bool createsSuspendedTask = false;
 
-            // Same rules as the print document action: a shown dialog, queue ID 1, or a local
+            // Same rules as the print document action: a shown dialog, queue ID 0 or 1, or a local
             // queue pauses the run.
             if (config.IsPrintDialogShowed)
             {
@@ -64,7 +64,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PrintBat
             {
                 var printerID = (long)config.PrintQueueID;
 
-                if (printerID == 1)
+                if (printerID == 0 || printerID == 1)
                 {
                     createsSuspendedTask = true;
                 }

@@ -74,8 +74,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PrintDoc
             {
                 var printerID = (long)config.PrintQueueID;
 
-                // A queue ID of 1 also counts as pausing, without any lookup.
-                if (printerID == 1)
+                // A queue ID of 0 (the default queue) or 1 also counts as pausing, without any lookup.
+                if (printerID == 0 || printerID == 1)
                 {
                     createsSuspendedTask = true;
                 }
