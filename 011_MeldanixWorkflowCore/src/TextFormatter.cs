@@ -116,11 +116,10 @@ namespace Meldanix.Workflow.Core
 			this._keywordList = existing._keywordList;
 			this._alwaysMask = existing._alwaysMask;
 			this._textFormatterFacade = existing._textFormatterFacade;
-			this.NewLineToHtmlLineBreakConvOptions = existing.NewLineToHtmlLineBreakConvOptions;
-			// Initialize runs after NewLineToHtmlLineBreakConvOptions is copied and sets
-			// FormatForHTML again; an HtmlEncodeOnly setting in the source therefore becomes
-			// Default in the copy. Checksum state and separators are not copied.
+			// Initialize sets FormatForHTML, so NewLineToHtmlLineBreakConvOptions is copied after
+			// it to keep an HtmlEncodeOnly setting. Checksum state and separators are not copied.
 			this.Initialize(existing._props, existing.FormatForHTML);
+			this.NewLineToHtmlLineBreakConvOptions = existing.NewLineToHtmlLineBreakConvOptions;
 		}
 
 		#region ITextFormatter Members
@@ -528,7 +527,9 @@ namespace Meldanix.Workflow.Core
 				// The nested formatter shares session, work item and options but has its own
 				// checksum state, and IsForEmbedToken makes its checksum cover the embedded query
 				// text rather than the document ID.
-				formatted = new TextFormatter(this) { IsForEmbedToken = true }.ExpandText(search);
+				var embedFormatter = new TextFormatter(this) { IsForEmbedToken = true };
+				formatted = ctx.AlwaysMask ? embedFormatter.ExpandTextMaskAllEncryptedKWs(search) : embedFormatter.ExpandText(search);
+				token = formatted;
 			}
 			else if (matchValue.StartsWith("%UPOP"))
 			{
@@ -537,6 +538,7 @@ namespace Meldanix.Workflow.Core
 
 				UPOPTokenFormatter upopTokenFormatter = new UPOPTokenFormatter(matchValue, context);
 				formatted = upopTokenFormatter.GetUri();
+				token = formatted;
 			}
 			else
 			{
@@ -1037,7 +1039,7 @@ namespace Meldanix.Workflow.Core
 						formatted = WorkflowUtils.ConvertObjectValueToString(metadataValue, formatter);
 						result = formatted;
 					}
-					else
+					else if (((Array)metadataValue).Length == 1)
 					{
 						result = ((Array)metadataValue).GetValue(index: 0);
 						formatted = Convert.ToString(result, provider: formatter);
