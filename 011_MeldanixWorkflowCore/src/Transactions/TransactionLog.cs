@@ -539,7 +539,7 @@ namespace Meldanix.Workflow.Core.Transactions
             /// <param name="objecttype">The transaction log object type.</param>
             public TransactionLogTable(ISession session, IQueue queue,
                                 ObjectType objecttype)
-                : this(session, queue.ID, queue.LifeCycleID, objecttype)
+                : this(session, queue.LifeCycleID, queue.ID, objecttype)
             {
                 session.DoNotVerify();
                 queue.DoNotVerify();
