@@ -100,10 +100,10 @@ namespace Meldanix.Workflow.Core
             Guard.VerifyArgumentNotNull(token, "token", null);
 
             // Skips a six-character prefix and the last character, then splits the rest into
-            // ';'-separated "name:value" pairs. The length comes from the untrimmed token, so
-            // leading or trailing spaces shift the end; a token shorter than seven characters
-            // throws.
-            string[] args = token.Trim().Substring(6, token.Length - 7).Split(new char[] { ';' });
+            // ';'-separated "name:value" pairs. The length comes from the trimmed token; a token
+            // shorter than seven characters after trimming throws.
+            string trimmedToken = token.Trim();
+            string[] args = trimmedToken.Substring(6, trimmedToken.Length - 7).Split(new char[] { ';' });
             foreach (string argumentPair in args)
             {
                 string[] argPair = argumentPair.Split(new char[] { ':' });
