@@ -16,7 +16,7 @@ namespace Meldanix.Workflow {
     InvalidOwnedStatus = 7,
     LimitExceeded = 8,
     NoOwner = 9,
-    OperationSuccessful = 10,
+    OperationSuccessful = Success,
     PrivilegeInsufficient = 11,
     QueueNotOwned = 12,
     Succeeded = Success,

@@ -1383,12 +1383,11 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
                             new TaskExecutorSettings(), Queue, (QueueWorkflowEventCategory)e.WorkflowEventCategory, e.Callback);
 
                         // When the event has no task list, or completes with True or None, the
-                        // method reports QueueNotOwned, not OperationSuccessful; callers see
-                        // OperationSuccessful only for other event results.
+                        // method reports OperationSuccessful.
                         if ((status == ExecutionResult.NoTaskListForEvent) || (status == ExecutionResult.True) ||
                             (status == ExecutionResult.None))
                         {
-                            msg = OwnershipOperationResult.QueueNotOwned;
+                            msg = OwnershipOperationResult.OperationSuccessful;
                         }
                     }
                 }
