@@ -233,7 +233,8 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
             {
                 // Reads WorkItem, which can trigger a lookup and may be null if the content is
                 // missing.
-                Trace(Session, WorkflowTraceLevel.Error, "Failed to {0} Container for Item {1}", newitem ? "Insert" : "Update", WorkItem.IdentificationStringShort);
+                var workItem = WorkItem;
+                Trace(Session, WorkflowTraceLevel.Error, "Failed to {0} Container for Item {1}", newitem ? "Insert" : "Update", workItem != null ? workItem.IdentificationStringShort : ToString());
             }
             else if (saveworkiteminlifecyclecollection)
             {
