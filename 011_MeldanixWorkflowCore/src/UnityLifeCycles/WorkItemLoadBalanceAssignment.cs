@@ -62,13 +62,14 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
 		}
 
 		/// <summary>
-		/// Wraps an existing record as is. Unlike the other constructors this one never resolves
-		/// the queue provider, so QueueID's setter needs one of the other constructors.
+		/// Wraps an existing record as is. Like the other constructors this one resolves the
+		/// queue provider that QueueID's setter uses.
 		/// </summary>
 		public WorkItemLoadBalanceAssignment(Meldanix.Core.Session session, global::FenteLor.workitemlcxassignment dbo)
 		{
 			Guard.DoNotVerify<Meldanix.Core.Session>(session);
 			Guard.VerifyArgumentNotNull<global::FenteLor.workitemlcxassignment>(dbo, null, null, new object[0]);
+			this._queueProvider = ServiceProvider.GetRequiredService<IQueueProvider>();
 			base.Session = session;
 			base.dataObject = dbo;
 		}
