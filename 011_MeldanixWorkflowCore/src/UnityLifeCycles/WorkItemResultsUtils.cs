@@ -428,10 +428,13 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
                         retVal = CommonCreateAutoFeedLock(
                             session, fnGetQueue, workItem, ref lockedItem, ref reuseLockedItem);
                     }
+                    else
+                    {
+                        lockedItem = workItem;
+                    }
    
                     if (retVal)
                     {
-                        lockedItem = workItem;
                         reuseLockedItem = false;
                         break;
                     }
