@@ -67,9 +67,8 @@ namespace Meldanix.Workflow.Core.WAM
                     {
                         if (_approvalLevels == null)
                         {
-                            // Cached for the object's lifetime, so levels created, deleted or
-                            // resequenced through this path are not shown until a new path object
-                            // is made.
+                            // Cached, and reset when levels are created or deleted through this
+                            // path.
                             _approvalLevels = _approvalProviderFacade
                                 .ApprovalsDataAccess
                                 .GetOrderedApprovalLevelsForApprovalPathID(DataSourceName, ID);
@@ -114,6 +113,7 @@ namespace Meldanix.Workflow.Core.WAM
             }
 
             var newApprovalLevel = _approvalProviderFacade.ApprovalsDataAccess.CreateNewLevel(session.DataSourceName, ApprovalProcessID, ID, rule.ID);
+            lock (_lock) { _approvalLevels = null; }
             _approvalProviderFacade.WorkflowApprovalService.UpdateLastModifiedTimestamp(session, ApprovalProcessID);
             return newApprovalLevel;
         }
@@ -141,6 +141,7 @@ namespace Meldanix.Workflow.Core.WAM
             }
 
             _approvalProviderFacade.ApprovalsDataAccess.DeleteLevel(session.DataSourceName, level.ID);
+            lock (_lock) { _approvalLevels = null; }
             _approvalProviderFacade.WorkflowApprovalService.UpdateLastModifiedTimestamp(session, ApprovalProcessID);
         }
 
