@@ -74,7 +74,7 @@ namespace Meldanix.Workflow.Core.WAM
                     throw new Exception("Unknown role source: " + RoleSource);
             }
 
-            if (ErrorIfNoUsers && users.Count == 0)
+            if (ErrorIfNoUsers && !users.Any(u => includeDeletedItems || !u.IsDeleted))
             {
                 throw new EmptyApprovalRoleMemberException(this);
             }
@@ -236,7 +236,7 @@ namespace Meldanix.Workflow.Core.WAM
                         var convert = SQLParamTypeConverter.ToDataType(param.DataType);
                         if (convert.Equals(DataType.String))
                         {
-                            var length = value.ToString().Length;
+                            var length = value?.ToString().Length ?? 0;
                             if (param.ColumnLength > 0)
                             {
                                 length = param.ColumnLength;
