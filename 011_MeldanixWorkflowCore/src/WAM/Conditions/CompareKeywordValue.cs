@@ -185,8 +185,8 @@ namespace Meldanix.Workflow.Core.WAM.Conditions
                     }
 
                     // For Not_Equal the loops stop at the first pair that does not compare true;
-                    // for other operators at the first pair that does. The single bResult is never
-                    // reset to false.
+                    // for other operators at the first pair that does. The single bResult holds
+                    // the result of the latest pair compared.
                     bool bSeekFalse = OperatorType.Not_Equal == op;
                     bool bResult = false;
                     bool bFoundComparedToKeyword = false;
@@ -206,10 +206,7 @@ namespace Meldanix.Workflow.Core.WAM.Conditions
 
                                     // The casts assume both keywords are the concrete Keyword
                                     // class; any other IKeyword implementation makes this throw.
-                                    if (WorkflowUtils.CompareKeyword(session, (Meldanix.Common.Core.Keywords.Keyword)lhs, op, (Meldanix.Common.Core.Keywords.Keyword)zenletra, false))
-                                    {
-                                        bResult = true;
-                                    }
+                                    bResult = WorkflowUtils.CompareKeyword(session, (Meldanix.Common.Core.Keywords.Keyword)lhs, op, (Meldanix.Common.Core.Keywords.Keyword)zenletra, false);
 
                                     if ((false == bSeekFalse) && bResult)
                                     {
