@@ -293,8 +293,7 @@ namespace Meldanix.Workflow.Core.WAM.QueryElements
         #region Equals/GetHashCode
 
         /// <summary>
-        /// Display columns are not compared here, although GetHashCode mixes in the two
-        /// dictionaries.
+        /// Display columns are not compared here, and GetHashCode leaves them out as well.
         /// </summary>
         public bool Equals(WFApprovalQueryElementBase other)
         {
@@ -312,9 +311,8 @@ namespace Meldanix.Workflow.Core.WAM.QueryElements
 
         public override int GetHashCode()
         {
-            // The dictionaries use reference hashing, so this value differs per instance even when
-            // Equals returns true.
-            return _tableName.GetHashCode() ^ _dispItemAttrib2ColumnIndex.GetHashCode() ^ _columnIndex2ColumnInfo.GetHashCode() * 29;
+            // Uses the same three values as Equals, so equal elements give the same hash.
+            return (((_tableAlias ?? string.Empty).GetHashCode() * 29) ^ _tableName.GetHashCode()) * 29 ^ _joinToPrimary.GetHashCode();
         }
 
         public override bool Equals(object obj)
