@@ -264,7 +264,7 @@ namespace Meldanix.Workflow.Core
 								// Match keyword to user name queues are handled separately.
 								// RemoveAllLoadBalancingAssignments and AssignItem both throw for
 								// that balance type.
-								if (destinationQueue.LoadBalanceType != LoadBalanceType.Match_KW_to_UserName || config.LoadBalancingSelection != LoadBalancingOptions.CopyMatchKeywordToUserName)
+								if (destinationQueue.LoadBalanceType != LoadBalanceType.Match_KW_to_UserName)
 								{
 									LoadBalancingOptions loadBalancingSelection = config.LoadBalancingSelection;
 									switch (loadBalancingSelection)
@@ -329,7 +329,7 @@ namespace Meldanix.Workflow.Core
 											}
 									}
 								}
-								else
+								else if (config.LoadBalancingSelection == LoadBalancingOptions.CopyMatchKeywordToUserName)
 								{
 									this.HandleCopyMatchKWToUserNameAssignment(workItem, sourceQueue, destinationQueue, moveWorkItemsVerificationReport);
 								}
