@@ -114,10 +114,10 @@ namespace Meldanix.Workflow.Core.WorkItemMeta
                 Assembly currentWorkItemMetaAssembly = Assembly.Load(AssemblyName.GetAssemblyName(workItemMetaDllName));
 
                 Type interfaceType = typeof(IWorkItemMeta);
-                // IsAssignableFrom also matches interfaces and abstract classes. Those make
-                // CreateInstance throw, which is caught below and drops the whole assembly.
+                // IsAssignableFrom also matches interfaces and abstract classes, so only
+                // concrete classes are kept for CreateInstance.
                 var classes = currentWorkItemMetaAssembly.GetTypes()
-                    .Where(o => interfaceType.IsAssignableFrom(o));
+                    .Where(o => interfaceType.IsAssignableFrom(o) && o.IsClass && !o.IsAbstract);
 
                 if (classes == null || classes.Count() == 0)
                 {
