@@ -100,8 +100,8 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Entity.CoreQuery
 				case DisplayItemAttribute.ItemName:
 				case DisplayItemAttribute.TreeViewItemNameColumnTitle:
 				case DisplayItemAttribute.WorkFlowExplorerPrimaryItemName:
-					// Index 4 is the review cycle due date, not a name column.
-					retValue = 4;
+					// Sort by the item name select column.
+					retValue = _itemNameSelectColumn;
 					break;
 				default:
 					break;
