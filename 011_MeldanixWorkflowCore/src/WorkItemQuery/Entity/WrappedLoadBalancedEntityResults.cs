@@ -78,6 +78,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Entity
 
         public override void Refresh()
         {
+            _innerResults.Query = Query;
             _innerResults.Refresh();
         }
 
