@@ -211,7 +211,8 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.AssignedTo
 			int retval = this._queueQueryStrategy.GetHashCode();
 			// Mixes in the assignee table info so that strategies with equal hashes but different
 			// member types are less likely to collide.
-			retval = retval ^ ( this.AssigneeDetailsTableInfo.GetHashCode() * 29 );
+			retval = retval ^ ( StringComparer.InvariantCultureIgnoreCase.GetHashCode( this.AssigneeDetailsTableInfo.TableName ) * 29 );
+			retval = retval ^ ( StringComparer.InvariantCultureIgnoreCase.GetHashCode( this.AssigneeDetailsTableInfo.AssigneeNameColumnName ) * 31 );
 
 			return retval;
 		}
@@ -220,7 +221,8 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.AssignedTo
 		{
 			Guard.DoNotVerify( obj );
 
-			return Equals( obj, this );
+			AssignedToQueryElement other = obj as AssignedToQueryElement;
+			return other != null && Equals( other );
 		}
 
 		/// <summary>
