@@ -150,7 +150,8 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.AssignedTo
 		public override int GetHashCode()
 		{
 			int retval = this._queueQueryStrategy.GetHashCode();
-			retval = retval ^ ( this.AssigneeDetailsTableInfo.GetHashCode() * 29 );
+			retval = retval ^ ( StringComparer.CurrentCultureIgnoreCase.GetHashCode( this.AssigneeDetailsTableInfo.TableName ) * 29 );
+			retval = retval ^ ( StringComparer.CurrentCultureIgnoreCase.GetHashCode( this.AssigneeDetailsTableInfo.AssigneeNameColumnName ) * 31 );
 
 			return retval;
 		}
@@ -159,7 +160,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.AssignedTo
 		{
 			Guard.DoNotVerify( obj );
 
-			return Equals( obj, this );
+			return obj is UnityAssignedToQueryElement && Equals( (UnityAssignedToQueryElement)obj );
 		}
 
 		/// <summary>
