@@ -417,10 +417,10 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
             if (_queueQueryStrategy.CoveredByManager)
             {
                 queryState.Builder.AppendFormat(
-                " ( (ur.relationshiptype != {0}) OR (SELECT relateduser FROM dranerel.userrelationship WHERE (relationshiptype = {1} AND relateduser = ur.relateduser)",
+                " ( (ur.relationshiptype != {0}) OR NOT EXISTS (SELECT relateduser FROM dranerel.userrelationship WHERE (relationshiptype = {1} AND relateduser = ur.relateduser)",
                 Convert.ToInt64(RelationshipType.Manager),
                 Convert.ToInt64(RelationshipType.AdHocManager));
-                queryState.Builder.Append(" AND usernum != ur.usernum) IS NULL) AND ");
+                queryState.Builder.Append(" AND usernum != ur.usernum)) AND ");
             }
         }
     }
