@@ -188,7 +188,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
         public override bool Equals(object obj)
         {
             Guard.DoNotVerify(obj);
-            return Equals(obj, this);
+            return obj is LoadBalanceAndOwnershipQueryElement other && Equals(other);
         }
 
         public bool Equals(LoadBalanceAndOwnershipQueryElement other)
