@@ -63,7 +63,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
         /// assignee id of zero; both count as unassigned.
         /// </summary>
         private static readonly string _unassignedWhereClause =
-            $" {UnityWorkflowTablesQueryMeta.LoadBalancingTableInfo.TableAlias}.{UnityWorkflowTablesQueryMeta.LoadBalancingTableInfo.AssigneeIdColumnName} IS NULL OR {UnityWorkflowTablesQueryMeta.LoadBalancingTableInfo.TableAlias}.{UnityWorkflowTablesQueryMeta.LoadBalancingTableInfo.AssigneeIdColumnName} = 0";
+            $" ({UnityWorkflowTablesQueryMeta.LoadBalancingTableInfo.TableAlias}.{UnityWorkflowTablesQueryMeta.LoadBalancingTableInfo.AssigneeIdColumnName} IS NULL OR {UnityWorkflowTablesQueryMeta.LoadBalancingTableInfo.TableAlias}.{UnityWorkflowTablesQueryMeta.LoadBalancingTableInfo.AssigneeIdColumnName} = 0)";
 
         /// <summary>
         /// This ends after the assignee column with no comparison, so each caller appends its own
@@ -287,8 +287,8 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
             switch (listType)
             {
                 case QueueQueryListType.Unassigned:
-                    // No parameters are bound here. The text is not wrapped in parentheses, so its
-                    // OR depends on how the caller puts the clause together.
+                    // No parameters are bound here. The text is wrapped in parentheses, so its
+                    // OR stays inside this clause.
                     queryState.Builder.Append(_unassignedWhereClause);
                     added = true;
                     break;
