@@ -317,9 +317,8 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements
         {
             Guard.DoNotVerify(obj);
 
-            // This overload takes two objects, so the call resolves to the static
-            // object.Equals(obj, this), not to the typed Equals below.
-            return Equals(obj, this);
+            // Only an element of this type can be equal; it is compared by the typed Equals below.
+            return obj is StandardQueueQueryElementBase other && Equals(other);
         }
         #endregion
 
