@@ -99,7 +99,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements
         {
             Guard.DoNotVerify(obj);
 
-            return Equals(obj, this);
+            return obj is TimeInQueueQueryElement && Equals((TimeInQueueQueryElement)obj);
         }
 
         public bool Equals(TimeInQueueQueryElement other)
