@@ -54,13 +54,11 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.WorkItemInWorkflow
 		protected override string BasicLifecycleWhereClause => _basicLifecycleWhereClause;
 
 		/// <summary>
-		/// MemberwiseClone copies the FilterIDs reference, so the clone and the source share one
-		/// list; AddRange then appends the same ids to that shared list.
+		/// The base clone gives the copy a FilterIDs list of its own.
 		/// </summary>
 		public override object Clone()
 		{
-			var cloned = MemberwiseClone() as UnityWorkItemInWorkflowQueryElement;
-			cloned.FilterIDs.AddRange(FilterIDs);
+			var cloned = base.Clone() as UnityWorkItemInWorkflowQueryElement;
 			return cloned;
 		}
 
