@@ -174,13 +174,11 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.WorkItemInWorkflow
         public override int GetHashCode()
         {
             int code = 0;
-            int shift = 1;
-            // The multiplier is multiplied by 29 for each position, so order changes the hash. Int
-            // overflow simply wraps, as the project compiles unchecked by default.
-            foreach (var queueId in _filterIDs)
+            // Each distinct id is combined with XOR, so neither order nor repeats change the hash,
+            // matching Equals.
+            foreach (var queueId in _filterIDs.Distinct())
             {
-                code ^= queueId.GetHashCode() * shift;
-                shift *= 29;
+                code ^= queueId.GetHashCode();
             }
             return code;
         }
@@ -198,8 +196,9 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.WorkItemInWorkflow
         {
             Guard.DoNotVerify(obj);
 
-            // Resolves to the static object.Equals(obj, this), not to the typed overload.
-            return Equals(obj, this);
+            // Resolves to the typed overload when obj is of this type.
+            var other = obj as WorkItemInWorkflowQueryElementBase;
+            return other != null && Equals(other);
         }
         #endregion
 
@@ -211,6 +210,12 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.WorkItemInWorkflow
 
             // Check to see if Filtering by queue is same
             if (other._filterByQueues != _filterByQueues)
+            {
+                return false;
+            }
+
+            // Check to make sure all of the other filter's IDs are in this filter:
+            if (!other._filterIDs.All(_filterIDs.Contains))
             {
                 return false;
             }
