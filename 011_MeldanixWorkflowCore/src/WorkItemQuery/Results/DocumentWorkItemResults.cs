@@ -240,11 +240,19 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Results
 			}
 			else
 			{
+				// The queue is not copied: setting the query sets it again, and reading it here
+				// without a query would take it from the current row.
+				bool autoWork = _documentResults.AutoWork;
+				IWorkItemQueryImpl query = _documentResults.Query;
+				bool ignoreSecurityKeywords = _documentResults.IgnoreSecurityKeywords;
 				((DataObjectResultsBase<Meldanix.Core.Document>)_documentResults).Dispose();
 				// The old results are disposed first and then replaced with a new wrapped object.
 				// Previously fetched DocumentResults references and enumerators no longer point at
 				// the live results.
 				_documentResults = _compiledOperation.Refresh(_session);
+				_documentResults.AutoWork = autoWork;
+				_documentResults.Query = query;
+				_documentResults.IgnoreSecurityKeywords = ignoreSecurityKeywords;
 			}
 		}
 
