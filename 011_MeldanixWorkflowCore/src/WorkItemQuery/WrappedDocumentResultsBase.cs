@@ -147,10 +147,10 @@ namespace Meldanix.Workflow.Core.WorkItemQuery
 
         public bool RespectSecurityKeywords
         {
-            // Forwarded to the wrapped results as the inverse of IgnoreSecurityKeywords. This
-            // requires WrappedResults to be set.
-            get { return !WrappedResults.IgnoreSecurityKeywords; }
-            set { WrappedResults.IgnoreSecurityKeywords = !value; }
+            // Forwarded to the wrapped results as the inverse of IgnoreSecurityKeywords. Without
+            // WrappedResults, this instance is used.
+            get { return !LegacyResults.IgnoreSecurityKeywords; }
+            set { LegacyResults.IgnoreSecurityKeywords = !value; }
         }
 
         #endregion
