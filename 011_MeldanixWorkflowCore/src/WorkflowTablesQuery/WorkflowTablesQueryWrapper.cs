@@ -121,6 +121,7 @@ namespace Meldanix.Workflow.Core.WorkflowTablesQuery
             if (_queueQueryStrategy.Settings.ExtendedSettings.QueueVariety == QueueType.ApprovalTracking && !_queueQueryStrategy.Settings.ApprovalSettings.ShowAllApproversItems)
             {
                 _approvalQueueQueryElement = _queueQueryStrategy.CreateApprovalQueryElement(session);
+                _workflowQuery.AddQueryElement(_approvalQueueQueryElement);
             }
             else if (_queueQueryStrategy.Settings.ExtendedSettings.QueueVariety != QueueType.WorkVisualization)
             {
