@@ -1217,7 +1217,10 @@ namespace Meldanix.Workflow.Core
                     case KeywordDataType.Currency:
                     case KeywordDataType.Monetary:
                         var doubleCompareTo = rightKeyword.GetValue<decimal>();
-                        retval = CompareKeyword( session, leftKeyword, oper, doubleCompareTo.ToString(), allowWildcards, rightKeyword.CurrencyFormatID );
+                        // Written in the culture that the left keyword's branch parses with: the
+                        // invariant culture for Currency and Monetary, the current culture otherwise.
+                        var leftIsCurrency = leftKeyword.KeywordType.DataType == KeywordDataType.Currency || leftKeyword.KeywordType.DataType == KeywordDataType.Monetary;
+                        retval = CompareKeyword( session, leftKeyword, oper, doubleCompareTo.ToString( leftIsCurrency ? CultureInfo.InvariantCulture : CultureInfo.CurrentCulture ), allowWildcards, rightKeyword.CurrencyFormatID );
                         break;
 
                     case KeywordDataType.FloatingPoint:
