@@ -66,10 +66,11 @@ namespace Meldanix.ArchiveLink
                 }
                 /*attempt to write the response back to the browser*/
                 Stream stream = response.GetResponseStream();
-                // The buffer is sized from Content-Length, so the relayed body depends on the
-                // remote site sending that header.
-                byte[] outBuffer = new byte[(int)response.ContentLength];
-                stream.Read(outBuffer, 0, (int)response.ContentLength);
+                // The whole body is read until the end of the stream, whether or not the
+                // remote site sends a Content-Length header.
+                MemoryStream bodyStream = new MemoryStream();
+                stream.CopyTo(bodyStream);
+                byte[] outBuffer = bodyStream.ToArray();
                 Response.ContentType = response.ContentType;
                 Response.BinaryWrite(outBuffer);
                 /* HTTP Exception....If the a 4xx or 5xx response is returned, this block is hit.*/
@@ -79,6 +80,11 @@ namespace Meldanix.ArchiveLink
                 HttpWebResponse weberror = (HttpWebResponse)wex.Response;
                 // wex.Response is null when no HTTP response came back at all, such as a
                 // connection failure.
+                if (weberror == null)
+                {
+                    Response.StatusCode = 502;
+                    return;
+                }
                 Response.StatusCode = Convert.ToInt32(weberror.StatusCode);
                 //add the headers of the errored Response to the current Response to return to the Browser.
                 foreach (string strHeaderKey in weberror.Headers.Keys)
