@@ -177,6 +177,10 @@ namespace Meldanix.ArchiveLink.ilmwebdav
         {
             Context.Response.StatusCode = 401;
             Context.Response.StatusDescription = "Access Denied";
+            if (ModuleAuthentication == WebDAVAuthentication.Basic)
+            {
+                Context.Response.AppendHeader("WWW-Authenticate", "Basic realm=\"" + Context.Request.Url.Host + "\"");
+            }
             Context.Response.Write("401 Access Denied");
             Context.Response.Flush();
             // CompleteRequest skips the remaining pipeline events, so nothing else writes to the
