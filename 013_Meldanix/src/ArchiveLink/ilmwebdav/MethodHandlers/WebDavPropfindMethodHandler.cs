@@ -120,7 +120,12 @@ namespace Meldanix.ArchiveLink.ilmwebdav.MethodHandlers
 			}
 
 			// Obtain the XML for the response to this request for properties.
-			string responseDocument = ResponseDocument(context, propname, requestUri, requestedProperties, itemName);
+			// The list may be the shared one, whose values are written while the response is built.
+			string responseDocument;
+			lock (requestedProperties)
+			{
+				responseDocument = ResponseDocument(context, propname, requestUri, requestedProperties, itemName);
+			}
 
 			Logger.ILogger.LogTraceProfile(LogLevel.Trace, "==== PROPFIND Response Payload === ");
 			Logger.ILogger.LogTraceProfile(LogLevel.Trace, responseDocument);
@@ -244,6 +249,7 @@ namespace Meldanix.ArchiveLink.ilmwebdav.MethodHandlers
 			var propstatElt = propstatWebDavProperty.ToXmlElement(responseDoc);
 			WebDavProperty websDavPropertyProp = new WebDavProperty("prop", string.Empty);
 			var propElt = websDavPropertyProp.ToXmlElement(responseDoc);
+			var missingPropElt = websDavPropertyProp.ToXmlElement(responseDoc);
 
 			foreach (WebDavProperty elemProp in requestedProperties)
 			{
@@ -255,27 +261,31 @@ namespace Meldanix.ArchiveLink.ilmwebdav.MethodHandlers
 				}
 				else
 				{
-					propElt.AppendChild(elemProp.ToXmlElement(responseDoc));
-					// One missing value marks the whole propstat 404, since all properties share a
-					// single propstat. E.g. 13 found and 1 missing reports all 14 under "404 Not
-					// Found".
-					context.Response.StatusCode = 404;
+					// Missing properties are reported in their own propstat with "404 Not Found".
+					missingPropElt.AppendChild(elemProp.ToXmlElement(responseDoc));
 				}
 			}
 
-			// The status text takes the response's status code as it stands at this point, so it
-			// reads 404 only if some property was missing.
+			// The found properties are reported with "200 OK".
 			propstatElt.AppendChild(propElt);
 
 			// Calculate <status> element (contains the HTTP 1.1 status)
 			WebDavProperty status = new WebDavProperty("status",
-				"HTTP/1.1 " + context.Response.StatusCode + " " + HttpWorkerRequest.GetStatusDescription(context.Response.StatusCode));
+				"HTTP/1.1 200 " + HttpWorkerRequest.GetStatusDescription(200));
 			var statusElt = status.ToXmlElement(responseDoc);
 			propstatElt.AppendChild(statusElt);
 
 			// assemble everything
 			responseElt.AppendChild(hrefElt);
 			responseElt.AppendChild(propstatElt);
+			if (missingPropElt.HasChildNodes)
+			{
+				var missingPropstatElt = propstatWebDavProperty.ToXmlElement(responseDoc);
+				missingPropstatElt.AppendChild(missingPropElt);
+				missingPropstatElt.AppendChild(new WebDavProperty("status",
+					"HTTP/1.1 404 " + HttpWorkerRequest.GetStatusDescription(404)).ToXmlElement(responseDoc));
+				responseElt.AppendChild(missingPropstatElt);
+			}
 
 			if (responseDoc.DocumentElement == null)
 			{
@@ -312,7 +322,7 @@ namespace Meldanix.ArchiveLink.ilmwebdav.MethodHandlers
 			//No value for this property, so return null so a 404 error is sent to the client.
 			if (webDavProperty.Value is null)
 			{
-				// Null makes the caller emit the empty element and set 404.
+				// Null makes the caller report the empty element in its 404 propstat.
 				return null;
 			}
 
@@ -337,23 +347,30 @@ namespace Meldanix.ArchiveLink.ilmwebdav.MethodHandlers
 			//Mainly we need to respond to legal hold and resource type
 			const string extension = ".bin";
 
+			// resourcetype has no text value; the caller adds the collection tag where needed.
+			if (davProperty.Name.Equals("resourcetype", StringComparison.InvariantCultureIgnoreCase))
+			{
+				return string.Empty;
+			}
+
 			//See if this is a resource or just going for the directory properties
 			if (StringUtils.Contains(itemName, extension, StringComparison.OrdinalIgnoreCase))
 			{
 				// Only names matching ".bin" are looked up; any other name, such as a collection,
-				// yields null for every property.
+				// yields null for every property but resourcetype.
 				try
 				{
 					// A new service and lookup are made for every requested property, so allprop
 					// does fourteen lookups for one item.
-					ArchiveLinkILMService alService = new ArchiveLinkILMService();
-
-					ArchiveLinkILMReference reference = alService.GetArchiveLinkReference(itemName);
+					ArchiveLinkILMReference reference;
+					using (ArchiveLinkILMService alService = new ArchiveLinkILMService())
+					{
+						reference = alService.GetArchiveLinkReference(itemName);
+					}
 
 					// With no stored reference, every property is reported as missing.
 					if (reference is null)
 					{
-						alService?.Dispose();
 						return null;
 					}
 
@@ -421,8 +438,7 @@ namespace Meldanix.ArchiveLink.ilmwebdav.MethodHandlers
 
 			// send multistatus response
 			context.Response.StatusCode = 207;
-			// 207 Multi-Status replaces any 404 set while building the propstat; the per-property
-			// status travels only in the body.
+			// The per-property status travels only in the body.
 			context.Response.StatusDescription = HttpWorkerRequest.GetStatusDescription(context.Response.StatusCode);
 			context.Response.ContentType = "text/xml";
 			context.Response.OutputStream.Write(responseBuffer, 0, responseBuffer.Length);
