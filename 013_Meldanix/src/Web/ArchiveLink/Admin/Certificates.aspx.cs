@@ -279,7 +279,7 @@ namespace Meldanix.Web.ArchiveLink.Admin
 		// Base64 output uses only A-Z, a-z, 0-9, '+', '/' and '=', so it never contains the space
 		// used as the separator. For example, "12" becomes "MTI=".
 		String encodedAuthName = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(authID));
-		String encodedRepoID = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(reposInfo.ID.ToString()));
+		String encodedRepoID = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(reposInfo != null ? reposInfo.ID.ToString() : ""));
 		//Combine the strings in encoded form with a space in between to allow decode on the back side.
 		String argString = String.Format("{0} {1} {2}", encodedAuthID, encodedAuthName, encodedRepoID);
 		Button deleteButton = new Button();
