@@ -29,7 +29,7 @@ namespace Meldanix.Web.ArchiveLink.Admin
 		// The hidden field is filled with the item's BICQueueID by the Remove button's client
 		// script. Otherwise it is registered empty, so a value here means a Remove click.
 		string clickedButtonID = Request.Form[this.UniqueID + "_buttonClicked"];
-		if ((clickedButtonID != null) && IsPostBack)
+		if (!string.IsNullOrEmpty(clickedButtonID) && IsPostBack)
 		{
 			lock (this)
 			{
