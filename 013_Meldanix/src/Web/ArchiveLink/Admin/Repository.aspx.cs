@@ -207,9 +207,9 @@ namespace Meldanix.Web.ArchiveLink.Admin
                             DropDownListDocList.Items.Add(new ListItem(documentTypes[x].Name, documentTypes[x].Name));
                         }
                     }
-                    // Setting index 0 on an empty list is ignored by ASP.NET, so having no free
-                    // types does not throw here.
-                    DropDownListDocList.SelectedIndex = 0;
+                    // Index 0 is set only when a free type is listed, since setting it on an empty
+                    // list throws once view state has loaded.
+                    if (DropDownListDocList.Items.Count > 0) DropDownListDocList.SelectedIndex = 0;
 
                     //
                     // rendering the Destinations drop down list
