@@ -23,12 +23,11 @@ namespace Meldanix.Web.ArchiveLink.Admin
 
         protected string maskPasswd  = "****************";
         /// <summary>
-        /// These statics are shared by every request and user of the application, not kept per page
-        /// or per session, so one administrator's Edit or Cancel changes what another sees when
-        /// testing.
+        /// These fields belong to this page instance and last only for the current request; the
+        /// grid's own edit index decides whether a row is being edited.
         /// </summary>
-        private static Boolean isEditing = false;
-        private static int currentRowIndex = 0;
+        private Boolean isEditing = false;
+        private int currentRowIndex = 0;
 
 		protected HtmlForm form1;
 		protected TextBox txtGatewayService;
@@ -179,9 +178,9 @@ namespace Meldanix.Web.ArchiveLink.Admin
             }
              if (e.CommandName == "Test")
              {
-                // Testing is refused only for the row index recorded by the last Edit, since that
+                // Testing is refused only for the row the grid is currently editing, since that
                 // row's cells hold input controls rather than text.
-                if(isEditing && Convert.ToInt32(e.CommandArgument) == currentRowIndex){
+                if(CurrentDestinationGrid.EditIndex >= 0 && Convert.ToInt32(e.CommandArgument) == CurrentDestinationGrid.EditIndex){
                     String message = "Test cannot run while actively editing.";
                     lblTestConnectionResult.ForeColor = Color.Red;
                     lblTestConnectionResult.Text = CultureInfo.CurrentUICulture.TextInfo.ToTitleCase(message);
