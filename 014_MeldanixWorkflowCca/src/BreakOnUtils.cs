@@ -26,8 +26,8 @@ namespace Meldanix.Workflow.Cca
         }
 
         /// <summary>
-        /// Bits are only ever ORed in and never cleared, so flags that already hold a break bit can
-        /// end up decoding to something other than the requested value. Enum values not listed here
+        /// Success and Failure clear the other break bit before setting their own, so the result
+        /// decodes to the requested value. Enum values not listed here
         /// leave flags unchanged.
         /// </summary>
         public static long SetBreakOnFlags(long flags, BreakOn breakOn)
@@ -39,10 +39,10 @@ namespace Meldanix.Workflow.Cca
                     flags |= 3L;
                     break;
                 case BreakOn.Success:
-                    flags |= 1L;
+                    flags = (flags & ~2L) | 1L;
                     break;
                 case BreakOn.Failure:
-                    flags |= 2L;
+                    flags = (flags & ~1L) | 2L;
                     break;
             }
             return flags;

@@ -106,8 +106,8 @@ namespace Meldanix.Workflow.Cca
                     ,
                     configversion = onbaseInfo.GetOnBaseVersionAsPackedInt32()
                 };
-                // Break bits are only ORed in, so with the base flags above the result decodes to
-                // the value in the model.
+                // The base flags above hold no break bit, so the result decodes to the value in
+                // the model.
                 onTrueFalseDataObject.flags = BreakOnUtils.SetBreakOnFlags(onTrueFalseDataObject.flags, onTrueFalseModel.BreakOn);
                 onTrueFalseDataObject.flags = FlagUtils.SetFlag(onTrueFalseDataObject.flags, TaskListFlags.Disabled, !onTrueFalseModel.IsEnabled);
                 onTrueFalseDataObject.flags = FlagUtils.SetFlag(onTrueFalseDataObject.flags, TaskListFlags.Breakpoint, onTrueFalseModel.IsDebugBreakpointEnabled);
