@@ -61,8 +61,8 @@ namespace Meldanix.Workflow.Cca.SystemIssues
 
         public override int GetHashCode()
         {
-            // Throws if either part is null, although ToString allows ScopedToItem to be null.
-            return HashCode.Combine(ScopedToItem.GetHashCode(), OrphanItem.GetHashCode());
+            // Either part may be null, as ToString allows for ScopedToItem.
+            return HashCode.Combine(ScopedToItem, OrphanItem);
         }
 
         public override bool Equals(object obj)
@@ -83,7 +83,8 @@ namespace Meldanix.Workflow.Cca.SystemIssues
                 return false;
             }
 
-            return ScopedToItem.Equals(other.ScopedToItem) && OrphanItem.Equals(other.OrphanItem);
+            return EqualityComparer<ItemIdAndName>.Default.Equals(ScopedToItem, other.ScopedToItem) &&
+                   EqualityComparer<ItemIdAndName>.Default.Equals(OrphanItem, other.OrphanItem);
         }
 
         public static bool operator ==(ScopedToOrphanItem left, ScopedToOrphanItem right) => left is null ? right is null : left.Equals(right);
