@@ -167,14 +167,14 @@ namespace Meldanix.Workflow.Cca
                 throw new Exception("Entity item type is required");
             }
 
-            // DisplayName and HelpText are read here without a null check, so a null value throws
-            // here rather than giving the message below.
-            if (model.DisplayName.Length > MaxDisplayNameLength)
+            // DisplayName and HelpText may be null, which counts as empty here, as Create stores
+            // an empty string for them.
+            if ((model.DisplayName?.Length ?? 0) > MaxDisplayNameLength)
             {
                 throw new Exception(string.Format("The display name cannot exceed {0} characters", MaxDisplayNameLength));
             }
 
-            if (model.HelpText.Length > MaxHelpTextLength)
+            if ((model.HelpText?.Length ?? 0) > MaxHelpTextLength)
             {
                 throw new Exception(string.Format("The help text cannot exceed {0} characters", MaxHelpTextLength));
             }
