@@ -133,8 +133,8 @@ namespace Meldanix.Workflow.Cca
                 throw new Exception(string.Format("The name cannot exceed {0} characters", MaxNameLength));
             }
 
-            // HelpText is read without a null check, so a null value throws here.
-            if (model.HelpText.Length > TaskList.MaxHelpTextLength)
+            // HelpText is optional; only its length is limited.
+            if (model.HelpText != null && model.HelpText.Length > TaskList.MaxHelpTextLength)
             {
                 throw new Exception(string.Format("The help text cannot exceed {0} characters", TaskList.MaxHelpTextLength));
             }
