@@ -381,17 +381,25 @@ namespace Meldanix.Integrations.TPE
                 Message m = null;
 
                 //Loop until we get a message the preferred destination. If we kill our service, kill the loop.
-                while (!_messages.TryTake(out m, 5000, _tokenSource.Token))
+                try
                 {
-                    if (_tokenSource.IsCancellationRequested)
+                    while (!_messages.TryTake(out m, 5000, _tokenSource.Token))
                     {
-                        return;
+                        if (_tokenSource.IsCancellationRequested)
+                        {
+                            return;
+                        }
                     }
+                }
+                catch (OperationCanceledException)
+                {
+                    return;
                 }
 
                 //This should never be hit, but it matches the ERS Implementation example if missed then there would be a deadlock without it.
                 if (m.Url != _info.ID) continue;
                 bool documentWasCheckedOut = false;
+                bool messageRequeued = false;
                 LockableItem documentLock = null;
 
                 // The session comes from a shared pool and is always released in the finally
@@ -462,6 +470,7 @@ namespace Meldanix.Integrations.TPE
                                 // straight back into the buffer; this blocks while the buffer is
                                 // full.
                                 _messages.Add(m, _tokenSource.Token);
+                                messageRequeued = true;
                             }
                             else
                             {
@@ -619,8 +628,11 @@ namespace Meldanix.Integrations.TPE
                         lockManager.TryUnlock(documentLock);
                     }
                     EventRelayService.SessionPool.Release(session);
-                    // The message is disposed even when it was put back into the buffer above.
-                    m.Dispose();
+                    // The message is disposed unless it was put back into the buffer above.
+                    if (!messageRequeued)
+                    {
+                        m.Dispose();
+                    }
                 }
             }
         }
