@@ -70,6 +70,7 @@ namespace Meldanix.Integrations.TPE
             // A type change is queued when either the new or the old type has targets, so a target
             // can also learn that the document left its type.
             if (eventType == DocumentEventType.DocumentTypeChanged &&
+                properties != null &&
                 properties.PreviousDocumentTypeID != null && 
                 ersDocumentTypes.ContainsKey(properties.PreviousDocumentTypeID.Value))
             {
