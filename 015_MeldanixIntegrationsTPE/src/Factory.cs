@@ -68,10 +68,15 @@ namespace Meldanix.Integrations.TPE
             {
                 lock (_lock)
                 {
-                    _clients = new List<IERSClient>();
-                    foreach (ERSServerInfo server in config.ServerInfo)
+                    if (_clients == null)
                     {
-                        _clients.Add(new Client(config, server));
+                        List<IERSClient> clients = new List<IERSClient>();
+                        foreach (ERSServerInfo server in config.ServerInfo)
+                        {
+                            clients.Add(new Client(config, server));
+                        }
+                        System.Threading.Thread.MemoryBarrier();
+                        _clients = clients;
                     }
                 }
             }
