@@ -461,6 +461,7 @@ namespace Meldanix.Core.XML.Archiver
                     properties.DocumentProperties.DocumentType = DocumentType.GetDocumentTypes(_session).Find(indexData.UnidentifiedDt);
                     properties.SystemProperties.FileType = FileType.GetFileTypesForSystem(_session.DataSourceName).Find(XMLFILETYPEID);
                     properties.SystemProperties.XMLFormatID = (long)Meldanix.Core.XML.FormatProvider.XmlFormatIDs.Unknown;
+                    properties.KeywordProperties.KeywordRecords = keywordRecordList;
                     archivedDoc.XmlFormatID = (long)Meldanix.Core.XML.FormatProvider.XmlFormatIDs.Unknown;
                     
                     results = StoreDocument(properties, data);    
