@@ -439,7 +439,9 @@ namespace Meldanix.Core.XML.FormatProvider
 		/// <returns>All matching xml data ports defined.</returns>
 		internal XmlDataPortList GetPorts(XmlPortFlags flags)
 		{
-			XmlDataPortList ports = AllPorts;
+			XmlDataPortList ports = new XmlDataPortList();
+			foreach (XmlDataPort port in AllPorts)
+				ports.Add(port);
 			// The index advances only for kept ports, because RemoveAt shifts the next port into
 			// the current slot.
 			int index = 0;
@@ -454,8 +456,8 @@ namespace Meldanix.Core.XML.FormatProvider
 					index++;
 					continue;	// It matches the flags so leave it.
 				}
-				// This removes from the cached AllPorts list itself, so this instance no longer
-				// holds the ports that did not match.
+				// This removes from a copy of the cached AllPorts list, so the cache keeps every
+				// port.
 				ports.RemoveAt(index);
 			}
 			return ports;
