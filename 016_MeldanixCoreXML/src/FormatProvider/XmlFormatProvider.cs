@@ -74,8 +74,8 @@ namespace Meldanix.Core.XML.FormatProvider
 			// A null or empty port name falls back to the Global port.
 			if(string.IsNullOrEmpty(port))
 				port=GlobalPortName;
-            // The enabled-port cache is static and filled from the first data source used, so
-            // later sessions get that list whatever their data source.
+            // The enabled-port cache is static and rebuilt whenever a different data source is
+            // requested, so each session gets the list of its own data source.
             XmlDataPort archivePort = GetPortByName(GetPortsEnabled(session.DataSourceName), port);
 			if (archivePort == null)
 				throw new XmlDataPortsNotEnabledException("Xml Data Port Not Found: The specified Xml Data Port is disabled, or does not exist."); 
@@ -134,18 +134,24 @@ namespace Meldanix.Core.XML.FormatProvider
         /// <returns></returns>
 		public static XmlDataPortList GetPortsEnabled(string dataSource)
 		{
-			// This cache is not refreshed and is not guarded against concurrent first calls.
-			if (_portsEnabled == null)
+			// This cache holds the most recently requested data source and is guarded by a lock.
+			lock (_portsLock)
 			{
-				DataAccess dataAccess = new DataAccess(dataSource);
-				_portsEnabled = dataAccess.GetPorts(XmlPortFlags.Enabled);
+				if (_portsEnabled == null || _portsEnabledSource != dataSource)
+				{
+					DataAccess dataAccess = new DataAccess(dataSource);
+					_portsEnabled = dataAccess.GetPorts(XmlPortFlags.Enabled);
+					_portsEnabledSource = dataSource;
+				}
+				return _portsEnabled;
 			}
-			return _portsEnabled;
 		}
 		/// <summary>
-		/// Shared across all data sources for the whole process.
+		/// Built for the data source named in _portsEnabledSource.
 		/// </summary>
 		private static XmlDataPortList _portsEnabled;
+		private static string _portsEnabledSource;
+		private static readonly object _portsLock = new object();
 
 		/// <summary>
 		/// 	Retrieves a list of xml ports.
@@ -154,14 +160,19 @@ namespace Meldanix.Core.XML.FormatProvider
         /// <returns></returns>
 		public static XmlDataPortList GetPorts(string dataSource)
 		{
-			if (_ports == null)
+			lock (_portsLock)
 			{
-				DataAccess dataAccess = new DataAccess(dataSource);
-				_ports = dataAccess.AllPorts;
+				if (_ports == null || _portsSource != dataSource)
+				{
+					DataAccess dataAccess = new DataAccess(dataSource);
+					_ports = dataAccess.AllPorts;
+					_portsSource = dataSource;
+				}
+				return _ports;
 			}
-			return _ports;
 		}
 		private static XmlDataPortList _ports;
+		private static string _portsSource;
 
 		/// <summary>
 		/// 	Retrieves a data port from the given list based on the specified name.
@@ -218,30 +229,39 @@ namespace Meldanix.Core.XML.FormatProvider
 		public static Int64 GetFileTypeID(string dataSource, String extension)
 		{
 			//Build the hashtable
-			if (_typeExtentions == null) 
+			Hashtable typeExtentions;
+			lock (_typeLock)
 			{
-				_typeExtentions = new Hashtable();
-
-				Dictionary<String, ExtensionToFileTypeMimeType> extensionToFileTypeMimeTypeMap = ExtensionToFileTypeMimeTypeMap.GetExtensionToFileTypeMimeTypeMap(dataSource);
-
-				foreach (KeyValuePair<String, ExtensionToFileTypeMimeType> kvp in extensionToFileTypeMimeTypeMap)
+				if (_typeExtentions == null || _typeExtentionsSource != dataSource)
 				{
-					// Hashtable.Add throws on a duplicate extension, so the lookup map must hold
-					// unique extensions.
-					_typeExtentions.Add(kvp.Value.Extension, kvp.Value.FileTypeID);
+					Hashtable table = new Hashtable();
+
+					Dictionary<String, ExtensionToFileTypeMimeType> extensionToFileTypeMimeTypeMap = ExtensionToFileTypeMimeTypeMap.GetExtensionToFileTypeMimeTypeMap(dataSource);
+
+					foreach (KeyValuePair<String, ExtensionToFileTypeMimeType> kvp in extensionToFileTypeMimeTypeMap)
+					{
+						// Hashtable.Add throws on a duplicate extension, so the lookup map must hold
+						// unique extensions.
+						table.Add(kvp.Value.Extension, kvp.Value.FileTypeID);
+					}
+					_typeExtentions = table;
+					_typeExtentionsSource = dataSource;
 				}
+				typeExtentions = _typeExtentions;
 			}
 			
 			//Find the extension
 			string actualExtension = extension.ToLower();
-			if (_typeExtentions.ContainsKey(actualExtension)) 
+			if (typeExtentions.ContainsKey(actualExtension)) 
 			{
-				return (Int64)_typeExtentions[actualExtension];
+				return (Int64)typeExtentions[actualExtension];
 			}
 			// Zero means no file type is known for the extension.
 			return 0;
 		}
 		private static Hashtable _typeExtentions;
+		private static string _typeExtentionsSource;
+		private static readonly object _typeLock = new object();
 		#endregion
 
 		/// <summary>
