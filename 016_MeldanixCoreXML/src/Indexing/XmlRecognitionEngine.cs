@@ -454,9 +454,10 @@ namespace Meldanix.Core.XML.Indexing
             // from above that we just found.
             if (definition.PrimaryValue != null && definition.PrimaryValue.Length > 0)
             {
-              // A primary XPath that matches nothing leaves primaryNode null and throws here.
+              // A primary XPath that matches nothing leaves primaryNode null and the primary value unset.
               XmlNode primaryNode = subDoc.SelectSingleNode(definition.PrimaryValue, nsManager);
-              keyset.PrimaryValue = primaryNode.InnerText.Trim();
+              if (primaryNode != null)
+                keyset.PrimaryValue = primaryNode.InnerText.Trim();
             }
 
             vals.Add(keyset);

@@ -62,6 +62,27 @@ namespace Meldanix.Tests.Core
         }
 
         [Fact]
+        public void AKeysetWhoseNodeLacksItsPrimaryValueIsIndexedWithTheOtherKeywords()
+        {
+            // Format 503's keyset type 7 has a primary value and keyword 8, read under each line.
+            using (var context = new DatabaseContext(CreatedDatabase.DataSourceName))
+            {
+                Assert.True(context.Insert(new obxmlformat { xmlformatnum = 503, itemtypenum = 13, ediname = "Receipt", xmldateformat = "", filetypenum = 2 }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new xmlformatdef { xmlformatdefnum = 4, xmlformatnum = 503, tagtype = (long)XmlTagType.Identifier, xpath = "/receipt" }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new xmlformatdef { xmlformatdefnum = 5, xmlformatnum = 503, tagtype = (long)XmlTagType.KeywordGroup, tagnum1 = 7, xpath = "/receipt/line" }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new xmlformatdef { xmlformatdefnum = 6, xmlformatnum = 503, tagtype = (long)XmlTagType.PrimaryKeyword, tagnum2 = 7, xpath = "line/id" }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new xmlformatdef { xmlformatdefnum = 7, xmlformatnum = 503, tagtype = (long)XmlTagType.Keyword, tagnum1 = 8, tagnum2 = 7, xpath = "line/amount" }, overrideMaxNumKey: true));
+            }
+
+            XmlIndexData data = new XmlRecognitionEngine(null).GetIndexData(
+                Xml("<receipt><line><amount>5</amount></line></receipt>"), XmlFormatProvider.GetFormats(CreatedDatabase.DataSourceName));
+
+            XmlKeysetValues line = Assert.Single(data.KeyGroups);
+            Assert.Null(line.PrimaryValue);
+            Assert.Equal("5", Assert.Single(line.Records).Value);
+        }
+
+        [Fact]
         public void AConsoleGrantLongerThanOneRowIsReadBackWholeAndLimitsTheLoggingScreen()
         {
             // Every WorkView log at level 2: far more than the 255 characters one row holds.
