@@ -44,13 +44,13 @@ namespace Meldanix.Core.Configuration.Repository.Data
         /// </summary>
         public string GetOrCreateEvmUrlSystemSetting()
         {
-            var nullSafeEvmUrl = _dbContext.Execute(_getEvmUrl)
-                .Select(ado => ado.GetDataObject<systemsettings>()).Select(x => x.settingvalue).FirstOrDefault();
-            // A row whose value is null returns nothing here, and a new row is then inserted. If
-            // that row already exists, the insert may conflict on the key.
-            if (nullSafeEvmUrl != null)
+            var evmUrlSetting = _dbContext.Execute(_getEvmUrl)
+                .Select(ado => ado.GetDataObject<systemsettings>()).FirstOrDefault();
+            // A row whose value is null still counts as an existing row, so no second row is
+            // inserted for the same key.
+            if (evmUrlSetting != null)
             {
-                return nullSafeEvmUrl;
+                return evmUrlSetting.settingvalue ?? string.Empty;
             }
             
             //set system setting value for just key if it does not already exist
