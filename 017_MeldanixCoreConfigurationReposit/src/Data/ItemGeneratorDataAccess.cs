@@ -220,10 +220,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = NewDataOperation();
 			// Existing attribute rows are removed before the new list is written, so the call
-			// replaces the whole set. Unlike the keyword and field lists, the list is enumerated
-			// with no null check.
+			// replaces the whole set. A null list leaves the generator with no attribute rows.
 			_deleteGeneratorsAttributeConfig.Execute(NewDataOperation(), id);
-			foreach(wfgenxwvobjattribconfig config in attributeConfig)
+			foreach(wfgenxwvobjattribconfig config in attributeConfig ?? Enumerable.Empty<wfgenxwvobjattribconfig>())
 			{
 				wfgenxwvobjattribconfig dbObjectAttribute = new wfgenxwvobjattribconfig()
 				{
