@@ -462,6 +462,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
                 if (docID > 0)
                     dbLocale.itemnum = docID;
 
+                var originalLcid = dbLocale.lcid;
                 // A locale-neutral row found through the LCID 0 fallback is rewritten as the
                 // primary locale.
                 if (dbLocale.lcid == 0)
@@ -469,10 +470,12 @@ namespace Meldanix.Core.Configuration.Repository.Data
                 
                 dbLocale.notilocalesubject = dbNotification.notilisthelp;
             
-                // The rows to update are selected by version key, not by LCID.
+                // The row to update is selected by version key and its stored LCID.
                 WhereClause wc = new WhereClause();
                 wc.Add(notificationlocale.Columns.NOTIVERNUM,
                     dbVersion.notivernum, Meldanix.Data.Operator.Equals);
+                wc.Add(notificationlocale.Columns.LCID,
+                    originalLcid, Meldanix.Data.Operator.Equals);
                 dop.Update<notificationlocale>(dbLocale, wc);
 
                 UpdateVersionModified(dbVersion);
