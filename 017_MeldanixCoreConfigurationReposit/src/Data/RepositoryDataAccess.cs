@@ -60,11 +60,11 @@ namespace Meldanix.Core.Configuration.Repository.Data
         /// </summary>
         static RepositoryDataAccess()
         {
-            // The filter is NotEquals on the key set number, and the only parameter is that key
-            // set number.
+            // Parameters are key set number, then user group number.
             _getUserGroupInstitutionIDs = Select.Columns(Schema.usergroupseckeys.Columns.USERGROUPNUM, Schema.usergroupseckeys.Columns.KEYVALUECHAR)
                                             .From<Schema.usergroupseckeys>()
-                                            .Where.Column(Schema.usergroupseckeys.Columns.KEYSETNUM).NotEquals.Value
+                                            .Where.Column(Schema.usergroupseckeys.Columns.KEYSETNUM).Equals.Value
+                                            .And.Column(Schema.usergroupseckeys.Columns.USERGROUPNUM).Equals.Value
                                             .EndQuery;
 
             // Parameters are item type number, then status. No method in this class runs this
@@ -517,9 +517,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
             List<long> institutions = new List<long>();
             DataOperation op = NewDataOperation();
 
-            // Key values that are not whole numbers are skipped. The userGroupID argument is not
-            // passed to the query.
-            foreach (usergroupseckeys ugSecKeys in _getUserGroupInstitutionIDs.ExecuteList<usergroupseckeys>(op, INSTITUTIONS_KEYSET))
+            // Key values that are not whole numbers are skipped.
+            foreach (usergroupseckeys ugSecKeys in _getUserGroupInstitutionIDs.ExecuteList<usergroupseckeys>(op, INSTITUTIONS_KEYSET, userGroupID))
             {
                 long institutionId;
                 if (long.TryParse(ugSecKeys.keyvaluechar, out institutionId))
