@@ -58,13 +58,12 @@ namespace Meldanix.Core.Configuration.Repository.Data
         }
 
         /// <summary>
-        /// The transaction-scoped constructor does not store repositoryDataAccess, so
-        /// _repositoryDataAccess stays null here. getClassIDAndV3ScreenPairs, and so
-        /// GetClassID2DefaultV3ScreenID and GetV3ScreenID2ClassID, will throw on an instance built
-        /// this way.
+        /// The transaction-scoped constructor also keeps repositoryDataAccess for the relationship
+        /// loads in getClassIDAndV3ScreenPairs.
         /// </summary>
         public WVRepositoryDataAccess(RepositoryDataAccess repositoryDataAccess, TransactionScope transactionScope) : base(transactionScope)
         {
+            _repositoryDataAccess = repositoryDataAccess;
             _adminDataAccess = new WVAdminOperationsDataAccess(this.DataSourceName);
             _transactionScope = transactionScope;
         }
@@ -278,7 +277,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
                         where = Where.Column(clause.ColumnName).Equals.ConstantValue(clause.ColumnValue).End;
                         break;
                     case Operator.NotEquals:
-                        where = Where.Column(clause.ColumnName).Equals.ConstantValue(clause.ColumnValue).End;
+                        where = Where.Column(clause.ColumnName).NotEquals.ConstantValue(clause.ColumnValue).End;
                         break;
                     case Operator.In:
                         // For In and NotIn, ColumnValue must be an IEnumerable. The "as" cast
@@ -323,7 +322,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
                         where = Where.Column(clause.ColumnName).Equals.ConstantValue(clause.ColumnValue).End;
                         break;
                     case Operator.NotEquals:
-                        where = Where.Column(clause.ColumnName).Equals.ConstantValue(clause.ColumnValue).End;
+                        where = Where.Column(clause.ColumnName).NotEquals.ConstantValue(clause.ColumnValue).End;
                         break;
                     case Operator.In:
                         var idValuesIN = new InClauseList(clause.ColumnValue as IEnumerable);
