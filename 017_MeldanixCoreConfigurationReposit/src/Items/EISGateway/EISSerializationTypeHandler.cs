@@ -129,9 +129,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
                     case RepositoryCommandType.DeleteEisSerializationType:
                         dao.DeleteRepositoryItemTimestamp(RepositoryItemType.EisSerializationType, serType.eisserliznrulenum);
                         dao.DeleteEISSerializationType(context.Session, serType.AsEnumerable<eisserializationrule>());
-                        // After a delete the refresh is keyed by the operation number, not by the
-                        // rule number.
-                        commandResults.RefreshClientItem(RepositoryItemType.EisSerializationType, serType.eisgwoperationnum);                        
+                        // After a delete the refresh is keyed by the rule number.
+                        commandResults.RefreshClientItem(RepositoryItemType.EisSerializationType, serType.eisserliznrulenum);                        
                         break;
                 }
 
