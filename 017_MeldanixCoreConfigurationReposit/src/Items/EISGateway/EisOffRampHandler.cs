@@ -133,11 +133,19 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
                             offRamp.eisextrnalauthnum = updateExternalAuth(context, username, password, offRamp.eisextrnalauthnum);
                             LogRepositoryItemChange(context, offRamp.eisextrnalauthnum, ExecuteCommandResults.None, RepositoryItemChangeType.Created);
                         }
-                        // The existing contract blob is overwritten in place under its current
-                        // number, so the off-ramp's blob number does not change.
+                        // An existing contract blob is overwritten in place under its current
+                        // number. Otherwise a new blob is created and its number is stored on the
+                        // off-ramp.
                         if(commandData.HasBlobStream(ContractBufferPropName))
                         {
-                            updateBlobFromProperty(ContractBufferPropName, offRamp.offrampcontractblobnum, commandData, dataAccess);
+                            if (offRamp.offrampcontractblobnum > 0)
+                            {
+                                updateBlobFromProperty(ContractBufferPropName, offRamp.offrampcontractblobnum, commandData, dataAccess);
+                            }
+                            else
+                            {
+                                offRamp.offrampcontractblobnum = insertBlobFromProperty(ContractBufferPropName, commandData, dataAccess);
+                            }
                         }
 
                     }
