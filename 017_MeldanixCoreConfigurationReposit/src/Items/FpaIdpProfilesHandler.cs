@@ -60,9 +60,9 @@ namespace Meldanix.Core.Configuration.Repository.Items
         {
             CommandValidationError error;
 
-            // Duplicate names are checked only on insert; updates and deletes pass validation
+            // Duplicate names are checked on insert and update; deletes pass validation
             // here.
-            if (command == RepositoryCommandType.InsertObject
+            if ((command == RepositoryCommandType.InsertObject || command == RepositoryCommandType.UpdateObject)
                 && IsUniqueNameViolation<fpaidpprofiles>(context, commandData, out error))
             {
                 return error;
