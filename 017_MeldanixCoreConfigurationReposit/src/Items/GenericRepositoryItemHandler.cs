@@ -46,8 +46,8 @@ namespace Meldanix.Core.Configuration.Repository.Items
 			{
 				try
 				{
-					// Unlike the typed handlers, no ID is passed to the item data here.
-					ServerRepositoryItemData data = new ServerRepositoryItemData();
+					// As in the typed handlers, the ID is passed to the item data here.
+					ServerRepositoryItemData data = new ServerRepositoryItemData(Convert.ToInt64(obj[_idColumnName]));
 					data.AddDataObject(obj);
 					dataList.AddItem(data);
 				}
