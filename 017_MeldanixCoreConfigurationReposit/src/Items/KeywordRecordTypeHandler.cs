@@ -53,11 +53,11 @@ namespace Meldanix.Core.Configuration.Repository.Items
 			// implementation.
 			if (relationshipKey == RelationshipKeys.Common.KeywordRecordType.KeywordType)
 			{
-				// The target column is taken from itemtypexkeyword while rows are loaded from
-				// keysetxkeytype, so both tables must keep the same KEYTYPENUM column name.
+				// Both the source and target columns are taken from keysetxkeytype, the table
+				// the rows are loaded from.
 				return CreateRelationshipList<keysetxkeytype>(relationshipKey, dataAccess,
 					keysetxkeytype.Columns.KEYSETTABLENUM,
-					itemtypexkeyword.Columns.KEYTYPENUM);
+					keysetxkeytype.Columns.KEYTYPENUM);
 			}
 			else
 			{
