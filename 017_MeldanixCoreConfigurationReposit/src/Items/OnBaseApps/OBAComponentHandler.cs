@@ -102,6 +102,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.OnBaseApps
             }
             catch (Exception)
             {
+                throw;
             }
 
             return itemDataList;
@@ -172,6 +173,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.OnBaseApps
             }
             catch (Exception)
             {
+                throw;
             }
 
             return relationshipItemDataList;
@@ -428,6 +430,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.OnBaseApps
                 using (var ms = new System.IO.MemoryStream(data, 0, data.Length))
                 {
                     ms.Write(data, 0, data.Length);
+                    ms.Position = 0;
                     System.Drawing.Image img = System.Drawing.Image.FromStream(ms, true);
                     img.Save(tempFile.FilePath);
                 }
@@ -561,8 +564,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.OnBaseApps
 
             // A value longer than the OBAVALUE column goes to obaresource. A shorter value deletes
             // any existing resource for the property, so a value that shrinks drops its overflow
-            // row. A null obavalue throws here.
-            if (property.obavalue.Length > obacomponentprop.Columns.OBAVALUE.CharLength)
+            // row. A null obavalue counts as a short value.
+            if (property.obavalue != null && property.obavalue.Length > obacomponentprop.Columns.OBAVALUE.CharLength)
             {
                 var resource = new obaresource();
                 resource.obacomppropnum = property.obacomppropnum;
