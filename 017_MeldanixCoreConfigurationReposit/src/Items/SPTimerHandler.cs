@@ -179,16 +179,16 @@ namespace Meldanix.Core.Configuration.Repository.Items
 
 			if (timer != null)
 			{
-				// Only the timer ID is remapped here; unlike create, parentnum is used as
-				// received.
+				// The timer ID and, for status step parents, the parent ID are remapped as in create.
 				timer.sptimernum = context.AllocateIDIfRequired(ItemType, 0, timer.sptimernum);
+                if (timer.parenttype == (long)SPTimerParentType.StatusStep)
+                    timer.parentnum = context.AllocateIDIfRequired(RepositoryItemType.StatusStep, 0, timer.parentnum);
 
 				Log(context.Session, String.Format("Updating settings for {0} ID {1}", (SPTimerParentType)timer.parenttype, timer.parentnum));
 
-				// A zero blob ID means the caller did not send it, so the blob ID already stored
-				// for this timer is used, and the settings overwrite that blob.
-				if (timer.obblobnum == 0)
-					timer.obblobnum = dataAccess.GetTimerBlobID(timer.sptimernum);
+				// The blob ID already stored for this timer is always used, and the settings
+				// overwrite that blob.
+				timer.obblobnum = dataAccess.GetTimerBlobID(timer.sptimernum);
 
 				TimerSettings settings = commandData.GetObject<TimerSettings>();
 
