@@ -286,8 +286,8 @@ namespace Meldanix.Core.Configuration.Repository.Items
 			if (ssDataObject != null)
 			{
 				ssDataObject.statusstepnum = context.AllocateIDIfRequired(ItemType, 0, ssDataObject.statusstepnum);
-				// Unlike create, the queue ID is remapped here under the status step item type.
-				ssDataObject.scanprocessxsqnum = context.AllocateIDIfRequired(ItemType, 0, ssDataObject.scanprocessxsqnum);
+				// As on create, the queue ID is remapped here under the custom process queue item type.
+				ssDataObject.scanprocessxsqnum = context.AllocateIDIfRequired(RepositoryItemType.ScanProcessXSQueue, 0, ssDataObject.scanprocessxsqnum);
 
 				Log(context.Session, string.Format("Updating settings for Status Step # '{0}'", ssDataObject.statusstepnum));
 
