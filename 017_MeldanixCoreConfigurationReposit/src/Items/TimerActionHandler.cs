@@ -217,9 +217,16 @@ namespace Meldanix.Core.Configuration.Repository.Items
                         var serializer = new DataContractSerializer(taSettings.GetType());
                         serializer.WriteObject(streamedSettings, taSettings);
                         streamedSettings.Position = 0;
-                        // Settings are overwritten in place in the existing blob rather than
-                        // creating a new one.
-                        dataAccess.UpdateTimerActionSettings(spta.obblobnum, streamedSettings);
+                        // Settings are overwritten in place in the existing blob; a new one is
+                        // created only when the timer action has none.
+                        if (spta.obblobnum == 0)
+                        {
+                            spta.obblobnum = dataAccess.InsertTimerActionSettings(streamedSettings);
+                        }
+                        else
+                        {
+                            dataAccess.UpdateTimerActionSettings(spta.obblobnum, streamedSettings);
+                        }
                     }
                 }
 
