@@ -740,7 +740,7 @@ namespace Meldanix.Core.Configuration.Repository.Items
                 element["ID"] = script.ID;
                 element["Name"] = script.Name;
                 element["IsWorkViewScript"] = true;
-                element["WorkViewEventType"] = (long)WorkViewEventType.LoadApplicationSession;
+                element["WorkViewEventType"] = (long)WorkViewEventType.GetExternalClassData;
                 yield return element;
             }
         }
