@@ -94,6 +94,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView.AlterQueryStruct
     {
         private data::rmattribute _newAttribute;
         private string _columnName;
+        private bool _columnsAdded;
 
         internal AddColumnQuery(WVClass wvClass, Meldanix.WorkView.IAttribute[] currentAttributes, Meldanix.WorkView.IAttribute[] newAttributes, string dataSourceName) :
             base(wvClass, currentAttributes, newAttributes, dataSourceName)
@@ -117,6 +118,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView.AlterQueryStruct
                 // If the first new attribute's column already exists, no columns are added at all.
                 if (!this.AdminDataAccess.CheckIfTableColumnExists(this.TableName, _columnName))
                 {
+                    _columnsAdded = true;
                     Common.Core.ServiceProvider
                         .GetRequiredService<IWorkViewTableFactory>().AddWorkViewObjectInstanceTableColumns(
                             DataSourceName, WVClass, CurrentAttributes.ToList(), NewAttributes.ToList());
@@ -147,6 +149,10 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView.AlterQueryStruct
                 //We are doing this because current attributes are required to drop them
                 //and since our rollback will logandignore the exception, it does not really
                 //matter if the current attributes don't exist for the table.
+                if (!_columnsAdded)
+                {
+                    return;
+                }
                 var mergedAttributes = CurrentAttributes.ToList();
                 // Columns are dropped without checking that they exist, unlike the other
                 // rollbacks.
