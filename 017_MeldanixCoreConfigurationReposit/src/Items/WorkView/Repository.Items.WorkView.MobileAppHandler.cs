@@ -269,6 +269,9 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 if (appProperty.mobileapppropid > -1000000L ||
                     propertiesInDb.Any(o => o.mobileappproperty == appProperty.mobileappproperty))
                 {
+                    rmmobileappprop existingProperty = propertiesInDb.FirstOrDefault(o => o.mobileappproperty == appProperty.mobileappproperty);
+                    if (appProperty.mobileapppropid <= -1000000L && existingProperty != null)
+                        appProperty.mobileapppropid = existingProperty.mobileapppropid;
                     //Update an existing MobileAppProps record
                     dataAccess.UpdateWVConfigurationObjectLegacy(appProperty, null, appProperty.ColumnValues.Select(o => o.ColumnName).ToArray());
                 }
