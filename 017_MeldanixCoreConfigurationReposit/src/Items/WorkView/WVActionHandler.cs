@@ -493,9 +493,9 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             }
             else if ((screenActions != null) && (screenActions.Count() >= 1))
             {
-                // This deletes by view ID alone, so links from other actions to the same view are
-                // removed as well.
-                IModifierQuery deleteQuery = Delete<rmscreenaction>.Where.Column(rmscreenaction.Columns.VIEWID).Equals.ConstantValue(viewID).EndQuery;
+                // This deletes by view ID and action ID, so links from other actions to the same
+                // view are kept.
+                IModifierQuery deleteQuery = Delete<rmscreenaction>.Where.Column(rmscreenaction.Columns.VIEWID).Equals.ConstantValue(viewID).And.Column(rmscreenaction.Columns.ACTIONID).Equals.ConstantValue(actionID).EndQuery;
                 dataAccess.DeleteWVConfigurationObjects<rmscreenaction>(deleteQuery, dataAccess.DataSourceName);
             }
 
