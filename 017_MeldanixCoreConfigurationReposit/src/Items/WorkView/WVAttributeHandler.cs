@@ -119,8 +119,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 query.Add(notEqualsZeroExpression);
                 foreach (rmattribute attribute in dataAccess.LoadAll2<rmattribute>(query, dataAccess.DataSourceName))
                 {
-                    RepositoryRelationshipItemData relationshipData = new RepositoryRelationshipItemData(attribute.rmmaskid);
-                    relationshipData.AddRelationship(attribute.datasetid);
+                    RepositoryRelationshipItemData relationshipData = new RepositoryRelationshipItemData(attribute.attributeid);
+                    relationshipData.AddRelationship(attribute.rmmaskid);
                     relationshipDataList.AddItem(relationshipData);
                 }
 
