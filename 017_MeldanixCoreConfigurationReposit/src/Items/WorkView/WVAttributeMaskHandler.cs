@@ -33,9 +33,9 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             //We must load all rmmaskdef first.  if we don't we will run into an exception about the same
             //connection being used at the same time.
             DynamicQuery rmmaskdefsQuery = new DynamicQuery();
-            // Only the MASKDEFID column is selected. Any other field, such as maskdefplaceholder
-            // used below, is whatever the loader leaves unset.
-            rmmaskdefsQuery.Add(Select.Columns(rmmaskdef.Columns.MASKDEFID).From<rmmaskdef>().End);
+            // Only the MASKDEFID and MASKDEFPLACEHOLDER columns are selected. Any other field is
+            // whatever the loader leaves unset.
+            rmmaskdefsQuery.Add(Select.Columns(rmmaskdef.Columns.MASKDEFID, rmmaskdef.Columns.MASKDEFPLACEHOLDER).From<rmmaskdef>().End);
             // The definitions are read once, before the mask loop opens its reader, so the two
             // queries never share the connection at the same time.
             IEnumerable<rmmaskdef> rmmaskdefs = dataAccess.LoadAll2<rmmaskdef>(rmmaskdefsQuery, dataAccess.DataSourceName);
