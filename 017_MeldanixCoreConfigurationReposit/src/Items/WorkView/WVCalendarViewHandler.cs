@@ -377,7 +377,13 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                         new Tuple<DatabaseColumn, List<long>>(rmcalendarxfilter.Columns.FILTERID, addedFilterIds));
                     if (idsToBeDeleted.Count > 0)
                     {
-                        dataAccess.DeleteWVConfigurationObjectByIDList<rmcalendarxfilter>(rmcalendarxfilter.Columns.FILTERID, idsToBeDeleted);
+                        foreach (long idToBeDeleted in idsToBeDeleted)
+                        {
+                            IModifierQuery deleteLinkQuery = Delete<rmcalendarxfilter>.Where.Column(rmcalendarxfilter.Columns.CALENDARVIEWID).Equals.
+                                ConstantValue(dbObject.calendarviewid)
+                                .And.Column(rmcalendarxfilter.Columns.FILTERID).Equals.ConstantValue(idToBeDeleted).EndQuery;
+                            dataAccess.DeleteWVConfigurationObjects<rmcalendarxfilter>(deleteLinkQuery, dataAccess.DataSourceName);
+                        }
                         filtersChanged = true;
                     }
                 }
@@ -425,6 +431,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             // filter link of the view in one call, and then the view's own type 33 security rows.
             dataAccess.DeleteWVConfigurationObject<rmcalendarxfilter>(rmcalendarxfilter.Columns.CALENDARVIEWID, dbObject.calendarviewid);
             DeleteSecurityEntries(dataAccess, 33L, dbObject.calendarviewid);
+            dataAccess.DeleteWVConfigurationObject<rmcalendarview>(rmcalendarview.Columns.CALENDARVIEWID, dbObject.calendarviewid);
         }
 
         /// <summary>
