@@ -1079,9 +1079,9 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 new Tuple<DatabaseColumn, List<long>>(rmclassdoctype.Columns.ITEMTYPENUM, docTypeIDList.ToList()));
             if (deletedList.Count > 0)
             {
-                // Rows to delete are removed by ITEMTYPENUM alone, not by class. The same document
-                // type is then also removed from any other class that links to it.
-                dataAccess.DeleteWVConfigurationObjectByIDList<rmclassdoctype>(rmclassdoctype.Columns.ITEMTYPENUM, deletedList);
+                // Rows to delete are removed by class and ITEMTYPENUM together, so other classes
+                // that link to the same document type keep their links.
+                dataAccess.DeleteWVConfigurationObjectByEqualAndInOperator<rmclassdoctype>(new WVWhereClause(rmclassdoctype.Columns.CLASSID, classId), new WVWhereClause(rmclassdoctype.Columns.ITEMTYPENUM, deletedList));
             }
 
             //Update or insert other values.
