@@ -977,12 +977,13 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 							// The incoming description of the matching description type is pointed
 							// at the ID already stored in the existing property's value, and the
 							// property keeps that value, so the old description row is updated in
-							// place. If the command carries no description of that type,
-							// FirstOrDefault yields null and the assignment below throws.
+							// place. If the command carries no description of that type, only the
+							// property value is kept.
 							var descriptionType = WorkViewUtilities.GetDescriptionTypeFromComponentProperty(propType);
 							var existingDescription = componentDescriptions.FirstOrDefault(o => o.descriptiontype == (int) descriptionType);
 							var existingId = Convert.ToInt64(existingProperty.value);
-							existingDescription.rmdescriptionid = existingId;
+							if (existingDescription != null)
+								existingDescription.rmdescriptionid = existingId;
 							property.value = existingProperty.value;
 						}
 					}
