@@ -509,10 +509,11 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValida
                 ColumnDefinition cd = tup.Item3;
                 WVClass wvClass = new WVClass(tup.Item2);
                 WVClass extWVClass = null;
+                IAttribute[] extClassAttributes = null;
                 if (wvClass.ExtendsClassID > 0)
                 {
                     extWVClass = new WVClass(_classByClassID.Execute<rmclass>(this.NewDataOperation(), wvClass.ExtendsClassID));
-                    IAttribute[] extClassAttributes = GetAllWVAttributesForClass(extWVClass.ID);
+                    extClassAttributes = GetAllWVAttributesForClass(extWVClass.ID);
                 }
 
                 IAttribute[] wvClassAttributes = GetAllWVAttributesForClass(wvClass.ID);
@@ -557,6 +558,15 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValida
                         }
                         if (addSuccess)
                         {
+                            try
+                            {
+                                UpdateExtensionClassView(wvClass, extWVClass, extClassAttributes, wvClassAttributes, ref logs);
+                            }
+                            catch (Exception)
+                            {
+                                WorkViewUtilities.IgnoreException();
+                                //Incase some issue with view creation no need to crash the operation
+                            }
                             logs.AppendLine(String.Format("column {0} added successfully to table {1}.", cd.ColumnName, tableName));
 
                         }
