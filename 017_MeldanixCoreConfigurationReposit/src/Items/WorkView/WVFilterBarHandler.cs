@@ -243,9 +243,9 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 }
             }
 
-            // Both deletes act on the application link table, keyed by the filter bar ID. The
-            // filter bar row itself is removed only after these links are cleared.
-            dataAccess.DeleteWVConfigurationObject<rmapplicationfilterbars>(rmfilterbaritem.Columns.FILTERBARID, objectId);
+            // These deletes remove the filter bar items and the application links, keyed by the
+            // filter bar ID. The filter bar row itself is removed only after these rows are cleared.
+            dataAccess.DeleteWVConfigurationObject<rmfilterbaritem>(rmfilterbaritem.Columns.FILTERBARID, objectId);
             dataAccess.DeleteWVConfigurationObject<rmapplicationfilterbars>(rmapplicationfilterbars.Columns.FILTERBARID, objectId);
 
             // Delete the main filter bar object
