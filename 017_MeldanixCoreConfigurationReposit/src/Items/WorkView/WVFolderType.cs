@@ -287,6 +287,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 
 
     [RepositoryCommand(RepositoryCommandType.WV_Folder_Insert)]
+    [RepositoryCommand(RepositoryCommandType.WV_Folder_Update)]
     [RepositoryCommand(RepositoryCommandType.WV_Folder_Delete)]
     [RepositoryCommand(RepositoryCommandType.WV_FolderType_UpdateSequence)]
     class WVFolderTypeHandler : WVRepositoryItemBase
