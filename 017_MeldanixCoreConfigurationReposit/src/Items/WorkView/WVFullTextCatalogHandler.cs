@@ -227,7 +227,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 List<long> previousIds = dataAccess.GetToBeDeletedIds<userghscatalog>(new Tuple<DatabaseColumn, object>(userghscatalog.Columns.HSCATALOGNUM, dbObject.hscatalognum), new Tuple<DatabaseColumn, List<long>>(userghscatalog.Columns.USERGROUPNUM, ids));
                 if (previousIds.Count > 0)
                 {
-                    dataAccess.DeleteWVConfigurationObjectByIDList<userghscatalog>(userghscatalog.Columns.USERGROUPNUM, previousIds);
+                    dataAccess.DeleteWVConfigurationObjectByEqualAndInOperator<userghscatalog>(new WVWhereClause(userghscatalog.Columns.HSCATALOGNUM, dbObject.hscatalognum), new WVWhereClause(userghscatalog.Columns.USERGROUPNUM, previousIds));
                 }
 
                 var usergCatlogList = dataAccess.GetcatlogUsergObjects(dbObject.hscatalognum, ids);
