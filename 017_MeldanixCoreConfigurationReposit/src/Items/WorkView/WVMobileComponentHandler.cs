@@ -536,10 +536,15 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 // A mobilecomppropid above -1000000 is treated as a row that already exists;
                 // values at or below it are placeholders that get a real ID from the context
                 // before insert. A row stored under the same componentproperty for this component
-                // also counts as existing, so the same property type is not inserted twice.
+                // also counts as existing and is updated under its stored ID, so the same property
+                // type is not inserted twice.
                 if (property.mobilecomppropid > -1000000 // Check if existing item
                 || inputPropSet.Any((o) => o.componentproperty == property.componentproperty)) //Check if already present
                 {
+                    if (property.mobilecomppropid <= -1000000)
+                    {
+                        property.mobilecomppropid = inputPropSet.First(o => o.componentproperty == property.componentproperty).mobilecomppropid;
+                    }
                     //Item already exists, update it.
                     IModifierQuery updQuery = Update<rmmobilecomponentprop>.Set
                                         .Column(rmmobilecomponentprop.Columns.COMPONENTPROPERTY).Equals.ConstantValue(property.componentproperty)

@@ -186,6 +186,10 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 // still updated when one with the same name already exists for this button.
                 if (property.mobilefabpropid > -1000000L || existingProps.Any(o => o.mobilefabproperty == property.mobilefabproperty))
                 {
+                    if (property.mobilefabpropid <= -1000000L)
+                    {
+                        property.mobilefabpropid = existingProps.First(o => o.mobilefabproperty == property.mobilefabproperty).mobilefabpropid;
+                    }
                     IModifierQuery query = Update<rmmobilefabprop>.Set.DataObject(property).Where
                     .Column(rmmobilefabprop.Columns.MOBILEFABPROPID).Equals.ConstantValue(property.mobilefabpropid)
                     .EndQuery;
@@ -193,8 +197,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 }
                 else
                 {
-                    // Only new properties get a database ID here; updated ones keep the ID they
-                    // arrived with.
+                    // Only new properties get a database ID here; updated ones keep their stored
+                    // ID.
                     property.mobilefabpropid = context.AllocateIDIfRequired(RepositoryItemType.WVMobileFloatingActionButtonProperty, 0, property.mobilefabpropid);
                     dataAccess.CreateWVConfigurationObject(property);
                 }
