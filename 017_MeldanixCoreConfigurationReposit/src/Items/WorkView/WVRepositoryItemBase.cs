@@ -39,6 +39,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         /// </summary>
         private static Dictionary<long, List<rmusergobject>> _mapObjecTypeToUserGroupList = null;
 
+        private static readonly object _masterMapLock = new object();
+
         /// <summary>
         /// Clears the cached security items. Intended primarily to be called by repository items in their ClearRepositoryData method.
         /// </summary>
@@ -122,12 +124,13 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         /// <param name="dataAccess">the data access object to use to query WorkView</param>
         private static Dictionary<long, List<rmusergobject>> getSecurityMasterMaps(IWVRepositoryDataAccess dataAccess)
         {
-            // The cache is filled lazily, one time, with every row of every type. The field is
-            // static and unsynchronized, so concurrent first calls can each build and assign their
-            // own map.
+            // The cache is filled lazily, one time, with every row of every type. The map is
+            // built under a lock and published only once it is complete.
+            lock (_masterMapLock)
+            {
             if (_mapObjecTypeToUserGroupList == null)
             {
-                _mapObjecTypeToUserGroupList = new Dictionary<long, List<rmusergobject>>();
+                var newMap = new Dictionary<long, List<rmusergobject>>();
                 // Ordering by type lets the loop below group rows by watching for a change in
                 // type. If the order were dropped, a type could reappear after another type, and
                 // Dictionary.Add would throw on the duplicate key.
@@ -143,12 +146,14 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                     {
                         lastType = item.rmobjecttype;
                         currentList = new List<rmusergobject>();
-                        _mapObjecTypeToUserGroupList.Add(lastType, currentList);
+                        newMap.Add(lastType, currentList);
                     }
                     currentList.Add(item);
                 }
+                _mapObjecTypeToUserGroupList = newMap;
             }
             return _mapObjecTypeToUserGroupList;
+            }
         }
 
         /// <summary>
