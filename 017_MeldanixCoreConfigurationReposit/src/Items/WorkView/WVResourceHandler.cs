@@ -97,7 +97,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 {
                     //Init the resource data from the db
                     rmresource dbRes = wvDataAccess.GetWVConfigurationObjectByID<rmresource>((string)rmresource.Columns.RESOURCEID, res.resourceid);
-                    res.resourcedata = dbRes.resourcedata;
+                    res.resourcedata = dbRes != null ? dbRes.resourcedata : null;
                 }
             }
             else
