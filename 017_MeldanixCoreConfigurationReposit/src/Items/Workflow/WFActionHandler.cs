@@ -98,7 +98,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
                     {
                         if ( !Guid.TryParse( effRecord.addintypeid, out addInId ) )
                         {
-                            addInId = WorkflowUtils.GetActionTypeID( default( ActionType ) );
+                            addInId = WorkflowUtils.GetActionTypeID( ActionType.DocumentUrls );
                         }
                     }
                     else
