@@ -254,9 +254,14 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 
                         var newConfigNumber = databaseAccess.InsertExternalSQLConfiguartion(0, sqlConfig);
                         role.approvalrolesourceid = newConfigNumber;
+                        foreach (var parameter in commandData.GetDataObjects<externalconfigsqlparam>())
+                        {
+                            databaseAccess.InsertParameterToApprovalRoleSQL(role.approvalrolesourceid,
+                                parameter);
+                        }
                     }
-                    // On add, only the configuration row is written; parameters sent with the
-                    // command are not inserted on this path.
+                    // On add, the configuration row and the parameters sent with the command are
+                    // inserted under the new configuration id.
                     databaseAccess.Insert(role);
                     break;
                 case RepositoryCommandType.UpdateWfApprovalRole:
@@ -272,8 +277,9 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
                                 oldApprovalRole.approvalrolesourceid);
                             // The old configuration is deleted first and its id is kept on the
                             // role so the insert below can reuse it; if the new source is not
-                            // external, the role still points at this deleted id.
-                            role.approvalrolesourceid = oldApprovalRole.approvalrolesourceid;
+                            // external, the role keeps its own new source id.
+                            if (sqlConfig != null)
+                                role.approvalrolesourceid = oldApprovalRole.approvalrolesourceid;
                         }
 
                         if (sqlConfig != null)
