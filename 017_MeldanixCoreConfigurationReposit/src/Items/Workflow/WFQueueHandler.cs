@@ -1034,9 +1034,6 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
                     AddProperty(propsList, dbObject.statenum, "PreAssignmentWorkTaskListID", preAssignTasklistId);
                     AddProperty(propsList, dbObject.statenum, "PostAssignmentWorkTaskListID", postAssignTasklistId);
 
-                    // This replaces the results object created at the top of the method. The
-                    // task-list creations are logged into the new one and then returned.
-                    results = new ExecuteCommandResults();
                     LogRepositoryItemChange(context, RepositoryItemType.TaskList, preAssignTasklistId, results, RepositoryItemChangeType.Created);
                     LogRepositoryItemChange(context, RepositoryItemType.TaskList, postAssignTasklistId, results, RepositoryItemChangeType.Created);
                 }
