@@ -288,7 +288,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 					// copy is refreshed as well.
 					if (service.OnPreDatabaseSaveConfiguration(preDatabaseSaveConfigurationArgs))
 					{
-						context.RefreshClientTaskConfiguration(new ItemID(RepositoryItemType.Action, dbObject.rulenum), taskConfiguration);
+						context.RefreshClientTaskConfiguration(new ItemID(RepositoryItemType.Rule, dbObject.rulenum), taskConfiguration);
 					}
 				}
 				// If a type has no typed configuration, add and import-copy still succeed and skip
