@@ -158,7 +158,7 @@ internal class WFTransitionHandler : WFRepositoryItemBase
         // The transition, its life cycle, both states, both task lists and the rule list are
         // mapped before any write, so all references use allocated IDs.
         dbObject.transitnum = context.AllocateIDIfRequired(RepositoryItemType.Transition, 0L, dbObject.transitnum);
-        dbObject.lcnum = context.AllocateIDIfRequired(RepositoryItemType.Scope, 0L, dbObject.lcnum);
+        dbObject.lcnum = context.AllocateIDIfRequired(RepositoryItemType.LifeCycle, 0L, dbObject.lcnum);
         dbObject.statenumfrom = context.AllocateIDIfRequired(RepositoryItemType.State, 0L, dbObject.statenumfrom);
         dbObject.statenumto = context.AllocateIDIfRequired(RepositoryItemType.State, 0L, dbObject.statenumto);
         dbObject.preactionlistnum = context.AllocateIDIfRequired(RepositoryItemType.TaskList, 0L, dbObject.preactionlistnum);
