@@ -469,8 +469,14 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 			}
 			RecordChange(RepositoryItemChanged.FromCommand<Schema.wfevent>(RepositoryItemType.WorkflowEventBlock, ChangeType.Deleted, eventNum, objectName, migrationItemType));
 
-			// A missing event leaves dbObject null here, so this dereference throws even though
-			// the change was already recorded above. A positive scopetype means the event belongs
+			// A missing event leaves dbObject null here, so there is nothing left to delete once
+			// the change has been recorded above.
+			if (dbObject == null)
+			{
+				return;
+			}
+
+			// A positive scopetype means the event belongs
 			// to a lifecycle or queue and gets a plain row delete; zero or below goes through the
 			// API delete for system events.
 			if (dbObject.scopetype > 0)
