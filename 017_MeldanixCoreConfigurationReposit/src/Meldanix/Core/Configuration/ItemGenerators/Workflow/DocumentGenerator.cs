@@ -163,11 +163,12 @@ namespace Meldanix.Core.Configuration.ItemGenerators.Workflow
                 }
 
                 Keyword aKeywordToAdd = keyType.CreateKeyword(session);
-                // Currency and float values come from the normalized path, because
+                // Currency, float and date values come from the normalized path, because
                 // GenerateConfiguredValue formats non-alphanumeric values in the invariant storage
                 // format. Other types are parsed as localized strings, which is why alphanumeric
                 // dates use the session formats.
-                if (keyType.DataType == KeywordDataType.Currency || keyType.DataType == KeywordDataType.Float)
+                if (keyType.DataType == KeywordDataType.Currency || keyType.DataType == KeywordDataType.Float
+                    || keyType.DataType == KeywordDataType.Date || keyType.DataType == KeywordDataType.DateTime)
                 {
                     if (keyType.DataType == KeywordDataType.Currency)
                     {
