@@ -73,6 +73,7 @@ static internal class RepositoryItemFactory
                 // Inherited item attributes count, but command attributes below are read without
                 // inheritance.
                 var typeItemAttributes = type.GetCustomAttributes(typeof(RepositoryItemAttribute), true).Cast<RepositoryItemAttribute>();
+                bool commandsRegistered = false;
                 foreach (RepositoryItemAttribute repositoryItemAttribute in typeItemAttributes)
                 {
                     RepositoryItemBase instanceOfType;
@@ -92,7 +93,10 @@ static internal class RepositoryItemFactory
                     // item type abort initialization and leave both maps null.
                     itemType2RepositoryItemHandler.Add(repositoryItemAttribute.ItemType, instanceOfType);
 
-                    var repositoryCommandAttributes = type.GetCustomAttributes(typeof(RepositoryCommandAttribute), false).Cast<RepositoryCommandAttribute>();
+                    var repositoryCommandAttributes = commandsRegistered
+                        ? Enumerable.Empty<RepositoryCommandAttribute>()
+                        : type.GetCustomAttributes(typeof(RepositoryCommandAttribute), false).Cast<RepositoryCommandAttribute>();
+                    commandsRegistered = true;
                     foreach (RepositoryCommandAttribute repositoryCommandAttribute in repositoryCommandAttributes)
                     {
                         if (!itemType2CommandHandlerMap.TryGetValue(repositoryCommandAttribute.RepositoryItemType,
@@ -131,9 +135,9 @@ static internal class RepositoryItemFactory
             }
 
             // Published last so no reader sees a partially filled map; the handler map is assigned
-            // first, so a reader passing the fast-path check may still find the command map null.
-            _itemType2RepositoryItemHandler = itemType2RepositoryItemHandler;
+            // last, so a reader passing the fast-path check finds the command map set.
             _itemType2CommandHandlerMap = itemType2CommandHandlerMap;
+            _itemType2RepositoryItemHandler = itemType2RepositoryItemHandler;
 
         }
     }
