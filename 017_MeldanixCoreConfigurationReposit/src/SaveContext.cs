@@ -212,7 +212,7 @@ namespace Meldanix.Core.Configuration.Repository
         public Tdataaccess GetDataAccess<Tdataaccess>() where Tdataaccess : DataAccessBase
         {
             // Instances are cached per type for the life of the context, or until
-            // CreateTransaction clears the cache. Whether a new instance gets the transaction
+            // CreateTransaction or CommitTransaction clears the cache. Whether a new instance gets the transaction
             // depends on whether one was active at its first request.
             DataAccessBase dataAccess;
             var dataAccessType = typeof(Tdataaccess);
@@ -291,12 +291,14 @@ namespace Meldanix.Core.Configuration.Repository
                 throw new InvalidOperationException("There is no active transaction");
             }
 
-            // After the commit the field is reset to null. Later GetDataAccess cache misses then
-            // create objects without a transaction, while objects already cached keep the ones
-            // built with it.
+            // After the commit the field is reset to null and the data-access cache is cleared.
+            // Later GetDataAccess calls then create objects without a transaction. The shared
+            // database context lets go of the finished transaction by itself.
             _transaction.Commit();
             _transaction.Dispose();
             _transaction = null;
+            _type2DataAccess.Clear();
+            _type2DataAccess.Add(typeof(RepositoryDataAccess), _repositoryDataAccess);
         }
 
         ///<summary>

@@ -212,7 +212,8 @@ namespace Oracle.ManagedDataAccess.Client
         }
 
         public override IsolationLevel IsolationLevel { get; }
-        protected override DbConnection DbConnection => _connection;
+        // No connection once the transaction has ended, as ADO.NET providers report it.
+        protected override DbConnection DbConnection => _connection.Transaction == this ? _connection : null;
 
         public override void Commit() => End(() => _transaction.Commit());
 
