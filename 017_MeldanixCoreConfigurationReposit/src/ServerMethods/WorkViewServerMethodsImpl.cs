@@ -1054,7 +1054,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
             private static IQuery _queryDataSetAttributeReference = Select.Columns(Schema.rmdataset.Columns.DATASETID, Schema.rmdataset.Columns.DATASETNAME)
 				.From<Schema.rmdataset>()
 				  .LeftOuterJoin<Schema.rmdatasetvalue>().On.Column(Schema.rmdatasetvalue.Columns.DATASETID).Equals.Column(Schema.rmdataset.Columns.DATASETID)
-				   .LeftOuterJoin<Schema.rmattribute>().On.Column(Schema.rmattribute.Columns.DATASETID).Equals.Column(Schema.rmdatasetvalue.Columns.DSVALUEID)
+				   .LeftOuterJoin<Schema.rmattribute>().On.Column(Schema.rmattribute.Columns.DATASETID).Equals.Column(Schema.rmdatasetvalue.Columns.DATASETID)
 				.Where.Column(Schema.rmattribute.Columns.ATTRIBUTEID).Equals.Value.EndQuery;
 
             /// <summary>
@@ -1356,10 +1356,10 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
 
                 foreach (AggregateDataObject aggdo in _queryOTPSubFiltersAttributeReference.ExecuteList(NewDataOperation(), attributeIdParam))
                 {
-                    Schema.rmotpsection otpSection = aggdo.GetDataObject<Schema.rmotpsection>();
-                    if (!otpSectionList.Any(p => p.ID == otpSection.sectionid))
+                    Schema.rmsubfilter subFilter = aggdo.GetDataObject<Schema.rmsubfilter>();
+                    if (!otpSectionList.Any(p => p.ID == subFilter.subfilterid))
                     {
-                        AttributeRelatedInfoBase customObject = new AttributeRelatedInfoBase(otpSection.sectionid, otpSection.rmtitle);
+                        AttributeRelatedInfoBase customObject = new AttributeRelatedInfoBase(subFilter.subfilterid, subFilter.subfiltername);
                         otpSectionList.Add(customObject);
                     }
                 }
@@ -1402,6 +1402,8 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                     // default value; for example "S[42]" gives 42.
                     int bracketPosition = defaultValue.IndexOf("[");
                     int lastBracketPosition = defaultValue.IndexOf("]");
+                    if (bracketPosition < 0 || lastBracketPosition <= bracketPosition)
+                        return sequenceList;
                     defaultValue = defaultValue.Substring(bracketPosition + 1, lastBracketPosition - bracketPosition - 1);
                     long sequenceId = Convert.ToInt64(defaultValue);
                     Schema.rmsequences sequences = _querySequenceAttributeReferenceByrmSequence.Execute<Schema.rmsequences>(dataOperation, sequenceId);
@@ -2259,10 +2261,10 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                 {
                     // The server is created first and the login mapped afterwards; the login call
                     // needs the server to exist.
-                    string storedProcedureQuery = string.Format("exec sp_addlinkedserver {0}, {1}, {2}", name, p, source);
+                    string storedProcedureQuery = string.Format("exec sp_addlinkedserver @server = {0}, @srvproduct = N'', @provider = {1}, @datasrc = {2}", name, p, source);
                     data.ExecuteReader(new CompiledOperation(storedProcedureQuery));
 
-                    storedProcedureQuery = string.Format("exec sp_addlinkedsrvlogin {0}, {1}, {2}", name, userid, password);
+                    storedProcedureQuery = string.Format("exec sp_addlinkedsrvlogin @rmtsrvname = {0}, @useself = 'FALSE', @locallogin = NULL, @rmtuser = {1}, @rmtpassword = {2}", name, userid, password);
                     data.ExecuteNonQuery(storedProcedureQuery);
                 }
                 catch (Exception ex)
