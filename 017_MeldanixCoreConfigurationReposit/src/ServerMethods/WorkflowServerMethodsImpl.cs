@@ -309,6 +309,8 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
 
         public bool UpdateReferencesToLifeCycleAndQueues(long ignoreItemsInLifeCycleID, Dictionary<ItemID, ItemID> oldId2NewID)
         {
+            ServiceProvider.GetRequiredService<IPermissionService>().VerifyCanConfigureWorkflow(_session);
+
             var wfDataAccess = new WFRepositoryDataAccess(new RepositoryDataAccess(_session));
 
             var lifecycleUpdated = wfDataAccess.UpdateReferencesInActions(ignoreItemsInLifeCycleID, oldId2NewID);
@@ -455,7 +457,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                         {
                             var retrieval = Factory.GetRetrieval(_session);
                             using(_session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.DocumentPages))
-                            using(var sr = new StreamReader(retrieval.GetStream(doc.LatestRevision.Renditions.Default.Pages[0])))
+                            using(var sr = new StreamReader(retrieval.GetStream(rendition.Pages[0])))
                             {
                                 return sr.ReadToEnd();
                             }
