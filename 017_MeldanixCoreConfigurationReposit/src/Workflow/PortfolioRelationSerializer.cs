@@ -72,6 +72,7 @@ namespace Meldanix.Core.Configuration.Repository.Workflow
                 AddValue<long>("NumLeftParenthesis", (o) => o.numleftparens).
                 AddValue<long>("NumRightParenthesis", (o) => o.numrightparens).
                 AddValue<long>("Connector", (o) => o.connector).
+                AddValue<long>("SequenceNumber", (o) => o.seqnum).
                 CreateSerializer();
 
             public static Meldanix.Types.Element Serialize(portfoliorelmapping mapping)
@@ -115,8 +116,7 @@ namespace Meldanix.Core.Configuration.Repository.Workflow
                 mapping.numrightparens = Convert.ToInt64(element["NumRightParenthesis"]);
                 mapping.connector = Convert.ToInt64(element["Connector"]);
                 mapping.flags = Convert.ToInt64(element["Flags"]);
-                // SequenceNumber is read here but Serialize never writes it, so an element
-                // produced by Serialize will not carry it back in.
+                // SequenceNumber is written by Serialize and read back here to keep mapping order.
                 mapping.seqnum = Convert.ToInt64(element["SequenceNumber"]);
 
                 return mapping;
