@@ -11,6 +11,7 @@ namespace Meldanix.Core.Healthcare.Caching
 	internal sealed class CodedEntryCache : BaseCache<long, CodedEntry>
 	{
 		readonly ICodedEntryDataAccess _dataAccess;
+		readonly System.Collections.Concurrent.ConcurrentDictionary<CodedEntryType, bool> _loadedTypes = new System.Collections.Concurrent.ConcurrentDictionary<CodedEntryType, bool>();
 
 		public CodedEntryCache(ICodedEntryDataAccess dataAccess)
 		{
@@ -29,14 +30,13 @@ namespace Meldanix.Core.Healthcare.Caching
 		}
 
 		/// <summary>
-		/// If any entry of this type is already cached, only the cached entries are returned. If a
-		/// single entry was cached earlier by ID, that one entry may hide the other entries of the
-		/// same type. Otherwise the full list is loaded and cached.
+		/// If the full list of this type was loaded before, the cached entries are returned.
+		/// Otherwise the full list is loaded and cached.
 		/// </summary>
 		public System.Collections.Generic.IEnumerable<CodedEntry> GetCodedEntriesByType(CodedEntryType codedEntryType)
 		{
 			var localCodedEntries = _itemByIDLookup.Values.Where(c => c.CodedEntryID == codedEntryType).ToList();
-			if (localCodedEntries.Any())
+			if (_loadedTypes.ContainsKey(codedEntryType))
 			{
 				return localCodedEntries;
 			}
@@ -45,6 +45,7 @@ namespace Meldanix.Core.Healthcare.Caching
 			{
 				_itemByIDLookup.TryAdd(GetIndexForItem(entry), entry);
 			}
+			_loadedTypes.TryAdd(codedEntryType, true);
 			return entries;
 		}
 	}
