@@ -159,7 +159,6 @@ namespace Meldanix.Core.Healthcare
             var displayColumn = DisplayColumn.FromChartMetaDataType(ChartMetaDataType.PatientName, Strings.GetString("STR_RC_NAME"));
             displayColumn.DisplayOrder = 0;
             displayColumns.Add(displayColumn);
-            displayColumns.Add(displayColumn);
 
             return displayColumns;
         }
