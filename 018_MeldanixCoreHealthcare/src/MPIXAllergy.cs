@@ -237,9 +237,8 @@ namespace Meldanix.Core.Healthcare
                 {
                     string leftValue = (string)left.getChartMetadataValue(chartMetaDataType);
                     string rightValue = (string)right.getChartMetadataValue(chartMetaDataType);
-                    // A null string on the left side throws here, so every string field must be
-                    // non-null for sorting to work.
-                    int result = leftValue.CompareTo(rightValue);
+                    // A null string sorts before any non-null string.
+                    int result = string.Compare(leftValue, rightValue);
                     if (false == sortAscending)
                     {
                         // Negating the result reverses the order. For example, 1 becomes -1.
