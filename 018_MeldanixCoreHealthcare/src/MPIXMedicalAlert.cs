@@ -169,9 +169,9 @@ namespace Meldanix.Core.Healthcare
                 {
                     string leftValue = (string)left.getChartMetadataValue(chartMetaDataType);
                     string rightValue = (string)right.getChartMetadataValue(chartMetaDataType);
-                    // A null string on the left side throws here, so a missing remark or observer
-                    // breaks the sort.
-                    int result = leftValue.CompareTo(rightValue);
+                    // A null string sorts before any other value, so a missing remark or observer
+                    // does not break the sort.
+                    int result = string.Compare(leftValue, rightValue);
                     if (false == sortAscending)
                     {
                         // Negating the result reverses the order for descending sorts.
