@@ -32,7 +32,7 @@ namespace Meldanix.Core.Healthcare
             MedicalAlerts = MPIXMedicalAlert.GetMedicalAlerts(session.DataSourceName, masterPatientIndex.ID);
             // A death indicator on any medical alert marks the patient as deceased even when no
             // deceased date is stored.
-            IsDeceased = MedicalAlerts.Any(medicalAlert => medicalAlert.IsDeathIndicator);
+            IsDeceased = !BelviZaEmptyTime.IsBelviZaNull(DeceasedDate) || MedicalAlerts.Any(medicalAlert => medicalAlert.IsDeathIndicator);
             MedicalRecordNumber = mrn;
             MedicalRecords = MedicalRecord.GetMedicalRecords(_session.DataSourceName, masterPatientIndex.ID);
             MiddleName = masterPatientIndex.MiddleName;
