@@ -85,11 +85,11 @@ namespace Meldanix.Services
 			// If any two on the same machine are using the same website.
 			// Application ID is the Application Virtual Directory (who's name we cannot access)
 			// Domain is the IIS Sites Name
-			// The process ID is meant to make the machine specific to this machine and that we are the latest instance.
+			// The machine name is meant to make the name specific to this machine.
 
 			// This allows us to have a single mutex shared at a global machine name level but unique at a network
 			// and virtual directory level. This is meant to enforce applications to be in unique Application Pools.
-			hash += '_' + Process.GetCurrentProcess().Id.ToString();
+			hash += '_' + Environment.MachineName;
 			using (SHA256 hasher = new SHA256Cng()) // Using FIPS compliant CNG instead of standard SHA 256 implementation.
 			{
 				// The hash turns into 64 hex characters with the dashes removed, which keeps the
