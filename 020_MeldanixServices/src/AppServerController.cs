@@ -58,8 +58,8 @@ namespace Meldanix.Services
 			return new HttpResponseMessage()
 			{
 				Content = new ObjectContent<string>(System.Convert.ToString(isAlive), 
-					negotiationResult.Formatter, 
-					negotiationResult.MediaType.MediaType) 
+					formatter, 
+					"application/json") 
 			};
 		}
 	}

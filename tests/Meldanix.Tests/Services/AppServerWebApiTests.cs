@@ -30,5 +30,21 @@ namespace Meldanix.Tests.Services
                 Assert.Equal("\"False\"", response.Content.ReadAsStringAsync().Result);
             }
         }
+
+        [Fact]
+        public void IsAliveAnswersWithTheJsonContentType()
+        {
+            var config = new HttpConfiguration();
+            WebApiConfig.Register(config);
+            config.EnsureInitialized();
+            using (var server = new HttpServer(config))
+            using (var client = new HttpMessageInvoker(server))
+            {
+                var request = new HttpRequestMessage(HttpMethod.Get, "http://localhost/api/AppServer/IsAlive/NoSuchDataSource");
+                HttpResponseMessage response = client.SendAsync(request, CancellationToken.None).Result;
+
+                Assert.Equal("application/json", response.Content.Headers.ContentType.MediaType);
+            }
+        }
     }
 }
