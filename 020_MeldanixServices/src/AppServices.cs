@@ -390,7 +390,10 @@ namespace Meldanix.Services
             // Token removal runs as one background task per configured connection string. The
             // tasks are not awaited, so this method returns before removal finishes and any
             // exception stays inside its task.
-            _sessions.Remove(sessionId);
+            lock (_syncObject)
+            {
+                _sessions.Remove(sessionId);
+            }
 
             foreach (ConnectionStringSettings connectionString in ConfigurationManager.ConnectionStrings) {
                 // Each task captures its own loop item, because a foreach variable is fresh on
