@@ -52,8 +52,6 @@ namespace Meldanix.Services
                 resp.RequestMessage = _request;
                 resp.Headers.Location = _redirectUri;
                 resp.ReasonPhrase = HttpStatusCode.Redirect.ToString();
-                // Any Authorization header is stripped from the redirect response.
-                resp.Headers.Remove("Authorization");
             }
             else
             {            
