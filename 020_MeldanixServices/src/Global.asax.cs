@@ -214,7 +214,7 @@ namespace Meldanix.Services
             SecurityServerChannelSinkProvider securityProvider = new SecurityServerChannelSinkProvider();
             BinaryServerFormatterSinkProvider binaryProvider = new BinaryServerFormatterSinkProvider();
 
-            binaryProvider.TypeFilterLevel = RemotingSerialization.TypeFilterLevel.Full;
+            binaryProvider.TypeFilterLevel = RemotingSerialization.TypeFilterLevel.Low;
 
             securityProvider.Next = binaryProvider;
 
