@@ -209,10 +209,9 @@ namespace Meldanix.Services
 
             private void ReadBody(HttpContext httpContext)
             {
-                using (var stream = httpContext.Request.InputStream)
-                {
-                    _body = new StreamReader(stream, httpContext.Request.ContentEncoding).ReadToEnd();
-                }
+                var stream = httpContext.Request.InputStream;
+                _body = new StreamReader(stream, httpContext.Request.ContentEncoding).ReadToEnd();
+                stream.Position = 0;
             }
 
             public override AuthenticationContextBase AuthenticationContext
@@ -270,7 +269,7 @@ namespace Meldanix.Services
                 try
                 {
                     // Fall back to JSON deserialization as necessary
-                    if (value == null && contentType == "application/json")
+                    if (value == null && contentType != null && string.Equals(contentType.Split(';')[0].Trim(), "application/json", StringComparison.OrdinalIgnoreCase))
                     {
                         Dictionary<string, string> requestDictionary = new JavaScriptSerializer().Deserialize<Dictionary<string, string>>(_body);
                         if (requestDictionary != null && requestDictionary.ContainsKey(name))

@@ -233,6 +233,21 @@ namespace Meldanix.Tests.Services
         }
 
         [Fact]
+        public void ARoutedJsonRequestWithACharsetGivesItsParametersAndItsBody()
+        {
+            const string json = "{\"name\":\"value\"}";
+            var request = new WorkerRequest("POST", "/HttpServiceHandler.ashx", "", Encoding.UTF8.GetBytes(json),
+                new Dictionary<string, string> { ["Content-Type"] = "application/json; charset=utf-8" });
+            // The context HttpServiceHandler.ProcessRequest hands its router.
+            var context = (HttpServiceContext)Activator.CreateInstance(
+                typeof(HttpServiceHandler).GetNestedType("WebServiceContext", System.Reflection.BindingFlags.NonPublic),
+                new object[] { new AuthenticationContext(new BlankAuthenticator(), false), new HttpContext(request) });
+
+            Assert.Equal("value", context.Get("name"));
+            Assert.Equal(json, new StreamReader(context.Request.Stream).ReadToEnd());
+        }
+
+        [Fact]
         public void ARegisteredRouteAsksForAuthenticationAndAnUnregisteredOneIsNotFound()
         {
             // Global's start lets the registry find a handler type named with its part's assembly.
