@@ -50,12 +50,11 @@ namespace Meldanix.Services
                 string webConfigPath = Path.Combine( request.PhysicalApplicationPath, WebConfigName );
 
                 var settings = new XmlReaderSettings { XmlResolver = null };
+                // configure the reader to disable XXE
                 settings.DtdProcessing = DtdProcessing.Ignore;
 
                 using ( XmlReader reader = XmlReader.Create( webConfigPath, settings ) )
                 {
-                    // configure the reader to disable XXE
-                    reader.Settings.DtdProcessing = DtdProcessing.Ignore;
 
                     string serverSoftware = request.ServerVariables["SERVER_SOFTWARE"];
                     if ( string.Compare( IIS7, serverSoftware, true ) == 0 ||
