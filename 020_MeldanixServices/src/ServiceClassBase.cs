@@ -156,7 +156,7 @@ namespace Meldanix.Services
 		public object this[string key, Cache.CacheScope scope]
 		{
 			get { return Cache.Current.GetItem(_type, key, scope); }
-			set { Cache.Current.SetItem(_type, key, scope); }
+			set { Cache.Current.SetItem(_type, key, value, scope); }
 		}
 	}
 }
