@@ -85,7 +85,10 @@ namespace Meldanix.Services
             throw new Exception("Authentication requires service provider.");
           }
 
-          request.AuthenticationToken = authentication;
+          if (request != null)
+          {
+            request.AuthenticationToken = authentication;
+          }
         }
       }
       catch (Exception ex)
