@@ -259,13 +259,13 @@ namespace Meldanix.Services.Web {
 			public DateTime LastModifiedDate {
 				get {
 					string str = _headers.Get("Last-Modified");
-					// Parsed with the current culture, matching the culture-dependent ToString
-					// used by the setter.
-					return str != null ? DateTime.Parse(str) : default(DateTime);
+					// Parsed with the invariant culture, matching the HTTP date format written
+					// by the setter.
+					return str != null ? DateTime.Parse(str, CultureInfo.InvariantCulture) : default(DateTime);
 				}
 				set
 				{
-					string changedValue = Convert.ToString(value.ToString());
+					string changedValue = value.ToUniversalTime().ToString("R", CultureInfo.InvariantCulture);
 					_headers["Last-Modified"] = (changedValue);
 				}
 			}
