@@ -156,6 +156,10 @@ namespace Meldanix.Unity
                     if( remove )
                     {
                         removedItem = RemoveCacheItem( key );
+                        if( ReferenceEquals( removedItem, value ) )
+                        {
+                            removedItem = null;
+                        }
                     }
                     Items.Add( key, value );
                 }
