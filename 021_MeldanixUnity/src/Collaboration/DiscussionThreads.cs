@@ -71,6 +71,7 @@ namespace Meldanix.Unity.Collaboration
                 // Load the next page of threads
                 var nextPage = Application.CoreContext.CollaborationServiceAccess.PagingServiceAccess.GetNextPage(PagingGuid, PageSize);
                 CachedItems.AddRange(nextPage);
+                NumberOfItemsRetrieved += nextPage.Count;
 
                 return nextPage.Count;
             }
@@ -79,7 +80,7 @@ namespace Meldanix.Unity.Collaboration
             CachedItems.AddRange(_initialDiscussionThreads);
             // Cleared so that the next call goes to the server for the next page.
             _initialDiscussionThreads = null;
-            // Only the initial page adds to NumberOfItemsRetrieved in this method.
+            // Each page adds to NumberOfItemsRetrieved in this method.
             NumberOfItemsRetrieved += numResults;
             return numResults;
         }
