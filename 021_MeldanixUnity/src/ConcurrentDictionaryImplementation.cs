@@ -95,12 +95,11 @@ namespace Meldanix.Unity
         }
 
         /// <summary>
-        /// Enumerates the live dictionary without the lock; concurrent writes can make the
-        /// enumerator throw.
+        /// Enumerates a snapshot copy taken under the lock, so later changes do not affect it.
         /// </summary>
         public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator()
         {
-            return this._dictionary.GetEnumerator();
+            lock( this._lockObject ) { return this._dictionary.ToList().GetEnumerator(); }
         }
 
         public bool Remove( TKey key )
