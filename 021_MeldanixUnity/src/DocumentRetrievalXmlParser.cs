@@ -179,7 +179,7 @@ namespace Meldanix.Unity
                 // Moves from the element onto its text node. Every Parse below reads reader.Value
                 // from that node.
                 reader.Read();
-                if (reader.NodeType != XmlNodeType.EndElement || string.Compare(reader.LocalName, "KeywordRelation", true, CultureInfo.InvariantCulture) != 0)
+                if (reader.NodeType != XmlNodeType.EndElement || string.Compare(reader.LocalName, "QueryKeyword", true, CultureInfo.InvariantCulture) != 0)
                 {
                     switch (kwdType.DataType)
                     {
@@ -237,9 +237,13 @@ namespace Meldanix.Unity
                             throw new InvalidOperationException(string.Format("Unexpected data type: {0}", kwdType.DataType));
                     }
                 }
+                else
+                {
+                    // An element with no text gives a blank keyword, as CreateKeyword does for
+                    // empty alphanumeric text.
+                    keyword = kwdType.CreateBlankKeyword();
+                }
 
-                // The returned Key can be null when the node after the element fails the
-                // end-element check above.
                 return new XmlQueryKeyword(keyword, kwdOperator, kwdRelation);
             }
 
