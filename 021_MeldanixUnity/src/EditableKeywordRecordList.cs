@@ -39,8 +39,8 @@ namespace Meldanix.Unity
             set
             {
                 // Assigning a value equal to the stand-alone record is silently ignored.
-                // Overwriting the stand-alone slot itself with another record is not blocked.
-                if (!object.Equals(_standAloneRecord, value))
+                // Overwriting the stand-alone slot itself with another record is also ignored.
+                if (!object.Equals(_standAloneRecord, value) && !object.Equals(_standAloneRecord, _list[index]))
                 {
                     _list[index] = value;
                 }
@@ -69,8 +69,8 @@ namespace Meldanix.Unity
         }
 
         /// <summary>
-        /// _standAloneRecord stays null for lists made this way. Add with a stand-alone item would
-        /// then fail on the null field.
+        /// _standAloneRecord stays null for lists made this way. Add then keeps a stand-alone item
+        /// as an ordinary entry.
         /// </summary>
         internal EditableKeywordRecordList()
         {
@@ -101,7 +101,7 @@ namespace Meldanix.Unity
 
             // Stand-alone keywords are merged into the single existing stand-alone record instead
             // of adding a second record.
-            if (item.KeywordRecordType.RecordType == RecordType.StandAlone)
+            if (item.KeywordRecordType.RecordType == RecordType.StandAlone && _standAloneRecord != null)
             {
                 foreach (Keyword keyword in item.Keywords)
                 {
@@ -124,8 +124,11 @@ namespace Meldanix.Unity
         {
             _list.Clear();
             // The stand-alone record is put back after clearing. In a list built without a
-            // document type, this adds a null entry.
-            _list.Add(_standAloneRecord);
+            // document type, there is none to put back.
+            if (_standAloneRecord != null)
+            {
+                _list.Add(_standAloneRecord);
+            }
         }
 
         /// <summary>
