@@ -390,9 +390,9 @@ namespace Meldanix.Unity
             switch (this.KeywordType.DataType)
             {
                 case KeywordDataType.AlphaNumeric:
-                    // Upper-case alphanumeric types compare case-insensitively in Equals, but this
-                    // hash is case-sensitive.
-                    return hashcode ^ _alphaNumericValue.GetHashCode() * 29 * 29;
+                    // Upper-case alphanumeric types compare case-insensitively in Equals, so this
+                    // hash ignores case for every alphanumeric type.
+                    return hashcode ^ StringComparer.CurrentCultureIgnoreCase.GetHashCode(_alphaNumericValue) * 29 * 29;
                 case KeywordDataType.Currency:
                 case KeywordDataType.SpecificCurrency:
                     // Currency mixes in CurrencyFormatID, since Equals compares the format as well
