@@ -108,6 +108,8 @@ namespace Meldanix.Unity.Logging.Messages
                         original = "\"";
                         replacement = @"\""";
                         replacedOriginal = replacedOriginal.Replace(original, replacement);
+                        // Line breaks and tabs must be escaped as well.
+                        replacedOriginal = replacedOriginal.Replace("\r", @"\r").Replace("\n", @"\n").Replace("\t", @"\t");
 
                         builder.AppendLine("\"" + entry.Key + "\":\"" + replacedOriginal + "\",");
                     }
