@@ -983,9 +983,9 @@ namespace Meldanix.Unity.Scripts.Runtime
                 MessageText = messageText
             };
             System.Reflection.MethodBase method = stackFrame.GetMethod();
-            // Assumes the frame has a method with a declaring type.
-            message.Class = method.DeclaringType.FullName;
-            message.Method = method.Name;
+            // Frames with no method, or a method with no declaring type, leave these fields unset.
+            message.Class = method?.DeclaringType?.FullName;
+            message.Method = method?.Name;
             message.SourceLine = stackFrame.GetFileLineNumber();
             return message;
         }

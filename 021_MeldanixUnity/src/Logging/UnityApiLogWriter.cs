@@ -69,11 +69,11 @@ namespace Meldanix.Unity.Logging
             message.Severity = ShowAlwaysSeverity;
             message.MessageText = messageText;
 
-            // Frames with no method, or a method with no declaring type, fail here with a null
-            // reference.
+            // Frames with no method, or a method with no declaring type, leave these fields
+            // unset.
             MethodBase methodBase = stackFrame.GetMethod();
-            message.Class = methodBase.DeclaringType.FullName;
-            message.Method = methodBase.Name;
+            message.Class = methodBase?.DeclaringType?.FullName;
+            message.Method = methodBase?.Name;
             // Returns zero when no symbol file supplies line information.
             message.SourceLine = stackFrame.GetFileLineNumber();
 
