@@ -195,8 +195,8 @@ namespace Meldanix.Unity
         {
             NoteTypeID = noteType.ID;
 
-            // An empty string is stored as null; FillNote only replaces existing non-null text, so
-            // a note created without text keeps null text on later text updates.
+            // An empty string is stored as null; FillNote also leaves null text in place when the
+            // new text is empty.
             if(!String.IsNullOrEmpty(text))
             {
                 Text = text;
@@ -628,8 +628,8 @@ namespace Meldanix.Unity
 
         internal void FillNote(Note note)
         {
-            // Text is replaced only when both the note and the properties already have text.
-            if(note.Text != null && Text != null)
+            // Text is replaced whenever it is set; an empty string does not replace null text.
+            if(Text != null && (note.Text != null || Text.Length > 0))
             {
                 note.Text = Text;
             }
