@@ -71,11 +71,10 @@ namespace Meldanix.Unity
 					}
 				}
 
-				string encodedName = UrlUtility.UrlEncode( name, encoding );
 				// A checkbox that already has a value is dropped, so only boxes missing from the
-				// form are added as "name=". The comparison is with the encoded name, yet the HTML
+				// form are added as "name=". The comparison is with the raw name, as the HTML
 				// name is stored raw.
-				if ( checkBoxNames.Contains( encodedName ) ) checkBoxNames.Remove( encodedName );
+				if ( checkBoxNames.Contains( name ) ) checkBoxNames.Remove( name );
 			}
 
 			foreach ( string checkBoxName in checkBoxNames )

@@ -1,14 +1,19 @@
 using System;
+using System.Collections.Specialized;
+using System.Reflection;
+using System.Text;
 using Meldanix.Unity;
 using Xunit;
 
 namespace Meldanix.Tests.Unity
 {
     /// <summary>
-    /// Client-side jobs of the Unity API that need no server: its cache.
+    /// Client-side jobs of the Unity API that need no server: its cache and its form data.
     /// </summary>
     public class UnityApiTests
     {
+        private static readonly Assembly Core = typeof(Cache).Assembly;
+
         private sealed class Disposable : IDisposable
         {
             public bool Disposed;
@@ -27,6 +32,17 @@ namespace Meldanix.Tests.Unity
 
             Assert.Same(value, cache["key"]);
             Assert.False(value.Disposed);
+        }
+
+        [Fact]
+        public void ACheckedBoxWhoseNameHasBracketsIsPostedOnlyWithItsValue()
+        {
+            var fields = new NameValueCollection { { "options[]", "on" } };
+            MethodInfo create = Core.GetType("Meldanix.Unity.PostDataUtility", true).GetMethod("CreatePostDataBytes", BindingFlags.Static | BindingFlags.NonPublic);
+
+            var bytes = (byte[])create.Invoke(null, new object[] { fields, "<input type=\"checkbox\" name=\"options[]\">", Encoding.UTF8 });
+
+            Assert.Equal("options%5b%5d=on", Encoding.UTF8.GetString(bytes));
         }
     }
 }
