@@ -27,8 +27,9 @@ namespace Meldanix.Unity
             get { return base[index]; }
             internal set
             {
+                RemoveFromMap( base[index] );
                 base[index] = value;
-                // Remaps the new item, but the replaced item's entry is not removed.
+                // Unmaps the replaced item and maps the new one.
                 Map( value );
             }
         }
