@@ -908,7 +908,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
 			// returning every document types in the repository when both docTypeIDs and docTypeNames were null
 			// which when both list was empty then host would return every document types in the repo.
 			// With the following code change, host will return Doc types only when either of the two lists are no empty.
-			if (null == docTypeIDs && null == docTypeNames)
+			if ((null == docTypeIDs || docTypeIDs.Count == 0) && (null == docTypeNames || docTypeNames.Count == 0))
 			{
 				return documentTypeList;
 			}
