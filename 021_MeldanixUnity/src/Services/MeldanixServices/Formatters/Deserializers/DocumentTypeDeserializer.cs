@@ -145,28 +145,28 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers
                 Application.CoreContext.CoreServiceAccess.GetKeywordTypesByIdsOrNames);
 
             // Each list is rebuilt in its own serialized order. Find can return null for an ID the
-            // service did not resolve, and that null is added as it stands.
-            foreach (long kwId in kwTypesList)
+            // service did not resolve, and such IDs are skipped.
+            foreach (long kwId in kwTypesList.Where(id => keywordTypes.Find(id) != null))
             {
                 docType.KeywordTypes.Add(keywordTypes.Find(kwId));
             }
-            foreach (long kwId in kwTypesRequiredArchivalList)
+            foreach (long kwId in kwTypesRequiredArchivalList.Where(id => keywordTypes.Find(id) != null))
             {
                 docType.KeywordTypesRequiredForArchival.Add(keywordTypes.Find(kwId));
             }
-            foreach (long kwId in kwTypesRequiredRetrievalList)
+            foreach (long kwId in kwTypesRequiredRetrievalList.Where(id => keywordTypes.Find(id) != null))
             {
                 docType.KeywordTypesRequiredForRetrieval.Add(keywordTypes.Find(kwId));
             }
-            foreach (long kwId in kwTypesForNewDocUniquenessList)
+            foreach (long kwId in kwTypesForNewDocUniquenessList.Where(id => keywordTypes.Find(id) != null))
             {
                 docType.KeywordTypesUsedForNewDocumentUniqueness.Add(keywordTypes.Find(kwId));
             }
-            foreach (long kwId in read_only_keysTypesList)
+            foreach (long kwId in read_only_keysTypesList.Where(id => keywordTypes.Find(id) != null))
             {
                 docType.ReadOnlyKeywordTypes.Add(keywordTypes.Find(kwId));
             }
-            foreach (long kwId in hidden_keysTypesList)
+            foreach (long kwId in hidden_keysTypesList.Where(id => keywordTypes.Find(id) != null))
             {
                 docType.HiddenKeywordTypes.Add(keywordTypes.Find(kwId));
             }

@@ -109,12 +109,12 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers
                 keywordTypeIds, 
                 Application.CoreContext.CoreServiceAccess.GetKeywordTypesByIdsOrNames);
 
-            // Find can return null for an unresolved ID, and that null is added to the list.
-            foreach (var kwId in looseKeywordTypesList)
+            // Find can return null for an unresolved ID, and such IDs are skipped.
+            foreach (var kwId in looseKeywordTypesList.Where(id => keywordTypes.Find(id) != null))
             {
                 folderType.LooseKeywordTypes.Add(keywordTypes.Find(kwId));
             }
-            foreach (var kwId in kwTypesRequiredArchivalList)
+            foreach (var kwId in kwTypesRequiredArchivalList.Where(id => keywordTypes.Find(id) != null))
             {
                 folderType.KeywordTypesRequiredForArchival.Add(keywordTypes.Find(kwId));
             }
