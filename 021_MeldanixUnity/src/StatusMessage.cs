@@ -49,7 +49,7 @@ namespace Meldanix.Unity
 			{
 				// Longer text is kept in full but cut on read. A 300-character message returns its
 				// first 255 characters.
-				return this._message.Length <= 255 ? this._message : this._message.Substring(0, 255);
+				return this._message == null || this._message.Length <= 255 ? this._message : this._message.Substring(0, 255);
 			}
 
 			set
