@@ -70,6 +70,9 @@ namespace Meldanix.Unity
                 // were already set through the internal setter.
                 if (_keywordRecords == null)
                 {
+                    if (ScanBatch == null)
+                        return null;
+
                     IIndexingServiceAccess indexingSA = Application.CoreContext.IndexingServiceAccess;
                     _keywordRecords = indexingSA.GetUnindexedDocumentKeywordRecords(ID, ScanBatch.ID);
                 }
