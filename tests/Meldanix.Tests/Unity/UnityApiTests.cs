@@ -2,13 +2,15 @@ using System;
 using System.Collections.Specialized;
 using System.Reflection;
 using System.Text;
+using Meldanix.Types;
 using Meldanix.Unity;
 using Xunit;
 
 namespace Meldanix.Tests.Unity
 {
     /// <summary>
-    /// Client-side jobs of the Unity API that need no server: its cache and its form data.
+    /// Client-side jobs of the Unity API that need no server: its cache, its form data and its
+    /// form template reading.
     /// </summary>
     public class UnityApiTests
     {
@@ -43,6 +45,21 @@ namespace Meldanix.Tests.Unity
             var bytes = (byte[])create.Invoke(null, new object[] { fields, "<input type=\"checkbox\" name=\"options[]\">", Encoding.UTF8 });
 
             Assert.Equal("options%5b%5d=on", Encoding.UTF8.GetString(bytes));
+        }
+
+        [Fact]
+        public void ANestedTableWithoutAChildTableIsReadAsALeafTable()
+        {
+            object deserializer = Activator.CreateInstance(
+                Core.GetType("Meldanix.Unity.UnityForm.Services.MeldanixServices.Formatters.Deserializers.NestedTableDefinitionDeserializer", true),
+                new object[] { null });
+            var element = new Element();
+            element.SetProperty("Name", "Line Items");
+
+            object definition = deserializer.GetType().GetMethod("Deserialize").Invoke(deserializer, new object[] { element });
+
+            Assert.NotNull(definition);
+            Assert.Null(definition.GetType().GetProperty("ChildTableDefinition").GetValue(definition));
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Meldanix.Unity.UnityForm.Services.MeldanixServices.Formatters.Deserial
 				element.GetRequestProperty("FieldDefinitionList", new ElementList()));
 			ValueFieldDefinitionList calcFields = CalculatedFieldDefinitionDeserializer.DeserializeList(
 				element.GetRequestProperty("CalculatedFieldDefinitionList", new ElementList()));
-			// The definition is built before the child is checked, but it is returned only when a
+			// The definition is built before the child is checked, and it is returned whether or not a
 			// ChildTableDefinition element is present.
 			NestedTableDefinition nstDef = new NestedTableDefinition(Application, element.GetName("Name"), fields, calcFields);
 			// A missing Source falls back to Xml.
@@ -40,12 +40,6 @@ namespace Meldanix.Unity.UnityForm.Services.MeldanixServices.Formatters.Deserial
 				// Each child table is read by a fresh deserializer, so nesting depth follows the
 				// response with no limit here.
 				nstDef.ChildTableDefinition = new NestedTableDefinitionDeserializer(Application).Deserialize(childTableDefinition);
-			}
-			else
-			{
-				// A table definition with no child definition returns null, so it reaches the
-				// definition list as a null entry.
-				return null;
 			}
 		
 			return nstDef;
