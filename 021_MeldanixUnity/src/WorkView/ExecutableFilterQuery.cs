@@ -173,7 +173,6 @@ public class ExecutableFilterQuery : ModifiableFilterQuery
                                          .ToDictionary( c => c.ColumnName,
                                                         c => row[c],
                                                         StringComparer.CurrentCultureIgnoreCase );
-            // Results build up across calls to Execute, because _queryResults is never cleared.
             _queryResults.Add( new FilterQueryResultItem( Application, valuesByDisplayName, Class, objId ) );
         }
 
@@ -192,6 +191,7 @@ public class ExecutableFilterQuery : ModifiableFilterQuery
 
         // Columns must exist before the rows are added, because AddRows indexes cells by position.
         _resultTable = CreateDataTable( doc );
+        _queryResults.Clear();
         AddRows( doc, _resultTable );
 
         return _queryResults;
