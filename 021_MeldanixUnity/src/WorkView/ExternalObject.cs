@@ -181,8 +181,8 @@ namespace Meldanix.Unity.WorkView
             var attrValue = AttributeValues.Find(attribute.Name);
             if (attrValue == null)
             {
-                // A new Document value has no case in addAttributeValue, so the long is passed to
-                // the default, where "value as string" yields null.
+                // A new Document value is stored by addAttributeValue in its Document case,
+                // through Convert.ToInt64.
                 addAttributeValue(attribute, value);
             }
             else
@@ -507,8 +507,11 @@ namespace Meldanix.Unity.WorkView
                 case AttributeType.Relation:
                     newValue.RelationshipValue = System.Convert.ToInt64(value);
                     break;
+                case AttributeType.Document:
+                    newValue.DocumentValue = System.Convert.ToInt64(value);
+                    break;
                 default:
-                    // Types with no case of their own, such as FormattedText or Document, end up
+                    // Types with no case of their own, such as FormattedText, end up
                     // here, so non-string values are stored as null.
                     newValue.Value = value as string;
                     break;
