@@ -306,10 +306,15 @@ public sealed class FilterConstraint : UnityObject
     /// </summary>
     public bool HasValue
     {
-        // This checks only the field for the attribute's own type. A value stored in a different
-        // field is not counted.
+        // This checks the field for the attribute's own type, or a wildcard or macro string, which
+        // the Value getter returns for any type. Other values in a different field are not counted.
         get
         {
+            if (InternalStringValue != null && valueContainsMacroOrWildcardCharacters( InternalStringValue ))
+            {
+                return true;
+            }
+
             // The Value getter and setter have no such default. They return null or silently
             // ignore types that are not listed.
             switch (Attribute.AttributeType)
