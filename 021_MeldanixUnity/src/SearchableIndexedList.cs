@@ -165,7 +165,10 @@ namespace Meldanix.Unity
             if ( IndexedById )
                 IdToItem.Remove( ( (IIndexedByID)item ).ID );
 
-            if ( IndexedByName )
+            // The name entry is dropped only when it points at the item being removed.
+            T mapped;
+            if ( IndexedByName && NameToItem.TryGetValue( ( (IIndexedByName)item ).Name, out mapped )
+                && EqualityComparer<T>.Default.Equals( mapped, item ) )
                 NameToItem.Remove( ( (IIndexedByName)item ).Name );
         }
     }

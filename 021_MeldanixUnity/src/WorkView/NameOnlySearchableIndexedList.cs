@@ -43,8 +43,9 @@ namespace Meldanix.Unity.WorkView
 			get { return base[index]; }
 			internal set
 			{
-				// When an item is replaced, the old item's ID and name entries stay in the maps
-				// unless the new item has the same keys.
+				// When an item is replaced, the old item's ID and name entries are taken out of
+				// the maps before the new item is mapped.
+				removeFromMap( base[index] );
 				base[index] = value;
 				map(value);
 			}
@@ -252,9 +253,10 @@ namespace Meldanix.Unity.WorkView
 			if( _indexedById )
 				IdToItem.Remove( ( (IIndexedByID)item ).ID );
 
-			// Removing by name drops the entry even when another item with the same name is still
-			// in the list.
-			if( _indexedByName )
+			// Removing by name drops the entry only when it points at the item being removed.
+			T mapped;
+			if( _indexedByName && NameToItem.TryGetValue( ( (IIndexedByName)item ).Name, out mapped )
+				&& EqualityComparer<T>.Default.Equals( mapped, item ) )
 				NameToItem.Remove( ( (IIndexedByName)item ).Name );
 		}
 
