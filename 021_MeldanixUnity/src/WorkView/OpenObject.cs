@@ -257,9 +257,16 @@ namespace Meldanix.Unity.WorkView
             }
             else
             {
-                // This writes IntegerValue even when the attribute is a Relation, while a first
-                // set for a Relation fills RelationshipValue.
-                _wvModifiedAttributeValues.Find(attribute.ID).IntegerValue = value;
+                // A Relation fills RelationshipValue, as a first set does; an Integer fills
+                // IntegerValue.
+                if (attribute.AttributeType == AttributeType.Relation)
+                {
+                    _wvModifiedAttributeValues.Find(attribute.ID).RelationshipValue = value;
+                }
+                else
+                {
+                    _wvModifiedAttributeValues.Find(attribute.ID).IntegerValue = value;
+                }
             }
         }
 
