@@ -2644,6 +2644,37 @@ value
 break
 ;
 
+case
+
+AttributeType
+.
+
+Document
+:
+
+attributeValue
+
+.
+
+DocumentValue
+
+=
+
+Convert
+
+.
+
+ToInt64
+
+(
+
+value
+)
+;
+
+break
+;
+
 default
 :
 
