@@ -130,6 +130,7 @@ namespace Meldanix.Rendering.ImageService
             catch (Exception e)
             {
                 ImageServiceLogging.LogErrorMessage(e.ToString());
+                throw;
             }
         }
 
@@ -146,7 +147,7 @@ namespace Meldanix.Rendering.ImageService
                 using (props.ImageData)
                 {
                     IntPtr hbitmap = props.ImageData.GetHbitmap();
-                    IImage image = Meldanix.Drawing.Image.FromBitmap(props.ImageData.GetHbitmap());
+                    IImage image = Meldanix.Drawing.Image.FromBitmap(hbitmap);
                     props.BitDepth = image.OriginalBitsPerPixel;
                     props.Size = image.CurrentSize;
                     props.QualityReduced = image.QualityReduced;
@@ -160,6 +161,7 @@ namespace Meldanix.Rendering.ImageService
             catch (Exception e)
             {
                 ImageServiceLogging.LogErrorMessage(e.ToString());
+                throw;
             }
         }
 
@@ -184,7 +186,7 @@ namespace Meldanix.Rendering.ImageService
             imageProps.Height = props.Height;
             imageProps.BPP = (int)props.BitDepth;
             stream = new MemoryStream(image.SaveToMemory(imageProps));
-            using (FileStream outFile = new FileStream(props.File, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
+            using (FileStream outFile = new FileStream(props.File, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
             {
                 stream.CopyTo(outFile);
             }

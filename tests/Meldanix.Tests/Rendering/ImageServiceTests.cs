@@ -77,5 +77,14 @@ namespace Meldanix.Tests.Rendering
             Assert.False(merged.Response.Error, merged.Response.Exception);
             Assert.Equal(new Size(40, 20), merged.ImageInformation.CurrentSize);
         }
+
+        [Fact]
+        public void LoadOfAFileThatIsNoImageAnswersWithAnError()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "not an image");
+
+            Assert.True(send(Command.Load, Guid.NewGuid(), p => p.File = path).Response.Error);
+        }
     }
 }
