@@ -420,9 +420,9 @@ namespace Meldanix.WorkView.Core
                 if (char.IsDigit(ch0) || ch0 == '-' || ch0 == '.') {
                     double dInteger = 0;
                     long longInteger = 0;
-                    if (long.TryParse(strOperand, out longInteger))
+                    if (long.TryParse(strOperand, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out longInteger))
                         postfix.Add(longInteger);
-                    else if (double.TryParse(strOperand, out dInteger))
+                    else if (double.TryParse(strOperand, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out dInteger))
                         postfix.Add(dInteger);
                     else
                         postfix.Add(strOperand);
