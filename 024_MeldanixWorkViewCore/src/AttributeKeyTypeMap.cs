@@ -196,7 +196,7 @@ public class AttributeKeyTypeMap : BasicDataObjectContainer<rmattributekeytypema
 							break; // end loop
 						}
 						else {
-							lookupID = Convert.ToInt64(tempVal);
+							lookupID = string.IsNullOrEmpty(tempVal) ? 0 : Convert.ToInt64(tempVal);
 						}
 					}
 				}
