@@ -214,7 +214,7 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 		}
 
 		// This is to double-check resulting value, and ensure its correctness before returning
-		if(ValidateAttributeMask(session, maskedValue)) {
+		if(!valueQueue.HasItems() && ValidateAttributeMask(session, maskedValue)) {
 			return maskedValue;
 		}
 		//If all else fails, then return the source
