@@ -85,9 +85,9 @@ namespace Meldanix.WorkView.Core {
             if (!value.HasValue)
                 return null;
 
-            // Uses the current thread culture, so the decimal separator in the database string
-            // follows that culture.
-            return value.Value.ToString(this.formatSpecifier);
+            // Uses the invariant culture, so the decimal separator in the database string
+            // does not depend on the thread culture.
+            return value.Value.ToString(this.formatSpecifier, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
