@@ -78,10 +78,10 @@ namespace Meldanix.WorkView.Core{
                             var src = node.GetAttributeValue("src", null);
                             if (StringUtils.IsNotNullOrEmpty(src))
                             {
-                                // A relative or malformed src makes the Uri constructor throw, and
-                                // the whole setValue fails.
-                                var uri = new Uri(src);
-                                var domainList = GetFormattedTextWhitelistedDomains();
+                                // A relative or malformed src matches no domain, so the iframe
+                                // gets the fully restricted sandbox.
+                                Uri uri;
+                                var domainList = Uri.TryCreate(src, UriKind.Absolute, out uri) ? GetFormattedTextWhitelistedDomains() : new Dictionary<string, Regex>();
                                 foreach (var regex in domainList.Values)
                                 {
                                     if (regex.IsMatch(uri.Host))
