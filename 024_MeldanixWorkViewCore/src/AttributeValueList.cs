@@ -42,8 +42,8 @@ namespace Meldanix.WorkView.Core {
         /// <param name="item"></param>
         public void Add(IAttributeValue item) {
             // Duplicates are found by alias first, then located in the list by attribute ID. An
-            // item whose alias matches but whose ID does not is mapped but never added to the
-            // list.
+            // item whose alias matches but whose ID does not is added to the list as a new
+            // entry.
             if (!_aliasToList.ContainsKey(item.Attribute.Alias)) {
                 this._list.Add(item);
             } else {
@@ -60,10 +60,12 @@ namespace Meldanix.WorkView.Core {
                     // RawValue is written last, so it wins.
                     this._list[i].Value = item.Value;
                     this._list[i].RawValue = item.RawValue;
+                    item = this._list[i];
+                } else {
+                    this._list.Add(item);
                 }
             }
-            // Remaps both keys to the new item even when the old one was updated in place, so
-            // lookups can return a different object than the list holds.
+            // Maps both keys to the entry the list holds, so lookups return the same object.
             this.map(item);
         }
 
@@ -142,15 +144,14 @@ namespace Meldanix.WorkView.Core {
             IAttributeValue av = null;
 
             int i = 0;
-            // Index is advanced after each RemoveAt, so this removes every other element from the
-            // start index, and it runs past the end when count is large.
+            // Each RemoveAt shifts the following elements down, so the same index is removed
+            // count times.
             while (i < count) {
                 av = this._list[index];
                 this._aliasToList.Remove(av.Attribute.Alias);
                 this._nameToValueList.Remove(av.Attribute.Name.ToUpper());
                 this._list.RemoveAt(index);
                 ++i;
-                ++index;
             }
         }
 

@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using Meldanix.Tests.Workflow;
 using Meldanix.WorkView;
@@ -29,5 +30,19 @@ namespace Meldanix.Tests.WorkView
             }
         }
 
+        [Fact]
+        public void RemovingARangeTakesOutTheValuesSideBySide()
+        {
+            var list = new AttributeValueList();
+            foreach (string name in new[] { "A", "B", "C" })
+            {
+                IAttribute attribute = Fakes.Of<IAttribute>((member, args) => member == "get_Alias" || member == "get_Name" ? name : null);
+                list.Add(Fakes.Of<IAttributeValue>((member, args) => member == "get_Attribute" ? attribute : null));
+            }
+
+            list.RemoveRange(0, 2);
+
+            Assert.Equal(new[] { "C" }, list.Select(v => v.Attribute.Name));
+        }
     }
 }
