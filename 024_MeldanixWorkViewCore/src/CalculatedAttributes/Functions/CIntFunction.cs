@@ -43,7 +43,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
             int IValue = 0;
             // Plain integer text is taken as is. Only other input goes through decimal conversion
             // and rounding.
-            if (!int.TryParse(functionParams[0].ToString(), out IValue))
+            if (!int.TryParse(functionParams[0]?.ToString(), out IValue))
             {
                 // Halves round away from zero, so 2.5 becomes 3 and -2.5 becomes -3. Values
                 // outside the int range throw OverflowException from Convert.ToInt32.

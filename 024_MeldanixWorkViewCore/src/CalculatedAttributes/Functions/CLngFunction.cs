@@ -40,7 +40,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
             long IValue = 0;
             // Plain integer text within the long range is taken directly without going through
             // decimal.
-            if (!long.TryParse(functionParams[0].ToString(), out IValue))
+            if (!long.TryParse(functionParams[0]?.ToString(), out IValue))
             {
                 // Halves round away from zero, so 7.5 becomes 8. Unconvertible input becomes 0,
                 // and values beyond the long range throw.
