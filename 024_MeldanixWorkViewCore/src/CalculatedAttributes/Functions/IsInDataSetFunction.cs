@@ -24,7 +24,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
             }
 
             string setName = functionParams[0].ToString();
-            string value = functionParams[1].ToString();
+            string value = functionParams[1]?.ToString();
 
             if (value == null)
             {
