@@ -1158,7 +1158,7 @@ namespace Meldanix.WorkView.Core
                             int onOffBump = 0;
 
                             // Answer the question of magnitude of changes we make (for getting the eventType we need)
-                            if (aggregate.AggregateType == AggregateType.DBCount)
+                            if (aggregate.AggregateType == AggregateType.WVCount)
                             {
                                 if (eventType == ObjectEventType.Create || result == 1)
                                     onOffBump = 1;
@@ -1169,7 +1169,7 @@ namespace Meldanix.WorkView.Core
                             else
                             {
                                 object objValue = Object.GetAttributeValueBy(aggregate.SourceSpec);
-                                decimal newValue = objValue == null ? 0.0m : Convert.ToDecimal(objValue);
+                                decimal newValue = objValue == null || objValue.ToString().Length == 0 ? 0.0m : Convert.ToDecimal(objValue);
                                 switch (eventType)
                                 {
                                     case ObjectEventType.Create:
@@ -1185,7 +1185,7 @@ namespace Meldanix.WorkView.Core
                                             decimalValue = newValue;
 
                                         objValue = getPreviousAttributeValueBy(aggregate.SourceSpec);
-                                        decimal prevValue = objValue == null ? 0.0m : Convert.ToDecimal(objValue);
+                                        decimal prevValue = objValue == null || objValue.ToString().Length == 0 ? 0.0m : Convert.ToDecimal(objValue);
 
                                         if (result == 0 || result == -1)
                                             decimalValue -= prevValue;
@@ -1223,10 +1223,7 @@ namespace Meldanix.WorkView.Core
                                 }
                                 else
                                 {
-                                    // The sign is flipped for WVSum, so the stored value moves
-                                    // against the computed delta.
-                                    if (aggregate.AggregateType == AggregateType.WVSum)
-                                        decimalValue = 0 - decimalValue;
+                                    // The computed delta is added to the stored value.
 
                                     setAttributeValueConvertingForType(valueAttribute, Convert.ToDecimal(valueAttribute.RawValue) + decimalValue, aggregate); // was aggregate.TargetType, but that's validated prior to this via attrib.
                                 }
