@@ -328,6 +328,11 @@ namespace Meldanix.WorkView.Core.Data
 
             #region apply filterattribute processing to object
 
+            if (gdo == null)
+            {
+                return null;
+            }
+
             bool shouldProcessOdbcOrExternal = false;
             // Any column whose second character is "$" signals that external attribute values must
             // be filled in before building the view data.

@@ -2975,7 +2975,7 @@ namespace Meldanix.WorkView.Core.Services
 
                 // OK... we return the information in a legacy format to make ED-D
                 // happy... but hopefully someone else isn't too happy with this code...
-                Dictionary<string, string> dicKeysToValues = viewDataToDictionary(vd);
+                Dictionary<string, string> dicKeysToValues = vd == null ? null : viewDataToDictionary(vd);
 
                 if (diagnosticsHelper != null)
                 {

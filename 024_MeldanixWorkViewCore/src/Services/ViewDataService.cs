@@ -42,7 +42,8 @@ namespace Meldanix.WorkView.Core.Services
 			}
 			selectDataAddresses = dataAddresses.ToArray();
 			// The result dictionary leaves out columns whose value is null.
-			return viewDataToDictionary(GetViewDataForObject(session, rowWvClass, relatedObjectId, selectDataAddresses));
+			IViewData viewData = GetViewDataForObject(session, rowWvClass, relatedObjectId, selectDataAddresses);
+			return viewData == null ? null : viewDataToDictionary(viewData);
 		}
 
 		public IViewData GetViewDataForObject(ISession session, IClass relatedClass, long relatedObjectId, string[] addressList) {
