@@ -759,10 +759,10 @@ namespace Meldanix.WorkView.Core.Data
                     JoinTable memoTable = new JoinTable(typeof(Schema.rmmemo));
 
                     // Each text table wraps the join built so far, so the joins chain in column
-                    // order. Because the joins are inner, the object comes back only when every
-                    // joined row exists.
+                    // order. Because the joins are left outer, the object comes back even when a
+                    // joined row is missing.
                     rmObjectXrmObjectInstance =
-                        new Meldanix.Data.Legacy.Join(rmObjectXrmObjectInstance, memoTable, JoinType.Inner);
+                        new Meldanix.Data.Legacy.Join(rmObjectXrmObjectInstance, memoTable, JoinType.LeftOuter);
 
                     rmObjectXrmObjectInstance.Condition.Add(rmObjInstTable[colDef.ColumnName],
                         memoTable[Schema.rmmemo.Columns.MEMOID]);
@@ -776,7 +776,7 @@ namespace Meldanix.WorkView.Core.Data
                     JoinTable rmTextTable = new JoinTable(typeof(Schema.rmtext));
 
                     rmObjectXrmObjectInstance =
-                        new Meldanix.Data.Legacy.Join(rmObjectXrmObjectInstance, rmTextTable, JoinType.Inner);
+                        new Meldanix.Data.Legacy.Join(rmObjectXrmObjectInstance, rmTextTable, JoinType.LeftOuter);
 
                     rmObjectXrmObjectInstance.Condition.Add(rmObjInstTable[colDef.ColumnName],
                         rmTextTable[Schema.rmtext.Columns.TEXTID]);
@@ -790,7 +790,7 @@ namespace Meldanix.WorkView.Core.Data
                     JoinTable rmFormattedTextTable = new JoinTable(typeof(Schema.rmformattedtext));
 
                     rmObjectXrmObjectInstance =
-                        new Meldanix.Data.Legacy.Join(rmObjectXrmObjectInstance, rmFormattedTextTable, JoinType.Inner);
+                        new Meldanix.Data.Legacy.Join(rmObjectXrmObjectInstance, rmFormattedTextTable, JoinType.LeftOuter);
 
                     rmObjectXrmObjectInstance.Condition.Add(rmObjInstTable[colDef.ColumnName],
                         rmFormattedTextTable[Schema.rmformattedtext.Columns.MEMOID]);
@@ -804,7 +804,7 @@ namespace Meldanix.WorkView.Core.Data
                     JoinTable rmEncryptedAlphaTable = new JoinTable(typeof(Schema.rmencryptedalpha));
 
                     rmObjectXrmObjectInstance =
-                        new Meldanix.Data.Legacy.Join(rmObjectXrmObjectInstance, rmEncryptedAlphaTable, JoinType.Inner);
+                        new Meldanix.Data.Legacy.Join(rmObjectXrmObjectInstance, rmEncryptedAlphaTable, JoinType.LeftOuter);
 
                     rmObjectXrmObjectInstance.Condition.Add(rmObjInstTable[colDef.ColumnName],
                         rmEncryptedAlphaTable[Schema.rmencryptedalpha.Columns.MEMOID]);
