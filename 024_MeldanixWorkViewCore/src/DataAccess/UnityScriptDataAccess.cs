@@ -93,9 +93,9 @@ namespace Meldanix.WorkView.Core.DataAccess
             if (currentVersion > 0)
             {
                 // Takes the first matching operation; if the query returns no rows, FirstOrDefault
-                // yields null and reading its number throws.
+                // yields null and 0 is returned.
                 return db.Execute(_getComponentStylesByTypeList, unityProjectNum, currentVersion)
-                    .Select(x => x.GetDataObject<unityscriptedoper>()).FirstOrDefault().unityopernum;
+                    .Select(x => x.GetDataObject<unityscriptedoper>()).FirstOrDefault()?.unityopernum ?? 0;
             }
 
             return 0;
