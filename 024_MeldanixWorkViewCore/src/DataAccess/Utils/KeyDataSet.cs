@@ -71,9 +71,8 @@ namespace Meldanix.WorkView.Core.DataAccess.Utils
 
 				objectMapper.MapColumn(ref _keyWordNum, (IntegerColumn)_keySetColumns.KeyWordNum);
 
-				// The char column is mapped only when a value is set, so a null or empty value
-				// leaves it out of the mapping.
-				if (!string.IsNullOrEmpty(_keyValueChar))
+				// The char column is mapped only when the key set defines it.
+				if (_keySetColumns.KeyValueChar != null)
 					objectMapper.MapColumn(ref _keyValueChar, (VarcharColumn)_keySetColumns.KeyValueChar);
 			});
 		}
