@@ -98,10 +98,10 @@ namespace Meldanix.WorkView.Core.DataAccess
 
                         var viLabel = GetViewItemCopy<rmviewitemlabel>(viewItemLabel);
                         viLabel.IsNew = false;
-                        // This filter uses the rmviewitem VIEWITEMID column on the label table
+                        // This filter uses the rmviewitemlabel VIEWITEMID column on the label table
                         // update, bound to the label's ID.
                         var updateQuery = Update<rmviewitemlabel>.Set.DataObject(viLabel).Where
-                                                                 .Column(rmviewitem.Columns.VIEWITEMID)
+                                                                 .Column(rmviewitemlabel.Columns.VIEWITEMID)
                                                                  .Equals.Value
                                                                  .EndQuery;
                         db.Execute(updateQuery, viewItemLabel.ID);
