@@ -176,7 +176,7 @@ namespace Meldanix.WorkView.Core
 			if (cache.TryGetItem(WorkViewDataSourceCacheKey, out cacheMap))
 			{
 				object removedItem;
-				cacheMap.TryRemove(typeof(T).ToString(), out removedItem);
+				cacheMap.TryRemove(useCacheKey ?? typeof(T).ToString(), out removedItem);
 				return (T)removedItem;
 			}
 			return null;
@@ -356,13 +356,16 @@ namespace Meldanix.WorkView.Core
 		{
 			Dictionary<long, ICoreObjectList<T>> dependentMap = GetDependentMap<T>(cacheKeyName, loader);
 			ICoreObjectList<T> dependentCollection = null;
-			if (!dependentMap.TryGetValue(id, out dependentCollection))
+			lock (_lockObjectManager.GetLockObjectForCacheKey(cacheKeyName))
 			{
-				//2. Not found.  Create a new, empty collection and add to the map.
-				dependentCollection = new Common.Core.CoreObjectList<T>();
-				// Dictionary.Add is not guarded by a lock here, so this write relies on callers
-				// not adding the same ID concurrently.
-				dependentMap.Add(id, dependentCollection);
+				if (!dependentMap.TryGetValue(id, out dependentCollection))
+				{
+					//2. Not found.  Create a new, empty collection and add to the map.
+					dependentCollection = new Common.Core.CoreObjectList<T>();
+					// Dictionary.Add is guarded by the map-key lock, so concurrent callers do not
+					// add the same ID twice.
+					dependentMap.Add(id, dependentCollection);
+				}
 			}
 
 			return dependentCollection;
@@ -873,7 +876,7 @@ namespace Meldanix.WorkView.Core
 										(ado) => { return ado.GetDataObject<rmotpsubsection>().sectionid; },
 										(ado) => { return subFilterCollection.Find(ado.GetDataObject<rmsubfilter>().subfilterid); });
 				return subFilterCollection;
-			}, useCacheKey: "SubFilterConstraintBySubFilterMapCacheKey");
+			}, useCacheKey: "OutlookTaskPaneSubFiltersCacheKey");
 		}
 
 		public ICoreObjectList<IFilterBarItem> GetFilterBarItems()
@@ -1339,8 +1342,7 @@ namespace Meldanix.WorkView.Core
 
 		/// <summary>
 		/// The outer dictionary is created once per cacheKey through GetCachedItem. Each inner key
-		/// is loaded at most once. Writes happen under the cacheKey lock, but the first TryGetValue
-		/// reads without that lock.
+		/// is loaded at most once. Reads and writes happen under the cacheKey lock.
 		/// </summary>
 		public T GetOrAddAssociationMap<K, T>(string cacheKey, K key, Func<T> loader)
 		{
@@ -1348,15 +1350,12 @@ namespace Meldanix.WorkView.Core
 			// added lazily below.
 			Dictionary<K, T> map = GetCachedItem((dsn) => new Dictionary<K, T>(), useCacheKey: cacheKey);
 			T item;
-			if (!map.TryGetValue(key, out item))
+			lock (_lockObjectManager.GetLockObjectForCacheKey(cacheKey))
 			{
-				lock (_lockObjectManager.GetLockObjectForCacheKey(cacheKey))
+				if (!map.TryGetValue(key, out item))
 				{
-					if (!map.TryGetValue(key, out item))
-					{
-						item = loader();
-						map[key] = item;
-					}
+					item = loader();
+					map[key] = item;
 				}
 			}
 			return item;

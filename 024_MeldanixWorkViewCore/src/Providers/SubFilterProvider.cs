@@ -16,9 +16,8 @@ namespace Meldanix.WorkView.Core.Providers
         protected override IEnumerable<string> CacheKeysToClear()
         {
             yield return DataSourceCollectionCacheKey<ISubFilterConstraint>();
-            // The constraint map key is listed twice, so it is simply removed twice.
             yield return "SubFilterConstraintBySubFilterMapCacheKey";
-            yield return "SubFilterConstraintBySubFilterMapCacheKey";
+            yield return "OutlookTaskPaneSubFiltersCacheKey";
             yield return "SubFilterBySectionCacheKey";
         }
 
