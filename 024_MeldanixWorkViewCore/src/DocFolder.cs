@@ -178,10 +178,10 @@ namespace Meldanix.WorkView.Core
                     if (!docIdsAndNames.ContainsKey(objDoc.ID))
                     {
                         var doc = objDoc.GetDocument(session);
-                        if (doc != null)
+                        if (doc != null && !docIdsAndNames.ContainsKey(doc.ID))
                         {
                             // Keyed by the resolved document's ID, which may differ from the
-                            // object document ID checked above. A clash here makes Add throw.
+                            // object document ID checked above. A document already added is skipped.
                             docIdsAndNames.Add(doc.ID, doc.NameLocalized);
                         }
                     }
