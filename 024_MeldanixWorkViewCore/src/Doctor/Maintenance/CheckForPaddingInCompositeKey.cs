@@ -296,8 +296,8 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
                 {
                     if (!ckCol.ColumnName.Equals("objectid", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        // Each key column is checked on its own, so one object can be recorded
-                        // once for every key column that repeats.
+                        // All key columns are compared together as one composite value, so the
+                        // scan runs once, on the first key column.
                         List<(long objId, string ckValue)> ckELe = new List<(long objId, string ckValue)>();
 
                         foreach (DataRow row in ckValueTable.Rows)
@@ -308,7 +308,9 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
                             // Both ends are trimmed so that values differing only by leading or
                             // trailing spaces compare equal. This assumes the key column holds no
                             // null, because the trim is called on the value directly.
-                            string nextCkValue = row.Field<string>(ckCol.ColumnName).TrimStart().TrimEnd();
+                            string nextCkValue = string.Join("\0", ckValueTable.Columns.Cast<DataColumn>()
+                                                                      .Where(c => !c.ColumnName.Equals("objectid", StringComparison.InvariantCultureIgnoreCase))
+                                                                      .Select(c => row.Field<string>(c.ColumnName).TrimStart().TrimEnd()));
 
                             if (ckELe.Count > 0)
                             {
@@ -335,6 +337,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
                         }
 
                         cancellation.ThrowIfCancellationRequested();
+                        break;
                     }
                 }
             }
@@ -430,7 +433,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 
         private bool updateRmObjectInstanceTable(DataOperation dop, List<(long orgId, long dupId)> checkListForDuplicates, IEnumerable<AggregateDataObject> dboList)
         {
-            bool isSuccess = false;
+            bool isSuccess = true;
 
             // The foreign key column name is "fk" followed by the class attribute id, paired with
             // the class that owns it.
@@ -452,7 +455,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
                             // Foreign key columns store the referenced objectid negated.
                             // Multiplying by -1 gives the key-table id for comparison with the
                             // duplicate ids.
-                            long fkIdToBeVerified = row.Field<long>(nextRmTableRef.Item2) * -1;
+                            long fkIdToBeVerified = (row.Field<long?>(nextRmTableRef.Item2) ?? 0) * -1;
 
                             if (checkListForDuplicates.Select(item => item.dupId).Contains(fkIdToBeVerified))
                             {
@@ -467,6 +470,11 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
                         }
                     }
 
+                    if (updateRmInstParamLi.Count == 0)
+                    {
+                        continue;
+                    }
+
                     var updateRmInstQuery = string.Format(_updateRmObjectInstanceFk,
                                                                         nextRmTableRef.Item1,
                                                                         nextRmTableRef.Item2,
@@ -475,7 +483,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 
                     // Each referencing table is backed up just before its own update, and change
                     // history is saved only for rows that were updated.
-                    isSuccess = backupRmTable($"rmobjectinstance{nextRmTableRef.Item1}", dop);
+                    isSuccess = isSuccess && backupRmTable($"rmobjectinstance{nextRmTableRef.Item1}", dop);
                     var rmObjInstQuery = new CompiledOperation(updateRmInstQuery);
 
                     if (isSuccess)
