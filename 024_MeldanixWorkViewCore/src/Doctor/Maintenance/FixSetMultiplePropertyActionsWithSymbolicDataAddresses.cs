@@ -72,11 +72,13 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 				while (reader.Read())
 				{
 					long actionNumber = Convert.ToInt64(reader.GetValue(0));
-					// Convert.ToInt64 throws on a database null, so an action with no ClassID
-					// property stops the whole run here.
+					// An action with no ClassID property has no class to resolve addresses
+					// against, so it is skipped.
+					if (reader.IsDBNull(1))
+						continue;
 					long classId = Convert.ToInt64(reader.GetValue(1));
-					string actionXml = reader.GetString(2);
-					string actionName = reader.GetString(3);
+					string actionXml = reader.IsDBNull(2) ? null : reader.GetString(2);
+					string actionName = reader.IsDBNull(3) ? string.Empty : reader.GetString(3);
 
 					if (!actionXml.IsNullOrEmpty())
 					{
