@@ -231,7 +231,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                     {
                         if (_viewitems != null && _viewitems.Count > 0)
                         {
-                            string viewItemName = node.Attributes.First().Value;
+                            string viewItemName = node.Attributes["name"].Value;
                             // Items are matched by ItemName, and the first match wins.
                             IV2ViewItem viewItem = _viewitems.FirstOrDefault(x => x.ItemName == viewItemName) as IV2ViewItem;
                             if (viewItem != null)
@@ -1833,12 +1833,12 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                 displayName = displayName.Remove(0, 6).Trim(); // Remove the length of the string of '&nbsp;' ignoring case and also trim the likely spaces that are right after it.  On second pass this executes a little later because after we remove an '&nbsp;\s' there may be another pattern that does over trim (add less Percentage sign as padding)
             }
 
-            // This is the trailing counterpart of the loop above. LastIndexOf is case-sensitive
-            // while EndsWith ignores case, so the loop condition and the removal index agree only
-            // for lower-case "&nbsp;".
+            // This is the trailing counterpart of the loop above. LastIndexOf and EndsWith both
+            // ignore case, so the loop condition and the removal index agree for any casing of
+            // "&nbsp;".
             while (displayName.EndsWith("&nbsp;", StringComparison.InvariantCultureIgnoreCase))
             {
-                displayName = displayName.Remove(displayName.LastIndexOf("&nbsp;"), 6).Trim(); // Remove the length of the string of '&nbsp;' ignoring case and also trim the likely spaces that are right after it.  On second pass this executes a little later because after we remove an '&nbsp;\s' there may be another pattern that does over trim (add less Percentage sign as padding)
+                displayName = displayName.Remove(displayName.LastIndexOf("&nbsp;", StringComparison.InvariantCultureIgnoreCase), 6).Trim(); // Remove the length of the string of '&nbsp;' ignoring case and also trim the likely spaces that are right after it.  On second pass this executes a little later because after we remove an '&nbsp;\s' there may be another pattern that does over trim (add less Percentage sign as padding)
             }
 
             // After we have received the space amount tack it ion the css rule if applicable
