@@ -62,7 +62,9 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 
 			foreach (StructComp structComp in structComponentList)
 			{
-				structComp.ID = componentID;
+				// A component given its key beforehand keeps it.
+				if (structComp.ID == 0)
+					structComp.ID = componentID;
 
 				// A child's ParentID is read from Parent.ID, so a parent must come before its
 				// children in the list or the child picks up a key that hasn't been assigned yet.

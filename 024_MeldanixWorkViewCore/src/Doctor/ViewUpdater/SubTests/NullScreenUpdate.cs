@@ -127,7 +127,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                             break;
                         case WorkViewDoctorMode.SaveChanges:
                             //create a v3 screen for it
-                            var screenId = KeyGenerator.GenerateKey<rmkey>(_dataSourceName, TableDefinitionManager.GetTableDefinition<rmscreen>().TableName);
+                            var screenId = KeyGenerator.GenerateKey<rmkey>(_dataSourceName, TableDefinitionManager.GetTableDefinition<rmcomponent>().TableName);
                             // The generated key serves as the screen's identity and is also
                             // written into ShownDataSourceId. The same key is then used for the
                             // group rights, so it must be generated before both steps.
@@ -187,6 +187,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
             var comp = new StructComp(_dataSourceName, ComponentType.Screen, null, _helperObjectFactory, _descriptionService);
             comp.SetProperty(new StructCompProp(_dataSourceName, ComponentProperty.DisplayName, cls.DisplayName, _helperObjectFactory, _descriptionService));
             comp.Name = cls.Name;
+            comp.ID = screenId;
             comp.SetProperty(new StructCompProp(_dataSourceName, ComponentProperty.DataSourceType, (long)ComponentDataSourceType.Class, _helperObjectFactory, _descriptionService));
             comp.SetProperty(new StructCompProp(_dataSourceName, ComponentProperty.DataSourceId, cls.ID, _helperObjectFactory, _descriptionService));
             comp.SetProperty(new StructCompProp(_dataSourceName, ComponentProperty.ShownDataSourceType, (long)ComponentDataSourceType.Screen, _helperObjectFactory, _descriptionService));
