@@ -405,7 +405,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
                     else
 				    {
 				        var viewLog = new WVResultsLogItem(v2Screen.DisplayName, WVLogIconType.Screen);
-				        var warningString = Strings.GetString("STR_RC_WV_VU_SKIPPED_DUP_SCREEN", v2Screen.Name, v2Screen.ID, screenForClass.Name, screenForClass.ID);
+				        var warningString = Strings.GetString("STR_RC_WV_VU_SKIPPED_DUP_SCREEN", v2Screen.Name, v2Screen.ID, screenForClass?.Name, screenForClass?.ID);
 				        ErrorViewerWriter.WriteMessage(warningString);
 				        viewLog.Children.Add(new WVResultsLogItem(warningString, WVLogIconType.Warning));
 
