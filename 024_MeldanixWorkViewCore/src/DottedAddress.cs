@@ -305,6 +305,7 @@ namespace Meldanix.WorkView.Core
             else
             {
                 current = string.Empty;
+                newClass = Class;
             }
 
             return new DottedAddress(DataSourceName, newClass, current, _providerAccess);
@@ -384,10 +385,15 @@ namespace Meldanix.WorkView.Core
         {
             var currentClass = this.Class;
             var current = getCurrentDottedAddress();
+            if (String.IsNullOrEmpty(current))
+                yield break;
 
             var parts = current.Split(new char[] { '.' });
-            foreach (var part in parts)
+            foreach (var segment in parts)
             {
+                var part = segment;
+                if (part.Length > 0 && part[0] == '$')
+                    part = part.Substring(1);
                 IAttribute attr = null;
                 Int64 id = 0L;
                 if (Int64.TryParse(part, out id))
@@ -403,7 +409,8 @@ namespace Meldanix.WorkView.Core
                         attr = AttributeProvider.FromName(DataSourceName, part);
                 }
                 Guard.VerifyArgumentNotNull(attr, "Attribute/Stock Attribute");
-                currentClass = ClassProvider.FromID(DataSourceName, attr.RelatedClassID);
+                if (attr.RelatedClassID > 0L)
+                    currentClass = ClassProvider.FromID(DataSourceName, attr.RelatedClassID);
 
                 yield return attr;
             }
