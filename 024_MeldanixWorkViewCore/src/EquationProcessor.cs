@@ -684,9 +684,7 @@ namespace Meldanix.WorkView.Core
 				{
 					//result must be "" here. Eliminates an exception later.
 					object aggregateValue;
-					if (functionToValueMap != null)
-						functionToValueMap.TryGetValue(function, out aggregateValue);
-					else
+					if (functionToValueMap == null || !functionToValueMap.TryGetValue(function, out aggregateValue))
 						aggregateValue = "";
 					result = aggregateValue;
 				}
@@ -1499,19 +1497,20 @@ namespace Meldanix.WorkView.Core
 					if (attr == null)
 						throw new Exception("Attribute in transient expression not found: " + getAttributeName);
 				}
-				// Reset per function, so only the last function's flag reaches the where-clause
-				// builders and decides whether the object-table join is added.
-				objectJoinRequired = false;
+				// Any function that uses the object table makes the where-clause
+				// builders add the object-table join.
+				bool usesObjectTable = false;
 				IStockAttribute stockAttribute = attr as IStockAttribute;
 				if (stockAttribute != null)
 				{
 					// stock attributes stored in the object table need a join to it
-					objectJoinRequired = stockAttribute.GetFlag(StockAttributeFlags.UsesObjectTable);
+					usesObjectTable = stockAttribute.GetFlag(StockAttributeFlags.UsesObjectTable);
 				}
+				objectJoinRequired |= usesObjectTable;
 
 				getAttributeName = attr.ColumnName;
 
-				string field = (objectJoinRequired) ? "obj" : "inst"; ;
+				string field = (usesObjectTable) ? "obj" : "inst"; ;
 				switch (function.FunctionName.ToLower())
 				{
 					case "avg":
