@@ -485,9 +485,12 @@ namespace Meldanix.WorkView.Core
                         // Apply attribute mask
                         if (hasAttributeMask)
                         {
-                            // When the key is null or not found, val is null here and ToString
-                            // throws.
-                            val = AttributeMaskProvider.FromID(session.DataSourceName, attr.AttributeMaskId).ApplyAttributeMaskToValue(session, val.ToString());
+                            // When the key is null or not found, val is null here and the cell
+                            // is left empty.
+                            if (val != null)
+                            {
+                                val = AttributeMaskProvider.FromID(session.DataSourceName, attr.AttributeMaskId).ApplyAttributeMaskToValue(session, val.ToString());
+                            }
                         }
 
                         // The value is written under the full column alias, not the shortened
