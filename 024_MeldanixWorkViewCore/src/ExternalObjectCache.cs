@@ -3,8 +3,7 @@ using System.Collections.Generic;
 namespace Meldanix.WorkView.Core
 {
     /// <summary>
-    /// Two-level cache keyed by class, then object ID. Reads and writes take the lock, but Count
-    /// does not.
+    /// Two-level cache keyed by class, then object ID. Reads, writes and Count take the lock.
     /// </summary>
     public class ExternalObjectCache
     {
@@ -29,11 +28,13 @@ namespace Meldanix.WorkView.Core
         {
             long count = 0;
 
-            // Count walks the dictionaries without taking SyncRoot, so it must not run while
-            // another thread adds.
-            foreach (Dictionary<long, IObject> objectByClass in _externalObjectsByClass.Values)
+            // Count walks the dictionaries under SyncRoot, so it may run while another thread adds.
+            lock (SyncRoot)
             {
-                count += objectByClass.Count;
+                foreach (Dictionary<long, IObject> objectByClass in _externalObjectsByClass.Values)
+                {
+                    count += objectByClass.Count;
+                }
             }
 
             return count;
