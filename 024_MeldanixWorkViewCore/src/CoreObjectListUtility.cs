@@ -22,7 +22,7 @@ namespace Meldanix.WorkView.Core
         /// </summary>
         public Common.Core.CoreObjectList<T> SortBySequenceID()
         {
-            WVGuard.VerifyTypeImplementsInterface<ISequencable>(typeof(T));
+            WVGuard.VerifyTypeImplementsInterface<T>(typeof(ISequencable));
 
             List<T> items = new List<T>();
             foreach (T item in _source)
@@ -42,7 +42,7 @@ namespace Meldanix.WorkView.Core
         {
             get
             {
-                WVGuard.VerifyTypeImplementsInterface<IDataAddress>(typeof(T));
+                WVGuard.VerifyTypeImplementsInterface<T>(typeof(IDataAddress));
 
                 int i = 0;
                 // Count() plus the foreach enumerate the source twice, so the source must yield
@@ -65,7 +65,7 @@ namespace Meldanix.WorkView.Core
         /// <param name="dottedAddress">The dotted address to search for</param>
         public T FindByDottedAddress(string dottedAddress)
         {
-            WVGuard.VerifyTypeImplementsInterface<IDataAddress>(typeof(T));
+            WVGuard.VerifyTypeImplementsInterface<T>(typeof(IDataAddress));
 
             foreach (T item in _source)
             {

@@ -176,13 +176,13 @@ namespace Meldanix.WorkView.Core
 
 		public IFilterDisplayColumn Find(long id)
 		{
-			return this.FirstOrDefault(x => x.ID == id);
+			return _columns.FirstOrDefault(x => x.ID == id);
 		}
 
 		public IFilterDisplayColumn Find(string name)
 		{
 			// Matches the localized heading, so results depend on the current language.
-			return this.FirstOrDefault(x => x.Heading == name);
+			return _columns.FirstOrDefault(x => x.Heading == name);
 		}
 	}
 }

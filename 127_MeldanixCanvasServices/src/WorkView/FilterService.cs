@@ -1086,7 +1086,7 @@ namespace Meldanix.Canvas.Services.WorkView
 
                         CoreObjectList<IFilterViewAttribute> viewAttributes = new CoreObjectList<IFilterViewAttribute>();
                         viewAttributes.AddRange(subFilter.ViewAttributes);
-                        var dictionaryDisplayColumns = ModelBuilderHelper.GetDisplayColumns(Session, FilterExecutionContext.WorkView, viewAttributes, subFilter.ID).ToList();
+                        var dictionaryDisplayColumns = ModelBuilderHelper.GetDisplayColumns(Session, FilterExecutionContext.WorkView, viewAttributes, subFilter.ID).FilterDisplayColumns;
                         foreach (var column in dictionaryDisplayColumns)
                             resultWriter.WriteDisplayColumn(column);
 

@@ -1,16 +1,19 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Meldanix.Canvas.Services.WorkView;
+using Meldanix.Common.Core;
 using Meldanix.Types;
 using Meldanix.WorkView;
+using Meldanix.WorkView.Core;
 using Xunit;
 
 namespace Meldanix.Tests.WorkView
 {
     /// <summary>
     /// The Canvas filter service's reading of the view attributes that SaveExistingFilterData and
-    /// SaveNewFilter store.
+    /// SaveNewFilter store, and the display column list that a filter's results are shown with.
     /// </summary>
     public class FilterServiceTests
     {
@@ -36,6 +39,24 @@ namespace Meldanix.Tests.WorkView
 
             Assert.Equal(new[] { FilterViewAttributeFlags.AlignLeft, FilterViewAttributeFlags.AlignCenter, FilterViewAttributeFlags.AlignRight },
                 attributes.Cast<IFilterViewAttributeProperties>().Select(a => a.Flags).ToArray());
+        }
+
+        [Fact]
+        public void ADisplayColumnListSortsItsColumnsAndFindsThemByID()
+        {
+            var assembly = typeof(FilterDisplayColumnList).Assembly;
+            var helper = FormatterServices.GetUninitializedObject(assembly.GetType("Meldanix.WorkView.Core.Facades.DataObjectHelper"));
+            var attributes = new CoreObjectList<IFilterViewAttribute>();
+            foreach (long id in new[] { 7L, 3L })
+            {
+                attributes.Add((IFilterViewAttribute)Activator.CreateInstance(assembly.GetType("Meldanix.WorkView.Core.FilterViewAttribute"),
+                    "source", new FenteLor.rmfilterviewattribute { filterviewattributeid = id, sequenceid = id }, helper));
+            }
+
+            var columns = new FilterDisplayColumnList(null, attributes);
+
+            Assert.Equal(new[] { 3L, 7L }, columns.FilterDisplayColumns.Select(c => c.ID).ToArray());
+            Assert.Same(columns[1], columns.Find(7L));
         }
     }
 }
