@@ -72,7 +72,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             // The complex alias key is TableAlias + "_" + column, upper-cased with the invariant
             // culture. For example, "t1" and "name" give "T1_NAME".
             string checkAlias = (col.ColumnAlias.TableAlias + "_" + (string)col.DatabaseColumn).ToUpperInvariant();
-            if( columnValues.TryGetValue(checkAlias, out colValue) )
+            if( columnValues.TryGetValue(checkAlias, out colValue) && colValue != null )
             {
                 return colValue.Value;
             }
