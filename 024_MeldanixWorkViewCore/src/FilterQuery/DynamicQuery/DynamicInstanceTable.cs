@@ -60,10 +60,15 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
 
       // Ideally, we will only compute the column definitions per class once.
       ColumnDefinition[] columns;
-      // The first read is made without the lock, and the lookup is repeated under the lock so two
+      // The first read is made under the lock, and the lookup is repeated under the lock so two
       // threads can't both build and add the same class. A second Add for the same key would
       // throw.
-      if (!_mapClassToColumnDefinitions.TryGetValue(_class, out columns))
+      bool found;
+      lock (_mapClassToColumnDefinitionsSync)
+      {
+        found = _mapClassToColumnDefinitions.TryGetValue(_class, out columns);
+      }
+      if (!found)
       {
         lock (_mapClassToColumnDefinitionsSync)
         {
