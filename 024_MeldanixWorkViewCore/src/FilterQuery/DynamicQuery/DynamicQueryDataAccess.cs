@@ -239,10 +239,21 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
 
         public GenericDataObjectList ExecuteCursorOdbcExternalQuery(IClass wvClass, TableDefinition tableDef, string whereClause, string orderClause, DatabaseProvider externalDatabaseType, Meldanix.ISession session = null)
         {
+            if (this._wvClass != wvClass)
+            {
+                this._externalOdbcDatabase = null;
+            }
             this._isOdbcExternalCursor = true;
             this._wvClass = wvClass;
-            string sqlToExecute = DynamicQueryUtility.GenerateSqlForQuery(_dataObjectHelper, wvClass, tableDef, whereClause, orderClause, this, externalDatabaseType);
-            return this.NewDataOperation().SelectGenericList(new CompiledOperation(sqlToExecute, new ParameterInfo[0]), 0);
+            try
+            {
+                string sqlToExecute = DynamicQueryUtility.GenerateSqlForQuery(_dataObjectHelper, wvClass, tableDef, whereClause, orderClause, this, externalDatabaseType);
+                return this.NewDataOperation().SelectGenericList(new CompiledOperation(sqlToExecute, new ParameterInfo[0]), 0);
+            }
+            finally
+            {
+                this._isOdbcExternalCursor = false;
+            }
         }
 
         #region private methods
