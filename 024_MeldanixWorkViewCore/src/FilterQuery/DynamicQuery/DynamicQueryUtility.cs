@@ -24,7 +24,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 						clause = buildDynamicWhereClause(DynamicScope.DoubleStartingScope, item, dynamicQuery);
 					} else if (item.Scope == ConstraintScope.End) {
 						clause = buildDynamicWhereClause(DynamicScope.BothScope, item, dynamicQuery);
-						connector = Connector.And;
+						item.Connector = Connector.And;
 					} else if (item.Scope == 0) {
 						clause = buildDynamicWhereClause(DynamicScope.SingleStartingScope, item, dynamicQuery);
 					}
@@ -243,7 +243,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 		}
 
 		private static bool InClauseWithSubquery(IDynamicWhereClause whereClause) {
-			if (whereClause.Operator == Operator.IN) {
+			if (whereClause.Operator == Operator.IN || whereClause.Operator == Operator.NOT_IN) {
 				return IsSelectQuery(whereClause.ColumnValue?.ToString());
 			}
 			return false;
@@ -292,6 +292,9 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 					}
 					else if (whereValue.Length >= 2 && whereValue[0] == '\'') {
 						intOrStringValue = ((whereValue[1] != '\'') ? whereValue.Substring(1, whereValue.Length - 2) : "");
+					}
+					else {
+						intOrStringValue = whereValue;
 					}
 					inClauseList.Add(intOrStringValue);
 				}
@@ -522,7 +525,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 						// this value is not used, so correctness is not important. We need something to stuff
 						//    into the query, so that we don't cause the sql engine to do an unnnecessary join
 						//    to back to the primary class instance table.
-						queryString.AppendFormat("ext.objectid{0} \"_93\", asLit");
+						queryString.AppendFormat("ext.objectid{0} \"_93\"", asString);
 					}
 				}
 				else if (usesUniqueIndex && !isODBCClass && (columnDef.Alias == "_1")) {
