@@ -62,8 +62,9 @@ namespace Meldanix.WorkView.Core.FilterQuery
             long totalCount = 0;
             string strTotalCount = "0";
             // The total row count costs an extra query, so it is only fetched when some command
-            // uses a pct verb; otherwise the total stays "0".
-            if (SummaryProperties.IndexOf("pct:", StringComparison.InvariantCultureIgnoreCase) != -1)
+            // uses a pct or count verb; otherwise the total stays "0".
+            if (SummaryProperties.IndexOf("pct:", StringComparison.InvariantCultureIgnoreCase) != -1
+                || SummaryCommand.ParseRawCommandSegment(SummaryProperties).FindByVerb("count").Count > 0)
             {
                 totalCount = FilterQuery.ExecuteForCount();
                 strTotalCount = totalCount.ToString();
