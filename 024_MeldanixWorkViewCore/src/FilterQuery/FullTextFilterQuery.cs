@@ -158,9 +158,9 @@ namespace Meldanix.WorkView.Core.FilterQuery
                         {
                             masterGObjList.Add(gObj);
                             fullTextResCounter++;
-                            // Stops once the limit is reached; with maxResults of -1 the counter
-                            // never equals it, so all hits are kept.
-                            if (fullTextResCounter >= maxResults)
+                            // Stops once the limit is reached; with maxResults of -1 there is
+                            // no limit, so all hits are kept.
+                            if (maxResults != -1 && fullTextResCounter >= maxResults)
                             {
                                 break;
                             }
@@ -183,13 +183,13 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     GenericDataObjectList gObjList = base.ExecuteBaseQuery(missingRecordsToFetch);
                     masterGObjList.AddRange(gObjList);
                     totalRecordsFetched = totalRecordsFetched + gObjList.Count;
-                    if (totalRecordsFetched >= maxResults)
+                    if (maxResults != -1 && totalRecordsFetched >= maxResults)
                     {
                         break;
                     }
                 }
             }
-            if (maxResults != -1 || masterGObjList.Count < maxResults)
+            if (maxResults == -1 || masterGObjList.Count < maxResults)
             {
                 if (ftHitCount > 0)
                 {
@@ -199,7 +199,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                 }
             }
 
-            LoggingHelper.WriteToLog(2, () => { return string.Format("NewFilterQuery - Query ({1} in {0}ms): " + (LoggingHelper.SecuredLoggingLevel > 0 ? GenerateSQL(maxResults) : "Completed."), (DateTime.Now - nfqftTiming).Milliseconds, masterGObjList.Count); });
+            LoggingHelper.WriteToLog(2, () => { return string.Format("NewFilterQuery - Query ({1} in {0}ms): {2}", (DateTime.Now - nfqftTiming).Milliseconds, masterGObjList.Count, (LoggingHelper.SecuredLoggingLevel > 0 ? GenerateSQL(maxResults) : "Completed.")); });
 
             _isFullTextFilterQueryExecuted = true;
             IQueryResults ftResults = null;
