@@ -490,8 +490,8 @@ namespace Meldanix.WorkView.Core.FilterQuery
             // resolve.
             maxResults = Filter.ResolveMaxResults(maxResults);
             GenericDataObjectList masterGObjList = ExecuteBaseQuery(maxResults);
-            LoggingHelper.WriteToLog(2, () => string.Format("NewFilterQuery - Query ({1} in {0}ms): " + (LoggingHelper.SecuredLoggingLevel > 0 ? GenerateSQL(maxResults) : "Completed."),
-                (DateTime.Now - start).Milliseconds, masterGObjList.Count));
+            LoggingHelper.WriteToLog(2, () => string.Format("NewFilterQuery - Query ({1} in {0}ms): {2}",
+                (DateTime.Now - start).Milliseconds, masterGObjList.Count, (LoggingHelper.SecuredLoggingLevel > 0 ? GenerateSQL(maxResults) : "Completed.")));
             IQueryResults results = null;
             if (useLegacyQueryResults)
             {
@@ -615,8 +615,8 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     // the cursor has been obtained.
                     sql = GenerateSQL();
                 }
-                LoggingHelper.WriteToLog(2, () => string.Format("NewFilterQuery - Cursor Query ({0}ms): " + sql,
-                    (DateTime.Now - start).Milliseconds));
+                LoggingHelper.WriteToLog(2, () => string.Format("NewFilterQuery - Cursor Query ({0}ms): {1}",
+                    (DateTime.Now - start).Milliseconds, sql));
             }
             QueryResultsCursor results;
             results = Class.IsAnyFlagSet(ClassFlags.ODBCExternal) ?

@@ -74,9 +74,9 @@ namespace Meldanix.WorkView.Core.FilterQuery
 
             // TimeSpan.Milliseconds is only the 0–999 part, so a run of 1.2 s logs as 200ms.
             // Generated SQL is logged only when secured logging is enabled.
-            LoggingHelper.WriteToLog(2, () => string.Format("NewFilterQuery - Query ({1} in {0}ms): " +
-                (LoggingHelper.SecuredLoggingLevel > 0 ? GenerateSQL(maxResults, false) : "Completed."),
-                (DateTime.Now - start).Milliseconds, masterColumnsList.Count));
+            LoggingHelper.WriteToLog(2, () => string.Format("NewFilterQuery - Query ({1} in {0}ms): {2}",
+                (DateTime.Now - start).Milliseconds, masterColumnsList.Count,
+                (LoggingHelper.SecuredLoggingLevel > 0 ? GenerateSQL(maxResults, false) : "Completed.")));
             IQueryResults queryResults = null;
             if (useLegacyQueryResults)
             {
@@ -199,6 +199,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     // descriptor still holds a reference to it afterwards.
                     using (UnityScriptPropertyBag unityScriptPropertyBag = new UnityScriptPropertyBag(sessionPropertyBag))
                     {
+                        descriptor.CancelAction = false;
                         descriptor.Application = argsObject;
                         descriptor.Class = filterClass;
                         descriptor.FilterQuery = filterQuery;
