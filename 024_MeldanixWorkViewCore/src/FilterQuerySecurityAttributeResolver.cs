@@ -373,7 +373,7 @@ internal class FilterQuerySecurityAttributeResolver : SecurityAttributeResolver,
                             newIndirectPath = $"{field}:{newIndirectPath}";
                         }
 
-                        associatedFieldPath = newIndirectPath.TrimEnd(':');
+                        associatedFieldPath = ":" + newIndirectPath.TrimEnd(':');
                     }
 
                     foreach (var user in userIdentity)
