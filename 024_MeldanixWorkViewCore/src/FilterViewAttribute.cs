@@ -52,11 +52,16 @@ namespace Meldanix.WorkView.Core
         {
             get
             {
-                // -1 marks "not loaded yet". The first read resolves the attribute and throws if
-                // GetAttribute returns null. A value set directly is kept without a lookup.
+                // -1 marks "not loaded yet". The first read resolves the attribute; if GetAttribute
+                // returns null, -1 is returned and the lookup is retried on a later read.
+                // A value set directly is kept without a lookup.
                 if (_attributeType == (AttributeType)(-1))
                 {
-                    _attributeType = GetAttribute().Type;
+                    var attribute = GetAttribute();
+                    if (attribute != null)
+                    {
+                        _attributeType = attribute.Type;
+                    }
                 }
                 return _attributeType;
             }
