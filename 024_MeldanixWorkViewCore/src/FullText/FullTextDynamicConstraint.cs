@@ -262,10 +262,10 @@ namespace Meldanix.WorkView.Core.FullText
                     switch (constraint.Operator)
                     {
                         case wvOperator.Equal:
-                            query.AppendFormat("{0}", constraint.AttributeValue);
+                            query.AppendFormat("{0} {1}", priorFormattedConnector, constraint.AttributeValue);
                             break;
                         case wvOperator.NotEqual:
-                            query.AppendFormat("-{0}", constraint.AttributeValue);
+                            query.AppendFormat("{0} -{1}", priorFormattedConnector, constraint.AttributeValue);
                             break;
                         default:
                             break;
