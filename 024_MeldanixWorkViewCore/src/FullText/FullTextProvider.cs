@@ -458,8 +458,15 @@ namespace Meldanix.WorkView.Core.FullText
                         {
                             contents = new byte[fileLength];
 
-                            // Simple read returned bytes -- may get one chunk, may not
-                            theStream.Read(contents, 0, (int)fileLength);
+                            // Read until the whole file is copied or the stream ends
+                            int totalRead = 0;
+                            while (totalRead < fileLength)
+                            {
+                                int read = theStream.Read(contents, totalRead, (int)fileLength - totalRead);
+                                if (read <= 0)
+                                    break;
+                                totalRead += read;
+                            }
                         }
                     }
                 }
@@ -516,6 +523,7 @@ namespace Meldanix.WorkView.Core.FullText
                 // NOTE: we're doing object.ActiveStatus this way, because we want to use its
                 //  special hydration mode to prime the object info cache with our viewdata.
                 IObject obj = viewData.GetObject(GetObjectFlags.PopulateCache);
+                _sourceObj = obj;
                 DateCreated = obj.CreatedDate;
                 DateLastModified = obj.RevisionDate;
                 Delete = obj.ActiveStatus == ObjectStatus.Deleted;
@@ -603,19 +611,15 @@ namespace Meldanix.WorkView.Core.FullText
         {
             ICoreObjectList<IFullTextAttribute> ftAttributes = (_viewData != null) ? _viewData.GetClass().GetFullTextAttributes(_catalogID) : _sourceObj.Class.GetFullTextAttributes(_catalogID);
 
-            // Each full-text attribute in the loop advances the position by one, whether or not it
-            // is a document attribute.
-            int fieldID = 3; // first field
             foreach (IFullTextAttribute attr in ftAttributes)
             {
                 if (attr.Attribute.Type == AttributeType.Document)
                 {
-                    string val = Convert.ToString(_viewData.GetFieldValueBy(fieldID));
+                    string val = Convert.ToString(_viewData.GetFieldValueBy(attr.DataAddress));
                     if (val == null || val.Length == 0)
                         return 0;
                     return Convert.ToInt64(val);
                 }
-                fieldID++;
             }
 
             return 0;
@@ -625,7 +629,6 @@ namespace Meldanix.WorkView.Core.FullText
         {
             ICoreObjectList<IFullTextAttribute> ftAttributes = _sourceObj.Class.GetFullTextAttributes(_catalogID);
             long validAttrCount = 0;
-            int fieldID = 3;
 
             StringBuilder sb = new StringBuilder(ftAttributes.Count * 100);
             // Wraps the fields in an element named after the object ID, such as "<Object42>".
@@ -636,7 +639,7 @@ namespace Meldanix.WorkView.Core.FullText
             {
                 foreach (IFullTextAttribute attr in ftAttributes)
                 {
-                    string strValue = Convert.ToString(_viewData.GetFieldValueBy(fieldID++));
+                    string strValue = Convert.ToString(_viewData.GetFieldValueBy(attr.DataAddress));
                     AttributeType type = attr.Attribute.Type;
 
                     // if date, discard time portion
