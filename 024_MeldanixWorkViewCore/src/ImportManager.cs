@@ -687,9 +687,9 @@ namespace Meldanix.WorkView.Core
 					valuesChanged = true;
 				}
 
-				// With no difference, the object is only counted as mapped, and nothing is written
-				// or logged as an event.
-				if (valuesChanged)
+				// With no difference, or in import-only mode, the object is only counted as mapped,
+				// and nothing is written or logged as an event.
+				if (valuesChanged && !importOnlyMode)
 				{
 					if (FlagUtility.IsFlagSet(rights, AccessRight.Write))
 					{
