@@ -211,7 +211,6 @@ namespace Meldanix.WorkView.Core
             writer.WriteStartQueryResults();
             writer.WriteFilterClassInformation(_filterQuery.Filter.ID, assocClassId, WVClass.DisplayNameLocalized);
             writer.WriteStartDisplayColumns();
-            int i = 0;
             int numCols = displayColumns.Count;
             attr = new IAttribute[numCols];
             dataAddress = new string[numCols];
@@ -262,9 +261,8 @@ namespace Meldanix.WorkView.Core
 
             PopulateExternalDataCache(displayColumns, 0, maxResults);
 
-            // The counter i is never incremented in this loop, so maxResults only stops the loop
-            // when it is zero or less; otherwise every row in the list is written.
-            for (int i1 = 0; i1 < GenericDataObjectList.Count && i < maxResults; i1++)
+            // At most maxResults rows are written; none are written when it is zero or less.
+            for (int i1 = 0; i1 < GenericDataObjectList.Count && i1 < maxResults; i1++)
             {
                 GenericDataObject gdo = GenericDataObjectList[i1];
                 writer.WriteStartResultRow();
@@ -325,7 +323,8 @@ namespace Meldanix.WorkView.Core
                 if(inMemorySorts != null && inMemorySorts.ContainsKey(da))
                 {
                     var internalSortResults = _rdoList.ToList<GenericDataObject>();
-                    internalSortResults.Sort(new filterRDOCompare(inMemorySorts[da], columnAlias[i], attribute.Type));
+                    internalSortResults.Sort(new filterRDOCompare(inMemorySorts[da], columnAlias[i],
+                        attribute != null ? attribute.Type : viewAttribute.AttributeType));
                     _rdoList = new GenericDataObjectList();
 
                     foreach(GenericDataObject rdo in internalSortResults)
@@ -373,7 +372,7 @@ namespace Meldanix.WorkView.Core
 
             // If the requested start lies past the end of the rows, the first page is shown
             // instead.
-            if(startIndex + startIncrement > GenericDataObjectList.Count)
+            if(startIndex > GenericDataObjectList.Count)
             {
                 //our increment has placed us past the end of the theResults set, we need to start over.
                 startIndex = 0;
@@ -439,7 +438,6 @@ namespace Meldanix.WorkView.Core
             xmlData.Append("  <ClassID>").Append(assocClassId).Append("</ClassID>\n");
             xmlData.Append("  <ClassName><![CDATA[").Append(WVClass.DisplayNameLocalized).Append("]]></ClassName>\n");
             xmlData.Append("  <Fields>\n");
-            int i = 0;
             int numCols = FilterViewAttributes.Count;
             attr = new IAttribute[numCols];
             dataAddress = new string[numCols];
@@ -482,9 +480,8 @@ namespace Meldanix.WorkView.Core
             }
             xmlData.Append("  </Fields>\n");
 
-            // As in WriteTo, i never changes, so the loop writes all rows unless maxResults is
-            // zero or less.
-            for (int i1 = 0; i1 < GenericDataObjectList.Count && i < maxResults; i1++)
+            // As in WriteTo, at most maxResults rows are written; none when it is zero or less.
+            for (int i1 = 0; i1 < GenericDataObjectList.Count && i1 < maxResults; i1++)
             {
                 GenericDataObject gdo = GenericDataObjectList[i1];
                 xmlData.Append("  <FieldData>\n\n");
