@@ -77,9 +77,9 @@ namespace Meldanix.WorkView.Core
                     {
                         LoggingHelper?.WriteToLog(3, () => string.Format("Executing operation {0} with a null request.", executionInfo.OperationName));
                     }
-                    // Converts the request even when its value is null; TypeInfo is dereferenced
-                    // here, so a method without an input parameter reaches the catch below.
-                    string lobRequestXml = _legacyWorkView.Lob_ConvertObjectToXml(lobRequestInfo.Value, lobRequestInfo.TypeInfo.Type);
+                    // Converts the request even when its value is null; a method without an input
+                    // parameter sends a null request.
+                    string lobRequestXml = lobRequestInfo.TypeInfo != null ? _legacyWorkView.Lob_ConvertObjectToXml(lobRequestInfo.Value, lobRequestInfo.TypeInfo.Type) : null;
                     string lobResponse = executionInfo.GetBrokerApi(_session).PerformOperation(executionInfo.LOBDataSourceName, executionInfo.OperationName, lobRequestXml);
                   
                     if (!string.IsNullOrEmpty(lobResponse))
