@@ -435,6 +435,7 @@ namespace Meldanix.WorkView.Core
 						{
 							// The value is matched to its column by display column ID, because in
 							// Excel mode Name holds the bare ID with no '_' prefix.
+							tempObject = null;
 							foreach (var value in objectModel.ColumnValue)
 							{
 								if (value.Item1 == Convert.ToInt64(columnModel.Name))
@@ -443,11 +444,10 @@ namespace Meldanix.WorkView.Core
 									break;
 								}
 							}
-							// tempObject is not reset for each column, so a column with no
-							// matching value repeats the previous value. If no value has been
-							// found yet, it is null and ToString throws.
+							// tempObject is reset for each column, so a column with no
+							// matching value is written as an empty value.
 							dataRow.AppendChild(getCell(currentColNum, columnModel.ExcelColumnHeader,
-								(CellValues)columnModel.ExcelDataType, tempObject.ToString(), (CellStyleEnum)columnModel.ExcelStyleType, workBook.WorkbookPart.SharedStringTablePart));
+								(CellValues)columnModel.ExcelDataType, Convert.ToString(tempObject), (CellStyleEnum)columnModel.ExcelStyleType, workBook.WorkbookPart.SharedStringTablePart));
 						}
 						sheetData.AppendChild(dataRow);
 						currentColNum++;
@@ -605,7 +605,7 @@ namespace Meldanix.WorkView.Core
 
             //Check the data to make sure there are at least enough entries to 
             //build the next page of results.  If not, start over at zero and adjust the 'fill-to' end point.
-            if(startIndex + fullIDIndex > queryResults.GenericDataObjectList.Count)
+            if(startIndex > queryResults.GenericDataObjectList.Count)
             {
                 startIndex = 0;
             }
