@@ -1693,6 +1693,11 @@ namespace Meldanix.WorkView.Core
                 // The link is deleted first. The document is still read afterwards, only for the
                 // event-log name, and no event is logged when that read returns null.
                 _objectDocumentService.DeleteObjectDocument(document);
+                IObjectDocument cachedDocument = _documents?.FirstOrDefault(o => o.ItemNum == document.ItemNum);
+                if (cachedDocument != null)
+                {
+                    _documents.Remove(cachedDocument);
+                }
                 IDocument doc = document.GetDocument(Session);
                 if (doc != null)
                 {
