@@ -146,7 +146,7 @@ namespace Meldanix.WorkView.Core
         public string GetEndValue(bool truncateAtMaxLength)
         {
             var value = DataObject.endvalue;
-            var attrType = Attribute.Type;
+            var attrType = Attribute?.Type;
             switch (attrType)
             {
                 case AttributeType.Boolean:
@@ -169,7 +169,7 @@ namespace Meldanix.WorkView.Core
                     break;
             }
 
-            if (truncateAtMaxLength && value.Length > MAX_LENGTH)
+            if (truncateAtMaxLength && value?.Length > MAX_LENGTH)
             {
                 value = value.Substring(0, MAX_LENGTH) + "...";
             }
@@ -181,7 +181,7 @@ namespace Meldanix.WorkView.Core
         public string GetStartValue(bool truncateAtMaxLength)
         {
             var value = DataObject.startvalue;
-            var attrType = Attribute.Type;
+            var attrType = Attribute?.Type;
             switch (attrType)
             {
                 case AttributeType.Boolean:
@@ -204,7 +204,7 @@ namespace Meldanix.WorkView.Core
                     break;
             }
 
-            if (truncateAtMaxLength && value.Length > MAX_LENGTH)
+            if (truncateAtMaxLength && value?.Length > MAX_LENGTH)
             {
                 value = value.Substring(0, MAX_LENGTH) + "...";
             }
@@ -220,7 +220,7 @@ namespace Meldanix.WorkView.Core
         /// <returns></returns>
         private string getMemoValue(string value)
         {
-            if (value.StartsWith("memoID:", StringComparison.InvariantCultureIgnoreCase))
+            if (value != null && value.StartsWith("memoID:", StringComparison.InvariantCultureIgnoreCase))
             {
                 var id = value.Replace("memoID:", "");
                 var historyId = Convert.ToInt64(id);
