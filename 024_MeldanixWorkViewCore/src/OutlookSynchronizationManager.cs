@@ -110,23 +110,7 @@ namespace Meldanix.WorkView.Core
             IObject obj = null;
             if (create)
             {
-                // create an empty object up front; it is filled from the contact further below
-                try
-                {
-                    var createResult = ObjectService.CreateObject(_session, cls, null, StoreObjectOptions.GetData, 0, 0);
-                    obj = createResult.GetObject(_session);
-                    string createError = createResult.ErrorMessage;
-                    if (!string.IsNullOrEmpty(createError))
-                    {
-                        sync.Exception = new Exception(createError);
-                        return sync;
-                    }
-                }
-                catch (Exception x)
-                {
-                    sync.Exception = x;
-                    return sync;
-                }
+                // the empty object is created at import time, once rights and key types have been checked
             }
             // only retrieve the object if an _objectID was found within the contact object
             else if (contact.ContainsProperty("WVObjectID") && contact.GetProperty("WVObjectID") != null)
@@ -181,7 +165,7 @@ namespace Meldanix.WorkView.Core
             OutlookSynchronizationConflictType conflictType = OutlookSynchronizationConflictType.Unknown;
 
             // see if we haven't already located an Object...
-            if (obj == null)
+            if (obj == null && !create)
             {
                 // find a matching contact object...
                 IQueryResults results = null;
@@ -343,6 +327,27 @@ namespace Meldanix.WorkView.Core
                         return sync;
                     }
 
+                    if (create)
+                    {
+                        // create an empty object; it is filled from the contact below
+                        try
+                        {
+                            var createResult = ObjectService.CreateObject(_session, cls, null, StoreObjectOptions.GetData, 0, 0);
+                            obj = createResult.GetObject(_session);
+                            string createError = createResult.ErrorMessage;
+                            if (!string.IsNullOrEmpty(createError))
+                            {
+                                sync.Exception = new Exception(createError);
+                                return sync;
+                            }
+                        }
+                        catch (Exception x)
+                        {
+                            sync.Exception = x;
+                            return sync;
+                        }
+                    }
+
                     // go on through - import this contact
                     try
                     {
@@ -495,7 +500,13 @@ namespace Meldanix.WorkView.Core
             // attempt to update the object...
             try
             {
-                this.UpdateObject(obj, obj.Class, keyTypes, verifiedContactValues);
+                string updateError = this.UpdateObject(obj, obj.Class, keyTypes, verifiedContactValues);
+                if (!string.IsNullOrEmpty(updateError))
+                {
+                    result.Success = false;
+                    result.Exception = new Exception(updateError);
+                    return result;
+                }
                 result.Action = OutlookSynchronizationAction.Export;
                 result.ObjectID = obj.ID;
                 result.Success = true;
