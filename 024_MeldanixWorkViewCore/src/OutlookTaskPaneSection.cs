@@ -456,7 +456,7 @@ namespace Meldanix.WorkView.Core
 			
 			var sectionClone = new OutlookTaskPaneSection(
 				DataSourceName,
-				DataObject,
+				new Schema.rmotpsection(),
 				_dataObjectHelper,
 				_coreAbsStrings);
 
