@@ -165,9 +165,9 @@ namespace Meldanix.WorkView.Core.Providers
             foreach (IScreenAction screenAction in GetScreenActionsByScreenID(DataSourceName, screenId))
             {
                 IAction action = GetActionFromID(DataSourceName, screenAction.ActionID);
-                // A screen action whose action is not found adds a null entry rather than being
-                // skipped.
-                actions.Add(action);
+                // A screen action whose action is not found is skipped.
+                if (action != null)
+                    actions.Add(action);
             }
 
             return actions;
@@ -253,6 +253,7 @@ namespace Meldanix.WorkView.Core.Providers
                 // The same action object goes into both lists, which lets Contains in the caller
                 // match it.
                 IAction action = GetActionFromID(dsName, sa.ActionID);
+                if (action == null) continue;
                 actions.Add(action);
                 // View ID 900 is how a screen action is treated as manually placed here.
                 if (sa.ViewID == 900)
