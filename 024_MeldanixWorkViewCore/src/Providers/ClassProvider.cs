@@ -353,7 +353,7 @@ namespace Meldanix.WorkView.Core.Providers
 				// of range.
 				if (Char.IsDigit(appSpec[0]))
 				{
-					app = _applicationProvider.FromID(session.DataSourceName, Convert.ToInt64(appSpec));
+					app = _applicationProvider.FromID(session, Convert.ToInt64(appSpec));
 				}
 				else
 				{
