@@ -13,7 +13,8 @@ namespace Meldanix.WorkView.Core.Providers {
 		}
 
 		protected override IEnumerable<string> CacheKeysToClear() {
-			yield return DataSourceCollectionCacheKey<IAttribute>();
+			yield return DataSourceCollectionCacheKey<IConstraint>();
+			yield return "ConstraintByConstraintSetCacheKey";
 		}
 
 		public ICoreObjectList<IConstraint> GetConstraints(string dataSourceName) {
