@@ -43,9 +43,9 @@ namespace Meldanix.WorkView.Core.Providers {
 			Guard.StringIsNotNullOrWhitespace(dataSourceName, "dataSourceName");
 
 			DataSourceCache cache;
-			// A read without the lock is checked first. On a miss the lookup is repeated under the
+			// A short locked read is checked first. On a miss the lookup is repeated under the
 			// lock so only one cache is created per name.
-			if (!_dataSourceCacheDictionary.TryGetValue(dataSourceName, out cache)) // This is an optimization to avoid locking every time
+			if (!TryGetCache(dataSourceName, out cache)) // Short locked lookup before the create path
 			{
 				lock (_dataSourceCacheDictionary) {
 					if (
@@ -58,6 +58,12 @@ namespace Meldanix.WorkView.Core.Providers {
 				}
 			}
 			return cache;
+		}
+
+		private static bool TryGetCache(string dataSourceName, out DataSourceCache cache) {
+			lock (_dataSourceCacheDictionary) {
+				return _dataSourceCacheDictionary.TryGetValue(dataSourceName, out cache);
+			}
 		}
 
 		public void ClearDataSourceCache(string dataSourceName) {
