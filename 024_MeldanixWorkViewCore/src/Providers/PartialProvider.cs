@@ -265,13 +265,15 @@ namespace Meldanix.WorkView.Core.Providers
                 {
                     case ObjectType.Class:
                         IClass cls = _dataObjectHelper.ProviderAccess.ClassProvider.FromID(dataSourceName, objectKey);
-                        // The class lookup result is dereferenced directly, so an unknown class ID
-                        // throws here.
-                        rmPartial.rmdescription = cls.Description;
-                        rmPartial.sourceid = cls.ID;
-                        rmPartial.flags = (long)PartialFlags.None;
-                        rmPartial.partialid = 0;
-                        rmPartial.sourcetype = (long)ObjectType.Class;
+                        // An unknown class still produces a Partial, just with an empty record.
+                        if (cls != null)
+                        {
+                            rmPartial.rmdescription = cls.Description;
+                            rmPartial.sourceid = cls.ID;
+                            rmPartial.flags = (long)PartialFlags.None;
+                            rmPartial.partialid = 0;
+                            rmPartial.sourcetype = (long)ObjectType.Class;
+                        }
                         break;
 
                     case ObjectType.MobileComponent:
@@ -292,9 +294,12 @@ namespace Meldanix.WorkView.Core.Providers
                         rmPartial.flags = (long)PartialFlags.None;
                         rmPartial.partialid = 0;
                         rmPartial.sourcetype = (long)ObjectType.MobileComponent;
-                        // The component can be null here even though the description lookup above
-                        // checked for it.
-                        rmPartial.sourceid = mobilecomponent.ID;
+                        // The component can be null here, so the source ID is only set when it
+                        // was found.
+                        if (mobilecomponent != null)
+                        {
+                            rmPartial.sourceid = mobilecomponent.ID;
+                        }
                         break;
 
                     case ObjectType.Filter:
