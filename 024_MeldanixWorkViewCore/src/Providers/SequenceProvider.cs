@@ -25,8 +25,8 @@ namespace Meldanix.WorkView.Core.Providers
 
 		protected override IEnumerable<string> CacheKeysToClear()
 		{
-			// This clears the system property collection, not the sequence collection.
-			yield return DataSourceCollectionCacheKey<ISystemProperty>();
+			// This clears the sequence collection.
+			yield return DataSourceCollectionCacheKey<ISequence>();
 		}
 
 		#region ISequenceProvider Members
