@@ -593,7 +593,7 @@ namespace Meldanix.WorkView.Core.Query
                         //Error exception - Related Attributes (external data) cannot be used as a Constraint or a Sort.
                         throw new Exception("Related Attributes to ODBC external data cannot be used as a Constraint or a Sort.");
                     }
-                    if (QueryType == QueryType.Complete || QueryType == QueryType.Editors)
+                    if (adrSize > 1 && (QueryType == QueryType.Complete || QueryType == QueryType.Editors))
                     {
                         long nextAttributeId = parsedAddress.Peek();
                         node.EditorViewRelatedOdbcExternalAttributeIds.Add(nextAttributeId);
