@@ -261,7 +261,7 @@ namespace Meldanix.WorkView.Core.Query
             if (generatedJoin.QueryJoin == null)
                 throw new Exception("The query does not have a Join statement and must use a WhereClause.");
 
-            if (!_cols.Exists((ColumnDefinition match) => { return match.ColumnName == "objectid"; }))
+            if (!_cols.Exists((ColumnDefinition match) => { return match.ColumnName == "objectid"; }) && !_distinct)
             {
                 _cols.Add(new Meldanix.Data.ColumnDefinition("objectid", Meldanix.Data.DataType.Integer, 0, "_1"));
             }
