@@ -413,7 +413,7 @@ namespace Meldanix.WorkView.Core.Query
 
 				// A value that starts with "(s" or "(S" is passed through as subquery text under
 				// InSubquery or NotInSubquery. Any other value is treated as a literal value list.
-				if ( subquery.StartsWith( "(s" ) || subquery.StartsWith( "(S" ) )
+				if ( subquery != null && ( subquery.StartsWith( "(s" ) || subquery.StartsWith( "(S" ) ) )
 				{
 					oper = constraint.Operator == wvOperator.In ? Meldanix.Data.Operator.InSubquery : Meldanix.Data.Operator.NotInSubquery;
 					addClause = true;
