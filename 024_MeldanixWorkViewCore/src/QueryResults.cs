@@ -122,6 +122,7 @@ namespace Meldanix.WorkView.Core
             }
             else
             {
+                _columnsList = new List<Dictionary<string, object>>();
                 // Copy the DataObjectList data into temporary memory.  This allows the original data returned by query call to be released to OS
                 foreach ( GenericDataObject gdo in _rdoList )
                 {
