@@ -238,6 +238,10 @@ namespace Meldanix.WorkView.Core
                     processRelatedObjectsBlock(sb, macroRemainder, obj, ref iCur);
                     break;
                 case '*':
+                    if ((macroRemainder.Length == 3) && (String.Compare(macroRemainder, "End", ignoreCase: true, culture: CultureInfo.InvariantCulture) == 0))
+                    {
+                        return true;
+                    }
                     processLookupBlock(sb, macroRemainder, obj, ref iCur);
                     break;
                 case '%':
