@@ -58,9 +58,9 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 						}
 						break;
 					case AggregateType.Max:		//Max aggregate function
-						// Unlike Min, a null Value is not reset here; Convert.ToDecimal turns null
-						// into 0, so 0 becomes the starting max.
-						if(this.Value is string){
+						// As with Min, a null or string Value means nothing has been collected yet,
+						// so the first value is taken as is.
+						if(this.Value == null || this.Value is string){
 							this.Value = dValue;
 						} else {
 							this.Value = Math.Max(Convert.ToDecimal(this.Value), dValue);
@@ -98,7 +98,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 						}
 						break;
 					case AggregateType.Max:		//Max aggregate function
-						if(this.Value is string){
+						if(this.Value == null || this.Value is string){
 							this.Value = lValue;
 						} else {
 							this.Value = Math.Max(Convert.ToInt64(this.Value), lValue);

@@ -25,5 +25,22 @@ namespace Meldanix.Tests.WorkView
 
             Assert.Equal("Owner: [x] end", manager.FilterString("Owner: <<*Owner>>[x]<<*End>> end", obj));
         }
+
+        [Fact]
+        public void AMaximumOfNegativeValuesIsTheLargestOfThem()
+        {
+            Type aggregateType = typeof(ReportManager).Assembly.GetType("Meldanix.WorkView.Core.ReportProcessor.AggregateType", true);
+            foreach (var values in new[] { new[] { "-5", "-3", "-4" }, new[] { "-2.5", "-1.5" } })
+            {
+                var max = (Meldanix.WorkView.Core.ReportProcessor.Variable)Activator.CreateInstance(
+                    typeof(ReportManager).Assembly.GetType("Meldanix.WorkView.Core.ReportProcessor.AggregateVariable", true), Internal, null,
+                    new object[] { null, "max", "amount", Enum.Parse(aggregateType, "Max"), null }, null);
+                foreach (string value in values)
+                {
+                    max.GetType().GetMethod("AppendValue", Internal).Invoke(max, new object[] { value });
+                }
+                Assert.Equal(values[1], Convert.ToString(max.Value, System.Globalization.CultureInfo.InvariantCulture));
+            }
+        }
     }
 }
