@@ -76,11 +76,16 @@ namespace Meldanix.WorkView.Core.ReportProcessor
           this.Manifest = EquationManifest.ToPostfix(equation, false);
         }
 
-        destVar.Value = PerformEquation(
+        object eqResult = PerformEquation(
           equation,
           sourceObject,
           this,
           this.Manifest);
+        if (_preOp.Length == 1 && _preOpCommands.IndexOf(_preOp) != -1)
+        {
+          eqResult = calculate(destVar.Value, _preOp, eqResult);
+        }
+        destVar.Value = eqResult;
       }
       else
       {
@@ -277,6 +282,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         }
       }
 
+      isDate = isDate || op1 is DateTime || op2 is DateTime;
       if (isDate)
       {
         if (op1 is DateTime)
@@ -481,6 +487,10 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         if (c != ' ')
         {
           this._preOp = c.ToString();
+          if (_preOpCommands.IndexOf(c) != -1)
+          {
+            this._targetVarName = macro.Substring(0, equalSignIndex - 1).Trim().ToLower();
+          }
         }
         macro = macro.Substring(equalSignIndex + 1).Trim();
         string preOpCommands = _preOpCommands;
@@ -510,8 +520,13 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         {
           int len = 1;
           // A second operator character right after the first is taken as part of a two-character
-          // operator. An operator in the last position makes this index run past the end.
-          if (preOpCommands.IndexOf(macro[opStart + 1]) != -1)
+          // operator, unless it is a sign starting the right operand. An operator in the last
+          // position is rejected.
+          if (opStart + 1 >= macro.Length)
+          {
+            throw new Exception("Invalid assignment command: " + macro);
+          }
+          if (preOpCommands.IndexOf(macro[opStart + 1]) != -1 && macro[opStart + 1] != '-' && macro[opStart + 1] != '+')
           {
             ++len;
           }

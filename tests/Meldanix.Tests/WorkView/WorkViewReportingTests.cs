@@ -42,5 +42,22 @@ namespace Meldanix.Tests.WorkView
                 Assert.Equal(values[1], Convert.ToString(max.Value, System.Globalization.CultureInfo.InvariantCulture));
             }
         }
+
+        [Fact]
+        public void ACompoundAssignmentAddsToItsTarget()
+        {
+            Assembly core = typeof(ReportManager).Assembly;
+            Type blockType = core.GetType("Meldanix.WorkView.Core.ReportProcessor.TemplateBlock", true);
+            object report = blockType.GetConstructor(Internal, null, new[] { typeof(Meldanix.WorkView.Internal.IMacroStringManagerFactory), blockType, typeof(string) }, null)
+                .Invoke(new object[] { null, null, "" });
+            var total = new Meldanix.WorkView.Core.ReportProcessor.Variable("total", "", 10L);
+            blockType.GetMethod("AddVariable", Internal).Invoke(report, new object[] { total });
+            Type assignmentType = core.GetType("Meldanix.WorkView.Core.ReportProcessor.Assignment", true);
+            object add = Activator.CreateInstance(assignmentType, Internal, null, new[] { report, "total+=5" }, null);
+
+            assignmentType.GetMethod("Execute", Internal).Invoke(add, new object[] { null });
+
+            Assert.Equal(15L, total.Value);
+        }
     }
 }
