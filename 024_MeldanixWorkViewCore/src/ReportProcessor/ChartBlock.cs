@@ -242,19 +242,21 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                 newArea.AxisX.Title = this.XAxisTitle;
             }
 
-            // The X range is set only when XAxisMin is given, and then XAxisMax must also be set,
-            // or .Value throws.
+            // The X range is set only when XAxisMin is given, and XAxisMax is applied when it is
+            // also set.
             if (this.XAxisMin != null)
             {
                 newArea.AxisX.Minimum = this.XAxisMin.Value;
-                newArea.AxisX.Maximum = this.XAxisMax.Value;
+                if (this.XAxisMax != null)
+                    newArea.AxisX.Maximum = this.XAxisMax.Value;
             }
 
-            // The same pairing applies to the Y range: a Y minimum with no Y maximum throws.
+            // The same pairing applies to the Y range: the Y maximum is applied only when set.
             if (this.YAxisMin != null)
             {
                 newArea.AxisY.Minimum = this.YAxisMin.Value;
-                newArea.AxisY.Maximum = this.YAxisMax.Value;
+                if (this.YAxisMax != null)
+                    newArea.AxisY.Maximum = this.YAxisMax.Value;
             }
 
             newArea.Name = "ChartArea";
@@ -289,8 +291,8 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                 newArea.AxisY.LabelStyle.Format = this.YAxisFormatString;
 
             // A stacked map is rebuilt into fresh series. Only the Y values and the legend
-            // survive, and the first series' AxisLabel is taken from each point's Tag in turn, so
-            // the last primary key wins. Labels, per-point legend text and Legend binding from
+            // survive, and each point of the first series takes its AxisLabel from the matching
+            // point's Tag. Labels, per-point legend text and Legend binding from
             // loadChartFromStackedDataSet are dropped, and this.ChartType replaces StackedBar.
             if (this.DataSet.IsStackedMap)
             {
@@ -316,7 +318,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                         {
                             // Tag is set on every stacked point, so ToString here never meets a
                             // null Tag from loadChartFromStackedDataSet.
-                            newSeries.AxisLabel = dataPoint.Tag.ToString();
+                            newSeries.Points[newSeries.Points.Count - 1].AxisLabel = dataPoint.Tag.ToString();
                         }
                     }
                 }
@@ -458,9 +460,9 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                         if (this.ShowPercentageOnLabel || this.ShowPercentageOnLegend)
                         {
                             decimal fraction = 0.0M;
-                            // Throws DivideByZeroException when all values sum to zero and any
-                            // percentage option is on.
-                            fraction = valueFound / totalAmount;
+                            // When all values sum to zero the fraction stays zero.
+                            if (totalAmount != 0.0M)
+                                fraction = valueFound / totalAmount;
                             // Formats without a '%' get a 0 to 100 number instead of a fraction.
                             // Example: 0.25 becomes 25.
                             if (this.PercentageFormat.IndexOf("%") == -1)
@@ -593,7 +595,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
             {
                 // Matching is exact and case-sensitive against Tag, which holds the raw key or
                 // OtherBucketLegend.
-                if (list.Count > 0 && list.Contains(dp.Tag.ToString()))
+                if (list.Count > 0 && list.Contains(Convert.ToString(dp.Tag)))
                 {
                     dp["Exploded"] = "true";
                 }
