@@ -96,7 +96,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
 				if (hyperLink) {
 					// if object-qualified then resolve to adjacent object
 					if (dataAddress.LastIndexOf('.') > 0 & generatePopLink) {
-						IObject linkedObj = wvObject.GetRelatedObject(tempDataAddress);
+						IObject linkedObj = wvObject == null ? null : wvObject.GetRelatedObject(tempDataAddress);
 						if (linkedObj != null) {
 							objID = linkedObj.ID;
 							classID = linkedObj.ClassID;
