@@ -202,6 +202,10 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
                         }
                         break;
                     default:
+                        if (stringVal.IndexOf(',') != -1)
+                        {
+                            stringVal = "\"" + stringVal.Replace("\"", "\"\"") + "\"";
+                        }
                         this.sbCurrent.AppendFormat("{0},", stringVal);
                         break;
                 }
