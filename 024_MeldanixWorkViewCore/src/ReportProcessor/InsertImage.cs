@@ -64,7 +64,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
 
         private bool stringIsURL(string source)
         {	
-			return source.ToLower().StartsWith("http://");
+			return source.ToLower().StartsWith("http://") || source.ToLower().StartsWith("https://");
 		}
         
         private bool stringIsTemplateFileName(string source)
