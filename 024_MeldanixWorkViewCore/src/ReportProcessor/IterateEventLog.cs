@@ -60,6 +60,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                 this._settings = this.ExtractComponentsOfType(MacroType.FilterSettings);
                 this.fixupSettingsForMeldanixData();
             }
+            this._dynamicQuery = new DynamicQuery();
             this._settings.Execute(sourceObject);
 
             DatabaseContext databaseContext = new DatabaseContext(Session.DataSourceName);
