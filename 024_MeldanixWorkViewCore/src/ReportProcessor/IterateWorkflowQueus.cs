@@ -29,6 +29,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
             //Get the set of queues for that lifecycle
             _queues = lifeCycle.GetQueues(Session);
+            _iQueue = 0;
             return true;
         }
 
@@ -38,8 +39,8 @@ namespace Meldanix.WorkView.Core.ReportProcessor
             {
                 return null;
             }
-            // The cursor is never reset here, so a second iteration on this instance yields
-            // nothing.
+            // The cursor is reset in InitializeIteration, so each iteration on this instance
+            // starts from the first queue.
             if (_iQueue >= _queues.Count)
             {
                 return null;
