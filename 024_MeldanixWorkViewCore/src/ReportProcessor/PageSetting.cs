@@ -96,14 +96,14 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                         if (aryVert)
                         {
                             // Vertical example with sizes 3 and 2 at index 3: secondArrayIndex is
-                            // 1 and arrayIndex is 3 - 2 = 1.
+                            // 1 and arrayIndex is 3 / 2 = 1.
                             secondArrayIndex = repeatIndex % secondAryComponentSize;
-                            arrayIndex = repeatIndex - (secondArrayIndex * secondAryComponentSize);
+                            arrayIndex = repeatIndex / secondAryComponentSize;
                         }
                         else
                         {
                             arrayIndex = repeatIndex % arySize;
-                            secondArrayIndex = repeatIndex % (arrayIndex * arySize);
+                            secondArrayIndex = repeatIndex / arySize;
                         }
                         _rptProcessor.SetPositionOffset(horizOffset + (secondArrayIndex * horizOffsetMultiple),vertOffset + (arrayIndex * vertOffsetMultiple));
                     }
