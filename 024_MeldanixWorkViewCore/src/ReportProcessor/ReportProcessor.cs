@@ -279,9 +279,16 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
                         filteredResult = "";
 
-                        convertSBCurrentToDesiredOutputType();
+                        try
+                        {
+                            convertSBCurrentToDesiredOutputType();
 
-                        filteredResult = sbCurrent.ToString();
+                            filteredResult = sbCurrent.ToString();
+                        }
+                        finally
+                        {
+                            cleanUpAfter();
+                        }
                     }
 
                     return filteredResult;
@@ -701,6 +708,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
             // This restores output to the outer builder. It must happen before the group buffer is
             // cleared, because that buffer is reused.
             sbCurrent = _primaryStringBuilder;
+            _primaryStringBuilder = null;
             _keepTogetherStringBuilder.Clear();
             _keepTogetherMaxColumnLength = 0;
         }
@@ -1128,12 +1136,12 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         {
             foreach (ReportableItem pitem in promptData)
             {
-                // Each prompt adds a global variable. The variable is constructed from the
-                // PropertyValue text, and the same text is then assigned as its value.
+                // Each prompt adds a global variable. The variable is named from the
+                // PropertyName text, and the PropertyValue text is then assigned as its value.
                 string mackFlagName = pitem["PropertyName"].ToString();
                 string mackFlagValue = pitem["PropertyValue"].ToString();
 
-                Variable v = new Variable(mackFlagValue);
+                Variable v = new Variable(mackFlagName);
                 _globalVariableTemplateBlock.AddVariable(v);
                 v.Value = mackFlagValue;
             }
@@ -1664,7 +1672,9 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         {
             if (NeedToConvertEmbeddedImagesToLinks)
             {
-                string tempFilePath = Path.GetTempFileName() + ".png";
+                string tempBasePath = Path.GetTempFileName();
+                _tempFileNames.Add(tempBasePath);
+                string tempFilePath = tempBasePath + ".png";
                 _tempFileNames.Add(tempFilePath);
                 bm.Save(tempFilePath);
 
@@ -1797,7 +1807,12 @@ namespace Meldanix.WorkView.Core.ReportProcessor
             string key = session.DataSourceName + "-" + ((ICoreObjectIndexedById)wvClass).ID + "-" + metaName;
 
             // check to see if we've already done the work for this class/table/metaname
-            if (!_mapKeyToAttributeMask.TryGetValue(key, out mask))
+            bool found;
+            lock (_mapKeyToAttributeMask)
+            {
+                found = _mapKeyToAttributeMask.TryGetValue(key, out mask);
+            }
+            if (!found)
             {
                 // cached version doesn't exist, so fetch it from the database
                 // assuming that it doesn't mean it doesn't exist.
@@ -1813,7 +1828,10 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
                 // Null is cached too, so attributes with no mask are not looked up again. The
                 // cache is static and is never cleared.
-                _mapKeyToAttributeMask.Add(key, mask);
+                lock (_mapKeyToAttributeMask)
+                {
+                    _mapKeyToAttributeMask[key] = mask;
+                }
             }
 
             maskToApply = mask;
