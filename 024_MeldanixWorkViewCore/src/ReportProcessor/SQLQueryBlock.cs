@@ -63,7 +63,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 					else if ( ( pValue is string ) )
 					{
 						string strTester = pValue.ToString().Trim();
-						if ( strTester[ 0 ] == '"' )
+						if ( strTester.Length >= 2 && strTester[ 0 ] == '"' )
 							strTester = strTester.Substring( 1, ( strTester.Length - 2 ) );
 						pValue = strTester;
 						dataType = DataType.Varchar;
