@@ -52,7 +52,8 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 						strValue = ResolveMetadataValue( sourceObject, strValue, true, false ).ToString();
 						if ( theMap.ContainsOnlyWholeNumbers && strValue.IndexOf( '.' ) != -1 )
 							theMap.ContainsOnlyWholeNumbers = false;
-						decimal.TryParse( strValue, out value );
+						if ( !decimal.TryParse( strValue, out value ) )
+							value = 1.0M;
 					}
 					theMap.AddDataPointToDataSet( key, value );
 					break;
