@@ -1035,7 +1035,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
 				ret = ret.Replace( "%y", "yy" );
 
-				ret = ret.Replace( "%M", "MM" );
+				ret = ret.Replace( "%M", "mm" );
 				ret = ret.Replace( "%S", "ss" );
 				ret = ret.Replace( "%b", "MMM" );
 				ret = ret.Replace( "%B", "MMMM" );
@@ -1424,7 +1424,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 			}
 
 			// handle the " is " case; we'll eat the 'is' and pretend it doesn't exist
-			if (parts[1].ToLower() == "is")
+			if (parts.Length > 1 && parts[1].ToLower() == "is")
 			{
 				var newParts = new string[parts.Length - 1];
 				var ip = 0;
