@@ -66,7 +66,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 								break;
 
 							string objectID = resolveValue( sourceObject, ValueParts[ 2 ] );
-							if ( objectID == null )
+							if ( !StringUtils.IsNotNullOrEmpty( objectID ) )
 								break;
 
 							uRI = _rptProcessor.LegacyWorkView.Automation_OpenWorkviewObjectByIdAction_GetUri( targetClass.ID, Convert.ToInt64( objectID ) );
@@ -95,6 +95,8 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 					// need to pass paraemeters, most commonly AsOf_MVU_x and ObjectID
 					// for attributes like ApplicationAttributes, Subordinates, etc
 					IObject theObject2 = sourceObject as IObject;
+					if ( sourceObject is IViewData )
+						theObject2 = ( sourceObject as IViewData ).GetObject( GetObjectFlags.SkipDataSecurity );
 
 					bool useParentConstraint = !testAndRemove( ref filterUPopNum, '~' );
 
@@ -143,7 +145,11 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 				case "document":
 					long docID = 0;
 					if ( ValueParts.Length > 1 )
-						docID = Convert.ToInt64( resolveValue( sourceObject, ValueParts[ 1 ] ) );
+					{
+						string docValue = resolveValue( sourceObject, ValueParts[ 1 ] );
+						if ( StringUtils.IsNotNullOrEmpty( docValue ) )
+							docID = Convert.ToInt64( docValue );
+					}
 					uRI = _rptProcessor.LegacyWorkView.Automation_ShowDocumentAction_GetUri ( docID );
 					break;
 				default:
