@@ -228,7 +228,7 @@ namespace Meldanix.WorkView.Core
         {
             get
             {
-                if (_byteData == null)
+                if (_byteData == null && ResourceData != null)
                 {
                     _byteData = (EncodingOption == DatabaseEncodingOption.Base64)
                         ? Convert.FromBase64String(ResourceData)
@@ -372,6 +372,8 @@ namespace Meldanix.WorkView.Core
         /// </summary>
         public void Update()
         {
+            // Content is loaded before the new time is stamped, so the newer copy is chosen.
+            string resourceData = ResourceData;
             LastModifiedDatabase = _metadataListDataAccess.GetDatabaseTime(DataSourceName);
 
             try
