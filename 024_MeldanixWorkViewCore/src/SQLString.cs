@@ -886,9 +886,14 @@ namespace Meldanix.WorkView.Core
                 return ((IAttribute)attr).ID;
             }
 
-            // Everything after the first digit is converted, so a name like "fk12Text" throws a
-            // FormatException.
-            return Convert.ToInt64(source.Substring(digitCounter));
+            // Only the run of digits is converted, so a name like "fk12Text" gives 12.
+            int digitEnd = digitCounter;
+            for (; digitEnd < source.Length && Char.IsDigit(source[digitEnd]); digitEnd++)
+            {
+                //continue...
+            }
+
+            return Convert.ToInt64(source.Substring(digitCounter, digitEnd - digitCounter));
         }
 
         public static string FixSQLForABSColumns(string sql, List<string> attributesToWrapInAbsoluteFunction)
@@ -913,6 +918,7 @@ namespace Meldanix.WorkView.Core
                         // comes before it, stays valid for the second insert.
                         sql = sql.Insert(attributeIndex + check.Length, ")");
                         sql = sql.Insert(startSpace + 1, "ABS(");
+                        whereClausePreviousPart = fromClauseEnds(sql);
 
                         // The search resumes past the inserted "ABS(" and ")" (5 characters) so
                         // the same occurrence is not wrapped twice.

@@ -59,5 +59,14 @@ namespace Meldanix.Tests.WorkView
 
             Assert.Equal(15L, total.Value);
         }
+
+        [Fact]
+        public void EveryJoinOccurrenceOfAnAttributeIsWrappedInAbs()
+        {
+            string sql = "SELECT t.id FROM t LEFT OUTER JOIN a ON t.id = a.fk12 LEFT OUTER JOIN b ON t.id = b.fk12 WHERE t.x = 1";
+
+            Assert.Equal("SELECT t.id FROM t LEFT OUTER JOIN a ON t.id = ABS(a.fk12) LEFT OUTER JOIN b ON t.id = ABS(b.fk12) WHERE t.x = 1",
+                SQLString.FixSQLForABSColumns(sql, new System.Collections.Generic.List<string> { "fk12" }));
+        }
     }
 }
