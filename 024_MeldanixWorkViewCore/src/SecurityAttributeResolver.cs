@@ -197,10 +197,10 @@ namespace Meldanix.WorkView.Core {
                             IObject retrievedSecuredObject = ObjectProvider.GetObject(_session, securedObject.Class, securedObject.ID, GetObjectFlags.FillMinimalCache);
                             ISecurityAttributeResolver resolver = SecurityAttributeResolverFactory.CreateSecurityAttributeResolver(_session, retrievedSecuredObject.Class);
                             AccessRight origRights = rights;
-                            // origRights is passed as the nested currentRights, and the nested
-                            // ApplyRights ANDs with it. So while rights is still NoRights, nothing
-                            // can be granted here unless the account is a service account.
-                            rights |= resolver.ApplyRights(retrievedSecuredObject, origRights);
+                            // The incoming currentRights is passed as the nested currentRights, and
+                            // the nested ApplyRights ANDs with it, so anything granted here stays
+                            // within the incoming rights.
+                            rights |= resolver.ApplyRights(retrievedSecuredObject, currentRights);
                             LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed, () => $"Associated object ID {wvObject.ID} of class {wvObject.ClassID} rights applied. Delta: {rightsToString((long)origRights)} -> {rightsToString((long)rights)}");
                         }
                         // since this instance of class securityAttribute data conatined a wildcard data value, continue to the next one. 
@@ -536,7 +536,7 @@ namespace Meldanix.WorkView.Core {
                             // Text before the first ':' is removed, and the rest is the
                             // association address. For "~I:Assoc" this leaves ":Assoc", and the
                             // objects reached from each identity object form the ID list.
-                            string dataAddress = dataValueSA.Remove(found);
+                            string dataAddress = dataValueSA.Substring(found);
                             ICoreObjectList<IObject> objectIdentityParents = isBaseObjOp ? GetUserIdentityBaseObject() : GetUserIdentityObjects();
 
                             // get the related object type.
