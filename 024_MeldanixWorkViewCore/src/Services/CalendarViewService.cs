@@ -150,6 +150,7 @@ namespace Meldanix.WorkView.Core.Services
 
         // Get Attribute for the date of the event
         var startDateViewAttribute = filter.ViewAttributes.FirstOrDefault();
+        endDateViewAttribute = null;
         // An end attribute is only used when both the first and second view attributes are Date or
         // DateTime. Otherwise events are built from the start date alone.
         if (startDateViewAttribute.AttributeType == AttributeType.DateTime ||
