@@ -56,14 +56,21 @@ namespace Meldanix.WorkView.Core.Services
 		public DbConnection CreateOdbcConnectionForExternalDataSource( string externalDataSource, string userName, string plainTextPassword )
 		{
 			StringBuilder connectionStrBuilder = new StringBuilder( 48 );
-			// The values are added as they are, with no quoting or escaping, so a ';' inside any
-			// of them would split the key/value pair.
-			connectionStrBuilder.Append( "DSN=" ).Append( externalDataSource ).Append( ";" );
-			connectionStrBuilder.Append( "UID=" ).Append( userName ).Append( ";" );
-			connectionStrBuilder.Append( "PWD=" ).Append( plainTextPassword ).Append( ";" );
+			// Values that contain ';' are wrapped in braces, unless already braced, so each stays a
+			// single key/value pair.
+			connectionStrBuilder.Append( "DSN=" ).Append( QuoteOdbcValue( externalDataSource ) ).Append( ";" );
+			connectionStrBuilder.Append( "UID=" ).Append( QuoteOdbcValue( userName ) ).Append( ";" );
+			connectionStrBuilder.Append( "PWD=" ).Append( QuoteOdbcValue( plainTextPassword ) ).Append( ";" );
 
 			// The connection is returned unopened, and the caller owns and disposes it.
 			return new System.Data.Odbc.OdbcConnection( connectionStrBuilder.ToString() );
+		}
+
+		private static string QuoteOdbcValue( string value )
+		{
+			if ( string.IsNullOrEmpty( value ) || value.IndexOf( ';' ) < 0 || value.StartsWith( "{" ) )
+				return value;
+			return "{" + value.Replace( "}", "}}" ) + "}";
 		}
 
 		/// <summary>

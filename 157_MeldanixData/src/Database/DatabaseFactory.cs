@@ -118,10 +118,21 @@ namespace Meldanix.Data.Database
             return CreateExternalDatabase(
                 new ConnectionStringSettings(
                     dataSourceName,
-                    $"DSN={dataSourceName};UID={username};PWD={password};",
+                    $"DSN={QuoteOdbcValue(dataSourceName)};UID={QuoteOdbcValue(username)};PWD={QuoteOdbcValue(password)};",
                     "System.Data.Odbc"
                 )
             );
+        }
+
+        /// <summary>
+        /// A value that contains ';' is wrapped in braces, unless already braced, so it stays a
+        /// single key/value pair.
+        /// </summary>
+        private static string QuoteOdbcValue(string value)
+        {
+            if (string.IsNullOrEmpty(value) || value.IndexOf(';') < 0 || value.StartsWith("{"))
+                return value;
+            return "{" + value.Replace("}", "}}") + "}";
         }
 
         #endregion

@@ -3,7 +3,9 @@ using System.Reflection;
 using Meldanix.Tests.Workflow;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Tests.WorkView
 {
@@ -67,6 +69,16 @@ namespace Meldanix.Tests.WorkView
 
             Assert.Equal("SELECT t.id FROM t LEFT OUTER JOIN a ON t.id = ABS(a.fk12) LEFT OUTER JOIN b ON t.id = ABS(b.fk12) WHERE t.x = 1",
                 SQLString.FixSQLForABSColumns(sql, new System.Collections.Generic.List<string> { "fk12" }));
+        }
+
+        [Fact]
+        public void AnExternalClassPasswordWithASemicolonStaysWhole()
+        {
+            using (var connection = ServiceProvider.Provider.GetRequiredService<IExternalDataManagerService>()
+                       .CreateOdbcConnectionForExternalDataSource("Sales", "reports", "pa;ss"))
+            {
+                Assert.Equal("DSN=Sales;UID=reports;PWD={pa;ss};", connection.ConnectionString);
+            }
         }
     }
 }
