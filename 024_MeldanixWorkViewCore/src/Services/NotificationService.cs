@@ -737,9 +737,9 @@ namespace Meldanix.WorkView.Core.Services
                     oTestType |= NotificationTestType.OnPageView;
                 }
 
-                // The test continues only when OnDocDelete is set and the object is deleted.
+                // When OnDocDelete is set, the test continues only if the object is deleted.
                 // Otherwise the notification is not sent.
-                if (!FlagUtility.IsFlagSet(oTestType, NotificationTestType.OnDocDelete) || (wvObject.ActiveStatus != ObjectStatus.Deleted))
+                if (FlagUtility.IsFlagSet(oTestType, NotificationTestType.OnDocDelete) && (wvObject.ActiveStatus != ObjectStatus.Deleted))
                 {
                     return false;
                 }
