@@ -236,6 +236,12 @@ namespace Meldanix.WorkView.Core.Services
 
         public long GetObjectDocumentCount(ISession session, IDocFolder folder, IObject wvObject, ISessionDiagnosticsHelper loggingHelper = null)
         {
+            if (folder.DocSourceType != DocumentSourceType.Wv)
+            {
+                return _universalDocumentProviderFactory.GetDocumentProvider (folder.DocSourceType, true)
+                                                        .GetObjectDocumentsForFolder (session, folder, wvObject,
+                                                            loggingHelper).Count();
+            }
             long documentCount = 0;
 
             loggingHelper = loggingHelper ?? _legacyWorkView.GetSessionDiagnosticsHelper(session,
