@@ -150,7 +150,7 @@ namespace Meldanix.WorkView.Core.Services
                     // Skip attributes which are targets of aggregates.
                     attributeValues.Remove(attributeValue);
                 }
-                else if ((indexType > 1) && (defValue.Length == 0))
+                else if ((indexType == (long)IndexType.Unique) && (defValue.Length == 0))
                 {
                     // The attribute is a unique attribute and does not have a
                     // unique value provided. Remove it from our list according
@@ -258,7 +258,12 @@ namespace Meldanix.WorkView.Core.Services
         {
             string errorMessages = string.Empty;
 
-            IObject wvObject = this.initializeObject(session, wvClass, attributeValues, copiedObjectId, options, securityContext);
+            string storeResult;
+            IObject wvObject = this.initializeObject(session, wvClass, attributeValues, copiedObjectId, options, out storeResult, securityContext);
+            if (storeResult.IsNotNullOrEmpty())
+            {
+                return new CreateObjectResult(CreateObjectReturnCode.RC_STOREATTRIBUTEFAILED, storeResult);
+            }
 
             _workflowUtility.ExecuteWorkflowEvent(session, ObjectType.WORKVIEWOBJECT, EventType.WORKVIEWON_CREATE, wvObject, true, null);
 
@@ -315,7 +320,7 @@ namespace Meldanix.WorkView.Core.Services
             return new CreateObjectResult(wvObject, errorMessages);
         }
 
-        private IObject initializeObject(Meldanix.ISession session, Meldanix.WorkView.IClass wvClass, IAttributeValueList attributeValues, long copiedObjectId, StoreObjectOptions options, Meldanix.WorkView.SecurityContext securityContext = SecurityContext.None)
+        private IObject initializeObject(Meldanix.ISession session, Meldanix.WorkView.IClass wvClass, IAttributeValueList attributeValues, long copiedObjectId, StoreObjectOptions options, out string storeResult, Meldanix.WorkView.SecurityContext securityContext = SecurityContext.None)
         {
             IObjectInstanceDataAccess dataAccess = _objectFacade.ObjectDataAccessFactory.CreateObjectDataAccess(wvClass);
 
@@ -369,14 +374,14 @@ namespace Meldanix.WorkView.Core.Services
             wvObject.OriginatesFromWorkflow = securityContext == SecurityContext.WorkflowProcess;
             wvObject.IsNewObject = true;
 
-            storeNewAttributeData(session, wvClass, wvObject, defaultValues, options);
+            storeResult = storeNewAttributeData(session, wvClass, wvObject, defaultValues, options);
 
             return wvObject;
         }
 
         /// <summary>
-        /// The unique and institution messages returned here are not checked by initializeObject,
-        /// so a failed check still returns the unstored object.
+        /// A unique or institution message returned here makes createObject stop, so a failed
+        /// check returns no object.
         /// </summary>
         private string storeNewAttributeData(Meldanix.ISession session, Meldanix.WorkView.IClass wvClass, IObject wvObject, IAttributeValueList attributeValues, StoreObjectOptions options)
         {
@@ -2833,10 +2838,8 @@ namespace Meldanix.WorkView.Core.Services
 
             IDeleteObjectResult unityResult = _unityScriptService.ExecuteOnBeforeDeleteObject(session, wvClass, wvObject);
 
-            // A script cancel (RC_ONDELETE_CANCELLED) does not stop the delete. Only other non-OK
-            // codes are returned.
-            if (unityResult.Code != DeleteObjectReturnCode.RC_OK &&
-                unityResult.Code != DeleteObjectReturnCode.RC_ONDELETE_CANCELLED)
+            // Any code but Success, such as a script cancel, is returned and stops the delete.
+            if (unityResult.Code != DeleteObjectReturnCode.Success)
             {
                 return unityResult;
             }
