@@ -27,8 +27,9 @@ namespace Meldanix.Unity
             get { return base[index]; }
             internal set
             {
+                RemoveFromMap( base[index] );
                 base[index] = value;
-                // Remaps the new item, but the replaced item's entry is not removed.
+                // Unmaps the replaced item and maps the new one.
                 Map( value );
             }
         }
@@ -164,7 +165,10 @@ namespace Meldanix.Unity
             if ( IndexedById )
                 IdToItem.Remove( ( (IIndexedByID)item ).ID );
 
-            if ( IndexedByName )
+            // The name entry is dropped only when it points at the item being removed.
+            T mapped;
+            if ( IndexedByName && NameToItem.TryGetValue( ( (IIndexedByName)item ).Name, out mapped )
+                && EqualityComparer<T>.Default.Equals( mapped, item ) )
                 NameToItem.Remove( ( (IIndexedByName)item ).Name );
         }
     }
