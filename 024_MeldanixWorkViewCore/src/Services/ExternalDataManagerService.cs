@@ -58,19 +58,12 @@ namespace Meldanix.WorkView.Core.Services
 			StringBuilder connectionStrBuilder = new StringBuilder( 48 );
 			// Values that contain ';' are wrapped in braces, unless already braced, so each stays a
 			// single key/value pair.
-			connectionStrBuilder.Append( "DSN=" ).Append( QuoteOdbcValue( externalDataSource ) ).Append( ";" );
-			connectionStrBuilder.Append( "UID=" ).Append( QuoteOdbcValue( userName ) ).Append( ";" );
-			connectionStrBuilder.Append( "PWD=" ).Append( QuoteOdbcValue( plainTextPassword ) ).Append( ";" );
+			connectionStrBuilder.Append( "DSN=" ).Append( DatabaseFactory.QuoteOdbcValue( externalDataSource ) ).Append( ";" );
+			connectionStrBuilder.Append( "UID=" ).Append( DatabaseFactory.QuoteOdbcValue( userName ) ).Append( ";" );
+			connectionStrBuilder.Append( "PWD=" ).Append( DatabaseFactory.QuoteOdbcValue( plainTextPassword ) ).Append( ";" );
 
 			// The connection is returned unopened, and the caller owns and disposes it.
 			return new System.Data.Odbc.OdbcConnection( connectionStrBuilder.ToString() );
-		}
-
-		private static string QuoteOdbcValue( string value )
-		{
-			if ( string.IsNullOrEmpty( value ) || value.IndexOf( ';' ) < 0 || value.StartsWith( "{" ) )
-				return value;
-			return "{" + value.Replace( "}", "}}" ) + "}";
 		}
 
 		/// <summary>

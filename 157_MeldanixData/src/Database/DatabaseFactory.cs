@@ -128,7 +128,7 @@ namespace Meldanix.Data.Database
         /// A value that contains ';' is wrapped in braces, unless already braced, so it stays a
         /// single key/value pair.
         /// </summary>
-        private static string QuoteOdbcValue(string value)
+        internal static string QuoteOdbcValue(string value)
         {
             if (string.IsNullOrEmpty(value) || value.IndexOf(';') < 0 || value.StartsWith("{"))
                 return value;
