@@ -262,12 +262,17 @@ namespace Meldanix.WorkView.Core.Services
             }
 
             bool hasAccessToFilter = false;
-            // Cached false values are returned as they are, without throwing, even when
-            // throwsException is true.
+            // Cached false values are returned as they are only when throwsException is false;
+            // otherwise the check runs again so it can throw.
             if (!userFilterMap.TryGetValue(filterId, out hasAccessToFilter))
             {
                 hasAccessToFilter = DetermineHasAccessToFilter_NotCached(user, filterId, throwsException);
                 userFilterMap.Add(filterId, hasAccessToFilter);
+            }
+            else if (!hasAccessToFilter && throwsException)
+            {
+                hasAccessToFilter = DetermineHasAccessToFilter_NotCached(user, filterId, true);
+                userFilterMap[filterId] = hasAccessToFilter;
             }
 
             return hasAccessToFilter;
@@ -660,6 +665,7 @@ namespace Meldanix.WorkView.Core.Services
             // limited to the class, unlike the filter-bar, calendar and screen sources.
             if (moduleType != ModuleType.Unknown)
             {
+                viewableAttributeIds = new List<long>(viewableAttributeIds);
                 ICoreObjectList<IModuleAssociation> moduleAssociations = _providerAccessPrivate.ModuleAssociationProvider.GetModuleAssociations(_dataSourceName, user, moduleType, ObjectType.Filter);
                 foreach (IModuleAssociation moduleAssociation in moduleAssociations)
                 {
