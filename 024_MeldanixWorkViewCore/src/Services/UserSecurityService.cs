@@ -186,6 +186,7 @@ namespace Meldanix.WorkView.Core.Services
 				}
 				transaction.Commit();
 			}
+			UserSecurityRepositoryProvider.ClearUserSecurityRepository( dataSourceName );
 		}
 
 		public IUserGroupObjectList GetAssignedGroups( string dataSourceName, long objectKey, ObjectType objectType )
