@@ -46,11 +46,10 @@ namespace Meldanix.WorkView.Core
         {
             value = null;
             Hashtable cache = GetHashtable(session, RUNTIME_VARIABLE_CACHE_KEY);
-            // A key present with a null value passes this test, but GetRuntimeVariable then throws
-            // instead of returning false.
+            // A key present with a null value passes this test and is returned as null.
             if (cache.ContainsKey(key))
             {
-                value = GetRuntimeVariable(session, key);
+                value = cache[key];
                 return true;
             }
 
