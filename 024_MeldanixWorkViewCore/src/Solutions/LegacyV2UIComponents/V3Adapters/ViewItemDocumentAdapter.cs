@@ -202,13 +202,13 @@ namespace Meldanix.WorkView.Core.Solutions.LegacyV2UIComponents.V3Adapters
             get
             {
                 var value = 0L;
-                // AllowCreate sets the AttachExisting bit and AllowAddExisting sets the Import
-                // bit. This is the opposite of the IsAllowImport and IsAllowAttach properties, so
+                // AllowCreate sets the Import bit and AllowAddExisting sets the AttachExisting
+                // bit. This matches the IsAllowImport and IsAllowAttach properties, so
                 // a change to either side changes what the legacy interface sees.
-                value.SetFlag(DocumentOption.DocumentAllowAttachExisting, _fieldComponent.AllowCreate);
-                value.SetFlag(DocumentOption.DocumentAllowImport, _fieldComponent.AllowAddExisting);
-                value.SetFlag(DocumentOption.DocumentAutoDisplayInNewWindow, _fieldComponent.IsAutoDisplayInNewWindow);
-                value.SetFlag(DocumentOption.DocumentShowLabel, _fieldComponent.IsLabelVisible);
+                value = value.SetFlag(DocumentOption.DocumentAllowAttachExisting, _fieldComponent.AllowAddExisting);
+                value = value.SetFlag(DocumentOption.DocumentAllowImport, _fieldComponent.AllowCreate);
+                value = value.SetFlag(DocumentOption.DocumentAutoDisplayInNewWindow, _fieldComponent.IsAutoDisplayInNewWindow);
+                value = value.SetFlag(DocumentOption.DocumentShowLabel, _fieldComponent.IsLabelVisible);
                 return value;
             }
         }
