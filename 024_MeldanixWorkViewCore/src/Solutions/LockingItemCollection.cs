@@ -21,8 +21,8 @@ namespace Meldanix.WorkView.Core.Solutions
         public TValue GetOrAdd(TKey key,  Func<TKey, TValue> valueFactory)
         {
             TValue cachedInMemoryValue;
-            // First lookup is done without the lock so cached hits avoid locking.
-            if (!_itemDictionary.TryGetValue(key, out cachedInMemoryValue))
+            // First lookup takes the lock only briefly, so a cached hit never runs the factory.
+            if (!TryGetValue(key, out cachedInMemoryValue))
             {
                 lock (_lock)
                 {
@@ -58,13 +58,19 @@ namespace Meldanix.WorkView.Core.Solutions
 
         public bool TryGetValue(TKey key, out TValue value)
         {
-            return _itemDictionary.TryGetValue(key, out value);
+            lock (_lock)
+            {
+                return _itemDictionary.TryGetValue(key, out value);
+            }
         }
 
         public IList<TValue> ToList()
         {
             // Returns a snapshot list; later additions do not appear in it.
-            return _itemDictionary.Values.ToList();
+            lock (_lock)
+            {
+                return _itemDictionary.Values.ToList();
+            }
         }
     }
 }
