@@ -122,7 +122,7 @@ namespace Meldanix.WorkView.Core.Solutions
         public bool AllowGeneratePrint => FlagUtility.IsFlagSet(DataObject.flags, ScreenFlags.ShowStandardPrinting);
 
         /// <inheritdoc/>
-        public bool ShowNotificationOptions => !FlagUtility.IsFlagSet(DataObject.flags, ScreenFlags.ShowRibbonNotificationOptions);
+        public bool ShowNotificationOptions => FlagUtility.IsFlagSet(DataObject.flags, ScreenFlags.ShowRibbonNotificationOptions);
 
         /// <inheritdoc/>
         public bool ShowDocumentsButton => !FlagUtility.IsFlagSet(DataObject.flags, ScreenFlags.DisableShowAllSupportingDocuments);
