@@ -199,9 +199,8 @@ namespace Meldanix.WorkView.Core.Solutions
         public string SlotName => null;
 
         /// <summary>
-        /// Rebuilds the flags on every call. HideCreationInformation and AllowUpload are set from
-        /// the negated properties, so AllowUpload is set when upload is not permitted. ShowRibbon
-        /// is not included.
+        /// Rebuilds the flags on every call. HideCreationInformation is set from the negated
+        /// property, and AllowUpload is set when upload is permitted. ShowRibbon is not included.
         /// </summary>
         public ScreenFlags Flags
         {
@@ -211,7 +210,7 @@ namespace Meldanix.WorkView.Core.Solutions
                 FlagUtility.SetFlag(ref flags, ScreenFlags.HideCreationInformation, !IsShowCreationInformation);
                 FlagUtility.SetFlag(ref flags, ScreenFlags.ShowRealNameVsUserName, IsShowRealNameVsUserName);
                 FlagUtility.SetFlag(ref flags, ScreenFlags.ShowDocumentCount, IsShowDocumentCount);
-                FlagUtility.SetFlag(ref flags, ScreenFlags.AllowUpload, !AllowUpload);
+                FlagUtility.SetFlag(ref flags, ScreenFlags.AllowUpload, AllowUpload);
                 FlagUtility.SetFlag(ref flags, ScreenFlags.AllowEmail, AllowGenerateEmail);
                 FlagUtility.SetFlag(ref flags, ScreenFlags.AllowHyperLink, AllowGenerateHyperLink);
                 FlagUtility.SetFlag(ref flags, ScreenFlags.AllowPrint, AllowGeneratePrint);
