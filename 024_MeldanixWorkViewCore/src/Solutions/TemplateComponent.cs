@@ -15,10 +15,12 @@ namespace Meldanix.WorkView.Core.Solutions
     {
         private IV3Component _component;
         /// <summary>
-        /// Content components load once on first call and are then shared; later calls ignore their
-        /// arguments.
+        /// Content components load once on first call and are then shared with later calls that pass
+        /// the same arguments.
         /// </summary>
         private volatile List<IComponent> _contentComponents;
+        private string _contentComponentsDataSourceName;
+        private bool _contentComponentsIncludeStyles;
         private readonly IComponentManager _componentManager;
 
         private readonly object _contentComponentsSyncLock = new object();
@@ -71,14 +73,18 @@ namespace Meldanix.WorkView.Core.Solutions
                     {
                         List<IComponent> contentComponents = new List<IComponent>();
                         // The list is built fully before it is published, so other threads never
-                        // see a partly filled list. Whatever includeStyles and session were used
-                        // first fixes the cached content for all callers.
+                        // see a partly filled list. Calls with another data source or includeStyles
+                        // load their own list.
                         contentComponents.AddRange(_componentManager.GetComponentsByPrimaryComponentID(session.DataSourceName, _component.ID, includeStyles));
+                        _contentComponentsDataSourceName = session.DataSourceName;
+                        _contentComponentsIncludeStyles = includeStyles;
                         _contentComponents = contentComponents;
                     }
                 }
             }
-            return _contentComponents;
+            if (_contentComponentsIncludeStyles == includeStyles && Equals(_contentComponentsDataSourceName, session.DataSourceName))
+                return _contentComponents;
+            return new List<IComponent>(_componentManager.GetComponentsByPrimaryComponentID(session.DataSourceName, _component.ID, includeStyles));
         }
 
         public IEnumerable<(ComponentDataSourceType Type, long Id)> GetReferencedConfigDataForSecurity() => Enumerable.Empty<(ComponentDataSourceType Type, long Id)>();
