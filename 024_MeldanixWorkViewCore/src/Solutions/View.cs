@@ -248,12 +248,12 @@ internal class View : BasicDataObjectContainer<rmview>, ILegacyView
                                 {
                                     if (!String.IsNullOrWhiteSpace(item) && item.IndexOf(':') > -1)
                                     {
-                                        string[]? entry = item.Split(new char[] { ':' });
+                                        string[]? entry = item.Split(new char[] { ':' }, 2);
 
                                         if (entry.Length > 1)
                                         {
-                                            // A repeated property name makes Add throw.
-                                            localStyles.Add(entry[0].Trim(), entry[1].Trim());
+                                            // A repeated property name keeps the last value.
+                                            localStyles[entry[0].Trim()] = entry[1].Trim();
                                         }
                                     }
                                 }
