@@ -188,7 +188,7 @@ namespace Meldanix.WorkView.Core.Solutions
 
         public void SetFlag(bool setting, AttributeOption option)
         {
-            FlagUtility.SetFlag(this.ViewItemAttributeFlags, option, setting);
+            this.ViewItemAttributeFlags = (AttributeOption)FlagUtility.SetFlag(this.ViewItemAttributeFlags, option, setting);
         }
 
         /// <summary>
