@@ -69,7 +69,7 @@ namespace Meldanix.WorkView.Core.Solutions
 
         public void SetFlag(bool setting, CheckListOptions option)
         {
-            FlagUtility.SetFlag(this.CheckListFlags, option, setting);
+            this.CheckListFlags = (CheckListOptions)FlagUtility.SetFlag(this.CheckListFlags, option, setting);
         }
     }
     #endregion ViewItemCheckList
