@@ -142,7 +142,7 @@ namespace Meldanix.WorkView.Core.Solutions
 
         public void SetFlag(bool setting, DocumentOption option)
         {
-            FlagUtility.SetFlag(this.ViewItemDocumentFlags, option, setting);
+            this.ViewItemDocumentFlags = FlagUtility.SetFlag(this.ViewItemDocumentFlags, option, setting);
         }
 
         public long AttributeID
