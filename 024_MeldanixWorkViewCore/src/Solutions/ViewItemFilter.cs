@@ -425,12 +425,12 @@ namespace Meldanix.WorkView.Core.Solutions
         #region Private Members
 
         /// <summary>
-        /// Passes the flags value and the option to FlagUtility; the value it updates is the one
-        /// read from ViewItemFilterFlags.
+        /// Sets or clears the option in the flags value and writes the result back through
+        /// ViewItemFilterFlags.
         /// </summary>
         private void SetFlag(bool setting, FilterOption option)
         {
-            FlagUtility.SetFlag(ViewItemFilterFlags, option, setting);
+            ViewItemFilterFlags = FlagUtility.SetFlag(ViewItemFilterFlags, option, setting);
         }
 
         private bool GetFlag(FilterOption option)
