@@ -101,12 +101,12 @@ namespace Meldanix.WorkView.Core.Solutions
         #region Private Members
 
         /// <summary>
-        /// Same flag helper pattern as the filter, working on the value read from
+        /// Same flag helper pattern as the filter, writing the result back through
         /// ViewItemFolderFlags.
         /// </summary>
         private void SetFlag(bool setting, FolderOption option)
         {
-            FlagUtility.SetFlag(ViewItemFolderFlags, option, setting);
+            this.ViewItemFolderFlags = FlagUtility.SetFlag(ViewItemFolderFlags, option, setting);
         }
 
         private bool GetFlag(FolderOption option)
