@@ -136,7 +136,7 @@ namespace Meldanix.WorkView.Core.Solutions
         {
             // Works through the IFrameFlags property value rather than writing the data object
             // column directly.
-            FlagUtility.SetFlag(IFrameFlags, option, setting);
+            IFrameFlags = FlagUtility.SetFlag(IFrameFlags, option, setting);
         }
         #endregion
     }
