@@ -14,14 +14,15 @@ namespace Meldanix.WorkView.Core.Tests.Utilities
             // input. The unusual trailing characters must stay in the last entry unchanged.
             string[] actual = FileUtils.GetSubdirectories(@"C:\and\is\again\and\again\and\againÿÿ");
 
-            Assert.AreEqual(7, actual.Length);
+            Assert.AreEqual(8, actual.Length);
             Assert.That(actual[0], Is.EqualTo("C:"));
             Assert.That(actual[1], Is.EqualTo(@"C:\and"));
             Assert.That(actual[2], Is.EqualTo(@"C:\and\is"));
             Assert.That(actual[3], Is.EqualTo(@"C:\and\is\again"));
             Assert.That(actual[4], Is.EqualTo(@"C:\and\is\again\and"));
             Assert.That(actual[5], Is.EqualTo(@"C:\and\is\again\and\again"));
-            Assert.That(actual[6], Is.EqualTo(@"C:\and\is\again\and\again\and\againÿÿ"));
+            Assert.That(actual[6], Is.EqualTo(@"C:\and\is\again\and\again\and"));
+            Assert.That(actual[7], Is.EqualTo(@"C:\and\is\again\and\again\and\againÿÿ"));
         }
 
         [Test]
