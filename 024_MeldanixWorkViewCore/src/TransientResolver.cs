@@ -375,7 +375,8 @@ namespace Meldanix.WorkView.Core
         string columnName = WorkViewUtility.AliasColumnNameToColumnName(alias);
 
         ITransientInfo info = _helperObjectFactory.GetTransientInfo(Session, Class, columnName);
-        if (info != null)
+        // Aggregates have nothing to compute here and keep the value the map holds.
+        if (info != null && info.TransientType != TransientType.Aggregate)
         {
           // Two map aliases reducing to the same column name would make Add throw.
           attributesToProcess.Add(columnName, info);
@@ -421,8 +422,8 @@ namespace Meldanix.WorkView.Core
     }
 
     /// <summary>
-    /// Only pure equation transients are computed. Aggregates, and any value mixing both flags,
-    /// return null and stay unresolved, which then ends in the circular-reference exception.
+    /// Only pure equation transients are computed. Any other value returns null and stays
+    /// unresolved, which then ends in the circular-reference exception.
     /// </summary>
     private object generateTransientValue(INameValueMap nvMap, ITransientInfo info, out bool resolved)
     {
