@@ -16,8 +16,8 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
     class PerceptiveAPIRequest
     {
         /// <summary>
-        /// These fields are static, so the session hash and the last error are shared by every
-        /// instance and thread.
+        /// The header names are static; the session hash and the last error belong to each
+        /// instance.
         /// </summary>
         static String _userHeader = "X-IntegrationServer-Username";
         static String _passwordHeader = "X-IntegrationServer-Password";
@@ -26,8 +26,8 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
         /// under.
         /// </summary>
         static String _sessionHashHeader = "IntegrationServer-Session-Hash"; // Can be set in http requests to re-use sessions.
-        static String _sessionHashFromResponse = null;
-        static String _requestErrorMessage = null;
+        String _sessionHashFromResponse = null;
+        String _requestErrorMessage = null;
 
 
         string _baseURL = "";
