@@ -278,8 +278,11 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
                         firstPass = false;
                     }
                 }
-                // If every document type was skipped, the query string is empty and is still sent.
-                objectDocuments.AddRange(getDocumentList(session, wvObject.ID, sb.ToString()));
+                // If every document type was skipped, no query is sent and no documents are returned.
+                if (!firstPass)
+                {
+                    objectDocuments.AddRange(getDocumentList(session, wvObject.ID, sb.ToString()));
+                }
             }
             return objectDocuments;
         }
