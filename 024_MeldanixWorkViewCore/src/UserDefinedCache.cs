@@ -77,15 +77,12 @@ namespace Meldanix.WorkView.Core
         {
             var cache = GetUserDefinedCache(usernum);
             object val = null;
-            if (!cache.TryGetValue(cacheKey, out val))
+            lock (cache)
             {
-                lock (cache)
+                if (!cache.TryGetValue(cacheKey, out val))
                 {
-                    if (!cache.TryGetValue(cacheKey, out val))
-                    {
-                        val = loader(DataSourceName, usernum);
-                        cache.Add(cacheKey, val);
-                    }
+                    val = loader(DataSourceName, usernum);
+                    cache.Add(cacheKey, val);
                 }
             }
 
