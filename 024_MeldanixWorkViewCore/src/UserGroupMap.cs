@@ -28,13 +28,13 @@ namespace Meldanix.WorkView.Core
         }
 
         /// <summary>
-        /// Creation uses a double check under _lock. Add can throw if another thread inserts the
-        /// same group between the unlocked read and the lock.
+        /// Lookup and creation both run under _lock, so concurrent callers see a consistent map.
         /// </summary>
         public IUserGroupObjectList GetUserGroupList(long groupNum)
         {
             UserGroupObjectList uagolist = null;
 
+            lock (_lock)
             if (!TryGetValue(groupNum, out uagolist))
             {
                 lock (_lock)
