@@ -38,7 +38,8 @@ namespace Meldanix.WorkView.Core
 
         public void ClearItem(string key)
         {
-            Remove(key);
+            lock (_lock)
+                Remove(key);
         }
 
         public ISecurityMap GetUserGroupSecurityMap()
@@ -62,14 +63,15 @@ namespace Meldanix.WorkView.Core
         }
 
         /// <summary>
-        /// Double-checked load: the unlocked lookup serves cached entries, and the second lookup
-        /// under _lock keeps two racing threads from both running the loader, which would make Add
-        /// throw on a duplicate key.
+        /// Double-checked load: both lookups run under _lock so no read overlaps an Add or a
+        /// ClearItem, and the second lookup keeps two racing threads from both running the loader,
+        /// which would make Add throw on a duplicate key.
         /// </summary>
         private T GetItem<T>(string key, Func<string, T> loader)
             where T : class
         {
             object result;
+            lock (_lock)
             if (!TryGetValue(key, out result))
             {
                 lock (_lock)
