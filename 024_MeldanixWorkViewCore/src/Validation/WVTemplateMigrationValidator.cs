@@ -12,6 +12,7 @@ namespace Meldanix.WorkView.Core.Validation
       /// true or false result is stored.
       /// </summary>
       private static Dictionary<string, bool?> dataSourceMigrationStatus = new Dictionary<string, bool?>( );
+      private static readonly object dataSourceMigrationStatusLock = new object( );
 
       /// <summary>
       /// We need to clear this static var during unit testing (so the migration status
@@ -19,7 +20,10 @@ namespace Meldanix.WorkView.Core.Validation
       /// </summary>
       public static void ResetMigratedFlag( string dataSourceName )
       {
-         dataSourceMigrationStatus.Remove( dataSourceName );
+         lock ( dataSourceMigrationStatusLock )
+         {
+            dataSourceMigrationStatus.Remove( dataSourceName );
+         }
       }
 
       /// <summary>
@@ -33,29 +37,22 @@ namespace Meldanix.WorkView.Core.Validation
          bool? check;
          // Check to see if we have already performed this check for the given
          // Datasource
-         dataSourceMigrationStatus.TryGetValue(dataSourceName, out check);
+         lock (dataSourceMigrationStatusLock)
+         {
+            dataSourceMigrationStatus.TryGetValue(dataSourceName, out check);
+         }
          // A cached value is used as is. Otherwise both template sources are read again.
          if (check == null)
          {
             var DBTemplate = GetTemplateFileNames(true, dataSourceName).ToList();
             var fileTemplateChecks = GetTemplateFileNames(false, dataSourceName).ToList();
-            // If the database holds any template at all, this returns true at once and caches
-            // nothing, so the same check runs again on the next call.
-            if (DBTemplate.Count > 0)
-            {
-                return true;
-            }
-            // When the database has no templates, this is true only if the file system has none
-            // either, because All over an empty list is true.
+            // This is true only if every file-system template is also in the database; when the
+            // file system has none, All over an empty list is true.
             check = fileTemplateChecks.All(i => DBTemplate.Contains(i));
             // If I have a result place it
-            if (dataSourceMigrationStatus.ContainsKey(dataSourceName))
+            lock (dataSourceMigrationStatusLock)
             {
                dataSourceMigrationStatus[dataSourceName] = check;
-            }
-            else
-            {
-               dataSourceMigrationStatus.Add(dataSourceName, check);
             }
          }
          return check.HasValue ? check.Value : false;
