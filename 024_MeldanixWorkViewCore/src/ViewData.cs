@@ -672,9 +672,8 @@ namespace Meldanix.WorkView.Core
 			}
 			if (_mappedValues.ContainsKey(columnName))
 			{
-				// A column that is present but null throws a NullReferenceException here instead
-				// of returning the default.
-				return _mappedValues[columnName].ToString();
+				// A column that is present but null returns the default.
+				return _mappedValues[columnName]?.ToString() ?? defaultValue;
 			}
 			return defaultValue;
 		}
@@ -754,9 +753,9 @@ namespace Meldanix.WorkView.Core
 				}
 
 				//#2323: Oracle requires actual maxTextLengths
-				if (maxTextLength > 0 && actualLength > (maxTextLength + 3))
+				if (maxTextLength > 0 && actualLength > maxTextLength)
 				{
-					string buf = str.Substring(0, maxTextLength);
+					string buf = str.Substring(0, Math.Max(0, maxTextLength - 3));
 					buf += "..."; //on EXPLICIT removal of 3 chars above
 					sb.Append(buf);
 				}
@@ -873,7 +872,8 @@ namespace Meldanix.WorkView.Core
 
 					value = getFieldValueBy(alias);
 					//Support for display as date format in various rendering (Active View, Information Map)
-					Int64 aliasId = Convert.ToInt64(alias.Substring(alias.LastIndexOf("_") + 1));
+					Int64 aliasId;
+					Int64.TryParse(alias.Substring(alias.LastIndexOf("_") + 1), out aliasId);
 					// System attributes up to ObjectTypeID are not looked up, so only user
 					// attributes get the date-only formatting.
 					if (aliasId > (long)SystemAttributeID.ObjectTypeID)
@@ -990,9 +990,9 @@ namespace Meldanix.WorkView.Core
 							{
 								externalResult = "x" + actualAddress.Substring(2);
 							}
-							// value.ToString() throws when the key is empty and no earlier value
+							// value is written as empty when the key is empty and no earlier value
 							// was fetched, or when the external lookup returns null.
-							strJSON.AppendFormat("\"{0}\":\"{1}\",", HtmlUtility.EscapeStringForJSON(externalResult), HtmlUtility.EscapeStringForJSON(value.ToString()));
+							strJSON.AppendFormat("\"{0}\":\"{1}\",", HtmlUtility.EscapeStringForJSON(externalResult), HtmlUtility.EscapeStringForJSON(Convert.ToString(value)));
 						}
 
 						continue;
@@ -1000,7 +1000,8 @@ namespace Meldanix.WorkView.Core
 
 					value = getFieldValueBy(alias);
 					//Support for display as date format in various rendering (Active View, Information Map)
-					Int64 aliasId = Convert.ToInt64(alias.Substring(alias.LastIndexOf("_") + 1));
+					Int64 aliasId;
+					Int64.TryParse(alias.Substring(alias.LastIndexOf("_") + 1), out aliasId);
 					if (aliasId > (long)SystemAttributeID.ObjectTypeID)
 					{
 						IAttribute attrInfo = _providerAccess.AttributeProvider.FromID(_session.DataSourceName, aliasId);
@@ -1042,7 +1043,8 @@ namespace Meldanix.WorkView.Core
 			}
 
 			//Remove dangling comma
-			strJSON.Length = strJSON.Length - 1;
+			if (strJSON[strJSON.Length - 1] == ',')
+				strJSON.Length = strJSON.Length - 1;
 
 			strJSON.Append("}}");
 			return strJSON.ToString();
@@ -1091,7 +1093,7 @@ namespace Meldanix.WorkView.Core
 
 								// Names here have no "x" or prefix and keep the leading ".$". For
 								// example, "_$12_34" with attribute 56 gives ".$12.34.56".
-								data.Add(new Tuple<string, string>(actualAddress, value.ToString()));
+								data.Add(new Tuple<string, string>(actualAddress, Convert.ToString(value)));
 							}
 
 							continue;
