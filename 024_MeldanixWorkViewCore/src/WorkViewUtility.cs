@@ -1050,6 +1050,9 @@ namespace Meldanix.WorkView.Core
 			dt = dt.Subtract(new TimeSpan(0, dt.Hour, dt.Minute, dt.Second, dt.Millisecond));
 			// if Monday, remove backward to Friday
 			if(dt.DayOfWeek == DayOfWeek.Monday)
+				return dt.AddDays(-3);
+			// if Sunday, remove backward to Friday
+			else if(dt.DayOfWeek == DayOfWeek.Sunday)
 				return dt.AddDays(-2);
 			// otherwise, remove by one day
 			else
@@ -2780,9 +2783,8 @@ namespace Meldanix.WorkView.Core
 					sql = sql.Replace("\"_1\"", "\"objectid\"");
 
 					var filterClass = filterQuery.Filter.Class;
-					// Each "_..." reference is resolved to a name, but the result is not written
-					// back into sql, so the loop advances only because sql.IndexOf is called
-					// inside it.
+					// Each "_..." reference is resolved to a name and written back into sql, and the
+					// search continues after the written name.
 					int underscoreIndex = sql.IndexOf("\"_");
 					while(underscoreIndex != -1)
 					{
@@ -2802,8 +2804,11 @@ namespace Meldanix.WorkView.Core
 						}
 						else
 						{
-							attributeName = NumericDottedAddressToNamedDottedAddress(_providerAccess, session.DataSourceName, filterClass, attributeName);
+							attributeName = NumericDottedAddressToNamedDottedAddress(_providerAccess, session.DataSourceName, filterClass, attributeName.Replace('_', '.'));
 						}
+
+						sql = sql.Substring(0, underscoreIndex - 1) + attributeName + sql.Substring(endQuoteIndex);
+						underscoreIndex = sql.IndexOf("\"_", underscoreIndex + attributeName.Length);
 					}
 				}
 			}
