@@ -624,7 +624,7 @@ namespace Meldanix.WorkView.Core
             {
                 if (currentType.IsArray)
                 {
-                    System.Array rootTypeValue = (System.Array) infoAndValue.Value;
+                    System.Array rootTypeValue = (System.Array) infoAndValue.Value ?? new object[0];
                     long itemsToProcess;
                     // Only the first MaxResultsResolved elements of a root array are wrapped. For
                     // example, 100 elements with a limit of 20 gives 20 objects.
@@ -691,7 +691,7 @@ namespace Meldanix.WorkView.Core
 
             if (infoAndValue.TypeInfo.IsArray)
             {
-                System.Array rootTypeValue = (System.Array)infoAndValue.Value;
+                System.Array rootTypeValue = (System.Array)infoAndValue.Value ?? new object[0];
                 for (int i = 0; i < rootTypeValue.Length; i++)
                 {
                     object itemToProcess = rootTypeValue.GetValue(i);
@@ -712,7 +712,7 @@ namespace Meldanix.WorkView.Core
                     }
                 }
             }
-            else
+            else if (infoAndValue.Value != null)
             {
                 foundObjects = BuildUpToWorkViewObjects_ListProcessing(infoAndValue.Value, path.First, settings, 0);
             }
