@@ -88,9 +88,9 @@ namespace Meldanix.Core.FullText
         }
 
 		/// <summary>
-		/// Returns false when the queue is empty or on any error, and the engine takes false as the
-		/// end of the data. The item is removed before it is read, so a failing item is not
-		/// retried.
+		/// Returns false when the queue is empty, and the engine takes false as the
+		/// end of the data. The item is removed before it is read, so a failing item is skipped
+		/// and not retried.
 		/// </summary>
 		public override bool GetNextDoc()
 		{
@@ -139,7 +139,7 @@ namespace Meldanix.Core.FullText
 			catch (Exception ex)
 			{
 				Engine.Log(ex.ToString());
-				return false;
+				return GetNextDoc();
 			}
 		}
 
