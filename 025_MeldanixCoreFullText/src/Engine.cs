@@ -222,14 +222,32 @@ namespace Meldanix.Core.FullText
 
         private void StopTimer()
         {
-            _timer.Change( Timeout.Infinite, Timeout.Infinite );
+            Timer timer = _timer;
+            if( timer == null )
+                return;
+            try
+            {
+                timer.Change( Timeout.Infinite, Timeout.Infinite );
+            }
+            catch( ObjectDisposedException )
+            {
+            }
         }
 
         private void StartTimer( bool immediate )
         {
             // Immediate means due time 0, so the next run starts at once. Otherwise it waits a
             // full interval.
-            _timer.Change( ( immediate == true ) ? 0 : _interval, _interval );
+            Timer timer = _timer;
+            if( timer == null )
+                return;
+            try
+            {
+                timer.Change( ( immediate == true ) ? 0 : _interval, _interval );
+            }
+            catch( ObjectDisposedException )
+            {
+            }
         }
 
         /// <summary>
@@ -490,8 +508,8 @@ namespace Meldanix.Core.FullText
                 {
                     ErrorViewerWriter.Write(ex, true);
                     // The finally block still closes handlers, releases sessions and restarts the
-                    // timer before the exception leaves the callback.
-                    throw;
+                    // timer, so the next tick retries.
+                    return;
                 }
                 finally
                 {

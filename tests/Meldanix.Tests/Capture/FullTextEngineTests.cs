@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Text;
 using Meldanix.Core.FullText;
 using Xunit;
@@ -28,6 +29,15 @@ namespace Meldanix.Tests.Capture
             Assert.True(source.GetNextDoc());
             Assert.Equal("doc:2", source.DocName);
             Assert.False(source.GetNextDoc());
+        }
+
+        [Fact]
+        public void AFailedRunReturnsFromTheTimerCallback()
+        {
+            var engine = new Engine("NoSuchDataSource");
+            // The timer callback, as the thread pool calls it; the data source cannot be reached.
+            typeof(Engine).GetMethod("Process", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(engine, new object[] { null });
+            engine.Stop();
         }
     }
 }
