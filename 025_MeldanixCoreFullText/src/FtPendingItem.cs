@@ -88,7 +88,7 @@ namespace Meldanix.Core.FullText
         public Boolean IsDirty
 		{
 			get { return _dataObject.IsDirty; }
-			set { _dataObject.IsNew = value; }
+			set { _dataObject.IsDirty = value; }
 		}
 
 		public Boolean IsNew
