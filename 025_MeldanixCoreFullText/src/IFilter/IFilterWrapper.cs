@@ -42,17 +42,24 @@ namespace Meldanix.Core.FullText.IFilter
         {
           // filter it
           char[] buffer = new char[bufferSize];
-          uint length = bufferSize;
-          // Length goes in as the buffer capacity and comes back as the number of characters
-          // written.
-          _filter.GetText(ref length, buffer);
+          IFilterReturnCode textCode;
+          do
+          {
+            uint length = bufferSize;
+            // Length goes in as the buffer capacity and comes back as the number of characters
+            // written.
+            textCode = _filter.GetText(ref length, buffer);
 
-          // convert it to UTF8; we don't want a trailing 0
-          byte[] bytes = Encoding.UTF8.GetBytes(buffer, 0, (int)length);
-          string content = Encoding.UTF8.GetString(bytes);
+            if ((int)textCode >= 0)
+            {
+              // convert it to UTF8; we don't want a trailing 0
+              byte[] bytes = Encoding.UTF8.GetBytes(buffer, 0, (int)length);
+              string content = Encoding.UTF8.GetString(bytes);
 
-          // append it
-          text.Append(content);
+              // append it
+              text.Append(content);
+            }
+          } while (textCode == IFilterReturnCode.S_OK);
         }
         scode = _filter.GetChunk(out stat);
       }
