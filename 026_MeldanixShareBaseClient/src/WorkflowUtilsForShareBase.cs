@@ -130,11 +130,16 @@ namespace Meldanix.ShareBaseClient
                 else
                 {
                     foundFolders = sbClient.GetFoldersInLibraryAsync(library.LibraryId, pathName).Result;
-                    // An existing parent that contains no folders counts as missing, so with
-                    // ignoreFolderName set, an empty parent folder fails validation.
+                    // When the parent contains no folders, the parent itself is looked up to
+                    // decide whether it exists.
                     if (foundFolders.Any())
                     {
                         parentFolderExists = true;
+                    }
+                    else
+                    {
+                        bool grandParentExists = false;
+                        parentFolderExists = GetShareBaseFolder(sbURL, token, sbLibraryID, pathName, out grandParentExists) != null;
                     }
                 }
                 // Look for a folder with the given name
