@@ -34,7 +34,7 @@ namespace Meldanix.Scanning.Pipeline
             // A change between two finite limits does not split the current document; only a
             // switch to or from int.MaxValue or long.MaxValue counts.
             var pagesPerDocumentChanged = (_adjustDuplex != null && _adjustDuplex != page.AdjustDuplex) ||
-                                          (_pagesPerDocument != page.PagesPerDocument &&
+                                          (page.PagesPerDocument != null && _pagesPerDocument != page.PagesPerDocument &&
                                            (_pagesPerDocument == int.MaxValue ||
                                             _pagesPerDocument == long.MaxValue ||
                                             page.PagesPerDocument == int.MaxValue ||

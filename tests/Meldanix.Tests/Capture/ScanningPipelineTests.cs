@@ -60,5 +60,17 @@ namespace Meldanix.Tests.Capture
             Assert.Equal(new[] { "1 DocumentStartedByPageLimitMessage", "2 PageDeletedByUserMessage", "4 DocumentStartedByPageLimitMessage" },
                 messages.Select(m => ((UserVisibleMessage)m).PageNumber + " " + m.GetType().Name));
         }
+
+        [Fact]
+        public void PagesWithoutAPageCountStayInOneDocument()
+        {
+            var filter = new PagesPerDocumentFilter();
+            var pages = new[] { 1, 2, 3 }.Select(n => new PageInfo { PageNumber = n }).ToList();
+            foreach (var page in pages)
+                filter.ApplyAsync(page).Wait();
+
+            Assert.All(pages, p => Assert.Same(pages[0].Document, p.Document));
+            Assert.Single(pages.SelectMany(p => p.Messages));
+        }
     }
 }
