@@ -212,7 +212,7 @@ namespace Meldanix.Core.OnDemandDiagnostics
 
 
 		/// <summary>
-		/// Reads the map without taking its lock. Errors, such as a null session, are logged and
+		/// Reads the map under its lock. Errors, such as a null session, are logged and
 		/// give null.
 		/// </summary>
 		public static SessionDiagnostics GetSessionDiagnostics(Meldanix.ISession session)
@@ -220,7 +220,8 @@ namespace Meldanix.Core.OnDemandDiagnostics
 			SessionDiagnostics sessiondiags = null;
 			try
 			{
-				_mapSessionToLogging.TryGetValue(session.ID, out sessiondiags);
+				lock (_mapSessionToLogging)
+					_mapSessionToLogging.TryGetValue(session.ID, out sessiondiags);
 			}
 			catch (Exception ex)
 			{
@@ -288,8 +289,8 @@ namespace Meldanix.Core.OnDemandDiagnostics
 
 		public static void SetSessionLoggingType(Session session, SessionLoggingType type, long loggingLevel)
 		{
-			// The lock covers creating and adding the instance; GetSessionDiagnostics does not
-			// lock on its own, but Monitor is re-entrant.
+			// The lock covers creating and adding the instance; GetSessionDiagnostics takes the
+			// same lock, and Monitor is re-entrant.
 			lock (_mapSessionToLogging)
 			{
 				_loggingIsNotCurrentlyOnAnywhere = false;
@@ -377,12 +378,15 @@ namespace Meldanix.Core.OnDemandDiagnostics
 
 		/// <summary>
 		/// A null data source matches every session. The message is formatted at most once, and
-		/// only when some session qualifies. The map is enumerated without the lock.
+		/// only when some session qualifies. The map is enumerated from a snapshot taken under the lock.
 		/// </summary>
 		public static void LogToAll(string dataSourceName, long minimumLevel, string formattedMessage, SessionLoggingType tag, params object[] parameters)
 		{
 			string logmessage = null;
-			foreach (var sessiondiags in _mapSessionToLogging.Values)
+			List<SessionDiagnostics> all;
+			lock (_mapSessionToLogging)
+				all = _mapSessionToLogging.Values.ToList();
+			foreach (var sessiondiags in all)
 			{
 				if ((dataSourceName == null || sessiondiags.Session.DataSourceName == dataSourceName))
 				{
