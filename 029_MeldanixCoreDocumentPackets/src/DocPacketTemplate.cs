@@ -385,13 +385,14 @@ namespace Meldanix.Core.DocumentPackets
                         if ( _docPacketKeywordTemplates == null )
                         {
                             var dataAccess = new DocumentPacketDataAccess( this.DataSourceName );
-                            // The list is assigned before it is filled, so a caller outside the
-                            // lock can see it while it is still being filled.
-                            _docPacketKeywordTemplates = new List< KeyValuePair< long, string > >();
+                            // The list is filled before it is assigned, so a caller outside the
+                            // lock never sees it while it is still being filled.
+                            var keywordTemplates = new List< KeyValuePair< long, string > >();
                             foreach ( DocPacketTemplateKeyType keytype in dataAccess.GetKeyTypesForDocPacketTemplate( this.ID ) )
                             {
-                                _docPacketKeywordTemplates.Add( new KeyValuePair< long, string >( keytype.KeywordTypeID, keytype.KeyValuePattern ) );
+                                keywordTemplates.Add( new KeyValuePair< long, string >( keytype.KeywordTypeID, keytype.KeyValuePattern ) );
                             }
+                            _docPacketKeywordTemplates = keywordTemplates;
                         }
                     }
                 }
