@@ -78,7 +78,7 @@ namespace Meldanix.Core.DocumentPackets.Scheduler
 					// even when nothing threw.
 					hasError = generatedDocumentId <= 0;
 				}
-				catch (OperationCanceledException)
+				catch (OperationCanceledException) when (cts.IsCancellationRequested)
 				{
 					// Cancellation during generation sets the job back to Waiting further down, so
 					// it can run again on a later pass.
