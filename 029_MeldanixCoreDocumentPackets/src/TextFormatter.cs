@@ -55,6 +55,7 @@ namespace Meldanix.Core.DocumentPackets
 		private bool _alwaysMask;
 		private static string _regExprString = string.Empty;
 		private Dictionary<string, ICurrencyFormat> _currencyFormats = new Dictionary<string, ICurrencyFormat>();
+		private readonly HashSet<string> _tokensInExpansion = new HashSet<string>();
 
 		private enum TokenType
 		{
@@ -454,15 +455,22 @@ namespace Meldanix.Core.DocumentPackets
 				}
 			}
 
-			replacement = GetTokenValue(formatType, foundToken);
-			if (!string.IsNullOrEmpty(replacement))
+			replacement = _tokensInExpansion.Contains(foundToken) ? m.Value : GetTokenValue(formatType, foundToken);
+			if (!string.IsNullOrEmpty(replacement) && _tokensInExpansion.Add(foundToken))
 			{
-				MatchEvaluator me = new MatchEvaluator(MatchEval);
-				Regex r = new Regex(RegExprString);
-				// A returned value is expanded again, so tokens inside values, such as a keyword
-				// value that holds "%#", are resolved too. The nested call reads the same
-				// _alwaysMask flag.
-				replacement = r.Replace(replacement, me);
+				try
+				{
+					MatchEvaluator me = new MatchEvaluator(MatchEval);
+					Regex r = new Regex(RegExprString);
+					// A returned value is expanded again, so tokens inside values, such as a keyword
+					// value that holds "%#", are resolved too. The nested call reads the same
+					// _alwaysMask flag. A token met again inside its own value is left as it is.
+					replacement = r.Replace(replacement, me);
+				}
+				finally
+				{
+					_tokensInExpansion.Remove(foundToken);
+				}
 			}
 			return replacement;
 		}
