@@ -347,7 +347,7 @@ public static class Utility
                         Pages = r.PageRange
                     });
 
-                    if (!r.IsTableOfContents)
+                    if (!r.IsTableOfContents && r.Rend != null)
                     {
                         // Only the first occurrence of a document is kept, whichever rendition or
                         // page range later duplicates ask for; for example items for documents 5,
