@@ -120,7 +120,8 @@ namespace Meldanix.WebBrowser.Common
                 // The element bytes are joined with no separator, so several elements become one
                 // string.
                 foreach (var post in request.PostData.Elements)
-                    sb.Append(PostDataStringFromBytes(post.Bytes));
+                    if (post.Bytes != null)
+                        sb.Append(PostDataStringFromBytes(post.Bytes));
             }
 
             return sb.ToString();
