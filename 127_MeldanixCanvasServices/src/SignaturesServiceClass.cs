@@ -1256,7 +1256,7 @@ namespace Meldanix.Canvas.Services
                 string sToken = match.Groups[@"token"].Value;
                 if (sToken.IsNotNullOrEmpty())
                 {
-                    switch (sToken[0].ToString())
+                    switch (sToken[0].ToString().ToUpperInvariant())
                     {
                         case @"N": //real user name
                             return document.Session.User.RealName;

@@ -56,7 +56,7 @@ namespace Meldanix.Canvas.Foundation.Services.DocumentViewer
 
                 if (token.IsNotNullOrEmpty())
                 {
-                    switch (token[0].ToString())
+                    switch (token[0].ToString().ToUpperInvariant())
                     {
                         case "N":
                             return document.Session.User.RealName;

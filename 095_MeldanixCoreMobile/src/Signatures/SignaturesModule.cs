@@ -650,7 +650,7 @@ namespace Meldanix.Core.Mobile.Signatures
 
 				if (token.IsNotNullOrEmpty())
 				{
-					switch (token[0])
+					switch (char.ToUpperInvariant(token[0]))
 					{
 						case 'N': // First and Last name from the user 
 							return document.Session.User.RealName;
