@@ -43,13 +43,21 @@ namespace Meldanix.Canvas.Foundation.Services.Providers
             getPageProperties.HtmlProperties.UserSelectedStyleSheetId = xmlStylesheetToUse;
 
             // This sets the page number to -1 on the shared first-page object for annotated
-            // converted text. That change persists on rendition.Pages[0].
+            // converted text. The original page number is restored once the request returns.
+            var originalPageNumber = page.Page;
             if (desiredContentType == ContentType.AnnotatedRedactedConvertedText)
             {
                 page.Page = -1;
             }
 
-            return pdp.GetPage(page.Rendition, page, getPageProperties);
+            try
+            {
+                return pdp.GetPage(page.Rendition, page, getPageProperties);
+            }
+            finally
+            {
+                page.Page = originalPageNumber;
+            }
 
         }
                         
