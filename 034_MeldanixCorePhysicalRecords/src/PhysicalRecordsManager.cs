@@ -505,6 +505,8 @@ namespace Meldanix.Core.PhysicalRecords
                 repository = this.GetRepositoryByID(repositoryNum.Value);
                 if (null == repository)
                     throw new ArgumentException("The repository #" + repositoryNum + " was not found.");
+                if (!this.isAuthorizedToUpdateLocator(locDoc, repository))
+                    throw new InvalidOperationException("User " + getUserNameAndID() + " is not authorized to move locator " + getLocatorNameAndUnique(locator) + " to repository " + getRepositoryNameAndID(repository));
                 // The repository change is logged right away, before later validation. If a later
                 // step throws, the audit entry is still there unless the caller's transaction is
                 // rolled back.
@@ -608,8 +610,8 @@ namespace Meldanix.Core.PhysicalRecords
         {
             bool isDTAdmin = User.GetDocumentTypePrivileges(_session, DocumentPrivilege.ALTER, locatorDocument);
             bool isAdminOrManager = HasPrivilege(PrivilegeType.Admin, repository.ID) || HasPrivilege(PrivilegeType.Manager, repository.ID);
-            // Authorization is checked against the current repository only. When UpdateLocator
-            // moves the locator, the target repository's privileges are not consulted.
+            // Authorization is checked against the given repository only. When UpdateLocator
+            // moves the locator, it checks both the current and the target repository.
             return isDTAdmin && isAdminOrManager;
         }
 
