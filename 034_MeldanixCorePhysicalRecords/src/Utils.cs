@@ -18,7 +18,8 @@ namespace Meldanix.Core.PhysicalRecords
                 if (priv.RepositoryID == repositoryID)
                 {
                     thisPriv = priv;
-                    break;
+                    if (Grants(priv, privilege))
+                        break;
                 }
             }
 
@@ -43,6 +44,23 @@ namespace Meldanix.Core.PhysicalRecords
                 }
             }
             return bPrivilege;
+        }
+
+        private static bool Grants(UserPrivilege priv, PrivilegeType privilege)
+        {
+            switch (privilege)
+            {
+                case PrivilegeType.Admin:
+                    return priv.HasAdminPrivilege;
+                case PrivilegeType.Manager:
+                    return priv.HasManagerPrivilege;
+                case PrivilegeType.Agent:
+                    return priv.HasAgentPrivilege;
+                case PrivilegeType.User:
+                    return priv.HasUserPrivilege;
+                default:
+                    throw new ArgumentException("Unknown privilege type.");
+            }
         }
 
         internal static UserPrivilegeList GetUserPrivileges(Session session)
