@@ -58,10 +58,10 @@ namespace Meldanix.Expressions.Extensions.Workflow
 		// ReSharper restore UnusedMember.Global
 		public object BusinessDaysDiff(IEvaluateContext context, string functionName, object[] args)
 		{
-			// The placeholder here is a DateTime, as in AddBusinessDays.
+			// The placeholder here is a day count, unlike AddBusinessDays.
 			if (context.Mode == EvaluatorMode.DesignTimeTooltip || context.Mode == EvaluatorMode.DesignTimeIntelliprompt)
 			{
-				return DateTime.Now;
+				return 0;
 			}
 			throw new InvalidOperationException();
 		}
