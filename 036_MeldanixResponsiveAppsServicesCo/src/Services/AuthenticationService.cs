@@ -20,9 +20,12 @@ namespace Meldanix.ResponsiveApps.Services.Core.Services
         {
             // Clear cookie client-side
             HttpCookie cookie = HttpContext.Current.Request.Cookies.Get("Cookie.Session.OnBase.Meldanix");
-            cookie.Value = null;
-            cookie.Expires = DateTime.Now.AddDays(-1);
-            HttpContext.Current.Response.Cookies.Set(cookie);
+            if (cookie != null)
+            {
+                cookie.Value = null;
+                cookie.Expires = DateTime.Now.AddDays(-1);
+                HttpContext.Current.Response.Cookies.Set(cookie);
+            }
 
             // Disconnect session
             return await Task.Run(() =>
