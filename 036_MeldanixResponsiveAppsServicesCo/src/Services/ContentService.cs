@@ -70,6 +70,7 @@ namespace Meldanix.ResponsiveApps.Services.Core.Services
             {
                 contentModel.ContentLength = content.ImageContent.Length;
             }
+            content.ImageContent?.Dispose();
 
             return Task.FromResult(contentModel);
         }
