@@ -79,9 +79,8 @@ namespace Meldanix.Core.SmartOnFhir
             {
                 //If the setting exists, update it
                 obblobnum = fhirSetting.OBBlobNum;
-                // The blob number stays the same on update, but the per-blob settings cache is not
-                // cleared here, so GetSmartOnFhirConfiguration can keep returning the old object
-                // for this blob.
+                // The blob number stays the same on update; the update clears the cached settings
+                // for this blob so the next read loads the new values.
                 FHIRSettingsBlob.UpdateSmartOnFhirConfiguration(dataSource, obblobnum, settings);
             }
 
@@ -121,10 +120,11 @@ namespace Meldanix.Core.SmartOnFhir
     public sealed class FHIRSettingsBlob
     {
         /// <summary>
-        /// Static and unbounded, keyed only by blob number with no data source in the key, and a
-        /// plain Dictionary shared by all callers without locking.
+        /// Static and unbounded, keyed by data source and blob number, and a plain Dictionary
+        /// shared by all callers and guarded by _settingsCacheLock.
         /// </summary>
-        private static readonly IDictionary<long, SmartOnFhirSettings> _settingsCache = new Dictionary<long, SmartOnFhirSettings>();
+        private static readonly IDictionary<(string, long), SmartOnFhirSettings> _settingsCache = new Dictionary<(string, long), SmartOnFhirSettings>();
+        private static readonly object _settingsCacheLock = new object();
         public long Sequence { get { return _dataObject.seqnum; } }
 
         public string Data { get { return _dataObject.obblobdata; } }
@@ -152,7 +152,12 @@ namespace Meldanix.Core.SmartOnFhir
 
             // Once cached, a blob's settings are returned as the same object to every caller, so
             // changes made by one caller are seen by all.
-            bool wasSettingCached = _settingsCache.TryGetValue(blobnum, out var cachedSettings);
+            SmartOnFhirSettings cachedSettings;
+            bool wasSettingCached;
+            lock (_settingsCacheLock)
+            {
+                wasSettingCached = _settingsCache.TryGetValue((dataSource, blobnum), out cachedSettings);
+            }
             if (wasSettingCached)
             {
                 return cachedSettings;
@@ -175,9 +180,11 @@ namespace Meldanix.Core.SmartOnFhir
                             MissingMemberHandling = Newtonsoft.Json.MissingMemberHandling.Ignore
                         });
 
-                    // Add throws if another thread cached the same blob number meanwhile; that
-                    // exception is caught below, so that call returns null.
-                    _settingsCache.Add(blobnum, returnVal);
+                    // If another thread cached the same blob meanwhile, its entry is replaced.
+                    lock (_settingsCacheLock)
+                    {
+                        _settingsCache[(dataSource, blobnum)] = returnVal;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -226,6 +233,11 @@ namespace Meldanix.Core.SmartOnFhir
             using (var configurationStream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(configurationAsJsonText)))
             {
                 BlobAccess<fhirsettingsblob>.UpdateBlob(dataSource, configurationStream, blobnum);
+            }
+
+            lock (_settingsCacheLock)
+            {
+                _settingsCache.Remove((dataSource, blobnum));
             }
         }
 
