@@ -65,8 +65,8 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             }
 
             HTMLLabel label = new HTMLLabel();
-            // The display name is set as InnerHTML, so markup in it is rendered as markup.
-            label.InnerHTML = _iframeComponent.DisplayNameLocalized;
+            // The display name is HTML-encoded before it is set as InnerHTML, so it is rendered as text.
+            label.InnerHTML = HttpUtility.HtmlEncode(_iframeComponent.DisplayNameLocalized);
             label.Class.Add(_globalAutoLabelStyle);
             label.Class.Add("ellipsis");
             title.AddChild(label);
