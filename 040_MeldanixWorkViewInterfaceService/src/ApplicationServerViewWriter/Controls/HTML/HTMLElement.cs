@@ -372,7 +372,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             if (classString.IsNotNullOrEmpty ())
             {
                 if (manualMode)
-                    writer.WriteAttribute ("class", classString);
+                    writer.WriteAttribute ("class", classString, true);
                 else
                     writer.AddAttribute ("class", classString);
             }
@@ -387,7 +387,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                 string value = _attributes [key].ToString ();
 
                 if (manualMode)
-                    writer.WriteAttribute (key, value);
+                    writer.WriteAttribute (key, value, true);
                 else
                     writer.AddAttribute (key, value);
             }
@@ -406,7 +406,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                     if (manualMode)
                         writer.WriteAttribute (dataKey, HttpUtility.HtmlAttributeEncode (value));
                     else
-                        writer.AddAttribute (dataKey, HttpUtility.HtmlAttributeEncode (_data [key].ToString ()));
+                        writer.AddAttribute (dataKey, _data [key].ToString ());
                 }
             }
         }

@@ -266,7 +266,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             {
                 image.Source = new Uri(viewIconURL);
             }
-            image.Alt = HttpUtility.HtmlAttributeEncode(displayName);
+            image.Alt = displayName;
 
             // The image is always emitted, but it is hidden when there is no icon URL.
             if (StringUtils.IsNullOrEmpty(viewIconURL))
