@@ -305,7 +305,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             // Enum member TextBox would render as type="textbox".
             setAttributeValue("type", Type.ToString().ToLowerInvariant());
 
-            // Readonly, Disabled and Required become present-with-own-name or removed, which is
+            // Readonly, Disabled, Required and Checked become present-with-own-name or removed, which is
             // how boolean HTML attributes are expressed. After this runs, the getters throw
             // because the stored values are strings.
             if (Readonly)
@@ -322,6 +322,11 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                 setAttributeValue("required", "required");
             else
                 setAttributeValue("required", null);
+
+            if (Checked)
+                setAttributeValue("checked", "checked");
+            else
+                setAttributeValue("checked", null);
         }
 
         #endregion Methods
