@@ -60,9 +60,15 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
         internal static HtmlExternalResource GetResource(HtmlExternalResources resource)
         {
             HtmlExternalResource internalResource = null;
-            // This first lookup runs without the lock, so it can overlap a writer inside the lock;
-            // only the insert below is serialized.
-            if (!_cachedResources.TryGetValue(resource.ToString(), out internalResource))
+            // The cache key carries the current culture, since some resource paths depend on it.
+            string cacheKey = resource.ToString() + "|" + CultureInfo.CurrentCulture.Name;
+            bool found;
+            // This first lookup takes the lock too, so it cannot overlap a writer inside the lock.
+            lock (_cachedResourcesLock)
+            {
+                found = _cachedResources.TryGetValue(cacheKey, out internalResource);
+            }
+            if (!found)
             {
                 // Get the enum string, and get the accompanying attributes
                 Type thistype = typeof(HtmlExternalResources);
@@ -80,15 +86,14 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                     // that part.
                     string path = attribute.AssemblyName + ".{0}&assembly=" + attribute.ResourceAssembly.FullName;
                     // Content paths that contain "translatedstrings" also carry the current
-                    // culture name, but the cache key is only the enum name, so the first culture
-                    // to ask is the one stored for every later caller.
+                    // culture name, which is part of the cache key as well.
                     if (attribute.ContentPath.Contains("translatedstrings"))
                     {
                         path = attribute.AssemblyName + ".{0}&cultureCode=" + CultureInfo.CurrentCulture.Name + "&assembly=" + attribute.ResourceAssembly.FullName;
                     }
                     lock (_cachedResourcesLock)
                     {
-                        if (!_cachedResources.TryGetValue(resource.ToString(), out internalResource))
+                        if (!_cachedResources.TryGetValue(cacheKey, out internalResource))
                         {
                             // The second lookup under the lock keeps two threads that both missed
                             // the first check from adding the same key twice, which would make
@@ -97,7 +102,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                                 attribute.ResourceType, String.Format(path, attribute.ContentPath),
                                 String.Format(path, attribute.MinifiedContentPath));
 
-                            _cachedResources.Add(resource.ToString(), internalResource);
+                            _cachedResources.Add(cacheKey, internalResource);
                         }
                     }
                 }
