@@ -78,9 +78,9 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 
             public override void WriteResultValue(long columnID, object value) {
                 HTMLTableCell cell = new HTMLTableCell();
-                // Only the string overload applies type-specific formatting; a null value throws
-                // here.
-                cell.InnerText = value.ToString();
+                // Only the string overload applies type-specific formatting; a null value prints
+                // as an empty cell.
+                cell.InnerText = Convert.ToString(value);
                 _currentRow.Cells.Add(cell);
             }
 
