@@ -81,7 +81,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 			DateTime start = DateTime.Now;
 			(Settings as HtmlScreenControlSettings)?.LoggingHelper.WriteToLog(LOG_LEVEL_RENDER, delegate
 			{
-				return string.Format(@"Rendering View {0} ({1})", View.DisplayName, View.ID);
+				return string.Format(@"Rendering View {0} ({1})", View?.DisplayName, View?.ID);
 			});
 			using (StringWriter stringWriter = new StringWriter())
 			{
@@ -98,7 +98,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 					renderedcontrol = stringWriter.ToString();
 				}
 			}
-			(Settings as HtmlScreenControlSettings)?.LoggingHelper.WriteToLog(LOG_LEVEL_RENDER, () => string.Format(@"Rendering finished for View {0} ({1}) in {2}ms.", View.DisplayName, View.ID, (DateTime.Now - start).TotalMilliseconds));
+			(Settings as HtmlScreenControlSettings)?.LoggingHelper.WriteToLog(LOG_LEVEL_RENDER, () => string.Format(@"Rendering finished for View {0} ({1}) in {2}ms.", View?.DisplayName, View?.ID, (DateTime.Now - start).TotalMilliseconds));
 		}
 
 		private void ParseDesignerViewTemplate()
@@ -372,6 +372,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 								}
 								else
 								{
+									memoryStream.Position = 0L;
 									string imageFileType = HTMLImgBase64.GetImageFileType(Image.FromStream(memoryStream));
 									string text = Convert.ToBase64String(memoryStream.ToArray());
 									htmlimgBase.Source = string.Format(@"data:image/{0};base64,{1}", imageFileType, text);
