@@ -204,9 +204,9 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                 {
                     htmlScreenTabs.AddTab(_settings.Screen, v, false);
                 }
-                // Runs once per view, so with several views the same screen scripts are appended
-                // once for each view.
-                AppendClientSideAPIScreenScript(componentManager, Settings.Screen, ruleBuilderResolver);
+                // Screen scripts are appended only once, on the pass for the first view.
+                if (firstView)
+                    AppendClientSideAPIScreenScript(componentManager, Settings.Screen, ruleBuilderResolver);
             }
         }
     }
