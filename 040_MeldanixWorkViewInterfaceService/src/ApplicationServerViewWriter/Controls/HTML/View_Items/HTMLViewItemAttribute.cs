@@ -403,7 +403,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 
             // Checks for a link to the external base class only on external classes where the
             // screen attribute is missing or system-required. Such links are locked below.
-            if (wvClass.IsExternal && (attribute == null || attribute.IsSystemRequired))
+            if (wvClass != null && wvClass.IsExternal && (attribute == null || attribute.IsSystemRequired))
             {
                 var externalBaseClass = Settings.wvClass.GetExternalClassThatThisExtends(Settings.Session.DataSourceName);
                 if (externalBaseClass == wvClass)
@@ -415,9 +415,8 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             //This is used in actions to configure anything that require settings on a screen to know if they are related to cases (or folders).
             _data.Add("isRelationshipToExternalBaseClass", Convert.ToInt32(relatedToExternalBaseClass).ToString());
             _data.Add("relatedclassid", _attribute.ClassID.ToString());
-            // Dereferences wvClass before the null check below, so a missing class throws here
-            // first.
-            _data.Add("relatedclassviewrights", wvClass.GetRights(Settings.Session).HasFlag(AccessRight.View) ? "1" : "0");
+            // A related class that cannot be resolved is reported as having no view rights.
+            _data.Add("relatedclassviewrights", wvClass != null && wvClass.GetRights(Settings.Session).HasFlag(AccessRight.View) ? "1" : "0");
             _data.Add("relatedLookupId", ViAttribute.LookupFilterID.ToString());
             _data.Add("dropDownDisplay", Convert.ToInt32(ViAttribute.DisplayAsDropdown).ToString());
             _data.Add("disableCreateFromLookup",Convert.ToInt32(ViAttribute.DisableCreateFromLookup).ToString());
