@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Collections.Concurrent;
 using System.Reflection;
 using System.Text;
 using System.Net;
@@ -27,6 +28,10 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 		/// Holds the last script built; null until CreateScript first runs.
 		/// </summary>
 		private static string _configurationScript = null;
+		/// <summary>
+		/// Holds the script built for each data source, keyed by data source name.
+		/// </summary>
+		private static readonly ConcurrentDictionary<string, string> _configurationScripts = new ConcurrentDictionary<string, string>();
 
 		#endregion
 		#region Enums
@@ -231,8 +236,9 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 		{
 			// When debug is true the cache is bypassed, so the script is rebuilt with line breaks
 			// and indenting.
-			if (_configurationScript != null && !debug)
-				return _configurationScript;
+			string cachedScript;
+			if (!debug && _configurationScripts.TryGetValue(session.DataSourceName ?? string.Empty, out cachedScript))
+				return cachedScript;
 
 			// Must be set before any Write call, because they read this static field for spacing.
 			_isDebugging = debug;
@@ -304,6 +310,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 			// The cache holds whatever this call built, including debug spacing when debug was
 			// true.
 			_configurationScript = script.ToString();
+			_configurationScripts[session.DataSourceName ?? string.Empty] = _configurationScript;
 			return _configurationScript;
 		}
 
