@@ -56,7 +56,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                     // Each attribute sees only its own property's value, so attributes that need
                     // the whole object or a ValidationContext are not checked here.
                     if (!attribute.IsValid(propertyDescriptor.GetValue(validationContext.ObjectInstance)))
-                        results.Add(new ValidationResult(attribute.ErrorMessage, new[] { propertyDescriptor.Name }));
+                        results.Add(new ValidationResult(attribute.FormatErrorMessage(propertyDescriptor.Name), new[] { propertyDescriptor.Name }));
                 }
             }
 
