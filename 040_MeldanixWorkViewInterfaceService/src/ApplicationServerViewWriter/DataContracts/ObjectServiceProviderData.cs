@@ -753,12 +753,12 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataCo
 
                     case ComponentType.DataPresenter:
                         var presenter = (IDataPresenter)component;
-                        // presenterFilter may be null, but the container-actions branch below
-                        // reads it without a check.
+                        // presenterFilter may be null, so the container-actions branch below
+                        // runs only when it was found.
                         var presenterFilter = Meldanix.Common.Core.ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IFilterProvider>().FromID(_session, presenter.DataSourceID, false);
                         var presenterClass = presenterFilter != null ? presenterFilter.Class : null;
 
-                        if (Meldanix.Common.FlagUtility.IsFlagSet(presenter.BehaviorFlags, ComponentDataPresenterBehaviors.AllowContainerActions))
+                        if (presenterFilter != null && Meldanix.Common.FlagUtility.IsFlagSet(presenter.BehaviorFlags, ComponentDataPresenterBehaviors.AllowContainerActions))
                         {
                             componentCfg.Add("allowRefresh", presenter.AllowRefresh.ToString().ToLowerInvariant());
                             componentCfg.Add("allowCreate", presenter.AllowCreate.ToString().ToLowerInvariant());
