@@ -64,7 +64,6 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataCo
                 .SetProperty("Queue")
                 .SetProperty("EntryUserName")
                 .SetProperty("EntryDate")
-                .SetProperty("EntryDate")
                 .SetProperty("ExitUserName")
                 .SetProperty("ExitDate")
                 .CreateDeserializer();
@@ -81,7 +80,6 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataCo
                 .AddProperty("LifeCycle")
                 .AddProperty("Queue")
                 .AddProperty("EntryUserName")
-                .AddProperty("EntryDate")
                 .AddProperty("EntryDate")
                 .AddProperty("ExitUserName")
                 .AddProperty("ExitDate");
