@@ -117,9 +117,9 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                     Session session = request.Session;
                     var runningInSameClassFilterMode = WorkViewUtility.IsSameClassAssociation(session.DataSourceName, request.SourceDottedAddress, request.LinkedDottedAddress, filterId);
                     var sourceDottedAddressAttributeID = 0L;
-                    // The attribute ID is looked up only when the source address is exactly "0";
-                    // otherwise it stays 0.
-                    if (StringUtils.IsNotNullOrEmpty(request.SourceDottedAddress) && request.SourceDottedAddress.Equals("0"))
+                    // The attribute ID is looked up only when the source address is set and is not
+                    // the placeholder "0"; otherwise it stays 0.
+                    if (StringUtils.IsNotNullOrEmpty(request.SourceDottedAddress) && !request.SourceDottedAddress.Equals("0"))
                     {
                         var classWhereFilterIsConfiguredOn = filter.Class;
                         sourceDottedAddressAttributeID = ServiceProvider.GetRequiredService<IDottedAddressProvider>().CreateDottedAddress(session, classWhereFilterIsConfiguredOn, request.SourceDottedAddress).GetFirstAttribute().ID;
