@@ -187,11 +187,10 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                     {
                         foreach (var value in dataList)
                         {
-                            // The value is escaped here and escaped again in the format call, so
-                            // the JSON carries a double-escaped string.
+                            // The value is escaped once here and written as label and value.
                             var displayValue = HtmlUtility.EscapeStringForJSON(value.DataValue);
                             sb.Append("{").AppendFormat("\"label\": \"{0}\", \"value\": \"{0}\", \"type\": \"{1}\"",
-                                HtmlUtility.EscapeStringForJSON(displayValue), DataSetResultType.RESULTS).Append("},");
+                                displayValue, DataSetResultType.RESULTS).Append("},");
                         }
                     }
                 }
@@ -216,7 +215,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                     {
                         var displayValue = HtmlUtility.EscapeStringForJSON(value.DataValue);
                         sb.Append("{").AppendFormat("\"label\": \"{0}\", \"value\": \"{0}\", \"type\": \"{1}\"",
-                                        HtmlUtility.EscapeStringForJSON(displayValue), DataSetResultType.RESULTS).Append("},");
+                                        displayValue, DataSetResultType.RESULTS).Append("},");
                     }
                 }
                 //Add the "None" value
