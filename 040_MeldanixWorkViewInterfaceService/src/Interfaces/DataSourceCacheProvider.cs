@@ -39,9 +39,8 @@ namespace Meldanix.WorkView.InterfaceServices.Interfaces
         #region Private Methods
 
         /// <summary>
-        /// Double-checked lookup: the first TryGetValue runs without the lock, and the second,
-        /// under the lock, keeps two threads from both adding the same name, which would make Add
-        /// throw.
+        /// The lookup and the add run under one lock, so no read overlaps a write and two threads
+        /// cannot both add the same name, which would make Add throw.
         /// </summary>
         private DataSourceCache GetDataSourceCache(string dataSourceName)
         {
@@ -49,15 +48,12 @@ namespace Meldanix.WorkView.InterfaceServices.Interfaces
             Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
 
             DataSourceCache dataSourceCache;
-            if (!_dataSourceCacheDictionary.TryGetValue(dataSourceName, out dataSourceCache))
+            lock (_dataSourceCacheDictionary)
             {
-                lock (_dataSourceCacheDictionary)
+                if (!_dataSourceCacheDictionary.TryGetValue(dataSourceName, out dataSourceCache))
                 {
-                    if (!_dataSourceCacheDictionary.TryGetValue(dataSourceName, out dataSourceCache))
-                    {
-                        dataSourceCache = new DataSourceCache(dataSourceName, _classXFolderDataAccess);
-                        _dataSourceCacheDictionary.Add(dataSourceName, dataSourceCache);
-                    }
+                    dataSourceCache = new DataSourceCache(dataSourceName, _classXFolderDataAccess);
+                    _dataSourceCacheDictionary.Add(dataSourceName, dataSourceCache);
                 }
             }
             return dataSourceCache;
