@@ -41,8 +41,8 @@ namespace Meldanix.WorkView.InterfaceServices.RuleBuilder.OperationTypes
 
             string targetID = (string)properties["target"];
             IComponent targetComponent = resolver.GetComponent(targetID);
-            // The component name goes into the script between single quotes without escaping.
-            string targetJavaScript = "'" + targetComponent.Name + "'";
+            // The component name is escaped and goes into the script between single quotes.
+            string targetJavaScript = "'" + HttpUtility.JavaScriptStringEncode(targetComponent.Name) + "'";
 
             var thenOperations = branches["then"] as IDictionary<string, object>;
             var elseOperations = branches["else"] as IDictionary<string, object>;

@@ -33,7 +33,7 @@ namespace Meldanix.WorkView.InterfaceServices.RuleBuilder.OperationTypes
             IComponent targetComponent = resolver.GetComponent(targetID);
 
             // Build javascript
-            string targetJavascript = "'" + targetComponent.Name + "'";
+            string targetJavascript = "'" + HttpUtility.JavaScriptStringEncode(targetComponent.Name) + "'";
             // The emitted script clears existing constraints first, so the filter ends up with
             // exactly this set's constraints.
             IConstraintSet constraintSet = resolver.GetConstraintSetFromId(constraintSetID);
@@ -42,11 +42,11 @@ namespace Meldanix.WorkView.InterfaceServices.RuleBuilder.OperationTypes
             sb.Append(targetFilterJavascript + ".ClearConstraints();");
             foreach (var constraint in constraintSet.Constraints)
             {
-                // Each constraint becomes one AddConstraint call in set order; only the value is
-                // escaped, the heading name and flags are inserted as they come.
+                // Each constraint becomes one AddConstraint call in set order; the heading name and
+                // the value are escaped, the flags are inserted as they come.
                 string filterAttributeName = resolver.GetFilterViewAttributeHeadingName(constraint);
                 sb.Append(targetFilterJavascript +
-                    $".AddConstraint('{filterAttributeName}', " +
+                    $".AddConstraint('{HttpUtility.JavaScriptStringEncode(filterAttributeName)}', " +
                     $"'{constraint.Operator.ToSQLString()}', " +
                     $"'{HttpUtility.JavaScriptStringEncode(System.Convert.ToString(constraint.AttributeValue))}', " +
                     $"'{constraint.ConnectorFlags.ToSQLString()}', " +

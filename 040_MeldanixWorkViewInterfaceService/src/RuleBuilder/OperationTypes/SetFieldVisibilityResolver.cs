@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
+using System.Web;
 
 namespace Meldanix.WorkView.InterfaceServices.RuleBuilder.OperationTypes
 {
@@ -50,7 +51,7 @@ namespace Meldanix.WorkView.InterfaceServices.RuleBuilder.OperationTypes
             foreach (string targetID in targetIDs)
             {
                 IComponent targetComponent = resolver.GetComponent(targetID);
-                string targetName = "'" + targetComponent.Name + "'";
+                string targetName = "'" + HttpUtility.JavaScriptStringEncode(targetComponent.Name) + "'";
                 targetJavascript += $"Screen.CurrentView.Fields({targetName}).{visibilityProperty};";
             }
 

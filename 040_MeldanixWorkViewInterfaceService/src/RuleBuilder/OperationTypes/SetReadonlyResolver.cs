@@ -36,7 +36,7 @@ namespace Meldanix.WorkView.InterfaceServices.RuleBuilder.OperationTypes
             foreach (string targetID in targetIDs)
             {
                 IComponent targetComponent = resolver.GetComponent(targetID);
-                string targetName = "'" + targetComponent.Name + "'";
+                string targetName = "'" + HttpUtility.JavaScriptStringEncode(targetComponent.Name) + "'";
                 targetJavascript += $"Screen.CurrentView.Fields({targetName}).ReadOnly = {readOnlyString};";
                 targetJavascript += $"Screen.CurrentView.Fields({targetName}).ShowLookupButton = {showLookupButton};";
             }
