@@ -33,7 +33,7 @@ namespace Meldanix.WorkView.InterfaceServices.RuleBuilder.OperationTypes
             foreach (string targetID in targetIDs)
             {
                 IComponent targetComponent = resolver.GetComponent(targetID);
-                string targetName = "'" + targetComponent.Name + "'";
+                string targetName = "'" + HttpUtility.JavaScriptStringEncode(targetComponent.Name) + "'";
                 targetJavascript += $"Screen.CurrentView.Fields({targetName}).Required = {requiredString};";
             }
 
