@@ -286,10 +286,10 @@ namespace Meldanix.WorkView.InterfaceServices.Services
             ICoreObjectList<IItemListEntry> itemListEntries = _itemListEntryProvider.GetItemListEntries(session, applicationID);
             foreach (ItemListEntry itemListEntry in itemListEntries)
             {
-                // Only favourites are matched, whatever the listType argument is, and at most one
+                // Only entries of the given listType are matched, and at most one
                 // matching entry is deleted.
                 if (itemListEntry.ItemType == 0 // Object
-                    && itemListEntry.ListType == (long)ItemListType.Favorites
+                    && itemListEntry.ListType == (long)listType
                     && itemListEntry.ApplicationID == applicationID
                     && itemListEntry.ItemID == wvObject.ID
                     && itemListEntry.ClassID == wvObject.ClassID)
