@@ -96,16 +96,16 @@ namespace Meldanix.WorkView.InterfaceServices
 
         public string GetValue(string defaultValue)
         {
-            // Returns Value as it is, so the default is never used, even when Value is null.
-            return Value;
+            // Returns Value as it is, or the default when Value is null.
+            return Value ?? defaultValue;
         }
 
         public long GetValue(long defaultValue)
         {
             long value = defaultValue;
-            // Whitespace is trimmed before parsing, so " 42 " gives 42. A null Value throws here
-            // instead of falling back to the default.
-            if (!long.TryParse(Value.Trim(), out value))
+            // Whitespace is trimmed before parsing, so " 42 " gives 42. A null Value falls back
+            // to the default.
+            if (!long.TryParse(Value?.Trim(), out value))
             {
                 // TryParse sets its out value to zero on failure, so the default has to be
                 // restored explicitly.
