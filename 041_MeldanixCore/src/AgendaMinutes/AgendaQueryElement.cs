@@ -124,12 +124,12 @@ namespace Meldanix.Core.AgendaMinutes
 		}
 
 		/// <summary>
-		/// Returns a random hash code
+		/// Returns a reference-based hash code
 		/// </summary>
 		/// <returns></returns>
 		public override int GetHashCode()
 		{
-			return Guid.NewGuid().GetHashCode();
+			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		}
 
 		/// <summary>
