@@ -149,6 +149,9 @@ namespace Meldanix.Core.Audit
 
         public void Save(DatabaseContext dbc)
         {
+            if (TraceLevel > SystemProperties.GetSystemProperties(this.Session != null ? this.Session.DataSourceName : this.DataSourceName).TraceCutoff)
+                return;
+
             // This fills the columns and runs OnBeforeSave before the logger is created or reused.
             this.SetDBFields();
 
@@ -290,6 +293,9 @@ namespace Meldanix.Core.Audit
                     }
                 }
 
+                if(noabbrevargs == 0)
+                    return message;
+
                 // Each shortenable value gets an even share of the room left, for example 300
                 // shortenable characters over 3 values with 60 too many gives (300-60)/3 = 80.
                 long toabbrev = (abbrevlength - limit) / noabbrevargs;
@@ -381,8 +387,8 @@ namespace Meldanix.Core.Audit
 
         #region SetDBFields
         /// <summary>
-        /// Entries above the trace cutoff return here with no fields set, but Save still goes on to
-        /// write the entry.
+        /// Entries above the trace cutoff return here with no fields set, and Save does not write
+        /// the entry.
         /// </summary>
         private void SetDBFields()
         {
