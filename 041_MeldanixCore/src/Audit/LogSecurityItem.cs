@@ -666,7 +666,7 @@ namespace Meldanix.Core.Audit
 
 		internal class LogoutCoreServices : StandardSecurityLogItem
 		{
-			private SecurityLogAuditEntry.SecurityLogEvent _action = SecurityLogAuditEntry.SecurityLogEvent.LoginCoreServices;
+			private SecurityLogAuditEntry.SecurityLogEvent _action = SecurityLogAuditEntry.SecurityLogEvent.LogoutCoreServices;
 
 			private string _additionalInformation = string.Empty;
 
