@@ -195,10 +195,12 @@ namespace Meldanix.Core.Authentication.ActiveDirectory.Enhanced
             catch (COMException ce)
             {
                 ErrorViewerWriter.Write(ce);
+                user = null;
             }
             catch (Exception e)
             {
                 ErrorViewerWriter.Write(e);
+                user = null;
             }
             return user;
         }
