@@ -16,6 +16,8 @@ namespace Meldanix.Core.Authentication.ActiveDirectory.Enhanced
         private static ILoggingSink loggingSink = new ExternalSecurityProfile("Authentication.ActiveDirectory.Enhanced.ADGroup", "");
         private DirectoryEntry groupDirectoryEntry;
         private ADDomain domain;
+        [ThreadStatic]
+        private static HashSet<Guid> visitedGroups;
 
         private void log(string method, string message)
         {
@@ -33,7 +35,7 @@ namespace Meldanix.Core.Authentication.ActiveDirectory.Enhanced
 
         /// <summary>
         /// Depth-first search; errors at any level are logged and treated as not a member. Groups
-        /// that nest each other cyclically are not tracked as visited.
+        /// already visited in the current search are skipped.
         /// </summary>
         private bool recursiveSearch(DirectoryEntry grp, ADUser user)
         {
@@ -41,6 +43,10 @@ namespace Meldanix.Core.Authentication.ActiveDirectory.Enhanced
 
             try
             {
+                if (!visitedGroups.Add(grp.Guid))
+                {
+                    return false;
+                }
                 ActiveDs.IADsGroup curGroup = (ActiveDs.IADsGroup)grp.NativeObject;
 
                 log("recursiveSearch", "Checking group " + curGroup.Name + " for user " + user.DistinguishedName);
@@ -288,6 +294,7 @@ namespace Meldanix.Core.Authentication.ActiveDirectory.Enhanced
             // An unbound group or user counts as not a member.
             if (IsValid && user.IsValid)
             {
+                visitedGroups = new HashSet<Guid>();
                 isMember = recursiveSearch(groupDirectoryEntry, user);
             }
             return isMember;
