@@ -76,8 +76,8 @@ namespace Meldanix.Core.Authentication.ActiveDirectory.Enhanced
         }
 
         /// <summary>
-        /// Decrypts on first read; when credentials are not flagged as encrypted the backing field
-        /// stays unset.
+        /// Decrypts on first read; when credentials are not flagged as encrypted the stored value
+        /// is used as is.
         /// </summary>
         internal string AltUsername
         {
@@ -112,7 +112,7 @@ namespace Meldanix.Core.Authentication.ActiveDirectory.Enhanced
         }
 
         /// <summary>
-        /// Plain stored values are never copied into the backing fields and the retrieved flag is
+        /// Plain stored values are copied into the backing fields as stored; the retrieved flag is
         /// never set, so every read repeats the check and decryption.
         /// </summary>
         private void getAlternateCredentials()
@@ -151,6 +151,11 @@ namespace Meldanix.Core.Authentication.ActiveDirectory.Enhanced
 
                 AltUsername = un;
                 AltPassword = ps;
+            }
+            else
+            {
+                AltUsername = escapedUsername;
+                AltPassword = escapedPassword;
             }
         }
 
