@@ -28,7 +28,7 @@ namespace Meldanix.Core.Authentication.AutoLogon
                     result = "(&(objectClass=user)(sAMAccountName=" + LdapFilterValue.Escape(username) + "))";
                     break;
                 case DirectoryServiceAttribute.userPrincipalName:
-                    result = "(&(objectClass=user)(sAMAccountName=" + LdapFilterValue.Escape(foreignUserName) + "))";
+                    result = "(&(objectClass=user)(userPrincipalName=" + LdapFilterValue.Escape(foreignUserName) + "))";
                     break;
                 case DirectoryServiceAttribute.PublicSpecificGuid:
                     result = "(&(objectClass=user)(userPrincipalName=" + LdapFilterValue.Escape(foreignUserName) + "))";
