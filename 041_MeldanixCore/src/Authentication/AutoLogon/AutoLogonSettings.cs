@@ -69,7 +69,7 @@ namespace Meldanix.Core.Authentication.AutoLogon
         /// </summary>
         public bool AllowGuest
         {
-            get { return !(this.AuthenticationFlags.IsFlagSet(Meldanix.Core.AuthenticationFlags.AllowGuest)); }
+            get { return this.AuthenticationFlags.IsFlagSet(Meldanix.Core.AuthenticationFlags.AllowGuest); }
         }
         
         /// <summary>
