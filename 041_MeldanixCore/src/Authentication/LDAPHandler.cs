@@ -53,8 +53,10 @@ namespace Meldanix.Core.Authentication
         {
             if (this.Settings.ChallengeLogon)
             {
-                // This only logs; auto logon still goes ahead when challenge logon is configured.
+                // Auto logon is refused when challenge logon is configured.
                 Log("PerformAutoLogon", "Warning: No password specified but database was configured for challenge log on.");
+                result.Status = AuthenticationStatus.InvalidUser;
+                return;
             }
 
             Log("PerformAutoLogon", "userPrincipal is '" + authProps.Username + "', we are performing an autologon.");
