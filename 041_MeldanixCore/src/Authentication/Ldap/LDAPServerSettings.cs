@@ -477,8 +477,46 @@ namespace Meldanix.Core.Authentication.Ldap
             using (X509Certificate2 certificate = new X509Certificate2(cert))
             using (X509Chain chain = new X509Chain())
             {
-                return chain.Build(certificate);
+                return chain.Build(certificate) && this.certificateMatchesHost(certificate);
             }
+        }
+
+        private bool certificateMatchesHost(X509Certificate2 certificate)
+        {
+            foreach (X509Extension extension in certificate.Extensions)
+            {
+                if (extension.Oid != null && extension.Oid.Value == "2.5.29.17")
+                {
+                    foreach (string entry in extension.Format(true).Split(new[] { '\r', '\n', ',' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        int separator = entry.IndexOfAny(new[] { '=', ':' });
+                        if (separator >= 0 && this.hostNameMatches(entry.Substring(separator + 1).Trim()))
+                        {
+                            return true;
+                        }
+                    }
+                }
+            }
+
+            return this.hostNameMatches(certificate.GetNameInfo(X509NameType.DnsName, false));
+        }
+
+        private bool hostNameMatches(string name)
+        {
+            string host = this.ServerName;
+            if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(host))
+            {
+                return false;
+            }
+
+            if (string.Equals(name, host, StringComparison.OrdinalIgnoreCase))
+            {
+                return true;
+            }
+
+            int dot = host.IndexOf('.');
+            return name.StartsWith("*.", StringComparison.Ordinal) && dot > 0
+                && string.Equals(name.Substring(1), host.Substring(dot), StringComparison.OrdinalIgnoreCase);
         }
     }
 
