@@ -315,6 +315,11 @@ namespace Meldanix.Core.Authentication.Ldap
         {
             AuthenticationStatus authenticationStatus;
 
+            if (string.IsNullOrEmpty(password))
+            {
+                return AuthenticationStatus.BadPassword;
+            }
+
             try
             {
                 loggingSink.Log("bindWithCustomCredentials", $"Distinguished name for current user: {distinguishedUserName}");
@@ -509,7 +514,7 @@ namespace Meldanix.Core.Authentication.Ldap
                 // and unmanaged resources.
                 if (disposing)
                 {
-                    currentConnection?.Dispose();
+                    _currentConnection?.Dispose();
 
                     // Indicate that the instance has been disposed.
                     disposed = true;
