@@ -125,15 +125,13 @@ namespace Meldanix.Core.Authentication
         // Determines which items, if any in the cache have expired and can be removed.
         private void cleanCache(DateTime ServerTimeStamp)
         {
-            while (replayCache.Count > 0)
+            for (int i = replayCache.Count - 1; i >= 0; i--)
             {
-                if (DateTime.Compare(ServerTimeStamp, (DateTime)replayCache.GetByIndex(0)) > 0)
+                if (DateTime.Compare(ServerTimeStamp, (DateTime)replayCache.GetByIndex(i)) > 0)
                 {
-                    // Expire the top entry in the cache
-                    replayCache.RemoveAt(0);
-                    continue;
+                    // Expire this entry in the cache
+                    replayCache.RemoveAt(i);
                 }
-                break; // we're done here.
             }
         }
         #endregion
