@@ -26,13 +26,14 @@ namespace Meldanix.Core.Authentication
                     } else {
                         // The name is bound to another SID, so suffixes 2 through 9 are tried,
                         // e.g. "jdoe2" to "jdoe9". The first free name is written back into the
-                        // result, and user stays the one found by name.
+                        // result, and no user is returned for it.
                         string original = result.OnBaseUserName;
                         bool alreadyFixed = false;
                         for (int i = 2; i < 10; i++) {
                             string newname = $"{result.OnBaseUserName}{i}";
                             if (User.FromName(result.Datasource, newname, result.UserType) == null) {
                                 result.OnBaseUserName = newname;
+                                user = null;
                                 alreadyFixed = true;
                                 break;
                             }
