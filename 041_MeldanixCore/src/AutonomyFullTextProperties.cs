@@ -59,9 +59,9 @@ namespace Meldanix.Core
         public char[] GenerateAutonomyHeaderForPage(long pageNumber)
         {
             char[] pageNumberInChars = pageNumber.ToString().ToCharArray();
-            // The buffer only grows, never shrinks. After a long page number, a shorter one leaves
-            // trailing characters from the earlier call past the new end.
-            if (_entireHeader.Length < _headerPreDRESection.Length + _headerPostDRESection.Length + pageNumberInChars.Length)
+            // The buffer is replaced whenever its length differs from what this page number needs,
+            // so it always ends exactly at the end of the header.
+            if (_entireHeader.Length != _headerPreDRESection.Length + _headerPostDRESection.Length + pageNumberInChars.Length)
             {
                 // For example, a 40-character prefix, a 60-character suffix and page 123 need 103
                 // characters; the old 101-character buffer is replaced.
