@@ -198,7 +198,7 @@ namespace Meldanix.Core.Batch
                             query.Add(gtw);
                         }
                     }
-                    else if (_batchIdRange[i].startID > 0 && _batchIdRange[i].endID > 0)
+                    else
                     {
                         //start parenthesis for inner range of OR
                         query.AddWhereLeftParenthesis();
@@ -354,7 +354,7 @@ namespace Meldanix.Core.Batch
                             query.Add(gtw);
                         }
                     }
-                    else if (_batchIdRange[i].startID > 0 && _batchIdRange[i].endID > 0)
+                    else
                     {
                         //start parenthesis for inner range of OR
                         query.AddWhereLeftParenthesis();
