@@ -2031,6 +2031,7 @@ namespace Meldanix.Core.Batch
                 {
                     ScanProcessManager.ForceBatchToStatus(Session, this, BatchStatus.DisconnectedCheckedOut);
                     BatchUpdateDocumentStatus(DocumentStatus.Active);
+                    checkedOut = true;
                 }           
             }
             finally
