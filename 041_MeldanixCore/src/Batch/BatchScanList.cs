@@ -248,9 +248,9 @@ namespace Meldanix.Core.Batch
             BatchScanList retVal = new BatchScanList();
             foreach (BatchScan batch in this)
             {
-                // This assumes every batch has a queue, unlike BuildElementList, which checks for
+                // Batches without a queue are skipped, as in BuildElementList, which checks for
                 // one.
-                if (Meldanix.StringUtils.Contains(batch.ScanQueue.NameLocalized, value, StringComparison.CurrentCultureIgnoreCase))
+                if (batch.ScanQueue != null && Meldanix.StringUtils.Contains(batch.ScanQueue.NameLocalized, value, StringComparison.CurrentCultureIgnoreCase))
                 {
                     retVal.Add(batch);
                 }
@@ -322,12 +322,12 @@ namespace Meldanix.Core.Batch
         {
             if (ascending)
             {
-                // As in the queue name filter, a batch without a queue is not checked for here.
-                Sort((BatchScan batchA, BatchScan batchB) => { return string.Compare(batchA.ScanQueue.NameLocalized, batchB.ScanQueue.NameLocalized); });
+                // A batch without a queue compares as a null name.
+                Sort((BatchScan batchA, BatchScan batchB) => { return string.Compare(batchA.ScanQueue?.NameLocalized, batchB.ScanQueue?.NameLocalized); });
             }
             else
             {
-                Sort((BatchScan batchA, BatchScan batchB) => { return string.Compare(batchB.ScanQueue.NameLocalized, batchA.ScanQueue.NameLocalized); });
+                Sort((BatchScan batchA, BatchScan batchB) => { return string.Compare(batchB.ScanQueue?.NameLocalized, batchA.ScanQueue?.NameLocalized); });
             }
         }
 
