@@ -421,9 +421,6 @@ namespace Meldanix.Core.Batch
                             LastIndexedDocument.Save();
                         }
 
-						// Together with the increment above this raises the count by two, once for
-						// each document.
-						QAReviewProcess.Batch.TotalDocuments++;
                     }
 					break;
 			}
