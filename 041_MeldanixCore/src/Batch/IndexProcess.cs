@@ -250,7 +250,10 @@ namespace Meldanix.Core.Batch
                     editor.StorageOptions = StorageOptions.SkipAll;
                     editor.DocumentProperties.IgnoreRendering = true;
                     editor.DocumentProperties.StorageType = StorageType.Update;
-                    editor.DocumentProperties.CommitDocument = documentToBeAppended.IsCommitted;
+                    if (documentToBeAppended != null)
+                    {
+                        editor.DocumentProperties.CommitDocument = documentToBeAppended.IsCommitted;
+                    }
                     editor.BatchProperties.ScanQueue = batch.ScanQueue;
                     editor.DocumentProperties.CopyNotes = true;
                     editor.DocumentProperties.IgnoreRendering = true;
