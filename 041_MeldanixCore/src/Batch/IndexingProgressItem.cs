@@ -59,8 +59,8 @@ namespace Meldanix.Core.Batch
             switch (_progressType)
             {
                 case ProgressTypes.AppendPages:
-                    // Only AppendedDocument is checked for null here. IndexedDocument and
-                    // IndexProcess.Batch are read further down without a check.
+                    // Only AppendedDocument is checked for null here. IndexedDocument is read
+                    // further down without a check.
                     Document commitedAppendedDocument = AppendedDocument;
 
                     if (commitedAppendedDocument == null)
@@ -102,7 +102,10 @@ namespace Meldanix.Core.Batch
                           // The commit flag follows the target document's own state, so the update
                           // does not change whether the document is committed.
                           storageProperties.DocumentProperties.CommitDocument = IndexedDocument.IsCommitted;
-                          storageProperties.BatchProperties.ScanQueue = this.IndexProcess.Batch.ScanQueue;
+                          if (this.IndexProcess.Batch != null)
+                          {
+                              storageProperties.BatchProperties.ScanQueue = this.IndexProcess.Batch.ScanQueue;
+                          }
                     StorageHandler.StoreDocument(_session, IndexedDocument, storageProperties);
 
                     break;
