@@ -374,8 +374,11 @@ namespace Meldanix.Core.Batch
 					previousDocumentType);
 			}
 
-			// In any other status originalLogItem is still null and is added to the list as null.
-			progress.OriginalLogItems.Add(originalLogItem);
+			// In any other status nothing is logged, so there is no entry to undo.
+			if (originalLogItem != null)
+			{
+				progress.OriginalLogItems.Add(originalLogItem);
+			}
 			_progressStack.Push(progress);
 
 			_lastIndexedDoc = CurrentDocument;
@@ -1021,11 +1024,12 @@ namespace Meldanix.Core.Batch
 					}
 
 					bool shouldSaveDoc = false;
-					// The indexer throws KeyNotFoundException if a batch document was not in
-					// CoreDocuments when the last snapshot was taken.
-					if (batchDocResults.Current.Status != _previousDocsStatus[batchDocResults.Current.ID])
+					// A batch document that was not in CoreDocuments when the last snapshot was
+					// taken keeps its current status.
+					if (_previousDocsStatus.TryGetValue(batchDocResults.Current.ID, out DocumentStatus previousStatus)
+						&& batchDocResults.Current.Status != previousStatus)
 					{
-						batchDocResults.Current.Status = _previousDocsStatus[batchDocResults.Current.ID];
+						batchDocResults.Current.Status = previousStatus;
 						shouldSaveDoc = true;
 					}
 
