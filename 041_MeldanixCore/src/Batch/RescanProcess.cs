@@ -150,9 +150,9 @@ namespace Meldanix.Core.Batch
             }
             else
             {
-                // Not transitioning with nothing rescanned leaves the batch as it was, without
-                // calling CloseAndTransition.
-                return this.Batch.Status;
+                // Not transitioning with nothing rescanned closes the batch without changing
+                // the QA rescan marks.
+                return CloseAndTransition(transition);
             }
 
         }
