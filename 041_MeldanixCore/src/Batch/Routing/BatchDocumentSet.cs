@@ -240,9 +240,8 @@ namespace Meldanix.Core.Batch.Routing
                     // A document ID that no longer loads is skipped, not treated as an error.
                     if (document != null)
                     {
-                        // Locked is handled the same way as MarkedForRescan, so it sets the rescan
-                        // flag; every other status clears it.
-                        if (status == DocumentStatus.MarkedForRescan || status == DocumentStatus.Locked)
+                        // Only MarkedForRescan sets the rescan flag; every other status clears it.
+                        if (status == DocumentStatus.MarkedForRescan)
                         {
                             document.MarkDocumentForRescan(this.ScanQueueID, true, false);
                         }
