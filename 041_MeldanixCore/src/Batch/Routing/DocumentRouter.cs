@@ -533,6 +533,7 @@ namespace Meldanix.Core.Batch.Routing
                                     showsOnBatch = new BatchDocument(doc.ID, scanProcess.ID);
                                     showsOnBatch.Save(session);
                                     batchDocs.AddOrUpdate(batch.ID, showsOnBatch);
+                                    transferredDocs.Add(docForLock);
                                 }
                             }
                             else
@@ -547,6 +548,7 @@ namespace Meldanix.Core.Batch.Routing
                                     {
                                         // the doc set is locked, so do not import the document
                                         lockedDocSetIDs.Add(set.DocumentSetID);
+                                        transferredDocs.Add(docForLock);
                                         ErrorViewerWriter.WriteMessage($"Cannot import documents belonging to document set #{set.DocumentSetID} into scan process #{scanProcess.ID} since the set is locked.");
                                         continue;
                                     }
@@ -568,6 +570,11 @@ namespace Meldanix.Core.Batch.Routing
 
                                         transferredDocs.Add(docForLock);
                                     }
+                                }
+                                else
+                                {
+                                    // the doc set is already known to be locked, so do not import the document
+                                    transferredDocs.Add(docForLock);
                                 }
                             }
                         }
@@ -836,12 +843,18 @@ namespace Meldanix.Core.Batch.Routing
                 // The set stays locked while it is routed, so concurrent imports skip its
                 // documents.
                 docSet.Lock(session, true);
-                // Only reroute Custom Document Imports. We don't want to reroute every import as it rapidly depletes server performance.
-                if(docSet.StatusStep?.Action == BatchDocumentAction.CustomDocumentImport)
+                try
                 {
-                    RouteDocumentSet(session, docSet);
+                    // Only reroute Custom Document Imports. We don't want to reroute every import as it rapidly depletes server performance.
+                    if(docSet.StatusStep?.Action == BatchDocumentAction.CustomDocumentImport)
+                    {
+                        RouteDocumentSet(session, docSet);
+                    }
                 }
-                docSet.TryUnlock(session);
+                finally
+                {
+                    docSet.TryUnlock(session);
+                }
             }
         }
 
