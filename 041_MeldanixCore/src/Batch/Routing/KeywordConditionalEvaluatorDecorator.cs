@@ -124,9 +124,13 @@ namespace Meldanix.Core.Batch.Routing
                     if (((Meldanix.Common.Core.Keywords.Keyword)docKeyword).KeywordType.IsAlphanumericKind && 
                         comparisonOperator == KeywordConditionalOperator.Contains)
                     {
-                        // For a text keyword with Contains, the first such keyword alone decides
-                        // the result; later keywords are not looked at.
-                        return ((Meldanix.Common.Core.Keywords.Keyword)docKeyword).NormalizedString.Contains(testKeyword.NormalizedString);
+                        // For a text keyword with Contains, any one such keyword holding the value
+                        // makes the document pass.
+                        if (((Meldanix.Common.Core.Keywords.Keyword)docKeyword).NormalizedString.Contains(testKeyword.NormalizedString))
+                        {
+                            return true;
+                        }
+                        continue;
                     }
 
                     comparisonResult = ((Meldanix.Common.Core.Keywords.Keyword)docKeyword).CompareTo(testKeyword);
