@@ -94,8 +94,8 @@ namespace Meldanix.Core.Batch.Routing.Strategies
                 foreach (BatchDocument item in allDocuments)
                 {
                     Document document = Document.FromID(session, item.DocumentID);
-                    // Documents that no longer exist are skipped.
-                    if (document != null)
+                    // Documents that no longer exist, or that belong to a batch not being merged, are skipped.
+                    if (document != null && allMatchingBatches.Any((BatchScan b) => b.ID == document.BatchID))
                     {
                         combinedBatch.AddDocument(document, document.Status);
                     }
