@@ -33,9 +33,9 @@ namespace Meldanix.Core.Batch
 		/// <returns>Returns a shallow copy of this <see cref="ScanQueueList"/>.</returns>
 		public ScanQueueList ShallowCopy()
 		{
-			// MemberwiseClone copies only the field values of this list object, so the copy shares
-			// whatever those fields reference.
-			return (ScanQueueList)this.MemberwiseClone();
+			// Clone gives the copy its own item store holding the same scan queues, so adding or
+			// removing queues on either list does not affect the other.
+			return (ScanQueueList)this.Clone();
 		}
 	}
 }
