@@ -175,12 +175,12 @@ namespace Meldanix.Core.Batch
 
             foreach (Keyword unmatchedKeyword in secondaryKeywords)
             {
-                resultsElement.Add(getKeywordAsElement(session, unmatchedKeyword, document.DocumentType, string.Empty, unmatchedKeyword.LocalizedString));
+                resultsElement.Add(getKeywordAsElement(session, unmatchedKeyword, document?.DocumentType, string.Empty, unmatchedKeyword.LocalizedString));
             }
 
             foreach (KeywordRecord unmatchedKeywordRecord in secondaryMikgRecords)
             {
-                resultsElement.Add(getKeyRecordElementFromSecondaryRecordWithoutMatch(session, unmatchedKeywordRecord, document.DocumentType));
+                resultsElement.Add(getKeyRecordElementFromSecondaryRecordWithoutMatch(session, unmatchedKeywordRecord, document?.DocumentType));
             }
 
             return resultsElement;
@@ -331,7 +331,7 @@ namespace Meldanix.Core.Batch
                 ["Name"] = keyword.KeywordType.Name,
                 ["OrigValue"] = originalKeywordValue,
                 ["SecValue"] = secondaryIndexingKeywordValue,
-                ["ExcludeFromSecIndeixng"] = keyword.KeywordType.ExcludeFromDoubleBlindIndexing(docType)
+                ["ExcludeFromSecIndeixng"] = shouldExcludeKeywordFromSecondaryIndexing(session, keyword.KeywordType, docType)
             };
         }
 
