@@ -107,10 +107,12 @@ namespace Meldanix.Core
 		}
 
 		/// <summary>
-		/// Only checks that every ID here is also in the other element.
+		/// Checks that both elements hold the same IDs, with the same counts, in any order.
 		/// </summary>
 		public bool Equals(BatchIDQueryElement other)
 		{
+			if (!this._batchIDs.OrderBy(id => id).SequenceEqual(other._batchIDs.OrderBy(id => id)))
+				return false;
 			foreach (Int64 batchID in this._batchIDs)
 			{
 				bool found = false;
