@@ -92,7 +92,8 @@ namespace Meldanix.Core
         /// <returns><c>true</c> if the specified <see cref="System.Object"/> is equal to this instance; otherwise, <c>false</c>.</returns>
         public override bool Equals(object obj)
         {
-            return object.Equals(obj, this);
+            BatchSequenceCustomDocumentQueryElement other = obj as BatchSequenceCustomDocumentQueryElement;
+            return other != null && TableName == other.TableName && Alias == other.Alias;
         }
 
 
