@@ -191,13 +191,16 @@ namespace Meldanix.Core
                 if (streamLength < MAX_BYTE_SIZE)
                 {
                     buf = new byte[streamLength];
-                    numRead = stream.Read(buf, 0, streamLength);
                 }
-                else
-                    numRead = stream.Read(buf, 0, MAX_BYTE_SIZE);
+                while (numRead < buf.Length)
+                {
+                    int n = stream.Read(buf, numRead, buf.Length - numRead);
+                    if (n == 0) throw new EndOfStreamException("Stream ended before its reported length");
+                    numRead += n;
+                }
 
-                // A Read returning fewer bytes still encodes the whole buffer, so chunking assumes
-                // each Read fills the requested count.
+                // Reads repeat until the buffer is full, so every chunk but the last is exactly
+                // MAX_BYTE_SIZE bytes.
                 streamLength -= numRead;
                 ret[index++] = Convert.ToBase64String(buf);
             }
