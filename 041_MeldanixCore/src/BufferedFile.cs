@@ -98,7 +98,12 @@ namespace Meldanix.Core
             Size = size;
             TotalBytesRead = 0; 
             EOF_Flag = false;
-            return FillBuffer(0, offset);
+            int nRetVal = FillBuffer(0, offset);
+            if (nRetVal == -1)
+            {
+                EOF_Flag = true;
+            }
+            return nRetVal;
         }
 
         /// <summary>
@@ -138,12 +143,19 @@ namespace Meldanix.Core
                     // -1 means the last chunk was just loaded: it is still consumed here and
                     // EOF_Flag makes the next drained call return -1 instead of reading again.
                     EOF_Flag = true;
-                    Retval = 0;
-                    // If that last chunk is empty this index is out of range, so a final read
-                    // yielding no characters throws here.
-                    _char = Buffer[Current == 0 ? 1 : 0][BufferPos[Current == 0 ? 1 : 0]];
-                    BufferPos[Current == 0 ? 1 : 0]++;
-                    Current = Current == 0 ? 1 : 0; //toggle the current
+                    // If that last chunk is empty there is nothing left to read, so -1 is
+                    // returned at once.
+                    if (BufferSize[Current == 0 ? 1 : 0] == 0)
+                    {
+                        Retval = -1;
+                    }
+                    else
+                    {
+                        Retval = 0;
+                        _char = Buffer[Current == 0 ? 1 : 0][BufferPos[Current == 0 ? 1 : 0]];
+                        BufferPos[Current == 0 ? 1 : 0]++;
+                        Current = Current == 0 ? 1 : 0; //toggle the current
+                    }
                 }
             }
             else
@@ -187,10 +199,9 @@ namespace Meldanix.Core
 
                     BufferSize[buffernum] = Reader.Read(characterBuffer, 0, nCounter);
                     CurrentBufferPos = offset + BufferSize[buffernum];
-                    // The text is cut at the first '\0', so a NUL inside the file truncates the
-                    // chunk while BufferSize still counts the full read length.
-                    int n = Array.IndexOf(characterBuffer, '\0');
-                    Buffer[buffernum] = new string(characterBuffer, 0, n < 0 ? characterBuffer.Length : n);
+                    // The text holds exactly the characters read, so its length matches
+                    // BufferSize even when the file contains a '\0'.
+                    Buffer[buffernum] = new string(characterBuffer, 0, BufferSize[buffernum]);
                     BufferPos[buffernum] = 0;
                     if (BufferSize[buffernum] != nCounter)
                     {
@@ -203,12 +214,11 @@ namespace Meldanix.Core
                         else
                         {
                             System.Threading.Thread.Sleep(1000);
-                            characterBuffer = new char[5000];
+                            int nFirst = BufferSize[buffernum];
 
-                            BufferSize[buffernum] = Reader.Read(characterBuffer, 0, nCounter);
+                            BufferSize[buffernum] = nFirst + Reader.Read(characterBuffer, nFirst, nCounter - nFirst);
                             CurrentBufferPos = offset + BufferSize[buffernum];
-                            n = Array.IndexOf(characterBuffer, '\0');
-                            Buffer[buffernum] = new string(characterBuffer, 0, n < 0 ? characterBuffer.Length : n);
+                            Buffer[buffernum] = new string(characterBuffer, 0, BufferSize[buffernum]);
                             BufferPos[buffernum] = 0;
                             if (BufferSize[buffernum] != nCounter)
                             {
