@@ -484,6 +484,9 @@ namespace Meldanix.Core.BusinessCalendars
             if (busDays == 0)
                 return startdatetime;
 
+            if (!this.HasWorkPeriods)
+                throw new InvalidOperationException(String.Format("Calendar {0} '{1}' has no configured work periods", this.ID, this.Name));
+
             while (busDaysCounted < Math.Abs(busDays))
             {
                 currdt = currdt.AddDays(operationDays);//check each day and count it if its a work day
@@ -504,6 +507,7 @@ namespace Meldanix.Core.BusinessCalendars
         {
             _holidayList = null;
             _calendarEntryList = null;
+            _initializedWorkingDays = false;
         }
 
         #endregion
