@@ -78,8 +78,8 @@ namespace Meldanix.Core.BusinessCalendars
         /// <summary>Returns true if the start is at the beginning of a day, or false if the user takes off a part of the day.</summary>
         public bool AllDayStart => Start.TimeOfDay == TimeSpan.Zero;
 
-		/// <summary>Returns true if the end is at the beginning of a day, or false if the user takes off a part of the day.</summary>
-		public bool AllDayEnd => End.TimeOfDay == TimeSpan.Zero;
+		/// <summary>Returns true if the end is at the beginning or end of a day, or false if the user takes off a part of the day.</summary>
+		public bool AllDayEnd => End.TimeOfDay == TimeSpan.Zero || End.TimeOfDay == new TimeSpan(23, 59, 0);
 
 		#endregion
 
