@@ -2302,10 +2302,11 @@ namespace Meldanix.Core.Canvas
                     break;
                 case CanvasUserOptionDataTypes.BooleanType:
                     // Intoption is cleared first so a false value always stores 0.
-                    // Convert.ToBoolean accepts only "True"/"False" (any case, surrounding spaces
-                    // allowed) and turns null into false.
+                    // The "0"/"1" text that GetValue returns is accepted; other text goes to
+                    // Convert.ToBoolean, which accepts only "True"/"False" (any case, surrounding
+                    // spaces allowed) and turns null into false.
                     Intoption = 0;
-                    if (Convert.ToBoolean(value))
+                    if (value == "1" || (value != "0" && Convert.ToBoolean(value)))
                         Intoption = 1;
                     break;
             }
@@ -2488,7 +2489,7 @@ namespace Meldanix.Core.Canvas
             // save below fails.
             var option = (UserOption)def.Clone();
             // The text must match the option's Type (see SetValue). For example, a BooleanType
-            // option needs "True" or "False", and "1" throws FormatException.
+            // option takes "0"/"1" or "True"/"False", and other text throws FormatException.
             option.SetValue(value);
             // Usernum ties the row to the current user; Clone copies Usernum from the cached item,
             // and that is 0 for filled-in defaults.
