@@ -134,7 +134,7 @@ namespace Meldanix.Core.MedicalRecords
 
         public override bool Equals(object obj)
         {
-            return object.Equals(obj, this);
+            return object.ReferenceEquals(obj, this);
         }
     }
 }

@@ -93,7 +93,7 @@ namespace Meldanix.Core
         /// <returns><c>true</c> if the specified <see cref="System.Object"/> is equal to this instance; otherwise, <c>false</c>.</returns>
         public override bool Equals(object obj)
         {
-            return object.Equals(obj, this);
+            return object.ReferenceEquals(obj, this);
         }
 
 
