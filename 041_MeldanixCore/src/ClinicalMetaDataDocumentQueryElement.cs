@@ -137,7 +137,7 @@ namespace Meldanix.Core
         /// <returns><c>true</c> if the specified <see cref="System.Object"/> is equal to this instance; otherwise, <c>false</c>.</returns>
         public override bool Equals(object obj)
         {
-            return Object.Equals(obj, this);
+            return Object.ReferenceEquals(obj, this);
         }
 
         #region public
