@@ -322,6 +322,7 @@ namespace Meldanix.Core.Collaboration.Data
 				UserGroup userGroup = (UserGroup)userGroups[i];
 				sql.AppendFormat("{0}", userGroup.ID);
 			}
+			if (userGroups.Count == 0) sql.Append("NULL");
 
 			// These closing brackets close the IN list, the group branch, the OR branch and the
 			// open bracket after "dranerel.cbpost cp". The count must match the brackets opened above.
@@ -1578,8 +1579,9 @@ namespace Meldanix.Core.Collaboration.Data
 		public WorkspaceList GetWorkspaces(bool onlyActive)
 		{
 			WorkspaceList wItems = new WorkspaceList();
-			foreach(AggregateDataObject ado in _getWorkspacesQuery.ExecuteList(
-				NewDataOperation(), _session.User.ID, onlyActive ? 0 : 1))
+			foreach(AggregateDataObject ado in onlyActive
+				? _getWorkspacesQuery.ExecuteList(NewDataOperation(), _session.User.ID, 0)
+				: _getAllWorkspacesQuery.ExecuteList(NewDataOperation(), _session.User.ID))
 			{
 				wItems.Add(new Workspace(_session, ado.GetDataObject<cbworkspace>()));
 			}
@@ -1815,7 +1817,7 @@ namespace Meldanix.Core.Collaboration.Data
 		#region New Workspace IDataObject getter methods
 		/// <summary>
 		/// This query has two bound values: the user number and the ACTIVE value. GetWorkspaces
-		/// passes 0 when onlyActive is true and 1 otherwise.
+		/// passes 0 when onlyActive is true and otherwise uses _getAllWorkspacesQuery.
 		/// </summary>
 		private static IQuery _getWorkspacesQuery =
 			Select
@@ -1825,6 +1827,20 @@ namespace Meldanix.Core.Collaboration.Data
 					.Equals.Column(cbworkspace.Columns.WORKSPACENUM)
 				.Where.Column(cbwksusers.Columns.USERNUM).Equals.Value.And
 				.Column(cbworkspace.Columns.ACTIVE).Equals.Value
+				.OrderAscendingBy.Column(cbworkspace.Columns.WORKSPACENAME)
+				.EndQuery;
+
+		/// <summary>
+		/// Same as _getWorkspacesQuery without the ACTIVE filter. Its one bound value is the user
+		/// number.
+		/// </summary>
+		private static IQuery _getAllWorkspacesQuery =
+			Select
+				.From<cbworkspace>()
+				.InnerJoin<cbwksusers>().On
+					.Column(cbwksusers.Columns.WORKSPACENUM)
+					.Equals.Column(cbworkspace.Columns.WORKSPACENUM)
+				.Where.Column(cbwksusers.Columns.USERNUM).Equals.Value
 				.OrderAscendingBy.Column(cbworkspace.Columns.WORKSPACENAME)
 				.EndQuery;
 
@@ -1972,6 +1988,7 @@ namespace Meldanix.Core.Collaboration.Data
 			using (this.ObtainSustainedConnection())
 			{
 				DataOperation dataOpOut = this.NewDataOperation();
+				_firstNonBaseThreadPostIndex = 0;
 
 				IEnumerable<AggregateDataObject> allPosts = _getAllPostsForDocumentQuery
 					.ExecuteList(dataOpOut, sourceDocumentID);
@@ -2075,7 +2092,7 @@ namespace Meldanix.Core.Collaboration.Data
 				if (current.parentpostid > parentID)
 				{
 					// The index is stored on the instance and set only while it is still 0. It
-					// therefore carries over to later copies made with the same DataAccess object.
+					// is reset at the start of each copy.
 					if(parentID == 0 && _firstNonBaseThreadPostIndex == 0)
 						_firstNonBaseThreadPostIndex = i;
 
