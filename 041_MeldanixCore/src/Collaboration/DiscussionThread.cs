@@ -674,6 +674,7 @@ namespace Meldanix.Core.Collaboration
             if (postNotify != null && user.ID != this.UserID)
             {
                 UserGroupList groups = GetUserGroups();
+                bool isUserGroupMember = false;
                 if (groups != null)
                 {
                     for (int i = 0; i < groups.Count; i++)
@@ -682,12 +683,16 @@ namespace Meldanix.Core.Collaboration
                         if (users != null)
                         {
                             User u = users.Find(user.ID);
-                            if (u == null)
+                            if (u != null)
                             {
-                                data.Delete(postNotify);
+                                isUserGroupMember = true;
                             }
                         }
                     }
+                }
+                if (!isUserGroupMember)
+                {
+                    data.Delete(postNotify);
                 }
             }
         }
