@@ -104,12 +104,14 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
             foreach (Document doc in this)
             {
                 // A document with no association for this revision gets null stored in _docXUser,
-                // which AdjustDeadlineForUser then dereferences if the deadline is set and not yet
-                // adjusted.
+                // and its deadline is left unadjusted.
                 DocumentUserAssociation association = list.Find(doc.OnbaseDocumentID, doc.DocumentRevision, obUserID);
                 doc._docXUser = association;
                 // The deadline is shifted here so later overdue checks see the per-user date.
-                AdjustDeadlineForUser(doc, association);
+                if (association != null)
+                {
+                    AdjustDeadlineForUser(doc, association);
+                }
             }
         }
 
