@@ -619,7 +619,11 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 										Document doc = GetDocumentByID(id);
 
 										if (doc != null)
-											docs.Add(doc);
+										{
+											Document rgDoc = srcDocs.Find(doc.OnbaseDocumentID, doc.DocumentRevision);
+											if (rgDoc != null)
+												docs.Add(rgDoc);
+										}
 									}
 								}
 							}
