@@ -327,10 +327,9 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 			}
 			set
 			{
-				// The mask is OR-ed into the column whatever the assigned value is, so assigning
-				// false still sets the bits and never clears them. Other bits in the column are
-				// kept.
-				long result = dataObject.notifyrejected | notifyIfRejectedFlag;
+				// Assigning true sets the mask bits and assigning false clears them. Other bits in
+				// the column are kept.
+				long result = value ? (dataObject.notifyrejected | notifyIfRejectedFlag) : (dataObject.notifyrejected & ~notifyIfRejectedFlag);
 				dataObject.notifyrejected = result;
 			}
 		}
@@ -355,9 +354,9 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 			}
 			set
 			{
-				// As with NotifyIfRejected, the bit is OR-ed in whatever the assigned value is,
-				// and the rejected bits sharing the column are kept.
-				long result = dataObject.notifyrejected | notifyIfApprovedFlag;
+				// As with NotifyIfRejected, the bit is set or cleared according to the assigned
+				// value, and the rejected bits sharing the column are kept.
+				long result = value ? (dataObject.notifyrejected | notifyIfApprovedFlag) : (dataObject.notifyrejected & ~notifyIfApprovedFlag);
 				dataObject.notifyrejected = result;
 			}
 		}
@@ -1123,11 +1122,10 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 					usr.Flags = 0;
 					usr.Save();
 					// now exclude user
-					excludeUser(session, obusernum, existingUsers, allDocUserAssoc, groupDocs);
+					userFound = excludeUser(session, obusernum, existingUsers, allDocUserAssoc, groupDocs);
 				}
 			}
-			// Returns null for a user who was not already in the list, even when the user was just
-			// created and excluded.
+			// Returns null when obusernum is not a known user.
 			return userFound;
 		}
 
@@ -1180,6 +1178,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 						// set up user doc status data
 						KnowledgeTransfer.CreateDocumentUserAssociations(session, this, removedUser, true, allDocUserAssoc, groupDocs);
 					}
+					break;
 				}
 			}
 			return removedUser;
