@@ -280,7 +280,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
                         bool isHelpTextIncluded = false;
                         for (int helpTextIndex = 0; helpTextIndex < includedHelpTexts.Count; ++helpTextIndex)
                         {
-                            if (includedHelpTexts[helpTextIndex].CompareTo(readingGroup.HelpText) == 0)
+                            if (string.Compare(includedHelpTexts[helpTextIndex], readingGroup.HelpText) == 0)
                             {
                                 isHelpTextIncluded = true;
                                 break;
