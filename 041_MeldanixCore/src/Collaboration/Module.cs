@@ -522,8 +522,8 @@ namespace Meldanix.Core.Collaboration
         /// <returns>a DiscussionThread</returns>
         public DiscussionThread CreateNewThread(string subject, string text, long workspaceID)
         {
-            // Unlike the reply overloads that take a workspace, this path checks neither whether
-            // the workspace is active nor the user's thread rights.
+            // Like the reply overloads that take a workspace, the overload called below checks
+            // that the workspace is active and that the user may post new threads.
             Workspace workspace = GetWorkspaceById(workspaceID);
             return CreateNewThread(subject, text, workspace);
         }
@@ -537,6 +537,16 @@ namespace Meldanix.Core.Collaboration
         /// <returns>a DiscussionThread</returns>
         public DiscussionThread CreateNewThread(string subject, string text, Workspace workspace)
         {
+            // check if the wks is active
+            if (workspace == null || !workspace.Active)
+            {
+                throw new CollaborationWorkspaceClosedException("Workspace does not exist or is inactive.");
+            }
+            if (!Utils.CheckThreadRights(_session.User, workspace, ThreadRights.PostNew))
+            {
+                throw new CollaborationInsufficientRightsException("User does not have Post New Thread rights.");
+            }
+
             // create the post in the thread           
             DataAccess db = new DataAccess(_session);
             // No one is notified here; callers that want notices call NotifyNewThread separately.
@@ -1178,7 +1188,7 @@ namespace Meldanix.Core.Collaboration
         {
            DataAccess db = new DataAccess(_session);
            DiscussionThread CurrentThread = db.GetDiscussionThreadByID(threadid);
-           // Only the loaded object is changed; nothing in this method saves the change.
+           // The UseSecurity setter saves the change itself.
            CurrentThread.UseSecurity = false;
         }
         #endregion
