@@ -1065,7 +1065,9 @@ namespace Meldanix.Core.Collaboration {
                         }
                     } else {
                         // Make sure there are no name clashes in the root folder
-                        this.checkForSameNameFolder( item.ItemName, toFolderId );
+                        if( item.Type == WorkspaceItemType.Folder ) {
+                            this.checkForSameNameFolder( item.ItemName, toFolderId );
+                        }
                         item.InFolderID = 0;
                     }
 
