@@ -50,9 +50,9 @@ namespace Meldanix.Core.Collaboration
 
             if (attributes.Count > 0)
             {
-                // The attribute table is named from TemplateId as it was passed, before the clamp
-                // below.
-                sql.AppendFormat(", dranerel.cbworkspace{0} wst", options.TemplateId);
+                // The attribute table is named from TemplateId, with a negative value taken as 0
+                // as in the clamp below.
+                sql.AppendFormat(", dranerel.cbworkspace{0} wst", options.TemplateId < 0 ? 0 : options.TemplateId);
             }
 
             if (options.TemplateId < 0)
