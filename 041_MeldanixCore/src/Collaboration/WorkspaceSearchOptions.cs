@@ -25,6 +25,7 @@ namespace Meldanix.Core.Collaboration
         /// </summary>
         public WorkspaceSearchOptions()
         {
+            this.searchAttributes = new WorkspaceSearchAttributeList();
         }
 
         /// <summary>
