@@ -94,8 +94,10 @@ namespace Meldanix.Core
             {
                 // The separator is added only when earlier text exists, so a subquery with no
                 // output does not leave a leading UNION ALL.
+                int lengthBeforeSeparator = queryString.Length;
                 if (i > 0 && queryString.Length > 0)
                     queryString.Append("\n\nUNION ALL\n\n");
+                int lengthAfterSeparator = queryString.Length;
 
                 // Every subquery gets the compound's display columns so all UNION branches return
                 // the same columns.
@@ -133,6 +135,8 @@ namespace Meldanix.Core
                     _queries[i].GeneratorOptions = _queries[i].GeneratorOptions.SetFlag(QueryGeneratorOptions.AllowSort, false);
 
                 ps.AddRange(_queries[i].GenerateQuery(queryString));
+                if (queryString.Length == lengthAfterSeparator)
+                    queryString.Length = lengthBeforeSeparator;
             }
 
             // Secure and distinct are true if any branch asked for them.
