@@ -975,9 +975,8 @@ namespace Meldanix.Core
 			if (null == Current)
 			{
 				StickyList.First();
-				// Moves to the second sticky record, not the first, when nothing has been read
-				// yet.
-				Current = StickyList.Next();
+				// Moves to the first sticky record when nothing has been read yet.
+				Current = StickyList.Current();
 			}
 			else
 			{
@@ -1062,7 +1061,7 @@ namespace Meldanix.Core
 		/// <returns></returns>
 		public StatementFieldValues GetAllLinked(string recordNumber)
 		{
-			// A different record number or a previous hit restarts the scan at the first sticky.
+			// A different record number or a finished scan restarts the scan at the first sticky.
 			if (AllLinkedRecord.ToUpper().CompareTo(recordNumber.ToUpper()) != 0 || AllLinkedIndex == -1)
 			{
 				//starts over because a request for a new record from the outside is being looked at
@@ -1075,10 +1074,9 @@ namespace Meldanix.Core
 				retVal = StickyList.GetAt(AllLinkedIndex).GetLinked(recordNumber);
 				AllLinkedIndex++;
 			}
-			if (retVal != null)
+			if (retVal == null)
 			{
-				// After a hit the next call starts over, so repeated calls return the first linked
-				// match again.
+				// After the last sticky has been scanned the next call starts over from the first.
 				AllLinkedIndex = -1;
 			}
 			return retVal;
