@@ -362,10 +362,10 @@ namespace Meldanix.Core
         public override bool HasRetentionExpired()
         {
             RetentionType ret = GetRetentionType();
-            // Permanent retention is reported as expired without checking any dates or exclusions.
+            // Permanent retention never expires; no dates or exclusions are checked.
             if (ret == RetentionType.Permanent)
             {
-                return true;
+                return false;
             }
 
 
