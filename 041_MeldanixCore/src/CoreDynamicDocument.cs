@@ -858,6 +858,7 @@ namespace Meldanix.Core
 					returnValue = CoreDynamicDocument.PARSE_E_INVALIDFORMAT;
 					bool bHaveFormatText = false;
 					ImportLineNum = 0;
+					ODFInputBuffer = null;
 					string smtLine = string.Empty;
 					// Only the first 10 lines are searched for the format line, and the search
 					// stops at the first empty line. A format line placed after a blank line is
@@ -1773,7 +1774,7 @@ namespace Meldanix.Core
 				int overlap = CurrentBufferPosition - 5; //just hang on to 5 bytes, we should see a '<' character in there
 				int leftOver = inputBufferSize - overlap;
 				int toFill = inputBufferSize - leftOver;
-				Array.Copy(ODFInputBuffer, leftOver, ODFInputBuffer, 0, leftOver);
+				Array.Copy(ODFInputBuffer, overlap, ODFInputBuffer, 0, leftOver);
 				int bytes = 0;
 				try
 				{
@@ -3069,7 +3070,8 @@ namespace Meldanix.Core
 			int pos = 0;
 			int datemapsize = globalDateMap.Length;
 			bool suckonotherdigit = false;
-			// Raw text of odd length is taken to mean a one-digit month. For example, "%m%d%c"
+			// Raw text of odd length is taken to mean a one-digit month or day, whichever comes
+			// first in the hint. For example, "%m%d%c"
 			// with "3152024" gives month 3, day 15, year 2024.
 			if ((rawDate.Length & 1) == 1)
 			{
@@ -3117,8 +3119,8 @@ namespace Meldanix.Core
 				{
 					if (suckonotherdigit)
 					{
-						day = System.Convert.ToInt32(rawDate.Substring(x, 2));
-						x += 2;
+						day = System.Convert.ToInt32(rawDate.Substring(x, 1));
+						x++;
 						suckonotherdigit = false;
 					}
 					else
