@@ -211,9 +211,9 @@ namespace Meldanix.Core.CoreServices
     {
       bool he, me;
       // The out values are bound by position, so 'he' gets the count of bits set here but not in
-      // 'what'. With anyNotAll false the result is true only when every set bit here also appears
-      // in 'what'.
-      return (someOverlap(what, out he, out me) && (anyNotAll || !he /* == he not matched */));
+      // 'what'. With anyNotAll false the result is true only when every set bit of 'what' also
+      // appears here.
+      return (someOverlap(what, out he, out me) && (anyNotAll || !me /* == him not matched */));
     }
 
     /// <summary>
@@ -227,8 +227,8 @@ namespace Meldanix.Core.CoreServices
     /// </returns>
     public bool matches(params T[] candidates)
     {
-      // Builds a temporary set and uses the default any-overlap test.
-      return match(new Bitwise<T>(candidates));
+      // Builds a temporary set and requires all of its bits to be set here.
+      return match(new Bitwise<T>(candidates), false);
     }
 
     public string ToString(bool everyone = false)
