@@ -20,7 +20,7 @@ namespace Meldanix.Core.CoreServices
     private Index(Count c)
     {
       // The last index of a count becomes the index, so a Count of 5 converts to Index 4.
-      _asIndex = c.raw - 1;
+      _asIndex = c.raw;
     }
     public static implicit operator Index(Count c)
     {
@@ -40,9 +40,9 @@ namespace Meldanix.Core.CoreServices
     }
     private Count(Index i)
     {
-      // A Count made from Index 4 is stored as 5, which represents a count of 6, so the two
-      // conversions are not inverses.
-      _asIndex = i.raw + 1;
+      // A Count made from Index 4 is stored as 4, which represents a count of 5, so the two
+      // conversions are inverses.
+      _asIndex = i.raw;
     }
     public static implicit operator Count(Index c)
     {
