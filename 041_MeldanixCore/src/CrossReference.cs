@@ -360,14 +360,18 @@ namespace Meldanix.Core
                 {
                     //Build internal queries
                     bool hasInternal = false;
+                    bool hasExternal = false;
                     // The same tempQuery can be added both to extQueries and to the internal
-                    // compound query when a group mixes external and internal targets. It can also
-                    // be added to extQueries once for each external type.
+                    // compound query when a group mixes external and internal targets. It is
+                    // added to extQueries at most once.
                     foreach (long typeID in docTypeIDs)
                     {
                         // is the target document type external?
                         if (isExternalDocumentType(session, typeID))
                         {
+                            if (hasExternal)
+                                continue;
+                            hasExternal = true;
                             // Indivdual queries added to an Compound Query 
                             // are rows of UNIONS 
                             // We want to add ORDERS BY and Distinct for each individual query
