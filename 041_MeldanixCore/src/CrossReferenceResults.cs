@@ -436,8 +436,13 @@ namespace Meldanix.Core
                 return;
             }
 
-            // The old sets are dropped without being disposed, then rebuilt below from the stored
-            // queries.
+            // The old sets not yet disposed are released and dropped, then rebuilt below from the
+            // stored queries.
+            verifyNotEnumerating();
+            for (int i = _currentResultsIndex; i < _results.Count; i++)
+            {
+                _results[i].Dispose();
+            }
             _results.Clear();
             // With _results now empty, this only resets the position; it still throws if
             // enumeration is in progress.
