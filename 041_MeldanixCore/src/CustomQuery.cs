@@ -2234,7 +2234,7 @@ namespace Meldanix.Core
 					// A GroupSeqNum of 0 or less keeps the token's own GroupIndex.
 					if (userCol != null && userCol.GroupSeqNum > 0)
 					{
-						newToken.GroupIndex = userCol.GroupSeqNum;
+						newToken.GroupIndex = userCol.GroupSeqNum - 1;
 					}
 
 					if (newToken.UseCustomHeading)
@@ -2340,8 +2340,8 @@ namespace Meldanix.Core
 		{
 			// -1 means "use the token's group". The display token's Field3 must equal
 			// displaySequenceNum. The token's 0-based GroupIndex is turned back into a 1-based
-			// sequence, so GroupIndex 1 gives 2. If no token matches, match is null and reading
-			// GroupIndex throws.
+			// sequence, so GroupIndex 1 gives 2. If no token matches, the column is stored
+			// ungrouped with sequence 0.
 			if (groupSequenceNum == -1)
 			{
 				var match = GetDisplayTokens(session).Find(
@@ -2349,7 +2349,7 @@ namespace Meldanix.Core
 					{ return displaySequenceNum == Convert.ToInt64(other.Field3); }
 				);
 
-				groupSequenceNum = match.GroupIndex;
+				groupSequenceNum = match != null ? match.GroupIndex : -1;
 				++groupSequenceNum;
 			}
 			return groupSequenceNum;
