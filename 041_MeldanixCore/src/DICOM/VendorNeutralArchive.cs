@@ -150,7 +150,8 @@ namespace Meldanix.Core.DICOM
             string retVal = string.Empty;
             XmlDocument xml = new XmlDocument();
             SecureXmlDocument.SecureLoad(xml, xmlStream);
-            if (String.Equals(xml.DocumentElement.SelectSingleNode("Vendor").InnerText, "VendorArchive", StringComparison.InvariantCultureIgnoreCase))
+            XmlNode vendorNode = xml.DocumentElement.SelectSingleNode("Vendor");
+            if (vendorNode != null && String.Equals(vendorNode.InnerText, "VendorArchive", StringComparison.InvariantCultureIgnoreCase))
             {
                 xmlStream.Seek(0, SeekOrigin.Begin);
                 retVal = VendorNeutralArchive.GetVendorNeutralArchiveBase(session, xmlStream).GetDicomViewerUrl();
