@@ -255,7 +255,7 @@ namespace Meldanix.Core.Data
         /// drops batches whose status has no scanprocess row.
         /// </summary>
         private static readonly IQuery _getBatchCountByLegacyStatusQuery = Select.Columns(archivedqueue.Columns.STATUS
-                                          , archivedqueue.Columns.STATUS.SQLCountOf())
+                                          , archivedqueue.Columns.BATCHNUM.SQLDistinctCountOf())
           .From<archivedqueue>()
           .InnerJoin<scanqueue>()
           .On.Column(scanqueue.Columns.QUEUENUM).Equals.Column(archivedqueue.Columns.QUEUENUM)
@@ -631,11 +631,11 @@ namespace Meldanix.Core.Data
                     {
                         if (results.ContainsKey(archivedQueueRecord.status))
                         {
-                            results[archivedQueueRecord.status] = results[archivedQueueRecord.status] + dataObject.GetSqlCount(archivedqueue.Columns.STATUS).Value;
+                            results[archivedQueueRecord.status] = results[archivedQueueRecord.status] + dataObject.GetSqlDistinctCount(archivedqueue.Columns.BATCHNUM).Value;
                         }
                         else
                         {
-                            results.Add(archivedQueueRecord.status, dataObject.GetSqlCount(archivedqueue.Columns.STATUS).Value);
+                            results.Add(archivedQueueRecord.status, dataObject.GetSqlDistinctCount(archivedqueue.Columns.BATCHNUM).Value);
                         }
                     }
                 }
@@ -717,7 +717,7 @@ namespace Meldanix.Core.Data
         public long GetBatchEISRecordCountByStatusBatchID(long status, long batchnum)
         {
             AggregateDataObject aqCount = _getBlaqItemsCountQuery.Execute(NewDataOperation(), status, batchnum);
-            return aqCount.GetSqlCount(archivedqueue.Columns.STATUS).Value;
+            return aqCount.GetSqlCount(blaqitems.Columns.STATUS).Value;
 
         }
 
