@@ -1003,10 +1003,23 @@ namespace Meldanix.Core.Data
                 DataObjectList<itemdata> documentsNotInBatchDocumentList = new DataObjectList<itemdata>();
                 if (docIDs.Count() > BatchDataUtilities.InClauseLimit)
                 {
+                    List<itemdata> firstChunkDocs = null;
+                    HashSet<long> keptIDs = null;
                     foreach (IEnumerable<long> chunk in BatchDataUtilities.Chunk(docIDs))
                     {
-                        documentsNotInBatchDocumentList.AddRange(_getDocsNotInBatchDocumentQuery.ExecuteList<itemdata>(NewDataOperation(), batchID, new InClauseList(chunk)));
+                        List<itemdata> chunkDocs = _getDocsNotInBatchDocumentQuery.ExecuteList<itemdata>(NewDataOperation(), batchID, new InClauseList(chunk)).ToList();
+                        if (keptIDs == null)
+                        {
+                            firstChunkDocs = chunkDocs;
+                            keptIDs = new HashSet<long>(chunkDocs.Select(doc => doc.itemnum));
+                        }
+                        else
+                        {
+                            keptIDs.IntersectWith(chunkDocs.Select(doc => doc.itemnum));
+                        }
                     }
+                    // An item is kept only when no chunk found a status row for it.
+                    documentsNotInBatchDocumentList.AddRange(firstChunkDocs.Where(doc => keptIDs.Contains(doc.itemnum)));
                 }
                 else
                 {
@@ -1213,9 +1226,9 @@ namespace Meldanix.Core.Data
                         // see comments in the method header above
                         if((batchAction > 0 && step.actionnum == batchAction) || (statusStep >= 0 && itemdataStatus.statusstepnum == statusStep && (subStatus == -1 || (subStatus >= 0 && itemdataStatus.substatus == subStatus))))
                         {
-                            // The caller's subStatus is cast as given, so -1 becomes the set's sub
-                            // status here.
-                            return new BatchDocumentSet(_session, itemdataStatus.documentsetnum, new BatchDocumentStep(step), (BatchDocumentSubStatus)subStatus, new BatchScan(_session, queue), itemdataStatus.scanprocessxsqnum);   
+                            // The set's own sub status is used, so -1 from the caller never
+                            // becomes the set's sub status.
+                            return new BatchDocumentSet(_session, itemdataStatus.documentsetnum, new BatchDocumentStep(step), (BatchDocumentSubStatus)itemdataStatus.substatus, new BatchScan(_session, queue), itemdataStatus.scanprocessxsqnum);   
                         }
                     }
                 }
