@@ -778,17 +778,17 @@ namespace Meldanix.Core.Data
                     {
                         if (batches == null)
                         {
-                            batches = _archivedQueuebasedonQueueNumListAndStatusQuery.ExecuteListAs<BatchScanList>(NewDataOperation(), new InClauseList(chunk), status, nextBatchToLoad, dateRange.Start, dateRange.End, idRange.startID, idRange.endID, sBatchName, sQueueName);
+                            batches = _archivedQueuebasedonQueueNumListAndStatusQueryChunkRange.ExecuteListAs<BatchScanList>(NewDataOperation(), new InClauseList(chunk), status, nextBatchToLoad, dateRange.Start, dateRange.End, idRange.startID, idRange.endID, sBatchName, sQueueName);
                         }
                         else
                         {
-                            batches.AddRange(_archivedQueuebasedonQueueNumListAndStatusQuery.ExecuteListAs<BatchScanList>(NewDataOperation(), new InClauseList(chunk), status, nextBatchToLoad, dateRange.Start, dateRange.End, idRange.startID, idRange.endID, sBatchName, sQueueName));
+                            batches.AddRange(_archivedQueuebasedonQueueNumListAndStatusQueryChunkRange.ExecuteListAs<BatchScanList>(NewDataOperation(), new InClauseList(chunk), status, nextBatchToLoad, dateRange.Start, dateRange.End, idRange.startID, idRange.endID, sBatchName, sQueueName));
                         }
                     }
                 }
                 else
                 {
-                    batches = _archivedQueuebasedonQueueNumListAndStatusQuery.ExecuteListAs<BatchScanList>(NewDataOperation(), new InClauseList(queueIDs), status, nextBatchToLoad, dateRange.Start, dateRange.End, idRange.startID, idRange.endID, sBatchName, sQueueName);
+                    batches = _archivedQueuebasedonQueueNumListAndStatusQueryChunkRange.ExecuteListAs<BatchScanList>(NewDataOperation(), new InClauseList(queueIDs), status, nextBatchToLoad, dateRange.Start, dateRange.End, idRange.startID, idRange.endID, sBatchName, sQueueName);
                 }
 
                 return batches;
