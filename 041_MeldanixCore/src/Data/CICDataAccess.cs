@@ -94,6 +94,9 @@ namespace Meldanix.Core.Data
                 .Column(cicpackagehist.Columns.CICPACKAGESTATUS)
                 .NotEquals.ConstantValue(3)
                 .And
+                .Column(cicpackagehist.Columns.CICPACKAGESTATUS)
+                .NotEquals.ConstantValue(DocuSignConfigSData.eCICPackageStatus.DOCUSIGN_VOIDED)
+                .And
                 .Column(cicpackagehist.Columns.VERSIONID)
                 .Equals
                 .ConstantValue((int)DocuSignConfigSData.HOSTED_SIGNING_VERSIONID)
@@ -135,7 +138,15 @@ namespace Meldanix.Core.Data
                 .Column(cicpackagehist.Columns.CICPACKAGESTATUS)
                 .Equals
                 .ConstantValue(DocuSignConfigSData.eCICPackageStatus.DOCUSIGN_COMPLETED)
+                .And
+                .Column(cicpackagehist.Columns.VERSIONID)
+                .Equals
+                .ConstantValue((int)DocuSignConfigSData.HOSTED_SIGNING_VERSIONID)
                 .Or
+                .Column(cicpackagehist.Columns.USERNUM)
+                .Equals
+                .Value
+                .And
                 .Column(cicpackagehist.Columns.CICPACKAGESTATUS)
                 .Equals
                 .ConstantValue(DocuSignConfigSData.eCICPackageStatus.DOCUSIGN_VOIDED)
@@ -343,9 +354,9 @@ namespace Meldanix.Core.Data
         /// <returns></returns>
         public CICPackageHistList GetCompletedPackages()
         {
-            // The single placeholder in _dscompletedQuery takes the InstitutionID and is compared
+            // Both placeholders in _dscompletedQuery take the InstitutionID and are compared
             // to USERNUM.
-            return _dscompletedQuery.ExecuteListAs<CICPackageHistList>(NewDataOperation(), _session.User.InstitutionID);
+            return _dscompletedQuery.ExecuteListAs<CICPackageHistList>(NewDataOperation(), _session.User.InstitutionID, _session.User.InstitutionID);
         }
 
         /// <summary>
