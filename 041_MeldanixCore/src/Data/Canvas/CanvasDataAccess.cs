@@ -181,8 +181,8 @@ namespace Meldanix.Core.Data.Canvas
 			NewDataOperation().Update(opt, whereOption);
 
 			WhereClause whereDeleteProp = new WhereClause(
-					new Equals(cvsuseroptions.Columns.OPTIONNAME, opt.Optionname),
-					new Equals(cvsuseroptions.Columns.USERNUM, opt.Usernum));
+					new Equals(cvsuseroptionsprops.Columns.OPTIONNAME, opt.Optionname),
+					new Equals(cvsuseroptionsprops.Columns.USERNUM, opt.Usernum));
 			NewDataOperation().Delete<Meldanix.Core.Canvas.UserOptionProperty>(whereDeleteProp);
 			NewDataOperation().Insert<Meldanix.Core.Canvas.UserOptionProperty>(properties);
 		}
