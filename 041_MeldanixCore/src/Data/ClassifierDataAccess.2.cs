@@ -229,12 +229,15 @@ namespace Meldanix.Core.Data
             // The link is inserted only when this tool is not yet tied to the system, so calling
             // this again for the same pair adds no second row.
             var systemToolsIds = _getToolIDsBySystem.ExecuteListAs<ClassifySystemToolsList>(this.NewDataOperation(), systemId);
-            if (!systemToolsIds.Any(p => p.ToolID.Equals(toolId)))
+            var existingLink = systemToolsIds.FirstOrDefault(p => p.ToolID.Equals(toolId));
+            if (existingLink != null)
             {
-                if (!this.NewDataOperation().Insert<ClassifySystemTool>(systemTool))
-                {
-                    throw new DataLayerException($"AddToolToSystem({toolId},{systemId}) failed!");
-                }
+                return existingLink.ID;
+            }
+
+            if (!this.NewDataOperation().Insert<ClassifySystemTool>(systemTool))
+            {
+                throw new DataLayerException($"AddToolToSystem({toolId},{systemId}) failed!");
             }
 
             return systemTool.ID;
