@@ -113,14 +113,16 @@ namespace Meldanix.Core.Data
             .Equals.Value.EndQuery;
 
         /// <summary>
-        /// Joined on inequality, so a queue pairs with every classify row whose number differs. A
-        /// queue can appear many times.
+        /// Left outer join plus an IS NULL test keeps only scan queues with no classify scan queue
+        /// row. Each queue appears once.
         /// </summary>
         protected static readonly Meldanix.Data.StaticQuery.IQuery _getAvailableOnBaseScanQueues
            = Meldanix.Data.StaticQuery.Select.From<FenteLor.scanqueue>()
-           .InnerJoin<FenteLor.classifyscanqueues>()
+           .LeftOuterJoin<FenteLor.classifyscanqueues>()
             .On.Column(scanqueue.Columns.QUEUENUM)
-            .NotEquals.Column(classifyscanqueues.Columns.QUEUENUM)
+            .Equals.Column(classifyscanqueues.Columns.QUEUENUM)
+           .Where.Column(classifyscanqueues.Columns.QUEUENUM)
+           .Is.Null
            .EndQuery;
 
         /// <summary>
