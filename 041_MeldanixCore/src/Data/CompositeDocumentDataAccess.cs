@@ -215,14 +215,36 @@ internal class CompositeDocumentDataAccess : DataAccessBase, ICompositeDocumentD
 	}
 
     /// <summary>
-    /// True only when no link exists between the two documents in either direction, so inserting
-    /// A-&gt;B is allowed.
+    /// True only when no link exists between the two documents in either direction and B is not
+    /// already an ancestor of A, so inserting A-&gt;B is allowed.
     /// </summary>
     public bool DuplicateAndCyclicalReferenceCheck(long docAid, long docBid)
 	{
 		// Argument order must match the two scopes of checkQuery: (A, B) then (B, A).
-		return checkQuery.Execute<compounditem>(NewDataOperation(), docAid, docBid, docBid, docAid) == null;
+		if (checkQuery.Execute<compounditem>(NewDataOperation(), docAid, docBid, docBid, docAid) != null)
+			return false;
+		// If B already sits above A, the new link A->B would close a loop.
+		return !IsAncestor(docBid, docAid);
     }
+
+	private bool IsAncestor(long ancestorId, long id)
+	{
+		HashSet<long> visited = new HashSet<long>();
+		Stack<long> pending = new Stack<long>();
+		pending.Push(id);
+		while (pending.Count > 0)
+		{
+			foreach (AggregateDataObject parentItem in DirectParents(pending.Pop()))
+			{
+				long parentId = new CompositeDocument(_session, parentItem, false).ID;
+				if (parentId == ancestorId)
+					return true;
+				if (visited.Add(parentId))
+					pending.Push(parentId);
+			}
+		}
+		return false;
+	}
     public IEnumerable<AggregateDataObject> GetMarkups(long ID)
     {
 		return markupsQuery.ExecuteList(NewDataOperation(), ID);
