@@ -346,10 +346,10 @@ namespace Meldanix.Core.Data
         // number only once.
         payorrows.Add(adata.payoritemnum, (long)payorDataObject.GetSqlCount(((DatabaseColumn)rcmcapturepayordata.Columns.PAYORITEMNUM)).Value);
         }
-      // The loop overwrites the total on each pass, so the result is the count of the last entry
-      // enumerated, not a sum. With no rows it stays 0.
+      // The loop adds each entry's count to the total, so the result is the sum over all entries.
+      // With no rows it stays 0.
       foreach (KeyValuePair<long, long> thispayor in payorrows)
-      { payorCount = thispayor.Value; }
+      { payorCount += thispayor.Value; }
 
       return payorCount;
     }
