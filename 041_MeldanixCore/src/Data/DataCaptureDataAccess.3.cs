@@ -295,15 +295,15 @@ namespace Meldanix.Core.Data
             if (vendor != null &&
                 _getErpSystemById.ExecuteAs<ERPSystem>(data, vendor.ERPSystemID) != null)
             {
-                // This lookup matches on layout name and entity only, not on ERP. A vendor with
-                // the same name under another ERP is treated as this one.
+                // This lookup matches on ERP, layout name and entity.
                 var selectVendorQuery = Select.From<ailayouts>()
                         .Where
-                        .Column(FenteLor.ailayouts.Columns.AILAYOUTNAME).Equals.Value
+                        .Column(FenteLor.ailayouts.Columns.AIERPNUM).Equals.Value
+                        .And.Column(FenteLor.ailayouts.Columns.AILAYOUTNAME).Equals.Value
                         .And.Column(FenteLor.ailayouts.Columns.AILAYOUTENTITY).Equals.Value;
 
                 ICAPVendor qResult = selectVendorQuery.EndQuery
-                        .ExecuteAs<ICAPVendor>(NewDataOperation(), vendor.VendorDataValue, vendor.VendorCompanyID);
+                        .ExecuteAs<ICAPVendor>(NewDataOperation(), vendor.ERPSystemID, vendor.VendorDataValue, vendor.VendorCompanyID);
                 if (qResult != null)
                 {
                     // Only the status is compared and copied. Other changed fields in the input
@@ -477,11 +477,12 @@ namespace Meldanix.Core.Data
                     qResult2.VendorStatus = vendor.VendorStatus;
                     qResult2.VendorCompanyID = vendor.VendorCompanyID;
 
-                    // This update filters on ERP and layout name only, not on entity. It reports
+                    // This update filters on ERP, layout name and entity. It reports
                     // success only when exactly one row changes.
                     WhereClause where = new WhereClause();
                     where.Add(FenteLor.ailayouts.Columns.AIERPNUM, qResult2.ERPSystemID);
                     where.Add(FenteLor.ailayouts.Columns.AILAYOUTNAME, qResult2.VendorDataValue);
+                    where.Add(FenteLor.ailayouts.Columns.AILAYOUTENTITY, qResult2.VendorCompanyID);
                     if (data.Update<ICAPVendor>(qResult2, where) == 1)
                     {
                         vendorId = qResult2.VendorID;
