@@ -499,9 +499,11 @@ namespace Meldanix.Core.Data {
 			bool preventExtraction ) {
 			DataOperation operation = NewDataOperation( );
 			bool result = true;
+			if( !preventExtraction )
+				return result;
 
-			// When preventExtraction is false, the method still writes a rule that blocks
-			// extraction. Scan queue and keyword group keep their default values, and those
+			// When preventExtraction is false, no rule is written and the method returns
+			// true. Scan queue and keyword group keep their default values, and those
 			// defaults are both used in the duplicate check and written to the new rows.
 			ICConfigurationOptionPackage package = new ICConfigurationOptionPackage( );
 			package.Product.Product = ConfigurationProductFlag.AP;
