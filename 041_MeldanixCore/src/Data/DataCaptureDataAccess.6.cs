@@ -555,13 +555,16 @@ namespace Meldanix.Core.Data
             var where = new WhereClause();
             where.Add(aierpsystems.Columns.AICAPCONFIGNUM, captureConfigId);
             DataObjectList<aierpsystems> erpConfigXscanList = NewDataOperation().SelectList<DataObjectList<aierpsystems>>(where);
-            // The update runs only when at least one ERP uses this configuration. The query it
-            // calls takes only the unset value, not captureConfigId.
+            // The update runs only when at least one ERP uses this configuration, and only the
+            // ERPs linked to captureConfigId are changed.
             if (erpConfigXscanList != null && erpConfigXscanList.HasItems())
             {
                 //update all records with that LOB config
-                UpdateCount = _removeLOBConfigurationFromAllERPSystems.Execute(NewDataOperation(),
-                                                                               ERP_CONFIGURATION_UNSET_VALUE);
+                foreach (aierpsystems erpSystem in erpConfigXscanList)
+                {
+                    erpSystem.aicapconfignum = ERP_CONFIGURATION_UNSET_VALUE;
+                    UpdateCount += NewDataOperation().Update<aierpsystems>(erpSystem);
+                }
             }
             return UpdateCount;
         }
