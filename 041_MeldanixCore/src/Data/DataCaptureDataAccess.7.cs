@@ -342,6 +342,10 @@ namespace Meldanix.Core.Data
 			WhereClause where = new WhereClause();
 			where.Add((DatabaseColumn)aischeduledprocess.Columns.SCHEDTEMPLATENUM, templateNum, Operator.Equals);
 			ACScheduleProcessData scheduledProcess = NewDataOperation().Select<ACScheduleProcessData>(where);
+			if (scheduledProcess == null)
+			{
+				return null;
+			}
 
 			where = new WhereClause();
 			where.Add((DatabaseColumn)vbscripttable.Columns.VBSCRIPTNUM, scheduledProcess.VBScriptId, Operator.Equals);
