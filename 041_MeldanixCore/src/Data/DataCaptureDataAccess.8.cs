@@ -581,10 +581,10 @@ namespace Meldanix.Core.Data
                                 }
 
                                 List<ICAPVendorIdentifierSync> syncIdentifierList;
-                                // The sync dictionary is keyed by vendor id but looked up here
-                                // with VendorIdentifierId. Only a matching key causes identifiers
+                                // The sync dictionary is keyed by vendor id and looked up here
+                                // with the vendor id. Only a matching key causes identifiers
                                 // to be flagged as imported.
-                                if (syncIdentifiers.TryGetValue(idInsertResult.VendorIdentifierId, out syncIdentifierList))
+                                if (syncIdentifiers.TryGetValue(vendInsertResult.VendorId, out syncIdentifierList))
                                 {
                                     foreach (var s in syncIdentifierList)
                                     {
