@@ -354,7 +354,7 @@ namespace Meldanix.Core.Data
                 throw new ArgumentNullException("eobCheck");
             }
 
-            var result = true;
+            var result = false;
             DataOperation dataOperation = NewDataOperation();
             var eobLearn = new ICEOBCheck();
             eobLearn.CheckAmount = eobCheck.CheckAmount;
@@ -399,7 +399,7 @@ namespace Meldanix.Core.Data
                 throw new ArgumentNullException("eobClaim");
             }
 
-            var result = true;
+            var result = false;
             DataOperation dataOperation = NewDataOperation();
             var eobLearn = new ICEOBClaim();
             eobLearn.CheckAmount = eobClaim.CheckAmount;
@@ -472,7 +472,7 @@ namespace Meldanix.Core.Data
                 throw new ArgumentNullException("claimDetail");
             }
 
-            var result = true;
+            var result = false;
 
             DataOperation dataOperation = NewDataOperation();
             var eobLearn = new ICEOBClaimDetail();
@@ -542,7 +542,7 @@ namespace Meldanix.Core.Data
                 throw new ArgumentNullException("codeDefinition");
             }
 
-            var result = true;
+            var result = false;
 
             DataOperation dataOperation = NewDataOperation();
             var eobLearn = new ICEOBCodeDefinition();
