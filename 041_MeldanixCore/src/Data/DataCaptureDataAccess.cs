@@ -380,15 +380,15 @@ namespace Meldanix.Core.Data
         }
 
         /// <summary>
-        /// Succeeds only when exactly one row changes. The filter is "status not equal to
-        /// Unlocked", so a system that is currently unlocked is never locked by this call and false
+        /// Succeeds only when exactly one row changes. The filter is "status equal to
+        /// Unlocked", so a system that is already locked is not changed by this call and false
         /// is returned. Only the status column is written.
         /// </summary>
         public bool LockERPSystem(long erpId)
         {
             WhereClause where = new WhereClause();
             where.Add(Schema.aierpsystems.Columns.AIERPNUM, erpId);
-            where.Add(Schema.aierpsystems.Columns.AILAYOUTUPDATE, ERPVendorUpdateStatus.Unlocked, Operator.NotEqual);
+            where.Add(Schema.aierpsystems.Columns.AILAYOUTUPDATE, ERPVendorUpdateStatus.Unlocked);
             ERPSystem data = new ERPSystem();
             data.ERPVendorUpdateStatus = ERPVendorUpdateStatus.Locked;
             return NewDataOperation().Update(data, where, Schema.aierpsystems.Columns.AILAYOUTUPDATE) == 1;
