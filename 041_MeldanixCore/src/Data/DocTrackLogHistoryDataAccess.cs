@@ -54,6 +54,29 @@ namespace Meldanix.Core.Data
                 wClause.Add(doctracklog.Columns.ITEMTYPENUM, searchDetail.ItemTypeID);
             }
 
+            if ((searchDetail.Criteria & DocTrackLogHistorySearchDetail.DetailCriteria.DocumentID) != 0)
+            {
+                // A DocumentID of 0 matches only rows whose EXTRAINFO1 is 0. Any other value
+                // matches rows for that document and also rows whose EXTRAINFO1 is 0.
+                if (searchDetail.DocumentID == 0)
+                {
+                    // for 0000 DocIDs have to stick with literals
+                    wClause.Add(doctracklog.Columns.EXTRAINFO1, 0);
+                }
+                else
+                {
+                    // match on 0000 or a DocID for this document
+                    WhereClause documentClause = new WhereClause();
+
+                    // Both conditions are joined with Or inside their own clause.
+                    documentClause.Add(doctracklog.Columns.EXTRAINFO1, 0, Connector.Or);
+                    documentClause.Add(doctracklog.Columns.EXTRAINFO1, searchDetail.DocumentID, Connector.Or);
+                    // The Or group is added as one nested clause, so it does not loosen the other
+                    // filters it is combined with.
+                    wClause.Add(documentClause);
+                }
+            }
+
             if ((searchDetail.Criteria & DocTrackLogHistorySearchDetail.DetailCriteria.AfterDate) != 0)
             {
                 // The start date is inclusive, so an entry logged exactly at AfterDate is
