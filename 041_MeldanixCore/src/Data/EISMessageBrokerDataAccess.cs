@@ -183,10 +183,9 @@ namespace Meldanix.Core.Data
                 dataList.Add (data);
             }
 
-            // ToArray never returns null, so the result is always true, even when no rows match
-            // and the array is empty.
+            // The result is false when no rows match and the array is empty.
             blobList = dataList.ToArray();
-            return blobList != null;
+            return blobList.Length > 0;
         }
 
         /// <summary>
