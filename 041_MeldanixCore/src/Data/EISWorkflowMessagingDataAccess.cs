@@ -180,9 +180,9 @@ namespace Meldanix.Core.Data
                 dataList.Add(data);
             }
 
-            // The array is never null, so this returns true even when no blob rows exist.
+            // Returns false when no blob rows exist.
             blobList = dataList.ToArray();
-            return blobList != null;
+            return blobList.Length > 0;
         }
 
         /// <summary>
