@@ -250,7 +250,7 @@ namespace Meldanix.Core.Data
             KeysetValue fieldvalue = ksd.KeysetValues.Find(ksv => ksv.KeywordType.ID == 54);
             bool selected = fieldvalue != null && !fieldvalue.IsBlank;
             bool superuser = _session.User.Settings.InstitutionalSuperUser;
-            if (keyset.Institutional)
+            if (keyset.Institutional && (!superuser || selected))
             {
                 string institutionIDs = null;
                 if (!superuser)
@@ -268,8 +268,9 @@ namespace Meldanix.Core.Data
                 }
                 addQueryCondition(q, ksd, 54, institutionIDs, false);
             }
-            // The lookup by keysetnum is added after the institution condition, so a row from
-            // another institution is not returned even when its ID is known.
+            // The lookup by keysetnum is added after the institution condition, so for a user who
+            // is not a superuser a row from another institution is not returned even when its ID
+            // is known.
             Where w = Where.Column(DatabaseColumn.Create("keysetnum", TableDefinitionManager.GetTableDefinition(ksd))).Equals.Value.End;
             w.AddParameters(keysetdataID);
             q.Add(w);
