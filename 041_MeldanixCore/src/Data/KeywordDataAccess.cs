@@ -2125,6 +2125,8 @@ namespace Meldanix.Core.Data
                         kwd.KeywordType.Name, kwd.KeywordType.ID.ToString(), valueType,
                         Environment.NewLine, objectID.ToString())), LogLevel.Error);
                 }
+
+                throw;
             }
         }
 
@@ -2256,7 +2258,7 @@ namespace Meldanix.Core.Data
                 NewDataOperation().ExecuteScalar(builder.CreateOperation());
 
                 // Each keyword goes through SaveKeyword, so blanks are skipped and insert errors
-                // are logged, not thrown.
+                // are logged, then thrown.
                 foreach (Keyword kwd in keywords)
                 {
                     SaveKeyword(kwd, KeyQueryType.Item, docId);
