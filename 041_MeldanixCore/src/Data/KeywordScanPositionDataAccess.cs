@@ -75,9 +75,8 @@ namespace Meldanix.Core.Data
             }
             else
             {
-                // This only reassigns the local parameter, so the caller's object does not get the
-                // existing row's values.
-                positionLink = userxLink;
+                // The caller's object takes the existing row's link id.
+                positionLink.userxsqxitmtypnum = userxLink.userxsqxitmtypnum;
             }
         }
 
