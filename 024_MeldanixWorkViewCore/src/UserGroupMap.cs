@@ -35,15 +35,11 @@ namespace Meldanix.WorkView.Core
             UserGroupObjectList uagolist = null;
 
             lock (_lock)
-            if (!TryGetValue(groupNum, out uagolist))
             {
-                lock (_lock)
+                if (!TryGetValue(groupNum, out uagolist))
                 {
-                    if (!TryGetValue(groupNum, out uagolist))
-                    {
-                        uagolist = new UserGroupObjectList(_classProvider, _type);
-                        Add(groupNum, uagolist);
-                    }
+                    uagolist = new UserGroupObjectList(_classProvider, _type);
+                    Add(groupNum, uagolist);
                 }
             }
 

@@ -63,28 +63,24 @@ namespace Meldanix.WorkView.Core
         }
 
         /// <summary>
-        /// Double-checked load: both lookups run under _lock so no read overlaps an Add or a
-        /// ClearItem, and the second lookup keeps two racing threads from both running the loader,
-        /// which would make Add throw on a duplicate key.
+        /// The lookup and the load run under _lock, so no read overlaps an Add or a ClearItem, and
+        /// two racing threads never both run the loader, which would make Add throw on a duplicate
+        /// key.
         /// </summary>
         private T GetItem<T>(string key, Func<string, T> loader)
             where T : class
         {
             object result;
             lock (_lock)
-            if (!TryGetValue(key, out result))
             {
-                lock (_lock)
+                if (!TryGetValue(key, out result))
                 {
-                    if (!TryGetValue(key, out result))
-                    {
-                        // The loader needs a data source, so an empty name fails here, before
-                        // anything is cached.
-                        Guard.StringIsNotNullOrEmpty(DataSourceName, "DataSourceName");
+                    // The loader needs a data source, so an empty name fails here, before
+                    // anything is cached.
+                    Guard.StringIsNotNullOrEmpty(DataSourceName, "DataSourceName");
 
-                        result = loader(DataSourceName);
-                        Add(key, result);
-                    }
+                    result = loader(DataSourceName);
+                    Add(key, result);
                 }
             }
             return (T)result;

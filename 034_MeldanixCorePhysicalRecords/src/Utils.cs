@@ -9,41 +9,13 @@ namespace Meldanix.Core.PhysicalRecords
 
         public static bool HasPrivilege(Session session, PrivilegeType privilege, long repositoryID)
         {
-            bool bPrivilege = false;
-
             UserPrivilegeList privileges = GetUserPrivileges(session);
-            UserPrivilege thisPriv = null;
             foreach (UserPrivilege priv in privileges)
             {
-                if (priv.RepositoryID == repositoryID)
-                {
-                    thisPriv = priv;
-                    if (Grants(priv, privilege))
-                        break;
-                }
+                if (priv.RepositoryID == repositoryID && Grants(priv, privilege))
+                    return true;
             }
-
-            if (thisPriv != null)
-            {
-                switch (privilege)
-                {
-                    case PrivilegeType.Admin:
-                        bPrivilege = thisPriv.HasAdminPrivilege;
-                        break;
-                    case PrivilegeType.Manager:
-                        bPrivilege = thisPriv.HasManagerPrivilege;
-                        break;
-                    case PrivilegeType.Agent:
-                        bPrivilege = thisPriv.HasAgentPrivilege;
-                        break;
-                    case PrivilegeType.User:
-                        bPrivilege = thisPriv.HasUserPrivilege;
-                        break;
-                    default:
-                        throw new ArgumentException("Unknown privilege type.");
-                }
-            }
-            return bPrivilege;
+            return false;
         }
 
         private static bool Grants(UserPrivilege priv, PrivilegeType privilege)
