@@ -919,7 +919,7 @@ namespace Meldanix.Core.Data
 			{
 				UserInfo userInfo = CachedUserInfoProvider.GetCachedUserInfo( DataSourceName ).Find( nlRecord.usernum );
 
-				dashboardName = string.Format( "{0} [{1}]", dashboardName, userInfo.DisplayName );
+				dashboardName = string.Format( "{0} [{1}]", dashboardName, userInfo?.DisplayName ?? string.Empty );
 			}
 
 			return dashboardName;
@@ -936,7 +936,7 @@ namespace Meldanix.Core.Data
 			{
 				UserInfo userInfo = CachedUserInfoProvider.GetCachedUserInfo( DataSourceName ).Find( nlRecord.usernum );
 
-				categoryName = string.Format( "{0} [{1}]", categoryName, userInfo.DisplayName );
+				categoryName = string.Format( "{0} [{1}]", categoryName, userInfo?.DisplayName ?? string.Empty );
 			}
 
 			return categoryName;
@@ -953,7 +953,7 @@ namespace Meldanix.Core.Data
 			{
 				UserInfo userInfo = CachedUserInfoProvider.GetCachedUserInfo( DataSourceName ).Find( nlRecord.usernum );
 
-				providerName = string.Format( "{0} [{1}]", providerName, userInfo.DisplayName );
+				providerName = string.Format( "{0} [{1}]", providerName, userInfo?.DisplayName ?? string.Empty );
 			}
 
 			return providerName;
