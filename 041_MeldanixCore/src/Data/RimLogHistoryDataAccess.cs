@@ -57,8 +57,10 @@ namespace Meldanix.Core.Data
             WhereClause whereFolderRelatedFilter = new WhereClause();
             // This document type branch requires sub action 1 or 2 together with one of the
             // folder's document types.
-            whereFolderRelatedFilter.Add(rimlog.Columns.SUBACTIONNUM, (Int64)1, Connector.Or);
-            whereFolderRelatedFilter.Add(rimlog.Columns.SUBACTIONNUM, (Int64)2, Connector.Or);
+            WhereClause whereDocumentsSubAction = new WhereClause();
+            whereDocumentsSubAction.Add(rimlog.Columns.SUBACTIONNUM, (Int64)1, Connector.Or);
+            whereDocumentsSubAction.Add(rimlog.Columns.SUBACTIONNUM, (Int64)2, Connector.Or);
+            whereFolderRelatedFilter.Add(whereDocumentsSubAction, Connector.And);
             // Checks the history have record belongs to Folder Contents.
             // loop through document types, create information for sub item filter        
             WhereClause whereFolderContentsExtraInfo = new WhereClause();
