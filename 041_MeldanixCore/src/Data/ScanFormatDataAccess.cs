@@ -213,7 +213,7 @@ namespace Meldanix.Core.Data
                 }
                 else
                 {
-                    updateContentBLOB(scanFormat.OBBLOBID, scanFormat.Contents);
+                    updateContentBLOB(scanFormat.OBBLOBID, scanFormat.Contents ?? String.Empty);
                 }
                 
                 // The result is false when no row was updated.
