@@ -86,7 +86,15 @@ namespace Meldanix.Core.Data
                     // Regenerated so the XML carries the new revision and active flag.
                     process.UpdateProcessXML();
 
-                    NewDataOperation().Update<ScanQueueProcess>(process);
+                    // A process without an ID has no row to update, so it is stored as a new row.
+                    if (process.ID > 0)
+                    {
+                        NewDataOperation().Update<ScanQueueProcess>(process);
+                    }
+                    else
+                    {
+                        NewDataOperation().Insert<ScanQueueProcess>(process);
+                    }
                 }
             }
             else
