@@ -201,14 +201,14 @@ namespace Meldanix.Core.Data
         }
 
         /// <summary>
-        /// Rows are deleted for this item, filtered with AndNot on user number and on access token.
+        /// Rows are deleted for this item that match both the user number and the access token.
         /// </summary>
         public bool RemoveUserXEditSession(UserXEditSession userXEditSession)
         {
             Meldanix.Data.Legacy.WhereClause wc = new Meldanix.Data.Legacy.WhereClause();
             wc.Add("itemnum", userXEditSession.ItemNum);
-            wc.Add("usernum", userXEditSession.UserNum, Meldanix.Data.Connector.AndNot);
-            wc.Add("accesstoken", userXEditSession.AccessToken, Meldanix.Data.Connector.AndNot);
+            wc.Add("usernum", userXEditSession.UserNum, Meldanix.Data.Connector.And);
+            wc.Add("accesstoken", userXEditSession.AccessToken, Meldanix.Data.Connector.And);
             return NewDataOperation().Delete<FenteLor.userxeditsession>(wc);
         }
 
