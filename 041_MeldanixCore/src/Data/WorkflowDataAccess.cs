@@ -1698,7 +1698,7 @@ namespace Meldanix.Core.Data
             .Columns(FenteLor.lctransition.Columns.TRANSITNUM)
             .From<FenteLor.lctransition>()
             .Where
-            .Column(FenteLor.lctransition.Columns.TRANSITNUM)
+            .Column(FenteLor.lctransition.Columns.LCNUM)
             .Equals
             .Value
             .EndQuery;
