@@ -34,10 +34,12 @@ namespace Meldanix.Core.DataCapture
 		private static readonly TimeSpan TRANSFER_TIMEOUT = TimeSpan.FromMinutes(2);
 
 		/// <summary>
-		/// This dictionary is read by the timer callback and changed by the public methods without
-		/// any locking.
+		/// This dictionary is read by the timer callback and changed by the public methods under
+		/// _syncRoot.
 		/// </summary>
 		private Dictionary<string, VendorFileParser> _vendorFileParserByTransactionID = new Dictionary<string, VendorFileParser>();
+
+		private readonly object _syncRoot = new object();
 
 		/// <summary>
 		/// Constructor
@@ -60,6 +62,7 @@ namespace Meldanix.Core.DataCapture
 
 			// New GUID keys make a collision unlikely, but if one happens the method returns false
 			// instead of replacing the existing parser.
+			lock (_syncRoot)
 			if (!_vendorFileParserByTransactionID.ContainsKey(parser.TransactionID))
 			{
 				_vendorFileParserByTransactionID.Add(parser.TransactionID, parser);
@@ -83,6 +86,7 @@ namespace Meldanix.Core.DataCapture
 		{
 			VendorFileParser parser;
 
+			lock (_syncRoot)
 			if (_vendorFileParserByTransactionID.TryGetValue(transactionID, out parser))
 			{
 				parser.Cancel();
@@ -214,6 +218,7 @@ namespace Meldanix.Core.DataCapture
 		/// <param name="transactionID">A string representing the transaction.</param>
 		public void RemoveTransaction(string transactionID)
 		{
+			lock (_syncRoot)
 			if (_vendorFileParserByTransactionID.ContainsKey(transactionID))
 			{
 				_vendorFileParserByTransactionID.Remove(transactionID);
@@ -230,6 +235,7 @@ namespace Meldanix.Core.DataCapture
 
 			// Expired parsers are collected first and removed in a second loop, because removing
 			// entries while enumerating the dictionary would throw.
+			lock (_syncRoot)
 			foreach (KeyValuePair<string, VendorFileParser> kvp in _vendorFileParserByTransactionID)
 			{
 				if (kvp.Value.IsExpired(TRANSFER_TIMEOUT))
@@ -255,6 +261,7 @@ namespace Meldanix.Core.DataCapture
 			VendorFileParser ourParser = null;
 			// Every public method that uses GetParser throws for an unknown or expired transaction
 			// ID.
+			lock (_syncRoot)
 			if (!_vendorFileParserByTransactionID.TryGetValue(transactionID, out ourParser))
 			{
 				throw new ApplicationException("Invalid Transaction ID");
