@@ -139,9 +139,9 @@ namespace Meldanix.Core
 		/// </summary>
 		public static TimeSpan GetUTCDataSourceOffset(string datasource)
 		{
-			// This mixes local server time with UtcNow, so the result includes the local UTC
-			// offset. For example, at UTC-5 with a zero drift it gives about -5 hours.
-			return GetDataSourceTime( datasource ) - DateTime.UtcNow;
+			// Server UTC time is compared with UtcNow, so the local UTC offset is not included.
+			// For example, at UTC-5 with a zero drift it gives about zero.
+			return GetUTCDataSourceTime( datasource ) - DateTime.UtcNow;
 		}
 
 		/// <summary>
