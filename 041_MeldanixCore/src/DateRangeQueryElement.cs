@@ -195,26 +195,22 @@ namespace Meldanix.Core
 		}
 
 		/// <summary>
-		/// The query types must match, then every range here must appear in the other element;
-		/// extra ranges there are not checked.
+		/// The query types must match, then both elements must hold the same ranges in the same
+		/// order.
 		/// </summary>
 		public bool Equals(DateRangeQueryElement other)
 		{
             if (this._dateRangeQueryType != other._dateRangeQueryType)
                 return false;
 
-			foreach (DateRange range in this._dateRanges)
+            if (this._dateRanges.Count != other._dateRanges.Count)
+                return false;
+
+			for (int i = 0; i < this._dateRanges.Count; i++)
 			{
-				bool found = false;
-				foreach (DateRange otherRange in other._dateRanges)
-				{
-					if (range.Start == otherRange.Start && range.End == otherRange.End)
-					{
-						found = true;
-						break;
-					}
-				}
-				if (!found)
+				DateRange range = this._dateRanges[i];
+				DateRange otherRange = other._dateRanges[i];
+				if (range.Start != otherRange.Start || range.End != otherRange.End)
 					return false;
 			}
 			return true;
