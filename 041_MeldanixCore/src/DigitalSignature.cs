@@ -135,9 +135,8 @@ namespace Meldanix.Core
         /// </remarks>
         public long LockKeyID
         {
-            // Locks are keyed by the signing user, so one user's signature locks are shared across
-            // documents.
-            get { return UserID; }
+            // Locks are keyed by the document, so signatures on one document are serialized.
+            get { return DocumentID; }
         }
 
         /// <summary>
