@@ -92,7 +92,7 @@ namespace Meldanix.Core
 
 				state.Rendition.Document.Unlock(LockTypes.Update);
 
-				Stream stream = htmlData.Stream;
+				Stream stream = new PagedMemoryStream(StreamUtils.CopyStreamToByteArray(htmlData.Stream));
 				hashDataIfSigningMethodRequires(ref stream, method);
 				return stream;
 			}
