@@ -69,7 +69,11 @@ namespace Meldanix.Core.Disconnected
         od.lastmodifieddate = DataSource.GetDataSourceTime(session.DataSourceName);
         od.lastmodifieduser = session.User.ID;
         od.versionnum++;
-        dataOp.Update(od, whereClause);
+        WhereClause rowWhereClause = new WhereClause();
+        rowWhereClause.Add(offlinedocs.Columns.ITEMNUM, od.itemnum);
+        rowWhereClause.Add(offlinedocs.Columns.SYNCEDUSER, od.synceduser);
+        rowWhereClause.Add(offlinedocs.Columns.LOCALINSTANCEID, od.localinstanceid);
+        dataOp.Update(od, rowWhereClause);
       }
     }
 
