@@ -321,11 +321,11 @@ namespace Meldanix.Core
 			base.AddOrUpdate(
 				key,
 				k => { objToDispose = default( TValue ); return newValue; },
-				( k, oldValue ) => { objToDispose = oldValue; return newValue; }
+				( k, oldValue ) => { objToDispose = Object.ReferenceEquals( oldValue, newValue ) ? default( TValue ) : oldValue; return newValue; }
 				);
 
 			// When the key was new, objToDispose stays default and nothing is disposed. Replacing
-			// a value with itself disposes the value that is now stored.
+			// a value with itself disposes nothing.
 			if ( shouldDispose )
 				(objToDispose as IDisposable)?.Dispose();
 		}
