@@ -236,7 +236,6 @@ namespace Meldanix.Core.Distribution
                             {
                                 string user = settings.MailAccountUsername;
                                 // set the from address to the mail account user so that we can send.
-                                request.Sender = user;
                                 asposeMessage.From = new AsposeEmail.MailAddress(user);
                             }
                             catch (Exception)
@@ -805,6 +804,7 @@ namespace Meldanix.Core.Distribution
             catch (System.Exception ex)
             {
                 DiagnosticsLogger.WriteError(ex);
+                throw;
             }
         }
         /// <summary>
@@ -920,6 +920,7 @@ namespace Meldanix.Core.Distribution
             catch (System.Exception ex)
             {
                 DiagnosticsLogger.WriteError(ex);
+                throw;
             }
         }
 
@@ -1450,7 +1451,10 @@ namespace Meldanix.Core.Distribution
             if (recipients == null)
             {
                 // Use the emailaddress of the session's user as the default recipient.
-                emailRequest.AddRecipient(session.User.EmailAddress, EmailRecipientType.To);
+                if (session != null)
+                {
+                    emailRequest.AddRecipient(session.User.EmailAddress, EmailRecipientType.To);
+                }
             }
             else
             {
@@ -1464,16 +1468,9 @@ namespace Meldanix.Core.Distribution
             }
             if(attachments != null)
             {
-                foreach (object attachment in attachments)
+                foreach (EmailAttachment attachment in attachments)
                 {
-                    if (attachment is long)
-                    {
-                        emailRequest.AddAttachment(Convert.ToInt64(attachment));
-                    }
-                    else
-                    {
-                        emailRequest.AddAttachment(attachment.ToString());
-                    }
+                    emailRequest.AddAttachment(attachment);
                 }
             }
             return emailRequest;
