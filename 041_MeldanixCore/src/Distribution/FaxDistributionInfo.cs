@@ -78,10 +78,9 @@ namespace Meldanix.Core.Distribution
                 if (_attachments == null)
                 {
                     _attachments = new EmailAttachmentList();
-                    // The stored list is semicolon separated; every piece must parse as a long, so
-                    // an empty entry or a trailing semicolon makes Convert.ToInt64 throw on first
-                    // access.
-                    string[] items = dataObject.attachments.Split(';');
+                    // The stored list is semicolon separated; empty entries are skipped and every
+                    // other piece must parse as a long.
+                    string[] items = dataObject.attachments.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (string attachment in items)
                     {
                         // Each piece is a numeric handle, e.g. "12;34" yields two attachments with
