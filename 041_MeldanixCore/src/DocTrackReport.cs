@@ -90,9 +90,8 @@ namespace Meldanix.Core
                             Folder folder = Folder.FromID(this._session, exception.FolderID);
                             if (folder != null)
                             {
-                                // Prints the parent folder's name, not the name of the folder the
-                                // exception is recorded against.
-                                reportBuilder.AppendFormat("{0}: {1}\n", Meldanix.Localization.Strings.GetString("STR_RC_FOLDER", new object[0]), folder.ParentFolder.NameLocalized);
+                                // Prints the name of the folder the exception is recorded against.
+                                reportBuilder.AppendFormat("{0}: {1}\n", Meldanix.Localization.Strings.GetString("STR_RC_FOLDER", new object[0]), folder.NameLocalized);
                                 this._lineCount++;
                             }
                         }
