@@ -532,9 +532,9 @@ namespace Meldanix.Core
                         envelope3.Documents = this.filterExternalDocuments(envelope2.EnvelopeId, envelope3.Documents);
                       }
                     }
-                    // completedDoc ends up holding only the result of the last stored document,
-                    // not all of them.
+                    // completedDoc is true only when every stored document was stored.
                     completedDoc = false;
+                    bool storeFailed = false;
                     for (int i = 0; envelope3 != null && i < envelope3.Documents.Count; i++)
                     {
                       DocumentGeneric curDoc = envelope3.Documents[i];
@@ -571,7 +571,8 @@ namespace Meldanix.Core
                       // with the history row for the stored item.
                       if (itemnum > 0)
                       {
-                        completedDoc = this.storeDocument(curDoc, itemnum, ref envelope);
+                        completedDoc = this.storeDocument(curDoc, itemnum, ref envelope) && !storeFailed;
+                        storeFailed = !completedDoc;
                       }
                     }
 
@@ -612,6 +613,18 @@ namespace Meldanix.Core
                 }
               }
             }
+          }
+
+          // The worker is returned to this session's own credentials after polling.
+          CICConfigSettings ownCredentials = da.GetDSCredentials((long)AuthMethod.OBSys_DSA);
+          if (null != ownCredentials)
+          {
+            string ownRedirectEmail = string.Empty;
+            if (ownCredentials.flags.IsFlagSet(DSFlags.SendOnBehalf) && this._session.User.EmailAddress.Length > 0)
+            {
+              ownRedirectEmail = this._session.User.EmailAddress;
+            }
+            this.docuSignWorker.OverrideCredentials(ownCredentials.cicloginemail, ownCredentials.cicloginpassword, ownRedirectEmail, ownCredentials.dsaccountid, ownCredentials.cicurl);
           }
         }
         else
@@ -1540,7 +1553,15 @@ namespace Meldanix.Core
             if (this.checkOutDocuments())
             {
 
-              env = this.docuSignWorker.DoTemplateSend(templateRefences, allRecipients, false);
+              try
+              {
+                env = this.docuSignWorker.DoTemplateSend(templateRefences, allRecipients, false);
+              }
+              catch
+              {
+                this.undoCheckouts();
+                throw;
+              }
 
               if (env.DocuSignEnvelopeStatusCode != DocuSignEnvelopeStatusCodes.Created && env.DocuSignEnvelopeStatusCode != DocuSignEnvelopeStatusCodes.Sent)
               {
@@ -2126,7 +2147,15 @@ namespace Meldanix.Core
 
         if (this.checkOutDocuments())
         {
-          result = this.docuSignWorker.DoTemplateSend(TemplateReferenceList, RecipientList, false);
+          try
+          {
+            result = this.docuSignWorker.DoTemplateSend(TemplateReferenceList, RecipientList, false);
+          }
+          catch
+          {
+            this.undoCheckouts();
+            throw;
+          }
         }
         else
         {
@@ -2166,6 +2195,10 @@ namespace Meldanix.Core
         }
 
         IDmap = this.GetDocTemplatePairs(docList, templateKeyType);
+        if (IDmap == null)
+        {
+          return result;
+        }
  
         List<string> templateIds = new List<string>();
 
@@ -2236,6 +2269,10 @@ namespace Meldanix.Core
         if (this.error == ErrorCodeDocuSignJob.SUCCESS)
         {
           env = this.DoTemplateSend(TemplateReferenceList, AllRecipients);
+          if ((env != null) && (env.DocuSignEnvelopeStatusCode != DocuSignEnvelopeStatusCodes.Completed))
+          {
+            this.LogEnvelope(env);
+          }
         }
         // An envelope counts as sent when it exists and is not already Completed.
         return (env != null) && (env.DocuSignEnvelopeStatusCode != DocuSignEnvelopeStatusCodes.Completed);
