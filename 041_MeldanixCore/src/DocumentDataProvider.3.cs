@@ -420,7 +420,7 @@ namespace Meldanix.Core
                     using (Stream fs = this.getFullFileStreamNoTemp(_renditionContext.Rendition.Pages[0]))
                     {
                         var streamCallbacks = new StreamCallbacks.PMStreamCallbacks(fs);
-                        StreamCallbacks.PageHandlerMarshalPackage marshalStruct = streamCallbacks.CreateMarshalPackageForPageHandler(_renditionContext.Rendition.Pages[(int)properties.PageNumber], properties, 2, 0L);
+                        StreamCallbacks.PageHandlerMarshalPackage marshalStruct = streamCallbacks.CreateMarshalPackageForPageHandler(_renditionContext.Rendition.Pages[0], properties, 2, 0L);
                         int hr = 0;
                         try
                         {
@@ -446,10 +446,12 @@ namespace Meldanix.Core
                 {
                     // The clicked word is the text between the spaces on either side of the click
                     // index. For example, in "see INV 42" with index 5, the spaces at 3 and 7 give
-                    // "INV". With no space after the index, IndexOf returns -1, the length becomes
-                    // negative, and Substring throws.
+                    // "INV". With no space after the index the word runs to the end of the text,
+                    // and with no space before it the word starts at the beginning.
                     int startIndex = sbOut.ToString().IndexOf(' ', iClickIndex);
                     int endIndex = sbOut.ToString().LastIndexOf(' ', iClickIndex);
+                    if (startIndex < 0) startIndex = sbOut.Length;
+                    if (endIndex < 0) endIndex = 0;
 
                     string clickedText = sbOut.ToString().Substring(endIndex, startIndex - endIndex).Trim();
 
