@@ -370,7 +370,7 @@ namespace Meldanix.Core
                 PageData pageData = image.SaveToPageData(ImageFileType.TIFF, ExtensionString.tiff, properties.GeneralProperties.ForceToBackingFileStream, properties.GeneralProperties.TakeOwnershipOfBackingFileStream);
                 // The result reports the caller's own page number, not the one-higher number that
                 // was sent to the parser.
-                long requestedPageNumber = properties.GeneralProperties.PageNumber.Value;
+                long requestedPageNumber = properties.GeneralProperties.PageNumber.GetValueOrDefault(1L);
                 pageData.GeneralProperties.PageNumber = requestedPageNumber;
                 pageData.GeneralProperties.ContentType = "image/tiff";
                 return new PageHandlerResults(pageData);
