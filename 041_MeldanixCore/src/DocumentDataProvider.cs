@@ -829,7 +829,9 @@ namespace Meldanix.Core
                 }
                 catch
                 {
-                    return;
+                    if (System.IO.File.Exists(filename))
+                        System.IO.File.Delete(filename);
+                    throw;
                 }
 
                 index++;
@@ -1221,9 +1223,10 @@ namespace Meldanix.Core
                 }
                 catch (Exception ex)
                 {
-                    // Exceptions are logged and not rethrown, so GetPage returns whatever Results
-                    // held at the moment of failure, which may be null or only partly converted.
+                    // Exceptions are logged and rethrown, so GetPage never returns results that
+                    // are null or only partly converted.
                     Meldanix.Logging.ErrorViewerWriter.Write(ex);
+                    throw;
                 }
             }
         }
