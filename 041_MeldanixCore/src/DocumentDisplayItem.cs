@@ -227,6 +227,8 @@ namespace Meldanix.Core
 		{
 			if(_value == null)
 				return string.Empty;
+			if(_value is string)
+				return (string)_value;
 			switch(_state.DataType)
 			{
 				case KeywordDataType.Date:
@@ -478,8 +480,8 @@ namespace Meldanix.Core
 		public string Value
 		{
 			get { return this.getValueString(); }
-			// The setter stores a string. For Date, Float or Currency types the Value getter then
-			// casts that string and throws, and GetValue<T> only works with T as string.
+			// The setter stores a string, which the Value getter returns as is, and GetValue<T>
+			// then only works with T as string.
 			set { _value = value; }
 		}
 
