@@ -83,6 +83,8 @@ namespace Meldanix.Core
 		{
 			// first, check the rights
 			Document doc = dsp.DocumentProperties.Document;
+			if(doc == null && dsp.DocumentProperties.Rendition != null)
+				doc = dsp.DocumentProperties.Rendition.Document;
 			if(doc != null)
 			{
 				switch(action)
@@ -105,6 +107,8 @@ namespace Meldanix.Core
 				}
 			}
 
+			if(action != Action.NewDocument && dsp.SystemProperties.FileType == null && dsp.DocumentProperties.Rendition != null)
+				dsp.SystemProperties.FileType = dsp.DocumentProperties.Rendition.FileType;
 			DocumentEditor retVal = null;
 			// The editor class follows the file type's display type. Only the PdfImport file type
 			// gets the PDF editor among PDF types. Word documents also use the PDF editor.
@@ -302,8 +306,8 @@ namespace Meldanix.Core
 
 			_dsp = dsp;
 			// Actions other than NewDocument need an existing rendition. Missing document type,
-			// file type and document are filled from it, which must happen before the factory
-			// reads FileType.DisplayType.
+			// file type and document are filled from it; the factory fills the file type itself
+			// before it reads FileType.DisplayType.
 			if(this.StorageAction != Action.NewDocument)
 			{
 				Guard.VerifyArgumentNotNull(_dsp.DocumentProperties.Rendition, "DocumentProperties.Rendition",
