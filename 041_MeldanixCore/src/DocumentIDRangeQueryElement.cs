@@ -111,23 +111,18 @@ namespace Meldanix.Core
 		}
 
 		/// <summary>
-		/// Only checks that every range here also appears in the other element; extra ranges in the
-		/// other element are not considered.
+		/// Checks that both elements hold the same ranges in the same order, matching the
+		/// order-dependent hash code.
 		/// </summary>
 		public bool Equals(DocumentIDRangeQueryElement other)
 		{
-            foreach (IDRange range in this._idRanges)
+            if (this._idRanges.Count != other._idRanges.Count)
+                return false;
+            for (int i = 0; i < this._idRanges.Count; i++)
             {
-                bool found = false;
-                foreach (IDRange otherRange in other._idRanges)
-                {
-                    if (range.startID == otherRange.startID && range.endID == otherRange.endID)
-                    {
-                        found = true;
-                        break;
-                    }
-                }
-                if (!found)
+                IDRange range = this._idRanges[i];
+                IDRange otherRange = other._idRanges[i];
+                if (range.startID != otherRange.startID || range.endID != otherRange.endID)
                     return false;
             }
             return true;
