@@ -115,7 +115,7 @@ namespace Meldanix.Core
                         }
                         else if (imageMask.Flags.IsFlagSet(ImageMaskFlags.ShowIfValueDoesNotMatch))
                         {
-                            useMask = true;
+                            useMask = !keywords.Any(k => k.GetNormalizedString().Equals(imageMask.KeyValue));
                         }
                     }
                 }
