@@ -145,6 +145,7 @@ namespace Meldanix.Core
     /// <remarks>ITOT 61509</remarks>
     public DocumentStorageProperties GetDocumentPropertiesForReindex(DocumentStorageProperties reindexProps, Meldanix.Core.Document sourceDocument, KeywordRecordList records, long documentTypeId, long documentDate, long fileTypeId, long revisionId, long originalFileTypeId, bool addDocumentToWorkflow)
     {
+      this._fileTypeChanged = false;
       reindexProps.DocumentProperties.Document = sourceDocument;
       reindexProps.DocumentProperties.DocumentType = GetDocumentTypeFromId(documentTypeId);
       reindexProps.KeywordProperties.KeywordRecords = records;
@@ -161,8 +162,8 @@ namespace Meldanix.Core
         reindexProps.DocumentProperties.Rendition = sourceDocument.Revisions[revisionId].Renditions[originalFileTypeId];
         if (reindexProps.DocumentProperties.Rendition.FileTypeID != fileTypeId)
         {
-          // Persists on this module instance and is never reset, so later store calls on the same
-          // instance still see a changed file type.
+          // Persists on this module instance until the next call to this method resets it, so the
+          // following store call sees a changed file type.
           this._fileTypeChanged = true;
           reindexProps.DocumentProperties.ChangeFileType = true;
           reindexProps.SystemProperties.FileType = Core.FileType.GetFileTypesForSystem(_session).Find(fileTypeId);
