@@ -177,8 +177,10 @@ namespace Meldanix.Core
 				}
 				_cancellationToken.ThrowIfCancellationRequested();
 
-				// This replaces the temp stream opened in initialize without disposing it.
-				_stream = RenderEngine.PDFService().GeneratePDFPacket(pageStream, pdfProps);
+				// This replaces the temp stream opened in initialize and disposes it, which deletes its temp file.
+				Stream packetStream = RenderEngine.PDFService().GeneratePDFPacket(pageStream, pdfProps);
+				_stream?.Dispose();
+				_stream = packetStream;
 			}
 		}
 
