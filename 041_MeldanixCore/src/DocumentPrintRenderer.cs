@@ -259,6 +259,7 @@ namespace Meldanix.Core
             notesCtx.PageTitle = rendition.Document.PrintTitle;
             notesCtx.NotePageMap = notePageMap;
             notesCtx.NotesOnAllPages = notesOnAllPages;
+            notesCtx.RenderedInFull = canOnlyRequestFirstPage(rendition);
 
             pageSettings.OnGetNotesEx = (Context printEngineContext) => getNotesForPage(printEngineContext, notesCtx);
         }
@@ -280,6 +281,7 @@ namespace Meldanix.Core
             // maps back to the original page. With _pagesToPrint [4,9], index 1 becomes page 9.
             long pageNumber = printEngineContext.SourcePageIndex;
             if (!_printRenderingProperties.PageRanges.IsExplicitAllPages
+                && !noteContext.RenderedInFull
                 && printEngineContext.SourcePageIndex >= 0
                 && printEngineContext.SourcePageIndex < _pagesToPrint.Count)
             {
@@ -511,6 +513,7 @@ namespace Meldanix.Core
             public List<Meldanix.Rendering.Print.Note> NotesOnAllPages;
             public string PageTitle { get; set; }
             public bool NotesOnAllPagesPrinted { get; set; }
+            public bool RenderedInFull { get; set; }
         }
 
         private RenditionList getRenditionsToPrint(DocumentList documentList, RevisionPrintOption revisionOption)
@@ -557,8 +560,9 @@ namespace Meldanix.Core
                     {
                         foreach (Revision revision in document.Revisions)
                         {
-                            // Added without a null check, unlike the latest-revision case.
-                            allRevisionRenditions.Add(revision.DefaultRendition);
+                            // Skipped when the revision has no default rendition, as in the latest-revision case.
+                            if (revision.DefaultRendition != null)
+                                allRevisionRenditions.Add(revision.DefaultRendition);
                         }
                     }
                     return allRevisionRenditions;
