@@ -582,12 +582,10 @@ namespace Meldanix.Core
                 if (orderItem.FolderTypeID == folder.FolderTypeID)
                 {
                     List<DynamicFolderQueryElement> dynamicItems = State.GetItem<List<DynamicFolderQueryElement>>("DynamicFolderItems");
-                    // This reads "StaticFolderItem" as a List, but addStaticFolder stores a single
-                    // StaticFolderQueryElement under that key, so the static half of the test
-                    // depends on what GetItem returns when the stored type differs.
-                    List<StaticFolderQueryElement> staticItems = State.GetItem<List<StaticFolderQueryElement>>("StaticFolderItem");
+                    // addStaticFolder stores a single StaticFolderQueryElement under this key.
+                    StaticFolderQueryElement staticItem = State.GetItem<StaticFolderQueryElement>("StaticFolderItem");
 
-                    if ((dynamicItems != null && dynamicItems.Count > 0) || (staticItems != null && staticItems.Count > 0))
+                    if ((dynamicItems != null && dynamicItems.Count > 0) || staticItem != null)
                     {
                         AddSortKeywordType(orderItem.KeywordTypeID, order);
                     }
@@ -1872,11 +1870,13 @@ namespace Meldanix.Core
         {
             //--Custom Clear Objects--
             _documentTypeQueryAttempted = false;
-            // Clear leaves _externalDocumentTypes, _dateRangeElement, _batchElement and the
-            // workflow filter flag in place; only base.Clear resets State.
+            // Clear leaves _externalDocumentTypes and the workflow filter flag in place; only
+            // base.Clear resets State.
             _documentTypeGroupQueryAttempted = false;
             _queryName = string.Empty;
             _idRangeElement = null;
+            _dateRangeElement = null;
+            _batchElement = null;
             _isCQ = false;
             _iconID = 0;
 
