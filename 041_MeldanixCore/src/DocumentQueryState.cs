@@ -179,10 +179,11 @@ namespace Meldanix.Core
                             result |= QueryFlags.KeyItem;
                         }
 
-                        // Once KeyItem and KeyTable are both set, the loop stops early, so
-                        // Distributed from later keyword types may not be added.
+                        // Once KeyItem, KeyTable and Distributed are all set, the loop stops early,
+                        // as later keyword types cannot add any flag.
                         if (Meldanix.Common.FlagUtility.IsFlagSet(result, QueryFlags.KeyItem)
-                            && Meldanix.Common.FlagUtility.IsFlagSet(result, QueryFlags.KeyTable))
+                            && Meldanix.Common.FlagUtility.IsFlagSet(result, QueryFlags.KeyTable)
+                            && Meldanix.Common.FlagUtility.IsFlagSet(result, QueryFlags.Distributed))
                         {
                             break;
                         }
