@@ -108,14 +108,14 @@ namespace Meldanix.Core
       }
     }
     /// <summary>
-    /// The lists are copied by reference, so the clone and the original share the same user and
-    /// status lists. Adding to one also changes the other.
+    /// The lists are copied, so the clone and the original each have their own user and
+    /// status lists. Adding to one does not change the other.
     /// </summary>
     public override object Clone()
     {
       DocumentTrackingDetailQueryElement retVal = this.MemberwiseClone() as DocumentTrackingDetailQueryElement;
-      retVal._complianceStatus = this._complianceStatus;
-      retVal._userInfo = this._userInfo;
+      retVal._complianceStatus = new List<DocTrackStatus>(this._complianceStatus);
+      retVal._userInfo = new List<UserInfo>(this._userInfo);
       retVal._status = this._status;
       retVal._displayColumns = this._displayColumns;
       return retVal;
