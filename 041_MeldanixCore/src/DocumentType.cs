@@ -706,9 +706,9 @@ namespace Meldanix.Core
         /// <returns>True if the operation succeeded.</returns>
         public static bool TryAssignKeywordTypeToDocumentType( Session session, DocumentType dt, KeywordType kt )
         {
-            // success starts as true, so the method also returns true when the lock fails, when
+            // success starts as false, so the method returns false when the lock fails, when
             // the keyword type is already assigned, or when the insert fails.
-            bool success = true;
+            bool success = false;
             var lm = new LockManager( session );
             LockableItem li = null;
             try
