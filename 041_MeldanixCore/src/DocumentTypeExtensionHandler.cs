@@ -67,7 +67,7 @@ namespace Meldanix.Core
             ExtensionType type = getExtensionType<TExtensionType>();
 
             // This returns null when the document type is unknown to _allDocumentTypes. The
-            // ContainsKey call below would then throw rather than fall back.
+            // lookup below then falls back to the default key.
             String key = this.generateKey(DocumentTypeID, RevisionID, institution, type);
             List<IDocumentTypeExtension> objectMatch = null;
 
@@ -80,7 +80,8 @@ namespace Meldanix.Core
 
             // A key made from the caller's exact type, revision and institution is tried first.
             // The default key below is only tried when that key was never filed during loading.
-            if (_loadedExtensions.ContainsKey(key))
+            lock (this)
+            if (key != null && _loadedExtensions.ContainsKey(key))
             {
                 objectMatch = _loadedExtensions[key];
             }
@@ -89,10 +90,10 @@ namespace Meldanix.Core
                 // This is the system-wide fallback. The defaults are filed under document type
                 // -100, revision 1, institution 0. For kinds that key on revision 0 (Keyset,
                 // Extended, BlockAttribute, PropertyIndexing), the 1 becomes 0 here as well. If
-                // -100 is not in _allDocumentTypes, generateKey returns null, and
-                // ContainsKey(null) on a Dictionary throws ArgumentNullException.
+                // -100 is not in _allDocumentTypes, generateKey returns null and no defaults are
+                // found.
                 key = this.generateKey(-100L, 1L, 0L, type);
-                if (_loadedExtensions.ContainsKey(key))
+                if (key != null && _loadedExtensions.ContainsKey(key))
                     objectMatch = _loadedExtensions[key];
             }
 
@@ -156,9 +157,10 @@ namespace Meldanix.Core
                 if (objectKey != null)
                 {
                     List<IDocumentTypeExtension> list;
-                    // The unlocked TryGetValue is a fast path. The check is repeated under the
+                    // The TryGetValue is done under the lock. The check is repeated under the
                     // lock so that two threads cannot both Add the same key, which would throw
                     // ArgumentException.
+                    lock (this)
                     if (!_loadedExtensions.TryGetValue(objectKey, out list))
                     {
                         lock (this)
@@ -172,6 +174,7 @@ namespace Meldanix.Core
                     }
 
                     //lock the object until it can add the item to the list.
+                    lock (this)
                     if (!list.Contains(extension))
                         lock (this)
                             if (!list.Contains(extension))
