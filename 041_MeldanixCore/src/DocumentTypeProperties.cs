@@ -119,9 +119,10 @@ namespace Meldanix.Core
         private static string getDefaultDocumentDateDisplayName(CultureInfo info)
         {
             string result = String.Empty;
-            // First lookup is done without the lock so cached cultures skip locking. The second
-            // lookup inside the lock stops two threads from both adding the same key, which would
-            // make Add throw.
+            // Both lookups are done under the lock, since reading the dictionary while another
+            // thread adds to it is not safe. The second lookup stops two threads from both adding
+            // the same key, which would make Add throw.
+            lock (_documentDateLabelDict)
             if (!_documentDateLabelDict.TryGetValue(info.Name, out result))
             {
                 lock (_documentDateLabelDict)
