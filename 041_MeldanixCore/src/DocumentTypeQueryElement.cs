@@ -18,8 +18,7 @@ namespace Meldanix.Core
 		#region Cloneable Members
 
 		/// <summary>
-		/// Set by GetFromClause and copied by Clone, so a clone made before GetFromClause has run
-		/// would fail on a null state.
+		/// Set by GetFromClause and copied by Clone; it stays null until GetFromClause has run.
 		/// </summary>
 		private QueryGeneratorState _queryState;
 
@@ -35,7 +34,7 @@ namespace Meldanix.Core
 
 			// need to clone the query state to make sure that when looking at the state in the
 			// GetWhereClause there isn't any funky business going on in regards to aliases
-			element._queryState = _queryState.Clone() as QueryGeneratorState;
+			element._queryState = _queryState == null ? null : _queryState.Clone() as QueryGeneratorState;
 			return element;
 		}
 

@@ -52,7 +52,7 @@ namespace Meldanix.Core
     public override object Clone()
     {
       FolderTypeQueryElement retVal = this.MemberwiseClone() as FolderTypeQueryElement;
-      retVal._queryState = this._queryState.Clone() as QueryGeneratorState;
+      retVal._queryState = this._queryState == null ? null : this._queryState.Clone() as QueryGeneratorState;
       retVal._sortColumns = this._sortColumns;
       return retVal;
     }
