@@ -314,7 +314,7 @@ namespace Meldanix.Core
         {
             if (this.ImageLocation == (long)eImageLocation.INMEMORY)
                 MemoryToDIB();
-            if (this.ImageLocation == (long)eImageLocation.INDIB && this.ImageColor == true)
+            if (this.ImageLocation == (long)eImageLocation.INDIB && this.ImageColor == true && this.OverlayImage != null)
             {
                 this.OverlayImage.DitherHalftoneMono();
                 this.ImageColor = false;
@@ -358,6 +358,7 @@ namespace Meldanix.Core
                 POINT userImgSize = new POINT((int)this.ImageWidth, (int)this.ImageHeight);
                 POINT[] pp = { userImgSize };
                 GDI32.DPtoLP(DC, pp, 1);
+                userImgSize = pp[0];
 
                 long newStartX = -25;
                 long newStartY = 25;
