@@ -253,7 +253,7 @@ namespace Meldanix.Core
 		}
 
 		/// <summary>
-		/// May yield the same container several times: once for a direct match and once for each
+		/// Yields the container at most once, whether it is selected directly or through a
 		/// selected group holding it.
 		/// </summary>
 		private IEnumerable<IKeywordTypeContainer> GetTypeContainers(QueryState queryState)
@@ -265,6 +265,7 @@ namespace Meldanix.Core
 				{
 					_addedContainer = true;
 					yield return this._folderTypeDocTypes;
+					yield break;
 				}
 			}
 			List<IKeywordTypeContainerGroup> ktcgl = queryState.KeywordTypeContainerGroups;
@@ -276,6 +277,7 @@ namespace Meldanix.Core
 					{
 						_addedContainer = true;
 						yield return this._folderTypeDocTypes;
+						yield break;
 					}
 				}
 			}
