@@ -267,7 +267,7 @@ namespace Meldanix.Core {
                     if( outputEditSession != null ) {
                         if( DateTime.Now > outputEditSession.ExpiryTime ) { //editsession record is there, but expired without being removed.
                             editSession = outputEditSession;
-                            if( !EditSessionManager.TrySaveEditSession( editSession, editSession.ItemNum, da ) ) {
+                            if( !EditSessionManager.TrySaveEditSession( editSession, editSession.ItemNum, da, session.DataSourceName ) ) {
                                 da.RemoveEditSession( editSession );
                                 da.RemoveUserXEditSessions( editSession.ItemNum );
                                 editSession = null;
@@ -284,7 +284,7 @@ namespace Meldanix.Core {
                         if( outputEditSession != null ) {
                             if( DateTime.Now > outputEditSession.ExpiryTime ) { //editsession record is there, but expired without being removed.
                                 editSession = outputEditSession;
-                                if( !EditSessionManager.TrySaveEditSession( editSession, editSession.ItemNum, da ) ) {
+                                if( !EditSessionManager.TrySaveEditSession( editSession, editSession.ItemNum, da, session.DataSourceName ) ) {
                                     CleanUpEditSession( editSession, session );
                                 outputEditSession = null;
                             }

@@ -14,10 +14,11 @@ namespace Meldanix.Core {
         /// was closed.</summary>
         public static Boolean TrySaveEditSession( EditSession editSession,
                                                     Int64 itemNum,
-                                                    Meldanix.Core.Data.IWOPIDataAccess da ) {
+                                                    Meldanix.Core.Data.IWOPIDataAccess da,
+                                                    String datasource = null ) {
             try {
                 if( editSession.TempCacheItemId > 0 ) {
-                    Session impSession = GetSession( editSession.UserId, editSession.AccessToken );
+                    Session impSession = GetSession( editSession.UserId, editSession.AccessToken, datasource );
 
                     if( impSession != null ) {
                         Document toCheckIn = Document.FromID( impSession, itemNum );
@@ -90,7 +91,7 @@ namespace Meldanix.Core {
                             if( editSession.TempCacheItemId > 0 && ( editSession.Status == EditSessionStatus.OPEN || editSession.Status == EditSessionStatus.WEBDAV ||
                                     editSession.Status == EditSessionStatus.CLOSEANDSAVE || editSession.Status == EditSessionStatus.CLOSEANDSAVENEWTAB
                                     ) ) {
-                                if( EditSessionManager.TrySaveEditSession( editSession, itemNum, da ) ) {
+                                if( EditSessionManager.TrySaveEditSession( editSession, itemNum, da, datasource ) ) {
                                     continue;
                                 }
                                 DiagnosticsLogger.WriteTraceMessage( "Document cannot be saved. Removing edit session for document: {0}", itemNum );
@@ -143,7 +144,7 @@ namespace Meldanix.Core {
 
         //---------------------------------------------------------------------------
 
-        private static Session GetSession( Int64 _userId, String _accessToken ) {
+        private static Session GetSession( Int64 _userId, String _accessToken, String _datasource ) {
             try {
                 AuthenticationProperties.AccessToken accessToken = new AuthenticationProperties.AccessToken();
                 accessToken.Usernum = _userId;
@@ -152,7 +153,7 @@ namespace Meldanix.Core {
                 accessToken.Product = CoreAccessTokenProduct.AAI;
                 Session sessionImp = Session.Connect( new AuthenticationProperties() {
                     Token = accessToken,
-                    Datasource = ConfigurationManager.AppSettings.Get( "dmsdatasource" ),
+                    Datasource = _datasource ?? ConfigurationManager.AppSettings.Get( "dmsdatasource" ),
                     SignedProperties = { ConsumeLicense = false }
                 } );
                 if( sessionImp != null ) {

@@ -2055,7 +2055,7 @@ namespace Meldanix.Core.Wopi
                     // outstanding changes.
                     if (DateTime.Now > edit.ExpiryTime)
                     {
-                        if (!EditSessionManager.TrySaveEditSession(edit, edit.ItemNum, da))
+                        if (!EditSessionManager.TrySaveEditSession(edit, edit.ItemNum, da, session.DataSourceName))
                         {
                             DiagnosticsLogger.WriteWarning("Expired edit session was found for document {0}.  Removing edit session.", rendition.DocumentID);
                             EditSession.CleanUpEditSession(edit, session);
@@ -2113,7 +2113,7 @@ namespace Meldanix.Core.Wopi
             {
                 if (DateTime.Now > edit.ExpiryTime)
                 {
-                    if (!EditSessionManager.TrySaveEditSession(edit, edit.ItemNum, da))
+                    if (!EditSessionManager.TrySaveEditSession(edit, edit.ItemNum, da, session.DataSourceName))
                     {
                         DiagnosticsLogger.WriteWarning("Expired edit session was found for document {0}.  Removing edit session.", rendition.DocumentID);
                         EditSession.CleanUpEditSession(edit, session);
@@ -2258,7 +2258,7 @@ namespace Meldanix.Core.Wopi
                 // read-only on this call.
                 if (DateTime.Now > edit.ExpiryTime)
                 {
-                    if (!EditSessionManager.TrySaveEditSession(edit, edit.ItemNum, da))
+                    if (!EditSessionManager.TrySaveEditSession(edit, edit.ItemNum, da, session.DataSourceName))
                     {
                         DiagnosticsLogger.WriteWarning("Expired edit session was found for document {0}.  Removing edit session.", rendition.DocumentID);
                         EditSession.CleanUpEditSession(edit, session);
