@@ -42,7 +42,7 @@ namespace Meldanix.Core
         {
             // Only the primary instance adds the table to FROM. A non-primary instance writes no
             // FROM text, but its WHERE text still refers to exi.
-            if (_primary)
+            if (_primary && _envelopeID > 0)
             {
                 queryState.Builder.Append("dranerel.envelopexitem exi");
                 return true;
