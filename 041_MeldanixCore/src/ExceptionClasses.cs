@@ -341,11 +341,11 @@ namespace Meldanix.Core
     public class CryptoException : MeldanixException
     {
         /// <summary>
-        /// The enum value itself, not a value looked up from it, is widened to long and passed as
+        /// The numeric code is looked up from the enum value, widened to long and passed as
         /// the numeric code.
         /// </summary>
         internal CryptoException(string message, string errorCode, MeldanixErrorCodeIndexes meldanixErrorCode)
-            : base(message, errorCode, (long)meldanixErrorCode)
+            : base(message, errorCode, (long)MeldanixErrorCodes.GetHRESULT(meldanixErrorCode))
         {
         }
     }
