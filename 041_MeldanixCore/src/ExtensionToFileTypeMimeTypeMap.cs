@@ -26,7 +26,7 @@ namespace Meldanix.Core
                 // We don't care about extensions that are question marks or null etc
                 // because these are used to indicate DBO types and NULL Types
                 // So dont put them into this map!
-                string extension = fileType.Extension.StartsWith(".")
+                string extension = fileType.Extension != null && fileType.Extension.StartsWith(".")
                     ? fileType.Extension.Substring(1)
                     : fileType.Extension;
 
