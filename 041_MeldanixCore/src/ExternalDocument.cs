@@ -366,9 +366,12 @@ namespace Meldanix.Core
                     }
                     result = _revApi.mzSetArchivalKeyword(updateHandle, keytype, keyValue);
                 }
-                foreach (Keyword k in removed)
+                using (kws.WritableContext())
                 {
-                    kws.Remove(k);
+                    foreach (Keyword k in removed)
+                    {
+                        kws.Remove(k);
+                    }
                 }
                 result = _revApi.mzExecuteArchival(updateHandle, MZ_RETAIN);
             }
@@ -645,7 +648,7 @@ namespace Meldanix.Core
 
         /// <summary>
         /// First, each type defined on the document type is requested by name. If any call fails,
-        /// everything read so far is kept and the loader falls back to walking every keyword the
+        /// everything read so far is discarded and the loader falls back to walking every keyword the
         /// archive returns.
         /// </summary>
         private void loadKeywordsForTypes(Meldanix.Common.Core.Keywords.KeywordTypeList keyTypes)
@@ -683,6 +686,7 @@ namespace Meldanix.Core
                     // The fallback matches names against all keyword types of the data source.
                     // Names not found there, and blank values, are skipped.
                     keyTypes = KeywordType.GetKeywordTypes(this.Session.DataSourceName);
+                    keywords = new KeywordList();
 
                     string keyTypeName = string.Empty;
                     string keywordValue = null;
@@ -748,16 +752,17 @@ namespace Meldanix.Core
             long fileTypeId = 0;
             foreach (DocumentPage dp in _pages)
             {
-                fileTypeId = dp.FileTypeID;
+                long pageFileTypeId = dp.FileTypeID;
 
                 Meldanix.DisplayType dType = dp.FileType.DisplayType;
                 // Fax, Graphics and Lead display types are skipped. If every page is skipped,
-                // fileTypeId ends up as the last page's type, not 0.
+                // fileTypeId stays 0.
                 if (dType != DisplayType.Fax &&
                     dType != DisplayType.Graphics &&
                     dType != DisplayType.Lead &&
-                    rtips.Find(fileTypeId) != null)
+                    rtips.Find(pageFileTypeId) != null)
                 {
+                    fileTypeId = pageFileTypeId;
                     break;
                 }
             }
