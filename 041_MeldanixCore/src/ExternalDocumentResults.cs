@@ -185,7 +185,7 @@ namespace Meldanix.Core
 		/// <returns>True if there are more records to enumerate, false otherwise.</returns>
 		public override bool MoveNext()
 		{
-			if (this._currentPosition < this._handles.Count)
+			while (this._currentPosition < this._handles.Count)
 			{
 				this.Current = this.createObject();
 
@@ -199,9 +199,7 @@ namespace Meldanix.Core
 					return true;
 				}
 
-				// Documents denied by security are skipped by recursing to the next hit. A long
-				// run of denied hits deepens the stack.
-				return this.MoveNext();
+				// Documents denied by security are skipped by looping to the next hit.
 			}
 
 			this.Current = null;
@@ -360,13 +358,7 @@ namespace Meldanix.Core
 		{
 			if (this.Secure)
 			{
-				// Annotated documents bypass both the document type check and the security keyword
-				// check.
-				if (document.Status == DocumentStatus.Annotated)
-				{
-					return true;
-				}
-				else if (null == DocumentType.GetDocumentTypes(this._session).Find(document.DocumentTypeID))
+				if (null == DocumentType.GetDocumentTypes(this._session).Find(document.DocumentTypeID))
 				{
 					// This is a worse case scenario.  It means that the session does not
 					// have retrieval rights on the passed document through the specific
