@@ -80,6 +80,7 @@ namespace Meldanix.Core.ExternalListener
                 {
                     // Only the first page of the default rendition of the latest revision is
                     // recorded.
+                    if (document.DefaultRenditionOfLatestRevision.Pages.Count == 0) return;
                     page = document.DefaultRenditionOfLatestRevision.Pages[0];
                 }
 
