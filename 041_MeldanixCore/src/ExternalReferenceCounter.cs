@@ -570,15 +570,18 @@ namespace Meldanix.Core
             // Reuses the COM object already pooled for this group; a new instance is created only
             // on first use. Each call adds one reference that the caller must match with
             // ReleaseObject.
-            IOBAPI api = findObject(documentTypeGroupID);
-            if (api == null)
+            lock (_syncLock)
             {
-                api = this.coCreateInstance(progId) as OBAPILib.IOBAPI;
+                IOBAPI api = findObject(documentTypeGroupID);
                 if (api == null)
-                    throw new System.InvalidOperationException("Failed to create object: " + progId);
+                {
+                    api = this.coCreateInstance(progId) as OBAPILib.IOBAPI;
+                    if (api == null)
+                        throw new System.InvalidOperationException("Failed to create object: " + progId);
+                }
+                this.AddRefObject(documentTypeGroupID, api);
+                return api;
             }
-            this.AddRefObject(documentTypeGroupID, api);
-            return api;
         }
 
         /// <summary>
@@ -743,8 +746,7 @@ namespace Meldanix.Core
         }
 
         /// <summary>
-        /// Reads the dictionary without taking the lock, so it can race with a concurrent add or
-        /// release.
+        /// Reads the dictionary without taking the lock itself; the caller must hold _syncLock.
         /// </summary>
         private OBAPILib.IOBAPI findObject(long documentTypeGroupID)
         {
