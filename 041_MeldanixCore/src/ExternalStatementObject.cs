@@ -30,6 +30,7 @@ namespace Meldanix.Core
             ObjectID = string.Empty;
             ContinuationRule = string.Empty;
             ObjectType = objectType.Invalid;
+            Document = document;
             FieldList = new StatementFieldList(this, document);
         }
 
@@ -176,7 +177,7 @@ namespace Meldanix.Core
                             // The search restarts one past the insertion point, so a '[' inside
                             // the inserted value is skipped only when it sits at that first
                             // position. Any later '[' is treated as another token.
-                            chkix = check.IndexOf('[', chkix + 1);
+                            chkix = check.IndexOf('[', Math.Min(chkix + 1, check.Length));
                         }
 
                         bool boolRes = false;
@@ -1345,10 +1346,10 @@ namespace Meldanix.Core
                             switch (index)
                             {
                                 case 1:
-                                    // charpos adds up the trimmed part lengths only. Commas and
-                                    // spaces are not counted, so the Substring below starts
-                                    // earlier than the true offset of the remaining codes.
-                                    charpos += temp.Length;
+                                    // charpos adds up the raw part lengths and the commas between
+                                    // them, so the Substring below starts at the comma that
+                                    // follows the sixth part.
+                                    charpos += token2.Length + 1;
 
                                     if (temp.ToUpper().CompareTo("DEBIT") == 0)
                                     {
@@ -1358,31 +1359,31 @@ namespace Meldanix.Core
                                     break;
 
                                 case 2:
-                                    charpos += temp.Length;
+                                    charpos += token2.Length + 1;
                                     recordID = temp;
                                     break;
 
                                 case 3:
-                                    charpos += temp.Length;
+                                    charpos += token2.Length + 1;
                                     dateFld = temp;
                                     break;
 
                                 case 4:
-                                    charpos += temp.Length;
+                                    charpos += token2.Length + 1;
                                     amountFld = temp;
                                     break;
 
                                 case 5:
-                                    charpos += temp.Length;
+                                    charpos += token2.Length + 1;
                                     trancode = temp;
                                     break;
 
                                 case 6:
-                                    charpos += temp.Length;
+                                    charpos += token2.Length;
                                     // Keeps the remaining comma-separated codes as one string.
                                     // Initialize splits them again. This runs only when at least
-                                    // two more parts follow.
-                                    if (index < (rethTokens.Count() - 1))
+                                    // one more part follows.
+                                    if (index < rethTokens.Count())
                                     {
                                         temp += rawtoken.Substring(charpos);
                                     }
