@@ -74,11 +74,12 @@ namespace Meldanix.Core
               DataObjectList<externalsystem> externalSystems =
                 SystemDataAccessRegistry.Instance.GetService().Create(_dataSourceName).GetExternalSystems();
 
-              // The list is assigned before it is filled, so a thread taking the unlocked path
-              // during the loop can see a partly filled list.
-              _externalSystems = new ExternalSystemList(); // from DB Objects
+              // The list is filled before it is assigned, so a thread taking the unlocked path
+              // never sees a partly filled list.
+              ExternalSystemList systems = new ExternalSystemList(); // from DB Objects
               foreach (externalsystem es in externalSystems)
-                _externalSystems.Add(new ExternalSystem(_dataSourceName, es));
+                systems.Add(new ExternalSystem(_dataSourceName, es));
+              _externalSystems = systems;
             }
           }
         }
@@ -130,15 +131,15 @@ namespace Meldanix.Core
 
             // Outer key is the external system number, inner key is the document type number
             // (itemtypenum).
-            _externalKeywordTypes = new Dictionary<long, Dictionary<long, ExternalSystemKeywordTypeList>>();
+            Dictionary<long, Dictionary<long, ExternalSystemKeywordTypeList>> kwTypes = new Dictionary<long, Dictionary<long, ExternalSystemKeywordTypeList>>();
             KeywordTypeList keyTypes = KeywordType.GetKeywordTypes(_dataSourceName);
             foreach (keytypexextsystem xref in keyTypeXrefs)
             {
               Dictionary<long, ExternalSystemKeywordTypeList> extSysKeyTypes = null;
-              if (!_externalKeywordTypes.TryGetValue(xref.extsystemnum, out extSysKeyTypes))
+              if (!kwTypes.TryGetValue(xref.extsystemnum, out extSysKeyTypes))
               {
                 extSysKeyTypes = new Dictionary<long, ExternalSystemKeywordTypeList>();
-                _externalKeywordTypes.Add(xref.extsystemnum, extSysKeyTypes);
+                kwTypes.Add(xref.extsystemnum, extSysKeyTypes);
               }
               ExternalSystemKeywordTypeList extKeyTypeList = null;
               if (!extSysKeyTypes.TryGetValue(xref.itemtypenum, out extKeyTypeList))
@@ -153,6 +154,7 @@ namespace Meldanix.Core
               if (kt != null)
                 extKeyTypeList.Add(new ExternalSystemKeywordType(_dataSourceName, kt, xref));
             }
+            _externalKeywordTypes = kwTypes;
           }
         }
       }
@@ -180,8 +182,8 @@ namespace Meldanix.Core
       // Build the External System Document Types
       if (_externalDocumentTypes == null)
       {
-        // Same double-checked pattern as ExternalSystems; the dictionary is assigned before it is
-        // populated.
+        // Same double-checked pattern as ExternalSystems; the dictionary is populated before it is
+        // assigned.
         lock (this)
         {
           if (_externalDocumentTypes == null)
@@ -191,15 +193,15 @@ namespace Meldanix.Core
 
             // Keyed by external system number; a system appears here even if every one of its
             // document types was skipped.
-            _externalDocumentTypes = new Dictionary<long, ExternalSystemDocumentTypeList>();
+            Dictionary<long, ExternalSystemDocumentTypeList> docTypeDict = new Dictionary<long, ExternalSystemDocumentTypeList>();
             DocumentTypeList docTypes = DocumentType.GetDocumentTypes(_dataSourceName);
             foreach (doctypexextsystem xref in docTypeXrefs)
             {
               ExternalSystemDocumentTypeList dtList = null;
-              if (!_externalDocumentTypes.TryGetValue(xref.extsystemnum, out dtList))
+              if (!docTypeDict.TryGetValue(xref.extsystemnum, out dtList))
               {
                 dtList = new ExternalSystemDocumentTypeList();
-                _externalDocumentTypes.Add(xref.extsystemnum, dtList);
+                docTypeDict.Add(xref.extsystemnum, dtList);
               }
 
               // add the custom properties object
@@ -208,6 +210,7 @@ namespace Meldanix.Core
               if (dt != null)
                 dtList.Add(new ExternalSystemDocumentType(_dataSourceName, dt, xref));
             }
+            _externalDocumentTypes = docTypeDict;
           }
         }
       }
@@ -241,19 +244,20 @@ namespace Meldanix.Core
             DataObjectList<extsystemvalues> extSysValues =
               SystemDataAccessRegistry.Instance.GetService().Create(_dataSourceName).GetExternalSystemValues();
 
-            _externalSystemValues = new Dictionary<long, ExternalSystemValueList>();
+            Dictionary<long, ExternalSystemValueList> valuesDict = new Dictionary<long, ExternalSystemValueList>();
             foreach (extsystemvalues esv in extSysValues)
             {
               ExternalSystemValueList esvList = null;
-              if (!_externalSystemValues.TryGetValue(esv.extsystemnum, out esvList))
+              if (!valuesDict.TryGetValue(esv.extsystemnum, out esvList))
               {
                 esvList = new ExternalSystemValueList();
-                _externalSystemValues.Add(esv.extsystemnum, esvList);
+                valuesDict.Add(esv.extsystemnum, esvList);
               }
 
               // add the custom properties object
               esvList.Add(new ExternalSystemValue(_dataSourceName, esv));
             }
+            _externalSystemValues = valuesDict;
           }
         }
       }
