@@ -64,12 +64,13 @@ namespace Meldanix.Core
               return (T)Convert.ChangeType(v, t);
             }
             break;
-          // Int16 parses as int, so a value such as 40000 passes TryParse but ChangeType then
-          // throws OverflowException.
+          // Int16 parses as int, so a value such as 40000 passes TryParse and is then range
+          // checked, falling back to defaultValue.
           case TypeCode.Int16:
           case TypeCode.Int32:
             int i;
-            if (int.TryParse(value, out i))
+            if (int.TryParse(value, out i)
+              && (t != typeof(short) || (i >= short.MinValue && i <= short.MaxValue)))
             {
               return (T)Convert.ChangeType(i, t);
             }
