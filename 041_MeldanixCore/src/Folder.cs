@@ -1940,9 +1940,9 @@ namespace Meldanix.Core
 				case FolderManagedStatus.Open:
 				case FolderManagedStatus.Declared:
 					// Moving to Open or Declared drops document locks only when the current
-					// underlying status is Open. For a folder that has never been stored, nothing
+					// underlying status is not Open. For a folder that has never been stored, nothing
 					// is dropped.
-					if ((FolderManagedStatus & ~FolderManagedStatus.OnHold) == FolderManagedStatus.Open && !IsNew)
+					if ((FolderManagedStatus & ~FolderManagedStatus.OnHold) != FolderManagedStatus.Open && !IsNew)
 					{
                         RecordsDataAccessRegistry.Instance.GetService().Create(this.Session.DataSourceName).DropDocumentLocksForFolder(ID);
                     }
@@ -2401,7 +2401,7 @@ namespace Meldanix.Core
 
         bool IWorkItem.IsActive => dataObject.status == (long)FolderStatus.Active;
 
-        bool IWorkItem.IsAvailable => !((IWorkItem)this).IsActive;
+        bool IWorkItem.IsAvailable => ((IWorkItem)this).IsActive;
 
         bool IWorkItemWithKeywords.IsKeywordsReadOnly 
             => IsManaged 
@@ -2636,7 +2636,7 @@ namespace Meldanix.Core
                     val = AutoNameUtility.HandleRealTimeDates(options.RealTimeOption, FolderCreateDate);
                     break;
                 case "<D2":
-                    val = AutoNameUtility.HandleRealTimeDates(options.RealTimeOption, FolderCreateDate);
+                    val = AutoNameUtility.HandleRealTimeDates(options.RealTimeOption, FolderModifiedDate);
                     break;
                 case "<D3": // Real-time folder date range start date.
                     val = AutoNameUtility.HandleRealTimeDates(options.RealTimeOption, StartDate);
