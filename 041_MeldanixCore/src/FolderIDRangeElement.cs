@@ -137,23 +137,19 @@ namespace Meldanix.Core
         }
 
         /// <summary>
-        /// Only checks that each range here is in the other list, so an element with extra ranges,
-        /// or an empty element against any other, counts as equal.
+        /// Equal when both elements hold the same ranges in the same order.
         /// </summary>
         public bool Equals(FolderIDRangeElement other)
         {
-            foreach (var thisDT in this._list)
+            if (this._list.Count != other._list.Count)
             {
-                bool found = false;
-				foreach (var otherDT in other._list)
-                {
-					if (thisDT.startID == otherDT.startID && thisDT.endID == otherDT.endID)
-                    {
-                        found = true;
-                        break;
-                    }
-                }
-                if (!found)
+                return false;
+            }
+            for (int i = 0; i < this._list.Count; i++)
+            {
+                var thisDT = this._list[i];
+				var otherDT = other._list[i];
+				if (thisDT.startID != otherDT.startID || thisDT.endID != otherDT.endID)
                 {
                     return false;
                 }
