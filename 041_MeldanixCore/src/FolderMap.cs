@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Threading;
 using Meldanix.Types;
 
 namespace Meldanix.Core
@@ -13,7 +14,7 @@ namespace Meldanix.Core
 	{
 		private static SessionLoader<FolderMap> _folderMapLoader = new SessionLoader<FolderMap>(createFolderMap);
 		private Session _session;
-		private bool _validating;
+		private readonly ThreadLocal<bool> _validating = new ThreadLocal<bool>();
 
 		private ConcurrentDictionary<long, List<Func<bool>>> _workflowsecurityclearancemap =
 			new ConcurrentDictionary<long, List<Func<bool>>>();
@@ -62,11 +63,11 @@ namespace Meldanix.Core
 				{
 					// A callback that itself asks for clearance re-enters here. It gets true at
 					// once instead of recursing without end.
-					if(_validating)
+					if(_validating.Value)
 						return true; //Attempts to validate a validation
 					try
 					{
-						_validating = true;
+						_validating.Value = true;
 						if (validateFunctionPair == null || validateFunctionPair.Invoke())
 						{
 							hasSecurityClearance = true;
@@ -78,7 +79,7 @@ namespace Meldanix.Core
 					}
 					finally
 					{
-						_validating = false;
+						_validating.Value = false;
 					}
 				}
 
