@@ -227,12 +227,17 @@ namespace Meldanix.Core
         public override object Clone()
         {
 	        var clone = MemberwiseClone() as FolderQueryElement;
-            // Throws if the folder type or keyword type list is null, so both must be set before
-            // cloning.
-            clone._folderTypes = new List<IKeywordTypeContainer>();
-            clone._folderTypes.AddRange(_folderTypes);
-            clone._keywordTypes = new KeywordTypeList();
-            clone._keywordTypes.AddRange(_keywordTypes);
+            // A folder type or keyword type list that is null stays null in the clone.
+            if (_folderTypes != null)
+            {
+                clone._folderTypes = new List<IKeywordTypeContainer>();
+                clone._folderTypes.AddRange(_folderTypes);
+            }
+            if (_keywordTypes != null)
+            {
+                clone._keywordTypes = new KeywordTypeList();
+                clone._keywordTypes.AddRange(_keywordTypes);
+            }
             clone._applyUserGroupFolderTypePrivileges = _applyUserGroupFolderTypePrivileges;
             clone._startDate = _startDate;
             clone._endDate = _endDate;
