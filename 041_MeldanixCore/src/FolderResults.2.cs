@@ -906,7 +906,8 @@ namespace Meldanix.Core
         public override void Clear()
         {
             base.Clear();
-            // The managed-status element is not reset here, unlike the other cached elements.
+            // The managed-status element is reset here, like the other cached elements.
+            _folderManagedStatusElement = null;
             _folderNameElement = null;
             _dateRangeElement = null;
             _rangeElement = null;
