@@ -1746,8 +1746,8 @@ namespace Meldanix.Core
 
             HashSet<Int64> keyRelations;
 
-            // Uses double-checked lookup per child type. The dictionary is read outside the lock
-            // while another thread may be adding to it under the lock.
+            // Uses double-checked lookup per child type. Additions replace the dictionary with a
+            // new copy under the lock, so a read outside the lock always sees a complete dictionary.
             if (!_dynamicFolderTypeKeyTypeRelations.TryGetValue(childFolderType.ID, out keyRelations))
             {
                 lock (_lock)
@@ -1755,7 +1755,9 @@ namespace Meldanix.Core
                     if (!_dynamicFolderTypeKeyTypeRelations.TryGetValue(childFolderType.ID, out keyRelations))
                     {
                         keyRelations = DynamicFolderContentInfo.GetDynamicFolderTypeKeywordRelationsForFolderType(DataSourceName, this, childFolderType);
-                        _dynamicFolderTypeKeyTypeRelations.Add(childFolderType.ID, keyRelations);
+                        var relations = new Dictionary<Int64, HashSet<long>>(_dynamicFolderTypeKeyTypeRelations);
+                        relations.Add(childFolderType.ID, keyRelations);
+                        Interlocked.Exchange(ref _dynamicFolderTypeKeyTypeRelations, relations);
                     }
                 }
             }
@@ -1786,7 +1788,9 @@ namespace Meldanix.Core
                     if (!_dynamicItemTypeKeyTypeRelations.TryGetValue(itemTypeNum, out keyRelations))
                     {
                         keyRelations = DynamicDocumentContentInfo.GetDynamicFolderTypeKeywordRelationsForItem(DataSourceName, this.ID, itemTypeNum);
-                        _dynamicItemTypeKeyTypeRelations.Add(itemTypeNum, keyRelations);
+                        var relations = new Dictionary<Int64, HashSet<long>>(_dynamicItemTypeKeyTypeRelations);
+                        relations.Add(itemTypeNum, keyRelations);
+                        Interlocked.Exchange(ref _dynamicItemTypeKeyTypeRelations, relations);
                     }
                 }
             }
