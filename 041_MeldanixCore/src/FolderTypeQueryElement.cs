@@ -133,7 +133,8 @@ namespace Meldanix.Core
           {
             if (this.FolderTypeSequence)
             {
-              queryState.Builder.Append(".seqnum");
+              queryState.Builder.Append(this.Alias).Append(".seqnum");
+              return true;
             }
           }
           break;
