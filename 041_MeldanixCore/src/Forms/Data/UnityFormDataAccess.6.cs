@@ -1029,7 +1029,7 @@ namespace Meldanix.Core.Forms.Data
                             .Column(ufformrev.Columns.REVISIONTYPE).NotEquals.ConstantValue(1L)
                             .Or
                             .BeginScope
-                                .Column(ufformrev.Columns.REVISIONTYPE).Equals.ConstantValue(0L)
+                                .Column(ufformrev.Columns.REVISIONTYPE).Equals.ConstantValue(1L)
                                     .And.Column(ufform.Columns.FLAGS).HasFlagSet.ConstantValue(16L)
                                     .And.Column(ufform.Columns.MAXREVNUM).LessThan.Column(ufformrev.Columns.FORMREVNUM)
                             .EndScope
