@@ -661,8 +661,8 @@ namespace Meldanix.Core.Forms
         /// <remarks>OBESpecification</remarks>
         public override bool IsXml
         {
-            // Unlike IsHtml and IsStaticHtml, this does not check Page for null first.
-            get { return Page.IsXml; }
+            // Like IsHtml and IsStaticHtml, this checks Page for null first.
+            get { return Page != null && Page.IsXml; }
         }
 
         /// <summary>
