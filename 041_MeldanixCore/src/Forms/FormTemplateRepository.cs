@@ -36,6 +36,7 @@ namespace Meldanix.Core.Forms
         private bool isDummyKeySetData;
         private SystemProperties _systemProperties;
         private IList<long> _queues;
+        private DataSourceIdentifier _queuesFormIdentifier;
 
         public FormTemplateRepository(Session session) : base(session)
         {
@@ -132,8 +133,9 @@ namespace Meldanix.Core.Forms
                 return new List<KeysetResult>();
             }
 
-            KeysetDataResults keysetData = keyset.FindData(_session, primaryValue);
             var results = new List<KeysetResult>();
+            using (KeysetDataResults keysetData = keyset.FindData(_session, primaryValue))
+            {
             foreach (KeysetData data in keysetData)
             {
                 var result = new KeysetResult();
@@ -159,6 +161,7 @@ namespace Meldanix.Core.Forms
                     }
                 }
                 results.Add(result);
+            }
             }
 
             if (results.Count == 0)
@@ -922,16 +925,17 @@ namespace Meldanix.Core.Forms
         }
 
         /// <summary>
-        /// The queue list is fetched on the first call and reused for this repository instance.
-        /// Later calls return it unchanged, and the method always reports true.
+        /// The queue list is fetched on the first call and reused while the same form is requested.
+        /// A different form fetches its own list, and the method always reports true.
         /// </summary>
         public bool TryGetQueuesForForm(DataSourceIdentifier formIdentifier, out IList<long> queues)
         {
             bool found = true;
-            if (_queues == null)
+            if (_queues == null || !object.Equals(_queuesFormIdentifier, formIdentifier))
             {
                 var dao = new UnityFormDataAccess(_session.DataSourceName);
                 _queues = dao.GetWorkflowQueuesForForm(formIdentifier);
+                _queuesFormIdentifier = formIdentifier;
             }
             queues = _queues;
             return found;
@@ -1087,16 +1091,17 @@ namespace Meldanix.Core.Forms
                     if (submittedHash != null && computedHash != null && EnumerableUtils.HasItems(computedHash) && computedHash.Length == submittedHash.Length)
                     {
                         isValid = true;
-                        // Assumes a match, then clears it at the first differing byte and logs the
-                        // submitted URL string.
+                        // Assumes a match, compares every byte, then clears it if any byte differs
+                        // and logs the submitted URL string.
+                        int difference = 0;
                         for (int i = 0; i < computedHash.Length; i++)
                         {
-                            if (computedHash[i] != submittedHash[i])
-                            {
-                                isValid = false;
-                                Meldanix.Logging.ErrorViewerWriter.WriteMessage("Form failed integration validation. The submitted values (\"" + URLString + "\") do not match the original, pre-populated values that the form started with.");
-                                break;
-                            }
+                            difference |= computedHash[i] ^ submittedHash[i];
+                        }
+                        if (difference != 0)
+                        {
+                            isValid = false;
+                            Meldanix.Logging.ErrorViewerWriter.WriteMessage("Form failed integration validation. The submitted values (\"" + URLString + "\") do not match the original, pre-populated values that the form started with.");
                         }
                     }
                 }
