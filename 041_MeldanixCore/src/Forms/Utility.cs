@@ -599,7 +599,7 @@ namespace Meldanix.Core.Forms
                 {
                     Meldanix.Common.Core.UnityForms.TemporaryAttachmentFile tempFile;
                     if ((attachments == null && attachedFile.ID != null) ||
-                             !attachments.TryGetAttachment(attachedFile.ID, out tempFile))
+                             (attachments != null && !attachments.TryGetAttachment(attachedFile.ID, out tempFile)))
                     {
                         // Each missing file adds one broken rule, so the caller sees every missing
                         // attachment, not just the first.
