@@ -51,11 +51,11 @@ namespace Meldanix.Core.GIS.Data
             this.KeyOperator = Enum<KeywordOperator>.Parse(attrMapping.KeywordOperator);
             KeywordRelation keyRel = Enum<KeywordRelation>.Parse(attrMapping.KeywordRelation);
 
-            // A relation of None is stored as And, the reverse of ConvertCommon, which reports
+            // A relation of None is stored as And_NotWhenAlone, the reverse of ConvertCommon, which reports
             // And_NotWhenAlone as None.
             if (keyRel == KeywordRelation.None)
             {
-                keyRel = KeywordRelation.And;
+                keyRel = KeywordRelation.And_NotWhenAlone;
             }
 
             this.KeyRelation = keyRel;
