@@ -356,10 +356,13 @@ namespace Meldanix.Core.GIS.Data
         }
         public GisEsriFeatureLayerFld(GISMapLayerFieldsJson fld)
         {
-            // An unrecognised type name leaves the field typed as esriFieldTypeSmallInteger rather
-            // than String, because a failed TryParse sets its out value to default (0).
+            // An unrecognised type name leaves the field typed as String; a failed TryParse sets
+            // its out value to default (0), so the String type is restored afterwards.
             FieldTypes fType = FieldTypes.esriFieldTypeString;
-            System.Enum.TryParse(fld.type, out fType);
+            if (!System.Enum.TryParse(fld.type, out fType))
+            {
+                fType = FieldTypes.esriFieldTypeString;
+            }
 
             this.gisesrifeaturelayrtype = fType;
             this.gisesrilayrfldname = fld.name;
