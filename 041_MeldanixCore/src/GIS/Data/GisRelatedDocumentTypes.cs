@@ -56,8 +56,8 @@ namespace Meldanix.Core.GIS.Data
             var relDocType = relDT.DocumentTypeId > 0 ? DocumentType.GetDocumentTypes(session.DataSourceName).Find(relDT.DocumentTypeId) : DocumentType.GetDocumentTypes(session.DataSourceName).Find(relDT.DocumentTypeName);
             try
             {
-                // When the type is not found the exception is caught and only logged, so the next
-                // statement dereferences a null relDocType.
+                // When the type is not found the exception is caught and only logged, and the ID
+                // the model gives is kept.
                 Guard.VerifyArgumentNotNull(relDocType, nameof(relDT.DocumentTypeName), $"Document type ({relDT.DocumentTypeId}) '{relDT.DocumentTypeName}' is invalid.");
             }
             catch (ArgumentNullException ae)
@@ -65,7 +65,7 @@ namespace Meldanix.Core.GIS.Data
                 GisConfiguredLayer.LogInValidTypeException(ae, relDT.DocumentTypeId, "DocumentType");
             }
 
-            this.DocumentTypeId = relDocType.ID;
+            this.DocumentTypeId = relDocType != null ? relDocType.ID : relDT.DocumentTypeId;
             this.Attributes = new GisAttributeMappingList();
             var accuracy = relDT.RangeBuffer;
             // Exactly one precision bit is set, or none for None or any unrecognised value; every
