@@ -97,10 +97,10 @@ namespace Meldanix.Core.GIS.Data
         {
             string className = "";
             GisConfiguredLayerDataAccess da = new GisConfiguredLayerDataAccess(session);
-            // The class must still exist; a missing class leaves retClass null and the display
-            // name lookup throws.
+            // A missing class leaves retClass null and the class name empty.
             Schema.rmclass retClass = da.GetClass(this.ClassId);
-            className = retClass.classdisplayname;
+            if (retClass != null)
+                className = retClass.classdisplayname;
 
             return new GIS.RelatedWorkviewClass
             {
