@@ -193,7 +193,9 @@ namespace Meldanix.Core.GIS.ESRI.QueryElements
         }
         public bool Equals(StaticLinkedQueryElement other)
         {
-            return Equals(other);
+            return object.Equals(_session, other._session)
+                && System.Linq.Enumerable.SequenceEqual(_layerIdAndObjectId, other._layerIdAndObjectId)
+                && System.Linq.Enumerable.SequenceEqual(_layerIdAndStaticLinkAttr, other._layerIdAndStaticLinkAttr);
         }
     }
 }
