@@ -173,7 +173,7 @@ namespace Meldanix.Core
                 // All four corners are rotated because after a turn the original top-left corner
                 // is no longer the top-left one. This rotates the shared position objects in
                 // place, so this.point is moved as well.
-                return new PointSizeRect(new FourPointRect(this).rotateInRectangle(within,by));
+                return new PointSizeRect(new FourPointRect(this).rotateInRectangle(within,by)).normalize();
             }
 
 
