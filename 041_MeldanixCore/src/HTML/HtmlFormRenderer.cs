@@ -912,7 +912,7 @@ namespace Meldanix.Core.HTML
                 {
                     element.SetAttributeValue("checked", "true");
                 }
-                else if (element.GetAttributeValue("checked", false))
+                else if (element.Attributes["checked"] != null)
                 {
                     element.Attributes["checked"].Remove();
                 }
@@ -969,8 +969,7 @@ namespace Meldanix.Core.HTML
                     continue;
                 }
 
-                bool multiselect = string.Equals(element.GetAttributeValue("multiple", string.Empty),
-                                                 "multiple", StringComparison.OrdinalIgnoreCase);
+                bool multiselect = element.Attributes["multiple"] != null;
                 string elemName = element.GetAttributeValue("name", string.Empty);
 
                 bool foundMatch = false;
@@ -1795,8 +1794,8 @@ key.StartsWith("OBBTN_CQ", StringComparison.OrdinalIgnoreCase))
                             valueOption.SetAttributeValue("value", kw.GetNormalizedString());
                         }
 
-                        valueOption.InnerHtml = HTMLUtil.GetFormDisplayString(stripCurrencySymbols,
-                                                                              CultureInfo.CurrentCulture, kw);
+                        valueOption.InnerHtml = HtmlAgilityPack.HtmlDocument.HtmlEncode(
+                            HTMLUtil.GetFormDisplayString(stripCurrencySymbols, CultureInfo.CurrentCulture, kw));
                         element.ChildNodes.Add(valueOption);
                     }
                 }
