@@ -69,7 +69,7 @@ namespace Meldanix.Core.HTML {
 			_Document = new HTMLDocument( stream, Encoding.UTF8 );
 			// The search range is the body node selected from the document node, so text in the
 			// head is never searched.
-			_range = _Document.Document.DocumentNode.SelectSingleNode("body");
+			_range = _Document.Document.DocumentNode.SelectSingleNode("//body");
 		}
 
 		/// <summary>
@@ -114,8 +114,8 @@ namespace Meldanix.Core.HTML {
 		}
 
 		public bool MoveNext() {
-			// Moving on depends only on whether the body contains the text.
-			return GetNextHit() != null;
+			// The body yields at most one hit, so moving on succeeds only before it has been found.
+			return _current == null && GetNextHit() != null;
 		}
 
 		public void Reset() {
