@@ -539,7 +539,7 @@ namespace Meldanix.Core
                     cachedData.RootContainerID = cachedData.DocumentID;
                 }
                 cachedData.DocumentID = -1;
-                cachedData.SpecialCachedKeywords.DocTypeChangeKeywords = null;
+                cachedData.SpecialCachedKeywords.DocTypeChangeKeywords = new DTChangeKeywordRecords();
                 copiedDataKey = Guid.NewGuid().ToString();
                 insertOrUpdateRestrictedKeywordDataCache(copiedDataKey, cachedData);
             }
