@@ -263,7 +263,7 @@ namespace Meldanix.Core.HostedSigning.Services
                 {
                     _service.SendOnBehalfOfEmail = _sendOnBehalfOfEmail;
                 }
-                if (_overrideUrl != String.Empty)
+                if (!string.IsNullOrEmpty(_overrideUrl))
                 {
                     _service.Url = _overrideUrl;
                 }
@@ -297,7 +297,7 @@ namespace Meldanix.Core.HostedSigning.Services
                 {
                     _service.SendOnBehalfOfEmail = _sendOnBehalfOfEmail;
                 }
-                if (_overrideUrl != String.Empty)
+                if (!string.IsNullOrEmpty(_overrideUrl))
                 {
                     _service.Url = _overrideUrl;
                 }
@@ -359,7 +359,7 @@ namespace Meldanix.Core.HostedSigning.Services
                 {
                     _service.SendOnBehalfOfEmail = _sendOnBehalfOfEmail;
                 }
-                if (_overrideUrl != String.Empty)
+                if (!string.IsNullOrEmpty(_overrideUrl))
                 {
                     _service.Url = _overrideUrl;
                 }
@@ -389,7 +389,7 @@ namespace Meldanix.Core.HostedSigning.Services
                 {
                     _service.SendOnBehalfOfEmail = _sendOnBehalfOfEmail;
                 }
-                if (_overrideUrl != String.Empty)
+                if (!string.IsNullOrEmpty(_overrideUrl))
                 {
                     _service.Url = _overrideUrl;
                 }
@@ -472,7 +472,7 @@ namespace Meldanix.Core.HostedSigning.Services
                 {
                     _service.SendOnBehalfOfEmail = _sendOnBehalfOfEmail;
                 }
-                if (_overrideUrl != String.Empty)
+                if (!string.IsNullOrEmpty(_overrideUrl))
                 {
                     _service.Url = _overrideUrl;
                 }
@@ -513,7 +513,7 @@ namespace Meldanix.Core.HostedSigning.Services
                 _service.Password = _password;
                 _service.IntegratorKey = IntegratorKey;
                 // Unlike most calls, this one never sets the send-on-behalf address.
-                if (_overrideUrl != string.Empty)
+                if (!string.IsNullOrEmpty(_overrideUrl))
                 {
                     _service.Url = _overrideUrl;
                 }
@@ -568,7 +568,7 @@ namespace Meldanix.Core.HostedSigning.Services
                 {
                     _service.SendOnBehalfOfEmail = _sendOnBehalfOfEmail;
                 }
-                if (_overrideUrl != String.Empty)
+                if (!string.IsNullOrEmpty(_overrideUrl))
                 {
                     _service.Url = _overrideUrl;
                 }
@@ -624,7 +624,7 @@ namespace Meldanix.Core.HostedSigning.Services
                 {
                     _service.SendOnBehalfOfEmail = _sendOnBehalfOfEmail;
                 }
-                if (_overrideUrl != string.Empty)
+                if (!string.IsNullOrEmpty(_overrideUrl))
                 {
                     _service.Url = _overrideUrl;
                 }
