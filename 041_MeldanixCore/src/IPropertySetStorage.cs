@@ -17,10 +17,13 @@ namespace Meldanix.Core
         /// themselves.
         /// </summary>
         [PreserveSig]
-        long Create([In][MarshalAs(UnmanagedType.Struct)] ref Guid rfmtid, [In] IntPtr pclsid, [In] long grfFlags, [In] long grfMode, ref IPropertyStorage propertyStorage);
+        int Create([In][MarshalAs(UnmanagedType.Struct)] ref Guid rfmtid, [In] IntPtr pclsid, [In] uint grfFlags, [In] uint grfMode, ref IPropertyStorage propertyStorage);
 
         [PreserveSig]
-        long Open([In][MarshalAs(UnmanagedType.Struct)] ref Guid rfmtid, [In] long grfMode, [Out] IPropertyStorage propertyStorage);
+        int Open([In][MarshalAs(UnmanagedType.Struct)] ref Guid rfmtid, [In] uint grfMode, out IPropertyStorage propertyStorage);
+
+        [PreserveSig]
+        int Delete([In][MarshalAs(UnmanagedType.Struct)] ref Guid rfmtid);
 
         [PreserveSig]
         long Enum([MarshalAs(UnmanagedType.Interface)] out IEnumSTATPROPSETSTG propSetStg);
@@ -34,7 +37,7 @@ namespace Meldanix.Core
     internal struct PropSpec
     {
         [FieldOffset(0)]
-        public long ulKind;
+        public uint ulKind;
 
         [FieldOffset(4)]
         public IntPtr Name_Or_ID;
