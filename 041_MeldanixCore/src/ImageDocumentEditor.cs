@@ -459,9 +459,9 @@ namespace Meldanix.Core
                 throw new InvalidOperationException("Cannot store image document with 0 pages.");
             }
 
-            // Every storage action requires a multipage image file type here, so the later check
-            // in NewRendition never throws.
-            if (this._dsp.SystemProperties.FileType.DisplayType != DisplayType.MultipageImageFile)
+            // Every storage action requires a multipage image or Image Rendered PDF file type here.
+            if (this._dsp.SystemProperties.FileType.DisplayType != DisplayType.MultipageImageFile
+                && this._dsp.SystemProperties.FileType.DisplayType != DisplayType.ImageRenderedPDF)
             {
                 throw new ArgumentException("DocumentStorageProperties.SystemProperties.FileType must be set to image display type when executing the ImageDocumentEditor");
             }
