@@ -472,6 +472,11 @@ namespace Meldanix.Core
 
                 IDocumentPageContext docPage;
                 long physicalPageNumber = _renditionContext.DetermineDocumentPageAndPhysicalPageNumber(pageProperties, _sessionContext, out docPage);
+                if (docPage == null)
+                {
+                    // No page context means the page does not exist, so no transform is set.
+                    return;
+                }
 
                 // DPI and size are filled in first, because both scaling paths read them.
                 updateDocumentPageInformationIfNecessary(_sessionContext, _renditionContext, docPage, null, false, 0, physicalPageNumber);
