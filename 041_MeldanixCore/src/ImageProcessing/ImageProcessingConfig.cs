@@ -124,7 +124,7 @@ namespace Meldanix.Core.ImageProcessing
                         case ImageEnhancementType.AutoDeskew:
                             return new AutoDeskewConfiguration();
 
-                        case ImageEnhancementType.AutoCrop:
+                        case ImageEnhancementType.AutoCropBorders:
                             return new AutoCropBordersConfiguration()
                             {
                                 MarginInPixels = Convert.ToInt32(Convert.ToDouble(ProcessConfig, CultureInfo.InvariantCulture))
@@ -148,7 +148,7 @@ namespace Meldanix.Core.ImageProcessing
                                 QualityFactor = Convert.ToInt32(Convert.ToDouble(ProcessConfig, CultureInfo.InvariantCulture))
                             };
 
-                        case ImageEnhancementType.ContrastBrightness:
+                        case ImageEnhancementType.AdjustContrast:
                             // Expects "contrast,brightness"; a missing second value throws
                             // IndexOutOfRangeException.
                             string[] enhanceCfgStrings1 = ProcessConfig.Split(new char[] { ',' });
@@ -176,7 +176,7 @@ namespace Meldanix.Core.ImageProcessing
                         FileSizeThreshold = ExtraInfo
                     };
 
-                case DBImageProcessorType.ConvertToImageFile:
+                case DBImageProcessorType.ConvertToImage:
                     return new ConvertToImageConfiguration()
                     {
                         PdfOnly = FlagUtility.IsFlagSet<ConvertToImageFlags>(Flags, ConvertToImageFlags.PdfOnly),
@@ -184,7 +184,7 @@ namespace Meldanix.Core.ImageProcessing
                         ForceBitonal = FlagUtility.IsFlagSet<ConvertToImageFlags>(Flags, ConvertToImageFlags.ForceBitonal)
                     };
 
-                case DBImageProcessorType.BatchSplitDocumentLevel:
+                case DBImageProcessorType.BatchSplitter:
                     BatchSplitterConfiguration batchSplitterConfig = new BatchSplitterConfiguration();
                     // Flags is compared as a whole value here, not tested as bits, so any
                     // combination other than 0 or 1 is rejected.
@@ -208,7 +208,7 @@ namespace Meldanix.Core.ImageProcessing
                 case DBImageProcessorType.AutoDetectOrientation:
                     return new AutoDetectOrientationConfiguration();
 
-                case DBImageProcessorType.ConvertToMultiPageTiffPerPage:
+                case DBImageProcessorType.ConvertToTiffPerPage:
                     return new ConvertToTiffPerPageConfiguration();
 
                 case DBImageProcessorType.ConvertToMultiPageTiff:
@@ -217,7 +217,7 @@ namespace Meldanix.Core.ImageProcessing
                 case DBImageProcessorType.CombineImageDocuments:
                     return new CombineImageDocumentsConfiguration();
 
-                case DBImageProcessorType.BurstDocumentsToSinglePages:
+                case DBImageProcessorType.BurstToSinglePages:
                     return new BurstDocumentsToSinglePagesConfiguration();
 
                 default:
