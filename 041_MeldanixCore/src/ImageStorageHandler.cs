@@ -151,16 +151,17 @@ namespace Meldanix.Core
 					for (long i = 0; i < numPages; i++)
 					{
 
-						// Every frame reuses the source page's storage location and physical page;
-						// no data is copied.
+						// Every frame reuses the source page's storage location, with frame i at
+						// physical page offset i; no data is copied.
 						DocumentPage destPage = CoreDocumentPage.Create(
 							_session, 0, currentPage.Size, currentPage.DiskgroupID,
-							currentPage.LogicalPlatterID, currentPage.PhysicalPage,
+							currentPage.LogicalPlatterID, currentPage.PhysicalPage + i,
 							currentPage.RelativePath, currentPage.BatchID, pageCreationFlags, docFileType, currentPage.TextEncoding);
 
 						getImageData(props, count, pd, numPages, i, destPage);
 						destinationPages.Add(destPage);
 					}
+					pd.Dispose();
 				}
 				return destinationPages;
 			}
