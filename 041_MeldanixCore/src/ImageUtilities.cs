@@ -111,6 +111,7 @@ namespace Meldanix.Core
                 case ImageRenderingStrategy.GrayscaleImageAsG4Tiff:
                 case ImageRenderingStrategy.DetermineImageTypeForClient:
                 case ImageRenderingStrategy.ColorImageAsPngTiff:
+                case ImageRenderingStrategy.ColorImageAsJpegTiff:
                 case ImageRenderingStrategy.ColorImageAsJpeg:
                 case ImageRenderingStrategy.DetermineImageTypeForWeb:
                     {
