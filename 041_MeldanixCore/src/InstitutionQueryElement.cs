@@ -153,11 +153,13 @@ namespace Meldanix.Core
 		}
 
 		/// <summary>
-		/// Compares value, operator and relation; only checks that entries here appear in the other
-		/// element.
+		/// Compares value, operator and relation; checks that both elements hold the same number of
+		/// entries and that entries here appear in the other element.
 		/// </summary>
 		public bool Equals(InstitutionQueryElement other)
 		{
+            if (this._institutionKeywords.Count != other._institutionKeywords.Count)
+                return false;
             foreach (QueryKeyword keyword in this._institutionKeywords)
 			{
                 bool found = false;
