@@ -714,9 +714,10 @@ namespace Meldanix.Core
             long? institutionID
             )
         {
-            // This dereferences PrimaryKeywordType, which is null when the keyset has no keyword
-            // types. An empty or null value gives empty results.
-            Keyword keyword = PrimaryKeywordType.CreateKeyword((ISession)session);
+            // PrimaryKeywordType is null when the keyset has no keyword types; that, or an empty
+            // or null value, gives empty results.
+            KeywordType primaryType = PrimaryKeywordType;
+            Keyword keyword = primaryType == null ? null : primaryType.CreateKeyword((ISession)session);
             if (keyword == null || string.IsNullOrEmpty(value))
             {
                 return new KeysetDataResults();
