@@ -168,7 +168,7 @@ namespace Meldanix.Core
         }
 
         /// <summary>
-        /// Unlike the other readers, rows here are not passed through the retrieval security check.
+        /// As with the other readers, rows the session may not retrieve are skipped.
         /// </summary>
         public override bool MoveNext()
         {
@@ -177,7 +177,7 @@ namespace Meldanix.Core
                 return false;
             }
             
-            if (_reader.Read())
+            while (_reader.Read())
             {
                 // The new row already has one placeholder per keyword type; values read below are
                 // appended after them rather than replacing them.
@@ -195,7 +195,10 @@ namespace Meldanix.Core
                 }
 
                 this.Current = kData;
-                return true;
+                if (SecurityManager.GetSecurityManager(_session).CheckRetrievalKeywordsOnKeysetData(Current, true))
+                {
+                    return true;
+                }
             }
             
             return false;
