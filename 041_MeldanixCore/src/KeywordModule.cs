@@ -643,8 +643,9 @@ namespace Meldanix.Core
 
         public void ThrowIfNoModifyKeywordsPermissionForFolder(long FolderID)
         {
-            // The ID is passed where a folder type ID is expected by the privilege lookup.
-            bool hasModifyKwPermission = Meldanix.Core.User.GetFolderTypePrivileges(_session, Meldanix.Foldering.FolderPrivilege.CanModifyKeywords, FolderID);
+            // The privilege lookup expects the folder's type ID, so the folder is resolved first.
+            IFolder folder = Folder.FromID(_session, FolderID) ?? throw new FolderNotFoundException(String.Format("Folder ID {0} was not found.", FolderID));
+            bool hasModifyKwPermission = Meldanix.Core.User.GetFolderTypePrivileges(_session, Meldanix.Foldering.FolderPrivilege.CanModifyKeywords, folder.FolderType.ID);
             if (!hasModifyKwPermission)
             {
                 throw new Exception("User does not have access to modify Keywords for the specified Folder.");
