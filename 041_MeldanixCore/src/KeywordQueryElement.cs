@@ -562,13 +562,13 @@ namespace Meldanix.Core
                 if (!queryKey.Keyword.KeywordType.IsEncrypted)
                 {
                     // When the value contains "*" or "?", it becomes a LIKE pattern plus an
-                    // optional escape character. Operators other than IsLike become NOT LIKE.
+                    // optional escape character. Operators other than IsLike and Equals become NOT LIKE.
                     if (keywordValue.Contains("*") || keywordValue.Contains("?"))
                     {
                         DatabaseProperties databaseProperties = OnBaseDatabase.GetOnBaseDatabaseProperties(session.DataSourceName);
                         DBUtils.GetLikeClauseFragments(databaseProperties, keywordValue, DBUtils.LikeClauseOptions.EscapeNothing, out wildcardValue, out escape);
 
-                        if (queryKey.Operator == KeywordOperator.IsLike)
+                        if (queryKey.Operator == KeywordOperator.IsLike || queryKey.Operator == KeywordOperator.Equals)
                             compareOperator = "LIKE";
                         else
                             compareOperator = "NOT LIKE";
@@ -580,7 +580,7 @@ namespace Meldanix.Core
             bool supportsCurrencyFormat = (queryKey.Keyword.DataType == KeywordDataType.MoneyKind && queryKey.Keyword.CurrencyFormat != null);
             // Record type ID greater than 0 means the value lives in a group table column
             // "kg{id}", not in a standalone value column.
-            if (recordType.ID > 0)
+            if (recordType != null && recordType.ID > 0)
             {
                 string columnName = ComputeKeyGroupWhereColumnName(queryKey.Keyword.KeywordType);
 
@@ -661,7 +661,7 @@ namespace Meldanix.Core
             {
                 throw new InvalidOperationException("Subquery cannot be null for IN and NOT IN operations");
             }
-            if (recordType.ID > 0)
+            if (recordType != null && recordType.ID > 0)
             {
                 string columnName = ComputeKeyGroupWhereColumnName(queryKey.Keyword.KeywordType);
                 queryState.Builder.AppendFormat("{0}.{1} {2} ({3})", alias, columnName, queryKey.OperatorString, queryKey.SubQueryString);
