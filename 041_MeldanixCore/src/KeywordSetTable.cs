@@ -66,9 +66,10 @@ namespace Meldanix.Core
                     _tableDef.Indexes[0].IndexName = _tableDef.Indexes[0].IndexName.Insert(_tableDef.Indexes[0].IndexName.IndexOf('_'), keysetID.ToString(CultureInfo.InvariantCulture));
                     if (isInstitutional)
                     {
-                        // The item count column is used only in this index and is never added to
-                        // the column list.
+                        // The item count column is used in this index and is added ahead of the
+                        // keyword columns so the usage count stays last.
                         ColumnDefinition itemCountColumn = new ColumnDefinition("ks54", DataType.Number, 0);
+                        columns.Insert(0, itemCountColumn);
                         index = new IndexDefinition(_tableName + "_3", new[] { column, itemCountColumn }, _tableDef.Indexes[0].DbSpace);
                     }
                     else {
