@@ -64,9 +64,8 @@ namespace Meldanix.Core
                 }
                 else if (flags.HasFlag(Meldanix.Common.Core.Check21ConfigFlags.ENC_DATA_SOURCE_CLIENT))
                 {
-                    // The client branch and the fallback both read the data source time, so every
-                    // path yields the same date whichever flag is set.
-                    date = Common.DateTimeFormatUtility.ToString(DataSource.GetDataSourceTime(_sessionContext.Session.DataSourceName).Date, Common.DateTimeFormat.ShortNoSeperator);
+                    // The client branch reads the local machine date in YYYYMMDD format.
+                    date = Common.DateTimeFormatUtility.ToString(System.DateTime.Now.Date, Common.DateTimeFormat.ShortNoSeperator);
                 }
                 else
                     date = Common.DateTimeFormatUtility.ToString(DataSource.GetDataSourceTime(_sessionContext.Session.DataSourceName).Date, Common.DateTimeFormat.ShortNoSeperator);                                        //Assume server date in YYYYMMDD format
