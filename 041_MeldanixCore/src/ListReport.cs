@@ -512,14 +512,16 @@ namespace Meldanix.Core
 			//PERF: We want to release the wise doc properties of the document results that was created to generate the report
 			if (!_isDisposed)
 			{
-				// When disposal of the results is suppressed, cleanupReport is skipped as well;
-				// and with no results set, disposing cleans up nothing here.
-				if (disposing && _docResults != null && !_suppressDisposeDocResults)
+				// When disposal of the results is suppressed, or no results are set, only the
+				// report itself is cleaned up.
+				if (disposing)
 				{
-					_docResults.Dispose();
+					if (_docResults != null && !_suppressDisposeDocResults)
+						_docResults.Dispose();
 					this.cleanupReport();
 				}
 				_isDisposed = true;
+				base.Dispose(disposing);
 			}
 		}
 	}
