@@ -1020,6 +1020,10 @@ namespace Meldanix.Core {
             }
             catch (Exception exception)
             {
+                if (_transaction != null) {
+                    _transaction.Dispose();
+                    _transaction = null;
+                }
                 throw new AttainDBMutexException("Failed to get database mutex.", exception);
             }
         }
