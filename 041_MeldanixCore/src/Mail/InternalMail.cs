@@ -470,7 +470,7 @@ namespace Meldanix.Core.Mail
                 {
                     var groupMembers = group.GetMemberUserInfo(SystemProperties.GetSystemProperties(this.Session.DataSourceName).InstitutionLevel, this.Session.User.IsSuperUser);
                     foreach (UserInfo member in groupMembers)
-                        userIDs.Add(member.ID);
+                        if (!userIDs.Contains(member.ID)) userIDs.Add(member.ID);
                 }
                 else
                 {
