@@ -284,8 +284,7 @@ namespace Meldanix.Core.Media.Data
 									}
 
 									// The record is deleted after its document; if the document
-									// delete throws, the record stays, and the exception leaves
-									// the purge flag set.
+									// delete throws, the record stays.
 									mediaFileDao.Delete(mediaFile);
 								}
 
@@ -300,6 +299,7 @@ namespace Meldanix.Core.Media.Data
 					}
 					finally
 					{
+						_doingMediaPurge = false;
 						_purgeEventWaitHandle.Set();
 					}
 				}
