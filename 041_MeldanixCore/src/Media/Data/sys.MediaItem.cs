@@ -206,6 +206,8 @@ namespace Meldanix.Core.Media.Data
 		public static MediaItem GetMediaItemFromDocID(string dataSourceName, long documentID, long revisionID)
 		{
 			var mediaFile = MediaFile.GetMediaFileItemFromDocID(dataSourceName, documentID, revisionID).FirstOrDefault();
+			if (mediaFile == null)
+				return null;
 			return GetMediaItem(dataSourceName, mediaFile.MediaID);
 		}
 
