@@ -118,7 +118,7 @@ namespace Meldanix.Core.Media.Twistage
             // extension, e.g. "json" gives ".../albums.json?signature=...".
             if (!string.Equals(format, "html"))
                 url += "." + format;
-            url += "?signature=" + signature;
+            url += "?signature=" + signature + MakeUrlQueryFromArgs(args);
             return HttpClient.Get(url);
         }
         
