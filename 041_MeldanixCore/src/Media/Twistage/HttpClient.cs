@@ -64,11 +64,10 @@ namespace Meldanix.Core.Media.Twistage
 	    }
 	    
 	    /// <summary>
-	    /// Sends the URL's own bytes as the body, but SendRequest only writes a body for POST, so
-	    /// for other methods just ContentLength is set from them.
+	    /// Sends the URL's own bytes as the body for POST; other methods are sent without a body.
 	    /// </summary>
 	    public static string GetResponse(string method, string url) {		
-			var data = System.Text.UTF8Encoding.ASCII.GetBytes(url);  
+			var data = (method == "POST") ? System.Text.UTF8Encoding.ASCII.GetBytes(url) : null;  
 			return GetResponse(method, url, data, null, GetPortFromUrl(url));
 	    }
 	    
@@ -395,13 +394,19 @@ namespace Meldanix.Core.Media.Twistage
         }
         
         /// <summary>
-        /// Takes the text between the last filename=" and the last quote. The header must contain
-        /// both; otherwise LastIndexOf gives -1 and the Substring bounds go wrong.
+        /// Takes the text between the last filename=" and the last quote. When either is missing,
+        /// an empty name is returned.
         /// </summary>
         private static string extractFilename(string disposition) {
         	const string needle = "filename=\"";
-			var at = disposition.LastIndexOf(needle) + needle.Length;
-			return disposition.Substring(at, disposition.LastIndexOf("\"") - at);
+			var idx = disposition.LastIndexOf(needle);
+			if (idx < 0)
+				return string.Empty;
+			var at = idx + needle.Length;
+			var end = disposition.LastIndexOf("\"");
+			if (end < at)
+				return string.Empty;
+			return disposition.Substring(at, end - at);
         }
         
         private static void CloseFileStream(Stream fs) {
