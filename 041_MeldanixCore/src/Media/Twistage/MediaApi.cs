@@ -233,7 +233,7 @@ namespace Meldanix.Core.Media.Twistage
 
                 String fileName = Path.GetFileName(mediaPath);
 
-                FileUpload(uploadUrl, mediaPath, "file", GetVideoMimeType(fileName), args, token, fileData);
+                FileUpload(uploadUrl, mediaPath, "file", fileName, args, token, fileData);
                 
                 xmlResp = CloseUploadSession(ingestSignature);
                 xmlResp = string.IsNullOrEmpty(xmlResp) ? null : xmlResp;
@@ -321,11 +321,11 @@ namespace Meldanix.Core.Media.Twistage
                         strEntry = entries[key] as string;
                         if (key == "ingest-profile")
                         {
-                            ientry = "<ingest-profile>" + strEntry + "</ingest-profile>";
+                            ientry = "<ingest-profile>" + System.Security.SecurityElement.Escape(strEntry) + "</ingest-profile>";
                         }
                         else
                         {
-                            output = output + "<" + key + ">" + strEntry + "</" + key + ">";
+                            output = output + "<" + key + ">" + System.Security.SecurityElement.Escape(strEntry) + "</" + key + ">";
                         }
                     }
                     else if (entries[key].GetType().Name == "ArrayList")
@@ -373,7 +373,7 @@ namespace Meldanix.Core.Media.Twistage
                     if (entries[key].GetType().Name.ToLower() == "string")
                     {
                         strEntry = entries[key] as string;
-                        output = output + "<" + key + ">" + strEntry + "</" + key + ">";
+                        output = output + "<" + key + ">" + System.Security.SecurityElement.Escape(strEntry) + "</" + key + ">";
                     }
                     else if (entries[key].GetType().Name == "Hashtable")
                     {
@@ -415,7 +415,7 @@ namespace Meldanix.Core.Media.Twistage
                         String itemType = table[key].GetType().Name;
                         if (itemType == "String")
                         {
-                            elements.Add("<" + key + ">" + table[key]?.ToString() + "</" + key + ">");
+                            elements.Add("<" + key + ">" + System.Security.SecurityElement.Escape(table[key]?.ToString()) + "</" + key + ">");
                         }
                         else if (itemType == "Hashtable")
                         {
@@ -653,7 +653,8 @@ namespace Meldanix.Core.Media.Twistage
                 requestURL = requestURL + "?signature=" + authKey;
             }
 
-            requestURL += MakeUrlQueryFromArgs(args);
+            String query = MakeUrlQueryFromArgs(args);
+            requestURL += (AuthRequiredForFeed || query.Length == 0) ? query : "?" + query.Substring(1);
 
             var response = HttpClient.Get(requestURL);
 
@@ -767,14 +768,17 @@ namespace Meldanix.Core.Media.Twistage
         /// </summary>
         protected String ReadFromTextFile(String filePath)
         {
-            StreamReader new_stream = new StreamReader(System.Net.WebRequest.Create(filePath).GetResponse().GetResponseStream());
-            String s = string.Empty;
-            String buffer = string.Empty;
-            while ((s = new_stream.ReadLine()) != null)
+            using (System.Net.WebResponse response = System.Net.WebRequest.Create(filePath).GetResponse())
+            using (StreamReader new_stream = new StreamReader(response.GetResponseStream()))
             {
-                buffer = buffer + s;
+                String s = string.Empty;
+                String buffer = string.Empty;
+                while ((s = new_stream.ReadLine()) != null)
+                {
+                    buffer = buffer + s;
+                }
+                return buffer;
             }
-            return buffer;
         }
 
         private bool RemoveEntreeHashtable(Hashtable hashtable, String keyname)
@@ -963,7 +967,7 @@ namespace Meldanix.Core.Media.Twistage
 
         /// <summary>
         /// Produces a fragment meant to follow an existing query. Example: {a=1, b=2} gives
-        /// "&amp;a=1&amp;b=2", in Hashtable order. Keys and values are not URL-encoded, and a null
+        /// "&amp;a=1&amp;b=2", in Hashtable order. Keys are not URL-encoded, values are, and a null
         /// value yields "key=". An empty table gives "".
         /// </summary>
         protected String MakeUrlQueryFromArgs(Hashtable args)
@@ -979,7 +983,7 @@ namespace Meldanix.Core.Media.Twistage
             {
                 foreach (String key in args.Keys)
                 {
-                    url_query = url_query + key + "=" + args[key]?.ToString() + "&";
+                    url_query = url_query + key + "=" + UrlEncode(args[key]?.ToString()) + "&";
                 }
                 // Drops the trailing "&" that the loop leaves after the last pair.
                 url_query = url_query.Remove(url_query.LastIndexOf("&"));
