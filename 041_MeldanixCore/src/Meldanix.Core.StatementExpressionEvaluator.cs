@@ -1,6 +1,7 @@
 using System;
  
 using System.Linq;
+using System.Globalization;
 
 namespace Meldanix.Core
 {
@@ -90,7 +91,7 @@ namespace Meldanix.Core
             new STMTEXPFUNCTION("sin", 1, Math.Sin),
             new STMTEXPFUNCTION("cos", 1, Math.Cos),
             new STMTEXPFUNCTION("tan", 1, Math.Tan),
-            new STMTEXPFUNCTION("asic", 1, Math.Asin),
+            new STMTEXPFUNCTION("asin", 1, Math.Asin),
             new STMTEXPFUNCTION("acos", 1, Math.Acos),
             new STMTEXPFUNCTION("atan", 1, Math.Atan),
             new STMTEXPFUNCTION("sinh", 1, Math.Sinh),
@@ -348,19 +349,17 @@ namespace Meldanix.Core
 
             if (eType == STMTEXPTOKENTYPE.NUMBER)
             {
-                // TryParse sets result to 0 for malformed numbers such as "1.2.3", rather than
-                // failing.
-                double.TryParse(Token, out result);
+                // Numbers always use '.' as the decimal point; malformed numbers such as "1.2.3"
+                // throw, which Evaluate reports as failure.
+                result = double.Parse(Token, NumberStyles.Float, CultureInfo.InvariantCulture);
                 ParseToken();
                 return;
             }
 
             if (eType == STMTEXPTOKENTYPE.ALPHA)
             {
-                // CurrentChar holds the whole expression, so this tests its first character, not
-                // the character after the name. Functions are therefore recognised only when the
-                // expression begins with '('.
-                if (CurrentChar[0] == '(')
+                // A name followed by '(' is treated as a function call; otherwise it is a constant.
+                if ((ExpressionIndex < CurrentChar.Length) && (CurrentChar[ExpressionIndex] == '('))
                 {
                     int i = 0;
                     for (i = 0; i < gStmtExpFuncs.Count(); i++)
@@ -375,7 +374,7 @@ namespace Meldanix.Core
                             double arg = 0.0;
                             Level1(ref arg);
                             ParseToken();
-                            c = Token[0];
+                            c = Token.Length > 0 ? Token[0] : '\0';
                             result = gStmtExpFuncs[i].Func(arg);
                             return;
                         }

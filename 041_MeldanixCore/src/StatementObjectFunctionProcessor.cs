@@ -490,7 +490,7 @@ namespace Meldanix.Core
                     }
                 }
 
-                output.Append(RemoveAlpha(raw));
+                output.Append(ParseNumber(raw).ToString(CultureInfo.InvariantCulture));
                 position = close + 1;
             }
 
