@@ -539,12 +539,13 @@ namespace Meldanix.Core
 
                         // With no decimal point in the data, the point is placed at the pattern's
                         // integer width. It is inserted only when that position lies past the end
-                        // of the data.
+                        // of the data, and then it is appended at the end of the data.
                         if (iActualDecLoc == -1)
                         {
                             iActualDecLoc = iLeftDecDigits;
                             if (iActualDecLoc > _rawdata.Length)
                             {
+                                iActualDecLoc = _rawdata.Length;
                                 _rawdata = _rawdata.Insert(iActualDecLoc, ".");
                             }
                         }
@@ -630,7 +631,7 @@ namespace Meldanix.Core
                         if (dLoc == 0)
                             _rawdata = string.Empty;
                         else if (dLoc > 0)
-                            _rawdata = _rawdata.Substring(0, _rawdata.IndexOf(".") + 1);
+                            _rawdata = _rawdata.Substring(0, dLoc);
 
                         while (_rawdata.Length < iDigitCount)
                         {
@@ -688,11 +689,10 @@ namespace Meldanix.Core
                     int ichar = Convert.ToInt32(returnstr[i]);
                     if (!Char.IsDigit((char)ichar))
                     {
-                        // Remove(i) drops everything from the first non-digit found from the right
-                        // onward, not just that character. Then the value is padded to five
+                        // Each non-digit is removed on its own. Then the value is padded to five
                         // digits, cut to five when it has 6-8 digits, and shown as 5-4 when it has
                         // nine or more.
-                        returnstr = returnstr.Remove(i);
+                        returnstr = returnstr.Remove(i, 1);
                     }
                 }
 
