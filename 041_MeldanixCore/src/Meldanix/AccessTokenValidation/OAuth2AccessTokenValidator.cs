@@ -100,8 +100,8 @@ namespace Meldanix.AccessTokenValidation
         /// <returns>A <see cref="ClaimsIdentity">ClaimsIdentity</see> representing the validated claims. If unsuccessful, null is returned.</returns>
         public static async Task<ClaimsIdentity> ValidateReferenceToken(string refToken, IAccessTokenValidationSettings settings)
         {
-            // If the token is inactive, claims stays null and an identity with no claims is
-            // returned rather than null.
+            // If the token is inactive, null is returned rather than an identity with no
+            // claims.
             IEnumerable<Claim> claims = null;
 
             // Null or empty tokens never reach the introspection endpoint.
@@ -143,6 +143,7 @@ namespace Meldanix.AccessTokenValidation
                 else
                 {
                     TraceLogWriter.Write(LogLevel.Trace, "Reference token is not active.");
+                    return null;
                 }
             }
             catch (Exception ex)
