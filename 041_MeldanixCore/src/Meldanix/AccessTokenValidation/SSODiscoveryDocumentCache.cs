@@ -78,8 +78,12 @@ namespace Meldanix.AccessTokenValidation
                 IList<SecurityKey> securityKeys = new List<SecurityKey>();
                 foreach (var key in resp.KeySet.Keys)
                 {
-                    // Any non-RSA key throws here, which fails the whole load and leaves nothing
-                    // cached.
+                    // Non-RSA keys are skipped so the remaining keys still load.
+                    if (key.Kty != RsaKeyType)
+                    {
+                        TraceLogWriter.Write(LogLevel.Trace, "skipping key of type " + key.Kty);
+                        continue;
+                    }
                     securityKeys.Add(getSecurityKey(key));
                 }
 
