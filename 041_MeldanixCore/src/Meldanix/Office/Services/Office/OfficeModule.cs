@@ -87,12 +87,11 @@ namespace Meldanix.Office.Services.Office
             ISecurityOverride security = _session.Security;
             OfficeDocument officedoc;
 
-            // View and Update are overridden so that building the description, including the
-            // check-out attempt, does not fail on document type privileges the user may lack.
+            // View is overridden so that building the description does not fail on a view
+            // privilege the user may lack; the check-out attempt still uses the user's own rights.
             using (security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege> 
                 { 
-                    DocumentPrivilege.View, 
-                    DocumentPrivilege.Update 
+                    DocumentPrivilege.View
                 }))
             {
                 // Always describes the latest revision and its default rendition, and allows
