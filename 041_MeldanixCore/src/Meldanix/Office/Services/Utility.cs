@@ -78,10 +78,9 @@ namespace Meldanix.Office.Services
 
                 // Regardless, we want to convert our User ID into a User name, regardless of where we got it...
                 CachedUserInfoProvider provider = CachedUserInfoProvider.GetCachedUserInfo(session.DataSourceName);
-                if (provider != null)
+                if (provider != null && userID != 0)
                 {
-                    // Runs on every path, including userID zero, and replaces any name set above
-                    // whenever a provider exists.
+                    // Runs whenever a user ID was found.
                     lockUserName = provider.Find(userID).Name;
                 }
             }
