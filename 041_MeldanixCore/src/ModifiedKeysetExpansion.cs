@@ -258,11 +258,17 @@ namespace Meldanix.Core {
             // nonzero KeysetID overrides every keyword's own keyset.
             KeywordList keywords = CurrentRecord.Keywords;
             HashSet<long> keysetIDsProcessed = new HashSet<long>();
+            FinalRecord = new KeywordList();
             foreach (var keyword in keywords)
             {                
                 long keysetID = KeysetID > 0 ? KeysetID : keyword.KeywordType.KeysetID;
                 if( keysetID > 0 && keysetIDsProcessed.Contains(keysetID) == false)
                 {
+                    if (keysetIDsProcessed.Count == 0)
+                    {
+                        // The record's keywords go into FinalRecord once, before its first keyset.
+                        FinalRecord.AddRange( keywords );
+                    }
                     keysetIDsProcessed.Add(keysetID);
                     if (gatherKeysetValues( keywords, keysetID ) == false)
                     {
@@ -337,10 +343,8 @@ namespace Meldanix.Core {
                 }
             }
             CurrentPrimaryKeywords = keywords.GetKeywordsOfType( primaryKeywordType );
-            // All record keywords go into FinalRecord, which is never cleared here, so it
-            // accumulates across keysets, records and runs; primary keywords that matched a row
-            // are removed again below.
-            FinalRecord.AddRange( keywords );
+            // FinalRecord already holds the record's keywords; primary keywords that matched a
+            // row are removed below.
 
             foreach (Keyword primaryKeyword in CurrentPrimaryKeywords)
             {
@@ -358,9 +362,13 @@ namespace Meldanix.Core {
                     {
                         if (isIndexKeysetID)
                         {
-                            // The persistent list is searched by the numeric instance ID, and the
-                            // Find result is added without a null check.
-                            keysetDataList.Add( PersistentKeysetDataList.Find( internalInstanceID ) );
+                            // The persistent list is searched by the numeric instance ID; when it
+                            // is not found, the data is queried instead.
+                            KeysetData persistentData = PersistentKeysetDataList.Find( internalInstanceID );
+                            if (persistentData != null)
+                            {
+                                keysetDataList.Add( persistentData );
+                            }
                         }
                         else
                         {
