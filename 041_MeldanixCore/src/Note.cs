@@ -908,6 +908,12 @@ namespace Meldanix.Core
 
 			long logicalPageCount = 0;
 
+			// Copy notes located at the -1 page onto the same page of the new document
+			if (noteToOrigPageDict.TryGetValue(-1, out NoteList allPagesNotes))
+			{
+				noteToNewPageDict.Add(-1, allPagesNotes);
+			}
+
 			// Pages are walked in ascending physical page order and numbered from 0, so the
 			// dictionary key becomes a 0-based position rather than the page's own number. For
 			// example, with pages 1, 2 and 3, notes on page 2 and a new page inserted before page
