@@ -637,7 +637,7 @@ namespace Meldanix.Core
 				annotation.SourceImage = note.GetNoteImage(rotation);
 				// A Win32 raster operation code is stored, chosen by the MergePaint display flag.
 				annotation.Properties.RasterOp = note.NoteType.NoteTypeDisplayFlag
-					.IsFlagSet(NoteTypeDisplayFlag.MergePaintRasterOperation) ? 0x8800C6u : 0xCC0020u;
+					.IsFlagSet(NoteTypeDisplayFlag.MergePaintRasterOperation) ? 0xBB0226u : 0xCC0020u;
 			}
 
 			#endregion
@@ -844,10 +844,10 @@ namespace Meldanix.Core
 					}
 					catch
 					{
-						// A render or resize failure returns null, which the caller adds to its
-						// list as it is.
+						// A render or resize failure is passed on to the caller, which logs it.
 						retVal?.Dispose();
 						retVal = null;
+						throw;
 					}
 				}
 			}
@@ -890,7 +890,7 @@ namespace Meldanix.Core
 				}
 
 				formattedText.Append(t);
-				// currentLineMax grows by 100 on each wrap instead of resetting, so positions keep
+				// currentLineMax is moved forward on each wrap instead of resetting, so positions keep
 				// counting along the whole line.
 				if (currentLinePos < currentLineMax)
 				{
@@ -908,8 +908,9 @@ namespace Meldanix.Core
 						string currentLine = formattedText.ToString();
 						// Looks back only 20 characters for a space or tab to break at; if none is
 						// found, the line breaks in the middle of a word.
-						int lastSpaceIndex = currentLine.LastIndexOf(' ', currentLine.Length - 1, 20);
-						int lastTabIndex = currentLine.LastIndexOf('\t', currentLine.Length - 1, 20);
+						int lookBack = Math.Min(20, currentLine.Length);
+						int lastSpaceIndex = currentLine.LastIndexOf(' ', currentLine.Length - 1, lookBack);
+						int lastTabIndex = currentLine.LastIndexOf('\t', currentLine.Length - 1, lookBack);
 
 						if ((lastSpaceIndex == -1) && (lastTabIndex == -1))
 						{
@@ -933,7 +934,9 @@ namespace Meldanix.Core
 
 				if (spaceStop)
 				{
-					currentLineMax += CHARACTERS_PER_LINE;
+					string wrappedText = formattedText.ToString();
+					int movedChars = wrappedText.Length - (wrappedText.LastIndexOf('\n') + 1);
+					currentLineMax = currentLinePos - movedChars + CHARACTERS_PER_LINE;
 				}
 			}
 
