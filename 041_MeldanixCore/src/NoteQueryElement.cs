@@ -546,11 +546,9 @@ namespace Meldanix.Core
 					// next day.
 					DateTime start = new DateTime(this._noteCreationDateRange.Start.Year, this._noteCreationDateRange.Start.Month, this._noteCreationDateRange.Start.Day, 0, 0, 0, 0);
 					DateTime end = new DateTime(this._noteCreationDateRange.End.Year, this._noteCreationDateRange.End.Month, this._noteCreationDateRange.End.Day, 23, 59, 59, 997);
-					// The upper bound is taken as open when End is DateTime.MaxValue, but
-					// ValidNoteCreationDateRange counts an end at MinValue as unset; with only
-					// Start set and End at MinValue this branch makes a BETWEEN whose end comes
-					// before its start.
-					if ((this._noteCreationDateRange.Start.Ticks != DateTime.MinValue.Ticks) && (this._noteCreationDateRange.End.Ticks != DateTime.MaxValue.Ticks))
+					// The upper bound is taken as open when End is DateTime.MaxValue, or when End
+					// is DateTime.MinValue, which ValidNoteCreationDateRange also counts as unset.
+					if ((this._noteCreationDateRange.Start.Ticks != DateTime.MinValue.Ticks) && (this._noteCreationDateRange.End.Ticks != DateTime.MaxValue.Ticks) && (this._noteCreationDateRange.End.Ticks != DateTime.MinValue.Ticks))
 					{
 						// The given date range is valid, so query for notes within that date range, inclusive.
 						queryState.Builder.AppendFormat("nt.entrydate BETWEEN {0} AND {1}", DBUtils.GetSQLValue(props, start), DBUtils.GetSQLValue(props, end));
