@@ -382,17 +382,16 @@ namespace Meldanix.Core.Notifications
       List<UserInfo> intUsers;
       List<ExternalRecipient> extUsers;
       List<string> smsRecipients;
-      // Internal users are added to the existing set, while the external and SMS lists are
-      // replaced outright by the lists built here.
+      // Internal, external and SMS recipients built here are all added to the existing ones.
       recipients.GetRecipients(session, out intUsers, out extUsers, out smsRecipients);
       foreach(UserInfo userInfo in intUsers)
       {
         this.AddInternalRecipient(userInfo);
       }
       //get external users
-      _externalRecipients = extUsers;
+      _externalRecipients.AddRange(extUsers);
       //get text users
-      _smsRecipients = smsRecipients;
+      _smsRecipients.AddRange(smsRecipients);
     }
 
     /// <summary>
