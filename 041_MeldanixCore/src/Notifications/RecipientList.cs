@@ -45,10 +45,10 @@ namespace Meldanix.Core.Notifications
           break;
           case RecipientType.User:
             User curUser = User.FromID(recipient.DataSourceName, recipient.Usernum);
-            if (recipient.IsInternal)
+            if (recipient.IsInternal && curUser != null)
             {
-              // An internal UserInfo is built even when FromID returns null; only the external
-              // path checks for null.
+              // An internal UserInfo is built only when FromID resolves the user; both paths
+              // check for null.
               internalUsers.Add(new UserInfo(curUser));
             }
             if(recipient.IsExternal && curUser != null && curUser.EmailAddress.IsNotNullOrEmpty())
