@@ -160,6 +160,7 @@ namespace Meldanix.Core.DataAccessAdapter
             catch (Exception e)
             {
                 ErrorViewerWriter.Write(e, true, null, Microsoft.Extensions.Logging.LogLevel.Error);
+                throw;
             }
         }
 

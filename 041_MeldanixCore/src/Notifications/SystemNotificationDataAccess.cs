@@ -182,7 +182,7 @@ namespace Meldanix.Core.Notifications
         }
 
         /// <summary>
-        /// Errors are logged and swallowed, so an enclosing transaction still commits without the
+        /// Errors are logged and rethrown, so an enclosing transaction does not commit without the
         /// links that failed.
         /// </summary>
         public void InsertForSystemNotification(string dataSourceName, UserGroupList userGroups, SystemNotification notification)
@@ -203,6 +203,7 @@ namespace Meldanix.Core.Notifications
             catch (Exception e)
             {
                 ErrorViewerWriter.Write(e);
+                throw;
             }
         }
 
