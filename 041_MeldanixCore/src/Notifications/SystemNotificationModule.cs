@@ -12,6 +12,7 @@ namespace Meldanix.Core.Notifications
     {
         private ICommonSession _session;
         private UserGroupList _userGroups = null;
+        private long? _userGroupsNotificationNumber = null;
 
         public SystemNotificationModule(ICommonSession session)
         {
@@ -19,14 +20,15 @@ namespace Meldanix.Core.Notifications
         }
 
         /// <summary>
-        /// The first result is cached for the module's lifetime; later calls return it even for a
-        /// different notification.
+        /// The result is cached for the last notification asked for; a call for a different
+        /// notification loads its own groups.
         /// </summary>
         public UserGroupList GetUserGroups(SystemNotification systemNotification)
         {
-            if (_userGroups == null)
+            if (_userGroups == null || _userGroupsNotificationNumber != systemNotification.NotificationNumber)
             {
                 _userGroups = getAssignedUserGroups(systemNotification);
+                _userGroupsNotificationNumber = systemNotification.NotificationNumber;
             }
             return _userGroups;
         }
@@ -234,6 +236,7 @@ namespace Meldanix.Core.Notifications
             catch (System.Exception webEx)
             {
                 ErrorViewerWriter.Write(webEx);
+                throw;
             }
         }
 
@@ -247,6 +250,7 @@ namespace Meldanix.Core.Notifications
             catch (System.Exception webEx)
             {
                 ErrorViewerWriter.Write(webEx);
+                throw;
             }
         }
 
