@@ -187,7 +187,7 @@ namespace Meldanix.Core
 
 			ICompositeDocumentDataAccess odda = CompositeDocumentDataAccessRegistry.Instance.GetService().Create(session);
 			StaticQuery.AggregateDataObject ado =
-				odda.GetCompositeDocument(@"\", name, 0);
+				odda.GetCompositeDocument(@"\", name.ToUpper(), 0);
 			if (ado == null)
 			{
 				throw new ArgumentException(
