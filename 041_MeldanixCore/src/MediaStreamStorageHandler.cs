@@ -241,7 +241,7 @@ namespace Meldanix.Core
 
 					// An explicit layout size wins; otherwise the page size is the incoming stream
 					// length.
-					DocumentPage toAdd = CoreDocumentPage.Create(_session, props.PageLayoutProperties.Offset, props.PageLayoutProperties.Size > 0 ? props.PageLayoutProperties.Size 
+					DocumentPage toAdd = CoreDocumentPage.Create(_session, sourcePage.Offset, props.PageLayoutProperties.Size > 0 ? props.PageLayoutProperties.Size 
                         : pd.Stream.Length, 
                         sourcePage.DiskgroupID, sourcePage.LogicalPlatterID, 0, sourcePage.RelativePath, sourcePage.BatchID, creationFlags, fileType, sourcePage.TextEncoding);
 					toAdd.PageCount = 1;

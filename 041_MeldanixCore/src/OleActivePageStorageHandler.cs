@@ -91,7 +91,7 @@ namespace Meldanix.Core
 						creationFlags |= PageCreation.Arranged;
 					}
 
-					DocumentPage toAdd = CoreDocumentPage.Create(_session, props.PageLayoutProperties.Offset, 
+					DocumentPage toAdd = CoreDocumentPage.Create(_session, sourcePage.Offset, 
                         props.PageLayoutProperties.Size > 0 ? props.PageLayoutProperties.Size : sourcePage.Size, 
                         sourcePage.DiskgroupID, sourcePage.LogicalPlatterID, 0, sourcePage.RelativePath, sourcePage.BatchID, creationFlags, fileType, sourcePage.TextEncoding);
 
