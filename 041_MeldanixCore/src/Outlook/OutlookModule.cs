@@ -125,7 +125,10 @@ namespace Meldanix.Core.Outlook
                                             if (memoryStream.CanSeek)
                                                 memoryStream.Seek(0, SeekOrigin.Begin);
 
-                                            using (PageData attachmentPage = new PageData(memoryStream, Path.GetExtension(emailAttachment.Name.ToLower())))
+                                            string attachmentNameScrubbed;
+                                            FileAndPathNameIllegalCharUtility.CreateSafeFileName(emailAttachment.Name, out attachmentNameScrubbed, IllegalCharacterScrubOptions.SilentlyScrub);
+
+                                            using (PageData attachmentPage = new PageData(memoryStream, Path.GetExtension(attachmentNameScrubbed.ToLower())))
                                             {
                                                 long fileTypeID = documentType.FileTypeID;
 
