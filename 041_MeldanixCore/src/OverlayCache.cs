@@ -14,14 +14,14 @@ namespace Meldanix.Core
     public static class OverlayCache
     {
         /// <summary>
-        /// Maps overlay document ID to its zero-based last page index. It is process-wide rather
-        /// than per data source, so two data sources with the same overlay ID share an entry.
+        /// Maps data source name and overlay document ID to its zero-based last page index, so two
+        /// data sources with the same overlay ID keep separate entries.
         /// </summary>
-        private static ConcurrentDictionary<long, long> overlayMaxPages;
+        private static ConcurrentDictionary<Tuple<string, long>, long> overlayMaxPages;
 
         static OverlayCache()
         {
-            overlayMaxPages = new ConcurrentDictionary<long, long>();
+            overlayMaxPages = new ConcurrentDictionary<Tuple<string, long>, long>();
         }
 
         /// <summary>
@@ -159,9 +159,10 @@ namespace Meldanix.Core
         {
             // On a cache hit only the upper bound is applied, so a negative requestedPage is
             // returned unchanged here. A miss clamps it to 0.
-            if (overlayMaxPages.ContainsKey(overlayID))
+            Tuple<string, long> maxPageKey = Tuple.Create(session.DataSourceName, overlayID);
+            if (overlayMaxPages.ContainsKey(maxPageKey))
             {
-                return Math.Min(requestedPage, overlayMaxPages[overlayID]);
+                return Math.Min(requestedPage, overlayMaxPages[maxPageKey]);
             }
 
             Document overlayDocument = null;
@@ -191,7 +192,7 @@ namespace Meldanix.Core
 
             // TryAdd keeps the first stored value when two threads race. Both compute the same
             // count, so nothing is lost.
-            overlayMaxPages.TryAdd(overlayID, overlayMaxPage);
+            overlayMaxPages.TryAdd(maxPageKey, overlayMaxPage);
             return overlayPageNumber;
         }
 
@@ -325,10 +326,8 @@ namespace Meldanix.Core
 
                         if (supportedDisplayType)
                         {
-                            // OverlayType is already known to be Print or Fax here, so the first
-                            // test is always true and the flags are never actually consulted.
-                            if (properties.OverlayProperties.OverlayType != OverlayType.None
-                                || Meldanix.Common.FlagUtility.IsFlagSet(overlayFlags, requiredFlag)
+                            // The overlay is used when the required or default-on flag is set.
+                            if (Meldanix.Common.FlagUtility.IsFlagSet(overlayFlags, requiredFlag)
                                 || Meldanix.Common.FlagUtility.IsFlagSet(overlayFlags, defaultOnFlag))
                             {
                                 useOverlay = true;
