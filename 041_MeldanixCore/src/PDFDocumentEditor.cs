@@ -146,10 +146,12 @@ namespace Meldanix.Core
             }
             else
             {
-                PDFDocument dataDoc = new PDFDocument(pageData.Stream);
-                PDFPage outputPage = dataDoc.GetPage(0);
+                using (PDFDocument dataDoc = new PDFDocument(pageData.Stream))
+                {
+                    PDFPage outputPage = dataDoc.GetPage(0);
 
-                _pdf.InsertPageAfter(index - 1, outputPage);
+                    _pdf.InsertPageAfter(index - 1, outputPage);
+                }
                 _pageStorageList.Insert(index, new PageStorage(null, index, PageStorage.PageLogType.AddedPage));
             }
         }
@@ -189,13 +191,15 @@ namespace Meldanix.Core
             try
             {
                 DocumentDataProvider provider = new DocumentDataProvider(_session);
-                PageData sourcePageData = provider.GetDocument(documentPage.Rendition, ContentType.NativeFormat);
-                PDFDocument dataDoc = new PDFDocument(sourcePageData.Stream);
-                // The page number is passed to GetPage unchanged, so it is taken as zero-based
-                // here.
-                PDFPage outputPage = dataDoc.GetPage((int)documentPage.Page);
+                using (PageData sourcePageData = provider.GetDocument(documentPage.Rendition, ContentType.NativeFormat))
+                using (PDFDocument dataDoc = new PDFDocument(sourcePageData.Stream))
+                {
+                    // The page number is passed to GetPage unchanged, so it is taken as zero-based
+                    // here.
+                    PDFPage outputPage = dataDoc.GetPage((int)documentPage.Page);
 
-                _pdf.InsertPageAfter(index - 1, outputPage);
+                    _pdf.InsertPageAfter(index - 1, outputPage);
+                }
             }
             catch (Datalogics.PDFL.LibraryException ex)
             {
