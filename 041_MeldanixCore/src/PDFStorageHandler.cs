@@ -222,6 +222,8 @@ namespace Meldanix.Core {
             bool actualPageCountCalculated = false;
 
             try {
+                pdfDoc?.Dispose();
+                pdfDoc = null;
                 pdfDoc = new PDFDocument(pd.Stream, true);
                 if (pdfDoc != null && pdfDoc.PageCount != 0) {
                     pageCount = pdfDoc.PageCount;
