@@ -47,13 +47,13 @@ namespace Meldanix.Core
                         width = 612;
                         break;
                     case TOCPageSize.A4:
-                        width = 612;
+                        width = 597.6;
                         break;
                     case TOCPageSize.Legal:
-                        width = 841.68;
+                        width = 612;
                         break;
                     case TOCPageSize.Ledger:
-                        width = 597.6;
+                        width = 792;
                         break;
                 }
 
@@ -75,13 +75,13 @@ namespace Meldanix.Core
                         height = 792;
                         break;
                     case TOCPageSize.A4:
-                        height = 1008;
+                        height = 842.4;
                         break;
                     case TOCPageSize.Legal:
-                        height = 1190.16;
+                        height = 1008;
                         break;
                     case TOCPageSize.Ledger:
-                        height = 842.4;
+                        height = 1224;
                         break;
                 }
 
