@@ -220,11 +220,11 @@ namespace Meldanix.Core
             //Remove all event handlers to make sure the object is clean before disposing.
             this.DetachEventHandlers();
 
-            // Null values cached for failed keys would make this throw, which stops the remaining
-            // editors from being disposed.
+            // Null values cached for failed keys are skipped so the remaining
+            // editors are still disposed.
             foreach (PageBasedDocumentEditor editor in _documentEditors.Values)
             {
-                editor.Dispose();
+                editor?.Dispose();
             }
 
             IsDisposed = true;
