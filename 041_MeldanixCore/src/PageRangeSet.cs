@@ -293,8 +293,8 @@ namespace Meldanix.Core
             }
 
             /// <summary>
-            /// Overlap of two inclusive ranges. The other range counts as overlapping if it starts
-            /// inside (Start, End] or ends inside [Start, End).
+            /// Overlap of two inclusive ranges. The other range counts as overlapping if it shares
+            /// any page with [Start, End], or ends inside [Start, End).
             /// </summary>
             internal bool OverlapsWith(PageRange other)
             {
@@ -302,7 +302,7 @@ namespace Meldanix.Core
                 {
                     return true;
                 }
-                if (other.Start <= this.End && other.Start > this.Start)
+                if (other.Start <= this.End && other.End >= this.Start)
                 {
                     return true;
                 }
