@@ -33,17 +33,21 @@ namespace Meldanix.Core.PlatformRuntimeServicesExtensions
         {
             add
             {
-                // Each add subscribes the session handler again, so with two subscribers one
-                // disconnect invokes the delegate twice, and each subscriber is called twice.
+                // The session handler is kept subscribed exactly once, however many subscribers
+                // are added, so each subscriber is called once per disconnect.
+                _session.SessionDisconnected -= OnSessionDisconnected;
                 _session.SessionDisconnected += OnSessionDisconnected;
                 _onContextDisconnected += value;
             }
 
             remove
             {
-                // Each remove unsubscribes one copy, so the add and remove counts stay balanced.
-                _session.SessionDisconnected -= OnSessionDisconnected;
+                // The session handler is unsubscribed once the last subscriber is removed.
                 _onContextDisconnected -= value;
+                if (_onContextDisconnected == null)
+                {
+                    _session.SessionDisconnected -= OnSessionDisconnected;
+                }
             }
         }
 
