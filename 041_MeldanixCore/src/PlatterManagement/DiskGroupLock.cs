@@ -67,9 +67,9 @@ namespace Meldanix.Core.PlatterManagement
             DiskgroupKeyList diskgroupKeys = GetDiskgroupKeys(dataSourceName);
 
             DiskgroupKey diskKey = null;
-            // The unlocked read avoids contention in the common case; the locked recheck keeps two
+            // The first read holds the lock only briefly; the locked recheck keeps two
             // threads from adding different keys for one id.
-            if (!diskgroupKeys.TryGetValue(diskgroupId, out diskKey))
+            if (!TryGetDiskgroupKeyLocked(diskgroupKeys, diskgroupId, out diskKey))
             {
                 lock (diskgroupKeys)        // only do this if we need to
                 {
@@ -83,6 +83,14 @@ namespace Meldanix.Core.PlatterManagement
             }
 
             return diskKey;
+        }
+
+        private static Boolean TryGetDiskgroupKeyLocked(DiskgroupKeyList diskgroupKeys, Int64 diskgroupId, out DiskgroupKey diskKey)
+        {
+            lock (diskgroupKeys)
+            {
+                return diskgroupKeys.TryGetValue(diskgroupId, out diskKey);
+            }
         }
 
         /// <summary>
@@ -156,7 +164,8 @@ namespace Meldanix.Core.PlatterManagement
 
 
         /// <summary>
-        /// Releases the LockManager lock and then always exits the monitor taken in ObtainLockInDB.
+        /// Releases the LockManager lock and then exits the monitor taken in ObtainLockInDB when
+        /// this thread holds it.
         /// </summary>
         private void ReleaseLockInDB(Int64 diskgroupId)
         {
@@ -214,7 +223,8 @@ namespace Meldanix.Core.PlatterManagement
 
             internal void ReleaseFirstLevelLock()
             {
-                System.Threading.Monitor.Exit(this);
+                if (System.Threading.Monitor.IsEntered(this))
+                    System.Threading.Monitor.Exit(this);
             }
         }
 
