@@ -87,13 +87,15 @@ namespace Meldanix.Core
             switch (index)
             {
                 case 0:
-                    // Column order must match SelectColumnCount: value at index 0, keywordnum at
-                    // 1, lcid at 2.
+                    // Column order must match SelectColumnCount: value at index 0, then keywordnum
+                    // and lcid when present.
                     queryState.Builder.Append(KeywordQueryElement.ComputeSelectColumnName(this._state.KeywordType));
                     break;
                 case 1:
                     if (this._state.KeywordType.DataType == KeywordDataType.AlphaNumeric || this._state.KeywordType.DataType == KeywordDataType.UnnamedSingle)
                         queryState.Builder.Append("keywordnum");
+                    else if (this._state.KeywordType.IsSynonym)
+                        queryState.Builder.Append("lcid");
                     break;
                 case 2:
                     if (this._state.KeywordType.IsSynonym)
