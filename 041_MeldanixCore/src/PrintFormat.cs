@@ -209,9 +209,10 @@ namespace Meldanix.Core
 						// list while this one waited.
 						if (_printBarCodes == null)
 						{
-							_printBarCodes = new MergeKeyList();
+							MergeKeyList printBarCodes = new MergeKeyList();
 							MergeKeyList mergeKeys = MergeKey.GetMergeKeys(base.DataSourceName);
-							_printBarCodes.AddRange(mergeKeys.FindAll((MergeKey x) => x.MergeID == base.dataObject.mergeitemnum));
+							printBarCodes.AddRange(mergeKeys.FindAll((MergeKey x) => x.MergeID == base.dataObject.mergeitemnum));
+							_printBarCodes = printBarCodes;
 						}
 					}
 				}
