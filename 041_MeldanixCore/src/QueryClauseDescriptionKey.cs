@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
@@ -29,6 +31,8 @@ namespace Meldanix.Core
         {
             /// Doing my best to avoid hashcode collisions as our result sets can grow pretty large.
             _keywordHashCode ^= (keywordType.GetHashCode() ^ (keywordRecordType.ID.GetHashCode() * 29)) * _keywordPrimePower;
+            _keywordParts.Add(keywordType);
+            _keywordParts.Add(keywordRecordType.ID);
             _keywordPrimePower *= 29;
         }
 
@@ -36,11 +40,13 @@ namespace Meldanix.Core
         {
             // Assigned rather than combined, since a key holds at most one group.
             _keywordTypeContainerGroupCode = id.ID.GetHashCode();
+            _keywordTypeContainerGroupId = id.ID;
         }
 
         internal void AddKeywordRecordTypeToKey(KeywordRecordType keywordRecordType)
         {
             _keywordRecordHashCode ^= keywordRecordType.ID.GetHashCode() * _keywordRecordPrimePower;
+            _keywordRecordParts.Add(keywordRecordType.ID);
             _keywordRecordPrimePower *= 29;
         }
 
@@ -53,8 +59,14 @@ namespace Meldanix.Core
         public bool Equals(QueryClauseDescriptionKey other)
         {
             // Throws NullReferenceException if other is null.
-            return this.GetHashCode() == other.GetHashCode();
+            return this.GetHashCode() == other.GetHashCode()
+                && object.Equals(_keywordTypeContainerGroupId, other._keywordTypeContainerGroupId)
+                && _keywordParts.SequenceEqual(other._keywordParts)
+                && _keywordRecordParts.SequenceEqual(other._keywordRecordParts);
         }
+        private object _keywordTypeContainerGroupId;
+        private readonly List<object> _keywordParts = new List<object>();
+        private readonly List<object> _keywordRecordParts = new List<object>();
         private int _keywordTypeContainerGroupCode;
         private int _keywordHashCode;
         private int _keywordRecordHashCode;
