@@ -184,7 +184,7 @@ namespace Meldanix.Core
 
             // all of these are slightly redundant/forward-thinking, by design
             // in case we change our attribute enum
-            switch (name.ToLowerInvariant())
+            switch (name.Replace(" ", "").ToLowerInvariant())
             {
                 case "archivaldate":
                 case "datestored":
