@@ -694,7 +694,7 @@ namespace Meldanix.Core
                 // Display items store a zero-based index, so an unmatched item gets -1.
                 item.Index = index - 1;
 
-                if (allowSort && item.Sort)
+                if (allowSort && item.Sort && index > 0)
                 {
                     if (sortParamAdded)
                     {
