@@ -53,9 +53,9 @@ namespace Meldanix.Core
             DocumentQueryList results = new DocumentQueryList();
             foreach (IQueryHistory item in getHistoryFromCache(session))
             {
-                // Unlike GetHistory, this keeps everything except XFtsQuery entries, so the
-                // selection differs from the DocumentLister test used elsewhere.
-                if (item.QueryType != KeyQueryType.XFtsQuery)
+                // Only DocumentLister entries are document queries, matching the test used in
+                // GetHistory and Append.
+                if (item.QueryType == KeyQueryType.DocumentLister)
                 {
                     DocumentQuery dq = item as DocumentQuery;
                     results.Add(dq.Clone() as DocumentQuery);
