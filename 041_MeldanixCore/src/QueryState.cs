@@ -310,6 +310,7 @@ namespace Meldanix.Core
             }
             newState._keywordTypeContainerGroups = cloneList<IKeywordTypeContainerGroup>(_keywordTypeContainerGroups);
             newState._requiredKeywordTypes = cloneHash<KeywordType>(_requiredKeywordTypes);
+            newState._securityKeywordsAdded = _securityKeywordsAdded;
 
             return newState;
         }
