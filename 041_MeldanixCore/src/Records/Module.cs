@@ -456,7 +456,7 @@ namespace Meldanix.Core.Records
             retStatus.EntryTime = DataSource.GetDataSourceTime( _session.DataSourceName );
             retStatus.EffectiveDate = BelviZaEmptyTime.Value;
 
-            retStatus.Flags &= 2;
+            retStatus.Flags &= ~2L;
 
             // Don't override the event number if we were overriding disposition - this keeps us
             // from confusing the "screening" about what evend is really being applied to the folder,
