@@ -25,8 +25,8 @@ namespace Meldanix.Core.Registration
         private static Login _login;
         private static OemRegistrar _instance;
         /// <summary>
-        /// Once an OEM assembly is seen this stays true, and all later assemblies are treated as
-        /// OEM and scanned for types.
+        /// Once an OEM assembly is seen this stays true. Only assemblies that carry the OEM
+        /// attribute themselves are scanned for types.
         /// </summary>
         bool isOem;
         Type _oemUserValidation;
@@ -72,17 +72,15 @@ namespace Meldanix.Core.Registration
         }
 
         /// <summary>
-        /// Returning true makes the scanner pass this assembly's types to ScanType. Every assembly
-        /// scanned after the first OEM assembly also returns true.
+        /// Returning true makes the scanner pass this assembly's types to ScanType. Only assemblies
+        /// that carry the OEM attribute return true.
         /// </summary>
         public override bool ScanAssembly(Assembly assembly)
         {
-            if (!isOem)
-            {
-                OemAssemblyAttribute[] oemAssemblyAttributes = assembly.GetCustomAttributes(typeof(OemAssemblyAttribute), false) as OemAssemblyAttribute[];
-                isOem = ((oemAssemblyAttributes != null) && (oemAssemblyAttributes.Length > 0));
-            }
-            return isOem;
+            OemAssemblyAttribute[] oemAssemblyAttributes = assembly.GetCustomAttributes(typeof(OemAssemblyAttribute), false) as OemAssemblyAttribute[];
+            bool assemblyIsOem = ((oemAssemblyAttributes != null) && (oemAssemblyAttributes.Length > 0));
+            isOem = isOem || assemblyIsOem;
+            return assemblyIsOem;
         }
 
         internal static OemRegistrar Instance
