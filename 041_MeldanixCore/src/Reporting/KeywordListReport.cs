@@ -392,8 +392,11 @@ namespace Meldanix.Core.Reporting
             if (!_isNewlineSeparatorRequested)
             {
                 // Takes off one character, the trailing separator, which fits only a one-character
-                // Separator; with an empty line this throws.
-                _line.Remove(_line.Length - 1, 1);
+                // Separator; an empty line is left as it is.
+                if (_line.Length > 0)
+                {
+                    _line.Remove(_line.Length - 1, 1);
+                }
                 _line.AppendLine();
             }
             // Written even when the line is empty, so a document with no columns adds a blank
