@@ -77,8 +77,15 @@ namespace Meldanix.Core.Reporting.Sections
         }
         #endregion
 
+        private bool _sectionInformationAdded;
+
         private void AddSectionInformation()
         {
+            if (_sectionInformationAdded)
+            {
+                return;
+            }
+            _sectionInformationAdded = true;
             // An unset DateStarted is left at MinValue and skipped. The same applies to empty
             // strings below.
             if (DateStarted != DateTime.MinValue)
