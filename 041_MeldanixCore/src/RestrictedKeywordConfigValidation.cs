@@ -80,6 +80,20 @@ namespace Meldanix.Core
                         }
                     }
                 }
+
+                if (!targetDocCanViewRestricted)
+                {
+                    List<IKeywordType> restrictedKeywordTypesInTarget = new List<IKeywordType>();
+                    restrictedKeywordTypesInTarget.AddRange(targetType.HiddenKeywordTypes);
+                    restrictedKeywordTypesInTarget.AddRange(targetType.ReadOnlyKeywordTypes);
+                    foreach (IKeywordType kwType in restrictedKeywordTypesInTarget)
+                    {
+                        if (!kwType.DefaultValue(session, targetType).IsNullOrEmpty() && sourceDoc.KeywordTypes.FirstOrDefault(i => i.ID == kwType.ID) == null)
+                        {
+                            return true;
+                        }
+                    }
+                }
             }
 
             return false;
