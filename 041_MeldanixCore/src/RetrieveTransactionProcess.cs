@@ -151,7 +151,7 @@ namespace Meldanix.Core
             Int64 maxRange;
             if ((CurrentItemNum + 100) > MaxItemNum)
             {
-               maxRange = MaxItemNum;
+               maxRange = MaxItemNum + 1;
             }
             else
             {
@@ -434,7 +434,7 @@ namespace Meldanix.Core
                }
                else if (ThisIsACreditDocumentType(RelatedDocument))
                {
-                  if (CreditFound && UniqueDepositSlip)
+                  if (CreditFound && UniqueDepositSlip && (SourceDocument.ID != RelatedDocument.ID))
                   {
                      ProcessingStatus = ProcessStatus.GetDocumentsFromDatabase;
                      RetrieveTransactionDirection = TransactionDirection.TraverseUp;
