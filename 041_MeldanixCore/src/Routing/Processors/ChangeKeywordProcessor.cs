@@ -133,10 +133,10 @@ namespace Meldanix.Core.Routing.Processors
                                                 (process.RemoveAllValues || existing.NormalizedString == process.KeywordValue));
                                             if (keywordsToChange.Any())
                                             {
-                                                // Removal goes through the document while the
-                                                // deferred query still reads the record's keyword
+                                                // Removal goes through the document after the
+                                                // matches are copied from the record's keyword
                                                 // list.
-                                                foreach (var keyword in keywordsToChange)
+                                                foreach (var keyword in keywordsToChange.ToList())
                                                 {
                                                     // Repeats the filter's value test for each keyword
                                                     // as it is removed.
