@@ -257,10 +257,11 @@ namespace Meldanix.Core.Routing.Processors
                     {
                         for (int i = 0; i < doc.DefaultRenditionOfLatestRevision.Pages.Count; i++)
                         {
-                            // The page flags are changed in memory; this method calls no save.
+                            // The page flags are changed in memory and saved with the document below.
                             doc.DefaultRenditionOfLatestRevision.Pages[i].AddPagesAfter = false;
                             doc.DefaultRenditionOfLatestRevision.Pages[i].AddPagesBefore = false;
                         }
+                        doc.Save();
                     }
                 }
             }
