@@ -56,8 +56,9 @@ namespace Meldanix.Core.Routing.Processors.ExportForBrainware
             }
             catch (Exception ex)
             {
-                // All failures are logged only, so the routing caller never sees an export error.
+                // Failures are logged, then passed on to the routing caller.
                 Meldanix.Logging.DiagnosticsLogger.WriteError(ex);
+                throw;
             }
         }
 
