@@ -182,6 +182,11 @@ namespace Meldanix.Core.Scanning
             {
                 page.Document = this._currentDocument;
             }
+            else if (this._currentDocument != page.Document)
+            {
+                // A page that keeps its own document starts that document's occurrence counts.
+                this._barCodeManager.CurrentDocumentOccurrences = new Dictionary<long, int>();
+            }
             EventHandler<BarCodeMessageEventArgs> eventHandler = delegate (object sender, BarCodeMessageEventArgs args)
             {
                 messageTarget.Send(new BarCodeManagerMessage(page.PageNumber, args.Message, args.IsWarning));
@@ -200,9 +205,9 @@ namespace Meldanix.Core.Scanning
                 }
                 this._barCodeProperties.Indexed = (this._scanMode == ScanMode.AutoIndex);
                 this._barCodeProperties.Duplex = page.IsDuplex;
-                // Convert.ToInt32 throws OverflowException while _pagesPerDocument still holds
-                // long.MaxValue, meaning no page has supplied a limit yet.
-                this._barCodeProperties.PageLimit = Convert.ToInt32(this._pagesPerDocument);
+                // While _pagesPerDocument still holds long.MaxValue, meaning no page has supplied
+                // a limit yet, the page limit is capped at int.MaxValue.
+                this._barCodeProperties.PageLimit = Convert.ToInt32(Math.Min(this._pagesPerDocument, int.MaxValue));
                 this.EvaluateBarCodeResults(this._barCodeManager, this._barCodeProperties, page, messageTarget);
                 // Per-page barcode counts and groups must be rolled into the document totals
                 // before CheckMinimumOccurences reads them at the end of this call.
@@ -240,8 +245,8 @@ namespace Meldanix.Core.Scanning
                 {
                     this._uniqueBarCodeKeyTypeNames = string.Empty;
                 }
-                // The minimum-occurrence check runs against the document of the newest page, and
-                // it resets the document occurrence counts each time it runs.
+                // The minimum-occurrence check runs against the document of the newest page. The
+                // document occurrence counts are reset only when a document is completed.
                 this.CheckMinimumOccurences(this._barCodeManager, this._barCodeProperties, page.Document);
                 return list;
             }
@@ -550,6 +555,7 @@ namespace Meldanix.Core.Scanning
             Guard.VerifyArgumentNotNull(properties, "properties");
             Guard.VerifyArgumentNotNull(page, "page");
             this.ProcessMIKGs(barCodeManager, page);
+            barCodeManager.CurrentDocumentOccurrences = new Dictionary<long, int>();
             // The split page starts the new document. All earlier pages stay with the old one.
             page.Document = DocumentInfo.CreateNew(page);
         }
@@ -600,7 +606,6 @@ namespace Meldanix.Core.Scanning
                     return !num || (field.KeyTypeID > 0 && keyTypeIDs.Count((long id) => id == (long)field.KeyTypeID) < field.MinOccurrences);
                 });
             }
-            barCodeManager.CurrentDocumentOccurrences = new Dictionary<long, int>();
         }
 
         private static IEnumerable<long> ExtractKeyTypeIDs(IEnumerable<Element> keywordRecords)
