@@ -847,7 +847,7 @@ namespace Meldanix.Core.Scanning
                 // both exist. Otherwise they are the original list, or nothing.
                 if ((barcodeProperties.CurrentKeywordSet != null) && (_previousDocumentMIKGs != null))
                 {
-                    keywords = barcodeProperties.CurrentKeywordSet;
+                    keywords.AddRange(barcodeProperties.CurrentKeywordSet);
                     keywords.AddRange(_previousDocumentMIKGs);
                 }
                 else if (barcodeProperties.OriginalKeywordList != null)
@@ -925,9 +925,9 @@ namespace Meldanix.Core.Scanning
             {
                 if (_barcodeManager.CurrentDocumentOccurrences.ContainsKey(currentPageOccurrencePair.Key))
                 {
-                    // A key already present rises by one, however many times it occurred on the
+                    // A key already present rises by the number of times it occurred on the
                     // page. New keys take the page count.
-                    _barcodeManager.CurrentDocumentOccurrences[currentPageOccurrencePair.Key]++;
+                    _barcodeManager.CurrentDocumentOccurrences[currentPageOccurrencePair.Key] += currentPageOccurrencePair.Value;
                 }
                 else
                 {
@@ -1040,7 +1040,7 @@ namespace Meldanix.Core.Scanning
                 // still push it back to DocumentNeedsKeywords.
                 if (doubleCheckCurrentDocumentRequiredKeywords(session, barcodeProperties.IsFullIndex)
                     == DocumentStatus.DocumentNeedsKeywords
-                    || (checkMinimumOccurrence(session, barcodeProperties) == DocumentStatus.DocumentNeedsKeywords))
+                    | (checkMinimumOccurrence(session, barcodeProperties) == DocumentStatus.DocumentNeedsKeywords))
                 {
                     _currentDocumentProperties.DocumentProperties.DocumentStatus =
                         DocumentStatus.DocumentNeedsKeywords;
