@@ -646,10 +646,12 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <param name="step">Status Step whose settings need to be saved</param>
         private void SaveSettings(BatchDocumentStep step)
         {
+            if (step.Settings == null)
+                return;
             using (MemoryStream blob = new MemoryStream())
             {
                 // The serializer is built for the runtime type of Settings, so a subclass is
-                // written with its own contract; null Settings throws here.
+                // written with its own contract.
                 _dataConSerializer.WriteObject(step.Settings.GetType(), blob, step.Settings);
                 // The stream is rewound after writing so the blob store reads the serialized bytes
                 // from the beginning.

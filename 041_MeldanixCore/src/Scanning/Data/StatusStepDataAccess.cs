@@ -479,12 +479,14 @@ namespace Meldanix.Core.Scanning.Data
     }
 
     /// <summary>
-    /// Requires step.Settings to be non-null, because its runtime type picks the serializer. A blob
-    /// ID of zero or less creates a new blob and stores its ID on the step. Any other value updates
-    /// that blob in place.
+    /// Does nothing when step.Settings is null, because its runtime type picks the serializer. A
+    /// blob ID of zero or less creates a new blob and stores its ID on the step. Any other value
+    /// updates that blob in place.
     /// </summary>
     private void SaveSettings(BatchDocumentStep step)
     {
+      if (step.Settings == null)
+        return;
       using (MemoryStream memoryStream = new MemoryStream())
       {
         new DataContractSerializer(step.Settings.GetType()).WriteObject((Stream) memoryStream, (object) step.Settings);
