@@ -370,7 +370,7 @@ namespace Meldanix.Core.Scanning
                                 KeywordRecord standAloneKeywordRecord = 
                                     GetStandAloneKeywordRecord(doc.KeywordRecords);
 
-                                if ((_currentPayload.StatusStep.Action == BatchDocumentAction.Classification) && 
+                                if ((_currentPayload.StatusStep?.Action == BatchDocumentAction.Classification) && 
                                     (standAloneKeywordRecord is not null))
                                 {
                                     RemoveSubTypeKeywords(standAloneKeywordRecord);
@@ -566,10 +566,10 @@ namespace Meldanix.Core.Scanning
                             DocumentPage page = DocumentPage.GetDocumentPageForRendition(_session, doc.DefaultRenditionOfLatestRevision, orgPosition - 1);
 
                             bool pageNeedsRescan = rescanPages.Contains(currPagePosition); // "currPagePosition" is one-based.
-                            bool currRescan = page.NeedsRescan;
+                            bool currRescan = page is not null && page.NeedsRescan;
 
                             // Updating the needs rescan property on a page that doesn't need it takes a serious performance hit.
-                            if (pageNeedsRescan != currRescan) // Only update page if it differs
+                            if (page is not null && pageNeedsRescan != currRescan) // Only update page if it differs
                             {
                                 page.NeedsRescan = pageNeedsRescan;
                                 // The rescan flag is keyed by the page's one-based current
@@ -663,7 +663,7 @@ namespace Meldanix.Core.Scanning
                                         KeywordRecord standAloneKeywordRecord = 
                                             GetStandAloneKeywordRecord(page.Document.KeywordRecords);
 
-                                        if (_currentPayload.StatusStep.Action == BatchDocumentAction.Classification)
+                                        if (_currentPayload.StatusStep?.Action == BatchDocumentAction.Classification)
                                         {
                                             // During classification, a page whose original
                                             // document differs from the first one, or whose type
@@ -688,7 +688,7 @@ namespace Meldanix.Core.Scanning
                                     // Training data is attempted once for each kept page whose
                                     // document type changed, not once per document. A new type ID
                                     // of 0 (unindexed) is excluded here.
-                                    if ((newDocType.ID > 0) && (newDocType.ID != doc.DocumentTypeID) && _currentPayload.StatusStep.Action == BatchDocumentAction.Classification) //Doc Type was changed
+                                    if ((newDocType.ID > 0) && (newDocType.ID != doc.DocumentTypeID) && _currentPayload.StatusStep?.Action == BatchDocumentAction.Classification) //Doc Type was changed
                                     {
                                         ClassificationHelper.TryAddClassificationTrainingData(
                                             _session.DataSourceName,
@@ -825,6 +825,7 @@ namespace Meldanix.Core.Scanning
                     {
                         KeywordRecord standAloneKeywordRecord =
                             GetStandAloneKeywordRecord(keywordRecordList);
+                        bool hadStandAloneKeywordRecord = standAloneKeywordRecord is not null;
 
                         // Old sub-type keywords are removed before the new sub-type's keywords are
                         // added, so a reclassified document does not keep both sets.
@@ -833,7 +834,7 @@ namespace Meldanix.Core.Scanning
                         // appended to the list.
                         SetKeywordRecordFromEquation(subDocType.Equation, docType, ref standAloneKeywordRecord);
 
-                        if (standAloneKeywordRecord is not null)
+                        if (!hadStandAloneKeywordRecord && standAloneKeywordRecord is not null)
                         {
                             keywordRecordList.Add(standAloneKeywordRecord);
                         }
@@ -982,7 +983,7 @@ namespace Meldanix.Core.Scanning
             var classifierData = new Meldanix.Core.Data.ClassifierDataAccess(_session);
             // Classification feedback and suspect records are only cleared for classification
             // steps.
-            if (_currentPayload.StatusStep.Action == BatchDocumentAction.Classification)
+            if (_currentPayload.StatusStep?.Action == BatchDocumentAction.Classification)
             {
                 classifierData.DeleteClassificationFeedbackByBatchID(_currentPayload.BatchID);
                 classifierData.DeleteSuspectDocumentByDocIDs(_currentPayload.CoreDocuments.Select(doc => doc.ID));
@@ -1068,7 +1069,17 @@ namespace Meldanix.Core.Scanning
                     }
                 }
 
-                newStandAloneKeywordRecord.Keywords.AddRange(uniqueKeywordsNotInNewKeywordRecordList);
+                if (newStandAloneKeywordRecord is null)
+                {
+                    if (uniqueKeywordsNotInNewKeywordRecordList.Count > 0)
+                    {
+                        newKeywordRecordList.Add(KeywordRecordType.StandaloneKeywordRecordType.CreateKeywordRecord(_session, uniqueKeywordsNotInNewKeywordRecordList));
+                    }
+                }
+                else
+                {
+                    newStandAloneKeywordRecord.Keywords.AddRange(uniqueKeywordsNotInNewKeywordRecordList);
+                }
             }
 
             return newKeywordRecordList;
