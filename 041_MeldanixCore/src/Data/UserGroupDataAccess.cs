@@ -234,9 +234,9 @@ namespace Meldanix.Core.Data
                     query.Add(typeWhere);
                     Where secondTypeWhere = Where.Column(cbpostsecurity.Columns.USERGROUPNUM).Equals.Value.End;
                     query.Add(secondTypeWhere);
-                    // Values bind as 2 for USERORGROUP, 0 for USERGROUPNUM, then the template ID
+                    // Values bind as 2 for USERORGROUP, the template ID for USERGROUPNUM, then 0
                     // for USERNUM. setUserNum stays false here, so the copy writes the new ID into
-                    // usergroupnum while usernum keeps the template ID.
+                    // usergroupnum while usernum stays 0.
                     parameters = new object[] { 2, templateUserGroup.ID, 0 };
                 }
                 else
