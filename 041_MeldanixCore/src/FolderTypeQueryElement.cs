@@ -52,7 +52,7 @@ namespace Meldanix.Core
     public override object Clone()
     {
       FolderTypeQueryElement retVal = this.MemberwiseClone() as FolderTypeQueryElement;
-      retVal._queryState = this._queryState.Clone() as QueryGeneratorState;
+      retVal._queryState = this._queryState == null ? null : this._queryState.Clone() as QueryGeneratorState;
       retVal._sortColumns = this._sortColumns;
       return retVal;
     }
@@ -133,7 +133,8 @@ namespace Meldanix.Core
           {
             if (this.FolderTypeSequence)
             {
-              queryState.Builder.Append(".seqnum");
+              queryState.Builder.Append(this.Alias).Append(".seqnum");
+              return true;
             }
           }
           break;
