@@ -157,28 +157,18 @@ namespace Meldanix.Core
                 if (objectKey != null)
                 {
                     List<IDocumentTypeExtension> list;
-                    // The TryGetValue is done under the lock. The check is repeated under the
-                    // lock so that two threads cannot both Add the same key, which would throw
-                    // ArgumentException.
+                    // The lookup and both adds are done under one lock, so two threads cannot
+                    // both Add the same key, which would throw ArgumentException.
                     lock (this)
-                    if (!_loadedExtensions.TryGetValue(objectKey, out list))
                     {
-                        lock (this)
+                        if (!_loadedExtensions.TryGetValue(objectKey, out list))
                         {
-                            if (!_loadedExtensions.TryGetValue(objectKey, out list))
-                            {
-                                list = new List<IDocumentTypeExtension>();
-                                _loadedExtensions.Add(objectKey, list);
-                            }
+                            list = new List<IDocumentTypeExtension>();
+                            _loadedExtensions.Add(objectKey, list);
                         }
+                        if (!list.Contains(extension))
+                            list.Add(extension);
                     }
-
-                    //lock the object until it can add the item to the list.
-                    lock (this)
-                    if (!list.Contains(extension))
-                        lock (this)
-                            if (!list.Contains(extension))
-                                list.Add(extension);
                 }
             }
 

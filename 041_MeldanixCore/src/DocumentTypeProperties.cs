@@ -119,22 +119,18 @@ namespace Meldanix.Core
         private static string getDefaultDocumentDateDisplayName(CultureInfo info)
         {
             string result = String.Empty;
-            // Both lookups are done under the lock, since reading the dictionary while another
-            // thread adds to it is not safe. The second lookup stops two threads from both adding
-            // the same key, which would make Add throw.
+            // The lookup and the add are done under one lock, since reading the dictionary while
+            // another thread adds to it is not safe, and two threads must not both add the same
+            // key, which would make Add throw.
             lock (_documentDateLabelDict)
-            if (!_documentDateLabelDict.TryGetValue(info.Name, out result))
             {
-                lock (_documentDateLabelDict)
+                if (!_documentDateLabelDict.TryGetValue(info.Name, out result))
                 {
-                    if (!_documentDateLabelDict.TryGetValue(info.Name, out result))
-                    {
-                        // The string is looked up with whatever UI culture is current. The key
-                        // comes from the culture passed in, so callers must pass the current UI
-                        // culture for the cache to match.
-                        result = Localization.Strings.GetString("STR_RC_DOCUMENTDATE");
-                        _documentDateLabelDict.Add(info.Name, result);
-                    }
+                    // The string is looked up with whatever UI culture is current. The key
+                    // comes from the culture passed in, so callers must pass the current UI
+                    // culture for the cache to match.
+                    result = Localization.Strings.GetString("STR_RC_DOCUMENTDATE");
+                    _documentDateLabelDict.Add(info.Name, result);
                 }
             }
             return result;

@@ -67,30 +67,18 @@ namespace Meldanix.Core.PlatterManagement
             DiskgroupKeyList diskgroupKeys = GetDiskgroupKeys(dataSourceName);
 
             DiskgroupKey diskKey = null;
-            // The first read holds the lock only briefly; the locked recheck keeps two
-            // threads from adding different keys for one id.
-            if (!TryGetDiskgroupKeyLocked(diskgroupKeys, diskgroupId, out diskKey))
+            // The lookup and the add are done under one lock, which keeps two threads from
+            // adding different keys for one id.
+            lock (diskgroupKeys)
             {
-                lock (diskgroupKeys)        // only do this if we need to
+                if (!diskgroupKeys.TryGetValue(diskgroupId, out diskKey))
                 {
-                    // In case something changed while we were obtaining the lock, check again
-                    if (!diskgroupKeys.TryGetValue(diskgroupId, out diskKey))
-                    {
-                        diskKey = new DiskgroupKey(diskgroupId, dataSourceName);
-                        diskgroupKeys.Add(diskgroupId, diskKey);
-                    }
+                    diskKey = new DiskgroupKey(diskgroupId, dataSourceName);
+                    diskgroupKeys.Add(diskgroupId, diskKey);
                 }
             }
 
             return diskKey;
-        }
-
-        private static Boolean TryGetDiskgroupKeyLocked(DiskgroupKeyList diskgroupKeys, Int64 diskgroupId, out DiskgroupKey diskKey)
-        {
-            lock (diskgroupKeys)
-            {
-                return diskgroupKeys.TryGetValue(diskgroupId, out diskKey);
-            }
         }
 
         /// <summary>
