@@ -158,10 +158,10 @@ namespace Meldanix.Core.Scanning
                     case DocumentStatus.RescannedIndexing:
                     case DocumentStatus.RescannedIndexingForValidation:
                         // Rescanned results are saved through MarkDocumentForRescan, so Status is
-                        // not set here. BatchDocumentSet must not be null on this path.
+                        // not set here. Without a BatchDocumentSet the stored scan queue ID is used.
                         if ((DocumentStatus)status == DocumentStatus.RescannedValidated || (DocumentStatus)status == DocumentStatus.RescannedIndexed)
                         {
-                            document.MarkDocumentForRescan(BatchDocumentSet.ScanQueueID, true);    //TFS 86943: remove devices - third param is flag for removePages and we don't want that during Manual Validation
+                            document.MarkDocumentForRescan(BatchDocumentSet != null ? BatchDocumentSet.ScanQueueID : _scanQueueID, true);    //TFS 86943: remove devices - third param is flag for removePages and we don't want that during Manual Validation
                             didSave = true;
                             break;
                         }
