@@ -70,7 +70,7 @@ namespace Meldanix.Core.Scanning
                 // released, so a false result holds neither lock.
                 this.DocumentSetLockAcquired = docSet.TryLock(this.Session, out lockItem);
                 // A set with no batch never sets BatchLockAcquired, so TryLock returns false for
-                // it even though the set lock remains held.
+                // it and the set lock is released.
                 if(this.DocumentSetLockAcquired && docSet.Batch != null)
                 {
                     BatchLockStatus batchLockStatus = null;
@@ -82,6 +82,10 @@ namespace Meldanix.Core.Scanning
                     {
                         docSet.TryUnlock(this.Session);
                     }
+                }
+                else if(this.DocumentSetLockAcquired)
+                {
+                    docSet.TryUnlock(this.Session);
                 }
             }
 
@@ -102,7 +106,10 @@ namespace Meldanix.Core.Scanning
             // Both unlocks are always attempted, even if the first fails, and the result is true
             // only if both succeed.
             bool docSetUnlock = docSet.TryUnlock(this.Session);
-            batchDocSetUnlock = docSet.Batch.TryUnlock(LockType.ACCESS_LOCK);
+            if(docSet.Batch != null)
+            {
+                batchDocSetUnlock = docSet.Batch.TryUnlock(LockType.ACCESS_LOCK);
+            }
 
             ResetProperties();
             return (docSetUnlock && batchDocSetUnlock);
