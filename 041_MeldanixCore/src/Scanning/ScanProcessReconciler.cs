@@ -105,14 +105,13 @@ namespace Meldanix.Core.Scanning {
 							batch.SetStatus(BatchStatus.Error, true);
 							Guid uniqueID = Guid.Empty;
 
-							// A link whose status ID is not a parseable GUID is left in the error
-							// status and is not moved.
-							if(Guid.TryParse(link.statusuniquenum, out uniqueID)) {
+							// A link whose status ID is not a parseable GUID, or is not one of the
+							// process detail IDs, is left in the error status and is not moved.
+							if(Guid.TryParse(link.statusuniquenum, out uniqueID) && stepDetailsByUniqueId.ContainsKey(uniqueID)) {
 								// The step is first looked up by process and status. Only when
 								// nothing is found does the lookup fall back to the step recorded
 								// for that status while building steps in this run. The dictionary
-								// lookup assumes the link's unique ID is one of the process detail
-								// IDs gathered above.
+								// lookup uses the process detail IDs gathered above.
 								BatchDocumentStep batchStep = dataAccess.GetFirstBatchDocumentStep(scanQueueProcess.ID, stepDetailsByUniqueId[uniqueID].StatusID);
 								if(batchStep == null) {
 									// The mapping key is the status taken from the old process
@@ -245,6 +244,7 @@ namespace Meldanix.Core.Scanning {
 					}
 				}
 			} catch {
+				throw;
 			}
 			return batchSteps;
 		}
@@ -506,11 +506,10 @@ namespace Meldanix.Core.Scanning {
 			}
 			// Sorting is added when the next step is a by-document send and QA review is not in
 			// between, or when the step two ahead is a by-document send. The search for sending
-			// steps always starts two ahead, so a sending step directly after is found only if it
-			// repeats later.
+			// steps starts two ahead after a QA review step, and directly after otherwise.
 			if((!aclInclusive && next != null && next.Status == BatchStatus.ApplyingICToDocument) || (((currentIndex + 2) < steps.Count) && steps[currentIndex + 2].Status == BatchStatus.ApplyingICToDocument)) {
 				scanSorting = true;
-				evals.AddRange(createDefaultScanQueueSortingEvaluators(session, current, steps, ScanQueueSortingFlags.ByDocument, currentIndex + 2));
+				evals.AddRange(createDefaultScanQueueSortingEvaluators(session, current, steps, ScanQueueSortingFlags.ByDocument, aclInclusive ? (currentIndex + 2) : (currentIndex + 1)));
 			}
 			// The plain forward route is skipped only when both a QA review route and sorting were
 			// added.
@@ -1606,6 +1605,7 @@ namespace Meldanix.Core.Scanning {
 		}
 
 		/// <summary> The dictionary for internal mapping, for the status. </summary>
+		[ThreadStatic]
 		private static Dictionary<BatchStatus, long> _stepStatusMappings = null;
 		private static readonly object _locker = new object();
 	}
