@@ -76,9 +76,7 @@ namespace Meldanix.Core.Scanning
             if (settings.MiscSettings.ContainsKey("AdvCapTemplateGroupIDs"))
             {
                 var advCapGroupIDs = settings.MiscSettings["AdvCapTemplateGroupIDs"].ToString();
-                // An empty stored value splits into one empty string, which is still added as an
-                // identifier.
-                List<string> templateGroupIDsList = advCapGroupIDs.Split(',').ToList();
+                List<string> templateGroupIDsList = advCapGroupIDs.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                 foreach (string templateGroupId in templateGroupIDsList)
                 {
                     exportIDs.Add(new ObjectIdentifier(zoneocrformgroup.TableName, "zoneocrformgrpnum", templateGroupId));
@@ -223,7 +221,7 @@ namespace Meldanix.Core.Scanning
             if (settings.MiscSettings.ContainsKey("AdvCapTemplateGroupIDs"))
             {
                 var advCapGroupIDs = settings.MiscSettings["AdvCapTemplateGroupIDs"].ToString();
-                List<string> templateGroupIDsList = advCapGroupIDs.Split(',').ToList();
+                List<string> templateGroupIDsList = advCapGroupIDs.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                 List<string> importingAdvCapTemplateIDs = new List<string>();
                 foreach (string templateGroupId in templateGroupIDsList)
                 {
