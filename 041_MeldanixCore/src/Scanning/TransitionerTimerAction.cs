@@ -85,10 +85,16 @@ namespace Meldanix.Core.Scanning
         // step for a later run.
         if (LockingUtility.TryLock(docSet))
         {
-          DocumentRouter.MoveDocumentSetToTarget(this.Session, docSet, targetStep, 0);
-          // The unlock result is not checked, and ProcessedItems counts each set that was locked
-          // and moved.
-          LockingUtility.TryUnlock(docSet);
+          try
+          {
+            DocumentRouter.MoveDocumentSetToTarget(this.Session, docSet, targetStep, 0);
+          }
+          finally
+          {
+            // The unlock result is not checked, and ProcessedItems counts each set that was locked
+            // and moved.
+            LockingUtility.TryUnlock(docSet);
+          }
           ProcessedItems++;
         }
       }
