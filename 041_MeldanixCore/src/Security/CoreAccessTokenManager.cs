@@ -429,8 +429,7 @@ namespace Meldanix.Core.Security
         /// </summary>
         public static bool VerifyToken( string datasourceName, string accessToken, long userNum, CoreAccessTokenProduct product, CoreAccessTokenType tokenType = CoreAccessTokenType.SecurityRole )
         {
-            // Returns false instead of throwing on a mismatch, and unlike verifyToken it never
-            // checks expiry.
+            // Returns false instead of throwing on a mismatch or expiry.
             var accessTokenDataAccess = AccessTokenDataAccessRegistry.Instance.GetService().Create( datasourceName );
             // Null or non-Base64 input still throws here, because there is no guard before
             // decoding.
@@ -469,6 +468,13 @@ namespace Meldanix.Core.Security
             if (coreAccessToken.CoreTokenType != tokenType)
             {
                 TraceLogWriter.Write("Incorrect Token Type.");
+                return false;
+            }
+
+            var dataSourceTime = DataSource.GetDataSourceTime( datasourceName );
+            if (dataSourceTime > coreAccessToken.ExpirationTime)
+            {
+                TraceLogWriter.Write("Token has expired.");
                 return false;
             }
 
