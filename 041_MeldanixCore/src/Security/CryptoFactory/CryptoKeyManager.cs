@@ -91,10 +91,11 @@ namespace Meldanix.Core.Security.CryptoFactory
                 // Errors are logged, not rethrown; the caller sees only false, and keys loaded
                 // before the failure stay cached.
                 Logger.ILogger.LogError("An error occurred while attempting to initialize the key manager: {0}", ex.Message);
+                initializationSuccessful = false;
             }
 
-            // Stays false when no key loaded, and also when a key failed to load after an earlier
-            // one succeeded only if the exception hit first.
+            // Stays false when no key loaded, and also when any key failed to load, even after an
+            // earlier one succeeded.
             return initializationSuccessful;
         }
 
