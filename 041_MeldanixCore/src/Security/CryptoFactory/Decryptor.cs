@@ -322,9 +322,9 @@ namespace Meldanix.Core.Security.CryptoFactory
                 // return decoded entropy if it is present
                 if (Entropy != null)
                 {
-                    // Unlike EntropyAndKeyLocator, this value is decoded whole. An
-                    // "entropy,locator" string stored here would not decode as base64.
-                    return Convert.FromBase64String(Entropy);
+                    // As with EntropyAndKeyLocator, only the text before the first comma is the
+                    // entropy, so a locator joined to the back is not decoded.
+                    return Convert.FromBase64String(Entropy.Split(',')[0]);
                 }
 
                 // With no entropy source at all, an empty array is returned rather than null.
