@@ -24,16 +24,16 @@ namespace Meldanix.Core.Security.CryptoFactory
             // Dynamic key encryption counts only from compatibility version 23 on, whatever the
             // flag says.
             get { return (long)CompatibilityVersion >= 23L && Common.FlagUtility.IsFlagSet(Flags, CryptoConfigurationFlags.DynamicKeyEncryptionEnabled); }
-            // The setter passes Flags by value, so the result of SetFlag is not stored back into
+            // The setter passes Flags by value, so the result of SetFlag is stored back into
             // Flags.
-            set { Common.FlagUtility.SetFlag(Flags, CryptoConfigurationFlags.DynamicKeyEncryptionEnabled, value); }
+            set { Flags = Common.FlagUtility.SetFlag(Flags, CryptoConfigurationFlags.DynamicKeyEncryptionEnabled, value); }
         }
         public bool DynamicKeyDecryptionEnabled
         {
             // Decryption counts as enabled whenever encryption is, so keys can always be read back
             // for anything written with them.
             get { return DynamicKeyEncryptionEnabled || Common.FlagUtility.IsFlagSet<CryptoConfigurationFlags>(Flags, CryptoConfigurationFlags.DynamicKeyDecryptionEnabled); }
-            set { Common.FlagUtility.SetFlag(Flags, CryptoConfigurationFlags.DynamicKeyDecryptionEnabled, value); }
+            set { Flags = Common.FlagUtility.SetFlag(Flags, CryptoConfigurationFlags.DynamicKeyDecryptionEnabled, value); }
         }
     }
 
