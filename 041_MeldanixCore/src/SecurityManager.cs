@@ -201,11 +201,11 @@ namespace Meldanix.Core
                 _userGroupKeywords = new Dictionary<UserGroup, SecurityKeywordList>();
             }
 
-            // Membership is checked on every call, cached or not, while the rights check below
-            // runs only when the database is hit.
+            // Membership and rights are checked on every call, cached or not.
             if (applySecurity)
             {
                 verifyUserBelongsToUserGroup(userGroup);
+                verifyUserGroupPermissions();
             }
 
             SecurityKeywordList keywords;
@@ -213,15 +213,8 @@ namespace Meldanix.Core
             // are not seen until a new manager exists.
             if (!_userGroupKeywords.TryGetValue(userGroup, out keywords))
             {
-                if (applySecurity)
-                {
-                    verifyUserGroupPermissions();
-                }
-
                 UserDataAccess da = new UserDataAccess( _session );
                 keywords = da.GetGroupSecurityKeywords(userGroup.ID);
-                // A list loaded with applySecurity false is cached and later returned to callers
-                // that do check security, but the membership check above still runs for them.
                 _userGroupKeywords.Add(userGroup, keywords);
             }
 
@@ -293,19 +286,18 @@ namespace Meldanix.Core
                 _userKeywords = new Dictionary<User, SecurityKeywordList>();
             }
 
-            SecurityKeywordList keywords;
-            if ( !_userKeywords.TryGetValue( user, out keywords ) )
+            // Reading your own keywords needs no configuration right; any other user needs
+            // user configuration or security administrator rights.
+            if (applySecurity && !user.Equals(_session.User))
             {
-                // Reading your own keywords needs no configuration right; any other user needs
-                // user configuration or security administrator rights.
-                if (applySecurity && !user.Equals(_session.User))
-                {
-                    verifyUserPermissions();
-                }
+                verifyUserPermissions();
+            }
 
-                // The cache is keyed by user only, so whichever of the institutional or
-                // administration lists loads first is returned for both kinds of request
-                // afterwards.
+            SecurityKeywordList keywords;
+            if ( !loadInstitutionalSecurityKeywords || !_userKeywords.TryGetValue( user, out keywords ) )
+            {
+                // The cache is keyed by user only, so it holds only the institutional list;
+                // administration lists are loaded on each request.
                 if (loadInstitutionalSecurityKeywords)
                 {
                     keywords = user.LoadAndGetSecurityKeywords(_session);
@@ -326,7 +318,10 @@ namespace Meldanix.Core
                         secKeyword.WrappedKeyword.Keyword.SetNormalizedString(user.Name);
                     }
                 }
-                _userKeywords.Add(user, keywords);
+                if (loadInstitutionalSecurityKeywords)
+                {
+                    _userKeywords.Add(user, keywords);
+                }
             }
 
             return keywords;
@@ -484,6 +479,10 @@ namespace Meldanix.Core
         /// <param name="applySecurity">Whether or not to check security.</param>
         internal void ApplySecurityKeywords(User user, SecurityKeywordList secKeyList, bool applySecurity)
         {
+            if (applySecurity)
+            {
+                verifyUserPermissions();
+            }
             UserDataAccess da = new UserDataAccess(_session);
             if (da.DeleteAllSecurityKeywordsForUser(user.ID, secKeyList.ContainsRetrievalSecurityKeywords, secKeyList.ContainsIndexingSecurityKeywords))
             {
@@ -624,8 +623,11 @@ namespace Meldanix.Core
         /// <param name="applySecurity">Whether or not to check security.</param>
         internal void ApplySecurityKeywords(UserGroup usergroup, SecurityKeywordList secKeyList, bool applySecurity)
         {
-            // Nothing here checks rights before the delete runs; rights are checked only inside
-            // AddSecurityKeyword, once the old rows are already gone.
+            // Rights are checked before the delete runs, and again inside AddSecurityKeyword.
+            if (applySecurity)
+            {
+                verifyUserGroupPermissions();
+            }
             UserDataAccess da = new UserDataAccess(_session);        
             // Only the categories present in the new list are deleted, so a list holding only
             // retrieval keywords leaves existing index limits in place.
