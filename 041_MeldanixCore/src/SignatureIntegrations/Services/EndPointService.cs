@@ -306,7 +306,7 @@ namespace Meldanix.Core.SignatureIntegrations.Services
 
         public static Models.ISignatureStatus GetSignatureStatus(string agreementID, Session sessionIn)
         {
-            // The token comes from sessionIn, but the header reads the static session.
+            // The token and the header both come from sessionIn.
             IDPTokenService.GetIDPToken(sessionIn);
             SignatureStatus signatureStatus = new SignatureStatus();
             string url = string.Empty;
@@ -316,7 +316,7 @@ namespace Meldanix.Core.SignatureIntegrations.Services
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 request.ContentType = Constants.JSONContentType;
                 request.Method = Constants.POST;
-                request.Headers.Add(Constants.Authorization, assembleBearerToken(session));
+                request.Headers.Add(Constants.Authorization, assembleBearerToken(sessionIn));
                 using (var streamWriter = new StreamWriter(request.GetRequestStream()))
                 {
                     var agreementModel = new QueryAgreementModel() { ID = agreementID };
@@ -359,7 +359,7 @@ namespace Meldanix.Core.SignatureIntegrations.Services
                 url = BuildUrl(EndPointService.EndPoint.GetClientID, "");
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 request.Method = Constants.GET;
-                request.Headers.Add(Constants.Authorization, assembleBearerToken(session));
+                request.Headers.Add(Constants.Authorization, assembleBearerToken(sessionIn));
                 using (var response = request.GetResponse() as HttpWebResponse)
                 {
                     var okResponse = new List<HttpStatusCode> { HttpStatusCode.OK };
