@@ -17,15 +17,20 @@ namespace Meldanix.Core.SignatureIntegrations.Services
     {
         private static string _token { get; set; }
         private static DateTime _tokenExpiration { get; set; }
+        private static string _tokenDataSource;
+        private static readonly object _tokenLock = new object();
         public static string host { get; set; }
         /// <summary>
-        /// Caches one token per process for all data sources. It only refreshes once the expiry
-        /// time has passed.
+        /// Caches one token per process for the last data source used. It refreshes once the expiry
+        /// time has passed or a different data source asks for a token.
         /// </summary>
         public static string GetIDPToken(Session session)
         {
-            if (DateTime.Now >= _tokenExpiration)
+            lock (_tokenLock)
             {
+            if (DateTime.Now >= _tokenExpiration || _tokenDataSource != session.DataSourceName)
+            {
+                _tokenDataSource = null;
                 // 8 selects the integration settings record. A null result is logged, and the next
                 // line then throws a NullReferenceException.
                 var settings = WebIntegrationSettingsList.GetWebIntegrationSetting(session.DataSourceName, 8);
@@ -82,6 +87,7 @@ namespace Meldanix.Core.SignatureIntegrations.Services
                         // Expires 10 seconds early, so a token is not used right at its limit. For
                         // example, expires_in 3600 means a refresh after 3590 seconds.
                         _tokenExpiration = expireTime.AddSeconds(Convert.ToInt64(expiresInAttribute.Value) - 10);
+                        _tokenDataSource = session.DataSourceName;
                     }
                 }
                 catch
@@ -93,6 +99,7 @@ namespace Meldanix.Core.SignatureIntegrations.Services
 
             }
             return _token;
+            }
         }
 
         public static void AppendUrlEncoded(this StringBuilder sb, string name, string value)
