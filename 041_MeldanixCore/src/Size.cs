@@ -65,9 +65,8 @@ namespace Meldanix.Core
         /// <param name="by">The direction to compensate for.</param>
         /// <returns>The current size object</returns>
         public size movePointInRotatedRectangle(size rectangle, Rotated by) {
-            // Because size is a struct, rectangle is a copy here. The swap does not change the
-            // caller's value or this instance, and the method returns this unchanged.
-            rotateSwapsXY(ref rectangle.Height, ref rectangle.Width, by);
+            // The swap is applied to this instance, which is then returned.
+            rotateSwapsXY(ref Width, ref Height, by);
             return this;
         }
 
