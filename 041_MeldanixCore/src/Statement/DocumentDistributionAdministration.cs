@@ -50,9 +50,14 @@ namespace Meldanix.Core.Statement
             Guard.VerifyArgumentNotNull(statementRecipient, "statementRecipient");
 
             verifyStatementRights(session);
-            // Checks the institution on the object as passed in, so the caller's own InstitutionID
-            // value decides the check.
+            // Checks the institution on the object as passed in and on the stored row, so the
+            // caller can neither move a recipient into nor out of another institution.
             verifyStatementInstitution(session, statementRecipient);
+            StatementRecipient storedRecipient = StatementRecipient.GetByID(session, statementRecipient.ID);
+            if (storedRecipient != null)
+            {
+                verifyStatementInstitution(session, storedRecipient);
+            }
 
             statementRecipient.Save(session);
         }
