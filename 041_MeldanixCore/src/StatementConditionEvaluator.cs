@@ -103,9 +103,9 @@ namespace Meldanix.Core
                 ExpressionIndex++;
             }
             // alphanumeric
-            else if (ExpressionIndex < CurrentChar.Length && char.IsLetterOrDigit(CurrentChar[ExpressionIndex]))
+            else if (ExpressionIndex < CurrentChar.Length && (char.IsLetterOrDigit(CurrentChar[ExpressionIndex]) || StartsNumber(ExpressionIndex)))
             {
-                while (ExpressionIndex < CurrentChar.Length && char.IsLetterOrDigit(CurrentChar[ExpressionIndex]))
+                while (ExpressionIndex < CurrentChar.Length && (char.IsLetterOrDigit(CurrentChar[ExpressionIndex]) || CurrentChar[ExpressionIndex] == '.' || (TokenIndex == 0 && StartsNumber(ExpressionIndex))))
                 {
                     chTok[TokenIndex] = CurrentChar[ExpressionIndex];
                     int nindex = Array.IndexOf<char>(chTok,'\0');
@@ -119,7 +119,7 @@ namespace Meldanix.Core
             {
                 // A run of symbol characters becomes one token, which lets <>, <= and >= come out
                 // whole.
-                while (ExpressionIndex < CurrentChar.Length && !char.IsLetterOrDigit(CurrentChar[ExpressionIndex]) && !char.IsWhiteSpace(CurrentChar[ExpressionIndex]) && CurrentChar[ExpressionIndex] != '\"')
+                while (ExpressionIndex < CurrentChar.Length && !char.IsLetterOrDigit(CurrentChar[ExpressionIndex]) && !char.IsWhiteSpace(CurrentChar[ExpressionIndex]) && CurrentChar[ExpressionIndex] != '\"' && !StartsNumber(ExpressionIndex))
                 {
                     chTok[TokenIndex] = CurrentChar[ExpressionIndex];
                     int nindex = Array.IndexOf<char>(chTok, '\0');
@@ -297,7 +297,7 @@ namespace Meldanix.Core
             // Numbers compare by value, so "10" equals "10.0"; with no date branch here, dates are
             // compared as text.
             if (IsNumeric(left) && IsNumeric(right))
-                bReturnResult = Convert.ToDouble(left) == Convert.ToDouble(right);
+                bReturnResult = Convert.ToDouble(left, CultureInfo.InvariantCulture) == Convert.ToDouble(right, CultureInfo.InvariantCulture);
             else
                 bReturnResult = left.CompareTo(right) == 0;
 
@@ -314,7 +314,7 @@ namespace Meldanix.Core
             // The checks run numeric first, then date, then text. Example: "10" > "9" is true as
             // numbers, while as text "10" sorts before "9".
             if (IsNumeric(left) && IsNumeric(right))
-                bReturnResult = Convert.ToDouble(left) > Convert.ToDouble(right);
+                bReturnResult = Convert.ToDouble(left, CultureInfo.InvariantCulture) > Convert.ToDouble(right, CultureInfo.InvariantCulture);
             else if (IsDate(left) && IsDate(right))
             {
                 DateTime l, r;
@@ -337,7 +337,7 @@ namespace Meldanix.Core
             Boolean bReturnResult = false;
 
             if (IsNumeric(left) && IsNumeric(right))
-                bReturnResult = Convert.ToDouble(left) < Convert.ToDouble(right);
+                bReturnResult = Convert.ToDouble(left, CultureInfo.InvariantCulture) < Convert.ToDouble(right, CultureInfo.InvariantCulture);
             else if (IsDate(left) && IsDate(right))
             {
                 DateTime l, r;
@@ -367,6 +367,17 @@ namespace Meldanix.Core
         #endregion
 
         #region Helper methods
+        private Boolean StartsNumber(Int32 index)
+        {
+            if (index + 1 >= CurrentChar.Length)
+                return false;
+            Char ch = CurrentChar[index];
+            Char next = CurrentChar[index + 1];
+            if (ch == '.')
+                return char.IsDigit(next);
+            return (ch == '-' || ch == '+') && (char.IsDigit(next) || (next == '.' && index + 2 < CurrentChar.Length && char.IsDigit(CurrentChar[index + 2])));
+        }
+
         /// <summary>
         /// Check for a valid number, including decimals and negatives
         /// </summary>
