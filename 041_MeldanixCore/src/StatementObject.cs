@@ -903,7 +903,8 @@ namespace Meldanix.Core
                                         System.Runtime.InteropServices.Marshal.FreeHGlobal(Lp2);
                                     }
 
-                                    item1 = new System.Drawing.Rectangle(item1.Left + nPoints.X, item1.Top + nPoints.Y, item1.Right + nPoints.X + sizeRect2.Width - (item1.Left + nPoints.X), item1.Bottom + nPoints.Y - sizeRect2.Height - (item1.Top + nPoints.Y));
+                                    System.Drawing.Rectangle lineRect = DynamicDocumentExtensionMethods.NormalizeRect(new System.Drawing.Rectangle(nPoints.X, nPoints.Y, sizeRect2.Width, -sizeRect2.Height));
+                                    item1 = item1.IsEmpty ? lineRect : System.Drawing.Rectangle.Union(item1, lineRect);
                                     item1 = DynamicDocumentExtensionMethods.NormalizeRect(item1);
                                     nPoints.Y -= sizeRect2.Height;
                                 }
@@ -2062,7 +2063,7 @@ namespace Meldanix.Core
                     IntPtr objPen = GDI32.SelectObject(hDC, handle4);
                     GDI32.MoveToEx(hDC, nLeftBar, ptToY.Y, IntPtr.Zero);
 
-                    float dHeight = (((float)GetBarLength(i) - minWater) / (maxWater)) * nChartHeight;
+                    float dHeight = (((float)GetBarLength(i) - minWater) / (maxWater - minWater)) * nChartHeight;
                     GDI32.LineTo(hDC, nLeftBar, (ptToY.Y + (int)dHeight));
                     if (FlagUtility.IsFlagSet(CustomData, DynamicDocumentConstants.STATEMENTOBJECT_BARCHARTLABELS))
                     {
@@ -4573,7 +4574,7 @@ namespace Meldanix.Core
                         double divRes = taWidth / renderWidth;
                         divRes = ((divRes - (int)divRes) > 0) ? ++divRes : divRes;
                         int addValue = (int)divRes * (rectOutput.Top - rectOutput.Bottom);
-                        rectOutput.Bottom = rectOutput.Top + addValue;
+                        rectOutput.Bottom = rectOutput.Top - addValue;
                     }
                 }
                 else
@@ -4699,9 +4700,11 @@ namespace Meldanix.Core
             {
                 string strOrig = outText;
                 string tempOut = outText;
+                string searchText = textSearch.SearchText;
                 if (!textSearch.CaseSensitive)
                 {
                     tempOut = tempOut.ToLower();
+                    searchText = searchText.ToLower();
                 }
 
                 if (textSearch.UseWildCards)
@@ -4710,7 +4713,7 @@ namespace Meldanix.Core
                     // trailing ones, so only the inner pattern is matched as literal text.
                     // Example: '??ce*' leaves 'ce', with two leading single-character wildcards
                     // and a trailing star.
-                    string strText = textSearch.SearchText;
+                    string strText = searchText;
                     strText = strText.Trim();
                     bool contLoop = true;
                     bool bLeftStarWC = false;
@@ -4923,9 +4926,9 @@ namespace Meldanix.Core
                 {
                     int nStart = 0;
                     // Without wildcards only the first occurrence in this piece of text is
-                    // recorded. The rendered text is lowercased above when the search is not
-                    // case-sensitive; SearchText itself is used as given.
-                    if ((nStart = tempOut.IndexOf(textSearch.SearchText)) > -1)
+                    // recorded. The rendered text and the search text are both lowercased above
+                    // when the search is not case-sensitive.
+                    if ((nStart = tempOut.IndexOf(searchText)) > -1)
                     {
                         Point tempPosition = new Point(posCurrent.X, posCurrent.Y);
                         if (nStart > 0)
@@ -5214,6 +5217,7 @@ namespace Meldanix.Core
                     Bottom = 0
                 };
                 RECT trueRectangle = tempLocation;
+                bool firstLine = true;
                 Point nPoints = new Point(LocationX, LocationY);
 
                 StatementConditionEvaluator evaluator = new StatementConditionEvaluator();
@@ -5260,17 +5264,18 @@ namespace Meldanix.Core
                                         new Rect(
                                             new System.Windows.Point(rectTemp.Left, rectTemp.Top),
                                             new System.Windows.Point(rectTemp.Right, rectTemp.Bottom)),
-                                        new Rect(
+                                        firstLine ? Rect.Empty : new Rect(
                                             new System.Windows.Point(trueRectangle.Left, trueRectangle.Top),
                                             new System.Windows.Point(trueRectangle.Right, trueRectangle.Bottom)));
                                     tempLocation = new RECT
                                     {
                                         Left = (int)rect.Left,
-                                        Top = (int)rect.Top,
+                                        Top = (int)rect.Bottom,
                                         Right = (int)rect.Right,
-                                        Bottom = (int)rect.Bottom
+                                        Bottom = (int)rect.Top
                                     };
                                     trueRectangle = tempLocation;
+                                    firstLine = false;
 
                                     nPoints.Y -= sizeRect.Height;
                                 }
