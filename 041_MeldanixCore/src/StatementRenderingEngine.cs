@@ -872,7 +872,7 @@ namespace Meldanix.Core {
             // The pages before the target are rendered and discarded to bring the generator state
             // up to the requested page, and the target page is rendered with the hit point.
             if (page <= TotalPages) {
-                for (int i = 1; i <= page; i++) {
+                for (int i = 1; i < page; i++) {
                     GenerateStatementPages(hdc, ref DYNCROSSREFINFO.Zero, ref DYNTEXTSEARCHINFO.Zero, RENDER_FINAL);
                 }
                 Point newPoint = new Point();
@@ -1007,16 +1007,19 @@ namespace Meldanix.Core {
             return nRet;
         }
 
+        [DllImport("winspool.drv", SetLastError = true)]
+        private static extern bool ClosePrinter(IntPtr hPrinter);
+
         public bool CreatePrinterContext(ref IntPtr memDC, string embeddedDevice) {
             bool bResult = false;
 
             IntPtr buffer = IntPtr.Zero;
             IntPtr pDevModeOutputBuf = IntPtr.Zero;
+            IntPtr hPrinter = IntPtr.Zero;
 
             try {
                 // Now look to see if a printer is attached. If not,
                 // we will default to display and this code will fail.
-                IntPtr hPrinter = IntPtr.Zero;
                 string strDeviceName = string.Empty;
                 // An empty device name falls back to the Display device, and any failure in the
                 // printer setup drops to a display DC in the catch block.
@@ -1095,6 +1098,9 @@ namespace Meldanix.Core {
                 if (pDevModeOutputBuf != IntPtr.Zero) {
                     Marshal.FreeCoTaskMem(pDevModeOutputBuf); // The caller is expected to free this buffer.
                 }
+                if (hPrinter != IntPtr.Zero) {
+                    ClosePrinter(hPrinter);
+                }
             }
 
             return bResult;
@@ -1133,9 +1139,7 @@ namespace Meldanix.Core {
             CleanBoundingData();
 
             // Sort the object list by Y axis to determine render order
-            if (ListOrdered.Count == 0) {
-                GenerateOrderedObjectList(hDC);
-            }
+            GenerateOrderedObjectList(hDC);
 
             CleanRepeatingArea();
             ResetItemSuppression();
