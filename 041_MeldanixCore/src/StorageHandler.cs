@@ -715,7 +715,7 @@ namespace Meldanix.Core
 					}
 					else
 					{
-						foreach (KeywordType kt in doc.DocumentType.KeywordTypes)
+						foreach (KeywordType kt in krt.KeywordTypes)
 						{
 							if (!doc.GetKeywordsOfType(kt).HasItems())
 							{
@@ -2590,15 +2590,18 @@ namespace Meldanix.Core
 			Rendition destinationRendition = parentDocument.DefaultRenditionOfLatestRevision;
 			Document incomingDocument = renditionToAppend.Document;
 
-			ImageDocumentEditor editor = destinationRendition.GetDocumentEditor(DocumentEditor.Action.NewRevision, true) as ImageDocumentEditor;
-			editor.KeywordProperties.KeywordRecords = records;
-			DocumentPageList renditionPages = renditionToAppend.Pages;
-
-			for (int i = 0; i < renditionPages.Count; i++)
+			Rendition newRend;
+			using (ImageDocumentEditor editor = destinationRendition.GetDocumentEditor(DocumentEditor.Action.NewRevision, true) as ImageDocumentEditor)
 			{
-				editor.AddPage(renditionPages[i], true);
+				editor.KeywordProperties.KeywordRecords = records;
+				DocumentPageList renditionPages = renditionToAppend.Pages;
+
+				for (int i = 0; i < renditionPages.Count; i++)
+				{
+					editor.AddPage(renditionPages[i], true);
+				}
+				newRend = editor.Execute();
 			}
-			Rendition newRend = editor.Execute();
 			try
 			{
 				// The incoming document is purged after the new revision is executed. A missing
@@ -2922,8 +2925,9 @@ namespace Meldanix.Core
 			{
 				foreach (Meldanix.Common.Core.Keywords.Keyword k in sourceDoc.KeywordRecords.Keywords)
 				{
-					k.IsDirty = true; k.IsNew = true;
-					targetDoc.AddKeyword(k);
+					Keyword createdKey = k.Clone() as Keyword;
+					createdKey.IsDirty = true; createdKey.IsNew = true;
+					targetDoc.AddKeyword(createdKey);
 				}
 			}
 			else if (props.KeywordProperties.KeywordInheritStyle == DocumentStorageProperties.KeywordInheritStyle.Selected)
@@ -2931,8 +2935,9 @@ namespace Meldanix.Core
 				foreach (Meldanix.Common.Core.Keywords.Keyword k in
 						sourceDoc.GetKeywordsOfType(props.KeywordProperties.KeywordTypes))
 				{
-					k.IsDirty = true; k.IsNew = true;
-					targetDoc.AddKeyword(k);
+					Keyword createdKey = k.Clone() as Keyword;
+					createdKey.IsDirty = true; createdKey.IsNew = true;
+					targetDoc.AddKeyword(createdKey);
 				}
 			}
 		}
