@@ -327,11 +327,16 @@ namespace Meldanix.Core
         /// The Rendition, File Type and DocID are required for this method.</param>
         public void DeleteRendition(DocumentStorageProperties props)
         {
-            // The rendition is only deleted when the delete-rendition privilege is overridden for
-            // this document. Otherwise the call returns silently without deleting anything.
-            if (this._session.Security.IsDocumentPrivilegeOverridden(props.DocumentProperties.Rendition.DocumentID, DocumentPrivilege.DOCUMENT_DELETERENDITION))
+            // The rendition is deleted when the user holds the delete-rendition privilege on the
+            // document type, or when that privilege is overridden for this document.
+            if (Meldanix.Core.User.GetDocumentTypePrivileges(this._session, DocumentPrivilege.DOCUMENT_DELETERENDITION, props.DocumentProperties.Rendition.Document.DocumentType.ID)
+                || this._session.Security.IsDocumentPrivilegeOverridden(props.DocumentProperties.Rendition.DocumentID, DocumentPrivilege.DOCUMENT_DELETERENDITION))
             {
                 StorageHandler.GetStorageHandler(_session, props.SystemProperties.FileType).DeleteRendition(props);
+            }
+            else
+            {
+                throw new InvalidOperationException("User '" + this._session.User.DisplayName + "' does not have permissions to delete renditions.");
             }
         }
 
