@@ -503,7 +503,7 @@ namespace Meldanix.Core.SubscriptionServer
                 case (long)SSKeywordValues.MessageID:
                     return CompareToField(message.MessageId, rule.Comparison, rule.ValueToMatch);
                 case (long)SSKeywordValues.ReturnPath:
-                    return CompareToField(message.ReversePath.ToString(), rule.Comparison, rule.ValueToMatch);
+                    return CompareToField((message.ReversePath != null) ? message.ReversePath.ToString() : string.Empty, rule.Comparison, rule.ValueToMatch);
                 case (long)SSKeywordValues.SendDate:
                     // The send date is converted under the same local-or-UTC setting as the stored
                     // keywords. Rules then compare against the same calendar day a user sees.
@@ -1589,6 +1589,7 @@ namespace Meldanix.Core.SubscriptionServer
                     using (var ms = new MemoryStream())
                     {
                         attachment.Save(ms);
+                        ms.Seek(0, SeekOrigin.Begin);
                         var attachmentMessage = MailMessage.Load(ms);
                         attachment.Name = attachmentMessage.Subject + ".eml";
                     }
