@@ -190,9 +190,9 @@ namespace Meldanix.Core
         {
             TemporaryCacheItem addedItem = null;
 
-            // The file is opened with FileMode.Open and default access, so it must exist, and it
+            // The file is opened with FileMode.Open for reading only, so it must exist, and it
             // is closed once the copy finishes.
-            using (FileStream sourceStream = new FileStream(originalFile, FileMode.Open))
+            using (FileStream sourceStream = new FileStream(originalFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 addedItem = AddFileToCache(session, sourceStream, originalFile, tempCacheID, overrideFlags);
             }
@@ -247,9 +247,8 @@ namespace Meldanix.Core
             bool accessDenied = true;
             string outFileName = String.Empty;
 
-            // Retries with a new GUID when creating the file fails with an IOException. That
-            // includes a path collision, but also any persistent IO failure, which would loop
-            // forever.
+            // Retries with a new GUID when creating the file fails because the path already
+            // exists; any other IO failure is rethrown.
             while (accessDenied)
             {
                 Guid outFileSystemSafeName = Guid.NewGuid();
@@ -264,6 +263,10 @@ namespace Meldanix.Core
                 catch (IOException ex)
                 {
                     DiagnosticsLogger.WriteError(ex);
+                    if (!File.Exists(outFileName))
+                    {
+                        throw;
+                    }
                     continue;
                 }
                 
