@@ -159,7 +159,7 @@ namespace Meldanix.Core.TestsAndSurveys
 
         public void Save(Question question)
         {
-            if (question.IsLocked)
+            if (question.IsLocked || (question.ID != 0 && this.IsLocked(question.ID)))
             {
                 throw new InvalidOperationException("Cannot modify Question (" + question.ID.ToString() + ") because it has been locked");
             }
