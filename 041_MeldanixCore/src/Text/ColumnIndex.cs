@@ -121,6 +121,7 @@ namespace Meldanix.Core.Text
 
             // create a binary reader wrapper for the stream
             _reader = new BinaryReaderEx(_stream);
+            _stream.Seek(0, SeekOrigin.Begin);
 
             // read header
             this.readHeader();
@@ -332,10 +333,10 @@ namespace Meldanix.Core.Text
 
         internal void MoveFirst(string val)
         {
-            // _searchVal keeps the untrimmed value and is what later matches compare against; only
-            // the binary search uses the trimmed copy.
-            _searchVal = val;
+            // _searchVal keeps the trimmed value and is what later matches compare against; the
+            // binary search uses the same trimmed copy.
             val = val.Trim(WHITESPACE_CHARS);
+            _searchVal = val;
 
             // perform binary search for search term.
             long index = search(val, 0, _header.RecordCount - 1, 0);
@@ -393,8 +394,11 @@ namespace Meldanix.Core.Text
 
             // read next record
             ColumnIndexRecord record = readRecord(recordNumber);
-            // An unreadable record is null here, so an I/O failure surfaces as a
-            // NullReferenceException rather than a miss.
+            // An unreadable record is null here, and is treated as a miss.
+            if (record == null)
+            {
+                return _header.RecordCount;
+            }
             long result = string.Compare(record.Value, val, System.StringComparison.OrdinalIgnoreCase);
 
             if (result == 0)
