@@ -138,12 +138,11 @@ namespace Meldanix.Core.Text
         }
 
         /// <summary>
-        /// Passes the text to AddNoteType, so it is handled as a note type name rather than as note
-        /// text.
+        /// Passes the text to AddNoteText, so it is handled as note text.
         /// </summary>
         public Boolean AddNoteText(string text)
         {
-            return _query.AddNoteType(text);
+            return _query.AddNoteText(text);
         }
 
         public void AddIDRange(long startID, long endID)
