@@ -78,11 +78,14 @@ namespace Meldanix.Core.Text
         /// <returns>true if item returned</returns>
         internal bool FindPageReferenceCacheItem(long documentID, long revisionID, out PageReferenceCacheItem item)
         {  
-            // Reads without theLock while AddOrReplacePageReferenceCacheItem may be changing the
-            // dictionary. A hit refreshes LastAccessed, so this entry is evicted later.
-            if (_pageReferences.TryGetValue(documentID.ToString()+UNDERSCORE+revisionID.ToString(), out item))
+            // Reads under theLock so AddOrReplacePageReferenceCacheItem cannot change the
+            // dictionary meanwhile. A hit refreshes LastAccessed, so this entry is evicted later.
+            lock (theLock)
             {
-                item.LastAccessed = System.DateTime.Now;
+                if (_pageReferences.TryGetValue(documentID.ToString()+UNDERSCORE+revisionID.ToString(), out item))
+                {
+                    item.LastAccessed = System.DateTime.Now;
+                }
             }
 
             return (item != null);
@@ -95,12 +98,15 @@ namespace Meldanix.Core.Text
         /// <param name="revisionID">revision id</param>
         internal void RemovePageReferenceCacheItem(long documentID, long revisionID)
         {
-            // Removal also runs without theLock.
+            // Removal also runs under theLock.
             string key = documentID.ToString()+UNDERSCORE+revisionID.ToString();
 
-            if (_pageReferences.ContainsKey(key))
+            lock (theLock)
             {
-                _pageReferences.Remove(key);
+                if (_pageReferences.ContainsKey(key))
+                {
+                    _pageReferences.Remove(key);
+                }
             }
         }
         #endregion
