@@ -160,7 +160,9 @@ namespace Meldanix.Core.Text
 								str = str,
 								offset = offset,
 								linesPerPage = linesPerPage,
-								startPage = (int)startPage
+								startPage = (int)startPage,
+								startColumn = startColumn,
+								endColumn = endColumn
 							});
 
 							bufflen = _copySizeBytes;
@@ -332,7 +334,7 @@ namespace Meldanix.Core.Text
 			// Number of reads: the first fills the whole buffer and each later one adds buffer
 			// length minus the carry-over, e.g. 40000 bytes with a 32768 buffer and 20 carried
 			// gives ceil(7232 / 32748) + 1 = 2.
-			var operations = _buffer.Length <= MaxBufferSize ? 1 : (int)Math.Ceiling((double)(bytesToRead - _buffer.Length) / (_buffer.Length - _copySizeBytes)) + 1;
+			var operations = _buffer.Length < MaxBufferSize ? 1 : (int)Math.Ceiling((double)(bytesToRead - _buffer.Length) / (_buffer.Length - _copySizeBytes)) + 1;
 			_hitsArr = new SortedList<int, hit>[operations];// Multiple operations
 			for (var x = 0; x < _hitsArr.Length; x++)
 			{
@@ -548,6 +550,8 @@ namespace Meldanix.Core.Text
 			public int offset;
 			public int linesPerPage;
 			public int startPage;
+			public int startColumn;
+			public int endColumn;
 		}
 		//Sentinel based solution for async search. This object syncrhonizes the buffer processing with the searching 
 		private class SearchItemQueue
@@ -726,7 +730,7 @@ namespace Meldanix.Core.Text
 			while ((str = _queue.DequeueSearchItem()) != null)
 			{
 				// Do the regular search
-				_hits.AddRange(syncSearch(str.str, str.offset, str.linesPerPage, str.startPage));
+				_hits.AddRange(syncSearch(str.str, str.offset, str.linesPerPage, str.startPage, str.startColumn, str.endColumn));
 			}
 		}
 		private IEnumerable<Hit> syncSearch(string text, int stringOffset, int linesPerPage, long startPage)
