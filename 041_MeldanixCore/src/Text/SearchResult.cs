@@ -127,7 +127,8 @@ namespace Meldanix.Core.Text
         {
             get
             {
-                return (Thread.VolatileRead(ref this._completedState) != _statePending);
+                int state = Thread.VolatileRead(ref this._completedState);
+                return (state != _statePending && state != _stateExceptionWait);
             }
         }
 
