@@ -18,8 +18,8 @@ namespace Meldanix.Core.Text
     /// <summary>
     /// Splits a rendition's text into pages of _linesPerPage lines, or at form feeds, records page
     /// references so later reads can seek near a page instead of rereading from the start, and owns
-    /// a GDI device context used to measure characters. Dispose releases the GDI handles, and
-    /// closes the reader and stream only once the reader has reached the end of the stream.
+    /// a GDI device context used to measure characters. Dispose releases the GDI handles and
+    /// closes the reader and stream.
     /// </summary>
     internal class TextDocumentParser : ITextDocumentParser, IDisposable
     {
@@ -560,11 +560,11 @@ namespace Meldanix.Core.Text
 
                 // A form feed starts the next page at line 0, while overflowing the line limit
                 // carries the overflowing line into the next page as line 1.
-                if (terminatingChar == '\f' || pageLineRunningCount > _linesPerPage)
+                if (terminatingChar == '\f' || (!UseFormFeedsForPageCalculations && pageLineRunningCount > _linesPerPage))
                 {
                     currentReferenceOffset = createPageReference(currentReferenceOffset);
                     _currentLine += lineNumberRunningCount; // Needed for getting page references
-                    _currentOffset = currentPageRelativeOffsetRunningCount;
+                    _currentOffset = docRelativeOffsetForPage + currentPageRelativeOffsetRunningCount;
                     _currentPage++;
 
                     lineNumberRunningCount = 1;
@@ -965,6 +965,12 @@ namespace Meldanix.Core.Text
                 }
             }
 
+            // Make sure there is room for the terminator.
+            while (offset + 2 > outBuffer.Length)
+            {
+                outBuffer = ArrayUtility.ResizeBuffer(outBuffer);
+            }
+
             if (!makeOneParagraph)
             {
                 // Add the terminator.
@@ -1244,9 +1250,8 @@ namespace Meldanix.Core.Text
             {
                 if (disposing)
                 {
-                    // The reader and stream are closed only once the reader has reached the end of
-                    // the stream.
-                    if (null != _reader && _reader.EndOfStream)
+                    // Close the reader and the stream.
+                    if (null != _reader)
                     {
                         _reader.Dispose();
                         if (_stream != null)
