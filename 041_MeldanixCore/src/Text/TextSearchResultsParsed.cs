@@ -852,9 +852,9 @@ namespace Meldanix.Core.Text
             }
         }
         /// <summary>
-        /// Handles a start value with &gt; or &gt;=. For a To range with search2 &lt;= search1, the
-        /// end value gives the upper bound. For example, "&gt;10 to 5" keeps the match only when
-        /// the value is at most 5, which no value above 10 can be.
+        /// Handles a start value with &gt; or &gt;=. For a To range with search2 &gt;= search1, the
+        /// end value gives the upper bound. For example, "&gt;10 to 20" matches values from 11 to
+        /// 20.
         /// </summary>
         private void searchNumericMatch_GreaterThan(TextLineParsedArgs e, bool compressedSearch)
         {
@@ -906,7 +906,7 @@ namespace Meldanix.Core.Text
                     else if (_searchParams.StartSearchOperator == SearchOperator.GreaterThanEqual)
                         match = newNumber >= search1;
 
-                    if ((_searchParams.SearchConnector == SearchConnector.To) && (match) && (search2 <= search1))
+                    if ((_searchParams.SearchConnector == SearchConnector.To) && (match) && (search2 >= search1))
                     {
                         if ((_searchParams.EndSearchOperator == SearchOperator.Equal) || (_searchParams.EndSearchOperator == SearchOperator.LessThanEqual))
                             match = newNumber <= search2;
@@ -985,10 +985,13 @@ namespace Meldanix.Core.Text
                         match = matchFormattedEquals(foundValue, stripFormatting(searchString1), stripFormatting(searchString2));
                     if (match)
                     {
-                        // This call is not followed by a break, so the compressed scan keeps going
-                        // and may run the decoded search again for the same line.
+                        // Once the decoded search has run for this line, the compressed scan
+                        // stops.
                         if (compressedSearch)
+                        {
                             searchNumericMatch_Formatted(e, false);
+                            break;
+                        }
                         else if (!TextSearchProps.UseColumnSearch || ((TextSearchProps.UseColumnSearch && TextSearchProps.ColumnStart <= i) && (TextSearchProps.ColumnEnd + 1 >= i + this.SearchString.Length)))
                             addHit(i - (token - 1), token, new string(currentLine, 0, (int)lineLength), new string(currentLine, i - (token - 1), token));
                     }
@@ -1028,16 +1031,16 @@ namespace Meldanix.Core.Text
         }
 
         /// <summary>
-        /// When the start operator is &lt; or &lt;=, the value is returned straight away, so the To
-        /// branch further down is only reached for other operators.
+        /// When the start operator is &lt; or &lt;=, it sets the match first, and the To branch
+        /// further down then applies the end value as the lower bound.
         /// </summary>
         private bool matchFormattedLessThan(bool match, long foundValue, long searchValueStart, long searchValueEnd)
         {
             if (_searchParams.StartSearchOperator == SearchOperator.LessThan)
-                return foundValue < searchValueStart;
+                match = foundValue < searchValueStart;
             else if (_searchParams.StartSearchOperator == SearchOperator.LessThanEqual)
-                return foundValue <= searchValueStart;
-            else if (SearchConnector.To == _searchParams.SearchConnector && match && (searchValueEnd <= searchValueStart))
+                match = foundValue <= searchValueStart;
+            if (SearchConnector.To == _searchParams.SearchConnector && match && (searchValueEnd <= searchValueStart))
             {
                 if ((_searchParams.EndSearchOperator == SearchOperator.Equal) || (_searchParams.EndSearchOperator == SearchOperator.GreaterThanEqual))
                     return foundValue >= searchValueEnd;
@@ -1050,10 +1053,10 @@ namespace Meldanix.Core.Text
         private bool matchFormattedGreaterThan(bool match, long foundValue, long searchValueStart, long searchValueEnd)
         {
             if (_searchParams.StartSearchOperator == SearchOperator.GreaterThan)
-                return foundValue > searchValueStart;
+                match = foundValue > searchValueStart;
             else if (_searchParams.StartSearchOperator == SearchOperator.GreaterThanEqual)
-                return foundValue >= searchValueStart;
-            else if (SearchConnector.To == _searchParams.SearchConnector && match && (searchValueEnd <= searchValueStart))
+                match = foundValue >= searchValueStart;
+            if (SearchConnector.To == _searchParams.SearchConnector && match && (searchValueEnd >= searchValueStart))
             {
                 if ((_searchParams.EndSearchOperator == SearchOperator.Equal) || (_searchParams.EndSearchOperator == SearchOperator.LessThanEqual))
                     return foundValue <= searchValueEnd;
