@@ -180,9 +180,10 @@ namespace Meldanix.Core
                     {
                         if (_goodSuffixShift == null)
                         {
-                            // The good-suffix table is always built from the lowercased pattern,
-                            // even when the search is case sensitive.
-                            _goodSuffixShift = buildGoodSuffixShift(SearchStringLower, findSuffixes(SearchStringLower));
+                            // The good-suffix table is built from the pattern as matched: as given
+                            // when the search is case sensitive, otherwise lowercased.
+                            char[] gsPattern = CaseSensitive ? SearchStringChar : SearchStringLower;
+                            _goodSuffixShift = buildGoodSuffixShift(gsPattern, findSuffixes(gsPattern));
                         }
                     }
                 }
