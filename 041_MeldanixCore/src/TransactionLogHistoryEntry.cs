@@ -169,10 +169,10 @@ namespace Meldanix.Core
 
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.Print), "STR_RC_LOG_PRINTED_DOCUMENT");
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.Mail), "STR_RC_LOG_MAILED_DOCUMENT");
-            _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.Export), "STR_RC_LOG_EXPORTEDDOCUMENT\u00A0");
+            _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.Export), "STR_RC_LOG_EXPORTEDDOCUMENT");
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.ChangedDocumentPassword), "STR_RC_LOG_DOCUMENTPASSWORD");
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.KeywordModified), "STR_RC_LOG_MODIFIED_DOCUMENTKEYWORDS");
-            _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.DropPageInto), "STR_RC_LOG_DROPPED_PAGE_INTO_DOCUMENT\u00A0");
+            _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.DropPageInto), "STR_RC_LOG_DROPPED_PAGE_INTO_DOCUMENT");
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.DragPageFrom), "STR_RC_LOG_DRAGGED_PAGE_FROM_DOCUMENT");
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.KeywordDeleted), "STR_RC_DELETEKEYWORD");
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.KeywordAdded), "STR_RC_ADDKEYWORD");
@@ -191,7 +191,7 @@ namespace Meldanix.Core
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.VerifyRemoveDocument), "STR_RC_LOG_REMOVED_FROM_VERITY");
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.AddPageToDocument), "STR_RC_LOG_PAGE_ADDED_TO_DOCUMENT");
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.PrintSubCheck), "STR_RC_LOG_PRINT_SUB_CHECK");
-            _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.HistoryReportCreated), "STR_RC_LOG_CREATED_DOCUMENT\u00A0");
+            _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.HistoryReportCreated), "STR_RC_LOG_CREATED_DOCUMENT");
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.TransactionReportCreated), "STR_RC_LOG_CREATED_DOCUMENT");
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.RemovedFromRetention), "STR_RC_LOG_REMOVED_FROM_RETENTION");
             _legacyDocumentActionCodes.Add(Convert.ToInt64(LegacyAction.AddedToRetention), "STR_RC_LOG_ADDED_TO_RETENTION");
