@@ -8,6 +8,7 @@ namespace Meldanix.Core
     /// </summary>
     public static class TransformCache
     {
+        private static readonly object cacheLock = new object();
         /// <summary>
         /// Try to get a transform from the cache
         /// </summary>
@@ -18,11 +19,14 @@ namespace Meldanix.Core
         public static bool TryGetTransform(string DataSourceName, string TransformKey, out XslCompiledTransform Transform)
         {
             // A missing cache entry gives a new empty dictionary, so the lookup returns false.
-            if (loadCache(DataSourceName).TryGetValue(TransformKey, out Transform))
+            lock (cacheLock)
             {
-                return true;
+                if (loadCache(DataSourceName).TryGetValue(TransformKey, out Transform))
+                {
+                    return true;
+                }
+                return false;
             }
-            return false;
         }
         /// <summary>
         /// Add a transform to the cache
@@ -33,13 +37,16 @@ namespace Meldanix.Core
         /// <returns>void</returns>
         public static void AddTransform(string DataSourceName, string TransformKey, XslCompiledTransform Transform)
         {
-            // The dictionary comes back from the shared cache and is mutated in place, with no
-            // lock around it. It is only re-added to the cache when it was freshly created.
-            Dictionary<string, XslCompiledTransform> transformDictionary = loadCache(DataSourceName);
-            if(!transformDictionary.ContainsKey(TransformKey))
+            // The dictionary comes back from the shared cache and is mutated in place, under
+            // a lock. It is only re-added to the cache when it was freshly created.
+            lock (cacheLock)
             {
-                transformDictionary.Add(TransformKey, Transform);
-                saveToCache(DataSourceName, transformDictionary);
+                Dictionary<string, XslCompiledTransform> transformDictionary = loadCache(DataSourceName);
+                if(!transformDictionary.ContainsKey(TransformKey))
+                {
+                    transformDictionary.Add(TransformKey, Transform);
+                    saveToCache(DataSourceName, transformDictionary);
+                }
             }
         }
         /// <summary>
