@@ -74,7 +74,7 @@ namespace Meldanix.Core
       /// <returns>Boolean indicating whether the undelete/purge feature is available to end user</returns>
       public static bool IsAvailableToUser(Session session)
       {
-         return User.AccessPermissionsWithOverrides(session, ClientPrivilege.BlockUserFromSeeingTrashCan) || User.AccessPermissionsWithOverrides(session, ClientPrivilege.HideDocumentsInTrashCanFromUser);
+         return !User.AccessPermissionsWithOverrides(session, ClientPrivilege.BlockUserFromSeeingTrashCan) && !User.AccessPermissionsWithOverrides(session, ClientPrivilege.HideDocumentsInTrashCanFromUser);
       }
    }
 }
