@@ -108,13 +108,14 @@ namespace Meldanix.Core
             var dao = KeywordScanPositionDataAccessRegistry.Instance
                 .GetService()
                 .Create(datasourceName);
-            // contexttype is left at its default here, while UpdateKeywordScanPosition and
-            // RollbackKeywordPosition look links up with context type 1.
+            // contexttype is set to 1 here, matching the context type that UpdateKeywordScanPosition and
+            // RollbackKeywordPosition look links up with.
             var newLinkObj = new userxsqxitmtyp
             {
                 usernum = userNum,
                 queuenum = queueNum,
                 itemtypenum = itemTypeNum,
+                contexttype = 1
             };
             // The link must be saved first, because the next call reads userxsqxitmtypnum from it
             // after the save.
