@@ -391,12 +391,13 @@ namespace Meldanix.Core.UnityForms
                 if (!string.IsNullOrEmpty(timeoutStr))
                 {
                     timeout = DEFAULT_TIMEOUT_SECONDS;
-                    // A failed TryParse sets timeout to 0, so a bad value returns 0 here, not 60.
-                    // Zero makes the delay finish at once.
+                    // A failed TryParse sets timeout to 0, so it is reset to 60 before logging.
+                    // Zero would make the delay finish at once.
                     if (Int32.TryParse(timeoutStr, out timeout))
                     {
                         return timeout;
                     }
+                    timeout = DEFAULT_TIMEOUT_SECONDS;
                     DiagnosticsLogger.WriteErrorMessage(string.Format("Unable to read configuration for {0}. Defaulting to {1}.", FORM_SAVE_TO_TIFF_TIMEOUT_KEY, timeout));
                     return timeout;
                 }
