@@ -154,6 +154,10 @@ namespace Meldanix.Core.UnityForms.Translations
             if (revisionInfo.RevisionMode == ExportTranslationsRevisionMode.ActiveOnly)
             {
               UnityForm form = GetForm(revisionInfo.TemplateID, null);
+              if (form == null)
+              {
+                continue;
+              }
               title = form.TitleLocalized;
               formId = form.ID;
 
@@ -180,6 +184,10 @@ namespace Meldanix.Core.UnityForms.Translations
                 // Maxrevnum is below 1 the loop body never runs, and title and formId stay empty
                 // and 0.
                 UnityForm form = GetForm(revisionInfo.TemplateID, revision);
+                if (form == null)
+                {
+                  continue;
+                }
                 // Only the last revision's title and ID survive the loop and are used for the
                 // whole written block.
                 title = form.TitleLocalized;
