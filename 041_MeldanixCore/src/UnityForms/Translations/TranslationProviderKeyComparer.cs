@@ -49,7 +49,8 @@ namespace Meldanix.Core.UnityForms.Translations
             int returnValue;
             if (obj.IsElementReference)
             {
-                returnValue = CompareUtils.GetHashCode(obj.LCID, obj.ReferenceType, obj.ElementId);
+                returnValue = CompareUtils.GetHashCode(obj.LCID, obj.ReferenceType,
+                    obj.ElementId == null ? 0 : StringComparer.InvariantCultureIgnoreCase.GetHashCode(obj.ElementId));
             }
             else
             {
