@@ -57,7 +57,7 @@ namespace Meldanix.Core.UnityForms.Translations
             if ( obj.IsElementReference )
             {
                 // Must group by FormId, RevisionNum, ReferenceType and ElementId (or duplicate Element Ids will not be removed).
-                hash = CompareUtils.GetHashCode(obj.FormId, obj.RevisionNum, obj.ReferenceType, obj.ElementId);
+                hash = CompareUtils.GetHashCode(obj.FormId, obj.RevisionNum, obj.ReferenceType, obj.ElementId == null ? 0 : System.StringComparer.InvariantCultureIgnoreCase.GetHashCode(obj.ElementId));
             }
             else
             {
