@@ -377,7 +377,7 @@ namespace Meldanix.Core
 			// one sustained connection.
 			using (dataAccess.ObtainSustainedConnection())
 			{
-				if (dataAccess.DoesUserExist(userName, userType, null))
+				if (dataAccess.DoesUserExist(userName.ToUpper(), userType, null))
 					throw new ArgumentException(userName + " already exists as a User.");
 
 				User user = new User(datasource);
