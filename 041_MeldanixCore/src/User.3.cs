@@ -298,7 +298,7 @@ namespace Meldanix.Core
 
          // From here on, all three PIN values are trimmed, so surrounding spaces are never part of
          // the stored PIN and are never part of the policy check.
-         oldPIN = oldPIN.Trim();
+         oldPIN = (oldPIN ?? string.Empty).Trim();
          newPIN = newPIN.Trim();
          verifyNewPIN = verifyNewPIN.Trim();
 
