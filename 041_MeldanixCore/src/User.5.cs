@@ -578,7 +578,9 @@ namespace Meldanix.Core
 				Dictionary<long, bool> docTypeConflictPrivs = session.User.documentTypePrivileges._docTypeConflictPrivs;
 
 				// add privileges for 0 (Default Document Type)
-				docTypePrivs[DocumentType.GetSystemDocumentType(session.DataSourceName, SystemDocumentTypes.Default).ID] = 0;
+				long defaultDocTypeId = DocumentType.GetSystemDocumentType(session.DataSourceName, SystemDocumentTypes.Default).ID;
+				docTypePrivs[defaultDocTypeId] = 0;
+				docTypeConflictPrivs[defaultDocTypeId] = false;
 
 				foreach (AggregateDataObject aggrDO in aggDos)
 				{
@@ -586,7 +588,7 @@ namespace Meldanix.Core
 					long privVal = aggrDO.GetDataObject<usergroupconfig>().flags;
 					long prentry = 0;
 					// The first group row for a type is stored as given and starts out with no
-					// conflict; the conflict dictionary gets an entry only through this path.
+					// conflict; the default document type is seeded with no conflict above.
 					if (!docTypePrivs.TryGetValue(itemTypeNum, out prentry))
 					{
 						docTypePrivs.Add(itemTypeNum, privVal);
