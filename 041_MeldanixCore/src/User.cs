@@ -400,6 +400,18 @@ namespace Meldanix.Core
                 case UserSetting.WorkflowWorkViewUserEx:
                     break;
 
+                // Configuration rights, institutional super user rights and group rights are needed
+                case UserSetting.InstitutionalSuperUser:
+                    if (!(AccessPermissions(session, Meldanix.ConfigurationRight.UserConfiguration) ||
+                          AccessPermissions(session, Meldanix.ConfigurationRight.SystemConfiguration)))
+                        throw new SessionDoesNotHaveUserConfigRightsException(
+                            "Session needs User configuration rights in order to set/clear the Institutional Super User option of Users");
+                    if (!session.User.IsSuperUser)
+                        throw new SessionNotInstitutionalSuperUserException("The session must be an institutional super user in order to set/clear the Institutional Super User option of Users");
+
+                    verifyGroupRights(session, FailureOptions.ThrowException);
+                    break;
+
                 default:
                     break;
             }
