@@ -44,9 +44,11 @@ namespace Meldanix.Core
                 FolderNoteTypeList l_userFolderNoteTypes = new FolderNoteTypeList();
                 foreach (FolderNoteTypeXUser l_folderNoteTypeXUser_lcl in l_folderNoteTypesXUser)
                 {
-                    // Find is called on an ID from the user's rows and its result is dereferenced
-                    // at once, so each such ID is expected to exist in the global list.
+                    // Find is called on an ID from the user's rows; rows naming a type that is not
+                    // in the global list are skipped.
                     FolderNoteType l_globalFolder = globalFolderNoteTypes.Find(l_folderNoteTypeXUser_lcl.FolderNoteTypeID);
+                    if (l_globalFolder == null)
+                        continue;
                     FolderNoteTypePrivilege l_folderNoteTypePrivs;
                     // One type can arrive through several rows, one per granting group. Privileges
                     // are ORed so that any group granting a right is enough.
