@@ -3,6 +3,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Public;
 using FenteLor;
 using System;
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Text;
@@ -121,6 +122,11 @@ namespace Meldanix.Core
         /// </summary>
         private string parseAndAddIncludes(string code)
         {
+            return this.parseAndAddIncludes(code, new HashSet<long> { this.ID });
+        }
+
+        private string parseAndAddIncludes(string code, HashSet<long> active)
+        {
             System.Text.StringBuilder sb = new StringBuilder(code.Length);
             string line = null;
             using (StringReader sr = new StringReader(code))
@@ -139,7 +145,10 @@ namespace Meldanix.Core
                         tmpString = tmpString.Substring(SCRIPT_INCLUDE_ID.Length, (int)endIndex - SCRIPT_INCLUDE_ID.Length);
                         long incId = Convert.ToInt64(tmpString);
                         VBScript includedScript = VBScript.GetVBScripts(this.DataSourceName).Find(incId);
-                        sb.Append("\r\n").Append(this.parseAndAddIncludes(includedScript.RawVBScript)).Append("\r\n");
+                        if (!active.Add(includedScript.ID))
+                            throw new InvalidOperationException("Script " + includedScript.ID + " includes itself.");
+                        sb.Append("\r\n").Append(this.parseAndAddIncludes(includedScript.RawVBScript, active)).Append("\r\n");
+                        active.Remove(includedScript.ID);
                     }
                     else if(tmpString.CaseInsensitiveStartsWith(SCRIPT_INCLUDE_NAME)) // we've got one!
                     {
@@ -149,7 +158,10 @@ namespace Meldanix.Core
                         tmpString = tmpString.Substring(SCRIPT_INCLUDE_NAME.Length, (int)endIndex - SCRIPT_INCLUDE_NAME.Length);
                         string incName = tmpString;
                         VBScript includedScript = VBScript.GetVBScripts(this.DataSourceName).Find(incName);
-                        sb.Append("\r\n").Append(this.parseAndAddIncludes(includedScript.RawVBScript)).Append("\r\n");
+                        if (!active.Add(includedScript.ID))
+                            throw new InvalidOperationException("Script " + includedScript.ID + " includes itself.");
+                        sb.Append("\r\n").Append(this.parseAndAddIncludes(includedScript.RawVBScript, active)).Append("\r\n");
+                        active.Remove(includedScript.ID);
                     }
                     else
                     {
