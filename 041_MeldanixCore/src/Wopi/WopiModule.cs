@@ -1249,7 +1249,7 @@ namespace Meldanix.Core.Wopi
                                    
                                     // Only direct children of the Worksheet element are examined,
                                     // which is where sheetProtection occurs.
-                                    while(reader.ReadFirstChild())
+                                    for (bool more = reader.ReadFirstChild(); more; more = reader.ReadNextSibling())
                                     {
                                         if (reader.ElementType == typeof(SheetProtection) && reader.HasAttributes)
                                         {
@@ -1350,6 +1350,10 @@ namespace Meldanix.Core.Wopi
                 // whether in deserializing or in verifying, comes back to the caller as the single
                 // "Verification Failed." exception.
                 var proofData = proofKeyDeserializer.CreateFromElement(request.Parameters.AccessElement("proof") as Meldanix.Types.Element);
+                if (IsTimeStampOlderThan20Minutes(proofData))
+                {
+                    throw new ApplicationException("Verification Failed. TimeStamp is older than 20 minutes.");
+                }
                 if(!verifyProofData(proofData))
 				{
                     if(!Initialized)
@@ -1827,11 +1831,12 @@ namespace Meldanix.Core.Wopi
 
         private static Boolean Verify(byte[] expectedProof, byte[] signedProof, String publicKeyCspBlob)
         {
-			// The key string is Base64 of a CNG generic public blob and is imported fresh on every
+			// The key string is Base64 of a CSP public key blob and is imported fresh on every
 			// call. A bad blob throws from the import here, outside the try below, and the
 			// caller's catch handles it.
-			using (RSACng rsa = new RSACng(CngKey.Import(Convert.FromBase64String(publicKeyCspBlob), CngKeyBlobFormat.GenericPublicBlob)))
+			using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
             {
+                rsa.ImportCspBlob(Convert.FromBase64String(publicKeyCspBlob));
                 try
                 {
                     return rsa.VerifyData(expectedProof, signedProof, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
