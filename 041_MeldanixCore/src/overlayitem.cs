@@ -55,17 +55,9 @@ namespace Meldanix.Core
         }
 
         private static DatasourceLoader<OverlayItemList> _loader = new DatasourceLoader<OverlayItemList>(load);
-        /// <summary>
-        /// This static is set as a side effect of loading the overlay list, and it is shared by
-        /// every data source. It holds the value from the most recent load, which may be a
-        /// different data source.
-        /// </summary>
-        private static bool _hasInstitutions = false;
 
         private static OverlayItemList load(string datasource)
         {
-            // Institutions count only when the institution level is above 1.
-            _hasInstitutions = ((int)SystemProperties.GetSystemProperties(datasource).InstitutionLevel > 1);
             return Meldanix.Core.Data.OverlayDataAccessRegistry.Instance.GetService().Create(datasource).GetOverlayItems();
         }
 
@@ -76,6 +68,8 @@ namespace Meldanix.Core
                 docTypeRevisionID = 1;
 
             OverlayItemList items = GetOverlayItems(datasource);
+            // Institutions count only when the institution level is above 1.
+            bool hasInstitutions = ((int)SystemProperties.GetSystemProperties(datasource).InstitutionLevel > 1);
             foreach (OverlayItem oi in items)
             {
                 if (oi.DocumentTypeID == docTypeID)
@@ -93,7 +87,7 @@ namespace Meldanix.Core
                             // matching type and revision is returned, whatever its institution.
                             // Otherwise the institution must match and institutions must be
                             // enabled.
-                            if ((institutionID == oi.InstitutionID && _hasInstitutions) || !revisableByInstitition)
+                            if ((institutionID == oi.InstitutionID && hasInstitutions) || !revisableByInstitition)
                                 return oi;
                         }
                     }
