@@ -20,8 +20,9 @@ namespace Meldanix.Core
         long _usergroupnum;
         long _timeout;
         String _dsn;
-        UserInfoList _members;
         Dictionary<long, UserInfoList> _membersByInstitution;
+        Dictionary<Tuple<InstitutionLevel, Boolean, UserType>, UserInfoList> _membersByArgs =
+            new Dictionary<Tuple<InstitutionLevel, Boolean, UserType>, UserInfoList>();
         Object _lock = new Object(); // load group members lock
 
         public UserGroupInfo()
@@ -62,20 +63,19 @@ namespace Meldanix.Core
         internal UserInfoList GetMemberUserInfo( InstitutionLevel il, Boolean superUser, 
             UserType userType )
         {
-            // Double-checked lock: members are loaded once using the first caller's il, superUser
-            // and userType. Later calls with different arguments get that same cached list.
-            if (this._members == null)
+            // Members are loaded once for each combination of il, superUser and userType.
+            lock (this._lock)
             {
-                lock (this._lock)
+                var key = Tuple.Create(il, superUser, userType);
+                UserInfoList members;
+                if (!this._membersByArgs.TryGetValue(key, out members))
                 {
-                    if (this._members == null)
-                    {
-                        var dataAccess = new UserDataAccess( this._dsn );
-                        this._members = dataAccess.GetUserInfosInGroup( this.ID, il, userType, superUser );
-                    }
+                    var dataAccess = new UserDataAccess( this._dsn );
+                    members = dataAccess.GetUserInfosInGroup( this.ID, il, userType, superUser );
+                    this._membersByArgs[key] = members;
                 }
+                return members;
             }
-            return this._members;
         }
 
         internal UserInfoList GetMemberUserInfo( InstitutionLevel il, bool superUser, long institutionID )
