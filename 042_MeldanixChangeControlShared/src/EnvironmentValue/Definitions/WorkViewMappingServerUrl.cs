@@ -11,7 +11,7 @@ namespace Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions
     /// </summary>
     public class WorkViewMappingServerUrl : ConditionalGlobalValueDefinition
     {
-        private const string WVServerURL = "WorkViewServerURLPath";
+        private const string WVServerURL = "WVServerURLPath";
 
         public WorkViewMappingServerUrl()
             : base(
