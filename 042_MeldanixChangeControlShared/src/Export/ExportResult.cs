@@ -46,7 +46,7 @@ namespace Meldanix.ChangeControl.Shared.Export {
             if(result != ExportReturnValue.Errors) {
                 if(this.ExportReport.Errors.Count > 0) {
                     result = ExportReturnValue.Errors;
-                } else if(this.ExportReport.Warnings.Count > 0) {
+                } else if(this.ExportReport.Warnings.Count > 0 && result != ExportReturnValue.Canceled) {
                     result = ExportReturnValue.Warning;
                 }
             }
