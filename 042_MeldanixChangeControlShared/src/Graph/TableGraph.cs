@@ -177,11 +177,12 @@ namespace Meldanix.ChangeControl.Shared.Graph {
 
         /// <summary>
         /// Breadth-first search over connections in either direction, so the first path found has
-        /// the fewest connections. No visited set is kept, so paths may revisit tables, and if the
-        /// last table cannot be reached while a cycle exists the queue never empties.
+        /// the fewest connections. Each table is expanded at most once, so the search ends even
+        /// when the last table cannot be reached.
         /// </summary>
         public IEnumerable<Connection> GetShortestPath(string first, string last) {
             var connections = new Queue<IEnumerable<Connection>>();
+            var expandedTables = new HashSet<string> { first };
             foreach (Connection connection in GetConnections(first)) {
                 connections.Enqueue(new Connection[] { connection });
             }
@@ -196,7 +197,7 @@ namespace Meldanix.ChangeControl.Shared.Graph {
                     return currentPath;
                 }
 
-                foreach (IEnumerable<Connection> c in tables.SelectMany((t) => GetConnections(t).Select((c) => currentPath.Append(c)))) {
+                foreach (IEnumerable<Connection> c in tables.Where((t) => expandedTables.Add(t)).SelectMany((t) => GetConnections(t).Select((c) => currentPath.Append(c))).ToList()) {
                     connections.Enqueue(c);
                 }
             }
