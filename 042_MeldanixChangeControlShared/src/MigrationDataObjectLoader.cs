@@ -59,8 +59,8 @@ namespace Meldanix.ChangeControl.Shared
                 // Null or empty values map to DateTimeOffset.MinValue.
                 return DateTimeOffset.MinValue;
             }
-            // Unlike GetDateTime, this parse uses the current culture.
-            return DateTimeOffset.Parse(_ordinalToValue[ordinal].ToString());
+            // Like GetDateTime, this parse uses the invariant culture.
+            return DateTimeOffset.Parse(Convert.ToString(_ordinalToValue[ordinal], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
         }
 
         public decimal GetDecimal(int ordinal)
