@@ -228,8 +228,8 @@ namespace Meldanix.ChangeControl.Shared
                     else convertedValue = Convert.ToDouble(value);
                     break;
 
-                // Blob and any unlisted type convert to null; Nvarchar is handled here too, so a
-                // non-empty Nvarchar value also becomes null.
+                // Blob and any unlisted type convert to null. Nvarchar shares Char's value, so its
+                // text is kept by the Char case above.
                 case DataType.Blob:
                 default:
                     break;
