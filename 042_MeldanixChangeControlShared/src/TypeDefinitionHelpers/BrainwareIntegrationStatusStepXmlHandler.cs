@@ -90,9 +90,9 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 				}
 				catch (XmlException)
 				{
-					// Unparseable XML counts as success while updatedXml stays empty, so a caller
-					// must not write that empty value back as the new settings.
-					return true;
+					// Unparseable XML is reported as failure, so a caller does not write the empty
+					// updatedXml back as the new settings.
+					return false;
 				}
 			}
 
