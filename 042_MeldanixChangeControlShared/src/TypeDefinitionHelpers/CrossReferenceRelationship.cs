@@ -110,7 +110,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
             })
             .SelectMany(a => decisionInformation.GetMatchingObjects(
                 Info.ReferencedTable,
-                Info.ReferencingColumn,
+                Info.ReferencedIdColumn,
                 a.reference),
                 (a, child) => new
                 {
