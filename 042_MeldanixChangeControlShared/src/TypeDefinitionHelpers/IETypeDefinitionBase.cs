@@ -664,9 +664,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 				sequencedUpdates.Add(RowDecision.CreateAndSetValues(sortedCrossRow, setter.AsEnumerable()));
 			}
 
-			// This returns plain RowDecision.Create results over crossRows; the sequencedUpdates
-			// list built above does not appear in the result.
-			return crossRows.Select(r => RowDecision.Create(r));
+			return sequencedUpdates;
 		}		
 
 		/// <summary>
