@@ -123,7 +123,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
         public static bool TrySetEnvironmentValue(EnvironmentValueType configuredValueType, string fullXml, string newValue, out string updatedXml)
         {
             // updatedXml is empty on every path except a successful set, including the
-            // parse-failure path that still returns true.
+            // parse-failure path.
             updatedXml = string.Empty;
 
             if (_xmlPathToEnvironmentValue.TryGetValue(configuredValueType, out var path))
@@ -150,7 +150,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
                 {
                     // Failed to parse the XML
                     // No need to keep trying to find blobs, there is only on XML blob per action.
-                    return true;
+                    return false;
                 }
             }
 
