@@ -40,7 +40,7 @@ namespace Meldanix.Rendering.Annotations.Drawers.Image
 
                     // Restore memory device state
                     GDI32.SelectObject(hMemDC, hOld);
-                    GDI32.DeleteObject(hMemDC);
+                    GDI32.DeleteDC(hMemDC);
                     GDI32.DeleteObject(hBitmap);
                 }
                 return 0;
