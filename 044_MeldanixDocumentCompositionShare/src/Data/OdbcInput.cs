@@ -75,14 +75,14 @@ namespace Meldanix.DocumentComposition.Shared.Data
         //the decrypted version of the password for external use.
         public string OdbcPassword
         {
-            // Reading replaces the stored ciphertext with the decrypted text in the record, so a
-            // second read would try to decrypt plain text.
+            // Reading decrypts the stored ciphertext without changing the record, so repeated
+            // reads return the same text.
             get
             {
                 //Get won't get called on Insert or Update,
                 //Only get the value if its not null or empty.
                 if (!string.IsNullOrEmpty(_dcodbcinput.odbcpassword)) {
-                    _dcodbcinput.odbcpassword = Decrypt();
+                    return Decrypt();
                 }
                 return _dcodbcinput.odbcpassword;
             }
@@ -109,8 +109,8 @@ namespace Meldanix.DocumentComposition.Shared.Data
         public bool IsPasswordChanged { get; set; }
 
         /// <summary>
-        /// Shallow copy: the clone shares the schema record, including the password field that
-        /// reading decrypts in place.
+        /// Shallow copy: the clone shares the schema record, including the stored password
+        /// field.
         /// </summary>
         public OdbcInput Clone() {
             return MemberwiseClone() as OdbcInput;
