@@ -154,8 +154,10 @@ namespace Meldanix.Core.FHIR.Wrappers.Keywords
             // Accepts full timestamps with or without milliseconds, or partial dates. For example,
             // "2020" parses to January 1 and "2020-05" to May 1. A timestamp without an offset is
             // taken as UTC.
-            bool success = DateTime.TryParseExact(keywordValue, new string[] { "yyyy-MM-dd'T'HH:mm:ssK", "yyyy-MM-dd'T'HH:mm:ss.fffK", "yyyy", "yyyy-MM", "yyyy-MM-dd" },
-                CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out keywordDateTime);
+            bool success = DateTime.TryParseExact(keywordValue, new string[] { "yyyy-MM-dd'T'HH:mm:ssK", "yyyy-MM-dd'T'HH:mm:ss.fffK" },
+                CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out keywordDateTime)
+                || DateTime.TryParseExact(keywordValue, new string[] { "yyyy", "yyyy-MM", "yyyy-MM-dd" },
+                CultureInfo.InvariantCulture, DateTimeStyles.None, out keywordDateTime);
 
             if (!success)
             {
