@@ -378,7 +378,7 @@ namespace Meldanix.FullText
                 }
                 if (migrationJob.EndDate.HasValue)
                 {
-                    auditEntry.StartDate = migrationJob.EndDate;
+                    auditEntry.EndDate = migrationJob.EndDate;
                 }
                 auditEntry.FailedOnly = migrationJob.FailedOnly;
                 auditEntry.Save();
