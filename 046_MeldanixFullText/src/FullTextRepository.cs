@@ -167,6 +167,7 @@ namespace Meldanix.FullText
                     {
                         Log.WriteError(ex);
                         progressMap?.Remove(workToken);
+                        return;
                     }
 
                     //go ahead and update 100% here
@@ -638,6 +639,8 @@ namespace Meldanix.FullText
                 catch (Exception ex)
                 {
                     Log.WriteError(ex, "Encountered exception while deleting catalogs.");
+                    progressMap?.Remove(progressToken);
+                    InvalidateIndexCache();
                 }
             });
             move.Start();
