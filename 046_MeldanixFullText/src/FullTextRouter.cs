@@ -179,9 +179,8 @@ namespace Meldanix.FullText
                 //Execute the search
                 try
                 {
-                    // The pages request throws on an HTTP error status and returns false when no
-                    // hits are found, so a document with no hits is also sent to every remaining
-                    // server before the call throws.
+                    // The pages request throws on an HTTP error status and returns false when the
+                    // response holds no result, so the next server is tried.
                     if (executeGetPagesRequest(currentServer, session, request, identifier, out finalResult))
                     {
                         //We got a successful search, so store that position
@@ -364,14 +363,16 @@ namespace Meldanix.FullText
                     }
                 }
             }
-            // A response that reports no hits counts as a failure, so the router goes on to the
-            // next server.
-            if (innerResult != null && innerResult.HitsFound)
+            // A response that reports no hits counts as a success with an empty page list.
+            if (innerResult != null)
             {
                 successful = true;
-                foreach (var page in innerResult.Pages)
+                if (innerResult.HitsFound)
                 {
-                    pagesWithHits.Add(page);
+                    foreach (var page in innerResult.Pages)
+                    {
+                        pagesWithHits.Add(page);
+                    }
                 }
             }
             return successful;
@@ -452,7 +453,7 @@ namespace Meldanix.FullText
                         DataAccess da = new DataAccess(_datasource);
                         ServerList servers = da.GetServers();
                         //If there are no servers, something isn't right
-                        if (servers.Count == 0) throw new ApplicationException("No Full-Text servers configured for searching.");
+                        if (servers.Count == 0 && String.IsNullOrWhiteSpace(ConfigurationManager.AppSettings["fullTextServerAddress"])) throw new ApplicationException("No Full-Text servers configured for searching.");
                         foreach (Server s in servers)
                         {
                             //If this server has the SearchOnly flag set, put it in the SearchOnlyServers list, otherwise, put it in the MixedMode one
