@@ -55,6 +55,7 @@ namespace Meldanix.FullText.Indexing
             // from the pool.
             newProc.ErrorDataReceived += Process_ErrorDataReceived;
             newProc.Start();
+            newProc.BeginErrorReadLine();
             _watchedProcesses.TryAdd(newProc.Id, newProc);
             return newProc;
         }
@@ -120,7 +121,7 @@ namespace Meldanix.FullText.Indexing
                 if (_watchedProcesses.TryGetValue(processID, out watchedProc))
                 {
                     Log.WriteDebug($"Process '{processName}' ({processID}) exited.");
-                    Destroy(watchedProc);
+                    ((IPool<Process>)ParentPool).Destroy(watchedProc);
                 }
             }
         }
