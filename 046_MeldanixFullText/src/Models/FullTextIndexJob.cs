@@ -81,8 +81,9 @@ namespace Meldanix.FullText.Models
 				{
 					NewEntries?.Dispose();
 					ModifiedEntries?.Dispose();
-					// PendingItems and AllWorkItems are not disposed here; items still only in
-					// those collections keep their streams.
+					// AllWorkItems is not disposed here; its items are released through the
+					// other collections.
+					PendingItems?.Action(wi => wi.Dispose());
 					ReIndexedItems?.Action(wi => wi.Dispose());
 					DeletedItems?.Action(wi => wi.Dispose());
 					FailedItems?.Action(wi => wi.Dispose());
