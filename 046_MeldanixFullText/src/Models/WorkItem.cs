@@ -45,9 +45,9 @@ namespace Meldanix.FullText.Models
 		}
 		internal bool RequiresPaginatedProcessing
 		{
-			// True for any Pagination item, as one item cannot be both delete and reindex without
-			// both flags.
-			get { return _identifier.IdentifierType == ContentIndexIdentifier.ContentIndexIdentifierType.Pagination && (!IsReIndex || !IsDelete); }
+			// True for any Pagination item except a pure delete; an item with both the delete and
+			// reindex flags still requires paginated processing.
+			get { return _identifier.IdentifierType == ContentIndexIdentifier.ContentIndexIdentifierType.Pagination && (IsReIndex || !IsDelete); }
 		}
 		internal string _documentHash;
 
