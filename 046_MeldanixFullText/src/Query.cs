@@ -105,7 +105,7 @@ namespace Meldanix.FullText
             using (new Log.Performance(@"Applying pre-filtering to search"))
             {
                 var dq = new DocumentQuery((Session)_session);
-                foreach (RecordConstraint constraint in request.KeywordRecordContraints)
+                foreach (RecordConstraint constraint in request.KeywordRecordContraints ?? Enumerable.Empty<RecordConstraint>())
                 {
                     // Standalone keywords are added to the query directly; each other record
                     // becomes its own QueryRecord.
