@@ -1090,11 +1090,14 @@ namespace Meldanix.FullText
                                     s => new HitHighlightDocument { HitRectangles = new Dictionary<long, List<Rectangle>> { { currentPage, pageCoords } } },
                                     (s, l) =>
                                     {
-                                        if (l.HitRectangles == null)
+                                        lock (l)
                                         {
-                                            l.HitRectangles = new Dictionary<long, List<Rectangle>>();
+                                            Dictionary<long, List<Rectangle>> rectangles = l.HitRectangles == null
+                                                ? new Dictionary<long, List<Rectangle>>()
+                                                : new Dictionary<long, List<Rectangle>>(l.HitRectangles);
+                                            rectangles[currentPage] = pageCoords;
+                                            l.HitRectangles = rectangles;
                                         }
-                                        l.HitRectangles[currentPage] = pageCoords;
                                         return l;
                                     });
                             }
