@@ -198,6 +198,8 @@ namespace Meldanix.Core.Timers
         /// <returns></returns>
         public TimerInfoList GetModifiedTimers(string columnValue)
         {
+            TimerInfoList definitions = GetTimers();
+
             lock (syncLock)
             {
                 DataAccess data = new DataAccess(Info.DataSource);
@@ -207,12 +209,12 @@ namespace Meldanix.Core.Timers
                 foreach (TimerInfo item in modifiedTimers)
                 {
                     //Remove the old timer and add the one with the new information to the timerDefinitions list;
-                    this.timerDefinitions.Remove(item.ID);
-                    this.timerDefinitions.Add(item);
+                    definitions.Remove(item.ID);
+                    definitions.Add(item);
                 }
             }
 
-            return this.timerDefinitions;
+            return definitions;
         }
 
         public TimerInfoList GetHandlerSortedTimers()
