@@ -134,14 +134,16 @@ namespace Meldanix.Core.Timers
 			{
 				// timeStarted is the base that Utilization divides by, so it is set only when a
 				// new thread starts.
+				if ( timerStatus == TimerStatus.Running && myThread != null && myThread.IsAlive )
+					return;
 				timeStarted = DateTime.Now;
 				Thread t = new Thread(new ThreadStart(this.threadProc));
 
+				// myThread is assigned before the thread starts, so the new thread can tell that
+				// it is the current worker.
+				myThread = t;
 				t.Start();
 				
-				// myThread is assigned after the thread has started, so Stop called in between
-				// would read the old value.
-				myThread = t;
 				timerStatus = TimerStatus.Running;
 			}
 		}
@@ -169,7 +171,7 @@ namespace Meldanix.Core.Timers
             // Wait only while the thread is Running; a thread sleeping inside nap reports
             // WaitSleepJoin and ends the loop at once, and nap returns within 200 ms once the
             // status reads Stopped.
-            while (myThread.ThreadState == System.Threading.ThreadState.Running)
+            while (myThread != null && myThread != Thread.CurrentThread && myThread.ThreadState == System.Threading.ThreadState.Running)
             {
                 Thread.Sleep(1000);
                 // After more than 15 one-second waits the thread is aborted, and the loop keeps
@@ -312,13 +314,11 @@ namespace Meldanix.Core.Timers
 			long ticks = endTime.Ticks - startTime.Ticks;
 			TimeSpan elapsedTime = new TimeSpan(ticks);
 
-			// Milliseconds is only the 0-999 part of the elapsed time, so runs of a second or
-			// longer are shown short.
-			var messageObj = new MessageObject(LogLevel.Information, "timer", "Execution end. Elapsed time: " + elapsedTime.Milliseconds.ToString() + " milliseconds");
+			var messageObj = new MessageObject(LogLevel.Information, "timer", "Execution end. Elapsed time: " + ((long)elapsedTime.TotalMilliseconds).ToString() + " milliseconds");
 			messageObj["Name"] = timerName;
 			messageObj["ServiceType"] = "Timer";
 			messageObj["ID"] = id.ToString();
-			messageObj["ElapsedTime"] = elapsedTime.Milliseconds.ToString();
+			messageObj["ElapsedTime"] = ((long)elapsedTime.TotalMilliseconds).ToString();
 
 			_writer.End(messageObj);
 		}
@@ -374,6 +374,12 @@ namespace Meldanix.Core.Timers
 					// while paused stays set until the timer resumes.
 					continue;
 				}
+
+				// A thread left over from before a Stop and a new Start ends here, so only the
+				// current worker runs the timer.
+				if ( myThread != Thread.CurrentThread )
+					return;
+
 				DateTime now = DateTime.Now;
 
 				// Test if the timer has expired
@@ -406,9 +412,10 @@ namespace Meldanix.Core.Timers
 							Type ttype = server.Config.GetTimerHandlerByName(timerInfo.ProcessorName);
 							if (ttype == null)
 							{
-								// Calling Stop here runs on the timer's own thread, whose state is
-								// Running, so it waits and then aborts itself.
+								// Calling Stop here runs on the timer's own thread, so it only marks
+								// the timer stopped and the thread then returns.
 								Stop();
+								return;
 							}
                             var constructor = ttype.GetConstructor(Type.EmptyTypes);
                             thb = constructor.Invoke(null) as TimerHandlerBase;
@@ -444,9 +451,8 @@ namespace Meldanix.Core.Timers
 						
 						// Log execution
                         DataAccess dAccess = new DataAccess(ctx.DataSource);
-						// TimeSpan.Milliseconds is only the 0-999 millisecond part, not the total.
-						// A run of 2.5 s records 500.
-						dAccess.RecordExecution(timerInfo.DataObject, endTime, elapsedTime.Milliseconds);
+						// The total elapsed milliseconds are recorded. A run of 2.5 s records 2500.
+						dAccess.RecordExecution(timerInfo.DataObject, endTime, (int) elapsedTime.TotalMilliseconds);
 					}
 					catch ( Exception ex ) 
 					{
@@ -772,8 +778,7 @@ namespace Meldanix.Core.Timers
 
 			var filterQueryService = ServiceProvider.GetRequiredService<Meldanix.WorkView.Services.IFilterQueryService>();
 			filterQuery = filterQueryService.CreateFilterQuery(new Meldanix.WorkView.Core.FilterQuery.CreateFilterQueryProps(session, filter));
-			filterQuery.ExecuteForCount();
-			int numCount = 0;
+			int numCount = Convert.ToInt32(filterQuery.ExecuteForCount());
 			ctx.Disconnect(session as Session);
 			Log("  - filter returned " + numCount.ToString() + " objects.");
 			return numCount;
