@@ -60,7 +60,7 @@ namespace Meldanix.Applications.PlanReview.Data
 		
             IPlanLocation loc = null;
 
-		    if ( parcel.eplocationnum != (long)EPlanLocation.LocationType.Parcel )
+		    if ( location.eplocationtype == (long)EPlanLocation.LocationType.Parcel )
 		    {
                 loc = new PlanParcelLocation(location, parcel);
 		    }
