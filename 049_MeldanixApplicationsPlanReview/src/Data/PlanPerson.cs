@@ -686,7 +686,14 @@ namespace Meldanix.Applications.PlanReview.Data
 		public static PlanPerson GetPersonByID(Session session, long personID)
 		{
 			PlanPersonDataAccess personDataAccess = new PlanPersonDataAccess(session);
-			return personDataAccess.GetPersonByID(personID);
+			PlanPerson person = personDataAccess.GetPersonByID(personID);
+
+			if (person != null)
+			{
+				person.Session = session;
+			}
+
+			return person;
 		}
 
 		/// <summary>
