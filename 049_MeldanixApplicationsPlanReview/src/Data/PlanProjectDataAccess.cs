@@ -188,8 +188,8 @@ namespace Meldanix.Applications.PlanReview.Data
                 // projects, while projectName and projectID still apply.
                 additionalParams = new OptionalProjectSearchParams()
                 {
-                    FromDate = additionalParams.FromDate,
-                    ToDate = additionalParams.ToDate,
+                    FromDate = additionalParams != null ? additionalParams.FromDate : null,
+                    ToDate = additionalParams != null ? additionalParams.ToDate : null,
                 }; 
                 additionalParams.ProjectGroupIDs = new List<long>();
 
@@ -225,8 +225,8 @@ namespace Meldanix.Applications.PlanReview.Data
                 // of directly invited projects.
                 additionalParams = new OptionalProjectSearchParams()
                 {
-                    FromDate = additionalParams.FromDate,
-                    ToDate = additionalParams.ToDate,
+                    FromDate = additionalParams != null ? additionalParams.FromDate : null,
+                    ToDate = additionalParams != null ? additionalParams.ToDate : null,
                 }; 
                 additionalParams.ProjectIDs = new List<long>();
                 foreach (PlanProject invitedProj in invitedProjects)
@@ -964,8 +964,8 @@ namespace Meldanix.Applications.PlanReview.Data
                 {
                     //Since we're looking for a date range, we need to add
                     //one day for the end range to be inclusive.
-                    additionalParams.ToDate = additionalParams.ToDate.Value.AddDays(1);
-                    whereClauses.Add(Where.Column(eplanproject.Columns.EPPROJDATE).LessThan.ConstantValue(additionalParams.ToDate).End);
+                    DateTime toDate = additionalParams.ToDate.Value.AddDays(1);
+                    whereClauses.Add(Where.Column(eplanproject.Columns.EPPROJDATE).LessThan.ConstantValue(toDate).End);
                 }
                 else
                 {
