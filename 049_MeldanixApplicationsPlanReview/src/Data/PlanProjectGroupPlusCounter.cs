@@ -8,9 +8,8 @@ using Meldanix.Types.Serialization;
 namespace Meldanix.Applications.PlanReview.Data
 {
     /// <summary>
-    /// The values for ID, Name and EcGroupID come from the inner _projectGroup and not from the
-    /// inherited row. The new members hide the base properties, so what a caller sees depends on
-    /// the declared type.
+    /// The values for ID, Name and EcGroupID come from _projectGroup, which is this object, so they
+    /// read and write the inherited row, as a row loaded by a select list does.
     /// </summary>
     [ElementClass]
     public class PlanProjectGroupPlusCounter : PlanProjectGroup
@@ -31,16 +30,17 @@ namespace Meldanix.Applications.PlanReview.Data
 
         public PlanProjectGroupPlusCounter()
         {
-            _projectGroup = new PlanProjectGroup();
+            _projectGroup = this;
         }
 
         /// <summary>
-        /// Sets only the inherited row and leaves _projectGroup null. Through this type, ID and
-        /// EcGroupID then read 0, Name reads empty, and the setters throw.
+        /// Sets the inherited row and uses this object's base group as _projectGroup, so ID, Name
+        /// and EcGroupID read and write the given row.
         /// </summary>
         public PlanProjectGroupPlusCounter(eplanprojectgroup planProjectGroup)
         {
             this.dataObject = planProjectGroup;
+            _projectGroup = this;
         }
 
         #endregion
