@@ -575,7 +575,7 @@ namespace Meldanix.Applications.PlanReview.Data
       // The invitation must match both the id and the e-mail it was sent to, so an id alone can't
       // be claimed by another address.
       PlanProjectInvitation userInvite = this.GetProjectInvitation(userEmail, invitationID);
-      if (userInvite != null)
+      if (userInvite != null && userInvite.Status != InvitationStatus.Revoked)
       {
         // A privilege value of 0 means the inviter granted nothing, so accepting such an
         // invitation records it as Rejected instead of Accepted. The method still returns true in
