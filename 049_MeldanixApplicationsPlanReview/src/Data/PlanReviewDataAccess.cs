@@ -231,6 +231,8 @@ namespace Meldanix.Applications.PlanReview.Data
                 // Matching on both document and project means an ID from another project finds no
                 // row to rename.
                 eplandoc curEpDoc = NewDataOperation().Select<eplandoc>(where);
+                if (curEpDoc == null)
+                    continue;
 
                 // trim whitespace from new name
                 doc.ExternalIdentifier = doc.ExternalIdentifier.Trim();
