@@ -138,8 +138,7 @@ namespace Meldanix.Applications.PlanReview.Services
                 pc.AddContacts (p.ID, 0, paCntList);
 
                 // Every related organization is linked, even ones outside the group's
-                // Organizations list, and GetOrganizationForPerson will then fail its Single
-                // lookup for such a person.
+                // Organizations list, and GetOrganizationForPerson skips those links.
                 PlanOrganizationList poList = epda.GetRelatedOrganizationsForPerson (p.ID);
                 foreach (PlanOrganization po in poList)
                 {
@@ -261,13 +260,13 @@ namespace Meldanix.Applications.PlanReview.Services
         }
 
         /// <summary>
-        /// Returns the first linked organization, or null when the person has none.
+        /// Returns the first linked cached organization, or null when the person has none.
         /// </summary>
         private PlanOrganization GetOrganizationForPerson (long personID)
         {
             foreach (PlanPersonxOrganization map in PersonxOrgList)
             {
-                if (map.PersonID == personID)
+                if (map.PersonID == personID && Organizations.Any (o => o.ID == map.OrganizationID))
                 {
                     return Organizations.Single (o => o.ID == map.OrganizationID);
                 }
