@@ -113,14 +113,27 @@ namespace Meldanix.Applications.PlanReview.Services
                 return 0;
 
             if (userID == 0)
-                userID = Convert.ToInt64(resetKey.Substring(0, _userIDPartLength));
+            {
+                for (int idLength = _userIDPartLength; idLength < resetKey.Length; idLength++)
+                {
+                    long candidateID;
+                    if (!long.TryParse(resetKey.Substring(0, idLength), out candidateID))
+                        break;
+                    if (candidateID != 0 && VerifyResetKey(session, candidateID, resetKey, expirationMinutes) != 0)
+                        return candidateID;
+                }
+                return 0;
+            }
+            string idPart = String.Format("{0:000000}", userID);
+            if (resetKey.Length <= idPart.Length)
+                return 0;
             var dal = new PortalUserDataAccess(session.DataSourceName);
             var user = dal.GetUserById(userID);
             if (user == null)
                 return 0;
 
             string[] parts = user.ResetPassword.Split(new char[] { '-' });
-            string passedResetKey = resetKey.Substring(_userIDPartLength);
+            string passedResetKey = resetKey.Substring(idPart.Length);
             var passwordResetKey = parts[0];
             if (string.Compare(passedResetKey, passwordResetKey, true) != 0)
                 return 0;
