@@ -73,9 +73,9 @@ namespace Meldanix.Applications.PlanReview.Services
 				    _exception = exception
 			    };
 
-			    // Add throws if the same stream list ID is already present, that is, if it was
-			    // processed twice and never polled in between.
-			    _processedFileLists.Add(streamListID, fileList);
+			    // If the same stream list ID is already present, that is, if it was processed
+			    // twice and never polled in between, the newer result replaces the older one.
+			    _processedFileLists[streamListID] = fileList;
 		    }
 	    }
 
