@@ -59,14 +59,14 @@ namespace DocuSignService {
             // check throw.
             if (sendOnBehalfOfEmail.Length == 0) {
                 httpRequest.Headers.Add("X-DocuSign-Authentication",
-                        string.Format("<DocuSignCredentials><Username>{0}</Username><Password>{1}</Password><IntegratorKey>{2}</IntegratorKey></DocuSignCredentials>", UserName, Password, IntegratorKey));
+                        string.Format("<DocuSignCredentials><Username>{0}</Username><Password>{1}</Password><IntegratorKey>{2}</IntegratorKey></DocuSignCredentials>", System.Security.SecurityElement.Escape(UserName), System.Security.SecurityElement.Escape(Password), IntegratorKey));
             }
             else {
                 // The element order is SendOnBehalfOf, Username, Password, IntegratorKey, and the
                 // array supplies the values in that same order.
                 httpRequest.Headers.Add("X-DocuSign-Authentication",
                        string.Format("<DocuSignCredentials><SendOnBehalfOf>{0}</SendOnBehalfOf><Username>{1}</Username><Password>{2}</Password><IntegratorKey>{3}</IntegratorKey></DocuSignCredentials>",
-                                        new object[] { SendOnBehalfOfEmail, UserName, Password, IntegratorKey }));
+                                        new object[] { System.Security.SecurityElement.Escape(SendOnBehalfOfEmail), System.Security.SecurityElement.Escape(UserName), System.Security.SecurityElement.Escape(Password), IntegratorKey }));
             }
             return httpRequest;
         }
