@@ -75,6 +75,7 @@ namespace Meldanix.WebBrowser.OffScreen.DomainProxy
             {
                 imageBmp.Save(memStream, ImageFormat.Png);
             }
+            memStream.Position = 0;
 
             // The stream stays open because a Bitmap built from a stream needs that stream for its
             // whole lifetime.
