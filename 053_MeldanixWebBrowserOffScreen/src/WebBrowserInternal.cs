@@ -113,7 +113,8 @@ namespace Meldanix.WebBrowser.OffScreen
             {
                 // Only the first paint enters the wait loop; later ones fall through and signal
                 // it.
-                if (_intermittentRepaintCompletionSource == null)
+                var pendingRepaintCompletionSource = _intermittentRepaintCompletionSource;
+                if (pendingRepaintCompletionSource == null)
                 {
                     // Each round the loop waits either for a paint to signal true or for the timer
                     // to signal false.
@@ -121,21 +122,19 @@ namespace Meldanix.WebBrowser.OffScreen
 
                     while (newFramesBeingDrawn)
                     {
-                        _intermittentRepaintCompletionSource = new TaskCompletionSource<bool>();
+                        var roundCompletionSource = new TaskCompletionSource<bool>();
+                        _intermittentRepaintCompletionSource = roundCompletionSource;
 
                         // Kick off a task that will set the result if a new paint event is not invoked within the specified time
                         Task.Delay(Convert.ToInt32(Math.Ceiling(1000.00d / FPS)) * 2).ContinueWith((previous) =>
                         {
-                            // A stale timer from an earlier round may fire after a later paint;
-                            // the completed check stops a second SetResult.
-                            if (_intermittentRepaintCompletionSource != null && !_intermittentRepaintCompletionSource.Task.IsCompleted)
-                            {
-                                _intermittentRepaintCompletionSource.SetResult(false);
-                            }
+                            // Each timer only touches its own round's source, so a timer from an
+                            // earlier round cannot end a later one.
+                            roundCompletionSource.TrySetResult(false);
                         });
 
                         // Wait for the paint to stop the loop inside, or timeout for fps
-                        if (!(await _intermittentRepaintCompletionSource.Task))
+                        if (!(await roundCompletionSource.Task))
                         {
                             // A timeout means the page stopped repainting; clearing the source
                             // lets the next paint start a new wait loop.
@@ -150,10 +149,10 @@ namespace Meldanix.WebBrowser.OffScreen
                         _paintCompletionSource.SetResult(true);
                     }
                 }
-                else if (!_intermittentRepaintCompletionSource.Task.IsCompleted)
+                else if (!pendingRepaintCompletionSource.Task.IsCompleted)
                 {
                     // Signals the running loop that another frame arrived so it waits again.
-                    _intermittentRepaintCompletionSource.SetResult(true);
+                    pendingRepaintCompletionSource.TrySetResult(true);
                 }
             }
         }
@@ -164,7 +163,7 @@ namespace Meldanix.WebBrowser.OffScreen
         public override async Task<Bitmap> ScreenshotAsync()
         {
             await _paintCompletionSource.Task;
-            return await ChromiumWebBrowserInstance.ScreenshotAsync(false, CefSharp.OffScreen.PopupBlending.Popup);
+            return await ChromiumWebBrowserInstance.ScreenshotAsync(false, CefSharp.OffScreen.PopupBlending.Blend);
         }
     }
 }
