@@ -200,9 +200,10 @@ namespace Meldanix.WebBrowser.HtmlObjects
         {
             if (!Browser.AreHtmlProxiesLoaded) return;
 
-            // Removes the page listener even if other .NET handlers are still subscribed to
+            // Removes the page listener only once no .NET handlers are still subscribed to
             // OnScroll.
             OnScroll -= handler;
+            if (OnScroll != null) return;
             await RemoveHtmlDocumentOnScrollHandlerAsync()
                 .ConfigureAwait(continueOnCapturedContext: false);
         }
