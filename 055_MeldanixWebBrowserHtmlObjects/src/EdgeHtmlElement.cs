@@ -380,9 +380,10 @@ namespace Meldanix.WebBrowser.HtmlObjects
         {
             if (!Browser.AreHtmlProxiesLoaded) return;
 
-            // The page listener is removed even if other handlers remain on OnClick.
+            // The page listener is removed only when no handlers remain on OnClick.
             OnClick -= handler;
-            await RemoveHtmlElementOnClickHandlerAsync();
+            if (OnClick == null)
+                await RemoveHtmlElementOnClickHandlerAsync();
         }
 
         /// <summary>
