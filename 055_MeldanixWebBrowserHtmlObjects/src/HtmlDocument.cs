@@ -41,8 +41,8 @@ namespace Meldanix.WebBrowser.HtmlObjects
             }
 
             var response = await Browser.ExecuteMethodAsync("HtmlObjectProxy.DocumentGetScrollTop").ConfigureAwait(false);
-            // A direct unboxing cast. It throws if the proxy returns null or a non-int number.
-            return (int)response;
+            // The proxy may return null or any numeric type, so the value is converted rather than unboxed.
+            return response == null ? 0 : Convert.ToInt32(response);
         }
 
         public async Task SetScrollTopAsync(int scrollTop)
@@ -63,7 +63,7 @@ namespace Meldanix.WebBrowser.HtmlObjects
             }
 
             var response = await Browser.ExecuteMethodAsync("HtmlObjectProxy.DocumentGetScrollLeft").ConfigureAwait(false);
-            return (int)response;
+            return response == null ? 0 : Convert.ToInt32(response);
         }
 
         public async Task SetScrollLeftAsync(int scrollLeft)
@@ -224,8 +224,11 @@ namespace Meldanix.WebBrowser.HtmlObjects
             }
 
             var response = await Browser.ExecuteMethodAsync("HtmlObjectProxy.DocumentAll").ConfigureAwait(false);
-            // Unlike GetElementsByTagNameAsync, there is no null check here. A null response is
-            // passed straight to the deserializer.
+            if (response == null)
+            {
+                return new List<HtmlElement>().AsReadOnly();
+            }
+
             string[] htmlElementIds = new JavaScriptSerializer().Deserialize<string[]>((string)response);
             List<HtmlElement> htmlElements = new List<HtmlElement>();
 
@@ -276,11 +279,12 @@ namespace Meldanix.WebBrowser.HtmlObjects
                 return;
             }
 
-            // The script-side scroll hook is removed even if other handlers remain on OnScroll.
-            // After that, the remaining handlers stop getting events until a handler is added
-            // again.
+            // The script-side scroll hook is removed only when no handlers remain on OnScroll.
             OnScroll -= handler;
-            await RemoveHtmlDocumentOnScrollHandlerAsync().ConfigureAwait(false);
+            if (OnScroll == null)
+            {
+                await RemoveHtmlDocumentOnScrollHandlerAsync().ConfigureAwait(false);
+            }
         }
 
         private async Task RemoveHtmlDocumentOnScrollHandlerAsync()
