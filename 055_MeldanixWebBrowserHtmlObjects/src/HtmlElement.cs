@@ -66,7 +66,7 @@ namespace Meldanix.WebBrowser.HtmlObjects
             }
 
             var response = await Browser.ExecuteMethodAsync("HtmlObjectProxy.ElementGetScrollTop", ID).ConfigureAwait(false);
-            return (int)response;
+            return Convert.ToInt32(response);
         }
 
         public async Task SetScrollTopAsync(int scrollTop)
@@ -91,7 +91,7 @@ namespace Meldanix.WebBrowser.HtmlObjects
             }
 
             var response = await Browser.ExecuteMethodAsync("HtmlObjectProxy.ElementGetScrollLeft", ID).ConfigureAwait(false);
-            return (int)response;
+            return Convert.ToInt32(response);
         }
 
         public async Task SetScrollLeftAsync(int scrollLeft)
@@ -516,9 +516,12 @@ namespace Meldanix.WebBrowser.HtmlObjects
                 return;
             }
 
-            // The script click hook is removed even if other handlers stay attached to OnClick.
+            // The script click hook is removed only once no handlers remain attached to OnClick.
             OnClick -= handler;
-            await RemoveHtmlElementOnClickHandlerAsync().ConfigureAwait(false);
+            if (OnClick == null)
+            {
+                await RemoveHtmlElementOnClickHandlerAsync().ConfigureAwait(false);
+            }
         }
 
         /// <summary>
