@@ -378,7 +378,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
                     {
                         string legacyGetFrom = (textType.ID.DatabaseID == DescriptionFieldId) ? "GetDescriptionFrom" : "GetRecActionFrom";
                         string legacyKT = (textType.ID.DatabaseID == DescriptionFieldId) ? "DescriptionKeyTypeID" : "RecActionKeyTypeID";
-                        string legacyValue = (textType.ID.DatabaseID == DescriptionFieldId) ? "DescriptionValue" : "RecActionKeyTypeID";
+                        string legacyValue = (textType.ID.DatabaseID == DescriptionFieldId) ? "DescriptionValue" : "RecActionValue";
 
                         args.Configuration.TryGetValue(legacyGetFrom, out getFromAsLong);
                         keytypeID = 0;
