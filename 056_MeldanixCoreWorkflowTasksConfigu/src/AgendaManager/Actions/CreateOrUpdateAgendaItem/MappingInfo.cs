@@ -270,14 +270,17 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
         /// </summary>
         public MappingInfo( enumAgendaItemCol col, MappingInfo.enumMapTo type, Meldanix.Common.Core.Configuration.ItemID itemID, long id, string strVal,
                             string propGetFrom, string propKeyType, string propVal ) { //base constructor.
-            // This constructor ignores the three property-name arguments, so those names stay null
-            // and FieldItemType reports LegacyField.
+            // No backing form field is set here, so FieldItemType reports LegacyField.
             this.AgItemColumn = (long)col;
             this._type = type;
             this.ItemID = itemID;
             this._num = id;
             this._value = strVal;
             this._name = string.Empty;
+
+            this.GetFromPropertypName = propGetFrom;
+            this.KeyTypePropertypName = propKeyType;
+            this.ValuePropertypName = propVal;
         }
 
         /// <summary>
