@@ -60,6 +60,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Capture.Actions.QueueDocume
             set { SetField(ref _autoIndexingType, value); }
         }
         private AutoIndexEnum _autoIndexingType = AutoIndexEnum.None;
+        private long _keyTypeNum;
 
         protected override void ReadOverride(ITaskConfigurationSerializationContext ctx, ITaskTypeConfigurationReader reader)
         {
@@ -72,6 +73,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Capture.Actions.QueueDocume
             // The auto index type is stored in the task as a bitstring in the lower order bits.
             // So, we must first mask the task value to leave only the lower order bits,
             // and then convert that value to our Enum
+            _keyTypeNum = taskIndexType;
             AutoIndexingType = (AutoIndexEnum)(taskIndexType & (long)ConfigDbFlags.Flag_AutoIndexing);
 
         }
@@ -80,9 +82,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Capture.Actions.QueueDocume
         {
             Guard.VerifyArgumentNotNull(writer, "writer");
 
-            // Writes the option as the whole column value, so any higher bits present when it was
-            // read are not written back.
-            GetWriterAs<ITaskTypeConfigurationInternalWriter>(writer).WriteColumn(action.Columns.KEYTYPENUM, (long)AutoIndexingType);
+            // Writes the option into the lower order bits, keeping any higher bits present when it was
+            // read.
+            GetWriterAs<ITaskTypeConfigurationInternalWriter>(writer).WriteColumn(action.Columns.KEYTYPENUM, (_keyTypeNum & ~(long)ConfigDbFlags.Flag_AutoIndexing) | (long)AutoIndexingType);
         }
 
         protected override void ConvertFromStudioTaskConfigurationOverride(
