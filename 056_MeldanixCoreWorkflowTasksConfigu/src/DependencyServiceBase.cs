@@ -63,11 +63,19 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
 
         public static IEnumerable<Meldanix.Common.Core.Configuration.ItemID> GetDependenciesFromTokens(string text)
         {
-            // For a function form like %U(K00025) the value after removing two characters starts
-            // with "(K", so long.TryParse fails and that match yields nothing.
+            // For a function form like %U(K00025) the wrapping "(K" and ")" are removed as well,
+            // leaving only the digits for long.TryParse.
             foreach (Match match in _keywordTypeRegex.Matches(text))
             {
                 string id = match.Value.Substring(2); //remove the first two characters (%K) 
+                if (id.StartsWith("(K"))
+                {
+                    id = id.Substring(2);
+                }
+                if (id.EndsWith(")"))
+                {
+                    id = id.Substring(0, id.Length - 1);
+                }
                 //now if there is a decimal point this is an explicit column selection
                 //ego %K0025.3
                 if (id.Contains('.'))
