@@ -47,9 +47,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentComposition.Actions
 			switch (templateSource)
 			{
 				case DocumentCompositionTemplateSource.Template:
-					// Only the presence of the key is checked, so the default ItemID.None set by
-					// SetDefaultConfiguration passes.
-					if (!args.Configuration.TryGetValue("DocumentTemplateID", out ItemID id))
+					// The key must be present and must not hold the default ItemID.None set by
+					// SetDefaultConfiguration.
+					if (!args.Configuration.TryGetValue("DocumentTemplateID", out ItemID id) || ItemID.None.Equals(id))
 						validationResult.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_DOCUMENT_COMPOSITION_TEMPLATE_NOT_CONFIGURED"), ValidationIssueSeverity.Error, "TemplateID");
 					break;
 				case DocumentCompositionTemplateSource.Property:
@@ -65,7 +65,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentComposition.Actions
 			args.Configuration.TryGetValue("ForceDocType", out bool forceDocType);
 			if (forceDocType)
 			{
-				// As above, presence alone counts; ItemID.None is accepted and means the type
+				// Presence alone counts here; ItemID.None is accepted and means the type
 				// comes from the template.
 				if (!args.Configuration.TryGetValue("DocumentTypeID", out ItemID idDocType))
 				{
