@@ -227,7 +227,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.DisplayHTMLF
             FillFormWithKeywordValues = FlagUtility.IsFlagSet(flags, ActionFlags.AddSynchKeywords);
             IncludeCancelButton = !FlagUtility.IsFlagSet(flags, ActionFlags.DoNotAllowSave);
             AllowToAddFields = FlagUtility.IsFlagSet(flags, ActionFlags.SuppressErrorOnNull);
-            AutoGenerateFormFields = configuration.FormFieldsConfiguration;
+            AutoGenerateFormFields = configuration.FormFieldsConfiguration ?? Enumerable.Empty<IFormField>();
         }
 
         protected override void ConvertToStudioTaskConfigurationOverride(
