@@ -31,11 +31,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.De
         {
             args.Configuration.Set( "eismsgnum_holder", Common.DefaultMessageIDPropertyName );
             args.Configuration.Set( "lobbroker_server_uri", (IItemID)ItemID.None );
-            // The data source and operation default to a localized "not set" text that is not
-            // blank, so they pass the blank checks in validation and appear in the dependency list
+            // The data source and operation default to blank, so the blank checks in validation
+            // report them and they stay out of the dependency list
             // until they are changed.
-            args.Configuration.Set( "lobbroker_datasourcename", Strings.GetString( "STR_RC_NOT_SET" ) );
-            args.Configuration.Set( "lobbroker_operationname", Strings.GetString( "STR_RC_NOT_SET" ) );
+            args.Configuration.Set( "lobbroker_datasourcename", string.Empty );
+            args.Configuration.Set( "lobbroker_operationname", string.Empty );
         }
     }
 }
