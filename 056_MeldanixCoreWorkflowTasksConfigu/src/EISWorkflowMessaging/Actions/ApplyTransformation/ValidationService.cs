@@ -46,15 +46,17 @@ internal class ValidationService : ValidationServiceBase
                         "eismsgtransformname_holder");
         }
 
-        // Only key presence is checked, so the ItemID.None default set at creation passes this
-        // test.
-        if (!args.Configuration.TryGetValue("eismsgitemtypenum", out ItemID messageItemType))
+        // A missing key and the ItemID.None default set at creation both raise the not-configured
+        // issue.
+        if (!args.Configuration.TryGetValue("eismsgitemtypenum", out ItemID messageItemType)
+           || ItemID.None.Equals(messageItemType))
         {
             result.AddIssue(new EISMessageItemTypeNotConfiguredIssue("eismsgitemtypenum"));
         }
 
-        // As above, a stored ItemID.None transformation passes; only a missing key is flagged.
-        if (!args.Configuration.TryGetValue("eismsgitemtypetrnsfrmnum", out ItemID messageTransformType))
+        // As above, a missing key and a stored ItemID.None transformation are both flagged.
+        if (!args.Configuration.TryGetValue("eismsgitemtypetrnsfrmnum", out ItemID messageTransformType)
+           || ItemID.None.Equals(messageTransformType))
         {
             result.AddIssue(
                         ValidationCategories.TaskConfigurationIssue,
