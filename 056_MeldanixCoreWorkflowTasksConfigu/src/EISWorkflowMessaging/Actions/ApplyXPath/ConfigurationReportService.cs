@@ -45,10 +45,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 					var xPathItem = await args.Repository.TryGetRepositoryItemAsync<RepositoryItem>(xpath.XPathItemID);
 					if (xPathItem != null)
 					{
-						// The message item type lookup is not checked for null before its
-						// DisplayName is read.
+						// A missing message item type leaves its name empty in the report.
 						var msgItem = await args.Repository.TryGetRepositoryItemAsync<RepositoryItem>(xpath.MsgItemTypeItemID);
-						var xpathKey = Strings.GetString("STR_RC_XPATH") + " '" + xPathItem.DisplayName + "' (" + msgItem.DisplayName + ")";
+						var xpathKey = Strings.GetString("STR_RC_XPATH") + " '" + xPathItem.DisplayName + "' (" + msgItem?.DisplayName + ")";
 						var resultProp = Strings.GetString("STR_RC_WF_XPATH_RESULT_PROP_NAME")
 									+ " - " + xpath.PropertyNameDisplay;
 						xpathsSection.Items.Add(new ConfigReportSettingNameValuePair(xpathKey, resultProp));
