@@ -167,6 +167,7 @@ public class Configuration : TaskConfigurationBase
         {
             List<int> statusCodes = _errorStatusCodes.Value;
             SetField(ref statusCodes, value);
+            _errorStatusCodes = new Lazy<List<int>>(() => statusCodes);
         }
         get { return _errorStatusCodes.Value; }
     }
