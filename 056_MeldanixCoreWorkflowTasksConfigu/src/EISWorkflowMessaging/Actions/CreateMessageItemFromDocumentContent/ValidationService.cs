@@ -28,10 +28,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 			}
 
 			Meldanix.Common.Core.Configuration.ItemID lifecycleID;
-			// The lifecycle is only required once a message item type is set; only the key's
-			// presence is checked, not its value.
+			// The lifecycle is only required once a message item type is set; a missing key and
+			// ItemID.None both count as no lifecycle configured.
 			if( eisMsgItemTypeNum.DatabaseID != 0
-				&& !args.Configuration.TryGetValue( Common.LifeCycleID, out lifecycleID ) )
+				&& ( !args.Configuration.TryGetValue( Common.LifeCycleID, out lifecycleID )
+					|| lifecycleID == Meldanix.Common.Core.Configuration.ItemID.None ) )
 			{
 				result.AddIssue( new LifeCycleNotConfiguredIssue( Common.LifeCycleID ) );
 			}
