@@ -25,7 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
             }
 
             //LifeCycleID can only be None when there is no message data type
-            if (messageDataTypeItemID != 0L && !args.Configuration.TryGetValue("lifecycleID", out ItemID lifeCycleItemID))
+            if (messageDataTypeItemID != 0L && (!args.Configuration.TryGetValue("lifecycleID", out ItemID lifeCycleItemID) || lifeCycleItemID == ItemID.None))
             {
                 result.AddIssue(new LifeCycleNotConfiguredIssue("lifecycleID"));
             }
