@@ -22,9 +22,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
             
 
             ItemID configItem;
-            // Only the presence of the key is checked; unlike the compare rule, a lifecycle ID of
-            // 0 passes.
-            if( !( args.Configuration.TryGetValue( Configuration.TaskConfigurationConstants.DestinationLifecycleID, out configItem ) ) ) {
+            // The key must be present and its database ID positive; as in the compare rule, the
+            // default of 0 fails.
+            if( !( args.Configuration.TryGetValue( Configuration.TaskConfigurationConstants.DestinationLifecycleID, out configItem ) && configItem.DatabaseID > 0 ) ) {
                 result.AddIssue( new ValidationIssues.LifeCycleNotConfiguredIssue( Configuration.TaskConfigurationConstants.DestinationLifecycleID ) );
             }
             return Task.FromResult( result );
