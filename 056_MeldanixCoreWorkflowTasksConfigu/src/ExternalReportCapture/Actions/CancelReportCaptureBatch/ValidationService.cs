@@ -23,7 +23,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Actio
 		{
 			var results = this.Create<IValidationResult>();
 			
-			ValidateRequiredField("Batch ID", Strings.GetString("STR_RC_REPORT_CAPTURE_BATCH_ID_NOT_CONFIGURED"), args, results);
+			ValidateRequiredField("Batch ID", "STR_RC_REPORT_CAPTURE_BATCH_ID_NOT_CONFIGURED", args, results);
 
 			return Task.FromResult(results);
 		}
