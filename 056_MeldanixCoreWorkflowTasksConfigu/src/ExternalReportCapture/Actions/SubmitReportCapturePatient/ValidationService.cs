@@ -28,14 +28,14 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Actio
 					"SelectedDocumentTypes");
 			}
 
-			ValidateRequiredField("Inpatient Admit Type", Strings.GetString("STR_RC_REPORT_CAPTURE_INPATIENT_ADMIT_TYPE_NOT_CONFIGURED"), args, results);
+			ValidateRequiredField("Inpatient Admit Type", "STR_RC_REPORT_CAPTURE_INPATIENT_ADMIT_TYPE_NOT_CONFIGURED", args, results);
 
-			ValidateRequiredField("Batch ID", Strings.GetString("STR_RC_REPORT_CAPTURE_BATCH_ID_NOT_CONFIGURED"), args, results);
+			ValidateRequiredField("Batch ID", "STR_RC_REPORT_CAPTURE_BATCH_ID_NOT_CONFIGURED", args, results);
 
 			// Printer and facility are optional; missing keys raise information issues only.
-			ValidateOptionalField("Printer Name", Strings.GetString("STR_RC_REPORT_CAPTURE_PRINTER_NOT_CONFIGURED"), args, results);
+			ValidateOptionalField("Printer Name", "STR_RC_REPORT_CAPTURE_PRINTER_NOT_CONFIGURED", args, results);
 
-			ValidateOptionalField("Facility Name", Strings.GetString("STR_RC_REPORT_CAPTURE_FACILITY_NOT_CONFIGURED"), args, results);
+			ValidateOptionalField("Facility Name", "STR_RC_REPORT_CAPTURE_FACILITY_NOT_CONFIGURED", args, results);
 			// Once a real printer is chosen, a facility becomes mandatory. The defaults store
 			// ItemID.None, so the key exists and is compared against None, not just checked for
 			// presence.
@@ -44,7 +44,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Actio
 				// Catches both a missing facility key and one explicitly set to ItemID.None.
 				if (!args.Configuration.TryGetValue("Facility Name", out ItemID facilityId) || (args.Configuration.TryGetValue("Facility Name", out ItemID test) && test == Meldanix.Common.Core.Configuration.ItemID.None))
 				{
-					results.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString(Strings.GetString("STR_RC_REPORT_CAPTURE_FACILITY_NOT_CONFIGURED")), ValidationIssueSeverity.Error, "Facility Name");
+					results.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_REPORT_CAPTURE_FACILITY_NOT_CONFIGURED"), ValidationIssueSeverity.Error, "Facility Name");
 				}
 			}
 			return Task.FromResult(results);
