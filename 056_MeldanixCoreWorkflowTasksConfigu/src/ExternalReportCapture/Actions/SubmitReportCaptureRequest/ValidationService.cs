@@ -31,15 +31,15 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Actio
 					"SelectedDocumentTypes");
 			}
 
-			ValidateRequiredField("Account Number", Strings.GetString("STR_RC_REPORT_CAPTURE_ACCOUNT_NOT_CONFIGURED"), args, results);
+			ValidateRequiredField("Account Number", "STR_RC_REPORT_CAPTURE_ACCOUNT_NOT_CONFIGURED", args, results);
 
-			ValidateRequiredField("Medical Record Number", Strings.GetString("STR_RC_REPORT_CAPTURE_MEDICAL_RECORD_NUMBER_NOT_CONFIGURED"), args, results);
+			ValidateRequiredField("Medical Record Number", "STR_RC_REPORT_CAPTURE_MEDICAL_RECORD_NUMBER_NOT_CONFIGURED", args, results);
 
-			ValidateRequiredField("Batch ID", Strings.GetString("STR_RC_REPORT_CAPTURE_BATCH_ID_NOT_CONFIGURED"), args, results);
+			ValidateRequiredField("Batch ID", "STR_RC_REPORT_CAPTURE_BATCH_ID_NOT_CONFIGURED", args, results);
 
 			// A missing facility is reported as information, not an error, so the action stays
 			// valid without it.
-			ValidateOptionalField("Facility Name", Strings.GetString("STR_RC_REPORT_CAPTURE_FACILITY_NOT_CONFIGURED"), args, results);
+			ValidateOptionalField("Facility Name", "STR_RC_REPORT_CAPTURE_FACILITY_NOT_CONFIGURED", args, results);
 			
 			return Task.FromResult(results);
 		}
