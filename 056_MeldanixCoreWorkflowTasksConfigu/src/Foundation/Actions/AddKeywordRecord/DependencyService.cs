@@ -28,9 +28,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.AddKeywo
             configuration.TryGetValue("ModValueSource", out long[] valueSources);
             configuration.TryGetValue("ModValue", out string[] newValues);
 
-            // Assumes both arrays were read and that the sources array is at least as long as the
-            // values array; indexing follows the values array.
-            for (int i = 0; i < newValues.Length; i++)
+            if (valueSources == null || newValues == null)
+            {
+                return propertyNames;
+            }
+
+            // Indexing follows the values array and stops at the end of either array.
+            for (int i = 0; i < newValues.Length && i < valueSources.Length; i++)
             {
                 if ((TaskConfig.ModValueSourceEnum)valueSources[i] == TaskConfig.ModValueSourceEnum.Property)
                 {
