@@ -83,7 +83,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.AssignOw
                 switch ((SetOwnershipTo)assignmentType)
                 {
                     case SetOwnershipTo.User:
-                        if (!args.Configuration.TryGetValue("UserID", out ItemID userID) &&
+                        if (!args.Configuration.TryGetValue("UserID", out ItemID userID) ||
                             await args.Repository.TryGetRepositoryItemAsync<Items.RepositoryItem>(userID, cancellation).ConfigureAwait(false) == null)
                         {
                             result.AddIssue(
