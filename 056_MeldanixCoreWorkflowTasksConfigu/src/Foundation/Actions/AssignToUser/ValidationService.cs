@@ -105,7 +105,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.AssignTo
 
                     // Make sure the AssigneID is configured.
                     ItemID assigneeId;
-                    if( !( args.Configuration.TryGetValue( "AssigneeID", out assigneeId ) || ( await args.Repository.TryGetRepositoryItemAsync<RepositoryItem>( assigneeId, cancellation )
+                    if( !( args.Configuration.TryGetValue( "AssigneeID", out assigneeId ) && ( await args.Repository.TryGetRepositoryItemAsync<RepositoryItem>( assigneeId, cancellation )
                             .ConfigureAwait( false ) != null ) ) )
                     {
                         result.AddIssue( ValidationCategories.TaskConfigurationIssue,
