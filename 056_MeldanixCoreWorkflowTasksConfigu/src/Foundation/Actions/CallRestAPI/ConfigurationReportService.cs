@@ -86,7 +86,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallRest
                             // up in the repository for each row.
                             IRepositoryItem keyword = await repository.TryGetRepositoryItemAsync<IRepositoryItem>(RepositoryItemType.DataType, pathParam.KeywordTypeID);
                             type = Strings.GetString("STR_OS_KEYWORD");
-                            value = (await (keyword?.GetDisplayNameAsync())) ?? string.Empty;
+                            value = keyword != null ? ((await keyword.GetDisplayNameAsync()) ?? string.Empty) : string.Empty;
                             break;
                         case MappingType.Property:
                             type = Strings.GetString("STR_OS_PROPERTY");
@@ -267,7 +267,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallRest
                     case MappingType.Keyword:
                         IRepositoryItem keyword = await repository.TryGetRepositoryItemAsync<IRepositoryItem>(RepositoryItemType.DataType, header.KeywordTypeID);
                         type = Strings.GetString("STR_OS_KEYWORD");
-                        value = (await (keyword?.GetDisplayNameAsync())) ?? string.Empty;
+                        value = keyword != null ? ((await keyword.GetDisplayNameAsync()) ?? string.Empty) : string.Empty;
                         break;
                     case MappingType.Property:
                         type = Strings.GetString("STR_OS_PROPERTY");
@@ -350,7 +350,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallRest
                     case MappingType.Keyword:
                         IRepositoryItem keyword = await repository.TryGetRepositoryItemAsync<IRepositoryItem>(RepositoryItemType.DataType, schemaField.KeywordTypeID);
                         type = Strings.GetString("STR_OS_KEYWORD");
-                        value = (await (keyword?.GetDisplayNameAsync())) ?? string.Empty;
+                        value = keyword != null ? ((await keyword.GetDisplayNameAsync()) ?? string.Empty) : string.Empty;
                         break;
                     case MappingType.Property:
                         type = Strings.GetString("STR_OS_PROPERTY");
