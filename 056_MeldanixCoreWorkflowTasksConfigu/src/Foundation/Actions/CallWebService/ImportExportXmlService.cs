@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.ChangeControl.Engine;
@@ -93,19 +94,25 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallWebS
                 foreach (XmlNode valueNode in xmlMethod.SelectNodes(".//Mapping/Value[@parseTokens='true']"))
                 {
                     var oldTokens = valueNode.InnerText;
-                    // Every mapping is applied in turn to the same text, so a new ID that equals a
-                    // later old ID gets replaced again.
+                    // Each token in the original text is looked up once, so a new ID that equals a
+                    // later old ID is not replaced again.
+                    var tokenMap = new Dictionary<string, string>();
                     foreach (KeyValuePair<ImportId, long> mapping in mappings)
                     {
                         // Tokens are K plus at least five digits; 42 maps to K00042, and 123456 to
                         // K123456.
                         var oldToken = string.Format("K{0:00000}", mapping.Key.DatabaseId);
                         var newToken = string.Format("K{0:00000}", mapping.Value);
-                        // Plain substring replace, so K00042 also matches inside a longer token
+                        // Whole tokens are matched, so K00042 does not match inside a longer token
                         // such as K000421.
-                        oldTokens = oldTokens.Replace(oldToken, newToken);
+                        if (!tokenMap.ContainsKey(oldToken))
+                            tokenMap.Add(oldToken, newToken);
                     }
-                    valueNode.InnerText = oldTokens;
+                    valueNode.InnerText = Regex.Replace(oldTokens, @"K\d{5,}", m =>
+                    {
+                        string mapped;
+                        return tokenMap.TryGetValue(m.Value, out mapped) ? mapped : m.Value;
+                    });
                 }
 
                 // The whole document is returned, since the changes were made to the method node
