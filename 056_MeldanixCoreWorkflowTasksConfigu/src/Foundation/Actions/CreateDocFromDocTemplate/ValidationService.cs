@@ -24,8 +24,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateDo
 		{
 			IValidationResult result = Create<IValidationResult>();
 
-			// Only a missing key is an error here; a stored ItemID.None passes this check.
-			if (!args.Configuration.TryGetValue("DocumentTemplateID", out ItemID templateID))
+			// A missing key and a stored ItemID.None are both errors here.
+			if (!args.Configuration.TryGetValue("DocumentTemplateID", out ItemID templateID) || templateID.Equals(ItemID.None))
 			{
 				result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_WF_DOC_TEMPLATE_IS_NOT_CONFIGURED"),
 					ValidationIssueSeverity.Error, "DocumentTemplateID");
