@@ -27,7 +27,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateSe
 			// If the setting is absent the default is routing by the distribution source of the
 			// active document.
 			long serverFlags = (long)WorkflowJobServerFlags.SendToServerObjectDistribSource;
-			args.Configuration.TryGetValue(nameof(TaskConfiguration.ServerFlags), out serverFlags);
+			if (!args.Configuration.TryGetValue(nameof(TaskConfiguration.ServerFlags), out serverFlags))
+				serverFlags = (long)WorkflowJobServerFlags.SendToServerObjectDistribSource;
 
 			// Only an exact match counts; any combined flag value falls to the explicit server
 			// choice.
@@ -40,7 +41,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateSe
 				long serverEnum = (long)TaskConfiguration.CreateServerJobServerTypes.OnlyHighVolServers;
 				// A missing server choice defaults to high-volume servers only; the enum name is
 				// shown unlocalised.
-				args.Configuration.TryGetValue(nameof(TaskConfiguration.Server), out serverEnum);
+				if (!args.Configuration.TryGetValue(nameof(TaskConfiguration.Server), out serverEnum))
+					serverEnum = (long)TaskConfiguration.CreateServerJobServerTypes.OnlyHighVolServers;
 				var jobServer = (TaskConfiguration.CreateServerJobServerTypes)serverEnum;
 				yield return new ConfigReportSettingNameValuePair(Strings.GetString("STR_SEND_JOB_TO_THIS_SERVER"), jobServer.ToString());
 			}
