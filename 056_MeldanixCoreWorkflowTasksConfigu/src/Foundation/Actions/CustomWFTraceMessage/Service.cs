@@ -165,19 +165,26 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CustomWF
 
 			if (updatedConfiguration.TryGetValue("Message", out string message))
 			{
-				var typeNums = ParseKeyTypeNums(message);
+				var typeNums = new HashSet<long>(ParseKeyTypeNums(message));
+				bool remapped = false;
 
-				foreach (var typeNum in typeNums)
+				// All mapped type numbers are replaced in a single pass over the original message,
+				// so a new number never gets rewritten again as an old one.
+				message = System.Text.RegularExpressions.Regex.Replace(message, "K[0-9]{5}", match =>
 				{
+					long typeNum = System.Convert.ToInt64(match.Value.Substring(1));
 					var importId = new ImportId(RepositoryItemType.Keyword, typeNum);
-					if (mappings.TryGetValue(importId, out long outValue))
+					if (typeNums.Contains(typeNum) && mappings.TryGetValue(importId, out long outValue))
 					{
-						// Each mapped type number is replaced in turn in the running message. If
-						// one new number equals a later old number, a later pass can rewrite an
-						// already remapped token.
-						message = GenerateUpdatedAutonameReference(message, typeNum, outValue);
-						updatedConfiguration.Set("Message", message);
+						remapped = true;
+						return GenerateUpdatedAutonameReference(match.Value, typeNum, outValue);
 					}
+					return match.Value;
+				});
+
+				if (remapped)
+				{
+					updatedConfiguration.Set("Message", message);
 				}
 			}
 		}
