@@ -35,7 +35,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPortf
 				ItemID keywordTypeID;
 				// A missing key, the "none" ID and an ID with database ID 0 all count as not
 				// configured.
-				if (!TaskConfigurationExtensionMethods.TryGetValue(args.Configuration, "keywordTypeID", out keywordTypeID) || keywordTypeID == ItemID.None || keywordTypeID.DatabaseID == 0L)
+				if (!TaskConfigurationExtensionMethods.TryGetValue(args.Configuration, "KeywordTypeID", out keywordTypeID) || keywordTypeID == ItemID.None || keywordTypeID.DatabaseID == 0L)
 				{
 					((IValidationResult)validationResult).AddIssue((IValidationIssue)(object)new KeywordTypeNotConfiguredIssue((object)"KeywordTypeID"));
 				}
