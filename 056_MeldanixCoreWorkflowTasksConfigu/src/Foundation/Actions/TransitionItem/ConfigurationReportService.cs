@@ -48,7 +48,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Transiti
 				args.Configuration.TryGetValue(TaskConfiguration.SourceQueueID_FieldName, out sourceQueueID);
 				// Database ID 0 is the current-queue marker set by the defaults, so it is shown as
 				// a label instead of being looked up.
-				if (sourceQueueID.DatabaseID == 0)
+				if (sourceQueueID == null || sourceQueueID.DatabaseID == 0)
 				{
 					results.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_FROM_QUEUE"), Strings.GetString("STR_RC_CURRENT_QUEUE_ANGLE_BRACKETS")));
 				}
