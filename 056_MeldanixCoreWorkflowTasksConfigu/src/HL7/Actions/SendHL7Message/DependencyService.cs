@@ -25,9 +25,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.SendHL7Message
             var HL7MsgProperties = new List<string>();
 
             string strXMLParams = string.Empty;
-            // The XML is loaded only when the setting exists. A present but empty string is passed
-            // on to the loader as is.
-            if ( configuration.TryGetValue( "HL7Parameters", out strXMLParams ) )
+            // The XML is loaded only when the setting exists and is not empty. A present but empty
+            // string yields no properties.
+            if ( configuration.TryGetValue( "HL7Parameters", out strXMLParams ) && !string.IsNullOrEmpty( strXMLParams ) )
             {
                 var doc = new XmlDocument() { XmlResolver = null };
                 Meldanix.SecureXmlDocument.SecureLoadXml( doc, strXMLParams );

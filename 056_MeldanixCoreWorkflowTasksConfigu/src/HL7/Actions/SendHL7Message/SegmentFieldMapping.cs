@@ -151,8 +151,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.SendHL7Message
         /// <param name="fieldMappings">The list of field mappings to add values to.</param>
 		public static async Task InitializeMappedFieldsAsync(Repository repository, string xmlFields, IEnumerable<SegmentFieldMapping> fieldMappings)
 		{
-			// A null XML string leaves every existing mapping untouched.
-			if (xmlFields == null)
+			// A null or empty XML string leaves every existing mapping untouched.
+			if (string.IsNullOrEmpty(xmlFields))
 			{
 				return;
             }
