@@ -44,8 +44,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.AddDocume
             else
             {
                 string libraryName = Strings.GetString("STR_RC_NOT_CONFIGURED");
-                // If the key is absent, libraryID is null, and ContainsKey below would throw
-                // ArgumentNullException rather than ServiceException.
+                // If the key is absent, libraryID is null, and the lookup below is skipped so
+                // the "not configured" text stays.
                 args.Configuration.TryGetValue("ShareBaseLibrary", out libraryID);
 
                 // check if the library exists
@@ -54,7 +54,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.AddDocume
                 {
                     // Reports cannot be cancelled; the call uses CancellationToken.None.
                     System.Collections.Generic.Dictionary<string, string> availableLibraries = await repository.GetShareBaseLibrariesAsync(sbProfile.URL, sbProfile.AuthToken, System.Threading.CancellationToken.None);
-                    if (availableLibraries.ContainsKey(libraryID))
+                    if (libraryID != null && availableLibraries.ContainsKey(libraryID))
                     {
                         // Shows the library's name; if the ID is not found, the "not configured"
                         // text stays.
