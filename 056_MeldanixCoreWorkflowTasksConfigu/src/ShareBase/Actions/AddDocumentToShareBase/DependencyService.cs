@@ -18,13 +18,21 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.AddDocume
         public override IEnumerable<string> GetPropertyNames(ITaskConfiguration configuration)
         {
             string pathPropertyName;
-            // Only the path property name is reported, and only if it is not blank;
-            // FolderNamePropertyName is not reported.
+            // The path property name and FolderNamePropertyName are reported,
+            // each only if it is not blank.
             if (configuration.TryGetValue("PathPropertyName", out pathPropertyName))
             {
                 if (!string.IsNullOrWhiteSpace(pathPropertyName))
                 {
                     yield return pathPropertyName;
+                }
+            }
+            string folderNamePropertyName;
+            if (configuration.TryGetValue("FolderNamePropertyName", out folderNamePropertyName))
+            {
+                if (!string.IsNullOrWhiteSpace(folderNamePropertyName))
+                {
+                    yield return folderNamePropertyName;
                 }
             }
         }
