@@ -48,7 +48,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.CreateSha
 					// A connection failure adds a warning section; the library row still follows
 					// with the not-configured text.
 					var libraries = await repo.GetShareBaseLibrariesAsync( sbProfile.URL, sbProfile.AuthToken );
-					if ( libraries.ContainsKey( libraryIDStr ) ) 
+					if ( libraryIDStr != null && libraries.ContainsKey( libraryIDStr ) ) 
 						libraryName = libraries[ libraryIDStr ];
 				}
 				catch ( Meldanix.Public.ServiceException )
