@@ -47,7 +47,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.DeleteSha
 					// A connection failure adds a warning section but the library row is still
 					// added below, showing the not-configured text.
 					var libraries = await repo.GetShareBaseLibrariesAsync( sbProfile.URL, sbProfile.AuthToken );
-					if ( libraries.ContainsKey( libraryIDStr ) )
+					if ( libraryIDStr != null && libraries.ContainsKey( libraryIDStr ) )
 						libraryName = libraries[ libraryIDStr ];
 				}
 				catch ( Meldanix.Public.ServiceException )
