@@ -63,7 +63,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.SetProper
                     // This call goes to the service. A ServiceException is turned into a report
                     // row, and the library row is still added with its default value.
                     Dictionary<string, string> rolesToLibraries = await repo.GetShareBaseLibrariesAsync(profile.URL, profile.AuthToken, CancellationToken.None).ConfigureAwait(continueOnCapturedContext: false);
-                    if (rolesToLibraries.ContainsKey(reportingShareBaseLibrary))
+                    if (reportingShareBaseLibrary != null && rolesToLibraries.ContainsKey(reportingShareBaseLibrary))
                     {
                         shareBaseLibraryValue = rolesToLibraries[reportingShareBaseLibrary];
                     }
