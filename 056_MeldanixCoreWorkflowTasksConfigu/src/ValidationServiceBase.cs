@@ -187,6 +187,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
             }
             else
             {
+                value = /* invalid comparison operator */ -2;
                 string strOperator;
                 if (args.Configuration.TryGetValue(fieldName, out strOperator))
                 {
@@ -239,9 +240,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
         {
             if (id == null || id.Type == RepositoryItemType.None)
             {
-                // Returns a null Task, not a task whose result is null, so callers awaiting it
-                // directly get a NullReferenceException.
-                return null;
+                // Returns a completed task whose result is null.
+                return System.Threading.Tasks.Task.FromResult<T>(null);
             }
             return ((Repository)args.Repository).TryGetRepositoryItemAsync<T>(id, cancellation);
         }
