@@ -38,7 +38,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Rules.CheckItemApproval
             retVal.Add( new ConfigReportSettingNameValuePair(
                 Strings.GetString( "STR_FIRST_OR_LAST" ),
                 lastLevel
-                    ? Strings.GetString( "STR_OS_LEVEL_LEVEL" )
+                    ? Strings.GetString( "STR_OS_LAST_LEVEL" )
                     : Strings.GetString( "STR_OS_FIRST_LEVEL" ) ) );
 
             return retVal;
