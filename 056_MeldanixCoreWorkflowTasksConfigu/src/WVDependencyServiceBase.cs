@@ -90,8 +90,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
             {
                 var pName = "";
                 int endingIndex = text.IndexOf(">>", startingIndex);
-                // Index +3 is the character after "<<%"; text ending right after "<<%" throws
-                // IndexOutOfRangeException.
+                if (endingIndex < 0)
+                {
+                    yield break;
+                }
+                // Index +3 is the character after "<<%".
                 char testChar = text[startingIndex + 3];
                 if (testChar == 'V' || testChar == 'v')  /* If we are using an existing application */
                 {
@@ -107,8 +110,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
                 {
                     yield return pName;
                 }
-                // If ">>" is missing, endingIndex is -1 and this IndexOf throws
-                // ArgumentOutOfRangeException.
+                // Searching resumes at the closing ">>".
                 startingIndex = text.IndexOf("<<%", endingIndex);
             }
             yield break;
