@@ -27,9 +27,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.AppendToMe
             result = ValidateForApplicationClass( result, args, false );
 
             var xmlConfig = XMLSimpleConfig.LoadSimpleXMLConfig( args.Configuration );
-            // Indexes the loaded XML without a null check, unlike the report and dependency
-            // services, which test for null first.
-            var template = xmlConfig["Template"];
+            // Indexes the loaded XML only when it is not null, as the report and dependency
+            // services do.
+            var template = xmlConfig != null ? xmlConfig["Template"] : null;
             if ( StringUtils.IsNullOrEmpty( template ) )
             {
                 result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_WV_TEMPLATE_REQUIRED"), ValidationIssueSeverity.High, "Template" );
