@@ -48,7 +48,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObj
 
                 args.Configuration.TryGetValue(TaskTypeConfigurationKeys.PropertyName, out string propertyName);
                 resultList.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_PROPERTY_NAME"), propertyName));
-
+            }
+            if (source == ObjectDisplaySourceType.CurrentProcessItem || source == ObjectDisplaySourceType.ProcessPropertyValue)
+            {
                 // A section is added only if the base returns application or class rows.
                 IEnumerable<ConfigReportSetting> reportSettingList = await GetWVAppAndClassReportSettingsAsync(args, false);
 
