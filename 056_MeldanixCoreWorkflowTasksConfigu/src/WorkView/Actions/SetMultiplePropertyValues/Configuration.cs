@@ -165,8 +165,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetMultipl
                 attribNode = node.SelectSingleNode(@"@triggerid");
                 if (attribNode != null)
                 {
-                    // triggerid is read but never written back by propertyValueParametersToXML, so
-                    // it does not survive a write/read round trip.
+                    // triggerid is written back by propertyValueParametersToXML, so it survives a
+                    // write/read round trip.
                     triggerID = System.Convert.ToInt64(attribNode.InnerText);
                 }
                 attribNode = node.SelectSingleNode(@"@constant");
@@ -240,6 +240,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetMultipl
                 propertyNode.SetAttribute("sourcetype", ((long)pvp.SourceType).ToString());
                 propertyNode.SetAttribute("dataaddress", pvp.DataAddress);
                 propertyNode.SetAttribute("previous", pvp.PreviousAttributeValue.ToString());
+                propertyNode.SetAttribute("triggerid", pvp.TriggerID.ToString());
                 propertyNode.SetAttribute("applicationid", pvp.ApplicationID.ToString());
                 propertyNode.SetAttribute("classid", pvp.ClassID.ToString());
 
