@@ -85,10 +85,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetMultipl
             configuration.TryGetValue("ClassID", out classItemID);
             long newClassID;
             // The class is remapped only if the mapping has it; otherwise the old ID stays. This
-            // writes to the source configuration, not to updatedConfiguration.
+            // writes to updatedConfiguration, not to the source configuration.
             if (mappings.TryGetValue(new ImportId(classItemID.Type, classItemID.DatabaseID), out newClassID))
             {
-                configuration.Set("ClassID", newClassID);
+                updatedConfiguration.Set("ClassID", newClassID);
             }
 
             XMLPropertyConfig xmlConfig = new XMLPropertyConfig(configuration.GetXmlDocument());
@@ -127,7 +127,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetMultipl
                 newXmlConfig.AddProperty(info);
             }
 
-            // Only the XML is set on updatedConfiguration; any other keys are left to the caller.
+            // Only the XML and a remapped ClassID are set on updatedConfiguration; any other keys are left to the caller.
             updatedConfiguration.Xml = newXmlConfig.GetXmlConfiguration();
         }
     }
