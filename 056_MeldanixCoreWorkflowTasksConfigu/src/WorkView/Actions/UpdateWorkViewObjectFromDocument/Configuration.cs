@@ -141,6 +141,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.UpdateWork
             this.DocumentTypes = newDocTypes.ToArray ();
             this.Filters = newFilters.ToArray ();
             this.DocTypeAssocs = newDocTypeAssocs.ToArray ();
+            this.WVDTACount = count;
 
             // Optional object ID property
             this.SaveObjectIDToProperty = reader.Get("SaveObjectIDToProperty", false);
