@@ -41,11 +41,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.UpdateWork
 
             // list of filter IDs. Store for later in case we don't resolve update doc type association
             args.Configuration.TryGetValue("RMFilters", out ItemID[] filterIDList);
+            filterIDList = filterIDList ?? Array.Empty<ItemID>();
 
             // list of associations. For doc object, this is all we really care about as it has all the relevant info
             var updateList = await GetRepositoryItemsFromConfigItemIDAsync(args, "RMDocTypeAssocs");
-            // The row count is the longest list, so the lists are indexed past their end if their
-            // lengths differ; RMFilters must also be present or its array is null.
+            // The row count is the longest list, so the document type and update lists are indexed
+            // past their end if their lengths differ; a missing RMFilters is read as an empty list.
             var rowCount = Math.Max(docTypeList.Length, Math.Max(filterIDList.Length, updateList.Length));
             for (int nRow = 0; nRow < rowCount; nRow++)
             {
@@ -53,7 +54,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.UpdateWork
                 var filterName = string.Empty;
                 // A saved filter whose database ID is 0 marks the attached document case rather
                 // than a real filter.
-                if (filterIDList[nRow].IsSaved && filterIDList[nRow].DatabaseID == 0)
+                if (nRow >= filterIDList.Length)
+                {
+                    // No filter is stored for this row, so its name stays empty.
+                }
+                else if (filterIDList[nRow].IsSaved && filterIDList[nRow].DatabaseID == 0)
                 {
                     filterName = Strings.GetString("STR_RC_WF_WV_FILTER_DOCUMENT_ATTACHED");
                 }
