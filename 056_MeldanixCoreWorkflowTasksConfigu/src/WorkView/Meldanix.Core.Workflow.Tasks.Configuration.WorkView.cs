@@ -619,7 +619,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
 					// Templates are cut to at most 60 characters before line breaks and tabs are
 					// flattened, so a 100-character template shows as its first 60 characters, and
 					// removed carriage returns shorten it further.
-					string template = _propertyInfo.Template.Substring(0, Math.Min(_propertyInfo.Template.Length, 60));
+					string fullTemplate = _propertyInfo.Template ?? string.Empty;
+					string template = fullTemplate.Substring(0, Math.Min(fullTemplate.Length, 60));
 					if (template.IndexOf('\r') != -1)
 					{
 						// Carriage returns are dropped rather than turned into spaces, so a "\r\n"
