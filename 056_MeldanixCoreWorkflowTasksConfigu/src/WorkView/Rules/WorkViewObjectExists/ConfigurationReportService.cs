@@ -47,8 +47,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.WorkViewObje
 
 			var docTypeList = await GetRepositoryItemsFromConfigItemIDAsync(args, "DocumentTypes");
 			args.Configuration.TryGetValue("RMFilters", out ItemID[] filterIDList);
-			// The row count is the longer of the two lists, so each list is indexed up to that
-			// count even if the other one is shorter.
+			filterIDList = filterIDList ?? Array.Empty<ItemID>();
+			// The row count is the longer of the two lists; where the other one is shorter, its
+			// cell in that row is left empty.
 			var rowCount = Math.Max(docTypeList.Length, filterIDList.Length);
 
 			for (var index = 0L; index < rowCount; index++)
@@ -56,11 +57,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.WorkViewObje
 				var filterName = string.Empty;
 				// A saved filter ID with database ID 0 is shown as the "all objects with document"
 				// choice instead of being looked up.
-				if (filterIDList[index].IsSaved && filterIDList[index].DatabaseID == 0)
+				if (index < filterIDList.Length && filterIDList[index].IsSaved && filterIDList[index].DatabaseID == 0)
 				{
 					filterName = Strings.GetString("STR_RC_WF_ALL_OBJS_WITH_DOC");
 				}
-				else
+				else if (index < filterIDList.Length)
 				{
 					var filter = await args.Repository.TryGetRepositoryItemAsync<RepositoryItem>(filterIDList[index]);
 					// A filter that cannot be found leaves an empty name in its row.
@@ -71,7 +72,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.WorkViewObje
 				}
 
 				dtaTable.AddRow(
-						await docTypeList[index].GetDisplayNameAsync(),
+						index < docTypeList.Length ? await docTypeList[index].GetDisplayNameAsync() : string.Empty,
 						filterName);
 			}
 
