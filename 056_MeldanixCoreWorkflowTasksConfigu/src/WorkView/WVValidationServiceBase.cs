@@ -380,13 +380,18 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
                     List<string> macros = new List<string>();
                     // Macro extraction: each pass takes the text from the first "<<" through the
                     // first ">>" that follows it and drops everything before it. For "Hi <<%U>> on
-                    // <<#Cases>>" the list becomes "<<%U>>", "<<#Cases>>". If ">>" occurs before
-                    // "<<" in the remaining text, close is smaller than open and Substring throws.
+                    // <<#Cases>>" the list becomes "<<%U>>", "<<#Cases>>". A ">>" that occurs before
+                    // "<<" is skipped, and parsing stops when no ">>" follows the next "<<".
                     while (templateText.Contains("<<") && templateText.Contains(">>"))
                     {
                         int open = 0, close = 0;
                         open = templateText.IndexOf("<<");
-                        close = templateText.IndexOf(">>") + 2;
+                        close = templateText.IndexOf(">>", open);
+                        if (close < 0)
+                        {
+                            break;
+                        }
+                        close += 2;
                         macros.Add(templateText.Substring(open, (close - open)));
                         templateText = templateText.Substring(close, templateText.Length - close);
                     }
@@ -494,10 +499,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
                                         if (filter == null)
                                         {
                                             result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_WV_INVALID_FILTER_MACRO", currentMacro), ValidationIssueSeverity.Error, field);
-                                            // If a filter is not found, nothing is pushed.
-                                            // Attribute macros that follow keep resolving against
-                                            // the current class, and the END macro that closes
-                                            // this block will pop one level too many.
+                                            // If a filter is not found, a placeholder is pushed so
+                                            // the END macro that closes this block stays balanced,
+                                            // and attribute macros inside the block are not checked.
+                                            classContext.Push(-1);
                                             continue;
                                         }
                                         classContext.Push(filter.ClassID.DatabaseID);
@@ -518,6 +523,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
                                             if (filter == null)
                                             {
                                                 result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_WV_INVALID_FILTER_MACRO", currentMacro), ValidationIssueSeverity.Error, field);
+                                                classContext.Push(-1);
                                                 continue;
                                             }
                                             classContext.Push(filter.ClassID.DatabaseID);
@@ -529,6 +535,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
                                             if (filter == null)
                                             {
                                                 result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_WV_INVALID_FILTER_MACRO", currentMacro), ValidationIssueSeverity.Error, field);
+                                                classContext.Push(-1);
                                                 continue;
                                             }
                                             classContext.Push(filter.ClassID.DatabaseID);
@@ -549,6 +556,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
                                     try
                                     {
                                         Int64 classIDFromStack = classContext.Peek();
+                                        if (classIDFromStack < 0)
+                                        {
+                                            break;
+                                        }
                                         // Example: check to see if attribute is on €Document
                                         // Example: Check to see if GET_RELATION(10+**+51).SR+21821(This Attribute should be on €SubRequest to avoid the Error)
                                         WVClass stackClass = await WVClass.TryFindByIDAsync(args.Repository as Repository, new ItemID(RepositoryItemType.Class, classIDFromStack), cancellation);
