@@ -228,9 +228,7 @@ namespace Meldanix.Core.Scanning {
 
 						// add to the step status mapping so that we have a reference to where the statuses lie
 						if(!_stepStatusMappings.ContainsKey(status)) {
-							lock(_locker) {
-								_stepStatusMappings.Add(status, batchDocumentStep.ID);
-							}
+							_stepStatusMappings.Add(status, batchDocumentStep.ID);
 						}
 
 						previousStep = batchDocumentStep;
@@ -238,9 +236,7 @@ namespace Meldanix.Core.Scanning {
 
 					//if no batchdocumentsteps were created, we should set the previous step to be status mappings
 					if((0 == batchDocumentSteps.Count()) && previousStep != null && !_stepStatusMappings.ContainsKey(status)) {
-						lock(_locker) {
-							_stepStatusMappings.Add(status, previousStep.ID);
-						}
+						_stepStatusMappings.Add(status, previousStep.ID);
 					}
 				}
 			} catch {
@@ -1607,6 +1603,5 @@ namespace Meldanix.Core.Scanning {
 		/// <summary> The dictionary for internal mapping, for the status. </summary>
 		[ThreadStatic]
 		private static Dictionary<BatchStatus, long> _stepStatusMappings = null;
-		private static readonly object _locker = new object();
 	}
 }
