@@ -54,15 +54,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.UpdateWork
                 var filterName = string.Empty;
                 // A saved filter whose database ID is 0 marks the attached document case rather
                 // than a real filter.
-                if (nRow >= filterIDList.Length)
-                {
-                    // No filter is stored for this row, so its name stays empty.
-                }
-                else if (filterIDList[nRow].IsSaved && filterIDList[nRow].DatabaseID == 0)
+                if (nRow < filterIDList.Length && filterIDList[nRow].IsSaved && filterIDList[nRow].DatabaseID == 0)
                 {
                     filterName = Strings.GetString("STR_RC_WF_WV_FILTER_DOCUMENT_ATTACHED");
                 }
-                else
+                else if (nRow < filterIDList.Length)
                 {
                     // A filter that cannot be found shows an empty name instead of failing the
                     // report.
