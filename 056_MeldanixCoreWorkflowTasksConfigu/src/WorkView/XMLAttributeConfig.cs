@@ -297,9 +297,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
                 node = constraintNode.SelectSingleNode("Value");
                 string value = node != null ? node.InnerText : string.Empty;
 
-                // Unlike attributes, constraints are not guarded by a null check on baseClass, so
-                // any constraint with an address needs a non-null base class.
-                if (StringUtils.IsNotNullOrEmpty(addr))
+                // Without a base class the stored name is kept and the address is not resolved.
+                if (baseClass != null && StringUtils.IsNotNullOrEmpty(addr))
                 {
                     name = baseClass.ToSymbolicAddress(addr);
                     if (name == null)
