@@ -15,8 +15,8 @@ namespace Meldanix.ShareBaseSdk.Endpoints
 
         public virtual async Task<IShareBaseLibrary> CallAsync(string libraryName, CancellationToken cancellationToken)
         {
-            // The name is inserted unescaped, so reserved characters in it change the URI.
-            var uriParams = new object[] { libraryName };
+            // The name is escaped before insertion, so reserved characters in it do not change the URI.
+            var uriParams = new object[] { Uri.EscapeDataString(libraryName) };
             return await CallAsync(uriParams, null, cancellationToken).ConfigureAwait(false);
         }
     }
