@@ -182,7 +182,7 @@ namespace Meldanix.ShareBaseSdk.Endpoints
                         Logger.LogError(e, "An exception occurred making the request to the ShareBase API.");
                         // Non-GET requests without idempotency are not retried, since a repeat
                         // could duplicate side effects.
-                        if (Method != HttpMethod.Get && !IdempotencySupported)
+                        if (cancellationToken.IsCancellationRequested || (Method != HttpMethod.Get && !IdempotencySupported))
                         {
                             throw;
                         }
