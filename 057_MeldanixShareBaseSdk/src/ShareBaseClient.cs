@@ -277,9 +277,9 @@ namespace Meldanix.ShareBaseSdk
             // "a\\b" and the target name "c".
             List<string> folders = folderPath.Split('\\', '/').ToList();
             string targetFolderName = folders.Last();
-            // List.Remove deletes the first equal element. With "x/y/x" the leading "x" is
-            // removed, which leaves "y\\x" as the parent path rather than "x\\y".
-            folders.Remove(targetFolderName);
+            // The last segment is removed by position, so "x/y/x" leaves "x\\y" as the parent
+            // path.
+            folders.RemoveAt(folders.Count - 1);
 
             IEnumerable<IShareBaseFolder> containingFolders;
             if (folders.Any())
