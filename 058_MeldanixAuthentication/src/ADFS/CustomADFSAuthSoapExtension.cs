@@ -30,7 +30,7 @@ namespace Meldanix.Authentication.ADFS
         /// </summary>
         private static Regex _webClientLoginServiceRegEx = new Regex(@"Login(\\|%5c)Authenticate.+OnBase(\\|%5c)Client", RegexOptions.IgnoreCase);
         private static Regex _canvasLoginServiceRegEx = new Regex(@"desktop(\\|%5c)connect.+OnBase(\\|%5c)desktop", RegexOptions.IgnoreCase);
-        private static Regex _encryptedContents = new Regex(@"\<request\s+encryptedContents\=\'true\'|\""true\""", RegexOptions.IgnoreCase);
+        private static Regex _encryptedContents = new Regex(@"\<request\s+encryptedContents\=(\'true\'|\""true\"")", RegexOptions.IgnoreCase);
         /// <summary>
         /// Null until the appSettings value is first read; after that the value is cached for this
         /// instance.
