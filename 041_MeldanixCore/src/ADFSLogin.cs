@@ -52,7 +52,8 @@ namespace Meldanix.Core
             {
                 case TokenSource.Bootstrap:
                     Log("Authenticate", "Username and Password are set.  Attempting to authenticate against AD FS with User Name '" + authProps.Username + "'.");
-                    cis = TokenHelper.GetClaimsFromSamlToken(TokenHelper.GetBootStrapTokenFromSTS(authProps.Username, authProps.Password, new TokenHelper.WriteToLog(Log)), false, new TokenHelper.WriteToLog(Log));
+                    string stsToken = TokenHelper.GetBootStrapTokenFromSTS(authProps.Username, authProps.Password, new TokenHelper.WriteToLog(Log));
+                    cis = stsToken == null ? null : TokenHelper.GetClaimsFromSamlToken(stsToken, false, new TokenHelper.WriteToLog(Log));
                     break;
                 case TokenSource.SOAPHeader:
                     Log("Authenticate", "Authentication token is in SOAP header.");

@@ -117,7 +117,7 @@ namespace Meldanix.Authentication.ADFS
 
             string token = (generic = (stsToken as GenericXmlSecurityToken)) != null ?
                 generic.TokenXml.OuterXml
-                : convertSecurityTokenToString(stsToken);
+                : stsToken != null ? convertSecurityTokenToString(stsToken) : null;
 
             writeToLog(writeLog, "GetBootStrapTokenFromSTS", "Token obtained from STS" + (stsToken != null ? " with id " + stsToken.Id : string.Empty) + ".");
 
