@@ -40,7 +40,7 @@ namespace Meldanix.Authentication
         /// </summary>
         public override object GetProperty(string propertyName)
         {
-            return _authType.InvokeMember("AuthenticateUser",
+            return _authType.InvokeMember("GetProperty",
                 BindingFlags.InvokeMethod, null, _target, new object[] { propertyName });
         }
     }
