@@ -130,15 +130,20 @@ namespace Meldanix.Authentication.Configuration
 
             // The certificates are loaded once and cached, so later changes to the store or the
             // collection are not reflected.
-            this._collection = new X509Certificate2Collection();
+            var collection = new X509Certificate2Collection();
 
             foreach (var certificateStoreElement in this.Cast<ICertificateReference>())
             {
                 // LoadCertificate returns null for an empty find value or when nothing matches,
-                // and that null is added as well.
-                this._collection.Add(certificateStoreElement.LoadCertificate());
+                // and that null is skipped.
+                var certificate = certificateStoreElement.LoadCertificate();
+                if (certificate != null)
+                {
+                    collection.Add(certificate);
+                }
             }
 
+            this._collection = collection;
             return this._collection;
         }
     }
