@@ -90,7 +90,7 @@ namespace Meldanix.Authentication.Configuration
                             // not the working directory.
                             Uri baseUri = new Uri(AppDomain.CurrentDomain.BaseDirectory);
                             Uri myFileUri = new Uri(baseUri, this.Location);
-                            string filePath = myFileUri.AbsolutePath;
+                            string filePath = myFileUri.LocalPath;
 
                             this.termHtml = File.ReadAllText(filePath);
                         }
