@@ -33,6 +33,7 @@ namespace Meldanix.Authentication.Configuration
 			this.UsageTerms = new UsageTerms(pop.UsageTerms);
 			this.UserStoreManager = pop.UserStoreManager;
 			this.Providers = new AuthenticationProviderCollection(pop.Providers);
+			this.CallbackFilter = pop.CallbackFilter;
 		}
 
 		/// <summary>
