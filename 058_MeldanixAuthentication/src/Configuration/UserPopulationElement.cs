@@ -56,7 +56,8 @@ namespace Meldanix.Authentication.Configuration
 			{
 				var appServerVal = (string)this[appServer];
                 int lastSlash = appServerVal.LastIndexOf("/");
-                if (appServerVal.Substring(lastSlash).Contains("."))
+                int schemeEnd = appServerVal.IndexOf("//");
+                if (lastSlash > schemeEnd + 1 && appServerVal.Substring(lastSlash).Contains("."))
                 {
                     throw new ConfigurationErrorsException("user population appserver url ends in a file.");
                 }
@@ -209,10 +210,11 @@ namespace Meldanix.Authentication.Configuration
 					try
 					{
 						ObjectHandle handle = Activator.CreateInstance(info.AssemblyName, info.TypeName);
-						_iUserStoreManager = (IUserStoreManager)handle.Unwrap();
+						var manager = (IUserStoreManager)handle.Unwrap();
 						// The manager receives this element, so it can read the population's own
 						// settings.
-						_iUserStoreManager.Initialize(this);
+						manager.Initialize(this);
+						_iUserStoreManager = manager;
 
                         IsUserStoreManagerLoadSuccessful = true;
                     }
