@@ -10,6 +10,7 @@ namespace Meldanix.Authentication.Contracts
 		/// <summary>
 		/// The ID of the user to be updated.
 		/// </summary>
+		[DataMember]
 		public string? Id { get; set; }
 	}
 }
