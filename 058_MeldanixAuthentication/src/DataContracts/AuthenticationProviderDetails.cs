@@ -16,13 +16,13 @@ namespace Meldanix.Authentication.DataContracts
 		/// The name of the authentication provider this object pertains to.
 		/// </summary>
 		[DataMember]
-		public string Name { get; }
+		public string Name { get; private set; }
 
 		/// <summary>
 		/// The authentication method of the authentication provider this object pertains to.
 		/// </summary>
 		[DataMember]
-		public AuthenticationMethod Method { get; }
+		public AuthenticationMethod Method { get; private set; }
 
 		/// <summary>
 		/// Like the other members, this is copied from the source provider by the copying
