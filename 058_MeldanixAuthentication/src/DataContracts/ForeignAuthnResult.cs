@@ -44,10 +44,10 @@ namespace Meldanix.Authentication.DataContracts
 		{
 			get
 			{
-				// Throws NullReferenceException if AuthenticatedIdentity is null, as after the
-				// parameterless constructor.
-				return AuthenticatedIdentity.Name;
+				// Null if AuthenticatedIdentity is null, as after the parameterless constructor.
+				return AuthenticatedIdentity?.Name;
 			}
+			private set { }
 		}
 		/// <summary>
 		/// Gets the user name authenticated by the provider.
@@ -58,8 +58,9 @@ namespace Meldanix.Authentication.DataContracts
 			get
 			{
 				// Null when the identity carries no claim of the configured user name type.
-				return AuthenticatedIdentity.FindFirst(ProviderDetails.UserNameClaimType)?.Value;
+				return ProviderDetails == null ? null : AuthenticatedIdentity?.FindFirst(ProviderDetails.UserNameClaimType)?.Value;
 			}
+			private set { }
 		}
 		/// <summary>
 		/// Gets the roles authenticated by the provider.
@@ -70,7 +71,7 @@ namespace Meldanix.Authentication.DataContracts
 			get
 			{
 				// Duplicate roles differing only in case collapse into one entry.
-				var claims = AuthenticatedIdentity.FindAll(ProviderDetails.RoleClaimType);
+				var claims = AuthenticatedIdentity == null || ProviderDetails == null ? Array.Empty<Claim>() : AuthenticatedIdentity.FindAll(ProviderDetails.RoleClaimType);
 				HashSet<string> roles = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 				foreach (var claim in claims)
 				{
@@ -78,6 +79,7 @@ namespace Meldanix.Authentication.DataContracts
 				}
 				return roles;
 			}
+			private set { }
 		}
 		/// <summary>
 		/// Gets the RealName for the user authenticated by the provider.
@@ -87,8 +89,9 @@ namespace Meldanix.Authentication.DataContracts
 		{
 			get
 			{
-				return AuthenticatedIdentity.FindFirst(ProviderDetails.RealNameClaimType)?.Value;
+				return ProviderDetails == null ? null : AuthenticatedIdentity?.FindFirst(ProviderDetails.RealNameClaimType)?.Value;
 			}
+			private set { }
 		}
 		/// <summary>
 		/// Gets the Email Address for the user authenticated by the provider.
@@ -98,8 +101,9 @@ namespace Meldanix.Authentication.DataContracts
 		{
 			get
 			{
-				return AuthenticatedIdentity.FindFirst(ProviderDetails.EmailClaimType)?.Value;
+				return ProviderDetails == null ? null : AuthenticatedIdentity?.FindFirst(ProviderDetails.EmailClaimType)?.Value;
 			}
+			private set { }
 		}
 		/// <summary>
 		/// Gets the provider-specific details about the authenticated user.
@@ -112,6 +116,7 @@ namespace Meldanix.Authentication.DataContracts
 				// Always a new empty dictionary; nothing stored here is kept.
 				return new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 			}
+			private set { }
 		}
 
 		/// <summary>
