@@ -254,10 +254,11 @@ public class AuthenticationManager
 				new ActivityLog(EVENT_SOURCE).Write("AuthenticationManager::loadProvider() using " + typeName + " in assembly " + assembly);
 
 				// Create and return the CLR class
-				IAuthenticationProvider provider = (IAuthenticationProvider)Activator.CreateInstance(assembly, typeName).Unwrap();
-				// The signature is checked after the instance is created, so the assembly has
-				// already loaded and its constructor run.
-				validateProvider(Assembly.GetAssembly(provider.GetType()).Location);
+				Assembly providerAssembly = Assembly.Load(assembly);
+				// The signature is checked before any instance is created, so no provider
+				// constructor runs for an untrusted assembly.
+				validateProvider(providerAssembly.Location);
+				IAuthenticationProvider provider = (IAuthenticationProvider)Activator.CreateInstance(providerAssembly.GetType(typeName, true));
 				return (IAuthenticationProvider)provider;
 			}
 		}
