@@ -12,7 +12,7 @@ namespace Meldanix.Authentication.Utility
     /// </summary>
     const string headerPattern = @"(?<header>[A-Za-z0-9-_]+[=]{0,2})";
     const string payloadPattern = @"(?<payload>[A-Za-z0-9-_]+[=]{0,2})";
-    const string signaturePattern = @"(?<sig>([A-Za-z0-9-_]+[=]{0,2})*)";
+    const string signaturePattern = @"(?<sig>(?:[A-Za-z0-9-_]+(?:[=]{1,2}[A-Za-z0-9-_]+)*[=]{0,2})?)";
 
     static readonly Regex jwtRegex = new Regex(string.Join("", "^", headerPattern, dotPattern, payloadPattern, dotPattern, signaturePattern, "$"));
 
