@@ -101,7 +101,11 @@ namespace Meldanix.Core.Infrastructure
                 .Column(cicpackagehist.Columns.USERNUM).Equals.Value
                 .And
                 .Column(cicpackagehist.Columns.CICPACKAGESTATUS).Equals.Value
+                .And
+                .Column(cicpackagehist.Columns.VERSIONID).Equals.ConstantValue(VERSIONID)
                 .Or
+                .Column(cicpackagehist.Columns.USERNUM).Equals.Value
+                .And
                 .Column(cicpackagehist.Columns.CICPACKAGESTATUS).Equals.Value
                 .And
                 .Column(cicpackagehist.Columns.VERSIONID).Equals.ConstantValue(VERSIONID)
@@ -442,9 +446,9 @@ namespace Meldanix.Core.Infrastructure
         /// <returns></returns>
         public IEnumerable<cicpackagehist> GetCompletedPackages(long instituteId, long docusig, long docusigvoided)
         {
-            // Parameters go in placeholder order: user, then the two status values compared for
-            // equality.
-            return _context.Execute(_dscompletedQuery, instituteId, docusig, docusigvoided).Select(x => x.GetDataObject<cicpackagehist>());
+            // Parameters go in placeholder order: user and first status value, then user and
+            // second status value, each compared for equality.
+            return _context.Execute(_dscompletedQuery, instituteId, docusig, instituteId, docusigvoided).Select(x => x.GetDataObject<cicpackagehist>());
         }
 
         public cicitemxpackage GetUploadedItem(long itemnum)
@@ -487,10 +491,10 @@ namespace Meldanix.Core.Infrastructure
 
         public IEnumerable<cicitemxpackage> GetUploadedDocsInstitutionAware(long institutionId, long docusign, long docusignvoided, long docusigncompleted, long docusignpurged)
         {
-            // institutionId is passed first here, yet its placeholder sits in the subquery after
+            // institutionId is passed last here, because its placeholder sits in the subquery after
             // the outer filters. The binding order comes from the query builder, so keep this
             // argument order in step with the one the builder produces.
-            return _context.Execute(_dsuploadeddocInstAwar, institutionId, docusign, docusignvoided, docusigncompleted, docusignpurged).Select(x => x.GetDataObject<cicitemxpackage>());
+            return _context.Execute(_dsuploadeddocInstAwar, docusign, docusignvoided, docusigncompleted, docusignpurged, institutionId).Select(x => x.GetDataObject<cicitemxpackage>());
         }
 
 
@@ -498,7 +502,7 @@ namespace Meldanix.Core.Infrastructure
         {
             // Same binding order as GetUploadedDocsInstitutionAware. Only two status exclusions
             // apply, and the rows are capped at DOCUSIGN_MAX_RESULTS_SET.
-            return _context.Execute(_dscompletedDocInstAwar, institutionId, docusign, docusigncreated, docusignnew).Select(x => x.GetDataObject<cicitemxpackage>());
+            return _context.Execute(_dscompletedDocInstAwar, docusign, docusigncreated, docusignnew, institutionId).Select(x => x.GetDataObject<cicitemxpackage>());
         }
         #endregion
         #region RService-Update
