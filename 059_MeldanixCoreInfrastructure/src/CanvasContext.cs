@@ -146,8 +146,8 @@ namespace Meldanix.Core.Infrastructure
         }
 
         private static IModifierQuery _deleteOption = Delete<cvsuseroptionsprops>.Where
-            .Column(cvsuseroptions.Columns.OPTIONNAME).Equals.Value.And
-            .Column(cvsuseroptions.Columns.USERNUM).Equals.Value.EndQuery;
+            .Column(cvsuseroptionsprops.Columns.OPTIONNAME).Equals.Value.And
+            .Column(cvsuseroptionsprops.Columns.USERNUM).Equals.Value.EndQuery;
 
         /// <summary>
         /// Built on each call because the SET clause comes from this object's values. The WHERE
