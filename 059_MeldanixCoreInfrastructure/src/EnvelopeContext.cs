@@ -295,7 +295,7 @@ namespace Meldanix.Core.Infrastructure
 
         private static IModifierQuery<envelopexuser> _envelopeUser =
             Delete<envelopexuser>.Where
-                .Column(envelope.Columns.ENVELOPENUM).Equals.Value
+                .Column(envelopexuser.Columns.ENVELOPENUM).Equals.Value
                 .EndQuery;
         private static IModifierQuery<envelopexuser> _envelopeUserIsSharedUserId =
             Delete<envelopexuser>.Where
