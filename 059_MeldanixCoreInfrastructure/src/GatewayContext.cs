@@ -101,10 +101,10 @@ namespace Meldanix.Core.Infrastructure
             return _context.Execute(_updateGatewayData,
                 cachestatus,
                 datemodified,
-                gatewayid,
                 documentid,
                 revisionid,
-                renditionid);
+                renditionid,
+                gatewayid);
         }
 
         public bool InsertQueueStaleRendition(asgdocs insertData)
@@ -210,7 +210,7 @@ namespace Meldanix.Core.Infrastructure
             long gatewayid, long documentid, long revisionid, long renditionid)
         {
             return _context.ExecuteCount(_gatewayDocumentCount, 
-                gatewayid, documentid, revisionid, renditionid);
+                documentid, revisionid, renditionid, gatewayid);
         }
 
         /// <summary>
