@@ -185,7 +185,7 @@ namespace Meldanix.Core.Infrastructure
 		{
 			// Arguments are passed as value then document ID, matching the order of the
 			// placeholders in the query.
-			_context.Execute(_updateMarkupMaxDovRevision, documentID, maxDocRevision);
+			_context.Execute(_updateMarkupMaxDovRevision, maxDocRevision, documentID);
 		}
 
 		public DatabaseTransaction BeginTransaction()
