@@ -399,12 +399,11 @@ namespace Meldanix.Core.Infrastructure
         /// <param name="caption">caption</param>
         public long GetDocumentIdForMediaId(long mediaID, long caption)
         {
-            // Takes the first file whose content type differs from caption. If none exists,
-            // FirstOrDefault gives null and the chained call fails instead of returning a default
-            // number.
+            // Takes the first file whose content type differs from caption. If none exists, the
+            // default number is returned.
             return _context.Execute(_getDocumentIdFromMediaId, mediaID, caption)
-                   .FirstOrDefault()
-                   .GetDataObject<mpmediafile>().itemnum;
+                   .Select(x => x.GetDataObject<mpmediafile>().itemnum)
+                   .FirstOrDefault();
         }
 
         #endregion

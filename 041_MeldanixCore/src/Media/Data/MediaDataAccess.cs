@@ -147,7 +147,8 @@ namespace Meldanix.Core.Media.Data
             if (mediaID.HasValue)
             {
                 return dbContext.Execute(_getDocumentIdFromMediaId, mediaID.Value)
-                            .FirstOrDefault().GetDataObject<mpmediafile>().itemnum.ToString();
+                            .Select(x => x.GetDataObject<mpmediafile>().itemnum)
+                            .FirstOrDefault().ToString();
             }
             else
             {
