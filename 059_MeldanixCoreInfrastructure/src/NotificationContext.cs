@@ -13,8 +13,8 @@ namespace Meldanix.Core.Infrastructure
 	{
 		/// <summary>
 		/// Matches one list number and version, and takes a row for the requested locale or for
-		/// LCID 0. Both may match, and FirstOrDefault then returns whichever the database yields
-		/// first, since no order is set.
+		/// LCID 0. Both may match; the rows are ordered by LCID descending, so the requested
+		/// locale's row comes first.
 		/// </summary>
 		private static readonly IQuery _getDocumentIDFromNotificationID = Select.From<notificationlocale>()
 			.InnerJoin<notificationversion>()
@@ -32,6 +32,7 @@ namespace Meldanix.Core.Infrastructure
 					.Equals.ConstantValue( 0 )
 				.EndScope
 			.EndScope
+			.OrderDescendingBy.Column( notificationlocale.Columns.LCID )
 			.EndQuery;
 
 		/// <summary>
