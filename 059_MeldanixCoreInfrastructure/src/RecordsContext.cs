@@ -213,7 +213,7 @@ namespace Meldanix.Core.Infrastructure
 
 		// Delete Queries
 		private static IModifierQuery _deleteFolderEvents = Delete<folderevent>.Where.Column(folderevent.Columns.FOLDERNUM).Equals.Value.EndQuery;
-		private static IModifierQuery _deleteFolderEntriesInRIMLog = Delete<rimlog>.Where.Column(folderevent.Columns.FOLDERNUM).Equals.Value.EndQuery;
+		private static IModifierQuery _deleteFolderEntriesInRIMLog = Delete<rimlog>.Where.Column(rimlog.Columns.FOLDERNUM).Equals.Value.EndQuery;
 		
 		private static IModifierQuery _deleteDocumentLockByFolderIdAndItemNum = Delete<doclock>.Where
 																.Column(doclock.Columns.FOLDERNUM).Equals.Value.And
