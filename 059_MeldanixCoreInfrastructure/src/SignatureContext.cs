@@ -456,6 +456,11 @@ namespace Meldanix.Core.Infrastructure
 
     public IEnumerable<usergroupcertfilter> GetUserGroupCertsFilters(IEnumerable<long> userGroupIds)
     {
+      if (!userGroupIds.Any())
+      {
+        return Enumerable.Empty<usergroupcertfilter>();
+      }
+
       // This query is built at run time because the number of group conditions depends on the
       // input.
       Meldanix.Data.DynamicQuery.DynamicQuery query = new Meldanix.Data.DynamicQuery.DynamicQuery();

@@ -732,13 +732,12 @@ namespace Meldanix.Core.Signatures
 			List<string> list = new List<string>();
 			WhereClause wc = new WhereClause();
 			Meldanix.Core.UserGroupList ugl = session.User.GetUserGroups();
-			// Each group adds an OR term. A user with no groups leaves the where clause empty, so
-			// what SelectList returns then depends on how an empty clause is handled.
+			// Each group adds an OR term. A user with no groups gets no group filters.
 			foreach ( Meldanix.Core.UserGroup ug in ugl )
 			{
 				wc.Add( usergroupcertfilter.Columns.USERGROUPNUM, ug.ID, Meldanix.Data.Connector.Or );
 			}
-			DataObjectList<FenteLor.usergroupcertfilter> _usergroupcertFilters = this.NewDataOperation().SelectList<DataObjectList<usergroupcertfilter>>( wc );
+			DataObjectList<FenteLor.usergroupcertfilter> _usergroupcertFilters = ugl.Count == 0 ? new DataObjectList<usergroupcertfilter>() : this.NewDataOperation().SelectList<DataObjectList<usergroupcertfilter>>( wc );
 
 			foreach ( usergroupcertfilter ucertfilt in _usergroupcertFilters )
 			{
