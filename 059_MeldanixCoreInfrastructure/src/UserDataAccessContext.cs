@@ -1899,6 +1899,10 @@ namespace Meldanix.Core.Infrastructure
 		{
 			// The query is built per call because the number of group ids is only known at run
 			// time.
+			if (!userGroupIds.Any())
+			{
+				return Enumerable.Empty<usergroupcertificates>();
+			}
 			var queryBuilder = new DynamicQuery();
 			queryBuilder.Add(Meldanix.Data.DynamicQuery.Select.From<usergroupcertificates>().End);
 			// One OR clause is added per id, so a list of n group ids gives a WHERE with n
