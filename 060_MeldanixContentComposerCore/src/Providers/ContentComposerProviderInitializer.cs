@@ -49,7 +49,7 @@ namespace Meldanix.ContentComposer.Core.Providers {
                     ConfigurationManager.AppSettings["ContentComposerIdpPath"]?.Trim(),
                     () => factory.CreateClient("discovery"),
                     new DiscoveryPolicy {
-                        RequireHttps = false
+                        RequireHttps = true
                     }
                 );
             });
