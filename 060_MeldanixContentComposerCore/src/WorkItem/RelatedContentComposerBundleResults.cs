@@ -28,12 +28,12 @@ namespace Meldanix.ContentComposer.Core.WorkItem{
         }
 
         /// <summary>
-        /// Looks only at the preview documents, so this can be false even when non-empty substitute
-        /// items are what enumeration actually yields.
+        /// Looks at the substitute items and then the preview documents, matching what enumeration
+        /// actually yields.
         /// </summary>
         public bool HasWorkItems{
             get{
-                return _previewDocuments.HasItems();
+                return (_substituteItems != null && _substituteItems.Any()) || _previewDocuments.HasItems();
             }
         }
 
