@@ -1081,7 +1081,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
             CheckDocumentPrivilege(_session, doc, DocumentPrivilege.View);
 
             //Get the document with parameters
-            PageData pageData = WSPDocumentUtility.GetDocumentPageData(_session, overlay, doc, includeAnnotations);
+            using PageData pageData = WSPDocumentUtility.GetDocumentPageData(_session, overlay, doc, includeAnnotations);
             string filetype = pageData.GeneralProperties.Extension;
 
             var returnMessage = new StringBuilder();
