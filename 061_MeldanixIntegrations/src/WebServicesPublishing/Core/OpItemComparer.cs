@@ -15,10 +15,16 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
 
         public int GetHashCode(EISGatewayOpItem item)
         {
-            // The hash comes from the item itself, not from ObjectType and ObjectID. Equal items
-            // that are separate instances may hash differently and then miss each other in the
-            // dictionary.
-            return item.GetHashCode();
+            // The hash comes from ObjectType and ObjectID, so equal items hash alike.
+            unchecked
+            {
+                return (HashOf(item.ObjectType) * 397) ^ HashOf(item.ObjectID);
+            }
+        }
+
+        private static int HashOf<T>(T value)
+        {
+            return EqualityComparer<T>.Default.GetHashCode(value);
         }
     }
 }
