@@ -20,6 +20,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
 
         private readonly XmlDocument _document = new XmlDocument();
         private readonly PrefixManager _prefixManager = new PrefixManager();
+        private readonly HashSet<XmlSchemaComplexType> _typesInProgress = new HashSet<XmlSchemaComplexType>();
 
         #endregion Variables
 
@@ -56,8 +57,8 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
         }
 
         /// <summary>
-        /// Recurses through the content. A schema whose types refer to themselves would recurse
-        /// without end.
+        /// Recurses through the content. A complex type already being expanded higher in the tree
+        /// is written again without content.
         /// </summary>
         private XmlElement CreateSampleElement(XmlSchemaElement schemaElement)
         {
@@ -65,7 +66,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
             XmlElement newElement = _document.CreateElement(prefix, schemaElement.QualifiedName.Name, schemaElement.QualifiedName.Namespace);
 
             XmlSchemaComplexType schemaComplexType = schemaElement.ElementSchemaType as XmlSchemaComplexType;
-            if (schemaComplexType != null)
+            if (schemaComplexType != null && _typesInProgress.Add(schemaComplexType))
             {
                 if (schemaComplexType.ContentTypeParticle is XmlSchemaChoice)
                 {
@@ -105,19 +106,20 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
                     }
                 }
 
-                // Attributes get empty values. Attribute references and groups, which have no
-                // XmlSchemaAttribute type, are skipped.
+                // Attributes get empty values. Attribute references, which have no Name, and
+                // attribute groups, which have no XmlSchemaAttribute type, are skipped.
                 if (schemaComplexType.Attributes?.Count > 0)
                 {
                     foreach (XmlSchemaObject attribute in schemaComplexType.Attributes)
                     {
                         XmlSchemaAttribute schemaAttribute = attribute as XmlSchemaAttribute;
-                        if (schemaAttribute != null)
+                        if (schemaAttribute != null && schemaAttribute.Name != null)
                         {
                             newElement.SetAttribute(schemaAttribute.Name, string.Empty);
                         }
                     }
                 }
+                _typesInProgress.Remove(schemaComplexType);
             }
             else
             {
@@ -135,8 +137,12 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
         private void addChoiceElement(XmlElement newElement, XmlSchemaChoice choice)
         {
             //Create our first choice
-            XmlElement childElement = CreateSampleElement(choice.Items.OfType<XmlSchemaElement>().First());
-            newElement.AppendChild(childElement);
+            XmlSchemaElement firstChoice = choice.Items.OfType<XmlSchemaElement>().FirstOrDefault();
+            if (firstChoice != null)
+            {
+                XmlElement childElement = CreateSampleElement(firstChoice);
+                newElement.AppendChild(childElement);
+            }
 
             //For all remaining choices write them out
             //as comments, this is a bit shoddy, but will work.
@@ -219,7 +225,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
         {
             // The prefix comes from the last '/' segment, cut to its first three letters in lower
             // case. For example, ".../Serialization/Arrays" gives "arr". A trailing '/' leaves an
-            // empty segment, which becomes "ns0".
+            // empty segment, which becomes "ns0", as does a segment that cannot start a name.
             string uniqueName = ns.Split('/')?.Last();
 
             if (!string.IsNullOrEmpty(uniqueName) && uniqueName.Length >= 3)
@@ -227,7 +233,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
                 uniqueName = uniqueName.Substring(0, 3).ToLower();
             }
 
-            if (string.IsNullOrWhiteSpace(uniqueName))
+            if (string.IsNullOrWhiteSpace(uniqueName) || !XmlConvert.IsStartNCNameChar(uniqueName[0]))
             {
                 uniqueName = "ns0";
             }
