@@ -986,6 +986,10 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
                     {
                         unityFormDataAdapter.TryGetNestedTableInstance(nestedTableField, out tableInstance);
                     }
+                    if (tableInstance == null)
+                    {
+                        tableInstance = new NestedTableInstance(nestedTableField);
+                    }
 
                     msgWriter.WriteStartElement("" + nestedTableOpItem.CanonicalName + Collection + "", ProjectNamespace);
                     foreach (NestedTableItemInstance nestedTableItem in tableInstance.Items)
