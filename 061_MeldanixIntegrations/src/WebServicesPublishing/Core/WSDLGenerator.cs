@@ -227,8 +227,8 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
             soap11Port.Binding = soap11BindingRef;
             var soap11Address = new SoapAddressBinding();
             // Address is scheme, host, application path, endpoint and "/SOAP11"; the port of the
-            // incoming request is not included.
-            soap11Address.Location = request.Url.Scheme + "://" + request.Url.Host + request.ApplicationPath + "/" + soapEndpoint + "/SOAP11";
+            // incoming request is included when it is not the default one.
+            soap11Address.Location = request.Url.Scheme + "://" + request.Url.Authority + request.ApplicationPath + "/" + soapEndpoint + "/SOAP11";
             soap11Port.Extensions.Add(soap11Address);
             wsdlService.Ports.Add(soap11Port);
             serviceCollection.Add(wsdlService);
@@ -294,13 +294,13 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
             }
             var soap12BindingRef = new XmlQualifiedName("tns:" + SOAP12BindingName);
             var soap12Address = new Soap12AddressBinding();
-            soap12Address.Location = request.Url.Scheme + "://" + request.Url.Host + request.ApplicationPath + "/" + soapEndpoint + "/SOAP12";
+            soap12Address.Location = request.Url.Scheme + "://" + request.Url.Authority + request.ApplicationPath + "/" + soapEndpoint + "/SOAP12";
             var soap12AddressingXMLDoc = new XmlDocument();
             // The WS-Addressing endpoint reference repeats the SOAP 1.2 address and goes on the
             // same port.
             var endpointReference = soap12AddressingXMLDoc.CreateElement("EndpointReference", "http://www.w3.org/2005/08/addressing");
             var address = soap12AddressingXMLDoc.CreateNode(XmlNodeType.Element, "Address", "http://www.w3.org/2005/08/addressing");
-            address.InnerText = request.Url.Scheme + "://" + request.Url.Host + request.ApplicationPath + "/" + soapEndpoint + "/SOAP12";
+            address.InnerText = request.Url.Scheme + "://" + request.Url.Authority + request.ApplicationPath + "/" + soapEndpoint + "/SOAP12";
             endpointReference.AppendChild(address);
             // Ports and bindings are looked up by name so that the SOAP 1.2 entries are reused if
             // they already exist.
@@ -344,9 +344,9 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
                 var opBinding = new OperationBinding();
                 opBinding.Name = op.CanonicalName;
                 var sapOpBinding = new Soap12OperationBinding();
-                // This action uses the service's Name, not its virtual directory name as in SOAP
-                // 1.1 and in wsaw:Action, so the two match only when both names are equal.
-                sapOpBinding.SoapAction = "WebServicesPublishing/" + projectName + "/" + webservice.Name + "/" + op.CanonicalName;
+                // This action uses the service's virtual directory name, as in SOAP 1.1 and in
+                // wsaw:Action.
+                sapOpBinding.SoapAction = "WebServicesPublishing/" + projectName + "/" + webservice.VirtualDirectoryName + "/" + op.CanonicalName;
                 sapOpBinding.Style = SoapBindingStyle.Document;
                 opBinding.Extensions.Add(sapOpBinding);
 
