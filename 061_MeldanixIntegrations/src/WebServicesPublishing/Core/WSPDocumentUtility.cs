@@ -247,12 +247,14 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
 					KeywordRecordList krList = existingKeywordRecordList.GetRecordsOfType(KeywordStorageType.Repeated);
 					KeywordRecord krl = null;
 
-					// Assumes the list has a first element; krl stays null when the document has
-					// no repeated record, and line 705 would then throw.
-					if ((krList != null) && ((krList[0]) != null))
+					// krl stays null when the document has no repeated record, and the group is
+					// then skipped.
+					if ((krList != null) && (krList.Count > 0) && ((krList[0]) != null))
 					{
 						krl = krList[0];
 					}
+					if (krl == null)
+						continue;
 
 					foreach (KeywordType kt in krt.KeywordTypes)
 					{
