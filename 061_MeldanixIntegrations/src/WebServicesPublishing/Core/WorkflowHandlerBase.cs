@@ -62,7 +62,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
                 writer.WriteStartElement( $"{CurrentOperation.CanonicalName}Response", ProjectNamespace );
                 writer.WriteStartElement( $"{CurrentOperation.CanonicalName}Result", ProjectNamespace );
 
-                // result already holds the ToString of the workflow outcome, for example "True",
+                // result already holds the lower-case text of the workflow outcome, for example "true",
                 // which is written as text under the Result element.
                 writer.WriteValue( result );
 
@@ -123,7 +123,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
             var result = WSPWorkflowUtility.ExecuteWorkflowTask( _session, subTypeID,
                                                           objID, docHandle,
                                                           scopedProperties
-                                                          ).ToString( );
+                                                          ).ToString( ).ToLowerInvariant( );
             return result;
         }
 
