@@ -148,11 +148,11 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
                 }
             }
 
-            // Only complex types are copied across. Top-level simple types, other elements and
-            // imports from the message schema are left out.
+            // Complex and simple types are copied across. Other elements and imports from the
+            // message schema are left out.
             foreach( XmlSchemaObject item in messageSchema.Items )
             {
-                XmlSchemaComplexType complexTypeElement = item as XmlSchemaComplexType;
+                XmlSchemaType complexTypeElement = item as XmlSchemaType;
                 if( complexTypeElement is object )
                 {
                     schema.Items.Add( complexTypeElement );
