@@ -86,6 +86,11 @@ namespace Meldanix.Core.AdvancedAdmin.Common
                     sessionid = reconnectprocess.ConnectProcessResults.SessionId;
                     Utilities.Log(Microsoft.Extensions.Logging.LogLevel.Information, "Connected to application server (session id: {0})", sessionid);
                 }
+                else
+                {
+                    Utilities.Log(Microsoft.Extensions.Logging.LogLevel.Error, ToString() + ": Failed to connect to application server");
+                    return;
+                }
 
                 serviceLoginInformation = reconnectprocess.ServiceLoginInformation;
             }
