@@ -378,7 +378,6 @@ namespace Meldanix.Core.AdvancedAdmin.Common
             {
                 Guard.StringIsNotNullOrWhitespace(name, "name");
                 Guard.StringIsNotNullOrEmpty(unprotectedvalue, "unprotectedvalue");
-                Guard.StringIsNotNullOrWhitespace(validationpattern, "validationpattern");
 
                 _name = name;
                 _unprotectedValue = unprotectedvalue;
