@@ -258,7 +258,11 @@ namespace Meldanix.Core.AdvancedAdmin.Common
                         processNameOnlyArg(rawarg.Substring(1));
                     }
                     else
-                        Console.WriteLine("Argument '{0}' Invalid", rawarg);
+                    {
+                        string commandnameStr = null;
+                        if (String.IsNullOrWhiteSpace(rawarg) || (!tryGetCommandName(rawarg, out commandnameStr) && commandnameStr == null))
+                            Console.WriteLine("Argument '{0}' Invalid", rawarg);
+                    }
 
                 }
             }
@@ -326,7 +330,7 @@ namespace Meldanix.Core.AdvancedAdmin.Common
                 name = split[1]; // if name is not empty, trimming names is inadvisible
 
                 int rawValueIndex = arg.IndexOf('=') + 1; // first 
-                string rawValue = arg.Substring(rawValueIndex);
+                string rawValue = arg.Substring(rawValueIndex).Trim(TrimDoubleQuotes);
 
                 if (string.IsNullOrWhiteSpace(rawValue))
                 {
