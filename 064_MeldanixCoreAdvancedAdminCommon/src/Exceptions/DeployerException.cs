@@ -9,10 +9,18 @@ namespace Meldanix.Core.AdvancedAdmin.Common.Exceptions
 	/// Custom Deployer exceptions to organize exceptions into a classification scheme
 	/// </summary>
 
+	[Serializable]
 	public class DeployerException : MeldanixException 
 	{
 		private readonly DeployerMessageCode _code;
 		private DeployerMessageSubCode _subCode;
+
+		protected DeployerException(SerializationInfo info, StreamingContext context) : base(info, null, context)
+		{
+			_code = (DeployerMessageCode)info.GetValue("DeployerMessageCode", typeof(DeployerMessageCode));
+			_subCode = (DeployerMessageSubCode)info.GetValue("DeployerMessageSubCode", typeof(DeployerMessageSubCode));
+			ErrorCode = _code + ":" + _subCode;
+		}
 
 		/// <summary>
 		/// The base receives the code and subcode joined as "code:subcode".
@@ -80,11 +88,13 @@ namespace Meldanix.Core.AdvancedAdmin.Common.Exceptions
 		#region ISerializable Members
 
 		/// <summary>
-		/// Code and subcode are not added to the serialized data here.
+		/// Code and subcode are added to the serialized data here.
 		/// </summary>
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			base.GetObjectData(info, context);
+			info.AddValue("DeployerMessageCode", _code);
+			info.AddValue("DeployerMessageSubCode", _subCode);
 		}
 		#endregion
 	}
