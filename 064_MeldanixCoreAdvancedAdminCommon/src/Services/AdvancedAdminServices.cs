@@ -41,7 +41,7 @@ namespace Meldanix.Core.AdvancedAdmin.Common.Services
             public const string ComponentVersion = "ComponentVersion";
             public const string ComponentHostName = "ComponentHostName";
             public const string ComponentDomainName = "ComponentDomainName";
-            public const string ComponentLocation = "ComponentLocationType";
+            public const string ComponentLocation = "ComponentLocation";
             public const string ComponentLocationType = "ComponentLocationType";
             public const string ComponentPrimaryConfigFileLocation = "ComponentPrimaryConfigFileLocation";
             public const string ComponentSecondaryConfigFileLocation = "ComponentSecondaryConfigFileLocation";
