@@ -74,13 +74,14 @@ namespace Meldanix.Unity.Configuration.CodeGenerationOptions
       set 
       {
         // Notifications are suppressed during the rebuild so listeners get one change instead of
-        // one per entry. A null value throws after the list has been cleared, leaving events
-        // switched off.
+        // one per entry. A null value throws before the list has been changed.
+        List<UsingEntry> entries = new List<UsingEntry>(value);
+
         _usingEntryBindingList.RaiseListChangedEvents = false;
 
         this._usingEntryBindingList.Clear();
 
-        foreach (UsingEntry entry in value)
+        foreach (UsingEntry entry in entries)
         {
           this._usingEntryBindingList.Add(entry);
         }
