@@ -101,9 +101,11 @@ namespace Meldanix.Unity.Configuration.CodeGenerationOptions
         // afterwards. A null value throws while events are still switched off.
         _bindingList.RaiseListChangedEvents = false;
 
+        List<TemplateItem> newItems = new List<TemplateItem>(value);
+
         this._bindingList.Clear();
 
-        foreach (TemplateItem item in value)
+        foreach (TemplateItem item in newItems)
         {
           this._bindingList.Add(item);
         }
