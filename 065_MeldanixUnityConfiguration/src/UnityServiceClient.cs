@@ -209,11 +209,16 @@ namespace Meldanix.Unity.Configuration
           throw new SessionReconnectException();
         }
 
-        // Retries the login until it succeeds, with no limit on attempts. A server that keeps
-        // refusing blocks here indefinitely.
+        // A refused login flags the session lost and raises the failure into OnServiceException
+        // instead of trying again.
         do
         {
           ConnectProcessResults results = process.Connect(slInfo, true);
+          if (process.ConnectSuccess == false)
+          {
+            _sessionLost = true;
+            throw new SessionReconnectException();
+          }
           args.NewSessionId = results.SessionId;
           args.ServiceLoginInformation = slInfo;
           args.ConnectProcessResults = results;
