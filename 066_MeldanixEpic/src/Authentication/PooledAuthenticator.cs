@@ -77,6 +77,7 @@ namespace Meldanix.Epic.Authentication
 
                 // Create pooled session
                 Pool<Session> poolCopy = pool;
+                pool = null;
                 pooledSessionCandidate = new PooledSession(poolCopy, poolCopy.Acquire());
 
                 pooledSession = pooledSessionCandidate;
