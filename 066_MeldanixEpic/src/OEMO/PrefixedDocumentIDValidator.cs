@@ -16,7 +16,8 @@ namespace Meldanix.Epic.OEMO
             string parsedFacilityID;
             parse(prefixedDocID, out docid, out parsedFacilityID);
 
-            if (!facilityHelper.IsCurrentFacility(parsedFacilityID))
+            bool noFacility = string.IsNullOrWhiteSpace(facilityHelper.FacilityID) && parsedFacilityID.Length == 0;
+            if (!noFacility && !facilityHelper.IsCurrentFacility(parsedFacilityID))
             {
                 throw new InvalidDataException(
                     string.Format(
