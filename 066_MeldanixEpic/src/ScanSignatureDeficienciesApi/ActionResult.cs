@@ -30,9 +30,9 @@ namespace Meldanix.Epic.ScanSignatureDeficienciesApi
 			// A null or empty error list counts as success.
 			HasErrors = response.DocumentErrors?.Any() ?? false;
 
-			// Stored as given, so GetErrors can return null when the response had no
+			// Stored as given, or an empty sequence when the response had no
 			// DocumentErrors.
-			_errors = response.DocumentErrors;
+			_errors = response.DocumentErrors ?? Enumerable.Empty<IError>();
 		}
 
 		internal ActionResult( Exception ex )
