@@ -247,19 +247,19 @@ namespace Meldanix.Rendering.Print
             switch (_originalUnits)
             {
                 case Unit.Point:
-                    return $"{ToPoint()}pt";
+                    return ToPoint().ToString(CultureInfo.InvariantCulture) + "pt";
                 case Unit.Pica:
-                    return $"{ToPica()}pc";
+                    return ToPica().ToString(CultureInfo.InvariantCulture) + "pc";
                 case Unit.Inch:
-                    return $"{ToInch()}in";
+                    return ToInch().ToString(CultureInfo.InvariantCulture) + "in";
                 case Unit.Centimeter:
-                    return $"{ToCentimeter()}cm";
+                    return ToCentimeter().ToString(CultureInfo.InvariantCulture) + "cm";
                 case Unit.Millimeter:
-                    return $"{ToMillimeter()}mm";
+                    return ToMillimeter().ToString(CultureInfo.InvariantCulture) + "mm";
                 case Unit.Pixel:
-                    return $"{ToPixel()}px";
+                    return ToPixel().ToString(CultureInfo.InvariantCulture) + "px";
                 default:
-                    return $"{ToPoint()}pt";
+                    return ToPoint().ToString(CultureInfo.InvariantCulture) + "pt";
             }
         }
 
