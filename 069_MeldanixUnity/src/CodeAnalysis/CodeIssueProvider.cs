@@ -77,7 +77,7 @@ namespace Meldanix.Unity.CodeAnalysis
                 {
                     // Only the first argument is read, and only in the form RuleNames.X; other
                     // forms are ignored.
-                    var memberAccess = attribute.ArgumentList.Arguments.FirstOrDefault().Expression as MemberAccessExpressionSyntax;
+                    var memberAccess = attribute.ArgumentList?.Arguments.FirstOrDefault()?.Expression as MemberAccessExpressionSyntax;
                     if (memberAccess != null && 
                         memberAccess.Kind() == SyntaxKind.SimpleMemberAccessExpression && 
                         memberAccess.Expression != null)
