@@ -53,9 +53,9 @@ namespace Meldanix.Unity.CodeAnalysis.Rules
 
         private bool IsScanBatch(MemberAccessExpressionSyntax expression, SemanticModel semanticModel)
         {
-            // The direct cast throws if the receiver's type is not a named type, such as an array
+            // The receiver's type is treated as null if it is not a named type, such as an array
             // or type parameter.
-            var currentTypeInfo = (INamedTypeSymbol)semanticModel.GetTypeInfo(expression.Expression).Type;
+            var currentTypeInfo = semanticModel.GetTypeInfo(expression.Expression).Type as INamedTypeSymbol;
             var scanType = semanticModel.Compilation.GetTypeByMetadataName(ScanBatchName);
             // Reference comparison of symbols, so a type derived from ScanBatch does not match.
             return currentTypeInfo != null && scanType != null && currentTypeInfo == scanType;
