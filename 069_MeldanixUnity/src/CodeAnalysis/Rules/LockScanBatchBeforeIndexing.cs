@@ -407,9 +407,9 @@ namespace Meldanix.Unity.CodeAnalysis.Rules
                 return false;
             }
 
-            // Only the last argument is checked. Last() throws on an empty argument list, so a
-            // Write call with no arguments would raise here rather than return false.
-            ArgumentSyntax argumentSyntax = invocationExpression.ArgumentList.Arguments.Last();
+            // Only the last argument is checked. An empty argument list yields no argument, so a
+            // Write call with no arguments returns false here.
+            ArgumentSyntax argumentSyntax = invocationExpression.ArgumentList.Arguments.LastOrDefault();
             if (argumentSyntax == null || argumentSyntax.Expression == null)
             {
                 return false;
@@ -418,7 +418,7 @@ namespace Meldanix.Unity.CodeAnalysis.Rules
             INamedTypeSymbol exceptionInterfaceTypeSymbol = semanticModel.Compilation.GetTypeByMetadataName(_exceptionInterface.FullName);
             // A value that is itself an exception is not flagged here; only values read from an
             // exception, such as ex.Message, are.
-            if (ModelExtensions.GetTypeInfo(semanticModel, argumentSyntax.Expression).Type.AllInterfaces.Contains(exceptionInterfaceTypeSymbol))
+            if (ModelExtensions.GetTypeInfo(semanticModel, argumentSyntax.Expression).Type?.AllInterfaces.Contains(exceptionInterfaceTypeSymbol) != false)
             {
                 return false;
             }
