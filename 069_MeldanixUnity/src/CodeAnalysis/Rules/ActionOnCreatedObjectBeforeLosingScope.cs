@@ -321,7 +321,10 @@ namespace Meldanix.Unity.CodeAnalysis.Rules
                     if (declarationSR.GetSyntax() is BaseMethodDeclarationSyntax calleeMethodDeclaration &&
                         calleeMethodDeclaration.Body != null)
                     {
-                        var foundActionExecutionStatement = GetActionExecutionOnObjectBeforeLosingScope(semanticModel, parameterSymbol, calleeMethodDeclaration.Body);
+                        var calleeSemanticModel = calleeMethodDeclaration.SyntaxTree == semanticModel.SyntaxTree
+                            ? semanticModel
+                            : semanticModel.Compilation.GetSemanticModel(calleeMethodDeclaration.SyntaxTree);
+                        var foundActionExecutionStatement = GetActionExecutionOnObjectBeforeLosingScope(calleeSemanticModel, parameterSymbol, calleeMethodDeclaration.Body);
                         if (foundActionExecutionStatement != null)
                         {
                             // its possible that callee is taking responsibility

@@ -230,8 +230,11 @@ namespace Meldanix.Unity.CodeAnalysis.Rules
                                         {
                                             // The callee's parameter replaces the variable, and
                                             // the callee body is searched from its start.
+                                            SemanticModel methodSemanticModel = method.SyntaxTree == semanticModel.SyntaxTree
+                                                ? semanticModel
+                                                : semanticModel.Compilation.GetSemanticModel(method.SyntaxTree);
                                             SyntaxNode found = GetActionExecutionOnObjectBeforeLosingScope(
-                                                semanticModel,
+                                                methodSemanticModel,
                                                 parameter,
                                                 method.Body,
                                                 null,
