@@ -374,7 +374,8 @@ namespace Meldanix.Unity.CodeAnalysis
                         SyntaxNode declaredMember = getNearestMemberDeclarationParent(syntaxReference.GetSyntax());
 
                         if (declaredMember != null && declaredMember.GetType() == typeof(PropertyDeclarationSyntax)
-                            && isUnderTheScope(varIdentifier, declaredMember.Parent))
+                            && isUnderTheScope(varIdentifier, declaredMember.Parent)
+                            && ((PropertyDeclarationSyntax)declaredMember).AccessorList != null)
                         {
                             foreach (AccessorDeclarationSyntax accessor in ((PropertyDeclarationSyntax)declaredMember).AccessorList.Accessors)
                             {
@@ -546,6 +547,13 @@ namespace Meldanix.Unity.CodeAnalysis
                 return false;
             }
 
+            // Extra positional arguments of a params call all belong to the last parameter.
+            if (index >= symbol.Parameters.Length)
+            {
+                parameterSymbol = symbol.Parameters[symbol.Parameters.Length - 1];
+                return true;
+            }
+
             parameterSymbol = symbol.Parameters[index];
 
             var argType = semanticModel.GetTypeInfo(invocArg.Expression).Type;
@@ -593,6 +601,12 @@ namespace Meldanix.Unity.CodeAnalysis
         /// </summary>
         internal static bool canBeImplicitlyConvertedTo(ITypeSymbol type, ITypeSymbol superType)
         {
+            // An expression with no type, such as a null literal or a lambda, is not matched.
+            if (type == null)
+            {
+                return false;
+            }
+
             // Identical symbols convert trivially.
             if(type == superType)
             {
