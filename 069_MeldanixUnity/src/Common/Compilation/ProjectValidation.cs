@@ -24,7 +24,7 @@ namespace Meldanix.Unity.Common.Compilation
         public static bool ValidateCompiledAssembly(long projectID, long projectVersion, ProjectType projectType,
             UnityHandler previousHandler, CompilationResults compilationResults)
         {
-            TraceLogWriter.Write("Validating unity script assembly: {0} (Project Type: {1})", compilationResults.Assembly.Name, projectType.ToString());
+            TraceLogWriter.Write("Validating unity script assembly: {0} (Project Type: {1})", compilationResults.Assembly?.Name, projectType.ToString());
 
             if (projectType == ProjectType.Library)
             {
