@@ -868,13 +868,17 @@ namespace Meldanix.Applications.PlanReview.Services
 
                 path.MoveTo(new DLPoint(currentPoint.X, currentPoint.Y));
 
-                // The path is left open here; a polygon's fill closes it implicitly, but the
-                // stroke does not draw the last-to-first edge.
+                // Closed shapes are closed here so the stroke also draws the last-to-first edge.
                 for (var i = 1; i < polylineModel.TransformedPointCount(); i++)
                 {
                     currentPoint = TransformWindowsPoint(polylineModel.GetTransformedPoint(i), matrix);
 
                     path.AddLine(new DLPoint(currentPoint.X, currentPoint.Y));
+                }
+
+                if (polylineModel.Type == MarkupType.Polygon || polylineModel.Type == MarkupType.Cloud || polylineModel is PolyMeasureAnnotationModel)
+                {
+                    path.ClosePath();
                 }
 
                 page.Content.AddElement(path);
