@@ -76,7 +76,7 @@ namespace Meldanix.PDF
 		/// <summary>
 		/// With leaveOpen the caller's stream is copied into a temporary file that this object
 		/// owns, so the library never holds the caller's stream. A seekable stream has its position
-		/// restored afterwards, and reading of the copy starts from that same position.
+		/// restored afterwards, and reading of the copy starts from its beginning.
 		/// </summary>
 		public PDFDocument(Stream stream, bool leaveOpen)
 		{
@@ -92,8 +92,11 @@ namespace Meldanix.PDF
 				
 				stream.CopyTo(_stream);
 				_stream.Flush();
-				_stream.Position = position;
-				stream.Position = position;
+				_stream.Position = 0;
+				if (stream.CanSeek)
+				{
+					stream.Position = position;
+				}
 			}
 			else
 			{
@@ -1033,6 +1036,7 @@ namespace Meldanix.PDF
 
 					// Create transparency mask if necessary
 					Datalogics.PDFL.Image mask = createTransparentMaskImageIfNecessary(fs, transparent);
+					fs.Position = 0;
 
 					try
 					{
