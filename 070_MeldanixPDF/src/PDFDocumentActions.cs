@@ -171,6 +171,8 @@ namespace Meldanix.PDF
 							{
 								int pageRangeStart = wp.TargetRange.StartPage;
 								int pageRangeEnd = wp.TargetRange.EndPage;
+								PageSpec pageSpec = wp.TargetRange.PageSpec;
+								wp.TargetRange.PageSpec = PageSpec.AllPages;
 
 								// The loop walks the 0-based range; the displayed number is
 								// pageIndex + 1.
@@ -185,15 +187,15 @@ namespace Meldanix.PDF
 									// Odd and even are judged on the 1-based page number, since
 									// narrowing the range to a single page would otherwise make
 									// the library's own odd/even filter count from that page.
-									if (wp.TargetRange.PageSpec == PageSpec.AllPages)
+									if (pageSpec == PageSpec.AllPages)
 									{
 										isCurrentPageTargeted = true;
 									}
-									else if (wp.TargetRange.PageSpec == PageSpec.EvenPagesOnly && (currentPageNumber % 2) == 0)
+									else if (pageSpec == PageSpec.EvenPagesOnly && (currentPageNumber % 2) == 0)
 									{
 										isCurrentPageTargeted = true;
 									}
-									else if (wp.TargetRange.PageSpec == PageSpec.OddPagesOnly && (currentPageNumber % 2) != 0)
+									else if (pageSpec == PageSpec.OddPagesOnly && (currentPageNumber % 2) != 0)
 									{
 										isCurrentPageTargeted = true;
 									}
