@@ -149,11 +149,20 @@ namespace Meldanix.PDF
                 var ct = default(CancellationToken);
                 Task.Run(() =>
                     {
-                        var library = GetPDFLibrary();
+                        IDisposable library;
+                        try
+                        {
+                            library = GetPDFLibrary();
+                        }
+                        catch
+                        {
+                            _datalogicsInitEvent.Set();
+                            throw;
+                        }
                         _isLibraryInitialized = library != null;
                         TraceLogWriter.Write("Windows Application initialized Datalogics on Thread ID: {0}", Thread.CurrentThread.ManagedThreadId.ToString());
                         // Signals before blocking so the caller can continue once the library
-                        // exists; if GetPDFLibrary throws, this line is never reached.
+                        // exists; if GetPDFLibrary throws, the handler above signals instead.
                         _datalogicsInitEvent.Set();
                         try
                         {
