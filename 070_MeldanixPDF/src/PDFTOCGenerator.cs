@@ -344,6 +344,10 @@ namespace Meldanix.PDF
                 cTextRun.Dispose();
                 cTextRun = createAutonameRunWithoutSpace(strTitle, pdflMatrix, out charCount, out lineEnd, ref lineStart);
             }
+            if (strTitle.TrimEnd(' ').Length <= lineEnd)
+            {
+                lineEnd = strTitle.Length;
+            }
 
             return cTextRun;
         }
