@@ -547,12 +547,10 @@ namespace Meldanix.PDF
         {
           if (_packet != null)
           {
-            _packet.Close();
-            _packet.Dispose();
+            Close();
           }
 
-          // _packet is closed here but not deleted, and the temp file is left in place; Close is
-          // what deletes the temp file.
+          // Close disposes _packet, sets it to null and deletes the temp file.
           _deferredOverlays.Dispose();
 
           if (_globalOverlays != null)
