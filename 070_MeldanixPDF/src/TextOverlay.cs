@@ -181,7 +181,7 @@ namespace Meldanix.PDF
             Boolean containsVariable = false;
             if (!String.IsNullOrEmpty(_szOverlayText))
             {
-                containsVariable = _szOverlayText.Contains("&P");
+                containsVariable = _szOverlayText.Contains("&P") || _szOverlayText.Contains("%PT");
             }
             return containsVariable;
         }
