@@ -59,7 +59,7 @@ namespace Meldanix.OnBaseApps
         /// <summary>
         /// User groups with access
         /// </summary>
-        [JsonProperty("user-groups")]
+        [JsonProperty("userGroups")]
         public IEnumerable<long> UserGroups { get; set; }
         /// <summary>
         /// Screens linked to the app
