@@ -19,7 +19,8 @@ namespace Meldanix.MultipartForm
 				if(parsedItem.Name.ToUpper().CompareTo(MultipartForm.Strings.CONTENTTYPE) == 0)
 				{
 					this.Form.ContentType = parsedItem.Values.Keys[0];				
-					this.Form.Boundary = parsedItem.Values[MultipartForm.Strings.BOUNDARY];
+					string boundary = parsedItem.Values[MultipartForm.Strings.BOUNDARY];
+					this.Form.Boundary = boundary == null ? null : boundary.Trim('"');
 				}
 				else if(parsedItem.Name.ToUpper().CompareTo(MultipartForm.Strings.CONTENTLENGTH) == 0)
 				{
@@ -172,7 +173,7 @@ namespace Meldanix.MultipartForm
 
 			foreach(string part in parts)
 			{
-				string[] nameVal = part.Split(equalDelimiter);
+				string[] nameVal = part.Split(equalDelimiter, 2);
 				string name = "";
 				string val = "";
 
