@@ -52,7 +52,7 @@ namespace Meldanix.MultipartForm
             {
                 using (BinaryReader reader = new BinaryReader(dataStream))
                 {
-                    while ((line = getNextLine(reader, ref lineComplete)) != null)
+                    while ((line = FinishSplitLine(ref currentToken, reader, ref lineComplete) ?? getNextLine(reader, ref lineComplete)) != null)
                     {
                         line = currentToken.CurrentLine + line;
                         currentToken.CurrentLine = line;
@@ -65,27 +65,28 @@ namespace Meldanix.MultipartForm
                             currentToken.CurrentLine = line;
                         }
 
-                        if (line.StartsWith("--" + currentToken.Form.Boundary))
+                        if (line.StartsWith("--" + currentToken.Form.Boundary + "--"))
+                        {
+                            currentToken.State = MPFParseToken.ReaderState.Complete;
+                            break;
+                        }
+                        else if (lineComplete && line.StartsWith("--" + currentToken.Form.Boundary))
                         {
                             int remainingLength = Convert.ToInt32(reader.BaseStream.Length - reader.BaseStream.Position);
+
+                            // set the state
+                            currentToken.State = MPFParseToken.ReaderState.InPartHeader;
+
+                            // build a new object
+                            currentToken.CurrentPart = new MultipartFormPart();
+
                             if (remainingLength > 0)
                             {
-                                // set the state
-                                currentToken.State = MPFParseToken.ReaderState.InPartHeader;
-
-                                // build a new object
-                                currentToken.CurrentPart = new MultipartFormPart();
-
                                 // get the remaining bytes
                                 byte[] restOfData = reader.ReadBytes(remainingLength);
 
                                 // recursion time!  call this method on the rest of the bytes.
                                 ProcessCurrentData(ref currentToken, restOfData);
-                            }
-                            else
-                            {
-                                currentToken.State = MPFParseToken.ReaderState.Complete;
-                                break;
                             }
                         }
                     }
@@ -95,9 +96,23 @@ namespace Meldanix.MultipartForm
         #endregion
 
         #region part header processing
+        // completes a carried line whose \r ended the previous chunk and whose \n starts this one
+        private static string FinishSplitLine(ref MPFParseToken currentToken, BinaryReader reader, ref bool lineComplete)
+        {
+            string pending = currentToken.CurrentLine;
+            if (pending != null && pending.EndsWith("\r") && reader.PeekChar() == '\n')
+            {
+                reader.ReadChar();
+                currentToken.CurrentLine = pending.Substring(0, pending.Length - 1);
+                lineComplete = true;
+                return "";
+            }
+            return null;
+        }
+
         private static string ReadLineSafe(ref MPFParseToken currentToken, BinaryReader reader, ref bool lineComplete)
         {
-            string line = getNextLine(reader, ref lineComplete);
+            string line = FinishSplitLine(ref currentToken, reader, ref lineComplete) ?? getNextLine(reader, ref lineComplete);
             line = currentToken.CurrentLine + line;
 
             if (lineComplete == false)
