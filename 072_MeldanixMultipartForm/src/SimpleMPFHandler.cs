@@ -77,6 +77,8 @@ namespace Meldanix.MultipartForm
             while ( nBytesToRead > 0 )
             {
                 nBytesRead = WorkerRequest.ReadEntityBody(pBytes, nBytesToRead);
+                if ( nBytesRead <= 0 )
+                    break;
                 nContentReceived += nBytesRead;
 
                 if ( nBytesRead > 0 )
