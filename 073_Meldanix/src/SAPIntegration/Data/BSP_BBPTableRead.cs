@@ -223,8 +223,14 @@ namespace Meldanix.SAPIntegration.Data
 			string response = client.UploadString(url, "POST", json);
 			Logger.ILogger.LogTraceProfile(LogLevel.Trace, "SAP response is {response}", response);
 
-			// The ERROR field of the response is deserialised but not checked here.
-			return JsonConvert.DeserializeObject<BBPResponse>(response);
+			// A non-empty ERROR field of the response fails the read.
+			var bbpResponse = JsonConvert.DeserializeObject<BBPResponse>(response);
+			if (!string.IsNullOrWhiteSpace(bbpResponse?.ERROR))
+			{
+				throw new InvalidOperationException(bbpResponse.ERROR);
+			}
+
+			return bbpResponse;
 		}
 
 		private object GetAuthString()
