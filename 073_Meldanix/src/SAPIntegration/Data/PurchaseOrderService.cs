@@ -61,7 +61,7 @@ namespace Meldanix.SAPIntegration.Data
 		private const string PO_SHIPPINGEXP_LOC = "//ArrayOfBAPIMEPOSHIPPEXP";
 		private const string PO_SHIPPINGX_LOC = "//ArrayOfBAPIITEMSHIPX";
 		private const string PO_SRVACCESSVALUES_LOC = "//ArrayOfBAPIESKLC";
-		private const string PO_TEXTHEADER_LOC = "//ArrayOfAPIMEPOTEXTHEADER";
+		private const string PO_TEXTHEADER_LOC = "//ArrayOfBAPIMEPOTEXTHEADER";
 		private const string PO_TEXTITEM_LOC = "//ArrayOfBAPIMEPOTEXT";
 
 		public PurchaseOrderService(SAPDestination dest) : base(dest)
@@ -324,8 +324,11 @@ namespace Meldanix.SAPIntegration.Data
 			// never see the order created here.
 			RfcSessionManager.BeginContext(_destination);
 
+			SAP.Middleware.Connector.IRfcTable return0;
+			try
+			{
 			func.Invoke(_destination);
-			SAP.Middleware.Connector.IRfcTable return0 = func.GetTable("RETURN");
+			return0 = func.GetTable("RETURN");
 
 			// EXPPURCHASEORDER is the number assigned by the create call; it is read before the
 			// commit, and it is kept, cleared, or returned along with the errors depending on the
@@ -365,11 +368,17 @@ namespace Meldanix.SAPIntegration.Data
 				IRfcFunction bapiTransactionRollback = _destination.Repository.CreateFunction("BAPI_TRANSACTION_ROLLBACK");
 				bapiTransactionRollback.Invoke(_destination);
 			}		
+			}
+			catch
+			{
+				RfcSessionManager.EndContext(_destination);
+				throw;
+			}
 
 
 			
 			// Reached after a successful commit or after a rollback; an exception thrown between
-			// BeginContext and here skips this call.
+			// BeginContext and here ends the context in the catch block above instead.
 			RfcSessionManager.EndContext(_destination);
 
 
