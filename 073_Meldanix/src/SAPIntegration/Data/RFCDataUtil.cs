@@ -92,9 +92,9 @@ namespace Meldanix.SAPIntegration.Data
       if (arrayTypeName == "BAPIRETURN") {
         typeToDeserialize = return1.GetType();
       } else {
-        // Type.GetType with a namespace-qualified name and no assembly only searches the calling
-        // assembly and mscorlib; a null result makes MakeArrayType throw.
-        typeToDeserialize = Type.GetType(RFC__DATA_NAMESPACE + arrayTypeName);
+        // Type.GetType is given an assembly-qualified name so the SAPTypes assembly is searched;
+        // a null result makes MakeArrayType throw.
+        typeToDeserialize = Type.GetType(GetRFCTypeFullName(arrayTypeName));
       }
 
       Object[] newTable = (Object[])Activator.CreateInstance(typeToDeserialize.MakeArrayType(), new object[] { table.Length });
@@ -125,7 +125,7 @@ namespace Meldanix.SAPIntegration.Data
       Type fromType = obj.GetType();
       string fromTypeName = GetBaseObjectName(fromType.Name);
 
-      Type typeToDeserialize = Type.GetType(RFC__DATA_NAMESPACE + fromTypeName);
+      Type typeToDeserialize = Type.GetType(GetRFCTypeFullName(fromTypeName));
       Object newObject = Activator.CreateInstance(typeToDeserialize);
 
       XmlSerializer fromSerializer = new XmlSerializer(fromType);
