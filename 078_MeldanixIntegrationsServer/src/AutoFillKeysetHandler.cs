@@ -40,7 +40,12 @@ namespace Meldanix.Integrations.Server
         private static string GetAutoFillDllInfo(long keysetId, string datasourceName, string afkey, string eisAutoFillDir)
         {
             string dllpath = string.Empty;
-            if (!_autofillIdToPath.TryGetValue(afkey, out dllpath))
+            bool found;
+            lock (_afLock)
+            {
+                found = _autofillIdToPath.TryGetValue(afkey, out dllpath);
+            }
+            if (!found)
             {
                 lock (_afLock)
                 {
@@ -171,7 +176,12 @@ namespace Meldanix.Integrations.Server
             string responseType = string.Format("{0}{1}", "meldanix.integrations.adapter.AutoFillGetResponse", keysetId);
             string responseKeywords = string.Format("{0}{1}", "meldanix.integrations.adapter.AutoFillResponseKeywords", keysetId);
             EISWFTypeInfo _autofillToWFTypes;
-            if (!_autofillIdToWFTypes.TryGetValue(afkey, out _autofillToWFTypes))
+            bool found;
+            lock (_afTypesLock)
+            {
+                found = _autofillIdToWFTypes.TryGetValue(afkey, out _autofillToWFTypes);
+            }
+            if (!found)
             {
                 lock (_afTypesLock)
                 {
@@ -188,13 +198,14 @@ namespace Meldanix.Integrations.Server
                         Type afWorkFlowType = null;
                         System.Reflection.PropertyInfo inArgProp = null;
                         System.Reflection.PropertyInfo outArgProp = null;
+                        Type afResponseType = afAssembly.GetType(responseType);
                         // Only types whose direct base type is Activity are considered. The first
                         // one exposing both the request and the response property is used.
                         foreach (var type in afAssembly.GetTypes().Where(ty => ty.BaseType != null && String.Compare(ty.BaseType.FullName, "System.Activities.Activity") == 0))
                         {
                             var properties = type.GetProperties().ToList();
-                            inArgProp = properties.Find(propInfo => propInfo.PropertyType.FullName.Contains(requestType));
-                            outArgProp = properties.Find(propInfo => propInfo.PropertyType.FullName.Contains(responseType));
+                            inArgProp = properties.Find(propInfo => propInfo.PropertyType == afRequestType || propInfo.PropertyType.GetGenericArguments().Contains(afRequestType));
+                            outArgProp = properties.Find(propInfo => propInfo.PropertyType == afResponseType || propInfo.PropertyType.GetGenericArguments().Contains(afResponseType));
                             if (inArgProp != null && outArgProp != null)
                             {
                                 afWorkFlowType = type;
