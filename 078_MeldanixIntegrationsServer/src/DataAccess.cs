@@ -74,9 +74,9 @@ namespace Meldanix.Integrations.Server
             var operations = NewDataOperation().SelectList<EISGatewayOperationList>();
             operations.SortByName();
 
-            // Holds only fields whose operation is linked to some web service, because the inner
-            // join with the service-to-operation table drops the rest.
-            var opItems = GetEISWebOpItemList();
+            // Holds every field once; fields of operations linked to no web service attach only to
+            // operations that no service reaches.
+            var opItems = NewDataOperation().SelectList<EISGatewayOpItemList>();
 
             var webServiceXOperations = NewDataOperation().SelectList<EISGatewayWebServiceXOperationList>();
 
