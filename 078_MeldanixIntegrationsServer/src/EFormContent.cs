@@ -188,10 +188,10 @@ namespace Meldanix.Integrations.Server
                     {
                         var childFiledName = child.Key.Item1;
                         //get all fields with this child.Key.Item1
-                        var countOfFieldNames = formFieldValues.FieldNames.Count(fn => fn.Contains(childFiledName));
+                        var countOfFieldNames = formFieldValues.FieldNames.Count(fn => IsRowFieldName(fn, childFiledName));
 
                         //if there is no field o the document type
-                        if (allFormFields.FieldNames.Count(fn => fn.Contains(childFiledName)) == 0)
+                        if (allFormFields.FieldNames.Count(fn => IsRowFieldName(fn, childFiledName)) == 0)
                         {
                             throw new Exception(string.Format("Ungrouped Field does not contain a child field '{0}' in EForm DocumentType {1}", childFiledName, _eForm.DocumentTypeID));
                         }
@@ -232,10 +232,10 @@ namespace Meldanix.Integrations.Server
                         
                         var childFieldName = child.Key.Item1;
                         //get all fields with this child.Key.Item1
-                        var countOfFieldNames = formFieldValues.FieldNames.Count(fn => fn.Contains(childFieldName));
+                        var countOfFieldNames = formFieldValues.FieldNames.Count(fn => IsRowFieldName(fn, childFieldName));
 
                         //if there is no field o the document type
-                        if (allFormFields.FieldNames.Count(fn => fn.Contains(childFieldName)) == 0)
+                        if (allFormFields.FieldNames.Count(fn => IsRowFieldName(fn, childFieldName)) == 0)
                         {
                             throw new Exception(string.Format("Grouped Field '{0}' does not contain a child field '{1}' in EForm DocumentType {2}", grGroupName, childFieldName, _eForm.DocumentTypeID));
                         }
@@ -278,6 +278,18 @@ namespace Meldanix.Integrations.Server
                 bIsRegularEform = true;
             }
             return bIsRegularEform;
+        }
+
+        /// <summary>
+        /// True when the field name is the child name followed by "_" and a row number.
+        /// </summary>
+        private static bool IsRowFieldName(string fieldName, string childFieldName)
+        {
+            var prefix = childFieldName + "_";
+            return fieldName != null
+                && fieldName.StartsWith(prefix, StringComparison.Ordinal)
+                && fieldName.Length > prefix.Length
+                && fieldName.Substring(prefix.Length).All(char.IsDigit);
         }
 
         /// <summary>
