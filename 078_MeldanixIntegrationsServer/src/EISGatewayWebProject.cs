@@ -113,7 +113,14 @@ namespace Meldanix.Integrations.Server
                             writer.WriteWarning(message);
                             // Writing to the event log throws if the source is not registered or
                             // the process lacks rights, and that would stop the whole load.
-                            System.Diagnostics.EventLog.WriteEntry("Meldanix Application Server", message, System.Diagnostics.EventLogEntryType.Warning);
+                            try
+                            {
+                                System.Diagnostics.EventLog.WriteEntry("Meldanix Application Server", message, System.Diagnostics.EventLogEntryType.Warning);
+                            }
+                            catch (System.Exception)
+                            {
+                                // The message has already gone to the error viewer and the trace log.
+                            }
                         }
                         else
                         {
