@@ -60,7 +60,8 @@ namespace Meldanix.Integrations.Server
                 // Element writes only the property name. The value that follows completes the
                 // pair, so Element has no end action.
                 case FormatWriterTagType.Element:
-                    _jsonWriter.WritePropertyName(name);
+                    if (_jsonWriter.WriteState != WriteState.Array)
+                        _jsonWriter.WritePropertyName(name);
                     break;
                 default:
                     break;
