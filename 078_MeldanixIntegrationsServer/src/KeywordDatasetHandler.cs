@@ -59,10 +59,15 @@ namespace Meldanix.Integrations.Server
                 //Get the cache-key for the DataSourcekey
                 string datasourcekey = datasourceName + keyTypeId.ToString();
 
-                // This first lookup is made without the lock, and the check is repeated under the
+                // This first lookup is made under the lock, and the check is repeated under the
                 // lock. The lock keeps two callers from loading the same assembly and both adding
                 // the key, since Add throws on a duplicate.
-                if (!_datasetCache.TryGetValue(datasourcekey, out datasetValues))
+                bool isCached;
+                lock (_datasetLock)
+                {
+                    isCached = _datasetCache.TryGetValue(datasourcekey, out datasetValues);
+                }
+                if (!isCached)
                 {
                     lock (_datasetLock)
                     {
