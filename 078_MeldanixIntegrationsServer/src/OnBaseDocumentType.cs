@@ -93,8 +93,7 @@ namespace Meldanix.Integrations.Server
             XmlSchemaComplexType standAloneComplexType = new XmlSchemaComplexType();
             XmlSchemaSequence standAloneSequence = new XmlSchemaSequence();
             // The stand-alone keyword record type of the document type; if the document type has
-            // none, Find yields null and the membership check below would throw for the first
-            // matching item.
+            // none, Find yields null and no keyword is listed under StandAlone.
             var standAloneKRT = _docType.KeywordRecordTypes.Find(krt => krt.Type == KeywordStorageType.StandAlone);
             // Only keyword items with ParentObjectID 0 are top-level; keywords owned by a single
             // instance group carry that group's item ID as their parent and are handled in
@@ -103,7 +102,7 @@ namespace Meldanix.Integrations.Server
             {
                 // Skips configured keywords that the stand-alone record type does not hold, so
                 // such a keyword appears in the schema only under a group that contains it.
-                if (standAloneKRT.KeywordTypes.Find(opitem.ObjectID) != null)
+                if (standAloneKRT != null && standAloneKRT.KeywordTypes.Find(opitem.ObjectID) != null)
                 {
                     XmlSchemaElement collection = new XmlSchemaElement();
                     // Each stand-alone keyword gets a wrapper named with the collection suffix,
