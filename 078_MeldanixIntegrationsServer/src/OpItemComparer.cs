@@ -3,8 +3,7 @@ using System.Collections.Generic;
 namespace Meldanix.Integrations.Server
 {
     /// <summary>
-    /// Equality uses only ID, but the hash comes from the item's own GetHashCode, which is not
-    /// based on ID.
+    /// Equality uses only ID, and the hash is likewise taken from ID.
     /// </summary>
     class OpItemComparer : IEqualityComparer<EISGatewayOpItem>
     {
@@ -15,7 +14,7 @@ namespace Meldanix.Integrations.Server
 
         public int GetHashCode(EISGatewayOpItem item)
         {
-            return item.GetHashCode();
+            return item.ID.GetHashCode();
         }
     }
 }
