@@ -273,10 +273,10 @@ namespace Meldanix.Integrations.Server
                     break;
                 case FieldDataType.Decimal:
                     // The value must be a boxed double for this cast. The output always has six
-                    // decimal places, for example 12.5 becomes "12.500000". Formatting follows the
-                    // current culture, so the decimal separator can vary.
+                    // decimal places, for example 12.5 becomes "12.500000". Formatting uses the
+                    // invariant culture, so the decimal separator is always a period.
                     WriteKeyAndValue(formatWriter, name,
-                        string.Format("{0:0.000000}", (double)value.Value), FormatWriterTagType.Element);
+                        string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.000000}", (double)value.Value), FormatWriterTagType.Element);
                     break;
                 default:
                     // All other data types fall back to the value's own string form.
