@@ -78,9 +78,9 @@ namespace Meldanix.Integrations.Server
             // from its subclasses. The first one with a matching property wins.
             foreach (Type activities in (from ty in eisDatasetDll.GetTypes() where (ty.BaseType != null && string.Compare(ty.BaseType.FullName, "System.Activities.Activity") == 0) select ty))
             {
-                // A substring test is used, so a response for type 1 also matches a property typed
-                // with the response for 12 or 123.
-                wfOutArgument = (from propInfo in activities.GetProperties().ToList() where propInfo.PropertyType.FullName.Contains(responseType) select propInfo).ToList().Find(propInfo => propInfo.PropertyType.FullName.Contains(responseType));
+                // The property type, or one of its generic arguments, must be exactly the response
+                // type of this keyword type.
+                wfOutArgument = activities.GetProperties().ToList().Find(propInfo => propInfo.PropertyType == wfResponsetype || propInfo.PropertyType.GetGenericArguments().Contains(wfResponsetype));
                 if (wfOutArgument != null)
                 {
                     activityType = activities;

@@ -120,7 +120,12 @@ namespace Meldanix.Integrations.Server
 
             // The resolved types are cached per key and never cleared, so a changed assembly is
             // not seen until the process restarts.
-            if (!_wvFilterIdToWFTypes.TryGetValue(wvkey, out eisWFTypeInfo))
+            bool found;
+            lock (_wvTypesLock)
+            {
+                found = _wvFilterIdToWFTypes.TryGetValue(wvkey, out eisWFTypeInfo);
+            }
+            if (!found)
             {
                 //get in a thread save way
                 lock (_wvTypesLock)
@@ -147,15 +152,16 @@ namespace Meldanix.Integrations.Server
                         Type activityType = null;
                         PropertyInfo wfInArgument = null;
                         PropertyInfo wfOutArgument = null;
+                        Type wfResponseType = eisDatasetDll.GetType(responseType);
                         // As for datasets, only direct subclasses of Activity are checked, and the
                         // first one with both a request and a response property is used.
                         foreach (Type activities in (from ty in eisDatasetDll.GetTypes() where (ty.BaseType != null && string.Compare(ty.BaseType.FullName, "System.Activities.Activity") == 0) select ty))
                         {
                             var props = activities.GetProperties().ToList();
-                            // Contains is a substring match, so filter 1's request type also
-                            // matches types for filters 12, 100, and so on.
-                            wfInArgument = props.Find(propInfo => propInfo.PropertyType.FullName.Contains(requestType));
-                            wfOutArgument = props.Find(propInfo => propInfo.PropertyType.FullName.Contains(responseType));
+                            // The property type, or one of its generic arguments, must be exactly
+                            // the request or response type of this filter.
+                            wfInArgument = props.Find(propInfo => propInfo.PropertyType == wfRequestType || propInfo.PropertyType.GetGenericArguments().Contains(wfRequestType));
+                            wfOutArgument = props.Find(propInfo => propInfo.PropertyType == wfResponseType || propInfo.PropertyType.GetGenericArguments().Contains(wfResponseType));
 
                             if (wfInArgument != null && wfOutArgument != null)
                             {
