@@ -54,7 +54,12 @@ namespace Meldanix.Integrations.Server
             string dllpath = string.Empty;
             // Only the path is cached, and it is never cleared, so the assembly is fetched from
             // the database once per key for the process lifetime.
-            if (!_wvFilterIdToPath.TryGetValue(wvKey, out dllpath))
+            bool found;
+            lock (_wvLock)
+            {
+                found = _wvFilterIdToPath.TryGetValue(wvKey, out dllpath);
+            }
+            if (!found)
             {
                 //search in a thread safe way
                 lock (_wvLock)
