@@ -47,7 +47,9 @@ namespace Meldanix.Applications.Web.ConnectionStrings
 			// since.
 			if (connectionStrings.Count == 0)
 			{
-				foreach (ConnectionStringSettings setting in connStringsSection.ConnectionStrings)
+				ConnectionStringSettings[] settings = new ConnectionStringSettings[connStringsSection.ConnectionStrings.Count];
+				connStringsSection.ConnectionStrings.CopyTo(settings, 0);
+				foreach (ConnectionStringSettings setting in settings)
 				{
 					// A placeholder entry with both the name and the provider as literal tokens is
 					// removed from the section and skipped.
