@@ -26,11 +26,12 @@ namespace Meldanix.Applications.Web.ConnectionStrings
 
 		/// <summary>
 		/// Each pattern also removes trailing semicolons so that no empty segments are left behind.
+		/// A value in quotes is taken whole, with any semicolons it holds.
 		/// </summary>
-		private string dataSourcePattern = @"\s*Data Source\s*=\s*[^;]*;*";
-		private string databasePattern = @"\s*database\s*=\s*[^;]*;*";
-		private string userIdPattern = @"\s*User Id\s*=\s*[^;]*;*";
-		private string passwordPattern = @"\s*Password\s*=\s*[^;]*;*";
+		private string dataSourcePattern = @"\s*Data Source\s*=\s*(""(""""|[^""])*""|'(''|[^'])*'|[^;]*);*";
+		private string databasePattern = @"\s*database\s*=\s*(""(""""|[^""])*""|'(''|[^'])*'|[^;]*);*";
+		private string userIdPattern = @"\s*User Id\s*=\s*(""(""""|[^""])*""|'(''|[^'])*'|[^;]*);*";
+		private string passwordPattern = @"\s*Password\s*=\s*(""(""""|[^""])*""|'(''|[^'])*'|[^;]*);*";
 		/// <summary>
 		/// Removes only the value True; "Integrated Security=SSPI" or "=False" stays among the
 		/// options.
@@ -80,6 +81,19 @@ namespace Meldanix.Applications.Web.ConnectionStrings
 				// The original parser message is replaced by a generic one.
 				throw new ArgumentException("Invalid Connection String");
 			}
+		}
+
+		/// <summary>
+		/// A value holding a semicolon, an equals sign or a quote is written in double quotes, with
+		/// its double quotes doubled, so that it stays one value of the connection string.
+		/// </summary>
+		protected static string quoteValue(string value)
+		{
+			if (value == null || value.IndexOfAny(new[] { ';', '=', '"', '\'' }) < 0)
+			{
+				return value;
+			}
+			return "\"" + value.Replace("\"", "\"\"") + "\"";
 		}
 	}
 }

@@ -102,10 +102,10 @@ namespace Meldanix.Applications.Web.ConnectionStrings
       else
       {
         string format = @"Data Source={0}; User Id ={1}; Password={2}; {3}";
-        string connString = string.Format(format, dataSource, userId, password, additionalOptions);
+        string connString = string.Format(format, dataSource, quoteValue(userId), quoteValue(password), additionalOptions);
         // The display form replaces the password with asterisks; the real string stays in
         // Settings.
-        string unprotectedString = string.Format(format, dataSource, userId, "******", additionalOptions);
+        string unprotectedString = string.Format(format, dataSource, quoteValue(userId), "******", additionalOptions);
 
         validateConnectionStringOptions(connString);
 
@@ -125,8 +125,8 @@ namespace Meldanix.Applications.Web.ConnectionStrings
       {
         // The path without options skips validation.
         string format = @"Data Source={0}; User Id ={1}; Password={2}";
-        string connString = string.Format(format, dataSource, userId, password);
-        string unprotectedString = string.Format(format, dataSource, userId, "******");
+        string connString = string.Format(format, dataSource, quoteValue(userId), quoteValue(password));
+        string unprotectedString = string.Format(format, dataSource, quoteValue(userId), "******");
 
         standardConnection = new OnbaseConnectionString(Name, providerName, connString, unprotectedString);
       }

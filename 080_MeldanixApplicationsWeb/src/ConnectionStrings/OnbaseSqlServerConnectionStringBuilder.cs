@@ -56,7 +56,7 @@ namespace Meldanix.Applications.Web.ConnectionStrings
     private OnbaseConnectionString createIntegratedSecurityConnectionString(string dataSource, string database, string additionalOptions)
     {
       string format = @"Data Source={0}; database={1};Integrated Security=True; {2}";
-      format = string.Format(format, dataSource, database, additionalOptions);
+      format = string.Format(format, quoteValue(dataSource), quoteValue(database), additionalOptions);
 
       // Validation runs only when options are present, because only then is the text
       // user-supplied.
@@ -69,7 +69,7 @@ namespace Meldanix.Applications.Web.ConnectionStrings
     {
       // This path builds the string without validating it.
       string format = @"Data Source={0}; database={1};Integrated Security=True";
-      format = string.Format(format, dataSource, database);
+      format = string.Format(format, quoteValue(dataSource), quoteValue(database));
       OnbaseConnectionString integratedSecurityConnection = new OnbaseConnectionString(this.Name, this.providerName, format, format);
       return integratedSecurityConnection;
     }
@@ -86,12 +86,12 @@ namespace Meldanix.Applications.Web.ConnectionStrings
         // The same format is used again with the password masked, so the display text matches the
         // real string in every other part.
         string format = @"Data Source={0}; database={1};User Id ={2}; Password={3}; {4}";
-        string connString = string.Format(format, dataSource, database, userId, password, additionalOptions);
+        string connString = string.Format(format, quoteValue(dataSource), quoteValue(database), quoteValue(userId), quoteValue(password), additionalOptions);
 
         validateConnectionStringOptions(connString);
 
         // The masked copy becomes DisplayString, and the real string goes into Settings.
-        string unprotectedString = string.Format(format, dataSource, database, userId, "******", additionalOptions);
+        string unprotectedString = string.Format(format, quoteValue(dataSource), quoteValue(database), quoteValue(userId), "******", additionalOptions);
         standardConnection = new OnbaseConnectionString(this.Name, this.providerName, connString, unprotectedString, additionalOptions);
       }
       return standardConnection;
@@ -108,8 +108,8 @@ namespace Meldanix.Applications.Web.ConnectionStrings
       {
         // This path is not validated, unlike the overload that takes options.
         string format = @"Data Source={0}; database={1}; User Id ={2}; Password={3}";
-        string connString = string.Format(format, dataSource, database, userId, password);
-        string unprotectedString = string.Format(format, dataSource, database, userId, "******");
+        string connString = string.Format(format, quoteValue(dataSource), quoteValue(database), quoteValue(userId), quoteValue(password));
+        string unprotectedString = string.Format(format, quoteValue(dataSource), quoteValue(database), quoteValue(userId), "******");
 
         standardConnection = new OnbaseConnectionString(this.Name, this.providerName, connString, unprotectedString);
       }
