@@ -180,11 +180,11 @@ namespace Meldanix.Applications.Web.DataAccess
             var retVal = new Dictionary<DataService, IEnumerable<HttpMethod>>();
             foreach (var type in Meldanix.Workflow.Shared.AssemblyExtensions.GetLoadableTypes(dataAssembly))
             {
-                // Attributes are searched with inherit set to true here but read with false below;
-                // on a subclass that only inherits the attribute, ds is null and Add throws.
+                // Attributes are searched and read with inherit set to true, so a subclass that only
+                // inherits the attribute is included.
                 if (type.GetCustomAttributes(typeof(DataService), true).Length > 0)
                 {
-                    var ds = type.GetCustomAttribute(typeof(DataService), false) as DataService;
+                    var ds = type.GetCustomAttribute(typeof(DataService), true) as DataService;
                     var httpMethods = new List<HttpMethod>();
 
                     // Only public instance methods are considered; static handler methods are
@@ -207,7 +207,14 @@ namespace Meldanix.Applications.Web.DataAccess
                             httpMethods.Add(serviceMethod);
                         }
                     }
-                    retVal.Add(ds, httpMethods);
+                    if (retVal.ContainsKey(ds))
+                    {
+                        retVal[ds] = retVal[ds].Concat(httpMethods).ToList();
+                    }
+                    else
+                    {
+                        retVal.Add(ds, httpMethods);
+                    }
                 }
             }
             return retVal;
@@ -314,8 +321,7 @@ namespace Meldanix.Applications.Web.DataAccess
     {
         private static readonly Object _mutex = new Object();
         /// <summary>
-        /// Shared by every handler type and keyed only by method name, so two handler classes with
-        /// a public method of the same name share one entry.
+        /// Shared by every handler type and keyed by handler type name and method name.
         /// </summary>
         private static Dictionary<string, MethodData> _cachedMethods = new Dictionary<string, MethodData>();
 
@@ -360,15 +366,19 @@ namespace Meldanix.Applications.Web.DataAccess
         private object ExecuteMethod(string methodName)
         {
             var request = HttpContext.Current.Request;
+            var cacheKey = GetType().FullName + "." + methodName;
 
-            // This check runs without the lock; a read that overlaps the first add in
-            // CacheMethodData is not protected.
-            if (!_cachedMethods.ContainsKey(methodName))
+            // The check and the read run under the same lock as the add in CacheMethodData.
+            MethodData method;
+            lock (_mutex)
             {
-                CacheMethodData(methodName);
-            }
+                if (!_cachedMethods.ContainsKey(cacheKey))
+                {
+                    CacheMethodData(methodName);
+                }
 
-            var method = _cachedMethods[methodName];
+                method = _cachedMethods[cacheKey];
+            }
 
             // Convert our params from strings to their actual types
             var arguments = new object[method.Parameters.Length];
@@ -428,7 +438,8 @@ namespace Meldanix.Applications.Web.DataAccess
             {
                 // Checked again inside the lock so concurrent first requests add the entry only
                 // once.
-                if (!_cachedMethods.ContainsKey(methodName))
+                var cacheKey = GetType().FullName + "." + methodName;
+                if (!_cachedMethods.ContainsKey(cacheKey))
                 {
                     var methodInfo = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public);
 
@@ -444,7 +455,7 @@ namespace Meldanix.Applications.Web.DataAccess
                         throw new InvalidOperationException("Class method was not marked as a service method.");
                     }
 
-                    _cachedMethods.Add(methodName, new MethodData()
+                    _cachedMethods.Add(cacheKey, new MethodData()
                     {
                         Metadata = methodInfo,
                         Parameters = methodInfo.GetParameters()
