@@ -53,9 +53,9 @@ namespace Meldanix.Applications.Web.DataAccess.Handlers
             foreach (string id in ids)
             {
                 // Keys are upper-cased before lookup and as dictionary keys, so "abc,ABC" maps to
-                // the same key and Add throws on the duplicate.
+                // the same key and the duplicate simply sets that entry again.
                 string lrmKey = id.ToUpperInvariant();
-                respDict.Add(lrmKey, MeldanixWebBase.Localization.Localize(lrmKey, userCulture, EscapeType.None));
+                respDict[lrmKey] = MeldanixWebBase.Localization.Localize(lrmKey, userCulture, EscapeType.None);
             }
             return respDict;
         }
