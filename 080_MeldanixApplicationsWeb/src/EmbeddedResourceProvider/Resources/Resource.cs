@@ -54,7 +54,7 @@ namespace Meldanix.Applications.Web.EmbeddedResourceProvider.Resources
         /// Picks out the last word-and-dash file name ending in .js or .css, e.g. "site.js" from
         /// "MyLib.Scripts.site.js".
         /// </summary>
-        private static Regex _fileNameRegularExpression = new Regex(@"([\w-]*[.](js|css))", RegexOptions.IgnoreCase);
+        private static Regex _fileNameRegularExpression = new Regex(@"([\w-]*[.](js|css))$", RegexOptions.IgnoreCase);
 
         protected abstract string GetStartTag();
         protected abstract string GetEndTag();
