@@ -37,13 +37,13 @@ namespace Meldanix.Applications.Web.Entity
                 {
                     case Entity.JobType.Print:
                         return Strings.GetString("STR_UC_PRINT");
-                    case Entity.JobType.PublishedCD:
+                    case Entity.JobType.AutoCD:
                         return Strings.GetString("STR_RC_PUBLISHEDCD");
                     case Entity.JobType.Fax:
                         return Strings.GetString("STR_RC_FAX");
                     case Entity.JobType.Email:
                         return Strings.GetString("STR_RC_EMAIL");
-                    case Entity.JobType.EmailNotification:
+                    case Entity.JobType.EmailNotify:
                         return Strings.GetString("STR_RC_EMAILNOTIFICATION");
                     default:
                         return String.Empty;
