@@ -42,7 +42,7 @@ namespace Meldanix.Applications.Web.Entity
             if (fromDate != DateTime.MinValue || toDate != DateTime.MinValue)
             {
                 // A reversed range is dropped in favor of everything up to now.
-                if (toDate < fromDate)
+                if (toDate != DateTime.MinValue && toDate < fromDate)
                 {
                     toDate = DateTime.Now;
                     fromDate = DateTime.MinValue;
@@ -145,7 +145,7 @@ namespace Meldanix.Applications.Web.Entity
             {
                 return SortDirection.Ascending;
             }
-            else if (sortExpression.Substring(sortExpression.Length - 5, 4).Equals(@"DESC"))
+            else if (sortExpression.Substring(sortExpression.Length - 5).Trim().Equals(@"DESC"))
             {
                 return SortDirection.Descending;
             }
