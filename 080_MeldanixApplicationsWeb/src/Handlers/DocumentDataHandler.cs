@@ -256,7 +256,7 @@ namespace Meldanix.Applications.Web.Handlers
             // support it.
             response.AddHeader("Content-Disposition",
                 "attachment; filename=\"" + FilenameUtility.GetFileName(fileNameAndExtension) + "\"" +
-                "; filename*=UTF-8''" + HttpUtility.UrlEncode(fileNameAndExtension));
+                "; filename*=UTF-8''" + Uri.EscapeDataString(fileNameAndExtension));
             response.AddHeader("Content-Length", fileStream.stream.Length.ToString());
 
             response.AddHeader("Extension", fileStream.fileExtension);
