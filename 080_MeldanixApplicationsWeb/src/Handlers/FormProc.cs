@@ -1831,7 +1831,7 @@ namespace Meldanix.Applications.Web.Handlers
                         case FormAction.OBBtn_Autosave:
                         case FormAction.OBBtn_SaveAndClose:
                         case FormAction.OBBtn_SaveNoClose:
-                            if (!this.FromLoginFormProc && !string.IsNullOrEmpty(this.RedirectPath))
+                            if (!this.FromLoginFormProc && !string.IsNullOrEmpty(this.RedirectPath) && IsLocalRedirect(this.RedirectPath))
                             {
                                 string eFormRedirectLocation = this.RedirectPath;
                                 if (!string.IsNullOrEmpty(_postDataGuid))
@@ -1888,7 +1888,7 @@ namespace Meldanix.Applications.Web.Handlers
 
                         case FormAction.OBBtn_Cancel:
                         case FormAction.OBBtn_No:
-                            if (!this.FromLoginFormProc && !string.IsNullOrEmpty(this.RedirectPath))
+                            if (!this.FromLoginFormProc && !string.IsNullOrEmpty(this.RedirectPath) && IsLocalRedirect(this.RedirectPath))
                             {
                                 string cancelRedirectLocation = this.RedirectPath;
                                 if (this.FromWorkflow)
@@ -2055,7 +2055,7 @@ namespace Meldanix.Applications.Web.Handlers
 
                         Response.Write(this.CreateErrorMessageScript(_errorMessage));
                     }
-                    else if (this.FromWorkflowTask)
+                    else if (this.FromWorkflowTask && IsLocalRedirect(this.RedirectPath))
                     {
                         string redirectLocation = this.RedirectPath;
                         redirectLocation += redirectLocation.IndexOf("?") > 0 ? "&" : "?";
@@ -2104,6 +2104,23 @@ namespace Meldanix.Applications.Web.Handlers
                     ErrorViewerWriter.Write(new Exception("LoginFormProc failed to release Session."), null, LogLevel.Error);
                 }
             }
+        }
+
+        private bool IsLocalRedirect(string url)
+        {
+            string trimmed = url.Trim();
+            if (trimmed.StartsWith("//") || trimmed.StartsWith("/\\") || trimmed.StartsWith("\\"))
+            {
+                return false;
+            }
+            Uri uri;
+            if (!Uri.TryCreate(trimmed, UriKind.RelativeOrAbsolute, out uri))
+            {
+                return false;
+            }
+            return !uri.IsAbsoluteUri ||
+                   ((uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps) &&
+                    string.Equals(uri.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase));
         }
 
         private string CreateRedirectOnClientScript(string Url)
