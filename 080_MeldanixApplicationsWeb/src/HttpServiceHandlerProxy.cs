@@ -121,9 +121,8 @@ namespace Meldanix.Applications.Web {
             request.FillProxyRequest(context.Request, SessionID);
 
             // Null only when the call failed with no HTTP response, for example a connection
-            // error; in that case nothing is written and the status stays at its default.
-            HttpWebResponse response = GetResponse(request);
-
+            // error; in that case no body is written and the status is set to Bad Gateway.
+            using (HttpWebResponse response = GetResponse(request)) {
             if (response != null) {
                 context.Response.StatusCode = (int)response.StatusCode;
                 // The status and headers are copied for every response, but the body only for 200,
@@ -158,6 +157,9 @@ namespace Meldanix.Applications.Web {
                         }
                     }
                 }
+            } else {
+                context.Response.StatusCode = (int)HttpStatusCode.BadGateway;
+            }
             }
         }
 
@@ -203,8 +205,10 @@ namespace Meldanix.Applications.Web {
                 HttpWebResponse exceptionResponse = webException.Response as HttpWebResponse;
                 if (exceptionResponse != null) {
                     response = exceptionResponse;
+                } else {
+                    ErrorViewerWriter.Write(webException, null, LogLevel.Error);
                 }
-                //No logging occurs here because we expect failures like the 403 above for valid authorized calls
+                //Responses carrying a status are not logged because we expect failures like the 403 above for valid authorized calls
             }
             return response;
         }
