@@ -22,11 +22,13 @@ namespace Meldanix.Canvas.Controls.Entity
 
     public bool? CacheResults { get; set; }
 
+    private bool _queryNameSet;
+
     public string QueryName
     {
       // Throws if QueryName was never set, which GenerateQueryCacheName relies on.
       internal get { return Request.Parameters.Values["QueryName"].ToString(); }
-      set { Request.AddParameter("QueryName", value); }
+      set { Request.AddParameter("QueryName", value); _queryNameSet = true; }
     }
 
     public string PerformActionName
@@ -114,7 +116,7 @@ namespace Meldanix.Canvas.Controls.Entity
       IResponse response = null;
       // Null means "read the cache but don't ask the service to fill it"; false skips the cache
       // entirely.
-      if (CacheResults != false) // could be true or null
+      if (CacheResults == true || (CacheResults == null && _queryNameSet)) // could be true or null
       {
         string key = GenerateQueryCacheName();
         if (!_resultsCache.TryGetValue(key, out response))
@@ -223,7 +225,7 @@ namespace Meldanix.Canvas.Controls.Entity
     {
       get
       {
-        if (_results == null || _getItemsResponse == null)
+        if (_getItemsResponse == null)
         {
           GetResults();
         }
