@@ -146,12 +146,12 @@ namespace Meldanix.Applications.Web
             string dmsOemProductName = WebConfigurationManager.AppSettings.Get("dmsOEMProductName");
 
             // The shortcut icon is added when no name is configured or when the name or product
-            // name is one of those listed. If the name is set but dmsOEMProductName is missing,
-            // the product-name comparisons throw inside the static constructor.
+            // name is one of those listed. A missing dmsOEMProductName matches none of the
+            // listed product names.
             if (StringUtils.IsNullOrEmpty(dmsOemName) ||
                 dmsOemName.Equals("Mirorio", StringComparison.InvariantCultureIgnoreCase) ||
-                dmsOemProductName.Equals("Nautilus", StringComparison.InvariantCultureIgnoreCase) ||
-                dmsOemProductName.Equals("Contento", StringComparison.InvariantCultureIgnoreCase) ||
+                string.Equals(dmsOemProductName, "Nautilus", StringComparison.InvariantCultureIgnoreCase) ||
+                string.Equals(dmsOemProductName, "Contento", StringComparison.InvariantCultureIgnoreCase) ||
                 dmsOemName.Equals("Jalderio", StringComparison.InvariantCultureIgnoreCase) ||
                 dmsOemName.Equals("Brirevia", StringComparison.InvariantCultureIgnoreCase))
             {
@@ -186,14 +186,32 @@ namespace Meldanix.Applications.Web
 
             // When the manager is bound and nothing was queued for the header, the normal render
             // is enough and no string buffering happens.
-            if (_headerElements.Length > 0 || !_embeddedResourceManager.IsBound)
+            if (_headerElements.Length > 0 || _headerEnd.Length > 0 || _hiddenInputs.Length > 0 || !_embeddedResourceManager.IsBound)
             {
                 if (_embeddedResourceManager.IsBound)
                 {
                     // Any scripts that depend on global variables are appended after the other
                     // header elements, so they load after the globals those elements define.
                     _embeddedResourceManager.AddHtml(_headerElements.Append(_headerEnd).ToString());
-                    base.Render(writer);
+                    if (_hiddenInputs.Length > 0)
+                    {
+                        var boundContentBuilder = new StringBuilder(64);
+                        using (var boundContentWriter = new StringWriter(boundContentBuilder))
+                        using (var boundHtmlWriter = new HtmlTextWriter(boundContentWriter))
+                        {
+                            base.Render(boundHtmlWriter);
+
+                            var boundContent = boundContentBuilder.ToString();
+                            addInputFields(ref boundContent,
+                                boundContent.IndexOf("</form>", StringComparison.InvariantCultureIgnoreCase) > 0 ? "</form>" : "</body>");
+
+                            writer.Write(boundContent);
+                        }
+                    }
+                    else
+                    {
+                        base.Render(writer);
+                    }
                 }
                 else
                 {
@@ -546,7 +564,7 @@ namespace Meldanix.Applications.Web
         /// <summary>
         /// Prefers a real hidden control. If adding to Form throws, for example because the form
         /// contains code blocks, this and later calls use the raw string path. Those strings are
-        /// inserted only when the page is rendered unbound.
+        /// inserted into the rendered page.
         /// </summary>
         protected void AddHiddenInput(string Id, string Value)
         {
