@@ -65,8 +65,7 @@ namespace Meldanix.Applications.Web
         }
 
         /// <summary>
-        /// Only presence is checked before converting, so a non-numeric value such as "abc" throws
-        /// a FormatException instead of returning false.
+        /// A non-numeric value such as "abc", or one out of range, returns false with outputValue 0.
         /// </summary>
         public static bool TryGetValue(this HttpRequest request, string requestKey, out long outputValue)
         {
@@ -75,10 +74,8 @@ namespace Meldanix.Applications.Web
 
             if (TryGetValue(request, requestKey, out string value))
             {
-                // Convert.ToInt64 parses with the current culture and throws OverflowException
-                // above 9223372036854775807.
-                outputValue = Convert.ToInt64(value);
-                foundValue = true;
+                // Parses with the current culture; values above 9223372036854775807 are rejected.
+                foundValue = long.TryParse(value, NumberStyles.Integer, CultureInfo.CurrentCulture, out outputValue);
             }
 
             return foundValue;
@@ -269,14 +266,25 @@ namespace Meldanix.Applications.Web
             }
 
             /// <summary>
-            /// TryTake overwrites the handler parameter with whichever item the bag yields, so the
-            /// handler removed from the event may differ from the one passed in.
+            /// Removes one occurrence of the given handler from the session's bag and from the event.
             /// </summary>
             public void DetachEventHandler(EventHandler<InvalidAppServerSessionEventArgs> handler, string sessionID)
             {
                 if (Delegates.TryGetValue(sessionID, out ConcurrentBag<EventHandler<InvalidAppServerSessionEventArgs>> delegates))
                 {
-                    delegates.TryTake(out handler);
+                    var kept = new List<EventHandler<InvalidAppServerSessionEventArgs>>();
+                    var removed = false;
+                    while (delegates.TryTake(out EventHandler<InvalidAppServerSessionEventArgs> item))
+                    {
+                        if (!removed && item == handler)
+                            removed = true;
+                        else
+                            kept.Add(item);
+                    }
+                    foreach (var item in kept)
+                    {
+                        delegates.Add(item);
+                    }
                 }
                 InvalidAppServerSession -= handler;
             }
