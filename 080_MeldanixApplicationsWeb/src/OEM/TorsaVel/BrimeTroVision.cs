@@ -118,6 +118,7 @@ namespace Meldanix.Applications.Web.OEM.TorsaVel
 			{
 				myCrypto.GenerateKey();
 				encKey = myCrypto.Key;
+				mbKeyIsSet = true;
 			}
 		}
 		#endregion
