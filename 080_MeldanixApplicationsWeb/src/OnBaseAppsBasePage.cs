@@ -258,7 +258,7 @@ namespace Meldanix.Applications.Web
             // loses the rest.
             if (Regex.IsMatch(script, @"<script.*?>(.*?)", RegexOptions.IgnoreCase))
             {
-                Regex regex = new Regex(@"<script.*?>(.*?)</script>", RegexOptions.IgnoreCase);
+                Regex regex = new Regex(@"<script.*?>(.*?)</script>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
                 script = regex.Match(script).Groups[1].ToString();
             }
             return script;
