@@ -160,7 +160,7 @@ namespace Meldanix.Applications.Web
                             {
                                 // context.Session may be null when the handler runs without
                                 // session state.
-                                var sessionId = (context != null ? context.Session["sessionId"] : null) ?? string.Empty;
+                                var sessionId = (context != null && context.Session != null ? context.Session["sessionId"] : null) ?? string.Empty;
                                 r.AuthenticationToken.AddParameter("sessionid", sessionId.ToString());
                             }
                         }
@@ -240,6 +240,11 @@ namespace Meldanix.Applications.Web
             }
             catch (Exception ex)
             {
+                var webException = ex as WebException;
+                if (webException != null && webException.Response != null)
+                {
+                    webException.Response.Close();
+                }
                 ErrorViewerWriter.Write(ex, null, Microsoft.Extensions.Logging.LogLevel.Error);
                 // The exception message is returned to the caller as the status description.
                 context.Response.StatusCode = 500;
