@@ -89,7 +89,7 @@ namespace Meldanix.Applications.Web.Security.AntiForgery.Modules
                     SessionManager sessionManager = SessionManager.Current;
                     if (sessionManager.CollisionOBTokens != null)
                     {
-                        result = sessionManager.CollisionOBTokens.Contains(tokenId);
+                        result = sessionManager.CollisionOBTokens.Contains(acceptedToken);
                     }
                 }
             }
