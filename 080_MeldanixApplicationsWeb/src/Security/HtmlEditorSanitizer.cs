@@ -91,12 +91,12 @@ namespace Meldanix.Applications.Web.Security
         {
             if (node.NodeType == HtmlNodeType.Element)
             {
-                // An iframe is kept only when sandboxing is on. Without a src it is kept with no
-                // sandbox attribute, but its attributes are still filtered below.
+                // An iframe is kept only when sandboxing is on. It always gets a sandbox
+                // attribute, and its attributes are still filtered below.
                 if (StringUtils.EqualsIgnoreCultureIgnoreCase(node.Name, "iframe") &&
                     SandboxType != IFrameSandboxType.None)
                 {
-                    if (node.Attributes.Contains("src"))
+                    bool hasSrc = node.Attributes.Contains("src");
                     {
                         string sandboxValue = SANDBOX_ATTR;
 
@@ -106,7 +106,7 @@ namespace Meldanix.Applications.Web.Security
                         }
                         else
                         {
-                            var src = node.Attributes["src"].Value;
+                            var src = hasSrc ? (node.Attributes["src"].Value ?? string.Empty) : string.Empty;
 
                             foreach (var value in _videoSources)
                             {
@@ -142,11 +142,12 @@ namespace Meldanix.Applications.Web.Security
                     var attribute = node.Attributes[i];
                     string key = attribute.Name;
                     string value = attribute.Value;
+                    string checkValue = value == null ? value : Regex.Replace(HtmlEntity.DeEntitize(value), @"[\s\x00-\x1f]", string.Empty);
 
                     // A "javascript:" value is removed from any attribute unless it is an anchor
                     // href matching a whitelisted regex. The element and attribute name checks
                     // here are case-sensitive.
-                    if (StringUtils.Contains(value, "javascript:", System.StringComparison.InvariantCultureIgnoreCase))
+                    if (StringUtils.Contains(checkValue, "javascript:", System.StringComparison.InvariantCultureIgnoreCase))
                     {
                         bool removeAnchorJS = true;
                         if (_anchorJSWhiteList != null && node.Name.Equals("a") && key.Equals("href"))
@@ -167,7 +168,7 @@ namespace Meldanix.Applications.Web.Security
                         }
                     }
                     else if (key.StartsWith("on", System.StringComparison.InvariantCultureIgnoreCase) ||
-                        StringUtils.Contains(value, "vbscript:", System.StringComparison.InvariantCultureIgnoreCase) ||
+                        StringUtils.Contains(checkValue, "vbscript:", System.StringComparison.InvariantCultureIgnoreCase) ||
                         (StringUtils.EqualsIgnoreCultureIgnoreCase(key, "style") && StyleContainsScript(value)))
                     {
                         node.Attributes.Remove(attribute);
