@@ -77,10 +77,12 @@ namespace Meldanix.Applications.Web
                     char[] checkForActiveX = new char[7];
                     int actualLength = 0;
 
+                    int read;
                     do
                     {
-                        actualLength += sr.ReadBlock(checkForActiveX, actualLength, checkForActiveX.Length - actualLength);
-                    } while (actualLength < 7 && actualLength > 0);
+                        read = sr.ReadBlock(checkForActiveX, actualLength, checkForActiveX.Length - actualLength);
+                        actualLength += read;
+                    } while (actualLength < 7 && read > 0);
 
                     context.Response.ContentType = "text/xml; charset=utf-8";
                     if (actualLength > 0)
@@ -328,16 +330,33 @@ namespace Meldanix.Applications.Web
                     throw new InvalidOperationException("Verb [" + context.Request.HttpMethod + "] is not supported.");
             }
 
-            WebResponse requestResponse = request.GetResponse();
-            context.Response.ContentType = requestResponse.ContentType;
-
-            if (requestResponse.ContentLength > 0)
+            WebResponse requestResponse;
+            try
             {
-                using (Stream outputStream = context.Response.OutputStream)
+                requestResponse = request.GetResponse();
+            }
+            catch (WebException ex)
+            {
+                if (ex.Response == null)
+                    throw;
+                requestResponse = ex.Response;
+                HttpWebResponse errorResponse = ex.Response as HttpWebResponse;
+                if (errorResponse != null)
+                    context.Response.StatusCode = (int)errorResponse.StatusCode;
+            }
+
+            using (requestResponse)
+            {
+                context.Response.ContentType = requestResponse.ContentType;
+
+                if (requestResponse.ContentLength != 0)
                 {
-                    using (Stream responseStream = requestResponse.GetResponseStream())
+                    using (Stream outputStream = context.Response.OutputStream)
                     {
-                        StreamUtils.CopyStreamToStream(responseStream, outputStream);
+                        using (Stream responseStream = requestResponse.GetResponseStream())
+                        {
+                            StreamUtils.CopyStreamToStream(responseStream, outputStream);
+                        }
                     }
                 }
             }
