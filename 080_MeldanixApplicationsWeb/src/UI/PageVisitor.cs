@@ -20,7 +20,10 @@ namespace Meldanix.Applications.Web.UI
             m_page = page;
 
             // Allows lookup of the instance for a specific page
-            MyInstances[this.Page] = this;
+            lock (s_instances)
+            {
+                MyInstances[this.Page] = this;
+            }
 
             // Handles remove from list on unload
             this.Page.Unload += new EventHandler(OnUnload);
@@ -49,9 +52,12 @@ namespace Meldanix.Applications.Web.UI
         protected virtual void OnUnload(Object sender, EventArgs e)
         {
             // Remove all instances that were created for this page
-            foreach (Hashtable children in s_instances.Values)
+            lock (s_instances)
             {
-                children.Remove(this.Page);
+                foreach (Hashtable children in s_instances.Values)
+                {
+                    children.Remove(this.Page);
+                }
             }
 
             this.Page.Unload -= new EventHandler(OnUnload);
