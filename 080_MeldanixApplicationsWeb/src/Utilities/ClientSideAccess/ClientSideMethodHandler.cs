@@ -97,7 +97,7 @@ namespace Meldanix.Applications.Web.Utilities.ClientSideAccess
 					// Only public instance methods whose parameter types match exactly are found.
 					// Invoking is allowed only when the method also has ClientSideMethodAttribute.
 					MethodInfo invokeMethod = this.Provider.Owner.GetType().GetMethod(method, parameterTypes);
-					ClientSideMethodAttribute prop = Attribute.GetCustomAttribute(invokeMethod, typeof(ClientSideMethodAttribute), false) as ClientSideMethodAttribute;
+					ClientSideMethodAttribute prop = invokeMethod == null ? null : Attribute.GetCustomAttribute(invokeMethod, typeof(ClientSideMethodAttribute), false) as ClientSideMethodAttribute;
 
 					if (prop != null)
 					{
