@@ -173,15 +173,16 @@ namespace Meldanix.Applications.Web.Utilities
 		{{
 			return function()
 			{{
+				var strResult = strValue.toString();
 				for (var nArgIndex = 0; nArgIndex < arguments.length; nArgIndex++)
 				{{
 					var strRegexText = ""%"" + (nArgIndex + 1).toString();
 					var strArgValue = arguments[nArgIndex];
 
-					strValue = strValue.replace(new RegExp(strRegexText), strArgValue);
+					strResult = strResult.replace(new RegExp(strRegexText), strArgValue);
 				}}
 
-				return strValue;
+				return strResult;
 			}}
 		}}
 
