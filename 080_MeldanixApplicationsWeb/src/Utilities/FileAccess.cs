@@ -74,8 +74,13 @@ namespace Meldanix.Applications.Web.Utilities
             }
             else
             {
-              // A port stays attached here, so "localhost:8080" does not match either comparison.
               machineName = machineName.Substring(8);
+            }
+            // The port, if any, is removed so "localhost:8080" compares as "localhost".
+            int portIndex = machineName.IndexOf(':');
+            if (portIndex > -1)
+            {
+              machineName = machineName.Substring(0, portIndex);
             }
           }
 
