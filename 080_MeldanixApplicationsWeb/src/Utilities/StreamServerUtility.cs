@@ -82,16 +82,17 @@ namespace Meldanix.Applications.Web.Utilities
             {
                 Byte[] inBytes = new Byte[STREAM_BUFFER_SIZE];
                 int bytesRead = 0;
+                var base64Stream = new System.Security.Cryptography.CryptoStream(
+                    response.OutputStream,
+                    new System.Security.Cryptography.ToBase64Transform(),
+                    System.Security.Cryptography.CryptoStreamMode.Write);
                 bytesRead = outStream.Read(inBytes, 0, inBytes.Length);
                 while (bytesRead > 0)
                 {
-                    response.BinaryWrite(
-                        System.Text.Encoding.Convert(
-                        System.Text.Encoding.Default,
-                        System.Text.Encoding.UTF8,
-                        inBytes, 0, bytesRead));
+                    base64Stream.Write(inBytes, 0, bytesRead);
                     bytesRead = outStream.Read(inBytes, 0, inBytes.Length);
                 }
+                base64Stream.FlushFinalBlock();
             }
         }
 
