@@ -17,7 +17,7 @@ namespace Meldanix
         {
             Uri requestUrl = request.Url;
 
-            return requestUrl.AbsoluteUri.Replace(requestUrl.PathAndQuery, string.Empty) + request.ApplicationPath;
+            return requestUrl.GetLeftPart(UriPartial.Authority) + request.ApplicationPath;
         }
 
         /// <summary>

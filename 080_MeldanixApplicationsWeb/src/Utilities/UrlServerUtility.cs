@@ -15,7 +15,7 @@ namespace Meldanix.Applications.Web.Utilities
         public static string GetAbsoluteApplicationPath(this HttpRequest request)
         {
             Uri myUri = request.Url;
-            return myUri.AbsoluteUri.Replace(myUri.PathAndQuery, string.Empty) + request.ApplicationPath;
+            return myUri.GetLeftPart(UriPartial.Authority) + request.ApplicationPath;
         }
 
         /// <summary>
