@@ -76,7 +76,7 @@ namespace Meldanix.Applications.Web {
             foreach (var headerKey in source.Headers.Cast<string>()) {
                 // Cookie headers are left out because cookies travel through the container;
                 // restricted headers must be set through properties and would throw on Add.
-                if (!WebHeaderCollection.IsRestricted(headerKey) && string.Compare(headerKey, "Authorization", StringComparison.Ordinal) != 0 && string.Compare(headerKey, "Cookie", StringComparison.OrdinalIgnoreCase) != 0) {
+                if (!WebHeaderCollection.IsRestricted(headerKey) && string.Compare(headerKey, "Authorization", StringComparison.OrdinalIgnoreCase) != 0 && string.Compare(headerKey, "Cookie", StringComparison.OrdinalIgnoreCase) != 0) {
                     destination.Headers.Add(headerKey, source.Headers[headerKey]);
                 }
                 // Transfer-Encoding is restricted and so never copied; chunked input is reproduced

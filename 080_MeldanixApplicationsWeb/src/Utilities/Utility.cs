@@ -187,9 +187,9 @@ namespace Meldanix.Applications.Web.Utilities
 			string userAgent = request.UserAgent ?? "";
 			try
 			{
-				// Major and minor are joined as "major.minor" and parsed with the invariant
-				// culture, so the result is the same whatever the server's locale.
-				version = Convert.ToDouble(string.Format("{0}.{1}", request.Browser.MajorVersion, request.Browser.MinorVersion), CultureInfo.InvariantCulture);
+				// Major and minor are added together, since the minor version already holds the
+				// fractional part, so the result is the same whatever the server's locale.
+				version = request.Browser.MajorVersion + request.Browser.MinorVersion;
 				// Trident agents are remapped to an IE version through the table below. Any parse
 				// failure is logged and returns whatever version was set before the failure, which
 				// is 0 if the first parse failed.
@@ -404,7 +404,7 @@ namespace Meldanix.Applications.Web.Utilities
 				if (!isVirtualRootSecure.HasValue)
 				{
 					string virtualRoot = WebConfigurationManager.AppSettings["dmsVirtualRoot"];
-					if (virtualRoot.StartsWith("https://"))
+					if (virtualRoot != null && virtualRoot.StartsWith("https://"))
 					{
 						isVirtualRootSecure = true;
 					}
@@ -454,8 +454,8 @@ namespace Meldanix.Applications.Web.Utilities
 			{
 				string key = Convert.ToString(headerKey);
 				// Restricted headers cannot be set through Headers.Add, so they are skipped.
-				// Authorization is excluded by name as well, and the comparison is case-sensitive.
-				if (!WebHeaderCollection.IsRestricted(key) && string.Compare(key, "Authorization", StringComparison.Ordinal) != 0)
+				// Authorization is excluded by name as well, and the comparison ignores case.
+				if (!WebHeaderCollection.IsRestricted(key) && string.Compare(key, "Authorization", StringComparison.OrdinalIgnoreCase) != 0)
 				{
 					targetWebRequest.Headers.Add(key, sourceRequest.Headers[key]);
 				}
