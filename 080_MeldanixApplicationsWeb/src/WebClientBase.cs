@@ -101,7 +101,7 @@ namespace Meldanix.Applications.Web
 
 	    protected override void OnPreRender(EventArgs e)
         {
-            if (_sessionRequired && CoreSessionID == null)
+            if (_sessionRequired && string.IsNullOrEmpty(CoreSessionID))
             {
                 // The message is written HTML-escaped, and suppressing content drops the rest of
                 // the page output.
