@@ -191,11 +191,14 @@ namespace Meldanix.Applications.Web
             {
                 // A null entry means the key has not been cached yet. Get returns null for a
                 // missing key, so a missing key is read from config again on every access.
-                if (appSettings[Key] == null)
+                lock (appSettings)
                 {
-                    appSettings[Key] = Get(Key);
+                    if (appSettings[Key] == null)
+                    {
+                        appSettings[Key] = Get(Key);
+                    }
+                    return appSettings[Key];
                 }
-                return appSettings[Key];
             }
         }
 
