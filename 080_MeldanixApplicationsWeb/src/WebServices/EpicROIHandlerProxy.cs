@@ -142,10 +142,10 @@ namespace Meldanix.Applications.Web.WebServices
             Uri baseAppServerUri = new Uri(Services.Client.ServiceClientFactory.Url);
             Uri sourceRequestUri = new Uri(request.Url.AbsoluteUri);
 
-            // Only the query string is carried over, unescaped, onto EpicROIHandler.ashx. It
+            // Only the query string is carried over, still escaped, onto EpicROIHandler.ashx. It
             // resolves against the service URL, so a base URL without a trailing slash loses its
             // last path segment.
-            string proxyUri = FormattableString.Invariant($"{ "EpicROIHandler.ashx?" }{ sourceRequestUri.GetComponents(UriComponents.Query, UriFormat.Unescaped) }");
+            string proxyUri = FormattableString.Invariant($"{ "EpicROIHandler.ashx?" }{ sourceRequestUri.GetComponents(UriComponents.Query, UriFormat.UriEscaped) }");
 
             return new Uri(baseAppServerUri, proxyUri);
         }
