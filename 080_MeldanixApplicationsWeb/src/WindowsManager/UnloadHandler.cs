@@ -328,6 +328,16 @@ namespace Meldanix.Applications.Web.WindowsManager
                     }
                 },
                 {
+                    ModuleType.HTMLViewer_UnsavedMarkups,
+                    new UnloadErrorTemplateModel
+                    {
+                        ErrorDetail = this.strRcUnsavedMarkupsIssue,
+                        Consequence = this.strRcUnsavedMarkupsConsequence,
+                        StayInstructions = Web.MeldanixWebBase.Localize("STR_RC_MARKUPS_SAVE_ACTION", EscapeType.None, stayLeaveStrings.Item1),
+                        LeaveInstructions = this.strRcGenericDiscardChangesAction,
+                    }
+                },
+                {
                     ModuleType.ActiveXViewer_UnsavedRedactions,
                     new UnloadErrorTemplateModel
                     {
