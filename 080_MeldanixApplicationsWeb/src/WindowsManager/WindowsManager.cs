@@ -145,6 +145,8 @@ namespace Meldanix.Applications.Web.WindowsManager
             if (hylWebPage != null && hylWebPage.IsDialog)
                 isDialog = "true";
 
+            // Reading ControlWindowName first sets IsRoot on the request that creates the name.
+            string controlWindowName = ControlWindowName;
             string isRoot = "false";
             if (IsRoot)
                 isRoot = "true";
@@ -162,7 +164,7 @@ namespace Meldanix.Applications.Web.WindowsManager
             return string.Format("WindowsManager.Init({{virtualRoot: \"{0}\", mappings: {1}, controlWindowName: \"{2}\", allSeparate: {3}, isRoot: {4}, mappingsUrl: \"{5}\", isRTL: \"{6}\", isDialog: \"{7}\"}});",
                 MeldanixWebUtility.EncodeStrings.Instance.Encode(VirtualRoot, EscapeType.JavaScript),
                 MeldanixWebUtility.JSON.Instance.SerializeObject(WindowNameMappings),
-                MeldanixWebUtility.EncodeStrings.Instance.Encode(ControlWindowName, EscapeType.JavaScript),
+                MeldanixWebUtility.EncodeStrings.Instance.Encode(controlWindowName, EscapeType.JavaScript),
                 openAllSeparate,
                 isRoot,
                 MeldanixWebUtility.EncodeStrings.Instance.Encode(WinManagerConfigPath, EscapeType.JavaScript),
