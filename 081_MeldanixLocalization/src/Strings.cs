@@ -49,7 +49,8 @@ namespace Meldanix.Localization
 		/// </summary>
 		public static string Format(string format, params object[] args)
 		{
-			return string.Format(_resourceStringFormatter.Replace(format, _resourceStringEvaluator), args);
+			Assembly callingAssembly = Assembly.GetCallingAssembly();
+			return string.Format(_resourceStringFormatter.Replace(format, m => getStringInternal(m.Groups["ResourceKey"].Value, null, StringEscapeType.None, callingAssembly)), args);
 		}
 
 		/// <summary>
@@ -59,10 +60,11 @@ namespace Meldanix.Localization
 		/// <returns>An array Localized String</returns>
 		public static string[] GetStrings(params string[] keys)
 		{
+			Assembly callingAssembly = Assembly.GetCallingAssembly();
 			string[] allStrings = new string[keys.Length];
 			for (int i = 0; i < keys.Length; i++)
 			{
-				allStrings[i] = GetString(keys[i]);
+				allStrings[i] = getStringInternal(keys[i], null, StringEscapeType.None, callingAssembly);
 			}
 			return allStrings;
 		}
@@ -75,10 +77,11 @@ namespace Meldanix.Localization
 		/// <returns>An array of Localized Strings</returns>
 		public static string[] GetStrings(CultureInfo culture, params string[] keys)
 		{
+			Assembly callingAssembly = Assembly.GetCallingAssembly();
 			string[] allStrings = new string[keys.Length];
 			for (int i = 0; i < keys.Length; i++)
 			{
-				allStrings[i] = GetString(keys[i], culture);
+				allStrings[i] = getStringInternal(keys[i], culture, StringEscapeType.None, callingAssembly);
 			}
 			return allStrings;
 		}
@@ -278,15 +281,6 @@ namespace Meldanix.Localization
 			return escapedText;
 		}
 
-		/// <summary>
-		/// Called for each {STR_RC_...} match in Format; the whole braces token is replaced by the
-		/// localized text.
-		/// </summary>
-		private static string localizeResourceKey(Match resourceMatch)
-		{
-			return GetString(resourceMatch.Groups["ResourceKey"].Value);
-		}
-
 		// We want to avoid calling CultureInfo.CreateSpecificCulture("en-US") too much (it's expensive), so we cache it here
 		private static CultureInfo _enUSCulture = CultureInfo.CreateSpecificCulture("en-US");
 
@@ -299,7 +293,5 @@ namespace Meldanix.Localization
 		/// </summary>
 		private static Regex _resourceStringFormatter =
 			new Regex("{(?<ResourceKey>STR_RC_[\\S]*)}", RegexOptions.Compiled);
-
-		private static MatchEvaluator _resourceStringEvaluator = new MatchEvaluator(localizeResourceKey);
 	}
 }
