@@ -42,6 +42,9 @@ namespace Meldanix.Fhir.SmartOnFhir
                 ClientCredentialStyle = ClientCredentialStyle,
                 ClientId = ClientId,
                 ClientSecret = ClientSecret,
+                SubjectToken = SubjectToken,
+                SubjectTokenType = SubjectTokenType,
+                Metadata = Metadata,
                 Parameters = new Parameters()
             };
             // A null parameter collection yields an empty one, so callers can add to the clone
