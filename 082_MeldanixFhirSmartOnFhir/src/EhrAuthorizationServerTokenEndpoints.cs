@@ -236,6 +236,16 @@ namespace Meldanix.Fhir.SmartOnFhir
                     discoveryEndpoint += smartOnFhirConfig ? Constants.URL.SMART_CONFIGURATION_URL_ENDING : Constants.URL.OPENID_CONFIGURATION_URL_ENDING;
                 }
 
+                string authority = issuer;
+                if (issuer.EndsWith(Constants.URL.SMART_CONFIGURATION_URL_ENDING, StringComparison.OrdinalIgnoreCase))
+                {
+                    authority = issuer.Substring(0, issuer.Length - Constants.URL.SMART_CONFIGURATION_URL_ENDING.Length);
+                }
+                else if (issuer.EndsWith(Constants.URL.OPENID_CONFIGURATION_URL_ENDING, StringComparison.OrdinalIgnoreCase))
+                {
+                    authority = issuer.Substring(0, issuer.Length - Constants.URL.OPENID_CONFIGURATION_URL_ENDING.Length);
+                }
+
                 _logger.LogInformation("Attempting to find Discovery Document at {0}", discoveryEndpoint);
 
                 DiscoveryDocumentResponse response;
@@ -252,7 +262,7 @@ namespace Meldanix.Fhir.SmartOnFhir
 
                     // The authority is the unsuffixed issuer, and a missing key set is allowed
                     // because only the authorize and token endpoints are read here.
-                    response = await httpResponse.ToDiscoveryResponseAsync(new DiscoveryPolicy() { Authority = issuer, RequireKeySet = false }).ConfigureAwait(false);
+                    response = await httpResponse.ToDiscoveryResponseAsync(new DiscoveryPolicy() { Authority = authority, RequireKeySet = false }).ConfigureAwait(false);
                 }
 
                 // Policy failures, such as an authority mismatch, show up as errors and give empty
