@@ -17,6 +17,7 @@ namespace Meldanix.Fhir.SmartOnFhir
         /// </summary>
         private readonly Timer _timer;
         private readonly ITimeProvider _timeProvider;
+        private readonly object _lock = new object();
 
         /// <summary>
         /// Keyed by UTC ticks at the time of each increment; values are the amounts added, so each
@@ -43,59 +44,71 @@ namespace Meldanix.Fhir.SmartOnFhir
         /// </summary>
         private void TimerTick(object sender, ElapsedEventArgs e)
         {
-            // Subtract 5 mins from now
-            var fiveMinutesAgo = _timeProvider.GetCurrentUTCTime().AddMinutes(-5).Ticks;
-
-            // Find increment values older than 5 mins
-            var toRemove = IncrementTimes
-                .Where(l => l.Key < fiveMinutesAgo)
-                .ToList();
-
-            // Decrement for all of the invocations that happened before the past 5 mins
-            foreach (var missedIncrement in toRemove)
+            lock (_lock)
             {
-                // The pair is removed before the counter is lowered, so a given increment is
-                // subtracted at most once.
-                IncrementTimes.Remove(missedIncrement);
-                base.IncrementBy(-1 * missedIncrement.Value);
-            }
+                // Subtract 5 mins from now
+                var fiveMinutesAgo = _timeProvider.GetCurrentUTCTime().AddMinutes(-5).Ticks;
 
-            // Once we have no more increment times, we can stop the timer
-            if (!IncrementTimes.Any())
-            {
-                // With nothing left to expire, the timer is stopped; the next increment starts it
-                // again.
-                _timer.Stop();
+                // Find increment values older than 5 mins
+                var toRemove = IncrementTimes
+                    .Where(l => l.Key < fiveMinutesAgo)
+                    .ToList();
+
+                // Decrement for all of the invocations that happened before the past 5 mins
+                foreach (var missedIncrement in toRemove)
+                {
+                    // The pair is removed before the counter is lowered, so a given increment is
+                    // subtracted at most once.
+                    IncrementTimes.Remove(missedIncrement);
+                    base.IncrementBy(-1 * missedIncrement.Value);
+                }
+
+                // Once we have no more increment times, we can stop the timer
+                if (!IncrementTimes.Any())
+                {
+                    // With nothing left to expire, the timer is stopped; the next increment starts it
+                    // again.
+                    _timer.Stop();
+                }
             }
         }
 
         public override void Increment()
         {
-            // Don't start the timer until we actually have an increment
-            if (!IncrementTimes.Any())
+            lock (_lock)
             {
-                // The timer only runs while there are pending increments.
-                _timer.Start();
-            }
+                // Don't start the timer until we actually have an increment
+                if (!IncrementTimes.Any())
+                {
+                    // The timer only runs while there are pending increments.
+                    _timer.Start();
+                }
 
-            // Two increments in the same tick share a key, so Dictionary.Add throws
-            // ArgumentException before the base counter is touched.
-            IncrementTimes.Add(_timeProvider.GetCurrentUTCTime().Ticks, value: 1);
-            base.Increment();
+                // Two increments in the same tick share a key, so their amounts are summed.
+                var ticks = _timeProvider.GetCurrentUTCTime().Ticks;
+                IncrementTimes.TryGetValue(ticks, out var existing);
+                IncrementTimes[ticks] = existing + 1;
+                base.Increment();
+            }
         }
 
         public override void IncrementBy(long value)
         {
-            // Don't start the timer until we actually have an increment
-            if (!IncrementTimes.Any())
+            lock (_lock)
             {
-                _timer.Start();
-            }
+                // Don't start the timer until we actually have an increment
+                if (!IncrementTimes.Any())
+                {
+                    _timer.Start();
+                }
 
-            // The amount is stored as given, so a tick five minutes later subtracts it again, e.g.
-            // IncrementBy(250) later becomes IncrementBy(-250).
-            IncrementTimes.Add(_timeProvider.GetCurrentUTCTime().Ticks, value);
-            base.IncrementBy(value);
+                // The amount is stored as given, so a tick five minutes later subtracts it again, e.g.
+                // IncrementBy(250) later becomes IncrementBy(-250).
+                var ticks = _timeProvider.GetCurrentUTCTime().Ticks;
+                IncrementTimes.TryGetValue(ticks, out var existing);
+                IncrementTimes[ticks] = existing + value;
+                base.IncrementBy(value);
+            }
         }
     }
 }
