@@ -237,7 +237,14 @@ namespace Meldanix.Fhir.SmartOnFhir
                             // On a 2xx the code is parsed from the request URI, which holds the
                             // code only if the handler used by the supplied client followed the
                             // redirect.
+                            if (!_config.RedirectUri.IsBaseOf(httpResponse.RequestMessage.RequestUri))
+                                throw new RedirectUriInvalidException(_config.RedirectUri.ToString(), httpResponse.RequestMessage.RequestUri.ToString());
+
                             authzResponse = new AuthorizeResponse(httpResponse.RequestMessage.RequestUri.ToString());
+                            if (string.IsNullOrWhiteSpace(authzResponse.State) || authzResponse.State != state)
+                            {
+                                throw new StatesDoNotMatchException(state, authzResponse.State);
+                            }
                         }
                         else
                         {
