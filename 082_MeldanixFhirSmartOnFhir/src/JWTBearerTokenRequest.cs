@@ -52,6 +52,9 @@ namespace Meldanix.Fhir.SmartOnFhir
                 ClientCredentialStyle = ClientCredentialStyle,
                 ClientId = ClientId,
                 ClientSecret = ClientSecret,
+                GrantType = GrantType,
+                FhirAuthClientId = FhirAuthClientId,
+                FhirAuthScope = FhirAuthScope,
                 Parameters = new Parameters()
             };
             if (Parameters != null)
