@@ -76,9 +76,9 @@ namespace Meldanix.Fhir.SmartOnFhir.Logging
                     }
                     else
                     {
-                        // Any braces in the formatted signature are read as placeholders here, so
-                        // signature text containing braces can break this format string.
-                        _logger.LogExit(_methodSignature + ", return {0}", ReturnValue);
+                        // The formatted signature is passed as an argument, so any braces in it
+                        // are not read as placeholders.
+                        _logger.LogExit("{0}, return {1}", _methodSignature, ReturnValue);
                     }
                 }
 
