@@ -43,7 +43,7 @@ namespace Meldanix.Fhir.SmartOnFhir
             if (httpClientFunc == null)
             {
                 _logger.LogInformation("Using default HttpClient.");
-                _httpClient = new HttpClient();
+                _httpClient = _httpClient ?? new HttpClient();
                 _getHttpClient = delegate () { return _httpClient; };
             }
             else
