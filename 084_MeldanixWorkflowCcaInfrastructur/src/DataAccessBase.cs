@@ -640,7 +640,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                 .Columns(lctransition.Columns.TRANSITNUM)
                 .From<lctransition>()
                 .Where.Column(lctransition.Columns.STATENUMFROM).Equals.Value
-                .And.Column(lctransition.Columns.STATENUMTO).Equals.Value.EndQuery;
+                .Or.Column(lctransition.Columns.STATENUMTO).Equals.Value.EndQuery;
 
         #endregion
 
@@ -1033,8 +1033,11 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                     .Select(o => o.GetDataObject<ruletable>())
                     .FirstOrDefault();
 
-            DeleteTaskList(ctx, rule.succactionlistnum);
-            DeleteTaskList(ctx, rule.failactionlistnum);
+            if (rule != null)
+            {
+                DeleteTaskList(ctx, rule.succactionlistnum);
+                DeleteTaskList(ctx, rule.failactionlistnum);
+            }
 
             // Delete the adhoc portfolio relationship, if one exists
             long relationId;
@@ -1470,8 +1473,8 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
             ctx.Execute(_deleteQueueUserGroupPrivsQuery, queueId);
             ctx.Execute(_deleteQueueGraphicalStylesQuery, queueId);
 
-            // The queue id is passed twice because the query has two placeholders. It matches only
-            // transitions whose source queue and target queue are both this queue.
+            // The queue id is passed twice because the query has two placeholders. It matches
+            // transitions whose source queue or target queue is this queue.
             var transitionIds =
                 ctx.Execute(_getTransitionIdsUsingQueueQuery, queueId, queueId)
                     .Select(o => o.GetDataObject<lctransition>())
