@@ -1354,16 +1354,20 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess {
                 // A lifecycle chunk with no queues is skipped. The privilege delete filters on
                 // statenum, so an empty queue list would leave it nothing to match.
                 if (queuesInScope.HasItems()) {
-                    // All queues found for this chunk of up to 1000 lifecycles go into one IN
-                    // list, and all invalid user ids go into a second. Neither list is split
-                    // further here, so its length follows the size of the data.
-                    var queuesInScopeInClause = new InClauseList(queuesInScope);
-                    var invalidIdsInClause = new InClauseList(invalidIds);
+                    // The queues found for this chunk of up to 1000 lifecycles and the invalid
+                    // user ids are each split into chunks of 1000, and every pair is deleted.
+                    foreach (var chunk1 in queuesInScope.Chunk(1000)) {
+                        var queuesInScopeInClause = new InClauseList(chunk1);
 
-                    // This removes only rows whose queue is in one of the scoped lifecycles and
-                    // whose user is in the invalid set. Privileges the same user holds in other
-                    // lifecycles stay.
-                    dbContext.Execute(_deleteLcstateprivsForUserInScopeQuery, queuesInScopeInClause, invalidIdsInClause);
+                        foreach (var chunk2 in invalidIds.Chunk(1000)) {
+                            var invalidIdsInClause = new InClauseList(chunk2);
+
+                            // This removes only rows whose queue is in one of the scoped lifecycles and
+                            // whose user is in the invalid set. Privileges the same user holds in other
+                            // lifecycles stay.
+                            dbContext.Execute(_deleteLcstateprivsForUserInScopeQuery, queuesInScopeInClause, invalidIdsInClause);
+                        }
+                    }
                 }
 			}
 		}
@@ -1386,13 +1390,18 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess {
 					.Select(o => o.GetDataObject<lcstate>().statenum));
                 // Lifecycles that own no queues add nothing here, and this chunk issues no delete.
                 if (queuesInScope.HasItems()) {
-                    var queueInScopeInClause = new InClauseList(queuesInScope);
-                    var invalidIdsInClause = new InClauseList(invalidIds);
+                    foreach (var chunk1 in queuesInScope.Chunk(1000)) {
+                        var queueInScopeInClause = new InClauseList(chunk1);
 
-                    // This removes a group privilege only where both the queue and the group
-                    // match. The same group keeps its privileges on queues outside the given
-                    // lifecycles.
-                    dbContext.Execute(_deleteLcstateUGroupPrivsForUserInScopeQuery, queueInScopeInClause, invalidIdsInClause);
+                        foreach (var chunk2 in invalidIds.Chunk(1000)) {
+                            var invalidIdsInClause = new InClauseList(chunk2);
+
+                            // This removes a group privilege only where both the queue and the group
+                            // match. The same group keeps its privileges on queues outside the given
+                            // lifecycles.
+                            dbContext.Execute(_deleteLcstateUGroupPrivsForUserInScopeQuery, queueInScopeInClause, invalidIdsInClause);
+                        }
+                    }
                 }
 			}
 		}
