@@ -90,8 +90,8 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
             .EndQuery;
 
         /// <summary>
-        /// The NOT EXISTS here is not tied to the outer timer. Once any state in the life cycle has
-        /// any timer link, no timer of that life cycle is returned.
+        /// The NOT EXISTS here is tied to the outer timer. A timer is returned when no state in the
+        /// life cycle links to it.
         /// </summary>
         private static IQuery _getOrphanedTimerIdsQuery = Select
             .Columns(lifecycle.Columns.LCNUM, lifecycle.Columns.LIFECYCLENAME, lctimer.Columns.TIMERNUM, lctimer.Columns.TIMERNAME)
@@ -102,7 +102,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                 .Columns(lcstatextimer.Columns.TIMERNUM)
                 .From<lcstatextimer>()
                 .InnerJoin<lcstate>().On.Column(lcstatextimer.Columns.STATENUM).Equals.Column(lcstate.Columns.STATENUM)
-                .Where.Column(lcstate.Columns.SCOPE).Equals.Column(lifecycle.Columns.LCNUM))
+                .Where.Column(lcstate.Columns.SCOPE).Equals.Column(lifecycle.Columns.LCNUM).And.Column(lcstatextimer.Columns.TIMERNUM).Equals.Column(lctimer.Columns.TIMERNUM))
             .EndQuery;
 
         /// <summary>
