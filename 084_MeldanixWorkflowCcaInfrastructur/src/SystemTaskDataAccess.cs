@@ -37,7 +37,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
 
         private static readonly IQuery _getSystemTaskPropertiesQuery = Select.From<tasklistprops>()
             .Where
-            .Column(tasklist.Columns.TASKLISTNUM)
+            .Column(tasklistprops.Columns.TASKLISTNUM)
             .Equals
             .Value
             .EndQuery;
