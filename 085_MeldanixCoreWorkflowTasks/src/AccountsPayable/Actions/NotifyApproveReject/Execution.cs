@@ -129,8 +129,8 @@ namespace Meldanix.Core.Workflow.Tasks.AccountsPayable.Actions.NotifyApproveReje
                 configuration.IdpTenant,
                 configuration.IdpClientID);
 
-            // A missing token stops the whole workflow run, while a failed HTTP call below still
-            // reports True and lets it continue.
+            // A missing token stops the whole workflow run, while a failed HTTP call below
+            // reports False.
             if (accessToken == null)
             {
                 args.WorkflowTrace.Write(
@@ -147,7 +147,7 @@ namespace Meldanix.Core.Workflow.Tasks.AccountsPayable.Actions.NotifyApproveReje
                 endpoint,
                 payload);
 
-            return ExecutionResult.True;
+            return httpSuccess ? ExecutionResult.True : ExecutionResult.False;
         }
 
         private string TryGetParsedEndpoint(

@@ -133,8 +133,8 @@ namespace Meldanix.Core.Workflow.Tasks.AccountsPayable.Actions.NotifyDataModific
                 configuration.IdpTenant,
                 configuration.IdpClientID);
 
-            // A missing token stops the whole workflow run, while a failed HTTP call below still
-            // reports True and lets it continue.
+            // A missing token stops the whole workflow run, while a failed HTTP call below
+            // reports False.
             if (accessToken == null)
             {
                 args.WorkflowTrace.Write(
@@ -143,8 +143,6 @@ namespace Meldanix.Core.Workflow.Tasks.AccountsPayable.Actions.NotifyDataModific
                 return ExecutionResult.BreakAll;
             }
 
-            // The outcome is only traced inside the call; it never changes the result returned to
-            // the engine.
             bool httpSuccess = TryCallAPService(
                 session,
                 args,
@@ -153,7 +151,7 @@ namespace Meldanix.Core.Workflow.Tasks.AccountsPayable.Actions.NotifyDataModific
                 endpoint,
                 payload);
 
-            return ExecutionResult.True;
+            return httpSuccess ? ExecutionResult.True : ExecutionResult.False;
         }
 
         private string TryGetHttpMethod(DataModificationOperationType opType)

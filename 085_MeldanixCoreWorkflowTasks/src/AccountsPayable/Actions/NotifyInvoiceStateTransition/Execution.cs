@@ -92,17 +92,17 @@ namespace Meldanix.Core.Workflow.Tasks.AccountsPayable.Actions.NotifyInvoiceStat
             if(accessToken == null)
             {
                 args.WorkflowTrace.Write(WorkflowTraceLevel.Trace, "Authentication failure. Skipping further execution.");
-                // A missing token stops all further tasks; a failed service call still returns
-                // True below.
+                // A missing token stops all further tasks; a failed service call returns False
+                // below.
                 return ExecutionResult.BreakAll;
             }
             
 
             // Make the request
-            TryCallAPService(session, args, accessToken, method, endpoint, payload);
+            bool httpSuccess = TryCallAPService(session, args, accessToken, method, endpoint, payload);
 
             // Done
-            return ExecutionResult.True;
+            return httpSuccess ? ExecutionResult.True : ExecutionResult.False;
         }
 
 

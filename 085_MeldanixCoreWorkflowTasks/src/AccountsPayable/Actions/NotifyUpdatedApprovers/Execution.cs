@@ -67,17 +67,17 @@ namespace Meldanix.Core.Workflow.Tasks.AccountsPayable.Actions.NotifyUpdatedAppr
             if (accessToken == null)
             {
                 args.WorkflowTrace.Write(WorkflowTraceLevel.Trace, "Authentication failure. Skipping further execution.");
-                // A missing token stops all further tasks, whereas a failed service call still
-                // returns True below.
+                // A missing token stops all further tasks, whereas a failed service call returns
+                // False below.
                 return ExecutionResult.BreakAll;
             }
 
 
             // Make the request
-            TryCallAPService(session, args, accessToken, method, endpoint, payload);
+            bool httpSuccess = TryCallAPService(session, args, accessToken, method, endpoint, payload);
 
             // Done
-            return ExecutionResult.True;
+            return httpSuccess ? ExecutionResult.True : ExecutionResult.False;
         }
 
 
