@@ -126,8 +126,8 @@ namespace Meldanix.Core.Workflow.Tasks.AccountsPayable.Actions.NotifyComment
                 configuration.IdpTenant,
                 configuration.IdpClientID);
 
-            // A missing token stops the whole workflow run, while a failed HTTP call below still
-            // reports True and lets it continue.
+            // A missing token stops the whole workflow run, while a failed HTTP call below
+            // reports False.
             if (accessToken == null)
             {
                 args.WorkflowTrace.Write(
@@ -144,7 +144,7 @@ namespace Meldanix.Core.Workflow.Tasks.AccountsPayable.Actions.NotifyComment
                 endpoint,
                 payload);
 
-            return ExecutionResult.True;
+            return httpSuccess ? ExecutionResult.True : ExecutionResult.False;
         }
 
         private string TryGetParsedEndpoint(
