@@ -480,6 +480,7 @@ namespace Meldanix.Core.Workflow.Tasks.AgendaManager.Actions.CreateOrUpdateAgend
 					agendaitemnum = 0,
 					agendaitemtypenum = resumedTask.AgendaItemTypeID,
 					ammeetingtypenum = resumedTask.MeetingTypeID,
+					usergroupnum = createdConfig.GetOwnerGroupID(session, resumedTask.MeetingTypeID),
 					agendatitle = resumedTask.AgendaTitle,
 					closedsession = resumedTask.ClosedSession,
 					status = resumedTask.Status,
