@@ -274,6 +274,7 @@ namespace Meldanix.Core.Workflow.Tasks.BiometricScanning.Actions.DisplayBiometri
                         args.TaskID,
                         args.TaskName,
                         suspendedTask.Type);
+                    retVal = ExecutionResult.False;
                     args.LastExecutionStatus = LastExecutionStatus.Failed;
                     break;
                 case SuspendedTaskResult.Cancel:
@@ -299,7 +300,7 @@ namespace Meldanix.Core.Workflow.Tasks.BiometricScanning.Actions.DisplayBiometri
 
                 retVal = ExecutionResult.BreakAll;
             }
-            // Only a stored scan or a False result reaches here with None. Each then gets the same
+            // Only a stored scan reaches here with None. It then gets the same
             // status it was already given above.
             if (retVal == ExecutionResult.None)
             {
