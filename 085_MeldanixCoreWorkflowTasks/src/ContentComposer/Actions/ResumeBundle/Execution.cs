@@ -181,9 +181,13 @@ namespace Meldanix.Core.Workflow.Tasks.ContentComposer.Actions.ResumeBundle
                 using( var stream = platMgmt.GetDocStream( pages[ 0 ] ) )
                 {
                   fileBytes = new byte[ stream.Length ];
-                  // A single Read call fills the buffer sized from the stream length; the returned
-                  // byte count is not checked.
-                  stream.Read( fileBytes, 0, fileBytes.Length );
+                  // Read is repeated until the buffer sized from the stream length is filled or the
+                  // stream ends.
+                  int offset = 0, read;
+                  while( offset < fileBytes.Length && ( read = stream.Read( fileBytes, offset, fileBytes.Length - offset ) ) > 0 )
+                  {
+                    offset += read;
+                  }
                 }
 
                 if( !_composerService.UploadDocument( accessToken, process.ComposerProcessID, doc.ComposerFileName, fileBytes ) )
