@@ -163,14 +163,14 @@ namespace Meldanix.Core.Workflow.Tasks.DKT.Actions.AssignDocumentToReadingGroup
             result = InternalResume(session, content, resumeTask, args);
             if (configuration.RelatedConfiguration != null)
             {
-                // Set to Success before the loop. If no items are left, the status from
-                // InternalResume is overwritten with Success.
-                args.LastExecutionStatus = LastExecutionStatus.Success;
+                // Set to Success before the loop unless the selection was not completed, in which
+                // case the remaining items are skipped and the status stays Failure.
+                args.LastExecutionStatus = resumeTask.Result == SuspendedTaskResult.Completed ? LastExecutionStatus.Success : LastExecutionStatus.Failure;
                 var relatedQueryResults = (IRelatedWorkItemResults)null;
                 try
                 {
                     relatedQueryResults = resumeTask.RelatedItems;
-                    while (relatedQueryResults.MoveNext())
+                    while (resumeTask.Result == SuspendedTaskResult.Completed && relatedQueryResults.MoveNext())
                     {
                         result = InternalExecute(session, primaryDocument, relatedQueryResults.Current, configuration, args);
                         if (result.Type == ExecutionResultType.SuspendTask)
