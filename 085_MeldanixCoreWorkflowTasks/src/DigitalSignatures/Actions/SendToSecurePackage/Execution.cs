@@ -87,6 +87,10 @@ namespace Meldanix.Core.Workflow.Tasks.DigitalSignatures.Actions.SendToSecurePac
                             fileName = Convert.ToString(val);
                             break;
                         }
+                        if (string.IsNullOrEmpty(fileName))
+                        {
+                            wasSaved = false;
+                        }
                     }
                     else
                     {
