@@ -1155,9 +1155,9 @@ a.paste:hover{
             var session = (Session)sessionIn;
             var trace = args.WorkflowTrace;
             var config = new Configuration(configuration.TaskConfiguration);
-            // When embedded send is configured the envelope was already created in Execute, so
-            // resuming only completes the task and does not upload again.
-            if (!config.LaunchEmbeddedSend)
+            // When embedded send is configured and the sender page was shown, the envelope was
+            // already created in Execute, so resuming only completes the task and does not upload again.
+            if (!config.LaunchEmbeddedSend || resumedTaskIn is DisplayHTMLSuspendedTask)
             {
                 var data = new PostData();
                 
@@ -1241,8 +1241,8 @@ a.paste:hover{
                 }
                 #endregion
 
-                // Unlike Execute, embedded send is off here, so only the configured flag decides
-                // whether e-mail notifications are suppressed.
+                // Unlike Execute, no sender page follows this upload, so only the configured flag
+                // decides whether e-mail notifications are suppressed.
                 var app = new DocuSignJob(documents, session, signers, config.SuppressEmailNotifications);
                 string EnvelopeId = string.Empty;
                 // The envelope id is not kept after this retry; only the success or failure of the
