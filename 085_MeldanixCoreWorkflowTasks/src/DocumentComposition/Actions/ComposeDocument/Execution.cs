@@ -320,7 +320,7 @@ namespace Meldanix.Core.Workflow.Tasks.DocumentComposition.Actions.ComposeDocume
                 ForceDocumentType = props.ForceDocumentType,
                 DisableImportDialog = props.DisableImportDialog,
                 ViewAfterArchiving = props.ViewAfterArchiving,
-                Interactive = props.UseBatchServices,
+                Interactive = props.Interactive,
                 OverrideTemplateOptions = props.OverrideTemplateOptions,
                 UseBatchServices = props.UseBatchServices,
                 Synchronous = props.Synchronous,
