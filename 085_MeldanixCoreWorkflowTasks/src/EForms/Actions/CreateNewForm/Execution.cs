@@ -193,6 +193,17 @@ namespace Meldanix.Core.Workflow.Tasks.EForms.Actions.CreateNewForm
 
 			ExecutionResult result = ExecutionResult.None;
 			bool addedKeywords = true;
+			// A container carries the lifecycle input that a submitted form started; it is resumed
+			// through the display handler until no input is left.
+			if (resumedTask is SuspendedTaskContainer)
+			{
+				result = ResumeAction_DisplayEForm(session, item, resumedTask, configuration.PropertyBagType, args, configuration);
+				if (result == ExecutionResult.None)
+				{
+					args.LastExecutionStatus = LastExecutionStatus.Succeeded;
+				}
+				return result;
+			}
 			switch (resumedTask.Type)
 			{
 				case SuspendedTaskType.DisplayEForm:
@@ -241,7 +252,7 @@ namespace Meldanix.Core.Workflow.Tasks.EForms.Actions.CreateNewForm
 			// lets processing continue.
 			return resumeResult == SuspendedTaskResult.Abort
 				? ExecutionResult.BreakAll
-				: ExecutionResult.None;
+				: result;
 		}
 
 		#endregion ITask Implementation
