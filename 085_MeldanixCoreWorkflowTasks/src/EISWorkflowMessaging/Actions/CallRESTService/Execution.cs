@@ -225,9 +225,9 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.CallRESTServ
                             }
                         }
 
-                        // Only headers marked Request are read from the reply here. The
-                        // Response-type ones are kept for the sign-in reply above.
-                        setWorkflowPropertiesFromResponse(rcRet.Headers, rcRet.Content.Headers, operation.Headers, HeaderType.Request, props);
+                        // Only headers marked Response are read from the reply here. The
+                        // Request-type ones are sent with the call and not read back.
+                        setWorkflowPropertiesFromResponse(rcRet.Headers, rcRet.Content.Headers, operation.Headers, HeaderType.Response, props);
 
                         args.LastExecutionStatus = LastExecutionStatus.Success;
                         updateMessageItemStatus(eisMessageItemHandler, messageItem, EISMessageItem.MessageItemStatus.Processed);
