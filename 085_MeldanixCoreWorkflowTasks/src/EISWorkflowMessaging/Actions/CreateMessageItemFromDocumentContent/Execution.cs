@@ -141,9 +141,12 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.CreateMessag
                 // DTDs are ignored so that documents declaring one can still be read without
                 // processing it.
                 xmlReaderSettings.DtdProcessing = DtdProcessing.Ignore;
+                long startPosition = stream.CanSeek ? stream.Position : 0;
                 using (XmlReader xmlReader = XmlReader.Create(stream, xmlReaderSettings))
                 {
                     XmlInfo xmlInfo = XmlInfo.ParseXml(xmlReader);
+                    if (stream.CanSeek)
+                        stream.Position = startPosition;
 
                     // Types are matched by "namespace#root", exactly and case-sensitively.
                     string xmlInfoName = xmlInfo.NameSpace + "#" + xmlInfo.RootNode;
