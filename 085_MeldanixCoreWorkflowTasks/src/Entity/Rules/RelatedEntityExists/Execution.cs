@@ -74,6 +74,11 @@ namespace Meldanix.Core.Workflow.Tasks.Entity.Rules.RelatedEntityExists
                 // that first one is used.
                 relatedEntityOnPrimary = primaryEntity.EntityType.Fields.First(f => f.RelatedTypeID == typeToQuery.ID);
                 primaryEntityRelatedValue = primaryEntity[relatedEntityOnPrimary];
+                if (primaryEntityRelatedValue == null)
+                {
+                    storeCount(session, configuration, args, itemIn, 0);
+                    return ExecutionResult.False;
+                }
                 query.AddConstraint(typeToQuery.PrimaryKey.Name, primaryEntityRelatedValue.ToString());
             }
             else
@@ -111,7 +116,7 @@ namespace Meldanix.Core.Workflow.Tasks.Entity.Rules.RelatedEntityExists
         {
             string filteredProp = configuration.TaskConfiguration["FilterField"] as string;
             string filterValue = GetSourceValue(
-               session, args, configuration.TaskConfiguration, configuration.PropertyBagType, content) as string;
+               session, args, configuration.TaskConfiguration, configuration.PropertyBagType, content)?.ToString();
 
             query.AddConstraint(filteredProp, filterValue);
         }
