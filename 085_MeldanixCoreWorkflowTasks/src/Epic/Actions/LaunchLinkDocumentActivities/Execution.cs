@@ -33,12 +33,13 @@ namespace Meldanix.Core.Workflow.Tasks.Epic.Actions.LaunchLinkDocumentActivities
         private readonly IPropertyBagService _propertyBagService;
 
         /// <summary>
-        /// Static, so the first execution's settings and identity client are reused by all later
-        /// executions in the process, even for a different data source.
+        /// Static, so the settings and identity client are reused by later executions in the
+        /// process while the data source stays the same.
         /// </summary>
         private static IIdentityProviderClient _identityProviderClient;
         private static IFacilityHelper _facilityHelper;
         private static SmartOnFhirSettings _smartOnFhirSettings;
+        private static string _smartOnFhirDataSourceName;
 
         public Execution(ITaskExecutionUtils taskExecutionUtils, IPropertyBagService propertyBagService)
         {
@@ -71,11 +72,13 @@ namespace Meldanix.Core.Workflow.Tasks.Epic.Actions.LaunchLinkDocumentActivities
                     Strings.GetString("STR_RC_DOCLINKER_INVALIDGUID", docLinkerApplicationId));
             }
 
-            if (_smartOnFhirSettings == null)
+            if (_smartOnFhirSettings == null || !string.Equals(_smartOnFhirDataSourceName, session.DataSourceName, StringComparison.Ordinal))
             {
                 _smartOnFhirSettings = SmartOnFhirSettings.Load(
                     session.DataSourceName,
                     docLinkerApplicationId);
+                _identityProviderClient = null;
+                _smartOnFhirDataSourceName = session.DataSourceName;
             }
 
             if (_identityProviderClient == null)
@@ -83,7 +86,7 @@ namespace Meldanix.Core.Workflow.Tasks.Epic.Actions.LaunchLinkDocumentActivities
                 _identityProviderClient = BuildIDPClient(_smartOnFhirSettings);
             }
 
-            // Rebuilt on every run, unlike the static settings, so it follows the current
+            // Rebuilt on every run, so it follows the current
             // session's data source.
             _facilityHelper = new FacilityHelper(session.DataSourceName);
 
