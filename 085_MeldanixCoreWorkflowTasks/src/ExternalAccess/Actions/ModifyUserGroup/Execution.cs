@@ -42,9 +42,11 @@ namespace Meldanix.Core.Workflow.Tasks.ExternalAccess.Actions.ModifyUserGroup
         else
         {
           ItemID itemId;
-          configuration.TaskConfiguration.TryGetValue("selectedUserGroup", out itemId);
-          userGroup = userGroups.Find(itemId.DatabaseID);
+          if (configuration.TaskConfiguration.TryGetValue("selectedUserGroup", out itemId) && itemId != null)
+            userGroup = userGroups.Find(itemId.DatabaseID);
         }
+        if (userGroup == null)
+          return executionResult;
         // The group is passed inside a one-element list because the service takes a sequence of
         // groups.
         adminServices.AddToUserGroups(externalUser, (IEnumerable<UserGroup>) new List<UserGroup>()
