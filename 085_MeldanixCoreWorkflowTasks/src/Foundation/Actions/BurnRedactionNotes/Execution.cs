@@ -305,7 +305,7 @@ namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.BurnRedactionNotes
     private void FillDocumentHandleKeywords(Session session, IWorkflowTrace trace, Document doc, long id)
     {
       if (WorkflowUtils.IsKeywordTypeOnDocument(doc, DocHandleKeywordTypeID) &&
-          doc.IsActionAllowed(DocumentLockActions.None).IsAllowed)
+          doc.IsActionAllowed(DocumentLockActions.KeywordModify).IsAllowed)
       {
         if (_taskExecutionUtils.Keywords.TryAddKeywordToDocument(
           session, trace, doc, DocHandleKeywordTypeID, Convert.ToDecimal(id)))
