@@ -160,7 +160,7 @@ internal class Execution : ExecutionBase<
 			if (args.Task.LifeCycleID > 0 && !string.IsNullOrWhiteSpace(resumedTask.PersistentPropertyBag))
 			{
 				this._taskExecutionUtils
-					.PropertyBags.GetPropertyBag(session, PropertyBagType.WorkItemPersistent, item,
+					.PropertyBags.GetPropertyBag(session, PropertyBagType.WorkItemPersistent, resumedTask.PersistentPropertyBagWorkItem,
 						args)
 					.ApplyChanges(
 						this._propertyBagChangesSerialization.Deserialize(
@@ -186,10 +186,9 @@ internal class Execution : ExecutionBase<
 					{
 						IWorkItem relatedDocument = relatedDocuments.Current;
 						result = this.InternalExecute(session, relatedDocument, queue, configuration, args,
-							out _);
-						// Only another client suspend may leave the loop normally. A script that
-						// runs on the server makes the loop throw, so mixing server and client
-						// scripts across related items during a resume fails.
+							out bool clientScriptNotSupported);
+						// Another client suspend hands the enumerator on. BreakAll or an unsupported
+						// client script stops the loop, and server scripts move on to the next item.
 						if (result.Type == ExecutionResultType.SuspendTask)
 						{
 							((ExecuteUnityScriptSuspendedTask)result.SuspendedTask).RelatedItems =
@@ -197,7 +196,10 @@ internal class Execution : ExecutionBase<
 							return result;
 						}
 
-						throw new InvalidOperationException();
+						if (result == ExecutionResult.BreakAll || clientScriptNotSupported)
+						{
+							break;
+						}
 					}
 				}
 				finally
