@@ -136,7 +136,10 @@ internal class Execution : ExecutionBase<Configuration, IWorkItem>
                     var appendDocumentHandle = true;
                     // The setting defaults to true when absent, so the link carries the document
                     // ID unless keyword mode is configured.
-                    configuration.TaskConfiguration.TryGetValue(nameof(SendHL7MessageConstants.ConfigurationParameters.IsAppendDocumentHandle), out appendDocumentHandle);
+                    if (!configuration.TaskConfiguration.TryGetValue(nameof(SendHL7MessageConstants.ConfigurationParameters.IsAppendDocumentHandle), out appendDocumentHandle))
+                    {
+                        appendDocumentHandle = true;
+                    }
                     if (appendDocumentHandle)
                     {
                         var chksum = this.GenerateChecksum(session, content.ID);
@@ -240,9 +243,9 @@ internal class Execution : ExecutionBase<Configuration, IWorkItem>
                 }
             case WorkItemType.WorkView:
                 {
-                    // WorkView items queue with object type 9 and an object ID of 0, because
-                    // wvidOrDocId is left unset here.
+                    // WorkView items queue with object type 9 and the WorkView object ID.
                     messageObjectType = 9;
+                    wvidOrDocId = item.ID;
                     break;
                 }
         }
