@@ -74,11 +74,11 @@ namespace Meldanix.Core.Workflow.Tasks.MedicalChart.Rules.CheckDateData
 
             // Days, business days, hours and minutes keep the time of day down to the minute; only
             // months and years drop the time so that whole dates are compared.
-            bool bForceFullDates = true;
+            bool bForceFullDates = false;
 
             if ((periodUnit == PeriodUnit.Months) || (periodUnit == PeriodUnit.Years))
             {
-                bForceFullDates = false;
+                bForceFullDates = true;
             }
 
             // Either list can be empty, for example when no entry date is found or a document has
