@@ -135,6 +135,10 @@ namespace Meldanix.Core.Workflow.Tasks
                 attrNamesToValuesInMappings.Add(map.DestinationInfo, map.SourceValue);
             }
 
+            // A parent that is not stored yet has no stored children to query.
+            if (parentObject._wvObject == null)
+                return objectList;
+
             // query the objects. this should result in a set of IDs we can use to materialize the objects
             
             var table = WorkviewUtility.QueryRelatedObject_WFMessaging(_session, parentObject._wvObject.ID,
@@ -388,9 +392,9 @@ namespace Meldanix.Core.Workflow.Tasks
             StoreObjectOptions wvFlags = StoreObjectOptions.DoNotLock;
             wvFlags |= StoreObjectOptions.NormalEvaluate | StoreObjectOptions.SkipFullTextUpdate; // it does not appear we're allowing our calling code to control this and that's a bummer
 
-            // Objects with no cached values are not written, but their children are still visited
-            // below.
-            if (cachedWvObject._attributeValues.Count > 0)
+            // Objects with no cached values are not written unless they are new and have children
+            // that need their ID; children are still visited below.
+            if (cachedWvObject._attributeValues.Count > 0 || (cachedWvObject._wvObject == null && cachedWvObject._childInstances.Count > 0))
             {
                 if (cachedWvObject._wvObject == null)
                 {
