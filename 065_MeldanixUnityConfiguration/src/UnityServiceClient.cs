@@ -211,19 +211,15 @@ namespace Meldanix.Unity.Configuration
 
         // A refused login flags the session lost and raises the failure into OnServiceException
         // instead of trying again.
-        do
+        ConnectProcessResults results = process.Connect(slInfo, true);
+        if (process.ConnectSuccess == false)
         {
-          ConnectProcessResults results = process.Connect(slInfo, true);
-          if (process.ConnectSuccess == false)
-          {
-            _sessionLost = true;
-            throw new SessionReconnectException();
-          }
-          args.NewSessionId = results.SessionId;
-          args.ServiceLoginInformation = slInfo;
-          args.ConnectProcessResults = results;
-
-        } while (process.ConnectSuccess == false);
+          _sessionLost = true;
+          throw new SessionReconnectException();
+        }
+        args.NewSessionId = results.SessionId;
+        args.ServiceLoginInformation = slInfo;
+        args.ConnectProcessResults = results;
       }
     }
 

@@ -206,41 +206,37 @@ namespace Meldanix.Core.Scanning {
 			List<BatchDocumentStep> batchSteps = new List<BatchDocumentStep>();
 			BatchDocumentStep previousStep = null;
 
-			try {
-				foreach(StatusStep step in steps) {
-					BatchStatus status = (BatchStatus)step.StatusID;
-					// A status can yield zero, one or several steps. Sorting statuses yield one
-					// per configured sorting job, and capture statuses can add an index step.
-					IEnumerable<BatchDocumentStep> batchDocumentSteps = createBatchDocumentStepsForBatchStatus(session, status, process.ID);
-					foreach(BatchDocumentStep batchDocumentStep in batchDocumentSteps) {
-						// Each step is saved once before its security and settings are applied,
-						// then saved again after positioning. The first save gives the step an ID,
-						// which the security and designer position calls use.
-						ReconcileStepSettingsWithStatus(status, batchDocumentStep);
-						saveBatchDocumentStep(session, batchDocumentStep);
-						batchDocumentStep.SetSecurityByScanQueue(session, scanQueue.ID);
-						setBatchDocumentStepSettings(batchDocumentStep, scanQueue);
-						// The returned Y is the position for the next step, so steps placed off
-						// the main column do not advance it.
-						defaultY = setDefaultDesignerPostiion(ssda, incQA, incQR, both, defaultX, defaultY, step, batchDocumentStep);
-						saveBatchDocumentStep(session, batchDocumentStep);
-						batchSteps.Add(batchDocumentStep);
+			foreach(StatusStep step in steps) {
+				BatchStatus status = (BatchStatus)step.StatusID;
+				// A status can yield zero, one or several steps. Sorting statuses yield one
+				// per configured sorting job, and capture statuses can add an index step.
+				IEnumerable<BatchDocumentStep> batchDocumentSteps = createBatchDocumentStepsForBatchStatus(session, status, process.ID);
+				foreach(BatchDocumentStep batchDocumentStep in batchDocumentSteps) {
+					// Each step is saved once before its security and settings are applied,
+					// then saved again after positioning. The first save gives the step an ID,
+					// which the security and designer position calls use.
+					ReconcileStepSettingsWithStatus(status, batchDocumentStep);
+					saveBatchDocumentStep(session, batchDocumentStep);
+					batchDocumentStep.SetSecurityByScanQueue(session, scanQueue.ID);
+					setBatchDocumentStepSettings(batchDocumentStep, scanQueue);
+					// The returned Y is the position for the next step, so steps placed off
+					// the main column do not advance it.
+					defaultY = setDefaultDesignerPostiion(ssda, incQA, incQR, both, defaultX, defaultY, step, batchDocumentStep);
+					saveBatchDocumentStep(session, batchDocumentStep);
+					batchSteps.Add(batchDocumentStep);
 
-						// add to the step status mapping so that we have a reference to where the statuses lie
-						if(!_stepStatusMappings.ContainsKey(status)) {
-							_stepStatusMappings.Add(status, batchDocumentStep.ID);
-						}
-
-						previousStep = batchDocumentStep;
+					// add to the step status mapping so that we have a reference to where the statuses lie
+					if(!_stepStatusMappings.ContainsKey(status)) {
+						_stepStatusMappings.Add(status, batchDocumentStep.ID);
 					}
 
-					//if no batchdocumentsteps were created, we should set the previous step to be status mappings
-					if((0 == batchDocumentSteps.Count()) && previousStep != null && !_stepStatusMappings.ContainsKey(status)) {
-						_stepStatusMappings.Add(status, previousStep.ID);
-					}
+					previousStep = batchDocumentStep;
 				}
-			} catch {
-				throw;
+
+				//if no batchdocumentsteps were created, we should set the previous step to be status mappings
+				if((0 == batchDocumentSteps.Count()) && previousStep != null && !_stepStatusMappings.ContainsKey(status)) {
+					_stepStatusMappings.Add(status, previousStep.ID);
+				}
 			}
 			return batchSteps;
 		}

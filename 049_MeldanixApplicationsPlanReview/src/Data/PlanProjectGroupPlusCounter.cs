@@ -52,8 +52,7 @@ namespace Meldanix.Applications.PlanReview.Data
         {
             get
             {
-                // A null inner group reads as 0 rather than throwing.
-                return _projectGroup == null ? 0 : _projectGroup.ID;
+                return _projectGroup.ID;
             }
             set
             {
@@ -66,7 +65,7 @@ namespace Meldanix.Applications.PlanReview.Data
         {
             get
             {
-                return _projectGroup == null ? string.Empty : _projectGroup.Name;
+                return _projectGroup.Name;
             }
             set
             {
@@ -79,7 +78,7 @@ namespace Meldanix.Applications.PlanReview.Data
         {
             get
             {
-                return _projectGroup == null ? 0 : _projectGroup.EcGroupID;
+                return _projectGroup.EcGroupID;
             }
             set
             {
