@@ -148,6 +148,10 @@ namespace Meldanix.Core.Workflow.Tasks.ShareBase.Actions.AddDocumentToShareBase
                 args.WorkflowTrace.Write(WorkflowTraceLevel.Error, "Error uploading document to ShareBase.  Name: {0}, Length: {1}, Folder: {2}", sbDocumentName, sbDocumentName.Length, sbFolder.FolderName);
                 throw;
             }
+            finally
+            {
+                pageData.Dispose();
+            }
 
             return res;
         }
