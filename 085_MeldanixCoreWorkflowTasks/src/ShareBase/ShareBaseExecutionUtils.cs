@@ -36,11 +36,11 @@ namespace Meldanix.Core.Workflow.Tasks.ShareBase
 
       WorkflowDataAccess dataAccess = new WorkflowDataAccess(session.DataSourceName);
       var sbProfile = dataAccess.GetShareBaseProfileByID(profileID.ID);
-      ShareBaseProfile profile = new ShareBaseProfile(session.DataSourceName, sbProfile);
-      if (profile == null)
+      if (sbProfile == null)
       {
         throw new TaskTypeConfigurationException(file);
       }
+      ShareBaseProfile profile = new ShareBaseProfile(session.DataSourceName, sbProfile);
 
       return profile;
     }
@@ -195,7 +195,7 @@ namespace Meldanix.Core.Workflow.Tasks.ShareBase
       String folderName;
 
       // Get the parent folder path and the folder name as separate values 
-      var pathArray = fullPath.Split(new[] { '\\', '/' });
+      var pathArray = fullPath.TrimEnd('\\', '/').Split(new[] { '\\', '/' });
       folderName = pathArray[pathArray.Length - 1];
       var builder = new StringBuilder();
 
