@@ -32,9 +32,10 @@ namespace Meldanix.Core.Workflow.Tasks.SignatureIntegrations.Actions.RetrieveFro
         
         private readonly ITaskExecutionUtils _taskExecutionUtils;
         /// <summary>
-        /// This field is static, so it is shared by all instances and threads. It holds the keyword
-        /// from the most recent Execute, and StoreNewDocument reads it.
+        /// This field is thread-static, so each thread has its own copy. It holds the keyword
+        /// from the most recent Execute on that thread, and StoreNewDocument reads it.
         /// </summary>
+        [ThreadStatic]
         private static Keyword agreementIDKeyword;
         
         public Execution(ITaskExecutionUtils taskExecutionUtils)
