@@ -245,69 +245,74 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms.Actions.DisplayFormforInput
             //cache results
             Document cachedDoc = null;
 
-            if (suspendedTask.Result == SuspendedTaskResult.OK)
+            try
             {
-                // Get repo cache
-                IUnityFormRepository repo = new FormTemplateRepository(session);
-
-                // Get form template
-                UnityForm form = repo.GetFormTemplateByID(task.FormID, task.RevisionNumber, true, true);
-                if (form != null)
+                if (suspendedTask.Result == SuspendedTaskResult.OK)
                 {
-                    // Completion is set before the save, so a throw from SaveFormData leaves the
-                    // status already complete.
-                    args.LastExecutionStatus = LastExecutionStatus.Complete;
-                    // Create Adapter
-                    cachedDoc = Document.FromID(session, task.DocumentID);
-                    // A Document object is cached so the unlock below acts on the same object that
-                    // holds the saved changes.
-                    UnityFormDataAdapter adapter = repo.GetFormDataAdapterForDocument(form, cachedDoc, -1, true);
+                    // Get repo cache
+                    IUnityFormRepository repo = new FormTemplateRepository(session);
 
-                    // Create form reader
-                    FormReader reader = new FormReader(form, adapter);
+                    // Get form template
+                    UnityForm form = repo.GetFormTemplateByID(task.FormID, task.RevisionNumber, true, true);
+                    if (form != null)
+                    {
+                        // Completion is set before the save, so a throw from SaveFormData leaves the
+                        // status already complete.
+                        args.LastExecutionStatus = LastExecutionStatus.Complete;
+                        // Create Adapter
+                        cachedDoc = Document.FromID(session, task.DocumentID);
+                        // A Document object is cached so the unlock below acts on the same object that
+                        // holds the saved changes.
+                        UnityFormDataAdapter adapter = repo.GetFormDataAdapterForDocument(form, cachedDoc, -1, true);
 
-                    // Create input
-                    Meldanix.Common.Forms.XmlFormInput input = new Meldanix.Common.Forms.XmlFormInput(task.SubmittedData);
+                        // Create form reader
+                        FormReader reader = new FormReader(form, adapter);
 
-                    // Save our data
-                    reader.SaveFormData(task.InstanceID, input);
+                        // Create input
+                        Meldanix.Common.Forms.XmlFormInput input = new Meldanix.Common.Forms.XmlFormInput(task.SubmittedData);
 
-                    // A missing template leaves the result None and the status unchanged, with
-                    // nothing saved.
-                    result = ExecutionResult.True;
+                        // Save our data
+                        reader.SaveFormData(task.InstanceID, input);
 
+                        // A missing template leaves the result None and the status unchanged, with
+                        // nothing saved.
+                        result = ExecutionResult.True;
+
+                    }
                 }
-            }
-            else if (suspendedTask.Result == SuspendedTaskResult.CancelSequence)
-            {
-                args.LastExecutionStatus = LastExecutionStatus.Incomplete;
-                // CancelAllForms decides whether cancelling stops every remaining form or only the
-                // current one.
-                if (configuration.CancelAllForms)
+                else if (suspendedTask.Result == SuspendedTaskResult.CancelSequence)
                 {
-                    result = ExecutionResult.BreakAll;
+                    args.LastExecutionStatus = LastExecutionStatus.Incomplete;
+                    // CancelAllForms decides whether cancelling stops every remaining form or only the
+                    // current one.
+                    if (configuration.CancelAllForms)
+                    {
+                        result = ExecutionResult.BreakAll;
+                    }
+                    else
+                    {
+                        result = ExecutionResult.BreakCurrent;
+                    }
                 }
                 else
                 {
-                    result = ExecutionResult.BreakCurrent;
+                    args.LastExecutionStatus = LastExecutionStatus.Incomplete;
+                    result = ExecutionResult.None;
                 }
             }
-            else
+            finally
             {
-                args.LastExecutionStatus = LastExecutionStatus.Incomplete;
-                result = ExecutionResult.None;
-            }
-
-            // The lock taken in Execute is released for every outcome, including cancel and
-            // discard; TryUnlock's result is stored back on the task.
-            if (task.DocumentLockAquired)
-            {
-                //ensure this context uses the same doc changes we just made before unlocking.
-                if (cachedDoc == null)
+                // The lock taken in Execute is released for every outcome, including cancel and
+                // discard; TryUnlock's result is stored back on the task.
+                if (task.DocumentLockAquired)
                 {
-                    cachedDoc = Document.FromID(session, task.DocumentID);
+                    //ensure this context uses the same doc changes we just made before unlocking.
+                    if (cachedDoc == null)
+                    {
+                        cachedDoc = Document.FromID(session, task.DocumentID);
+                    }
+                    task.DocumentLockAquired = cachedDoc.TryUnlock(LockTypes.TaskUnlock);
                 }
-                task.DocumentLockAquired = cachedDoc.TryUnlock(LockTypes.TaskUnlock);
             }
 
             // Return result
