@@ -145,6 +145,12 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms.Actions.DisplayHTMLFormUnityFo
                 }
             }
 
+            // The sequence has ended or was cancelled, so the enumerator is no longer needed.
+            if (executingAgainstRelated && result.Type != ExecutionResultType.Suspended && resumedTask.RelatedItems != null)
+            {
+                resumedTask.RelatedItems.Dispose();
+            }
+
             return result;
         }
 
