@@ -83,10 +83,10 @@ internal class Execution : WorkViewExecutionServiceBase<Configuration, IWorkItem
         // if later ones also match.
         foreach (var dtaId in dtaList)
         {
-            // Assumes every configured ID exists in the data source; a missing one would make
-            // current null here.
+            // A configured ID missing from the data source makes current null here; that entry is
+            // skipped.
             var current = docTypeAssociations.Find(dtaId);
-            if (current.DocTypeID == documentObject.DocumentTypeID)
+            if (current != null && current.DocTypeID == documentObject.DocumentTypeID)
             {
                 dta = current;
                 break;
