@@ -220,7 +220,7 @@ namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.CheckAttributeValue
                             return ExecutionResult.False;
                         }
 
-                        oldDataValue = dataValue2;
+                        prevDataValue = dataValue2;
                     }
                 }
 
@@ -451,8 +451,7 @@ namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.CheckAttributeValue
                         string propertyName = configuration.SaveDifferenceToPropertyName;
 
                         // When the current check was skipped, the current value was never read, so
-                        // it is fetched here. Otherwise prevDataValue stays empty and counts as
-                        // zero in the difference.
+                        // it is fetched here.
                         if (!useCurrent)
                         {
                             IAttributeValue attributeValue = workviewObject.NewAttributeValues.FindByAttributeName(dottedValue);
@@ -570,12 +569,12 @@ namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.CheckAttributeValue
                         long differenceMoneyValue = currentMoneyValue - previousMoneyValue;
 
                         // Integer division and remainder both keep the sign, so -105 gives -1 and
-                        // -5. Math.Abs then prints "-1.05", but -5 alone gives 0 and -5, which
-                        // prints "0.05" without its minus sign.
+                        // -5. The sign is written once and both parts as absolute values, so -105
+                        // prints "-1.05" and -5 prints "-0.05".
                         long dollars = differenceMoneyValue / 100;
                         long cents = differenceMoneyValue % 100;
 
-                        valueOfDifference = string.Format("{0}.{1:D2}", dollars, Math.Abs(cents));
+                        valueOfDifference = string.Format("{0}{1}.{2:D2}", differenceMoneyValue < 0 ? "-" : "", Math.Abs(dollars), Math.Abs(cents));
                         break;
                     }
                 case AttributeType.Date:
