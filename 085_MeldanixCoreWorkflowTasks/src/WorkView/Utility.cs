@@ -318,15 +318,15 @@ namespace Meldanix.Core.Workflow.Tasks.WorkView
 
                             char curOperator = ' ';
 
-                            // Pops only operators with strictly higher precedence, so
-                            // equal-precedence operators are left on the stack; "8 - 3 - 2"
-                            // becomes 8 3 2 - - and evaluates to 7.
+                            // Pops operators with higher or equal precedence, so equal-precedence
+                            // operators group left to right; "8 - 3 - 2" becomes 8 3 - 2 - and
+                            // evaluates to 3.
                             while ((operators.Count > 0) && ((curOperator = operators.Peek()) != '('))
                             {
                                 // There are 2 expectations here:
-                                // - They have the same precedence, the current operator takes precedence, must be associative (all supported are associative)
+                                // - They have the same precedence, the operator already there is applied first (left to right); the prefix '!' pops nothing
                                 // - The new one has less precedence than what is already there
-                                if (opPrecendence(curOperator) > opPrecendence(curChar))
+                                if (curChar != '!' && opPrecendence(curOperator) >= opPrecendence(curChar))
                                 {
                                     postfix.Add(operators.Pop());
                                 }
