@@ -26,9 +26,8 @@ namespace Meldanix.Core.Workflow.Tasks.WorkView
 			{
 				target = item.Object;
 			}
-			// When the item is not an IWorkViewWorkItem, item is null and the reads of ClassID and
-			// ID below throw NullReferenceException.
-			if ( target is null )
+			// When the item is not an IWorkViewWorkItem, item is null and no lookup is made.
+			if ( target is null && item is object )
 			{
 				if ( SessionDiagnosticsHelper.ShouldCheckForLogging )
 				{
