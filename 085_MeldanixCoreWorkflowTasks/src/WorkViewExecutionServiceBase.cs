@@ -338,7 +338,7 @@ namespace Meldanix.Core.Workflow.Tasks
                                 }
                                 else
                                 {
-                                    theValue = (theValue as string[])[0];
+                                    theValue = ((Array)theValue).GetValue(0);
                                 }
                             }
                             attrValue = theValue.ToString();
