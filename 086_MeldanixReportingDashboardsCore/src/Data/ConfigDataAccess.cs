@@ -61,14 +61,10 @@ namespace Meldanix.ReportingDashboards.Core.Data
         /// </summary>
         private static IQuery _getDashboardXDataProviderForUserCompiledQueryBase(Where restrictTo = null)
         {
-            // Distinct matters because the join can repeat a link once per matching dashboardxuser
-            // row. Without it, CanUserViewItemData would overcount.
+            // Distinct keeps each link from being returned more than once. Without it,
+            // CanUserViewItemData would overcount.
             DynamicQuery.Select select = Meldanix.Data.DynamicQuery.Select.Distinct
                 .From<rptdashboardxprovider>()
-                .End;
-
-            DynamicQuery.Join join = Meldanix.Data.DynamicQuery.InnerJoin.With<dashboardxuser>().On
-                .Column(dashboardxuser.Columns.DASHBOARDNUM).Equals.Column(rptdashboardxprovider.Columns.DASHBOARDNUM)
                 .End;
 
             DynamicQuery.Where providersPermittedByGroups = Where
@@ -76,16 +72,15 @@ namespace Meldanix.ReportingDashboards.Core.Data
                 .End;
 
             DynamicQuery.Where dashboardsAllowedByGroups = Where
-                .Column(dashboardxuser.Columns.DASHBOARDNUM).InQuery(select_dashboardnum_from_dashboardxuser_left_outer_join_userxusergroup_query)
+                .Column(rptdashboardxprovider.Columns.DASHBOARDNUM).InQuery(select_dashboardnum_from_dashboardxuser_left_outer_join_userxusergroup_query)
                 .End;
 
             DynamicQuery.Where dashboardsPublic = Where
-                .Column(dashboardxuser.Columns.DASHBOARDNUM).InQuery(select_dashboardnum_from_dashboardinfo_where_public)
+                .Column(rptdashboardxprovider.Columns.DASHBOARDNUM).InQuery(select_dashboardnum_from_dashboardinfo_where_public)
                 .End;
 
             DynamicQuery.DynamicQuery dynamicQuery = new DynamicQuery.DynamicQuery();
             dynamicQuery.Add(select);
-            dynamicQuery.Add(join);
             // These parentheses keep the Or on the next group from escaping and bypassing the
             // provider check.
             dynamicQuery.AddWhereLeftParenthesis();

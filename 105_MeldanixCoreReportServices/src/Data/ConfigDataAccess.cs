@@ -2498,31 +2498,21 @@ namespace Meldanix.Core.ReportServices.Data
 			var select = DynamicSelect.Distinct
 				.From<rptdashboardxprovider>()
 				.End;
-			var joinSelect =
-				InnerJoin
-					.With<dashboardxuser>()
-					.On
-					.Column( dashboardxuser.Columns.DASHBOARDNUM )
-					.Equals
-					.Column( rptdashboardxprovider.Columns.DASHBOARDNUM )
-				.End;
-
 			var wherePureDataProvider = Where
 				.Column( rptdashboardxprovider.Columns.RPTPROVIDERNUM )
 				.InQuery( select_dataprovidernum_from_dataproviderxuser_left_outer_join_userxusergroup )
 				.End;
 			var wherePureUser = Where
-				.Column( dashboardxuser.Columns.DASHBOARDNUM )
+				.Column( rptdashboardxprovider.Columns.DASHBOARDNUM )
 				.InQuery( select_dashboardnum_from_dashboardxuser_left_outer_join_userxusergroup_query )
 				.End;
 			var wherePublicDashboard = Where
-				.Column( dashboardxuser.Columns.DASHBOARDNUM )
+				.Column( rptdashboardxprovider.Columns.DASHBOARDNUM )
 				.InQuery( select_dashboardnum_from_dashboardinfo_where_public )
 				.End;
 
 			var query = new DynamicQuery();
 			query.Add( select );
-			query.Add( joinSelect );
 			query.AddWhereLeftParenthesis();
 			query.Add( wherePureDataProvider );
 			query.AddWhereRightParenthesis();
