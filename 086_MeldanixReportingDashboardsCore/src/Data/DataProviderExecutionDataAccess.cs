@@ -21,9 +21,9 @@ namespace Meldanix.ReportingDashboards.Core.Data
 			// which builds a new one with the same name and timeout.
 			var dataAccess = new ReportingDataSourceAccess(dataSourceName, DefaultDBTimeout);
 			GetDatabaseProperties(dataSourceName, out dataAccess);
-			// Parameterization is turned off, so the values are placed directly into the command
-			// text rather than bound.
-			co.SuppressParameterization = true;
+			// Parameterization is kept on, so the values are bound rather than placed directly
+			// into the command text.
+			co.SuppressParameterization = false;
 			var operation = dataAccess.NewDataOperation();
 			return co.ExecuteReader(operation, parameters);
 		}
@@ -31,8 +31,8 @@ namespace Meldanix.ReportingDashboards.Core.Data
 		/// <inheritdoc />
 		public IDisposableResults ExecuteReader(string dataSourceName, IQuery query, params object[] parameters)
 		{
-			// The same suppression applies to static queries run through the reader path.
-			query.SuppressParameterization = true;
+			// The same binding applies to static queries run through the reader path.
+			query.SuppressParameterization = false;
 			return new DatabaseContext(dataSourceName).ExecuteDataReader(query, parameters);
 		}
 
