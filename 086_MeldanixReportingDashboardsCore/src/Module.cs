@@ -243,10 +243,14 @@ namespace Meldanix.ReportingDashboards.Core
 				{
 					if (group.Count() == 1)
 					{
-						// A query engine group with one candidate is not merged. The indexer
-						// throws KeyNotFoundException when that provider returned no definitions,
-						// because only providers with definitions were added to inputDefinitions.
-						consolidatedDefs.Add(inputDefinitions[group.First()]);
+						// A query engine group with one candidate is not merged. A provider that
+						// returned no definitions is skipped, because only providers with
+						// definitions were added to inputDefinitions.
+						DataProviderInputDefinitions singleDefs;
+						if (inputDefinitions.TryGetValue(group.First(), out singleDefs))
+						{
+							consolidatedDefs.Add(singleDefs);
+						}
 						continue;
 					}
 
