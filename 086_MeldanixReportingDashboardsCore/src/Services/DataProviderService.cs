@@ -96,10 +96,10 @@ namespace Meldanix.ReportingDashboards.Core.Services
 			// Delete existing blob
 			if (config.DataProvider.DataProviderBlobID > 0)
 			{
-				// The old blob is deleted here, but DataProviderBlobID is not reset. Further down,
-				// a nonzero ID therefore takes the UpdateBlob branch against that deleted ID
-				// rather than InsertBlob.
+				// The old blob is deleted here and DataProviderBlobID is reset, so further down
+				// a new blob is inserted through InsertBlob when there is xml.
 				_coreAbsBlobAccess.DeleteBlob<rptdataproviderxmlblob>(dataSourceName, config.DataProvider.DataProviderBlobID);
+				config.DataProvider.DataProviderBlobID = 0;
 			}
 
 			// Save new columns
@@ -333,8 +333,11 @@ namespace Meldanix.ReportingDashboards.Core.Services
 							DataObjectUtils.SerializationDefault);
 
 						// only include useraccess for the current user flags
-						DocumentRoot["_useraccess"] = currentUserAccess.ToElement(
-							DataObjectUtils.SerializationDefault);
+						if (currentUserAccess != null)
+						{
+							DocumentRoot["_useraccess"] = currentUserAccess.ToElement(
+								DataObjectUtils.SerializationDefault);
+						}
 					}
 				}
 
