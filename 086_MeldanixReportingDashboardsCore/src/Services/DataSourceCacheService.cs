@@ -60,9 +60,11 @@ namespace Meldanix.ReportingDashboards.Core.Services
 
 			if (defaultValueInit == null)
 			{
-				// With no initializer, a missing key yields null, and the cast to T throws if T is
-				// a non-nullable value type.
-				modData.TryGetValue(key, out result);
+				// With no initializer, a missing key yields the default value of T.
+				if (!modData.TryGetValue(key, out result))
+				{
+					result = default(T);
+				}
 			}
 			else
 			{
