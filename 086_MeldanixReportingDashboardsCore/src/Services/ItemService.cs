@@ -123,7 +123,10 @@ namespace Meldanix.ReportingDashboards.Core.Services
                     if (obj != null)
                     {
                         element["dashboardinfo"] = obj.ToElement();
-                        element["_useraccess"] = userAccess.ToElement();
+                        if (userAccess != null)
+                        {
+                            element["_useraccess"] = userAccess.ToElement();
+                        }
                     }
                 }
 
