@@ -57,7 +57,10 @@ namespace Meldanix.ReportingDashboards.Core.Services
             object value;
             if (defaultValueInit == null)
             {
-                dictionary.TryGetValue(key, out value);
+                if (!dictionary.TryGetValue(key, out value))
+                {
+                    return default(T);
+                }
             }
             else
             {
