@@ -269,7 +269,7 @@ namespace Meldanix.Disconnected.Core.Data
                     }
                 }
 
-                foreach ( var member in table.RowType.PersistentDataMembers )
+                foreach ( var member in table.RowType.PersistentDataMembers.Where( m => m.Association == null ) )
                 {
                     var columnInfo = SqlCeInformationSchemaContextProvider<T>.GetColumn( DataContext, table.TableName, member.MappedName );
 
@@ -422,7 +422,7 @@ namespace Meldanix.Disconnected.Core.Data
                     result += "(" + string.Join( ",", realParams.Where( s => !string.IsNullOrEmpty( s ) ).ToArray() ) + ")";
                 }
 
-                result += ( ( member.CanBeNull || member.IsPrimaryKey ) ? " NOT" : "" ) + " NULL";
+                result += ( ( !member.CanBeNull || member.IsPrimaryKey ) ? " NOT" : "" ) + " NULL";
             }
             else
             {
