@@ -311,7 +311,7 @@ namespace Meldanix.Disconnected.Core.Data
 			}
 			catch ( Exception ex )
 			{
-				// Errors are logged and swallowed, so the caller gets no sign that the save
+				// Errors are logged and then rethrown, so the caller learns that the save
 				// failed.
 				ErrorViewerWriter.Write( ex, true, null, Microsoft.Extensions.Logging.LogLevel.Error );
 
@@ -330,6 +330,8 @@ namespace Meldanix.Disconnected.Core.Data
 						ex.Message
 					);
 				}
+
+				throw;
 			}
 		} //end: SaveKeyword()
 
