@@ -836,7 +836,7 @@ namespace Meldanix.Disconnected.Core.DataContexts
             if (trackableDisconnectedObject != null && disconnectedItem != null)
             {
                 var matchingReferenceRecord = Current.FindObjectReferenceRecordForCurrentFieldApplication(trackableDisconnectedObject.LocalID,
-                                                                                                          disconnectedItem.DisconnectedType);
+                                                                                                          trackableDisconnectedObject.RefernceRecordDisconnectedType);
                 if (matchingReferenceRecord != null)
                 {
                     // The reference record is removed without an update event.
@@ -1388,7 +1388,7 @@ namespace Meldanix.Disconnected.Core.DataContexts
             where T : DisconnectedObject, IWithRemoteID
         {
             return FindObjectReferenceRecordForCurrentFieldApplication(document.LocalID,
-                                                                       document.DisconnectedType);
+                                                                       document.RefernceRecordDisconnectedType);
         }
 
         private ReferenceRecord FindObjectReferenceRecordForCurrentFieldApplication(
