@@ -68,8 +68,8 @@ namespace Meldanix.Disconnected.Core.DataContexts
         }
 
         /// <summary>
-        /// New databases get SCHEMA_VERSION directly, so no migration step runs. Failures are only
-        /// logged, and CheckDatabase still marks the path verified.
+        /// New databases get SCHEMA_VERSION directly, so no migration step runs. Failures are
+        /// logged and rethrown, so CheckDatabase does not mark the path verified.
         /// </summary>
         private static void CreateDatabase( OnBaseDataContext context )
         {
@@ -89,6 +89,7 @@ namespace Meldanix.Disconnected.Core.DataContexts
             catch( Exception ex )
             {
                 DiagnosticsLogger.WriteError(ex);
+                throw;
             }
         }
 
