@@ -135,7 +135,7 @@ namespace Meldanix.Disconnected.Core
                 return new ReadOnlyCollection<string>(new []
                 {
                     "SystemActionType",
-                    "DocumentId",
+                    "DocumentID",
                     "RemoteDocumentID"
                 });
             }
