@@ -106,7 +106,7 @@ namespace Meldanix.Disconnected.Core
             }
             set
             {
-                // Any non-null value set here also makes IsNewForm false. Setting null restores
+                // Any non-null value set here also makes IsNewForm true. Setting null restores
                 // the fallback to Document's type.
                 _documentType = value;
             }
@@ -158,9 +158,8 @@ namespace Meldanix.Disconnected.Core
         {
             get
             {
-                // True only while no type was set explicitly, even if Document has a type of its
-                // own.
-                return (_documentType == null);
+                // True only when a type was set explicitly, even if Document is set as well.
+                return (_documentType != null);
             }
         }
 
