@@ -113,9 +113,9 @@ namespace Meldanix.Disconnected.Core
                     }
                     deserializerLastSet = deserializationStart.SetFromValue(propertyName, (T d, string value) => d.SetProperty(propertyName, value));
                     // Encrypted columns are read and written under their storage name. The
-                    // serializer writes the decrypted text, and the deserializer stores the
+                    // serializer writes the stored value, and the deserializer stores the
                     // incoming value as it is.
-                    serializerLastAdded = serializerStart.AddValue<string>(propertyName, t => t.GetDecryptedValue(propertyName));
+                    serializerLastAdded = serializerStart.AddValue<object>(propertyName, t => t.GetProperty(propertyName));
                 }
                 else
                 {
