@@ -75,15 +75,15 @@ namespace Meldanix.Disconnected.Core
                 KeySetValue secondarySRValue = context.KeySetValues.SingleOrDefault(x => x.KeySetID == fieldApplicationSet.KeysetID && x.KeywordTypeID == fieldApplicationSet.SupplementalTypeID);
 
                 // Pairs each displayed-keyword row with the primary-keyword row of the same data
-                // instance, matched on encrypted primary key, encrypted value and LocalID. The
+                // instance, matched on encrypted primary key and LocalID. The
                 // tuple is (primary value, displayed value), because p is the displayed row and s
                 // is the primary row. ToList decrypts here, so the next filter can compare
                 // plaintext in memory.
                 var groups1 = context.KeySetValues.Where(x => x.KeySetID == fieldApplicationSet.KeysetID && x.EncryptedPrimaryKeyValue == primaryKsValue.EncryptedPrimaryKeyValue && x.KeywordTypeID == fieldApplicationSet.KeysetDisplayKeywordTypeID)
                                                     .Join(context.KeySetValues.Where(x => x.KeySetID == fieldApplicationSet.KeysetID && x.EncryptedPrimaryKeyValue == primaryKsValue.EncryptedPrimaryKeyValue && x.KeywordTypeID == fieldApplicationSet.KeysetPrimaryKeywordTypeID)
                                                     ,
-                                                    x => new { x.EncryptedPrimaryKeyValue, x.EncryptedValue, x.LocalID },
-                                                    p => new { p.EncryptedPrimaryKeyValue, p.EncryptedValue, p.LocalID },
+                                                    x => new { x.EncryptedPrimaryKeyValue, x.LocalID },
+                                                    p => new { p.EncryptedPrimaryKeyValue, p.LocalID },
                                                     (p, s) => new Tuple<string, string>(s.Value, p.Value)).ToList();
 
                 // This filter works on decrypted values, which SQL cannot compare, so it must run
