@@ -73,8 +73,8 @@ namespace Meldanix.Disconnected.Core.Module
                         }
                     }
                     IEnumerable<Document> existingDocuments = Enumerable.Empty<Document>();
-                    // An empty query is never executed; existingDocuments then stays empty.
-                    if (query.KeywordCount > 0 || query.DocumentTypeCount > 0)
+                    // A query with no keywords is never executed; existingDocuments then stays empty.
+                    if (query.KeywordCount > 0)
                     {
                         existingDocuments = query.Execute();
                     }
