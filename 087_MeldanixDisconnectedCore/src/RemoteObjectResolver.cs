@@ -73,7 +73,8 @@ namespace Meldanix.Disconnected.Core
         /// <returns>The local ID of an object if it exists, otherwise 0</returns>
         public static long GetLocalIdFromParameters<T>( IEnumerable<KeyValuePair<string, object>> kvPairs ) where T : DisconnectedObject, IWithRemoteID
         {
-            return FindLocalObject<T>( OnBaseDataContext.Current.GetTable<T>(), kvPairs ).LocalID;
+            T found = FindLocalObject<T>( OnBaseDataContext.Current.GetTable<T>(), kvPairs );
+            return found != null ? found.LocalID : 0;
         }
 
         /// <summary>
