@@ -42,8 +42,8 @@ namespace Meldanix.Disconnected.Core
             if( value != null )
             {
                 // Goes through the Value setter, so the text is encrypted before storage. Numbers
-                // use ToString, for example -1 becomes "-1".
-                this.Value = value.ToString();
+                // and dates are formatted with the invariant culture, for example -1 becomes "-1".
+                this.Value = System.Convert.ToString( value, System.Globalization.CultureInfo.InvariantCulture );
             }
             else
             {

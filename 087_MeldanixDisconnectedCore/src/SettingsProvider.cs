@@ -99,9 +99,9 @@ namespace Meldanix.Disconnected.Core
                 }
                 else
                 {
-                    // The value is stored as text. A null value throws here, and the conflict
-                    // handler below does not catch that.
-                    setting.Value = value.ToString();
+                    // The value is stored as invariant text, as the getters parse it. A null value
+                    // is stored as an empty string.
+                    setting.Value = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 settingContext.SubmitChanges();
             }
