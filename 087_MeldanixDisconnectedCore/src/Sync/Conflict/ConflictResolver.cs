@@ -127,6 +127,7 @@ namespace Meldanix.Disconnected.Core.Sync.Conflict
             // Only the listed statuses are accepted; any other local status throws.
             switch (localStatus)
             {
+                case ItemStatus.New:
                 case ItemStatus.NonExistant:
                     return CallCreateChange(localItem, localStatus, null, ItemStatus.NonExistant);
                 case ItemStatus.Deleted:
