@@ -128,7 +128,7 @@ namespace Meldanix.Disconnected.Core.Sync.Conflict
                             record = KeywordRecordUnbound.CreateMultiInstanceKeywordRecord(documentId, type.LocalID, dk.KeywordRecordID);
                             break;
                         default:
-                            break;
+                            return;
                     }
                 }
                 _remoteKeywordRecords.Add(record);
