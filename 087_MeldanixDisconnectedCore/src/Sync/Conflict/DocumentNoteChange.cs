@@ -80,12 +80,12 @@ namespace Meldanix.Disconnected.Core.Sync.Conflict
                 // The remote note is matched on its encrypted remote ID in EncryptedOldValue.
                 var remoteNoteID = EncryptionManager.Instance.Encrypt(this.Remote.Item.RemoteID.ToString());
 
-                query = OnBaseDataContext.Current.UpdateEvents.Where(ue =>
+                query = query.Union(OnBaseDataContext.Current.UpdateEvents.Where(ue =>
                                                        ue.DocumentId == this.Local.Document.LocalID &&
                                                        ue.EncryptedOldValue == remoteNoteID &&
                                                        (ue.EventType == UpdateEventType.AddedNewNoteToDocument ||
                                                        ue.EventType == UpdateEventType.ModifiedNoteOnDocument ||
-                                                       ue.EventType == UpdateEventType.RemovedNoteFromDocument));
+                                                       ue.EventType == UpdateEventType.RemovedNoteFromDocument)));
             }
 
             return query;
