@@ -219,6 +219,8 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
                             else
                             {
                                 context.Rollback();
+                                //Unsubscribe the Modifying event to record history
+                                OnBaseDataContext.Current.ModifyingItem -= OnItemModification;
                                 success = false;
                                 errorMessage = "Sync was canceled."; 
                                 errorStackTrace = System.String.Empty;
@@ -623,7 +625,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
         );
         internal static readonly Func<OnBaseDataContext, long, long, long, string, long, string, KeySetValue> DoesSecondaryKeywordValueExist = CompiledQuery.Compile(
             (OnBaseDataContext context, long fieldAppID, long keysetID, long secondaryKeyTypeID, string encryptedSecondaryValue, long primaryKeyTypeID, string encryptedPrimaryValue) =>
-                context.KeySetValues.Where(x => x.KeySetID == keysetID).Where(x => x.KeywordTypeID == secondaryKeyTypeID).Where(x => x.EncryptedValue == encryptedSecondaryValue).Where(x => x.KeywordTypeID == primaryKeyTypeID).Where(x => x.EncryptedValue == encryptedPrimaryValue).SingleOrDefault()
+                context.KeySetValues.Where(x => x.KeySetID == keysetID).Where(x => x.KeywordTypeID == secondaryKeyTypeID).Where(x => x.EncryptedValue == encryptedSecondaryValue).Where(x => x.EncryptedPrimaryKeyValue == encryptedPrimaryValue).SingleOrDefault()
         );
 
         bool ExecuteDoesPrimaryKeywordValueExist(long fieldAppID, long keysetID, FieldApplicationDocumentQuerySyncQuery query)
