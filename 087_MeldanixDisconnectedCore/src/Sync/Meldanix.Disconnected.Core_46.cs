@@ -25,7 +25,7 @@ namespace Meldanix.Disconnected.Core.Sync
         /// <summary>
         /// Sync in both directions.
         /// </summary>
-        Both = 1 | 0,
+        Both = 2,
     }
 }
 
