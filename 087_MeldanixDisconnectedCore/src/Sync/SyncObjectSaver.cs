@@ -74,8 +74,9 @@ namespace Meldanix.Disconnected.Core.Sync
 
         private void SaveUnstoredObjects()
         {
-            // Every queued object must resolve in the end. A failed Resolve puts it at the back of
-            // the queue, and the loop stops only when the queue is empty.
+            // A failed Resolve puts an object at the back of the queue. The loop stops when the
+            // queue is empty or when every queued object has failed since the last success.
+            int failedInARow = 0;
             while (_resolutionQueueForUnstoredObjects.HasItems())
             {
                 DisconnectedObject syncObject = _resolutionQueueForUnstoredObjects.Dequeue();
@@ -87,8 +88,13 @@ namespace Meldanix.Disconnected.Core.Sync
                 if (!syncObject.Resolve())
                 {
                     _resolutionQueueForUnstoredObjects.Enqueue(syncObject);
+                    if (++failedInARow >= _resolutionQueueForUnstoredObjects.Count)
+                    {
+                        break;
+                    }
                     continue;
                 }
+                failedInARow = 0;
                 StoreDirectly(syncObject);
             }
         }
