@@ -67,7 +67,7 @@ namespace Meldanix.Disconnected.Core.Sync
     /// <summary>
     /// Possible sync results
     /// </summary>
-    public enum SyncResult { Success, Failure }
+    public enum SyncResult { Success, Failure, PartialSuccess }
 }
 
 namespace Meldanix.Disconnected.Core.Sync

@@ -70,13 +70,17 @@ namespace Meldanix.Disconnected.Core.Sync
         public static SynchronizationResult Combine(IEnumerable<SynchronizationResult> results)
         {
             // The result starts as Failure and becomes Success only when every input is Success.
-            // Any mix gives Failure, never PartialSuccess. An empty sequence gives Success with no
-            // messages. The sequence is enumerated twice.
+            // A mix where some input is Success or PartialSuccess gives PartialSuccess. An empty sequence gives Success with no
+            // messages. The sequence is enumerated more than once.
             SynchronizationResult combinedResult = new SynchronizationResult(SyncResult.Failure);
 
             if (results.All(sr => sr.Result == SyncResult.Success))
             {
                 combinedResult.Result = SyncResult.Success;
+            }
+            else if (results.Any(sr => sr.Result == SyncResult.Success || sr.Result == SyncResult.PartialSuccess))
+            {
+                combinedResult.Result = SyncResult.PartialSuccess;
             }
 
             foreach (SynchronizationResult result in results)
