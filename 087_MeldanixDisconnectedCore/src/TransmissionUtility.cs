@@ -15,20 +15,20 @@ namespace Meldanix.Disconnected.Core
 
         /// <summary>
         /// Determines whether the specified disconnected object has a stream id property
-        /// whose value is empty.
+        /// whose value is not empty.
         /// </summary>
         /// <param name="disconnectedObject">The disconnected object.</param>
         /// <returns>
-        /// <c>true</c> if the specified disconnected object has an empty stream id; otherwise, <c>false</c>.
+        /// <c>true</c> if the specified disconnected object has a non-empty stream id; otherwise, <c>false</c>.
         /// </returns>
         public static bool HasStreamId( this DisconnectedObject disconnectedObject )
         {
             if (disconnectedObject == null)
                 return false;
 
-            // Returns true only when the property exists and holds Guid.Empty. An object without
-            // the property, or with a non-empty id, gives false.
-            return disconnectedObject.ContainsProperty( PROPERTY_STREAMID ) && disconnectedObject.GetValue<Guid>( PROPERTY_STREAMID ) == Guid.Empty;
+            // Returns true only when the property exists and holds a non-empty id. An object without
+            // the property, or with Guid.Empty, gives false.
+            return disconnectedObject.ContainsProperty( PROPERTY_STREAMID ) && disconnectedObject.GetValue<Guid>( PROPERTY_STREAMID ) != Guid.Empty;
         }
 
         /// <summary>
