@@ -346,7 +346,7 @@ namespace Meldanix.Disconnected.Core.UnityForms
                 case DocumentProperty.FileDate:
                     if (_document != null)
                     {
-                        value = _document.DateStored.ToShortTimeString();
+                        value = _document.DateStored.ToSafeShortDateString();
                     }
                     break;
                 case DocumentProperty.ID:
