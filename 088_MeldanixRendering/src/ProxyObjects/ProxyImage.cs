@@ -520,6 +520,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void SetRasterOp(GDIRasterOpCode rasterOP)
         {
+            _roperation = rasterOP;
             IssueProxyCommand(Command.SetRasterOperation, (props) =>
             {
                 props.RasterOperation = rasterOP;
