@@ -38,6 +38,7 @@ namespace Meldanix.Rendering.ProxyObjects
 			}, delegate(PDFProperties props)
 			{
 				fonts.AddRange(props.Fonts);
+				success = true;
 			});
 			return success;
 		}
@@ -65,7 +66,7 @@ namespace Meldanix.Rendering.ProxyObjects
 				props.OutputFile = outputFile;
 			}, null);
 			// Disposing the returned stream deletes the temporary output file.
-			return new FileStream(outputFile, FileMode.Create, FileAccess.ReadWrite, FileShare.Read, 4096, FileOptions.DeleteOnClose);
+			return new FileStream(outputFile, FileMode.Open, FileAccess.ReadWrite, FileShare.Read, 4096, FileOptions.DeleteOnClose);
 		}
 
 		public Stream ConvertXPSToPDF(string XPSFilename)
@@ -129,7 +130,14 @@ namespace Meldanix.Rendering.ProxyObjects
 			{
 				result = props.IsCommandSuccessful;
 			});
-			output = new FileStream(outputFile, FileMode.Create, FileAccess.ReadWrite, FileShare.Read, 4096, FileOptions.DeleteOnClose);
+			// The worker writes the output file only when processing succeeds.
+			if (result)
+			{
+				using (FileStream processedFile = new FileStream(outputFile, FileMode.Open, FileAccess.ReadWrite, FileShare.Read, 4096, FileOptions.DeleteOnClose))
+				{
+					processedFile.CopyTo(output);
+				}
+			}
 			return result;
 		}
 
