@@ -63,7 +63,17 @@ namespace Meldanix.Web.ManagementConsole
 			{
 				// The schema file is re-read on every OK click, so keys added on disk while the
 				// dialog is open are also caught.
-				if (DoesKeyExist(txtName.Text))
+				bool keyExists;
+				try
+				{
+					keyExists = DoesKeyExist(txtName.Text);
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					return;
+				}
+				if (keyExists)
 				{
 					MessageBox.Show((Strings.GetString("STR_RC_KEY_ALREADY_EXISTS", new object[] { txtName.Text })), (Localize.GetString("STR_RC_DUPLICATE_KEYS")),
 						MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -94,9 +104,8 @@ namespace Meldanix.Web.ManagementConsole
 			try
 			{
 				// Any failure here, whether a missing file, unreadable XML or a particle that is
-				// not xs:all, is swallowed by the empty catch, so the method returns false and the
-				// key counts as new.
-				using ( FileStream fsAdmin = new FileStream(_schemaPath, FileMode.Open) )
+				// not xs:all, is passed on to the caller.
+				using ( FileStream fsAdmin = new FileStream(_schemaPath, FileMode.Open, FileAccess.Read) )
 				{
 					schema = XmlSchema.Read(fsAdmin, null);
 				}
@@ -117,7 +126,7 @@ namespace Meldanix.Web.ManagementConsole
 							foreach (XmlSchemaObject curElement in child.Items)
 							{
 								// Every child of xs:all is taken to be an element. Any other item
-								// throws and ends the search with no match reported.
+								// throws and ends the search, and the error reaches the caller.
 								XmlSchemaElement elem = (XmlSchemaElement)curElement;
 								// see if key already exists
 								if (String.Compare(elem.Name, keyName, StringComparison.CurrentCulture) == 0)
@@ -131,7 +140,9 @@ namespace Meldanix.Web.ManagementConsole
 				}
 			}
 			catch	// error opening file
-			{}
+			{
+				throw;
+			}
 
 			return isInAdmin;
 		}
