@@ -1058,9 +1058,14 @@ namespace Meldanix.Web.ManagementConsole
             for (int i = 0, length = found.Length; i < length; i++)
             {
                 Control control = found[i];
-                // The same protected datasource name can exist on several sub-tabs. The immediate
-                // parent's name picks the one for the requested tab.
-                if (String.Compare(control.Parent.Name, tabName, StringComparison.CurrentCultureIgnoreCase) == 0)
+                // The same protected datasource name can exist on several sub-tabs. The enclosing
+                // tab page's name picks the one for the requested tab.
+                Control owner = control.Parent;
+                while (null != owner && !(owner is TabPage))
+                {
+                    owner = owner.Parent;
+                }
+                if (null != owner && String.Compare(owner.Name, tabName, StringComparison.CurrentCultureIgnoreCase) == 0)
                 {
                     if (control is ComboBox)
                     {
@@ -2617,14 +2622,20 @@ namespace Meldanix.Web.ManagementConsole
                                 // The live file is decrypted only so the export is written in
                                 // plain form. Both the live file and the export are then encrypted
                                 // again for ticked sections.
-                                this.DecryptCustomSections(this._xmleditor.WebConfigPath);
-                                this._xmleditor.SaveChanges(saveFileDialog.FileName, this.tabControl);
-                                this.TrimAppServerUrl();
-                                this.EncryptCustomSections(this._xmleditor.WebConfigPath);
+                                try
+                                {
+                                    this.DecryptCustomSections(this._xmleditor.WebConfigPath);
+                                    this._xmleditor.SaveChanges(saveFileDialog.FileName, this.tabControl);
+                                    this.TrimAppServerUrl();
+                                }
+                                finally
+                                {
+                                    this.EncryptCustomSections(this._xmleditor.WebConfigPath);
+                                    this._updatingValue = false;
+                                }
                                 this.EncryptCustomSections(saveFileDialog.FileName);
 
                                 this._modified = existingModified;
-                                this._updatingValue = false;
 
                                 if (!this._modified)
                                 {
@@ -2757,7 +2768,9 @@ namespace Meldanix.Web.ManagementConsole
                     if (valid)
                     {
                         Cursor.Current = Cursors.WaitCursor;
+                        this.DecryptCustomSections(this._xmleditor.WebConfigPath);
                         this._xmleditor.SaveChanges(this._xmleditor.WebConfigPath, this.tabControl);
+                        this.EncryptCustomSections(this._xmleditor.WebConfigPath);
                         Cursor.Current = Cursors.Default;
                     }
                     else
@@ -2985,8 +2998,8 @@ namespace Meldanix.Web.ManagementConsole
                         // The IIS work runs on a background thread while the modal progress dialog
                         // keeps the UI responsive. The dialog's result reports whether the copy
                         // succeeded.
-                        worker.RunWorkerAsync(IISWorkData);
                         this._progressDialog = new CopyAppProgress();
+                        worker.RunWorkerAsync(IISWorkData);
 
                         DialogResult workResult = this._progressDialog.ShowDialog();
 
@@ -3096,9 +3109,9 @@ namespace Meldanix.Web.ManagementConsole
             }
             catch (Exception ex)
             {
-                // Marks failure on the dialog before the worker ends. DuplicationWorkCompleted
-                // then keeps Cancel instead of setting OK.
-                this._progressDialog.DialogResult = DialogResult.Cancel;
+                // Marks the work as failed. DuplicationWorkCompleted then leaves the dialog
+                // cancelled instead of setting OK.
+                e.Cancel = true;
                 ErrorViewerWriter.Write(ex);
                 MessageBox.Show(Localize.GetString("STR_RC_ERRORDUPLICATINGAPP"),
                     Localize.GetString("STR_RC_ERROR"),
@@ -3126,7 +3139,7 @@ namespace Meldanix.Web.ManagementConsole
         {
             // Only a run that did not fail becomes OK, which makes ShowDialog return OK and the
             // new application open.
-            if (this._progressDialog.DialogResult != DialogResult.Cancel)
+            if (!e.Cancelled && null == e.Error)
             {
                 this._progressDialog.DialogResult = DialogResult.OK;
             }
