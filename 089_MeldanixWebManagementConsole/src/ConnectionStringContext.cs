@@ -131,6 +131,7 @@ namespace Meldanix.Web.ManagementConsole
             // which is what resets the Oracle layout shift; selectedProvider is cleared in
             // createApplicationServerTab so it matches those positions.
             ContextTabControl.TabPages.Clear();
+            selectedDataSourceIndex = -1;
             ContextTabControl.TabPages.Add(createApplicationServerTab());
             ContextTabControl.TabPages.Add(createContentComposerTab());
         }
@@ -1237,8 +1238,8 @@ namespace Meldanix.Web.ManagementConsole
             {
                 bool bSaveFail = false;
                 // The content composer section is saved only if the connection strings saved
-                // first. isDirty is cleared even when saving fails, so closing afterwards does not
-                // warn.
+                // first. isDirty is cleared only when saving succeeds, so closing after a failure
+                // still warns.
                 if (!manager.SaveToFile(bEncryptSection))
                 {
                     bSaveFail = true;
@@ -1254,7 +1255,10 @@ namespace Meldanix.Web.ManagementConsole
                 }
 
                 getDataSources();
-                isDirty = false;
+                if (!bSaveFail)
+                {
+                    isDirty = false;
+                }
             }
         }
 
@@ -1344,11 +1348,16 @@ namespace Meldanix.Web.ManagementConsole
                     try
                     {
                         // The manager is replaced before configPath, and only if construction
-                        // succeeds, so a config error leaves the current file loaded. The isDirty
-                        // flag is not checked or reset here.
+                        // succeeds, so a config error leaves the current file loaded. Unsaved
+                        // changes are offered for saving first, and the flag is reset after loading.
+                        if (!CloseForm())
+                        {
+                            return;
+                        }
                         manager = new OnbaseConnectionStringManager(fileName);
                         configPath = fileName;
                         reload();
+                        isDirty = false;
 
                     }
                     catch (ConfigurationErrorsException ex)
