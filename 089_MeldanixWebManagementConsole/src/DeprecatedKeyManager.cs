@@ -102,11 +102,13 @@ namespace Meldanix.Web.ManagementConsole
         }
 
         /// <summary>
-        /// Keys must be unique within the section; the same key listed for two types collides here.
+        /// Each key and type pair must be unique within the section; the same key may be listed for
+        /// several types.
         /// </summary>
         protected override object GetElementKey(ConfigurationElement element)
         {
-            return ((DeprecatedElement)element).Key;
+            DeprecatedElement de = (DeprecatedElement)element;
+            return System.Tuple.Create(de.Key, de.Type);
         }
     }
 
