@@ -29,6 +29,7 @@ namespace Meldanix.Web.ManagementConsole
         int _selectedIndex = 0;
         bool _ignoreSelectedIndexChanged = false;
         NavPanelContexts _navPanelContexts = null;
+        bool _updateFailed = false;
 
         private IContainer components = null;
 
@@ -156,6 +157,10 @@ namespace Meldanix.Web.ManagementConsole
             {
                 // The cast drops any fraction. Only whole numbers are written as displayOrder.
                 UpdateContext(contextToSave, name, displayName, (int)sboxOrder.Value);
+                if (_updateFailed)
+                {
+                    return false;
+                }
                 // The navigation panel is reloaded only after the file has been written, so it
                 // picks up the new values.
                 _navPanelContexts.Reload();
@@ -295,6 +300,7 @@ namespace Meldanix.Web.ManagementConsole
         void UpdateContext(string context, string name, string displayName, int order)
         {
             bool found = false;
+            _updateFailed = false;
             XmlDocument xmlDocument = new XmlDocument();
 
             try
@@ -373,6 +379,7 @@ namespace Meldanix.Web.ManagementConsole
             }
             catch
             {
+                _updateFailed = true;
                 MessageBox.Show(Localize.GetString("STR_RC_ERROR_EDITING_NAVPANEL_SECTION"), Localize.GetString("STR_RC_ERROR"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
