@@ -115,7 +115,14 @@ namespace Meldanix.Web.ManagementConsole
             if (valid && (!confirm || Utility.ConfirmSave(this, name)))
             {
                 //Update context in nav panel
-                UpdateControlBar(contextToSave, name, displayName, path);
+                try
+                {
+                    UpdateControlBar(contextToSave, name, displayName, path);
+                }
+                catch
+                {
+                    return false;
+                }
                 // The nav panel is reloaded so it picks up the new values in the configuration
                 // file.
                 _navPanelContexts.Reload();
@@ -348,6 +355,7 @@ namespace Meldanix.Web.ManagementConsole
             {
                 MessageBox.Show(Localize.GetString("STR_RC_ERROR_EDITING_NAVPANEL_SECTION"),
                     Localize.GetString("STR_RC_ERROR"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                throw;
             }
         }
 
