@@ -280,10 +280,16 @@ namespace Meldanix.Web.ManagementConsole.Identity_Provider
                 DialogResult dResult = Utility.ConfirmUnsavedChanges(this, Localize.GetString("STR_RC_SAVE_CHANGES_BEFORE_CLOSING"));
                 if (dResult == DialogResult.Yes)
                 {
+                    bool showConfirm = _showConfirm;
                     _showConfirm = false; //don't show save dialog
-                    // A save that fails validation or writing does not cancel the close, so those
-                    // edits are lost when the form closes.
+                    // A save that fails validation or writing leaves the form modified, so the
+                    // close is cancelled and the edits are kept.
                     SaveConfiguration();
+                    if (_modified)
+                    {
+                        _showConfirm = showConfirm;
+                        e.Cancel = true;
+                    }
                 }
                 else if (dResult == DialogResult.Cancel)
                 {
@@ -950,8 +956,13 @@ namespace Meldanix.Web.ManagementConsole.Identity_Provider
         {
             if (urlList.SelectedIndex > -1)
             {
-                // Only the list box entry is removed; the population's CallbackURLs collection is
-                // not changed here.
+                // The URL is removed from both the population and the list box, so the two stay
+                // in step.
+                IdpUserPopulation pop = populationList.SelectedItem as IdpUserPopulation ?? _newUserPop;
+                if (pop != null)
+                {
+                    pop.CallbackURLs.Remove((string)urlList.SelectedItem);
+                }
                 urlList.Items.RemoveAt(urlList.SelectedIndex);
                 EnableSave(true);
                 if (urlList.Items.Count == 0)
@@ -1374,11 +1385,9 @@ namespace Meldanix.Web.ManagementConsole.Identity_Provider
                 if (pop.Provider == IdpUserPopulation.ProviderMethodType.WsFederation &&
                     pop.MetadataURL.Length > 0)
                 {
-                    // new Uri throws on a relative or malformed address; the exception is not
-                    // caught here or in SaveConfiguration, which calls validation outside its try
-                    // block.
-                    Uri url = new Uri(pop.MetadataURL);
-                    if (url.IsUnc || url.IsFile)
+                    // A relative or malformed address is reported as an invalid metadata URL.
+                    Uri url;
+                    if (!Uri.TryCreate(pop.MetadataURL, UriKind.Absolute, out url) || url.IsUnc || url.IsFile)
                     {
                         MessageBox.Show(Localize.GetString("STR_RC_INVALID_METADATA_URL"), Localize.GetString("STR_RC_VALIDATIONERROR"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return false;
@@ -1465,9 +1474,9 @@ namespace Meldanix.Web.ManagementConsole.Identity_Provider
             {
                 // The pending population is added to the tenant's collection here, before
                 // validation; if validation then fails, it stays attached, and a second save
-                // attempt adds it again.
+                // attempt does not add it again.
                 IdpTenant tenant = tenantsList.SelectedItem as IdpTenant ?? _newTenant;
-                if (tenant != null)
+                if (tenant != null && !tenant.Populations.Contains(_newUserPop))
                 {
                     tenant.Populations.Add(_newUserPop);
                 }
