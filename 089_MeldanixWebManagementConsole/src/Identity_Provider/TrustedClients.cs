@@ -15,6 +15,7 @@ namespace Meldanix.Web.ManagementConsole.Identity_Provider
         string _appServerConfigPath = string.Empty;
         private bool _showConfirm = true;
         private bool _modified = false;
+        private bool _saveFailed = false;
         
         private Certificate _newTrustedClient = null;
 
@@ -79,8 +80,14 @@ namespace Meldanix.Web.ManagementConsole.Identity_Provider
                 if (result == DialogResult.Yes)
                 {
                     //The user needs to save the changes before closing the form
+                    bool showConfirm = _showConfirm;
                     _showConfirm = false;
                     SaveCertificateConfiguration();
+                    if (_modified)
+                    {
+                        _showConfirm = showConfirm;
+                        e.Cancel = true;
+                    }
                 }
                 else if (result == DialogResult.Cancel)
                 {
@@ -355,6 +362,10 @@ namespace Meldanix.Web.ManagementConsole.Identity_Provider
                 }
 
                 SaveAppServerConfiguration(trustedClientToSave);
+                if (_saveFailed)
+                {
+                    return;
+                }
                 //then refresh
                 Refresh();
                 // Reselecting an item in Refresh keeps the modified flag set, because it was true
@@ -365,6 +376,7 @@ namespace Meldanix.Web.ManagementConsole.Identity_Provider
 
         void SaveAppServerConfiguration(List<Certificate> trustedClientsToSave)
         {
+            _saveFailed = false;
             XmlDocument xdoc = new XmlDocument();
             try
             {
@@ -406,6 +418,7 @@ namespace Meldanix.Web.ManagementConsole.Identity_Provider
             }
             catch (Exception ex)
             {
+                _saveFailed = true;
                 ErrorViewerWriter.Write(ex, null, Microsoft.Extensions.Logging.LogLevel.Error);
                 MessageBox.Show(Localize.GetString("STR_RC_CONFIG_SAVE_ERROR"), Localize.GetString("STR_RC_UNABLE_TO_SAVE_CONFIG"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
