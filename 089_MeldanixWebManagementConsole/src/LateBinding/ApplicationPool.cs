@@ -100,11 +100,11 @@ namespace Meldanix.Web.ManagementConsole.LateBinding
         {
             get
             {
-                return GetProperty<bool>("PingingEnabled");
+                return ProcessModel.PingingEnabled;
             }
             set
             {
-                SetProperty("PingingEnabled", value);
+                ProcessModel.PingingEnabled = value;
             }
         }
 
@@ -118,11 +118,11 @@ namespace Meldanix.Web.ManagementConsole.LateBinding
         {
             get
             {
-                return GetProperty<bool>("RapidFailProtection");
+                return Failure.RapidFailProtection;
             }
             set
             {
-                SetProperty("RapidFailProtection", value);
+                Failure.RapidFailProtection = value;
             }
         }
 
