@@ -28,8 +28,8 @@ namespace Meldanix.Web.ManagementConsole.LateBinding
         {
             get
             {
-                // Looks up a property named "this" on the library type, not "Item".
-                PropertyInfo propertyInfo = _lateBoundType.GetProperty("this");
+                // Looks up the string indexer, which reflection names "Item".
+                PropertyInfo propertyInfo = _lateBoundType.GetProperty("Item", new Type[] { typeof(string) });
                 // The value is read through reflection using the key as the single index.
                 return propertyInfo.GetValue(_lateBoundObject,
                     BindingFlags.GetProperty | BindingFlags.GetField | BindingFlags.NonPublic,
@@ -39,7 +39,7 @@ namespace Meldanix.Web.ManagementConsole.LateBinding
             {
                 // Nothing is committed here, unlike SetProperty, so the caller has to call
                 // CommitChanges.
-                PropertyInfo propertyInfo = _lateBoundType.GetProperty("this");
+                PropertyInfo propertyInfo = _lateBoundType.GetProperty("Item", new Type[] { typeof(string) });
                 propertyInfo.SetValue(_lateBoundObject, value, new object[] { key });
             }
         }
