@@ -39,9 +39,9 @@ namespace Meldanix.Web.ManagementConsole.LateBinding
 
         public void Add(ConfigurationElement element)
         {
-            // The wrapper itself is passed, not its LateBoundObject, so the library receives this
-            // class's object.
-            InvokeMethod("Add", new Object[] { element }, true);
+            // The wrapped LateBoundObject is passed, so the library receives its own
+            // object.
+            InvokeMethod("Add", new Object[] { element.LateBoundObject }, true);
         }
 
         public void Clear()
