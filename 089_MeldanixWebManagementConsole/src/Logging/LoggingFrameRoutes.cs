@@ -330,12 +330,15 @@ namespace Meldanix.Web.ManagementConsole.Logging
             {
                 if( Keys.Delete == e.KeyCode )
                 {
-                    // SelectedItems reflects removals as they happen; this handler does not update
-                    // the error set.
+                    // SelectedItems reflects removals as they happen; the error set is pruned
+                    // afterwards.
                     foreach( ListViewItem lvi in Routes.SelectedItems )
                     {
                         lvi.Remove();
                     }
+                    RebuildRouteErrorNames();
+                    IndicateRoutesWithErrors();
+                    SaveButtonEnabled?.Invoke();
                 }
             };
 
