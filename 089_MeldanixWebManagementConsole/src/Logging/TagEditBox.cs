@@ -15,9 +15,9 @@ namespace Meldanix.Web.ManagementConsole.Logging
     /// </summary>
     public class TagEditBox : UserControl
     {
-        private AutoCompleteStringCollection _autoComplete;
+        private AutoCompleteStringCollection _autoComplete = new AutoCompleteStringCollection();
 
-        private string[] _originalAutoCompleteItems;
+        private string[] _originalAutoCompleteItems = new string[0];
 
         /// <summary>
         /// Return or Space ends a tag, so a tag can never hold a space.
@@ -134,7 +134,14 @@ namespace Meldanix.Web.ManagementConsole.Logging
 
             set
             {
-                Task.Run(() => AddTagsFromList(value));
+                if (IsHandleCreated)
+                {
+                    Task.Run(() => AddTagsFromList(value));
+                }
+                else
+                {
+                    AddTagsFromList(value);
+                }
             }
         }
 
@@ -180,7 +187,7 @@ namespace Meldanix.Web.ManagementConsole.Logging
         {
             _text = string.Empty;
             _textValid = true;
-            Invoke(new MethodInvoker(() =>
+            MethodInvoker update = () =>
             {
                 flowLayoutPanel1.SuspendLayout();
                 ResetAutoComplete();
@@ -210,7 +217,15 @@ namespace Meldanix.Web.ManagementConsole.Logging
                     }
                 }
                 flowLayoutPanel1.ResumeLayout();
-            }));
+            };
+            if (InvokeRequired)
+            {
+                Invoke(update);
+            }
+            else
+            {
+                update();
+            }
         }
 
         private HashSet<string> CSVStringToHashSet(string text)
