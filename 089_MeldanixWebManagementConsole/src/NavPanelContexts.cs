@@ -174,6 +174,10 @@ namespace Meldanix.Web.ManagementConsole
 				if (result == DialogResult.Yes)
 				{
 					SaveNavPanel();
+					if (_modified || (_filePath != _xmleditor.WebConfigPath && !_saved && modifiedValues.Count > 0))
+					{
+						e.Cancel = true; //the save failed, so keep the window open with its changes
+					}
 				}
 				else if (result == DialogResult.Cancel)
 				{
