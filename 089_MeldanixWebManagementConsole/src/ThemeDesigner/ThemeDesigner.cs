@@ -519,9 +519,9 @@ namespace Meldanix.Web.ManagementConsole.ThemeDesigner
             bool duplicateFound = false;
             foreach (ThemeDropDownItem item in cbTheme.Items)
             {
-                // The selected item is skipped so a theme can be saved under its own name. The
-                // name match is case-sensitive and applies only within the same template type.
-                if (item != cbTheme.SelectedItem && item.ThemeName.Equals(name) && item.TemplateType == this._template)
+                // The tracked theme's entry is skipped so a theme can be saved under its own name.
+                // The name match is case-sensitive and applies only within the same template type.
+                if (!item.Equals(selectedTheme) && item.ThemeName.Equals(name) && item.TemplateType == this._template)
                 {
                     duplicateFound = true;
                     break;
@@ -608,16 +608,23 @@ namespace Meldanix.Web.ManagementConsole.ThemeDesigner
         /// <param name="path">Path of the saved theme file</param>
         private void UpdateSavedTheme(string name, TemplateType template, string path)
         {
-            // The existing dropdown item is mutated in place. It must be the item currently
-            // selected in `cbTheme`, because that index is removed next.
+            // The tracked theme's entry is found by value, so it is removed before the theme
+            // changes. The combo box may show another entry, picked in the dropdown.
+            object shownItem = cbTheme.SelectedIndex == cbTheme.Items.IndexOf(selectedTheme) ? null : cbTheme.SelectedItem;
+            cbTheme.Items.Remove(selectedTheme);
             selectedTheme.ThemeName = name;
             selectedTheme.TemplateType = template;
             selectedTheme.Path = path;
 
-            // The item is removed and re-added so the sorted combo box re-sorts it and shows the
-            // new name. `SelectTheme` re-adds it because it is no longer contained.
-            cbTheme.Items.RemoveAt(cbTheme.SelectedIndex);
+            // The item is re-added so the sorted combo box re-sorts it and shows the new name.
+            // `SelectTheme` re-adds it because it is no longer contained.
             SelectTheme(selectedTheme);
+            if (shownItem != null)
+            {
+                cbTheme.SelectedIndexChanged -= new EventHandler(cbTheme_SelectedIndexChanged);
+                cbTheme.SelectedItem = shownItem;
+                cbTheme.SelectedIndexChanged += new EventHandler(cbTheme_SelectedIndexChanged);
+            }
 
             // A saved theme has a file, so its template is fixed and Duplicate becomes available.
             radioControlTemplate.Enabled = false;
