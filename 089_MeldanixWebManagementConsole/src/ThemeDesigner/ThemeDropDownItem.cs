@@ -155,9 +155,14 @@ namespace Meldanix.Web.ManagementConsole.ThemeDesigner
         /// </returns>
         public override int GetHashCode()
         {
-            // Uses the reference hash, so two items that Equals treats as equal usually hash
-            // differently; hashed collections will not find an equal but distinct item.
-            return base.GetHashCode();
+            // Combines the same fields, with the same case rules, that Equals compares.
+            unchecked
+            {
+                int hash = this.ThemeName == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.ThemeName);
+                hash = (hash * 397) ^ (this.Path == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.Path));
+                hash = (hash * 397) ^ this.TemplateType.GetHashCode();
+                return hash;
+            }
         }
     }
 
