@@ -160,6 +160,10 @@ namespace Meldanix.Web.ManagementConsole.ThemeDesigner
                             currentTheme.TemplateType = TemplateType.DatasourceTemplate;
                             hasType = true;
                         }
+                        else if (line.Equals("}"))
+                        {
+                            currentThemePartGroup = null;
+                        }
                         else if (!string.IsNullOrEmpty(line)
                             && !line.Equals("{")
                             && !line.Equals("}")
