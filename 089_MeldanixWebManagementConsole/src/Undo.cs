@@ -329,9 +329,9 @@ namespace Meldanix.Web.ManagementConsole
                     {
                         modifiedKey.LastKeyOldVal = sessex.Attributes.GetNamedItem("timeout").Value;
                         
-                        // These three branches call Add directly instead of AddToList, so a
-                        // repeated event for the same control is not collapsed.
-                        this.Add(modifiedKey);
+                        // These three branches use AddToList, so a repeated event for the same
+                        // control is collapsed.
+                        AddToList(modifiedKey);
                     }
                 }
                 else if (keyname.Equals("NotAppSettingsMaxRequestLength"))
@@ -342,7 +342,7 @@ namespace Meldanix.Web.ManagementConsole
                     {
                         modifiedKey.LastKeyOldVal = maxrequestex.Attributes.GetNamedItem("maxRequestLength").Value;
                         
-                        this.Add(modifiedKey);
+                        AddToList(modifiedKey);
                     }
                 }
                 else if (keyname.Equals("NotAppSettingsExecutionTimeout"))
@@ -353,7 +353,7 @@ namespace Meldanix.Web.ManagementConsole
                     {
                         modifiedKey.LastKeyOldVal = execex.Attributes.GetNamedItem("executionTimeout").Value;
                         
-                        this.Add(modifiedKey);
+                        AddToList(modifiedKey);
                     }
                 }
                 else if (keyname.Equals("NotAppSettingsMaxAllowedContentLength"))
