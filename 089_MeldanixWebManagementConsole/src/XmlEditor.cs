@@ -119,7 +119,7 @@ namespace Meldanix.Web.ManagementConsole
 
                 if (keyAtt != null)
                 {
-                    keyAtt.InnerXml = value;
+                    keyAtt.Value = value;
                 }
                 else
                 {
@@ -141,9 +141,9 @@ namespace Meldanix.Web.ManagementConsole
                     appSettings.AppendChild(cloneNode);
                 }
                 wamConsoleDoc.Save(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
-                // Updates the in-memory settings too, so reads later in this run see the new value
-                // without a restart.
-                ConfigurationManager.AppSettings.Set(key, value);
+                // Reloads the in-memory settings from the saved file, so reads later in this run see
+                // the new value without a restart.
+                ConfigurationManager.RefreshSection("appSettings");
             }
             catch (Exception ex)
             {
@@ -1323,10 +1323,9 @@ namespace Meldanix.Web.ManagementConsole
             {
                 try
                 {
-                    // InnerXml parses the value as markup, so text such as "a<b" raises
-                    // XmlException. The catch reports it per key and lets the rest of the save
-                    // continue.
-                    keyAtt.InnerXml = value;
+                    // The value is stored as plain text. The catch reports any failure per key
+                    // and lets the rest of the save continue.
+                    keyAtt.Value = value;
                 }
                 catch (XmlException ex)
                 {
@@ -1826,7 +1825,7 @@ namespace Meldanix.Web.ManagementConsole
                     // added.
                     if (fedConfigNode.Attributes["issuer"] != null)
                     {
-                        fedConfigNode.Attributes["issuer"].InnerXml = issuerTextBox.Text;
+                        fedConfigNode.Attributes["issuer"].Value = issuerTextBox.Text;
                     }
 
                     controlColl = tabControl.Controls.Find("NotAppSettingsWSFederationRealm", true);
@@ -1835,7 +1834,7 @@ namespace Meldanix.Web.ManagementConsole
                         var realmTextBox = (TextBox)controlColl[0];
                         if (fedConfigNode.Attributes["realm"] != null)
                         {
-                            fedConfigNode.Attributes["realm"].InnerXml = realmTextBox.Text;
+                            fedConfigNode.Attributes["realm"].Value = realmTextBox.Text;
                         }
                     }
                 }
@@ -1850,7 +1849,7 @@ namespace Meldanix.Web.ManagementConsole
                     // the access throws and the identity-services save is reported as failed.
                     if (certRefNode.Attributes["x509FindType"] != null)
                     {
-                        certRefNode.Attributes["x509FindType"].InnerXml = findTypeTextBox.Text;
+                        certRefNode.Attributes["x509FindType"].Value = findTypeTextBox.Text;
                     }
 
                     controlColl = tabControl.Controls.Find("NotAppSettingsWebServerCertificateReferenceFindValue", true);
@@ -1859,7 +1858,7 @@ namespace Meldanix.Web.ManagementConsole
                         var findValueTextBox = (TextBox)controlColl[0];
                         if (certRefNode.Attributes["findValue"] != null)
                         {
-                            certRefNode.Attributes["findValue"].InnerXml = findValueTextBox.Text;
+                            certRefNode.Attributes["findValue"].Value = findValueTextBox.Text;
                         }
                     }
 
@@ -1869,7 +1868,7 @@ namespace Meldanix.Web.ManagementConsole
                         var storeLocationTextBox = (TextBox)controlColl[0];
                         if (certRefNode.Attributes["storeLocation"] != null)
                         {
-                            certRefNode.Attributes["storeLocation"].InnerXml = storeLocationTextBox.Text;
+                            certRefNode.Attributes["storeLocation"].Value = storeLocationTextBox.Text;
                         }
                     }
 
@@ -1879,7 +1878,7 @@ namespace Meldanix.Web.ManagementConsole
                         var storeNameTextBox = (TextBox)controlColl[0];
                         if (certRefNode.Attributes["storeName"] != null)
                         {
-                            certRefNode.Attributes["storeName"].InnerXml = storeNameTextBox.Text;
+                            certRefNode.Attributes["storeName"].Value = storeNameTextBox.Text;
                         }
                     }
                 }
@@ -1924,7 +1923,7 @@ namespace Meldanix.Web.ManagementConsole
 
                     if (audienceUrisNode.Attributes["value"] != null)
                     {
-                        audienceUrisNode.Attributes["value"].InnerXml = webServerURITextBox.Text;
+                        audienceUrisNode.Attributes["value"].Value = webServerURITextBox.Text;
                     }
                 }
 
@@ -1935,7 +1934,7 @@ namespace Meldanix.Web.ManagementConsole
                     XmlNode trustedIssuerNode = doc.SelectSingleNode("configuration/system.identityModel/identityConfiguration/securityTokenHandlers/securityTokenHandlerConfiguration/issuerNameRegistry/trustedIssuers/add");
                     if (trustedIssuerNode.Attributes["thumbprint"] != null)
                     {
-                        trustedIssuerNode.Attributes["thumbprint"].InnerXml = thumbprintTextBox.Text;
+                        trustedIssuerNode.Attributes["thumbprint"].Value = thumbprintTextBox.Text;
                     }
 
                     controlColl = tabControl.Controls.Find("NotAppSettingsTrustedIssuersName", true);
@@ -1944,7 +1943,7 @@ namespace Meldanix.Web.ManagementConsole
                         var nameTextBox = (TextBox)controlColl[0];
                         if (trustedIssuerNode.Attributes["name"] != null)
                         {
-                            trustedIssuerNode.Attributes["name"].InnerXml = nameTextBox.Text;
+                            trustedIssuerNode.Attributes["name"].Value = nameTextBox.Text;
                         }
                     }
                 }
@@ -1976,7 +1975,7 @@ namespace Meldanix.Web.ManagementConsole
                             XmlAttribute attribute = node.Attributes["requestValidationMode"];
                             if (attribute != null)
                             {
-                                attribute.InnerXml = validationTextBox.Text;
+                                attribute.Value = validationTextBox.Text;
                             }
                             break;
                         }
@@ -2153,7 +2152,7 @@ namespace Meldanix.Web.ManagementConsole
                                     urlTextBox.Text = urlTextBox.Text + "/Service.rem";
                                 }
                             }
-                            attribute.InnerXml = urlTextBox.Text;
+                            attribute.Value = urlTextBox.Text;
                             created = true;
                             break;
                         }
@@ -2211,7 +2210,7 @@ namespace Meldanix.Web.ManagementConsole
                                     XmlAttribute attribute = child.Attributes["ServicePath"];
                                     // Only the first add under ServiceLocations is updated. It
                                     // must carry a ServicePath attribute, or the save fails.
-                                    attribute.InnerXml = urlTextBox.Text;
+                                    attribute.Value = urlTextBox.Text;
                                     break;
                                 }
                             }
@@ -2251,7 +2250,7 @@ namespace Meldanix.Web.ManagementConsole
                                 if (String.Compare(child.Name, "add", StringComparison.OrdinalIgnoreCase) == 0)
                                 {
                                     XmlAttribute attribute = child.Attributes["DataSource"];
-                                    attribute.InnerXml = dataSourceTextbox.Text;
+                                    attribute.Value = dataSourceTextbox.Text;
                                     break;
                                 }
                             }
@@ -2662,14 +2661,13 @@ namespace Meldanix.Web.ManagementConsole
                         newChild.Attributes.Append(newValue);
 
                         diagNodes = doc.GetElementsByTagName("system.diagnostics");
-                        nodes = diagNodes[0].ChildNodes;
+                        XmlNode switchesNode = diagNodes[0].SelectSingleNode("switches");
 
-                        // The meldanixTracing entry is appended to the third child of
-                        // system.diagnostics. The node position depends on the order in which the
-                        // export path added whitespace and elements above.
-                        nodes[2].AppendChild(doc.CreateWhitespace("\r\n\t\t\t"));
-                        nodes[2].AppendChild(newChild);
-                        nodes[2].AppendChild(doc.CreateWhitespace("\r\n\t\t"));
+                        // The meldanixTracing entry is appended to the switches element of
+                        // system.diagnostics.
+                        switchesNode.AppendChild(doc.CreateWhitespace("\r\n\t\t\t"));
+                        switchesNode.AppendChild(newChild);
+                        switchesNode.AppendChild(doc.CreateWhitespace("\r\n\t\t"));
                     }
                 }
             }
