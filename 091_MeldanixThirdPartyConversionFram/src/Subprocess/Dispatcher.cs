@@ -147,8 +147,7 @@ namespace Meldanix.ThirdPartyConversionFramework.Subprocess
                         // connect to the pipe
                         bool success = _subProcessConnection.Connect(_mainConnectionTimeout);
                         // If the connection fails, the worker process that was just started is
-                        // left running. The next EnsureConnected call will replace it only if it
-                        // has exited.
+                        // stopped. The next EnsureConnected call will then start a new one.
                         if (!success)
                         {
                             throw new Exception("Could not connect to worker process.");
@@ -169,6 +168,18 @@ namespace Meldanix.ThirdPartyConversionFramework.Subprocess
                 {
                     _logger.LogError($"TPCF Dispatcher Fatal Error. Cannot communicate with worker executable: {_workerExecutableLocation}");
                     _logger.LogError(exception);
+                    try
+                    {
+                        if (_subProcess != null && !_subProcess.HasExited)
+                        {
+                            _subProcess.Kill();
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    _subProcess?.Dispose();
+                    _subProcess = null;
                     throw;
                 }
             }
