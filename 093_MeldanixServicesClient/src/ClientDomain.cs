@@ -154,8 +154,8 @@ namespace Meldanix.Services.Client {
         public static string DoLogin(string username, string password, string domain, bool isComHost, ServiceLocation cfg, EventHandler<ServiceExceptionEventArgs> errorHandler)
         {
             // This calls the private overload, which takes no isComHost; the domain argument is
-            // not passed on, and null goes in its place.
-            ConnectProcessResults results = DoLogin(username, password, null, cfg, errorHandler);
+            // passed on as given.
+            ConnectProcessResults results = DoLogin(username, password, domain, cfg, errorHandler);
             // Null means the login failed, because the private overload turns every exception into
             // null.
             if (results != null)
@@ -219,19 +219,21 @@ namespace Meldanix.Services.Client {
         public static void AddNewServer(string sessionId, string serviceLoc, string userName, string dataSource,
             int processId, bool isComService)
         {
+            // addNewServer disconnects first, then takes the domain semaphore, so it runs before
+            // this process lock is taken.
+            ServiceSession session = addNewServer(sessionId, serviceLoc, userName, dataSource, processId, isComService);
             lock (_currentSessionLock)
             {
-                // addNewServer disconnects first, then takes the domain semaphore, so this process
-                // lock is held while waiting on other processes.
-                CurrentSession = addNewServer(sessionId, serviceLoc, userName, dataSource, processId, isComService);
+                CurrentSession = session;
             }
         }
 
         public static void AddNewServer(string sessionId, ServiceLocation serviceLoc, string userName)
         {
+            ServiceSession session = addNewServiceSession(sessionId, serviceLoc, userName, Process.GetCurrentProcess().Id, false);
             lock (_currentSessionLock)
             {
-                CurrentSession = addNewServiceSession(sessionId, serviceLoc, userName, Process.GetCurrentProcess().Id, false);
+                CurrentSession = session;
             }
         }
 
