@@ -44,8 +44,8 @@ namespace Meldanix.Services.Client
         /// </summary>
         private ProcessState _state;
         /// <summary>
-        /// Only one connection is kept; each inner BeginConnect overwrites it without disposing the
-        /// previous one.
+        /// Only one connection is kept; each inner BeginConnect detaches and disposes the previous
+        /// one before replacing it.
         /// </summary>
         private UnauthenticatedServiceConnection _currentConnection;
         private Boolean _isDisposed;
@@ -231,6 +231,13 @@ namespace Meldanix.Services.Client
         {
             try
             {
+                if (_currentConnection != null)
+                {
+                    _currentConnection.StateChanged -= new EventHandler<ConnectionStatus.StateChangedEventArgs>(_currentConnection_StateChanged);
+                    _currentConnection.ServiceExceptionOccured -= new EventHandler<ServiceExceptionEventArgs>(dsc_ServiceExceptionOccured);
+                    _currentConnection.Dispose();
+                    _currentConnection = null;
+                }
                 // preInitialize is false, so no monitor ping runs here; initialization happens
                 // when the request is enqueued.
                 _currentConnection = ServiceConnectionFactory.CreateUnauthenticatedConnection(serviceClient, false);
@@ -253,14 +260,14 @@ namespace Meldanix.Services.Client
             }
             catch
             {
-                // Any failure during setup is swallowed; the half-built connection is disposed and
-                // null is returned, just as for a cancel.
+                // Any failure during setup disposes the half-built connection and is passed on to
+                // the caller.
                 if (_currentConnection != null)
                 {
                     _currentConnection.Dispose();
                     _currentConnection = null;
                 }
-                return null;
+                throw;
             }
         }
 
