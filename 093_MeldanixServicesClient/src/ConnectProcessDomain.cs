@@ -30,12 +30,17 @@ namespace Meldanix.Services.Client {
             AcquireSessionAsyncResult asr = new AcquireSessionAsyncResult();
             asr.AsyncState = state;
             ServiceSessionCollection sessColl = SessionHandler.GetSessionCollection();
-            // A session already tied to this pid is returned as is, with no callback, and
-            // IsCompleted is left false.
+            // A session already tied to this pid is reused and completed at once.
             ServiceSession sess = sessColl.FindSessionByPid(Process.GetCurrentProcess().Id);
             if (sess != null) {
                 asr.CompletedSynchronously = false;
                 asr.ServiceSession = sess;
+                asr.IsCompleted = true;
+                asr.ConnectResult = new EmptyAsyncResult();
+                ConnectSuccess = true;
+                ClientDomain.SetCurrentServiceSession(sess);
+                if (callback != null)
+                    callback(asr);
             } else {
                 switch (sessColl.Count) {
                     case 0:
@@ -130,7 +135,8 @@ namespace Meldanix.Services.Client {
             // The callback sees this connect process as AsyncState; the original state is put back
             // afterwards.
             cpa.AsyncState = this;
-            asr.Callback(result);
+            if (asr.Callback != null)
+                asr.Callback(result);
             cpa.AsyncState = asr;
         }
 
