@@ -228,6 +228,7 @@ namespace Meldanix.Services.Client.ConnectionStatus
             State = (Connection.IsConnected ? ConnectionState.Connected : ConnectionState.Disconnected);
             result.IsCompleted = true;
             result.CompletedSynchronously = true;
+            callback?.Invoke(result);
             return result;
         }
     }
@@ -258,6 +259,7 @@ namespace Meldanix.Services.Client.ConnectionStatus
             result.CompletedSynchronously = true;
             (Connection as Meldanix.Services.Client.ConnectionStatus.Implementations.DesktopConnection).Connect();
             State = ConnectionState.Connected;
+            callback?.Invoke(result);
             return result;
         }
     }
