@@ -44,9 +44,9 @@ namespace Meldanix.Services.Client
             if (serviceClient is IHandleOwnFileTransfer)
                 return;
 
-            // Unlike the plain upload, the fast path here does not check CanSeek, yet
-            // Stream.Length is still read when the transfer stream is created.
-            if (CanOptimizeWrite(serviceClient))
+            // The fast path needs a seekable stream, because
+            // Stream.Length is read when the transfer stream is created.
+            if (Stream.CanSeek && CanOptimizeWrite(serviceClient))
             {
                 var soapServiceClient = serviceClient as SoapServiceClient;
                 IsOptimizedWrite = true;
@@ -91,9 +91,11 @@ namespace Meldanix.Services.Client
                 Initialize(serviceClient);
 
                 int bytesRead;
+                long totalBytes = 0;
                 while ((bytesRead = Stream.Read(Buffer, 0, Buffer.Length)) > 0)
                 {
                     Write(Buffer, 0, bytesRead);
+                    totalBytes += bytesRead;
 
                     // Reports the size of this chunk, not a running total, so a callback that
                     // wants a total has to add them up. Nothing is reported for a stream that
@@ -107,7 +109,7 @@ namespace Meldanix.Services.Client
                 Close();
 
                 if (ProgressChangedCallback != null)
-                    ProgressChangedCallback(Guid, ProgressState.Completed, bytesRead, Stream.Length);
+                    ProgressChangedCallback(Guid, ProgressState.Completed, totalBytes, totalBytes);
             }
         }
 
