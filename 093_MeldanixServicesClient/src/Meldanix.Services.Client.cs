@@ -326,11 +326,13 @@ namespace Meldanix.Services.Client
 		{
 			if (!disposedValue)
 			{
+				disposedValue = true;
+
 				if (disposing)
 				{
 					// _instance is this object in the singleton case, so the recursive Dispose
-					// call returns at once because disposedValue is checked first.
-					_instance.Dispose();
+					// call returns at once because disposedValue is already set.
+					_instance?.Dispose();
 					_worker.Dispose();
 				}
 
