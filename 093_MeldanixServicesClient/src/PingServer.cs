@@ -24,7 +24,7 @@ namespace Meldanix.Services.Client
         private AutoResetEvent _autoResetEvent;
         private WaitHandle[] _waitHandles;
         /// <summary>
-        /// Stored but not read by the ping callback, which always calls Validate.
+        /// Read by the ping callback to decide whether to call Validate.
         /// </summary>
         private bool _validateServerResponse;
         #endregion //Private Members
@@ -154,7 +154,14 @@ namespace Meldanix.Services.Client
             try
             {
                 // Validate raises an error on a failed response, which lands in the catch block.
-                Execute(_serviceClient, request).Validate();
+                if (_validateServerResponse)
+                {
+                    Execute(_serviceClient, request).Validate();
+                }
+                else
+                {
+                    Execute(_serviceClient, request);
+                }
             }
             catch(System.Exception e)
             {
