@@ -241,7 +241,15 @@ namespace Meldanix.Services.Client
         public bool EndChangePassword(IAsyncResult result)
         {
             // Waits for the process to finish before its outcome is read.
-            EndClientProcess(result);
+            try
+            {
+                EndClientProcess(result);
+            }
+            catch
+            {
+                this._currentChangePassword = null;
+                throw;
+            }
             bool retVal = this._currentChangePassword.Succeeded;
 
             if (this._currentChangePassword.Cancelled)
