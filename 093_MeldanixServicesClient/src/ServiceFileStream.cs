@@ -107,7 +107,7 @@ namespace Meldanix.Services.Client
 
         public override bool CanSeek => false;
 
-        public override bool CanWrite => false;
+        public override bool CanWrite => true;
 
         #endregion Properties
 
