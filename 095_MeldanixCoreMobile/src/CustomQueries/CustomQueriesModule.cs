@@ -300,6 +300,10 @@ namespace Meldanix.Core.Mobile.CustomQueries
 			{
 				customQueries.TryGetValue( key, out query );
 			}
+			if( query == null )
+			{
+				return;
+			}
 			// The query is marked for history only when it is actually executed.
 			query.AddToHistory = true;
 			using (DocumentResults results = query.Execute())
