@@ -132,7 +132,7 @@ namespace Meldanix.Core.Mobile.Notes
             // cannot normally view.
             using (_session.Security.OverrideNoteTypePrivilegeChecks(NoteTypePrivilege.View))
             {
-                allNotes = Note.GetNotes(document);
+                allNotes = Note.GetNotes(document) ?? new NoteList();
             }
             foreach (var noteId in _notesCreatedThisSession)
             {
