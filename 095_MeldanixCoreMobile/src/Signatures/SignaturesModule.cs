@@ -598,7 +598,7 @@ namespace Meldanix.Core.Mobile.Signatures
 		private void createSignatureInstancesForDocument(long documentId, long revisionId, string hash, long hashType, IList<long> signatureDefinitionIds)
 		{
 			var document = Document.FromID(Session, documentId);
-			var revision = document.Revisions.Find(revisionId);
+			var revision = document?.Revisions.Find(revisionId);
 
 			var transactionLog = new TransactionLogAuditEntryList();
 
