@@ -54,11 +54,11 @@ namespace Meldanix.Core.BarcodeRecognition
             using (BarcodeXpressSingleton bcrSingleton = new BarcodeXpressSingleton())
             {
                 BarcodeXpress barcodeXpress = bcrSingleton.BarcodeXpress;
-                // Patch-code mode reads Codabar only and ignores the configured type list;
+                // Patch-code mode reads patch codes only and ignores the configured type list;
                 // otherwise mapped types are de-duplicated, since several mappings can point at
                 // the same toolkit type.
                 barcodeXpress.reader.BarcodeTypes = settings.PatchCodes
-                    ? new BarcodeType[] { BarcodeType.Codabar }
+                    ? new BarcodeType[] { BarcodeType.Patch }
                     : settings.BarCodeTypes.Select(mapping => (BarcodeType)mapping.PegasusBarcodeType).Distinct().ToArray();
                 barcodeXpress.reader.AppendCheckSum = settings.AppendCheckSum;
                 barcodeXpress.reader.MaximumBarcodes = settings.MaximumBarCodesPerPage;
