@@ -122,9 +122,15 @@ namespace Meldanix.Core.BarcodeRecognition
                 // Use defaults.
                 properties = new BarcodeGenerationProperties(50, 50, 100, 3, true, true);
             }
-            // The cast yields null for any other IBarcodeGenerationProperties implementation, and
-            // SetProperties would then throw on first use, so only this class works here.
-            _properties = properties as BarcodeGenerationProperties;
+            // Any other IBarcodeGenerationProperties implementation has its values copied into
+            // this class, so SetProperties always has a populated instance.
+            _properties = properties as BarcodeGenerationProperties ??
+                new BarcodeGenerationProperties(properties.Height, properties.Width,
+                                                properties.MinimumBarHeight, properties.MinimumBarWidth,
+                                                properties.ShowText, properties.ShowTextCheckSum)
+                {
+                    AutoSize = properties.AutoSize
+                };
 
             _expandedBarcodeTypeSupport = expandedTypeSupport;
         }
