@@ -796,7 +796,11 @@ namespace Meldanix.Core.BarcodeRecognition
                             // Self-configured keyword barcodes put the key type ID in hex in the
                             // first four characters, with the value after it. For example,
                             // "001AJones" gives key type 26 and the value "Jones". Values shorter
-                            // than four characters throw at Substring.
+                            // than four characters are skipped.
+                            if (barcode.BarcodeValue.Length < 4)
+                            {
+                                continue;
+                            }
                             var keyTypeIdHex = barcode.BarcodeValue.Substring(0, 4);
                             var barcodeValue = barcode.BarcodeValue.Substring(4);
                             var keyTypeId = -1L;
@@ -1005,7 +1009,7 @@ namespace Meldanix.Core.BarcodeRecognition
 
                                 // Only keywords that were not present before the script run are
                                 // expanded into groups and autofill.
-                                var newkeywordsFromScript = results.ScriptKeywordRecords.Where(kr =>
+                                var newkeywordsFromScript = (results.ScriptKeywordRecords ?? new ElementList()).Where(kr =>
                                         !preScriptKeywords.Any(k => MatchingKeywordElement(k, kr)))
                                         .ToList().ToElementList();
 
@@ -1624,7 +1628,7 @@ namespace Meldanix.Core.BarcodeRecognition
 
                                 DeletePageByScript = results.DeletePage;
 
-                                var newkeywordsFromScript = results.ScriptKeywordRecords.Where(kr =>
+                                var newkeywordsFromScript = (results.ScriptKeywordRecords ?? new ElementList()).Where(kr =>
                                         !preScriptKeywords.Any(k => MatchingKeywordElement(k, kr)))
                                         .ToList().ToElementList();
 
@@ -2000,7 +2004,7 @@ namespace Meldanix.Core.BarcodeRecognition
                 }
 
                 // A value applied by a script is never added again from the raw barcode value.
-                if (!foundKeyword && elements.Any() && field != null && !barcodeScriptValueUsed)
+                if (!foundKeyword && elements != null && elements.Any() && field != null && !barcodeScriptValueUsed)
                 {
                     var keywordElement = GetKeyword(elements[0] as Element, value, field, properties.PivotYear, properties.WriteMessage);
                     if (groupID > 0)
@@ -2144,9 +2148,9 @@ namespace Meldanix.Core.BarcodeRecognition
         {
             UpdateRequiredKeywordCounts(ktRequiredForArchival, long.Parse(completeElement["ID"].ToString()), completeElement["Value"].ToString());
             var keywordsForMikg = CurrentPageMIKGValues.FindByProperty("GroupID", groupID.ToString()) as ElementList;
-            // FindByProperty may return null as well as an empty list. Null goes on to the indexer
-            // below and throws.
-            if (keywordsForMikg != null && keywordsForMikg.Count == 0)
+            // FindByProperty may return null as well as an empty list. Either one opens a new
+            // instance.
+            if (keywordsForMikg == null || keywordsForMikg.Count == 0)
             {
                 AddMIKGGroup(groupID, completeElement, properties.WriteMessage);
                 return;
