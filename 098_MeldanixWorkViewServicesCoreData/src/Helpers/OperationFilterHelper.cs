@@ -470,7 +470,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                     }
             }
 
-            IEnumerable<string> fqPropsViewAttributes = null;
+            IEnumerable<string> fqPropsViewAttributes = new List<string>();
             bool objectNamesOnly = false;
 
             //Form only mode is hardcoded to only fetch the Object Name attribute.
