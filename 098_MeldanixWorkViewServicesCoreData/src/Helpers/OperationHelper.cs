@@ -700,8 +700,8 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                     // That is how later ElseIf and Else entries at the same level are rejected.
                     if(getIsConditionTrue(obj, childOperation, trueConditionLevels, levelsOfConditions))
                     {
-                        // The entry is never removed when its EndIf is reached. A later sibling If
-                        // at the same depth therefore counts as already satisfied.
+                        // The entry is removed when its EndIf is reached, so a later sibling If
+                        // at the same depth is evaluated afresh.
                         trueConditionLevels.Add(levelsOfConditions);
                     }
                     else
@@ -710,9 +710,9 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                         // A skip is taken only when the target index is at or after the current
                         // one and exists in the list. The loop's i++ then lands exactly on the
                         // matching ElseIf, Else or EndIf, so that marker is evaluated next. When
-                        // no marker is found, the helper returns i itself, and i - 1 followed by
+                        // no marker is found, the helper returns i itself, no jump is made, and
                         // i++ simply moves on to the next child.
-                        if (indexToPointItTo >= i && allChildOperations.HasAtLeast(indexToPointItTo + 1))
+                        if (indexToPointItTo > i && allChildOperations.HasAtLeast(indexToPointItTo + 1))
                         {
                             i = indexToPointItTo - 1;
                         }
@@ -724,6 +724,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                 {
                     // EndIf closes the level. The walk depends on If and EndIf being balanced, and
                     // an extra EndIf drives the depth below zero.
+                    trueConditionLevels.RemoveAll(x => x == levelsOfConditions);
                     levelsOfConditions -= 1;
                     continue;
                 }
