@@ -230,10 +230,10 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
 			
 			if (currDataAddress == null) currDataAddress = String.Empty;
 			var currentLevel = getLevelFromDataAddress(currDataAddress);
-			// StartsWith on the raw string also matches siblings that share a prefix (with "1.2",
-			// "1.23" passes too), so the level cut below and the completedAttributes check are
-			// what keep each address from being built twice.
-			var attributesInCurrentDataLevel = partial.Attributes.Where(a => a.DataAddress.StartsWith(currDataAddress)).Select(x => x.DataAddress).Distinct();
+			// Below the top level, only addresses under the current one whole segment (with "1.2",
+			// "1.2.x" passes but "1.23" does not) are taken; the level cut below and the
+			// completedAttributes check keep each address from being built twice.
+			var attributesInCurrentDataLevel = partial.Attributes.Where(a => currDataAddress == String.Empty || a.DataAddress.StartsWith(currDataAddress + ".")).Select(x => x.DataAddress).Distinct();
 			foreach (var attributeInCurrentDataLevel in attributesInCurrentDataLevel) 
 			{
 				// Cuts the address to one more segment than the current level, e.g. "5.7.9" at
