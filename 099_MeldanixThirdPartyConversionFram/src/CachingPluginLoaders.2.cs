@@ -50,9 +50,14 @@ namespace Meldanix.ThirdPartyConversionFramework.Common
 
             // Runs before Assembly.LoadFrom so a file with the wrong size or hash is never loaded
             // into the process.
-            VerifyChucksumAndFileSize(plugin, logger);
+            // The file stays open without write or delete sharing from the check until the load.
+            Assembly assembly;
+            using (File.Open(plugin.PluginFilePath, FileMode.Open, System.IO.FileAccess.Read, FileShare.Read))
+            {
+                VerifyChucksumAndFileSize(plugin, logger);
 
-            Assembly assembly = Assembly.LoadFrom(plugin.PluginFilePath);
+                assembly = Assembly.LoadFrom(plugin.PluginFilePath);
+            }
 
             string version = assembly.GetName().Version.ToString();
 
@@ -70,15 +75,15 @@ namespace Meldanix.ThirdPartyConversionFramework.Common
         }
 
         /// <summary>
-        /// Takes the first assignable type in GetTypes order, which may include the interface
-        /// itself or abstract types.
+        /// Takes the first assignable concrete type in GetTypes order, skipping interfaces
+        /// and abstract types.
         /// </summary>
         private Type FindPluginType(Assembly assembly, ITPCFLogger logger)
         {
             var pluginInterfaceType = typeof(TPluginInterface);
             foreach (var potPluginType in assembly.GetTypes())
             {
-                if (pluginInterfaceType.IsAssignableFrom(potPluginType))
+                if (pluginInterfaceType.IsAssignableFrom(potPluginType) && !potPluginType.IsAbstract && !potPluginType.IsInterface)
                 {
                     return potPluginType;
                 }
@@ -94,8 +99,8 @@ namespace Meldanix.ThirdPartyConversionFramework.Common
             if (fileSize != plugin.FileSize)
                 throw new Exception($"Assembly file size {fileSize} does not match configured size {plugin.FileSize} for plugin {plugin.PluginFilePath}");
 
-            // FileShare.Read | FileShare.Delete lets other readers and deletion proceed while
-            // hashing.
+            // FileShare.Read | FileShare.Delete on this handle lets other readers and deletion
+            // proceed while hashing, unless another handle denies them.
             using (var file = File.Open(plugin.PluginFilePath, FileMode.Open, System.IO.FileAccess.Read, FileShare.Read | FileShare.Delete))
             using (var hasher = new SHA512Cng())
             {
