@@ -190,6 +190,11 @@ namespace Meldanix.Core.DataAccessAdapter
 
             var tokens = tokenData?.ConvertTo<coreaccesstoken, IdPTokenList>(_dataSourceName);
 
+            if (tokens == null)
+            {
+                return new List<long>();
+            }
+
             var blobNums = new List<long>(tokens.Count);
 
             foreach (var token in tokens)
