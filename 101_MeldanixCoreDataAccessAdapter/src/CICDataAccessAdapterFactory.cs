@@ -174,9 +174,9 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <returns>Cic package hist list</returns>
         public CICPackageHistList GetPendingPackages()
         {
-            // Reads system properties for the session's data source to decide whether pending
+            // Reads system properties for the adapter's data source to decide whether pending
             // packages are filtered by institution.
-            SystemProperties systemProperties = SystemProperties.GetSystemProperties(this._session.DataSourceName);
+            SystemProperties systemProperties = SystemProperties.GetSystemProperties(this._dataSourceName);
             return this.GetPendingPackages(systemProperties.InstitutionLevel, this._session.User.InstitutionID);
         }
 
