@@ -216,7 +216,7 @@ namespace Meldanix.Core.Infrastructure
         /// <summary>
         /// Starts a transaction on the shared context. Disposing the returned object ends it.
         /// </summary>
-        public IDisposable BeginTransaction()
+        public DatabaseTransaction BeginTransaction()
         {
             return _context.BeginTransaction();
         }

@@ -38,7 +38,7 @@ namespace Meldanix.Core.Infrastructure
         /// <summary>
         /// Dispose the returned object to end the transaction.
         /// </summary>
-        IDisposable BeginTransaction();
+        DatabaseTransaction BeginTransaction();
         DateTimeOffset GetDatabaseTime();
         bool InsertAsgdocs(asgdocs asgDocs);
     }

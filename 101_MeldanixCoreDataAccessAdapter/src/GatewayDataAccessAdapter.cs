@@ -60,7 +60,7 @@ namespace Meldanix.Core.DataAccessAdapter
             
             // The count and the write run under one transaction so the insert-or-update choice
             // holds against a concurrent writer.
-            using(_context.BeginTransaction())
+            using(var transaction = _context.BeginTransaction())
             {
                 // An existing row for the same gateway, document, revision and rendition is
                 // updated in place instead of inserting a duplicate.
@@ -74,6 +74,8 @@ namespace Meldanix.Core.DataAccessAdapter
                 {
                     _context.InsertQueueStaleRendition(doc);
                 }
+
+                transaction.Commit();
             }
         }
 
