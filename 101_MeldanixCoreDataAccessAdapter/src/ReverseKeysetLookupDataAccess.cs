@@ -59,10 +59,9 @@ namespace Meldanix.Core.DataAccessAdapter
 
 		public void SetReverseKeysetLookupInfo(Session session, long xPos, long yPos, long xLen, long yLen)
 		{
-			// Arguments are passed in the order y position, y length, x length, x position to the
-			// six-value overload, whose parameters read x position, y position, x length, y
-			// length.
-			SetReverseKeysetLookupInfo(session.WorkstationID, session.User.ID, yPos, yLen, xLen, xPos);
+			// Arguments are passed in the order x position, y position, x length, y length to the
+			// six-value overload, matching its parameters.
+			SetReverseKeysetLookupInfo(session.WorkstationID, session.User.ID, xPos, yPos, xLen, yLen);
 		}
 
 		/// <summary>
