@@ -383,19 +383,18 @@ namespace Meldanix.Core.DataAccessAdapter
                 {
                     if (scriptIDs == null)
                     {
-                        // The lookup uses the fixed value 1001L. The scriptType argument is not
-                        // passed on.
-                        scriptIDs = _context.GetScriptIDByScanQueueIDAndScriptType(new InClauseList(sqIDChunk), 1001L).ToList();
+                        // The lookup uses the scriptType argument.
+                        scriptIDs = _context.GetScriptIDByScanQueueIDAndScriptType(new InClauseList(sqIDChunk), (long)scriptType).ToList();
                     }
                     else
                     {
-                        scriptIDs.AddRange(_context.GetScriptIDByScanQueueIDAndScriptType(new InClauseList(sqIDChunk), 1001L));
+                        scriptIDs.AddRange(_context.GetScriptIDByScanQueueIDAndScriptType(new InClauseList(sqIDChunk), (long)scriptType));
                     }
                 }
             }
             else
             {
-                scriptIDs = _context.GetScriptIDByScanQueueIDAndScriptType(new InClauseList(queueIDs), 1001L).ToList();
+                scriptIDs = _context.GetScriptIDByScanQueueIDAndScriptType(new InClauseList(queueIDs), (long)scriptType).ToList();
             }
 
             return scriptIDs.ConvertTo<vbscripthooks, ScriptHookList>(this._dataSourceName, this._session);
