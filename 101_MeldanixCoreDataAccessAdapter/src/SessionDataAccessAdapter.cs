@@ -144,6 +144,15 @@ namespace Meldanix.Core.DataAccessAdapter
             // lookup.
             this._registerDataCache.Register(dataSource);
             authtoken activeSession = this._sessionCache.Get(dataSource, authTokenID);
+            if (activeSession != null && (this._clock.GetCurrentTimeUTC() - activeSession.expiredate) > TimeSpan.FromMinutes(10.0))
+            {
+                // Heartbeats update only the stored row, so a cached expiry is checked against it.
+                authtoken storedSession = this._context.GetActiveSessionByGuid(authTokenID);
+                if (storedSession != null)
+                {
+                    activeSession.expiredate = storedSession.expiredate;
+                }
+            }
             if (activeSession == null)
             {
                 activeSession = this._context.GetActiveSessionByGuid(authTokenID);
