@@ -43,12 +43,12 @@ namespace Meldanix.Core.DataAccessAdapter
         }
 
         /// <summary>
-        /// The clock argument is not passed on, so the adapter built here has no clock and cannot
-        /// heartbeat or register expiring tokens.
+        /// The clock argument is passed on, so the adapter built here can heartbeat and register
+        /// expiring tokens.
         /// </summary>
         public ISessionDataAccess Create(string dataSourceName, IClock clock)
         {
-            return this.Create(dataSourceName, SessionDataContext.Create(dataSourceName), new SessionDataAccessAdapter.RegisterDataCache());
+            return this.Create(dataSourceName, clock, SessionDataContext.Create(dataSourceName), new SessionDataAccessAdapter.RegisterDataCache());
         }
 
         /// <summary>
