@@ -171,7 +171,7 @@ namespace Meldanix.Core.DataAccessAdapter
         {
             IEnumerable<tstestscores> queryResults = _context.GetTestScoreForTestInstance(testInstanceID, testID);
             TestScoreList scores = queryResults?.ConvertTo<tstestscores, TestScoreList>(_dataSource);
-            if (scores == null)
+            if (scores == null || scores.Count == 0)
                 return null;
             // The scores come back in query order, and the last one is returned.
             return scores[scores.Count - 1];
