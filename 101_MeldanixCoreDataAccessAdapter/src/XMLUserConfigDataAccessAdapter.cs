@@ -17,10 +17,9 @@ namespace Meldanix.Core.DataAccessAdapter
     private Session _session;
     private IXMLUserConfigDataContext _context;
     /// <summary>
-    /// This field is static, so every new adapter replaces the blob store used by all existing
-    /// instances.
+    /// Each adapter keeps its own blob store for its data source.
     /// </summary>
-    private static IBlobDataAccess<xmluserconfigblob> _blobAccess;
+    private IBlobDataAccess<xmluserconfigblob> _blobAccess;
 
     internal XMLUserConfigDataAccessAdapter(Session session, IXMLUserConfigDataContext context, IBlobDataAccess<xmluserconfigblob> blobAccess)
     {
