@@ -242,6 +242,16 @@ namespace Meldanix.DocumentComposition.Core.Composer
                 numberingDefinitionsPart = document.MainDocumentPart.AddNewPart<NumberingDefinitionsPart>();
             }
 
+            if (documentSettingsPart == null)
+            {
+                documentSettingsPart = document.MainDocumentPart.AddNewPart<DocumentSettingsPart>();
+            }
+
+            if (documentSettingsPart.Settings == null)
+            {
+                documentSettingsPart.Settings = new Settings();
+            }
+
             // Log any validation errors of the composed document
             DocumentFormat.OpenXml.Validation.OpenXmlValidator validator = new DocumentFormat.OpenXml.Validation.OpenXmlValidator();
             // Validation only logs at Debug level. An invalid document is still saved and
@@ -391,10 +401,12 @@ namespace Meldanix.DocumentComposition.Core.Composer
                     var autoGenPlaceholder = placeholders.FirstOrDefault(p => p.ID == placeholder.ID && OpenXMLTools.IsRepeatingTableContentControl(p));
                     var tableNode = autoGenPlaceholder?.OpenXmlNode.GetFirstChild<SdtContentBlock>()
                                                         ?.GetFirstChild<Table>();
-                    // The arguments go in reverse order from the parameter names:
-                    // ProcessRepeatingTable inserts into autoGenPlaceholder and deletes
-                    // placeholder.
-                    ProcessRepeatingTable(autoGenPlaceholder, tableNode, placeholder);
+                    // ProcessRepeatingTable inserts into placeholder and deletes
+                    // autoGenPlaceholder.
+                    if (autoGenPlaceholder != null)
+                    {
+                        ProcessRepeatingTable(placeholder, tableNode, autoGenPlaceholder);
+                    }
                 }
                 else if (placeholderDataItem.IsTable)
                 {
