@@ -88,9 +88,11 @@ namespace Meldanix.DocumentComposition.Core.Composer
                         // When the clause holds a quoted static string, its last character is
                         // swapped for a space in both the clause text and the matching value.
                         // "Yes!" becomes "Yes ". The length check in shouldEvaluateStaticText
-                        // keeps Substring from getting a length of -1.
+                        // and the length check on the matching value keep Substring from getting a length of -1.
                         _matchingFieldClause.StaticClauseText = _matchingFieldClause.StaticClauseText.Substring(0, _matchingFieldClause.StaticClauseText.Length - 1) + " ";
-                        _matchingPlaceholderData.Value = matchingConditionValue.Substring(0, matchingConditionValue.Length - 1) + " ";
+                        _matchingPlaceholderData.Value = matchingConditionValue.Length > 0
+                            ? matchingConditionValue.Substring(0, matchingConditionValue.Length - 1) + " "
+                            : matchingConditionValue;
                     }
                 }
             }
@@ -243,7 +245,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
                 if (matchFieldClause != null)
                 {
                     // Create comments (used for trace logs)
-                    if (StringUtils.IsNotNullOrEmpty(MatchingCondition.Value.ToString()))
+                    if (StringUtils.IsNotNullOrEmpty(MatchingCondition.Value?.ToString()))
                     {
                         Comments.Add(new DocCompComments(Strings.GetString("STR_DC_Placeholder_Value_Is"), SourcePlaceholderData.Value.ToString()));
                     }
