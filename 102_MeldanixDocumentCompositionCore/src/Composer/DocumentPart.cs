@@ -26,7 +26,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
         public DocumentPart(OpenXmlPart openXmlPart)
         {
             // Only main document, header and footer parts keep a reference. Any other part leaves
-            // OpenXmlPart null, so GetXmlDocument then throws NullReferenceException.
+            // OpenXmlPart and XmlDocument null and is not parsed.
             if (openXmlPart is MainDocumentPart mainDocPart)
             {
                 partType = PartType.MainDocumentPart;
@@ -49,7 +49,10 @@ namespace Meldanix.DocumentComposition.Core.Composer
 
             // Runs in the constructor, so a part is parsed once and XmlDocument is filled before
             // callers use it. The parameterless constructor leaves both null.
-            GetXmlDocument();
+            if (OpenXmlPart != null)
+            {
+                GetXmlDocument();
+            }
         }
 
         #endregion constructors
