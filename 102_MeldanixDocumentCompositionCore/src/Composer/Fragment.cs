@@ -228,7 +228,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
 
 							var tableNode = autoGenPlaceholder?.OpenXmlNode.GetFirstChild<SdtContentBlock>()?.GetFirstChild<Table>();
 
-							ProcessRepeatingTable(autoGenPlaceholder, tableNode, placeholderNode);
+							ProcessRepeatingTable(placeholderNode, tableNode, autoGenPlaceholder);
 						}
 						else if (placeholderData.IsTable)
 						{
