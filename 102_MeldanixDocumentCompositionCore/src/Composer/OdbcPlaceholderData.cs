@@ -211,8 +211,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
                                 string convertedValue = string.Empty;
 
                                 // Binary cells in the first row become Base64 text. The loop over
-                                // later rows below has no such branch and converts every cell with
-                                // Convert.ToString.
+                                // later rows below does the same for its binary cells.
                                 if( value.GetType() == typeof( byte[] ) )
                                 {
                                     convertedValue = Convert.ToBase64String( ( byte[] )value );
@@ -238,7 +237,8 @@ namespace Meldanix.DocumentComposition.Core.Composer
                             for( int i = 0; i < reader.FieldCount; i++ )
                             {
                                 string name = reader.GetName( i );
-                                string value = Convert.ToString( reader.GetValue( i ), CultureInfo.InvariantCulture ).Trim();
+                                object cell = reader.GetValue( i );
+                                string value = cell is byte[] ? Convert.ToBase64String( ( byte[] )cell ) : Convert.ToString( cell, CultureInfo.InvariantCulture ).Trim();
                                 restOfRows.Add( value );
                             }
 
@@ -363,6 +363,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
         private string processSQLQuery( string sql, OdbcParameterCollection parameters )
         {
             // Prepare SQL Query and using Parameters to prevent sql injection.
+            int offset = 0;
             foreach( Match item in _sqlRegex.Matches( sql ) )
             {
                 // Trim single or double quotes from both ends, then drop the leading '&'.
@@ -385,11 +386,11 @@ namespace Meldanix.DocumentComposition.Core.Composer
                         }
 
                         parameters.AddWithValue( QMARK, data.Value );
-                        // Regex.Replace substitutes every quoted '&name' token in the query, not
-                        // only the current match, so all of them become "?" here while a single
-                        // parameter is added. The ? markers are positional in ODBC, so parameter
+                        // Only the current quoted '&name' token becomes "?" here, matching the
+                        // single parameter added. The ? markers are positional in ODBC, so parameter
                         // count and order follow this loop.
-                        sql = _sqlRegex.Replace( sql, QMARK );
+                        sql = _sqlRegex.Replace( sql, QMARK, 1, item.Index - offset );
+                        offset += item.Length - QMARK.Length;
                         break;
                     }
                 }
