@@ -151,11 +151,15 @@ namespace Meldanix.DocumentComposition.Core.Composer
 				else if (IsBarcode)
 				{
 					_value = value;
-					// The bitmap is built only for non-empty string content; other values keep the
-					// previous ValueAsBarcode.
+					// The bitmap is built only for non-empty string content; other values clear
+					// ValueAsBarcode.
 					if (!string.IsNullOrEmpty(value as string) && this.PlaceholderContents == PlaceholderContents.ContentValue)
 					{
 						ValueAsBarcode = GetBarcodeValues(value.ToString());
+					}
+					else
+					{
+						ValueAsBarcode = null;
 					}
 				}
 				// only format strings passed in
