@@ -24,20 +24,21 @@ namespace Meldanix.DocumentComposition.Core.Data
         /// </summary>
         private static readonly IQuery _eligibleRequestsQuery = Select.From<dcbatch>()
             .Where.Column(dcbatch.Columns.OWNERID).Equals.ConstantValue(0)
+            .And.Column(dcbatch.Columns.DCERRCOUNT).LessThanEquals.ConstantValue(5)
             .Or.Column(dcbatch.Columns.OWNERID).Equals.Value
-            .Or.Column(dcbatch.Columns.DCERRCOUNT).LessThanEquals.ConstantValue(5)
             .OrderAscendingBy.Column(dcbatch.Columns.DCBATCHNUM)
             .EndQuery;
 
         /// <summary>
         /// Parameters are the workstation ID and then the highest batch number to claim. Only rows
         /// whose OWNERID is still 0 are taken, so rows another owner already holds keep their
-        /// owner.
+        /// owner, and, as in the query above, only those with at most five errors.
         /// </summary>
         private static readonly IModifierQuery _claimRequestsQuery = Update<dcbatch>.Set
             .Column(dcbatch.Columns.OWNERID).Equals.Value
             .Column(dcbatch.Columns.STATUS).Equals.ConstantValue(0)
             .Where.Column(dcbatch.Columns.OWNERID).Equals.ConstantValue(0)
+            .And.Column(dcbatch.Columns.DCERRCOUNT).LessThanEquals.ConstantValue(5)
             .And.Column(dcbatch.Columns.DCBATCHNUM).LessThanEquals.Value
             .EndQuery;
 
