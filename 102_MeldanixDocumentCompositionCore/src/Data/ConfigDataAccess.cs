@@ -1020,7 +1020,7 @@ namespace Meldanix.DocumentComposition.Core.Data
                         .Equals.Column(dcfieldformat.Columns.DCTEMPLATEFLDNUM)
                         .And.Column(dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
                 .Where.Column(dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
-                .OrderAscendingBy.Column(dcfieldformat.Columns.DCTEMPLATEFLDNUM)
+                .OrderAscendingBy.Column(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
                 .EndQuery;
 
         /// <summary>
@@ -1195,12 +1195,12 @@ namespace Meldanix.DocumentComposition.Core.Data
         {
             var field
                 = _context.Execute(_getTemplateFieldByIdQuery, id, id)
-                    .Select(ado => ado.GetDataObject<dctemplatefields>())
+                    .Select(ado => new { Field = ado.GetDataObject<dctemplatefields>(), Format = ado.GetDataObject<dcfieldformat>() })
                     .FirstOrDefault();
 
             if (field != null)
             {
-                return new TemplateField(field);
+                return new TemplateField(field.Field, field.Format);
             }
 
             return null;
