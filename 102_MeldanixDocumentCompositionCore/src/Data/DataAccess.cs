@@ -157,7 +157,7 @@ namespace Meldanix.DocumentComposition.Core.Data
                                                                             .Column(Schema.dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
                                                                         .Where
                                                                             .Column(Schema.dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
-                                                                        .OrderAscendingBy.Column(Schema.dcfieldformat.Columns.DCTEMPLATEFLDNUM)
+                                                                        .OrderAscendingBy.Column(Schema.dctemplatefields.Columns.DCTEMPLATEFLDNUM)
                                                                         .EndQuery;
 
         private static readonly IQuery _getAllFieldClausesForFieldQuery = Select.From<Schema.dcfieldclause>()
