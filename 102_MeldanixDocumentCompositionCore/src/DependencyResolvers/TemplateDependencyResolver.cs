@@ -145,7 +145,7 @@ namespace Meldanix.DocumentComposition.Core.DependencyResolvers
                 // It is important to note the use of the variable templateIdsChecked as
                 // their might be overlap between the set of references defined at the
                 // template and field levels.
-                Template referencedTemplate = null;
+                var referencedTemplates = new List<Template>();
                 var foundAsFragment = false;
                 var foundAsCondition = false;
 
@@ -153,7 +153,7 @@ namespace Meldanix.DocumentComposition.Core.DependencyResolvers
                 if (field.IsFragment && field.FragmentID > 0 && !templateIdsChecked.Contains(field.FragmentID))
                 {
                     templateIdsChecked.Add(field.FragmentID);
-                    referencedTemplate = GetTemplate(field.FragmentID);
+                    referencedTemplates.Add(GetTemplate(field.FragmentID));
                     foundAsFragment = true;
                 }
                 else if (field.HasConditions)
@@ -163,14 +163,15 @@ namespace Meldanix.DocumentComposition.Core.DependencyResolvers
                         if (cl.ActionType == ActionType.Template && !templateIdsChecked.Contains(cl.Valtemplatenum))
                         {
                             templateIdsChecked.Add(cl.Valtemplatenum);
-                            // If several clauses name new templates, each is marked checked, but
-                            // only the last one is kept and walked.
-                            referencedTemplate = GetTemplate(cl.Valtemplatenum);
+                            // If several clauses name new templates, each is marked checked and
+                            // each one is kept and walked.
+                            referencedTemplates.Add(GetTemplate(cl.Valtemplatenum));
                             foundAsCondition = true;
                         }
                     }
                 }
 
+                foreach (var referencedTemplate in referencedTemplates)
                 if ((foundAsFragment || foundAsCondition) && referencedTemplate != null)
                 {
                     var referencedTrn = new TemplateReferenceNode(referencedTemplate, field);
