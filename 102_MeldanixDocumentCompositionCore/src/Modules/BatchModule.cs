@@ -299,9 +299,13 @@ namespace Meldanix.DocumentComposition.Core.Modules
                 throw new InvalidOperationException("The request doesn't contain the needed variables.");
             }
 
-            // The setter ignores null, so this line leaves any document already on
-            // DocumentResponse unchanged.
-            ComposedDocumentInfo = null;
+            // Results from any earlier call are cleared from DocumentResponse first.
+            DocumentResponse.ComposedDocument = null;
+            DocumentBytes = null;
+            DocumentResponse.Success = null;
+            Error = null;
+            DocumentResponse.Exception = null;
+            DocumentResponse.RevisionMatches = null;
             DocID = documentId;
             ObjectID = objectId;
             Xml = xml;
@@ -329,21 +333,26 @@ namespace Meldanix.DocumentComposition.Core.Modules
                 if (!module.IsSecurityOverridden(accessToken))
                 {
                     // Rights are checked only when the access token does not override security.
+                    bool canCompose = false;
                     foreach (TemplateRights rights in configModule.GetAllRightsForTemplate(template))
                     {
                         if (rights.CanCreateFormLetter)
                         {
+                            canCompose = true;
                             break;
                         }
+                    }
 
+                    if (!canCompose)
+                    {
                         throw new SessionDoesNotHaveRightsException(string.Format("User '{0}' ({1}) does not have permission to compose this template.", Session.User.Name, Session.User.ID));
                     }
                 }
             }
 
-            // The store needs a document type from the template or from the request. Because of
-            // lifted comparison, a null DocTypeID never satisfies this condition.
-            if (template.DestDocumentTypeID <= 0 && DocTypeID <= 0)
+            // The store needs a document type from the template or from the request. A null
+            // DocTypeID counts as no document type.
+            if (template.DestDocumentTypeID <= 0 && (DocTypeID ?? 0) <= 0)
             {
                 throw new ArgumentException(string.Format("Document Type to store the composed document was not found on the request or on template '{0}'.", template.ID));
             }
