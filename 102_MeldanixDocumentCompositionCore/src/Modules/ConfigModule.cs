@@ -554,13 +554,13 @@ namespace Meldanix.DocumentComposition.Core.Modules
                     //
                     if (newClause.Valfieldnum != oldClause.Valfieldnum ||
                         newClause.Valtemplatenum != oldClause.Valtemplatenum ||
-                        String.Compare(newClause.StaticClauseText, oldClause.StaticClauseText, true) != 0 ||
+                        String.Compare(newClause.StaticClauseText, oldClause.StaticClauseText, StringComparison.InvariantCulture) != 0 ||
                         newClause.ConditionType != oldClause.ConditionType ||
                         newClause.ActionType != oldClause.ActionType ||
                         newClause.KeywordMappingID != oldClause.KeywordMappingID ||
                         newClause.MatchDestinationStyle != oldClause.MatchDestinationStyle ||
                         newClause.QuotedString != oldClause.QuotedString ||
-                        String.Compare(newClause.ConditionText, oldClause.ConditionText, true) != 0)
+                        String.Compare(newClause.ConditionText, oldClause.ConditionText, StringComparison.InvariantCulture) != 0)
                     {
                         //
                         // Yes, so see if anything changed
@@ -855,27 +855,28 @@ namespace Meldanix.DocumentComposition.Core.Modules
             // All() stops at the first template that cannot be locked. Locks already taken are
             // kept in templateDocuments and released in the finally block either way. A template
             // with no document throws before anything is disabled.
-            var deleteCategory = templatesToBeDeleted.All(template =>
-            {
-                var templateDocument = getDocumentOverrideSecurity(template.DocID);
-                if (templateDocument == null)
-                {
-                    throw new InvalidOperationException(TEMPLATE_DOCUMENT_NULL_MESSAGE);
-                }
-
-                DocumentLockStatus lockStatus;
-                if (templateDocument.TryLock(LockTypes.DeleteLock, out lockStatus))
-                {
-                    templateDocuments.Add(templateDocument);
-                    return true;
-                }
-
-                Logger.ILogger.LogWithProfile(LogLevel.Warning, "Document Composition", "Template ({TemplateId}) locked by a user. Cannot delete Template or Template Group.", template.ID);
-                return false;
-            });
-
+            var deleteCategory = false;
             try
             {
+                deleteCategory = templatesToBeDeleted.All(template =>
+                {
+                    var templateDocument = getDocumentOverrideSecurity(template.DocID);
+                    if (templateDocument == null)
+                    {
+                        throw new InvalidOperationException(TEMPLATE_DOCUMENT_NULL_MESSAGE);
+                    }
+
+                    DocumentLockStatus lockStatus;
+                    if (templateDocument.TryLock(LockTypes.DeleteLock, out lockStatus))
+                    {
+                        templateDocuments.Add(templateDocument);
+                        return true;
+                    }
+
+                    Logger.ILogger.LogWithProfile(LogLevel.Warning, "Document Composition", "Template ({TemplateId}) locked by a user. Cannot delete Template or Template Group.", template.ID);
+                    return false;
+                });
+
                 if (deleteCategory)
                 {
                     foreach (Template template in templatesToBeDeleted)
