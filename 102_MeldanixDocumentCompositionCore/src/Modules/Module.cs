@@ -443,7 +443,7 @@ public class Module : BaseModule, IModule, IDisposable
 			else
 			{
 				compositionCache = GetCompositionCache(requestInfo.ID);
-				compositionCache.WordprocessingDocuments = WordprocessingDocuments;
+				compositionCache.WordprocessingDocuments = new Dictionary<long, WordprocessingDocument>(WordprocessingDocuments);
 				// The packages now belong to the composition cache. Clearing this dictionary keeps
 				// Dispose from closing them while prompting continues.
 				WordprocessingDocuments.Clear();
