@@ -138,8 +138,7 @@ namespace Meldanix.Core.ApplicationQueue
             try
             {
                 // DataAccess can set errorMessage itself, and then the document elements are never
-                // built. An exception here is logged but errorMessage keeps whatever it held
-                // before the throw, so the caller can get an empty list with an empty message.
+                // built. An exception here is logged and its message is returned in errorMessage.
                 dl = dataAccess.GetDocList(processNum, batchNum, out errorMessage);
 
                 if (errorMessage.Length == 0)
@@ -151,6 +150,7 @@ namespace Meldanix.Core.ApplicationQueue
             }
             catch (Exception ex)
             {
+                errorMessage = ex.Message;
                 ErrorViewerWriter.Write(ex);
             }
             return oList;
