@@ -106,6 +106,9 @@ namespace Meldanix.Services
 		{
 			// The previous value is disposed first. Passing null for v therefore just clears the
 			// entry.
+			if(v != null && ReferenceEquals(GetItem(type, key, scope), v))
+				return;
+
 			ClearItem(type, key, scope);
 
 			if(v == null)
