@@ -334,8 +334,14 @@ namespace Meldanix.Services
 
             if (value != null)
             {
-                // Only string values are checked. A value of any other type, an empty string among
-                // them, gives defaultValue and is never converted.
+                if (value is Boolean)
+                {
+                    return (Boolean)value;
+                }
+
+                // Boolean values are returned as they are; beyond those, only string values are
+                // checked. A value of any other type, an empty string among them, gives
+                // defaultValue and is never converted.
                 var stringValue = value as String;
 
                 if (!string.IsNullOrEmpty(stringValue))
