@@ -6,8 +6,8 @@ namespace Meldanix.Services
     class ServiceParameter : IServiceMethodParameterDefinition
     {
         /// <summary>
-        /// Names match case-insensitively in Equals, but GetHashCode is case-sensitive, so hashed
-        /// collections will treat "Id" and "ID" as different keys.
+        /// Names match case-insensitively in both Equals and GetHashCode, so hashed
+        /// collections will treat "Id" and "ID" as the same key.
         /// </summary>
         internal class ServiceParameterComparer : IEqualityComparer<ServiceParameter> {
             public bool Equals(ServiceParameter x, ServiceParameter y) {
@@ -15,7 +15,7 @@ namespace Meldanix.Services
             }
 
             public int GetHashCode(ServiceParameter parameter) {
-                return parameter.Name.GetHashCode();
+                return StringComparer.CurrentCultureIgnoreCase.GetHashCode(parameter.Name);
             }
         }
 
