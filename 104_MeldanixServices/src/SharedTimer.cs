@@ -22,8 +22,8 @@ namespace Meldanix.Services {
     /// </summary>
     public static class SharedTimer {
         /// <summary>
-        /// Listener intervals are limited to this value, and the tick counter wraps at it, so every
-        /// allowed interval keeps its phase across a day: 1440 is a multiple of 60, for example.
+        /// Listener intervals are limited to this value. The tick counter does not wrap, so every
+        /// allowed interval keeps its phase across days.
         /// </summary>
         private const uint NUM_OF_MINUTES_IN_A_DAY = ( 24 * 60 );
 		//One minute
@@ -53,9 +53,9 @@ namespace Meldanix.Services {
 
             // The number of elapsed minutes is worked out from the clock instead of assuming one
             // per firing, so late firings still fire due handlers. For example, 2.5 minutes rounds
-            // to 3 ticks. A clock moved backwards gives a negative value, which Convert.ToUInt64
-            // rejects.
-            UInt64 numberOfTicks = Convert.ToUInt64( Math.Round( timeElapsed.TotalMinutes, MidpointRounding.AwayFromZero ) );
+            // to 3 ticks. A clock moved backwards gives a negative value, which counts as no
+            // ticks.
+            UInt64 numberOfTicks = Convert.ToUInt64( Math.Max( 0.0, Math.Round( timeElapsed.TotalMinutes, MidpointRounding.AwayFromZero ) ) );
 
             List<ElapsedEventHandler> handlersToExecute = new List<ElapsedEventHandler>();
 
@@ -71,8 +71,8 @@ namespace Meldanix.Services {
                 }
             }
 
-            // Wraps within one day; see the constant above.
-            _tickCounter = ( _tickCounter + numberOfTicks ) % NUM_OF_MINUTES_IN_A_DAY;
+            // Does not wrap; see the constant above.
+            _tickCounter = ( _tickCounter + numberOfTicks );
 
             // Handlers run outside the lock, so a handler may register new listeners without
             // deadlocking.
@@ -109,8 +109,7 @@ namespace Meldanix.Services {
                 throw new ArgumentNullException( "handler" );
             }
 
-            // The upper bound matches the day wrap of the tick counter; a longer interval would be
-            // cut short at midnight of the counter.
+            // The upper bound limits intervals to one day.
             if ( intervalInMinutes < 1 || intervalInMinutes > NUM_OF_MINUTES_IN_A_DAY ) {
                 throw new ArgumentOutOfRangeException( "intervalInMinutes",
                     "Specfied interval is 0 or more than a day" );
