@@ -46,12 +46,12 @@ namespace Meldanix.Services.Static
         #region Implement Get Hash Code
 
         /// <summary>
-        /// Case-sensitive hash, which disagrees with Equals: names differing only in case may hash
-        /// apart and both be added to a HashSet.
+        /// Case-insensitive hash, consistent with Equals: names differing only in case hash
+        /// alike and are treated as one in a HashSet.
         /// </summary>
         public override int GetHashCode()
         {
-            return this.Name.GetHashCode();
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.Name);
         }
 
         #endregion
