@@ -42,8 +42,8 @@ namespace Meldanix.Core.ReportServices.Audit
         {
           // When ColumnName is "flags", ColumnValue must be a boxed DataProviderXUserFlags. Any
           // other boxed type makes this cast throw InvalidCastException.
-          string userAccessString = FlagUtility.IsFlagSet((DataProviderXUserFlags) ColumnValue, DataProviderXUserFlags.EXECUTE_ONLY) ? Strings.GetString(StringResources.STR_RS_FULL_CONTROL)
-                                                                                                                                     : Strings.GetString(StringResources.STR_RS_EXECUTE_ONLY);
+          string userAccessString = FlagUtility.IsFlagSet((DataProviderXUserFlags) ColumnValue, DataProviderXUserFlags.EXECUTE_ONLY) ? Strings.GetString(StringResources.STR_RS_EXECUTE_ONLY)
+                                                                                                                                     : Strings.GetString(StringResources.STR_RS_FULL_CONTROL);
 
           return (UserType != 0) ? Strings.GetString(StringResources.STR_RS_LOGENTRY_MODIFIED_ACCESS_LEVEL_FOR_USERGROUP, culture, UserNum, userAccessString)
                                   : Strings.GetString(StringResources.STR_RS_LOGENTRY_MODIFIED_ACCESS_LEVEL_FOR_USER, culture, UserNum, userAccessString);
