@@ -34,6 +34,7 @@ internal class UpdateDataProviderCommand : CommandHandler
         rptdataprovider.Columns.LASTMODIFIED,
         rptdataprovider.Columns.MAXRESULTLIMIT,
         rptdataprovider.Columns.OBBLOBNUM,
+        rptdataprovider.Columns.QUERYENGINEID,
         rptdataprovider.Columns.RPTDATAPROVIDERNAME,
     };
 
