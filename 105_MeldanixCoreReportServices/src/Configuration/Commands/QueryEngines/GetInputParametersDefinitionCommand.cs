@@ -132,13 +132,12 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
                                                     .Select(a => new InputParameter(a.c.rptcolumnid, a.def.DataType)
                                                     {
                                                         Value = a.def.DataType.ConvertStringToValue(a.c.columnalias)
-                                                    });
+                                                    }).ToList();
                     // For a certain set of options we want to see if the Value is an original string, in which case
                     // we want the default to be the internal value not the display. The merger will handle this later on.
                     foreach (var param in dpInputDefs.Defaults)
                     {
-                        // Defaults is a lazy query, so each loop pass reruns the query and builds
-                        // new InputParameter objects; the Value set here may not reach the
+                        // Defaults is a materialized list, so the Value set here reaches the
                         // response.
                         InputDefinition current = inputDefMap[param.ID];
                         if (current.DataType == InputDataType.String
