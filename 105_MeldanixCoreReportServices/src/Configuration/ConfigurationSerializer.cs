@@ -244,7 +244,8 @@ namespace Meldanix.Core.ReportServices.Configuration
             if (info != null)
             {
               package["dashboardinfo"] = info.ToElement();
-              package["_useraccess"] = userAccess.ToElement();
+              if (userAccess != null)
+                package["_useraccess"] = userAccess.ToElement();
             }
           }
 
@@ -339,7 +340,8 @@ namespace Meldanix.Core.ReportServices.Configuration
             if (info != null)
             {
               package["dashboardcategory"] = info.ToElement();
-              package["_useraccess"] = userAccess.ToElement();
+              if (userAccess != null)
+                package["_useraccess"] = userAccess.ToElement();
             }
           }
 
@@ -395,7 +397,8 @@ namespace Meldanix.Core.ReportServices.Configuration
             if (info != null)
             {
               package["rptdataprovider"] = info.ToElement();
-              package["_useraccess"] = userAccess.ToElement();
+              if (userAccess != null)
+                package["_useraccess"] = userAccess.ToElement();
             }
           }
 
