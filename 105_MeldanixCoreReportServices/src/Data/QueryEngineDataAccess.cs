@@ -33,9 +33,9 @@ public class QueryEngineDataAccess: ReportingDataAccessBase
 	/// <returns>An <see cref="IDataReader"/> of the result</returns>
 	public IDataReader ExecuteReader(CompiledOperation co, params object[] parameters)
 	{
-		// Passes true for suppressParameterization, so this overload and the IQuery overload
-		// behave exactly like calling the bool overloads with true.
-		return ExecuteReader(co, true, parameters);
+		// Passes false for suppressParameterization, so this overload and the IQuery overload
+		// behave exactly like calling the bool overloads with false.
+		return ExecuteReader(co, false, parameters);
 	}
 
 	/// <summary>
@@ -64,7 +64,7 @@ public class QueryEngineDataAccess: ReportingDataAccessBase
 	/// <returns>An <see cref="IEnumerable"/> of <see cref="AggregateDataObject"/> that match the query</returns>
 	public IEnumerable<AggregateDataObject> ExecuteReader(IQuery query, params object[] parameters)
 	{
-		return ExecuteReader(query, true, parameters);
+		return ExecuteReader(query, false, parameters);
 	}
 
 	/// <summary>

@@ -8,7 +8,7 @@ namespace Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core
 	public class CoreAbsQueryEngineDataAccessProvider : ICoreAbsQueryEngineDataAccessProvider
 	{
 		/// <summary>
-		/// Uses the overload that passes true for suppressParameterization.
+		/// Uses the overload that passes false for suppressParameterization.
 		/// </summary>
 		public IDataReader ExecuteReader(QueryEngineDataAccess queryEngineDataAccess, CompiledOperation compiledOperation, params object[] parameters)
 		{
