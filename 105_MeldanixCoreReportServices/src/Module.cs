@@ -605,7 +605,10 @@ namespace Meldanix.Core.ReportServices
                 {
                     if (grouping.Count() == 1)
                     {
-                        overriddenParameters.Add(inputDefinitions[grouping.First()]);
+                        if (inputDefinitions.TryGetValue(grouping.First(), out var singleDefinitions))
+                        {
+                            overriddenParameters.Add(singleDefinitions);
+                        }
                     }
                     else
                     {
@@ -1335,8 +1338,10 @@ namespace Meldanix.Core.ReportServices
 
             // Reading the first row makes the reporting database run the statement, so invalid SQL
             // throws here.
-            IDataReader tableQueryResultsReader = dao.ExecuteReader(GetReportingDataSource(session), coreAbsOperation);
-            tableQueryResultsReader.Read();
+            using (IDataReader tableQueryResultsReader = dao.ExecuteReader(GetReportingDataSource(session), coreAbsOperation))
+            {
+                tableQueryResultsReader.Read();
+            }
         }
 
         /// <summary>
