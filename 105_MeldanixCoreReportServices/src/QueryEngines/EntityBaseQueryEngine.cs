@@ -198,10 +198,11 @@ namespace Meldanix.Core.ReportServices.QueryEngines
              entityQueryDef.QueryDefinition,
              null);
       // The count query uses the same definition and date handling as execution, so the count
-      // matches the rows that execution would return before any row limit. Unlike execution, it
-      // does not call ApplyQuerySecurity.
+      // matches the rows that execution would return before any row limit. Like execution, it
+      // calls ApplyQuerySecurity.
       query.UseExtraDateOnlyConstraintHandling = AutoDetectDateOnlyConstraints;
       query.DataSourceName = args.ReportingDataSource;
+      ApplyQuerySecurity(coreSession, query);
 
       Int64 count = query.ExecuteForCount(null);
 
