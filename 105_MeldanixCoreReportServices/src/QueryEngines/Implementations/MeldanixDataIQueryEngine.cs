@@ -215,7 +215,7 @@ public abstract class MeldanixDataIQueryEngine : QueryEngine
 
             // Advanece to the next item, or don't do anything if we don't have
             // any data in the first place.
-            if (_dataReader != null && !_dataReader.MoveNext())
+            if (_dataReader == null || !_dataReader.MoveNext())
             {
                 // Current becomes null after the last row, so callers must not read it once
                 // MoveNext has returned false.
