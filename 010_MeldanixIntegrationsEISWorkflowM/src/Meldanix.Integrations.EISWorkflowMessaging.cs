@@ -584,7 +584,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         {
             get
             {
-                return this._inputDefinition.HelpText;
+                return this._inputDefinition?.HelpText;
             }
         }
 

@@ -1115,7 +1115,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
             /// <summary>
             /// Gets the help text of input definition for query column
             /// </summary>
-            public override string HelpText => _inputDefinition.HelpText;
+            public override string HelpText => _inputDefinition?.HelpText;
 
             /// <summary>
             /// Gets the localized display name

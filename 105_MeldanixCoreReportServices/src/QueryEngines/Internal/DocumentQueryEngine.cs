@@ -700,7 +700,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 
 			public override string HelpText
 			{
-				get { return _inputDefinition.HelpText; }
+				get { return _inputDefinition?.HelpText; }
 			}
 
 			public override InputDefinition GetInputDefinition()

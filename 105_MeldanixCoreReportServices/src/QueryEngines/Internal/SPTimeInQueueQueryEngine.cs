@@ -771,9 +771,9 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
             {
                 get
                 {
-                    // This throws on display columns, because they are built without an input
-                    // definition.
-                    return this._inputDefinition.HelpText;
+                    // Display columns are built without an input definition, so HelpText is null
+                    // for them.
+                    return this._inputDefinition?.HelpText;
                 }
             }
 
