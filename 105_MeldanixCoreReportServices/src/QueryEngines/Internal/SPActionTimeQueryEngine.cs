@@ -51,9 +51,9 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 
             public override string HelpText
             {
-                // Output columns are built without an input definition, so reading HelpText on
-                // them throws a NullReferenceException.
-                get { return this._inputDefinition.HelpText; }
+                // Output columns are built without an input definition, so HelpText is null for
+                // them.
+                get { return this._inputDefinition == null ? null : this._inputDefinition.HelpText; }
             }
 
             public override string NameLocalized
@@ -655,7 +655,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                            AllowMultipleSelections = false,
                            AllowMultipleInstanceBinaryOp = false,
                            ValuesDomain = users,
-                           DefaultValue = { Value = SPConstants.UserFilter.AllUsers }
+                           DefaultValue = { Value = (long)SPConstants.UserFilter.AllUsers }
                        };
         }
 
@@ -834,12 +834,12 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
             query.Append("LEFT OUTER JOIN dranerel.scanqueue sq ON sl1.queuenum = sq.queuenum ");
 
             // WHERE
-            query.Append("WHERE ");
+            query.Append("WHERE 1 = 1 ");
 
             // If they report type is default, this should evaluate to false and nothing should be added
             if (repTypeActNum1 != 0 && repTypeActNum2 != 0)
             {
-                query.AppendFormat("sl1.actionnum = {0} AND sl2.actionnum = {1} ", repTypeActNum1, repTypeActNum2);
+                query.AppendFormat("AND sl1.actionnum = {0} AND sl2.actionnum = {1} ", repTypeActNum1, repTypeActNum2);
             }
 
             if (!(repTypeActNum1 == 200 && repTypeActNum2 == 8))
@@ -891,8 +891,9 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
             query.Append("AND sl1.logdate < sl3.logdate ");
             if (repTypeActNum2 != 0)
             {
-                query.AppendFormat("AND sl3.actionnum = {0} );", repTypeActNum2);
+                query.AppendFormat("AND sl3.actionnum = {0} ", repTypeActNum2);
             }
+            query.Append(");");
             // SuppressParameterization is set so the literal action numbers and user numbers stay
             // in the text. Only the two date placeholders are bound.
             return new CompiledOperation(query.ToString(), parameters)
@@ -925,12 +926,12 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
             query.Append("LEFT OUTER JOIN dranerel.scanqueue sq ON sl1.queuenum = sq.queuenum ");
 
             // WHERE
-            query.Append("WHERE ");
+            query.Append("WHERE 1 = 1 ");
 
             // If they report type is default, this should evaluate to false and nothing should be added
             if (repTypeActNum1 != 0 && repTypeActNum2 != 0)
             {
-                query.AppendFormat("sl1.actionnum = {0} AND sl2.actionnum = {1} ", repTypeActNum1, repTypeActNum2);
+                query.AppendFormat("AND sl1.actionnum = {0} AND sl2.actionnum = {1} ", repTypeActNum1, repTypeActNum2);
             }
 
             if (!(repTypeActNum1 == 200 && repTypeActNum2 == 8))
@@ -976,8 +977,9 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
             query.Append("AND sl1.logdate < sl3.logdate ");
             if (repTypeActNum2 != 0)
             {
-                query.AppendFormat("AND sl3.actionnum = {0} ) ", repTypeActNum2);
+                query.AppendFormat("AND sl3.actionnum = {0} ", repTypeActNum2);
             }
+            query.Append(") ");
             if (args.QueryRowLimit > 0)
             {
                 // The ROWNUM condition is applied while rows are filtered, before any ordering. It
