@@ -626,14 +626,20 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
             };
             results.Columns.AddRange(resultCols);
 
-            // Commits are ordered newest first, but every commit row is still handled. A batch
-            // committed more than once gives more than one result row, each with its own end date
-            // and counts.
+            // Commits are ordered newest first, so only the first commit row seen for each batch
+            // is used. A batch committed more than once gives one result row, taking the end date
+            // and counts from its newest commit.
+            HashSet<long> seenBatchNums = new HashSet<long>();
             foreach (DataRow commitRow in commitResults.Rows)
             {
                 // The commit pre-query selects the batch number first, so column 0 holds it; the
                 // cast assumes the provider returns it as a long.
                 long batchNum = (long)commitRow.ItemArray.GetValue(0);
+                if (!seenBatchNums.Add(batchNum))
+                {
+                    continue;
+                }
+
                 long weBatchNum = batchNum;
 
                 // Follow the chain of batches created from existing batches back to the originally created batch
