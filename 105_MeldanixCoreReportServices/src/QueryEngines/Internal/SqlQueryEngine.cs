@@ -725,6 +725,8 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                     // entry does not reach the select-list match.
                     if (parameters.First().Value == null)
                         parameters.RemoveAt(0);
+                    if (!parameters.Any())
+                        return LookupParameter(parameterName).ToList();
                     if (selectList.Source == SelectListSource.Static)
                     {
                         selectListValues = selectList.Items.Select(i => i.Value);
@@ -1060,11 +1062,14 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                     if (Module.DefaultTraceLevel <= LogLevel.Trace)
                     {
                         var props = OnBaseDatabase.GetOnBaseDatabaseProperties(reportingDataSource);
-                        // This turns off parameterization on the shared CompiledOperation just to
-                        // build a readable debug string, and it runs only when verbose tracing is
-                        // on.
+                        // This briefly turns off parameterization on the shared CompiledOperation
+                        // to build a readable debug string, and it runs only when verbose tracing
+                        // is on.
+                        bool suppress = co.SuppressParameterization;
                         co.SuppressParameterization = true;
-                        string cmd = co.GetDebugString(props);
+                        string cmd;
+                        try { cmd = co.GetDebugString(props); }
+                        finally { co.SuppressParameterization = suppress; }
                         Module.Trace.Write(LogLevel.Information, new LazyTraceMsg("Executing select list query:{0}{1}", new object[] { Environment.NewLine, cmd }));
                     }
 
@@ -1097,8 +1102,11 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                     if (Module.DefaultTraceLevel <= LogLevel.Trace)
                     {
                         var props = OnBaseDatabase.GetOnBaseDatabaseProperties(dataSourceName);
+                        bool suppress = co.SuppressParameterization;
                         co.SuppressParameterization = true;
-                        string cmd = co.GetDebugString(props);
+                        string cmd;
+                        try { cmd = co.GetDebugString(props); }
+                        finally { co.SuppressParameterization = suppress; }
                         Module.Trace.Write(LogLevel.Information, new LazyTraceMsg("Executing select list query:{0}{1}", new object[] { Environment.NewLine, cmd }));
                     }
 
