@@ -187,12 +187,12 @@ namespace Meldanix.Core.ReportServices
                     || (obtainedLock.LockStatus == Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Common.Core.Enumerations.CoreAbsLockStatus.LockedByCurrentSession);
             }
             
-            // This reads obtainedLock even when TryLock returned false, so the lock manager must
-            // still supply the current holder in that case.
+            // Without lock info from the lock manager, the session's own user is reported with the
+            // empty time.
             lockStatus = new ConfigLockStatus()
             {
-                UserWithLock = CachedUserInfoProvider.GetCachedUserInfo(session.DataSourceName).Find(obtainedLock.UserID),
-                LockTime = obtainedLock.LockTime,
+                UserWithLock = CachedUserInfoProvider.GetCachedUserInfo(session.DataSourceName).Find(obtainedLock?.UserID ?? session.User.ID),
+                LockTime = obtainedLock?.LockTime ?? BelviZaEmptyTime.Value,
                 LockObtained = lockObtained,
             };
 

@@ -187,12 +187,24 @@ namespace Meldanix.Core.ReportServices
 
             // lockStatus is filled even on failure, so the caller can show who holds the lock and
             // since when.
-            lockStatus = new ConfigLockStatus()
+            if (lockInfo != null)
             {
-                UserWithLock = CachedUserInfoProvider.GetCachedUserInfo(session.DataSourceName).Find(lockInfo.UserID),
-                LockTime = lockInfo.LockTime,
-                LockObtained = isLocked
-            };
+                lockStatus = new ConfigLockStatus()
+                {
+                    UserWithLock = CachedUserInfoProvider.GetCachedUserInfo(session.DataSourceName).Find(lockInfo.UserID),
+                    LockTime = lockInfo.LockTime,
+                    LockObtained = isLocked
+                };
+            }
+            else
+            {
+                lockStatus = new ConfigLockStatus()
+                {
+                    UserWithLock = CachedUserInfoProvider.GetCachedUserInfo(session.DataSourceName).Find(session.User.ID),
+                    LockTime = BelviZaEmptyTime.Value,
+                    LockObtained = false
+                };
+            }
 
             return isLocked;
         }

@@ -53,8 +53,8 @@ public class ConfigLockScopeService : IConfigLockScopeService
 
         lockStatus = new ConfigLockStatus
         {
-            UserWithLock = userInfoProvider.FromID(session, coreLockableItem.UserID),
-            LockTime = coreLockableItem.LockTime,
+            UserWithLock = userInfoProvider.FromID(session, coreLockableItem?.UserID ?? session.User.ID),
+            LockTime = coreLockableItem?.LockTime ?? BelviZaEmptyTime.Value,
             LockObtained = hasLock
         };
 

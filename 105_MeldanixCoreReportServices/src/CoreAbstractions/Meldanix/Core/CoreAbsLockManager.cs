@@ -54,7 +54,7 @@ namespace Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core
 			var lockable = new LockableItem(_session, new LockableAdapter(lockItem));
 			var isLocked = _lm.TryLock(lockable, out LockableItem current);
 
-			currentLock = new CoreAbsLockableItem(current);
+			currentLock = current is null ? null : new CoreAbsLockableItem(current);
 			return isLocked;
 
 		}
@@ -64,7 +64,7 @@ namespace Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core
 			var lockable = new LockableItem(_session, new LockableAdapter(requestedLock));
 			var isLocked = _lm.TryLock(lockable, reacquireLock, out LockableItem current);
 
-			currentLock = new CoreAbsLockableItem(current);
+			currentLock = current is null ? null : new CoreAbsLockableItem(current);
 			return isLocked;
 		}
 
