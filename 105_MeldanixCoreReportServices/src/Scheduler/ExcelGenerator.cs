@@ -155,10 +155,8 @@ namespace Meldanix.Core.ReportServices.Scheduler
                     {
                         writer.WriteStartElement(new DFS.Columns());
 
-                        // Every Column element gets the same Max, so each entry spans from its own
-                        // index to one past the last column; the widths overlap and the later
-                        // entry takes effect for the higher columns.
-                        var max = Convert.ToUInt32(excelSheetInfo.Columns.Count() + 1); //this needs to be 1 greater than the actual number of columns
+                        // Each Column element spans only its own index, so the widths do not
+                        // overlap.
                         // Capped at MAX_COLUMN_COUNT to match the cells written below, so widths
                         // and cells cover the same columns.
                         foreach (var dataProviderColumn in excelSheetInfo.Columns.Take(MAX_COLUMN_COUNT))
@@ -167,7 +165,7 @@ namespace Meldanix.Core.ReportServices.Scheduler
                             writer.WriteElement(new DFS.Column
                             {
                                 CustomWidth = true,
-                                Max = max,
+                                Max = Convert.ToUInt32(colIndex),
                                 Min = Convert.ToUInt32(colIndex),
                                 Width = dataProviderColumn.Width / 100.0
                             });
