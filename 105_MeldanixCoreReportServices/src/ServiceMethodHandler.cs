@@ -368,9 +368,11 @@ namespace Meldanix.Core.ReportServices
         ConfigLockStatus lockStatus = ProcessItemLock( session, id, itemType, true );
         status["obtained"] = lockStatus.LockObtained;
         status["locktime"] = lockStatus.LockTime;
-        // This dereferences UserWithLock. A null lock holder, which AdaptUserInfo can return,
-        // throws here, and that exception is not caught.
-        status["lockuser"] = lockStatus.UserWithLock.DisplayName;
+        // A null lock holder, which AdaptUserInfo can return, leaves the lockuser field unset.
+        if( lockStatus.UserWithLock != null )
+        {
+          status["lockuser"] = lockStatus.UserWithLock.DisplayName;
+        }
       }
       catch( InsufficientPrivilegeError )
       {
