@@ -182,9 +182,8 @@ namespace Meldanix.Core.ReportServices
             ErrorViewerWriter.Write(ex, null, LogLevel.Error);
             if (IsTraceLevelEnabled(LogLevel.Error, session))
             {
-                // The enabled check is made at Error, but the entry is written at the configured
-                // default level, so the stored level can differ from Error.
-                var profileMessage = createProfileMessage(GetDefaultTraceLevel(), session, new LazyTraceMsg(ex.ToString()), traceContext, skipStackFrames + 1);
+                // The enabled check is made at Error, and the entry is written at Error as well.
+                var profileMessage = createProfileMessage(LogLevel.Error, session, new LazyTraceMsg(ex.ToString()), traceContext, skipStackFrames + 1);
                 _profileWriter.Write(profileMessage);
             }
         }
