@@ -118,7 +118,7 @@ namespace Meldanix.Core.ReportServices
                     Module.Trace.Write(LogLevel.Warning, new LazyTraceMsg("Only using first item in date range value {0} for query operation", relativeDateTimeRange), 1, string.Empty);
                     return new ParameterInfo
                     (
-                        DataType.Integer,
+                        DataType.DateTime,
                         0,
                         relativeDateTimeRange.GetRange().Item1
                     );
