@@ -58,8 +58,7 @@ namespace Meldanix.Controls.Web.ActiveSelect
             XmlNodeList itemNodeList = document.SelectNodes("/items/item");
             foreach (XmlNode itemNode in itemNodeList)
             {
-                // Items are only added here. Selection is not tracked until CheckAndAttachSelected
-                // is called for the item.
+                // Add records a selected item and hooks its selection events.
                 Add(ActiveSelectItem.FromXmlNode(itemNode));
             }
         }
@@ -664,11 +663,12 @@ namespace Meldanix.Controls.Web.ActiveSelect
         #region IList Members
 
         /// <summary>
-        /// Add does not run EnsureItems and does not hook the item's selection events.
+        /// Add does not run EnsureItems; it hooks the item's selection events.
         /// </summary>
         public int Add(ActiveSelectItem value)
         {
             m_html = null;
+            CheckAndAttachSelected(value);
             return m_items.Add(value);
         }
 
