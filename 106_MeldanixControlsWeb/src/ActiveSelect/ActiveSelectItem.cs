@@ -82,6 +82,7 @@ namespace Meldanix.Controls.Web.ActiveSelect
                 else if (string.Compare(attribute.Name, "value", true, CultureInfo.InvariantCulture) == 0)
                 {
                     item.Value = attribute.Value;
+                    item.Attributes["id"] = "ActiveSelectItem_" + attribute.Value;
                 }
                 else if (string.Compare(attribute.Name, "title", true, CultureInfo.InvariantCulture) == 0)
                 {
