@@ -206,17 +206,18 @@ namespace Meldanix.Controls.Web.BriskSelect
         {
             bool controlChanged = false;
 
-            string selectedItem = postCollection[postDataKey];
-            if (selectedItem != null)
+            string[] selectedItems = postCollection.GetValues(postDataKey);
+            if (selectedItems != null)
             {
-                ListItem newSelectedListItem = Items.FindByValue(selectedItem);
-                // Only the single posted value is read, so at most one item is selected through
-                // this path.
-                int newSelectedIndex = Items.IndexOf(newSelectedListItem);
-                if (SelectedIndex != newSelectedIndex)
+                // Every posted value is read, so each matching item is selected through this path.
+                foreach (ListItem listItem in Items)
                 {
-                    SelectedIndex = newSelectedIndex;
-                    controlChanged = true;
+                    bool isSelected = Array.IndexOf(selectedItems, listItem.Value) >= 0;
+                    if (listItem.Selected != isSelected)
+                    {
+                        listItem.Selected = isSelected;
+                        controlChanged = true;
+                    }
                 }
             }
 
