@@ -171,7 +171,7 @@ namespace Meldanix.Controls.Web.Calendar
                 }
                 // The output is always en-US short date form, e.g. "3/26/2009". Any parse failure
                 // yields an empty string.
-                newDate = DateTime.Parse(LocaleDate, CultureInfo.CurrentCulture, DateTimeStyles.None)
+                newDate = DateTime.Parse(DateTimeFormatUtility.ConvertToInvariantDigits(LocaleDate), CultureInfo.CurrentCulture, DateTimeStyles.None)
                     .ToString("d", new CultureInfo("en-US"));
             }
             catch (Exception ex)
@@ -574,7 +574,7 @@ namespace Meldanix.Controls.Web.Calendar
             DateTime firstOfMonth = new DateTime(_currentYear, _currentMonth, 1, this.LocaleCalendar);
             // Finds how many grid cells before the 1st belong to the previous month, by matching
             // day names. If nothing matches, i ends equal to DaysOfWeek.Length.
-            string firstDayOfMonth = firstOfMonth.ToString("dddd", CurrentCulture);
+            string firstDayOfMonth = firstOfMonth.ToString("ddd", CurrentCulture);
 
             // where does the first of the month fall in the calendar days
             int i = 0;
