@@ -51,7 +51,8 @@ namespace Meldanix.Controls.Web.Charts.Controllers
                 {
                     // Drawn onto white so transparent chart areas are not left transparent in the
                     // PNG.
-                    Image image = SetBackgroundColor(Image.FromStream(ms), Color.White);
+                    using (Image sourceImage = Image.FromStream(ms))
+                    using (Image image = SetBackgroundColor(sourceImage, Color.White))
                     using (var memoryStream = new MemoryStream())
                     {
                         image.Save(memoryStream, ImageFormat.Png);
