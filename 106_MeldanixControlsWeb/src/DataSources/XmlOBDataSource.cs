@@ -242,7 +242,8 @@ namespace Meldanix.Controls.Web.DataSources
                     if (!String.IsNullOrEmpty(results.ColumnXml))
                     {
                         columns = GetColumns(results.ColumnXml);
-                        allColumns.AddRange(columns);
+                        if (columns != null)
+                            allColumns.AddRange(columns);
                     }
 
                     // Column types can only be changed while a table holds no rows, so the schema
