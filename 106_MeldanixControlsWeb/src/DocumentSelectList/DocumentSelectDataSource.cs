@@ -133,9 +133,9 @@ namespace Meldanix.Controls.Web.DocumentSelectList
       else if (!String.IsNullOrEmpty(Context.Request.QueryString["resultsKey"]))
       {
         ResultsKey = Context.Request.QueryString["resultsKey"];
-        // This FormParameter reads "resultsKey" from the posted form, not from the query string
-        // that was checked.
-        return new FormParameter(ResultsKeyParameterName, "resultsKey");        
+        // This QueryStringParameter reads "resultsKey" from the query string that was checked, at
+        // select time.
+        return new QueryStringParameter(ResultsKeyParameterName, "resultsKey");        
       }
       // A session key for a queryXml, created by the Document Processing API
       else if (!String.IsNullOrEmpty(Context.Request.QueryString["dpQueryXmlKey"]))
@@ -159,7 +159,7 @@ namespace Meldanix.Controls.Web.DocumentSelectList
       else if (!String.IsNullOrEmpty(Context.Request.QueryString["queryXML"]))
       {
         QueryXml = Context.Request.QueryString["queryXML"];
-        return new FormParameter(QueryXmlParameterName, "queryXML");
+        return new QueryStringParameter(QueryXmlParameterName, "queryXML");
       }
       return null;
     }
