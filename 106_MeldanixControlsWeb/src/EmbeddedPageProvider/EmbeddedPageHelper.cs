@@ -242,7 +242,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider
 
 		public bool Equals(string? x, string? y)
 		{
-			return Convert.ToBoolean(string.Compare(x, y, true)); // true to ignore cases
+			return string.Compare(x, y, true) == 0; // true to ignore cases
 		}
 
 		public int GetHashCode(string obj)
