@@ -491,7 +491,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
             // digit substitution and right-to-left markers applied.
             importDate = DateTimeFormatUtility.AddRTLUnicodeMarkers(DateTimeFormatUtility.PerformDigitSubstitution(DateTime.Now.ToShortDateString()), true);
             // importUserName is filled by GetInitValues, which runs after this method in
-            // Page_Load.
+            // Page_Load and formats this text again.
             strRcCreatedByOn = string.Format(Localize("STR_RC_CREATED_BY_ON"), importUserName, importDate);
         }
 
@@ -749,6 +749,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
             enableComment = !DisableComments;
             forceComment = ForceComment;
             importUserName = ImportUserName;
+            strRcCreatedByOn = string.Format(Localize("STR_RC_CREATED_BY_ON"), importUserName, importDate);
         }
 
     }
