@@ -768,9 +768,9 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
             Int64 formValue = defaultValue;
             Int64 viewStateValue = defaultValue;
 
-            // ViewState wins only when it holds a positive number. Otherwise the form field is
-            // used. For example, ViewState "0" with form "7" gives 7, and ViewState "abc" with no
-            // form field gives defaultValue.
+            // ViewState wins only when it holds a number above defaultValue. Otherwise the form
+            // field is used. For example, with the default of 0, ViewState "0" with form "7" gives
+            // 7, and ViewState "abc" with no form field gives defaultValue.
             if (ViewState[key] != null)
             {
                 if (!Int64.TryParse(ViewState[key].ToString(), out viewStateValue))
@@ -779,9 +779,9 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
                 }
             }
 
-            // A zero or negative ViewState value counts as absent. This means a stored -1 or 0
-            // never blocks a later form value.
-            if (!(viewStateValue > 0))
+            // A ViewState value not above defaultValue counts as absent. This means a stored
+            // default never blocks a later form value.
+            if (!(viewStateValue > defaultValue))
             {
                 var formStateValue = Request.Form[key];
 
