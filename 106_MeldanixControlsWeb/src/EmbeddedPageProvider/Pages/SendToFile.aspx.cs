@@ -642,6 +642,10 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
                     contentType = "application/zip";
                     nativeExtension = "zip";
                     break;
+                case "html":
+                    contentType = "text/html";
+                    nativeExtension = "html";
+                    break;
                 case "native":
                     contentType = "Native Format";
                     break;

@@ -440,6 +440,10 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
                     contentType = "application/zip";
                     extension = "zip";
                     break;
+                case "html":
+                    contentType = "text/html";
+                    extension = "html";
+                    break;
                 case "native":
                     contentType = "Native Format";
                     break;
