@@ -266,6 +266,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
                             // Since it is already cached, we can just go ahead
                             // and build the url for the thumbnail.
                             docInfo.ImageControl = GetThumbnailImageControl(dID, thumbnailHitListSettings);
+                            docInfo.ImageControl.ImageUrl += "&revision=" + docInfo.Revision;
                         }
                         else
                         {
@@ -335,6 +336,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
                         // This keeps the document info in step with the revision the thumbnail was
                         // just cached under.
                         docInfo.Revision = revision;
+                        docInfo.ImageControl.ImageUrl += "&revision=" + revision;
                     }
 				}
             }
@@ -388,6 +390,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
                 foreach (var docInfo in docIDsToDocInfo[docID])
                 {
                     docInfo.ImageControl = GetThumbnailImageControl(docID, _settings);
+                    docInfo.ImageControl.ImageUrl += "&revision=" + docInfo.Revision;
                 }
             }
         }
