@@ -426,11 +426,11 @@ namespace Meldanix.Controls.Web.FileUpload
         {
             // Children are built before base.OnLoad, so the service calls in GetInitialValues have
             // already run by the time load handling continues.
+            // A missing session value converts to false, giving the light icons.
+            _isDarkmode = Convert.ToBoolean(Context.Session["darkmode"]);
             this.EnsureChildControls();
 
             base.OnLoad(e);
-            // A missing session value converts to false, giving the light icons.
-            _isDarkmode = Convert.ToBoolean(Context.Session["darkmode"]);
 
             //set a controls' styles based on if it's in workview context
             SetWorkviewProperties();
@@ -1624,7 +1624,7 @@ namespace Meldanix.Controls.Web.FileUpload
             writer.AddAttribute(HtmlTextWriterAttribute.Type, "hidden");
             writer.AddAttribute(HtmlTextWriterAttribute.Id, id + postFix);
             writer.AddAttribute(HtmlTextWriterAttribute.Name, id + postFix);
-            writer.AddAttribute(HtmlTextWriterAttribute.Value, HttpUtility.HtmlEncode(fieldValue));
+            writer.AddAttribute(HtmlTextWriterAttribute.Value, fieldValue);
             writer.RenderBeginTag(HtmlTextWriterTag.Input);
             writer.RenderEndTag();
         }
