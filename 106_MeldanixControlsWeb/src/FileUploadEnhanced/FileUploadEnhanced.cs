@@ -323,7 +323,7 @@ namespace Meldanix.Controls.Web.FileUploadEnhanced
             set
             {
                 if (!string.IsNullOrEmpty(value))
-                    _workflowKeywordXml = value.Replace("\"", @"\""");
+                    _workflowKeywordXml = HttpUtility.JavaScriptStringEncode(value);
             }
         }
 
@@ -818,8 +818,8 @@ namespace Meldanix.Controls.Web.FileUploadEnhanced
             scriptBuilder.AppendFormat(@"FormID: ""{0}"",", HttpUtility.JavaScriptStringEncode(FormID));
             scriptBuilder.AppendFormat(@"UploadContext: ""{0}"",", GetContext(_uploadContext));
             scriptBuilder.AppendFormat(@"InstanceID: {0},", _instanceID);
-            // The setter for this value only doubles quotes with a backslash, so the XML can sit
-            // inside this string literal. Other characters are inserted unchanged.
+            // The setter for this value encodes it with JavaScriptStringEncode, so the XML can sit
+            // inside this string literal.
             scriptBuilder.AppendFormat(@"WorkflowKeywordXml: ""{0}"",", _workflowKeywordXml);
             scriptBuilder.AppendFormat(@"WorkflowEnableKeywordInput: {0},", WorkflowEnableKeywordInput.ToString().ToLower());
             scriptBuilder.AppendFormat(@"WFUserInterfaceKey: ""{0}"",", HttpUtility.JavaScriptStringEncode(WFUserInterfaceKey));
@@ -1395,8 +1395,8 @@ namespace Meldanix.Controls.Web.FileUploadEnhanced
             writer.AddAttribute(HtmlTextWriterAttribute.Type, @"hidden");
             writer.AddAttribute(HtmlTextWriterAttribute.Id, id);
             writer.AddAttribute(HtmlTextWriterAttribute.Name, id);
-            // The value is HTML-encoded here, before it goes into the attribute.
-            writer.AddAttribute(HtmlTextWriterAttribute.Value, HttpUtility.HtmlEncode(fieldValue));
+            // The writer HTML-encodes the value when it goes into the attribute.
+            writer.AddAttribute(HtmlTextWriterAttribute.Value, fieldValue);
             writer.RenderBeginTag(HtmlTextWriterTag.Input);
             writer.RenderEndTag();
         }
