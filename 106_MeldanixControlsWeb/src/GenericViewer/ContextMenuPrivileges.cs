@@ -195,9 +195,8 @@ namespace Meldanix.Controls.Web.GenericViewer
         public bool HasRevisionRenditionRights
         {
             // This is the only key with upper-case letters. Rights built from a StringDictionary
-            // always have lower-case keys, so this right is false for them even when it was
-            // granted.
-            get { return GetValueFromLookup("hasRevisionRenditionRights");  }
+            // always have lower-case keys, so the lower-case form of the key is read as well.
+            get { return GetValueFromLookup("hasRevisionRenditionRights") || GetValueFromLookup("hasrevisionrenditionrights");  }
         }
 
         /// <summary>
