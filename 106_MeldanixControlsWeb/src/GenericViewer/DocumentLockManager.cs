@@ -161,7 +161,19 @@ namespace Meldanix.Controls.Web.GenericViewer
         /// </summary>
         internal void ClearAllLocksForSession(string sessionId)
         {
-            AllDocumentLocks[sessionId].Clear();
+            try
+            {
+                _applicationState.Lock();
+                Dictionary<long, long> sessionLocks;
+                if (AllDocumentLocks.TryGetValue(sessionId, out sessionLocks))
+                {
+                    sessionLocks.Clear();
+                }
+            }
+            finally
+            {
+                _applicationState.UnLock();
+            }
         }
     }
 }
