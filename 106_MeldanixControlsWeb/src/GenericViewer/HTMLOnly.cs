@@ -384,7 +384,7 @@ namespace Meldanix.Controls.Web.GenericViewer
             if (_viewerModel.DocumentRequest.ContextLocation == Contexts.WorkflowContext)
             {
                 viewerCtrl.FromWorkflow = true;
-                viewerCtrl.ReadOnly = ! Convert.ToBoolean( _docOverridePrivileges["hasdocmodifyprivilege"] );
+                viewerCtrl.ReadOnly = ! Convert.ToBoolean( _docOverridePrivileges["Modify"] );
             }
 
             // Both dimensions must be present and non-empty. Otherwise the viewer gets no initial
@@ -410,7 +410,7 @@ namespace Meldanix.Controls.Web.GenericViewer
             viewerCtrl.ControlToolbarId = toolbarControl.ID;
 
             viewerCtrl.PathPrint = PathPrint;
-            viewerCtrl.PathFormProc = _viewerModel.Configuration.VirtualRoot + "FormProc.ashx";
+            viewerCtrl.PathFormProc = _viewerModel.Configuration.VirtualRoot + "/FormProc.ashx";
             viewerCtrl.ForceOverlay = _viewerModel.DocumentRequest.ForceOverlay;
             viewerCtrl.EnableCrossReferences = _viewerModel.Configuration.EnableCrossReferences;
             #endregion
