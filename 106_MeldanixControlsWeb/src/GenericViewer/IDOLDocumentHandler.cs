@@ -58,7 +58,12 @@ namespace Meldanix.Controls.Web.GenericViewer
                             // The whole stream is read into memory at once, and the cast to int
                             // limits this path to content under 2 GB.
                             byte[] xmlBuffer = new byte[fts.Length];
-                            fts.Read(xmlBuffer, 0, (int) fts.Length);
+                            int totalRead = 0;
+                            int bytesRead;
+                            while (totalRead < xmlBuffer.Length && (bytesRead = fts.Read(xmlBuffer, totalRead, xmlBuffer.Length - totalRead)) > 0)
+                            {
+                                totalRead += bytesRead;
+                            }
 
                             bool isHighlighted = false;
                             xmlBuffer = XmlHandler.Transform(xmlBuffer, out isHighlighted);
