@@ -25,7 +25,7 @@ namespace Meldanix.Disconnected.Core.Sync
         /// <summary>
         /// Sync in both directions.
         /// </summary>
-        Both = 1 | 0,
+        Both = 2,
     }
 }
 
@@ -67,7 +67,7 @@ namespace Meldanix.Disconnected.Core.Sync
     /// <summary>
     /// Possible sync results
     /// </summary>
-    public enum SyncResult { Success, Failure }
+    public enum SyncResult { Success, Failure, PartialSuccess }
 }
 
 namespace Meldanix.Disconnected.Core.Sync
