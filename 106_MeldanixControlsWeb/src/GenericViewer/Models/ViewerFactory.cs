@@ -160,9 +160,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models
             }
             else if (documentRequest.FileType == FileTypes.PhysicalRecords || documentRequest.DisplayType == DisplayType.PhysicalRecord)
             {
-                // Physical records use streaming only when the server said the media can be
-                // streamed, and fall back to the plain media viewer otherwise.
-                displayControl = isMediaStreamSupported ? UtilityDisplayControl.MediaStreaming : UtilityDisplayControl.Media;
+                displayControl = UtilityDisplayControl.Collection;
             }
             else if (documentRequest.FileType == FileTypes.Word ||
                      documentRequest.FileType == FileTypes.Text ||
@@ -220,7 +218,9 @@ namespace Meldanix.Controls.Web.GenericViewer.Models
                      documentRequest.FileType == FileTypes.M4A ||
                      MediaViewerControl.MimeSupported(documentRequest.MimeType))
             {
-                displayControl = UtilityDisplayControl.Media;
+                // Media uses streaming only when the server said it can be streamed, and falls
+                // back to the plain media viewer otherwise.
+                displayControl = isMediaStreamSupported ? UtilityDisplayControl.MediaStreaming : UtilityDisplayControl.Media;
             }
             //Voice file
             else if (documentRequest.FileType == FileTypes.Voice ||
