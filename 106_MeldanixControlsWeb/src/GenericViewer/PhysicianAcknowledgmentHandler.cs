@@ -51,8 +51,7 @@ namespace Meldanix.Controls.Web.GenericViewer
         }
 
         /// <summary>
-        /// This is the only action that writes a failure response. Save and Update just log and
-        /// leave the response empty.
+        /// Like Save and Update, this action logs any error and writes a failure response.
         /// </summary>
         private void GetText(HttpContext context)
         {
@@ -97,6 +96,7 @@ namespace Meldanix.Controls.Web.GenericViewer
             catch (Exception ex)
             {
                 Logger.ILogger.LogErrorProfile(ex, "Error Saving Physician Acknowledgment.");
+                WriteUnsuccessfulResponse(context);
             }
         }
 
@@ -127,6 +127,7 @@ namespace Meldanix.Controls.Web.GenericViewer
             catch (Exception ex)
             {
                 Logger.ILogger.LogErrorProfile(ex, "Error Updating Physician Acknowledgment.");
+                WriteUnsuccessfulResponse(context);
             }
 
         }
