@@ -546,7 +546,7 @@ namespace Meldanix.Controls.Web.GenericViewer
                             string name = Convert.ToString(systemTask["Name"]);
                             systemTaskParentMenuItem.items.Add(new ContextMenuItem
                             {
-                                text = name,
+                                text = HttpUtility.HtmlEncode(name),
                                 command = String.Format("OnMenuActionWorkflowSystemTask({0},'{1}');", id, HttpUtility.JavaScriptStringEncode(name))
                             }
                                     );
