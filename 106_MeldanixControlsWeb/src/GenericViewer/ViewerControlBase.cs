@@ -166,10 +166,10 @@ namespace Meldanix.Controls.Web.GenericViewer
 
         protected virtual void AddDocumentLockedMessage()
         {
-            // The lock message is joined into a single-quoted JS string unescaped, so it must not
-            // hold quotes or line breaks.
-            LiteralControl lockMsg = new LiteralControl("<script type='text/javascript'>$OB.notification.alert('" +
-            _DocumentLockStatus.ConstructLockMessage("STR_RC_LOCKED_BY_SYSTEM", "STR_RC_DOCUMENT_LOCKED_BY_ANOTHER_USER") + "');</script>");
+            // The lock message passes through the script serializer, which emits it as a quoted
+            // JS string.
+            LiteralControl lockMsg = new LiteralControl("<script type='text/javascript'>$OB.notification.alert(" +
+            MeldanixWebUtility.ScriptSerializer.Serialize(_DocumentLockStatus.ConstructLockMessage("STR_RC_LOCKED_BY_SYSTEM", "STR_RC_DOCUMENT_LOCKED_BY_ANOTHER_USER")) + ");</script>");
             Controls.Add(lockMsg);
         }
 
