@@ -168,7 +168,8 @@ namespace Meldanix.Controls.Web.GenericViewer
             }
 
             // display "Document" menu
-            if (hasPropertiesRights || hasHistoryRights || viewerModel.Configuration.EnableCrossReferences || showRevisionRendition || showPrintMenu || menuHasSendOptions)
+            if (hasPropertiesRights || hasHistoryRights || viewerModel.Configuration.EnableCrossReferences || showRevisionRendition || showPrintMenu || menuHasSendOptions
+                || hasFolderingrights || showViewInNativeApplication || hasRemoveFromEnvelopeRights || hasDocumentPacketsRights || hasDigitalSignaturesRights)
             {
                 // Only the Document menu gets the "document" key, so client script can find it by
                 // key.
