@@ -201,9 +201,9 @@ namespace Meldanix.Controls.Web.ImageCacher
                 if (iconData == null)
                 {
                     // not a fallback icon, so look for cached icon or retrieve new one.
-                    string idAsString = Convert.ToString(id);
-                    // Cache files are keyed by id only, not by type, so two types sharing an id
-                    // share one cache file.
+                    string idAsString = Convert.ToString(type) + "_" + Convert.ToString(id);
+                    // Cache files are keyed by type and id, so two types sharing an id
+                    // use separate cache files.
                     if (IsIconCached(idAsString))
                     {
                         iconData = GetCachedImage(idAsString);
