@@ -900,9 +900,9 @@ public class KeywordPanel : MeldanixControl
                 validatorInit = "__keywordPanel.Validators[\"" + ClientID + "\"] = " + _validatorJson + ";";
             }
 
-            // The startup script key is fixed, so with several panels on one page only the first
-            // registration is kept.
-            Page.ClientScript.RegisterStartupScript(GetType(), "InitKWP", "<script type=\"text/javascript\">__keywordPanel.Configuration[\"" + ClientID + "\"] = " + ConfigurationJson + ";" + validatorInit + initScript + StartupScript + "</script>");
+            // The startup script key includes the ClientID, so each panel on one page keeps its
+            // own registration.
+            Page.ClientScript.RegisterStartupScript(GetType(), "InitKWP" + ClientID, "<script type=\"text/javascript\">__keywordPanel.Configuration[\"" + ClientID + "\"] = " + ConfigurationJson + ";" + validatorInit + initScript + StartupScript + "</script>");
             Page.ClientScript.RegisterClientScriptBlock(GetType(), "LogicOperatorStrings", Json.SerializeObject("LogicOperatorStrings", LogicOperatorStrings), true);
         }
 
