@@ -23,9 +23,9 @@ namespace Meldanix.Controls.Web.KeywordPanel
             StylePath = WebClientConfig.Instance.ImagePath;
             IconPath = WebClientConfig.Instance.IconPath;
             // Assigning through the ViewType setter normalises the raw setting, so anything other
-            // than "button" (any case) is stored as "flat". A null setting throws here, because
-            // the setter calls Equals on the value.
-            ViewType = WebClientConfig.Instance["KeywordPanelViewType"];
+            // than "button" (any case) is stored as "flat". A missing setting is passed as "flat",
+            // because the setter calls Equals on the value.
+            ViewType = WebClientConfig.Instance["KeywordPanelViewType"] ?? "flat";
             DropdownTypeaheadCharMinimum = WebClientConfig.Instance["KeywordDropdownTypeaheadCharacterMinimum"];
 
             // The handler path is built from the virtual root captured above, so it is set after
