@@ -842,7 +842,7 @@ public class KeywordPanel : MeldanixControl
                         KeywordCollection pageKeywords = pageSettings.Keywords;
                         if (pageKeywords.Count > 0)
                         {
-                            AddScriptFile("PageCustomValidator", GetServerPath(applicationSettings.ScriptLocation, true));
+                            AddScriptFile("PageCustomValidator", GetServerPath(pageSettings.ScriptLocation, true));
                             foreach (KeywordElement keywordElement in pageKeywords)
                             {
                                 // Page-level validators replace application-level ones with the

@@ -226,7 +226,7 @@ namespace Meldanix.Controls.Web.KeywordPanel
             "}}", 
                 customValidatorScript, 
                 Environment.NewLine, 
-                ID );
+                ClientID );
 
             Page.ClientScript.RegisterClientScriptBlock( GetType(), ( ID + "_getKeywordTypePanelScript" ), keywordTypePanelScript, true );
             // A fixed key means the operator strings are registered once per page, even when there
@@ -680,7 +680,7 @@ namespace Meldanix.Controls.Web.KeywordPanel
                         if ( pageKeywords.Count > 0 )
                         {
                             // Only register the script if there are keywords to be validated.
-                            AddScriptFile( "PageCustomValidator", GetServerPath( appSettings.ScriptLocation, true ) );
+                            AddScriptFile( "PageCustomValidator", GetServerPath( pageSettings.ScriptLocation, true ) );
 
                             foreach ( CustomValidation.KeywordElement keyword in pageKeywords )
                             {
