@@ -276,7 +276,7 @@ namespace Meldanix.Controls.Web.Login
 
 		protected override void CreateChildControls()
 		{
-			Controls.Add(_stylesheetLink);
+			Controls.Add(new LiteralControl(_stylesheetLink.Text));
 			base.CssClass += " loginCtrlStyleWrapper";
 			EnableViewState = false;
 
