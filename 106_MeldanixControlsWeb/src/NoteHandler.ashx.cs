@@ -450,7 +450,7 @@ namespace Meldanix.Controls.Web
                 request.AddParameter("Overlay", Convert.ToBoolean(context.Request.Form["overlay"]));
 
                 long rotationDegrees = Convert.ToInt64(context.Request.Form["rotation"]);
-                Rotated rotation = Rotated.None;
+                Rotated rotation = degreesToRotated(rotationDegrees);
                 request.AddParameter("PageRotation", rotation);
 
                 long height = 0;
