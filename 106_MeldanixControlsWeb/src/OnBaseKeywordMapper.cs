@@ -632,9 +632,9 @@ namespace Meldanix.Controls.Web
                        new KeyValuePair<string, string>("ClientId", container.ClientID)
                 };
                 // Double quotes become single quotes so that the XML attributes survive inside the
-                // quoted script value. Unlike the content pieces, apostrophes here are not
+                // quoted script value. As with the content pieces, apostrophes here are
                 // entity-encoded first.
-                string mappableItemXml = MappableItem.ToXml(mappable, couple).Replace("\"", "'");
+                string mappableItemXml = MappableItem.ToXml(mappable, couple).Replace("'", "&apos;").Replace("\"", "'");
 
                 this.Emit(
                     HttpUtility.JavaScriptStringEncode(key),
@@ -788,9 +788,9 @@ namespace Meldanix.Controls.Web
         private static string GetItemToolTip(MappableItem item)
         {
             StringBuilder returnValue = new StringBuilder(1000);
-            // The name is not HTML-encoded here, unlike the value; the whole string is only
+            // The name is HTML-encoded here, like the value; the whole string is then
             // JavaScript-escaped at the end.
-            returnValue.AppendFormat("{0}<br />", item.Name);
+            returnValue.AppendFormat("{0}<br />", HttpUtility.HtmlEncode(item.Name));
 
             if (!string.IsNullOrEmpty(item.DataTypeName))
             {
