@@ -23,8 +23,8 @@ namespace Meldanix.Controls.Web.Thumbnails
     private static SoaAccessor _soa = SoaAccessor.Instance;
 
     /// <summary>
-    /// Built once, when the type is initialised, from whatever session is current at that moment.
-    /// The dark-mode choice is therefore fixed for every later caller. DEFAULT_ATTACHMENTICON
+    /// Built once, when the type is initialised, and holds resource names without the theme folder.
+    /// The dark-mode folder is chosen per request from the current session. DEFAULT_ATTACHMENTICON
     /// deliberately shares the INVALID icon.
     /// </summary>
     private static Dictionary<FileTypes, string> fileTypeAssetLocations = new Dictionary<FileTypes, string>
@@ -41,10 +41,8 @@ namespace Meldanix.Controls.Web.Thumbnails
 
     private static string generateAssemblyPath(FileTypes fileType)
     {
-      // Reading Session here requires an HttpContext with session state at the time the type is
-      // initialised.
-      var path = Convert.ToBoolean(HttpContext.Current.Session["darkmode"]) ? IMAGE_ASSEMBLY_PATH_DARK_MODE : IMAGE_ASSEMBLY_PATH_LIGHT_MODE;
-      return string.Format("{0}.{1}.png", path, fileType);
+      // The theme folder is prefixed when the icon is read.
+      return string.Format("{0}.png", fileType);
     }
 
     public static byte[] GetImageBytes(long docID, DisplaySize displaySize = DisplaySize.Thumbnail) {
@@ -82,7 +80,8 @@ namespace Meldanix.Controls.Web.Thumbnails
             resourceAssetPath = fileTypeAssetLocations[FileTypes.VIDEO];
           }
           
-          using (Stream stream = ResourceManager.GetResourceStream(resourceAssetPath)) {
+          var path = Convert.ToBoolean(context.Session["darkmode"]) ? IMAGE_ASSEMBLY_PATH_DARK_MODE : IMAGE_ASSEMBLY_PATH_LIGHT_MODE;
+          using (Stream stream = ResourceManager.GetResourceStream(string.Format("{0}.{1}", path, resourceAssetPath))) {
             bytes = StreamUtils.CopyStreamToByteArray(stream);
           }
         }
