@@ -158,8 +158,11 @@ namespace Meldanix.Controls.Web.UniversalListControl {
     /// <returns>string output of current cell data formatting</returns>
     protected override string OnInitializeRow(string columnKey, DataRowView rowView) {
       if(Columns[columnKey].BackedType == typeof(DateTime)) {
-        // Convert.ToDateTime throws on a value it cannot parse. DBNull converts to
-        // DateTime.MinValue rather than an empty cell.
+        // Convert.ToDateTime throws on a value it cannot parse. DBNull is shown as an empty
+        // cell.
+        if(Convert.IsDBNull(rowView[columnKey])) {
+          return string.Empty;
+        }
         DateTime propValue = Convert.ToDateTime(rowView[columnKey]);
         // Date-typed keywords show only the short date. Other DateTime columns show date and time
         // in the current culture.
