@@ -125,8 +125,9 @@ namespace Meldanix.Controls.Web.UniversalListControl.Lists.IDOLSelectList
                                     XmlWriter.Create(writer, xslt.OutputSettings))
                                 {
                                     xslt.Transform(inputReader, xmlSpoof);
-                                    // Read before the XmlWriter is disposed, so whatever is still
-                                    // in its buffer is not part of the result yet.
+                                    // Flushed before reading, so whatever is still in its buffer
+                                    // is part of the result.
+                                    xmlSpoof.Flush();
                                     xresults = writer.ToString();
                                 }
                             }
@@ -181,9 +182,11 @@ namespace Meldanix.Controls.Web.UniversalListControl.Lists.IDOLSelectList
                         sortColumnName = sortColumnName.TrimStart('[').TrimEnd(']');
                     }
                     
-                    request.AddParameter(this.SortAscendingParameterName, sortAscending);
                     // The lookup returns null when no column has that key.
                     ColumnBase sortColumn = columns[sortColumnName];
+                    if (sortColumn == null)
+                        return;
+                    request.AddParameter(this.SortAscendingParameterName, sortAscending);
                     //// Keyword columns get special high-speed sorting, and therefore have special parameters
                     int colType = sortColumn.SortColumnType;
                     // The column's own sort type is always sent, so the search knows how to read
