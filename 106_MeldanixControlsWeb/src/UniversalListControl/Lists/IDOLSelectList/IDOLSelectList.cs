@@ -300,14 +300,19 @@ namespace Meldanix.Controls.Web.UniversalListControl.Lists.IDOLSelectList
         {
             ColumnInfo ci = null;
 
-            // This loop assumes ActiveColumns is not null, because it runs for every cell.
-            foreach (ColumnInfo c in ActiveColumns)
+            // This loop runs for every cell, so a null ActiveColumns is treated as an empty list.
+            foreach (ColumnInfo c in ActiveColumns ?? new List<ColumnInfo>())
             {
                 if (c.Name.Equals(columnKey))
                 {
                     ci = c;
                     break;
                 }
+            }
+
+            if (ci != null && rowView[columnKey] is DBNull)
+            {
+                return base.OnInitializeRow(columnKey, rowView);
             }
 
             if (ci != null && ci.IsDate)
