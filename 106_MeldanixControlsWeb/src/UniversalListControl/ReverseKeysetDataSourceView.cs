@@ -77,8 +77,9 @@ namespace Meldanix.Controls.Web.UniversalListControl
 								using (XmlWriter outputWriter = XmlWriter.Create(sw, xst.OutputSettings))
 								{
 									xst.Transform(inputReader, outputWriter);
-									// The text is read while the writer is still open, so output
-									// still buffered in the writer may not be included yet.
+									// The writer is flushed before the text is read, so output
+									// buffered in the writer is included.
+									outputWriter.Flush();
 									result = sw.ToString();
 								}
 							}
