@@ -36,9 +36,9 @@ namespace Meldanix.Controls.Web.UniversalListControl.Templates
 
         protected void OnPreRender(object sender, EventArgs e)
         {
-            // Session and resource URLs are read through a static Page that is not part of the
-            // request.
-            _isDarkmode = Convert.ToBoolean(fauxPage.Session["darkmode"]);
+            // Session and resource URLs are read through the Page of the current request.
+            System.Web.UI.Page requestPage = ((System.Web.UI.Control)sender).Page;
+            _isDarkmode = Convert.ToBoolean(requestPage.Session["darkmode"]);
             _iconLocationPathSuffix = _isDarkmode == true ? ".Darkmode" : String.Empty;
             if (_paging.Enabled)
             {
@@ -48,8 +48,8 @@ namespace Meldanix.Controls.Web.UniversalListControl.Templates
                 string grid = control.Parent.Parent.Parent.Parent.Parent.ClientID;
                 string pattern = _paging.Pattern;
                 bool hasNextPage = _paging.HasNextPage;
-                string nextArrowImage32 = HttpUtility.HtmlEncode(fauxPage.ClientScript.GetWebResourceUrl(typeof(ULCPagerTemplate), string.Format("Meldanix.Controls.Web.UniversalListControl.Resources.Images{0}.Next_12x12.png",_iconLocationPathSuffix)));
-                string prevArrowImage32 = HttpUtility.HtmlEncode(fauxPage.ClientScript.GetWebResourceUrl(typeof(ULCPagerTemplate), string.Format("Meldanix.Controls.Web.UniversalListControl.Resources.Images{0}.Previous_12x12.png", _iconLocationPathSuffix)));
+                string nextArrowImage32 = HttpUtility.HtmlEncode(requestPage.ClientScript.GetWebResourceUrl(typeof(ULCPagerTemplate), string.Format("Meldanix.Controls.Web.UniversalListControl.Resources.Images{0}.Next_12x12.png",_iconLocationPathSuffix)));
+                string prevArrowImage32 = HttpUtility.HtmlEncode(requestPage.ClientScript.GetWebResourceUrl(typeof(ULCPagerTemplate), string.Format("Meldanix.Controls.Web.UniversalListControl.Resources.Images{0}.Previous_12x12.png", _iconLocationPathSuffix)));
                 // The "lastPage" class is used only when this is the last page and the server
                 // reports no further page.
                 string nextLastPage = (_paging.CurrentPageIndex + 1 < _paging.PageCount) | hasNextPage ? "" : " lastPage";
@@ -65,9 +65,5 @@ namespace Meldanix.Controls.Web.UniversalListControl.Templates
                 control.Text = pattern;
             }
         }
-        /// <summary>
-        /// Static, so one Page instance is shared by every template and every request.
-        /// </summary>
-        private static System.Web.UI.Page fauxPage = new System.Web.UI.Page();
     }
 }
