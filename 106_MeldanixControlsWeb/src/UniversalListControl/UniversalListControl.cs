@@ -596,6 +596,7 @@ namespace Meldanix.Controls.Web.UniversalListControl
       //Pass ULC a reference to the grid
       sb.AppendFormat("${0}.main_init( $find(\"{1}\") );", this.ClientID, __Grid.ClientID);
       sb.Append(newLine);
+      __ClientSideHandlersConfiguration = this.ClientSideHandlers;
 
       if (StringUtils.IsNotNullOrEmpty(__ClientSideHandlersConfiguration.KeyDown))
       {
@@ -886,7 +887,7 @@ namespace Meldanix.Controls.Web.UniversalListControl
       // which is rebuilt by the add_load handler.
       if (__Grid.Visible && (!IsInPartialRendering || ConfirmedCountWarning))
       {
-        this.Attributes.Add("oncontextmenu", "$" + ID + ".raise_RightClick(event);");
+        this.Attributes.Add("oncontextmenu", "$" + ClientID + ".raise_RightClick(event);");
 
         //send generated startup script to browser for execution
         this.Page.ClientScript.RegisterStartupScript(this.GetType(), this.ClientID + "__StartupScript", this.GenerateStartUpScript());
