@@ -34,9 +34,39 @@ namespace Meldanix.Controls.Web
                 writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Disabled, "disabled");
         }
 
-        public virtual void ApplyStyle(System.Web.UI.WebControls.Style s) { this.__ControlStyle = s as PanelStyle; }
-        public virtual void CopyBaseAttributes(System.Web.UI.WebControls.WebControl controlSrc) { this.__ControlStyle = controlSrc.ControlStyle as PanelStyle; }
-        protected virtual System.Web.UI.WebControls.Style CreateControlStyle() { return new System.Web.UI.WebControls.PanelStyle(new System.Web.UI.StateBag()); }
+        public virtual void ApplyStyle(System.Web.UI.WebControls.Style s) { if ((s != null) && !s.IsEmpty) this.ControlStyle.CopyFrom(s); }
+        public virtual void CopyBaseAttributes(System.Web.UI.WebControls.WebControl controlSrc)
+        {
+            this.AccessKey = controlSrc.AccessKey;
+            this.Enabled = controlSrc.Enabled;
+            this.ToolTip = controlSrc.ToolTip;
+            this.TabIndex = controlSrc.TabIndex;
+
+            if (controlSrc.ControlStyleCreated)
+                this.ApplyStyle(controlSrc.ControlStyle);
+        }
+        protected virtual System.Web.UI.WebControls.Style CreateControlStyle() { return new System.Web.UI.WebControls.PanelStyle(this.ViewState); }
+
+        protected override void TrackViewState()
+        {
+            base.TrackViewState();
+            if (this.__ControlStyle != null)
+                ((IStateManager)this.__ControlStyle).TrackViewState();
+        }
+
+        protected override object SaveViewState()
+        {
+            if (this.__ControlStyle != null)
+                ((IStateManager)this.__ControlStyle).SaveViewState();
+            return base.SaveViewState();
+        }
+
+        protected override void LoadViewState(object savedState)
+        {
+            base.LoadViewState(savedState);
+            if (this.ControlStyle != null)
+                ((IStateManager)this.ControlStyle).LoadViewState(null);
+        }
 
         /// <summary>
         /// Must mirror SaveControlState. Slot 0 holds the base state and slot 1 holds the hashtable
@@ -148,6 +178,8 @@ namespace Meldanix.Controls.Web
                 {
                     __ControlStyle = CreateControlStyle() as System.Web.UI.WebControls.PanelStyle;
                     this.__ControlStyleCreated = true;
+                    if (this.IsTrackingViewState && (__ControlStyle != null))
+                        ((IStateManager)__ControlStyle).TrackViewState();
                 }
 
                 return this.__ControlStyle;
