@@ -158,9 +158,9 @@ namespace Meldanix.Controls.Web.User
                 // shown instead of focusing the first field.
                 if (changePasswordDescription != null)
                 {
-                    // The description is placed inside single quotes without escaping, so it must
-                    // not contain a single quote or the script breaks.
-                    loadedText = string.Format("$OB(window).addEvent(\"load\", function (){{$OB.notification.alert('{0}');}});", changePasswordDescription);
+                    // The description is encoded as a script string literal before it is placed
+                    // inside single quotes.
+                    loadedText = string.Format("$OB(window).addEvent(\"load\", function (){{$OB.notification.alert('{0}');}});", HttpUtility.JavaScriptStringEncode(changePasswordDescription));
                 }
                 else
                 {
