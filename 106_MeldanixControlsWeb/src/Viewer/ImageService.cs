@@ -356,7 +356,7 @@ namespace Meldanix.Controls.Web.Viewer
 								// has to run to fill ImageWidth, ImageHeight, RawWidth and
 								// RawHeight. Only the dimensions are kept; the cached bytes are
 								// not replaced.
-								PrepareImage(iiImage);
+								MeasureCachedImage(iiImage);
 							}
 
 							// The raw cache id is swapped for a token, so the client gets the
@@ -462,7 +462,7 @@ namespace Meldanix.Controls.Web.Viewer
 				{
 					using (IImage iiImage = Image.FromStream(sm))
 					{
-						PrepareImage(iiImage);
+						MeasureCachedImage(iiImage);
 					}
 				}
 
@@ -617,6 +617,21 @@ namespace Meldanix.Controls.Web.Viewer
 			_imageWidth = biInfo.Header.Width;
 		}
 		
+		private void MeasureCachedImage(IImage image)
+		{
+			// Cached bytes are already rotated, so rotation is skipped while measuring them.
+			long lRotation = _rotation;
+			_rotation = 0;
+			try
+			{
+				PrepareImage(image);
+			}
+			finally
+			{
+				_rotation = lRotation;
+			}
+		}
+
 		private byte[] GetDocumentPageBytes()
 		{
 			#region Request Image ...
