@@ -99,6 +99,7 @@ namespace Meldanix.Controls.Web.Viewer
 			{
 
 				m_nLastPageId = Convert.ToInt64(controlStateInfo[THUMBLASTPAGEID]);
+				m_nPageId = (int)m_nLastPageId;
 
 				long nPageCount = Convert.ToInt64(controlStateInfo[PAGECOUNT]);
 
@@ -279,7 +280,7 @@ namespace Meldanix.Controls.Web.Viewer
 		private void OnPrevious_Click(Object sender, EventArgs e)
 		{
 			// Moves the stored position back by one strip of five pages.
-			controlStateInfo[THUMBLASTPAGEID] = Convert.ToInt64(controlStateInfo[THUMBLASTPAGEID]) - 5;
+			controlStateInfo[THUMBLASTPAGEID] = Math.Max(0L, m_nLastPageId - 5);
 		}
 		#endregion
 
