@@ -2328,6 +2328,7 @@ namespace Meldanix.Controls.Web.Viewer
                     controlStateInfo["__nCurrentSearchEndColumn"] = Context.Request.Form["EndColumn"];
 
                     strResultsCookie = strResultsKey;
+                    sessionKeyName = GetTextSearchCollectionSessionKey(strResultsCookie);
                 }
                 else
                 {
