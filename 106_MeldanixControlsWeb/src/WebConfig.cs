@@ -339,7 +339,7 @@ namespace Meldanix.Controls.Web
 
                             property.SetValue(this, value, null);
                         }
-                        catch (FormatException)
+                        catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                         {
                             ErrorViewerWriter.Write(-1,
                                                     String.Format("Invalid appSetting {0}, default value used", setting.Name),
