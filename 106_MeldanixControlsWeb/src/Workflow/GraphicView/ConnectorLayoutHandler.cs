@@ -197,6 +197,7 @@ namespace Meldanix.Controls.Web.Workflow.GraphicView
 				else
 				{
 					// Source is left or right
+					bend1.Horizontal = true;
 					bend1.X = data.SourcePosition.X + (data.TargetPosition.X -
 						data.SourcePosition.X) / 2.0;
 					bend1.Y = data.SourcePosition.Y + (data.TargetPosition.Y -
