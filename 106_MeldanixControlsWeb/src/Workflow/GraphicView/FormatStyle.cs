@@ -155,14 +155,13 @@ namespace Meldanix.Controls.Web.Workflow.GraphicView
 		/// <returns>A System.Drawing.Color representing the OnBase color data</returns>
 		public static Color LongToColor(long val)
 		{
-			// The packed value holds one byte per channel, lowest first: bits 0-7, 8-15, 16-23,
-			// then 24-31. For example, 0x00B2DED0 yields bytes 208, 222, 178 and 0.
+			// The packed value holds red, green and blue in bits 0-7, 8-15 and 16-23, as a Win32
+			// COLORREF does. For example, 0x00B2DED0 is the default fill green 208, 222, 178.
 			byte r = (byte)(val & (255L));
 			byte g = (byte)((val >> 8) & (255));
 			byte b = (byte)((val >> 16) & (255));
-			byte a = (byte)((val >> 24) & (255));
 
-			return Color.FromArgb(r, g, b, a);
+			return Color.FromArgb(r, g, b);
 		}
 
 		/// <summary>
