@@ -687,9 +687,9 @@ namespace Meldanix.Controls.Web.Workview
     }
 
     /// <summary>
-    /// Unlike the other service calls, this response is not passed through
-    /// HandlePossibleRequestErrors. An error that the service returns in its response does not
-    /// reach the client, which always receives an empty result.
+    /// Like the other service calls, this response is passed through
+    /// HandlePossibleRequestErrors. An error that the service returns in its response reaches the
+    /// client as a JSON error, and an empty result is returned only on success.
     /// </summary>
     private string DetachRelatedObjects(HttpContext context)
     {
@@ -705,6 +705,8 @@ namespace Meldanix.Controls.Web.Workview
       request.AddParameter("SourceClassID", Convert.ToInt64(sourceClassId));
 
       var response = MeldanixWebBase.Soa.ExecuteRequest(request);
+
+      HandlePossibleRequestErrors(response);
 
       var data = new EmptyResult();
 
@@ -1071,6 +1073,12 @@ namespace Meldanix.Controls.Web.Workview
 
       [DataMember(Name = "visible")]
       public bool visible = true;
+
+      [OnDeserializing]
+      private void SetDefaults(StreamingContext context)
+      {
+        visible = true;
+      }
     }
 
     private string DeleteFilterUserOverrides(HttpContext context)
