@@ -29,7 +29,7 @@ namespace Meldanix.UserDefinedCustomQuery
                     default(EventId),
                     new System.Collections.Generic.Dictionary<string, object>() { { "Profile", LoggingProfileName }, { "Message", message } },
                     (Exception)null,
-                    (Func<System.Collections.Generic.Dictionary<string, object>, Exception, string>)null);
+                    (Func<System.Collections.Generic.Dictionary<string, object>, Exception, string>)((state, exception) => message));
         }
     }
 }
