@@ -339,7 +339,7 @@ namespace Meldanix.UserDefinedCustomQuery.Modules
                             "Keyword Type ID: {0}", keyword.ID));
                     }
                     // A value containing any unsupported wildcard is rejected with no message.
-                    if (ServiceConstants.UnsupportedWildcardsForSearches.Any(wc => keyword.Value.Contains(wc)))
+                    if (keyword.Value != null && ServiceConstants.UnsupportedWildcardsForSearches.Any(wc => keyword.Value.Contains(wc)))
                     {
                         throw new InvalidOperationException();
                     }
@@ -363,7 +363,7 @@ namespace Meldanix.UserDefinedCustomQuery.Modules
                     throw new InvalidOperationException(string.Format("Encrypted keywords not supported in user defined custom queries." +
                         "Keyword Type ID: {0}", keyword.ID));
                 }
-                if (ServiceConstants.UnsupportedWildcardsForSearches.Any(wc => keyword.Value.Contains(wc)))
+                if (keyword.Value != null && ServiceConstants.UnsupportedWildcardsForSearches.Any(wc => keyword.Value.Contains(wc)))
                 {
                     throw new InvalidOperationException();
                 }
