@@ -1598,12 +1598,12 @@ namespace Meldanix.PlatterManagement.DataAccess
     }
 
     /// <summary>
-    /// The result is compared to null, not to a row count.
+    /// The result is true when at least one row is returned.
     /// </summary>
     public bool FilesReferencingPlatter( PhysicalPlatter platter )
     => _dbContext.Execute( _filesReferencingPlatter,
       platter.DiskgroupId,
-      platter.LogicalPlatterId ) != null;
+      platter.LogicalPlatterId ).Any();
 
     /// <summary>
     /// The count is of distinct file paths, so a file with several pages on the volume counts once.
