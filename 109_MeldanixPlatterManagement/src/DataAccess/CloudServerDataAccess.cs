@@ -179,12 +179,16 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// <returns>true if the platter is a replication source, else false</returns>
         public bool IsReplicationSource(long diskGroupNum, long physicalPlatterNum)
         {
-            // GetSqlCount on the destination column turns the matched rows into a nullable count.
-            // A null count compares as not greater than zero, so the result is false.
-            long? sqlCount = _queryReplDestPlatterNums.Execute(NewDataOperation(), diskGroupNum, physicalPlatterNum)
-                .GetSqlCount(dgreplicationcopy.Columns.DESTPHYSPLATTERNUM);
-            long zero = 0;
-            return sqlCount > zero;
+            // Any matching dgreplicationcopy row makes the platter a replication source.
+            // No matching rows gives false.
+            foreach (dgreplicationcopy item in
+                _queryReplDestPlatterNums.ExecuteList<dgreplicationcopy>(NewDataOperation(), diskGroupNum,
+                    physicalPlatterNum))
+            {
+                return true;
+            }
+
+            return false;
         }
         
         /// <summary>
