@@ -962,7 +962,7 @@ namespace Meldanix.PlatterManagement.DataAccess
                 // third, insert the queued file
                 bool insert = _dbContext.Insert(queuedFile);
                 // fourth, delete the failedfile
-                bool delete = _dbContext.Execute(_deleteFailedFileByIDQuery, failedFile.dgmfailedfilenum) > 0;
+                bool delete = insert && _dbContext.Execute(_deleteFailedFileByIDQuery, failedFile.dgmfailedfilenum) > 0;
 
                 if (!insert || !delete)
                 {
