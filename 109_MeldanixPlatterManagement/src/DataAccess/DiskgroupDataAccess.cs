@@ -441,8 +441,8 @@ namespace Meldanix.PlatterManagement.DataAccess
 		/// <summary>
 		/// The insert may fail, for example when a key already exists. For DiskGroup keys, dek and
 		/// encryptiontype are then reloaded from the table, so the caller ends up with the stored
-		/// key rather than the one it passed. The return value only tells whether dek ends up
-		/// non-empty.
+		/// key rather than the one it passed. The return value tells whether dek ends up
+		/// non-empty and, for other key types, whether the insert succeeded.
 		/// </summary>
 		public bool InsertDEK(EncryptDataType dataType, long diskgroupnum, long logicalplatternum, long encryptiontype, ref string dek)
 		{
@@ -454,9 +454,10 @@ namespace Meldanix.PlatterManagement.DataAccess
 			key.EncryptKeyData = dek;
 			key.EncryptionType = encryptiontype;
 
+			bool inserted = false;
 			try
 			{
-				NewDataOperation().Insert(key);
+				inserted = NewDataOperation().Insert(key);
 			}
 			catch (System.Exception)
 			{
@@ -464,8 +465,8 @@ namespace Meldanix.PlatterManagement.DataAccess
 				// dek is checked at the end
 			}
 
-			// Only DiskGroup keys are read back. For other types, dek keeps the passed value, so
-			// true is returned whenever the input was non-empty, whatever the insert did.
+			// Only DiskGroup keys are read back. For other types, dek keeps the passed value, and
+			// true is returned only when the input was non-empty and the insert succeeded.
 			if (dataType == EncryptDataType.DiskGroup)
 			{
 				long junk = 0;
@@ -474,7 +475,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 				dek = GetEncryptedDEK(dataType, diskgroupnum, logicalplatternum, out junk, out encryptiontype);
 			}
 
-			return !string.IsNullOrEmpty(dek);
+			return !string.IsNullOrEmpty(dek) && (inserted || dataType == EncryptDataType.DiskGroup);
 		}
 
 		#endregion
