@@ -184,8 +184,8 @@ namespace Meldanix.PlatterManagement.DataAccess
 
 		/// <summary>
 		/// Groups are tied to the bucket through their physical platters, and file objects are
-		/// joined on disk group number alone, so a group with several platters in the bucket can
-		/// repeat its files in the count and sum.
+		/// joined on disk group and logical platter number, so each file meets only its own
+		/// platter in the count and sum.
 		/// </summary>
 		private static IQuery _getDiskGroupsForBucketWithStats =
 			Select
@@ -200,6 +200,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 				.On.Column(diskgroup.Columns.DISKGROUPNUM).Equals.Column(physicalplatter.Columns.DISKGROUPNUM)
 				.InnerJoin<fileobject>()
 				.On.Column(physicalplatter.Columns.DISKGROUPNUM).Equals.Column(fileobject.Columns.DISKGROUPNUM)
+					.And.Column(physicalplatter.Columns.LOGICALPLATTERNUM).Equals.Column(fileobject.Columns.LOGICALPLATTERNUM)
 				.Where.Column(physicalplatter.Columns.S3BUCKETNUM).Equals.Value
 			.EndQuery;
 
