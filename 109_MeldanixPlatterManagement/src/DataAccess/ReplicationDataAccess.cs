@@ -485,7 +485,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         public bool IsFileDownloadLastInJob(FileDownloadRequest fdr)
         {
             var dataTable = _countFilesRemainingInJob.Execute(NewDataOperation(), fdr.DownloadJobID);
-            return dataTable.GetSqlCount(filedownloadrequest.Columns.DOWNLOADJOBID).Value > 0;
+            return dataTable.GetSqlCount(filedownloadrequest.Columns.DOWNLOADJOBID).Value == 0;
         }
 
         #endregion
