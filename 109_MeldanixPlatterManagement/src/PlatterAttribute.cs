@@ -21,10 +21,10 @@ namespace Meldanix.PlatterManagement
         BackupList          = 0x0000000020000000,
         NeedsDeleted        = 0x0000000040000000,
         /// <summary>
-        /// The cast to int gives a negative value, which sign-extends to 0xFFFFFFFF80000000 as a
-        /// long. A bitwise test against a value holding only bit 31 therefore fails.
+        /// The value is bit 31 alone, with no sign extension into the upper bits of the
+        /// long. A bitwise test against a value holding only bit 31 therefore succeeds.
         /// </summary>
-        ThirdPartyECM       = unchecked((int)0x80000000),
+        ThirdPartyECM       = 0x0000000080000000,
         ForeignDeviceRequiresUniversalContentAdapter = 0x0000000100000000
     }
 }
