@@ -358,8 +358,10 @@ namespace Meldanix.Core.Workview
 
                 if (extrafiltering)
                 {
-                    // This closes the parenthesis opened after WHERE in the institution branch.
-                    returnsql += ")";
+                    // This closes the parenthesis opened after WHERE in the institution branch,
+                    // ahead of any ORDER BY.
+                    int orderByIndex = returnsql.IndexOf(" ORDER BY");
+                    returnsql = orderByIndex != -1 ? returnsql.Insert(orderByIndex, ")") : returnsql + ")";
                 }
 
 #region Filter and Filter Sort
