@@ -119,9 +119,10 @@ namespace Meldanix.Core.Workview.Workflow
             IQuery query =
               Select.From<Schema.rmobject>()
               .Where.Column(Schema.rmobject.Columns.OBJECTID).Equals.Value
+              .And.Column(Schema.rmobject.Columns.CLASSID).Equals.Value
               .EndQuery;
 
-            using (IDisposableResults results = new DatabaseContext(session.DataSourceName).ExecuteDataReader(query, id))
+            using (IDisposableResults results = new DatabaseContext(session.DataSourceName).ExecuteDataReader(query, id, classID))
             {
                 if (results == null)
                 {
