@@ -452,7 +452,7 @@ namespace Meldanix.Integrations
                 // Only global element declarations are counted as roots, e.g. a schema with
                 // top-level elements Order and Invoice yields two roots and IsMultiRootedSchema is
                 // true.
-                foreach (XmlSchemaElement element in schema.Elements.Values.OfType<XmlSchemaElement>())
+                foreach (XmlSchemaElement element in (compileSchema ? schema.Elements.Values.OfType<XmlSchemaElement>() : schema.Items.OfType<XmlSchemaElement>()))
                 {
                     rootNames.Add(element.Name);
                 }
