@@ -397,14 +397,13 @@ namespace Meldanix.Core.Scheduler
     [Obsolete("This function is deprecated.  Using other option to pass in DatabaseContext from Meldanix.Data for corresponding functionality.")]
     public void DeleteAllTasksUsingWorkflowTimer(TransactionScope transactionScope, long workflowTimerId)
     {
-      // The IDs are read through the transaction-scoped accessor, but the deletes go through the
-      // instance's own accessor.
+      // The IDs are read and the deletes run through the same transaction-scoped accessor.
       AdminDataAccess dataAccessDelete = (transactionScope == null) ? new AdminDataAccess(_session) : new AdminDataAccess(_session, transactionScope);
       List<long> scheduledTaskIds = dataAccessDelete.GetTaskIdsAssignedToWorkflowTimer(workflowTimerId);
 
       foreach (long taskId in scheduledTaskIds)
       {
-        _dataAccess.DeleteTask(taskId, workflowTimerId);
+        dataAccessDelete.DeleteTask(taskId, workflowTimerId);
       }
     }
 
