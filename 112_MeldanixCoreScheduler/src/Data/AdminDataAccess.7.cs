@@ -975,9 +975,9 @@ namespace Meldanix.Core.Scheduler.Data
                 .From<sptimer>()
                 .LeftOuterJoin<spschedulertask>()
                 .On.Column(sptimer.Columns.SPTIMERNUM).Equals.Column(spschedulertask.Columns.SPTIMERNUM)
-                .InnerJoin<statusstep>()
+                .LeftOuterJoin<statusstep>()
                 .On.Column(sptimer.Columns.PARENTNUM).Equals.Column(statusstep.Columns.STATUSSTEPNUM)
-                .InnerJoin<scanprocessxsq>()
+                .LeftOuterJoin<scanprocessxsq>()
                 .On.Column(statusstep.Columns.SCANPROCESSXSQNUM).Equals.Column(scanprocessxsq.Columns.SCANPROCESSXSQNUM)
                 .OrderAscendingBy.Column(sptimer.Columns.SPTIMERNUM)
             .EndQuery;
@@ -993,9 +993,9 @@ namespace Meldanix.Core.Scheduler.Data
                 .From<sptimer>()
                 .InnerJoin<spschedulertask>()
                 .On.Column(sptimer.Columns.SPTIMERNUM).Equals.Column(spschedulertask.Columns.SPTIMERNUM)
-                .InnerJoin<statusstep>()
+                .LeftOuterJoin<statusstep>()
                 .On.Column(sptimer.Columns.PARENTNUM).Equals.Column(statusstep.Columns.STATUSSTEPNUM)
-                .InnerJoin<scanprocessxsq>()
+                .LeftOuterJoin<scanprocessxsq>()
                 .On.Column(statusstep.Columns.SCANPROCESSXSQNUM).Equals.Column(scanprocessxsq.Columns.SCANPROCESSXSQNUM)
                 .Where.Column(spschedulertask.Columns.SCHEDTASKNUM).Equals.Value
                 .OrderAscendingBy.Column(sptimer.Columns.SPTIMERNUM)
