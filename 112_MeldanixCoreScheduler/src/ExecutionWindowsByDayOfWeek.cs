@@ -104,9 +104,9 @@ namespace Meldanix.Core.Scheduler
 
             foreach (ExecutionWindowItem item in itemsforday)
             {
-                // The start boundary is excluded and the end is included: 09:00 exactly is not
-                // inside a 09:00-17:00 window, but 17:00 is.
-                if (originalexecutionstarttime.TimeOfDay > item.StartTimeOfDay && originalexecutionstarttime.TimeOfDay <= item.EndTimeOfDay)
+                // The start boundary is included and the end is excluded: 09:00 exactly is
+                // inside a 09:00-17:00 window, but 17:00 is not.
+                if (originalexecutionstarttime.TimeOfDay >= item.StartTimeOfDay && originalexecutionstarttime.TimeOfDay < item.EndTimeOfDay)
                 {
                     withinwindow = true;
                     // The end is placed on the start time's own date, since a valid window never
@@ -156,8 +156,8 @@ namespace Meldanix.Core.Scheduler
                         foreach (ExecutionWindowItem executionwindowitem in executionwindowitemsonday)
                         {
                             // Using <= lets a time exactly at a window's start return that start;
-                            // the strict > in TryGetEndOfCurrentExecutionWindow treats that moment
-                            // as outside the window.
+                            // TryGetEndOfCurrentExecutionWindow also treats that moment as inside
+                            // the window.
                             if (originalstarttime.TimeOfDay <= executionwindowitem.StartTimeOfDay)
                             {
                                 nextexecutionstart = originalstarttime.Date + executionwindowitem.StartTimeOfDay;
