@@ -145,23 +145,20 @@ namespace Meldanix.Core.Scheduler.Meta
 			SchedulerTaskType type )
 		{
 			ISchedulerTaskMeta result;
-			// Double-checked lookup: the first read takes no lock, and the second read under the
-			// lock stops two threads from both creating and adding the same provider.
-			if ( !_type2MetaImpl.TryGetValue( type, out result ) )
+			// The lookup and the add both run under the lock, so no read overlaps a write and two
+			// threads cannot both create and add the same provider.
+			lock ( _slock )
 			{
-				lock ( _slock )
+				if ( !_type2MetaImpl.TryGetValue( type, out result ) )
 				{
-					if ( !_type2MetaImpl.TryGetValue( type, out result ) )
-					{
-						SchedulerTaskMetaInfo info;
-						if ( !_type2MetaInfo.TryGetValue( type, out info ) )
-							throw new Exception( "Unknown scheduler task type: " + type );
+					SchedulerTaskMetaInfo info;
+					if ( !_type2MetaInfo.TryGetValue( type, out info ) )
+						throw new Exception( "Unknown scheduler task type: " + type );
 
-						result = CreateMetaInstance( info );
-						// A null result is cached too, so a provider that failed to load is not
-						// retried; every later call for this type throws below.
-						_type2MetaImpl.Add( type, result );
-					}
+					result = CreateMetaInstance( info );
+					// A null result is cached too, so a provider that failed to load is not
+					// retried; every later call for this type throws below.
+					_type2MetaImpl.Add( type, result );
 				}
 			}
 			if ( result == null )
@@ -244,10 +241,16 @@ namespace Meldanix.Core.Scheduler.Meta
 		{
 			Guard.StringIsNotNullOrEmpty(dataSourceName, nameof(dataSourceName));
 			// Only providers already created are notified; types never requested have no instance
-			// to reset. A type whose creation failed holds a null entry.
-			foreach (var taskMeta in _type2MetaImpl.Values)
+			// to reset. A type whose creation failed holds a null entry. The providers are read
+			// under the lock that guards adding them.
+			List<ISchedulerTaskMeta> taskMetas;
+			lock ( _slock )
 			{
-				taskMeta.OnCacheReset(dataSourceName);
+				taskMetas = new List<ISchedulerTaskMeta>( _type2MetaImpl.Values );
+			}
+			foreach (var taskMeta in taskMetas)
+			{
+				taskMeta?.OnCacheReset(dataSourceName);
 			}
 		}
 	}
