@@ -149,9 +149,12 @@ namespace Meldanix.Core.Scheduler.Reports
 				columnWidthList[index] = column.Heading.Length;
 				foreach ( var row in table.Rows )
 				{
-					// Unlike the row loop below, a throwing value function here is not caught and
-					// aborts the whole report.
-					string value = column.GetValueFunc( row );
+					// As in the row loop below, a throwing value function counts as a blank cell.
+					string value;
+					try
+					{ value = column.GetValueFunc( row ); }
+					catch
+					{ value = String.Empty; }
 					columnWidthList[index] = Math.Max( columnWidthList[index], value.Length );
 				}
 			}
