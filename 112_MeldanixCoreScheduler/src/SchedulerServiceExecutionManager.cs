@@ -703,11 +703,11 @@ namespace Meldanix.Core.Scheduler
 				{
 					onDatabaseConnectionLost();
 					_exceptionManager.ReportLostConnectionException(_serviceName, ex, true, false, string.Format("{0} Offline: (job {1} task {2}) [{3}]", ToString(), job.ID, job.SchedulerTaskID, reason));
+					// While offline the session is left rather than disconnected.
+					dontDeleteConnection = true;
 				}
 				else
 				{
-					// On a non-offline failure the session is kept open rather than disconnected.
-					dontDeleteConnection = true;		
 					Utilities.Log(LogLevel.Error, string.Format("{0} still connected: (job {1} task {2})", ToString(), job.ID, job.SchedulerTaskID));
 					_exceptionManager.ReportServiceException(_serviceName, _serviceDataSourceName, ex, true, true);
 				}
@@ -772,12 +772,13 @@ namespace Meldanix.Core.Scheduler
 			if (disposing)
 			{
 				WaitHandle[] waitHandles = null;
+				var aborting = AbortProcessing;
 				lock (_threadOptionsLock)
 				{
 					// WaitAll runs while _threadOptionsLock is held, and a worker that finishes
 					// while aborting signals its event without taking that lock, so the wait can
 					// complete. WaitAll accepts at most 64 handles.
-					if (AbortProcessing)
+					if (aborting)
 					{
 						Utilities.Log(LogLevel.Trace, "{0}: Aborted", ToString());
 						waitHandles = _threadOptionsCollection
@@ -996,6 +997,7 @@ namespace Meldanix.Core.Scheduler
 					{
 						Utilities.Log(LogLevel.Error, "Error Updating Service Record: Service is Deactivated. Name '{0}' Domain '{1}' Machine '{2}' DS '{3}' Task Group ID {4} Institution {5}",
 							ServiceName, _schedulerService.Domain, _schedulerService.ServerName, _schedulerService.DataSourceName, _schedulerService.TaskGroupID, _schedulerService.Institution);
+						return false;
 					}
 					else if (undeleting)
 					{
