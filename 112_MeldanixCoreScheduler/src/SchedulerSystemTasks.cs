@@ -535,9 +535,8 @@ namespace Meldanix.Core.Scheduler
       bool nextStartOfExecutionWindow;
       try
       {
-        // The window search starts from the scheduled time and replaces the start-date adjustment
-        // above; that adjustment takes effect only when windows are off.
-        nextStartOfExecutionWindow = !UseExecutionWindows || executionWindowTemplate.TryGetNextExecutionStart(schedulednextexecution, out startDateTime);
+        // The window search starts from the start-date-adjusted time computed above.
+        nextStartOfExecutionWindow = !UseExecutionWindows || executionWindowTemplate.TryGetNextExecutionStart(startDateTime.Value, out startDateTime);
       }
       catch (InvalidOperationException)
       {
@@ -674,7 +673,10 @@ namespace Meldanix.Core.Scheduler
           {
 
             AdvancedAdmin.Common.Utilities.Log(Microsoft.Extensions.Logging.LogLevel.Trace, "Datasource '{0}' Task {1}: End Executing ({2} Items processed)", _dbContext.DataSourceName, this.ToString(), num);
-            _schedulableTask = null;
+            lock (_abortLock)
+            {
+              _schedulableTask = null;
+            }
           }
         }
         // Post-processing runs only when a schedulable task was found and completed without
