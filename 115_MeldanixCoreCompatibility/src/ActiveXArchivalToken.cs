@@ -263,11 +263,10 @@ namespace Meldanix.Core.Compatibility
 									}
 								}
 								else if(reader.IsStartElement("pageProperties")) {
-									// An empty pageProperties returns from the whole method, so
-									// any pages that follow in the same pages element are not
-									// read.
+									// An empty pageProperties is skipped, and any pages that
+									// follow in the same pages element are still read.
 									if(reader.IsEmptyElement) {
-										return;
+										break;
 									}
 									if(reader.Read() && reader.IsStartElement("PropertyBag")) {
 										_behaviorProps.ReadXml(reader, context);
