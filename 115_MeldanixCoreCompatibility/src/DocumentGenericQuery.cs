@@ -386,17 +386,6 @@ namespace Meldanix.Core.Compatibility
 				_idFrom = null;
 				_idTo = null;
 			}
-			// An open end uses the extreme value. For example, fromdate 2020-01-01 alone gives
-			// 2020-01-01 to DateTime.MaxValue.
-			DateTime endDate = _noteToDate ?? DateTime.MaxValue;
-			DateTime fromDate = _noteFromDate ?? DateTime.MinValue;
-
-			// This runs after every constraint, so the note range is added again each time once
-			// either note date is set.
-			if ( _noteToDate != null || _noteFromDate != null )
-			{
-				_query.AddNoteCreationDateRange( fromDate, endDate );
-			}
 		}
 
 		public override void AddKeyword( QueryKeyword keyword )
@@ -560,6 +549,16 @@ namespace Meldanix.Core.Compatibility
 				_fromDate = null;
 				_toDate = null;
 			}
+			if ( _noteToDate != null || _noteFromDate != null )
+			{
+				// An open end uses the extreme value. For example, fromdate 2020-01-01 alone gives
+				// 2020-01-01 to DateTime.MaxValue.
+				DateTime endDate = _noteToDate ?? DateTime.MaxValue;
+				DateTime fromDate = _noteFromDate ?? DateTime.MinValue;
+				_query.AddNoteCreationDateRange( fromDate, endDate );
+				_noteFromDate = null;
+				_noteToDate = null;
+			}
 		}
 
 		public override IGenericResults<Telement, TelementList> Execute( )
@@ -605,15 +604,14 @@ namespace Meldanix.Core.Compatibility
                 {
                     // user cannot determine per document specific display types.
                     // must filter manually.
-                    using( this.Session.Security.OverrideDocumentTypePrivilegeChecks( new List<DocumentPrivilege> { DocumentPrivilege.CanView, DocumentPrivilege.CanViewAnnotation } ) )
+                    // The lambda runs later, when results are read, so it takes the override itself.
+                    displayTypeFilter = ( Document doc ) =>
                     {
-                        // The lambda runs later, when results are read, which is outside the
-                        // override's using scope.
-                        displayTypeFilter = ( Document doc ) =>
+                        using( this.Session.Security.OverrideDocumentTypePrivilegeChecks( new List<DocumentPrivilege> { DocumentPrivilege.CanView, DocumentPrivilege.CanViewAnnotation } ) )
                         {
                             return _displayTypes.Contains( ( long )doc.DefaultRenditionOfLatestRevision.FileType.DisplayType );
-                        };
-                    }
+                        }
+                    };
                 }
 
                 return CreateResults( this.Session, _query.Execute( ), displayTypeFilter ); 
