@@ -95,7 +95,11 @@ namespace Meldanix.Core.Compatibility
                         return GetElements<Telement, TelementList>(session, contextType, dt, properties);
                     }
                 case "globaldocumenttypes":
-                    return GetElements<Telement, TelementList>(session, contextType, null, properties);
+                    foreach (DocumentType dt in DocumentType.GetDocumentTypes(session.DataSourceName))
+                    {
+                        ElementProviderUtility<Telement, TelementList>.CreateElement(session, dt, list);
+                    }
+                    return list;
                 case "xmlstylesheets":
                     {
                         DocumentType dt = DocumentType.GetDocumentTypes(session).Find(contextID);
