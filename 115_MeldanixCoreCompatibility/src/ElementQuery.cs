@@ -57,6 +57,7 @@ namespace Meldanix.Core.Compatibility
 		{
 			// clean out any existing _query
 			_query = null;
+			_keywordQueryType = KeyQueryType.Equality;
 
 			if (string.IsNullOrEmpty(xml))
 				return;
@@ -184,10 +185,12 @@ namespace Meldanix.Core.Compatibility
 				if ( reader.IsStartElement("QueryCategory") )
 				{
 					string categoryName = reader.GetAttribute("NAME");
-					reader.Read();
+					bool isEmptyCategory = reader.IsEmptyElement;
+					if ( !isEmptyCategory )
+						reader.Read();
 
-					while ( reader.NodeType != XmlNodeType.EndElement ||
-						!string.Equals(reader.LocalName, "QueryCategory", StringComparison.OrdinalIgnoreCase) )
+					while ( !isEmptyCategory && ( reader.NodeType != XmlNodeType.EndElement ||
+						!string.Equals(reader.LocalName, "QueryCategory", StringComparison.OrdinalIgnoreCase) ) )
 					{
 						if ( reader.IsStartElement("QueryObject") )
 						{
