@@ -393,7 +393,13 @@ namespace Meldanix.SMS.SDK
 
 			var response = RestClient.Execute(BuildRequest(Method.POST, path, body, query));
 
-			return !response.IsSuccessful ? GetResponseObject<T>(response) != null : response.IsSuccessful;
+			if (!response.IsSuccessful)
+			{
+				GetResponseObject<T>(response);
+				return false;
+			}
+
+			return true;
 		}
 
 		/// <summary>
@@ -412,7 +418,13 @@ namespace Meldanix.SMS.SDK
 
 			var response = await RestClient.ExecutePostTaskAsync(BuildRequest(path, body, query)).ConfigureAwait(false);
 
-			return !response.IsSuccessful ? GetResponseObject<T>(response) != null : response.IsSuccessful;
+			if (!response.IsSuccessful)
+			{
+				GetResponseObject<T>(response);
+				return false;
+			}
+
+			return true;
 		}
 
 		/// <summary>
@@ -510,7 +522,13 @@ namespace Meldanix.SMS.SDK
 
 			var response = RestClient.Execute(BuildRequest(Method.PUT, path, body, query));
 
-			return !response.IsSuccessful ? GetResponseObject<T>(response) != null : response.IsSuccessful;
+			if (!response.IsSuccessful)
+			{
+				GetResponseObject<T>(response);
+				return false;
+			}
+
+			return true;
 		}
 
 		/// <summary>
@@ -530,7 +548,13 @@ namespace Meldanix.SMS.SDK
 			// The PUT verb is supplied by ExecutePutTaskAsync, not by the request.
 			var response = await RestClient.ExecutePutTaskAsync(BuildRequest(path, body, query)).ConfigureAwait(false);
 
-			return !response.IsSuccessful ? GetResponseObject<T>(response) != null : response.IsSuccessful;
+			if (!response.IsSuccessful)
+			{
+				GetResponseObject<T>(response);
+				return false;
+			}
+
+			return true;
 		}
 
 		/// <summary>
@@ -549,7 +573,13 @@ namespace Meldanix.SMS.SDK
 
 			var response = RestClient.Execute(BuildRequest(Method.DELETE, path, body, query));
 
-			return !response.IsSuccessful ? GetResponseObject<T>(response) != null : response.IsSuccessful;
+			if (!response.IsSuccessful)
+			{
+				GetResponseObject<T>(response);
+				return false;
+			}
+
+			return true;
 		}
 
 		/// <summary>
@@ -570,7 +600,13 @@ namespace Meldanix.SMS.SDK
 			// the request itself.
 			var response = await RestClient.ExecuteTaskAsync<T>(BuildRequest(Method.DELETE, path, body, query)).ConfigureAwait(false);
 
-			return !response.IsSuccessful ? GetResponseObject<T>(response) != null : response.IsSuccessful;
+			if (!response.IsSuccessful)
+			{
+				GetResponseObject<T>(response);
+				return false;
+			}
+
+			return true;
 		}
 
 		/// <summary>
@@ -799,7 +835,7 @@ namespace Meldanix.SMS.SDK
 			// to the service.
 			var lim = limit is null ? default : new KeyValuePair<string, string>("limit", limit.Value.ToString());
 
-			return Get<List<Message>>(MESSAGESBASEURI, query: new[] { token, lim });
+			return Get<List<Message>>(MESSAGESBASEURI, query: new[] { new KeyValuePair<string, string>("accountId", accountId.ToString()), token, lim });
 		}
 
 		/// <inheritdoc cref="ISmsClient.ListMessagesAsync(long, string, int?)"/>
@@ -811,7 +847,7 @@ namespace Meldanix.SMS.SDK
 			var token = string.IsNullOrEmpty(continuationToken) ? default : new KeyValuePair<string, string>("continuationToken", continuationToken);
 			var lim = limit is null ? default : new KeyValuePair<string, string>("limit", limit.Value.ToString());
 
-			return await GetAsync<List<Message>>(MESSAGESBASEURI, query: new[] { token, lim }).ConfigureAwait(false);
+			return await GetAsync<List<Message>>(MESSAGESBASEURI, query: new[] { new KeyValuePair<string, string>("accountId", accountId.ToString()), token, lim }).ConfigureAwait(false);
 		}
 
 		/// <inheritdoc cref="ISmsClient.GetMessage(long)"/>
