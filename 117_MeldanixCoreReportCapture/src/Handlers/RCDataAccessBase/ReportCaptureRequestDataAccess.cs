@@ -83,9 +83,9 @@ namespace Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase
             {
                 result = this._dbContext.Execute(_setBatchRequestsToCanceledForExternalSystem, DateTime.Now, this._session.User.ID, reason, batchID, externalSystem.ID);
             }
-            // When externalSystem is null, the audit runs over the whole batch, which matches the
-            // batch-wide update above.
-            CaptureAuditRows(batchID, externalSystem);
+            // When externalSystem is null or Unset, the audit runs over the whole batch, which
+            // matches the batch-wide update above.
+            CaptureAuditRows(batchID, (externalSystem == null || externalSystem.SystemType == ExternalSystemType.Unset) ? null : externalSystem);
             return result;
         }
 
