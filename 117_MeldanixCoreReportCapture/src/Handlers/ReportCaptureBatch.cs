@@ -29,9 +29,9 @@ namespace Meldanix.Core.ReportCapture.Handlers
             Guard.VerifyArgumentNotNull(repCapBatch, "repCapBatch");
             this.Session = session;
             this.BackingItem = repCapBatch;
-            // New and loaded batches both start with the Process action, overwriting any stored
-            // action until it is set again.
-            this.Action = ReportCaptureAction.Process;
+            // New batches start with the Process action; loaded batches keep their stored action.
+            if (repCapBatch.IsNew)
+                this.Action = ReportCaptureAction.Process;
         }
 
         public long BatchID
@@ -58,11 +58,10 @@ namespace Meldanix.Core.ReportCapture.Handlers
             get { return RCUtil.GetReportCaptureState(BackingItem.rcstate); }
             set
             {
-                // -1 is ignored; any state other than Done is stored as Error, so Loading,
-                // ReadyToSend and Sent all persist as Error.
+                // -1 is ignored; any other state is stored as given.
                 if ((long)value != -1L)
                 {
-                    BackingItem.rcstate = (value == ReportCaptureState.Done) ? (long)value : (long)ReportCaptureState.Error;
+                    BackingItem.rcstate = (long)value;
                 }
             }
         }
@@ -299,7 +298,6 @@ namespace Meldanix.Core.ReportCapture.Handlers
         void SetLoading()
         {
             Availability = ReportCaptureAvailability.Busy;
-            // Loading is stored as Error by the BatchState setter.
             BatchState = ReportCaptureState.Loading;
             Save();
         }
@@ -465,8 +463,7 @@ namespace Meldanix.Core.ReportCapture.Handlers
                     (anyCanceling ? ReportCaptureAvailability.Canceling :
                      anyCanceled ? ReportCaptureAvailability.Canceled : ReportCaptureAvailability.Available) : 
                      (anyCanceling || anyCanceled ? ReportCaptureAvailability.Canceling : ReportCaptureAvailability.Available);
-                // Not all done is stored as Error, because that is how the BatchState setter
-                // stores every non-Done value.
+                // Not all done is stored as Error.
                 BatchState = allDone ? ReportCaptureState.Done : ReportCaptureState.Error;
                 // Example: two requests, one Error and one Normal, give Warning; both Error gives
                 // Error.
