@@ -380,7 +380,7 @@ namespace Meldanix.Core.ReportCapture.Handlers
         #endregion
 
         /// <summary>
-        /// Persists the document, and once it is done, announces it and may recompute the parent
+        /// Persists the document, announces it once it is done, and may recompute the parent
         /// request's state.
         /// </summary>
         public void Save()
@@ -392,9 +392,12 @@ namespace Meldanix.Core.ReportCapture.Handlers
             bool syncronizeRequestStatus = !IsNew && GetDirtyColumns().Contains(repcapdocument.Columns.STATUS);
             // The added notice goes out only when the save succeeds and IsDone is true; a failed
             // save does nothing further.
-            if (access.Save(this) && IsDone())
+            if (access.Save(this))
             {
-                RCUtil.SendDocumentAdded(Session, this);
+                if (IsDone())
+                {
+                    RCUtil.SendDocumentAdded(Session, this);
+                }
                 if (syncronizeRequestStatus)
                 {
                     // The request's state is derived from its documents, so it is recomputed only
