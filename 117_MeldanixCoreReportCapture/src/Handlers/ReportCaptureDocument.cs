@@ -54,9 +54,11 @@ namespace Meldanix.Core.ReportCapture.Handlers
             Guard.VerifyArgumentNotNull(repCapDocument, nameof(repCapDocument));
             Session = session;
             BackingItem = repCapDocument;
-            // A new wrapper always starts with the Create action, even when it wraps a record
-            // loaded from the database; callers set a different action before saving.
-            this.Action = ReportCaptureAction.Create;
+            // A new record starts with the Create action; a loaded record keeps its stored action.
+            if (repCapDocument.IsNew)
+            {
+                this.Action = ReportCaptureAction.Create;
+            }
         }
         #endregion
 

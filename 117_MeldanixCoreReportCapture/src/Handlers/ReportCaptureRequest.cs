@@ -64,9 +64,12 @@ namespace Meldanix.Core.ReportCapture.Handlers
             Session = session;  
             BackingItem = reportCaptureRequest;  
   
-            // Every new wrapper, including one built around a loaded record, resets the action to
-            // import, so the record is dirtied for that column even if it already held import.
-            Action = ReportCaptureAction.ReportCaptureImport;  
+            // A wrapper around a new record defaults the action to import; a loaded record keeps
+            // its stored action.
+            if (reportCaptureRequest.IsNew)
+            {
+                Action = ReportCaptureAction.ReportCaptureImport;  
+            }
         }  
   
         /// <summary>  
@@ -838,10 +841,10 @@ namespace Meldanix.Core.ReportCapture.Handlers
             // is marked with DONE.  
             RequestState = desiredRequestState;  
   
-            // Any captured document maps to Error and otherwise any error document to Warning;
+            // Any captured document maps to Success and otherwise any error document to Warning;
             // OutOfRange leaves the stored status as it is.
             var derivedStatus = documentsAnySuccessfullyCaptured  
-                ? ReportCaptureStatus.Error  
+                ? ReportCaptureStatus.Success  
                 : documentsAnyErrors  
                     ? ReportCaptureStatus.Warning : ReportCaptureStatus.OutOfRange;  
   
