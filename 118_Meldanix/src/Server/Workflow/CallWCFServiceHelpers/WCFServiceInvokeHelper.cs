@@ -817,7 +817,7 @@ namespace Meldanix.Server.Workflow.CallWCFServiceHelpers
         {
             // The whole document is scanned, so Value nodes under faults and the return value are
             // also removed when their nearest direction is ref.
-            foreach (XmlNode valueNode in xmlConfigDoc.SelectNodes("//Value"))
+            foreach (XmlNode valueNode in xmlConfigDoc.SelectNodes("//Value").Cast<XmlNode>().ToList())
             {
                 if (IsValueByRef(valueNode))
                 {
