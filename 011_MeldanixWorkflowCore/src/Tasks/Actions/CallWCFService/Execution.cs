@@ -152,7 +152,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
             Meldanix.Workflow.Shared.Guard.VerifyArgumentNotNull(xmlConfigDoc, "xmlConfigDoc");
             args.WorkflowTrace.Write("Processing input and by ref mappings...");
             IPropertyBag propertyBag = this._taskExecutionUtils.PropertyBags.GetPropertyBag(session, configuration.PropertyBagType, item, args);
-            foreach (XmlNode xmlMappingValueNode in xmlConfigDoc.SelectNodes("child::*//Mapping/Keyword|child::*//Mapping/Property|child::*//Mapping/Value"))
+            foreach (XmlNode xmlMappingValueNode in xmlConfigDoc.SelectNodes("child::*//Mapping/Keyword|child::*//Mapping/Property|child::*//Mapping/Value").Cast<XmlNode>().ToList())
             {
                 bool isIn;
                 bool isOut;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Web.Services.Configuration;
@@ -144,7 +145,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWebService
             IPropertyBag propertyBag = _taskExecutionUtils.PropertyBags.GetPropertyBag(args.Session, configuration.PropertyBagType, item, args);
 
             // Process keywords and inbound variable mappings
-            foreach (XmlNode xmlMappingField in xmlConfigDoc.SelectNodes("child::*//Mapping/Keyword|child::*//Mapping/Property|child::*//Mapping/Value"))
+            foreach (XmlNode xmlMappingField in xmlConfigDoc.SelectNodes("child::*//Mapping/Keyword|child::*//Mapping/Property|child::*//Mapping/Value").Cast<XmlNode>().ToList())
             {
                 GetMappingDirection(xmlMappingField, out bool isDirectionIn, out bool isDirectionOut);
 

@@ -841,7 +841,7 @@ public static class WCFServiceHelper
         // Fixup some things:
         // - Parse Parameter Token substituted by the caller
         // - Convert any parameters that are marked as array +++
-        foreach (XmlNode xmlValue in xmlDoc.SelectNodes("//Value"))
+        foreach (XmlNode xmlValue in xmlDoc.SelectNodes("//Value").Cast<XmlNode>().ToList())
         {
             HandleParseTokensAndIsArrayAttribute(xmlValue, tokenExpander);
         }

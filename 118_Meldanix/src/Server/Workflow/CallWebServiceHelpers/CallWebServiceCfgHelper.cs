@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Security.Policy;
@@ -184,9 +185,9 @@ namespace Meldanix.Server.Workflow.CallWebServiceHelpers
                         xmlDoc.Load(xmlReader);
                     }
                 }
-                // SelectNodes returns a snapshot, so this loop is not upset when the helper
+                // The selected nodes are copied to a list first, so this loop is not upset when the helper
                 // replaces nodes in the document.
-                foreach (XmlNode xmlValue in xmlDoc.SelectNodes("//Value"))
+                foreach (XmlNode xmlValue in xmlDoc.SelectNodes("//Value").Cast<XmlNode>().ToList())
                 {
                     HandleParseTokensAndIsArrayAttribute(xmlValue, tokenExpander);
                 }
