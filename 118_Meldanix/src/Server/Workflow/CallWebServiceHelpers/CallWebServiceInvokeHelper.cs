@@ -463,7 +463,7 @@ namespace Meldanix.Server.Workflow.CallWebServiceHelpers
         {
             // This runs after the call and before outputs are written, so a ref value is written
             // back only once, by SetValue, and not appended next to the input value that was sent.
-            foreach (XmlNode xmlValue in xmlConfigDoc.SelectNodes("//Value"))
+            foreach (XmlNode xmlValue in xmlConfigDoc.SelectNodes("//Value").Cast<XmlNode>().ToList())
             {
                 if (IsValueByRef(xmlValue))
                 {
