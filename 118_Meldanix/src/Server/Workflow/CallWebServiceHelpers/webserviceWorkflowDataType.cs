@@ -217,10 +217,9 @@ namespace Meldanix.Server.Workflow.CallWebServiceHelpers
                                 using (StreamReader streamReader = new StreamReader(stream))
                                 {
                                     string str1 = streamReader.ReadToEnd();
-                                    // The Dictionary throws if the same resolved schema URI is
-                                    // imported twice, whether by one schema or by different
-                                    // schemas in the WSDL.
-                                    wsdlInfo.Schemas.Add(uri1, str1);
+                                    // The same resolved schema URI imported twice, whether by one
+                                    // schema or by different schemas in the WSDL, is stored once.
+                                    wsdlInfo.Schemas[uri1] = str1;
                                 }
                             }
                         }
@@ -319,13 +318,13 @@ namespace Meldanix.Server.Workflow.CallWebServiceHelpers
             }
             else
             {
-                // A result of zero means no warnings. The three tolerated flags are compared one
-                // by one, so a combination of two of them counts as a failure and throws.
+                // A result of zero means no warnings. Any combination of the three tolerated flags
+                // is accepted; any other flag counts as a failure and throws.
                 if (serviceDescriptionImportWarning != 0)
                 {
-                    if ((serviceDescriptionImportWarning != ServiceDescriptionImportWarnings.OptionalExtensionsIgnored) &&
-                        (serviceDescriptionImportWarning != ServiceDescriptionImportWarnings.UnsupportedOperationsIgnored) &&
-                        (serviceDescriptionImportWarning != ServiceDescriptionImportWarnings.UnsupportedBindingsIgnored))
+                    if ((serviceDescriptionImportWarning & ~(ServiceDescriptionImportWarnings.OptionalExtensionsIgnored |
+                        ServiceDescriptionImportWarnings.UnsupportedOperationsIgnored |
+                        ServiceDescriptionImportWarnings.UnsupportedBindingsIgnored)) != 0)
                     {
                         string str = string.Format("Failed to generate client proxy: {0}", serviceDescriptionImportWarning);
                         Trace(str);
