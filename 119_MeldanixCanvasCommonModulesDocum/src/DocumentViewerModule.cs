@@ -95,10 +95,14 @@ namespace Meldanix.Canvas.Common.Modules.DocumentViewer
         /// <returns>An IElement with fileid and filename</returns>
         public IElement GetPageData(InitializationProperties properties)
         {
-            // Unlike InitializeCore, this path does not check HasPermission before building page
-            // data.
+            // Like InitializeCore, this path checks HasPermission before building page data.
             Guard.VerifyArgumentNotNull(properties);
             var dataProvider = InitializationStrategyDataProvider.CreateDataProvider(_providerContext.RenditionProvider, properties);
+            if (!dataProvider.HasPermission)
+            {
+                return CreateNoPermissionElement();
+            }
+
             var pageDataStrategy = new DefaultPageDataStrategy(_providerContext.PageDataProvider);
 
             return pageDataStrategy.Execute(dataProvider).BackingElement;
@@ -115,6 +119,10 @@ namespace Meldanix.Canvas.Common.Modules.DocumentViewer
             // keep whatever defaults InitializationProperties gives them.
             var initializationProperties = new InitializationProperties(documentID);
             var dataProvider = InitializationStrategyDataProvider.CreateDataProvider(_providerContext.RenditionProvider, initializationProperties);
+            if (dataProvider.Rendition == null)
+            {
+                return CreateNoPermissionElement();
+            }
 
             var autoDisplayKeywordsProperties = new AutoDisplayKeywordsStrategy();
             return autoDisplayKeywordsProperties.Execute(dataProvider).BackingElement;
@@ -129,6 +137,10 @@ namespace Meldanix.Canvas.Common.Modules.DocumentViewer
         {
             var initializationProperties = new InitializationProperties(documentID);
             var dataProvider = InitializationStrategyDataProvider.CreateDataProvider(_providerContext.RenditionProvider, initializationProperties);
+            if (dataProvider.Rendition == null)
+            {
+                return CreateNoPermissionElement();
+            }
 
             var revisionProperties = new RevisionInfoStrategy(_providerContext.PermissionProvider);
             return revisionProperties.Execute(dataProvider).BackingElement;
@@ -146,8 +158,13 @@ namespace Meldanix.Canvas.Common.Modules.DocumentViewer
                 _providerContext.RenditionProvider,
                 initializationProperties);
 
-            // If the rendition provider returns null, dataProvider.Rendition is null and this
-            // dereference throws.
+            // If the rendition provider returns null, dataProvider.Rendition is null and an error
+            // element is returned.
+            if (dataProvider.Rendition == null)
+            {
+                return CreateNoPermissionElement();
+            }
+
             var document = dataProvider.Rendition.Document;
 
             var documentName = new DocumentViewerNameProperties
