@@ -105,7 +105,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
         /// <inheritdoc />
         public override bool RemoveDeletedItems(IEnumerable<ItemID> removeIDList)
         {
-            if (removeIDList.Contains(_class.ID))
+            if (removeIDList.Contains(_class.ID) || removeIDList.Contains(_userGroup.ID))
             {
                 return true;
             }
