@@ -63,9 +63,8 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
             {
                 return true;
             }
-            // Before execution the created task list is null and this throws unless the lifecycle
-            // check above already returned true.
-            return removeIDList.Contains(_createdTaskList.ID);
+            // Before execution the created task list is null, so there is nothing more to match.
+            return _createdTaskList != null && removeIDList.Contains(_createdTaskList.ID);
         }
 
         async Task ICommandInternal.ExecuteAsync(Repository repository, ExecuteCommandContext context, CancellationToken cancellation)
