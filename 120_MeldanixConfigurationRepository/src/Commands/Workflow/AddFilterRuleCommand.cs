@@ -99,7 +99,8 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
 
             var command = new ClientRepositoryCommandData(CommandType);
             await command.AddDataObjectsAsync(_rule);
-            command.SetProperty("ParentTaskListID", Utility.GetItemIDAsPropertyValue(_parentTaskList.ID));
+            if (_parentTaskList != null)
+                command.SetProperty("ParentTaskListID", Utility.GetItemIDAsPropertyValue(_parentTaskList.ID));
 
             // The true and false branch task lists are optional and each is added under its own
             // name only when present.
