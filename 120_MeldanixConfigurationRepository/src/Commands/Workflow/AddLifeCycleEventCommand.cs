@@ -43,7 +43,7 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
             [ExcludeFromTargetCoverage]
             get
             {
-                return _lifeCycle.ID;
+                return _lifeCycle?.ID;
             }
         }
 
@@ -78,13 +78,15 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
         public override async Task<ClientRepositoryCommandData> SerializeAsync(System.Threading.CancellationToken cancellation)
         {
             var command = new ClientRepositoryCommandData(CommandType);
-            await command.AddDataObjectsAsync(_wfEvent);
+            if (_wfEvent != null)
+                await command.AddDataObjectsAsync(_wfEvent);
             // Sends the raw database ID here rather than the property-value form used by the other
             // commands.
-            command.SetProperty("LifeCycleID", _lifeCycle.ID.DatabaseID);
+            if (_lifeCycle != null)
+                command.SetProperty("LifeCycleID", _lifeCycle.ID.DatabaseID);
 
             // The event's task is optional and is included only when one exists.
-            var task = await _wfEvent.GetTaskAsync(cancellation);
+            var task = _wfEvent != null ? await _wfEvent.GetTaskAsync(cancellation) : null;
             if (task != null)
             {
                 command.AddDataObject(task.dataObject);
