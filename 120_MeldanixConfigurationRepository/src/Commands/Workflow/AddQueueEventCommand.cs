@@ -62,9 +62,9 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
     /// <inheritdoc/>
     public override bool RemoveDeletedItems(IEnumerable<ItemID> removeIDList)
     {
-      // Only deletion of the event drops the command; deleting the queue or the lifecycle does
-      // not.
-      return _wfEvent != null && removeIDList.Contains(_wfEvent.ID);
+      // Deletion of the event, the queue or the lifecycle drops the command.
+      return (_wfEvent != null && removeIDList.Contains(_wfEvent.ID))
+        || (_queue != null && (removeIDList.Contains(_queue.ID) || removeIDList.Contains(_queue.LifeCycleID)));
     }
 
     async Task ICommandInternal.ExecuteAsync(Repository repository, ExecuteCommandContext context, CancellationToken cancellation)
