@@ -27,7 +27,7 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
         /// Default constructor used by the factory method.
         /// </summary>
         protected AddTaskListCommand(WFTaskList attachToTaskList, CommandScope commandScope)
-            : base(RepositoryCommandType.CommandTypeAddTaskListToTaskList, CommandScope.LifeCycle)
+            : base(RepositoryCommandType.CommandTypeAddTaskListToTaskList, commandScope)
         {
             _attachToTaskList = attachToTaskList;
         }
