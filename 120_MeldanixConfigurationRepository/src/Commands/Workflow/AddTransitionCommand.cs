@@ -49,8 +49,8 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
         }
 
         /// <summary>
-        /// _transition is dereferenced here, so this is only valid after execution, once the
-        /// transition exists.
+        /// _transition is only checked once execution has created it; before that, the queues and
+        /// life cycle are checked.
         /// </summary>
         public override bool RemoveDeletedItems(IEnumerable<ItemID> removeIDList)
         {
@@ -60,7 +60,7 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
             }
             return removeIDList.Contains(_fromQueue.ID)
                 || removeIDList.Contains(_toQueue.ID)
-                || removeIDList.Contains(_transition.ID);
+                || (_transition != null && removeIDList.Contains(_transition.ID));
         }
 
         Task ICommandInternal.ExecuteAsync(Repository repository, ExecuteCommandContext context, CancellationToken cancellation)
