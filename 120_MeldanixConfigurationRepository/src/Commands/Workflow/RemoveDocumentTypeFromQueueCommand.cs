@@ -56,9 +56,8 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
 			{
 				return true;
 			}
-			// Removing the queue does not drop this command. Only removing the lifecycle or the
-			// document type does.
-			return removeIDList.Contains(_documentType.ID);
+			// Removing the queue, the lifecycle or the document type drops this command.
+			return removeIDList.Contains(_queue.ID) || removeIDList.Contains(_documentType.ID);
 		}
 
 		async Task ICommandInternal.ExecuteAsync(Repository repository, ExecuteCommandContext context, CancellationToken cancellation)
