@@ -44,8 +44,9 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
         /// <inheritdoc />
         public override bool IsEqualTo(ICommand command)
         {
-            // Equality is per parent task list only, so the task, index and flag are not compared.
-            return command is UpdateTaskListTasksSequenceCommand otherCmd && otherCmd._parentTaskList == this._parentTaskList;
+            // Equality is per parent task list and flag, so the task and index are not compared.
+            return command is UpdateTaskListTasksSequenceCommand otherCmd && otherCmd._parentTaskList == this._parentTaskList
+                && otherCmd._isForFilterRuleOrder == this._isForFilterRuleOrder;
         }
 
         /// <inheritdoc />
