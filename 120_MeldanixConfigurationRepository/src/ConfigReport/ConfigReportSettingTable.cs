@@ -44,9 +44,9 @@ namespace Meldanix.Configuration.Repository.ConfigReport
 
         /// <summary>
         /// Column names are compared as sets after the counts match. For example, {A,B} and {B,A}
-        /// match, because set differences ignore order. Rows must match in count and position, but
-        /// each row is compared only as a set of distinct cells. For example, ["x","y"] and
-        /// ["y","x"] are treated as equal.
+        /// match, because set differences ignore order. Rows must match in count and position, and
+        /// each row must match cell by cell in order. For example, ["x","y"] and
+        /// ["y","x"] are treated as different.
         /// </summary>
         public override bool IsSameValue(ConfigReportSetting other)
         {
@@ -70,8 +70,7 @@ namespace Meldanix.Configuration.Repository.ConfigReport
 
                 for(int i = 0; i < _columnValueList.Count; i++)
                 {
-                    commonColumnNames = _columnValueList[i].Intersect(otherTable._columnValueList[i]);
-                    if(_columnValueList[i].Concat(otherTable._columnValueList[i]).Except(commonColumnNames).Any())
+                    if(!_columnValueList[i].SequenceEqual(otherTable._columnValueList[i]))
                     {
                         return false;
                     }
