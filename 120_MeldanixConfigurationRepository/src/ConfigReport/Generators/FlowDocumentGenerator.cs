@@ -234,7 +234,8 @@ namespace Meldanix.Configuration.Repository.ConfigReport.Generators
 
     void IGenerator.ProcessSectionSettingEnd(ConfigReportSettingSection setting, ConfigReportSetting[] settingList)
     {
-      _tableStack.Pop();
+      if (_tableStack.Count > 0)
+        _tableStack.Pop();
     }
 
     void IGenerator.ProcessCustomPlaceholder(IConfigReportItem reportItem, ConfigReportSettingCustomPlaceholder setting, ConfigReportSetting[] settingList)
