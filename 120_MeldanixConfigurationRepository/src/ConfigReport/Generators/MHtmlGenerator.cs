@@ -430,20 +430,22 @@ namespace Meldanix.Configuration.Repository.ConfigReport.Generators
 
                 if (images.Length > 0)
                 {
-                    // The pictures are written straight into the page. Clearing the stack drops
-                    // any rows already collected for this item, because they are not written here.
-                    _tableStack.Clear();
+                    // The pictures go into a row of the current table, so rows already collected
+                    // for this item and any open section stay in place.
+                    StringBuilder sbImages = new StringBuilder();
 
                     foreach (ImageSource source in images)
                     {
                         // Placeholder images have no stable id, so a new Guid names each one. It
                         // is used both in the img src and as the MIME Content-Location.
                         string id = Guid.NewGuid().ToString();
-                        _htmlPage.AppendFormat("<img width=\"{0}\" height=\"{1}\" " +
-                                               "src=\"img{2}.png\">", source.Width, source.Height, id);
+                        sbImages.AppendFormat("<img width=\"{0}\" height=\"{1}\" " +
+                                              "src=\"img{2}.png\">", source.Width, source.Height, id);
 
                         _id2PlaceholderImageSource.Add(id, source);
                     }
+
+                    GetCurrentTable().AddRow().Cells.Add(new HTMLTableCell(sbImages.ToString()));
                 }
             }
         }
