@@ -244,7 +244,7 @@ namespace Meldanix.Configuration.Repository.ConfigReport.Generators
                     if (i + 1 == columns.Length)
                         sb.Append(columns[i]);
                     else
-                        sb.AppendFormat("{0} | ", columns[i].PadRight(columnLengths[i]));
+                        sb.AppendFormat("{0} | ", (columns[i] ?? string.Empty).PadRight(columnLengths[i]));
                 }
 
                 sb.AppendLine();
