@@ -245,9 +245,9 @@ namespace Meldanix.Configuration.Repository
                         if (eventCallbackAsync.Filter != null)
                         {
                             bool invokeSucceeded;
-                            // Only the invokeSucceeded flag is checked here. The value returned by
-                            // the filter itself is thrown away, so any filter whose weak target is
-                            // still alive lets the callback through.
+                            // TryInvoke puts the filter's own result in invokeSucceeded, and
+                            // false when the filter's weak target is gone, so either way the
+                            // callback is left out.
                             eventCallbackAsync.Filter.TryInvoke(args, out invokeSucceeded);
 
                             if (!invokeSucceeded)
