@@ -47,13 +47,19 @@ namespace Meldanix.Configuration.Repository.Items
         }
 
         /// <summary>
-        /// Setting this raises no change notification, so the dependent flags below do not refresh
-        /// by themselves.
+        /// Setting this raises change notifications for itself and the dependent flags below.
         /// </summary>
         public ImportXMLConfiguration SelectedMapping
         {
             get => _selectedMapping;
-            set { _selectedMapping = value; }
+            set
+            {
+                _selectedMapping = value;
+                OnPropertyChanged(nameof(SelectedMapping));
+                OnPropertyChanged(nameof(UpdateDocumentInOnBaseRepository));
+                OnPropertyChanged(nameof(ImportDocumentFromBrainwareProcessing));
+                OnPropertyChanged(nameof(IsAddXMLRenditionSet));
+            }
         }
         /// <summary>
         /// This flag is the inverse of ImportDocumentFromBrainwareProcessing. With no selected
@@ -69,6 +75,7 @@ namespace Meldanix.Configuration.Repository.Items
                 if (SelectedMapping != null)
                 {
                     SelectedMapping.ImportPolling = !value;
+                    TriggerPropertyAndDirty(nameof(UpdateDocumentInOnBaseRepository));
                 }
             }
         }
@@ -82,6 +89,7 @@ namespace Meldanix.Configuration.Repository.Items
                 if (SelectedMapping != null)
                 {
                     SelectedMapping.ImportPolling = value;
+                    TriggerPropertyAndDirty(nameof(ImportDocumentFromBrainwareProcessing));
                 }
             }
         }
@@ -95,6 +103,7 @@ namespace Meldanix.Configuration.Repository.Items
                 if (SelectedMapping != null)
                 {
                     SelectedMapping.AddXMLRendition = value;
+                    TriggerPropertyAndDirty(nameof(IsAddXMLRenditionSet));
                 }
             }
         }
