@@ -601,7 +601,7 @@ namespace Meldanix.Configuration.Repository.Items
 		public void CopyCustomProcessSettingsOfSpecifiedStep(CustomProcessStatusStep statusStep)
 		{
 			// Copies keep the source seqnum and queuenum but take this step's DatabaseID. Flags
-			// are not copied.
+			// are copied as well.
 			foreach (var process in statusStep.GetCustomProcesses())
 			{
 				var newCustomProcess = CreateCopyOfCustomProcess(process);
@@ -768,6 +768,8 @@ namespace Meldanix.Configuration.Repository.Items
 				seqnum = customProcess.seqnum,
 				processtype = customProcess.processtype,
 				processconfig = customProcess.processconfig,
+				processconfig2 = customProcess.processconfig2,
+				flags = customProcess.flags,
 				unityscriptnum = customProcess.unityscriptnum
 			};
 		}
@@ -780,9 +782,9 @@ namespace Meldanix.Configuration.Repository.Items
 
 		private FenteLor.sqbatchcustom GetCustomSetting(CustomProcessSettings processType)
 		{
-			// Unlike GetCustomProcesses, this does not filter by statusstepnum. It returns the
-			// first row of the given type among all loaded data objects.
-			return GetDataObjects<FenteLor.sqbatchcustom>().FirstOrDefault(setting => setting.processtype == (int)processType);
+			// Like GetCustomProcesses, this filters by statusstepnum. It returns the first row of
+			// the given type among this step's rows.
+			return GetCustomProcesses().FirstOrDefault(setting => setting.processtype == (int)processType);
 		}
 
 		private FenteLor.sqbatchcustom GetCustomSettingAndCreateNewIfDoesNotExist(CustomProcessSettings processType)
