@@ -258,9 +258,8 @@ namespace Meldanix.Configuration.Repository.Items
         {
             RepositoryItemList<CustomQuery> customQueryList = await repository.GetAllItemsAsync<CustomQuery>( RepositoryItemType.CustomQuery );
             // Includes items flagged as workflow filters, plus HTML queries that have a non-empty
-            // FromClause. A null FromClause on an HTML query, or with the flag unset, would throw
-            // here.
-            return customQueryList.Where( item => item.IsWorkflowFilter || (item.FromClause.Length > 0 && item.IsHTML ) );
+            // FromClause. A null FromClause on an HTML query would throw here.
+            return customQueryList.Where( item => item.IsWorkflowFilter || (item.IsHTML && item.FromClause.Length > 0 ) );
         }
 
         /// <summary>
