@@ -212,11 +212,15 @@ namespace Meldanix.Configuration.Repository.Items
         {
             get
             {
-                // The first read loads both the saved and the pending copy from the item data.
+                // The first read loads the saved copy from the item data, and the pending copy too
+                // unless an edit is already pending.
                 // Later reads return the cached value until a save resets it.
                 if (!_xpathExpressionLoaded)
                 {
+                    string pending = _pendingExpression;
                     loadXPathExpressionFromServer();
+                    if (pending != null)
+                        _pendingExpression = pending;
                 }
 
                 return _savedExpression;
