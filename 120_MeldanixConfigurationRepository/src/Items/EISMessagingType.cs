@@ -520,16 +520,17 @@ namespace Meldanix.Configuration.Repository.Items
 		/// <returns>The file name of the XSLT</returns>
 		public string SetXsltFileName(string filename)
 		{
-			_newXsltData = readBlob(filename, true);
+			string content = readBlob(filename, true);
 			XmlDocument xmlDoc = new XmlDocument();
-			xmlDoc.SecureLoadXml(_newXsltData);
+			xmlDoc.SecureLoadXml(content);
 			string name = string.Empty;
 
 			// The XSLT is compiled from the file path, not from xmlDoc. SecureLoadXml above
-			// therefore only checks that the text loads as XML. Unlike the XSD setters,
-			// _newXsltData has already been assigned at this point, so it keeps the new content
-			// even when compilation throws.
+			// therefore only checks that the text loads as XML. Like the XSD setters,
+			// _newXsltData is assigned only after compilation succeeds, so a failed import
+			// leaves the earlier pending content in place.
 			parseXsltDoc(xmlDoc, filename, out name);
+			_newXsltData = content;
 
 			//That is done to make sure that ProhibitedXsltEventRule will always pick both XSD and XSLT for testing, from any random import/edit.
 			XsltName = String.IsNullOrEmpty(name) ? " " : string.Empty;
