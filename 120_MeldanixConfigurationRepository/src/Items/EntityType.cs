@@ -77,7 +77,7 @@ namespace Meldanix.Configuration.Repository.Items
                 ElementList list = dataObject["DependentTypes"] as ElementList;
                 // A missing "DependentTypes" list gives an empty, non-null result.
                 int count = list == null ? 0 : list.Count;
-                _dependentTypes = new List<EntityType>(count);
+                List<EntityType> dependentTypes = new List<EntityType>(count);
                 if (list != null)
                 {
                     foreach (Element element in list)
@@ -88,10 +88,11 @@ namespace Meldanix.Configuration.Repository.Items
                         // that fills the cache creates new EntityType instances rather than
                         // looking them up.
                         EntityType entity = await RepositoryItemFactory.CreateAsync<EntityType>(Repository, RepositoryItemType.EntityType, itemData, cancellation);
-                        _dependentTypes.Add(entity);
+                        dependentTypes.Add(entity);
                     }
 
                 }
+                _dependentTypes = dependentTypes;
             }
             return _dependentTypes;
         }
@@ -104,7 +105,7 @@ namespace Meldanix.Configuration.Repository.Items
             {
                 ElementList list = dataObject["ParentTypes"] as ElementList;
                 int count = list == null ? 0 : list.Count;
-                _allRelatedTypes = new List<EntityType>(count);
+                List<EntityType> allRelatedTypes = new List<EntityType>(count);
                 if (list != null)
                 {
                     foreach (Element element in list)
@@ -114,12 +115,13 @@ namespace Meldanix.Configuration.Repository.Items
                         // This call passes CancellationToken.None, so the caller's token does not
                         // stop parent type creation.
                         EntityType entity = await RepositoryItemFactory.CreateAsync<EntityType>(Repository, RepositoryItemType.EntityType, itemData, CancellationToken.None);
-                        _allRelatedTypes.Add(entity);
+                        allRelatedTypes.Add(entity);
                     }
                 }
                 // Reads the synchronous DependentTypes property, which fills and shares the
                 // _dependentTypes cache.
-                _allRelatedTypes.AddRange(DependentTypes);
+                allRelatedTypes.AddRange(DependentTypes);
+                _allRelatedTypes = allRelatedTypes;
             }
             return _allRelatedTypes;
         }
