@@ -283,6 +283,8 @@ namespace Meldanix.Configuration.Repository.Items
                 targetnodenum = this.TargetNodeID,
                 ordinalposition = this.OrdinalPosition,
                 scanprocessxsqnum = this.ScanProcessID.DatabaseID,
+                targetside = this.TargetSide,
+                sourceside = this.SourceSide,
                 evaluatornum = this.DatabaseID
             } );
 
