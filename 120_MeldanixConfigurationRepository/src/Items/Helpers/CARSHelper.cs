@@ -428,9 +428,28 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
         public static async Task ReplaceAllIDReferences(WVResource carsResource, long oldID, long newID,
             CancellationToken cancellation)
         {
-            // Plain substring replacement. Any text holding the digits of oldID is changed too,
-            // for example 12 inside 4123.
-            string updatedData = (await carsResource.GetResourceDataAsync(cancellation)).Replace(oldID.ToString(), newID.ToString());
+            // Only JSON values equal to oldID as a whole are changed; keys, labels and other ids
+            // that merely contain its digits are left alone.
+            string oldIDText = oldID.ToString();
+            string resourceData = await carsResource.GetResourceDataAsync(cancellation);
+            if (string.IsNullOrEmpty(resourceData))
+            {
+                return;
+            }
+            // Dates stay text, so values other than the ids are written back as they were read.
+            JContainer data = (JContainer)JToken.ReadFrom(new JsonTextReader(new System.IO.StringReader(resourceData)) { DateParseHandling = DateParseHandling.None });
+            foreach (JValue value in data.Descendants().OfType<JValue>().ToList())
+            {
+                if (value.Type == JTokenType.String && value.ToString() == oldIDText)
+                {
+                    value.Value = newID.ToString();
+                }
+                else if (value.Type == JTokenType.Integer && value.ToString() == oldIDText)
+                {
+                    value.Value = newID;
+                }
+            }
+            string updatedData = data.ToString(Formatting.None);
             await carsResource.UpdateResourceDataAsync(updatedData);
         }
     }
