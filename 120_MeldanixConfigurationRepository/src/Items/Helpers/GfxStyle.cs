@@ -134,10 +134,9 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
             // The older combined Font flag counts as covering family, size and style together, so
             // either it or the specific Font_Face bit makes this true.
             get { return _dbObject.flags.IsFlagSet(WFGfxStyleFlags.Font_Face) || _dbObject.flags.IsFlagSet(WFGfxStyleFlags.Font); }
-            // Font is cleared first so the three font aspects turn into separate bits. Clearing
-            // Font also removes the size and style coverage it gave, so setting this alone can
-            // make ContainsFontSizeInfo and ContainsFontStyleInfo go from true to false.
-            set { _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font, false); _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font_Face, value); }
+            // Font is cleared first so the three font aspects turn into separate bits. The size
+            // and style coverage it gave is kept through their own bits.
+            set { SplitCombinedFontFlag(); _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font_Face, value); }
         }
 
         /// <summary>
@@ -148,7 +147,7 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
             get { return _dbObject.flags.IsFlagSet(WFGfxStyleFlags.Font_Size) || _dbObject.flags.IsFlagSet(WFGfxStyleFlags.Font); }
             // Same split as the font family setter: the combined Font bit is dropped before
             // Font_Size is set.
-            set { _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font, false); _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font_Size, value); }
+            set { SplitCombinedFontFlag(); _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font_Size, value); }
         }
 
         /// <summary>
@@ -159,7 +158,21 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
             get { return _dbObject.flags.IsFlagSet(WFGfxStyleFlags.Font_Style) || _dbObject.flags.IsFlagSet(WFGfxStyleFlags.Font); }
             // Same split as the font family setter: the combined Font bit is dropped before
             // Font_Style is set.
-            set { _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font, false); _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font_Style, value); }
+            set { SplitCombinedFontFlag(); _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font_Style, value); }
+        }
+
+        /// <summary>
+        /// Replaces the combined Font bit with the separate family, size and style bits
+        /// </summary>
+        private void SplitCombinedFontFlag()
+        {
+            if (_dbObject.flags.IsFlagSet(WFGfxStyleFlags.Font))
+            {
+                _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font, false);
+                _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font_Face, true);
+                _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font_Size, true);
+                _dbObject.flags = _dbObject.flags.SetFlag(WFGfxStyleFlags.Font_Style, true);
+            }
         }
 
         /// <summary>
