@@ -257,16 +257,16 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
 
         /// <summary>
         /// Uses the same fields as Equals, folded together with multiply-by-397 and XOR. A null
-        /// SourceMappingValue or DestinationMappingValue throws here.
+        /// SourceMappingValue or DestinationMappingValue hashes as zero.
         /// </summary>
         public override int GetHashCode()
         {
             return ((((((((this.SourceMappingType.GetHashCode() * 397 ^
                    this.SourceMappingID.GetHashCode()) * 397 ^
-                   this.SourceMappingValue.GetHashCode()) * 397 ^
+                   (this.SourceMappingValue != null ? this.SourceMappingValue.GetHashCode() : 0)) * 397 ^
                    this.DestinationMappingType.GetHashCode()) * 397 ^
                    this.DestinationMappingID.GetHashCode()) * 397 ^
-                   this.DestinationMappingValue.GetHashCode()) * 397 ^
+                   (this.DestinationMappingValue != null ? this.DestinationMappingValue.GetHashCode() : 0)) * 397 ^
                    this.MappingOperator.GetHashCode()) * 397 ^
                    this.LeftParenthesis.GetHashCode()) * 397 ^
                    this.RightParenthesis.GetHashCode()) * 397 ^
