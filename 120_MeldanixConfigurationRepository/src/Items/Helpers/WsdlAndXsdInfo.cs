@@ -175,13 +175,14 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
 
         /// <summary>
         /// Reads partner link types straight from the raw WSDL, because ServiceDescription does not
-        /// expose the BPEL plnk extension elements. Only the result of the first call is cached.
+        /// expose the BPEL plnk extension elements. Only the result of the first successful call
+        /// is cached.
         /// </summary>
         public IEnumerable<PartnerLinkTypeInfo> GetPartnerLinkTypes()
         {
             if (this._partnerLinks == null)
             {
-                this._partnerLinks = new List<PartnerLinkTypeInfo>();
+                List<PartnerLinkTypeInfo> partnerLinks = new List<PartnerLinkTypeInfo>();
                 Dictionary<string, string> prefixToNSMap = new Dictionary<string, string>();
 
                 ServiceDescriptionInfo sdInfo = this.ServiceDescription;
@@ -262,10 +263,11 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
                                     }
                                 }
                             }
-                            this._partnerLinks.Add(info);
+                            partnerLinks.Add(info);
                         }
                     }
                 }
+                this._partnerLinks = partnerLinks;
             }
 
             return this._partnerLinks;
@@ -746,7 +748,7 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
                             XmlSchema externalSchema;
                             if (!path2Schema.ContainsKey(path))
                             {
-                                using (StreamReader sr = new StreamReader(uri.AbsolutePath))
+                                using (StreamReader sr = new StreamReader(uri.LocalPath))
                                 {
                                     XmlReaderSettings readerSettings = new XmlReaderSettings();
                                     readerSettings.DtdProcessing = DtdProcessing.Ignore;
