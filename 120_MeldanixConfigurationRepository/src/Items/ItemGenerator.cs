@@ -235,8 +235,8 @@ namespace Meldanix.Configuration.Repository.Items
             // if we're not using two dates, use the second date as default
             if (info.EntryDateType != GeneratorWorkflowEntryDateType.WorkflowEntryDateRange)
                 dataObject.entrytoqueuedate2 = DateTime.Now;
-            // if we're using date from OnBase, use the first as default
-            if (info.EntryDateType == GeneratorWorkflowEntryDateType.WorkflowEntryDate)
+            // if we're using the when-modified date, use the first as default
+            if (info.EntryDateType == GeneratorWorkflowEntryDateType.WorkflowWhenModifiedDate)
                 dataObject.entrytoqueuedate = DateTime.Now;
 
             // The generator row must be in itemData before the factory call, because the item is
