@@ -417,8 +417,8 @@ namespace Meldanix.Configuration.Repository.Items
 			}
 			set
 			{
-				// The comparison is made against the stored field, not the incoming value.
-				if (_versionToUse == MaxNotiRevision)
+				// The comparison is made against the incoming value, not the stored field.
+				if (value == MaxNotiRevision)
 				{
 					_versionToUse = null;
 				}
