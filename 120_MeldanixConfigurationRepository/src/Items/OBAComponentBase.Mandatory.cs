@@ -161,8 +161,8 @@ namespace Meldanix.Configuration.Repository.Items
         {
             get
             {
-                // Reads the relationship under the OnBaseApps key, while the async getter and
-                // attach use the WorkView key, so the two getters only agree if the keys match.
+                // Reads the relationship under the OnBaseApps key, the same key the async getter,
+                // attach and detach use, so the two getters agree.
                 foreach (IRelationshipChildItemData childData in Repository.RelationshipManager.GetChildrenValues(this,
                              RelationshipKeys.OnBaseApps.Component.UserGroup))
                 {
@@ -177,7 +177,7 @@ namespace Meldanix.Configuration.Repository.Items
         public Task<IEnumerable<UserGroup>> GetUserGroupsWithAccessAsync(CancellationToken cancellation)
         {
             return Repository.RelationshipManager.GetChildrenAsync<UserGroup>(this,
-                RelationshipKeys.WorkView.Component.UserGroup, cancellation);
+                RelationshipKeys.OnBaseApps.Component.UserGroup, cancellation);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Meldanix.Configuration.Repository.Items
             // A false result means the group is already attached. It is reported as an exception,
             // and no command is queued and no event is raised.
             if (!await Repository.RelationshipManager
-                    .TryAddChildAsync(this, userGroup, RelationshipKeys.WorkView.Component.UserGroup, cancellation)
+                    .TryAddChildAsync(this, userGroup, RelationshipKeys.OnBaseApps.Component.UserGroup, cancellation)
                     .ConfigureAwait(false))
             {
                 throw new ArgumentException($"Application {Name} already contains User Group {userGroup.Name}");
