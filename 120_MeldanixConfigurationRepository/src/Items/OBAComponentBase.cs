@@ -220,14 +220,16 @@ namespace Meldanix.Configuration.Repository.Items
 
                     if (primaryComponentObjects != null)
                     {
-                        // The first existing item whose type is in componentTypes decides the
-                        // result, because every branch below returns.
+                        // Each existing item whose type is in componentTypes is checked against
+                        // the parent below.
                         if (componentTypes.Contains(Convert.ToString(primaryComponentObjects.GetValue())))
                         {
                             //Check if we should ignore our owner (used on duplicate or move to check if the name is in use in a GROUP)
                             if (ignoreItem != null && (parentID == Convert.ToInt64(primaryParentIDObjects.GetValue())))
                             {
-                                return existing.Any(o => o.ID != ignoreItem.ID);
+                                if (item.ID != ignoreItem.ID)
+                                    return true;
+                                continue;
                             }
                             if (parentID == Convert.ToInt64(primaryParentIDObjects.GetValue()))
                             {
@@ -237,7 +239,7 @@ namespace Meldanix.Configuration.Repository.Items
                             // a conflict, because names only need to be unique within one parent.
                             if (parentID != Convert.ToInt64(primaryParentIDObjects.GetValue()))
                             {
-                                return false;
+                                continue;
                             }
                         }
                     }
@@ -270,12 +272,10 @@ namespace Meldanix.Configuration.Repository.Items
             var parent = await this.GetParentComponentAsync(cancellation);
             var children = (await parent.GetSequencedChildrenAsync(cancellation)).ToList();
             children.Remove(this);
-            // Once this item is removed from the list, every later item shifts down by one, so a
-            // forward move lowers the target index. In the example, newIndex becomes 2. With
-            // children A B C D E, moving B gives A C B D E, so B lands just before the item that
-            // held the target position.
-            if (newIndex > oldIndex)
-                newIndex--; // SequenceNum calculation taking the removal into account
+            // Once this item is removed from the list, inserting at newIndex leaves it at that
+            // index in the final list. With children A B C D E, moving B gives A C D B E. A
+            // number past the end puts it last.
+            newIndex = Math.Min(newIndex, children.Count);
 
             children.Insert(newIndex, this);
 
@@ -283,14 +283,10 @@ namespace Meldanix.Configuration.Repository.Items
             // contiguous even if they had gaps before the move.
             for (int i = 0; i < children.Count; i++)
                 children[i].SequenceNum = i + 1;
-
-            //This is a indexer shift for actually telling the old UI/Repository when they should be places in the control.
-            if (newIndex > oldIndex)
-                newIndex++; // Because of shifting indicies, the removal of this for column cause the Moving to be off
             
             // Always have to pass your parent because detach has to be done on the parent,
             // but we can't determine which one it was from just the Primary Control really
-            parent.MoveChildToIndexAsync(this, newIndex);
+            await parent.MoveChildToIndexAsync(this, newIndex, cancellation).ConfigureAwait(false);
         }
 
         /// <summary>
