@@ -511,6 +511,7 @@ namespace Meldanix.Configuration.Repository.Items
       portfolioData.relationname = Convert.ToString(element["relationname"]);
       portfolioData.sourcecontenttype = Convert.ToInt64(element["sourcecontenttype"]);
       portfolioData.sourcecontentypeid = Convert.ToInt64(element["sourcecontentypeid"]);
+      portfolioData.srccontclassnum = Convert.ToInt64(element["srccontclassnum"]);
       portfolioData.destcontenttype = Convert.ToInt64(element["destcontenttype"]);
       portfolioData.destcontenttypeid = Convert.ToInt64(element["destcontenttypeid"]);
       portfolioData.destcontclassnum = Convert.ToInt64(element["destcontclassnum"]);
