@@ -14,9 +14,11 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// Called when it is no longer meant to execute, or it can execute again
         /// </summary>
-        public event EventHandler CanExecuteChanged = delegate
+        public event EventHandler CanExecuteChanged
         {
-        };
+            add { CommandManager.RequerySuggested += value; }
+            remove { CommandManager.RequerySuggested -= value; }
+        }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RemoveBrainwareIntegrationMappingCommand"/> class.
