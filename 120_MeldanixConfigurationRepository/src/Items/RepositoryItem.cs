@@ -1314,13 +1314,12 @@ namespace Meldanix.Configuration.Repository.Items
                 return true;
             }
             var other = obj as RepositoryItem;
-            // Two items are equal only if they share item type, repository and cached ID field.
-            // This uses the backing field, not the ID property, so it compares whatever has been
-            // cached at that point.
+            // Two items are equal only if they share item type, repository and ID.
+            // This uses the ID property, so the result does not depend on whether it was read before.
             return other != null &&
                 _repositoryItemType == other._repositoryItemType &&
                 _repository == other._repository &&
-                _id == other._id;
+                ID.Equals(other.ID);
         }
 
         /// <summary>
