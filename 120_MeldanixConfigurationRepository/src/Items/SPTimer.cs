@@ -173,11 +173,17 @@ namespace Meldanix.Configuration.Repository.Items
             }
             set
             {
-                // A change in case alone is not treated as a change. The setter dereferences
-                // Settings, so Settings must exist first.
+                // A change in case alone is not treated as a change. A missing Settings object is
+                // created first.
                 SetDataObjectProperty(TimerDescription, value, StringComparison.InvariantCultureIgnoreCase, (v) =>
                 {
-                    Settings.Configurations["TimerDescription"] = v;
+                    var settings = Settings;
+                    if (settings == null)
+                    {
+                        settings = new TimerSettings();
+                        Settings = settings;
+                    }
+                    settings.Configurations["TimerDescription"] = v;
                 });
             }
         }
@@ -309,7 +315,7 @@ namespace Meldanix.Configuration.Repository.Items
             var repository = spTimerToRemove.Repository;
 
             //Delete Timer Actions first.  If we remove this item actively (not on exit or save), then we need to delete our timer actions
-            foreach (TimerAction timerAction in await spTimerToRemove.Repository.RelationshipManager.GetChildrenAsync<TimerAction>(spTimerToRemove, RelationshipKeys.Scanning.SPTimer.TimerAction, CancellationToken.None))
+            foreach (TimerAction timerAction in (await spTimerToRemove.Repository.RelationshipManager.GetChildrenAsync<TimerAction>(spTimerToRemove, RelationshipKeys.Scanning.SPTimer.TimerAction, CancellationToken.None)).Where(ta => ta.ParentID == spTimerToRemove.DatabaseID))
             {
                 await TimerAction.DeleteTimerActionAsync(timerAction);
             }
