@@ -93,7 +93,7 @@ namespace Meldanix.Configuration.Repository.Items
                 case BatchDocumentAction.ICSegment:
                     if (isSpecificStep)
                     {
-                        return (AdvancedCaptureStatusStep)baseStep;
+                        return (AdvancedCaptureStatusStep)baseStep.SpecificStep;
                     }
                     return new AdvancedCaptureStatusStep(baseStep);
 
