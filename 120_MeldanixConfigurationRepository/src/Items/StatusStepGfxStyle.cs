@@ -153,9 +153,9 @@ namespace Meldanix.Configuration.Repository.Items
             get { return FlagUtility.IsFlagSet(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontFamilyInfo) || FlagUtility.IsFlagSet(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontInfo); }
             set
             {
-                // Clears the combined bit first so the separate family bit alone decides the
-                // answer; without it, setting false would still read true.
-                _dbObject.flags = FlagUtility.SetFlag(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontInfo, false);
+                // Splits the combined bit into the separate bits first so the separate family bit
+                // alone decides the answer; without it, setting false would still read true.
+                SplitCombinedFontFlag();
                 _dbObject.flags = FlagUtility.SetFlag(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontFamilyInfo, value);
             }
         }
@@ -168,7 +168,7 @@ namespace Meldanix.Configuration.Repository.Items
             get { return FlagUtility.IsFlagSet(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontSizeInfo) || FlagUtility.IsFlagSet(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontInfo); }
             set
             {
-                _dbObject.flags = FlagUtility.SetFlag(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontInfo, false);
+                SplitCombinedFontFlag();
                 _dbObject.flags = FlagUtility.SetFlag(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontSizeInfo, value);
             }
         }
@@ -181,7 +181,7 @@ namespace Meldanix.Configuration.Repository.Items
             get { return FlagUtility.IsFlagSet(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontStyleInfo) || FlagUtility.IsFlagSet(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontInfo); }
             set
             {
-                _dbObject.flags = FlagUtility.SetFlag(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontInfo, false);
+                SplitCombinedFontFlag();
                 _dbObject.flags = FlagUtility.SetFlag(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontStyleInfo, value);
             }
         }
@@ -627,6 +627,20 @@ namespace Meldanix.Configuration.Repository.Items
                 ["FontSize"] = Convert.ToString(_dbObject.fontsize / 100.0, CultureInfo.InvariantCulture),
                 ["Flags"] = _dbObject.flags,
             };
+        }
+
+        /// <summary>
+        /// Replaces the older combined font bit with the separate family, size and style bits.
+        /// </summary>
+        private void SplitCombinedFontFlag()
+        {
+            if (FlagUtility.IsFlagSet(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontInfo))
+            {
+                _dbObject.flags = FlagUtility.SetFlag(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontFamilyInfo, true);
+                _dbObject.flags = FlagUtility.SetFlag(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontSizeInfo, true);
+                _dbObject.flags = FlagUtility.SetFlag(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontStyleInfo, true);
+                _dbObject.flags = FlagUtility.SetFlag(_dbObject.flags, StatusStepGfxStyleFlags.ContainsFontInfo, false);
+            }
         }
         #endregion
 
