@@ -205,11 +205,13 @@ namespace Meldanix.Configuration.Repository.Items
         {
             // Double-checked lazy build: the outer check avoids taking the lock on reads, and the
             // inner check stops two threads from building the list twice.
-            if (this._fieldList == null)
+            IEnumerable<UnityFormField> fields = this._fieldList;
+            if (fields == null)
             {
                 lock (dgx)
                 {
-                    if (this._fieldList == null)
+                    fields = this._fieldList;
+                    if (fields == null)
                     {
                         List<UnityFormField> fieldList = new List<UnityFormField>();
                         var fieldDataObjects = this.GetDataObjects<uffield>();
@@ -219,11 +221,13 @@ namespace Meldanix.Configuration.Repository.Items
                         }
                         // The list is assigned only after it is fully built, so a reader that
                         // skips the lock never sees a partial list.
-                        _fieldList = fieldList;
+                        _fieldList = fields = fieldList;
                     }
                 }
             }
-            return this._fieldList;
+            // The local copy is returned, so a refresh that clears the cache meanwhile does not
+            // make this call return null.
+            return fields;
         }
 
         /// <summary>
@@ -232,13 +236,15 @@ namespace Meldanix.Configuration.Repository.Items
         /// <returns>List of the form attachment doc types</returns>
         private IEnumerable<UnityFormAttachmentDocType> GetAttachmentDocTypes()
         {
-            if (this._attachmentDocTypeList == null)
+            IEnumerable<UnityFormAttachmentDocType> attachmentDocTypes = this._attachmentDocTypeList;
+            if (attachmentDocTypes == null)
             {
                 // Uses the same lock object as the field list, so the two caches are never built
                 // at the same time.
                 lock (dgx)
                 {
-                    if (this._attachmentDocTypeList == null)
+                    attachmentDocTypes = this._attachmentDocTypeList;
+                    if (attachmentDocTypes == null)
                     {
                         List<UnityFormAttachmentDocType> attachmentDocTypeList = new List<UnityFormAttachmentDocType>();
                         var attachmentDataObjects = this.GetDataObjects<ufattachxdoctype>();
@@ -246,19 +252,20 @@ namespace Meldanix.Configuration.Repository.Items
                         {
                             attachmentDocTypeList.Add(new UnityFormAttachmentDocType(dataObject));
                         }
-                        _attachmentDocTypeList = attachmentDocTypeList;
+                        _attachmentDocTypeList = attachmentDocTypes = attachmentDocTypeList;
                     }
                 }
             }
-            return this._attachmentDocTypeList;
+            return attachmentDocTypes;
         }
         #endregion
 
         protected override Task OnRepositoryItemRefreshedOverrideAsync()
         {
-            // Only the field cache is cleared on refresh; the attachment document type list stays
-            // as first built.
+            // The field and attachment document type caches are cleared on refresh and rebuilt on
+            // next read.
             this._fieldList = null;
+            this._attachmentDocTypeList = null;
             return Task.CompletedTask;
         }
 
