@@ -94,7 +94,8 @@ namespace Meldanix.Configuration.Repository.Items
         {
             // Fast path without the semaphore; once built the cached set answers every later call
             // until a refresh clears it.
-            if (_assignedUserIds is null)
+            HashSet<long> assignedUserIds = _assignedUserIds;
+            if (assignedUserIds is null)
             {
                 // The semaphore admits one builder at a time; cancellation while waiting throws
                 // before anything is cached.
@@ -103,7 +104,8 @@ namespace Meldanix.Configuration.Repository.Items
                 {
                     // Checked again after entering, because another caller may have built the set
                     // while this one waited.
-                    if (_assignedUserIds is null)
+                    assignedUserIds = _assignedUserIds;
+                    if (assignedUserIds is null)
                     {
                         // The set is built fully before being published, so readers never see a
                         // half-filled set.
@@ -115,7 +117,7 @@ namespace Meldanix.Configuration.Repository.Items
                             userIds.Add(user.DatabaseID);
                         }
 
-                        _assignedUserIds = userIds;
+                        _assignedUserIds = assignedUserIds = userIds;
                     }
                 }
                 finally
@@ -126,9 +128,9 @@ namespace Meldanix.Configuration.Repository.Items
                 }
             }
 
-            // Reads the field directly; a refresh that nulls it between the check above and here
-            // would throw a null reference exception.
-            return _assignedUserIds.Contains(userId);
+            // Reads the local copy, so a refresh that nulls the field between the check above and
+            // here does not affect this call.
+            return assignedUserIds.Contains(userId);
         }
 
         /// <inheritdoc/>
