@@ -91,14 +91,17 @@ namespace Meldanix.Configuration.Repository.Items
         private bool GetIsLegacyCoreScript()
         {
             // Unlocked fast path; the result is computed at most once per loaded script text.
-            if (!_isLegacyCoreScript.HasValue)
+            bool? isLegacyCoreScript = _isLegacyCoreScript;
+            if (!isLegacyCoreScript.HasValue)
             {
                 lock (dgx)
                 {
                     // Rechecked under the lock because another thread may have finished the
                     // analysis while this one waited.
-                    if (!_isLegacyCoreScript.HasValue)
+                    isLegacyCoreScript = _isLegacyCoreScript;
+                    if (!isLegacyCoreScript.HasValue)
                     {
+                        bool result = false;
                         try
                         {
                             // Perform analysis to determine if script is a C# legacy core script
@@ -109,7 +112,7 @@ namespace Meldanix.Configuration.Repository.Items
 
                                 // Set before scanning so that a script with no matching line, or a
                                 // regex timeout after this point, yields false.
-                                _isLegacyCoreScript = false;
+                                result = false;
                                 while (!sr.EndOfStream)
                                 {
                                     string nextLine = sr.ReadLine();
@@ -127,7 +130,7 @@ namespace Meldanix.Configuration.Repository.Items
                                     {
                                         // A reference to either core API name anywhere, even
                                         // before function Main, ends the scan as legacy.
-                                        _isLegacyCoreScript = true;
+                                        result = true;
                                         break;
                                     }
 
@@ -159,20 +162,21 @@ namespace Meldanix.Configuration.Repository.Items
                                         }
 
                                         // any words inside the function definition main is deemed as an legacy script
-                                        _isLegacyCoreScript = true;
+                                        result = true;
                                         break;
                                     }
                                 }
                             }
                         }
                         catch (RegexMatchTimeoutException) { } // just bail if we're taking too long
+                        _isLegacyCoreScript = isLegacyCoreScript = result;
                     }
                 }
             }
 
-            // Always has a value here, since either the analysis set it or another thread did
-            // under the lock.
-            return _isLegacyCoreScript.Value;
+            // The local copy always has a value here, since either the analysis set it or another
+            // thread did under the lock; a refresh that clears the field meanwhile does not affect it.
+            return isLegacyCoreScript.Value;
         }
 
         private static readonly Func<vbscripttable, long> fnGetID = (o) => o.vbscriptnum;
