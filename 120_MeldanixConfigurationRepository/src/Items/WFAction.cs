@@ -118,12 +118,12 @@ namespace Meldanix.Configuration.Repository.Items
             (long)ActionFlags2.ContentTypeWasCalculated);
 
         /// <summary>
-        /// This reads the content-type flag from flags, while GetContentTypeAsync reads it from
-        /// flags2; both pass the same ActionFlags2 bit.
+        /// This reads the content-type flag from flags2, as GetContentTypeAsync does; both pass
+        /// the same ActionFlags2 bit.
         /// </summary>
         public override Task<WorkItemType> GetContentTypeAsyncDoNotConvertLegacyAsync() => RepositoryUtils.GetWFContentTypeAsyncDoNotConvertLegacyAsync(
             this,
-            () => dataObject.flags,
+            () => dataObject.flags2,
             () => (WorkItemType)dataObject.wfcontenttype,
             o => EnsureContentTypeSetAsync(o, false, CancellationToken.None),
             (long)ActionFlags2.ContentTypeWasCalculated);
