@@ -102,7 +102,14 @@ namespace Meldanix.Configuration.Repository.Items
 
                 // The data objects are rewritten from the getter, which now returns the new cached
                 // value, so the stored row and the cache stay in step.
-                UpdateApprovalRoleSQL( GetDataObject<externalconfigsql>(), SourceSQL );
+                var sqlDbObject = GetDataObject<externalconfigsql>();
+                if( sqlDbObject == null )
+                {
+                    sqlDbObject = new externalconfigsql();
+                    AddDataObject( sqlDbObject );
+                }
+
+                UpdateApprovalRoleSQL( sqlDbObject, SourceSQL );
                 // Parameters are replaced wholesale, never merged: every old row is removed and
                 // one row is added per new parameter, in list order.
                 RemoveDataObjectsOfType<externalconfigsqlparam>();
@@ -218,8 +225,8 @@ namespace Meldanix.Configuration.Repository.Items
         }
 
         /// <summary>
-        /// Creates a SQL-sourced role; the SQL row is written from the configuration, but its
-        /// parameters are not stored here.
+        /// Creates a SQL-sourced role; the SQL row and its parameters are written from the
+        /// configuration.
         /// </summary>
         internal static Task<WFApprovalRole> CreateAsync( Repository repository, string name, ApprovalRoleSQL sqlConfiguration,
             CancellationToken cancellation )
@@ -230,6 +237,16 @@ namespace Meldanix.Configuration.Repository.Items
             UpdateApprovalRoleSQL( sqlObject, sqlConfiguration );
 
             itemData.AddDataObject( sqlObject );
+
+            foreach( var param in sqlConfiguration.ApprovalRoleSQLParams )
+            {
+                itemData.AddDataObject( new externalconfigsqlparam
+                {
+                    paramcolumnlen = param.ColumnLength,
+                    paramdatatype = (long)param.DataType,
+                    tokenvalue = param.Token
+                } );
+            }
 
             return CreateNewApprovalRoleFromItemDataAsync( repository, itemData, cancellation );
         }
