@@ -249,8 +249,6 @@ namespace Meldanix.Configuration.Repository.Items
                                           contenttype);
             // scopetype of -1 and scopeid of 0 which are empty value of enum  and 0 for non existing key.
             var wfevt = await CreateWorkflowEventAsync(repository, rawevent, 0L, cancellation);
-            await repository.AddRepositoryItemAsync(wfevt);
-            wfevt.OnCreated();
             return wfevt;
         }
 
@@ -855,7 +853,7 @@ namespace Meldanix.Configuration.Repository.Items
             dataObject.tasklistnum = await GetUpdatedDatabaseIDAsync(RepositoryItemType.WFTASKLIST, dataObject.tasklistnum);
 
             //Just ensure the LifeCycle ID is updated.
-            var lifecycleId = await Repository.TryGetUpdatedDatabaseIDAsync(RepositoryItemType.WFQUEUE, RepositoryItemData.GetProperty<long>(nameof(LifeCycleID), 0), CancellationToken.None);
+            var lifecycleId = await Repository.TryGetUpdatedDatabaseIDAsync(RepositoryItemType.WFLIFECYCLE, RepositoryItemData.GetProperty<long>(nameof(LifeCycleID), 0), CancellationToken.None);
             if (lifecycleId != null)
             {
                 RepositoryItemData.SetProperty(nameof(LifeCycleID), lifecycleId.Value);
