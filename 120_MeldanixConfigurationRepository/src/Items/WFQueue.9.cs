@@ -117,7 +117,7 @@ namespace Meldanix.Configuration.Repository.Items
                 foreach (var member in await LoadBalancing.LoadBalanceMembers.GetMembersAsRepositoryItemsAsync(cancellation))
                 {
                     // Supports institutional check
-                    if (CanHaveInstitutionalSettings && LoadBalanceMemberType != LoadBalanceMemberType.UserGroup)
+                    if (CanHaveInstitutionalSettings)
                     {
                         var user = member as User;
                         if (user != null)
