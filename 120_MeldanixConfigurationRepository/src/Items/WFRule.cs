@@ -234,13 +234,19 @@ namespace Meldanix.Configuration.Repository.Items
                 await RepositoryUtils.GetUpdatedDatabaseIDForWFSubScopeAsync(Repository, dataObject.scope, dataObject.subscope);
 
             WFTaskList trueTaskList = await GetOnTrueTaskListAsync();
-            trueTaskList?.UpdateDatabaseIDsAsync(postSaveCtx);
+            if (trueTaskList != null)
+            {
+                await trueTaskList.UpdateDatabaseIDsAsync(postSaveCtx);
+            }
             // With no task list present, the column becomes 0 instead of keeping an id from before
             // the save.
             dataObject.succactionlistnum = trueTaskList?.DatabaseID ?? 0;
 
             WFTaskList falseTaskList = await GetOnFalseTaskListAsync();
-            falseTaskList?.UpdateDatabaseIDsAsync(postSaveCtx);
+            if (falseTaskList != null)
+            {
+                await falseTaskList.UpdateDatabaseIDsAsync(postSaveCtx);
+            }
             dataObject.failactionlistnum = falseTaskList?.DatabaseID ?? 0;
 
             // The configured version is reset to 0 after each save.
