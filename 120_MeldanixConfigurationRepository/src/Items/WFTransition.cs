@@ -431,12 +431,12 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// Bend offsets are stored as hundredths in a long, because the bag holds only long values.
         /// </summary>
-        private long GetBendOffset(long offsetNumber)
+        private double GetBendOffset(long offsetNumber)
         {
             var result = GetConfigurationProperties().GetPropertyAsLong($"BendOffset{offsetNumber}", 0);
             if (result != 0)
             {
-                return result / 100;
+                return result / 100.0;
             }
             return 0;
         }
@@ -520,7 +520,7 @@ namespace Meldanix.Configuration.Repository.Items
                 }
                 else
                 {
-                    maxZIndex = 0;
+                    maxZIndex++;
                 }
                 
 
