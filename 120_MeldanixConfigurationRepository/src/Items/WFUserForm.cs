@@ -181,7 +181,9 @@ namespace Meldanix.Configuration.Repository.Items
             await context.AddAsync( this, newUserForm );
 
             // Copy form
+            newUserForm.FormLocationType = this.FormLocationType;
             newUserForm.PathToFile = this.PathToFile;
+            newUserForm.HtmlFormDocId = this.HtmlFormDocId;
 
             return newUserForm;
         }
