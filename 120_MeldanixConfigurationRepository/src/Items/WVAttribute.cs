@@ -414,7 +414,7 @@ namespace Meldanix.Configuration.Repository.Items
                 // An External attribute that points at an external class is edited in that
                 // external class when the external class extends this class or when the attribute
                 // is system-required. Otherwise it is edited in its own class.
-                if (cls != null && DataType == AttributeType.External && this.RelatedClass.IsExternalClass)
+                if (cls != null && DataType == AttributeType.External && this.RelatedClass?.IsExternalClass == true)
 				{
 					if (this.RelatedClass.ExtendedExternalClassID == cls.ID.DatabaseID)
 					{
