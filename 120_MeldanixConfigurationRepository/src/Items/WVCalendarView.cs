@@ -305,15 +305,18 @@ namespace Meldanix.Configuration.Repository.Items
 		/// Removes the filter from the calendar.
 		/// </summary>
 		/// <param name="filter">The filter</param>
-		public Task RemoveFilterAsync(WVFilter filter)
+		public async Task RemoveFilterAsync(WVFilter filter)
 		{
-			// Unlike SetFiltersAsync, this does not call OnModifiedAsync, so removing a filter
-			// does not queue an update command here.
-			return Repository.RelationshipManager.RemoveChildAsync(
+			// Like SetFiltersAsync, this calls OnModifiedAsync, so removing an attached filter
+			// queues an update command; a filter that is not attached queues none.
+			if (await Repository.RelationshipManager.RemoveChildAsync(
 				this,
 				filter,
 				RelationshipKeys.WorkView.CalendarView.Filter,
-				CancellationToken.None);
+				CancellationToken.None))
+			{
+				await OnModifiedAsync(ChangeType.Unknown, null, CancellationToken.None);
+			}
 		}
 
 		/// <summary>
