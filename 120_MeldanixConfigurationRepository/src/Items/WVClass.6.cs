@@ -258,8 +258,8 @@ namespace Meldanix.Configuration.Repository.Items
 
         async Task<IEnumerable<Common.Core.WorkView.IWVClass>> Common.Core.WorkView.IWVClass.GetExtendedClassesAsync(bool includeDescendants)
         {
-            // Descendants are always included here, whatever includeDescendants is passed.
-            return await GetExtendedClassesAsync(true);
+            // Descendants are included only when includeDescendants is true.
+            return await GetExtendedClassesAsync(includeDescendants);
         }
 
         #region Null Implementation Thunking
