@@ -302,7 +302,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// Gets the ID of the default screen from this item's default screen record in the rmscreen table.
         /// </summary>
-        public ItemID DefaultRMScreenID { get { return _defaultScreen.RMScreenID;} }
+        public ItemID DefaultRMScreenID { get { return _defaultScreen is not null ? _defaultScreen.RMScreenID : default;} }
 
         /// <summary>
         /// Gets or sets the value that tells how documents are directly created in the current class.
