@@ -457,10 +457,6 @@ namespace Meldanix.Configuration.Repository.Items
         {
             Repository repository = constraintSet.Repository;
 
-            // Called with null before detaching, and again with the class below when
-            // addDeleteItemRepositoryCommand is true.
-            await constraintSet.AddDeleteItemRepositoryCommandAsync(null);
-
             // Detach the constraints
             foreach (WVClass cls in await constraintSet.GetParentsAsync<WVClass>(CancellationToken.None, RepositoryItemType.WorkViewClass))
             {
