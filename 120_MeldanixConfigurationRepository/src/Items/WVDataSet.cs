@@ -59,9 +59,12 @@ namespace Meldanix.Configuration.Repository.Items
                     {
                         lock( dgx )
                         {
-                            // The list is dropped before the rows are changed, so the next read of
-                            // DatasetValues rebuilds it from the updated rows.
-                            _valueList = null;
+                            // The links are cleared on both the cached list and the rows, so values
+                            // supplied through SetDataSetValuesAsync are kept for the save.
+                            foreach( WVDataSetValue listValue in _valueList )
+                            {
+                                listValue.dataObject.parentdsvalueid = 0;
+                            }
                             foreach( rmdatasetvalue datasetValue in GetDataObjects<rmdatasetvalue>() )
                             {
                                 datasetValue.parentdsvalueid = 0;
