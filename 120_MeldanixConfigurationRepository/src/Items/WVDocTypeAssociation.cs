@@ -69,9 +69,10 @@ namespace Meldanix.Configuration.Repository.Items
 
 		public bool MultipleInstanceToSingleAttribute
 		{
-			// This also reads true when no flag is set at all, so a link with flags of 0 reports
+			// This option has no bit of its own (the setter passes None): it reads true when none
+			// of the other multiple-instance options is set, so a link with flags of 0 reports
 			// true here.
-			get { return FlagUtility.IsFlagSet(this.dataObject.flags, DocTypeAssociationFlags.AutoAttachFormForIndexing) || this.dataObject.flags == 0; }
+			get { return !this.MultipleKeyWordToSeperateAttribute && !this.NewObjectForEachKeyWord && !this.NewObjectForEachKeyWordGroups; }
 			set { this.SetDataObjectFlagsProperty(this.dataObject.flags, DocTypeAssociationFlags.None, value, v => this.dataObject.flags = v, WVDocTypeAssociation.BindingEventArgs.MultipleInstanceToSingleAttribute); }
 		}
 
