@@ -770,15 +770,14 @@ namespace Meldanix.Configuration.Repository.Items
             if (IsLOBExternal && LOBInfo != null)
             {
                 WVLOBInfo duplicatedLOBInfo = await WVLOBInfo.CloneExistingInfoAsync( LOBInfo, repository, newFilterID, cancellation );
-                // The LOB and WSDL copies are linked under the class relationship keys, whereas
-                // CreateAsync links them under the Filter keys that the WSDLInfo and LOBInfo
-                // properties read.
-                await filter.Repository.RelationshipManager.AddChildAsync( filter, duplicatedLOBInfo, RelationshipKeys.WorkView.Class.LobInfo, cancellation );
+                // The LOB and WSDL copies are linked under the Filter relationship keys, as in
+                // CreateAsync, which the WSDLInfo and LOBInfo properties read.
+                await filter.Repository.RelationshipManager.AddChildAsync( filter, duplicatedLOBInfo, RelationshipKeys.WorkView.Filter.LobInfo, cancellation );
             }
             if(IsWCFExternal && WSDLInfo != null)
             {
                 WVWSDLInfo duplicatedWsdlInfo = await WVWSDLInfo.CloneExistingInfoAsync(WSDLInfo, repository, newFilterID, cancellation);
-                await filter.Repository.RelationshipManager.AddChildAsync(filter, duplicatedWsdlInfo, RelationshipKeys.WorkView.Class.WsdlInfo, cancellation);
+                await filter.Repository.RelationshipManager.AddChildAsync(filter, duplicatedWsdlInfo, RelationshipKeys.WorkView.Filter.WsdlInfo, cancellation);
             }
             // OnCreated runs after the child flags and the external info are attached, and before
             // the item is added to the repository and linked to its class.
