@@ -261,7 +261,8 @@ namespace Meldanix.Configuration.Repository.Items
 			{
 				// Delete item from application as it is not rep managed
 				await filterBar.AddDeleteItemRepositoryCommandAsync(parentApplication);
-				await parentApplication.FilterBarsChangedEvent.FireEventAsync(parentApplication, EventArgs.Empty);
+				if (parentApplication != null)
+					await parentApplication.FilterBarsChangedEvent.FireEventAsync(parentApplication, EventArgs.Empty);
 			}
 		}
 
