@@ -179,9 +179,9 @@ namespace Meldanix.Configuration.Repository.Items
 
             if (parentFilterItem != null)
             {
-                // This removes every sub filter relationship of the parent, not only this one.
-                // Callers that delete all sub filters in a loop rely on that being harmless.
-                await subFilter.Repository.RelationshipManager.RemoveAllChildrenAsync(parentFilterItem, RelationshipKeys.WorkView.FilterBarItem.FilterBarSubFilter, CancellationToken.None);
+                // Only this sub filter's relationship with the parent is removed; its siblings stay
+                // linked in their order.
+                await subFilter.Repository.RelationshipManager.RemoveChildAsync(parentFilterItem, subFilter, RelationshipKeys.WorkView.FilterBarItem.FilterBarSubFilter, CancellationToken.None);
             }
         }
 
