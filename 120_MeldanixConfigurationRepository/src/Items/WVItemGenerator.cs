@@ -110,8 +110,8 @@ namespace Meldanix.Configuration.Repository.Items
 				_dbObject = dbObject;
 				// Pads the prefix with trailing spaces up to the stored length, since whitespace
 				// may have been trimmed in storage; e.g. prefix "AB" with length 4 becomes "AB  ".
-				// A null prefix throws here.
-				if (dbObject.genkeyprefixlen > dbObject.genkeyprefix!.Length)
+				// A null prefix is left as it is.
+				if (dbObject.genkeyprefix != null && dbObject.genkeyprefixlen > dbObject.genkeyprefix.Length)
 				{
 					dbObject.genkeyprefix = dbObject.genkeyprefix!.PadRight(Convert.ToInt32(dbObject.genkeyprefixlen));
 				}
