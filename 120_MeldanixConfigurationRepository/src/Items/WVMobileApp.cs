@@ -818,7 +818,7 @@ namespace Meldanix.Configuration.Repository.Items
                     // The property rows are rebuilt from _propToValue on each save, and trailing
                     // whitespace is trimmed from each value. The dictionary stays the source of
                     // truth for rmmobileappprop rows.
-                    i.value = i.value.TrimEnd();
+                    i.value = i.value?.TrimEnd();
                     AddDataObject(i);
                 }
             }
