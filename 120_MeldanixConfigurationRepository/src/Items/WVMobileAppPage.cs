@@ -48,7 +48,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <param name="itemData">The data objects that make up the item</param>
         public WVMobileAppPage( Repository repository, RepositoryItemType itemType, RepositoryItemData itemData ) :
             base( repository, itemType, itemData,
-                ( string )( DatabaseColumn )rmmobilecomponent.Columns.MOBILECOMPONENTID,
+                ( string )( DatabaseColumn )rmmobileapppage.Columns.MOBILEAPPPAGEID,
                 null,
                 fnGetID,
                 fnSetID,
@@ -435,7 +435,7 @@ namespace Meldanix.Configuration.Repository.Items
         public static IEnumerable<WVMobileAppPage> GetMobilePages( Repository repository )
         {
             // wrap this up in a task to prevent any deadlocking issues when calling Repository.GetAllItemsAsync()
-            var task = Task.Run( () => repository.GetAllItemsAsync<WVMobileAppPage>( RepositoryItemType.WorkApp_MobilePageComponent) );
+            var task = Task.Run( () => repository.GetAllItemsAsync<WVMobileAppPage>( RepositoryItemType.WorkApp_MobilePage) );
             // Blocks the caller until all items load. Task.Run moves the awaited work off the
             // caller's synchronization context.
             return task.Result;
