@@ -1554,7 +1554,7 @@ namespace Meldanix.Configuration.Repository.Items
                     operationInfos.Add(opInfo);
 
                     // If choose, gather all the suboperations
-                    if (includeChildOperations)
+                    if (includeChildOperations && op != null)
                     {
                         var subops = await op.GetSubOperationsAsync().ConfigureAwait(false);
                         foreach (var subop in subops)
@@ -1666,8 +1666,8 @@ namespace Meldanix.Configuration.Repository.Items
                 foreach (var propInfo in _propToValue.Values)
                 {
                     // Trailing whitespace is trimmed on save. A row whose value was never set,
-                    // such as an operation row, would throw on the null value here.
-                    propInfo.value = propInfo.value.TrimEnd();
+                    // such as an operation row, keeps its null value.
+                    propInfo.value = propInfo.value?.TrimEnd();
                     this.AddDataObject(propInfo);
                 }
             }
@@ -1831,8 +1831,8 @@ namespace Meldanix.Configuration.Repository.Items
 
         /// <summary>
         /// Single source of which properties each component type may hold. The getters, setters and
-        /// copy logic all throw or skip based on this. Button and Card, among others, fall to
-        /// default and allow no properties, not even the label.
+        /// copy logic all throw or skip based on this. Button and Card accept only the label;
+        /// other unlisted types fall to default and allow no properties.
         /// </summary>
         public bool CanHaveProperty(MobileComponentProperty property)
         {
@@ -1858,6 +1858,9 @@ namespace Meldanix.Configuration.Repository.Items
                     return this.isLabelProperty(property);
                 case Meldanix.WorkView.ComponentType.Folder:
                     return this.isFolderProperty(property);
+                case Meldanix.WorkView.ComponentType.Button:
+                case Meldanix.WorkView.ComponentType.Card:
+                    return this.isAllProperty(property);
                 default:
                     return false;
             }
@@ -2097,7 +2100,7 @@ namespace Meldanix.Configuration.Repository.Items
             {
                 // This is evaluated before any detach, while currentParent still reflects the old
                 // placement.
-                bool pageChanged = currentParent.PageID != newParent.PageID;
+                bool pageChanged = (currentParent != null ? currentParent.PageID : this.PageID) != newParent.PageID;
 
                 // The page must be cleared from the whole subtree before the parent link is
                 // removed, so the page stops referring to these components first.
@@ -2105,7 +2108,7 @@ namespace Meldanix.Configuration.Repository.Items
                 {
                     // If page is changing, we must fully detach BEFORE
                     // We can not modify the repyahiveitem directly because it has a trigger pointing to the original page
-                    await detachComponentAndChildrenFromPageAsync(await currentParent.GetPageAsync().ConfigureAwait(false));
+                    await detachComponentAndChildrenFromPageAsync(await (currentParent ?? this).GetPageAsync().ConfigureAwait(false));
                 }
 
                 // Remove from existing parent
@@ -2149,7 +2152,10 @@ namespace Meldanix.Configuration.Repository.Items
             }
 
             // Refresh the old parent's children - this will cause the item to be deleted from the designer/explorer
-            await this.Repository.ExecuteCommandAsync(new RefreshMobileComponentChildComponentCommand(currentParent)).ConfigureAwait(false);
+            if (currentParent != null)
+            {
+                await this.Repository.ExecuteCommandAsync(new RefreshMobileComponentChildComponentCommand(currentParent)).ConfigureAwait(false);
+            }
         }
         /// <summary>
         /// Recursively clears PageID on this component and all of its descendants. The page
@@ -2723,9 +2729,11 @@ namespace Meldanix.Configuration.Repository.Items
             var ops = await getOperationsForComponentAsync(includeAllDescendents);
             foreach (var op in ops)
             {
-                // This adds op.Operation as it stands, including null when the operation ID no
-                // longer resolves.
-                additionalDeleteItems.Add(op.Operation);
+                // Operations whose ID no longer resolves are skipped.
+                if (op.Operation != null)
+                {
+                    additionalDeleteItems.Add(op.Operation);
+                }
             }
             return additionalDeleteItems;
         }
