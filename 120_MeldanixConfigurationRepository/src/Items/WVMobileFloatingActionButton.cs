@@ -112,6 +112,11 @@ namespace Meldanix.Configuration.Repository.Items
             Func<WVMobileFloatingActionButton, Task<ItemID>> fnGetOpID = async fab
             =>
             {
+                if (operation == null)
+                {
+                    return ItemID.None;
+                }
+
                 if (options.CopyOperations)
                 {
                     // context.GetOrAdd lets one source operation be copied only once per copy
