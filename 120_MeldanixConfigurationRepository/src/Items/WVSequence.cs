@@ -49,11 +49,11 @@ namespace Meldanix.Configuration.Repository.Items
         {
             var data = new RepositoryItemData();
 
-            // The ID is allocated from the attribute ID range, not the sequence one; the sequence
+            // The ID is allocated from the sequence ID range; the sequence
             // is created as sharable.
             data.AddDataObject(new rmsequences
             {
-                sequenceid = repository.AllocateNewID(RepositoryItemType.ConfigurationWorkViewAttribute),
+                sequenceid = repository.AllocateNewID(RepositoryItemType.ConfigurationWorkViewSequence),
                 keyname = name,
                 keyvalue = keyValue,
                 bsharable = 1,
