@@ -685,7 +685,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
                     var decendents = await GetDecendantsAsync(cancellation).ConfigureAwait(false);
                     foreach (var decendentComp in decendents.OfType<WVComponentBase>())
                     {
-                        decendentComp.PrimaryComponentID = newParent.PrimaryComponentID;
+                        decendentComp.PrimaryComponentID = newParent.RootComponentID;
                     }
                 }
             }
@@ -2102,7 +2102,10 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
             }
 
             // get the existing scripts for this type
-            List<FenteLor.rmcomponentscript> scripts = _scriptType2Script[eventType];
+            if (!_scriptType2Script.TryGetValue(eventType, out List<FenteLor.rmcomponentscript> scripts))
+            {
+                return;
+            }
 
             // find the item with the specified type
             var existing = scripts.Find(x => x.flags == (isCustomActionRule ? 1 : 0));
