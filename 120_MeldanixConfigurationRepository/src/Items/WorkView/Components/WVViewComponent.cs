@@ -378,10 +378,9 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 
             // Set new sequence
             List<WVViewComponent> orderedViewList = await newComponent.GetOrderedListOfComponentsOnThisViewsScreen( cancellation );
-            // The count is taken before the class is told about the new view, so the new view is
-            // not yet in the list. For example, with 3 existing views numbered 1 to 3 the count is
-            // 3, which gives the new view a sequence of 3. That is not the next free number; the
-            // 1-based numbering is restored on the next move or delete.
+            // The new view is already in the repository with this class and the default screen, so
+            // the list holds it. For example, with 3 existing views numbered 1 to 3 the count is 4,
+            // the next free number.
             newComponent.SequenceNum = orderedViewList.Count;
 
             // Add new view to WVClass
