@@ -244,9 +244,12 @@ namespace Meldanix.Configuration.Repository.Items.WorkView
             // Add the items that did not get copied so we can reference their related newly copied items
             foreach (var kvp in _oldIDToOldItem)
             {
-                // If a copy task returns the old item itself, its ID is already present and this
-                // Add throws.
-                _idToItem.Add(kvp.Key, kvp.Value);
+                // If a copy task returns the old item itself, its ID is already present and is
+                // kept as is.
+                if (!_idToItem.ContainsKey(kvp.Key))
+                {
+                    _idToItem.Add(kvp.Key, kvp.Value);
+                }
             }
         }
 
