@@ -397,8 +397,16 @@ namespace Meldanix.Configuration.Repository.Items.Workflow
 				dbMapping.apitasknum = await GetUpdatedDatabaseIDAsync(RepositoryItemType.WFApiTask, dbMapping.apitasknum);
 				dbMapping.keytypenum = await GetUpdatedDatabaseIDAsync(RepositoryItemType.KeywordType, dbMapping.keytypenum);
 			}
-			(await GetOnFoundTaskListAsync(CancellationToken.None))?.UpdateDatabaseIDsAsync(postSaveCtx);
-			(await GetOnNotFoundTaskListAsync(CancellationToken.None))?.UpdateDatabaseIDsAsync(postSaveCtx);
+			WFTaskList onFoundTaskList = await GetOnFoundTaskListAsync(CancellationToken.None);
+			if (onFoundTaskList != null)
+			{
+				await onFoundTaskList.UpdateDatabaseIDsAsync(postSaveCtx);
+			}
+			WFTaskList onNotFoundTaskList = await GetOnNotFoundTaskListAsync(CancellationToken.None);
+			if (onNotFoundTaskList != null)
+			{
+				await onNotFoundTaskList.UpdateDatabaseIDsAsync(postSaveCtx);
+			}
 		}
 
 		protected override async Task OnModifiedExistingItemOverrideAsync(ChangeType changeType, string propertyName, CancellationToken cancellation)
