@@ -233,13 +233,39 @@ namespace Meldanix.Configuration
                 _itemsToLazyAdd.Clear();
             }
 
-            await _scopeCacheSemaphore.WaitAsync(cancellation).ConfigureAwait(false);
+            try
+            {
+                await _scopeCacheSemaphore.WaitAsync(cancellation).ConfigureAwait(false);
+            }
+            catch
+            {
+                // Put the copied items back so a later flush picks them up.
+                lock (_lock)
+                {
+                    _itemsToLazyAdd.AddRange(itemsToAddList);
+                }
+
+                throw;
+            }
+
+            int cachedCount = 0;
             try
             {
                 foreach (IScope itemToCache in itemsToAddList)
                 {
                     await this.UnsafeCacheItemInScopeCacheAsync(itemToCache, cancellation).ConfigureAwait(false);
+                    cachedCount++;
                 }
+            }
+            catch
+            {
+                // Put back the items that were not cached so a later flush picks them up.
+                lock (_lock)
+                {
+                    _itemsToLazyAdd.AddRange(itemsToAddList.Skip(cachedCount));
+                }
+
+                throw;
             }
             finally
             {
@@ -358,7 +384,7 @@ namespace Meldanix.Configuration
                         // Non-adders can be in non-adders scopes, but the scope doesn't
                         // get added to the cache since we didn't load the non-adders
                         RepositoryItem parentItem =
-                            await _repository._repositoryDataHandler.TryGetRepositoryItemAsync<RepositoryItem>(scopeID, cancellation).ConfigureAwait(false);
+                            await _repository._repositoryDataHandler.TryGetRepositoryItemAsync<RepositoryItem>(scopeID, CancellationToken.None).ConfigureAwait(false);
 
                         if (parentItem != null && _scopeCache.TryGetValue(parentItem, out List<IScope> scopedItems))
                         {
