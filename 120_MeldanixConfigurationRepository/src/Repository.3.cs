@@ -56,6 +56,7 @@ namespace Meldanix.Configuration.Repository
 			if (await RemoveRepositoryItemImplAsync(repositoryItem, cancellation))
 			{
 				await OnRepositoryItemDeletedAsync(repositoryItem);
+				return true;
 			}
 			return false;
 		}
@@ -145,11 +146,11 @@ namespace Meldanix.Configuration.Repository
 
 		public async Task RefreshAsync(RefreshRepositoryOptions options, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
 		{
+			// Refresh is allowed only from Ready. A second concurrent refresh fails here
+			// instead of running alongside the first.
+			SetState(RepositoryState.Ready, RepositoryState.Refreshing);
 			try
 			{
-				// Refresh is allowed only from Ready. A second concurrent refresh fails here
-				// instead of running alongside the first.
-				SetState(RepositoryState.Ready, RepositoryState.Refreshing);
 
 				var sw = System.Diagnostics.Stopwatch.StartNew();
 				RefreshModificationResult refreshOperationSet = await _repositoryDataHandler.RefreshAsync(cancellation, progress).ConfigureAwait(false);
@@ -165,9 +166,9 @@ namespace Meldanix.Configuration.Repository
 
 		public async Task RefreshAsync(IEnumerable<RepositoryItemType> itemTypes, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
 		{
+			SetState(RepositoryState.Ready, RepositoryState.Refreshing);
 			try
 			{
-				SetState(RepositoryState.Ready, RepositoryState.Refreshing);
 
 				var sw = System.Diagnostics.Stopwatch.StartNew();
 				var refreshOperationSet = await _repositoryDataHandler.RefreshAsync(new HashSet<RepositoryItemType>(itemTypes), cancellation, progress).ConfigureAwait(false);
