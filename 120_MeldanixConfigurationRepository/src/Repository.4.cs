@@ -133,6 +133,7 @@ namespace Meldanix.Configuration.Repository
                             (addCmd, delCmd) => addCmd));
 
             // Add EISGW InBound Navigation commands
+            resultList.AddRange(addEISGWWebProjectCommandList);
             resultList.AddRange(addEISGWWebServiceCommandList);
             resultList.AddRange(addEISGWOperationCommandList);
             resultList.AddRange(addEISGWOnRampOptionsCommandList);
