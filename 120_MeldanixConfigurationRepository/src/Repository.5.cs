@@ -212,7 +212,7 @@ namespace Meldanix.Configuration.Repository
 
             if (result == null && item != null && item is ILifeCycleScope scope)
             {
-                item = scope.LifeCycle;
+                result = scope.LifeCycle as ILockable;
             }
 
             return result;
