@@ -345,12 +345,14 @@ namespace Meldanix.Configuration.Repository
                 {
                     RepositoryItem newItem;
                     // Dirty items keep their local edits and are not overwritten. Their server
-                    // copy is left in newItemList, and the loop below then passes it to AddAsync
-                    // with the same ID as the dirty item.
-                    if (!orgItem.IsDirty && newItemList.TryGet(orgItem.ID, out newItem))
+                    // copy is dropped from newItemList, so the loop below does not add it again.
+                    if (newItemList.TryGet(orgItem.ID, out newItem))
                     {
-                        await orgItem.RefreshDataObjectAsync(newItem.RepositoryItemData);
-                        itemsUpdated.Add(orgItem);
+                        if (!orgItem.IsDirty)
+                        {
+                            await orgItem.RefreshDataObjectAsync(newItem.RepositoryItemData);
+                            itemsUpdated.Add(orgItem);
+                        }
                         // A matched item is removed from the new list, so only items not yet
                         // cached are left for the add loop below.
                         newItemList.Remove(orgItem.ID);
@@ -397,9 +399,9 @@ namespace Meldanix.Configuration.Repository
         public async Task<RefreshModificationResult> RefreshAsync(CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
         {
             HashSet<RepositoryItemType> itemTypeList;
-            // This locks on the instance, not on _lock, so it does not exclude
-            // GetItemDictionaryAsync. The keys are copied so the refresh works on a snapshot.
-            lock (this)
+            // This locks on _lock, the same lock GetItemDictionaryAsync uses. The keys are
+            // copied so the refresh works on a snapshot.
+            lock (_lock)
             {
                 // Only types already requested are refreshed. Types never loaded stay unloaded.
                 itemTypeList = new HashSet<RepositoryItemType>(_itemType2Dictionary.Keys);
@@ -417,7 +419,7 @@ namespace Meldanix.Configuration.Repository
         public async Task<RefreshModificationResult> RefreshAsync(HashSet<RepositoryItemType> itemTypeListIn, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
         {
             var type2OrgItemList = new Dictionary<RepositoryItemType, RepositoryItemDictionary>();
-            lock (this)
+            lock (_lock)
             {
                 foreach (RepositoryItemType itemType in itemTypeListIn)
                 {
@@ -430,7 +432,7 @@ namespace Meldanix.Configuration.Repository
                         {
                             type2OrgItemList.Add(itemType, getItemDictionaryTask.Result);
                         }
-                        else
+                        else if (getItemDictionaryTask.Status == TaskStatus.Canceled || getItemDictionaryTask.Status == TaskStatus.Faulted)
                         {
                             // Task was faulted or cancelled, remove it from the map so it will fetch it again if needed
                             _itemType2Dictionary.Remove(itemType);
@@ -480,6 +482,10 @@ namespace Meldanix.Configuration.Repository
                     if (orgItem.IsDirty)
                     {
                         // don't update dirty repository items
+                        if (newItemList.TryGet(orgItem.ID, out _))
+                        {
+                            newItemList.Remove(orgItem.ID);
+                        }
                         continue;
                     }
 
@@ -704,7 +710,10 @@ namespace Meldanix.Configuration.Repository
             long totalItemsCount = 0;
             foreach (var pair in itemTypeToItemDataList)
             {
-                totalItemsCount += pair.Value.Items.Count();
+                if (pair.Value != null)
+                {
+                    totalItemsCount += pair.Value.Items.Count();
+                }
             }
 
             var itemTypeToItemList = new Dictionary<RepositoryItemType, RepositoryItemDictionary>();
