@@ -67,7 +67,7 @@ namespace Meldanix.Configuration.Repository {
         private readonly Dictionary<string,Element> _name2Element = new Dictionary<string, Element>( StringComparer.OrdinalIgnoreCase );
 
         /// <summary>
-        /// These caches are static and shared by all instances, and they have no synchronization.
+        /// These caches are static and shared by all instances, and access to them is locked.
         /// </summary>
         private static readonly Dictionary<string, Type> _dbObjectName2Type = new Dictionary<string, Type>();
         private static readonly Dictionary<string, Type> _objectTypeName2Type = new Dictionary<string, Type>( StringComparer.Ordinal );
@@ -796,12 +796,14 @@ namespace Meldanix.Configuration.Repository {
 
                     // A resolved type, or a null for an unresolvable name, is cached in a static
                     // dictionary shared by all instances. A name that failed once is never looked
-                    // up again in this process. The cache has no locking.
+                    // up again in this process. The cache is locked while it is read and filled.
+                    lock( _dbObjectName2Type ) {
                     if( !_dbObjectName2Type.TryGetValue( typeName, out type ) ) {
                         // Data-object element names are bare type names. They are resolved only
                         // within the namespace and assembly that contain diskgroup.
                         type = Type.GetType( typeof(diskgroup).Namespace + "." + typeName + ", " + typeof(diskgroup).Assembly.FullName );
                         _dbObjectName2Type.Add( typeName, type );
+                    }
                     }
 
                     // An element whose type cannot be resolved is dropped silently, and its
@@ -906,6 +908,7 @@ namespace Meldanix.Configuration.Repository {
 
                     DataContractSerializer serializer = null;
                     Type type;
+                    lock( _objectTypeName2Type ) {
                     if( !_objectTypeName2Type.TryGetValue( typeName, out type ) ) {
                         // Only these two assemblies are searched when reading. A type from any
                         // other assembly resolves to null, and its element is skipped.
@@ -928,6 +931,7 @@ namespace Meldanix.Configuration.Repository {
                         if( type != null ) {
                             _type2DataContractSerializer.TryGetValue( type, out serializer );
                         }
+                    }
                     }
 
                     if( serializer != null ) {
@@ -1069,6 +1073,7 @@ namespace Meldanix.Configuration.Repository {
 
                 DataContractSerializer serializer = null;
                 Type t;
+                lock (_objectTypeName2Type) {
                 if (!_objectTypeName2Type.TryGetValue(typeName, out t)) {
                     // The type is resolved from its own assembly here, but the reader searches
                     // only two fixed assemblies. An object that is written can still be skipped on
@@ -1085,6 +1090,7 @@ namespace Meldanix.Configuration.Repository {
                     if (t != null) {
                         _type2DataContractSerializer.TryGetValue(t, out serializer);
                     }
+                }
                 }
 
                 if (serializer != null) {
@@ -1579,7 +1585,7 @@ namespace Meldanix.Configuration.Repository {
             /// </summary>
             public void WriteXml( XmlWriter xmlWriter ) {
                 foreach( KeyValuePair<string, object> property in this ) {
-                    Type type = property.Value.GetType();
+                    Type type = property.Value != null ? property.Value.GetType() : typeof(string);
                     if( type.IsArray ) {
                         Array arr = (Array)property.Value;
                         if( arr.Length != 0 ) {
@@ -1603,7 +1609,9 @@ namespace Meldanix.Configuration.Repository {
                         xmlWriter.WriteAttributeString( "name", property.Key );
                         // The invariant culture keeps numbers and booleans parseable by the
                         // Convert calls in ReadXml.
-                        xmlWriter.WriteAttributeString( "value", Convert.ToString( property.Value, CultureInfo.InvariantCulture ) );
+                        if( property.Value != null ) {
+                            xmlWriter.WriteAttributeString( "value", Convert.ToString( property.Value, CultureInfo.InvariantCulture ) );
+                        }
                         xmlWriter.WriteEndElement();
                     }
                 }
