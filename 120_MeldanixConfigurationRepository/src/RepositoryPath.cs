@@ -273,12 +273,12 @@ namespace Meldanix.Configuration.Repository
         public static async Task<RepositoryPath> GetShortestPathAsync(RepositoryItem fromItem, RepositoryItem targetItem,
             RepositoryPathFollow direction = RepositoryPathFollow.Children)
         {
-            // Stops as soon as the target is dequeued, so the result is every item visited up to
-            // then, ordered by distance.
+            // Stops as soon as the target is dequeued, so the result is the route to it rebuilt
+            // from the predecessors.
             Func<ExploreState, Task<bool>> StopExploring = state => Task.FromResult(ReferenceEquals(state.Item, targetItem));
             var result = await ExploreAsync(fromItem, direction, StopExploring: StopExploring);
 
-            // The explored result holds every visited item, not only the route. If the target was
+            // When the target is reached, the explored result is the route to it. If the target was
             // never reached, an empty path is returned instead.
             if (result.Contains(targetItem))
             {
@@ -493,9 +493,10 @@ namespace Meldanix.Configuration.Repository
         internal static async Task<RepositoryPath> ExploreAsync(RepositoryItem root, RepositoryPathFollow direction,
             Func<IRepositoryItem, Task<bool>> CanExploreItem = null, Func<ExploreState, Task<bool>> StopExploring = null)
         {
-            // Mirrors Explore, but awaits the predicates and relation lookups. The two must be
-            // kept in step.
+            // Mirrors Explore, but awaits the predicates and relation lookups, and returns only the
+            // route when stopped. The two must otherwise be kept in step.
             var predecessor = new SortedDictionary<IRepositoryItem, Predecessor>();
+            IRepositoryItem stoppedAt = null;
             var unexploredItems = new Queue<IRepositoryItem>();
 
             unexploredItems.Enqueue(root);
@@ -507,6 +508,7 @@ namespace Meldanix.Configuration.Repository
 
                 if (StopExploring != null && await StopExploring(new ExploreState(currentNode, predecessor[currentNode].Distance)))
                 {
+                    stoppedAt = currentNode;
                     break;
                 }
 
@@ -528,6 +530,21 @@ namespace Meldanix.Configuration.Repository
                 }
             }
             IEnumerable<IRepositoryItem> visitedPath;
+
+            if (stoppedAt != null)
+            {
+                // The route is rebuilt from the predecessors, from the stopping item back to the root.
+                var route = new List<IRepositoryItem>();
+                for (var step = stoppedAt; step != null; step = predecessor[step].RepositoryItem)
+                {
+                    route.Add(step);
+                }
+                if (direction == RepositoryPathFollow.Children)
+                {
+                    route.Reverse();
+                }
+                return new RepositoryPath(root.Repository, route);
+            }
 
             switch (direction)
             {
