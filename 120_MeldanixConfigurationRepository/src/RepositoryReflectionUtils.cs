@@ -122,7 +122,8 @@ namespace Meldanix.Configuration.Repository {
                     _itemType2ConstructorInfo.Add(itemAttribute.RepositoryItemType, ctor);
 
                     itemTypes.Add(itemAttribute.RepositoryItemType);
-                    _type2RepositoryItemType.Add(type, itemAttribute.RepositoryItemType);
+                    if (!_type2RepositoryItemType.ContainsKey(type))
+                        _type2RepositoryItemType.Add(type, itemAttribute.RepositoryItemType);
 
                     // None means no owner is recorded, so TryGetOwnerForRepositoryItemType returns
                     // false for that kind.
