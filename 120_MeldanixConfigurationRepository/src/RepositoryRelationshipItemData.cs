@@ -274,22 +274,23 @@ namespace Meldanix.Configuration.Repository
                 throw new Exception("Unexpected xml element " + xmlReader.Name);
             }
 
-            // An empty <ItemData/> skips attribute and child parsing. It then ends with only the
+            // attributes in the <ItemData/> element
+            if (xmlReader.MoveToFirstAttribute())
+            {
+                do
+                {
+                    if (string.Equals(xmlReader.Name, "id", StringComparison.Ordinal))
+                    {
+                        _parentId = Convert.ToInt64(xmlReader.Value);
+                    }
+                } while (xmlReader.MoveToNextAttribute());
+                xmlReader.MoveToElement();
+            }
+
+            // An empty <ItemData/> skips child parsing. It then ends with only the
             // final Read.
             if (!XmlReaderUtils.IsEndElement(xmlReader, XML_ITEMDATA))
             {
-                // attributes in the <ItemData/> element
-                if (xmlReader.MoveToFirstAttribute())
-                {
-                    do
-                    {
-                        if (string.Equals(xmlReader.Name, "id", StringComparison.Ordinal))
-                        {
-                            _parentId = Convert.ToInt64(xmlReader.Value);
-                        }
-                    } while (xmlReader.MoveToNextAttribute());
-                }
-
                 // children elements in the <ItemData/> element
                 xmlReader.Read();
                 // Unknown child elements are skipped whole, so extra content does not stop
