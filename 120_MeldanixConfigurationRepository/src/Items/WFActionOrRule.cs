@@ -1741,7 +1741,8 @@ namespace Meldanix.Configuration.Repository.Items
 			{
 				if (rootRepositoryItem.RepositoryItemType == RepositoryItemType.WFTaskList)
 				{
-					// If it's scoped under a normal (not system) task list, then it's not orphaned.
+					// Under a normal (not system) task list root it is orphaned, as that list has no
+					// parent; a system task list keeps it attached.
 					return !((WFTaskList)rootRepositoryItem).IsSystemTask;
 				}
 				else if (rootRepositoryItem.RepositoryItemType == RepositoryItemType.WFLifeCycle)
