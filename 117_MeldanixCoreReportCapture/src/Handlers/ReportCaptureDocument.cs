@@ -54,9 +54,11 @@ namespace Meldanix.Core.ReportCapture.Handlers
             Guard.VerifyArgumentNotNull(repCapDocument, nameof(repCapDocument));
             Session = session;
             BackingItem = repCapDocument;
-            // A new wrapper always starts with the Create action, even when it wraps a record
-            // loaded from the database; callers set a different action before saving.
-            this.Action = ReportCaptureAction.Create;
+            // A new record starts with the Create action; a loaded record keeps its stored action.
+            if (repCapDocument.IsNew)
+            {
+                this.Action = ReportCaptureAction.Create;
+            }
         }
         #endregion
 
@@ -380,7 +382,7 @@ namespace Meldanix.Core.ReportCapture.Handlers
         #endregion
 
         /// <summary>
-        /// Persists the document, and once it is done, announces it and may recompute the parent
+        /// Persists the document, announces it once it is done, and may recompute the parent
         /// request's state.
         /// </summary>
         public void Save()
@@ -392,9 +394,12 @@ namespace Meldanix.Core.ReportCapture.Handlers
             bool syncronizeRequestStatus = !IsNew && GetDirtyColumns().Contains(repcapdocument.Columns.STATUS);
             // The added notice goes out only when the save succeeds and IsDone is true; a failed
             // save does nothing further.
-            if (access.Save(this) && IsDone())
+            if (access.Save(this))
             {
-                RCUtil.SendDocumentAdded(Session, this);
+                if (IsDone())
+                {
+                    RCUtil.SendDocumentAdded(Session, this);
+                }
                 if (syncronizeRequestStatus)
                 {
                     // The request's state is derived from its documents, so it is recomputed only
