@@ -4,7 +4,7 @@ namespace Meldanix.Core
     /// Represents a data model query element for requesting batch document sequence numbers
     /// when querying batches.
     /// Note: This class is inherently fragile. If the query generator can't deal with 0-column selects
-    /// correctly, the first index will always be null. See BUG #306337.
+    /// correctly, the first index will always be null.
     /// </summary>
     public class BatchSequenceCustomDocumentQueryElement : CustomQueryElementBase
     {

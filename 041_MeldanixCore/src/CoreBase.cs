@@ -479,7 +479,6 @@ namespace Meldanix.Core
                                     //4/6/9 - should a vendor define a tag twice with different values, they all need to be added to the list
                                     //despite existing record #'s in the internal table.
                                     StatementObjectField objField = new StatementObjectField();
-                                    //CR-2316
                                     objField.Initialize(subStrings[index], fld.FieldName, nLineCount, index);
                                     rec.FileValues.RecordFields.Add(objField);
                                 }

@@ -128,7 +128,7 @@ namespace Meldanix.Core
 			else
                 clauseBuilder.Append("((");
 
-            //Fix for MERENG #3132 - Use correct database columns for itemdate in Keyword Record Type Date ranges
+            //Use correct database columns for itemdate in Keyword Record Type Date ranges
             String queryColumnName = (string)itemdata.Columns.ITEMDATE;
             //For Folders the column name is lastmodifieddatetime
             if (!keywordTable && _dateRangeQueryType == DateRangeQueryType.Folder)

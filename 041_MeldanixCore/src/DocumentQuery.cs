@@ -1977,7 +1977,7 @@ namespace Meldanix.Core
                 return returnResults;
             }
 
-            // QC#57742 Folders/DT/DTGs RTF: Document query stores keyword records added
+            // Folders/DT/DTGs RTF: Document query stores keyword records added
             // when AtLeastOne is selected
             if (ConsumeQuery)
             {

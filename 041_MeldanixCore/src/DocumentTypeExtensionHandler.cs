@@ -339,7 +339,7 @@ namespace Meldanix.Core
         // from doctype_setting on a per-document type basis. These act
         // as individual representations of those database tables, because they
         // used to be used both in atomic row results and as collections.
-        // They had to become containers because of OBNET-15435.
+        // They had to become containers.
         #region Keyset Extension
 
         [ElementClass(ElementSerialization.ExplicitFieldsOnly)]

@@ -213,7 +213,6 @@ namespace Meldanix.Core
             {
                 return false;
             }
-            // CASE: DL-56465
             // If this element is joining to its own KeywordRecordType, then it is likely DefaultUserGroups and should 
             // not list on any other element because it is possible others will filter out the query key.
             if (!IsStandalone && this.KeywordRecordType.KeywordTypes.Find(displayItem.KeywordType.ID) != null)

@@ -45,7 +45,7 @@ namespace Meldanix.Core
                 }
             }
 
-            #region NIA-30645
+            #region Date from config flags
             /// <summary>
             /// Get the date from the system.  The decision of which date is controlled in OBAdmin according to the value of COnfigFlags
             /// </summary>

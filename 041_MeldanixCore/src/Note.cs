@@ -1276,7 +1276,7 @@ namespace Meldanix.Core
 			size oldSize = Rectangle.size;
 			// FYI: copy by value
 			size sizeToCheck = new size((long)oldSize.Width, (long)oldSize.Height);
-			// TD-29587 it turned out this was rotating notes as well, and I didn't notice since 3/4 of the 
+			// It turned out this was rotating notes as well, and I didn't notice since 3/4 of the 
 			// notes rotated were rotated onto the wall.
 			Rectangle = Rectangle.rotateInRectangle(within, by);
 			
@@ -1389,7 +1389,7 @@ namespace Meldanix.Core
                 // LOGFONT handling.
                 font = System.Drawing.Font.FromLogFont(logFont);
 
-                // based on KUDZU-2829, Instead of deriving the font from logFont, directly create font from LOGFONT Data
+                // Instead of deriving the font from logFont, directly create font from LOGFONT Data
                 // This is Platform Agnostic way to create font object
                 font = new System.Drawing.Font(logFont.FaceName, font.Size, font.Style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
 
@@ -1527,7 +1527,7 @@ namespace Meldanix.Core
 				    log.Save();
 				}
 
-                //Bug 5922: Fixed KCAlerts not triggering when Public Note added/modified
+                //Fixed KCAlerts not triggering when Public Note added/modified
                 //Raise a UpdateDocument (only an update note from SavePrivacyOptions ) event to trigger the KC Alerts.
                 EventManager.DocumentEventProperties documentEventProperties = new EventManager.DocumentEventProperties();
                 documentEventProperties.Note = this;
@@ -1909,7 +1909,7 @@ namespace Meldanix.Core
 			height = Size.Height;
 		}
 
-		#region TD-29585 - Track Page-Flipping Operations
+		#region Track Page-Flipping Operations
 
         /// <summary>
         /// Upon a note flip there may be some operations that need to occur, specifically that certain Notes (Currently MRDeficiency Notes)

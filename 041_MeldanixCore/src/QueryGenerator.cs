@@ -647,7 +647,7 @@ namespace Meldanix.Core
                     return index;
                 }
             }
-            // Issue #12344, needed so that we don't get a bad sql error from oracle when doing a static folder intersection with a keyword number sort
+            // Needed so that we don't get a bad sql error from oracle when doing a static folder intersection with a keyword number sort
             return 0;
         }
 

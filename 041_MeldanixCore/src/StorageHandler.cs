@@ -267,7 +267,7 @@ namespace Meldanix.Core
 			Guard.VerifyArgumentNotNull(doc, "Document");
 
 			//
-			// TFS 2806 - Minimized some repetitive operations to streamline it a bit.
+			// Minimized some repetitive operations to streamline it a bit.
 			//
 
 			bool docContentsChange = false;
@@ -286,7 +286,7 @@ namespace Meldanix.Core
 					break;
 			}
 
-			// HP Defect #5435 - Making this call in the event that the Cornerstone image is being associated as a notes only document.
+			// Making this call in the event that the Cornerstone image is being associated as a notes only document.
 			if (props.DocumentProperties.CopyParentPages) {
 				//Get the list of pages from the specified Parent Doc that will be copied and stored onto a new document rev.
 				//Document Security: Allow bypassing of normal security permissions (don't throw exceptions)
@@ -1595,7 +1595,7 @@ namespace Meldanix.Core
 			}
 			else
 			{
-				// TFS 16046,  Need to autoname here.. CV moved this out of the block above. 
+				// Need to autoname here.. CV moved this out of the block above. 
 				// Need to tell VTR that autoname was done so they can log it.. otherwise it won't show up in the modification log.
 				document.AutoName();
 			}
@@ -1810,7 +1810,7 @@ namespace Meldanix.Core
 							using (session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege> { DocumentPrivilege.RevisionAllowed, DocumentPrivilege.OverwriteAllowed }))
 							{
 								//
-								// TFS 3328 -- only change the renditions that aren't the source document
+								// only change the renditions that aren't the source document
 								//
 
 								if (r.FileType.ID != sourceDocument.DefaultRenditionOfLatestRevision.FileType.ID)
@@ -2160,7 +2160,7 @@ namespace Meldanix.Core
 				//
 				// We're in the process of changing a document type.
 				//
-				// See if the Document is in a batch. Defect #3923
+				// See if the Document is in a batch.
 				// If still in a  scan/import batch, no need to worry about the retention privileges.
 				//
 				Boolean bStillInBatch = false;

@@ -2434,7 +2434,7 @@ namespace Meldanix.Core
             // Set up the get page properties
             GetPageProperties pageProperties = new GetPageProperties();
             pageProperties.GeneralProperties.ForceToBackingFileStream = true;
-            pageProperties.ImageProperties.RenderImageMasks = false;//[#712666], We can not want our read stream to always have redactions and burned MT
+            pageProperties.ImageProperties.RenderImageMasks = false;//We can not want our read stream to always have redactions and burned MT
             pageProperties.GeneralProperties.ContentType = ContentType.TiffImage;
 
             // Get the document pages and the information from the rendition

@@ -481,7 +481,7 @@ namespace Meldanix.Core
             newUserGroup.dataObject.userprivilege0 = templateUserGroup.dataObject.userprivilege0;
             newUserGroup.dataObject.userprivilege1 = templateUserGroup.dataObject.userprivilege1;
 
-            // rules created to set users as 'active' in single site mode - WI47838
+            // rules created to set users as 'active' in single site mode
             if(templateUserGroup.ID == 1 && 
                 !FlagUtility.IsFlagSet(newUserGroup.UserPrivilege1,ClientPrivilege.MakeActiveAndInactive))
             {

@@ -893,7 +893,7 @@ namespace Meldanix.Core.AdministrationServices
 
             User.SetDefaultPropertiesOnUser(_session, newUser, templateUser, instID);
 
-            // Bug 2007.81.185 Initially the Id and DirtyFlag are both set to 0.
+            // Initially the Id and DirtyFlag are both set to 0.
             // In case of non-interactive session (if Session.User is null), User.Save() update the row instead of INSERT the row in database.
             if (newUser.ID < 1)
             {
@@ -919,7 +919,7 @@ namespace Meldanix.Core.AdministrationServices
 
                 NewUserPropertiesDefault newUserPropertiesDefault = newUserProps as NewUserPropertiesDefault;
 
-                // ********** Bug 2008.81.250 ************ ADD user to all users list in their institution
+                // ADD user to all users list in their institution
                 if (_session.User != null && newUserPropertiesDefault != null && !newUserPropertiesDefault.AutoCreatedOnFirstLogin)
                 {
                     // Add user to cache

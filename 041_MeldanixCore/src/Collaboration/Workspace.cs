@@ -511,7 +511,7 @@ namespace Meldanix.Core.Collaboration {
         }
         #endregion
 
-        // Fix: BUG 4966 - Changed XMLArray name from "WorkspaceAttributeValueList"
+        // Changed XMLArray name from "WorkspaceAttributeValueList"
         [global::System.Xml.Serialization.XmlArrayAttribute( "WorkspaceAttributeList" )]
         [global::System.Xml.Serialization.XmlArrayItemAttribute( "WorkspaceAttribute", typeof( WorkspaceAttribute ) )]
         public WorkspaceAttributeList WorkspaceAttributeTypes {
@@ -1466,7 +1466,7 @@ namespace Meldanix.Core.Collaboration {
                 long uid = this.Session.User.ID;
                 PostList filteredPosts = new PostList();
 
-                // Fix: Bug 5223 - Do not filter out posts for administrators
+                // Do not filter out posts for administrators
                 if( !Utils.GetThreadSecuritySettings( this.Session ) ) {
                     foreach( Post post in posts ) {
                         if( post.UseSecurity ) {
@@ -1576,7 +1576,7 @@ namespace Meldanix.Core.Collaboration {
                         // filled in and one the user cleared look the same. Update turns empty
                         // back into "0" before saving.
                         if( value == "0" )
-                            value = "";    // Fix: BUG 4967 - Do not show default 0 to user
+                            value = "";    // Do not show default 0 to user
                         break;
                     case AttributeDataType.String:
                         value = Convert.ToString( genDO[col.ColumnName] );
@@ -1585,7 +1585,7 @@ namespace Meldanix.Core.Collaboration {
                         DateTime dt = Convert.ToDateTime( genDO[col.ColumnName] );
                         // Both the platform's empty-date marker and DateTime.MinValue are shown as
                         // empty, so default dates never reach the user as real values.
-                        if( BelviZaEmptyTime.IsBelviZaNull( dt ) || dt == DateTime.MinValue ) {   // Fix: BUG 4967 - Do not show default 01/01/1964 to user
+                        if( BelviZaEmptyTime.IsBelviZaNull( dt ) || dt == DateTime.MinValue ) {   // Do not show default 01/01/1964 to user
                             value = "";
                         } else {
                             value = Convert.ToString( dt );
@@ -1598,7 +1598,7 @@ namespace Meldanix.Core.Collaboration {
                 // Every column produces a value, including empty ones. Callers such as Update rely
                 // on FindByID finding an entry for every attribute type.
                 WorkspaceAttributeValue newAttribValue = new WorkspaceAttributeValue( attribute, value );
-                // Fix: BUG 4965 - Must include attributes of any value (even default or null/empty).
+                // Must include attributes of any value (even default or null/empty).
                 attributeValueList.Add( newAttribValue );
             }
 

@@ -120,7 +120,7 @@ namespace Meldanix.Core.Data
                         var whereClauseDocIds = new WhereClause();
                         whereClauseDocIds.Add(Schema.batchdocsseq.Columns.ITEMNUM, itemNum);
 
-                        //Clear any previous entries with the same documentnum BUG: 133720
+                        //Clear any previous entries with the same documentnum
                         dataOp.Delete<batchdocsseq>(whereClauseDocIds);
 
                         var batchDocSeq = new batchdocsseq();
@@ -403,7 +403,7 @@ namespace Meldanix.Core.Data
             WhereClause where = new WhereClause();
             where.Add(Schema.aierpsystems.Columns.AIERPNUM, erpId);
             ERPSystem data = new ERPSystem();
-            // BUG:136736 - Need to use the SQL server's time rather than the clients machine time
+            // Need to use the SQL server's time rather than the clients machine time
             erpUpdateTime = DataSource.GetDataSourceTime(_datasourceName);
             data.VendorUpdateTimeStamp = erpUpdateTime;
             // Only update the update time stamp. DO NOT MANIPULATE THE UPDATE FLAG!

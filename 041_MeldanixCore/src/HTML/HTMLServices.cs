@@ -1334,7 +1334,6 @@ namespace Meldanix.Core.HTML
 					KeywordPostDataInfo info = new KeywordPostDataInfo();
 					info.Keyword = tuple.Item2;
 					info.KeywordTypeID = tuple.Item2.KeywordType.ID;
-					//see HPP-12357 
 					//Since the keyword is added to the post data as localized string we should get a localized string. But indexes does not have
 					//any regional settings so use default to prevent invariant culture format issues.
 					info.ElementValue = tuple.Item2.Value.GetLocalizedString(ForceSecurityMask.Index);

@@ -161,14 +161,14 @@ namespace Meldanix.Core.Scanning
                         // not set here. Without a BatchDocumentSet the stored scan queue ID is used.
                         if ((DocumentStatus)status == DocumentStatus.RescannedValidated || (DocumentStatus)status == DocumentStatus.RescannedIndexed)
                         {
-                            document.MarkDocumentForRescan(BatchDocumentSet != null ? BatchDocumentSet.ScanQueueID : _scanQueueID, true);    //TFS 86943: remove devices - third param is flag for removePages and we don't want that during Manual Validation
+                            document.MarkDocumentForRescan(BatchDocumentSet != null ? BatchDocumentSet.ScanQueueID : _scanQueueID, true);    //remove devices - third param is flag for removePages and we don't want that during Manual Validation
                             didSave = true;
                             break;
                         }
 
                         //rescanned status handled above skip to new or indexed. if changing from rescanned to indexed mark pages as revalidation
                         //complete, make unchecked pages as checked(reindex complete) if changing from indexed to index.
-                        document.UpdatePageRescanMarks(false);  //TFS 86943: remove devices - false is flag for removePages and we don't want that during Manual Validation
+                        document.UpdatePageRescanMarks(false);  //remove devices - false is flag for removePages and we don't want that during Manual Validation
 
                         document.Status = status;
                         document.Save();
@@ -215,7 +215,7 @@ namespace Meldanix.Core.Scanning
                     }
                     else
                     {
-                        capCoreDoc.UpdatePageRescanMarks(false);  //TFS 86943: remove devices - false is flag for removePages and we don't want that during Manual Validation
+                        capCoreDoc.UpdatePageRescanMarks(false);  //remove devices - false is flag for removePages and we don't want that during Manual Validation
                     }
 
                     // We're returning true because we've applied a change to the adhoc target node
@@ -588,7 +588,7 @@ namespace Meldanix.Core.Scanning
                     processBase.BatchDocumentSet.TryUnlock(processBase._session);
                 }
 
-                //TFS: 82846 - No matter what type of exit, we want to clear the batch and the clearance lists.
+                //No matter what type of exit, we want to clear the batch and the clearance lists.
                 TearDown(processBase);
             }
 

@@ -401,7 +401,7 @@ namespace Meldanix.Core.Text
                         Revision latestRevision;
 
                         // On custom documents (like Sys Save Messages) the revisions collection is null
-                        // due to a null document list id. Previously, the code lazy loaded this, but OBD-163
+                        // due to a null document list id. Previously, the code lazy loaded this, but a change
                         // made it strict. This was recognized as an acceptible risk, and therefore this override
                         // was put in place to bypass the security exception. Internally a hack was being used
                         // to accompish this, and with the change of revisions to being strongly loaded, 
@@ -539,7 +539,7 @@ namespace Meldanix.Core.Text
                                     {
                                         CompressionAgent documentCompression;
                                         // On custom documents (like Sys Save Messages) the revisions collection is null
-                                        // due to a null document list id. Previously, the code lazy loaded this, but OBD-163
+                                        // due to a null document list id. Previously, the code lazy loaded this, but a change
                                         // made it strict. This was recognized as an acceptible risk, and therefore this override
                                         // was put in place to bypass the security exception. Internally a hack was being used
                                         // to accomplish this, and with the change of revisions to being strongly loaded, 

@@ -260,10 +260,10 @@ namespace Meldanix.Core.Batch.Routing
 						processor.OnProcessStarted(session, documentSet);
 					}
 
-					// Issue 21090064: After a successful AWC step (Send to LT Recapture, etc), we want to 
+					// After a successful AWC step (Send to LT Recapture, etc), we want to 
 					// set the status to processing, not keep it as AwaitingCommit
-					// Issue 21140114: DC Processor is also expected to manipulate document Sub Status to 'Processing'
-					// Issue 21093568: Export For Brainware processor is also expected to manipulate document Sub Status to 'Processing'
+					// DC Processor is also expected to manipulate document Sub Status to 'Processing'
+					// Export For Brainware processor is also expected to manipulate document Sub Status to 'Processing'
 
 					if (!processors.OfType<AwaitingCommitProcessor>().Any() 
 						&& !processors.OfType<DocumentClassificationProcessor>().Any()

@@ -60,7 +60,7 @@ namespace Meldanix.Core.Batch.Routing
         public override bool ExecutePostProcessing(Session session, BatchScan batch)
         {
             // Handles the case where a batch completes Document Classification within a single task.
-            // PS #1335939 - Only required for Onbase, MPI moves the status to custom process which handles the batch movement.
+            // Only required for Onbase, MPI moves the status to custom process which handles the batch movement.
             LockableItem lockItem;
             // While a ScanCustomProcessing lock is held classification is still running, so the
             // batch stays.
@@ -75,7 +75,7 @@ namespace Meldanix.Core.Batch.Routing
                 // exit check returns false so normal routing does not move it again.
                 if (batch.ScanQueue.CustomScanProcess)
                 {
-                    //this step is last before custom, let's send it there. PS #1335939
+                    //this step is last before custom, let's send it there.
                     batch.SetStatus(Common.Core.BatchStatus.Routing, true);
                     //route document sets now, they were not routed before status changed
                     var docSets = BatchDocumentSet.GetBatchDocSetsByBatchId(session, batch.ID, false);

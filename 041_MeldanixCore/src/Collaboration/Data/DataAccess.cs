@@ -940,7 +940,7 @@ namespace Meldanix.Core.Collaboration.Data
 					{
 						// Check rights
 						Core.UserInfo tmpInfo = userInfoList.Find(tmpUser.UserID);
-						// Check post security, Resolve Issue # 159234
+						// Check post security
 						if (tmpInfo != null || post.Thread.UserID == tmpUser.UserID)
 						{
 							transUsers.Add(tmpUser);
@@ -1026,7 +1026,6 @@ namespace Meldanix.Core.Collaboration.Data
 					{
 						if (post.Thread.UseSecurity && !Utils.GetThreadSecuritySettings(this._session) )
 						{
-							// Resolve Issue # 159234							
 							Core.UserInfo tdSecurityUser = userInfoList.Find(ui.ID);
 							if (tdSecurityUser != null || post.Thread.UserID == ui.ID)
 							{
@@ -1073,12 +1072,11 @@ namespace Meldanix.Core.Collaboration.Data
 						// The Thread Security always use security setting says use the post's use security setting
 						// So if Thread Security Set to persistent and your post allows everyone to view
 						// A notification will go out to any non-safe recepients who are having hte notification set
-						// by the Newer code but failed against the Thread Security as per Case Issue # 171419
+						// by the Newer code but failed against the Thread Security
 						// So in this way the Post Security Felll to consider the "Always view" setting for the thread.
 
 						if (post.Thread.UseSecurity && ((!Utils.GetThreadSecuritySettings(this._session))))
 						{
-							// Resolve Issue # 159234							
 							Core.UserInfo tdSecurityUser = userInfoList.Find(ui.ID);
 							if (tdSecurityUser != null || post.Thread.UserID == ui.ID)
 							{
