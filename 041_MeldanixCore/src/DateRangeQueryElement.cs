@@ -81,22 +81,22 @@ namespace Meldanix.Core
 				{
                     if (krt.ID > 0 && krt.IncludeDate)
 					{
-                        long num = 0;
+                        long aliasNumber = 0;
                         long val = 0;
                         if (keywordRecordTypeTracker.TryGetValue(krt.ID, out val))
                         {
                             val++;
-                            num = val;
+                            aliasNumber = val;
                             //Reset number
                             keywordRecordTypeTracker.Remove(krt.ID);
                             keywordRecordTypeTracker.Add(krt.ID, val);
                         }
                         else
                         {
-                            num = 0;
+                            aliasNumber = 0;
                             keywordRecordTypeTracker.Add(krt.ID, 0);
                         }
-                        String krtAlias = keywordTablePrefix + krt.ID.ToString() + "_" + num.ToString();
+                        String krtAlias = keywordTablePrefix + krt.ID.ToString() + "_" + aliasNumber.ToString();
                         // Ranges are written only when CanAddAlias is false for the alias.
                         if (!queryState.CanAddAlias(krtAlias))
 						{

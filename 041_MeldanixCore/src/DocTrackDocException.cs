@@ -28,22 +28,22 @@ namespace Meldanix.Core
             {
                 throw new NotSupportedException("Unable to create the specified Document Tracking exclusion type.");
             }
-            DocTrackDocException obj2 = new DocTrackDocException();
-            obj2.DocumentID = doc.ID;
+            DocTrackDocException newExclusion = new DocTrackDocException();
+            newExclusion.DocumentID = doc.ID;
             // Exclusions are stored with folder and exception code zero, so they are not tied to
             // the child folder the way exceptions are; the child folder still supplies the
             // institution and the audit folder IDs.
-            obj2.FolderID = 0L;
-            obj2.ExceptionCode = 0L;
-            obj2.ExclusionCode = exclusionCode;
-            obj2.DocTrackMessage = msgText;
+            newExclusion.FolderID = 0L;
+            newExclusion.ExceptionCode = 0L;
+            newExclusion.ExclusionCode = exclusionCode;
+            newExclusion.DocTrackMessage = msgText;
             // childFolder must have a loaded parent folder, since the institution is taken from
             // it.
-            obj2.Institution = childFolder.ParentFolder.Institution;
-            obj2.CreateDate = DataSource.GetDataSourceTime(session.DataSourceName);
-            obj2.UserID = session.User.ID;
-            obj2.Flags = 0L;
-            DocTrackDataAccessRegistry.Instance.GetService().Create(session.DataSourceName).AddException(obj2);
+            newExclusion.Institution = childFolder.ParentFolder.Institution;
+            newExclusion.CreateDate = DataSource.GetDataSourceTime(session.DataSourceName);
+            newExclusion.UserID = session.User.ID;
+            newExclusion.Flags = 0L;
+            DocTrackDataAccessRegistry.Instance.GetService().Create(session.DataSourceName).AddException(newExclusion);
             // Permanent exclusions get their own audit entry type; every other exclusion code,
             // including None, is audited as an ordinary exclusion.
             if (exclusionCode == ExclusionCode.Permanent)
@@ -56,11 +56,11 @@ namespace Meldanix.Core
             }
             else
             {
-                Meldanix.Core.Audit.LogDocTrackItem.ExclusionCreated created2 = AuditEntry.NewEntry<Meldanix.Core.Audit.LogDocTrackItem.ExclusionCreated>(session);
-                created2.FolderID = childFolder.ParentFolderID;
-                created2.ChildFolderID = childFolder.ID;
-                created2.Document = doc;
-                created2.Save();
+                Meldanix.Core.Audit.LogDocTrackItem.ExclusionCreated entry = AuditEntry.NewEntry<Meldanix.Core.Audit.LogDocTrackItem.ExclusionCreated>(session);
+                entry.FolderID = childFolder.ParentFolderID;
+                entry.ChildFolderID = childFolder.ID;
+                entry.Document = doc;
+                entry.Save();
             }
         }
 
@@ -74,25 +74,25 @@ namespace Meldanix.Core
             {
                 throw new NotSupportedException("Unable to create the specified Document Tracking exception type.");
             }
-            DocTrackDocException obj2 = new DocTrackDocException();
-            obj2.DocumentID = doc.ID;
+            DocTrackDocException newException = new DocTrackDocException();
+            newException.DocumentID = doc.ID;
             // Unlike exclusions, exceptions are keyed to the child folder, which is what
             // DeleteException and GetExceptionList later match on.
-            obj2.FolderID = childFolder.ID;
-            obj2.ExceptionCode = exceptionCode;
-            obj2.ExclusionCode = ExclusionCode.None;
-            obj2.DocTrackMessage = msg;
-            obj2.Institution = childFolder.ParentFolder.Institution;
-            obj2.CreateDate = DataSource.GetDataSourceTime(session.DataSourceName);
-            obj2.UserID = session.User.ID;
-            obj2.Flags = 0L;
-            DocTrackDataAccessRegistry.Instance.GetService().Create(session.DataSourceName).AddException(obj2);
-            Meldanix.Core.Audit.LogDocTrackItem.ExceptionCreated created2 = AuditEntry.NewEntry<Meldanix.Core.Audit.LogDocTrackItem.ExceptionCreated>(session);
-            created2.FolderID = childFolder.ParentFolderID;
-            created2.ChildFolderID = childFolder.ID;
-            created2.Document = doc;
-            created2.ExceptionCode = exceptionCode;
-            created2.Save();
+            newException.FolderID = childFolder.ID;
+            newException.ExceptionCode = exceptionCode;
+            newException.ExclusionCode = ExclusionCode.None;
+            newException.DocTrackMessage = msg;
+            newException.Institution = childFolder.ParentFolder.Institution;
+            newException.CreateDate = DataSource.GetDataSourceTime(session.DataSourceName);
+            newException.UserID = session.User.ID;
+            newException.Flags = 0L;
+            DocTrackDataAccessRegistry.Instance.GetService().Create(session.DataSourceName).AddException(newException);
+            Meldanix.Core.Audit.LogDocTrackItem.ExceptionCreated entry = AuditEntry.NewEntry<Meldanix.Core.Audit.LogDocTrackItem.ExceptionCreated>(session);
+            entry.FolderID = childFolder.ParentFolderID;
+            entry.ChildFolderID = childFolder.ID;
+            entry.Document = doc;
+            entry.ExceptionCode = exceptionCode;
+            entry.Save();
         }
 
         /// <summary>

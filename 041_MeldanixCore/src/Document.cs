@@ -389,17 +389,17 @@ namespace Meldanix.Core
             internal set
             {
                 // These limits match LONG_ITEMNAME_LENGTH and SHORT_ITEMNAME_LENGTH.
-                long num = (SystemProperties.GetSystemProperties(base.Session.DataSourceName).LongItemName ? 255 : 101);
-                string text = value;
+                long maxLength = (SystemProperties.GetSystemProperties(base.Session.DataSourceName).LongItemName ? 255 : 101);
+                string name = value;
                 // A null value throws here on Length, before any store.
-                if (text.Length > num)
+                if (name.Length > maxLength)
                 {
-                    text = value.Substring(0, (int)num);
+                    name = value.Substring(0, (int)maxLength);
                 }
-                text = text.TrimEnd();
-                if (!base.dataObject.itemname.Equals(text, StringComparison.Ordinal))
+                name = name.TrimEnd();
+                if (!base.dataObject.itemname.Equals(name, StringComparison.Ordinal))
                 {
-                    base.dataObject.itemname = text;
+                    base.dataObject.itemname = name;
                     AutoNameChanged = true;
                 }
             }
@@ -431,14 +431,14 @@ namespace Meldanix.Core
                 // the text was truncated.
                 if (DocumentType.AutoNameStringLocalized != null)
                 {
-                    string text = AutoNameUtility.Generate(this, AutoNameUtility.RealTimeSymbolOption.AppendLiteral, true, true, true);
-                    long num = (SystemProperties.GetSystemProperties(base.Session.DataSourceName).LongItemName ? 255 : 101);
-                    if (text.Length > num)
+                    string name = AutoNameUtility.Generate(this, AutoNameUtility.RealTimeSymbolOption.AppendLiteral, true, true, true);
+                    long maxLength = (SystemProperties.GetSystemProperties(base.Session.DataSourceName).LongItemName ? 255 : 101);
+                    if (name.Length > maxLength)
                     {
-                        text = text.Substring(0, (int)num);
-                        text = text.TrimEnd();
+                        name = name.Substring(0, (int)maxLength);
+                        name = name.TrimEnd();
                     }
-                    return DateTimeFormatUtility.PerformDigitSubstitution(text);
+                    return DateTimeFormatUtility.PerformDigitSubstitution(name);
                 }
                 return DateTimeFormatUtility.PerformDigitSubstitution(Name);
             }
@@ -450,14 +450,14 @@ namespace Meldanix.Core
             {
                 if (DocumentType.AutoNameStringLocalized != null)
                 {
-                    string text = AutoNameUtility.Generate(this, AutoNameUtility.RealTimeSymbolOption.AppendLiteral, false, true, true);
-                    long num = (SystemProperties.GetSystemProperties(base.Session.DataSourceName).LongItemName ? 255 : 101);
-                    if (text.Length > num)
+                    string name = AutoNameUtility.Generate(this, AutoNameUtility.RealTimeSymbolOption.AppendLiteral, false, true, true);
+                    long maxLength = (SystemProperties.GetSystemProperties(base.Session.DataSourceName).LongItemName ? 255 : 101);
+                    if (name.Length > maxLength)
                     {
-                        text = text.Substring(0, (int)num);
-                        text = text.TrimEnd();
+                        name = name.Substring(0, (int)maxLength);
+                        name = name.TrimEnd();
                     }
-                    return DateTimeFormatUtility.PerformDigitSubstitution(text);
+                    return DateTimeFormatUtility.PerformDigitSubstitution(name);
                 }
                 return DateTimeFormatUtility.PerformDigitSubstitution(DecoratedName);
             }
@@ -689,9 +689,9 @@ namespace Meldanix.Core
                 if (DocumentType.Options.AllowVersioning)
                 {
                     result = new VersionList();
-                    foreach (Revision item2 in Revisions)
+                    foreach (Revision revision in Revisions)
                     {
-                        foreach (Rendition rendition in item2.Renditions)
+                        foreach (Rendition rendition in revision.Renditions)
                         {
                             if (rendition.VersionID > 0)
                             {
@@ -1762,12 +1762,12 @@ namespace Meldanix.Core
         /// </summary>
         private bool unlockDocument(LockTypes types, DocLockLockTypes doclockTypes, FailureOptions options)
         {
-            bool flag = tryUnlock(types, doclockTypes, options);
-            if (flag)
+            bool unlocked = tryUnlock(types, doclockTypes, options);
+            if (unlocked)
             {
                 Note.ClearNoteCache(this);
             }
-            return flag;
+            return unlocked;
         }
 
         internal void SetDocumentType(DocumentType docType)
@@ -1810,10 +1810,10 @@ namespace Meldanix.Core
         /// </summary>
         public bool AutoName()
         {
-            string text = AutoNameUtility.Generate(this);
-            if (text != null)
+            string generatedName = AutoNameUtility.Generate(this);
+            if (generatedName != null)
             {
-                Name = text;
+                Name = generatedName;
             }
             return AutoNameChanged;
         }
@@ -1825,8 +1825,8 @@ namespace Meldanix.Core
         /// </summary>
         string IAutoNameable.GetAutoNameSymbolMember(AutoNameUtility.AutoNameSymbolExpansionOptions options)
         {
-            string text = options.Match.Groups["token"].Value;
-            switch (text)
+            string token = options.Match.Groups["token"].Value;
+            switch (token)
             {
                 case "D1":
                     return DateTimeFormatUtility.ToString(CultureInfo.CurrentCulture, DateStored, DateTimeFormat.NumberDateOnly);
@@ -2156,9 +2156,9 @@ namespace Meldanix.Core
         /// </summary>
         internal long GetNextRevisionID()
         {
-            long num = MaximumRevisionID + 1;
-            MaximumRevisionID = num;
-            return num;
+            long nextRevisionID = MaximumRevisionID + 1;
+            MaximumRevisionID = nextRevisionID;
+            return nextRevisionID;
         }
 
         public bool StoreKeywords()
@@ -2242,10 +2242,10 @@ namespace Meldanix.Core
                     LockType = LockType.DocCheckout
                 };
                 LockableItem lockedItems = null;
-                bool num = lockManager.TryLock(lockableItem, out lockedItems);
+                bool locked = lockManager.TryLock(lockableItem, out lockedItems);
                 documentLockStatus.LockTime = lockedItems.LockTime;
                 documentLockStatus.DocCheckoutLock = lockedItems;
-                if (!num)
+                if (!locked)
                 {
                     if (options == FailureOptions.Throw)
                     {
@@ -2361,14 +2361,14 @@ namespace Meldanix.Core
             userID = 0L;
             lockTime = null;
             doclock item;
-            bool num = EnumerableUtils.TryGetFirstItem(docLockEntriesForDocument, out item);
-            if (num)
+            bool found = EnumerableUtils.TryGetFirstItem(docLockEntriesForDocument, out item);
+            if (found)
             {
                 lockType = DocumentLocks.DocLockReasonToLockTypes((DocLockReason)item.lockreason);
                 userID = item.usernum;
                 lockTime = item.datelocked;
             }
-            return num;
+            return found;
         }
 
         /// <summary>
@@ -2806,18 +2806,18 @@ namespace Meldanix.Core
         /// </summary>
         bool IWorkItem.RuntimeSecurityCheck(ISession sessionIn, bool forcecheck)
         {
-            bool flag = false;
+            bool checkSecurityKeywords = false;
             Session session = (Session)sessionIn;
             if (forcecheck)
             {
-                flag = true;
+                checkSecurityKeywords = true;
             }
             else
             {
                 SecurityManager securityManager = SecurityManager.GetSecurityManager(session);
-                flag = securityManager.PerformRuntimeCheckForContainer(DocumentType.KeywordTypes);
+                checkSecurityKeywords = securityManager.PerformRuntimeCheckForContainer(DocumentType.KeywordTypes);
             }
-            if (flag)
+            if (checkSecurityKeywords)
             {
                 SecurityManager securityManager2 = SecurityManager.GetSecurityManager(session);
                 return securityManager2.CheckRetrievalSecurityKeywordsOnDocument(this, forcecheck);

@@ -90,15 +90,15 @@ namespace Meldanix.Core
 			bool requiresDistinct = false;
 			// Both calls share one out variable, so requiresDistinct only keeps the record result
 			// and is not read here.
-			List<QueryKeyword> list = dynFolderElement.InsertKeywords(this.Session, this.QueryState, out requiresDistinct);
-			List<QueryRecord> list2 = dynFolderElement.InsertKeywordRecords(this.Session, this.QueryState, out requiresDistinct);
+			List<QueryKeyword> queryKeywords = dynFolderElement.InsertKeywords(this.Session, this.QueryState, out requiresDistinct);
+			List<QueryRecord> queryRecords = dynFolderElement.InsertKeywordRecords(this.Session, this.QueryState, out requiresDistinct);
 			// A folder that adds no keywords and no records leaves the key unchanged and skips the
 			// base key.
-			if (list.Count == 0 && list2.Count == 0)
+			if (queryKeywords.Count == 0 && queryRecords.Count == 0)
 			{
 				return true;
 			}
-			foreach (var keyword in list)
+			foreach (var keyword in queryKeywords)
 			{
 				// Keyword types that are not part of a keyword record type in this container add
 				// nothing to the key.
@@ -108,7 +108,7 @@ namespace Meldanix.Core
 					keyBuilder.AddKeywordToKey(keyword.Keyword.KeywordType, krt);
 				}
 			}
-			foreach (var record in list2)
+			foreach (var record in queryRecords)
 			{
 				keyBuilder.AddKeywordRecordTypeToKey(record.KeywordGroup);
 			}

@@ -249,43 +249,43 @@ namespace Meldanix.Core
 			// Holds the caller's list itself, so if the caller changes it before Save the new
 			// contents are written.
 			_docIDs = printRequest.DocumentIDs;
-			long num = 0L;
+			long setParamFlags = 0L;
 			if (printRequest.SingleJob)
 			{
-				num = FlagUtility.SetFlag(num, PrintFlags.SingleJob, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.SingleJob, add: true);
 			}
 			if (printRequest.ContinuousFlow)
 			{
-				num = FlagUtility.SetFlag(num, PrintFlags.ContinuousFlow, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.ContinuousFlow, add: true);
 			}
 			if (printRequest.PrintAnnotationOnDocument)
 			{
-				num = FlagUtility.SetFlag(num, PrintFlags.AnnotationOnDocument, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.AnnotationOnDocument, add: true);
 			}
 			if (printRequest.PrintNoteWindowOnDocument)
 			{
-				num = FlagUtility.SetFlag(num, PrintFlags.NoteWindowOnDocument, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.NoteWindowOnDocument, add: true);
 			}
 			if (printRequest.PrintNoteTextAfterDocument)
 			{
-				num = FlagUtility.SetFlag(num, PrintFlags.NotesAfterDocument, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.NotesAfterDocument, add: true);
 			}
 			if (printRequest.Orientation == 1)
 			{
-				num = FlagUtility.SetFlag(num, PrintFlags.Landscape, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.Landscape, add: true);
 			}
 			// ToLower makes the match case-insensitive, so "Range" and "RANGE" are accepted too.
 			switch (printRequest.PrintRange.ToLower())
 			{
 			case "selected":
-				num = FlagUtility.SetFlag(num, PrintFlags.SelectedText, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.SelectedText, add: true);
 				break;
 			case "range":
 				// Stores text such as "3 - 7" for PageStart 3 and PageEnd 7.
-				num = setPageRange(num, $"{printRequest.PageStart} - {printRequest.PageEnd}");
+				setParamFlags = setPageRange(setParamFlags, $"{printRequest.PageStart} - {printRequest.PageEnd}");
 				break;
 			case "officerange":
-				num = setPageRange(num, printRequest.OfficeRange);
+				setParamFlags = setPageRange(setParamFlags, printRequest.OfficeRange);
 				break;
 			default:
 				throw new ArgumentException($"Page Range property of \"{printRequest.PrintRange}\" is invalid");
@@ -297,23 +297,23 @@ namespace Meldanix.Core
 			_dataObject2.tocolumn = printRequest.PageEnd;
 			if (printRequest.PrintRevisions)
 			{
-				num = FlagUtility.SetFlag(num, PrintFlags.AllRevisions, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.AllRevisions, add: true);
 			}
 			else
 			{
-				num = FlagUtility.SetFlag(num, PrintFlags.SpecificRevision, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.SpecificRevision, add: true);
 			}
 			if (printRequest.PrintOverlay)
 			{
-				num = FlagUtility.SetFlag(num, PrintFlags.Overlay, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.Overlay, add: true);
 			}
 			if (printRequest.FaxCompatible)
 			{
-				num = FlagUtility.SetFlag(num, PrintFlags.FaxCompatible, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.FaxCompatible, add: true);
 			}
 			if (printRequest.PrintInColor)
 			{
-				num = FlagUtility.SetFlag(num, PrintFlags.Color, add: true);
+				setParamFlags = FlagUtility.SetFlag(setParamFlags, PrintFlags.Color, add: true);
 			}
 			if (printRequest.ScaleOneToOne)
 			{
@@ -332,7 +332,7 @@ namespace Meldanix.Core
 			{
 				_dataObject2.setparam2 |= 262144;
 			}
-			_dataObject2.setparam = num;
+			_dataObject2.setparam = setParamFlags;
 			Save();
 		}
 
@@ -362,24 +362,24 @@ namespace Meldanix.Core
 			printJobDataAccess.Insert(this);
 			// Rounds up: 65 documents give 3 rows holding 30, 30 and 5. No documents give no
 			// requesttable rows.
-			long num = (_docIDs.Count + 30 - 1) / 30;
-			long num2 = 0L;
-			long num3 = _docIDs.Count;
-			for (int i = 0; i < num; i++)
+			long rowCount = (_docIDs.Count + 30 - 1) / 30;
+			long docIndex = 0L;
+			long remainingCount = _docIDs.Count;
+			for (int i = 0; i < rowCount; i++)
 			{
 				_dataObject2.seqnum = i + 1;
-				_dataObject2.keycount = ((num3 > 30) ? 30 : num3);
-				num3 -= _dataObject2.keycount;
+				_dataObject2.keycount = ((remainingCount > 30) ? 30 : remainingCount);
+				remainingCount -= _dataObject2.keycount;
 				for (int j = 0; j < _dataObject2.keycount; j++)
 				{
-					setKeynumCol(j + 1, _docIDs[(int)num2]);
-					num2++;
+					setKeynumCol(j + 1, _docIDs[(int)docIndex]);
+					docIndex++;
 				}
 				printJobDataAccess.Insert(_dataObject2);
 				// Clears the slots that were just used before the next row is filled, so a shorter
 				// last row does not carry over IDs from the row before it. The last row is left as
 				// it is.
-				if (i + 1 < num)
+				if (i + 1 < rowCount)
 				{
 					for (int k = 0; k < _dataObject2.keycount; k++)
 					{
@@ -395,12 +395,12 @@ namespace Meldanix.Core
 		/// </summary>
 		private void setKeynumCol(long columnID, long value)
 		{
-			long num = columnID - 1;
-			if ((ulong)num > 29uL)
+			long slotIndex = columnID - 1;
+			if ((ulong)slotIndex > 29uL)
 			{
 				return;
 			}
-			switch (num)
+			switch (slotIndex)
 			{
 			case 0L:
 				_dataObject2.keynum1 = value;

@@ -1759,20 +1759,20 @@ namespace Meldanix.Core
 			pages = new DocumentPageList();
 			foreach (long i in pageList)
 			{
-				int num = (int)i;
+				int pageNumber = (int)i;
 				// Allow bypassing of normal security permissions (don't throw exceptions)
 				DocumentPage docPage;
 				using (session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege> { DocumentPrivilege.RevisionAllowed, DocumentPrivilege.OverwriteAllowed }))
 				{
 					// Page numbers in the range index straight into the source's default rendition
 					// of its latest revision. Any other rendition is handled further down.
-					docPage = sourceDocument.DefaultRenditionOfLatestRevision.Pages[num];
+					docPage = sourceDocument.DefaultRenditionOfLatestRevision.Pages[pageNumber];
 				}
 				// A page number that gives no page stops the copy before anything has been written
 				// to a disk group.
 				if (docPage == null)
 				{
-					throw new InvalidOperationException("Document Page specified in Page Range is invalid: Page #: " + num.ToString());
+					throw new InvalidOperationException("Document Page specified in Page Range is invalid: Page #: " + pageNumber.ToString());
 				}
 				DocumentPage newDP = docPage.Clone() as DocumentPage;
 				// Each copied page gets the target batch and is flagged new, so it is inserted as

@@ -332,15 +332,15 @@ namespace Meldanix.Core.Audit
 				string coreVersion = SystemProperties.GetSystemProperties(session.DataSourceName).CoreVersion;
 				string name = DataSource.GetWorkstation(session.DataSourceName).Name;
 				string databaseProvidersString = Meldanix.Data.Database.OnBaseDatabase.GetOnBaseDatabaseProperties(session.DataSourceName).DatabaseProvider + " (" + ")";
-				string name2 = ModuleNameFromLogEvent(_action);
+				string moduleName = ModuleNameFromLogEvent(_action);
 				// Extra text is added after the localized string with a leading ", ", and nothing
 				// is added when it is null or empty. For example, "VPN" turns "…message" into
 				// "…message, VPN".
-				string str = (string.IsNullOrEmpty(_additionalInformation) ? string.Empty : (", " + _additionalInformation));
+				string additionalText = (string.IsNullOrEmpty(_additionalInformation) ? string.Empty : (", " + _additionalInformation));
 				// ExtraInfo1 is assigned as a side effect of formatting, so it holds the session
 				// ID only after FormatMessage has run for this item.
 				ExtraInfo1 = session.SessionID;
-				return Meldanix.Localization.Strings.GetString("STR_RC_SECLOG_CORELOGIN", ServerLogLocale, session.User.DisplayName, name2, workstationName, name, coreVersion, session.SessionID, databaseProvidersString) + str;
+				return Meldanix.Localization.Strings.GetString("STR_RC_SECLOG_CORELOGIN", ServerLogLocale, session.User.DisplayName, moduleName, workstationName, name, coreVersion, session.SessionID, databaseProvidersString) + additionalText;
 			}
 
 			private void SetLogActionFromClientType()
@@ -709,13 +709,13 @@ namespace Meldanix.Core.Audit
 				string workstationName = session.Workstation != null ? session.Workstation.Name : string.Empty;
 				string coreVersion = SystemProperties.GetSystemProperties(session.DataSourceName).CoreVersion;
 				string name = DataSource.GetWorkstation(session.DataSourceName).Name;
-				string text = Meldanix.Data.Database.OnBaseDatabase.GetOnBaseDatabaseProperties(session.DataSourceName).DatabaseProvider + " (" + ")";
-				string name2 = ModuleNameFromLogEvent(_action);
+				string databaseProvider = Meldanix.Data.Database.OnBaseDatabase.GetOnBaseDatabaseProperties(session.DataSourceName).DatabaseProvider + " (" + ")";
+				string moduleName = ModuleNameFromLogEvent(_action);
 				string value = (string.IsNullOrEmpty(_additionalInformation) ? string.Empty : (", " + _additionalInformation));
 				// As with login, ExtraInfo1 gets the session ID only once the message has been
 				// formatted.
 				ExtraInfo1 = session.SessionID;
-				return Meldanix.Localization.Strings.GetString("STR_RC_SECLOG_CORELOGOFF", ServerLogLocale, session.User.DisplayName, name2, workstationName, name, coreVersion, session.SessionID, text) + value;
+				return Meldanix.Localization.Strings.GetString("STR_RC_SECLOG_CORELOGOFF", ServerLogLocale, session.User.DisplayName, moduleName, workstationName, name, coreVersion, session.SessionID, databaseProvider) + value;
 			}
 
 			private void SetLogActionFromClientType()

@@ -241,15 +241,15 @@ namespace Meldanix.Core.Data
         /// <returns>A string containing comma separated values of the settings or an empty string if not found.</returns>
         public string InnerGetGlobalSettings(long id)
         {
-            var obj = _getGlobalSettingsByID.ExecuteAs<ClassifyGlobalSettings>(NewDataOperation(), id);
+            var globalSettings = _getGlobalSettingsByID.ExecuteAs<ClassifyGlobalSettings>(NewDataOperation(), id);
 
-            if (obj == null)
+            if (globalSettings == null)
             {
                 // An empty string stands for both a missing row and a stored empty value; callers
                 // cannot tell the two apart.
                 return string.Empty;
             }
-            return obj.Settings;
+            return globalSettings.Settings;
         }
 
         #endregion

@@ -102,9 +102,9 @@ namespace Meldanix.Core.Data
 
                 // Filtering the full ordered list keeps its queue and sequence order in the
                 // result.
-                var filteredQueues = from item2 in docTypeQueues
-                                     where theList.Contains(new Tuple<long, long>(item2.ScanQueueID, item2.DocumentTypeID))
-                                     select item2;
+                var filteredQueues = from queue in docTypeQueues
+                                     where theList.Contains(new Tuple<long, long>(queue.ScanQueueID, queue.DocumentTypeID))
+                                     select queue;
 
                 sqdtlist.AddRange(filteredQueues);
             }

@@ -87,16 +87,16 @@ namespace Meldanix.Core.Data
 		/// </summary>
 		public bool VerifyMaxNumKeyUnder32bit(bool use64bit)
 		{
-			long num = Convert.ToInt64(StaticQueryExt.Execute(_getMaximumMaxnumkey, NewDataOperation()).GetSqlMax((DatabaseColumn)maxnumkeys.Columns.MAXNUM));
+			long maxNumKey = Convert.ToInt64(StaticQueryExt.Execute(_getMaximumMaxnumkey, NewDataOperation()).GetSqlMax((DatabaseColumn)maxnumkeys.Columns.MAXNUM));
 			// This check does not depend on use64bit, so even a 64-bit caller gets false at or
 			// above int.MaxValue.
-			if (num >= 2147483647)
+			if (maxNumKey >= 2147483647)
 			{
 				return false;
 			}
-			if (!use64bit && num > 2146983647)
+			if (!use64bit && maxNumKey > 2146983647)
 			{
-				WarningLogWriter.Write("A maxnum value is close to overflow: " + num);
+				WarningLogWriter.Write("A maxnum value is close to overflow: " + maxNumKey);
 			}
 			return true;
 		}
@@ -160,23 +160,23 @@ namespace Meldanix.Core.Data
 		/// </summary>
 		public long GetExternalSystemID(ExternalSystemType externalSystemType, long facilityID)
 		{
-			long num = (long)externalSystemType;
-			if (num > 100)
+			long externalSystemID = (long)externalSystemType;
+			if (externalSystemID > 100)
 			{
-				if (StaticQueryExt.Execute<extsystemdef>(_getMapping, NewDataOperation(), new object[2] { num, facilityID }) != null)
+				if (StaticQueryExt.Execute<extsystemdef>(_getMapping, NewDataOperation(), new object[2] { externalSystemID, facilityID }) != null)
 				{
-					return num;
+					return externalSystemID;
 				}
 				return 0L;
 			}
-			AggregateDataObject aggregateDataObject = StaticQueryExt.Execute(_getExternalSystem, NewDataOperation(), new object[2] { num, facilityID });
+			AggregateDataObject aggregateDataObject = StaticQueryExt.Execute(_getExternalSystem, NewDataOperation(), new object[2] { externalSystemID, facilityID });
 			// With no match, the raw type is still returned if the facility has no mappings at
 			// all. If the facility has other mappings, the result is 0.
 			if (aggregateDataObject == null)
 			{
 				if (StaticQueryExt.Execute<extsystemdef>(_checkMappingExists, NewDataOperation(), new object[1] { facilityID }) == null)
 				{
-					return num;
+					return externalSystemID;
 				}
 				return 0L;
 			}
@@ -244,8 +244,8 @@ namespace Meldanix.Core.Data
 			// only once.
 			foreach (AggregateDataObject item in StaticQueryExt.ExecuteList(_getDocumentTemplateForUserQuery, NewDataOperation(), new object[1] { user.ID }))
 			{
-				UserGDocTemplate item2 = new UserGDocTemplate(item.GetDataObject<usergdoctemplate>());
-				((DataObjectListBase<UserGDocTemplate>)userGDocTemplateList).Add(item2);
+				UserGDocTemplate template = new UserGDocTemplate(item.GetDataObject<usergdoctemplate>());
+				((DataObjectListBase<UserGDocTemplate>)userGDocTemplateList).Add(template);
 			}
 			return userGDocTemplateList;
 		}
@@ -362,9 +362,9 @@ namespace Meldanix.Core.Data
 		/// </summary>
 		private static WhereClause generateMacAddressWhereClause(string clientMacAddress)
 		{
-			string[] array = loadMACAddresses(clientMacAddress);
+			string[] macAddresses = loadMACAddresses(clientMacAddress);
 			WhereClause whereClause = new WhereClause();
-			string[] array2 = array;
+			string[] array2 = macAddresses;
 			foreach (string value in array2)
 			{
 				whereClause.Add((string)(DatabaseColumn)registeredusers.Columns.MACADDRESS, value, Connector.OR);

@@ -211,9 +211,9 @@ namespace Meldanix.Core.Data
         {
             HashSet<Int64> relIDs = new HashSet<Int64>();
 
-            var obj = _getActionAdhocPortfolioRelationsInLifeCycleQuery.ExecuteList(
+            var results = _getActionAdhocPortfolioRelationsInLifeCycleQuery.ExecuteList(
                 NewDataOperation(), lifeCycleID);
-            foreach(var result in obj)
+            foreach(var result in results)
             {
                 var row = result.GetDataObject<FenteLor.actionprops>();
                 if (Int64.TryParse(row.propertyvalue, out Int64 relNum))
@@ -222,9 +222,9 @@ namespace Meldanix.Core.Data
                 }
             }
 
-            obj = _getRuleAdhocPortfolioRelationsInLifeCycleQuery.ExecuteList(
+            results = _getRuleAdhocPortfolioRelationsInLifeCycleQuery.ExecuteList(
                 NewDataOperation(), lifeCycleID);
-            foreach (var result in obj)
+            foreach (var result in results)
             {
                 var row = result.GetDataObject<FenteLor.ruleprops>();
                 if (Int64.TryParse(row.propertyvalue, out Int64 relNum))

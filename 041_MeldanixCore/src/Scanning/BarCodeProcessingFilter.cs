@@ -230,13 +230,13 @@ namespace Meldanix.Core.Scanning
             }
             this._currentDocumentPages.Add(page);
             this._isAtEndOfDocument = false;
-            long num = this._currentDocumentPages.LongCount((IPageInfo p) => !p.IsMarkedForDeletion);
+            long keptPageCount = this._currentDocumentPages.LongCount((IPageInfo p) => !p.IsMarkedForDeletion);
             // PageLimitReached is computed here after the page is added, so it drives splitting on
             // the next page, not this one. Pages marked for deletion don't count. With
             // AdjustDuplex it only trips on even page numbers, so a front and back are never split
             // apart; for example, with a limit of 3 and pages 1 to 3 kept, page 3 is odd and the
             // limit waits until page 4.
-            this._barCodeManager.PageLimitReached = (num >= this._pagesPerDocument && (!page.AdjustDuplex || page.PageNumber % 2L == 0L));
+            this._barCodeManager.PageLimitReached = (keptPageCount >= this._pagesPerDocument && (!page.AdjustDuplex || page.PageNumber % 2L == 0L));
             this._barCodeManager.ProgressMessage -= eventHandler;
             if (this._isDelayingPages)
             {
@@ -270,21 +270,21 @@ namespace Meldanix.Core.Scanning
 
         private void ApplyKeywordsAndUniqueBarCodesOnCompletedPages(IReadOnlyCollection<IPageInfo> completedPages, IReadOnlyCollection<Element> keywordRecords)
         {
-            bool flag = false;
+            bool previousDroppedHadUniqueBarCodes = false;
             foreach (IPageInfo completedPage in completedPages)
             {
                 completedPage.KeywordRecords = keywordRecords;
                 // With BarcodeAppendEntireDocument every page gets the names. With
                 // BarcodeAppendMatches only pages that have unique barcodes get them, along with
                 // the page right after a deleted one that had them.
-                if (this._barCodeProperties.Settings.BarcodeAppendEntireDocument || (this._barCodeProperties.Settings.BarcodeAppendMatches && (completedPage.HasUniqueBarCodes || flag)))
+                if (this._barCodeProperties.Settings.BarcodeAppendEntireDocument || (this._barCodeProperties.Settings.BarcodeAppendMatches && (completedPage.HasUniqueBarCodes || previousDroppedHadUniqueBarCodes)))
                 {
                     completedPage.UniqueBarCodeKeyTypeNames = this._uniqueBarCodeKeyTypeNames;
                 }
                 // The flag carries over to the next page only when a page with unique barcodes was
                 // itself dropped. The page after a deleted barcode sheet then still receives the
                 // unique barcode key type names.
-                flag = (completedPage.HasUniqueBarCodes && completedPage.IsMarkedForDeletion);
+                previousDroppedHadUniqueBarCodes = (completedPage.HasUniqueBarCodes && completedPage.IsMarkedForDeletion);
             }
         }
 
@@ -324,17 +324,17 @@ namespace Meldanix.Core.Scanning
 
         private void ProcessBlankPage(IPageInfo page, ISyncMessageTarget<Message> messageTarget)
         {
-            bool flag = false;
+            bool isBlank = false;
             using (Stream stream = page.OpenDataStream())
             {
                 // A page counts as blank when its image data is smaller than the Threshold
                 // setting, measured in bytes.
                 if (stream.Length < this._barCodeProperties.Settings.Threshold)
                 {
-                    flag = true;
+                    isBlank = true;
                 }
             }
-            if (flag)
+            if (isBlank)
             {
                 // When MaintainBlankPages is on the page is kept and flagged blank, and the
                 // discard step below is skipped.
@@ -483,7 +483,7 @@ namespace Meldanix.Core.Scanning
             {
                 this.CompleteBarcodeDocument(barCodeManager, properties, page);
                 messageTarget.Send(new DocumentStartedByPageLimitMessage(page.PageNumber));
-                bool flag = false;
+                bool revertedDocumentType = false;
                 // The type is reverted only when no barcode set one on this page. The
                 // keep-keywords setting is then ignored, so a reverted document starts without the
                 // old keywords unless common keywords are kept.
@@ -492,9 +492,9 @@ namespace Meldanix.Core.Scanning
                     properties.CurrentDocTypeID = properties.OriginalDocTypeID;
                     page.Document.DocumentTypeID = properties.CurrentDocTypeID;
                     messageTarget.Send(new BarCodeRevertedToInitialDocumentTypeMessage());
-                    flag = true;
+                    revertedDocumentType = true;
                 }
-                if (properties.Settings.KeepCommonKeywords || (!flag && properties.Settings.KeepKeywords))
+                if (properties.Settings.KeepCommonKeywords || (!revertedDocumentType && properties.Settings.KeepKeywords))
                 {
                     barCodeManager.KeywordsSet = true;
                     properties.CurrentKeywordSet = (properties.CurrentKeywordSet ?? properties.OriginalKeywordList);
@@ -595,15 +595,15 @@ namespace Meldanix.Core.Scanning
                 document.FailedMinimumBarCodeOccurrence = properties.BarcodeFields.Where((IBarCodeField field) => field.DocumentTypeID == document.DocumentTypeID).Where((IBarCodeField field) => field.MinOccurrences > 0).Any(delegate (IBarCodeField field)
                 {
                     int value;
-                    bool num = barCodeManager.CurrentDocumentOccurrences.TryGetValue(field.ID, out value);
-                    if (num)
+                    bool hasOccurrences = barCodeManager.CurrentDocumentOccurrences.TryGetValue(field.ID, out value);
+                    if (hasOccurrences)
                     {
                         if (field.KeyTypeID <= 0)
                         {
                             return value < field.MinOccurrences;
                         }
                     }
-                    return !num || (field.KeyTypeID > 0 && keyTypeIDs.Count((long id) => id == (long)field.KeyTypeID) < field.MinOccurrences);
+                    return !hasOccurrences || (field.KeyTypeID > 0 && keyTypeIDs.Count((long id) => id == (long)field.KeyTypeID) < field.MinOccurrences);
                 });
             }
         }

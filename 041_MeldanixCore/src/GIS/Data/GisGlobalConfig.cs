@@ -167,16 +167,16 @@ namespace Meldanix.Core.GIS.Data
 				? GisGlobalConfigDataAccessRegistry.Instance.GetService().Create(dataSourceName)
 				: GisGlobalConfigDataAccessRegistry.Instance.GetService().Create(session);
 
-		    var obj = dataAccess.GetGisGlobalConfig();
-	        if (obj == null)
+		    var globalConfig = dataAccess.GetGisGlobalConfig();
+	        if (globalConfig == null)
 	        {
-	            obj = new GisGlobalConfig
+	            globalConfig = new GisGlobalConfig
 	            {
 	                IsUseTransactionLogSearchOnKeywordChanges = true,
 	                MaxFeatures = 100
 	            };
 	        }
-		    return obj;
+		    return globalConfig;
         }
 
 		/// <summary>
@@ -186,18 +186,18 @@ namespace Meldanix.Core.GIS.Data
 		internal static void SetFromCommon(Session session, GlobalConfig cfg)
 		{
 		    var dataAccess = GisGlobalConfigDataAccessRegistry.Instance.GetService().Create(session);
-		    var obj = dataAccess.GetGisGlobalConfig();
-		    if (obj == null)
+		    var globalConfig = dataAccess.GetGisGlobalConfig();
+		    if (globalConfig == null)
 		    {
-		        obj = new GisGlobalConfig();
+		        globalConfig = new GisGlobalConfig();
 		    }
 
-		    obj.IsUseTransactionLogSearchOnKeywordChanges = cfg.IsUseTransactionSearchOnKeyUpdates;
-		    obj.MaxFeatures = cfg.MaxFeatures;
-		    obj.IsUseFeatureLayerAttributeFieldName = cfg.IsUseFeatureLayerAttributeFieldName;
-		    obj.IsPersistBrowserFilters = cfg.IsPersistFilterInBrowser;
+		    globalConfig.IsUseTransactionLogSearchOnKeywordChanges = cfg.IsUseTransactionSearchOnKeyUpdates;
+		    globalConfig.MaxFeatures = cfg.MaxFeatures;
+		    globalConfig.IsUseFeatureLayerAttributeFieldName = cfg.IsUseFeatureLayerAttributeFieldName;
+		    globalConfig.IsPersistBrowserFilters = cfg.IsPersistFilterInBrowser;
 
-		    obj.Save(session);
+		    globalConfig.Save(session);
 		}
 
 		internal void Save(Session session)

@@ -106,9 +106,9 @@ namespace Meldanix.Core.Batch.Routing.Strategies
                 combinedBatch.Save();
                 // Purging runs last, after every document has moved, so only source batches left
                 // empty are removed.
-                foreach (BatchScan item2 in allMatchingBatches)
+                foreach (BatchScan sourceBatch in allMatchingBatches)
                 {
-                    item2.PurgeIfEmpty(false);
+                    sourceBatch.PurgeIfEmpty(false);
                 }
             }
             // Several sets waiting on this step are fused into one; if fusing yields nothing, the
@@ -141,16 +141,16 @@ namespace Meldanix.Core.Batch.Routing.Strategies
         /// </summary>
         private static void AddSystemDocumentsToTheCombinedBatch(List<BatchScan> allBatches, BatchScan combinedBatch)
         {
-            foreach (BatchScan item in allBatches)
+            foreach (BatchScan batch in allBatches)
             {
-                using DocumentResults documentResults = item.Documents;
-                foreach (Document item2 in (IEnumerable<Document>)documentResults)
+                using DocumentResults documentResults = batch.Documents;
+                foreach (Document document in (IEnumerable<Document>)documentResults)
                 {
-                    if (item2.DocumentTypeGroupID == 1)
+                    if (document.DocumentTypeGroupID == 1)
                     {
-                        item2.BatchID = combinedBatch.ID;
-                        item2.Save();
-                        combinedBatch.AddDocument(item2, item2.Status);
+                        document.BatchID = combinedBatch.ID;
+                        document.Save();
+                        combinedBatch.AddDocument(document, document.Status);
                     }
                 }
             }

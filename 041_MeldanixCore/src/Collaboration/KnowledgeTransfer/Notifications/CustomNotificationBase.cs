@@ -32,16 +32,16 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer.Notifications
 				string messageTemplate = getMessageTemplate(ReadingGroup.ID, type);
 				if (messageTemplate != null)
 				{
-					string text = "\\~";
-					int num = messageTemplate.IndexOf(text);
-					if (!StringUtils.IsNullOrEmpty(messageTemplate) && num >= 0)
+					string separatorText = "\\~";
+					int separatorIndex = messageTemplate.IndexOf(separatorText);
+					if (!StringUtils.IsNullOrEmpty(messageTemplate) && separatorIndex >= 0)
 					{
 						// For "Hi %U\~Body" the separator is at index 4, so the subject is "Hi %U"
 						// and the body is "Body".
-						customMessageSubject = messageTemplate.Substring(0, num);
+						customMessageSubject = messageTemplate.Substring(0, separatorIndex);
 						// Removes the subject plus the two separator characters, so only the text
 						// after the first "\~" is left; any later "\~" stays in the body.
-						customMessageBody = messageTemplate.Remove(0, customMessageSubject.Length + text.Length);
+						customMessageBody = messageTemplate.Remove(0, customMessageSubject.Length + separatorText.Length);
 					}
 				}
 			}
