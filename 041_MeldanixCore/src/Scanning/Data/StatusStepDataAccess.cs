@@ -35,7 +35,7 @@ namespace Meldanix.Core.Scanning.Data
       this._session = session;
     }
 
-    public IEnumerable<BatchDocumentStep> GetStepsByScanProcessID(long scanProcessID) => (IEnumerable<BatchDocumentStep>) StatusStepDataAccess._getStepsByScanProcessIDQuery.ExecuteListAs<DataObjectList<BatchDocumentStep>>(this.NewDataOperation(), (object) scanProcessID);
+    public IEnumerable<BatchDocumentStep> GetStepsByScanProcessID(long scanProcessID) => (IEnumerable<BatchDocumentStep>) StatusStepDataAccess._getStepsByScanProcessIDQuery.ExecuteListAs<DataObjectList<BatchDocumentStep>>(this.NewDataOperation(), scanProcessID);
 
     public Dictionary<long, List<BatchDocumentStep>> GetAllowedDocStepsInAllProcessesByUser(
       List<long> scanQueueIDs,
@@ -75,7 +75,7 @@ namespace Meldanix.Core.Scanning.Data
       // An empty chunk returns before the query runs, so an empty IN list is never sent.
       if (!scanQueueIDs.Any<long>())
         return;
-      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getAllDocStepsForUserWithCountsQuery, this.NewDataOperation(), (object) this._session.User.ID, (object) new InClauseList((IEnumerable) scanQueueIDs)))
+      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getAllDocStepsForUserWithCountsQuery, this.NewDataOperation(), this._session.User.ID, new InClauseList((IEnumerable) scanQueueIDs)))
       {
         statusstep statusStep = aggregateDataObject.GetDataObject<statusstep>();
         itemdataxstatus itemStatus = aggregateDataObject.GetDataObject<itemdataxstatus>();
@@ -112,7 +112,7 @@ namespace Meldanix.Core.Scanning.Data
     {
       if (!scanQueueIDs.Any<long>())
         return;
-      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getAllDocStepsAndSubStepsForUserWithCountsQuery, this.NewDataOperation(), (object) this._session.User.ID, (object) new InClauseList((IEnumerable) scanQueueIDs)))
+      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getAllDocStepsAndSubStepsForUserWithCountsQuery, this.NewDataOperation(), this._session.User.ID, new InClauseList((IEnumerable) scanQueueIDs)))
       {
         statusstep statusStep = aggregateDataObject.GetDataObject<statusstep>();
         itemdataxstatus itemStatus = aggregateDataObject.GetDataObject<itemdataxstatus>();
@@ -152,7 +152,7 @@ namespace Meldanix.Core.Scanning.Data
     {
       if (!scanQueueIDs.Any<long>())
         return;
-      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getAllDocStepsAndSubStepsForUserWithoutCountsQuery, this.NewDataOperation(), (object) this._session.User.ID, (object) new InClauseList((IEnumerable) scanQueueIDs)))
+      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getAllDocStepsAndSubStepsForUserWithoutCountsQuery, this.NewDataOperation(), this._session.User.ID, new InClauseList((IEnumerable) scanQueueIDs)))
       {
         statusstep statusStep = aggregateDataObject.GetDataObject<statusstep>();
         scanprocessxsq scanProcess = aggregateDataObject.GetDataObject<scanprocessxsq>();
@@ -178,7 +178,7 @@ namespace Meldanix.Core.Scanning.Data
     public IEnumerable<BatchDocumentStep> GetAllStepsInActiveProcess(long scanQueueID)
     {
       StatusStepDataAccess stepDataAccess = this;
-      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getStepsByScanQueueIDQuery, stepDataAccess.NewDataOperation(), (object) scanQueueID))
+      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getStepsByScanQueueIDQuery, stepDataAccess.NewDataOperation(), scanQueueID))
       {
         BatchDocumentStep step = new BatchDocumentStep(aggregateDataObject.GetDataObject<statusstep>());
         step.Settings = stepDataAccess.GetSettings(step.OBBlobID);
@@ -195,7 +195,7 @@ namespace Meldanix.Core.Scanning.Data
       long userID)
     {
       StatusStepDataAccess stepDataAccess = this;
-      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getStepsByScanQueueIDAndUserQuery, stepDataAccess.NewDataOperation(), (object) scanQueueID, (object) userID))
+      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getStepsByScanQueueIDAndUserQuery, stepDataAccess.NewDataOperation(), scanQueueID, userID))
       {
         BatchDocumentStep step = new BatchDocumentStep(aggregateDataObject.GetDataObject<statusstep>());
         step.Settings = stepDataAccess.GetSettings(step.OBBlobID);
@@ -206,7 +206,7 @@ namespace Meldanix.Core.Scanning.Data
     public IEnumerable<BatchDocumentStep> GetAllowedStepsInProcessByID(long processID, long userID)
     {
       StatusStepDataAccess stepDataAccess = this;
-      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getStepsByProcessAndUserIDQuery, stepDataAccess.NewDataOperation(), (object) processID, (object) userID))
+      foreach (AggregateDataObject aggregateDataObject in StaticQueryExt.ExecuteList(StatusStepDataAccess._getStepsByProcessAndUserIDQuery, stepDataAccess.NewDataOperation(), processID, userID))
       {
         BatchDocumentStep step = new BatchDocumentStep(aggregateDataObject.GetDataObject<statusstep>());
         step.Settings = stepDataAccess.GetSettings(step.OBBlobID);
@@ -219,7 +219,7 @@ namespace Meldanix.Core.Scanning.Data
     /// </summary>
     public BatchDocumentStep GetBatchDocumentStep(long statusStepID)
     {
-      BatchDocumentStep batchDocumentStep = StatusStepDataAccess._getStepByIDQuery.ExecuteAs<BatchDocumentStep>(this.NewDataOperation(), (object) statusStepID);
+      BatchDocumentStep batchDocumentStep = StatusStepDataAccess._getStepByIDQuery.ExecuteAs<BatchDocumentStep>(this.NewDataOperation(), statusStepID);
       if (batchDocumentStep != null)
         batchDocumentStep.Settings = this.GetSettings(batchDocumentStep.OBBlobID);
       return batchDocumentStep;
@@ -231,7 +231,7 @@ namespace Meldanix.Core.Scanning.Data
     /// </summary>
     public BatchDocumentStep GetFirstBatchDocumentStep(long scanProcessID, long statusID)
     {
-      BatchDocumentStep batchDocumentStep = StatusStepDataAccess._getStepByScanProcessIDAndStatusIDQuery.ExecuteAs<BatchDocumentStep>(this.NewDataOperation(), (object) scanProcessID, (object) statusID);
+      BatchDocumentStep batchDocumentStep = StatusStepDataAccess._getStepByScanProcessIDAndStatusIDQuery.ExecuteAs<BatchDocumentStep>(this.NewDataOperation(), scanProcessID, statusID);
       if (batchDocumentStep != null)
         batchDocumentStep.Settings = this.GetSettings(batchDocumentStep.OBBlobID);
       return batchDocumentStep;
@@ -242,7 +242,7 @@ namespace Meldanix.Core.Scanning.Data
     /// </summary>
     public BatchDocumentStep GetBatchDocumentStepByUser(long statusStepID, long userID)
     {
-      AggregateDataObject aggregateDataObject = StatusStepDataAccess._getStepsByStepIDAndUserQuery.Execute(this.NewDataOperation(), (object) statusStepID, (object) userID);
+      AggregateDataObject aggregateDataObject = StatusStepDataAccess._getStepsByStepIDAndUserQuery.Execute(this.NewDataOperation(), statusStepID, userID);
       BatchDocumentStep batchDocumentStep = (BatchDocumentStep) null;
       if (aggregateDataObject != null)
       {
@@ -254,16 +254,16 @@ namespace Meldanix.Core.Scanning.Data
 
     public ScanQueue GetScanQueueByStatusStepID(long statusStepID)
     {
-      AggregateDataObject aggregateDataObject = StatusStepDataAccess._getScanQueueByStatusStepIDQuery.Execute(this.NewDataOperation(), (object) statusStepID);
+      AggregateDataObject aggregateDataObject = StatusStepDataAccess._getScanQueueByStatusStepIDQuery.Execute(this.NewDataOperation(), statusStepID);
       ScanQueue scanQueue = (ScanQueue) null;
       if (aggregateDataObject != null)
         scanQueue = new ScanQueue(aggregateDataObject.GetDataObject<scanqueue>(), this.DataSourceName);
       return scanQueue;
     }
 
-    public IList<BatchDocumentStep> GetStepsByAction(BatchDocumentAction action) => (IList<BatchDocumentStep>) StatusStepDataAccess._getStepsByActionIDQuery.ExecuteListAs<DataObjectList<BatchDocumentStep>>(this.NewDataOperation(), (object) (long) action);
+    public IList<BatchDocumentStep> GetStepsByAction(BatchDocumentAction action) => (IList<BatchDocumentStep>) StatusStepDataAccess._getStepsByActionIDQuery.ExecuteListAs<DataObjectList<BatchDocumentStep>>(this.NewDataOperation(), (long) action);
 
-    public IList<BatchDocumentStep> GetStatusStepsByAction(BatchDocumentAction action) => (IList<BatchDocumentStep>) StatusStepDataAccess._getStatusStepsByActionIDQuery.ExecuteListAs<DataObjectList<BatchDocumentStep>>(this.NewDataOperation(), (object) (long) action);
+    public IList<BatchDocumentStep> GetStatusStepsByAction(BatchDocumentAction action) => (IList<BatchDocumentStep>) StatusStepDataAccess._getStatusStepsByActionIDQuery.ExecuteListAs<DataObjectList<BatchDocumentStep>>(this.NewDataOperation(), (long) action);
 
     /// <summary>
     /// Inserts or updates the step depending on whether a row with step.ID already exists. The
@@ -328,13 +328,13 @@ namespace Meldanix.Core.Scanning.Data
           foreach (IEnumerable<long> values in (IEnumerable<IEnumerable<long>>) BatchDataUtilities.Chunk<long>((IEnumerable<long>) scanProcessIDs))
           {
             if (dataObjectList == null)
-              dataObjectList = StatusStepDataAccess._getStepsByScanProcessListQuery.ExecuteList<statusstep>(this.NewDataOperation(), (object) new InClauseList((IEnumerable) values));
+              dataObjectList = StatusStepDataAccess._getStepsByScanProcessListQuery.ExecuteList<statusstep>(this.NewDataOperation(), new InClauseList((IEnumerable) values));
             else
-              dataObjectList.AddRange((IEnumerable<statusstep>) StatusStepDataAccess._getStepsByScanProcessListQuery.ExecuteList<statusstep>(this.NewDataOperation(), (object) new InClauseList((IEnumerable) values)));
+              dataObjectList.AddRange((IEnumerable<statusstep>) StatusStepDataAccess._getStepsByScanProcessListQuery.ExecuteList<statusstep>(this.NewDataOperation(), new InClauseList((IEnumerable) values)));
           }
         }
         else
-          dataObjectList = StatusStepDataAccess._getStepsByScanProcessListQuery.ExecuteList<statusstep>(this.NewDataOperation(), (object) new InClauseList((ICollection) scanProcessIDs));
+          dataObjectList = StatusStepDataAccess._getStepsByScanProcessListQuery.ExecuteList<statusstep>(this.NewDataOperation(), new InClauseList((ICollection) scanProcessIDs));
         if (dataObjectList != null && dataObjectList.Count > 0)
           return dataObjectList.Select<statusstep, long>((Func<statusstep, long>) (step => step.scanprocessxsqnum));
       }
@@ -397,7 +397,7 @@ namespace Meldanix.Core.Scanning.Data
     public List<long> GetScanQueueIDsContainingImportStepsByUser()
     {
       List<long> collectionContainingImportStepsByUser = new List<long>();
-      DataObjectList<scanprocessxsq> dataObjectList = StatusStepDataAccess._getScanQueueIDsContainingImportStepByUserID.ExecuteList<scanprocessxsq>(this.NewDataOperation(), (object) this._session.User.ID);
+      DataObjectList<scanprocessxsq> dataObjectList = StatusStepDataAccess._getScanQueueIDsContainingImportStepByUserID.ExecuteList<scanprocessxsq>(this.NewDataOperation(), this._session.User.ID);
       if (dataObjectList != null)
       {
         foreach (scanprocessxsq scanprocessxsq in (DataObjectListBase<scanprocessxsq>) dataObjectList)
@@ -414,7 +414,7 @@ namespace Meldanix.Core.Scanning.Data
     {
       if (this._session == null)
         return;
-      obj.SessionObject = (object) this._session;
+      obj.SessionObject = this._session;
     }
 
     public BatchDocumentStepSettings GetSettings(long blobID) => StatusStepDataAccess.GetSettings(this.DataSourceName, blobID);
@@ -452,7 +452,7 @@ namespace Meldanix.Core.Scanning.Data
       {
         if (data.Length <= 0L)
         {
-          DiagnosticsLogger.WriteWarning(string.Format("Status Step blob {0} is empty or missing; step settings may be lost.", (object) blobID));
+          DiagnosticsLogger.WriteWarning(string.Format("Status Step blob {0} is empty or missing; step settings may be lost.", blobID));
           return (BatchDocumentStepSettings) null;
         }
         try
