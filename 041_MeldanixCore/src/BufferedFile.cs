@@ -33,8 +33,7 @@ namespace Meldanix.Core
         {
             // Convert.ToInt64 throws FormatException on non-numeric text and returns 0 for a null
             // Raw_Value.
-            long lRetVal = Convert.ToInt64(Raw_Value);
-            return lRetVal;
+            return Convert.ToInt64(Raw_Value);
         }
         public char GetCharValue()
         {
@@ -49,8 +48,7 @@ namespace Meldanix.Core
         {
             // Parsed with the current culture, so a decimal comma or point depends on the
             // machine's locale.
-            double nRetVal = Convert.ToDouble(Raw_Value);
-            return nRetVal;
+            return Convert.ToDouble(Raw_Value);
         }
         public ulong GetPositionCode()
         {

@@ -64,8 +64,7 @@ namespace Meldanix.Core
             // base class.
             CompiledOperation cop = GenerateSQL(true);
             var dataAccess = new DocumentDataAccess(Session);
-            long num = dataAccess.GetCount(cop);
-            return num;
+            return dataAccess.GetCount(cop);
         }
 
         public override void Clear()

@@ -644,8 +644,7 @@ namespace Meldanix.Core
         PageData pageData = new PageData(stream, ExtensionString.txt);
         pageData.GeneralProperties.URL = url;
         pageData.GeneralProperties.IsViewable = isViewable;
-        PageHandlerResults toReturn = new PageHandlerResults(pageData);
-        return toReturn;
+        return new PageHandlerResults(pageData);
       }
 
       public override void GetDocumentProperties(DocumentProperties properties, DocumentProperties.QueryParameters queryParameters)

@@ -82,8 +82,7 @@ namespace Meldanix.Core
     {
       // Uses the session's document type list, which goes through session security; Find returns
       // null for an unknown ID, which makes GetAllowedFileTypesList throw.
-      Meldanix.Core.DocumentType dt = Meldanix.Core.DocumentType.GetDocumentTypes(_session).Find(documentTypeId);
-      return dt;
+      return Meldanix.Core.DocumentType.GetDocumentTypes(_session).Find(documentTypeId);
     }
 
     /// <summary>

@@ -3305,8 +3305,7 @@ namespace Meldanix.Core
             if( userHasFileTypes && docTypeHasFileTypes )
             {
                 //intersect the file types with those available for the document type
-                List<FileTypes> fileTypes = AllowedFileTypes.Intersect( userFileTypes ).ToList();
-                return fileTypes;
+                return AllowedFileTypes.Intersect( userFileTypes ).ToList();
             }
             else if( docTypeHasFileTypes )
             {

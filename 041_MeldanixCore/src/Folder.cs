@@ -2551,8 +2551,7 @@ namespace Meldanix.Core
 			LockableItem lockable = new LockableItem(session, folder);
 
 			LockManager lockManager = new LockManager(new LockContext(session));
-		    bool status = lockManager.TryForceUnlock(lockable, id);
-            return status;
+		    return lockManager.TryForceUnlock(lockable, id);
 		}
 		#endregion
 

@@ -177,8 +177,7 @@ namespace Meldanix.Core
 			// Reads from the current position of ReportStream, so the result depends on where
 			// storeReport or Close leaves that stream.
 			StreamReader stm = new StreamReader(this.ReportStream);
-			string rpt = stm.ReadToEnd();
-			return rpt;
+			return stm.ReadToEnd();
 		}
 
 		/// <summary>

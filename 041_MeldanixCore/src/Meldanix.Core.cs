@@ -216,8 +216,7 @@ UserGroupInfoList gil = CachedUserGroupInfoProvider.GetCachedUserInfoGroups(sess
 // gi is used without a null check, so an unknown groupId fails at the next call.
 UserGroupInfo gi = gil.Find(groupId);
 SystemProperties props = SystemProperties.GetSystemProperties(session.DataSourceName);
-UserInfoList ul = gi.GetMemberUserInfo(props.InstitutionLevel, session.User.Settings.InstitutionalSuperUser);
-return ul;
+return gi.GetMemberUserInfo(props.InstitutionLevel, session.User.Settings.InstitutionalSuperUser);
 }
 ///<summary>
 /// Gets a UserInfoList of all users in the given session user's institution that are members of the given valid groupId.
@@ -232,8 +231,7 @@ public static UserInfoList GetUserInfoForUserGroupAndInstitution(Session session
 UserGroupInfoList gil = CachedUserGroupInfoProvider.GetCachedUserInfoGroups(session.DataSourceName).AllUserGroups;
 UserGroupInfo gi = gil.Find(groupId);
 SystemProperties props = SystemProperties.GetSystemProperties(session.DataSourceName);
-UserInfoList ul = gi.GetMemberUserInfo(props.InstitutionLevel, session.User.Settings.InstitutionalSuperUser, session.User.InstitutionID);
-return ul;
+return gi.GetMemberUserInfo(props.InstitutionLevel, session.User.Settings.InstitutionalSuperUser, session.User.InstitutionID);
 }
 public static CachedUserInfoProvider GetCachedUserInfo(string dataSourceName)
 {

@@ -59,8 +59,7 @@ namespace Meldanix.Core
         )
         {
             Meldanix.Core.Data.IPrintQueueDataAccess provider = Meldanix.Core.Data.PrintQueueDataAccessRegistry.Instance.GetService().Create(dataSourceName);
-            PrintQueueList list = provider.GetPrintQueues();
-            return list;
+            return provider.GetPrintQueues();
         }
 
         /// <summary>

@@ -169,8 +169,7 @@ namespace Meldanix.Core
         public static UserInfo FromID(Session session, long id)
         {
             var dataAccess = new UserDataAccess( session );
-            var info = dataAccess.GetUserInfo( id );
-            return info;
+            return dataAccess.GetUserInfo( id );
         }
 
         /// <summary> Load the UserInfo object from the DB given a name. The name is case-insensitive</summary>
@@ -182,8 +181,7 @@ namespace Meldanix.Core
             var dataAccess = new UserDataAccess( session );
             // The lookup is limited to the caller's own user type, so a matching name of another
             // type returns null.
-            var info = dataAccess.GetUserInfo( name, session.User.UserType );
-            return info;
+            return dataAccess.GetUserInfo( name, session.User.UserType );
         }
 
         public UserGroupInfoList GetUserGroupInfos(Session session)

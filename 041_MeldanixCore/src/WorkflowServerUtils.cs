@@ -396,8 +396,7 @@ namespace Meldanix.Core
             // Parameters are written inline so the returned text can be read or run as a whole
             // statement, not as a parameterized command.
             sql.SuppressParameterization = true;
-            string sqlStr = sql.GetDebugString(Meldanix.Data.Database.OnBaseDatabase.GetOnBaseDatabaseProperties(docQuery.Session.DataSourceName));
-            return sqlStr;
+            return sql.GetDebugString(Meldanix.Data.Database.OnBaseDatabase.GetOnBaseDatabaseProperties(docQuery.Session.DataSourceName));
         }
         /// <summary>
         /// Updates the value of the specified configuration property for the given task action.

@@ -27,8 +27,7 @@ namespace Meldanix.Core
         /// <returns>a read-only list of the allowed file types</returns>
         public static UserGroupFileTypeList GetCachedList(String dataSourceName)
         {
-            var list = CoreUtility.GetDatasourceCollection<UserGroupFileTypeList>(dataSourceName, _loader, CacheKey.AllowedFileTypesUserGroup);
-            return list;
+            return CoreUtility.GetDatasourceCollection<UserGroupFileTypeList>(dataSourceName, _loader, CacheKey.AllowedFileTypesUserGroup);
         }
 
         /// <summary>

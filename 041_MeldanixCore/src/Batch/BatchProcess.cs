@@ -204,8 +204,7 @@ namespace Meldanix.Core.Batch
             LockableItem lockableItem = new LockableItem(Session, this);
             LockManager lockManager = new LockManager(Session);
             LockableItem currentLock;
-            bool isLocked = lockManager.IsLocked(lockableItem, out currentLock);
-            return isLocked;
+            return lockManager.IsLocked(lockableItem, out currentLock);
         }
 
         public void Lock(LockType lockType, bool reacquireLock)

@@ -2762,14 +2762,12 @@ namespace Meldanix.Core.Batch
 
         public static long GetIdOfBatchBeingPurged(IAsyncResult result)
         {
-            var batchId = ((PurgeBatchesProgress)result.AsyncState).BatchId;
-            return batchId;
+            return ((PurgeBatchesProgress)result.AsyncState).BatchId;
         }
 
         public static long GetPurgeProgress(IAsyncResult result)
         {
-            var purgeProgress = ((PurgeBatchesProgress)result.AsyncState).NumBatchesPurged;
-            return purgeProgress;
+            return ((PurgeBatchesProgress)result.AsyncState).NumBatchesPurged;
         }
 
         /// <summary>

@@ -79,8 +79,7 @@ namespace Meldanix.Core.DICOM
             ushort tokenProduct = Convert.ToUInt16(productNum, System.Globalization.CultureInfo.InvariantCulture);
             string token = Security.CoreAccessTokenManager.CreateToken(this.Session, productNum, Common.Core.CoreAccessTokenType.SingleReference);
             string userToken = String.Join(":", new object[] { userNum, tokenProduct, token });
-            string encodedToken = System.Convert.ToBase64String(Encoding.UTF8.GetBytes(userToken));
-            return encodedToken;
+            return System.Convert.ToBase64String(Encoding.UTF8.GetBytes(userToken));
         }
     }
 }

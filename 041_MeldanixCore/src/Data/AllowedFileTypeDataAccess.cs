@@ -120,8 +120,7 @@ namespace Meldanix.Core.Data
             order.Add( itemtypexfiletype.Columns.ITEMTYPENUM, OrderType.Ascending );
 
             // The null filter selects every allowed file type row.
-            var list = this.NewDataOperation().SelectList<AllowedFileTypeList>( null, order );
-            return list;
+            return this.NewDataOperation().SelectList<AllowedFileTypeList>( null, order );
         }
     }
 }

@@ -142,8 +142,7 @@ namespace Meldanix.Core.Data
         public bool InsertDocumentTypeProbability(ICTrainedTag trainingData)
         {
             DataOperation operationInstance = NewDataOperation();
-            bool retVal = operationInstance.Insert(trainingData);
-            return retVal;
+            return operationInstance.Insert(trainingData);
         }
 
         /// <summary>
@@ -153,8 +152,7 @@ namespace Meldanix.Core.Data
         public EOBMappedDataTypeList GetAllEOBMappedDataTypes()
         {
             DataOperation operationInstance = NewDataOperation();
-            var retVal = operationInstance.SelectList<EOBMappedDataTypeList>();
-            return retVal;
+            return operationInstance.SelectList<EOBMappedDataTypeList>();
         }
 
         /// <summary>
@@ -193,8 +191,7 @@ namespace Meldanix.Core.Data
             // inserts.
             eobMappedDataType.Guid = Guid.NewGuid().ToString("B").ToUpper();
             DataOperation operationInstance = NewDataOperation();
-            var retVal = operationInstance.Insert(eobMappedDataType);
-            return retVal;
+            return operationInstance.Insert(eobMappedDataType);
         }
 
         /// <summary>
@@ -214,8 +211,7 @@ namespace Meldanix.Core.Data
             eobMappedDataType.CaptureDataTypeID = captureDataTypeId;
             eobMappedDataType.Guid = Guid.NewGuid().ToString("B").ToUpper();
             DataOperation operationInstance = NewDataOperation();
-            var retVal = operationInstance.Insert(eobMappedDataType);
-            return retVal;
+            return operationInstance.Insert(eobMappedDataType);
         }
 
         /// <summary>
@@ -273,8 +269,7 @@ namespace Meldanix.Core.Data
             // whole table while still giving the delete a where clause.
             whereClause.Add(rcmcaptureclasstags.Columns.DOCCAPTURETYPENUM, -1L, Operator.NotEqualTo);
             DataOperation operationInstance = NewDataOperation();
-            var retVal = operationInstance.Delete<EOBDocumentClassificationPermutation>(whereClause);
-            return retVal;
+            return operationInstance.Delete<EOBDocumentClassificationPermutation>(whereClause);
         }
 
         /// <summary>
@@ -288,8 +283,7 @@ namespace Meldanix.Core.Data
             // field permutation row.
             whereClause.Add(rcmcapturefieldtags.Columns.KWCAPTURETYPENUM, -1L, Operator.NotEqualTo);
             DataOperation operationInstance = NewDataOperation();
-            var retVal = operationInstance.Delete<EOBFieldPermutation>(whereClause);
-            return retVal;
+            return operationInstance.Delete<EOBFieldPermutation>(whereClause);
         }
 
         /// <summary>

@@ -101,8 +101,7 @@ namespace Meldanix.Core.Data
 		/// <returns>ICTagPermutationList.</returns>
 		public ICTagPermutationList GetKeywordTagPermutations()
 		{
-			ICTagPermutationList list = _getAllAPKeywordTags.ExecuteListAs<ICTagPermutationList>(NewDataOperation());
-			return list;
+			return _getAllAPKeywordTags.ExecuteListAs<ICTagPermutationList>(NewDataOperation());
 		}
 
 		/// <summary>	
@@ -383,20 +382,17 @@ namespace Meldanix.Core.Data
 
 		public bool SaveScheduleTemplateData(scheduletemplate template)
 		{
-			bool isSaved = NewDataOperation().Insert(template);
-			return isSaved;
+			return NewDataOperation().Insert(template);
 		}
 
 		public bool SaveVendorProcessData(ACScheduleProcessData processData)
 		{
-			bool isSaved = NewDataOperation().Insert(processData);
-			return isSaved;
+			return NewDataOperation().Insert(processData);
 		}
 
 		public bool SaveScheduleDayData(scheduledday dayData)
 		{
-			bool isSaved = NewDataOperation().Insert(dayData);
-			return isSaved;
+			return NewDataOperation().Insert(dayData);
 		}
 		/// <summary>
 		/// Updates the time flag in the process table.

@@ -45,8 +45,7 @@ namespace Meldanix.Core.Data
         [Obsolete("Do not use. GetNoteResults replaces this functionality. Sam T. 5-15-08")]
         internal NoteList GetNotesForDocument(Document document)
         {
-            NoteList list = _getNotesForDocumentQuery.ExecuteListAs<NoteList>(NewDataOperation(), document.ID);
-            return list;
+            return _getNotesForDocumentQuery.ExecuteListAs<NoteList>(NewDataOperation(), document.ID);
         }
 
         private static IQuery _getDocDeficiencyByNoteIDQuery =
@@ -60,14 +59,12 @@ namespace Meldanix.Core.Data
 
         internal docdeficiency getDocDeficiencyForNote(Note note)
         {
-            var result = _getDocDeficiency.Execute<docdeficiency>(NewDataOperation(), note.ID);
-            return result;
+            return _getDocDeficiency.Execute<docdeficiency>(NewDataOperation(), note.ID);
         }
 
         internal stageddocdeficiency getStagedDocDeficiencyForNote(Note note)
         {
-            var result = _getStagedDocDeficiency.Execute<stageddocdeficiency>(NewDataOperation(), note.ID);
-            return result;
+            return _getStagedDocDeficiency.Execute<stageddocdeficiency>(NewDataOperation(), note.ID);
         }
 
         internal NoteResults GetNoteResults(List<long> documentIDs, bool secure)

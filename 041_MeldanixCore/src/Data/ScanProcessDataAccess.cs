@@ -383,8 +383,7 @@ namespace Meldanix.Core.Data
         public IEnumerable<long> GetOrderedStatusIDList()
         {
             // Ordered because GetScanProcess sorts by default position.
-            var processInfo = GetScanProcess().Select(r => r.StatusID);
-            return processInfo;
+            return GetScanProcess().Select(r => r.StatusID);
         }
 
         #region Static Queries

@@ -364,8 +364,7 @@ namespace Meldanix.Core.Data
 		{
 			string[] macAddresses = loadMACAddresses(clientMacAddress);
 			WhereClause whereClause = new WhereClause();
-			string[] array2 = macAddresses;
-			foreach (string value in array2)
+			foreach (string value in macAddresses)
 			{
 				whereClause.Add((string)(DatabaseColumn)registeredusers.Columns.MACADDRESS, value, Connector.OR);
 			}

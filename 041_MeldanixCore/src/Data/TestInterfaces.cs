@@ -514,8 +514,7 @@ namespace Meldanix.Core.Data
 		internal DataObjectList<FenteLor.usermaxnumkeys> GetUserMaxNumKeys()
 		{
 			DataOperation op = NewDataOperation();
-			var userMaxNumKeys = op.SelectList<DataObjectList<FenteLor.usermaxnumkeys>>();
-			return userMaxNumKeys;
+			return op.SelectList<DataObjectList<FenteLor.usermaxnumkeys>>();
 		}
 
 		internal DataObjectList<FenteLor.procparsefields> GetProcessParseFields()
@@ -524,8 +523,7 @@ namespace Meldanix.Core.Data
 			whereParsingMethodSystemKeyword.Add(procparsefields.Columns.PARSINGMETHOD, (int)ParseType.SystemKeyword);
 
 			DataOperation op = NewDataOperation();
-			var procPareseFields = op.SelectList<DataObjectList<FenteLor.procparsefields>>(whereParsingMethodSystemKeyword);
-			return procPareseFields;
+			return op.SelectList<DataObjectList<FenteLor.procparsefields>>(whereParsingMethodSystemKeyword);
 		}
 
 		public long? GetNextAutoIncrementingValue(IKeywordType keywordType)

@@ -512,8 +512,7 @@ namespace Meldanix.Core.Data
         {
             foreach (var res in _getSystemTaskListxTasksQuery.ExecuteList(NewDataOperation()))
             {
-                var tl = res.GetDataObject<tasklistxtask>();
-                yield return tl;
+                yield return res.GetDataObject<tasklistxtask>();
             }
         }
 

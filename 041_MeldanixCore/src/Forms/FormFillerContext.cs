@@ -321,8 +321,7 @@ namespace Meldanix.Core.Forms
             get
             {
                 // When the user has no institution, 0 is passed as the institution ID.
-                var revision = ElectronicForm.GetElectronicFormRevision(CoreSession, Rendition.Document, InstitutionID ?? 0);
-                return revision; 
+                return ElectronicForm.GetElectronicFormRevision(CoreSession, Rendition.Document, InstitutionID ?? 0);
             }
         }
 

@@ -623,8 +623,7 @@ namespace Meldanix.Core.Scanning
                 }
                 else if (keywordRecord.GetProperty("Value") != null && !string.IsNullOrEmpty(keywordRecord.GetProperty("Value").ToString()) && keywordRecord.ContainsProperty("ID"))
                 {
-                    long num = Convert.ToInt64(keywordRecord.GetProperty("ID").ToString());
-                    yield return num;
+                    yield return Convert.ToInt64(keywordRecord.GetProperty("ID").ToString());
                 }
             }
         }

@@ -1287,8 +1287,7 @@ namespace Meldanix.Core.Batch.Routing
             {
                 if (!type.IsAbstract && baseType.IsAssignableFrom(type))
                 {
-                    var instance = (IProcessStep)Activator.CreateInstance(type);
-                    yield return instance;
+                    yield return (IProcessStep)Activator.CreateInstance(type);
                 }
             }
         }
@@ -1403,8 +1402,7 @@ namespace Meldanix.Core.Batch.Routing
                 ordinalPosition++;
             }
 
-            var newID = scanProcessAccess.SaveCustomScanProcess(scanQueueProcess);
-            return newID;
+            return scanProcessAccess.SaveCustomScanProcess(scanQueueProcess);
 
         }
 
@@ -1429,8 +1427,7 @@ namespace Meldanix.Core.Batch.Routing
         public static Tuple<Dictionary<long, long>, Dictionary<long, long>> GetStatusCounts(Session session, ScanQueueList queueList)
         {
             BatchDataAccess dataAccess = new BatchDataAccess(session);
-            var dict = dataAccess.GetBatchCountByStatusAndScanQueueList(queueList.Select(q => q.ID));
-            return dict;
+            return dataAccess.GetBatchCountByStatusAndScanQueueList(queueList.Select(q => q.ID));
         }
 
         /// <summary>
@@ -1571,8 +1568,7 @@ namespace Meldanix.Core.Batch.Routing
         public List<long> GetScanQueueIDsForImportStepsByUser()
         {
             var statusStepDA = StatusStepDataAccessRegistry.Instance.GetService().Create(this._session);
-            var scanQueueIDs = statusStepDA.GetScanQueueIDsContainingImportStepsByUser();
-            return scanQueueIDs;
+            return statusStepDA.GetScanQueueIDsContainingImportStepsByUser();
         }
         #endregion
 

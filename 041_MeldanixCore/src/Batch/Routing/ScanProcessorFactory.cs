@@ -198,8 +198,7 @@ namespace Meldanix.Core.Batch.Routing
 
         private static ScanProcessorBase configureExportForBrainwareProcessor(CustomBatchProcessingConfig processConfig)
         {
-            var exportToBrainwareProcessor = new Meldanix.Core.Routing.Processors.ExportForBrainware.ExportForBrainwareProcessor(processConfig);
-            return exportToBrainwareProcessor;
+            return new Meldanix.Core.Routing.Processors.ExportForBrainware.ExportForBrainwareProcessor(processConfig);
         }
 
         private static ScanProcessorBase configureExportToSingularityAutoImport(CustomBatchProcessingConfig processConfig)

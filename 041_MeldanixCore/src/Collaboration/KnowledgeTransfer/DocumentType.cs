@@ -64,8 +64,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
             if (approvalGroupNum > 0)
             {
                 DataAccess da = new DataAccess(session);
-                ApprovalGroup approvalGroup = da.GetApprovalGroupByID(approvalGroupNum);
-                return approvalGroup;
+                return da.GetApprovalGroupByID(approvalGroupNum);
             }
             return null;
         }
@@ -76,8 +75,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
             if (approvalGroupNum > 0)
             {
                 DataAccess da = new DataAccess(session);
-                ApprovalGroup approvalGroup = da.GetApprovalGroupByID(approvalGroupNum);
-                return approvalGroup;
+                return da.GetApprovalGroupByID(approvalGroupNum);
             }
             return null;
         }

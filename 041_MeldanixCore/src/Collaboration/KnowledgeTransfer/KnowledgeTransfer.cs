@@ -109,8 +109,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		public DocumentList GetOBDocuments(long obDocID, long revisionID)
 		{
 			DataAccess dao = new DataAccess(_session);
-			DocumentList docs = dao.GetDocumentsByOBinfo(obDocID, revisionID);
-			return docs;
+			return dao.GetDocumentsByOBinfo(obDocID, revisionID);
 		}
 
 		/// <summary>

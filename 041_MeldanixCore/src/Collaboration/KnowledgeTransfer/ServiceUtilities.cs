@@ -50,8 +50,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
         public static ApprovalGroup GetApprovalGroupByName(Session session, ReadingGroup readingGroup, string approvalGroupName)
         {
             // Returns whatever Find gives for the name, so the caller must be ready for no match.
-            ApprovalGroup group = readingGroup.GetApprovalGroups(session).Find(approvalGroupName);
-            return group;
+            return readingGroup.GetApprovalGroups(session).Find(approvalGroupName);
         }
 
         /// <summary>

@@ -105,8 +105,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
         public DocumentList GetUserAdminDocumentList(long readingGroupID)
         {
             DataAccess da = new DataAccess(Session);
-            DocumentList documentList = da.GetUserAdminDocumentList(this.UserID, readingGroupID);
-            return documentList;
+            return da.GetUserAdminDocumentList(this.UserID, readingGroupID);
         }
 
         /// <summary>

@@ -85,8 +85,7 @@ namespace Meldanix.Core.Forms.Data
             var query = GetTranslationTableByFormIDAndRevisionQuery.ExecuteList(NewDataOperation(), formNum, revNum);
             // Rows are grouped so that each string appears once with all of its per-locale
             // references.
-            var returnList = GroupTranslationData(query);
-            return returnList;
+            return GroupTranslationData(query);
         }
 
         #endregion

@@ -37,8 +37,7 @@ namespace Meldanix.Core.GIS.Data
         public ProxyPermissions ConvertCommon(Session session)
         {
 
-            var retObj = new ProxyPermissions();
-            return retObj;
+            return new ProxyPermissions();
         }
 
         #endregion // IConvertGISCommon<Permissions> Members

@@ -587,8 +587,7 @@ namespace Meldanix.Core.GIS.Data
             /// </summary>
             public Meldanix.GIS.Common.Models.Configuration.GeolocationConfig ConvertCommon(Session session)
             {
-                var retObj = new Meldanix.GIS.Common.Models.Configuration.GeolocationConfig();
-                return retObj;
+                return new Meldanix.GIS.Common.Models.Configuration.GeolocationConfig();
             }
 
             #endregion // IConvertGISCommon<GeolocationConfiguration> Members

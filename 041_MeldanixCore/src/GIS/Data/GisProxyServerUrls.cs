@@ -68,8 +68,7 @@ namespace Meldanix.Core.GIS.Data
         public ProxyServerInfo ConvertCommon(Session session)
         {
 
-            var retObj = new ProxyServerInfo();
-            return retObj;
+            return new ProxyServerInfo();
         }
         #endregion // IConvertGISCommon<ProxyServerInfo> Members
 

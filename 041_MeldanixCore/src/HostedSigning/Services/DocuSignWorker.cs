@@ -337,8 +337,7 @@ namespace Meldanix.Core.HostedSigning.Services
             args.ReturnURL = "https://www.google.com";
             // Unlike the other calls, this client is not disposed and errors are not caught, so
             // exceptions reach the caller.
-            var historyResult = _cli.RequestEnvelopeHistoryToken(args);
-            return historyResult;
+            return _cli.RequestEnvelopeHistoryToken(args);
         }
 
         /// <summary>

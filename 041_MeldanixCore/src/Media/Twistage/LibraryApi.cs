@@ -24,8 +24,7 @@ namespace Meldanix.Core.Media.Twistage
 			var signature = AuthorizeForUpdate();
 			// Creates a library under the company given to the constructor, with the args added to
 			// the signed query string. The body is empty because Post sends null data.
-			var result = HttpClient.Post(BaseURL + "/companies/" + CompanyID + "/libraries?signature=" + signature + MakeUrlQueryFromArgs(args));
-			return result;
+			return HttpClient.Post(BaseURL + "/companies/" + CompanyID + "/libraries?signature=" + signature + MakeUrlQueryFromArgs(args));
 		}
 		
 		
@@ -37,8 +36,7 @@ namespace Meldanix.Core.Media.Twistage
 			MediaAPIValidation.ValidateStringInput(libraryid, "libraryid");
 			var signature = AuthorizeForUpdate();
 			// The library id is placed in the path unencoded, so it must already be URL-safe.
-			var result = HttpClient.Put(BaseURL + "/companies/" + CompanyID + "/libraries/" + libraryid + "?signature=" + signature + MakeUrlQueryFromArgs(args));
-			return result;
+			return HttpClient.Put(BaseURL + "/companies/" + CompanyID + "/libraries/" + libraryid + "?signature=" + signature + MakeUrlQueryFromArgs(args));
 		}
 
 		/// <summary>
@@ -56,8 +54,7 @@ namespace Meldanix.Core.Media.Twistage
 		public string deleteLibrary(string libraryid) {			
 			MediaAPIValidation.ValidateStringInput(libraryid, "libraryid");
 			var signature = AuthorizeForUpdate();
-			var result = HttpClient.Delete(BaseURL + "/companies/" + CompanyID + "/libraries/" + libraryid + "?signature=" + signature);
-			return result;
+			return HttpClient.Delete(BaseURL + "/companies/" + CompanyID + "/libraries/" + libraryid + "?signature=" + signature);
 		}
 
 		/// <summary>Deletes a library that is refrenced by this LibraryApi instance.</summary>
@@ -71,8 +68,7 @@ namespace Meldanix.Core.Media.Twistage
 		/// <returns>An XmlDocument containing results.</returns>
 		public string getLibraries() {
 			// Listing needs only a view signature, while changes need an update signature.
-			var result = HttpClient.Get(BaseURL + "/companies/" + CompanyID + "/libraries.xml?signature=" + AuthorizeForView());
-			return result;
+			return HttpClient.Get(BaseURL + "/companies/" + CompanyID + "/libraries.xml?signature=" + AuthorizeForView());
 		}
 	}
 }

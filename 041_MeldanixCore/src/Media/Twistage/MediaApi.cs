@@ -499,8 +499,7 @@ namespace Meldanix.Core.Media.Twistage
                 requestURL = requestURL + "?signature=" + authKey;
             }
 
-            var isDownloadSuccess = HttpClient.DownloadFile(requestURL, destFolder);
-            return isDownloadSuccess;
+            return HttpClient.DownloadFile(requestURL, destFolder);
         }
 
         protected Stream DownloadMediaAsStream(String mediaType, String mediaid, String assetid, 
@@ -669,8 +668,7 @@ namespace Meldanix.Core.Media.Twistage
             String authKey = AuthorizeForView();
             String requestURL = BaseURL + "/" + mediaType + "s/" + mediaid + "/" + "statistics" + "." + format + "?signature=" + authKey + MakeUrlQueryFromArgs(args);
 
-            var response = HttpClient.Get(requestURL);
-            return response;
+            return HttpClient.Get(requestURL);
         }
 
         /// <summary>
@@ -698,8 +696,7 @@ namespace Meldanix.Core.Media.Twistage
 
             requestURL = requestURL + "?signature=" + authKey + MakeUrlQueryFromArgs(args);
 
-            var response = HttpClient.Get(requestURL);
-            return response;
+            return HttpClient.Get(requestURL);
         }
 
         /// <summary>
@@ -728,8 +725,7 @@ namespace Meldanix.Core.Media.Twistage
 
             requestURL = requestURL + "?signature=" + authKey + MakeUrlQueryFromArgs(args);
 
-            var response = HttpClient.Get(requestURL);
-            return response;
+            return HttpClient.Get(requestURL);
         }
 
         protected string GetStorageStats(string mediaType, string libraryId, Hashtable args, string format)
@@ -758,8 +754,7 @@ namespace Meldanix.Core.Media.Twistage
 
             requestURL = requestURL + "?signature=" + authKey + MakeUrlQueryFromArgs(args);
 
-            var response = HttpClient.Get(requestURL);
-            return response;
+            return HttpClient.Get(requestURL);
         }
 
         /// <summary>

@@ -46,8 +46,7 @@ namespace Meldanix.Core.Media.Twistage
             ReplaceValue(args, "playlist[title]", title);
             args.Add("playlist[media_type]", mediaType);
 
-            var response = HttpClient.Post(BaseURL + "/companies/" + CompanyID + "/playlists?signature=" + auth + MakeUrlQueryFromArgs(args));
-            return response;
+            return HttpClient.Post(BaseURL + "/companies/" + CompanyID + "/playlists?signature=" + auth + MakeUrlQueryFromArgs(args));
         }
 
         public void deletePlaylist

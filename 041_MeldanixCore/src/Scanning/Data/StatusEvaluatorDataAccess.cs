@@ -36,8 +36,7 @@ namespace Meldanix.Core.Scanning.Data
 
     public IList<Evaluator> GetEvaluatorsByScanProcessID(long scanProcessID)
     {
-      var result = _getEvaluatorsByScanProcessID.ExecuteListAs<DataObjectList<Evaluator>>(this.NewDataOperation(), scanProcessID);
-      return result;
+      return _getEvaluatorsByScanProcessID.ExecuteListAs<DataObjectList<Evaluator>>(this.NewDataOperation(), scanProcessID);
     }
 
     /// <summary>
@@ -45,8 +44,7 @@ namespace Meldanix.Core.Scanning.Data
     /// </summary>
     public EvaluatorList GetEvaluatorsBySourceStepInOrder(long sourceStepID)
     {
-      var result = _getEvaluatorBySourceStepIDInOrder.ExecuteListAs<EvaluatorList>(this.NewDataOperation(), sourceStepID);
-      return result;
+      return _getEvaluatorBySourceStepIDInOrder.ExecuteListAs<EvaluatorList>(this.NewDataOperation(), sourceStepID);
     }
 
     /// <summary>
@@ -54,14 +52,12 @@ namespace Meldanix.Core.Scanning.Data
     /// </summary>
     public EvaluatorList GetEvaluatorsByTargetStep(long targetStepID)
     {
-      var result = _getEvaluatorByTargetStepIDInOrder.ExecuteListAs<EvaluatorList>(this.NewDataOperation(), targetStepID);
-      return result;
+      return _getEvaluatorByTargetStepIDInOrder.ExecuteListAs<EvaluatorList>(this.NewDataOperation(), targetStepID);
     }
 
     public Evaluator GetEvaluatorByID(long id)
     {
-      var result = _getEvaluatorByID.ExecuteAs<Evaluator>(this.NewDataOperation(), id);
-      return result;
+      return _getEvaluatorByID.ExecuteAs<Evaluator>(this.NewDataOperation(), id);
     }
 
     /// <summary>

@@ -455,14 +455,12 @@ namespace Meldanix.Core.SignatureIntegrations.Services
                     break;
             }
             // host is null until GetIDPToken has run, and new Uri then throws.
-            var url = URLBuilder.BuildUrl(IDPTokenService.host, Constants.BaseRoute, endPointUrl);
-            return url;
+            return URLBuilder.BuildUrl(IDPTokenService.host, Constants.BaseRoute, endPointUrl);
         }
 
         private static string assembleBearerToken(Session session)
         {
-            var bearerToken = Constants.Bearer + " " + IDPTokenService.GetIDPToken(session);
-            return bearerToken;
+            return Constants.Bearer + " " + IDPTokenService.GetIDPToken(session);
         }
     }
 }

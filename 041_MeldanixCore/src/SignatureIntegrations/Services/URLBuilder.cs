@@ -31,8 +31,7 @@ namespace Meldanix.Core.SignatureIntegrations.Services
             if (!string.IsNullOrWhiteSpace(thirdPart)) { urlParts.Add(thirdPart); }
             if (!string.IsNullOrWhiteSpace(fourthPart)) { urlParts.Add(fourthPart); }
             if (!string.IsNullOrWhiteSpace(fifthPart)) { urlParts.Add(fifthPart); }
-            var url = uri.ToString().AppendToURL(urlParts.ToArray());
-            return url;
+            return uri.ToString().AppendToURL(urlParts.ToArray());
         }
     }
 }
