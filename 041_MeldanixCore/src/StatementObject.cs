@@ -831,7 +831,7 @@ namespace Meldanix.Core
                 // Every formula of every listed condition is measured, without evaluating the
                 // conditions, so formulas that later evaluate false still count toward the box.
                 case DynamicDocumentConstants.STMTOBJ_LITERAL:
-                    System.Drawing.Rectangle item1 = new System.Drawing.Rectangle(0, 0, 0, 0);
+                    System.Drawing.Rectangle literalBounds = new System.Drawing.Rectangle(0, 0, 0, 0);
                     POINT nPoints = new POINT(LocationX, LocationY);
                     if (TemporaryEvaluatedConditionsList != null)
                     {
@@ -904,8 +904,8 @@ namespace Meldanix.Core
                                     }
 
                                     System.Drawing.Rectangle lineRect = DynamicDocumentExtensionMethods.NormalizeRect(new System.Drawing.Rectangle(nPoints.X, nPoints.Y, sizeRect2.Width, -sizeRect2.Height));
-                                    item1 = item1.IsEmpty ? lineRect : System.Drawing.Rectangle.Union(item1, lineRect);
-                                    item1 = DynamicDocumentExtensionMethods.NormalizeRect(item1);
+                                    literalBounds = literalBounds.IsEmpty ? lineRect : System.Drawing.Rectangle.Union(literalBounds, lineRect);
+                                    literalBounds = DynamicDocumentExtensionMethods.NormalizeRect(literalBounds);
                                     nPoints.Y -= sizeRect2.Height;
                                 }
 
@@ -915,8 +915,8 @@ namespace Meldanix.Core
                         }
                     }
 
-                    item1 = DynamicDocumentExtensionMethods.NormalizeRect(item1);
-                    RectPerfect = new Rect(item1.Left, item1.Top, item1.Width, item1.Height);
+                    literalBounds = DynamicDocumentExtensionMethods.NormalizeRect(literalBounds);
+                    RectPerfect = new Rect(literalBounds.Left, literalBounds.Top, literalBounds.Width, literalBounds.Height);
                     // When the measured text ends short of Location2X the box widens to it.
                     // Otherwise Location2X itself is overwritten with the measured right edge, so
                     // this call changes the object and not only RectPerfect.
