@@ -273,7 +273,7 @@ namespace Meldanix.Core.Scanning.Data
     public long SaveStatusQueue(BatchDocumentStep step)
     {
       WhereClause whereClause = new WhereClause();
-      whereClause.Add((DatabaseColumn) statusstep.Columns.STATUSSTEPNUM, (object) step.ID);
+      whereClause.Add((DatabaseColumn) statusstep.Columns.STATUSSTEPNUM, step.ID);
       if (this.NewDataOperation().SelectCount<statusstep>(whereClause) > 0L)
       {
         this.SaveSettings(step);
@@ -300,8 +300,8 @@ namespace Meldanix.Core.Scanning.Data
       foreach (long userGroup in ScanQueueDataAccessRegistry.Instance.GetService().Create(this.DataSourceName).GetUserGroupsWithScanQueueAccess(sqID))
       {
         WhereClause whereClause = new WhereClause();
-        whereClause.Add((DatabaseColumn) usergstatusstep.Columns.STATUSSTEPNUM, (object) statusQueueID);
-        whereClause.Add((DatabaseColumn) usergstatusstep.Columns.USERGROUPNUM, (object) userGroup);
+        whereClause.Add((DatabaseColumn) usergstatusstep.Columns.STATUSSTEPNUM, statusQueueID);
+        whereClause.Add((DatabaseColumn) usergstatusstep.Columns.USERGROUPNUM, userGroup);
         usergstatusstep objectToInsert = new usergstatusstep();
         objectToInsert.statusstepnum = statusQueueID;
         objectToInsert.usergroupnum = userGroup;
@@ -352,8 +352,8 @@ namespace Meldanix.Core.Scanning.Data
       long yPosition)
     {
       WhereClause whereClause = new WhereClause();
-      whereClause.Add((DatabaseColumn) scanprocessxss.Columns.STATUSSTEPNUM, (object) statusStepID);
-      whereClause.Add((DatabaseColumn) scanprocessxss.Columns.SCANPROCESSXSQNUM, (object) scanProcessID);
+      whereClause.Add((DatabaseColumn) scanprocessxss.Columns.STATUSSTEPNUM, statusStepID);
+      whereClause.Add((DatabaseColumn) scanprocessxss.Columns.SCANPROCESSXSQNUM, scanProcessID);
       if (this.NewDataOperation().SelectCount<scanprocessxss>(whereClause) != 0L)
         return;
       scanprocessxss objectToInsert = new scanprocessxss();
@@ -379,13 +379,13 @@ namespace Meldanix.Core.Scanning.Data
         statusstep orphanedStep = aggregateDataObject.GetDataObject<statusstep>();
         TraceLogWriter.Write("Deleting Status Step Orphan: {0} {1}", (object) orphanedStep.statusstepnum, (object) orphanedStep.statusname);
         WhereClause whereClause = new WhereClause();
-        whereClause.Add((DatabaseColumn) statusevaluator.Columns.SOURCENODENUM, (object) orphanedStep.statusstepnum);
+        whereClause.Add((DatabaseColumn) statusevaluator.Columns.SOURCENODENUM, orphanedStep.statusstepnum);
         newDataOperation.Delete<statusevaluator>(whereClause);
         whereClause = new WhereClause();
-        whereClause.Add((DatabaseColumn) statusevaluator.Columns.TARGETNODENUM, (object) orphanedStep.statusstepnum);
+        whereClause.Add((DatabaseColumn) statusevaluator.Columns.TARGETNODENUM, orphanedStep.statusstepnum);
         newDataOperation.Delete<statusevaluator>(whereClause);
         whereClause = new WhereClause();
-        whereClause.Add((DatabaseColumn) statusstep.Columns.STATUSSTEPNUM, (object) orphanedStep.statusstepnum);
+        whereClause.Add((DatabaseColumn) statusstep.Columns.STATUSSTEPNUM, orphanedStep.statusstepnum);
         newDataOperation.Delete<statusstep>(whereClause);
       }
     }
