@@ -1,172 +1,88 @@
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
+using Meldanix.Configuration.Repository.ConfigReport;
+using Meldanix.Configuration.Repository.Items;
 using Meldanix.Localization;
-using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
-
-using System;
 using System.Collections.Generic;
-using System.Text;
 using System.Threading.Tasks;
 
-namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.CallSoapService
+namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.CallSoapService;
+
+
+/// <summary>
+/// Builds the configuration report rows for the SOAP call action. A row is added only when its
+/// setting is present, so a partly configured action gives a shorter report.
+/// </summary>
+internal class ConfigurationReportService : ConfigurationReportServiceBase
 {
-	/// <summary>
-	/// Builds the readable settings list for the SOAP call action.
-	/// </summary>
-	internal class ConfigurationReportService
-		: ConfigurationReportServiceBase
-	{
-		public ConfigurationReportService(
-			ConfigurationModule module,
-			ITaskTypeService taskTypeService)
-			: base(module, taskTypeService)
-		{
-		}
+    public ConfigurationReportService(ConfigurationModule module, ITaskTypeService taskTypeService)
+		: base(module, taskTypeService) { }
 
-		public override async Task<IEnumerable<ConfigReportSetting>> GetSettingItemsAsync(
-			ConfigurationArgs args)
-		{
-			// String and flag settings come from the persisted configuration via Configuration,
-			// while item names are resolved through helper key names.
-			var config = new Configuration();
-			await config.ReadAsync(args.SerializationContext, args.PersistedConfiguration);
+    public async override Task<IEnumerable<ConfigReportSetting>> GetSettingItemsAsync(ConfigurationArgs args)
+    {
+        // Rows are returned in the order they are added here: off-ramp, request type, response
+        // type, operation, retries, container name, error property, status property.
+        List<ConfigReportSetting> settings = new();
 
-			var results = new List<ConfigReportSetting>();
+        //Get name and details on Offramp.
+        var offrampItem = await GetRepositoryItemFromConfigItemIDAsync<EisOffRamp>(args, PropertyNames.OffRampID);
+        // The item can be null when no off-ramp is set or it cannot be resolved. Its row is then
+        // left out rather than shown blank.
+        if (offrampItem != null)
+        {
+            settings.Add(new ConfigReportSettingNameValuePair(
+                Strings.GetString("STR_RC_CATEGORY_OFFRAMP"), await offrampItem.GetDisplayNameAsync()));
+        }
 
-			var offRampItem 
-				= await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.EisOffRamp>(
-					args, 
-					CallSoapServiceHelper.OffRampIDPropertyName);
-			if (offRampItem != null)
-			{
-				results.Add(
-					new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-						Strings.GetString("STR_RC_SOAP_OFFRAMP"),
-						await offRampItem.GetDisplayNameAsync()
-					)
-				);
-			}
+        //Get Request Message Item Type Name
+        var requestMsgItem = await GetRepositoryItemFromConfigItemIDAsync<EISMessageItemType>(args, PropertyNames.RequestMessageItemTypeID);
+        if (requestMsgItem != null)
+        {
+            settings.Add(new ConfigReportSettingNameValuePair(
+                Strings.GetString("STR_RC_CATEGORY_MESSAGE_DATA_TYPE"), await requestMsgItem.GetDisplayNameAsync()));
+        }
 
-			if (!String.IsNullOrWhiteSpace(config.OperationName))
-			{
-				results.Add(
-					new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-						Strings.GetString("STR_OS_OPERATION"),
-						config.OperationName
-					)
-				);
-			}
+        //Get Response Message Item Type Name
+        var responseMsgItem = await GetRepositoryItemFromConfigItemIDAsync<EISMessageItemType>(args, PropertyNames.ResponseMessageItemTypeID);
+        // The response row uses the same label as the request row, so the two are told apart only
+        // by their position in the report.
+        if (responseMsgItem != null)
+        {
+            settings.Add(new ConfigReportSettingNameValuePair(
+                Strings.GetString("STR_RC_CATEGORY_MESSAGE_DATA_TYPE"), await responseMsgItem.GetDisplayNameAsync()));
+        }
 
-			var requestMessageTypeItem
-				= await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.VersionlessDocumentType>(
-					args,
-					CallSoapServiceHelper.RequestMessageItemTypeIDPropertyName);
-			if (requestMessageTypeItem != null)
-			{
-				results.Add(
-					new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-						Strings.GetString("STR_RC_REQUEST_MESSAGE"),
-						await requestMessageTypeItem.GetDisplayNameAsync()
-					)
-				);
-			}
+        //Web Service Operation name
+        if (args.Configuration.TryGetValue<string>(PropertyNames.OperationName, out string operationName))
+        {
+            settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_OS_OPERATION"), operationName));
+        }
 
-			var responseMessageTypeItem
-				= await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.DocumentType>(
-					args,
-					CallSoapServiceHelper.ResponseMessageItemTypeIDPropertyName);
-			if (responseMessageTypeItem != null)
-			{
-				results.Add(
-					new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-						Strings.GetString("STR_RC_RESPONSE_MESSAGE"),
-						await responseMessageTypeItem.GetDisplayNameAsync()
-					)
-				);
-			}
-			// The container name is reported only when the response is set active.
-			if (config.SetResponseMessageActive)
-			{
-				results.Add(
-					new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-						Strings.GetString("STR_RC_SOAP_RESPONSE_ACTIVE"),
-						config.SetResponseMessageActive.ToString()
-					)
-				);
+        //RetryCount
+        if (args.Configuration.TryGetValue<long>(PropertyNames.RetryCount, out long RESTServiceRetryCount))
+        {
+            settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_RETRY_COUNT"), RESTServiceRetryCount.ToString()));
+        }
 
-				if (!String.IsNullOrWhiteSpace(config.ReceiveContainerName))
-				{
-					results.Add(
-						new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-							Strings.GetString("STR_RC_SOAP_RESPONSE_CONTAINER"),
-							config.ReceiveContainerName
-						)
-					);
-				}
-			}
+        //ResponseContainerName
+        if (args.Configuration.TryGetValue<string>(PropertyNames.ResponseContainerItemName, out string responseContainerName))
+        {
+            settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CONTAINER_ITEM_NAME"), responseContainerName));
+        }
 
-			if (!String.IsNullOrWhiteSpace(config.ErrorMessageProperty))
-			{
-				results.Add(
-					new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-						Strings.GetString("STR_RC_SOAP_ERROR_MESSAGE"),
-						config.ErrorMessageProperty
-					)
-				);
-			}
+        //ErrorMsgProperty
+        if (args.Configuration.TryGetValue<string>(PropertyNames.ErrorMessageProperty, out string ErrorMsgProp))
+        {
+            settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_ERROR_MSG_PROPHOLDER"), ErrorMsgProp));
+        }
 
-			// Configuration never reads HTTPStatusProperty, so this row is never added.
-			if (!String.IsNullOrWhiteSpace(config.HTTPStatusProperty))
-			{
-				results.Add(
-					new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-						Strings.GetString("STR_RC_SOAP_HTTP_MESSAGE_PROPERTY"),
-						config.HTTPStatusProperty
-					)
-				);
-			}
+        //StatusProperty
+        if (args.Configuration.TryGetValue<string>(PropertyNames.StatusProperty, out string StatusProp))
+        {
+            settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_STATUS"), StatusProp));
+        }
 
-			if (!String.IsNullOrWhiteSpace(config.MessageStatusProperty))
-			{
-				results.Add(
-					new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-						Strings.GetString("STR_RC_SOAP_MESSAGE_PROPERTY"),
-						config.MessageStatusProperty
-					)
-				);
-			}
-
-			// Flags and the timeout are always reported, even at their default values.
-			results.Add(
-				new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-					Strings.GetString("STR_RC_BREAK_PROCESSING_ON_EXCEPTION"),
-					config.BreakOnException.ToString()
-				)
-			);
-
-			results.Add(
-				new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-					Strings.GetString("STR_RC_BREAK_PROCESSING_ON_FAULT"),
-					config.BreakOnFault.ToString()
-				)
-			);
-
-			results.Add(
-				new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-					Strings.GetString("STR_RC_USE_REQUEST_TIMEOUT"),
-					config.UseTimeout.ToString()
-				)
-			);
-
-			results.Add(
-				new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
-					Strings.GetString("STR_RC_REQUEST_TIMEOUT_SECONDS"),
-					config.RequestTimeoutSeconds.ToString()
-				)
-			);
-			return results;
-		}
-	}
+        return settings;
+    }
 }

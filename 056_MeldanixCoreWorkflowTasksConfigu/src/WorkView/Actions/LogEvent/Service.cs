@@ -1,60 +1,76 @@
-using Meldanix.Common.Diagnostics;
-using Meldanix.Common.Core.Concurrency;
-using Meldanix.Common.Core.Auth;
+using System;
+using System.Text;
+using Meldanix.Common.Core.ChangeControl;
+using Meldanix.Common.Core.Configuration;
+using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.LogEvent;
-using Meldanix.Localization;
-using Meldanix.Types.Workflow;
-using Meldanix.Workflow.Tasks;
+using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Workflow;
+using Meldanix.Workflow.Tasks;
+using Meldanix.Configuration.Repository;
+using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions;
+using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
+using Meldanix.Configuration;
 
-namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.LogEvent {
-	[SupportsWorkItemContentType(WorkItemType.Any)]
-	[TaskTypeWorkViewCategoryAttribute]
-	[TaskTypeOwner(TaskTypeOwner.WorkView)]
-	partial class Service : ServiceBase {
+namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.LogEvent
+{
+    [TaskTypeOwner(TaskTypeOwner.Workview)]
+    [SupportsWorkItemContentType(WorkItemType.WorkView)]
+    [TaskTypeWorkViewCategory]
+    class Service : ServiceBase
+    {
+        /// <summary>
+        /// This is resolved once, when the type is initialised, so it uses the culture current at
+        /// that time.
+        /// </summary>
+        public static string ActionName = Meldanix.Localization.Strings.GetString("STR_WV_WFACTION_LOG_EVENT");
+        /// <summary>
+        /// Type identifier that is stored in configuration; changing it would orphan the actions
+        /// already saved.
+        /// </summary>
+        public const string ActionTypeID = "D7289F32-977D-47B2-AA53-C7D87B18F973";
 
-		/// <summary>
-		/// Log Event action type identifier.
-		/// </summary>
-		public const string ActionTypeID = "C551EA6A-DEE7-4ECE-939B-4FBDB21EDBC0";
+        public Service(ConfigurationModule module)
+            : base(module, ActionTypeID, ActionName, TaskType.Action)
+        {
+        }
 
-		/// <summary>
-		/// Read once per type and passed to the base constructor.
-		/// </summary>
-		readonly static string ActionName = Strings.GetString("STR_WV_WFACTION_LOG_EVENT");
+        /// <inheritdoc />
+        public override long HelpTopicID
+        {
+            get { return 10008; }
+        }
 
-		/// <summary>
-		/// Initializes a new instance.
-		/// </summary>
-		/// <param name="module"></param>
-		public Service(ConfigurationModule module) : base(module, ActionTypeID, ActionName, TaskType.Action) {}
-		
-		public override long HelpTopicID
-		{
-			get {
-				return 10056L;
-			}
-		}
-		
-        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
-		{
-			// No validation or license service is supplied here, so this action leaves those to
-			// the base class.
-			return new ConfigurationService(Module, this);
-		}
+        protected override ITaskTypeConfigurationService2 GetConfigurationService()
+        {
+            return new ConfigurationService(Module, this);
+        }
 
+        protected override ITaskTypeValidationService GetValidationService()
+        {
+            return new ValidationService(Module);
+        }
 
-		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
-		{
-			return new ConfigurationReportService(Module, this);
-		}
+        protected override ITaskTypeImportExportXmlService GetImportExportXmlService()
+        {
+            // Only this action supplies an import/export service, which rewrites names in the
+            // event text on import.
+            return new ImportExportXmlService(Module);
+        }
 
-		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService()
-		{
-			return new DependencyService(Module);
-		}
-	}
+        protected override ITaskTypeLicenseService GetLicenseService()
+        {
+            return new LicenseService(Module);
+        }
 
+        protected override ITaskTypeConfigurationReportService GetConfigurationReportService()
+        {
+            return new ConfigurationReportService(Module, this);
+        }
+
+        protected override ITaskTypeDependencyService GetDependencyService()
+        {
+            return new DependencyService(Module);
+        }
+    }
 }
