@@ -423,21 +423,21 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
             }
 
             List<string> valueSections = new List<string>();
-            int num = 0;
-            while (num < value.Length)
+            int offset = 0;
+            while (offset < value.Length)
             {
                 string valueSection;
 
                 // Each part is MaxLen characters except the last, which takes the rest. For
                 // example, a 25-character value with MaxLen 10 becomes parts of 10, 10 and 5
                 // characters.
-                int subStringLength = Math.Min((int) MaxLen, value.Length - num);
-                valueSection = value.Substring(num, subStringLength);
+                int subStringLength = Math.Min((int) MaxLen, value.Length - offset);
+                valueSection = value.Substring(offset, subStringLength);
 
                 if (valueSection.Length > 0)
                 {
                     valueSections.Add(valueSection);
-                    num += valueSection.Length;
+                    offset += valueSection.Length;
                 }
             }
             task.Set(key, valueSections.ToArray());

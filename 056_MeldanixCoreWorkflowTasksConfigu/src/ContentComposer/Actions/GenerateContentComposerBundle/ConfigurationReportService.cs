@@ -26,11 +26,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.Gen
 
                 // The resolved item can be null when the id is zero or cannot be resolved, and the
                 // report then shows an empty name.
-                var item1 = await GetRepositoryItemFromConfigItemIDAsync(args, PropertyNames.CCProfileID);
-                config.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_OS_CONTENTCOMPOSER_PROFILE"), item1 is null? "" : await item1.GetNameAsync()));
+                var profile = await GetRepositoryItemFromConfigItemIDAsync(args, PropertyNames.CCProfileID);
+                config.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_OS_CONTENTCOMPOSER_PROFILE"), profile is null? "" : await profile.GetNameAsync()));
                 
-                var section1 = new ConfigReportSettingSection(Strings.GetString("STR_RC_CCM_CONTENT_COMPOSER_BUNDLE"));
-                config.Add(section1);
+                var bundleSection = new ConfigReportSettingSection(Strings.GetString("STR_RC_CCM_CONTENT_COMPOSER_BUNDLE"));
+                config.Add(bundleSection);
 
                 // A missing key leaves systemSource at 0, which is then cast to the enum as it
                 // stands.
@@ -38,26 +38,26 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.Gen
                 ContentComposerSource sysSource = (ContentComposerSource)systemSource;
                 // The two source checkboxes come from the same value, so at most one of them is
                 // checked.
-                section1.Items.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_CCM_USE_SPECIFIED_BUNDLE"), sysSource == ContentComposerSource.UseConfigured));
+                bundleSection.Items.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_CCM_USE_SPECIFIED_BUNDLE"), sysSource == ContentComposerSource.UseConfigured));
 
                 //Supplied System Item
                 args.Configuration.TryGetValue(PropertyNames.SelectedSystem, out string selectedSystem);
                 // Both the configured and the property-supplied pairs are always listed, whichever
                 // source is active. A missing key gives a null value here.
-                section1.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CCM_SYSTEM"), selectedSystem));
+                bundleSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CCM_SYSTEM"), selectedSystem));
 
                 args.Configuration.TryGetValue(PropertyNames.SelectedBundle, out string selectedBundle);
-                section1.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CCM_BUNDLE"), selectedBundle));
+                bundleSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CCM_BUNDLE"), selectedBundle));
 
-                section1.Items.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_CCM_BUNDLE_FROM_PROPERTY"), sysSource == ContentComposerSource.UseProperty));
+                bundleSection.Items.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_CCM_BUNDLE_FROM_PROPERTY"), sysSource == ContentComposerSource.UseProperty));
 
                 args.Configuration.TryGetValue(PropertyNames.SystemFromProperty, out string systemFromProperty);
                 // This reuses the same "system" and "bundle" captions as the configured pair. Only
                 // the checkbox above tells the two groups apart.
-                section1.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CCM_SYSTEM"), systemFromProperty));
+                bundleSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CCM_SYSTEM"), systemFromProperty));
 
                 args.Configuration.TryGetValue(PropertyNames.BundleFromProperty, out string bundleOutProperty);
-                section1.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CCM_BUNDLE"), bundleOutProperty));
+                bundleSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CCM_BUNDLE"), bundleOutProperty));
 
                 var previewSection = new ConfigReportSettingSection(Strings.GetString("STR_RC_CCM_DOWNLOAD_PREVIEW"));
                 config.Add(previewSection);
@@ -65,8 +65,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.Gen
                 args.Configuration.TryGetValue(PropertyNames.DownloadPreview, out bool isDownloadPreview);
                 previewSection.Items.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_CCM_DOWNLOAD_PREVIEW"), isDownloadPreview));
 
-                var item2 = await GetRepositoryItemFromConfigItemIDAsync(args, PropertyNames.TempDocumentID);
-                previewSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CCM_DOCUMENT_TYPE"), item2 is null? "" : await item2.GetNameAsync()));
+                var documentType = await GetRepositoryItemFromConfigItemIDAsync(args, PropertyNames.TempDocumentID);
+                previewSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CCM_DOCUMENT_TYPE"), documentType is null? "" : await documentType.GetNameAsync()));
 
                 args.Configuration.TryGetValue(PropertyNames.DownloadPropertyName, out string downloadPropertyName);
                 // This sits at the top level, not inside the preview section. A null value is
@@ -76,8 +76,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.Gen
                 var serializationSection = new ConfigReportSettingSection(Strings.GetString("STR_OS_CCM_SERIALIZATION"));
                 config.Add(serializationSection);
 
-                var item3 = await GetRepositoryItemFromConfigItemIDAsync(args, PropertyNames.SerializationTypeId);
-                serializationSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CATEGORY_SERIALIZATION_RULE"), item3 is null? "" : await item3.GetNameAsync()));
+                var serializationType = await GetRepositoryItemFromConfigItemIDAsync(args, PropertyNames.SerializationTypeId);
+                serializationSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CATEGORY_SERIALIZATION_RULE"), serializationType is null? "" : await serializationType.GetNameAsync()));
 
                 args.Configuration.TryGetValue(PropertyNames.IncludeWorkflowProperties, out bool includeWorkflowProperties);
                 serializationSection.Items.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_OS_INCLUDE_WORKFLOW_PROPERTIES"), includeWorkflowProperties));

@@ -26,25 +26,25 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.De
 
         public override IEnumerable<ConfigReportSetting> GetSettingItems( ConfigurationArgs args )
         {
-            string str;
-            if (args.Configuration.TryGetValue("eismsgnum_holder", out str))
-                yield return new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_PROPERTY_NAME"), str);
+            string settingValue;
+            if (args.Configuration.TryGetValue("eismsgnum_holder", out settingValue))
+                yield return new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_PROPERTY_NAME"), settingValue);
             // The server entry is read as a string here, although it is stored as an item ID.
-            if( args.Configuration.TryGetValue( "lobbroker_server_uri", out str ) )
+            if( args.Configuration.TryGetValue( "lobbroker_server_uri", out settingValue ) )
             {
-              yield return new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_LOCAL_LOB_BROKER" ), str );
+              yield return new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_LOCAL_LOB_BROKER" ), settingValue );
             }
-            if( args.Configuration.TryGetValue( "lobbroker_datasourcename", out str ) )
+            if( args.Configuration.TryGetValue( "lobbroker_datasourcename", out settingValue ) )
             {
-              yield return new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_DATA_SOURCE" ), str );
+              yield return new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_DATA_SOURCE" ), settingValue );
             }
-            if( args.Configuration.TryGetValue( "lobbroker_operationname", out str ) )
+            if( args.Configuration.TryGetValue( "lobbroker_operationname", out settingValue ) )
             {
-              yield return new ConfigReportSettingNameValuePair( Strings.GetString( "STR_OS_OPERATION" ), str );
+              yield return new ConfigReportSettingNameValuePair( Strings.GetString( "STR_OS_OPERATION" ), settingValue );
             }
-            if( args.Configuration.TryGetValue( "dataerr_extract_xpath", out str ) )
+            if( args.Configuration.TryGetValue( "dataerr_extract_xpath", out settingValue ) )
             {
-              yield return new ConfigReportSettingNameValuePair( Strings.GetString( "STR_XPATHEXPRESSION" ), str );
+              yield return new ConfigReportSettingNameValuePair( Strings.GetString( "STR_XPATHEXPRESSION" ), settingValue );
             }
         }
     }

@@ -22,12 +22,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.De
         {
             // Because of yield, a null configuration throws only when enumeration begins.
             Guard.VerifyArgumentNotNull<ITaskConfiguration>(configuration, nameof(configuration), null);
-            string str1;
-            if (configuration.TryGetValue("eismsgnum_holder", out str1) && !string.IsNullOrWhiteSpace(str1))
-                yield return str1;
-            string str2;
-            if (configuration.TryGetValue("lobbroker_datasourcename", out str2) && !string.IsNullOrWhiteSpace(str2))
-                yield return str2;
+            string messageIdHolder;
+            if (configuration.TryGetValue("eismsgnum_holder", out messageIdHolder) && !string.IsNullOrWhiteSpace(messageIdHolder))
+                yield return messageIdHolder;
+            string dataSourceName;
+            if (configuration.TryGetValue("lobbroker_datasourcename", out dataSourceName) && !string.IsNullOrWhiteSpace(dataSourceName))
+                yield return dataSourceName;
             string opName;
             if (configuration.TryGetValue("lobbroker_operationname", out opName) && !string.IsNullOrWhiteSpace(opName))
                 yield return opName;

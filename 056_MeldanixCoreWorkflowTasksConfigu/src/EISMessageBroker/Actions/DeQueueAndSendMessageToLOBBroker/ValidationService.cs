@@ -33,28 +33,28 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.De
             {
                 result.AddIssue( new WorkflowPropertyBagTypeConfigurationIssue( Strings.GetString( "STR_WF_MUST_USE_PERSIST_PROP_SCOPE" ) ) );
             }
-            string value1;
-            if( !args.Configuration.TryGetValue( "eismsgnum_holder", out value1 ) || string.IsNullOrWhiteSpace( value1 ) )
+            string messageIdHolder;
+            if( !args.Configuration.TryGetValue( "eismsgnum_holder", out messageIdHolder ) || string.IsNullOrWhiteSpace( messageIdHolder ) )
             {
                 result.AddIssue( new PropertyNotConfiguredIssue( (object) "eismsgnum_holder" ) );
             }
-            ItemID value2;
+            ItemID serverUri;
             // The server is required only when a message ID holder is set. A stored ItemID.None is
             // not null, so it passes this check.
-            if( args.Configuration.TryGetValue( "eismsgnum_holder", out value1 ) && ( !string.IsNullOrWhiteSpace( value1 ) && ( !args.Configuration.TryGetValue( "lobbroker_server_uri", out value2 ) || value2 == null ) ) )
+            if( args.Configuration.TryGetValue( "eismsgnum_holder", out messageIdHolder ) && ( !string.IsNullOrWhiteSpace( messageIdHolder ) && ( !args.Configuration.TryGetValue( "lobbroker_server_uri", out serverUri ) || serverUri == null ) ) )
             {
                 // The text passed here is not a resource key in the form the other calls use.
                 result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "Select LOB Broker Server" ), ValidationIssueSeverity.Error, (object) "lobbroker_server_uri" );
             }
-            string value3;
+            string dataSourceName;
             // The data source is checked whenever a server entry exists and is not null.
-            if( args.Configuration.TryGetValue( "lobbroker_server_uri", out value2 ) && value2 != null && ( !args.Configuration.TryGetValue( "lobbroker_datasourcename", out value3 ) || string.IsNullOrWhiteSpace( value3 ) ) )
+            if( args.Configuration.TryGetValue( "lobbroker_server_uri", out serverUri ) && serverUri != null && ( !args.Configuration.TryGetValue( "lobbroker_datasourcename", out dataSourceName ) || string.IsNullOrWhiteSpace( dataSourceName ) ) )
             {
                 result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_INVALIDDATASOURCE" ), ValidationIssueSeverity.Error, (object) "lobbroker_datasourcename" );
             }
-            string value4;
+            string operationName;
             // The operation is checked only when the data source is not blank.
-            if( args.Configuration.TryGetValue( "lobbroker_datasourcename", out value3 ) && !string.IsNullOrWhiteSpace( value3 ) && ( !args.Configuration.TryGetValue( "lobbroker_operationname", out value4 ) || string.IsNullOrWhiteSpace( value4 ) ) )
+            if( args.Configuration.TryGetValue( "lobbroker_datasourcename", out dataSourceName ) && !string.IsNullOrWhiteSpace( dataSourceName ) && ( !args.Configuration.TryGetValue( "lobbroker_operationname", out operationName ) || string.IsNullOrWhiteSpace( operationName ) ) )
             {
                 result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_LOBBR_ERROR_INVALID_OPERATION" ), ValidationIssueSeverity.Error, (object) "lobbroker_operationname" );
             }

@@ -29,12 +29,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.Pu
         public override async Task<IEnumerable<ConfigReportSetting>> GetSettingItemsAsync( ConfigurationArgs args )
         {
             List<ConfigReportSetting> settingItems = new List<ConfigReportSetting>();
-            string str;
+            string messageIdHolder;
             // The property name row is shown only when the setting exists, and an empty name is
             // still listed.
-            if( args.Configuration.TryGetValue( "eismsgnum_holder", out str ) )
+            if( args.Configuration.TryGetValue( "eismsgnum_holder", out messageIdHolder ) )
             {
-                settingItems.Add( new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_PROPERTY_NAME" ), str ) );
+                settingItems.Add( new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_PROPERTY_NAME" ), messageIdHolder ) );
             }
             // Message type and project rows are left out when the configured item cannot be
             // resolved.

@@ -28,10 +28,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.Pu
             // The guard runs only when enumeration starts, because yield defers execution of the
             // method body.
             Guard.VerifyArgumentNotNull<ITaskConfiguration>(configuration, nameof(configuration), null);
-            string str;
+            string messageIdHolder;
             // A blank name yields nothing, so no empty property name is ever reported.
-            if (configuration.TryGetValue("eismsgnum_holder", out str) && !string.IsNullOrWhiteSpace(str))
-                yield return str;
+            if (configuration.TryGetValue("eismsgnum_holder", out messageIdHolder) && !string.IsNullOrWhiteSpace(messageIdHolder))
+                yield return messageIdHolder;
         }
     }
 }

@@ -36,8 +36,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.Pu
             {
                 result.AddIssue( new WorkflowPropertyBagTypeConfigurationIssue( Strings.GetString( "STR_WF_MUST_USE_PERSIST_PROP_SCOPE" ) ) );
             }
-            string str;
-            if( !args.Configuration.TryGetValue( MessageIDHolderPropName, out str ) || string.IsNullOrWhiteSpace( str ) )
+            string messageIdHolder;
+            if( !args.Configuration.TryGetValue( MessageIDHolderPropName, out messageIdHolder ) || string.IsNullOrWhiteSpace( messageIdHolder ) )
             {
                 result.AddIssue( new PropertyNotConfiguredIssue( MessageIDHolderPropName ) );
             }

@@ -41,11 +41,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Rules.Chec
             {
                 result.AddIssue( new PropertyNotConfiguredIssue( "eismsgnum_holder" ) );
             }
-            long num;
+            long lifeCycleType;
             string containerItemName;
             // The container item name is required only when LifeCycleType is exactly 1; any other
             // value, or no value at all, skips this check.
-            if( args.Configuration.TryGetValue( "LifeCycleType", out num ) && num == 1L && ( !args.Configuration.TryGetValue( "containerItemName_holder", out containerItemName ) || string.IsNullOrWhiteSpace( containerItemName ) ) )
+            if( args.Configuration.TryGetValue( "LifeCycleType", out lifeCycleType ) && lifeCycleType == 1L && ( !args.Configuration.TryGetValue( "containerItemName_holder", out containerItemName ) || string.IsNullOrWhiteSpace( containerItemName ) ) )
             {
                 result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_NO_CONTAINER_ITEMNAME" ), ValidationIssueSeverity.Error, "containerItemName_holder" );
             }
@@ -54,7 +54,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Rules.Chec
             ItemID lifeCycleId = ItemID.None;
             // When LifeCycleType is exactly 2, a life cycle must be chosen. LifeCycleType is read
             // again here, so this check does not depend on the one above.
-            if( args.Configuration.TryGetValue( "LifeCycleType", out num ) && num == 2L && ( !args.Configuration.TryGetValue( "lifecycleid", out lifeCycleId ) || ( lifeCycleId == ItemID.None ) ) )
+            if( args.Configuration.TryGetValue( "LifeCycleType", out lifeCycleType ) && lifeCycleType == 2L && ( !args.Configuration.TryGetValue( "lifecycleid", out lifeCycleId ) || ( lifeCycleId == ItemID.None ) ) )
             {
                 result.AddIssue( new LifeCycleNotConfiguredIssue( ValidationIssueSeverity.Error, "lifecycleid" ) );
             }

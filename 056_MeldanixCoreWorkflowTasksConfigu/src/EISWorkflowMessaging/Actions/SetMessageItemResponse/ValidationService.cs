@@ -57,12 +57,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 						.Find((hd) => hd.HeaderType == MessageItemResponseHeaderType.StatusCode);
 					if (statusCodeItem != null)
 					{
-						long result1;
-						if (!long.TryParse(statusCodeItem.HeaderValue, out result1))
+						long statusCode;
+						if (!long.TryParse(statusCodeItem.HeaderValue, out statusCode))
 						{
 							result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_STATUSCODE_MUST_BE_NUMERIC"), ValidationIssueSeverity.Error, "StatusCode");
 						}
-						else if (result1 <= 0 || result1 > 999)
+						else if (statusCode <= 0 || statusCode > 999)
 						{
 							result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_STATUSCODE_MUST_BE_BETWEEN"), ValidationIssueSeverity.Error, "StatusCode");
 						}

@@ -21,12 +21,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DLLExitC
         public override IEnumerable<ConfigReportSetting> GetSettingItems(
           ConfigurationArgs args)
         {
-            string value1;
-            args.Configuration.TryGetValue("DLLName", out value1);
-            yield return (ConfigReportSetting)new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_DLL_NAME"), value1);
-            string value2;
-            args.Configuration.TryGetValue("FunctionName", out value2);
-            yield return (ConfigReportSetting)new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_FUNCTION_NAME"), value2);
+            string dllName;
+            args.Configuration.TryGetValue("DLLName", out dllName);
+            yield return (ConfigReportSetting)new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_DLL_NAME"), dllName);
+            string functionName;
+            args.Configuration.TryGetValue("FunctionName", out functionName);
+            yield return (ConfigReportSetting)new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_FUNCTION_NAME"), functionName);
         }
     }
 }

@@ -29,10 +29,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DLLExitC
         {
             // Checks never stop early, so one result can carry both errors.
             IValidationResult instance = this.Create<IValidationResult>();
-            string str;
-            if (!args.Configuration.TryGetValue("DLLName", out str) || string.IsNullOrWhiteSpace(str))
+            string settingValue;
+            if (!args.Configuration.TryGetValue("DLLName", out settingValue) || string.IsNullOrWhiteSpace(settingValue))
                 instance.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_DLL_NAME_WAS_NOT_SPECIFIED"), ValidationIssueSeverity.Error, (object)"DLLName");
-            if (!args.Configuration.TryGetValue("FunctionName", out str) || string.IsNullOrWhiteSpace(str))
+            if (!args.Configuration.TryGetValue("FunctionName", out settingValue) || string.IsNullOrWhiteSpace(settingValue))
                 instance.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_FUNCTION_NAME_WAS_NOT_SPECIFIED"), ValidationIssueSeverity.Error, (object)"FunctionName");
             return Task.FromResult<IValidationResult>(instance);
         }

@@ -59,12 +59,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayU
                     if (displayUrlParameter.MappingType == DisplayURLParameterMappingType.Keyword)
                     {
                         string keywordTypeName = string.Empty;
-                        long result1;
+                        long keywordTypeId;
                         // A keyword value that is not a number, or names no existing keyword type,
                         // is reported with an empty type name.
-                        if (long.TryParse(displayUrlParameter.Value, out result1))
+                        if (long.TryParse(displayUrlParameter.Value, out keywordTypeId))
                         {
-                            RepositoryItem repositoryItem = await args.Repository.TryGetRepositoryItemAsync<RepositoryItem>(new ItemID(RepositoryItemType.KeywordType, result1));
+                            RepositoryItem repositoryItem = await args.Repository.TryGetRepositoryItemAsync<RepositoryItem>(new ItemID(RepositoryItemType.KeywordType, keywordTypeId));
                             if (repositoryItem != null)
                                 keywordTypeName = await repositoryItem.GetDisplayNameAsync();
                         }

@@ -130,16 +130,16 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SendWebR
                 if (config.ResponseDocument)
                 {
                     var respDocSection = new ConfigReportSettingSection(Strings.GetString("STR_RC_ARCHIVE_THE_RESPONSE_AS_A_NEW_DOCUMENT", Array.Empty<object>()));
-                    var itemId = new ItemID(RepositoryItemType.DocumentType, config.ResponseDocumentTypeID);
+                    var documentTypeId = new ItemID(RepositoryItemType.DocumentType, config.ResponseDocumentTypeID);
                     // A missing document type is shown as an empty name.
-                    var obj = await args.Repository.TryGetRepositoryItemAsync<RepositoryItem>(itemId, default);
+                    var documentType = await args.Repository.TryGetRepositoryItemAsync<RepositoryItem>(documentTypeId, default);
                     respDocSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_DOCUMENTTYPE", Array.Empty<object>()),
-                        obj != null ? await obj.GetDisplayNameAsync() : string.Empty));
-                    var itemId2 = new ItemID(RepositoryItemType.FileType, config.ResponseFileTypeID);
-                    var obj2 = await args.Repository.TryGetRepositoryItemAsync<RepositoryItem>(itemId2, default);
+                        documentType != null ? await documentType.GetDisplayNameAsync() : string.Empty));
+                    var fileTypeId = new ItemID(RepositoryItemType.FileType, config.ResponseFileTypeID);
+                    var fileType = await args.Repository.TryGetRepositoryItemAsync<RepositoryItem>(fileTypeId, default);
                     // A missing file type, including one that was never set, is reported as
                     // "Default".
-                    if (obj2 == null)
+                    if (fileType == null)
                     {
                         respDocSection.Items.Add(new ConfigReportSettingNameValuePair(
                             Strings.GetString("STR_OS_FILETYPE", Array.Empty<object>()), "Default"));
@@ -147,26 +147,26 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SendWebR
                     else
                     {
                         respDocSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_OS_FILETYPE", Array.Empty<object>()),
-                            await obj2.GetDisplayNameAsync()));
+                            await fileType.GetDisplayNameAsync()));
                     }
                     var keywordsSection = new ConfigReportSettingSection(Strings.GetString("STR_RC_KEYWORDS", Array.Empty<object>()));
-                    var itemId3 = new ItemID(RepositoryItemType.KeywordType, config.ResponseKeywordTypeID);
-                    var keywordType = await args.Repository.TryGetRepositoryItemAsync<KeywordType>(itemId3, default);
+                    var keywordTypeId = new ItemID(RepositoryItemType.KeywordType, config.ResponseKeywordTypeID);
+                    var keywordType = await args.Repository.TryGetRepositoryItemAsync<KeywordType>(keywordTypeId, default);
                     // The keyword type and value lines are skipped entirely when the keyword type
                     // cannot be found.
                     if (keywordType != null)
                     {
                         keywordsSection.Items.Add(new ConfigReportSettingNameValuePair(
                             Strings.GetString("STR_KEYWORDTYPE", Array.Empty<object>()), await keywordType.GetNameAsync()));
-                        var str = config.ResponseKeywordValue;
+                        var keywordValue = config.ResponseKeywordValue;
                         // The stored keyword value is replaced by the keyword type's localized
                         // text when one exists, otherwise shown raw.
-                        if (keywordType.TryGetLocalizedString(null, str, out var keywordTypeString))
+                        if (keywordType.TryGetLocalizedString(null, keywordValue, out var keywordTypeString))
                         {
-                            str = keywordTypeString;
+                            keywordValue = keywordTypeString;
                         }
                         keywordsSection.Items.Add(new ConfigReportSettingNameValuePair(
-                            Strings.GetString("STR_RC_KEYWORD_VALUE", Array.Empty<object>()), str));
+                            Strings.GetString("STR_RC_KEYWORD_VALUE", Array.Empty<object>()), keywordValue));
                     }
                     if (config.ResponseInheritAllKeywords || config.ResponseInheritSelectedKeywords)
                     {
@@ -220,47 +220,47 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SendWebR
                     Strings.GetString("STR_RC_DO_NOTHING_WITH_THE_RESPONSE", Array.Empty<object>())));
             }
             // The options section is always added, even when both boxes are unchecked.
-            var section2 = new ConfigReportSettingSection(Strings.GetString("STR_RC_OPTIONS", Array.Empty<object>()));
-            section2.Items.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_BREAK_PROCESSING_ON_FAILURE", Array.Empty<object>()),
+            var optionsSection = new ConfigReportSettingSection(Strings.GetString("STR_RC_OPTIONS", Array.Empty<object>()));
+            optionsSection.Items.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_BREAK_PROCESSING_ON_FAILURE", Array.Empty<object>()),
                 config.BreakProcessingOnFailure));
-            section2.Items.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_ALLOW_COOKIES", Array.Empty<object>()),
+            optionsSection.Items.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_ALLOW_COOKIES", Array.Empty<object>()),
                 config.AllowCookies));
-            settings.Add(section2);
+            settings.Add(optionsSection);
             if (config.UseSpecificProxyServer)
             {
-                var section3 = new ConfigReportSettingSection(Strings.GetString("STR_PROXY_SETTINGS", Array.Empty<object>()));
-                section3.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_SERVER", Array.Empty<object>()),
+                var proxySection = new ConfigReportSettingSection(Strings.GetString("STR_PROXY_SETTINGS", Array.Empty<object>()));
+                proxySection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_SERVER", Array.Empty<object>()),
                     config.ProxyServerName));
                 // Proxy user name and domain are listed only when credentials are used; no
                 // password is ever written to the report.
                 if (config.UseProxyCredentials)
                 {
-                    section3.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_USERNAMETBL", Array.Empty<object>()),
+                    proxySection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_USERNAMETBL", Array.Empty<object>()),
                         config.ProxyUserName));
-                    section3.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_DOMAIN", Array.Empty<object>()),
+                    proxySection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_DOMAIN", Array.Empty<object>()),
                         config.ProxyDomain));
                 }
-                settings.Add(section3);
+                settings.Add(proxySection);
             }
             // Other authentication types add no authentication section at all.
             if (config.AuthenticationType is TaskConfiguration.AuthType.UseCurrentUsersCredentials or TaskConfiguration.AuthType.UseSpecifiedCredentials)
             {
-                var section4 = new ConfigReportSettingSection(Strings.GetString("STR_AUTHENTICATION_SETTINGS", Array.Empty<object>()));
+                var authenticationSection = new ConfigReportSettingSection(Strings.GetString("STR_AUTHENTICATION_SETTINGS", Array.Empty<object>()));
                 if (config.AuthenticationType == TaskConfiguration.AuthType.UseCurrentUsersCredentials)
                 {
-                    section4.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_AUTHENTICATION_TYPE", Array.Empty<object>()),
+                    authenticationSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_AUTHENTICATION_TYPE", Array.Empty<object>()),
                         Strings.GetString("STR_RC_USE_THE_CURRENT_USERS_CREDENTIALS", Array.Empty<object>())));
                 }
                 else if (config.AuthenticationType == TaskConfiguration.AuthType.UseSpecifiedCredentials)
                 {
-                    section4.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_AUTHENTICATION_TYPE", Array.Empty<object>()),
+                    authenticationSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_AUTHENTICATION_TYPE", Array.Empty<object>()),
                         Strings.GetString("STR_RC_USE_THE_FOLLOWING_CREDENTIALS", Array.Empty<object>())));
-                    section4.Items.Add(new ConfigReportSettingNameValuePair( Strings.GetString("STR_RC_USERNAMETBL", Array.Empty<object>()),
+                    authenticationSection.Items.Add(new ConfigReportSettingNameValuePair( Strings.GetString("STR_RC_USERNAMETBL", Array.Empty<object>()),
                         config.AuthenticationUserName));
-                    section4.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_DOMAIN", Array.Empty<object>()),
+                    authenticationSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_DOMAIN", Array.Empty<object>()),
                         config.AuthenticationDomain));
                 }
-                settings.Add(section4);
+                settings.Add(authenticationSection);
             }
             return settings;
         }

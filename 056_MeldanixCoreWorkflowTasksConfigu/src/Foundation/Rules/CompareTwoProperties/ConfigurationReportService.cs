@@ -27,24 +27,24 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CompareTwo
 		public override Task<IEnumerable<ConfigReportSetting>> GetSettingItemsAsync(ConfigurationArgs args)
 		{
 			List<ConfigReportSetting> list = new List<ConfigReportSetting>();
-			string text;
+			string propertyName;
 			// The same variable is reused for the second property name further down.
-			args.Configuration.TryGetValue("PropertyName", out text);
-			list.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_PROPERTY_NAME", new object[0]), text));
+			args.Configuration.TryGetValue("PropertyName", out propertyName);
+			list.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_PROPERTY_NAME", new object[0]), propertyName));
 			list.Add(GetConfigReportSettingForOperator(args.Configuration, "Operator"));
-			bool flag;
-			args.Configuration.TryGetValue("IgnoreCase", out flag);
-			list.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_WF_CASE_INSENSITIVE", new object[0]), flag));
-			args.Configuration.TryGetValue("PropertyName2", out text);
+			bool ignoreCase;
+			args.Configuration.TryGetValue("IgnoreCase", out ignoreCase);
+			list.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_WF_CASE_INSENSITIVE", new object[0]), ignoreCase));
+			args.Configuration.TryGetValue("PropertyName2", out propertyName);
 			// The second property row has the same caption as the first, so only its position
 			// tells the two apart.
-			list.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_PROPERTY_NAME", new object[0]), text));
+			list.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_PROPERTY_NAME", new object[0]), propertyName));
 			// Flags is read directly rather than through TryGetValue, so this relies on the
 			// default configuration having set it.
-			long value = Convert.ToInt64(args.Configuration["Flags"]);
+			long ruleFlags = Convert.ToInt64(args.Configuration["Flags"]);
 			// The checkbox shows the inverse of the flag: with PerformRuleForAll set, all values
 			// must match is reported as unchecked.
-			list.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_OS_ALLVALSMUSTMATCHCRITERIA", new object[0]), !FlagUtility.IsFlagSet<DatabaseFlags.RuleTableFlags>(value, DatabaseFlags.RuleTableFlags.PerformRuleForAll)));
+			list.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_OS_ALLVALSMUSTMATCHCRITERIA", new object[0]), !FlagUtility.IsFlagSet<DatabaseFlags.RuleTableFlags>(ruleFlags, DatabaseFlags.RuleTableFlags.PerformRuleForAll)));
 			return Task.FromResult<IEnumerable<ConfigReportSetting>>(list);
 		}
 	}

@@ -29,9 +29,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.ItemInLife
             // The related item setting is reported only when the rule has a related configuration.
             if (args.Configuration.RelatedConfiguration != null)
             {
-                bool flag;
-                args.Configuration.TryGetValue("UseRelDocsForTasks", out flag);
-                list.Add(new ConfigReportSettingCheckBox(Localization.Strings.GetString("STR_RC_WF_USER_REL_ITEM_FOR_TASK"), flag));
+                bool useRelatedItemsForTasks;
+                args.Configuration.TryGetValue("UseRelDocsForTasks", out useRelatedItemsForTasks);
+                list.Add(new ConfigReportSettingCheckBox(Localization.Strings.GetString("STR_RC_WF_USER_REL_ITEM_FOR_TASK"), useRelatedItemsForTasks));
             }
             return list;
         }

@@ -37,9 +37,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.ItemInQueu
             list.Add(new ConfigReportSettingNameValuePair(Localization.Strings.GetString("STR_RC_QUEUE"), queue != null ? await queue.GetDisplayNameAsync() : string.Empty));
             if (args.Configuration.RelatedConfiguration != null)
             {
-                bool flag;
-                args.Configuration.TryGetValue("UseRelDocsForTasks", out flag);
-                list.Add(new ConfigReportSettingCheckBox(Localization.Strings.GetString("STR_RC_WF_USER_REL_ITEM_FOR_TASK"), flag));
+                bool useRelatedItemsForTasks;
+                args.Configuration.TryGetValue("UseRelDocsForTasks", out useRelatedItemsForTasks);
+                list.Add(new ConfigReportSettingCheckBox(Localization.Strings.GetString("STR_RC_WF_USER_REL_ITEM_FOR_TASK"), useRelatedItemsForTasks));
             }
             return list;
         }

@@ -53,13 +53,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.ItemInWork
                         WFLifeCycle lifeCycle = await queue.GetLifeCycleAsync();
                         if (lifeCycle != null)
                         {
-                            System.Collections.Generic.List<WFQueue> list2;
-                            if (!map.TryGetValue(lifeCycle, out list2))
+                            System.Collections.Generic.List<WFQueue> lifeCycleQueues;
+                            if (!map.TryGetValue(lifeCycle, out lifeCycleQueues))
                             {
-                                list2 = new System.Collections.Generic.List<WFQueue>();
-                                map.Add(lifeCycle, list2);
+                                lifeCycleQueues = new System.Collections.Generic.List<WFQueue>();
+                                map.Add(lifeCycle, lifeCycleQueues);
                             }
-                            list2.Add(queue);
+                            lifeCycleQueues.Add(queue);
                         }
                     }
                 }
@@ -79,9 +79,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.ItemInWork
             // The related item setting is reported only when the rule has a related configuration.
             if (args.Configuration.RelatedConfiguration != null)
             {
-                bool flag;
-                args.Configuration.TryGetValue("UseRelDocsForTasks", out flag);
-                list.Add(new ConfigReportSettingCheckBox(Localization.Strings.GetString("STR_RC_WF_USER_REL_ITEM_FOR_TASK"), flag));
+                bool useRelatedItemsForTasks;
+                args.Configuration.TryGetValue("UseRelDocsForTasks", out useRelatedItemsForTasks);
+                list.Add(new ConfigReportSettingCheckBox(Localization.Strings.GetString("STR_RC_WF_USER_REL_ITEM_FOR_TASK"), useRelatedItemsForTasks));
             }
             return list;
         }

@@ -54,11 +54,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.SendHL7Message
             {
                 // Build the default field value list
                 var fieldMappings = new List<SegmentFieldMapping>();
-                foreach ( var item1 in messageItem.DefaultFieldValues )
+                foreach ( var fieldName in messageItem.DefaultFieldValues )
                 {
                     // Each default field starts as a string mapping with an empty value. The
                     // stored parameter XML then overrides any matching fields.
-                    var field = new SegmentFieldMapping( item1, HL7MsgSegmentFieldMappingType.HL7MsgSegmentFieldMappingString, string.Empty );
+                    var field = new SegmentFieldMapping( fieldName, HL7MsgSegmentFieldMappingType.HL7MsgSegmentFieldMappingString, string.Empty );
                     fieldMappings.Add( field );
                 }
 

@@ -30,34 +30,34 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.AddApprover
 		{
 			List<ConfigReportSetting> list = new List<ConfigReportSetting>();
 			// The return value is ignored, so a missing "ProcessID" still produces a process row,
-			// built from the default value left in result.
-			TaskConfigurationExtensionMethods.TryGetValue(args.Configuration, "ProcessID", out ItemID result);
-			list.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_OS_APPROVAL_PROCESS"), args.Repository, result));
-			if (args.Configuration.TryGetValue("ApproverType", out long result2))
+			// built from the default value left in processId.
+			TaskConfigurationExtensionMethods.TryGetValue(args.Configuration, "ProcessID", out ItemID processId);
+			list.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_OS_APPROVAL_PROCESS"), args.Repository, processId));
+			if (args.Configuration.TryGetValue("ApproverType", out long approverType))
 			{
 				// The stored long is narrowed to int before the enum cast. A value outside the
 				// known cases adds no approver rows.
-				switch ((ApproverSourceType)(int)result2)
+				switch ((ApproverSourceType)(int)approverType)
 				{
 				case ApproverSourceType.Prompt:
 					list.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_OS_APPROVER"), Strings.GetString("STR_OS_PROMPT_FOR_APPROVER")));
-					// A missing "PromptUserOnly" leaves result3 false, so the check box is
+					// A missing "PromptUserOnly" leaves promptUserOnly false, so the check box is
 					// reported unchecked.
-					args.Configuration.TryGetValue("PromptUserOnly", out bool result3);
-					list.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_APPROVAL_USER_ONLY"), result3));
+					args.Configuration.TryGetValue("PromptUserOnly", out bool promptUserOnly);
+					list.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_APPROVAL_USER_ONLY"), promptUserOnly));
 					break;
 				case ApproverSourceType.User:
 					// A user or role row appears only when its ID is stored. Unlike the process
 					// row, nothing is shown when it is absent.
-					if (TaskConfigurationExtensionMethods.TryGetValue(args.Configuration, "UserID", out ItemID result4))
+					if (TaskConfigurationExtensionMethods.TryGetValue(args.Configuration, "UserID", out ItemID userId))
 					{
-						list.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_OS_APPROVAL_USER"), args.Repository, result4));
+						list.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_OS_APPROVAL_USER"), args.Repository, userId));
 					}
 					break;
 				case ApproverSourceType.Role:
-					if (TaskConfigurationExtensionMethods.TryGetValue(args.Configuration, "RoleID", out ItemID result5))
+					if (TaskConfigurationExtensionMethods.TryGetValue(args.Configuration, "RoleID", out ItemID roleId))
 					{
-						list.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_OS_APPROVAL_ROLE"), args.Repository, result5));
+						list.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_OS_APPROVAL_ROLE"), args.Repository, roleId));
 					}
 					break;
 				}

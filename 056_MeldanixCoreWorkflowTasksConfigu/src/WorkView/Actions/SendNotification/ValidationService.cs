@@ -83,12 +83,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SendNotifi
 				string propertyName = null;
 				switch(attachmentSourceType) {
 					case 1:
-						string str = "";
-						args.Configuration.TryGetValue("DocumentAttributeAddress", out str);
+						string documentAttributeAddress = "";
+						args.Configuration.TryGetValue("DocumentAttributeAddress", out documentAttributeAddress);
 						// An empty document attribute address reports an issue against
 						// DocAttrDataAddress, while id stays All; a filled address clears the
 						// sentinel to None.
-						if(StringUtils.IsNullOrEmpty(str)) {
+						if(StringUtils.IsNullOrEmpty(documentAttributeAddress)) {
 							propertyName = "DocAttrDataAddress";
 						} else {
 							id = ItemID.None;
