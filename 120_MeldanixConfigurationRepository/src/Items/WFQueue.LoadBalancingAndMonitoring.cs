@@ -103,35 +103,35 @@ namespace Meldanix.Configuration.Repository.Items
 
                     // Clear the kind byte and the Balanced flag before writing the new kind. Each
                     // kind other than None also sets Balanced again, so setting None clears both.
-                    long value2 = dataObject.queuetype;
-                    value2 &= ~0xFF0000L;
-                    value2 &= ~(long)QueueTypeFlags.Balanced;
+                    long queueType = dataObject.queuetype;
+                    queueType &= ~0xFF0000L;
+                    queueType &= ~(long)QueueTypeFlags.Balanced;
                     switch (value)
                     {
                         case LoadBalanceType.InOrder:
-                            value2 |= (long)(QueueTypeFlags.LoadBalanceInOrder | QueueTypeFlags.Balanced);
+                            queueType |= (long)(QueueTypeFlags.LoadBalanceInOrder | QueueTypeFlags.Balanced);
                             break;
                         case LoadBalanceType.Priority:
-                            value2 |= (long)(QueueTypeFlags.LoadBalancePriority | QueueTypeFlags.Balanced);
+                            queueType |= (long)(QueueTypeFlags.LoadBalancePriority | QueueTypeFlags.Balanced);
                             break;
                         case LoadBalanceType.RulesBased:
-                            value2 |= (long)(QueueTypeFlags.RulesBased | QueueTypeFlags.Balanced);
+                            queueType |= (long)(QueueTypeFlags.RulesBased | QueueTypeFlags.Balanced);
                             break;
                         case LoadBalanceType.ShortestQueue:
-                            value2 |= (long)(QueueTypeFlags.LoadBalanceShortest | QueueTypeFlags.Balanced);
+                            queueType |= (long)(QueueTypeFlags.LoadBalanceShortest | QueueTypeFlags.Balanced);
                             break;
                         case LoadBalanceType.AllocatedPercentage:
-                            value2 |= (long)(QueueTypeFlags.LoadBalanceRetro | QueueTypeFlags.Balanced);
+                            queueType |= (long)(QueueTypeFlags.LoadBalanceRetro | QueueTypeFlags.Balanced);
                             break;
                         case LoadBalanceType.KeywordBased:
-                            value2 |= (long)(QueueTypeFlags.LoadBalanceKeyword | QueueTypeFlags.Balanced);
+                            queueType |= (long)(QueueTypeFlags.LoadBalanceKeyword | QueueTypeFlags.Balanced);
                             break;
                         case LoadBalanceType.MatchKeywordToUserName:
-                            value2 |= (long)(QueueTypeFlags.LoadBalanceKeywordToUserName | QueueTypeFlags.Balanced);
+                            queueType |= (long)(QueueTypeFlags.LoadBalanceKeywordToUserName | QueueTypeFlags.Balanced);
                             break;
                     }
 
-                    SetDataObjectProperty(dataObject.queuetype, value2, v => dataObject.queuetype = v, BindingEventArgs.LoadBalanceType);
+                    SetDataObjectProperty(dataObject.queuetype, queueType, v => dataObject.queuetype = v, BindingEventArgs.LoadBalanceType);
 
                     // This runs after the write, so LoadBalanceType here is the new value. It is
                     // compared with the type held before the change.
@@ -253,19 +253,19 @@ namespace Meldanix.Configuration.Repository.Items
                 {
                     var prevMemberType = LoadBalanceMemberType;
 
-                    long value2 = dataObject.queuetype;
+                    long queueType = dataObject.queuetype;
                     // Clear both bits before setting. None leaves both bits clear.
-                    value2 &= ~(long)(QueueTypeFlags.RulesBasedGroups | QueueTypeFlags.RulesBasedUsers);
+                    queueType &= ~(long)(QueueTypeFlags.RulesBasedGroups | QueueTypeFlags.RulesBasedUsers);
                     switch (value)
                     {
                         case LoadBalanceMemberType.Groups:
-                            value2 |= (long)QueueTypeFlags.RulesBasedGroups;
+                            queueType |= (long)QueueTypeFlags.RulesBasedGroups;
                             break;
                         case LoadBalanceMemberType.User:
-                            value2 |= (long)QueueTypeFlags.RulesBasedUsers;
+                            queueType |= (long)QueueTypeFlags.RulesBasedUsers;
                             break;
                         case LoadBalanceMemberType.Role:
-                            value2 |= (long)(QueueTypeFlags.RulesBasedGroups | QueueTypeFlags.RulesBasedUsers);
+                            queueType |= (long)(QueueTypeFlags.RulesBasedGroups | QueueTypeFlags.RulesBasedUsers);
                             break;
                     }
 
@@ -278,7 +278,7 @@ namespace Meldanix.Configuration.Repository.Items
                         _prevCoverageInfo = new CoverageInfo(CoverageType, CoveredByManager, CoveredByAssistant, CoveredByPeer, RequiredRoleID);
                     }
 
-                    SetDataObjectProperty(dataObject.queuetype, value2, v => dataObject.queuetype = v, BindingEventArgs.LoadBalanceMemberType);
+                    SetDataObjectProperty(dataObject.queuetype, queueType, v => dataObject.queuetype = v, BindingEventArgs.LoadBalanceMemberType);
 
                     // After the write, LoadBalanceMemberType holds the new value.
                     if (CoverageBecamePossible(prevMemberType, LoadBalanceMemberType, _prevCoverageInfo))

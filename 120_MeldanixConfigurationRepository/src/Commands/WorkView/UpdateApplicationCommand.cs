@@ -25,19 +25,19 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
 			{
 				// Classes are awaited one at a time, so serializing costs one lookup per class.
 				WVApplication.ClassData classData = await app.GetClassDataAsync(@class);
-				Element value = new Element
+				Element classPosition = new Element
 				{
 					["ID"] = @class.ID.GetItemIDAsPropertyValue(),
 					["X"] = Convert.ToInt64(classData.XPos),
 					["Y"] = Convert.ToInt64(classData.YPos)
 				};
-				elementList.AddFast(value);
+				elementList.AddFast(classPosition);
 			}
-			Element value2 = new Element("ClassPos")
+			Element classPositions = new Element("ClassPos")
 			{
 				["List"] = elementList
 			};
-			command.AddElement("ClassPositions", value2);
+			command.AddElement("ClassPositions", classPositions);
 		}
 	}
 }

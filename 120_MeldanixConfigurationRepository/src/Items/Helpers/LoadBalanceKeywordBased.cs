@@ -83,13 +83,13 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
         public Task SetLoadBalanceInfoAsync(ItemID institutionID, IEnumerable<LBInfo> list, CancellationToken cancellation)
         {
             var institution = GetInstitutionElement(institutionID);
-            var list2 = new ElementList("Info");
+            var infoList = new ElementList("Info");
             foreach (LBInfo info in list)
             {
-                var list3 = new Element();
-                list3["KeywordTypeID"] = Utility.GetItemIDAsPropertyValue(info.KeywordTypeID);
-                list3["MemberID"] = Utility.GetItemIDAsPropertyValue(info.MemberID);
-                list3["Operator"] = (long)info.Operator;
+                var infoElement = new Element();
+                infoElement["KeywordTypeID"] = Utility.GetItemIDAsPropertyValue(info.KeywordTypeID);
+                infoElement["MemberID"] = Utility.GetItemIDAsPropertyValue(info.MemberID);
+                infoElement["Operator"] = (long)info.Operator;
 
                 var keywordType = KeywordType.FromID(Queue.Repository, info.KeywordTypeID);
                 // Rules whose keyword type cannot be found are not written, so saving removes
@@ -98,7 +98,7 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
                 {
                     if (keywordType.DataType == KeywordDataType.Date || keywordType.DataType == KeywordDataType.Numeric)
                     {
-                        list3["Value"] = info.NormalizedValue;
+                        infoElement["Value"] = info.NormalizedValue;
                     }
                     else
                     {
@@ -106,14 +106,14 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
                         // entry.
                         if (keywordType.TryGetLocalizedString(null, info.NormalizedValue, out string temp))
                         {
-                            list3["Value"] = temp;
+                            infoElement["Value"] = temp;
                         }
                     }
 
-                    list2.Add(list3);
+                    infoList.Add(infoElement);
                 }
             }
-            institution["Info"] = list2;
+            institution["Info"] = infoList;
             return Queue.HandleLoadBalancingChangedAsync(cancellation);
         }
 

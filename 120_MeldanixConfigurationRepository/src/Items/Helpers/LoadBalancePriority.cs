@@ -48,16 +48,16 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
         public Task SetLoadBalanceInfoAsync(ItemID institutionID, IEnumerable<LBInfo> list, CancellationToken cancellation)
         {
             var element = GetInstitutionElement(institutionID);
-            var list2 = new ElementList("Info");
+            var infoList = new ElementList("Info");
             foreach (LBInfo info in list)
             {
-                var list3 = new Element();
-                list3["MemberID"] = Utility.GetItemIDAsPropertyValue(info.MemberID);
-                list3["Operator"] = (long)info.Operator;
-                list3["Priority"] = info.Priority;
-                list2.Add(list3);
+                var infoElement = new Element();
+                infoElement["MemberID"] = Utility.GetItemIDAsPropertyValue(info.MemberID);
+                infoElement["Operator"] = (long)info.Operator;
+                infoElement["Priority"] = info.Priority;
+                infoList.Add(infoElement);
             }
-            element["Info"] = list2;
+            element["Info"] = infoList;
             return Queue.HandleLoadBalancingChangedAsync(cancellation);
         }
 
