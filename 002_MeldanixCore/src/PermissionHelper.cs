@@ -177,17 +177,17 @@ namespace Meldanix.Core
         {
             if (type == typeof(Meldanix.NoteTypePrivilege))
             {
-                NoteType type2 = NoteType.GetNoteTypes(session).Find(id);
+                NoteType noteType = NoteType.GetNoteTypes(session).Find(id);
                 // The privilege flags are widened to long so that both note privilege enums can
                 // share one return type.
-                return type2 == null ? 0 : (long)type2.GetPrivileges(session);
+                return noteType == null ? 0 : (long)noteType.GetPrivileges(session);
             }
             else if (type == typeof(Meldanix.Foldering.FolderNoteTypePrivilege))
             {
-                FolderNoteType type2 = FolderNoteType.GetFolderNoteTypes(session).Find(id);
-                if (type2 == null)
+                FolderNoteType folderNoteType = FolderNoteType.GetFolderNoteTypes(session).Find(id);
+                if (folderNoteType == null)
                     throw new InvalidOperationException("User does not have access to FolterNoteType #" + id);
-                return (long)type2.GetPrivileges(session);
+                return (long)folderNoteType.GetPrivileges(session);
             }
             throw new InvalidOperationException("No valid GetNotePrivilieges for type: " + type);
         }

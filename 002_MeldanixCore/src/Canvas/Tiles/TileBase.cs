@@ -49,9 +49,9 @@ namespace Meldanix.Core.Canvas.Tiles
 			/// </summary>
 			public virtual int Compare(object x, object y)
 			{
-				Element element1 = (Element)x;
-				Element element2 = (Element)y;
-				return element1["name"].ToString().CompareTo(element2["name"].ToString());
+				Element xElement = (Element)x;
+				Element yElement = (Element)y;
+				return xElement["name"].ToString().CompareTo(yElement["name"].ToString());
 			}
 		}
 		

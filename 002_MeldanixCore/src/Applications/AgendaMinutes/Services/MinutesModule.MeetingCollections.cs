@@ -73,8 +73,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 					{
 						// Every section needs a matching hidden item row with IsSection set; First
 						// throws if none exists, so a section without one stops the whole build.
-						AgendaItem sectionItem = itemList.First(delegate(AgendaItem item1)
-							{ return item1.SectionID == childSection.ID && item1.IsSection; });
+						AgendaItem sectionItem = itemList.First(delegate(AgendaItem listItem)
+							{ return listItem.SectionID == childSection.ID && listItem.IsSection; });
 
 						AddSectionToMeetingItemCollection(meeting, childSection, sectionItem, parentId, outlineType);
 
@@ -83,10 +83,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 							orderby section.Sequence
 							select section;
 
-						IEnumerable<AgendaItem> grandChildItems = from item1 in itemList
-							where item1.SectionID == childSection.ID && !item1.IsSection
-							orderby item1.Sequence
-							select item1;
+						IEnumerable<AgendaItem> grandChildItems = from listItem in itemList
+							where listItem.SectionID == childSection.ID && !listItem.IsSection
+							orderby listItem.Sequence
+							select listItem;
 
 						// Recursion only when the section has children; the hidden section item's
 						// ID becomes the ParentID of everything nested under it.
@@ -106,8 +106,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 				{
 					childSection = childSections.ElementAt(sectionIndex);
 
-					AgendaItem sectionItem = itemList.First(delegate(AgendaItem item1)
-						{ return item1.SectionID == childSection.ID && item1.IsSection; });
+					AgendaItem sectionItem = itemList.First(delegate(AgendaItem listItem)
+						{ return listItem.SectionID == childSection.ID && listItem.IsSection; });
 
 					AddSectionToMeetingItemCollection(meeting, childSection, sectionItem, parentId, outlineType);
 
@@ -116,10 +116,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 						orderby section.Sequence
 						select section;
 
-					IEnumerable<AgendaItem> grandChildItems = from item1 in itemList
-						where item1.SectionID == childSection.ID && !item1.IsSection
-						orderby item1.Sequence
-						select item1;
+					IEnumerable<AgendaItem> grandChildItems = from listItem in itemList
+						where listItem.SectionID == childSection.ID && !listItem.IsSection
+						orderby listItem.Sequence
+						select listItem;
 
 					if (grandChildSections.Count() > 0 || grandChildItems.Count() > 0)
 						AddChildrenToMeetingItemCollection(meeting, sectionList, itemList, itemFormInstanceList, grandChildSections,

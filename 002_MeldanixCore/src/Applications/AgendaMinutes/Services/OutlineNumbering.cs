@@ -97,15 +97,15 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
             /// </summary>
             private string ReplaceFieldValues(string value, Dictionary<string, string> fields = null)
             {
-                string text = value;
+                string replacedText = value;
                 if (fields != null)
                 {
                     foreach (KeyValuePair<string, string> field in fields)
                     {
-                        text = text.Replace(string.Format(Constants.FieldNameFormat, field.Key), field.Value);
+                        replacedText = replacedText.Replace(string.Format(Constants.FieldNameFormat, field.Key), field.Value);
                     }
                 }
-                return ReplaceEmptyFieldTags(text);
+                return ReplaceEmptyFieldTags(replacedText);
             }
 
             /// <summary>
@@ -231,28 +231,28 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 
         private void NumberSection(OutlineNumberingItem numbering, TreeNode sectionNode, SectionTextList sectionFields, AgendaTextList agendaItemFields)
         {
-            string text = string.Empty;
-            bool flag = false;
+            string sectionNumber = string.Empty;
+            bool numberChanged = false;
             // A section hidden in the compiled output gets no number and does not advance the
             // counter; if it already carries a number, that number is cleared to empty.
             if (sectionNode.VisibleInCompile)
             {
                 string fullOutline = GetFullOutline(sectionNode);
-                text = numbering.GetNextOutlineNumber(fullOutline, GetSectionFields(sectionFields, sectionNode.Section.ID));
+                sectionNumber = numbering.GetNextOutlineNumber(fullOutline, GetSectionFields(sectionFields, sectionNode.Section.ID));
                 // The number is written back only when it differs, to avoid needless updates for
                 // unchanged sections.
-                if (text.CompareTo(sectionNode.Section.Number) != 0)
+                if (sectionNumber.CompareTo(sectionNode.Section.Number) != 0)
                 {
-                    flag = true;
+                    numberChanged = true;
                 }
             }
             else if (sectionNode.Section.Number.Length > 0)
             {
-                flag = true;
+                numberChanged = true;
             }
-            if (flag)
+            if (numberChanged)
             {
-                sectionNode.Section.Number = text;
+                sectionNode.Section.Number = sectionNumber;
                 AgendaSection.UpdateSectionNumber(_session, sectionNode.Section);
             }
             // Children are numbered at the next level even for hidden sections, so their items
@@ -348,7 +348,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
             {
                 throw new ArgumentException("Value must be between 0 and 3,999");
             }
-            int[] array = new int[13]
+            int[] numeralValues = new int[13]
             {
                 1000,
                 900,
@@ -364,7 +364,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 4,
                 1
             };
-            string[] array2 = new string[13]
+            string[] upperCaseNumerals = new string[13]
             {
                 "M",
                 "CM",
@@ -380,7 +380,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 "IV",
                 "I"
             };
-            string[] array3 = new string[13]
+            string[] lowerCaseNumerals = new string[13]
             {
                 "m",
                 "cm",
@@ -397,22 +397,22 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 "i"
             };
             StringBuilder stringBuilder = new StringBuilder();
-            int num = 0;
-            while (num < 13)
+            int index = 0;
+            while (index < 13)
             {
-                while (numberToConvert >= array[num])
+                while (numberToConvert >= numeralValues[index])
                 {
-                    numberToConvert -= array[num];
+                    numberToConvert -= numeralValues[index];
                     if (lowercase)
                     {
-                        stringBuilder.Append(array3[num]);
+                        stringBuilder.Append(lowerCaseNumerals[index]);
                     }
                     else
                     {
-                        stringBuilder.Append(array2[num]);
+                        stringBuilder.Append(upperCaseNumerals[index]);
                     }
                 }
-                num++;
+                index++;
             }
             return stringBuilder.ToString();
         }
@@ -424,22 +424,22 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
         /// </summary>
         private static string ConvertToLetter(int numberToConvert, bool isUpperCase)
         {
-            string text = string.Empty;
-            string text2 = isUpperCase ? Localization.Strings.GetString("STR_AM_ALPHABET_UPPERCASE") : Localization.Strings.GetString("STR_AM_ALPHABET_LOWERCASE") ;
+            string letters = string.Empty;
+            string alphabet = isUpperCase ? Localization.Strings.GetString("STR_AM_ALPHABET_UPPERCASE") : Localization.Strings.GetString("STR_AM_ALPHABET_LOWERCASE") ;
             int i = numberToConvert - 1;
             while (i >= 0)
             {
-                int num = i % text2.Length;
-                text += text2[num];
-                i = (i - num) / text2.Length - 1;
+                int digit = i % alphabet.Length;
+                letters += alphabet[digit];
+                i = (i - digit) / alphabet.Length - 1;
             }
-            if (text.Length > 1 && !System.Threading.Thread.CurrentThread.CurrentUICulture.TextInfo.IsRightToLeft)
+            if (letters.Length > 1 && !System.Threading.Thread.CurrentThread.CurrentUICulture.TextInfo.IsRightToLeft)
             {
-                char[] array = text.ToCharArray();
-                Array.Reverse(array);
-                text = new string(array);
+                char[] chars = letters.ToCharArray();
+                Array.Reverse(chars);
+                letters = new string(chars);
             }
-            return text;
+            return letters;
         }
     }
 }
