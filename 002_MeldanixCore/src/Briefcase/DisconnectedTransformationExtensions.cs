@@ -130,7 +130,7 @@ namespace Meldanix.Core.Briefcase
             {
                 props.GeneralProperties.ContentType = ContentType.Bytes;
 
-                // OB-125859 We need the Raw Image if we can get it.
+                // We need the Raw Image if we can get it.
                 if (document.DocumentTypeID == (long)Unity.DocumentTypes.XFDF)
                     props.ImageProperties.ReturnRawImageIfPossible = true;
                 else

@@ -467,7 +467,7 @@ namespace Meldanix.Core.Briefcase
                     documentQuery.AddKeyword(keyword);
                 }
 
-                // RSK-155-16915 (disable CQ):
+                // Disable CQ:
                 documentQuery.ConsumeQuery = false;
                 documentQuery.AddDocumentType(fieldDocumentType.DocumentType);
                 documentQuery.DocumentStatus = DocumentQuery.DocumentStatusOption.ActiveDocumentsOnly;

@@ -128,7 +128,7 @@ namespace Meldanix.Configuration.Repository.Items
         private const long NUM_SECONDS_PER_DAY = 86400;
         private const long NUM_SECONDS_PER_MINUTE = 60;
 
-        // RC-4604: Determine if class title is the only dirty property and update
+        // Determine if class title is the only dirty property and update
         // the object by names for eISMessageItemTypes
         private bool _isClassTitleDirty = false;
         #endregion

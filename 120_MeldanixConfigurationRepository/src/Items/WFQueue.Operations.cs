@@ -336,7 +336,7 @@ namespace Meldanix.Configuration.Repository.Items
       newQueue.CoveredByManager = CoveredByManager;
       newQueue.CoveredByAssistant = CoveredByAssistant;
       newQueue.CoveredByPeer = CoveredByPeer;
-      // CEMCIN-878: Don't allow mixed global/queue for copy and paste.
+      // Don't allow mixed global/queue for copy and paste.
       newQueue.RequiredRoleID = RequiredRoleID;
       // A non-generic source pasted into a generic queue gets no work folder. All other
       // combinations keep the source's folder.
@@ -376,7 +376,7 @@ namespace Meldanix.Configuration.Repository.Items
       newQueue.MonitorKeywordSumAlert = MonitorKeywordSumAlert;
       await InternalCopyDocumentationToAsync(newQueue).ConfigureAwait(false);
 
-      //20.1 CEMREQ-1010 graphical layout
+      //20.1 graphical layout
       newQueue.SmallImageID = SmallImageID;
       newQueue.LargeImageID = LargeImageID;
       newQueue.IsCircleShapeInGraphicalLayout = IsCircleShapeInGraphicalLayout;
@@ -473,7 +473,7 @@ namespace Meldanix.Configuration.Repository.Items
 
     internal async Task DetachUserGroupAsync(UserGroup userGroup, CancellationToken cancellation)
     {
-      //20.1 Bug 1289 - Related Group Permissions not removed from queue when removing related group from lifecycle
+      //20.1 Related Group Permissions not removed from queue when removing related group from lifecycle
       await RemoveAdvancedUserGroupPrivilegesAsync(userGroup).ConfigureAwait(false);
       // Detaching a group that is not attached throws. This happens after privileges have already
       // been removed.

@@ -391,7 +391,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             joinText.Condition.Add(amAgendaTextTypeTable[amagendatexttype.Columns.TEXTTYPENUM],
                 amAgendaTextTable[amagendatext.Columns.TEXTTYPENUM]);
             joinText.AddSelectColumns(amAgendaTextTable.Columns);
-            //MM-3051 Overriding the description, since that is NVARCHAR, otherwise causes the query to barf
+            //Overriding the description, since that is NVARCHAR, otherwise causes the query to barf
             joinText.AddSelectColumn(amAgendaTextTypeTable[amagendatexttype.Columns.AGENDATEXTDESC]);
 
             JoinWhereClause where = new JoinWhereClause();

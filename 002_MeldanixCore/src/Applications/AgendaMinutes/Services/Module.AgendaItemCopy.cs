@@ -341,7 +341,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                     }
                 }
             }
-            else //Copying from UF to Agenda only mode (bug fix for OBAM-3033)
+            else //Copying from UF to Agenda only mode
             {
                 try
                 {

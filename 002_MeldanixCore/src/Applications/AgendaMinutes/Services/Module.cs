@@ -399,7 +399,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                     }
 
                     // If this is a packet, the packet creation will publish all the documents, then packet creator will
-                    // set the publish flag on the meeting.  ROSE-126553.
+                    // set the publish flag on the meeting.
                     if (sourcePublishType == PublishType.PublicMeetingPacket || sourcePublishType == PublishType.PublicAgendaPacket)
                     {
                         if (PublishMeetingPacket(source.MeetingId, amMeetingTypeId, source.DocumentId, attachmentOption, sourcePublishType) > 0)
@@ -470,7 +470,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                             }
                             this.PublishSupportingMaterials(source.MeetingId, amMeetingTypeId, or, supportingPublishType);
                         }
-                        // If native rendition of public agenda/minutes was stored, set meeting flag (ROSE-126451)
+                        // If native rendition of public agenda/minutes was stored, set meeting flag
                         if (publishedDocId > 0 && anotherPublishedDocId > 0)
                         {
                             da.SetMeetingPublishFlag(source.MeetingId, PublishState.Published);
