@@ -38,7 +38,7 @@ namespace Meldanix.Configuration.Repository.Items
 		/// Upper bound, in bytes, for an imported XSD or XSLT file: 1024000 * 10 = 10,240,000.
 		/// readBlob rejects any file longer than this before reading it.
 		/// </summary>
-		public const long MAXBLOBSIZE = (int)1024000 * 10;
+		public const long MAXBLOBSIZE = 1024000 * 10;
 		/// <summary>
 		/// These pending-content fields stay null until a file is imported. A delete, a reset or a
 		/// successful save sets them back to null, so null means "no unsaved content" for that

@@ -36,7 +36,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.De
             string messageIdHolder;
             if( !args.Configuration.TryGetValue( "eismsgnum_holder", out messageIdHolder ) || string.IsNullOrWhiteSpace( messageIdHolder ) )
             {
-                result.AddIssue( new PropertyNotConfiguredIssue( (object) "eismsgnum_holder" ) );
+                result.AddIssue( new PropertyNotConfiguredIssue( "eismsgnum_holder" ) );
             }
             ItemID serverUri;
             // The server is required only when a message ID holder is set. A stored ItemID.None is
@@ -44,19 +44,19 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.De
             if( args.Configuration.TryGetValue( "eismsgnum_holder", out messageIdHolder ) && ( !string.IsNullOrWhiteSpace( messageIdHolder ) && ( !args.Configuration.TryGetValue( "lobbroker_server_uri", out serverUri ) || serverUri == null ) ) )
             {
                 // The text passed here is not a resource key in the form the other calls use.
-                result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "Select LOB Broker Server" ), ValidationIssueSeverity.Error, (object) "lobbroker_server_uri" );
+                result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "Select LOB Broker Server" ), ValidationIssueSeverity.Error, "lobbroker_server_uri" );
             }
             string dataSourceName;
             // The data source is checked whenever a server entry exists and is not null.
             if( args.Configuration.TryGetValue( "lobbroker_server_uri", out serverUri ) && serverUri != null && ( !args.Configuration.TryGetValue( "lobbroker_datasourcename", out dataSourceName ) || string.IsNullOrWhiteSpace( dataSourceName ) ) )
             {
-                result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_INVALIDDATASOURCE" ), ValidationIssueSeverity.Error, (object) "lobbroker_datasourcename" );
+                result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_INVALIDDATASOURCE" ), ValidationIssueSeverity.Error, "lobbroker_datasourcename" );
             }
             string operationName;
             // The operation is checked only when the data source is not blank.
             if( args.Configuration.TryGetValue( "lobbroker_datasourcename", out dataSourceName ) && !string.IsNullOrWhiteSpace( dataSourceName ) && ( !args.Configuration.TryGetValue( "lobbroker_operationname", out operationName ) || string.IsNullOrWhiteSpace( operationName ) ) )
             {
-                result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_LOBBR_ERROR_INVALID_OPERATION" ), ValidationIssueSeverity.Error, (object) "lobbroker_operationname" );
+                result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_LOBBR_ERROR_INVALID_OPERATION" ), ValidationIssueSeverity.Error, "lobbroker_operationname" );
             }
             return Task.FromResult<IValidationResult>( result );
         }

@@ -23,10 +23,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DLLExitC
         {
             string dllName;
             args.Configuration.TryGetValue("DLLName", out dllName);
-            yield return (ConfigReportSetting)new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_DLL_NAME"), dllName);
+            yield return new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_DLL_NAME"), dllName);
             string functionName;
             args.Configuration.TryGetValue("FunctionName", out functionName);
-            yield return (ConfigReportSetting)new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_FUNCTION_NAME"), functionName);
+            yield return new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_FUNCTION_NAME"), functionName);
         }
     }
 }

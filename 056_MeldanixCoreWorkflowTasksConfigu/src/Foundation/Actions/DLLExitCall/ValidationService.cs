@@ -31,9 +31,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DLLExitC
             IValidationResult instance = this.Create<IValidationResult>();
             string settingValue;
             if (!args.Configuration.TryGetValue("DLLName", out settingValue) || string.IsNullOrWhiteSpace(settingValue))
-                instance.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_DLL_NAME_WAS_NOT_SPECIFIED"), ValidationIssueSeverity.Error, (object)"DLLName");
+                instance.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_DLL_NAME_WAS_NOT_SPECIFIED"), ValidationIssueSeverity.Error, "DLLName");
             if (!args.Configuration.TryGetValue("FunctionName", out settingValue) || string.IsNullOrWhiteSpace(settingValue))
-                instance.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_FUNCTION_NAME_WAS_NOT_SPECIFIED"), ValidationIssueSeverity.Error, (object)"FunctionName");
+                instance.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_FUNCTION_NAME_WAS_NOT_SPECIFIED"), ValidationIssueSeverity.Error, "FunctionName");
             return Task.FromResult<IValidationResult>(instance);
         }
     }

@@ -41,10 +41,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayU
             {
                 string str = string.Empty;
                 args.Configuration.TryGetValue("UrlPropertyName", out str);
-                configSettings.Add((ConfigReportSetting)new ConfigReportSettingNameValuePair(Strings.GetString("URL"), Strings.GetString("STR_FROM_PROPERTY_PARAM", (object)str)));
+                configSettings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("URL"), Strings.GetString("STR_FROM_PROPERTY_PARAM", str)));
             }
             else
-                configSettings.Add((ConfigReportSetting)new ConfigReportSettingNameValuePair("URL", config.Url));
+                configSettings.Add(new ConfigReportSettingNameValuePair("URL", config.Url));
             // An empty parameter list adds no table at all, not an empty one.
             if (config.UrlParameterList.Any<DisplayURLParameter>())
             {

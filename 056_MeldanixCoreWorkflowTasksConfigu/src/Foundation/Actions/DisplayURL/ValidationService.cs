@@ -50,7 +50,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayU
                 // extension call.
                 if (urlPropName.IsNullOrWhitespace())
                 {
-                    result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_WFPROP_NOT_SPECIFIED"), ValidationIssueSeverity.Error, (object)"UrlPropertyName");
+                    result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_WFPROP_NOT_SPECIFIED"), ValidationIssueSeverity.Error, "UrlPropertyName");
                 }
             }
             else
@@ -58,7 +58,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayU
                 XmlNode xUrl = xmlDoc.SelectSingleNode("/Config/Settings/URL");
                 if (xUrl == null || xUrl.InnerText.IsNullOrWhitespace())
                 {
-                    result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_URL_WAS_NOT_CONFIGURED"), ValidationIssueSeverity.Error, (object)"URL");
+                    result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_URL_WAS_NOT_CONFIGURED"), ValidationIssueSeverity.Error, "URL");
                 }
                 else
                 {
@@ -70,7 +70,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayU
                     }
                     catch
                     {
-                        result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_INVALID_URL_SPECIFIED"), ValidationIssueSeverity.Error, (object)"URL");
+                        result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_INVALID_URL_SPECIFIED"), ValidationIssueSeverity.Error, "URL");
                     }
                 }
             }

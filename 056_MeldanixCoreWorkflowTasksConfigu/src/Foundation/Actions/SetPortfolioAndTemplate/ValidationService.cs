@@ -37,7 +37,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPortf
 				// configured.
 				if (!TaskConfigurationExtensionMethods.TryGetValue(args.Configuration, "KeywordTypeID", out keywordTypeID) || keywordTypeID == ItemID.None || keywordTypeID.DatabaseID == 0L)
 				{
-					((IValidationResult)validationResult).AddIssue((IValidationIssue)(object)new KeywordTypeNotConfiguredIssue((object)"KeywordTypeID"));
+					validationResult.AddIssue(new KeywordTypeNotConfiguredIssue("KeywordTypeID"));
 				}
 			}
 			return Task.FromResult<IValidationResult>(validationResult);
