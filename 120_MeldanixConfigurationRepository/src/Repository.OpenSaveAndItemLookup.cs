@@ -385,8 +385,7 @@ namespace Meldanix.Configuration.Repository
             // key share one server request.
             Cache.TryAddItem(RepositoryCacheKey.ShareBaseLibraries, () =>
                                                                     {
-                                                                        var cacheItem = new Dictionary<string, Task<Dictionary<string, string>>>();
-                                                                        return cacheItem;
+                                                                        return new Dictionary<string, Task<Dictionary<string, string>>>();
                                                                     },
                 out Dictionary<string, Task<Dictionary<string, string>>> librariesByUrlAndToken);
 
@@ -420,8 +419,7 @@ namespace Meldanix.Configuration.Repository
             var folderCacheKey = $"{url}.{token}";
             Cache.TryAddItem(RepositoryCacheKey.ShareBaseFolders, () =>
                 {
-                    var cacheItem = new Dictionary<string, Dictionary<string, Dictionary<string, Task<Dictionary<string, string>>>>>();
-                    return cacheItem;
+                    return new Dictionary<string, Dictionary<string, Dictionary<string, Task<Dictionary<string, string>>>>>();
                 },
                 out Dictionary<string, Dictionary<string, Dictionary<string, Task<Dictionary<string, string>>>>> foldersByURLAndToken);
 

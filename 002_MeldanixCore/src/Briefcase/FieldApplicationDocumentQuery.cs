@@ -356,8 +356,7 @@ namespace Meldanix.Core.Briefcase
                 return emptyDictionary;
 
             // ToDictionary throws if the primary and secondary keywords share a keyword type.
-            var dictionary = keywords.ToDictionary(k => k.KeywordType, k => k);
-            return dictionary;
+            return keywords.ToDictionary(k => k.KeywordType, k => k);
         }
 
         private static Dictionary<KeywordType, Keyword> CreateKeywordValueDictionaryFromKeysetData(Session session,

@@ -640,8 +640,7 @@ namespace Meldanix.Configuration.Repository.Items
         }
         public static async Task< EISMessagingProject> FromIDAsync(Repository repository, ItemID id, CancellationToken cancellation)
         {
-            var item = await repository.TryGetRepositoryItemAsync<EISMessagingProject>(id, cancellation);
-            return item;
+            return await repository.TryGetRepositoryItemAsync<EISMessagingProject>(id, cancellation);
         }
         public static async Task<EISMessagingProject> FromNameAsync(Repository repository, string name, CancellationToken cancellation)
         {
@@ -649,8 +648,7 @@ namespace Meldanix.Configuration.Repository.Items
             if (name == null)
                 return null;
 
-            var item = await repository.TryGetFirstItemAsync<EISMessagingProject>(name, RepositoryItemType.EISMsgProject, cancellation);
-            return item;
+            return await repository.TryGetFirstItemAsync<EISMessagingProject>(name, RepositoryItemType.EISMsgProject, cancellation);
         }
         
         public override string ToString()

@@ -60,8 +60,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             // The group inherits its parent's root component ID, so the parent must be non-null; a
             // null parent throws before anything is created.
-            var term = await CreateBaseComponentAsync<OBAActionGroup>(repository, parent, parent.RootComponentID, Guid.NewGuid(), "acb72e3e-7c2c-4737-a3e2-497b4b1b496d", systemName, cancellation);
-            return term;
+            return await CreateBaseComponentAsync<OBAActionGroup>(repository, parent, parent.RootComponentID, Guid.NewGuid(), "acb72e3e-7c2c-4737-a3e2-497b4b1b496d", systemName, cancellation);
         }
 
         /// <summary>
@@ -91,8 +90,7 @@ namespace Meldanix.Configuration.Repository.Items
 
             // Scans every OBAProperties item in the repository with the predicate, so the cost
             // grows with repository size rather than with the group's size.
-            var items = await this.Repository.GetAllItemsAsync<OBAComponentBase>(RepositoryItemType.OBAProperties, pred, cancellation);
-            return items;
+            return await this.Repository.GetAllItemsAsync<OBAComponentBase>(RepositoryItemType.OBAProperties, pred, cancellation);
         }
     }
 }

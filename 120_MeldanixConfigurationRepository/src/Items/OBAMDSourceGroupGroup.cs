@@ -42,8 +42,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// </summary>
         public static async Task<OBAMDSourceGroupGroup> CreateAsync(Repository repository, OBAMasterDetailWithSourcesLayout layout, string systemName, CancellationToken cancellation)
         {
-            OBAMDSourceGroupGroup group = await CreateBaseComponentAsync<OBAMDSourceGroupGroup>(repository, layout, layout.RootComponentID, Guid.NewGuid(), "3849d841-c23c-4a4f-9ad5-f603c216b69a", systemName, cancellation);
-            return group;
+            return await CreateBaseComponentAsync<OBAMDSourceGroupGroup>(repository, layout, layout.RootComponentID, Guid.NewGuid(), "3849d841-c23c-4a4f-9ad5-f603c216b69a", systemName, cancellation);
         }
 
         public async Task<IEnumerable<OBAMDSourceGroup>> GetSourceGroupsAsync(CancellationToken cancellation)

@@ -44,8 +44,7 @@ namespace Meldanix.Configuration.Repository.Items
         public static async Task<OBAMasterDetailWithSourcesLayout> CreateAsync(Repository repository, OBAScreen screen, string systemName, CancellationToken cancellation)
         {
             // The screen is both the parent and the source of the primary component ID.
-            OBAMasterDetailWithSourcesLayout layout = await CreateBaseComponentAsync<OBAMasterDetailWithSourcesLayout>(repository, screen, screen.RootComponentID, Guid.NewGuid(), "9a30898f-8084-4ac9-adaf-6ddab400ba4b", systemName, cancellation);
-            return layout;
+            return await CreateBaseComponentAsync<OBAMasterDetailWithSourcesLayout>(repository, screen, screen.RootComponentID, Guid.NewGuid(), "9a30898f-8084-4ac9-adaf-6ddab400ba4b", systemName, cancellation);
         }
 
         public async Task<IEnumerable<OBAActionGroup>> GetActionGroupsAsync(CancellationToken cancellation)

@@ -30,8 +30,7 @@ namespace Meldanix.Configuration.Repository.Items
             System.Threading.CancellationToken cancellation)
         {
             var cardGroupGuid = System.Guid.NewGuid();
-            var item = await CreateBaseComponentAsync<OBAQACardGroup>(repository, layout, layout.RootComponentID, cardGroupGuid, "d1a02864-2b3e-4a0f-85c4-b630f3f48275", systemName, cancellation);
-            return item;
+            return await CreateBaseComponentAsync<OBAQACardGroup>(repository, layout, layout.RootComponentID, cardGroupGuid, "d1a02864-2b3e-4a0f-85c4-b630f3f48275", systemName, cancellation);
         }
         /// <summary>
         /// Returns the cards through the base child lookup; GetAllCardsAsync queries the repository

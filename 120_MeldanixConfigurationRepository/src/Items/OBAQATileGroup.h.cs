@@ -32,8 +32,7 @@ namespace Meldanix.Configuration.Repository.Items
             System.Threading.CancellationToken cancellation)
         {
             var groupGuid = System.Guid.NewGuid();
-            var item = await CreateBaseComponentAsync<OBAQATileGroup>(repository, card, card.RootComponentID, groupGuid, "fdc8771b-9de7-4321-892e-811f87b837d5", systemName, cancellation);
-            return item;
+            return await CreateBaseComponentAsync<OBAQATileGroup>(repository, card, card.RootComponentID, groupGuid, "fdc8771b-9de7-4321-892e-811f87b837d5", systemName, cancellation);
         }
         /// <summary>
         /// Gets an enumerable list of Source Links under this QA Tile Group

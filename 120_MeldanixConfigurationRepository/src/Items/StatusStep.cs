@@ -1942,8 +1942,7 @@ namespace Meldanix.Configuration.Repository.Items
             // This is the inverse of ConvertWPF2TCGraphicalUnits: 624 stored units is 0.5 inch,
             // which is 48.0 WPF units. A round trip only loses what the truncation dropped.
             var inches = thickClientUnits / 1248.0;
-            var wpfUnits = inches * 96.0;
-            return wpfUnits;
+            return inches * 96.0;
         }
 
         /// <summary>

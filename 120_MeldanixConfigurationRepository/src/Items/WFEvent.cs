@@ -248,8 +248,7 @@ namespace Meldanix.Configuration.Repository.Items
                                           eventcategory,
                                           contenttype);
             // scopetype of -1 and scopeid of 0 which are empty value of enum  and 0 for non existing key.
-            var wfevt = await CreateWorkflowEventAsync(repository, rawevent, 0L, cancellation);
-            return wfevt;
+            return await CreateWorkflowEventAsync(repository, rawevent, 0L, cancellation);
         }
 
         public static async Task<WFEvent> CreateLifeCycleEventAsync(Repository repository, string name, long eventcategory, WFLifeCycle lifecycle, CancellationToken cancellation)

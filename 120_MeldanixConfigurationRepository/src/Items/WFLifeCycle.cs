@@ -1030,16 +1030,14 @@ namespace Meldanix.Configuration.Repository.Items
         {
             var name = await this.GetNameAsync().ConfigureAwait(false);
             var uniqueName = await CreateUniqueNameAsync(this.Repository, name, CancellationToken.None).ConfigureAwait(false);
-            var copy = await CopyAsync(uniqueName, context).ConfigureAwait(false);
-            return copy;
+            return await CopyAsync(uniqueName, context).ConfigureAwait(false);
         }
 
         internal async Task<WFLifeCycle> CopyAsync(CopyContext context, bool convertToUnityLifeCycle)
         {
             var name = await this.GetNameAsync().ConfigureAwait(false);
             var uniqueName = await CreateUniqueNameAsync(this.Repository, name, CancellationToken.None).ConfigureAwait(false);
-            var copy = await CopyAsync(uniqueName, context, convertToUnityLifeCycle).ConfigureAwait(false);
-            return copy;
+            return await CopyAsync(uniqueName, context, convertToUnityLifeCycle).ConfigureAwait(false);
         }
 
         internal Task<WFLifeCycle> CopyAsync(string name, CopyContext context)

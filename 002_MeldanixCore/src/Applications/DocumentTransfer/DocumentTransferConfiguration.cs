@@ -29,8 +29,7 @@ namespace Meldanix.Core.Applications.DocumentTransfer
             }
 
             // If the registry key is missing, the map has no file name set.
-            System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(configFile, ConfigurationUserLevel.None);
-            return config;
+            return ConfigurationManager.OpenMappedExeConfiguration(configFile, ConfigurationUserLevel.None);
         }
     }
 }

@@ -312,8 +312,7 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
 				executionday = weekdayBits
 			};
 
-			TimerExecutionWindow timerWindow = new TimerExecutionWindow(timer, data);
-			return timerWindow;
+			return new TimerExecutionWindow(timer, data);
 		}
 		#endregion
 

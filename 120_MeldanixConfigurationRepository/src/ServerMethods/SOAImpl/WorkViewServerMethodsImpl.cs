@@ -288,8 +288,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl {
 		            // disposes it again, which is allowed.
 		            using (var reader = new StreamReader(ms))
 		            {
-			            var report = reader.ReadToEnd();
-						return report;
+						return reader.ReadToEnd();
 		            }	                
 	            }
 	        }
@@ -546,8 +545,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl {
 
 			// Passing an IProgress here to make it run async - no need to send server notifications to client
 			Response response = await this._serverMethods.ExecuteBeginEndRequestAsync(request, cancellation, new Progress<Element>()).ConfigureAwait(false);
-			long updatedObjectsCount = Convert.ToInt64(response[@"UpdatedObjectsCount"]);
-			return updatedObjectsCount;
+			return Convert.ToInt64(response[@"UpdatedObjectsCount"]);
 		}
 
         public async Task<string> ValidateCalculationSyntaxAsync(string equation, System.Threading.CancellationToken cancellation)        {
@@ -576,8 +574,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl {
 				}
             )).ConfigureAwait(false);
 
-			var success = Convert.ToBoolean(response[@"Succeeded"]);
-			return success;
+			return Convert.ToBoolean(response[@"Succeeded"]);
 		}
 
 		public async Task<bool> ExecuteClassAggregatesAsync(long classID, System.Threading.CancellationToken cancellation, IProgress<AggregateExecuteProgressInfo> progress)        {
@@ -588,8 +585,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl {
 
 			// Same progress conversion as the single-aggregate run; progress must not be null.
 			Response response = await this._serverMethods.ExecuteBeginEndRequestAsync(request, cancellation, new Progress<Element>(element => progress.Report(AggregateExecuteProgressInfoSerializer.CreateFromElement(element)))).ConfigureAwait(false);
-			var success = Convert.ToBoolean(response[@"Succeeded"]);
-			return success;
+			return Convert.ToBoolean(response[@"Succeeded"]);
 		}
 
 		public bool IsClassUsedInUserDefinedFilter(long classId)

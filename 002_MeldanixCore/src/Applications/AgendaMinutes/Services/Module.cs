@@ -655,8 +655,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
         {
             // This becomes a Word doc (FileTypeId==12), but they want the doc to keep the original file extension so that the document can be reinserted into Unity Forms
             string fileExtension = FileType.FromID(_session.DataSourceName, Meldanix.FileTypes.Word2007).Extension;
-            PageData pageData = new PageData(AgendaMinutes.DocumentGeneration.OpenXML.CreatePlaceholderWordDocument(textToOutputInWordDoc), fileExtension);
-            return pageData;
+            return new PageData(AgendaMinutes.DocumentGeneration.OpenXML.CreatePlaceholderWordDocument(textToOutputInWordDoc), fileExtension);
         }
 
         private PageData GetPageDataForPublishSourceDocument(DocumentDataProvider docData, Rendition sourceRendition, ContentType sourceDocumentRetrievalType)

@@ -98,8 +98,7 @@ internal class ConfigurationReportService : ConfigurationReportServiceBase
     /// </summary>
     private async Task<UnityForm> LoadUnityForm(ConfigurationArgs args, long formId)
     {
-        UnityForm retUnityForm = await UnityForm.FromIDAsync((Meldanix.Configuration.Repository.Repository)args.Repository, new ItemID(RepositoryItemType.UnityForm, formId));
-        return retUnityForm;
+        return await UnityForm.FromIDAsync((Meldanix.Configuration.Repository.Repository)args.Repository, new ItemID(RepositoryItemType.UnityForm, formId));
     }
 
     /// <summary>

@@ -122,8 +122,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
         {
             // An empty dictionary means the collection itself has no styles to edit in the
             // Property Window.
-            var dictionary = new SortedDictionary<string, WVStyleDisplayer>();
-            return dictionary;
+            return new SortedDictionary<string, WVStyleDisplayer>();
         }
     }
 }
