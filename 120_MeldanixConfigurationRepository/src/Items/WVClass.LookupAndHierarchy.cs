@@ -865,11 +865,11 @@ namespace Meldanix.Configuration.Repository.Items
         {
             DisplayObjectProp result = null;
             // Matches on both context type and context item; returns null when no row matches.
-            var obj = GetDataObjects<rmdisplayobjprops>()
+            var displayObjectProps = GetDataObjects<rmdisplayobjprops>()
                 .FirstOrDefault(o => o.contexttype == (long)contextType && o.contextid == contextItemId.DatabaseID);
-            if (obj != null)
+            if (displayObjectProps != null)
             {
-                result = new DisplayObjectProp(obj);
+                result = new DisplayObjectProp(displayObjectProps);
             }
 
             return result;
@@ -885,23 +885,23 @@ namespace Meldanix.Configuration.Repository.Items
             // The row holds the context, the class and the screen by their IDs, as the server's
             // class handler reads them (rmdisplayobjprops has no name, title or data address).
             // SingleOrDefault throws if more than one row exists for the same context.
-            var obj = GetDataObjects<rmdisplayobjprops>()
+            var displayObjectProps = GetDataObjects<rmdisplayobjprops>()
                 .SingleOrDefault(o => o.contexttype == (long)contextType
                                       && o.contextid == contextItemID.DatabaseID);
-            if (obj == null)
+            if (displayObjectProps == null)
             {
-                obj = new rmdisplayobjprops
+                displayObjectProps = new rmdisplayobjprops
                 {
                     contexttype = (long)contextType,
                     contextid = contextItemID.DatabaseID,
                     classid = DatabaseID,
                     screenid = screenItemID.DatabaseID
                 };
-                AddDataObject(obj);
+                AddDataObject(displayObjectProps);
             }
             else
             {
-                obj.screenid = screenItemID.DatabaseID;
+                displayObjectProps.screenid = screenItemID.DatabaseID;
             }
 
             // add it here so we can tell it's handled, it would be better if we checked for the existence of this

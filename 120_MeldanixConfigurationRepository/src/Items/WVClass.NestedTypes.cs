@@ -228,7 +228,7 @@ namespace Meldanix.Configuration.Repository.Items
         public static async Task<WVClass> CreateAsync(
             Repository repository, string name, Meldanix.WorkView.ClassFlags flags, Action<RepositoryItemData> fnPopulateElement, CancellationToken cancellation)
         {
-            var obj = new RepositoryItemData();
+            var itemData = new RepositoryItemData();
 
             // The ID is allocated before the item exists, so every later step works on a class
             // whose identity is already fixed; if creation fails after this point, the allocated
@@ -239,7 +239,7 @@ namespace Meldanix.Configuration.Repository.Items
             // tracking columns are stored as 1 or 0, copied from the repository-wide WorkView
             // defaults at creation time, so later changes to those defaults do not alter classes
             // that already exist.
-            obj.AddDataObject(new rmclass()
+            itemData.AddDataObject(new rmclass()
             {
                 classid = id,
                 classname = name,
@@ -253,11 +253,11 @@ namespace Meldanix.Configuration.Repository.Items
             // anything it sets on the data overrides the values above. A null callback is allowed
             // and leaves the defaults as they are.
             if (fnPopulateElement != null)
-                fnPopulateElement(obj);
+                fnPopulateElement(itemData);
 
             // The repository item is built from the fully populated data, so the callback's
             // changes are part of the item from the start.
-            var class_ = await RepositoryItemFactory.CreateAsync<WVClass>(repository, RepositoryItemType.WVClass, obj, cancellation).ConfigureAwait(false);
+            var class_ = await RepositoryItemFactory.CreateAsync<WVClass>(repository, RepositoryItemType.WVClass, itemData, cancellation).ConfigureAwait(false);
 
             // OnCreated is called before the class is added to the repository, so any
             // creation-time setup is complete by the time other code can find the class there.

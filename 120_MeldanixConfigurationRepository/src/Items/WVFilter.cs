@@ -935,11 +935,11 @@ namespace Meldanix.Configuration.Repository.Items
 
             for (int i = 0; i < displayColumnList.Length; i++)
             {
-                var obj = displayColumnList[i];
-                obj.dataObject.filterid = DatabaseID;
+                var displayColumn = displayColumnList[i];
+                displayColumn.dataObject.filterid = DatabaseID;
                 // The sequence is the array index, and the DisplayColumns getter orders by it, so
                 // the order of the array passed in is the order that is read back.
-                obj.dataObject.sequenceid = i;
+                displayColumn.dataObject.sequenceid = i;
             }
 
             AddDataObjects(displayColumnList.Select(o => o.dataObject));
@@ -990,9 +990,9 @@ namespace Meldanix.Configuration.Repository.Items
 
             for (int i = 0; i < userPropertyConstrainList.Length; i++)
             {
-                var obj = userPropertyConstrainList[i];
-                obj.dataObject.filterid = DatabaseID;
-                obj.dataObject.sequenceid = i;
+                var userPromptConstraint = userPropertyConstrainList[i];
+                userPromptConstraint.dataObject.filterid = DatabaseID;
+                userPromptConstraint.dataObject.sequenceid = i;
             }
 
             AddDataObjects(userPropertyConstrainList.Select(o => o.dataObject));
@@ -1012,9 +1012,9 @@ namespace Meldanix.Configuration.Repository.Items
 
             for (int i = 0; i < sortColumnList.Length; i++)
             {
-                var obj = sortColumnList[i];
-                obj.dataObject.filterid = DatabaseID;
-                obj.dataObject.sequenceid = i;
+                var sortColumn = sortColumnList[i];
+                sortColumn.dataObject.filterid = DatabaseID;
+                sortColumn.dataObject.sequenceid = i;
             }
 
             AddDataObjects(sortColumnList.Select(o => o.dataObject));
@@ -1034,12 +1034,12 @@ namespace Meldanix.Configuration.Repository.Items
 
             for (int i = 0; i < dtaList.Length; ++i)
             {
-                var obj = dtaList[i];
+                var docTypeAssociation = dtaList[i];
                 // Every association is forced to the WorkView association type, and the owner key
                 // goes in rmobjectkey because this table has no filterid column.
-                obj.dataObject.associationtype = (int)DocTypeAssociationType.WorkView;
-                obj.dataObject.rmobjectkey = DatabaseID;
-                obj.dataObject.sequenceid = i;
+                docTypeAssociation.dataObject.associationtype = (int)DocTypeAssociationType.WorkView;
+                docTypeAssociation.dataObject.rmobjectkey = DatabaseID;
+                docTypeAssociation.dataObject.sequenceid = i;
             }
 
             AddDataObjects(dtaList.Select(o => o.dataObject));

@@ -194,13 +194,13 @@ namespace Meldanix.Core.Canvas.Tiles
         internal void InsertTileGroupUserGroup(long tileGroupId, Meldanix.Common.Core.UserGroupConfiguration userGroupConfiguration)
         {
             var dataOperation = NewDataOperation();
-            var obj = new TileGroupXUserGroup
+            var tileGroupUserGroup = new TileGroupXUserGroup
             {
                 TileGroupId = tileGroupId,
                 UserGroupId = userGroupConfiguration.UserGroupId,
                 Flags = userGroupConfiguration.Flags,
             };
-            dataOperation.Insert(obj);
+            dataOperation.Insert(tileGroupUserGroup);
         }
 
         internal TileGroupXUserGroupList GetTileGroupXUserGroupList(long tileGroupId)

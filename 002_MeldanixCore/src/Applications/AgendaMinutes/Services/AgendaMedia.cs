@@ -65,8 +65,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
             {
                 // Only the IsRecording bit is cleared and every other flag is kept. A meeting that
                 // cannot be found is silently ignored.
-                long flag = meeting.Flags & ~(long)MeetingFlags.IsRecording;
-                Meeting.UpdateMeetingFlags(_session, meetingID, flag);
+                long flags = meeting.Flags & ~(long)MeetingFlags.IsRecording;
+                Meeting.UpdateMeetingFlags(_session, meetingID, flags);
             }
         }
 

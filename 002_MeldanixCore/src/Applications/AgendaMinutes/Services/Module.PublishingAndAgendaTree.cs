@@ -524,9 +524,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
         public Dictionary<long, (string Name, long AttendeeTypeNum)> GetMeetingBodyAttendeeCountList()
         {
             // The list is limited to bodies where the user holds at least one of these privileges.
-            var obj = new MeetingDataAccess(this._session);
+            var meetingDataAccess = new MeetingDataAccess(this._session);
             long[] privileges = new long[] { (long)MeetingTypePrivileges.FindOthersAgendaItems, (long)MeetingTypePrivileges.WriteMeetingAttendee, (long)MeetingTypePrivileges.ViewClosedSession };
-            return obj.GetMeetingBodyAttendeeCountListBasedOnUserPrivilegs(privileges);
+            return meetingDataAccess.GetMeetingBodyAttendeeCountListBasedOnUserPrivilegs(privileges);
         }
 
         public AgendaItem GetAgendaItemWithMeetingID(long itemID)

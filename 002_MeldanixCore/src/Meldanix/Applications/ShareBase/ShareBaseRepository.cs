@@ -307,9 +307,9 @@ namespace Meldanix.Applications.ShareBase
 		{
 		  try
 		  {
-            var obj = Queries.GetProfileByFolderID.Execute<sharebaseprofile>(this.NewDataOperation(), folderId);
+            var profileRow = Queries.GetProfileByFolderID.Execute<sharebaseprofile>(this.NewDataOperation(), folderId);
             // The raw profile row is wrapped together with this repository's data source name.
-            return new ShareBaseProfile(this.DataSourceName, obj);
+            return new ShareBaseProfile(this.DataSourceName, profileRow);
         }
 		  catch (Exception e)
 		  {

@@ -33,15 +33,15 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayU
             // Wrapping the document may add missing Config, Settings, Parameters and URL nodes, so
             // config.Url is never null here.
             DisplayUrlXmlConfig config = new DisplayUrlXmlConfig(args.Configuration.GetXmlDocument());
-            bool result = false;
-            args.Configuration.TryGetValue("GetUrlFromProperty", out result);
+            bool urlFromProperty = false;
+            args.Configuration.TryGetValue("GetUrlFromProperty", out urlFromProperty);
             // When the URL comes from a property, the stored URL text is ignored and only the
             // property name is reported.
-            if (result)
+            if (urlFromProperty)
             {
-                string str = string.Empty;
-                args.Configuration.TryGetValue("UrlPropertyName", out str);
-                configSettings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("URL"), Strings.GetString("STR_FROM_PROPERTY_PARAM", str)));
+                string urlPropertyName = string.Empty;
+                args.Configuration.TryGetValue("UrlPropertyName", out urlPropertyName);
+                configSettings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("URL"), Strings.GetString("STR_FROM_PROPERTY_PARAM", urlPropertyName)));
             }
             else
                 configSettings.Add(new ConfigReportSettingNameValuePair("URL", config.Url));
