@@ -164,8 +164,7 @@ namespace FenteLor
                 // The key comes from the shared legacy counter for this table, not from a database
                 // identity (IsIdentity is false), so every insert path has to call this before
                 // saving.
-                long nextKeyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECRestrictionNum);
-                this.ecrestrictionnum = nextKeyVal;
+                this.ecrestrictionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECRestrictionNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -190,9 +189,7 @@ namespace FenteLor
                 new IndexDefinition("ecrestriction1", new ColumnDefinition[] { columnArray[0] }, DbSpace.TableNames) { IsUnique = true }
             };
 
-            TableDefinition tableDefinition = new TableDefinition(TableName, columnArray, indexArray, DbSpace.TableNames, typeof(ecrestriction), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition(TableName, columnArray, indexArray, DbSpace.TableNames, typeof(ecrestriction), "dranerel");
         }
     }
 

@@ -151,9 +151,7 @@ namespace FenteLor
             };
 
             // The table has no primary key; rows are found through the index above.
-            TableDefinition tableDefinition = new TableDefinition(TableName, columnArray, indexArray, DbSpace.TableNames, typeof(ecrestrictionxitemtype), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition(TableName, columnArray, indexArray, DbSpace.TableNames, typeof(ecrestrictionxitemtype), "dranerel");
         }
     }
 

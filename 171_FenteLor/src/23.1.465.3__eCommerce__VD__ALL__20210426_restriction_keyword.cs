@@ -233,9 +233,7 @@ namespace FenteLor
                 new IndexDefinition("ecrestrictionxkeyword1", new ColumnDefinition[] { columnArray[0], columnArray[1] }, DbSpace.TableNames)
             };
 
-            TableDefinition tableDefinition = new TableDefinition(TableName, columnArray, indexArray, DbSpace.TableNames, typeof(ecrestrictionxkeyword), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition(TableName, columnArray, indexArray, DbSpace.TableNames, typeof(ecrestrictionxkeyword), "dranerel");
         }
     }
 

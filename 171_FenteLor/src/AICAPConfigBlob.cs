@@ -110,8 +110,7 @@ namespace FenteLor
 			indexDefinitions[0] = new IndexDefinition(@"aicapconfigblob1", new ColumnDefinition[] {
 				columnDefinitions[0],
 				columnDefinitions[1]}, Meldanix.Data.DbSpace.Schedule);
-			TableDefinition table = new TableDefinition(@"aicapconfigblob", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aicapconfigblob), @"dranerel");
-			return table;
+			return new TableDefinition(@"aicapconfigblob", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aicapconfigblob), @"dranerel");
         }
 
 		/// <summary>

@@ -99,8 +99,7 @@ namespace FenteLor
 				columnDefinitions[0]}, Meldanix.Data.DbSpace.Schedule);
 			// The unique index on aiconfignum enforces one row per configuration number.
 			indexDefinitions[0].IsUnique = true;
-			TableDefinition table = new TableDefinition(@"aiconfigdata", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aiconfigdata), @"dranerel");
-			return table;
+			return new TableDefinition(@"aiconfigdata", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aiconfigdata), @"dranerel");
         }
 
 		[NonSerialized]
@@ -135,8 +134,7 @@ namespace FenteLor
 			{
 				// The new key comes from the data source passed in, so it must be the same one the
 				// row is written to.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutomatedIndexingConfigNum);
-				aiconfignum = newKey;
+				aiconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutomatedIndexingConfigNum);
 			}
 		}
 		#endregion

@@ -420,8 +420,7 @@ public sealed class amspeaker : DataObject
         indexes[0] = new IndexDefinition("amspeaker1", new ColumnDefinition[] { cols[0] }, DbSpace.Data); 
         indexes[0].IsUnique = true;
     	// Table and index are both placed in the Data space.
-    	TableDefinition tableDef = new TableDefinition("amspeaker", cols, indexes, DbSpace.Data, typeof(amspeaker), "dranerel"); 
-        return tableDef;
+        return new TableDefinition("amspeaker", cols, indexes, DbSpace.Data, typeof(amspeaker), "dranerel");
     }
 }
 }

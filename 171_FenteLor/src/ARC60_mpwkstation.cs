@@ -106,8 +106,7 @@ namespace FenteLor
 		};
 		// The "dranerel" argument is passed through to TableDefinition unchanged. The table lives in
 		// DbSpace.Data, as both of its indexes do.
-		TableDefinition tableDef = new TableDefinition(nameof(mpwkstation), columnDefs, indexDefs, DbSpace.Data, typeof(mpwkstation), "dranerel");
-		return tableDef;
+		return new TableDefinition(nameof(mpwkstation), columnDefs, indexDefs, DbSpace.Data, typeof(mpwkstation), "dranerel");
 	}
 
 	/// <summary>
@@ -340,8 +339,7 @@ namespace FenteLor
        {
           // The key comes from the legacy key sequence for workstations, matching the nonzero
           // MaxNumKey on the primary column.
-          long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPWKStationNum);
-          this.mpwkstationnum = num;
+          this.mpwkstationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPWKStationNum);
        }
     }
 

@@ -58,8 +58,7 @@ namespace FenteLor
 				columnDefs[0],
 			}, DbSpace.Data),
 		};
-		TableDefinition tableDef = new TableDefinition(nameof(mpwkstationxunit), columnDefs, indexDefs, DbSpace.Data, typeof(mpwkstationxunit), "dranerel");
-		return tableDef;
+		return new TableDefinition(nameof(mpwkstationxunit), columnDefs, indexDefs, DbSpace.Data, typeof(mpwkstationxunit), "dranerel");
 	}
 
 	/// <summary>

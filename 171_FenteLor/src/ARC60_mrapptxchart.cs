@@ -64,8 +64,7 @@ namespace FenteLor
 			}, DbSpace.Template),
 		};
 		// The table lives in DbSpace.Template, the same space as mrappointment.
-		TableDefinition tableDef = new TableDefinition(nameof(mrapptxchart), columnDefs, indexDefs, DbSpace.Template, typeof(mrapptxchart), "dranerel");
-		return tableDef;
+		return new TableDefinition(nameof(mrapptxchart), columnDefs, indexDefs, DbSpace.Template, typeof(mrapptxchart), "dranerel");
 	}
 
 	/// <summary>

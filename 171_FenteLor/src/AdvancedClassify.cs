@@ -159,10 +159,9 @@ namespace FenteLor
                 new IndexDefinition("classifyfeedbackresults1", new ColumnDefinition[] {columns[0],columns[1]}, DbSpace.Data) { IsUnique = true }
             
             };
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
             "classifyfeedbackresults",
-            columns,idxs,DbSpace.Data,typeof(FenteLor.classifyfeedbackresults), "dranerel"); 
-            return table;
+            columns,idxs,DbSpace.Data,typeof(FenteLor.classifyfeedbackresults), "dranerel");
         }
         #endregion
     }
@@ -352,10 +351,9 @@ namespace FenteLor
                 new IndexDefinition("classifyfeedbacktools1", new ColumnDefinition[] {columns[0],columns[1],columns[2]}, DbSpace.Data) { IsUnique = true }
             
             };
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
             "classifyfeedbacktools",
-            columns,idxs,DbSpace.Data,typeof(FenteLor.classifyfeedbacktools), "dranerel"); 
-            return table;
+            columns,idxs,DbSpace.Data,typeof(FenteLor.classifyfeedbacktools), "dranerel");
         }
         #endregion
     }
@@ -485,10 +483,9 @@ namespace FenteLor
                 new IndexDefinition("classifyglobalsettings1", new ColumnDefinition[] {columns[0]}, DbSpace.Data) { IsUnique = true }
             
             };
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
             "classifyglobalsettings",
-            columns,idxs,DbSpace.Data,typeof(FenteLor.classifyglobalsettings), "dranerel"); 
-            return table;
+            columns,idxs,DbSpace.Data,typeof(FenteLor.classifyglobalsettings), "dranerel");
         }
         #endregion
     }
@@ -634,10 +631,9 @@ namespace FenteLor
                 new IndexDefinition("classifylimits1", new ColumnDefinition[] {columns[0],columns[1]}, DbSpace.Data) { IsUnique = true }
             
             };
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
             "classifylimits",
-            columns,idxs,DbSpace.Data,typeof(FenteLor.classifylimits), "dranerel"); 
-            return table;
+            columns,idxs,DbSpace.Data,typeof(FenteLor.classifylimits), "dranerel");
         }
         #endregion
     }
@@ -815,10 +811,9 @@ namespace FenteLor
                 new IndexDefinition("classifynbdoctypes1", new ColumnDefinition[] {columns[0]}, DbSpace.System) { IsUnique = true }
             
             };
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
             "classifynbdoctypes",
-            columns,idxs,DbSpace.System,typeof(FenteLor.classifynbdoctypes), "dranerel"); 
-            return table;
+            columns,idxs,DbSpace.System,typeof(FenteLor.classifynbdoctypes), "dranerel");
         }
         #endregion
     }
@@ -920,8 +915,7 @@ namespace FenteLor
             {
                 // Uses its own legacy counter, separate from the document-type counter, so keyword
                 // numbers and document-type numbers advance independently.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyNBKeywordNum);
-                nbkeywordnum = key;
+                nbkeywordnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyNBKeywordNum);
             }
         }
 
@@ -975,10 +969,9 @@ namespace FenteLor
                 new IndexDefinition("classifynbkeywords1", new ColumnDefinition[] {columns[0]}, DbSpace.System) { IsUnique = true }
             
             };
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
             "classifynbkeywords",
-            columns,idxs,DbSpace.System,typeof(FenteLor.classifynbkeywords), "dranerel"); 
-            return table;
+            columns,idxs,DbSpace.System,typeof(FenteLor.classifynbkeywords), "dranerel");
         }
         #endregion
     }

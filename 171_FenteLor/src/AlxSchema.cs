@@ -245,8 +245,7 @@ namespace FenteLor
                     };
 
                     // The table is stored in DbSpace.Primary, the same space as its unique index.
-                    var table = new global::Meldanix.Data.TableDefinition("obmacrostep", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Primary, typeof(FenteLor.obmacrostep), "dranerel");
-                    return table;
+                    return new global::Meldanix.Data.TableDefinition("obmacrostep", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Primary, typeof(FenteLor.obmacrostep), "dranerel");
 
                 }
 
@@ -490,8 +489,7 @@ namespace FenteLor
                         }
                     };
 
-                    var table = new global::Meldanix.Data.TableDefinition("observationlab", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Primary, typeof(FenteLor.observationlab), "dranerel");
-                    return table;
+                    return new global::Meldanix.Data.TableDefinition("observationlab", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Primary, typeof(FenteLor.observationlab), "dranerel");
 
                 }
 
@@ -706,8 +704,7 @@ namespace FenteLor
                         }
                     };
 
-                    var table = new global::Meldanix.Data.TableDefinition("observationview", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Primary, typeof(FenteLor.observationview), "dranerel");
-                    return table;
+                    return new global::Meldanix.Data.TableDefinition("observationview", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Primary, typeof(FenteLor.observationview), "dranerel");
 
                 }
 
@@ -1069,8 +1066,7 @@ namespace FenteLor
 
                     // Unlike the other tables here, both the table and its index are placed in
                     // DbSpace.DataSpace rather than DbSpace.Primary.
-                    var table = new global::Meldanix.Data.TableDefinition("obslabdata", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.DataSpace, typeof(FenteLor.obslabdata), "dranerel");
-                    return table;
+                    return new global::Meldanix.Data.TableDefinition("obslabdata", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.DataSpace, typeof(FenteLor.obslabdata), "dranerel");
 
                 }
 
@@ -1425,8 +1421,7 @@ namespace FenteLor
                             }, Meldanix.Data.DbSpace.Primary)
                     };
 
-                    var table = new global::Meldanix.Data.TableDefinition("obslabfields", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Primary, typeof(FenteLor.obslabfields), "dranerel");
-                    return table;
+                    return new global::Meldanix.Data.TableDefinition("obslabfields", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Primary, typeof(FenteLor.obslabfields), "dranerel");
 
                 }
 

@@ -364,8 +364,7 @@ namespace FenteLor
 			{
 				// A new query key comes from the legacy counter for MWQueryNum and is tied to the
 				// data source name passed in.
-				long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWQueryNum);
-				mwquerynum = val;
+				mwquerynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWQueryNum);
 			}
 		}
 
@@ -535,8 +534,7 @@ namespace FenteLor
 		{
 			if (querycolumnnum == 0L)
 			{
-				long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.QueryColumnNum);
-				querycolumnnum = val;
+				querycolumnnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.QueryColumnNum);
 			}
 		}
 
@@ -799,8 +797,7 @@ namespace FenteLor
 		{
 			if (querytypenum == 0L)
 			{
-				long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.QueryTypeNum);
-				querytypenum = val;
+				querytypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.QueryTypeNum);
 			}
 		}
 

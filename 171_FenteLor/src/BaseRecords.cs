@@ -88,8 +88,7 @@ namespace FenteLor
         {
             if (orgchartnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OrgChartNum);
-                orgchartnum = key;
+                orgchartnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OrgChartNum);
             }
         }
 
@@ -351,8 +350,7 @@ namespace FenteLor
         {
             if (packetcontentsnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PacketContentsNum);
-                packetcontentsnum = key;
+                packetcontentsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PacketContentsNum);
             }
         }
 
@@ -469,8 +467,7 @@ namespace FenteLor
         {
             if (packetinstancenum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PacketInstanceNum);
-                packetinstancenum = key;
+                packetinstancenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PacketInstanceNum);
             }
         }
 

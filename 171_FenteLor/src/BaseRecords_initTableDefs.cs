@@ -55,8 +55,7 @@ namespace FenteLor
             };
             // The name here must equal TableName, which is derived from the class name, and the
             // catalog is "dranerel".
-            TableDefinition tableDef = new TableDefinition(tableName: "orgchart", columns: columnDefinitions, indexes: indexDefinitions, dbspace: DbSpace.Index, dataObjectType: typeof(orgchart), schemaName: "dranerel");
-            return tableDef;
+            return new TableDefinition(tableName: "orgchart", columns: columnDefinitions, indexes: indexDefinitions, dbspace: DbSpace.Index, dataObjectType: typeof(orgchart), schemaName: "dranerel");
         }
     }
 
@@ -157,8 +156,7 @@ namespace FenteLor
             };
             // The table name must stay equal to the class name, because TableName reads it from
             // the type.
-            TableDefinition tableDef = new TableDefinition(tableName: "originalfilename", columns: columnDefinitions, indexes: indexDefinitions, dbspace: DbSpace.Blob, dataObjectType: typeof(originalfilename), schemaName: "dranerel");
-            return tableDef;
+            return new TableDefinition(tableName: "originalfilename", columns: columnDefinitions, indexes: indexDefinitions, dbspace: DbSpace.Blob, dataObjectType: typeof(originalfilename), schemaName: "dranerel");
         }
     }
 
@@ -213,8 +211,7 @@ namespace FenteLor
                 },
             };
             // The table and its index share the index storage area.
-            TableDefinition tableDef = new TableDefinition(tableName: "packetcontents", columns: columnDefinitions, indexes: indexDefinitions, dbspace: DbSpace.Index, dataObjectType: typeof(packetcontents), schemaName: "dranerel");
-            return tableDef;
+            return new TableDefinition(tableName: "packetcontents", columns: columnDefinitions, indexes: indexDefinitions, dbspace: DbSpace.Index, dataObjectType: typeof(packetcontents), schemaName: "dranerel");
         }
     }
 
@@ -286,8 +283,7 @@ namespace FenteLor
                                     DbSpace.Blob),
             };
             // The name must stay equal to the class name read by TableName.
-            TableDefinition tableDef = new TableDefinition(tableName: "packetinstance", columns: columnDefinitions, indexes: indexDefinitions, dbspace: DbSpace.Blob, dataObjectType: typeof(packetinstance), schemaName: "dranerel");
-            return tableDef;
+            return new TableDefinition(tableName: "packetinstance", columns: columnDefinitions, indexes: indexDefinitions, dbspace: DbSpace.Blob, dataObjectType: typeof(packetinstance), schemaName: "dranerel");
         }
     }
 }

@@ -458,8 +458,7 @@ namespace FenteLor {
 			indexes[0] = new global::Meldanix.Data.IndexDefinition("bpmncollabdiagramconn1", new global::Meldanix.Data.ColumnDefinition[] { cols[0], cols[1], cols[2] }, Meldanix.Data.DbSpace.ACTIVE);
 			// The table lives in the ACTIVE space under the "dranerel" owner. Its name string must
 			// match TableName, which is derived from the class name.
-			global::Meldanix.Data.TableDefinition theTable = new global::Meldanix.Data.TableDefinition("bpmncollabdiagramconn", cols, indexes, Meldanix.Data.DbSpace.ACTIVE, typeof(bpmncollabdiagramconn), "dranerel");
-			return theTable;
+			return new global::Meldanix.Data.TableDefinition("bpmncollabdiagramconn", cols, indexes, Meldanix.Data.DbSpace.ACTIVE, typeof(bpmncollabdiagramconn), "dranerel");
 		}
 	}
 }

@@ -150,8 +150,7 @@ namespace FenteLor {
 			indexes[0] = new global::Meldanix.Data.IndexDefinition("bpmncollabdiagramdoc1", new global::Meldanix.Data.ColumnDefinition[] { cols[0] }, Meldanix.Data.DbSpace.CURRENT);
 			// Unlike the connector table, this table and its index are placed in the CURRENT
 			// space.
-			global::Meldanix.Data.TableDefinition theTable = new global::Meldanix.Data.TableDefinition("bpmncollabdiagramdoc", cols, indexes, Meldanix.Data.DbSpace.CURRENT, typeof(bpmncollabdiagramdoc), "dranerel");
-			return theTable;
+			return new global::Meldanix.Data.TableDefinition("bpmncollabdiagramdoc", cols, indexes, Meldanix.Data.DbSpace.CURRENT, typeof(bpmncollabdiagramdoc), "dranerel");
 		}
 	}
 }

@@ -795,8 +795,7 @@ objectMapper.MapColumn(ref this._stylenum, Columns.STYLENUM);
             indexes[0].IsUnique = true;
             // The table name is passed as literal text, separately from TableName, which reads the
             // class name; both happen to give bpmnprocesselement.
-            TableDefinition tableDef = new TableDefinition("bpmnprocesselement", columns, indexes, DbSpace.DRANEREL, typeof(bpmnprocesselement), "dranerel");
-            return tableDef;
+            return new TableDefinition("bpmnprocesselement", columns, indexes, DbSpace.DRANEREL, typeof(bpmnprocesselement), "dranerel");
         }
     }
 }

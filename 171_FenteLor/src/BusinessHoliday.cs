@@ -133,8 +133,7 @@ public sealed class businessholiday : DataObject {
 		{
 			new IndexDefinition("businessholiday1", new ColumnDefinition[] { columns[0] }, DbSpace.Index),
 		};
-		TableDefinition tableDefinition = new TableDefinition("businessholiday", columns, indexes, DbSpace.Index, typeof(businessholiday), "dranerel");
-		return tableDefinition;
+		return new TableDefinition("businessholiday", columns, indexes, DbSpace.Index, typeof(businessholiday), "dranerel");
 	}
 }
 }

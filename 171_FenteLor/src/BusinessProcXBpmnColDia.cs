@@ -82,8 +82,7 @@ public sealed class businessprocxbpmncoldia : DataObject {
 		{
 			new IndexDefinition("businessprocxbpmncoldia1", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.Index) { IsUnique = true },
 		};
-		TableDefinition tableDefinition = new TableDefinition("businessprocxbpmncoldia", columns, indexes, DbSpace.Index, typeof(businessprocxbpmncoldia), "dranerel");
-		return tableDefinition;
+		return new TableDefinition("businessprocxbpmncoldia", columns, indexes, DbSpace.Index, typeof(businessprocxbpmncoldia), "dranerel");
 	}
 }
 }

@@ -81,8 +81,7 @@ public sealed class businessprocxbpmnproc : DataObject {
 		{
 			new IndexDefinition("businessprocxbpmnproc1", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.Index) { IsUnique = true },
 		};
-		TableDefinition tableDefinition = new TableDefinition("businessprocxbpmnproc", columns, indexes, DbSpace.Index, typeof(businessprocxbpmnproc), "dranerel");
-		return tableDefinition;
+		return new TableDefinition("businessprocxbpmnproc", columns, indexes, DbSpace.Index, typeof(businessprocxbpmnproc), "dranerel");
 	}
 }
 }

@@ -76,8 +76,7 @@ public sealed class businessprocess : DataObject {
 			{
 				// Draws the next value from the legacy counter LegacyKeys.BPNum for the given data
 				// source, not from a database identity column (IsIdentity is false).
-				long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BPNum);
-				bpnum = keyVal;
+				bpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BPNum);
 			}
 	}
 
@@ -99,8 +98,7 @@ public sealed class businessprocess : DataObject {
 		{
 			new IndexDefinition("businessprocess1", new ColumnDefinition[] { columns[0] }, DbSpace.Index) { IsUnique = true },
 		};
-		TableDefinition tableDefinition = new TableDefinition("businessprocess", columns, indexes, DbSpace.Index, typeof(businessprocess), "dranerel");
-		return tableDefinition;
+		return new TableDefinition("businessprocess", columns, indexes, DbSpace.Index, typeof(businessprocess), "dranerel");
 	}
 }
 }

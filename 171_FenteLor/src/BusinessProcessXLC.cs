@@ -81,8 +81,7 @@ public sealed class businessprocessxlc : DataObject {
 		{
 			new IndexDefinition("businessprocessxlc1", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.Index) { IsUnique = true },
 		};
-		TableDefinition tableDefinition = new TableDefinition("businessprocessxlc", columns, indexes, DbSpace.Index, typeof(businessprocessxlc), "dranerel");
-		return tableDefinition;
+		return new TableDefinition("businessprocessxlc", columns, indexes, DbSpace.Index, typeof(businessprocessxlc), "dranerel");
 	}
 }
 }

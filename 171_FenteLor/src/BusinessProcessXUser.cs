@@ -91,8 +91,7 @@ public sealed class businessprocessxuser : DataObject {
 		{
 			new IndexDefinition("businessprocessxuser1", new ColumnDefinition[] { columns[0] }, DbSpace.Index),
 		};
-		TableDefinition tableDefinition = new TableDefinition("businessprocessxuser", columns, indexes, DbSpace.Index, typeof(businessprocessxuser), "dranerel");
-		return tableDefinition;
+		return new TableDefinition("businessprocessxuser", columns, indexes, DbSpace.Index, typeof(businessprocessxuser), "dranerel");
 	}
 }
 }

@@ -268,10 +268,7 @@ namespace FenteLor
 					DbSpace.Data),
 			};
 
-            var tableDef = new TableDefinition(TableName, columnsCollection, indexesCollection, DbSpace.Data, typeof(chtitemtyperules), "dranerel");
-
-
-			return tableDef;
+			return new TableDefinition(TableName, columnsCollection, indexesCollection, DbSpace.Data, typeof(chtitemtyperules), "dranerel");
 		}
 
 		protected override void InitializeColumns(DatabaseColumnBuilder builder)
@@ -302,8 +299,7 @@ namespace FenteLor
             // Set the maxnum key for itemtyperulenum
 			if (itemtyperulenum == 0)
 			{
-				long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemTypeRuleNum);
-				itemtyperulenum = val;
+				itemtyperulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemTypeRuleNum);
 			}
 
         }

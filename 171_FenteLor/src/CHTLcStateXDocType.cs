@@ -154,10 +154,7 @@ namespace FenteLor
 					DbSpace.DbDefault),
 			};
 
-            var tableDef = new TableDefinition(TableName, columnsCollection, indexesCollection, DbSpace.DbDefault, typeof(chtlcstatexdoctype), "dranerel");
-
-
-			return tableDef;
+			return new TableDefinition(TableName, columnsCollection, indexesCollection, DbSpace.DbDefault, typeof(chtlcstatexdoctype), "dranerel");
 		}
 
 		protected override void InitializeColumns(DatabaseColumnBuilder builder)

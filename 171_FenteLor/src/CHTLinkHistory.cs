@@ -230,10 +230,7 @@ namespace FenteLor
 					DbSpace.DbDefault),
 			};
 
-            var tableDef = new TableDefinition(TableName, columnsCollection, indexesCollection, DbSpace.DbDefault, typeof(chtlinkhistory), "dranerel");
-
-
-			return tableDef;
+			return new TableDefinition(TableName, columnsCollection, indexesCollection, DbSpace.DbDefault, typeof(chtlinkhistory), "dranerel");
 		}
 
 		protected override void InitializeColumns(DatabaseColumnBuilder builder)

@@ -195,10 +195,7 @@ namespace FenteLor
 					DbSpace.Data),
 			};
 
-            var tableDef = new TableDefinition(TableName, columnsCollection, indexesCollection, DbSpace.Data, typeof(chtlistcolconfig), "dranerel");
-
-
-			return tableDef;
+			return new TableDefinition(TableName, columnsCollection, indexesCollection, DbSpace.Data, typeof(chtlistcolconfig), "dranerel");
 		}
 
 		protected override void InitializeColumns(DatabaseColumnBuilder builder)

@@ -172,8 +172,7 @@ namespace FenteLor
             {
                 // The key comes from the shared legacy counter for change events rather than from
                 // the database, because the column is not an identity (IsIdentity=false).
-                long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ChangeEventNum);
-                this.changeeventnum = key;
+                this.changeeventnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ChangeEventNum);
             }
         }
 
@@ -206,8 +205,7 @@ namespace FenteLor
                 new IndexDefinition("changeevent1", new[] {columns[0]}) {IsUnique = true },
                 new IndexDefinition("changeevent2", new[] {columns[1]})};
 
-            TableDefinition table = new TableDefinition("changeevent", columns, indexes, DbSpace.Data, typeof(changeevent), "dranerel" );
-            return table;
+            return new TableDefinition("changeevent", columns, indexes, DbSpace.Data, typeof(changeevent), "dranerel" );
         }
         #endregion Table Definition
 

@@ -205,8 +205,7 @@ namespace FenteLor
                 new IndexDefinition("changeeventitem1", new[] {columns[0]}),
                 new IndexDefinition("changeeventitem2", new[] {columns[2]})};
 
-            TableDefinition table = new TableDefinition("changeeventitem", columns, indexes, DbSpace.Data, typeof(changeeventitem), "dranerel" );
-            return table;
+            return new TableDefinition("changeeventitem", columns, indexes, DbSpace.Data, typeof(changeeventitem), "dranerel" );
         }
         #endregion Table Definition
 

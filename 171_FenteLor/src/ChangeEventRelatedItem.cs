@@ -167,8 +167,7 @@ namespace FenteLor
                 new IndexDefinition("changeeventrelateditem1", new[] {columns[0]}),
                 new IndexDefinition("changeeventrelateditem2", new[] {columns[1], columns[2]})};
 
-            TableDefinition table = new TableDefinition("changeeventrelateditem", columns, indexes, DbSpace.Data, typeof(changeeventrelateditem), "dranerel" );
-            return table;
+            return new TableDefinition("changeeventrelateditem", columns, indexes, DbSpace.Data, typeof(changeeventrelateditem), "dranerel" );
         }
         #endregion Table Definition
 

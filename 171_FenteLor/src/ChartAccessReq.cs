@@ -230,8 +230,7 @@ namespace FenteLor
                 // A key is generated only when none is set, so a caller that fills chtrequestnum
                 // itself keeps its own value. Call this before the insert; if it is skipped, the
                 // row goes in with key 0.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtRequestNum);
-                this.chtrequestnum = newKey;
+                this.chtrequestnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtRequestNum);
             }
 
         }
@@ -332,14 +331,13 @@ namespace FenteLor
 
             // The table name, column set, index set, mapped type and "dranerel" owner are fixed here.
             // The type argument has to stay typeof(chartaccessreq).
-            TableDefinition tabDef = new TableDefinition(
+            return new TableDefinition(
                 "chartaccessreq",
                 cols,
                 indexes,
                 DbSpace.Default,
                 typeof(chartaccessreq),
                 "dranerel");
-            return tabDef;
         }
     }
 }

@@ -330,14 +330,13 @@ namespace FenteLor
 
             // The type argument must stay typeof(chartanalysis), and the name must match the one
             // TableName returns.
-            TableDefinition tabDef = new TableDefinition(
+            return new TableDefinition(
                 "chartanalysis",
                 cols,
                 indexes,
                 DbSpace.Default,
                 typeof(chartanalysis),
                 "dranerel");
-            return tabDef;
         }
     }
 }

@@ -332,8 +332,7 @@ namespace FenteLor{
             if ((clcrawlernum == 0)) {
                 // The key comes from the legacy counter for ClassifyCrawlerNum, which matches
                 // MaxNumKey 1106 on the primary column.
-                long g = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyCrawlerNum);
-                this.clcrawlernum = g;
+                this.clcrawlernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyCrawlerNum);
             }
         }
 
@@ -415,8 +414,7 @@ namespace FenteLor{
             isDefs[0] = new Meldanix.Data.IndexDefinition("classifycrawler1", new Meldanix.Data.ColumnDefinition[] { cs[0] }, Meldanix.Data.DbSpace.Default);
             isDefs[0].IsUnique = true;
             // Creates the table in the default space under the "dranerel" owner, bound to this type.
-            Meldanix.Data.TableDefinition tDef = new Meldanix.Data.TableDefinition("classifycrawler", cs, isDefs, Meldanix.Data.DbSpace.Default, typeof(classifycrawler), "dranerel");
-            return tDef;
+            return new Meldanix.Data.TableDefinition("classifycrawler", cs, isDefs, Meldanix.Data.DbSpace.Default, typeof(classifycrawler), "dranerel");
         }
     }
 }

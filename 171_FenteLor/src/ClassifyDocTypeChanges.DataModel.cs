@@ -237,8 +237,7 @@ namespace FenteLor{
             isDefs[0] = new Meldanix.Data.IndexDefinition("classifydoctypechanges1", new Meldanix.Data.ColumnDefinition[] { cs[0] }, Meldanix.Data.DbSpace.Default);
             isDefs[0].IsUnique = true;
             // Created in the default space under the "dranerel" owner.
-            Meldanix.Data.TableDefinition tDef = new Meldanix.Data.TableDefinition("classifydoctypechanges", cs, isDefs, Meldanix.Data.DbSpace.Default, typeof(classifydoctypechanges), "dranerel");
-            return tDef;
+            return new Meldanix.Data.TableDefinition("classifydoctypechanges", cs, isDefs, Meldanix.Data.DbSpace.Default, typeof(classifydoctypechanges), "dranerel");
         }
     }
 }

@@ -171,8 +171,7 @@ namespace FenteLor{
             if ((clsdoctypenum == 0)) {
                 // Uses the ClassifyDocTypeNum counter, which matches MaxNumKey 1094 on the primary
                 // column.
-                long g = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyDocTypeNum);
-                this.clsdoctypenum = g;
+                this.clsdoctypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyDocTypeNum);
             }
         }
 
@@ -219,8 +218,7 @@ namespace FenteLor{
             isDefs[0].IsUnique = true;
             // This table is created in ConfigCore rather than the default space used by the other
             // two tables.
-            Meldanix.Data.TableDefinition tDef = new Meldanix.Data.TableDefinition("classifydoctypes", cs, isDefs, Meldanix.Data.DbSpace.ConfigCore, typeof(classifydoctypes), "dranerel");
-            return tDef;
+            return new Meldanix.Data.TableDefinition("classifydoctypes", cs, isDefs, Meldanix.Data.DbSpace.ConfigCore, typeof(classifydoctypes), "dranerel");
         }
     }
 }

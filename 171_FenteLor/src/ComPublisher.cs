@@ -90,8 +90,7 @@ namespace FenteLor
 			new Meldanix.Data.IndexDefinition("mpproviderlibrary1", new Meldanix.Data.ColumnDefinition[] { cols[1] }, Meldanix.Data.DbSpace.Config ),
 			};
             #endregion
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("mpproviderlibrary", cols, inds, Meldanix.Data.DbSpace.Config, typeof(mpproviderlibrary), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("mpproviderlibrary", cols, inds, Meldanix.Data.DbSpace.Config, typeof(mpproviderlibrary), "dranerel");
         }
         #endregion
         #region Columns
@@ -200,8 +199,7 @@ namespace FenteLor
             if (mppublishernum == 0)
             {
                 // A failure in the key generator propagates and leaves mppublishernum at 0.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherNum);
-                mppublishernum = key;
+                mppublishernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherNum);
             }
         }
         public override bool UseNonStandardKeyGeneration { get { return false; } }
@@ -242,8 +240,7 @@ namespace FenteLor
 			new Meldanix.Data.IndexDefinition("mppublisher2", new Meldanix.Data.ColumnDefinition[] { cols[1] }, Meldanix.Data.DbSpace.Config )
 			};
             #endregion
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("mppublisher", cols, inds, Meldanix.Data.DbSpace.Config, typeof(mppublisher), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("mppublisher", cols, inds, Meldanix.Data.DbSpace.Config, typeof(mppublisher), "dranerel");
         }
         #endregion
         #region Columns
@@ -349,8 +346,7 @@ namespace FenteLor
 			new Meldanix.Data.IndexDefinition("mppublisherxcred1", new Meldanix.Data.ColumnDefinition[] { cols[0] }, Meldanix.Data.DbSpace.Config )
 			};
             #endregion
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("mppublisherxcred", cols, inds, Meldanix.Data.DbSpace.Config, typeof(mppublisherxcred), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("mppublisherxcred", cols, inds, Meldanix.Data.DbSpace.Config, typeof(mppublisherxcred), "dranerel");
         }
         #endregion
         #region Columns
@@ -449,8 +445,7 @@ namespace FenteLor
 			new Meldanix.Data.IndexDefinition("mppublisherxresourcegrp1", new Meldanix.Data.ColumnDefinition[] { cols[0],cols[1] }, Meldanix.Data.DbSpace.Config )
 			};
             #endregion
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("mppublisherxresourcegrp", cols, inds, Meldanix.Data.DbSpace.Config, typeof(mppublisherxresourcegrp), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("mppublisherxresourcegrp", cols, inds, Meldanix.Data.DbSpace.Config, typeof(mppublisherxresourcegrp), "dranerel");
         }
         #endregion
         #region Columns
@@ -537,8 +532,7 @@ namespace FenteLor
         {
             if (mppublishsrvrnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherServerNum);
-                mppublishsrvrnum = key;
+                mppublishsrvrnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherServerNum);
             }
         }
         public override bool UseNonStandardKeyGeneration { get { return false; } }
@@ -573,8 +567,7 @@ namespace FenteLor
 			new Meldanix.Data.IndexDefinition("mppublishserver1", new Meldanix.Data.ColumnDefinition[] { cols[0] }, Meldanix.Data.DbSpace.Config ) { IsUnique=true }
 			};
             #endregion
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("mppublishserver", cols, inds, Meldanix.Data.DbSpace.Config, typeof(mppublishserver), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("mppublishserver", cols, inds, Meldanix.Data.DbSpace.Config, typeof(mppublishserver), "dranerel");
         }
         #endregion
         #region Columns

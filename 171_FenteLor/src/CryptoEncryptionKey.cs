@@ -189,8 +189,7 @@ namespace FenteLor
 		{
 			// The key comes from the shared legacy key generator for this data source and this
 			// table's own counter, not from a database identity column.
-			long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CryptoKeyNum);
-			cryptokeynum = keyVal;
+			cryptokeynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CryptoKeyNum);
 		}
 		}
 		/// <summary>
@@ -384,8 +383,7 @@ namespace FenteLor
 
 			// The table name here has to match the class name, because TableName is taken from the
 			// type name.
-			var tableDefinition = new TableDefinition("cryptoencryptionkey", columns, indexes, DbSpace.INDEX, typeof(cryptoencryptionkey), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("cryptoencryptionkey", columns, indexes, DbSpace.INDEX, typeof(cryptoencryptionkey), "dranerel");
 		}
 
 		public cryptoencryptionkey()

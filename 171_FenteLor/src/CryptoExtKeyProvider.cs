@@ -136,8 +136,7 @@ namespace FenteLor
 		if (keyprovidernum == 0)
 		{
 			// Uses its own legacy counter, separate from the one that numbers encryption keys.
-			long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.KeyProviderNum);
-			keyprovidernum = keyVal;
+			keyprovidernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.KeyProviderNum);
 		}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -261,8 +260,7 @@ namespace FenteLor
 			};
 
 			// The table name matches the class name, which TableName relies on.
-			var tableDefinition = new TableDefinition("cryptoextkeyprovider", columns, indexes, DbSpace.INDEX, typeof(cryptoextkeyprovider), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("cryptoextkeyprovider", columns, indexes, DbSpace.INDEX, typeof(cryptoextkeyprovider), "dranerel");
 		}
 
 		public cryptoextkeyprovider()

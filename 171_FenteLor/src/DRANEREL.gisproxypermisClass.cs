@@ -274,8 +274,7 @@ namespace FenteLor
             // are rejected.
             idxs[0] = new Meldanix.Data.IndexDefinition("gisproxypermis1", new ColumnDefinition[] { defs[0] }, DbSpace.MainDbSpaceId);
             idxs[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("gisproxypermis", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisproxypermis), "dranerel");
-            return tableDef;
+            return new TableDefinition("gisproxypermis", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisproxypermis), "dranerel");
         }
 
         #endregion

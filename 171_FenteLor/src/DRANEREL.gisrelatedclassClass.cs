@@ -186,9 +186,7 @@ namespace FenteLor
 
                 // Uses the GISRelatedClassNum sequence, which is separate from the sequences of
                 // the other tables in this group.
-                long holder = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISRelatedClassNum);
-
-                this.gisrelclassnum = holder;
+                this.gisrelclassnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISRelatedClassNum);
             }
         }
 
@@ -235,8 +233,7 @@ namespace FenteLor
             // index in this definition.
             idxs[0] = new Meldanix.Data.IndexDefinition("gisrelatedclass1", new ColumnDefinition[] { defs[0] }, DbSpace.MainDbSpaceId);
             idxs[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("gisrelatedclass", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisrelatedclass), "dranerel");
-            return tableDef;
+            return new TableDefinition("gisrelatedclass", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisrelatedclass), "dranerel");
         }
 
         #endregion

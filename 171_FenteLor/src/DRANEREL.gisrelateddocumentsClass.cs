@@ -162,9 +162,7 @@ namespace FenteLor
             if (this.gisrelateddocnum == 0)
             {
 
-                long holder = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISRelatedDocumentNum);
-
-                this.gisrelateddocnum = holder;
+                this.gisrelateddocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISRelatedDocumentNum);
             }
         }
 
@@ -208,8 +206,7 @@ namespace FenteLor
             // Second index on gisconfiglayernum is not marked unique, so many documents can share
             // one layer.
             idxs[1] = new Meldanix.Data.IndexDefinition("gisrelateddocuments2", new ColumnDefinition[] { defs[1] }, DbSpace.MainDbSpaceId);
-            TableDefinition tableDef = new TableDefinition("gisrelateddocuments", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisrelateddocuments), "dranerel");
-            return tableDef;
+            return new TableDefinition("gisrelateddocuments", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisrelateddocuments), "dranerel");
         }
 
         #endregion

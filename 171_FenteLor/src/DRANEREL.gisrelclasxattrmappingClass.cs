@@ -143,8 +143,7 @@ namespace FenteLor
             defs[1].MaxNumKey = 0;
             // No indexes are defined, so nothing here stops the same pair from being stored twice.
             IndexDefinition[] idxs = new IndexDefinition[0];
-            TableDefinition tableDef = new TableDefinition("gisrelclasxattrmapping", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisrelclasxattrmapping), "dranerel");
-            return tableDef;
+            return new TableDefinition("gisrelclasxattrmapping", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisrelclasxattrmapping), "dranerel");
         }
 
         #endregion

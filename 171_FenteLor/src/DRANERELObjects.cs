@@ -98,8 +98,7 @@ namespace FenteLor
                 // The counter is read only when the key is still zero, so a key set by the caller
                 // is kept, and calling this twice does not use up a second counter value. Zero
                 // therefore always means "not yet assigned" and can never be a real key.
-                long nextValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementRemarkCodeTypeNum);
-                remarkcodetypenum = nextValue;
+                remarkcodetypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementRemarkCodeTypeNum);
             }
         }
 
@@ -150,8 +149,7 @@ namespace FenteLor
             indexes[1] = new IndexDefinition("rcmediremarkcodetype2", new ColumnDefinition[] { columns[2] }, DbSpace.Default);
             // The last argument places the table in the dranerel schema group, the same as the other
             // tables in this file.
-            TableDefinition table = new TableDefinition("rcmediremarkcodetype", columns, indexes, DbSpace.Default, typeof(rcmediremarkcodetype), "dranerel");
-            return table;
+            return new TableDefinition("rcmediremarkcodetype", columns, indexes, DbSpace.Default, typeof(rcmediremarkcodetype), "dranerel");
         }
         /// <summary>
         /// The rcmediremarkcodetype constructor default. Used only for class Activation.
@@ -337,8 +335,7 @@ namespace FenteLor
             // This index covers only the first key column and supports looking up links by remark
             // type.
             indexes[0] = new IndexDefinition("rcmediremarkcodexref1", new ColumnDefinition[] { columns[0] }, DbSpace.Default);
-            TableDefinition table = new TableDefinition("rcmediremarkcodexref", columns, indexes, DbSpace.Default, typeof(rcmediremarkcodexref), "dranerel");
-            return table;
+            return new TableDefinition("rcmediremarkcodexref", columns, indexes, DbSpace.Default, typeof(rcmediremarkcodexref), "dranerel");
         }
         /// <summary>
         /// The rcmediremarkcodexref constructor default. Used only for class Activation.
@@ -490,8 +487,7 @@ namespace FenteLor
             {
                 // As with remark code types, a caller-supplied nonzero key is kept and only a zero
                 // key is filled from the counter.
-                long nextValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEDISourceNum);
-                rcmedisourcenum = nextValue;
+                rcmedisourcenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEDISourceNum);
             }
         }
 
@@ -543,8 +539,7 @@ namespace FenteLor
             // Only this table declares its index as unique. The index is on the primary key column
             // alone.
             indexes[0].IsUnique = true;
-            TableDefinition table = new TableDefinition("rcmedisource", columns, indexes, DbSpace.Default, typeof(rcmedisource), "dranerel");
-            return table;
+            return new TableDefinition("rcmedisource", columns, indexes, DbSpace.Default, typeof(rcmedisource), "dranerel");
         }
         /// <summary>
         /// The rcmedisource constructor default. Used only for class Activation.
@@ -910,8 +905,7 @@ namespace FenteLor
             // The index covers only the source number and serves loading all details of one
             // source.
             indexes[0] = new IndexDefinition("rcmedisourcedetail1", new ColumnDefinition[] { columns[0] }, DbSpace.Default);
-            TableDefinition table = new TableDefinition("rcmedisourcedetail", columns, indexes, DbSpace.Default, typeof(rcmedisourcedetail), "dranerel");
-            return table;
+            return new TableDefinition("rcmedisourcedetail", columns, indexes, DbSpace.Default, typeof(rcmedisourcedetail), "dranerel");
         }
         /// <summary>
         /// The rcmedisourcedetail constructor default. Used only for class Activation.

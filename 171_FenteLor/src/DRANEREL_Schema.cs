@@ -171,8 +171,7 @@ namespace FenteLor
 			{
 				// Each call consumes a key from the shared legacy counter even if the insert later
 				// fails, so gaps in ihecodedvaluenum are expected.
-				long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHECodedValueNum);
-				this.ihecodedvaluenum = value;
+				this.ihecodedvaluenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHECodedValueNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -256,9 +255,7 @@ namespace FenteLor
 			};
 			// The table name string here must agree with TableName, which is derived from the
 			// class name; renaming the class changes one but not the other.
-			TableDefinition def = new TableDefinition("ihecodedvalue", columns, indexes, DbSpace.Default, typeof(ihecodedvalue), "dranerel");
-
-			return def;
+			return new TableDefinition("ihecodedvalue", columns, indexes, DbSpace.Default, typeof(ihecodedvalue), "dranerel");
 		}
 	}
 }
@@ -424,9 +421,7 @@ namespace FenteLor
 					columns[0]
 				}, DbSpace.Default)
 			};
-			TableDefinition def = new TableDefinition("ihecodedvaluemap", columns, indexes, DbSpace.Default, typeof(ihecodedvaluemap), "dranerel");
-
-			return def;
+			return new TableDefinition("ihecodedvaluemap", columns, indexes, DbSpace.Default, typeof(ihecodedvaluemap), "dranerel");
 		}
 	}
 }
@@ -560,8 +555,7 @@ namespace FenteLor
 			// legacy generator.
 			if (this.ihecodedvalsetnum == 0L)
 			{
-				long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHECodedValueSetNum);
-				this.ihecodedvalsetnum = value;
+				this.ihecodedvalsetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHECodedValueSetNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -624,9 +618,7 @@ namespace FenteLor
 					IsUnique = true
 				}
 			};
-			TableDefinition def = new TableDefinition("ihecodedvalueset", columns, indexes, DbSpace.Default, typeof(ihecodedvalueset), "dranerel");
-
-			return def;
+			return new TableDefinition("ihecodedvalueset", columns, indexes, DbSpace.Default, typeof(ihecodedvalueset), "dranerel");
 		}
 	}
 }
@@ -748,9 +740,7 @@ namespace FenteLor
 					columns[1]
 				}, DbSpace.Default)
 			};
-			TableDefinition def = new TableDefinition("ihecodedvaluesetxcode", columns, indexes, DbSpace.Default, typeof(ihecodedvaluesetxcode), "dranerel");
-
-			return def;
+			return new TableDefinition("ihecodedvaluesetxcode", columns, indexes, DbSpace.Default, typeof(ihecodedvaluesetxcode), "dranerel");
 		}
 	}
 }

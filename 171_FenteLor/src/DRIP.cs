@@ -175,8 +175,7 @@ namespace FenteLor
                  // The generated number is taken from the legacy counter for this table in the
                  // named data source. The same counter must serve every writer to that source, or
                  // keys can collide in the unique index.
-                 long generatedMaxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DRIPProcessNum);
-                 dripprocessnum = generatedMaxNumKey;
+                 dripprocessnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DRIPProcessNum);
              
          }
 		
@@ -250,8 +249,7 @@ namespace FenteLor
 			};
 
 			// The table name passed here must match the class name used by TableName.
-			var tableDef = new TableDefinition("dripdirectory", colDefs, indexDefinitions, DbSpace.Data, typeof(dripdirectory), "dranerel");
-			return tableDef;
+			return new TableDefinition("dripdirectory", colDefs, indexDefinitions, DbSpace.Data, typeof(dripdirectory), "dranerel");
 		}
 		#endregion
 
@@ -640,8 +638,7 @@ namespace FenteLor
          {		
                  // Uses the keyword-type counter, not the process counter, so the two tables draw
                  // keys independently.
-                 long generatedMaxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DRIPKtNum);
-                 dripktnum = generatedMaxNumKey;
+                 dripktnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DRIPKtNum);
              
          }
 		
@@ -782,8 +779,7 @@ namespace FenteLor
 			};
 
 			// The table name must match the class name returned by TableName.
-			var tableDef = new TableDefinition("dripkeywordtype", colDefs, indexDefinitions, DbSpace.Data, typeof(dripkeywordtype), "dranerel");
-			return tableDef;
+			return new TableDefinition("dripkeywordtype", colDefs, indexDefinitions, DbSpace.Data, typeof(dripkeywordtype), "dranerel");
 		}
 		#endregion
 

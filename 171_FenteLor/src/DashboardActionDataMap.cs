@@ -165,15 +165,13 @@ namespace FenteLor
                        DbSpace.Index),
                 };
 
-            var retVal = new TableDefinition(
+            return new TableDefinition(
                 "dashboardactiondatamap",
                 columns,
                 indexes,
                 DbSpace.Index,
                 typeof(dashboardactiondatamap),
                 "dranerel");
-
-            return retVal;
         }
 
         public dashboardactiondatamap()

@@ -270,15 +270,13 @@ namespace FenteLor
                        DbSpace.Index),
                 };
 
-            var retVal = new TableDefinition(
+            return new TableDefinition(
                 "dashboardcategory",
                 columns,
                 indexes,
                 DbSpace.Index,
                 typeof(dashboardcategory),
                 "dranerel");
-
-            return retVal;
         }
 
         public dashboardcategory()

@@ -185,15 +185,13 @@ namespace FenteLor
                    },
                 };
 
-            var retVal = new TableDefinition(
+            return new TableDefinition(
                 "dashboardcategoryxuser",
                 columns,
                 indexes,
                 DbSpace.Index,
                 typeof(dashboardcategoryxuser),
                 "dranerel");
-
-            return retVal;
         }
 
         public dashboardcategoryxuser()

@@ -398,15 +398,13 @@ namespace FenteLor
                        DbSpace.Index),
                 };
 
-            var retVal = new TableDefinition(
+            return new TableDefinition(
                 "dashboardinfo",
                 columns,
                 indexes,
                 DbSpace.Index,
                 typeof(dashboardinfo),
                 "dranerel");
-
-            return retVal;
         }
 
         public dashboardinfo()

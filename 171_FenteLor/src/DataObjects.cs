@@ -182,8 +182,7 @@ namespace FenteLor
 				// This is the only class here that draws its own key. The other four tables take
 				// their key values from rows in other tables, so their SetMaxnumKey bodies are
 				// empty.
-				var n = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutoRedactProcNum);
-				userxsqxitmtypnum = n;
+				userxsqxitmtypnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutoRedactProcNum);
 			}
 		}
 
@@ -228,9 +227,7 @@ namespace FenteLor
 					Meldanix.Data.DbSpace.DRANEREL) {IsUnique = true}
 			};
 
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition("userxsqxitmtyp",columns,indices,Meldanix.Data.DbSpace.DRANEREL,typeof(userxsqxitmtyp),"dranerel");
-
-			return td ;
+			return new Meldanix.Data.TableDefinition("userxsqxitmtyp",columns,indices,Meldanix.Data.DbSpace.DRANEREL,typeof(userxsqxitmtyp),"dranerel");
 		}
 
 		/// <summary>
@@ -491,9 +488,7 @@ namespace FenteLor
 					Meldanix.Data.DbSpace.DRANEREL)
 			};
 
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition("userxsqxitmtypeuf",columns,indices,Meldanix.Data.DbSpace.DRANEREL,typeof(userxsqxitmtypeuf),"dranerel");
-
-			return td ;
+			return new Meldanix.Data.TableDefinition("userxsqxitmtypeuf",columns,indices,Meldanix.Data.DbSpace.DRANEREL,typeof(userxsqxitmtypeuf),"dranerel");
 		}
 
 		/// <summary>
@@ -748,9 +743,7 @@ namespace FenteLor
 					Meldanix.Data.DbSpace.DRANEREL)
 			};
 
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition("userxsqxitmtypkwpos",columns,indices,Meldanix.Data.DbSpace.DRANEREL,typeof(userxsqxitmtypkwpos),"dranerel");
-
-			return td ;
+			return new Meldanix.Data.TableDefinition("userxsqxitmtypkwpos",columns,indices,Meldanix.Data.DbSpace.DRANEREL,typeof(userxsqxitmtypkwpos),"dranerel");
 		}
 
 		/// <summary>
@@ -997,9 +990,7 @@ namespace FenteLor
 					Meldanix.Data.DbSpace.DRANEREL) {IsUnique = true}
 			};
 
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition("userxusergroup",columns,indices,Meldanix.Data.DbSpace.DRANEREL,typeof(userxusergroup),"dranerel");
-
-			return td ;
+			return new Meldanix.Data.TableDefinition("userxusergroup",columns,indices,Meldanix.Data.DbSpace.DRANEREL,typeof(userxusergroup),"dranerel");
 		}
 
 		/// <summary>
@@ -1305,9 +1296,7 @@ namespace FenteLor
 					Meldanix.Data.DbSpace.DRANEREL)
 			};
 
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition("vbscripthist",columns,indices,Meldanix.Data.DbSpace.DRANEREL,typeof(vbscripthist),"dranerel");
-
-			return td ;
+			return new Meldanix.Data.TableDefinition("vbscripthist",columns,indices,Meldanix.Data.DbSpace.DRANEREL,typeof(vbscripthist),"dranerel");
 		}
 
 		/// <summary>

@@ -164,13 +164,12 @@ namespace FenteLor
 
       // The table lives in DataSpace, unlike the deleted-document tables, which use
       // ClusterDataSpace.
-      TableDefinition s_tableDef = new TableDefinition("dcmtransfersyntaxprec",
+      return new TableDefinition("dcmtransfersyntaxprec",
                                                        s_columnDefinitions,
                                                        s_indexDefinitions,
                                                        DbSpace.DataSpace,
                                                        typeof(dcmtransfersyntaxprec),
                                                        "dranerel");
-      return s_tableDef;
     }
 
     /// <summary>

@@ -210,13 +210,12 @@ namespace FenteLor
       };
 
       // The table is placed in DataSpace. The last argument is passed through as given.
-      TableDefinition s_tableDef = new TableDefinition("ddssettings",
+      return new TableDefinition("ddssettings",
                                                        s_columnDefinitions,
                                                        s_indexDefinitions,
                                                        DbSpace.DataSpace,
                                                        typeof(ddssettings),
                                                        "dranerel");
-      return s_tableDef;
     }
 
     /// <summary>

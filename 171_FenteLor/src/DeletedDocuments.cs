@@ -159,13 +159,12 @@ namespace FenteLor
       };
 
       // The table is stored in ClusterDataSpace, as its indexes are.
-      TableDefinition s_tableDef = new TableDefinition("deleteddocuments",
+      return new TableDefinition("deleteddocuments",
                                                        s_columnDefinitions,
                                                        s_indexDefinitions,
                                                        DbSpace.ClusterDataSpace,
                                                        typeof(deleteddocuments),
                                                        "dranerel");
-      return s_tableDef;
     }
 
     /// <summary>

@@ -274,13 +274,12 @@ namespace FenteLor
       };
 
       // The table is stored in ClusterDataSpace, like its index and like deleteddocuments.
-      TableDefinition s_tableDef = new TableDefinition("deletedfile",
+      return new TableDefinition("deletedfile",
                                                        s_columnDefinitions,
                                                        s_indexDefinitions,
                                                        DbSpace.ClusterDataSpace,
                                                        typeof(deletedfile),
                                                        "dranerel");
-      return s_tableDef;
     }
 
     /// <summary>

@@ -287,8 +287,7 @@ namespace FenteLor
             {
                 // Key comes from the legacy key counter for this data source rather than a
                 // database identity; the column is marked IsIdentity = false to match.
-                long num1 = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DelinqLetterNum);
-                this.delinqletternum = num1;
+                this.delinqletternum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DelinqLetterNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -365,8 +364,7 @@ namespace FenteLor
             {
                 new IndexDefinition("delinqletter2", new ColumnDefinition[] {cols[10]}, DbSpace.Data) { IsUnique = true }
             };
-            TableDefinition t = new TableDefinition("delinqletter", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(delinqletter), "dranerel");
-            return t;           
+            return new TableDefinition("delinqletter", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(delinqletter), "dranerel");
         }
     }
 }

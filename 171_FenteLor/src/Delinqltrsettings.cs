@@ -202,8 +202,7 @@ namespace FenteLor
             // No indexes, so nothing at this layer prevents duplicate settings rows.
             IndexDefinition[] indexes = new IndexDefinition[]
             {};
-            TableDefinition t = new TableDefinition("delinqltrsettings", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(delinqltrsettings), "dranerel");
-            return t;           
+            return new TableDefinition("delinqltrsettings", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(delinqltrsettings), "dranerel");
         }
     }
 }

@@ -200,8 +200,7 @@ namespace FenteLor
             // No extra indexes; uniqueness rests only on the composite primary key.
             IndexDefinition[] indexes = new IndexDefinition[]
             {};
-            TableDefinition t = new TableDefinition("delinquencyaging", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(delinquencyaging), "dranerel");
-            return t;           
+            return new TableDefinition("delinquencyaging", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(delinquencyaging), "dranerel");
         }
     }
 }

@@ -557,8 +557,7 @@ namespace FenteLor
 
 			// The column order here sets the table's column order. "dranerel" is passed through as
 			// given.
-			TableDefinition tableDef = new TableDefinition(TableName, new ColumnDefinition[] { cDdistributejobnum, cDjobnum, cDrecipientnum, cDjobtype, cDaddress1, cDaddress2, cDaddress3, cDfaxnum, cDemail, cDemailcc1, cDemailcc2, cDdatesent, cDitemnum, cDattempt, cDdistributionflags, cDdeliveryinfonum, cDpdfpassword, cDflags, cDinitvectordata, cDcryptotype }, idDistributionhistoryIndexes, DbSpace.Default, typeof(distributionhistory), "dranerel");
-			return tableDef;
+			return new TableDefinition(TableName, new ColumnDefinition[] { cDdistributejobnum, cDjobnum, cDrecipientnum, cDjobtype, cDaddress1, cDaddress2, cDaddress3, cDfaxnum, cDemail, cDemailcc1, cDemailcc2, cDdatesent, cDitemnum, cDattempt, cDdistributionflags, cDdeliveryinfonum, cDpdfpassword, cDflags, cDinitvectordata, cDcryptotype }, idDistributionhistoryIndexes, DbSpace.Default, typeof(distributionhistory), "dranerel");
 		}
 	}
 }

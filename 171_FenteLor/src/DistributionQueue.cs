@@ -291,8 +291,7 @@ namespace FenteLor
 			IndexDefinition[] idDistributionqueueIndexes = new IndexDefinition[] { new IndexDefinition("distributionqueue1", new ColumnDefinition[] { cDdistrequestnum }, DbSpace.Default) };
 			idDistributionqueueIndexes[0].IsUnique = true;
 
-			TableDefinition tableDef = new TableDefinition(TableName, new ColumnDefinition[] { cDdistrequestnum, cDrequesttype, cDprocessingid, cDrequestdate, cDusernum, cDobblobnum, cDretries, cDrequeststatus, cDitemnum }, idDistributionqueueIndexes, DbSpace.Default, typeof(distributionqueue), "dranerel");
-			return tableDef;
+			return new TableDefinition(TableName, new ColumnDefinition[] { cDdistrequestnum, cDrequesttype, cDprocessingid, cDrequestdate, cDusernum, cDobblobnum, cDretries, cDrequeststatus, cDitemnum }, idDistributionqueueIndexes, DbSpace.Default, typeof(distributionqueue), "dranerel");
 		}
 	}
 }

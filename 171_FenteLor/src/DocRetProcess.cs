@@ -167,8 +167,7 @@ namespace FenteLor
 				new IndexDefinition("docretprocess1", new ColumnDefinition[] { cols[0] }, DbSpace.Default ) { IsUnique = true },
 			};
 
-			TableDefinition tableDef = new TableDefinition("docretprocess", cols, indexes, DbSpace.Default, typeof(docretprocess), "dranerel");
-			return tableDef;
+			return new TableDefinition("docretprocess", cols, indexes, DbSpace.Default, typeof(docretprocess), "dranerel");
 		}
 
 		/// <summary>

@@ -170,8 +170,7 @@ namespace FenteLor
 				new IndexDefinition("doctemplate1", new ColumnDefinition[] { cols[0] }, DbSpace.Default ),
 			};
 
-			TableDefinition tableDef = new TableDefinition("doctemplate", cols, indexes, DbSpace.Default, typeof(doctemplate), "dranerel");
-			return tableDef;
+			return new TableDefinition("doctemplate", cols, indexes, DbSpace.Default, typeof(doctemplate), "dranerel");
 		}
 
 		/// <summary>

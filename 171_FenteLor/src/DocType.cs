@@ -327,8 +327,7 @@ namespace FenteLor
 				new IndexDefinition("doctype2", new ColumnDefinition[] { cols[1] }, DbSpace.Default ),
 			};
 
-			TableDefinition tableDef = new TableDefinition("doctype", cols, indexes, DbSpace.Default, typeof(doctype), "dranerel");
-			return tableDef;
+			return new TableDefinition("doctype", cols, indexes, DbSpace.Default, typeof(doctype), "dranerel");
 		}
 
 		/// <summary>

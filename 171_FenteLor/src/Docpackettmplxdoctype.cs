@@ -124,13 +124,10 @@ namespace FenteLor {
             IndexDefinition[] indexes = new IndexDefinition[1] { 
 					new IndexDefinition("docpackettmplxdoctype1", new ColumnDefinition[]{col_docpackettmplnum}, DbSpace.Data), 
 				};
-            TableDefinition table = new TableDefinition("docpackettmplxdoctype", new ColumnDefinition[3] { 
+            return new TableDefinition("docpackettmplxdoctype", new ColumnDefinition[3] {
 					col_docpackettmplnum, 
 					col_itemtypenum, 
 					col_flags}, indexes, DbSpace.Data, typeof(FenteLor.docpackettmplxdoctype), "dranerel");
-
-
-            return table;
         }
     }
 }

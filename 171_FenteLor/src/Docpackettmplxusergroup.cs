@@ -98,12 +98,9 @@ namespace FenteLor {
             IndexDefinition[] indexes = new IndexDefinition[1] { 
 					new IndexDefinition("docpackettmplxusergroup1", new ColumnDefinition[]{col_usergroupnum}, DbSpace.Data), 
 				};
-            TableDefinition table = new TableDefinition("docpackettmplxusergroup", new ColumnDefinition[2] { 
+            return new TableDefinition("docpackettmplxusergroup", new ColumnDefinition[2] {
 					col_docpackettmplnum, 
 					col_usergroupnum}, indexes, DbSpace.Data, typeof(FenteLor.docpackettmplxusergroup), "dranerel");
-
-
-            return table;
         }
     }
 }

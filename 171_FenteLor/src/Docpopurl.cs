@@ -143,14 +143,11 @@ namespace FenteLor {
             IndexDefinition[] indexes = new IndexDefinition[1] { 
 					new IndexDefinition("docpopurl1", new ColumnDefinition[]{col_docpopurlnum}, DbSpace.Data), 
 				};
-            TableDefinition table = new TableDefinition("docpopurl", new ColumnDefinition[4] { 
+            return new TableDefinition("docpopurl", new ColumnDefinition[4] {
 					col_docpopurlnum, 
 					col_docpopurlname, 
 					col_docpopurlstring, 
 					col_flags}, indexes, DbSpace.Data, typeof(FenteLor.docpopurl), "dranerel");
-
-
-            return table;
         }
     }
 }

@@ -161,8 +161,7 @@ namespace FenteLor
 			// The single index is on itemtypenum only and is not marked unique, so one document
 			// type may link to several multi-key set tables.
 			IndexDefinition[] indexesvar0 = new IndexDefinition[]{new Meldanix.Data.IndexDefinition("doctypexmultikey1", new Meldanix.Data.ColumnDefinition[]{tmpvar0[0]}, Meldanix.Data.DbSpace.Index)};
-			TableDefinition ret = new Meldanix.Data.TableDefinition("doctypexmultikey", tmpvar0, indexesvar0, Meldanix.Data.DbSpace.Index, typeof(doctypexmultikey), "dranerel");
-			return ret;
+			return new Meldanix.Data.TableDefinition("doctypexmultikey", tmpvar0, indexesvar0, Meldanix.Data.DbSpace.Index, typeof(doctypexmultikey), "dranerel");
 		}
 
 	}

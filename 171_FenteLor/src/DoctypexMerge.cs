@@ -265,8 +265,7 @@ namespace FenteLor
 			// The only index is on itemtypenum alone, which serves lookups by document type across
 			// all its revisions.
 			IndexDefinition[] indexesvar0 = new IndexDefinition[]{new Meldanix.Data.IndexDefinition("doctypexmerge2", new Meldanix.Data.ColumnDefinition[]{tmpvar0[0]}, Meldanix.Data.DbSpace.Index)};
-			TableDefinition ret = new Meldanix.Data.TableDefinition("doctypexmerge", tmpvar0, indexesvar0, Meldanix.Data.DbSpace.Index, typeof(doctypexmerge), "dranerel");
-			return ret;
+			return new Meldanix.Data.TableDefinition("doctypexmerge", tmpvar0, indexesvar0, Meldanix.Data.DbSpace.Index, typeof(doctypexmerge), "dranerel");
 		}
 
 	}

@@ -157,8 +157,7 @@ namespace FenteLor
 			{
 				// Each call consumes a value from the legacy counter even if the row is never
 				// saved, so gaps in the numbers are expected.
-				long tempMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocumentSetNum);
-				documentsetnum = tempMaxNum;
+				documentsetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocumentSetNum);
 			}
 		}
 
@@ -199,8 +198,7 @@ namespace FenteLor
 			// The unique index backs the primary key, so inserting a duplicate documentsetnum
 			// fails at the database.
 			indexesvar0[0].IsUnique = true;
-			TableDefinition ret = new Meldanix.Data.TableDefinition("documentset", tmpvar0, indexesvar0, Meldanix.Data.DbSpace.Data, typeof(documentset), "dranerel");
-			return ret;
+			return new Meldanix.Data.TableDefinition("documentset", tmpvar0, indexesvar0, Meldanix.Data.DbSpace.Data, typeof(documentset), "dranerel");
 		}
 
 	}

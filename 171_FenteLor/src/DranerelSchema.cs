@@ -434,8 +434,7 @@ public sealed class x12n835qty : DataObject
 	// The literal table name here, TableName, and the type passed in must all agree. The third
 	// DbSpace.Empty argument applies to the table itself, as the one on each index applies to that
 	// index.
-	TableDefinition tableDef = new TableDefinition("x12n835qty", cols, indices, DbSpace.Empty, typeof(x12n835qty), "dranerel");
-	return tableDef;
+	return new TableDefinition("x12n835qty", cols, indices, DbSpace.Empty, typeof(x12n835qty), "dranerel");
    }
    #endregion
   
@@ -835,8 +834,7 @@ public sealed class x12n835rdm : DataObject
 	};
 	// The table name, the mapped type and the "dranerel" argument follow the same pattern as the
 	// sibling tables, and the name must stay equal to TableName.
-	TableDefinition tableDef = new TableDefinition("x12n835rdm", cols, indices, DbSpace.Empty, typeof(x12n835rdm), "dranerel");
-	return tableDef;
+	return new TableDefinition("x12n835rdm", cols, indices, DbSpace.Empty, typeof(x12n835rdm), "dranerel");
    }
    #endregion
   
@@ -1261,8 +1259,7 @@ public sealed class x12n835ref : DataObject
 		new IndexDefinition("x12n835ref2", new ColumnDefinition[]{cols[2]}, DbSpace.Empty)
 	};
 	// The name must stay equal to TableName, and the type must be this class.
-	TableDefinition tableDef = new TableDefinition("x12n835ref", cols, indices, DbSpace.Empty, typeof(x12n835ref), "dranerel");
-	return tableDef;
+	return new TableDefinition("x12n835ref", cols, indices, DbSpace.Empty, typeof(x12n835ref), "dranerel");
    }
    #endregion
   

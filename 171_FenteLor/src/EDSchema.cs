@@ -150,11 +150,9 @@ namespace FenteLor
 			};
 			
 			// Columns are passed in the same order as the Columns.All list above.
-			TableDefinition tableDef = new TableDefinition( "rcmeobcheckpostingstatus", 
+			return new TableDefinition( "rcmeobcheckpostingstatus",
 				new ColumnDefinition[] { batchnum_coldef, rcmeobchecknum_coldef, rcmpoststatnum_coldef }, idefs, DbSpace.Permanent,
 				typeof(rcmeobcheckpostingstatus), "dranerel" );
-			
-			return tableDef;
 		}
 		
 	}
@@ -335,11 +333,9 @@ namespace FenteLor
 			new IndexDefinition( "rcmeobcheckvalstatus3", new ColumnDefinition[] { rcmvalstatnum_coldef }, DbSpace.Referential ),
 			};
 			
-			TableDefinition tableDef = new TableDefinition( "rcmeobcheckvalstatus", 
+			return new TableDefinition( "rcmeobcheckvalstatus",
 				new ColumnDefinition[] { batchnum_coldef, rcmeobchecknum_coldef, rcmvalstatnum_coldef, rcmgrdcolenum_coldef, rcmerrormsg_coldef }, idefs, DbSpace.Referential,
 				typeof(rcmeobcheckvalstatus), "dranerel" );
-			
-			return tableDef;
 		}
 		
 	}
@@ -517,11 +513,9 @@ namespace FenteLor
 			{
 						};
 			
-			TableDefinition tableDef = new TableDefinition( "rcmevalcolumns", 
+			return new TableDefinition( "rcmevalcolumns",
 				new ColumnDefinition[] { rcmcolumnid_coldef, rcmcolumnalias_coldef, rcmsequence_coldef, rcmfwlpanelnum_coldef, flags_coldef }, idefs, DbSpace.Permanent,
 				typeof(rcmevalcolumns), "dranerel" );
-			
-			return tableDef;
 		}
 		
 	}
@@ -748,11 +742,9 @@ namespace FenteLor
 			new IndexDefinition( "rcmfacility3", new ColumnDefinition[] { rcmhostsystemnum_coldef }, DbSpace.Permanent ),
 			};
 			
-			TableDefinition tableDef = new TableDefinition( "rcmfacility", 
+			return new TableDefinition( "rcmfacility",
 				new ColumnDefinition[] { rcmfacilitynum_coldef, rcmfacilityname_coldef, rcmfacilityprefix_coldef, rcmfacilitydatabase_coldef, active_coldef, facilitynpi_coldef, rcmhostsystemnum_coldef }, idefs, DbSpace.Permanent,
 				typeof(rcmfacility), "dranerel" );
-			
-			return tableDef;
 		}
 		
 	}

@@ -243,8 +243,7 @@ namespace FenteLor{
                 // Keys come from the shared legacy counter for message item types, scoped by
                 // dataSourceName. They are not taken from a database identity column, since
                 // IsIdentity is false on the key column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.EISMessageItemTypeNum);
-                eismsgitemtypenum = key;
+                eismsgitemtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.EISMessageItemTypeNum);
             }
             
             return;
@@ -378,15 +377,13 @@ namespace FenteLor{
 			};
 			// The tableName literal must equal the class name, because TableName returns
 			// typeof(eismsgitemtype).Name.
-			TableDefinition tableDef = 
-                new TableDefinition(
+			return new TableDefinition(
                     tableName : "eismsgitemtype" , 
                     columns : columns, 
                     indexes : indexDefinitions, 
                     dbspace : Meldanix.Data.DbSpace.Default, 
                     dataObjectType : typeof(eismsgitemtype),
                     schemaName : "dranerel");
-			return tableDef;
         }
     }
 }

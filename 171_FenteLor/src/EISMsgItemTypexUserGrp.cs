@@ -116,15 +116,13 @@ namespace FenteLor{
 					IsUnique = true
 				},
 			};
-			TableDefinition tableDef = 
-                new TableDefinition(
+			return new TableDefinition(
                     tableName : "eismsgitemtypexusergrp" , 
                     columns : columns, 
                     indexes : indexDefinitions, 
                     dbspace : Meldanix.Data.DbSpace.Default, 
                     dataObjectType : typeof(eismsgitemtypexusergrp),
                     schemaName : "dranerel");
-			return tableDef;
         }
     }
 }

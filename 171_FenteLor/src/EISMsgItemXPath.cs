@@ -106,8 +106,7 @@ namespace FenteLor{
             {
                 // This uses the path-expression counter, separate from the one that numbers
                 // message item types.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.EISMessageItemXPathNum);
-                eismsgitemxpthnum = key;
+                eismsgitemxpthnum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.EISMessageItemXPathNum);
             }
             
             return;
@@ -174,15 +173,13 @@ namespace FenteLor{
 				},
 			};
 			// The tableName literal must match the class name returned by TableName.
-			TableDefinition tableDef = 
-                new TableDefinition(
+			return new TableDefinition(
                     tableName : "eismsgitemxpath" , 
                     columns : columns, 
                     indexes : indexDefinitions, 
                     dbspace : Meldanix.Data.DbSpace.Default, 
                     dataObjectType : typeof(eismsgitemxpath),
                     schemaName : "dranerel");
-			return tableDef;
         }
     }
 }

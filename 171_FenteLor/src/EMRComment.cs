@@ -156,8 +156,7 @@ namespace FenteLor
                 new IndexDefinition("emrcomment1", new ColumnDefinition[] { _colEMRSYSTEM, _colUSERNUM }, DbSpace.Default),
                 new IndexDefinition("emrcomment2", new ColumnDefinition[] { _colEMRSYSTEM, _colREGISTERNUM }, DbSpace.Default) }; 
             // Uses the same "dranerel" owner and default space as the sibling tables.
-            TableDefinition _tableDefinition = new TableDefinition("emrcomment", _cols, _indexes, DbSpace.Default, typeof(emrcomment), "dranerel");
-            return _tableDefinition;
+            return new TableDefinition("emrcomment", _cols, _indexes, DbSpace.Default, typeof(emrcomment), "dranerel");
         }
 
         public emrcomment()

@@ -344,8 +344,7 @@ namespace FenteLor
                 new IndexDefinition("empcalendar1", new ColumnDefinition[] { _colUSERNUM, _colWCALNUM }, DbSpace.Default) }; 
             // Places the table in the "dranerel" schema or owner, with the default storage space for
             // both table and index.
-            TableDefinition _tableDefinition = new TableDefinition("empcalendar", _cols, _indexes, DbSpace.Default, typeof(empcalendar), "dranerel");
-            return _tableDefinition;
+            return new TableDefinition("empcalendar", _cols, _indexes, DbSpace.Default, typeof(empcalendar), "dranerel");
         }
     }
 }

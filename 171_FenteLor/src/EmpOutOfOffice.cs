@@ -156,8 +156,7 @@ namespace FenteLor
             IndexDefinition[] _indexes = new IndexDefinition[] { 
                 new IndexDefinition("empoutofoffice1", new ColumnDefinition[] { _colUSERNUM, _colEVENTDATE }, DbSpace.Default) }; 
             // Uses the same "dranerel" owner and default space as the other tables in this schema.
-            TableDefinition _tableDefinition = new TableDefinition("empoutofoffice", _cols, _indexes, DbSpace.Default, typeof(empoutofoffice), "dranerel");
-            return _tableDefinition;
+            return new TableDefinition("empoutofoffice", _cols, _indexes, DbSpace.Default, typeof(empoutofoffice), "dranerel");
         }
 
         public empoutofoffice()

@@ -659,10 +659,7 @@ namespace FenteLor {
 
 			// The table is placed in DbSpace.Table, unlike entityappsettings, which uses
 			// DbSpace.Standard. The final argument is passed as given.
-			TableDefinition tableDef = new TableDefinition("endorsersettings", columns, indexes, DbSpace.Table, typeof(endorsersettings), "dranerel");
-
-
-			return tableDef;
+			return new TableDefinition("endorsersettings", columns, indexes, DbSpace.Table, typeof(endorsersettings), "dranerel");
 		}
 
 		/// <summary>

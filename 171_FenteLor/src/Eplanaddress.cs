@@ -261,8 +261,7 @@ namespace FenteLor {
 			indexes[4] = new IndexDefinition("eplanaddress5", new ColumnDefinition[] { cols[3] }, DbSpace.OB2_StdData);
 			indexes[5] = new IndexDefinition("eplanaddress6", new ColumnDefinition[] { cols[5] }, DbSpace.OB2_StdData);
 			  
-			TableDefinition td = new TableDefinition("eplanaddress", cols, indexes, DbSpace.OB2_StdData, typeof(eplanaddress), "dranerel");
-			return td;
+			return new TableDefinition("eplanaddress", cols, indexes, DbSpace.OB2_StdData, typeof(eplanaddress), "dranerel");
 		}
 		#endregion
 	}		// End of class

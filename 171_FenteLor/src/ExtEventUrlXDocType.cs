@@ -185,8 +185,7 @@ namespace FenteLor
 
             // Stored in the data space, like the events table, instead of the base space used by
             // the configuration tables.
-            TableDefinition tableDef = new TableDefinition("exteventurlxdoctype", columnArray, indexArray, DbSpace.Data, typeof(exteventurlxdoctype), "dranerel");
-            return tableDef;
+            return new TableDefinition("exteventurlxdoctype", columnArray, indexArray, DbSpace.Data, typeof(exteventurlxdoctype), "dranerel");
         }
         #endregion
     }

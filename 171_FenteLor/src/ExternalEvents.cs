@@ -270,8 +270,7 @@ namespace FenteLor
             {
                 // Keys come from the shared legacy counter for this table rather than from the
                 // database, which is why the key column is not an identity column.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalEventNum);
-                externaleventnum = newKey;
+                externaleventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalEventNum);
             }
         }
 
@@ -329,8 +328,7 @@ namespace FenteLor
 
             // This table lives in the data space, unlike the configuration tables that sit in the
             // base space.
-            TableDefinition tableDef = new TableDefinition("externalevents", columnArray, indexArray, DbSpace.Data, typeof(externalevents), "dranerel");
-            return tableDef;
+            return new TableDefinition("externalevents", columnArray, indexArray, DbSpace.Data, typeof(externalevents), "dranerel");
         }
         #endregion
     }

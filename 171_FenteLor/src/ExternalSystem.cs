@@ -175,8 +175,7 @@ namespace FenteLor
             {
                 // Uses the legacy counter reserved for external systems; calling this inside an
                 // open transaction throws, as the summary notes.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtSystemNum);
-                extsystemnum = newKey;
+                extsystemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtSystemNum);
             }
         }
 
@@ -216,8 +215,7 @@ namespace FenteLor
 			};
 
             // Stored in the base space together with the other configuration tables.
-            TableDefinition tableDef = new TableDefinition("externalsystem", columnArray, indexArray, DbSpace.Base, typeof(externalsystem), "dranerel");
-            return tableDef;
+            return new TableDefinition("externalsystem", columnArray, indexArray, DbSpace.Base, typeof(externalsystem), "dranerel");
         }
         #endregion
     }

@@ -134,8 +134,7 @@ namespace FenteLor
 				// Each call takes a new value from the FCEventNum legacy counter for this data
 				// source; whether the key is unique depends on every insert path using this same
 				// counter.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCEventNum); 
-				this.fceventnum = key;
+				this.fceventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCEventNum);
             }
 		}
 		
@@ -170,8 +169,7 @@ namespace FenteLor
 			};
 			// This table lives in DbSpace.Default, while the other two tables in this schema use
 			// DbSpace.DataSource.
-			TableDefinition tableDef = new TableDefinition("fcmeventlog", columns, indexes, DbSpace.Default, typeof(fcmeventlog), "dranerel");
-			return tableDef;
+			return new TableDefinition("fcmeventlog", columns, indexes, DbSpace.Default, typeof(fcmeventlog), "dranerel");
 		}
 
 		/// <summary>

@@ -125,8 +125,7 @@ namespace FenteLor
             {
 				// The FCMessageNum counter is separate from the event log counter, so message
 				// numbers and event numbers may overlap without conflict.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCMessageNum); 
-				this.fcmessagenum = key;
+				this.fcmessagenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCMessageNum);
             }
 		}
 		
@@ -154,8 +153,7 @@ namespace FenteLor
 			};
 			// This table is placed in DbSpace.DataSource, unlike the event log, which uses
 			// DbSpace.Default.
-			TableDefinition tableDef = new TableDefinition("fcmglobalmessage", columns, indexes, DbSpace.DataSource, typeof(fcmglobalmessage), "dranerel");
-			return tableDef;
+			return new TableDefinition("fcmglobalmessage", columns, indexes, DbSpace.DataSource, typeof(fcmglobalmessage), "dranerel");
 		}
 
 		/// <summary>

@@ -115,8 +115,7 @@ namespace FenteLor
             {
 				// The counter is named FCItemassocnNum, with the same doubled "n" as the column
 				// fcitemassocnnum; the counter name and the column name are not interchangeable.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCItemassocnNum); 
-				this.fcitemassocnnum = key;
+				this.fcitemassocnnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCItemassocnNum);
             }
 		}
 		
@@ -146,8 +145,7 @@ namespace FenteLor
 			};
 			// Like the global message table, this one lives in DbSpace.DataSource, and every index
 			// is built in that same space.
-			TableDefinition tableDef = new TableDefinition("fcmitemassociation", columns, indexes, DbSpace.DataSource, typeof(fcmitemassociation), "dranerel");
-			return tableDef;
+			return new TableDefinition("fcmitemassociation", columns, indexes, DbSpace.DataSource, typeof(fcmitemassociation), "dranerel");
 		}
 
 		/// <summary>

@@ -124,8 +124,7 @@ namespace FenteLor {
 			indexes[0] = new IndexDefinition("fcmtextistory1", new ColumnDefinition[] { cols[0] }, DbSpace.OB2_RwIndex);
 			indexes[0].IsUnique = true;
 			  
-			TableDefinition td = new TableDefinition("fcmtextistory", cols, indexes, DbSpace.OB2_RwIndex, typeof(fcmtextistory), "dranerel");
-			return td;
+			return new TableDefinition("fcmtextistory", cols, indexes, DbSpace.OB2_RwIndex, typeof(fcmtextistory), "dranerel");
 		}
 		#endregion
 	}		// End of class

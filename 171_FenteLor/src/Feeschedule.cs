@@ -234,10 +234,9 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for FeeTypeNum, which is tied to
                 // feetypenum, the only column here with a nonzero MaxNumKey.
-                long newKey = KeyGenerator.GenerateLegacyKey(
+                feetypenum = KeyGenerator.GenerateLegacyKey(
                     dataSourceName,
                     LegacyKeys.FeeTypeNum);
-                feetypenum = newKey;
             }
         }
 
@@ -409,7 +408,7 @@ namespace FenteLor
 
             // The table name here is a literal, while TableName comes from the class name; both
             // read "rsfeeschedule" only as long as the class is not renamed.
-            TableDefinition t = new TableDefinition(
+            return new TableDefinition(
                 "rsfeeschedule",
                 new ColumnDefinition[]
                 {
@@ -422,8 +421,6 @@ namespace FenteLor
                 DbSpace.Tables,
                 typeof(rsfeeschedule),
                 "dranerel");
-
-            return t;
         }
 
         #endregion
@@ -544,10 +541,9 @@ namespace FenteLor
             {
                 // The FeeTypeGroupNum counter feeds feetypegroupnum, the only column in this table
                 // with a nonzero MaxNumKey.
-                long newKey = KeyGenerator.GenerateLegacyKey(
+                feetypegroupnum = KeyGenerator.GenerateLegacyKey(
                     dataSourceName,
                     LegacyKeys.FeeTypeGroupNum);
-                feetypegroupnum = newKey;
             }
         }
 
@@ -602,7 +598,7 @@ namespace FenteLor
 
             // The literal table name and the TableName property, which comes from the class name,
             // agree only while the class keeps its name.
-            TableDefinition t = new TableDefinition(
+            return new TableDefinition(
                 "rsfeetypegroup",
                 new ColumnDefinition[]
                 {
@@ -615,8 +611,6 @@ namespace FenteLor
                 DbSpace.Tables,
                 typeof(rsfeetypegroup),
                 "dranerel");
-
-            return t;
         }
 
         #endregion

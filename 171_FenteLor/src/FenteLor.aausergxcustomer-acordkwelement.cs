@@ -182,8 +182,7 @@ namespace FenteLor {
             indexdef.IsUnique = true;
             indices[0] = indexdef;
             // The table name, the index and the table all use DRANEREL_DB_SPACE.
-            TableDefinition tableDef = new TableDefinition("aausergxcustomer", columns, indices, DbSpace.DRANEREL_DB_SPACE, typeof(aausergxcustomer), "dranerel");
-            return tableDef;
+            return new TableDefinition("aausergxcustomer", columns, indices, DbSpace.DRANEREL_DB_SPACE, typeof(aausergxcustomer), "dranerel");
         }
 
     }
@@ -346,8 +345,7 @@ namespace FenteLor {
             indexdef = new IndexDefinition("aausergxtenant1", new ColumnDefinition[] {columns[0], columns[1]}, DbSpace.DRANEREL_DB_SPACE);
             indexdef.IsUnique = true;
             indices[0] = indexdef;
-            TableDefinition tableDef = new TableDefinition("aausergxtenant", columns, indices, DbSpace.DRANEREL_DB_SPACE, typeof(aausergxtenant), "dranerel");
-            return tableDef;
+            return new TableDefinition("aausergxtenant", columns, indices, DbSpace.DRANEREL_DB_SPACE, typeof(aausergxtenant), "dranerel");
         }
 
     }
@@ -510,8 +508,7 @@ namespace FenteLor {
             indexdef = new IndexDefinition("aawebappcompinst1", new ColumnDefinition[] {columns[0]}, DbSpace.DRANEREL_DB_SPACE);
             indexdef.IsUnique = true;
             indices[0] = indexdef;
-            TableDefinition tableDef = new TableDefinition("aawebappcompinst", columns, indices, DbSpace.DRANEREL_DB_SPACE, typeof(aawebappcompinst), "dranerel");
-            return tableDef;
+            return new TableDefinition("aawebappcompinst", columns, indices, DbSpace.DRANEREL_DB_SPACE, typeof(aawebappcompinst), "dranerel");
         }
 
     }
@@ -628,8 +625,7 @@ namespace FenteLor {
             // may share it. It serves lookups by institution.
             indexdef = new IndexDefinition("abatable1", new ColumnDefinition[] {columns[0]}, DbSpace.DRANEREL_DB_SPACE_8);
             indices[0] = indexdef;
-            TableDefinition tableDef = new TableDefinition("abatable", columns, indices, DbSpace.DRANEREL_DB_SPACE_8, typeof(abatable), "dranerel");
-            return tableDef;
+            return new TableDefinition("abatable", columns, indices, DbSpace.DRANEREL_DB_SPACE_8, typeof(abatable), "dranerel");
         }
 
     }
@@ -783,8 +779,7 @@ namespace FenteLor {
             // number. Lookups by element name or keytypenum are not covered by an index.
             indexdef = new IndexDefinition("acordkwelement1", new ColumnDefinition[] {columns[0]}, DbSpace.DRANEREL_DB_SPACE_8);
             indices[0] = indexdef;
-            TableDefinition tableDef = new TableDefinition("acordkwelement", columns, indices, DbSpace.DRANEREL_DB_SPACE_8, typeof(acordkwelement), "dranerel");
-            return tableDef;
+            return new TableDefinition("acordkwelement", columns, indices, DbSpace.DRANEREL_DB_SPACE_8, typeof(acordkwelement), "dranerel");
         }
 
     }

@@ -423,8 +423,7 @@ namespace FenteLor
         {
             if (this.approvalprocnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalProcNum);
-                this.approvalprocnum = key;
+                this.approvalprocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalProcNum);
             }
         }
 
@@ -512,9 +511,7 @@ namespace FenteLor
 
             ix[1] = new Meldanix.Data.IndexDefinition("approvalprocess4", new Meldanix.Data.ColumnDefinition[] { col[0], col[6], }, global::Meldanix.Data.DbSpace.ApplicationSpecific);
 
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("approvalprocess", col, ix, global::Meldanix.Data.DbSpace.ApplicationSpecific, typeof(approvalprocess), "dranerel");
-
-            return table;
+            return new Meldanix.Data.TableDefinition("approvalprocess", col, ix, global::Meldanix.Data.DbSpace.ApplicationSpecific, typeof(approvalprocess), "dranerel");
         }
 
         /// <summary>
@@ -877,9 +874,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] ix = new Meldanix.Data.IndexDefinition[1];
             ix[0] = new Meldanix.Data.IndexDefinition("approvalrelateduser1", new Meldanix.Data.ColumnDefinition[] { col[0], col[1], }, global::Meldanix.Data.DbSpace.CoreTables);
 
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("approvalrelateduser", col, ix, global::Meldanix.Data.DbSpace.CoreTables, typeof(approvalrelateduser), "dranerel");
-
-            return table;
+            return new Meldanix.Data.TableDefinition("approvalrelateduser", col, ix, global::Meldanix.Data.DbSpace.CoreTables, typeof(approvalrelateduser), "dranerel");
         }
 
         /// <summary>
@@ -1153,8 +1148,7 @@ namespace FenteLor
         {
             if (this.approvalrolenum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalRoleNum);
-                this.approvalrolenum = key;
+                this.approvalrolenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalRoleNum);
             }
         }
 
@@ -1210,9 +1204,7 @@ namespace FenteLor
             ix[0] = new Meldanix.Data.IndexDefinition("approvalrole1", new Meldanix.Data.ColumnDefinition[] { col[0], }, global::Meldanix.Data.DbSpace.ApplicationSpecific);
             ix[0].IsUnique = true;
 
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("approvalrole", col, ix, global::Meldanix.Data.DbSpace.ApplicationSpecific, typeof(approvalrole), "dranerel");
-
-            return table;
+            return new Meldanix.Data.TableDefinition("approvalrole", col, ix, global::Meldanix.Data.DbSpace.ApplicationSpecific, typeof(approvalrole), "dranerel");
         }
 
         /// <summary>

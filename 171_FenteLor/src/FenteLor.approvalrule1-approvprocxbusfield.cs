@@ -252,8 +252,7 @@ namespace FenteLor
 				// The approval rule counter is shared, so every new rule key has to come from here
 				// rather than from a local maximum; two rows given the same number would both hit
 				// the unique index approvalrule12.
-				long key = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ApprovalRuleNum);
-				this.approvalrulenum = key;
+				this.approvalrulenum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ApprovalRuleNum);
             }
         }
         #endregion // MaxnumKey
@@ -327,8 +326,7 @@ namespace FenteLor
 
 			// The type passed here ties the definition to this class; copying the method to
 			// another class without changing it would describe the wrong type.
-			global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition("approvalrule1", colDefs, idxDefs, global::Meldanix.Data.DbSpace.Data, typeof(approvalrule1), "dranerel");
-			return tableDef;
+			return new global::Meldanix.Data.TableDefinition("approvalrule1", colDefs, idxDefs, global::Meldanix.Data.DbSpace.Data, typeof(approvalrule1), "dranerel");
 		}
         #endregion // Table and KeyDefinition
 
@@ -535,8 +533,7 @@ namespace FenteLor
 				// Draws from the ApprovalUserRuleNum counter, not the ApprovalRuleNum one; mixing
 				// them up would hand out numbers that collide in the unique index
 				// approvaluserrule1.
-				long key = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ApprovalUserRuleNum);
-				this.approvuserrulenum = key;
+				this.approvuserrulenum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ApprovalUserRuleNum);
             }
         }
         #endregion // MaxnumKey
@@ -587,8 +584,7 @@ namespace FenteLor
             idxDefs[0] = new global::Meldanix.Data.IndexDefinition("approvaluserrule1", new global::Meldanix.Data.ColumnDefinition[]{colDefs[0]}, global::Meldanix.Data.DbSpace.Index);
             idxDefs[0].IsUnique = true;
 
-            global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition("approvaluserrule", colDefs, idxDefs, global::Meldanix.Data.DbSpace.Data, typeof(approvaluserrule), "dranerel");
-            return tableDef;
+            return new global::Meldanix.Data.TableDefinition("approvaluserrule", colDefs, idxDefs, global::Meldanix.Data.DbSpace.Data, typeof(approvaluserrule), "dranerel");
         }
         #endregion // Table and KeyDefinition
 
@@ -840,8 +836,7 @@ namespace FenteLor
             // lookups by user number, with or without the type, across all levels.
             idxDefs[1] = new global::Meldanix.Data.IndexDefinition("approvlevelxapprovuser4", new global::Meldanix.Data.ColumnDefinition[]{colDefs[2], colDefs[1]}, global::Meldanix.Data.DbSpace.Index);
 
-            global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition("approvlevelxapprovuser", colDefs, idxDefs, global::Meldanix.Data.DbSpace.Data, typeof(approvlevelxapprovuser), "dranerel");
-            return tableDef;
+            return new global::Meldanix.Data.TableDefinition("approvlevelxapprovuser", colDefs, idxDefs, global::Meldanix.Data.DbSpace.Data, typeof(approvlevelxapprovuser), "dranerel");
         }
         #endregion // Table and KeyDefinition
 
@@ -1090,8 +1085,7 @@ namespace FenteLor
             // Puts approvalusernum first so rows for one user can be found across all processes.
             idxDefs[1] = new global::Meldanix.Data.IndexDefinition("approvprocxapprovuser4", new global::Meldanix.Data.ColumnDefinition[]{colDefs[2], colDefs[1]}, global::Meldanix.Data.DbSpace.Index);
 
-            global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition("approvprocxapprovuser", colDefs, idxDefs, global::Meldanix.Data.DbSpace.Data, typeof(approvprocxapprovuser), "dranerel");
-            return tableDef;
+            return new global::Meldanix.Data.TableDefinition("approvprocxapprovuser", colDefs, idxDefs, global::Meldanix.Data.DbSpace.Data, typeof(approvprocxapprovuser), "dranerel");
         }
         #endregion // Table and KeyDefinition
 
@@ -1373,8 +1367,7 @@ namespace FenteLor
             // given field.
             idxDefs[1] = new global::Meldanix.Data.IndexDefinition("approvprocxbusfield4", new global::Meldanix.Data.ColumnDefinition[]{colDefs[1], colDefs[2]}, global::Meldanix.Data.DbSpace.Index);
 
-            global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition("approvprocxbusfield", colDefs, idxDefs, global::Meldanix.Data.DbSpace.Data, typeof(approvprocxbusfield), "dranerel");
-            return tableDef;
+            return new global::Meldanix.Data.TableDefinition("approvprocxbusfield", colDefs, idxDefs, global::Meldanix.Data.DbSpace.Data, typeof(approvprocxbusfield), "dranerel");
         }
         #endregion // Table and KeyDefinition
 

@@ -263,7 +263,7 @@ namespace FenteLor
 					DbSpace.Table
 				)
 			};
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"cbwksusers",
 				columns,
 				indexes,
@@ -271,7 +271,6 @@ namespace FenteLor
 				typeof(cbwksusers),
 				"dranerel"
 			);
-			return tableDef;
 		}
     }
 
@@ -652,7 +651,7 @@ namespace FenteLor
 				}
 			};
 			// Both tables pass the same "dranerel" argument and DbSpace.Table as their index entries.
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"cbworkspace",
 				columns,
 				indexes,
@@ -660,7 +659,6 @@ namespace FenteLor
 				typeof(cbworkspace),
 				"dranerel"
 			);
-			return tableDef;
 		}
     }
 }

@@ -759,8 +759,7 @@ namespace FenteLor
 					columnDefs[0]}, Meldanix.Data.DbSpace.Dss);
 				// The table name passed here must match TableName, which is taken from the class
 				// name, so renaming the class changes TableName but not this literal.
-				Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("commtable", columnDefs, indexDefs, Meldanix.Data.DbSpace.Dss, typeof(FenteLor.commtable), "dranerel");
-				return tableDef;
+				return new Meldanix.Data.TableDefinition("commtable", columnDefs, indexDefs, Meldanix.Data.DbSpace.Dss, typeof(FenteLor.commtable), "dranerel");
 			}
 			#endregion
 
@@ -1112,8 +1111,7 @@ namespace FenteLor
 					columnDefs[2]}, Meldanix.Data.DbSpace.Default);
 				// The table and its index both use DbSpace.Default, unlike commtable, which uses
 				// Dss for both.
-				Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("compounditem", columnDefs, indexDefs, Meldanix.Data.DbSpace.Default, typeof(FenteLor.compounditem), "dranerel");
-				return tableDef;
+				return new Meldanix.Data.TableDefinition("compounditem", columnDefs, indexDefs, Meldanix.Data.DbSpace.Default, typeof(FenteLor.compounditem), "dranerel");
 			}
 			#endregion
 

@@ -128,9 +128,7 @@ namespace FenteLor
 			IndexDefinition idx1 = new IndexDefinition("configupdate2", new ColumnDefinition[] { c1, c0 }, DbSpace.DranerelTable);
 			// Neither column is primary, so this definition does not stop two rows with the same
 			// date and table name.
-			TableDefinition t = new TableDefinition("configupdate", new ColumnDefinition[] { c0, c1 }, new IndexDefinition[] { idx0, idx1 }, DbSpace.DranerelTable, typeof(configupdate), "dranerel");
-
-			return t;
+			return new TableDefinition("configupdate", new ColumnDefinition[] { c0, c1 }, new IndexDefinition[] { idx0, idx1 }, DbSpace.DranerelTable, typeof(configupdate), "dranerel");
 		}
 
 		#endregion
@@ -339,9 +337,7 @@ namespace FenteLor
 			IndexDefinition idx4 = new IndexDefinition("contentcomposerprocess5", new ColumnDefinition[] { c1 }, DbSpace.DbData);
 			// The process and profile tables are placed in DbData, while configupdate and
 			// contenttypeoverride use DranerelTable.
-			TableDefinition t = new TableDefinition("contentcomposerprocess", new ColumnDefinition[] { c0, c1, c2, c3, c4, c5, c6 }, new IndexDefinition[] { idx0, idx1, idx2, idx3, idx4 }, DbSpace.DbData, typeof(contentcomposerprocess), "dranerel");
-
-			return t;
+			return new TableDefinition("contentcomposerprocess", new ColumnDefinition[] { c0, c1, c2, c3, c4, c5, c6 }, new IndexDefinition[] { idx0, idx1, idx2, idx3, idx4 }, DbSpace.DbData, typeof(contentcomposerprocess), "dranerel");
 		}
 
 		#endregion
@@ -356,8 +352,7 @@ namespace FenteLor
 			{
 				// Each call consumes a value from the generator for this key kind. An insert that
 				// fails after this point leaves that value unused.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CCProcessNum);
-				ccprocessnum = key;
+				ccprocessnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CCProcessNum);
 			}
 		}
 		#endregion
@@ -512,9 +507,7 @@ namespace FenteLor
 			// The key is the only index, so lookups by profilename have no index in this
 			// definition.
 			IndexDefinition idx0 = new IndexDefinition("contentcomposerprofile1", new ColumnDefinition[] { c0 }, DbSpace.DbData) { IsUnique = true };
-			TableDefinition t = new TableDefinition("contentcomposerprofile", new ColumnDefinition[] { c0, c1, c2, c3, c4 }, new IndexDefinition[] { idx0 }, DbSpace.DbData, typeof(contentcomposerprofile), "dranerel");
-
-			return t;
+			return new TableDefinition("contentcomposerprofile", new ColumnDefinition[] { c0, c1, c2, c3, c4 }, new IndexDefinition[] { idx0 }, DbSpace.DbData, typeof(contentcomposerprofile), "dranerel");
 		}
 
 		#endregion
@@ -527,8 +520,7 @@ namespace FenteLor
 			// caller is kept as is.
 			if (ccprofilenum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CCProfileNum);
-				ccprofilenum = key;
+				ccprofilenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CCProfileNum);
 			}
 		}
 		#endregion
@@ -642,9 +634,7 @@ namespace FenteLor
 				{ Property = "_mimetype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
 			// There are no indexes and no primary key here, so more than one row may share a
 			// filetypenum, and reads by filetypenum have no index to use.
-			TableDefinition t = new TableDefinition("contenttypeoverride", new ColumnDefinition[] { c0, c1 }, new IndexDefinition[0], DbSpace.DranerelTable, typeof(contenttypeoverride), "dranerel");
-
-			return t;
+			return new TableDefinition("contenttypeoverride", new ColumnDefinition[] { c0, c1 }, new IndexDefinition[0], DbSpace.DranerelTable, typeof(contenttypeoverride), "dranerel");
 		}
 
 		#endregion

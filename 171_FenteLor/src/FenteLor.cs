@@ -639,8 +639,7 @@ namespace FenteLor
                         IsUnique = true}};
             // The table name passed here must stay equal to the string TableName returns, since
             // TableName is taken from the class name "entitytype" and not from this definition.
-            Meldanix.Data.TableDefinition TableDef = new Meldanix.Data.TableDefinition("entitytype", ColumnDefinitions, IndexDefinitions, Meldanix.Data.DbSpace.Default, typeof(FenteLor.entitytype), "dranerel");
-            return TableDef;
+            return new Meldanix.Data.TableDefinition("entitytype", ColumnDefinitions, IndexDefinitions, Meldanix.Data.DbSpace.Default, typeof(FenteLor.entitytype), "dranerel");
         }
         
         public override void SetMaxnumKey(string dataSourceName)
@@ -651,8 +650,7 @@ namespace FenteLor
             {
                 // The key comes from the data source named here, so calling this with a different
                 // dataSourceName can hand out numbers from a different sequence.
-                long nextNum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.EntityTypeNum);
-                this.entitytypenum = nextNum;
+                this.entitytypenum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.EntityTypeNum);
             }
         }
         
@@ -902,8 +900,7 @@ namespace FenteLor
             // ColumnDefinitions[4] is usernum by array position; this index is not marked unique,
             // so many envelopes may share one usernum. Reordering the column list moves the index.
             Meldanix.Data.IndexDefinition[] IndexDefinitions = new Meldanix.Data.IndexDefinition[] { new Meldanix.Data.IndexDefinition("envelope1", new Meldanix.Data.ColumnDefinition[] { ColumnDefinitions[4]}, Meldanix.Data.DbSpace.Map)};
-            Meldanix.Data.TableDefinition TableDef = new Meldanix.Data.TableDefinition("envelope", ColumnDefinitions, IndexDefinitions, Meldanix.Data.DbSpace.Map, typeof(FenteLor.envelope), "dranerel");
-            return TableDef;
+            return new Meldanix.Data.TableDefinition("envelope", ColumnDefinitions, IndexDefinitions, Meldanix.Data.DbSpace.Map, typeof(FenteLor.envelope), "dranerel");
         }
         
         public override void SetMaxnumKey(string dataSourceName)
@@ -914,8 +911,7 @@ namespace FenteLor
             {
                 // A new key is drawn on every call while envelopenum is still zero, so the
                 // assignment below must happen before any later call, or a second key is drawn.
-                long nextNum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.Envelope);
-                this.envelopenum = nextNum;
+                this.envelopenum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.Envelope);
             }
         }
         

@@ -121,8 +121,7 @@ namespace FenteLor {
         if (fcpbclistnum == 0) {
           // The counter is chosen by LegacyKeys.FCPBCListNum. Pointing it at another table's
           // counter would hand out keys from that table's sequence.
-          long maxnumkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCPBCListNum);
-          fcpbclistnum = maxnumkey;
+          fcpbclistnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCPBCListNum);
         }
       }
       
@@ -186,9 +185,7 @@ namespace FenteLor {
         indices[1] = new IndexDefinition("fcmpbclisttemplate2", new ColumnDefinition[] {columns[1]}, DbSpace.DefaultDbSpace);
 
         // The table, its indexes and the "dranerel" owner all sit in the default storage space.
-        TableDefinition table = new TableDefinition("fcmpbclisttemplate", columns, indices, DbSpace.DefaultDbSpace, typeof(fcmpbclisttemplate), "dranerel");
-
-        return table;
+        return new TableDefinition("fcmpbclisttemplate", columns, indices, DbSpace.DefaultDbSpace, typeof(fcmpbclisttemplate), "dranerel");
       }
 
 

@@ -102,8 +102,7 @@ namespace FenteLor {
         if (fcclassvaluenum == 0) {
           // This uses the FCMClassificationValueNum counter, which is different from the counter
           // named by the other mappings here.
-          long maxnumkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCMClassificationValueNum);
-          fcclassvaluenum = maxnumkey;
+          fcclassvaluenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCMClassificationValueNum);
         }
       }
       
@@ -156,9 +155,7 @@ namespace FenteLor {
         indices[0].IsUnique = true;
 
         // The table and its index go in the default storage space under the "dranerel" owner.
-        TableDefinition table = new TableDefinition("fcmpgclassvalue", columns, indices, DbSpace.DefaultDbSpace, typeof(fcmpgclassvalue), "dranerel");
-
-        return table;
+        return new TableDefinition("fcmpgclassvalue", columns, indices, DbSpace.DefaultDbSpace, typeof(fcmpgclassvalue), "dranerel");
       }
 
 

@@ -240,8 +240,7 @@ namespace FenteLor {
         // A new key is drawn only while the key is 0, so an existing row keeps its key.
         if (fcreconbalancenum == 0) {
           // This uses the FCReconbalanceNum counter, which is specific to this table.
-          long maxnumkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCReconbalanceNum);
-          fcreconbalancenum = maxnumkey;
+          fcreconbalancenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCReconbalanceNum);
         }
       }
       
@@ -377,9 +376,7 @@ namespace FenteLor {
         // it can serve.
         indices[1] = new IndexDefinition("fcmreconbalance2", new ColumnDefinition[] {columns[7],columns[8]}, DbSpace.SecondaryDbSpace);
 
-        TableDefinition table = new TableDefinition("fcmreconbalance", columns, indices, DbSpace.SecondaryDbSpace, typeof(fcmreconbalance), "dranerel");
-
-        return table;
+        return new TableDefinition("fcmreconbalance", columns, indices, DbSpace.SecondaryDbSpace, typeof(fcmreconbalance), "dranerel");
       }
 
 

@@ -232,7 +232,7 @@ namespace FenteLor
             };
             // Column order here sets the order of the table's columns. The indexes above reuse the
             // same ColumnDefinition objects, so those objects must be the ones listed here.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "folderkeyitembig",
                 new Meldanix.Data.ColumnDefinition[]
                 {
@@ -245,8 +245,6 @@ namespace FenteLor
                 typeof(folderkeyitembig),
                 "dranerel"
             );
-
-            return tableDef;
         }
     } //folderkeyitembig
 
@@ -477,7 +475,7 @@ namespace FenteLor
             };
             // The Small storage area sets this table apart from its siblings, which use Permanent.
             // Changing it moves where the table is stored.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "folderkeyitemchar",
                 new Meldanix.Data.ColumnDefinition[]
                 {
@@ -490,8 +488,6 @@ namespace FenteLor
                 typeof(folderkeyitemchar),
                 "dranerel"
             );
-
-            return tableDef;
         }
     } //folderkeyitemchar
 
@@ -727,7 +723,7 @@ namespace FenteLor
                 )
             };
             // The column list must hold the same ColumnDefinition objects that the indexes use.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "folderkeyitemchar2",
                 new Meldanix.Data.ColumnDefinition[]
                 {
@@ -740,8 +736,6 @@ namespace FenteLor
                 typeof(folderkeyitemchar2),
                 "dranerel"
             );
-
-            return tableDef;
         }
     } //folderkeyitemchar2
 
@@ -1253,7 +1247,7 @@ namespace FenteLor
                 )
             };
             // The column list must hold the same ColumnDefinition objects that the indexes use.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "folderkeyitemcurr",
                 new Meldanix.Data.ColumnDefinition[]
                 {
@@ -1266,8 +1260,6 @@ namespace FenteLor
                 typeof(folderkeyitemcurr),
                 "dranerel"
             );
-
-            return tableDef;
         }
     } //folderkeyitemcurr
 

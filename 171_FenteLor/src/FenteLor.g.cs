@@ -196,8 +196,7 @@ namespace FenteLor
                 archivedappname
             };
 
-            TableDefinition def = new TableDefinition("hl7v3messageqarchive", columns, IndexesForhl7v3messageqarchive, Meldanix.Data.DbSpace.DRANEREL, typeof(hl7v3messageqarchive), "dranerel");
-            return def;
+            return new TableDefinition("hl7v3messageqarchive", columns, IndexesForhl7v3messageqarchive, Meldanix.Data.DbSpace.DRANEREL, typeof(hl7v3messageqarchive), "dranerel");
         }
 
         [System.NonSerialized]
@@ -506,8 +505,7 @@ namespace FenteLor
         {
             if (hl7v3mqarchivenum == 0)
             {
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3MQArchiveNum);
-                hl7v3mqarchivenum = nextKey;
+                hl7v3mqarchivenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3MQArchiveNum);
             }
         }
 

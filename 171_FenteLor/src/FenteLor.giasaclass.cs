@@ -206,8 +206,7 @@ namespace FenteLor
             if (this.giasaclassnum == 0) {
                 // The new key is taken from the data source's GIASAClassNum counter, so keys stay
                 // consistent with rows written through other paths that share that counter.
-                long aval = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIASAClassNum);
-                this.giasaclassnum = aval;
+                this.giasaclassnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIASAClassNum);
             }
         }
 
@@ -262,9 +261,7 @@ namespace FenteLor
             indexAry[0] = new IndexDefinition("giasaclass1", new ColumnDefinition[]{colAry[0]}, DbSpace.Index);
             indexAry[0].IsUnique = true;
 
-            TableDefinition tableDef = new TableDefinition("giasaclass", colAry, indexAry, DbSpace.Table, typeof(giasaclass), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("giasaclass", colAry, indexAry, DbSpace.Table, typeof(giasaclass), "dranerel");
         }
     }
 }

@@ -204,8 +204,7 @@ namespace FenteLor
             if (this.gibiopprtytypenum == 0) {
                 // The key is drawn from the GIBiopPrtyTypeNum legacy counter for the given data
                 // source.
-                long aval = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIBiopPrtyTypeNum);
-                this.gibiopprtytypenum = aval;
+                this.gibiopprtytypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIBiopPrtyTypeNum);
             }
         }
 
@@ -260,9 +259,7 @@ namespace FenteLor
             indexAry[0].IsUnique = true;
             indexAry[1] = new IndexDefinition("gibiopprtytype2", new ColumnDefinition[]{colAry[1]}, DbSpace.Index);
 
-            TableDefinition tableDef = new TableDefinition("gibiopprtytype", colAry, indexAry, DbSpace.Table, typeof(gibiopprtytype), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("gibiopprtytype", colAry, indexAry, DbSpace.Table, typeof(gibiopprtytype), "dranerel");
         }
     }
 }

@@ -126,7 +126,7 @@ namespace FenteLor
 
             // No indexes are declared, and the table lives in DbSpace.DRANEREL under the owner name
             // passed last.
-            TableDefinition newTableDef = new TableDefinition(
+			return new TableDefinition(
 				"instalphalookup",
 				cols,
 				new IndexDefinition[]{				},
@@ -134,8 +134,6 @@ namespace FenteLor
 				typeof(instalphalookup),
                 "dranerel"
 				);
-		
-			return newTableDef;
 		}
 
         public static class Columns
@@ -336,7 +334,7 @@ namespace FenteLor
 				
 			};
 
-            TableDefinition newTableDef = new TableDefinition(
+			return new TableDefinition(
 				"instdiskgroup",
 				cols,
 				new IndexDefinition[]{
@@ -346,8 +344,6 @@ namespace FenteLor
 				typeof(instdiskgroup),
                 "dranerel"
 				);
-		
-			return newTableDef;
 		}
 
         public static class Columns
@@ -586,7 +582,7 @@ namespace FenteLor
 			};
 
             // No indexes are declared even though institution is the primary key.
-            TableDefinition newTableDef = new TableDefinition(
+			return new TableDefinition(
 				"institutions",
 				cols,
 				new IndexDefinition[]{				},
@@ -594,8 +590,6 @@ namespace FenteLor
 				typeof(institutions),
                 "dranerel"
 				);
-		
-			return newTableDef;
 		}
 
         public static class Columns
@@ -957,7 +951,7 @@ namespace FenteLor
 
             // Unlike the other three tables, the log table and all its indexes are placed in
             // DbSpace.DEFAULT rather than DbSpace.DRANEREL.
-            TableDefinition newTableDef = new TableDefinition(
+			return new TableDefinition(
 				"irdlog",
 				cols,
 				new IndexDefinition[]{
@@ -970,8 +964,6 @@ namespace FenteLor
 				typeof(irdlog),
                 "dranerel"
 				);
-		
-			return newTableDef;
 		}
 
         public static class Columns

@@ -149,15 +149,13 @@ namespace FenteLor
 
             // No column is primary and no index is defined, so this definition does not stop
             // duplicate keyword, field and item type rows.
-            Meldanix.Data.TableDefinition tempTableDef = new Meldanix.Data.TableDefinition("keywordxfield", new Meldanix.Data.ColumnDefinition[]
+            return new Meldanix.Data.TableDefinition("keywordxfield", new Meldanix.Data.ColumnDefinition[]
             {
                 _keywordnumColumn,
                 _fieldnameColumn,
                 _itemtypenumColumn
             }, 
             new Meldanix.Data.IndexDefinition[] {  }, Meldanix.Data.DbSpace.Dranerel, typeof(keywordxfield), "dranerel");
-
-            return tempTableDef;
         } // end of initializing table definition object
 
         public keywordxfield()
@@ -254,8 +252,7 @@ namespace FenteLor
         {
             if (ksupdatedocjobnum == 0)
             {
-                long _key = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.KSUpdateDocJobNum );
-                ksupdatedocjobnum = _key;
+                ksupdatedocjobnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.KSUpdateDocJobNum );
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -304,15 +301,13 @@ namespace FenteLor
             _primaryvalueColumn.IsIdentity = false;
             _primaryvalueColumn.MaxNumKey = 0;
 
-            Meldanix.Data.TableDefinition tempTableDef = new Meldanix.Data.TableDefinition("ksupdatedocjob", new Meldanix.Data.ColumnDefinition[]
+            return new Meldanix.Data.TableDefinition("ksupdatedocjob", new Meldanix.Data.ColumnDefinition[]
             {
                 _ksupdatedocjobnumColumn,
                 _keysettablenumColumn,
                 _primaryvalueColumn
             }, 
             new Meldanix.Data.IndexDefinition[] {  }, Meldanix.Data.DbSpace.DataManager, typeof(ksupdatedocjob), "dranerel");
-
-            return tempTableDef;
         } // end of initializing table definition object
 
         public ksupdatedocjob()
@@ -416,8 +411,7 @@ namespace FenteLor
         {
             if (kwmergejobnum == 0)
             {
-                long _key = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.KWMergeJobNum );
-                kwmergejobnum = _key;
+                kwmergejobnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.KWMergeJobNum );
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -474,7 +468,7 @@ namespace FenteLor
             _newvalueColumn.IsIdentity = false;
             _newvalueColumn.MaxNumKey = 0;
 
-            Meldanix.Data.TableDefinition tempTableDef = new Meldanix.Data.TableDefinition("kwmergejob", new Meldanix.Data.ColumnDefinition[]
+            return new Meldanix.Data.TableDefinition("kwmergejob", new Meldanix.Data.ColumnDefinition[]
             {
                 _kwmergejobnumColumn,
                 _keytypenumColumn,
@@ -482,8 +476,6 @@ namespace FenteLor
                 _newvalueColumn
             }, 
             new Meldanix.Data.IndexDefinition[] {  }, Meldanix.Data.DbSpace.DataManager, typeof(kwmergejob), "dranerel");
-
-            return tempTableDef;
         } // end of initializing table definition object
 
         public kwmergejob()
@@ -623,7 +615,7 @@ namespace FenteLor
                 _kwmergejobnumColumn
             }, Meldanix.Data.DbSpace.DataManager);
 
-            Meldanix.Data.TableDefinition tempTableDef = new Meldanix.Data.TableDefinition("kwmergevalue", new Meldanix.Data.ColumnDefinition[]
+            return new Meldanix.Data.TableDefinition("kwmergevalue", new Meldanix.Data.ColumnDefinition[]
             {
                 _kwmergejobnumColumn,
                 _keytypenumColumn,
@@ -632,8 +624,6 @@ namespace FenteLor
             new Meldanix.Data.IndexDefinition[]{
                 _kwmergevalue1
             }, Meldanix.Data.DbSpace.DataManager, typeof(kwmergevalue), "dranerel");
-
-            return tempTableDef;
         } // end of initializing table definition object
 
         public kwmergevalue()
@@ -773,7 +763,7 @@ namespace FenteLor
                 _jobnumColumn
             }, Meldanix.Data.DbSpace.Dranerel);
 
-            Meldanix.Data.TableDefinition tempTableDef = new Meldanix.Data.TableDefinition("labelentries", new Meldanix.Data.ColumnDefinition[]
+            return new Meldanix.Data.TableDefinition("labelentries", new Meldanix.Data.ColumnDefinition[]
             {
                 _jobnumColumn,
                 _seqnumColumn,
@@ -782,8 +772,6 @@ namespace FenteLor
             new Meldanix.Data.IndexDefinition[]{
                 _labelentries1
             }, Meldanix.Data.DbSpace.Dranerel, typeof(labelentries), "dranerel");
-
-            return tempTableDef;
         } // end of initializing table definition object
 
         public labelentries()
@@ -946,7 +934,7 @@ namespace FenteLor
                 _seqnumColumn
             }, Meldanix.Data.DbSpace.Dranerel);
 
-            Meldanix.Data.TableDefinition tempTableDef = new Meldanix.Data.TableDefinition("labelfield", new Meldanix.Data.ColumnDefinition[]
+            return new Meldanix.Data.TableDefinition("labelfield", new Meldanix.Data.ColumnDefinition[]
             {
                 _labelnumColumn,
                 _seqnumColumn,
@@ -956,8 +944,6 @@ namespace FenteLor
             new Meldanix.Data.IndexDefinition[]{
                 _labelfield1
             }, Meldanix.Data.DbSpace.Dranerel, typeof(labelfield), "dranerel");
-
-            return tempTableDef;
         } // end of initializing table definition object
 
         public labelfield()

@@ -204,8 +204,7 @@ namespace FenteLor
                 // LegacyKeys.OfflineObjectNum must be the counter that belongs to this table's
                 // primary key. If it names another counter, new keys can collide with existing
                 // rows.
-                var maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OfflineObjectNum);
-                offlineobjectnum = maxnum;
+                offlineobjectnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OfflineObjectNum);
             }
         }
 
@@ -250,8 +249,7 @@ namespace FenteLor
             // The table name string must match the class name, because TableName derives its value
             // from typeof(mbofflineobject).Name. Renaming either one without the other makes the
             // two disagree.
-            var tableDef = new TableDefinition("mbofflineobject" /*name*/, colArray, indexes, DbSpace.DTBL, typeof(mbofflineobject) /*dataObjectClass*/, "dranerel" /*moduleId*/);
-            return tableDef;
+            return new TableDefinition("mbofflineobject" /*name*/, colArray, indexes, DbSpace.DTBL, typeof(mbofflineobject) /*dataObjectClass*/, "dranerel" /*moduleId*/);
         }
         #endregion
         #region column references
@@ -521,8 +519,7 @@ namespace FenteLor
 				new IndexDefinition("mbooxassignment1" /*name*/, new ColumnDefinition[] {colArray[0], colArray[1]}, DbSpace.DTBL) {IsUnique = true},
 			};
             // Unlike the other two tables, no column here carries a key counter.
-            var tableDef = new TableDefinition("mbooxassignment" /*name*/, colArray, indexes, DbSpace.DTBL, typeof(mbooxassignment) /*dataObjectClass*/, "dranerel" /*moduleId*/);
-            return tableDef;
+            return new TableDefinition("mbooxassignment" /*name*/, colArray, indexes, DbSpace.DTBL, typeof(mbooxassignment) /*dataObjectClass*/, "dranerel" /*moduleId*/);
         }
         #endregion
         #region column references
@@ -939,8 +936,7 @@ namespace FenteLor
             {
                 // LegacyKeys.MobileTransactionNum is the counter tied to this table's primary key.
                 // Sharing it with another table would interleave the two tables' keys.
-                var maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MobileTransactionNum);
-                mbtransactionnum = maxnum;
+                mbtransactionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MobileTransactionNum);
             }
         }
 
@@ -988,8 +984,7 @@ namespace FenteLor
 			};
             // The table name string must match the class name, because TableName is derived from
             // typeof(mbtransactionxlog).Name.
-            var tableDef = new TableDefinition("mbtransactionxlog" /*name*/, colArray, indexes, DbSpace.SYSGENERAL, typeof(mbtransactionxlog) /*dataObjectClass*/, "dranerel" /*moduleId*/);
-            return tableDef;
+            return new TableDefinition("mbtransactionxlog" /*name*/, colArray, indexes, DbSpace.SYSGENERAL, typeof(mbtransactionxlog) /*dataObjectClass*/, "dranerel" /*moduleId*/);
         }
         #endregion
         #region column references

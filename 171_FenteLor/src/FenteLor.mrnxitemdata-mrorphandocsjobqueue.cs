@@ -114,8 +114,7 @@ namespace FenteLor {
 				new IndexDefinition( "mrnxitemdata2", new ColumnDefinition[] { pkey1 }, DbSpace.Default ),
 				new IndexDefinition( "mrnxitemdata3", new ColumnDefinition[] { pkey0, pkey1 }, DbSpace.Default )
 			};
-			TableDefinition tdef = new TableDefinition("mrnxitemdata", new ColumnDefinition[] { pkey0, pkey1, pkey2 }, pindexes, DbSpace.Default, typeof(mrnxitemdata), "dranerel");
-			return tdef;
+			return new TableDefinition("mrnxitemdata", new ColumnDefinition[] { pkey0, pkey1, pkey2 }, pindexes, DbSpace.Default, typeof(mrnxitemdata), "dranerel");
 		}
 
 	}
@@ -287,8 +286,7 @@ namespace FenteLor {
 				new IndexDefinition( "mrnxitemdatalog1", new ColumnDefinition[] { pkey1, pkey2 }, DbSpace.Audit ),
 				new IndexDefinition( "mrnxitemdatalog2", new ColumnDefinition[] { pkey3, pkey6, pkey2 }, DbSpace.Audit )
 			};
-			TableDefinition tdef = new TableDefinition("mrnxitemdatalog", new ColumnDefinition[] { pkey0, pkey1, pkey2, pkey3, pkey4, pkey5, pkey6, pkey7, pkey8, pkey9 }, pindexes, DbSpace.Audit, typeof(mrnxitemdatalog), "dranerel");
-			return tdef;
+			return new TableDefinition("mrnxitemdatalog", new ColumnDefinition[] { pkey0, pkey1, pkey2, pkey3, pkey4, pkey5, pkey6, pkey7, pkey8, pkey9 }, pindexes, DbSpace.Audit, typeof(mrnxitemdatalog), "dranerel");
 		}
 
 	}
@@ -375,8 +373,7 @@ namespace FenteLor {
 			IndexDefinition[] pindexes = new IndexDefinition[] {
 				new IndexDefinition( "mrorphandocs2", new ColumnDefinition[] { pkey0 }, DbSpace.Default ) { IsUnique = true }
 			};
-			TableDefinition tdef = new TableDefinition("mrorphandocs", new ColumnDefinition[] { pkey0, pkey1, pkey2 }, pindexes, DbSpace.Default, typeof(mrorphandocs), "dranerel");
-			return tdef;
+			return new TableDefinition("mrorphandocs", new ColumnDefinition[] { pkey0, pkey1, pkey2 }, pindexes, DbSpace.Default, typeof(mrorphandocs), "dranerel");
 		}
 
 	}
@@ -453,8 +450,7 @@ namespace FenteLor {
 			IndexDefinition[] pindexes = new IndexDefinition[] {
 				new IndexDefinition( "mrorphandocsjobqueue2", new ColumnDefinition[] { pkey1, pkey0 }, DbSpace.Default )
 			};
-			TableDefinition tdef = new TableDefinition("mrorphandocsjobqueue", new ColumnDefinition[] { pkey0, pkey1 }, pindexes, DbSpace.Default, typeof(mrorphandocsjobqueue), "dranerel");
-			return tdef;
+			return new TableDefinition("mrorphandocsjobqueue", new ColumnDefinition[] { pkey0, pkey1 }, pindexes, DbSpace.Default, typeof(mrorphandocsjobqueue), "dranerel");
 		}
 
 	}

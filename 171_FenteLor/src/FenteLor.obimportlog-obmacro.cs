@@ -142,8 +142,7 @@ namespace FenteLor
 			{
 				// The key comes from the data source named by the caller, so rows saved to
 				// different data sources get keys from separate sources.
-				Int64 legacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OBImportNum);
-				this.obimportnum = legacyKey;
+				this.obimportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OBImportNum);
 			}
 		}
 
@@ -221,14 +220,13 @@ namespace FenteLor
 
 			// Table and index both go in DbSpace.Index. The last argument is passed through
 			// unchanged, and all five tables here use the same value.
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"obimportlog",
 				columnList,
 				indicesList,
 				DbSpace.Index,
 				typeof(obimportlog),
 				"dranerel");
-			return tableDef;
 		}
 
 		/// <summary>
@@ -378,14 +376,13 @@ namespace FenteLor
 			// Not unique, so one import may list many backed-up tables under the same obimportnum.
 			indicesList[0] = new IndexDefinition("obimporttables1", new ColumnDefinition[]{columnList[0]}, DbSpace.Index);
 
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"obimporttables",
 				columnList,
 				indicesList,
 				DbSpace.Index,
 				typeof(obimporttables),
 				"dranerel");
-			return tableDef;
 		}
 
 		[NonSerialized]
@@ -601,14 +598,13 @@ namespace FenteLor
 			indicesList[0] = new IndexDefinition("objectcomments1", new ColumnDefinition[]{columnList[0], columnList[1]}, DbSpace.Data);
 
 			// This table and its index go in DbSpace.Data, not DbSpace.Index.
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"objectcomments",
 				columnList,
 				indicesList,
 				DbSpace.Data,
 				typeof(objectcomments),
 				"dranerel");
-			return tableDef;
 		}
 
 		[NonSerialized]
@@ -758,14 +754,13 @@ namespace FenteLor
 			IndexDefinition[] indicesList = new IndexDefinition[1];
 			indicesList[0] = new IndexDefinition("objectdocumentation1", new ColumnDefinition[]{columnList[0]}, DbSpace.Data);
 
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"objectdocumentation",
 				columnList,
 				indicesList,
 				DbSpace.Data,
 				typeof(objectdocumentation),
 				"dranerel");
-			return tableDef;
 		}
 
 		[NonSerialized]
@@ -864,8 +859,7 @@ namespace FenteLor
 		{
 			if (this.obmacronum == 0 )
 			{
-				Int64 legacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OBMacroNum);
-				this.obmacronum = legacyKey;
+				this.obmacronum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OBMacroNum);
 			}
 		}
 
@@ -918,14 +912,13 @@ namespace FenteLor
 				IsUnique = true
 			};
 
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"obmacro",
 				columnList,
 				indicesList,
 				DbSpace.Data,
 				typeof(obmacro),
 				"dranerel");
-			return tableDef;
 		}
 
 		[NonSerialized]

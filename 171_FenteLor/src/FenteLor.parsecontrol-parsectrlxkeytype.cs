@@ -247,8 +247,7 @@ namespace FenteLor
             {
                 // The new key comes from the data source named by the caller. It is not computed
                 // locally, so two rows can only share a controlnum if a caller sets it by hand.
-                long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ParseControl);
-                controlnum = keyValue;
+                controlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ParseControl);
             };
         }
 
@@ -352,8 +351,7 @@ namespace FenteLor
                         columns[5]}, Meldanix.Data.DbSpace.bOneBASETable);
             // The table name string here must match TableName, and the DbSpace value should stay
             // the same as the one given to its indexes.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("parsecontrol", columns, indexes, Meldanix.Data.DbSpace.bOneBASETable, typeof(parsecontrol), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("parsecontrol", columns, indexes, Meldanix.Data.DbSpace.bOneBASETable, typeof(parsecontrol), "dranerel");
         }
     }
 
@@ -507,8 +505,7 @@ namespace FenteLor
             indexes[0] = new Meldanix.Data.IndexDefinition("parsectrlxkeytype1", new Meldanix.Data.ColumnDefinition[] {
                         columns[1],
                         columns[0]}, Meldanix.Data.DbSpace.bOneBASETable);
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("parsectrlxkeytype", columns, indexes, Meldanix.Data.DbSpace.bOneBASETable, typeof(parsectrlxkeytype), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("parsectrlxkeytype", columns, indexes, Meldanix.Data.DbSpace.bOneBASETable, typeof(parsectrlxkeytype), "dranerel");
         }
     }
 }

@@ -559,8 +559,7 @@ namespace FenteLor
             idxDefs[0] = new IndexDefinition("raappealstimeper1", new ColumnDefinition[] { colDefs[0] }, DbSpace.Index);
             idxDefs[0].IsUnique = true;
             // The table is placed in DbSpace.Index and tied back to this class by its type.
-            TableDefinition tabDef = new TableDefinition("raappealstimeper", colDefs, idxDefs, DbSpace.Index, typeof(raappealstimeper), "dranerel");
-            return tabDef;
+            return new TableDefinition("raappealstimeper", colDefs, idxDefs, DbSpace.Index, typeof(raappealstimeper), "dranerel");
         }
     }
     /// <summary>
@@ -742,8 +741,7 @@ namespace FenteLor
             IndexDefinition[] idxDefs = new IndexDefinition[1];
             // Indexes the key column only. Unlike raappealstimeper1, this index sets no IsUnique.
             idxDefs[0] = new IndexDefinition("raauditarea1", new ColumnDefinition[] { colDefs[0] }, DbSpace.Index);
-            TableDefinition tabDef = new TableDefinition("raauditarea", colDefs, idxDefs, DbSpace.Index, typeof(raauditarea), "dranerel");
-            return tabDef;
+            return new TableDefinition("raauditarea", colDefs, idxDefs, DbSpace.Index, typeof(raauditarea), "dranerel");
         }
     }
 }

@@ -194,8 +194,7 @@ namespace FenteLor
 			var indDef1 = new IndexDefinition("rcmartransxcov2", new ColumnDefinition[] {colDef1, colDef0}, DbSpace.INDEX);
 			// Every column is non-primary, so rows of this table have no single key; the framework
 			// cannot address one row by key alone.
-			var tableDef = new TableDefinition("rcmartransxcov", new ColumnDefinition[] {colDef0, colDef1, colDef2, colDef3, colDef4}, new IndexDefinition[] {indDef0, indDef1}, DbSpace.INDEX, typeof(rcmartransxcov), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmartransxcov", new ColumnDefinition[] {colDef0, colDef1, colDef2, colDef3, colDef4}, new IndexDefinition[] {indDef0, indDef1}, DbSpace.INDEX, typeof(rcmartransxcov), "dranerel");
 		}		
 
 		public static class Columns
@@ -348,8 +347,7 @@ namespace FenteLor
 			colDef2.IsIdentity = false;
 			colDef2.MaxNumKey = 0;
 			var indDef0 = new IndexDefinition("rcmartransxdiag1", new ColumnDefinition[] {colDef0}, DbSpace.INDEX);
-			var tableDef = new TableDefinition("rcmartransxdiag", new ColumnDefinition[] {colDef0, colDef1, colDef2}, new IndexDefinition[] {indDef0}, DbSpace.INDEX, typeof(rcmartransxdiag), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmartransxdiag", new ColumnDefinition[] {colDef0, colDef1, colDef2}, new IndexDefinition[] {indDef0}, DbSpace.INDEX, typeof(rcmartransxdiag), "dranerel");
 		}		
 
 		public static class Columns
@@ -485,8 +483,7 @@ namespace FenteLor
 			colDef2.IsIdentity = false;
 			colDef2.MaxNumKey = 0;
 			var indDef0 = new IndexDefinition("rcmartransxproc1", new ColumnDefinition[] {colDef0}, DbSpace.INDEX);
-			var tableDef = new TableDefinition("rcmartransxproc", new ColumnDefinition[] {colDef0, colDef1, colDef2}, new IndexDefinition[] {indDef0}, DbSpace.INDEX, typeof(rcmartransxproc), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmartransxproc", new ColumnDefinition[] {colDef0, colDef1, colDef2}, new IndexDefinition[] {indDef0}, DbSpace.INDEX, typeof(rcmartransxproc), "dranerel");
 		}		
 
 		public static class Columns
@@ -617,8 +614,7 @@ namespace FenteLor
 			// Uniqueness backs the primary key: two visit types with the same rcmarvisittypenum
 			// are rejected by the index, not by this class.
 			indDef0.IsUnique = true;
-			var tableDef = new TableDefinition("rcmarvisittype", new ColumnDefinition[] {colDef0, colDef1}, new IndexDefinition[] {indDef0}, DbSpace.INDEX, typeof(rcmarvisittype), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmarvisittype", new ColumnDefinition[] {colDef0, colDef1}, new IndexDefinition[] {indDef0}, DbSpace.INDEX, typeof(rcmarvisittype), "dranerel");
 		}		
 
 		public static class Columns

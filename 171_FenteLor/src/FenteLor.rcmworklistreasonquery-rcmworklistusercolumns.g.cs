@@ -111,9 +111,7 @@ namespace FenteLor
       {
          if(this.rcmwlresnquerynum == 0)
          {
-            long legacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementWorklistReasonQueryNum);
-            
-            this.rcmwlresnquerynum = legacyKey;
+            this.rcmwlresnquerynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementWorklistReasonQueryNum);
          }
       }
 
@@ -162,8 +160,7 @@ namespace FenteLor
          index[0] = new IndexDefinition("rcmworklistreasonquery1", new ColumnDefinition[] {def[0]} ,DbSpace.HyperStorage );         index[0].IsUnique=true;
          index[1] = new IndexDefinition("rcmworklistreasonquery2", new ColumnDefinition[] {def[1]},DbSpace.HyperStorage );         
          
-         TableDefinition table = new TableDefinition("rcmworklistreasonquery", def, index, DbSpace.HyperStorage, typeof(rcmworklistreasonquery),"dranerel");
-         return table;
+         return new TableDefinition("rcmworklistreasonquery", def, index, DbSpace.HyperStorage, typeof(rcmworklistreasonquery),"dranerel");
       }
 
       ///<summary>
@@ -311,8 +308,7 @@ QUALIFYINGQUERY);
          IndexDefinition[] index = new IndexDefinition[1];
          index[0] = new IndexDefinition("rcmworklisttwbank1", new ColumnDefinition[] {def[0],def[1]} ,DbSpace.Default );         
          
-         TableDefinition table = new TableDefinition("rcmworklisttwbank", def, index, DbSpace.Default, typeof(rcmworklisttwbank),"dranerel");
-         return table;
+         return new TableDefinition("rcmworklisttwbank", def, index, DbSpace.Default, typeof(rcmworklisttwbank),"dranerel");
       }
 
       ///<summary>
@@ -454,8 +450,7 @@ RCMTWBANKNUM);
          IndexDefinition[] index = new IndexDefinition[1];
          index[0] = new IndexDefinition("rcmworklisttwfinance1", new ColumnDefinition[] {def[0],def[1]} ,DbSpace.Default );         
          
-         TableDefinition table = new TableDefinition("rcmworklisttwfinance", def, index, DbSpace.Default, typeof(rcmworklisttwfinance),"dranerel");
-         return table;
+         return new TableDefinition("rcmworklisttwfinance", def, index, DbSpace.Default, typeof(rcmworklisttwfinance),"dranerel");
       }
 
       ///<summary>
@@ -597,8 +592,7 @@ RCMTWFINANCENUM);
          IndexDefinition[] index = new IndexDefinition[1];
          index[0] = new IndexDefinition("rcmworklisttwhost1", new ColumnDefinition[] {def[0],def[1]} ,DbSpace.Default );         
          
-         TableDefinition table = new TableDefinition("rcmworklisttwhost", def, index, DbSpace.Default, typeof(rcmworklisttwhost),"dranerel");
-         return table;
+         return new TableDefinition("rcmworklisttwhost", def, index, DbSpace.Default, typeof(rcmworklisttwhost),"dranerel");
       }
 
       ///<summary>
@@ -740,8 +734,7 @@ RCMTWHOSTNUM);
          IndexDefinition[] index = new IndexDefinition[1];
          index[0] = new IndexDefinition("rcmworklisttwpmt1", new ColumnDefinition[] {def[0],def[1]} ,DbSpace.Default );         
          
-         TableDefinition table = new TableDefinition("rcmworklisttwpmt", def, index, DbSpace.Default, typeof(rcmworklisttwpmt),"dranerel");
-         return table;
+         return new TableDefinition("rcmworklisttwpmt", def, index, DbSpace.Default, typeof(rcmworklisttwpmt),"dranerel");
       }
 
       ///<summary>
@@ -914,9 +907,7 @@ RCMTWPAYMENTNUM);
       {
          if(this.rcmwlusercolsnum == 0)
          {
-            long legacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementWorklistUserColumnsNum);
-            
-            this.rcmwlusercolsnum = legacyKey;
+            this.rcmwlusercolsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementWorklistUserColumnsNum);
          }
       }
 
@@ -983,8 +974,7 @@ RCMTWPAYMENTNUM);
          index[0] = new IndexDefinition("rcmworklistusercolumns1", new ColumnDefinition[] {def[0]} ,DbSpace.HyperStorage );         index[0].IsUnique=true;
          index[1] = new IndexDefinition("rcmworklistusercolumns2", new ColumnDefinition[] {def[1]},DbSpace.HyperStorage );         
          
-         TableDefinition table = new TableDefinition("rcmworklistusercolumns", def, index, DbSpace.HyperStorage, typeof(rcmworklistusercolumns),"dranerel");
-         return table;
+         return new TableDefinition("rcmworklistusercolumns", def, index, DbSpace.HyperStorage, typeof(rcmworklistusercolumns),"dranerel");
       }
 
       ///<summary>

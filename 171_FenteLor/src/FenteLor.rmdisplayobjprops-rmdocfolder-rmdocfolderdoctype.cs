@@ -145,8 +145,7 @@ namespace FenteLor {
                     new Meldanix.Data.IndexDefinition("rmdisplayobjprops2", new Meldanix.Data.ColumnDefinition[] { columns[1], columns[2] }, Meldanix.Data.DbSpace.Default)     };
             // The table name string here and TableName above both read "rmdisplayobjprops". They
             // agree only because the class name equals this literal.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("rmdisplayobjprops", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(rmdisplayobjprops), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("rmdisplayobjprops", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(rmdisplayobjprops), "dranerel");
         }
     }
 
@@ -331,8 +330,7 @@ namespace FenteLor {
                     new Meldanix.Data.IndexDefinition("rmdocfolder1", new Meldanix.Data.ColumnDefinition[] { columns[0] }, Meldanix.Data.DbSpace.Default)     };
             // The table name literal and TableName agree only while the class name stays
             // "rmdocfolder".
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("rmdocfolder", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(rmdocfolder), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("rmdocfolder", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(rmdocfolder), "dranerel");
         }
     }
 
@@ -467,8 +465,7 @@ namespace FenteLor {
                     new Meldanix.Data.IndexDefinition("rmdocfolderdoctype1", new Meldanix.Data.ColumnDefinition[] { columns[0] }, Meldanix.Data.DbSpace.Default)     };
             // The table name literal and TableName agree only while the class name stays
             // "rmdocfolderdoctype".
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("rmdocfolderdoctype", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(rmdocfolderdoctype), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("rmdocfolderdoctype", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(rmdocfolderdoctype), "dranerel");
         }
     }
 }

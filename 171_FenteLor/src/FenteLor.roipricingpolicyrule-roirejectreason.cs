@@ -159,8 +159,7 @@ namespace FenteLor
 				// A key is drawn only while pricingrulenum is still zero, so a caller that sets
 				// the key first keeps its own value and no legacy key is used up. This relies on a
 				// new object starting at zero, which holds because the field has no initializer.
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PricingRuleNum);
-				pricingrulenum = maxnum;
+				pricingrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PricingRuleNum);
 			}
 		}
 
@@ -198,8 +197,7 @@ namespace FenteLor
 			// The table name passed here equals the class name. TableName depends on that, because
 			// it returns typeof(...).Name, so renaming the class changes TableName but not this
 			// string.
-			TableDefinition tableDef = new TableDefinition("roipricingpolicyrule", columnDefs, indexDefs, DbSpace.Tables, typeof(roipricingpolicyrule), "dranerel" );
-			return tableDef;
+			return new TableDefinition("roipricingpolicyrule", columnDefs, indexDefs, DbSpace.Tables, typeof(roipricingpolicyrule), "dranerel" );
 		}
 		#endregion
 		#region field variables
@@ -332,8 +330,7 @@ namespace FenteLor
 			// twice.
 			IndexDefinition[] indexDefs = new IndexDefinition[] {new IndexDefinition("roipricpolicyxfacility1", new ColumnDefinition[] {columnDefs[0]}, DbSpace.Tables) };
 
-			TableDefinition tableDef = new TableDefinition("roipricpolicyxfacility", columnDefs, indexDefs, DbSpace.Tables, typeof(roipricpolicyxfacility), "dranerel" );
-			return tableDef;
+			return new TableDefinition("roipricpolicyxfacility", columnDefs, indexDefs, DbSpace.Tables, typeof(roipricpolicyxfacility), "dranerel" );
 		}
 		#endregion
 		#region field variables
@@ -446,8 +443,7 @@ namespace FenteLor
 			// hold more than one row per user group.
 			IndexDefinition[] indexDefs = new IndexDefinition[] {new IndexDefinition("roiprivs1", new ColumnDefinition[] {columnDefs[0]}, DbSpace.Tables) };
 
-			TableDefinition tableDef = new TableDefinition("roiprivs", columnDefs, indexDefs, DbSpace.Tables, typeof(roiprivs), "dranerel" );
-			return tableDef;
+			return new TableDefinition("roiprivs", columnDefs, indexDefs, DbSpace.Tables, typeof(roiprivs), "dranerel" );
 		}
 		#endregion
 		#region field variables
@@ -568,8 +564,7 @@ namespace FenteLor
 			{
 				// The same rule as for pricing rules applies here: only a zero rejectreasonnum
 				// gets a generated key, and any value already set is left as is.
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RejectReasonNum);
-				rejectreasonnum = maxnum;
+				rejectreasonnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RejectReasonNum);
 			}
 		}
 
@@ -594,8 +589,7 @@ namespace FenteLor
 			IndexDefinition[] indexDefs = new IndexDefinition[] {new IndexDefinition("roirejectreason1", new ColumnDefinition[] {columnDefs[0]}, DbSpace.Tables) { IsUnique = true }, 
 				new IndexDefinition("roirejectreason2", new ColumnDefinition[] {columnDefs[4]}, DbSpace.Tables) };
 
-			TableDefinition tableDef = new TableDefinition("roirejectreason", columnDefs, indexDefs, DbSpace.Tables, typeof(roirejectreason), "dranerel" );
-			return tableDef;
+			return new TableDefinition("roirejectreason", columnDefs, indexDefs, DbSpace.Tables, typeof(roirejectreason), "dranerel" );
 		}
 		#endregion
 		#region field variables

@@ -292,8 +292,7 @@ namespace FenteLor
 			{
 				// The key comes from the shared legacy counter for this table rather than from the
 				// database, which matches IsIdentity being false on the key column.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ROIReqTxLogNum);
-				roireqtxlognum = newKey;
+				roireqtxlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ROIReqTxLogNum);
 			}
 		}
 
@@ -330,9 +329,7 @@ namespace FenteLor
 			};
 			// The table name passed here has to match the class name, since TableName is derived
 			// from the type name.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("roirequesttxlog", columnData, indexData, Meldanix.Data.DbSpace.USER_DEFAULT, typeof(roirequesttxlog), "dranerel");
-
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("roirequesttxlog", columnData, indexData, Meldanix.Data.DbSpace.USER_DEFAULT, typeof(roirequesttxlog), "dranerel");
 		}
 
 		/// <summary>

@@ -195,9 +195,7 @@ namespace FenteLor
 			};
 			// This table is stored in the base configuration space, unlike the other ROI tables,
 			// which use the user default space.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("roirequesttypexit", columnData, indexData, Meldanix.Data.DbSpace.BASE_CONFIGURATION, typeof(roirequesttypexit), "dranerel");
-
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("roirequesttypexit", columnData, indexData, Meldanix.Data.DbSpace.BASE_CONFIGURATION, typeof(roirequesttypexit), "dranerel");
 		}
 
 		/// <summary>

@@ -292,9 +292,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("roirequestxbatch1", new Meldanix.Data.ColumnDefinition[]{ columnData[0] }, Meldanix.Data.DbSpace.USER_DEFAULT),
 			};
 			// Rows are placed in the user default space.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("roirequestxbatch", columnData, indexData, Meldanix.Data.DbSpace.USER_DEFAULT, typeof(roirequestxbatch), "dranerel");
-
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("roirequestxbatch", columnData, indexData, Meldanix.Data.DbSpace.USER_DEFAULT, typeof(roirequestxbatch), "dranerel");
 		}
 
 		/// <summary>

@@ -193,9 +193,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("roirequestxdcitem1", new Meldanix.Data.ColumnDefinition[]{ columnData[0], columnData[2] }, Meldanix.Data.DbSpace.USER_DEFAULT),
 			};
 			// Rows are placed in the user default space.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("roirequestxdcitem", columnData, indexData, Meldanix.Data.DbSpace.USER_DEFAULT, typeof(roirequestxdcitem), "dranerel");
-
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("roirequestxdcitem", columnData, indexData, Meldanix.Data.DbSpace.USER_DEFAULT, typeof(roirequestxdcitem), "dranerel");
 		}
 
 		/// <summary>

@@ -167,9 +167,7 @@ namespace FenteLor
 			{
 				new Meldanix.Data.IndexDefinition("roirequestxitemtype1", new Meldanix.Data.ColumnDefinition[]{ columnData[0] }, Meldanix.Data.DbSpace.USER_DEFAULT),
 			};
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("roirequestxitemtype", columnData, indexData, Meldanix.Data.DbSpace.USER_DEFAULT, typeof(roirequestxitemtype), "dranerel");
-
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("roirequestxitemtype", columnData, indexData, Meldanix.Data.DbSpace.USER_DEFAULT, typeof(roirequestxitemtype), "dranerel");
 		}
 
 		/// <summary>

@@ -139,8 +139,7 @@ namespace FenteLor
                 new global::Meldanix.Data.IndexDefinition(@"rptdashboardxprovider1", new global::Meldanix.Data.ColumnDefinition[] { cols[0], cols[1] }, global::Meldanix.Data.DbSpace.ConfigurationData) { IsUnique = true },
             };
             // The table is placed in the configuration data space, as is its index.
-            var tableDef = new global::Meldanix.Data.TableDefinition(@"rptdashboardxprovider", cols, indexes, global::Meldanix.Data.DbSpace.ConfigurationData, typeof(rptdashboardxprovider), "dranerel");
-            return tableDef;
+            return new global::Meldanix.Data.TableDefinition(@"rptdashboardxprovider", cols, indexes, global::Meldanix.Data.DbSpace.ConfigurationData, typeof(rptdashboardxprovider), "dranerel");
         }
 
         public rptdashboardxprovider()
@@ -347,8 +346,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key generator for this data source, not from a
                 // database identity column. This is why IsIdentity is false on the key column.
-                long autoNum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReportDataProviderNum);
-                rptprovidernum = autoNum;
+                rptprovidernum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReportDataProviderNum);
             }
         }
         public override bool UseNonStandardKeyGeneration 
@@ -387,8 +385,7 @@ namespace FenteLor
                 new global::Meldanix.Data.IndexDefinition(@"rptdataprovider3", new global::Meldanix.Data.ColumnDefinition[] { cols[11] }, global::Meldanix.Data.DbSpace.ConfigurationData),
             };
             // The table is placed in the configuration data space.
-            var tableDef = new global::Meldanix.Data.TableDefinition(@"rptdataprovider", cols, indexes, global::Meldanix.Data.DbSpace.ConfigurationData, typeof(rptdataprovider), "dranerel");
-            return tableDef;
+            return new global::Meldanix.Data.TableDefinition(@"rptdataprovider", cols, indexes, global::Meldanix.Data.DbSpace.ConfigurationData, typeof(rptdataprovider), "dranerel");
         }
 
         public rptdataprovider()
@@ -596,8 +593,7 @@ namespace FenteLor
             {
                 // Uses the log number counter, not the provider counter, so log keys and provider
                 // keys are numbered separately.
-                long autoNum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReportDataProviderLogNum);
-                rptdataprovlognum = autoNum;
+                rptdataprovlognum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReportDataProviderLogNum);
             }
         }
         public override bool UseNonStandardKeyGeneration 
@@ -637,8 +633,7 @@ namespace FenteLor
                 new global::Meldanix.Data.IndexDefinition(@"rptdataproviderlog2", new global::Meldanix.Data.ColumnDefinition[] { cols[9], cols[3] }, global::Meldanix.Data.DbSpace.Log),
             };
             // The table and both of its indexes go in the log data space.
-            var tableDef = new global::Meldanix.Data.TableDefinition(@"rptdataproviderlog", cols, indexes, global::Meldanix.Data.DbSpace.Log, typeof(rptdataproviderlog), "dranerel");
-            return tableDef;
+            return new global::Meldanix.Data.TableDefinition(@"rptdataproviderlog", cols, indexes, global::Meldanix.Data.DbSpace.Log, typeof(rptdataproviderlog), "dranerel");
         }
 
         public rptdataproviderlog()

@@ -141,8 +141,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[1];
             indexes[0] = new Meldanix.Data.IndexDefinition("rulevariablecfg1", new Meldanix.Data.ColumnDefinition[] {
                         columnDefinitions[0]}, Meldanix.Data.DbSpace.TABLES);
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rulevariablecfg", columnDefinitions, indexes, Meldanix.Data.DbSpace.TABLES, typeof(FenteLor.rulevariablecfg), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("rulevariablecfg", columnDefinitions, indexes, Meldanix.Data.DbSpace.TABLES, typeof(FenteLor.rulevariablecfg), "dranerel");
         }
         /// <summary>
         /// The table definition is built once per type by a static initializer. The nested Columns
@@ -300,8 +299,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[1];
             indexes[0] = new Meldanix.Data.IndexDefinition("rulevariableprops1", new Meldanix.Data.ColumnDefinition[] {
                         columnDefinitions[0]}, Meldanix.Data.DbSpace.TABLES);
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rulevariableprops", columnDefinitions, indexes, Meldanix.Data.DbSpace.TABLES, typeof(FenteLor.rulevariableprops), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("rulevariableprops", columnDefinitions, indexes, Meldanix.Data.DbSpace.TABLES, typeof(FenteLor.rulevariableprops), "dranerel");
         }
         [System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = FenteLor.rulevariableprops.initTableDef();
@@ -462,8 +460,7 @@ namespace FenteLor
             // An empty index array is passed on purpose; the table definition still needs an
             // array, not null.
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[0];
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rulevariablesqlparam", columnDefinitions, indexes, Meldanix.Data.DbSpace.TABLES, typeof(FenteLor.rulevariablesqlparam), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("rulevariablesqlparam", columnDefinitions, indexes, Meldanix.Data.DbSpace.TABLES, typeof(FenteLor.rulevariablesqlparam), "dranerel");
         }
         [System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = FenteLor.rulevariablesqlparam.initTableDef();
@@ -660,8 +657,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[1];
             indexes[0] = new Meldanix.Data.IndexDefinition("rulexkeytype1", new Meldanix.Data.ColumnDefinition[] {
                         columnDefinitions[0]}, Meldanix.Data.DbSpace.TABLES);
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rulexkeytype", columnDefinitions, indexes, Meldanix.Data.DbSpace.TABLES, typeof(FenteLor.rulexkeytype), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("rulexkeytype", columnDefinitions, indexes, Meldanix.Data.DbSpace.TABLES, typeof(FenteLor.rulexkeytype), "dranerel");
         }
         [System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = FenteLor.rulexkeytype.initTableDef();
@@ -783,8 +779,7 @@ namespace FenteLor
             {
                 // The key comes from the shared key generator for the data source being saved to,
                 // not from a database identity column (IsIdentity is false on every column here).
-                long generatedKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.S3BucketNum);
-                this.s3bucketnum = generatedKey;
+                this.s3bucketnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.S3BucketNum);
             }
         }
         public override System.Boolean UseNonStandardKeyGeneration
@@ -829,8 +824,7 @@ namespace FenteLor
             indexes[0].IsUnique = true;
             indexes[1] = new Meldanix.Data.IndexDefinition("s3bucket2", new Meldanix.Data.ColumnDefinition[] {
                         columnDefinitions[2]}, Meldanix.Data.DbSpace.TABLES);
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("s3bucket", columnDefinitions, indexes, Meldanix.Data.DbSpace.TABLES, typeof(FenteLor.s3bucket), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("s3bucket", columnDefinitions, indexes, Meldanix.Data.DbSpace.TABLES, typeof(FenteLor.s3bucket), "dranerel");
         }
         [System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = FenteLor.s3bucket.initTableDef();

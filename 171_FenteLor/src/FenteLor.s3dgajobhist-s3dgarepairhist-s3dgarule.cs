@@ -151,8 +151,7 @@ namespace FenteLor
                 new IndexDefinition("s3dgajobhist2", new ColumnDefinition[2] { fields[1], fields[2] }, DbSpace.Index) ,
                 new IndexDefinition("s3dgajobhist3", new ColumnDefinition[1] { fields[2] }, DbSpace.Index) 
             };
-            TableDefinition tableDef = new TableDefinition("s3dgajobhist", fields, indexes, DbSpace.Table, typeof(s3dgajobhist), "dranerel");
-            return tableDef;
+            return new TableDefinition("s3dgajobhist", fields, indexes, DbSpace.Table, typeof(s3dgajobhist), "dranerel");
         }
         public static string TableName
         {
@@ -306,8 +305,7 @@ namespace FenteLor
                 new IndexDefinition("s3dgarepairhist2", new ColumnDefinition[1] { fields[2] }, DbSpace.Index) ,
                 new IndexDefinition("s3dgarepairhist3", new ColumnDefinition[1] { fields[4] }, DbSpace.Index) 
             };
-            TableDefinition tableDef = new TableDefinition("s3dgarepairhist", fields, indexes, DbSpace.Table, typeof(s3dgarepairhist), "dranerel");
-            return tableDef;
+            return new TableDefinition("s3dgarepairhist", fields, indexes, DbSpace.Table, typeof(s3dgarepairhist), "dranerel");
         }
         public static string TableName
         {
@@ -461,8 +459,7 @@ namespace FenteLor
             {
                 new IndexDefinition("s3dgarule1", new ColumnDefinition[1] { fields[0] }, DbSpace.Rule) { IsUnique = true }
             };
-            TableDefinition tableDef = new TableDefinition("s3dgarule", fields, indexes, DbSpace.Rule, typeof(s3dgarule), "dranerel");
-            return tableDef;
+            return new TableDefinition("s3dgarule", fields, indexes, DbSpace.Rule, typeof(s3dgarule), "dranerel");
         }
         public static string TableName
         {
@@ -509,8 +506,7 @@ namespace FenteLor
                 // Each call with a zero key draws a new value from the legacy key counter for this
                 // data source. A failed insert after this step leaves that number unused, and a
                 // later retry keeps the key already assigned because it is no longer 0.
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.S3DGARuleNum);
-                s3dgarulenum = id;
+                s3dgarulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.S3DGARuleNum);
             }
         }
 

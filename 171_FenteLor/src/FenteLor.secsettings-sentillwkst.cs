@@ -118,9 +118,8 @@ namespace FenteLor
             columns[0].MaxNumKey = 0;
             // An empty index array is passed for a table with no key or lookups. The table is
             // placed in DbSpace.DataCrit, while securitylog uses DbSpace.Default.
-            Meldanix.Data.TableDefinition newTableDef = new Meldanix.Data.TableDefinition(TableName, columns, new IndexDefinition[] {
+            return new Meldanix.Data.TableDefinition(TableName, columns, new IndexDefinition[] {
         }, Meldanix.Data.DbSpace.DataCrit, typeof(secsettings), "dranerel");
-            return newTableDef;
         }
 
         public secsettings()
@@ -472,9 +471,8 @@ namespace FenteLor
             newIndexes[2] = new IndexDefinition("securitylog3", new ColumnDefinition[] {
             columns[5],
             columns[3]}, Meldanix.Data.DbSpace.Default);
-            Meldanix.Data.TableDefinition newTableDef = new Meldanix.Data.TableDefinition(TableName
+            return new Meldanix.Data.TableDefinition(TableName
                         , columns, newIndexes, Meldanix.Data.DbSpace.Default, typeof(securitylog), "dranerel");
-            return newTableDef;
         }
 
         public securitylog()
@@ -734,9 +732,8 @@ namespace FenteLor
             // SetMaxnumKey.
             newIndexes[0].IsUnique = true;
             // Both the table and its index are placed in DbSpace.DataCrit.
-            Meldanix.Data.TableDefinition newTableDef = new Meldanix.Data.TableDefinition(TableName
+            return new Meldanix.Data.TableDefinition(TableName
                         , columns, newIndexes, Meldanix.Data.DbSpace.DataCrit, typeof(securityquestionset), "dranerel");
-            return newTableDef;
         }
 
         public securityquestionset()
@@ -855,10 +852,9 @@ namespace FenteLor
             columns[1].IsIdentity = false;
             columns[1].MaxNumKey = 0;
             // No indexes are defined, so lookups on this table scan it.
-            Meldanix.Data.TableDefinition newTableDef = new Meldanix.Data.TableDefinition(TableName
+            return new Meldanix.Data.TableDefinition(TableName
                         , columns, new IndexDefinition[] {
         }, Meldanix.Data.DbSpace.DataCrit, typeof(sentillkeywords), "dranerel");
-            return newTableDef;
         }
 
         public sentillkeywords()
@@ -973,10 +969,9 @@ namespace FenteLor
             columns[1].MaxNumKey = 0;
             // No indexes are defined; the table is placed in DbSpace.DataCrit like the other
             // lookup tables.
-            Meldanix.Data.TableDefinition newTableDef = new Meldanix.Data.TableDefinition(TableName
+            return new Meldanix.Data.TableDefinition(TableName
                         , columns, new IndexDefinition[] {
         }, Meldanix.Data.DbSpace.DataCrit, typeof(sentillwkst), "dranerel");
-            return newTableDef;
         }
 
         public sentillwkst()

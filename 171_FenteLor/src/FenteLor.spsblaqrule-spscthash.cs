@@ -167,8 +167,7 @@ namespace FenteLor
             // max number specified
             if (spsblaqrulenum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSBlaqRuleNum);
-                spsblaqrulenum = key;
+                spsblaqrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSBlaqRuleNum);
             }
         }
 
@@ -229,10 +228,8 @@ namespace FenteLor
             var IndexDefinition_2 = new IndexDefinition("spsblaqrule2", new ColumnDefinition[] { ColumnDefinition_2 }, DbSpace.MISC);
 
             // table definition
-            var table = new TableDefinition("spsblaqrule", new ColumnDefinition[] { ColumnDefinition_1, ColumnDefinition_2, ColumnDefinition_3, ColumnDefinition_4, ColumnDefinition_5 },
+            return new TableDefinition("spsblaqrule", new ColumnDefinition[] { ColumnDefinition_1, ColumnDefinition_2, ColumnDefinition_3, ColumnDefinition_4, ColumnDefinition_5 },
                 new IndexDefinition[] { IndexDefinition_1, IndexDefinition_2 }, DbSpace.MISC, typeof(spsblaqrule), "dranerel");
-
-            return table;
         }
 
         // table definition default constructor
@@ -367,8 +364,7 @@ namespace FenteLor
             // max number specified
             if (spscolsearchnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSColSearchNum);
-                spscolsearchnum = key;
+                spscolsearchnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSColSearchNum);
             }
         }
 
@@ -412,10 +408,8 @@ namespace FenteLor
             var IndexDefinition_2 = new IndexDefinition("spscolumnsearch2", new ColumnDefinition[] { ColumnDefinition_2 }, DbSpace.MISC);
 
             // table definition
-            var table = new TableDefinition("spscolumnsearch", new ColumnDefinition[] { ColumnDefinition_1, ColumnDefinition_2, ColumnDefinition_3, ColumnDefinition_4 },
+            return new TableDefinition("spscolumnsearch", new ColumnDefinition[] { ColumnDefinition_1, ColumnDefinition_2, ColumnDefinition_3, ColumnDefinition_4 },
                 new IndexDefinition[] { IndexDefinition_1, IndexDefinition_2 }, DbSpace.MISC, typeof(spscolumnsearch), "dranerel");
-
-            return table;
         }
 
         // table definition default constructor
@@ -569,8 +563,7 @@ namespace FenteLor
             // max number specified
             if (spsctconfignum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSCTConfigNum);
-                spsctconfignum = key;
+                spsctconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSCTConfigNum);
             }
         }
 
@@ -624,10 +617,8 @@ namespace FenteLor
             var IndexDefinition_2 = new IndexDefinition("spsctconfig2", new ColumnDefinition[] { ColumnDefinition_3, ColumnDefinition_4 }, DbSpace.MISC);
 
             // table definition
-            var table = new TableDefinition("spsctconfig", new ColumnDefinition[] { ColumnDefinition_1, ColumnDefinition_2, ColumnDefinition_3, ColumnDefinition_4, ColumnDefinition_5 },
+            return new TableDefinition("spsctconfig", new ColumnDefinition[] { ColumnDefinition_1, ColumnDefinition_2, ColumnDefinition_3, ColumnDefinition_4, ColumnDefinition_5 },
                 new IndexDefinition[] { IndexDefinition_1, IndexDefinition_2 }, DbSpace.MISC, typeof(spsctconfig), "dranerel");
-
-            return table;
         }
 
         // table definition default constructor
@@ -751,8 +742,7 @@ namespace FenteLor
             // max number specified
             if (spscthashnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSCTHashNum);
-                spscthashnum = key;
+                spscthashnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSCTHashNum);
             }
         }
 
@@ -796,10 +786,8 @@ namespace FenteLor
             var IndexDefinition_2 = new IndexDefinition("spscthash2", new ColumnDefinition[] { ColumnDefinition_2 }, DbSpace.MISC);
 
             // table definition
-            var table = new TableDefinition("spscthash", new ColumnDefinition[] { ColumnDefinition_1, ColumnDefinition_2, ColumnDefinition_3 },
+            return new TableDefinition("spscthash", new ColumnDefinition[] { ColumnDefinition_1, ColumnDefinition_2, ColumnDefinition_3 },
                 new IndexDefinition[] { IndexDefinition_1, IndexDefinition_2 }, DbSpace.MISC, typeof(spscthash), "dranerel");
-
-            return table;
         }
 
         // table definition default constructor

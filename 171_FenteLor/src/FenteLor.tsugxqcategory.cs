@@ -206,9 +206,7 @@ namespace FenteLor
             indexAry[0] = new IndexDefinition("tsugxqcategory1", new ColumnDefinition[]{colAry[0]}, DbSpace.Index);
             indexAry[1] = new IndexDefinition("tsugxqcategory2", new ColumnDefinition[]{colAry[1]}, DbSpace.Index);
 
-            TableDefinition tableDef = new TableDefinition("tsugxqcategory", colAry, indexAry, DbSpace.Table, typeof(tsugxqcategory), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("tsugxqcategory", colAry, indexAry, DbSpace.Table, typeof(tsugxqcategory), "dranerel");
         }
     }
 }

@@ -201,9 +201,7 @@ namespace FenteLor
             indexAry[0] = new IndexDefinition("tsugxtestcategory1", new ColumnDefinition[]{colAry[0]}, DbSpace.Index);
             indexAry[1] = new IndexDefinition("tsugxtestcategory2", new ColumnDefinition[]{colAry[1]}, DbSpace.Index);
 
-            TableDefinition tableDef = new TableDefinition("tsugxtestcategory", colAry, indexAry, DbSpace.Table, typeof(tsugxtestcategory), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("tsugxtestcategory", colAry, indexAry, DbSpace.Table, typeof(tsugxtestcategory), "dranerel");
         }
     }
 }

@@ -240,8 +240,7 @@ namespace FenteLor
                                 Columns[2]}, DbSpace.EntDef);
             // This table and its index live in the EntDef space, while the other four tables here
             // use Groupware.
-            TableDefinition Table = new TableDefinition("ufsigfields", Columns, Indexes, DbSpace.EntDef, typeof(ufsigfields), "dranerel");
-            return Table;
+            return new TableDefinition("ufsigfields", Columns, Indexes, DbSpace.EntDef, typeof(ufsigfields), "dranerel");
         }
     }
     
@@ -441,8 +440,7 @@ namespace FenteLor
             Indexes[1] = new IndexDefinition("ufstring2", new ColumnDefinition[] {
                                 Columns[1],
                                 Columns[0]}, DbSpace.Groupware);
-            TableDefinition Table = new TableDefinition("ufstring", Columns, Indexes, DbSpace.Groupware, typeof(ufstring), "dranerel");
-            return Table;
+            return new TableDefinition("ufstring", Columns, Indexes, DbSpace.Groupware, typeof(ufstring), "dranerel");
         }
     }
     
@@ -729,8 +727,7 @@ namespace FenteLor
             // ufstring row.
             Indexes[1] = new IndexDefinition("ufstringref2", new ColumnDefinition[] {
                                 Columns[6]}, DbSpace.Groupware);
-            TableDefinition Table = new TableDefinition("ufstringref", Columns, Indexes, DbSpace.Groupware, typeof(ufstringref), "dranerel");
-            return Table;
+            return new TableDefinition("ufstringref", Columns, Indexes, DbSpace.Groupware, typeof(ufstringref), "dranerel");
         }
     }
     
@@ -851,8 +848,7 @@ namespace FenteLor
         {
             if ((this.ufthemenum == 0))
             {
-                long NewMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFThemeNum);
-                this.ufthemenum = NewMaxNum;
+                this.ufthemenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFThemeNum);
             }
         }
         
@@ -898,8 +894,7 @@ namespace FenteLor
             Indexes[1] = new IndexDefinition("uftheme2", new ColumnDefinition[] {
                                 Columns[1]}, DbSpace.Groupware);
             Indexes[1].IsUnique = true;
-            TableDefinition Table = new TableDefinition("uftheme", Columns, Indexes, DbSpace.Groupware, typeof(uftheme), "dranerel");
-            return Table;
+            return new TableDefinition("uftheme", Columns, Indexes, DbSpace.Groupware, typeof(uftheme), "dranerel");
         }
     }
     
@@ -1057,8 +1052,7 @@ namespace FenteLor
             // parts of one theme. Uniqueness of the pair rests on the primary key.
             Indexes[0] = new IndexDefinition("ufthemepart1", new ColumnDefinition[] {
                                 Columns[0]}, DbSpace.Groupware);
-            TableDefinition Table = new TableDefinition("ufthemepart", Columns, Indexes, DbSpace.Groupware, typeof(ufthemepart), "dranerel");
-            return Table;
+            return new TableDefinition("ufthemepart", Columns, Indexes, DbSpace.Groupware, typeof(ufthemepart), "dranerel");
         }
     }
 }

@@ -104,8 +104,7 @@ namespace FenteLor {
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[] {
                 new Meldanix.Data.IndexDefinition("wfactioncfg1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.INDEX_DATASPACE)
             };
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("wfactioncfg", columns, indexes, Meldanix.Data.DbSpace.INDEX_DATASPACE, typeof(wfactioncfg), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("wfactioncfg", columns, indexes, Meldanix.Data.DbSpace.INDEX_DATASPACE, typeof(wfactioncfg), "dranerel");
         }
         /// <summary>
         /// This instance field initializer runs on construction no matter where it sits in the
@@ -324,8 +323,7 @@ namespace FenteLor {
                 new Meldanix.Data.IndexDefinition("wfapitask1", new Meldanix.Data.ColumnDefinition[]{columns[0]/* apitasknum */}, Meldanix.Data.DbSpace.INDEX_DATASPACE) { IsUnique = true, IsClustered = true },
                 new Meldanix.Data.IndexDefinition("wfapitask2", new Meldanix.Data.ColumnDefinition[]{columns[1]/* apitaskname */}, Meldanix.Data.DbSpace.INDEX_DATASPACE) { IsUnique = true }
             };
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("wfapitask", columns, indexes, Meldanix.Data.DbSpace.INDEX_DATASPACE, typeof(wfapitask), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("wfapitask", columns, indexes, Meldanix.Data.DbSpace.INDEX_DATASPACE, typeof(wfapitask), "dranerel");
         }
         /// <summary>
         /// The name column is fixed-width Char of 50, so longer names do not fit in it. New tasks
@@ -495,8 +493,7 @@ namespace FenteLor {
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[] {
                 new Meldanix.Data.IndexDefinition("wfapitaskmapping1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.INDEX_DATASPACE)
             };
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("wfapitaskmapping", columns, indexes, Meldanix.Data.DbSpace.INDEX_DATASPACE, typeof(wfapitaskmapping), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("wfapitaskmapping", columns, indexes, Meldanix.Data.DbSpace.INDEX_DATASPACE, typeof(wfapitaskmapping), "dranerel");
         }
         /// <summary>
         /// All three string fields start as the shared default string, so an unused target column

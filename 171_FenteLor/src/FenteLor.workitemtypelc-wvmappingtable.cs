@@ -143,8 +143,7 @@ namespace FenteLor {
         temp_0[3].MaxNumKey = 0;
         // No secondary index is defined, because lookups by the leading key column already use the
         // primary key.
-        global::Meldanix.Data.TableDefinition temp_1 = new global::Meldanix.Data.TableDefinition("workitemtypelc", temp_0, new global::Meldanix.Data.IndexDefinition[0], global::Meldanix.Data.DbSpace.Index, typeof(workitemtypelc), "dranerel");
-        return temp_1;
+        return new global::Meldanix.Data.TableDefinition("workitemtypelc", temp_0, new global::Meldanix.Data.IndexDefinition[0], global::Meldanix.Data.DbSpace.Index, typeof(workitemtypelc), "dranerel");
     }
 
         #endregion
@@ -310,8 +309,7 @@ namespace FenteLor {
                     temp_0[3]}, global::Meldanix.Data.DbSpace.Index);
         // The index array is passed next to the columns. Its entries refer to the same
         // ColumnDefinition objects, not copies of the names.
-        global::Meldanix.Data.TableDefinition temp_2 = new global::Meldanix.Data.TableDefinition("workitemtypextasklist", temp_0, temp_1, global::Meldanix.Data.DbSpace.Index, typeof(workitemtypextasklist), "dranerel");
-        return temp_2;
+        return new global::Meldanix.Data.TableDefinition("workitemtypextasklist", temp_0, temp_1, global::Meldanix.Data.DbSpace.Index, typeof(workitemtypextasklist), "dranerel");
     }
 
         #endregion
@@ -460,8 +458,7 @@ namespace FenteLor {
         // key. It is kept as its own named index, workitemtypexwfevent1.
         temp_1[0] = new global::Meldanix.Data.IndexDefinition("workitemtypexwfevent1", new global::Meldanix.Data.ColumnDefinition[] {
                     temp_0[0]}, global::Meldanix.Data.DbSpace.Index);
-        global::Meldanix.Data.TableDefinition temp_2 = new global::Meldanix.Data.TableDefinition("workitemtypexwfevent", temp_0, temp_1, global::Meldanix.Data.DbSpace.Index, typeof(workitemtypexwfevent), "dranerel");
-        return temp_2;
+        return new global::Meldanix.Data.TableDefinition("workitemtypexwfevent", temp_0, temp_1, global::Meldanix.Data.DbSpace.Index, typeof(workitemtypexwfevent), "dranerel");
     }
 
         #endregion
@@ -620,8 +617,7 @@ namespace FenteLor {
         // number.
         temp_1[0] = new global::Meldanix.Data.IndexDefinition("workstationkey1", new global::Meldanix.Data.ColumnDefinition[] {
                     temp_0[0]}, global::Meldanix.Data.DbSpace.Index);
-        global::Meldanix.Data.TableDefinition temp_2 = new global::Meldanix.Data.TableDefinition("workstationkey", temp_0, temp_1, global::Meldanix.Data.DbSpace.Index, typeof(workstationkey), "dranerel");
-        return temp_2;
+        return new global::Meldanix.Data.TableDefinition("workstationkey", temp_0, temp_1, global::Meldanix.Data.DbSpace.Index, typeof(workstationkey), "dranerel");
     }
 
         #endregion
@@ -794,8 +790,7 @@ namespace FenteLor {
         temp_0[4].MaxNumKey = 0;
         // An empty IndexDefinition array is passed rather than null, which matches the other
         // tables that have no indexes.
-        global::Meldanix.Data.TableDefinition temp_1 = new global::Meldanix.Data.TableDefinition("workstationreg", temp_0, new global::Meldanix.Data.IndexDefinition[0], global::Meldanix.Data.DbSpace.Index, typeof(workstationreg), "dranerel");
-        return temp_1;
+        return new global::Meldanix.Data.TableDefinition("workstationreg", temp_0, new global::Meldanix.Data.IndexDefinition[0], global::Meldanix.Data.DbSpace.Index, typeof(workstationreg), "dranerel");
     }
 
         #endregion
@@ -934,8 +929,7 @@ namespace FenteLor
             temp_0[1].IsPrimary = false;
             temp_0[1].IsIdentity = false;
             temp_0[1].MaxNumKey = 0;
-            global::Meldanix.Data.TableDefinition temp_1 = new global::Meldanix.Data.TableDefinition("wvmappingtable", temp_0, new global::Meldanix.Data.IndexDefinition[0], global::Meldanix.Data.DbSpace.Index, typeof(wvmappingtable), "dranerel");
-            return temp_1;
+            return new global::Meldanix.Data.TableDefinition("wvmappingtable", temp_0, new global::Meldanix.Data.IndexDefinition[0], global::Meldanix.Data.DbSpace.Index, typeof(wvmappingtable), "dranerel");
         }
 
         #endregion

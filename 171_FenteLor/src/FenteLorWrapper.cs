@@ -351,8 +351,7 @@ IndexDefinition[] indexes = new IndexDefinition[]
             };
 // The table is registered under the name "lbimsnotify" with owner "dranerel", and its data and indexes
 // are placed in the INDEX space.
-TableDefinition td = new TableDefinition("lbimsnotify", cols, indexes, DbSpace.INDEX, typeof(lbimsnotify), "dranerel");
-            return td;
+            return new TableDefinition("lbimsnotify", cols, indexes, DbSpace.INDEX, typeof(lbimsnotify), "dranerel");
         }
 
         /// <summary>
@@ -393,8 +392,7 @@ TableDefinition td = new TableDefinition("lbimsnotify", cols, indexes, DbSpace.I
             {
                 // The number comes from the legacy key sequence for the given data source, so
                 // records created against different data sources draw from separate sequences.
-                long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IMSNotifyLogNum);
-                imsnotifynum = val;
+                imsnotifynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IMSNotifyLogNum);
             }
         }
 
@@ -584,8 +582,7 @@ IndexDefinition[] indexes = new IndexDefinition[]
             {
                 new IndexDefinition("lbimsnotifykey2", new[] {cols[0],cols[1],cols[5],}, DbSpace.INDEX),
             };
-TableDefinition td = new TableDefinition("lbimsnotifykey", cols, indexes, DbSpace.INDEX, typeof(lbimsnotifykey), "dranerel");
-            return td;
+            return new TableDefinition("lbimsnotifykey", cols, indexes, DbSpace.INDEX, typeof(lbimsnotifykey), "dranerel");
         }
 
         /// <summary>
@@ -733,8 +730,7 @@ IndexDefinition[] indexes = new IndexDefinition[]
                 new IndexDefinition("lbimsnotifynmails1", new[] {cols[0],cols[1],}, DbSpace.INDEX),
                 new IndexDefinition("lbimsnotifynmails2", new[] {cols[0],cols[2],}, DbSpace.INDEX),
             };
-TableDefinition td = new TableDefinition("lbimsnotifynmails", cols, indexes, DbSpace.INDEX, typeof(lbimsnotifynmails), "dranerel");
-            return td;
+            return new TableDefinition("lbimsnotifynmails", cols, indexes, DbSpace.INDEX, typeof(lbimsnotifynmails), "dranerel");
         }
 
         /// <summary>

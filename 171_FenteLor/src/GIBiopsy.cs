@@ -176,8 +176,7 @@ namespace FenteLor
 
             // The column array order must match the ColumnDefinition set above, and the index list
             // must only use columns from that array.
-            TableDefinition tableDefinition = new TableDefinition("gibiopsy", new [] {gibiopsynum,gipathologynum,gifindtypenum,gifindingnum,specimendesc,clinicalhistory,seqnum,flags,giquantity,gibiopsypriority}, new [] {gibiopsy1,gibiopsy2}, DbSpace.SCHEMA, typeof(gibiopsy), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("gibiopsy", new [] {gibiopsynum,gipathologynum,gifindtypenum,gifindingnum,specimendesc,clinicalhistory,seqnum,flags,giquantity,gibiopsypriority}, new [] {gibiopsy1,gibiopsy2}, DbSpace.SCHEMA, typeof(gibiopsy), "dranerel");
         }
         public gibiopsy()
         {

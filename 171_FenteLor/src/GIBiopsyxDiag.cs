@@ -100,8 +100,7 @@ namespace FenteLor
             // This index is not unique, so one biopsy can have many diagnosis rows.
             IndexDefinition gibiopsyxdiag1 = new IndexDefinition("gibiopsyxdiag1", new [] {gibiopsynum}, DbSpace.SCHEMA);
 
-            TableDefinition tableDefinition = new TableDefinition("gibiopsyxdiag", new [] {gibiopsynum,diagnum,seqnum,flags}, new [] {gibiopsyxdiag1}, DbSpace.SCHEMA, typeof(gibiopsyxdiag), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("gibiopsyxdiag", new [] {gibiopsynum,diagnum,seqnum,flags}, new [] {gibiopsyxdiag1}, DbSpace.SCHEMA, typeof(gibiopsyxdiag), "dranerel");
         }
         public gibiopsyxdiag()
         {

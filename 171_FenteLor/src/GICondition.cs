@@ -123,8 +123,7 @@ namespace FenteLor
             // fetched together.
             IndexDefinition gicondition2 = new IndexDefinition("gicondition2", new [] {giexpressionnum}, DbSpace.Liquibase);
 
-            TableDefinition tableDefinition = new TableDefinition("gicondition", new [] {giconditionnum,giexpressionnum,conditionkey,flags,giconditiontype,giconditionvalue}, new [] {gicondition1,gicondition2}, DbSpace.Liquibase, typeof(gicondition), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("gicondition", new [] {giconditionnum,giexpressionnum,conditionkey,flags,giconditiontype,giconditionvalue}, new [] {gicondition1,gicondition2}, DbSpace.Liquibase, typeof(gicondition), "dranerel");
         }
         public gicondition()
         {

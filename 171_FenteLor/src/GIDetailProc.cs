@@ -111,8 +111,7 @@ namespace FenteLor
             // procedure type; seqnum is not part of it.
             IndexDefinition gidetailproc2 = new IndexDefinition("gidetailproc2", new [] {giproctypenum}, DbSpace.Liquibase);
 
-            TableDefinition tableDefinition = new TableDefinition("gidetailproc", new [] {gidetailprocnum,giproctypenum,detailprocedure,flags,seqnum}, new [] {gidetailproc1,gidetailproc2}, DbSpace.Liquibase, typeof(gidetailproc), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("gidetailproc", new [] {gidetailprocnum,giproctypenum,detailprocedure,flags,seqnum}, new [] {gidetailproc1,gidetailproc2}, DbSpace.Liquibase, typeof(gidetailproc), "dranerel");
         }
         public gidetailproc()
         {

@@ -130,8 +130,7 @@ namespace FenteLor
       {
         // The key comes from the GIRecallReasonNum legacy key source of the named data source, not
         // from an identity column; this matches IsIdentity=false on the key column.
-        long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIRecallReasonNum);
-        girecallreasonnum = newKey;
+        girecallreasonnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIRecallReasonNum);
       }
     }
 
@@ -150,12 +149,10 @@ namespace FenteLor
       };
       // Index girecallreason1 keeps girecallreasonnum unique, and girecallreason2 is a non-unique
       // index on giptrecallnum. The table and both indexes are stored in the dranerel space.
-      TableDefinition tdef = new TableDefinition("girecallreason", columns, new IndexDefinition[] {
+      return new TableDefinition("girecallreason", columns, new IndexDefinition[] {
           new IndexDefinition("girecallreason1", new ColumnDefinition[] { columns[0] }, DbSpace.dranerel) {IsUnique=true},
           new IndexDefinition("girecallreason2", new ColumnDefinition[] { columns[1] }, DbSpace.dranerel)
       }, DbSpace.dranerel, typeof(girecallreason), "dranerel");
-
-      return tdef;
     }
 
     /// Which columns do we use for this object?

@@ -124,8 +124,7 @@ namespace FenteLor
       {
         // The key is drawn from the GIRecallRsnTypNum legacy key source because the key column is
         // not an identity column.
-        long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIRecallRsnTypNum);
-        girecallrsntypnum = newKey;
+        girecallrsntypnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIRecallRsnTypNum);
       }
     }
 
@@ -144,12 +143,10 @@ namespace FenteLor
       };
       // The girecallrsntype1 index keeps the key unique, and girecallrsntype2 indexes
       // giproctypenum. Both are in the system space, while the last argument still reads "dranerel".
-      TableDefinition tdef = new TableDefinition("girecallrsntype", columns, new IndexDefinition[] {
+      return new TableDefinition("girecallrsntype", columns, new IndexDefinition[] {
           new IndexDefinition("girecallrsntype1", new ColumnDefinition[] { columns[0] }, DbSpace.system) {IsUnique=true},
           new IndexDefinition("girecallrsntype2", new ColumnDefinition[] { columns[1] }, DbSpace.system)
       }, DbSpace.system, typeof(girecallrsntype), "dranerel");
-
-      return tdef;
     }
 
     /// Which columns do we use for this object?

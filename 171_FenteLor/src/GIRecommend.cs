@@ -124,8 +124,7 @@ namespace FenteLor
       {
         // The key is drawn from the GIRecommendNum legacy key source; the key column is not an
         // identity column.
-        long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIRecommendNum);
-        girecommendnum = newKey;
+        girecommendnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIRecommendNum);
       }
     }
 
@@ -144,12 +143,10 @@ namespace FenteLor
       };
       // The girecommend1 index keeps the key unique, and girecommend2 is a non-unique index on
       // gireportnum, so rows can be looked up by report.
-      TableDefinition tdef = new TableDefinition("girecommend", columns, new IndexDefinition[] {
+      return new TableDefinition("girecommend", columns, new IndexDefinition[] {
           new IndexDefinition("girecommend1", new ColumnDefinition[] { columns[0] }, DbSpace.dranerel) {IsUnique=true},
           new IndexDefinition("girecommend2", new ColumnDefinition[] { columns[1] }, DbSpace.dranerel)
       }, DbSpace.dranerel, typeof(girecommend), "dranerel");
-
-      return tdef;
     }
 
     /// Which columns do we use for this object?

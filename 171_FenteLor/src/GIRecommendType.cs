@@ -139,8 +139,7 @@ namespace FenteLor
       {
         // The key is drawn from the GIRecTypeNum legacy key source; the key column is not an
         // identity column.
-        long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIRecTypeNum);
-        girectypenum = newKey;
+        girectypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIRecTypeNum);
       }
     }
 
@@ -160,12 +159,10 @@ namespace FenteLor
       };
       // The girecommendtype1 index keeps the key unique, and girecommendtype2 indexes
       // giproctypenum. Both are in the system space.
-      TableDefinition tdef = new TableDefinition("girecommendtype", columns, new IndexDefinition[] {
+      return new TableDefinition("girecommendtype", columns, new IndexDefinition[] {
           new IndexDefinition("girecommendtype1", new ColumnDefinition[] { columns[0] }, DbSpace.system) {IsUnique=true},
           new IndexDefinition("girecommendtype2", new ColumnDefinition[] { columns[1] }, DbSpace.system)
       }, DbSpace.system, typeof(girecommendtype), "dranerel");
-
-      return tdef;
     }
 
     /// Which columns do we use for this object?

@@ -137,8 +137,7 @@ public sealed class rcmbai16availdist : DataObject
         {
             // Each table asks for keys from its own legacy counter. Sharing another table's
             // counter would hand out numbers that may already be in use here.
-            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstituteAvailableDist16Num);
-            baiavaildist16num = key;
+            baiavaildist16num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstituteAvailableDist16Num);
         }
     }
 
@@ -227,9 +226,7 @@ public sealed class rcmbai16availdist : DataObject
             }
         };
         
-        TableDefinition tableDef = new TableDefinition("rcmbai16availdist", columns, indexes, DbSpace.Configuration, typeof(rcmbai16availdist), "dranerel");
-
-        return tableDef;
+        return new TableDefinition("rcmbai16availdist", columns, indexes, DbSpace.Configuration, typeof(rcmbai16availdist), "dranerel");
     }
     #endregion
 	#region Member Variables
@@ -396,8 +393,7 @@ public sealed class rcmbai49 : DataObject
         // so an existing key is never overwritten.
         if(rcmbai49num == 0)
         {
-            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstitute49Num);
-            rcmbai49num = key;
+            rcmbai49num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstitute49Num);
         }
     }
 
@@ -490,9 +486,7 @@ public sealed class rcmbai49 : DataObject
             new IndexDefinition("rcmbai493", new ColumnDefinition[] { columns[2] }, DbSpace.Configuration)
         };
         
-        TableDefinition tableDef = new TableDefinition("rcmbai49", columns, indexes, DbSpace.Configuration, typeof(rcmbai49), "dranerel");
-
-        return tableDef;
+        return new TableDefinition("rcmbai49", columns, indexes, DbSpace.Configuration, typeof(rcmbai49), "dranerel");
     }
     #endregion
 	#region Member Variables
@@ -663,8 +657,7 @@ public sealed class rcmbai98 : DataObject
         // table.
         if(rcmbai98num == 0)
         {
-            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstitute98Num);
-            rcmbai98num = key;
+            rcmbai98num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstitute98Num);
         }
     }
 
@@ -752,9 +745,7 @@ public sealed class rcmbai98 : DataObject
             new IndexDefinition("rcmbai982", new ColumnDefinition[] { columns[1] }, DbSpace.Configuration)
         };
         
-        TableDefinition tableDef = new TableDefinition("rcmbai98", columns, indexes, DbSpace.Configuration, typeof(rcmbai98), "dranerel");
-
-        return tableDef;
+        return new TableDefinition("rcmbai98", columns, indexes, DbSpace.Configuration, typeof(rcmbai98), "dranerel");
     }
     #endregion
 	#region Member Variables

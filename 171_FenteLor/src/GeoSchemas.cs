@@ -179,8 +179,7 @@ namespace FenteLor
 			{
 				// Each call draws a new key from the GeoLocationNumber sequence of the given data
 				// source, so calling this before every save gives each new row its own number.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GeoLocationNumber);
-				this.geolocationnum = newKey;
+				this.geolocationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GeoLocationNumber);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -276,8 +275,7 @@ namespace FenteLor
 			indices[2] = new IndexDefinition("geolocitemdata4", new ColumnDefinition[] {
 				columns[10]}, DbSpace.Data);
 			indices[2].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("geolocitemdata", columns, indices, DbSpace.Data, typeof(geolocitemdata), "dranerel");
-			return tableDef;
+			return new TableDefinition("geolocitemdata", columns, indices, DbSpace.Data, typeof(geolocitemdata), "dranerel");
 		}
 		/// <summary>
 		/// Typed column handles bound to this table's definition, for use when building queries.
@@ -495,8 +493,7 @@ namespace FenteLor
 			// Lets every link row for one item be found without knowing its layer or object.
 			indices[2] = new IndexDefinition("georeference3", new ColumnDefinition[] {
 				columns[2]}, DbSpace.Link);
-			TableDefinition tableDef = new TableDefinition("georeference", columns, indices, DbSpace.Link, typeof(georeference), "dranerel");
-			return tableDef;
+			return new TableDefinition("georeference", columns, indices, DbSpace.Link, typeof(georeference), "dranerel");
 		}
 		public static class Columns
 		{
@@ -647,8 +644,7 @@ namespace FenteLor
 			{
 				// Keys come from the GISAttributeMapNum sequence of the named data source; the
 				// property setter records the change.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISAttributeMapNum);
-				this.gisattrmapnum = newKey;
+				this.gisattrmapnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISAttributeMapNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -713,8 +709,7 @@ namespace FenteLor
 			indices[0] = new IndexDefinition("gisattributemapping1", new ColumnDefinition[] {
 				columns[0]}, DbSpace.Index);
 			indices[0].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("gisattributemapping", columns, indices, DbSpace.Index, typeof(gisattributemapping), "dranerel");
-			return tableDef;
+			return new TableDefinition("gisattributemapping", columns, indices, DbSpace.Index, typeof(gisattributemapping), "dranerel");
 		}
 		public static class Columns
 		{

@@ -176,8 +176,7 @@ namespace FenteLor {
 			// Uniqueness applies to the pair, not to either column alone. One queue number may
 			// appear with many sequence numbers.
 			indexes[0].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("hl7recvqueuemsgdata", columns, indexes, DbSpace.DEFAULT, typeof(hl7recvqueuemsgdata), "dranerel");
-			return tableDef;
+			return new TableDefinition("hl7recvqueuemsgdata", columns, indexes, DbSpace.DEFAULT, typeof(hl7recvqueuemsgdata), "dranerel");
 		}
 	}
 }

@@ -286,8 +286,7 @@ namespace FenteLor {
 				// The key comes from the legacy counter for this table in the named data source.
 				// The counter is independent of the database, so it is drawn only when the record
 				// has no number.
-				long maxNumKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7RootInitializerNum);
-				this.hl7rootinitnum = maxNumKeyValue;
+				this.hl7rootinitnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7RootInitializerNum);
 			}
 		}
 
@@ -370,8 +369,7 @@ namespace FenteLor {
 				, new IndexDefinition("hl7rootinitializer2", new ColumnDefinition[]{columns[1]}, DbSpace.DEFAULT)
 			};
 			indexes[0].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("hl7rootinitializer", columns, indexes, DbSpace.DEFAULT, typeof(hl7rootinitializer), "dranerel");
-			return tableDef;
+			return new TableDefinition("hl7rootinitializer", columns, indexes, DbSpace.DEFAULT, typeof(hl7rootinitializer), "dranerel");
 		}
 	}
 }

@@ -253,8 +253,7 @@ namespace FenteLor {
 			};
 			// No primary key is declared and SetMaxnumKey is empty. Rows in this table have no
 			// generated identity.
-			TableDefinition tableDef = new TableDefinition("hl7rootinitializererror", columns, indexes, DbSpace.DEFAULT, typeof(hl7rootinitializererror), "dranerel");
-			return tableDef;
+			return new TableDefinition("hl7rootinitializererror", columns, indexes, DbSpace.DEFAULT, typeof(hl7rootinitializererror), "dranerel");
 		}
 	}
 }

@@ -273,8 +273,7 @@ namespace FenteLor {
 			// This is the only table here placed in DbSpace.SUPPORT, and it declares no indexes,
 			// not even one on the primary key. By the class remarks, tables in that space are
 			// marked for future removal.
-			TableDefinition tableDef = new TableDefinition("hl7transcription", columns, new IndexDefinition[0], DbSpace.SUPPORT, typeof(hl7transcription), "dranerel");
-			return tableDef;
+			return new TableDefinition("hl7transcription", columns, new IndexDefinition[0], DbSpace.SUPPORT, typeof(hl7transcription), "dranerel");
 		}
 	}
 }

@@ -292,8 +292,7 @@ namespace FenteLor
               Meldanix.Data.IndexDefinition _hl7v3destination1 = new Meldanix.Data.IndexDefinition("hl7v3destination1", new Meldanix.Data.ColumnDefinition[]{_hl7v3destnum}, Meldanix.Data.DbSpace.DRANEREL){ IsUnique = true };
               // The column array order defines the table layout. It also names the owning type, so
               // this definition belongs only to hl7v3destination.
-              Meldanix.Data.TableDefinition def = new Meldanix.Data.TableDefinition("hl7v3destination", new Meldanix.Data.ColumnDefinition[]{_hl7v3destnum, _hl7v3customname, _hl7v3description, _hl7v3adapterurl, _hl7v3adaptertype, _flags, _hl7v3actionpronum, _hl7logfile, _receiverdeviceid, _receiverreporgid, _recieverlocationid, _hl7v3receivername, _lastmodifieddate, _lastmodifieduser}, new Meldanix.Data.IndexDefinition[]{_hl7v3destination1}, Meldanix.Data.DbSpace.DRANEREL, typeof(hl7v3destination), "dranerel");
-              return def;
+              return new Meldanix.Data.TableDefinition("hl7v3destination", new Meldanix.Data.ColumnDefinition[]{_hl7v3destnum, _hl7v3customname, _hl7v3description, _hl7v3adapterurl, _hl7v3adaptertype, _flags, _hl7v3actionpronum, _hl7logfile, _receiverdeviceid, _receiverreporgid, _recieverlocationid, _hl7v3receivername, _lastmodifieddate, _lastmodifieduser}, new Meldanix.Data.IndexDefinition[]{_hl7v3destination1}, Meldanix.Data.DbSpace.DRANEREL, typeof(hl7v3destination), "dranerel");
             }   
     }
 }

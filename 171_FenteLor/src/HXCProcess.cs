@@ -154,8 +154,7 @@ namespace FenteLor {
 				},
 			};
 			// Table and index are both placed in the system tables storage area.
-			var tableDef = new TableDefinition("hxcprocess", columns, indices, DbSpace.SystemTables, typeof(hxcprocess), "dranerel");
-			return tableDef;
+			return new TableDefinition("hxcprocess", columns, indices, DbSpace.SystemTables, typeof(hxcprocess), "dranerel");
 		}
 		
 		/// <summary>
@@ -233,8 +232,7 @@ namespace FenteLor {
 			if ((this.hxcprocessnum == 0L)) {
 				// The key comes from the HXCProcessNum legacy counter for the given data source,
 				// not from an identity column, since IsIdentity is false.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HXCProcessNum);
-				this.hxcprocessnum = key;
+				this.hxcprocessnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HXCProcessNum);
 			}
 		}
 		

@@ -82,8 +82,7 @@ namespace FenteLor {
 				},
 			};
 			// Stored in the system tables storage area, like the process table it links.
-			var tableDef = new TableDefinition("hxcprocessxitemtype", columns, indices, DbSpace.SystemTables, typeof(hxcprocessxitemtype), "dranerel");
-			return tableDef;
+			return new TableDefinition("hxcprocessxitemtype", columns, indices, DbSpace.SystemTables, typeof(hxcprocessxitemtype), "dranerel");
 		}
 		
 		/// <summary>

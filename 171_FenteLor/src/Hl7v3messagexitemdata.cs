@@ -122,8 +122,7 @@ namespace FenteLor {
             columnDefinitions[1].MaxNumKey = 0;
             // The table has no indexes and no unique column, so nothing here stops the same
             // message and item pair from being stored twice.
-            Meldanix.Data.TableDefinition tableDefinition1 = new Meldanix.Data.TableDefinition("hl7v3messagexitemdata", columnDefinitions, new IndexDefinition[0], DbSpace.Large, typeof(hl7v3messagexitemdata), "dranerel");
-            return tableDefinition1;
+            return new Meldanix.Data.TableDefinition("hl7v3messagexitemdata", columnDefinitions, new IndexDefinition[0], DbSpace.Large, typeof(hl7v3messagexitemdata), "dranerel");
         }
         #endregion Schema
         /// <summary>

@@ -210,8 +210,7 @@ namespace FenteLor {
             if (this.hl7v3oidmapnum == 0) {
                 // The key comes from the legacy counter of the given data source and not from an
                 // identity column, which matches IsIdentity being false.
-                long nextVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3OIDMapNum);
-                this.hl7v3oidmapnum = nextVal;
+                this.hl7v3oidmapnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3OIDMapNum);
             }
         }
 
@@ -286,8 +285,7 @@ namespace FenteLor {
             indexDefinitions[0].IsUnique = true;
             // The small space fits a mapping table, unlike the queue and link tables, which use
             // the large one.
-            Meldanix.Data.TableDefinition tableDefinition1 = new Meldanix.Data.TableDefinition("hl7v3oidmapping", columnDefinitions, indexDefinitions, DbSpace.Small, typeof(hl7v3oidmapping), "dranerel");
-            return tableDefinition1;
+            return new Meldanix.Data.TableDefinition("hl7v3oidmapping", columnDefinitions, indexDefinitions, DbSpace.Small, typeof(hl7v3oidmapping), "dranerel");
         }
         #endregion Schema
         /// <summary>

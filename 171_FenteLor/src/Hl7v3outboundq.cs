@@ -251,8 +251,7 @@ namespace FenteLor {
             if (this.hl7v3outboundqnum == 0) {
                 // Keys come from the legacy counter for this table, so two data sources each keep
                 // their own sequence.
-                long nextVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3OutboundQNum);
-                this.hl7v3outboundqnum = nextVal;
+                this.hl7v3outboundqnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3OutboundQNum);
             }
         }
 
@@ -343,8 +342,7 @@ namespace FenteLor {
             // can share one status.
             indexDefinitions[0].IsUnique = true;
             // The large space is used because the queue keeps growing with every outbound message.
-            Meldanix.Data.TableDefinition tableDefinition1 = new Meldanix.Data.TableDefinition("hl7v3outboundq", columnDefinitions, indexDefinitions, DbSpace.Large, typeof(hl7v3outboundq), "dranerel");
-            return tableDefinition1;
+            return new Meldanix.Data.TableDefinition("hl7v3outboundq", columnDefinitions, indexDefinitions, DbSpace.Large, typeof(hl7v3outboundq), "dranerel");
         }
         #endregion Schema
         /// <summary>

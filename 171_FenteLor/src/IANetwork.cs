@@ -88,8 +88,7 @@ namespace FenteLor {
 
     public override void SetMaxnumKey(string dataSourceName) {
       if (ianetworknum == 0) {
-        long ianetworknum_key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IANetworkNum);
-        ianetworknum = ianetworknum_key;
+        ianetworknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IANetworkNum);
       }
     }
 

@@ -136,8 +136,7 @@ namespace FenteLor {
 				},
 			};
 			// Kept in the system tables storage area.
-			var tableDef = new TableDefinition("identityprovider", columns, indices, DbSpace.SystemTables, typeof(identityprovider), "dranerel");
-			return tableDef;
+			return new TableDefinition("identityprovider", columns, indices, DbSpace.SystemTables, typeof(identityprovider), "dranerel");
 		}
 		
 		/// <summary>
@@ -206,8 +205,7 @@ namespace FenteLor {
 			// Only a zero key is replaced, so an existing provider keeps its number.
 			if ((this.idpnum == 0L)) {
 				// Keys come from the IdentityProviderNum legacy counter for the given data source.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderNum);
-				this.idpnum = key;
+				this.idpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderNum);
 			}
 		}
 		

@@ -100,8 +100,7 @@ namespace FenteLor {
 						columns[1],
 					}, DbSpace.SystemTables),
 			};
-			var tableDef = new TableDefinition("identityproviderdata", columns, indices, DbSpace.SystemTables, typeof(identityproviderdata), "dranerel");
-			return tableDef;
+			return new TableDefinition("identityproviderdata", columns, indices, DbSpace.SystemTables, typeof(identityproviderdata), "dranerel");
 		}
 		
 		/// <summary>

@@ -209,7 +209,7 @@ namespace FenteLor
             IndexDefinition itemredaction1 = new IndexDefinition("itemredaction1", new ColumnDefinition[] { sourceitemnum}, DbSpace.Secondary);
             IndexDefinition itemredaction2 = new IndexDefinition("itemredaction2", new ColumnDefinition[] { destitemnum}, DbSpace.Secondary);
 
-            TableDefinition itemredactionTable = new TableDefinition("itemredaction", new ColumnDefinition[] {
+            return new TableDefinition("itemredaction", new ColumnDefinition[] {
                         sourceitemnum,
                         sourcedocrevnum,
                         destitemnum,
@@ -219,8 +219,6 @@ namespace FenteLor
                         itemredaction1, 
                         itemredaction2 }, 
                     DbSpace.Secondary, typeof(itemredaction),"dranerel");
-
-            return itemredactionTable;
         }
     }
 }

@@ -167,8 +167,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key counter for this table rather than from a
                 // database identity column.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECActionNum);
-                this.ecactionnum = newKey;
+                this.ecactionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECActionNum);
             }
         }
 
@@ -255,8 +254,7 @@ namespace FenteLor
             // rejected by the database.
             idxDefs[0] = new IndexDefinition("eccompletionaction1", new ColumnDefinition[] { colDefs[0] }, DbSpace.Default);
             idxDefs[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("eccompletionaction", colDefs, idxDefs, DbSpace.Default, typeof(eccompletionaction), "dranerel");
-            return tableDef;
+            return new TableDefinition("eccompletionaction", colDefs, idxDefs, DbSpace.Default, typeof(eccompletionaction), "dranerel");
         }
     }
 
@@ -379,8 +377,7 @@ namespace FenteLor
             {
                 // New keys come from the legacy counter for this table, not from an identity
                 // column.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECDocAssemblyNum);
-                this.ecdocassemblynum = newKey;
+                this.ecdocassemblynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECDocAssemblyNum);
             }
         }
 
@@ -440,8 +437,7 @@ namespace FenteLor
             // Unique index on the primary key only; no other column of this table is indexed.
             idxDefs[0] = new IndexDefinition("ecdocassembly1", new ColumnDefinition[] { colDefs[0] }, DbSpace.Default);
             idxDefs[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("ecdocassembly", colDefs, idxDefs, DbSpace.Default, typeof(ecdocassembly), "dranerel");
-            return tableDef;
+            return new TableDefinition("ecdocassembly", colDefs, idxDefs, DbSpace.Default, typeof(ecdocassembly), "dranerel");
         }
     }
 
@@ -556,8 +552,7 @@ namespace FenteLor
             {
                 // New keys come from the legacy counter for this table, not from an identity
                 // column.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECDocCertNum);
-                this.ecdoccertnum = newKey;
+                this.ecdoccertnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECDocCertNum);
             }
         }
 
@@ -614,8 +609,7 @@ namespace FenteLor
             // IsUnique is left unset here, unlike the primary key index, so rows that share one
             // ecrestrictionnum are allowed.
             idxDefs[1] = new IndexDefinition("ecdoccertification2", new ColumnDefinition[] { colDefs[1] }, DbSpace.Default);
-            TableDefinition tableDef = new TableDefinition("ecdoccertification", colDefs, idxDefs, DbSpace.Default, typeof(ecdoccertification), "dranerel");
-            return tableDef;
+            return new TableDefinition("ecdoccertification", colDefs, idxDefs, DbSpace.Default, typeof(ecdoccertification), "dranerel");
         }
     }
 }

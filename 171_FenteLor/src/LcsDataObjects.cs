@@ -186,8 +186,7 @@ namespace FenteLor
 
 			// The table and its index are both placed in DbSpace.Search. The last argument is
 			// passed through to TableDefinition unchanged.
-			TableDefinition table = new TableDefinition("lctransitionprops", cols, index_defs, DbSpace.Search, typeof(lctransitionprops), "dranerel");
-			return table;
+			return new TableDefinition("lctransitionprops", cols, index_defs, DbSpace.Search, typeof(lctransitionprops), "dranerel");
 		}
 
 		#endregion Other Members
@@ -349,8 +348,7 @@ namespace FenteLor
 						})
 			};
 
-			TableDefinition table = new TableDefinition("lcuseroptions", cols, index_defs, DbSpace.Search, typeof(lcuseroptions), "dranerel");
-			return table;
+			return new TableDefinition("lcuseroptions", cols, index_defs, DbSpace.Search, typeof(lcuseroptions), "dranerel");
 		}
 
 		#endregion Other Members
@@ -483,8 +481,7 @@ namespace FenteLor
 						})
 			};
 
-			TableDefinition table = new TableDefinition("lcxcalendar", cols, index_defs, DbSpace.Search, typeof(lcxcalendar), "dranerel");
-			return table;
+			return new TableDefinition("lcxcalendar", cols, index_defs, DbSpace.Search, typeof(lcxcalendar), "dranerel");
 		}
 
 		#endregion Other Members
@@ -614,8 +611,7 @@ namespace FenteLor
 						})
 			};
 
-			TableDefinition table = new TableDefinition("lcxorgchart", cols, index_defs, DbSpace.Search, typeof(lcxorgchart), "dranerel");
-			return table;
+			return new TableDefinition("lcxorgchart", cols, index_defs, DbSpace.Search, typeof(lcxorgchart), "dranerel");
 		}
 
 		#endregion Other Members
@@ -791,8 +787,7 @@ namespace FenteLor
 						})
 			};
 
-			TableDefinition table = new TableDefinition("lcxstate", cols, index_defs, DbSpace.Search, typeof(lcxstate), "dranerel");
-			return table;
+			return new TableDefinition("lcxstate", cols, index_defs, DbSpace.Search, typeof(lcxstate), "dranerel");
 		}
 
 		#endregion Other Members
@@ -916,8 +911,7 @@ namespace FenteLor
 			// The index array is empty, so the primary key is the only key defined for this table.
 			IndexDefinition[] index_defs = new IndexDefinition[] { };
 
-			TableDefinition table = new TableDefinition("ldapdomains", cols, index_defs, DbSpace.Search, typeof(ldapdomains), "dranerel");
-			return table;
+			return new TableDefinition("ldapdomains", cols, index_defs, DbSpace.Search, typeof(ldapdomains), "dranerel");
 		}
 
 		#endregion Other Members

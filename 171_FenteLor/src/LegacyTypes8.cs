@@ -257,13 +257,12 @@ namespace FenteLor
 
 			// The column order here matches Columns.All and the mapping order in
 			// InitializeColumns. Keep all three in step when adding or removing a column.
-			var returnValue = new TableDefinition("mrreviewqueue", new ColumnDefinition[]
+			return new TableDefinition("mrreviewqueue", new ColumnDefinition[]
 					{ columnDef0
 					, columnDef1
 					, columnDef2
 					, columnDef3
 					}, new IndexDefinition[]{ indexDef0 }, DbSpace.Internal, typeof(mrreviewqueue), "dranerel");
-			return returnValue;
 		}
 
 	}
@@ -459,12 +458,11 @@ namespace FenteLor
 			var indexDef0 = new IndexDefinition("mrreviewqueuexitemtype1", new ColumnDefinition[]{ columnDef0 }, DbSpace.Internal);
 
 			// Column order matches Columns.All and the mapping order in InitializeColumns.
-			var returnValue = new TableDefinition("mrreviewqueuexitemtype", new ColumnDefinition[]
+			return new TableDefinition("mrreviewqueuexitemtype", new ColumnDefinition[]
 					{ columnDef0
 					, columnDef1
 					, columnDef2
 					}, new IndexDefinition[]{ indexDef0 }, DbSpace.Internal, typeof(mrreviewqueuexitemtype), "dranerel");
-			return returnValue;
 		}
 
 	}
@@ -893,8 +891,7 @@ namespace FenteLor
 			// a key keeps it, and repeated calls do not consume more legacy keys.
 			if (userchtholdnum == 0)
 			{
-				long nextKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserChtHoldNum);
-				userchtholdnum = nextKey;
+				userchtholdnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserChtHoldNum);
 			}
 		}
 
@@ -1255,12 +1252,11 @@ namespace FenteLor
 			var indexDef0 = new IndexDefinition("mrusergxconfcode1", new ColumnDefinition[]{ columnDef1 }, DbSpace.Internal);
 
 			// Column order matches Columns.All and the mapping order in InitializeColumns.
-			var returnValue = new TableDefinition("mrusergxconfcode", new ColumnDefinition[]
+			return new TableDefinition("mrusergxconfcode", new ColumnDefinition[]
 					{ columnDef0
 					, columnDef1
 					, columnDef2
 					}, new IndexDefinition[]{ indexDef0 }, DbSpace.Internal, typeof(mrusergxconfcode), "dranerel");
-			return returnValue;
 		}
 
 	}

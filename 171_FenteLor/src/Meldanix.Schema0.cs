@@ -86,9 +86,7 @@ namespace FenteLor
 			// row for the same institution is rejected.
 			var recipientxinst1Index = new IndexDefinition("recipientxinst1", new ColumnDefinition[] { institutionCol }, DbSpace.DRANEREL) { IsUnique = true };
 
-			var tableDef = new TableDefinition("recipientxinst", new ColumnDefinition[] { institutionCol, numcopieslicCol }, new IndexDefinition[] { recipientxinst1Index }, DbSpace.DRANEREL, typeof(recipientxinst), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("recipientxinst", new ColumnDefinition[] { institutionCol, numcopieslicCol }, new IndexDefinition[] { recipientxinst1Index }, DbSpace.DRANEREL, typeof(recipientxinst), "dranerel");
 		}
 
         public recipientxinst()

@@ -240,7 +240,7 @@ namespace FenteLor
 						} };
 			// The literal table name here matches the class name, which TableName derives through
 			// typeof. Renaming the class without changing this literal makes the two disagree.
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"coreaccesstoken", 
 				columns,
 				new IndexDefinition[] { new IndexDefinition("coreaccesstoken1", new ColumnDefinition[] { columns[0], columns[3] },
@@ -248,7 +248,6 @@ namespace FenteLor
 				dbspace:Meldanix.Data.DbSpace.DRANEREL_INDEXSPACE,
 				dataObjectType:typeof(coreaccesstoken),
 				schemaName: "dranerel");
-			return tableDef;
 		} // initTableDef
 
 		
@@ -593,7 +592,7 @@ namespace FenteLor
 						   IsIdentity = false,
 						   MaxNumKey = (int)(Common.KeyInfo.NOT_MAXNUMKEY),
 						} };
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"cqquerytokens", 
 				columns,
 				new IndexDefinition[] { new IndexDefinition("cqquerytokens1", new ColumnDefinition[] { columns[0] },
@@ -601,7 +600,6 @@ namespace FenteLor
 				dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE,
 				dataObjectType:typeof(cqquerytokens),
 				schemaName: "dranerel");
-			return tableDef;
 		} // initTableDef
 
 		
@@ -756,7 +754,7 @@ namespace FenteLor
 						   IsIdentity = false,
 						   MaxNumKey = (int)(Common.KeyInfo.NOT_MAXNUMKEY),
 						} };
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"cqusercolumns", 
 				columns,
 				new IndexDefinition[] { new IndexDefinition("cqusercolumns1", new ColumnDefinition[] { columns[0], columns[1] },
@@ -764,7 +762,6 @@ namespace FenteLor
 				dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE,
 				dataObjectType:typeof(cqusercolumns),
 				schemaName: "dranerel");
-			return tableDef;
 		} // initTableDef
 
 		

@@ -116,9 +116,7 @@ namespace FenteLor
 			// is not unique, so two fields may share an order number.
 			var recipparseflds1Index = new IndexDefinition("recipparseflds1", new ColumnDefinition[] { parsefilenumCol, ordernumCol }, DbSpace.Index1);
 
-			var tableDef = new TableDefinition("recipparseflds", new ColumnDefinition[] { parsefilenumCol, keytypenumCol, ordernumCol, defaultvalueCol }, new IndexDefinition[] { recipparseflds1Index }, DbSpace.Index1, typeof(recipparseflds), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("recipparseflds", new ColumnDefinition[] { parsefilenumCol, keytypenumCol, ordernumCol, defaultvalueCol }, new IndexDefinition[] { recipparseflds1Index }, DbSpace.Index1, typeof(recipparseflds), "dranerel");
 		}
 
         public recipparseflds()

@@ -125,9 +125,7 @@ namespace FenteLor
 
 			// No secondary indexes are declared, and the table goes in the default space, so
 			// queries that do not filter on packetinstancenum and itemnum have no index to use.
-			var tableDef = new TableDefinition("referenceitem", new ColumnDefinition[] { packetinstancenumCol, itemnumCol, refitemflagsCol, refitemstatusCol, refitemseqCol }, new IndexDefinition[0], DbSpace.Default, typeof(referenceitem), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("referenceitem", new ColumnDefinition[] { packetinstancenumCol, itemnumCol, refitemflagsCol, refitemstatusCol, refitemseqCol }, new IndexDefinition[0], DbSpace.Default, typeof(referenceitem), "dranerel");
 		}
 
         public referenceitem()

@@ -101,9 +101,7 @@ namespace FenteLor
 			var flagsCol = new ColumnDefinition("flags", Meldanix.Data.DataType.INTEGER) { Property = "_flags" };
 
 			// Stored in the Index1 space while having no index of its own.
-			var tableDef = new TableDefinition("registereddevices", new ColumnDefinition[] { rdproductCol, macaddressCol, flagsCol }, new IndexDefinition[0], DbSpace.Index1, typeof(registereddevices), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("registereddevices", new ColumnDefinition[] { rdproductCol, macaddressCol, flagsCol }, new IndexDefinition[0], DbSpace.Index1, typeof(registereddevices), "dranerel");
 		}
 
         public registereddevices()

@@ -394,14 +394,12 @@ namespace FenteLor
 
 			// The currencyformat1 index covers only the key column and is not marked unique,
 			// unlike the custinfoprocess index.
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"currencyformat"
 				, columns,
 				new IndexDefinition[] {
 				new IndexDefinition("currencyformat1", new ColumnDefinition[] { columns[0] }, DbSpace.DRANEREL)},
 				DbSpace.DRANEREL, typeof(currencyformat), "dranerel");
-
-			return tableDef;
 		}
 		public static class ColumnNames
 		{

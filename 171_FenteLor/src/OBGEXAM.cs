@@ -1056,9 +1056,7 @@ namespace FenteLor
 			// The table name comes from the class name through TableName, so it is "obgexam".
 			// Renaming the class renames the table it maps to. The "dranerel" argument and
 			// DbSpace.Default are passed through as given.
-			TableDefinition table = new TableDefinition(TableName, columns, indices, DbSpace.Default, typeof(obgexam), "dranerel");
-
-			return table;
+			return new TableDefinition(TableName, columns, indices, DbSpace.Default, typeof(obgexam), "dranerel");
     }
 
     /// <summary>

@@ -1213,8 +1213,7 @@ namespace FenteLor
             };
             // The table name here must stay equal to TableName, and the type argument ties the
             // definition back to this class.
-            TableDefinition result = new TableDefinition("olispatient",columns, indexes, DbSpace.Data, typeof(olispatient), "dranerel");
-            return result;
+            return new TableDefinition("olispatient",columns, indexes, DbSpace.Data, typeof(olispatient), "dranerel");
         }
         /// <summary>
         /// Declared after Columns but initialised as part of this type's static setup. The Columns

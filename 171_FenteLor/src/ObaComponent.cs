@@ -218,8 +218,7 @@ namespace FenteLor
             {
                 // The number comes from the ObaCompNum legacy sequence for this data source,
                 // because the primary key column is not an identity column.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ObaCompNum);
-                obacompnum = newKey;
+                obacompnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ObaCompNum);
             }
         }
 
@@ -296,9 +295,7 @@ namespace FenteLor
             indices[2] = new IndexDefinition("obacomponent3", new ColumnDefinition[] { columns[5]}, DbSpace.Dallas2K);
 
             // Create the table
-            TableDefinition tableDef = new TableDefinition("obacomponent", columns, indices, DbSpace.Dallas2K, typeof(obacomponent), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("obacomponent", columns, indices, DbSpace.Dallas2K, typeof(obacomponent), "dranerel");
         }
     }
 }

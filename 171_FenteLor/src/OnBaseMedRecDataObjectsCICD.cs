@@ -163,8 +163,7 @@ namespace FenteLor
         public override void SetMaxnumKey(string dataSourceName)
         {
             if (mrpatienteventnum == 0) {
-                long _num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRPatientEventNum);
-                mrpatienteventnum = _num;
+                mrpatienteventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRPatientEventNum);
             }
         }
         #endregion
@@ -200,8 +199,7 @@ namespace FenteLor
 					new IndexDefinition("mrpatientevent2", new ColumnDefinition[] {_colArray[1]}, DbSpace.Data),
 					new IndexDefinition("mrpatientevent3", new ColumnDefinition[] {_colArray[6]}, DbSpace.Data)
 					};
-            TableDefinition t = new TableDefinition("mrpatientevent", _colArray, _idxArray, DbSpace.Data, typeof(mrpatientevent), "dranerel");
-            return t;
+            return new TableDefinition("mrpatientevent", _colArray, _idxArray, DbSpace.Data, typeof(mrpatientevent), "dranerel");
         }
         #endregion
         #region Compile Maintained.. xmlfile = "XmlDataConvert/BOReverse/mrpatientevent_4.xml"
@@ -346,8 +344,7 @@ namespace FenteLor
 					new ColumnDefinition("lastlogindate", DataType.DateTime) { Property = "_lastlogindate", IsPrimary = false, IsIdentity = false, MaxNumKey= 0 }
 					};
             IndexDefinition[] _idxArray = new IndexDefinition[] {new IndexDefinition("mrpatientviewlog1", new ColumnDefinition[] {_colArray[0], _colArray[1]}, DbSpace.Data)};
-            TableDefinition t = new TableDefinition("mrpatientviewlog", _colArray, _idxArray, DbSpace.Data, typeof(mrpatientviewlog), "dranerel");
-            return t;
+            return new TableDefinition("mrpatientviewlog", _colArray, _idxArray, DbSpace.Data, typeof(mrpatientviewlog), "dranerel");
         }
         #endregion
         #region Compile Maintained.. xmlfile = "XmlDataConvert/BOReverse/mrpatientviewlog_4.xml"
@@ -476,8 +473,7 @@ namespace FenteLor
 					new ColumnDefinition("usernum", DataType.Integer) { Property = "_usernum", IsPrimary = false, IsIdentity = false, MaxNumKey= 0 }
 					};
             IndexDefinition[] _idxArray = new IndexDefinition[] {new IndexDefinition("mrphysiciancc1", new ColumnDefinition[] {_colArray[0]}, DbSpace.Data)};
-            TableDefinition t = new TableDefinition("mrphysiciancc", _colArray, _idxArray, DbSpace.Data, typeof(mrphysiciancc), "dranerel");
-            return t;
+            return new TableDefinition("mrphysiciancc", _colArray, _idxArray, DbSpace.Data, typeof(mrphysiciancc), "dranerel");
         }
         #endregion
         #region Compile Maintained.. xmlfile = "XmlDataConvert/BOReverse/mrphysiciancc_4.xml"
@@ -622,8 +618,7 @@ namespace FenteLor
 					new IndexDefinition("mrphysstamp1", new ColumnDefinition[] {_colArray[0]}, DbSpace.Data),
 					new IndexDefinition("mrphysstamp2", new ColumnDefinition[] {_colArray[1]}, DbSpace.Data)
 					};
-            TableDefinition t = new TableDefinition("mrphysstamp", _colArray, _idxArray, DbSpace.Data, typeof(mrphysstamp), "dranerel");
-            return t;
+            return new TableDefinition("mrphysstamp", _colArray, _idxArray, DbSpace.Data, typeof(mrphysstamp), "dranerel");
         }
         #endregion
         #region Compile Maintained.. xmlfile = "XmlDataConvert/BOReverse/mrphysstamp_4.xml"
@@ -764,8 +759,7 @@ namespace FenteLor
 					new ColumnDefinition("mrpteventdetail", DataType.Varchar,64000) { Property = "_mrpteventdetail", IsPrimary = false, IsIdentity = false, MaxNumKey= 0 }
 					};
             IndexDefinition[] _idxArray = new IndexDefinition[] {new IndexDefinition("mrpteventdetail1", new ColumnDefinition[] {_colArray[0]}, DbSpace.Data)};
-            TableDefinition t = new TableDefinition("mrpteventdetail", _colArray, _idxArray, DbSpace.Data, typeof(mrpteventdetail), "dranerel");
-            return t;
+            return new TableDefinition("mrpteventdetail", _colArray, _idxArray, DbSpace.Data, typeof(mrpteventdetail), "dranerel");
         }
         #endregion
         #region Compile Maintained.. xmlfile = "XmlDataConvert/BOReverse/mrpteventdetail_4.xml"

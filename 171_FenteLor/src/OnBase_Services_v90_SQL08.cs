@@ -120,9 +120,7 @@ HOSTEDCONTENTNUM,USERGROUPNUM,FLAGS});
             };
             // Unlike the other tables here, this table is placed in the index space as well as its
             // indexes.
-            TableDefinition tableDefinition = new TableDefinition("medpophostcontentxuserg", colDefs, indexDefs, DbSpace.Index, typeof(medpophostcontentxuserg), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("medpophostcontentxuserg", colDefs, indexDefs, DbSpace.Index, typeof(medpophostcontentxuserg), "dranerel");
         }
     }
 
@@ -228,8 +226,7 @@ HOSTEDCONTENTNUM,DESCRIPTION,ENABLED,SEQNUM,TOOLTIP,ICONNUM,FLAGS,MEDDOCPOPURL})
             if (this.hostedcontentnum == 0) {
                 // Keys come from the legacy counter for hosted content in the given data source,
                 // not from an identity column.
-                long longKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HostedContentNum);
-                this.hostedcontentnum = longKey;
+                this.hostedcontentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HostedContentNum);
             }
         }
 
@@ -278,9 +275,7 @@ HOSTEDCONTENTNUM,DESCRIPTION,ENABLED,SEQNUM,TOOLTIP,ICONNUM,FLAGS,MEDDOCPOPURL})
                     IsUnique = true
                     }
             };
-            TableDefinition tableDefinition = new TableDefinition("medpophostedcontent", colDefs, indexDefs, DbSpace.Index, typeof(medpophostedcontent), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("medpophostedcontent", colDefs, indexDefs, DbSpace.Index, typeof(medpophostedcontent), "dranerel");
         }
     }
 
@@ -401,9 +396,7 @@ USERNUM,UICONTEXT,FIELDNUM,ISKEYWORD,COLUMNWIDTH,FLAGS});
                 new IndexDefinition("medpopusercolumns1", new ColumnDefinition[] { colDefs[0], colDefs[1] }, DbSpace.Data)
             };
             // This table and its index both use the data space.
-            TableDefinition tableDefinition = new TableDefinition("medpopusercolumns", colDefs, indexDefs, DbSpace.Data, typeof(medpopusercolumns), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("medpopusercolumns", colDefs, indexDefs, DbSpace.Data, typeof(medpopusercolumns), "dranerel");
         }
     }
 
@@ -512,9 +505,7 @@ OBBLOBNUM,USERNUM,FILTERNAME,ISDEFAULT,ISPUBLIC});
                 new IndexDefinition("medpopuserfilter1", new ColumnDefinition[] { colDefs[1] }, DbSpace.Data),
                 new IndexDefinition("medpopuserfilter2", new ColumnDefinition[] { colDefs[0] }, DbSpace.Data)
             };
-            TableDefinition tableDefinition = new TableDefinition("medpopuserfilter", colDefs, indexDefs, DbSpace.Data, typeof(medpopuserfilter), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("medpopuserfilter", colDefs, indexDefs, DbSpace.Data, typeof(medpopuserfilter), "dranerel");
         }
     }
 
@@ -606,9 +597,7 @@ OBBLOBNUM,SEQNUM,OBBLOBDATA});
             IndexDefinition[] indexDefs = new IndexDefinition[] {
                 new IndexDefinition("medpopuserfilterdata1", new ColumnDefinition[] { colDefs[0] }, DbSpace.Data)
             };
-            TableDefinition tableDefinition = new TableDefinition("medpopuserfilterdata", colDefs, indexDefs, DbSpace.Data, typeof(medpopuserfilterdata), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("medpopuserfilterdata", colDefs, indexDefs, DbSpace.Data, typeof(medpopuserfilterdata), "dranerel");
         }
     }
 }

@@ -239,14 +239,12 @@ namespace FenteLor
 
             // No index is declared, so the composite key is not enforced unique by this
             // definition. Storage is placed in the table space.
-            var tableDef = new TableDefinition("packetinstanceregion",
+            return new TableDefinition("packetinstanceregion",
               columns,
               new IndexDefinition[] { },
               DbSpace.Table,
               typeof(packetinstanceregion),
               "dranerel");
-            
-            return tableDef;
         }
     }
 }

@@ -176,7 +176,7 @@ namespace FenteLor
             columns[1].IsIdentity = false;
             columns[1].MaxNumKey = 0;
             
-            var tableDef = new TableDefinition("packettemplate",
+            return new TableDefinition("packettemplate",
               columns,
               new IndexDefinition[]
               {
@@ -189,8 +189,6 @@ namespace FenteLor
               DbSpace.Index,
               typeof(packettemplate),
               "dranerel");
-            
-            return tableDef;
         }
     }
 }

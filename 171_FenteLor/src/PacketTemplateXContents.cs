@@ -167,14 +167,12 @@ namespace FenteLor
             columns[1].MaxNumKey = 0;
             
             // No index is declared, even though the table storage is placed in the index space.
-            var tableDef = new TableDefinition("packettemplatexcontents",
+            return new TableDefinition("packettemplatexcontents",
               columns,
               new IndexDefinition[] { },
               DbSpace.Index,
               typeof(packettemplatexcontents),
               "dranerel");
-            
-            return tableDef;
         }
     }
 }

@@ -172,7 +172,7 @@ namespace FenteLor
             columns[1].IsIdentity = false;
             columns[1].MaxNumKey = 0;
             
-            var tableDef = new TableDefinition("page",
+            return new TableDefinition("page",
               columns,
               new IndexDefinition[]
               {
@@ -182,8 +182,6 @@ namespace FenteLor
               DbSpace.Index,
               typeof(page),
               "dranerel");
-            
-            return tableDef;
         }
     }
 }

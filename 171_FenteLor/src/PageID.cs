@@ -262,7 +262,7 @@ namespace FenteLor
             
             // Index pageid1 covers pagenum without IsUnique, so this definition alone does not
             // reject duplicate page numbers.
-            var tableDef = new TableDefinition("pageid",
+            return new TableDefinition("pageid",
               columns,
               new IndexDefinition[]
               {
@@ -272,8 +272,6 @@ namespace FenteLor
               DbSpace.Index,
               typeof(pageid),
               "dranerel");
-            
-            return tableDef;
         }
     }
 }

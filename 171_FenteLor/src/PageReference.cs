@@ -261,7 +261,7 @@ namespace FenteLor
             columns[4].IsIdentity = false;
             columns[4].MaxNumKey = 0;
             
-            var tableDef = new TableDefinition("pagereference",
+            return new TableDefinition("pagereference",
               columns,
               new IndexDefinition[]
               {
@@ -274,8 +274,6 @@ namespace FenteLor
               DbSpace.Table,
               typeof(pagereference),
               "dranerel");
-            
-            return tableDef;
         }
     }
 }

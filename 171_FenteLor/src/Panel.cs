@@ -185,8 +185,7 @@ using Meldanix.Data;
         {
             if (this.panelnum == 0)
             {            
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PanelNum);
-                this.panelnum = nextKey;
+                this.panelnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PanelNum);
             }
         }
         /// <summary>

@@ -114,7 +114,7 @@ using Meldanix.Data;
 					new ColumnDefinition("parentfoldernum" , DataType.Integer  ) { Property = "_parentfoldernum"  , IsPrimary = true , IsIdentity = false, MaxNumKey =  0 },
 					new ColumnDefinition("foldernum" , DataType.Integer  ) { Property = "_foldernum"  , IsPrimary = true , IsIdentity = false, MaxNumKey =  0 }
 				};
-			TableDefinition result = new TableDefinition(
+			return new TableDefinition(
                 "parentxfolder",
 				columns
 , new IndexDefinition[] 
@@ -123,7 +123,6 @@ using Meldanix.Data;
 	new IndexDefinition("parentxfolder2", new ColumnDefinition[] { columns[1], columns[0] }, DbSpace._8KBDATASPACE ) { IsUnique = true }
 }
 , DbSpace._8KBDATASPACE, typeof(parentxfolder), "dranerel");
-			return result;
 		}
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

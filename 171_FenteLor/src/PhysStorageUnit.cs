@@ -306,9 +306,7 @@ namespace FenteLor
 
       // No indexes and no primary key are declared, so this layer does not enforce uniqueness of
       // storagenum.
-      TableDefinition tableDefinition = new TableDefinition( "physstorageunit", columnDefArray, new IndexDefinition[]{}, DbSpace.Dranerel, typeof(physstorageunit), "dranerel" );
-
-      return tableDefinition;
+      return new TableDefinition( "physstorageunit", columnDefArray, new IndexDefinition[]{}, DbSpace.Dranerel, typeof(physstorageunit), "dranerel" );
     }
     #endregion
   }

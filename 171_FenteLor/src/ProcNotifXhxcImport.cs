@@ -112,9 +112,7 @@ namespace FenteLor
       }
       ;
 
-      TableDefinition tableDef = new TableDefinition(nameof(procnotifxhxcimport), colDef, indexDef, DbSpace.Default, typeof(procnotifxhxcimport), "dranerel");
-
-      return tableDef;
+      return new TableDefinition(nameof(procnotifxhxcimport), colDef, indexDef, DbSpace.Default, typeof(procnotifxhxcimport), "dranerel");
     }
     #endregion
 

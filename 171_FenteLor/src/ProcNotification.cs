@@ -79,8 +79,7 @@ namespace FenteLor
     {
       if (procnotifnum == 0)
       {
-        long procnotifnumLegacykey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ProcessorNotificationNum);
-        procnotifnum = procnotifnumLegacykey;
+        procnotifnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ProcessorNotificationNum);
       }
     }
 
@@ -117,9 +116,7 @@ namespace FenteLor
       }
       ;
 
-      TableDefinition tableDef = new TableDefinition(nameof(procnotification), colDef, indexDef, DbSpace.Default, typeof(procnotification), "dranerel");
-
-      return tableDef;
+      return new TableDefinition(nameof(procnotification), colDef, indexDef, DbSpace.Default, typeof(procnotification), "dranerel");
     }
     #endregion
 

@@ -203,9 +203,7 @@ namespace FenteLor
 
       // The table has no primary key and no indexes, so nothing in this definition stops two rows
       // with the same font pair, and rows can only be told apart by their column values.
-      TableDefinition tableDef = new TableDefinition(nameof(processfontmap), colDef, new IndexDefinition[0], DbSpace.Default, typeof(processfontmap), "dranerel");
-
-      return tableDef;
+      return new TableDefinition(nameof(processfontmap), colDef, new IndexDefinition[0], DbSpace.Default, typeof(processfontmap), "dranerel");
     }
     #endregion
 

@@ -252,8 +252,7 @@ namespace FenteLor
     {
       if (processinglognum == 0)
       {
-        long processinglognumLegacykey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ProcessingLogNum);
-        processinglognum = processinglognumLegacykey;
+        processinglognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ProcessingLogNum);
       }
     }
 
@@ -395,9 +394,7 @@ namespace FenteLor
 
       // Log rows and their indexes go to the data source space, unlike the font map and
       // notification tables, which use the default space.
-      TableDefinition tableDef = new TableDefinition(nameof(processinglog), colDef, indexDef, DbSpace.DataSource, typeof(processinglog), "dranerel");
-
-      return tableDef;
+      return new TableDefinition(nameof(processinglog), colDef, indexDef, DbSpace.DataSource, typeof(processinglog), "dranerel");
     }
     #endregion
 

@@ -127,8 +127,7 @@ namespace FenteLor {
 			{
 				// Uses the legacy counter named for this table. It is assigned through the
 				// property, so the new key is tracked as a change.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACOMTrackingNum);
-				racomtrackingnum = key;
+				racomtrackingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACOMTrackingNum);
 			}
 		}
 		#endregion
@@ -209,8 +208,7 @@ namespace FenteLor {
 			indexDefs[1] = new IndexDefinition("racomtracking2", new ColumnDefinition[] { colDefs[1] }, DbSpace.dbspace10);
 			// The table name string must match the class name, since TableName derives the name
 			// from the type.
-			TableDefinition tableDef = new TableDefinition("racomtracking", colDefs, indexDefs, DbSpace.dbspace10, typeof(racomtracking), "dranerel");
-			return tableDef;
+			return new TableDefinition("racomtracking", colDefs, indexDefs, DbSpace.dbspace10, typeof(racomtracking), "dranerel");
 		}
 		#endregion
 	}

@@ -99,8 +99,7 @@ namespace FenteLor {
 			{
 				// Assigned through the property, so the new key is tracked like any other field
 				// change.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAConfigNum);
-				raconfignum = key;
+				raconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAConfigNum);
 			}
 		}
 		#endregion
@@ -161,8 +160,7 @@ namespace FenteLor {
 			// table uses dbspace10.
 			indexDefs[0] = new IndexDefinition("raconfig1", new ColumnDefinition[] { colDefs[0] }, DbSpace.dbspace8);
 			indexDefs[0].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("raconfig", colDefs, indexDefs, DbSpace.dbspace8, typeof(raconfig), "dranerel");
-			return tableDef;
+			return new TableDefinition("raconfig", colDefs, indexDefs, DbSpace.dbspace8, typeof(raconfig), "dranerel");
 		}
 		#endregion
 	}

@@ -408,8 +408,7 @@ public sealed class rcmcapturecodes : DataObject
 		{
 		    // The key comes from the legacy key generator for CodeItemNum in the given data
 		    // source, not from the database, because the column is declared with IsIdentity false.
-		    long autonum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CodeItemNum);
-            this.codeitemnum = autonum;
+            this.codeitemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CodeItemNum);
 		}
     }
 	/// <summary>

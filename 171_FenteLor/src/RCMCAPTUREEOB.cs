@@ -677,8 +677,7 @@ public sealed class rcmcaptureeob : DataObject
 		{
 		    // Takes the next value from the legacy key generator for this data source; the column
 		    // is not an identity column, so the database does not supply it.
-		    long autonum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementCaptureEobNum);
-            this.rcmcaptureeobnum = autonum;
+            this.rcmcaptureeobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementCaptureEobNum);
 		}
     }
 	/// <summary>

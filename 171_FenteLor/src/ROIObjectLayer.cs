@@ -272,14 +272,13 @@ namespace FenteLor {
 
 			// The table and its indexes are both placed in DbSpace.Indexes, and the table is owned
 			// by schema "dranerel".
-			TableDefinition schema = new TableDefinition(
+			return new TableDefinition(
 				"roicostbytype",
 				columns,
 				indexes,
 				DbSpace.Indexes,
 				typeof(roicostbytype),
 				"dranerel");
-			return schema;
 		}
 		#endregion Table Definition
 
@@ -517,14 +516,13 @@ namespace FenteLor {
 					DbSpace.Indexes),
 			};
 
-			TableDefinition schema = new TableDefinition(
+			return new TableDefinition(
 				"roidatafieldconfig",
 				columns,
 				indexes,
 				DbSpace.Indexes,
 				typeof(roidatafieldconfig),
 				"dranerel");
-			return schema;
 		}
 		#endregion Table Definition
 
@@ -702,14 +700,13 @@ namespace FenteLor {
 					DbSpace.Indexes),
 			};
 
-			TableDefinition schema = new TableDefinition(
+			return new TableDefinition(
 				"roidctemplatexfacility",
 				columns,
 				indexes,
 				DbSpace.Indexes,
 				typeof(roidctemplatexfacility),
 				"dranerel");
-			return schema;
 		}
 		#endregion Table Definition
 
@@ -896,14 +893,13 @@ namespace FenteLor {
 					DbSpace.Indexes){ IsUnique = true},
 			};
 
-			TableDefinition schema = new TableDefinition(
+			return new TableDefinition(
 				"roiexternalitem",
 				columns,
 				indexes,
 				DbSpace.Indexes,
 				typeof(roiexternalitem),
 				"dranerel");
-			return schema;
 		}
 		#endregion Table Definition
 
@@ -1076,14 +1072,13 @@ namespace FenteLor {
 					DbSpace.Indexes){ IsUnique = true},
 			};
 
-			TableDefinition schema = new TableDefinition(
+			return new TableDefinition(
 				"roiextitemxfacility",
 				columns,
 				indexes,
 				DbSpace.Indexes,
 				typeof(roiextitemxfacility),
 				"dranerel");
-			return schema;
 		}
 		#endregion Table Definition
 

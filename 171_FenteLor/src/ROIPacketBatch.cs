@@ -223,9 +223,7 @@ namespace FenteLor
             {
                 // The key comes from the shared legacy counter for this table, scoped to the named
                 // data source, not from a database identity column.
-                long pkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RoiPacketBatchNum);
-
-                roipacketbatchnum = pkey;
+                roipacketbatchnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RoiPacketBatchNum);
             }
         }
 
@@ -308,8 +306,7 @@ namespace FenteLor
             indexes[2] = new Meldanix.Data.IndexDefinition("roipacketbatch3", new[] { columns[6] }, Meldanix.Data.DbSpace.SELECTDATA);
 
             // The table, its columns and all three indexes live in the SELECTDATA space.
-            var tableDef = new Meldanix.Data.TableDefinition("roipacketbatch", columns, indexes, Meldanix.Data.DbSpace.SELECTDATA, typeof(roipacketbatch), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("roipacketbatch", columns, indexes, Meldanix.Data.DbSpace.SELECTDATA, typeof(roipacketbatch), "dranerel");
         }
 
         [System.NonSerialized]

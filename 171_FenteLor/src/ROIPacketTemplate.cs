@@ -144,9 +144,7 @@ namespace FenteLor
             if(roipackettmpltnum == 0)
             {
                 // This uses the template-specific legacy counter for the given data source.
-                long pkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RoiPacketTemplateNum);
-
-                roipackettmpltnum = pkey;
+                roipackettmpltnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RoiPacketTemplateNum);
             }
         }
 
@@ -195,8 +193,7 @@ namespace FenteLor
             indexes[0].IsUnique = true;
 
             // Unlike the batch table, this table and its index use the MASTER space.
-            var tableDef = new Meldanix.Data.TableDefinition("roipackettemplate", columns, indexes, Meldanix.Data.DbSpace.MASTER, typeof(roipackettemplate), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("roipackettemplate", columns, indexes, Meldanix.Data.DbSpace.MASTER, typeof(roipackettemplate), "dranerel");
         }
 
         [System.NonSerialized]

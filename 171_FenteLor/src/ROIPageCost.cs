@@ -190,8 +190,7 @@ namespace FenteLor
             var indexes = new Meldanix.Data.IndexDefinition[0];
 
             // This table uses the MASTER space.
-            var tableDef = new Meldanix.Data.TableDefinition("roipagecost", columns, indexes, Meldanix.Data.DbSpace.MASTER, typeof(roipagecost), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("roipagecost", columns, indexes, Meldanix.Data.DbSpace.MASTER, typeof(roipagecost), "dranerel");
         }
 
         [System.NonSerialized]

@@ -142,8 +142,7 @@ namespace FenteLor
 
             // Nothing in this definition stops the same template and overlay pair from being
             // stored twice.
-            var tableDef = new Meldanix.Data.TableDefinition("roipkttmplxoverlay", columns, indexes, Meldanix.Data.DbSpace.MASTER, typeof(roipkttmplxoverlay), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("roipkttmplxoverlay", columns, indexes, Meldanix.Data.DbSpace.MASTER, typeof(roipkttmplxoverlay), "dranerel");
         }
 
         [System.NonSerialized]

@@ -139,9 +139,7 @@ namespace FenteLor
             if(pricingpolicynum == 0)
             {
                 // This uses the pricing-policy legacy counter scoped to the given data source.
-                long pkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PricingPolicyNum);
-
-                pricingpolicynum = pkey;
+                pricingpolicynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PricingPolicyNum);
             }
         }
 
@@ -190,8 +188,7 @@ namespace FenteLor
             indexes[0].IsUnique = true;
 
             // This table and its index are placed in the MASTER space.
-            var tableDef = new Meldanix.Data.TableDefinition("roipricingpolicy", columns, indexes, Meldanix.Data.DbSpace.MASTER, typeof(roipricingpolicy), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("roipricingpolicy", columns, indexes, Meldanix.Data.DbSpace.MASTER, typeof(roipricingpolicy), "dranerel");
         }
 
         [System.NonSerialized]

@@ -110,9 +110,7 @@ namespace FenteLor {
                 //no unique indexes defined.
             };
 
-            var tdef = new TableDefinition("rcmconfigsettings", columnList, indexList, Meldanix.Data.DbSpace.Document, typeof(rcmconfigsettings), "dranerel" );
-
-            return tdef;
+            return new TableDefinition("rcmconfigsettings", columnList, indexList, Meldanix.Data.DbSpace.Document, typeof(rcmconfigsettings), "dranerel" );
         }
         #endregion
 

@@ -91,9 +91,7 @@ namespace FenteLor {
                 //no unique indexes defined.
             };
 
-            var tdef = new TableDefinition("rcmscanqueueconfig", columnList, indexList, Meldanix.Data.DbSpace.Document, typeof(rcmscanqueueconfig), "dranerel" );
-
-            return tdef;
+            return new TableDefinition("rcmscanqueueconfig", columnList, indexList, Meldanix.Data.DbSpace.Document, typeof(rcmscanqueueconfig), "dranerel" );
         }
         #endregion
 

@@ -244,9 +244,7 @@ namespace FenteLor
 
             // Both the table and its index are placed in the DRANEREL storage space; the last argument
             // is passed through to the TableDefinition unchanged.
-            TableDefinition tableDef = new TableDefinition( "registeredsvr", new ColumnDefinition[] { regservername, regservertype, wkstationnum, version, regserverheartbeat, baseuri, status, flags }, indices, DbSpace.DRANEREL, typeof( FenteLor.registeredsvr ), "dranerel" );
-
-            return tableDef;
+            return new TableDefinition( "registeredsvr", new ColumnDefinition[] { regservername, regservertype, wkstationnum, version, regserverheartbeat, baseuri, status, flags }, indices, DbSpace.DRANEREL, typeof( FenteLor.registeredsvr ), "dranerel" );
         }
         #endregion
 

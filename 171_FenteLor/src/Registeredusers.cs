@@ -266,8 +266,7 @@ namespace FenteLor
             {
                 // A new key is drawn from the legacy key generator for RegisterNum in the given
                 // data source, so keys are unique per data source rather than per process.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RegisterNum);
-                registernum = key;
+                registernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RegisterNum);
             }
         }
 
@@ -379,9 +378,7 @@ namespace FenteLor
 
             // The table and all its indexes sit in the Security storage space, unlike
             // registeredsvr, which uses DRANEREL.
-            TableDefinition tableDef = new TableDefinition( "registeredusers", new ColumnDefinition[] { registernum, registername, dateregistered, networkid, pcserialnum, usernum, stationdesc, wkstationgrpnum, cachenum, macaddress, lastlogon, badlogincount, machineid, platformtype, machineidtype, flags }, indices, Meldanix.Data.DbSpace.Security, typeof( FenteLor.registeredusers ), "dranerel" );
-
-            return tableDef;
+            return new TableDefinition( "registeredusers", new ColumnDefinition[] { registernum, registername, dateregistered, networkid, pcserialnum, usernum, stationdesc, wkstationgrpnum, cachenum, macaddress, lastlogon, badlogincount, machineid, platformtype, machineidtype, flags }, indices, Meldanix.Data.DbSpace.Security, typeof( FenteLor.registeredusers ), "dranerel" );
         }
         #endregion
 

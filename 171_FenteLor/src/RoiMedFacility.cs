@@ -683,15 +683,13 @@ namespace FenteLor
 				IsUnique = true
 			},
 			};
-			TableDefinition extrinsicsTableDef = new TableDefinition(
+			return new TableDefinition(
 				"roimedfacility", 
 				extrinsicsColumns, 
 				extrinsicsIndexes,
 				DbSpace.Regular, 
 				typeof(roimedfacility),
 				"dranerel");
-
-			return extrinsicsTableDef;
 		}
 	}
 }

@@ -212,15 +212,13 @@ namespace FenteLor
 				new ColumnDefinition[]{extrinsicsColumns[0]},
 				DbSpace.Regular),
 			};
-			TableDefinition extrinsicsTableDef = new TableDefinition(
+			return new TableDefinition(
 				"roimetadata", 
 				extrinsicsColumns, 
 				extrinsicsIndexes,
 				DbSpace.Regular, 
 				typeof(roimetadata),
 				"dranerel");
-
-			return extrinsicsTableDef;
 		}
 	}
 }

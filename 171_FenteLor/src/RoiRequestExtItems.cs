@@ -218,8 +218,7 @@ namespace FenteLor
 			indexDefs[0] = new IndexDefinition("roirequestextitems1",new ColumnDefinition[]{colDefs[0],colDefs[1]},DbSpace.Data);
 			// The table name passed here is the lower-case class name, matching what TableName
 			// returns.
-			TableDefinition tableDef = new TableDefinition ("roirequestextitems",colDefs,indexDefs,DbSpace.Data,typeof(roirequestextitems),"dranerel");
-			return tableDef;
+			return new TableDefinition ("roirequestextitems",colDefs,indexDefs,DbSpace.Data,typeof(roirequestextitems),"dranerel");
 		}
 
 		public roirequestextitems() : base()

@@ -155,8 +155,7 @@ namespace FenteLor
 
 			// Passing an empty index array is deliberate: the table is created with no indexes at
 			// all, so every lookup scans the table.
-			TableDefinition tableDef = new TableDefinition ("roirequestitemxpacket",colDefs,new IndexDefinition[] {},DbSpace.Data,typeof(roirequestitemxpacket),"dranerel");
-			return tableDef;
+			return new TableDefinition ("roirequestitemxpacket",colDefs,new IndexDefinition[] {},DbSpace.Data,typeof(roirequestitemxpacket),"dranerel");
 		}
 
 		public roirequestitemxpacket() : base()

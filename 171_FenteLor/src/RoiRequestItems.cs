@@ -485,8 +485,7 @@ namespace FenteLor
 			// The only index is on roirequestnum, which supports fetching every document attached
 			// to a given request.
 			indexDefs[0] = new IndexDefinition("roirequestitems1",new ColumnDefinition[]{colDefs[0]},DbSpace.Data);
-			TableDefinition tableDef = new TableDefinition ("roirequestitems",colDefs,indexDefs,DbSpace.Data,typeof(roirequestitems),"dranerel");
-			return tableDef;
+			return new TableDefinition ("roirequestitems",colDefs,indexDefs,DbSpace.Data,typeof(roirequestitems),"dranerel");
 		}
 
 		public roirequestitems() : base()

@@ -153,9 +153,7 @@ namespace FenteLor
 			);
 			// The name passed here must match TableName, Columns and ColumnNames, which all repeat
 			// the same literal.
-			TableDefinition def = new TableDefinition( "rcmcapturefieldtags", columns, indexDefs, DbSpace.Index, typeof( rcmcapturefieldtags ), "dranerel" );
-
-			return def;
+			return new TableDefinition( "rcmcapturefieldtags", columns, indexDefs, DbSpace.Index, typeof( rcmcapturefieldtags ), "dranerel" );
 		}
 	
 		/// <summary>
@@ -357,9 +355,7 @@ namespace FenteLor
 			// Index Defintions
 			IndexDefinition[] indexDefs = new IndexDefinition[] {};   
 			// This table is declared with no indexes; indexDefs stays empty.
-			TableDefinition def = new TableDefinition( "rcmcapturekwtag", columns, indexDefs, DbSpace.Data, typeof( rcmcapturekwtag ), "dranerel" );
-
-			return def;
+			return new TableDefinition( "rcmcapturekwtag", columns, indexDefs, DbSpace.Data, typeof( rcmcapturekwtag ), "dranerel" );
 		}
 	
 		/// <summary>
@@ -548,9 +544,7 @@ namespace FenteLor
 			// Index Defintions
 			IndexDefinition[] indexDefs = new IndexDefinition[] {};   
 			// This table is declared with no indexes; indexDefs stays empty.
-			TableDefinition def = new TableDefinition( "rcmcapturelearn", columns, indexDefs, DbSpace.Data, typeof( rcmcapturelearn ), "dranerel" );
-
-			return def;
+			return new TableDefinition( "rcmcapturelearn", columns, indexDefs, DbSpace.Data, typeof( rcmcapturelearn ), "dranerel" );
 		}
 	
 		/// <summary>

@@ -110,8 +110,7 @@ cols[3].MaxNumKey = 0;
 	indexes[0] = new IndexDefinition("ammeetxagendaitem1", new ColumnDefinition[] {cols[2],cols[1]},DbSpace.UserDefinedTable); 
 	indexes[1] = new IndexDefinition("ammeetxagendaitem2", new ColumnDefinition[] {cols[0]},DbSpace.UserDefinedTable); 
 
-	TableDefinition table = new TableDefinition("ammeetxagendaitem", cols, indexes, DbSpace.UserDefinedTable, typeof(FenteLor.ammeetxagendaitem),"dranerel");
-	return table; 
+	return new TableDefinition("ammeetxagendaitem", cols, indexes, DbSpace.UserDefinedTable, typeof(FenteLor.ammeetxagendaitem),"dranerel");
 	} 	
 public ammeetxagendaitem() {}
 	protected override void InitializeColumns(DatabaseColumnBuilder builder) {

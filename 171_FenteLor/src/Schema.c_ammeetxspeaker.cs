@@ -119,8 +119,7 @@ cols[4].MaxNumKey = 0;
 	// The only index is on the meeting, which serves fetching all speakers for one meeting.
 	indexes[0] = new IndexDefinition("ammeetxspeaker1", new ColumnDefinition[] {cols[0]},DbSpace.UserDefinedTable); 
 
-	TableDefinition table = new TableDefinition("ammeetxspeaker", cols, indexes, DbSpace.UserDefinedTable, typeof(FenteLor.ammeetxspeaker),"dranerel");
-	return table; 
+	return new TableDefinition("ammeetxspeaker", cols, indexes, DbSpace.UserDefinedTable, typeof(FenteLor.ammeetxspeaker),"dranerel");
 	} 	
 public ammeetxspeaker() {}
 	protected override void InitializeColumns(DatabaseColumnBuilder builder) {

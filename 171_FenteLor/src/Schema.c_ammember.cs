@@ -171,8 +171,7 @@ cols[8].MaxNumKey = 0;
 	// several members.
 	indexes[1] = new IndexDefinition("ammember2", new ColumnDefinition[] {cols[2]},DbSpace.UserDefinedTable); 
 
-	TableDefinition table = new TableDefinition("ammember", cols, indexes, DbSpace.UserDefinedTable, typeof(FenteLor.ammember),"dranerel");
-	return table; 
+	return new TableDefinition("ammember", cols, indexes, DbSpace.UserDefinedTable, typeof(FenteLor.ammember),"dranerel");
 	} 	
 public ammember() {}
 	protected override void InitializeColumns(DatabaseColumnBuilder builder) {
@@ -199,8 +198,7 @@ if(this.ammembernum==0)
 {
     // The legacy counter is specific to the data source, so keys are unique per data source and
     // not across all of them.
-    var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMemberNum);
-    this.ammembernum=key;
+    this.ammembernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMemberNum);
 }
 
 }

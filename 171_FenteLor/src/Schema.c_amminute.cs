@@ -152,8 +152,7 @@ cols[6].MaxNumKey = 0;
 	// events. Neither is unique.
 	indexes[2] = new IndexDefinition("amminute3", new ColumnDefinition[] {cols[3]},DbSpace.UserDefinedTable); 
 
-	TableDefinition table = new TableDefinition("amminute", cols, indexes, DbSpace.UserDefinedTable, typeof(FenteLor.amminute),"dranerel");
-	return table; 
+	return new TableDefinition("amminute", cols, indexes, DbSpace.UserDefinedTable, typeof(FenteLor.amminute),"dranerel");
 	} 	
 public amminute() {}
 	protected override void InitializeColumns(DatabaseColumnBuilder builder) {
@@ -177,8 +176,7 @@ public override void SetMaxnumKey(string dataSourceName)
 if(this.amminutenum==0)
 {
     // The legacy counter is specific to the data source, so keys are unique per data source.
-    var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMinuteNum);
-    this.amminutenum=key;
+    this.amminutenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMinuteNum);
 }
 
 }

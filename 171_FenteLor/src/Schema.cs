@@ -287,8 +287,7 @@ namespace FenteLor {
 		/// </summary>
 		public override void SetMaxnumKey(string dataSourceName) {
 			if ((this.lcshapenum == 0)) {
-				long rtnKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LCShapeNum);
-				this.lcshapenum = rtnKey;
+				this.lcshapenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LCShapeNum);
 			}
 		}
 		
@@ -535,11 +534,10 @@ namespace FenteLor {
 			colDef3.IsPrimary = false;
 			colDef3.IsIdentity = false;
 			colDef3.MaxNumKey = 0;
-			TableDefinition tableDef = new TableDefinition("lifecyclextitle", new ColumnDefinition[] {
+			return new TableDefinition("lifecyclextitle", new ColumnDefinition[] {
 							colDef1,
 							colDef2,
 							colDef3}, new IndexDefinition[0], DbSpace.Table, typeof(lifecyclextitle), "dranerel");
-			return tableDef;
 		}
 	}
 	
@@ -714,13 +712,12 @@ namespace FenteLor {
 			colDef5.IsPrimary = false;
 			colDef5.IsIdentity = false;
 			colDef5.MaxNumKey = 0;
-			TableDefinition tableDef = new TableDefinition("lifespanbatch", new ColumnDefinition[] {
+			return new TableDefinition("lifespanbatch", new ColumnDefinition[] {
 							colDef1,
 							colDef2,
 							colDef3,
 							colDef4,
 							colDef5}, new IndexDefinition[0], DbSpace.Table, typeof(lifespanbatch), "dranerel");
-			return tableDef;
 		}
 	}
 	
@@ -870,12 +867,11 @@ namespace FenteLor {
 			colDef4.IsPrimary = false;
 			colDef4.IsIdentity = false;
 			colDef4.MaxNumKey = 0;
-			TableDefinition tableDef = new TableDefinition("lineitemmargin", new ColumnDefinition[] {
+			return new TableDefinition("lineitemmargin", new ColumnDefinition[] {
 							colDef1,
 							colDef2,
 							colDef3,
 							colDef4}, new IndexDefinition[0], DbSpace.Table, typeof(lineitemmargin), "dranerel");
-			return tableDef;
 		}
 	}
 }

@@ -1320,14 +1320,12 @@ namespace FenteLor
                 new IndexDefinition("customxkeyset1", new ColumnDefinition[] {col_cqnum}, DbSpace.ONBASE_INDEX)
             };
 
-            TableDefinition tableDef = new TableDefinition("customxkeyset", new ColumnDefinition[] 
+            return new TableDefinition("customxkeyset", new ColumnDefinition[]
             { 
                 col_cqnum, /* customxkeyset:cqnum */ 
                 col_keysettablenum, /* customxkeyset:keysettablenum */ 
                 col_seqnum, /* customxkeyset:seqnum */ 
             }, indexList, DbSpace.ONBASE_INDEX, typeof(FenteLor.customxkeyset), "dranerel");
-
-            return tableDef;
         }
     }
 }

@@ -327,8 +327,7 @@ public sealed class olisqueryrequest:DataObject {
 			// whether loaded or assigned by the caller, is kept and a second call draws no new
 			// key. Zero therefore means "not yet numbered" and can never be a stored request
 			// number.
-			long key=KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.OLISQueryNum);
-			this.olisquerynum=key;
+			this.olisquerynum = KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.OLISQueryNum);
 		}
 
 	}

@@ -199,8 +199,7 @@ namespace FenteLor
                 {
         // Keys are drawn per data source, so the same record type can receive different numbers in
         // different data sources.
-        long val = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.PortfolioTypeNum);
-        portfoliotypenum = val;
+        portfoliotypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.PortfolioTypeNum);
                 }
         }
 

@@ -278,8 +278,7 @@ namespace FenteLor{
 			IndexDefinition st835num_qIx = new IndexDefinition("x12n835nm13", new ColumnDefinition[]{batchnum}, DbSpace.Default);
 			// The column array order here matches Columns.All and the map action. Each index must
 			// reference a ColumnDefinition instance from this same array.
-			TableDefinition tableDef = new TableDefinition("x12n835nm1", new ColumnDefinition[]{batchnum, st835num, clp835num, loopid, segposition, setposition, nm101entitytype, nm102entitytypeq, nm103lastname, nm104firstname, nm105middlename, nm107suffix, nm108idcodeq, nm109idcode}, new IndexDefinition[]{batchnum_qIx, batchnum_qIx_2, st835num_qIx}, DbSpace.Default, typeof(x12n835nm1), "dranerel");
-			return tableDef;
+			return new TableDefinition("x12n835nm1", new ColumnDefinition[]{batchnum, st835num, clp835num, loopid, segposition, setposition, nm101entitytype, nm102entitytypeq, nm103lastname, nm104firstname, nm105middlename, nm107suffix, nm108idcodeq, nm109idcode}, new IndexDefinition[]{batchnum_qIx, batchnum_qIx_2, st835num_qIx}, DbSpace.Default, typeof(x12n835nm1), "dranerel");
 		}
 	}
 }

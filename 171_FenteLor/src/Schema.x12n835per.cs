@@ -267,8 +267,7 @@ namespace FenteLor{
 			IndexDefinition st835num_qIx = new IndexDefinition("x12n835per3", new ColumnDefinition[]{batchnum}, DbSpace.Default);
 			// Column order here must stay aligned with Columns.All. Indexes may reference only
 			// ColumnDefinition objects from this array.
-			TableDefinition tableDef = new TableDefinition("x12n835per", new ColumnDefinition[]{batchnum, st835num, clp835num, loopid, segposition, setposition, per01contactcode, per02name, per03commnumberq, per04commnumber, per05commnumberq, per06commnumber, per07commnumberq, per08commnumber}, new IndexDefinition[]{batchnum_qIx, batchnum_qIx_2, st835num_qIx}, DbSpace.Default, typeof(x12n835per), "dranerel");
-			return tableDef;
+			return new TableDefinition("x12n835per", new ColumnDefinition[]{batchnum, st835num, clp835num, loopid, segposition, setposition, per01contactcode, per02name, per03commnumberq, per04commnumber, per05commnumberq, per06commnumber, per07commnumberq, per08commnumber}, new IndexDefinition[]{batchnum_qIx, batchnum_qIx_2, st835num_qIx}, DbSpace.Default, typeof(x12n835per), "dranerel");
 		}
 	}
 }

@@ -92,8 +92,7 @@ namespace FenteLor {
 			indexes[1] = new Meldanix.Data.IndexDefinition("xferevents3", new Meldanix.Data.ColumnDefinition[] { cd[2] }, Meldanix.Data.DbSpace.DATA);
 			// No column is primary or identity, so the table has no primary key, and nothing here
 			// stops duplicate event rows.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("xferevents", cd, indexes, Meldanix.Data.DbSpace.DATA, typeof(xferevents), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("xferevents", cd, indexes, Meldanix.Data.DbSpace.DATA, typeof(xferevents), "dranerel");
 		}
 		public static class Columns {
 			/// <summary>
@@ -216,8 +215,7 @@ namespace FenteLor {
 			indexes[0] = new Meldanix.Data.IndexDefinition("xferfiletypemap1", new Meldanix.Data.ColumnDefinition[] { cd[0] , cd[1] }, Meldanix.Data.DbSpace.INDEXES);
 			// Both the table and its index go to the INDEXES space, whereas xferevents uses DATA
 			// for both.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("xferfiletypemap", cd, indexes, Meldanix.Data.DbSpace.INDEXES, typeof(xferfiletypemap), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("xferfiletypemap", cd, indexes, Meldanix.Data.DbSpace.INDEXES, typeof(xferfiletypemap), "dranerel");
 		}
 		public static class Columns {
 			public static readonly Meldanix.Data.IntegerColumn XFERSITENUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("xfersitenum", _tableDef);
@@ -344,8 +342,7 @@ namespace FenteLor {
 			// Index on package then item type. Lookups by package and item type return every key
 			// type row for that pair, since keytypenum is not part of the index.
 			indexes[0] = new Meldanix.Data.IndexDefinition("xferkeytypemap1", new Meldanix.Data.ColumnDefinition[] { cd[0] , cd[1] }, Meldanix.Data.DbSpace.INDEXES);
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("xferkeytypemap", cd, indexes, Meldanix.Data.DbSpace.INDEXES, typeof(xferkeytypemap), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("xferkeytypemap", cd, indexes, Meldanix.Data.DbSpace.INDEXES, typeof(xferkeytypemap), "dranerel");
 		}
 		public static class Columns {
 			public static readonly Meldanix.Data.IntegerColumn XFERPACKAGENUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("xferpackagenum", _tableDef);

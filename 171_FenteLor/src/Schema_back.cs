@@ -158,7 +158,7 @@ namespace FenteLor
 					new Meldanix.Data.ColumnDefinition("idchar3", Meldanix.Data.DataType.Char, 45) {Property="_idchar3", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
 					new Meldanix.Data.ColumnDefinition("idchar4", Meldanix.Data.DataType.Char, 45) {Property="_idchar4", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
 				};
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
 				"xrefquerytokens",
 				columns,
 				new Meldanix.Data.IndexDefinition[] {
@@ -167,7 +167,6 @@ namespace FenteLor
 				Meldanix.Data.DbSpace.ExtraLarge,
 				typeof(xrefquerytokens),
 				"dranerel");
-            return tableDef;
 		}
 	}
    [global::System.SerializableAttribute()]
@@ -263,7 +262,7 @@ namespace FenteLor
 					new Meldanix.Data.ColumnDefinition("sourcename", Meldanix.Data.DataType.Char, 255) {Property="_sourcename", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
 					new Meldanix.Data.ColumnDefinition("targettypenum", Meldanix.Data.DataType.Integer) {Property="_targettypenum", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
 				};
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
 				"zoneconfigreconcile",
 				columns,
 				new Meldanix.Data.IndexDefinition[] {
@@ -273,7 +272,6 @@ namespace FenteLor
 				Meldanix.Data.DbSpace.ExtraLarge,
 				typeof(zoneconfigreconcile),
 				"dranerel");
-            return tableDef;
 		}
 	}
    [global::System.SerializableAttribute()]
@@ -391,7 +389,7 @@ namespace FenteLor
 					new Meldanix.Data.ColumnDefinition("seqnum", Meldanix.Data.DataType.Integer) {Property="_seqnum", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
 					new Meldanix.Data.ColumnDefinition("flags", Meldanix.Data.DataType.Integer) {Property="_flags", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
 				};
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
 				"zoneformfieldadd",
 				columns,
 				new Meldanix.Data.IndexDefinition[] {
@@ -402,7 +400,6 @@ namespace FenteLor
 				Meldanix.Data.DbSpace.ExtraLarge,
 				typeof(zoneformfieldadd),
 				"dranerel");
-            return tableDef;
 		}
 	}
 }

@@ -39,8 +39,7 @@ namespace FenteLor
 			// usergroupnum and sysactionnum pair from appearing twice.
 			indexes[0] = new IndexDefinition("usergsystemactions1", new ColumnDefinition[]{aclsColumns[1]}, (DbSpace)1);
 			indexes[1] = new IndexDefinition("usergsystemactions2", new ColumnDefinition[]{aclsColumns[0]}, (DbSpace)1);
-			TableDefinition schemaDef = new TableDefinition("usergsystemactions", aclsColumns, indexes, (DbSpace)1, typeof(usergsystemactions), "dranerel");
-			return schemaDef;
+			return new TableDefinition("usergsystemactions", aclsColumns, indexes, (DbSpace)1, typeof(usergsystemactions), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
@@ -204,8 +203,7 @@ namespace FenteLor
 			// This composite index is not marked unique, so it does not stop the same usergroupnum
 			// and apitasknum pair from being stored more than once.
 			indexes[0] = new IndexDefinition("usergwfapitask1", new ColumnDefinition[]{aclsColumns[0], aclsColumns[1]}, (DbSpace)8);
-			TableDefinition schemaDef = new TableDefinition("usergwfapitask", aclsColumns, indexes, (DbSpace)8, typeof(usergwfapitask), "dranerel");
-			return schemaDef;
+			return new TableDefinition("usergwfapitask", aclsColumns, indexes, (DbSpace)8, typeof(usergwfapitask), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
@@ -334,8 +332,7 @@ namespace FenteLor
 			// Unique over usergroupnum and bpnum. A group can hold only one row per business
 			// process, so a change of flags must update the existing row, not insert a new one.
 			indexes[0].IsUnique = true;
-			TableDefinition schemaDef = new TableDefinition("usergxbusinessprocess", aclsColumns, indexes, (DbSpace)8, typeof(usergxbusinessprocess), "dranerel");
-			return schemaDef;
+			return new TableDefinition("usergxbusinessprocess", aclsColumns, indexes, (DbSpace)8, typeof(usergxbusinessprocess), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
@@ -460,8 +457,7 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[1];
 			indexes[0] = new IndexDefinition("usergxdistproc1", new ColumnDefinition[]{aclsColumns[0], aclsColumns[1]}, (DbSpace)8);
 			indexes[0].IsUnique = true;
-			TableDefinition schemaDef = new TableDefinition("usergxdistproc", aclsColumns, indexes, (DbSpace)8, typeof(usergxdistproc), "dranerel");
-			return schemaDef;
+			return new TableDefinition("usergxdistproc", aclsColumns, indexes, (DbSpace)8, typeof(usergxdistproc), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
@@ -571,8 +567,7 @@ namespace FenteLor
 			// it covers.
 			indexes[0] = new IndexDefinition("usergxfoldertemplate1", new ColumnDefinition[]{aclsColumns[1], aclsColumns[0]}, (DbSpace)8);
 			indexes[0].IsUnique = true;
-			TableDefinition schemaDef = new TableDefinition("usergxfoldertemplate", aclsColumns, indexes, (DbSpace)8, typeof(usergxfoldertemplate), "dranerel");
-			return schemaDef;
+			return new TableDefinition("usergxfoldertemplate", aclsColumns, indexes, (DbSpace)8, typeof(usergxfoldertemplate), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
@@ -687,8 +682,7 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[1];
 			indexes[0] = new IndexDefinition("usergxgeolayer1", new ColumnDefinition[]{aclsColumns[0], aclsColumns[1]}, (DbSpace)8);
 			indexes[0].IsUnique = true;
-			TableDefinition schemaDef = new TableDefinition("usergxgeolayer", aclsColumns, indexes, (DbSpace)8, typeof(usergxgeolayer), "dranerel");
-			return schemaDef;
+			return new TableDefinition("usergxgeolayer", aclsColumns, indexes, (DbSpace)8, typeof(usergxgeolayer), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();

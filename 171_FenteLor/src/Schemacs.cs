@@ -117,7 +117,7 @@ namespace FenteLor
 		    var indexDef0 = new IndexDefinition( "rcmarprocess1", new[] { ColumnDef0 }, DbSpace.MAIN );
 
 
-            var returnTableDef = new Meldanix.Data.TableDefinition( 
+            return new Meldanix.Data.TableDefinition(
 			              "rcmarprocess",
 			              new[] { ColumnDef0, ColumnDef1, ColumnDef2, ColumnDef3, ColumnDef4 },
 			              new[] { indexDef0 },
@@ -125,8 +125,6 @@ namespace FenteLor
 			              typeof( rcmarprocess ),
 			              "dranerel" 
 			              );
-            
-            return returnTableDef;
         }
 
 
@@ -249,7 +247,7 @@ namespace FenteLor
 		    var indexDef1 = new IndexDefinition( "rcmartransacthash2", new[] { ColumnDef1 }, DbSpace.LOB );
 
 
-            var returnTableDef = new Meldanix.Data.TableDefinition( 
+            return new Meldanix.Data.TableDefinition(
 			              "rcmartransacthash",
 			              new[] { ColumnDef0, ColumnDef1 },
 			              new[] { indexDef0, indexDef1 },
@@ -257,8 +255,6 @@ namespace FenteLor
 			              typeof( rcmartransacthash ),
 			              "dranerel" 
 			              );
-            
-            return returnTableDef;
         }
 
 

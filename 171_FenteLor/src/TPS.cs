@@ -115,8 +115,7 @@ namespace FenteLor
 			// it written as given.
 			if ( tpsregnum == default( long ) )
 			{
-				long lTpsregnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ThirdPartyScriptingRegistrationNum );
-				tpsregnum = lTpsregnum;
+				tpsregnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ThirdPartyScriptingRegistrationNum );
 			}
 		}
 
@@ -515,8 +514,7 @@ namespace FenteLor
 			{
 				// Request keys come from their own legacy counter, apart from the registration
 				// counter, so request numbers and registration numbers advance independently.
-				long lTpsrequestnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ThirdPartyScriptingRequestNum );
-				tpsrequestnum = lTpsrequestnum;
+				tpsrequestnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ThirdPartyScriptingRequestNum );
 			}
 		}
 

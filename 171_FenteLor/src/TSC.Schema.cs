@@ -661,8 +661,7 @@ namespace FenteLor
                 {
                     // Each call takes a new value from the legacy generator for the given data
                     // source, so calling this twice on an object reset to 0 uses up two keys.
-                    long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFActionNum);
-                    this.ufactionnum = key;
+                    this.ufactionnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFActionNum);
                 }
         }
         

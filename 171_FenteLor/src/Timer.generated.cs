@@ -365,8 +365,7 @@ namespace FenteLor {
     /// </summary>
     public override void SetMaxnumKey(String dataSourceName) {
       if (timerinfonum == 0) {
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TimerInfoNum);
-        timerinfonum = key;
+        timerinfonum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TimerInfoNum);
       }
     }
 
@@ -540,8 +539,7 @@ namespace FenteLor {
       // The table name "timerinfo" must stay equal to the class name, because TableName returns
       // typeof(timerinfo).Name. Renaming the class without changing this string would make the two
       // disagree.
-      TableDefinition tableDef = new TableDefinition("timerinfo", columns, indices, DbSpace.DATA, typeof(timerinfo), "dranerel");
-      return tableDef;
+      return new TableDefinition("timerinfo", columns, indices, DbSpace.DATA, typeof(timerinfo), "dranerel");
     }
 
   }

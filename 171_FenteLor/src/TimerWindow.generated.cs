@@ -182,8 +182,7 @@ namespace FenteLor {
     /// </summary>
     public override void SetMaxnumKey(String dataSourceName) {
       if (timerwindownum == 0) {
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TimerWindowNum);
-        timerwindownum = key;
+        timerwindownum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TimerWindowNum);
       }
     }
 
@@ -262,8 +261,7 @@ namespace FenteLor {
 
       // "timerwindow" must stay equal to the class name, which TableName reports through
       // typeof(timerwindow).Name.
-      TableDefinition tableDef = new TableDefinition("timerwindow", columns, indices, DbSpace.DATA, typeof(timerwindow), "dranerel");
-      return tableDef;
+      return new TableDefinition("timerwindow", columns, indices, DbSpace.DATA, typeof(timerwindow), "dranerel");
     }
 
   }

@@ -207,8 +207,7 @@ namespace FenteLor
 		{
 			if (unityconfignum == 0L)
 			{
-				long maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityConfigNum);
-				unityconfignum = maxNumKey;
+				unityconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityConfigNum);
 			}
 		}
 
@@ -257,9 +256,7 @@ namespace FenteLor
 			};
 			// Indexes and the table are both placed in the Index space. The last argument, "dranerel",
 			// is passed through unchanged.
-			var table = new TableDefinition(TableName, columns, indexes, indexTableSpace, typeof(unityconfigitem), "dranerel");
-			
-			return table;
+			return new TableDefinition(TableName, columns, indexes, indexTableSpace, typeof(unityconfigitem), "dranerel");
 		}
 
 	}
@@ -440,8 +437,7 @@ namespace FenteLor
 		{
 			if (unityconnnum == 0L)
 			{
-				long maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityConnNum);
-				unityconnnum = maxNumKey;
+				unityconnnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityConnNum);
 			}
 		}
 
@@ -478,9 +474,7 @@ namespace FenteLor
 			var indexes = new IndexDefinition[] {
 				new IndexDefinition(string.Format("{0}{1}",TableName,1), new ColumnDefinition[] { columns[0]}, indexTableSpace),
 			};
-			var table = new TableDefinition(TableName, columns, indexes, indexTableSpace, typeof(unityconninfo), "dranerel");
-			
-			return table;
+			return new TableDefinition(TableName, columns, indexes, indexTableSpace, typeof(unityconninfo), "dranerel");
 		}
 
 	}
@@ -587,8 +581,7 @@ namespace FenteLor
 		{
 			if (unityhandlernum == 0L)
 			{
-				long maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityHandlerNum);
-				unityhandlernum = maxNumKey;
+				unityhandlernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityHandlerNum);
 			}
 		}
 
@@ -626,9 +619,7 @@ namespace FenteLor
 				new IndexDefinition(string.Format("{0}{1}",TableName,2), new ColumnDefinition[] { columns[1]}, indexTableSpace)
 				,
 			};
-			var table = new TableDefinition(TableName, columns, indexes, indexTableSpace, typeof(unityhandler), "dranerel");
-			
-			return table;
+			return new TableDefinition(TableName, columns, indexes, indexTableSpace, typeof(unityhandler), "dranerel");
 		}
 
 	}
@@ -744,8 +735,7 @@ namespace FenteLor
 		{
 			if (unityhandcatnum == 0L)
 			{
-				long maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityHandCatNum);
-				unityhandcatnum = maxNumKey;
+				unityhandcatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityHandCatNum);
 			}
 		}
 
@@ -784,9 +774,7 @@ namespace FenteLor
 				,
 				new IndexDefinition(string.Format("{0}{1}",TableName,3), new ColumnDefinition[] { columns[1]}, indexTableSpace),
 			};
-			var table = new TableDefinition(TableName, columns, indexes, indexTableSpace, typeof(unityhandlercat), "dranerel");
-			
-			return table;
+			return new TableDefinition(TableName, columns, indexes, indexTableSpace, typeof(unityhandlercat), "dranerel");
 		}
 
 	}

@@ -286,8 +286,7 @@ namespace FenteLor
             };
 
             // "dranerel" and DbSpace.DRANEREL place both the table and its index in the same space.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("useraccountmail", colDefs, indexDefs, Meldanix.Data.DbSpace.DRANEREL, typeof(useraccountmail), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("useraccountmail", colDefs, indexDefs, Meldanix.Data.DbSpace.DRANEREL, typeof(useraccountmail), "dranerel");
         }
 
         /// <summary>

@@ -260,8 +260,7 @@ namespace FenteLor
 
             // Table and index both go to the DRANEREL space with owner "dranerel", the same as
             // useraccountmail.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("useraccountseckeys", colDefs, indexDefs, Meldanix.Data.DbSpace.DRANEREL, typeof(useraccountseckeys), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("useraccountseckeys", colDefs, indexDefs, Meldanix.Data.DbSpace.DRANEREL, typeof(useraccountseckeys), "dranerel");
         }
 
         /// <summary>

@@ -367,8 +367,7 @@ namespace FenteLor
       // Both the table and its indexes are placed in the INDEXES space. The table name passed here
       // is spelled out separately from TableName, which comes from the class name. Renaming the
       // class without changing this string would make the two disagree.
-      TableDefinition result = new TableDefinition("usersignhist", cd, id, Meldanix.Data.DbSpace.INDEXES, typeof(usersignhist), "dranerel");
-      return result;
+      return new TableDefinition("usersignhist", cd, id, Meldanix.Data.DbSpace.INDEXES, typeof(usersignhist), "dranerel");
     }
   }  // class usersignhist
 
@@ -547,8 +546,7 @@ namespace FenteLor
       id[0] = new IndexDefinition("usertimeoff1", new ColumnDefinition[] {
         cd[0]}, Meldanix.Data.DbSpace.DATA);
 
-      TableDefinition result = new TableDefinition("usertimeoff", cd, id, Meldanix.Data.DbSpace.DATA, typeof(usertimeoff), "dranerel");
-      return result;
+      return new TableDefinition("usertimeoff", cd, id, Meldanix.Data.DbSpace.DATA, typeof(usertimeoff), "dranerel");
     }
   }  // class usertimeoff
 
@@ -676,8 +674,7 @@ namespace FenteLor
         cd[1],
         cd[0]}, Meldanix.Data.DbSpace.DATA);
 
-      TableDefinition result = new TableDefinition("userxapprovalrole", cd, id, Meldanix.Data.DbSpace.DATA, typeof(userxapprovalrole), "dranerel");
-      return result;
+      return new TableDefinition("userxapprovalrole", cd, id, Meldanix.Data.DbSpace.DATA, typeof(userxapprovalrole), "dranerel");
     }
   }  // class userxapprovalrole
 }  // namespace FenteLor

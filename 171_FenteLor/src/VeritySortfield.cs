@@ -141,8 +141,7 @@ namespace FenteLor {
             columnDefs[2] = colDef2;
             // The empty index array means this definition declares no secondary indexes, only the
             // primary key above.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("veritysortfield", columnDefs, new Meldanix.Data.IndexDefinition[0], ((Meldanix.Data.DbSpace)(8)), typeof(FenteLor.veritysortfield), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("veritysortfield", columnDefs, new Meldanix.Data.IndexDefinition[0], ((Meldanix.Data.DbSpace)(8)), typeof(FenteLor.veritysortfield), "dranerel");
         }
         
         public static class Columns

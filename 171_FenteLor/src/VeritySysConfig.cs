@@ -115,8 +115,7 @@ namespace FenteLor {
             colDef1.MaxNumKey = ((int)(0));
             columnDefs[1] = colDef1;
             // Declares no secondary indexes.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("veritysysconfig", columnDefs, new Meldanix.Data.IndexDefinition[0], ((Meldanix.Data.DbSpace)(8)), typeof(FenteLor.veritysysconfig), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("veritysysconfig", columnDefs, new Meldanix.Data.IndexDefinition[0], ((Meldanix.Data.DbSpace)(8)), typeof(FenteLor.veritysysconfig), "dranerel");
         }
         
         public static class Columns

@@ -149,8 +149,7 @@ namespace FenteLor {
             {
                 // The key comes from the shared legacy counter for virtual apps in the named data
                 // source, not from a database identity column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VirtualApp);
-                this.virtualappnum = key;
+                this.virtualappnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VirtualApp);
             }
         }
 
@@ -225,8 +224,7 @@ namespace FenteLor {
             columnDefs[5] = colDef5;
             // Declares no secondary indexes, so lookups by virtualappname have no index in this
             // definition.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("virtualapp", columnDefs, new Meldanix.Data.IndexDefinition[0], ((Meldanix.Data.DbSpace)(8)), typeof(FenteLor.virtualapp), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("virtualapp", columnDefs, new Meldanix.Data.IndexDefinition[0], ((Meldanix.Data.DbSpace)(8)), typeof(FenteLor.virtualapp), "dranerel");
         }
         
         public static class Columns

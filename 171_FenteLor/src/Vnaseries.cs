@@ -473,7 +473,7 @@ namespace FenteLor
 
             // The column order here matches Columns.All and the MapColumn sequence. Keeping all
             // three in the same order makes mismatches easy to spot.
-            TableDefinition t = new TableDefinition( "vnaseries",  new ColumnDefinition[] { 
+            return new TableDefinition( "vnaseries",  new ColumnDefinition[] {
                 vnaseriesnum,
                 vnastudynum,
                 studyseriesuid,
@@ -486,8 +486,6 @@ namespace FenteLor
                 vnarevreason,
                 createdate
             }, indicesVNASERIES, DbSpace.DS1, typeof(vnaseries), "dranerel" );
-
-            return t;
 
         }
 

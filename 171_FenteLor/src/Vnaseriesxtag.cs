@@ -244,14 +244,12 @@ namespace FenteLor
 
             // The table name literal is kept separately from TableName, which is derived from the
             // class name.
-            TableDefinition t = new TableDefinition( "vnaseriesxtag",  new ColumnDefinition[] { 
+            return new TableDefinition( "vnaseriesxtag",  new ColumnDefinition[] {
                 vnaseriesnum,
                 dicomtaggroup,
                 dicomtagelement,
                 dicomtagvalue
             }, indicesVNASERIESXTAG, DbSpace.DS1, typeof(vnaseriesxtag), "dranerel" );
-
-            return t;
 
         }
 

@@ -254,14 +254,12 @@ namespace FenteLor
 
             // This table goes in DbSpace.DS8, while the series tables use DS1. The indexes above
             // use the same space.
-            TableDefinition t = new TableDefinition( "vnasopclass",  new ColumnDefinition[] { 
+            return new TableDefinition( "vnasopclass",  new ColumnDefinition[] {
                 vnasopclassnum,
                 dicomsopclassuid,
                 dicomsopclassname,
                 flags
             }, indicesVNASOPCLASS, DbSpace.DS8, typeof(vnasopclass), "dranerel" );
-
-            return t;
 
         }
 

@@ -52,8 +52,7 @@ namespace FenteLor
             // why a key of 0 is replaced before saving.
             indexDefinitions[0].IsUnique = true;
             
-            TableDefinition tableDef = new TableDefinition("volumequery", columnDefinitions, indexDefinitions, DbSpace.Data, typeof (volumequery), "dranerel");
-            return tableDef;
+            return new TableDefinition("volumequery", columnDefinitions, indexDefinitions, DbSpace.Data, typeof (volumequery), "dranerel");
         }
         
         protected internal override TableDefinition GetTableDefinition()

@@ -48,8 +48,7 @@ namespace FenteLor
             // A repeated volumereqcodenum fails on insert, so the key must be set before saving.
             indexDefinitions[0].IsUnique = true;
             
-            TableDefinition tableDef = new TableDefinition("volumereqcode", columnDefinitions, indexDefinitions, DbSpace.Data, typeof (volumereqcode), "dranerel");
-            return tableDef;
+            return new TableDefinition("volumereqcode", columnDefinitions, indexDefinitions, DbSpace.Data, typeof (volumereqcode), "dranerel");
         }
         
         protected internal override TableDefinition GetTableDefinition()

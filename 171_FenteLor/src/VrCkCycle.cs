@@ -199,8 +199,7 @@ namespace FenteLor {
             columnDefs[5] = colDef5;
             // This table uses space 1, while the verity and virtualapp tables use 8. Keep the
             // value when copying definitions between tables.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("vrckcycle", columnDefs, new Meldanix.Data.IndexDefinition[0], ((Meldanix.Data.DbSpace)(1)), typeof(FenteLor.vrckcycle), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("vrckcycle", columnDefs, new Meldanix.Data.IndexDefinition[0], ((Meldanix.Data.DbSpace)(1)), typeof(FenteLor.vrckcycle), "dranerel");
         }
         
         public static class Columns

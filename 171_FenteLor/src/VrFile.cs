@@ -251,8 +251,7 @@ namespace FenteLor {
             colDef7.MaxNumKey = ((int)(0));
             columnDefs[7] = colDef7;
             // Uses space 1, the same as vrckcycle. Declares no secondary indexes.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("vrfile", columnDefs, new Meldanix.Data.IndexDefinition[0], ((Meldanix.Data.DbSpace)(1)), typeof(FenteLor.vrfile), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("vrfile", columnDefs, new Meldanix.Data.IndexDefinition[0], ((Meldanix.Data.DbSpace)(1)), typeof(FenteLor.vrfile), "dranerel");
         }
         
         public static class Columns

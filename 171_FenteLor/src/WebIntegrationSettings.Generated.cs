@@ -342,8 +342,7 @@ public sealed class webintegrationsettings : DataObject {
         /// </summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if (this.webintsettingsnum == default(long)) {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WebIntegrationSettingsNum);
-                this.webintsettingsnum = key;
+                this.webintsettingsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WebIntegrationSettingsNum);
             }
         }
 
@@ -385,9 +384,7 @@ public sealed class webintegrationsettings : DataObject {
                     new IndexDefinition("webintegrationsettings1", new ColumnDefinition[]{coldefs[0]}, DbSpace.DATA) { IsUnique = true },
                     new IndexDefinition("webintegrationsettings2", new ColumnDefinition[]{coldefs[1]}, DbSpace.DATA),
             };
-            TableDefinition def = new TableDefinition("webintegrationsettings", coldefs, idxdefs, DbSpace.DATA, typeof(webintegrationsettings), schemaName: "dranerel");
-
-            return def;
+            return new TableDefinition("webintegrationsettings", coldefs, idxdefs, DbSpace.DATA, typeof(webintegrationsettings), schemaName: "dranerel");
         }
 
         public webintegrationsettings() {

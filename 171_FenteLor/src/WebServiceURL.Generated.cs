@@ -128,9 +128,7 @@ public sealed class webserviceurl : DataObject {
             // serviceprovider, despite it being marked primary.
             IndexDefinition[] idxdefs = new IndexDefinition[]{
             };
-            TableDefinition def = new TableDefinition("webserviceurl", coldefs, idxdefs, DbSpace.DATA, typeof(webserviceurl), schemaName: "dranerel");
-
-            return def;
+            return new TableDefinition("webserviceurl", coldefs, idxdefs, DbSpace.DATA, typeof(webserviceurl), schemaName: "dranerel");
         }
 
         public webserviceurl() {

@@ -316,9 +316,8 @@ new ColumnDefinition( "approvalpathnum", ((Meldanix.Data.DataType)(1)) ) {Proper
                             };
             // The table name given here has to stay equal to the class name, because TableName is
             // derived from typeof rather than read from this definition.
-            TableDefinition tableDef = new TableDefinition( "workitemapproval1", columnDefs, indexDefs, DbSpace.ISIS, typeof(workitemapproval1), 
+            return new TableDefinition( "workitemapproval1", columnDefs, indexDefs, DbSpace.ISIS, typeof(workitemapproval1),
                 "dranerel" );
-            return tableDef;
         }
     }
 
@@ -897,9 +896,8 @@ new ColumnDefinition( "extrainfo3", ((Meldanix.Data.DataType)(1)) ) {Property = 
                             };
             // The table name given here has to stay equal to the class name, because TableName is
             // derived from typeof rather than read from this definition.
-            TableDefinition tableDef = new TableDefinition( "workitemapprovallog1", columnDefs, indexDefs, DbSpace.ISIS, typeof(workitemapprovallog1), 
+            return new TableDefinition( "workitemapprovallog1", columnDefs, indexDefs, DbSpace.ISIS, typeof(workitemapprovallog1),
                 "dranerel" );
-            return tableDef;
         }
     }
 }

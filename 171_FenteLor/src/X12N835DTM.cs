@@ -243,7 +243,7 @@ namespace FenteLor
 			};
 			// columnPrefix is passed to the table definition for all columns here, alongside the
 			// bare names from ColumnNames.
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				tableName: "x12n835dtm",
 				columns: columnsDef,
 				indexes: indexesDef,
@@ -251,8 +251,6 @@ namespace FenteLor
 				typeof(x12n835dtm),
 				schemaName: "dranerel"
 			);
-
-			return tableDef;
 		}
 
 		#endregion

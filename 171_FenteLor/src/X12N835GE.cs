@@ -120,8 +120,7 @@ namespace FenteLor
                 // Draws from the GE835Num counter, which is separate from the GS835Num counter
                 // used by x12n835gs. Using the wrong counter could produce keys that collide with
                 // another table's sequence.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GE835Num);
-                ge835num = key;
+                ge835num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GE835Num);
             }
 		}
 
@@ -188,7 +187,7 @@ namespace FenteLor
 				new IndexDefinition("x12n835ge2", columnsDef[2]),
 				new IndexDefinition("x12n835ge3", columnsDef[1]),
 			};
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				tableName: "x12n835ge",
 				columns: columnsDef,
 				indexes: indexesDef,
@@ -196,8 +195,6 @@ namespace FenteLor
 				typeof(x12n835ge),
 				schemaName: "dranerel"
 			);
-
-			return tableDef;
 		}
 
 		#endregion

@@ -169,8 +169,7 @@ namespace FenteLor
             {
                 // Uses the GS835Num counter. x12n835ge rows store this value in their gs835num
                 // column, so the header key should be set before its trailer rows refer to it.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GS835Num);
-                gs835num = key;
+                gs835num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GS835Num);
             }
 		}
 
@@ -267,7 +266,7 @@ namespace FenteLor
 				new IndexDefinition("x12n835gs2", columnsDef[2]),
 				new IndexDefinition("x12n835gs3", columnsDef[1]),
 			};
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				tableName: "x12n835gs",
 				columns: columnsDef,
 				indexes: indexesDef,
@@ -275,8 +274,6 @@ namespace FenteLor
 				typeof(x12n835gs),
 				schemaName: "dranerel"
 			);
-
-			return tableDef;
 		}
 
 		#endregion

@@ -240,8 +240,7 @@ namespace FenteLor {
             if (this.xferrecievenum == 0) {
                 // The value comes from the legacy counter named XferRecieveNum for the given data
                 // source. This matches MaxNumKey 489 on the primary column below.
-                long numValue0 = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XferRecieveNum);
-                this.xferrecievenum = numValue0;
+                this.xferrecievenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XferRecieveNum);
              }
         }
 
@@ -358,8 +357,7 @@ namespace FenteLor {
                     new IndexDefinition("xferreceivequeue3", new ColumnDefinition[] { columns[4], columns[1] }, DbSpace.DEFAULT),
             };
             // Creates the table in the default space under the "dranerel" owner/schema argument.
-            TableDefinition tableDef = new TableDefinition("xferreceivequeue", columns, indexes, DbSpace.DEFAULT, typeof(xferreceivequeue), "dranerel");
-            return tableDef;
+            return new TableDefinition("xferreceivequeue", columns, indexes, DbSpace.DEFAULT, typeof(xferreceivequeue), "dranerel");
         }
     }
 }

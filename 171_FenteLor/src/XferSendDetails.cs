@@ -200,8 +200,7 @@ namespace FenteLor {
                 }
             };
             // Creates the table in the default space under the "dranerel" owner/schema argument.
-            TableDefinition tableDef = new TableDefinition("xfersenddetails", columns, indexes, DbSpace.DEFAULT, typeof(xfersenddetails), "dranerel");
-            return tableDef;
+            return new TableDefinition("xfersenddetails", columns, indexes, DbSpace.DEFAULT, typeof(xfersenddetails), "dranerel");
         }
     }
 }

@@ -95,8 +95,7 @@ namespace FenteLor {
         /// </summary>
         public override void SetMaxnumKey( string dataSourceName ) {
 			if( carlarnum == 0L ) {
-				long key = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.CarLarNum );
-				carlarnum = key;
+				carlarnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.CarLarNum );
 			}
         }
         public override bool UseNonStandardKeyGeneration => false;
@@ -157,8 +156,7 @@ namespace FenteLor {
 			indexDefinition1.IsUnique = true;
 			IndexDefinition[] indexDefinitionArray = new IndexDefinition[1]{indexDefinition1};
 			ColumnDefinition[] columnDefinitionArray = new ColumnDefinition[9]{columnDefinition1, columnDefinition2, columnDefinition3, columnDefinition4, columnDefinition5, columnDefinition6, columnDefinition7, columnDefinition8, columnDefinition9};
-			TableDefinition tableDefinition = new TableDefinition( "a2iacarlar", columnDefinitionArray, indexDefinitionArray, DbSpace.Data, typeof( a2iacarlar ), "dranerel" );
-			return tableDefinition;
+			return new TableDefinition( "a2iacarlar", columnDefinitionArray, indexDefinitionArray, DbSpace.Data, typeof( a2iacarlar ), "dranerel" );
 		}
 
 		public static class Columns

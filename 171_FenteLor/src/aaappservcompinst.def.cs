@@ -146,10 +146,9 @@ namespace FenteLor
       // aacompinstnum.
       IndexDefinition aaappservcompinst1 = new IndexDefinition("aaappservcompinst1", new ColumnDefinition[] { AACOMPINSTNUM }, DbSpace.Data);
       aaappservcompinst1.IsUnique = true;
-      TableDefinition tableDef = new TableDefinition("aaappservcompinst", new ColumnDefinition[] { AACOMPINSTNUM, APPSERVERLOCATION, FLAGS }
+      return new TableDefinition("aaappservcompinst", new ColumnDefinition[] { AACOMPINSTNUM, APPSERVERLOCATION, FLAGS }
         , new IndexDefinition[] { aaappservcompinst1 }
         , DbSpace.Data, typeof(aaappservcompinst), "dranerel");
-      return tableDef;
     }
 
     #endregion

@@ -317,10 +317,9 @@ namespace FenteLor
       // This non-unique index on aacomponentnum supports lookups by component and allows many
       // instances for each component.
       IndexDefinition aacompinst2 = new IndexDefinition("aacompinst2", new ColumnDefinition[] { AACOMPONENTNUM }, DbSpace.Data);
-      TableDefinition tableDef = new TableDefinition("aacompinst", new ColumnDefinition[] { AACOMPINSTNUM, AACOMPONENTNUM, INSTANCENAME, INSTANCESTATUS, APPSERVERCOMPINSTNUM, DBCONNECTIONTYPE, LOCATION, LOCATIONTYPE, AADBCONNECTNUM, COMMUNICATIONFLAGS, HEARTBEATSEC, LASTHEARTBEAT, FLAGS }
+      return new TableDefinition("aacompinst", new ColumnDefinition[] { AACOMPINSTNUM, AACOMPONENTNUM, INSTANCENAME, INSTANCESTATUS, APPSERVERCOMPINSTNUM, DBCONNECTIONTYPE, LOCATION, LOCATIONTYPE, AADBCONNECTNUM, COMMUNICATIONFLAGS, HEARTBEATSEC, LASTHEARTBEAT, FLAGS }
         , new IndexDefinition[] { aacompinst1, aacompinst2 }
         , DbSpace.Data, typeof(aacompinst), "dranerel");
-      return tableDef;
     }
 
     #endregion

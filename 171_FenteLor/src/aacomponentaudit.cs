@@ -393,8 +393,7 @@
 				// The composite index keys on version first and then type. It therefore serves
 				// lookups by version alone, or by version and type, but not by type alone.
 				indexes[2] = new IndexDefinition("aacomponentaudit3", new ColumnDefinition[] { cols[3], cols[2] }, DbSpace.DATA);
-				TableDefinition tableDef = new TableDefinition("aacomponentaudit", cols, indexes, DbSpace.DATA, typeof(aacomponentaudit), "dranerel");
-				return tableDef;
+				return new TableDefinition("aacomponentaudit", cols, indexes, DbSpace.DATA, typeof(aacomponentaudit), "dranerel");
 			}
 		}
 	}

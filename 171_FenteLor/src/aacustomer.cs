@@ -129,8 +129,7 @@
 				{
 			// The generator is read from the named data source, so the caller must pass the source
 			// the row will be inserted into.
-			long aacustomernum1 = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdvancedAdminCustomerNum);
-			this.aacustomernum = aacustomernum1;
+			this.aacustomernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdvancedAdminCustomerNum);
 				}
 			}
 
@@ -175,8 +174,7 @@
 				// tenantcustidentifier fails at the database even if its aacustomernum is new.
 				indexes[1] = new IndexDefinition("aacustomer2", new ColumnDefinition[] { cols[1] }, DbSpace.DATA);
 				indexes[1].IsUnique = true;
-				TableDefinition tableDef = new TableDefinition("aacustomer", cols, indexes, DbSpace.DATA, typeof(aacustomer), "dranerel");
-				return tableDef;
+				return new TableDefinition("aacustomer", cols, indexes, DbSpace.DATA, typeof(aacustomer), "dranerel");
 			}
 		}
 	}

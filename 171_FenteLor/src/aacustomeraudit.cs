@@ -198,8 +198,7 @@
 				// Indexing the identifier lets audit history be found by tenant identifier without
 				// first looking up aacustomernum.
 				indexes[2] = new IndexDefinition("aacustomeraudit3", new ColumnDefinition[] { cols[2] }, DbSpace.DATA);
-				TableDefinition tableDef = new TableDefinition("aacustomeraudit", cols, indexes, DbSpace.DATA, typeof(aacustomeraudit), "dranerel");
-				return tableDef;
+				return new TableDefinition("aacustomeraudit", cols, indexes, DbSpace.DATA, typeof(aacustomeraudit), "dranerel");
 			}
 		}
 	}

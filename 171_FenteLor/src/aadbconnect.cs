@@ -157,8 +157,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy generator's database connection counter for the
                 // given data source, not from an identity column.
-                var generatedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdvancedAdminDBConnectNum);
-                this.aadbconnectnum = generatedKey;
+                this.aadbconnectnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdvancedAdminDBConnectNum);
             }
         }
 
@@ -245,8 +244,7 @@ namespace FenteLor
 
             // Columns and indexes use the DbSpace.Index space and the "dranerel" owner; the audit
             // tables use the same.
-            TableDefinition tableDef = new TableDefinition("aadbconnect", columnList, indexList, DbSpace.Index, typeof(aadbconnect), "dranerel");
-            return tableDef;
+            return new TableDefinition("aadbconnect", columnList, indexList, DbSpace.Index, typeof(aadbconnect), "dranerel");
         }
 
         public aadbconnect()

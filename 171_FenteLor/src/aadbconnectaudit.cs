@@ -252,8 +252,7 @@ namespace FenteLor
             // Mirrors aadbconnect3 (tenant and type).
             indexList[3] = new IndexDefinition("aadbconnectaudit4", new ColumnDefinition[] { columnList[5] , columnList[4] }, DbSpace.Index);
 
-            TableDefinition tableDef = new TableDefinition("aadbconnectaudit", columnList, indexList, DbSpace.Index, typeof(aadbconnectaudit), "dranerel");
-            return tableDef;
+            return new TableDefinition("aadbconnectaudit", columnList, indexList, DbSpace.Index, typeof(aadbconnectaudit), "dranerel");
         }
 
 

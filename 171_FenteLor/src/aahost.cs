@@ -119,8 +119,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy generator's host counter for the given data
                 // source.
-                var generatedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdvancedAdminHostNum);
-                this.aahostnum = generatedKey;
+                this.aahostnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdvancedAdminHostNum);
             }
         }
 
@@ -181,8 +180,7 @@ namespace FenteLor
             // Non-unique lookup by host name, so two hosts may share a name.
             indexList[1] = new IndexDefinition("aahost3", new ColumnDefinition[] { columnList[1] }, DbSpace.Index);
 
-            TableDefinition tableDef = new TableDefinition("aahost", columnList, indexList, DbSpace.Index, typeof(aahost), "dranerel");
-            return tableDef;
+            return new TableDefinition("aahost", columnList, indexList, DbSpace.Index, typeof(aahost), "dranerel");
         }
 
         public aahost()

@@ -199,8 +199,7 @@ namespace FenteLor
             // Lookup by host name, like aahost3 on the main table.
             indexList[2] = new IndexDefinition("aahostaudit4", new ColumnDefinition[] { columnList[2] }, DbSpace.Index);
 
-            TableDefinition tableDef = new TableDefinition("aahostaudit", columnList, indexList, DbSpace.Index, typeof(aahostaudit), "dranerel");
-            return tableDef;
+            return new TableDefinition("aahostaudit", columnList, indexList, DbSpace.Index, typeof(aahostaudit), "dranerel");
         }
 
 

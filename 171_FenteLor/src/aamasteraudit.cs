@@ -116,8 +116,7 @@ namespace FenteLor
             {
                     // The key comes from the LegacyKeys.MasterAuditNum sequence for the given data
                     // source. Using a different sequence could clash with keys already issued.
-                    var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MasterAuditNum);
-                masterauditnum = key;
+                masterauditnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MasterAuditNum);
             }
         }
 
@@ -193,9 +192,7 @@ namespace FenteLor
 
                     // Built once and shared by every instance; it is not serialized with the
                     // object.
-                    var tableDef = new TableDefinition("aamasteraudit", columnDefinitions, indexDefinitions, DbSpace.Default, typeof (aamasteraudit), "dranerel");
-
-                    return tableDef;
+                    return new TableDefinition("aamasteraudit", columnDefinitions, indexDefinitions, DbSpace.Default, typeof (aamasteraudit), "dranerel");
                 }
 
         /// <summary>

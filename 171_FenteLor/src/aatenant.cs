@@ -220,8 +220,7 @@ namespace FenteLor
                     // Uses the LegacyKeys.AdvancedAdminTenantNum sequence for this data source.
                     // Keys here must stay distinct from those already in the table, so the
                     // sequence should not be swapped.
-                    var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdvancedAdminTenantNum);
-                aatenantnum = key;
+                aatenantnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdvancedAdminTenantNum);
             }
         }
 
@@ -373,9 +372,7 @@ namespace FenteLor
 
                     // Shared, static and not serialized, so deserialized objects keep using this
                     // same definition.
-                    var tableDef = new TableDefinition("aatenant", columnDefinitions, indexDefinitions, DbSpace.Default, typeof (aatenant), "dranerel");
-
-                    return tableDef;
+                    return new TableDefinition("aatenant", columnDefinitions, indexDefinitions, DbSpace.Default, typeof (aatenant), "dranerel");
                 }
 
         /// <summary>

@@ -498,8 +498,7 @@ namespace FenteLor
                         col4}, DbSpace.Index);
             // The column array order fixes the order of columns in the table definition. The type
             // argument links the table back to this row class.
-            TableDefinition table = new TableDefinition("aatenantaudit", columns, indexArray, DbSpace.Data, typeof(aatenantaudit), "dranerel");
-            return table;
+            return new TableDefinition("aatenantaudit", columns, indexArray, DbSpace.Data, typeof(aatenantaudit), "dranerel");
         }
         
         /// <summary>

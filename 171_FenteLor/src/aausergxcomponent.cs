@@ -162,8 +162,7 @@ namespace FenteLor
                         col0,
                         col1}, DbSpace.Index);
             indexArray[0].IsUnique = true;
-            TableDefinition table = new TableDefinition("aausergxcomponent", columns, indexArray, DbSpace.Data, typeof(aausergxcomponent), "dranerel");
-            return table;
+            return new TableDefinition("aausergxcomponent", columns, indexArray, DbSpace.Data, typeof(aausergxcomponent), "dranerel");
         }
         
         public static class Columns

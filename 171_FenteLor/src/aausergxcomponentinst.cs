@@ -162,8 +162,7 @@ namespace FenteLor
                         col0,
                         col1}, DbSpace.Index);
             indexArray[0].IsUnique = true;
-            TableDefinition table = new TableDefinition("aausergxcomponentinst", columns, indexArray, DbSpace.Data, typeof(aausergxcomponentinst), "dranerel");
-            return table;
+            return new TableDefinition("aausergxcomponentinst", columns, indexArray, DbSpace.Data, typeof(aausergxcomponentinst), "dranerel");
         }
         
         public static class Columns

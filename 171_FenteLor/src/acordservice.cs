@@ -388,8 +388,7 @@ namespace FenteLor
             };
             // The column array fixes the column order in the table. The type argument ties this
             // definition to this row class.
-            TableDefinition table = new TableDefinition("acordservice", new ColumnDefinition[] {columnacordservicenum, columnacordservicename, columnacordvendornum, columnreqtmplitemnum, columnresptmplitemnum, columnreqitemtypenum, columnrespitemtypenum, columnembeditemtypenum, columnversion, columnprimaryurl, columnsecondaryurl, columnflags, columnreqmethod, columnrespmethod, columnwsdlurl, columnrespurl, columnstreqtmpitemnum, columnstrsptmpitemnum }, new IndexDefinition[] {indxacordservice1}, DbSpace.Data, typeof(acordservice), "dranerel");
-            return table;
+            return new TableDefinition("acordservice", new ColumnDefinition[] {columnacordservicenum, columnacordservicename, columnacordvendornum, columnreqtmplitemnum, columnresptmplitemnum, columnreqitemtypenum, columnrespitemtypenum, columnembeditemtypenum, columnversion, columnprimaryurl, columnsecondaryurl, columnflags, columnreqmethod, columnrespmethod, columnwsdlurl, columnrespurl, columnstreqtmpitemnum, columnstrsptmpitemnum }, new IndexDefinition[] {indxacordservice1}, DbSpace.Data, typeof(acordservice), "dranerel");
         }
 
         /// <seealso cref="DataObject.InitializeColumns"/>
@@ -721,8 +720,7 @@ namespace FenteLor
             {
                 // The key comes from the shared legacy key generator for the named data source. It
                 // is not taken from a MAX over this table.
-                System.Int64 pk = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtEventUrlNum);
-                acordservicenum = pk;
+                acordservicenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtEventUrlNum);
             }
         }
         

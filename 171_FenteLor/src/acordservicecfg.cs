@@ -139,8 +139,7 @@ namespace FenteLor
             IndexDefinition indxacordservicecfg1 = new IndexDefinition("acordservicecfg1", new ColumnDefinition[] {columnacordservicenum, columnseqnum}, DbSpace.Data);
             // The table is created with its columns in the order acordservicenum, flags,
             // configxml, seqnum.
-            TableDefinition table = new TableDefinition("acordservicecfg", new ColumnDefinition[] {columnacordservicenum, columnflags, columnconfigxml, columnseqnum }, new IndexDefinition[] {indxacordservicecfg1}, DbSpace.Data, typeof(acordservicecfg), "dranerel");
-            return table;
+            return new TableDefinition("acordservicecfg", new ColumnDefinition[] {columnacordservicenum, columnflags, columnconfigxml, columnseqnum }, new IndexDefinition[] {indxacordservicecfg1}, DbSpace.Data, typeof(acordservicecfg), "dranerel");
         }
 
         /// <seealso cref="DataObject.InitializeColumns"/>

@@ -149,8 +149,7 @@ namespace FenteLor
             };
             // The index array is empty, so the table is created without indexes and lookups on it
             // have no index support.
-            TableDefinition table = new TableDefinition("acordsettings", new ColumnDefinition[] {columnreqitemtypenum, columnrespitemtypenum, columnitemtypegroupnum, columnflags, columnkeysettablenum }, new IndexDefinition[] {}, DbSpace.Data, typeof(acordsettings), "dranerel");
-            return table;
+            return new TableDefinition("acordsettings", new ColumnDefinition[] {columnreqitemtypenum, columnrespitemtypenum, columnitemtypegroupnum, columnflags, columnkeysettablenum }, new IndexDefinition[] {}, DbSpace.Data, typeof(acordsettings), "dranerel");
         }
 
         /// <seealso cref="DataObject.InitializeColumns"/>

@@ -149,8 +149,7 @@ namespace FenteLor
             {
                 // A new legacy key is fetched for the given data source and used as this vendor's
                 // number.
-                long acordvendornumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AcordServiceNum);
-                acordvendornum = acordvendornumKey;
+                acordvendornum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AcordServiceNum);
             }
         }
 

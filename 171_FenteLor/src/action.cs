@@ -610,12 +610,10 @@ namespace FenteLor
             index0.IsUnique = true;
             // Columns are listed in the same order as Columns.All. The owner passed as the last
             // argument applies to the whole table.
-            TableDefinition tableDef = new TableDefinition("action", new ColumnDefinition[] { col0, col1, col2, col3,
+            return new TableDefinition("action", new ColumnDefinition[] { col0, col1, col2, col3,
                 col4, col5, col6, col7, col8, col9, col10, col11, col12, col13, col14, col15, col16, col17, col18,
                 col19, col20, col21, col22, col23, col24, col25, col26, col27 },
                 new IndexDefinition[] { index0 }, DbSpace.DATA, typeof(action), "dranerel");
-
-            return tableDef;
         }
         #endregion // Properties
 

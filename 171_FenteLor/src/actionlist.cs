@@ -174,11 +174,9 @@ namespace FenteLor
             // Unlike the action table's index, this one is not marked unique, so uniqueness of
             // actionlistnum rests on it being the primary key column.
             IndexDefinition index0 = new IndexDefinition("actionlist1", new ColumnDefinition[] { col0 }, DbSpace.DATA);
-            TableDefinition tableDef = new TableDefinition("actionlist", new ColumnDefinition[] { col0, col1, col2,
+            return new TableDefinition("actionlist", new ColumnDefinition[] { col0, col1, col2,
                 col3 },
                 new IndexDefinition[] { index0 }, DbSpace.DATA, typeof(actionlist), "dranerel");
-
-            return tableDef;
         }
         #endregion // Properties
 

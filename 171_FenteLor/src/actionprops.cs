@@ -196,8 +196,7 @@ namespace FenteLor
       var asIdxActionprops2 = new IndexDefinition(@"actionprops2", new ColumnDefinition[] { asActionnum, asElementloc }, DbSpace.DRANEREL_WORKFLOW);
 
 			// The table and its index both go in the DRANEREL_WORKFLOW storage area.
-			TableDefinition td = new TableDefinition("actionprops", new ColumnDefinition[] { asActionnum, asPropertyname, asPropertyvalue, asPropertytype, asElementloc, asFlags, asPropertyvaluelen, asSeqnum }, new IndexDefinition[] { asIdxActionprops2 }, DbSpace.DRANEREL_WORKFLOW, typeof(actionprops), "dranerel");
-			return td;
+			return new TableDefinition("actionprops", new ColumnDefinition[] { asActionnum, asPropertyname, asPropertyvalue, asPropertytype, asElementloc, asFlags, asPropertyvaluelen, asSeqnum }, new IndexDefinition[] { asIdxActionprops2 }, DbSpace.DRANEREL_WORKFLOW, typeof(actionprops), "dranerel");
 		}
 	}
 }

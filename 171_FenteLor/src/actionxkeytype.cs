@@ -158,8 +158,7 @@ namespace FenteLor
 
 			// This table and its index go in the DRANEREL_BLOB storage area, not DRANEREL_WORKFLOW like
 			// actionprops.
-			TableDefinition td = new TableDefinition("actionxkeytype", new ColumnDefinition[] { asKeytypenum, asActionnum, asKeywordnum, asKeysetnum, asFlags, asKeyvaluechar }, new IndexDefinition[] { asIdxActionxkeytype1 }, DbSpace.DRANEREL_BLOB, typeof(actionxkeytype), "dranerel");
-			return td;
+			return new TableDefinition("actionxkeytype", new ColumnDefinition[] { asKeytypenum, asActionnum, asKeywordnum, asKeysetnum, asFlags, asKeyvaluechar }, new IndexDefinition[] { asIdxActionxkeytype1 }, DbSpace.DRANEREL_BLOB, typeof(actionxkeytype), "dranerel");
 		}
 	}
 }

@@ -113,8 +113,7 @@ namespace FenteLor
       // Serves lookups by batch, optionally narrowed to one status step.
       var asIdxActivedocset3 = new IndexDefinition(@"activedocset3", new ColumnDefinition[] { asBatchnum, asStatusstepnum }, DbSpace.DRANEREL_DATA);
 
-			TableDefinition td = new TableDefinition("activedocset", new ColumnDefinition[] { asDocumentsetnum, asBatchnum, asStatusstepnum }, new IndexDefinition[] { asIdxActivedocset1, asIdxActivedocset2, asIdxActivedocset3 }, DbSpace.DRANEREL_DATA, typeof(activedocset), "dranerel");
-			return td;
+			return new TableDefinition("activedocset", new ColumnDefinition[] { asDocumentsetnum, asBatchnum, asStatusstepnum }, new IndexDefinition[] { asIdxActivedocset1, asIdxActivedocset2, asIdxActivedocset3 }, DbSpace.DRANEREL_DATA, typeof(activedocset), "dranerel");
 		}
 	}
 }

@@ -529,8 +529,7 @@ namespace FenteLor
         {
         	if(addressnum == 0)
         	{
-        		long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AddressNum);
-        		this.addressnum = nextKey;
+        		this.addressnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AddressNum);
         	}
         }
 

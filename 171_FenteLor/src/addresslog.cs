@@ -265,8 +265,7 @@ namespace FenteLor
         {
         	if(addresslognum == 0)
         	{
-        		long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AddressLogNum);
-        		this.addresslognum = nextKey;
+        		this.addresslognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AddressLogNum);
         	}
         }
 

@@ -122,8 +122,7 @@ namespace FenteLor
       // process type fails on either constraint.
       var asIdxAdhococr1 = new IndexDefinition(@"adhococr1", new ColumnDefinition[] { asItemnum, asProcesstype }, DbSpace.DRANEREL_DATA) { IsUnique=true};
 
-			TableDefinition td = new TableDefinition("adhococr", new ColumnDefinition[] { asItemnum, asProcesstype, asFlags, asRegisternum }, new IndexDefinition[] { asIdxAdhococr1 }, DbSpace.DRANEREL_DATA, typeof(adhococr), "dranerel");
-			return td;
+			return new TableDefinition("adhococr", new ColumnDefinition[] { asItemnum, asProcesstype, asFlags, asRegisternum }, new IndexDefinition[] { asIdxAdhococr1 }, DbSpace.DRANEREL_DATA, typeof(adhococr), "dranerel");
 		}
 	}
 }

@@ -124,8 +124,7 @@ namespace FenteLor
       // scans every row for that item.
       var asIdxAdhoczoneocr1 = new IndexDefinition(@"adhoczoneocr1", new ColumnDefinition[] { asItemnum }, DbSpace.DRANEREL_DATA);
 
-			TableDefinition td = new TableDefinition("adhoczoneocr", new ColumnDefinition[] { asItemnum, asProcesstype, asFlags, asRegisternum }, new IndexDefinition[] { asIdxAdhoczoneocr1 }, DbSpace.DRANEREL_DATA, typeof(adhoczoneocr), "dranerel");
-			return td;
+			return new TableDefinition("adhoczoneocr", new ColumnDefinition[] { asItemnum, asProcesstype, asFlags, asRegisternum }, new IndexDefinition[] { asIdxAdhoczoneocr1 }, DbSpace.DRANEREL_DATA, typeof(adhoczoneocr), "dranerel");
 		}
 	}
 }

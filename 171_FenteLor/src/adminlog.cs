@@ -301,8 +301,7 @@ namespace FenteLor
             };
             // The literal table name here is separate from TableName and must be kept the same by
             // hand.
-            TableDefinition t = new TableDefinition("adminlog", column, index, DbSpace.Medium, typeof(adminlog), "dranerel");
-            return t;
+            return new TableDefinition("adminlog", column, index, DbSpace.Medium, typeof(adminlog), "dranerel");
         }
     }
 }

@@ -154,8 +154,7 @@ public sealed class admitchtaccrules : DataObject
 		{
 			// The key comes from the legacy counter AdmitTypeRuleNum for the given data source; it
 			// must be the same counter as the MaxNumKey 185 named on the primary column.
-			long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdmitTypeRuleNum);
-			this.admittyperulenum = key;
+			this.admittyperulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdmitTypeRuleNum);
 		}
 	}
 	public override bool UseNonStandardKeyGeneration
@@ -195,8 +194,7 @@ public sealed class admitchtaccrules : DataObject
 		{
 		};
 
-		var tableDef = new TableDefinition("admitchtaccrules", cols, inds, DbSpace.DranerelData, typeof(admitchtaccrules), "dranerel");
-		return tableDef;
+		return new TableDefinition("admitchtaccrules", cols, inds, DbSpace.DranerelData, typeof(admitchtaccrules), "dranerel");
 	}
 }
 

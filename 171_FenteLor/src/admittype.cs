@@ -106,8 +106,7 @@ public sealed class admittype : DataObject
 		{
 			// Uses the AdmitTypeNum legacy counter, which corresponds to MaxNumKey 186 on the
 			// primary column.
-			long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdmitTypeNum);
-			this.admittypenum = key;
+			this.admittypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdmitTypeNum);
 		}
 	}
 	public override bool UseNonStandardKeyGeneration
@@ -143,8 +142,7 @@ public sealed class admittype : DataObject
 
 		// Unlike the other two tables, the table itself is placed in the DranerelIndex space as well as
 		// its indexes.
-		var tableDef = new TableDefinition("admittype", cols, inds, DbSpace.DranerelIndex, typeof(admittype), "dranerel");
-		return tableDef;
+		return new TableDefinition("admittype", cols, inds, DbSpace.DranerelIndex, typeof(admittype), "dranerel");
 	}
 }
 

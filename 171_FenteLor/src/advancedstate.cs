@@ -288,8 +288,7 @@ namespace FenteLor
             };
             // The literal table name and the small storage setting are given here apart from
             // TableName, which derives the name from the class.
-            TableDefinition t = new TableDefinition("advancedstate", column, index, DbSpace.Small, typeof(advancedstate), "dranerel");
-            return t;
+            return new TableDefinition("advancedstate", column, index, DbSpace.Small, typeof(advancedstate), "dranerel");
         }
     }
 }

@@ -114,8 +114,7 @@ namespace FenteLor
                 // The key comes from the shared legacy key source named by LegacyKeys.AEConfigNum,
                 // not from the database identity. IsIdentity is false, so the row depends on this
                 // call to get a key.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AEConfigNum);
-                this.aeconfignum = key;
+                this.aeconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AEConfigNum);
             }
         }
 
@@ -164,8 +163,7 @@ namespace FenteLor
             indexes[0].IsUnique = true;
 
             // Create the table definition.
-            TableDefinition table = new TableDefinition("aeconfigfile", cols, indexes, DbSpace.Data, typeof(aeconfigfile), "dranerel");
-            return table;
+            return new TableDefinition("aeconfigfile", cols, indexes, DbSpace.Data, typeof(aeconfigfile), "dranerel");
         }
 
         public static class Columns

@@ -142,8 +142,7 @@ namespace FenteLor
             indexes[0].IsUnique = true;
 
             // Create the table definition.
-            TableDefinition table = new TableDefinition("aemultipartblob", cols, indexes, DbSpace.Data, typeof(aemultipartblob), "dranerel");
-            return table;
+            return new TableDefinition("aemultipartblob", cols, indexes, DbSpace.Data, typeof(aemultipartblob), "dranerel");
         }
 
         public static class Columns

@@ -111,8 +111,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key source LegacyKeys.AERevisionNum. No identity
                 // column supplies it.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AERevisionNum);
-                this.aerevisionnum = key;
+                this.aerevisionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AERevisionNum);
             }
         }
 
@@ -164,8 +163,7 @@ namespace FenteLor
             indexes[1].IsUnique = true;
 
             // Create the table definition.
-            TableDefinition table = new TableDefinition("aerevision", cols, indexes, DbSpace.Data, typeof(aerevision), "dranerel");
-            return table;
+            return new TableDefinition("aerevision", cols, indexes, DbSpace.Data, typeof(aerevision), "dranerel");
         }
 
         public static class Columns

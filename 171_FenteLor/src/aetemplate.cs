@@ -218,9 +218,8 @@ namespace FenteLor
 
             // The table and its index both live in DbSpace.Alternate, unlike obgsyssettingsxuser,
             // which uses Default.
-            TableDefinition tableDef = new TableDefinition("aetemplate", columns, indexes,
+            return new TableDefinition("aetemplate", columns, indexes,
                 DbSpace.Alternate, typeof(aetemplate), "dranerel");
-            return tableDef;
         }
 
         /// <summary>

@@ -141,8 +141,7 @@ namespace FenteLor
             indexes[0].IsUnique = true;
 
             // Create the table definition.
-            TableDefinition table = new TableDefinition("aeusergroupfile", cols, indexes, DbSpace.Data, typeof(aeusergroupfile), "dranerel");
-            return table;
+            return new TableDefinition("aeusergroupfile", cols, indexes, DbSpace.Data, typeof(aeusergroupfile), "dranerel");
         }
 
         public static class Columns

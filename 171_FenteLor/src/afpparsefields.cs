@@ -694,9 +694,8 @@ namespace FenteLor
 				new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.DranerelLong );
 			// Table and index are both placed in DbSpace.DranerelLong, and the table is registered
 			// under the "dranerel" owner together with this class type.
-			TableDefinition tableDef = new TableDefinition( INTERNAL_TABLE_NAME, columns,
+			return new TableDefinition( INTERNAL_TABLE_NAME, columns,
 						indices, DbSpace.DranerelLong, typeof( afpparsefields ), "dranerel" );
-			return tableDef;
 		}
 		#endregion Table definition
 	}

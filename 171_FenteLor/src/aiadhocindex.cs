@@ -83,8 +83,7 @@ namespace FenteLor
             };
             // The space given here places the table itself; the index above names its own space
             // separately.
-            TableDefinition tableDef = new TableDefinition(@"aiadhocindex", columns, indexes, DbSpace.Index, typeof(aiadhocindex), "dranerel");
-            return tableDef;
+            return new TableDefinition(@"aiadhocindex", columns, indexes, DbSpace.Index, typeof(aiadhocindex), "dranerel");
         }
         protected internal override TableDefinition GetTableDefinition()
         {

@@ -122,8 +122,7 @@ namespace FenteLor
                 new IndexDefinition(@"aicapconfig2", new ColumnDefinition[]{ columns[2] }, DbSpace.Primary)
             };
             // The type argument ties this definition back to the class for row mapping.
-            TableDefinition tableDef = new TableDefinition(@"aicapconfig", columns, indexes, DbSpace.Primary, typeof(aicapconfig), "dranerel");
-            return tableDef;
+            return new TableDefinition(@"aicapconfig", columns, indexes, DbSpace.Primary, typeof(aicapconfig), "dranerel");
         }
         protected internal override TableDefinition GetTableDefinition()
         {
@@ -267,8 +266,7 @@ namespace FenteLor
             {
                 // Draws the next key from the legacy counter for capture configurations on the
                 // given data source.
-                long nLegacyKeyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutoImportCaptureConfigNum);
-                aicapconfignum = nLegacyKeyVal;
+                aicapconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutoImportCaptureConfigNum);
             }
         }
 

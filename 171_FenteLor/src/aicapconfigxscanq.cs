@@ -83,8 +83,7 @@ namespace FenteLor
 			// No indexes are declared, so duplicate links are not prevented by this definition and
 			// lookups in either direction scan the table.
 			IndexDefinition[] indexDefinitions = {};
-			TableDefinition table = new TableDefinition(@"aicapconfigxscanq", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aicapconfigxscanq), @"dranerel");
-			return table;
+			return new TableDefinition(@"aicapconfigxscanq", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aicapconfigxscanq), @"dranerel");
         }
 
 		/// <summary>

@@ -247,8 +247,7 @@ namespace FenteLor
 			indexDefinitions[0] = new IndexDefinition(@"aiconfigxitem1", new ColumnDefinition[] {
 				columnDefinitions[0],
 				columnDefinitions[3]}, Meldanix.Data.DbSpace.Schedule);
-			TableDefinition table = new TableDefinition(@"aiconfigxitem", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aiconfigxitem), @"dranerel");
-			return table;
+			return new TableDefinition(@"aiconfigxitem", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aiconfigxitem), @"dranerel");
         }
 
 		/// <summary>

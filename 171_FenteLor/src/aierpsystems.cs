@@ -165,8 +165,7 @@ objectMapper.MapColumn(ref _aicapconfignum, Columns.AICAPCONFIGNUM);
 			{
 				// dataSourceName selects which key store supplies the next number. The number is
 				// assigned through the property so that the change is tracked.
-				long tmp_rc = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutomatedIndexingEnterpriseResourcePlanningNum);
-				aierpnum = tmp_rc;
+				aierpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutomatedIndexingEnterpriseResourcePlanningNum);
 			}
 		}
 

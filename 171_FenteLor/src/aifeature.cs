@@ -256,8 +256,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter for LegacyKeys.AIFeatureNum in the named
 				// data source, not from a database identity column, since IsIdentity is false.
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AIFeatureNum);
-				aifeaturenum = maxnum;
+				aifeaturenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AIFeatureNum);
 			}
 
 		}

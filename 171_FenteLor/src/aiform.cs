@@ -307,8 +307,7 @@ namespace FenteLor
 			{
 				// The number comes from the legacy counter for LegacyKeys.AIFormNum, drawn from
 				// the given data source each time a new form is saved without a key.
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AIFormNum);
-				aiformnum = maxnum;
+				aiformnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AIFormNum);
 			}
 
 		}

@@ -412,8 +412,7 @@ namespace FenteLor
 			IndexDefinition[] idxs = { idx1, idx2 };
 					
 			// table
-			TableDefinition t = new TableDefinition("aikeywordmap", cols, idxs, DbSpace.Data, typeof(aikeywordmap), "dranerel");
-			return t;
+			return new TableDefinition("aikeywordmap", cols, idxs, DbSpace.Data, typeof(aikeywordmap), "dranerel");
 		}
 		#endregion
 		}

@@ -359,8 +359,7 @@ namespace FenteLor
 			IndexDefinition[] idxs = { idx1, idx2 };
 					
 			// table
-			TableDefinition t = new TableDefinition("ailayoutidentifiers", cols, idxs, DbSpace.Index, typeof(ailayoutidentifiers), "dranerel");
-			return t;
+			return new TableDefinition("ailayoutidentifiers", cols, idxs, DbSpace.Index, typeof(ailayoutidentifiers), "dranerel");
 		}
 		#endregion
 		}

@@ -278,8 +278,7 @@ namespace FenteLor
     {
       if (this.ailayoutnum == 0)
       {
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AILayoutNum);
-        this.ailayoutnum = key;
+        this.ailayoutnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AILayoutNum);
       }
     }
 
@@ -395,8 +394,7 @@ namespace FenteLor
 
       // Table name, owning data-object type and the "dranerel" value are fixed here. The table and both
       // indexes all use the dranerel_data space.
-      TableDefinition retValue = new TableDefinition("ailayouts", columns, indexes, Meldanix.Data.DbSpace.dranerel_data, typeof(ailayouts), "dranerel");
-      return retValue;
+      return new TableDefinition("ailayouts", columns, indexes, Meldanix.Data.DbSpace.dranerel_data, typeof(ailayouts), "dranerel");
     }
 
     public ailayouts()

@@ -352,8 +352,7 @@ namespace FenteLor
 
       // Same "dranerel" value and dranerel_data space as ailayouts. The type argument ties rows back to this
       // class.
-      TableDefinition retValue = new TableDefinition("airulesconfigured", columns, indexes, Meldanix.Data.DbSpace.dranerel_data, typeof(airulesconfigured), "dranerel");
-      return retValue;
+      return new TableDefinition("airulesconfigured", columns, indexes, Meldanix.Data.DbSpace.dranerel_data, typeof(airulesconfigured), "dranerel");
     }
 
     public airulesconfigured()

@@ -322,8 +322,7 @@ namespace FenteLor
             };
             // The table name is given here as a literal. It must stay equal to the class name that
             // TableName returns.
-            TableDefinition tabledef = new TableDefinition("aischeduledprocess", columns, indices, DbSpace.Primary, typeof(aischeduledprocess), "dranerel");
-            return tabledef;
+            return new TableDefinition("aischeduledprocess", columns, indices, DbSpace.Primary, typeof(aischeduledprocess), "dranerel");
         }
         #endregion
     }

@@ -467,8 +467,7 @@ namespace FenteLor
             };
             // The table name is given here as a literal. It must stay equal to the class name that
             // TableName returns.
-            TableDefinition tabledef = new TableDefinition("aisuspectkeys", columns, indices, DbSpace.Primary, typeof(aisuspectkeys), "dranerel");
-            return tabledef;
+            return new TableDefinition("aisuspectkeys", columns, indices, DbSpace.Primary, typeof(aisuspectkeys), "dranerel");
         }
         #endregion
     }

@@ -122,9 +122,7 @@ namespace FenteLor {
 
 			// Column order here matches the order in Columns.All and in the map action below. Keep
 			// the three lists aligned when adding a column.
-			TableDefinition tabdef = new TableDefinition("aitableconfig", new ColumnDefinition[] { col_aigroupnum, col_groupdescription, col_flags, col_aggregateguid }, idx, DbSpace.System, typeof(aitableconfig), "dranerel");
-
-			return tabdef; 
+			return new TableDefinition("aitableconfig", new ColumnDefinition[] { col_aigroupnum, col_groupdescription, col_flags, col_aggregateguid }, idx, DbSpace.System, typeof(aitableconfig), "dranerel");
 		}	
 
 		/// <summary>
@@ -182,8 +180,7 @@ namespace FenteLor {
 		{
 			if (this.aigroupnum == 0)
 			{
-				long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AIGroupNum);
-				this.aigroupnum = val;
+				this.aigroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AIGroupNum);
 			}
 		} //SetMaxnumKey
 

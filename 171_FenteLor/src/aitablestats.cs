@@ -261,9 +261,7 @@ namespace FenteLor {
 
 			// Column order here matches the order in Columns.All and in the map action below. Keep
 			// the three lists aligned when adding a column.
-			TableDefinition tabdef = new TableDefinition("aitablestats", new ColumnDefinition[] { col_itemtypenum, col_lineitemexpression, col_linecolumnstats, col_linetableheader, col_linetablefooter, col_keytypenum, col_groupnum, col_sequencenum, col_aigroupnum, col_ailayoutnum, col_languagetype, col_learnedtagdata, col_aggregateguid }, idx, DbSpace.Document, typeof(aitablestats), "dranerel");
-
-			return tabdef; 
+			return new TableDefinition("aitablestats", new ColumnDefinition[] { col_itemtypenum, col_lineitemexpression, col_linecolumnstats, col_linetableheader, col_linetablefooter, col_keytypenum, col_groupnum, col_sequencenum, col_aigroupnum, col_ailayoutnum, col_languagetype, col_learnedtagdata, col_aggregateguid }, idx, DbSpace.Document, typeof(aitablestats), "dranerel");
 		}	
 
 		/// <summary>

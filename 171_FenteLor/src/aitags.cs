@@ -223,9 +223,7 @@ namespace FenteLor {
 
 			// Column order here matches the order in Columns.All and in the map action below. Keep
 			// the three lists aligned when adding a column.
-			TableDefinition tabdef = new TableDefinition("aitags", new ColumnDefinition[] { col_itemtypenum, col_keytypenum, col_texttag, col_lineitem, col_priority, col_tagconfidence, col_keyworddatatype, col_languagetype, col_ignoretag, col_aggregateguid, col_capturetypenum }, idx, DbSpace.System, typeof(aitags), "dranerel");
-
-			return tabdef; 
+			return new TableDefinition("aitags", new ColumnDefinition[] { col_itemtypenum, col_keytypenum, col_texttag, col_lineitem, col_priority, col_tagconfidence, col_keyworddatatype, col_languagetype, col_ignoretag, col_aggregateguid, col_capturetypenum }, idx, DbSpace.System, typeof(aitags), "dranerel");
 		}	
 
 		/// <summary>

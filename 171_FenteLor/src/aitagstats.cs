@@ -392,8 +392,7 @@ columnDefs[7]},
 DbSpace.INDEX_DEFAULT_DBSPACE),
 };
 // The table name and the type are given together here, with the schema owner "dranerel".
-TableDefinition tableDef = new TableDefinition("aitagstats", columnDefs, indexDefs, DbSpace.DATA_DEFAULT_DBSPACE, typeof(aitagstats), "dranerel");
-return tableDef;
+return new TableDefinition("aitagstats", columnDefs, indexDefs, DbSpace.DATA_DEFAULT_DBSPACE, typeof(aitagstats), "dranerel");
 		}
 	}
 

@@ -274,8 +274,7 @@ DbSpace.INDEX_DEFAULT_DBSPACE)
 {IsUnique = true},
 };
 // The table name and type are given together with the schema owner "dranerel".
-TableDefinition tableDef = new TableDefinition("aitrainingjob", columnDefs, indexDefs, DbSpace.DATA_DEFAULT_DBSPACE, typeof(aitrainingjob), "dranerel");
-return tableDef;
+return new TableDefinition("aitrainingjob", columnDefs, indexDefs, DbSpace.DATA_DEFAULT_DBSPACE, typeof(aitrainingjob), "dranerel");
 		}
 	}
 

@@ -149,8 +149,7 @@ namespace FenteLor {
             if ( aitrainquerynum == 0 ) {
                 // Keys come from the AITrainQueryNum legacy counter, which goes with the
                 // MaxNumKey=577 entry on the primary column.
-                long newValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AITrainQueryNum);
-                aitrainquerynum = newValue;
+                aitrainquerynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AITrainQueryNum);
             }
 		}
 
@@ -176,9 +175,7 @@ namespace FenteLor {
                     new ColumnDefinition[] {columns[0]}, DbSpace.AITBLS) { IsUnique=true,},
             };
 
-            TableDefinition tableDef =
-                new TableDefinition("aitrainingquery", columns, indexes, DbSpace.AITBLS, typeof(aitrainingquery), "dranerel"); 
-            return tableDef;
+            return new TableDefinition("aitrainingquery", columns, indexes, DbSpace.AITBLS, typeof(aitrainingquery), "dranerel");
         }
         
         public aitrainingquery() {

@@ -164,9 +164,7 @@ namespace FenteLor {
                     new ColumnDefinition[] {columns[0]}, DbSpace.AITBLS),
             };
 
-            TableDefinition tableDef =
-                new TableDefinition("aitrainingqueryitem", columns, indexes, DbSpace.AITBLS, typeof(aitrainingqueryitem), "dranerel"); 
-            return tableDef;
+            return new TableDefinition("aitrainingqueryitem", columns, indexes, DbSpace.AITBLS, typeof(aitrainingqueryitem), "dranerel");
         }
         
         public aitrainingqueryitem() {

@@ -159,8 +159,7 @@ namespace FenteLor {
             if ( aitreenum == 0 ) {
                 // Uses the AITreeNum legacy counter, matched by MaxNumKey=581 on the primary
                 // column.
-                long newValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AITreeNum);
-                aitreenum = newValue;
+                aitreenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AITreeNum);
             }
 		}
 
@@ -185,9 +184,7 @@ namespace FenteLor {
                     new ColumnDefinition[] {columns[0]}, DbSpace.AITBLS) { IsUnique=true,},
             };
 
-            TableDefinition tableDef =
-                new TableDefinition("aitree", columns, indexes, DbSpace.AITBLS, typeof(aitree), "dranerel"); 
-            return tableDef;
+            return new TableDefinition("aitree", columns, indexes, DbSpace.AITBLS, typeof(aitree), "dranerel");
         }
         
         public aitree() {

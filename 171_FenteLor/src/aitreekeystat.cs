@@ -123,9 +123,7 @@ namespace FenteLor {
                     new ColumnDefinition[] {columns[0]}, DbSpace.AITBLS),
             };
 
-            TableDefinition tableDef =
-                new TableDefinition("aitreekeystat", columns, indexes, DbSpace.AITBLS, typeof(aitreekeystat), "dranerel"); 
-            return tableDef;
+            return new TableDefinition("aitreekeystat", columns, indexes, DbSpace.AITBLS, typeof(aitreekeystat), "dranerel");
         }
         
         public aitreekeystat() {

@@ -141,8 +141,7 @@ namespace FenteLor
                 // Keys come from the legacy counter for this table in the given data source rather
                 // than from a database identity column, which matches IsIdentity=false on
                 // aitreenodenum.
-                long key = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AITreeNodeNum );
-                this.aitreenodenum = key;
+                this.aitreenodenum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AITreeNodeNum );
             }
         }
 
@@ -185,8 +184,7 @@ new IndexDefinition( "aitreenode2", new ColumnDefinition[] { columns[1]}, DbSpac
             };
             // The table is created under the "dranerel" owner in the default space, and this class is
             // registered as its row type.
-            TableDefinition tableDefinition = new TableDefinition( "aitreenode", columns, indexes, DbSpace.Default, typeof(aitreenode), "dranerel" );
-            return tableDefinition;
+            return new TableDefinition( "aitreenode", columns, indexes, DbSpace.Default, typeof(aitreenode), "dranerel" );
         }
     }
 }

@@ -168,8 +168,7 @@ new IndexDefinition( "aivisualtrainingstats1", new ColumnDefinition[] { columns[
             };
             // Both the table and its index go into the legacy table space, unlike aitreenode which
             // uses the default space.
-            TableDefinition tableDefinition = new TableDefinition( "aivisualtrainingstats", columns, indexes, DbSpace.LegacyTableSpace, typeof(aivisualtrainingstats), "dranerel" );
-            return tableDefinition;
+            return new TableDefinition( "aivisualtrainingstats", columns, indexes, DbSpace.LegacyTableSpace, typeof(aivisualtrainingstats), "dranerel" );
         }
     }
 }

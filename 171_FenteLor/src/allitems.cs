@@ -422,9 +422,8 @@ namespace FenteLor
 				new ColumnDefinition[] { columns[0], columns[2], columns[1] }, DbSpace.DranerelSmall );
 			// This table and its index are placed in DbSpace.DranerelSmall, unlike afpparsefields,
 			// which uses DranerelLong.
-			TableDefinition tableDef = new TableDefinition( INTERNAL_TABLE_NAME, columns,
+			return new TableDefinition( INTERNAL_TABLE_NAME, columns,
 						indices, DbSpace.DranerelSmall, typeof( allitems ), "dranerel" );
-			return tableDef;
 		}
 		#endregion Table definition
 	}

@@ -93,8 +93,7 @@ namespace FenteLor
 			// Any nonzero value set by the caller is kept as it is.
 			if (amrolenum==0)
 			{
-				long _result = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMRoleNum);
-				amrolenum = _result;
+				amrolenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMRoleNum);
 			}
 		}
 		

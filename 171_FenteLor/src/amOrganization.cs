@@ -126,8 +126,7 @@ namespace FenteLor
 			{
 				// The number comes from the AMMOrganNum legacy counter. MaxNumKey 372 on the key
 				// column below is the matching entry in the table definition.
-				long _result = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMOrganNum);
-				amorgannum = _result;
+				amorgannum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMOrganNum);
 			}
 		}
 		

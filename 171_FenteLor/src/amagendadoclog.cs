@@ -122,8 +122,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key source LegacyKeys.AgendaDocLogNum. No identity
                 // column supplies it.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaDocLogNum);
-                this.agendadoclognum = key;
+                this.agendadoclognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaDocLogNum);
             }
         }
 
@@ -178,8 +177,7 @@ namespace FenteLor
             indexes[0].IsUnique = true;
 
             // Create the table definition.
-            TableDefinition table = new TableDefinition("amagendadoclog", cols, indexes, DbSpace.Index, typeof(amagendadoclog), "dranerel");
-            return table;
+            return new TableDefinition("amagendadoclog", cols, indexes, DbSpace.Index, typeof(amagendadoclog), "dranerel");
         }
 
         public static class Columns

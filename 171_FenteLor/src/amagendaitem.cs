@@ -347,8 +347,7 @@ namespace FenteLor
             {
                 // Keys come from the generator under AgendaItemNum for the given data source, not
                 // from a database identity column. This matches IsIdentity = false below.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaItemNum);
-                agendaitemnum = key;
+                agendaitemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaItemNum);
             }
         }
 

@@ -150,8 +150,7 @@ namespace FenteLor
             {
                 // Uses the AgendaActionNum key sequence for this data source, because the column
                 // is not an identity column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaActionNum);
-                agendaactionnum = key;
+                agendaactionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaActionNum);
             }
         }
 
@@ -199,7 +198,7 @@ namespace FenteLor
             };
             // Non-unique index used to list the actions for one item type.
             Meldanix.Data.IndexDefinition amagendaitemact2 = new Meldanix.Data.IndexDefinition("amagendaitemact2", [ agendaitemtypenum ], Meldanix.Data.DbSpace.TableConfigIndex);
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("amagendaitemact", [
+            return new Meldanix.Data.TableDefinition("amagendaitemact", [
                 agendaactionnum,
                 agendaitemtypenum,
                 agendaactionname,
@@ -210,7 +209,6 @@ namespace FenteLor
                 amagendaitemact2,
             ],
             Meldanix.Data.DbSpace.TableConfigIndex, typeof(amagendaitemact), "dranerel");
-            return t;
         }
 
         #endregion

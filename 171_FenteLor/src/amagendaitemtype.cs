@@ -128,8 +128,7 @@ namespace FenteLor
 			{
 				// Draws from the AgendaItemTypeNum series for the given data source; the same type
 				// must not be saved from two data sources expecting one key.
-				long agendaitemtypenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaItemTypeNum);
-				agendaitemtypenum = agendaitemtypenumKey;
+				agendaitemtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaItemTypeNum);
 			}
 		}
 

@@ -122,8 +122,7 @@ namespace FenteLor
 			{
 				// The same AgendaOutlineNum series also serves amagendaouttemp, so outlines and
 				// outline templates never receive the same number from one data source.
-				long agendaoutlinenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaOutlineNum);
-				agendaoutlinenum = agendaoutlinenumKey;
+				agendaoutlinenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaOutlineNum);
 			}
 		}
 

@@ -107,8 +107,7 @@ namespace FenteLor
 			{
 				// Draws from AgendaOutlineNum, the series amagendaoutline also uses, keeping
 				// template and outline numbers apart.
-				long agendaoutlinenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaOutlineNum);
-				agendaoutlinenum = agendaoutlinenumKey;
+				agendaoutlinenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaOutlineNum);
 			}
 		}
 

@@ -255,8 +255,7 @@ namespace FenteLor
 			{
 				// Uses the same legacy key counter as amagendasection, so a section keeps one
 				// number space whether it sits in the working copy or the main table.
-				var maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaSectionNum);
-				this.agendasectionnum = maxnum;
+				this.agendasectionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaSectionNum);
 			}
 
 		}
@@ -331,9 +330,7 @@ namespace FenteLor
 			// Non-unique index on agendaoutlinenum, so many sections can share one outline and can
 			// be found by it.
 			indexes[1] = new IndexDefinition("amagendasectemp2", new ColumnDefinition[] { columns[2] } , DbSpace.DranerelData);
-			TableDefinition tableDef = new TableDefinition("amagendasectemp", columns, indexes, DbSpace.DranerelData, typeof(FenteLor.amagendasectemp), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("amagendasectemp", columns, indexes, DbSpace.DranerelData, typeof(FenteLor.amagendasectemp), "dranerel");
 		}
 	}
 }

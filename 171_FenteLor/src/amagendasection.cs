@@ -293,8 +293,7 @@ namespace FenteLor
 			{
 				// Shares its legacy key counter with amagendasectemp, so sections copied between
 				// the two tables do not collide on agendasectionnum.
-				var maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaSectionNum);
-				this.agendasectionnum = maxnum;
+				this.agendasectionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaSectionNum);
 			}
 
 		}
@@ -382,9 +381,7 @@ namespace FenteLor
 			// Non-unique index on agendaoutlinenum, which sits at position 3 here, not 2 as in
 			// amagendasectemp, because amminutes comes before it.
 			indexes[1] = new IndexDefinition("amagendasection2", new ColumnDefinition[] { columns[3] } , DbSpace.DranerelIndex);
-			TableDefinition tableDef = new TableDefinition("amagendasection", columns, indexes, DbSpace.DranerelIndex, typeof(FenteLor.amagendasection), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("amagendasection", columns, indexes, DbSpace.DranerelIndex, typeof(FenteLor.amagendasection), "dranerel");
 		}
 	}
 }

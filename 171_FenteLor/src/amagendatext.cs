@@ -213,8 +213,7 @@ namespace FenteLor
 			{
 				// Draws from its own legacy counter, separate from the one used for agenda
 				// sections.
-				var maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaTextNum);
-				this.agendatextnum = maxnum;
+				this.agendatextnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaTextNum);
 			}
 
 		}
@@ -274,9 +273,7 @@ namespace FenteLor
 			// Non-unique index on agendaitemnum, so one agenda item can hold several text records
 			// and they can be found by item.
 			indexes[1] = new IndexDefinition("amagendatext2", new ColumnDefinition[] { columns[1] } , DbSpace.DranerelIndex);
-			TableDefinition tableDef = new TableDefinition("amagendatext", columns, indexes, DbSpace.DranerelIndex, typeof(FenteLor.amagendatext), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("amagendatext", columns, indexes, DbSpace.DranerelIndex, typeof(FenteLor.amagendatext), "dranerel");
 		}
 	}
 }

@@ -132,8 +132,7 @@ namespace FenteLor
             indexDefs[0] = new IndexDefinition("amagendatexttype1", new ColumnDefinition[] { colDefs[0] }, DbSpace.hsidata);
             indexDefs[0].IsUnique = true;
             indexDefs[1] = new IndexDefinition("amagendatexttype2", new ColumnDefinition[] { colDefs[4] }, DbSpace.hsidata);
-			TableDefinition tableDef = new TableDefinition("amagendatexttype", colDefs, indexDefs, DbSpace.hsidata, typeof(amagendatexttype), "dranerel");
-			return tableDef;
+			return new TableDefinition("amagendatexttype", colDefs, indexDefs, DbSpace.hsidata, typeof(amagendatexttype), "dranerel");
 		}
 		#endregion
 
@@ -246,8 +245,7 @@ namespace FenteLor
 		{
 			if (this.texttypenum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TextTypeNum);
-				this.texttypenum = key;
+				this.texttypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TextTypeNum);
 			}
 		}
 

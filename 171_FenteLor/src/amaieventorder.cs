@@ -108,8 +108,7 @@ namespace FenteLor
             indexDefs[0].IsUnique = true;
             indexDefs[1] = new IndexDefinition("amaieventorder2", new ColumnDefinition[] { colDefs[1] }, DbSpace.hsiindex);
 			// Table and both indexes are placed in the hsiindex space.
-			TableDefinition tableDef = new TableDefinition("amaieventorder", colDefs, indexDefs, DbSpace.hsiindex, typeof(amaieventorder), "dranerel");
-			return tableDef;
+			return new TableDefinition("amaieventorder", colDefs, indexDefs, DbSpace.hsiindex, typeof(amaieventorder), "dranerel");
 		}
 		#endregion
 
@@ -192,8 +191,7 @@ namespace FenteLor
 		{
 			if (this.amaieventordernum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMAIEventOrderNum);
-				this.amaieventordernum = key;
+				this.amaieventordernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMAIEventOrderNum);
 			}
 		}
 

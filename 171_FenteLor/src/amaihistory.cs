@@ -207,8 +207,7 @@ namespace FenteLor
             // colDefs[3] is agendaitemnum; reordering colDefs would silently move this index to
             // another column.
             indexDefs[1] = new IndexDefinition("amaihistory2", new ColumnDefinition[] { colDefs[3] }, DbSpace.hsiindex);
-			TableDefinition tableDef = new TableDefinition("amaihistory", colDefs, indexDefs, DbSpace.hsiindex, typeof(amaihistory), "dranerel");
-			return tableDef;
+			return new TableDefinition("amaihistory", colDefs, indexDefs, DbSpace.hsiindex, typeof(amaihistory), "dranerel");
 		}
 		#endregion
 
@@ -401,8 +400,7 @@ namespace FenteLor
 		{
 			if (this.amaihistorynum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMAIHistoryNum);
-				this.amaihistorynum = key;
+				this.amaihistorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMAIHistoryNum);
 			}
 		}
 

@@ -408,9 +408,7 @@ namespace FenteLor
 
             // The final argument names the schema owner; the table lives in the Data space, as do
             // both of its indexes.
-            TableDefinition tableDef = new TableDefinition("amaispeaker", columns, indexes, DbSpace.Data, typeof(amaispeaker), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("amaispeaker", columns, indexes, DbSpace.Data, typeof(amaispeaker), "dranerel");
         }
         #endregion // Generated Methods
 

@@ -140,9 +140,7 @@ namespace FenteLor
             IndexDefinition[] indexes = new IndexDefinition[] {    new IndexDefinition("amaisponsor1", new ColumnDefinition[]{ columns[0]}, DbSpace.Data)
             };
 
-            TableDefinition tableDef = new TableDefinition("amaisponsor", columns, indexes, DbSpace.Data, typeof(amaisponsor), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("amaisponsor", columns, indexes, DbSpace.Data, typeof(amaisponsor), "dranerel");
         }
         #endregion // Generated Methods
 

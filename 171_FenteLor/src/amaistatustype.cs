@@ -231,9 +231,7 @@ namespace FenteLor
             { IsUnique = true }            };
 
             // This table, like its index, is placed in the Small space rather than Data.
-            TableDefinition tableDef = new TableDefinition("amaistatustype", columns, indexes, DbSpace.Small, typeof(amaistatustype), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("amaistatustype", columns, indexes, DbSpace.Small, typeof(amaistatustype), "dranerel");
         }
         #endregion // Generated Methods
 

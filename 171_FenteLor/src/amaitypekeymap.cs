@@ -183,9 +183,7 @@ namespace FenteLor
             };
 
             // Placed in the Small space together with both of its indexes.
-            TableDefinition tableDef = new TableDefinition("amaitypekeymap", columns, indexes, DbSpace.Small, typeof(amaitypekeymap), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("amaitypekeymap", columns, indexes, DbSpace.Small, typeof(amaitypekeymap), "dranerel");
         }
         #endregion // Generated Methods
 

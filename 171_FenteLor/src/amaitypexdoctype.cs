@@ -172,15 +172,13 @@ namespace FenteLor
 				}
 			};
 
-			var tableDefinition = new TableDefinition(
+			return new TableDefinition(
 				tableName: "amaitypexdoctype",
 				columns: columns,
 				indexes: indexes,
 				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amaitypexdoctype),
 				schemaName: "dranerel");
-			
-			return tableDefinition;
 		}
 		
 		public static class Columns

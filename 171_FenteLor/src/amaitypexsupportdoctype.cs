@@ -144,15 +144,13 @@ namespace FenteLor
 				new IndexDefinition("amaitypexsupportdoctype2", new List<Meldanix.Data.ColumnDefinition> { columns[1] }, DbSpace.SYSTEMAPP)
 			};
 
-			var tableDefinition = new TableDefinition(
+			return new TableDefinition(
 				tableName: "amaitypexsupportdoctype",
 				columns: columns,
 				indexes: indexes,
 				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amaitypexsupportdoctype),
 				schemaName: "dranerel");
-			
-			return tableDefinition;
 		}
 		
 		public static class Columns

@@ -150,8 +150,7 @@ namespace FenteLor
     if (this.aitypextxttypenum == 0) {
         // Draws the next number from the legacy counter for this table. This key column is neither
         // an identity nor the subject of the standard key generation.
-        System.Int64 maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AITypexTxtTypeNum);
-        this.aitypextxttypenum = maxNumKey;
+        this.aitypextxttypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AITypexTxtTypeNum);
     }
 
 #endregion
@@ -223,15 +222,13 @@ namespace FenteLor
 				}
 			};
 
-			var tableDefinition = new TableDefinition(
+			return new TableDefinition(
 				tableName: "amaitypextexttype",
 				columns: columns,
 				indexes: indexes,
 				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amaitypextexttype),
 				schemaName: "dranerel");
-			
-			return tableDefinition;
 		}
 		
 		public static class Columns

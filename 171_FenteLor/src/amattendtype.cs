@@ -102,8 +102,7 @@ namespace FenteLor
     // A key of 0 means the row is new; existing keys are not replaced.
     if (this.amattendtypenum == 0) {
         // Takes the next value of the legacy counter assigned to attendee types.
-        System.Int64 maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMAttenTypeNum);
-        this.amattendtypenum = maxNumKey;
+        this.amattendtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMAttenTypeNum);
     }
 
 #endregion
@@ -151,15 +150,13 @@ namespace FenteLor
 				}
 			};
 
-			var tableDefinition = new TableDefinition(
+			return new TableDefinition(
 				tableName: "amattendtype",
 				columns: columns,
 				indexes: indexes,
 				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amattendtype),
 				schemaName: "dranerel");
-			
-			return tableDefinition;
 		}
 		
 		public static class Columns

@@ -114,8 +114,7 @@ namespace FenteLor
     if (this.amcompilenum == 0) {
         // The key comes from the legacy counter for compile rows, because the column is not an
         // identity.
-        System.Int64 maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMCompileNum);
-        this.amcompilenum = maxNumKey;
+        this.amcompilenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMCompileNum);
     }
 
 #endregion
@@ -170,15 +169,13 @@ namespace FenteLor
 				}
 			};
 
-			var tableDefinition = new TableDefinition(
+			return new TableDefinition(
 				tableName: "amcompile",
 				columns: columns,
 				indexes: indexes,
 				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amcompile),
 				schemaName: "dranerel");
-			
-			return tableDefinition;
 		}
 		
 		public static class Columns

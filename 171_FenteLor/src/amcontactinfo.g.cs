@@ -180,8 +180,7 @@ namespace FenteLor
         {
             if (this.contactinfonum == 0)
             {
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ContactInfoNum);
-                this.contactinfonum = id;
+                this.contactinfonum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ContactInfoNum);
             }
         }
 
@@ -213,8 +212,7 @@ namespace FenteLor
                 new IndexDefinition("amcontactinfo1", new ColumnDefinition[] { columns[0] }, DbSpace.Index) { IsUnique = true }
             };
             
-            var tableDef = new TableDefinition("amcontactinfo", columns, indexC, DbSpace.Index, typeof(amcontactinfo), "dranerel");
-            return tableDef;
+            return new TableDefinition("amcontactinfo", columns, indexC, DbSpace.Index, typeof(amcontactinfo), "dranerel");
         }
         #endregion
     }

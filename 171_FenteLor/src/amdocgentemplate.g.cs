@@ -159,8 +159,7 @@ namespace FenteLor
         {
             if (this.docgennum == 0)
             {
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocGenNum);
-                this.docgennum = id;
+                this.docgennum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocGenNum);
             }
         }
 
@@ -190,8 +189,7 @@ namespace FenteLor
                 new IndexDefinition("amdocgentemplate1", new ColumnDefinition[] { columns[0] }, DbSpace.SystemData) { IsUnique = true }
             };
             
-            var tableDef = new TableDefinition("amdocgentemplate", columns, indexC, DbSpace.SystemData, typeof(amdocgentemplate), "dranerel");
-            return tableDef;
+            return new TableDefinition("amdocgentemplate", columns, indexC, DbSpace.SystemData, typeof(amdocgentemplate), "dranerel");
         }
         #endregion
     }

@@ -148,8 +148,7 @@ namespace FenteLor {
 			if (ameventnum == 0) {
 				// The legacy key comes from the AMEventNum sequence of the given data source. Any
 				// other sequence could produce duplicate values in the unique index ameventlog1.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMEventNum);
-				ameventnum = key;
+				ameventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMEventNum);
 			}
 		}
 
@@ -282,13 +281,12 @@ namespace FenteLor {
 			// Entity type comes before item id, so this index also supports searches by entity
 			// type alone.
 			IndexDefinition i3 = new IndexDefinition("ameventlog3", new ColumnDefinition[] { pENTITYTYPENUM, pETITEMID }, DbSpace.AuditingIndex);
-			TableDefinition t = new TableDefinition("ameventlog", new ColumnDefinition[] { 
+			return new TableDefinition("ameventlog", new ColumnDefinition[] {
 				pAMEVENTNUM, pENTITYTYPENUM, pETITEMID, pETEVENTDATE, pETEVENTTYPE, 
 				pETSUBTYPE, pETAPPTYPE, pUSERNAME, pETDESCRIPTION, }, 
 				 new IndexDefinition[] { 
 					 i1, i2, i3, }, 
 				 DbSpace.AuditingIndex, typeof(ameventlog), "dranerel");
-			return t;
 		}
 		#endregion
 	}

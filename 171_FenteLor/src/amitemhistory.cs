@@ -185,8 +185,7 @@ namespace FenteLor {
 			if (amhistorynum == 0) {
 				// Keys come from the AMHistoryNum sequence, which is separate from the event log's
 				// AMEventNum sequence.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMHistoryNum);
-				amhistorynum = key;
+				amhistorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMHistoryNum);
 			}
 		}
 
@@ -350,14 +349,13 @@ namespace FenteLor {
 			i1.IsUnique = true;
 			IndexDefinition i2 = new IndexDefinition("amitemhistory2", new ColumnDefinition[] { pETEVENTDATE }, DbSpace.AuditingIndex);
 			IndexDefinition i3 = new IndexDefinition("amitemhistory3", new ColumnDefinition[] { pENTITYTYPENUM, pETITEMID }, DbSpace.AuditingIndex);
-			TableDefinition t = new TableDefinition("amitemhistory", new ColumnDefinition[] { 
+			return new TableDefinition("amitemhistory", new ColumnDefinition[] {
 				pAMHISTORYNUM, pETTRANSACTIONNUM, pENTITYTYPENUM, pETITEMID, pETEVENTDATE, 
 				pETSTARTVALUE, pETENDVALUE, pUSERNAME, pETSTARTTEXTNUM, pETENDTEXTNUM, 
 				pETTYPENAME, pETFIELDNAME, pETDATATYPE, }, 
 				 new IndexDefinition[] { 
 					 i1, i2, i3, }, 
 				 DbSpace.AuditingIndex, typeof(amitemhistory), "dranerel");
-			return t;
 		}
 		#endregion
 	}

@@ -161,12 +161,11 @@ namespace FenteLor {
 			// of every mapping for a meeting type. This table lives in the Metadata space, while
 			// the audit tables use AuditingIndex.
 			IndexDefinition i1 = new IndexDefinition("amkeywordmap1", new ColumnDefinition[] { pAMMEETINGTYPENUM }, DbSpace.Metadata);
-			TableDefinition t = new TableDefinition("amkeywordmap", new ColumnDefinition[] { 
+			return new TableDefinition("amkeywordmap", new ColumnDefinition[] {
 				pAMMEETINGTYPENUM, pKEYTYPENUM, pMEETINGFIELDID, pFLAGS, }, 
 				 new IndexDefinition[] { 
 					 i1, }, 
 				 DbSpace.Metadata, typeof(amkeywordmap), "dranerel");
-			return t;
 		}
 		#endregion
 	}

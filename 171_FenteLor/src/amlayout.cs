@@ -77,8 +77,7 @@ namespace FenteLor
 		{
 			if (amlayoutnum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMLayoutNum);
-				amlayoutnum = key;
+				amlayoutnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMLayoutNum);
 			}
 		}
 

@@ -235,8 +235,7 @@ namespace FenteLor
 			// generator.
 			if (ammeetingnum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMeetingNum);
-				ammeetingnum = key;
+				ammeetingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMeetingNum);
 			}
 		}
 
@@ -327,9 +326,7 @@ namespace FenteLor
 
 			// The name passed here must match the class's TableName, which is derived from the
 			// type name.
-			TableDefinition tableDef = new TableDefinition("ammeeting", cols, indexes, DbSpace.Index, typeof(ammeeting), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("ammeeting", cols, indexes, DbSpace.Index, typeof(ammeeting), "dranerel");
 		}
 		#endregion // Definition Code
 	}

@@ -117,8 +117,7 @@ namespace FenteLor
 		{
 			if (ammtgtagnum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMtgTagNum);
-				ammtgtagnum = key;
+				ammtgtagnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMtgTagNum);
 			}
 		}
 
@@ -172,9 +171,7 @@ namespace FenteLor
 				new IndexDefinition("ammeetingtag1", new ColumnDefinition[] { cols[0] }, DbSpace.AMMTG) { IsUnique = true },
 			};
 
-			TableDefinition tableDef = new TableDefinition("ammeetingtag", cols, indexes, DbSpace.AMMTG, typeof(ammeetingtag), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("ammeetingtag", cols, indexes, DbSpace.AMMTG, typeof(ammeetingtag), "dranerel");
 		}
 		#endregion // Definition Code
 	}

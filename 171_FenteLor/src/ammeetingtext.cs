@@ -162,8 +162,7 @@ namespace FenteLor
 		{
 			if (ammeetingtextnum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMeetingTextNum);
-				ammeetingtextnum = key;
+				ammeetingtextnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMeetingTextNum);
 			}
 		}
 
@@ -227,9 +226,7 @@ namespace FenteLor
 				new IndexDefinition("ammeetingtext2", new ColumnDefinition[] { cols[1] }, DbSpace.Index),
 			};
 
-			TableDefinition tableDef = new TableDefinition("ammeetingtext", cols, indexes, DbSpace.Index, typeof(ammeetingtext), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("ammeetingtext", cols, indexes, DbSpace.Index, typeof(ammeetingtext), "dranerel");
 		}
 		#endregion // Definition Code
 	}

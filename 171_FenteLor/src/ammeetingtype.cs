@@ -347,8 +347,7 @@ namespace FenteLor
       {
          if (ammeetingtypenum == 0)
          {
-            long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMeetingTypeNum);
-            ammeetingtypenum = maxnum; 
+            ammeetingtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMeetingTypeNum);
          }
       }
 
@@ -389,8 +388,7 @@ namespace FenteLor
          {
             new IndexDefinition("ammeetingtype1", new[] { colDefs[0] }, DbSpace.Dynamic) {IsUnique = true},
          };
-         var tableDef = new TableDefinition("ammeetingtype", colDefs, idxDefs, DbSpace.Dynamic, typeof(ammeetingtype), "dranerel");
-         return tableDef;
+         return new TableDefinition("ammeetingtype", colDefs, idxDefs, DbSpace.Dynamic, typeof(ammeetingtype), "dranerel");
       }
 
       public ammeetingtype()

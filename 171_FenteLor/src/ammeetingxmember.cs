@@ -212,8 +212,7 @@ namespace FenteLor
          {
             new IndexDefinition("ammeetingxmember1", new[] { colDefs[0] }, DbSpace.Persistent),
          };
-         var tableDef = new TableDefinition("ammeetingxmember", colDefs, idxDefs, DbSpace.Persistent, typeof(ammeetingxmember), "dranerel");
-         return tableDef;
+         return new TableDefinition("ammeetingxmember", colDefs, idxDefs, DbSpace.Persistent, typeof(ammeetingxmember), "dranerel");
       }
 
       public ammeetingxmember()

@@ -114,8 +114,7 @@ namespace FenteLor
          {
             new IndexDefinition("ammeettypexit1", new[] { colDefs[0] }, DbSpace.Dynamic),
          };
-         var tableDef = new TableDefinition("ammeettypexit", colDefs, idxDefs, DbSpace.Dynamic, typeof(ammeettypexit), "dranerel");
-         return tableDef;
+         return new TableDefinition("ammeettypexit", colDefs, idxDefs, DbSpace.Dynamic, typeof(ammeettypexit), "dranerel");
       }
 
       public ammeettypexit()

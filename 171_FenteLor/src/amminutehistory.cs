@@ -355,8 +355,7 @@ namespace FenteLor
 			};
 			// This runs from the static field initializer, which calls TableName before the
 			// Columns class reads _tableDef.
-			TableDefinition tableDefinition = new TableDefinition(TableName, columnArray, indexArray, DbSpace.dranerel, typeof(amminutehistory), "dranerel");
-			return tableDefinition;
+			return new TableDefinition(TableName, columnArray, indexArray, DbSpace.dranerel, typeof(amminutehistory), "dranerel");
 		}
 
 		#endregion

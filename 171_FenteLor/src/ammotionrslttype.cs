@@ -93,8 +93,7 @@ namespace FenteLor
             {
                 // The key is only requested when the current key is 0, so an explicitly set key is
                 // kept as is.
-                long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMtnRsltTypeNum);
-                ammtnrslttypenum = maxnum;
+                ammtnrslttypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMtnRsltTypeNum);
             }
         }
 
@@ -152,8 +151,7 @@ namespace FenteLor
 			IsUnique = true,
 			}
 			};
-			TableDefinition returnDef = new TableDefinition("ammotionrslttype", colDef, indexDefinitions, DbSpace.Data, typeof(ammotionrslttype), "dranerel");
-			return returnDef;
+			return new TableDefinition("ammotionrslttype", colDef, indexDefinitions, DbSpace.Data, typeof(ammotionrslttype), "dranerel");
 		}
 
         // Define static TableDefinition object

@@ -153,8 +153,7 @@ namespace FenteLor
             {
                 // The key is only requested when the current key is 0, so an explicitly set key is
                 // kept as is.
-                long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaMinutesMotionSeriesNum);
-                ammotionseriesnum = maxnum;
+                ammotionseriesnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AgendaMinutesMotionSeriesNum);
             }
         }
 
@@ -262,8 +261,7 @@ namespace FenteLor
 			};
 			// Unlike the lookup tables, which use DbSpace.Data, this table and its indexes are
 			// placed in DbSpace.Query.
-			TableDefinition returnDef = new TableDefinition("ammotionseries", colDef, indexDefinitions, DbSpace.Query, typeof(ammotionseries), "dranerel");
-			return returnDef;
+			return new TableDefinition("ammotionseries", colDef, indexDefinitions, DbSpace.Query, typeof(ammotionseries), "dranerel");
 		}
 
         // Define static TableDefinition object

@@ -108,8 +108,7 @@ namespace FenteLor
             {
                 // The key is only requested when the current key is 0, so an explicitly set key is
                 // kept as is.
-                long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MotionTypeNum);
-                motiontypenum = maxnum;
+                motiontypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MotionTypeNum);
             }
         }
 
@@ -179,8 +178,7 @@ namespace FenteLor
 			IsUnique = true,
 			}
 			};
-			TableDefinition returnDef = new TableDefinition("ammotiontype", colDef, indexDefinitions, DbSpace.Data, typeof(ammotiontype), "dranerel");
-			return returnDef;
+			return new TableDefinition("ammotiontype", colDef, indexDefinitions, DbSpace.Data, typeof(ammotiontype), "dranerel");
 		}
 
         // Define static TableDefinition object

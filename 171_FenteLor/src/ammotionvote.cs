@@ -142,8 +142,7 @@ namespace FenteLor
 			new IndexDefinition("ammotionvote1", new ColumnDefinition[] {colDef[0]}, DbSpace.Query),
 			new IndexDefinition("ammotionvote2", new ColumnDefinition[] {colDef[1]}, DbSpace.Query),
 			};
-			TableDefinition returnDef = new TableDefinition("ammotionvote", colDef, indexDefinitions, DbSpace.Query, typeof(ammotionvote), "dranerel");
-			return returnDef;
+			return new TableDefinition("ammotionvote", colDef, indexDefinitions, DbSpace.Query, typeof(ammotionvote), "dranerel");
 		}
 
         // Define static TableDefinition object

@@ -190,9 +190,7 @@ namespace FenteLor
 				,
 			};
 
-			TableDefinition tableDef = new TableDefinition("ammtgeventdate", columnDefinitions, indexDefinitions, DbSpace.DataA, typeof(ammtgeventdate), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("ammtgeventdate", columnDefinitions, indexDefinitions, DbSpace.DataA, typeof(ammtgeventdate), "dranerel");
 		}
 		#endregion
 

@@ -266,9 +266,7 @@ namespace FenteLor
 				,
 			};
 
-			TableDefinition tableDef = new TableDefinition("ammtgtypeeventdate", columnDefinitions, indexDefinitions, DbSpace.DataY, typeof(ammtgtypeeventdate), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("ammtgtypeeventdate", columnDefinitions, indexDefinitions, DbSpace.DataY, typeof(ammtgtypeeventdate), "dranerel");
 		}
 		#endregion
 
@@ -284,8 +282,7 @@ namespace FenteLor
 			{
 				// Key drawn from the legacy counter for AMMeetingTypeEventDateNum on the given
 				// data source, so keys stay distinct from others drawn from that same counter.
-				long ammtgtypeevtdtnum_key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMeetingTypeEventDateNum);
-				ammtgtypeevtdtnum = ammtgtypeevtdtnum_key;
+				ammtgtypeevtdtnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMMeetingTypeEventDateNum);
 			}
 		}
 

@@ -135,9 +135,7 @@ namespace FenteLor
 				,
 			};
 
-			TableDefinition tableDef = new TableDefinition("ammtgtypexcompile", columnDefinitions, indexDefinitions, DbSpace.DataY, typeof(ammtgtypexcompile), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("ammtgtypexcompile", columnDefinitions, indexDefinitions, DbSpace.DataY, typeof(ammtgtypexcompile), "dranerel");
 		}
 		#endregion
 

@@ -159,9 +159,7 @@ namespace FenteLor
 				,
 			};
 
-			TableDefinition tableDef = new TableDefinition("ammtgtypexdocgentmpl", columnDefinitions, indexDefinitions, DbSpace.DataY, typeof(ammtgtypexdocgentmpl), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("ammtgtypexdocgentmpl", columnDefinitions, indexDefinitions, DbSpace.DataY, typeof(ammtgtypexdocgentmpl), "dranerel");
 		}
 		#endregion
 

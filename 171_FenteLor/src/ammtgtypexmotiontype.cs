@@ -133,9 +133,7 @@ namespace FenteLor
 				,
 			};
 
-			TableDefinition tableDef = new TableDefinition("ammtgtypexmotiontype", columnDefinitions, indexDefinitions, DbSpace.DataY, typeof(ammtgtypexmotiontype), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("ammtgtypexmotiontype", columnDefinitions, indexDefinitions, DbSpace.DataY, typeof(ammtgtypexmotiontype), "dranerel");
 		}
 		#endregion
 

@@ -135,9 +135,7 @@ namespace FenteLor
 				,
 			};
 
-			TableDefinition tableDef = new TableDefinition("ammtgtypexmpmdtype", columnDefinitions, indexDefinitions, DbSpace.DataY, typeof(ammtgtypexmpmdtype), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("ammtgtypexmpmdtype", columnDefinitions, indexDefinitions, DbSpace.DataY, typeof(ammtgtypexmpmdtype), "dranerel");
 		}
 		#endregion
 

@@ -147,8 +147,7 @@ public static class Columns
             {
                 // The key comes from the legacy counter for AMNumberTypeNum in the given data
                 // source, so it is only as unique as that counter.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMNumberTypeNum);
-                this.amnumbertypenum = key;
+                this.amnumbertypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMNumberTypeNum);
             }
         }
 

@@ -243,8 +243,7 @@ public static class Columns
             {
                 // This draws from the legacy counter for AMNumTypeItemNum, which is separate from
                 // the counter used for amnumbertype.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMNumTypeItemNum);
-                this.amnumtypeitemnum = key;
+                this.amnumtypeitemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMNumTypeItemNum);
             }
         }
 

@@ -192,8 +192,7 @@ namespace FenteLor
             {
                 // The counter is read from the named data source, so the same record saved to
                 // another data source would take its key from that source's counter.
-                long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMPublishNum);
-                this.ampublishnum = num;
+                this.ampublishnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMPublishNum);
             }
         }
 

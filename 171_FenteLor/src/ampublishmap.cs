@@ -158,8 +158,7 @@ namespace FenteLor
             {
                 // Draws the next value from the legacy counter for this table in the given data
                 // source.
-                long lResult = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMPublishMapNum);
-                this.ampublishmapnum = lResult;
+                this.ampublishmapnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMPublishMapNum);
             }
         }
 
@@ -215,8 +214,7 @@ namespace FenteLor
 			string filegroup = "dranerel";
 			// This table and its indexes are placed in the SearchIndex space, while the other
 			// three tables use MetaData.
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("ampublishmap", columns, indexes, Meldanix.Data.DbSpace.SearchIndex, typeof(ampublishmap), filegroup);
-            return table;
+            return new Meldanix.Data.TableDefinition("ampublishmap", columns, indexes, Meldanix.Data.DbSpace.SearchIndex, typeof(ampublishmap), filegroup);
         }
         #endregion
     }

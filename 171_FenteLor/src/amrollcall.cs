@@ -161,8 +161,7 @@ namespace FenteLor
             // the save.
             if (this.amrollcallnum == 0)
             {
-                long lResult = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMRollCallNum);
-                this.amrollcallnum = lResult;
+                this.amrollcallnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMRollCallNum);
             }
         }
 
@@ -218,8 +217,7 @@ namespace FenteLor
 			
 			string filegroup = "dranerel";
 			// Both the table and its indexes are placed in the MetaData space.
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("amrollcall", columns, indexes, Meldanix.Data.DbSpace.MetaData, typeof(amrollcall), filegroup);
-            return table;
+            return new Meldanix.Data.TableDefinition("amrollcall", columns, indexes, Meldanix.Data.DbSpace.MetaData, typeof(amrollcall), filegroup);
         }
         #endregion
     }

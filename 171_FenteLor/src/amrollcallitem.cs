@@ -208,8 +208,7 @@ namespace FenteLor
 			
 			string filegroup = "dranerel";
 			// Stored in the MetaData space, like its parent amrollcall table.
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("amrollcallitem", columns, indexes, Meldanix.Data.DbSpace.MetaData, typeof(amrollcallitem), filegroup);
-            return table;
+            return new Meldanix.Data.TableDefinition("amrollcallitem", columns, indexes, Meldanix.Data.DbSpace.MetaData, typeof(amrollcallitem), filegroup);
         }
         #endregion
     }

@@ -179,8 +179,7 @@ namespace FenteLor
             // counter; a nonzero key is left as it is.
             if (this.sectiontextnum == 0)
             {
-                long lResult = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SectionTextNum);
-                this.sectiontextnum = lResult;
+                this.sectiontextnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SectionTextNum);
             }
         }
 
@@ -241,8 +240,7 @@ namespace FenteLor
 			
 			string filegroup = "dranerel";
 			// Placed in the MetaData space along with its indexes.
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("amsectiontext", columns, indexes, Meldanix.Data.DbSpace.MetaData, typeof(amsectiontext), filegroup);
-            return table;
+            return new Meldanix.Data.TableDefinition("amsectiontext", columns, indexes, Meldanix.Data.DbSpace.MetaData, typeof(amsectiontext), filegroup);
         }
         #endregion
     }

@@ -178,15 +178,13 @@ namespace FenteLor
                         new IndexDefinition("amsecurity2", new ColumnDefinition[] { colsNints[1] }, DbSpace.Default),
                     };
         
-            var tableDef = new TableDefinition(
+            return new TableDefinition(
                             "amsecurity",
                             colsNints,
                             idxsNints,
                             DbSpace.Default,
                             typeof(amsecurity),
                             "dranerel");
-
-            return tableDef;
         }
 
         public static class Columns

@@ -73,8 +73,7 @@ namespace FenteLor
         {
             if (amshorthandtypnum == 0L) 
                         {
-                            var keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMShorthandTypNum); 
-                            amshorthandtypnum = keyVal;
+                            amshorthandtypnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMShorthandTypNum);
                          }
         }
 

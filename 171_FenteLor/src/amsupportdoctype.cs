@@ -290,8 +290,7 @@ public sealed class amsupportdoctype : DataObject
         // Unlike amspeaker, both the index and the table are placed in the Text space.
         indexes[0] = new IndexDefinition("amsupportdoctype1", new ColumnDefinition[] { cols[0] }, DbSpace.Text); 
         indexes[0].IsUnique = true;
-    	TableDefinition tableDef = new TableDefinition("amsupportdoctype", cols, indexes, DbSpace.Text, typeof(amsupportdoctype), "dranerel"); 
-        return tableDef;
+        return new TableDefinition("amsupportdoctype", cols, indexes, DbSpace.Text, typeof(amsupportdoctype), "dranerel");
     }
 }
 }

@@ -387,8 +387,7 @@ namespace FenteLor
                 indexes[0].IsUnique=true; ;
 
                 // The database uses this name, and it must stay equal to TableName.
-                TableDefinition result = new  TableDefinition("amtextoverlay", columns, indexes, DbSpace.LongTransaction, typeof(amtextoverlay), "dranerel");
-                return result;
+                return new  TableDefinition("amtextoverlay", columns, indexes, DbSpace.LongTransaction, typeof(amtextoverlay), "dranerel");
             }
 
             /// <summary>

@@ -137,8 +137,7 @@ namespace FenteLor
                 // one value, for example one per keytypenum.
                 indexes[0] = new IndexDefinition("amtexttypexkeymap1", new ColumnDefinition[]{columns[0]}, DbSpace.LongTransaction); ;
 
-                TableDefinition result = new  TableDefinition("amtexttypexkeymap", columns, indexes, DbSpace.LongTransaction, typeof(amtexttypexkeymap), "dranerel");
-                return result;
+                return new  TableDefinition("amtexttypexkeymap", columns, indexes, DbSpace.LongTransaction, typeof(amtexttypexkeymap), "dranerel");
             }
 
             [NonSerialized]

@@ -156,8 +156,7 @@ namespace FenteLor
                 if (amvotenum == 0)
                 {
                   // Uses the AMVoteNum legacy key for this table's record numbers.
-                  Int64 maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMVoteNum);
-                  amvotenum = maxnumKey;
+                  amvotenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMVoteNum);
                 }
             }
             #endregion //Max Key Generation
@@ -195,8 +194,7 @@ namespace FenteLor
 
                 // The table and its indexes live in the Cache space, unlike the overlay and
                 // key-map tables, which use LongTransaction.
-                TableDefinition result = new  TableDefinition("amvote", columns, indexes, DbSpace.Cache, typeof(amvote), "dranerel");
-                return result;
+                return new  TableDefinition("amvote", columns, indexes, DbSpace.Cache, typeof(amvote), "dranerel");
             }
 
             [NonSerialized]

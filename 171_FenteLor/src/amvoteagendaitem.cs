@@ -191,8 +191,7 @@ namespace FenteLor {
                 // The key comes from the legacy generator for this data source, not from the
                 // database (IsIdentity is false). Rows saved to different data sources therefore
                 // draw from separate counters.
-                long value = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AMVoteAgendaItemNum );
-                this.amvoteainum = value;
+                this.amvoteainum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AMVoteAgendaItemNum );
             }
         }
 
@@ -252,14 +251,13 @@ namespace FenteLor {
                 new Meldanix.Data.IndexDefinition("amvoteagendaitem2", new Meldanix.Data.ColumnDefinition[] { ammeetingnumColDef }, Meldanix.Data.DbSpace.Tables),
             };
             // The column order here matches the order in Columns.All and InitializeColumns.
-            TableDefinition tableDef = new Meldanix.Data.TableDefinition("amvoteagendaitem", new Meldanix.Data.ColumnDefinition[] {
+            return new Meldanix.Data.TableDefinition("amvoteagendaitem", new Meldanix.Data.ColumnDefinition[] {
                     amvoteainumColDef,
                     ammeetingnumColDef,
                     amagendaitemnumColDef,
                     seqnumColDef,
                     flagsColDef,
                 }, indexDef, Meldanix.Data.DbSpace.Tables, typeof(amvoteagendaitem), "dranerel");
-            return tableDef;
         }
     }
 }

@@ -169,12 +169,11 @@ namespace FenteLor {
                     IsUnique = true,
                 },
             };
-            TableDefinition tableDef = new Meldanix.Data.TableDefinition("amvoteauth", new Meldanix.Data.ColumnDefinition[] {
+            return new Meldanix.Data.TableDefinition("amvoteauth", new Meldanix.Data.ColumnDefinition[] {
                     authtokenColDef,
                     usernumColDef,
                     expirationtimeColDef,
                 }, indexDef, Meldanix.Data.DbSpace.Tables, typeof(amvoteauth), "dranerel");
-            return tableDef;
         }
     }
 }

@@ -236,8 +236,7 @@ namespace FenteLor {
             if ( amvotemotionnum == default( long ) ) {
                 // This uses a legacy key sequence of its own, separate from those of the agenda
                 // item and member tables.
-                long value = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AMVoteMotionNum );
-                this.amvotemotionnum = value;
+                this.amvotemotionnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AMVoteMotionNum );
             }
         }
 
@@ -312,7 +311,7 @@ namespace FenteLor {
             };
             // The column order matches Columns.All and InitializeColumns. The type passed here
             // must be this class so that rows materialize as amvotemotion.
-            TableDefinition tableDef = new Meldanix.Data.TableDefinition("amvotemotion", new Meldanix.Data.ColumnDefinition[] {
+            return new Meldanix.Data.TableDefinition("amvotemotion", new Meldanix.Data.ColumnDefinition[] {
                     amvotemotionnumColDef,
                     ammeetingnumColDef,
                     motionnumColDef,
@@ -321,7 +320,6 @@ namespace FenteLor {
                     seqnumColDef,
                     flagsColDef,
                 }, indexDef, Meldanix.Data.DbSpace.Tables, typeof(amvotemotion), "dranerel");
-            return tableDef;
         }
     }
 }

@@ -238,8 +238,7 @@ internal static TableDefinition initTableDef()
             idxamvotemtgchange1 = new IndexDefinition("amvotemtgchange2",new ColumnDefinition[] { ammeetingnumColumn });
             // The column array order is the table's column order. Columns.All below lists the same
             // six in the same order, and the table lives in DbSpace.Data.
-            TableDefinition tableDefinition = new TableDefinition("amvotemtgchange", new ColumnDefinition[] { amvotemtgchngnumColumn, ammeetingnumColumn, lastmodifiedColumn, objectnumColumn, objecttypeColumn, flagsColumn }, new IndexDefinition[] {  idxamvotemtgchange0, idxamvotemtgchange1}, DbSpace.Data, typeof(amvotemtgchange), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("amvotemtgchange", new ColumnDefinition[] { amvotemtgchngnumColumn, ammeetingnumColumn, lastmodifiedColumn, objectnumColumn, objecttypeColumn, flagsColumn }, new IndexDefinition[] {  idxamvotemtgchange0, idxamvotemtgchange1}, DbSpace.Data, typeof(amvotemtgchange), "dranerel");
         }
     
         public static class Columns

@@ -227,8 +227,7 @@ internal static TableDefinition initTableDef()
             // for the same meeting.
             idxamvotemtgstate1 = new IndexDefinition("amvotemtgstate2",new ColumnDefinition[] { ammeetingnumColumn });
             // Column order here matches Columns.All. The table is placed in DbSpace.Data.
-            TableDefinition tableDefinition = new TableDefinition("amvotemtgstate", new ColumnDefinition[] { amvotemtgstatenumColumn, ammeetingnumColumn, meetingstateColumn, ownernumColumn, amaispeakernumColumn, flagsColumn }, new IndexDefinition[] {  idxamvotemtgstate0, idxamvotemtgstate1}, DbSpace.Data, typeof(amvotemtgstate), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("amvotemtgstate", new ColumnDefinition[] { amvotemtgstatenumColumn, ammeetingnumColumn, meetingstateColumn, ownernumColumn, amaispeakernumColumn, flagsColumn }, new IndexDefinition[] {  idxamvotemtgstate0, idxamvotemtgstate1}, DbSpace.Data, typeof(amvotemtgstate), "dranerel");
         }
     
         public static class Columns

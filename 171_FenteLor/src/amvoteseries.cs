@@ -201,8 +201,7 @@ internal static TableDefinition initTableDef()
             // series, for example one per member.
             idxamvoteseries1 = new IndexDefinition("amvoteseries2",new ColumnDefinition[] { ammotionseriesnumColumn });
             // Five columns in the same order as Columns.All. The table is stored in DbSpace.Data.
-            TableDefinition tableDefinition = new TableDefinition("amvoteseries", new ColumnDefinition[] { amvoteseriesnumColumn, ammotionseriesnumColumn, ammembernumColumn, amvotetypenumColumn, flagsColumn }, new IndexDefinition[] {  idxamvoteseries0, idxamvoteseries1}, DbSpace.Data, typeof(amvoteseries), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("amvoteseries", new ColumnDefinition[] { amvoteseriesnumColumn, ammotionseriesnumColumn, ammembernumColumn, amvotetypenumColumn, flagsColumn }, new IndexDefinition[] {  idxamvoteseries0, idxamvoteseries1}, DbSpace.Data, typeof(amvoteseries), "dranerel");
         }
     
         public static class Columns

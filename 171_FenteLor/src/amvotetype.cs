@@ -204,8 +204,7 @@ internal static TableDefinition initTableDef()
             idxamvotetype0.IsUnique = true;
             // There is only one index, the unique key on amvotetypenum, so lookups by name or
             // seqnum have no index in this definition.
-            TableDefinition tableDefinition = new TableDefinition("amvotetype", new ColumnDefinition[] { amvotetypenumColumn, amvotetypenameColumn, amvotechoiceColumn, seqnumColumn, flagsColumn }, new IndexDefinition[] {  idxamvotetype0}, DbSpace.Admin, typeof(amvotetype), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("amvotetype", new ColumnDefinition[] { amvotetypenumColumn, amvotetypenameColumn, amvotechoiceColumn, seqnumColumn, flagsColumn }, new IndexDefinition[] {  idxamvotetype0}, DbSpace.Admin, typeof(amvotetype), "dranerel");
         }
     
         public static class Columns

@@ -348,10 +348,8 @@ namespace FenteLor
                         }
                     };
             // An empty index array means no index is declared for this table.
-            TableDefinition retTable =
-                new TableDefinition("amwoption", columnList.ToArray(), new Meldanix.Data.IndexDefinition[0],
+            return new TableDefinition("amwoption", columnList.ToArray(), new Meldanix.Data.IndexDefinition[0],
                                     Meldanix.Data.DbSpace.Data, typeof(amwoption), "dranerel");
-            return retTable;
         }
         #endregion
 

@@ -209,13 +209,11 @@ namespace FenteLor
                     };
             // Index amwpagemap1 covers only columnList[0], so the key column has to stay first in
             // the list.
-            TableDefinition retTable =
-                new TableDefinition("amwpagemap", columnList.ToArray(),
+            return new TableDefinition("amwpagemap", columnList.ToArray(),
                                     new Meldanix.Data.IndexDefinition[]
                                     {new Meldanix.Data.IndexDefinition("amwpagemap1", new ColumnDefinition[] {columnList[0]}, Meldanix.Data.DbSpace.Data)
                                     {IsUnique = true}},
                                     Meldanix.Data.DbSpace.Data, typeof(amwpagemap), "dranerel");
-            return retTable;
         }
         #endregion
 

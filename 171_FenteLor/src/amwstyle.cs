@@ -203,13 +203,11 @@ namespace FenteLor
                     };
             // Index amwstyle1 covers only columnList[0], so the key column has to stay first in
             // the list.
-            TableDefinition retTable =
-                new TableDefinition("amwstyle", columnList.ToArray(),
+            return new TableDefinition("amwstyle", columnList.ToArray(),
                                     new Meldanix.Data.IndexDefinition[]
                                     {new Meldanix.Data.IndexDefinition("amwstyle1", new ColumnDefinition[] {columnList[0]}, Meldanix.Data.DbSpace.Data)
                                     {IsUnique = true}},
                                     Meldanix.Data.DbSpace.Data, typeof(amwstyle), "dranerel");
-            return retTable;
         }
         #endregion
 

@@ -186,8 +186,7 @@ public sealed class analysiscomplete : DataObject
 
 		// Table and index both live in DranerelData, under the "dranerel" owner used by the other tables
 		// here.
-		var tableDef = new TableDefinition("analysiscomplete", cols, inds, DbSpace.DranerelData, typeof(analysiscomplete), "dranerel");
-		return tableDef;
+		return new TableDefinition("analysiscomplete", cols, inds, DbSpace.DranerelData, typeof(analysiscomplete), "dranerel");
 	}
 }
 

@@ -202,8 +202,7 @@ namespace FenteLor {
 				new ColumnDefinition("filesanalyzed",DataType.Integer) {Property = "_filesanalyzed", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("reportnum",DataType.Integer) {Property = "_reportnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("analysishist", columns, new IndexDefinition[0], DbSpace.None, typeof(analysishist), "dranerel");
-		return tableDef;
+		return new TableDefinition("analysishist", columns, new IndexDefinition[0], DbSpace.None, typeof(analysishist), "dranerel");
 	}
 
 	public analysishist() {

@@ -102,8 +102,7 @@ namespace FenteLor {
 				new ColumnDefinition("repaired",DataType.Integer) {Property = "_repaired", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("analysiserror",DataType.Char,255) {Property = "_analysiserror", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("analysishistdetails", columns, new IndexDefinition[0], DbSpace.None, typeof(analysishistdetails), "dranerel");
-		return tableDef;
+		return new TableDefinition("analysishistdetails", columns, new IndexDefinition[0], DbSpace.None, typeof(analysishistdetails), "dranerel");
 	}
 
 	public analysishistdetails() {

@@ -473,8 +473,7 @@ namespace FenteLor
             
             // Both the table and all three indexes are placed in DbSpace.Data. analysisrule uses
             // DbSpace.Config instead.
-            TableDefinition analysisjobDef = new TableDefinition("analysisjob", columns, indexes, DbSpace.Data, typeof(analysisjob), "dranerel");
-            return analysisjobDef;
+            return new TableDefinition("analysisjob", columns, indexes, DbSpace.Data, typeof(analysisjob), "dranerel");
         }
     }
 }

@@ -338,8 +338,7 @@ namespace FenteLor
             {
                 // Keys are drawn from the legacy generator under AnalysisRuleNum, separately from
                 // the AnalysisJobNum sequence used for jobs.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AnalysisRuleNum);
-                analysisrulenum = key;
+                analysisrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AnalysisRuleNum);
             }
         }
 
@@ -384,8 +383,7 @@ namespace FenteLor
             
             // The table and its index are placed in DbSpace.Config, unlike analysisjob, which uses
             // DbSpace.Data.
-            TableDefinition analysisruleDef = new TableDefinition("analysisrule", columns, indexes, DbSpace.Config, typeof(analysisrule), "dranerel");
-            return analysisruleDef;
+            return new TableDefinition("analysisrule", columns, indexes, DbSpace.Config, typeof(analysisrule), "dranerel");
         }
     }
 }

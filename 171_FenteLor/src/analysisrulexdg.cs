@@ -211,13 +211,12 @@ namespace FenteLor
 
 			};
 
-			global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition("analysisrulexdg", 
+			return new global::Meldanix.Data.TableDefinition("analysisrulexdg",
 				colDefs, 
 				idxDefs, 
 				Meldanix.Data.DbSpace.Medium, 
 				typeof(analysisrulexdg), 
 				"dranerel");
-			return tableDef;
 		}
 		#endregion Methods
 

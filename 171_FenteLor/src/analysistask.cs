@@ -166,13 +166,12 @@ namespace FenteLor
 
 			};
 
-			global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition("analysistask", 
+			return new global::Meldanix.Data.TableDefinition("analysistask",
 				colDefs, 
 				idxDefs, 
 				Meldanix.Data.DbSpace.Medium, 
 				typeof(analysistask), 
 				"dranerel");
-			return tableDef;
 		}
 		#endregion Methods
 

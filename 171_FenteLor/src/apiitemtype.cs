@@ -133,13 +133,12 @@ namespace FenteLor
 
 			};
 
-			global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition("apiitemtype", 
+			return new global::Meldanix.Data.TableDefinition("apiitemtype",
 				colDefs, 
 				idxDefs, 
 				Meldanix.Data.DbSpace.Medium, 
 				typeof(apiitemtype), 
 				"dranerel");
-			return tableDef;
 		}
 		#endregion Methods
 

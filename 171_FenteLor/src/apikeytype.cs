@@ -135,13 +135,12 @@ namespace FenteLor
 
 			};
 
-			global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition("apikeytype", 
+			return new global::Meldanix.Data.TableDefinition("apikeytype",
 				colDefs, 
 				idxDefs, 
 				Meldanix.Data.DbSpace.Medium, 
 				typeof(apikeytype), 
 				"dranerel");
-			return tableDef;
 		}
 		#endregion Methods
 

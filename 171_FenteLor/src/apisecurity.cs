@@ -278,13 +278,12 @@ namespace FenteLor
 
 			};
 
-			global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition("apisecurity", 
+			return new global::Meldanix.Data.TableDefinition("apisecurity",
 				colDefs, 
 				idxDefs, 
 				Meldanix.Data.DbSpace.Medium, 
 				typeof(apisecurity), 
 				"dranerel");
-			return tableDef;
 		}
 		#endregion Methods
 

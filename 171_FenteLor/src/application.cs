@@ -194,8 +194,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for applications. Its number must stay in
                 // line with the MaxNumKey flag on the appnum column definition.
-                long nextNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Application);
-                appnum = nextNum;
+                appnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Application);
     		}
         }
 
@@ -353,10 +352,8 @@ namespace FenteLor
 
 			// The table name and the "dranerel" owner string are literals here. They must agree with
 			// TableName and with the database.
-			TableDefinition tableDef = new TableDefinition("application",
+			return new TableDefinition("application",
 				tableColumns, tableIndexes, DbSpace.Default, typeof(application), "dranerel");
-
-			return tableDef;
     	}
 
         public application()

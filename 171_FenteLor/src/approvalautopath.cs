@@ -227,10 +227,8 @@ namespace FenteLor
 					new ColumnDefinition[] {tableColumns[0]}, DbSpace.Default),
 			};
 
-			TableDefinition tableDef = new TableDefinition("approvalautopath",
+			return new TableDefinition("approvalautopath",
 				tableColumns, tableIndexes, DbSpace.Default, typeof(approvalautopath), "dranerel");
-
-			return tableDef;
     	}
 
         public approvalautopath()

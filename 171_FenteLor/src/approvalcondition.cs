@@ -161,8 +161,7 @@ namespace FenteLor
             {
                 // Conditions draw from their own legacy counter, distinct from the application
                 // counter. The counter must match the nonzero MaxNumKey on approvalcondnum.
-                long nextNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalCondNum);
-                approvalcondnum = nextNum;
+                approvalcondnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalCondNum);
     		}
         }
 
@@ -296,10 +295,8 @@ namespace FenteLor
 					new ColumnDefinition[] {tableColumns[1]}, DbSpace.Default),
 			};
 
-			TableDefinition tableDef = new TableDefinition("approvalcondition",
+			return new TableDefinition("approvalcondition",
 				tableColumns, tableIndexes, DbSpace.Default, typeof(approvalcondition), "dranerel");
-
-			return tableDef;
     	}
 
         public approvalcondition()

@@ -291,10 +291,8 @@ namespace FenteLor
 
 			// The table name and owner string here must agree with TableName and with the
 			// database.
-			TableDefinition tableDef = new TableDefinition("approvalconditionprops",
+			return new TableDefinition("approvalconditionprops",
 				tableColumns, tableIndexes, DbSpace.Default, typeof(approvalconditionprops), "dranerel");
-
-			return tableDef;
     	}
 
         public approvalconditionprops()

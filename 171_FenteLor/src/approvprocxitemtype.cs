@@ -113,8 +113,7 @@ namespace FenteLor
                     new ColumnDefinition[] { columns[1], columns[2] }, DbSpace.DRANEREL)
             };
   
-            TableDefinition tableDef = new TableDefinition("approvprocxitemtype", columns, indexes, DbSpace.DRANEREL, typeof(approvprocxitemtype), "dranerel");
-            return tableDef;
+            return new TableDefinition("approvprocxitemtype", columns, indexes, DbSpace.DRANEREL, typeof(approvprocxitemtype), "dranerel");
         }
 
         ///<summary>

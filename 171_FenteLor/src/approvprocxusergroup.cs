@@ -95,8 +95,7 @@ namespace FenteLor
   
             // The table name given here must match TableName, which is derived from the class
             // name.
-            TableDefinition tableDef = new TableDefinition("approvprocxusergroup", columns, indexes, DbSpace.DRANEREL, typeof(approvprocxusergroup), "dranerel");
-            return tableDef;
+            return new TableDefinition("approvprocxusergroup", columns, indexes, DbSpace.DRANEREL, typeof(approvprocxusergroup), "dranerel");
         }
 
         ///<summary>

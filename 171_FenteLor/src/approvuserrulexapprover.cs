@@ -115,8 +115,7 @@ namespace FenteLor
                 new ColumnDefinition[] { columns[0] }, DbSpace.DRANEREL)
             };
   
-            TableDefinition tableDef = new TableDefinition("approvuserrulexapprover", columns, indexes, DbSpace.DRANEREL, typeof(approvuserrulexapprover), "dranerel");
-            return tableDef;
+            return new TableDefinition("approvuserrulexapprover", columns, indexes, DbSpace.DRANEREL, typeof(approvuserrulexapprover), "dranerel");
         }
 
         ///<summary>

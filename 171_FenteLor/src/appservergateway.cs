@@ -142,8 +142,7 @@ namespace FenteLor
             // duplicate gateway number.
             indexes[0].IsUnique = true;
   
-            TableDefinition tableDef = new TableDefinition("appservergateway", columns, indexes, DbSpace.DRANEREL, typeof(appservergateway), "dranerel");
-            return tableDef;
+            return new TableDefinition("appservergateway", columns, indexes, DbSpace.DRANEREL, typeof(appservergateway), "dranerel");
         }
 
         ///<summary>
@@ -253,8 +252,7 @@ namespace FenteLor
             {
                 // Draws the next value from the legacy key sequence for the given data source;
                 // each call may use up a number even if the record is never saved.
-                long appservgatewaynum1 = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AppServGatewayNum);
-                this.appservgatewaynum = appservgatewaynum1;
+                this.appservgatewaynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AppServGatewayNum);
             }
         }
 

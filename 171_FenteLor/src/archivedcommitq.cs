@@ -621,8 +621,7 @@ namespace FenteLor
 
             // The table name passed here is a literal. TableName is derived from the class name
             // instead, so renaming the class would make the two disagree.
-            TableDefinition definition = new TableDefinition("archivedcommitq", columns, indexes, DbSpace.Index, typeof(archivedcommitq), "dranerel");
-            return definition;
+            return new TableDefinition("archivedcommitq", columns, indexes, DbSpace.Index, typeof(archivedcommitq), "dranerel");
         }
         /// <summary>
         /// This static field is built once, when the type is first initialised. The Columns class

@@ -477,7 +477,7 @@ namespace FenteLor
                 global::Meldanix.Data.DbSpace.Index);
             // The table and its indexes are placed in the Index space, and the final argument is
             // passed through unchanged as given.
-            global::Meldanix.Data.TableDefinition def = new global::Meldanix.Data.TableDefinition(
+            return new global::Meldanix.Data.TableDefinition(
                 "archivedqueue",
                 cols,
                 idxs,
@@ -485,7 +485,6 @@ namespace FenteLor
                 typeof(FenteLor.archivedqueue),
                 "dranerel"
             );
-            return def;
         }
     }
 }

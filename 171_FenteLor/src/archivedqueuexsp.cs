@@ -145,7 +145,7 @@ namespace FenteLor
                 new global::Meldanix.Data.ColumnDefinition[] { cols[1], },
                 global::Meldanix.Data.DbSpace.Main);
             // Unlike archivedqueue, this table and its index are placed in the Main space.
-            global::Meldanix.Data.TableDefinition def = new global::Meldanix.Data.TableDefinition(
+            return new global::Meldanix.Data.TableDefinition(
                 "archivedqueuexsp",
                 cols,
                 idxs,
@@ -153,7 +153,6 @@ namespace FenteLor
                 typeof(FenteLor.archivedqueuexsp),
                 "dranerel"
             );
-            return def;
         }
     }
 }

@@ -421,8 +421,7 @@ namespace FenteLor
 							};
 
 			// Private Note: This call can be changed to create a ConcreteTableDefinition or an AbstractTableDefinition
-            TableDefinition td = new TableDefinition("atitiprocstats", cols, idxs, DbSpace._4K, typeof(atitiprocstats), "dranerel");
-			return td;
+			return new TableDefinition("atitiprocstats", cols, idxs, DbSpace._4K, typeof(atitiprocstats), "dranerel");
 		}
 	#endregion Be very careful editing the code above
 	#region Database Column-Name & Class Property Name Lists

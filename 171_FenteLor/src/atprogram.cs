@@ -150,8 +150,7 @@ namespace FenteLor
       // loaded from the database is kept, and calling this again does not replace it.
       if (atprogramnum == 0)
       {
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ATProgramNum);
-        atprogramnum = key;
+        atprogramnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ATProgramNum);
       }
     }
 
@@ -194,9 +193,8 @@ namespace FenteLor
                              new ColumnDefinition[] {coldef[2] }, DbSpace.Default)
       };//Indexes
   
-      TableDefinition def = new TableDefinition
+      return new TableDefinition
      ("atprogram", coldef, inddef, DbSpace.Default, typeof(atprogram),"dranerel");
-      return def;
     }
 
   }//atprogram

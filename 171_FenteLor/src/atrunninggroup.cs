@@ -174,8 +174,7 @@ namespace FenteLor
       // or assigned, is never overwritten.
       if (atgroupexecnum == 0)
       {
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ATGroupExecNum);
-        atgroupexecnum = key;
+        atgroupexecnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ATGroupExecNum);
       }
     }
 
@@ -233,9 +232,8 @@ namespace FenteLor
                              new ColumnDefinition[] {coldef[3], coldef[5] }, DbSpace.Default)
       };//Indexes
   
-      TableDefinition def = new TableDefinition
+      return new TableDefinition
      ("atrunninggroup", coldef, inddef, DbSpace.Default, typeof(atrunninggroup),"dranerel");
-      return def;
     }
 
   }//atrunninggroup

@@ -184,8 +184,7 @@ namespace FenteLor
       // leave the existing value in place.
       if (atstepexecnum == 0)
       {
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ATStepExecNum);
-        atstepexecnum = key;
+        atstepexecnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ATStepExecNum);
       }
     }
 
@@ -247,9 +246,8 @@ namespace FenteLor
       };//Indexes
   
       // The table name and schema owner are fixed strings here, independent of TableName.
-      TableDefinition def = new TableDefinition
+      return new TableDefinition
      ("atrunningstep", coldef, inddef, DbSpace.Default, typeof(atrunningstep),"dranerel");
-      return def;
     }
 
   }//atrunningstep

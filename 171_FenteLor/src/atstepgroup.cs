@@ -220,8 +220,7 @@ namespace FenteLor
         public override void SetMaxnumKey(string dataSourceName)
 		{
 			if (atstepgroupnum == 0L) {
-				long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ATStepGroupNum);
-				atstepgroupnum = num;
+				atstepgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ATStepGroupNum);
 			}
 		}
 		#endregion

@@ -159,8 +159,7 @@ namespace FenteLor
                             new IndexDefinition( "authtoken2", new ColumnDefinition[]{coldefs[ 3 ], }, DbSpace.Default ),  // INDEX2
 					};
 
-                    TableDefinition retTableDef = new TableDefinition( "authtoken", coldefs, inddefs, DbSpace.Default, typeof(authtoken), "dranerel" );
-                    return retTableDef;
+                    return new TableDefinition( "authtoken", coldefs, inddefs, DbSpace.Default, typeof(authtoken), "dranerel" );
             }
             [ NonSerialized ]
             private static TableDefinition _tableDef = initTableDef();

@@ -112,8 +112,7 @@ namespace FenteLor
                 if ( labelnum == 0 )
                 {
                         // Note: Uses legacy maxnum generation (done directly in the database)
-                    long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LabelNum);
-                    labelnum = key;
+                    labelnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LabelNum);
                 }
             }
             
@@ -138,8 +137,7 @@ namespace FenteLor
                             new IndexDefinition( "autocdlabel1", new ColumnDefinition[]{coldefs[ 0 ], }, DbSpace.Adcu ),  // primary INDEX1
 					};
 
-                    TableDefinition retTableDef = new TableDefinition( "autocdlabel", coldefs, inddefs, DbSpace.Adcu, typeof(autocdlabel), "dranerel" );
-                    return retTableDef;
+                    return new TableDefinition( "autocdlabel", coldefs, inddefs, DbSpace.Adcu, typeof(autocdlabel), "dranerel" );
             }
             [ NonSerialized ]
             private static TableDefinition _tableDef = initTableDef();

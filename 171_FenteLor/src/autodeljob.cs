@@ -296,8 +296,7 @@ namespace FenteLor
             if( autodeljobnum == 0 )
             {
                 // Note: Uses legacy maxnum generation (done directly in the database)
-                long key = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AutoDeleteJobNum );
-                autodeljobnum = key;
+                autodeljobnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AutoDeleteJobNum );
             }
         }
 
@@ -336,8 +335,7 @@ namespace FenteLor
                 new IndexDefinition( "autodeljob3", new ColumnDefinition[]{timequeuedAscending, }, DbSpace.Default ),  // INDEX3
             };
 
-            TableDefinition retTableDef = new TableDefinition( "autodeljob", coldefs, inddefs, DbSpace.Default, typeof( autodeljob ), "dranerel" );
-            return retTableDef;
+            return new TableDefinition( "autodeljob", coldefs, inddefs, DbSpace.Default, typeof( autodeljob ), "dranerel" );
         }
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

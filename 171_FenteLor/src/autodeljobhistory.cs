@@ -129,8 +129,7 @@ namespace FenteLor
             {
                 // Keys come from the legacy counter for job history. That counter must match
                 // MaxNumKey 1329 on the primary column.
-                long _autodeljobhistnum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.AutoDeleteJobHistoryNum);
-                this.autodeljobhistnum = _autodeljobhistnum;
+                this.autodeljobhistnum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.AutoDeleteJobHistoryNum);
             }
         }
         public override bool UseNonStandardKeyGeneration { get { return false; } }
@@ -181,8 +180,7 @@ namespace FenteLor
             };
             // The table and all its indexes live in the Data space, unlike the rule and task
             // tables, which use ExtData.
-            TableDefinition _tableDef = new TableDefinition("autodeljobhistory", _colDefs, _indexDefs, DbSpace.Data, typeof(FenteLor.autodeljobhistory), "dranerel");
-            return _tableDef;
+            return new TableDefinition("autodeljobhistory", _colDefs, _indexDefs, DbSpace.Data, typeof(FenteLor.autodeljobhistory), "dranerel");
         }
 
         /// <summary>

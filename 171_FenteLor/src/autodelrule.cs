@@ -103,8 +103,7 @@ namespace FenteLor
                 // This uses the legacy counter for rule numbers, which is tied to MaxNumKey 1330.
                 // That counter is separate from job history's 1329, so rules and jobs are numbered
                 // independently.
-                long _autodelrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.AutoDeleteRuleNum);
-                this.autodelrulenum = _autodelrulenum;
+                this.autodelrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.AutoDeleteRuleNum);
             }
         }
         public override bool UseNonStandardKeyGeneration { get { return false; } }
@@ -137,8 +136,7 @@ namespace FenteLor
                 },
             };
             // The table and its index are placed in the ExtData space.
-            TableDefinition _tableDef = new TableDefinition("autodelrule", _colDefs, _indexDefs, DbSpace.ExtData, typeof(FenteLor.autodelrule), "dranerel");
-            return _tableDef;
+            return new TableDefinition("autodelrule", _colDefs, _indexDefs, DbSpace.ExtData, typeof(FenteLor.autodelrule), "dranerel");
         }
 
         /// <summary>

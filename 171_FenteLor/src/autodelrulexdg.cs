@@ -130,8 +130,7 @@ namespace FenteLor
                 new IndexDefinition("autodelrulexdg2", new ColumnDefinition[]{ _colDefs[1] }, DbSpace.ExtData),
             };
             // The table and its indexes are placed in ExtData, the same space as autodelrule.
-            TableDefinition _tableDef = new TableDefinition("autodelrulexdg", _colDefs, _indexDefs, DbSpace.ExtData, typeof(FenteLor.autodelrulexdg), "dranerel");
-            return _tableDef;
+            return new TableDefinition("autodelrulexdg", _colDefs, _indexDefs, DbSpace.ExtData, typeof(FenteLor.autodelrulexdg), "dranerel");
         }
 
         /// <summary>

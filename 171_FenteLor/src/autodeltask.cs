@@ -97,8 +97,7 @@ namespace FenteLor
                 new IndexDefinition("autodeltask1", new ColumnDefinition[]{ _colDefs[0] }, DbSpace.ExtData),
             };
             // The table and its index live in ExtData.
-            TableDefinition _tableDef = new TableDefinition("autodeltask", _colDefs, _indexDefs, DbSpace.ExtData, typeof(FenteLor.autodeltask), "dranerel");
-            return _tableDef;
+            return new TableDefinition("autodeltask", _colDefs, _indexDefs, DbSpace.ExtData, typeof(FenteLor.autodeltask), "dranerel");
         }
 
         /// <summary>

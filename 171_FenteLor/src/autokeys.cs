@@ -348,8 +348,7 @@ namespace FenteLor
             // Single-column index on parentflag, in the same space as the table.
             oIndexes[1] = new IndexDefinition("autokeys2", new ColumnDefinition[] {oCols[4]}, DbSpace.DRANERELIndexSpace);
 
-            TableDefinition oTable = new TableDefinition("autokeys", oCols, oIndexes, DbSpace.DRANERELIndexSpace, typeof(autokeys), "dranerel");
-            return oTable;
+            return new TableDefinition("autokeys", oCols, oIndexes, DbSpace.DRANERELIndexSpace, typeof(autokeys), "dranerel");
         }
 
         /// <summary>

@@ -203,8 +203,7 @@ namespace FenteLor
             {
                 // Draws from the AutoPubJob legacy sequence for this data source. Calling this
                 // once per insert avoids using up keys for rows that already have one.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutoPubJob);
-                autopubjobnum = key;
+                autopubjobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutoPubJob);
             }
         }
 
@@ -277,8 +276,7 @@ namespace FenteLor
             oIndexes[1] = new IndexDefinition("autopubjobs2", new ColumnDefinition[] {oCols[4]}, DbSpace.Transaction);
 
             // Table and indexes sit in the Transaction space, unlike the other tables here.
-            TableDefinition oTable = new TableDefinition("autopubjobs", oCols, oIndexes, DbSpace.Transaction, typeof(autopubjobs), "dranerel");
-            return oTable;
+            return new TableDefinition("autopubjobs", oCols, oIndexes, DbSpace.Transaction, typeof(autopubjobs), "dranerel");
         }
 
         [NonSerialized()]

@@ -173,8 +173,7 @@ namespace FenteLor
             // Index on schedordernum alone, so all lines of one order can be read together.
             oIndexes[0] = new IndexDefinition("autopublabeltext1", new ColumnDefinition[] {oCols[0]}, DbSpace.Multipage);
 
-            TableDefinition oTable = new TableDefinition("autopublabeltext", oCols, oIndexes, DbSpace.Multipage, typeof(autopublabeltext), "dranerel");
-            return oTable;
+            return new TableDefinition("autopublabeltext", oCols, oIndexes, DbSpace.Multipage, typeof(autopublabeltext), "dranerel");
         }
 
         [NonSerialized()]

@@ -147,8 +147,7 @@ namespace FenteLor
         {
             if (autopubordernum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutoPubOrder);
-                autopubordernum = key;
+                autopubordernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutoPubOrder);
             }
         }
 
@@ -200,8 +199,7 @@ namespace FenteLor
             // Index on the primary key column, in the DRANERELIndexSpace space like the table.
             oIndexes[0] = new IndexDefinition("autopuborder1", new ColumnDefinition[] {oCols[0]}, DbSpace.DRANERELIndexSpace);
 
-            TableDefinition oTable = new TableDefinition("autopuborder", oCols, oIndexes, DbSpace.DRANERELIndexSpace, typeof(autopuborder), "dranerel");
-            return oTable;
+            return new TableDefinition("autopuborder", oCols, oIndexes, DbSpace.DRANERELIndexSpace, typeof(autopuborder), "dranerel");
         }
 
         [NonSerialized()]

@@ -85,8 +85,7 @@ public sealed class autopubschedkey : DataObject
 		// This index covers only the schedule order number, for lookups of every key row of one
 		// schedule.
 		indexDefs[0] = new IndexDefinition("autopubschedkey1", new ColumnDefinition[] { colDefs[0] }, DbSpace.DATA);
-		TableDefinition result = new TableDefinition("autopubschedkey", colDefs, indexDefs, DbSpace.DATA, typeof(autopubschedkey), "dranerel");
-		return result;
+		return new TableDefinition("autopubschedkey", colDefs, indexDefs, DbSpace.DATA, typeof(autopubschedkey), "dranerel");
 	}
 	[NonSerialized]
 	private static TableDefinition _tableDef = initTableDef();

@@ -107,8 +107,7 @@ namespace FenteLor {
 			// is never overwritten and calling this twice draws only one number.
 			if ( autopubsitenum == 0 )
 			{
-				long nextIdLegacy = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AutoPubSiteNum );
-				autopubsitenum = nextIdLegacy;
+				autopubsitenum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AutoPubSiteNum );
 			}
 		}
 
@@ -158,8 +157,7 @@ namespace FenteLor {
 			// Index on sitecode alone, not unique, so duplicate site codes are not rejected here.
 			indexes[0] = new IndexDefinition( "autopubsite1", new ColumnDefinition[] { cols[1] }, DbSpace.TemplateData );
 			
-			TableDefinition result = new TableDefinition("autopubsite", cols, indexes, DbSpace.TemplateData, typeof ( autopubsite ), "dranerel");
-			return result;
+			return new TableDefinition("autopubsite", cols, indexes, DbSpace.TemplateData, typeof ( autopubsite ), "dranerel");
 			
 		}
 

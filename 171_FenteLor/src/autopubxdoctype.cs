@@ -116,8 +116,7 @@ namespace FenteLor {
 			
 			// Stored in the DynamicRendering space, unlike autopubsite and autopubxkeytype, which
 			// use TemplateData.
-			TableDefinition result = new TableDefinition("autopubxdoctype", cols, indexes, DbSpace.DynamicRendering, typeof ( autopubxdoctype ), "dranerel");
-			return result;
+			return new TableDefinition("autopubxdoctype", cols, indexes, DbSpace.DynamicRendering, typeof ( autopubxdoctype ), "dranerel");
 			
 		}
 

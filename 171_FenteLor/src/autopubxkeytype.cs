@@ -113,8 +113,7 @@ namespace FenteLor {
 			// one order.
 			indexes[0] = new IndexDefinition( "autopubxkeytype1", new ColumnDefinition[] { cols[0] }, DbSpace.TemplateData );
 			
-			TableDefinition result = new TableDefinition("autopubxkeytype", cols, indexes, DbSpace.TemplateData, typeof ( autopubxkeytype ), "dranerel");
-			return result;
+			return new TableDefinition("autopubxkeytype", cols, indexes, DbSpace.TemplateData, typeof ( autopubxkeytype ), "dranerel");
 			
 		}
 

@@ -112,8 +112,7 @@ namespace FenteLor {
 			// Non-unique index on the order number alone; one order can list several lockboxes.
 			indexes[0] = new IndexDefinition( "autopubxlockbox1", new ColumnDefinition[] { cols[0] }, DbSpace.DynamicRendering );
 			
-			TableDefinition result = new TableDefinition("autopubxlockbox", cols, indexes, DbSpace.DynamicRendering, typeof ( autopubxlockbox ), "dranerel");
-			return result;
+			return new TableDefinition("autopubxlockbox", cols, indexes, DbSpace.DynamicRendering, typeof ( autopubxlockbox ), "dranerel");
 			
 		}
 

@@ -78,8 +78,7 @@ namespace FenteLor {
 			// number.
 			if ( autoredactdictnum == 0 )
 			{
-				long nextIdLegacy = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AutoRedactDictNum );
-				autoredactdictnum = nextIdLegacy;
+				autoredactdictnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.AutoRedactDictNum );
 			}
 		}
 
@@ -119,8 +118,7 @@ namespace FenteLor {
 			// dictionary number is rejected.
 			indexes[0].IsUnique = true;
 			
-			TableDefinition result = new TableDefinition("autoredactdict", cols, indexes, DbSpace.TemplateData, typeof ( autoredactdict ), "dranerel");
-			return result;
+			return new TableDefinition("autoredactdict", cols, indexes, DbSpace.TemplateData, typeof ( autoredactdict ), "dranerel");
 			
 		}
 

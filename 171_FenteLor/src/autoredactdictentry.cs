@@ -168,8 +168,7 @@ namespace FenteLor {
 			indexes[0] = new IndexDefinition( "autoredactdictentry1", new ColumnDefinition[] { cols[0] }, DbSpace.TemplateData );
 			
 			// Same TemplateData space as autoredactdict, the table its rows belong to.
-			TableDefinition result = new TableDefinition("autoredactdictentry", cols, indexes, DbSpace.TemplateData, typeof ( autoredactdictentry ), "dranerel");
-			return result;
+			return new TableDefinition("autoredactdictentry", cols, indexes, DbSpace.TemplateData, typeof ( autoredactdictentry ), "dranerel");
 			
 		}
 

@@ -112,8 +112,7 @@ namespace FenteLor {
             {   
                 // Takes the next value from the legacy counter for this table in the given data
                 // source. It has to run before insert, since the key column is not an identity.
-                long tmp = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutoRedactProcNum);            
-                this.autoredactprocnum = tmp;
+                this.autoredactprocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AutoRedactProcNum);
             }
         }
 
@@ -139,8 +138,7 @@ namespace FenteLor {
             // the same number.
             IndexDefinition autoredactionprocess1IndexDef = new IndexDefinition("autoredactionprocess1", new ColumnDefinition[] {autoredactprocnumColumnDef}, DbSpace.DRANEREL_DAT) { 
                     IsUnique = true};
-            TableDefinition tableDef = new TableDefinition("autoredactionprocess", new ColumnDefinition[] {autoredactprocnumColumnDef, redactprocnameColumnDef, flagsColumnDef, itemnumColumnDef}, new IndexDefinition[] {autoredactionprocess1IndexDef}, DbSpace.DRANEREL_DAT, typeof(autoredactionprocess), "dranerel");
-            return tableDef;
+            return new TableDefinition("autoredactionprocess", new ColumnDefinition[] {autoredactprocnumColumnDef, redactprocnameColumnDef, flagsColumnDef, itemnumColumnDef}, new IndexDefinition[] {autoredactionprocess1IndexDef}, DbSpace.DRANEREL_DAT, typeof(autoredactionprocess), "dranerel");
 
         }
 

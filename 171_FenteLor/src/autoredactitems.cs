@@ -124,8 +124,7 @@ namespace FenteLor {
             // The index has no IsUnique flag, which lets an item be queued more than once. Lookups
             // by item still use this index.
             IndexDefinition autoredactitems1IndexDef = new IndexDefinition("autoredactitems1", new ColumnDefinition[] {itemnumColumnDef}, DbSpace.DRANEREL_DAT);
-            TableDefinition tableDef = new TableDefinition("autoredactitems", new ColumnDefinition[] {itemnumColumnDef, statusColumnDef, batchnumColumnDef, needinputColumnDef}, new IndexDefinition[] {autoredactitems1IndexDef}, DbSpace.DRANEREL_DAT, typeof(autoredactitems), "dranerel");
-            return tableDef;
+            return new TableDefinition("autoredactitems", new ColumnDefinition[] {itemnumColumnDef, statusColumnDef, batchnumColumnDef, needinputColumnDef}, new IndexDefinition[] {autoredactitems1IndexDef}, DbSpace.DRANEREL_DAT, typeof(autoredactitems), "dranerel");
 
         }
 

@@ -108,8 +108,7 @@ namespace FenteLor {
             // A non-unique index on the process number alone, which supports finding all document
             // types of one process.
             IndexDefinition autoredactprocxdoctype1IndexDef = new IndexDefinition("autoredactprocxdoctype1", new ColumnDefinition[] {autoredactprocnumColumnDef}, DbSpace.DRANEREL_DAT);
-            TableDefinition tableDef = new TableDefinition("autoredactprocxdoctype", new ColumnDefinition[] {autoredactprocnumColumnDef, itemtypenumColumnDef, flagsColumnDef}, new IndexDefinition[] {autoredactprocxdoctype1IndexDef}, DbSpace.DRANEREL_DAT, typeof(autoredactprocxdoctype), "dranerel");
-            return tableDef;
+            return new TableDefinition("autoredactprocxdoctype", new ColumnDefinition[] {autoredactprocnumColumnDef, itemtypenumColumnDef, flagsColumnDef}, new IndexDefinition[] {autoredactprocxdoctype1IndexDef}, DbSpace.DRANEREL_DAT, typeof(autoredactprocxdoctype), "dranerel");
 
         }
 

@@ -260,8 +260,7 @@ namespace FenteLor {
             {   
                 // This must run before insert, because bannernum is the primary key and is not an
                 // identity column.
-                long tmp = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BannerTable);            
-                this.bannernum = tmp;
+                this.bannernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BannerTable);
             }
         }
 
@@ -311,8 +310,7 @@ namespace FenteLor {
             IndexDefinition bannertable2IndexDef = new IndexDefinition("bannertable2", new ColumnDefinition[] {bannertypeColumnDef, statusColumnDef}, DbSpace.DRANEREL_IDX);
             // Both the table and its indexes go to DRANEREL_IDX, unlike the redaction tables, which use
             // DRANEREL_DAT.
-            TableDefinition tableDef = new TableDefinition("bannertable", new ColumnDefinition[] {bannernumColumnDef, bannernameColumnDef, bannerdescColumnDef, institutionColumnDef, bannertypeColumnDef, customernumColumnDef, siteidColumnDef, bankidColumnDef, lockboxnumColumnDef, dateflagColumnDef, startdatetimeColumnDef, stopdatetimeColumnDef, statusColumnDef, bannerpriorityColumnDef}, new IndexDefinition[] {bannertable1IndexDef, bannertable2IndexDef}, DbSpace.DRANEREL_IDX, typeof(bannertable), "dranerel");
-            return tableDef;
+            return new TableDefinition("bannertable", new ColumnDefinition[] {bannernumColumnDef, bannernameColumnDef, bannerdescColumnDef, institutionColumnDef, bannertypeColumnDef, customernumColumnDef, siteidColumnDef, bankidColumnDef, lockboxnumColumnDef, dateflagColumnDef, startdatetimeColumnDef, stopdatetimeColumnDef, statusColumnDef, bannerpriorityColumnDef}, new IndexDefinition[] {bannertable1IndexDef, bannertable2IndexDef}, DbSpace.DRANEREL_IDX, typeof(bannertable), "dranerel");
 
         }
 

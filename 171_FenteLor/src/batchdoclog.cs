@@ -94,8 +94,7 @@ namespace FenteLor {
 				new ColumnDefinition("sourcesetnum",DataType.Integer) {Property = "_sourcesetnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("pagecount",DataType.Integer) {Property = "_pagecount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("batchdoclog", columns, new IndexDefinition[0], DbSpace.None, typeof(batchdoclog), "dranerel");
-		return tableDef;
+		return new TableDefinition("batchdoclog", columns, new IndexDefinition[0], DbSpace.None, typeof(batchdoclog), "dranerel");
 	}
 
 	public batchdoclog() {

@@ -76,8 +76,7 @@ namespace FenteLor {
 				new ColumnDefinition("itemnum",DataType.Integer) {Property = "_itemnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("seqnum",DataType.Integer) {Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("batchdocsseq", columns, new IndexDefinition[0], DbSpace.None, typeof(batchdocsseq), "dranerel");
-		return tableDef;
+		return new TableDefinition("batchdocsseq", columns, new IndexDefinition[0], DbSpace.None, typeof(batchdocsseq), "dranerel");
 	}
 
 	public batchdocsseq() {

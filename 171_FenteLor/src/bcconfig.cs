@@ -249,7 +249,7 @@ namespace FenteLor
 
 			// Index bcconfig1 covers columns[0], the primary key parsefilenum. Reordering the
 			// columns array would silently move the index to another column.
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"bcconfig",
 				columns,
 				new IndexDefinition[] {
@@ -261,8 +261,6 @@ namespace FenteLor
 				typeof(bcconfig),
 				  "dranerel"
 			);
-
-			return tableDef;
 		}
 	}
 }

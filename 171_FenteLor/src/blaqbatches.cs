@@ -181,8 +181,7 @@ namespace FenteLor
             var indices = new IndexDefinition[] { new IndexDefinition("blaqbatches1", new ColumnDefinition[] {columns[0]}, DbSpace.Primary) };
             // The table and its index live in the primary space. The last argument is passed
             // through unchanged, and the same value is used by every table in this schema.
-            var tableDefinition = new TableDefinition("blaqbatches", columns, indices, DbSpace.Primary, typeof(blaqbatches), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("blaqbatches", columns, indices, DbSpace.Primary, typeof(blaqbatches), "dranerel");
         }
 
         public static class Columns

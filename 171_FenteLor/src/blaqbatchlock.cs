@@ -180,8 +180,7 @@ namespace FenteLor
 					, columns[1]}, DbSpace.Primary) };
             // The table is placed in the primary space. The last argument is the same as in the
             // other tables of this schema.
-            var tableDefinition = new TableDefinition("blaqbatchlock", columns, indices, DbSpace.Primary, typeof(blaqbatchlock), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("blaqbatchlock", columns, indices, DbSpace.Primary, typeof(blaqbatchlock), "dranerel");
         }
 
         public static class Columns

@@ -196,8 +196,7 @@ namespace FenteLor
 					, columns[2]}, DbSpace.Primary) };
             // The table is placed in the primary space. The trailing argument is the one every
             // table in this schema passes.
-            var tableDefinition = new TableDefinition("blaqitemlock", columns, indices, DbSpace.Primary, typeof(blaqitemlock), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("blaqitemlock", columns, indices, DbSpace.Primary, typeof(blaqitemlock), "dranerel");
         }
 
         public static class Columns

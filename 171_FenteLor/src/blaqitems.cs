@@ -193,8 +193,7 @@ namespace FenteLor
 					, new IndexDefinition("blaqitems2", new ColumnDefinition[] {columns[2]}, DbSpace.Primary) };
             // The table is placed in the primary space, with the same trailing argument as the
             // other tables.
-            var tableDefinition = new TableDefinition("blaqitems", columns, indices, DbSpace.Primary, typeof(blaqitems), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("blaqitems", columns, indices, DbSpace.Primary, typeof(blaqitems), "dranerel");
         }
 
         public static class Columns

@@ -95,8 +95,7 @@ namespace FenteLor
 		{
 			if (blaqprocessnum == 0L)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BlaqProcessNum);
-				blaqprocessnum = key;
+				blaqprocessnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BlaqProcessNum);
 			}
 		}
 

@@ -91,8 +91,7 @@ namespace FenteLor
 		{
 			if (diagramnum == 0L)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DiagramNum);
-				diagramnum = key;
+				diagramnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DiagramNum);
 			}
 		}
 

@@ -333,8 +333,7 @@ indexDefs[0] = new IndexDefinition("bpmncollabdiagramele1", new ColumnDefinition
 };
 			// The table name passed here equals the class name, which is also what TableName
 			// returns.
-			TableDefinition tableDef = new TableDefinition("bpmncollabdiagramele", columnDefs, indexDefs, DbSpace.Default, typeof(bpmncollabdiagramele), "dranerel");
-			return tableDef;
+			return new TableDefinition("bpmncollabdiagramele", columnDefs, indexDefs, DbSpace.Default, typeof(bpmncollabdiagramele), "dranerel");
 		}
 		#endregion
 }

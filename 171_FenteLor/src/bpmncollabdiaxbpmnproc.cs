@@ -156,8 +156,7 @@ indexDefs[0] = new IndexDefinition("bpmncollabdiaxbpmnproc1", new ColumnDefiniti
 {
 	IsUnique = true
 };
-			TableDefinition tableDef = new TableDefinition("bpmncollabdiaxbpmnproc", columnDefs, indexDefs, DbSpace.Default, typeof(bpmncollabdiaxbpmnproc), "dranerel");
-			return tableDef;
+			return new TableDefinition("bpmncollabdiaxbpmnproc", columnDefs, indexDefs, DbSpace.Default, typeof(bpmncollabdiaxbpmnproc), "dranerel");
 		}
 		#endregion
 }

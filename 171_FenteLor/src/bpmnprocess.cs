@@ -176,10 +176,8 @@ namespace FenteLor
             {
                 // The key comes from the legacy generator slot LegacyKeys.ProcessNum for the given
                 // data source.
-                long tmpkey =
-                        KeyGenerator.GenerateLegacyKey(dataSourceName,
+                this.processnum = KeyGenerator.GenerateLegacyKey(dataSourceName,
                                 LegacyKeys.ProcessNum);
-                this.processnum = tmpkey;
             }
         }
 
@@ -248,8 +246,7 @@ namespace FenteLor
                     new IndexDefinition("bpmnprocess1", new ColumnDefinition[] { cols[0] }, DbSpace.Configuration)
                         { IsUnique = true }, };
             // Both the table and its index are placed in the Configuration space.
-            TableDefinition tableDef = new TableDefinition("bpmnprocess", cols, indexes, DbSpace.Configuration, typeof(bpmnprocess), "dranerel");
-            return tableDef;
+            return new TableDefinition("bpmnprocess", cols, indexes, DbSpace.Configuration, typeof(bpmnprocess), "dranerel");
         }
     }
 }

@@ -245,10 +245,8 @@ namespace FenteLor
             {
                 // The event number is drawn from the LegacyKeys.BPMNEventNum counter of the given
                 // data source.
-                long tmpkey =
-                        KeyGenerator.GenerateLegacyKey(dataSourceName,
+                this.bpmneventnum = KeyGenerator.GenerateLegacyKey(dataSourceName,
                                 LegacyKeys.BPMNEventNum);
-                this.bpmneventnum = tmpkey;
             }
         }
 
@@ -332,8 +330,7 @@ namespace FenteLor
                     new IndexDefinition("bpmnprocessauditlog4", new ColumnDefinition[] { cols[2] }, DbSpace.Transaction), };
             // This table and all four indexes live in the Transaction space, while the process
             // table itself lives in Configuration.
-            TableDefinition tableDef = new TableDefinition("bpmnprocessauditlog", cols, indexes, DbSpace.Transaction, typeof(bpmnprocessauditlog), "dranerel");
-            return tableDef;
+            return new TableDefinition("bpmnprocessauditlog", cols, indexes, DbSpace.Transaction, typeof(bpmnprocessauditlog), "dranerel");
         }
     }
 }

@@ -190,8 +190,7 @@ namespace FenteLor
                     new IndexDefinition("bpmnprocessauditlogtext1", new ColumnDefinition[] { cols[0] }, DbSpace.Transaction)
                         { IsUnique = true }, };
             // The table is placed in the Transaction space, like the audit log it belongs to.
-            TableDefinition tableDef = new TableDefinition("bpmnprocessauditlogtext", cols, indexes, DbSpace.Transaction, typeof(bpmnprocessauditlogtext), "dranerel");
-            return tableDef;
+            return new TableDefinition("bpmnprocessauditlogtext", cols, indexes, DbSpace.Transaction, typeof(bpmnprocessauditlogtext), "dranerel");
         }
     }
 }

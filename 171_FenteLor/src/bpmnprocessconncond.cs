@@ -343,8 +343,7 @@ namespace FenteLor
                     new IndexDefinition("bpmnprocessconncond1", new ColumnDefinition[] { cols[0], cols[1]}, DbSpace.Configuration), };
             // The table and its index are placed in the Configuration space, alongside the process
             // table.
-            TableDefinition tableDef = new TableDefinition("bpmnprocessconncond", cols, indexes, DbSpace.Configuration, typeof(bpmnprocessconncond), "dranerel");
-            return tableDef;
+            return new TableDefinition("bpmnprocessconncond", cols, indexes, DbSpace.Configuration, typeof(bpmnprocessconncond), "dranerel");
         }
     }
 }

@@ -686,8 +686,7 @@ namespace FenteLor
                         columns[1]}, DbSpace.DB );
             // Table and index are both placed in DbSpace.DB, unlike bpmnprocessdoc, which uses
             // DbSpace.Primary.
-            TableDefinition tableDef = new TableDefinition("bpmnprocessconnector", columns, indexes, DbSpace.DB, typeof(bpmnprocessconnector), "dranerel");
-            return tableDef;
+            return new TableDefinition("bpmnprocessconnector", columns, indexes, DbSpace.DB, typeof(bpmnprocessconnector), "dranerel");
         }
 
 #endregion

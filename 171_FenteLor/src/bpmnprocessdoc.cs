@@ -289,8 +289,7 @@ namespace FenteLor
                         columns[1]}, DbSpace.Primary );
             // Table and index are placed in DbSpace.Primary, not DbSpace.DB as for
             // bpmnprocessconnector.
-            TableDefinition tableDef = new TableDefinition("bpmnprocessdoc", columns, indexes, DbSpace.Primary, typeof(bpmnprocessdoc), "dranerel");
-            return tableDef;
+            return new TableDefinition("bpmnprocessdoc", columns, indexes, DbSpace.Primary, typeof(bpmnprocessdoc), "dranerel");
         }
 
 #endregion

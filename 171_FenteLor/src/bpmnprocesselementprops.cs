@@ -258,8 +258,7 @@ objectMapper.MapColumn(ref this._flags, Columns.FLAGS);
             // Columns 0 and 1 are processnum and versionnum; lookups by element or property name
             // are not covered by it.
             indexes[0] = new IndexDefinition("bpmnprocesselementprops1", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.DRANEREL);
-            TableDefinition tableDef = new TableDefinition("bpmnprocesselementprops", columns, indexes, DbSpace.DRANEREL, typeof(bpmnprocesselementprops), "dranerel");
-            return tableDef;
+            return new TableDefinition("bpmnprocesselementprops", columns, indexes, DbSpace.DRANEREL, typeof(bpmnprocesselementprops), "dranerel");
         }
     }
 }

@@ -278,9 +278,7 @@ namespace FenteLor
 
             // The final argument and DbSpace.Indexes are passed the same way in the sibling
             // tables; the table name string must stay equal to the class name used by TableName.
-            TableDefinition tableDef_l = new TableDefinition("bpmnprocessvariable", cols_l, inds_l, DbSpace.Indexes, typeof(bpmnprocessvariable), "dranerel");
-
-            return tableDef_l;
+            return new TableDefinition("bpmnprocessvariable", cols_l, inds_l, DbSpace.Indexes, typeof(bpmnprocessvariable), "dranerel");
 
         }
     }

@@ -439,9 +439,7 @@ namespace FenteLor
 
             // The table name must stay equal to the class name, because TableName derives its
             // value from the type and not from this string.
-            TableDefinition tableDef_l = new TableDefinition("bpmnprocessversion", cols_l, inds_l, DbSpace.Indexes, typeof(bpmnprocessversion), "dranerel");
-
-            return tableDef_l;
+            return new TableDefinition("bpmnprocessversion", cols_l, inds_l, DbSpace.Indexes, typeof(bpmnprocessversion), "dranerel");
 
         }
     }

@@ -199,9 +199,7 @@ namespace FenteLor
             inds_l[0] = new IndexDefinition("bpmnprocessxapprover1", new ColumnDefinition[] { cols_l[0] }, DbSpace.Indexes);
 
             // The table name string must stay equal to the class name that TableName returns.
-            TableDefinition tableDef_l = new TableDefinition("bpmnprocessxapprover", cols_l, inds_l, DbSpace.Indexes, typeof(bpmnprocessxapprover), "dranerel");
-
-            return tableDef_l;
+            return new TableDefinition("bpmnprocessxapprover", cols_l, inds_l, DbSpace.Indexes, typeof(bpmnprocessxapprover), "dranerel");
 
         }
     }

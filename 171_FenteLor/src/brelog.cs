@@ -225,8 +225,7 @@ namespace FenteLor
                 // Each call takes the next value from the legacy counter named by
                 // LegacyKeys.BRELogNum in the given data source, so numbers are not reused even
                 // when an insert later fails.
-                long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BRELogNum);
-                this.brelognum = maxnum;
+                this.brelognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BRELogNum);
             }
         }
 

@@ -35,8 +35,7 @@ namespace FenteLor
 				new IndexDefinition("bscsnapshotdef1", new []{ columns[0]}, DbSpace.Data){IsUnique = (true)}
 			};
 			
-          TableDefinition table = new TableDefinition("bscsnapshotdef", columns, indices, DbSpace.Data, typeof(FenteLor.bscsnapshotdef), "dranerel");
-          return table;
+          return new TableDefinition("bscsnapshotdef", columns, indices, DbSpace.Data, typeof(FenteLor.bscsnapshotdef), "dranerel");
     }
 		public static class Columns
 		{

@@ -106,8 +106,7 @@ namespace FenteLor
 			{
      		// Each call takes the next value from the legacy key counter for this data source; the
      		// definition's key column declares the same counter through its MaxNumKey setting.
-     		long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BSCSnapShotDefNum);
-     		bscsnapshotdefnum = key;
+     		bscsnapshotdefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BSCSnapShotDefNum);
 			}
 		}
 		

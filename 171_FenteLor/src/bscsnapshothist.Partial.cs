@@ -29,8 +29,7 @@ namespace FenteLor
 			
           // The table is placed in the history space, not the data space used by the definition,
           // queue and group tables.
-          TableDefinition table = new TableDefinition("bscsnapshothist", columns, indices, DbSpace.History, typeof(FenteLor.bscsnapshothist), "dranerel");
-          return table;
+          return new TableDefinition("bscsnapshothist", columns, indices, DbSpace.History, typeof(FenteLor.bscsnapshothist), "dranerel");
     }
 		public static class Columns
 		{

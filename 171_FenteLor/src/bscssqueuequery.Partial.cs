@@ -25,8 +25,7 @@ namespace FenteLor
 				new IndexDefinition("bscssqueuequery1", new []{ columns[0]}, DbSpace.Data)
 			};
 			
-          TableDefinition table = new TableDefinition("bscssqueuequery", columns, indices, DbSpace.Data, typeof(FenteLor.bscssqueuequery), "dranerel");
-          return table;
+          return new TableDefinition("bscssqueuequery", columns, indices, DbSpace.Data, typeof(FenteLor.bscssqueuequery), "dranerel");
     }
 		public static class Columns
 		{

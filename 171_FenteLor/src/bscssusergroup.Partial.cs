@@ -25,8 +25,7 @@ namespace FenteLor
 				, new IndexDefinition("bscssusergroup2", new []{ columns[1]}, DbSpace.Data)
 			};
 			
-          TableDefinition table = new TableDefinition("bscssusergroup", columns, indices, DbSpace.Data, typeof(FenteLor.bscssusergroup), "dranerel");
-          return table;
+          return new TableDefinition("bscssusergroup", columns, indices, DbSpace.Data, typeof(FenteLor.bscssusergroup), "dranerel");
     }
 		public static class Columns
 		{

@@ -481,7 +481,7 @@ namespace FenteLor {
 			// foldernum, [4] itemnum and [10] noteitemnum. Inserting, removing or reordering a
 			// column definition silently moves these indexes onto other columns, so update the
 			// positions with any change to the array.
-			var t = new global::Meldanix.Data.TableDefinition(
+			return new global::Meldanix.Data.TableDefinition(
 				"burnednotehist",
 				columns,
 				new global::Meldanix.Data.IndexDefinition[]{
@@ -494,7 +494,6 @@ namespace FenteLor {
 				typeof(burnednotehist),
 				schemaName: "dranerel"
 			);
-			return t;
 		}
 		/// <summary>
 		/// Static initializers run in textual order. Columns reads this field through

@@ -176,7 +176,7 @@ namespace FenteLor {
 			// The single index covers columns[0], which is wcalnum. Reordering the column array
 			// moves this index onto another column. The table and its index both live in the
 			// MasterData space.
-			var t = new global::Meldanix.Data.TableDefinition(
+			return new global::Meldanix.Data.TableDefinition(
 				"businesscalendar",
 				columns,
 				new global::Meldanix.Data.IndexDefinition[]{
@@ -186,7 +186,6 @@ namespace FenteLor {
 				typeof(businesscalendar),
 				schemaName: "dranerel"
 			);
-			return t;
 		}
 		/// <summary>
 		/// Declared last, but the Columns class reads it through the outer type, which initializes

@@ -192,8 +192,7 @@ namespace FenteLor
                 columns[0]
             }, DbSpace.ONBASE);
             // Lives in the ONBASE space, unlike cache, which lives in DISKMGMT.
-            TableDefinition tableDef = new TableDefinition("bwpageprocesstracking", columns, indexes, DbSpace.ONBASE, typeof(bwpageprocesstracking), "dranerel");
-            return tableDef;
+            return new TableDefinition("bwpageprocesstracking", columns, indexes, DbSpace.ONBASE, typeof(bwpageprocesstracking), "dranerel");
         }
 
         public bwpageprocesstracking()

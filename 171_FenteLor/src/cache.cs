@@ -218,8 +218,7 @@ namespace FenteLor
             if (cachenum == 0)
             {
                 // Draws the next value from the CacheNum sequence of the named data source.
-                long tempKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CacheNum);
-                cachenum = tempKeyValue;
+                cachenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CacheNum);
             }
         }
 
@@ -292,8 +291,7 @@ namespace FenteLor
             }, DbSpace.DISKMGMT);
             indexes[0].IsUnique = true;
             // Placed in the DISKMGMT space, not ONBASE like the other tables here.
-            TableDefinition tableDef = new TableDefinition("cache", columns, indexes, DbSpace.DISKMGMT, typeof(cache), "dranerel");
-            return tableDef;
+            return new TableDefinition("cache", columns, indexes, DbSpace.DISKMGMT, typeof(cache), "dranerel");
         }
 
         public cache()

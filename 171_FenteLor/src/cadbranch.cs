@@ -179,8 +179,7 @@ namespace FenteLor
             }, DbSpace.ONBASE);
             indexes[0].IsUnique = true;
             // Stored in the ONBASE space.
-            TableDefinition tableDef = new TableDefinition("cadbranch", columns, indexes, DbSpace.ONBASE, typeof(cadbranch), "dranerel");
-            return tableDef;
+            return new TableDefinition("cadbranch", columns, indexes, DbSpace.ONBASE, typeof(cadbranch), "dranerel");
         }
 
         public cadbranch()

@@ -278,8 +278,7 @@ namespace FenteLor
                 columns[4]
             }, DbSpace.ONBASE);
             // Stored in the ONBASE space.
-            TableDefinition tableDef = new TableDefinition("cadmanageddocuments", columns, indexes, DbSpace.ONBASE, typeof(cadmanageddocuments), "dranerel");
-            return tableDef;
+            return new TableDefinition("cadmanageddocuments", columns, indexes, DbSpace.ONBASE, typeof(cadmanageddocuments), "dranerel");
         }
 
         public cadmanageddocuments()

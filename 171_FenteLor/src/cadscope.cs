@@ -132,8 +132,7 @@ objectMapper.MapColumn(ref _flags, cadscope.Columns.FLAGS );
 			{
 				// The key comes from the legacy key sequence for CAD scopes in the named data
 				// source, not from a database identity column (IsIdentity is false).
-				long id = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.CADScopeNum );
-				cadscopenum = id;
+				cadscopenum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.CADScopeNum );
 			}
 		}
 

@@ -316,8 +316,7 @@ namespace FenteLor
 
       // Table name, index list, storage class and owning type must agree with the names used in
       // Columns and ColumnNames.
-      TableDefinition tableDef = new TableDefinition("casedefinition", columns, indexes, DbSpace._8kInt, typeof(casedefinition), "dranerel" );
-      return tableDef;
+      return new TableDefinition("casedefinition", columns, indexes, DbSpace._8kInt, typeof(casedefinition), "dranerel" );
     }
   }
   // ReSharper restore All

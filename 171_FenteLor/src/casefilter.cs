@@ -197,8 +197,7 @@ namespace FenteLor
 
       // Uses the same storage class as casedefinition; the other arguments must match the names
       // declared above.
-      TableDefinition tableDef = new TableDefinition("casefilter", columns, indexes, DbSpace._8kInt, typeof(casefilter), "dranerel" );
-      return tableDef;
+      return new TableDefinition("casefilter", columns, indexes, DbSpace._8kInt, typeof(casefilter), "dranerel" );
     }
   }
   // ReSharper restore All

@@ -449,8 +449,7 @@ namespace FenteLor
 
       // This table uses a larger storage class than the other two, set the same for the table and
       // both indexes.
-      TableDefinition tableDef = new TableDefinition("casehistory", columns, indexes, DbSpace._36kInt, typeof(casehistory), "dranerel" );
-      return tableDef;
+      return new TableDefinition("casehistory", columns, indexes, DbSpace._36kInt, typeof(casehistory), "dranerel" );
     }
   }
   // ReSharper restore All

@@ -135,8 +135,7 @@ namespace FenteLor
 			{
 				// Keys come from the legacy counter for this table, not from the database, because
 				// the key column is not an identity column.
-				long lkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseInstanceNum);
-				caseinstancenum = lkey;
+				caseinstancenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseInstanceNum);
 			}
 		}
 		#endregion
@@ -201,9 +200,8 @@ namespace FenteLor
 				new ColumnDefinition[]{	// columns
 						cols[1],
 						cols[2],}, DbSpace.Index);
-			TableDefinition def=new TableDefinition
-				("caseinstance", cols, indexes, DbSpace.Index, typeof(caseinstance), "dranerel"); 
-			return def;
+			return new TableDefinition
+				("caseinstance", cols, indexes, DbSpace.Index, typeof(caseinstance), "dranerel");
 		}
 		/// <summary>
 		/// Obtains a singleton TableDefinition for this object

@@ -147,9 +147,8 @@ namespace FenteLor
 			indexes[0].IsUnique=true;
 			// Both the table and its index are placed in the Temporary space, unlike the other
 			// case tables, which use Index.
-			TableDefinition def=new TableDefinition
-				("casekeywordtypes", cols, indexes, DbSpace.Temporary, typeof(casekeywordtypes), "dranerel"); 
-			return def;
+			return new TableDefinition
+				("casekeywordtypes", cols, indexes, DbSpace.Temporary, typeof(casekeywordtypes), "dranerel");
 		}
 		/// <summary>
 		/// Obtains a singleton TableDefinition for this object

@@ -200,8 +200,7 @@ namespace FenteLor
 			{
 				// Keys come from the legacy counter for this table, because the key column is not
 				// an identity column.
-				long lkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseLastViewedNum);
-				caselastviewednum = lkey;
+				caselastviewednum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseLastViewedNum);
 			}
 		}
 		#endregion
@@ -300,9 +299,8 @@ namespace FenteLor
 						cols[3],}, DbSpace.Index);
 			// Lookups by case and user are served by caselastviewed2. Queries by tab or item have
 			// no index here.
-			TableDefinition def=new TableDefinition
-				("caselastviewed", cols, indexes, DbSpace.Index, typeof(caselastviewed), "dranerel"); 
-			return def;
+			return new TableDefinition
+				("caselastviewed", cols, indexes, DbSpace.Index, typeof(caselastviewed), "dranerel");
 		}
 		/// <summary>
 		/// Obtains a singleton TableDefinition for this object

@@ -177,8 +177,7 @@ namespace FenteLor
 			{
 				// Keys come from the legacy counter for this table, because the key column is not
 				// an identity column.
-				long lkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseNoteNum);
-				casenotenum = lkey;
+				casenotenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseNoteNum);
 			}
 		}
 		#endregion
@@ -262,9 +261,8 @@ namespace FenteLor
 			indexes[1]=new IndexDefinition("casenote2", // name
 				new ColumnDefinition[]{	// columns
 						cols[1],}, DbSpace.Index);
-			TableDefinition def=new TableDefinition
-				("casenote", cols, indexes, DbSpace.Index, typeof(casenote), "dranerel"); 
-			return def;
+			return new TableDefinition
+				("casenote", cols, indexes, DbSpace.Index, typeof(casenote), "dranerel");
 		}
 		/// <summary>
 		/// Obtains a singleton TableDefinition for this object

@@ -134,8 +134,7 @@ namespace FenteLor
 		   new IndexDefinition("caserecentxdocs1", new [] { tableColumns[0], tableColumns[1] }, DbSpace.Data)
    };
 
-	    TableDefinition table = new TableDefinition("caserecentxdocs", tableColumns, tableIndices, DbSpace.Data, typeof(caserecentxdocs), "dranerel");
-	    return table;
+	    return new TableDefinition("caserecentxdocs", tableColumns, tableIndices, DbSpace.Data, typeof(caserecentxdocs), "dranerel");
 	  }
 	  
 	  /// <summary>

@@ -166,8 +166,7 @@ namespace FenteLor
 			// Each call draws a new value from the legacy counter for CaseTabNum in the given data
 			// source; calling this twice on one unsaved row is harmless only because the zero
 			// check skips the second call.
-			var value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseTabNum);
-			casetabnum = value;
+			casetabnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseTabNum);
 		}
 	  }
 
@@ -286,8 +285,7 @@ namespace FenteLor
    };
 
 	    // The table lives in the Config space, not in Data like the recent-documents table.
-	    TableDefinition table = new TableDefinition("casetabs", tableColumns, tableIndices, DbSpace.Config, typeof(casetabs), "dranerel");
-	    return table;
+	    return new TableDefinition("casetabs", tableColumns, tableIndices, DbSpace.Config, typeof(casetabs), "dranerel");
 	  }
 	  
 	  /// <summary>

@@ -100,8 +100,7 @@ namespace FenteLor
    }
    };
 
-	    TableDefinition table = new TableDefinition("casetabxusergroup", tableColumns, tableIndices, DbSpace.Config, typeof(casetabxusergroup), "dranerel");
-	    return table;
+	    return new TableDefinition("casetabxusergroup", tableColumns, tableIndices, DbSpace.Config, typeof(casetabxusergroup), "dranerel");
 	  }
 	  
 	  /// <summary>

@@ -116,8 +116,7 @@ namespace FenteLor
 		   new IndexDefinition("caseuploadxdoctype1", new [] { tableColumns[0] }, DbSpace.Config)
    };
 
-	    TableDefinition table = new TableDefinition("caseuploadxdoctype", tableColumns, tableIndices, DbSpace.Config, typeof(caseuploadxdoctype), "dranerel");
-	    return table;
+	    return new TableDefinition("caseuploadxdoctype", tableColumns, tableIndices, DbSpace.Config, typeof(caseuploadxdoctype), "dranerel");
 	  }
 	  
 	  /// <summary>

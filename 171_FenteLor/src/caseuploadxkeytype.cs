@@ -96,8 +96,7 @@ namespace FenteLor
 		   new IndexDefinition("caseuploadxkeytype1", new [] { tableColumns[0], tableColumns[1] }, DbSpace.Config)
    };
 
-	    TableDefinition table = new TableDefinition("caseuploadxkeytype", tableColumns, tableIndices, DbSpace.Config, typeof(caseuploadxkeytype), "dranerel");
-	    return table;
+	    return new TableDefinition("caseuploadxkeytype", tableColumns, tableIndices, DbSpace.Config, typeof(caseuploadxkeytype), "dranerel");
 	  }
 	  
 	  /// <summary>

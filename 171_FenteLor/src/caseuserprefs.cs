@@ -218,8 +218,7 @@ namespace FenteLor
         {
             if (caseuserprefnum == 0)
             {
-                long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseUserPreferencesNum);
-                caseuserprefnum = maxnum;
+                caseuserprefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseUserPreferencesNum);
             }
         }
 
@@ -258,8 +257,7 @@ namespace FenteLor
             // case definition, such as one per property name.
             indexDefs[1] = new IndexDefinition("caseuserprefs2", new ColumnDefinition[]{colDefs[1],colDefs[3]}, DbSpace.Primary);
 
-            TableDefinition tableDef = new TableDefinition("caseuserprefs", colDefs, indexDefs, DbSpace.Primary, typeof(caseuserprefs), "dranerel");
-            return tableDef;
+            return new TableDefinition("caseuserprefs", colDefs, indexDefs, DbSpace.Primary, typeof(caseuserprefs), "dranerel");
         }
     }
 }

@@ -358,8 +358,7 @@ namespace FenteLor
         {
             if (caseusertabnum == 0)
             {
-                long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseUserTabNum);
-                caseusertabnum = maxnum;
+                caseusertabnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseUserTabNum);
             }
         }
 
@@ -406,8 +405,7 @@ namespace FenteLor
             // This index is not unique and supports lookups of a user's tabs by case instance.
             indexDefs[2] = new IndexDefinition("caseusertabs3", new ColumnDefinition[]{colDefs[2],colDefs[3]}, DbSpace.Primary);
 
-            TableDefinition tableDef = new TableDefinition("caseusertabs", colDefs, indexDefs, DbSpace.Primary, typeof(caseusertabs), "dranerel");
-            return tableDef;
+            return new TableDefinition("caseusertabs", colDefs, indexDefs, DbSpace.Primary, typeof(caseusertabs), "dranerel");
         }
     }
 }

@@ -151,8 +151,7 @@ namespace FenteLor
 
             // Unlike the other two tables, this table and its index are placed in the Index space
             // rather than the Primary space.
-            TableDefinition tableDef = new TableDefinition("casexusergroup", colDefs, indexDefs, DbSpace.Index, typeof(casexusergroup), "dranerel");
-            return tableDef;
+            return new TableDefinition("casexusergroup", colDefs, indexDefs, DbSpace.Index, typeof(casexusergroup), "dranerel");
         }
     }
 }

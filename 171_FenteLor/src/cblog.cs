@@ -329,8 +329,7 @@ namespace FenteLor
 			{
 				// The counter is kept per data source, so keys from different data sources may
 				// overlap.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CBLogNum);
-				this.cblognum = key;
+				this.cblognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CBLogNum);
 			}
 		}
 		#endregion
@@ -456,10 +455,7 @@ namespace FenteLor
 		indexDefs[1] = new IndexDefinition("cblog2", new ColumnDefinition[]{columnDefs[8], columnDefs[3] }, DbSpace.Other);
 		// Slot 10 is itemnum.
 		indexDefs[2] = new IndexDefinition("cblog3", new ColumnDefinition[]{columnDefs[10] }, DbSpace.Other);
-		TableDefinition tableDef = new TableDefinition("cblog", columnDefs, indexDefs, DbSpace.Other, typeof(FenteLor.cblog), "dranerel");
-
-
-			return tableDef;
+			return new TableDefinition("cblog", columnDefs, indexDefs, DbSpace.Other, typeof(FenteLor.cblog), "dranerel");
 		}
 		#endregion
 	}

@@ -167,8 +167,7 @@ namespace FenteLor
 			if (this.attendeenum == 0)
 			{
 				// The key comes from the AttendeeNum counter of the named data source.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AttendeeNum);
-				this.attendeenum = key;
+				this.attendeenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AttendeeNum);
 			}
 		}
 		#endregion
@@ -231,10 +230,7 @@ namespace FenteLor
 		IndexDefinition[] indexDefs = new IndexDefinition[1];
 		// Slot 0 is attendeenum, so the only index is on the primary key.
 		indexDefs[0] = new IndexDefinition("cbmeetattendees1", new ColumnDefinition[]{columnDefs[0] }, DbSpace.Other);
-		TableDefinition tableDef = new TableDefinition("cbmeetattendees", columnDefs, indexDefs, DbSpace.Other, typeof(FenteLor.cbmeetattendees), "dranerel");
-
-
-			return tableDef;
+			return new TableDefinition("cbmeetattendees", columnDefs, indexDefs, DbSpace.Other, typeof(FenteLor.cbmeetattendees), "dranerel");
 		}
 		#endregion
 	}

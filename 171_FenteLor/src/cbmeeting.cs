@@ -154,8 +154,7 @@ namespace FenteLor
 			if (this.meetnum == 0)
 			{
 				// The key comes from the MeetNum counter of the named data source.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MeetNum);
-				this.meetnum = key;
+				this.meetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MeetNum);
 			}
 		}
 		#endregion
@@ -210,10 +209,7 @@ namespace FenteLor
 		IndexDefinition[] indexDefs = new IndexDefinition[1];
 		// Slot 0 is meetnum, so the only index is on the primary key.
 		indexDefs[0] = new IndexDefinition("cbmeeting1", new ColumnDefinition[]{columnDefs[0] }, DbSpace.Other);
-		TableDefinition tableDef = new TableDefinition("cbmeeting", columnDefs, indexDefs, DbSpace.Other, typeof(FenteLor.cbmeeting), "dranerel");
-
-
-			return tableDef;
+			return new TableDefinition("cbmeeting", columnDefs, indexDefs, DbSpace.Other, typeof(FenteLor.cbmeeting), "dranerel");
 		}
 		#endregion
 	}

@@ -198,8 +198,7 @@ namespace FenteLor
             // the Index space, as is the table itself.
             indDefs[0] = new Meldanix.Data.IndexDefinition("cbmeetorganizer1", new Meldanix.Data.ColumnDefinition[] {colDefs[0]}, Meldanix.Data.DbSpace.Index);
 
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("cbmeetorganizer", colDefs, indDefs, Meldanix.Data.DbSpace.Index, typeof(FenteLor.cbmeetorganizer), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("cbmeetorganizer", colDefs, indDefs, Meldanix.Data.DbSpace.Index, typeof(FenteLor.cbmeetorganizer), "dranerel");
         }
         #endregion
     }

@@ -300,8 +300,7 @@ namespace FenteLor
             {
                 // Each call draws a new key from the PostID sequence for the named data source. A
                 // failed save after this point leaves that number unused.
-                long newID = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PostID);
-                this.postid = newID;
+                this.postid = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PostID);
             }
 
         }
@@ -392,8 +391,7 @@ namespace FenteLor
 
             indDefs[1] = new Meldanix.Data.IndexDefinition("cbpost2", new Meldanix.Data.ColumnDefinition[] {colDefs[1]}, Meldanix.Data.DbSpace.Data);
 
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("cbpost", colDefs, indDefs, Meldanix.Data.DbSpace.Data, typeof(FenteLor.cbpost), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("cbpost", colDefs, indDefs, Meldanix.Data.DbSpace.Data, typeof(FenteLor.cbpost), "dranerel");
         }
         #endregion
     }

@@ -192,8 +192,7 @@ namespace FenteLor
             // object is not indexed.
             indDefs[0] = new Meldanix.Data.IndexDefinition("cbpostattachments1", new Meldanix.Data.ColumnDefinition[] {colDefs[0]}, Meldanix.Data.DbSpace.Data);
 
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("cbpostattachments", colDefs, indDefs, Meldanix.Data.DbSpace.Data, typeof(FenteLor.cbpostattachments), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("cbpostattachments", colDefs, indDefs, Meldanix.Data.DbSpace.Data, typeof(FenteLor.cbpostattachments), "dranerel");
         }
         #endregion
     }

@@ -217,8 +217,7 @@ namespace FenteLor
 
             // No secondary indexes are declared, so every lookup relies on the composite primary
             // key. Queries that do not lead with usernum get no declared index.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("cbpostnotify", colDefs, new Meldanix.Data.IndexDefinition[]{}, Meldanix.Data.DbSpace.Index, typeof(FenteLor.cbpostnotify), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("cbpostnotify", colDefs, new Meldanix.Data.IndexDefinition[]{}, Meldanix.Data.DbSpace.Index, typeof(FenteLor.cbpostnotify), "dranerel");
         }
         #endregion
     }

@@ -192,8 +192,7 @@ namespace FenteLor
             // from an object to the threads it is linked to, keyed mainly by objectid.
             indDefs[1] = new Meldanix.Data.IndexDefinition("cbpostobjects2", new Meldanix.Data.ColumnDefinition[] {colDefs[2], colDefs[1]}, Meldanix.Data.DbSpace.Data);
 
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("cbpostobjects", colDefs, indDefs, Meldanix.Data.DbSpace.Data, typeof(FenteLor.cbpostobjects), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("cbpostobjects", colDefs, indDefs, Meldanix.Data.DbSpace.Data, typeof(FenteLor.cbpostobjects), "dranerel");
         }
         #endregion
     }

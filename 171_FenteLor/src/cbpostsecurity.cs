@@ -131,8 +131,7 @@ namespace FenteLor
             columns[3].MaxNumKey = 0;
             // No secondary indexes are defined, and the table is placed in the index space rather
             // than the data space.
-            TableDefinition table = new TableDefinition("cbpostsecurity", columns, new IndexDefinition[0], DbSpace.Index, typeof(cbpostsecurity), "dranerel");
-            return table;
+            return new TableDefinition("cbpostsecurity", columns, new IndexDefinition[0], DbSpace.Index, typeof(cbpostsecurity), "dranerel");
         }
     }
 }

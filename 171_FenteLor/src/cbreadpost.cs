@@ -111,8 +111,7 @@ namespace FenteLor
             // by user and thread.
             indices[0] = new IndexDefinition("cbreadpost1", new ColumnDefinition[] { columns[0], columns[2] }, DbSpace.Data);
             indices[1] = new IndexDefinition("cbreadpost2", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.Data);
-            TableDefinition table = new TableDefinition("cbreadpost", columns, indices, DbSpace.Data, typeof(cbreadpost), "dranerel");
-            return table;
+            return new TableDefinition("cbreadpost", columns, indices, DbSpace.Data, typeof(cbreadpost), "dranerel");
         }
     }
 }

@@ -217,8 +217,7 @@ namespace FenteLor
             {
                 // The number comes from the legacy key counter for the given data source, not from
                 // a database identity column.
-                long schedmeetnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedMeetNum);
-                this.schedmeetnum = schedmeetnumKey;
+                this.schedmeetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedMeetNum);
             }
         }
 
@@ -319,8 +318,7 @@ namespace FenteLor
             IndexDefinition[] indices = new IndexDefinition[1];
             // This index covers only the primary key column, schedmeetnum.
             indices[0] = new IndexDefinition("cbschedmeet1", new ColumnDefinition[] { columns[0] }, DbSpace.Data);
-            TableDefinition table = new TableDefinition("cbschedmeet", columns, indices, DbSpace.Data, typeof(cbschedmeet), "dranerel");
-            return table;
+            return new TableDefinition("cbschedmeet", columns, indices, DbSpace.Data, typeof(cbschedmeet), "dranerel");
         }
     }
 }

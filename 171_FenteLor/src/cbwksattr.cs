@@ -199,8 +199,7 @@ namespace FenteLor
             {
                 // Draws the next value from the legacy key counter named AttributeNum in the given
                 // data source.
-                long attributenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AttributeNum);
-                attributenum = attributenumKey;
+                attributenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AttributeNum);
             }
         }
 
@@ -265,9 +264,7 @@ namespace FenteLor
 
             // The table is stored in the TextIndex area and owned by "dranerel"; the indexes are placed
             // in the same area.
-            TableDefinition tableDef = new TableDefinition("cbwksattr", columns, indexes, DbSpace.TextIndex, typeof(cbwksattr), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("cbwksattr", columns, indexes, DbSpace.TextIndex, typeof(cbwksattr), "dranerel");
         }
 
         #endregion

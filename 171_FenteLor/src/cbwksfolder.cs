@@ -119,8 +119,7 @@ namespace FenteLor
             if (cbfoldernum == 0)
             {
                 // Draws the key from the CBFolderNum legacy counter in the named data source.
-                long cbfoldernumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CBFolderNum);
-                cbfoldernum = cbfoldernumKey;
+                cbfoldernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CBFolderNum);
             }
         }
 
@@ -154,9 +153,7 @@ namespace FenteLor
             };
 
             // Stored in the TextIndex area and owned by "dranerel", alongside cbwksattr.
-            TableDefinition tableDef = new TableDefinition("cbwksfolder", columns, indexes, DbSpace.TextIndex, typeof(cbwksfolder), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("cbwksfolder", columns, indexes, DbSpace.TextIndex, typeof(cbwksfolder), "dranerel");
         }
 
         #endregion

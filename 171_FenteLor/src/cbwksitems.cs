@@ -374,9 +374,7 @@ namespace FenteLor
 
             // Unlike the attribute and folder tables, this table and its indexes are stored in the
             // ConfigSettings area.
-            TableDefinition tableDef = new TableDefinition("cbwksitems", columns, indexes, DbSpace.ConfigSettings, typeof(cbwksitems), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("cbwksitems", columns, indexes, DbSpace.ConfigSettings, typeof(cbwksitems), "dranerel");
         }
 
         #endregion

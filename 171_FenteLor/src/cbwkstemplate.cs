@@ -371,16 +371,13 @@ namespace FenteLor {
           DbSpace.CBDTA);
       // Marked unique, so two rows with the same wkstemplatenum cannot both exist.
       cbwkstemplate_IndexDefs [0].IsUnique = true;
-      TableDefinition CBWkstemplate_TblDef =
-        new TableDefinition (
+      return new TableDefinition (
           "cbwkstemplate",
           colDefs,
           cbwkstemplate_IndexDefs,
           DbSpace.CBDTA,
           typeof (cbwkstemplate),
           "dranerel");
-
-      return CBWkstemplate_TblDef;
     }
 
     /// <summary>

@@ -297,16 +297,13 @@ namespace FenteLor {
            colDefs[1]
           },
           DbSpace.CBDTA);
-      TableDefinition CBWkstemplateuser_TblDef =
-        new TableDefinition (
+      return new TableDefinition (
           "cbwkstemplateuser",
           colDefs,
           cbwkstemplateuser_IndexDefs,
           DbSpace.CBDTA,
           typeof (cbwkstemplateuser),
           "dranerel");
-
-      return CBWkstemplateuser_TblDef;
     }
 
     /// <summary>

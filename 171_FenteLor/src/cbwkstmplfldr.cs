@@ -220,16 +220,13 @@ namespace FenteLor {
            colDefs[1]
           },
           DbSpace.CBDTA);
-      TableDefinition CBWkstmplfldr_TblDef =
-        new TableDefinition (
+      return new TableDefinition (
           "cbwkstmplfldr",
           colDefs,
           cbwkstmplfldr_IndexDefs,
           DbSpace.CBDTA,
           typeof (cbwkstmplfldr),
           "dranerel");
-
-      return CBWkstmplfldr_TblDef;
     }
 
     /// <summary>

@@ -81,8 +81,7 @@ namespace FenteLor
 			var workspacenum = new Meldanix.Data.ColumnDefinition( "workspacenum", Meldanix.Data.DataType.Int ); workspacenum.Property = "_workspacenum"; workspacenum.IsPrimary = false; workspacenum.IsIdentity = false; workspacenum.MaxNumKey = 0;
 			// No indexes and NoneDbSpace, consistent with a shape that is never created as a
 			// table.
-			var tableDef = new Meldanix.Data.TableDefinition( "cbworkspaceuser", new Meldanix.Data.ColumnDefinition[] { workspacenum }, new Meldanix.Data.IndexDefinition[] {  }, DbSpace.NoneDbSpace, typeof( cbworkspaceuser ), "dranerel" );
-			return tableDef;
+			return new Meldanix.Data.TableDefinition( "cbworkspaceuser", new Meldanix.Data.ColumnDefinition[] { workspacenum }, new Meldanix.Data.IndexDefinition[] {  }, DbSpace.NoneDbSpace, typeof( cbworkspaceuser ), "dranerel" );
 		}
 	}
 } // end of root namespace

@@ -313,8 +313,7 @@ namespace FenteLor
                 // The next number comes from the legacy key generator for the ChargeBackNum
                 // counter, not from a database identity column. This matches IsIdentity being
                 // false on the primary column.
-                long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChargeBackNum);
-                chargebacknum = maxnum;
+                chargebacknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChargeBackNum);
             }
         }
 
@@ -419,8 +418,7 @@ namespace FenteLor
                         columns[5]}, DbSpace.Scratch);
             // The table lives in the Scratch space under the "dranerel" owner. The name string must
             // match TableName and the Columns lookups.
-            TableDefinition t = new TableDefinition("chargeback", columns, indexes, DbSpace.Scratch, typeof(chargeback), "dranerel");
-            return t;
+            return new TableDefinition("chargeback", columns, indexes, DbSpace.Scratch, typeof(chargeback), "dranerel");
         }
 
         public chargeback()

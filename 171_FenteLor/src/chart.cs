@@ -979,8 +979,7 @@ namespace FenteLor
                 // The key comes from KeyGenerator for the named data source under
                 // LegacyKeys.ChtNum. The database does not supply it, because the column is
                 // defined with IsIdentity false.
-                long v = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ChtNum );
-                chtnum = v;
+                chtnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ChtNum );
             }
         }
 

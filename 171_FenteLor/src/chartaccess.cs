@@ -333,8 +333,7 @@ namespace FenteLor {
                                 ColumnDefinition_0[1]}, DbSpace.Small)};
             // "dranerel" is passed as the final argument, the same value used by every table in this
             // schema.
-            Meldanix.Data.TableDefinition TableDefinition_0 = new Meldanix.Data.TableDefinition("chartaccess", ColumnDefinition_0, IndexDefinition_0, Meldanix.Data.DbSpace.Small, typeof(chartaccess), "dranerel");
-            return TableDefinition_0;
+            return new Meldanix.Data.TableDefinition("chartaccess", ColumnDefinition_0, IndexDefinition_0, Meldanix.Data.DbSpace.Small, typeof(chartaccess), "dranerel");
         }
     }
 }

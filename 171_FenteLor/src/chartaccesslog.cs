@@ -315,8 +315,7 @@ namespace FenteLor {
                                 ColumnDefinition_0[8]}, DbSpace.VeryLarge)};
             // VeryLarge space is used for both the table and its indexes, unlike Small for
             // chartaccess.
-            Meldanix.Data.TableDefinition TableDefinition_0 = new Meldanix.Data.TableDefinition("chartaccesslog", ColumnDefinition_0, IndexDefinition_0, Meldanix.Data.DbSpace.VeryLarge, typeof(chartaccesslog), "dranerel");
-            return TableDefinition_0;
+            return new Meldanix.Data.TableDefinition("chartaccesslog", ColumnDefinition_0, IndexDefinition_0, Meldanix.Data.DbSpace.VeryLarge, typeof(chartaccesslog), "dranerel");
         }
     }
 }

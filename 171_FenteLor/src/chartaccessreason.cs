@@ -71,8 +71,7 @@ namespace FenteLor {
             if ((chtaccreasonnum == 0)) {
                 // The key comes from the legacy key generator for this data source under the
                 // ChtAccReasonNum counter, not from a database identity (IsIdentity is false).
-                long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtAccReasonNum);
-                chtaccreasonnum = maxnumKey;
+                chtaccreasonnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtAccReasonNum);
             }
         }
         
@@ -122,8 +121,7 @@ namespace FenteLor {
             IndexDefinition[] IndexDefinition_0 = new IndexDefinition[] {
                     new IndexDefinition("chartaccessreason1", new ColumnDefinition[] {
                                 ColumnDefinition_0[0]}, DbSpace.Medium)};
-            Meldanix.Data.TableDefinition TableDefinition_0 = new Meldanix.Data.TableDefinition("chartaccessreason", ColumnDefinition_0, IndexDefinition_0, Meldanix.Data.DbSpace.Medium, typeof(chartaccessreason), "dranerel");
-            return TableDefinition_0;
+            return new Meldanix.Data.TableDefinition("chartaccessreason", ColumnDefinition_0, IndexDefinition_0, Meldanix.Data.DbSpace.Medium, typeof(chartaccessreason), "dranerel");
         }
     }
 }

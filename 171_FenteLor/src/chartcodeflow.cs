@@ -334,8 +334,7 @@ namespace FenteLor
 					new IndexDefinition("chartcodeflow5", new ColumnDefinition[] { datatypes[0], datatypes[10] }, DbSpace.Data)};
 			// The table and its indexes are created in the Data space, under the "dranerel" owner given
 			// here.
-			TableDefinition tableDefinition = new TableDefinition("chartcodeflow", datatypes, indexList, DbSpace.Data, typeof(chartcodeflow), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("chartcodeflow", datatypes, indexList, DbSpace.Data, typeof(chartcodeflow), "dranerel");
 		}
 	}
 }

@@ -273,8 +273,7 @@ namespace FenteLor
 					new IndexDefinition("chartcodehist2", new ColumnDefinition[] { datatypes[1], datatypes[2] }, DbSpace.Meta),
 					new IndexDefinition("chartcodehist3", new ColumnDefinition[] { datatypes[4] }, DbSpace.Meta)};
 			// Unlike chartcodeflow, this table and its indexes go in the Meta space.
-			TableDefinition tableDefinition = new TableDefinition("chartcodehist", datatypes, indexList, DbSpace.Meta, typeof(chartcodehist), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("chartcodehist", datatypes, indexList, DbSpace.Meta, typeof(chartcodehist), "dranerel");
 		}
 	}
 }

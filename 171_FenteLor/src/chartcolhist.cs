@@ -210,8 +210,7 @@ namespace FenteLor
 								datatypes[1],
 								datatypes[2]}, DbSpace.Data) { IsUnique = true }};
 			// Kept in the Data space like chartcodeflow, not in Meta like chartcodehist.
-			TableDefinition tableDefinition = new TableDefinition("chartcolhist", datatypes, indexList, DbSpace.Data, typeof(chartcolhist), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("chartcolhist", datatypes, indexList, DbSpace.Data, typeof(chartcolhist), "dranerel");
 		}
 	}
 }

@@ -657,8 +657,7 @@ namespace FenteLor
 
 			// The table name passed here must stay "chartdeficiency" to agree with TableName. The
 			// column array order here is the same as in Columns.All and in the map action.
-			TableDefinition table = new TableDefinition("chartdeficiency", new ColumnDefinition[] { col1, col2, col3, col4, col5, col6, col7, col8, col9, col10, col11, col12, col13, col14, col15, col16, col17, col18, col19, col20, col21, col22, col23, col24, col25, col26, col27, col28, col29 }, new IndexDefinition[] { idx1, idx3, idx4, idx5 }, DbSpace.Data, typeof(chartdeficiency), "dranerel");
-			return table;
+			return new TableDefinition("chartdeficiency", new ColumnDefinition[] { col1, col2, col3, col4, col5, col6, col7, col8, col9, col10, col11, col12, col13, col14, col15, col16, col17, col18, col19, col20, col21, col22, col23, col24, col25, col26, col27, col28, col29 }, new IndexDefinition[] { idx1, idx3, idx4, idx5 }, DbSpace.Data, typeof(chartdeficiency), "dranerel");
 		}
 
 		/// <summary>

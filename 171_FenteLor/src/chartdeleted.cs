@@ -1643,8 +1643,7 @@ namespace FenteLor
 								col55}, Meldanix.Data.DbSpace.Schema)};
 			// The table name given here is the literal "chartdeleted", while TableName is taken
 			// from the class name; the two only agree while the class keeps this name.
-			TableDefinition tbl = new TableDefinition("chartdeleted", cols, idxs, Meldanix.Data.DbSpace.Schema, typeof(chartdeleted), "dranerel");
-			return tbl;
+			return new TableDefinition("chartdeleted", cols, idxs, Meldanix.Data.DbSpace.Schema, typeof(chartdeleted), "dranerel");
 		}
 
 		/// <summary>

@@ -224,8 +224,7 @@ namespace FenteLor
 			};
 
 			// The table, its columns and its indexes are all placed in the Chart space.
-			TableDefinition table = new TableDefinition("chartdelinqlog", columns, indeces, DbSpace.Chart, typeof(chartdelinqlog), "dranerel");
-			return table;
+			return new TableDefinition("chartdelinqlog", columns, indeces, DbSpace.Chart, typeof(chartdelinqlog), "dranerel");
 		}
 	}
 }

@@ -132,8 +132,7 @@ namespace FenteLor
 			};
 
 			// Unlike the chart tables, this table lives in the System space.
-			TableDefinition table = new TableDefinition("chartdfcytypexreason", columns, indeces, DbSpace.System, typeof(chartdfcytypexreason), "dranerel");
-			return table;
+			return new TableDefinition("chartdfcytypexreason", columns, indeces, DbSpace.System, typeof(chartdfcytypexreason), "dranerel");
 		}
 	}
 }

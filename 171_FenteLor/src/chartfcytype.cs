@@ -213,8 +213,7 @@ namespace FenteLor
 			};
 
 			// This table and its index live in the Forms space.
-			TableDefinition table = new TableDefinition("chartfcytype", columns, indeces, DbSpace.Forms, typeof(chartfcytype), "dranerel");
-			return table;
+			return new TableDefinition("chartfcytype", columns, indeces, DbSpace.Forms, typeof(chartfcytype), "dranerel");
 		}
 	}
 }

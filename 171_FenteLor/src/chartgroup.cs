@@ -189,8 +189,7 @@ namespace FenteLor
 
 			// Placed in the Forms space alongside chartfcytype rather than with the Chart-space
 			// delinquency log.
-			TableDefinition table = new TableDefinition("chartgroup", columns, indeces, DbSpace.Forms, typeof(chartgroup), "dranerel");
-			return table;
+			return new TableDefinition("chartgroup", columns, indeces, DbSpace.Forms, typeof(chartgroup), "dranerel");
 		}
 	}
 }

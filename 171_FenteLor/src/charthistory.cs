@@ -163,8 +163,7 @@ namespace FenteLor
         new IndexDefinition("charthistory2", new ColumnDefinition[] { columns[1] }, DbSpace.DRANEREL_DATA),
       };
 
-      TableDefinition table = new TableDefinition("charthistory", columns, indexes, DbSpace.DRANEREL_DATA, typeof(charthistory), "dranerel");
-      return table;
+      return new TableDefinition("charthistory", columns, indexes, DbSpace.DRANEREL_DATA, typeof(charthistory), "dranerel");
     }
   }
 }

@@ -147,8 +147,7 @@ namespace FenteLor
         },
       };
 
-      TableDefinition table = new TableDefinition("chartlessdocs", columns, indexes, DbSpace.DRANEREL_DATA, typeof(chartlessdocs), "dranerel");
-      return table;
+      return new TableDefinition("chartlessdocs", columns, indexes, DbSpace.DRANEREL_DATA, typeof(chartlessdocs), "dranerel");
     }
   }
 }

@@ -204,8 +204,7 @@ namespace FenteLor
         new IndexDefinition("chartmetadata1", new ColumnDefinition[] { columns[0] }, DbSpace.DRANEREL_DATA),
       };
 
-      TableDefinition table = new TableDefinition("chartmetadata", columns, indexes, DbSpace.DRANEREL_DATA, typeof(chartmetadata), "dranerel");
-      return table;
+      return new TableDefinition("chartmetadata", columns, indexes, DbSpace.DRANEREL_DATA, typeof(chartmetadata), "dranerel");
     }
   }
 }

@@ -167,8 +167,7 @@ namespace FenteLor
 
       // The table and its index both use DRANEREL_SYSTEM. Changing one space without the other
       // splits them across spaces.
-      TableDefinition table = new TableDefinition("chartmetadataext", columns, indexes, DbSpace.DRANEREL_SYSTEM, typeof(chartmetadataext), "dranerel");
-      return table;
+      return new TableDefinition("chartmetadataext", columns, indexes, DbSpace.DRANEREL_SYSTEM, typeof(chartmetadataext), "dranerel");
     }
   }
 }

@@ -139,8 +139,7 @@ namespace FenteLor
         {
                             if(chartordernum == 0) 
                 {
-                    long maxnumval = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChartOrderNum);
-                    chartordernum = maxnumval;
+                    chartordernum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChartOrderNum);
                 }
                         }
 
@@ -228,8 +227,7 @@ namespace FenteLor
 			// A non-unique index on chtnum, so many orders can share one chart and lookups by
 			// chart avoid a full scan.
 			indexes[1] = new IndexDefinition("chartorder2", new ColumnDefinition[] { colDef[1] }, DbSpace.Dranerel1);
-			TableDefinition tableDef = new TableDefinition("chartorder", colDef, indexes, DbSpace.Dranerel1, typeof(chartorder), "dranerel");
-            return tableDef;
+            return new TableDefinition("chartorder", colDef, indexes, DbSpace.Dranerel1, typeof(chartorder), "dranerel");
         }    
         
         public static class Columns

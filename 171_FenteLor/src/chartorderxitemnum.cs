@@ -95,8 +95,7 @@ namespace FenteLor
 			// stops the same item and order from being linked twice; it serves lookups that start
 			// with itemnum.
 			indexes[0] = new IndexDefinition("chartorderxitemnum1", new ColumnDefinition[] { colDef[0], colDef[2] }, DbSpace.Dranerel1);
-			TableDefinition tableDef = new TableDefinition("chartorderxitemnum", colDef, indexes, DbSpace.Dranerel1, typeof(chartorderxitemnum), "dranerel");
-            return tableDef;
+            return new TableDefinition("chartorderxitemnum", colDef, indexes, DbSpace.Dranerel1, typeof(chartorderxitemnum), "dranerel");
         }    
         
         public static class Columns

@@ -102,8 +102,7 @@ namespace FenteLor
         {
                             if(chtqueuetxnum == 0) 
                 {
-                    long maxnumval = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtQueueTxNum);
-                    chtqueuetxnum = maxnumval;
+                    chtqueuetxnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtQueueTxNum);
                 }
                         }
 
@@ -167,8 +166,7 @@ namespace FenteLor
 			// Ordered queue type first, then chart, so lookups by queue type alone, or by type and
 			// chart, can use this index; chtnum alone uses chartqueuetxlog2.
 			indexes[2] = new IndexDefinition("chartqueuetxlog3", new ColumnDefinition[] { colDef[2], colDef[1] }, DbSpace.Dranerel10);
-			TableDefinition tableDef = new TableDefinition("chartqueuetxlog", colDef, indexes, DbSpace.Dranerel10, typeof(chartqueuetxlog), "dranerel");
-            return tableDef;
+            return new TableDefinition("chartqueuetxlog", colDef, indexes, DbSpace.Dranerel10, typeof(chartqueuetxlog), "dranerel");
         }    
         
         public static class Columns

@@ -308,8 +308,7 @@ namespace FenteLor
 		        new Meldanix.Data.IndexDefinition("chartxitemdata9", new Meldanix.Data.ColumnDefinition[] { columns[1]}, Meldanix.Data.DbSpace.GENERAL){IsUnique = true}
 		    };
 		    // All of this table's indexes are placed in the same GENERAL space as the table.
-		    Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("chartxitemdata", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(chartxitemdata), "dranerel");
-		    return tableDef;
+		    return new Meldanix.Data.TableDefinition("chartxitemdata", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(chartxitemdata), "dranerel");
 		}
 		#endregion 
 	}

@@ -178,8 +178,7 @@ namespace FenteLor
 		    Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[] {
 		        new Meldanix.Data.IndexDefinition("chartxitemdatadel1", new Meldanix.Data.ColumnDefinition[] { columns[0]}, Meldanix.Data.DbSpace.GENERAL)
 		    };
-		    Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("chartxitemdatadel", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(chartxitemdatadel), "dranerel");
-		    return tableDef;
+		    return new Meldanix.Data.TableDefinition("chartxitemdatadel", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(chartxitemdatadel), "dranerel");
 		}
 		#endregion 
 	}

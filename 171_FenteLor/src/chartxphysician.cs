@@ -206,8 +206,7 @@ namespace FenteLor
 		    Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[] {
 		        new Meldanix.Data.IndexDefinition("chartxphysician1", new Meldanix.Data.ColumnDefinition[] { columns[0], columns[2]}, Meldanix.Data.DbSpace.GENERAL)
 		    };
-		    Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("chartxphysician", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(chartxphysician), "dranerel");
-		    return tableDef;
+		    return new Meldanix.Data.TableDefinition("chartxphysician", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(chartxphysician), "dranerel");
 		}
 		#endregion 
 	}

@@ -227,8 +227,7 @@ namespace FenteLor
 		        new Meldanix.Data.IndexDefinition("chartxreviewqueue1", new Meldanix.Data.ColumnDefinition[] { columns[0]}, Meldanix.Data.DbSpace.IDX),
 		        new Meldanix.Data.IndexDefinition("chartxreviewqueue2", new Meldanix.Data.ColumnDefinition[] { columns[1]}, Meldanix.Data.DbSpace.IDX)
 		    };
-		    Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("chartxreviewqueue", columns, indexes, Meldanix.Data.DbSpace.IDX, typeof(chartxreviewqueue), "dranerel");
-		    return tableDef;
+		    return new Meldanix.Data.TableDefinition("chartxreviewqueue", columns, indexes, Meldanix.Data.DbSpace.IDX, typeof(chartxreviewqueue), "dranerel");
 		}
 		#endregion 
 	}

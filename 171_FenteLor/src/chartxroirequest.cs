@@ -102,9 +102,7 @@ namespace FenteLor
             {
                 new IndexDefinition("chartxroirequest1", new ColumnDefinition[] { _columnDefs[0], _columnDefs[1], }, DbSpace.data),
             };
-            TableDefinition _tableDefinition = new TableDefinition("chartxroirequest", _columnDefs, _indexDefs, DbSpace.data, typeof(chartxroirequest), "dranerel");
-
-            return _tableDefinition;
+            return new TableDefinition("chartxroirequest", _columnDefs, _indexDefs, DbSpace.data, typeof(chartxroirequest), "dranerel");
         }
     }
 }

@@ -179,14 +179,12 @@ namespace FenteLor
                     };
             // Each key column gets its own index, not unique, in the Index space; they refer to
             // columnList[0] and columnList[1], so the column order matters.
-            TableDefinition retTable =
-                new TableDefinition("chartxvolume", columnList.ToArray(),
+            return new TableDefinition("chartxvolume", columnList.ToArray(),
                                     new Meldanix.Data.IndexDefinition[]
                                     {new Meldanix.Data.IndexDefinition("chartxvolume1", new ColumnDefinition[] {columnList[0]}, Meldanix.Data.DbSpace.Index),
 new Meldanix.Data.IndexDefinition("chartxvolume2", new ColumnDefinition[] {columnList[1]}, Meldanix.Data.DbSpace.Index)
                                     },
                                     Meldanix.Data.DbSpace.Index, typeof(chartxvolume), "dranerel");
-            return retTable;
         }
         #endregion
 

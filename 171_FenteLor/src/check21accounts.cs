@@ -122,8 +122,7 @@ namespace FenteLor
             // An empty array rather than null: this table has no indexes.
             IndexDefinition[] indexes = new IndexDefinition[0];
             // This table is stored in the System space, unlike chargeback.
-            TableDefinition t = new TableDefinition("check21accounts", columns, indexes, DbSpace.System, typeof(check21accounts), "dranerel");
-            return t;
+            return new TableDefinition("check21accounts", columns, indexes, DbSpace.System, typeof(check21accounts), "dranerel");
         }
 
         public check21accounts()

@@ -218,8 +218,7 @@ namespace FenteLor
             indexes[1] = new IndexDefinition("check21batforward2", new ColumnDefinition[] {
                         columns[4]}, DbSpace.System);
             // Table and indexes both live in the System space under the "dranerel" owner.
-            TableDefinition t = new TableDefinition("check21batforward", columns, indexes, DbSpace.System, typeof(check21batforward), "dranerel");
-            return t;
+            return new TableDefinition("check21batforward", columns, indexes, DbSpace.System, typeof(check21batforward), "dranerel");
         }
 
         public check21batforward()

@@ -329,8 +329,7 @@ namespace FenteLor
 			var defs = new IndexDefinition[0];
 			// The trailing "dranerel" argument is passed unchanged to every table definition here; both
 			// tables use the same value.
-			var tableDef = new TableDefinition("check21config", def, defs, DbSpace.Config, typeof(check21config), "dranerel");
-			return tableDef;
+			return new TableDefinition("check21config", def, defs, DbSpace.Config, typeof(check21config), "dranerel");
 		}
 
 		#endregion Columns / Indexes

@@ -377,8 +377,7 @@ namespace FenteLor
 			defs[1] = new IndexDefinition("check21data2",new ColumnDefinition[]{def[6],def[8]},DbSpace.Data);
 			// Both the table and its indexes are placed in the Data space, unlike the config table
 			// in the Config space.
-			var tableDef = new TableDefinition("check21data", def, defs, DbSpace.Data, typeof(check21data), "dranerel");
-			return tableDef;
+			return new TableDefinition("check21data", def, defs, DbSpace.Data, typeof(check21data), "dranerel");
 		}
 
 		#endregion Columns / Indexes

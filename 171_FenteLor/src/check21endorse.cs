@@ -413,8 +413,7 @@ namespace FenteLor
             new IndexDefinition("check21endorse1", new[] { columns[0] }, DbSpace.TABLE),
             };
             // The table sits in the "dranerel" schema, in the TABLE space.
-            var tableDef = new TableDefinition("check21endorse", columns, indexes, DbSpace.TABLE, typeof(check21endorse), "dranerel");
-            return tableDef;
+            return new TableDefinition("check21endorse", columns, indexes, DbSpace.TABLE, typeof(check21endorse), "dranerel");
         }
     }
 }

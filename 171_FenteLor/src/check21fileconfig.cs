@@ -257,8 +257,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for C21ConfigNum in the given data source,
                 // matching MaxNumKey 167 declared on this column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.C21ConfigNum);
-                this.c21confignum = key;
+                this.c21confignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.C21ConfigNum);
             }
         }
         public override bool UseNonStandardKeyGeneration => false;
@@ -282,8 +281,7 @@ namespace FenteLor
             };
             // No indexes are declared; the primary key is the only keyed access. Unlike the other
             // two tables, this one is placed in the INDEX space.
-            var tableDef = new TableDefinition("check21fileconfig", columns, new IndexDefinition[0], DbSpace.INDEX, typeof(check21fileconfig), "dranerel");
-            return tableDef;
+            return new TableDefinition("check21fileconfig", columns, new IndexDefinition[0], DbSpace.INDEX, typeof(check21fileconfig), "dranerel");
         }
     }
 }

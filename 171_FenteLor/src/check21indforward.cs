@@ -162,8 +162,7 @@ namespace FenteLor
             new IndexDefinition("check21indforward1", new[] { columns[0] }, DbSpace.TABLE),
             new IndexDefinition("check21indforward2", new[] { columns[3] }, DbSpace.TABLE),
             };
-            var tableDef = new TableDefinition("check21indforward", columns, indexes, DbSpace.TABLE, typeof(check21indforward), "dranerel");
-            return tableDef;
+            return new TableDefinition("check21indforward", columns, indexes, DbSpace.TABLE, typeof(check21indforward), "dranerel");
         }
     }
 }

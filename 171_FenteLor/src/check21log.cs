@@ -288,13 +288,11 @@ namespace FenteLor
 			IndexDefinition _check21log3Index =  new IndexDefinition("check21log3", new ColumnDefinition[] {_processdateDef, _recipientabaDef, _senderabaDef, _fileidmoduferDef}, DbSpace.StandardPrimary);
 
 			// Table Definition		  
-            TableDefinition t = new TableDefinition(TableName, 
+            return new TableDefinition(TableName,
 						new ColumnDefinition[] {
 						_c21lognumDef, _batchnumDef, _pocketnumDef, _fullfilepathDef, _processdateDef, _statusDef, _usernumDef, _fileamountDef, _recipientabaDef, _senderabaDef, _fileidmoduferDef, _actiontypeDef, _verifyitemnumDef}, 
 						new IndexDefinition[] {
 						_check21log1Index, _check21log3Index}, DbSpace.StandardPrimary, typeof(check21log), "dranerel");
-
-            return t;
         }
         #endregion
 

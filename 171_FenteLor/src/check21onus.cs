@@ -201,13 +201,11 @@ namespace FenteLor
 			IndexDefinition _check21onus1Index =  new IndexDefinition("check21onus1", new ColumnDefinition[] {_institutionabaDef}, DbSpace.HyStorXwin);
 
 			// Table Definition		  
-            TableDefinition t = new TableDefinition(TableName, 
+            return new TableDefinition(TableName,
 						new ColumnDefinition[] {
 						_onusmappingnumDef, _formatnameDef, _institutionabaDef, _auxonusDef, _businessonusDef, _personalonusDef, _seqnumDef, _flagsDef}, 
 						new IndexDefinition[] {
 						_check21onus1Index}, DbSpace.HyStorXwin, typeof(check21onus), "dranerel");
-
-            return t;
         }
         #endregion
 

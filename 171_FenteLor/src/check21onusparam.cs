@@ -127,13 +127,11 @@ namespace FenteLor
 			IndexDefinition _check21onusparam1Index =  new IndexDefinition("check21onusparam1", new ColumnDefinition[] {_onusrulenumDef, _seqnumDef}, DbSpace.HyStorXwin);
 
 			// Table Definition		  
-            TableDefinition t = new TableDefinition(TableName, 
+            return new TableDefinition(TableName,
 						new ColumnDefinition[] {
 						_onusrulenumDef, _seqnumDef, _paramvalueDef}, 
 						new IndexDefinition[] {
 						_check21onusparam1Index}, DbSpace.HyStorXwin, typeof(check21onusparam), "dranerel");
-
-            return t;
         }
         #endregion
 

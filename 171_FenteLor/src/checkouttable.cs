@@ -121,8 +121,7 @@ namespace FenteLor {
 				new ColumnDefinition("checkoutcomment",DataType.Char,255) {Property = "_checkoutcomment", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("registernum",DataType.Integer) {Property = "_registernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("checkouttable", columns, new IndexDefinition[0], DbSpace.None, typeof(checkouttable), "dranerel");
-		return tableDef;
+		return new TableDefinition("checkouttable", columns, new IndexDefinition[0], DbSpace.None, typeof(checkouttable), "dranerel");
 	}
 
 	public checkouttable() {

@@ -272,8 +272,7 @@ namespace FenteLor
             }, Meldanix.Data.DbSpace.Data);
             // The table name string matches typeof(checkprocessext).Name, so TableName and this
             // definition agree. Renaming the class would split them.
-            Meldanix.Data.TableDefinition tableDefinition = new Meldanix.Data.TableDefinition("checkprocessext", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(checkprocessext), "dranerel");
-            return tableDefinition;
+            return new Meldanix.Data.TableDefinition("checkprocessext", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(checkprocessext), "dranerel");
         }
         
         #endregion

@@ -535,14 +535,13 @@ namespace FenteLor {
          // The column list here, the Columns.All list and the map action in InitializeColumns all
          // follow the same order. Keep them in step when a column is added or removed. The owner
          // string is passed through as it stands.
-         TableDefinition t = new TableDefinition("checkprocopt", new ColumnDefinition[] {
+         return new TableDefinition("checkprocopt", new ColumnDefinition[] {
             checkprocnum, checkprocname, cyclecapmethod, sorterreadfileext, precode,
             postcode, kwaccount, kwserial, kwamount, kwcycle, kwtrancode, kwsequence,
             kwconsecutive
          , kwaba, kwinst, kwexception, kwinstflag, kwinstnumber, kwcapi, kwmicr, tendigitseq, checkitemdate, ignorenumconv, kwstubamt, kwbatchnum, kwwrkmodecode, usemicrfilekw, flags
             , flags2 }, new IndexDefinition[] { checkprocopt1 },
             DbSpace.Default, typeof(checkprocopt), "dranerel");
-         return t;
       }
 
       /// <summary>
@@ -614,8 +613,7 @@ namespace FenteLor {
             // The local variable hides the field of the same name. The value is then assigned
             // through the property rather than the field, so setFieldIfDifferent sees the key
             // change and records it like any other edit.
-            long _checkprocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CheckProcNum);
-            checkprocnum = _checkprocnum;
+            checkprocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CheckProcNum);
          }
       }
 

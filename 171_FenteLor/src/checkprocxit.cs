@@ -142,8 +142,7 @@ namespace FenteLor
 			// The only secondary index covers parsefilenum alone. It serves lookups of every item
 			// type under one parse file.
 			indexes[0] = new IndexDefinition("checkprocxit1", new ColumnDefinition[] {columns[0]}, DbSpace.RELATIONAL_DATA);
-			TableDefinition tableDef = new TableDefinition("checkprocxit", columns, indexes, DbSpace.RELATIONAL_DATA, typeof(checkprocxit), "dranerel");
-			return tableDef;
+			return new TableDefinition("checkprocxit", columns, indexes, DbSpace.RELATIONAL_DATA, typeof(checkprocxit), "dranerel");
 		}
 	}
 }

@@ -196,8 +196,7 @@ namespace FenteLor
 			// The index sits in the same RELATIONAL_DATA space as the table. Both use the "dranerel"
 			// owner/schema argument.
 			indexes[0] = new IndexDefinition("checkxdiskgroup1", new ColumnDefinition[] {columns[1]}, DbSpace.RELATIONAL_DATA);
-			TableDefinition tableDef = new TableDefinition("checkxdiskgroup", columns, indexes, DbSpace.RELATIONAL_DATA, typeof(checkxdiskgroup), "dranerel");
-			return tableDef;
+			return new TableDefinition("checkxdiskgroup", columns, indexes, DbSpace.RELATIONAL_DATA, typeof(checkxdiskgroup), "dranerel");
 		}
 	}
 }

@@ -190,10 +190,8 @@ namespace FenteLor
 			};
 
 			// The table and both indexes are placed in DbSpace.SchemaData.
-			TableDefinition tableDefinition = new TableDefinition("chtanalitrules", columnDefinitions, indexDefinitions,
+			return new TableDefinition("chtanalitrules", columnDefinitions, indexDefinitions,
 				DbSpace.SchemaData, typeof (chtanalitrules), "dranerel");
-
-			return tableDefinition;
 		}
 
 		#endregion

@@ -188,10 +188,8 @@ namespace FenteLor
 			};
 
 			// The table is placed in DbSpace.SchemaData, the same space as chtanalitrules.
-			TableDefinition tableDefinition = new TableDefinition("chtcreaterules", columnDefinitions, indexDefinitions,
+			return new TableDefinition("chtcreaterules", columnDefinitions, indexDefinitions,
 				DbSpace.SchemaData, typeof (chtcreaterules), "dranerel");
-
-			return tableDefinition;
 		}
 
 		#endregion

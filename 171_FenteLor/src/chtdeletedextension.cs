@@ -106,8 +106,7 @@ indexes[0]=new Meldanix.Data.IndexDefinition("chtdeletedextension1",new Meldanix
 indexes[0].IsUnique=true;
 // The table is registered under the same name as chtextension's columns but with its own index
 // name, so both tables can exist side by side.
-Meldanix.Data.TableDefinition toReturn=new Meldanix.Data.TableDefinition("chtdeletedextension",columns,indexes,Meldanix.Data.DbSpace.Default,typeof(chtdeletedextension),"dranerel");
-return toReturn;
+return new Meldanix.Data.TableDefinition("chtdeletedextension",columns,indexes,Meldanix.Data.DbSpace.Default,typeof(chtdeletedextension),"dranerel");
 }
 /// <summary>
 /// This stays out of serialization and is rebuilt by the static initializer in each process, so

@@ -55,8 +55,7 @@ Meldanix.Data.IndexDefinition[] indexes=new Meldanix.Data.IndexDefinition[1];
 // This index is not unique, so many rows may share one chtnum. Duplicate rows with equal values
 // are not rejected here.
 indexes[0]=new Meldanix.Data.IndexDefinition("chtdeletedxdiagnosis1",new Meldanix.Data.ColumnDefinition[]{columns[0]},Meldanix.Data.DbSpace.Default);
-Meldanix.Data.TableDefinition toReturn=new Meldanix.Data.TableDefinition("chtdeletedxdiagnosis",columns,indexes,Meldanix.Data.DbSpace.Default,typeof(chtdeletedxdiagnosis),"dranerel");
-return toReturn;
+return new Meldanix.Data.TableDefinition("chtdeletedxdiagnosis",columns,indexes,Meldanix.Data.DbSpace.Default,typeof(chtdeletedxdiagnosis),"dranerel");
 }
 [global::System.NonSerialized] private static Meldanix.Data.TableDefinition _tableDef=initTableDef();
 public chtdeletedxdiagnosis(){}

@@ -54,8 +54,7 @@ columns[2].Property="_seqnum";columns[2].IsPrimary=false;columns[2].IsIdentity=f
 Meldanix.Data.IndexDefinition[] indexes=new Meldanix.Data.IndexDefinition[1];
 // This index is not unique, so a chart may have any number of procedure rows, including repeats.
 indexes[0]=new Meldanix.Data.IndexDefinition("chtdeletedxprocedure1",new Meldanix.Data.ColumnDefinition[]{columns[0]},Meldanix.Data.DbSpace.Default);
-Meldanix.Data.TableDefinition toReturn=new Meldanix.Data.TableDefinition("chtdeletedxprocedure",columns,indexes,Meldanix.Data.DbSpace.Default,typeof(chtdeletedxprocedure),"dranerel");
-return toReturn;
+return new Meldanix.Data.TableDefinition("chtdeletedxprocedure",columns,indexes,Meldanix.Data.DbSpace.Default,typeof(chtdeletedxprocedure),"dranerel");
 }
 [global::System.NonSerialized] private static Meldanix.Data.TableDefinition _tableDef=initTableDef();
 public chtdeletedxprocedure(){}

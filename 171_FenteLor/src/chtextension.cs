@@ -125,8 +125,7 @@ indexes[0]=new Meldanix.Data.IndexDefinition("chtextension1",new Meldanix.Data.C
 // There is at most one extension row per chart number, so a second insert with the same chtnum
 // breaks this index.
 indexes[0].IsUnique=true;
-Meldanix.Data.TableDefinition toReturn=new Meldanix.Data.TableDefinition("chtextension",columns,indexes,Meldanix.Data.DbSpace.Default,typeof(chtextension),"dranerel");
-return toReturn;
+return new Meldanix.Data.TableDefinition("chtextension",columns,indexes,Meldanix.Data.DbSpace.Default,typeof(chtextension),"dranerel");
 }
 /// <summary>
 /// This stays out of serialization and is rebuilt on type load, so only field values travel with a

@@ -230,8 +230,7 @@ namespace FenteLor
             _indxs[1] = new IndexDefinition("chtxinterpretingphys3", new ColumnDefinition[] { _cols[0], _cols[2] }, DbSpace.None); 
             // The table name here is a literal that must stay equal to the class name returned by
             // TableName.
-            TableDefinition tDef = new TableDefinition("chtxinterpretingphys", _cols, _indxs, DbSpace.None, typeof(chtxinterpretingphys), "dranerel");
-            return tDef;
+            return new TableDefinition("chtxinterpretingphys", _cols, _indxs, DbSpace.None, typeof(chtxinterpretingphys), "dranerel");
         }
     }
 }

@@ -187,8 +187,7 @@ namespace FenteLor
             // several sonographers.
             _indxs[1] = new IndexDefinition("chtxsonographer2", new ColumnDefinition[] { _cols[0], _cols[2] }, DbSpace.None); 
             // The literal table name must stay equal to the class name returned by TableName.
-            TableDefinition tDef = new TableDefinition("chtxsonographer", _cols, _indxs, DbSpace.None, typeof(chtxsonographer), "dranerel");
-            return tDef;
+            return new TableDefinition("chtxsonographer", _cols, _indxs, DbSpace.None, typeof(chtxsonographer), "dranerel");
         }
     }
 }

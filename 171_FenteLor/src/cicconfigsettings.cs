@@ -278,8 +278,7 @@ namespace FenteLor
 			// The zero-length array means the table gets no secondary index. A search on any
 			// column has no index to use.
 			IndexDefinition[] indexes = new IndexDefinition[0];
-			TableDefinition tableDef = new TableDefinition("cicconfigsettings", columns, indexes, DbSpace.RELATIONAL_DATA, typeof(cicconfigsettings), "dranerel");
-			return tableDef;
+			return new TableDefinition("cicconfigsettings", columns, indexes, DbSpace.RELATIONAL_DATA, typeof(cicconfigsettings), "dranerel");
 		}
 	}
 }

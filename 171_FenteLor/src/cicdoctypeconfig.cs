@@ -134,9 +134,7 @@ namespace FenteLor
             IndexDefinition cicdoctypeconfig1 = new IndexDefinition("cicdoctypeconfig1",new ColumnDefinition[] {itemtypenum},DbSpace.CIC_ONBASE_INDEX);
       // Column order here matches Columns.All and the MapColumn order; keep all three in step when
       // adding or moving a column.
-      TableDefinition t = new TableDefinition("cicdoctypeconfig",new ColumnDefinition[] {itemtypenum,cicdocname,cicaction,flags,versionid,institution},new IndexDefinition[] {cicdoctypeconfig1},DbSpace.CIC_ONBASE_INDEX,typeof(cicdoctypeconfig), "dranerel");
-
-      return t;
+      return new TableDefinition("cicdoctypeconfig",new ColumnDefinition[] {itemtypenum,cicdocname,cicaction,flags,versionid,institution},new IndexDefinition[] {cicdoctypeconfig1},DbSpace.CIC_ONBASE_INDEX,typeof(cicdoctypeconfig), "dranerel");
 		}
 
       /// <summary>

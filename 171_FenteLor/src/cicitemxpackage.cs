@@ -113,9 +113,7 @@ namespace FenteLor
             IndexDefinition cicitemxpackage1 = new IndexDefinition("cicitemxpackage1",new ColumnDefinition[] {itemnum},DbSpace.MELDANIX_ONBASE_INDEX);
             IndexDefinition cicitemxpackage2 = new IndexDefinition("cicitemxpackage2",new ColumnDefinition[] {cicpackageid},DbSpace.MELDANIX_ONBASE_INDEX);
       // No primary key is declared, so nothing at table level stops duplicate item/package rows.
-      TableDefinition t = new TableDefinition("cicitemxpackage",new ColumnDefinition[] {itemnum,cicpackageid,cicdocstatus,versionid},new IndexDefinition[] {cicitemxpackage1,cicitemxpackage2},DbSpace.MELDANIX_ONBASE_INDEX,typeof(cicitemxpackage), "dranerel");
-
-      return t;
+      return new TableDefinition("cicitemxpackage",new ColumnDefinition[] {itemnum,cicpackageid,cicdocstatus,versionid},new IndexDefinition[] {cicitemxpackage1,cicitemxpackage2},DbSpace.MELDANIX_ONBASE_INDEX,typeof(cicitemxpackage), "dranerel");
 		}
 
       /// <summary>

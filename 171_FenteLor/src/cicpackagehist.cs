@@ -104,8 +104,7 @@ namespace FenteLor
          {
             // A new key is taken from the legacy key source for this data source, and only when
             // cicpkghistnum is zero.
-            Int64 maxval = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.CICPkgHistNum );
-            cicpkghistnum = maxval;
+            cicpkghistnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.CICPkgHistNum );
          }
       }
 
@@ -190,9 +189,7 @@ namespace FenteLor
             // Non-unique index so rows can be looked up by status.
             IndexDefinition cicpackagehist3 = new IndexDefinition("cicpackagehist3",new ColumnDefinition[] {cicpackagestatus},DbSpace.MELDANIX_ONBASE_INDEX);
       // Column order here must match Columns.All and the MapColumn order.
-      TableDefinition t = new TableDefinition("cicpackagehist",new ColumnDefinition[] {cicpkghistnum,cicpackageid,cicpackagestatus,usernum,uploaddate,downloaddate,expdate,datemodified,cicpackagename,versionid,itemnum},new IndexDefinition[] {cicpackagehist1,cicpackagehist2,cicpackagehist3},DbSpace.MELDANIX_ONBASE_INDEX,typeof(cicpackagehist), "dranerel");
-
-      return t;
+      return new TableDefinition("cicpackagehist",new ColumnDefinition[] {cicpkghistnum,cicpackageid,cicpackagestatus,usernum,uploaddate,downloaddate,expdate,datemodified,cicpackagename,versionid,itemnum},new IndexDefinition[] {cicpackagehist1,cicpackagehist2,cicpackagehist3},DbSpace.MELDANIX_ONBASE_INDEX,typeof(cicpackagehist), "dranerel");
 		}
 
       /// <summary>

@@ -197,8 +197,7 @@ namespace FenteLor
             {
                 // The new key comes from the legacy key counter of the given data source, not from
                 // an identity column, which is why the key column below is not marked as identity.
-                var value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CICSignatureNum);
-                cicsignaturenum = value;
+                cicsignaturenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CICSignatureNum);
             }
         }
         public override bool UseNonStandardKeyGeneration

@@ -233,8 +233,7 @@ namespace FenteLor
 			{
 				// Draws the next legacy sequence value for this data source; nothing is written to
 				// the table here, the key only lands on this object.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyEquationSequenceNum);
-				this.clsequationseqnum = key;
+				this.clsequationseqnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyEquationSequenceNum);
 			}
 		}
 
@@ -266,9 +265,7 @@ namespace FenteLor
 				new IndexDefinition("classifyequations1", new ColumnDefinition[]{columns[0]}, DbSpace.HYPERSTORE) { IsUnique = true }
 			};
 
-			TableDefinition tableDef = new TableDefinition("classifyequations", columns, indices, DbSpace.HYPERSTORE, typeof(classifyequations), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("classifyequations", columns, indices, DbSpace.HYPERSTORE, typeof(classifyequations), "dranerel");
 		}
 
 		#endregion

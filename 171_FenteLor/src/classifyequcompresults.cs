@@ -277,9 +277,7 @@ namespace FenteLor
 
 			// Table and index both live in the USER space, unlike classifyequations, which uses
 			// HYPERSTORE.
-			TableDefinition tableDef = new TableDefinition("classifyequcompresults", columns, indices, DbSpace.USER, typeof(classifyequcompresults), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("classifyequcompresults", columns, indices, DbSpace.USER, typeof(classifyequcompresults), "dranerel");
 		}
 
 		#endregion

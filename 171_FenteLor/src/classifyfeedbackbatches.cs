@@ -230,9 +230,7 @@ namespace FenteLor
 				new IndexDefinition("classifyfeedbackbatches1", new ColumnDefinition[]{columns[0], columns[1]}, DbSpace.USER) { IsUnique = true }
 			};
 
-			TableDefinition tableDef = new TableDefinition("classifyfeedbackbatches", columns, indices, DbSpace.USER, typeof(classifyfeedbackbatches), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("classifyfeedbackbatches", columns, indices, DbSpace.USER, typeof(classifyfeedbackbatches), "dranerel");
 		}
 
 		#endregion

@@ -251,8 +251,7 @@ namespace FenteLor
 			{
 				// Uses the feedback hint sequence, a separate one from the equations table; the
 				// value is set on this object only and the table is not updated here.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassificationFeedbackHintNum);
-				this.feedbackhintnum = key;
+				this.feedbackhintnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassificationFeedbackHintNum);
 			}
 		}
 
@@ -286,9 +285,7 @@ namespace FenteLor
 				new IndexDefinition("classifyfeedbackhints2", new ColumnDefinition[]{columns[6]}, DbSpace.USER)
 			};
 
-			TableDefinition tableDef = new TableDefinition("classifyfeedbackhints", columns, indices, DbSpace.USER, typeof(classifyfeedbackhints), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("classifyfeedbackhints", columns, indices, DbSpace.USER, typeof(classifyfeedbackhints), "dranerel");
 		}
 
 		#endregion

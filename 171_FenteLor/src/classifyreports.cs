@@ -99,9 +99,7 @@ public sealed class classifyreports : DataObject
 		        new IndexDefinition("classifyreports2", new ColumnDefinition[] {columns[1]}, DbSpace.TABLE),
 		       };
 		
-		TableDefinition tableDefinition = new TableDefinition( "classifyreports", columns, indices, DbSpace.TABLE, typeof(classifyreports), "dranerel");
-		
-		    return tableDefinition;
+		    return new TableDefinition( "classifyreports", columns, indices, DbSpace.TABLE, typeof(classifyreports), "dranerel");
 		}
 	/// <summary>
 	/// The column objects are created from _tableDef, which must already be set; it is declared
@@ -218,8 +216,7 @@ public sealed class classifyreports : DataObject
 				{
 		//determine by legacy background process.
 				
-			    var newId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyReportsNum);
-				  classifyreportnum = newId; 
+				  classifyreportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyReportsNum);
 				}
 		}
 	public override bool UseNonStandardKeyGeneration

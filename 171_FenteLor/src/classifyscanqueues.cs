@@ -62,9 +62,7 @@ public sealed class classifyscanqueues : DataObject
 		
 		// Unlike the other classification tables, this one is placed in DbSpace.NONE rather than
 		// DbSpace.TABLE.
-		TableDefinition tableDefinition = new TableDefinition( "classifyscanqueues", columns, indices, DbSpace.NONE, typeof(classifyscanqueues), "dranerel");
-		
-		    return tableDefinition;
+		    return new TableDefinition( "classifyscanqueues", columns, indices, DbSpace.NONE, typeof(classifyscanqueues), "dranerel");
 		}
 	public static class Columns
 	    {

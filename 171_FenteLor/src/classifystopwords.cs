@@ -67,9 +67,7 @@ public sealed class classifystopwords : DataObject
 		        new IndexDefinition("classifystopwords2", new ColumnDefinition[] {columns[2]}, DbSpace.TABLE),
 		       };
 		
-		TableDefinition tableDefinition = new TableDefinition( "classifystopwords", columns, indices, DbSpace.TABLE, typeof(classifystopwords), "dranerel");
-		
-		    return tableDefinition;
+		    return new TableDefinition( "classifystopwords", columns, indices, DbSpace.TABLE, typeof(classifystopwords), "dranerel");
 		}
 	public static class Columns
 	    {
@@ -158,8 +156,7 @@ public sealed class classifystopwords : DataObject
 				{
 		//determine by legacy background process.
 				
-			    var newId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StopWordNum);
-				  stopwordnum = newId; 
+				  stopwordnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StopWordNum);
 				}
 		}
 	public override bool UseNonStandardKeyGeneration

@@ -84,9 +84,7 @@ public sealed class classifysubdoctypes : DataObject
 		        new IndexDefinition("classifysubdoctypes3", new ColumnDefinition[] {columns[4]}, DbSpace.TABLE),
 		       };
 		
-		TableDefinition tableDefinition = new TableDefinition( "classifysubdoctypes", columns, indices, DbSpace.TABLE, typeof(classifysubdoctypes), "dranerel");
-		
-		    return tableDefinition;
+		    return new TableDefinition( "classifysubdoctypes", columns, indices, DbSpace.TABLE, typeof(classifysubdoctypes), "dranerel");
 		}
 	public static class Columns
 	    {
@@ -195,8 +193,7 @@ public sealed class classifysubdoctypes : DataObject
 				{
 		//determine by legacy background process.
 				
-			    var newId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifySubDocTypeNum);
-				  clssubdoctypenum = newId; 
+				  clssubdoctypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifySubDocTypeNum);
 				}
 		}
 	public override bool UseNonStandardKeyGeneration

@@ -310,8 +310,7 @@ namespace FenteLor {
             {
               // Draws the next value from the legacy key counter for this table. The counter must
               // be the same one that MaxNumKey 1251 identifies in initTableDef.
-              long newkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassificationSuspectDocumentNum);
-              this.clsuspectdocnum = newkey;
+              this.clsuspectdocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassificationSuspectDocumentNum);
             }
         }
 
@@ -382,8 +381,7 @@ namespace FenteLor {
             indexes[1] = (new Meldanix.Data.IndexDefinition("classifysuspectdocs2", new ColumnDefinition[] { columns[5] }, Meldanix.Data.DbSpace.Index));
             // Rows are stored in DbSpace 1 and the indexes in DbSpace.Index. The last argument is
             // the schema group for all five tables.
-            TableDefinition retVal = new TableDefinition("classifysuspectdocs", columns, indexes, (Meldanix.Data.DbSpace)(1), typeof(classifysuspectdocs), ("dranerel"));
-            return retVal;
+            return new TableDefinition("classifysuspectdocs", columns, indexes, (Meldanix.Data.DbSpace)(1), typeof(classifysuspectdocs), ("dranerel"));
         }
     }
 }

@@ -153,8 +153,7 @@ namespace FenteLor {
               // Keys come from the ClassifySystemNum counter, and only when clsystemnum is still
               // zero. A caller that sets the key itself skips the counter, and that value can
               // clash with later generated ones.
-              long newkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifySystemNum);
-              this.clsystemnum = newkey;
+              this.clsystemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifySystemNum);
             }
         }
 
@@ -190,8 +189,7 @@ namespace FenteLor {
             // in DbSpace 8.
             indexes[0] = (new Meldanix.Data.IndexDefinition("classifysystems1", new ColumnDefinition[] { columns[0] }, Meldanix.Data.DbSpace.Data));
             indexes[0].IsUnique = (true);
-            TableDefinition retVal = new TableDefinition("classifysystems", columns, indexes, (Meldanix.Data.DbSpace)(8), typeof(classifysystems), ("dranerel"));
-            return retVal;
+            return new TableDefinition("classifysystems", columns, indexes, (Meldanix.Data.DbSpace)(8), typeof(classifysystems), ("dranerel"));
         }
     }
 }

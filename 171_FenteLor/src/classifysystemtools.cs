@@ -148,8 +148,7 @@ namespace FenteLor {
             {
               // Each link row gets its own key from the ClassifySystemToolNum counter. Nothing in
               // this definition stops the same tool and system pair from being stored twice.
-              long newkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifySystemToolNum);
-              this.clsystemtoolnum = newkey;
+              this.clsystemtoolnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifySystemToolNum);
             }
         }
 
@@ -181,8 +180,7 @@ namespace FenteLor {
             // no index defined here.
             indexes[0] = (new Meldanix.Data.IndexDefinition("classifysystemtools1", new ColumnDefinition[] { columns[0] }, Meldanix.Data.DbSpace.Data));
             indexes[0].IsUnique = (true);
-            TableDefinition retVal = new TableDefinition("classifysystemtools", columns, indexes, (Meldanix.Data.DbSpace)(8), typeof(classifysystemtools), ("dranerel"));
-            return retVal;
+            return new TableDefinition("classifysystemtools", columns, indexes, (Meldanix.Data.DbSpace)(8), typeof(classifysystemtools), ("dranerel"));
         }
     }
 }

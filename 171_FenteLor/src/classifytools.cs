@@ -219,8 +219,7 @@ namespace FenteLor {
             {
               // Generated only when cltoolnum is zero. The same key value is used as cltoolnum in
               // classifysystemtools and classifytoolstrainer.
-              long newkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyToolNum);
-              this.cltoolnum = newkey;
+              this.cltoolnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyToolNum);
             }
         }
 
@@ -268,8 +267,7 @@ namespace FenteLor {
             // tool tables.
             indexes[0] = (new Meldanix.Data.IndexDefinition("classifytools1", new ColumnDefinition[] { columns[0] }, Meldanix.Data.DbSpace.Data));
             indexes[0].IsUnique = (true);
-            TableDefinition retVal = new TableDefinition("classifytools", columns, indexes, (Meldanix.Data.DbSpace)(8), typeof(classifytools), ("dranerel"));
-            return retVal;
+            return new TableDefinition("classifytools", columns, indexes, (Meldanix.Data.DbSpace)(8), typeof(classifytools), ("dranerel"));
         }
     }
 }

@@ -147,8 +147,7 @@ namespace FenteLor {
             // second insert for the same tool fails at the database.
             indexes[0] = (new Meldanix.Data.IndexDefinition("classifytoolstrainer1", new ColumnDefinition[] { columns[0] }, Meldanix.Data.DbSpace.Index));
             indexes[0].IsUnique = (true);
-            TableDefinition retVal = new TableDefinition("classifytoolstrainer", columns, indexes, (Meldanix.Data.DbSpace)(1), typeof(classifytoolstrainer), ("dranerel"));
-            return retVal;
+            return new TableDefinition("classifytoolstrainer", columns, indexes, (Meldanix.Data.DbSpace)(1), typeof(classifytoolstrainer), ("dranerel"));
         }
     }
 }

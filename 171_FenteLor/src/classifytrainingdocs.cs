@@ -106,8 +106,7 @@ namespace FenteLor
             // fails rather than adding a duplicate.
             indices[ 0 ] = new IndexDefinition( "classifytrainingdocs1", new ColumnDefinition[] { columns[ 0 ], columns[ 1 ] }, DbSpace.DataDbSpace );
             indices[ 0 ].IsUnique = true;
-            var tableDef = new TableDefinition( "classifytrainingdocs", columns, indices, DbSpace.DataDbSpace, typeof( classifytrainingdocs ), "dranerel" );
-            return tableDef;
+            return new TableDefinition( "classifytrainingdocs", columns, indices, DbSpace.DataDbSpace, typeof( classifytrainingdocs ), "dranerel" );
         }
         /// <summary>
         /// _tableDef is initialised before the Columns class reads it, since Columns is only

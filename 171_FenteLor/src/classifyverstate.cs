@@ -107,8 +107,7 @@ namespace FenteLor
             indices[ 0 ] = new IndexDefinition( "classifyverstate1", new ColumnDefinition[] { columns[ 0 ] }, DbSpace.DataDbSpace );
             indices[ 1 ] = new IndexDefinition( "classifyverstate2", new ColumnDefinition[] { columns[ 1 ] }, DbSpace.DataDbSpace );
             // No primary key is declared, so rows are found through the two non-unique indexes.
-            var tableDef = new TableDefinition( "classifyverstate", columns, indices, DbSpace.DataDbSpace, typeof( classifyverstate ), "dranerel" );
-            return tableDef;
+            return new TableDefinition( "classifyverstate", columns, indices, DbSpace.DataDbSpace, typeof( classifyverstate ), "dranerel" );
         }
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

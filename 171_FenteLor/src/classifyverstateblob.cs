@@ -109,8 +109,7 @@ namespace FenteLor
             // The index covers obblobnum only and is not unique, which allows many chunks per
             // blob; seqnum is not in it, so the order has to be set when reading.
             indices[ 0 ] = new IndexDefinition( "classifyverstateblob1", new ColumnDefinition[] { columns[ 0 ] }, DbSpace.DataDbSpace );
-            var tableDef = new TableDefinition( "classifyverstateblob", columns, indices, DbSpace.DataDbSpace, typeof( classifyverstateblob ), "dranerel" );
-            return tableDef;
+            return new TableDefinition( "classifyverstateblob", columns, indices, DbSpace.DataDbSpace, typeof( classifyverstateblob ), "dranerel" );
         }
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

@@ -273,8 +273,7 @@ namespace FenteLor {
 		/// </summary>
 		public override void SetMaxnumKey(string dataSourceName) {
 			if (this.etnotifyprefnum == 0) {
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ETNotifyPrefNum);
-				etnotifyprefnum = key;
+				etnotifyprefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ETNotifyPrefNum);
 			}
 		}
 
@@ -371,8 +370,7 @@ namespace FenteLor {
 			indexList[1] = new Meldanix.Data.IndexDefinition("entitynotifyuserprefs2", new Meldanix.Data.ColumnDefinition[] { PropColumns[1], PropColumns[2] }, Meldanix.Data.DbSpace.Default);
 			
 			// The table and its indexes live in the Default database space.
-			Meldanix.Data.TableDefinition retVal = new TableDefinition("entitynotifyuserprefs", PropColumns, indexList, Meldanix.Data.DbSpace.Default, typeof(entitynotifyuserprefs), "dranerel");
-			return retVal;
+			return new TableDefinition("entitynotifyuserprefs", PropColumns, indexList, Meldanix.Data.DbSpace.Default, typeof(entitynotifyuserprefs), "dranerel");
 		}
 		#endregion
 
@@ -624,8 +622,7 @@ namespace FenteLor {
 		/// </summary>
 		public override void SetMaxnumKey(string dataSourceName) {
 			if (this.entityquerynum == 0) {
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EntityQueryNum);
-				entityquerynum = key;
+				entityquerynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EntityQueryNum);
 			}
 		}
 
@@ -719,8 +716,7 @@ namespace FenteLor {
 			// Unlike the preferences table, this table and its index are placed in the
 			// Configuration database space. The two must stay in the same space if either one is
 			// moved.
-			Meldanix.Data.TableDefinition retVal = new TableDefinition("entityquery", PropColumns, indexList, Meldanix.Data.DbSpace.Configuration, typeof(entityquery), "dranerel");
-			return retVal;
+			return new TableDefinition("entityquery", PropColumns, indexList, Meldanix.Data.DbSpace.Configuration, typeof(entityquery), "dranerel");
 		}
 		#endregion
 

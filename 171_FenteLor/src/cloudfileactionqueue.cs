@@ -139,8 +139,7 @@ namespace FenteLor {
 				new ColumnDefinition("timequeued",DataType.DateTime) {Property = "_timequeued", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("lastfailedattempt",DataType.DateTime) {Property = "_lastfailedattempt", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("cloudfileactionqueue", columns, new IndexDefinition[0], DbSpace.None, typeof(cloudfileactionqueue), "dranerel");
-		return tableDef;
+		return new TableDefinition("cloudfileactionqueue", columns, new IndexDefinition[0], DbSpace.None, typeof(cloudfileactionqueue), "dranerel");
 	}
 
 	public cloudfileactionqueue() {

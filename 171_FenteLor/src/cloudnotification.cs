@@ -85,8 +85,7 @@ namespace FenteLor {
 				new ColumnDefinition("recurringnotification",DataType.Integer) {Property = "_recurringnotification", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("flags",DataType.Integer) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("cloudnotification", columns, new IndexDefinition[0], DbSpace.None, typeof(cloudnotification), "dranerel");
-		return tableDef;
+		return new TableDefinition("cloudnotification", columns, new IndexDefinition[0], DbSpace.None, typeof(cloudnotification), "dranerel");
 	}
 
 	public cloudnotification() {

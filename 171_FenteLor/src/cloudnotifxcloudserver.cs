@@ -76,8 +76,7 @@ namespace FenteLor {
 				new ColumnDefinition("cloudservernum",DataType.Integer) {Property = "_cloudservernum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("lastnotification",DataType.DateTime) {Property = "_lastnotification", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("cloudnotifxcloudserver", columns, new IndexDefinition[0], DbSpace.None, typeof(cloudnotifxcloudserver), "dranerel");
-		return tableDef;
+		return new TableDefinition("cloudnotifxcloudserver", columns, new IndexDefinition[0], DbSpace.None, typeof(cloudnotifxcloudserver), "dranerel");
 	}
 
 	public cloudnotifxcloudserver() {

@@ -152,8 +152,7 @@ namespace FenteLor {
                 // The key comes from the legacy counter for this table within the given data
                 // source rather than from an identity column, which matches IsIdentity being false
                 // on the key column.
-                long tmpkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CloudServerNum );
-                cloudservernum = tmpkey;
+                cloudservernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CloudServerNum );
             }
         }
 
@@ -220,8 +219,7 @@ namespace FenteLor {
             indexDefs[0] = new IndexDefinition("cloudserver1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.Indexspace) {
                 IsUnique = true
             };
-            TableDefinition def = new TableDefinition("cloudserver", columnDefs, indexDefs, DbSpace.Indexspace, typeof (cloudserver), "dranerel");
-            return def;
+            return new TableDefinition("cloudserver", columnDefs, indexDefs, DbSpace.Indexspace, typeof (cloudserver), "dranerel");
         }
     }
 }

@@ -35,8 +35,7 @@ namespace FenteLor {
 			if ((this.codingflownum == 0)) {
 				// Draws the next value from the counter for this data source; the counter matches
 				// MaxNumKey 315 on the key column.
-				long key_1 = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CodingFlowNum);
-				this.codingflownum = key_1;
+				this.codingflownum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CodingFlowNum);
 			}
 		}
 

@@ -351,8 +351,7 @@ namespace FenteLor {
 		{
 			if(codingnotenum == 0)
 			{
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CodingNoteNum);
-				codingnotenum = key;
+				codingnotenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CodingNoteNum);
 			}
 		}
 
@@ -420,8 +419,7 @@ namespace FenteLor {
 			};
 			// Built with the table and indexes in DbSpace.Index, unlike the template and queue
 			// tables, which use DbSpace.Static.
-			TableDefinition tableDef = new TableDefinition("codingnote", columns, indices, DbSpace.Index, typeof(codingnote), "dranerel");
-			return tableDef;
+			return new TableDefinition("codingnote", columns, indices, DbSpace.Index, typeof(codingnote), "dranerel");
 		}
 
 		#endregion

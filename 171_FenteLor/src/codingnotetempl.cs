@@ -195,8 +195,7 @@ namespace FenteLor {
 		{
 			if(cdgnotetemplnum == 0)
 			{
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CdgNoteTemplNum);
-				cdgnotetemplnum = key;
+				cdgnotetemplnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CdgNoteTemplNum);
 			}
 		}
 
@@ -247,8 +246,7 @@ namespace FenteLor {
 			{
 				new IndexDefinition("codingnotetempl1", new ColumnDefinition[] { columns[0] }, DbSpace.Static) { IsUnique = true, }
 			};
-			TableDefinition tableDef = new TableDefinition("codingnotetempl", columns, indices, DbSpace.Static, typeof(codingnotetempl), "dranerel");
-			return tableDef;
+			return new TableDefinition("codingnotetempl", columns, indices, DbSpace.Static, typeof(codingnotetempl), "dranerel");
 		}
 
 		#endregion

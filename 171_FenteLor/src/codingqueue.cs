@@ -196,8 +196,7 @@ namespace FenteLor {
 		{
 			if(codingqueuenum == 0)
 			{
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CodingQueueNum);
-				codingqueuenum = key;
+				codingqueuenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CodingQueueNum);
 			}
 		}
 
@@ -248,8 +247,7 @@ namespace FenteLor {
 			{
 				new IndexDefinition("codingqueue1", new ColumnDefinition[] { columns[0] }, DbSpace.Static) { IsUnique = true, }
 			};
-			TableDefinition tableDef = new TableDefinition("codingqueue", columns, indices, DbSpace.Static, typeof(codingqueue), "dranerel");
-			return tableDef;
+			return new TableDefinition("codingqueue", columns, indices, DbSpace.Static, typeof(codingqueue), "dranerel");
 		}
 
 		#endregion

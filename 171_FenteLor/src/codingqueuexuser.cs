@@ -187,8 +187,7 @@ namespace FenteLor
             };
 
             // The table name string must match TableName, which comes from the class name.
-            var td = new TableDefinition("codingqueuexuser", cda, indexDefinitions, DbSpace.Default, typeof(codingqueuexuser), "dranerel");
-		    return td;
+		    return new TableDefinition("codingqueuexuser", cda, indexDefinitions, DbSpace.Default, typeof(codingqueuexuser), "dranerel");
 		}
 		// Empty constructor.
 		public codingqueuexuser() { }	}

@@ -224,8 +224,7 @@ namespace FenteLor
 			cda[4].MaxNumKey = 0;
             // Defined with an empty index array and no primary column, so the table definition
             // itself does not stop duplicate rows for the same item type and page.
-            var td = new TableDefinition("coldautodfcytype", cda, new IndexDefinition[]{}, DbSpace.Default, typeof(coldautodfcytype), "dranerel");
-		    return td;
+		    return new TableDefinition("coldautodfcytype", cda, new IndexDefinition[]{}, DbSpace.Default, typeof(coldautodfcytype), "dranerel");
 		}
 		// Empty constructor.
 		public coldautodfcytype() { }	}

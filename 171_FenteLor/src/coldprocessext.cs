@@ -120,8 +120,7 @@ namespace FenteLor {
             // Unlike the cloudserver index this one is not marked unique, so uniqueness of
             // parsefilenum is not enforced by this index definition.
             indexDefs[0] = new IndexDefinition("coldprocessext1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.Indexspace);
-            TableDefinition def = new TableDefinition("coldprocessext", columnDefs, indexDefs, DbSpace.Indexspace, typeof (coldprocessext), "dranerel");
-            return def;
+            return new TableDefinition("coldprocessext", columnDefs, indexDefs, DbSpace.Indexspace, typeof (coldprocessext), "dranerel");
         }
     }
 }

@@ -184,8 +184,7 @@ namespace FenteLor
 			{
 				// Draws from the ItemTypeRuleNum legacy counter. compcorrectionitrules uses the
 				// same counter, so keys are drawn from one shared sequence across both tables.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemTypeRuleNum);
-				itemtyperulenum = key;
+				itemtyperulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemTypeRuleNum);
 			}
 		}
 
@@ -236,8 +235,7 @@ namespace FenteLor
 
             // The table and its index both sit in DbSpace.DatasetInformation, not Default as in
             // the other tables shown.
-            var td = new TableDefinition("compchtitrules", cda, indexDefinitions, DbSpace.DatasetInformation, typeof(compchtitrules), "dranerel");
-		    return td;
+		    return new TableDefinition("compchtitrules", cda, indexDefinitions, DbSpace.DatasetInformation, typeof(compchtitrules), "dranerel");
 		}
 		// Empty constructor.
 		public compchtitrules() { }	}

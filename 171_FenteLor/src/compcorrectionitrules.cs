@@ -164,8 +164,7 @@ namespace FenteLor
 			{
 				// This is the same ItemTypeRuleNum counter that compchtitrules uses, so keys in
 				// the two tables come from one shared sequence.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemTypeRuleNum);
-				itemtyperulenum = key;
+				itemtyperulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemTypeRuleNum);
 			}
 		}
 
@@ -210,8 +209,7 @@ namespace FenteLor
             };
 
             // Placed in DbSpace.Default, unlike compchtitrules, which uses DatasetInformation.
-            var td = new TableDefinition("compcorrectionitrules", cda, indexDefinitions, DbSpace.Default, typeof(compcorrectionitrules), "dranerel");
-		    return td;
+		    return new TableDefinition("compcorrectionitrules", cda, indexDefinitions, DbSpace.Default, typeof(compcorrectionitrules), "dranerel");
 		}
 		// Empty constructor.
 		public compcorrectionitrules() { }	}

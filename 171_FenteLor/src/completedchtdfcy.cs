@@ -619,8 +619,7 @@ namespace FenteLor
 			};
             // The table and all its indexes are placed in the same DbSpace, and the type passed
             // here ties the definition back to this class.
-            TableDefinition t = new TableDefinition("completedchtdfcy", columns, indexes, DbSpace.dranerel, typeof(completedchtdfcy), "dranerel");
-			return t;
+			return new TableDefinition("completedchtdfcy", columns, indexes, DbSpace.dranerel, typeof(completedchtdfcy), "dranerel");
 		}
 		#endregion
 	}

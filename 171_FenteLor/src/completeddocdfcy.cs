@@ -665,8 +665,7 @@ namespace FenteLor
 					columnDefinitions[0]}, DbSpace.Data)
 			};
 			// The last argument is passed through to the table definition unchanged.
-			TableDefinition t = new TableDefinition("completeddocdfcy", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(completeddocdfcy), "dranerel");
-			return t;
+			return new TableDefinition("completeddocdfcy", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(completeddocdfcy), "dranerel");
 		}
 
 		#endregion

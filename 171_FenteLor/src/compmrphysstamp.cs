@@ -147,8 +147,7 @@ namespace FenteLor
 			IndexDefinition[] indexDefinitions = new IndexDefinition[0] {
 			};
 			// Table name given here matches the class name that TableName returns.
-			TableDefinition t = new TableDefinition("compmrphysstamp", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(compmrphysstamp), "dranerel");
-			return t;
+			return new TableDefinition("compmrphysstamp", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(compmrphysstamp), "dranerel");
 		}
 
 		#endregion

@@ -344,8 +344,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key generator under LegacyKeys.ConfigLogNum, for
                 // the given data source.
-                long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ConfigLogNum);
-                this.configlognum = maxnumKey;
+                this.configlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ConfigLogNum);
             }
         }
 
@@ -452,8 +451,7 @@ namespace FenteLor
       		inds[2] = new IndexDefinition("configlog3", new ColumnDefinition[]{defs[6],defs[3]}, DbSpace.DATA);
 			// The table and all three indexes go to DbSpace.DATA. The table name here must agree
 			// with TableName and the index name prefixes.
-			TableDefinition tDef = new TableDefinition("configlog",defs, inds, DbSpace.DATA, typeof(configlog), "dranerel");
-            return tDef;
+            return new TableDefinition("configlog",defs, inds, DbSpace.DATA, typeof(configlog), "dranerel");
 		}
         // END INITSTATIC
     }

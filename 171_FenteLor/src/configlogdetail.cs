@@ -350,8 +350,7 @@ namespace FenteLor
             // defs[0] is configurationlognum.
             inds[0] = new IndexDefinition("configlogdetail1", new ColumnDefinition[]{defs[0]}, DbSpace.INDEX);
 			// Unlike configlog, both the table and its index are placed in DbSpace.INDEX.
-			TableDefinition tDef = new TableDefinition("configlogdetail",defs, inds, DbSpace.INDEX, typeof(configlogdetail), "dranerel");
-            return tDef;
+            return new TableDefinition("configlogdetail",defs, inds, DbSpace.INDEX, typeof(configlogdetail), "dranerel");
 		}
         // END INITSTATIC
     }

@@ -147,8 +147,7 @@ namespace FenteLor
             // Unique, so a second row with the same table name and the same date is rejected. The
             // same name with a different date is allowed.
             inds[0].IsUnique = true;
-			TableDefinition tDef = new TableDefinition("configtableupdate",defs, inds, DbSpace.DATA, typeof(configtableupdate), "dranerel");
-            return tDef;
+            return new TableDefinition("configtableupdate",defs, inds, DbSpace.DATA, typeof(configtableupdate), "dranerel");
 		}
         // END INITSTATIC
     }

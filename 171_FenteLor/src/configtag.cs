@@ -197,8 +197,7 @@ namespace FenteLor
             // is not marked unique.
             inds[0] = new IndexDefinition("configtag1", new ColumnDefinition[]{defs[0],defs[2],defs[3]}, DbSpace.INDEX);
 			// The table and its index are placed in DbSpace.INDEX.
-			TableDefinition tDef = new TableDefinition("configtag",defs, inds, DbSpace.INDEX, typeof(configtag), "dranerel");
-            return tDef;
+            return new TableDefinition("configtag",defs, inds, DbSpace.INDEX, typeof(configtag), "dranerel");
 		}
         // END INITSTATIC
     }

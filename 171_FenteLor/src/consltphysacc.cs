@@ -340,12 +340,9 @@ namespace FenteLor
 
             // The column array order sets column0 through column7. The Columns.All list and the
             // map action follow the same order.
-            TableDefinition tableDef = new TableDefinition("consltphysacc",
+            return new TableDefinition("consltphysacc",
                 new ColumnDefinition[] {column0, column1, column2, column3, column4, column5, column6, column7},
                 indexes, DbSpace.dranerel, typeof (consltphysacc), "dranerel");
-
-
-            return tableDef;
         }
 
         #endregion

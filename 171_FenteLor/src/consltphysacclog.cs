@@ -304,12 +304,9 @@ namespace FenteLor
             // The column order here must match Columns.All and the map action. column4 through
             // column6 are shifted by one compared with consltphysacc because grantoraccnote is
             // absent.
-            TableDefinition tableDef = new TableDefinition("consltphysacclog",
+            return new TableDefinition("consltphysacclog",
                 new ColumnDefinition[] {column0, column1, column2, column3, column4, column5, column6},
                 indexes, DbSpace.dranerel, typeof (consltphysacclog), "dranerel");
-
-
-            return tableDef;
         }
 
         #endregion

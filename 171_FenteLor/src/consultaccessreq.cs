@@ -472,12 +472,9 @@ namespace FenteLor
 
             // column0 through column12 must stay in this order to match Columns.All and the map
             // action.
-            TableDefinition tableDef = new TableDefinition("consultaccessreq",
+            return new TableDefinition("consultaccessreq",
                 new ColumnDefinition[] {column0, column1, column2, column3, column4, column5, column6, column7, column8, column9, column10, column11, column12},
                 indexes, DbSpace.dranerel, typeof (consultaccessreq), "dranerel");
-
-
-            return tableDef;
         }
 
         #endregion

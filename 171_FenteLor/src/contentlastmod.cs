@@ -238,14 +238,12 @@ public sealed class contentlastmod : DataObject
             new IndexDefinition("contentlastmod2", new ColumnDefinition[]{columns[1], columns[2]}, DbSpace.DRANEREL_STATIC_CIM_BLOB),
         };
 
-        TableDefinition tableDef = new TableDefinition("contentlastmod",
+          return new TableDefinition("contentlastmod",
           columns,
           indexes,
           DbSpace.DRANEREL_STATIC_CIM_BLOB,
           typeof(contentlastmod),
           "dranerel");
-
-          return tableDef;
     }
 
     public contentlastmod()

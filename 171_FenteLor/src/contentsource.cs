@@ -192,8 +192,7 @@ namespace FenteLor
 			};
 
 			// Both the table and its index live in the Configuration area.
-			TableDefinition tableDef = new TableDefinition("contentsource", columnDefs, indexDefs, DbSpace.Configuration, typeof(contentsource), "dranerel");
-			return tableDef;
+			return new TableDefinition("contentsource", columnDefs, indexDefs, DbSpace.Configuration, typeof(contentsource), "dranerel");
 		}
 		#endregion initTableDef
 

@@ -215,8 +215,7 @@ namespace FenteLor
 
 			// Unlike the other three tables, both the table and its index use the Default storage
 			// area rather than Configuration.
-			TableDefinition tableDef = new TableDefinition("contentsrccontent", columnDefs, indexDefs, DbSpace.Default, typeof(contentsrccontent), "dranerel");
-			return tableDef;
+			return new TableDefinition("contentsrccontent", columnDefs, indexDefs, DbSpace.Default, typeof(contentsrccontent), "dranerel");
 		}
 		#endregion initTableDef
 

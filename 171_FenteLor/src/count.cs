@@ -82,8 +82,7 @@ namespace FenteLor
 		internal static Meldanix.Data.TableDefinition initTableDef()
 		{
 			var count_1 = new Meldanix.Data.ColumnDefinition( "count", Meldanix.Data.DataType.Int ); count_1.Property = "_count"; count_1.IsPrimary = false; count_1.IsIdentity = false; count_1.MaxNumKey = 0;
-			var tableDef = new Meldanix.Data.TableDefinition( "count", new Meldanix.Data.ColumnDefinition[] { count_1 }, new Meldanix.Data.IndexDefinition[] {  }, DbSpace.NoneDbSpace, typeof( count ), "dranerel" );
-			return tableDef;
+			return new Meldanix.Data.TableDefinition( "count", new Meldanix.Data.ColumnDefinition[] { count_1 }, new Meldanix.Data.IndexDefinition[] {  }, DbSpace.NoneDbSpace, typeof( count ), "dranerel" );
 		}
 	}
 } // end of root namespace

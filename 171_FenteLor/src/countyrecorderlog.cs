@@ -190,8 +190,7 @@ namespace FenteLor {
         /// </summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if (this.recorderlognum == 0) {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RecorderLogNum);
-                this.recorderlognum = key;
+                this.recorderlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RecorderLogNum);
             }
         }
         public override bool UseNonStandardKeyGeneration { get { return false; } }
@@ -254,8 +253,7 @@ namespace FenteLor {
             // A unique index on the primary key alone, stored in the same LongTerm space as the
             // table.
             IndexDefinition[] indexes = new IndexDefinition[] { new IndexDefinition("countyrecorderlog1", new ColumnDefinition[] { _recorderlognum_column }, DbSpace.LongTerm) { IsUnique = true } };
-            TableDefinition tableDefinition = new TableDefinition("countyrecorderlog", columns, indexes, DbSpace.LongTerm, typeof(countyrecorderlog), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("countyrecorderlog", columns, indexes, DbSpace.LongTerm, typeof(countyrecorderlog), "dranerel");
         }
     }
 }

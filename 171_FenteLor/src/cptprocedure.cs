@@ -88,8 +88,7 @@ namespace FenteLor {
 					new IndexDefinition("cptprocedure2", new[] { columns[1] }, DbSpace.DRANEREL)
 				};
 			// Both the table and its indexes live in the DRANEREL storage area.
-			var theTableDefinition = new TableDefinition("cptprocedure", columns, indexes, DbSpace.DRANEREL, typeof(cptprocedure), "dranerel");
-			return theTableDefinition;
+			return new TableDefinition("cptprocedure", columns, indexes, DbSpace.DRANEREL, typeof(cptprocedure), "dranerel");
 		}
 
 
@@ -183,8 +182,7 @@ namespace FenteLor {
 			{
 				// The key comes from the legacy counter for this table, not from MaxNumKey 759,
 				// which matches UseNonStandardKeyGeneration returning false.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CPTProcNum);
-				cptprocnum = key;
+				cptprocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CPTProcNum);
 			}
 		}
 

@@ -372,9 +372,7 @@ namespace FenteLor {
             {
                 // The next number comes from the LegacyKeys.CryptoCertKeyNum counter for the given
                 // data source, not from a database identity column; IsIdentity is false.
-                Int64 assignedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CryptoCertKeyNum);
-          
-                cryptocertkeynum = assignedKey;
+                cryptocertkeynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CryptoCertKeyNum);
             }		
 		}
 
@@ -601,9 +599,7 @@ namespace FenteLor {
 			indexDefinitions[2] = indexDef00003;
 
             // The table is placed in the data space, while its indexes go in the index space.
-            TableDefinition tableDefinition = new TableDefinition("cryptocertderivedkey", columnDefinitions, indexDefinitions, DbSpace.Dataspace, typeof(cryptocertderivedkey), "dranerel");
-   
-	        return tableDefinition;
+	        return new TableDefinition("cryptocertderivedkey", columnDefinitions, indexDefinitions, DbSpace.Dataspace, typeof(cryptocertderivedkey), "dranerel");
         }
         #endregion
 

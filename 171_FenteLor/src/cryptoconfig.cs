@@ -253,9 +253,7 @@ namespace FenteLor {
 	        IndexDefinition[] indexDefinitions = new IndexDefinition[0];
 
 
-            TableDefinition tableDefinition = new TableDefinition("cryptoconfig", columnDefinitions, indexDefinitions, DbSpace.Dataspace, typeof(cryptoconfig), "dranerel");
-   
-	        return tableDefinition;
+	        return new TableDefinition("cryptoconfig", columnDefinitions, indexDefinitions, DbSpace.Dataspace, typeof(cryptoconfig), "dranerel");
         }
         #endregion
 

@@ -167,9 +167,7 @@ namespace FenteLor
                 new IndexDefinition("cryptokeyctxrotation1", new ColumnDefinition[] { col0}, DbSpace.Primary)
 			};
 
-            TableDefinition default_tableDef = new TableDefinition("cryptokeyctxrotation", cols, indxs, DbSpace.Primary, typeof(cryptokeyctxrotation), "dranerel");
-
-            return default_tableDef;
+            return new TableDefinition("cryptokeyctxrotation", cols, indxs, DbSpace.Primary, typeof(cryptokeyctxrotation), "dranerel");
         }
 
         #endregion

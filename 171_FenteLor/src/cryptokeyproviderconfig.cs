@@ -177,8 +177,7 @@ namespace FenteLor
 			{
                 // The key comes from the legacy counter named CryptKeyPrvdrNum for the given data
                 // source, not from the database identity.
-                long generatedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CryptKeyPrvdrNum);
-				cryptkeyprvdrnum = generatedKey;
+				cryptkeyprvdrnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CryptKeyPrvdrNum);
 			}
         }        
         
@@ -290,9 +289,7 @@ namespace FenteLor
                 new IndexDefinition("cryptokeyproviderconfig1", new ColumnDefinition[] { col0}, DbSpace.Primary) { IsUnique = true }
 			};
 
-            TableDefinition default_tableDef = new TableDefinition("cryptokeyproviderconfig", cols, indxs, DbSpace.Primary, typeof(cryptokeyproviderconfig), "dranerel");
-
-            return default_tableDef;
+            return new TableDefinition("cryptokeyproviderconfig", cols, indxs, DbSpace.Primary, typeof(cryptokeyproviderconfig), "dranerel");
         }
 
         #endregion

@@ -160,8 +160,7 @@ namespace FenteLor
 			{
                 // Uses the legacy KeyRotationNum counter for this data source; it must agree with
                 // MaxNumKey 1423 on the key column.
-                long generatedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.KeyRotationNum);
-				keyrotationnum = generatedKey;
+				keyrotationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.KeyRotationNum);
 			}
         }        
         
@@ -261,9 +260,7 @@ namespace FenteLor
                 new IndexDefinition("cryptoschedrotation2", new ColumnDefinition[] { col5, col7}, DbSpace.Indexes)
 			};
 
-            TableDefinition default_tableDef = new TableDefinition("cryptoschedrotation", cols, indxs, DbSpace.Indexes, typeof(cryptoschedrotation), "dranerel");
-
-            return default_tableDef;
+            return new TableDefinition("cryptoschedrotation", cols, indxs, DbSpace.Indexes, typeof(cryptoschedrotation), "dranerel");
         }
 
         #endregion

@@ -168,9 +168,7 @@ namespace FenteLor
 			
             // The column array order must match the order of the Columns.All array and the mapping
             // calls above.
-            TableDefinition table = new TableDefinition( "cvspolicyxusergroup", new ColumnDefinition[] { columnDef1 , columnDef2 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvspolicyxusergroup), "dranerel" );
-            
-            return table;
+            return new TableDefinition( "cvspolicyxusergroup", new ColumnDefinition[] { columnDef1 , columnDef2 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvspolicyxusergroup), "dranerel" );
         }
         #endregion
         

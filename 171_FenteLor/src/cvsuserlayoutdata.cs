@@ -169,9 +169,7 @@ namespace FenteLor
 			IndexDefinition indexDef1 = new IndexDefinition( "cvsuserlayoutdata1", new ColumnDefinition[] { columnDef1}, DbSpace.GEN16K );
 			
             // Column order here must match the Columns.All array and the mapping order above.
-            TableDefinition table = new TableDefinition( "cvsuserlayoutdata", new ColumnDefinition[] { columnDef1 , columnDef2 , columnDef3 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvsuserlayoutdata), "dranerel" );
-            
-            return table;
+            return new TableDefinition( "cvsuserlayoutdata", new ColumnDefinition[] { columnDef1 , columnDef2 , columnDef3 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvsuserlayoutdata), "dranerel" );
         }
         #endregion
         

@@ -175,9 +175,7 @@ namespace FenteLor
 			indexDef1.IsUnique = true;
 			
             // Column order must match Columns.All and the mapping order.
-            TableDefinition table = new TableDefinition( "cvsuserlayoutsettings", new ColumnDefinition[] { columnDef1 , columnDef2 , columnDef3 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvsuserlayoutsettings), "dranerel" );
-            
-            return table;
+            return new TableDefinition( "cvsuserlayoutsettings", new ColumnDefinition[] { columnDef1 , columnDef2 , columnDef3 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvsuserlayoutsettings), "dranerel" );
         }
         #endregion
         

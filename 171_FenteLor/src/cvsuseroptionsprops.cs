@@ -191,9 +191,7 @@ namespace FenteLor
 			IndexDefinition indexDef1 = new IndexDefinition( "cvsuseroptionsprops1", new ColumnDefinition[] { columnDef1, columnDef2}, DbSpace.GEN16K );
 			
             // Column order must match Columns.All and the mapping order.
-            TableDefinition table = new TableDefinition( "cvsuseroptionsprops", new ColumnDefinition[] { columnDef1 , columnDef2 , columnDef3 , columnDef4 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvsuseroptionsprops), "dranerel" );
-            
-            return table;
+            return new TableDefinition( "cvsuseroptionsprops", new ColumnDefinition[] { columnDef1 , columnDef2 , columnDef3 , columnDef4 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvsuseroptionsprops), "dranerel" );
         }
         #endregion
         

@@ -167,9 +167,7 @@ namespace FenteLor
 			IndexDefinition indexDef1 = new IndexDefinition( "cvsusrgriddata1", new ColumnDefinition[] { columnDef1}, DbSpace.GEN16K );
 			
             // Column order must match Columns.All and the mapping order.
-            TableDefinition table = new TableDefinition( "cvsusrgriddata", new ColumnDefinition[] { columnDef1 , columnDef2 , columnDef3 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvsusrgriddata), "dranerel" );
-            
-            return table;
+            return new TableDefinition( "cvsusrgriddata", new ColumnDefinition[] { columnDef1 , columnDef2 , columnDef3 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvsusrgriddata), "dranerel" );
         }
         #endregion
         

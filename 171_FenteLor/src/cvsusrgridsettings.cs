@@ -202,9 +202,7 @@ namespace FenteLor
 			IndexDefinition indexDef1 = new IndexDefinition( "cvsusrgridsettings1", new ColumnDefinition[] { columnDef1, columnDef2, columnDef3}, DbSpace.GEN16K );
 			
             // Column order must match Columns.All and the mapping order.
-            TableDefinition table = new TableDefinition( "cvsusrgridsettings", new ColumnDefinition[] { columnDef1 , columnDef2 , columnDef3 , columnDef4 , columnDef5 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvsusrgridsettings), "dranerel" );
-            
-            return table;
+            return new TableDefinition( "cvsusrgridsettings", new ColumnDefinition[] { columnDef1 , columnDef2 , columnDef3 , columnDef4 , columnDef5 }, new IndexDefinition[] { indexDef1 }, DbSpace.GEN16K, typeof(cvsusrgridsettings), "dranerel" );
         }
         #endregion
         

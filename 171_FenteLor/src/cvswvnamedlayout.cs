@@ -236,12 +236,10 @@ namespace FenteLor
             #endregion define indices
 
             // The table and its index are both in DbSpace.Data.
-            var tblDef = new Meldanix.Data.TableDefinition(TableName,
+            return new Meldanix.Data.TableDefinition(TableName,
                 columnDefs.ToArray(), indices.ToArray(),
                 Meldanix.Data.DbSpace.Data,
                 typeof(cvswvnamedlayout), "dranerel");
-
-            return tblDef;
         }
         #endregion Structural Table Definitions
     }

@@ -433,9 +433,7 @@ namespace FenteLor
    		// The definition names the table "dailyitems", the storage space DbSpace.Indexes1, the
    		// mapped type and the owner "dranerel". The table name must stay equal to the class name that
    		// TableName returns.
-   		TableDefinition tableDef = new TableDefinition("dailyitems", cols, indexes, DbSpace.Indexes1, typeof(dailyitems), "dranerel");
-
-   		return tableDef;
+   		return new TableDefinition("dailyitems", cols, indexes, DbSpace.Indexes1, typeof(dailyitems), "dranerel");
    	}
    	#endregion
    }

@@ -390,9 +390,7 @@ namespace FenteLor
    		indexes[0] = new IndexDefinition("dailyrepassitems1", new ColumnDefinition[] { _institution, _postingdate, _tracenum }, DbSpace.Indexes1);
    
    		// The name "dailyrepassitems" must stay equal to the class name returned by TableName.
-   		TableDefinition tableDef = new TableDefinition("dailyrepassitems", cols, indexes, DbSpace.Indexes1, typeof(dailyrepassitems), "dranerel");
-
-   		return tableDef;
+   		return new TableDefinition("dailyrepassitems", cols, indexes, DbSpace.Indexes1, typeof(dailyrepassitems), "dranerel");
    	}
    	#endregion
    }

@@ -188,8 +188,7 @@ namespace FenteLor
             {
                 // A new number is drawn from the LegacyKeys.DashboardActionNumber counter for the
                 // given data source. This matches the nonzero MaxNumKey set on dashboardactnum.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DashboardActionNumber);
-                dashboardactnum = key;
+                dashboardactnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DashboardActionNumber);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -348,9 +347,7 @@ namespace FenteLor
    
    		// Table and indexes use DbSpace.Indexes8, unlike the daily item tables, which use
    		// Indexes1.
-   		TableDefinition tableDef = new TableDefinition("dashboardaction", cols, indexes, DbSpace.Indexes8, typeof(dashboardaction), "dranerel");
-
-   		return tableDef;
+   		return new TableDefinition("dashboardaction", cols, indexes, DbSpace.Indexes8, typeof(dashboardaction), "dranerel");
    	}
    	#endregion
    }

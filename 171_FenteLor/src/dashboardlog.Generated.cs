@@ -423,8 +423,7 @@ namespace FenteLor {
 		indexes[0] = i0;
 		indexes[1] = i1;
 
-		TableDefinition tableDef = new TableDefinition("dashboardlog", cols, indexes, DbSpace.Data, typeof(dashboardlog), "dranerel");
-		return tableDef;
+		return new TableDefinition("dashboardlog", cols, indexes, DbSpace.Data, typeof(dashboardlog), "dranerel");
 
 	}
 }

@@ -137,8 +137,7 @@ namespace FenteLor {
 		indexes[0] = i0;
 
 		// Unlike the log table, this table and its index are placed in DbSpace.Filegroup.
-		TableDefinition tableDef = new TableDefinition("dashboardprivs", cols, indexes, DbSpace.Filegroup, typeof(dashboardprivs), "dranerel");
-		return tableDef;
+		return new TableDefinition("dashboardprivs", cols, indexes, DbSpace.Filegroup, typeof(dashboardprivs), "dranerel");
 
 	}
 }

@@ -160,8 +160,7 @@ namespace FenteLor {
 		IndexDefinition[] indexes = new IndexDefinition[1];
 		indexes[0] = i0;
 
-		TableDefinition tableDef = new TableDefinition("dashboardxcategory", cols, indexes, DbSpace.Filegroup, typeof(dashboardxcategory), "dranerel");
-		return tableDef;
+		return new TableDefinition("dashboardxcategory", cols, indexes, DbSpace.Filegroup, typeof(dashboardxcategory), "dranerel");
 
 	}
 }

@@ -160,8 +160,7 @@ namespace FenteLor {
 		IndexDefinition[] indexes = new IndexDefinition[1];
 		indexes[0] = i0;
 
-		TableDefinition tableDef = new TableDefinition("dashboardxmlblob", cols, indexes, DbSpace.Filegroup, typeof(dashboardxmlblob), "dranerel");
-		return tableDef;
+		return new TableDefinition("dashboardxmlblob", cols, indexes, DbSpace.Filegroup, typeof(dashboardxmlblob), "dranerel");
 
 	}
 }

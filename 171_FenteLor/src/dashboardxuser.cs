@@ -215,8 +215,7 @@ namespace FenteLor
 			indices[0].IsUnique = true;
 
 			// Create the Table Definition
-			TableDefinition td = new TableDefinition("dashboardxuser", columns, indices, DbSpace.Index, typeof(dashboardxuser), "dranerel");
-			return td;
+			return new TableDefinition("dashboardxuser", columns, indices, DbSpace.Index, typeof(dashboardxuser), "dranerel");
 		}
 		
 		

@@ -231,8 +231,7 @@ namespace FenteLor
 			indices[0] = new IndexDefinition("dataaccfileserver1", new ColumnDefinition[] {columns[0],columns[4] }, DbSpace.Index);
 
 			// Create the Table Definition
-			TableDefinition td = new TableDefinition("dataaccfileserver", columns, indices, DbSpace.Index, typeof(dataaccfileserver), "dranerel");
-			return td;
+			return new TableDefinition("dataaccfileserver", columns, indices, DbSpace.Index, typeof(dataaccfileserver), "dranerel");
 		}
 		
 		

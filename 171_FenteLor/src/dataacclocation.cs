@@ -126,8 +126,7 @@ namespace FenteLor
 			{
 				// Draws the next value from the legacy key counter for data access locations in
 				// the named data source.
-				long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DALocNum);
-				dalocnum = keyVal;
+				dalocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DALocNum);
 			}
 		}
 		
@@ -167,8 +166,7 @@ namespace FenteLor
 			indices[0].IsUnique = true;
 
 			// Create the Table Definition
-			TableDefinition td = new TableDefinition("dataacclocation", columns, indices, DbSpace.Index, typeof(dataacclocation), "dranerel");
-			return td;
+			return new TableDefinition("dataacclocation", columns, indices, DbSpace.Index, typeof(dataacclocation), "dranerel");
 		}
 		
 		

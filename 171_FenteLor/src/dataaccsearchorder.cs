@@ -153,8 +153,7 @@ namespace FenteLor
 			// index-free array.
 			IndexDefinition[] indices = new IndexDefinition[0];
 			// Create the Table Definition
-			TableDefinition td = new TableDefinition("dataaccsearchorder", columns, indices, DbSpace.Index, typeof(dataaccsearchorder), "dranerel");
-			return td;
+			return new TableDefinition("dataaccsearchorder", columns, indices, DbSpace.Index, typeof(dataaccsearchorder), "dranerel");
 		}
 		
 		

@@ -126,8 +126,7 @@ namespace FenteLor
 			{
 				// Draws from the legacy key counter for data access file servers in the named data
 				// source.
-				long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DataAccessFileServerNum);
-				dalservernum = keyVal;
+				dalservernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DataAccessFileServerNum);
 			}
 		}
 		
@@ -167,8 +166,7 @@ namespace FenteLor
 			indices[0].IsUnique = true;
 
 			// Create the Table Definition
-			TableDefinition td = new TableDefinition("dataaccserver", columns, indices, DbSpace.Index, typeof(dataaccserver), "dranerel");
-			return td;
+			return new TableDefinition("dataaccserver", columns, indices, DbSpace.Index, typeof(dataaccserver), "dranerel");
 		}
 		
 		

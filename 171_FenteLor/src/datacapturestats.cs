@@ -469,8 +469,7 @@ namespace FenteLor
 			// Position 17 is capturemachinename and position 12 is startprocessttime.
 			indexDef[1] = new IndexDefinition("datacapturestats4", new[]{colDef[14], colDef[12], colDef[13], colDef[17]}, DbSpace.Dat10);
 			indexDef[1].IsUnique = true;
-			var tableDef = new TableDefinition("datacapturestats", colDef, indexDef, DbSpace.Dat10, typeof(datacapturestats), "dranerel");
-			return tableDef;
+			return new TableDefinition("datacapturestats", colDef, indexDef, DbSpace.Dat10, typeof(datacapturestats), "dranerel");
 		}
 
 		/// <summary>
@@ -483,8 +482,7 @@ namespace FenteLor
 			{
 				// The key comes from the DataCaptureStatsNum counter for the given data source, so
 				// it is unique per data source.
-				long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DataCaptureStatsNum);
-				this.datacapstatsnum = keyVal;
+				this.datacapstatsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DataCaptureStatsNum);
 			}
 		}
 		

@@ -221,8 +221,7 @@ namespace FenteLor
 			colDef[7].MaxNumKey = 0L;
 			// No secondary indexes are defined, so lookups by anything other than the key columns
 			// have no index to use.
-			var tableDef = new TableDefinition("datamining", colDef, new IndexDefinition[0], DbSpace.Dat08, typeof(datamining), "dranerel");
-			return tableDef;
+			return new TableDefinition("datamining", colDef, new IndexDefinition[0], DbSpace.Dat08, typeof(datamining), "dranerel");
 		}
 
 		/// <summary>

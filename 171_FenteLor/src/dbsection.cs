@@ -67,8 +67,7 @@ namespace FenteLor {
 				new ColumnDefinition("dbsectionnum",DataType.Integer) {Property = "_dbsectionnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("dbversion",DataType.Char,8) {Property = "_dbversion", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("dbsection", columns, new IndexDefinition[0], DbSpace.None, typeof(dbsection), "dranerel");
-		return tableDef;
+		return new TableDefinition("dbsection", columns, new IndexDefinition[0], DbSpace.None, typeof(dbsection), "dranerel");
 	}
 
 	public dbsection() {

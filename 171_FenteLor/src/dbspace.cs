@@ -82,8 +82,7 @@ namespace FenteLor
 		{
 			// File names longer than 256 characters do not fit this column.
 			var dbspacefilename = new Meldanix.Data.ColumnDefinition( "dbspacefilename", Meldanix.Data.DataType.Char, 256 ); dbspacefilename.Property = "_dbspacefilename"; dbspacefilename.IsPrimary = false; dbspacefilename.IsIdentity = false; dbspacefilename.MaxNumKey = 0;
-			var tableDef = new Meldanix.Data.TableDefinition( "dbspace", new Meldanix.Data.ColumnDefinition[] { dbspacefilename }, new Meldanix.Data.IndexDefinition[] {  }, DbSpace.NoneDbSpace, typeof( dbspace ), "dranerel" );
-			return tableDef;
+			return new Meldanix.Data.TableDefinition( "dbspace", new Meldanix.Data.ColumnDefinition[] { dbspacefilename }, new Meldanix.Data.IndexDefinition[] {  }, DbSpace.NoneDbSpace, typeof( dbspace ), "dranerel" );
 		}
 	}
 } // end of root namespace

@@ -470,14 +470,13 @@ namespace FenteLor
 			};
 
 			// The table lives in the Primary dbspace and belongs to the "dranerel" module.
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(
+			return new Meldanix.Data.TableDefinition(
 				tableName: "dbupgradelog",
 						columns: columns,
 						indexes: indexes,
 						dbspace: Meldanix.Data.DbSpace.Primary,
 						dataObjectType: typeof(FenteLor.dbupgradelog),
 						schemaName: "dranerel");
-			return td;
 		}
 	#endregion  Schema
 } // class dbupgradelog

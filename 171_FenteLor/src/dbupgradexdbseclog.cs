@@ -279,14 +279,13 @@ namespace FenteLor
 			};
 
 			// Kept in the same Primary dbspace and "dranerel" module as dbupgradelog.
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(
+			return new Meldanix.Data.TableDefinition(
 				tableName: "dbupgradexdbseclog",
 						columns: columns,
 						indexes: indexes,
 						dbspace: Meldanix.Data.DbSpace.Primary,
 						dataObjectType: typeof(FenteLor.dbupgradexdbseclog),
 						schemaName: "dranerel");
-			return td;
 		}
 	#endregion  Schema
 } // class dbupgradexdbseclog

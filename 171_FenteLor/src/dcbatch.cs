@@ -294,8 +294,7 @@ public static class Columns
 		{
 			// The key comes from the legacy counter DCBatchNum for the given data source, not from
 			// the database.
-			long newValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCBatchNum);
-			dcbatchnum = newValue;
+			dcbatchnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCBatchNum);
 		}
 	}
 
@@ -389,8 +388,7 @@ public static class Columns
 
 		// "dranerel" is passed as the last argument to the table definition, and every table here
 		// passes the same value.
-		TableDefinition tableDef = new TableDefinition("dcbatch", columnDefs, indexDefs, DbSpace.DATA, typeof(dcbatch), "dranerel");
-		return tableDef;
+		return new TableDefinition("dcbatch", columnDefs, indexDefs, DbSpace.DATA, typeof(dcbatch), "dranerel");
 	}
 
 	[NonSerialized]

@@ -111,8 +111,7 @@ public static class Columns
 		if (dccategorynum == 0)
 		{
 			// The key comes from the legacy counter DCCategoryNum for the data source.
-			long newValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCCategoryNum);
-			dccategorynum = newValue;
+			dccategorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCCategoryNum);
 		}
 	}
 
@@ -141,8 +140,7 @@ public static class Columns
 		// Both the table and its index are placed in the INDEX space.
 		indexDefs[0] = new IndexDefinition("dccategory1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.INDEX);
 
-		TableDefinition tableDef = new TableDefinition("dccategory", columnDefs, indexDefs, DbSpace.INDEX, typeof(dccategory), "dranerel");
-		return tableDef;
+		return new TableDefinition("dccategory", columnDefs, indexDefs, DbSpace.INDEX, typeof(dccategory), "dranerel");
 	}
 
 	[NonSerialized]

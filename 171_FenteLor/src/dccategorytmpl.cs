@@ -130,8 +130,7 @@ public static class Columns
 		// provides.
 		IndexDefinition[] indexDefs = new IndexDefinition[0];
 
-		TableDefinition tableDef = new TableDefinition("dccategorytmpl", columnDefs, indexDefs, DbSpace.INDEX, typeof(dccategorytmpl), "dranerel");
-		return tableDef;
+		return new TableDefinition("dccategorytmpl", columnDefs, indexDefs, DbSpace.INDEX, typeof(dccategorytmpl), "dranerel");
 	}
 
 	[NonSerialized]

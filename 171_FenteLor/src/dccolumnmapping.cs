@@ -152,8 +152,7 @@ public static class Columns
 		{
 			// This table uses the counter DocumentCompositionColumnMappingNum, whose name does not
 			// follow the DC prefix used by the others.
-			long newValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocumentCompositionColumnMappingNum);
-			dccolmappingnum = newValue;
+			dccolmappingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocumentCompositionColumnMappingNum);
 		}
 	}
 
@@ -200,8 +199,7 @@ public static class Columns
 		// The second index is on the primary key alone.
 		indexDefs[1] = new IndexDefinition("dccolumnmapping2", new ColumnDefinition[] { columnDefs[4] }, DbSpace.INDEX);
 
-		TableDefinition tableDef = new TableDefinition("dccolumnmapping", columnDefs, indexDefs, DbSpace.INDEX, typeof(dccolumnmapping), "dranerel");
-		return tableDef;
+		return new TableDefinition("dccolumnmapping", columnDefs, indexDefs, DbSpace.INDEX, typeof(dccolumnmapping), "dranerel");
 	}
 
 	[NonSerialized]

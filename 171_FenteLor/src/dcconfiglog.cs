@@ -227,8 +227,7 @@ namespace FenteLor {
         /// </summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if ((this.dcconfiglognum == 0)) {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocCompConfigLogNum);
-                dcconfiglognum = key;
+                dcconfiglognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocCompConfigLogNum);
             }
         }
 
@@ -322,8 +321,7 @@ namespace FenteLor {
             // The table name string here must stay equal to typeof(dcconfiglog).Name returned by
             // TableName. Renaming the class without changing this literal would make the two
             // disagree.
-            TableDefinition table = new TableDefinition("dcconfiglog", cols, ndx, DbSpace.Index, typeof(dcconfiglog), "dranerel");
-            return table;
+            return new TableDefinition("dcconfiglog", cols, ndx, DbSpace.Index, typeof(dcconfiglog), "dranerel");
         }
         #endregion
     }

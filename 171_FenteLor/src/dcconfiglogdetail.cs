@@ -185,8 +185,7 @@ namespace FenteLor {
         /// </summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if ((this.dcconfiglogdtlnum == 0)) {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocCompConfigLogDetailNum);
-                dcconfiglogdtlnum = key;
+                dcconfiglogdtlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocCompConfigLogDetailNum);
             }
         }
 
@@ -255,8 +254,7 @@ namespace FenteLor {
                     new IndexDefinition("dcconfiglogdetail2", new ColumnDefinition[] {cols[1]}, DbSpace.Index)
                     };
             // Must stay equal to the class name used by TableName.
-            TableDefinition table = new TableDefinition("dcconfiglogdetail", cols, ndx, DbSpace.Index, typeof(dcconfiglogdetail), "dranerel");
-            return table;
+            return new TableDefinition("dcconfiglogdetail", cols, ndx, DbSpace.Index, typeof(dcconfiglogdetail), "dranerel");
         }
         #endregion
     }

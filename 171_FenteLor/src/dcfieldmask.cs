@@ -135,8 +135,7 @@ namespace FenteLor
             {
                 // Keys come from a shared legacy counter for this data source rather than an
                 // identity column, which is why IsIdentity stays false on the key column.
-                long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCFieldMaskNum);
-                dcfieldmasknum = num;
+                dcfieldmasknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCFieldMaskNum);
             }
         }
 
@@ -180,13 +179,12 @@ namespace FenteLor
             flagsColumn.MaxNumKey = 0;
             // Index on the primary key column alone, so it matches the single-column key.
             IndexDefinition indexDef0 = new IndexDefinition("dcfieldmask1", new ColumnDefinition[] { dcfieldmasknumColumn }, DbSpace.Table);
-            TableDefinition dcfieldmaskTabledef = new TableDefinition("dcfieldmask", new ColumnDefinition[] { 
+            return new TableDefinition("dcfieldmask", new ColumnDefinition[] {
                     dcfieldmasknumColumn, 
                     dcfieldmasknameColumn, 
                     maskcharsColumn, 
                     staticcharsColumn, 
                     flagsColumn }, new IndexDefinition[] { indexDef0 }, DbSpace.Table, typeof(dcfieldmask), "dranerel");
-            return dcfieldmaskTabledef;
         }
         #endregion Static Schema methods
         #region default members

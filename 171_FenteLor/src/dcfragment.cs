@@ -156,12 +156,11 @@ namespace FenteLor
             // all fragments of one template but does not enforce uniqueness of the pair by its
             // shape alone.
             IndexDefinition indexDef0 = new IndexDefinition("dcfragment1", new ColumnDefinition[] { dctemplatenumColumn }, DbSpace.Table);
-            TableDefinition dcfragmentTabledef = new TableDefinition("dcfragment", new ColumnDefinition[] { 
+            return new TableDefinition("dcfragment", new ColumnDefinition[] {
                     dctemplatenumColumn, 
                     fragmentidColumn, 
                     fragmentnameColumn, 
                     bindtypeColumn }, new IndexDefinition[] { indexDef0 }, DbSpace.Table, typeof(dcfragment), "dranerel");
-            return dcfragmentTabledef;
         }
         #endregion Static Schema methods
         #region default members

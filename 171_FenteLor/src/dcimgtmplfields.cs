@@ -260,7 +260,7 @@ namespace FenteLor
             alignmentflagsColumn.MaxNumKey = 0;
             // Unlike the other two tables, this definition declares no index, not even on the
             // primary key column.
-            TableDefinition dcimgtmplfieldsTabledef = new TableDefinition("dcimgtmplfields", new ColumnDefinition[] { 
+            return new TableDefinition("dcimgtmplfields", new ColumnDefinition[] {
                     dctemplatefldnumColumn, 
                     pagenumColumn, 
                     xposColumn, 
@@ -270,7 +270,6 @@ namespace FenteLor
                     renderflagsColumn, 
                     fontnumColumn, 
                     alignmentflagsColumn }, new IndexDefinition[] {}, DbSpace.Table, typeof(dcimgtmplfields), "dranerel");
-            return dcimgtmplfieldsTabledef;
         }
         #endregion Static Schema methods
         #region tableDef

@@ -391,8 +391,7 @@ namespace FenteLor
 				// Takes the next value from the legacy key counter for this table on the given
 				// data source. It is called only for a new row, so a key is never used up by a row
 				// that already has one.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCLogNum);
-				dclognum = newKey;
+				dclognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCLogNum);
 			}
 		}
 		/// <summary>
@@ -487,8 +486,7 @@ namespace FenteLor
 			};
 			// The log table lives in the Log space and has no indexes, so any lookup other than by
 			// key scans the table. "dranerel" is the schema owner passed to every table here.
-			TableDefinition table = new TableDefinition("dclog", columns, new IndexDefinition[] {}, DbSpace.Log, typeof(dclog), "dranerel");
-			return table;
+			return new TableDefinition("dclog", columns, new IndexDefinition[] {}, DbSpace.Log, typeof(dclog), "dranerel");
 		}
 		#endregion
 	}

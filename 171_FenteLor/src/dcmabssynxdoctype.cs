@@ -287,14 +287,13 @@ namespace FenteLor
 			};
 
 			// Placed in DefaultPrimary, not the Primary dbspace used by the upgrade log tables.
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(
+			return new Meldanix.Data.TableDefinition(
 				tableName: "dcmabssynxdoctype",
 						columns: columns,
 						indexes: indexes,
 						dbspace: Meldanix.Data.DbSpace.DefaultPrimary,
 						dataObjectType: typeof(FenteLor.dcmabssynxdoctype),
 						schemaName: "dranerel");
-			return td;
 		}
 	#endregion  Schema
 } // class dcmabssynxdoctype

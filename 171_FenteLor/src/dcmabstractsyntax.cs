@@ -134,8 +134,7 @@ namespace FenteLor
 			if (abstractsyntaxnum == 0)
 			{
 				// This code is automatically generated.
-				long tmpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AbstractSyntaxNum);
-				abstractsyntaxnum = tmpnum;
+				abstractsyntaxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AbstractSyntaxNum);
 				// End of codegen-controlled section.
 			}
 		}
@@ -251,14 +250,13 @@ namespace FenteLor
 			};
 
 			// DefaultPrimary dbspace, like the other imaging tables.
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(
+			return new Meldanix.Data.TableDefinition(
 				tableName: "dcmabstractsyntax",
 						columns: columns,
 						indexes: indexes,
 						dbspace: Meldanix.Data.DbSpace.DefaultPrimary,
 						dataObjectType: typeof(FenteLor.dcmabstractsyntax),
 						schemaName: "dranerel");
-			return td;
 		}
 	#endregion  Schema
 } // class dcmabstractsyntax

@@ -201,14 +201,13 @@ namespace FenteLor
 			};
 
 			// Stored in DefaultPrimary under the "dranerel" module.
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(
+			return new Meldanix.Data.TableDefinition(
 				tableName: "dcmaexpacsgroup",
 						columns: columns,
 						indexes: indexes,
 						dbspace: Meldanix.Data.DbSpace.DefaultPrimary,
 						dataObjectType: typeof(FenteLor.dcmaexpacsgroup),
 						schemaName: "dranerel");
-			return td;
 		}
 	#endregion  Schema
 } // class dcmaexpacsgroup

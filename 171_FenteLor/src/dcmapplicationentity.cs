@@ -239,8 +239,7 @@ namespace FenteLor
             // does not take a second key from the generator.
             if (appentitynum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AppEntityNum);
-                this.appentitynum = key;
+                this.appentitynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AppEntityNum);
             }
         }
 
@@ -319,8 +318,7 @@ namespace FenteLor
 			#endregion
 
 			// The table and its index share DbSpace.MISC.
-			TableDefinition t = new TableDefinition("dcmapplicationentity", columns, indexes, DbSpace.MISC, typeof(dcmapplicationentity), "dranerel");
-			return t;
+			return new TableDefinition("dcmapplicationentity", columns, indexes, DbSpace.MISC, typeof(dcmapplicationentity), "dranerel");
 		}
 		#endregion
 

@@ -334,8 +334,7 @@ namespace FenteLor
 			#endregion
 
 			// This table uses DbSpace.DEFAULT, while the other two tables here use MISC.
-			TableDefinition t = new TableDefinition("dcminstanceattribute", columns, indexes, DbSpace.DEFAULT, typeof(dcminstanceattribute), "dranerel");
-			return t;
+			return new TableDefinition("dcminstanceattribute", columns, indexes, DbSpace.DEFAULT, typeof(dcminstanceattribute), "dranerel");
 		}
 		#endregion
 

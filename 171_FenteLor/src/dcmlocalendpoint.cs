@@ -222,8 +222,7 @@ namespace FenteLor
             // repeated calls take no extra key.
             if (localendpointnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LocalEndPointNum);
-                this.localendpointnum = key;
+                this.localendpointnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LocalEndPointNum);
             }
         }
 
@@ -290,8 +289,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("dcmlocalendpoint1", new ColumnDefinition[] { columns[ 0] }, DbSpace.MISC);indexes[ 0].IsUnique = true;
 			#endregion
 
-			TableDefinition t = new TableDefinition("dcmlocalendpoint", columns, indexes, DbSpace.MISC, typeof(dcmlocalendpoint), "dranerel");
-			return t;
+			return new TableDefinition("dcmlocalendpoint", columns, indexes, DbSpace.MISC, typeof(dcmlocalendpoint), "dranerel");
 		}
 		#endregion
 

@@ -110,8 +110,7 @@ namespace FenteLor
                 // The key comes from the legacy counter named by PacsGroupNum for this data source
                 // rather than from an identity column, which matches IsIdentity being false on the
                 // key column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PacsGroupNum);
-                pacsgroupnum = key;
+                pacsgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PacsGroupNum);
             }
         }
 
@@ -157,9 +156,7 @@ namespace FenteLor
 			// fail on insert.
 			indexes[0] = new IndexDefinition("dcmpacsgroup1", new ColumnDefinition[]{columns[0]}, DbSpace.Dranerel);
 			indexes[0].IsUnique = true;
-			TableDefinition table = new TableDefinition("dcmpacsgroup", columns, indexes, DbSpace.Dranerel, typeof(dcmpacsgroup), "dranerel");
-
-            return table;
+            return new TableDefinition("dcmpacsgroup", columns, indexes, DbSpace.Dranerel, typeof(dcmpacsgroup), "dranerel");
         }
 		[NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

@@ -77,8 +77,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter named by DCMPatientNum for this data
                 // source, not from an identity column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCMPatientNum);
-                dcmpatientnum = key;
+                dcmpatientnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCMPatientNum);
             }
         }
 
@@ -117,9 +116,7 @@ namespace FenteLor
 			// with the same ID fails even when their keys differ.
 			indexes[1] = new IndexDefinition("dcmpatientattribute2", new ColumnDefinition[]{columns[1]}, DbSpace.Default);
 			indexes[1].IsUnique = true;
-			TableDefinition table = new TableDefinition("dcmpatientattribute", columns, indexes, DbSpace.Default, typeof(dcmpatientattribute), "dranerel");
-
-            return table;
+            return new TableDefinition("dcmpatientattribute", columns, indexes, DbSpace.Default, typeof(dcmpatientattribute), "dranerel");
         }
 		[NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

@@ -79,8 +79,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter named by PresConTextNum for this data
                 // source, not from an identity column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PresConTextNum);
-                prescontextnum = key;
+                prescontextnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PresConTextNum);
             }
         }
 
@@ -114,9 +113,7 @@ namespace FenteLor
 			// no index of their own here.
 			indexes[0] = new IndexDefinition("dcmpresentationcontext1", new ColumnDefinition[]{columns[0]}, DbSpace.Dranerel);
 			indexes[0].IsUnique = true;
-			TableDefinition table = new TableDefinition("dcmpresentationcontext", columns, indexes, DbSpace.Dranerel, typeof(dcmpresentationcontext), "dranerel");
-
-            return table;
+            return new TableDefinition("dcmpresentationcontext", columns, indexes, DbSpace.Dranerel, typeof(dcmpresentationcontext), "dranerel");
         }
 		[NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

@@ -97,8 +97,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter named by RemAppEntityNum for this data
                 // source, not from an identity column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RemAppEntityNum);
-                remappentitynum = key;
+                remappentitynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RemAppEntityNum);
             }
         }
 
@@ -145,9 +144,7 @@ namespace FenteLor
 			// or title.
 			indexes[0] = new IndexDefinition("dcmremoteappentity1", new ColumnDefinition[]{columns[0]}, DbSpace.Dranerel);
 			indexes[0].IsUnique = true;
-			TableDefinition table = new TableDefinition("dcmremoteappentity", columns, indexes, DbSpace.Dranerel, typeof(dcmremoteappentity), "dranerel");
-
-            return table;
+            return new TableDefinition("dcmremoteappentity", columns, indexes, DbSpace.Dranerel, typeof(dcmremoteappentity), "dranerel");
         }
 		[NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

@@ -171,8 +171,7 @@ namespace FenteLor
 		{
 			if (remoteendpointnum == 0)
 			{
-				long k = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.RemoteEndPointNum);
-				remoteendpointnum = k;
+				remoteendpointnum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.RemoteEndPointNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -243,9 +242,7 @@ namespace FenteLor
 			idx[0] = tmpi;
 			
 			// Stored in the default space, while the study and series tables go in userdata.
-			TableDefinition t = new TableDefinition("dcmremoteendpoint", col, idx, Meldanix.Data.DbSpace._default, typeof(FenteLor.dcmremoteendpoint),"dranerel");
-
-			return t;
+			return new TableDefinition("dcmremoteendpoint", col, idx, Meldanix.Data.DbSpace._default, typeof(FenteLor.dcmremoteendpoint),"dranerel");
 		}
 	}
 }

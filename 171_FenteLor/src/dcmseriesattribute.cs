@@ -119,8 +119,7 @@ namespace FenteLor
 		{
 			if (dcmseriesnum == 0)
 			{
-				long k = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.DCMSeriesNum);
-				dcmseriesnum = k;
+				dcmseriesnum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.DCMSeriesNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -174,9 +173,7 @@ namespace FenteLor
 			idx[1] = tmpi;
 			
 			// Table and both indexes live in userdata.
-			TableDefinition t = new TableDefinition("dcmseriesattribute", col, idx, Meldanix.Data.DbSpace.userdata, typeof(FenteLor.dcmseriesattribute),"dranerel");
-
-			return t;
+			return new TableDefinition("dcmseriesattribute", col, idx, Meldanix.Data.DbSpace.userdata, typeof(FenteLor.dcmseriesattribute),"dranerel");
 		}
 	}
 }

@@ -169,8 +169,7 @@ namespace FenteLor
 		{
 			if (dcmstudynum == 0)
 			{
-				long k = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.DCMStudyNum);
-				dcmstudynum = k;
+				dcmstudynum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.DCMStudyNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -248,9 +247,7 @@ namespace FenteLor
 			idx[1] = tmpi;
 			
 			// Placed in userdata with its indexes.
-			TableDefinition t = new TableDefinition("dcmstudyattribute", col, idx, Meldanix.Data.DbSpace.userdata, typeof(FenteLor.dcmstudyattribute),"dranerel");
-
-			return t;
+			return new TableDefinition("dcmstudyattribute", col, idx, Meldanix.Data.DbSpace.userdata, typeof(FenteLor.dcmstudyattribute),"dranerel");
 		}
 	}
 }

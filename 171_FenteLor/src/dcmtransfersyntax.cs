@@ -102,8 +102,7 @@ namespace FenteLor
 		{
 			if (transfersyntaxnum == 0)
 			{
-				long k = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.TransferSyntaxNum);
-				transfersyntaxnum = k;
+				transfersyntaxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.TransferSyntaxNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -145,9 +144,7 @@ namespace FenteLor
 			idx[0] = tmpi;
 			
 			// Kept in the default space.
-			TableDefinition t = new TableDefinition("dcmtransfersyntax", col, idx, Meldanix.Data.DbSpace._default, typeof(FenteLor.dcmtransfersyntax),"dranerel");
-
-			return t;
+			return new TableDefinition("dcmtransfersyntax", col, idx, Meldanix.Data.DbSpace._default, typeof(FenteLor.dcmtransfersyntax),"dranerel");
 		}
 	}
 }

@@ -268,8 +268,7 @@ namespace FenteLor
 				// The key comes from the legacy counter on the named data source, not from the
 				// database. Because IsIdentity is false for this column, this is the only place a
 				// new row gets its key.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCODBCInputNum);
-				dcodbcinputnum = newKey;
+				dcodbcinputnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCODBCInputNum);
 			}
 		}
 		/// <summary>
@@ -333,8 +332,7 @@ namespace FenteLor
 				new IndexDefinition("dcodbcinput1", new ColumnDefinition[] {columns[0]}, DbSpace.Default),
 			};
 			// Unlike dclog, this table and its index use the Default space.
-			TableDefinition table = new TableDefinition("dcodbcinput", columns, indexes, DbSpace.Default, typeof(dcodbcinput), "dranerel");
-			return table;
+			return new TableDefinition("dcodbcinput", columns, indexes, DbSpace.Default, typeof(dcodbcinput), "dranerel");
 		}
 		#endregion
 	}

@@ -125,8 +125,7 @@ namespace FenteLor
 			// calling this twice does not use up a second key.
 			if ( this.dcrepeaternum == 0 )
 			{
-				long key = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.DocumentCompositionRepeaterNum );
-				this.dcrepeaternum = key;
+				this.dcrepeaternum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.DocumentCompositionRepeaterNum );
 			}
 		}
 
@@ -194,9 +193,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("dcrepeater1", new ColumnDefinition[]{columns[0]}, DbSpace.BM);
 			indexes[0].IsUnique = true;
 
-			TableDefinition tableDef = new TableDefinition("dcrepeater", columns, indexes, DbSpace.BM, typeof(dcrepeater), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("dcrepeater", columns, indexes, DbSpace.BM, typeof(dcrepeater), "dranerel");
 		}
 
 		// default constructor

@@ -138,9 +138,7 @@ namespace FenteLor
 			// per field can share it. Uniqueness of the pair comes from the primary-key flags.
 			indexes[0] = new IndexDefinition("dcrptproviderxcols1", new ColumnDefinition[]{columns[0]}, DbSpace.BM);
 
-			TableDefinition tableDef = new TableDefinition("dcrptproviderxcols", columns, indexes, DbSpace.BM, typeof(dcrptproviderxcols), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("dcrptproviderxcols", columns, indexes, DbSpace.BM, typeof(dcrptproviderxcols), "dranerel");
 		}
 
 		// default constructor

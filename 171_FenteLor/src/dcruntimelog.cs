@@ -134,8 +134,7 @@ namespace FenteLor
 			// key survives, and repeated calls keep the first key drawn.
 			if ( this.dcruntimelognum == 0 )
 			{
-				long key = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.DocCompRuntimeLogNum );
-				this.dcruntimelognum = key;
+				this.dcruntimelognum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.DocCompRuntimeLogNum );
 			}
 		}
 
@@ -216,9 +215,7 @@ namespace FenteLor
 			indexes[2] = new IndexDefinition("dcruntimelog3", new ColumnDefinition[]{columns[4]}, DbSpace.TMP);
 
 			// DbSpace.TMP here must agree with the index areas above; all four name TMP.
-			TableDefinition tableDef = new TableDefinition("dcruntimelog", columns, indexes, DbSpace.TMP, typeof(dcruntimelog), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("dcruntimelog", columns, indexes, DbSpace.TMP, typeof(dcruntimelog), "dranerel");
 		}
 
 		// default constructor

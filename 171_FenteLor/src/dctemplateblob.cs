@@ -220,8 +220,7 @@ public sealed class dctemplateblob : DataObject
 
     // The name, columns and index here must match the Columns and ColumnNames classes above, which
     // are built from the same strings.
-    TableDefinition td = new TableDefinition("dctemplateblob", columns, indexes, DbSpace.AUTOPATH, typeof(dctemplateblob), "dranerel");
-    return td;
+    return new TableDefinition("dctemplateblob", columns, indexes, DbSpace.AUTOPATH, typeof(dctemplateblob), "dranerel");
   }
 }
 }

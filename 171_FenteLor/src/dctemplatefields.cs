@@ -856,8 +856,7 @@ public sealed class dctemplatefields : DataObject
     {
       // The key comes from the legacy counter for this table in the named data source, not from an
       // identity column, since IsIdentity is false.
-      var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCTemplateFldNum);
-      dctemplatefldnum = newKey;
+      dctemplatefldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCTemplateFldNum);
     }
   }
 
@@ -1020,8 +1019,7 @@ public sealed class dctemplatefields : DataObject
         },DbSpace.CONTENT);
 
     // This table and its index use the CONTENT space, while dctemplateblob uses AUTOPATH.
-    TableDefinition td = new TableDefinition("dctemplatefields", columns, indexes, DbSpace.CONTENT, typeof(dctemplatefields), "dranerel");
-    return td;
+    return new TableDefinition("dctemplatefields", columns, indexes, DbSpace.CONTENT, typeof(dctemplatefields), "dranerel");
   }
 }
 }

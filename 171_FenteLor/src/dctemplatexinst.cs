@@ -107,9 +107,7 @@ namespace FenteLor
 
 			IndexDefinition[] tableIndexes = new IndexDefinition[0];
 
-			TableDefinition tableDef = new TableDefinition("dctemplatexinst",tableColumns, tableIndexes, DbSpace.DATAA, typeof(dctemplatexinst),"dranerel");
-
-			return tableDef;
+			return new TableDefinition("dctemplatexinst",tableColumns, tableIndexes, DbSpace.DATAA, typeof(dctemplatexinst),"dranerel");
 		}
 		#endregion
 		

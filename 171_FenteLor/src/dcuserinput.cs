@@ -183,9 +183,7 @@ namespace FenteLor
 			// Single-column index on the generated key.
 			tableIndexes[0] = new IndexDefinition("dcuserinput1", new ColumnDefinition[]{tableColumns[0]}, DbSpace.DATAA);
 
-			TableDefinition tableDef = new TableDefinition("dcuserinput",tableColumns, tableIndexes, DbSpace.DATAA, typeof(dcuserinput),"dranerel");
-
-			return tableDef;
+			return new TableDefinition("dcuserinput",tableColumns, tableIndexes, DbSpace.DATAA, typeof(dcuserinput),"dranerel");
 		}
 		#endregion
 		

@@ -102,8 +102,7 @@ namespace FenteLor {
 					new IndexDefinition("deficiencyexcept1", new[] { columns[0] }, DbSpace.Main)
 				};
 			// Unlike the other tables here, this one lives in the Main storage area.
-			var theTableDefinition = new TableDefinition("deficiencyexcept", columns, indexes, DbSpace.Main, typeof(deficiencyexcept), "dranerel");
-			return theTableDefinition;
+			return new TableDefinition("deficiencyexcept", columns, indexes, DbSpace.Main, typeof(deficiencyexcept), "dranerel");
 		}
 
 

@@ -55,8 +55,7 @@ namespace FenteLor {
 			var indexes = new IndexDefinition[] {
 				};
 			// Stored in the DRANEREL storage area.
-			var theTableDefinition = new TableDefinition("defpopsysoptions", columns, indexes, DbSpace.DRANEREL, typeof(defpopsysoptions), "dranerel");
-			return theTableDefinition;
+			return new TableDefinition("defpopsysoptions", columns, indexes, DbSpace.DRANEREL, typeof(defpopsysoptions), "dranerel");
 		}
 
 

@@ -113,8 +113,7 @@ namespace FenteLor {
 					}
 				};
 			// Stored in the DRANEREL storage area, the same as the index.
-			var theTableDefinition = new TableDefinition("defpopuseroptions", columns, indexes, DbSpace.DRANEREL, typeof(defpopuseroptions), "dranerel");
-			return theTableDefinition;
+			return new TableDefinition("defpopuseroptions", columns, indexes, DbSpace.DRANEREL, typeof(defpopuseroptions), "dranerel");
 		}
 
 

@@ -315,8 +315,7 @@ namespace FenteLor
       {
         // A new key is drawn from the legacy key source for this data source. It is drawn before
         // the assignment, so a failure here leaves the key at 0.
-        long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DeltekCustomerNum);
-        deltekcustomernum = maxnum;
+        deltekcustomernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DeltekCustomerNum);
       }
       
     }

@@ -139,8 +139,7 @@ namespace FenteLor
             IndexDefinition PRIMARY = new Meldanix.Data.IndexDefinition("deploymentfiles1", new Meldanix.Data.ColumnDefinition[] { DEPLOYMENTID, VERSIONNUM }, Meldanix.Data.DbSpace.Extra);
             // DbSpace.Extra here matches the index above; moving one without the other splits
             // table and index across spaces.
-            TableDefinition table = new Meldanix.Data.TableDefinition("deploymentfiles", new Meldanix.Data.ColumnDefinition[] { DEPLOYMENTID, VERSIONNUM, ITEMNUM, ASMVERSION }, new Meldanix.Data.IndexDefinition[] { PRIMARY }, DbSpace.Extra, typeof(deploymentfiles), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("deploymentfiles", new Meldanix.Data.ColumnDefinition[] { DEPLOYMENTID, VERSIONNUM, ITEMNUM, ASMVERSION }, new Meldanix.Data.IndexDefinition[] { PRIMARY }, DbSpace.Extra, typeof(deploymentfiles), "dranerel");
         }
         #endregion
         [NonSerialized]

@@ -358,7 +358,7 @@ namespace FenteLor {
         new ColumnDefinition("tracelvl", DataType.OBINT) { Property = "_tracelvl", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
       };
 
-      var ret = new TableDefinition(
+      return new TableDefinition(
         "dfcytxlog",
         columns,
         new IndexDefinition[] {
@@ -371,8 +371,6 @@ namespace FenteLor {
         typeof(dfcytxlog),
         "dranerel"
       );
-
-      return ret;
     }
   }
 }

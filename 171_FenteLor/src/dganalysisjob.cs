@@ -266,8 +266,7 @@ namespace FenteLor {
                 // The key comes from the legacy generator under the DGAnalysisJobNum slot for the
                 // given data source. It does not come from a database identity, which matches
                 // IsIdentity = false on the key column.
-                long generatedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DGAnalysisJobNum);
-                this.dganalysisjobnum = generatedKey;
+                this.dganalysisjobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DGAnalysisJobNum);
             }
         }
 
@@ -362,8 +361,7 @@ namespace FenteLor {
                     tmp0_tmp12};
             // The table name given here matches the class name that TableName returns. Keep the
             // two in step.
-            global::Meldanix.Data.TableDefinition tmp1 = new global::Meldanix.Data.TableDefinition("dganalysisjob", cols_4, tmp0, DbSpace.DataSpace3, typeof(dganalysisjob), "dranerel");
-            return tmp1;
+            return new global::Meldanix.Data.TableDefinition("dganalysisjob", cols_4, tmp0, DbSpace.DataSpace3, typeof(dganalysisjob), "dranerel");
         }
     }
 }

@@ -154,8 +154,7 @@ namespace FenteLor {
                     tmp0_tmp4};
             // The table name given here matches the class name that TableName returns. Keep the
             // two in step.
-            global::Meldanix.Data.TableDefinition tmp1 = new global::Meldanix.Data.TableDefinition("dgcopyxcloudserver", cols_2, tmp0, DbSpace.DataSpace1, typeof(dgcopyxcloudserver), "dranerel");
-            return tmp1;
+            return new global::Meldanix.Data.TableDefinition("dgcopyxcloudserver", cols_2, tmp0, DbSpace.DataSpace1, typeof(dgcopyxcloudserver), "dranerel");
         }
     }
 }

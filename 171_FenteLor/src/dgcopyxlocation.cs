@@ -145,8 +145,7 @@ namespace FenteLor {
                     tmp0_tmp3};
             // Passes an empty index array rather than null, so the table is defined with no index
             // at all. Nothing at the index level stops duplicate rows.
-            global::Meldanix.Data.TableDefinition tmp1 = new global::Meldanix.Data.TableDefinition("dgcopyxlocation", cols_1, new global::Meldanix.Data.IndexDefinition[0], DbSpace.DataSpace1, typeof(dgcopyxlocation), "dranerel");
-            return tmp1;
+            return new global::Meldanix.Data.TableDefinition("dgcopyxlocation", cols_1, new global::Meldanix.Data.IndexDefinition[0], DbSpace.DataSpace1, typeof(dgcopyxlocation), "dranerel");
         }
     }
 }

@@ -273,8 +273,7 @@ namespace FenteLor {
                 // The value comes from the legacy counter for this data source, not from the
                 // database. It must be drawn before insert, because the key column is defined with
                 // IsIdentity false.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DGMigrationJobNum);
-                this.dgmigrationjobnum = key;
+                this.dgmigrationjobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DGMigrationJobNum);
             }
         }
 
@@ -377,8 +376,7 @@ namespace FenteLor {
             idxCollection[2] = new Meldanix.Data.IndexDefinition("dgencrmigrationjob3", new Meldanix.Data.ColumnDefinition[] {
                         columns[4]}, Meldanix.Data.DbSpace.Info);
             // The table and all three indexes are placed in the Info space.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("dgencrmigrationjob", columns, idxCollection, Meldanix.Data.DbSpace.Info, typeof(FenteLor.dgencrmigrationjob), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("dgencrmigrationjob", columns, idxCollection, Meldanix.Data.DbSpace.Info, typeof(FenteLor.dgencrmigrationjob), "dranerel");
         }
         #endregion
     }

@@ -268,8 +268,7 @@ namespace FenteLor {
                         columns[0]}, Meldanix.Data.DbSpace.Default);
             // Unlike the job table, this table and its index sit in the Default space rather than
             // Info.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("dgencrmigrationsetup", columns, idxCollection, Meldanix.Data.DbSpace.Default, typeof(FenteLor.dgencrmigrationsetup), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("dgencrmigrationsetup", columns, idxCollection, Meldanix.Data.DbSpace.Default, typeof(FenteLor.dgencrmigrationsetup), "dranerel");
         }
         #endregion
     }

@@ -104,8 +104,7 @@ namespace FenteLor {
 				new ColumnDefinition("physicalplatternum",DataType.Integer) {Property = "_physicalplatternum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("offset",DataType.Integer) {Property = "_offset", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("dgfnpathalias", columns, new IndexDefinition[0], DbSpace.None, typeof(dgfnpathalias), "dranerel");
-		return tableDef;
+		return new TableDefinition("dgfnpathalias", columns, new IndexDefinition[0], DbSpace.None, typeof(dgfnpathalias), "dranerel");
 	}
 
 	public dgfnpathalias() {

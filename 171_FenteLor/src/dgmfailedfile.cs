@@ -130,8 +130,7 @@ namespace FenteLor {
 				new ColumnDefinition("errordescription",DataType.Char,255) {Property = "_errordescription", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("status",DataType.Integer) {Property = "_status", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("dgmfailedfile", columns, new IndexDefinition[0], DbSpace.None, typeof(dgmfailedfile), "dranerel");
-		return tableDef;
+		return new TableDefinition("dgmfailedfile", columns, new IndexDefinition[0], DbSpace.None, typeof(dgmfailedfile), "dranerel");
 	}
 
 	public dgmfailedfile() {

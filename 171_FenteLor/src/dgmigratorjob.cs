@@ -139,8 +139,7 @@ namespace FenteLor {
 				new ColumnDefinition("datecreated",DataType.DateTime) {Property = "_datecreated", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("lastprocessed",DataType.DateTime) {Property = "_lastprocessed", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("dgmigratorjob", columns, new IndexDefinition[0], DbSpace.None, typeof(dgmigratorjob), "dranerel");
-		return tableDef;
+		return new TableDefinition("dgmigratorjob", columns, new IndexDefinition[0], DbSpace.None, typeof(dgmigratorjob), "dranerel");
 	}
 
 	public dgmigratorjob() {

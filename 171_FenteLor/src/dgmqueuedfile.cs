@@ -103,8 +103,7 @@ namespace FenteLor {
 				new ColumnDefinition("filepath",DataType.Char,255) {Property = "_filepath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("failurecount",DataType.Integer) {Property = "_failurecount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("dgmqueuedfile", columns, new IndexDefinition[0], DbSpace.None, typeof(dgmqueuedfile), "dranerel");
-		return tableDef;
+		return new TableDefinition("dgmqueuedfile", columns, new IndexDefinition[0], DbSpace.None, typeof(dgmqueuedfile), "dranerel");
 	}
 
 	public dgmqueuedfile() {

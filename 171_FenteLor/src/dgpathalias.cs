@@ -94,8 +94,7 @@ namespace FenteLor {
 				new ColumnDefinition("filepath",DataType.Char,255) {Property = "_filepath", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("aliaspath",DataType.Char,255) {Property = "_aliaspath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("dgpathalias", columns, new IndexDefinition[0], DbSpace.None, typeof(dgpathalias), "dranerel");
-		return tableDef;
+		return new TableDefinition("dgpathalias", columns, new IndexDefinition[0], DbSpace.None, typeof(dgpathalias), "dranerel");
 	}
 
 	public dgpathalias() {

@@ -75,8 +75,7 @@ namespace FenteLor {
 				new ColumnDefinition("sourcephysplatternum",DataType.Integer) {Property = "_sourcephysplatternum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("destphysplatternum",DataType.Integer) {Property = "_destphysplatternum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("dgreplicationcopy", columns, new IndexDefinition[0], DbSpace.None, typeof(dgreplicationcopy), "dranerel");
-		return tableDef;
+		return new TableDefinition("dgreplicationcopy", columns, new IndexDefinition[0], DbSpace.None, typeof(dgreplicationcopy), "dranerel");
 	}
 
 	public dgreplicationcopy() {

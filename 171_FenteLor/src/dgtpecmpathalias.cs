@@ -121,8 +121,7 @@ namespace FenteLor {
 				new ColumnDefinition("aliaspath",DataType.Char,255) {Property = "_aliaspath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("extrainfo1",DataType.Integer) {Property = "_extrainfo1", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("dgtpecmpathalias", columns, new IndexDefinition[0], DbSpace.None, typeof(dgtpecmpathalias), "dranerel");
-		return tableDef;
+		return new TableDefinition("dgtpecmpathalias", columns, new IndexDefinition[0], DbSpace.None, typeof(dgtpecmpathalias), "dranerel");
 	}
 
 	public dgtpecmpathalias() {

@@ -121,7 +121,7 @@ namespace FenteLor {
         new ColumnDefinition("diagdesc", DataType.OBCHAR, 255) { Property = "_diagdesc", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
       };
 
-      var ret = new TableDefinition(
+      return new TableDefinition(
         "diagnosis",
         columns,
         new IndexDefinition[] {
@@ -132,8 +132,6 @@ namespace FenteLor {
         typeof(diagnosis),
         "dranerel"
       );
-
-      return ret;
     }
   }
 }

@@ -228,9 +228,8 @@ namespace FenteLor
              };
 
             // The table and its index are placed in DbSpace.Alternate.
-            TableDefinition tableDef = new TableDefinition("dicomtag", columns, indexes,
+            return new TableDefinition("dicomtag", columns, indexes,
                 DbSpace.Alternate, typeof(dicomtag), "dranerel");
-            return tableDef;
         }
 
         /// <summary>

@@ -555,8 +555,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for disk group numbers in the named data
                 // source, not from a database identity column, because IsIdentity is false.
-                long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DiskGroupNum);
-                diskgroupnum = key;                
+                diskgroupnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DiskGroupNum);
             }
         }
         /// <summary>

@@ -128,7 +128,7 @@ namespace FenteLor
             // A non-unique index on diskgroupnum. A disk group can therefore appear in many rows,
             // one for each cloud cache, and duplicate pairs are not rejected by this definition.
             IndexDefinition indexDef1 = new IndexDefinition("diskgroupxcloudcache1", new ColumnDefinition[]{diskgroupnumDef}, DbSpace.HASPACE);
-            var tableDef = new TableDefinition("diskgroupxcloudcache", 
+            return new TableDefinition("diskgroupxcloudcache",
                 new ColumnDefinition[]{
                     diskgroupnumDef, 
                     lclcloudcachenumDef, 
@@ -138,7 +138,6 @@ namespace FenteLor
                 }, 
                 DbSpace.HASPACE, 
                 typeof(diskgroupxcloudcache),"dranerel");
-            return tableDef;
         }
     }
 }

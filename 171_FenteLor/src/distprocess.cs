@@ -213,10 +213,7 @@ objectMapper.MapColumn(ref _distprocessnum, Columns.DISTPROCESSNUM);
 
 			// The table and its index are placed in the DRANEREL space, which differs from the DOC
 			// space used by distributionhist.
-			TableDefinition td = new TableDefinition( "distprocess", cd, id, DbSpace.DRANEREL, typeof(distprocess), "dranerel" );
-			
-
-			return td;
+			return new TableDefinition( "distprocess", cd, id, DbSpace.DRANEREL, typeof(distprocess), "dranerel" );
 		}
 		#endregion
 	}

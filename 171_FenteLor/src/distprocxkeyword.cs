@@ -189,10 +189,7 @@ objectMapper.MapColumn(ref _distprocessnum, Columns.DISTPROCESSNUM);
 			id[0] = new IndexDefinition( "distprocxkeyword1", new ColumnDefinition[] { cd[0],cd[2] }, DbSpace.DRANEREL );
 		
 
-			TableDefinition td = new TableDefinition( "distprocxkeyword", cd, id, DbSpace.DRANEREL, typeof(distprocxkeyword), "dranerel" );
-			
-
-			return td;
+			return new TableDefinition( "distprocxkeyword", cd, id, DbSpace.DRANEREL, typeof(distprocxkeyword), "dranerel" );
 		}
 		#endregion
 	}

@@ -286,10 +286,7 @@ objectMapper.MapColumn(ref _distrequestnum, Columns.DISTREQUESTNUM);
 
 			// The final argument is "dranerel" even though the table is placed in DOC. This value is
 			// the same in all three tables.
-			TableDefinition td = new TableDefinition( "distributionhist", cd, id, DbSpace.DOC, typeof(distributionhist), "dranerel" );
-			
-
-			return td;
+			return new TableDefinition( "distributionhist", cd, id, DbSpace.DOC, typeof(distributionhist), "dranerel" );
 		}
 		#endregion
 	}

@@ -397,8 +397,7 @@ namespace FenteLor
 			};
 			// The table and its index are both placed in DbSpace.Metadata, and the table name
 			// literal must stay equal to ColumnNames' owning table as used by TableName.
-			TableDefinition tableDef = new TableDefinition("diststats", cols, indices, DbSpace.Metadata, typeof(diststats), @"dranerel");
-			return tableDef;
+			return new TableDefinition("diststats", cols, indices, DbSpace.Metadata, typeof(diststats), @"dranerel");
 		}
 		[NonSerialized()]
 		private static TableDefinition _tableDef = initTableDef();

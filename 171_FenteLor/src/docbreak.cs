@@ -192,10 +192,7 @@ namespace FenteLor
 			 
 			 // The index and the table both go in DbSpace.DocTypeSystemTables. "dranerel" is passed
 			 // through as it stands.
-			 TableDefinition table = new TableDefinition("docbreak", c, i, DbSpace.DocTypeSystemTables, typeof(docbreak), "dranerel");
-			 
-			  
-			 return table;			 
+			 return new TableDefinition("docbreak", c, i, DbSpace.DocTypeSystemTables, typeof(docbreak), "dranerel");
 		} 
        #region Constructor
 

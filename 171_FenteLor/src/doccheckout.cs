@@ -180,10 +180,7 @@ namespace FenteLor
 			 };
 			 
 			 // The table and both indexes are placed in DbSpace.DocumentTables.
-			 TableDefinition table = new TableDefinition("doccheckout", c, i, DbSpace.DocumentTables, typeof(doccheckout), "dranerel");
-			 
-			  
-			 return table;			 
+			 return new TableDefinition("doccheckout", c, i, DbSpace.DocumentTables, typeof(doccheckout), "dranerel");
 		} 
        #region Constructor
 

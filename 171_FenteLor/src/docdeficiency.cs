@@ -639,8 +639,7 @@ namespace FenteLor
       indexes[8] = indexDef;
       // The table name is given here as a literal. TableName instead returns the class name, so
       // both have to stay "docdeficiency" for them to agree.
-      TableDefinition tableDef = new TableDefinition("docdeficiency" ,columns, indexes, DbSpace.HSContent, typeof(docdeficiency), "dranerel");
-      return tableDef;
+      return new TableDefinition("docdeficiency" ,columns, indexes, DbSpace.HSContent, typeof(docdeficiency), "dranerel");
     }
   }
 }

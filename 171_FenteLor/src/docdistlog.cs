@@ -337,10 +337,7 @@ namespace FenteLor
 			 };
 			 
 			 // The table and its index are placed in DbSpace.Jobs, not with the document tables.
-			 TableDefinition table = new TableDefinition("docdistlog", c, i, DbSpace.Jobs, typeof(docdistlog), "dranerel");
-			 
-			  
-			 return table;			 
+			 return new TableDefinition("docdistlog", c, i, DbSpace.Jobs, typeof(docdistlog), "dranerel");
 		} 
        #region Constructor
 

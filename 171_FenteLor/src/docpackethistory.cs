@@ -235,8 +235,7 @@ namespace FenteLor
 
 
 			// Table, indexes and type share the Integer storage space.
-			TableDefinition result = new TableDefinition( "docpackethistory", columnDefs, indexDefs, DbSpace.Integer, typeof( docpackethistory ), "dranerel" );
-			return result;
+			return new TableDefinition( "docpackethistory", columnDefs, indexDefs, DbSpace.Integer, typeof( docpackethistory ), "dranerel" );
 		}
 
 		public docpackethistory()

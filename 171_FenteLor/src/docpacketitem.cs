@@ -241,8 +241,7 @@ namespace FenteLor
 
 
 			// Table and indexes live in the Integer storage space.
-			TableDefinition result = new TableDefinition( "docpacketitem", columnDefs, indexDefs, DbSpace.Integer, typeof( docpacketitem ), "dranerel" );
-			return result;
+			return new TableDefinition( "docpacketitem", columnDefs, indexDefs, DbSpace.Integer, typeof( docpacketitem ), "dranerel" );
 		}
 
 		public docpacketitem()

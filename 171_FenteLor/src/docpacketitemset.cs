@@ -288,8 +288,7 @@ namespace FenteLor
 
 			// Unlike the other two tables, this table and its indexes use the Temporary storage
 			// space, so moving it means changing all three DbSpace arguments together.
-			TableDefinition result = new TableDefinition( "docpacketitemset", columnDefs, indexDefs, DbSpace.Temporary, typeof( docpacketitemset ), "dranerel" );
-			return result;
+			return new TableDefinition( "docpacketitemset", columnDefs, indexDefs, DbSpace.Temporary, typeof( docpacketitemset ), "dranerel" );
 		}
 
 		public docpacketitemset()

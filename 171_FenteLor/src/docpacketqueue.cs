@@ -314,8 +314,7 @@ namespace FenteLor {
                 // The new key comes from the legacy key counter for the named data source. It is
                 // written through the property so the change is recorded like any other field
                 // change.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocPacketJobNum);
-                docpacketjobnum = newKey;
+                docpacketjobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocPacketJobNum);
             }
         }
 

@@ -207,8 +207,7 @@ namespace FenteLor
             {
                 // Generation goes through the named legacy key counter for this data source. It is
                 // not a database identity, which is why IsIdentity is false on the key column.
-                long tempvalue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocPacketTemplateNum);
-                docpackettmplnum = tempvalue;
+                docpackettmplnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocPacketTemplateNum);
             }
         }
 
@@ -391,8 +390,7 @@ namespace FenteLor
             Indexes[0].IsUnique = true;
 
             // The table name here is fixed text and does not come from TableName.
-            TableDefinition table = new TableDefinition("docpackettemplate", Columns, Indexes, DbSpace.Data, typeof(docpackettemplate), "dranerel");
-            return table;
+            return new TableDefinition("docpackettemplate", Columns, Indexes, DbSpace.Data, typeof(docpackettemplate), "dranerel");
         }
     }
 }

@@ -139,8 +139,7 @@ namespace FenteLor
             // is not unique, because one template can own many rows.
             Indexes[0] = new IndexDefinition("docpackettemplatekw1", new ColumnDefinition[] { Columns[0] }, DbSpace.Data);
 
-            TableDefinition table = new TableDefinition("docpackettemplatekw", Columns, Indexes, DbSpace.Data, typeof(docpackettemplatekw), "dranerel");
-            return table;
+            return new TableDefinition("docpackettemplatekw", Columns, Indexes, DbSpace.Data, typeof(docpackettemplatekw), "dranerel");
         }
     }
 }

@@ -120,8 +120,7 @@ namespace FenteLor
             // It is not unique, because a template can link many queries.
             Indexes[0] = new IndexDefinition("docpackettmplxcustqry1", new ColumnDefinition[] { Columns[0] }, DbSpace.Data);
 
-            TableDefinition table = new TableDefinition("docpackettmplxcustqry", Columns, Indexes, DbSpace.Data, typeof(docpackettmplxcustqry), "dranerel");
-            return table;
+            return new TableDefinition("docpackettmplxcustqry", Columns, Indexes, DbSpace.Data, typeof(docpackettmplxcustqry), "dranerel");
         }
     }
 }

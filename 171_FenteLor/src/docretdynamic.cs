@@ -169,15 +169,13 @@ namespace FenteLor
       // column and is not marked unique.
       Meldanix.Data.IndexDefinition [] indices = new Meldanix.Data.IndexDefinition[]{new Meldanix.Data.IndexDefinition("docretdynamic1", new Meldanix.Data.ColumnDefinition[]{columns[2]}, Meldanix.Data.DbSpace.Index),new Meldanix.Data.IndexDefinition("docretdynamic2", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.Index)};
       // Both the table and its indexes are placed in the Index storage space.
-      Meldanix.Data.TableDefinition def =
-        new Meldanix.Data.TableDefinition(
+      return new Meldanix.Data.TableDefinition(
         "docretdynamic",
         columns,
         indices,
         Meldanix.Data.DbSpace.Index,
         typeof(FenteLor.docretdynamic),
         "dranerel");
-      return def;
     }
     #endregion
     /// <summary>

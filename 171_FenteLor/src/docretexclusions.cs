@@ -147,15 +147,13 @@ namespace FenteLor
       // The unique index on columns[0] (itemnum) allows at most one exclusion row per item. A
       // second insert for the same item is rejected by the database.
       Meldanix.Data.IndexDefinition [] indices = new Meldanix.Data.IndexDefinition[]{new Meldanix.Data.IndexDefinition("docretexclusions1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.Index) {IsUnique = true}};
-      Meldanix.Data.TableDefinition def =
-        new Meldanix.Data.TableDefinition(
+      return new Meldanix.Data.TableDefinition(
         "docretexclusions",
         columns,
         indices,
         Meldanix.Data.DbSpace.Index,
         typeof(FenteLor.docretexclusions),
         "dranerel");
-      return def;
     }
     #endregion
     /// <summary>

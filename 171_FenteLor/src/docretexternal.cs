@@ -139,15 +139,13 @@ namespace FenteLor
       columns[3].MaxNumKey = 0;
       // The table has no indexes, so every lookup by itemnum scans it.
       Meldanix.Data.IndexDefinition [] indices = new Meldanix.Data.IndexDefinition[]{};
-      Meldanix.Data.TableDefinition def =
-        new Meldanix.Data.TableDefinition(
+      return new Meldanix.Data.TableDefinition(
         "docretexternal",
         columns,
         indices,
         Meldanix.Data.DbSpace.Data,
         typeof(FenteLor.docretexternal),
         "dranerel");
-      return def;
     }
     #endregion
     /// <summary>

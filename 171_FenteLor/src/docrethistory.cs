@@ -282,15 +282,13 @@ namespace FenteLor
       // without limiting how many rows an item has.
       Meldanix.Data.IndexDefinition [] indices = new Meldanix.Data.IndexDefinition[]{new Meldanix.Data.IndexDefinition("docrethistory1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.Index)};
       // Both the table and its index are placed in the Index storage space.
-      Meldanix.Data.TableDefinition def =
-        new Meldanix.Data.TableDefinition(
+      return new Meldanix.Data.TableDefinition(
         "docrethistory",
         columns,
         indices,
         Meldanix.Data.DbSpace.Index,
         typeof(FenteLor.docrethistory),
         "dranerel");
-      return def;
     }
     #endregion
     /// <summary>

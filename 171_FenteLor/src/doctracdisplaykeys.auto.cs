@@ -206,9 +206,7 @@ namespace FenteLor
             
             // This table and its index are placed in DbSpace.DefaultTable and
             // DbSpace.DefaultIndex. The "dranerel" argument is passed through as given.
-            TableDefinition tableDef = new TableDefinition("doctracdisplaykeys", columns, indexes, Meldanix.Data.DbSpace.DefaultTable, typeof(doctracdisplaykeys), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("doctracdisplaykeys", columns, indexes, Meldanix.Data.DbSpace.DefaultTable, typeof(doctracdisplaykeys), "dranerel");
         }
         #endregion
 

@@ -333,9 +333,7 @@ namespace FenteLor
                 new IndexDefinition("doctracdocexception1", new ColumnDefinition[] {columns[0]}, Meldanix.Data.DbSpace.Invalid)
             };
             
-            TableDefinition tableDef = new TableDefinition("doctracdocexception", columns, indexes, Meldanix.Data.DbSpace.Invalid, typeof(doctracdocexception), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("doctracdocexception", columns, indexes, Meldanix.Data.DbSpace.Invalid, typeof(doctracdocexception), "dranerel");
         }
         #endregion
 

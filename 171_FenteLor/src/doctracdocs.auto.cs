@@ -462,9 +462,7 @@ namespace FenteLor
             
             // The table and its indexes go in DbSpace.DefaultTable and DbSpace.DefaultIndex. The
             // "dranerel" argument is passed unchanged.
-            TableDefinition tableDef = new TableDefinition("doctracdocs", columns, indexes, Meldanix.Data.DbSpace.DefaultTable, typeof(doctracdocs), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("doctracdocs", columns, indexes, Meldanix.Data.DbSpace.DefaultTable, typeof(doctracdocs), "dranerel");
         }
         #endregion
 

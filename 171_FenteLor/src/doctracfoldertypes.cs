@@ -297,9 +297,7 @@ namespace FenteLor
       // Indexes foldertypenum alone, in DbSpace.INDEX1. The table is placed in the same space
       // below.
       indexes[0] = new IndexDefinition("doctracfoldertypes1", new ColumnDefinition[1] { cols[0] }, Meldanix.Data.DbSpace.INDEX1);
-      TableDefinition tableDefinition = new Meldanix.Data.TableDefinition("doctracfoldertypes", cols, indexes, Meldanix.Data.DbSpace.INDEX1, typeof(doctracfoldertypes), "dranerel");
-
-      return tableDefinition;
+      return new Meldanix.Data.TableDefinition("doctracfoldertypes", cols, indexes, Meldanix.Data.DbSpace.INDEX1, typeof(doctracfoldertypes), "dranerel");
     }
 
     #region Database Columns

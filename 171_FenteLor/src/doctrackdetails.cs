@@ -292,9 +292,7 @@ namespace FenteLor
       // Indexes foldernum alone, in DbSpace.INDEX. This differs from doctracfoldertypes, which
       // uses DbSpace.INDEX1; the table below is placed in the same space as this index.
       indexes[0] = new IndexDefinition("doctrackdetails1", new ColumnDefinition[1] { cols[0] }, Meldanix.Data.DbSpace.INDEX);
-      TableDefinition tableDefinition = new Meldanix.Data.TableDefinition("doctrackdetails", cols, indexes, Meldanix.Data.DbSpace.INDEX, typeof(doctrackdetails), "dranerel");
-
-      return tableDefinition;
+      return new Meldanix.Data.TableDefinition("doctrackdetails", cols, indexes, Meldanix.Data.DbSpace.INDEX, typeof(doctrackdetails), "dranerel");
     }
 
     #region Database Columns

@@ -337,8 +337,7 @@ namespace FenteLor
 			// by status inside a folder.
 			inds[1] = new global::Meldanix.Data.IndexDefinition("doctrackdocstatus2", new global::Meldanix.Data.ColumnDefinition[]{cols[0], cols[5]}, global::Meldanix.Data.DbSpace.Table);
 			// The table and its indexes are placed in the table space, under the "dranerel" owner.
-			global::Meldanix.Data.TableDefinition ret = new global::Meldanix.Data.TableDefinition("doctrackdocstatus", cols, inds, global::Meldanix.Data.DbSpace.Table, typeof(doctrackdocstatus), "dranerel");
-			return ret;
+			return new global::Meldanix.Data.TableDefinition("doctrackdocstatus", cols, inds, global::Meldanix.Data.DbSpace.Table, typeof(doctrackdocstatus), "dranerel");
 		}
 		public doctrackdocstatus(){}
 	}

@@ -105,8 +105,7 @@ namespace FenteLor
 			inds[0] = new global::Meldanix.Data.IndexDefinition("doctrackeytypes1", new global::Meldanix.Data.ColumnDefinition[]{cols[0]}, global::Meldanix.Data.DbSpace.Index);
 			inds[0].IsUnique = true;
 			// Unlike doctrackdocstatus, this table and its index are placed in the index space.
-			global::Meldanix.Data.TableDefinition ret = new global::Meldanix.Data.TableDefinition("doctrackeytypes", cols, inds, global::Meldanix.Data.DbSpace.Index, typeof(doctrackeytypes), "dranerel");
-			return ret;
+			return new global::Meldanix.Data.TableDefinition("doctrackeytypes", cols, inds, global::Meldanix.Data.DbSpace.Index, typeof(doctrackeytypes), "dranerel");
 		}
 		public doctrackeytypes(){}
 	}

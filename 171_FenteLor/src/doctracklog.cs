@@ -518,8 +518,7 @@ namespace FenteLor
 
             // The table, both indexes and this table itself are placed in DbSpace.GBData, along
             // with the owning schema name.
-            TableDefinition table = new TableDefinition("doctracklog", sliceArray, sliceArray2, DbSpace.GBData, typeof(doctracklog),"dranerel");
-            return table;
+            return new TableDefinition("doctracklog", sliceArray, sliceArray2, DbSpace.GBData, typeof(doctracklog),"dranerel");
         }
 
         public doctracklog() { }

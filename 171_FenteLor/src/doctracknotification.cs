@@ -347,8 +347,7 @@ namespace FenteLor
 
             // The table and its index live in DbSpace.GBDynamic, unlike the log table, which uses
             // GBData.
-            TableDefinition table = new TableDefinition("doctracknotification", sliceArray, sliceArray2, DbSpace.GBDynamic, typeof(doctracknotification),"dranerel");
-            return table;
+            return new TableDefinition("doctracknotification", sliceArray, sliceArray2, DbSpace.GBDynamic, typeof(doctracknotification),"dranerel");
         }
 
         public doctracknotification() { }

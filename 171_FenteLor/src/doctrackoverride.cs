@@ -143,8 +143,7 @@ namespace FenteLor
 				 new IndexDefinition("doctrackoverride1", new ColumnDefinition[] { tecolumnDefinition[0], tecolumnDefinition[1] }, DbSpace.dranerel) { IsUnique = true }
 			};
 			// Stored in DbSpace.dranerel, the same space as its index.
-			TableDefinition tableDefinition = new TableDefinition("doctrackoverride", tecolumnDefinition, teindexDefinition, DbSpace.dranerel, typeof(doctrackoverride), "dranerel");
-      return tableDefinition;
+      return new TableDefinition("doctrackoverride", tecolumnDefinition, teindexDefinition, DbSpace.dranerel, typeof(doctrackoverride), "dranerel");
     }
 
     protected internal override TableDefinition GetTableDefinition() => doctrackoverride._tableDef;

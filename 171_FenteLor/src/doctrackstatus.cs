@@ -116,8 +116,7 @@ namespace FenteLor
 				 new IndexDefinition("doctrackstatus2", new ColumnDefinition[] { tecolumnDefinition[0], tecolumnDefinition[5] }, DbSpace.indx1)
 			};
 			// Unlike doctrackoverride, this table and its indexes sit in DbSpace.indx1.
-			TableDefinition tableDefinition = new TableDefinition("doctrackstatus", tecolumnDefinition, teindexDefinition, DbSpace.indx1, typeof(doctrackstatus), "dranerel");
-      return tableDefinition;
+      return new TableDefinition("doctrackstatus", tecolumnDefinition, teindexDefinition, DbSpace.indx1, typeof(doctrackstatus), "dranerel");
     }
 
     protected internal override TableDefinition GetTableDefinition() => doctrackstatus._tableDef;

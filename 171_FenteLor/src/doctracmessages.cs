@@ -137,8 +137,7 @@ namespace FenteLor
             };
             // The type argument ties the definition back to this class for mapping rows to
             // instances.
-            TableDefinition tableDef = new TableDefinition(@"doctracmessages", columns, indexes, DbSpace.Primary, typeof(doctracmessages), "dranerel");
-            return tableDef;
+            return new TableDefinition(@"doctracmessages", columns, indexes, DbSpace.Primary, typeof(doctracmessages), "dranerel");
         }
         protected internal override TableDefinition GetTableDefinition()
         {
@@ -296,8 +295,7 @@ namespace FenteLor
             {
                 // Draws the next key from the legacy counter for doctracmessagenum on the given
                 // data source.
-                long nLegacyKeyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocTracMessageNum);
-                doctracmessagenum = nLegacyKeyVal;
+                doctracmessagenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocTracMessageNum);
             }
         }
 

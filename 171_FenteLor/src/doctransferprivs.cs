@@ -22,8 +22,7 @@ namespace FenteLor
             // Only usergroupnum is indexed, so lookups are by group; the privilege column is not
             // part of the index.
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[]{new Meldanix.Data.IndexDefinition("doctransferprivs1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.MELDANIX_SYSDATA)};
-            Meldanix.Data.TableDefinition tdef = new Meldanix.Data.TableDefinition("doctransferprivs", columns, indexes, Meldanix.Data.DbSpace.MELDANIX_SYSDATA, typeof(doctransferprivs), "dranerel");
-            return tdef;
+            return new Meldanix.Data.TableDefinition("doctransferprivs", columns, indexes, Meldanix.Data.DbSpace.MELDANIX_SYSDATA, typeof(doctransferprivs), "dranerel");
         }
 
         protected internal override Meldanix.Data.TableDefinition GetTableDefinition()

@@ -430,8 +430,7 @@ namespace FenteLor
 			};
 			// The table is placed in DbSpace.Main and bound to this CLR type. The type argument
 			// must stay typeof(doctypeext) so rows map back to this class.
-			TableDefinition table = new TableDefinition("doctypeext", columns, indexes, DbSpace.Main, typeof(FenteLor.doctypeext), "dranerel");
-			return table;
+			return new TableDefinition("doctypeext", columns, indexes, DbSpace.Main, typeof(FenteLor.doctypeext), "dranerel");
 		}
 		/// <summary>
 		/// Initializes a new instance of the doctypeext class with default values.

@@ -211,8 +211,7 @@ namespace FenteLor
 			};
 			// Placed in DbSpace.Main and bound to doctypeinfo. The literal table name must match
 			// the name used by the database.
-			TableDefinition table = new TableDefinition("doctypeinfo", columns, indexes, DbSpace.Main, typeof(FenteLor.doctypeinfo), "dranerel");
-			return table;
+			return new TableDefinition("doctypeinfo", columns, indexes, DbSpace.Main, typeof(FenteLor.doctypeinfo), "dranerel");
 		}
 		/// <summary>
 		/// Initializes a new instance of the doctypeinfo class with default values.

@@ -163,8 +163,7 @@ namespace FenteLor
 				new IndexDefinition("doctypekeyset1", new ColumnDefinition[] { columns[0] }, DbSpace.Main)
 			};
 			// Placed in DbSpace.Main and bound to doctypekeyset.
-			TableDefinition table = new TableDefinition("doctypekeyset", columns, indexes, DbSpace.Main, typeof(FenteLor.doctypekeyset), "dranerel");
-			return table;
+			return new TableDefinition("doctypekeyset", columns, indexes, DbSpace.Main, typeof(FenteLor.doctypekeyset), "dranerel");
 		}
 		/// <summary>
 		/// Initializes a new instance of the doctypekeyset class with default values.

@@ -348,7 +348,7 @@ namespace FenteLor
 			// The index covers columns[1], which is itemtypenum. It picks the column by its place
 			// in the array, so reordering the definitions above silently moves the index to
 			// another column.
-			TableDefinition tDef = new TableDefinition( "doctypekeywordxml",
+			return new TableDefinition( "doctypekeywordxml",
 				columns,
 				new IndexDefinition[] {
 					new IndexDefinition( "doctypekeywordxml1", new ColumnDefinition[] {
@@ -357,7 +357,6 @@ namespace FenteLor
 				},
 				DbSpace.DRANEREL_DATA,
 				typeof (doctypekeywordxml), "dranerel" );
-			return tDef;
 		}
 
 		#endregion

@@ -400,8 +400,7 @@ namespace FenteLor
         	};
             // Schema name under which the table is created and queried.
             string dataObjectSchemaName = "dranerel";
-        	TableDefinition tableDef = new TableDefinition("doctypeoverlay", columns, indexes, DbSpace.Config, typeof(doctypeoverlay), dataObjectSchemaName);
-            return tableDef;
+            return new TableDefinition("doctypeoverlay", columns, indexes, DbSpace.Config, typeof(doctypeoverlay), dataObjectSchemaName);
         }
         #endregion Metadata
     }

@@ -136,8 +136,7 @@ namespace FenteLor
         	   new IndexDefinition("doctyperedaction1", new ColumnDefinition[]{columns[0]}, DbSpace.Config) { IsUnique = true }
         	};
             string dataObjectSchemaName = "dranerel";
-        	TableDefinition tableDef = new TableDefinition("doctyperedaction", columns, indexes, DbSpace.Config, typeof(doctyperedaction), dataObjectSchemaName);
-            return tableDef;
+            return new TableDefinition("doctyperedaction", columns, indexes, DbSpace.Config, typeof(doctyperedaction), dataObjectSchemaName);
         }
         #endregion Metadata
     }

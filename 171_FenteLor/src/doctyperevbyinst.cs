@@ -148,9 +148,7 @@ namespace FenteLor
 		            IsUnique = true
 		        }
 		    };
-			TableDefinition tableDef = new TableDefinition("doctyperevbyinst", columns, indexes, DbSpace.None, typeof(doctyperevbyinst),"dranerel");
-
-			return tableDef;
+			return new TableDefinition("doctyperevbyinst", columns, indexes, DbSpace.None, typeof(doctyperevbyinst),"dranerel");
 		}
 
         /// <summary>

@@ -373,9 +373,7 @@ namespace FenteLor
 		            IsUnique = true
 		        }
 		    };
-			TableDefinition tableDef = new TableDefinition("doctyperevision", columns, indexes, DbSpace.None, typeof(doctyperevision),"dranerel");
-
-			return tableDef;
+			return new TableDefinition("doctyperevision", columns, indexes, DbSpace.None, typeof(doctyperevision),"dranerel");
 		}
 
         /// <summary>

@@ -171,9 +171,7 @@ namespace FenteLor
 		        new IndexDefinition("doctypexblockattr1",
 		            new ColumnDefinition[] { columns[0] }, DbSpace.None)
 		    };
-			TableDefinition tableDef = new TableDefinition("doctypexblockattr", columns, indexes, DbSpace.None, typeof(doctypexblockattr),"dranerel");
-
-			return tableDef;
+			return new TableDefinition("doctypexblockattr", columns, indexes, DbSpace.None, typeof(doctypexblockattr),"dranerel");
 		}
 
         /// <summary>

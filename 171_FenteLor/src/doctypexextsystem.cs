@@ -170,9 +170,7 @@ namespace FenteLor
 		        new IndexDefinition("doctypexextsystem1",
 		            new ColumnDefinition[] { columns[0] }, DbSpace.None)
 		    };
-			TableDefinition tableDef = new TableDefinition("doctypexextsystem", columns, indexes, DbSpace.None, typeof(doctypexextsystem),"dranerel");
-
-			return tableDef;
+			return new TableDefinition("doctypexextsystem", columns, indexes, DbSpace.None, typeof(doctypexextsystem),"dranerel");
 		}
 
         /// <summary>

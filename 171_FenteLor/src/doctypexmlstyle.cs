@@ -297,8 +297,7 @@ namespace FenteLor
 			{
 				// Takes the next number from the legacy key counter for style sheets; each call
 				// consumes a value even if the row is never saved.
-				long tempMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocTypeXMLStyle);
-				xmlstylenum = tempMaxNum;
+				xmlstylenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocTypeXMLStyle);
 			}
 		}
 
@@ -367,8 +366,7 @@ namespace FenteLor
 			// not the field order, so it serves lookups by type and institution first and orders
 			// them by revision then sequence.
 			IndexDefinition[] indexesvar0 = new IndexDefinition[]{new Meldanix.Data.IndexDefinition("doctypexmlstyle2", new Meldanix.Data.ColumnDefinition[]{tmpvar0[1], tmpvar0[3], tmpvar0[2], tmpvar0[4]}, Meldanix.Data.DbSpace.Index)};
-			TableDefinition ret = new Meldanix.Data.TableDefinition("doctypexmlstyle", tmpvar0, indexesvar0, Meldanix.Data.DbSpace.Index, typeof(doctypexmlstyle), "dranerel");
-			return ret;
+			return new Meldanix.Data.TableDefinition("doctypexmlstyle", tmpvar0, indexesvar0, Meldanix.Data.DbSpace.Index, typeof(doctypexmlstyle), "dranerel");
 		}
 
 	}

@@ -140,8 +140,7 @@ namespace FenteLor
 			{
 				// Draws from the legacy generator under the DocView key. It must not share a key
 				// name with another table, or the two tables would hand out overlapping numbers.
-				var id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocView);
-				docviewnum = id;
+				docviewnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocView);
 			}
 		}
 
@@ -203,9 +202,7 @@ namespace FenteLor
 			idx[1] = cols[2];
 			// A composite index on the key plus item type, and it is not marked unique.
 			indexes[IdxCount] = new IndexDefinition("docview1", new ColumnDefinition[] { idx[0], idx[1] }, DbSpace.Table);
-			TableDefinition retVal = new TableDefinition("docview", cols, indexes, DbSpace.Table, typeof(docview), "dranerel");
-
-			return retVal;
+			return new TableDefinition("docview", cols, indexes, DbSpace.Table, typeof(docview), "dranerel");
 		}
 		#endregion
 

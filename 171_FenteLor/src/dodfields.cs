@@ -142,8 +142,7 @@ namespace FenteLor
 			{
 				// Uses its own legacy key name, separate from the one dodsettings uses for
 				// dodsitenum.
-				var id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DodFieldsNum);
-				dodfieldsnum = id;
+				dodfieldsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DodFieldsNum);
 			}
 		}
 
@@ -218,9 +217,7 @@ namespace FenteLor
 			IdxCount = IdxCount + 1;
 			idx[1] = cols[1];
 			indexes[IdxCount] = new IndexDefinition("dodfields4", new ColumnDefinition[] { idx[1] }, DbSpace.Table);
-			TableDefinition retVal = new TableDefinition("dodfields", cols, indexes, DbSpace.Table, typeof(dodfields), "dranerel");
-
-			return retVal;
+			return new TableDefinition("dodfields", cols, indexes, DbSpace.Table, typeof(dodfields), "dranerel");
 		}
 		#endregion
 

@@ -168,8 +168,7 @@ namespace FenteLor
 			{
 				// The key draws from DodSettingsNum, separate from the generator used for
 				// dodfields rows that refer to this key.
-				var id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DodSettingsNum);
-				dodsitenum = id;
+				dodsitenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DodSettingsNum);
 			}
 		}
 
@@ -250,9 +249,7 @@ namespace FenteLor
 			// Named "dodsettings3" with no "dodsettings2"; the suffix does not track the array
 			// position.
 			indexes[IdxCount] = new IndexDefinition("dodsettings3", new ColumnDefinition[] { idx[1] }, DbSpace.Table);
-			TableDefinition retVal = new TableDefinition("dodsettings", cols, indexes, DbSpace.Table, typeof(dodsettings), "dranerel");
-
-			return retVal;
+			return new TableDefinition("dodsettings", cols, indexes, DbSpace.Table, typeof(dodsettings), "dranerel");
 		}
 		#endregion
 

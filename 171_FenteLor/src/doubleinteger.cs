@@ -96,8 +96,7 @@ namespace FenteLor
 			var intfield2 = new Meldanix.Data.ColumnDefinition( "intfield2", Meldanix.Data.DataType.Int ); intfield2.Property = "_intfield2"; intfield2.IsPrimary = true; intfield2.IsIdentity = false; intfield2.MaxNumKey = 0;
 			var intfield1 = new Meldanix.Data.ColumnDefinition( "intfield1", Meldanix.Data.DataType.Int ); intfield1.Property = "_intfield1"; intfield1.IsPrimary = true; intfield1.IsIdentity = false; intfield1.MaxNumKey = 0;
 			// Column order here is intfield2 then intfield1, the same as in Columns.All.
-			var tableDef = new Meldanix.Data.TableDefinition( "doubleinteger", new Meldanix.Data.ColumnDefinition[] { intfield2, intfield1 }, new Meldanix.Data.IndexDefinition[] {  }, DbSpace.NoneDbSpace, typeof( doubleinteger ), "dranerel" );
-			return tableDef;
+			return new Meldanix.Data.TableDefinition( "doubleinteger", new Meldanix.Data.ColumnDefinition[] { intfield2, intfield1 }, new Meldanix.Data.IndexDefinition[] {  }, DbSpace.NoneDbSpace, typeof( doubleinteger ), "dranerel" );
 		}
 	}
 } // end of root namespace

@@ -212,9 +212,7 @@ namespace FenteLor
 
             // No indexes are declared; the trailing string names the owning schema used by all
             // three tables.
-            var tableDefinition = new TableDefinition("doubletakefailover", tableColumns, new IndexDefinition[0], Meldanix.Data.DbSpace.Rows, typeof(doubletakefailover), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("doubletakefailover", tableColumns, new IndexDefinition[0], Meldanix.Data.DbSpace.Rows, typeof(doubletakefailover), "dranerel");
         }
 
 

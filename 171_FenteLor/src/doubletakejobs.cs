@@ -201,9 +201,7 @@ namespace FenteLor
 
             // Empty index list; the last argument is the schema or owner name shared by all three
             // tables.
-            var tableDefinition = new TableDefinition("doubletakejobs", tableColumns, new IndexDefinition[0], Meldanix.Data.DbSpace.Rows, typeof(doubletakejobs), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("doubletakejobs", tableColumns, new IndexDefinition[0], Meldanix.Data.DbSpace.Rows, typeof(doubletakejobs), "dranerel");
         }
 
 

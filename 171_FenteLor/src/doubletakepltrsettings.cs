@@ -181,9 +181,7 @@ namespace FenteLor
 
             // No index definitions; the last argument is the schema owner shared with the other
             // two tables.
-            var tableDefinition = new TableDefinition("doubletakepltrsettings", tableColumns, new IndexDefinition[0], Meldanix.Data.DbSpace.Rows, typeof(doubletakepltrsettings), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("doubletakepltrsettings", tableColumns, new IndexDefinition[0], Meldanix.Data.DbSpace.Rows, typeof(doubletakepltrsettings), "dranerel");
         }
 
 

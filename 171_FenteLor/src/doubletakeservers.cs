@@ -248,8 +248,7 @@ namespace FenteLor
 			{
 				// The number comes from the legacy key counter named DoubleTakeServersNum, not
 				// from a database identity column.
-				long NewKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DoubleTakeServersNum);
-				this.dtservernum = NewKey;
+				this.dtservernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DoubleTakeServersNum);
 			}
         }
 
@@ -347,11 +346,9 @@ namespace FenteLor
             };
 
             // The table and its index both go to the index space.
-            TableDefinition table = new TableDefinition("doubletakeservers", col, indexDef, DbSpace.Index, typeof(doubletakeservers), "dranerel")
+            return new TableDefinition("doubletakeservers", col, indexDef, DbSpace.Index, typeof(doubletakeservers), "dranerel")
             {
             };
-
-            return table;
         }
 
 

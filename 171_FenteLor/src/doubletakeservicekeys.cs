@@ -220,11 +220,9 @@ namespace FenteLor
             };
 
             // The table is placed in the index space even though it defines no index.
-            TableDefinition table = new TableDefinition("doubletakeservicekeys", col, indexDef, DbSpace.Index, typeof(doubletakeservicekeys), "dranerel")
+            return new TableDefinition("doubletakeservicekeys", col, indexDef, DbSpace.Index, typeof(doubletakeservicekeys), "dranerel")
             {
             };
-
-            return table;
         }
 
 

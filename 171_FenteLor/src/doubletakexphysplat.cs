@@ -176,11 +176,9 @@ namespace FenteLor
 
             // Unlike the other tables here, this one is placed in the table space rather than the
             // index space.
-            TableDefinition table = new TableDefinition("doubletakexphysplat", col, indexDef, DbSpace.Table, typeof(doubletakexphysplat), "dranerel")
+            return new TableDefinition("doubletakexphysplat", col, indexDef, DbSpace.Table, typeof(doubletakexphysplat), "dranerel")
             {
             };
-
-            return table;
         }
 
 

@@ -338,8 +338,7 @@ namespace FenteLor
                                                 
 
                 // create the table itself
-                var tbl = new TableDefinition("aiitemtypetags", cols, ixs, DbSpace.AppObjIndex, typeof(aiitemtypetags),"dranerel");
-                return tbl;
+                return new TableDefinition("aiitemtypetags", cols, ixs, DbSpace.AppObjIndex, typeof(aiitemtypetags),"dranerel");
             }
             
             #region Constructors and Fields
@@ -621,8 +620,7 @@ namespace FenteLor
                                                 
 
                 // create the table itself
-                var tbl = new TableDefinition("aiitemtypetagsets", cols, ixs, DbSpace.AppObjIndex, typeof(aiitemtypetagsets),"dranerel");
-                return tbl;
+                return new TableDefinition("aiitemtypetagsets", cols, ixs, DbSpace.AppObjIndex, typeof(aiitemtypetagsets),"dranerel");
             }
             
             #region Constructors and Fields
@@ -900,8 +898,7 @@ namespace FenteLor
                                                 
 
                 // create the table itself
-                var tbl = new TableDefinition("aikeywordexpression", cols, ixs, DbSpace.Default, typeof(aikeywordexpression),"dranerel");
-                return tbl;
+                return new TableDefinition("aikeywordexpression", cols, ixs, DbSpace.Default, typeof(aikeywordexpression),"dranerel");
             }
             
             #region Constructors and Fields

@@ -166,9 +166,7 @@ namespace FenteLor
 
             // The final argument places the table in the dranerel schema, matching the file name
             // prefix.
-            TableDefinition tableDef = new TableDefinition("vnaaccessstgcommit", columns, indexes, DbSpace.PRIMARY, typeof(vnaaccessstgcommit), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("vnaaccessstgcommit", columns, indexes, DbSpace.PRIMARY, typeof(vnaaccessstgcommit), "dranerel");
         }
     }
 }

@@ -163,9 +163,7 @@ namespace FenteLor
             // the same value.
             indexes[0] = new IndexDefinition("vnaaccessstore1", new ColumnDefinition[] { columns[0] }, DbSpace.PRIMARY);
 
-            TableDefinition tableDef = new TableDefinition("vnaaccessstore", columns, indexes, DbSpace.PRIMARY, typeof(vnaaccessstore), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("vnaaccessstore", columns, indexes, DbSpace.PRIMARY, typeof(vnaaccessstore), "dranerel");
         }
     }
 }

@@ -109,8 +109,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key sequence for this table, which matches
                 // MaxNumKey 977 on the primary column.
-                long vnaaexexternalnum_key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveApplicationEntityExternalNum);
-                this.vnaaexexternalnum = vnaaexexternalnum_key;
+                this.vnaaexexternalnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveApplicationEntityExternalNum);
             }
         }
 
@@ -138,9 +137,7 @@ namespace FenteLor
 
             // Unlike the statistics tables, this table and its index are placed in the INDEXES
             // space.
-            TableDefinition tableDef = new TableDefinition("vnaaexexternal", columns, indexes, DbSpace.INDEXES, typeof(vnaaexexternal), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("vnaaexexternal", columns, indexes, DbSpace.INDEXES, typeof(vnaaexexternal), "dranerel");
         }
     }
 }

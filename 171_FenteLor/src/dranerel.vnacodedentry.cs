@@ -120,8 +120,7 @@ namespace FenteLor
             {
                 // Draws from the legacy key sequence for coded entries, matching MaxNumKey 1261 on
                 // the primary column.
-                long vnacodedentrynum_key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveCodeEntryNum);
-                this.vnacodedentrynum = vnacodedentrynum_key;
+                this.vnacodedentrynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveCodeEntryNum);
             }
         }
 
@@ -150,9 +149,7 @@ namespace FenteLor
             // Secondary index on vnacodevalue supports lookups by code value without the key.
             indexes[1] = new IndexDefinition("vnacodedentry2", new ColumnDefinition[] { columns[4] }, DbSpace.INDEXES);
 
-            TableDefinition tableDef = new TableDefinition("vnacodedentry", columns, indexes, DbSpace.INDEXES, typeof(vnacodedentry), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("vnacodedentry", columns, indexes, DbSpace.INDEXES, typeof(vnacodedentry), "dranerel");
         }
     }
 }

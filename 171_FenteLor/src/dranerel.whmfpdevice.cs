@@ -160,8 +160,7 @@ namespace FenteLor
             {
                 // Each call draws a new value for this data source. Calling it only when the key
                 // is zero keeps an existing key unchanged.
-                long generatedValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFPDeviceNum);
-                this.mfpdevicenum = generatedValue;
+                this.mfpdevicenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFPDeviceNum);
             }
         }
 
@@ -206,9 +205,7 @@ namespace FenteLor
 new Meldanix.Data.IndexDefinition("mfpdevice1", new Meldanix.Data.ColumnDefinition[] { col_mfpdevicenum }, Meldanix.Data.DbSpace.dranerel) { IsUnique = true },
             };
 
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("mfpdevice", columns, indexes, Meldanix.Data.DbSpace.dranerel, typeof(mfpdevice), "dranerel");
-
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("mfpdevice", columns, indexes, Meldanix.Data.DbSpace.dranerel, typeof(mfpdevice), "dranerel");
         }
     }
 }

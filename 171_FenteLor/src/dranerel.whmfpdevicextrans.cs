@@ -139,9 +139,7 @@ namespace FenteLor
 new Meldanix.Data.IndexDefinition("mfpdevicextrans1", new Meldanix.Data.ColumnDefinition[] { col_mfpdevicenum, col_mfptransactionnum }, Meldanix.Data.DbSpace.dranerel),
             };
 
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("mfpdevicextrans", columns, indexes, Meldanix.Data.DbSpace.dranerel, typeof(mfpdevicextrans), "dranerel");
-
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("mfpdevicextrans", columns, indexes, Meldanix.Data.DbSpace.dranerel, typeof(mfpdevicextrans), "dranerel");
         }
     }
 }

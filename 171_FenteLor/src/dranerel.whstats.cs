@@ -382,9 +382,7 @@ new Meldanix.Data.IndexDefinition("stmtstats5", new Meldanix.Data.ColumnDefiniti
 
             // The table and all its indexes sit in the eiut space, unlike the device tables, which
             // use dranerel.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("stmtstats", columns, indexes, Meldanix.Data.DbSpace.eiut, typeof(stmtstats), "dranerel");
-
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("stmtstats", columns, indexes, Meldanix.Data.DbSpace.eiut, typeof(stmtstats), "dranerel");
         }
     }
 }

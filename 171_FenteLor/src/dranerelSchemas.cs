@@ -135,8 +135,7 @@ namespace FenteLor
         {
             if (this.approvallevelnum == 0)
             {
-                var id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalLevelNum);
-                this.approvallevelnum = id;
+                this.approvallevelnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalLevelNum);
             }
         }
         /// <summary>
@@ -221,8 +220,7 @@ namespace FenteLor
             };
             // Both the table and its indexes are placed in DbSpace.DATA, and "dranerel" is passed as
             // the final argument for this table.
-            TableDefinition t = new TableDefinition("approvallevel1", outCols, outIndexes, DbSpace.DATA, typeof(approvallevel1), "dranerel");
-            return t;
+            return new TableDefinition("approvallevel1", outCols, outIndexes, DbSpace.DATA, typeof(approvallevel1), "dranerel");
         }
         public approvallevel1() { }
 
@@ -408,8 +406,7 @@ namespace FenteLor
             IndexDefinition[] outIndexes = {
                 new IndexDefinition("approvalnotification12", new []{ outCols[0], outCols[1], outCols[2] }, DbSpace.DATA),
             };
-            TableDefinition t = new TableDefinition("approvalnotification1", outCols, outIndexes, DbSpace.DATA, typeof(approvalnotification1), "dranerel");
-            return t;
+            return new TableDefinition("approvalnotification1", outCols, outIndexes, DbSpace.DATA, typeof(approvalnotification1), "dranerel");
         }
         public approvalnotification1() { }
 
@@ -518,8 +515,7 @@ namespace FenteLor
         {
             if (this.approvalpathnum == 0)
             {
-                var id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalPathNum);
-                this.approvalpathnum = id;
+                this.approvalpathnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalPathNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -584,8 +580,7 @@ namespace FenteLor
                 },
                 new IndexDefinition("approvalpath4", new []{ outCols[1] }, DbSpace.DATA),
             };
-            TableDefinition t = new TableDefinition("approvalpath", outCols, outIndexes, DbSpace.DATA, typeof(approvalpath), "dranerel");
-            return t;
+            return new TableDefinition("approvalpath", outCols, outIndexes, DbSpace.DATA, typeof(approvalpath), "dranerel");
         }
         public approvalpath() { }
 

@@ -203,11 +203,9 @@ namespace FenteLor
             };
 
             // The table and its index both go to the index space.
-            TableDefinition table = new TableDefinition("dripabbr", col, indexDef, DbSpace.Index, typeof(dripabbr), "dranerel")
+            return new TableDefinition("dripabbr", col, indexDef, DbSpace.Index, typeof(dripabbr), "dranerel")
             {
             };
-
-            return table;
         }
 
 

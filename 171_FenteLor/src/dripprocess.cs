@@ -139,8 +139,7 @@ namespace FenteLor
       IndexDefinition[] indexDefs = new IndexDefinition[1];
       // This index covers the primary key but is not marked unique, unlike those on the ds tables.
       indexDefs[0] = new IndexDefinition("dripprocess1", new ColumnDefinition[] { defs[0] }, DbSpace.Data);
-      TableDefinition def = new TableDefinition("dripprocess", defs, indexDefs, DbSpace.Data, typeof(dripprocess), "dranerel");
-      return def;
+      return new TableDefinition("dripprocess", defs, indexDefs, DbSpace.Data, typeof(dripprocess), "dranerel");
     }
   }
 }

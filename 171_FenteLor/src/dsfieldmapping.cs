@@ -114,8 +114,7 @@ namespace FenteLor
       if(dsfieldmappingnum == 0)
       {
         // Draws the next value from the legacy counter for this table, per data source.
-        long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocuSignFieldMappingNum);
-        dsfieldmappingnum = val;
+        dsfieldmappingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocuSignFieldMappingNum);
       }
     }
     public override bool UseNonStandardKeyGeneration
@@ -153,8 +152,7 @@ namespace FenteLor
       indexDefs[0] = new IndexDefinition("dsfieldmapping1", new ColumnDefinition[] { defs[0] }, DbSpace.Data);
       // Unique on the key, so inserting a duplicate dsfieldmappingnum fails at the database.
       indexDefs[0].IsUnique = true;
-      TableDefinition def = new TableDefinition("dsfieldmapping", defs, indexDefs, DbSpace.Data, typeof(dsfieldmapping), "dranerel");
-      return def;
+      return new TableDefinition("dsfieldmapping", defs, indexDefs, DbSpace.Data, typeof(dsfieldmapping), "dranerel");
     }
   }
 }

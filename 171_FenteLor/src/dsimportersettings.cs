@@ -163,8 +163,7 @@ namespace FenteLor
       indexDefs[0] = new IndexDefinition("dsimportersettings1", new ColumnDefinition[] { defs[3] }, DbSpace.Data);
       // Unique, so this table holds at most one settings row per institution value.
       indexDefs[0].IsUnique = true;
-      TableDefinition def = new TableDefinition("dsimportersettings", defs, indexDefs, DbSpace.Data, typeof(dsimportersettings), "dranerel");
-      return def;
+      return new TableDefinition("dsimportersettings", defs, indexDefs, DbSpace.Data, typeof(dsimportersettings), "dranerel");
     }
   }
 }

@@ -127,8 +127,7 @@ namespace FenteLor
       {
         // Uses the legacy counter for template roles, which is separate from the field-mapping
         // counter. The two tables therefore number independently.
-        long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocuSignTemplateRoleNum);
-        dstemplaterolenum = val;
+        dstemplaterolenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocuSignTemplateRoleNum);
       }
     }
     public override bool UseNonStandardKeyGeneration
@@ -171,8 +170,7 @@ namespace FenteLor
       indexDefs[0] = new IndexDefinition("dstemplaterole1", new ColumnDefinition[] { defs[0] }, DbSpace.Data);
       // Unique on the primary key, so a duplicate dstemplaterolenum is rejected at insert.
       indexDefs[0].IsUnique = true;
-      TableDefinition def = new TableDefinition("dstemplaterole", defs, indexDefs, DbSpace.Data, typeof(dstemplaterole), "dranerel");
-      return def;
+      return new TableDefinition("dstemplaterole", defs, indexDefs, DbSpace.Data, typeof(dstemplaterole), "dranerel");
     }
   }
 }

@@ -417,15 +417,13 @@ namespace FenteLor
 
             // The table name and the "dranerel" owner are fixed here. TableName derives its value from
             // the class name instead.
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "dtxdpform",
                 columns: columns,
                 indexes: indexes,
                 dbspace: DbSpace.Data,
                 dataObjectType:typeof(dtxdpform),
                 schemaName: "dranerel");
-
-            return tableDef;
         }
     }
 }

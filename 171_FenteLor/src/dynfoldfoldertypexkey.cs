@@ -329,15 +329,13 @@ namespace FenteLor
             };
 
             // The table name, owner and data space are fixed for every build of this definition.
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "dynfoldfoldertypexkey",
                 columns: columns,
                 indexes: indexes,
                 dbspace: DbSpace.Data,
                 dataObjectType:typeof(dynfoldfoldertypexkey),
                 schemaName: "dranerel");
-
-            return tableDef;
         }
     }
 }

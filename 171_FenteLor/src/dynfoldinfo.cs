@@ -274,9 +274,7 @@ namespace FenteLor
 
 		// The table name passed here must match the class name, since TableName is taken from
 		// typeof(dynfoldinfo).Name.
-		var _tableDef = new TableDefinition("dynfoldinfo", _columns, _indexes, DbSpace.Data, typeof(dynfoldinfo), "dranerel");
-
-		return _tableDef;
+		return new TableDefinition("dynfoldinfo", _columns, _indexes, DbSpace.Data, typeof(dynfoldinfo), "dranerel");
 }
 }
 }//namespace FenteLor

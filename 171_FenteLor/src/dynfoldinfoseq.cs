@@ -175,9 +175,7 @@ namespace FenteLor
 		// changes which columns are indexed.
 		var _indexes = new IndexDefinition[] { new IndexDefinition( "dynfoldinfoseq1", new[]  { _columns[0],_columns[2] }, DbSpace.Data)};
 
-		var _tableDef = new TableDefinition("dynfoldinfoseq", _columns, _indexes, DbSpace.Data, typeof(dynfoldinfoseq), "dranerel");
-
-		return _tableDef;
+		return new TableDefinition("dynfoldinfoseq", _columns, _indexes, DbSpace.Data, typeof(dynfoldinfoseq), "dranerel");
 }
 }
 }//namespace FenteLor

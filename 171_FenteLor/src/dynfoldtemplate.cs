@@ -179,9 +179,7 @@ namespace FenteLor
 		// No secondary index; lookups by templatenum use the primary key only.
 		var _indexes = new IndexDefinition[] { };
 
-		var _tableDef = new TableDefinition("dynfoldtemplate", _columns, _indexes, DbSpace.Data, typeof(dynfoldtemplate), "dranerel");
-
-		return _tableDef;
+		return new TableDefinition("dynfoldtemplate", _columns, _indexes, DbSpace.Data, typeof(dynfoldtemplate), "dranerel");
 }
 }
 }//namespace FenteLor

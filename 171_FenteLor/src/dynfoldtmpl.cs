@@ -249,9 +249,7 @@ namespace FenteLor
 
 		// The table name passed here must match the class name, since TableName is taken from
 		// typeof(dynfoldtmpl).Name.
-		var _tableDef = new TableDefinition("dynfoldtmpl", _columns, _indexes, DbSpace.Data, typeof(dynfoldtmpl), "dranerel");
-
-		return _tableDef;
+		return new TableDefinition("dynfoldtmpl", _columns, _indexes, DbSpace.Data, typeof(dynfoldtmpl), "dranerel");
 }
 }
 }//namespace FenteLor

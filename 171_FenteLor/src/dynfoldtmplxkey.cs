@@ -308,8 +308,7 @@ namespace FenteLor
                 new IndexDefinition("dynfoldtmplxkey1", new ColumnDefinition[] { cols[2], cols[1], cols[5] }, DbSpace.DRANEREL) };
             // The table name passed here is a literal, separate from TableName, and both must stay
             // equal to the class name for the two to agree.
-            TableDefinition tDef = new TableDefinition("dynfoldtmplxkey", cols, indices, DbSpace.DRANEREL, typeof(dynfoldtmplxkey), "dranerel");
-            return tDef;
+            return new TableDefinition("dynfoldtmplxkey", cols, indices, DbSpace.DRANEREL, typeof(dynfoldtmplxkey), "dranerel");
         }
 
         #region Database Columns

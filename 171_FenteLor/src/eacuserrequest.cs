@@ -365,8 +365,7 @@ namespace FenteLor {
         	if (_eacuserrequestnum == 0) {
         		// Draws from the EACUserRequestNum sequence in the data source named by the
         		// argument.
-        		long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EACUserRequestNum);
-        		eacuserrequestnum = maxNum;
+        		eacuserrequestnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EACUserRequestNum);
         	}
         }
         
@@ -479,8 +478,7 @@ namespace FenteLor {
             indexDef[1] = new IndexDefinition("eacuserrequest2", new ColumnDefinition[] { columnDef[14]}, DbSpace.Index);
             // The "dranerel" argument and the type passed here tie this definition back to the
             // eacuserrequest class.
-            TableDefinition retVal = new TableDefinition("eacuserrequest", columnDef, indexDef, DbSpace.Table, typeof(eacuserrequest), "dranerel");
-            return retVal;
+            return new TableDefinition("eacuserrequest", columnDef, indexDef, DbSpace.Table, typeof(eacuserrequest), "dranerel");
         }
 
         #endregion

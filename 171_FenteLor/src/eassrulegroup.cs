@@ -275,8 +275,7 @@ namespace FenteLor
             { 
                 new IndexDefinition("eassrulegroup1", new ColumnDefinition[] { cols[0] }, DbSpace.DRANEREL) { IsUnique = true } };
             // Literal table name kept apart from TableName; both currently equal the class name.
-            TableDefinition tDef = new TableDefinition("eassrulegroup", cols, indices, DbSpace.DRANEREL, typeof(eassrulegroup), "dranerel");
-            return tDef;
+            return new TableDefinition("eassrulegroup", cols, indices, DbSpace.DRANEREL, typeof(eassrulegroup), "dranerel");
         }
 
         #region Database Columns

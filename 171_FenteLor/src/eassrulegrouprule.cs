@@ -276,8 +276,7 @@ namespace FenteLor
             { 
                 new IndexDefinition("eassrulegrouprule1", new ColumnDefinition[] { cols[1] }, DbSpace.DRANEREL) };
             // Literal table name, kept separate from the TableName property.
-            TableDefinition tDef = new TableDefinition("eassrulegrouprule", cols, indices, DbSpace.DRANEREL, typeof(eassrulegrouprule), "dranerel");
-            return tDef;
+            return new TableDefinition("eassrulegrouprule", cols, indices, DbSpace.DRANEREL, typeof(eassrulegrouprule), "dranerel");
         }
 
         #region Database Columns

@@ -955,14 +955,12 @@ namespace FenteLor
 
             // Places the table in the "dranerel" schema and data space. dataObjectType ties the
             // definition back to this class.
-            var tableDef = new TableDefinition(TableName,
+    		return new TableDefinition(TableName,
                 schemaName: "dranerel",
                 columns: tableColumns,
                 indexes: tableIndexes,
                 dbspace: Meldanix.Data.DbSpace.Data,
                 dataObjectType: typeof(ecaccount));
-
-    		return tableDef;
         }
 
         #endregion DataObject TableDefinition

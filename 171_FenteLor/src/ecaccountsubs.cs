@@ -142,8 +142,7 @@ namespace FenteLor
             // column is marked primary.
             IndexDefinition idx0 = new IndexDefinition("ecaccountsubs1", new ColumnDefinition[] { col0 }, DbSpace.LARGE);
             idx0.IsUnique = true;
-            TableDefinition tdef = new TableDefinition("ecaccountsubs", new ColumnDefinition[] { col0, col1, col2, col3 }, new IndexDefinition[] { idx0 }, DbSpace.LARGE, typeof(FenteLor.ecaccountsubs), "dranerel");
-            return tdef;
+            return new TableDefinition("ecaccountsubs", new ColumnDefinition[] { col0, col1, col2, col3 }, new IndexDefinition[] { idx0 }, DbSpace.LARGE, typeof(FenteLor.ecaccountsubs), "dranerel");
         }
     }
 }

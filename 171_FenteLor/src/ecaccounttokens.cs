@@ -114,8 +114,7 @@ namespace FenteLor
             // and account pairs.
             IndexDefinition idx0 = new IndexDefinition("ecaccounttokens1", new ColumnDefinition[] { col1, col0 }, DbSpace.SMALL);
             // The table and its index are both placed in the small space.
-            TableDefinition tdef = new TableDefinition("ecaccounttokens", new ColumnDefinition[] { col0, col1, col2 }, new IndexDefinition[] { idx0 }, DbSpace.SMALL, typeof(FenteLor.ecaccounttokens), "dranerel");
-            return tdef;
+            return new TableDefinition("ecaccounttokens", new ColumnDefinition[] { col0, col1, col2 }, new IndexDefinition[] { idx0 }, DbSpace.SMALL, typeof(FenteLor.ecaccounttokens), "dranerel");
         }
     }
 }

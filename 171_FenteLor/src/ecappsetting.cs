@@ -239,8 +239,7 @@ namespace FenteLor
             col9.MaxNumKey = 0;
 
             // An empty index list is passed, so the table is created without indexes.
-            TableDefinition tdef = new TableDefinition("ecappsetting", new ColumnDefinition[] { col0, col1, col2, col3, col4, col5, col6, col7, col8, col9 }, new IndexDefinition[] {  }, DbSpace.LARGE, typeof(FenteLor.ecappsetting), "dranerel");
-            return tdef;
+            return new TableDefinition("ecappsetting", new ColumnDefinition[] { col0, col1, col2, col3, col4, col5, col6, col7, col8, col9 }, new IndexDefinition[] {  }, DbSpace.LARGE, typeof(FenteLor.ecappsetting), "dranerel");
         }
     }
 }

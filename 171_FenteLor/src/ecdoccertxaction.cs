@@ -118,8 +118,7 @@ namespace FenteLor
             {
                 new IndexDefinition("ecdoccertxaction1",new ColumnDefinition[]{columnDefs[0], columnDefs[1]},DbSpace.Data)
             };
-            TableDefinition retVal = new TableDefinition("ecdoccertxaction", columnDefs, indexDefs, DbSpace.Data, typeof(FenteLor.ecdoccertxaction), "dranerel");
-            return retVal;
+            return new TableDefinition("ecdoccertxaction", columnDefs, indexDefs, DbSpace.Data, typeof(FenteLor.ecdoccertxaction), "dranerel");
         }
 
         #endregion

@@ -118,8 +118,7 @@ namespace FenteLor
             {
                 new IndexDefinition("ecdoccertxassembly1",new ColumnDefinition[]{columnDefs[0], columnDefs[1]},DbSpace.Data)
             };
-            TableDefinition retVal = new TableDefinition("ecdoccertxassembly", columnDefs, indexDefs, DbSpace.Data, typeof(FenteLor.ecdoccertxassembly), "dranerel");
-            return retVal;
+            return new TableDefinition("ecdoccertxassembly", columnDefs, indexDefs, DbSpace.Data, typeof(FenteLor.ecdoccertxassembly), "dranerel");
         }
 
         #endregion

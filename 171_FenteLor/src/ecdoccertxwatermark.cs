@@ -118,8 +118,7 @@ namespace FenteLor
             {
                 new IndexDefinition("ecdoccertxwatermark1",new ColumnDefinition[]{columnDefs[0], columnDefs[1]},DbSpace.Data)
             };
-            TableDefinition retVal = new TableDefinition("ecdoccertxwatermark", columnDefs, indexDefs, DbSpace.Data, typeof(FenteLor.ecdoccertxwatermark), "dranerel");
-            return retVal;
+            return new TableDefinition("ecdoccertxwatermark", columnDefs, indexDefs, DbSpace.Data, typeof(FenteLor.ecdoccertxwatermark), "dranerel");
         }
 
         #endregion

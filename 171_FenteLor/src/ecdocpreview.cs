@@ -148,8 +148,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for this table in the named data source,
                 // not from the database itself.
-                long keyValue = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ECDocPreviewNum );
-                this.ecdocpreviewnum = keyValue;
+                this.ecdocpreviewnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ECDocPreviewNum );
             }
         }
 
@@ -234,8 +233,7 @@ namespace FenteLor
 				},
                 new IndexDefinition("ecdocpreview2",new ColumnDefinition[]{columnDefs[1]},DbSpace.Data)
             };
-            TableDefinition retVal = new TableDefinition("ecdocpreview", columnDefs, indexDefs, DbSpace.Data, typeof(FenteLor.ecdocpreview), "dranerel");
-            return retVal;
+            return new TableDefinition("ecdocpreview", columnDefs, indexDefs, DbSpace.Data, typeof(FenteLor.ecdocpreview), "dranerel");
         }
 
         #endregion

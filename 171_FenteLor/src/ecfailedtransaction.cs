@@ -102,8 +102,7 @@ namespace FenteLor {
 		/// </summary>
 		public override void SetMaxnumKey(string dataSourceName) {
 			if (failedtxnnum == 0) {
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FailedTxnNum);
-				this.failedtxnnum = newKey;
+				this.failedtxnnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FailedTxnNum);
 			}
 		}
 		

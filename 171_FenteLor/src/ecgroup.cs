@@ -110,8 +110,7 @@ namespace FenteLor {
 		/// </summary>
 		public override void SetMaxnumKey(string dataSourceName) {
 			if (ecgroupnum == 0) {
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECGroupNum);
-				this.ecgroupnum = newKey;
+				this.ecgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECGroupNum);
 			}
 		}
 		

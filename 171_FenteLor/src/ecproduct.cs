@@ -294,14 +294,13 @@ namespace FenteLor
 			IndexDefinition[] indexArray = new IndexDefinition[]{
 				new IndexDefinition("ecproduct1", new ColumnDefinition[]{ columnArray[0] }, DbSpace.DranerelIndex) {IsUnique = true},
 				new IndexDefinition("ecproduct2", new ColumnDefinition[]{ columnArray[3], columnArray[0] }, DbSpace.DranerelIndex) };
-			TableDefinition newTableDefintion = new TableDefinition(
+			return new TableDefinition(
 				tableName: "ecproduct",
 				columns: columnArray,
 				indexes: indexArray,
 				dbspace: DbSpace.DranerelIndex,
 				dataObjectType: typeof(FenteLor.ecproduct),
 				schemaName: "dranerel");
-			return newTableDefintion;
 		} // END: initTableDef()
 
 		#endregion

@@ -310,14 +310,13 @@ namespace FenteLor
 			// definition.
 			IndexDefinition[] indexArray = new IndexDefinition[]{
 				new IndexDefinition("ecproductitem1", new ColumnDefinition[]{ columnArray[0] }, DbSpace.DranerelIndex) {IsUnique = true} };
-			TableDefinition newTableDefintion = new TableDefinition(
+			return new TableDefinition(
 				tableName: "ecproductitem",
 				columns: columnArray,
 				indexes: indexArray,
 				dbspace: DbSpace.DranerelIndex,
 				dataObjectType: typeof(FenteLor.ecproductitem),
 				schemaName: "dranerel");
-			return newTableDefintion;
 		} // END: initTableDef()
 
 		#endregion

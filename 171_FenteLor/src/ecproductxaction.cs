@@ -142,14 +142,13 @@ namespace FenteLor
 			// index and the table are placed in DataTablespace.
 			IndexDefinition[] indexArray = new IndexDefinition[]{
 				new IndexDefinition("ecproductxaction1", new ColumnDefinition[]{ columnArray[0], columnArray[1] }, DbSpace.DataTablespace) };
-			TableDefinition newTableDefintion = new TableDefinition(
+			return new TableDefinition(
 				tableName: "ecproductxaction",
 				columns: columnArray,
 				indexes: indexArray,
 				dbspace: DbSpace.DataTablespace,
 				dataObjectType: typeof(FenteLor.ecproductxaction),
 				schemaName: "dranerel");
-			return newTableDefintion;
 		} // END: initTableDef()
 
 		#endregion

@@ -172,7 +172,7 @@ namespace FenteLor
 			ecsettingsval_def.MaxNumKey = 0;
 
 			// Create TableDefinition
-			TableDefinition tDef = new TableDefinition
+			return new TableDefinition
 						(
 						  "ecsettingitem",
 						   new ColumnDefinition[] {
@@ -184,7 +184,6 @@ namespace FenteLor
                           DbSpace.Data,
                           typeof(ecsettingitem),
 						  "dranerel");
-			return tDef;
 		}
 
 		/// <summary>

@@ -212,8 +212,7 @@ namespace FenteLor {
 			if (this.ecsubsnum == 0) {
                 // The key comes from the legacy counter for this table, not from an identity
                 // column. This matches IsIdentity being false on the primary column.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECSubsNum);
-                this.ecsubsnum = newKey;
+                this.ecsubsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECSubsNum);
 				}
 		}
 
@@ -273,7 +272,7 @@ namespace FenteLor {
 			// The single unique index covers only ecsubsnum, so the same account and subscription
 			// type may appear in more than one row. This table and its index are placed in the
 			// Data space.
-			TableDefinition retVal = new TableDefinition ( "ecsubs", columnDefs , 
+			return new TableDefinition ( "ecsubs", columnDefs ,
 			new IndexDefinition[] { 
 				new IndexDefinition ("ecsubs1", new ColumnDefinition[] { 
 					columnDefs[0]
@@ -281,8 +280,6 @@ namespace FenteLor {
 				{
 					IsUnique = true
 				}} , DbSpace.Data , typeof(ecsubs), "dranerel");
-						
-			return retVal;
 		}
 
 		#endregion

@@ -237,8 +237,7 @@ namespace FenteLor {
 			if (this.ecsubstypenum == 0) {
                 // Uses the subscription type's own legacy counter, separate from the one ecsubs
                 // uses.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECSubsTypeNum);
-                this.ecsubstypenum = newKey;
+                this.ecsubstypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECSubsTypeNum);
 				}
 		}
 
@@ -304,7 +303,7 @@ namespace FenteLor {
 				}};
 			// The unique index covers only the key column. Unlike ecsubs, this table and its index
 			// are placed in the Keyword space.
-			TableDefinition retVal = new TableDefinition ( "ecsubstype", columnDefs , 
+			return new TableDefinition ( "ecsubstype", columnDefs ,
 			new IndexDefinition[] { 
 				new IndexDefinition ("ecsubstype1", new ColumnDefinition[] { 
 					columnDefs[0]
@@ -312,8 +311,6 @@ namespace FenteLor {
 				{
 					IsUnique = true
 				}} , DbSpace.Keyword , typeof(ecsubstype), "dranerel");
-						
-			return retVal;
 		}
 
 		#endregion

@@ -124,14 +124,12 @@ namespace FenteLor {
 				}};
 			// The index spans both columns but is not marked unique, so this definition does not
 			// by itself stop the same pair from being stored twice.
-			TableDefinition retVal = new TableDefinition ( "ecsubstypexproduct", columnDefs , 
+			return new TableDefinition ( "ecsubstypexproduct", columnDefs ,
 			new IndexDefinition[] { 
 				new IndexDefinition ("ecsubstypexproduct1", new ColumnDefinition[] { 
 					columnDefs[0],
 					columnDefs[1]
 				} , DbSpace.Keyword )} , DbSpace.Keyword , typeof(ecsubstypexproduct), "dranerel");
-						
-			return retVal;
 		}
 
 		#endregion

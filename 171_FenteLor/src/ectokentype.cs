@@ -287,8 +287,7 @@ namespace FenteLor {
                 // The key comes from the ECTokenTypeNum entry of the legacy key source for the
                 // given data source, not from a database identity column, which matches IsIdentity
                 // being false on the primary key.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECTokenTypeNum);
-                this.ectokentypenum = key;
+                this.ectokentypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECTokenTypeNum);
             }
         }
 
@@ -364,8 +363,7 @@ namespace FenteLor {
             // The table name is passed here as a literal; TableName instead derives it from the
             // class name, so renaming the class without changing this string makes the two
             // disagree.
-            TableDefinition tableDef = new TableDefinition("ectokentype", colDef_ectokentype_all, indexDefs, DbSpace.dranerel, typeof(ectokentype), "dranerel");
-            return tableDef;
+            return new TableDefinition("ectokentype", colDef_ectokentype_all, indexDefs, DbSpace.dranerel, typeof(ectokentype), "dranerel");
         }
     }
 }

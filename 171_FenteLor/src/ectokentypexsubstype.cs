@@ -129,8 +129,7 @@ namespace FenteLor {
                         colDef_ectokentypexsubstype_all[0]}, DbSpace.dranerel);
             // As in ectokentype, the table name here is a literal that has to stay equal to the
             // class name TableName returns.
-            TableDefinition tableDef = new TableDefinition("ectokentypexsubstype", colDef_ectokentypexsubstype_all, indexDefs, DbSpace.dranerel, typeof(ectokentypexsubstype), "dranerel");
-            return tableDef;
+            return new TableDefinition("ectokentypexsubstype", colDef_ectokentypexsubstype_all, indexDefs, DbSpace.dranerel, typeof(ectokentypexsubstype), "dranerel");
         }
     }
 }

@@ -452,8 +452,7 @@ namespace FenteLor
 				// ECUserNum is the key series for this table; each call draws a value from the
 				// named data source, so a key built for one source should not be reused in
 				// another.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECUserNum); 
-				ecusernum = key; 
+				ecusernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECUserNum);
 			} 
 		} 
 
@@ -627,8 +626,7 @@ namespace FenteLor
 			indexDefinitions[4] = ecuser5;
             // The table and all its indexes are placed in the Security space, apart from ordinary
             // table data.
-            TableDefinition returnDef = new TableDefinition("ecuser",columnDefinitions ,indexDefinitions, DbSpace.Security, typeof(ecuser), "dranerel");  
-            return returnDef;
+            return new TableDefinition("ecuser",columnDefinitions ,indexDefinitions, DbSpace.Security, typeof(ecuser), "dranerel");
 		}
 
 		

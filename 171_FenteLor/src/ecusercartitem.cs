@@ -285,8 +285,7 @@ namespace FenteLor
 			{ 
 				// ECCartItemNum is the key series for this table, separate from the ECUserNum
 				// series used for users.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECCartItemNum); 
-				eccartitemnum = key; 
+				eccartitemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECCartItemNum);
 			} 
 		} 
 
@@ -380,8 +379,7 @@ namespace FenteLor
 			IndexDefinition ecusercartitem1 = new IndexDefinition("ecusercartitem1", new ColumnDefinition[] {ecstorenum, ecusernum}, DbSpace.TableData);
 			indexDefinitions[0] = ecusercartitem1;
             // Cart rows live in the TableData space, unlike user rows, which live in Security.
-            TableDefinition returnDef = new TableDefinition("ecusercartitem",columnDefinitions ,indexDefinitions, DbSpace.TableData, typeof(ecusercartitem), "dranerel");  
-            return returnDef;
+            return new TableDefinition("ecusercartitem",columnDefinitions ,indexDefinitions, DbSpace.TableData, typeof(ecusercartitem), "dranerel");
 		}
 
 		

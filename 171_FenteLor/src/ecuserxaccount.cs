@@ -21,8 +21,7 @@ namespace FenteLor
             // so reordering this array changes which columns the index covers.
             Meldanix.Data.ColumnDefinition[] columns = new Meldanix.Data.ColumnDefinition[]{new Meldanix.Data.ColumnDefinition("ecusernum", Meldanix.Data.DataType.INTEGER){ Property = "_ecusernum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0}, new Meldanix.Data.ColumnDefinition("ecaccountnum", Meldanix.Data.DataType.INTEGER){ Property = "_ecaccountnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0}};
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[]{new Meldanix.Data.IndexDefinition("ecuserxaccount1", new Meldanix.Data.ColumnDefinition[]{columns[0], columns[1]}, Meldanix.Data.DbSpace.MELDANIX_SYSDATA)};
-            Meldanix.Data.TableDefinition tdef = new Meldanix.Data.TableDefinition("ecuserxaccount", columns, indexes, Meldanix.Data.DbSpace.MELDANIX_SYSDATA, typeof(ecuserxaccount), "dranerel");
-            return tdef;
+            return new Meldanix.Data.TableDefinition("ecuserxaccount", columns, indexes, Meldanix.Data.DbSpace.MELDANIX_SYSDATA, typeof(ecuserxaccount), "dranerel");
         }
 
         protected internal override Meldanix.Data.TableDefinition GetTableDefinition()

@@ -23,8 +23,7 @@ namespace FenteLor
             // The index and the table both sit in the MELDANIX_LOTS space, not in the system data
             // space the account link table uses.
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[]{new Meldanix.Data.IndexDefinition("ecuserxgroup1", new Meldanix.Data.ColumnDefinition[]{columns[0], columns[1]}, Meldanix.Data.DbSpace.MELDANIX_LOTS)};
-            Meldanix.Data.TableDefinition tdef = new Meldanix.Data.TableDefinition("ecuserxgroup", columns, indexes, Meldanix.Data.DbSpace.MELDANIX_LOTS, typeof(ecuserxgroup), "dranerel");
-            return tdef;
+            return new Meldanix.Data.TableDefinition("ecuserxgroup", columns, indexes, Meldanix.Data.DbSpace.MELDANIX_LOTS, typeof(ecuserxgroup), "dranerel");
         }
 
         protected internal override Meldanix.Data.TableDefinition GetTableDefinition()

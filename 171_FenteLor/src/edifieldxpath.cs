@@ -233,14 +233,13 @@ namespace FenteLor
             // Index edifieldxpath1 covers columns[0] and columns[1], which are fieldid then
             // seqnum, the same pair as the primary key. Reordering the columns array changes what
             // this index covers.
-            var tblDef = new TableDefinition("edifieldxpath",
+            return new TableDefinition("edifieldxpath",
                 columns, 
                 new IndexDefinition[]
                 {
                     new IndexDefinition("edifieldxpath1",
                         new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.Data) 
                 }, DbSpace.Data, typeof(edifieldxpath), "dranerel");
-            return tblDef;
         }
 
         public edifieldxpath()

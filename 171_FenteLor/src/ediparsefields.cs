@@ -194,8 +194,7 @@ namespace FenteLor
             {
                 // Draws the next value from the legacy counter for EDIParseFieldID. Each call
                 // consumes a key, which is why it only runs when fieldid is still zero.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EDIParseFieldID);
-                fieldid = key;
+                fieldid = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EDIParseFieldID);
             }
         }
         #endregion
@@ -256,14 +255,13 @@ namespace FenteLor
             // Index ediparsefields1 covers columns[0] and columns[1], which are parsingmethod then
             // fieldid, not the primary key pair. Moving entries in the columns array changes the
             // indexed columns.
-            var tblDef = new TableDefinition("ediparsefields",
+            return new TableDefinition("ediparsefields",
                 columns, 
                 new IndexDefinition[]
                 {
                     new IndexDefinition("ediparsefields1",
                         new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.Data) 
                 }, DbSpace.Data, typeof(ediparsefields), "dranerel");
-            return tblDef;
         }
 
         public ediparsefields()

@@ -176,14 +176,13 @@ namespace FenteLor
                 };
             // The only index, eisassemblydata1, is on obblobnum (columns[0]) and is not unique, so
             // it groups all rows of one blob. It does not order them by seqnum.
-            var tblDef = new TableDefinition("eisassemblydata",
+            return new TableDefinition("eisassemblydata",
                 columns, 
                 new IndexDefinition[]
                 {
                     new IndexDefinition("eisassemblydata1",
                         new ColumnDefinition[] { columns[0] }, DbSpace.Data) 
                 }, DbSpace.Data, typeof(eisassemblydata), "dranerel");
-            return tblDef;
         }
 
         public eisassemblydata()

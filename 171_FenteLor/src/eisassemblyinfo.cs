@@ -107,8 +107,7 @@ namespace FenteLor {
         {
             if (eisassemblynum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISAssemblyNum);
-                eisassemblynum = key;
+                eisassemblynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISAssemblyNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -127,8 +126,7 @@ namespace FenteLor {
             IndexDefinition[] indexes = new IndexDefinition[] { 
                     new IndexDefinition("eisassemblyinfo1", new ColumnDefinition[] { fields[0] }, DbSpace.HISTORICAL) { IsUnique = true }, 
             }; 
-            TableDefinition tableDef = new TableDefinition("eisassemblyinfo", fields, indexes, DbSpace.HISTORICAL, typeof(eisassemblyinfo), "dranerel");
-            return tableDef; 
+            return new TableDefinition("eisassemblyinfo", fields, indexes, DbSpace.HISTORICAL, typeof(eisassemblyinfo), "dranerel");
         }
     } 
 }

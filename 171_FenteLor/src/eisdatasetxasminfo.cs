@@ -116,8 +116,7 @@ namespace FenteLor {
             IndexDefinition[] indexes = new IndexDefinition[] { 
                     new IndexDefinition("eisdatasetxasminfo1", new ColumnDefinition[] { fields[0] }, DbSpace.HISTORICAL), 
             }; 
-            TableDefinition tableDef = new TableDefinition("eisdatasetxasminfo", fields, indexes, DbSpace.HISTORICAL, typeof(eisdatasetxasminfo), "dranerel");
-            return tableDef; 
+            return new TableDefinition("eisdatasetxasminfo", fields, indexes, DbSpace.HISTORICAL, typeof(eisdatasetxasminfo), "dranerel");
         }
     } 
 }

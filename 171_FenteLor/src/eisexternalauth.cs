@@ -158,8 +158,7 @@ namespace FenteLor {
             {
                 // The key is drawn per data source from the legacy counter
                 // EISExternalAuthorizationNum, so different data sources keep separate sequences.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISExternalAuthorizationNum);
-                eisextrnalauthnum = key;
+                eisextrnalauthnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISExternalAuthorizationNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -184,8 +183,7 @@ namespace FenteLor {
             }; 
             // The table and its index are both placed in DbSpace.BACKGROUND. The other two tables
             // use HISTORICAL.
-            TableDefinition tableDef = new TableDefinition("eisexternalauth", fields, indexes, DbSpace.BACKGROUND, typeof(eisexternalauth), "dranerel");
-            return tableDef; 
+            return new TableDefinition("eisexternalauth", fields, indexes, DbSpace.BACKGROUND, typeof(eisexternalauth), "dranerel");
         }
     } 
 }

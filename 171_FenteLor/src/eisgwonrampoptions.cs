@@ -355,8 +355,7 @@ namespace FenteLor
       indexes[0].IsUnique = true;
       // The table name is a literal here, while TableName is built from the type name. Both must
       // stay equal.
-      TableDefinition tableDef = new TableDefinition("eisgwonrampoptions", cols, indexes, DbSpace.DataSmall, typeof(eisgwonrampoptions), "dranerel");
-      return tableDef;
+      return new TableDefinition("eisgwonrampoptions", cols, indexes, DbSpace.DataSmall, typeof(eisgwonrampoptions), "dranerel");
     }
 
     #endregion

@@ -336,8 +336,7 @@ namespace FenteLor
       indexes[0] = new IndexDefinition("eisgwoperation1", new ColumnDefinition[] {cols[0]}, DbSpace.DataSmall);
       indexes[0].IsUnique = true;
       // The literal table name must stay equal to TableName.
-      TableDefinition tableDef = new TableDefinition("eisgwoperation", cols, indexes, DbSpace.DataSmall, typeof(eisgwoperation), "dranerel");
-      return tableDef;
+      return new TableDefinition("eisgwoperation", cols, indexes, DbSpace.DataSmall, typeof(eisgwoperation), "dranerel");
     }
 
     #endregion
@@ -371,8 +370,7 @@ namespace FenteLor
       {
         // The key comes from the legacy key sequence named by EISWOperationNum for the given data
         // source.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISWOperationNum);
-        eisgwoperationnum = key;
+        eisgwoperationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISWOperationNum);
 
       }
     }

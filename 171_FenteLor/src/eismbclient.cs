@@ -97,8 +97,7 @@ namespace FenteLor
 			// already set, including one loaded from the table, is kept and never replaced.
 			if (eisclientnum == 0) 
 			{
-				var tempVar = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISClientNum);
-				eisclientnum = tempVar;
+				eisclientnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISClientNum);
 			}
 		}
 		
@@ -152,8 +151,7 @@ namespace FenteLor
 				new IndexDefinition("eismbclient1", new ColumnDefinition[] { colArr[0] }, DbSpace.Data_Space) { IsUnique = true }, 
 				new IndexDefinition("eismbclient2", new ColumnDefinition[] { colArr[3], colArr[4] }, DbSpace.Data_Space)
 			};
-			var tableDef = new TableDefinition("eismbclient", colArr, indexArr, DbSpace.Data_Space, typeof(eismbclient), "dranerel");
-			return tableDef;
+			return new TableDefinition("eismbclient", colArr, indexArr, DbSpace.Data_Space, typeof(eismbclient), "dranerel");
 		}
 		[NonSerialized] 
 		static TableDefinition _tableDef = initTableDef();

@@ -85,8 +85,7 @@ namespace FenteLor
 			// stored key is never overwritten.
 			if (eisfaultnum == 0) 
 			{
-				var tempVar = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISFaultNum);
-				eisfaultnum = tempVar;
+				eisfaultnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISFaultNum);
 			}
 		}
 		
@@ -138,8 +137,7 @@ namespace FenteLor
 				new IndexDefinition("eismbfault1", new ColumnDefinition[] { colArr[0] }, DbSpace.Data_Space) { IsUnique = true }, 
 				new IndexDefinition("eismbfault2", new ColumnDefinition[] { colArr[1] }, DbSpace.Data_Space)
 			};
-			var tableDef = new TableDefinition("eismbfault", colArr, indexArr, DbSpace.Data_Space, typeof(eismbfault), "dranerel");
-			return tableDef;
+			return new TableDefinition("eismbfault", colArr, indexArr, DbSpace.Data_Space, typeof(eismbfault), "dranerel");
 		}
 		[NonSerialized] 
 		static TableDefinition _tableDef = initTableDef();

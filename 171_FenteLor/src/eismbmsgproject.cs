@@ -558,9 +558,7 @@ namespace FenteLor
             // The typeof argument binds this definition to this class. initTableDef runs from the
             // static field initializer, so it must not touch Columns. Columns reads _tableDef and
             // would see it still null during this call.
-            TableDefinition def = new TableDefinition("eismbmsgproject", columns, indexes, DbSpace.Table, typeof(eismbmsgproject), "dranerel")
-            ;
-            return def;
+            return new TableDefinition("eismbmsgproject", columns, indexes, DbSpace.Table, typeof(eismbmsgproject), "dranerel");
         }
     }
 }

@@ -412,8 +412,7 @@ namespace FenteLor
                 // The key comes from the data source named by the caller. The same object saved to
                 // a different source gets a key from that source's counter only while its key is
                 // still zero.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageTypeNum);
-                eismsgtypenum = key;
+                eismsgtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageTypeNum);
             }
         }
 

@@ -190,8 +190,7 @@ namespace FenteLor
             {
                 // This uses its own legacy key counter, separate from the one eismbmsgtype uses.
                 // The two tables' numbers are independent and may overlap.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageBrokerMessageTypeMapNum);
-                eismbmsgtypmapnum = key;
+                eismbmsgtypmapnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageBrokerMessageTypeMapNum);
             }
         }
 

@@ -134,7 +134,7 @@ namespace FenteLor
 			// The unique index repeats the two key columns so each message type and user group
 			// pair can occur only once. It refers to columns by array position, so reordering the
 			// array above changes which columns it covers.
-			TableDefinition tableDef = new TableDefinition("eismbmsgtypexusergroup", columns, new IndexDefinition[]
+			return new TableDefinition("eismbmsgtypexusergroup", columns, new IndexDefinition[]
 			{
 				new IndexDefinition("eismbmsgtypexusergroup1", new ColumnDefinition[]
 				{
@@ -145,7 +145,6 @@ namespace FenteLor
 				}
 			}, DbSpace.AppUnique, typeof(eismbmsgtypexusergroup),
 				"dranerel");
-			return tableDef;
 		}
 
 		public eismbmsgtypexusergroup()

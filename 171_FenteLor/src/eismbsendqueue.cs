@@ -242,8 +242,7 @@ namespace FenteLor
 				// Keys come from the shared legacy counter LegacyKeys.EISMessageNum for the named
 				// data source, not from a database identity column; IsIdentity is false for
 				// eismsgnum.
-				long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageNum);
-				eismsgnum = keyValue;
+				eismsgnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageNum);
 			}
 		}
 		/// <summary>

@@ -99,8 +99,7 @@ namespace FenteLor
             };
 
             // The column array order here fixes the table layout and must match Columns.All.
-            TableDefinition t = new TableDefinition("eismsgitem", new[] { _eismsgitemnum, _eismsgitemtypenum, _trnsfrmsrceismsgitemnum, _datablobnum, _responseblobnum, _createddate, _completeddate, _itemname, _usernum, _flags, _retrycount, _status }, indices, DbSpace.EVOLVE, typeof(eismsgitem), "dranerel");
-            return t;
+            return new TableDefinition("eismsgitem", new[] { _eismsgitemnum, _eismsgitemtypenum, _trnsfrmsrceismsgitemnum, _datablobnum, _responseblobnum, _createddate, _completeddate, _itemname, _usernum, _flags, _retrycount, _status }, indices, DbSpace.EVOLVE, typeof(eismsgitem), "dranerel");
         }
     }
 }

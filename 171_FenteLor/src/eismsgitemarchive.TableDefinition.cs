@@ -82,8 +82,7 @@ namespace FenteLor
             };
 
             // Column order must match Columns.All and the field mapping.
-            TableDefinition t = new TableDefinition("eismsgitemarchive", new[] { _eismsgitemnum, _eismsgitemtypenum, _trnsfrmsrceismsgitemnum, _datablobnum, _responseblobnum, _createddate, _completeddate, _itemname, _usernum, _flags }, indices, DbSpace.EVOLVE, typeof(eismsgitemarchive), "dranerel");
-            return t;
+            return new TableDefinition("eismsgitemarchive", new[] { _eismsgitemnum, _eismsgitemtypenum, _trnsfrmsrceismsgitemnum, _datablobnum, _responseblobnum, _createddate, _completeddate, _itemname, _usernum, _flags }, indices, DbSpace.EVOLVE, typeof(eismsgitemarchive), "dranerel");
         }
     }
 }

@@ -51,8 +51,7 @@ namespace FenteLor
             };
 
             // Column order must match Columns.All.
-            TableDefinition t = new TableDefinition("eismsgitemblob", new[] { _obblobnum, _seqnum, _obblobdata }, indices, DbSpace.EVOLVE, typeof(eismsgitemblob), "dranerel");
-            return t;
+            return new TableDefinition("eismsgitemblob", new[] { _obblobnum, _seqnum, _obblobdata }, indices, DbSpace.EVOLVE, typeof(eismsgitemblob), "dranerel");
         }
     }
 }

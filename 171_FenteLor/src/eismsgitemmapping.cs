@@ -119,8 +119,7 @@ namespace FenteLor
             {
                 // Zero is the unset value of a long field, so a new record always takes this
                 // branch once.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageItemMappingNum);
-                eismsgitemmapnum = key;
+                eismsgitemmapnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageItemMappingNum);
             }
         }
 

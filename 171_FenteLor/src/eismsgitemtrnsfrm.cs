@@ -128,8 +128,7 @@ namespace FenteLor
             {
                 // This uses the transform counter, not the mapping counter, so the two tables
                 // number their rows on their own.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageItemTransformNum);
-                eismsgitemtrfmnum = key;
+                eismsgitemtrfmnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageItemTransformNum);
             }
         }
 

@@ -346,9 +346,7 @@ namespace FenteLor
 
 			// The table lives in DbSpace.Table under the "dranerel" owner. The same storage area is
 			// used for the key index.
-			TableDefinition tableDef = new TableDefinition("eisofframp" ,  cols , indexes , DbSpace.Table , typeof( eisofframp ) , @"dranerel" );
-
-			return tableDef;
+			return new TableDefinition("eisofframp" ,  cols , indexes , DbSpace.Table , typeof( eisofframp ) , @"dranerel" );
 		}
 	}
 }

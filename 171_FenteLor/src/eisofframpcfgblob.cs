@@ -158,9 +158,7 @@ namespace FenteLor
 			}
 			};
 
-			TableDefinition tableDef = new TableDefinition("eisofframpcfgblob" ,  cols , indexes , DbSpace.Table , typeof( eisofframpcfgblob ) , @"dranerel" );
-
-			return tableDef;
+			return new TableDefinition("eisofframpcfgblob" ,  cols , indexes , DbSpace.Table , typeof( eisofframpcfgblob ) , @"dranerel" );
 		}
 	}
 }

@@ -176,9 +176,7 @@ namespace FenteLor
 			}
 			};
 
-			TableDefinition tableDef = new TableDefinition("eissegtypedefinition" ,  cols , indexes , DbSpace.Table , typeof( eissegtypedefinition ) , @"dranerel" );
-
-			return tableDef;
+			return new TableDefinition("eissegtypedefinition" ,  cols , indexes , DbSpace.Table , typeof( eissegtypedefinition ) , @"dranerel" );
 		}
 	}
 }

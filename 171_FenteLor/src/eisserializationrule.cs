@@ -233,9 +233,7 @@ namespace FenteLor
 			};
 
 			// Same "dranerel" owner and DbSpace.Table storage area as the other integration tables.
-			TableDefinition tableDef = new TableDefinition("eisserializationrule" ,  cols , indexes , DbSpace.Table , typeof( eisserializationrule ) , @"dranerel" );
-
-			return tableDef;
+			return new TableDefinition("eisserializationrule" ,  cols , indexes , DbSpace.Table , typeof( eisserializationrule ) , @"dranerel" );
 		}
 	}
 }

@@ -180,11 +180,9 @@ namespace FenteLor
             // Next value = 1011
             if ( eistxlognum == 0 )
             {
-                long tmpLong =
-                    KeyGenerator.GenerateLegacyKey(
+                eistxlognum = KeyGenerator.GenerateLegacyKey(
                         dataSourceName,
                         LegacyKeys.EIStxLogNum );
-                eistxlognum = tmpLong;
             }
         }
 
@@ -257,8 +255,7 @@ namespace FenteLor
             IndexDefinition index0 = new IndexDefinition( "eistxlog1", new ColumnDefinition[] { c1 }, DbSpace.text );
             index0.IsUnique = true;
 
-            TableDefinition t = new TableDefinition( "eistxlog", new ColumnDefinition[] { c1, c2, c3, c4, c5, c6, c7, c8 }, new IndexDefinition[] { index0 }, DbSpace.text, typeof( eistxlog ), "dranerel" );
-            return t;
+            return new TableDefinition( "eistxlog", new ColumnDefinition[] { c1, c2, c3, c4, c5, c6, c7, c8 }, new IndexDefinition[] { index0 }, DbSpace.text, typeof( eistxlog ), "dranerel" );
         }
 
         /// <summary>

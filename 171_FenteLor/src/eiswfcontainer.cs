@@ -133,11 +133,9 @@ namespace FenteLor
             // Next value = 1267
             if ( wfcontainernum == 0 )
             {
-                long tmpLong =
-                    KeyGenerator.GenerateLegacyKey(
+                wfcontainernum = KeyGenerator.GenerateLegacyKey(
                         dataSourceName,
                         LegacyKeys.EISWorkflowContainerNum );
-                wfcontainernum = tmpLong;
             }
         }
 
@@ -189,8 +187,7 @@ namespace FenteLor
             IndexDefinition index0 = new IndexDefinition( "eiswfcontainer1", new ColumnDefinition[] { c1 }, DbSpace.data );
             index0.IsUnique = true;
 
-            TableDefinition t = new TableDefinition( "eiswfcontainer", new ColumnDefinition[] { c1, c2, c3, c4, c5 }, new IndexDefinition[] { index0 }, DbSpace.data, typeof( eiswfcontainer ), "dranerel" );
-            return t;
+            return new TableDefinition( "eiswfcontainer", new ColumnDefinition[] { c1, c2, c3, c4, c5 }, new IndexDefinition[] { index0 }, DbSpace.data, typeof( eiswfcontainer ), "dranerel" );
         }
 
         [NonSerialized]

@@ -175,11 +175,9 @@ namespace FenteLor
             // Next value = 1268
             if ( wfcontainritemnum == 0 )
             {
-                long tmpLong =
-                    KeyGenerator.GenerateLegacyKey(
+                wfcontainritemnum = KeyGenerator.GenerateLegacyKey(
                         dataSourceName,
                         LegacyKeys.EISWorkflowContainerItemNum );
-                wfcontainritemnum = tmpLong;
             }
         }
 
@@ -246,8 +244,7 @@ namespace FenteLor
             // lookup by container number depends on it.
             IndexDefinition index1 = new IndexDefinition( "eiswfcontainritem2", new ColumnDefinition[] { c2 }, DbSpace.data );
 
-            TableDefinition t = new TableDefinition( "eiswfcontainritem", new ColumnDefinition[] { c1, c2, c3, c4, c5, c6, c7, c8 }, new IndexDefinition[] { index0, index1 }, DbSpace.data, typeof( eiswfcontainritem ), "dranerel" );
-            return t;
+            return new TableDefinition( "eiswfcontainritem", new ColumnDefinition[] { c1, c2, c3, c4, c5, c6, c7, c8 }, new IndexDefinition[] { index0, index1 }, DbSpace.data, typeof( eiswfcontainritem ), "dranerel" );
         }
 
         [NonSerialized]

@@ -140,8 +140,7 @@ namespace FenteLor
             // with the table.
             IndexDefinition index0 = new IndexDefinition( "eiswvextclassxasminfo1", new ColumnDefinition[] { c1 }, DbSpace.sysproc );
 
-            TableDefinition t = new TableDefinition( "eiswvextclassxasminfo", new ColumnDefinition[] { c1, c2, c3 }, new IndexDefinition[] { index0 }, DbSpace.sysproc, typeof( eiswvextclassxasminfo ), "dranerel" );
-            return t;
+            return new TableDefinition( "eiswvextclassxasminfo", new ColumnDefinition[] { c1, c2, c3 }, new IndexDefinition[] { index0 }, DbSpace.sysproc, typeof( eiswvextclassxasminfo ), "dranerel" );
         }
 
         [NonSerialized]

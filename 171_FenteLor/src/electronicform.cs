@@ -220,8 +220,7 @@ namespace FenteLor
 			
 			// The table and its index are placed in the dranerel_index space, unlike the e-mail tables,
 			// which use onbase_data.
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition("electronicform", cd, id, Meldanix.Data.DbSpace.dranerel_index, typeof(electronicform), "dranerel");
-				return td;
+				return new Meldanix.Data.TableDefinition("electronicform", cd, id, Meldanix.Data.DbSpace.dranerel_index, typeof(electronicform), "dranerel");
 		}
 	}
 }

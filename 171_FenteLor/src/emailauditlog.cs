@@ -204,8 +204,7 @@ namespace FenteLor
 			{
 				// LegacyKeys.EmailAuditNum must stay the counter for this table; sharing a counter
 				// with another table would hand out the same numbers twice.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EmailAuditNum);
-				this.emailauditnum = newKey;
+				this.emailauditnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EmailAuditNum);
 			}
 		}
         #endregion
@@ -283,8 +282,7 @@ namespace FenteLor
 			};
 			// This table lives in the dsp_metadata storage area, unlike emailfolder and
 			// emaillicense which use WorkDB; moving it changes where the table is created.
-			TableDefinition table = new TableDefinition("emailauditlog", columns, indexes, DbSpace.dsp_metadata, typeof(emailauditlog), "dranerel");
-			return table;
+			return new TableDefinition("emailauditlog", columns, indexes, DbSpace.dsp_metadata, typeof(emailauditlog), "dranerel");
 		}
 		#endregion
 

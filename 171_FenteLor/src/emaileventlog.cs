@@ -166,8 +166,7 @@ namespace FenteLor
 			{
 				// LegacyKeys.EmailEventNum must be used by this table alone; a shared counter
 				// would give duplicate keys.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EmailEventNum);
-				this.emaileventnum = newKey;
+				this.emaileventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EmailEventNum);
 			}
 		}
         #endregion
@@ -226,8 +225,7 @@ namespace FenteLor
 			{
 			};
 			// Stored in the dsp_metadata area, matching emailauditlog.
-			TableDefinition table = new TableDefinition("emaileventlog", columns, indexes, DbSpace.dsp_metadata, typeof(emaileventlog), "dranerel");
-			return table;
+			return new TableDefinition("emaileventlog", columns, indexes, DbSpace.dsp_metadata, typeof(emaileventlog), "dranerel");
 		}
 		#endregion
 

@@ -149,8 +149,7 @@ namespace FenteLor
 			{
 				// LegacyKeys.EmailFolderNum must serve this table alone, or two folders could get
 				// the same key.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EmailFolderNum);
-				this.emailfoldernum = newKey;
+				this.emailfoldernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EmailFolderNum);
 			}
 		}
         #endregion
@@ -204,8 +203,7 @@ namespace FenteLor
 				new IndexDefinition("emailfolder1", new ColumnDefinition[] { columns[0] }, DbSpace.WorkDB)
 			};
 			// Both the table and its index sit in the WorkDB storage area.
-			TableDefinition table = new TableDefinition("emailfolder", columns, indexes, DbSpace.WorkDB, typeof(emailfolder), "dranerel");
-			return table;
+			return new TableDefinition("emailfolder", columns, indexes, DbSpace.WorkDB, typeof(emailfolder), "dranerel");
 		}
 		#endregion
 

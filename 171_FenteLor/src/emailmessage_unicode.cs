@@ -102,8 +102,7 @@ namespace FenteLor {
         /// </summary>
         public override void SetMaxnumKey( string dataSourceName ) {
 				if( emailnum == 0 ) {
-					long key = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EmailNum );
-					emailnum = key;
+					emailnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EmailNum );
 				}
         }
         public override bool UseNonStandardKeyGeneration => false;
@@ -165,8 +164,7 @@ namespace FenteLor {
 			IndexDefinition[] indexDefinitionArray = new IndexDefinition[4]{indexDefinition1, indexDefinition2, indexDefinition3, indexDefinition4};
 			ColumnDefinition[] columnDefinitionArray = new ColumnDefinition[9]{columnDefinition1, columnDefinition2, columnDefinition3, columnDefinition4, columnDefinition5, columnDefinition6, columnDefinition7, columnDefinition8, columnDefinition9};
 			// Physical table emailmessage, shared with the non-Unicode mapping of the same type.
-			TableDefinition tableDefinition = new TableDefinition( "emailmessage", columnDefinitionArray, indexDefinitionArray, DbSpace.Table, typeof( emailmessage ), "dranerel" );
-			return tableDefinition;
+			return new TableDefinition( "emailmessage", columnDefinitionArray, indexDefinitionArray, DbSpace.Table, typeof( emailmessage ), "dranerel" );
 		}
 
 		public static class Columns

@@ -386,8 +386,7 @@ namespace FenteLor
 			id[0] = new Meldanix.Data.IndexDefinition("emailqueue1", new Meldanix.Data.ColumnDefinition[] { cd[0] }, Meldanix.Data.DbSpace.onbase_data);
 			id[0].IsUnique = true;
 			
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition("emailqueue", cd, id, Meldanix.Data.DbSpace.onbase_data, typeof(emailqueue), "dranerel");
-				return td;
+				return new Meldanix.Data.TableDefinition("emailqueue", cd, id, Meldanix.Data.DbSpace.onbase_data, typeof(emailqueue), "dranerel");
 		}
 	}
 }

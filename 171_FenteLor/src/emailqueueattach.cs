@@ -251,10 +251,9 @@ namespace FenteLor
 			{
 				// The key comes from the legacy key source for this table rather than from a
 				// database identity column, matching IsIdentity = false below.
-				long nextValue = KeyGenerator.GenerateLegacyKey(
+				emailqueueattnum = KeyGenerator.GenerateLegacyKey(
 					dataSourceName,
 					LegacyKeys.EmailQueueAttachNum);
-				emailqueueattnum = nextValue;
 			}
 		}
 
@@ -320,8 +319,7 @@ namespace FenteLor
 			id[0].IsUnique = true;
 			id[1] = new Meldanix.Data.IndexDefinition("emailqueueattach2", new Meldanix.Data.ColumnDefinition[] { cd[1], cd[2] }, Meldanix.Data.DbSpace.onbase_data);
 			
-			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition("emailqueueattach", cd, id, Meldanix.Data.DbSpace.onbase_data, typeof(emailqueueattach), "dranerel");
-				return td;
+				return new Meldanix.Data.TableDefinition("emailqueueattach", cd, id, Meldanix.Data.DbSpace.onbase_data, typeof(emailqueueattach), "dranerel");
 		}
 	}
 }

@@ -269,8 +269,7 @@ namespace FenteLor	// Namespace of this class.
 
 			// The table lives in DbSpace.Config, the same space all three indexes name; a change
 			// to one space should be made to the indexes as well.
-			TableDefinition _td      = new TableDefinition( "emailqueuerecip", _columnList, _indexList, DbSpace.Config, typeof( emailqueuerecip ), "dranerel" );
-			return _td;
+			return new TableDefinition( "emailqueuerecip", _columnList, _indexList, DbSpace.Config, typeof( emailqueuerecip ), "dranerel" );
 		}
 
     }	

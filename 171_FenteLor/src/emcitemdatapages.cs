@@ -186,8 +186,7 @@ namespace FenteLor	// Namespace of this class.
 
 			// Table and indexes all use DbSpace.EMCData, keeping this data apart from the Config
 			// space of other tables.
-			TableDefinition _td      = new TableDefinition( "emcitemdatapages", _columnList, _indexList, DbSpace.EMCData, typeof( emcitemdatapages ), "dranerel" );
-			return _td;
+			return new TableDefinition( "emcitemdatapages", _columnList, _indexList, DbSpace.EMCData, typeof( emcitemdatapages ), "dranerel" );
 		}
 
     }	

@@ -142,9 +142,7 @@ namespace FenteLor
                 // Takes the next number from the shared legacy EncryptKeyNum counter for this data
                 // source, not from a database identity column (IsIdentity is false on the key
                 // column).
-                long encryptkeynumValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EncryptKeyNum);
-
-                encryptkeynum = encryptkeynumValue;
+                encryptkeynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EncryptKeyNum);
             }
         }
 
@@ -229,9 +227,7 @@ namespace FenteLor
             idxENCRYPTIONKEY[1] = new IndexDefinition("encryptionkey2", new ColumnDefinition[] { colsENCRYPTIONKEY[3], colsENCRYPTIONKEY[4], colsENCRYPTIONKEY[2] }, DbSpace.Data);
             idxENCRYPTIONKEY[1].IsUnique = true;
 
-            TableDefinition tableDef = new TableDefinition("encryptionkey", colsENCRYPTIONKEY, idxENCRYPTIONKEY, DbSpace.Data, typeof(encryptionkey), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("encryptionkey", colsENCRYPTIONKEY, idxENCRYPTIONKEY, DbSpace.Data, typeof(encryptionkey), "dranerel");
         }
         #endregion Table Definition
 

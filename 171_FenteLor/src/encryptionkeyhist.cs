@@ -181,9 +181,7 @@ namespace FenteLor
             idxENCRYPTIONKEYHIST[0] = new IndexDefinition("encryptionkeyhist1", new ColumnDefinition[] { colsENCRYPTIONKEYHIST[2], colsENCRYPTIONKEYHIST[3], colsENCRYPTIONKEYHIST[4] }, DbSpace.Data);
             idxENCRYPTIONKEYHIST[0].IsUnique = true;
 
-            TableDefinition tableDef = new TableDefinition("encryptionkeyhist", colsENCRYPTIONKEYHIST, idxENCRYPTIONKEYHIST, DbSpace.Data, typeof(encryptionkeyhist), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("encryptionkeyhist", colsENCRYPTIONKEYHIST, idxENCRYPTIONKEYHIST, DbSpace.Data, typeof(encryptionkeyhist), "dranerel");
         }
         #endregion Table Definition
 

@@ -157,8 +157,7 @@ namespace FenteLor {
                     columns[0]}, Meldanix.Data.DbSpace.DATA);
             // The table name passed here matches typeof(cvsfavoritesprops).Name, which TableName
             // returns. Renaming the class or the table on only one side makes the two disagree.
-            Meldanix.Data.TableDefinition returnDef = new Meldanix.Data.TableDefinition("cvsfavoritesprops", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(FenteLor.cvsfavoritesprops), "dranerel");
-            return returnDef;
+            return new Meldanix.Data.TableDefinition("cvsfavoritesprops", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(FenteLor.cvsfavoritesprops), "dranerel");
         }
         
         /// <summary>
@@ -349,8 +348,7 @@ namespace FenteLor {
                 // A new key is requested only while cvspolicynum is still 0, so a key that was set
                 // by hand or loaded from the table is kept, and calling this method a second time
                 // does not replace the key it already drew.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserOptionPolicyNum);
-                this.cvspolicynum = newKey;
+                this.cvspolicynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserOptionPolicyNum);
             }
             return;
         }
@@ -419,8 +417,7 @@ namespace FenteLor {
             indexes[0].IsUnique = true;
             // The table name string here and TableName, which comes from the class name, must stay
             // equal.
-            Meldanix.Data.TableDefinition returnDef = new Meldanix.Data.TableDefinition("cvspolicy", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(FenteLor.cvspolicy), "dranerel");
-            return returnDef;
+            return new Meldanix.Data.TableDefinition("cvspolicy", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(FenteLor.cvspolicy), "dranerel");
         }
         
         /// <summary>
@@ -741,8 +738,7 @@ namespace FenteLor {
                     columns[0]}, Meldanix.Data.DbSpace.DATA);
             // The table name string here and TableName, which comes from the class name, must stay
             // equal.
-            Meldanix.Data.TableDefinition returnDef = new Meldanix.Data.TableDefinition("cvspolicyoption", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(FenteLor.cvspolicyoption), "dranerel");
-            return returnDef;
+            return new Meldanix.Data.TableDefinition("cvspolicyoption", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(FenteLor.cvspolicyoption), "dranerel");
         }
         
         /// <summary>
@@ -979,8 +975,7 @@ namespace FenteLor {
                     columns[0]}, Meldanix.Data.DbSpace.DATA);
             // The table name string here and TableName, which comes from the class name, must stay
             // equal.
-            Meldanix.Data.TableDefinition returnDef = new Meldanix.Data.TableDefinition("cvspolicyoptionblob", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(FenteLor.cvspolicyoptionblob), "dranerel");
-            return returnDef;
+            return new Meldanix.Data.TableDefinition("cvspolicyoptionblob", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(FenteLor.cvspolicyoptionblob), "dranerel");
         }
         
         /// <summary>
@@ -1223,8 +1218,7 @@ namespace FenteLor {
                     columns[0]}, Meldanix.Data.DbSpace.DATA);
             // The table name string here and TableName, which comes from the class name, must stay
             // equal.
-            Meldanix.Data.TableDefinition returnDef = new Meldanix.Data.TableDefinition("cvspolicyoptionprop", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(FenteLor.cvspolicyoptionprop), "dranerel");
-            return returnDef;
+            return new Meldanix.Data.TableDefinition("cvspolicyoptionprop", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(FenteLor.cvspolicyoptionprop), "dranerel");
         }
         
         /// <summary>

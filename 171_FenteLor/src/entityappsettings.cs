@@ -242,9 +242,7 @@ namespace FenteLor
                 new IndexDefinition("entityappsettings2", new ColumnDefinition[] { entitytypenum }, DbSpace.Standard)
             };
 
-            TableDefinition tableDef = new TableDefinition("entityappsettings", columns, indexes, DbSpace.Standard, typeof(entityappsettings), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("entityappsettings", columns, indexes, DbSpace.Standard, typeof(entityappsettings), "dranerel");
         }
 
         /// <summary>

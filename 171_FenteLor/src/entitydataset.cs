@@ -116,8 +116,7 @@ namespace FenteLor
 		{
 			if (etdatasetnum == 0)
 			{
-			  long maxnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtDatasetNum);
-			  etdatasetnum = maxnum;
+			  etdatasetnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtDatasetNum);
 			}
 		}
 
@@ -154,8 +153,7 @@ namespace FenteLor
 			IndexDefinition[] idefs = new IndexDefinition[]{
 				new IndexDefinition("entitydataset1", new ColumnDefinition[1]{cdefs[0]}, DbSpace.Data) { IsUnique = true },};		
 			// The table name given here must match TableName, which is taken from the type name.
-			TableDefinition tdef = new TableDefinition("entitydataset", cdefs, idefs, DbSpace.Data, typeof(FenteLor.entitydataset), "dranerel");				
-			return tdef;
+			return new TableDefinition("entitydataset", cdefs, idefs, DbSpace.Data, typeof(FenteLor.entitydataset), "dranerel");
 			
 			
 		}

@@ -107,8 +107,7 @@ namespace FenteLor
 		{
 			if (etdatasetvaluenum == 0)
 			{
-			  long maxnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtDatasetValueNum);
-			  etdatasetvaluenum = maxnum;
+			  etdatasetvaluenum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtDatasetValueNum);
 			}
 		}
 
@@ -142,8 +141,7 @@ namespace FenteLor
 			// The only index is unique on the value key alone.
 			IndexDefinition[] idefs = new IndexDefinition[]{
 				new IndexDefinition("entitydsvalue1", new ColumnDefinition[1]{cdefs[0]}, DbSpace.Data) { IsUnique = true },};		
-			TableDefinition tdef = new TableDefinition("entitydsvalue", cdefs, idefs, DbSpace.Data, typeof(FenteLor.entitydsvalue), "dranerel");				
-			return tdef;
+			return new TableDefinition("entitydsvalue", cdefs, idefs, DbSpace.Data, typeof(FenteLor.entitydsvalue), "dranerel");
 			
 			
 		}

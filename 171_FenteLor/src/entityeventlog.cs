@@ -116,8 +116,7 @@ namespace FenteLor {
       if (eteventnum == 0) {
         // Keys come from the data source named by the caller, so the same entry saved to another
         // source gets a key from that source's sequence.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtEventNum);
-        eteventnum = key;
+        eteventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtEventNum);
       }
     }
 
@@ -152,8 +151,7 @@ namespace FenteLor {
         new IndexDefinition("entityeventlog2", new ColumnDefinition[] { columns[1], columns[2] }, DbSpace.Default),
         new IndexDefinition("entityeventlog3", new ColumnDefinition[] { columns[3] }, DbSpace.Default)
       };
-      var t = new TableDefinition("entityeventlog", columns, indexes, DbSpace.Default, typeof(entityeventlog), "dranerel");
-      return t;
+      return new TableDefinition("entityeventlog", columns, indexes, DbSpace.Default, typeof(entityeventlog), "dranerel");
     }
   }
 }

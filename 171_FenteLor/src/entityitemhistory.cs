@@ -310,8 +310,7 @@ namespace FenteLor
                 // The number comes from the legacy counter for this table in the named data
                 // source, not from a database identity column, which is why IsIdentity is false on
                 // the key column.
-                long ethistorynum_key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtHistoryNum);
-                ethistorynum = ethistorynum_key;
+                ethistorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtHistoryNum);
             }
 		}
 
@@ -406,8 +405,7 @@ namespace FenteLor
 			var i3 = new IndexDefinition("entityitemhistory3", new[] { p5 }, DbSpace.IndexPart);
 			// The table and its indexes go to the index storage space, unlike entitykey which uses
 			// the data space.
-			var t = new TableDefinition("entityitemhistory", new[] { p1, p2, p3, p4, p5, p6, p7, p8, p9, p10, p11, p12, p13 }, new[] { i1, i2, i3 }, DbSpace.IndexPart, typeof(entityitemhistory), "dranerel");
-			return t;
+			return new TableDefinition("entityitemhistory", new[] { p1, p2, p3, p4, p5, p6, p7, p8, p9, p10, p11, p12, p13 }, new[] { i1, i2, i3 }, DbSpace.IndexPart, typeof(entityitemhistory), "dranerel");
 		}
 
 	}

@@ -119,8 +119,7 @@ namespace FenteLor
 			p2.IsIdentity = false;
 			p2.MaxNumKey = 0;
 			// Stored in the data space with an empty index list rather than a null one.
-			var t = new TableDefinition("entitykey", new[] { p1, p2 }, new IndexDefinition[0], DbSpace.Data, typeof(entitykey), "dranerel");
-			return t;
+			return new TableDefinition("entitykey", new[] { p1, p2 }, new IndexDefinition[0], DbSpace.Data, typeof(entitykey), "dranerel");
 		}
 
 	}

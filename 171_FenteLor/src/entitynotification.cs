@@ -279,8 +279,7 @@ namespace FenteLor
       // The key comes from the legacy generator for the given data source, under the
       // EtNotificationNum key slot. It goes through the property setter, so the change is recorded
       // like any other field edit.
-      long tempKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtNotificationNum);
-      etnotificationnum = tempKeyValue;
+      etnotificationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtNotificationNum);
     }
      }
      
@@ -468,9 +467,7 @@ namespace FenteLor
 
       // The table name passed here is the same string that TableName derives from the class name.
       // Renaming the class would make the two differ.
-      var ret = new Meldanix.Data.TableDefinition("entitynotification", columns, indexes, Meldanix.Data.DbSpace.PrimarySpace, typeof(entitynotification), "dranerel");
-
-      return ret;
+      return new Meldanix.Data.TableDefinition("entitynotification", columns, indexes, Meldanix.Data.DbSpace.PrimarySpace, typeof(entitynotification), "dranerel");
    }//End of initTableDef
    #endregion
 

@@ -214,8 +214,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			// The key comes from the legacy sequence named EtRepositoryNum for this data source,
 			// not from a database identity column, which is why IsIdentity is false on the primary
 			// key.
-			long theKey = KeyGenerator.GenerateLegacyKey( dataSourceName, FenteLor.LegacyKeys.EtRepositoryNum );
-			etrepositorynum = theKey;
+			etrepositorynum = KeyGenerator.GenerateLegacyKey( dataSourceName, FenteLor.LegacyKeys.EtRepositoryNum );
 		}
 	}
 	/// <summary>
@@ -322,8 +321,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 		IndexDefinition[] indices = new IndexDefinition[]{
 			new IndexDefinition ( "entityrepository1" , new ColumnDefinition[]{ cols[0] } , Meldanix.Data.DbSpace.SearchData ) { IsUnique = true }
 		};
-		Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition( "entityrepository" , cols , indices , Meldanix.Data.DbSpace.SearchData , typeof(entityrepository), "dranerel"  );
-		return tableDef;
+		return new Meldanix.Data.TableDefinition( "entityrepository" , cols , indices , Meldanix.Data.DbSpace.SearchData , typeof(entityrepository), "dranerel"  );
 	}
 
 	/// <summary>

@@ -234,8 +234,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			// A record that still has key 0 when it is saved takes the next value from the
 			// EtResourceNum legacy sequence for the given data source; a key that is already
 			// nonzero is left as it is.
-			long theKey = KeyGenerator.GenerateLegacyKey( dataSourceName, FenteLor.LegacyKeys.EtResourceNum );
-			etresourcenum = theKey;
+			etresourcenum = KeyGenerator.GenerateLegacyKey( dataSourceName, FenteLor.LegacyKeys.EtResourceNum );
 		}
 	}
 	/// <summary>
@@ -361,8 +360,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			new IndexDefinition ( "entityresource1" , new ColumnDefinition[]{ cols[0] } , Meldanix.Data.DbSpace.SearchData ) { IsUnique = true },
 			new IndexDefinition ( "entityresource2" , new ColumnDefinition[]{ cols[3] } , Meldanix.Data.DbSpace.SearchData )
 		};
-		Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition( "entityresource" , cols , indices , Meldanix.Data.DbSpace.SearchData , typeof(entityresource), "dranerel"  );
-		return tableDef;
+		return new Meldanix.Data.TableDefinition( "entityresource" , cols , indices , Meldanix.Data.DbSpace.SearchData , typeof(entityresource), "dranerel"  );
 	}
 
 	/// <summary>

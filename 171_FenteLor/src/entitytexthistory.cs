@@ -87,8 +87,7 @@ public sealed class entitytexthistory : Meldanix.Data.DataObject
 		{
 			// Archived text rows take their key from the EtTextNum legacy sequence; a row whose
 			// ettextnum is already nonzero keeps it.
-			long theKey = KeyGenerator.GenerateLegacyKey( dataSourceName, FenteLor.LegacyKeys.EtTextNum );
-			ettextnum = theKey;
+			ettextnum = KeyGenerator.GenerateLegacyKey( dataSourceName, FenteLor.LegacyKeys.EtTextNum );
 		}
 	}
 	/// <summary>
@@ -130,8 +129,7 @@ public sealed class entitytexthistory : Meldanix.Data.DataObject
 		// The schema name "dranerel" and the table name are fixed literals here, while TableName is
 		// derived from the class name; the two agree only while the class keeps the name
 		// entitytexthistory.
-		Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition( "entitytexthistory" , cols , indices , Meldanix.Data.DbSpace.ApplicationHistory , typeof(entitytexthistory), "dranerel"  );
-		return tableDef;
+		return new Meldanix.Data.TableDefinition( "entitytexthistory" , cols , indices , Meldanix.Data.DbSpace.ApplicationHistory , typeof(entitytexthistory), "dranerel"  );
 	}
 
 	[NonSerialized] private static Meldanix.Data.TableDefinition _tableDef = initTableDef();

@@ -134,8 +134,7 @@ namespace FenteLor
                         // This index is on envelopenum alone. Lookups by envelope are covered, but
                         // lookups by docnum alone use only the composite key.
                         indexes[0]=new IndexDefinition("envelopexitem1",new ColumnDefinition[] {cols[1]},DbSpace.Metadata);
-            TableDefinition tableDef=new TableDefinition("envelopexitem",cols,indexes,DbSpace.Metadata,typeof(envelopexitem),"dranerel");
-            return tableDef;
+            return new TableDefinition("envelopexitem",cols,indexes,DbSpace.Metadata,typeof(envelopexitem),"dranerel");
         }
         /// <summary>
         ///  Supplies database column names backing the properties of this object.

@@ -115,8 +115,7 @@ namespace FenteLor
                         // This index covers usernum alone, which supports finding a user's
                         // envelopes. The primary key already starts with envelopenum.
                         indexes[0]=new IndexDefinition("envelopexuser1",new ColumnDefinition[] {cols[1]},DbSpace.Metadata);
-            TableDefinition tableDef=new TableDefinition("envelopexuser",cols,indexes,DbSpace.Metadata,typeof(envelopexuser),"dranerel");
-            return tableDef;
+            return new TableDefinition("envelopexuser",cols,indexes,DbSpace.Metadata,typeof(envelopexuser),"dranerel");
         }
         /// <summary>
         ///  Supplies database column names backing the properties of this object.

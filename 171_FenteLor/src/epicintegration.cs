@@ -111,8 +111,7 @@ namespace FenteLor
                         // The index repeats the primary key column, settingnum. Both the index and
                         // the table sit in DbSpace.Client.
                         indexes[0]=new IndexDefinition("epicintegration1",new ColumnDefinition[] {cols[0]},DbSpace.Client);
-            TableDefinition tableDef=new TableDefinition("epicintegration",cols,indexes,DbSpace.Client,typeof(epicintegration),"dranerel");
-            return tableDef;
+            return new TableDefinition("epicintegration",cols,indexes,DbSpace.Client,typeof(epicintegration),"dranerel");
         }
         /// <summary>
         ///  Supplies database column names backing the properties of this object.

@@ -231,8 +231,7 @@ public sealed class epicwbslog : DataObject
         if (this.epicwbslognum == 0) {
             // The key comes from the legacy counter named EpicWebBlobLogNum in the given data
             // source, not from a database identity column. IsIdentity is false below.
-            long newId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpicWebBlobLogNum);
-            epicwbslognum = newId;
+            epicwbslognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpicWebBlobLogNum);
         }
     }
 
@@ -337,8 +336,7 @@ public sealed class epicwbslog : DataObject
 
         };
         // The table and its indexes are placed in DbSpace.ONBASE.
-        TableDefinition table = new TableDefinition("epicwbslog", columns, indexes, DbSpace.ONBASE, typeof(epicwbslog), "dranerel");
-        return table;
+        return new TableDefinition("epicwbslog", columns, indexes, DbSpace.ONBASE, typeof(epicwbslog), "dranerel");
     }
 }
 

@@ -479,8 +479,7 @@ namespace FenteLor {
                 new IndexDefinition(@"eplancomment2", new ColumnDefinition[] { columns[2], columns[1] }, DbSpace.DataDictionary ),
                 new IndexDefinition(@"eplancomment3", new ColumnDefinition[] { columns[1] }, DbSpace.DataDictionary ) };
 
-            var tableDef = new TableDefinition( @"eplancomment", columns, indexes, DbSpace.DataDictionary, typeof(eplancomment), @"dranerel" );
-            return tableDef;
+            return new TableDefinition( @"eplancomment", columns, indexes, DbSpace.DataDictionary, typeof(eplancomment), @"dranerel" );
         }
 
         #endregion

@@ -140,8 +140,7 @@ namespace FenteLor {
             var indexes = new IndexDefinition[] {
                 new IndexDefinition(@"eplancommentkey1", new ColumnDefinition[] { columns[1], columns[0] }, DbSpace.DataDictionary ) };
 
-            var tableDef = new TableDefinition( @"eplancommentkey", columns, indexes, DbSpace.DataDictionary, typeof(eplancommentkey), @"dranerel" );
-            return tableDef;
+            return new TableDefinition( @"eplancommentkey", columns, indexes, DbSpace.DataDictionary, typeof(eplancommentkey), @"dranerel" );
         }
 
         #endregion

@@ -188,8 +188,7 @@ namespace FenteLor
                 // Asks for the next number from the legacy counter named EplanCommentLogNum in the
                 // given data source, so the value is unique within that source and not across
                 // sources.
-                var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EplanCommentLogNum);
-                epcommentlognum = newKey;
+                epcommentlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EplanCommentLogNum);
             }
         }
 
@@ -303,9 +302,7 @@ namespace FenteLor
 
             // The table and both indexes are stored in the Data space and the table is created
             // under the dranerel owner.
-            var tableDef = new TableDefinition(@"eplancommentlog", cols, indexes, DbSpace.Data, typeof(eplancommentlog), @"dranerel");
-
-            return tableDef;
+            return new TableDefinition(@"eplancommentlog", cols, indexes, DbSpace.Data, typeof(eplancommentlog), @"dranerel");
         }
         #endregion
 

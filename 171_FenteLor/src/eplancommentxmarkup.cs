@@ -149,9 +149,7 @@ namespace FenteLor
             indexes[1] = new IndexDefinition(@"eplancommentxmarkup2", new []{cols[0]}, DbSpace.System);
 
             // Unlike the comment log, this table and its indexes are placed in the System space.
-            var tableDef = new TableDefinition(@"eplancommentxmarkup", cols, indexes, DbSpace.System, typeof(eplancommentxmarkup), @"dranerel");
-
-            return tableDef;
+            return new TableDefinition(@"eplancommentxmarkup", cols, indexes, DbSpace.System, typeof(eplancommentxmarkup), @"dranerel");
         }
         #endregion
 

@@ -366,8 +366,7 @@ namespace FenteLor {
             if (this.eplanconfignum == 0) {
                 // Keys come from the legacy counter named EPlanConfigNum for the given data
                 // source, not from an identity column. That matches IsIdentity = false below.
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPlanConfigNum);
-                this.eplanconfignum = id;
+                this.eplanconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPlanConfigNum);
             }
         }
         /// <summary>
@@ -456,9 +455,7 @@ namespace FenteLor {
             };
             // The table and its index both live in HandDataSpace. The final argument is passed
             // through unchanged to TableDefinition.
-            var table = new TableDefinition("eplanconfig", columns, indexes, DbSpace.HandDataSpace, typeof(eplanconfig), "dranerel");
-            
-            return table;
+            return new TableDefinition("eplanconfig", columns, indexes, DbSpace.HandDataSpace, typeof(eplanconfig), "dranerel");
         }
     }
     #pragma warning restore 1591

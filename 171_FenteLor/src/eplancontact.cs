@@ -155,8 +155,7 @@ namespace FenteLor {
             // keys untouched.
             if (this.epcontactnum == 0) {
                 // Keys are drawn from the EPContactNum legacy counter for this data source.
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPContactNum);
-                this.epcontactnum = id;
+                this.epcontactnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPContactNum);
             }
         }
         public override bool UseNonStandardKeyGeneration {
@@ -192,9 +191,7 @@ namespace FenteLor {
             };
             // Unlike the other two tables, this table uses DataSpace, and its indexes have no
             // Space of their own.
-            var table = new TableDefinition("eplancontact", columns, indexes, DbSpace.DataSpace, typeof(eplancontact), "dranerel");
-            
-            return table;
+            return new TableDefinition("eplancontact", columns, indexes, DbSpace.DataSpace, typeof(eplancontact), "dranerel");
         }
     }
     #pragma warning restore 1591

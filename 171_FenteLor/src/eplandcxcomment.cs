@@ -146,9 +146,7 @@ namespace FenteLor {
                 new IndexDefinition("eplandcxcomment1", columns[1]) {DbSpace = DbSpace.HandDataSpace},
                 new IndexDefinition("eplandcxcomment2", columns[0], columns[1]) {DbSpace = DbSpace.HandDataSpace}
             };
-            var table = new TableDefinition("eplandcxcomment", columns, indexes, DbSpace.HandDataSpace, typeof(eplandcxcomment), "dranerel");
-            
-            return table;
+            return new TableDefinition("eplandcxcomment", columns, indexes, DbSpace.HandDataSpace, typeof(eplandcxcomment), "dranerel");
         }
     }
     #pragma warning restore 1591

@@ -126,8 +126,7 @@ namespace FenteLor
 				new ColumnDefinition[]{coldefs[1], coldefs[0]}, DbSpace.Index17);
 					
 				
-			TableDefinition tDef = new TableDefinition ("eplandcxdepartment", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandcxdepartment), "dranerel");
-			return tDef;
+			return new TableDefinition ("eplandcxdepartment", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandcxdepartment), "dranerel");
 		}
 
 		public static class Columns 

@@ -129,8 +129,7 @@ namespace FenteLor
 				new ColumnDefinition[]{coldefs[1], coldefs[2]}, DbSpace.Index17);
 					
 				
-			TableDefinition tDef = new TableDefinition ("eplandcxreviewtype", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandcxreviewtype), "dranerel");
-			return tDef;
+			return new TableDefinition ("eplandcxreviewtype", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandcxreviewtype), "dranerel");
 		}
 
 		public static class Columns 

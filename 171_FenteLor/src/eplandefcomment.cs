@@ -173,8 +173,7 @@ namespace FenteLor
 				new ColumnDefinition[]{coldefs[1]}, DbSpace.Index17);
 					
 				
-			TableDefinition tDef = new TableDefinition ("eplandefcomment", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandefcomment), "dranerel");
-			return tDef;
+			return new TableDefinition ("eplandefcomment", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandefcomment), "dranerel");
 		}
 
 		public static class Columns 

@@ -156,8 +156,7 @@ namespace FenteLor
 				
 					
 				
-			TableDefinition tDef = new TableDefinition ("eplandepartment", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandepartment), "dranerel");
-			return tDef;
+			return new TableDefinition ("eplandepartment", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandepartment), "dranerel");
 		}
 
 		public static class Columns 

@@ -155,8 +155,7 @@ namespace FenteLor
 				
 					
 				
-			TableDefinition tDef = new TableDefinition ("eplandiscipline", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandiscipline), "dranerel");
-			return tDef;
+			return new TableDefinition ("eplandiscipline", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandiscipline), "dranerel");
 		}
 
 		public static class Columns 

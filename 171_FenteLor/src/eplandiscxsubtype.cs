@@ -113,8 +113,7 @@ namespace FenteLor
 				new ColumnDefinition[]{coldefs[1]}, DbSpace.Index17);
 					
 				
-			TableDefinition tDef = new TableDefinition ("eplandiscxsubtype", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandiscxsubtype), "dranerel");
-			return tDef;
+			return new TableDefinition ("eplandiscxsubtype", coldefs, indexdefs, DbSpace.Data17, typeof(FenteLor.eplandiscxsubtype), "dranerel");
 		}
 
 		public static class Columns 

@@ -349,8 +349,7 @@ namespace FenteLor
 			{
 				// Each call draws a new key from the legacy counter for this data source, so a key
 				// is consumed even if the record is never saved.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPlanDocNum);
-				this.eplandocnum = key;
+				this.eplandocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPlanDocNum);
 			}
 		}
 		#endregion
@@ -466,9 +465,7 @@ namespace FenteLor
 			// eplandoc5 indexes itemnum alone for lookups that start from the item rather than the
 			// project.
 			indices[4] = new IndexDefinition("eplandoc5", new ColumnDefinition[] { columns[2] }, Meldanix.Data.DbSpace.DefaultIndTableSpace);
-			TableDefinition t = new TableDefinition("eplandoc", columns, indices, Meldanix.Data.DbSpace.DefaultIndTableSpace, typeof(eplandoc), "dranerel");
-			
-			return t;
+			return new TableDefinition("eplandoc", columns, indices, Meldanix.Data.DbSpace.DefaultIndTableSpace, typeof(eplandoc), "dranerel");
 		}
 		#endregion
 	}

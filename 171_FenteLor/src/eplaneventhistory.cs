@@ -225,8 +225,7 @@ namespace FenteLor
 			// overwritten.
 			if (this.epeventhistorynum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpEventHistoryNum);
-				this.epeventhistorynum = key;
+				this.epeventhistorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpEventHistoryNum);
 			}
 		}
 		#endregion
@@ -308,9 +307,7 @@ namespace FenteLor
 			// Leading with epprojectnum then eventdate lets a project's history be read in date
 			// order.
 			indices[1] = new IndexDefinition("eplaneventhistory2", new ColumnDefinition[] { columns[1], i1 }, Meldanix.Data.DbSpace.DefaultIndTableSpace);
-			TableDefinition t = new TableDefinition("eplaneventhistory", columns, indices, Meldanix.Data.DbSpace.DefaultIndTableSpace, typeof(eplaneventhistory), "dranerel");
-			
-			return t;
+			return new TableDefinition("eplaneventhistory", columns, indices, Meldanix.Data.DbSpace.DefaultIndTableSpace, typeof(eplaneventhistory), "dranerel");
 		}
 		#endregion
 	}

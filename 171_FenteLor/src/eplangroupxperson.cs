@@ -172,9 +172,7 @@ namespace FenteLor
 			// The composite index is not marked unique, so the same group and person pair can be
 			// stored more than once.
 			indices[0] = new IndexDefinition("eplangroupxperson1", new ColumnDefinition[] { columns[0], columns[1] }, Meldanix.Data.DbSpace.DefaultIndTableSpace);
-			TableDefinition t = new TableDefinition("eplangroupxperson", columns, indices, Meldanix.Data.DbSpace.DefaultIndTableSpace, typeof(eplangroupxperson), "dranerel");
-			
-			return t;
+			return new TableDefinition("eplangroupxperson", columns, indices, Meldanix.Data.DbSpace.DefaultIndTableSpace, typeof(eplangroupxperson), "dranerel");
 		}
 		#endregion
 	}

@@ -118,8 +118,7 @@ namespace FenteLor {
             s1[0] = s0;
             // Column count and index list must stay in step with the mapped fields and the Columns
             // class.
-            Meldanix.Data.TableDefinition t0 = new Meldanix.Data.TableDefinition("eplangroupxproject", p3, s1, Meldanix.Data.DbSpace.Data, typeof(eplangroupxproject), "dranerel");
-            return t0;
+            return new Meldanix.Data.TableDefinition("eplangroupxproject", p3, s1, Meldanix.Data.DbSpace.Data, typeof(eplangroupxproject), "dranerel");
         }
         
         public static class Columns {

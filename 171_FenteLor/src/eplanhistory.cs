@@ -127,8 +127,7 @@ namespace FenteLor {
 			if (ephistorynum == 0) {
 				// Draws the next value from the legacy counter named by LegacyKeys.EPHistoryNum
 				// for this data source.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPHistoryNum);
-				ephistorynum = newKey;
+				ephistorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPHistoryNum);
 			}
 		}
         
@@ -204,8 +203,7 @@ namespace FenteLor {
             s2[0] = s0;
             s2[1] = s1;
             // The seven columns here must match the seven mapped fields and the All list in order.
-            Meldanix.Data.TableDefinition t0 = new Meldanix.Data.TableDefinition("eplanhistory", p7, s2, Meldanix.Data.DbSpace.Data, typeof(eplanhistory), "dranerel");
-            return t0;
+            return new Meldanix.Data.TableDefinition("eplanhistory", p7, s2, Meldanix.Data.DbSpace.Data, typeof(eplanhistory), "dranerel");
         }
         
         public static class Columns {

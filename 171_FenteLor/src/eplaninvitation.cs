@@ -153,8 +153,7 @@ namespace FenteLor {
 			if (epinvitationnum == 0) {
 				// Uses the legacy counter for EPInvitationNum, matching MaxNumKey on the primary
 				// column.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPInvitationNum);
-				epinvitationnum = newKey;
+				epinvitationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPInvitationNum);
 			}
 		}
         
@@ -263,8 +262,7 @@ namespace FenteLor {
             s6[5] = s5;
             // Six indexes are registered; adding one means growing this array and filling the new
             // slot.
-            Meldanix.Data.TableDefinition t0 = new Meldanix.Data.TableDefinition("eplaninvitation", p9, s6, Meldanix.Data.DbSpace.Data, typeof(eplaninvitation), "dranerel");
-            return t0;
+            return new Meldanix.Data.TableDefinition("eplaninvitation", p9, s6, Meldanix.Data.DbSpace.Data, typeof(eplaninvitation), "dranerel");
         }
         
         public static class Columns {

@@ -61,8 +61,7 @@ namespace FenteLor {
 			if (eplocationnum == 0) {
 				// Draws from the EPLocationNum legacy counter, the same one named by MaxNumKey
 				// below.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPLocationNum);
-				eplocationnum = newKey;
+				eplocationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPLocationNum);
 			}
 		}
         
@@ -97,8 +96,7 @@ namespace FenteLor {
             Meldanix.Data.IndexDefinition[] s1 = new Meldanix.Data.IndexDefinition[1];
             s1[0] = s0;
             // Column array and mapped fields must stay the same two columns in the same order.
-            Meldanix.Data.TableDefinition t0 = new Meldanix.Data.TableDefinition("eplanlocation", p2, s1, Meldanix.Data.DbSpace.Data, typeof(eplanlocation), "dranerel");
-            return t0;
+            return new Meldanix.Data.TableDefinition("eplanlocation", p2, s1, Meldanix.Data.DbSpace.Data, typeof(eplanlocation), "dranerel");
         }
         
         public static class Columns {

@@ -204,8 +204,7 @@ namespace FenteLor
             {
                 // Draws the next number from the legacy counter for eplognum; MaxNumKey 1413 on
                 // the column definition ties the column to that counter.
-                long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpLogNum);
-                eplognum = num;
+                eplognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpLogNum);
             }
         }
 

@@ -119,8 +119,7 @@ namespace FenteLor
             {
                 // Uses the EpLogActionNum legacy counter, matching MaxNumKey 1405 on the key
                 // column.
-                long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpLogActionNum);
-                eplogactionnum = num;
+                eplogactionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpLogActionNum);
             }
         }
 

@@ -76,8 +76,7 @@ namespace FenteLor
             {
                 // Draws from the EPOrgNum legacy counter that pairs with the MaxNumKey set on
                 // eporgnum.
-                long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPOrgNum);
-                eporgnum = num;
+                eporgnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPOrgNum);
             }
         }
 

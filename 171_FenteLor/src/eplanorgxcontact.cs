@@ -129,8 +129,7 @@ namespace FenteLor
                 }, DbSpace.Default)
             };
 
-            TableDefinition tableDef = new TableDefinition("eplanorgxcontact", tblCols, tableIndex, DbSpace.Default, typeof(eplanorgxcontact), "dranerel");
-            return tableDef;
+            return new TableDefinition("eplanorgxcontact", tblCols, tableIndex, DbSpace.Default, typeof(eplanorgxcontact), "dranerel");
         }
     }
 }

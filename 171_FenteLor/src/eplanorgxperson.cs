@@ -123,8 +123,7 @@ namespace FenteLor
                 }, DbSpace.Default)
             };
 
-            TableDefinition tableDef = new TableDefinition("eplanorgxperson", tblCols, tableIndex, DbSpace.Default, typeof(eplanorgxperson), "dranerel");
-            return tableDef;
+            return new TableDefinition("eplanorgxperson", tblCols, tableIndex, DbSpace.Default, typeof(eplanorgxperson), "dranerel");
         }
     }
 }

@@ -189,8 +189,7 @@ namespace FenteLor
                 }, DbSpace.Default)
             };
 
-            TableDefinition tableDef = new TableDefinition("eplanperson", tblCols, tableIndex, DbSpace.Default, typeof(eplanperson), "dranerel");
-            return tableDef;
+            return new TableDefinition("eplanperson", tblCols, tableIndex, DbSpace.Default, typeof(eplanperson), "dranerel");
         }
     }
 }

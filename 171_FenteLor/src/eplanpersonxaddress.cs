@@ -123,8 +123,7 @@ namespace FenteLor
                 }, DbSpace.Default)
             };
 
-            TableDefinition tableDef = new TableDefinition("eplanpersonxaddress", tblCols, tableIndex, DbSpace.Default, typeof(eplanpersonxaddress), "dranerel");
-            return tableDef;
+            return new TableDefinition("eplanpersonxaddress", tblCols, tableIndex, DbSpace.Default, typeof(eplanpersonxaddress), "dranerel");
         }
     }
 }

@@ -122,8 +122,7 @@ namespace FenteLor
                 }, DbSpace.Default)
             };
 
-            TableDefinition tableDef = new TableDefinition("eplanpersonxcontact", tblCols, tableIndex, DbSpace.Default, typeof(eplanpersonxcontact), "dranerel");
-            return tableDef;
+            return new TableDefinition("eplanpersonxcontact", tblCols, tableIndex, DbSpace.Default, typeof(eplanpersonxcontact), "dranerel");
         }
     }
 }

@@ -123,8 +123,7 @@ namespace FenteLor
                 }, DbSpace.Temp)
             };
 
-            TableDefinition tableDef = new TableDefinition("eplanprivs", tblCols, tableIndex, DbSpace.Temp, typeof(eplanprivs), "dranerel");
-            return tableDef;
+            return new TableDefinition("eplanprivs", tblCols, tableIndex, DbSpace.Temp, typeof(eplanprivs), "dranerel");
         }
     }
 }

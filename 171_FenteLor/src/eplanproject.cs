@@ -320,8 +320,7 @@ namespace FenteLor
             {
                 // The new key comes from the legacy counter for EPProjectNum in the given data
                 // source. It is not computed from existing rows.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPProjectNum);
-                this.epprojectnum = newKey;
+                this.epprojectnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPProjectNum);
             }
         }
 

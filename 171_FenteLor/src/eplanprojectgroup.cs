@@ -150,8 +150,7 @@ namespace FenteLor
         {
             if (this.epprojectgroupnum == 0)
             {
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPProjectGroupNum);
-                this.epprojectgroupnum = newKey;
+                this.epprojectgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPProjectGroupNum);
             }
         }
 

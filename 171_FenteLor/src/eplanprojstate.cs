@@ -68,9 +68,8 @@ namespace FenteLor
             i[1] = new IndexDefinition("eplanprojstate2",
                 new ColumnDefinition[] { c[1] }, DbSpace.DATA);
             // The table name string matches the class name, which is what TableName returns.
-            TableDefinition t = new TableDefinition("eplanprojstate", c, i,
+            return new TableDefinition("eplanprojstate", c, i,
                 DbSpace.DATA, typeof(eplanprojstate), "dranerel");
-            return t;
         }
 
         /// <summary>
@@ -188,8 +187,7 @@ namespace FenteLor
             {
                 // Draws the next value from the legacy counter for this table, in the given data
                 // source.
-                var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpProjStateNum);
-                epprojstatenum = newKey;
+                epprojstatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpProjStateNum);
             }
         }
 

@@ -70,9 +70,8 @@ namespace FenteLor
             i[1] = new IndexDefinition("eplanprojuserstate2",
                 new ColumnDefinition[] { c[1] }, DbSpace.DATA);
             // The table name string matches the class name, which is what TableName returns.
-            TableDefinition t = new TableDefinition("eplanprojuserstate", c, i,
+            return new TableDefinition("eplanprojuserstate", c, i,
                 DbSpace.DATA, typeof(eplanprojuserstate), "dranerel");
-            return t;
         }
 
         /// <summary>
@@ -189,8 +188,7 @@ namespace FenteLor
             {
                 // Draws from the legacy counter for this table, which is separate from the project
                 // state counter.
-                var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpProjUStateNum);
-                epprojustatenum = newKey;
+                epprojustatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpProjUStateNum);
             }
         }
 

@@ -84,9 +84,8 @@ namespace FenteLor
             i[1] = new IndexDefinition("eplanrcgroupstate2",
                 new ColumnDefinition[] { c[1] }, DbSpace.DATA);
             // The table name string matches the class name, which is what TableName returns.
-            TableDefinition t = new TableDefinition("eplanrcgroupstate", c, i,
+            return new TableDefinition("eplanrcgroupstate", c, i,
                 DbSpace.DATA, typeof(eplanrcgroupstate), "dranerel");
-            return t;
         }
 
         /// <summary>
@@ -220,8 +219,7 @@ namespace FenteLor
             if (eprcgroupstatenum == 0)
             {
                 // Draws from this table's own legacy counter.
-                var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpRCGroupStateNum);
-                eprcgroupstatenum = newKey;
+                eprcgroupstatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpRCGroupStateNum);
             }
         }
 

@@ -78,9 +78,8 @@ namespace FenteLor
             i[1] = new IndexDefinition("eplanrcuserstate2",
                 new ColumnDefinition[] { c[1] }, DbSpace.DATA);
             // The table name string matches the class name, which is what TableName returns.
-            TableDefinition t = new TableDefinition("eplanrcuserstate", c, i,
+            return new TableDefinition("eplanrcuserstate", c, i,
                 DbSpace.DATA, typeof(eplanrcuserstate), "dranerel");
-            return t;
         }
 
         /// <summary>
@@ -204,8 +203,7 @@ namespace FenteLor
             {
                 // Draws from this table's own legacy counter, separate from the group state
                 // counter.
-                var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpRCUserStateNum);
-                eprcuserstatenum = newKey;
+                eprcuserstatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpRCUserStateNum);
             }
         }
 

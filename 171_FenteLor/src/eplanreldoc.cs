@@ -182,8 +182,7 @@ namespace FenteLor
 
             // The table name passed here must match the name used in Columns and ColumnNames, and
             // the type argument ties rows back to this class.
-            TableDefinition tableDef = new TableDefinition("eplanreldoc", columns, indexes, DbSpace.DATA, typeof(eplanreldoc), "dranerel");
-            return tableDef;
+            return new TableDefinition("eplanreldoc", columns, indexes, DbSpace.DATA, typeof(eplanreldoc), "dranerel");
         }
         #endregion
         #endregion

@@ -180,8 +180,7 @@ namespace FenteLor
 
             // The table name must stay equal to the class name, because TableName is derived from
             // the type name.
-            TableDefinition tableDef = new TableDefinition("eplanresolvedcomment", columns, indexes, DbSpace.DATA, typeof(eplanresolvedcomment), "dranerel");
-            return tableDef;
+            return new TableDefinition("eplanresolvedcomment", columns, indexes, DbSpace.DATA, typeof(eplanresolvedcomment), "dranerel");
         }
         #endregion
         #endregion

@@ -144,8 +144,7 @@ namespace FenteLor
             {
                 // Draws the number from the legacy key counter for this data source. Rows written
                 // to different data sources draw from separate counters.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPReviewCycleNum);
-                this.epreviewcyclenum = newKey;
+                this.epreviewcyclenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPReviewCycleNum);
             }
         }
 
@@ -219,8 +218,7 @@ namespace FenteLor
 
             // The table name must stay equal to the class name, because TableName is derived from
             // the type name.
-            TableDefinition tableDef = new TableDefinition("eplanreviewcycle", columns, indexes, DbSpace.DATA, typeof(eplanreviewcycle), "dranerel");
-            return tableDef;
+            return new TableDefinition("eplanreviewcycle", columns, indexes, DbSpace.DATA, typeof(eplanreviewcycle), "dranerel");
         }
         #endregion
         #endregion

@@ -152,8 +152,7 @@ namespace FenteLor
 
             // The table name must stay equal to the class name, because TableName is derived from
             // the type name.
-            TableDefinition tableDef = new TableDefinition("eplanreviewstatus", columns, indexes, DbSpace.DATA, typeof(eplanreviewstatus), "dranerel");
-            return tableDef;
+            return new TableDefinition("eplanreviewstatus", columns, indexes, DbSpace.DATA, typeof(eplanreviewstatus), "dranerel");
         }
         #endregion
         #endregion

@@ -161,8 +161,7 @@ namespace FenteLor
                 // The key comes from the shared counter for this data source under the
                 // EPreviewTypeNum entry, not from a database identity column, because IsIdentity
                 // is false.
-                var epreviewtypenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPreviewTypeNum);
-                epreviewtypenum = epreviewtypenumKey;
+                epreviewtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPreviewTypeNum);
             }
         }
 
@@ -215,8 +214,7 @@ namespace FenteLor
             // or a code.
             var index0 = new Meldanix.Data.IndexDefinition("eplanreviewtype1", new Meldanix.Data.ColumnDefinition[] { epreviewtypenumDef }, Meldanix.Data.DbSpace.TABLEIDX);
             index0.IsUnique = true;
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("eplanreviewtype", new Meldanix.Data.ColumnDefinition[] { epreviewtypenumDef, epreviewtypenameDef, epreviewtypecodeDef, flagsDef, ufformnumDef, epreviewtypedescDef }, new Meldanix.Data.IndexDefinition[] { index0 }, Meldanix.Data.DbSpace.TABLEIDX, typeof(FenteLor.eplanreviewtype), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("eplanreviewtype", new Meldanix.Data.ColumnDefinition[] { epreviewtypenumDef, epreviewtypenameDef, epreviewtypecodeDef, flagsDef, ufformnumDef, epreviewtypedescDef }, new Meldanix.Data.IndexDefinition[] { index0 }, Meldanix.Data.DbSpace.TABLEIDX, typeof(FenteLor.eplanreviewtype), "dranerel");
         }
     }
 }

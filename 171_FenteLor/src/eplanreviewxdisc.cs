@@ -119,8 +119,7 @@ namespace FenteLor
             // This index covers epreviewtypenum alone and is not unique, which lets the links for
             // one review type be found without the discipline value.
             var index0 = new Meldanix.Data.IndexDefinition("eplanreviewxdisc1", new Meldanix.Data.ColumnDefinition[] { epreviewtypenumDef }, Meldanix.Data.DbSpace.TABLEIDX);
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("eplanreviewxdisc", new Meldanix.Data.ColumnDefinition[] { epdisciplinenumDef, epreviewtypenumDef }, new Meldanix.Data.IndexDefinition[] { index0 }, Meldanix.Data.DbSpace.TABLEIDX, typeof(FenteLor.eplanreviewxdisc), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("eplanreviewxdisc", new Meldanix.Data.ColumnDefinition[] { epdisciplinenumDef, epreviewtypenumDef }, new Meldanix.Data.IndexDefinition[] { index0 }, Meldanix.Data.DbSpace.TABLEIDX, typeof(FenteLor.eplanreviewxdisc), "dranerel");
         }
     }
 }

@@ -114,8 +114,7 @@ namespace FenteLor
         {
             if (eprolenum == 0)
             {
-                var eprolenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPRoleNum);
-                eprolenum = eprolenumKey;
+                eprolenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPRoleNum);
             }
         }
 
@@ -148,8 +147,7 @@ namespace FenteLor
             // required to be unique.
             var index0 = new Meldanix.Data.IndexDefinition("eplanrole1", new Meldanix.Data.ColumnDefinition[] { eprolenumDef }, Meldanix.Data.DbSpace.TABLEIDX);
             index0.IsUnique = true;
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("eplanrole", new Meldanix.Data.ColumnDefinition[] { eprolenumDef, eprolenameDef, seqnumDef }, new Meldanix.Data.IndexDefinition[] { index0 }, Meldanix.Data.DbSpace.TABLEIDX, typeof(FenteLor.eplanrole), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("eplanrole", new Meldanix.Data.ColumnDefinition[] { eprolenumDef, eprolenameDef, seqnumDef }, new Meldanix.Data.IndexDefinition[] { index0 }, Meldanix.Data.DbSpace.TABLEIDX, typeof(FenteLor.eplanrole), "dranerel");
         }
     }
 }

@@ -123,8 +123,7 @@ namespace FenteLor
         {
             if (epsubtypenum == 0)
             {
-                var epsubtypenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPSubTypeNum);
-                epsubtypenum = epsubtypenumKey;
+                epsubtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPSubTypeNum);
             }
         }
 
@@ -163,8 +162,7 @@ namespace FenteLor
             // subtypes.
             var index0 = new Meldanix.Data.IndexDefinition("eplansubtype1", new Meldanix.Data.ColumnDefinition[] { epsubtypenumDef }, Meldanix.Data.DbSpace.TABLEIDX);
             index0.IsUnique = true;
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("eplansubtype", new Meldanix.Data.ColumnDefinition[] { epsubtypenumDef, epsubtypenameDef, flagsDef, epsubtypetagDef }, new Meldanix.Data.IndexDefinition[] { index0 }, Meldanix.Data.DbSpace.TABLEIDX, typeof(FenteLor.eplansubtype), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("eplansubtype", new Meldanix.Data.ColumnDefinition[] { epsubtypenumDef, epsubtypenameDef, flagsDef, epsubtypetagDef }, new Meldanix.Data.IndexDefinition[] { index0 }, Meldanix.Data.DbSpace.TABLEIDX, typeof(FenteLor.eplansubtype), "dranerel");
         }
     }
 }

@@ -128,8 +128,7 @@ namespace FenteLor
         {
             if (eplantextnum == 0)
             {
-                var eplantextnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPlanTextNum);
-                eplantextnum = eplantextnumKey;
+                eplantextnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPlanTextNum);
             }
         }
 
@@ -168,8 +167,7 @@ namespace FenteLor
             // TABLEIDX; moving one without the other would split the table from its index.
             var index0 = new Meldanix.Data.IndexDefinition("eplantext1", new Meldanix.Data.ColumnDefinition[] { eplantextnumDef }, Meldanix.Data.DbSpace.USERIDX);
             index0.IsUnique = true;
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("eplantext", new Meldanix.Data.ColumnDefinition[] { eplantextnumDef, eptextDef, eptextdateDef, eptexttypeDef }, new Meldanix.Data.IndexDefinition[] { index0 }, Meldanix.Data.DbSpace.USERIDX, typeof(FenteLor.eplantext), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("eplantext", new Meldanix.Data.ColumnDefinition[] { eplantextnumDef, eptextDef, eptextdateDef, eptexttypeDef }, new Meldanix.Data.IndexDefinition[] { index0 }, Meldanix.Data.DbSpace.USERIDX, typeof(FenteLor.eplantext), "dranerel");
         }
     }
 }

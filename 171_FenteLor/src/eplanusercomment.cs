@@ -224,8 +224,7 @@ namespace FenteLor
       indexes[0] = new IndexDefinition("eplanusercomment1", new ColumnDefinition[1] { columns[0] }, DbSpace.Tables);
       // Table and index both live in the Tables space, unlike the link tables, which use the
       // Indexes space.
-      TableDefinition table = new TableDefinition("eplanusercomment", columns, indexes, DbSpace.Tables, typeof(eplanusercomment), "dranerel");
-      return table;
+      return new TableDefinition("eplanusercomment", columns, indexes, DbSpace.Tables, typeof(eplanusercomment), "dranerel");
     }
     #endregion
   }

@@ -169,8 +169,7 @@ namespace FenteLor
       // The composite index covers the key pair but is not flagged unique, unlike the equivalent
       // index on eplanuserxdiscipline.
       indexes[0] = new IndexDefinition("eplanuserxdepartment1", new ColumnDefinition[2] { columns[0], columns[1] }, DbSpace.Indexes);
-      TableDefinition table = new TableDefinition("eplanuserxdepartment", columns, indexes, DbSpace.Indexes, typeof(eplanuserxdepartment), "dranerel");
-      return table;
+      return new TableDefinition("eplanuserxdepartment", columns, indexes, DbSpace.Indexes, typeof(eplanuserxdepartment), "dranerel");
     }
     #endregion
   }

@@ -171,8 +171,7 @@ namespace FenteLor
       // A second index on epdisciplinenum alone supports lookups by discipline, which the leading
       // usernum column of the composite index cannot serve.
       indexes[1] = new IndexDefinition("eplanuserxdiscipline3", new ColumnDefinition[1] { columns[1] }, DbSpace.Indexes);
-      TableDefinition table = new TableDefinition("eplanuserxdiscipline", columns, indexes, DbSpace.Indexes, typeof(eplanuserxdiscipline), "dranerel");
-      return table;
+      return new TableDefinition("eplanuserxdiscipline", columns, indexes, DbSpace.Indexes, typeof(eplanuserxdiscipline), "dranerel");
     }
     #endregion
   }

@@ -260,8 +260,7 @@ namespace FenteLor
             // eventlog2 is ordered batchnum, eventnum, actionnum. It serves queries that filter on
             // batchnum first.
             indexes[1]=new IndexDefinition("eventlog2",new ColumnDefinition[] {cols[6],cols[2],cols[5]},DbSpace.Metadata);
-            TableDefinition tableDef=new TableDefinition("eventlog",cols,indexes,DbSpace.Metadata,typeof(eventlog),"dranerel");
-            return tableDef;
+            return new TableDefinition("eventlog",cols,indexes,DbSpace.Metadata,typeof(eventlog),"dranerel");
         }
         /// <summary>
         ///  Supplies database column names backing the properties of this object.

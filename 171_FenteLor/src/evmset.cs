@@ -98,8 +98,7 @@ namespace FenteLor
 			{
 				// The generator is named by LegacyKeys.EvmSetNum, the same key the primary column
 				// is tied to through MaxNumKey in initTableDef.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EvmSetNum);
-				evmsetnum = key;
+				evmsetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EvmSetNum);
 			}
 		}
 

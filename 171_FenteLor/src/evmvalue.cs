@@ -180,8 +180,7 @@ namespace FenteLor
 			{
 				// Uses the EvmValueNum generator, separate from the one evmset uses, so values and
 				// sets draw keys independently.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EvmValueNum);
-				evmvaluenum = key;
+				evmvaluenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EvmValueNum);
 			}
 		}
 

@@ -214,8 +214,7 @@ namespace FenteLor
 			if (reportnum == 0)
 			{
 				// Draws from the RelReport generator, the key this table's primary column uses.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RelReport);
-				reportnum = key;
+				reportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RelReport);
 			}
 		}
 

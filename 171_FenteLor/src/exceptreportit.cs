@@ -154,7 +154,7 @@ namespace FenteLor
         {
             // Column order, sizes and the Property names must match the fields; keyvaluechar holds
             // at most 250 characters.
-            TableDefinition tableDef = new TableDefinition("exceptreportit", new ColumnDefinition[]{
+            return new TableDefinition("exceptreportit", new ColumnDefinition[]{
                                                     new ColumnDefinition("itemtypenum", DataType.Int){IsPrimary = true, IsIdentity = false, MaxNumKey = 0, Property = "_itemtypenum"},
                                                     new ColumnDefinition("reportnum", DataType.Int){IsPrimary = true, IsIdentity = false, MaxNumKey = 0, Property = "_reportnum"},
                                                     new ColumnDefinition("tickdays", DataType.Int){IsPrimary = false, IsIdentity = false, MaxNumKey = 0, Property = "_tickdays"},
@@ -163,7 +163,6 @@ namespace FenteLor
                                                     new ColumnDefinition("keyvaluechar", DataType.Char, 250){IsPrimary = false, IsIdentity = false, MaxNumKey = 0, Property = "_keyvaluechar"},
                                                 }        , new IndexDefinition[]{
                                                 }        , DbSpace.Auto, typeof(exceptreportit), @"dranerel");
-            return tableDef;
         }
         public exceptreportit()
         {

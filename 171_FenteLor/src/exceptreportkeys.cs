@@ -134,7 +134,7 @@ namespace FenteLor
         internal static TableDefinition initTableDef()
         {
             // All three key columns are supplied by the caller, so none draws a generated number.
-            TableDefinition tableDef = new TableDefinition("exceptreportkeys", new ColumnDefinition[]{
+            return new TableDefinition("exceptreportkeys", new ColumnDefinition[]{
                                                     new ColumnDefinition("itemtypenum", DataType.Int){IsPrimary = true, IsIdentity = false, MaxNumKey = 0, Property = "_itemtypenum"},
                                                     new ColumnDefinition("keytypenum", DataType.Int){IsPrimary = true, IsIdentity = false, MaxNumKey = 0, Property = "_keytypenum"},
                                                     new ColumnDefinition("reportnum", DataType.Int){IsPrimary = true, IsIdentity = false, MaxNumKey = 0, Property = "_reportnum"},
@@ -146,7 +146,6 @@ namespace FenteLor
                                                     new ColumnDefinition("itemtypenum", DataType.Int){IsPrimary = true, IsIdentity = false, MaxNumKey = 0, Property = "_itemtypenum"},
                                                 }        , DbSpace.Auto),
                                                 }        , DbSpace.Auto, typeof(exceptreportkeys), @"dranerel");
-            return tableDef;
         }
         public exceptreportkeys()
         {

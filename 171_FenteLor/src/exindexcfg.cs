@@ -141,7 +141,7 @@ namespace FenteLor
         {
             // MaxNumKey 53 on exindexnum ties the column to the same legacy counter that
             // SetMaxnumKey draws from.
-            TableDefinition tableDef = new TableDefinition("exindexcfg", new ColumnDefinition[]{
+            return new TableDefinition("exindexcfg", new ColumnDefinition[]{
                                                     new ColumnDefinition("exindexnum", DataType.Int){IsPrimary = true, IsIdentity = false, MaxNumKey = 53, Property = "_exindexnum"},
                                                     new ColumnDefinition("formatname", DataType.Char, 60){IsPrimary = false, IsIdentity = false, MaxNumKey = 0, Property = "_formatname"},
                                                     new ColumnDefinition("filename", DataType.Char, 60){IsPrimary = false, IsIdentity = false, MaxNumKey = 0, Property = "_filename"},
@@ -152,7 +152,6 @@ namespace FenteLor
                                                     new ColumnDefinition("exindexnum", DataType.Int){IsPrimary = true, IsIdentity = false, MaxNumKey = 53, Property = "_exindexnum"},
                                                 }        , DbSpace.Auto),
                                                 }        , DbSpace.Auto, typeof(exindexcfg), @"dranerel");
-            return tableDef;
         }
         public exindexcfg()
         {

@@ -88,7 +88,7 @@ namespace FenteLor
         {
             // exindexnum has MaxNumKey 0 here, because the number is issued for exindexcfg and
             // only referenced by this table.
-            TableDefinition tableDef = new TableDefinition("exindexxit", new ColumnDefinition[]{
+            return new TableDefinition("exindexxit", new ColumnDefinition[]{
                                                     new ColumnDefinition("exindexnum", DataType.Int){IsPrimary = true, IsIdentity = false, MaxNumKey = 0, Property = "_exindexnum"},
                                                     new ColumnDefinition("itemtypenum", DataType.Int){IsPrimary = true, IsIdentity = false, MaxNumKey = 0, Property = "_itemtypenum"},
                                                 }        , new IndexDefinition[]{
@@ -96,7 +96,6 @@ namespace FenteLor
                                                     new ColumnDefinition("exindexnum", DataType.Int){IsPrimary = true, IsIdentity = false, MaxNumKey = 0, Property = "_exindexnum"},
                                                 }        , DbSpace.Auto),
                                                 }        , DbSpace.Auto, typeof(exindexxit), @"dranerel");
-            return tableDef;
         }
         public exindexxit()
         {

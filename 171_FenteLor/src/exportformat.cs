@@ -718,8 +718,7 @@ namespace FenteLor
 
             // The "dranerel" argument and the data and index spaces are passed as given. The type
             // argument ties this definition back to exportformat for mapping.
-            TableDefinition retVal = new TableDefinition("exportformat", columns, indexes, DbSpace.Data, typeof(exportformat), "dranerel");
-            return retVal;
+            return new TableDefinition("exportformat", columns, indexes, DbSpace.Data, typeof(exportformat), "dranerel");
         }
 
 

@@ -287,8 +287,7 @@ namespace FenteLor
 
             // This ties the "exportgroup" table definition to this type. The table name here and
             // TableName must stay in step.
-            TableDefinition retVal = new TableDefinition("exportgroup", columns, indexes, DbSpace.Data, typeof(exportgroup), "dranerel");
-            return retVal;
+            return new TableDefinition("exportgroup", columns, indexes, DbSpace.Data, typeof(exportgroup), "dranerel");
         }
 
 

@@ -223,8 +223,7 @@ namespace FenteLor
 
             // This ties the "exportgroupit" table definition to this type with the same spaces and
             // "dranerel" argument as the other export tables.
-            TableDefinition retVal = new TableDefinition("exportgroupit", columns, indexes, DbSpace.Data, typeof(exportgroupit), "dranerel");
-            return retVal;
+            return new TableDefinition("exportgroupit", columns, indexes, DbSpace.Data, typeof(exportgroupit), "dranerel");
         }
 
 

@@ -162,8 +162,7 @@ namespace FenteLor
 				new IndexDefinition("exportgroupkey1", new[]{colDefs[0], colDefs[1]}, DbSpace.Data),
 			};
 
-			TableDefinition tableDef = new TableDefinition("exportgroupkey", colDefs, indexDefs, DbSpace.Data, typeof(exportgroupkey), "dranerel");
-			return tableDef;
+			return new TableDefinition("exportgroupkey", colDefs, indexDefs, DbSpace.Data, typeof(exportgroupkey), "dranerel");
 		}
 
 		#endregion // Table Object Creation

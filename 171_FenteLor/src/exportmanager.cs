@@ -168,8 +168,7 @@ namespace FenteLor
 				// This is the only table here whose key is generated. The link and keyword tables
 				// copy this number into their exportmgrnum column, so it must be assigned before
 				// their rows are written.
-				var exportmgrnumValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExportManager);
-				exportmgrnum = exportmgrnumValue;
+				exportmgrnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExportManager);
 			}
 		}
 
@@ -247,8 +246,7 @@ namespace FenteLor
 				new IndexDefinition("exportmanager1", new[]{colDefs[0]}, DbSpace.Data),
 			};
 
-			TableDefinition tableDef = new TableDefinition("exportmanager", colDefs, indexDefs, DbSpace.Data, typeof(exportmanager), "dranerel");
-			return tableDef;
+			return new TableDefinition("exportmanager", colDefs, indexDefs, DbSpace.Data, typeof(exportmanager), "dranerel");
 		}
 
 		#endregion // Table Object Creation

@@ -154,8 +154,7 @@ namespace FenteLor
 				new IndexDefinition("exportmanagerkey1", new[]{colDefs[0], colDefs[1]}, DbSpace.Data),
 			};
 
-			TableDefinition tableDef = new TableDefinition("exportmanagerkey", colDefs, indexDefs, DbSpace.Data, typeof(exportmanagerkey), "dranerel");
-			return tableDef;
+			return new TableDefinition("exportmanagerkey", colDefs, indexDefs, DbSpace.Data, typeof(exportmanagerkey), "dranerel");
 		}
 
 		#endregion // Table Object Creation

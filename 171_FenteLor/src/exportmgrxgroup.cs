@@ -136,8 +136,7 @@ namespace FenteLor
 				new IndexDefinition("exportmgrxgroup1", new[]{colDefs[0], colDefs[1]}, DbSpace.Data),
 			};
 
-			TableDefinition tableDef = new TableDefinition("exportmgrxgroup", colDefs, indexDefs, DbSpace.Data, typeof(exportmgrxgroup), "dranerel");
-			return tableDef;
+			return new TableDefinition("exportmgrxgroup", colDefs, indexDefs, DbSpace.Data, typeof(exportmgrxgroup), "dranerel");
 		}
 
 		#endregion // Table Object Creation

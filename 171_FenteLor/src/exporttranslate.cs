@@ -185,8 +185,7 @@ namespace FenteLor {
 			// keykeytype alone, keykeytype plus exportlcid, or all three, in that order.
 			IndexDefinition exporttranslate_exporttranslate3 = new IndexDefinition("exporttranslate3", new ColumnDefinition[] {exporttranslate_keykeytype, exporttranslate_exportlcid, exporttranslate_columnid}, DbSpace.Standard);
 			// The trailing argument is passed unchanged to every table in this set.
-			TableDefinition tableDef = new TableDefinition("exporttranslate", new ColumnDefinition[] { exporttranslate_exportlangid, exporttranslate_keykeytype, exporttranslate_keynum, exporttranslate_columnid, exporttranslate_exportname, exporttranslate_exportlcid, exporttranslate_secondarykeynum, exporttranslate_extrainfo, exporttranslate_obblobnum, exporttranslate_keyname }, new IndexDefinition[] { exporttranslate_exporttranslate2, exporttranslate_exporttranslate3 }, DbSpace.Standard, typeof(exporttranslate), "dranerel");
-			return tableDef;
+			return new TableDefinition("exporttranslate", new ColumnDefinition[] { exporttranslate_exportlangid, exporttranslate_keykeytype, exporttranslate_keynum, exporttranslate_columnid, exporttranslate_exportname, exporttranslate_exportlcid, exporttranslate_secondarykeynum, exporttranslate_extrainfo, exporttranslate_obblobnum, exporttranslate_keyname }, new IndexDefinition[] { exporttranslate_exporttranslate2, exporttranslate_exporttranslate3 }, DbSpace.Standard, typeof(exporttranslate), "dranerel");
 		}
 	}
 }

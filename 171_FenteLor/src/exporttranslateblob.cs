@@ -95,8 +95,7 @@ namespace FenteLor {
 			// Indexes obblobnum alone so that all rows of one blob can be found without knowing
 			// their seqnum values.
 			IndexDefinition exporttranslateblob_exporttranslateblob1 = new IndexDefinition("exporttranslateblob1", new ColumnDefinition[] {exporttranslateblob_obblobnum}, DbSpace.Standard);
-			TableDefinition tableDef = new TableDefinition("exporttranslateblob", new ColumnDefinition[] { exporttranslateblob_obblobnum, exporttranslateblob_seqnum, exporttranslateblob_obblobdata }, new IndexDefinition[] { exporttranslateblob_exporttranslateblob1 }, DbSpace.Standard, typeof(exporttranslateblob), "dranerel");
-			return tableDef;
+			return new TableDefinition("exporttranslateblob", new ColumnDefinition[] { exporttranslateblob_obblobnum, exporttranslateblob_seqnum, exporttranslateblob_obblobdata }, new IndexDefinition[] { exporttranslateblob_exporttranslateblob1 }, DbSpace.Standard, typeof(exporttranslateblob), "dranerel");
 		}
 	}
 }

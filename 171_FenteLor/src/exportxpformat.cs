@@ -75,8 +75,7 @@ namespace FenteLor {
 			ColumnDefinition exportxpformat_formatnum = new ColumnDefinition("formatnum", Meldanix.Data.DataType.Integer, null) {Property = "_formatnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0};
 			ColumnDefinition exportxpformat_printformatnum = new ColumnDefinition("printformatnum", Meldanix.Data.DataType.Integer, null) {Property = "_printformatnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0};
 			// No secondary index is defined. Lookups rely only on the primary key.
-			TableDefinition tableDef = new TableDefinition("exportxpformat", new ColumnDefinition[] { exportxpformat_formatnum, exportxpformat_printformatnum }, new IndexDefinition[] { }, DbSpace.Standard, typeof(exportxpformat), "dranerel");
-			return tableDef;
+			return new TableDefinition("exportxpformat", new ColumnDefinition[] { exportxpformat_formatnum, exportxpformat_printformatnum }, new IndexDefinition[] { }, DbSpace.Standard, typeof(exportxpformat), "dranerel");
 		}
 	}
 }

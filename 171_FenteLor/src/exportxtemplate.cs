@@ -76,8 +76,7 @@ namespace FenteLor {
 			ColumnDefinition exportxtemplate_templatenum = new ColumnDefinition("templatenum", Meldanix.Data.DataType.Integer, null) {Property = "_templatenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0};
 			// The extra index on formatnum alone supports listing every template of one format.
 			IndexDefinition exportxtemplate_exportxtemplate1 = new IndexDefinition("exportxtemplate1", new ColumnDefinition[] {exportxtemplate_formatnum}, DbSpace.Standard);
-			TableDefinition tableDef = new TableDefinition("exportxtemplate", new ColumnDefinition[] { exportxtemplate_formatnum, exportxtemplate_templatenum }, new IndexDefinition[] { exportxtemplate_exportxtemplate1 }, DbSpace.Standard, typeof(exportxtemplate), "dranerel");
-			return tableDef;
+			return new TableDefinition("exportxtemplate", new ColumnDefinition[] { exportxtemplate_formatnum, exportxtemplate_templatenum }, new IndexDefinition[] { exportxtemplate_exportxtemplate1 }, DbSpace.Standard, typeof(exportxtemplate), "dranerel");
 		}
 	}
 }

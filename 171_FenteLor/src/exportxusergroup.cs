@@ -76,8 +76,7 @@ namespace FenteLor {
 			ColumnDefinition exportxusergroup_usergroupnum = new ColumnDefinition("usergroupnum", Meldanix.Data.DataType.Integer, null) {Property = "_usergroupnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0};
 			// The extra index on formatnum alone supports fetching all groups for a given format.
 			IndexDefinition exportxusergroup_exportxusergroup1 = new IndexDefinition("exportxusergroup1", new ColumnDefinition[] {exportxusergroup_formatnum}, DbSpace.Standard);
-			TableDefinition tableDef = new TableDefinition("exportxusergroup", new ColumnDefinition[] { exportxusergroup_formatnum, exportxusergroup_usergroupnum }, new IndexDefinition[] { exportxusergroup_exportxusergroup1 }, DbSpace.Standard, typeof(exportxusergroup), "dranerel");
-			return tableDef;
+			return new TableDefinition("exportxusergroup", new ColumnDefinition[] { exportxusergroup_formatnum, exportxusergroup_usergroupnum }, new IndexDefinition[] { exportxusergroup_exportxusergroup1 }, DbSpace.Standard, typeof(exportxusergroup), "dranerel");
 		}
 	}
 }

@@ -272,8 +272,7 @@ namespace FenteLor
 			    ,externalauthnumColumn
 			    ,seqnumColumn
 			};
-			Meldanix.Data.TableDefinition	tableDefinition =	new Meldanix.Data.TableDefinition("extauthproperty", columns, indexes, Meldanix.Data.DbSpace.DRANEREL, typeof(extauthproperty), "dranerel");
-			return tableDefinition;
+			return new Meldanix.Data.TableDefinition("extauthproperty", columns, indexes, Meldanix.Data.DbSpace.DRANEREL, typeof(extauthproperty), "dranerel");
         }
         #endregion
 

@@ -189,8 +189,7 @@ namespace FenteLor
 			    ,authgrouptypeColumn
 			    ,seqnumColumn
 			};
-			Meldanix.Data.TableDefinition	tableDefinition =	new Meldanix.Data.TableDefinition("extauthpropgrp", columns, indexes, Meldanix.Data.DbSpace.DRANEREL, typeof(extauthpropgrp), "dranerel");
-			return tableDefinition;
+			return new Meldanix.Data.TableDefinition("extauthpropgrp", columns, indexes, Meldanix.Data.DbSpace.DRANEREL, typeof(extauthpropgrp), "dranerel");
         }
         #endregion
 

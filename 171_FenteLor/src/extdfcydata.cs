@@ -265,9 +265,7 @@ namespace FenteLor
 			{
 				new Meldanix.Data.IndexDefinition("extdfcydata1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.DATA),
 			};
-			Meldanix.Data.TableDefinition tableDefintion =
-				new Meldanix.Data.TableDefinition("extdfcydata", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(extdfcydata), "dranerel");
-			return tableDefintion;
+			return new Meldanix.Data.TableDefinition("extdfcydata", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(extdfcydata), "dranerel");
 		}
 
 		/// Contains definitions for columns on the table 'extdfcydata'</summary>

@@ -101,8 +101,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter named by LegacyKeys.ExtDocTypeNum for the
 				// given data source, matching MaxNumKey 439 on the primary key column.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtDocTypeNum);
-				this.extdoctypenum = key;
+				this.extdoctypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtDocTypeNum);
 			}
 		}
 
@@ -148,9 +147,7 @@ namespace FenteLor
 			{
 				new Meldanix.Data.IndexDefinition("extdfcydoctype1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.INDEX) { IsUnique = true },
 			};
-			Meldanix.Data.TableDefinition tableDefintion =
-				new Meldanix.Data.TableDefinition("extdfcydoctype", columns, indexes, Meldanix.Data.DbSpace.INDEX, typeof(extdfcydoctype), "dranerel");
-			return tableDefintion;
+			return new Meldanix.Data.TableDefinition("extdfcydoctype", columns, indexes, Meldanix.Data.DbSpace.INDEX, typeof(extdfcydoctype), "dranerel");
 		}
 
 		/// Contains definitions for columns on the table 'extdfcydoctype'</summary>

@@ -175,7 +175,7 @@ namespace FenteLor
             _colExternalaenum}, DbSpace.Index);
             _index.IsUnique = true;
             // The column order in this array is the table's column order.
-            TableDefinition tableDef = new TableDefinition("externalae", new ColumnDefinition[] {
+            return new TableDefinition("externalae", new ColumnDefinition[] {
             _colExternalaenum,
             _colAetitle,
             _colAemachine,
@@ -185,7 +185,6 @@ namespace FenteLor
             _colFlags}, new IndexDefinition[] {
                 _index},
           DbSpace.Index, typeof(externalae), "dranerel");
-            return tableDef;
         }
         public externalae()
             : base()

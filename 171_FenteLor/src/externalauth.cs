@@ -203,8 +203,7 @@ namespace FenteLor
 			    ,authdllversionColumn
 			    ,capabilitiesflagsColumn
 			};
-			Meldanix.Data.TableDefinition	tableDefinition =	new Meldanix.Data.TableDefinition("externalauth", columns, indexes, Meldanix.Data.DbSpace.DRANEREL, typeof(externalauth), "dranerel");
-			return tableDefinition;
+			return new Meldanix.Data.TableDefinition("externalauth", columns, indexes, Meldanix.Data.DbSpace.DRANEREL, typeof(externalauth), "dranerel");
         }
         #endregion
 

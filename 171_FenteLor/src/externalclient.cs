@@ -182,8 +182,7 @@ namespace FenteLor {
         	// Only a key still at its default of zero is replaced. A preset key is kept, and a
         	// repeat call takes no new number.
         	if (_externalclientnum == 0) {
-        		long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalClientNum);
-        		externalclientnum = maxNum;
+        		externalclientnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalClientNum);
         	}
         }
         
@@ -231,8 +230,7 @@ namespace FenteLor {
             IndexDefinition[] indexDef = new IndexDefinition[1];
             indexDef[0] = new IndexDefinition("externalclient1", new ColumnDefinition[] { columnDef[0]}, DbSpace.Index);
             indexDef[0].IsUnique = true;
-            TableDefinition retVal = new TableDefinition("externalclient", columnDef, indexDef, DbSpace.Table, typeof(externalclient), "dranerel");
-            return retVal;
+            return new TableDefinition("externalclient", columnDef, indexDef, DbSpace.Table, typeof(externalclient), "dranerel");
         }
 
         #endregion

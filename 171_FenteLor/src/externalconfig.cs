@@ -343,8 +343,7 @@ namespace FenteLor
             idxDefs[1].IsUnique = true;
             // The table is created in the Compile db space and tagged with the "dranerel" schema
             // argument, the same as its indexes and every other table in this set.
-            TableDefinition retMe = new TableDefinition("externalconfig", colDefs, idxDefs, DbSpace.Compile, typeof(externalconfig), "dranerel");
-            return retMe;
+            return new TableDefinition("externalconfig", colDefs, idxDefs, DbSpace.Compile, typeof(externalconfig), "dranerel");
         }
     }
 }

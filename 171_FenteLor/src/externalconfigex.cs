@@ -238,8 +238,7 @@ namespace FenteLor
                         colDefs[0]}, DbSpace.Compile);
             idxDefs[0].IsUnique = true;
             // Same db space and "dranerel" schema argument as the other tables here.
-            TableDefinition retMe = new TableDefinition("externalconfigex", colDefs, idxDefs, DbSpace.Compile, typeof(externalconfigex), "dranerel");
-            return retMe;
+            return new TableDefinition("externalconfigex", colDefs, idxDefs, DbSpace.Compile, typeof(externalconfigex), "dranerel");
         }
     }
 }

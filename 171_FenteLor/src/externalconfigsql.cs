@@ -385,8 +385,7 @@ namespace FenteLor
             // from elsewhere.
             IndexDefinition[] idxDefs = new IndexDefinition[0];
             // Same db space and "dranerel" schema argument as the other tables.
-            TableDefinition retMe = new TableDefinition("externalconfigsql", colDefs, idxDefs, DbSpace.Compile, typeof(externalconfigsql), "dranerel");
-            return retMe;
+            return new TableDefinition("externalconfigsql", colDefs, idxDefs, DbSpace.Compile, typeof(externalconfigsql), "dranerel");
         }
     }
 }

@@ -231,8 +231,7 @@ namespace FenteLor
             idxDefs[0] = new IndexDefinition("externalconfigsqldata1", new ColumnDefinition[] {
                         colDefs[0]}, DbSpace.Compile);
             // Same db space and "dranerel" schema argument as the other tables.
-            TableDefinition retMe = new TableDefinition("externalconfigsqldata", colDefs, idxDefs, DbSpace.Compile, typeof(externalconfigsqldata), "dranerel");
-            return retMe;
+            return new TableDefinition("externalconfigsqldata", colDefs, idxDefs, DbSpace.Compile, typeof(externalconfigsqldata), "dranerel");
         }
     }
 }

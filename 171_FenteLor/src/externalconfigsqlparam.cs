@@ -302,8 +302,7 @@ namespace FenteLor
             idxDefs[0] = new IndexDefinition("externalconfigsqlparam1", new ColumnDefinition[] {
                         colDefs[0]}, DbSpace.Compile);
             // Same db space and "dranerel" schema argument as the other tables.
-            TableDefinition retMe = new TableDefinition("externalconfigsqlparam", colDefs, idxDefs, DbSpace.Compile, typeof(externalconfigsqlparam), "dranerel");
-            return retMe;
+            return new TableDefinition("externalconfigsqlparam", colDefs, idxDefs, DbSpace.Compile, typeof(externalconfigsqlparam), "dranerel");
         }
     }
 }

@@ -212,8 +212,7 @@ namespace FenteLor
 		{
 			if (externaldbcfgnum == 0)
 			{
-			    var maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalDBConfigNum);
-				externaldbcfgnum = maxnum;
+				externaldbcfgnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalDBConfigNum);
 			}
 		}
 
@@ -254,8 +253,7 @@ namespace FenteLor
                 new IndexDefinition("externaldbconfig1", new[] {columns[0]}, DbSpace.Data){IsUnique=true},
                 new IndexDefinition("externaldbconfig2", new[] {columns[7]}, DbSpace.Data),
             };
-            TableDefinition table = new TableDefinition ("externaldbconfig", columns, indexes, DbSpace.Data, typeof(externaldbconfig), "dranerel");
-            return table;
+            return new TableDefinition ("externaldbconfig", columns, indexes, DbSpace.Data, typeof(externaldbconfig), "dranerel");
         }
         #endregion
 

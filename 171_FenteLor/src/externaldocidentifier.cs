@@ -173,9 +173,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("externaldocidentifier1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.DATA),
 				new Meldanix.Data.IndexDefinition("externaldocidentifier3", new Meldanix.Data.ColumnDefinition[]{columns[1], columns[2]}, Meldanix.Data.DbSpace.DATA),
 			};
-			Meldanix.Data.TableDefinition tableDefintion =
-				new Meldanix.Data.TableDefinition("externaldocidentifier", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(externaldocidentifier), "dranerel");
-			return tableDefintion;
+			return new Meldanix.Data.TableDefinition("externaldocidentifier", columns, indexes, Meldanix.Data.DbSpace.DATA, typeof(externaldocidentifier), "dranerel");
 		}
 
 		/// Contains definitions for columns on the table 'externaldocidentifier'</summary>

@@ -243,8 +243,7 @@ namespace FenteLor
 		{
 			if (exteventlognum == 0)
 			{
-			    var maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtEventLogNum);
-				exteventlognum = maxnum;
+				exteventlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtEventLogNum);
 			}
 		}
 
@@ -285,8 +284,7 @@ namespace FenteLor
             {
                 new IndexDefinition("externaleventlog1", new[] {columns[0]}, DbSpace.Index){IsUnique=true},
             };
-            TableDefinition table = new TableDefinition ("externaleventlog", columns, indexes, DbSpace.Index, typeof(externaleventlog), "dranerel");
-            return table;
+            return new TableDefinition ("externaleventlog", columns, indexes, DbSpace.Index, typeof(externaleventlog), "dranerel");
         }
         #endregion
 

@@ -176,9 +176,8 @@ namespace FenteLor {
                 ixs[0] = new IndexDefinition("externalxfield1", new ColumnDefinition[] {
                                 cols[0]}, DbSpace.TABLE);
 
-                TableDefinition tableDef = new TableDefinition(
+                return new TableDefinition(
                     "externalxfield", cols, ixs, DbSpace.TABLE, typeof(externalxfield), "dranerel");
-                return tableDef;
         }
     }
 }

@@ -121,9 +121,8 @@ namespace FenteLor {
                 ixs[0] = new IndexDefinition("externalxtabs1", new ColumnDefinition[] {
                                 cols[0]}, DbSpace.TABLE);
 
-                TableDefinition tableDef = new TableDefinition(
+                return new TableDefinition(
                     "externalxtabs", cols, ixs, DbSpace.TABLE, typeof(externalxtabs), "dranerel");
-                return tableDef;
         }
     }
 }

@@ -149,9 +149,8 @@ namespace FenteLor {
                 ixs[0] = new IndexDefinition("externalxusers1", new ColumnDefinition[] {
                                 cols[0]}, DbSpace.TABLE);
 
-                TableDefinition tableDef = new TableDefinition(
+                return new TableDefinition(
                     "externalxusers", cols, ixs, DbSpace.TABLE, typeof(externalxusers), "dranerel");
-                return tableDef;
         }
     }
 }

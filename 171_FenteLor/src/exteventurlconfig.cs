@@ -186,8 +186,7 @@ namespace FenteLor
             // row again leaves its number unchanged.
             if (exteventurlnum == 0)
             {
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtEventUrlNum);
-                exteventurlnum = newKey;
+                exteventurlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtEventUrlNum);
             }
         }
 
@@ -227,8 +226,7 @@ namespace FenteLor
 				new IndexDefinition("exteventurlconfig1", new ColumnDefinition[] { columnArray[0] }, DbSpace.Base) {IsUnique = true}
 			};
 
-            TableDefinition tableDef = new TableDefinition("exteventurlconfig", columnArray, indexArray, DbSpace.Base, typeof(exteventurlconfig), "dranerel");
-            return tableDef;
+            return new TableDefinition("exteventurlconfig", columnArray, indexArray, DbSpace.Base, typeof(exteventurlconfig), "dranerel");
         }
         #endregion
     }

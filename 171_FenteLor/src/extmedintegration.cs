@@ -209,8 +209,7 @@ namespace FenteLor
 			{
 				// Uses the legacy counter LegacyKeys.ExtMedNum for the given data source, matching
 				// MaxNumKey 436 on the primary key column.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtMedNum);
-				this.extmednum = key;
+				this.extmednum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtMedNum);
 			}
 		}
 
@@ -304,9 +303,7 @@ namespace FenteLor
 			{
 				new Meldanix.Data.IndexDefinition("extmedintegration1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.INDEX) { IsUnique = true },
 			};
-			Meldanix.Data.TableDefinition tableDefintion =
-				new Meldanix.Data.TableDefinition("extmedintegration", columns, indexes, Meldanix.Data.DbSpace.INDEX, typeof(extmedintegration), "dranerel");
-			return tableDefintion;
+			return new Meldanix.Data.TableDefinition("extmedintegration", columns, indexes, Meldanix.Data.DbSpace.INDEX, typeof(extmedintegration), "dranerel");
 		}
 
 		/// Contains definitions for columns on the table 'extmedintegration'</summary>

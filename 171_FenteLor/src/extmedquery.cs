@@ -141,8 +141,7 @@ protected internal override TableDefinition GetTableDefinition()
       if( extmedquerynum == 0 )
       {
         // The key comes from the legacy counter named for this table in the given data source.
-        var key = KeyGenerator.GenerateLegacyKey(dataSourceName,  LegacyKeys.ExtMedQueryNum );
-        extmedquerynum = key;
+        extmedquerynum = KeyGenerator.GenerateLegacyKey(dataSourceName,  LegacyKeys.ExtMedQueryNum );
       }
     }
 
@@ -217,9 +216,7 @@ protected internal override TableDefinition GetTableDefinition()
 
         // Table name, the mapped type and the owner "dranerel" must match the database; the data and
         // indexes both go in the Data space.
-        var tableDefinition = new TableDefinition("extmedquery", columns, indexes, DbSpace.Data, typeof(extmedquery), "dranerel");
-
-        return tableDefinition;
+        return new TableDefinition("extmedquery", columns, indexes, DbSpace.Data, typeof(extmedquery), "dranerel");
     }
   
 }

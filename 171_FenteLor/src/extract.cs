@@ -181,8 +181,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] indexes = {
                 new Meldanix.Data.IndexDefinition("extract1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.Schema)
             };
-            Meldanix.Data.TableDefinition _tableDef = new Meldanix.Data.TableDefinition("extract", columns, indexes, Meldanix.Data.DbSpace.Schema,typeof(extract),"dranerel");
-            return _tableDef;
+            return new Meldanix.Data.TableDefinition("extract", columns, indexes, Meldanix.Data.DbSpace.Schema,typeof(extract),"dranerel");
         }
     }
 }

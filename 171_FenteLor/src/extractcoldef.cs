@@ -439,8 +439,7 @@ namespace FenteLor
 			// index allows many rows per pair, so one extract and item type can own several column
 			// definitions.
 			indexes[1].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("extractcoldef", columns, indexes, DbSpace.DEFAULT, typeof(extractcoldef), "dranerel");
-			return tableDef;
+			return new TableDefinition("extractcoldef", columns, indexes, DbSpace.DEFAULT, typeof(extractcoldef), "dranerel");
 		}
 
 		/// <summary>
@@ -491,8 +490,7 @@ namespace FenteLor
 				// The key comes from the legacy key generator for this data source under the
 				// COLDEFNum counter. Calling this on an object that already has a key does
 				// nothing, so repeated calls do not consume extra keys.
-				System.Int64 MaxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.COLDEFNum);
-				coldefnum = MaxnumKey;
+				coldefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.COLDEFNum);
 			}
 		}
 

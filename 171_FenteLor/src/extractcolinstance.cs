@@ -393,8 +393,7 @@ namespace FenteLor {
                         columns[1]}, DbSpace.AUDIT_HISTORY);
             // This table and its index are placed in the AUDIT_HISTORY space, unlike the other two
             // extract tables, which use CONFIG.
-            TableDefinition tableDef = new TableDefinition("extractcolinstance", columns, indexMetadata, DbSpace.AUDIT_HISTORY, typeof(extractcolinstance), "dranerel");
-            return tableDef;
+            return new TableDefinition("extractcolinstance", columns, indexMetadata, DbSpace.AUDIT_HISTORY, typeof(extractcolinstance), "dranerel");
         }
 
         public extractcolinstance()

@@ -219,8 +219,7 @@ namespace FenteLor {
             {
                 // The key comes from the legacy generator for ColumnNum on the given data source,
                 // matching the MaxNumKey set on the columnnum definition.
-                long legacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ColumnNum);
-                columnnum = legacyKey;
+                columnnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ColumnNum);
             }
         }
 
@@ -254,8 +253,7 @@ namespace FenteLor {
                         columns[0]}, DbSpace.CONFIG);
             indexMetadata[1] = new IndexDefinition("extractcolumn2", new ColumnDefinition[] {
                         columns[1]}, DbSpace.CONFIG);
-            TableDefinition tableDef = new TableDefinition("extractcolumn", columns, indexMetadata, DbSpace.CONFIG, typeof(extractcolumn), "dranerel");
-            return tableDef;
+            return new TableDefinition("extractcolumn", columns, indexMetadata, DbSpace.CONFIG, typeof(extractcolumn), "dranerel");
         }
 
         public extractcolumn()

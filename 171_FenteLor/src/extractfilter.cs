@@ -146,8 +146,7 @@ namespace FenteLor {
             // extract.
             indexMetadata[0] = new IndexDefinition("extractfilter1", new ColumnDefinition[] {
                         columns[0]}, DbSpace.CONFIG);
-            TableDefinition tableDef = new TableDefinition("extractfilter", columns, indexMetadata, DbSpace.CONFIG, typeof(extractfilter), "dranerel");
-            return tableDef;
+            return new TableDefinition("extractfilter", columns, indexMetadata, DbSpace.CONFIG, typeof(extractfilter), "dranerel");
         }
 
         public extractfilter()

@@ -132,14 +132,12 @@ MaxNumKey = 0
 				new IndexDefinition("extractxit2", new[] { columns[1] }, DbSpace.Data)
 };
 
-            TableDefinition table = new TableDefinition("extractxit",
+            return new TableDefinition("extractxit",
                 columns,
                 indexes,
                 DbSpace.Data,
                 typeof(extractxit),
                 "dranerel");
-
-            return table;
         }
 
         #endregion

@@ -145,14 +145,12 @@ MaxNumKey = 0
             IndexDefinition[] indexes = {
                };
 
-            TableDefinition table = new TableDefinition("extsystemdef",
+            return new TableDefinition("extsystemdef",
                 columns,
                 indexes,
                 DbSpace.Data,
                 typeof(extsystemdef),
                 "dranerel");
-
-            return table;
         }
 
         #endregion

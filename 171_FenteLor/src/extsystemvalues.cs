@@ -171,14 +171,12 @@ MaxNumKey = 0
                 new IndexDefinition("extsystemvalues1", new[] { columns[0] }, DbSpace.Data)
 };
 
-            TableDefinition table = new TableDefinition("extsystemvalues",
+            return new TableDefinition("extsystemvalues",
                 columns,
                 indexes,
                 DbSpace.Data,
                 typeof(extsystemvalues),
                 "dranerel");
-
-            return table;
         }
 
         #endregion

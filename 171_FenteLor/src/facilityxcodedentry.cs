@@ -156,9 +156,7 @@ protected internal override TableDefinition GetTableDefinition()
          new IndexDefinition("facilityxcodedentry1", new[] { columns[0] }, DbSpace.Data)
         };
 
-        var tableDefinition = new TableDefinition("facilityxcodedentry", columns, indexes, DbSpace.Data, typeof(facilityxcodedentry), "dranerel");
-
-        return tableDefinition;
+        return new TableDefinition("facilityxcodedentry", columns, indexes, DbSpace.Data, typeof(facilityxcodedentry), "dranerel");
     }
   
 }

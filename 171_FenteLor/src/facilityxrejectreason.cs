@@ -176,9 +176,7 @@ protected internal override TableDefinition GetTableDefinition()
         };
 
         // The table is also placed in the Index space, matching its index.
-        var tableDefinition = new TableDefinition("facilityxrejectreason", columns, indexes, DbSpace.Index, typeof(facilityxrejectreason), "dranerel");
-
-        return tableDefinition;
+        return new TableDefinition("facilityxrejectreason", columns, indexes, DbSpace.Index, typeof(facilityxrejectreason), "dranerel");
     }
   
 }

@@ -156,8 +156,7 @@ namespace FenteLor
             IndexDefinition PRIMARY = new Meldanix.Data.IndexDefinition("fappdoctypes1", new Meldanix.Data.ColumnDefinition[] { FIELDAPPID }, Meldanix.Data.DbSpace.Data);
             // The column array order here must match the mapping order used in InitializeColumns
             // only in name, not position; each column is mapped by its Columns entry.
-            TableDefinition table = new Meldanix.Data.TableDefinition("fappdoctypes", new Meldanix.Data.ColumnDefinition[] { FIELDAPPID, ITEMTYPENUM, KEYTYPENUM, GETCROSSREFS, ASOFDATE }, new Meldanix.Data.IndexDefinition[] { PRIMARY }, DbSpace.Data, typeof(fappdoctypes), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("fappdoctypes", new Meldanix.Data.ColumnDefinition[] { FIELDAPPID, ITEMTYPENUM, KEYTYPENUM, GETCROSSREFS, ASOFDATE }, new Meldanix.Data.IndexDefinition[] { PRIMARY }, DbSpace.Data, typeof(fappdoctypes), "dranerel");
         }
         #endregion
         [NonSerialized]

@@ -137,8 +137,7 @@ namespace FenteLor
             // unique, so duplicates of the triple are not rejected here.
             IndexDefinition PRIMARY = new Meldanix.Data.IndexDefinition("fappfeaturesync1", new Meldanix.Data.ColumnDefinition[] { FIELDAPPID, FEATURETYPE, OBJECTNUM }, Meldanix.Data.DbSpace.Data);
             // syncfrequency is left out of the index; searching by it alone scans the table.
-            TableDefinition table = new Meldanix.Data.TableDefinition("fappfeaturesync", new Meldanix.Data.ColumnDefinition[] { FIELDAPPID, FEATURETYPE, OBJECTNUM, SYNCFREQUENCY }, new Meldanix.Data.IndexDefinition[] { PRIMARY }, DbSpace.Data, typeof(fappfeaturesync), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("fappfeaturesync", new Meldanix.Data.ColumnDefinition[] { FIELDAPPID, FEATURETYPE, OBJECTNUM, SYNCFREQUENCY }, new Meldanix.Data.IndexDefinition[] { PRIMARY }, DbSpace.Data, typeof(fappfeaturesync), "dranerel");
         }
         #endregion
         [NonSerialized]

@@ -176,8 +176,7 @@ namespace FenteLor
 				new IndexDefinition("fappimporttypes1", new ColumnDefinition[] { columns[0] }, DbSpace.TwoKSys)
 			};
 			// The table lives in the TwoKSys space, and "dranerel" is passed as the schema owner.
-			TableDefinition tableDef = new TableDefinition("fappimporttypes", columns, indices, DbSpace.TwoKSys, typeof(fappimporttypes), "dranerel");
-			return tableDef;
+			return new TableDefinition("fappimporttypes", columns, indices, DbSpace.TwoKSys, typeof(fappimporttypes), "dranerel");
 		}
 
 		#endregion

@@ -176,8 +176,7 @@ namespace FenteLor
 			};
 			// The first argument must stay equal to TableName, which comes from the class name
 			// "fappkeysets".
-			TableDefinition tableDef = new TableDefinition("fappkeysets", columns, indices, DbSpace.TwoKSys, typeof(fappkeysets), "dranerel");
-			return tableDef;
+			return new TableDefinition("fappkeysets", columns, indices, DbSpace.TwoKSys, typeof(fappkeysets), "dranerel");
 		}
 
 		#endregion

@@ -218,8 +218,7 @@ namespace FenteLor
 			{
 				new IndexDefinition("fappsettings1", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.TwoKSys)
 			};
-			TableDefinition tableDef = new TableDefinition("fappsettings", columns, indices, DbSpace.TwoKSys, typeof(fappsettings), "dranerel");
-			return tableDef;
+			return new TableDefinition("fappsettings", columns, indices, DbSpace.TwoKSys, typeof(fappsettings), "dranerel");
 		}
 
 		#endregion

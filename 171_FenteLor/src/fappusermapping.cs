@@ -158,8 +158,7 @@ namespace FenteLor
 			};
 			// The table name must stay equal to the class name, because TableName returns
 			// typeof(fappusermapping).Name.
-			TableDefinition tableDef = new TableDefinition("fappusermapping", columns, indices, DbSpace.TwoKSys, typeof(fappusermapping), "dranerel");
-			return tableDef;
+			return new TableDefinition("fappusermapping", columns, indices, DbSpace.TwoKSys, typeof(fappusermapping), "dranerel");
 		}
 
 		#endregion

@@ -360,14 +360,12 @@ MaxNumKey = 0
             IndexDefinition[] indexes = {
                };
 
-            TableDefinition table = new TableDefinition("faxconfig",
+            return new TableDefinition("faxconfig",
                 columns,
                 indexes,
                 DbSpace.Data,
                 typeof(faxconfig),
                 "dranerel");
-
-            return table;
         }
 
         #endregion

@@ -263,8 +263,7 @@ namespace FenteLor
                 // Takes the next value from this data source's legacy counter for fax queue
                 // entries, not from an identity column; the key column is marked IsIdentity =
                 // false below.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DistFaxNum);
-                this.distfaxnum = key;
+                this.distfaxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DistFaxNum);
             }
         }
 
@@ -334,8 +333,7 @@ namespace FenteLor
 			index1.IsUnique = true;
 			// Non-unique index, so many fax rows can point at the same distrequestnum.
 			IndexDefinition index2 = new IndexDefinition("faxqueue2", new ColumnDefinition[] { distrequestnumColumn }, DbSpace.Index);
-			TableDefinition table = new TableDefinition("faxqueue", new ColumnDefinition[] { distfaxnumColumn, distrequestnumColumn, recipnameColumn, distsubjectColumn, phonenumberColumn, attachmentsColumn, errorstatusColumn, faxhandleColumn }, new IndexDefinition[] { index1, index2 }, DbSpace.Index, typeof(faxqueue), "dranerel");
-			return table;
+			return new TableDefinition("faxqueue", new ColumnDefinition[] { distfaxnumColumn, distrequestnumColumn, recipnameColumn, distsubjectColumn, phonenumberColumn, attachmentsColumn, errorstatusColumn, faxhandleColumn }, new IndexDefinition[] { index1, index2 }, DbSpace.Index, typeof(faxqueue), "dranerel");
 		}
     }
 }

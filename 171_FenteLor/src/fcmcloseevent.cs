@@ -309,8 +309,7 @@ namespace FenteLor
 		{
 			if (fccloseeventnum == 0)
 			{
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCCloseEventNum);
-				fccloseeventnum = key;
+				fccloseeventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCCloseEventNum);
 			}
 		}
 
@@ -370,8 +369,7 @@ namespace FenteLor
 				columnDefinitions[0],columnDefinitions[11],columnDefinitions[12]
 			}, DbSpace.Data)};
 			// The table name here must match TableName, which is derived from the class name.
-			var tableDef = new TableDefinition("fcmcloseevent", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(fcmcloseevent), "dranerel"); 
-			return tableDef;
+			return new TableDefinition("fcmcloseevent", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(fcmcloseevent), "dranerel");
 		}
 		#endregion
 	}

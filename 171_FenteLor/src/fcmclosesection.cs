@@ -230,8 +230,7 @@ namespace FenteLor
 		{
 			if (fcsectionnum == 0)
 			{
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCSectionNum);
-				fcsectionnum = key;
+				fcsectionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCSectionNum);
 			}
 		}
 
@@ -281,8 +280,7 @@ namespace FenteLor
 			{
 				columnDefinitions[0],columnDefinitions[2],columnDefinitions[3]
 			}, DbSpace.Data)};
-			var tableDef = new TableDefinition("fcmclosesection", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(fcmclosesection), "dranerel"); 
-			return tableDef;
+			return new TableDefinition("fcmclosesection", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(fcmclosesection), "dranerel");
 		}
 		#endregion
 	}

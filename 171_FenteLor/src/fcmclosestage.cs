@@ -172,8 +172,7 @@ namespace FenteLor
             {
                 // Draws the next value of the FCStageNum counter for this data source, not a
                 // database identity; IsIdentity is false on the key column to match.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCStageNum);
-                fcstagenum = key;
+                fcstagenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCStageNum);
             }
         }
 
@@ -266,11 +265,8 @@ namespace FenteLor
 
             // This table and its indexes are placed in the Index space, unlike the template and
             // company tables, which use the Table space.
-            TableDefinition tblDef = 
-               new TableDefinition( "fcmclosestage", cols, indxs,DbSpace.Index, typeof(fcmclosestage), 
+            return new TableDefinition( "fcmclosestage", cols, indxs,DbSpace.Index, typeof(fcmclosestage),
                                    "dranerel");
-
-            return tblDef;
 
          }
 

@@ -145,8 +145,7 @@ namespace FenteLor
             // value, so a saved template keeps its number.
             if (fcstagetemplnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCStageTemplNum);
-                fcstagetemplnum = key;
+                fcstagetemplnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCStageTemplNum);
             }
         }
 
@@ -223,11 +222,8 @@ namespace FenteLor
 
 
             // Table and indexes go in the Table space.
-            TableDefinition tblDef = 
-               new TableDefinition( "fcmclosestagetemplate", cols, indxs,DbSpace.Table, typeof(fcmclosestagetemplate), 
+            return new TableDefinition( "fcmclosestagetemplate", cols, indxs,DbSpace.Table, typeof(fcmclosestagetemplate),
                                    "dranerel");
-
-            return tblDef;
 
          }
 

@@ -149,8 +149,7 @@ namespace FenteLor
             {
                 // The value comes from a shared counter per data source, so two rows saved at once
                 // still get distinct keys when the counter hands out distinct values.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCCompanyNum);
-                fccompanynum = key;
+                fccompanynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCCompanyNum);
             }
         }
 
@@ -231,11 +230,8 @@ namespace FenteLor
              new IndexDefinition("fcmcompany3", new ColumnDefinition[] {cols[0], cols[2]}, DbSpace.Table);
 
 
-            TableDefinition tblDef = 
-               new TableDefinition( "fcmcompany", cols, indxs,DbSpace.Table, typeof(fcmcompany), 
+            return new TableDefinition( "fcmcompany", cols, indxs,DbSpace.Table, typeof(fcmcompany),
                                    "dranerel");
-
-            return tblDef;
 
          }
 

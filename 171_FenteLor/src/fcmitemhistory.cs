@@ -465,8 +465,7 @@ namespace FenteLor
       
       // The indexes and the table are both placed in the index space for this table, unlike the
       // other two tables.
-      TableDefinition tableDef = new TableDefinition(TableName, columns, indices, DbSpace.Indexes, typeof(fcmitemhistory), "dranerel");
-      return tableDef;
+      return new TableDefinition(TableName, columns, indices, DbSpace.Indexes, typeof(fcmitemhistory), "dranerel");
     }
     /// <summary>
     /// This initializer comes after the other static fields, so it runs last of them. _tableName is

@@ -331,8 +331,7 @@ namespace FenteLor
       };
       
       // The table and its index are both placed in the table space.
-      TableDefinition tableDef = new TableDefinition(TableName, columns, indices, DbSpace.Tables, typeof(fcmjelinetemplate), "dranerel");
-      return tableDef;
+      return new TableDefinition(TableName, columns, indices, DbSpace.Tables, typeof(fcmjelinetemplate), "dranerel");
     }
     /// <summary>
     /// This initializer comes after _tableName, and TableName fills that field on demand while the

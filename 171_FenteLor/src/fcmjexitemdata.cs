@@ -282,8 +282,7 @@ namespace FenteLor
       };
       
       // The table and its index are placed in the blob space, unlike the other two tables.
-      TableDefinition tableDef = new TableDefinition(TableName, columns, indices, DbSpace.Blobs, typeof(fcmjexitemdata), "dranerel");
-      return tableDef;
+      return new TableDefinition(TableName, columns, indices, DbSpace.Blobs, typeof(fcmjexitemdata), "dranerel");
     }
     /// <summary>
     /// This runs after _tableName is declared, and TableName fills that field on demand while the

@@ -167,8 +167,7 @@ public override void SetMaxnumKey( string dataSourceName )
 	{
 	// The number comes from the shared legacy key sequence for FCJELineNum rather than from a
 	// database identity, which is why IsIdentity is false on the primary column.
-	long fcjelinenumKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.FCJELineNum );
-	fcjelinenum = fcjelinenumKey;
+	fcjelinenum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.FCJELineNum );
 
 	}
 }

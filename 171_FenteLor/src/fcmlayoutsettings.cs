@@ -176,8 +176,7 @@ namespace FenteLor
 			idxs[0]=new IndexDefinition("fcmlayoutsettings1",new ColumnDefinition[]{cols[0]},DbSpace.Data);
 			idxs[0].IsUnique=true;
 
-			TableDefinition tbl=new TableDefinition("fcmlayoutsettings",cols,idxs,DbSpace.Data,typeof(fcmlayoutsettings), "dranerel");
-			return tbl;
+			return new TableDefinition("fcmlayoutsettings",cols,idxs,DbSpace.Data,typeof(fcmlayoutsettings), "dranerel");
 		}
 		#endregion Schema Definition
 		//base properties and methods
@@ -224,8 +223,7 @@ namespace FenteLor
                     {
                             // Draws the next number from the FormClosingLayoutSettingsNum legacy
                             // counter in the named data source.
-                            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FormClosingLayoutSettingsNum);
-                            this.fclayoutsttngnum = key;
+                            this.fclayoutsttngnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FormClosingLayoutSettingsNum);
                     }
 		}
 		/// <summary>

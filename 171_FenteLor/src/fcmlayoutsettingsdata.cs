@@ -112,8 +112,7 @@ namespace FenteLor
 			// but duplicates are not rejected.
 			idxs[0]=new IndexDefinition("fcmlayoutsettingsdata1",new ColumnDefinition[]{cols[0]},DbSpace.Data);
 
-			TableDefinition tbl=new TableDefinition("fcmlayoutsettingsdata",cols,idxs,DbSpace.Data,typeof(fcmlayoutsettingsdata), "dranerel");
-			return tbl;
+			return new TableDefinition("fcmlayoutsettingsdata",cols,idxs,DbSpace.Data,typeof(fcmlayoutsettingsdata), "dranerel");
 		}
 		#endregion Schema Definition
 		//base properties and methods

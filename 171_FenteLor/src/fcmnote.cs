@@ -125,8 +125,7 @@ namespace FenteLor
 			idxs[0].IsUnique=true;
 			idxs[1]=new IndexDefinition("fcmnote2",new ColumnDefinition[]{cols[1]},DbSpace.Data);
 
-			TableDefinition tbl=new TableDefinition("fcmnote",cols,idxs,DbSpace.Data,typeof(fcmnote), "dranerel");
-			return tbl;
+			return new TableDefinition("fcmnote",cols,idxs,DbSpace.Data,typeof(fcmnote), "dranerel");
 		}
 		#endregion Schema Definition
 		//base properties and methods
@@ -163,8 +162,7 @@ namespace FenteLor
                     if (this.fcmnotenum == 0L)
                     {
                             // Draws from the FCMNoteNum legacy counter of the given data source.
-                            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCMNoteNum);
-                            this.fcmnotenum = key;
+                            this.fcmnotenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCMNoteNum);
                     }
 		}
 		/// <summary>

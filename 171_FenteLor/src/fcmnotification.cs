@@ -198,8 +198,7 @@ namespace FenteLor
 			// Index on usernum, the per-user lookup path.
 			idxs[2]=new IndexDefinition("fcmnotification3",new ColumnDefinition[]{cols[5]},DbSpace.Data);
 
-			TableDefinition tbl=new TableDefinition("fcmnotification",cols,idxs,DbSpace.Data,typeof(fcmnotification), "dranerel");
-			return tbl;
+			return new TableDefinition("fcmnotification",cols,idxs,DbSpace.Data,typeof(fcmnotification), "dranerel");
 		}
 		#endregion Schema Definition
 		//base properties and methods
@@ -242,8 +241,7 @@ namespace FenteLor
                     {
                             // Draws from the FCNotificationNum legacy counter for this data
                             // source.
-                            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCNotificationNum);
-                            this.fcnotificationnum = key;
+                            this.fcnotificationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCNotificationNum);
                     }
 		}
 		/// <summary>

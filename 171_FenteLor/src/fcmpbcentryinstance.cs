@@ -558,8 +558,7 @@ namespace FenteLor
         fcmpbcentryinstance3};
       // The table name is passed as a literal here, separate from TableName above. Both currently
       // produce the same text.
-      var tableDef = new TableDefinition("fcmpbcentryinstance", columns, indexes, DbSpace.UserSpace, typeof(fcmpbcentryinstance), "dranerel");
-      return tableDef;
+      return new TableDefinition("fcmpbcentryinstance", columns, indexes, DbSpace.UserSpace, typeof(fcmpbcentryinstance), "dranerel");
     }
     
     /// <summary>

@@ -276,8 +276,7 @@ namespace FenteLor
 				new IndexDefinition("fcmpbcentrytemplate1",new ColumnDefinition[]{colfcpbcentrynum},DbSpace.Index ){IsUnique = true},
 				new IndexDefinition("fcmpbcentrytemplate2",new ColumnDefinition[]{colfcpbclistnum},DbSpace.Index ){IsUnique = false},
 			};
-			TableDefinition table = new TableDefinition("fcmpbcentrytemplate", new ColumnDefinition[] { colfcpbcentrynum,colfctitle,colfccategory,colfcpbclistnum,colfcduedays,colfcdescriptionnum,colfcmnotenum,colfcentitynum,colfccompanynum,colpreparerusernum,colreviewerusernum,colreviewer2usernum,colstatus,colflags,colfcpbcauditorid,colfccreatedfrom }, indexes, DbSpace.Index, typeof(fcmpbcentrytemplate), schemaName: "dranerel");
-			return table;
+			return new TableDefinition("fcmpbcentrytemplate", new ColumnDefinition[] { colfcpbcentrynum,colfctitle,colfccategory,colfcpbclistnum,colfcduedays,colfcdescriptionnum,colfcmnotenum,colfcentitynum,colfccompanynum,colpreparerusernum,colreviewerusernum,colreviewer2usernum,colstatus,colflags,colfcpbcauditorid,colfccreatedfrom }, indexes, DbSpace.Index, typeof(fcmpbcentrytemplate), schemaName: "dranerel");
 		}
 
 		public fcmpbcentrytemplate() {}
@@ -290,8 +289,7 @@ namespace FenteLor
 		{
 			if (fcpbcentrynum == 0)
 			{
-				long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCPBCEntryNum);
-				fcpbcentrynum = id;
+				fcpbcentrynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCPBCEntryNum);
 			}
 		}
 

@@ -184,8 +184,7 @@ namespace FenteLor
 				new IndexDefinition("fcmpbclistinstance1",new ColumnDefinition[]{colfcpbclistinstnum},DbSpace.Data ){IsUnique = true},
 				new IndexDefinition("fcmpbclistinstance2",new ColumnDefinition[]{colfcpbclistnum},DbSpace.Data ){IsUnique = false},
 			};
-			TableDefinition table = new TableDefinition("fcmpbclistinstance", new ColumnDefinition[] { colfcpbclistinstnum,colfcentitynum,colfctitle,colfcdescriptionnum,colfcpbclistnum,colfcparentlistnum,colstatus,colfcstartdate,colfccompleteddate }, indexes, DbSpace.Data, typeof(fcmpbclistinstance), schemaName: "dranerel");
-			return table;
+			return new TableDefinition("fcmpbclistinstance", new ColumnDefinition[] { colfcpbclistinstnum,colfcentitynum,colfctitle,colfcdescriptionnum,colfcpbclistnum,colfcparentlistnum,colstatus,colfcstartdate,colfccompleteddate }, indexes, DbSpace.Data, typeof(fcmpbclistinstance), schemaName: "dranerel");
 		}
 
 		public fcmpbclistinstance() {}
@@ -198,8 +197,7 @@ namespace FenteLor
 		{
 			if (fcpbclistinstnum == 0)
 			{
-				long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCPBCListInstNum);
-				fcpbclistinstnum = id;
+				fcpbclistinstnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCPBCListInstNum);
 			}
 		}
 

@@ -144,8 +144,7 @@ namespace FenteLor
 		{
 			if (fcremindernum == 0)
 			{
-				var maxKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCReminderNum);
-				fcremindernum = maxKey;
+				fcremindernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCReminderNum);
 			}
 		}
 		
@@ -216,8 +215,7 @@ namespace FenteLor
 			
 			#endregion IndexDefinitions
 			
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("fcmreminder", columnDefs, indexDefs, Meldanix.Data.DbSpace.Data, typeof(FenteLor.fcmreminder), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("fcmreminder", columnDefs, indexDefs, Meldanix.Data.DbSpace.Data, typeof(FenteLor.fcmreminder), "dranerel");
 		}
 		#endregion
 	}

@@ -151,8 +151,7 @@ namespace FenteLor
 		{
 			if (fcentitynum == 0)
 			{
-				var maxKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCEntityNum);
-				fcentitynum = maxKey;
+				fcentitynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCEntityNum);
 			}
 		}
 		
@@ -230,8 +229,7 @@ namespace FenteLor
 			
 			// The table itself is placed in the Index space too, unlike the other tables here,
 			// which use Data.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("fcmreportingentity", columnDefs, indexDefs, Meldanix.Data.DbSpace.Index, typeof(FenteLor.fcmreportingentity), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("fcmreportingentity", columnDefs, indexDefs, Meldanix.Data.DbSpace.Index, typeof(FenteLor.fcmreportingentity), "dranerel");
 		}
 		#endregion
 	}

@@ -124,8 +124,7 @@ namespace FenteLor
 		{
 			if (fcmrisknum == 0)
 			{
-				var maxKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCMRiskNum);
-				fcmrisknum = maxKey;
+				fcmrisknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCMRiskNum);
 			}
 		}
 		
@@ -182,8 +181,7 @@ namespace FenteLor
 			
 			#endregion IndexDefinitions
 			
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("fcmrisk", columnDefs, indexDefs, Meldanix.Data.DbSpace.Data, typeof(FenteLor.fcmrisk), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("fcmrisk", columnDefs, indexDefs, Meldanix.Data.DbSpace.Data, typeof(FenteLor.fcmrisk), "dranerel");
 		}
 		#endregion
 	}

@@ -197,8 +197,7 @@ namespace FenteLor {
 				// The key comes from the legacy generator for FCSectionTemplNum in the given data
 				// source, not from a database identity column, which matches IsIdentity being
 				// false below.
-				Int64 key = KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.FCSectionTemplNum);
-				fcsectiontemplnum = key;
+				fcsectiontemplnum = KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.FCSectionTemplNum);
 				} 
 				}
 

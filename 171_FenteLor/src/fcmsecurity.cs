@@ -175,7 +175,7 @@ namespace FenteLor {
 				entityitemid,
 				usergroupnum
 				},Meldanix.Data.DbSpace.DEFAULTDBSPACE);
-				TableDefinition tableDef = new Meldanix.Data.TableDefinition("fcmsecurity", new []{
+				return new Meldanix.Data.TableDefinition("fcmsecurity", new []{
 				usergroupnum,
 				entitytypenum,
 				entityitemid,
@@ -184,7 +184,6 @@ namespace FenteLor {
 				}, new []{
 				fcmsecurity1,
 				},Meldanix.Data.DbSpace.DEFAULTDBSPACE,typeof(fcmsecurity),"dranerel");
-				return tableDef;
 				 }
 		}
 }

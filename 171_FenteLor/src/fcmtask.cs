@@ -935,15 +935,13 @@ namespace FenteLor
 
             // The table is created in the default space under the "dranerel" qualifier, and its name is
             // the literal "fcmtask" rather than TableName.
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 "fcmtask",
                 columns,
                 indexes,
                 DbSpace.Default,
                 typeof(fcmtask),
                 "dranerel");
-
-            return tableDef;
         }
 
         #endregion

@@ -107,8 +107,7 @@ namespace FenteLor
         {
             if (fctbentrynum == 0)
             {
-                var newKeyFctbentrynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTBEntryNum);
-                fctbentrynum = newKeyFctbentrynum;
+                fctbentrynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTBEntryNum);
             }
         }
 
@@ -133,8 +132,7 @@ namespace FenteLor
                     new Meldanix.Data.IndexDefinition("fcmtbentry1", new Meldanix.Data.ColumnDefinition[] {cols[0] }) {IsUnique=true },
                     new Meldanix.Data.IndexDefinition("fcmtbentry2", new Meldanix.Data.ColumnDefinition[] {cols[3] }),
                     new Meldanix.Data.IndexDefinition("fcmtbentry3", new Meldanix.Data.ColumnDefinition[] {cols[1], descCol3 })};
-            Meldanix.Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtbentry", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(fcmtbentry), "dranerel");
-            return retDef;
+            return new Meldanix.Data.TableDefinition("fcmtbentry", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(fcmtbentry), "dranerel");
         }
 
         public static class Columns

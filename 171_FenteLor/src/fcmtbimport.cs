@@ -152,8 +152,7 @@ namespace FenteLor
         {
             if (fctbimportnum == 0)
             {
-                var newKeyFctbimportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTBImportNum);
-                fctbimportnum = newKeyFctbimportnum;
+                fctbimportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTBImportNum);
             }
         }
 
@@ -180,8 +179,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] indices = new Meldanix.Data.IndexDefinition[] {
                     new Meldanix.Data.IndexDefinition("fcmtbimport1", new Meldanix.Data.ColumnDefinition[] {cols[0] }) {IsUnique=true },
                     new Meldanix.Data.IndexDefinition("fcmtbimport2", new Meldanix.Data.ColumnDefinition[] {descCol0, cols[4] })};
-            Meldanix.Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtbimport", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(fcmtbimport), "dranerel");
-            return retDef;
+            return new Meldanix.Data.TableDefinition("fcmtbimport", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(fcmtbimport), "dranerel");
         }
 
         public static class Columns

@@ -137,8 +137,7 @@ namespace FenteLor
         {
             if (fcproposalnum == 0)
             {
-                var newKeyFcproposalnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCProposalNum);
-                fcproposalnum = newKeyFcproposalnum;
+                fcproposalnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCProposalNum);
             }
         }
 
@@ -162,8 +161,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] indices = new Meldanix.Data.IndexDefinition[] {
                     new Meldanix.Data.IndexDefinition("fcmtemplateproposal1", new Meldanix.Data.ColumnDefinition[] {cols[0] }) {IsUnique=true },
                     new Meldanix.Data.IndexDefinition("fcmtemplateproposal2", new Meldanix.Data.ColumnDefinition[] {cols[1] })};
-            Meldanix.Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtemplateproposal", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(fcmtemplateproposal), "dranerel");
-            return retDef;
+            return new Meldanix.Data.TableDefinition("fcmtemplateproposal", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(fcmtemplateproposal), "dranerel");
         }
 
         public static class Columns

@@ -543,8 +543,7 @@ namespace FenteLor
             indexes[0].IsUnique = true;
             // Table "fcmtest" is placed in the default space under owner "dranerel", and the definition
             // is tied back to this type.
-            TableDefinition newTableDef = new TableDefinition("fcmtest", columns, indexes, DbSpace.Default, typeof(FenteLor.fcmtest), "dranerel");
-            return newTableDef;
+            return new TableDefinition("fcmtest", columns, indexes, DbSpace.Default, typeof(FenteLor.fcmtest), "dranerel");
         }
 
     }

@@ -178,8 +178,7 @@ namespace FenteLor
             {
                 // Draws the key from the FCTestControlNum legacy counter for this data source. The
                 // key column is not an identity column.
-                long nextKeyID = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTestControlNum);
-                fctestcontrolnum = nextKeyID;
+                fctestcontrolnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTestControlNum);
             }
         }
 
@@ -282,8 +281,7 @@ namespace FenteLor
             indexes[0] = new IndexDefinition("fcmtestcontrol1", new ColumnDefinition[] {
                         columns[0]}, DbSpace.Default);
             indexes[0].IsUnique = true;
-            TableDefinition newTableDef = new TableDefinition("fcmtestcontrol", columns, indexes, DbSpace.Default, typeof(FenteLor.fcmtestcontrol), "dranerel");
-            return newTableDef;
+            return new TableDefinition("fcmtestcontrol", columns, indexes, DbSpace.Default, typeof(FenteLor.fcmtestcontrol), "dranerel");
         }
 
     }

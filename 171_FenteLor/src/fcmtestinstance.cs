@@ -1177,8 +1177,7 @@ namespace FenteLor
 			};
 			// The table name here must stay equal to TableName, which is built from the class
 			// name. Renaming the class without changing this string makes the two disagree.
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("fcmtestinstance", cols, indexes, Meldanix.Data.DbSpace.NONE, typeof(fcmtestinstance), "dranerel");
-			return table;
+			return new Meldanix.Data.TableDefinition("fcmtestinstance", cols, indexes, Meldanix.Data.DbSpace.NONE, typeof(fcmtestinstance), "dranerel");
 		}
 	}
 }

@@ -230,8 +230,7 @@ namespace FenteLor
             if(fctestplannum == 0) {
                 // The counter is looked up per data source, so the same plan number can be issued
                 // in two different data sources.
-                var v = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTestplanNum);
-                fctestplannum =  v;
+                fctestplannum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTestplanNum);
             }
         }
         /// <summary>
@@ -271,8 +270,7 @@ namespace FenteLor
                 };
             // The table name given here is the same text that TableName derives from the class
             // name, so the two stay equal only while the class keeps this name.
-            var theTableDef = new TableDefinition("fcmtestplan", colList, indexList, DbSpace.CONFIG, typeof(fcmtestplan), "dranerel");
-            return theTableDef;
+            return new TableDefinition("fcmtestplan", colList, indexList, DbSpace.CONFIG, typeof(fcmtestplan), "dranerel");
         }
     }
 }

@@ -608,8 +608,7 @@ namespace FenteLor
             // The table name passed here must equal TableName, which is built from the class name,
             // and the Columns and ColumnNames strings must match these column names. Renaming the
             // class without changing this string would make the two disagree.
-            var tableDef = new TableDefinition("fcmtestprocedure", tcolumns, tindexes, DbSpace.Dranerel, typeof(FenteLor.fcmtestprocedure), "dranerel");
-            return tableDef;
+            return new TableDefinition("fcmtestprocedure", tcolumns, tindexes, DbSpace.Dranerel, typeof(FenteLor.fcmtestprocedure), "dranerel");
         }
 
         /// <summary>Assigns the max numkey to the primary key if it's not already set.</summary>

@@ -1066,14 +1066,13 @@ namespace FenteLor
             }; 
             // The table name passed here must stay equal to the one TableName returns, and
             // typeof(fcmtestworkpaper) ties the definition back to this class for mapping.
-            var tableDefinition = new TableDefinition(
+            return new TableDefinition(
                             "fcmtestworkpaper",
                             columnDefinitions,
                             indexDefinitions,
                             DbSpace.Index,
                             typeof(fcmtestworkpaper),
                             "dranerel");
-            return tableDefinition;
         }
 
         /// <summary>

@@ -117,8 +117,7 @@ namespace FenteLor {
             IsUnique = true, 
           },
       };
-      Meldanix.Data.TableDefinition tblDef = new Meldanix.Data.TableDefinition("fhirdocreference", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Table, typeof(fhirdocreference), "dranerel");
-      return tblDef;
+      return new Meldanix.Data.TableDefinition("fhirdocreference", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Table, typeof(fhirdocreference), "dranerel");
     }
     
     #endregion
@@ -284,8 +283,7 @@ namespace FenteLor {
 
         public override void SetMaxnumKey(string dataSourceName) {
             if (fhirdocrefnum == 0){
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FhirDocumentReferenceNum);
-                fhirdocrefnum = key;
+                fhirdocrefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FhirDocumentReferenceNum);
             }
         }
         

@@ -89,8 +89,7 @@ namespace FenteLor {
           new Meldanix.Data.IndexDefinition("fhirdocrefidentifier1", new ColumnDefinition[] { columnDefinitions[0], }, DbSpace.Index),
           new Meldanix.Data.IndexDefinition("fhirdocrefidentifier2", new ColumnDefinition[] { columnDefinitions[1],columnDefinitions[2], }, DbSpace.Index),
       };
-      Meldanix.Data.TableDefinition tblDef = new Meldanix.Data.TableDefinition("fhirdocrefidentifier", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Table, typeof(fhirdocrefidentifier), "dranerel");
-      return tblDef;
+      return new Meldanix.Data.TableDefinition("fhirdocrefidentifier", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Table, typeof(fhirdocrefidentifier), "dranerel");
     }
     
     #endregion

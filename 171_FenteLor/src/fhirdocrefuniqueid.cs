@@ -99,8 +99,7 @@ namespace FenteLor {
           },
           new Meldanix.Data.IndexDefinition("fhirdocrefuniqueid2", new ColumnDefinition[] { columnDefinitions[0], }, DbSpace.Index),
       };
-      Meldanix.Data.TableDefinition tblDef = new Meldanix.Data.TableDefinition("fhirdocrefuniqueid", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Table, typeof(fhirdocrefuniqueid), "dranerel");
-      return tblDef;
+      return new Meldanix.Data.TableDefinition("fhirdocrefuniqueid", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Table, typeof(fhirdocrefuniqueid), "dranerel");
     }
     
     #endregion

@@ -82,8 +82,7 @@ namespace FenteLor {
           new Meldanix.Data.IndexDefinition("fhirdocrefxbinary1", new ColumnDefinition[] { columnDefinitions[0],columnDefinitions[1], }, DbSpace.Index),
           new Meldanix.Data.IndexDefinition("fhirdocrefxbinary2", new ColumnDefinition[] { columnDefinitions[1],columnDefinitions[0], }, DbSpace.Index),
       };
-      Meldanix.Data.TableDefinition tblDef = new Meldanix.Data.TableDefinition("fhirdocrefxbinary", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Table, typeof(fhirdocrefxbinary), "dranerel");
-      return tblDef;
+      return new Meldanix.Data.TableDefinition("fhirdocrefxbinary", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Table, typeof(fhirdocrefxbinary), "dranerel");
     }
     
     #endregion

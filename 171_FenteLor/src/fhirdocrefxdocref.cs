@@ -153,8 +153,7 @@ namespace FenteLor
 				new IndexDefinition("fhirdocrefxdocref2", new ColumnDefinition[] { dfn[1], dfn[0], }, DbSpace.Dranerel),
 			};
 
-			TableDefinition tblDef = new TableDefinition("fhirdocrefxdocref", dfn, idx, DbSpace.Dranerel, typeof(fhirdocrefxdocref), @"dranerel");
-			return tblDef;
+			return new TableDefinition("fhirdocrefxdocref", dfn, idx, DbSpace.Dranerel, typeof(fhirdocrefxdocref), @"dranerel");
 		}
 
 		#endregion

@@ -112,8 +112,7 @@ namespace FenteLor
 		{
 			if (this.fhirendpointnum == 0)
 			{
-				Int64 keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FHIREndpointNum);
-				this.fhirendpointnum = keyVal;
+				this.fhirendpointnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FHIREndpointNum);
 			}
 		}
 
@@ -148,8 +147,7 @@ namespace FenteLor
 				new IndexDefinition("fhirendpoint3", new ColumnDefinition[] { dfn[2], }, DbSpace.HsSmall) { IsUnique=true },
 			};
 
-			TableDefinition tblDef = new TableDefinition("fhirendpoint", dfn, idx, DbSpace.HsSmall, typeof(fhirendpoint), @"dranerel");
-			return tblDef;
+			return new TableDefinition("fhirendpoint", dfn, idx, DbSpace.HsSmall, typeof(fhirendpoint), @"dranerel");
 		}
 
 		#endregion

@@ -116,8 +116,7 @@ namespace FenteLor
 		{
 			if (this.fhirepresourcenum == 0)
 			{
-				Int64 keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FHIREndpointResourceNum);
-				this.fhirepresourcenum = keyVal;
+				this.fhirepresourcenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FHIREndpointResourceNum);
 			}
 		}
 
@@ -154,8 +153,7 @@ namespace FenteLor
 				new IndexDefinition("fhirendpointresource3", new ColumnDefinition[] { dfn[1], }, DbSpace.HsSmall),
 			};
 
-			TableDefinition tblDef = new TableDefinition("fhirendpointresource", dfn, idx, DbSpace.HsSmall, typeof(fhirendpointresource), @"dranerel");
-			return tblDef;
+			return new TableDefinition("fhirendpointresource", dfn, idx, DbSpace.HsSmall, typeof(fhirendpointresource), @"dranerel");
 		}
 
 		#endregion

@@ -132,8 +132,7 @@ namespace FenteLor
 
 			// This table is stored in DbSpace.Dranerel, while the matching user group table uses
 			// HsSmall.
-			TableDefinition tblDef = new TableDefinition("fhirendpointxuser", dfn, idx, DbSpace.Dranerel, typeof(fhirendpointxuser), @"dranerel");
-			return tblDef;
+			return new TableDefinition("fhirendpointxuser", dfn, idx, DbSpace.Dranerel, typeof(fhirendpointxuser), @"dranerel");
 		}
 
 		#endregion

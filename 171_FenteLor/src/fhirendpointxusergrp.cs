@@ -132,8 +132,7 @@ namespace FenteLor
 			};
 
 			// This table is stored in DbSpace.HsSmall, while the matching user table uses Dranerel.
-			TableDefinition tblDef = new TableDefinition("fhirendpointxusergrp", dfn, idx, DbSpace.HsSmall, typeof(fhirendpointxusergrp), @"dranerel");
-			return tblDef;
+			return new TableDefinition("fhirendpointxusergrp", dfn, idx, DbSpace.HsSmall, typeof(fhirendpointxusergrp), @"dranerel");
 		}
 
 		#endregion

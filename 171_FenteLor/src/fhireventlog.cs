@@ -349,8 +349,7 @@ namespace FenteLor
                 // Runs only while the key is still 0, so a key the caller set before saving is
                 // kept and never replaced. The key is drawn from the named data source under this
                 // table's own legacy key.
-                long fhireventlognumNextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FhirEventLogNum);
-                this.fhireventlognum = fhireventlognumNextKey;
+                this.fhireventlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FhirEventLogNum);
                 
             }
         }

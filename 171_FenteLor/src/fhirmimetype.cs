@@ -210,8 +210,7 @@ namespace FenteLor
 
                 // Runs only while the key is 0, so a key set earlier is preserved. Otherwise it
                 // takes the next key for this table from the named data source.
-                long fhirmimetypenumNextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FhirMimeTypeNum);
-                this.fhirmimetypenum = fhirmimetypenumNextKey;
+                this.fhirmimetypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FhirMimeTypeNum);
                 
             }
         }

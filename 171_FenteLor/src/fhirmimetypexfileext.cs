@@ -263,7 +263,7 @@ namespace FenteLor
 
             // The table and its index are placed in the configuration storage area, beside the
             // media type table.
-            TableDefinition result = new TableDefinition
+            return new TableDefinition
                 ("fhirmimetypexfileext",
                 new ColumnDefinition[] {
                     fhirmimetypenumCol,
@@ -276,7 +276,6 @@ namespace FenteLor
                 DbSpace.Config,
                 typeof(fhirmimetypexfileext),
                 "dranerel");
-            return result;
         }
 
         /// <summary>

@@ -244,8 +244,7 @@ namespace FenteLor
                 // Runs only while the key is 0, so a preset key is kept. The legacy key used here
                 // has a name that differs in style from the table name; look it up under that
                 // exact name.
-                long fhiropsettingnumNextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FHIROperationSettingsNum);
-                this.fhiropsettingnum = fhiropsettingnumNextKey;
+                this.fhiropsettingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FHIROperationSettingsNum);
                 
             }
         }

@@ -133,8 +133,7 @@ indexes_local[0] = new IndexDefinition("fhiroperationxtemplate1", new ColumnDefi
                 columns_local[0]}, Meldanix.Data.DbSpace.S256);
 indexes_local[1] = new IndexDefinition("fhiroperationxtemplate2", new ColumnDefinition[] {
                 columns_local[1]}, Meldanix.Data.DbSpace.S256);
-Meldanix.Data.TableDefinition table0 = new Meldanix.Data.TableDefinition("fhiroperationxtemplate", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhiroperationxtemplate), "dranerel");
-return table0;
+return new Meldanix.Data.TableDefinition("fhiroperationxtemplate", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhiroperationxtemplate), "dranerel");
 }
 }
 

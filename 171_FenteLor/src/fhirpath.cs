@@ -131,8 +131,7 @@ indexes_local[0] = new IndexDefinition("fhirpath1", new ColumnDefinition[] {
                 columns_local[0]}, Meldanix.Data.DbSpace.S256);
 // Unique on the key, so two rows given the same fhirpathnum cannot both be saved.
 indexes_local[0].IsUnique = true;
-Meldanix.Data.TableDefinition table0 = new Meldanix.Data.TableDefinition("fhirpath", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhirpath), "dranerel");
-return table0;
+return new Meldanix.Data.TableDefinition("fhirpath", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhirpath), "dranerel");
 }
 }
 

@@ -153,8 +153,7 @@ indexes_local[0] = new IndexDefinition("fhirresourceoperation1", new ColumnDefin
 indexes_local[0].IsUnique = true;
 indexes_local[1] = new IndexDefinition("fhirresourceoperation2", new ColumnDefinition[] {
                 columns_local[1]}, Meldanix.Data.DbSpace.S256);
-Meldanix.Data.TableDefinition table0 = new Meldanix.Data.TableDefinition("fhirresourceoperation", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhirresourceoperation), "dranerel");
-return table0;
+return new Meldanix.Data.TableDefinition("fhirresourceoperation", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhirresourceoperation), "dranerel");
 }
 }
 

@@ -105,8 +105,7 @@ indexes_local[0] = new IndexDefinition("fhirresourcetype1", new ColumnDefinition
                 columns_local[0]}, Meldanix.Data.DbSpace.S256);
 // Unique on the key alone, the only index this table has.
 indexes_local[0].IsUnique = true;
-Meldanix.Data.TableDefinition table0 = new Meldanix.Data.TableDefinition("fhirresourcetype", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhirresourcetype), "dranerel");
-return table0;
+return new Meldanix.Data.TableDefinition("fhirresourcetype", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhirresourcetype), "dranerel");
 }
 }
 

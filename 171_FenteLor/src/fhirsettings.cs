@@ -176,8 +176,7 @@ indexes_local[1] = new IndexDefinition("fhirsettings2", new ColumnDefinition[] {
                 columns_local[1]}, Meldanix.Data.DbSpace.S256);
 indexes_local[2] = new IndexDefinition("fhirsettings3", new ColumnDefinition[] {
                 columns_local[4]}, Meldanix.Data.DbSpace.S256);
-Meldanix.Data.TableDefinition table0 = new Meldanix.Data.TableDefinition("fhirsettings", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhirsettings), "dranerel");
-return table0;
+return new Meldanix.Data.TableDefinition("fhirsettings", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhirsettings), "dranerel");
 }
 }
 

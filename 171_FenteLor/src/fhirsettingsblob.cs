@@ -129,8 +129,7 @@ indexes_local[0] = new IndexDefinition("fhirsettingsblob1", new ColumnDefinition
                 columns_local[0],
                 columns_local[1]}, Meldanix.Data.DbSpace.S256);
 indexes_local[0].IsUnique = true;
-Meldanix.Data.TableDefinition table0 = new Meldanix.Data.TableDefinition("fhirsettingsblob", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhirsettingsblob), "dranerel");
-return table0;
+return new Meldanix.Data.TableDefinition("fhirsettingsblob", columns_local, indexes_local, Meldanix.Data.DbSpace.S256, typeof(FenteLor.fhirsettingsblob), "dranerel");
 }
 }
 

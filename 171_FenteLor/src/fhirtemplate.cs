@@ -109,8 +109,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter named by LegacyKeys.FHIRTemplateNum for
 				// the given data source, not from an identity column (IsIdentity is false).
-				long newLongKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.FHIRTemplateNum );
-				this.fhirtemplatenum = newLongKey;
+				this.fhirtemplatenum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.FHIRTemplateNum );
 			}
 		}
 
@@ -132,8 +131,7 @@ namespace FenteLor
 			var fhirtemplate1 = new Meldanix.Data.IndexDefinition( "fhirtemplate1", new Meldanix.Data.ColumnDefinition[] { fhirtemplatenum }, DbSpace.IndexDbSpace ); fhirtemplate1.IsUnique = true;
 			// Unique index on the name: two templates with the same name cannot both be stored.
 			var fhirtemplate2 = new Meldanix.Data.IndexDefinition( "fhirtemplate2", new Meldanix.Data.ColumnDefinition[] { fhirtemplatename }, DbSpace.IndexDbSpace ); fhirtemplate2.IsUnique = true;
-			var tableDef = new Meldanix.Data.TableDefinition( "fhirtemplate", new Meldanix.Data.ColumnDefinition[] { fhirtemplatenum, fhirtemplatename, fhirrestypenum, flags }, new Meldanix.Data.IndexDefinition[] { fhirtemplate1, fhirtemplate2 }, DbSpace.IndexDbSpace, typeof( fhirtemplate ), "dranerel" );
-			return tableDef;
+			return new Meldanix.Data.TableDefinition( "fhirtemplate", new Meldanix.Data.ColumnDefinition[] { fhirtemplatenum, fhirtemplatename, fhirrestypenum, flags }, new Meldanix.Data.IndexDefinition[] { fhirtemplate1, fhirtemplate2 }, DbSpace.IndexDbSpace, typeof( fhirtemplate ), "dranerel" );
 		}
 	}
 } // end of root namespace

@@ -133,8 +133,7 @@ namespace FenteLor
 			{
 				// Keys come from the counter named by LegacyKeys.FHIRMappingNum for this data
 				// source, separate from the template counter.
-				long newLongKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.FHIRMappingNum );
-				this.fhirmappingnum = newLongKey;
+				this.fhirmappingnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.FHIRMappingNum );
 			}
 		}
 
@@ -161,8 +160,7 @@ namespace FenteLor
 			var fhirtemplatemapping3 = new Meldanix.Data.IndexDefinition( "fhirtemplatemapping3", new Meldanix.Data.ColumnDefinition[] { fhirtemplatenum, fhirmappingname }, DbSpace.IndexDbSpace ); fhirtemplatemapping3.IsUnique = true;
 			// No index is declared on the template number alone, so lookups by template lean on
 			// fhirtemplatemapping3, whose leading column it is.
-			var tableDef = new Meldanix.Data.TableDefinition( "fhirtemplatemapping", new Meldanix.Data.ColumnDefinition[] { fhirmappingnum, fhirtemplatenum, fhirmappingname, keytypenum, translationtablenum, fhirpathnum, flags }, new Meldanix.Data.IndexDefinition[] { fhirtemplatemapping1, fhirtemplatemapping3 }, DbSpace.IndexDbSpace, typeof( fhirtemplatemapping ), "dranerel" );
-			return tableDef;
+			return new Meldanix.Data.TableDefinition( "fhirtemplatemapping", new Meldanix.Data.ColumnDefinition[] { fhirmappingnum, fhirtemplatenum, fhirmappingname, keytypenum, translationtablenum, fhirpathnum, flags }, new Meldanix.Data.IndexDefinition[] { fhirtemplatemapping1, fhirtemplatemapping3 }, DbSpace.IndexDbSpace, typeof( fhirtemplatemapping ), "dranerel" );
 		}
 	}
 } // end of root namespace

@@ -154,8 +154,7 @@ namespace FenteLor
 			{
 				// Draws the next FieldAppNum legacy key from that data source. It goes through the
 				// property, so the new number is marked as a change.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FieldAppNum);
-				fieldappnum = newKey;
+				fieldappnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FieldAppNum);
 			}
 		}
 
@@ -224,8 +223,7 @@ namespace FenteLor
 				,new IndexDefinition("fieldapp2", new ColumnDefinition[] { columns[3] }, DbSpace.TwoKSys)
 			};
 			// Uses the TwoKSys space and the "dranerel" owner, the same as the related fapp tables.
-			TableDefinition tableDef = new TableDefinition("fieldapp", columns, indices, DbSpace.TwoKSys, typeof(fieldapp), "dranerel");
-			return tableDef;
+			return new TableDefinition("fieldapp", columns, indices, DbSpace.TwoKSys, typeof(fieldapp), "dranerel");
 		}
 
 		#endregion

@@ -506,8 +506,7 @@ namespace FenteLor
             {
                 // Takes the next value from this data source's legacy counter for field commands,
                 // not from an identity column; the key column is marked IsIdentity = false below.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FieldCmd);
-                this.fieldcmdnum = key;
+                this.fieldcmdnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FieldCmd);
             }
         }
 
@@ -654,8 +653,7 @@ namespace FenteLor
 			IndexDefinition index2 = new IndexDefinition("fieldcmd2", new ColumnDefinition[] { fieldcmdnumColumn }, DbSpace.PdfEntry);
 			// This table and both of its indexes are placed in the PdfEntry space, while faxqueue
 			// uses the Index space.
-			TableDefinition table = new TableDefinition("fieldcmd", new ColumnDefinition[] { fieldcmdnumColumn, itemtypenumColumn, pagenumColumn, foldernotdocflagColumn, xposClickfieldColumn, yposClickfieldColumn, heightClickfieldColumn, lengthClickfieldColumn, dateflagColumn, xposDatefieldColumn, yposDatefieldColumn, lengthDatefieldColumn, dateformatColumn, dateseparatorColumn, decsymbolColumn, grpsymbolColumn, currsymbolColumn, currmaskColumn, grpdigitsColumn, decplacesColumn, flagsColumn, currencyformatnumColumn }, new IndexDefinition[] { index1, index2 }, DbSpace.PdfEntry, typeof(fieldcmd), "dranerel");
-			return table;
+			return new TableDefinition("fieldcmd", new ColumnDefinition[] { fieldcmdnumColumn, itemtypenumColumn, pagenumColumn, foldernotdocflagColumn, xposClickfieldColumn, yposClickfieldColumn, heightClickfieldColumn, lengthClickfieldColumn, dateflagColumn, xposDatefieldColumn, yposDatefieldColumn, lengthDatefieldColumn, dateformatColumn, dateseparatorColumn, decsymbolColumn, grpsymbolColumn, currsymbolColumn, currmaskColumn, grpdigitsColumn, decplacesColumn, flagsColumn, currencyformatnumColumn }, new IndexDefinition[] { index1, index2 }, DbSpace.PdfEntry, typeof(fieldcmd), "dranerel");
 		}
     }
 }

@@ -121,8 +121,7 @@ namespace FenteLor {
 				new ColumnDefinition("timecached",DataType.DateTime) {Property = "_timecached", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("lastaccessed",DataType.DateTime) {Property = "_lastaccessed", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("filecachestatus", columns, new IndexDefinition[0], DbSpace.None, typeof(filecachestatus), "dranerel");
-		return tableDef;
+		return new TableDefinition("filecachestatus", columns, new IndexDefinition[0], DbSpace.None, typeof(filecachestatus), "dranerel");
 	}
 
 	public filecachestatus() {

@@ -103,8 +103,7 @@ namespace FenteLor {
 				new ColumnDefinition("checksumdata",DataType.Char,255) {Property = "_checksumdata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("flags",DataType.Integer) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("filechecksum", columns, new IndexDefinition[0], DbSpace.None, typeof(filechecksum), "dranerel");
-		return tableDef;
+		return new TableDefinition("filechecksum", columns, new IndexDefinition[0], DbSpace.None, typeof(filechecksum), "dranerel");
 	}
 
 	public filechecksum() {

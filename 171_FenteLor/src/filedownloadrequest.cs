@@ -112,8 +112,7 @@ namespace FenteLor {
 				new ColumnDefinition("priority",DataType.Integer) {Property = "_priority", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("timequeued",DataType.DateTime) {Property = "_timequeued", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("filedownloadrequest", columns, new IndexDefinition[0], DbSpace.None, typeof(filedownloadrequest), "dranerel");
-		return tableDef;
+		return new TableDefinition("filedownloadrequest", columns, new IndexDefinition[0], DbSpace.None, typeof(filedownloadrequest), "dranerel");
 	}
 
 	public filedownloadrequest() {

@@ -220,7 +220,7 @@ namespace FenteLor
                 )
             };
 
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
                  "fileobject",
                  cols,
                  indexes,
@@ -228,8 +228,6 @@ namespace FenteLor
                  typeof(fileobject),
                  "dranerel"
                 );
-
-            return table;
         }
     }
 }

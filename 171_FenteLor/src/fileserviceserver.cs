@@ -215,7 +215,7 @@ namespace FenteLor
                 )
             };
 
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
                  "fileserviceserver",
                  cols,
                  indexes,
@@ -223,8 +223,6 @@ namespace FenteLor
                  typeof(fileserviceserver),
                  "dranerel"
                 );
-
-            return table;
         }
     }
 }

@@ -115,8 +115,7 @@ namespace FenteLor {
 				new ColumnDefinition("mimetype",DataType.Char,100) {Property = "_mimetype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("extension",DataType.Char,20) {Property = "_extension", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("filetype", columns, new IndexDefinition[0], DbSpace.None, typeof(filetype), "dranerel");
-		return tableDef;
+		return new TableDefinition("filetype", columns, new IndexDefinition[0], DbSpace.None, typeof(filetype), "dranerel");
 	}
 
 	public filetype() {

@@ -192,8 +192,7 @@ namespace FenteLor
             indexDefs[1] = new IndexDefinition("filetypeextension2", new ColumnDefinition[] {colDefs[1], colDefs[2]}, DbSpace.LargeRow);
 
 
-            TableDefinition tableDef = new TableDefinition("filetypeextension", colDefs, indexDefs, DbSpace.LargeRow, typeof(filetypeextension), "dranerel");
-            return tableDef;
+            return new TableDefinition("filetypeextension", colDefs, indexDefs, DbSpace.LargeRow, typeof(filetypeextension), "dranerel");
         }
 
         public filetypeextension() : base()

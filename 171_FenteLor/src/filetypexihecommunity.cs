@@ -216,9 +216,7 @@ protected internal override TableDefinition GetTableDefinition()
         };
 
         // Data space, with owner "dranerel", matching the other tables here.
-        var tableDefinition = new TableDefinition("filetypexihecommunity", columns, indexes, DbSpace.Data, typeof(filetypexihecommunity), "dranerel");
-
-        return tableDefinition;
+        return new TableDefinition("filetypexihecommunity", columns, indexes, DbSpace.Data, typeof(filetypexihecommunity), "dranerel");
     }
   
 }

@@ -153,8 +153,7 @@ namespace FenteLor
             indexDefs[0] = new IndexDefinition("fnfileformatmap1", new ColumnDefinition[] {colDefs[0]}, DbSpace.LargeRow);
 
 
-            TableDefinition tableDef = new TableDefinition("fnfileformatmap", colDefs, indexDefs, DbSpace.LargeRow, typeof(fnfileformatmap), "dranerel");
-            return tableDef;
+            return new TableDefinition("fnfileformatmap", colDefs, indexDefs, DbSpace.LargeRow, typeof(fnfileformatmap), "dranerel");
         }
 
         public fnfileformatmap() : base()

@@ -180,8 +180,7 @@ namespace FenteLor
             indexDefs[0] = new IndexDefinition("fnkeywordmap1", new ColumnDefinition[] {colDefs[0]}, DbSpace.LargeRow);
 
 
-            TableDefinition tableDef = new TableDefinition("fnkeywordmap", colDefs, indexDefs, DbSpace.LargeRow, typeof(fnkeywordmap), "dranerel");
-            return tableDef;
+            return new TableDefinition("fnkeywordmap", colDefs, indexDefs, DbSpace.LargeRow, typeof(fnkeywordmap), "dranerel");
         }
 
         public fnkeywordmap() : base()

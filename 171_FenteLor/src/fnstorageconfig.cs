@@ -150,8 +150,7 @@ namespace FenteLor
 
 
 
-            TableDefinition tableDef = new TableDefinition("fnstorageconfig", colDefs, indexDefs, DbSpace.LargeRow, typeof(fnstorageconfig), "dranerel");
-            return tableDef;
+            return new TableDefinition("fnstorageconfig", colDefs, indexDefs, DbSpace.LargeRow, typeof(fnstorageconfig), "dranerel");
         }
 
         public fnstorageconfig() : base()

@@ -379,8 +379,7 @@ namespace FenteLor
 		{
 			// The key comes from the FoldBookMarkNum legacy counter for this data source, which
 			// matches MaxNumKey=318 on the key column.
-			long newKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FoldBookMarkNum);
-			foldbookmarknum = newKeyValue;
+			foldbookmarknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FoldBookMarkNum);
 			return;
 		}
 	}

@@ -214,8 +214,7 @@ namespace FenteLor
 			{
 				// The new key comes from the legacy generator for the given data source, not from
 				// a database identity; IsIdentity is false below.
-				long tempNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FolderEventNum);
-				this.foldereventnum = tempNum;
+				this.foldereventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FolderEventNum);
 			}
 		}
 		/// <summary>

@@ -211,8 +211,7 @@ namespace FenteLor
 		};
 		// The table is placed in the dranerelData space under the "dranerel" schema. The "foldereventhist"
 		// table name must stay equal to the class name used by TableName.
-		TableDefinition tableDef = new TableDefinition("foldereventhist", columnDefs, indexDefs, DbSpace.dranerelData, typeof(foldereventhist), "dranerel");
-		return tableDef;
+		return new TableDefinition("foldereventhist", columnDefs, indexDefs, DbSpace.dranerelData, typeof(foldereventhist), "dranerel");
 		}
 	}
 }

@@ -85,8 +85,7 @@ namespace FenteLor
 			var foldergroup_2 = new Meldanix.Data.IndexDefinition( "foldergroup_2", new Meldanix.Data.ColumnDefinition[] { foldernum }, DbSpace.PreferredFolderPermissionsIndexDbSpace ); foldergroup_2.IsUnique = true;
 			// Data goes in the folder permission primary space rather than NoneDbSpace, unlike the
 			// other record shapes here.
-			var tableDef = new Meldanix.Data.TableDefinition( "foldergroup", new Meldanix.Data.ColumnDefinition[] { foldernum }, new Meldanix.Data.IndexDefinition[] { foldergroup_2 }, DbSpace.FolderPermDataPrimaryDbSpace, typeof( foldergroup ), "dranerel" );
-			return tableDef;
+			return new Meldanix.Data.TableDefinition( "foldergroup", new Meldanix.Data.ColumnDefinition[] { foldernum }, new Meldanix.Data.IndexDefinition[] { foldergroup_2 }, DbSpace.FolderPermDataPrimaryDbSpace, typeof( foldergroup ), "dranerel" );
 		}
 	}
 } // end of root namespace

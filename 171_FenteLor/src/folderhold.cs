@@ -161,8 +161,7 @@ namespace FenteLor
 		};
 		// The table is placed in the dranerelData space under the "dranerel" schema, the same as the other
 		// retention tables.
-		TableDefinition tableDef = new TableDefinition("folderhold", columnDefs, indexDefs, DbSpace.dranerelData, typeof(folderhold), "dranerel");
-		return tableDef;
+		return new TableDefinition("folderhold", columnDefs, indexDefs, DbSpace.dranerelData, typeof(folderhold), "dranerel");
 		}
 	}
 }

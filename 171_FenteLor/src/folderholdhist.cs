@@ -193,8 +193,7 @@ namespace FenteLor
 		// Unlike folderhold, this table defines no index, not even one on foldernum.
 		System.Collections.Generic.IList<IndexDefinition> indexDefs = new IndexDefinition[] {
 		};
-		TableDefinition tableDef = new TableDefinition("folderholdhist", columnDefs, indexDefs, DbSpace.dranerelData, typeof(folderholdhist), "dranerel");
-		return tableDef;
+		return new TableDefinition("folderholdhist", columnDefs, indexDefs, DbSpace.dranerelData, typeof(folderholdhist), "dranerel");
 		}
 	}
 }

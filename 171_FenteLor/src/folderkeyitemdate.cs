@@ -146,9 +146,7 @@ namespace FenteLor
             indicies[1] = new IndexDefinition("folderkeyitemdate2", new  ColumnDefinition[]{
 p1, p0}, Meldanix.Data.DbSpace.Indexes);
 			
-            TableDefinition tableDef =new Meldanix.Data.TableDefinition("folderkeyitemdate", new ColumnDefinition[]{p0, p1, p2}, indicies, Meldanix.Data.DbSpace.Tables, typeof(folderkeyitemdate), "dranerel");
-			
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("folderkeyitemdate", new ColumnDefinition[]{p0, p1, p2}, indicies, Meldanix.Data.DbSpace.Tables, typeof(folderkeyitemdate), "dranerel");
         }
     }
 }

@@ -140,9 +140,7 @@ namespace FenteLor
             indicies[1] = new IndexDefinition("folderkeyitemfloat2", new  ColumnDefinition[]{
 p1, p0}, Meldanix.Data.DbSpace.Indexes);
 			
-            TableDefinition tableDef =new Meldanix.Data.TableDefinition("folderkeyitemfloat", new ColumnDefinition[]{p0, p1, p2}, indicies, Meldanix.Data.DbSpace.Tables, typeof(folderkeyitemfloat), "dranerel");
-			
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("folderkeyitemfloat", new ColumnDefinition[]{p0, p1, p2}, indicies, Meldanix.Data.DbSpace.Tables, typeof(folderkeyitemfloat), "dranerel");
         }
     }
 }

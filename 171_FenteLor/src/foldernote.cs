@@ -322,11 +322,10 @@ namespace FenteLor
 
             // The order of the column array should match Columns.All and the MapColumn calls, so
             // that all three lists describe the same fifteen columns.
-            TableDefinition txtTable = new TableDefinition("foldernote",
+            return new TableDefinition("foldernote",
             new ColumnDefinition[] { _fldfoldernotenum, _fldfoldernotetitle, _fldfoldnotetplnum, _fldfoldernum, _fldcreatorusernum, _flditemnum, _fldfiletypenum, _flditempagenum, _fldnotexposcol, _fldnoteyposrow, _fldentrydate, _fldentrytext, _fldnotefoldernum, _fldusernum, _fldcreatedate },
             new IndexDefinition[] { _idffoldernote1, _idffoldernote2, _idffoldernote3, _idffoldernote4, _idffoldernote5, _idffoldernote6 },
             DbSpace.DSI, typeof(foldernote), "dranerel");
-            return txtTable;
         }
 
         public override void SetMaxnumKey(string dataSourceName)

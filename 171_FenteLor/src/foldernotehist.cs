@@ -281,9 +281,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("foldernotehist1", new Meldanix.Data.ColumnDefinition[] {columns[0], columns[12], columns[13], columns[10]}, Meldanix.Data.DbSpace.ONBASE)
 			};
 
-			Meldanix.Data.TableDefinition def = new Meldanix.Data.TableDefinition("foldernotehist", columns, indexes, Meldanix.Data.DbSpace.ONBASE, typeof(foldernotehist), "dranerel");
-
-			return def;
+			return new Meldanix.Data.TableDefinition("foldernotehist", columns, indexes, Meldanix.Data.DbSpace.ONBASE, typeof(foldernotehist), "dranerel");
 		}
 
 		#region Constructors

@@ -113,9 +113,7 @@ namespace FenteLor
 			// Making this index unique stops the same folder and record pair from being stored
 			// twice. Without it, nothing in this definition would prevent duplicate links.
 			indicies[0].IsUnique = true;
-            TableDefinition tableDef =new Meldanix.Data.TableDefinition("folderrecord", new ColumnDefinition[]{p0, p1}, indicies, Meldanix.Data.DbSpace.Tables, typeof(folderrecord), "dranerel");
-			
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("folderrecord", new ColumnDefinition[]{p0, p1}, indicies, Meldanix.Data.DbSpace.Tables, typeof(folderrecord), "dranerel");
         }
     }
 }

@@ -184,9 +184,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("foldertrashcan7", new Meldanix.Data.ColumnDefinition[] {columns[0]}, Meldanix.Data.DbSpace.ONBASE)
 			};
 
-			Meldanix.Data.TableDefinition def = new Meldanix.Data.TableDefinition("foldertrashcan", columns, indexes, Meldanix.Data.DbSpace.ONBASE, typeof(foldertrashcan), "dranerel");
-
-			return def;
+			return new Meldanix.Data.TableDefinition("foldertrashcan", columns, indexes, Meldanix.Data.DbSpace.ONBASE, typeof(foldertrashcan), "dranerel");
 		}
 
 		#region Constructors

@@ -464,8 +464,7 @@ namespace FenteLor
 				// an id assigned before saving is kept and no counter value is used for it.
 				// Calling this again after an id is set does nothing, and a stored type is never
 				// renumbered.
-				long nextValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FolderTypeNum);
-				this.foldertypenum = nextValue;
+				this.foldertypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FolderTypeNum);
 			}
 		} // public override void SetMaxnumKey(string dataSourceName)
 		
@@ -515,8 +514,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("foldertype2", new[] { columns[2] }, Meldanix.Data.DbSpace.Configuration) ,
 			};
 			// The last argument is passed through to the table definition unchanged.
-			var tableDef = new Meldanix.Data.TableDefinition("foldertype", columns , indexes , Meldanix.Data.DbSpace.Configuration, typeof(FenteLor.foldertype), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("foldertype", columns , indexes , Meldanix.Data.DbSpace.Configuration, typeof(FenteLor.foldertype), "dranerel");
 		}
 		/// <summary>
 		/// Static helper class with strongly typed column names.

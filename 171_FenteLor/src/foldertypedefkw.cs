@@ -149,8 +149,7 @@ namespace FenteLor
 			var indexes = new Meldanix.Data.IndexDefinition[1] {
 				new Meldanix.Data.IndexDefinition("foldertypedefkw1", new[] { columns[0], columns[1] }, Meldanix.Data.DbSpace.Configuration) ,
 			};
-			var tableDef = new Meldanix.Data.TableDefinition("foldertypedefkw", columns , indexes , Meldanix.Data.DbSpace.Configuration, typeof(FenteLor.foldertypedefkw), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("foldertypedefkw", columns , indexes , Meldanix.Data.DbSpace.Configuration, typeof(FenteLor.foldertypedefkw), "dranerel");
 		}
 		/// <summary>
 		/// Static helper class with strongly typed column names.

@@ -128,8 +128,7 @@ namespace FenteLor
 			var indexes = new Meldanix.Data.IndexDefinition[1] {
 				new Meldanix.Data.IndexDefinition("foldertypekeyset1", new[] { columns[0] }, Meldanix.Data.DbSpace.Configuration) ,
 			};
-			var tableDef = new Meldanix.Data.TableDefinition("foldertypekeyset", columns , indexes , Meldanix.Data.DbSpace.Configuration, typeof(FenteLor.foldertypekeyset), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("foldertypekeyset", columns , indexes , Meldanix.Data.DbSpace.Configuration, typeof(FenteLor.foldertypekeyset), "dranerel");
 		}
 		/// <summary>
 		/// Static helper class with strongly typed column names.

@@ -280,8 +280,7 @@ namespace FenteLor {
             indexDefinitions[0] = new Meldanix.Data.IndexDefinition("foldertyperimhist1", new Meldanix.Data.ColumnDefinition[] {
                         columnDefinitions[0]}, Meldanix.Data.DbSpace.Default);
             // The table is registered under the dranerel owner in the default space.
-            Meldanix.Data.TableDefinition tableDefinition = new Meldanix.Data.TableDefinition("foldertyperimhist", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Default, typeof(foldertyperimhist), "dranerel");
-            return tableDefinition;
+            return new Meldanix.Data.TableDefinition("foldertyperimhist", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Default, typeof(foldertyperimhist), "dranerel");
         }
     }
 }

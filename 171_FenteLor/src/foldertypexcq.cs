@@ -123,15 +123,13 @@ namespace FenteLor
                 new IndexDefinition("foldertypexcq1",new ColumnDefinition[] {cd[0]},DbSpace.Index_Data_Space)
             };
 
-            TableDefinition dataDef = new TableDefinition(
+            return new TableDefinition(
                 "foldertypexcq",
                 cd,
                 id,
                 DbSpace.Index_Data_Space,
                 typeof(foldertypexcq),
                 "dranerel");
-
-            return dataDef;
         }
 
     

@@ -118,15 +118,13 @@ namespace FenteLor
                 new IndexDefinition("foldertypextmpl1",new ColumnDefinition[] {cd[0]},DbSpace.Index_Data_Space)
             };
 
-            TableDefinition dataDef = new TableDefinition(
+            return new TableDefinition(
                 "foldertypextmpl",
                 cd,
                 id,
                 DbSpace.Index_Data_Space,
                 typeof(foldertypextmpl),
                 "dranerel");
-
-            return dataDef;
         }
 
     

@@ -116,15 +116,13 @@ namespace FenteLor
                 new IndexDefinition("foldertypextmplpattern1",new ColumnDefinition[] {cd[0]},DbSpace.Index_Data_Space)
             };
 
-            TableDefinition dataDef = new TableDefinition(
+            return new TableDefinition(
                 "foldertypextmplpattern",
                 cd,
                 id,
                 DbSpace.Index_Data_Space,
                 typeof(foldertypextmplpattern),
                 "dranerel");
-
-            return dataDef;
         }
 
     

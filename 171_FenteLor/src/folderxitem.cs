@@ -135,15 +135,13 @@ namespace FenteLor
 
             // This table and its indexes go in the large data space, unlike the folder type
             // tables, which sit in the index data space.
-            TableDefinition dataDef = new TableDefinition(
+            return new TableDefinition(
                 "folderxitem",
                 cd,
                 id,
                 DbSpace.Large_Data_Space,
                 typeof(folderxitem),
                 "dranerel");
-
-            return dataDef;
         }
 
     

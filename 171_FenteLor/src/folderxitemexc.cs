@@ -158,15 +158,13 @@ namespace FenteLor
             };
 
             // Stored in the large data space, the same as folderxitem.
-            TableDefinition dataDef = new TableDefinition(
+            return new TableDefinition(
                 "folderxitemexc",
                 cd,
                 id,
                 DbSpace.Large_Data_Space,
                 typeof(folderxitemexc),
                 "dranerel");
-
-            return dataDef;
         }
 
     

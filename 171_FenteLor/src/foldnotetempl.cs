@@ -257,8 +257,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key counter for this table, matching MaxNumKey =
                 // 320 on the key column in initTableDef.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FoldNoteTplNum);
-                this.foldnotetplnum = key;
+                this.foldnotetplnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FoldNoteTplNum);
             }
         }
 
@@ -321,8 +320,7 @@ namespace FenteLor
 
 			// The table name here must match TableName, and this is the only place the owner "dranerel"
 			// and the table's storage space are set.
-			TableDefinition returnObj = new TableDefinition("foldnotetempl", Cols, Indexes, DbSpace.OnBasePrimary, typeof(foldnotetempl), "dranerel");
-            return returnObj;
+            return new TableDefinition("foldnotetempl", Cols, Indexes, DbSpace.OnBasePrimary, typeof(foldnotetempl), "dranerel");
         }
         
         #endregion

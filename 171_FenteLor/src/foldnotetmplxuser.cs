@@ -215,8 +215,7 @@ namespace FenteLor
                 new IndexDefinition("foldnotetmplxuser3", new[] {Cols[2], Cols[1] }, DbSpace.OnBasePrimary)
             };
 
-			TableDefinition returnObj = new TableDefinition("foldnotetmplxuser", Cols, Indexes, DbSpace.OnBasePrimary, typeof(foldnotetmplxuser), "dranerel");
-            return returnObj;
+            return new TableDefinition("foldnotetmplxuser", Cols, Indexes, DbSpace.OnBasePrimary, typeof(foldnotetmplxuser), "dranerel");
         }
         
         #endregion

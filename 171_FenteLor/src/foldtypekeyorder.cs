@@ -202,8 +202,7 @@ namespace FenteLor
                 new IndexDefinition("foldtypekeyorder1", new[] {Cols[0] }, DbSpace.OnBasePrimary)
             };
 
-			TableDefinition returnObj = new TableDefinition("foldtypekeyorder", Cols, Indexes, DbSpace.OnBasePrimary, typeof(foldtypekeyorder), "dranerel");
-            return returnObj;
+            return new TableDefinition("foldtypekeyorder", Cols, Indexes, DbSpace.OnBasePrimary, typeof(foldtypekeyorder), "dranerel");
         }
         
         #endregion

@@ -232,8 +232,7 @@ namespace FenteLor
                 new IndexDefinition("foldtypexkeyword2", new[] {Cols[0] }, DbSpace.OnBasePrimary)
             };
 
-			TableDefinition returnObj = new TableDefinition("foldtypexkeyword", Cols, Indexes, DbSpace.OnBasePrimary, typeof(foldtypexkeyword), "dranerel");
-            return returnObj;
+            return new TableDefinition("foldtypexkeyword", Cols, Indexes, DbSpace.OnBasePrimary, typeof(foldtypexkeyword), "dranerel");
         }
         
         #endregion

@@ -149,8 +149,7 @@ namespace FenteLor
       IDa[0] = new IndexDefinition( "foldtypexmultikey1", new ColumnDefinition[] { CDa[0] }, DbSpace.Data );
 
       // The table name here must match TableName and the index name prefix used above.
-      TableDefinition records = new TableDefinition( "foldtypexmultikey", CDa, IDa, DbSpace.Data, typeof( foldtypexmultikey ), "dranerel" );
-      return records;
+      return new TableDefinition( "foldtypexmultikey", CDa, IDa, DbSpace.Data, typeof( foldtypexmultikey ), "dranerel" );
     }
     #endregion Table Definition
 

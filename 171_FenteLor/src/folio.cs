@@ -147,8 +147,7 @@ namespace FenteLor {
             if ((folionum == 0)) {
                 // The key is drawn per data source under LegacyKeys.FolioNum, so records saved to
                 // different sources draw from separate ranges.
-                var newKeyRangeInstance = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.FolioNum);
-                folionum = newKeyRangeInstance;
+                folionum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.FolioNum);
             }
         }
         
@@ -199,10 +198,8 @@ namespace FenteLor {
             
             // build TableDef list
             
-            var tableDef = new Meldanix.Data.TableDefinition("folio", new Meldanix.Data.ColumnDefinition[] {folionumDef, folionameDef, iconnumDef, 
+            return new Meldanix.Data.TableDefinition("folio", new Meldanix.Data.ColumnDefinition[] {folionumDef, folionameDef, iconnumDef,
                 usernumDef, flagsDef}, new Meldanix.Data.IndexDefinition[] {folio1}, Meldanix.Data.DbSpace.Index, typeof(@folio), "dranerel");
-            
-            return tableDef;
         }
         
         /// <summary>

@@ -396,8 +396,7 @@ namespace FenteLor
       IDa[0].IsUnique = true;
 
       // The table name here must match TableName.
-      TableDefinition records = new TableDefinition( "fontstructure", CDa, IDa, DbSpace.Data, typeof( fontstructure ), "dranerel" );
-      return records;
+      return new TableDefinition( "fontstructure", CDa, IDa, DbSpace.Data, typeof( fontstructure ), "dranerel" );
     }
     #endregion Table Definition
 

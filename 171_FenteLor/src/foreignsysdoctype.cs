@@ -167,8 +167,7 @@ namespace FenteLor
       IDa[0] = new IndexDefinition( "foreignsysdoctype1", new ColumnDefinition[] { CDa[0],CDa[1] }, DbSpace.Data );
 
       // The table name here must match TableName.
-      TableDefinition records = new TableDefinition( "foreignsysdoctype", CDa, IDa, DbSpace.Data, typeof( foreignsysdoctype ), "dranerel" );
-      return records;
+      return new TableDefinition( "foreignsysdoctype", CDa, IDa, DbSpace.Data, typeof( foreignsysdoctype ), "dranerel" );
     }
     #endregion Table Definition
 

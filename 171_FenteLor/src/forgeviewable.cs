@@ -121,8 +121,7 @@ namespace FenteLor
     {
       if (this.forgeviewablenum == 0)
       {
-        long tempVal = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ForgeViewableNum);
-        this.forgeviewablenum = tempVal;
+        this.forgeviewablenum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ForgeViewableNum);
       }
     }
 
@@ -173,9 +172,7 @@ namespace FenteLor
       Meldanix.Data.IndexDefinition indexdef1 = new Meldanix.Data.IndexDefinition("forgeviewable2", new Meldanix.Data.ColumnDefinition[] {columndef2, columndef3}, Meldanix.Data.DbSpace.Default);
       indexdef1.IsUnique = true;
 
-      Meldanix.Data.TableDefinition tabledef = new Meldanix.Data.TableDefinition("forgeviewable", new Meldanix.Data.ColumnDefinition[] {columndef0, columndef1, columndef2, columndef3, columndef4}, new Meldanix.Data.IndexDefinition[] {indexdef0, indexdef1}, Meldanix.Data.DbSpace.Default, typeof(forgeviewable), "dranerel");
-
-      return tabledef;
+      return new Meldanix.Data.TableDefinition("forgeviewable", new Meldanix.Data.ColumnDefinition[] {columndef0, columndef1, columndef2, columndef3, columndef4}, new Meldanix.Data.IndexDefinition[] {indexdef0, indexdef1}, Meldanix.Data.DbSpace.Default, typeof(forgeviewable), "dranerel");
     }
   }
 }

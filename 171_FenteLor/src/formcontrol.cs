@@ -212,8 +212,7 @@ protected internal override TableDefinition GetTableDefinition()
       if( frmctlnum == 0 )
       {
         // Uses this table's own legacy counter in the named data source.
-        var key = KeyGenerator.GenerateLegacyKey(dataSourceName,  LegacyKeys.FrmCtlNum );
-        frmctlnum = key;
+        frmctlnum = KeyGenerator.GenerateLegacyKey(dataSourceName,  LegacyKeys.FrmCtlNum );
       }
     }
 
@@ -311,9 +310,7 @@ protected internal override TableDefinition GetTableDefinition()
         };
 
         // Both the table and its index are placed in the Data space, owned by "dranerel".
-        var tableDefinition = new TableDefinition("formcontrol", columns, indexes, DbSpace.Data, typeof(formcontrol), "dranerel");
-
-        return tableDefinition;
+        return new TableDefinition("formcontrol", columns, indexes, DbSpace.Data, typeof(formcontrol), "dranerel");
     }
   
 }

@@ -118,8 +118,7 @@ namespace FenteLor
     {
       if (this.formregionpropnum == 0)
       {
-        long tempVal = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.FormRegionPropNum);
-        this.formregionpropnum = tempVal;
+        this.formregionpropnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.FormRegionPropNum);
       }
     }
 
@@ -170,9 +169,7 @@ namespace FenteLor
       Meldanix.Data.IndexDefinition indexdef1 = new Meldanix.Data.IndexDefinition("formregionprop2", new Meldanix.Data.ColumnDefinition[] {columndef4}, Meldanix.Data.DbSpace.Index);
 
       // Unlike forgeviewable, this table and its indexes are placed in DbSpace.Index.
-      Meldanix.Data.TableDefinition tabledef = new Meldanix.Data.TableDefinition("formregionprop", new Meldanix.Data.ColumnDefinition[] {columndef0, columndef1, columndef2, columndef3, columndef4}, new Meldanix.Data.IndexDefinition[] {indexdef0, indexdef1}, Meldanix.Data.DbSpace.Index, typeof(formregionprop), "dranerel");
-
-      return tabledef;
+      return new Meldanix.Data.TableDefinition("formregionprop", new Meldanix.Data.ColumnDefinition[] {columndef0, columndef1, columndef2, columndef3, columndef4}, new Meldanix.Data.IndexDefinition[] {indexdef0, indexdef1}, Meldanix.Data.DbSpace.Index, typeof(formregionprop), "dranerel");
     }
   }
 }

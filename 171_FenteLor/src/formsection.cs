@@ -104,8 +104,7 @@ namespace FenteLor
             {
                 // The counter is looked up per data source, so keys come from the database the row
                 // is saved to.
-                Int64 keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FrmSectNum);
-                this.frmsectnum = keyVal;
+                this.frmsectnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FrmSectNum);
             }
         }
         public override bool UseNonStandardKeyGeneration { get { return false; } }

@@ -184,8 +184,7 @@ namespace FenteLor
     {
       if (this.idpprofilenum == 0)
       {
-        long tempVal = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.IdpProfileNum);
-        this.idpprofilenum = tempVal;
+        this.idpprofilenum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.IdpProfileNum);
       }
     }
 
@@ -261,9 +260,7 @@ namespace FenteLor
       Meldanix.Data.IndexDefinition indexdef0 = new Meldanix.Data.IndexDefinition("fpaidpprofiles1", new Meldanix.Data.ColumnDefinition[] {columndef0}, Meldanix.Data.DbSpace.Index);
       indexdef0.IsUnique = true;
 
-      Meldanix.Data.TableDefinition tabledef = new Meldanix.Data.TableDefinition("fpaidpprofiles", new Meldanix.Data.ColumnDefinition[] {columndef0, columndef1, columndef2, columndef3, columndef4, columndef5, columndef6, columndef7, columndef8, columndef9}, new Meldanix.Data.IndexDefinition[] {indexdef0}, Meldanix.Data.DbSpace.Index, typeof(fpaidpprofiles), "dranerel");
-
-      return tabledef;
+      return new Meldanix.Data.TableDefinition("fpaidpprofiles", new Meldanix.Data.ColumnDefinition[] {columndef0, columndef1, columndef2, columndef3, columndef4, columndef5, columndef6, columndef7, columndef8, columndef9}, new Meldanix.Data.IndexDefinition[] {indexdef0}, Meldanix.Data.DbSpace.Index, typeof(fpaidpprofiles), "dranerel");
     }
   }
 }

@@ -137,9 +137,7 @@ namespace FenteLor
       Meldanix.Data.IndexDefinition indexdef0 = new Meldanix.Data.IndexDefinition("fpuiconfig1", new Meldanix.Data.ColumnDefinition[] {columndef0}, Meldanix.Data.DbSpace.Index);
 
       // The column array order should match the All list and the map action.
-      Meldanix.Data.TableDefinition tabledef = new Meldanix.Data.TableDefinition("fpuiconfig", new Meldanix.Data.ColumnDefinition[] {columndef0, columndef1, columndef2, columndef3}, new Meldanix.Data.IndexDefinition[] {indexdef0}, Meldanix.Data.DbSpace.Index, typeof(fpuiconfig), "dranerel");
-
-      return tabledef;
+      return new Meldanix.Data.TableDefinition("fpuiconfig", new Meldanix.Data.ColumnDefinition[] {columndef0, columndef1, columndef2, columndef3}, new Meldanix.Data.IndexDefinition[] {indexdef0}, Meldanix.Data.DbSpace.Index, typeof(fpuiconfig), "dranerel");
     }
   }
 }

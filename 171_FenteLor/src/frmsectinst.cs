@@ -275,15 +275,13 @@ public sealed class frmsectinst : DataObject
     };
 
     // Table and its indexes go into the original table and index spaces under the "dranerel" schema.
-    Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+    return new Meldanix.Data.TableDefinition(
       "frmsectinst",
       columns,
       indexes,
       Meldanix.Data.DbSpace.OriginalTable,
       typeof(frmsectinst),
       "dranerel");
-
-    return tableDef;
   }
 }
 }

@@ -260,15 +260,13 @@ public sealed class frmsectxctl : DataObject
 
     // Unlike frmsectinst, this table is placed in the regular index space rather than the original
     // table space.
-    Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+    return new Meldanix.Data.TableDefinition(
       "frmsectxctl",
       columns,
       indexes,
       Meldanix.Data.DbSpace.Index,
       typeof(frmsectxctl),
       "dranerel");
-
-    return tableDef;
   }
 }
 }

@@ -160,8 +160,7 @@ namespace FenteLor {
             if (catalognum == 0)
             {
                 // The key comes from the legacy key sequence for the named data source.
-                long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CatalogNum);
-                catalognum = maxnum;
+                catalognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CatalogNum);
             }
         }
 
@@ -193,8 +192,7 @@ namespace FenteLor {
             IndexDefinition[] idxs = new IndexDefinition[]{
                     new IndexDefinition("ftcatalog1",  new ColumnDefinition[] { cols[0] }, DbSpace.Schema),
                 };
-            TableDefinition t = new TableDefinition("ftcatalog", cols, idxs, DbSpace.Schema, typeof(ftcatalog), "dranerel");
-            return t;
+            return new TableDefinition("ftcatalog", cols, idxs, DbSpace.Schema, typeof(ftcatalog), "dranerel");
         }
 
 

@@ -110,8 +110,7 @@ namespace FenteLor {
             IndexDefinition[] idxs = new IndexDefinition[]{
                     new IndexDefinition("ftcatalogit1",  new ColumnDefinition[] { cols[0], cols[1] }, DbSpace.Schema),
                 };
-            TableDefinition t = new TableDefinition("ftcatalogit", cols, idxs, DbSpace.Schema, typeof(ftcatalogit), "dranerel");
-            return t;
+            return new TableDefinition("ftcatalogit", cols, idxs, DbSpace.Schema, typeof(ftcatalogit), "dranerel");
         }
 
 

@@ -109,8 +109,7 @@ namespace FenteLor {
             IndexDefinition[] idxs = new IndexDefinition[]{
                     new IndexDefinition("ftfileformats1",  new ColumnDefinition[] { cols[1], cols[0] }, DbSpace.Schema),
                 };
-            TableDefinition t = new TableDefinition("ftfileformats", cols, idxs, DbSpace.Schema, typeof(ftfileformats), "dranerel");
-            return t;
+            return new TableDefinition("ftfileformats", cols, idxs, DbSpace.Schema, typeof(ftfileformats), "dranerel");
         }
 
 

@@ -155,8 +155,7 @@ namespace FenteLor {
             IndexDefinition[] idxs = new IndexDefinition[]{
                     new IndexDefinition("ftparentxkyd1",  new ColumnDefinition[] { cols[1] }, DbSpace.Schema),
                 };
-            TableDefinition t = new TableDefinition("ftparentxkyd", cols, idxs, DbSpace.Schema, typeof(ftparentxkyd), "dranerel");
-            return t;
+            return new TableDefinition("ftparentxkyd", cols, idxs, DbSpace.Schema, typeof(ftparentxkyd), "dranerel");
         }
 
 

@@ -121,8 +121,7 @@ namespace FenteLor {
                 };
             // The index array is passed empty rather than null, so anything that walks this
             // table's indexes finds none.
-            TableDefinition t = new TableDefinition("ftthesaurusblob", cols, new IndexDefinition[0], DbSpace.Schema, typeof(ftthesaurusblob), "dranerel");
-            return t;
+            return new TableDefinition("ftthesaurusblob", cols, new IndexDefinition[0], DbSpace.Schema, typeof(ftthesaurusblob), "dranerel");
         }
 
 

@@ -223,9 +223,7 @@ namespace FenteLor
                                                 allColumnDefs[0]}, DbSpace.Index),
                                 };
             // Both the table and its index are placed in the index storage space.
-            TableDefinition tableDef = new TableDefinition("functionparam", allColumnDefs, allIndexDefs, DbSpace.Index, typeof(functionparam), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("functionparam", allColumnDefs, allIndexDefs, DbSpace.Index, typeof(functionparam), "dranerel");
         }
         #endregion
     }

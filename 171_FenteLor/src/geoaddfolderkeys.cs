@@ -174,9 +174,7 @@ namespace FenteLor
                                                 allColumnDefs[0]}, DbSpace.Index),
                                 };
             // The table and its index both sit in the index storage space.
-            TableDefinition tableDef = new TableDefinition("geoaddfolderkeys", allColumnDefs, allIndexDefs, DbSpace.Index, typeof(geoaddfolderkeys), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("geoaddfolderkeys", allColumnDefs, allIndexDefs, DbSpace.Index, typeof(geoaddfolderkeys), "dranerel");
         }
         #endregion
     }

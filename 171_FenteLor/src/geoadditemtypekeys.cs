@@ -172,9 +172,7 @@ namespace FenteLor
                                                 allColumnDefs[0]}, DbSpace.Index),
                                 };
             // The table and its index are stored in the index space.
-            TableDefinition tableDef = new TableDefinition("geoadditemtypekeys", allColumnDefs, allIndexDefs, DbSpace.Index, typeof(geoadditemtypekeys), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("geoadditemtypekeys", allColumnDefs, allIndexDefs, DbSpace.Index, typeof(geoadditemtypekeys), "dranerel");
         }
         #endregion
     }

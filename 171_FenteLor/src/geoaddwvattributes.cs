@@ -307,12 +307,10 @@ namespace FenteLor
             #endregion define indices
 
             // The table and its index are in DbSpace.Control.
-            var tblDef = new Meldanix.Data.TableDefinition(TableName,
+            return new Meldanix.Data.TableDefinition(TableName,
                 columnDefs.ToArray(), indices.ToArray(),
                 Meldanix.Data.DbSpace.Control,
                 typeof(geoaddwvattributes), "dranerel");
-
-            return tblDef;
         }
         #endregion Structural Table Definitions
     }

@@ -104,8 +104,7 @@ namespace FenteLor
             {
                 // A new number comes from the legacy key counter for this table, read from the
                 // named data source, and becomes the row's primary key.
-                long tmpl = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.GeoLocationConfigDocTypeNum );
-                geoloccfgdtnum = tmpl;
+                geoloccfgdtnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.GeoLocationConfigDocTypeNum );
             }
             
         }
@@ -199,9 +198,7 @@ namespace FenteLor
                                                 allColumnDefs[0]}, DbSpace.Index){IsUnique=true},
                                 };
             // The table and its index are kept in the index storage space.
-            TableDefinition tableDef = new TableDefinition("geolocconfigdoctype", allColumnDefs, allIndexDefs, DbSpace.Index, typeof(geolocconfigdoctype), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("geolocconfigdoctype", allColumnDefs, allIndexDefs, DbSpace.Index, typeof(geolocconfigdoctype), "dranerel");
         }
         #endregion
     }

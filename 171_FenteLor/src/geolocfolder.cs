@@ -192,9 +192,7 @@ namespace FenteLor
                                 };
             // Unlike the other tables, this table and both its indexes are placed in the general
             // data space.
-            TableDefinition tableDef = new TableDefinition("geolocfolder", allColumnDefs, allIndexDefs, DbSpace.GeneralData, typeof(geolocfolder), "dranerel");
-            
-            return tableDef;
+            return new TableDefinition("geolocfolder", allColumnDefs, allIndexDefs, DbSpace.GeneralData, typeof(geolocfolder), "dranerel");
         }
         #endregion
     }

@@ -227,8 +227,7 @@ namespace FenteLor
             {
                 // Draws the next key for this data source from the legacy key sequence named
                 // GIDiagramShapeNum.
-                long newval = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIDiagramShapeNum);
-                this.gidiagramshapenum = newval;
+                this.gidiagramshapenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIDiagramShapeNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -262,8 +261,7 @@ namespace FenteLor
             IndexDefinition idx3 = new IndexDefinition("gidiagramshape3", new ColumnDefinition[] {cGIFINDTYPENUM,cGIFINDINGNUM}, DbSpace.Dynamic) ;
             // The column array order has to match the Columns.All list and the mapping order
             // above.
-            TableDefinition t = new TableDefinition("gidiagramshape", new ColumnDefinition[] {cGIDIAGRAMSHAPENUM,cGIREPORTNUM,cGIFINDTYPENUM,cGIFINDINGNUM,cPOSITIONX,cPOSITIONY,cLENGTHX,cLENGTHY,cCOLOR,cSHAPETYPE,cSEQNUM,cFLAGS}, new IndexDefinition[] {idx1,idx2,idx3}, DbSpace.Dynamic, typeof(gidiagramshape), "dranerel");
-            return t;
+            return new TableDefinition("gidiagramshape", new ColumnDefinition[] {cGIDIAGRAMSHAPENUM,cGIREPORTNUM,cGIFINDTYPENUM,cGIFINDINGNUM,cPOSITIONX,cPOSITIONY,cLENGTHX,cLENGTHY,cCOLOR,cSHAPETYPE,cSEQNUM,cFLAGS}, new IndexDefinition[] {idx1,idx2,idx3}, DbSpace.Dynamic, typeof(gidiagramshape), "dranerel");
         }
         #endregion
     }

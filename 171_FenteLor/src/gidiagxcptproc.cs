@@ -132,8 +132,7 @@ namespace FenteLor
             // The only index is on gireportnum, so lookups by report are served and lookups by
             // diagnum are not.
             IndexDefinition idx1 = new IndexDefinition("gidiagxcptproc1", new ColumnDefinition[] {cGIREPORTNUM}, DbSpace.Dynamic) ;
-            TableDefinition t = new TableDefinition("gidiagxcptproc", new ColumnDefinition[] {cGIREPORTNUM,cDIAGNUM,cCPTPROCNUM,cFLAGS}, new IndexDefinition[] {idx1}, DbSpace.Dynamic, typeof(gidiagxcptproc), "dranerel");
-            return t;
+            return new TableDefinition("gidiagxcptproc", new ColumnDefinition[] {cGIREPORTNUM,cDIAGNUM,cCPTPROCNUM,cFLAGS}, new IndexDefinition[] {idx1}, DbSpace.Dynamic, typeof(gidiagxcptproc), "dranerel");
         }
         #endregion
     }

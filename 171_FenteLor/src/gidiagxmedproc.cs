@@ -130,8 +130,7 @@ namespace FenteLor
             ColumnDefinition cFLAGS = new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary= false, IsIdentity= false, MaxNumKey= 0 };
             // Indexed only by report, in the Dynamic space like the table.
             IndexDefinition idx1 = new IndexDefinition("gidiagxmedproc1", new ColumnDefinition[] {cGIREPORTNUM}, DbSpace.Dynamic) ;
-            TableDefinition t = new TableDefinition("gidiagxmedproc", new ColumnDefinition[] {cGIREPORTNUM,cDIAGNUM,cMEDPROCNUM,cFLAGS}, new IndexDefinition[] {idx1}, DbSpace.Dynamic, typeof(gidiagxmedproc), "dranerel");
-            return t;
+            return new TableDefinition("gidiagxmedproc", new ColumnDefinition[] {cGIREPORTNUM,cDIAGNUM,cMEDPROCNUM,cFLAGS}, new IndexDefinition[] {idx1}, DbSpace.Dynamic, typeof(gidiagxmedproc), "dranerel");
         }
         #endregion
     }

@@ -119,8 +119,7 @@ namespace FenteLor
             // Unlike the other tables in this group, this index and its table are placed in
             // DbSpace.Storage rather than Dynamic.
             IndexDefinition idx1 = new IndexDefinition("gidtlprocxcptproc1", new ColumnDefinition[] {cGIDETAILPROCNUM}, DbSpace.Storage) ;
-            TableDefinition t = new TableDefinition("gidtlprocxcptproc", new ColumnDefinition[] {cGIDETAILPROCNUM,cCPTPROCNUM,cFLAGS}, new IndexDefinition[] {idx1}, DbSpace.Storage, typeof(gidtlprocxcptproc), "dranerel");
-            return t;
+            return new TableDefinition("gidtlprocxcptproc", new ColumnDefinition[] {cGIDETAILPROCNUM,cCPTPROCNUM,cFLAGS}, new IndexDefinition[] {idx1}, DbSpace.Storage, typeof(gidtlprocxcptproc), "dranerel");
         }
         #endregion
     }

@@ -159,8 +159,7 @@ namespace FenteLor
             // are not rejected by the schema.
             s[0] = new Meldanix.Data.IndexDefinition("gidtlprocxmedproc1", new Meldanix.Data.ColumnDefinition[] {
                     p[0]}, ((Meldanix.Data.DbSpace)(8)));
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("gidtlprocxmedproc", p, s, ((Meldanix.Data.DbSpace)(8)), typeof(gidtlprocxmedproc), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("gidtlprocxmedproc", p, s, ((Meldanix.Data.DbSpace)(8)), typeof(gidtlprocxmedproc), "dranerel");
         }
     }
 }

@@ -156,8 +156,7 @@ namespace FenteLor
             // procedure from linking the same template twice.
             s[0] = new Meldanix.Data.IndexDefinition("gidtlprocxnarrtemplate1", new Meldanix.Data.ColumnDefinition[] {
                     p[0]}, ((Meldanix.Data.DbSpace)(8)));
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("gidtlprocxnarrtemplate", p, s, ((Meldanix.Data.DbSpace)(8)), typeof(gidtlprocxnarrtemplate), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("gidtlprocxnarrtemplate", p, s, ((Meldanix.Data.DbSpace)(8)), typeof(gidtlprocxnarrtemplate), "dranerel");
         }
     }
 }

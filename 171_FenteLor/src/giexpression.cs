@@ -157,8 +157,7 @@ namespace FenteLor
             {
                 // Draws the next number for this table from the named data source. Records saved
                 // to different sources take numbers from that source's counter.
-                long v = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIExpressionNum);
-                this.giexpressionnum = v;
+                this.giexpressionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIExpressionNum);
             }
         }
 
@@ -210,8 +209,7 @@ namespace FenteLor
             // placeholder.
             s[1] = new Meldanix.Data.IndexDefinition("giexpression2", new Meldanix.Data.ColumnDefinition[] {
                     p[1]}, ((Meldanix.Data.DbSpace)(8)));
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("giexpression", p, s, ((Meldanix.Data.DbSpace)(8)), typeof(giexpression), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("giexpression", p, s, ((Meldanix.Data.DbSpace)(8)), typeof(giexpression), "dranerel");
         }
     }
 }

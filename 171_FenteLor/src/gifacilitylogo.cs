@@ -180,8 +180,7 @@ namespace FenteLor
             {
                 // The counter is chosen per data source, so the same logo copied between sources
                 // can receive different numbers.
-                long v = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIFacilityLogoNum);
-                this.gifacilitylogonum = v;
+                this.gifacilitylogonum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIFacilityLogoNum);
             }
         }
 
@@ -238,8 +237,7 @@ namespace FenteLor
             // seqnum giving their order.
             s[1] = new Meldanix.Data.IndexDefinition("gifacilitylogo2", new Meldanix.Data.ColumnDefinition[] {
                     p[1]}, ((Meldanix.Data.DbSpace)(8)));
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("gifacilitylogo", p, s, ((Meldanix.Data.DbSpace)(8)), typeof(gifacilitylogo), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("gifacilitylogo", p, s, ((Meldanix.Data.DbSpace)(8)), typeof(gifacilitylogo), "dranerel");
         }
     }
 }

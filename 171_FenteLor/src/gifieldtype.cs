@@ -274,9 +274,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn
             
             // DbSpace.v7 is used both here and on each index, and the class summary describes it
             // as DBSpace 8. The "dranerel" argument is passed alike by all four tables.
-            var tableDefinition = new TableDefinition("gifieldtype", cols, indexes, DbSpace.v7, typeof(gifieldtype), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("gifieldtype", cols, indexes, DbSpace.v7, typeof(gifieldtype), "dranerel");
         }
     }
 

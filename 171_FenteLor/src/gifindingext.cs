@@ -263,9 +263,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn
             
             // This table goes to DbSpace.v6, while gifieldtype and gifindtypetemp use v7. The
             // index definitions repeat the same space.
-            var tableDefinition = new TableDefinition("gifindingext", cols, indexes, DbSpace.v6, typeof(gifindingext), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("gifindingext", cols, indexes, DbSpace.v6, typeof(gifindingext), "dranerel");
         }
     }
 

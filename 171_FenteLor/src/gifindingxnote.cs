@@ -242,9 +242,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn
             };
             
             // Like gifindingext, this table sits in DbSpace.v6.
-            var tableDefinition = new TableDefinition("gifindingxnote", cols, indexes, DbSpace.v6, typeof(gifindingxnote), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("gifindingxnote", cols, indexes, DbSpace.v6, typeof(gifindingxnote), "dranerel");
         }
     }
 

@@ -229,9 +229,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn
             };
             
             // This table goes to DbSpace.v7, which is the same space its indexes use.
-            var tableDefinition = new TableDefinition("gifindtypetemp", cols, indexes, DbSpace.v7, typeof(gifindtypetemp), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("gifindtypetemp", cols, indexes, DbSpace.v7, typeof(gifindtypetemp), "dranerel");
         }
     }
 

@@ -123,8 +123,7 @@ namespace FenteLor
 						colDefs[1]
 				}, (DbSpace)8) {
 				}				};
-				TableDefinition tableDef = new TableDefinition("gifindtypxfldtyp",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gifindtypxfldtyp), "dranerel");
-				return tableDef;
+				return new TableDefinition("gifindtypxfldtyp",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gifindtypxfldtyp), "dranerel");
 		}
 
 		/// <summary>

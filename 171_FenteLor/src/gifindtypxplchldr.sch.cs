@@ -102,8 +102,7 @@ namespace FenteLor
 						colDefs[0]
 				}, (DbSpace)8) {
 				}				};
-				TableDefinition tableDef = new TableDefinition("gifindtypxplchldr",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gifindtypxplchldr), "dranerel");
-				return tableDef;
+				return new TableDefinition("gifindtypxplchldr",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gifindtypxplchldr), "dranerel");
 		}
 
 		[NonSerialized()]

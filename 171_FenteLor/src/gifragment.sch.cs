@@ -70,8 +70,7 @@ namespace FenteLor
 			      	if(gifragmentnum == 0) {
 					      		// The new key is taken from the GIFragmentNum legacy counter for
 					      		// the given data source.
-					      		long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIFragmentNum);
-						gifragmentnum = maxnumKey;
+						gifragmentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIFragmentNum);
 				}
 	    	    }
 
@@ -113,8 +112,7 @@ namespace FenteLor
 				 new IndexDefinition("gifragment1", new ColumnDefinition[] {
 						colDefs[0]
 				}, (DbSpace)8) {IsUnique = true}				};
-				TableDefinition tableDef = new TableDefinition("gifragment",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gifragment), "dranerel");
-				return tableDef;
+				return new TableDefinition("gifragment",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gifragment), "dranerel");
 		}
 
 		[NonSerialized()]

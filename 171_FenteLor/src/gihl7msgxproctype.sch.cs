@@ -136,8 +136,7 @@ namespace FenteLor
 				}, (DbSpace)8) {
 				}				};
 				// Uses the same DbSpace and owner value as the other tables in this set.
-				TableDefinition tableDef = new TableDefinition("gihl7msgxproctype",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gihl7msgxproctype), "dranerel");
-				return tableDef;
+				return new TableDefinition("gihl7msgxproctype",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gihl7msgxproctype), "dranerel");
 		}
 
 		/// <summary>

@@ -93,8 +93,7 @@ namespace FenteLor
 			      	if(obtermnum == 0) {
 					      		// The key comes from the OBTermNum legacy counter of the given
 					      		// data source.
-					      		long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OBTermNum);
-						obtermnum = maxnumKey;
+						obtermnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OBTermNum);
 				}
 	    	    }
 
@@ -161,8 +160,7 @@ namespace FenteLor
 				}				};
 				// The type passed here must be this class so that rows materialize as
 				// gihl7obtermconfig.
-				TableDefinition tableDef = new TableDefinition("gihl7obtermconfig",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gihl7obtermconfig), "dranerel");
-				return tableDef;
+				return new TableDefinition("gihl7obtermconfig",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gihl7obtermconfig), "dranerel");
 		}
 
 		[NonSerialized()]

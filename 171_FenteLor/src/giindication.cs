@@ -153,9 +153,7 @@ namespace FenteLor
             if (giindicationnum == 0)
             {
                 // Primary key is legacy key: use legacy MAXNUMS-based key generation.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIIndicationNum);
-                
-                this.giindicationnum = nextKey;
+                this.giindicationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIIndicationNum);
             }
         }
         /// <summary>

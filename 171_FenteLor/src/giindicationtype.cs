@@ -164,9 +164,7 @@ namespace FenteLor
             if (giindicattypenum == 0)
             {
                 // Primary key is legacy key: use legacy MAXNUMS-based key generation.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIIndicatTypeNum);
-                
-                this.giindicattypenum = nextKey;
+                this.giindicattypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIIndicatTypeNum);
             }
         }
         /// <summary>

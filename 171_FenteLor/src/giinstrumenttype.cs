@@ -154,9 +154,7 @@ namespace FenteLor
             if (giinstrumtypenum == 0)
             {
                 // Primary key is legacy key: use legacy MAXNUMS-based key generation.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIInstrumTypeNum);
-                
-                this.giinstrumtypenum = nextKey;
+                this.giinstrumtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIInstrumTypeNum);
             }
         }
         public override bool UseNonStandardKeyGeneration

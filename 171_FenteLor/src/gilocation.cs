@@ -167,9 +167,7 @@ namespace FenteLor
             if (gilocationnum == 0)
             {
                 // Primary key is legacy key: use legacy MAXNUMS-based key generation.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GILocationNum);
-                
-                this.gilocationnum = nextKey;
+                this.gilocationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GILocationNum);
             }
         }
         /// <summary>

@@ -144,8 +144,7 @@ namespace FenteLor {
 			if (this.gilognum == 0) {
 				// Draws the next value from the legacy GILogNum counter for the given data source,
 				// and the setter then marks the field as changed.
-				long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GILogNum);
-				this.gilognum = num;
+				this.gilognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GILogNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration => false;

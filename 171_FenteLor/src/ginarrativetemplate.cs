@@ -65,8 +65,7 @@ namespace FenteLor {
 			// do not take a new number.
 			if (this.ginarrtemplatenum == 0) {
 				// Uses the GINarrTemplateNum counter for the given data source.
-				long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GINarrTemplateNum);
-				this.ginarrtemplatenum = num;
+				this.ginarrtemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GINarrTemplateNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration => false;

@@ -208,8 +208,7 @@ namespace FenteLor
         {
             if (gipathologynum == 0)
             {
-                long nextId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIPathologyNum);
-                gipathologynum = nextId;
+                gipathologynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIPathologyNum);
             }
         }
 
@@ -293,8 +292,7 @@ namespace FenteLor
             columns[7]}, DbSpace.Data);
             // Both the table and its indexes are placed in DbSpace.Data. The other tables in this
             // group use DbSpace.Indexes.
-            TableDefinition tableDef = new TableDefinition("gipathology", columns, indexes, DbSpace.Data, typeof(gipathology), "dranerel");
-            return tableDef;
+            return new TableDefinition("gipathology", columns, indexes, DbSpace.Data, typeof(gipathology), "dranerel");
         }
 
         #endregion

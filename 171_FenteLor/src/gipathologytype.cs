@@ -162,8 +162,7 @@ namespace FenteLor
         {
             if (gipthologytypenum == 0)
             {
-                long nextId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIPthologyTypeNum);
-                gipthologytypenum = nextId;
+                gipthologytypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIPthologyTypeNum);
             }
         }
 
@@ -223,8 +222,7 @@ namespace FenteLor
             // pathology types.
             indexes[1] = new IndexDefinition("gipathologytype2", new ColumnDefinition[] {
             columns[1]}, DbSpace.Indexes);
-            TableDefinition tableDef = new TableDefinition("gipathologytype", columns, indexes, DbSpace.Indexes, typeof(gipathologytype), "dranerel");
-            return tableDef;
+            return new TableDefinition("gipathologytype", columns, indexes, DbSpace.Indexes, typeof(gipathologytype), "dranerel");
         }
 
         #endregion

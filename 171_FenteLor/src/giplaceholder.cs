@@ -115,8 +115,7 @@ namespace FenteLor
         {
             if (giplaceholdernum == 0)
             {
-                long nextId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIPlaceholderNum);
-                giplaceholdernum = nextId;
+                giplaceholdernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIPlaceholderNum);
             }
         }
 
@@ -147,8 +146,7 @@ namespace FenteLor
             indexes[0] = new IndexDefinition("giplaceholder1", new ColumnDefinition[] {
             columns[0]}, DbSpace.Indexes);
             indexes[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("giplaceholder", columns, indexes, DbSpace.Indexes, typeof(giplaceholder), "dranerel");
-            return tableDef;
+            return new TableDefinition("giplaceholder", columns, indexes, DbSpace.Indexes, typeof(giplaceholder), "dranerel");
         }
 
         #endregion

@@ -128,8 +128,7 @@ namespace FenteLor
         {
             if (giprepqualitynum == 0)
             {
-                long nextId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIPrepQualityNum);
-                giprepqualitynum = nextId;
+                giprepqualitynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIPrepQualityNum);
             }
         }
 
@@ -168,8 +167,7 @@ namespace FenteLor
             indexes[0] = new IndexDefinition("giprepquality1", new ColumnDefinition[] {
             columns[0]}, DbSpace.Indexes);
             indexes[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("giprepquality", columns, indexes, DbSpace.Indexes, typeof(giprepquality), "dranerel");
-            return tableDef;
+            return new TableDefinition("giprepquality", columns, indexes, DbSpace.Indexes, typeof(giprepquality), "dranerel");
         }
 
         #endregion

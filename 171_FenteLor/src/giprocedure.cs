@@ -297,8 +297,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter for this table, not from a database
 				// identity. This is why IsIdentity is false on the key column.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIProcedureNum);
-				this.giprocedurenum = key;
+				this.giprocedurenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIProcedureNum);
 			}
 		}
 
@@ -424,15 +423,13 @@ namespace FenteLor
 
 
 			// now create the table definition
-			TableDefinition t = new TableDefinition( "giprocedure"
+			return new TableDefinition( "giprocedure"
 				, columnDefinitions
 				, indexDefinitions
 				, DbSpace.dranerel
 				, typeof(giprocedure)
 				, "dranerel"
 			);
-
-			return t;
 		}
 		#endregion // Data and Index Definitions
 

@@ -275,8 +275,7 @@ namespace FenteLor
 			{
 				// This uses its own legacy counter, separate from the one used for procedures, so
 				// the two tables number independently.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIProcTypeNum);
-				this.giproctypenum = key;
+				this.giproctypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIProcTypeNum);
 			}
 		}
 
@@ -394,15 +393,13 @@ namespace FenteLor
 
 
 			// now create the table definition
-			TableDefinition t = new TableDefinition( "giproctype"
+			return new TableDefinition( "giproctype"
 				, columnDefinitions
 				, indexDefinitions
 				, DbSpace.sysmgmt
 				, typeof(giproctype)
 				, "dranerel"
 			);
-
-			return t;
 		}
 		#endregion // Data and Index Definitions
 

@@ -245,15 +245,13 @@ namespace FenteLor
 			indexDefinitions[0] = new IndexDefinition( "giproctypexdiagram1", new ColumnDefinition[] { columnDefinitions[0] }, DbSpace.sysmgmt );
 			#endregion
 			// now create the table definition
-			TableDefinition t = new TableDefinition( "giproctypexdiagram"
+			return new TableDefinition( "giproctypexdiagram"
 				, columnDefinitions
 				, indexDefinitions
 				, DbSpace.sysmgmt
 				, typeof(giproctypexdiagram)
 				, "dranerel"
 			);
-
-			return t;
 		}
 		#endregion // Data and Index Definitions
 

@@ -220,15 +220,13 @@ namespace FenteLor
 			indexDefinitions[0] = new IndexDefinition( "giproctypxcptproc1", new ColumnDefinition[] { columnDefinitions[0] }, DbSpace.sysmgmt );
 			#endregion
 			// now create the table definition
-			TableDefinition t = new TableDefinition( "giproctypxcptproc"
+			return new TableDefinition( "giproctypxcptproc"
 				, columnDefinitions
 				, indexDefinitions
 				, DbSpace.sysmgmt
 				, typeof(giproctypxcptproc)
 				, "dranerel"
 			);
-
-			return t;
 		}
 		#endregion // Data and Index Definitions
 

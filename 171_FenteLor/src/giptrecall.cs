@@ -115,8 +115,7 @@ namespace FenteLor
 			{
 				// Draws the next number from the legacy key counter for this data source. The
 				// counter matches the MaxNumKey marked on the key column.
-				long t_num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIPtRecallNum);
-				this.giptrecallnum = t_num;
+				this.giptrecallnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIPtRecallNum);
 			}
 		}
 

@@ -85,11 +85,9 @@ namespace FenteLor
         new ColumnDefinition("gireportnum", DataType.Integer) {Property="_gireportnum", IsPrimary=true, IsIdentity=false, MaxNumKey=(int)LegacyKeys.GIReportNum},
         new ColumnDefinition("gireportname", DataType.Varchar, 255L) {Property="_gireportname", IsPrimary=false, IsIdentity=false, MaxNumKey=0}
       };
-      TableDefinition tdef = new TableDefinition("gireport", columns, new IndexDefinition[] {
+      return new TableDefinition("gireport", columns, new IndexDefinition[] {
           new IndexDefinition("gireport1", new ColumnDefinition[] { columns[0] }, DbSpace.system) {IsUnique=true}
       }, DbSpace.system, typeof(gireport), "dranerel");
-
-      return tdef;
     }
 
     /// Which columns do we use for this object?

@@ -153,8 +153,7 @@ namespace FenteLor
 				new IndexDefinition("girptxdiagnosis1", new ColumnDefinition[] { colsgireportnumdiagnumseqnumflags[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptxdiagnosis", colsgireportnumdiagnumseqnumflags, idxgireportnumdiagnumseqnumflags, DbSpace.DataDSpace, typeof(@girptxdiagnosis), "dranerel");
-			return tableDef;
+			return new TableDefinition("girptxdiagnosis", colsgireportnumdiagnumseqnumflags, idxgireportnumdiagnumseqnumflags, DbSpace.DataDSpace, typeof(@girptxdiagnosis), "dranerel");
 		} 
 		#endregion //Internal
 		/// <summary>

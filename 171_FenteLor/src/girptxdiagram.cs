@@ -134,8 +134,7 @@ namespace FenteLor
 				new IndexDefinition("girptxdiagram1", new ColumnDefinition[] { colsgireportnumitemnumflags[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptxdiagram", colsgireportnumitemnumflags, idxgireportnumitemnumflags, DbSpace.DataDSpace, typeof(@girptxdiagram), "dranerel");
-			return tableDef;
+			return new TableDefinition("girptxdiagram", colsgireportnumitemnumflags, idxgireportnumitemnumflags, DbSpace.DataDSpace, typeof(@girptxdiagram), "dranerel");
 		} 
 		#endregion //Internal
 		/// <summary>

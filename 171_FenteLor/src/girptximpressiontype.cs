@@ -134,8 +134,7 @@ namespace FenteLor
 				new IndexDefinition("girptximpressiontype1", new ColumnDefinition[] { colsgireportnumgiimpresstypenumflags[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptximpressiontype", colsgireportnumgiimpresstypenumflags, idxgireportnumgiimpresstypenumflags, DbSpace.DataDSpace, typeof(@girptximpressiontype), "dranerel");
-			return tableDef;
+			return new TableDefinition("girptximpressiontype", colsgireportnumgiimpresstypenumflags, idxgireportnumgiimpresstypenumflags, DbSpace.DataDSpace, typeof(@girptximpressiontype), "dranerel");
 		} 
 		#endregion //Internal
 		/// <summary>

@@ -134,8 +134,7 @@ namespace FenteLor
 				new IndexDefinition("girptxindicationtype1", new ColumnDefinition[] { colsgireportnumgiindicattypenumflags[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptxindicationtype", colsgireportnumgiindicattypenumflags, idxgireportnumgiindicattypenumflags, DbSpace.DataDSpace, typeof(@girptxindicationtype), "dranerel");
-			return tableDef;
+			return new TableDefinition("girptxindicationtype", colsgireportnumgiindicattypenumflags, idxgireportnumgiindicattypenumflags, DbSpace.DataDSpace, typeof(@girptxindicationtype), "dranerel");
 		} 
 		#endregion //Internal
 		/// <summary>

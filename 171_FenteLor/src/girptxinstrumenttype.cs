@@ -132,8 +132,7 @@ namespace FenteLor
 				new IndexDefinition("girptxinstrumenttype1", new ColumnDefinition[] { colsgireportnumgiinstrumtypenumflags[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptxinstrumenttype", colsgireportnumgiinstrumtypenumflags, idxgireportnumgiinstrumtypenumflags, DbSpace.DataDSpace, typeof(@girptxinstrumenttype), "dranerel");
-			return tableDef;
+			return new TableDefinition("girptxinstrumenttype", colsgireportnumgiinstrumtypenumflags, idxgireportnumgiinstrumtypenumflags, DbSpace.DataDSpace, typeof(@girptxinstrumenttype), "dranerel");
 		} 
 		#endregion //Internal
 		/// <summary>

@@ -199,8 +199,7 @@ namespace FenteLor
 				new IndexDefinition("girptxitemdata1", new ColumnDefinition[] { colsgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptxitemdata", colsgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum, idxgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum, DbSpace.DataDSpace, typeof(@girptxitemdata), "dranerel");
-			return tableDef;
+			return new TableDefinition("girptxitemdata", colsgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum, idxgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum, DbSpace.DataDSpace, typeof(@girptxitemdata), "dranerel");
 		} 
 		#endregion //Internal
 		/// <summary>

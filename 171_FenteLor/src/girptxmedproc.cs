@@ -181,8 +181,7 @@ namespace FenteLor
 
 
             // The table lives in the HSX storage area, and its index is placed there too.
-            var tableDef = new TableDefinition("girptxmedproc", colDefs, indexDefs, DbSpace.HSX, typeof(girptxmedproc), "dranerel");
-            return tableDef;
+            return new TableDefinition("girptxmedproc", colDefs, indexDefs, DbSpace.HSX, typeof(girptxmedproc), "dranerel");
         }
     } // class girptxmedproc
 } // namespace FenteLor

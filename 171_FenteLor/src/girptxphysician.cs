@@ -181,8 +181,7 @@ namespace FenteLor
 
 
             // The table and its index both live in the HSX storage area.
-            var tableDef = new TableDefinition("girptxphysician", colDefs, indexDefs, DbSpace.HSX, typeof(girptxphysician), "dranerel");
-            return tableDef;
+            return new TableDefinition("girptxphysician", colDefs, indexDefs, DbSpace.HSX, typeof(girptxphysician), "dranerel");
         }
     } // class girptxphysician
 } // namespace FenteLor

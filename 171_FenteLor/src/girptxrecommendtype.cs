@@ -141,8 +141,7 @@ namespace FenteLor
             };
 
 
-            var tableDef = new TableDefinition("girptxrecommendtype", colDefs, indexDefs, DbSpace.HSX, typeof(girptxrecommendtype), "dranerel");
-            return tableDef;
+            return new TableDefinition("girptxrecommendtype", colDefs, indexDefs, DbSpace.HSX, typeof(girptxrecommendtype), "dranerel");
         }
     } // class girptxrecommendtype
 } // namespace FenteLor

@@ -185,8 +185,7 @@ namespace FenteLor
             };
 
 
-            var tableDef = new TableDefinition("girptxsign", colDefs, indexDefs, DbSpace.HSX, typeof(girptxsign), "dranerel");
-            return tableDef;
+            return new TableDefinition("girptxsign", colDefs, indexDefs, DbSpace.HSX, typeof(girptxsign), "dranerel");
         }
     } // class girptxsign
 } // namespace FenteLor

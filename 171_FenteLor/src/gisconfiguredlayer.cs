@@ -101,8 +101,7 @@ namespace FenteLor
             {
                 // Each call draws the next value from the legacy counter of the named data source.
                 // The number is lost if the commit later fails.
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISConfigLayerNum);
-                this.gisconfiglayernum = id;
+                this.gisconfiglayernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISConfigLayerNum);
            }
         }
 
@@ -168,9 +167,7 @@ namespace FenteLor
             id[0] = new IndexDefinition("gisconfiguredlayer1", new ColumnDefinition[] { cd[0] }, DbSpace.Data);
             id[0].IsUnique = true;
 
-            TableDefinition table = new TableDefinition("gisconfiguredlayer", cd, id, DbSpace.Data, typeof(gisconfiguredlayer), "dranerel");
-
-            return table;
+            return new TableDefinition("gisconfiguredlayer", cd, id, DbSpace.Data, typeof(gisconfiguredlayer), "dranerel");
         }
     }
 }

@@ -109,8 +109,7 @@ namespace FenteLor
             {
                 // Draws from the data source named by the caller. The same record committed to
                 // another data source gets its number from that source's counter.
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISEsriFeatureLayerNum);
-                this.gisesriftrlayrnum = id;
+                this.gisesriftrlayrnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISEsriFeatureLayerNum);
            }
         }
 
@@ -184,9 +183,7 @@ namespace FenteLor
             id[0] = new IndexDefinition("gisesrifeaturelayer1", new ColumnDefinition[] { cd[0] }, DbSpace.Data);
             id[0].IsUnique = true;
 
-            TableDefinition table = new TableDefinition("gisesrifeaturelayer", cd, id, DbSpace.Data, typeof(gisesrifeaturelayer), "dranerel");
-
-            return table;
+            return new TableDefinition("gisesrifeaturelayer", cd, id, DbSpace.Data, typeof(gisesrifeaturelayer), "dranerel");
         }
     }
 }

@@ -99,8 +99,7 @@ namespace FenteLor
             {
                 // Each call consumes one number from the named data source's counter, even if the
                 // commit is later abandoned.
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISEsriFeatureLayerFieldNum);
-                this.gisesrilayrfldnum = id;
+                this.gisesrilayrfldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISEsriFeatureLayerFieldNum);
            }
         }
 
@@ -168,9 +167,7 @@ namespace FenteLor
             id[0] = new IndexDefinition("gisesrifeaturelayerfld1", new ColumnDefinition[] { cd[0] }, DbSpace.Data);
             id[0].IsUnique = true;
 
-            TableDefinition table = new TableDefinition("gisesrifeaturelayerfld", cd, id, DbSpace.Data, typeof(gisesrifeaturelayerfld), "dranerel");
-
-            return table;
+            return new TableDefinition("gisesrifeaturelayerfld", cd, id, DbSpace.Data, typeof(gisesrifeaturelayerfld), "dranerel");
         }
     }
 }

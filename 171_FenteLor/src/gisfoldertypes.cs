@@ -99,8 +99,7 @@ namespace FenteLor
             {
                 // Takes the next number from the named data source's counter. Each call with a
                 // zero key uses one number.
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISFolderTypesNum);
-                this.gisfoldertypesnum = id;
+                this.gisfoldertypesnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISFolderTypesNum);
            }
         }
 
@@ -173,9 +172,7 @@ namespace FenteLor
             id[2] = new IndexDefinition("gisfoldertypes3", new ColumnDefinition[] { cd[4] }, DbSpace.Data);
             id[2].IsUnique = true;
 
-            TableDefinition table = new TableDefinition("gisfoldertypes", cd, id, DbSpace.Data, typeof(gisfoldertypes), "dranerel");
-
-            return table;
+            return new TableDefinition("gisfoldertypes", cd, id, DbSpace.Data, typeof(gisfoldertypes), "dranerel");
         }
     }
 }

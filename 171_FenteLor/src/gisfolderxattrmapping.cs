@@ -143,12 +143,11 @@ namespace FenteLor
          new ColumnDefinition(ColumnNames.GISFOLDERTYPESNUM,DataType.Int) { Property = "_gisfoldertypesnum", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
          };
 
-         var table = new TableDefinition("gisfolderxattrmapping", columnDefs,
+         return new TableDefinition("gisfolderxattrmapping", columnDefs,
          new IndexDefinition[] {
          new IndexDefinition("gisfolderxattrmapping2", new ColumnDefinition[] { columnDefs[1] }, DbSpace.Default)
          }, DbSpace.Default, typeof(gisfolderxattrmapping), "dranerel"
          );
-         return table;
       }
       #endregion
    }

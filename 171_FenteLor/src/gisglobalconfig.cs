@@ -160,8 +160,7 @@ namespace FenteLor
          {
             // Keys come from the legacy counter for this table rather than a database identity
             // column, matching IsIdentity=false below.
-            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISGlobalConfigNum);
-            this.gisglobalcfgnum = key;
+            this.gisglobalcfgnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISGlobalConfigNum);
          }
       }
 
@@ -190,12 +189,11 @@ namespace FenteLor
          new ColumnDefinition(ColumnNames.CACHETIME,DataType.DateTime) { Property = "_cachetime", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
          };
 
-         var table = new TableDefinition("gisglobalconfig", columnDefs,
+         return new TableDefinition("gisglobalconfig", columnDefs,
          new IndexDefinition[] {
          new IndexDefinition("gisglobalconfig1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.Default) { IsUnique = true }
          }, DbSpace.Default, typeof(gisglobalconfig), "dranerel"
          );
-         return table;
       }
       #endregion
    }

@@ -334,8 +334,7 @@ namespace FenteLor
       {
          if (this.gismapconfignum == 0)
          {
-            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISMapConfigNum);
-            this.gismapconfignum = key;
+            this.gismapconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISMapConfigNum);
          }
       }
 
@@ -381,12 +380,11 @@ namespace FenteLor
          new ColumnDefinition(ColumnNames.RUNTMLICCODEEXT,DataType.Char,255) { Property = "_runtmliccodeext", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
          };
 
-         var table = new TableDefinition("gismapconfig", columnDefs,
+         return new TableDefinition("gismapconfig", columnDefs,
          new IndexDefinition[] {
          new IndexDefinition("gismapconfig1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.Default) { IsUnique = true }
          }, DbSpace.Default, typeof(gismapconfig), "dranerel"
          );
-         return table;
       }
       #endregion
    }

@@ -268,8 +268,7 @@ namespace FenteLor{
 			{
 				// Going through the property setter, rather than the field, lets the change be
 				// recorded under the column name like any other edit.
-				long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISMapConfigLayerNum);
-				gismapcfglayernum = tempKey;
+				gismapcfglayernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISMapConfigLayerNum);
 			}
 		}
 

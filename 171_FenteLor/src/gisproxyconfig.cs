@@ -128,8 +128,7 @@ namespace FenteLor{
 			// Zero means the key is unassigned. A key that is already set is never replaced.
 			if (gisproxyconfignum == 0)
 			{
-				long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISProxyConfigNum);
-				gisproxyconfignum = tempKey;
+				gisproxyconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISProxyConfigNum);
 			}
 		}
 

@@ -145,8 +145,7 @@ namespace FenteLor
             // Non-unique index on gisrelateddocnum, so one related document can have many
             // attribute mappings; the pair itself is not kept unique.
             idxs[0] = new Meldanix.Data.IndexDefinition("gisreldocxattrmapping1", new ColumnDefinition[] { defs[0] }, DbSpace.MainDbSpaceId);
-            TableDefinition tableDef = new TableDefinition("gisreldocxattrmapping", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisreldocxattrmapping), "dranerel");
-            return tableDef;
+            return new TableDefinition("gisreldocxattrmapping", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisreldocxattrmapping), "dranerel");
         }
 
         #endregion

@@ -136,8 +136,7 @@ namespace FenteLor
         {
             if (this.giswebpageconfnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISWebPageConfigNum);
-                this.giswebpageconfnum = key;
+                this.giswebpageconfnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISWebPageConfigNum);
             }
         }
 
@@ -181,10 +180,7 @@ namespace FenteLor
             indexes[1] = new IndexDefinition("giswebpageconfiguration2", new ColumnDefinition[] { columns[1] }, DbSpace.TABLE);
 
             // Create the table definition
-            TableDefinition definition = new TableDefinition("giswebpageconfiguration", columns, indexes, DbSpace.TABLE, typeof(giswebpageconfiguration), "dranerel");
-
-
-            return definition;
+            return new TableDefinition("giswebpageconfiguration", columns, indexes, DbSpace.TABLE, typeof(giswebpageconfiguration), "dranerel");
         }
 
 	}

@@ -119,10 +119,7 @@ namespace FenteLor
             indexes[0] = new IndexDefinition("giswebpagexattrmapping1", new ColumnDefinition[] { columns[0] }, DbSpace.TABLE);
 
             // Create the table definition
-            TableDefinition definition = new TableDefinition("giswebpagexattrmapping", columns, indexes, DbSpace.TABLE, typeof(giswebpagexattrmapping), "dranerel");
-
-
-            return definition;
+            return new TableDefinition("giswebpagexattrmapping", columns, indexes, DbSpace.TABLE, typeof(giswebpagexattrmapping), "dranerel");
         }
 
 	}

@@ -141,8 +141,7 @@ namespace FenteLor
 
 
             // Unlike the report link tables, this one lives in the DOCUMENT storage area.
-            var tableDef = new TableDefinition("gisystemsettings", colDefs, indexDefs, DbSpace.DOCUMENT, typeof(gisystemsettings), "dranerel");
-            return tableDef;
+            return new TableDefinition("gisystemsettings", colDefs, indexDefs, DbSpace.DOCUMENT, typeof(gisystemsettings), "dranerel");
         }
     } // class gisystemsettings
 } // namespace FenteLor

@@ -149,8 +149,7 @@ namespace FenteLor
             };
 
 
-            var tableDef = new TableDefinition("gitemplatedata", colDefs, indexDefs, DbSpace.DOCUMENT, typeof(gitemplatedata), "dranerel");
-            return tableDef;
+            return new TableDefinition("gitemplatedata", colDefs, indexDefs, DbSpace.DOCUMENT, typeof(gitemplatedata), "dranerel");
         }
     } // class gitemplatedata
 } // namespace FenteLor

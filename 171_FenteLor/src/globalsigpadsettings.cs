@@ -118,10 +118,7 @@ namespace FenteLor
             IndexDefinition[] indexes = new IndexDefinition[0];
 
             // Create the table definition
-            TableDefinition definition = new TableDefinition("globalsigpadsettings", columns, indexes, DbSpace.TABLE, typeof(globalsigpadsettings), "dranerel");
-
-
-            return definition;
+            return new TableDefinition("globalsigpadsettings", columns, indexes, DbSpace.TABLE, typeof(globalsigpadsettings), "dranerel");
         }
 
 	}

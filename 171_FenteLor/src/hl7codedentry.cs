@@ -208,15 +208,13 @@ public sealed class hl7codedentry : DataObject
     };
 
     // Table and index both go to the regular index space under the "dranerel" schema.
-    Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+    return new Meldanix.Data.TableDefinition(
       "hl7codedentry",
       columns,
       indexes,
       Meldanix.Data.DbSpace.Index,
       typeof(hl7codedentry),
       "dranerel");
-
-    return tableDef;
   }
 }
 }

@@ -313,15 +313,13 @@ public sealed class hl7codedentrymap : DataObject
     };
 
     // Stored in the original table and index spaces under the "dranerel" schema.
-    Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+    return new Meldanix.Data.TableDefinition(
       "hl7codedentrymap",
       columns,
       indexes,
       Meldanix.Data.DbSpace.OriginalTable,
       typeof(hl7codedentrymap),
       "dranerel");
-
-    return tableDef;
   }
 }
 }

@@ -186,8 +186,7 @@ namespace FenteLor
         {
             if (this.hl7destnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7Destination);
-                this.hl7destnum = key;
+                this.hl7destnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7Destination);
             }
         }
 
@@ -257,10 +256,7 @@ namespace FenteLor
             IndexDefinition[] indexes = new IndexDefinition[0];
 
             // Create the table definition
-            TableDefinition definition = new TableDefinition("hl7destination", columns, indexes, DbSpace.TABLE, typeof(hl7destination), "dranerel");
-
-
-            return definition;
+            return new TableDefinition("hl7destination", columns, indexes, DbSpace.TABLE, typeof(hl7destination), "dranerel");
         }
 
 	}

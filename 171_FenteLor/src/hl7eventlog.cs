@@ -256,8 +256,7 @@ namespace FenteLor
 		{
 			if (hl7lognum == 0)
 			{
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7EventLog);
-				hl7lognum = key;
+				hl7lognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7EventLog);
 			}
 		}
 
@@ -353,8 +352,7 @@ namespace FenteLor
 
 			indices[4] = new Meldanix.Data.IndexDefinition( "hl7eventlog5", new Meldanix.Data.ColumnDefinition[] { columns[3] }, Meldanix.Data.DbSpace.MEDIUM);
 
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition( "hl7eventlog", columns, indices, Meldanix.Data.DbSpace.MEDIUM, typeof(hl7eventlog), "dranerel" );
-			return tableDef;
+			return new Meldanix.Data.TableDefinition( "hl7eventlog", columns, indices, Meldanix.Data.DbSpace.MEDIUM, typeof(hl7eventlog), "dranerel" );
 		}
 
 		#endregion Table Definition

@@ -241,10 +241,8 @@ namespace FenteLor
             new ColumnDefinition[] { 
             columns[0],columns[4] }, DbSpace.DRANEREL);
 
-            TableDefinition tableDef = new TableDefinition("hl7eventlogmsg", columns, indexes, 
+            return new TableDefinition("hl7eventlogmsg", columns, indexes,
             DbSpace.DRANEREL, typeof(hl7eventlogmsg), "dranerel");
-			
-            return tableDef;
         }
         #endregion
         #endregion

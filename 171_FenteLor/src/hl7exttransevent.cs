@@ -316,10 +316,8 @@ namespace FenteLor
 
             // Both the table and its indexes are placed in the INDEX3 space, unlike the DRANEREL space
             // used by the other tables here.
-            TableDefinition tableDef = new TableDefinition("hl7exttransevent", columns, indexes, 
+            return new TableDefinition("hl7exttransevent", columns, indexes,
             DbSpace.INDEX3, typeof(hl7exttransevent), "dranerel");
-			
-            return tableDef;
         }
         #endregion
         #endregion

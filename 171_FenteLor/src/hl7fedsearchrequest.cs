@@ -124,10 +124,8 @@ namespace FenteLor
             new ColumnDefinition[] { 
             columns[1] }, DbSpace.DRANEREL);
 
-            TableDefinition tableDef = new TableDefinition("hl7fedsearchrequest", columns, indexes, 
+            return new TableDefinition("hl7fedsearchrequest", columns, indexes,
             DbSpace.DRANEREL, typeof(hl7fedsearchrequest), "dranerel");
-			
-            return tableDef;
         }
         #endregion
         #endregion

@@ -112,8 +112,7 @@ namespace FenteLor
                 // The new number comes from the legacy key sequence named by
                 // LegacyKeys.HL7InputGroupNUM for the given data source, not from a database
                 // identity column (IsIdentity is false below).
-                var num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7InputGroupNUM);
-                hl7inputgroupnum = num;
+                hl7inputgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7InputGroupNUM);
             }
         }
 
@@ -165,8 +164,7 @@ namespace FenteLor
                     columns_local[2]
                 }, DbSpace.DATASPACE8);
             indexes_local[2].IsUnique = true;
-            var tableDef_temp = new TableDefinition("hl7inputgroup", columns_local, indexes_local, DbSpace.DATASPACE8, typeof(hl7inputgroup), "dranerel");
-            return tableDef_temp;
+            return new TableDefinition("hl7inputgroup", columns_local, indexes_local, DbSpace.DATASPACE8, typeof(hl7inputgroup), "dranerel");
         }
 
         /// <summary>

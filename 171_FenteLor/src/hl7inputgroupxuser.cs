@@ -118,8 +118,7 @@ namespace FenteLor
                     columns_local[1]
                 }, DbSpace.DATASPACE8);
             indexes_local[0].IsUnique = true;
-            var tableDef_temp = new TableDefinition("hl7inputgroupxuser", columns_local, indexes_local, DbSpace.DATASPACE8, typeof(hl7inputgroupxuser), "dranerel");
-            return tableDef_temp;
+            return new TableDefinition("hl7inputgroupxuser", columns_local, indexes_local, DbSpace.DATASPACE8, typeof(hl7inputgroupxuser), "dranerel");
         }
 
         /// <summary>

@@ -180,7 +180,7 @@ namespace FenteLor {
             // by updating that one row.
             indexes[0].IsUnique = true;
             // The literal name must stay equal to the class name that TableName returns.
-            var tableDef = new TableDefinition(
+            return new TableDefinition(
                 "hl7keysetblacklist",
                 columns,
                 indexes,
@@ -188,7 +188,6 @@ namespace FenteLor {
                 typeof(hl7keysetblacklist),
                 "dranerel"
                 );
-            return tableDef;
         }
 
         #endregion

@@ -205,7 +205,7 @@ namespace FenteLor {
                     DbSpace.Lookup
                     );
             // The literal name must stay equal to the class name that TableName returns.
-            var tableDef = new TableDefinition(
+            return new TableDefinition(
                 "hl7keytypeblacklist",
                 columns,
                 indexes,
@@ -213,7 +213,6 @@ namespace FenteLor {
                 typeof(hl7keytypeblacklist),
                 "dranerel"
                 );
-            return tableDef;
         }
 
         #endregion

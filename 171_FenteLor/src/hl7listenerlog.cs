@@ -264,8 +264,7 @@ namespace FenteLor
 		{
 			if (hl7listenerlognum == 0)
 			{
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7ListenerLogNum);
-				hl7listenerlognum = key;
+				hl7listenerlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7ListenerLogNum);
 			}
 		}
 
@@ -356,8 +355,7 @@ namespace FenteLor
 			var indices = new Meldanix.Data.IndexDefinition[0];
 
 			// SMALL space sizing, unlike the MEDIUM used for the event log.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition( "hl7listenerlog", columns, indices, Meldanix.Data.DbSpace.SMALL, typeof(hl7listenerlog), "dranerel" );
-			return tableDef;
+			return new Meldanix.Data.TableDefinition( "hl7listenerlog", columns, indices, Meldanix.Data.DbSpace.SMALL, typeof(hl7listenerlog), "dranerel" );
 		}
 
 		#endregion Table Definition

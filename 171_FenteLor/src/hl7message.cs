@@ -170,8 +170,7 @@ namespace FenteLor
 		{
 			if (hl7messagenum == 0)
 			{
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7Message);
-				hl7messagenum = key;
+				hl7messagenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7Message);
 			}
 		}
 
@@ -228,8 +227,7 @@ namespace FenteLor
 			// The array is empty, so this table gets no secondary indexes.
 			var indices = new Meldanix.Data.IndexDefinition[0];
 
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition( "hl7message", columns, indices, Meldanix.Data.DbSpace.SMALL, typeof(hl7message), "dranerel" );
-			return tableDef;
+			return new Meldanix.Data.TableDefinition( "hl7message", columns, indices, Meldanix.Data.DbSpace.SMALL, typeof(hl7message), "dranerel" );
 		}
 
 		#endregion Table Definition

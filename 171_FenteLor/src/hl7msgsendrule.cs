@@ -179,8 +179,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter named HL7MsgSendRuleNum for the given data
                 // source. This is in line with MaxNumKey 360 on the key column in initTableDef.
-                var generatedNewKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7MsgSendRuleNum);
-                this.hl7msgsendrulenum = generatedNewKey;
+                this.hl7msgsendrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7MsgSendRuleNum);
             }
         }
 
@@ -247,9 +246,7 @@ namespace FenteLor
             id[0].IsUnique = true;
 
             // setup table.
-            TableDefinition tableDef = new TableDefinition("hl7msgsendrule", cd, id, DbSpace.Data, typeof(hl7msgsendrule), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("hl7msgsendrule", cd, id, DbSpace.Data, typeof(hl7msgsendrule), "dranerel");
         }
 
         public hl7msgsendrule() { }

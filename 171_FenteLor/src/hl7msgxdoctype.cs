@@ -184,9 +184,7 @@ namespace FenteLor
             id[0] = new IndexDefinition("hl7msgxdoctype1", new ColumnDefinition[] {cd[0]}, DbSpace.Ind);
 
             // setup table.
-            TableDefinition tableDef = new TableDefinition("hl7msgxdoctype", cd, id, DbSpace.Data, typeof(hl7msgxdoctype), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("hl7msgxdoctype", cd, id, DbSpace.Data, typeof(hl7msgxdoctype), "dranerel");
         }
 
         public hl7msgxdoctype() { }

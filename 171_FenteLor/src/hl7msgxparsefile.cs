@@ -187,9 +187,7 @@ namespace FenteLor
             id[0] = new IndexDefinition("hl7msgxparsefile1", new ColumnDefinition[] {cd[0]}, DbSpace.Ind);
 
             // setup table.
-            TableDefinition tableDef = new TableDefinition("hl7msgxparsefile", cd, id, DbSpace.Data, typeof(hl7msgxparsefile), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("hl7msgxparsefile", cd, id, DbSpace.Data, typeof(hl7msgxparsefile), "dranerel");
         }
 
         public hl7msgxparsefile() { }

@@ -185,9 +185,7 @@ namespace FenteLor
             id[0] = new IndexDefinition("hl7msgxscanqueue1", new ColumnDefinition[] {cd[0]}, DbSpace.Ind);
 
             // setup table.
-            TableDefinition tableDef = new TableDefinition("hl7msgxscanqueue", cd, id, DbSpace.Data, typeof(hl7msgxscanqueue), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("hl7msgxscanqueue", cd, id, DbSpace.Data, typeof(hl7msgxscanqueue), "dranerel");
         }
 
         public hl7msgxscanqueue() { }

@@ -154,14 +154,13 @@ namespace FenteLor
 			var indexes = new IndexDefinition[]
 			{
 			};
-			TableDefinition retVal = new TableDefinition(
+			return new TableDefinition(
 				"hl7msgxsegment",
 				cols,
 				indexes,
 				DbSpace.Index,
 				typeof(hl7msgxsegment),
 				"dranerel");
-			return retVal;
 
 		}
 		#endregion Properties

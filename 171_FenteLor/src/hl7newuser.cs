@@ -110,14 +110,13 @@ namespace FenteLor
 			var indexes = new IndexDefinition[]
 			{
 			};
-			TableDefinition retVal = new TableDefinition(
+			return new TableDefinition(
 				"hl7newuser",
 				cols,
 				indexes,
 				DbSpace.Index,
 				typeof(hl7newuser),
 				"dranerel");
-			return retVal;
 
 		}
 		#endregion Properties

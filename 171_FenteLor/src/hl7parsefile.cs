@@ -172,14 +172,13 @@ namespace FenteLor
 			};
 			// Table and its index both use DbSpace.Index here, unlike hl7propertyset and
 			// hl7receivedmsg, which use Data1.
-			TableDefinition retVal = new TableDefinition(
+			return new TableDefinition(
 				"hl7parsefile",
 				cols,
 				indexes,
 				DbSpace.Index,
 				typeof(hl7parsefile),
 				"dranerel");
-			return retVal;
 
 		}
 		#endregion Properties

@@ -160,8 +160,7 @@ namespace FenteLor
 		{
 			if (hl7policynum == 0)
 			{
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7PolicyNum);
-				hl7policynum = maxnum;
+				hl7policynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7PolicyNum);
 			}
 		}
 
@@ -179,8 +178,7 @@ namespace FenteLor
 			// The unique index on hl7policynum enforces one row per policy number.
 			IndexDefinition[] indices = new IndexDefinition[]{new IndexDefinition("hl7policy1", new ColumnDefinition[]{columns[0]}, DbSpace.Data1) { IsUnique = true }
 			};
-			TableDefinition tableDef = new TableDefinition("hl7policy", columns, indices, DbSpace.Data1, typeof(hl7policy), "dranerel");
-			return tableDef;
+			return new TableDefinition("hl7policy", columns, indices, DbSpace.Data1, typeof(hl7policy), "dranerel");
 		}
 
 		#endregion

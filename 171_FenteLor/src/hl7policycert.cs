@@ -146,8 +146,7 @@ namespace FenteLor
 			ColumnDefinition[] columns = new ColumnDefinition[]{new ColumnDefinition("hl7policynum", DataType.Integer) {Property = "_hl7policynum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}, new ColumnDefinition("hl7certthumbprint", DataType.Char, 200L) {Property = "_hl7certthumbprint", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}, new ColumnDefinition("hl7certtype", DataType.Integer) {Property = "_hl7certtype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}, new ColumnDefinition("flags", DataType.Integer) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}};
 			// An empty index array is passed, so nothing in the schema stops duplicate policy and
 			// thumbprint pairs, and lookups by policy are not indexed.
-			TableDefinition tableDef = new TableDefinition("hl7policycert", columns, new IndexDefinition[0], DbSpace.Data1, typeof(hl7policycert), "dranerel");
-			return tableDef;
+			return new TableDefinition("hl7policycert", columns, new IndexDefinition[0], DbSpace.Data1, typeof(hl7policycert), "dranerel");
 		}
 
 		#endregion

@@ -164,8 +164,7 @@ namespace FenteLor
 			// The unique index on schedtasknum allows only one settings row per scheduled task.
 			IndexDefinition[] indices = new IndexDefinition[]{new IndexDefinition("hl7procsettings1", new ColumnDefinition[]{columns[0]}, DbSpace.Data1) { IsUnique = true }
 			};
-			TableDefinition tableDef = new TableDefinition("hl7procsettings", columns, indices, DbSpace.Data1, typeof(hl7procsettings), "dranerel");
-			return tableDef;
+			return new TableDefinition("hl7procsettings", columns, indices, DbSpace.Data1, typeof(hl7procsettings), "dranerel");
 		}
 
 		#endregion

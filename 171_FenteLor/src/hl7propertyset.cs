@@ -146,14 +146,13 @@ namespace FenteLor
 					},
 					DbSpace.Data1)
 			};
-			TableDefinition retVal = new TableDefinition(
+			return new TableDefinition(
 				"hl7propertyset",
 				cols,
 				indexes,
 				DbSpace.Data1,
 				typeof(hl7propertyset),
 				"dranerel");
-			return retVal;
 
 		}
 		#endregion Properties

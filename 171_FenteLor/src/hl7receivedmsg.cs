@@ -138,8 +138,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter LegacyKeys.HL7RecvMsgNum for the given
 				// data source, not from an identity column (IsIdentity is false).
-				long tmpKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7RecvMsgNum);
-				hl7recvmsgnum = tmpKey;
+				hl7recvmsgnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7RecvMsgNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration => false;
@@ -273,14 +272,13 @@ namespace FenteLor
 					},
 					DbSpace.Data1)
 			};
-			TableDefinition retVal = new TableDefinition(
+			return new TableDefinition(
 				"hl7receivedmsg",
 				cols,
 				indexes,
 				DbSpace.Data1,
 				typeof(hl7receivedmsg),
 				"dranerel");
-			return retVal;
 
 		}
 		#endregion Properties

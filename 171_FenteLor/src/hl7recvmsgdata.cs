@@ -132,7 +132,7 @@ namespace FenteLor {
 							columndef_hl7recvmsgnum}, DbSpace.Data);
 			    // Column order here sets the order of Columns.All; keep the two lists in step when
 			    // adding a column.
-			    TableDefinition tdef = new TableDefinition("hl7recvmsgdata", new ColumnDefinition[] { 
+				return new TableDefinition("hl7recvmsgdata", new ColumnDefinition[] {
 					columndef_hl7recvmsgnum, 
 					columndef_seqnum, 
 					columndef_hl7segmentid, 
@@ -142,7 +142,6 @@ namespace FenteLor {
 					columndef_matchvalue }, 
 					new IndexDefinition[] { 
 					idef_hl7recvmsgdata1}, DbSpace.Data, typeof(hl7recvmsgdata), "dranerel");
-				return tdef;
 			}
 
 		/// <summary>

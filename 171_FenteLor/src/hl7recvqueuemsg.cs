@@ -205,8 +205,7 @@ namespace FenteLor
 		{
 			if (hl7recvqueuenum == 0)
 			{
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7RecvQueueNum);
-				hl7recvqueuenum = maxnum;
+				hl7recvqueuenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7RecvQueueNum);
 			}
 		}
 
@@ -228,8 +227,7 @@ namespace FenteLor
 			};
 			// Unlike the other tables here, this table and its indexes use DbSpace.Default instead
 			// of DbSpace.Data1.
-			TableDefinition tableDef = new TableDefinition("hl7recvqueuemsg", columns, indices, DbSpace.Default, typeof(hl7recvqueuemsg), "dranerel");
-			return tableDef;
+			return new TableDefinition("hl7recvqueuemsg", columns, indices, DbSpace.Default, typeof(hl7recvqueuemsg), "dranerel");
 		}
 
 		#endregion

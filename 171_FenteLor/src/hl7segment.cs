@@ -105,14 +105,13 @@ namespace FenteLor {
 				columndef_hl7setid.IsIdentity = false;
 				columndef_hl7setid.MaxNumKey = 0;
 			    // No indexes are declared beyond what the primary key column gives.
-			    TableDefinition tdef = new TableDefinition("hl7segment", new ColumnDefinition[] { 
+				return new TableDefinition("hl7segment", new ColumnDefinition[] {
 					columndef_hl7segmentnum, 
 					columndef_hl7segmentname, 
 					columndef_hl7segmentid, 
 					columndef_flags, 
 					columndef_hl7setid }, 
 					new IndexDefinition[] { }, DbSpace.Static, typeof(hl7segment), "dranerel");
-				return tdef;
 			}
 
 		[NonSerialized]

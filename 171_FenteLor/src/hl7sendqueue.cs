@@ -54,10 +54,9 @@ namespace FenteLor {
 				columndef_hl7lognum.MaxNumKey = 0;
 			    // Stored in the Data space with no index, so finding a given hl7lognum scans the
 			    // whole table.
-			    TableDefinition tdef = new TableDefinition("hl7sendqueue", new ColumnDefinition[] { 
+				return new TableDefinition("hl7sendqueue", new ColumnDefinition[] {
 					columndef_hl7lognum }, 
 					new IndexDefinition[] { }, DbSpace.Data, typeof(hl7sendqueue), "dranerel");
-				return tdef;
 			}
 
 		[NonSerialized]

@@ -167,8 +167,7 @@ namespace FenteLor
             
                 if (this.hl7tablenum == 0)
                 {
-                    long val = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.HL7RecvMsgNum );
-                    this.hl7tablenum = val;
+                    this.hl7tablenum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.HL7RecvMsgNum );
                 }
                 
         }

@@ -189,8 +189,7 @@ namespace FenteLor {
 
             // The table name string here matches the class name, which is also what TableName
             // returns.
-            TableDefinition tableDef = new TableDefinition("hl7v3actionprocessor", columns, indices, DbSpace.DATA, typeof( hl7v3actionprocessor), "dranerel");
-            return tableDef;
+            return new TableDefinition("hl7v3actionprocessor", columns, indices, DbSpace.DATA, typeof( hl7v3actionprocessor), "dranerel");
         }
 
         protected internal override TableDefinition GetTableDefinition()
@@ -295,8 +294,7 @@ namespace FenteLor {
             {
                 // Takes the next value from the counter named by LegacyKeys.HL7v3ActionProNum for
                 // this data source.
-                Int64 nValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3ActionProNum);
-                this.hl7v3actionpronum = nValue;
+                this.hl7v3actionpronum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3ActionProNum);
             }
         }
 

@@ -167,8 +167,7 @@ namespace FenteLor {
 
             // The table name string here matches the class name, which is also what TableName
             // returns.
-            TableDefinition tableDef = new TableDefinition("hl7v3actprocconfig", columns, indices, DbSpace.DATA, typeof( hl7v3actprocconfig), "dranerel");
-            return tableDef;
+            return new TableDefinition("hl7v3actprocconfig", columns, indices, DbSpace.DATA, typeof( hl7v3actprocconfig), "dranerel");
         }
 
         protected internal override TableDefinition GetTableDefinition()
@@ -267,8 +266,7 @@ namespace FenteLor {
             {
                 // Uses its own counter, LegacyKeys.HL7v3ActConfigNum, which is separate from the
                 // processor key counter.
-                Int64 nValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3ActConfigNum);
-                this.hl7v3actconfignum = nValue;
+                this.hl7v3actconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3ActConfigNum);
             }
         }
 

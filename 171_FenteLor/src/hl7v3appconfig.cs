@@ -147,8 +147,7 @@ namespace FenteLor {
 
             // The table name string here matches the class name, which is also what TableName
             // returns.
-            TableDefinition tableDef = new TableDefinition("hl7v3appconfig", columns, indices, DbSpace.DATA, typeof( hl7v3appconfig), "dranerel");
-            return tableDef;
+            return new TableDefinition("hl7v3appconfig", columns, indices, DbSpace.DATA, typeof( hl7v3appconfig), "dranerel");
         }
 
         protected internal override TableDefinition GetTableDefinition()
@@ -237,8 +236,7 @@ namespace FenteLor {
             if (hl7v3appconfignum == default(Int64))
             {
                 // Uses the LegacyKeys.HL7v3AppConfigNum counter for the given data source.
-                Int64 nValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3AppConfigNum);
-                this.hl7v3appconfignum = nValue;
+                this.hl7v3appconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3AppConfigNum);
             }
         }
 

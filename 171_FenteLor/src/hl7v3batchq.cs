@@ -987,9 +987,7 @@ namespace FenteLor
 			
 			// The table name here is a literal. Renaming the class changes TableName but not this
 			// definition, so the two would then differ.
-			TableDefinition tableDef = new TableDefinition("hl7v3batchq", colDefs, indexDefs, DbSpace.Document, typeof(hl7v3batchq), "dranerel" );
-			
-			return tableDef;
+			return new TableDefinition("hl7v3batchq", colDefs, indexDefs, DbSpace.Document, typeof(hl7v3batchq), "dranerel" );
 		}
 
     }

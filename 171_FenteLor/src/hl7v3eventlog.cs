@@ -406,8 +406,7 @@ namespace FenteLor
       {
         // The key comes from the legacy counter for this table, scoped to the data source. It is
         // not a database identity, as IsIdentity = false on the primary column shows.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3EventLogNum);
-        hl7v3eventlognum = key;
+        hl7v3eventlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3EventLogNum);
       }
     }
 

@@ -291,8 +291,7 @@ namespace FenteLor
       {
         // The key is drawn from the legacy counter for interactions in the given data source. The
         // column is not an identity column.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3InteractNum);
-        hl7v3interactnum = key;
+        hl7v3interactnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3InteractNum);
       }
     }
 

@@ -312,8 +312,7 @@ namespace FenteLor {
 				// The key comes from a generator for each data source, not from the database,
 				// because the primary column is defined with IsIdentity = false. The returned
 				// value is used directly as this row's key.
-				System.Int64 lastKeyUsed = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3MessageQNum);
-				hl7v3messageqnum = lastKeyUsed;
+				hl7v3messageqnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3MessageQNum);
 			}
 		}
 
@@ -377,8 +376,7 @@ namespace FenteLor {
 			// The table name is given as a literal, separately from the TableName property, which
 			// is derived from the type name. The two only agree while the class keeps its current
 			// name.
-			TableDefinition tableDef = new TableDefinition("hl7v3messageq", columnDefs, indexDefs, DbSpace.Data, typeof(hl7v3messageq), "dranerel");
-			return tableDef;
+			return new TableDefinition("hl7v3messageq", columnDefs, indexDefs, DbSpace.Data, typeof(hl7v3messageq), "dranerel");
 
 		}
 		#pragma warning restore 1591

@@ -252,8 +252,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(
 	{
 		// Keys come from a counter named per data source rather than from a database identity,
 		// which is why IsIdentity is false on the key column.
-		long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3ObQArchivNum); 
-		hl7v3obqarchivnum = key;
+		hl7v3obqarchivnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3ObQArchivNum);
 	}
  }  
   
@@ -363,8 +362,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(
 
     // The table sits in the Data space, while the template table uses HL7_V3. The last argument is
     // passed as is to TableDefinition.
-    TableDefinition ret = new TableDefinition("hl7v3outboundqarchive", cols, ind, DbSpace.Data, typeof(FenteLor.hl7v3outboundqarchive), "dranerel");
-    return ret;
+    return new TableDefinition("hl7v3outboundqarchive", cols, ind, DbSpace.Data, typeof(FenteLor.hl7v3outboundqarchive), "dranerel");
  }
 }
 }

@@ -203,8 +203,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(
  {
 	if (hl7v3templatenum == 0)
 	{
-		long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3TemplateNum); 
-		hl7v3templatenum = key;
+		hl7v3templatenum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3TemplateNum);
 	}
  }  
   
@@ -290,8 +289,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(
     ind[0] = new IndexDefinition("hl7v3template1", new ColumnDefinition[]{cols[0]}, DbSpace.HL7_V3);
     ind[0].IsUnique = true;
 
-    TableDefinition ret = new TableDefinition("hl7v3template", cols, ind, DbSpace.HL7_V3, typeof(FenteLor.hl7v3template), "dranerel");
-    return ret;
+    return new TableDefinition("hl7v3template", cols, ind, DbSpace.HL7_V3, typeof(FenteLor.hl7v3template), "dranerel");
  }
 }
 }

@@ -73,8 +73,7 @@ namespace FenteLor
         // The index covers template number then action number, in that order, so lookups by
         // template alone can use it but lookups by action alone cannot.
         IndexDefinition _i0 = new IndexDefinition("hl7v3templatexap1", new ColumnDefinition[]{_c0,_c1}, DbSpace.Data) { IsUnique = false };
-        TableDefinition table = new TableDefinition("hl7v3templatexap", new ColumnDefinition[]{_c0,_c1,_c2,_c3,_c4,_c5}, new IndexDefinition[]{_i0}, DbSpace.Data, typeof(hl7v3templatexap), "dranerel");
-        return table;
+        return new TableDefinition("hl7v3templatexap", new ColumnDefinition[]{_c0,_c1,_c2,_c3,_c4,_c5}, new IndexDefinition[]{_i0}, DbSpace.Data, typeof(hl7v3templatexap), "dranerel");
         }
 
         /// <summary>

@@ -96,8 +96,7 @@ namespace FenteLor
         // Same shape as the action link index: template number first, then key type, and not
         // unique.
         IndexDefinition _i0 = new IndexDefinition("hl7v3templatexkeyword1", new ColumnDefinition[]{_c0,_c1}, DbSpace.Data) { IsUnique = false };
-        TableDefinition table = new TableDefinition("hl7v3templatexkeyword", new ColumnDefinition[]{_c0,_c1,_c2,_c3,_c4,_c5,_c6,_c7,_c8}, new IndexDefinition[]{_i0}, DbSpace.Data, typeof(hl7v3templatexkeyword), "dranerel");
-        return table;
+        return new TableDefinition("hl7v3templatexkeyword", new ColumnDefinition[]{_c0,_c1,_c2,_c3,_c4,_c5,_c6,_c7,_c8}, new IndexDefinition[]{_i0}, DbSpace.Data, typeof(hl7v3templatexkeyword), "dranerel");
         }
 
         protected internal override TableDefinition GetTableDefinition() { return _tableDef; }

@@ -98,8 +98,7 @@ namespace FenteLor
         // Only the key column is indexed, so looking up by template or destination scans the
         // table.
         IndexDefinition _i0 = new IndexDefinition("hl7v3trigger1", new ColumnDefinition[]{_c0}, DbSpace.Data) { IsUnique = true };
-        TableDefinition table = new TableDefinition("hl7v3trigger", new ColumnDefinition[]{_c0,_c1,_c2,_c3,_c4,_c5,_c6,_c7,_c8,_c9}, new IndexDefinition[]{_i0}, DbSpace.Data, typeof(hl7v3trigger), "dranerel");
-        return table;
+        return new TableDefinition("hl7v3trigger", new ColumnDefinition[]{_c0,_c1,_c2,_c3,_c4,_c5,_c6,_c7,_c8,_c9}, new IndexDefinition[]{_i0}, DbSpace.Data, typeof(hl7v3trigger), "dranerel");
         }
 
         protected internal override TableDefinition GetTableDefinition() { return _tableDef; }

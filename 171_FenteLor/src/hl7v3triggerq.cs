@@ -252,9 +252,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for LegacyKeys.HL7v3TriggerQNum, not from
                 // the database, because IsIdentity is false on the key column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3TriggerQNum);
-
-                hl7v3triggerqnum = key;
+                hl7v3triggerqnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3TriggerQNum);
             }
         }
 
@@ -380,9 +378,8 @@ namespace FenteLor
             };
 
             // The table name here is a literal, independent of TableName.
-            TableDefinition tableDef = new TableDefinition("hl7v3triggerq", colDefs, indexes, DbSpace.Data, 
+            return new TableDefinition("hl7v3triggerq", colDefs, indexes, DbSpace.Data,
                 typeof(hl7v3triggerq), "dranerel");
-            return tableDef;
         }
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

@@ -199,9 +199,7 @@ namespace FenteLor
             {
                 // This uses its own legacy counter, separate from the trigger queue's, so data
                 // keys and queue keys are numbered independently.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3TrigQDataNum);
-
-                hl7v3trigqdatanum = key;
+                hl7v3trigqdatanum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3TrigQDataNum);
             }
         }
 
@@ -298,9 +296,8 @@ namespace FenteLor
                 { IsUnique = true },
             };
 
-            TableDefinition tableDef = new TableDefinition("hl7v3triggerqdata", colDefs, indexes, DbSpace.Data, 
+            return new TableDefinition("hl7v3triggerqdata", colDefs, indexes, DbSpace.Data,
                 typeof(hl7v3triggerqdata), "dranerel");
-            return tableDef;
         }
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

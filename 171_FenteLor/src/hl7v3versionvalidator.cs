@@ -128,9 +128,7 @@ namespace FenteLor
             // 0.
             if (hl7v3validatornum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3ValidatorNum);
-
-                hl7v3validatornum = key;
+                hl7v3validatornum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3ValidatorNum);
             }
         }
 
@@ -196,9 +194,8 @@ namespace FenteLor
                 { IsUnique = true },
             };
 
-            TableDefinition tableDef = new TableDefinition("hl7v3versionvalidator", colDefs, indexes, DbSpace.Index, 
+            return new TableDefinition("hl7v3versionvalidator", colDefs, indexes, DbSpace.Index,
                 typeof(hl7v3versionvalidator), "dranerel");
-            return tableDef;
         }
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

@@ -177,8 +177,7 @@ namespace FenteLor {
             // index here.
             indexDefinitions[0] = new Meldanix.Data.IndexDefinition("holdreason1", new Meldanix.Data.ColumnDefinition[] {
                         columnDefinitions[0]}, Meldanix.Data.DbSpace.Default);
-            Meldanix.Data.TableDefinition tableDefinition = new Meldanix.Data.TableDefinition("holdreason", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Default, typeof(holdreason), "dranerel");
-            return tableDefinition;
+            return new Meldanix.Data.TableDefinition("holdreason", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Default, typeof(holdreason), "dranerel");
         }
     }
 }

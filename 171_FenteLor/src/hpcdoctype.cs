@@ -186,8 +186,7 @@ namespace FenteLor
             // The index on itemtypenum is not unique, so one document type may appear in many
             // rows, and duplicate rows are not rejected.
             indexes[0] = new IndexDefinition("hpcdoctype1", new ColumnDefinition[] { cols[0] }, DbSpace.Data);
-            TableDefinition def = new TableDefinition("hpcdoctype", cols, indexes, DbSpace.Data, typeof(hpcdoctype), "dranerel");
-            return def;
+            return new TableDefinition("hpcdoctype", cols, indexes, DbSpace.Data, typeof(hpcdoctype), "dranerel");
         }
     }
 }

@@ -277,8 +277,7 @@ namespace FenteLor
             // The unique index on the key backs the primary key, so a number reused from the
             // counter would fail on insert.
             indexes[0].IsUnique = true;
-            TableDefinition def = new TableDefinition("hpcnotification", cols, indexes, DbSpace.Data, typeof(hpcnotification), "dranerel");
-            return def;
+            return new TableDefinition("hpcnotification", cols, indexes, DbSpace.Data, typeof(hpcnotification), "dranerel");
         }
     }
 }

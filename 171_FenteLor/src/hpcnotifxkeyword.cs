@@ -214,8 +214,7 @@ namespace FenteLor
             // (5, 3) are allowed.
             indexes[0] = new IndexDefinition("hpcnotifxkeyword1", new ColumnDefinition[] { cols[0], cols[2] }, DbSpace.Data);
             indexes[0].IsUnique = true;
-            TableDefinition def = new TableDefinition("hpcnotifxkeyword", cols, indexes, DbSpace.Data, typeof(hpcnotifxkeyword), "dranerel");
-            return def;
+            return new TableDefinition("hpcnotifxkeyword", cols, indexes, DbSpace.Data, typeof(hpcnotifxkeyword), "dranerel");
         }
     }
 }

@@ -246,8 +246,7 @@ namespace FenteLor
             // This index is not unique, so one document type may be linked to many notifications
             // or many times to the same one.
             indexes[1] = new IndexDefinition("hpcntfcndoctype2", new ColumnDefinition[] { cols[2] }, DbSpace.Data);
-            TableDefinition def = new TableDefinition("hpcntfcndoctype", cols, indexes, DbSpace.Data, typeof(hpcntfcndoctype), "dranerel");
-            return def;
+            return new TableDefinition("hpcntfcndoctype", cols, indexes, DbSpace.Data, typeof(hpcntfcndoctype), "dranerel");
         }
     }
 }

@@ -158,8 +158,7 @@ namespace FenteLor {
     /// </summary>
     public override void SetMaxnumKey(string dataSourceName) {
       if (hpcxmlparsefldnum == 0) {
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HPCXMLParseFldNum);
-        hpcxmlparsefldnum = key;
+        hpcxmlparsefldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HPCXMLParseFldNum);
       }
     }
 
@@ -217,8 +216,7 @@ namespace FenteLor {
       indexes[0].IsUnique = true;
       indexes[1] = new IndexDefinition("hpcxmlparseflds2", new ColumnDefinition[] {columns[1]}, DbSpace.Meta); // DbSpace = 8
       // The table is placed in the Meta space alongside its indexes.
-      TableDefinition td = new TableDefinition("hpcxmlparseflds", columns, indexes, DbSpace.Meta, typeof(hpcxmlparseflds), "dranerel");
-      return td;
+      return new TableDefinition("hpcxmlparseflds", columns, indexes, DbSpace.Meta, typeof(hpcxmlparseflds), "dranerel");
     }
 
     #endregion Private Implementation

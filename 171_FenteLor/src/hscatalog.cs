@@ -228,8 +228,7 @@ namespace FenteLor
     {
       if (hscatalognum == 0)
       {
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HSCatalogNum);
-        hscatalognum = key;
+        hscatalognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HSCatalogNum);
       }
     }
 
@@ -310,8 +309,7 @@ namespace FenteLor
       indexes[0].IsUnique = true;
       // Catalog rows live in the Meta space, while their per-document rows in hscatalogdocs live
       // in Data.
-      TableDefinition td = new TableDefinition("hscatalog", columns, indexes, DbSpace.Meta, typeof(hscatalog), "dranerel");
-      return td;
+      return new TableDefinition("hscatalog", columns, indexes, DbSpace.Meta, typeof(hscatalog), "dranerel");
     }
 
     #endregion Private Implementation

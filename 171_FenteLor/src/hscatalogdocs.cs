@@ -250,8 +250,7 @@ namespace FenteLor
       // can also be ordered by time.
       indexes[2] = new IndexDefinition("hscatalogdocs3", new ColumnDefinition[] { columns[0], columns[6], columns[2] }, DbSpace.Data); // DbSpace = 1
       // Unlike hscatalog, this table and its indexes are placed in the Data space.
-      TableDefinition td = new TableDefinition("hscatalogdocs", columns, indexes, DbSpace.Data, typeof(hscatalogdocs), "dranerel");
-      return td;
+      return new TableDefinition("hscatalogdocs", columns, indexes, DbSpace.Data, typeof(hscatalogdocs), "dranerel");
     }
 
     #endregion Private Implementation

@@ -188,8 +188,7 @@ namespace FenteLor
             
 			// No column is flagged IsPrimary, and SetMaxnumKey is empty, so this table never
 			// generates a key of its own.
-			var tableDef = new TableDefinition("hscatalogitems", columnDefinitions, indexDefinitions, DbSpace.Table, typeof(hscatalogitems), "dranerel");
-			return tableDef;
+			return new TableDefinition("hscatalogitems", columnDefinitions, indexDefinitions, DbSpace.Table, typeof(hscatalogitems), "dranerel");
         }
 
         // Default constructor

@@ -168,8 +168,7 @@ namespace FenteLor
             
 			// No column is primary and key generation does nothing, so callers must supply every
 			// value.
-			var tableDef = new TableDefinition("hscatalogxobjecttype", columnDefinitions, indexDefinitions, DbSpace.Table, typeof(hscatalogxobjecttype), "dranerel");
-			return tableDef;
+			return new TableDefinition("hscatalogxobjecttype", columnDefinitions, indexDefinitions, DbSpace.Table, typeof(hscatalogxobjecttype), "dranerel");
         }
 
         // Default constructor

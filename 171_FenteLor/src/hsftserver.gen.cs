@@ -323,8 +323,7 @@ namespace FenteLor
 				}, DbSpace.Table),
 			};
             
-			var tableDef = new TableDefinition("hsftserver", columnDefinitions, indexDefinitions, DbSpace.Table, typeof(hsftserver), "dranerel");
-			return tableDef;
+			return new TableDefinition("hsftserver", columnDefinitions, indexDefinitions, DbSpace.Table, typeof(hsftserver), "dranerel");
         }
 
         // Default constructor

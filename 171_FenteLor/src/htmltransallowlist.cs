@@ -128,8 +128,7 @@ namespace FenteLor
             // legacy key generator, so calling this twice does not consume a second key.
             if ((this.htmlentitynum == 0))
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HTMLEntityNum);
-                this.htmlentitynum = key;
+                this.htmlentitynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HTMLEntityNum);
             }
         }
 
@@ -212,8 +211,7 @@ namespace FenteLor
 
                  // The allow-list table and its indexes go in the schema space, unlike the
                  // association tables, which use the index space.
-                 TableDefinition tableDef = new TableDefinition("htmltransallowlist", colList, indexList, DbSpace.Schema, typeof (htmltransallowlist), "dranerel");
-            return tableDef;
+            return new TableDefinition("htmltransallowlist", colList, indexList, DbSpace.Schema, typeof (htmltransallowlist), "dranerel");
         }
     }
     #endregion

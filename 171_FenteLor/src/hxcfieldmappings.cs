@@ -263,8 +263,7 @@ namespace FenteLor
 			, };
 			// Both the table and its index are placed in DbSpace.Index4K8. The final argument is
 			// passed through unchanged.
-			TableDefinition table = new TableDefinition("hxcfieldmappings", columns, indexes, DbSpace.Index4K8, typeof(hxcfieldmappings), "dranerel");
-			return table;
+			return new TableDefinition("hxcfieldmappings", columns, indexes, DbSpace.Index4K8, typeof(hxcfieldmappings), "dranerel");
 		}
 		#endregion
 	}

@@ -179,8 +179,7 @@ namespace FenteLor
 				{ IsUnique = false, }
 			};
 			// Unlike the mapping table, this table and both of its indexes use DbSpace.Table4K8.
-			TableDefinition table = new TableDefinition("hxcjob", columns, indexes, DbSpace.Table4K8, typeof(hxcjob), "dranerel");
-			return table;
+			return new TableDefinition("hxcjob", columns, indexes, DbSpace.Table4K8, typeof(hxcjob), "dranerel");
 		}
 		#endregion
 	}

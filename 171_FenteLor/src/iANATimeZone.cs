@@ -98,8 +98,7 @@ namespace FenteLor {
 					IsUnique = true,
 				},
 			};
-			var tableDef = new TableDefinition("ianatimezone", columns, indices, DbSpace.ISAMMinDOCuVersion, typeof(ianatimezone), "dranerel");
-			return tableDef;
+			return new TableDefinition("ianatimezone", columns, indices, DbSpace.ISAMMinDOCuVersion, typeof(ianatimezone), "dranerel");
 		}
 		
 		/// <summary>
@@ -157,8 +156,7 @@ namespace FenteLor {
 			// A non-zero key is left untouched, so rows loaded with their key keep it.
 			if ((this.ianatznum == 0L)) {
 				// New keys come from the IANATZNum legacy counter for the given data source.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IANATZNum);
-				this.ianatznum = key;
+				this.ianatznum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IANATZNum);
 			}
 		}
 		

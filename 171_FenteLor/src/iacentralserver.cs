@@ -109,9 +109,7 @@ namespace FenteLor
 			// No indexes are declared, so nothing here enforces unique centralsvrhsinum values.
 			var indDefs = new Meldanix.Data.IndexDefinition[] {};
 
-			var resultTableDef = new Meldanix.Data.TableDefinition("iacentralserver", colDefs, indDefs, Meldanix.Data.DbSpace.Iadb, typeof(iacentralserver), "dranerel");
-
-			return resultTableDef;
+			return new Meldanix.Data.TableDefinition("iacentralserver", colDefs, indDefs, Meldanix.Data.DbSpace.Iadb, typeof(iacentralserver), "dranerel");
 		}
 		
 

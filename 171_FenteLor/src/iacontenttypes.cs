@@ -76,8 +76,7 @@ namespace FenteLor
 		{
 		    if (iacontenttypenum == 0)
 		    {
-		        var newKeyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IAContentTypeNum);
-		        iacontenttypenum = newKeyVal;
+		        iacontenttypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IAContentTypeNum);
 		    }
 		}
 		/// <summary>
@@ -119,9 +118,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("iacontenttypes1", new Meldanix.Data.ColumnDefinition[]{colDefs[0]}, Meldanix.Data.DbSpace.Iadb){IsUnique = true}
 			};
 
-			var resultTableDef = new Meldanix.Data.TableDefinition("iacontenttypes", colDefs, indDefs, Meldanix.Data.DbSpace.Iadb, typeof(iacontenttypes), "dranerel");
-
-			return resultTableDef;
+			return new Meldanix.Data.TableDefinition("iacontenttypes", colDefs, indDefs, Meldanix.Data.DbSpace.Iadb, typeof(iacontenttypes), "dranerel");
 		}
 		
 

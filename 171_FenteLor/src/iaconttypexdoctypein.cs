@@ -158,8 +158,7 @@ namespace FenteLor
                         columnDefinitions[1]}, DbSpace.uniqueIndex);
             // The index space is passed both per index and for the table; changing one without the
             // other splits where the table and its indexes live.
-            TableDefinition result = new TableDefinition("iaconttypexdoctypein", columnDefinitions, indexDefinitions, DbSpace.uniqueIndex, typeof(iaconttypexdoctypein), "dranerel");
-            return result;
+            return new TableDefinition("iaconttypexdoctypein", columnDefinitions, indexDefinitions, DbSpace.uniqueIndex, typeof(iaconttypexdoctypein), "dranerel");
         }
     }
     

@@ -153,8 +153,7 @@ namespace FenteLor
             // types outbound.
             indexDefinitions[1] = new IndexDefinition("iadoctypexcontteypeout2", new ColumnDefinition[] {
                         columnDefinitions[0]}, DbSpace.uniqueIndex);
-            TableDefinition result = new TableDefinition("iadoctypexcontteypeout", columnDefinitions, indexDefinitions, DbSpace.uniqueIndex, typeof(iadoctypexcontteypeout), "dranerel");
-            return result;
+            return new TableDefinition("iadoctypexcontteypeout", columnDefinitions, indexDefinitions, DbSpace.uniqueIndex, typeof(iadoctypexcontteypeout), "dranerel");
         }
     }
     

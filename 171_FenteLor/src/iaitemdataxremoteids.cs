@@ -149,8 +149,7 @@ namespace FenteLor
             indexDefinitions[0].IsUnique = true;
             // This table and its index are placed in the item data space rather than the unique
             // index space used by the type link tables.
-            TableDefinition result = new TableDefinition("iaitemdataxremoteids", columnDefinitions, indexDefinitions, DbSpace.itemData, typeof(iaitemdataxremoteids), "dranerel");
-            return result;
+            return new TableDefinition("iaitemdataxremoteids", columnDefinitions, indexDefinitions, DbSpace.itemData, typeof(iaitemdataxremoteids), "dranerel");
         }
     }
     

@@ -155,8 +155,7 @@ namespace FenteLor
             {
                 // The counter is read from the named data source, so the same row may get
                 // different keys in different databases.
-                long iaktreleaserulnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageAnywhereKeywordTypeReleaseRuleNum);
-                this.iaktreleaserulnum = iaktreleaserulnumKey;
+                this.iaktreleaserulnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageAnywhereKeywordTypeReleaseRuleNum);
             }
         }
 
@@ -208,8 +207,7 @@ namespace FenteLor
             indexDefinitions[1] = new IndexDefinition("iaktreleaserules3", new ColumnDefinition[] {
                         columnDefinitions[0],
                         columnDefinitions[1]}, DbSpace.uniqueIndex);
-            TableDefinition result = new TableDefinition("iaktreleaserules", columnDefinitions, indexDefinitions, DbSpace.uniqueIndex, typeof(iaktreleaserules), "dranerel");
-            return result;
+            return new TableDefinition("iaktreleaserules", columnDefinitions, indexDefinitions, DbSpace.uniqueIndex, typeof(iaktreleaserules), "dranerel");
         }
     }
     

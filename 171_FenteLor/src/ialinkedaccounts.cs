@@ -270,8 +270,7 @@ namespace FenteLor
                         columnDefinitions[1],
                         columnDefinitions[2]}, DbSpace.itemData);
             // Stored in the item data space together with its index, unlike the type link tables.
-            TableDefinition result = new TableDefinition("ialinkedaccounts", columnDefinitions, indexDefinitions, DbSpace.itemData, typeof(ialinkedaccounts), "dranerel");
-            return result;
+            return new TableDefinition("ialinkedaccounts", columnDefinitions, indexDefinitions, DbSpace.itemData, typeof(ialinkedaccounts), "dranerel");
         }
     }
     

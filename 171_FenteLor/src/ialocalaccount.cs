@@ -131,8 +131,7 @@ namespace FenteLor
 			{
 				// using keyGenerator.GenerateLegacyKey() instead of
 				// standardizeMaxNumKey().
-				long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageAnywhereLocalAccountNum);
-				this.ialocalaccountnum = num;
+				this.ialocalaccountnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageAnywhereLocalAccountNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -180,8 +179,7 @@ internal static Meldanix.Data.TableDefinition initTableDef()
 			// This makes localiaid unique. Inserting a second account with the same id, including
 			// two rows left at the default string, fails at the database.
 			indexes[1].IsUnique = true;
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("ialocalaccount", cols, indexes, DbSpace.Data, typeof(ialocalaccount), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("ialocalaccount", cols, indexes, DbSpace.Data, typeof(ialocalaccount), "dranerel");
 		}
 		#endregion
 	} // public sealed class ialocalaccount 

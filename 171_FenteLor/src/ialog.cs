@@ -189,8 +189,7 @@ namespace FenteLor
 			{
 				// using keyGenerator.GenerateLegacyKey() instead of
 				// standardizeMaxNumKey().
-				long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageAnywhereLogNum);
-				this.ialognum = num;
+				this.ialognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageAnywhereLogNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -267,8 +266,7 @@ internal static Meldanix.Data.TableDefinition initTableDef()
 			// Only the primary-key index is unique. The same action, subaction or network type may
 			// repeat across any number of log rows.
 			indexes[0].IsUnique = true;
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("ialog", cols, indexes, DbSpace.App, typeof(ialog), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("ialog", cols, indexes, DbSpace.App, typeof(ialog), "dranerel");
 		}
 		#endregion
 	} // public sealed class ialog 

@@ -121,8 +121,7 @@ namespace FenteLor
 			{
 				// using keyGenerator.GenerateLegacyKey() instead of
 				// standardizeMaxNumKey().
-				long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IAMetadataTypeNum);
-				this.iametadatatypenum = num;
+				this.iametadatatypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IAMetadataTypeNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -166,8 +165,7 @@ internal static Meldanix.Data.TableDefinition initTableDef()
 			// Uniqueness of iametadatatypenum relies on this index. No other column of the table
 			// is indexed.
 			indexes[0].IsUnique = true;
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("iametadatatypes", cols, indexes, DbSpace.DataTypes, typeof(iametadatatypes), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("iametadatatypes", cols, indexes, DbSpace.DataTypes, typeof(iametadatatypes), "dranerel");
 		}
 		#endregion
 	} // public sealed class iametadatatypes 

@@ -162,8 +162,7 @@ internal static Meldanix.Data.TableDefinition initTableDef()
 			new Meldanix.Data.IndexDefinition("iametadataxkeytype3", new Meldanix.Data.ColumnDefinition[]{
 			cols[0]}, DbSpace.DataTypes)
 			};
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("iametadataxkeytype", cols, indexes, DbSpace.DataTypes, typeof(iametadataxkeytype), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("iametadataxkeytype", cols, indexes, DbSpace.DataTypes, typeof(iametadataxkeytype), "dranerel");
 		}
 		#endregion
 	} // public sealed class iametadataxkeytype 

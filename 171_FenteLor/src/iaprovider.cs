@@ -159,9 +159,7 @@ namespace FenteLor
 				new IndexDefinition("iaprovider2", new ColumnDefinition[] { columnDefs[0] }, DbSpace.Data) { IsUnique = true, },
 			};
 
-			TableDefinition tableDef = new TableDefinition("iaprovider", columnDefs, indDefs, DbSpace.Data, typeof(iaprovider), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("iaprovider", columnDefs, indDefs, DbSpace.Data, typeof(iaprovider), "dranerel");
 		}
 
 		/// <summary>

@@ -94,9 +94,7 @@ namespace FenteLor
 				new IndexDefinition("iaproviderfacilities1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.Data),
 			};
 
-			TableDefinition tableDef = new TableDefinition("iaproviderfacilities", columnDefs, indDefs, DbSpace.Data, typeof(iaproviderfacilities), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("iaproviderfacilities", columnDefs, indDefs, DbSpace.Data, typeof(iaproviderfacilities), "dranerel");
 		}
 
 		[NonSerialized]

@@ -103,9 +103,7 @@ namespace FenteLor
 			{
 			};
 
-			TableDefinition tableDef = new TableDefinition("iaquerysettings", columnDefs, indDefs, DbSpace.Data, typeof(iaquerysettings), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("iaquerysettings", columnDefs, indDefs, DbSpace.Data, typeof(iaquerysettings), "dranerel");
 		}
 
 		[NonSerialized]

@@ -87,8 +87,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter for rule numbers in the given data source,
 				// not from an identity column, because IsIdentity is false.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IARuleNum);
-				this.iarulenum = key;
+				this.iarulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IARuleNum);
 			}
 		}
 
@@ -112,9 +111,7 @@ namespace FenteLor
 				new IndexDefinition("iareleaserule1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.Data) { IsUnique = true, },
 			};
 
-			TableDefinition tableDef = new TableDefinition("iareleaserule", columnDefs, indDefs, DbSpace.Data, typeof(iareleaserule), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("iareleaserule", columnDefs, indDefs, DbSpace.Data, typeof(iareleaserule), "dranerel");
 		}
 
 		[NonSerialized]

@@ -106,9 +106,7 @@ namespace FenteLor
 			{
 			};
 
-			TableDefinition tableDef = new TableDefinition("iarulexct", columnDefs, indDefs, DbSpace.Data, typeof(iarulexct), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("iarulexct", columnDefs, indDefs, DbSpace.Data, typeof(iarulexct), "dranerel");
 		}
 
 		[NonSerialized]

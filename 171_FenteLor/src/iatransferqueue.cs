@@ -317,8 +317,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for the data source passed in, so the same
                 // batch saved to a different data source draws from that source's counter.
-                long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BatchNum);
-                batchnum = value;
+                batchnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BatchNum);
             }
         }
 
@@ -433,8 +432,7 @@ namespace FenteLor
             _indxs[2] = new IndexDefinition("iatransferqueue3", new ColumnDefinition[] { _cols[10], _cols[13], _cols[0], _cols[9] }, DbSpace.None); 
             // The table name given here is a literal, while TableName is taken from the class
             // name. Renaming the class changes only TableName, so the two no longer agree.
-            TableDefinition tDef = new TableDefinition("iatransferqueue", _cols, _indxs, DbSpace.None, typeof(iatransferqueue), "dranerel");
-            return tDef;
+            return new TableDefinition("iatransferqueue", _cols, _indxs, DbSpace.None, typeof(iatransferqueue), "dranerel");
         }
     }
 }

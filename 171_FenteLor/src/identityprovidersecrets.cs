@@ -166,8 +166,7 @@ namespace FenteLor
             {
                 // A new key is drawn only while idpsecretnum is still 0, so a row given an
                 // explicit key keeps it and calling this twice does not draw a second key.
-                long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderSecretNum);
-                idpsecretnum = keyVal;
+                idpsecretnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderSecretNum);
             }
         }
 

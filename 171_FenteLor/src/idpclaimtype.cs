@@ -162,8 +162,7 @@ namespace FenteLor
             {
                 // A key is drawn only while idpclaimtypenum is 0, so explicitly assigned keys are
                 // kept and a repeated call does not use up another key.
-                long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderClaimTypeNum);
-                idpclaimtypenum = keyVal;
+                idpclaimtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderClaimTypeNum);
             }
         }
 

@@ -184,8 +184,7 @@ namespace FenteLor
             {
                 // A new key is generated only when idpclientnum is 0, so an existing or explicitly
                 // set key is never replaced.
-                long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderClientNum);
-                idpclientnum = keyVal;
+                idpclientnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderClientNum);
             }
         }
 

@@ -689,8 +689,7 @@ namespace FenteLor
             {                                                                       
                     // This uses a different legacy key than the log table, so scope numbers and
                     // log numbers are counted separately.
-                    long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderScopeNum);                       
-                    idpscopenum = key;
+                    idpscopenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderScopeNum);
             }
 
         }

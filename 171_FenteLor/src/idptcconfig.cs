@@ -288,8 +288,7 @@ public sealed class idptcconfig: DataObject
         // table.
         indexes[0] = new IndexDefinition("idptcconfig1", new ColumnDefinition[] { columns[0] }, DbSpace.DRANERELIdx1SpaceType);
         indexes[0].IsUnique = true;
-        TableDefinition tableDef = new TableDefinition("idptcconfig", columns, indexes, DbSpace.DRANERELIdx1SpaceType, typeof(idptcconfig), "dranerel");
-        return tableDef;
+        return new TableDefinition("idptcconfig", columns, indexes, DbSpace.DRANERELIdx1SpaceType, typeof(idptcconfig), "dranerel");
     } // initTableDef()
     public idptcconfig()
     {
@@ -304,8 +303,7 @@ public sealed class idptcconfig: DataObject
         {
             // Draws the next number from the IDPTCConfigNum legacy counter for the given data
             // source.
-            long newkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IDPTCConfigNum);
-            idptcconfignum = newkey;
+            idptcconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IDPTCConfigNum);
         }
     }
     /// <summary>

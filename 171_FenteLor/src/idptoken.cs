@@ -200,8 +200,7 @@ public sealed class idptoken: DataObject
         // This index is not unique. More than one row may carry the same tokenkey, so a lookup by
         // key can return several rows.
         indexes[1] = new IndexDefinition("idptoken2", new ColumnDefinition[] { columns[4] }, DbSpace.DefaultSpaceType);
-        TableDefinition tableDef = new TableDefinition("idptoken", columns, indexes, DbSpace.DefaultSpaceType, typeof(idptoken), "dranerel");
-        return tableDef;
+        return new TableDefinition("idptoken", columns, indexes, DbSpace.DefaultSpaceType, typeof(idptoken), "dranerel");
     } // initTableDef()
     public idptoken()
     {
@@ -213,8 +212,7 @@ public sealed class idptoken: DataObject
     {
         if (idptokennum == 0)
         {
-            long newkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderTokenNum);
-            idptokennum = newkey;
+            idptokennum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderTokenNum);
         }
     }
     public override bool UseNonStandardKeyGeneration

@@ -105,8 +105,7 @@ public sealed class idptokendata: DataObject
         // The table has no primary key. This index on (obblobnum, seqnum) is not unique, so
         // nothing here stops two rows having the same position.
         indexes[0] = new IndexDefinition("idptokendata1", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.DefaultSpaceType);
-        TableDefinition tableDef = new TableDefinition("idptokendata", columns, indexes, DbSpace.DefaultSpaceType, typeof(idptokendata), "dranerel");
-        return tableDef;
+        return new TableDefinition("idptokendata", columns, indexes, DbSpace.DefaultSpaceType, typeof(idptokendata), "dranerel");
     } // initTableDef()
     public idptokendata()
     {

@@ -76,8 +76,7 @@ namespace FenteLor
 			// and one by objectguid.
 			inds[0] = new IndexDefinition("iemap1", new ColumnDefinition[]{cols[0]}, DbSpace.Dranerel2Index);
 			inds[1] = new IndexDefinition("iemap2", new ColumnDefinition[]{cols[1]}, DbSpace.Dranerel2Index);
-			TableDefinition tbl = new TableDefinition("iemap", cols, inds, DbSpace.Dranerel2Data, typeof(FenteLor.iemap), "dranerel");
-			return tbl;
+			return new TableDefinition("iemap", cols, inds, DbSpace.Dranerel2Data, typeof(FenteLor.iemap), "dranerel");
 		}
 		
 		#region Columns

@@ -69,8 +69,7 @@ namespace FenteLor
 			// same ifcmappingnum.
 			inds[0] = new IndexDefinition("ifcmapping1", new ColumnDefinition[]{cols[0]}, DbSpace.Dranerel2Index);
 			inds[0].IsUnique = true;
-			TableDefinition tbl = new TableDefinition("ifcmapping", cols, inds, DbSpace.Dranerel2Data, typeof(FenteLor.ifcmapping), "dranerel");
-			return tbl;
+			return new TableDefinition("ifcmapping", cols, inds, DbSpace.Dranerel2Data, typeof(FenteLor.ifcmapping), "dranerel");
 		}
 		
 		#region Columns
@@ -196,8 +195,7 @@ namespace FenteLor
 			{
 				// Draws the next number from the legacy counter for this data source instead of
 				// from a database identity column (IsIdentity is false).
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IFCMappingNum);
-				this.ifcmappingnum = key;
+				this.ifcmappingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IFCMappingNum);
 			}
 		}
 		

@@ -53,8 +53,7 @@ namespace FenteLor
 			// The index on obblobnum is not unique, so many rows can share one obblobnum and
 			// differ by seqnum.
 			inds[0] = new IndexDefinition("ifregionblob1", new ColumnDefinition[]{cols[0]}, DbSpace.Dranerel2Index);
-			TableDefinition tbl = new TableDefinition("ifregionblob", cols, inds, DbSpace.Dranerel2Data, typeof(FenteLor.ifregionblob), "dranerel");
-			return tbl;
+			return new TableDefinition("ifregionblob", cols, inds, DbSpace.Dranerel2Data, typeof(FenteLor.ifregionblob), "dranerel");
 		}
 		
 		#region Columns

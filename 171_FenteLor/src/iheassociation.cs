@@ -231,8 +231,7 @@ namespace FenteLor
             if ((this.iheregistryobjnum == 0))
             {
                 // Draws from the registry-object key sequence.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERegistryObjectNum);
-                this.iheregistryobjnum = key;
+                this.iheregistryobjnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERegistryObjectNum);
             }
         }
 
@@ -374,8 +373,7 @@ namespace FenteLor
                  indexList[2] = new IndexDefinition("iheassociation3", new ColumnDefinition[] { colList[3] }, DbSpace.IndexSpace);
                  indexList[3] = new IndexDefinition("iheassociation4", new ColumnDefinition[] { colList[4] }, DbSpace.IndexSpace);
 
-                 TableDefinition tableDef = new TableDefinition("iheassociation", colList, indexList, DbSpace.IndexSpace, typeof (iheassociation), "dranerel");
-            return tableDef;
+            return new TableDefinition("iheassociation", colList, indexList, DbSpace.IndexSpace, typeof (iheassociation), "dranerel");
         }
     }
     #endregion

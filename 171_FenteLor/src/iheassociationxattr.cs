@@ -177,8 +177,7 @@ namespace FenteLor
                  // fetched by that number, with duplicates allowed.
                  indexList[0] = new IndexDefinition("iheassociationxattr1", new ColumnDefinition[] { colList[0] }, DbSpace.IndexSpace);
 
-                 TableDefinition tableDef = new TableDefinition("iheassociationxattr", colList, indexList, DbSpace.IndexSpace, typeof (iheassociationxattr), "dranerel");
-            return tableDef;
+            return new TableDefinition("iheassociationxattr", colList, indexList, DbSpace.IndexSpace, typeof (iheassociationxattr), "dranerel");
         }
     }
     #endregion

@@ -173,8 +173,7 @@ namespace FenteLor
                  // duplicate rows with the same owner, coded value and attribute.
                  indexList[0] = new IndexDefinition("iheassociationxcode1", new ColumnDefinition[] { colList[0] }, DbSpace.IndexSpace);
 
-                 TableDefinition tableDef = new TableDefinition("iheassociationxcode", colList, indexList, DbSpace.IndexSpace, typeof (iheassociationxcode), "dranerel");
-            return tableDef;
+            return new TableDefinition("iheassociationxcode", colList, indexList, DbSpace.IndexSpace, typeof (iheassociationxcode), "dranerel");
         }
     }
     #endregion

@@ -199,8 +199,7 @@ namespace FenteLor
         {
           // Keys come from the legacy counter named by LegacyKeys.IHEAttributeNum for this data
           // source, not from a database identity column.
-          long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHEAttributeNum);
-          this.iheattributenum = key;
+          this.iheattributenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHEAttributeNum);
         }
       }
 

@@ -56,8 +56,7 @@ namespace FenteLor
 
       // Table and index both live in ConfigStorage. The column order matches the fields and
       // Columns.All.
-      var tableDefinition =
-        new TableDefinition(
+        return new TableDefinition(
           "ihecertificate", 
           new[]{ihecertificatenum, 
           ihecommunitynum, 
@@ -67,8 +66,6 @@ namespace FenteLor
           DbSpace.ConfigStorage, 
           typeof(ihecertificate),
           "dranerel");
-
-        return tableDefinition;
     }
   }
 }

@@ -134,8 +134,7 @@ namespace FenteLor
         if (this.ihecertificatenum == 0)
         {
           // The key is drawn from the legacy counter for certificates in the given data source.
-          long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHECertificateNum);
-          this.ihecertificatenum = key;
+          this.ihecertificatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHECertificateNum);
         }
       }
 

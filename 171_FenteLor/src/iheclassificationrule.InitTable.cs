@@ -65,8 +65,7 @@ namespace FenteLor
 
       // The table sits in ConfigStorage. Keep this column list in the same order as the mapper and
       // Columns.All.
-      var tableDefinition =
-        new TableDefinition(
+        return new TableDefinition(
           "iheclassificationrule",
           new[]{iherulenum, 
           methodtype, 
@@ -77,8 +76,6 @@ namespace FenteLor
           DbSpace.ConfigStorage,
           typeof(iheclassificationrule),
           "dranerel");
-
-        return tableDefinition;
     }
   }
 }

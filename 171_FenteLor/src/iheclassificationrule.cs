@@ -147,8 +147,7 @@ namespace FenteLor
         if (this.iherulenum == 0)
         {
           // The key is drawn from the legacy counter for classification rules in this data source.
-          long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERuleNum);
-          this.iherulenum = key;
+          this.iherulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERuleNum);
         }
       }
 

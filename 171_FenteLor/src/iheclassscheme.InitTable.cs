@@ -65,8 +65,7 @@ namespace FenteLor
 
       // Table and index are in ConfigStorage. The column order matches the fields, the mapper and
       // Columns.All.
-      var tableDefinition =
-        new TableDefinition(
+        return new TableDefinition(
           "iheclassscheme",
           new[]{iheclassschemenum, 
           iheclassscheme, 
@@ -77,8 +76,6 @@ namespace FenteLor
           DbSpace.ConfigStorage,
           typeof(iheclassscheme),
           "dranerel");
-
-        return tableDefinition;
     }
   }
 }

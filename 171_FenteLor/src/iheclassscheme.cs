@@ -146,8 +146,7 @@ namespace FenteLor
         {
           // The key is drawn from the legacy counter for classification schemes in the given data
           // source.
-          long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHEClassSchemeNum);
-          this.iheclassschemenum = key;
+          this.iheclassschemenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHEClassSchemeNum);
         }
       }
 

@@ -309,8 +309,7 @@ namespace FenteLor
 		{
 			if(iheregistryobjnum == 0)
 			{
-				var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERegistryObjectNum);
-				iheregistryobjnum = newKey;
+				iheregistryobjnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERegistryObjectNum);
 			}
 		}
 
@@ -550,8 +549,7 @@ namespace FenteLor
 	        // The table name string, the column list and the index list are built together here.
 	        // Column names must match the strings used in Columns and ColumnNames and in
 	        // mapColumns, or lookups by name will not find the definition.
-	        var result = new TableDefinition("ihedocumententry", coldefs, indexdefs, DbSpace.Data, typeof(ihedocumententry), "dranerel");
-			return result;
+			return new TableDefinition("ihedocumententry", coldefs, indexdefs, DbSpace.Data, typeof(ihedocumententry), "dranerel");
 		}
 
 		/// <summary>

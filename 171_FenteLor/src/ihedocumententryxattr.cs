@@ -151,8 +151,7 @@ namespace FenteLor
 				columndef2
 			};
 
-	        var result = new TableDefinition("ihedocumententryxattr", coldefs, indexdefs, DbSpace.Data, typeof(ihedocumententryxattr), "dranerel");
-			return result;
+			return new TableDefinition("ihedocumententryxattr", coldefs, indexdefs, DbSpace.Data, typeof(ihedocumententryxattr), "dranerel");
 		}
 
 		/// <summary>

@@ -154,7 +154,7 @@ namespace FenteLor
             // The index uses columns[0], so reordering the column array silently moves the index
             // to another column. The index is not unique, so one registry object can have many
             // code rows.
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
 				"ihedocumententryxcode",
 				columns,
 				new[]
@@ -165,7 +165,6 @@ namespace FenteLor
 				typeof(ihedocumententryxcode),
 				"dranerel"
 			);
-            return tableDef;
         }
     }
 }

@@ -275,8 +275,7 @@ namespace FenteLor
             {
                 // The value is assigned through the property, so it passes through
                 // setFieldIfDifferent like any caller assignment.
-                long id =KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHEEndPointNum);
-                iheendpointnum = id;
+                iheendpointnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHEEndPointNum);
             }
         }
 
@@ -314,7 +313,7 @@ namespace FenteLor
             // (community, then endpoint type) and is not unique, so one community may hold several
             // endpoints of the same type. Inserting or reordering columns would shift both indexes
             // to other columns.
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
 				"iheendpoint",
 				columns,
 				new[]
@@ -326,7 +325,6 @@ namespace FenteLor
 				typeof(iheendpoint),
 				"dranerel"
 			);
-            return tableDef;
         }
     }
 }

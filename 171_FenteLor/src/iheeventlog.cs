@@ -331,8 +331,7 @@ namespace FenteLor
             {
                 // The key sequence is chosen per data source and per legacy key id. Rows saved to
                 // different data sources draw from separate counters.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IntegratingHealthcareEnterpriseEventLogNum);
-                iheeventlognum = key;
+                iheeventlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IntegratingHealthcareEnterpriseEventLogNum);
             }
         }
         /// <summary>
@@ -414,8 +413,7 @@ namespace FenteLor
             };
             // Event log rows are placed in the DRANEREL_Data64 space, while ihefolder uses the ONBASE
             // space.
-            Meldanix.Data.TableDefinition tDef = new Meldanix.Data.TableDefinition("iheeventlog", tableColumnDefs, tableIndexDefs, Meldanix.Data.DbSpace.DRANEREL_Data64, typeof(iheeventlog), "dranerel");
-            return tDef;
+            return new Meldanix.Data.TableDefinition("iheeventlog", tableColumnDefs, tableIndexDefs, Meldanix.Data.DbSpace.DRANEREL_Data64, typeof(iheeventlog), "dranerel");
         }
         private static string _tableName;
     }

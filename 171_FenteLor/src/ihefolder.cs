@@ -235,8 +235,7 @@ namespace FenteLor
             {
                 // Uses a separate legacy key sequence from the event log table, so folder keys and
                 // event keys are numbered independently.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERegistryObjectNum);
-                iheregistryobjnum = key;
+                iheregistryobjnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERegistryObjectNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -291,8 +290,7 @@ namespace FenteLor
                 new Meldanix.Data.IndexDefinition("ihefolder2", new Meldanix.Data.ColumnDefinition[] {tableColumnDefs[3]}, Meldanix.Data.DbSpace.ONBASE){IsUnique = true},
                 new Meldanix.Data.IndexDefinition("ihefolder3", new Meldanix.Data.ColumnDefinition[] {tableColumnDefs[2]}, Meldanix.Data.DbSpace.ONBASE){IsUnique = true},
             };
-            Meldanix.Data.TableDefinition tDef = new Meldanix.Data.TableDefinition("ihefolder", tableColumnDefs, tableIndexDefs, Meldanix.Data.DbSpace.ONBASE, typeof(ihefolder), "dranerel");
-            return tDef;
+            return new Meldanix.Data.TableDefinition("ihefolder", tableColumnDefs, tableIndexDefs, Meldanix.Data.DbSpace.ONBASE, typeof(ihefolder), "dranerel");
         }
         private static string _tableName;
     }

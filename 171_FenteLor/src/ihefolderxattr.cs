@@ -106,10 +106,8 @@ namespace FenteLor
 								  new IndexDefinition("ihefolderxattr1", new[] {columns[0]}, dbSpace)
 							  };
 
-            var tableDef = new TableDefinition("ihefolderxattr", columns, indexes, dbSpace, typeof(ihefolderxattr),
+			return new TableDefinition("ihefolderxattr", columns, indexes, dbSpace, typeof(ihefolderxattr),
                 "dranerel");
-
-			return tableDef;
 
 		}
         [NonSerialized]

@@ -104,10 +104,8 @@ namespace FenteLor
 								  new IndexDefinition("ihefolderxcode1", new[] {columns[0]}, dbSpace)
 							  };
 
-            var tableDef = new TableDefinition("ihefolderxcode", columns, indexes, dbSpace, typeof(ihefolderxcode),
+			return new TableDefinition("ihefolderxcode", columns, indexes, dbSpace, typeof(ihefolderxcode),
                 "dranerel");
-
-			return tableDef;
 
 		}
         [NonSerialized]

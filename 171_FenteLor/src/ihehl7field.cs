@@ -176,10 +176,8 @@ namespace FenteLor
 								  new IndexDefinition("ihehl7field2", new[] {columns[1]}, dbSpace)
 							  };
 
-            var tableDef = new TableDefinition("ihehl7field", columns, indexes, dbSpace, typeof(ihehl7field),
+			return new TableDefinition("ihehl7field", columns, indexes, dbSpace, typeof(ihehl7field),
                 "dranerel");
-
-			return tableDef;
 
 		}
         [NonSerialized]

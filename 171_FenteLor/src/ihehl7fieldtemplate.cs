@@ -83,8 +83,7 @@ namespace FenteLor
 					{
 						// Uses the HL7FieldTemplateNum counter, which is separate from the one for
 						// field rows.
-						var nextLegacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7FieldTemplateNum);
-						hl7fldtemplatenum = nextLegacyKey;
+						hl7fldtemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7FieldTemplateNum);
 					}
         }
 
@@ -107,10 +106,8 @@ namespace FenteLor
 								  new IndexDefinition("ihehl7fieldtemplate1", new[] {columns[0]}, dbSpace) { IsUnique = true}
 							  };
 
-            var tableDef = new TableDefinition("ihehl7fieldtemplate", columns, indexes, dbSpace, typeof(ihehl7fieldtemplate),
+			return new TableDefinition("ihehl7fieldtemplate", columns, indexes, dbSpace, typeof(ihehl7fieldtemplate),
                 "dranerel");
-
-			return tableDef;
 
 		}
         [NonSerialized]

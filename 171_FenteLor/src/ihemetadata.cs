@@ -272,8 +272,7 @@ namespace FenteLor
 				, new IndexDefinition("ihemetadata2", new ColumnDefinition[] { columns[3], columns[5] }, DbSpace.DefaultTableSpace)
 				, new IndexDefinition("ihemetadata3", new ColumnDefinition[] { columns[9], columns[5] }, DbSpace.DefaultTableSpace)
             };
-            TableDefinition table = new TableDefinition("ihemetadata", columns, indexes, DbSpace.DefaultTableSpace, typeof(ihemetadata), "dranerel");
-            return table;
+            return new TableDefinition("ihemetadata", columns, indexes, DbSpace.DefaultTableSpace, typeof(ihemetadata), "dranerel");
         }
     }
 }

@@ -183,8 +183,7 @@ namespace FenteLor
             {
                 new IndexDefinition("ihemimetype1", new ColumnDefinition[] { columns[0] }, DbSpace.HSIint) {IsUnique = true}
 			};
-            TableDefinition table = new TableDefinition("ihemimetype", columns, indexes, DbSpace.HSIint, typeof(ihemimetype), "dranerel");
-            return table;
+            return new TableDefinition("ihemimetype", columns, indexes, DbSpace.HSIint, typeof(ihemimetype), "dranerel");
         }
     }
 }

@@ -145,8 +145,7 @@ namespace FenteLor
             {
                 new IndexDefinition("ihemimetypexfileext1", new ColumnDefinition[] { columns[0] }, DbSpace.HSIint)
 			};
-            TableDefinition table = new TableDefinition("ihemimetypexfileext", columns, indexes, DbSpace.HSIint, typeof(ihemimetypexfileext), "dranerel");
-            return table;
+            return new TableDefinition("ihemimetypexfileext", columns, indexes, DbSpace.HSIint, typeof(ihemimetypexfileext), "dranerel");
         }
     }
 }

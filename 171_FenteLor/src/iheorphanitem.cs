@@ -391,8 +391,7 @@ namespace FenteLor
 			indices[2] = new IndexDefinition("iheorphanitem3", new ColumnDefinition[] {
 				columns[9]}, DbSpace.IHE);
 			// The table and all of its indexes live in the IHE space, not the default one.
-			TableDefinition def = new TableDefinition("iheorphanitem", columns, indices, DbSpace.IHE, typeof(iheorphanitem), "dranerel");
-			return def;
+			return new TableDefinition("iheorphanitem", columns, indices, DbSpace.IHE, typeof(iheorphanitem), "dranerel");
 		}
 #endregion
 

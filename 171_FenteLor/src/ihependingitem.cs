@@ -388,8 +388,7 @@ namespace FenteLor
 				columns[5],
 				columns[7]}, DbSpace.Default);
 			// This table uses the default space, while iheorphanitem is placed in IHE.
-			TableDefinition def = new TableDefinition("ihependingitem", columns, indices, DbSpace.Default, typeof(ihependingitem), "dranerel");
-			return def;
+			return new TableDefinition("ihependingitem", columns, indices, DbSpace.Default, typeof(ihependingitem), "dranerel");
 		}
 #endregion
 

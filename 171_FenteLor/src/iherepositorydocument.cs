@@ -209,8 +209,7 @@ namespace FenteLor
 				columns[3],
 				columns[2]}, DbSpace.Default);
 			// Stored in the default space, with all of its indexes there too.
-			TableDefinition def = new TableDefinition("iherepositorydocument", columns, indices, DbSpace.Default, typeof(iherepositorydocument), "dranerel");
-			return def;
+			return new TableDefinition("iherepositorydocument", columns, indices, DbSpace.Default, typeof(iherepositorydocument), "dranerel");
 		}
 #endregion
 

@@ -355,8 +355,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key counter for IHERuleNum in the named data
                 // source, not from an identity column. IsIdentity is false for this column.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERuleNum);
-                this.iherulenum = newKey;
+                this.iherulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERuleNum);
             }
         }
 
@@ -479,9 +478,7 @@ namespace FenteLor
 
             // The table and its index are both placed in the DEFAULT db space and belong to the
             // "dranerel" schema.
-            TableDefinition td = new TableDefinition("iherule", newColumnDefs, indexDefs, DbSpace.DEFAULT, typeof(iherule), "dranerel");
-            
-            return td;
+            return new TableDefinition("iherule", newColumnDefs, indexDefs, DbSpace.DEFAULT, typeof(iherule), "dranerel");
         }
     }
 }

@@ -102,8 +102,7 @@ namespace FenteLor
         {
             if (this.iherulesetnum == 0)
             {
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERulesetNum);
-                this.iherulesetnum = newKey;
+                this.iherulesetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHERulesetNum);
             }
         }
 
@@ -139,9 +138,7 @@ namespace FenteLor
             indexDefs[0] = new IndexDefinition("iheruleset1", new ColumnDefinition[] { newColumnDefs[0] }, DbSpace.DEFAULT);
             indexDefs[0].IsUnique = true;
 
-            TableDefinition td = new TableDefinition("iheruleset", newColumnDefs, indexDefs, DbSpace.DEFAULT, typeof(iheruleset), "dranerel");
-            
-            return td;
+            return new TableDefinition("iheruleset", newColumnDefs, indexDefs, DbSpace.DEFAULT, typeof(iheruleset), "dranerel");
         }
     }
 }

@@ -154,8 +154,7 @@ namespace FenteLor
         {
             if (this.ihesettingnum == 0)
             {
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHESettingNum);
-                this.ihesettingnum = newKey;
+                this.ihesettingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHESettingNum);
             }
         }
 
@@ -215,9 +214,7 @@ namespace FenteLor
 
             // Unlike the rule tables, this table and its indexes are placed in the IHEOBJECTS db
             // space.
-            TableDefinition td = new TableDefinition("ihesettings", newColumnDefs, indexDefs, DbSpace.IHEOBJECTS, typeof(ihesettings), "dranerel");
-            
-            return td;
+            return new TableDefinition("ihesettings", newColumnDefs, indexDefs, DbSpace.IHEOBJECTS, typeof(ihesettings), "dranerel");
         }
     }
 }

@@ -301,9 +301,7 @@ public sealed class ihesubmissionset : DataObject
 			new IndexDefinition("ihesubmissionset2", new[] { columns[3] }, DbSpace.@default) {IsUnique = true},
 			new IndexDefinition("ihesubmissionset3", new[] { columns[2] }, DbSpace.@default) {IsUnique = true}
 		};
-		var tableDef = new TableDefinition("ihesubmissionset", columns, indices, DbSpace.@default, typeof(ihesubmissionset), "dranerel");
-		
-		return tableDef;
+		return new TableDefinition("ihesubmissionset", columns, indices, DbSpace.@default, typeof(ihesubmissionset), "dranerel");
 	}
 	/// <summary>
 	/// String and date fields start at the shared schema defaults rather than null, so a new row

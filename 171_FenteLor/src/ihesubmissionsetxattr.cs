@@ -129,9 +129,7 @@ public sealed class ihesubmissionsetxattr : DataObject
 		var indices = new IndexDefinition[] {
 			new IndexDefinition("ihesubmissionsetxattr1", new[] { columns[0] }, DbSpace.@default) {}
 		};
-		var tableDef = new TableDefinition("ihesubmissionsetxattr", columns, indices, DbSpace.@default, typeof(ihesubmissionsetxattr), "dranerel");
-		
-		return tableDef;
+		return new TableDefinition("ihesubmissionsetxattr", columns, indices, DbSpace.@default, typeof(ihesubmissionsetxattr), "dranerel");
 	}
 	/// <summary>
 	/// Starts at the shared default string, so an unset value is saved as that default and not as

@@ -131,9 +131,7 @@ public sealed class ihesubmissionsetxcode : DataObject
 		var indices = new IndexDefinition[] {
 			new IndexDefinition("ihesubmissionsetxcode1", new[] { columns[0] }, DbSpace.@default) {}
 		};
-		var tableDef = new TableDefinition("ihesubmissionsetxcode", columns, indices, DbSpace.@default, typeof(ihesubmissionsetxcode), "dranerel");
-		
-		return tableDef;
+		return new TableDefinition("ihesubmissionsetxcode", columns, indices, DbSpace.@default, typeof(ihesubmissionsetxcode), "dranerel");
 	}
 }
 }

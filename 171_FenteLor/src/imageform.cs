@@ -64,8 +64,7 @@ namespace FenteLor
 			// Only the primary-key index is unique. imageform2 on formname allows duplicate names.
 			inds[0].IsUnique = true;
 			inds[1] = new IndexDefinition("imageform2", new ColumnDefinition[]{cols[1]}, DbSpace.Dranerel2Index);
-			TableDefinition tbl = new TableDefinition("imageform", cols, inds, DbSpace.Dranerel2Data, typeof(FenteLor.imageform), "dranerel");
-			return tbl;
+			return new TableDefinition("imageform", cols, inds, DbSpace.Dranerel2Data, typeof(FenteLor.imageform), "dranerel");
 		}
 		
 		#region Columns
@@ -181,8 +180,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter for this data source, not from the
 				// database (IsIdentity is false).
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageFormNum);
-				this.imageformnum = key;
+				this.imageformnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageFormNum);
 			}
 		}
 		

@@ -53,8 +53,7 @@ namespace FenteLor
 			inds[0] = new IndexDefinition("imageformdatasource1", new ColumnDefinition[]{cols[0]}, DbSpace.Dranerel2Index);
 			// The unique index rejects a second row with the same formatdatanum.
 			inds[0].IsUnique = true;
-			TableDefinition tbl = new TableDefinition("imageformdatasource", cols, inds, DbSpace.Dranerel2Data, typeof(FenteLor.imageformdatasource), "dranerel");
-			return tbl;
+			return new TableDefinition("imageformdatasource", cols, inds, DbSpace.Dranerel2Data, typeof(FenteLor.imageformdatasource), "dranerel");
 		}
 		
 		#region Columns
@@ -146,8 +145,7 @@ namespace FenteLor
 			if (this.formatdatanum == 0 && true)
 			{
 				// Takes the next number from the legacy counter for this data source.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FormatDataNum);
-				this.formatdatanum = key;
+				this.formatdatanum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FormatDataNum);
 			}
 		}
 		

@@ -242,8 +242,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("imageformdatasourceprop1", new Meldanix.Data.ColumnDefinition[] { columns[0], }) { IsUnique=true},
 				new Meldanix.Data.IndexDefinition("imageformdatasourceprop2", new Meldanix.Data.ColumnDefinition[] { columns[1], }),
 			};
-      Meldanix.Data.TableDefinition ret = new Meldanix.Data.TableDefinition("imageformdatasourceprop", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(imageformdatasourceprop), "dranerel");
-      return ret;
+      return new Meldanix.Data.TableDefinition("imageformdatasourceprop", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(imageformdatasourceprop), "dranerel");
     }
   }
 }

@@ -560,8 +560,7 @@ namespace FenteLor
 			};
       // Table name, column array, index array and mapped type go into one definition under the
       // "dranerel" schema argument, which is shared by all four tables.
-      Meldanix.Data.TableDefinition ret = new Meldanix.Data.TableDefinition("imageformregion", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(imageformregion), "dranerel");
-      return ret;
+      return new Meldanix.Data.TableDefinition("imageformregion", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(imageformregion), "dranerel");
     }
   }
 }

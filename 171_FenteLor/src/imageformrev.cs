@@ -237,8 +237,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("imageformrev1", new Meldanix.Data.ColumnDefinition[] { columns[0], }) { IsUnique=true},
 				new Meldanix.Data.IndexDefinition("imageformrev2", new Meldanix.Data.ColumnDefinition[] { columns[1],columns[3], }),
 			};
-      Meldanix.Data.TableDefinition ret = new Meldanix.Data.TableDefinition("imageformrev", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(imageformrev), "dranerel");
-      return ret;
+      return new Meldanix.Data.TableDefinition("imageformrev", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(imageformrev), "dranerel");
     }
   }
 }

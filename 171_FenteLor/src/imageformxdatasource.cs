@@ -167,8 +167,7 @@ namespace FenteLor
 			};
       // The empty index array is passed in rather than null, keeping the same call shape as the
       // other tables.
-      Meldanix.Data.TableDefinition ret = new Meldanix.Data.TableDefinition("imageformxdatasource", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(imageformxdatasource), "dranerel");
-      return ret;
+      return new Meldanix.Data.TableDefinition("imageformxdatasource", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(imageformxdatasource), "dranerel");
     }
   }
 }

@@ -251,8 +251,7 @@ namespace FenteLor
 			// through this path.
 			if (((this.imagemasknum == 0)))
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageMaskNum);
-				this.imagemasknum = key;
+				this.imagemasknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageMaskNum);
 			}
 		}
 
@@ -286,8 +285,7 @@ namespace FenteLor
 			IndexDefinition[] indexdefs = new IndexDefinition[2]{
 				new IndexDefinition("imagemask1", new ColumnDefinition[]{columndefs[0]}, Meldanix.Data.DbSpace.Default) { IsUnique = true },
 				new IndexDefinition("imagemask2", new ColumnDefinition[]{columndefs[1]}, Meldanix.Data.DbSpace.Default)};
-			TableDefinition tdef = new TableDefinition("imagemask", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(imagemask), "dranerel");
-			return tdef;
+			return new TableDefinition("imagemask", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(imagemask), "dranerel");
 		}
 	}
 }

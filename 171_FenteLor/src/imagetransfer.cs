@@ -132,8 +132,7 @@ namespace FenteLor
 				new ColumnDefinition("loankeytypenum", Meldanix.Data.DataType.Integer) { Property = "_loankeytypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
 			// No indexes are declared beyond the primary key.
 			IndexDefinition[] indexdefs = new IndexDefinition[0];
-			TableDefinition tdef = new TableDefinition("imagetransfer", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(imagetransfer), "dranerel");
-			return tdef;
+			return new TableDefinition("imagetransfer", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(imagetransfer), "dranerel");
 		}
 	}
 }

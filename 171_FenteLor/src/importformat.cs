@@ -134,8 +134,7 @@ namespace FenteLor
 		{
 			if (((this.importformatnum == 0)))
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImportFormatNum);
-				this.importformatnum = key;
+				this.importformatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImportFormatNum);
 			}
 		}
 
@@ -159,8 +158,7 @@ namespace FenteLor
 			// importformat1 is not marked unique, unlike imagemask1, even though it covers the
 			// primary key column.
 			IndexDefinition[] indexdefs = new IndexDefinition[1]{new IndexDefinition("importformat1", new ColumnDefinition[]{columndefs[0]}, Meldanix.Data.DbSpace.Default)};
-			TableDefinition tdef = new TableDefinition("importformat", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(importformat), "dranerel");
-			return tdef;
+			return new TableDefinition("importformat", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(importformat), "dranerel");
 		}
 	}
 }

@@ -154,8 +154,7 @@ namespace FenteLor
 				new ColumnDefinition("exportname", Meldanix.Data.DataType.Char, 255) { Property = "_exportname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
 			// Non-unique index on importformatnum, the lookup of all mappings for one format.
 			IndexDefinition[] indexdefs = new IndexDefinition[1]{new IndexDefinition("importmap1", new ColumnDefinition[]{columndefs[0]}, Meldanix.Data.DbSpace.Default)};
-			TableDefinition tdef = new TableDefinition("importmap", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(importmap), "dranerel");
-			return tdef;
+			return new TableDefinition("importmap", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(importmap), "dranerel");
 		}
 	}
 }

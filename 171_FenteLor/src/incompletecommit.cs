@@ -94,8 +94,7 @@ namespace FenteLor {
 				new ColumnDefinition("itemnum",DataType.Integer) {Property = "_itemnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("filepath",DataType.Char,255) {Property = "_filepath", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("incompletecommit", columns, new IndexDefinition[0], DbSpace.None, typeof(incompletecommit), "dranerel");
-		return tableDef;
+		return new TableDefinition("incompletecommit", columns, new IndexDefinition[0], DbSpace.None, typeof(incompletecommit), "dranerel");
 	}
 
 	public incompletecommit() {

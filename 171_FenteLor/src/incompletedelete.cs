@@ -151,8 +151,7 @@ namespace FenteLor {
 				new ColumnDefinition("fileremovereason",DataType.Integer) {Property = "_fileremovereason", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("flags",DataType.Integer) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("incompletedelete", columns, new IndexDefinition[0], DbSpace.None, typeof(incompletedelete), "dranerel");
-		return tableDef;
+		return new TableDefinition("incompletedelete", columns, new IndexDefinition[0], DbSpace.None, typeof(incompletedelete), "dranerel");
 	}
 
 	public incompletedelete() {

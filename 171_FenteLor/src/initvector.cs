@@ -77,8 +77,7 @@ namespace FenteLor {
 				new ColumnDefinition("encryptdatatype",DataType.Integer) {Property = "_encryptdatatype", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("initvectordata",DataType.Char,255) {Property = "_initvectordata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("initvector", columns, new IndexDefinition[0], DbSpace.None, typeof(initvector), "dranerel");
-		return tableDef;
+		return new TableDefinition("initvector", columns, new IndexDefinition[0], DbSpace.None, typeof(initvector), "dranerel");
 	}
 
 	public initvector() {

@@ -129,9 +129,7 @@ public sealed class installationfld : DataObject
 		};
 		// Unlike the submission set tables, both this table and its index are placed in the data01
 		// space.
-		var tableDef = new TableDefinition("installationfld", columns, indices, DbSpace.data01, typeof(installationfld), "dranerel");
-		
-		return tableDef;
+		return new TableDefinition("installationfld", columns, indices, DbSpace.data01, typeof(installationfld), "dranerel");
 	}
 	private string _installationname = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
 	private string _installationval = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;

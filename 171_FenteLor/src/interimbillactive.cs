@@ -161,8 +161,7 @@ namespace FenteLor
             IndexDefinition[] indexes = new IndexDefinition[] { new IndexDefinition("interimbillactive1", new ColumnDefinition[] { columns[0] }, DbSpace.Data) { IsUnique = true },
                 new IndexDefinition("interimbillactive2", new ColumnDefinition[] { columns[3] }, DbSpace.Data),
                 new IndexDefinition("interimbillactive3", new ColumnDefinition[] { columns[4] }, DbSpace.Data) };
-            TableDefinition tableDef = new TableDefinition("interimbillactive", columns, indexes, DbSpace.Data, typeof(interimbillactive), "dranerel");
-            return tableDef;
+            return new TableDefinition("interimbillactive", columns, indexes, DbSpace.Data, typeof(interimbillactive), "dranerel");
         }
 
         /// <summary>

@@ -126,8 +126,7 @@ namespace FenteLor
             // The unique index on positions 0 and 1 enforces one settings row per admit type and
             // facility pair, stored in the config space.
             IndexDefinition[] indexes = new IndexDefinition[] { new IndexDefinition("interimbillcfg1", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.Config) { IsUnique = true } };
-            TableDefinition tableDef = new TableDefinition("interimbillcfg", columns, indexes, DbSpace.Config, typeof(interimbillcfg), "dranerel");
-            return tableDef;
+            return new TableDefinition("interimbillcfg", columns, indexes, DbSpace.Config, typeof(interimbillcfg), "dranerel");
         }
 
         public interimbillcfg () : base()

@@ -158,7 +158,7 @@ namespace FenteLor
 		/// </summary>
 		internal static TableDefinition initTableDef()
 		{
-			TableDefinition tableDef = new TableDefinition(@"inttabledef", new ColumnDefinition[]{
+			return new TableDefinition(@"inttabledef", new ColumnDefinition[]{
 			 new ColumnDefinition(@"szqualifier", DataType.Char, 129) 
 			 { Property = @"_szqualifier" , IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			 new ColumnDefinition(@"szowner", DataType.Char, 129) 
@@ -171,7 +171,6 @@ namespace FenteLor
 			 { Property = @"_szremarks" , IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			},new IndexDefinition[]{			},DbSpace.Default, 
 			typeof(FenteLor.inttabledef), "dranerel");
-			return tableDef;
 		}
 	}
 }

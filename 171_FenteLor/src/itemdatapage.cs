@@ -229,8 +229,7 @@ namespace FenteLor {
 				new ColumnDefinition("textencoding",DataType.Integer) {Property = "_textencoding", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("batchnum",DataType.Integer) {Property = "_batchnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("itemdatapage", columns, new IndexDefinition[0], DbSpace.None, typeof(itemdatapage), "dranerel");
-		return tableDef;
+		return new TableDefinition("itemdatapage", columns, new IndexDefinition[0], DbSpace.None, typeof(itemdatapage), "dranerel");
 	}
 
 	public itemdatapage() {

@@ -195,8 +195,7 @@ namespace FenteLor {
     /// </summary>
     public override void SetMaxnumKey(string dataSourceName) {
       if (releasenum == 0) {
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReleaseNum);
-        releasenum = key;
+        releasenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReleaseNum);
       }
     }
 
@@ -290,9 +289,7 @@ namespace FenteLor {
 
       // The table name must stay equal to the class name, because TableName derives it from
       // typeof(itemdatarelease).Name.
-      TableDefinition tableDef = new TableDefinition("itemdatarelease", columns, indexes, DbSpace.Primary, typeof(itemdatarelease), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("itemdatarelease", columns, indexes, DbSpace.Primary, typeof(itemdatarelease), "dranerel");
     }
 
     #endregion

@@ -156,9 +156,7 @@ namespace FenteLor {
       };
 
       // The name must match the class name that TableName returns.
-      TableDefinition tableDef = new TableDefinition("itemdataxccbundleobject", columns, indexes, DbSpace.Primary, typeof(itemdataxccbundleobject), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("itemdataxccbundleobject", columns, indexes, DbSpace.Primary, typeof(itemdataxccbundleobject), "dranerel");
     }
 
     #endregion

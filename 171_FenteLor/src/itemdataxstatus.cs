@@ -242,9 +242,7 @@ namespace FenteLor {
       };
 
       // The table name must equal the class name because TableName relies on it.
-      TableDefinition tableDef = new TableDefinition("itemdataxstatus", columns, indexes, DbSpace.Primary, typeof(itemdataxstatus), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("itemdataxstatus", columns, indexes, DbSpace.Primary, typeof(itemdataxstatus), "dranerel");
     }
 
     #endregion

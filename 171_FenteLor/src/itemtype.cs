@@ -621,8 +621,7 @@ namespace FenteLor {
             // included, is kept as it is.
             if (this.itemtypenum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemType);
-                this.itemtypenum = key;
+                this.itemtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemType);
             }
         }
 
@@ -710,8 +709,7 @@ namespace FenteLor {
             // TableName is computed from the class name instead, so the two agree only while the
             // class keeps the name itemtype. Renaming the class would change TableName but not
             // this definition.
-            TableDefinition retVal = new TableDefinition("itemtype", cols, inds, DbSpace.Tables, typeof(itemtype), "dranerel");
-            return retVal;
+            return new TableDefinition("itemtype", cols, inds, DbSpace.Tables, typeof(itemtype), "dranerel");
         }
     }
 }

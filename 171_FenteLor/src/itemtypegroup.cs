@@ -244,8 +244,7 @@ public sealed class itemtypegroup : DataObject
                 // The generated key comes from the LegacyKeys.ItemTypeGroupNum counter of the
                 // named data source, not from the database identity, which matches IsIdentity =
                 // false on the key column.
-                long thisNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemTypeGroupNum);
-                itemtypegroupnum = thisNum;
+                itemtypegroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemTypeGroupNum);
             }
         }
 

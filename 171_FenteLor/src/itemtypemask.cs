@@ -247,8 +247,7 @@ namespace FenteLor
 
             // The same five columns, in the same order, as the Columns.All list. The table is
             // registered under schema owner "dranerel".
-            TableDefinition td = new TableDefinition("itemtypemask", new ColumnDefinition[]{ ITEMTYPENUM, MASKSTARTCOLUMN, MASKENDCOLUMN, MASKCHAR, FLAGS }, indexDefs, DbSpace.Cache, typeof(itemtypemask), "dranerel");
-            return td;
+            return new TableDefinition("itemtypemask", new ColumnDefinition[]{ ITEMTYPENUM, MASKSTARTCOLUMN, MASKENDCOLUMN, MASKCHAR, FLAGS }, indexDefs, DbSpace.Cache, typeof(itemtypemask), "dranerel");
         }
         #endregion
 

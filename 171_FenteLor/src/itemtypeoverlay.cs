@@ -350,8 +350,7 @@ namespace FenteLor
           new IndexDefinition[]{
                 new IndexDefinition("itemtypeoverlay2", new ColumnDefinition[]{ colDefs[0], colDefs[1], colDefs[10], colDefs[11] }, DbSpace.Index)
               { IsUnique = true } };
-      TableDefinition tableDef = new TableDefinition("itemtypeoverlay", colDefs, indDefs, DbSpace.Table, typeof(itemtypeoverlay), "dranerel");
-      return tableDef;
+      return new TableDefinition("itemtypeoverlay", colDefs, indDefs, DbSpace.Table, typeof(itemtypeoverlay), "dranerel");
     }
 
     public itemtypeoverlay()

@@ -266,8 +266,7 @@ namespace FenteLor
               { IsUnique = true } };
       // The last argument is the schema owner that the table is created under, shared by all three
       // tables.
-      TableDefinition tableDef = new TableDefinition("itemtyperevision", colDefs, indDefs, DbSpace.Table, typeof(itemtyperevision), "dranerel");
-      return tableDef;
+      return new TableDefinition("itemtyperevision", colDefs, indDefs, DbSpace.Table, typeof(itemtyperevision), "dranerel");
     }
 
     public itemtyperevision()

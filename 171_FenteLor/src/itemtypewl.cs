@@ -145,8 +145,7 @@ namespace FenteLor
           new IndexDefinition[]{
                 new IndexDefinition("itemtypewl1", new ColumnDefinition[]{ colDefs[0] }, DbSpace.Index)
               { IsUnique = false } };
-      TableDefinition tableDef = new TableDefinition("itemtypewl", colDefs, indDefs, DbSpace.Table, typeof(itemtypewl), "dranerel");
-      return tableDef;
+      return new TableDefinition("itemtypewl", colDefs, indDefs, DbSpace.Table, typeof(itemtypewl), "dranerel");
     }
 
     public itemtypewl()

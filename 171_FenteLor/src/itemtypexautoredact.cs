@@ -120,8 +120,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[1];
             indexes[0] = new Meldanix.Data.IndexDefinition("itemtypexautoredact1", new Meldanix.Data.ColumnDefinition[] {
                     columnDef[0]}, Meldanix.Data.DbSpace.Archive);
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("itemtypexautoredact", columnDef, indexes, Meldanix.Data.DbSpace.Archive, typeof(FenteLor.itemtypexautoredact), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("itemtypexautoredact", columnDef, indexes, Meldanix.Data.DbSpace.Archive, typeof(FenteLor.itemtypexautoredact), "dranerel");
         }
     }
 }

@@ -170,8 +170,7 @@ namespace FenteLor
             // Positions 0 and 5 are itemtypenum and seqnum; the index is not unique, so the same
             // pair may appear more than once.
             IndexDefinition[] indexes = new IndexDefinition[] { new IndexDefinition("itemtypexclinicmetadata1", new ColumnDefinition[] { columns[0], columns[5] }, DbSpace.Config) };
-            TableDefinition tableDef = new TableDefinition("itemtypexclinicmetadata", columns, indexes, DbSpace.Config, typeof(itemtypexclinicmetadata), "dranerel");
-            return tableDef;
+            return new TableDefinition("itemtypexclinicmetadata", columns, indexes, DbSpace.Config, typeof(itemtypexclinicmetadata), "dranerel");
         }
 
         public itemtypexclinicmetadata () : base()

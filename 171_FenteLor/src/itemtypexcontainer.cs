@@ -108,8 +108,7 @@ namespace FenteLor
                 new ColumnDefinition("flags", DataType.Long) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0}};
             // An empty index array is passed instead of null, so this table is created with no
             // indexes.
-            TableDefinition tableDef = new TableDefinition("itemtypexcontainer", columns, new IndexDefinition[]{}, DbSpace.Config, typeof(itemtypexcontainer), "dranerel");
-            return tableDef;
+            return new TableDefinition("itemtypexcontainer", columns, new IndexDefinition[]{}, DbSpace.Config, typeof(itemtypexcontainer), "dranerel");
         }
 
         public itemtypexcontainer () : base()

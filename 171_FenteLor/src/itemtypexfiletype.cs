@@ -114,8 +114,7 @@ namespace FenteLor
             columnDef[2].MaxNumKey = 0;
             // No secondary index is declared; lookups rely on the composite primary key, which
             // starts with itemtypenum.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("itemtypexfiletype", columnDef, new Meldanix.Data.IndexDefinition[0], Meldanix.Data.DbSpace.Archive, typeof(FenteLor.itemtypexfiletype), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("itemtypexfiletype", columnDef, new Meldanix.Data.IndexDefinition[0], Meldanix.Data.DbSpace.Archive, typeof(FenteLor.itemtypexfiletype), "dranerel");
         }
     }
 }

@@ -120,8 +120,7 @@ namespace FenteLor
             // Unique over the same pair that forms the primary key, so a second display type for
             // an item type and file type pair is rejected by the index as well as by the key.
             indexes[0].IsUnique = true;
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("itemtypexftxdisplaytype", columnDef, indexes, Meldanix.Data.DbSpace.Archive, typeof(FenteLor.itemtypexftxdisplaytype), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("itemtypexftxdisplaytype", columnDef, indexes, Meldanix.Data.DbSpace.Archive, typeof(FenteLor.itemtypexftxdisplaytype), "dranerel");
         }
     }
 }

@@ -300,14 +300,13 @@ namespace FenteLor
 
             // The last argument gives the owning schema of the table, and the type argument links
             // the definition back to this class for mapping.
-            Meldanix.Data.TableDefinition ret_val = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "itemtypexihecommunity",
                 columns,
                 indexes,
                 Meldanix.Data.DbSpace.STANDARD,
                 typeof(itemtypexihecommunity),
                 "dranerel");
-            return ret_val;
         }
 
         /// <summary>

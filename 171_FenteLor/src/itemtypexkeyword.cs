@@ -419,8 +419,7 @@ namespace FenteLor
             indexList[2] = new IndexDefinition( "itemtypexkeyword3", new ColumnDefinition[] { colDefs[1],colDefs[4] }, DbSpace.LobData );
 
             // The final argument "dranerel" is passed through as given.
-            TableDefinition tableDef = new TableDefinition( "itemtypexkeyword", colDefs, indexList, DbSpace.LobData, typeof(itemtypexkeyword), "dranerel");
-            return tableDef;
+            return new TableDefinition( "itemtypexkeyword", colDefs, indexList, DbSpace.LobData, typeof(itemtypexkeyword), "dranerel");
         }
         #endregion
     }

@@ -144,8 +144,7 @@ namespace FenteLor
             IsUnique = true
             };
 
-            TableDefinition tableDef = new TableDefinition( "itemtypexocr", colDefs, indexList, DbSpace.LobData, typeof(itemtypexocr), "dranerel");
-            return tableDef;
+            return new TableDefinition( "itemtypexocr", colDefs, indexList, DbSpace.LobData, typeof(itemtypexocr), "dranerel");
         }
         #endregion
     }

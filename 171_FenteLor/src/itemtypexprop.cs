@@ -200,8 +200,7 @@ namespace FenteLor
             // itemtypenum may repeat across rows.
             indexList[0] = new IndexDefinition( "itemtypexprop1", new ColumnDefinition[] { colDefs[0] }, DbSpace.LobData );
 
-            TableDefinition tableDef = new TableDefinition( "itemtypexprop", colDefs, indexList, DbSpace.LobData, typeof(itemtypexprop), "dranerel");
-            return tableDef;
+            return new TableDefinition( "itemtypexprop", colDefs, indexList, DbSpace.LobData, typeof(itemtypexprop), "dranerel");
         }
         #endregion
     }

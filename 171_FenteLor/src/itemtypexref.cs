@@ -171,8 +171,7 @@ namespace FenteLor {
 			var indexes = new IndexDefinition[] {
 			new IndexDefinition("itemtypexref1", new ColumnDefinition[]{ columns[1], columns[0] }, DbSpace.DRANEREL_DATA_DEFAULT) { IsUnique = true }
 			};
-			var table = new TableDefinition( "itemtypexref", columns, indexes, DbSpace.DRANEREL_DATA_DEFAULT, typeof(itemtypexref), "dranerel" );
-			return table;
+			return new TableDefinition( "itemtypexref", columns, indexes, DbSpace.DRANEREL_DATA_DEFAULT, typeof(itemtypexref), "dranerel" );
 		}
 	}
 }

@@ -165,8 +165,7 @@ namespace FenteLor {
 			var indexes = new IndexDefinition[] {
 			new IndexDefinition("itemtypextasklist2", new ColumnDefinition[]{ columns[0], columns[3] }, DbSpace.DRANEREL_DATA_DEFAULT)
 			};
-			var table = new TableDefinition( "itemtypextasklist", columns, indexes, DbSpace.DRANEREL_DATA_DEFAULT, typeof(itemtypextasklist), "dranerel" );
-			return table;
+			return new TableDefinition( "itemtypextasklist", columns, indexes, DbSpace.DRANEREL_DATA_DEFAULT, typeof(itemtypextasklist), "dranerel" );
 		}
 	}
 }

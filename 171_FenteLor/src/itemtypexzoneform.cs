@@ -166,8 +166,7 @@ namespace FenteLor {
 			var indexes = new IndexDefinition[] {
 			new IndexDefinition("itemtypexzoneform1", new ColumnDefinition[]{ columns[0], columns[1] }, DbSpace.DRANEREL_DATA_DEFAULT) { IsUnique = true }
 			};
-			var table = new TableDefinition( "itemtypexzoneform", columns, indexes, DbSpace.DRANEREL_DATA_DEFAULT, typeof(itemtypexzoneform), "dranerel" );
-			return table;
+			return new TableDefinition( "itemtypexzoneform", columns, indexes, DbSpace.DRANEREL_DATA_DEFAULT, typeof(itemtypexzoneform), "dranerel" );
 		}
 	}
 }

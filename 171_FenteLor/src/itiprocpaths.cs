@@ -315,8 +315,7 @@ namespace FenteLor {
 			var indexes = new IndexDefinition[] {
 			new IndexDefinition("itiprocpaths1", new ColumnDefinition[]{ columns[0] }, DbSpace.DRANEREL_DATA_DEFAULT) { IsUnique = true }
 			};
-			var table = new TableDefinition( "itiprocpaths", columns, indexes, DbSpace.DRANEREL_DATA_DEFAULT, typeof(itiprocpaths), "dranerel" );
-			return table;
+			return new TableDefinition( "itiprocpaths", columns, indexes, DbSpace.DRANEREL_DATA_DEFAULT, typeof(itiprocpaths), "dranerel" );
 		}
 	}
 }

@@ -329,14 +329,13 @@ namespace FenteLor
             // This table declares no secondary indexes, so lookups rely only on the composite key.
             Meldanix.Data.IndexDefinition[] indexes = {
             };
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "ittemplxref",
                 columns,
                 indexes,
                 Meldanix.Data.DbSpace.DbOne,
                 typeof(FenteLor.ittemplxref),
                 "dranerel");
-            return tableDef;
         }
 
         #endregion

@@ -154,14 +154,13 @@ namespace FenteLor
                     columns[0]
                 }, Meldanix.Data.DbSpace.DbOne ) { IsUnique = true }
             };
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "itxparseflds",
                 columns,
                 indexes,
                 Meldanix.Data.DbSpace.DbOne,
                 typeof(FenteLor.itxparseflds),
                 "dranerel");
-            return tableDef;
         }
 
         #endregion

@@ -591,14 +591,13 @@ namespace FenteLor
                     columns[0]
                 }, Meldanix.Data.DbSpace.DbOne ) { IsUnique = true }
             };
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "itxrefkeytype",
                 columns,
                 indexes,
                 Meldanix.Data.DbSpace.DbOne,
                 typeof(FenteLor.itxrefkeytype),
                 "dranerel");
-            return tableDef;
         }
 
         #endregion

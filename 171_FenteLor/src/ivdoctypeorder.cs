@@ -140,8 +140,7 @@ namespace FenteLor {
             // Index leads with usernum then foldertypenum, serving lookups of one user's order
             // within a folder type; itemtypenum is left out.
             indlist[0] = new IndexDefinition("ivdoctypeorder1", new ColumnDefinition[] { collist[2], collist[0] }, DbSpace.DefaultSpace1);
-            TableDefinition t = new TableDefinition("ivdoctypeorder", collist, indlist, DbSpace.DefaultSpace1, typeof(ivdoctypeorder), "dranerel");
-            return t;
+            return new TableDefinition("ivdoctypeorder", collist, indlist, DbSpace.DefaultSpace1, typeof(ivdoctypeorder), "dranerel");
         }
         public static class Columns {
             

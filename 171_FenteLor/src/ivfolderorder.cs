@@ -137,8 +137,7 @@ namespace FenteLor {
             // Index leads with usernum then modalitynum, serving lookups of one user's folder
             // order within a modality.
             indlist[0] = new IndexDefinition("ivfolderorder1", new ColumnDefinition[] { collist[2], collist[0] }, DbSpace.DefaultSpace1);
-            TableDefinition t = new TableDefinition("ivfolderorder", collist, indlist, DbSpace.DefaultSpace1, typeof(ivfolderorder), "dranerel");
-            return t;
+            return new TableDefinition("ivfolderorder", collist, indlist, DbSpace.DefaultSpace1, typeof(ivfolderorder), "dranerel");
         }
         public static class Columns {
             

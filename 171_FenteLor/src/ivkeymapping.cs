@@ -97,8 +97,7 @@ namespace FenteLor {
             // Table and index sit in DefaultSpace2_NoBlob, unlike the three tables above, which
             // use DefaultSpace1.
             indlist[0] = new IndexDefinition("ivkeymapping1", new ColumnDefinition[] { collist[0] }, DbSpace.DefaultSpace2_NoBlob);
-            TableDefinition t = new TableDefinition("ivkeymapping", collist, indlist, DbSpace.DefaultSpace2_NoBlob, typeof(ivkeymapping), "dranerel");
-            return t;
+            return new TableDefinition("ivkeymapping", collist, indlist, DbSpace.DefaultSpace2_NoBlob, typeof(ivkeymapping), "dranerel");
         }
         public static class Columns {
             

@@ -81,8 +81,7 @@ namespace FenteLor {
         /// </summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if ((this.modalitynum == 0)) {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ModalityNum);
-                this.modalitynum = key;
+                this.modalitynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ModalityNum);
             }
         }
         
@@ -124,8 +123,7 @@ namespace FenteLor {
             indlist[0].IsUnique = true;
             // Non-unique index on modalityid for lookups by id.
             indlist[1] = new IndexDefinition("ivmodality2", new ColumnDefinition[] { collist[1] }, DbSpace.DefaultSpace2_NoBlob);
-            TableDefinition t = new TableDefinition("ivmodality", collist, indlist, DbSpace.DefaultSpace2_NoBlob, typeof(ivmodality), "dranerel");
-            return t;
+            return new TableDefinition("ivmodality", collist, indlist, DbSpace.DefaultSpace2_NoBlob, typeof(ivmodality), "dranerel");
         }
         public static class Columns {
             

@@ -231,8 +231,7 @@ namespace FenteLor
 							};
 
 			// Private Note: This call can be changed to create a ConcreteTableDefinition or an AbstractTableDefinition
-            TableDefinition td = new TableDefinition("ivsettings", cols, idxs, DbSpace._64K, typeof(ivsettings), "dranerel");
-			return td;
+			return new TableDefinition("ivsettings", cols, idxs, DbSpace._64K, typeof(ivsettings), "dranerel");
 		}
 	#endregion Be very careful editing the code above
 	#region Database Column-Name & Class Property Name Lists

@@ -160,8 +160,7 @@ namespace FenteLor
 							};
 
 			// Private Note: This call can be changed to create a ConcreteTableDefinition or an AbstractTableDefinition
-            TableDefinition td = new TableDefinition("ivusersettings", cols, idxs, DbSpace._4K, typeof(ivusersettings), "dranerel");
-			return td;
+			return new TableDefinition("ivusersettings", cols, idxs, DbSpace._4K, typeof(ivusersettings), "dranerel");
 		}
 	#endregion Be very careful editing the code above
 	#region Database Column-Name & Class Property Name Lists

@@ -117,9 +117,7 @@ namespace FenteLor
 			// This index is not unique, so two add filters may share a name.
 			idal[1] = new IndexDefinition( "jhaddfilter2", new ColumnDefinition[] { dal[1] }, DbSpace.USER_INDEX );
 
-			TableDefinition tableDef = new TableDefinition( "jhaddfilter", dal, idal, DbSpace.USER_INDEX, typeof(jhaddfilter), "dranerel");
-
-			return tableDef;
+			return new TableDefinition( "jhaddfilter", dal, idal, DbSpace.USER_INDEX, typeof(jhaddfilter), "dranerel");
 		}
 		#nullable restore
 
@@ -155,8 +153,7 @@ namespace FenteLor
 			
 			if( jhaddfilternum == 0 )
 			{
-				long maxNumKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.JackHenryAddFilterNum );
-				this.jhaddfilternum = maxNumKey;
+				this.jhaddfilternum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.JackHenryAddFilterNum );
 			}
 		}
 

@@ -133,9 +133,7 @@ namespace FenteLor
 			// types. Nothing here stops the same item type from being linked twice.
 			idal[1] = new IndexDefinition( "jhaddfilterxdoctype2", new ColumnDefinition[] { dal[1] }, DbSpace.USER_INDEX );
 
-			TableDefinition tableDef = new TableDefinition( "jhaddfilterxdoctype", dal, idal, DbSpace.USER_INDEX, typeof(jhaddfilterxdoctype), "dranerel");
-
-			return tableDef;
+			return new TableDefinition( "jhaddfilterxdoctype", dal, idal, DbSpace.USER_INDEX, typeof(jhaddfilterxdoctype), "dranerel");
 		}
 		#nullable restore
 
@@ -173,8 +171,7 @@ namespace FenteLor
 			
 			if( jhaddfiltrxdocnum == 0 )
 			{
-				long maxNumKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.JackHenryFilterxDoctypeNum );
-				this.jhaddfiltrxdocnum = maxNumKey;
+				this.jhaddfiltrxdocnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.JackHenryFilterxDoctypeNum );
 			}
 		}
 

@@ -127,9 +127,7 @@ namespace FenteLor
 			idal[0] = new IndexDefinition( "jhaddfilterxkeytype2", new ColumnDefinition[] { dal[0], dal[1] }, DbSpace.USER_INDEX );
 			idal[0].IsUnique = true;
 
-			TableDefinition tableDef = new TableDefinition( "jhaddfilterxkeytype", dal, idal, DbSpace.USER_INDEX, typeof(jhaddfilterxkeytype), "dranerel");
-
-			return tableDef;
+			return new TableDefinition( "jhaddfilterxkeytype", dal, idal, DbSpace.USER_INDEX, typeof(jhaddfilterxkeytype), "dranerel");
 		}
 		#nullable restore
 

@@ -96,9 +96,7 @@ namespace FenteLor
 			idal[0] = new IndexDefinition( "jhindexname1", new ColumnDefinition[] { dal[0] }, DbSpace.USER_INDEX );
 			idal[0].IsUnique = true;
 
-			TableDefinition tableDef = new TableDefinition( "jhindexname", dal, idal, DbSpace.USER_INDEX, typeof(jhindexname), "dranerel");
-
-			return tableDef;
+			return new TableDefinition( "jhindexname", dal, idal, DbSpace.USER_INDEX, typeof(jhindexname), "dranerel");
 		}
 		#nullable restore
 
@@ -132,8 +130,7 @@ namespace FenteLor
 			
 			if( jhindexnamenum == 0 )
 			{
-				long maxNumKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.JackHenryIndexNameNum );
-				this.jhindexnamenum = maxNumKey;
+				this.jhindexnamenum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.JackHenryIndexNameNum );
 			}
 		}
 

@@ -111,9 +111,7 @@ namespace FenteLor
 			// This index is not unique, so search filter names may repeat.
 			idal[1] = new IndexDefinition( "jhsrchfilter2", new ColumnDefinition[] { dal[1] }, DbSpace.USER_INDEX );
 
-			TableDefinition tableDef = new TableDefinition( "jhsrchfilter", dal, idal, DbSpace.USER_INDEX, typeof(jhsrchfilter), "dranerel");
-
-			return tableDef;
+			return new TableDefinition( "jhsrchfilter", dal, idal, DbSpace.USER_INDEX, typeof(jhsrchfilter), "dranerel");
 		}
 		#nullable restore
 
@@ -149,8 +147,7 @@ namespace FenteLor
 			
 			if( jhsrchfilternum == 0 )
 			{
-				long maxNumKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.JackHenrySearchFilterNum );
-				this.jhsrchfilternum = maxNumKey;
+				this.jhsrchfilternum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.JackHenrySearchFilterNum );
 			}
 		}
 

@@ -112,9 +112,7 @@ namespace FenteLor
 			// and does not make rows unique.
 			idal[0] = new IndexDefinition( "jhsrchfilterxdoctype1", new ColumnDefinition[] { dal[0] }, DbSpace.USER_INDEX );
 
-			TableDefinition tableDef = new TableDefinition( "jhsrchfilterxdoctype", dal, idal, DbSpace.USER_INDEX, typeof(jhsrchfilterxdoctype), "dranerel");
-
-			return tableDef;
+			return new TableDefinition( "jhsrchfilterxdoctype", dal, idal, DbSpace.USER_INDEX, typeof(jhsrchfilterxdoctype), "dranerel");
 		}
 		#nullable restore
 

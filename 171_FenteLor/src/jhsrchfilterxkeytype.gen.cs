@@ -89,15 +89,13 @@ namespace FenteLor {
 			IndexDefinition[] indexes= {
 				new IndexDefinition("jhsrchfilterxkeytype2", new[] {columns[0],columns[1]}, DbSpace.HSIDATABASE_DATA) { IsUnique=true }
 			};
-			TableDefinition tableDef = new TableDefinition("jhsrchfilterxkeytype",
+			return new TableDefinition("jhsrchfilterxkeytype",
 				columns: columns,
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DATA,
 				schemaName: "dranerel",
 				dataObjectType: typeof(jhsrchfilterxkeytype)
 			);
-			
-			return tableDef;
 			}
 
         public

@@ -68,15 +68,13 @@ namespace FenteLor {
 			// defined here.
 			IndexDefinition[] indexes= {
 			};
-			TableDefinition tableDef = new TableDefinition("joineditems",
+			return new TableDefinition("joineditems",
 				columns: columns,
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DEFAULT,
 				schemaName: "dranerel",
 				dataObjectType: typeof(joineditems)
 			);
-			
-			return tableDef;
 			}
 
         public

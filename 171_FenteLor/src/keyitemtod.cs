@@ -260,7 +260,7 @@ namespace FenteLor
 			};
 
 
-			TableDefinition table = new TableDefinition
+			return new TableDefinition
 			(
 				"keyitemtod",
 				cols,
@@ -269,7 +269,6 @@ namespace FenteLor
 				typeof(keyitemtod),
 				"dranerel"
 			);
-			return table;
 		}
 
 

@@ -79,15 +79,13 @@ namespace FenteLor {
 			// primary key.
 			IndexDefinition[] indexes= {
 			};
-			TableDefinition tableDef = new TableDefinition("keymaxnumkeys",
+			return new TableDefinition("keymaxnumkeys",
 				columns: columns,
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DATA,
 				schemaName: "dranerel",
 				dataObjectType: typeof(keymaxnumkeys)
 			);
-			
-			return tableDef;
 			}
 
         public

@@ -206,7 +206,7 @@ namespace FenteLor
 			};
 
 
-			TableDefinition table = new TableDefinition
+			return new TableDefinition
 			(
 				"keyrecorddata",
 				cols,
@@ -215,7 +215,6 @@ namespace FenteLor
 				typeof(keyrecorddata),
 				"dranerel"
 			);
-			return table;
 		}
 
 

@@ -171,7 +171,7 @@ namespace FenteLor
 			};
 
 
-			TableDefinition table = new TableDefinition
+			return new TableDefinition
 			(
 				"keysetdata",
 				cols,
@@ -180,7 +180,6 @@ namespace FenteLor
 				typeof(keysetdata),
 				"dranerel"
 			);
-			return table;
 		}
 
 

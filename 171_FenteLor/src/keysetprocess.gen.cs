@@ -87,15 +87,13 @@ namespace FenteLor {
 			};
 			IndexDefinition[] indexes= {
 			};
-			TableDefinition tableDef = new TableDefinition("keysetprocess",
+			return new TableDefinition("keysetprocess",
 				columns: columns,
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DATA,
 				schemaName: "dranerel",
 				dataObjectType: typeof(keysetprocess)
 			);
-			
-			return tableDef;
 			}
 
         public

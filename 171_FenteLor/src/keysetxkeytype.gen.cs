@@ -85,15 +85,13 @@ namespace FenteLor {
 			IndexDefinition[] indexes= {
 				new IndexDefinition("keysetxkeytype1", new[] {columns[1],columns[0]}, DbSpace.HSIDATABASE_DATA)
 			};
-			TableDefinition tableDef = new TableDefinition("keysetxkeytype",
+			return new TableDefinition("keysetxkeytype",
 				columns: columns,
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DATA,
 				schemaName: "dranerel",
 				dataObjectType: typeof(keysetxkeytype)
 			);
-			
-			return tableDef;
 			}
 
         public

@@ -217,7 +217,7 @@ namespace FenteLor
 			};
 
 
-			TableDefinition table = new TableDefinition
+			return new TableDefinition
 			(
 				"keytablechar",
 				cols,
@@ -226,7 +226,6 @@ namespace FenteLor
 				typeof(keytablechar),
 				"dranerel"
 			);
-			return table;
 		}
 
 

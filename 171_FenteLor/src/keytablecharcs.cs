@@ -253,7 +253,7 @@ namespace FenteLor
 			};
 
 
-			TableDefinition table = new TableDefinition
+			return new TableDefinition
 			(
 				"keytablecharcs",
 				cols,
@@ -262,7 +262,6 @@ namespace FenteLor
 				typeof(keytablecharcs),
 				"dranerel"
 			);
-			return table;
 		}
 
 

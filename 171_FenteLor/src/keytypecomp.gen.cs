@@ -95,15 +95,13 @@ namespace FenteLor {
 			// whole table.
 			IndexDefinition[] indexes= {
 			};
-			TableDefinition tableDef = new TableDefinition("keytypecomp",
+			return new TableDefinition("keytypecomp",
 				columns: columns,
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DATA,
 				schemaName: "dranerel",
 				dataObjectType: typeof(keytypecomp)
 			);
-			
-			return tableDef;
 			}
 
         public

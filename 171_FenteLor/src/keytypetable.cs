@@ -356,8 +356,7 @@ namespace FenteLor {
       // The Char lengths above (51 for keytype, keytypemask and securitymask; 151 for
       // staticstring) bound the text these columns hold, and the table is placed in the data space
       // while its indexes go to the index space.
-      TableDefinition tableDef = new TableDefinition("keytypetable", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(keytypetable), "dranerel" );
-      return tableDef;
+      return new TableDefinition("keytypetable", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(keytypetable), "dranerel" );
     }
     #endregion
 

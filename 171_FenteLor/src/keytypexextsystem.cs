@@ -126,8 +126,7 @@ namespace FenteLor {
           new IndexDefinition( "keytypexextsystem1", new ColumnDefinition[] { columns[0], }, DbSpace.Index),
       };
       // extsysvalname is limited to 60 characters by its Char definition.
-      TableDefinition tableDef = new TableDefinition("keytypexextsystem", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(keytypexextsystem), "dranerel" );
-      return tableDef;
+      return new TableDefinition("keytypexextsystem", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(keytypexextsystem), "dranerel" );
     }
     #endregion
 

@@ -125,9 +125,7 @@ namespace FenteLor
         new IndexDefinition("keyupdprocessingext1", new ColumnDefinition[1]{cols[0]}, DbSpace.Data)
       };
 
-      TableDefinition tbl = new TableDefinition("keyupdprocessingext", cols, indexes, DbSpace.Data,typeof(keyupdprocessingext), "dranerel");
-
-      return tbl;
+      return new TableDefinition("keyupdprocessingext", cols, indexes, DbSpace.Data,typeof(keyupdprocessingext), "dranerel");
     }
 
     }

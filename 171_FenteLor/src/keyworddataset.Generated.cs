@@ -254,9 +254,7 @@ namespace FenteLor
         new IndexDefinition("keyworddataset1", new ColumnDefinition[1]{cols[0]}, DbSpace.Data)
       };
 
-      TableDefinition tbl = new TableDefinition("keyworddataset", cols, indexes, DbSpace.Data,typeof(keyworddataset), "dranerel");
-
-      return tbl;
+      return new TableDefinition("keyworddataset", cols, indexes, DbSpace.Data,typeof(keyworddataset), "dranerel");
     }
 
     }

@@ -358,8 +358,7 @@ namespace FenteLor
     {    
             if (keysettablenum == 0) 
                     {
-                        long lkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.KeySet);
-                        keysettablenum = lkey;
+                        keysettablenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.KeySet);
                     }
     }
     
@@ -400,9 +399,7 @@ namespace FenteLor
         new IndexDefinition("keywordset1", new ColumnDefinition[1]{cols[0]}, DbSpace.Data) { IsUnique = true }
       };
 
-      TableDefinition tbl = new TableDefinition("keywordset", cols, indexes, DbSpace.Data,typeof(keywordset), "dranerel");
-
-      return tbl;
+      return new TableDefinition("keywordset", cols, indexes, DbSpace.Data,typeof(keywordset), "dranerel");
     }
 
     }

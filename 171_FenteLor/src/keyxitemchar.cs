@@ -245,7 +245,7 @@ namespace FenteLor
 			};
 
 
-			TableDefinition table = new TableDefinition
+			return new TableDefinition
 			(
 				"keyxitemchar",
 				cols,
@@ -254,7 +254,6 @@ namespace FenteLor
 				typeof(keyxitemchar),
 				"dranerel"
 			);
-			return table;
 		}
 
 

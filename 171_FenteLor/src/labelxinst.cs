@@ -151,9 +151,7 @@ namespace FenteLor
 			{
 				new IndexDefinition("labelxinst1", new ColumnDefinition[]{aColumns[0], aColumns[1]}, DbSpace.IndexSpace)
 			};
-			TableDefinition tableDef = new TableDefinition("labelxinst", aColumns, aIndices, DbSpace.RowSpace, typeof(labelxinst), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("labelxinst", aColumns, aIndices, DbSpace.RowSpace, typeof(labelxinst), "dranerel");
 		}
 		/// <summary>
 		/// Marked NonSerialized so the shared layout is not carried with serialized records. It is

@@ -176,9 +176,7 @@ namespace FenteLor
 			{
 				new IndexDefinition("launchitem1", new ColumnDefinition[]{aColumns[2], aColumns[1], aColumns[0]}, DbSpace.IndexSpace)
 			};
-			TableDefinition tableDef = new TableDefinition("launchitem", aColumns, aIndices, DbSpace.RowSpace, typeof(launchitem), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("launchitem", aColumns, aIndices, DbSpace.RowSpace, typeof(launchitem), "dranerel");
 		}
 		/// <summary>
 		/// NonSerialized keeps the static layout out of serialized records. The layout is built

@@ -221,9 +221,7 @@ namespace FenteLor
 			{
 				new IndexDefinition("lbbanksite1", new ColumnDefinition[]{aColumns[0], aColumns[1]}, DbSpace.IndexSpace)
 			};
-			TableDefinition tableDef = new TableDefinition("lbbanksite", aColumns, aIndices, DbSpace.RowSpace, typeof(lbbanksite), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("lbbanksite", aColumns, aIndices, DbSpace.RowSpace, typeof(lbbanksite), "dranerel");
 		}
 		/// <summary>
 		/// NonSerialized keeps the shared layout out of serialized instances.

@@ -92,8 +92,7 @@ namespace FenteLor {
 			var columns = new ColumnDefinition[]{ new ColumnDefinition( "itemtypenum", DataType.INTEGER ){ Property = "_itemtypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "keytypenum", DataType.INTEGER ){ Property = "_keytypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "seqnum", DataType.INTEGER ){ Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 } };
 			// Index lbbulkitxkeyword1 covers only columns[0], itemtypenum, and is not unique.
 			// Reordering the columns array would silently move the index to a different column.
-			var tableDef = new TableDefinition( "lbbulkitxkeyword", columns, new IndexDefinition[]{ new IndexDefinition( "lbbulkitxkeyword1", new ColumnDefinition[]{ columns[0] }, DbSpace.dranerel_default) }, DbSpace.dranerel_default, typeof( lbbulkitxkeyword ), "dranerel" );
-			return tableDef;
+			return new TableDefinition( "lbbulkitxkeyword", columns, new IndexDefinition[]{ new IndexDefinition( "lbbulkitxkeyword1", new ColumnDefinition[]{ columns[0] }, DbSpace.dranerel_default) }, DbSpace.dranerel_default, typeof( lbbulkitxkeyword ), "dranerel" );
 		}
 
 		/// <summary>

@@ -149,9 +149,7 @@ namespace FenteLor
 			{
 				new IndexDefinition("lbcustdefineddata1", new ColumnDefinition[]{aColumns[0]}, DbSpace.IndexSpace)
 			};
-			TableDefinition tableDef = new TableDefinition("lbcustdefineddata", aColumns, aIndices, DbSpace.RowSpace, typeof(lbcustdefineddata), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("lbcustdefineddata", aColumns, aIndices, DbSpace.RowSpace, typeof(lbcustdefineddata), "dranerel");
 		}
 		/// <summary>
 		/// NonSerialized keeps the static layout out of serialized records.

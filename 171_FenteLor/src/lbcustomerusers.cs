@@ -229,8 +229,7 @@ namespace FenteLor
 			var tableSpace = DbSpace.TABLE;
 			// externaluserid is CHAR(30) here and in lbdatasetxuser. A width change should be made
 			// in both tables together.
-			var definition = new TableDefinition(tableName, columns, indices, tableSpace, typeof(lbcustomerusers), "dranerel");
-			return definition;
+			return new TableDefinition(tableName, columns, indices, tableSpace, typeof(lbcustomerusers), "dranerel");
         }
     }
 }

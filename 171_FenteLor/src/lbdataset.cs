@@ -236,8 +236,7 @@ namespace FenteLor
 			// index refers to the column by its array position.
 			var tableSpace = DbSpace.TABLE;
 			// The primary key column is the only one with a nonzero MaxNumKey.
-			var definition = new TableDefinition(tableName, columns, indices, tableSpace, typeof(lbdataset), "dranerel");
-			return definition;
+			return new TableDefinition(tableName, columns, indices, tableSpace, typeof(lbdataset), "dranerel");
         }
     }
 }

@@ -206,8 +206,7 @@ namespace FenteLor
 			var tableSpace = DbSpace.INDEX;
 			// The only index covers columns[0], externaluserid, so finding all data sets for one
 			// user uses it. externaluserid is CHAR(30), the same width as in lbcustomerusers.
-			var definition = new TableDefinition(tableName, columns, indices, tableSpace, typeof(lbdatasetxuser), "dranerel");
-			return definition;
+			return new TableDefinition(tableName, columns, indices, tableSpace, typeof(lbdatasetxuser), "dranerel");
         }
     }
 }

@@ -337,8 +337,7 @@ namespace FenteLor
 			{
 				// The key comes from the shared legacy counter for DecisionLogNum, not from a
 				// database identity column. This matches IsIdentity being false on the key column.
-				long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DecisionLogNum);
-				decisionlognum = maxnumKey;
+				decisionlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DecisionLogNum);
 			}
 		}
 
@@ -457,8 +456,7 @@ namespace FenteLor
 						columns[12],
 						columns[1]}, DbSpace.Default);
 			// The table is placed in the default space and belongs to the "dranerel" schema.
-			TableDefinition tableDef = new TableDefinition("lbdecisioninglog", columns, indexes, DbSpace.Default, typeof(lbdecisioninglog), "dranerel");
-			return tableDef;
+			return new TableDefinition("lbdecisioninglog", columns, indexes, DbSpace.Default, typeof(lbdecisioninglog), "dranerel");
 		}
 		#endregion
 

@@ -209,8 +209,7 @@ namespace FenteLor
 			var tableName = "lbevents";
 			var tableSpace = DbSpace.TABLE;
 			// Only lbeventnum has a nonzero MaxNumKey, which marks it as the generated key.
-			var definition = new TableDefinition(tableName, columns, indices, tableSpace, typeof(lbevents), "dranerel");
-			return definition;
+			return new TableDefinition(tableName, columns, indices, tableSpace, typeof(lbevents), "dranerel");
         }
     }
 }

@@ -248,8 +248,7 @@ namespace FenteLor
 			{
 				// The key comes from the LBExceptFields legacy counter, because the key column is
 				// not an identity column.
-				long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LBExceptFields);
-				exceptfieldnum = maxnumKey;
+				exceptfieldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LBExceptFields);
 			}
 		}
 
@@ -330,8 +329,7 @@ namespace FenteLor
 						columns[8]}, DbSpace.DEVELOPER5);
 			// The table and all its indexes are placed in DbSpace.DEVELOPER5, not the default
 			// space the other table uses.
-			TableDefinition tableDef = new TableDefinition("lbexceptfields", columns, indexes, DbSpace.DEVELOPER5, typeof(lbexceptfields), "dranerel");
-			return tableDef;
+			return new TableDefinition("lbexceptfields", columns, indexes, DbSpace.DEVELOPER5, typeof(lbexceptfields), "dranerel");
 		}
 		#endregion
 

@@ -382,8 +382,7 @@ namespace FenteLor
             idxDefList[4] = new IndexDefinition("lbexceptinfo5", new[]{ colDefList[11] }, DbSpace.Data16);
             
             // The table name is a literal here, separate from TableName, so the two must agree.
-            TableDefinition tabDef = new TableDefinition("lbexceptinfo", colDefList, idxDefList, DbSpace.Data16, typeof(lbexceptinfo), "dranerel");
-            return tabDef;
+            return new TableDefinition("lbexceptinfo", colDefList, idxDefList, DbSpace.Data16, typeof(lbexceptinfo), "dranerel");
         }
 
         #endregion

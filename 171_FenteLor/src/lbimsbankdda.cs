@@ -145,8 +145,7 @@ namespace FenteLor
             {
                 // Draws the next number from the legacy BankNum counter of the given data source,
                 // so keys stay unique across every writer that shares that counter.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankNum);
-                this.banknum = key;
+                this.banknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankNum);
             }
         }
         public override bool UseNonStandardKeyGeneration => false;
@@ -218,15 +217,13 @@ namespace FenteLor
                     DbSpace.IndexSpace)
             };
 
-            var table = new TableDefinition(
+            return new TableDefinition(
                 "lbimsbankdda",
                 columns,
                 indexes,
                 DbSpace.IndexSpace,
                 typeof(lbimsbankdda),
                 "dranerel");
-
-            return table;
         }
     }
 }

@@ -173,8 +173,7 @@ namespace FenteLor
 			{
 				// The key comes from the ConsolidationNum legacy counter for the given data
 				// source, not from a database identity, which matches IsIdentity being false.
-				long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ConsolidationNum);
-				consolidationnum = tempKey;
+				consolidationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ConsolidationNum);
 			}
 		}
 
@@ -274,9 +273,7 @@ namespace FenteLor
 
 			// Table and index are both placed in DbSpace.TABLE. The typeof argument ties this
 			// definition to lbimsconsolidate.
-			TableDefinition _tableDef =
-				new TableDefinition("lbimsconsolidate", _colDefs, _idxDefs, DbSpace.TABLE, typeof(lbimsconsolidate), "dranerel");
-			return _tableDef;
+			return new TableDefinition("lbimsconsolidate", _colDefs, _idxDefs, DbSpace.TABLE, typeof(lbimsconsolidate), "dranerel");
 		}
 		#endregion
 		#region Convenience Classes (Columns, ColumnNames)

@@ -251,8 +251,7 @@ namespace FenteLor
 			{
 				// The key comes from the Customer legacy counter for the given data source, not
 				// from a database identity, which matches IsIdentity being false on customernum.
-				long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Customer);
-				customernum = tempKey;
+				customernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Customer);
 			}
 		}
 
@@ -395,9 +394,7 @@ namespace FenteLor
 
 			// Unlike lbimsconsolidate, both table and index live in DbSpace.CUSTOMERS. The typeof
 			// argument ties this definition to lbimscustomer.
-			TableDefinition _tableDef =
-				new TableDefinition("lbimscustomer", _colDefs, _idxDefs, DbSpace.CUSTOMERS, typeof(lbimscustomer), "dranerel");
-			return _tableDef;
+			return new TableDefinition("lbimscustomer", _colDefs, _idxDefs, DbSpace.CUSTOMERS, typeof(lbimscustomer), "dranerel");
 		}
 		#endregion
 		#region Convenience Classes (Columns, ColumnNames)

@@ -199,8 +199,7 @@ namespace FenteLor
                 // The key comes from the legacy key generator under LegacyKeys.BankNum, per data
                 // source, rather than from an identity column; initTableDef marks depositnum with
                 // IsIdentity false and MaxNumKey 258 to match.
-                long tempLong = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankNum);
-                depositnum = tempLong;
+                depositnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankNum);
             }
         }
 
@@ -245,9 +244,7 @@ namespace FenteLor
       ,
             };
 
-            TableDefinition tableDef = new TableDefinition("lbimsdeposit", columns, indices, DbSpace.DataTables, typeof(lbimsdeposit), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("lbimsdeposit", columns, indices, DbSpace.DataTables, typeof(lbimsdeposit), "dranerel");
         }
     }
 }

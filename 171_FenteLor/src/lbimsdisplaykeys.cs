@@ -155,9 +155,7 @@ namespace FenteLor
       ,
             };
 
-            TableDefinition tableDef = new TableDefinition("lbimsdisplaykeys", columns, indices, DbSpace.DataTables, typeof(lbimsdisplaykeys), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("lbimsdisplaykeys", columns, indices, DbSpace.DataTables, typeof(lbimsdisplaykeys), "dranerel");
         }
     }
 }

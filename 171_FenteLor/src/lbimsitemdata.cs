@@ -387,8 +387,7 @@ namespace FenteLor
                                      
             // Table lbimsitemdata is stored in DbSpace.LockboxR1 and placed under the "dranerel" owner
             // or schema.
-            var t = new TableDefinition("lbimsitemdata", columnDefinitions, indexDefinitions, DbSpace.LockboxR1, typeof(lbimsitemdata), "dranerel");
-            return t;
+            return new TableDefinition("lbimsitemdata", columnDefinitions, indexDefinitions, DbSpace.LockboxR1, typeof(lbimsitemdata), "dranerel");
         }
 
         #endregion

@@ -193,8 +193,7 @@ namespace FenteLor
                                      
             // Unlike lbimsitemdata, both this table and its index are placed in DbSpace.Indexes,
             // not a lockbox space.
-            var t = new TableDefinition("lbimsitemtype", columnDefinitions, indexDefinitions, DbSpace.Indexes, typeof(lbimsitemtype), "dranerel");
-            return t;
+            return new TableDefinition("lbimsitemtype", columnDefinitions, indexDefinitions, DbSpace.Indexes, typeof(lbimsitemtype), "dranerel");
         }
 
         #endregion

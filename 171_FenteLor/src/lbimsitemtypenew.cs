@@ -283,8 +283,7 @@ namespace FenteLor
          
              // The name string and typeof(lbimsitemtypenew) must both stay in step with the class.
              // The final argument is passed through unchanged.
-             TableDefinition ret = new TableDefinition("lbimsitemtypenew", columns, indexes, DbSpace.Data, typeof(lbimsitemtypenew), "dranerel");
-             return ret;
+             return new TableDefinition("lbimsitemtypenew", columns, indexes, DbSpace.Data, typeof(lbimsitemtypenew), "dranerel");
 		}
 
     #endregion 

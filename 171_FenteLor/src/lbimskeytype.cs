@@ -457,8 +457,7 @@ namespace FenteLor
          
              // The table name string and the type here must follow any rename of the class. The
              // last argument is passed through unchanged.
-             TableDefinition ret = new TableDefinition("lbimskeytype", columns, indexes, DbSpace.Data, typeof(lbimskeytype), "dranerel");
-             return ret;
+             return new TableDefinition("lbimskeytype", columns, indexes, DbSpace.Data, typeof(lbimskeytype), "dranerel");
 		}
 
     #endregion 

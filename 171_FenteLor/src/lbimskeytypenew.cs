@@ -331,8 +331,7 @@ namespace FenteLor
 
 			// The table and its index are both placed in the same storage area, Reserved8, and the
 			// table is under the "dranerel" schema owner.
-			TableDefinition tableDef = new TableDefinition("lbimskeytypenew", columnDef, indexDef, Meldanix.Data.DbSpace.Reserved8, typeof(lbimskeytypenew), "dranerel");
-			return tableDef;
+			return new TableDefinition("lbimskeytypenew", columnDef, indexDef, Meldanix.Data.DbSpace.Reserved8, typeof(lbimskeytypenew), "dranerel");
 		}
 		#endregion  // initTableDef
 

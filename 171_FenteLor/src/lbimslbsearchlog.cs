@@ -172,8 +172,7 @@ namespace FenteLor
 
 			// Table and indexes share the Reserved1 storage area, unlike the other two tables
 			// here, which use Reserved8.
-			TableDefinition tableDef = new TableDefinition("lbimslbsearchlog", columnDef, indexDef, Meldanix.Data.DbSpace.Reserved1, typeof(lbimslbsearchlog), "dranerel");
-			return tableDef;
+			return new TableDefinition("lbimslbsearchlog", columnDef, indexDef, Meldanix.Data.DbSpace.Reserved1, typeof(lbimslbsearchlog), "dranerel");
 		}
 		#endregion  // initTableDef
 

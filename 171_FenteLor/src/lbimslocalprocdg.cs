@@ -132,8 +132,7 @@ namespace FenteLor
 				new IndexDefinition("lbimslocalprocdg1", new ColumnDefinition[]{ columnDef[0], columnDef[1]}, Meldanix.Data.DbSpace.Reserved8)
 				};
 
-			TableDefinition tableDef = new TableDefinition("lbimslocalprocdg", columnDef, indexDef, Meldanix.Data.DbSpace.Reserved8, typeof(lbimslocalprocdg), "dranerel");
-			return tableDef;
+			return new TableDefinition("lbimslocalprocdg", columnDef, indexDef, Meldanix.Data.DbSpace.Reserved8, typeof(lbimslocalprocdg), "dranerel");
 		}
 		#endregion  // initTableDef
 

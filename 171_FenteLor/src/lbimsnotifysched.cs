@@ -254,8 +254,7 @@ internal static Meldanix.Data.TableDefinition initTableDef()
 												idxList[0] = new IndexDefinition("lbimsnotifysched1",  new ColumnDefinition[] {colList[4], colList[5]}, DbSpace.Index);
 			
 	// The schedule table and its index are both placed in the index space.
-	TableDefinition tableDef = new TableDefinition ("lbimsnotifysched", colList, idxList, DbSpace.Index , typeof(lbimsnotifysched) , "dranerel");
-	return tableDef;
+	return new TableDefinition ("lbimsnotifysched", colList, idxList, DbSpace.Index , typeof(lbimsnotifysched) , "dranerel");
 	#pragma warning restore CS0612, CS0618
 }
 

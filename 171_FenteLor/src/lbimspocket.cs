@@ -358,8 +358,7 @@ public override void SetMaxnumKey(string dataSourceName)
 														// Draws from the pocket-cut legacy sequence for this
 														// data source, which is separate from the schedule
 														// sequence.
-														long key =  KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PocketCutNum);
-		this.pocketcutnum = key;
+		this.pocketcutnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PocketCutNum);
 	}
 }
 
@@ -473,8 +472,7 @@ internal static Meldanix.Data.TableDefinition initTableDef()
 												idxList[3] = new IndexDefinition("lbimspocket4",  new ColumnDefinition[] {colList[1], colList[10], colList[7]}, DbSpace.Data);
 			
 	// Unlike the schedule table, this table and its indexes live in the data space.
-	TableDefinition tableDef = new TableDefinition ("lbimspocket", colList, idxList, DbSpace.Data , typeof(lbimspocket) , "dranerel");
-	return tableDef;
+	return new TableDefinition ("lbimspocket", colList, idxList, DbSpace.Data , typeof(lbimspocket) , "dranerel");
 	#pragma warning restore CS0612, CS0618
 }
 

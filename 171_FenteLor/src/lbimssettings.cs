@@ -343,8 +343,7 @@ namespace FenteLor
 			// The table name is passed as a literal, separate from TableName. Renaming the class
 			// changes TableName but not this definition, so keep the two equal. An empty
 			// IndexDefinition array means the table is created without any index.
-			TableDefinition td = new TableDefinition("lbimssettings", column, new IndexDefinition[] {}, DbSpace.Data4K, typeof(lbimssettings), "dranerel");
-			return td;
+			return new TableDefinition("lbimssettings", column, new IndexDefinition[] {}, DbSpace.Data4K, typeof(lbimssettings), "dranerel");
 		}
 
 		public lbimssettings() : base() {}

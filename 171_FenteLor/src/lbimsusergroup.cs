@@ -221,8 +221,7 @@ namespace FenteLor
 			IndexDefinition[] index = new IndexDefinition[2];
 			index[0] = new IndexDefinition("lbimsusergroup1", new ColumnDefinition[] {column[0]}, DbSpace.Data4K);
 			index[1] = new IndexDefinition("lbimsusergroup2", new ColumnDefinition[] {column[2]}, DbSpace.Data4K);
-			TableDefinition td = new TableDefinition("lbimsusergroup", column, index, DbSpace.Data4K, typeof(lbimsusergroup), "dranerel");
-			return td;
+			return new TableDefinition("lbimsusergroup", column, index, DbSpace.Data4K, typeof(lbimsusergroup), "dranerel");
 		}
 
 		public lbimsusergroup() : base() {}

@@ -110,8 +110,7 @@ namespace FenteLor
 			// the groups for a lockbox scans the table.
 			IndexDefinition[] index = new IndexDefinition[1];
 			index[0] = new IndexDefinition("lbimsusergxlb1", new ColumnDefinition[] {column[0]}, DbSpace.Data4K);
-			TableDefinition td = new TableDefinition("lbimsusergxlb", column, index, DbSpace.Data4K, typeof(lbimsusergxlb), "dranerel");
-			return td;
+			return new TableDefinition("lbimsusergxlb", column, index, DbSpace.Data4K, typeof(lbimsusergxlb), "dranerel");
 		}
 
 		public lbimsusergxlb() : base() {}

@@ -342,8 +342,7 @@ namespace FenteLor
                 // The key comes from the legacy counter for ExternalUserNum in the given data
                 // source, not from a database identity column. IsIdentity is false for every
                 // column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalUserNum);
-                externalusernum = key;
+                externalusernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalUserNum);
             }
         }
 
@@ -415,9 +414,7 @@ namespace FenteLor
 
             // The table and all three of its indexes are placed in DbSpace.Data. "dranerel" is passed
             // as given.
-            var td = new TableDefinition("lbimsusers", columns, indexes, DbSpace.Data, typeof(lbimsusers), "dranerel");
-
-            return td;
+            return new TableDefinition("lbimsusers", columns, indexes, DbSpace.Data, typeof(lbimsusers), "dranerel");
         }
 
         #region Constructors

@@ -147,9 +147,7 @@ namespace FenteLor
             IndexDefinition[] indexes = { indexLBIMSUSERXUG2, indexLBIMSUSERXUG3 };
 
             // The table and its indexes are placed in DbSpace.Data. "dranerel" is passed as given.
-            var td = new TableDefinition("lbimsuserxug", columns, indexes, DbSpace.Data, typeof(lbimsuserxug), "dranerel");
-
-            return td;
+            return new TableDefinition("lbimsuserxug", columns, indexes, DbSpace.Data, typeof(lbimsuserxug), "dranerel");
         }
 
         #region Constructors

@@ -165,9 +165,7 @@ namespace FenteLor
 
             // Unlike the two user tables, this table is placed in DbSpace.System rather than
             // DbSpace.Data.
-            var td = new TableDefinition("lbimsxmlformdata", columns, indexes, DbSpace.System, typeof(lbimsxmlformdata), "dranerel");
-
-            return td;
+            return new TableDefinition("lbimsxmlformdata", columns, indexes, DbSpace.System, typeof(lbimsxmlformdata), "dranerel");
         }
 
         #region Constructors

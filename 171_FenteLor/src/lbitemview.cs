@@ -133,8 +133,7 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[1];
 			// The only index is on the primary key.
 			indexes[0] = new IndexDefinition("lbitemview1",new ColumnDefinition[] { cols[0] }, DbSpace.AppLarge);
-			TableDefinition tabledef = new TableDefinition("lbitemview", cols, indexes, DbSpace.AppLarge, typeof(lbitemview), "dranerel");
-			return tabledef;
+			return new TableDefinition("lbitemview", cols, indexes, DbSpace.AppLarge, typeof(lbitemview), "dranerel");
 		}
 	}
 }

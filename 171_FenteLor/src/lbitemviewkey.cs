@@ -147,8 +147,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("lbitemviewkey1",new ColumnDefinition[] { cols[1] }, DbSpace.AppLarge);
 			// The primary key gets its own index, listed second.
 			indexes[1] = new IndexDefinition("lbitemviewkey2",new ColumnDefinition[] { cols[0] }, DbSpace.AppLarge);
-			TableDefinition tabledef = new TableDefinition("lbitemviewkey", cols, indexes, DbSpace.AppLarge, typeof(lbitemviewkey), "dranerel");
-			return tabledef;
+			return new TableDefinition("lbitemviewkey", cols, indexes, DbSpace.AppLarge, typeof(lbitemviewkey), "dranerel");
 		}
 	}
 }

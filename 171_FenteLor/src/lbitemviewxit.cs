@@ -130,8 +130,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("lbitemviewxit1",new ColumnDefinition[] { cols[1] }, DbSpace.AppLarge);
 			// A separate index on the primary key column.
 			indexes[1] = new IndexDefinition("lbitemviewxit2",new ColumnDefinition[] { cols[0] }, DbSpace.AppLarge);
-			TableDefinition tabledef = new TableDefinition("lbitemviewxit", cols, indexes, DbSpace.AppLarge, typeof(lbitemviewxit), "dranerel");
-			return tabledef;
+			return new TableDefinition("lbitemviewxit", cols, indexes, DbSpace.AppLarge, typeof(lbitemviewxit), "dranerel");
 		}
 	}
 }

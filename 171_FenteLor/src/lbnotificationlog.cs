@@ -143,8 +143,7 @@ namespace FenteLor
 			// optionally narrowed by date, but not date-only queries.
 			indexes[0] = new IndexDefinition("lbnotificationlog1",new ColumnDefinition[] { cols[0], cols[2] }, DbSpace.unspecified);
 			// Storage area is left unspecified, unlike the other lockbox tables.
-			TableDefinition tabledef = new TableDefinition("lbnotificationlog", cols, indexes, DbSpace.unspecified, typeof(lbnotificationlog), "dranerel");
-			return tabledef;
+			return new TableDefinition("lbnotificationlog", cols, indexes, DbSpace.unspecified, typeof(lbnotificationlog), "dranerel");
 		}
 	}
 }

@@ -143,8 +143,7 @@ namespace FenteLor
 			// time.
 			indexes[0] = new IndexDefinition("lbnotify1",new ColumnDefinition[] { cols[1] }, DbSpace.AppMedium);
 			indexes[1] = new IndexDefinition("lbnotify2",new ColumnDefinition[] { cols[0] }, DbSpace.AppMedium);
-			TableDefinition tabledef = new TableDefinition("lbnotify", cols, indexes, DbSpace.AppMedium, typeof(lbnotify), "dranerel");
-			return tabledef;
+			return new TableDefinition("lbnotify", cols, indexes, DbSpace.AppMedium, typeof(lbnotify), "dranerel");
 		}
 	}
 }

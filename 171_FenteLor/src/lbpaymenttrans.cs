@@ -389,8 +389,7 @@ namespace FenteLor
             }
 
             // The table name is given as a literal and must match the database table.
-            TableDefinition table = new TableDefinition("lbpaymenttrans", columns, indexes, DbSpace.Default, typeof(lbpaymenttrans), "dranerel");
-            return table;
+            return new TableDefinition("lbpaymenttrans", columns, indexes, DbSpace.Default, typeof(lbpaymenttrans), "dranerel");
         }
         #endregion
 

@@ -456,8 +456,7 @@ namespace FenteLor
 
             // The table name literal must match the database table; it does not follow renames of
             // the class.
-            TableDefinition table = new TableDefinition("lbpublishbatches", columns, indexes, DbSpace.Default, typeof(lbpublishbatches), "dranerel");
-            return table;
+            return new TableDefinition("lbpublishbatches", columns, indexes, DbSpace.Default, typeof(lbpublishbatches), "dranerel");
         }
         #endregion
 

@@ -176,8 +176,7 @@ namespace FenteLor
             // The only index is on the key column, in the System space like the table itself.
             idxDefList[0] = new IndexDefinition("lbtemplate1", new[]{ colDefList[0] }, DbSpace.System);
             
-            TableDefinition tabDef = new TableDefinition("lbtemplate", colDefList, idxDefList, DbSpace.System, typeof(lbtemplate), "dranerel");
-            return tabDef;
+            return new TableDefinition("lbtemplate", colDefList, idxDefList, DbSpace.System, typeof(lbtemplate), "dranerel");
         }
 
         #endregion

@@ -144,8 +144,7 @@ namespace FenteLor
             idxDefList[0] = new IndexDefinition("lbtemplateassign1", new[]{ colDefList[0] }, DbSpace.System);
             
             // Stored in the System space, the same space used by lbtemplate.
-            TableDefinition tabDef = new TableDefinition("lbtemplateassign", colDefList, idxDefList, DbSpace.System, typeof(lbtemplateassign), "dranerel");
-            return tabDef;
+            return new TableDefinition("lbtemplateassign", colDefList, idxDefList, DbSpace.System, typeof(lbtemplateassign), "dranerel");
         }
 
         #endregion

@@ -146,8 +146,7 @@ namespace FenteLor
 					columnDefinitions[0]
 				}, DbSpace.SM_DBSpace)
 			};
-			TableDefinition tableDefinition = new TableDefinition("lbuserdocview", columnDefinitions, indexDefinitions, DbSpace.SM_DBSpace, typeof(lbuserdocview), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("lbuserdocview", columnDefinitions, indexDefinitions, DbSpace.SM_DBSpace, typeof(lbuserdocview), "dranerel");
 		}
 	}
 }

@@ -139,8 +139,7 @@ namespace FenteLor
 					columnDefinitions[0]
 				}, DbSpace.SM_DBSpace)
 			};
-			TableDefinition tableDefinition = new TableDefinition("lbuseritemview", columnDefinitions, indexDefinitions, DbSpace.SM_DBSpace, typeof(lbuseritemview), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("lbuseritemview", columnDefinitions, indexDefinitions, DbSpace.SM_DBSpace, typeof(lbuseritemview), "dranerel");
 		}
 	}
 }

@@ -143,8 +143,7 @@ namespace FenteLor
 					columnDefinitions[0]
 				}, DbSpace.SM_DBSpace)
 			};
-			TableDefinition tableDefinition = new TableDefinition("lbuserprivileges", columnDefinitions, indexDefinitions, DbSpace.SM_DBSpace, typeof(lbuserprivileges), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("lbuserprivileges", columnDefinitions, indexDefinitions, DbSpace.SM_DBSpace, typeof(lbuserprivileges), "dranerel");
 		}
 	}
 }

@@ -161,8 +161,7 @@ namespace FenteLor
             
             // No indexes are defined, so every lookup on this table, by item type or keyword type,
             // runs without one.
-            TableDefinition tabDef = new TableDefinition("lbviewitxkeyword", colDefList, new IndexDefinition[0], DbSpace.System, typeof(lbviewitxkeyword), "dranerel");
-            return tabDef;
+            return new TableDefinition("lbviewitxkeyword", colDefList, new IndexDefinition[0], DbSpace.System, typeof(lbviewitxkeyword), "dranerel");
         }
 
         #endregion

@@ -323,8 +323,7 @@ namespace FenteLor {
                 // Draws the next value of the StateNum legacy counter for the given data source.
                 // The counter is kept per data source, so the same name must be passed on every
                 // insert path.
-                long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StateNum);
-                statenum = maxnumKey;
+                statenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StateNum);
             }
         }
 
@@ -466,8 +465,7 @@ namespace FenteLor {
            };
             // The table is created in the LCData space under the dranerel schema, and typeof(lcstate)
             // ties the definition back to this class.
-            TableDefinition mytable = new TableDefinition("lcstate",p,idx, DbSpace.LCData, typeof(lcstate), "dranerel");
-            return mytable;
+            return new TableDefinition("lcstate",p,idx, DbSpace.LCData, typeof(lcstate), "dranerel");
         }
 
         #endregion // Private Methods

@@ -142,8 +142,7 @@ namespace FenteLor {
            IndexDefinition[] idx = {
                new IndexDefinition("lcstatecheckvalue1", new [] {p[0], p[1]}, DbSpace.LCData),
            };
-            TableDefinition mytable = new TableDefinition("lcstatecheckvalue",p,idx, DbSpace.LCData, typeof(lcstatecheckvalue), "dranerel");
-            return mytable;
+            return new TableDefinition("lcstatecheckvalue",p,idx, DbSpace.LCData, typeof(lcstatecheckvalue), "dranerel");
         }
 
         #endregion // Private Methods

@@ -167,8 +167,7 @@ namespace FenteLor {
            };
             // Unlike the other two tables, this one and its index live in the LCProps space rather
             // than LCData.
-            TableDefinition mytable = new TableDefinition("lcstateprops",p,idx, DbSpace.LCProps, typeof(lcstateprops), "dranerel");
-            return mytable;
+            return new TableDefinition("lcstateprops",p,idx, DbSpace.LCProps, typeof(lcstateprops), "dranerel");
         }
 
         #endregion // Private Methods

@@ -212,8 +212,7 @@ namespace FenteLor
             };
 
             // The table name string here and the class name behind TableName must stay equal.
-            TableDefinition result = new TableDefinition("lcstateusergprivs", Columns, Indexes, DbSpace.Large, typeof(lcstateusergprivs), "dranerel");
-            return result;
+            return new TableDefinition("lcstateusergprivs", Columns, Indexes, DbSpace.Large, typeof(lcstateusergprivs), "dranerel");
         }
         #endregion
 

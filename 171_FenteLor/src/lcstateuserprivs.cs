@@ -230,8 +230,7 @@ namespace FenteLor
 
             // Unlike the other state tables this one is placed in DbSpace.TP01 rather than
             // DbSpace.Large.
-            TableDefinition result = new TableDefinition("lcstateuserprivs", Columns, Indexes, DbSpace.TP01, typeof(lcstateuserprivs), "dranerel");
-            return result;
+            return new TableDefinition("lcstateuserprivs", Columns, Indexes, DbSpace.TP01, typeof(lcstateuserprivs), "dranerel");
         }
         #endregion
 

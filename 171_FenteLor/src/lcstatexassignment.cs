@@ -232,8 +232,7 @@ namespace FenteLor
             };
 
             // The table string must match the class name that TableName returns.
-            TableDefinition result = new TableDefinition("lcstatexassignment", Columns, Indexes, DbSpace.Large, typeof(lcstatexassignment), "dranerel");
-            return result;
+            return new TableDefinition("lcstatexassignment", Columns, Indexes, DbSpace.Large, typeof(lcstatexassignment), "dranerel");
         }
         #endregion
 

@@ -206,8 +206,7 @@ namespace FenteLor
 
             // The table name string and the class name must stay in step for TableName to agree
             // with it.
-            TableDefinition result = new TableDefinition("lcstatexdoctype", Columns, Indexes, DbSpace.Large, typeof(lcstatexdoctype), "dranerel");
-            return result;
+            return new TableDefinition("lcstatexdoctype", Columns, Indexes, DbSpace.Large, typeof(lcstatexdoctype), "dranerel");
         }
         #endregion
 

@@ -228,8 +228,7 @@ namespace FenteLor
             };
 
             // The table string must match the class name returned by TableName.
-            TableDefinition result = new TableDefinition("lcstatexobject", Columns, Indexes, DbSpace.Large, typeof(lcstatexobject), "dranerel");
-            return result;
+            return new TableDefinition("lcstatexobject", Columns, Indexes, DbSpace.Large, typeof(lcstatexobject), "dranerel");
         }
         #endregion
 

@@ -247,8 +247,7 @@ namespace FenteLor
 			{
 				// The number comes from the shared legacy key counter for timers, not from the
 				// database, because the column is declared with IsIdentity false.
-				long newId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TimerNum);
-				timernum = newId;
+				timernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TimerNum);
 			}
 		}  
 		/// <summary>

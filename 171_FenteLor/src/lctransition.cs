@@ -143,15 +143,13 @@ namespace FenteLor
 						new ColumnDefinition("flags", DataType.Integer)
 						{ Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 					};
-			TableDefinition retVal =
-				new TableDefinition(
+			return new TableDefinition(
 					"lctransition", columns, 
 					new IndexDefinition[] { new IndexDefinition("lctransition1", 
 						new ColumnDefinition[] { columns[0] }, DbSpace.Unspecified)
 					}, DbSpace.Unspecified
 				, typeof(lctransition), 
 				"dranerel");
-			return retVal;
 		}
 		
 		protected override void InitializeColumns(DatabaseColumnBuilder builder)
@@ -216,8 +214,7 @@ namespace FenteLor
 			{
 				// The number comes from the legacy counter for transitions, since the column is
 				// not an identity column.
-				long newId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TransitionNum);
-				transitnum = newId;
+				transitnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TransitionNum);
 			}
 		}  
 		/// <summary>

@@ -152,11 +152,9 @@ namespace FenteLor {
 					new ColumnDefinition( "leaseheartbeatseconds", Meldanix.Data.DataType.INTEGER ) { Property = "_leaseheartbeatseconds", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 				};
 
-			TableDefinition tableDef = new TableDefinition( "leaselockconfig", columns, new IndexDefinition[]{
+			return new TableDefinition( "leaselockconfig", columns, new IndexDefinition[]{
 					new IndexDefinition( "leaselockconfig1", new ColumnDefinition[]{ columns[0] }, Meldanix.Data.DbSpace.SHARED ) { IsUnique = true },
 				}, Meldanix.Data.DbSpace.SHARED, typeof(leaselockconfig), "dranerel" );
-
-			return tableDef;
 		}
 
 		#endregion // table definition	

@@ -209,8 +209,7 @@ namespace FenteLor
 			// value is used up.
 			if (lockid == 0)
 			{
-				var tempLockid = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LockID);
-				lockid = tempLockid;
+				lockid = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LockID);
 			}
 		}
 

@@ -204,8 +204,7 @@ namespace FenteLor
 			// kept.
 			if (leasenum == 0)
 			{
-				var tempLeasenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LeaseNum);
-				leasenum = tempLeasenum;
+				leasenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LeaseNum);
 			}
 		}
 

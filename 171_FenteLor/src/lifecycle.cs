@@ -535,8 +535,7 @@ namespace FenteLor {
 			if(lcnum == 0) {
 				// The key comes from the LifeCycleNum sequence of the named data source; MaxNumKey
 				// = 30 on the lcnum column marks it as the key-generated column.
-				long intKeyvalue = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LifeCycleNum);
-				lcnum = intKeyvalue;
+				lcnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LifeCycleNum);
 			}
         }
 

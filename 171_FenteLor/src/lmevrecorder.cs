@@ -142,8 +142,7 @@ namespace FenteLor
 			// number keeps it, and calling this again after a key is assigned does nothing.
 			if (lmevrecordernum == 0)
 			{
-				long maxnumValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LMEVRecordNum);
-				lmevrecordernum = maxnumValue;
+				lmevrecordernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LMEVRecordNum);
 			}
 		}
 		
@@ -191,8 +190,7 @@ namespace FenteLor
 			}, DbSpace.Subscription);
 			// The unique index on the key alone keeps recorder numbers from repeating.
 			indexes[0].IsUnique = true;
-			TableDefinition tableDefinition = new TableDefinition("lmevrecorder", columnDefinitions, indexes, DbSpace.Subscription, typeof(lmevrecorder), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("lmevrecorder", columnDefinitions, indexes, DbSpace.Subscription, typeof(lmevrecorder), "dranerel");
 		}
 	}
 }

@@ -196,8 +196,7 @@ namespace FenteLor
 				columnDefinitions[0]
 			}, DbSpace.Subscription);
 			indexes[0].IsUnique = true;
-			TableDefinition tableDefinition = new TableDefinition("lminfo2", columnDefinitions, indexes, DbSpace.Subscription, typeof(lminfo2), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("lminfo2", columnDefinitions, indexes, DbSpace.Subscription, typeof(lminfo2), "dranerel");
 		}
 	}
 }

@@ -227,9 +227,7 @@ namespace FenteLor
 			{
 				// The key comes from the LocalCloudCacheNum legacy counter for the given data
 				// source, which is why the column below is not an identity column.
-				long idForLegacy = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LocalCloudCacheNum);
-				
-				lclcloudcachenum = idForLegacy;
+				lclcloudcachenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LocalCloudCacheNum);
 			}
 		}
 
@@ -319,9 +317,7 @@ namespace FenteLor
             
 			// The column list follows the field order, and the index shares the same key
 			// ColumnDefinition instance.
-			TableDefinition tableDef = new TableDefinition("localcloudcache", new ColumnDefinition[]{column_lclcloudcachenum,column_lclcloudcachename,column_lclcloudcachepath,column_maxsize,column_minsize,column_timelimit,column_currentsize,column_flags,column_maxlimithits}, new IndexDefinition[]{index_localcloudcache1}, DbSpace.Systemdb, typeof(localcloudcache), "dranerel");
-			
-			return tableDef;
+			return new TableDefinition("localcloudcache", new ColumnDefinition[]{column_lclcloudcachenum,column_lclcloudcachename,column_lclcloudcachepath,column_maxsize,column_minsize,column_timelimit,column_currentsize,column_flags,column_maxlimithits}, new IndexDefinition[]{index_localcloudcache1}, DbSpace.Systemdb, typeof(localcloudcache), "dranerel");
 		}
 		#endregion
 

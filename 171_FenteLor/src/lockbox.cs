@@ -331,8 +331,7 @@ namespace FenteLor {
             // Second index leads with retentiondays (columns[17]) and ends with lockboxnum
             // (columns[0]); it depends on the positions above staying fixed.
             indexes[1] = new IndexDefinition("lockbox2", new ColumnDefinition[] {columns[17], columns[0]}, Meldanix.Data.DbSpace.Archive);
-         TableDefinition def = new TableDefinition("lockbox", columns, indexes, Meldanix.Data.DbSpace.Archive, typeof(lockbox), "dranerel");
-         return def;
+         return new TableDefinition("lockbox", columns, indexes, Meldanix.Data.DbSpace.Archive, typeof(lockbox), "dranerel");
       }
 
       #endregion

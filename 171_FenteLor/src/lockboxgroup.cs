@@ -134,8 +134,7 @@ namespace FenteLor {
             IndexDefinition[] indexes = new IndexDefinition[2];
             indexes[0] = new IndexDefinition("lockboxgroup1", new ColumnDefinition[] {columns[0]}, Meldanix.Data.DbSpace.Archive);
             indexes[1] = new IndexDefinition("lockboxgroup2", new ColumnDefinition[] {columns[2]}, Meldanix.Data.DbSpace.Archive);
-         TableDefinition def = new TableDefinition("lockboxgroup", columns, indexes, Meldanix.Data.DbSpace.Archive, typeof(lockboxgroup), "dranerel");
-         return def;
+         return new TableDefinition("lockboxgroup", columns, indexes, Meldanix.Data.DbSpace.Archive, typeof(lockboxgroup), "dranerel");
       }
 
       #endregion

@@ -98,8 +98,7 @@ namespace FenteLor {
             IndexDefinition[] indexes = new IndexDefinition[1];
             // Non-unique lookup by jobnum only; batchnum is not indexed.
             indexes[0] = new IndexDefinition("lockboxpublish1", new ColumnDefinition[] {columns[0]}, Meldanix.Data.DbSpace.Index);
-         TableDefinition def = new TableDefinition("lockboxpublish", columns, indexes, Meldanix.Data.DbSpace.Index, typeof(lockboxpublish), "dranerel");
-         return def;
+         return new TableDefinition("lockboxpublish", columns, indexes, Meldanix.Data.DbSpace.Index, typeof(lockboxpublish), "dranerel");
       }
 
       #endregion

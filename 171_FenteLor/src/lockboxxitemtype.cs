@@ -120,8 +120,7 @@ namespace FenteLor
             // Only lockboxnum is indexed on its own, which serves lookups by lockbox; lookups by
             // item type alone have no index here.
             var indexes = new IndexDefinition[]{ new IndexDefinition("lockboxxitemtype1", new ColumnDefinition[]{columns[0]} , DbSpace.HSIINDEX)};
-            var tableDefinition = new TableDefinition("lockboxxitemtype", columns, indexes, DbSpace.HSIDATA, typeof(lockboxxitemtype), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("lockboxxitemtype", columns, indexes, DbSpace.HSIDATA, typeof(lockboxxitemtype), "dranerel");
         }
 
         public static class Columns

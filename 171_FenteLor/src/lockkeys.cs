@@ -228,8 +228,7 @@ namespace FenteLor
                  new IndexDefinition("lockkeys3", new ColumnDefinition[]{columns[6], columns[4]} , DbSpace.HSIINDEXLARGE)};
             // Lock rows use the large data space, and every index above uses the large index
             // space.
-            var tableDefinition = new TableDefinition("lockkeys", columns, indexes, DbSpace.HSIDATALARGE, typeof(lockkeys), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("lockkeys", columns, indexes, DbSpace.HSIDATALARGE, typeof(lockkeys), "dranerel");
         }
 
         public static class Columns

@@ -186,8 +186,7 @@ namespace FenteLor
             // The one index covers only the key column; searches by user or lock time have no
             // index to use.
             var indexes = new IndexDefinition[]{ new IndexDefinition("lockprocess1", new ColumnDefinition[]{columns[0]} , DbSpace.HSIINDEXLARGE)};
-            var tableDefinition = new TableDefinition("lockprocess", columns, indexes, DbSpace.HSIDATALARGE, typeof(lockprocess), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("lockprocess", columns, indexes, DbSpace.HSIDATALARGE, typeof(lockprocess), "dranerel");
         }
 
         public static class Columns

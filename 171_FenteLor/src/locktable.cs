@@ -99,8 +99,7 @@ namespace FenteLor
             var indexes = new IndexDefinition[]{};
             // Stored in the large data space like the other lock tables, under the same "dranerel"
             // owner.
-            var tableDefinition = new TableDefinition("locktable", columns, indexes, DbSpace.HSIDATALARGE, typeof(locktable), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("locktable", columns, indexes, DbSpace.HSIDATALARGE, typeof(locktable), "dranerel");
         }
 
         public static class Columns

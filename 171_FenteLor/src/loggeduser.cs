@@ -473,9 +473,8 @@ namespace FenteLor
         IndexDefinition loggeduser5 = new IndexDefinition("loggeduser5", new ColumnDefinition[]{usernum,producttype,sessionguid}, DbSpace.Default);
         // The column array fixes the table's column order, and the index array lists every index
         // created with it. A new column or index must be added here as well as above.
-        TableDefinition tableDef = new TableDefinition( "loggeduser", new ColumnDefinition[]{usernum,producttype,registernum,checkin,heartbeat,numlocks,sessionid,sessionguid,terminalsessionid,flags,machineid,machineidtype},
+        return new TableDefinition( "loggeduser", new ColumnDefinition[]{usernum,producttype,registernum,checkin,heartbeat,numlocks,sessionid,sessionguid,terminalsessionid,flags,machineid,machineidtype},
              new IndexDefinition[]{ loggeduser1,loggeduser2,loggeduser3,loggeduser4,loggeduser5 },  DbSpace.Default, typeof( loggeduser ), "dranerel");
-        return tableDef;
     }
     #endregion
 #endregion

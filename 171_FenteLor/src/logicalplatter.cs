@@ -281,9 +281,8 @@ namespace FenteLor
         logicalplatter1.IsUnique = true;
         // This table and its index are both placed in DbSpace.OldIndex rather than
         // DbSpace.Default, unlike the other tables here.
-        TableDefinition tableDef = new TableDefinition( "logicalplatter", new ColumnDefinition[]{logicalplatternum,diskgroupnum,platterpublished,numexported,createtime,promotetime},
+        return new TableDefinition( "logicalplatter", new ColumnDefinition[]{logicalplatternum,diskgroupnum,platterpublished,numexported,createtime,promotetime},
              new IndexDefinition[]{ logicalplatter1 },  DbSpace.OldIndex, typeof( logicalplatter ), "dranerel");
-        return tableDef;
     }
     #endregion
 #endregion

@@ -315,9 +315,8 @@ namespace FenteLor
         // This is the only index. It serves time-range queries, optionally narrowed by user. The
         // key column longquerynum is not part of it.
         IndexDefinition longquerylog1 = new IndexDefinition("longquerylog1", new ColumnDefinition[]{querytime,usernum}, DbSpace.Default);
-        TableDefinition tableDef = new TableDefinition( "longquerylog", new ColumnDefinition[]{longquerynum,usernum,registernum,secondsduration,querytime,fromclause,sqlstatement},
+        return new TableDefinition( "longquerylog", new ColumnDefinition[]{longquerynum,usernum,registernum,secondsduration,querytime,fromclause,sqlstatement},
              new IndexDefinition[]{ longquerylog1 },  DbSpace.Default, typeof( longquerylog ), "dranerel");
-        return tableDef;
     }
     #endregion
 #endregion

@@ -250,14 +250,13 @@ namespace FenteLor
 
             // No indexes are defined, so apart from the primary key no column here is indexed by
             // this definition.
-            Meldanix.Data.TableDefinition ret_val = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "loosedocitrules",
                 columns,
                 new Meldanix.Data.IndexDefinition[0],
                 Meldanix.Data.DbSpace.STANDARD,
                 typeof(loosedocitrules),
                 "dranerel");
-            return ret_val;
         }
 
         /// <summary>

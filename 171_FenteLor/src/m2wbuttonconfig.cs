@@ -262,8 +262,7 @@ namespace FenteLor
             // webpartnum, is not unique, so a web part can have many buttons.
             indexDefinitions[0] = new IndexDefinition("m2wbuttonconfig1", new ColumnDefinition[] { columnDefinitions[0] }, DbSpace.Default) { IsUnique = true };
             indexDefinitions[1] = new IndexDefinition("m2wbuttonconfig2", new ColumnDefinition[] { columnDefinitions[1] }, DbSpace.Default);
-            TableDefinition tableDef = new TableDefinition("m2wbuttonconfig", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(m2wbuttonconfig), "dranerel");
-            return tableDef;
+            return new TableDefinition("m2wbuttonconfig", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(m2wbuttonconfig), "dranerel");
         }
     }
 }

@@ -116,8 +116,7 @@ namespace FenteLor
             // The only index is on mwbuttonnum and is not unique, so one button can link to
             // several actions. No index shown here stops the same pair from being stored twice.
             indexDefinitions[0] = new IndexDefinition("m2wbuttonxaction1", new ColumnDefinition[] { columnDefinitions[0] }, DbSpace.Default);
-            TableDefinition tableDef = new TableDefinition("m2wbuttonxaction", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(m2wbuttonxaction), "dranerel");
-            return tableDef;
+            return new TableDefinition("m2wbuttonxaction", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(m2wbuttonxaction), "dranerel");
         }
     }
 }

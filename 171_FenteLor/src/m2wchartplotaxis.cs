@@ -252,8 +252,7 @@ namespace FenteLor
             // not unique, so a web part may have several axes.
             indexDefinitions[0] = new IndexDefinition("m2wchartplotaxis1", new ColumnDefinition[] { columnDefinitions[0] }, DbSpace.Default) { IsUnique = true };
             indexDefinitions[1] = new IndexDefinition("m2wchartplotaxis2", new ColumnDefinition[] { columnDefinitions[1] }, DbSpace.Default);
-            TableDefinition tableDef = new TableDefinition("m2wchartplotaxis", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(m2wchartplotaxis), "dranerel");
-            return tableDef;
+            return new TableDefinition("m2wchartplotaxis", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(m2wchartplotaxis), "dranerel");
         }
     }
 }

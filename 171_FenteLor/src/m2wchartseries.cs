@@ -232,8 +232,7 @@ namespace FenteLor
             // not unique, so one web part can hold several series.
             indexDefinitions[0] = new IndexDefinition("m2wchartseries1", new ColumnDefinition[] { columnDefinitions[0] }, DbSpace.Default) { IsUnique = true };
             indexDefinitions[1] = new IndexDefinition("m2wchartseries2", new ColumnDefinition[] { columnDefinitions[1] }, DbSpace.Default);
-            TableDefinition tableDef = new TableDefinition("m2wchartseries", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(m2wchartseries), "dranerel");
-            return tableDef;
+            return new TableDefinition("m2wchartseries", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(m2wchartseries), "dranerel");
         }
     }
 }

@@ -132,8 +132,7 @@ namespace FenteLor
             indices[0] = new IndexDefinition("m2wchartseriesxparam1", new[] { columns[0] }, DbSpace.IndexPrimary);
             indices[1] = new IndexDefinition("m2wchartseriesxparam2", new[] { columns[1] }, DbSpace.IndexPrimary);
 
-            var tableDef = new TableDefinition("m2wchartseriesxparam", columns, indices, DbSpace.DataPrimary, typeof(m2wchartseriesxparam), "dranerel");
-            return tableDef;
+            return new TableDefinition("m2wchartseriesxparam", columns, indices, DbSpace.DataPrimary, typeof(m2wchartseriesxparam), "dranerel");
         }
         /// <summary>Default constructor</summary>
         public m2wchartseriesxparam()

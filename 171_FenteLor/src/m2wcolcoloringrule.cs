@@ -251,8 +251,7 @@ namespace FenteLor
             indices[0].IsUnique = true;
             indices[1] = new IndexDefinition("m2wcolcoloringrule2", new[] { columns[1] }, DbSpace.IndexPrimary);
 
-            var tableDef = new TableDefinition("m2wcolcoloringrule", columns, indices, DbSpace.DataPrimary, typeof(m2wcolcoloringrule), "dranerel");
-            return tableDef;
+            return new TableDefinition("m2wcolcoloringrule", columns, indices, DbSpace.DataPrimary, typeof(m2wcolcoloringrule), "dranerel");
         }
         /// <summary>Default constructor</summary>
         public m2wcolcoloringrule()

@@ -360,8 +360,7 @@ namespace FenteLor
 
             // The literal table name is independent of the class name, and TableName reads the
             // class name. Both must be renamed together.
-            var tableDef = new TableDefinition("m2wcolumnconfig", columns, indices, DbSpace.DataPrimary, typeof(m2wcolumnconfig), "dranerel");
-            return tableDef;
+            return new TableDefinition("m2wcolumnconfig", columns, indices, DbSpace.DataPrimary, typeof(m2wcolumnconfig), "dranerel");
         }
         /// <summary>Default constructor</summary>
         public m2wcolumnconfig()

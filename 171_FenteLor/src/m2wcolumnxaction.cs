@@ -128,8 +128,7 @@ namespace FenteLor
             indices[0] = new IndexDefinition("m2wcolumnxaction1", new[] { columns[0] }, DbSpace.IndexPrimary);
             indices[1] = new IndexDefinition("m2wcolumnxaction2", new[] { columns[1] }, DbSpace.IndexPrimary);
 
-            var tableDef = new TableDefinition("m2wcolumnxaction", columns, indices, DbSpace.DataPrimary, typeof(m2wcolumnxaction), "dranerel");
-            return tableDef;
+            return new TableDefinition("m2wcolumnxaction", columns, indices, DbSpace.DataPrimary, typeof(m2wcolumnxaction), "dranerel");
         }
         /// <summary>Default constructor</summary>
         public m2wcolumnxaction()

@@ -150,8 +150,7 @@ namespace FenteLor
 			{
 				// The next key comes from the legacy counter for this data source rather than from
 				// the database.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWConnectionNum);
-				mwconnectionnum = key;
+				mwconnectionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWConnectionNum);
 			}
 		}
 
@@ -175,8 +174,7 @@ namespace FenteLor
 				new IndexDefinition("m2wconnection1", new ColumnDefinition[] { columns[0] }, DbSpace.MELDANIX_INDEXES) { IsUnique = true },
 				new IndexDefinition("m2wconnection2", new ColumnDefinition[] { columns[4] }, DbSpace.MELDANIX_INDEXES)
 			};
-			TableDefinition table = new TableDefinition("m2wconnection", columns, indexes, DbSpace.MELDANIX_INDEXES, typeof(m2wconnection), "dranerel");
-			return table;
+			return new TableDefinition("m2wconnection", columns, indexes, DbSpace.MELDANIX_INDEXES, typeof(m2wconnection), "dranerel");
 		}
 	}
 }

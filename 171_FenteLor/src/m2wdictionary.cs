@@ -149,8 +149,7 @@ namespace FenteLor
 			if (mwdictnum == 0)
 			{
 				// The key comes from the legacy counter for this data source.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWdictNum);
-				mwdictnum = key;
+				mwdictnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWdictNum);
 			}
 		}
 
@@ -171,8 +170,7 @@ namespace FenteLor
 			var indexes = new IndexDefinition[] {
 				new IndexDefinition("m2wdictionary1", new ColumnDefinition[] { columns[0] }, DbSpace.MELDANIX_INDEXES) { IsUnique = true }
 			};
-			TableDefinition table = new TableDefinition("m2wdictionary", columns, indexes, DbSpace.MELDANIX_INDEXES, typeof(m2wdictionary), "dranerel");
-			return table;
+			return new TableDefinition("m2wdictionary", columns, indexes, DbSpace.MELDANIX_INDEXES, typeof(m2wdictionary), "dranerel");
 		}
 	}
 }

@@ -141,8 +141,7 @@ namespace FenteLor
 			var indexes = new IndexDefinition[] {
 				new IndexDefinition("m2wdictionaryvalues1", new ColumnDefinition[] { columns[0] }, DbSpace.MELDANIX_INDEXES)
 			};
-			TableDefinition table = new TableDefinition("m2wdictionaryvalues", columns, indexes, DbSpace.MELDANIX_INDEXES, typeof(m2wdictionaryvalues), "dranerel");
-			return table;
+			return new TableDefinition("m2wdictionaryvalues", columns, indexes, DbSpace.MELDANIX_INDEXES, typeof(m2wdictionaryvalues), "dranerel");
 		}
 	}
 }

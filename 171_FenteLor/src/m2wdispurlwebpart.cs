@@ -130,8 +130,7 @@ namespace FenteLor
 			var indexes = new IndexDefinition[] {
 				new IndexDefinition("m2wdispurlwebpart1", new ColumnDefinition[] { columns[0] }, DbSpace.MELDANIX_INDEXES)
 			};
-			TableDefinition table = new TableDefinition("m2wdispurlwebpart", columns, indexes, DbSpace.MELDANIX_INDEXES, typeof(m2wdispurlwebpart), "dranerel");
-			return table;
+			return new TableDefinition("m2wdispurlwebpart", columns, indexes, DbSpace.MELDANIX_INDEXES, typeof(m2wdispurlwebpart), "dranerel");
 		}
 	}
 }

@@ -254,8 +254,7 @@ namespace FenteLor
 			// The index on webpartnum is not marked unique, so nothing here rejects two rows for
 			// the same web part.
 			indices[0] = new IndexDefinition("m2wgridwebpart1", new ColumnDefinition[]{ columns[0],}, Meldanix.Data.DbSpace.DataCurrent);
-			var tableDef = new TableDefinition("m2wgridwebpart", columns, indices, Meldanix.Data.DbSpace.DataCurrent, typeof(m2wgridwebpart), "dranerel");
-			return tableDef;
+			return new TableDefinition("m2wgridwebpart", columns, indices, Meldanix.Data.DbSpace.DataCurrent, typeof(m2wgridwebpart), "dranerel");
 		}
 		#endregion
 	}

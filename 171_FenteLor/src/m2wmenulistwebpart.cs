@@ -158,8 +158,7 @@ namespace FenteLor
 			// The webpartnum index is not marked unique, so several rows could share one web part
 			// number.
 			indices[0] = new IndexDefinition("m2wmenulistwebpart1", new ColumnDefinition[]{ columns[0],}, Meldanix.Data.DbSpace.DataCurrent);
-			var tableDef = new TableDefinition("m2wmenulistwebpart", columns, indices, Meldanix.Data.DbSpace.DataCurrent, typeof(m2wmenulistwebpart), "dranerel");
-			return tableDef;
+			return new TableDefinition("m2wmenulistwebpart", columns, indices, Meldanix.Data.DbSpace.DataCurrent, typeof(m2wmenulistwebpart), "dranerel");
 		}
 		#endregion
 	}

@@ -360,8 +360,7 @@ namespace FenteLor
 			// userpromptnum gets a non-unique index, so many parameters may point at the same user
 			// prompt, including the default 0.
 			indices[1] = new IndexDefinition("m2wparameterconfig2", new ColumnDefinition[]{ columns[6],}, Meldanix.Data.DbSpace.DataCurrent);
-			var tableDef = new TableDefinition("m2wparameterconfig", columns, indices, Meldanix.Data.DbSpace.DataCurrent, typeof(m2wparameterconfig), "dranerel");
-			return tableDef;
+			return new TableDefinition("m2wparameterconfig", columns, indices, Meldanix.Data.DbSpace.DataCurrent, typeof(m2wparameterconfig), "dranerel");
 		}
 		#endregion
 	}

@@ -121,8 +121,7 @@ namespace FenteLor
 			// LegacyKeys.MWPathNum; a nonzero value is never overwritten.
 			if (mwpathnum == (long)0)
 			{
-				long maxNumKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWPathNum);
-				mwpathnum = maxNumKeyValue;
+				mwpathnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWPathNum);
 			}
 		}
 
@@ -166,8 +165,7 @@ namespace FenteLor
 			// The second index covers aliaspath, not apppath, so lookups by alias path use this
 			// index.
 			indices[1] = new IndexDefinition("m2wpaths2", new ColumnDefinition[]{ columns[2],}, Meldanix.Data.DbSpace.DataCurrent);
-			var tableDef = new TableDefinition("m2wpaths", columns, indices, Meldanix.Data.DbSpace.DataCurrent, typeof(m2wpaths), "dranerel");
-			return tableDef;
+			return new TableDefinition("m2wpaths", columns, indices, Meldanix.Data.DbSpace.DataCurrent, typeof(m2wpaths), "dranerel");
 		}
 		#endregion
 	}

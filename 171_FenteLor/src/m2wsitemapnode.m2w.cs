@@ -335,8 +335,7 @@ namespace FenteLor
 
             // Table name, columns, indexes, space and type are bound together once;
             // GetTableDefinition returns this same instance every time.
-            TableDefinition table = new TableDefinition("m2wsitemapnode", columnsForTable, indexesForTable, DbSpace.TwentyFourBlock, typeof(m2wsitemapnode), "dranerel");
-            return table;
+            return new TableDefinition("m2wsitemapnode", columnsForTable, indexesForTable, DbSpace.TwentyFourBlock, typeof(m2wsitemapnode), "dranerel");
         }
 
         #region Member variables

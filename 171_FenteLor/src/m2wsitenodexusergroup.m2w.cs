@@ -150,8 +150,7 @@ namespace FenteLor
 				};
 
             // The definition is built once per type through the static _tableDef initializer.
-            TableDefinition table = new TableDefinition("m2wsitenodexusergroup", columnsForTable, indexesForTable, DbSpace.TwentyFourBlock, typeof(m2wsitenodexusergroup), "dranerel");
-            return table;
+            return new TableDefinition("m2wsitenodexusergroup", columnsForTable, indexesForTable, DbSpace.TwentyFourBlock, typeof(m2wsitenodexusergroup), "dranerel");
         }
 
         #region Member variables

@@ -168,8 +168,7 @@ namespace FenteLor
 				new IndexDefinition("m2wurlaction1",new ColumnDefinition[] {columnsForTable[0]},DbSpace.TwentyFourBlock)
 				};
 
-            TableDefinition table = new TableDefinition("m2wurlaction", columnsForTable, indexesForTable, DbSpace.TwentyFourBlock, typeof(m2wurlaction), "dranerel");
-            return table;
+            return new TableDefinition("m2wurlaction", columnsForTable, indexesForTable, DbSpace.TwentyFourBlock, typeof(m2wurlaction), "dranerel");
         }
 
         #region Member variables

@@ -223,8 +223,7 @@ namespace FenteLor
 				,new IndexDefinition("m2wuserpersonal3",new ColumnDefinition[] {columnsForTable[2]},DbSpace.TwentyFourBlock)
 				};
 
-            TableDefinition table = new TableDefinition("m2wuserpersonal", columnsForTable, indexesForTable, DbSpace.TwentyFourBlock, typeof(m2wuserpersonal), "dranerel");
-            return table;
+            return new TableDefinition("m2wuserpersonal", columnsForTable, indexesForTable, DbSpace.TwentyFourBlock, typeof(m2wuserpersonal), "dranerel");
         }
 
         #region Member variables

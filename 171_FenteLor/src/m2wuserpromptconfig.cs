@@ -493,9 +493,8 @@ namespace FenteLor
             // The unique index is built from columns[0], so it depends on userpromptnum staying
             // first in the array above. Reordering the array would quietly move the uniqueness
             // rule onto another column.
-            Meldanix.Data.TableDefinition definition = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
            "m2wuserpromptconfig", columns, new[] { new Meldanix.Data.IndexDefinition("m2wuserpromptconfig1", new[] { columns[0] }, Meldanix.Data.DbSpace.Index) { IsUnique = true } }, Meldanix.Data.DbSpace.Index, typeof(FenteLor.m2wuserpromptconfig), "dranerel");
-            return definition;
         }
     }
 }

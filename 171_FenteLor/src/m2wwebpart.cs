@@ -214,8 +214,7 @@ namespace FenteLor {
             if (webpartnum == 0) {
                 // Keys come from the legacy counter for web parts, not from the database, because
                 // the key column is not an identity column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WebPartNum);
-                webpartnum = key;
+                webpartnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WebPartNum);
             }
 		}
         

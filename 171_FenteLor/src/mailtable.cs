@@ -511,8 +511,7 @@ namespace FenteLor
 
             // The table and both indexes live in the MAIN space. The owner string is passed as
             // given.
-            TableDefinition def = new TableDefinition("mailtable", cols, indexes, Meldanix.Data.DbSpace.MAIN, typeof(mailtable), "dranerel");
-            return def;
+            return new TableDefinition("mailtable", cols, indexes, Meldanix.Data.DbSpace.MAIN, typeof(mailtable), "dranerel");
         }
         /// <summary>
         /// Empty on purpose. Field defaults come from the initializers above, and the key stays 0

@@ -179,8 +179,7 @@ namespace FenteLor
             indexes[0] = new IndexDefinition("mailxitem2", new ColumnDefinition[] { cols[0] , cols[1] }, Meldanix.Data.DbSpace.MAIN);
 
             // Stored in the MAIN space, like mailtable.
-            TableDefinition def = new TableDefinition("mailxitem", cols, indexes, Meldanix.Data.DbSpace.MAIN, typeof(mailxitem), "dranerel");
-            return def;
+            return new TableDefinition("mailxitem", cols, indexes, Meldanix.Data.DbSpace.MAIN, typeof(mailxitem), "dranerel");
         }
         public mailxitem()
 		{

@@ -261,8 +261,7 @@ namespace FenteLor
             {
                 // Uses the MailAction legacy counter for the given data source, separate from the
                 // counter that mailtable uses.
-                long nextKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.MailAction );
-                mailactionnum = nextKey;  
+                mailactionnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.MailAction );
             }
         }
 
@@ -335,8 +334,7 @@ namespace FenteLor
 
             // Unlike the other two mail tables, the log table and its indexes are placed in the
             // USERTS space.
-            TableDefinition def = new TableDefinition("mailxlog", cols, indexes, Meldanix.Data.DbSpace.USERTS, typeof(mailxlog), "dranerel");
-            return def;
+            return new TableDefinition("mailxlog", cols, indexes, Meldanix.Data.DbSpace.USERTS, typeof(mailxlog), "dranerel");
         }
         public mailxlog()
 		{

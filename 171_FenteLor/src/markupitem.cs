@@ -156,8 +156,7 @@ namespace FenteLor {
 		var indexes = new IndexDefinition[1] {
 				new IndexDefinition("markupitem1", new ColumnDefinition[1] { columns[0], }, DbSpace.Data)
 			};
-		var tableDef = new TableDefinition("markupitem", columns, indexes, DbSpace.Data, typeof(markupitem), "dranerel");
-		return tableDef;
+		return new TableDefinition("markupitem", columns, indexes, DbSpace.Data, typeof(markupitem), "dranerel");
 	}
 
 	public markupitem() {

@@ -116,8 +116,7 @@ namespace FenteLor {
 		var indexes = new IndexDefinition[1] {
 				new IndexDefinition("maxnumkeys2", new ColumnDefinition[1] { columns[0], }, DbSpace.System) { IsUnique = true, IsClustered = true }
 			};
-		var tableDef = new TableDefinition("maxnumkeys", columns, indexes, DbSpace.System, typeof(maxnumkeys), "dranerel");
-		return tableDef;
+		return new TableDefinition("maxnumkeys", columns, indexes, DbSpace.System, typeof(maxnumkeys), "dranerel");
 	}
 
 	public maxnumkeys() {

@@ -142,9 +142,7 @@ namespace FenteLor
             indexes[0] = new Meldanix.Data.IndexDefinition(@"mbassignmentxdevice1", new ColumnDefinition[] { cols[0], cols[1] }, Meldanix.Data.DbSpace.DATA);
             indexes[0].IsUnique = true;
             // This table and its index sit in the DATA space.
-            var tableDef = new Meldanix.Data.TableDefinition(@"mbassignmentxdevice", cols, indexes, Meldanix.Data.DbSpace.DATA, typeof(mbassignmentxdevice), "dranerel");
-
-            return tableDef;
+            return new Meldanix.Data.TableDefinition(@"mbassignmentxdevice", cols, indexes, Meldanix.Data.DbSpace.DATA, typeof(mbassignmentxdevice), "dranerel");
      }
 
      /// <summary>

@@ -167,9 +167,7 @@ namespace FenteLor
             // mbcaseassignment2 covers case object and user in that order and is not unique, so
             // one user may hold several assignments for the same case object.
             indexes[1] = new Meldanix.Data.IndexDefinition(@"mbcaseassignment2", new ColumnDefinition[] { cols[1], cols[2] }, Meldanix.Data.DbSpace.DATA);
-            var tableDef = new Meldanix.Data.TableDefinition(@"mbcaseassignment", cols, indexes, Meldanix.Data.DbSpace.DATA, typeof(mbcaseassignment), "dranerel");
-
-            return tableDef;
+            return new Meldanix.Data.TableDefinition(@"mbcaseassignment", cols, indexes, Meldanix.Data.DbSpace.DATA, typeof(mbcaseassignment), "dranerel");
      }
 
      /// <summary>

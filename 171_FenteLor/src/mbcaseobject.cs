@@ -135,9 +135,7 @@ namespace FenteLor
             // index and no uniqueness rule here.
             indexes[0] = new Meldanix.Data.IndexDefinition(@"mbcaseobject1", new ColumnDefinition[] { cols[0] }, Meldanix.Data.DbSpace.DATA);
             indexes[0].IsUnique = true;
-            var tableDef = new Meldanix.Data.TableDefinition(@"mbcaseobject", cols, indexes, Meldanix.Data.DbSpace.DATA, typeof(mbcaseobject), "dranerel");
-
-            return tableDef;
+            return new Meldanix.Data.TableDefinition(@"mbcaseobject", cols, indexes, Meldanix.Data.DbSpace.DATA, typeof(mbcaseobject), "dranerel");
      }
 
      /// <summary>

@@ -109,8 +109,7 @@ namespace FenteLor
 			{
 				// A new statement gets its number from the MeanStatementNum legacy counter only
 				// when none is set yet.
-				long m = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MeanStatementNum);
-				this.meanstatementnum = m;				
+				this.meanstatementnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MeanStatementNum);
 			}
 
         }
@@ -163,14 +162,13 @@ namespace FenteLor
             // duplicate meanstatementnum.
             indexes[0].IsUnique = true;
 
-            Meldanix.Data.TableDefinition ret_val = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "meaningstatement",
                 columns,
                 indexes,
                 Meldanix.Data.DbSpace.STANDARD,
                 typeof(meaningstatement),
                 "dranerel");
-            return ret_val;
         }
 
         /// <summary>

@@ -226,14 +226,13 @@ namespace FenteLor
 
             // This table and both of its indexes are placed in the KEYWORD space rather than
             // STANDARD, so the three DbSpace values should be changed together.
-            Meldanix.Data.TableDefinition ret_val = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "meanxitemtype",
                 columns,
                 indexes,
                 Meldanix.Data.DbSpace.KEYWORD,
                 typeof(meanxitemtype),
                 "dranerel");
-            return ret_val;
         }
 
         /// <summary>

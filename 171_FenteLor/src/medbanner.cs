@@ -173,8 +173,7 @@ namespace FenteLor
 			// still zero; an existing key is left unchanged.
 			if (this._medbannernum == 0)
 			{
-				long m = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedBannerNum);
-				this.medbannernum = m;				
+				this.medbannernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedBannerNum);
 			}
 
         }
@@ -252,14 +251,13 @@ namespace FenteLor
             // in this definition.
             indexes[0].IsUnique = true;
 
-            Meldanix.Data.TableDefinition ret_val = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "medbanner",
                 columns,
                 indexes,
                 Meldanix.Data.DbSpace.STANDARD,
                 typeof(medbanner),
                 "dranerel");
-            return ret_val;
         }
 
         /// <summary>

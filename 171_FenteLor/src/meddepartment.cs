@@ -122,8 +122,7 @@ namespace FenteLor
 				// The key comes from the legacy key counter for DptNum in the named data source
 				// rather than from a database identity column, which is why IsIdentity is false
 				// below.
-				var tempVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DptNum);
-				dptnum = tempVal;
+				dptnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DptNum);
 			}
 		}
 
@@ -156,8 +155,7 @@ namespace FenteLor
 			meddepartment3.IsUnique = true;
 			Meldanix.Data.IndexDefinition meddepartment4 = new Meldanix.Data.IndexDefinition("meddepartment4", new Meldanix.Data.ColumnDefinition[] { dptnamehl7 }, Meldanix.Data.DbSpace.Data);
 			meddepartment4.IsUnique = true;
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("meddepartment", new Meldanix.Data.ColumnDefinition[] { dptnum, dptname, dptnamehl7}, new Meldanix.Data.IndexDefinition[] { meddepartment2, meddepartment3, meddepartment4 }, Meldanix.Data.DbSpace.Data, typeof(meddepartment), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("meddepartment", new Meldanix.Data.ColumnDefinition[] { dptnum, dptname, dptnamehl7}, new Meldanix.Data.IndexDefinition[] { meddepartment2, meddepartment3, meddepartment4 }, Meldanix.Data.DbSpace.Data, typeof(meddepartment), "dranerel");
 		}
 
 

@@ -131,8 +131,7 @@ namespace FenteLor
 			Meldanix.Data.IndexDefinition meddptxuser1 = new Meldanix.Data.IndexDefinition("meddptxuser1", new Meldanix.Data.ColumnDefinition[] { usernum }, Meldanix.Data.DbSpace.Data);
 			// Unlike the other two tables, this one has no unique index on the key pair;
 			// uniqueness rests only on the primary key flags above.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("meddptxuser", new Meldanix.Data.ColumnDefinition[] { usernum, dptnum, flags}, new Meldanix.Data.IndexDefinition[] { meddptxuser1 }, Meldanix.Data.DbSpace.Data, typeof(meddptxuser), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("meddptxuser", new Meldanix.Data.ColumnDefinition[] { usernum, dptnum, flags}, new Meldanix.Data.IndexDefinition[] { meddptxuser1 }, Meldanix.Data.DbSpace.Data, typeof(meddptxuser), "dranerel");
 		}
 
 

@@ -336,8 +336,7 @@ namespace FenteLor
 			{
 				// The key comes from the FacilityNum legacy counter in the named data source, not
 				// from an identity column.
-				var tempVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FacilityNum);
-				facilitynum = tempVal;
+				facilitynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FacilityNum);
 			}
 		}
 
@@ -460,8 +459,7 @@ namespace FenteLor
 			medfacility4.IsUnique = true;
 			// The column array order here sets the table's column order and must stay in step with
 			// Columns.All and the map action.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("medfacility", new Meldanix.Data.ColumnDefinition[] { facilitynum, facilityname, activeperiod, chtautoname, delinqdays, legalstatusdelay, allowemergencyacc, facilitynamehl7, requestdays, flags, securityflags, termdigitmask, address1, address2, city, state, zipcode, phonenumber, faxnum}, new Meldanix.Data.IndexDefinition[] { medfacility2, medfacility3, medfacility4 }, Meldanix.Data.DbSpace.Data, typeof(medfacility), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("medfacility", new Meldanix.Data.ColumnDefinition[] { facilitynum, facilityname, activeperiod, chtautoname, delinqdays, legalstatusdelay, allowemergencyacc, facilitynamehl7, requestdays, flags, securityflags, termdigitmask, address1, address2, city, state, zipcode, phonenumber, faxnum}, new Meldanix.Data.IndexDefinition[] { medfacility2, medfacility3, medfacility4 }, Meldanix.Data.DbSpace.Data, typeof(medfacility), "dranerel");
 		}
 
 

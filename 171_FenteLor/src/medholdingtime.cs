@@ -173,8 +173,7 @@ namespace FenteLor
              columns[3].MaxNumKey = 0;
              // An empty index array means the table is created with no indexes of its own.
              var indexes = new IndexDefinition[0];
-             var tableDef = new TableDefinition("medholdingtime", columns, indexes, DbSpace.Index, typeof(medholdingtime), "dranerel");
-             return tableDef;
+             return new TableDefinition("medholdingtime", columns, indexes, DbSpace.Index, typeof(medholdingtime), "dranerel");
         }
 
 

@@ -175,8 +175,7 @@ namespace FenteLor
              // There are no secondary indexes. Lookups by facility, department or unit are not
              // backed by an index defined here.
              var indexes = new IndexDefinition[0];
-             var tableDef = new TableDefinition("medlocation", columns, indexes, DbSpace.Index, typeof(medlocation), "dranerel");
-             return tableDef;
+             return new TableDefinition("medlocation", columns, indexes, DbSpace.Index, typeof(medlocation), "dranerel");
         }
 
 

@@ -161,8 +161,7 @@ namespace FenteLor
              // second insert with a duplicate code fails at the database.
              indexes[1] = new IndexDefinition("medpayor2", new[] { columns[1] }, DbSpace.Index);
              indexes[1].IsUnique = true;
-             var tableDef = new TableDefinition("medpayor", columns, indexes, DbSpace.Index, typeof(medpayor), "dranerel");
-             return tableDef;
+             return new TableDefinition("medpayor", columns, indexes, DbSpace.Index, typeof(medpayor), "dranerel");
         }
 
 

@@ -241,8 +241,7 @@ namespace FenteLor
              indexes[0] = new IndexDefinition("medpopcolconfig1", new[] { columns[0] }, DbSpace.Index);
              // This index covers fieldnum alone.
              indexes[1] = new IndexDefinition("medpopcolconfig2", new[] { columns[1] },  DbSpace.Index);
-             var tableDef = new TableDefinition("medpopcolconfig", columns, indexes, DbSpace.Index, typeof(medpopcolconfig), "dranerel");
-             return tableDef;
+             return new TableDefinition("medpopcolconfig", columns, indexes, DbSpace.Index, typeof(medpopcolconfig), "dranerel");
         }
 
 

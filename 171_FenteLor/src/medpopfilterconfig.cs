@@ -186,8 +186,7 @@ namespace FenteLor
              var indexes = new IndexDefinition[1];
              // This index covers fieldnum alone.
              indexes[0] = new IndexDefinition("medpopfilterconfig1", new[] { columns[0] }, DbSpace.Index);
-             var tableDef = new TableDefinition("medpopfilterconfig", columns, indexes, DbSpace.Index, typeof(medpopfilterconfig), "dranerel");
-             return tableDef;
+             return new TableDefinition("medpopfilterconfig", columns, indexes, DbSpace.Index, typeof(medpopfilterconfig), "dranerel");
         }
 
 

@@ -131,8 +131,7 @@ namespace FenteLor
             {
                  // Assigning through the property marks the field changed, so the new key is saved
                  // along with the row.
-                 long temp_medprocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedProcNum);
-                 medprocnum = temp_medprocnum;
+                 medprocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedProcNum);
             }
         }
         /// <summary>

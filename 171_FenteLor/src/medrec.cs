@@ -664,8 +664,7 @@ namespace FenteLor
 			};
 			// The table name "medrec" is written out here rather than taken from TableName, so the
 			// two only agree while the class keeps this name.
-			var tableDef = new TableDefinition("medrec", columns, indices, DbSpace.Dranerel, typeof(medrec), "dranerel");
-			return tableDef;
+			return new TableDefinition("medrec", columns, indices, DbSpace.Dranerel, typeof(medrec), "dranerel");
 		}
 		#endregion
     

@@ -240,8 +240,7 @@ namespace FenteLor
 			};
 			// This table and its index are placed in DbSpace.Hsite, unlike medrec, which uses Dranerel.
 			// Both pass the same "dranerel" value as the final argument.
-			var tableDef = new TableDefinition("medrecforms", columns, indices, DbSpace.Hsite, typeof(medrecforms), "dranerel");
-			return tableDef;
+			return new TableDefinition("medrecforms", columns, indices, DbSpace.Hsite, typeof(medrecforms), "dranerel");
 		}
 		#endregion
     

@@ -155,8 +155,7 @@ namespace FenteLor
 
 			// The table and its indexes live in the Table space, unlike the other medical tables,
 			// which use Data.
-			TableDefinition tableDef = new TableDefinition("medrechistory", columnDefs, indexDefs, DbSpace.Table, typeof(medrechistory), "dranerel");
-			return tableDef;
+			return new TableDefinition("medrechistory", columnDefs, indexDefs, DbSpace.Table, typeof(medrechistory), "dranerel");
 
 		}
 		#endregion

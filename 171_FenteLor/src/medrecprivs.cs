@@ -136,8 +136,7 @@ namespace FenteLor
 			};
 
 			// The table and its index are placed in the Data space.
-			TableDefinition tableDef = new TableDefinition("medrecprivs", columnDefs, indexDefs, DbSpace.Data, typeof(medrecprivs), "dranerel");
-			return tableDef;
+			return new TableDefinition("medrecprivs", columnDefs, indexDefs, DbSpace.Data, typeof(medrecprivs), "dranerel");
 
 		}
 		#endregion

@@ -108,8 +108,7 @@ namespace FenteLor
 				// The key comes from the legacy key sequence named by MedServiceNum for the given
 				// data source, so rows saved to different data sources draw from separate
 				// sequences.
-				long newMaxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedServiceNum);
-				medservicenum = newMaxnumKey;
+				medservicenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedServiceNum);
 			}
 		}
 
@@ -140,8 +139,7 @@ namespace FenteLor
                 new IndexDefinition("medservice2", new[] { columnDefs[1] }, DbSpace.Data) { IsUnique = true },
 			};
 
-			TableDefinition tableDef = new TableDefinition("medservice", columnDefs, indexDefs, DbSpace.Data, typeof(medservice), "dranerel");
-			return tableDef;
+			return new TableDefinition("medservice", columnDefs, indexDefs, DbSpace.Data, typeof(medservice), "dranerel");
 
 		}
 		#endregion

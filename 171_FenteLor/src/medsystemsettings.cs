@@ -846,8 +846,7 @@ namespace FenteLor
             // The index array is empty and no column is primary or identity, so this table has no
             // key or index here. Rows cannot be told apart by any column defined in this class.
             // The class name is passed so the definition points back at this type.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("medsystemsettings", columns, new Meldanix.Data.IndexDefinition[0]{}, Meldanix.Data.DbSpace.Table, typeof(medsystemsettings), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("medsystemsettings", columns, new Meldanix.Data.IndexDefinition[0]{}, Meldanix.Data.DbSpace.Table, typeof(medsystemsettings), "dranerel");
         }
 
         /// <summary>

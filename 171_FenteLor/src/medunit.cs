@@ -138,8 +138,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("medunit3", new ColumnDefinition[] {columns[2]}, Meldanix.Data.DbSpace.Unknown) { IsUnique = true },
 			};
 			
-			var tableDef = new Meldanix.Data.TableDefinition("medunit", columns, indexes, Meldanix.Data.DbSpace.Unknown, typeof(medunit), "dranerel");			
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("medunit", columns, indexes, Meldanix.Data.DbSpace.Unknown, typeof(medunit), "dranerel");
 		}
         public override void SetMaxnumKey(string dataSourceName)
         {
@@ -147,8 +146,7 @@ namespace FenteLor
 			// call does nothing.
 			if (unitnum == 0)
             {
-                long mkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnitNum);
-                unitnum = mkey;
+                unitnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnitNum);
             }
         }		
 	}

@@ -131,8 +131,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("medunitxuser1", new ColumnDefinition[] {columns[0]}, Meldanix.Data.DbSpace.Unknown),
 			};
 			
-			var tableDef = new Meldanix.Data.TableDefinition("medunitxuser", columns, indexes, Meldanix.Data.DbSpace.Unknown, typeof(medunitxuser), "dranerel");			
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("medunitxuser", columns, indexes, Meldanix.Data.DbSpace.Unknown, typeof(medunitxuser), "dranerel");
 		}	
 	}
 }

@@ -120,8 +120,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("medusersettings1", new ColumnDefinition[] {columns[0]}, Meldanix.Data.DbSpace.Unknown),
 			};
 			
-			var tableDef = new Meldanix.Data.TableDefinition("medusersettings", columns, indexes, Meldanix.Data.DbSpace.Unknown, typeof(medusersettings), "dranerel");			
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("medusersettings", columns, indexes, Meldanix.Data.DbSpace.Unknown, typeof(medusersettings), "dranerel");
 		}	
 	}
 }

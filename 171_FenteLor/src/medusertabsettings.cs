@@ -133,8 +133,7 @@ namespace FenteLor
 			
 			// Unlike the unit tables, both the table and its index are placed in the Index space
 			// rather than Unknown.
-			var tableDef = new Meldanix.Data.TableDefinition("medusertabsettings", columns, indexes, Meldanix.Data.DbSpace.Index, typeof(medusertabsettings), "dranerel");			
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("medusertabsettings", columns, indexes, Meldanix.Data.DbSpace.Index, typeof(medusertabsettings), "dranerel");
 		}	
 	}
 }

@@ -181,9 +181,7 @@ namespace FenteLor
 				// The key comes from the legacy counter for PendingCommitNum in the named data
 				// source. The MaxNumKey of 1023 on the key column is assumed to refer to that same
 				// counter.
-				long lHint = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.PendingCommitNum );
-				
-				pendcommitnum = lHint;
+				pendcommitnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.PendingCommitNum );
 			}            
                
         }
@@ -232,8 +230,7 @@ namespace FenteLor
 			
 			// The table lives in ApplicationData, while the two other tables in this set use
 			// GlobalData.
-			TableDefinition def = new TableDefinition( "pendingcommit", cols, indexes, DbSpace.ApplicationData, typeof(pendingcommit), "dranerel" );
-			return def;
+			return new TableDefinition( "pendingcommit", cols, indexes, DbSpace.ApplicationData, typeof(pendingcommit), "dranerel" );
 		}
 	}
 }

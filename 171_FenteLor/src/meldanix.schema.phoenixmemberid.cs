@@ -184,8 +184,7 @@ namespace FenteLor
 			// No indexes are defined, so any lookup on this table is a full scan.
 			IndexDefinition[] indexes = {} ;
 			
-			TableDefinition def = new TableDefinition( "phoenixmemberid", cols, indexes, DbSpace.GlobalData, typeof(phoenixmemberid), "dranerel" );
-			return def;
+			return new TableDefinition( "phoenixmemberid", cols, indexes, DbSpace.GlobalData, typeof(phoenixmemberid), "dranerel" );
 		}
 	}
 }

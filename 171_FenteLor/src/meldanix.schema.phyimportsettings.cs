@@ -122,8 +122,7 @@ namespace FenteLor
 				new IndexDefinition( "phyimportsettings1", new ColumnDefinition[] { cols[0] }, DbSpace.GlobalData )
 			} ;
 			
-			TableDefinition def = new TableDefinition( "phyimportsettings", cols, indexes, DbSpace.GlobalData, typeof(phyimportsettings), "dranerel" );
-			return def;
+			return new TableDefinition( "phyimportsettings", cols, indexes, DbSpace.GlobalData, typeof(phyimportsettings), "dranerel" );
 		}
 	}
 }

@@ -274,8 +274,7 @@ namespace FenteLor {
 				// The key comes from the legacy generator for the named data source, not from the
 				// database. The LegacyKeys entry chosen here must belong to this table, or the
 				// keys will collide with another table's numbering.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PlatterManagementIntegrationLogNum);
-				pltrmgmtintlognum = key;
+				pltrmgmtintlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PlatterManagementIntegrationLogNum);
 			}
 		}
 
@@ -521,8 +520,7 @@ namespace FenteLor {
 			indexDefs[0].IsUnique = true;
 			// The table and its index are placed in the index space, and the whole definition is
 			// registered under this exact table name, bound to this class.
-			TableDefinition tableDef = new TableDefinition("pltrmgmtintegrationlog", colDefs, indexDefs, DbSpace.Index, typeof(pltrmgmtintegrationlog), "dranerel");
-			return tableDef;
+			return new TableDefinition("pltrmgmtintegrationlog", colDefs, indexDefs, DbSpace.Index, typeof(pltrmgmtintegrationlog), "dranerel");
 		}
 		#endregion
 	}

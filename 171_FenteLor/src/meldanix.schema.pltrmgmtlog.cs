@@ -291,8 +291,7 @@ namespace FenteLor {
 			if (pltrmgmtlognum == 0) {
 				// The key comes from the legacy generator for the given data source under this
 				// table's own LegacyKeys entry, not from the database.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PltrMgmtLogNum);
-				pltrmgmtlognum = key;
+				pltrmgmtlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PltrMgmtLogNum);
 			}
 		}
 
@@ -552,8 +551,7 @@ namespace FenteLor {
 			// queries it can serve.
 			indexDefs[1] = new IndexDefinition("pltrmgmtlog2", new ColumnDefinition[] { colDefs[7], colDefs[3] }, DbSpace.Default);
 			// Unlike the integration log, the table and its indexes use the default space.
-			TableDefinition tableDef = new TableDefinition("pltrmgmtlog", colDefs, indexDefs, DbSpace.Default, typeof(pltrmgmtlog), "dranerel");
-			return tableDef;
+			return new TableDefinition("pltrmgmtlog", colDefs, indexDefs, DbSpace.Default, typeof(pltrmgmtlog), "dranerel");
 		}
 		#endregion
 	}

@@ -95,8 +95,7 @@ namespace FenteLor {
 		var indexes = new IndexDefinition[1] {
 				new IndexDefinition("mercapsettings1", new ColumnDefinition[2] { columns[0], columns[1], }, DbSpace.System)
 			};
-		var tableDef = new TableDefinition("mercapsettings", columns, indexes, DbSpace.System, typeof(mercapsettings), "dranerel");
-		return tableDef;
+		return new TableDefinition("mercapsettings", columns, indexes, DbSpace.System, typeof(mercapsettings), "dranerel");
 	}
 
 	public mercapsettings() {

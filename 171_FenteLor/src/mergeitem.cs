@@ -117,8 +117,7 @@ namespace FenteLor {
 		var indexes = new IndexDefinition[1] {
 				new IndexDefinition("mergeitem1", new ColumnDefinition[1] { columns[0], }, DbSpace.System) { IsUnique = true }
 			};
-		var tableDef = new TableDefinition("mergeitem", columns, indexes, DbSpace.System, typeof(mergeitem), "dranerel");
-		return tableDef;
+		return new TableDefinition("mergeitem", columns, indexes, DbSpace.System, typeof(mergeitem), "dranerel");
 	}
 
 	public mergeitem() {

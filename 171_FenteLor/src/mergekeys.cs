@@ -161,9 +161,8 @@ namespace FenteLor
                             }        , DbSpace.BhsiIndex1)
       };
 
-      TableDefinition tableDef = new TableDefinition("mergekeys", tableColumns,
+      return new TableDefinition("mergekeys", tableColumns,
                                                      tableIndexes, DbSpace.MhsiData1, typeof(mergekeys), "dranerel");
-      return tableDef;
     }
 
     /// <summary>

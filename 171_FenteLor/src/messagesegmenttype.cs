@@ -117,9 +117,8 @@ namespace FenteLor
                             }        , DbSpace.BhsiIndex1)
       };
 
-      TableDefinition tableDef = new TableDefinition("messagesegmenttype", tableColumns,
+      return new TableDefinition("messagesegmenttype", tableColumns,
                                                      tableIndexes, DbSpace.MhsiData1, typeof(messagesegmenttype), "dranerel");
-      return tableDef;
     }
 
     /// <summary>

@@ -83,8 +83,7 @@ namespace FenteLor
       {
         // The generated key comes from the MessageTypeNum legacy counter for the given data
         // source.
-        long messagetypenum_maxnumkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MessageTypeNum);
-        messagetypenum = messagetypenum_maxnumkey;
+        messagetypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MessageTypeNum);
       }
     }
 
@@ -118,9 +117,8 @@ namespace FenteLor
                             }        , DbSpace.BhsiIndex1) { IsUnique = true }
       };
 
-      TableDefinition tableDef = new TableDefinition("messagetype", tableColumns,
+      return new TableDefinition("messagetype", tableColumns,
                                                      tableIndexes, DbSpace.MhsiData1, typeof(messagetype), "dranerel");
-      return tableDef;
     }
 
     /// <summary>

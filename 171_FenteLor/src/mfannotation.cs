@@ -284,8 +284,7 @@ namespace FenteLor
             {
                 // Each call draws a new key for the MFAnnotationNum sequence of the given data
                 // source.
-                long tableKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFAnnotationNum);
-                this.mfannotationnum = tableKey;
+                this.mfannotationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFAnnotationNum);
             }
             
         }
@@ -392,9 +391,7 @@ indexCols[1] = new IndexDefinition("mfannotation2", new ColumnDefinition[] {tabl
 
 
             // The table and its indexes are placed in the ADMIN space.
-            TableDefinition newTable = new TableDefinition("mfannotation", tableCols, indexCols, DbSpace.ADMIN, typeof(mfannotation), "dranerel");
-
-            return newTable;
+            return new TableDefinition("mfannotation", tableCols, indexCols, DbSpace.ADMIN, typeof(mfannotation), "dranerel");
         }
         
         public mfannotation()

@@ -129,8 +129,7 @@ namespace FenteLor
             {
                 // Each call draws a new key for the MFAttachDoctypNum sequence of the given data
                 // source.
-                long tableKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFAttachDoctypNum);
-                this.mfattachdoctypnum = tableKey;
+                this.mfattachdoctypnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFAttachDoctypNum);
             }
             
         }
@@ -189,9 +188,7 @@ indexCols[1] = new IndexDefinition("mfattachdoctype2", new ColumnDefinition[] {t
 indexCols[2] = new IndexDefinition("mfattachdoctype3", new ColumnDefinition[] {tableCols[3]}, DbSpace.EXTERN);
 
 
-            TableDefinition newTable = new TableDefinition("mfattachdoctype", tableCols, indexCols, DbSpace.EXTERN, typeof(mfattachdoctype), "dranerel");
-
-            return newTable;
+            return new TableDefinition("mfattachdoctype", tableCols, indexCols, DbSpace.EXTERN, typeof(mfattachdoctype), "dranerel");
         }
         
         public mfattachdoctype()

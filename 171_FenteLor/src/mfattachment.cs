@@ -198,9 +198,7 @@ indexCols[1] = new IndexDefinition("mfattachment2", new ColumnDefinition[] {tabl
 
 
             // The table is placed in the ADMIN space.
-            TableDefinition newTable = new TableDefinition("mfattachment", tableCols, indexCols, DbSpace.ADMIN, typeof(mfattachment), "dranerel");
-
-            return newTable;
+            return new TableDefinition("mfattachment", tableCols, indexCols, DbSpace.ADMIN, typeof(mfattachment), "dranerel");
         }
         
         public mfattachment()

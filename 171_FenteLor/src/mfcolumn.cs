@@ -110,8 +110,7 @@ namespace FenteLor
             if (0 == this.mfcolumnnum)
             {
                 // Each call draws a new key for the MFColumnNum sequence of the given data source.
-                long tableKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFColumnNum);
-                this.mfcolumnnum = tableKey;
+                this.mfcolumnnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFColumnNum);
             }
             
         }
@@ -154,9 +153,7 @@ namespace FenteLor
 indexCols[0] = new IndexDefinition("mfcolumn1", new ColumnDefinition[] {tableCols[0]}, DbSpace.ADMIN);
 
 
-            TableDefinition newTable = new TableDefinition("mfcolumn", tableCols, indexCols, DbSpace.ADMIN, typeof(mfcolumn), "dranerel");
-
-            return newTable;
+            return new TableDefinition("mfcolumn", tableCols, indexCols, DbSpace.ADMIN, typeof(mfcolumn), "dranerel");
         }
         
         public mfcolumn()

@@ -207,12 +207,7 @@ namespace FenteLor
                     new IndexDefinition("mfcolumnmap2", new ColumnDefinition[] { columns[1] }, DbSpace.Default)
                        };
 
-            TableDefinition result =
-                new TableDefinition("mfcolumnmap", columns, indexes, DbSpace.Default, typeof(mfcolumnmap), "dranerel");
-
-    
-                    
-            return result;
+            return new TableDefinition("mfcolumnmap", columns, indexes, DbSpace.Default, typeof(mfcolumnmap), "dranerel");
         }
    
     }

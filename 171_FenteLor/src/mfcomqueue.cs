@@ -128,8 +128,7 @@ namespace FenteLor
       if(mfnum == 0)
       {
         // The key comes from the MFComQueue legacy counter of the named data source.
-        long mfnum_maxnumkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFComQueue);
-        mfnum = mfnum_maxnumkey;
+        mfnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFComQueue);
       }
     }
 
@@ -171,9 +170,8 @@ namespace FenteLor
       };
 
       // The "dranerel" value passed here is the same one every mapping in these files uses.
-      TableDefinition tableDef = new TableDefinition("mfcomqueue", tableColumns,
+      return new TableDefinition("mfcomqueue", tableColumns,
                                                      tableIndexes, DbSpace.MhsiData4, typeof(mfcomqueue), "dranerel");
-      return tableDef;
     }
 
     /// <summary>

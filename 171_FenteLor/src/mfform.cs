@@ -300,12 +300,7 @@ namespace FenteLor
                        };
 
             // The table and both indexes use DbSpace.Default.
-            TableDefinition result =
-                new TableDefinition("mfform", columns, indexes, DbSpace.Default, typeof(mfform), "dranerel");
-
-    
-                    
-            return result;
+            return new TableDefinition("mfform", columns, indexes, DbSpace.Default, typeof(mfform), "dranerel");
         }
    
     }

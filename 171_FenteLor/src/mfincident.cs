@@ -274,12 +274,7 @@ namespace FenteLor
                     new IndexDefinition("mfincident1", new ColumnDefinition[] { columns[0] }, DbSpace.Default), 
                        };
 
-            TableDefinition result =
-                new TableDefinition("mfincident", columns, indexes, DbSpace.Default, typeof(mfincident), "dranerel");
-
-    
-                    
-            return result;
+            return new TableDefinition("mfincident", columns, indexes, DbSpace.Default, typeof(mfincident), "dranerel");
         }
    
     }

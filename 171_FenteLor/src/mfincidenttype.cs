@@ -242,12 +242,7 @@ namespace FenteLor
                     new IndexDefinition("mfincidenttype1", new ColumnDefinition[] { columns[0] }, DbSpace.HypermediaA), 
                        };
 
-            TableDefinition result =
-                new TableDefinition("mfincidenttype", columns, indexes, DbSpace.HypermediaA, typeof(mfincidenttype), "dranerel");
-
-    
-                    
-            return result;
+            return new TableDefinition("mfincidenttype", columns, indexes, DbSpace.HypermediaA, typeof(mfincidenttype), "dranerel");
         }
    
     }

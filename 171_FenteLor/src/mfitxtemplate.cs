@@ -228,12 +228,7 @@ namespace FenteLor
                     new IndexDefinition("mfitxtemplate1", new ColumnDefinition[] { columns[0] }, DbSpace.HypermediaA), 
                        };
 
-            TableDefinition result =
-                new TableDefinition("mfitxtemplate", columns, indexes, DbSpace.HypermediaA, typeof(mfitxtemplate), "dranerel");
-
-    
-                    
-            return result;
+            return new TableDefinition("mfitxtemplate", columns, indexes, DbSpace.HypermediaA, typeof(mfitxtemplate), "dranerel");
         }
    
     }

@@ -146,8 +146,7 @@ namespace FenteLor
             if (mfmappingnum == 0)
             {
                 // set the primary key.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFMappingNum);
-                mfmappingnum = nextKey;
+                mfmappingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFMappingNum);
             }
         }
 

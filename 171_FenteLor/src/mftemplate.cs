@@ -165,8 +165,7 @@ namespace FenteLor {
             // path.
             if ((this.mftemplatenum == 0)) {
                 // The data source name picks which database's counter supplies the next number.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFTemplateNum);
-                this.mftemplatenum = key;
+                this.mftemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MFTemplateNum);
             }
         }
         
@@ -252,8 +251,7 @@ namespace FenteLor {
             // Single index on the primary key column alone.
             indlist[0] = new IndexDefinition("mftemplate1", new ColumnDefinition[] { collist[0] }, DbSpace.DefaultSpace1);
             // The same DbSpace is used for the table and its index.
-            TableDefinition t = new TableDefinition("mftemplate", collist, indlist, DbSpace.DefaultSpace1, typeof(mftemplate), "dranerel");
-            return t;
+            return new TableDefinition("mftemplate", collist, indlist, DbSpace.DefaultSpace1, typeof(mftemplate), "dranerel");
         }
         public static class Columns {
             

@@ -111,9 +111,8 @@ namespace FenteLor
       };
 
       // Stored in MhsiData4, with its index in BhsiIndex4, the same spaces as mfcomqueue.
-      TableDefinition tableDef = new TableDefinition("micrbatchxcheckbatch", tableColumns,
+      return new TableDefinition("micrbatchxcheckbatch", tableColumns,
                                                      tableIndexes, DbSpace.MhsiData4, typeof(micrbatchxcheckbatch), "dranerel");
-      return tableDef;
     }
 
     /// <summary>

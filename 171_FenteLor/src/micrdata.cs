@@ -344,8 +344,7 @@ namespace FenteLor
             // No indexes are declared, so lookups by any column other than the key, such as
             // batchnum and itemnum, have no index from this definition. This table is placed in
             // the OBCS_USER space.
-            TableDefinition tableDef = new TableDefinition("micrdata", colDefs, new IndexDefinition[] { }, DbSpace.OBCS_USER, typeof(micrdata), "dranerel");
-            return tableDef;
+            return new TableDefinition("micrdata", colDefs, new IndexDefinition[] { }, DbSpace.OBCS_USER, typeof(micrdata), "dranerel");
         }
 
     } //end class micrdata

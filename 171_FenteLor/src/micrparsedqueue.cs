@@ -201,8 +201,7 @@ namespace FenteLor
             IndexDefinition[] indexDefs = new IndexDefinition[1] {
                     new IndexDefinition("micrparsedqueue1", new ColumnDefinition[] { colDefs[1], }, DbSpace.SYS_ONBASE_SCHEMA), };
 
-            TableDefinition tableDef = new TableDefinition("micrparsedqueue", colDefs, indexDefs, DbSpace.SYS_ONBASE_SCHEMA, typeof(micrparsedqueue), "dranerel");
-            return tableDef;
+            return new TableDefinition("micrparsedqueue", colDefs, indexDefs, DbSpace.SYS_ONBASE_SCHEMA, typeof(micrparsedqueue), "dranerel");
         }
 
     } //end class micrparsedqueue

@@ -205,8 +205,7 @@ namespace FenteLor
                     new IndexDefinition("migration1", new ColumnDefinition[] { colDefs[0], }, DbSpace.SYS_ONBASE_USER){IsUnique = true, }, 
                     new IndexDefinition("migration2", new ColumnDefinition[] { colDefs[0], colDefs[4], }, DbSpace.SYS_ONBASE_USER), };
 
-            TableDefinition tableDef = new TableDefinition("migration", colDefs, indexDefs, DbSpace.SYS_ONBASE_USER, typeof(migration), "dranerel");
-            return tableDef;
+            return new TableDefinition("migration", colDefs, indexDefs, DbSpace.SYS_ONBASE_USER, typeof(migration), "dranerel");
         }
 
     } //end class migration

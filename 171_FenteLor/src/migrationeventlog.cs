@@ -280,8 +280,7 @@ namespace FenteLor {
             indexes[1] = (new Meldanix.Data.IndexDefinition("migrationeventlog2", new Meldanix.Data.ColumnDefinition[] { columns[9] }, Meldanix.Data.DbSpace.Data));
             // The table name is a literal and must stay equal to the class name the TableName
             // property returns.
-            var table = new Meldanix.Data.TableDefinition("migrationeventlog", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(migrationeventlog), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("migrationeventlog", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(migrationeventlog), "dranerel");
         }
     }
 }

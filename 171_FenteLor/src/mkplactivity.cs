@@ -106,8 +106,7 @@ namespace FenteLor {
             if (mkplactnum == 0) {
                 // Draws from the MarketPlaceActivityNum legacy counter. IsIdentity is false, so
                 // the database does not assign the key.
-                var mkplactnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceActivityNum);
-                mkplactnum = mkplactnumKey;
+                mkplactnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceActivityNum);
             }
         }
 
@@ -202,8 +201,7 @@ namespace FenteLor {
             indexes[0].IsUnique = true;
             // columns[1] is usernum. This index is not unique, so many rows may share one user.
             indexes[1] = (new Meldanix.Data.IndexDefinition("mkplactivity2", new Meldanix.Data.ColumnDefinition[] { columns[1] }, Meldanix.Data.DbSpace.Data));
-            var table = new Meldanix.Data.TableDefinition("mkplactivity", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(mkplactivity), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("mkplactivity", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(mkplactivity), "dranerel");
         }
     }
 }

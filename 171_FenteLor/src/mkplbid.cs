@@ -240,9 +240,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter for bids, not from an identity column,
 				// which is why IsIdentity is false on the primary key.
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceBidNum);
-
-				mkplbidnum = maxnum;
+				mkplbidnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceBidNum);
 			}
 		}
 		/// <summary>
@@ -408,9 +406,7 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[] { mkplbid1, mkplbid2 };
 
 
-			TableDefinition table = new TableDefinition("mkplbid", columns, indexes, DbSpace.GeneralData, typeof(mkplbid), "dranerel" );
-
-			return table;
+			return new TableDefinition("mkplbid", columns, indexes, DbSpace.GeneralData, typeof(mkplbid), "dranerel" );
 		}
 		#endregion
 

@@ -150,9 +150,7 @@ namespace FenteLor
 			// Zero means unassigned; only then is a new number drawn from the bid history counter.
 			if (mkplbidhistnum == 0)
 			{
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceBidHistoryNum);
-
-				mkplbidhistnum = maxnum;
+				mkplbidhistnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceBidHistoryNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration { get { return false; } }
@@ -254,9 +252,7 @@ namespace FenteLor
 
 			// Table and indexes are placed in the GeneralIndex space, unlike the other marketplace
 			// tables which use GeneralData.
-			TableDefinition table = new TableDefinition("mkplbidhistory", columns, indexes, DbSpace.GeneralIndex, typeof(mkplbidhistory), "dranerel" );
-
-			return table;
+			return new TableDefinition("mkplbidhistory", columns, indexes, DbSpace.GeneralIndex, typeof(mkplbidhistory), "dranerel" );
 		}
 		#endregion
 

@@ -133,9 +133,7 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[] { mkplbidxact1 };
 
 
-			TableDefinition table = new TableDefinition("mkplbidxact", columns, indexes, DbSpace.GeneralData, typeof(mkplbidxact), "dranerel" );
-
-			return table;
+			return new TableDefinition("mkplbidxact", columns, indexes, DbSpace.GeneralData, typeof(mkplbidxact), "dranerel" );
 		}
 		#endregion
 

@@ -174,9 +174,7 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[] { mkplbidxdoc1 };
 
 
-			TableDefinition table = new TableDefinition("mkplbidxdoc", columns, indexes, DbSpace.GeneralData, typeof(mkplbidxdoc), "dranerel" );
-
-			return table;
+			return new TableDefinition("mkplbidxdoc", columns, indexes, DbSpace.GeneralData, typeof(mkplbidxdoc), "dranerel" );
 		}
 		#endregion
 

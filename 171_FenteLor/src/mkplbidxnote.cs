@@ -114,8 +114,7 @@ internal static TableDefinition initTableDef() {
 
     // The name passed here must match TableName and ColumnNames, or lookups by name will miss this
     // table.
-    TableDefinition tblDef = new TableDefinition("mkplbidxnote", cols, idxs, DbSpace.Default, typeof(mkplbidxnote), "dranerel"); 
-    return tblDef;
+    return new TableDefinition("mkplbidxnote", cols, idxs, DbSpace.Default, typeof(mkplbidxnote), "dranerel");
 
 }
 

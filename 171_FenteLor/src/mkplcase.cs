@@ -311,8 +311,7 @@ public override void SetMaxnumKey(string dataSourceName)
   if (this.mkplcasenum == 0)
   {
     // Uses the MarketPlaceCaseNum counter, which matches MaxNumKey 1174 on the key column below.
-    long value = KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.MarketPlaceCaseNum);
-    this.mkplcasenum = value;
+    this.mkplcasenum = KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.MarketPlaceCaseNum);
   }
 }
 
@@ -348,8 +347,7 @@ internal static TableDefinition initTableDef() {
         new IndexDefinition("mkplcase2", new[] { cols[13],cols[9] }, DbSpace.Default) { IsUnique = false },
     };
 
-    TableDefinition tblDef = new TableDefinition("mkplcase", cols, idxs, DbSpace.Default, typeof(mkplcase), "dranerel"); 
-    return tblDef;
+    return new TableDefinition("mkplcase", cols, idxs, DbSpace.Default, typeof(mkplcase), "dranerel");
 
 }
 

@@ -179,8 +179,7 @@ public override void SetMaxnumKey(string dataSourceName)
   {
     // Uses the MarketPlaceCaseHistoryNum counter, matching MaxNumKey 1175 below, separate from the
     // case counter 1174.
-    long value = KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.MarketPlaceCaseHistoryNum);
-    this.mkplcasehistnum = value;
+    this.mkplcasehistnum = KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.MarketPlaceCaseHistoryNum);
   }
 }
 
@@ -208,8 +207,7 @@ internal static TableDefinition initTableDef() {
         new IndexDefinition("mkplcasehistory2", new[] { cols[1] }, DbSpace.Default) { IsUnique = false },
     };
 
-    TableDefinition tblDef = new TableDefinition("mkplcasehistory", cols, idxs, DbSpace.Default, typeof(mkplcasehistory), "dranerel"); 
-    return tblDef;
+    return new TableDefinition("mkplcasehistory", cols, idxs, DbSpace.Default, typeof(mkplcasehistory), "dranerel");
 
 }
 

@@ -109,8 +109,7 @@ internal static TableDefinition initTableDef() {
     };
 
     // The name here must stay equal to TableName, which comes from the class name mkplcasexact.
-    TableDefinition tblDef = new TableDefinition("mkplcasexact", cols, idxs, DbSpace.Default, typeof(mkplcasexact), "dranerel"); 
-    return tblDef;
+    return new TableDefinition("mkplcasexact", cols, idxs, DbSpace.Default, typeof(mkplcasexact), "dranerel");
 
 }
 

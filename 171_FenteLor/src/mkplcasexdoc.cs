@@ -200,8 +200,7 @@ namespace FenteLor {
 			mkplcasexdoc1.IsUnique = true;
 			// Columns are listed in the same order as Columns.All. The table and its index both go
 			// in the default storage area.
-			TableDefinition td = new TableDefinition("mkplcasexdoc", new ColumnDefinition[] {mkplcasenum,itemnum,linktype,extrainfo}, new IndexDefinition[] {mkplcasexdoc1}, DbSpace.Default, typeof(FenteLor.mkplcasexdoc), "dranerel");
-			return td;
+			return new TableDefinition("mkplcasexdoc", new ColumnDefinition[] {mkplcasenum,itemnum,linktype,extrainfo}, new IndexDefinition[] {mkplcasexdoc1}, DbSpace.Default, typeof(FenteLor.mkplcasexdoc), "dranerel");
 		}
 		public mkplcasexdoc() {
 		}

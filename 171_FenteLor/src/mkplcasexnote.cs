@@ -145,8 +145,7 @@ namespace FenteLor {
 			// on this index, while one note may link to many cases and one case to many notes.
 			IndexDefinition mkplcasexnote1 = new IndexDefinition("mkplcasexnote1", new ColumnDefinition[] { mkplcasenum,mkplnotenum }, DbSpace.Default);
 			mkplcasexnote1.IsUnique = true;
-			TableDefinition td = new TableDefinition("mkplcasexnote", new ColumnDefinition[] {mkplcasenum,mkplnotenum}, new IndexDefinition[] {mkplcasexnote1}, DbSpace.Default, typeof(FenteLor.mkplcasexnote), "dranerel");
-			return td;
+			return new TableDefinition("mkplcasexnote", new ColumnDefinition[] {mkplcasenum,mkplnotenum}, new IndexDefinition[] {mkplcasexnote1}, DbSpace.Default, typeof(FenteLor.mkplcasexnote), "dranerel");
 		}
 		public mkplcasexnote() {
 		}

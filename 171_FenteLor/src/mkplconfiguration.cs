@@ -141,8 +141,7 @@ namespace FenteLor {
 				// The generator is asked for the counter named by
 				// LegacyKeys.MarketPlaceConfigurationNum in the data source being saved to, so
 				// keys are numbered per data source.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceConfigurationNum);
-				this.mkplconfignum = key;
+				this.mkplconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceConfigurationNum);
 			}
 		}
 
@@ -177,8 +176,7 @@ namespace FenteLor {
 			IndexDefinition mkplconfiguration1 = new IndexDefinition("mkplconfiguration1", new ColumnDefinition[] { mkplconfignum }, dbSpace);
 			mkplconfiguration1.IsUnique = true;
 
-			TableDefinition td = new TableDefinition("mkplconfiguration", new ColumnDefinition[] {mkplconfignum,mkplconfigtype,mkplconfigvalue}, new IndexDefinition[] {mkplconfiguration1}, dbSpace, typeof(FenteLor.mkplconfiguration), "dranerel");
-			return td;
+			return new TableDefinition("mkplconfiguration", new ColumnDefinition[] {mkplconfignum,mkplconfigtype,mkplconfigvalue}, new IndexDefinition[] {mkplconfiguration1}, dbSpace, typeof(FenteLor.mkplconfiguration), "dranerel");
 		}
 		public mkplconfiguration() {
 		}

@@ -311,8 +311,7 @@ namespace FenteLor {
 			if ( this.mkplcontactnum == 0 ) {
 				// The counter is named by LegacyKeys.MarketPlaceContactNum and read in the data
 				// source being saved to.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceContactNum);
-				this.mkplcontactnum = key;
+				this.mkplcontactnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceContactNum);
 			}
 		}
 
@@ -399,8 +398,7 @@ namespace FenteLor {
 			// mkplcontact2 is not marked unique, so one prospect number can appear on many contact
 			// rows.
 			IndexDefinition mkplcontact2 = new IndexDefinition("mkplcontact2", new ColumnDefinition[] { mkplprospectnum }, DbSpace.Default);
-			TableDefinition td = new TableDefinition("mkplcontact", new ColumnDefinition[] {mkplcontactnum,mkplprospectnum,mkplcontactname,contactmethod,phonenumber,faxnum,emailaddress,address1,address2,address3,address4,contactother,flags}, new IndexDefinition[] {mkplcontact1,mkplcontact2}, DbSpace.Default, typeof(FenteLor.mkplcontact), "dranerel");
-			return td;
+			return new TableDefinition("mkplcontact", new ColumnDefinition[] {mkplcontactnum,mkplprospectnum,mkplcontactname,contactmethod,phonenumber,faxnum,emailaddress,address1,address2,address3,address4,contactother,flags}, new IndexDefinition[] {mkplcontact1,mkplcontact2}, DbSpace.Default, typeof(FenteLor.mkplcontact), "dranerel");
 		}
 		public mkplcontact() {
 		}

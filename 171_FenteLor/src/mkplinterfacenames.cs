@@ -244,9 +244,7 @@ namespace FenteLor
 			if (mkplinterfacenum == 0)
 			{
 	        	 
-	        	long n = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceInterfaceNum);
-
-	        	mkplinterfacenum = n;
+	        	mkplinterfacenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceInterfaceNum);
 
 			}
         }
@@ -284,9 +282,7 @@ namespace FenteLor
 
 			// The table is placed in permanent storage, unlike the notes and prospect tables,
 			// which use transactional storage.
-			TableDefinition t = new TableDefinition("mkplinterfacenames", columns, indexes, DbSpace.Permanent, typeof(mkplinterfacenames), "dranerel");
-
-  			return t;
+  			return new TableDefinition("mkplinterfacenames", columns, indexes, DbSpace.Permanent, typeof(mkplinterfacenames), "dranerel");
 		}
 		#endregion
 	}

@@ -289,9 +289,7 @@ namespace FenteLor
 			if (mkplnotenum == 0)
 			{
 	        	 
-	        	long n = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceNoteNum);
-
-	        	mkplnotenum = n;
+	        	mkplnotenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceNoteNum);
 
 			}
         }
@@ -329,9 +327,7 @@ namespace FenteLor
 
 
 			// Both the table and its index go in transactional storage.
-			TableDefinition t = new TableDefinition("mkplnotes", columns, indexes, DbSpace.Transactional, typeof(mkplnotes), "dranerel");
-
-  			return t;
+  			return new TableDefinition("mkplnotes", columns, indexes, DbSpace.Transactional, typeof(mkplnotes), "dranerel");
 		}
 		#endregion
 	}

@@ -134,9 +134,7 @@ namespace FenteLor
 			if (mkplprospectnum == 0)
 			{
 	        	 
-	        	long n = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceProspectNum);
-
-	        	mkplprospectnum = n;
+	        	mkplprospectnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceProspectNum);
 
 			}
         }
@@ -164,9 +162,7 @@ namespace FenteLor
 		    };
 
 
-			TableDefinition t = new TableDefinition("mkplprospect", columns, indexes, DbSpace.Transactional, typeof(mkplprospect), "dranerel");
-
-  			return t;
+  			return new TableDefinition("mkplprospect", columns, indexes, DbSpace.Transactional, typeof(mkplprospect), "dranerel");
 		}
 		#endregion
 	}

@@ -252,8 +252,7 @@ namespace FenteLor
         {
         // The key comes from the MarketPlaceProspectTypeNum legacy counter for the named data
         // source, so two data sources number their rows independently.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceProspectTypeNum);
-          mkplprosptypenum = key;
+          mkplprosptypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceProspectTypeNum);
         }
     }
 
@@ -387,8 +386,7 @@ namespace FenteLor
 
       // The column array order matches the field declarations, the map action and Columns.All;
       // keep all four in step when a column is added or moved.
-      var table = new TableDefinition("mkplprospectxtype", new[]{_mkplprosptypenum, _mkplprospectnum, _mkplcasetype, _primarycontact, _packetnum, _mkplcontacttype, _bidtemplatenum, _accepttemplatenum, _rejecttemplatenum, _bindtemplatenum, _contactflags, _flags, _displayorder, _contactconfig}, _indexes, DbSpace.DataTable, typeof(mkplprospectxtype), "dranerel");
-      return table;
+      return new TableDefinition("mkplprospectxtype", new[]{_mkplprosptypenum, _mkplprospectnum, _mkplcasetype, _primarycontact, _packetnum, _mkplcontacttype, _bidtemplatenum, _accepttemplatenum, _rejecttemplatenum, _bindtemplatenum, _contactflags, _flags, _displayorder, _contactconfig}, _indexes, DbSpace.DataTable, typeof(mkplprospectxtype), "dranerel");
     }
     #endregion
 

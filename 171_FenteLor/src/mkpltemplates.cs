@@ -144,8 +144,7 @@ namespace FenteLor
       // MarketPlaceTemplateNum counter; a key set by the caller is kept.
       if (mkpltemplatenum == 0)
         {
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceTemplateNum);
-          mkpltemplatenum = key;
+          mkpltemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MarketPlaceTemplateNum);
         }
     }
 
@@ -214,8 +213,7 @@ namespace FenteLor
 
       // Column order here matches the field declarations, the map action and Columns.All; change
       // all four together.
-      var table = new TableDefinition("mkpltemplates", new[]{_mkpltemplatenum, _mkpltemplatetitle, _mkpltemplatesubj, _mkplmessagetext, _flags}, _indexes, DbSpace.DataTable, typeof(mkpltemplates), "dranerel");
-      return table;
+      return new TableDefinition("mkpltemplates", new[]{_mkpltemplatenum, _mkpltemplatetitle, _mkpltemplatesubj, _mkplmessagetext, _flags}, _indexes, DbSpace.DataTable, typeof(mkpltemplates), "dranerel");
     }
     #endregion
 

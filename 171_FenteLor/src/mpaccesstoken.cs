@@ -162,9 +162,7 @@ namespace FenteLor
                 },
             };
 
-            var tableDef = new TableDefinition("mpaccesstoken", columns, indexes, DbSpace.Data, typeof(FenteLor.mpaccesstoken), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("mpaccesstoken", columns, indexes, DbSpace.Data, typeof(FenteLor.mpaccesstoken), "dranerel");
         }
 
         public static class Columns

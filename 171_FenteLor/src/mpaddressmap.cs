@@ -112,8 +112,7 @@ namespace FenteLor
             {
                 // The key comes from the named data source. Calling this against one source and
                 // saving to another can produce numbers that collide.
-                var nextNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherAddressMapNum);
-                mpaddressmapnum = nextNum;
+                mpaddressmapnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherAddressMapNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -198,9 +197,7 @@ namespace FenteLor
 
             // Unlike the other two tables, both the table and its index are placed in
             // DbSpace.AcceptanceTest.
-            var tableDef = new TableDefinition("mpaddressmap", columns, indexes, DbSpace.AcceptanceTest, typeof(FenteLor.mpaddressmap), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("mpaddressmap", columns, indexes, DbSpace.AcceptanceTest, typeof(FenteLor.mpaddressmap), "dranerel");
         }
 
         public static class Columns

@@ -91,8 +91,7 @@ namespace FenteLor
             // MPCaptionNum legacy counter, so keys that are set already survive repeated calls.
             if (mpcaptionnum == 0)
             {
-                var nextNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPCaptionNum);
-                mpcaptionnum = nextNum;
+                mpcaptionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPCaptionNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -163,9 +162,7 @@ namespace FenteLor
                 new IndexDefinition("mpcaption2", new ColumnDefinition[] { columns[1] }, DbSpace.Data),
             };
 
-            var tableDef = new TableDefinition("mpcaption", columns, indexes, DbSpace.Data, typeof(FenteLor.mpcaption), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("mpcaption", columns, indexes, DbSpace.Data, typeof(FenteLor.mpcaption), "dranerel");
         }
 
         public static class Columns

@@ -351,8 +351,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy key generator for this data source. No identity
 				// column is involved, since IsIdentity is false on mpchannelnum.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.MPChannelNum);
-				mpchannelnum = key;
+				mpchannelnum = KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.MPChannelNum);
 			}
 		}
 
@@ -472,8 +471,7 @@ namespace FenteLor
 			  // encoder.
 			  indexes[1] = new global::Meldanix.Data.IndexDefinition("mpchannel2", new global::Meldanix.Data.ColumnDefinition[]{columns[2]}, DbSpace.dranerel);
 			// The table, both indexes and the dranerel argument all sit in DbSpace.dranerel.
-			TableDefinition t = new TableDefinition("mpchannel", columns, indexes, DbSpace.dranerel, typeof(mpchannel), "dranerel");
-			return t;
+			return new TableDefinition("mpchannel", columns, indexes, DbSpace.dranerel, typeof(mpchannel), "dranerel");
 		}
 		/* End of DataObject Overrides/Implemented Interfaces/Other functions */
 	}

@@ -218,8 +218,7 @@ namespace FenteLor
 			  // are allowed. Both the index and the table live in DbSpace.hsiloose, unlike the
 			  // other two tables.
 			  indexes[0] = new global::Meldanix.Data.IndexDefinition("mpchannelstatus1", new global::Meldanix.Data.ColumnDefinition[]{columns[0]}, DbSpace.hsiloose);
-			TableDefinition t = new TableDefinition("mpchannelstatus", columns, indexes, DbSpace.hsiloose, typeof(mpchannelstatus), "dranerel");
-			return t;
+			return new TableDefinition("mpchannelstatus", columns, indexes, DbSpace.hsiloose, typeof(mpchannelstatus), "dranerel");
 		}
 		/* End of DataObject Overrides/Implemented Interfaces/Other functions */
 	}

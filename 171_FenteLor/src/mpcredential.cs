@@ -167,8 +167,7 @@ namespace FenteLor
 			if (mpcredentialnum == 0)
 			{
 				// Uses its own legacy key sequence, separate from the one mpchannel uses.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.MediaPublisherCredentialNum);
-				mpcredentialnum = key;
+				mpcredentialnum = KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.MediaPublisherCredentialNum);
 			}
 		}
 
@@ -224,8 +223,7 @@ namespace FenteLor
 			  indexes[0] = new global::Meldanix.Data.IndexDefinition("mpcredential1", new global::Meldanix.Data.ColumnDefinition[]{columns[0]}, DbSpace.dranerel);
 			  indexes[0].IsUnique = true;
 			  indexes[1] = new global::Meldanix.Data.IndexDefinition("mpcredential2", new global::Meldanix.Data.ColumnDefinition[]{columns[1]}, DbSpace.dranerel);
-			TableDefinition t = new TableDefinition("mpcredential", columns, indexes, DbSpace.dranerel, typeof(mpcredential), "dranerel");
-			return t;
+			return new TableDefinition("mpcredential", columns, indexes, DbSpace.dranerel, typeof(mpcredential), "dranerel");
 		}
 		/* End of DataObject Overrides/Implemented Interfaces/Other functions */
 	}

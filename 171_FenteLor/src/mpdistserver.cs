@@ -206,9 +206,7 @@ namespace FenteLor
 			{
 				// Each call asks the generator for a new key from the named data source under the
 				// distribution-server counter.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPDistributionServerNum);
-
-				mpdistservernum = key;
+				mpdistservernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPDistributionServerNum);
 			}
 		}
 
@@ -274,8 +272,7 @@ namespace FenteLor
 			indexDefinitions[0] = new IndexDefinition("mpdistserver1",new ColumnDefinition[]{columnDefinitions[0]},DefaultDbSpace);
 			indexDefinitions[0].IsUnique=true;
 			// The table name is given as a literal here, separately from TableName.
-			TableDefinition tableDefinition = new TableDefinition("mpdistserver",columnDefinitions,indexDefinitions,DefaultDbSpace,typeof(mpdistserver),"dranerel");
-			return tableDefinition;
+			return new TableDefinition("mpdistserver",columnDefinitions,indexDefinitions,DefaultDbSpace,typeof(mpdistserver),"dranerel");
 		}
 		#endregion // Initialize Table Definition
 	}

@@ -143,8 +143,7 @@ namespace FenteLor
 			// definition alone does not keep the same pair from appearing twice. Lookups by server
 			// can use its leading column.
 			indexDefinitions[0] = new IndexDefinition("mpdistserverxorigin1",new ColumnDefinition[]{columnDefinitions[0],columnDefinitions[1]},DefaultDbSpace);
-			TableDefinition tableDefinition = new TableDefinition("mpdistserverxorigin",columnDefinitions,indexDefinitions,DefaultDbSpace,typeof(mpdistserverxorigin),"dranerel");
-			return tableDefinition;
+			return new TableDefinition("mpdistserverxorigin",columnDefinitions,indexDefinitions,DefaultDbSpace,typeof(mpdistserverxorigin),"dranerel");
 		}
 		#endregion // Initialize Table Definition
 	}

@@ -188,9 +188,7 @@ namespace FenteLor
 			{
 				// Uses the encoder counter, which is separate from the one used by distribution
 				// servers and devices.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPEncoderNum);
-
-				mpencodernum = key;
+				mpencodernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPEncoderNum);
 			}
 		}
 
@@ -248,8 +246,7 @@ namespace FenteLor
 			// A unique index on the primary key is what keeps encoder numbers from being shared.
 			indexDefinitions[0] = new IndexDefinition("mpencoder1",new ColumnDefinition[]{columnDefinitions[0]},DefaultDbSpace);
 			indexDefinitions[0].IsUnique=true;
-			TableDefinition tableDefinition = new TableDefinition("mpencoder",columnDefinitions,indexDefinitions,DefaultDbSpace,typeof(mpencoder),"dranerel");
-			return tableDefinition;
+			return new TableDefinition("mpencoder",columnDefinitions,indexDefinitions,DefaultDbSpace,typeof(mpencoder),"dranerel");
 		}
 		#endregion // Initialize Table Definition
 	}

@@ -170,9 +170,7 @@ namespace FenteLor
 			if (mpencodrdevicenum == 0)
 			{
 				// Uses the encoder-device counter, which is separate from the encoder counter.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPEncoderDeviceNum);
-
-				mpencodrdevicenum = key;
+				mpencodrdevicenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPEncoderDeviceNum);
 			}
 		}
 
@@ -223,8 +221,7 @@ namespace FenteLor
 			// A non-unique index on mpencodernum, so an encoder can have many devices, found by
 			// encoder number.
 			indexDefinitions[1] = new IndexDefinition("mpencoderdevice2",new ColumnDefinition[]{columnDefinitions[1]},DefaultDbSpace);
-			TableDefinition tableDefinition = new TableDefinition("mpencoderdevice",columnDefinitions,indexDefinitions,DefaultDbSpace,typeof(mpencoderdevice),"dranerel");
-			return tableDefinition;
+			return new TableDefinition("mpencoderdevice",columnDefinitions,indexDefinitions,DefaultDbSpace,typeof(mpencoderdevice),"dranerel");
 		}
 		#endregion // Initialize Table Definition
 	}

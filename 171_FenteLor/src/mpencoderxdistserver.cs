@@ -143,8 +143,7 @@ namespace FenteLor
 			// alone does not keep the same pair from appearing twice. Lookups by encoder can use
 			// its leading column.
 			indexDefinitions[0] = new IndexDefinition("mpencoderxdistserver1",new ColumnDefinition[]{columnDefinitions[0],columnDefinitions[1]},DefaultDbSpace);
-			TableDefinition tableDefinition = new TableDefinition("mpencoderxdistserver",columnDefinitions,indexDefinitions,DefaultDbSpace,typeof(mpencoderxdistserver),"dranerel");
-			return tableDefinition;
+			return new TableDefinition("mpencoderxdistserver",columnDefinitions,indexDefinitions,DefaultDbSpace,typeof(mpencoderxdistserver),"dranerel");
 		}
 		#endregion // Initialize Table Definition
 	}

@@ -141,8 +141,7 @@ namespace FenteLor
             {
                 // The generator is tied to the MediaPublisherEventPointNum legacy key for the
                 // given data source, not to an identity column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherEventPointNum);
-                this.mpeventpointnum = key;
+                this.mpeventpointnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherEventPointNum);
             }
         }
         #endregion
@@ -176,8 +175,7 @@ namespace FenteLor
             new Meldanix.Data.IndexDefinition("mpeventpoint2", new Meldanix.Data.ColumnDefinition[] { columns[1] }, DbSpace.Index),
             };
 
-            Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(nameof(mpeventpoint), columns, indices, Meldanix.Data.DbSpace.Table, typeof(mpeventpoint), "dranerel");
-            return td;
+            return new Meldanix.Data.TableDefinition(nameof(mpeventpoint), columns, indices, Meldanix.Data.DbSpace.Table, typeof(mpeventpoint), "dranerel");
         }
 
     } // class mpeventpoint

@@ -147,8 +147,7 @@ namespace FenteLor
 			};
 			
 			// The table and both of its indexes are placed in the Index space.
-			var tableDef = new Meldanix.Data.TableDefinition("mpihistory", columns, indexes, Meldanix.Data.DbSpace.Index, typeof(mpihistory), "dranerel");			
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("mpihistory", columns, indexes, Meldanix.Data.DbSpace.Index, typeof(mpihistory), "dranerel");
 		}	
 	}
 }

@@ -264,9 +264,8 @@ public sealed class mpixaddress : DataObject {
                                     columns[0], columns[1], columns[2]}, DbSpace.Table),
                         new IndexDefinition("mpixaddress2", new ColumnDefinition[] { columns[10]}, DbSpace.Table)
         };
-        TableDefinition tableDef = new TableDefinition(
+        return new TableDefinition(
                         "mpixaddress", columns, indexes, DbSpace.Table, typeof(mpixaddress), "dranerel");
-        return tableDef;
     }
 }
 

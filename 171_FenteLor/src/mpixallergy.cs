@@ -400,9 +400,8 @@ public sealed class mpixallergy : DataObject {
                         new IndexDefinition("mpixallergy1", new ColumnDefinition[] {
                                     columns[0], columns[1], columns[2]}, DbSpace.Table)
         };
-        TableDefinition tableDef = new TableDefinition(
+        return new TableDefinition(
                         "mpixallergy", columns, indexes, DbSpace.Table, typeof(mpixallergy), "dranerel");
-        return tableDef;
     }
 }
 

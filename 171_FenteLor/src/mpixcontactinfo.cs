@@ -124,8 +124,7 @@ namespace FenteLor
 
                 // The table goes to the DATA space and both indexes to INDEX; the owner argument
                 // is the same in all three tables.
-                TableDefinition tableDef = new TableDefinition("mpixcontactinfo", columns, indices, DbSpace.DATA, typeof(mpixcontactinfo), "dranerel");
-                return tableDef;
+                return new TableDefinition("mpixcontactinfo", columns, indices, DbSpace.DATA, typeof(mpixcontactinfo), "dranerel");
         }
 
         /// <summary>

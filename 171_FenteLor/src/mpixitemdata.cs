@@ -91,8 +91,7 @@ namespace FenteLor
 
 
                 // Like the contact table, this one uses the DATA and INDEX spaces.
-                TableDefinition tableDef = new TableDefinition("mpixitemdata", columns, indices, DbSpace.DATA, typeof(mpixitemdata), "dranerel");
-                return tableDef;
+                return new TableDefinition("mpixitemdata", columns, indices, DbSpace.DATA, typeof(mpixitemdata), "dranerel");
         }
 
         [NonSerialized]

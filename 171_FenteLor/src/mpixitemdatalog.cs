@@ -130,8 +130,7 @@ namespace FenteLor
 
                 // The log table and its indexes live in DATA2 and INDEX2, apart from the other two
                 // tables, so log growth stays out of their spaces.
-                TableDefinition tableDef = new TableDefinition("mpixitemdatalog", columns, indices, DbSpace.DATA2, typeof(mpixitemdatalog), "dranerel");
-                return tableDef;
+                return new TableDefinition("mpixitemdatalog", columns, indices, DbSpace.DATA2, typeof(mpixitemdatalog), "dranerel");
         }
 
         [NonSerialized]

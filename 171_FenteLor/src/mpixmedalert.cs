@@ -235,8 +235,7 @@ namespace FenteLor
             // are accepted.
             var indices = new IndexDefinition[]{new IndexDefinition("mpixmedalert1", new ColumnDefinition[]{_mpinumCol,_medalertnumCol}, DbSpace.Main)};
 
-            var retVal = new TableDefinition("mpixmedalert", new ColumnDefinition[]{_mpinumCol,_medalertnumCol,_observationidCol,_abnormalflagCol,_daterecognizedCol,_responsibleobserverCol,_startdateCol,_enddateCol,_remarksCol,_updatereasonCol,_flagsCol}, indices, DbSpace.Main, typeof(mpixmedalert), "dranerel");
-            return retVal;
+            return new TableDefinition("mpixmedalert", new ColumnDefinition[]{_mpinumCol,_medalertnumCol,_observationidCol,_abnormalflagCol,_daterecognizedCol,_responsibleobserverCol,_startdateCol,_enddateCol,_remarksCol,_updatereasonCol,_flagsCol}, indices, DbSpace.Main, typeof(mpixmedalert), "dranerel");
         }
 
         /// <summary>

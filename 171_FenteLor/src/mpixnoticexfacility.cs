@@ -108,8 +108,7 @@ namespace FenteLor
             // and facility rows, and exact duplicates are not rejected.
             var indices = new IndexDefinition[]{new IndexDefinition("mpixnoticexfacility1", new ColumnDefinition[]{_mpinumCol}, DbSpace.Main)};
 
-            var retVal = new TableDefinition("mpixnoticexfacility", new ColumnDefinition[]{_mpinumCol,_noticenumCol,_facilitynumCol}, indices, DbSpace.Main, typeof(mpixnoticexfacility), "dranerel");
-            return retVal;
+            return new TableDefinition("mpixnoticexfacility", new ColumnDefinition[]{_mpinumCol,_noticenumCol,_facilitynumCol}, indices, DbSpace.Main, typeof(mpixnoticexfacility), "dranerel");
         }
 
         [NonSerialized]

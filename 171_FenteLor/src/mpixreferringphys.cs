@@ -119,8 +119,7 @@ namespace FenteLor
             // patient and physician fails at the database.
             var indices = new IndexDefinition[]{new IndexDefinition("mpixreferringphys1", new ColumnDefinition[]{_mpinumCol,_referringphysnumCol}, DbSpace.Main) { IsUnique = true } };
 
-            var retVal = new TableDefinition("mpixreferringphys", new ColumnDefinition[]{_mpinumCol,_referringphysnumCol,_referdatetimeCol,_flagsCol}, indices, DbSpace.Main, typeof(mpixreferringphys), "dranerel");
-            return retVal;
+            return new TableDefinition("mpixreferringphys", new ColumnDefinition[]{_mpinumCol,_referringphysnumCol,_referdatetimeCol,_flagsCol}, indices, DbSpace.Main, typeof(mpixreferringphys), "dranerel");
         }
 
         [NonSerialized]

@@ -100,8 +100,7 @@ namespace FenteLor
             var indices = new IndexDefinition[]{};
 
             // Unlike the patient link tables, this one is stored in the ReadOnly space.
-            var retVal = new TableDefinition("mpkeywordfilter", new ColumnDefinition[]{_keytypenumCol,_seqnumCol,_flagsCol}, indices, DbSpace.ReadOnly, typeof(mpkeywordfilter), "dranerel");
-            return retVal;
+            return new TableDefinition("mpkeywordfilter", new ColumnDefinition[]{_keytypenumCol,_seqnumCol,_flagsCol}, indices, DbSpace.ReadOnly, typeof(mpkeywordfilter), "dranerel");
         }
 
         [NonSerialized]

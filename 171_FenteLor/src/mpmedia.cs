@@ -207,8 +207,7 @@ namespace FenteLor
             {
                 // The number comes from the MPMediaNum legacy key for this data source. Event
                 // points refer to it through their mpmedianum column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPMediaNum);
-                this.mpmedianum = key;
+                this.mpmedianum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPMediaNum);
             }
         }
         #endregion
@@ -248,8 +247,7 @@ namespace FenteLor
             new Meldanix.Data.IndexDefinition("mpmedia2", new Meldanix.Data.ColumnDefinition[] { columns[1] }, DbSpace.Index) { IsUnique = true},
             };
 
-            Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(nameof(mpmedia), columns, indices, Meldanix.Data.DbSpace.Table, typeof(mpmedia), "dranerel");
-            return td;
+            return new Meldanix.Data.TableDefinition(nameof(mpmedia), columns, indices, Meldanix.Data.DbSpace.Table, typeof(mpmedia), "dranerel");
         }
 
     } // class mpmedia

@@ -186,7 +186,7 @@ namespace FenteLor
 			// for one file go through it.
 			IndexDefinition mpmediafileattr1 = new Meldanix.Data.IndexDefinition("mpmediafileattr1", new Meldanix.Data.ColumnDefinition[] { mpmediafilenum }, DbSpace.INTERNAL);
 
-			TableDefinition tableDefinition = new Meldanix.Data.TableDefinition
+			return new Meldanix.Data.TableDefinition
 			(nameof(mpmediafileattr), new Meldanix.Data.ColumnDefinition[] {
 				mpmediafilenum,
 				mpattrtype,
@@ -196,7 +196,6 @@ namespace FenteLor
 				mpmediafileattr1
 				},
 			DbSpace.INTERNAL, typeof(mpmediafileattr), "dranerel");
-			return tableDefinition;
 		}
 		#endregion
 		#region Constructors

@@ -148,8 +148,7 @@ namespace FenteLor
 			if (mpmediatypenum == 0)
 			{
 				// This uses the media type counter, which is separate from the media file counter.
-				var mpmediatypenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPMediaTypeNum);
-				mpmediatypenum = mpmediatypenumKey;
+				mpmediatypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPMediaTypeNum);
 			}
 		}
 

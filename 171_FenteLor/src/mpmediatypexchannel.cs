@@ -151,8 +151,7 @@ namespace FenteLor
 			
 			
 			// The table and its index live in the data space.
-			TableDefinition table = new TableDefinition("mpmediatypexchannel", columnDefs, indexDefs, DbSpace.DataDbSpace, typeof(mpmediatypexchannel), "dranerel");
-			return table;
+			return new TableDefinition("mpmediatypexchannel", columnDefs, indexDefs, DbSpace.DataDbSpace, typeof(mpmediatypexchannel), "dranerel");
 		}
 		#endregion
 

@@ -126,8 +126,7 @@ namespace FenteLor
 			
 			// Unlike the channel link table, this table and its index are placed in the history
 			// file space.
-			TableDefinition table = new TableDefinition("mpmediaxsegmentset", columnDefs, indexDefs, DbSpace.HistoryFileSpace, typeof(mpmediaxsegmentset), "dranerel");
-			return table;
+			return new TableDefinition("mpmediaxsegmentset", columnDefs, indexDefs, DbSpace.HistoryFileSpace, typeof(mpmediaxsegmentset), "dranerel");
 		}
 		#endregion
 

@@ -91,8 +91,7 @@ namespace FenteLor
             {
                 // The key comes from the counter named by LegacyKeys.MPNoticeNum for the given
                 // data source; a different data source uses its own counter.
-                long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.MPNoticeNum);
-                this.mpnoticenum = tempKey;
+                this.mpnoticenum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.MPNoticeNum);
             }
         }
 
@@ -115,8 +114,7 @@ namespace FenteLor
             // sits in the ReadOnly space with the table.
             var indices = new IndexDefinition[]{new IndexDefinition("mpnotice1", new ColumnDefinition[]{_mpnoticenumCol}, DbSpace.ReadOnly) { IsUnique = true } };
 
-            var retVal = new TableDefinition("mpnotice", new ColumnDefinition[]{_mpnoticenumCol,_mpnoticenameCol,_noticedescCol}, indices, DbSpace.ReadOnly, typeof(mpnotice), "dranerel");
-            return retVal;
+            return new TableDefinition("mpnotice", new ColumnDefinition[]{_mpnoticenumCol,_mpnoticenameCol,_noticedescCol}, indices, DbSpace.ReadOnly, typeof(mpnotice), "dranerel");
         }
 
         [NonSerialized]

@@ -145,8 +145,7 @@ namespace FenteLor
 			if(mporiginnum == 0)
 			{
 				// The key comes from the legacy key series for origins in the given data source.
-				long porigin = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPOriginNum);
-				this.mporiginnum = porigin;
+				this.mporiginnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPOriginNum);
 			}
 		}
 
@@ -212,8 +211,7 @@ namespace FenteLor
 			
 			// Origins are kept in the data space, while their status rows go to the history file
 			// space.
-			TableDefinition table = new TableDefinition("mporigin", columnDefs, indexDefs, DbSpace.DataDbSpace, typeof(mporigin), "dranerel");
-			return table;
+			return new TableDefinition("mporigin", columnDefs, indexDefs, DbSpace.DataDbSpace, typeof(mporigin), "dranerel");
 		}
 		#endregion
 

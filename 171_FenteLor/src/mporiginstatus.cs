@@ -167,8 +167,7 @@ namespace FenteLor
 			
 			
 			// Status rows and their index live in the history file space.
-			TableDefinition table = new TableDefinition("mporiginstatus", columnDefs, indexDefs, DbSpace.HistoryFileSpace, typeof(mporiginstatus), "dranerel");
-			return table;
+			return new TableDefinition("mporiginstatus", columnDefs, indexDefs, DbSpace.HistoryFileSpace, typeof(mporiginstatus), "dranerel");
 		}
 		#endregion
 

@@ -99,8 +99,7 @@ namespace FenteLor
 		{
 			if (patlistnum == 0)
 			{
-				long name = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PatientListNum);
-				patlistnum = name;
+				patlistnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PatientListNum);
 			}
 		}
    		public override bool UseNonStandardKeyGeneration { get { return false; } }

@@ -177,8 +177,7 @@ namespace FenteLor
 			if(mpprovidernum == 0)
 			{
 				// The provider key comes from its own legacy key series for the given data source.
-				long provider = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPProviderNum);
-				this.mpprovidernum = provider;
+				this.mpprovidernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPProviderNum);
 			}
 		}
 
@@ -264,8 +263,7 @@ namespace FenteLor
 			
 			
 			// Providers and their index are stored in the history file space.
-			TableDefinition table = new TableDefinition("mpprovider", columnDefs, indexDefs, DbSpace.HistoryFileSpace, typeof(mpprovider), "dranerel");
-			return table;
+			return new TableDefinition("mpprovider", columnDefs, indexDefs, DbSpace.HistoryFileSpace, typeof(mpprovider), "dranerel");
 		}
 		#endregion
 

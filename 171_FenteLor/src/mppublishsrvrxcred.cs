@@ -91,8 +91,7 @@ namespace FenteLor
 
 				};
 
-			TableDefinition td = new TableDefinition("mppublishsrvrxcred", columns, indexes, (DbSpace)8, typeof(mppublishsrvrxcred), "dranerel");
-			return td;
+			return new TableDefinition("mppublishsrvrxcred", columns, indexes, (DbSpace)8, typeof(mppublishsrvrxcred), "dranerel");
 		}
 		#endregion //Generated Table Defintion
 		/// <summary>

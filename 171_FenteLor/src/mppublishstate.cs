@@ -169,8 +169,7 @@ namespace FenteLor
 			{
 				// Keys come from the shared legacy counter for this table, not from a database
 				// identity column, which is why IsIdentity is false below.
-				long maxKeyMppublishstatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherStateNum);
-				mppublishstatenum = maxKeyMppublishstatenum;
+				mppublishstatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherStateNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -205,8 +204,7 @@ namespace FenteLor
 				};
 
 			// This table and mprequest use space 1, while the credential link table uses space 8.
-			TableDefinition td = new TableDefinition("mppublishstate", columns, indexes, (DbSpace)1, typeof(mppublishstate), "dranerel");
-			return td;
+			return new TableDefinition("mppublishstate", columns, indexes, (DbSpace)1, typeof(mppublishstate), "dranerel");
 		}
 		#endregion //Generated Table Defintion
 		/// <summary>

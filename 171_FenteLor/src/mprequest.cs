@@ -93,8 +93,7 @@ namespace FenteLor
 			{
 				// Uses the legacy counter for MPRequestNum, matching MaxNumKey 865 on the key
 				// column below.
-				long maxKeyMprequestnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPRequestNum);
-				mprequestnum = maxKeyMprequestnum;
+				mprequestnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPRequestNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -120,8 +119,7 @@ namespace FenteLor
 
 				};
 
-			TableDefinition td = new TableDefinition("mprequest", columns, indexes, (DbSpace)1, typeof(mprequest), "dranerel");
-			return td;
+			return new TableDefinition("mprequest", columns, indexes, (DbSpace)1, typeof(mprequest), "dranerel");
 		}
 		#endregion //Generated Table Defintion
 		/// <summary>

@@ -341,8 +341,7 @@ namespace FenteLor{
                 new IndexDefinition("mpresource2", new ColumnDefinition[]{cols[2]}, DbSpace.Table8)};
             // Registers the table under the "dranerel" qualifier in the same storage space as its
             // indexes.
-            TableDefinition table = new TableDefinition("mpresource", cols, indexes, DbSpace.Table8, typeof(mpresource), "dranerel");
-            return table;
+            return new TableDefinition("mpresource", cols, indexes, DbSpace.Table8, typeof(mpresource), "dranerel");
         }
         
         /// <summary>

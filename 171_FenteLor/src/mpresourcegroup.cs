@@ -186,8 +186,7 @@ namespace FenteLor{
             // same value, non-uniquely, on its own group-number column.
             IndexDefinition[] indexes = new IndexDefinition[]{
                 new IndexDefinition("mpresourcegroup1", new ColumnDefinition[]{cols[0]}, DbSpace.Table8) {IsUnique = true}};
-            TableDefinition table = new TableDefinition("mpresourcegroup", cols, indexes, DbSpace.Table8, typeof(mpresourcegroup), "dranerel");
-            return table;
+            return new TableDefinition("mpresourcegroup", cols, indexes, DbSpace.Table8, typeof(mpresourcegroup), "dranerel");
         }
         
         /// <summary>

@@ -206,8 +206,7 @@ namespace FenteLor{
             if( (this.mpschedulenum == 0) )
             {
                 // Draws from the schedule-number counter for the given data source.
-                long generatedKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPScheduleNum);
-                this.mpschedulenum = generatedKeyValue;
+                this.mpschedulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPScheduleNum);
             }
         }
         
@@ -236,8 +235,7 @@ namespace FenteLor{
             // A single unique index on the schedule key. No index is defined on the time columns.
             IndexDefinition[] indexes = new IndexDefinition[]{
                 new IndexDefinition("mpschedule1", new ColumnDefinition[]{cols[0]}, DbSpace.Table8) {IsUnique = true}};
-            TableDefinition table = new TableDefinition("mpschedule", cols, indexes, DbSpace.Table8, typeof(mpschedule), "dranerel");
-            return table;
+            return new TableDefinition("mpschedule", cols, indexes, DbSpace.Table8, typeof(mpschedule), "dranerel");
         }
         
         private string _mpschedulename = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;

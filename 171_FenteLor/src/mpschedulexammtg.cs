@@ -161,13 +161,11 @@ namespace FenteLor
                     };
             // The compound index covers both columns in list order but is not unique, so duplicate
             // links are allowed; the index and table use the Index space.
-            TableDefinition retTable =
-                new TableDefinition("mpschedulexammtg", columnList.ToArray(),
+            return new TableDefinition("mpschedulexammtg", columnList.ToArray(),
                                     new Meldanix.Data.IndexDefinition[]
                                     {new Meldanix.Data.IndexDefinition("mpschedulexammtg1", new ColumnDefinition[] {columnList[0], columnList[1]}, Meldanix.Data.DbSpace.Index)
                                     },
                                     Meldanix.Data.DbSpace.Index, typeof(mpschedulexammtg), "dranerel");
-            return retTable;
         }
         #endregion
 

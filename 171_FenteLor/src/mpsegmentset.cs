@@ -63,8 +63,7 @@ namespace FenteLor
             {
                 // The key comes from the MPSegmentSetNum legacy counter for the given data source,
                 // so keys are unique per data source.
-                long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPSegmentSetNum);
-                this.mpsegmentsetnum = value;
+                this.mpsegmentsetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPSegmentSetNum);
             }
         }
 

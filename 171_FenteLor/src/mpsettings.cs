@@ -116,8 +116,7 @@ namespace FenteLor
             {
                 // Uses the MPSettingsNum legacy counter, which is separate from the segment set
                 // counter, so keys are numbered independently per table.
-                long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPSettingsNum);
-                this.mpsettingsnum = value;
+                this.mpsettingsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPSettingsNum);
             }
         }
 

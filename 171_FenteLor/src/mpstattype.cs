@@ -232,7 +232,7 @@ namespace FenteLor
             };
 
             // The table and its primary index both sit in the CONFIG storage area.
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "mpstattype",
                 columns: columns,
                 indexes: indexes,
@@ -240,8 +240,6 @@ namespace FenteLor
                 dataObjectType: typeof(mpstattype),
                 schemaName: "dranerel"
             );
-
-            return tableDef;
         }
 
         /// <summary>

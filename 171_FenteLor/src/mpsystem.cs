@@ -188,7 +188,7 @@ namespace FenteLor
             };
 
             // Table and both indexes live in the CONFIG storage area.
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "mpsystem",
                 columns: columns,
                 indexes: indexes,
@@ -196,8 +196,6 @@ namespace FenteLor
                 dataObjectType: typeof(mpsystem),
                 schemaName: "dranerel"
             );
-
-            return tableDef;
         }
 
         /// <summary>

@@ -180,7 +180,7 @@ namespace FenteLor
             };
 
             // The table itself is also placed in the DOCUMENT area, matching its indexes.
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "mpthumbnail",
                 columns: columns,
                 indexes: indexes,
@@ -188,8 +188,6 @@ namespace FenteLor
                 dataObjectType: typeof(mpthumbnail),
                 schemaName: "dranerel"
             );
-
-            return tableDef;
         }
 
         /// <summary>

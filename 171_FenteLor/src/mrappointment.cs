@@ -162,8 +162,7 @@ namespace FenteLor
 		};
 		// The table and all its indexes live in DbSpace.Template, whereas the workstation tables
 		// use DbSpace.Data.
-		TableDefinition tableDef = new TableDefinition(nameof(mrappointment), columnDefs, indexDefs, DbSpace.Template, typeof(mrappointment), "dranerel");
-		return tableDef;
+		return new TableDefinition(nameof(mrappointment), columnDefs, indexDefs, DbSpace.Template, typeof(mrappointment), "dranerel");
 	}
 
 	/// <summary>
@@ -534,8 +533,7 @@ namespace FenteLor
        {
           // The value comes from the appointment key sequence. This is separate from the
           // workstation sequence, so the two numbers may overlap.
-          long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MrAppointmentNum);
-          this.mrappointmentnum = num;
+          this.mrappointmentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MrAppointmentNum);
        }
     }
 

@@ -126,9 +126,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("mrapptxlocation1", new ColumnDefinition[] { columns[0] }, DbSpace.Data);
 			indexes[1] = new IndexDefinition("mrapptxlocation2", new ColumnDefinition[] { columns[1] }, DbSpace.Data);
 
-			TableDefinition tDef = new TableDefinition("mrapptxlocation", columns, indexes, DbSpace.Data, typeof(mrapptxlocation), "dranerel");
-
-			return tDef;
+			return new TableDefinition("mrapptxlocation", columns, indexes, DbSpace.Data, typeof(mrapptxlocation), "dranerel");
 		}
 	}
 }

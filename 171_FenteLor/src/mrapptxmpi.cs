@@ -123,9 +123,7 @@ namespace FenteLor
 
 			// The last argument is passed to every table here the same way; keep it in step with
 			// the other definitions.
-			TableDefinition tDef = new TableDefinition("mrapptxmpi", columns, indexes, DbSpace.Data, typeof(mrapptxmpi), "dranerel");
-
-			return tDef;
+			return new TableDefinition("mrapptxmpi", columns, indexes, DbSpace.Data, typeof(mrapptxmpi), "dranerel");
 		}
 	}
 }

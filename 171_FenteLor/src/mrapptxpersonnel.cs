@@ -122,9 +122,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("mrapptxpersonnel1", new ColumnDefinition[] { columns[0] }, DbSpace.Data);
 			indexes[1] = new IndexDefinition("mrapptxpersonnel2", new ColumnDefinition[] { columns[1] }, DbSpace.Data);
 
-			TableDefinition tDef = new TableDefinition("mrapptxpersonnel", columns, indexes, DbSpace.Data, typeof(mrapptxpersonnel), "dranerel");
-
-			return tDef;
+			return new TableDefinition("mrapptxpersonnel", columns, indexes, DbSpace.Data, typeof(mrapptxpersonnel), "dranerel");
 		}
 	}
 }

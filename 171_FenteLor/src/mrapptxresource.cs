@@ -122,9 +122,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("mrapptxresource1", new ColumnDefinition[] { columns[0] }, DbSpace.Data);
 			indexes[1] = new IndexDefinition("mrapptxresource2", new ColumnDefinition[] { columns[1] }, DbSpace.Data);
 
-			TableDefinition tDef = new TableDefinition("mrapptxresource", columns, indexes, DbSpace.Data, typeof(mrapptxresource), "dranerel");
-
-			return tDef;
+			return new TableDefinition("mrapptxresource", columns, indexes, DbSpace.Data, typeof(mrapptxresource), "dranerel");
 		}
 	}
 }

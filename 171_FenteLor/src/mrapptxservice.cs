@@ -121,9 +121,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("mrapptxservice1", new ColumnDefinition[] { columns[0] }, DbSpace.Data);
 			indexes[1] = new IndexDefinition("mrapptxservice2", new ColumnDefinition[] { columns[1] }, DbSpace.Data);
 
-			TableDefinition tDef = new TableDefinition("mrapptxservice", columns, indexes, DbSpace.Data, typeof(mrapptxservice), "dranerel");
-
-			return tDef;
+			return new TableDefinition("mrapptxservice", columns, indexes, DbSpace.Data, typeof(mrapptxservice), "dranerel");
 		}
 	}
 }

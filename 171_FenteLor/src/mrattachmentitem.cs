@@ -123,9 +123,7 @@ namespace FenteLor
 			// Not marked unique, so an item can have more than one row.
 			indexes[0] = new IndexDefinition("mrattachmentitem1", new ColumnDefinition[] { columns[0] }, DbSpace.Data);
 
-			TableDefinition tDef = new TableDefinition("mrattachmentitem", columns, indexes, DbSpace.Data, typeof(mrattachmentitem), "dranerel");
-
-			return tDef;
+			return new TableDefinition("mrattachmentitem", columns, indexes, DbSpace.Data, typeof(mrattachmentitem), "dranerel");
 		}
 	}
 }

@@ -240,9 +240,7 @@ namespace FenteLor
 			// one mpinum.
 			indexes[2] = new IndexDefinition("mrcase3", new ColumnDefinition[] { columns[2], columns[5] }, DbSpace.Data);
 
-			TableDefinition tDef = new TableDefinition("mrcase", columns, indexes, DbSpace.Data, typeof(mrcase), "dranerel");
-
-			return tDef;
+			return new TableDefinition("mrcase", columns, indexes, DbSpace.Data, typeof(mrcase), "dranerel");
 		}
 	}
 }

@@ -186,9 +186,8 @@ namespace FenteLor
 				},
 			};
 
-			TableDefinition tableDefinition = new TableDefinition("mrcasexitemdata", columnDefinitions, indexDefinitions, DbSpace.DB1, typeof(mrcasexitemdata), schemaName){
+			return new TableDefinition("mrcasexitemdata", columnDefinitions, indexDefinitions, DbSpace.DB1, typeof(mrcasexitemdata), schemaName){
 				};
-			return tableDefinition;
 		}
 
 		/// <summary>

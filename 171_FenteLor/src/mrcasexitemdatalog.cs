@@ -319,8 +319,7 @@ namespace FenteLor
 				// Each call takes a new value from the counter for the given data source. Calling
 				// it again on the same object after the key is set does nothing because of the
 				// check above.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRCaseXIDLogNum);
-				this.mrcasexidlognum = key;
+				this.mrcasexidlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRCaseXIDLogNum);
 			}
         }
         
@@ -431,9 +430,8 @@ namespace FenteLor
 
 			// The log table and all its indexes are placed in storage area DB10, apart from the
 			// link table in DB1.
-			TableDefinition tableDefinition = new TableDefinition("mrcasexitemdatalog", columnDefinitions, indexDefinitions, DbSpace.DB10, typeof(mrcasexitemdatalog), schemaName){
+			return new TableDefinition("mrcasexitemdatalog", columnDefinitions, indexDefinitions, DbSpace.DB10, typeof(mrcasexitemdatalog), schemaName){
 				};
-			return tableDefinition;
 		}
 
 		/// <summary>

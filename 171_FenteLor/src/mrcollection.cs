@@ -139,8 +139,7 @@ namespace FenteLor
 			// A key is drawn only while mrcollectionnum is 0, so a key that was already assigned
 			// is never replaced.
 			if(mrcollectionnum == 0) {
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRCollectionNum);
-				this.mrcollectionnum = key;
+				this.mrcollectionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRCollectionNum);
 			}
         }
         
@@ -191,9 +190,8 @@ namespace FenteLor
 				},
 			};
 
-			TableDefinition tableDefinition = new TableDefinition("mrcollection", columnDefinitions, indexDefinitions, DbSpace.DB8, typeof(mrcollection), schemaName){
+			return new TableDefinition("mrcollection", columnDefinitions, indexDefinitions, DbSpace.DB8, typeof(mrcollection), schemaName){
 				};
-			return tableDefinition;
 		}
 
 		/// <summary>

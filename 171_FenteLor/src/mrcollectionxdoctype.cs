@@ -156,9 +156,8 @@ namespace FenteLor
 				},
 			};
 
-			TableDefinition tableDefinition = new TableDefinition("mrcollectionxdoctype", columnDefinitions, indexDefinitions, DbSpace.DB8, typeof(mrcollectionxdoctype), schemaName){
+			return new TableDefinition("mrcollectionxdoctype", columnDefinitions, indexDefinitions, DbSpace.DB8, typeof(mrcollectionxdoctype), schemaName){
 				};
-			return tableDefinition;
 		}
 
 		/// <summary>

@@ -156,9 +156,8 @@ namespace FenteLor
 				},
 			};
 
-			TableDefinition tableDefinition = new TableDefinition("mrcollectionxusergroup", columnDefinitions, indexDefinitions, DbSpace.DB8, typeof(mrcollectionxusergroup), schemaName){
+			return new TableDefinition("mrcollectionxusergroup", columnDefinitions, indexDefinitions, DbSpace.DB8, typeof(mrcollectionxusergroup), schemaName){
 				};
-			return tableDefinition;
 		}
 
 		/// <summary>

@@ -217,8 +217,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for ConfCodeNum in the given data source,
                 // not from the database identity. IsIdentity is false on the key column.
-                long newKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ConfCodeNum );
-                this.confcodenum = newKey;
+                this.confcodenum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ConfCodeNum );
             }
         }
 
@@ -276,9 +275,7 @@ namespace FenteLor
         IndexDefinition[] idx = idx1;
             // The table name string here and the class name returned by TableName are the same
             // text, so the two must stay identical.
-            TableDefinition cldef = new TableDefinition( "mrconfcode", col, idx, (DbSpace)8, typeof( mrconfcode ), "dranerel" );
-
-            return cldef;
+            return new TableDefinition( "mrconfcode", col, idx, (DbSpace)8, typeof( mrconfcode ), "dranerel" );
         }
     }
     #endregion

@@ -460,8 +460,7 @@ namespace FenteLor
             {
                 // The key comes from the MRConfCodeLogNum legacy counter for the named data
                 // source. The key column is not an identity column.
-                long newKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.MRConfCodeLogNum );
-                this.mrconfcodelognum = newKey;
+                this.mrconfcodelognum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.MRConfCodeLogNum );
             }
         }
 
@@ -586,9 +585,7 @@ namespace FenteLor
         IndexDefinition[] idx = idx1;
             // This table and its indexes use DbSpace 10, while the other tables in this group use
             // 8.
-            TableDefinition cldef = new TableDefinition( "mrconfcodelog", col, idx, (DbSpace)10, typeof( mrconfcodelog ), "dranerel" );
-
-            return cldef;
+            return new TableDefinition( "mrconfcodelog", col, idx, (DbSpace)10, typeof( mrconfcodelog ), "dranerel" );
         }
     }
     #endregion

@@ -223,9 +223,7 @@ namespace FenteLor
             // in the table definition.
             idx1[0] = new IndexDefinition("mrconfcodexchart1", new ColumnDefinition[]{cd1, cd2}, (DbSpace)8);
         IndexDefinition[] idx = idx1;
-            TableDefinition cldef = new TableDefinition( "mrconfcodexchart", col, idx, (DbSpace)8, typeof( mrconfcodexchart ), "dranerel" );
-
-            return cldef;
+            return new TableDefinition( "mrconfcodexchart", col, idx, (DbSpace)8, typeof( mrconfcodexchart ), "dranerel" );
         }
     }
     #endregion

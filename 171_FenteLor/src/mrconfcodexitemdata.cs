@@ -222,9 +222,7 @@ namespace FenteLor
             // (itemnum, confcodenum). This differs from the column array order.
             idx1[0] = new IndexDefinition("mrconfcodexitemdata1", new ColumnDefinition[]{cd2, cd1}, (DbSpace)8);
         IndexDefinition[] idx = idx1;
-            TableDefinition cldef = new TableDefinition( "mrconfcodexitemdata", col, idx, (DbSpace)8, typeof( mrconfcodexitemdata ), "dranerel" );
-
-            return cldef;
+            return new TableDefinition( "mrconfcodexitemdata", col, idx, (DbSpace)8, typeof( mrconfcodexitemdata ), "dranerel" );
         }
     }
     #endregion

@@ -122,9 +122,7 @@ namespace FenteLor
                 new IndexDefinition("mrconfcodexitemtype1", new[] { c_8, c_7 }, DbSpace.DRANEREL),
             };
 
-            var type = new TableDefinition("mrconfcodexitemtype", new[] { c_7, c_8, c_9 }, indexDefs, DbSpace.DRANEREL, typeof(mrconfcodexitemtype), "dranerel");
-
-            return type;
+            return new TableDefinition("mrconfcodexitemtype", new[] { c_7, c_8, c_9 }, indexDefs, DbSpace.DRANEREL, typeof(mrconfcodexitemtype), "dranerel");
         }
 
         [global::System.NonSerialized]

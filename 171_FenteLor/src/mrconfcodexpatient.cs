@@ -139,9 +139,7 @@ namespace FenteLor
                 new IndexDefinition("mrconfcodexpatient2", new[] { c_9, c_7 }, DbSpace.DRANEREL),
             };
 
-            var type = new TableDefinition("mrconfcodexpatient", new[] { c_7, c_8, c_9, c_10 }, indexDefs, DbSpace.DRANEREL, typeof(mrconfcodexpatient), "dranerel");
-
-            return type;
+            return new TableDefinition("mrconfcodexpatient", new[] { c_7, c_8, c_9, c_10 }, indexDefs, DbSpace.DRANEREL, typeof(mrconfcodexpatient), "dranerel");
         }
 
         [global::System.NonSerialized]

@@ -100,8 +100,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key generator for the HoldReasonNum counter in the
                 // given data source.
-                long legacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HoldReasonNum);
-                holdreasonnum = legacyKey;
+                holdreasonnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HoldReasonNum);
             }
         }
 
@@ -128,9 +127,7 @@ namespace FenteLor
                 new IndexDefinition("mrcustomholdreason1", new[] { c_17 }, DbSpace.DRANEREL) { IsUnique = true },
             };
 
-            var type = new TableDefinition("mrcustomholdreason", new[] { c_17, c_18, c_19 }, indexDefs, DbSpace.DRANEREL, typeof(mrcustomholdreason), "dranerel");
-
-            return type;
+            return new TableDefinition("mrcustomholdreason", new[] { c_17, c_18, c_19 }, indexDefs, DbSpace.DRANEREL, typeof(mrcustomholdreason), "dranerel");
         }
 
         [global::System.NonSerialized]

@@ -134,9 +134,7 @@ namespace FenteLor
             // at all.
             IndexDefinition[] indexDefs = { };
 
-            var type = new TableDefinition("mrdeficiencynotifier", new[] { c_45, c_46, c_47, c_48 }, indexDefs, DbSpace.DRANEREL, typeof(mrdeficiencynotifier), "dranerel");
-
-            return type;
+            return new TableDefinition("mrdeficiencynotifier", new[] { c_45, c_46, c_47, c_48 }, indexDefs, DbSpace.DRANEREL, typeof(mrdeficiencynotifier), "dranerel");
         }
 
         [global::System.NonSerialized]

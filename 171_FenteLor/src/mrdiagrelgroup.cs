@@ -100,8 +100,7 @@ namespace FenteLor
             {
                 // The key is drawn from the DiagRelGroupNum legacy counter of the given data
                 // source.
-                long legacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DiagRelGroupNum);
-                diagrelgroupnum = legacyKey;
+                diagrelgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DiagRelGroupNum);
             }
         }
 
@@ -132,9 +131,7 @@ namespace FenteLor
             };
 
             // The table still belongs to the dranerel schema even though its storage space is MR.
-            var type = new TableDefinition("mrdiagrelgroup", new[] { c_53, c_54, c_55 }, indexDefs, DbSpace.MR, typeof(mrdiagrelgroup), "dranerel");
-
-            return type;
+            return new TableDefinition("mrdiagrelgroup", new[] { c_53, c_54, c_55 }, indexDefs, DbSpace.MR, typeof(mrdiagrelgroup), "dranerel");
         }
 
         [global::System.NonSerialized]

@@ -238,8 +238,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key generator for this table's counter. That
                 // counter is the one that MaxNumKey = 1294 on the primary column also refers to.
-                long mrattachId = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedicalRecordsDocumentAttachJob);
-                mrdocattachjobnum = mrattachId;
+                mrdocattachjobnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedicalRecordsDocumentAttachJob);
             }
         }
     

@@ -235,7 +235,7 @@ namespace FenteLor
 
 
       // Create TableDefinition Object
-      TableDefinition def = new TableDefinition("mrgender", new[]
+      return new TableDefinition("mrgender", new[]
       {
         mrgendernum,
         mrgendercode,
@@ -247,7 +247,6 @@ namespace FenteLor
         indexMrgendercode,
         indexMrgendername
       }, DbSpace.Default, typeof(mrgender), "dranerel");
-      return def;
     }
 
     /// <summary>

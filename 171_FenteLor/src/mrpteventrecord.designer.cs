@@ -224,9 +224,7 @@ namespace FenteLor {
                             columnDefs[1],
                             columnDefs[2]}, Meldanix.Data.DbSpace.Index);
 
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("mrpteventrecord", columnDefs, indexDefs, Meldanix.Data.DbSpace.Index, typeof(mrpteventrecord), "dranerel");
-
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("mrpteventrecord", columnDefs, indexDefs, Meldanix.Data.DbSpace.Index, typeof(mrpteventrecord), "dranerel");
         }
         #endregion TableDefinition
     }

@@ -128,8 +128,7 @@ namespace FenteLor {
         ///</summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if (mrrejectreasonnum == 0L) {
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRRejectReasonNum);
-                mrrejectreasonnum = newKey;
+                mrrejectreasonnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRRejectReasonNum);
             }
         }
         
@@ -166,9 +165,7 @@ namespace FenteLor {
                             columnDefs[0]}, Meldanix.Data.DbSpace.SystemSpecialty);
             indexDefs[0].IsUnique = true;
 
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("mrrejectionreason", columnDefs, indexDefs, Meldanix.Data.DbSpace.SystemSpecialty, typeof(mrrejectionreason), "dranerel");
-
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("mrrejectionreason", columnDefs, indexDefs, Meldanix.Data.DbSpace.SystemSpecialty, typeof(mrrejectionreason), "dranerel");
         }
         #endregion TableDefinition
     }

@@ -319,8 +319,7 @@ namespace FenteLor {
         ///</summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if (reldatejobnum == 0L) {
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedicalRecordsRelevantDateJobNum);
-                reldatejobnum = newKey;
+                reldatejobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedicalRecordsRelevantDateJobNum);
             }
         }
         
@@ -409,9 +408,7 @@ namespace FenteLor {
                             columnDefs[1],
                             columnDefs[3]}, Meldanix.Data.DbSpace.Index);
 
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("mrrelevantdatejob", columnDefs, indexDefs, Meldanix.Data.DbSpace.Index, typeof(mrrelevantdatejob), "dranerel");
-
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("mrrelevantdatejob", columnDefs, indexDefs, Meldanix.Data.DbSpace.Index, typeof(mrrelevantdatejob), "dranerel");
         }
         #endregion TableDefinition
     }

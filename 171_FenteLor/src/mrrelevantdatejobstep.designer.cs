@@ -223,8 +223,7 @@ namespace FenteLor {
         ///</summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if (reldatejobstepnum == 0L) {
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedicalRecordsRelevantDateJobStepNum);
-                reldatejobstepnum = newKey;
+                reldatejobstepnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedicalRecordsRelevantDateJobStepNum);
             }
         }
         
@@ -289,9 +288,7 @@ namespace FenteLor {
                             columnDefs[1],
                             columnDefs[4]}, Meldanix.Data.DbSpace.Index);
 
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("mrrelevantdatejobstep", columnDefs, indexDefs, Meldanix.Data.DbSpace.Index, typeof(mrrelevantdatejobstep), "dranerel");
-
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("mrrelevantdatejobstep", columnDefs, indexDefs, Meldanix.Data.DbSpace.Index, typeof(mrrelevantdatejobstep), "dranerel");
         }
         #endregion TableDefinition
     }

@@ -195,8 +195,7 @@ namespace FenteLor
             {
                 // Takes the next value from the legacy key counter for this data source; the
                 // column definition below carries the matching MaxNumKey of 492.
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRSysNotifyNum);
-                this.mrsysnotifynum = id;
+                this.mrsysnotifynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRSysNotifyNum);
             }
 
         }
@@ -357,7 +356,7 @@ namespace FenteLor
             };                     
                 
             // Placed in the user table space, owned by the dranerel schema.
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
                  "mrsysnotification",
                  cols, 
                  indexes, 
@@ -365,8 +364,6 @@ namespace FenteLor
                  typeof(mrsysnotification),
                  "dranerel"
                 );
-
-            return table;
         }
     }
 }

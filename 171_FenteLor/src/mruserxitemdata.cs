@@ -177,8 +177,7 @@ namespace FenteLor
 			indices[0] = new IndexDefinition("mruserxitemdata2", new ColumnDefinition[] {columns[1], columns[0], columns[3]}, DbSpace.Default);
 			// The table name given here is the lower-case name that TableName also yields from the
 			// class name.
-			TableDefinition table = new TableDefinition("mruserxitemdata", columns, indices, DbSpace.Default, typeof(mruserxitemdata), "dranerel");
-			return table;
+			return new TableDefinition("mruserxitemdata", columns, indices, DbSpace.Default, typeof(mruserxitemdata), "dranerel");
 		}
 	}
 }

@@ -418,8 +418,7 @@ public sealed partial class mstrptindex : DataObject {
                     columns[1],
                     columns[12]}, Meldanix.Data.DbSpace.Default);
         indices[2].IsUnique = true;
-        TableDefinition table = new TableDefinition("mstrptindex", columns, indices, Meldanix.Data.DbSpace.Default, typeof(mstrptindex), "dranerel");
-        return table;
+        return new TableDefinition("mstrptindex", columns, indices, Meldanix.Data.DbSpace.Default, typeof(mstrptindex), "dranerel");
     }
     #endregion
 }

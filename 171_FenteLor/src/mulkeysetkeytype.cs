@@ -336,7 +336,7 @@ namespace FenteLor
             };                     
                 
             // User table space under the dranerel schema.
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
                  "mulkeysetkeytype",
                  cols, 
                  indexes, 
@@ -344,8 +344,6 @@ namespace FenteLor
                  typeof(mulkeysetkeytype),
                  "dranerel"
                 );
-
-            return table;
         }
     }
 }

@@ -320,7 +320,7 @@ namespace FenteLor
 			};
 
 
-			TableDefinition table = new TableDefinition
+			return new TableDefinition
 			(
 				"multidataset",
 				cols,
@@ -329,7 +329,6 @@ namespace FenteLor
 				typeof(multidataset),
 				"dranerel"
 			);
-			return table;
 		}
 
 

@@ -140,7 +140,7 @@ namespace FenteLor
                 
             // Unlike the other two tables this one lives in the system table space, still under
             // the dranerel schema.
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
                  "multikeysetmaxnum",
                  cols, 
                  indexes, 
@@ -148,8 +148,6 @@ namespace FenteLor
                  typeof(multikeysetmaxnum),
                  "dranerel"
                 );
-
-            return table;
         }
     }
 }

@@ -150,7 +150,7 @@ namespace FenteLor
                 )
             };
 
-            TableDefinition table = new TableDefinition(
+            return new TableDefinition(
                  "multikeywordset",
                  cols,
                  indexes,
@@ -158,8 +158,6 @@ namespace FenteLor
                  typeof(multikeywordset),
                  "dranerel"
                 );
-
-            return table;
         }
     }
 }

@@ -84,8 +84,7 @@ namespace FenteLor {
 				new ColumnDefinition("filepath",DataType.Char,255) {Property = "_filepath", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("datemodified",DataType.DateTime) {Property = "_datemodified", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("newdocumentfiles", columns, new IndexDefinition[0], DbSpace.None, typeof(newdocumentfiles), "dranerel");
-		return tableDef;
+		return new TableDefinition("newdocumentfiles", columns, new IndexDefinition[0], DbSpace.None, typeof(newdocumentfiles), "dranerel");
 	}
 
 	public newdocumentfiles() {

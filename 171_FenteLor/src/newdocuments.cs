@@ -75,8 +75,7 @@ namespace FenteLor {
 				new ColumnDefinition("docrevnum",DataType.Integer) {Property = "_docrevnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("datemodified",DataType.DateTime) {Property = "_datemodified", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("newdocuments", columns, new IndexDefinition[0], DbSpace.None, typeof(newdocuments), "dranerel");
-		return tableDef;
+		return new TableDefinition("newdocuments", columns, new IndexDefinition[0], DbSpace.None, typeof(newdocuments), "dranerel");
 	}
 
 	public newdocuments() {

@@ -473,8 +473,7 @@ namespace FenteLor
 			{
 				// Each call that gets this far takes a number from the generator for the given
 				// data source, whether or not the row is later saved.
-				long maxnumkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.NoteNum);
-				notenum = maxnumkey;
+				notenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.NoteNum);
 			}
 		}
 

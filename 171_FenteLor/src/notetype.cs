@@ -294,8 +294,7 @@ namespace FenteLor
                 // The key comes from the legacy generator under the NoteType slot for the given
                 // data source, rather than from a database identity. This matches IsIdentity being
                 // false and MaxNumKey being set on the key column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.NoteType);
-                notetypenum=key;
+                notetypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.NoteType);
             }
         }
 
@@ -411,8 +410,7 @@ new IndexDefinition
             };
 
             // The table is stored in TableSpace, under the "dranerel" owner or schema passed in here.
-            TableDefinition tableDefinition = new TableDefinition("notetype", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.TableSpace, typeof(notetype), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("notetype", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.TableSpace, typeof(notetype), "dranerel");
         }
     }
 

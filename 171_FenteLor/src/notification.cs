@@ -243,8 +243,7 @@ new IndexDefinition
             };
 
             // The table is stored in TableSpace, under "dranerel".
-            TableDefinition tableDefinition = new TableDefinition("notification", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.TableSpace, typeof(notification), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("notification", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.TableSpace, typeof(notification), "dranerel");
         }
     }
 

@@ -182,8 +182,7 @@ new IndexDefinition
                         Meldanix.Data.DbSpace.MainSpace)
             };
 
-            TableDefinition tableDefinition = new TableDefinition("notificationblob", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.MainSpace, typeof(notificationblob), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("notificationblob", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.MainSpace, typeof(notificationblob), "dranerel");
         }
     }
 

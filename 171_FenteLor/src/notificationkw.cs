@@ -191,8 +191,7 @@ namespace FenteLor
 			{
 				new Meldanix.Data.IndexDefinition("notificationkw1", new Meldanix.Data.ColumnDefinition[1] { columns[0] }, Meldanix.Data.DbSpace.Data)
 			};
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("notificationkw", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(notificationkw), "dranerel");
-			return table;
+			return new Meldanix.Data.TableDefinition("notificationkw", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(notificationkw), "dranerel");
 		}
 		public notificationkw()
 		{

@@ -362,8 +362,7 @@ namespace FenteLor
 			{
 				new Meldanix.Data.IndexDefinition("notificationlist1", new Meldanix.Data.ColumnDefinition[1] { columns[0] }, Meldanix.Data.DbSpace.Data)
 			};
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("notificationlist", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(notificationlist), "dranerel");
-			return table;
+			return new Meldanix.Data.TableDefinition("notificationlist", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(notificationlist), "dranerel");
 		}
 		public notificationlist()
 		{

@@ -164,8 +164,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("notificationlocale1", new Meldanix.Data.ColumnDefinition[1] { columns[4] }, Meldanix.Data.DbSpace.Data),
 				new Meldanix.Data.IndexDefinition("notificationlocale2", new Meldanix.Data.ColumnDefinition[1] { columns[0] }, Meldanix.Data.DbSpace.Data)
 			};
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("notificationlocale", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(notificationlocale), "dranerel");
-			return table;
+			return new Meldanix.Data.TableDefinition("notificationlocale", columns, indexes, Meldanix.Data.DbSpace.Data, typeof(notificationlocale), "dranerel");
 		}
 		public notificationlocale()
 		{

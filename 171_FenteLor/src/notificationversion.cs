@@ -196,8 +196,7 @@ namespace FenteLor
         {            
             if (this.notivernum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.NotificationVersionNum);
-                this.notivernum = key;
+                this.notivernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.NotificationVersionNum);
             }        
         }
 
@@ -233,8 +232,7 @@ namespace FenteLor
                 , new IndexDefinition("notificationversion2", new ColumnDefinition[] { columns[1] }, DbSpace.DRANEREL)
             };
             
-            TableDefinition table = new TableDefinition("notificationversion", columns, indexes, DbSpace.DRANEREL, typeof(notificationversion), "dranerel");
-            return table;
+            return new TableDefinition("notificationversion", columns, indexes, DbSpace.DRANEREL, typeof(notificationversion), "dranerel");
         }
     }
 }

@@ -122,8 +122,7 @@ public sealed partial class nursingstation : DataObject {
 		if (nursestationnum == 0)
 		{
 			// Each call consumes a value from the legacy counter for this data source.
-			long newLegacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.NursingStationNum);
-			this.nursestationnum = newLegacyKey;
+			this.nursestationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.NursingStationNum);
 		}
 
     }
@@ -167,8 +166,7 @@ public sealed partial class nursingstation : DataObject {
                     columns[2]}, Meldanix.Data.DbSpace.Container8);
         indices[2].IsUnique = true;
         // Table and all its indexes are placed in Container8 rather than the default space.
-        TableDefinition table = new TableDefinition("nursingstation", columns, indices, Meldanix.Data.DbSpace.Container8, typeof(nursingstation), "dranerel");
-        return table;
+        return new TableDefinition("nursingstation", columns, indices, Meldanix.Data.DbSpace.Container8, typeof(nursingstation), "dranerel");
     }
     #endregion
 }

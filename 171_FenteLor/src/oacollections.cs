@@ -163,8 +163,7 @@ namespace FenteLor
         {            
             if (this.oacollectionnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OACollectionNum);
-                this.oacollectionnum = key;
+                this.oacollectionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OACollectionNum);
             }        
         }
 
@@ -196,8 +195,7 @@ namespace FenteLor
                  new IndexDefinition("oacollections1", new ColumnDefinition[] { columns[0] }, DbSpace.DRANEREL) {IsUnique = true}
             };
             
-            TableDefinition table = new TableDefinition("oacollections", columns, indexes, DbSpace.DRANEREL, typeof(oacollections), "dranerel");
-            return table;
+            return new TableDefinition("oacollections", columns, indexes, DbSpace.DRANEREL, typeof(oacollections), "dranerel");
         }
     }
 }

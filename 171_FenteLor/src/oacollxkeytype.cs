@@ -142,8 +142,7 @@ namespace FenteLor
             };
             
             // Unlike oacollections, this table and its index are placed in DbSpace.OBTEMP.
-            TableDefinition table = new TableDefinition("oacollxkeytype", columns, indexes, DbSpace.OBTEMP, typeof(oacollxkeytype), "dranerel");
-            return table;
+            return new TableDefinition("oacollxkeytype", columns, indexes, DbSpace.OBTEMP, typeof(oacollxkeytype), "dranerel");
         }
     }
 }

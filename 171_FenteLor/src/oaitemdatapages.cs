@@ -190,8 +190,7 @@ namespace FenteLor
             };
             
             // This table and both of its indexes live in DbSpace.TEMP rather than DbSpace.DRANEREL.
-            TableDefinition table = new TableDefinition("oaitemdatapages", columns, indexes, DbSpace.TEMP, typeof(oaitemdatapages), "dranerel");
-            return table;
+            return new TableDefinition("oaitemdatapages", columns, indexes, DbSpace.TEMP, typeof(oaitemdatapages), "dranerel");
         }
     }
 }

@@ -275,8 +275,7 @@ namespace FenteLor
                 // The number comes from the legacy sequence named OAServerNum for the given data
                 // source and not from a database identity. This matches IsIdentity being false on
                 // the primary key column, so the row must have its key set before it is inserted.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OAServerNum);
-                oaservernum = newKey;
+                oaservernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OAServerNum);
             }
         }
 
@@ -371,9 +370,7 @@ namespace FenteLor
             indices[1].IsUnique = true;
 
             // Create the table
-            TableDefinition tableDef = new TableDefinition("oaserver", columns, indices, DbSpace.Dallas2K, typeof(oaserver), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("oaserver", columns, indices, DbSpace.Dallas2K, typeof(oaserver), "dranerel");
         }
     }
 }

@@ -182,9 +182,7 @@ namespace FenteLor
             indices[0] = new IndexDefinition("oaserverkeys2", new ColumnDefinition[] { columns[0], columns[1]}, DbSpace.TableData);
 
             // Create the table
-            TableDefinition tableDef = new TableDefinition("oaserverkeys", columns, indices, DbSpace.TableData, typeof(oaserverkeys), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("oaserverkeys", columns, indices, DbSpace.TableData, typeof(oaserverkeys), "dranerel");
         }
     }
 }

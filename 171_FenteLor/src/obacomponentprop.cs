@@ -128,8 +128,7 @@ namespace FenteLor {
             // calling this twice does not burn a second number.
             if (this.obacomppropnum == 0)
             {
-                long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ObaCompPropNum);
-                this.obacomppropnum = keyValue;
+                this.obacomppropnum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ObaCompPropNum);
             }
 		}
 
@@ -195,12 +194,11 @@ namespace FenteLor {
                     columns[1]
                 }, Meldanix.Data.DbSpace.Default);
 
-            TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
                 TableName,
 		        columns, indexes,
 				Meldanix.Data.DbSpace.Default,
 				typeof(obacomponentprop), "dranerel");
-			return tableDef;
 		}
 
 	};

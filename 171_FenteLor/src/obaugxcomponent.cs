@@ -142,12 +142,11 @@ namespace FenteLor {
             indexes[0].IsUnique = true;
 
 
-            TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
                 TableName,
 		        columns, indexes,
 				Meldanix.Data.DbSpace.Default,
 				typeof(obaugxcomponent), "dranerel");
-			return tableDef;
 		}
 
 	};

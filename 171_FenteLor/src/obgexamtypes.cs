@@ -221,7 +221,7 @@ namespace FenteLor
                     IsUnique = true
                 }
             };
-            TableDefinition result = new TableDefinition("obgexamtypes", new ColumnDefinition[]
+            return new TableDefinition("obgexamtypes", new ColumnDefinition[]
             {
                 columnDefinition,
                 columnDefinition2,
@@ -229,7 +229,6 @@ namespace FenteLor
                 columnDefinition4,
                 columnDefinition5
             }, indices, DbSpace.DefaultSegment, typeof(obgexamtypes), "dranerel");
-            return result;
         }
 
         public obgexamtypes() : base()

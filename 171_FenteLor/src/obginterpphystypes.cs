@@ -203,14 +203,13 @@ namespace FenteLor
                     columnDefinition2
                 }, DbSpace.DefaultSegment)
             };
-            TableDefinition result = new TableDefinition("obginterpphystypes", new ColumnDefinition[]
+            return new TableDefinition("obginterpphystypes", new ColumnDefinition[]
             {
                 columnDefinition,
                 columnDefinition2,
                 columnDefinition3,
                 columnDefinition4
             }, indices, DbSpace.DefaultSegment, typeof(obginterpphystypes), "dranerel");
-            return result;
         }
 
         public obginterpphystypes() : base()

@@ -332,7 +332,7 @@ namespace FenteLor
             #endregion
             // The column order here is the table's column order. The last argument is passed
             // through to TableDefinition unchanged.
-            TableDefinition tableDef = new TableDefinition("obgpregnancies", new ColumnDefinition[] {
+            return new TableDefinition("obgpregnancies", new ColumnDefinition[] {
                     pregnancynum_column,
                     mpinum_column,
                     firstexamdate_column,
@@ -344,7 +344,6 @@ namespace FenteLor
                     flags_column}, new IndexDefinition[] {
                     obgpregnancies1_idx,
                     obgpregnancies2_idx}, ((Meldanix.Data.DbSpace.TYPE_NORM)), typeof(obgpregnancies), "dranerel");
-            return tableDef;
         }
 
         #endregion

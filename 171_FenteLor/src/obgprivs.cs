@@ -183,13 +183,12 @@ namespace FenteLor
             #endregion
             // The table has no primary key column, so any row identity comes from the values the
             // caller supplies.
-            TableDefinition tableDef = new TableDefinition("obgprivs", new ColumnDefinition[] {
+            return new TableDefinition("obgprivs", new ColumnDefinition[] {
                     usergroupnum_column,
                     userprivilege0_column,
                     userprivilege1_column,
                     userprivilege2_column}, new IndexDefinition[] {
                     obgprivs1_idx}, ((Meldanix.Data.DbSpace.TYPE_TEXT)), typeof(obgprivs), "dranerel");
-            return tableDef;
         }
 
         #endregion

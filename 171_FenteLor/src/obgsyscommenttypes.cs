@@ -269,7 +269,7 @@ namespace FenteLor
                  obgsyscmntcategory_column,
                  seqnum_column}, ((Meldanix.Data.DbSpace.TYPE_NORM)));
             #endregion
-            TableDefinition tableDef = new TableDefinition("obgsyscommenttypes", new ColumnDefinition[] {
+            return new TableDefinition("obgsyscommenttypes", new ColumnDefinition[] {
                     syscommenttypenum_column,
                     obgsyscmntcategory_column,
                     seqnum_column,
@@ -279,7 +279,6 @@ namespace FenteLor
                     customcommenttype_column}, new IndexDefinition[] {
                     obgsyscommenttypes1_idx,
                     obgsyscommenttypes2_idx}, ((Meldanix.Data.DbSpace.TYPE_NORM)), typeof(obgsyscommenttypes), "dranerel");
-            return tableDef;
         }
 
         #endregion

@@ -151,12 +151,11 @@ namespace FenteLor
             // The index array is empty on purpose: the table has no indexes and no primary key.
             // Nothing in the definition limits the number of rows, so callers decide which row
             // holds the settings.
-            TableDefinition tableDef = new TableDefinition("obgsyssettingsgeneral", new ColumnDefinition[] {
+            return new TableDefinition("obgsyssettingsgeneral", new ColumnDefinition[] {
                     systemoptions_column,
                     flags_column,
                     maxexamsearchresults_column}, new IndexDefinition[] {
             }, ((Meldanix.Data.DbSpace.TYPE_NORM)), typeof(obgsyssettingsgeneral), "dranerel");
-            return tableDef;
         }
 
         #endregion

@@ -179,9 +179,8 @@ namespace FenteLor
              };
 
             // The table and its unique index are both placed in DbSpace.Default.
-            TableDefinition tableDef = new TableDefinition("obgsyssettingsxuser", columns, indexes,
+            return new TableDefinition("obgsyssettingsxuser", columns, indexes,
                 DbSpace.Default, typeof(obgsyssettingsxuser), "dranerel");
-            return tableDef;
         }
 
 

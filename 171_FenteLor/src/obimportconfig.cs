@@ -153,12 +153,11 @@ namespace FenteLor {
             columns[3].MaxNumKey = 0;
 
 
-            TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
                 TableName,
 		        columns, System.Array.Empty<IndexDefinition>(),
 				Meldanix.Data.DbSpace.Default,
 				typeof(obimportconfig), "dranerel");
-			return tableDef;
 		}
 
 	};

@@ -98,8 +98,7 @@ namespace FenteLor {
         new IndexDefinition("obsviewxit1", new [] { columns[1] }, DbSpace.HypersearchIndex)
       };
       // Table and its index live in the HypersearchIndex space under the "dranerel" prefix.
-      var table = new TableDefinition("obsviewxit", columns, indexes, DbSpace.HypersearchIndex, typeof(obsviewxit), "dranerel");
-      return table;
+      return new TableDefinition("obsviewxit", columns, indexes, DbSpace.HypersearchIndex, typeof(obsviewxit), "dranerel");
     }
   }
 }

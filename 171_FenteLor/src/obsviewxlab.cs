@@ -112,8 +112,7 @@ namespace FenteLor {
       // No index is declared, so lookups by either link column are unindexed and duplicate pairs
       // are not prevented.
       var indexes = new IndexDefinition[] {};
-      var table = new TableDefinition("obsviewxlab", columns, indexes, DbSpace.HypersearchIndex, typeof(obsviewxlab), "dranerel");
-      return table;
+      return new TableDefinition("obsviewxlab", columns, indexes, DbSpace.HypersearchIndex, typeof(obsviewxlab), "dranerel");
     }
   }
 }

@@ -293,8 +293,7 @@ namespace FenteLor
 
             // Placed in the cache space under schema owner "dranerel", with the same seven columns
             // listed in Columns.All.
-            TableDefinition td = new TableDefinition("obsystemkey", new ColumnDefinition[]{ OBKEYPART, OBKEYPART2, KEYCHECKSTRING, INITVECTORDATA, CRYPTOTYPE, KEKSALT, KEKHASHTYPE }, indexDefs, DbSpace.Cache, typeof(obsystemkey), "dranerel");
-            return td;
+            return new TableDefinition("obsystemkey", new ColumnDefinition[]{ OBKEYPART, OBKEYPART2, KEYCHECKSTRING, INITVECTORDATA, CRYPTOTYPE, KEKSALT, KEKHASHTYPE }, indexDefs, DbSpace.Cache, typeof(obsystemkey), "dranerel");
         }
         #endregion
 

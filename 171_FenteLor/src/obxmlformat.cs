@@ -111,8 +111,7 @@ namespace FenteLor {
       if (xmlformatnum == 0) {
         // Keys come from the legacy counter named XMLFormatNum for the given data source, not from
         // the database.
-        var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XMLFormatNum);
-        xmlformatnum = key;
+        xmlformatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XMLFormatNum);
       }
     }
 
@@ -150,8 +149,7 @@ namespace FenteLor {
         new IndexDefinition("obxmlformat1", new [] { columns[0] }, DbSpace.HypersearchIndex) { IsUnique = true }
       };
       // Stored in HypersearchIndex with the "dranerel" prefix, like the view link tables.
-      var table = new TableDefinition("obxmlformat", columns, indexes, DbSpace.HypersearchIndex, typeof(obxmlformat), "dranerel");
-      return table;
+      return new TableDefinition("obxmlformat", columns, indexes, DbSpace.HypersearchIndex, typeof(obxmlformat), "dranerel");
     }
   }
 }

@@ -190,8 +190,7 @@ namespace FenteLor {
       if (ocrformatnum == 0) {
         // Draws from the legacy counter named OCRFormat for the data source, separate from the XML
         // format counter.
-        var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OCRFormat);
-        ocrformatnum = key;
+        ocrformatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OCRFormat);
       }
     }
 
@@ -250,8 +249,7 @@ namespace FenteLor {
       // here and uniqueness rests on the key generator handing out distinct numbers.
       var indexes = new IndexDefinition[] {};
       // Placed in the HypersearchIndex space with the "dranerel" prefix.
-      var table = new TableDefinition("ocrformat", columns, indexes, DbSpace.HypersearchIndex, typeof(ocrformat), "dranerel");
-      return table;
+      return new TableDefinition("ocrformat", columns, indexes, DbSpace.HypersearchIndex, typeof(ocrformat), "dranerel");
     }
   }
 }

@@ -121,8 +121,7 @@ namespace FenteLor
 					}, DbSpace.Primary)
 			};
 			// The table name given here matches the class name, which TableName also returns.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("ocrlog", columns, indexes, DbSpace.Primary, typeof(ocrlog), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("ocrlog", columns, indexes, DbSpace.Primary, typeof(ocrlog), "dranerel");
 		}
 		#endregion
 

@@ -72,8 +72,7 @@ namespace FenteLor
 			};
 			// This table is placed in DbSpace.Index_Text, the same space as its index, unlike
 			// ocrlog, which uses Primary.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("ocrtype", columns, indexes, DbSpace.Index_Text, typeof(ocrtype), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("ocrtype", columns, indexes, DbSpace.Index_Text, typeof(ocrtype), "dranerel");
 		}
 		#endregion
 
@@ -150,8 +149,7 @@ namespace FenteLor
 			{
 				// A key is drawn only when none was set. Calling this method again after a key
 				// exists leaves the key unchanged.
-				long tempMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OCRTypeNum);
-				ocrtypenum = tempMaxNum;
+				ocrtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OCRTypeNum);
 			}
 		}
 		

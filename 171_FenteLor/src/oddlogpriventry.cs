@@ -97,8 +97,7 @@ namespace FenteLor
 					}, DbSpace.Primary)
 			};
 			// This table lives in DbSpace.Primary together with its index.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("oddlogpriventry", columns, indexes, DbSpace.Primary, typeof(oddlogpriventry), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("oddlogpriventry", columns, indexes, DbSpace.Primary, typeof(oddlogpriventry), "dranerel");
 		}
 		#endregion
 

@@ -209,9 +209,7 @@ namespace FenteLor
 			tableIndexes[1] = new IndexDefinition("ofenvelopetype2", new ColumnDefinition[]{tableColumns[1], tableColumns[2], tableColumns[3]}, DbSpace.DATAA);
 			tableIndexes[1].IsUnique = true;
 
-			TableDefinition tableDef = new TableDefinition("ofenvelopetype",tableColumns, tableIndexes, DbSpace.DATAA, typeof(ofenvelopetype),"dranerel");
-
-			return tableDef;
+			return new TableDefinition("ofenvelopetype",tableColumns, tableIndexes, DbSpace.DATAA, typeof(ofenvelopetype),"dranerel");
 		}
 		#endregion
 		

@@ -232,9 +232,7 @@ namespace FenteLor
 
             // Passing typeof(offlinedocs) ties the definition to this class. The final argument is
             // the same for all three tables.
-            global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition(@"offlinedocs", columns, indices, global::Meldanix.Data.DbSpace.Data, typeof(offlinedocs), @"dranerel");
-            
-            return tableDef;
+            return new global::Meldanix.Data.TableDefinition(@"offlinedocs", columns, indices, global::Meldanix.Data.DbSpace.Data, typeof(offlinedocs), @"dranerel");
         }
 
         #endregion
@@ -364,8 +362,7 @@ namespace FenteLor
             // up another counter value. This means 0 can never be a stored key for this table.
             if (accesslvlreqnum == 0)
             {
-                long nextVal = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AccessLvlReqNum);
-                this.accesslvlreqnum = nextVal;
+                this.accesslvlreqnum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AccessLvlReqNum);
             }
         }
 
@@ -431,9 +428,7 @@ namespace FenteLor
             // ecaccountnum gets a non-unique index, so one account may have many requests.
             indices[1] = new global::Meldanix.Data.IndexDefinition(@"ecaccesslevelreq2", new global::Meldanix.Data.ColumnDefinition[] { columns[2] }, global::Meldanix.Data.DbSpace.Data);            
 
-            global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition(@"ecaccesslevelreq", columns, indices, global::Meldanix.Data.DbSpace.Data, typeof(ecaccesslevelreq), @"dranerel");
-            
-            return tableDef;
+            return new global::Meldanix.Data.TableDefinition(@"ecaccesslevelreq", columns, indices, global::Meldanix.Data.DbSpace.Data, typeof(ecaccesslevelreq), @"dranerel");
         }
 
         #endregion
@@ -628,9 +623,7 @@ namespace FenteLor
             indices[0].IsUnique = true;            
 
             // The space given here must agree with the space on the index above.
-            global::Meldanix.Data.TableDefinition tableDef = new global::Meldanix.Data.TableDefinition(@"ecaccessleveltype", columns, indices, global::Meldanix.Data.DbSpace.System, typeof(ecaccessleveltype), @"dranerel");
-            
-            return tableDef;
+            return new global::Meldanix.Data.TableDefinition(@"ecaccessleveltype", columns, indices, global::Meldanix.Data.DbSpace.System, typeof(ecaccessleveltype), @"dranerel");
         }
 
         #endregion

@@ -91,8 +91,7 @@ namespace FenteLor
 					}, DbSpace.Index_Text)
 			};
 			// The table and both of its indexes are placed in DbSpace.Index_Text.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("offlineobject", columns, indexes, DbSpace.Index_Text, typeof(offlineobject), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("offlineobject", columns, indexes, DbSpace.Index_Text, typeof(offlineobject), "dranerel");
 		}
 		#endregion
 

@@ -137,8 +137,7 @@ namespace FenteLor
             // overwritten; only zero counts as unset.
             if (this.ofmappingnum != 0) return;
             // Draws the next value from the OFMappingNum legacy counter for the given data source.
-            long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OFMappingNum);
-            this.ofmappingnum = newKey;
+            this.ofmappingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OFMappingNum);
         }
 
         public override bool UseNonStandardKeyGeneration
@@ -162,9 +161,7 @@ namespace FenteLor
             {
                 new IndexDefinition("ofkeywordmapping1", new ColumnDefinition[] { _columnDefs[0], }, DbSpace.idx) { IsUnique = true, },
             };
-            TableDefinition _tableDefinition = new TableDefinition("ofkeywordmapping", _columnDefs, _indexDefs, DbSpace.idx, typeof(ofkeywordmapping), "dranerel");
-
-            return _tableDefinition;
+            return new TableDefinition("ofkeywordmapping", _columnDefs, _indexDefs, DbSpace.idx, typeof(ofkeywordmapping), "dranerel");
         }
     }
 }

@@ -275,8 +275,7 @@ namespace FenteLor
 
             // No column is primary or identity, so rows are located only through this non-unique
             // index definition, and duplicate rows are not rejected here.
-            TableDefinition def = new TableDefinition("olisdiagnosis", colDefs, indexDefinitions, DbSpace.DataSource, typeof(olisdiagnosis), "dranerel" );
-            return def;
+            return new TableDefinition("olisdiagnosis", colDefs, indexDefinitions, DbSpace.DataSource, typeof(olisdiagnosis), "dranerel" );
         }
     }
 }

@@ -404,8 +404,7 @@ namespace FenteLor
 
             // The "dranerel" argument and DbSpace.DataSource are the same as in olisdiagnosis, so both
             // tables are placed alike. There is no primary key, so identical rows may coexist.
-            TableDefinition def = new TableDefinition("olisnote", colDefs, indexDefinitions, DbSpace.DataSource, typeof(olisnote), "dranerel" );
-            return def;
+            return new TableDefinition("olisnote", colDefs, indexDefinitions, DbSpace.DataSource, typeof(olisnote), "dranerel" );
         }
     }
 }

@@ -47,8 +47,7 @@ namespace FenteLor
 			{
 				// Keys come from the legacy generator under the OLISObserveNum entry rather than
 				// from the database, matching IsIdentity = false on the primary column.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OLISObserveNum);
-				olisobservenum = key;
+				olisobservenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OLISObserveNum);
 			}
 		}
 
@@ -339,8 +338,7 @@ namespace FenteLor
 
 			// The table, its indexes and the defined storage space are all placed in the index
 			// space, and the schema is tagged "dranerel".
-			TableDefinition tableDef = new TableDefinition("olisobservation", columns, indexes, DbSpace.Index, typeof(olisobservation), "dranerel");
-			return tableDef;
+			return new TableDefinition("olisobservation", columns, indexes, DbSpace.Index, typeof(olisobservation), "dranerel");
 		}
 		#endregion
 

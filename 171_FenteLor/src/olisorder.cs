@@ -784,8 +784,7 @@ namespace FenteLor
                         columns[2]}, Meldanix.Data.DbSpace.Schema);
 			// The physical table name is given here as a literal. TableName instead derives it
 			// from the class name, so renaming the class would make the two disagree.
-			TableDefinition tableDef = new TableDefinition("olisorder", columns, indexes, Meldanix.Data.DbSpace.Schema, typeof(olisorder), "dranerel");
-			return tableDef;
+			return new TableDefinition("olisorder", columns, indexes, Meldanix.Data.DbSpace.Schema, typeof(olisorder), "dranerel");
 		}
 	}
 

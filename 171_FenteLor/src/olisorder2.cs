@@ -412,8 +412,7 @@ namespace FenteLor
             // The table name "olisorder2" here is a literal, while TableName derives its value
             // from the class name. Renaming the class without changing this literal would make the
             // two disagree.
-            TableDefinition tTable = new TableDefinition("olisorder2", tColumns, tIndexes, DbSpace.Data, typeof(olisorder2), "dranerel");
-            return tTable;
+            return new TableDefinition("olisorder2", tColumns, tIndexes, DbSpace.Data, typeof(olisorder2), "dranerel");
         
         #endregion
 

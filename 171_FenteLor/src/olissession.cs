@@ -440,8 +440,7 @@ namespace FenteLor
 
             // Registered under schema owner "dranerel" in the table space. The column array must list
             // the same twelve columns that are mapped in InitializeColumns.
-            TableDefinition td = new TableDefinition("olissession", new ColumnDefinition[]{ OLISSESSIONNUM, OLISLOGONTIME, OLISPRACTID, OLISPRACTFAMNAME, OLISPRACTGIVENNAME, OLISPRACTIMIDNAME, OLISPRACTSUFFIX, OLISPRACTPREFIX, OLISIPRACTTYPECODE, OLISJURISDICTIONID, OLISJURISDICTIONTEXT, STATUS }, indexDefs, DbSpace.Table, typeof(olissession), "dranerel");
-            return td;
+            return new TableDefinition("olissession", new ColumnDefinition[]{ OLISSESSIONNUM, OLISLOGONTIME, OLISPRACTID, OLISPRACTFAMNAME, OLISPRACTGIVENNAME, OLISPRACTIMIDNAME, OLISPRACTSUFFIX, OLISPRACTPREFIX, OLISIPRACTTYPECODE, OLISJURISDICTIONID, OLISJURISDICTIONTEXT, STATUS }, indexDefs, DbSpace.Table, typeof(olissession), "dranerel");
         }
         #endregion
 

@@ -418,8 +418,7 @@ namespace FenteLor
             {
                 // Keys for this table come from the legacy counter for mark numbers, the counter
                 // that MaxNumKey 249 marks on the primary key column.
-                long nextNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OmrMarkNum);
-                omrmarknum = nextNum;
+                omrmarknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OmrMarkNum);
             }
         }
 

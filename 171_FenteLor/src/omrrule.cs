@@ -229,8 +229,7 @@ namespace FenteLor
             {
                 // This draws from the rule number counter, which MaxNumKey 528 marks on the
                 // primary key column.
-                long nextNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OMRRuleNum);
-                omrrulenum = nextNum;
+                omrrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OMRRuleNum);
             }
         }
 

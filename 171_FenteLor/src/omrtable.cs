@@ -254,8 +254,7 @@ namespace FenteLor
             {
                 // Template numbers come from their own legacy counter, which MaxNumKey 248 marks
                 // on the primary key column; omrmark.omrnum holds these values.
-                long nextNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OmrNum);
-                omrnum = nextNum;
+                omrnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OmrNum);
             }
         }
 

@@ -134,8 +134,7 @@ namespace FenteLor
         {
             if (this.ssnum == 0)
             {
-                var maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SubscriptionServer);
-                this.ssnum = maxNumKey;
+                this.ssnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SubscriptionServer);
             }
         }
         /// <summary>
@@ -193,8 +192,7 @@ namespace FenteLor
                     columns[2]}, DbSpace.Store);
             // The table name passed here is the same text as the class name, which TableName
             // returns. If the class is renamed, the two drift apart.
-            TableDefinition tableDef = new TableDefinition("subscriptserver", columns, indexes, DbSpace.Store, typeof(subscriptserver), "dranerel");
-            return tableDef;
+            return new TableDefinition("subscriptserver", columns, indexes, DbSpace.Store, typeof(subscriptserver), "dranerel");
         }
 
         /// <summary>
@@ -462,8 +460,7 @@ namespace FenteLor
         {
             if (this.subserverlognum == 0)
             {
-                var maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SubServerLogNum);
-                this.subserverlognum = maxNumKey;
+                this.subserverlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SubServerLogNum);
             }
         }
         /// <summary>
@@ -550,8 +547,7 @@ namespace FenteLor
             IndexDefinition[] indexes = new IndexDefinition[0];
             // Unlike the other three tables here, the log table is placed in the OLTP storage area
             // rather than Store.
-            TableDefinition tableDef = new TableDefinition("subserverlog", columns, indexes, DbSpace.OLTP, typeof(subserverlog), "dranerel");
-            return tableDef;
+            return new TableDefinition("subserverlog", columns, indexes, DbSpace.OLTP, typeof(subserverlog), "dranerel");
         }
 
         public static class Columns
@@ -725,8 +721,7 @@ namespace FenteLor
                     columns[0]}, DbSpace.Store);
             indexes[1] = new IndexDefinition("sysdoctype2", new ColumnDefinition[] {
                     columns[1]}, DbSpace.Store);
-            TableDefinition tableDef = new TableDefinition("sysdoctype", columns, indexes, DbSpace.Store, typeof(sysdoctype), "dranerel");
-            return tableDef;
+            return new TableDefinition("sysdoctype", columns, indexes, DbSpace.Store, typeof(sysdoctype), "dranerel");
         }
 
         public static class Columns
@@ -913,8 +908,7 @@ namespace FenteLor
         {
             if (this.sysactionnum == 0)
             {
-                var maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SysActionNum);
-                this.sysactionnum = maxNumKey;
+                this.sysactionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SysActionNum);
             }
         }
         /// <summary>
@@ -984,8 +978,7 @@ namespace FenteLor
             // IsUnique is set after the index is built. If it is moved after the TableDefinition
             // is created, the table would be defined with a non-unique index.
             indexes[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("systemactions", columns, indexes, DbSpace.Store, typeof(systemactions), "dranerel");
-            return tableDef;
+            return new TableDefinition("systemactions", columns, indexes, DbSpace.Store, typeof(systemactions), "dranerel");
         }
 
         public static class Columns

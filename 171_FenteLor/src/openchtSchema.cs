@@ -234,9 +234,7 @@ namespace FenteLor
 
 			// The table name here matches the class name, and TableName is built from that class
 			// name. Renaming the class without changing this string would make the two differ.
-			TableDefinition tableDef = new TableDefinition("chtsearchfieldcfg", columns, indexes, DbSpace.Meta, typeof(chtsearchfieldcfg), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("chtsearchfieldcfg", columns, indexes, DbSpace.Meta, typeof(chtsearchfieldcfg), "dranerel");
 		}
 		public chtsearchfieldcfg()
 		{
@@ -487,9 +485,7 @@ namespace FenteLor
 
 
 			// Unlike chtsearchfieldcfg, this table and its index are stored in DbSpace.Main.
-			TableDefinition tableDef = new TableDefinition("chtxdiagnosis", columns, indexes, DbSpace.Main, typeof(chtxdiagnosis), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("chtxdiagnosis", columns, indexes, DbSpace.Main, typeof(chtxdiagnosis), "dranerel");
 		}
 		public chtxdiagnosis()
 		{
@@ -643,9 +639,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("chtxdiagrelgroup1", new ColumnDefinition[] { columns[0] }, DbSpace.Main);
 
 
-			TableDefinition tableDef = new TableDefinition("chtxdiagrelgroup", columns, indexes, DbSpace.Main, typeof(chtxdiagrelgroup), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("chtxdiagrelgroup", columns, indexes, DbSpace.Main, typeof(chtxdiagrelgroup), "dranerel");
 		}
 		public chtxdiagrelgroup()
 		{
@@ -845,9 +839,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("chtxlocation1", new ColumnDefinition[] { columns[0] }, DbSpace.Main);
 
 
-			TableDefinition tableDef = new TableDefinition("chtxlocation", columns, indexes, DbSpace.Main, typeof(chtxlocation), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("chtxlocation", columns, indexes, DbSpace.Main, typeof(chtxlocation), "dranerel");
 		}
 		public chtxlocation()
 		{
@@ -1001,9 +993,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("chtxprocedure1", new ColumnDefinition[] { columns[0] }, DbSpace.Main);
 
 
-			TableDefinition tableDef = new TableDefinition("chtxprocedure", columns, indexes, DbSpace.Main, typeof(chtxprocedure), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("chtxprocedure", columns, indexes, DbSpace.Main, typeof(chtxprocedure), "dranerel");
 		}
 		public chtxprocedure()
 		{

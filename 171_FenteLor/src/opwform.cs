@@ -198,8 +198,7 @@ namespace FenteLor
 			// No indexes are defined, so nothing here stops duplicate rows for the same item type
 			// and sequence number.
 			IndexDefinition[] indices = new IndexDefinition[0];
-			TableDefinition table = new TableDefinition("opwform", columns, indices, DbSpace.Default, typeof(opwform), "dranerel");
-			return table;
+			return new TableDefinition("opwform", columns, indices, DbSpace.Default, typeof(opwform), "dranerel");
 		}
 	}
 }

@@ -145,8 +145,7 @@ public sealed partial class opwusrdoccontaineroptn:DataObject
         var indexes = new[] {
         new IndexDefinition("opwusrdoccontaineroptn1" , new[] { columns[0], columns[1] }, DbSpace.Data)
         };
-        var table = new TableDefinition("opwusrdoccontaineroptn", columns, indexes, DbSpace.Data, typeof(opwusrdoccontaineroptn), "dranerel");
-        return table;
+        return new TableDefinition("opwusrdoccontaineroptn", columns, indexes, DbSpace.Data, typeof(opwusrdoccontaineroptn), "dranerel");
     }
     public opwusrdoccontaineroptn() : base()
     {

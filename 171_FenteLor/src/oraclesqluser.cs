@@ -33,7 +33,7 @@ namespace FenteLor
 		{
 			// All three columns are fixed-width Char with no primary key and no index, so rows
 			// have no declared identity and duplicate rows are not prevented by this definition.
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				"oraclesqluser",
 				new ColumnDefinition[]
 				{
@@ -46,7 +46,6 @@ namespace FenteLor
 				typeof(oraclesqluser),
 				"dranerel"
 			);
-			return tableDef; 
 		}
 		/// <summary>
 		/// Static initializer. The nested Columns class reads this field when its own statics run,

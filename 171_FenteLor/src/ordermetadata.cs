@@ -164,8 +164,7 @@ public sealed partial class ordermetadata:DataObject
         var indexes = new[] {
         new IndexDefinition("ordermetadata1" , new[] { columns[0] }, DbSpace.Data)
         };
-        var table = new TableDefinition("ordermetadata", columns, indexes, DbSpace.Data, typeof(ordermetadata), "dranerel");
-        return table;
+        return new TableDefinition("ordermetadata", columns, indexes, DbSpace.Data, typeof(ordermetadata), "dranerel");
     }
     public ordermetadata() : base()
     {

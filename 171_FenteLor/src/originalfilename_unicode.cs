@@ -166,8 +166,7 @@ namespace FenteLor {
 			ColumnDefinition[] columnDefinitionArray = new ColumnDefinition[9]{columnDefinition1, columnDefinition2, columnDefinition3, columnDefinition4, columnDefinition5, columnDefinition6, columnDefinition7, columnDefinition8, columnDefinition9};
 			// The physical table is named originalfilename and bound to that type, so this Unicode
 			// variant writes to the same table as the standard mapping.
-			TableDefinition tableDefinition = new TableDefinition( "originalfilename", columnDefinitionArray, indexDefinitionArray, DbSpace.Table, typeof( originalfilename ), "dranerel" );
-			return tableDefinition;
+			return new TableDefinition( "originalfilename", columnDefinitionArray, indexDefinitionArray, DbSpace.Table, typeof( originalfilename ), "dranerel" );
 		}
 
 		public static class Columns

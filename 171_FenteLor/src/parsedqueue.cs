@@ -187,8 +187,7 @@ namespace FenteLor {
 				new ColumnDefinition("tmpdiskgroupnum",DataType.Integer) {Property = "_tmpdiskgroupnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("tmplogicalplttrnum",DataType.Integer) {Property = "_tmplogicalplttrnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("parsedqueue", columns, new IndexDefinition[0], DbSpace.None, typeof(parsedqueue), "dranerel");
-		return tableDef;
+		return new TableDefinition("parsedqueue", columns, new IndexDefinition[0], DbSpace.None, typeof(parsedqueue), "dranerel");
 	}
 
 	public parsedqueue() {

@@ -539,8 +539,7 @@ namespace FenteLor
              // The table name given here is the literal "parsefields", which matches the class
              // name that TableName returns. Renaming the class would change TableName but not this
              // value.
-             TableDefinition ret = new TableDefinition("parsefields", columns, indexes, DbSpace.TableData, typeof(parsefields), "dranerel");
-			 return ret;
+			 return new TableDefinition("parsefields", columns, indexes, DbSpace.TableData, typeof(parsefields), "dranerel");
 		}
 		#endregion
     }

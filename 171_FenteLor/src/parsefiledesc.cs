@@ -187,8 +187,7 @@ namespace FenteLor {
 				new ColumnDefinition("cryptotype",DataType.Integer) {Property = "_cryptotype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("assocparsefile",DataType.Integer) {Property = "_assocparsefile", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("parsefiledesc", columns, new IndexDefinition[0], DbSpace.None, typeof(parsefiledesc), "dranerel");
-		return tableDef;
+		return new TableDefinition("parsefiledesc", columns, new IndexDefinition[0], DbSpace.None, typeof(parsefiledesc), "dranerel");
 	}
 
 	public parsefiledesc() {

@@ -145,9 +145,8 @@ namespace FenteLor
 
 			// The unique index on parsefilenum alone enforces one row per parse file; Property
 			// names must match the private field names exactly.
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("parsefiledescext", new Meldanix.Data.ColumnDefinition[] { col_0, col_1, col_2, col_3, col_4, col_5 },
+			return new Meldanix.Data.TableDefinition("parsefiledescext", new Meldanix.Data.ColumnDefinition[] { col_0, col_1, col_2, col_3, col_4, col_5 },
 			new Meldanix.Data.IndexDefinition[] {new Meldanix.Data.IndexDefinition("parsefiledescext1", new Meldanix.Data.ColumnDefinition[]{col_0}, Meldanix.Data.DbSpace.System){IsUnique = true}}, Meldanix.Data.DbSpace.System, typeof(parsefiledescext), "dranerel");
-			return table;
 		}
 
 		#endregion

@@ -117,9 +117,8 @@ namespace FenteLor
 
 			// Unlike parsefiledescext, this index does not set IsUnique, so uniqueness here rests
 			// on the primary key flag alone.
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("parsefiledescextdip", new Meldanix.Data.ColumnDefinition[] { col_0, col_1, col_2 },
+			return new Meldanix.Data.TableDefinition("parsefiledescextdip", new Meldanix.Data.ColumnDefinition[] { col_0, col_1, col_2 },
 			new Meldanix.Data.IndexDefinition[] {new Meldanix.Data.IndexDefinition("parsefiledescextdip1", new Meldanix.Data.ColumnDefinition[]{col_0}, Meldanix.Data.DbSpace.System)}, Meldanix.Data.DbSpace.System, typeof(parsefiledescextdip), "dranerel");
-			return table;
 		}
 
 		#endregion

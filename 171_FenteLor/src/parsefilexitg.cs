@@ -105,9 +105,8 @@ namespace FenteLor
 
 			// The unique index covers both columns, so an attempt to store the same pairing twice
 			// is rejected while different pairings may share either value.
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("parsefilexitg", new Meldanix.Data.ColumnDefinition[] { col_0, col_1 },
+			return new Meldanix.Data.TableDefinition("parsefilexitg", new Meldanix.Data.ColumnDefinition[] { col_0, col_1 },
 			new Meldanix.Data.IndexDefinition[] {new Meldanix.Data.IndexDefinition("parsefilexitg1", new Meldanix.Data.ColumnDefinition[]{col_0, col_1}, Meldanix.Data.DbSpace.System){IsUnique = true}}, Meldanix.Data.DbSpace.System, typeof(parsefilexitg), "dranerel");
-			return table;
 		}
 
 		#endregion

@@ -67,8 +67,7 @@ namespace FenteLor {
 				new ColumnDefinition("parsefilenum",DataType.Integer) {Property = "_parsefilenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("itemtypenum",DataType.Integer) {Property = "_itemtypenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("parsefilexitmtyp", columns, new IndexDefinition[0], DbSpace.None, typeof(parsefilexitmtyp), "dranerel");
-		return tableDef;
+		return new TableDefinition("parsefilexitmtyp", columns, new IndexDefinition[0], DbSpace.None, typeof(parsefilexitmtyp), "dranerel");
 	}
 
 	public parsefilexitmtyp() {

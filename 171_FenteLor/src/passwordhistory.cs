@@ -94,8 +94,7 @@ namespace FenteLor {
 				new ColumnDefinition("initvectordata",DataType.Char,255) {Property = "_initvectordata", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("encryptedpassword",DataType.Char,255) {Property = "_encryptedpassword", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("passwordhistory", columns, new IndexDefinition[0], DbSpace.None, typeof(passwordhistory), "dranerel");
-		return tableDef;
+		return new TableDefinition("passwordhistory", columns, new IndexDefinition[0], DbSpace.None, typeof(passwordhistory), "dranerel");
 	}
 
 	public passwordhistory() {

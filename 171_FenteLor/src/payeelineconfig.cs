@@ -714,9 +714,7 @@ builder.SetMapAction((objectMapper)  =>
 
             // The schema name "dranerel" and DbSpace.Table are given here along with the type, so each
             // row is materialized as a payeelineconfig.
-            TableDefinition td = new TableDefinition(nameof(payeelineconfig), columns, indexes, DbSpace.Table, typeof(payeelineconfig), "dranerel");
-			
-            return td;
+            return new TableDefinition(nameof(payeelineconfig), columns, indexes, DbSpace.Table, typeof(payeelineconfig), "dranerel");
         }
 	#endregion
     }   //end class

@@ -220,9 +220,7 @@ builder.SetMapAction((objectMapper)  =>
 
 			var indexes = new IndexDefinition[] {};
 
-            TableDefinition td = new TableDefinition(nameof(pdfencryption), columns, indexes, DbSpace.Table, typeof(pdfencryption), "dranerel");
-			
-            return td;
+            return new TableDefinition(nameof(pdfencryption), columns, indexes, DbSpace.Table, typeof(pdfencryption), "dranerel");
         }
 	#endregion
     }   //end class

@@ -217,9 +217,7 @@ builder.SetMapAction((objectMapper)  =>
 
             // DbSpace.Config places this table apart from the DbSpace.Table tables defined
             // alongside it.
-            TableDefinition td = new TableDefinition(nameof(pdfsettings), columns, indexes, DbSpace.Config, typeof(pdfsettings), "dranerel");
-			
-            return td;
+            return new TableDefinition(nameof(pdfsettings), columns, indexes, DbSpace.Config, typeof(pdfsettings), "dranerel");
         }
 	#endregion
     }   //end class

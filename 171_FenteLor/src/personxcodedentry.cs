@@ -129,8 +129,7 @@ public sealed partial class personxcodedentry:DataObject
         new IndexDefinition("personxcodedentry1" , new[] { columns[0] }, DbSpace.Data),
     new IndexDefinition("personxcodedentry2" , new[] { columns[1] }, DbSpace.Data)
         };
-        var table = new TableDefinition("personxcodedentry", columns, indexes, DbSpace.Data, typeof(personxcodedentry), "dranerel");
-        return table;
+        return new TableDefinition("personxcodedentry", columns, indexes, DbSpace.Data, typeof(personxcodedentry), "dranerel");
     }
     public personxcodedentry() : base()
     {

@@ -126,8 +126,7 @@ public sealed partial class phrenvconfig:DataObject
         // infer a type from. The table gets no index.
         var indexes = new IndexDefinition[] {
         };
-        var table = new TableDefinition("phrenvconfig", columns, indexes, DbSpace.Data, typeof(phrenvconfig), "dranerel");
-        return table;
+        return new TableDefinition("phrenvconfig", columns, indexes, DbSpace.Data, typeof(phrenvconfig), "dranerel");
     }
     public phrenvconfig() : base()
     {

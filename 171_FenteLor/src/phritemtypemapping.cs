@@ -131,8 +131,7 @@ public sealed partial class phritemtypemapping:DataObject
         var indexes = new[] {
         new IndexDefinition("phritemtypemapping1" , new[] { columns[0] }, DbSpace.Data)
         };
-        var table = new TableDefinition("phritemtypemapping", columns, indexes, DbSpace.Data, typeof(phritemtypemapping), "dranerel");
-        return table;
+        return new TableDefinition("phritemtypemapping", columns, indexes, DbSpace.Data, typeof(phritemtypemapping), "dranerel");
     }
     public phritemtypemapping() : base()
     {

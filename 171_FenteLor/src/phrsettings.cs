@@ -121,8 +121,7 @@ namespace FenteLor
             columns[ 3 ].IsIdentity = false;
             columns[ 3 ].MaxNumKey = 0;
             // An empty index array, not null, is passed; lookups here scan the table.
-            var tableDef = new TableDefinition( "phrsettings", columns, new IndexDefinition[ 0 ], DbSpace.ConfigDbSpace, typeof( phrsettings ), "dranerel" );
-            return tableDef;
+            return new TableDefinition( "phrsettings", columns, new IndexDefinition[ 0 ], DbSpace.ConfigDbSpace, typeof( phrsettings ), "dranerel" );
         }
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

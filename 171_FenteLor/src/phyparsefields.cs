@@ -147,8 +147,7 @@ public sealed partial class phyparsefields:DataObject
         var indexes = new[] {
         new IndexDefinition("phyparsefields1" , new[] { columns[0], columns[2] }, DbSpace.Data)
         };
-        var table = new TableDefinition("phyparsefields", columns, indexes, DbSpace.Data, typeof(phyparsefields), "dranerel");
-        return table;
+        return new TableDefinition("phyparsefields", columns, indexes, DbSpace.Data, typeof(phyparsefields), "dranerel");
     }
     public phyparsefields() : base()
     {

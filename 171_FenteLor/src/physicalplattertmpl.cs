@@ -281,15 +281,13 @@ namespace FenteLor{
             };
 
             // Table and index both sit in the SYS space. The last argument is passed as given.
-            var tableDefinition = new TableDefinition(
+            return new TableDefinition(
                 "physicalplattertmpl",
                 COLUMN_SET,
                 INDEX_SET,
                 DbSpace.SYS,
                 typeof(physicalplattertmpl),
                 "dranerel");
-
-            return tableDefinition;
         }
     }
 }

@@ -928,8 +928,7 @@ namespace FenteLor {
 			var indexes = new IndexDefinition[2];
 			indexes[0] = new IndexDefinition("physicianinfo1", new ColumnDefinition[]{columns[0]}, DbSpace.Primary);
 			indexes[1] = new IndexDefinition("physicianinfo2", new ColumnDefinition[]{columns[2]}, DbSpace.Primary);
-			var definition = new TableDefinition("physicianinfo", columns, indexes, DbSpace.Primary, typeof(physicianinfo), "dranerel");
-			return definition;
+			return new TableDefinition("physicianinfo", columns, indexes, DbSpace.Primary, typeof(physicianinfo), "dranerel");
 		}
 		#endregion
 	}

@@ -54,8 +54,7 @@ namespace FenteLor
 			{
 				new global::Meldanix.Data.IndexDefinition("physicianonhold1", new []{columns[0]}, global::Meldanix.Data.DbSpace.Ph1IndexName),
 			};
-			var tableDef = new global::Meldanix.Data.TableDefinition("physicianonhold", columns, indexes, global::Meldanix.Data.DbSpace.Ph1IndexName, typeof(physicianonhold), "dranerel");
-			return tableDef;
+			return new global::Meldanix.Data.TableDefinition("physicianonhold", columns, indexes, global::Meldanix.Data.DbSpace.Ph1IndexName, typeof(physicianonhold), "dranerel");
 		}
 		#endregion
 

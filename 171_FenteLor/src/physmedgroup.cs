@@ -48,8 +48,7 @@ namespace FenteLor
 			{
 				new global::Meldanix.Data.IndexDefinition("physmedgroup1", new []{columns[0]}, global::Meldanix.Data.DbSpace.Dranerel),
 			};
-			var tableDef = new global::Meldanix.Data.TableDefinition("physmedgroup", columns, indexes, global::Meldanix.Data.DbSpace.Dranerel, typeof(physmedgroup), "dranerel");
-			return tableDef;
+			return new global::Meldanix.Data.TableDefinition("physmedgroup", columns, indexes, global::Meldanix.Data.DbSpace.Dranerel, typeof(physmedgroup), "dranerel");
 		}
 		#endregion
 
@@ -116,8 +115,7 @@ namespace FenteLor
 		{
 			if (physmedgroupnum == 0)
 			{
-				var maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PhysMedGroupNum);
-				physmedgroupnum = (long)maxnum;
+				physmedgroupnum = (long)KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PhysMedGroupNum);
 			}
 		}
 

@@ -63,8 +63,7 @@ namespace FenteLor
 				new global::Meldanix.Data.IndexDefinition("physmedgroupxuser3", new []{columns[0],columns[1]}, global::Meldanix.Data.DbSpace.Dranerel),
 				new global::Meldanix.Data.IndexDefinition("physmedgroupxuser4", new []{columns[1],columns[0]}, global::Meldanix.Data.DbSpace.Dranerel),
 			};
-			var tableDef = new global::Meldanix.Data.TableDefinition("physmedgroupxuser", columns, indexes, global::Meldanix.Data.DbSpace.Dranerel, typeof(physmedgroupxuser), "dranerel");
-			return tableDef;
+			return new global::Meldanix.Data.TableDefinition("physmedgroupxuser", columns, indexes, global::Meldanix.Data.DbSpace.Dranerel, typeof(physmedgroupxuser), "dranerel");
 		}
 		#endregion
 

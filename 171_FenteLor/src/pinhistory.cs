@@ -145,15 +145,13 @@ namespace FenteLor{
 
             // Table and index live in the HISTORY space, unlike the other tables here, which use
             // SYS or Default.
-            var tableDefinition = new TableDefinition(
+            return new TableDefinition(
                 "pinhistory",
                 COLUMN_SET,
                 INDEX_SET,
                 DbSpace.HISTORY,
                 typeof(pinhistory),
                 "dranerel");
-
-            return tableDefinition;
         }
     }
 }

@@ -196,15 +196,13 @@ namespace FenteLor{
 
             // Unlike the other tables, this one is placed in DbSpace.Default rather than a named
             // space.
-            var tableDefinition = new TableDefinition(
+            return new TableDefinition(
                 "pltrclosedactions",
                 COLUMN_SET,
                 INDEX_SET,
                 DbSpace.Default,
                 typeof(pltrclosedactions),
                 "dranerel");
-
-            return tableDefinition;
         }
     }
 }

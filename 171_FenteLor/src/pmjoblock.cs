@@ -245,8 +245,7 @@ namespace FenteLor {
       indexdefs[0].IsUnique = true;
       
 
-      Meldanix.Data.TableDefinition tabledef = new Meldanix.Data.TableDefinition("pmjoblock", coldefs, indexdefs, Meldanix.Data.DbSpace.shared, typeof(FenteLor.pmjoblock), "dranerel");
-      return tabledef;
+      return new Meldanix.Data.TableDefinition("pmjoblock", coldefs, indexdefs, Meldanix.Data.DbSpace.shared, typeof(FenteLor.pmjoblock), "dranerel");
     }
   }
 }

@@ -85,8 +85,7 @@ namespace FenteLor {
     /// </summary>
     public override void SetMaxnumKey(string dataSourceName){
       if (this.pmlocationnum == 0) {
-        long pmlocationnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PlatterManagementLocationNum);
-        this.pmlocationnum = pmlocationnumKey;
+        this.pmlocationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PlatterManagementLocationNum);
       }
     }
 
@@ -129,8 +128,7 @@ namespace FenteLor {
       indexdefs[0].IsUnique = true;
       
 
-      Meldanix.Data.TableDefinition tabledef = new Meldanix.Data.TableDefinition("pmlocation", coldefs, indexdefs, Meldanix.Data.DbSpace.system, typeof(FenteLor.pmlocation), "dranerel");
-      return tabledef;
+      return new Meldanix.Data.TableDefinition("pmlocation", coldefs, indexdefs, Meldanix.Data.DbSpace.system, typeof(FenteLor.pmlocation), "dranerel");
     }
   }
 }

@@ -172,8 +172,7 @@ namespace FenteLor
 			{
 				// Takes the next number from the legacy LayoutNum counter for this data source, so
 				// numbering is scoped per dataSourceName.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LayoutNum);
-				layoutnum = key;
+				layoutnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LayoutNum);
 			}
 		}
 		

@@ -888,14 +888,12 @@ namespace FenteLor
 			};
 			// The column array sets the table's column order. It lists the same thirty columns as
 			// Columns.All, in the same order.
-			var tableDef =
-				new TableDefinition( @"portalsettings",
+			return new TableDefinition( @"portalsettings",
 					new[] { portalsettingnum, logoimagename, eactitletext, masterpage, bannerimagename, headerheight, hdrbackgrdclr, loginbordercolor, loginborderstyle, customcss, pwstrengthhint, contactusemail, eacstylesettings, passwordtext, flags, loginbg, emailsub, portletbg, newusermsg, headertxt, contactphonenum, eacportlettext, externalclientnum, successfulemailtemplate, nonuseremailtemplate, minutesforpasswordreset, pwdresetemailtemplate, dupuseremailtemplate, multiportallabel, userregistrationlabel },
 					indices,
 					DbSpace.Default,
 					typeof(portalsettings),
 					@"dranerel" );
-			return tableDef;
 		}
 	}
 }

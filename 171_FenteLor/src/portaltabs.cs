@@ -196,9 +196,7 @@ namespace FenteLor
             // portaltabs2 indexes the setting number with the sequence and is not unique, so two
             // tabs of one setting may share a sequence value.
             indexes[1] = new Meldanix.Data.IndexDefinition(@"portaltabs2", new ColumnDefinition[] { cols[0], cols[5] }, Meldanix.Data.DbSpace.TABLE);
-            var tableDef = new Meldanix.Data.TableDefinition(@"portaltabs", cols, indexes, Meldanix.Data.DbSpace.TABLE, typeof(portaltabs), "dranerel");
-
-            return tableDef;
+            return new Meldanix.Data.TableDefinition(@"portaltabs", cols, indexes, Meldanix.Data.DbSpace.TABLE, typeof(portaltabs), "dranerel");
      }
 
      /// <summary>

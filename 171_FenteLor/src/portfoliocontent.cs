@@ -180,8 +180,7 @@ namespace FenteLor {
       indexdefs[0] = new Meldanix.Data.IndexDefinition("portfoliocontent2", new ColumnDefinition[] { coldefs[1], coldefs[5], coldefs[0] }, Meldanix.Data.DbSpace.shared);
       
 
-      Meldanix.Data.TableDefinition tabledef = new Meldanix.Data.TableDefinition("portfoliocontent", coldefs, indexdefs, Meldanix.Data.DbSpace.shared, typeof(FenteLor.portfoliocontent), "dranerel");
-      return tabledef;
+      return new Meldanix.Data.TableDefinition("portfoliocontent", coldefs, indexdefs, Meldanix.Data.DbSpace.shared, typeof(FenteLor.portfoliocontent), "dranerel");
     }
   }
 }

@@ -237,8 +237,7 @@ namespace FenteLor
                 // database. This matches IsIdentity being false on the primary key column.
                 // portfoliorelmapping rows copy this value into their own portfoliorelnum, so it
                 // must be set before those rows are written.
-                long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PortfolioRelNum);
-                this.portfoliorelnum = num;
+                this.portfoliorelnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PortfolioRelNum);
             }
         }
         /// <summary>
@@ -295,8 +294,7 @@ namespace FenteLor
             IndexDefinition[] indexes = new IndexDefinition[] { new IndexDefinition("portfoliorelation1", new ColumnDefinition[] { columns[0] }, DbSpace.HFile) { IsUnique = true }, new IndexDefinition("portfoliorelation2", new ColumnDefinition[] { columns[2] }, DbSpace.HFile) };
             // The table lives in the HFile space under the "dranerel" owner, the same space as both of
             // its indexes.
-            TableDefinition tableDef = new TableDefinition("portfoliorelation", columns, indexes, DbSpace.HFile, typeof(portfoliorelation), "dranerel");
-            return tableDef;
+            return new TableDefinition("portfoliorelation", columns, indexes, DbSpace.HFile, typeof(portfoliorelation), "dranerel");
         }
 
         public static class Columns

@@ -292,8 +292,7 @@ namespace FenteLor
             // column array must not be reordered.
             IndexDefinition[] indexes = new IndexDefinition[] { new IndexDefinition("portfoliorelmapping1", new ColumnDefinition[] { columns[0] }, DbSpace.HFile) };
             // Stored in HFile space under the "dranerel" owner, alongside its index.
-            TableDefinition tableDef = new TableDefinition("portfoliorelmapping", columns, indexes, DbSpace.HFile, typeof(portfoliorelmapping), "dranerel");
-            return tableDef;
+            return new TableDefinition("portfoliorelmapping", columns, indexes, DbSpace.HFile, typeof(portfoliorelmapping), "dranerel");
         }
 
         public static class Columns

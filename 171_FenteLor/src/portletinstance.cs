@@ -181,8 +181,7 @@ namespace FenteLor
           {
             // The key comes from the legacy counter for portlet instances rather than from the
             // database, which matches IsIdentity = false on the key column.
-            long x = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PortletInstNum);
-            this.portletinstnum = x;
+            this.portletinstnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PortletInstNum);
           }
         }
 
@@ -218,7 +217,7 @@ namespace FenteLor
                 new IndexDefinition("portletinstance2", new ColumnDefinition[] {columnDefPortletinstname}, DbSpace.INDEXES),
             };
 
-            var tableDefinition = new TableDefinition("portletinstance",
+            return new TableDefinition("portletinstance",
                 new[] {
                     columnDefPortletinstnum,
                     columnDefPortletinstname,
@@ -227,9 +226,6 @@ namespace FenteLor
                     columnDefConfigxml,
 },
                 indexDefinitionList, DbSpace.INDEXES, typeof(portletinstance), "dranerel");
-
-
-            return tableDefinition;
         }
     }
 }

@@ -203,8 +203,7 @@ namespace FenteLor
           {
             // This uses a different legacy counter than portletinstance, so type numbers and
             // instance numbers are allocated independently.
-            long x = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PortletNum);
-            this.portletnum = x;
+            this.portletnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PortletNum);
           }
         }
 
@@ -243,7 +242,7 @@ namespace FenteLor
                 new IndexDefinition("portlettype1", new ColumnDefinition[] {columnDefPortletnum}, DbSpace.INDEXES) { IsUnique = true},
             };
 
-            var tableDefinition = new TableDefinition("portlettype",
+            return new TableDefinition("portlettype",
                 new[] {
                     columnDefPortletnum,
                     columnDefPortletname,
@@ -254,9 +253,6 @@ namespace FenteLor
                     columnDefBasetype,
 },
                 indexDefinitionList, DbSpace.INDEXES, typeof(portlettype), "dranerel");
-
-
-            return tableDefinition;
         }
     }
 }

@@ -164,16 +164,13 @@ namespace FenteLor
                 new IndexDefinition("portletxusergroup1", new ColumnDefinition[] {columnDefUsergroupnum, columnDefPortletnum}, DbSpace.INDEXES),
             };
 
-            var tableDefinition = new TableDefinition("portletxusergroup",
+            return new TableDefinition("portletxusergroup",
                 new[] {
                     columnDefPortletnum,
                     columnDefUsergroupnum,
                     columnDefFlags,
 },
                 indexDefinitionList, DbSpace.INDEXES, typeof(portletxusergroup), "dranerel");
-
-
-            return tableDefinition;
         }
     }
 }

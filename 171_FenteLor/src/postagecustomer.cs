@@ -159,8 +159,7 @@ namespace FenteLor {
 				new ColumnDefinition("email", DataType.CHAR, 80 ){Property="_email", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
 			};
 			// This table has no secondary indexes and is placed in the MAIN storage area.
-			TableDefinition tableDef = new TableDefinition( "postagecustomer", columns, new IndexDefinition[]{ }, DbSpace.MAIN, typeof(postagecustomer), "dranerel" );
-			return tableDef;
+			return new TableDefinition( "postagecustomer", columns, new IndexDefinition[]{ }, DbSpace.MAIN, typeof(postagecustomer), "dranerel" );
 		}
 	}
 }

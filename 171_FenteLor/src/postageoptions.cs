@@ -97,8 +97,7 @@ namespace FenteLor {
 				new ColumnDefinition("customerunitkey", DataType.INTEGER ){Property="_customerunitkey", IsPrimary=true, IsIdentity=false, MaxNumKey=0 },
 				new ColumnDefinition("flags", DataType.INTEGER ){Property="_flags", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
 			};
-			TableDefinition tableDef = new TableDefinition( "postageoptions", columns, new IndexDefinition[]{ }, DbSpace.MAIN, typeof(postageoptions), "dranerel" );
-			return tableDef;
+			return new TableDefinition( "postageoptions", columns, new IndexDefinition[]{ }, DbSpace.MAIN, typeof(postageoptions), "dranerel" );
 		}
 	}
 }

@@ -138,8 +138,7 @@ namespace FenteLor {
 				new ColumnDefinition("paymentamount", DataType.INTEGER ){Property="_paymentamount", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
 			};
 			// Payments are placed in the DYNTAB storage area, the same area as purchases.
-			TableDefinition tableDef = new TableDefinition( "postagepayment", columns, new IndexDefinition[]{ }, DbSpace.DYNTAB, typeof(postagepayment), "dranerel" );
-			return tableDef;
+			return new TableDefinition( "postagepayment", columns, new IndexDefinition[]{ }, DbSpace.DYNTAB, typeof(postagepayment), "dranerel" );
 		}
 	}
 }

@@ -144,8 +144,7 @@ namespace FenteLor {
 				new ColumnDefinition("postagevalid", DataType.CHAR, 50 ){Property="_postagevalid", IsPrimary=false, IsIdentity=false, MaxNumKey=0 }
 			};
 			// Usage summaries are placed in the MAIN storage area, the same area as customers.
-			TableDefinition tableDef = new TableDefinition( "postageusageinfo", columns, new IndexDefinition[]{ }, DbSpace.MAIN, typeof(postageusageinfo), "dranerel" );
-			return tableDef;
+			return new TableDefinition( "postageusageinfo", columns, new IndexDefinition[]{ }, DbSpace.MAIN, typeof(postageusageinfo), "dranerel" );
 		}
 	}
 }

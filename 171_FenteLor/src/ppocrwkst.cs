@@ -160,8 +160,7 @@ public sealed partial class ppocrwkst : DataObject {
 		};
 
         // The table and its index both go in DbSpace.DRANEREL under schema owner "dranerel".
-        var tabDef = new TableDefinition("ppocrwkst", cols, idxs, DbSpace.DRANEREL, typeof(ppocrwkst), schemaName: "dranerel");
-		return tabDef;
+		return new TableDefinition("ppocrwkst", cols, idxs, DbSpace.DRANEREL, typeof(ppocrwkst), schemaName: "dranerel");
 
 	}
 

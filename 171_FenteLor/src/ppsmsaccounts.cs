@@ -155,8 +155,7 @@ public sealed partial class ppsmsaccounts : DataObject {
 		};
 
         // Placed in DbSpace.DRANEREL, the same space as ppocrwkst, and owned by schema "dranerel".
-        var tabDef = new TableDefinition("ppsmsaccounts", cols, idxs, DbSpace.DRANEREL, typeof(ppsmsaccounts), schemaName: "dranerel");
-		return tabDef;
+		return new TableDefinition("ppsmsaccounts", cols, idxs, DbSpace.DRANEREL, typeof(ppsmsaccounts), schemaName: "dranerel");
 
 	}
 

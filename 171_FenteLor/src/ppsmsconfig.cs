@@ -219,8 +219,7 @@ public sealed partial class ppsmsconfig : DataObject {
 		};
 
         // Stored in DbSpace.NORLOGPAGEIDX rather than DRANEREL, while the schema owner is still "dranerel".
-        var tabDef = new TableDefinition("ppsmsconfig", cols, idxs, DbSpace.NORLOGPAGEIDX, typeof(ppsmsconfig), schemaName: "dranerel");
-		return tabDef;
+		return new TableDefinition("ppsmsconfig", cols, idxs, DbSpace.NORLOGPAGEIDX, typeof(ppsmsconfig), schemaName: "dranerel");
 
 	}
 

@@ -196,8 +196,7 @@ public sealed partial class ppsmsxlcstate : DataObject {
 
         // Uses DbSpace.NORLOGPAGEIDX like ppsmsconfig, not DRANEREL like the accounts and heartbeat
         // tables.
-        var tabDef = new TableDefinition("ppsmsxlcstate", cols, idxs, DbSpace.NORLOGPAGEIDX, typeof(ppsmsxlcstate), schemaName: "dranerel");
-		return tabDef;
+		return new TableDefinition("ppsmsxlcstate", cols, idxs, DbSpace.NORLOGPAGEIDX, typeof(ppsmsxlcstate), schemaName: "dranerel");
 
 	}
 

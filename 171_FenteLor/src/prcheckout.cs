@@ -315,8 +315,7 @@ namespace FenteLor
                 // The key comes from the shared legacy counter for this table, selected by data
                 // source. It does not come from a database identity, which matches IsIdentity =
                 // false on the key column.
-                long nextMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRCheckOutNum);
-                checkoutnum = nextMaxNum;
+                checkoutnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRCheckOutNum);
             }
         }
 
@@ -438,14 +437,13 @@ namespace FenteLor
             
             // The table and all three indexes are placed in DbSpace.DataCfg under the "dranerel"
             // schema.
-            var tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "prcheckout",
                 columns: _columns,
                 indexes: _indexes,
                 dbspace: DbSpace.DataCfg,
                 dataObjectType: typeof(prcheckout),
                 schemaName: "dranerel");
-            return tableDef;
         }
         #endregion Standard Public Properties
 

@@ -271,8 +271,7 @@ namespace FenteLor
             {
                 // Uses the legacy counter for this table in the named data source. The key column
                 // is not an identity column.
-                long nextMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRCopyNum);
-                copynum = nextMaxNum;
+                copynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRCopyNum);
             }
         }
 
@@ -368,14 +367,13 @@ namespace FenteLor
             };
             
             // Same storage area and schema as prcheckout.
-            var tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "prcopy",
                 columns: _columns,
                 indexes: _indexes,
                 dbspace: DbSpace.DataCfg,
                 dataObjectType: typeof(prcopy),
                 schemaName: "dranerel");
-            return tableDef;
         }
         #endregion Standard Public Properties
 

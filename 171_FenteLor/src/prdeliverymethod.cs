@@ -113,8 +113,7 @@ namespace FenteLor
         {
             if (delivmethodnum == 0)
             {
-                long nextMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRDeliveryMethodNum);
-                delivmethodnum = nextMaxNum;
+                delivmethodnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRDeliveryMethodNum);
             }
         }
 
@@ -144,14 +143,13 @@ namespace FenteLor
             var _indexes = new IndexDefinition[] {
             };
             
-            var tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "prdeliverymethod",
                 columns: _columns,
                 indexes: _indexes,
                 dbspace: DbSpace.MetaCfg,
                 dataObjectType: typeof(prdeliverymethod),
                 schemaName: "dranerel");
-            return tableDef;
         }
         #endregion Standard Public Properties
 

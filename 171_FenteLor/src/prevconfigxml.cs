@@ -23,8 +23,7 @@ namespace FenteLor
             // The index covers xferpackagenum then fileidversion, taken by position, so those two
             // must stay first and second in the array above.
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[]{new Meldanix.Data.IndexDefinition("prevconfigxml1", new Meldanix.Data.ColumnDefinition[]{columns[0], columns[1]}, Meldanix.Data.DbSpace.MELDANIX_SYSDATA)};
-            Meldanix.Data.TableDefinition tdef = new Meldanix.Data.TableDefinition("prevconfigxml", columns, indexes, Meldanix.Data.DbSpace.MELDANIX_SYSDATA, typeof(prevconfigxml), "dranerel");
-            return tdef;
+            return new Meldanix.Data.TableDefinition("prevconfigxml", columns, indexes, Meldanix.Data.DbSpace.MELDANIX_SYSDATA, typeof(prevconfigxml), "dranerel");
         }
 
         protected internal override Meldanix.Data.TableDefinition GetTableDefinition()

@@ -125,8 +125,7 @@ namespace FenteLor
             // Non-unique, so one item may appear in many history rows.
             indices[ 1 ] = new IndexDefinition( "prfdocumenthist2", new ColumnDefinition[] { columns[ 1 ] }, DbSpace.LogDbSpace );
             // The table and both indexes go in the log area rather than the data area.
-            var tableDef = new TableDefinition( "prfdocumenthist", columns, indices, DbSpace.LogDbSpace, typeof( prfdocumenthist ), "dranerel" );
-            return tableDef;
+            return new TableDefinition( "prfdocumenthist", columns, indices, DbSpace.LogDbSpace, typeof( prfdocumenthist ), "dranerel" );
         }
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

@@ -105,8 +105,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for PrfPacketNum; assigning it through the
                 // property marks the column changed.
-                var tmpKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.PrfPacketNum );
-                prfpacketnum = tmpKey;
+                prfpacketnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.PrfPacketNum );
             }
         }
         public override bool UseNonStandardKeyGeneration { get { return false; } }
@@ -146,8 +145,7 @@ namespace FenteLor
             // prfpacketnum is both the primary key and a unique index, so a duplicate packet
             // number is rejected.
             indices[ 0 ].IsUnique = true;
-            var tableDef = new TableDefinition( "prfpacket", columns, indices, DbSpace.ConfigDbSpace, typeof( prfpacket ), "dranerel" );
-            return tableDef;
+            return new TableDefinition( "prfpacket", columns, indices, DbSpace.ConfigDbSpace, typeof( prfpacket ), "dranerel" );
         }
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

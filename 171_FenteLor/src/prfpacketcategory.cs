@@ -89,8 +89,7 @@ namespace FenteLor
 			{
 				// The key comes from the shared legacy counter for packet categories in the named
 				// data source, not from the database. That is why IsIdentity is false.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRFPacketCategoryNum);
-				prfpacketcatnum = key;
+				prfpacketcatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRFPacketCategoryNum);
 			}
 		}
 
@@ -141,14 +140,13 @@ namespace FenteLor
 				columnDefs[0], // prfpacketcatnum
 				}, DbSpace.DATA) { IsUnique = true } // index
 				}; // indexList
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				tableName: "prfpacketcategory",
 				columns: columnDefs,
 				indexes: indexDefs,
 				dbspace: DbSpace.DATA,
 				dataObjectType: typeof(prfpacketcategory),
 				schemaName: "dranerel");
-			return tableDef;
 		} // InitTableDef
 
 		// This class provides simple references to the database column names for

@@ -166,14 +166,13 @@ namespace FenteLor
 			// The table has no indexes, so lookups by prfpacketoptionsnum have no index to use.
 			IndexDefinition[] indexDefs = new IndexDefinition[0] { 
 				}; // indexList
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				tableName: "prfpacketoptions",
 				columns: columnDefs,
 				indexes: indexDefs,
 				dbspace: DbSpace.DATA,
 				dataObjectType: typeof(prfpacketoptions),
 				schemaName: "dranerel");
-			return tableDef;
 		} // InitTableDef
 
 		// This class provides simple references to the database column names for

@@ -126,14 +126,13 @@ namespace FenteLor
 				columnDefs[0], // dptnum
 				}, DbSpace.DATA) { } // index
 				}; // indexList
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				tableName: "prfpacketxdept",
 				columns: columnDefs,
 				indexes: indexDefs,
 				dbspace: DbSpace.DATA,
 				dataObjectType: typeof(prfpacketxdept),
 				schemaName: "dranerel");
-			return tableDef;
 		} // InitTableDef
 
 		// This class provides simple references to the database column names for

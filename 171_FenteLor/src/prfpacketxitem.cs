@@ -157,14 +157,13 @@ namespace FenteLor
 				columnDefs[0], // prfpacketnum
 				}, DbSpace.DATA) { } // index
 				}; // indexList
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				tableName: "prfpacketxitem",
 				columns: columnDefs,
 				indexes: indexDefs,
 				dbspace: DbSpace.DATA,
 				dataObjectType: typeof(prfpacketxitem),
 				schemaName: "dranerel");
-			return tableDef;
 		} // InitTableDef
 
 		// This class provides simple references to the database column names for

@@ -205,8 +205,7 @@ namespace FenteLor {
                         columns[0]}, Meldanix.Data.DbSpace.System);
             // The table lives in the System space with owner "dranerel", the same as its single index;
             // the owner string is passed on as given.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("prfpacketxufform", columns, indexes, Meldanix.Data.DbSpace.System, typeof(prfpacketxufform), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("prfpacketxufform", columns, indexes, Meldanix.Data.DbSpace.System, typeof(prfpacketxufform), "dranerel");
         }
     }
 }

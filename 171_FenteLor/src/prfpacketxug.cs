@@ -116,8 +116,7 @@ namespace FenteLor {
             indexes[0] = new Meldanix.Data.IndexDefinition("prfpacketxug1", new Meldanix.Data.ColumnDefinition[] {
                         columns[0]}, Meldanix.Data.DbSpace.System);
             // Stored in the System space with owner "dranerel", like its index.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("prfpacketxug", columns, indexes, Meldanix.Data.DbSpace.System, typeof(prfpacketxug), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("prfpacketxug", columns, indexes, Meldanix.Data.DbSpace.System, typeof(prfpacketxug), "dranerel");
         }
     }
 }

@@ -251,8 +251,7 @@ namespace FenteLor {
             if ((this.prfpendingsetnum == 0)) {
                 // The key comes from the legacy counter LegacyKeys.PrfPendingSetNum for the named
                 // data source, so two data sources count independently.
-                long nextPrfkProfilePendingSetNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PrfPendingSetNum);
-                this.prfpendingsetnum = nextPrfkProfilePendingSetNum;
+                this.prfpendingsetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PrfPendingSetNum);
             }
         }
         
@@ -348,8 +347,7 @@ namespace FenteLor {
                         columns[7]}, Meldanix.Data.DbSpace.Default);
             // This table and both its indexes use the Default space, unlike the packet tables that
             // use System.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("prfpendingset", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(prfpendingset), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("prfpendingset", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(prfpendingset), "dranerel");
         }
     }
 }

@@ -233,8 +233,7 @@ public sealed class prfpendingsetxitem : DataObject
 
         };
         // Both the table and its indexes are placed in DbSpace.RAU.
-        TableDefinition table = new TableDefinition("prfpendingsetxitem", columns, indexes, DbSpace.RAU, typeof(prfpendingsetxitem), "dranerel");
-        return table;
+        return new TableDefinition("prfpendingsetxitem", columns, indexes, DbSpace.RAU, typeof(prfpendingsetxitem), "dranerel");
     }
 }
 

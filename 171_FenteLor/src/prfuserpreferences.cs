@@ -159,8 +159,7 @@ public sealed class prfuserpreferences : DataObject
 
         };
         // The table and its index are placed in DbSpace.RAU.
-        TableDefinition table = new TableDefinition("prfuserpreferences", columns, indexes, DbSpace.RAU, typeof(prfuserpreferences), "dranerel");
-        return table;
+        return new TableDefinition("prfuserpreferences", columns, indexes, DbSpace.RAU, typeof(prfuserpreferences), "dranerel");
     }
 }
 

@@ -139,8 +139,7 @@ public sealed class prfuserprefform : DataObject
 
         };
         // Unlike the two prf tables above, this one is placed in DbSpace.ONBASE.
-        TableDefinition table = new TableDefinition("prfuserprefform", columns, indexes, DbSpace.ONBASE, typeof(prfuserprefform), "dranerel");
-        return table;
+        return new TableDefinition("prfuserprefform", columns, indexes, DbSpace.ONBASE, typeof(prfuserprefform), "dranerel");
     }
 }
 

@@ -383,8 +383,7 @@ namespace FenteLor
 			{
 				// The next number comes from the legacy key counter for print formats in the given
 				// data source, not from an identity column (IsIdentity is false).
-				long maxnumn = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PrintFormat);
-				this.printformatnum = maxnumn;
+				this.printformatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PrintFormat);
 			}
 		}
 

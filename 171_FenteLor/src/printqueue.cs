@@ -155,8 +155,7 @@ namespace FenteLor
             {
                 // Each call consumes a counter value for this data source, so a queue that is
                 // never saved leaves a gap in the numbering.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PrintQueue);
-                pqueuenum = key;
+                pqueuenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PrintQueue);
             }
         }
 

@@ -478,8 +478,7 @@ namespace FenteLor
 			indices[6] = new IndexDefinition("pritemlocation7", new ColumnDefinition[] {columns[2]}, DbSpace.DRANERELIndex);
 			indices[7] = new IndexDefinition("pritemlocation8", new ColumnDefinition[] {columns[16]}, DbSpace.DRANERELIndex);
 			// The table lives in the DRANERELData space, while its indexes use DRANERELIndex.
-			TableDefinition definition = new TableDefinition("pritemlocation",  columns, indices, DbSpace.DRANERELData, typeof(pritemlocation), "dranerel");
-			return definition;
+			return new TableDefinition("pritemlocation",  columns, indices, DbSpace.DRANERELData, typeof(pritemlocation), "dranerel");
 		}
 		#endregion
 	}

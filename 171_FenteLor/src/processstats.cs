@@ -346,8 +346,7 @@ namespace FenteLor
 				new IndexDefinition("processstats3", new ColumnDefinition[] { cols[4], cols[3], cols[1], cols[2] }, DbSpace.Temp)
 			};
 			// Unlike diststats, this table and both its indexes live in DbSpace.Temp.
-			TableDefinition tableDef = new TableDefinition("processstats", cols, indices, DbSpace.Temp, typeof(processstats), @"dranerel");
-			return tableDef;
+			return new TableDefinition("processstats", cols, indices, DbSpace.Temp, typeof(processstats), @"dranerel");
 		}
 		[NonSerialized()]
 		private static TableDefinition _tableDef = initTableDef();

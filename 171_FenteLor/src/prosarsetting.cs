@@ -155,8 +155,7 @@ namespace FenteLor
             var idxDef = new IndexDefinition[1];
             // The index covers ocrtypenum alone. It is not declared as primary.
             idxDef[0] = new IndexDefinition("prosarsetting1", new[] { colDefs[0], }, (DbSpace)8);
-            var def = new TableDefinition("prosarsetting", colDefs, idxDef, (DbSpace)8, typeof(prosarsetting), "dranerel");
-            return def;
+            return new TableDefinition("prosarsetting", colDefs, idxDef, (DbSpace)8, typeof(prosarsetting), "dranerel");
         }
 
 

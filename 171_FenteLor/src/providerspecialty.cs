@@ -54,8 +54,7 @@ namespace FenteLor
 			{
 				new global::Meldanix.Data.IndexDefinition("providerspecialty1", new []{columns[0]}, global::Meldanix.Data.DbSpace.Dranerel) { IsUnique = true },
 			};
-			var tableDef = new global::Meldanix.Data.TableDefinition("providerspecialty", columns, indexes, global::Meldanix.Data.DbSpace.Dranerel, typeof(providerspecialty), "dranerel");
-			return tableDef;
+			return new global::Meldanix.Data.TableDefinition("providerspecialty", columns, indexes, global::Meldanix.Data.DbSpace.Dranerel, typeof(providerspecialty), "dranerel");
 		}
 		#endregion
 
@@ -140,8 +139,7 @@ namespace FenteLor
 		{
 			if (provspecialtynum == 0)
 			{
-				var maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ProvSpecialtyNum);
-				provspecialtynum = (long)maxnum;
+				provspecialtynum = (long)KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ProvSpecialtyNum);
 			}
 		}
 

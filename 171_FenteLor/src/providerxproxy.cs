@@ -48,8 +48,7 @@ namespace FenteLor
 			{
 				new global::Meldanix.Data.IndexDefinition("providerxproxy1", new []{columns[1]}, global::Meldanix.Data.DbSpace.Dranerel),
 			};
-			var tableDef = new global::Meldanix.Data.TableDefinition("providerxproxy", columns, indexes, global::Meldanix.Data.DbSpace.Dranerel, typeof(providerxproxy), "dranerel");
-			return tableDef;
+			return new global::Meldanix.Data.TableDefinition("providerxproxy", columns, indexes, global::Meldanix.Data.DbSpace.Dranerel, typeof(providerxproxy), "dranerel");
 		}
 		#endregion
 

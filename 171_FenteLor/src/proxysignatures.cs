@@ -106,8 +106,7 @@ namespace FenteLor
             // can use it but lookups by proxyusernum alone cannot. It is not marked unique or
             // primary.
             idxDef[0] = new IndexDefinition("proxysignatures1", new[] { colDefs[0], colDefs[1], }, (DbSpace)8);
-            var def = new TableDefinition("proxysignatures", colDefs, idxDef, (DbSpace)8, typeof(proxysignatures), "dranerel");
-            return def;
+            return new TableDefinition("proxysignatures", colDefs, idxDef, (DbSpace)8, typeof(proxysignatures), "dranerel");
         }
 
 

@@ -107,8 +107,7 @@ namespace FenteLor
 			{
 				// This draws from the shared legacy counter for record type numbers, so each call
 				// consumes a value even if the insert later fails.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRRecordTypeNum);
-				this.prrecordtypenum = key;
+				this.prrecordtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRRecordTypeNum);
 			}
 		}
         public override bool UseNonStandardKeyGeneration
@@ -147,8 +146,7 @@ namespace FenteLor
 			// pritemlocation, the index and the table sit in the legacy spaces.
 			indices[0] = new IndexDefinition("prrecordtype1", new ColumnDefinition[] {columns[0]}, DbSpace.DRANERELLegacyIndex);
 			indices[0].IsUnique = true;
-			TableDefinition definition = new TableDefinition("prrecordtype",  columns, indices, DbSpace.DRANERELLegacy, typeof(prrecordtype), "dranerel");
-			return definition;
+			return new TableDefinition("prrecordtype",  columns, indices, DbSpace.DRANERELLegacy, typeof(prrecordtype), "dranerel");
 		}
 		#endregion
 	}

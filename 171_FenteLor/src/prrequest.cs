@@ -280,8 +280,7 @@ namespace FenteLor
             // filtered by pending.
             idxDef[2] = new IndexDefinition("prrequest3", new[] { colDefs[7], colDefs[4], }, (DbSpace)1);
             // The table and its indexes are given the same DbSpace value.
-            var def = new TableDefinition("prrequest", colDefs, idxDef, (DbSpace)1, typeof(prrequest), "dranerel");
-            return def;
+            return new TableDefinition("prrequest", colDefs, idxDef, (DbSpace)1, typeof(prrequest), "dranerel");
         }
 
 

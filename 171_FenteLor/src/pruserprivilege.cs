@@ -137,8 +137,7 @@ namespace FenteLor
 
             // Unlike the password tables, both the table and its index are placed in the USER
             // dbspace.
-            TableDefinition tableDef = new TableDefinition("pruserprivilege", columns, indexes, DbSpace.USER, typeof(pruserprivilege), "dranerel");
-            return tableDef;
+            return new TableDefinition("pruserprivilege", columns, indexes, DbSpace.USER, typeof(pruserprivilege), "dranerel");
         }
         #endregion
         #endregion

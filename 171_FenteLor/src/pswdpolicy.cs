@@ -198,8 +198,7 @@ namespace FenteLor
             // Define indexes
             IndexDefinition[] indexes = new IndexDefinition[0];
 
-            TableDefinition tableDef = new TableDefinition("pswdpolicy", columns, indexes, DbSpace.DEFAULT, typeof(pswdpolicy), "dranerel");
-            return tableDef;
+            return new TableDefinition("pswdpolicy", columns, indexes, DbSpace.DEFAULT, typeof(pswdpolicy), "dranerel");
         }
         #endregion
         #endregion

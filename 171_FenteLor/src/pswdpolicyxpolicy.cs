@@ -114,8 +114,7 @@ namespace FenteLor
             // but finding its parents is not. Nothing here prevents duplicate parent/child pairs.
             indexes[0] = new IndexDefinition("pswdpolicyxpolicy1", new ColumnDefinition[] { columns[0] }, DbSpace.DEFAULT);
 
-            TableDefinition tableDef = new TableDefinition("pswdpolicyxpolicy", columns, indexes, DbSpace.DEFAULT, typeof(pswdpolicyxpolicy), "dranerel");
-            return tableDef;
+            return new TableDefinition("pswdpolicyxpolicy", columns, indexes, DbSpace.DEFAULT, typeof(pswdpolicyxpolicy), "dranerel");
         }
         #endregion
         #endregion

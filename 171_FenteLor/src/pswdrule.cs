@@ -168,8 +168,7 @@ namespace FenteLor
             indexes[0] = new IndexDefinition("pswdrule1", new ColumnDefinition[] { columns[4] }, DbSpace.DEFAULT);
 
             // The table and its index both use the DEFAULT dbspace.
-            TableDefinition tableDef = new TableDefinition("pswdrule", columns, indexes, DbSpace.DEFAULT, typeof(pswdrule), "dranerel");
-            return tableDef;
+            return new TableDefinition("pswdrule", columns, indexes, DbSpace.DEFAULT, typeof(pswdrule), "dranerel");
         }
         #endregion
         #endregion

@@ -381,10 +381,7 @@ namespace FenteLor
 
 			// The lengths given above (20, 40, 100, 11) mirror the VARCHAR2 sizes in the CREATE
 			// TABLE; strings longer than these would not fit the column.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("ptlinkhistory", colDefs, idxDefs, Meldanix.Data.DbSpace.DRANEREL, typeof(ptlinkhistory), "dranerel");
- 
-			
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("ptlinkhistory", colDefs, idxDefs, Meldanix.Data.DbSpace.DRANEREL, typeof(ptlinkhistory), "dranerel");
 		}
 		
         /// <summary>

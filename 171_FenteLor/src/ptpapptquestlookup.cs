@@ -172,8 +172,7 @@ namespace FenteLor
       // The only index is on ptpappttype, matching lookups of all questions for one appointment
       // type; it is not unique.
       indexes[0] = new IndexDefinition("ptpapptquestlookup1", new ColumnDefinition[1] { columns[2] }, DbSpace.Indexes);
-      TableDefinition table = new TableDefinition("ptpapptquestlookup", columns, indexes, DbSpace.Indexes, typeof(ptpapptquestlookup), "dranerel");
-      return table;
+      return new TableDefinition("ptpapptquestlookup", columns, indexes, DbSpace.Indexes, typeof(ptpapptquestlookup), "dranerel");
     }
     #endregion
   }

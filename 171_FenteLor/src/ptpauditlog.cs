@@ -258,8 +258,7 @@ namespace FenteLor
       indexes[2] = new IndexDefinition("ptpauditlog3", new ColumnDefinition[1] { columns[4] }, DbSpace.Logs);
       indexes[3] = new IndexDefinition("ptpauditlog4", new ColumnDefinition[1] { columns[5] }, DbSpace.Logs);
       // Table and indexes are placed in the Logs space, apart from the other tables here.
-      TableDefinition table = new TableDefinition("ptpauditlog", columns, indexes, DbSpace.Logs, typeof(ptpauditlog), "dranerel");
-      return table;
+      return new TableDefinition("ptpauditlog", columns, indexes, DbSpace.Logs, typeof(ptpauditlog), "dranerel");
     }
     #endregion
   }

@@ -152,8 +152,7 @@ namespace FenteLor
 			{
 				// Each call consumes a value from the shared legacy counter for this data source,
 				// so an object that is never saved leaves a gap in the numbering.
-				long l_Int64 = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PTPFiltersNum);
-				ptpfiltersnum = l_Int64;
+				ptpfiltersnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PTPFiltersNum);
 			}
 		}
 

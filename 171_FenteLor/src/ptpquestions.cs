@@ -107,8 +107,7 @@ namespace FenteLor
 			// here.
 			if ( ptpquestionnum == 0 )
 			{
-				long l_Int64 = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PTPQuestionNum);
-				ptpquestionnum = l_Int64;
+				ptpquestionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PTPQuestionNum);
 			}
 		}
 
@@ -165,7 +164,7 @@ namespace FenteLor
 			// storage.
 			indices[0].IsUnique = true;
 
-			TableDefinition tableDef = new TableDefinition
+			return new TableDefinition
 			(
 				"ptpquestions",
 				new ColumnDefinition[] 
@@ -178,7 +177,6 @@ namespace FenteLor
 				typeof(ptpquestions),
 				"dranerel"
 			);
-			return tableDef;
 		}
 	}
 }

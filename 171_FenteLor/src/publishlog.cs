@@ -514,13 +514,12 @@ namespace FenteLor
             };
             // No column is marked IsPrimary, so this table has no primary key in its definition.
             // Rows are told apart only by their values; publishlog1 is an index, not a key.
-            TableDefinition tableDef = new TableDefinition ( "publishlog",
+            return new TableDefinition ( "publishlog",
                                                              columns,
                                                              indexes,
                                                              DbSpace.PRIMARY,
                                                              typeof ( publishlog ),
                                                              "dranerel" );
-            return tableDef;
         }
 
         #endregion

@@ -307,13 +307,12 @@ namespace FenteLor
             };
             // No column is primary, so duplicate (batchnum, itemnum) rows are not ruled out by
             // this definition. Both the indexes and the table are placed in DbSpace.DICT.
-            TableDefinition tableDef = new TableDefinition ( "qareviewstat",
+            return new TableDefinition ( "qareviewstat",
                                                              columns,
                                                              indexes,
                                                              DbSpace.DICT,
                                                              typeof ( qareviewstat ),
                                                              "dranerel" );
-            return tableDef;
         }
 
         #endregion

@@ -345,13 +345,12 @@ namespace FenteLor
                                       }, DbSpace.DICT )
             };
             // Both the table and its index are placed in DbSpace.DICT.
-            TableDefinition tableDef = new TableDefinition ( "qascanmissing",
+            return new TableDefinition ( "qascanmissing",
                                                              columns,
                                                              indexes,
                                                              DbSpace.DICT,
                                                              typeof ( qascanmissing ),
                                                              "dranerel" );
-            return tableDef;
         }
 
         #endregion

@@ -342,13 +342,12 @@ namespace FenteLor
             };
             // The key is (jointablename, joincolumnname), so each join column can have only one
             // dependency row. This is the only one of these tables placed in DbSpace.DRANEREL_MISC.
-            TableDefinition tableDef = new TableDefinition ( "qpdependency",
+            return new TableDefinition ( "qpdependency",
                                                              columns,
                                                              indexes,
                                                              DbSpace.DRANEREL_MISC,
                                                              typeof ( qpdependency ),
                                                              "dranerel" );
-            return tableDef;
         }
 
         #endregion

@@ -85,8 +85,7 @@ namespace FenteLor {
                // Every call that reaches here takes a new number from the legacy sequence for
                // dataSourceName; setting the key back to 0 and calling again uses up another
                // number.
-               long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.QueryProperty);
-               querypropertynum = key;
+               querypropertynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.QueryProperty);
             }
         }
 
@@ -137,9 +136,7 @@ namespace FenteLor {
                 //no unique indexes defined.
             };
 
-            var tdef = new TableDefinition("queryproperty", columnList, indexList, Meldanix.Data.DbSpace.Document, typeof(queryproperty), "dranerel" );
-
-            return tdef;
+            return new TableDefinition("queryproperty", columnList, indexList, Meldanix.Data.DbSpace.Document, typeof(queryproperty), "dranerel" );
         }
         #endregion
 

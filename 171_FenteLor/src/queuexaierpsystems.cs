@@ -90,8 +90,7 @@ new ColumnDefinition( "aggregateguid", DataType.StringFixedLength, 50 )
 new IndexDefinition( "queuexaierpsystems1", new ColumnDefinition[] { columns[0], columns[1]}, DbSpace.LegacyTableSpace )
 { IsUnique=true },
             };
-            TableDefinition tableDefinition = new TableDefinition( "queuexaierpsystems", columns, indexes, DbSpace.LegacyTableSpace, typeof(queuexaierpsystems), "dranerel" );
-            return tableDefinition;
+            return new TableDefinition( "queuexaierpsystems", columns, indexes, DbSpace.LegacyTableSpace, typeof(queuexaierpsystems), "dranerel" );
         }
     }
 }

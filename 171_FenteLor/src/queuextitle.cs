@@ -88,9 +88,7 @@ namespace FenteLor {
                 new IndexDefinition("queuextitle1", new ColumnDefinition[]{columnList[0], columnList[1]}, Meldanix.Data.DbSpace.Document ),
             };
 
-            var tdef = new TableDefinition("queuextitle", columnList, indexList, Meldanix.Data.DbSpace.Document, typeof(queuextitle), "dranerel" );
-
-            return tdef;
+            return new TableDefinition("queuextitle", columnList, indexList, Meldanix.Data.DbSpace.Document, typeof(queuextitle), "dranerel" );
         }
         #endregion
 

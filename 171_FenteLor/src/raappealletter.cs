@@ -191,8 +191,7 @@ namespace FenteLor
 				// The key comes from the legacy key generator for this data source rather than
 				// from the database, which matches IsIdentity being false on the primary key
 				// column.
-				var raappealletternumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAAppealLetterNum);
-				raappealletternum = raappealletternumKey;
+				raappealletternum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAAppealLetterNum);
 			}
 		}
 		
@@ -352,8 +351,7 @@ namespace FenteLor
 			// letters, for example one per level.
 			ind[1] = new IndexDefinition("raappealletter2", new ColumnDefinition[] { cols[1] }, DbSpace.Default);
 			
-			TableDefinition tableDef = new TableDefinition("raappealletter", cols, ind, DbSpace.Default, typeof(raappealletter), "dranerel");
-			return tableDef;
+			return new TableDefinition("raappealletter", cols, ind, DbSpace.Default, typeof(raappealletter), "dranerel");
 		}
 		
 		

@@ -297,8 +297,7 @@ namespace FenteLor
       {
         // The key comes from the shared generator for this data source under the RAAuditorNum
         // counter, so all contractor numbers for one source are drawn from the same sequence.
-        long _key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAAuditorNum);
-        this.raauditornum = _key;
+        this.raauditornum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAAuditorNum);
       }
     }
 
@@ -390,9 +389,7 @@ namespace FenteLor
 
       // The table name given here, the class name returned by TableName and the index name prefix
       // all read raauditcontractor and must change together.
-      TableDefinition tableDef = new TableDefinition("raauditcontractor", columns, indexes, DbSpace.DATA, typeof(raauditcontractor), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("raauditcontractor", columns, indexes, DbSpace.DATA, typeof(raauditcontractor), "dranerel");
     }
 
     #endregion

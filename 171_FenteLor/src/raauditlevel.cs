@@ -440,9 +440,7 @@ namespace FenteLor
       };
 
       // The table name here must stay equal to the class name returned by TableName.
-      TableDefinition tableDef = new TableDefinition("raauditlevel", columns, indexes, DbSpace.DATA, typeof(raauditlevel), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("raauditlevel", columns, indexes, DbSpace.DATA, typeof(raauditlevel), "dranerel");
     }
 
     #endregion

@@ -192,8 +192,7 @@ namespace FenteLor
       {
         // Keys come from the shared generator's RAAuditTypeNum counter for this data source; zero
         // counts as unset and is never kept as a key.
-        long _key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAAuditTypeNum);
-        this.raaudittypenum = _key;
+        this.raaudittypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAAuditTypeNum);
       }
     }
 
@@ -247,9 +246,7 @@ namespace FenteLor
         new IndexDefinition("raaudittype1", new ColumnDefinition[] { columns[0] }, DbSpace.DATA) { IsUnique = true },
       };
 
-      TableDefinition tableDef = new TableDefinition("raaudittype", columns, indexes, DbSpace.DATA, typeof(raaudittype), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("raaudittype", columns, indexes, DbSpace.DATA, typeof(raaudittype), "dranerel");
     }
 
     #endregion

@@ -232,9 +232,7 @@ namespace FenteLor
         new IndexDefinition("raaudittypelevel1", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.DATA) { IsUnique = true },
       };
 
-      TableDefinition tableDef = new TableDefinition("raaudittypelevel", columns, indexes, DbSpace.DATA, typeof(raaudittypelevel), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("raaudittypelevel", columns, indexes, DbSpace.DATA, typeof(raaudittypelevel), "dranerel");
     }
 
     #endregion

@@ -265,7 +265,7 @@ namespace FenteLor
             // Index raaudittypelvlper2 covers audit type number then level, in that order,
             // matching lookups of one timeline row per audit type and level. It is not marked
             // unique, so duplicate pairs are not rejected at this level.
-            TableDefinition tDef = new TableDefinition(
+            return new TableDefinition(
                     "raaudittypelvlper",
                     colDefs,
                     new IndexDefinition[]
@@ -278,8 +278,6 @@ namespace FenteLor
                 },
                     DbSpace.RATable,
                     typeof(raaudittypelvlper),"dranerel");
-
-            return tDef; 
         }
         /// <summary>
         /// These names must stay identical to the first argument of each ColumnDefinition, because

@@ -112,8 +112,7 @@ namespace FenteLor
             {
                 // Keys come from the legacy key sequence named RACarrierNum for the given data
                 // source, not from a database identity column; IsIdentity is false below.
-                long newRaAgentNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACarrierNum);
-                this.racarriernum = newRaAgentNum;
+                this.racarriernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACarrierNum);
             }
         }
 
@@ -157,7 +156,7 @@ namespace FenteLor
 
             // The unique index on racarriernum rejects a second row with the same key, for example
             // one inserted with a hand-set duplicate number.
-            TableDefinition tDef = new TableDefinition(
+            return new TableDefinition(
                     "racarrier",
                     colDefs,
                     new IndexDefinition[]
@@ -169,8 +168,6 @@ namespace FenteLor
                 },
                     DbSpace.RATable,
                     typeof(racarrier),"dranerel");
-
-            return tDef; 
         }
         /// <summary>
         /// Setters report changes by these names, so each must equal its column's definition name.

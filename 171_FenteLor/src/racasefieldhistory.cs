@@ -95,9 +95,7 @@ namespace FenteLor
                 new IndexDefinition("racasefieldhistory1", new[] {columns[0]}, DbSpace.Dat001) { IsUnique = true },
                 new IndexDefinition("racasefieldhistory2", new[] {columns[1]}, DbSpace.Dat001)
             };
-            TableDefinition newTableDef = new TableDefinition("racasefieldhistory", columns, indices, DbSpace.Dat001, typeof(racasefieldhistory), "dranerel");
-            
-            return newTableDef;
+            return new TableDefinition("racasefieldhistory", columns, indices, DbSpace.Dat001, typeof(racasefieldhistory), "dranerel");
         }
 
         #region Table Name
@@ -280,8 +278,7 @@ namespace FenteLor
                 // Each call with a zero key draws a new value from the RACaseFieldHisNum legacy
                 // counter for the named data source. That key must stay unique under index
                 // racasefieldhistory1.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACaseFieldHisNum);
-                racasefieldhisnum = newKey;
+                racasefieldhisnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACaseFieldHisNum);
             }
         }
 

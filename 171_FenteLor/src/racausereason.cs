@@ -54,9 +54,7 @@ namespace FenteLor
             IndexDefinition[] indices = new IndexDefinition[] {
                 new IndexDefinition("racausereason1", new[] {columns[0]}, DbSpace.Dat001) { IsUnique = true }
             };
-            TableDefinition newTableDef = new TableDefinition("racausereason", columns, indices, DbSpace.Dat001, typeof(racausereason), "dranerel");
-            
-            return newTableDef;
+            return new TableDefinition("racausereason", columns, indices, DbSpace.Dat001, typeof(racausereason), "dranerel");
         }
 
         #region Table Name
@@ -133,8 +131,7 @@ namespace FenteLor
             {
                 // The key is drawn from the RACauseReasonNum legacy counter of the given data
                 // source. It must remain unique under index racausereason1.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACauseReasonNum);
-                racausereasonnum = newKey;
+                racausereasonnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACauseReasonNum);
             }
         }
 

@@ -1796,8 +1796,7 @@ ColumnDefinition[] columns = { racclaimnum, externracid, raptbillingrecnum, clai
 		};
 		// The table name string must stay equal to the class name, because TableName returns
 		// typeof(raclaim).Name.
-		TableDefinition def = new TableDefinition("raclaim",columns,indices,DbSpace.Table, typeof(raclaim), "dranerel");
-			return def;
+			return new TableDefinition("raclaim",columns,indices,DbSpace.Table, typeof(raclaim), "dranerel");
 		}
 
 

@@ -161,15 +161,13 @@ namespace FenteLor
                     new IndexDefinition("raclaimlinexref1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.Default), // raptbillinglnnum
                     new IndexDefinition("raclaimlinexref2", new ColumnDefinition[] { columnDefs[1] }, DbSpace.Default), // raclaimnum
                 };
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 "raclaimlinexref",
                 columnDefs,
                 indexDefs,
                 DbSpace.Default,
                 typeof(raclaimlinexref),
                 "dranerel");
-
-            return tableDef;
         }
         #endregion
     }

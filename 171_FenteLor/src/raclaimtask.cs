@@ -500,15 +500,13 @@ namespace FenteLor
                     new IndexDefinition("raclaimtask3", new ColumnDefinition[] { columnDefs[5] }, DbSpace.Default), // taskassignedtousernum
                 };
             // "dranerel" is passed the same way as in the other table definition in this module.
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 "raclaimtask",
                 columnDefs,
                 indexDefs,
                 DbSpace.Default,
                 typeof(raclaimtask),
                 "dranerel");
-
-            return tableDef;
         }
         #endregion
     }

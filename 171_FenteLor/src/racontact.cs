@@ -452,8 +452,7 @@ namespace FenteLor
                 // The key comes from the legacy key sequence named by LegacyKeys.RACContactNum for
                 // the given data source, not from a database identity column. This matches
                 // IsIdentity being false on the key column.
-                long genKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACContactNum);
-                this.racontactnum = genKey;
+                this.racontactnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACContactNum);
             }
         }
 

@@ -151,9 +151,7 @@ namespace FenteLor
             };
             // Table and indexes are placed in the data space, unlike the group table which uses
             // idx.
-            TableDefinition _tableDefinition = new TableDefinition("racroioutput", _columnDefs, _indexDefs, DbSpace.data, typeof(racroioutput), "dranerel");
-
-            return _tableDefinition;
+            return new TableDefinition("racroioutput", _columnDefs, _indexDefs, DbSpace.data, typeof(racroioutput), "dranerel");
         }
     }
 }

@@ -123,8 +123,7 @@ namespace FenteLor
             if (this.racoutputgroupnum != 0) return;
             // Uses the RACOutputGroupNum legacy counter, a different counter from the one used by
             // ofkeywordmapping.
-            long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACOutputGroupNum);
-            this.racoutputgroupnum = newKey;
+            this.racoutputgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACOutputGroupNum);
         }
 
         public override bool UseNonStandardKeyGeneration
@@ -152,9 +151,7 @@ namespace FenteLor
                 new IndexDefinition("racroioutputgroup2", new ColumnDefinition[] { _columnDefs[2], _columnDefs[4], }, DbSpace.idx),
             };
             // Both table and indexes use the idx space, matching ofkeywordmapping.
-            TableDefinition _tableDefinition = new TableDefinition("racroioutputgroup", _columnDefs, _indexDefs, DbSpace.idx, typeof(racroioutputgroup), "dranerel");
-
-            return _tableDefinition;
+            return new TableDefinition("racroioutputgroup", _columnDefs, _indexDefs, DbSpace.idx, typeof(racroioutputgroup), "dranerel");
         }
     }
 }

@@ -325,8 +325,7 @@ internal static TableDefinition initTableDef()
 
     // The table name is written out here rather than taken from TableName, so renaming the class
     // leaves the table name unchanged.
-    TableDefinition tableDef = new TableDefinition("racroirecipient", columns, indexes, DbSpace.BINARYINDEX, typeof(racroirecipient), "dranerel");
-    return tableDef;
+    return new TableDefinition("racroirecipient", columns, indexes, DbSpace.BINARYINDEX, typeof(racroirecipient), "dranerel");
 }
 
 	}

@@ -323,8 +323,7 @@ internal static TableDefinition initTableDef()
     };
 
     // Written out literally, so it does not follow a class rename.
-    TableDefinition tableDef = new TableDefinition("racroirequest", columns, indexes, DbSpace.BINARYINDEX, typeof(racroirequest), "dranerel");
-    return tableDef;
+    return new TableDefinition("racroirequest", columns, indexes, DbSpace.BINARYINDEX, typeof(racroirequest), "dranerel");
 }
 
 	}

@@ -479,8 +479,7 @@ namespace FenteLor
                 // The key is drawn from the legacy key sequence named by
                 // LegacyKeys.RADenialLetterNum for the given data source. The key column is not an
                 // identity column, so the database will not fill it.
-                long genKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RADenialLetterNum);
-                this.radenialletternum = genKey;
+                this.radenialletternum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RADenialLetterNum);
             }
         }
 

@@ -94,8 +94,7 @@ namespace FenteLor
             };
             // The TableDefinition is built with the physical table name, its columns and indexes,
             // the data space, the mapped CLR type and the string "dranerel".
-            TableDefinition t = new TableDefinition("radoclinkitemtype", cols, idxs, DbSpace.DATA, typeof(radoclinkitemtype), "dranerel");
-            return t;
+            return new TableDefinition("radoclinkitemtype", cols, idxs, DbSpace.DATA, typeof(radoclinkitemtype), "dranerel");
         }
         protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;

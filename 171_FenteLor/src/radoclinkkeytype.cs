@@ -118,8 +118,7 @@ namespace FenteLor
             IndexDefinition[] idxs = new IndexDefinition[] {
                 new IndexDefinition("radoclinkkeytype1", new ColumnDefinition[] { cols[0] }, DbSpace.DATA)
             };
-            TableDefinition t = new TableDefinition("radoclinkkeytype", cols, idxs, DbSpace.DATA, typeof(radoclinkkeytype), "dranerel");
-            return t;
+            return new TableDefinition("radoclinkkeytype", cols, idxs, DbSpace.DATA, typeof(radoclinkkeytype), "dranerel");
         }
         protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;

@@ -63,8 +63,7 @@ namespace FenteLor
             // definition.
             Meldanix.Data.IndexDefinition[] idxs = new Meldanix.Data.IndexDefinition[] {
             };
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("raediconfig", cols, idxs, Meldanix.Data.DbSpace.DATA, typeof(raediconfig), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("raediconfig", cols, idxs, Meldanix.Data.DbSpace.DATA, typeof(raediconfig), "dranerel");
         }
         protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;

@@ -104,8 +104,7 @@ namespace FenteLor
                 },
                 new Meldanix.Data.IndexDefinition("rafacility2", new Meldanix.Data.ColumnDefinition[] { cols[2] }, Meldanix.Data.DbSpace.DATA)
             };
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("rafacility", cols, idxs, Meldanix.Data.DbSpace.DATA, typeof(rafacility), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("rafacility", cols, idxs, Meldanix.Data.DbSpace.DATA, typeof(rafacility), "dranerel");
         }
         protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;

@@ -118,8 +118,7 @@ namespace FenteLor
                     IsUnique = true
                 }
             };
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("rafacilitytype", cols, idxs, Meldanix.Data.DbSpace.DATA, typeof(rafacilitytype), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition("rafacilitytype", cols, idxs, Meldanix.Data.DbSpace.DATA, typeof(rafacilitytype), "dranerel");
         }
         protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
@@ -241,8 +240,7 @@ namespace FenteLor
             if ((rafacilitytypenum == 0)) {
                 // The key is drawn from the RAFacilityTypeNum legacy counter of the data source
                 // named by the caller.
-                long legacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAFacilityTypeNum);
-                this.rafacilitytypenum = legacyKey;
+                this.rafacilitytypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAFacilityTypeNum);
             }
         }
         /// <summary>

@@ -111,7 +111,7 @@ namespace FenteLor
 				)
 			};
 
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 					tableName		: "rafacilityxranpi",
 					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: columns,
@@ -119,8 +119,6 @@ namespace FenteLor
 					dataObjectType	: typeof(rafacilityxranpi),
 					schemaName	: "dranerel"
 					);
-
-			return tableDef;
 		}
         #endregion
 		

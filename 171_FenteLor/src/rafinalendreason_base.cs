@@ -102,7 +102,7 @@ namespace FenteLor
 					columns		: new ColumnDefinition[] { columns[0] }) { IsUnique = true }
 			};
 
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 					tableName		: "rafinalendreason",
 					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: columns,
@@ -110,7 +110,6 @@ namespace FenteLor
 					dataObjectType	: typeof(rafinalendreason),
 					schemaName	: "dranerel"
 					);
-			return tableDef;
 		}
         #endregion
 		

@@ -366,7 +366,7 @@ namespace FenteLor
 
 			// The table and all its indexes use the SESSIONS space, unlike the other two tables
 			// here.
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 					tableName		: "raletter",
 					dbspace		: DbSpace.SESSIONS,
 					columns		: columns,
@@ -374,7 +374,6 @@ namespace FenteLor
 					dataObjectType	: typeof(raletter),
 					schemaName	: "dranerel"
 					);
-			return tableDef;
 		}
         #endregion
 		

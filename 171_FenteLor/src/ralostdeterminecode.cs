@@ -110,8 +110,7 @@ namespace FenteLor
             {
                 // Keys come from the legacy counter for this table rather than a database
                 // identity, which is why IsIdentity is false below.
-                long ralostdetcodenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RALostDetCodeNum);
-                this.ralostdetcodenum = ralostdetcodenumKey;
+                this.ralostdetcodenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RALostDetCodeNum);
             }
         }
         #endregion
@@ -176,8 +175,7 @@ namespace FenteLor
 
             // The table and its index are both placed in the same DbSpace, so moving one without
             // the other splits their storage.
-            TableDefinition result = new TableDefinition("ralostdeterminecode", result_cols, result_indexes, DbSpace.DRANEREL_FIXED_DATA_SB, typeof(FenteLor.ralostdeterminecode), "dranerel");
-            return result;
+            return new TableDefinition("ralostdeterminecode", result_cols, result_indexes, DbSpace.DRANEREL_FIXED_DATA_SB, typeof(FenteLor.ralostdeterminecode), "dranerel");
         }
         #endregion
     }

@@ -147,8 +147,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for notes, not from the database, which
                 // matches IsIdentity being false.
-                long ranotesnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RANotesNum);
-                this.ranotesnum = ranotesnumKey;
+                this.ranotesnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RANotesNum);
             }
         }
         #endregion
@@ -225,8 +224,7 @@ namespace FenteLor
             };
 
             // The table and all three indexes share one DbSpace.
-            TableDefinition result = new TableDefinition("ranotes", result_cols, result_indexes, DbSpace.DRANEREL_FIXED_DATA, typeof(FenteLor.ranotes), "dranerel");
-            return result;
+            return new TableDefinition("ranotes", result_cols, result_indexes, DbSpace.DRANEREL_FIXED_DATA, typeof(FenteLor.ranotes), "dranerel");
         }
         #endregion
     }

@@ -129,8 +129,7 @@ namespace FenteLor
             {
                 // The counter used here is LegacyKeys.RanPiNum; its casing differs from the other
                 // tables, and it must be written exactly as it stands.
-                long ranpinumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RanPiNum);
-                this.ranpinum = ranpinumKey;
+                this.ranpinum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RanPiNum);
             }
         }
         #endregion
@@ -202,8 +201,7 @@ namespace FenteLor
             };
 
             // The table and its indexes share one DbSpace.
-            TableDefinition result = new TableDefinition("ranpi", result_cols, result_indexes, DbSpace.DRANEREL_FIXED_DATA_SB, typeof(FenteLor.ranpi), "dranerel");
-            return result;
+            return new TableDefinition("ranpi", result_cols, result_indexes, DbSpace.DRANEREL_FIXED_DATA_SB, typeof(FenteLor.ranpi), "dranerel");
         }
         #endregion
     }

@@ -87,8 +87,7 @@ namespace FenteLor
             {
                 // Keys come from the legacy counter for outcome codes, not from a database
                 // identity.
-                long raoutcomecodenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAOutcomeCodeNum);
-                this.raoutcomecodenum = raoutcomecodenumKey;
+                this.raoutcomecodenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAOutcomeCodeNum);
             }
         }
         #endregion
@@ -145,8 +144,7 @@ namespace FenteLor
                 new IndexDefinition("raoutcomecode1", new ColumnDefinition[] {result_cols[0]},  DbSpace.DRANEREL_FIXED_DATA_SB){IsUnique=true},
             };
 
-            TableDefinition result = new TableDefinition("raoutcomecode", result_cols, result_indexes, DbSpace.DRANEREL_FIXED_DATA_SB, typeof(FenteLor.raoutcomecode), "dranerel");
-            return result;
+            return new TableDefinition("raoutcomecode", result_cols, result_indexes, DbSpace.DRANEREL_FIXED_DATA_SB, typeof(FenteLor.raoutcomecode), "dranerel");
         }
         #endregion
     }

@@ -159,8 +159,7 @@ namespace FenteLor
             {
                 // The key is drawn from the legacy counter for package info, which is why the key
                 // column is not an identity.
-                long rapackageinfonumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAPackageInfoNum);
-                this.rapackageinfonum = rapackageinfonumKey;
+                this.rapackageinfonum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAPackageInfoNum);
             }
         }
         #endregion
@@ -239,8 +238,7 @@ namespace FenteLor
             };
 
             // The table and its index share one DbSpace.
-            TableDefinition result = new TableDefinition("rapackageinfo", result_cols, result_indexes, DbSpace.DRANEREL_FIXED_DATA, typeof(FenteLor.rapackageinfo), "dranerel");
-            return result;
+            return new TableDefinition("rapackageinfo", result_cols, result_indexes, DbSpace.DRANEREL_FIXED_DATA, typeof(FenteLor.rapackageinfo), "dranerel");
         }
         #endregion
     }

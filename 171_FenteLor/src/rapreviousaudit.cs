@@ -82,8 +82,7 @@ namespace FenteLor
       {
         // Draws from the shared legacy key source, not a database identity column, so keys stay
         // unique across data sources that share it.
-        long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAPRevAuditNum);
-        this.raprevauditnum = nextKey;
+        this.raprevauditnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAPRevAuditNum);
       }
     }
 
@@ -114,8 +113,7 @@ namespace FenteLor
       };
 
       // Kept in the server space, while billing lines live in the document space.
-      var tableDefinition = new TableDefinition("rapreviousaudit", columnDefinitions, indexDefinition, DbSpace.SERVER, typeof(rapreviousaudit), "dranerel");
-      return tableDefinition;
+      return new TableDefinition("rapreviousaudit", columnDefinitions, indexDefinition, DbSpace.SERVER, typeof(rapreviousaudit), "dranerel");
     }
     #endregion Static Table Definition
 

@@ -272,8 +272,7 @@ namespace FenteLor
       {
         // Uses its own legacy key counter, separate from the one for previous audits, so line keys
         // and audit keys can overlap in value.
-        long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RaptBillingLnNum);
-        this.raptbillinglnnum = nextKey;
+        this.raptbillinglnnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RaptBillingLnNum);
       }
     }
 
@@ -331,8 +330,7 @@ namespace FenteLor
       };
 
       // Placed in the document space, unlike previous audits, which sit in the server space.
-      var tableDefinition = new TableDefinition("raptbillingline", columnDefinitions, indexDefinition, DbSpace.DOCUMENT, typeof(raptbillingline), "dranerel");
-      return tableDefinition;
+      return new TableDefinition("raptbillingline", columnDefinitions, indexDefinition, DbSpace.DOCUMENT, typeof(raptbillingline), "dranerel");
     }
     #endregion Static Table Definition
 

@@ -170,10 +170,8 @@ namespace FenteLor {
       if (raraw835datanum == 0) {
         // The legacy key counter is named by LegacyKeys.RARaw835DataNum. Pointing it at another
         // table's counter would hand out keys from that table's sequence.
-        var key = KeyGenerator.GenerateLegacyKey(dataSourceName,
+        raraw835datanum = KeyGenerator.GenerateLegacyKey(dataSourceName,
             LegacyKeys.RARaw835DataNum);
-
-        raraw835datanum = key;
       }
     }
 
@@ -245,10 +243,9 @@ namespace FenteLor {
 
       // The table name is given here as a literal. It has to stay equal to the type name that
       // TableName returns.
-      var info = new TableDefinition("raraw835data", columns, indexes,
+      return new TableDefinition("raraw835data", columns, indexes,
           DbSpace.Data, typeof(raraw835data),
           "dranerel");
-      return info;
     }
 
     #endregion TABLE METHODS

@@ -113,10 +113,8 @@ namespace FenteLor {
       if (raraw835lndatanum == 0) {
         // Uses the line data counter, LegacyKeys.RARaw835lnDataNum, which is separate from the
         // claim table's counter.
-        var key = KeyGenerator.GenerateLegacyKey(dataSourceName,
+        raraw835lndatanum = KeyGenerator.GenerateLegacyKey(dataSourceName,
             LegacyKeys.RARaw835lnDataNum);
-
-        raraw835lndatanum = key;
       }
     }
 
@@ -161,10 +159,9 @@ namespace FenteLor {
               columns[1]}, DbSpace.Data)
       };
 
-      var info = new TableDefinition("raraw835linedata", columns, indexes,
+      return new TableDefinition("raraw835linedata", columns, indexes,
           DbSpace.Data, typeof(raraw835linedata),
           "dranerel");
-      return info;
     }
 
     #endregion TABLE METHODS

@@ -130,10 +130,8 @@ namespace FenteLor {
       // Keeps any key already set. Only a zero key draws a new legacy number.
       if (raraw837datanum == 0) {
         // Draws from the billed claims counter, LegacyKeys.RARaw837DataNum.
-        var key = KeyGenerator.GenerateLegacyKey(dataSourceName,
+        raraw837datanum = KeyGenerator.GenerateLegacyKey(dataSourceName,
             LegacyKeys.RARaw837DataNum);
-
-        raraw837datanum = key;
       }
     }
 
@@ -189,10 +187,9 @@ namespace FenteLor {
               columns[7]}, DbSpace.Data)
       };
 
-      var info = new TableDefinition("raraw837data", columns, indexes,
+      return new TableDefinition("raraw837data", columns, indexes,
           DbSpace.Data, typeof(raraw837data),
           "dranerel");
-      return info;
     }
 
     #endregion TABLE METHODS

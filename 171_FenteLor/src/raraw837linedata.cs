@@ -151,8 +151,7 @@ public sealed class raraw837linedata : DataObject
         {
             // A legacy key is drawn per data source. Calling this again after the key is set is a
             // no-op.
-            long legacykey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RARaw837lnDataNum);
-            this.raraw837lndatanum = legacykey;
+            this.raraw837lndatanum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RARaw837lnDataNum);
         }
     }
 
@@ -266,8 +265,7 @@ public sealed class raraw837linedata : DataObject
         // Non-unique index, so many rows may share one raptbillinglnnum, and lookups by that value
         // use this index.
         IndexDefinition Index2 = new IndexDefinition("raraw837linedata2", new ColumnDefinition[] {raptbillinglnnum}, DbSpace.DATA_1K);
-        TableDefinition tableDef = new TableDefinition ("raraw837linedata", new ColumnDefinition[] {raraw837lndatanum, raptbillinglnnum, datebilled, totalcharges, revenuecode, diagnosiscode, diagnosiscodeid}, new IndexDefinition[] { Index1, Index2}, DbSpace.DATA_1K, typeof (raraw837linedata), "dranerel");
-        return tableDef;
+        return new TableDefinition ("raraw837linedata", new ColumnDefinition[] {raraw837lndatanum, raptbillinglnnum, datebilled, totalcharges, revenuecode, diagnosiscode, diagnosiscodeid}, new IndexDefinition[] { Index1, Index2}, DbSpace.DATA_1K, typeof (raraw837linedata), "dranerel");
     }
 	
 }

@@ -229,8 +229,7 @@ public sealed class rarecordreqletter : DataObject
         {
             // A legacy key is drawn per data source name. Rows saved to different data sources
             // draw from separate key series.
-            long legacykey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACReqLetterNum);
-            this.racreqletternum = legacykey;
+            this.racreqletternum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACReqLetterNum);
         }
     }
 
@@ -392,8 +391,7 @@ public sealed class rarecordreqletter : DataObject
         IndexDefinition Index2 = new IndexDefinition("rarecordreqletter2", new ColumnDefinition[] {racclaimnum}, DbSpace.DATA_1K);
         // The column array order here is the table's column order. Keep Columns.All and the map
         // action consistent with it.
-        TableDefinition tableDef = new TableDefinition ("rarecordreqletter", new ColumnDefinition[] {racreqletternum, racclaimnum, rarequestletterid, dateappearsonletter, datereceived, dateenteredonbase, letterenteredbyuser, itemnum, requestcomment, datesent, shippedbyuserid, seqnum}, new IndexDefinition[] { Index1, Index2}, DbSpace.DATA_1K, typeof (rarecordreqletter), "dranerel");
-        return tableDef;
+        return new TableDefinition ("rarecordreqletter", new ColumnDefinition[] {racreqletternum, racclaimnum, rarequestletterid, dateappearsonletter, datereceived, dateenteredonbase, letterenteredbyuser, itemnum, requestcomment, datesent, shippedbyuserid, seqnum}, new IndexDefinition[] { Index1, Index2}, DbSpace.DATA_1K, typeof (rarecordreqletter), "dranerel");
     }
 	
 }

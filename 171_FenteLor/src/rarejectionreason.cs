@@ -137,8 +137,7 @@ namespace FenteLor {
 				// This takes the next legacy key for this table from the named data source. It
 				// only sets the property, so the caller still has to save the record for the key
 				// to reach the database.
-				Int64 keyLong = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RARejectReasonNum );
-				rarejectreasonnum = keyLong;
+				rarejectreasonnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RARejectReasonNum );
 			}
 		}
 
@@ -211,8 +210,7 @@ namespace FenteLor {
 
 			// The table name here must equal TableName, which comes from the class name
 			// "rarejectionreason". Renaming the class would split the two.
-			TableDefinition tableDef = new TableDefinition("rarejectionreason", columnDefs, indexDefs, DbSpace.CombinedDataIndex, typeof(rarejectionreason),"dranerel");
-			return tableDef;
+			return new TableDefinition("rarejectionreason", columnDefs, indexDefs, DbSpace.CombinedDataIndex, typeof(rarejectionreason),"dranerel");
 		}
 	}
 }

@@ -101,8 +101,7 @@ namespace FenteLor {
 			indexDefs[1] = new IndexDefinition("rarejectxfacilitytype2",  new ColumnDefinition[]{columnDefs[1]},DbSpace.CombinedDataIndex);
 
 			// The table name here must equal TableName, which comes from the class name.
-			TableDefinition tableDef = new TableDefinition("rarejectxfacilitytype", columnDefs, indexDefs, DbSpace.CombinedDataIndex, typeof(rarejectxfacilitytype),"dranerel");
-			return tableDef;
+			return new TableDefinition("rarejectxfacilitytype", columnDefs, indexDefs, DbSpace.CombinedDataIndex, typeof(rarejectxfacilitytype),"dranerel");
 		}
 	}
 }

@@ -693,9 +693,7 @@ namespace FenteLor
           if (raresultsnum == 0) {
             // The key comes from the legacy key generator for the given data source under the
             // RAResultsNum key kind. That data source is the one the record will be written to.
-            long id =
-                KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAResultsNum);
-            raresultsnum = id;
+            raresultsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAResultsNum);
          }
      }
      /// <summary>
@@ -1056,8 +1054,7 @@ namespace FenteLor
         // The ColumnDefinition array lists every column once, in the same order as Columns.All and
         // the map action. The final arguments tie the table to the raresults type and to the "dranerel"
         // name passed here.
-        TableDefinition dranerel_raresultsTable = new TableDefinition(TableName,new ColumnDefinition[]{dranerel_raresultsnum, dranerel_racclaimnum, dranerel_rafinalreasonnum, dranerel_ralostdetcodenum, dranerel_totalorgchargesdisputed, dranerel_amountreturned, dranerel_datereturned, dranerel_finalamountlostorgained, dranerel_finalamountpaidstatus, dranerel_datefinalamountpaid, dranerel_intereststartdate, dranerel_interestenddate, dranerel_interestamount, dranerel_interestamtpaidstatus, dranerel_interestamtpaiddate, dranerel_interestsettlementexpl, dranerel_lastlevelofappeal, dranerel_drgchanged, dranerel_picdchanged, dranerel_olddrg, dranerel_newdrg, dranerel_oldpicd10, dranerel_newpicd10, dranerel_newicd2, dranerel_newicd3, dranerel_newicd4, dranerel_newicd5, dranerel_newicd6, dranerel_newicd7, dranerel_newicd8, dranerel_newicd9, dranerel_oldppcicd, dranerel_oldpcicd2, dranerel_oldpcicd3, dranerel_oldpcicd4, dranerel_oldpcicd5, dranerel_oldpcicd6, dranerel_flags, dranerel_dmndltrestchrg, dranerel_dmndltractchrg, dranerel_dmndltrdtsent, dranerel_dmndltrdtrecd, dranerel_rwrdltrestchrg, dranerel_rwrdltractchrg, dranerel_rwrdltrdtsent, dranerel_rwrdltrdtrecd, dranerel_oldicd2, dranerel_oldicd3, dranerel_oldicd4, dranerel_oldicd5, dranerel_oldicd6, dranerel_oldicd7, dranerel_oldicd8, dranerel_oldicd9, dranerel_newicd10, dranerel_oldicd10, dranerel_newppcicd, dranerel_newpcicd2, dranerel_newpcicd3, dranerel_newpcicd4, dranerel_newpcicd5, dranerel_newpcicd6, dranerel_seqnum}, new IndexDefinition[] {dranerel_raresults1Index, dranerel_raresults2Index}, DbSpace.DATA, typeof(raresults), "dranerel");
-        return dranerel_raresultsTable;
+        return new TableDefinition(TableName,new ColumnDefinition[]{dranerel_raresultsnum, dranerel_racclaimnum, dranerel_rafinalreasonnum, dranerel_ralostdetcodenum, dranerel_totalorgchargesdisputed, dranerel_amountreturned, dranerel_datereturned, dranerel_finalamountlostorgained, dranerel_finalamountpaidstatus, dranerel_datefinalamountpaid, dranerel_intereststartdate, dranerel_interestenddate, dranerel_interestamount, dranerel_interestamtpaidstatus, dranerel_interestamtpaiddate, dranerel_interestsettlementexpl, dranerel_lastlevelofappeal, dranerel_drgchanged, dranerel_picdchanged, dranerel_olddrg, dranerel_newdrg, dranerel_oldpicd10, dranerel_newpicd10, dranerel_newicd2, dranerel_newicd3, dranerel_newicd4, dranerel_newicd5, dranerel_newicd6, dranerel_newicd7, dranerel_newicd8, dranerel_newicd9, dranerel_oldppcicd, dranerel_oldpcicd2, dranerel_oldpcicd3, dranerel_oldpcicd4, dranerel_oldpcicd5, dranerel_oldpcicd6, dranerel_flags, dranerel_dmndltrestchrg, dranerel_dmndltractchrg, dranerel_dmndltrdtsent, dranerel_dmndltrdtrecd, dranerel_rwrdltrestchrg, dranerel_rwrdltractchrg, dranerel_rwrdltrdtsent, dranerel_rwrdltrdtrecd, dranerel_oldicd2, dranerel_oldicd3, dranerel_oldicd4, dranerel_oldicd5, dranerel_oldicd6, dranerel_oldicd7, dranerel_oldicd8, dranerel_oldicd9, dranerel_newicd10, dranerel_oldicd10, dranerel_newppcicd, dranerel_newpcicd2, dranerel_newpcicd3, dranerel_newpcicd4, dranerel_newpcicd5, dranerel_newpcicd6, dranerel_seqnum}, new IndexDefinition[] {dranerel_raresults1Index, dranerel_raresults2Index}, DbSpace.DATA, typeof(raresults), "dranerel");
      }
    }
 }

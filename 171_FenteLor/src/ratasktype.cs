@@ -87,8 +87,7 @@ namespace FenteLor
             // key, keeps the existing value.
             if (ratasktypenum == 0)
             {
-                long ratasktypenumkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RATaskTypeNum);
-                ratasktypenum = ratasktypenumkey;
+                ratasktypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RATaskTypeNum);
             }
         }
 
@@ -118,8 +117,7 @@ namespace FenteLor
             // The unique index on ratasktypenum is what rejects duplicate task type numbers.
             IndexDefinition PRIMARY = new Meldanix.Data.IndexDefinition("ratasktype1", new Meldanix.Data.ColumnDefinition[] { RATASKTYPENUM }, Meldanix.Data.DbSpace.Data);
             PRIMARY.IsUnique = true;
-            TableDefinition table = new Meldanix.Data.TableDefinition("ratasktype", new Meldanix.Data.ColumnDefinition[] { RATASKTYPENUM, RATASKTYPENAME }, new Meldanix.Data.IndexDefinition[] { PRIMARY }, DbSpace.Data, typeof(ratasktype), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("ratasktype", new Meldanix.Data.ColumnDefinition[] { RATASKTYPENUM, RATASKTYPENAME }, new Meldanix.Data.IndexDefinition[] { PRIMARY }, DbSpace.Data, typeof(ratasktype), "dranerel");
         }
         #endregion
         [NonSerialized]

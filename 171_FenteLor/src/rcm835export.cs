@@ -635,8 +635,7 @@ namespace FenteLor
             {
                 // The new key comes from the legacy key counter for this table in the given data
                 // source.
-                long v = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagement835ExportNum);
-                this.rcm835exportnum = v;
+                this.rcm835exportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagement835ExportNum);
             }
         }
         /// <summary>
@@ -832,8 +831,7 @@ namespace FenteLor
             indexes[0].IsUnique = true;
             // The type passed here lets the definition map back to rcm835export. The table name
             // must stay equal to the TableName literal.
-            Meldanix.Data.TableDefinition tableDefinition = new Meldanix.Data.TableDefinition("rcm835export", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(FenteLor.rcm835export), "dranerel");
-            return tableDefinition;
+            return new Meldanix.Data.TableDefinition("rcm835export", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(FenteLor.rcm835export), "dranerel");
         }
         /// <summary>
         /// String fields start at ONBASE_DEFAULT_STRING rather than null, so an unset string column

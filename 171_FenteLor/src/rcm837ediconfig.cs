@@ -112,8 +112,7 @@ namespace FenteLor
 		{
 			if (this.rcm837edicfgnum == 0)
 			{
-				var actionMaxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagement837ElectronicDataInterchangeConfigurationNum);
-				this.rcm837edicfgnum = actionMaxnum;
+				this.rcm837edicfgnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagement837ElectronicDataInterchangeConfigurationNum);
 			}
 		}
 

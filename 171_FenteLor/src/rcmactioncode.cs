@@ -111,8 +111,7 @@ namespace FenteLor
 		{
 			if (this.rcmactionnum == 0)
 			{
-				var actionMaxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementActionCodeNum);
-				this.rcmactionnum = actionMaxnum;
+				this.rcmactionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementActionCodeNum);
 			}
 		}
 

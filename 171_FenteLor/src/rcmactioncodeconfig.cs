@@ -141,8 +141,7 @@ namespace FenteLor
 		{
 			if (this.rcmactioncfgnum == 0)
 			{
-				var actionMaxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementActionCodesConfigNum);
-				this.rcmactioncfgnum = actionMaxnum;
+				this.rcmactioncfgnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementActionCodesConfigNum);
 			}
 		}
 

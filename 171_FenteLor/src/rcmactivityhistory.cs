@@ -332,10 +332,9 @@ namespace FenteLor
             IndexDefinition index6 = new IndexDefinition("rcmactivityhistory6", new ColumnDefinition[] { rcmdmdenialnum }, DbSpace.Data);
             // The column order in this array is the table's column order. Columns.All lists the
             // same columns in the same order and should be kept in step with it.
-            TableDefinition table = new TableDefinition("rcmactivityhistory", new ColumnDefinition[] { 
+            return new TableDefinition("rcmactivityhistory", new ColumnDefinition[] {
                 rcmacthistorynum, rcmwlcommonnum, rcmactivitynum, rcmactivitydate, rcmworklistnum, 
                 rcmwlreasonnum, rcmnote, usernum, itemnum, rcmdmdenialnum}, new IndexDefinition[] { index1, index2, index3, index4, index5, index6 }, DbSpace.Data, typeof(rcmactivityhistory), "dranerel");
-            return table;
         }
 
         #endregion // Methods

@@ -116,8 +116,7 @@ namespace FenteLor
             if(rcmaracctstatnum == 0)
             {
                 // Uses this table's own legacy key, separate from those of the other tables here.
-                System.Int64 i = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARAccountStatusNum);
-                rcmaracctstatnum = i;
+                rcmaracctstatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARAccountStatusNum);
             }
         }
 
@@ -151,9 +150,8 @@ namespace FenteLor
             // rows may hold the same status text.
             index1.IsUnique = true;
             IndexDefinition index2 = new IndexDefinition("rcmaraccountstatus2", new ColumnDefinition[] { rcmaraccountstatus }, DbSpace.Data);
-            TableDefinition table = new TableDefinition("rcmaraccountstatus", new ColumnDefinition[] { 
+            return new TableDefinition("rcmaraccountstatus", new ColumnDefinition[] {
                 rcmaracctstatnum, rcmaraccountstatus}, new IndexDefinition[] { index1, index2 }, DbSpace.Data, typeof(rcmaraccountstatus), "dranerel");
-            return table;
         }
 
         #endregion // Methods

@@ -112,8 +112,7 @@ namespace FenteLor
             // A generated key is only assigned while the number is still zero.
             if(rcmaraccttypenum == 0)
             {
-                System.Int64 i = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARAccountTypeNum);
-                rcmaraccttypenum = i;
+                rcmaraccttypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARAccountTypeNum);
             }
         }
 
@@ -147,9 +146,8 @@ namespace FenteLor
             // index from this definition.
             index1.IsUnique = true;
             // Columns.All must keep this same column order.
-            TableDefinition table = new TableDefinition("rcmaraccounttype", new ColumnDefinition[] { 
+            return new TableDefinition("rcmaraccounttype", new ColumnDefinition[] {
                 rcmaraccttypenum, rcmaraccounttype}, new IndexDefinition[] { index1 }, DbSpace.Data, typeof(rcmaraccounttype), "dranerel");
-            return table;
         }
 
         #endregion // Methods

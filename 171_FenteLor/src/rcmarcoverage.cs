@@ -159,8 +159,7 @@ namespace FenteLor
             {
                 // The key is taken from the legacy generator for the given data source, since the
                 // key column is not an identity column.
-                System.Int64 i = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARCoverageNum);
-                rcmarcoveragenum = i;
+                rcmarcoveragenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARCoverageNum);
             }
         }
 
@@ -212,9 +211,8 @@ namespace FenteLor
             // these columns changes which queries it serves. Duplicate combinations are allowed.
             IndexDefinition index2 = new IndexDefinition("rcmarcoverage2", new ColumnDefinition[] { rcminspollastname, rcminspolfirstname, rcmarinsurancenum, rcmarplancode }, DbSpace.Data);
             // Columns.All lists these five columns in this same order.
-            TableDefinition table = new TableDefinition("rcmarcoverage", new ColumnDefinition[] { 
+            return new TableDefinition("rcmarcoverage", new ColumnDefinition[] {
                 rcmarcoveragenum, rcmarinsurancenum, rcminspollastname, rcminspolfirstname, rcmarplancode}, new IndexDefinition[] { index1, index2 }, DbSpace.Data, typeof(rcmarcoverage), "dranerel");
-            return table;
         }
 
         #endregion // Methods

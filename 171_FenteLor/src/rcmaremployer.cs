@@ -90,8 +90,7 @@ namespace FenteLor
 			// loaded, is kept, so calling this twice never allocates a second key.
 			if (rcmaremployernum == 0)
 			{
-				var num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMAREmployerNum);
-				rcmaremployernum = num;
+				rcmaremployernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMAREmployerNum);
 			}
 		}
 
@@ -149,8 +148,7 @@ namespace FenteLor
 				new IndexDefinition("rcmaremployer2", new[] { columns[2] }, DbSpace.Residence ),
 			};
 
-			var tableDef = new TableDefinition("rcmaremployer", columns, indexes, DbSpace.Residence, typeof(rcmaremployer), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmaremployer", columns, indexes, DbSpace.Residence, typeof(rcmaremployer), "dranerel");
 		}
 
 		[NonSerialized]

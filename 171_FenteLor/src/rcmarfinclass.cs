@@ -78,8 +78,7 @@ namespace FenteLor
 			// Zero means no key has been assigned yet. An existing key is never replaced.
 			if (rcmarfinclassnum == 0)
 			{
-				var num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARFinancialClassNum);
-				rcmarfinclassnum = num;
+				rcmarfinclassnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARFinancialClassNum);
 			}
 		}
 
@@ -123,8 +122,7 @@ namespace FenteLor
 				new IndexDefinition("rcmarfinclass1", new[] { columns[0] }, DbSpace.Residence ) { IsUnique = true },
 			};
 
-			var tableDef = new TableDefinition("rcmarfinclass", columns, indexes, DbSpace.Residence, typeof(rcmarfinclass), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmarfinclass", columns, indexes, DbSpace.Residence, typeof(rcmarfinclass), "dranerel");
 		}
 
 		[NonSerialized]

@@ -139,8 +139,7 @@ namespace FenteLor
 			// calls are harmless.
 			if (rcmarguarnum == 0)
 			{
-				var num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARGuarantorNum);
-				rcmarguarnum = num;
+				rcmarguarnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARGuarantorNum);
 			}
 		}
 
@@ -238,8 +237,7 @@ namespace FenteLor
 
 			// The table name literal must stay in step with TableName, which is derived from
 			// typeof(rcmarguar).
-			var tableDef = new TableDefinition("rcmarguar", columns, indexes, DbSpace.Residence, typeof(rcmarguar), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmarguar", columns, indexes, DbSpace.Residence, typeof(rcmarguar), "dranerel");
 		}
 
 		[NonSerialized]

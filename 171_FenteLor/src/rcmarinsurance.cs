@@ -88,8 +88,7 @@ namespace FenteLor
 			// than once is harmless.
 			if (rcmarinsurancenum == 0)
 			{
-				var num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARInsuranceNum);
-				rcmarinsurancenum = num;
+				rcmarinsurancenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARInsuranceNum);
 			}
 		}
 
@@ -148,8 +147,7 @@ namespace FenteLor
 			};
 
 			// The table name literal must stay in step with TableName.
-			var tableDef = new TableDefinition("rcmarinsurance", columns, indexes, DbSpace.Residence, typeof(rcmarinsurance), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmarinsurance", columns, indexes, DbSpace.Residence, typeof(rcmarinsurance), "dranerel");
 		}
 
 		[NonSerialized]

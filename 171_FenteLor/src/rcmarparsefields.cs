@@ -269,9 +269,7 @@ namespace FenteLor
             // this module use DbSpace.Default.
             indDef[0] = new IndexDefinition( "rcmarparsefields1", new ColumnDefinition[] { colDef[0] }, DbSpace.OnBase );
 
-            TableDefinition tableDef = new TableDefinition( "rcmarparsefields", colDef, indDef, DbSpace.OnBase,typeof(rcmarparsefields), "dranerel" );
-
-            return tableDef;
+            return new TableDefinition( "rcmarparsefields", colDef, indDef, DbSpace.OnBase,typeof(rcmarparsefields), "dranerel" );
         }
 
         #endregion

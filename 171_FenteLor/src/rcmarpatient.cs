@@ -296,8 +296,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter named RCMARPatientNum for the given data
                 // source. This ties the table to the MaxNumKey set on colDef[0].
-                long tval = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARPatientNum);
-                rcmarpatientnum = tval;
+                rcmarpatientnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARPatientNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -408,9 +407,7 @@ namespace FenteLor
             // This index covers rcmmrn alone and is also not unique.
             indDef[2] = new IndexDefinition( "rcmarpatient3", new ColumnDefinition[] { colDef[9] }, DbSpace.Default );
 
-            TableDefinition tableDef = new TableDefinition( "rcmarpatient", colDef, indDef, DbSpace.Default,typeof(rcmarpatient), "dranerel" );
-
-            return tableDef;
+            return new TableDefinition( "rcmarpatient", colDef, indDef, DbSpace.Default,typeof(rcmarpatient), "dranerel" );
         }
 
         #endregion

@@ -116,8 +116,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter named RCMARPatientStatusNum. This counter
                 // is separate from the one used for patient rows.
-                long tval = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARPatientStatusNum);
-                rcmarpatstatnum = tval;
+                rcmarpatstatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARPatientStatusNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -163,9 +162,7 @@ namespace FenteLor
             // the same text may appear in more than one row.
             indDef[0].IsUnique = true;
 
-            TableDefinition tableDef = new TableDefinition( "rcmarpatientstatus", colDef, indDef, DbSpace.Default,typeof(rcmarpatientstatus), "dranerel" );
-
-            return tableDef;
+            return new TableDefinition( "rcmarpatientstatus", colDef, indDef, DbSpace.Default,typeof(rcmarpatientstatus), "dranerel" );
         }
 
         #endregion

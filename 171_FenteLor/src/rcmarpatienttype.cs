@@ -116,8 +116,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter named RCMARPatientTypeNum. This counter is
                 // separate from the status and patient counters.
-                long tval = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARPatientTypeNum);
-                rcmarpattypenum = tval;
+                rcmarpattypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARPatientTypeNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -163,9 +162,7 @@ namespace FenteLor
             // same text may appear in more than one row.
             indDef[0].IsUnique = true;
 
-            TableDefinition tableDef = new TableDefinition( "rcmarpatienttype", colDef, indDef, DbSpace.Default,typeof(rcmarpatienttype), "dranerel" );
-
-            return tableDef;
+            return new TableDefinition( "rcmarpatienttype", colDef, indDef, DbSpace.Default,typeof(rcmarpatienttype), "dranerel" );
         }
 
         #endregion

@@ -1004,8 +1004,7 @@ namespace FenteLor
                 // Draws the next value from the legacy key sequence for this record type in the
                 // named data source. The primary key column definition is the only one in this
                 // table with a non-zero MaxNumKey.
-                long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARTransactionNum);
-                rcmartransactnum = maxNum;
+                rcmartransactnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMARTransactionNum);
             }
         }
 

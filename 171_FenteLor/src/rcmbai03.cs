@@ -96,8 +96,7 @@ namespace FenteLor {
             if (this.rcmbai03num == 0) {
                 // The legacy key counter is read from the named data source, so rows written to
                 // different data sources draw from separate counters.
-                long nextNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankAdministrationInstitute3Num);
-                this.rcmbai03num = nextNum;
+                this.rcmbai03num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankAdministrationInstitute3Num);
             }
         }
 
@@ -172,9 +171,7 @@ namespace FenteLor {
             // The array positions have to stay in step with the column list above.
             indexDefinitions[3] = new IndexDefinition("rcmbai034", new ColumnDefinition[]{ columnDefinitions[7] }, DbSpace.Default);
 
-            TableDefinition tableDefinition = new TableDefinition("rcmbai03", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rcmbai03), "dranerel");
-            
-            return tableDefinition;
+            return new TableDefinition("rcmbai03", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rcmbai03), "dranerel");
         }
     }
 }

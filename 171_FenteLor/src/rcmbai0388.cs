@@ -75,8 +75,7 @@ namespace FenteLor {
             if (this.rcmbai0388num == 0) {
                 // This counter is separate from the one used by rcmbai03, so keys in the two
                 // tables overlap in value and are not interchangeable.
-                long nextNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankAdministrationInstitute0388Num);
-                this.rcmbai0388num = nextNum;
+                this.rcmbai0388num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankAdministrationInstitute0388Num);
             }
         }
 
@@ -132,9 +131,7 @@ namespace FenteLor {
             indexDefinitions[1] = new IndexDefinition("rcmbai03882", new ColumnDefinition[]{ columnDefinitions[1] }, DbSpace.Default);
             indexDefinitions[2] = new IndexDefinition("rcmbai03883", new ColumnDefinition[]{ columnDefinitions[2] }, DbSpace.Default);
 
-            TableDefinition tableDefinition = new TableDefinition("rcmbai0388", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rcmbai0388), "dranerel");
-            
-            return tableDefinition;
+            return new TableDefinition("rcmbai0388", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rcmbai0388), "dranerel");
         }
     }
 }

@@ -78,8 +78,7 @@ namespace FenteLor {
             if (this.baiavaildist03num == 0) {
                 // The key is drawn from its own legacy counter, independent of the rcmbai03 and
                 // rcmbai0388 counters.
-                long nextNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstituteAvailableDist03Num);
-                this.baiavaildist03num = nextNum;
+                this.baiavaildist03num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstituteAvailableDist03Num);
             }
         }
 
@@ -128,9 +127,7 @@ namespace FenteLor {
             indexDefinitions[1] = new IndexDefinition("rcmbai03availdist2", new ColumnDefinition[]{ columnDefinitions[1] }, DbSpace.Default);
             indexDefinitions[2] = new IndexDefinition("rcmbai03availdist3", new ColumnDefinition[]{ columnDefinitions[2] }, DbSpace.Default);
 
-            TableDefinition tableDefinition = new TableDefinition("rcmbai03availdist", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rcmbai03availdist), "dranerel");
-            
-            return tableDefinition;
+            return new TableDefinition("rcmbai03availdist", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rcmbai03availdist), "dranerel");
         }
     }
 }

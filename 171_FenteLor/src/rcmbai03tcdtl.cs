@@ -304,8 +304,7 @@ namespace FenteLor
 				// Each call draws a new value from the shared legacy counter for this data source.
 				// Two records must not share that counter value, or the unique index on the
 				// primary key rejects the second insert.
-				long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankAdministrationInstitute3FundsNum);
-				this.rcmbai03tcdtlnum = num;
+				this.rcmbai03tcdtlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankAdministrationInstitute3FundsNum);
 			}
 		}
 		/// <summary>

@@ -410,8 +410,7 @@ namespace FenteLor {
 				new IndexDefinition("rcmbai166", new ColumnDefinition[] { columns[17] }, DbSpace.DEFAULT_DATA_SPACE)
 			};
 
-            TableDefinition table = new TableDefinition("rcmbai16", columns, indices, DbSpace.DEFAULT_DATA_SPACE, typeof(rcmbai16), "dranerel");
-            return table;
+            return new TableDefinition("rcmbai16", columns, indices, DbSpace.DEFAULT_DATA_SPACE, typeof(rcmbai16), "dranerel");
         }
 
 		/// <summary>
@@ -420,8 +419,7 @@ namespace FenteLor {
 		/// </summary>
 		public override void SetMaxnumKey(string dataSourceName) {
 			if (rcmbai16num == 0) {
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstitute16Num);
-				rcmbai16num = newKey;
+				rcmbai16num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstitute16Num);
             }
 		}
 

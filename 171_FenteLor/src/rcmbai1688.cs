@@ -170,8 +170,7 @@ namespace FenteLor {
 				new IndexDefinition("rcmbai16883", new ColumnDefinition[] { columns[2] }, DbSpace.DEFAULT_DATA_SPACE)
 			};
 
-            TableDefinition table = new TableDefinition("rcmbai1688", columns, indices, DbSpace.DEFAULT_DATA_SPACE, typeof(rcmbai1688), "dranerel");
-            return table;
+            return new TableDefinition("rcmbai1688", columns, indices, DbSpace.DEFAULT_DATA_SPACE, typeof(rcmbai1688), "dranerel");
         }
 
 		/// <summary>
@@ -180,8 +179,7 @@ namespace FenteLor {
 		/// </summary>
 		public override void SetMaxnumKey(string dataSourceName) {
 			if (rcmbai1688num == 0) {
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstitute1688Num);
-				rcmbai1688num = newKey;
+				rcmbai1688num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstitute1688Num);
             }
 		}
 

@@ -176,8 +176,7 @@ namespace FenteLor
 				// Runs only when the key is still 0, so a key already set by the caller is kept
 				// and a fresh legacy key is drawn only for a new record. A row that really needs
 				// key 0 cannot be saved this way, since 0 always triggers generation.
-				long x = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstitute99Num);
-				this.rcmbai99num = x;
+				this.rcmbai99num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BankAdministrationInstitute99Num);
 			}
 		}
 		
@@ -214,8 +213,7 @@ namespace FenteLor
 				};
 			// The column array order must match the Columns and ColumnNames classes and the
 			// MapColumn calls; a column added here needs an entry in all four places.
-			TableDefinition tableDef = new TableDefinition("rcmbai99", new []{ rcmbai99numField,rcmbai01numField,bairecordcodeField,baifilectrltotalField,bainumberofgrpsField,bainumberofrecordsField,bairawtxtField }, indexes, DbSpace.HYLPROC_STANDARD, typeof(rcmbai99), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmbai99", new []{ rcmbai99numField,rcmbai01numField,bairecordcodeField,baifilectrltotalField,bainumberofgrpsField,bainumberofrecordsField,bairawtxtField }, indexes, DbSpace.HYLPROC_STANDARD, typeof(rcmbai99), "dranerel");
 		}
 
 

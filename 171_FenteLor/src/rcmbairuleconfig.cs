@@ -172,8 +172,7 @@ namespace FenteLor
 				// The key is generated only while rcmbairulecfgnum is 0. A key set by the caller
 				// is left as is, and every other record gets a new value from the legacy counter
 				// for this table.
-				long x = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankFormatTypeRuleConfigurationNum);
-				this.rcmbairulecfgnum = x;
+				this.rcmbairulecfgnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankFormatTypeRuleConfigurationNum);
 			}
 		}
 		
@@ -211,8 +210,7 @@ namespace FenteLor
 			// The column order here must match the Columns.All list and the MapColumn calls. Both
 			// the indexes and the table use the hypertable-size space, not the standard one used
 			// by rcmbai99.
-			TableDefinition tableDef = new TableDefinition("rcmbairuleconfig", new []{ rcmbairulecfgnumField,userdefinednumField,rcmcolumnnameField,rcmbaisourceidField,vbscriptnumField,constantvalueField,parsefilenumField }, indexes, DbSpace.HYLPROC_HYPERTABLESIZE, typeof(rcmbairuleconfig), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmbairuleconfig", new []{ rcmbairulecfgnumField,userdefinednumField,rcmcolumnnameField,rcmbaisourceidField,vbscriptnumField,constantvalueField,parsefilenumField }, indexes, DbSpace.HYLPROC_HYPERTABLESIZE, typeof(rcmbairuleconfig), "dranerel");
 		}
 
 

@@ -468,14 +468,13 @@ namespace FenteLor
             // The column array order here is the order Columns.All repeats. Adding a column means
             // changing the field, the property, the map action, this array and both nested classes
             // together.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "rcmbatchpostinginfo",
                 new Meldanix.Data.ColumnDefinition[] { _rcmpostinginfonum_col, _batchnum_col, _rcmhostsystemnum_col, _totalcount_col, _totalamount_col, _unpostedcount_col, _unpostedamount_col, _pendingcount_col, _pendingpostingdate_col, _bypasscount_col, _bypassamount_col, _workcompleted_col, _manualpostedamount_col, _postedamount_col, _externalbypassamount_col },
                 new Meldanix.Data.IndexDefinition[] { rcmbatchpostinginfo_main_index, _batchnum_index, _rcmhostsystemnum_index },
                 Meldanix.Data.DbSpace.Standard,
                 typeof(rcmbatchpostinginfo),
                 "dranerel");
-            return tableDef;
         }
 
         #endregion

@@ -158,14 +158,13 @@ namespace FenteLor
 
             // Placed in the Transaction db space, and so are both of its indexes. The other two
             // batch tables here use Standard.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "rcmbatchpostingstatus",
                 new Meldanix.Data.ColumnDefinition[] { _batchnum_col, _rcmpoststatnum_col },
                 new Meldanix.Data.IndexDefinition[] { _batchnum_index, _rcmpoststatnum_index },
                 Meldanix.Data.DbSpace.Transaction,
                 typeof(rcmbatchpostingstatus),
                 "dranerel");
-            return tableDef;
         }
 
         #endregion

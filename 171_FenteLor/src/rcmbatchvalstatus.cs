@@ -200,14 +200,13 @@ namespace FenteLor
             var _rcmvalstatnum_index = new Meldanix.Data.IndexDefinition("rcmbatchvalstatus2",
                 new Meldanix.Data.ColumnDefinition[] { _rcmvalstatnum_col }, Meldanix.Data.DbSpace.Standard);
 
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition(
+            return new Meldanix.Data.TableDefinition(
                 "rcmbatchvalstatus",
                 new Meldanix.Data.ColumnDefinition[] { _batchnum_col, _rcmvalstatnum_col, _rcmgrdcolenum_col, _rcmerrormsg_col },
                 new Meldanix.Data.IndexDefinition[] { rcmbatchvalstatus_main_index, _rcmvalstatnum_index },
                 Meldanix.Data.DbSpace.Standard,
                 typeof(rcmbatchvalstatus),
                 "dranerel");
-            return tableDef;
         }
 
         #endregion

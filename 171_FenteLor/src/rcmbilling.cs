@@ -389,8 +389,7 @@ namespace FenteLor
 			if(this.rcmbillingnum == 0)	{
 				// The key comes from the legacy key generator for the named data source, not from
 				// an identity column, which matches IsIdentity being false on rcmbillingnum.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBillingNum);
-				rcmbillingnum = newKey;
+				rcmbillingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBillingNum);
 			}
 		}
 

@@ -549,8 +549,7 @@ public sealed partial class rcmbillingdetail : DataObject {
 		// Table name, column list, index list, storage space and the mapped type are fixed
 		// together here. The lowercase name must equal typeof(rcmbillingdetail).Name, which
 		// TableName returns.
-		TableDefinition def = new TableDefinition("rcmbillingdetail", cols, indexes, DbSpace.Data, typeof (rcmbillingdetail),"dranerel");
-		return def;
+		return new TableDefinition("rcmbillingdetail", cols, indexes, DbSpace.Data, typeof (rcmbillingdetail),"dranerel");
 	}
 	#endregion TABLEDEFINITION
 

@@ -144,8 +144,7 @@ public sealed partial class rcmbillingtype : DataObject {
 		IndexDefinition[] indexes = {
 		new IndexDefinition("rcmbillingtype1", new[]{rcmbillingtypenumColumn}, DbSpace.Dbe) {IsUnique = true}	};
 
-		TableDefinition def = new TableDefinition("rcmbillingtype", cols, indexes, DbSpace.Dbe, typeof (rcmbillingtype),"dranerel");
-		return def;
+		return new TableDefinition("rcmbillingtype", cols, indexes, DbSpace.Dbe, typeof (rcmbillingtype),"dranerel");
 	}
 	#endregion TABLEDEFINITION
 

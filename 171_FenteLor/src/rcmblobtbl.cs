@@ -144,8 +144,7 @@ public sealed partial class rcmblobtbl : DataObject {
 		IndexDefinition[] indexes = {
 		new IndexDefinition("rcmblobtbl1", new[]{obblobnumColumn}, DbSpace.Data)	};
 
-		TableDefinition def = new TableDefinition("rcmblobtbl", cols, indexes, DbSpace.Data, typeof (rcmblobtbl),"dranerel");
-		return def;
+		return new TableDefinition("rcmblobtbl", cols, indexes, DbSpace.Data, typeof (rcmblobtbl),"dranerel");
 	}
 	#endregion TABLEDEFINITION
 

@@ -190,8 +190,7 @@ public sealed class rcmbypasscode
     {
       // The key comes from the legacy generator for the bypass code counter, not from a database
       // identity, which matches IsIdentity being false on the key column.
-      long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBypassCodeNum);
-      this.rcmbypasscodenum = key;
+      this.rcmbypasscodenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBypassCodeNum);
     }
   }
 

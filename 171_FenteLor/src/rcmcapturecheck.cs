@@ -362,8 +362,7 @@ namespace FenteLor {
 				// Draws the next value for key type 1104 from the maxnum store in the named data
 				// source. This must match the MaxNumKey declared on the primary column in
 				// initTableDef, or keys would come from another counter and could collide.
-				long maxnumKey_rcmcapchecknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementCaptureCheckNum);
-				this.rcmcapchecknum = maxnumKey_rcmcapchecknum;
+				this.rcmcapchecknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementCaptureCheckNum);
 			}
 
 		}
@@ -466,9 +465,8 @@ namespace FenteLor {
 
 			// The column array sets the table's column order, and the last argument names the
 			// schema owner the table belongs to.
-			TableDefinition tableDef = new TableDefinition("rcmcapturecheck", new ColumnDefinition[]
+			return new TableDefinition("rcmcapturecheck", new ColumnDefinition[]
 			{rcmcapchecknum_col,payoritemnum_col,batchnum_col,itemnum_col,checkamount_col,checkdate_col,checknumber_col,accountnumber_col,eobroutingnumber_col,checkpagenum_col,checkpagecount_col,originalitemnum_col,originalpagenum_col}, 	new IndexDefinition[]{rcmcapturecheck1, rcmcapturecheck2, rcmcapturecheck3, rcmcapturecheck4}, DbSpace.Data, typeof(rcmcapturecheck), "dranerel");
-			return tableDef;
 		}
 
 		#endregion

@@ -237,8 +237,7 @@ namespace FenteLor
             {
                 // The generated key comes from the counter named by LegacyKeys.ClaimDetailItemNum
                 // for the given data source, so every data source has its own sequence of keys.
-                long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClaimDetailItemNum);
-                this.clmdetailitemnum = maxnum;
+                this.clmdetailitemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClaimDetailItemNum);
             }
         }
 

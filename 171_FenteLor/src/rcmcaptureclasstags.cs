@@ -191,7 +191,7 @@ namespace FenteLor
                 new IndexDefinition("rcmcaptureclasstags1", new ColumnDefinition[] { _column_DOCCAPTURETYPENUM }, DbSpace.DRANEREL_INDEXES),
                 new IndexDefinition("rcmcaptureclasstags2", new ColumnDefinition[] { _column_PAGETYPENUM }, DbSpace.DRANEREL_INDEXES),
             };
-            var _tableDef = new TableDefinition(
+            return new TableDefinition(
                 "rcmcaptureclasstags",
                 new ColumnDefinition[] {
                     _column_DOCCAPTURETYPENUM,
@@ -201,7 +201,6 @@ namespace FenteLor
                     _column_LANGUAGETYPE,
                     _column_AGGREGATEGUID,
             }, _indexes, DbSpace.DRANEREL_INDEXES, typeof(rcmcaptureclasstags), "dranerel");
-            return _tableDef;
         }
     }
 }

@@ -157,9 +157,7 @@ namespace FenteLor
 								new IndexDefinition("rcmcapturemap2", new ColumnDefinition[] {dcolumns[0], dcolumns[1], dcolumns[3], dcolumns[2]}, DbSpace.RCMIndex)
 							};
 
-      TableDefinition tOb = new TableDefinition("rcmcapturemap", dcolumns, dindices, DbSpace.RCMIndex, typeof(rcmcapturemap), "dranerel");
-
-      return tOb;
+      return new TableDefinition("rcmcapturemap", dcolumns, dindices, DbSpace.RCMIndex, typeof(rcmcapturemap), "dranerel");
     }
     /// <summary>
     /// Static initializers run in source order, so any use of _tableDef inside initTableDef or in

@@ -144,8 +144,7 @@ namespace FenteLor
             if (this.payoritemnum == 0) {
             // The key comes from the legacy key sequence for LegacyKeys.PayOrItemNum, not from a
             // database identity, which is why the column is marked IsIdentity=false.
-            long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.PayOrItemNum);
-            this.payoritemnum = key;
+            this.payoritemnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.PayOrItemNum);
             }
     }
 
@@ -184,9 +183,7 @@ namespace FenteLor
 								new IndexDefinition("rcmcapturepayordata2", new ColumnDefinition[] {dcolumns[3]}, DbSpace.LegacyKeysIndex)
 							};
 
-      TableDefinition tOb = new TableDefinition("rcmcapturepayordata", dcolumns, dindices, DbSpace.LegacyKeysIndex, typeof(rcmcapturepayordata), "dranerel");
-
-      return tOb;
+      return new TableDefinition("rcmcapturepayordata", dcolumns, dindices, DbSpace.LegacyKeysIndex, typeof(rcmcapturepayordata), "dranerel");
     }
     /// <summary>
     /// Must stay after any static member it depends on. Static fields initialize in source order,

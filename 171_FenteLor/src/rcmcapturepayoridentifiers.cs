@@ -142,8 +142,7 @@ namespace FenteLor
             if (this.payoridnum == 0) {
             // Uses the PayOrIdNum legacy key sequence, separate from the one used for payor data
             // rows, so the two tables' keys are allocated independently.
-            long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.PayOrIdNum);
-            this.payoridnum = key;
+            this.payoridnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.PayOrIdNum);
             }
     }
 
@@ -181,9 +180,7 @@ namespace FenteLor
 								new IndexDefinition("rcmcapturepayoridentifiers2", new ColumnDefinition[] {dcolumns[0]}, DbSpace.LegacyKeysIndex) { IsUnique=true}
 							};
 
-      TableDefinition tOb = new TableDefinition("rcmcapturepayoridentifiers", dcolumns, dindices, DbSpace.LegacyKeysIndex, typeof(rcmcapturepayoridentifiers), "dranerel");
-
-      return tOb;
+      return new TableDefinition("rcmcapturepayoridentifiers", dcolumns, dindices, DbSpace.LegacyKeysIndex, typeof(rcmcapturepayoridentifiers), "dranerel");
     }
     /// <summary>
     /// Static fields initialize in source order. The Columns descriptors read this, so it must be

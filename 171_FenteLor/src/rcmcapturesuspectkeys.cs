@@ -327,8 +327,7 @@ namespace FenteLor
 
 			// The table is created in DbSpace.Default along with both of its indexes, unlike the
 			// carry-down table, which uses DbSpace.Index.
-			TableDefinition tableDef = new TableDefinition("rcmcapturesuspectkeys", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(rcmcapturesuspectkeys), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmcapturesuspectkeys", columns, indexes, Meldanix.Data.DbSpace.Default, typeof(rcmcapturesuspectkeys), "dranerel");
 		}
 		
 		#endregion

@@ -150,8 +150,7 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[0];
 			// With no indexes, every lookup on this table scans it. The table is placed in
 			// DbSpace.Index rather than DbSpace.Default.
-			var tableDef = new TableDefinition("rcmcarrydownflds", columns, indexes, Meldanix.Data.DbSpace.Index, typeof(rcmcarrydownflds), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmcarrydownflds", columns, indexes, Meldanix.Data.DbSpace.Index, typeof(rcmcarrydownflds), "dranerel");
 		}
 		
 		#endregion

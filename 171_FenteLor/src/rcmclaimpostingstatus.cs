@@ -203,10 +203,9 @@ namespace FenteLor
             };
             // This table sits in DbSpace.Document like its indexes; rcmclaimremark, by contrast,
             // uses DbSpace.Temp.
-            TableDefinition tableDef = new TableDefinition("rcmclaimpostingstatus",
+            return new TableDefinition("rcmclaimpostingstatus",
                 new ColumnDefinition[] { batchnumColumn,rcmeobchecknumColumn,rcmclaimnumColumn,rcmpoststatnumColumn},
                 indexes, DbSpace.Document, typeof(rcmclaimpostingstatus), "dranerel");
-            return tableDef;
         }
         
     }

@@ -370,10 +370,9 @@ namespace FenteLor
             };
             // The whole table and its indexes live in DbSpace.Temp, unlike the two status tables,
             // which live in DbSpace.Document.
-            TableDefinition tableDef = new TableDefinition("rcmclaimremark",
+            return new TableDefinition("rcmclaimremark",
                 new ColumnDefinition[] { rcmclaimrmknumColumn,batchnumColumn,rcmeobchecknumColumn,rcmclaimnumColumn,remarkcodeColumn,rmkarchiveprityColumn,rmkpostingpriorityColumn,rmkamountColumn,postedrmkcodeColumn,postedrmkamountColumn,nullamountsColumn},
                 indexes, DbSpace.Temp, typeof(rcmclaimremark), "dranerel");
-            return tableDef;
         }
         
     }

@@ -243,10 +243,9 @@ namespace FenteLor
                 new IndexDefinition("rcmclaimrmkvalstatus2",
                     new ColumnDefinition[] { rcmclaimrmknumColumn }, DbSpace.Document),
             };
-            TableDefinition tableDef = new TableDefinition("rcmclaimrmkvalstatus",
+            return new TableDefinition("rcmclaimrmkvalstatus",
                 new ColumnDefinition[] { batchnumColumn,rcmeobchecknumColumn,rcmclaimrmknumColumn,rcmvalstatnumColumn,rcmgrdcolenumColumn,rcmerrormsgColumn},
                 indexes, DbSpace.Document, typeof(rcmclaimrmkvalstatus), "dranerel");
-            return tableDef;
         }
         
     }

@@ -277,8 +277,7 @@ namespace FenteLor {
 
         // The table and both indexes use STANDARD_TABLE space. The other tables in this set use
         // DATA_TABLE.
-        Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rcmclaimvalstatus", columns, indexes, Meldanix.Data.DbSpace.STANDARD_TABLE, typeof(rcmclaimvalstatus), "dranerel");
-        return tableDef;
+        return new Meldanix.Data.TableDefinition("rcmclaimvalstatus", columns, indexes, Meldanix.Data.DbSpace.STANDARD_TABLE, typeof(rcmclaimvalstatus), "dranerel");
     }
 
    

@@ -224,8 +224,7 @@ namespace FenteLor {
         {
             // A new key is drawn only when one is needed. This is the only table in this set whose
             // SetMaxnumKey does anything.
-            var bid = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.CompanyIdToInsuranceCrossReferenceNum);
-            this.coidtoinsxrefnum = bid;
+            this.coidtoinsxrefnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.CompanyIdToInsuranceCrossReferenceNum);
         }
     }
 
@@ -282,8 +281,7 @@ namespace FenteLor {
                 }, Meldanix.Data.DbSpace.DATA_TABLE)};
 
         // The table and its indexes share DATA_TABLE space.
-        Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rcmcoidtoinsxref", columns, indexes, Meldanix.Data.DbSpace.DATA_TABLE, typeof(rcmcoidtoinsxref), "dranerel");
-        return tableDef;
+        return new Meldanix.Data.TableDefinition("rcmcoidtoinsxref", columns, indexes, Meldanix.Data.DbSpace.DATA_TABLE, typeof(rcmcoidtoinsxref), "dranerel");
     }
 
    

@@ -220,8 +220,7 @@ namespace FenteLor {
         Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[] {};
 
         // The table uses DATA_TABLE space.
-        Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rcmcolumndisplayname", columns, indexes, Meldanix.Data.DbSpace.DATA_TABLE, typeof(rcmcolumndisplayname), "dranerel");
-        return tableDef;
+        return new Meldanix.Data.TableDefinition("rcmcolumndisplayname", columns, indexes, Meldanix.Data.DbSpace.DATA_TABLE, typeof(rcmcolumndisplayname), "dranerel");
     }
 
    

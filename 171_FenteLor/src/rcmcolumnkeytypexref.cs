@@ -196,8 +196,7 @@ namespace FenteLor {
         // With no indexes, duplicate rows are not prevented by this definition.
         Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[] {};
 
-        Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rcmcolumnkeytypexref", columns, indexes, Meldanix.Data.DbSpace.DATA_TABLE, typeof(rcmcolumnkeytypexref), "dranerel");
-        return tableDef;
+        return new Meldanix.Data.TableDefinition("rcmcolumnkeytypexref", columns, indexes, Meldanix.Data.DbSpace.DATA_TABLE, typeof(rcmcolumnkeytypexref), "dranerel");
     }
 
    

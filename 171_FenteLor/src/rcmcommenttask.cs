@@ -179,8 +179,7 @@ namespace FenteLor {
         Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[] {};
 
         // The table uses DATA_TABLE space.
-        Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rcmcommenttask", columns, indexes, Meldanix.Data.DbSpace.DATA_TABLE, typeof(rcmcommenttask), "dranerel");
-        return tableDef;
+        return new Meldanix.Data.TableDefinition("rcmcommenttask", columns, indexes, Meldanix.Data.DbSpace.DATA_TABLE, typeof(rcmcommenttask), "dranerel");
     }
 
    

@@ -145,8 +145,7 @@ namespace FenteLor
             // Both key columns are primary, which makes the pair the key. No index is declared,
             // and the table goes in the Params space rather than the Document space used by the
             // other tables.
-            TableDefinition ret = new TableDefinition("rcmcommenttaskxhost", columns, new IndexDefinition[0], DbSpace.Params, typeof(rcmcommenttaskxhost), "dranerel");
-            return ret;
+            return new TableDefinition("rcmcommenttaskxhost", columns, new IndexDefinition[0], DbSpace.Params, typeof(rcmcommenttaskxhost), "dranerel");
         }
 
         /// <summary>

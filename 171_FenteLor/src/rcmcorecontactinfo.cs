@@ -381,8 +381,7 @@ namespace FenteLor
             };
             
             // Both the table and its index are placed in the Document space.
-            TableDefinition ret = new TableDefinition("rcmcorecontactinfo", columns, indexes, DbSpace.Document, typeof(rcmcorecontactinfo), "dranerel");
-            return ret;
+            return new TableDefinition("rcmcorecontactinfo", columns, indexes, DbSpace.Document, typeof(rcmcorecontactinfo), "dranerel");
         }
 
         /// <summary>

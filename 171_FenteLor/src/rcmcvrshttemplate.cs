@@ -160,8 +160,7 @@ namespace FenteLor
             };
             
             // Both the table and its index live in the Document space.
-            TableDefinition ret = new TableDefinition("rcmcvrshttemplate", columns, indexes, DbSpace.Document, typeof(rcmcvrshttemplate), "dranerel");
-            return ret;
+            return new TableDefinition("rcmcvrshttemplate", columns, indexes, DbSpace.Document, typeof(rcmcvrshttemplate), "dranerel");
         }
 
         /// <summary>

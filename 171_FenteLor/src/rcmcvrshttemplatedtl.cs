@@ -152,8 +152,7 @@ namespace FenteLor {
 			{
 				// The legacy key series is named by the data source, so the same row saved to a
 				// different data source draws from that source's sequence.
-				long maxnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RevenueCycleManagementCVRSheetTemplateDetailsNum );
-				rcmcvrshttpldtnum = maxnum;
+				rcmcvrshttpldtnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RevenueCycleManagementCVRSheetTemplateDetailsNum );
 			}
 		}
 		/// <summary>
@@ -236,12 +235,10 @@ namespace FenteLor {
 
 			// The column order here must match the order used in Columns.All and in the map
 			// action, so all three lists describe the same row.
-			TableDefinition table = new TableDefinition( "rcmcvrshttemplatedtl",
+			return new TableDefinition( "rcmcvrshttemplatedtl",
 				new [] { colCvrshttpldtlnum, colCvrshttmplnum, colCvrtmplfldnum, colCvrshtleftmarginnum, colCvrshttopmarginnum, colTemplatefieldprop, colFieldcoltype, colFieldcolname, colCvrshttpldtnum },
 				new [] { idxCvrshttemplatedtl2, idxCvrshttemplatedtl3, idxCvrshttemplatedtl4 },
 				DbSpace.BPM, typeof( rcmcvrshttemplatedtl ), "dranerel" );
-
-			return table;
 		}
 	}
 	/// <summary>
@@ -366,12 +363,10 @@ namespace FenteLor {
 			var idxCvrshttemplatefields1 = new IndexDefinition( "rcmcvrshttemplatefields1", new [] { colCvrtmplfldnum }, DbSpace.CACHE );
 			idxCvrshttemplatefields1.IsUnique = true;
 
-			TableDefinition table = new TableDefinition( "rcmcvrshttemplatefields",
+			return new TableDefinition( "rcmcvrshttemplatefields",
 				new [] { colCvrtmplfldnum, colFielddisplayname, colFieldcolname, colFieldcoltype },
 				new [] { idxCvrshttemplatefields1 },
 				DbSpace.CACHE, typeof( rcmcvrshttemplatefields ), "dranerel" );
-
-			return table;
 		}
 	}
 	/// <summary>
@@ -481,12 +476,10 @@ namespace FenteLor {
 
 			// An empty index array is passed instead of null, so the definition always holds an
 			// index list.
-			TableDefinition table = new TableDefinition( "rcmdefaultfocuscolumn",
+			return new TableDefinition( "rcmdefaultfocuscolumn",
 				new [] { colInterfacenum, colUserdefinednum, colRcmcolumnname },
 				new IndexDefinition[0],
 				DbSpace.CACHE, typeof( rcmdefaultfocuscolumn ), "dranerel" );
-
-			return table;
 		}
 	}
 }

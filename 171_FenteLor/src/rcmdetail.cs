@@ -769,8 +769,7 @@ namespace FenteLor
 				// Each call consumes a key from the shared legacy key sequence for this table.
 				// Because the method runs only when the key is zero, it takes at most one key per
 				// call.
-				long nextKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.RevenueCycleManagementDetailNum);
-				rcmdetailnum = nextKey;
+				rcmdetailnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.RevenueCycleManagementDetailNum);
 			}
 		}
 

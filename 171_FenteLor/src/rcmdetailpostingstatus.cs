@@ -113,8 +113,7 @@ namespace FenteLor {
 			temp2[0] = new IndexDefinition("rcmdetailpostingstatus1", new ColumnDefinition[] {temp1[0]}, DbSpace.Reporting);
 			temp2[1] = new IndexDefinition("rcmdetailpostingstatus2", new ColumnDefinition[] {temp1[2]}, DbSpace.Reporting);
 			temp2[2] = new IndexDefinition("rcmdetailpostingstatus3", new ColumnDefinition[] {temp1[3]}, DbSpace.Reporting);
-			TableDefinition tableDef = new TableDefinition("rcmdetailpostingstatus", temp1, temp2, DbSpace.Reporting, typeof(rcmdetailpostingstatus), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmdetailpostingstatus", temp1, temp2, DbSpace.Reporting, typeof(rcmdetailpostingstatus), "dranerel");
 		}
 	}
 }

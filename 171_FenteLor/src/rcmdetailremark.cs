@@ -119,8 +119,7 @@ namespace FenteLor {
 			if (rcmdetailrmknum == 0) {
 				// The counter is chosen by the LegacyKeys entry. Using another entry would draw
 				// from another table's sequence.
-				long temp = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementDetailRemarkNum);
-				rcmdetailrmknum = temp;
+				rcmdetailrmknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementDetailRemarkNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration => false;
@@ -201,8 +200,7 @@ namespace FenteLor {
 			// This index makes lookups by remark code possible without a scan.
 			temp2[3] = new IndexDefinition("rcmdetailremark4", new ColumnDefinition[] {temp1[4]}, DbSpace.PrimarySpace);
 			// Placed in PrimarySpace, unlike the other two tables in this group.
-			TableDefinition tableDef = new TableDefinition("rcmdetailremark", temp1, temp2, DbSpace.PrimarySpace, typeof(rcmdetailremark), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmdetailremark", temp1, temp2, DbSpace.PrimarySpace, typeof(rcmdetailremark), "dranerel");
 		}
 	}
 }

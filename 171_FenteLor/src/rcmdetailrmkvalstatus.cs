@@ -131,8 +131,7 @@ namespace FenteLor {
 			temp2[0] = new IndexDefinition("rcmdetailrmkvalstatus1", new ColumnDefinition[] {temp1[0]}, DbSpace.Reporting);
 			temp2[1] = new IndexDefinition("rcmdetailrmkvalstatus2", new ColumnDefinition[] {temp1[2]}, DbSpace.Reporting);
 			// The table and its indexes are placed in the Reporting space.
-			TableDefinition tableDef = new TableDefinition("rcmdetailrmkvalstatus", temp1, temp2, DbSpace.Reporting, typeof(rcmdetailrmkvalstatus), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmdetailrmkvalstatus", temp1, temp2, DbSpace.Reporting, typeof(rcmdetailrmkvalstatus), "dranerel");
 		}
 	}
 }

@@ -200,8 +200,7 @@ namespace FenteLor
             IndexDefinition[] _indexes = new IndexDefinition[] { new IndexDefinition("rcmdetailvalstatus1", new ColumnDefinition[] { _columns[0] }, DbSpace.application), new IndexDefinition("rcmdetailvalstatus2", new ColumnDefinition[] { _columns[2] }, DbSpace.application) };
             // The table and its indexes are placed in the application space, under the dranerel
             // schema name.
-            TableDefinition _rcmdetailvalstatusTableDef = new TableDefinition("rcmdetailvalstatus", _columns, _indexes, DbSpace.application, typeof(rcmdetailvalstatus), "dranerel");
-            return _rcmdetailvalstatusTableDef;
+            return new TableDefinition("rcmdetailvalstatus", _columns, _indexes, DbSpace.application, typeof(rcmdetailvalstatus), "dranerel");
         }
 
 

@@ -158,8 +158,7 @@ namespace FenteLor
             IndexDefinition[] _indexes = new IndexDefinition[0];
             // Unlike the other tables, this one is placed in the dranerel space, not the
             // application space.
-            TableDefinition _rcmdmconfigTableDef = new TableDefinition("rcmdmconfig", _columns, _indexes, DbSpace.dranerel, typeof(rcmdmconfig), "dranerel");
-            return _rcmdmconfigTableDef;
+            return new TableDefinition("rcmdmconfig", _columns, _indexes, DbSpace.dranerel, typeof(rcmdmconfig), "dranerel");
         }
 
 

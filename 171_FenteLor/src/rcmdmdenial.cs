@@ -190,8 +190,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key source of the named data source. It is
                 // assigned through the property, so the change is recorded like any other set.
-                long _key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementDenialManagementDenialNum);
-                this.rcmdmdenialnum = _key;
+                this.rcmdmdenialnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementDenialManagementDenialNum);
             }
         }
 
@@ -259,8 +258,7 @@ namespace FenteLor
             // Only the index on the primary key is unique. Several denials may share a claim
             // number or a base denial number.
             _indexes[0].IsUnique = true;
-            TableDefinition _rcmdmdenialTableDef = new TableDefinition("rcmdmdenial", _columns, _indexes, DbSpace.application, typeof(rcmdmdenial), "dranerel");
-            return _rcmdmdenialTableDef;
+            return new TableDefinition("rcmdmdenial", _columns, _indexes, DbSpace.application, typeof(rcmdmdenial), "dranerel");
         }
 
 

@@ -149,8 +149,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy key generator for this table's key name, not from
 				// a database identity column; the definition below marks IsIdentity false.
-				long _pk = KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.RevenueCycleManagementDenialManagementDetailNum);
-				this.rcmdmdetailnum = _pk;
+				this.rcmdmdetailnum = KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.RevenueCycleManagementDenialManagementDetailNum);
 			}
 		}
 
@@ -192,8 +191,7 @@ namespace FenteLor
 
             // The table name string and typeof must agree with TableName and the class. This
             // table, unlike the other two, is placed in DbSpace.Index.
-            var tableDef = new TableDefinition( "rcmdmdetail", cols, idxs, DbSpace.Index, typeof( rcmdmdetail ));
-            return tableDef;
+            return new TableDefinition( "rcmdmdetail", cols, idxs, DbSpace.Index, typeof( rcmdmdetail ));
         }
         #endregion // schema
 

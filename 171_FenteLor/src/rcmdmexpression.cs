@@ -136,8 +136,7 @@ namespace FenteLor
 			{
 				// The key name here is specific to this table. Reusing another table's key name
 				// would draw keys from a different sequence.
-				long _pk = KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.RCMDMExprNum);
-				this.rcmdmexprnum = _pk;
+				this.rcmdmexprnum = KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.RCMDMExprNum);
 			}
 		}
 
@@ -175,8 +174,7 @@ namespace FenteLor
 			};
 
             // This table and its index share the CfgIndex space.
-            var tableDef = new TableDefinition( "rcmdmexpression", cols, idxs, DbSpace.CfgIndex, typeof( rcmdmexpression ));
-            return tableDef;
+            return new TableDefinition( "rcmdmexpression", cols, idxs, DbSpace.CfgIndex, typeof( rcmdmexpression ));
         }
         #endregion // schema
 

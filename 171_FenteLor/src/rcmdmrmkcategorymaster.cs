@@ -121,8 +121,7 @@ namespace FenteLor
 			if ( this.rcmdmrmkctgmstnum == 0L )
 			{
 				// Keys come from this table's own legacy key name.
-				long _pk = KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.RevenueCycleManagementDenialManagementRemarkCategoryMasterNum);
-				this.rcmdmrmkctgmstnum = _pk;
+				this.rcmdmrmkctgmstnum = KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.RevenueCycleManagementDenialManagementRemarkCategoryMasterNum);
 			}
 		}
 
@@ -157,8 +156,7 @@ namespace FenteLor
 			};
 
             // The table string must stay equal to the class name that TableName reports.
-            var tableDef = new TableDefinition( "rcmdmrmkcategorymaster", cols, idxs, DbSpace.CfgIndex, typeof( rcmdmrmkcategorymaster ));
-            return tableDef;
+            return new TableDefinition( "rcmdmrmkcategorymaster", cols, idxs, DbSpace.CfgIndex, typeof( rcmdmrmkcategorymaster ));
         }
         #endregion // schema
 

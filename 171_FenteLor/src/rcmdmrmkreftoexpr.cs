@@ -147,8 +147,7 @@ namespace FenteLor
             {
                 // Draws the next key from the shared legacy counter for this table, scoped to the
                 // named data source.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMDMRMKRToExpNum);
-                this.rcmdmrmkrtoexpnum = key;
+                this.rcmdmrmkrtoexpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMDMRMKRToExpNum);
             }
         }
 
@@ -203,8 +202,7 @@ namespace FenteLor
             pi[0] = new Meldanix.Data.IndexDefinition("rcmdmrmkreftoexpr1", new ColumnDefinition[] { cols[0] }, DbSpace.Main);
             pi[0].IsUnique = true;
             pi[1] = new Meldanix.Data.IndexDefinition("rcmdmrmkreftoexpr2", new ColumnDefinition[] { cols[6] }, DbSpace.Main);
-            TableDefinition t = new TableDefinition("rcmdmrmkreftoexpr", cols, pi, DbSpace.Main, typeof(rcmdmrmkreftoexpr), "dranerel");
-            return t;
+            return new TableDefinition("rcmdmrmkreftoexpr", cols, pi, DbSpace.Main, typeof(rcmdmrmkreftoexpr), "dranerel");
         }
 
     }

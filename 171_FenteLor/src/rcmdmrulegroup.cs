@@ -97,8 +97,7 @@ namespace FenteLor
             {
                 // The key comes from the rule group legacy counter. This is the same number stored
                 // in rcmdmrmkreftoexpr.rcmdmrulegrpnum.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMDMRuleGroup);
-                this.rcmdmrulegrpnum = key;
+                this.rcmdmrulegrpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMDMRuleGroup);
             }
         }
 
@@ -132,8 +131,7 @@ namespace FenteLor
             // forced to be unique here.
             pi[0] = new Meldanix.Data.IndexDefinition("rcmdmrulegroup1", new ColumnDefinition[] { cols[0] }, DbSpace.Main);
             pi[0].IsUnique = true;
-            TableDefinition t = new TableDefinition("rcmdmrulegroup", cols, pi, DbSpace.Main, typeof(rcmdmrulegroup), "dranerel");
-            return t;
+            return new TableDefinition("rcmdmrulegroup", cols, pi, DbSpace.Main, typeof(rcmdmrulegroup), "dranerel");
         }
 
     }

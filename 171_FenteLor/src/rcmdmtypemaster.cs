@@ -101,8 +101,7 @@ namespace FenteLor
             {
                 // This table draws its key from its own legacy counter, separate from the counters
                 // used by the two rule tables.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementDenialManagementTypeMasterNum);
-                this.rcmdmtypemstnum = key;
+                this.rcmdmtypemstnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementDenialManagementTypeMasterNum);
             }
         }
 
@@ -135,8 +134,7 @@ namespace FenteLor
             // one row.
             pi[0] = new Meldanix.Data.IndexDefinition("rcmdmtypemaster1", new ColumnDefinition[] { cols[0] }, DbSpace.Main);
             pi[0].IsUnique = true;
-            TableDefinition t = new TableDefinition("rcmdmtypemaster", cols, pi, DbSpace.Main, typeof(rcmdmtypemaster), "dranerel");
-            return t;
+            return new TableDefinition("rcmdmtypemaster", cols, pi, DbSpace.Main, typeof(rcmdmtypemaster), "dranerel");
         }
 
     }

@@ -514,8 +514,7 @@ RCMSEFCONFIGNUM
 
             // The table name passed here is a literal, separate from the TableName property, and
             // has to match the name used in the database.
-            TableDefinition tableDef = new TableDefinition ("rcmediconfig", cols, indexes, Meldanix.Data.DbSpace.Index, typeof (rcmediconfig), "dranerel");
-			return tableDef;
+			return new TableDefinition ("rcmediconfig", cols, indexes, Meldanix.Data.DbSpace.Index, typeof (rcmediconfig), "dranerel");
 		}
 	}
 }

@@ -262,8 +262,7 @@ DEPVALUE
             {
                 // The key is drawn from this table's own legacy counter, which is separate from
                 // the one rcmediconfig uses.
-                long result = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEDIDepSegmentNum);
-			    rcmdepsegmentnum = result;
+			    rcmdepsegmentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEDIDepSegmentNum);
             }
 		}
 		
@@ -331,8 +330,7 @@ DEPVALUE
 			indexes[0].IsUnique = true;
 
             // The table name is a literal here and is not read from TableName.
-            TableDefinition tableDef = new TableDefinition ("rcmedidepsegment", cols, indexes, Meldanix.Data.DbSpace.Index, typeof (rcmedidepsegment), "dranerel");
-			return tableDef;
+			return new TableDefinition ("rcmedidepsegment", cols, indexes, Meldanix.Data.DbSpace.Index, typeof (rcmedidepsegment), "dranerel");
 		}
 	}
 }

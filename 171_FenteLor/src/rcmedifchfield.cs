@@ -315,8 +315,7 @@ namespace FenteLor{
                 // The key comes from the legacy generator for the named data source, under this
                 // table's own LegacyKeys entry, not from an identity column. IsIdentity is false
                 // on the key column.
-                long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementElectronicDataInterchangeFchFieldNum);
-                this.rcmedifchfieldnum = val;
+                this.rcmedifchfieldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementElectronicDataInterchangeFchFieldNum);
             }
         }
         
@@ -398,8 +397,7 @@ namespace FenteLor{
             indexes[0].IsUnique = true;
             indexes[1] = new IndexDefinition("rcmedifchfield2", new ColumnDefinition[] {
                         columns[2]}, Meldanix.Data.DbSpace.Table);
-            TableDefinition toReturn = new TableDefinition("rcmedifchfield", columns, indexes, Meldanix.Data.DbSpace.Table, typeof(rcmedifchfield), "dranerel");
-            return toReturn;
+            return new TableDefinition("rcmedifchfield", columns, indexes, Meldanix.Data.DbSpace.Table, typeof(rcmedifchfield), "dranerel");
         }
     }
 }

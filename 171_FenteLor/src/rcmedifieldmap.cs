@@ -202,8 +202,7 @@ namespace FenteLor{
             IndexDefinition[] indexes = new IndexDefinition[1];
             indexes[0] = new IndexDefinition("rcmedifieldmap1", new ColumnDefinition[] {
                         columns[0]}, Meldanix.Data.DbSpace.Table);
-            TableDefinition toReturn = new TableDefinition("rcmedifieldmap", columns, indexes, Meldanix.Data.DbSpace.Table, typeof(rcmedifieldmap), "dranerel");
-            return toReturn;
+            return new TableDefinition("rcmedifieldmap", columns, indexes, Meldanix.Data.DbSpace.Table, typeof(rcmedifieldmap), "dranerel");
         }
     }
 }

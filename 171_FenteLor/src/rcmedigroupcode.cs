@@ -145,8 +145,7 @@ namespace FenteLor{
             {
                 // Uses the group code entry in LegacyKeys. Reusing another table's entry would
                 // take keys from that table's sequence.
-                long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEdiGroupCodeNum);
-                this.rcmgroupcodenum = val;
+                this.rcmgroupcodenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEdiGroupCodeNum);
             }
         }
         
@@ -185,8 +184,7 @@ namespace FenteLor{
             indexes[0] = new IndexDefinition("rcmedigroupcode1", new ColumnDefinition[] {
                         columns[0]}, Meldanix.Data.DbSpace.Table);
             indexes[0].IsUnique = true;
-            TableDefinition toReturn = new TableDefinition("rcmedigroupcode", columns, indexes, Meldanix.Data.DbSpace.Table, typeof(rcmedigroupcode), "dranerel");
-            return toReturn;
+            return new TableDefinition("rcmedigroupcode", columns, indexes, Meldanix.Data.DbSpace.Table, typeof(rcmedigroupcode), "dranerel");
         }
     }
 }

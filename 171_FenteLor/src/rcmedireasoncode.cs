@@ -144,8 +144,7 @@ namespace FenteLor{
             {
                 // Uses the reason code entry in LegacyKeys, which is separate from the group code
                 // entry. The two tables therefore draw keys independently.
-                long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEDIReasonCodeNum);
-                this.rcmreasoncodenum = val;
+                this.rcmreasoncodenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEDIReasonCodeNum);
             }
         }
         
@@ -184,8 +183,7 @@ namespace FenteLor{
             indexes[0] = new IndexDefinition("rcmedireasoncode1", new ColumnDefinition[] {
                         columns[0]}, Meldanix.Data.DbSpace.Table);
             indexes[0].IsUnique = true;
-            TableDefinition toReturn = new TableDefinition("rcmedireasoncode", columns, indexes, Meldanix.Data.DbSpace.Table, typeof(rcmedireasoncode), "dranerel");
-            return toReturn;
+            return new TableDefinition("rcmedireasoncode", columns, indexes, Meldanix.Data.DbSpace.Table, typeof(rcmedireasoncode), "dranerel");
         }
     }
 }

@@ -377,8 +377,7 @@ namespace FenteLor {
                 // The key comes from the legacy key generator for the named data source rather
                 // than from a database identity column, which matches the column definition
                 // marking the primary key as not an identity.
-                long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEOBCheckNum);
-                this.rcmeobchecknum = tempKey;
+                this.rcmeobchecknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEOBCheckNum);
             }
         }
         
@@ -579,8 +578,7 @@ namespace FenteLor {
             // The table definition ties the 25 columns and 12 indexes to this type under the "dranerel"
             // owner; reordering columns here changes the array positions that the index
             // definitions above refer to by number.
-            global::Meldanix.Data.TableDefinition tempTableDef = new global::Meldanix.Data.TableDefinition("rcmeobcheck", tempColumns, tempIndices, global::Meldanix.Data.DbSpace.Index, typeof(rcmeobcheck), "dranerel");
-            return tempTableDef;
+            return new global::Meldanix.Data.TableDefinition("rcmeobcheck", tempColumns, tempIndices, global::Meldanix.Data.DbSpace.Index, typeof(rcmeobcheck), "dranerel");
         }
         
         /// <summary>

@@ -171,8 +171,7 @@ namespace FenteLor
                     },
             };
 
-            TableDefinition tableDef = new TableDefinition("rcmfacilityxusergroup", columns, indexes, DbSpace.Dranerel, typeof(rcmfacilityxusergroup), "dranerel");
-            return tableDef;
+            return new TableDefinition("rcmfacilityxusergroup", columns, indexes, DbSpace.Dranerel, typeof(rcmfacilityxusergroup), "dranerel");
         }
     }
 }

@@ -313,8 +313,7 @@ namespace FenteLor
             };
 
             // The table goes in the Dranerel space under the "dranerel" owner, as the other tables here do.
-            TableDefinition tableDef = new TableDefinition("rcmflwactconstraints", columns, indexes, DbSpace.Dranerel, typeof(rcmflwactconstraints), "dranerel");
-            return tableDef;
+            return new TableDefinition("rcmflwactconstraints", columns, indexes, DbSpace.Dranerel, typeof(rcmflwactconstraints), "dranerel");
         }
     }
 }

@@ -395,8 +395,7 @@ namespace FenteLor
             };
 
             // The table goes in the Dranerel space under the "dranerel" owner.
-            TableDefinition tableDef = new TableDefinition("rcmfollowupactivity", columns, indexes, DbSpace.Dranerel, typeof(rcmfollowupactivity), "dranerel");
-            return tableDef;
+            return new TableDefinition("rcmfollowupactivity", columns, indexes, DbSpace.Dranerel, typeof(rcmfollowupactivity), "dranerel");
         }
     }
 }

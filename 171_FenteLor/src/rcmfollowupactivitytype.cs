@@ -153,8 +153,7 @@ namespace FenteLor
             if (rcmacttypenum == 0)
             {
                 // This uses its own key name, separate from the follow-up activity key.
-                long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementActivityTypeNum);
-                rcmacttypenum = tempKey;
+                rcmacttypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementActivityTypeNum);
             }
         }
 
@@ -204,8 +203,7 @@ namespace FenteLor
             };
 
             // The table goes in the Dranerel space under the "dranerel" owner.
-            TableDefinition tableDef = new TableDefinition("rcmfollowupactivitytype", columns, indexes, DbSpace.Dranerel, typeof(rcmfollowupactivitytype), "dranerel");
-            return tableDef;
+            return new TableDefinition("rcmfollowupactivitytype", columns, indexes, DbSpace.Dranerel, typeof(rcmfollowupactivitytype), "dranerel");
         }
     }
 }

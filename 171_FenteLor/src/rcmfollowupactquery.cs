@@ -190,8 +190,7 @@ namespace FenteLor
     {
       if (this.rcmflwactquerynum == 0)
       {
-        var rcmflwactquerynumLegacyKey=KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementFollowupActQueryNum);
-        this.rcmflwactquerynum = rcmflwactquerynumLegacyKey;
+        this.rcmflwactquerynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementFollowupActQueryNum);
       }
     }
     

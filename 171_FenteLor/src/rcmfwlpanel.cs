@@ -218,8 +218,7 @@ namespace FenteLor
     {
       if (this.rcmfwlpanelnum == 0)
       {
-        var rcmfwlpanelnumLegacyKey=KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementWorklistPanelNum);
-        this.rcmfwlpanelnum = rcmfwlpanelnumLegacyKey;
+        this.rcmfwlpanelnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementWorklistPanelNum);
       }
     }
     

@@ -160,8 +160,7 @@ public sealed class rcmfwlpanelconstraint
 																	// Column order here matches the map action and
 																	// Columns.All; keep all three in the same order when
 																	// adding a column.
-																	TableDefinition tableDef = new TableDefinition("rcmfwlpanelconstraint", new ColumnDefinition[] {_rcmfwlpnlconstnum, _rcmfwlpanelnum, _evalcolumnid, _panelcolumnid }, new IndexDefinition[] {_IDX_rcmfwlpanelconstraint1 }, DbSpace.DS8, typeof(rcmfwlpanelconstraint), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmfwlpanelconstraint", new ColumnDefinition[] {_rcmfwlpnlconstnum, _rcmfwlpanelnum, _evalcolumnid, _panelcolumnid }, new IndexDefinition[] {_IDX_rcmfwlpanelconstraint1 }, DbSpace.DS8, typeof(rcmfwlpanelconstraint), "dranerel");
 		}
 		
 		#endregion

@@ -157,8 +157,7 @@ public sealed class rcmglcodexbypass
 																	// Column list order matches the map action and
 																	// Columns.All; a new column has to be added in all
 																	// three places.
-																	TableDefinition tableDef = new TableDefinition("rcmglcodexbypass", new ColumnDefinition[] {_glcodexbypassnum, _rcmtwglcodenum, _rcmbypasscodenum, _rcmtwglcodedestnum }, new IndexDefinition[] {_IDX_rcmglcodexbypass1 }, DbSpace.DS8, typeof(rcmglcodexbypass), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmglcodexbypass", new ColumnDefinition[] {_glcodexbypassnum, _rcmtwglcodenum, _rcmbypasscodenum, _rcmtwglcodedestnum }, new IndexDefinition[] {_IDX_rcmglcodexbypass1 }, DbSpace.DS8, typeof(rcmglcodexbypass), "dranerel");
 		}
 		
 		#endregion

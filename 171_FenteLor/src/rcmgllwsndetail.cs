@@ -297,8 +297,7 @@ public sealed class rcmgllwsndetail
 																	// DbSpace.DS1 both here and on every index; a new
 																	// index placed elsewhere would need its own space
 																	// set.
-																	TableDefinition tableDef = new TableDefinition("rcmgllwsndetail", new ColumnDefinition[] {_rcmgllwsnnum, _sequencenum, _itemnum, _rcmtwfinancenum, _rcmfacilitynum, _rcmglprocesseddate, _rcmglversionnumber, _rcmtwfinancdtlnum, _rcmtwgldtlnum, _rcmtwglnum }, new IndexDefinition[] {_IDX_rcmgllwsndetail1, _IDX_rcmgllwsndetail2, _IDX_rcmgllwsndetail3, _IDX_rcmgllwsndetail4 }, DbSpace.DS1, typeof(rcmgllwsndetail), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmgllwsndetail", new ColumnDefinition[] {_rcmgllwsnnum, _sequencenum, _itemnum, _rcmtwfinancenum, _rcmfacilitynum, _rcmglprocesseddate, _rcmglversionnumber, _rcmtwfinancdtlnum, _rcmtwgldtlnum, _rcmtwglnum }, new IndexDefinition[] {_IDX_rcmgllwsndetail1, _IDX_rcmgllwsndetail2, _IDX_rcmgllwsndetail3, _IDX_rcmgllwsndetail4 }, DbSpace.DS1, typeof(rcmgllwsndetail), "dranerel");
 		}
 		
 		#endregion

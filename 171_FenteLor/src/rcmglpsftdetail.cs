@@ -265,8 +265,7 @@ namespace FenteLor
             {
                 // The counter named here must be the one for this table. Sharing it with another
                 // table would hand out clashing keys.
-                long nextKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementGeneralLedgerPeopleSoftDetailNum);
-                rcmglpsftdtlnum = nextKeyValue;
+                rcmglpsftdtlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementGeneralLedgerPeopleSoftDetailNum);
             }
         }
 
@@ -364,8 +363,7 @@ namespace FenteLor
             idxListrcmglpsftdetail[3] = new IndexDefinition("rcmglpsftdetail4", new ColumnDefinition[]{colListrcmglpsftdetail[3]}, DbSpace.Dranerel);
             // Table and indexes are stored in the Dranerel space. The table name string must match
             // TableName.
-            TableDefinition tableDef = new TableDefinition("rcmglpsftdetail", colListrcmglpsftdetail, idxListrcmglpsftdetail, DbSpace.Dranerel, typeof(rcmglpsftdetail), "dranerel");
-            return tableDef;
+            return new TableDefinition("rcmglpsftdetail", colListrcmglpsftdetail, idxListrcmglpsftdetail, DbSpace.Dranerel, typeof(rcmglpsftdetail), "dranerel");
         }
     }
 }

@@ -153,8 +153,7 @@ namespace FenteLor
             {
                 // This counter is specific to loaders, and differs from the one rcmguarexport uses
                 // for its own key.
-                long nextKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementGuarExportLoaderNum);
-                rcmguarexpldrnum = nextKeyValue;
+                rcmguarexpldrnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementGuarExportLoaderNum);
             }
         }
 
@@ -202,8 +201,7 @@ namespace FenteLor
             idxListrcmguarexploader[0] = new IndexDefinition("rcmguarexploader1", new ColumnDefinition[]{colListrcmguarexploader[0]}, DbSpace.Common);
             idxListrcmguarexploader[0].IsUnique = true;
             // Stored in the Common space, unlike rcmglpsftdetail, which uses Dranerel.
-            TableDefinition tableDef = new TableDefinition("rcmguarexploader", colListrcmguarexploader, idxListrcmguarexploader, DbSpace.Common, typeof(rcmguarexploader), "dranerel");
-            return tableDef;
+            return new TableDefinition("rcmguarexploader", colListrcmguarexploader, idxListrcmguarexploader, DbSpace.Common, typeof(rcmguarexploader), "dranerel");
         }
     }
 }

@@ -262,8 +262,7 @@ namespace FenteLor
             {
                 // This counter must differ from the loader's counter, because each table keeps its
                 // own key sequence.
-                long nextKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementGuarExportNum);
-                rcmguarexportnum = nextKeyValue;
+                rcmguarexportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementGuarExportNum);
             }
         }
 
@@ -349,8 +348,7 @@ namespace FenteLor
             idxListrcmguarexport[0] = new IndexDefinition("rcmguarexport1", new ColumnDefinition[]{colListrcmguarexport[0]}, DbSpace.Common);
             idxListrcmguarexport[0].IsUnique = true;
             // The table name string must stay equal to TableName, which comes from the class name.
-            TableDefinition tableDef = new TableDefinition("rcmguarexport", colListrcmguarexport, idxListrcmguarexport, DbSpace.Common, typeof(rcmguarexport), "dranerel");
-            return tableDef;
+            return new TableDefinition("rcmguarexport", colListrcmguarexport, idxListrcmguarexport, DbSpace.Common, typeof(rcmguarexport), "dranerel");
         }
     }
 }

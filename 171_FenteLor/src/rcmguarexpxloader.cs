@@ -112,8 +112,7 @@ namespace FenteLor
 			IndexDefinition[] idef = new IndexDefinition[0];
 			// The table name string must stay equal to typeof(rcmguarexpxloader).Name so TableName
 			// and the physical table agree.
-			var tableDef = new TableDefinition("rcmguarexpxloader", cdef, idef, DbSpace.AppTable, typeof(rcmguarexpxloader), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmguarexpxloader", cdef, idef, DbSpace.AppTable, typeof(rcmguarexpxloader), "dranerel");
 		}
 		/// <summary>
 		/// Constructor for the rcmguarexpxloader object

@@ -238,8 +238,7 @@ namespace FenteLor
 				{
 					IsUnique = true
 				} };
-			var tableDef = new TableDefinition("rcmhostcptcodexref", cdef, idef, DbSpace.AppTable, typeof(rcmhostcptcodexref), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmhostcptcodexref", cdef, idef, DbSpace.AppTable, typeof(rcmhostcptcodexref), "dranerel");
 		}
 		/// <summary>
 		/// Constructor for the rcmhostcptcodexref object

@@ -133,8 +133,7 @@ namespace FenteLor
 			{
 				// Uses the host integration counter; rcmhostintxtpsscript rows refer to this key
 				// through their own rcmhostintnum column.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementHostIntegrationNum);
-				rcmhostintnum = key;
+				rcmhostintnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementHostIntegrationNum);
 			}
 		}
 		public override Boolean UseNonStandardKeyGeneration
@@ -188,8 +187,7 @@ namespace FenteLor
 				{
 					IsUnique = true
 				} };
-			var tableDef = new TableDefinition("rcmhostintegration", cdef, idef, DbSpace.AppTable, typeof(rcmhostintegration), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmhostintegration", cdef, idef, DbSpace.AppTable, typeof(rcmhostintegration), "dranerel");
 		}
 		/// <summary>
 		/// Constructor for the rcmhostintegration object

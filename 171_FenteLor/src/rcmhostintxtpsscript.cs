@@ -132,8 +132,7 @@ namespace FenteLor
 			// No indexes, so uniqueness of the (rcmhostintnum, sequence) pair is not enforced by
 			// this definition.
 			IndexDefinition[] idef = new IndexDefinition[0];
-			var tableDef = new TableDefinition("rcmhostintxtpsscript", cdef, idef, DbSpace.AppTable, typeof(rcmhostintxtpsscript), "dranerel");
-			return tableDef;
+			return new TableDefinition("rcmhostintxtpsscript", cdef, idef, DbSpace.AppTable, typeof(rcmhostintxtpsscript), "dranerel");
 		}
 		/// <summary>
 		/// Constructor for the rcmhostintxtpsscript object

@@ -180,8 +180,7 @@ namespace FenteLor
             indexDefs[0] = new IndexDefinition("rcmhostpostingpolicy1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.DataName);
             indexDefs[0].IsUnique = true;
 
-            TableDefinition tableDef = new TableDefinition("rcmhostpostingpolicy", columnDefs, indexDefs, DbSpace.DataName, typeof(rcmhostpostingpolicy), "dranerel");
-            return tableDef;
+            return new TableDefinition("rcmhostpostingpolicy", columnDefs, indexDefs, DbSpace.DataName, typeof(rcmhostpostingpolicy), "dranerel");
         }
 
         /// <summary>

@@ -213,8 +213,7 @@ namespace FenteLor
             // allowed.
             indexDefs[1] = new IndexDefinition("rcmhostsystem2", new ColumnDefinition[] { columnDefs[1] }, DbSpace.DataName);
 
-            TableDefinition tableDef = new TableDefinition("rcmhostsystem", columnDefs, indexDefs, DbSpace.DataName, typeof(rcmhostsystem), "dranerel");
-            return tableDef;
+            return new TableDefinition("rcmhostsystem", columnDefs, indexDefs, DbSpace.DataName, typeof(rcmhostsystem), "dranerel");
         }
 
         /// <summary>

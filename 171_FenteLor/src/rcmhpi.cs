@@ -390,8 +390,7 @@ namespace FenteLor {
             {
                 // The key comes from the legacy counter named for this table, not from a database
                 // identity column, which is why IsIdentity is false.
-                long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationHpiNum);
-                this.rcmhpinum = maxNum;
+                this.rcmhpinum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationHpiNum);
             }
         }
         
@@ -449,9 +448,7 @@ namespace FenteLor {
             // array position changes, this line needs the new position.
             indexes[6] = new IndexDefinition("rcmhpi7", new ColumnDefinition[] { columns[7] }, DbSpace.DATA) { IsUnique = false };
             // The table name here and the TableName property must agree.
-            TableDefinition tableDefinition = new TableDefinition("rcmhpi", columns, indexes, DbSpace.DATA, typeof(rcmhpi), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("rcmhpi", columns, indexes, DbSpace.DATA, typeof(rcmhpi), "dranerel");
         }
 
     }

@@ -207,8 +207,7 @@ namespace FenteLor {
             if (this.rcmhpiexportnum == 0)
             {
                 // This uses its own legacy counter, separate from the one rcmhpi uses.
-                long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementHPIExportNum);
-                this.rcmhpiexportnum = maxNum;
+                this.rcmhpiexportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementHPIExportNum);
             }
         }
         
@@ -239,9 +238,7 @@ namespace FenteLor {
             columns[6] = new ColumnDefinition("flags", DataType.Int) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
             IndexDefinition[] indexes = new IndexDefinition[1];
             indexes[0] = new IndexDefinition("rcmhpiexport1", new ColumnDefinition[] { columns[0] }, DbSpace.CONFIGURATION) { IsUnique = true };
-            TableDefinition tableDefinition = new TableDefinition("rcmhpiexport", columns, indexes, DbSpace.CONFIGURATION, typeof(rcmhpiexport), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("rcmhpiexport", columns, indexes, DbSpace.CONFIGURATION, typeof(rcmhpiexport), "dranerel");
         }
 
     }

@@ -49,8 +49,7 @@ namespace FenteLor
 			};
             // There are no indexes and no primary key column; rows are identified only by the two
             // numbers together.
-            TableDefinition tableDef = new TableDefinition("rcmhpiexportsched", columnDefs, new IndexDefinition[0], DbSpace.Dranerel, typeof(rcmhpiexportsched), "dranerel");
-            return tableDef;
+            return new TableDefinition("rcmhpiexportsched", columnDefs, new IndexDefinition[0], DbSpace.Dranerel, typeof(rcmhpiexportsched), "dranerel");
         }
     }
 }

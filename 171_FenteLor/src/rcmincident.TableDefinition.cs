@@ -57,8 +57,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for incidents rather than from the
                 // database; this matches the MaxNumKey set on the primary column.
-                Int64 currentKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementIncidentNum);
-                this.rcmincidentnum = currentKey;
+                this.rcmincidentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementIncidentNum);
             }
         }
 
@@ -107,8 +106,7 @@ namespace FenteLor
 				new IndexDefinition("rcmincident5", new[] { columnDefs[1] }, DbSpace.Hsision )
 			};
             // The table and its indexes are placed in the same space under the dranerel schema.
-            TableDefinition tableDef = new TableDefinition("rcmincident", columnDefs, indDefs, DbSpace.Hsision, typeof(rcmincident), schemaName: "dranerel");
-            return tableDef;
+            return new TableDefinition("rcmincident", columnDefs, indDefs, DbSpace.Hsision, typeof(rcmincident), schemaName: "dranerel");
         }
     }
 }

@@ -131,8 +131,7 @@ namespace FenteLor {
 			// No indexes are declared and no column is primary. Rows therefore have no unique
 			// identity at the schema level, and lookups go by rcmqueuenum through the Columns
 			// helpers.
-			TableDefinition returnDef = new TableDefinition("rcmindexmpconfig", tmpColumns, new IndexDefinition[0], DbSpace.None, typeof(rcmindexmpconfig), "dranerel");
-			return returnDef;
+			return new TableDefinition("rcmindexmpconfig", tmpColumns, new IndexDefinition[0], DbSpace.None, typeof(rcmindexmpconfig), "dranerel");
 		}
 		
 		#endregion
@@ -426,8 +425,7 @@ namespace FenteLor {
 			tmpIndexes[0] = tmpIndex1;
 			tmpIndexes[1] = new IndexDefinition("rcminsuranceco2", new ColumnDefinition[] {
                             tmpColumns[1]}, DbSpace.None);
-			TableDefinition returnDef = new TableDefinition("rcminsuranceco", tmpColumns, tmpIndexes, DbSpace.None, typeof(rcminsuranceco), "dranerel");
-			return returnDef;
+			return new TableDefinition("rcminsuranceco", tmpColumns, tmpIndexes, DbSpace.None, typeof(rcminsuranceco), "dranerel");
 		}
 		
 		#endregion
@@ -571,8 +569,7 @@ namespace FenteLor {
 			tmpColumns[1].MaxNumKey = 0;
 			// The composite primary key is the only constraint on this table. No separate index is
 			// declared.
-			TableDefinition returnDef = new TableDefinition("rcmlayoutxgroup", tmpColumns, new IndexDefinition[0], DbSpace.None, typeof(rcmlayoutxgroup), "dranerel");
-			return returnDef;
+			return new TableDefinition("rcmlayoutxgroup", tmpColumns, new IndexDefinition[0], DbSpace.None, typeof(rcmlayoutxgroup), "dranerel");
 		}
 		
 		#endregion

@@ -345,13 +345,11 @@ namespace FenteLor
             // The column list must hold every ColumnDefinition built above, and its names must
             // match ColumnNames and the map in InitializeColumns. The table lives in the OnCore
             // space, as do its indexes.
-            TableDefinition tableDef = new TableDefinition("rcmlinkeraudit", new ColumnDefinition[] { 
+            return new TableDefinition("rcmlinkeraudit", new ColumnDefinition[] {
                 rcmlinkerauditnumColumn, batchnumColumn, rcmclaimnumColumn, rcmdetailnumColumn, rcmtransactiontypeColumn, rcmtransactioncodeColumn, 
                 rcmtransactiondateColumn, rcmtransactionamountColumn, rcmtransactiondescColumn, rcmlinkerversionColumn, rcmupdatedvalueColumn, 
                 rcmhostbatchnumberColumn, rcmtransactionplanColumn
             }, indexes, DbSpace.OnCore, typeof(rcmlinkeraudit), "dranerel");
-
-            return tableDef;
         }
         #endregion
     }

@@ -188,11 +188,9 @@ namespace FenteLor
                 new IndexDefinition("rcmlockbox3", new ColumnDefinition[] { rcmfacilitynumColumn }, DbSpace.OnBase)
             };
 
-            TableDefinition tableDef = new TableDefinition("rcmlockbox", new ColumnDefinition[] { 
+            return new TableDefinition("rcmlockbox", new ColumnDefinition[] {
                 rcmlockboxnumColumn, lockboxcodeColumn, rcmlockboxdescrptionColumn, rcmfacilitynumColumn, activeColumn
             }, indexes, DbSpace.OnBase, typeof(rcmlockbox), "dranerel");
-
-            return tableDef;
         }
         #endregion
     }

@@ -130,8 +130,7 @@ namespace FenteLor
 			{
 				if (rcmlognum == 0)
 				{
-					var generateId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementLogNum);
-					rcmlognum = generateId;
+					rcmlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementLogNum);
 				}
 			}
 			public override bool UseNonStandardKeyGeneration { get => false; }
@@ -176,7 +175,7 @@ namespace FenteLor
 				new ColumnDefinition("extrainfo2", DataType.Int64) { Property = nameof(_extrainfo2), IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			};
 
-			var tableDef = new TableDefinition("rcmlog", columns,
+				return new TableDefinition("rcmlog", columns,
 			new[]
 			{
 				new IndexDefinition("rcmlog1", new[] { columns[0] }, DbSpace.Medical) { IsUnique = true },
@@ -184,8 +183,6 @@ namespace FenteLor
 				new IndexDefinition("rcmlog3", new[] { columns[6], columns[3] }, DbSpace.Medical),
 				new IndexDefinition("rcmlog4", new[] { columns[6], columns[7], columns[4] }, DbSpace.Medical)
 			}, DbSpace.Medical, typeof(rcmlog), "dranerel");
-
-				return tableDef;
 			}
 
 			#endregion

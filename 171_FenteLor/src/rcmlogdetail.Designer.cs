@@ -90,8 +90,7 @@ namespace FenteLor
 			{
 				if (rcmlogdetailnum == 0)
 				{
-					var generateId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementLogDetailNum);
-					rcmlogdetailnum = generateId;
+					rcmlogdetailnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementLogDetailNum);
 				}
 			}
 			public override bool UseNonStandardKeyGeneration { get => false; }
@@ -126,14 +125,12 @@ namespace FenteLor
 				new ColumnDefinition("valueafter", DataType.Char, 255) { Property = nameof(_valueafter), IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			};
 
-			var tableDef = new TableDefinition("rcmlogdetail", columns,
+				return new TableDefinition("rcmlogdetail", columns,
 			new[]
 			{
 				new IndexDefinition("rcmlogdetail1", new[] { columns[0] }, DbSpace.Medical) { IsUnique = true },
 				new IndexDefinition("rcmlogdetail2", new[] { columns[1] }, DbSpace.Medical)
 			}, DbSpace.Medical, typeof(rcmlogdetail), "dranerel");
-
-				return tableDef;
 			}
 
 			#endregion

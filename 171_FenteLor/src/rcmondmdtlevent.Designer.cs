@@ -90,8 +90,7 @@ namespace FenteLor
 			{
 				if (rcmdmdtleventnum == 0)
 				{
-					var generateId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementDenialManagementDetailEventNum);
-					rcmdmdtleventnum = generateId;
+					rcmdmdtleventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementDenialManagementDetailEventNum);
 				}
 			}
 			public override bool UseNonStandardKeyGeneration { get => false; }
@@ -126,15 +125,13 @@ namespace FenteLor
 				new ColumnDefinition("flags", DataType.Int64) { Property = nameof(_flags), IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
 			};
 
-			var tableDef = new TableDefinition("rcmondmdtlevent", columns,
+				return new TableDefinition("rcmondmdtlevent", columns,
 			new[]
 			{
 				new IndexDefinition("rcmondmdtlevent1", new[] { columns[0] }, DbSpace.Standard) { IsUnique = true },
 				new IndexDefinition("rcmondmdtlevent2", new[] { columns[2] }, DbSpace.Standard),
 				new IndexDefinition("rcmondmdtlevent3", new[] { columns[3] }, DbSpace.Standard)
 			}, DbSpace.Standard, typeof(rcmondmdtlevent), "dranerel");
-
-				return tableDef;
 			}
 
 			#endregion

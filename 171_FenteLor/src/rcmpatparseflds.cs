@@ -254,9 +254,8 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[]{new IndexDefinition("rcmpatparseflds1",new ColumnDefinition[]{
 					parsefilenum, ordernum},DbSpace.TABLE_DEFAULT)};
 
-			TableDefinition table = new TableDefinition("rcmpatparseflds",
+			return new TableDefinition("rcmpatparseflds",
 				columns,indexes,DbSpace.TABLE_DEFAULT,typeof(rcmpatparseflds),"dranerel");
-			return table;
 		}
 		#endregion
 

@@ -143,9 +143,8 @@ namespace FenteLor
 			// stops the same task and queue pair being stored twice.
 			IndexDefinition[] indexes = new IndexDefinition[]{};
 
-			TableDefinition table = new TableDefinition("rcmpaymenttwstask",
+			return new TableDefinition("rcmpaymenttwstask",
 				columns,indexes,DbSpace.TABLE_DEFAULT,typeof(rcmpaymenttwstask),"dranerel");
-			return table;
 		}
 		#endregion
 

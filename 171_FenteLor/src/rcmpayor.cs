@@ -113,8 +113,7 @@ namespace FenteLor
 				// The counter for this key is LegacyKeys.RevenueCycleManagementPayorNum, which is
 				// tied to MaxNumKey 969 on the rcmpayornum column below; the two must change
 				// together.
-				long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementPayorNum);
-				rcmpayornum = val;
+				rcmpayornum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementPayorNum);
 			}
 		}
 
@@ -216,9 +215,8 @@ namespace FenteLor
 			// can have the same name.
 			indexes[0].IsUnique = true;
 
-			TableDefinition table = new TableDefinition("rcmpayor",
+			return new TableDefinition("rcmpayor",
 				columns,indexes,DbSpace.TABLE_DEFAULT,typeof(rcmpayor),"dranerel");
-			return table;
 		}
 		#endregion
 

@@ -102,8 +102,7 @@ namespace FenteLor
 		{
 			if (rcmplancodenum == 0)
 			{
-				long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementPlanCodeNum);
-				rcmplancodenum = val;
+				rcmplancodenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementPlanCodeNum);
 			}
 		}
 
@@ -192,9 +191,8 @@ namespace FenteLor
 					rcmhostsystemnum, rcminsuranceconum, rcmplancode},DbSpace.TABLE_DEFAULT)};
 			indexes[0].IsUnique = true;
 
-			TableDefinition table = new TableDefinition("rcmplancode",
+			return new TableDefinition("rcmplancode",
 				columns,indexes,DbSpace.TABLE_DEFAULT,typeof(rcmplancode),"dranerel");
-			return table;
 		}
 		#endregion
 

@@ -137,8 +137,7 @@ namespace FenteLor {
                 // The key comes from the shared legacy counter for this table rather than a
                 // database identity, which is why the column is marked IsIdentity = false. Saving
                 // with rcmpcxrefnum left at 0 skips this step and stores 0 as the key.
-                long maxnumKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementPlanCodeXRefNum);
-                this.rcmpcxrefnum = maxnumKeyValue;
+                this.rcmpcxrefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementPlanCodeXRefNum);
             }
         }
 
@@ -222,9 +221,7 @@ namespace FenteLor {
 
             // Both the table and its index are placed in the OnBaseConfig area, the same area used
             // by the post status table.
-            var result = new Meldanix.Data.TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.OnBaseConfig, typeof(rcmplancodexref), "dranerel");
-
-            return result;
+            return new Meldanix.Data.TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.OnBaseConfig, typeof(rcmplancodexref), "dranerel");
         }
 
         /// <summary>

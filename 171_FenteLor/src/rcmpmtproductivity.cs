@@ -414,9 +414,7 @@ namespace FenteLor {
 
             // This table is placed in OnBaseData, not OnBaseConfig, because it gathers rows as
             // batches move, while the other two tables hold settings.
-            var result = new Meldanix.Data.TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.OnBaseData, typeof(rcmpmtproductivity), "dranerel");
-
-            return result;
+            return new Meldanix.Data.TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.OnBaseData, typeof(rcmpmtproductivity), "dranerel");
         }
 
         /// <summary>

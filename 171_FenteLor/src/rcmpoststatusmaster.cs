@@ -141,8 +141,7 @@ namespace FenteLor {
             {
                 // Numbers come from the legacy counter for post statuses, separate from the
                 // cross-reference counter, so keys in the two tables can overlap.
-                long maxnumKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementPostStatusNum);
-                this.rcmpoststatnum = maxnumKeyValue;
+                this.rcmpoststatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementPostStatusNum);
             }
         }
 
@@ -238,9 +237,7 @@ namespace FenteLor {
             };
 
             // Schema "dranerel" and the OnBaseConfig area match the plan code cross-reference table.
-            var result = new Meldanix.Data.TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.OnBaseConfig, typeof(rcmpoststatusmaster), "dranerel");
-
-            return result;
+            return new Meldanix.Data.TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.OnBaseConfig, typeof(rcmpoststatusmaster), "dranerel");
         }
 
         /// <summary>

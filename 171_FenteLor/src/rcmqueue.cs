@@ -141,8 +141,7 @@ namespace FenteLor
 if (rcmqueuenum == 0)
 {
 // Zero is the unset marker here, so a real key of zero cannot be stored through this path.
-long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementQueueNum);
-rcmqueuenum = maxnumKey;
+rcmqueuenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementQueueNum);
 }
 		}
 
@@ -196,13 +195,12 @@ rcmqueuenum = maxnumKey;
 					) { IsUnique = true },
 				};
 
-			var tableDef = new TableDefinition(tableName:        "rcmqueue",
+			return new TableDefinition(tableName:        "rcmqueue",
 			                                   columns:      columns,
 			                                   indexes:      indexes,
 			                                   dbspace:      DbSpace.Data,
 			                                   dataObjectType:    typeof(rcmqueue),
 			                                   schemaName:       "dranerel");
-			return tableDef;
 		}
 
 		#endregion Initialize Table Definition

@@ -146,13 +146,12 @@ namespace FenteLor
 				};
 
 			// Reuses the same data space and prefix as the other queue tables.
-			var tableDef = new TableDefinition(tableName:        "rcmqueueroutedest",
+			return new TableDefinition(tableName:        "rcmqueueroutedest",
 			                                   columns:      columns,
 			                                   indexes:      indexes,
 			                                   dbspace:      DbSpace.Data,
 			                                   dataObjectType:    typeof(rcmqueueroutedest),
 			                                   schemaName:       "dranerel");
-			return tableDef;
 		}
 
 		#endregion Initialize Table Definition

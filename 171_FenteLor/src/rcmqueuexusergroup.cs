@@ -186,13 +186,12 @@ namespace FenteLor
 					),
 				};
 
-			var tableDef = new TableDefinition(tableName:        "rcmqueuexusergroup",
+			return new TableDefinition(tableName:        "rcmqueuexusergroup",
 			                                   columns:      columns,
 			                                   indexes:      indexes,
 			                                   dbspace:      DbSpace.Data,
 			                                   dataObjectType:    typeof(rcmqueuexusergroup),
 			                                   schemaName:       "dranerel");
-			return tableDef;
 		}
 
 		#endregion Initialize Table Definition

@@ -152,8 +152,7 @@ if (rcmremarkbasenum == 0)
 {
 // The key comes from the shared legacy generator for this data source, so separate instances draw
 // from one sequence rather than a local counter.
-long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationRemakrBaseNum);
-rcmremarkbasenum = maxnumKey;
+rcmremarkbasenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationRemakrBaseNum);
 }
 		}
 
@@ -213,13 +212,12 @@ rcmremarkbasenum = maxnumKey;
 					) { IsUnique = true },
 				};
 
-			var tableDef = new TableDefinition(tableName:        "rcmremarkbase",
+			return new TableDefinition(tableName:        "rcmremarkbase",
 			                                   columns:      columns,
 			                                   indexes:      indexes,
 			                                   dbspace:      DbSpace.Data,
 			                                   dataObjectType:    typeof(rcmremarkbase),
 			                                   schemaName:       "dranerel");
-			return tableDef;
 		}
 
 		#endregion Initialize Table Definition

@@ -186,8 +186,7 @@ if (rcmrmkmasternum == 0)
 {
 // Key drawn from the shared legacy generator for the given data source, so separate records do not
 // reuse a key.
-long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementRemarkCodeMasterNum);
-rcmrmkmasternum = maxnumKey;
+rcmrmkmasternum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementRemarkCodeMasterNum);
 }
 		}
 
@@ -264,13 +263,12 @@ rcmrmkmasternum = maxnumKey;
 					),
 				};
 
-			var tableDef = new TableDefinition(tableName:        "rcmremarkcodemaster",
+			return new TableDefinition(tableName:        "rcmremarkcodemaster",
 			                                   columns:      columns,
 			                                   indexes:      indexes,
 			                                   dbspace:      DbSpace.Index,
 			                                   dataObjectType:    typeof(rcmremarkcodemaster),
 			                                   schemaName:       "dranerel");
-			return tableDef;
 		}
 
 		#endregion Initialize Table Definition

@@ -92,9 +92,7 @@ namespace FenteLor
 			// set by the caller, is kept, so calling this twice does not consume a second key.
 			if (this.rcmrmkrefnum == 0)
 			{
-				long maxNum =
-				KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementRemarkReferenceNum);
-				this.rcmrmkrefnum = maxNum;
+				this.rcmrmkrefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementRemarkReferenceNum);
 			}
 		}
 		/// <summary>
@@ -203,8 +201,7 @@ namespace FenteLor
 			indexDefinitions[6] = new IndexDefinition("rcmremarkreference7", new ColumnDefinition[] { columnDefinitions[1], columnDefinitions[2], columnDefinitions[5] }, DbSpace.Application);
 			// The table name comes from TableName, which is built lazily from the type name. This
 			// makes it usable even though this method runs from a static initializer.
-			TableDefinition definition = new TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Application, typeof(rcmremarkreference), "dranerel");
-			return definition;
+			return new TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Application, typeof(rcmremarkreference), "dranerel");
 		}
 		public static string TableName
 		{

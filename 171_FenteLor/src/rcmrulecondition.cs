@@ -75,9 +75,7 @@ namespace FenteLor
 			// this call can safely be repeated.
 			if (this.rcmrulecondnum == 0)
 			{
-				long maxNum =
-				KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementCustomConditionNum);
-				this.rcmrulecondnum = maxNum;
+				this.rcmrulecondnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementCustomConditionNum);
 			}
 		}
 		/// <summary>
@@ -138,8 +136,7 @@ namespace FenteLor
 			{
 				IsUnique = true
 			};
-			TableDefinition definition = new TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Application, typeof(rcmrulecondition), "dranerel");
-			return definition;
+			return new TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Application, typeof(rcmrulecondition), "dranerel");
 		}
 		public static string TableName
 		{

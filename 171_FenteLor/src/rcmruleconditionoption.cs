@@ -82,9 +82,7 @@ namespace FenteLor
 			// are harmless.
 			if (this.rcmrulecondoptnum == 0)
 			{
-				long maxNum =
-				KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementRuleConditionOptionNum);
-				this.rcmrulecondoptnum = maxNum;
+				this.rcmrulecondoptnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementRuleConditionOptionNum);
 			}
 		}
 		/// <summary>
@@ -153,8 +151,7 @@ namespace FenteLor
 			{
 				IsUnique = true
 			};
-			TableDefinition definition = new TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Application, typeof(rcmruleconditionoption), "dranerel");
-			return definition;
+			return new TableDefinition(TableName, columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Application, typeof(rcmruleconditionoption), "dranerel");
 		}
 		public static string TableName
 		{

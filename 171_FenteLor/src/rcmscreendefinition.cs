@@ -188,8 +188,7 @@ namespace FenteLor
             {
                 // Keys come from a shared generator rather than a database identity (IsIdentity is
                 // false). That is why this must run before the row is inserted.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementScreenDefinitionNum);
-                this.rcmscrndefnum = nextKey;
+                this.rcmscrndefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementScreenDefinitionNum);
             }
         }
 
@@ -293,8 +292,7 @@ namespace FenteLor
             // Not unique, so many screen-field rows may share one host system number.
             Indexes[1] = new IndexDefinition("rcmscreendefinition2", new ColumnDefinition[] { Columns[1] }, DbSpace.Default); 
 
-            TableDefinition TableDef = new TableDefinition("rcmscreendefinition",Columns, Indexes,DbSpace.Default, typeof(rcmscreendefinition),"dranerel");
-            return TableDef;
+            return new TableDefinition("rcmscreendefinition",Columns, Indexes,DbSpace.Default, typeof(rcmscreendefinition),"dranerel");
         }
         #endregion
     }

@@ -156,8 +156,7 @@ namespace FenteLor
             Indexes[0] = new IndexDefinition("rcmsefblobtbl1", new ColumnDefinition[] { Columns[0]
                         , Columns[1] }, DbSpace.Default); 
 
-            TableDefinition TableDef = new TableDefinition("rcmsefblobtbl",Columns, Indexes,DbSpace.Default, typeof(rcmsefblobtbl),"dranerel");
-            return TableDef;
+            return new TableDefinition("rcmsefblobtbl",Columns, Indexes,DbSpace.Default, typeof(rcmsefblobtbl),"dranerel");
         }
         #endregion
     }

@@ -106,8 +106,7 @@ namespace FenteLor
             {
                 // The generator is used instead of an identity column (IsIdentity is false), so
                 // this must run before insert.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementSefConfigNum);
-                this.rcmsefconfignum = nextKey;
+                this.rcmsefconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementSefConfigNum);
             }
         }
 
@@ -170,8 +169,7 @@ namespace FenteLor
             Indexes[0] = new IndexDefinition("rcmsefconfig1", new ColumnDefinition[] { Columns[0] }, DbSpace.Default);
             Indexes[0].IsUnique = true;
 
-            TableDefinition TableDef = new TableDefinition("rcmsefconfig",Columns, Indexes,DbSpace.Default, typeof(rcmsefconfig),"dranerel");
-            return TableDef;
+            return new TableDefinition("rcmsefconfig",Columns, Indexes,DbSpace.Default, typeof(rcmsefconfig),"dranerel");
         }
         #endregion
     }

@@ -171,8 +171,7 @@ namespace FenteLor
             {
                 // Keys come from the shared generator, because the key column is not an identity.
                 // This must run before the row is inserted.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementSplitNum);
-                this.rcmsplitnum = nextKey;
+                this.rcmsplitnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementSplitNum);
             }
         }
 
@@ -270,8 +269,7 @@ namespace FenteLor
             Indexes[0] = new IndexDefinition("rcmsplit1", new ColumnDefinition[] { Columns[0] }, DbSpace.Default);
             Indexes[0].IsUnique = true;
 
-            TableDefinition TableDef = new TableDefinition("rcmsplit",Columns, Indexes,DbSpace.Default, typeof(rcmsplit),"dranerel");
-            return TableDef;
+            return new TableDefinition("rcmsplit",Columns, Indexes,DbSpace.Default, typeof(rcmsplit),"dranerel");
         }
         #endregion
     }

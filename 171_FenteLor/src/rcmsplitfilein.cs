@@ -214,8 +214,7 @@ namespace FenteLor
 			// after the first assignment does not draw a new key.
 			if (splitfileinnum == 0)
 			{
-				long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationSplitFileInNum);
-				this.splitfileinnum = id;
+				this.splitfileinnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationSplitFileInNum);
 			}
 		}
 
@@ -258,9 +257,8 @@ namespace FenteLor
 			indexes[1] = new IndexDefinition("rcmsplitfilein2", new ColumnDefinition[] { cols[1] }, DbSpace.Primary);
 			indexes[2] = new IndexDefinition("rcmsplitfilein3", new ColumnDefinition[] { cols[2] }, DbSpace.Primary);
 
-			TableDefinition t = new TableDefinition("rcmsplitfilein", cols, indexes, DbSpace.Primary, typeof(rcmsplitfilein), "dranerel"
+			return new TableDefinition("rcmsplitfilein", cols, indexes, DbSpace.Primary, typeof(rcmsplitfilein), "dranerel"
 );
-			return t;
 		}
 		/// <summary>
 		/// The table definition is rebuilt from code when the type loads, so it is kept out of

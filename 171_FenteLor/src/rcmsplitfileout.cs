@@ -186,8 +186,7 @@ namespace FenteLor
 			// left as it is.
 			if (splitfileoutnum == 0)
 			{
-				long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationSplitFileOutNum);
-				this.splitfileoutnum = id;
+				this.splitfileoutnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationSplitFileOutNum);
 			}
 		}
 
@@ -227,9 +226,8 @@ namespace FenteLor
 			indexes[2] = new IndexDefinition("rcmsplitfileout3", new ColumnDefinition[] { cols[2] }, DbSpace.Primary);
 			indexes[3] = new IndexDefinition("rcmsplitfileout4", new ColumnDefinition[] { cols[6] }, DbSpace.Primary);
 
-			TableDefinition t = new TableDefinition("rcmsplitfileout", cols, indexes, DbSpace.Primary, typeof(rcmsplitfileout), "dranerel"
+			return new TableDefinition("rcmsplitfileout", cols, indexes, DbSpace.Primary, typeof(rcmsplitfileout), "dranerel"
 );
-			return t;
 		}
 		/// <summary>
 		/// Excluded from serialization and rebuilt by initTableDef when the type loads.

@@ -225,8 +225,7 @@ namespace FenteLor
 			// splitplbnum.
 			if (splitplbnum == 0)
 			{
-				long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationSplitPlbNum);
-				this.splitplbnum = id;
+				this.splitplbnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationSplitPlbNum);
 			}
 		}
 
@@ -270,9 +269,8 @@ namespace FenteLor
 			indexes[2] = new IndexDefinition("rcmsplitplb3", new ColumnDefinition[] { cols[2] }, DbSpace.Primary);
 			indexes[3] = new IndexDefinition("rcmsplitplb4", new ColumnDefinition[] { cols[3] }, DbSpace.Primary);
 
-			TableDefinition t = new TableDefinition("rcmsplitplb", cols, indexes, DbSpace.Primary, typeof(rcmsplitplb), "dranerel"
+			return new TableDefinition("rcmsplitplb", cols, indexes, DbSpace.Primary, typeof(rcmsplitplb), "dranerel"
 );
-			return t;
 		}
 		/// <summary>
 		/// Not serialized; each process rebuilds the definition when the type loads.

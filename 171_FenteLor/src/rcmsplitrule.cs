@@ -352,8 +352,7 @@ namespace FenteLor
             {
                 // Keys come from the legacy counter for split rules, not from a database identity,
                 // which matches IsIdentity being false.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementSplitRuleNum);
-                this.splitrulenum = newKey;
+                this.splitrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementSplitRuleNum);
             }
         }
 
@@ -461,8 +460,7 @@ namespace FenteLor
             indexDefs[1] = new IndexDefinition("rcmsplitrule2",new ColumnDefinition[] {columns[1]},DbSpace.Index);
             // The table is placed in the data space, and its indexes are placed in the index
             // space.
-            TableDefinition tabledef = new TableDefinition("rcmsplitrule", columns, indexDefs, DbSpace.Data, typeof(rcmsplitrule), "dranerel");
-            return tabledef;
+            return new TableDefinition("rcmsplitrule", columns, indexDefs, DbSpace.Data, typeof(rcmsplitrule), "dranerel");
         }
         #endregion
     }

@@ -150,8 +150,7 @@ namespace FenteLor
             // This index is not unique, so repeated or duplicate match values for one rule are all
             // stored.
             indexDefs[0] = new IndexDefinition("rcmsplitrulematch1",new ColumnDefinition[] {columns[0]},DbSpace.Index);
-            TableDefinition tabledef = new TableDefinition("rcmsplitrulematch", columns, indexDefs, DbSpace.Data, typeof(rcmsplitrulematch), "dranerel");
-            return tabledef;
+            return new TableDefinition("rcmsplitrulematch", columns, indexDefs, DbSpace.Data, typeof(rcmsplitrulematch), "dranerel");
         }
         #endregion
     }

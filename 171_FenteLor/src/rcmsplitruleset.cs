@@ -210,8 +210,7 @@ namespace FenteLor
             if(this.splitrulesetnum == 0)
             {
                 // Rule sets use their own legacy counter, separate from the one used for rules.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementSplitRulesetNum);
-                this.splitrulesetnum = newKey;
+                this.splitrulesetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementSplitRulesetNum);
             }
         }
 
@@ -272,8 +271,7 @@ namespace FenteLor
             // refers to by value.
             indexDefs[0] = new IndexDefinition("rcmsplitruleset1",new ColumnDefinition[] {columns[0]},DbSpace.Index);
             indexDefs[0].IsUnique = true;
-            TableDefinition tabledef = new TableDefinition("rcmsplitruleset", columns, indexDefs, DbSpace.Data, typeof(rcmsplitruleset), "dranerel");
-            return tabledef;
+            return new TableDefinition("rcmsplitruleset", columns, indexDefs, DbSpace.Data, typeof(rcmsplitruleset), "dranerel");
         }
         #endregion
     }

@@ -136,14 +136,13 @@ namespace FenteLor
 				// No indexes are defined, so repeated pairs of rule set and rule are not rejected
 				// at this level.
 				var indexDefs = new IndexDefinition[0];
-    		var tableDefinition = new TableDefinition(
+				return new TableDefinition(
 			    "rcmspltrulesetxspltrule",
 			    columnDefs,
 			    indexDefs,
 			    DbSpace.Data,
 					typeof(rcmspltrulesetxspltrule),
 					"dranerel");
-				return tableDefinition;
 		}
 	}
 }

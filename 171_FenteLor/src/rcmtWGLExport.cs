@@ -302,8 +302,7 @@ namespace FenteLor {
       if (rcmtwglexportnum == 0) {
         // The key is drawn from a legacy counter for the given data source, because the key column
         // is not an identity column.
-        long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMTwGlExportNum);
-        rcmtwglexportnum = id;
+        rcmtwglexportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMTwGlExportNum);
       }
     }
 
@@ -387,10 +386,8 @@ new IndexDefinition[] {
     };
       // Unlike the detail table, this table and its index are placed in DbSpace.Datatbl. The name
       // must stay equal to TableName, which is taken from the class name.
-      var definition =
-new TableDefinition("rcmtwglexport", Columns, Indexes,
+      return new TableDefinition("rcmtwglexport", Columns, Indexes,
         DbSpace.Datatbl, typeof(rcmtwglexport), "dranerel");
-      return definition;
     }
 
     #endregion

@@ -345,8 +345,7 @@ namespace FenteLor {
       if (rcmtwgldtlnum == 0) {
         // The key comes from a shared legacy counter for this data source rather than from an
         // identity column, matching IsIdentity = false on the key column below.
-        long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationGLDetailNum);
-        rcmtwgldtlnum = id;
+        rcmtwgldtlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationGLDetailNum);
       }
     }
 
@@ -446,10 +445,8 @@ new IndexDefinition[] {
         new IndexDefinition("rcmtwgldetail2", new ColumnDefinition[] { Columns[1], }, DbSpace.Index),
     };
       // The table name passed here must stay equal to TableName, which comes from the class name.
-      var definition =
-new TableDefinition("rcmtwgldetail", Columns, Indexes,
+      return new TableDefinition("rcmtwgldetail", Columns, Indexes,
         DbSpace.Index, typeof(rcmtwgldetail), "dranerel");
-      return definition;
     }
 
     #endregion

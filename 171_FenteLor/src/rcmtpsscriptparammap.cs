@@ -132,14 +132,13 @@ namespace FenteLor
 				// The composite primary key is the only uniqueness rule; no secondary index is
 				// declared.
 				var indexDefs = new IndexDefinition[0];
-    		var tableDefinition = new TableDefinition(
+				return new TableDefinition(
 			    "rcmtpsscriptparammap",
 			    columnDefs,
 			    indexDefs,
 			    DbSpace.Data,
 					typeof(rcmtpsscriptparammap),
 					"dranerel");
-				return tableDefinition;
 		}
 	}
 }

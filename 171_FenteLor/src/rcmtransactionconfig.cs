@@ -591,14 +591,13 @@ namespace FenteLor
 				// Refers to columnDefs[1] by position, so it stays on rcmhostsystemnum only while
 				// that column remains second in the array.
 				indexDefs[1] = new IndexDefinition("rcmtransactionconfig2", new ColumnDefinition[] { columnDefs[1] }, DbSpace.Data);
-    		var tableDefinition = new TableDefinition(
+				return new TableDefinition(
 			    "rcmtransactionconfig",
 			    columnDefs,
 			    indexDefs,
 			    DbSpace.Data,
 					typeof(rcmtransactionconfig),
 					"dranerel");
-				return tableDefinition;
 		}
 	}
 }

@@ -149,7 +149,7 @@ namespace FenteLor
                     DbSpace.Rcm);
             index0.IsUnique = true;
 
-            TableDefinition def = new TableDefinition(
+            return new TableDefinition(
                                         "rcmtwbaiacctnofacilxref",
                                         new ColumnDefinition[]{
                                             _baiacctnofacxnumColDef,
@@ -159,7 +159,6 @@ namespace FenteLor
                                         DbSpace.Rcm,
                                         typeof(rcmtwbaiacctnofacilxref),
                                         "dranerel");
-            return def;
         }
 
         public static class Columns

@@ -751,8 +751,7 @@ namespace FenteLor
 
             // The table is registered as "rcmtwbank" with the "dranerel" argument, and tables and
             // indexes are placed in DbSpace.Index.
-            TableDefinition td = new TableDefinition("rcmtwbank", columndef, indexdef, DbSpace.Index, typeof(rcmtwbank), "dranerel");
-            return td;
+            return new TableDefinition("rcmtwbank", columndef, indexdef, DbSpace.Index, typeof(rcmtwbank), "dranerel");
         }
 
         #endregion

@@ -180,8 +180,7 @@ namespace FenteLor
             {
                 // Keys come from the legacy key generator for this data source rather than from a
                 // database identity column, which matches IsIdentity being false.
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWBankDetailNum);
-                this.rcmtwbankdtlnum = id;
+                this.rcmtwbankdtlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWBankDetailNum);
             }
         }
         /// <summary>
@@ -283,15 +282,13 @@ namespace FenteLor
             indices[0] = new IndexDefinition("rcmtwbankdtl1", new [] { columns[0] }, DbSpace.userDatadbSpace); // PRIMARY KEY
             // Index on rcmtwbanknum supports finding all line items of one parent record.
             indices[1] = new IndexDefinition("rcmtwbankdtl2", new [] { columns[1] }, DbSpace.userDatadbSpace);
-			TableDefinition definition =
-                new TableDefinition(
+			return new TableDefinition(
                     "rcmtwbankdtl",
                     columns,
                     indices,
                     DbSpace.userDatadbSpace,
                     typeof(rcmtwbankdtl),
                     "dranerel");
-			return definition;
 		}
 
         public rcmtwbankdtl()

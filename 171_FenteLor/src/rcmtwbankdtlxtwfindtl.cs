@@ -93,8 +93,7 @@ namespace FenteLor
             {
                 // Uses its own legacy key sequence, separate from the bank detail table's, so link
                 // keys and detail keys are drawn independently.
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TWBankDetailXTWFinanceDetailNum);
-                this.twbdtlxtwfdtlnum = id;
+                this.twbdtlxtwfdtlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TWBankDetailXTWFinanceDetailNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -140,15 +139,13 @@ namespace FenteLor
             // in several links.
             indices[1] = new IndexDefinition("rcmtwbankdtlxtwfindtl2", new [] { columns[1] }, DbSpace.userDatadbSpace);
             indices[2] = new IndexDefinition("rcmtwbankdtlxtwfindtl3", new [] { columns[2] }, DbSpace.userDatadbSpace);
-			TableDefinition definition =
-                new TableDefinition(
+			return new TableDefinition(
                     "rcmtwbankdtlxtwfindtl",
                     columns,
                     indices,
                     DbSpace.userDatadbSpace,
                     typeof(rcmtwbankdtlxtwfindtl),
                     "dranerel");
-			return definition;
 		}
 
         public rcmtwbankdtlxtwfindtl()

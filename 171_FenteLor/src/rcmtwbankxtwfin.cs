@@ -100,8 +100,7 @@ namespace FenteLor
             // new number.
             if((this.twbankxtwfinnum == 0))
             {
-                long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TWBankXTWFinanceNum);
-                this.twbankxtwfinnum = id;
+                this.twbankxtwfinnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TWBankXTWFinanceNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -163,15 +162,13 @@ namespace FenteLor
             // Starts with the primary key, then both link columns, so a read by key can get both
             // link values from the index alone.
             indices[5] = new IndexDefinition("rcmtwbankxtwfin9", new [] { columns[0], columns[1], columns[2] }, DbSpace.userDatadbSpace);
-			TableDefinition definition =
-                new TableDefinition(
+			return new TableDefinition(
                     "rcmtwbankxtwfin",
                     columns,
                     indices,
                     DbSpace.userDatadbSpace,
                     typeof(rcmtwbankxtwfin),
                     "dranerel");
-			return definition;
 		}
 
         public rcmtwbankxtwfin()

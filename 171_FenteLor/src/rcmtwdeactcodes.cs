@@ -293,7 +293,7 @@ namespace FenteLor {
          tablerkey1.IsUnique = true;
          // The column array order must match Columns.All. The type argument ties the definition
          // back to this class for materializing rows.
-         TableDefinition def = new TableDefinition("rcmtwdeactcodes", new ColumnDefinition[] {
+         return new TableDefinition("rcmtwdeactcodes", new ColumnDefinition[] {
                         deactivatedcodnumColumn,
                         deactcodedescriptionColumn,
                         dcdrequirescommentsColumn,
@@ -301,8 +301,6 @@ namespace FenteLor {
                         dcdtypeColumn,
                         activeColumn}, new IndexDefinition[] {
                         tablerkey1}, DbSpace.Primary, typeof(rcmtwdeactcodes), "dranerel");
-         
-         return def;
       }
    }
 }

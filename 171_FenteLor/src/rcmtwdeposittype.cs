@@ -283,8 +283,7 @@ namespace FenteLor {
          if ((this.rcmtwdepostypenum == 0)) {
             // The key comes from the legacy counter for this deposit-type table within the given
             // data source, not from an identity column.
-            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationDepositTypeNum);
-            this.rcmtwdepostypenum = key;
+            this.rcmtwdepostypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationDepositTypeNum);
          }
       }
       
@@ -353,7 +352,7 @@ namespace FenteLor {
          tablerkey1.IsUnique = true;
          // The column order here must match Columns.All. The class type and owner passed in tie
          // the table back to this class.
-         TableDefinition def = new TableDefinition("rcmtwdeposittype", new ColumnDefinition[] {
+         return new TableDefinition("rcmtwdeposittype", new ColumnDefinition[] {
                         rcmtwdepostypenumColumn,
                         rcmtwdeposittypenameColumn,
                         rcmtransactioncodetypeColumn,
@@ -363,8 +362,6 @@ namespace FenteLor {
                         rcmautodeactivateColumn,
                         rcmdepositcommentsColumn}, new IndexDefinition[] {
                         tablerkey1}, DbSpace.Primary, typeof(rcmtwdeposittype), "dranerel");
-         
-         return def;
       }
    }
 }

@@ -948,9 +948,7 @@ namespace FenteLor
       // The table name is passed as a literal. It matches TableName only while the class keeps the
       // name rcmtwfinance, because TableName is taken from the type. The trailing "dranerel" argument
       // is passed through to the table definition as given.
-      TableDefinition tableDef = new TableDefinition("rcmtwfinance", myCols, myIndexes, Meldanix.Data.DbSpace.Data, typeof(rcmtwfinance), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("rcmtwfinance", myCols, myIndexes, Meldanix.Data.DbSpace.Data, typeof(rcmtwfinance), "dranerel");
     }
 
   } // End of class

@@ -450,8 +450,7 @@ namespace FenteLor
 
             // The CLR type passed here ties the definition back to this class, and the name passed
             // here must equal TableName.
-            TableDefinition tdef = new TableDefinition("rcmtwfinancedetail", cDefs, iDefs, DbSpace.PTBL1, typeof(rcmtwfinancedetail), "dranerel");
-            return tdef;
+            return new TableDefinition("rcmtwfinancedetail", cDefs, iDefs, DbSpace.PTBL1, typeof(rcmtwfinancedetail), "dranerel");
         }
 
         #endregion

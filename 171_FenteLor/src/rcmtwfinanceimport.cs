@@ -365,8 +365,7 @@ namespace FenteLor
 
             // The name passed here must stay equal to TableName, which is taken from the class
             // name.
-            TableDefinition tdef = new TableDefinition("rcmtwfinanceimport", cDefs, iDefs, DbSpace.PTBL1, typeof(rcmtwfinanceimport), "dranerel");
-            return tdef;
+            return new TableDefinition("rcmtwfinanceimport", cDefs, iDefs, DbSpace.PTBL1, typeof(rcmtwfinanceimport), "dranerel");
         }
 
         #endregion

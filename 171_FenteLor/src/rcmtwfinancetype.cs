@@ -138,8 +138,7 @@ namespace FenteLor
 			// key keeps it, and calling this again does not use up a second key.
 			if (rcmfinancetypenum == 0)
 			{
-				long rcmfinancetypenumLgKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementFinanceTypeNum);
-			rcmfinancetypenum = rcmfinancetypenumLgKey;
+			rcmfinancetypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementFinanceTypeNum);
 			}
         }
         public override bool UseNonStandardKeyGeneration
@@ -190,9 +189,7 @@ namespace FenteLor
 			// The table name passed here must match the class name, because TableName is derived
 			// from typeof(rcmtwfinancetype).Name rather than from this string. Renaming either one
 			// alone makes them disagree.
-			TableDefinition tableDef = new TableDefinition( "rcmtwfinancetype", columns, indexes, DbSpace.Default, typeof(rcmtwfinancetype), "dranerel");
-			
-			return tableDef;
+			return new TableDefinition( "rcmtwfinancetype", columns, indexes, DbSpace.Default, typeof(rcmtwfinancetype), "dranerel");
         }
     }
 }

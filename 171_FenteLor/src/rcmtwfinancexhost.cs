@@ -147,8 +147,7 @@ namespace FenteLor
 			// makes repeated calls harmless.
 			if (rcmtwfinxhostnum == 0)
 			{
-				long rcmtwfinxhostnumLgKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWFinanceXHostNum);
-			rcmtwfinxhostnum = rcmtwfinxhostnumLgKey;
+			rcmtwfinxhostnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWFinanceXHostNum);
 			}
         }
         public override bool UseNonStandardKeyGeneration
@@ -208,9 +207,7 @@ namespace FenteLor
 
 			// The table name here must match the class name, because TableName comes from
 			// typeof(rcmtwfinancexhost).Name.
-			TableDefinition tableDef = new TableDefinition( "rcmtwfinancexhost", columns, indexes, DbSpace.Default, typeof(rcmtwfinancexhost), "dranerel");
-			
-			return tableDef;
+			return new TableDefinition( "rcmtwfinancexhost", columns, indexes, DbSpace.Default, typeof(rcmtwfinancexhost), "dranerel");
         }
     }
 }

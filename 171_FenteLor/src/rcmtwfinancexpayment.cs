@@ -147,8 +147,7 @@ namespace FenteLor
 			// makes repeated calls harmless.
 			if (rcmtwfinxpmtnum == 0)
 			{
-				long rcmtwfinxpmtnumLgKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWFinanceXPaymentNum);
-			rcmtwfinxpmtnum = rcmtwfinxpmtnumLgKey;
+			rcmtwfinxpmtnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWFinanceXPaymentNum);
 			}
         }
         public override bool UseNonStandardKeyGeneration
@@ -208,9 +207,7 @@ namespace FenteLor
 
 			// The table name here must match the class name, because TableName comes from
 			// typeof(rcmtwfinancexpayment).Name.
-			TableDefinition tableDef = new TableDefinition( "rcmtwfinancexpayment", columns, indexes, DbSpace.Default, typeof(rcmtwfinancexpayment), "dranerel");
-			
-			return tableDef;
+			return new TableDefinition( "rcmtwfinancexpayment", columns, indexes, DbSpace.Default, typeof(rcmtwfinancexpayment), "dranerel");
         }
     }
 }

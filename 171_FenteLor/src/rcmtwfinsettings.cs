@@ -242,9 +242,7 @@ namespace FenteLor
         // The key comes from the shared legacy key generator for this data source rather than from
         // a database identity column. That fits the primary key definition below, where IsIdentity
         // is false.
-        long newKey = 
-          KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementSettings);
-        rcmtwfinsetnum = newKey; 
+        rcmtwfinsetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementSettings);
       }
     }
 

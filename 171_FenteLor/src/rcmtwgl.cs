@@ -533,8 +533,7 @@ namespace FenteLor
             var aind_rcmtwglind7 = new IndexDefinition("rcmtwgl7", new ColumnDefinition[] { pcol_rcmfacilitynum }, DbSpace.Rowdata);
             // All of this table's columns and indexes use the Rowdata space. The column array
             // order here is the one that Columns.All and the map action follow.
-            var td = new TableDefinition("rcmtwgl", new ColumnDefinition[] { pcol_rcmtwglnum, pcol_rcmgltypenum, pcol_batchnum, pcol_rcmtwhostnum, pcol_rcmtwbanknum, pcol_batchamount, pcol_processeddate, pcol_lockboxdate, pcol_twglcomment, pcol_deactivatedcodenum, pcol_deactivatedcomment, pcol_deactivatedflag, pcol_deactivatedusernum, pcol_createdusernum, pcol_rcmfacilitynum, pcol_exportdate, pcol_exportflag, pcol_posteddate, pcol_postedflag}, new IndexDefinition[] { aind_rcmtwglind1, aind_rcmtwglind2, aind_rcmtwglind3, aind_rcmtwglind4, aind_rcmtwglind5, aind_rcmtwglind6, aind_rcmtwglind7 }, DbSpace.Rowdata, typeof(rcmtwgl), "dranerel");
-            return td;
+            return new TableDefinition("rcmtwgl", new ColumnDefinition[] { pcol_rcmtwglnum, pcol_rcmgltypenum, pcol_batchnum, pcol_rcmtwhostnum, pcol_rcmtwbanknum, pcol_batchamount, pcol_processeddate, pcol_lockboxdate, pcol_twglcomment, pcol_deactivatedcodenum, pcol_deactivatedcomment, pcol_deactivatedflag, pcol_deactivatedusernum, pcol_createdusernum, pcol_rcmfacilitynum, pcol_exportdate, pcol_exportflag, pcol_posteddate, pcol_postedflag}, new IndexDefinition[] { aind_rcmtwglind1, aind_rcmtwglind2, aind_rcmtwglind3, aind_rcmtwglind4, aind_rcmtwglind5, aind_rcmtwglind6, aind_rcmtwglind7 }, DbSpace.Rowdata, typeof(rcmtwgl), "dranerel");
         }
         /// <summary>
         /// Nothing extra happens at construction. Fields take their initializers and the key stays

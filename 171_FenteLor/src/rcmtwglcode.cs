@@ -200,8 +200,7 @@ namespace FenteLor
             {
                 // The LegacyKeys member name is used exactly as declared. It must stay distinct
                 // from the entry used by rcmtwgl so the two tables do not share a key sequence.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationGenernalLedgerCodeNum);
-                rcmtwglcodenum = key;
+                rcmtwglcodenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationGenernalLedgerCodeNum);
             }
         }
 
@@ -225,8 +224,7 @@ namespace FenteLor
             // no index.
             var aind_rcmtwglcodeind1 = new IndexDefinition("rcmtwglcode1", new ColumnDefinition[] { pcol_rcmtwglcodenum }, DbSpace.Control) { IsUnique = true };
             // This table is placed in the Control space, unlike rcmtwgl, which uses Rowdata.
-            var td = new TableDefinition("rcmtwglcode", new ColumnDefinition[] { pcol_rcmtwglcodenum, pcol_rcmtwglcodedesc, pcol_rcmtwglcode, pcol_rcmfacilitynum, pcol_isactive}, new IndexDefinition[] { aind_rcmtwglcodeind1 }, DbSpace.Control, typeof(rcmtwglcode), "dranerel");
-            return td;
+            return new TableDefinition("rcmtwglcode", new ColumnDefinition[] { pcol_rcmtwglcodenum, pcol_rcmtwglcodedesc, pcol_rcmtwglcode, pcol_rcmfacilitynum, pcol_isactive}, new IndexDefinition[] { aind_rcmtwglcodeind1 }, DbSpace.Control, typeof(rcmtwglcode), "dranerel");
         }
         public rcmtwglcode()
             : base()

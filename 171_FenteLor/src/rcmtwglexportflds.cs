@@ -292,8 +292,7 @@ namespace FenteLor
                 // The key comes from the legacy counter named by this LegacyKeys entry, looked up
                 // per data source. Two tables that shared an entry would draw from the same
                 // sequence.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMTwGlExportFieldsNum);
-                rcmtwglexpfldsnum = key;
+                rcmtwglexpfldsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMTwGlExportFieldsNum);
             }
         }
 

@@ -287,8 +287,7 @@ namespace FenteLor
             {
                 // Uses the legacy counter kept for rule keys on the given data source. Criteria
                 // rows store this value in their own rcmtwglrulenum.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMTwGlRuleNum);
-                rcmtwglrulenum = key;
+                rcmtwglrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMTwGlRuleNum);
             }
         }
 

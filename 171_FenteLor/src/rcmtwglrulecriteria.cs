@@ -262,8 +262,7 @@ namespace FenteLor
             {
                 // Criteria keys come from their own legacy counter, separate from the rule
                 // counter, so the two key sets are numbered on their own.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMTwGlRuleCriteriaNum);
-                rcmtwglrulcritnum = key;
+                rcmtwglrulcritnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMTwGlRuleCriteriaNum);
             }
         }
 

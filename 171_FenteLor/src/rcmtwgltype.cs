@@ -119,8 +119,7 @@ namespace FenteLor
             {
                 // The number comes from the legacy key generator for this data source rather than
                 // from the database, since the key column is declared with IsIdentity = false.
-                long currentMax = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationGLTypeNum);
-                rcmgltypenum = currentMax;
+                rcmgltypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationGLTypeNum);
             }
             
         }
@@ -155,13 +154,11 @@ namespace FenteLor
                             }
             };
 
-            var returnTableDef = new TableDefinition(@"rcmtwgltype", columns, indexes,
+            return new TableDefinition(@"rcmtwgltype", columns, indexes,
 #pragma warning disable 612, 618
                 DbSpace.None,
 #pragma warning restore 612, 618
                 typeof (rcmtwgltype), @"dranerel");
-
-            return returnTableDef;
         }
         #endregion
     }

@@ -681,7 +681,7 @@ namespace FenteLor
 			// The column array here lists the same columns, in the same order, as the field
 			// mapping and Columns.All. Keeping the three lists in step makes it easy to check that
 			// a new column was added everywhere.
-			TableDefinition tDef = new TableDefinition
+			return new TableDefinition
 			(
 				"rcmtwhost",
 				new ColumnDefinition[] { rcmtwhostnumCol, rcmhostsystemnumCol, rcmgroupnumberCol, hostbatchnoCol, totalamountCol, hostbatchdescriptionCol, lockboxdateCol, rcmtwhostcommentCol, hostbatchcloseddateCol, rcmbatchnumCol, rcmuserinitialsCol, transactioncountCol, deactivatedflagCol, deactivatedcodenumCol, deactivateduserCol, deactivatedcommentCol, rcmfacilitynumCol, processeddateCol, arbatchnoCol, deactivatedusernumCol, originalbatchnumCol, depositslipnumberCol, depositsliplocationCol, baimerchantidCol, rcmmerchanttrannumberCol, rcmtransactionlocationCol, rcmtrancodeCol, voidmatchnumberCol, voiddateCol, rcmtwfinancenumCol, rcmtwpaymentnumCol, matcheddateCol },
@@ -689,8 +689,6 @@ namespace FenteLor
 				typeof(rcmtwhost),
 				"dranerel"
 			);
-
-			return tDef;
 		}
 		#endregion
 

@@ -546,8 +546,7 @@ indices[0].IsUnique=true;
 indices[1]=new IndexDefinition("rcmtwhostdetail2",new ColumnDefinition[] {columns[29]},DbSpace.None);
 // The table name here and the name TableName returns are kept equal only because TableName uses
 // the class name. Renaming the class or this string alone would make them differ.
-TableDefinition tableDef=new TableDefinition("rcmtwhostdetail",columns,indices,DbSpace.None,typeof(rcmtwhostdetail),"dranerel");
-return tableDef;
+return new TableDefinition("rcmtwhostdetail",columns,indices,DbSpace.None,typeof(rcmtwhostdetail),"dranerel");
 }
 /// <summary>
 /// Typed column handles for building queries, each created against the shared _tableDef. The string

@@ -1093,9 +1093,7 @@ namespace FenteLor
             // The table name here must match the class name, because TableName derives its value
             // from typeof(rcmtwhostdetailext).Name rather than reading it from this definition.
             // Renaming the class without changing this string makes the two disagree.
-            TableDefinition tableDef = new TableDefinition("rcmtwhostdetailext", columns, indexDefs, DbSpace.PRIMARY, typeof(rcmtwhostdetailext), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("rcmtwhostdetailext", columns, indexDefs, DbSpace.PRIMARY, typeof(rcmtwhostdetailext), "dranerel");
         }
     }
 }

@@ -124,8 +124,7 @@ namespace FenteLor
 		  IndexDefinition[] indexes = new IndexDefinition[0];
 
 	// This table is stored in the System space, unlike the payment tables, which use Data.
-	TableDefinition tempTable = new TableDefinition("rcmtwhostimportgrp", columns, indexes, DbSpace.System, typeof(rcmtwhostimportgrp), "dranerel");
-	return tempTable;
+	return new TableDefinition("rcmtwhostimportgrp", columns, indexes, DbSpace.System, typeof(rcmtwhostimportgrp), "dranerel");
 		}
 		#endregion
 

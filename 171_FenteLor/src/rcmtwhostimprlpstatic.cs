@@ -133,8 +133,7 @@ namespace FenteLor
 
 	// This table lives in System space with no indexes, so lookups by parsefilenum are not backed
 	// by an index.
-	TableDefinition tempTable = new TableDefinition("rcmtwhostimprlpstatic", columns, indexes, DbSpace.System, typeof(rcmtwhostimprlpstatic), "dranerel");
-	return tempTable;
+	return new TableDefinition("rcmtwhostimprlpstatic", columns, indexes, DbSpace.System, typeof(rcmtwhostimprlpstatic), "dranerel");
 		}
 		#endregion
 

@@ -239,8 +239,7 @@ namespace FenteLor
 		  indexes[1] = new IndexDefinition("rcmtwpayment3", new ColumnDefinition[]{columns[1], columns[5], columns[0]}, DbSpace.Data);
 
 	// The table is stored in the Data space, as is its index.
-	TableDefinition tempTable = new TableDefinition("rcmtwpayment", columns, indexes, DbSpace.Data, typeof(rcmtwpayment), "dranerel");
-	return tempTable;
+	return new TableDefinition("rcmtwpayment", columns, indexes, DbSpace.Data, typeof(rcmtwpayment), "dranerel");
 		}
 		#endregion
 
@@ -279,8 +278,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy key sequence named
 				// RevenueCycleManagementTWPaymentNum for the given data source.
-				long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWPaymentNum);
-				rcmtwpaymentnum = keyValue;
+				rcmtwpaymentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWPaymentNum);
 			}
 		}
 

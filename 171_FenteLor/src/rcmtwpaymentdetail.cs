@@ -194,8 +194,7 @@ namespace FenteLor
 		  // detail rows.
 		  indexes[2] = new IndexDefinition("rcmtwpaymentdetail3", new ColumnDefinition[]{columns[6]}, DbSpace.Data);
 
-	TableDefinition tempTable = new TableDefinition("rcmtwpaymentdetail", columns, indexes, DbSpace.Data, typeof(rcmtwpaymentdetail), "dranerel");
-	return tempTable;
+	return new TableDefinition("rcmtwpaymentdetail", columns, indexes, DbSpace.Data, typeof(rcmtwpaymentdetail), "dranerel");
 		}
 		#endregion
 
@@ -227,8 +226,7 @@ namespace FenteLor
 			{
 				// The key is drawn from the RevenueCycleManagementTWPaymentDetailNum legacy
 				// sequence for this data source.
-				long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWPaymentDetailNum);
-				rcmtwpmtdtlnum = keyValue;
+				rcmtwpmtdtlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWPaymentDetailNum);
 			}
 		}
 

@@ -187,8 +187,7 @@ namespace FenteLor
             {
                 // Each call takes a new value from the legacy counter for this table, so a key
                 // drawn for a record that is never saved is not reused.
-                long newKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWPaymentXHostNum);
-                this.rcmtwpmtxhostnum = newKey;
+                this.rcmtwpmtxhostnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWPaymentXHostNum);
             }
         }
 
@@ -256,8 +255,7 @@ namespace FenteLor
 
             // Core tables such as this one go in the INDEX space, unlike the TRANSIENT tables that
             // follow.
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition(TableName, columns, indexes, Meldanix.Data.DbSpace.INDEX, typeof(rcmtwpaymentxhost), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition(TableName, columns, indexes, Meldanix.Data.DbSpace.INDEX, typeof(rcmtwpaymentxhost), "dranerel");
         }
 
         #endregion

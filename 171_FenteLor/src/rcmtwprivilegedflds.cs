@@ -162,8 +162,7 @@ namespace FenteLor
 
             // An empty index array and no primary column mean duplicate rows are not blocked at
             // the table level.
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition(TableName, columns, new Meldanix.Data.IndexDefinition[0], Meldanix.Data.DbSpace.TRANSIENT, typeof(rcmtwprivilegedflds), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition(TableName, columns, new Meldanix.Data.IndexDefinition[0], Meldanix.Data.DbSpace.TRANSIENT, typeof(rcmtwprivilegedflds), "dranerel");
         }
 
         #endregion

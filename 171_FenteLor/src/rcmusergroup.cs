@@ -161,8 +161,7 @@ namespace FenteLor
             columns[1].MaxNumKey = 0;
 
             // With no index, nothing stops two rows for the same user group.
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition(TableName, columns, new Meldanix.Data.IndexDefinition[0], Meldanix.Data.DbSpace.TRANSIENT, typeof(rcmusergroup), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition(TableName, columns, new Meldanix.Data.IndexDefinition[0], Meldanix.Data.DbSpace.TRANSIENT, typeof(rcmusergroup), "dranerel");
         }
 
         #endregion

@@ -183,8 +183,7 @@ namespace FenteLor
             // cover seqnum.
             indexes[0] = new Meldanix.Data.IndexDefinition("rcmuserlayoutdata1", new Meldanix.Data.ColumnDefinition[] { columns[0] }, Meldanix.Data.DbSpace.TRANSIENT);
 
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition(TableName, columns, indexes, Meldanix.Data.DbSpace.TRANSIENT, typeof(rcmuserlayoutdata), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition(TableName, columns, indexes, Meldanix.Data.DbSpace.TRANSIENT, typeof(rcmuserlayoutdata), "dranerel");
         }
 
         #endregion

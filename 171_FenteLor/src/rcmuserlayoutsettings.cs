@@ -265,8 +265,7 @@ namespace FenteLor
             {
                 // This uses the user-layout-settings counter, not the one for payment links. Each
                 // table draws keys from its own counter.
-                long newKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementUserLayoutSettingsNum);
-                this.rcmuserlosetnum = newKey;
+                this.rcmuserlosetnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementUserLayoutSettingsNum);
             }
         }
 
@@ -348,8 +347,7 @@ namespace FenteLor
             indexes[0].IsUnique = true;
 
             // Unlike rcmtwpaymentxhost, this table and its index both go in the TRANSIENT space.
-            Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition(TableName, columns, indexes, Meldanix.Data.DbSpace.TRANSIENT, typeof(rcmuserlayoutsettings), "dranerel");
-            return t;
+            return new Meldanix.Data.TableDefinition(TableName, columns, indexes, Meldanix.Data.DbSpace.TRANSIENT, typeof(rcmuserlayoutsettings), "dranerel");
         }
 
         #endregion

@@ -191,8 +191,7 @@ namespace FenteLor
       {
         // A key is drawn only when rcmvalrulenum is still 0, so a row that already has a key keeps
         // it and 0 always means "not yet assigned".
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementValidationRuleNum);
-        rcmvalrulenum = key;
+        rcmvalrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementValidationRuleNum);
       }
       //** End check if pkey is Maxnum key
     }
@@ -229,10 +228,7 @@ namespace FenteLor
       };
 
       // The table lives in the configuration space, with "dranerel" passed as its owner.
-      var tableDef = new TableDefinition("rcmvalidationrule", columnDefinitions, indexes, DbSpace.ConfigurationTable, typeof(rcmvalidationrule), "dranerel");
-
-
-      return tableDef;
+      return new TableDefinition("rcmvalidationrule", columnDefinitions, indexes, DbSpace.ConfigurationTable, typeof(rcmvalidationrule), "dranerel");
     }
     #endregion TableDefinition
   }

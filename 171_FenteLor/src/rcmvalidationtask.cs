@@ -139,10 +139,7 @@ namespace FenteLor
         //** End add indexes
       };
 
-      var tableDef = new TableDefinition("rcmvalidationtask", columnDefinitions, indexes, DbSpace.ConfigurationTable, typeof(rcmvalidationtask), "dranerel");
-
-
-      return tableDef;
+      return new TableDefinition("rcmvalidationtask", columnDefinitions, indexes, DbSpace.ConfigurationTable, typeof(rcmvalidationtask), "dranerel");
     }
     #endregion TableDefinition
   }

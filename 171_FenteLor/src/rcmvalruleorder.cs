@@ -157,10 +157,7 @@ namespace FenteLor
         //** End add indexes
       };
 
-      var tableDef = new TableDefinition("rcmvalruleorder", columnDefinitions, indexes, DbSpace.ConfigurationTable, typeof(rcmvalruleorder), "dranerel");
-
-
-      return tableDef;
+      return new TableDefinition("rcmvalruleorder", columnDefinitions, indexes, DbSpace.ConfigurationTable, typeof(rcmvalruleorder), "dranerel");
     }
     #endregion TableDefinition
   }

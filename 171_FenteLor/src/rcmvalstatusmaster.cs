@@ -188,8 +188,7 @@ namespace FenteLor
       {
         // The counter is read from the given data source, so keys are unique only within that data
         // source.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementValidationStatusNum);
-        rcmvalstatnum = key;
+        rcmvalstatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementValidationStatusNum);
       }
       //** End check if pkey is Maxnum key
     }
@@ -224,10 +223,7 @@ namespace FenteLor
         //** End add indexes
       };
 
-      var tableDef = new TableDefinition("rcmvalstatusmaster", columnDefinitions, indexes, DbSpace.ConfigurationTable, typeof(rcmvalstatusmaster), "dranerel");
-
-
-      return tableDef;
+      return new TableDefinition("rcmvalstatusmaster", columnDefinitions, indexes, DbSpace.ConfigurationTable, typeof(rcmvalstatusmaster), "dranerel");
     }
     #endregion TableDefinition
   }

@@ -149,8 +149,7 @@ namespace FenteLor
       {
         // Generates the next key from the worklist counter for the given data source; each call
         // uses up one value.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementWorklistNum);
-        rcmworklistnum = key;
+        rcmworklistnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementWorklistNum);
       }
       //** End check if pkey is Maxnum key
     }
@@ -185,10 +184,7 @@ namespace FenteLor
         //** End add indexes
       };
 
-      var tableDef = new TableDefinition("rcmworklist", columnDefinitions, indexes, DbSpace.ConfigurationTable, typeof(rcmworklist), "dranerel");
-
-
-      return tableDef;
+      return new TableDefinition("rcmworklist", columnDefinitions, indexes, DbSpace.ConfigurationTable, typeof(rcmworklist), "dranerel");
     }
     #endregion TableDefinition
   }

@@ -147,9 +147,8 @@ namespace FenteLor {
 				new IndexDefinition("rcmworklistar2", new ColumnDefinition[] { colDefs[1], colDefs[0] }, DbSpace.Normal)
 			};
 			// The table name given here must stay equal to the class name that TableName returns.
-			TableDefinition tableDef = new TableDefinition("rcmworklistar", colDefs, indexDefs,
+			return new TableDefinition("rcmworklistar", colDefs, indexDefs,
 				DbSpace.Normal, typeof(rcmworklistar), "dranerel");
-			return tableDef;
 		}	
 
 		/// <summary>

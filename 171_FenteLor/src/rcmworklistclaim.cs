@@ -143,9 +143,8 @@ namespace FenteLor {
 				new IndexDefinition("rcmworklistclaim1", new ColumnDefinition[] { colDefs[0], colDefs[1] }, DbSpace.Normal)
 			};
 			// Name must match the class name used by TableName.
-			TableDefinition tableDef = new TableDefinition("rcmworklistclaim", colDefs, indexDefs,
+			return new TableDefinition("rcmworklistclaim", colDefs, indexDefs,
 				DbSpace.Normal, typeof(rcmworklistclaim), "dranerel");
-			return tableDef;
 		}	
 
 		/// <summary>

@@ -219,9 +219,8 @@ namespace FenteLor {
 			IndexDefinition[] indexDefs = new IndexDefinition[] {
 			};
 			// Placed in the Archive space, unlike the other worklist tables, which use Normal.
-			TableDefinition tableDef = new TableDefinition("rcmworklistcolumns", colDefs, indexDefs,
+			return new TableDefinition("rcmworklistcolumns", colDefs, indexDefs,
 				DbSpace.Archive, typeof(rcmworklistcolumns), "dranerel");
-			return tableDef;
 		}	
 
 		/// <summary>

@@ -352,9 +352,8 @@ namespace FenteLor {
 				new IndexDefinition("rcmworklistcommon3", new ColumnDefinition[] { colDefs[1], colDefs[3] }, DbSpace.Normal)
 			};
 			// Name must stay equal to the class name that TableName returns.
-			TableDefinition tableDef = new TableDefinition("rcmworklistcommon", colDefs, indexDefs,
+			return new TableDefinition("rcmworklistcommon", colDefs, indexDefs,
 				DbSpace.Normal, typeof(rcmworklistcommon), "dranerel");
-			return tableDef;
 		}	
 
 		/// <summary>

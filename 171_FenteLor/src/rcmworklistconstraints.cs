@@ -254,8 +254,7 @@ namespace FenteLor
 			colDefs[6].IsPrimary = false;
 			colDefs[6].IsIdentity = false;
 			colDefs[6].MaxNumKey = 0;
-			TableDefinition retVal = new TableDefinition("rcmworklistconstraints", colDefs, new IndexDefinition[]{}, DbSpace.NotSpecified, typeof(rcmworklistconstraints), "dranerel");
-			return retVal;
+			return new TableDefinition("rcmworklistconstraints", colDefs, new IndexDefinition[]{}, DbSpace.NotSpecified, typeof(rcmworklistconstraints), "dranerel");
 		}
 	}
 }

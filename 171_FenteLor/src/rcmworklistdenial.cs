@@ -125,8 +125,7 @@ namespace FenteLor
 			IndexDefinition[] idxDefs = new IndexDefinition[2];
 			idxDefs[0] = new IndexDefinition("rcmworklistdenial1", new ColumnDefinition[] {colDefs[1]}, DbSpace.Index);
 			idxDefs[1] = new IndexDefinition("rcmworklistdenial2", new ColumnDefinition[] {colDefs[0]}, DbSpace.Index);
-			TableDefinition retVal = new TableDefinition("rcmworklistdenial", colDefs, idxDefs, DbSpace.Index, typeof(rcmworklistdenial), "dranerel");
-			return retVal;
+			return new TableDefinition("rcmworklistdenial", colDefs, idxDefs, DbSpace.Index, typeof(rcmworklistdenial), "dranerel");
 		}
 	}
 }

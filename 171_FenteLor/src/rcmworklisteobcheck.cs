@@ -123,8 +123,7 @@ namespace FenteLor
 			// worklist, or by worklist and check together, but not by check number alone.
 			IndexDefinition[] idxDefs = new IndexDefinition[1];
 			idxDefs[0] = new IndexDefinition("rcmworklisteobcheck1", new ColumnDefinition[] {colDefs[0], colDefs[1]}, DbSpace.Index);
-			TableDefinition retVal = new TableDefinition("rcmworklisteobcheck", colDefs, idxDefs, DbSpace.Index, typeof(rcmworklisteobcheck), "dranerel");
-			return retVal;
+			return new TableDefinition("rcmworklisteobcheck", colDefs, idxDefs, DbSpace.Index, typeof(rcmworklisteobcheck), "dranerel");
 		}
 	}
 }

@@ -241,8 +241,7 @@ namespace FenteLor
 			colDefs[6].IsPrimary = false;
 			colDefs[6].IsIdentity = false;
 			colDefs[6].MaxNumKey = 0;
-			TableDefinition retVal = new TableDefinition("rcmworklistgrpcnstrants", colDefs, new IndexDefinition[]{}, DbSpace.NotSpecified, typeof(rcmworklistgrpcnstrants), "dranerel");
-			return retVal;
+			return new TableDefinition("rcmworklistgrpcnstrants", colDefs, new IndexDefinition[]{}, DbSpace.NotSpecified, typeof(rcmworklistgrpcnstrants), "dranerel");
 		}
 	}
 }

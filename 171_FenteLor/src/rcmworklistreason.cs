@@ -137,8 +137,7 @@ namespace FenteLor
 			{
 				// The next number comes from the legacy key counter for this table through
 				// KeyGenerator, not from a database identity column.
-				long tmpKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.RevenueCycleManagementWorklistReasonNum);
-				this.rcmwlreasonnum = tmpKey;
+				this.rcmwlreasonnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.RevenueCycleManagementWorklistReasonNum);
 			}
 		}
 
@@ -182,8 +181,7 @@ namespace FenteLor
 			// Only the reason-number index is unique; several reasons may share a worklist, and
 			// nothing here stops two reasons on one worklist from having the same priority.
 			idxDefs[0].IsUnique = true;
-			TableDefinition retVal = new TableDefinition("rcmworklistreason", colDefs, idxDefs, DbSpace.NotSpecified, typeof(rcmworklistreason), "dranerel");
-			return retVal;
+			return new TableDefinition("rcmworklistreason", colDefs, idxDefs, DbSpace.NotSpecified, typeof(rcmworklistreason), "dranerel");
 		}
 	}
 }

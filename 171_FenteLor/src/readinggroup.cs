@@ -446,8 +446,7 @@ namespace FenteLor {
             // The table name here is a literal and TableName derives its value from the class
             // name; the two match only while the class stays named readinggroup. Both the table
             // and its indexes are placed in the Index space.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("readinggroup", _columns, _indexes, Meldanix.Data.DbSpace.Index, typeof(readinggroup), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("readinggroup", _columns, _indexes, Meldanix.Data.DbSpace.Index, typeof(readinggroup), "dranerel");
         }
         public readinggroup() {
         }

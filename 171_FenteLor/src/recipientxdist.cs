@@ -229,9 +229,7 @@ namespace FenteLor
 			var recipientxdist3Index = new IndexDefinition("recipientxdist3", new ColumnDefinition[] { customeridCol }, DbSpace.DRANEREL);
 
 			// The table and its indexes go in the DRANEREL space and belong to the dranerel schema.
-			var tableDef = new TableDefinition("recipientxdist", new ColumnDefinition[] { recipientnumCol, distprocessnumCol, idkeywordsCol, distributionflagsCol, numbercopiesCol, stmtdelivinfonumCol, processclassnumCol, customeridCol, sitecodeCol, accountsCol }, new IndexDefinition[] { recipientxdist1Index, recipientxdist2Index, recipientxdist3Index }, DbSpace.DRANEREL, typeof(recipientxdist), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("recipientxdist", new ColumnDefinition[] { recipientnumCol, distprocessnumCol, idkeywordsCol, distributionflagsCol, numbercopiesCol, stmtdelivinfonumCol, processclassnumCol, customeridCol, sitecodeCol, accountsCol }, new IndexDefinition[] { recipientxdist1Index, recipientxdist2Index, recipientxdist3Index }, DbSpace.DRANEREL, typeof(recipientxdist), "dranerel");
 		}
 
         public recipientxdist()

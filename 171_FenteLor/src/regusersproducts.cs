@@ -277,8 +277,7 @@ namespace FenteLor
 			indexes[2] = new IndexDefinition("regusersproducts4", new[] { columns[1], columns[6] }, DbSpace.Data);
 			// This index covers the same two columns as the primary key.
 			indexes[3] = new IndexDefinition("regusersproducts5", new[] { columns[0], columns[1] }, DbSpace.Data);
-			var tableDef = new TableDefinition("regusersproducts", columns, indexes, DbSpace.Data, typeof(regusersproducts), "dranerel");
-			return tableDef;
+			return new TableDefinition("regusersproducts", columns, indexes, DbSpace.Data, typeof(regusersproducts), "dranerel");
 		}
 	} // regusersproducts
 }

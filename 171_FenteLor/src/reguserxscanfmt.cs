@@ -140,8 +140,7 @@ namespace FenteLor
 			// The single index covers registernum alone, serving lookups of every assignment for
 			// one registration.
 			indexes[0] = new IndexDefinition("reguserxscanfmt1", new[] { columns[0] }, DbSpace.Data);
-			var tableDef = new TableDefinition("reguserxscanfmt", columns, indexes, DbSpace.Data, typeof(reguserxscanfmt), "dranerel");
-			return tableDef;
+			return new TableDefinition("reguserxscanfmt", columns, indexes, DbSpace.Data, typeof(reguserxscanfmt), "dranerel");
 		}
 	} // reguserxscanfmt
 }

@@ -120,8 +120,7 @@ namespace FenteLor
 			// Both this index and the table are placed in the DataInd space, unlike the other
 			// tables here which use Data.
 			indexes[0] = new IndexDefinition("reguserxsite1", new[] { columns[0] }, DbSpace.DataInd);
-			var tableDef = new TableDefinition("reguserxsite", columns, indexes, DbSpace.DataInd, typeof(reguserxsite), "dranerel");
-			return tableDef;
+			return new TableDefinition("reguserxsite", columns, indexes, DbSpace.DataInd, typeof(reguserxsite), "dranerel");
 		}
 	} // reguserxsite
 }

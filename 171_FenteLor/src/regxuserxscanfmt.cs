@@ -138,8 +138,7 @@ namespace FenteLor
 			};
 			// No extra indexes are declared; lookups rely on whatever the primary key provides.
 			var indexes = new IndexDefinition[0];
-			var tableDef = new TableDefinition("regxuserxscanfmt", columns, indexes, DbSpace.Data, typeof(regxuserxscanfmt), "dranerel");
-			return tableDef;
+			return new TableDefinition("regxuserxscanfmt", columns, indexes, DbSpace.Data, typeof(regxuserxscanfmt), "dranerel");
 		}
 	} // regxuserxscanfmt
 }

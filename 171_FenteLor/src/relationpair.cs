@@ -29,7 +29,7 @@ namespace FenteLor
 		/// </summary>
 		internal static TableDefinition initTableDef()
 		{
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				"relationpair",
 				new ColumnDefinition[]
 				{
@@ -41,7 +41,6 @@ namespace FenteLor
 				typeof(relationpair),
 				"dranerel"
 			);
-			return tableDef; 
 		}
 		/// <summary>
 		/// Static initializer that the nested Columns class reads. It must be set before those

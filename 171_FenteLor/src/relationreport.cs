@@ -205,8 +205,7 @@ namespace FenteLor
 			{
 				// Each call consumes a number from the RelReport legacy counter for this data
 				// source, so calling this for a record that is later discarded leaves a gap.
-				var maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RelReport);
-				reportnum = maxNumKey;
+				reportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RelReport);
 			}
 		}
 
@@ -294,8 +293,7 @@ namespace FenteLor
 			var indexes = new IndexDefinition[1];
 			// This index covers only the primary key column, reportnum.
 			indexes[0] = new IndexDefinition("relationreport1", new[] { columns[0] }, DbSpace.Data);
-			var tableDef = new TableDefinition("relationreport", columns, indexes, DbSpace.Data, typeof(relationreport), "dranerel");
-			return tableDef;
+			return new TableDefinition("relationreport", columns, indexes, DbSpace.Data, typeof(relationreport), "dranerel");
 		}
 	} // relationreport
 }

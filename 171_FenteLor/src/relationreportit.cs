@@ -204,8 +204,7 @@ namespace FenteLor
             IndexDefinition[] indexDefs = {
                 new IndexDefinition(@"relationreportit1", new[] { reportnum, itemtypenum, keyvaluechar }, DbSpace.DRANEREL) };
             // Table and index are both placed in the DRANEREL space.
-            var tableDefinition = new TableDefinition(@"relationreportit", columns, indexDefs, DbSpace.DRANEREL, typeof(relationreportit), "dranerel");
-            return tableDefinition;
+            return new TableDefinition(@"relationreportit", columns, indexDefs, DbSpace.DRANEREL, typeof(relationreportit), "dranerel");
         }
 
         /// <summary>

@@ -193,8 +193,7 @@ namespace FenteLor
             IndexDefinition[] indexDefs = {
                 new IndexDefinition(@"relationreportkeys1", new[] { reportnum }, DbSpace.DRANEREL) };
             // Stored in the DRANEREL space.
-            var tableDefinition = new TableDefinition(@"relationreportkeys", columns, indexDefs, DbSpace.DRANEREL, typeof(relationreportkeys), "dranerel");
-            return tableDefinition;
+            return new TableDefinition(@"relationreportkeys", columns, indexDefs, DbSpace.DRANEREL, typeof(relationreportkeys), "dranerel");
         }
 
         /// <summary>

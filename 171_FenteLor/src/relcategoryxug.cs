@@ -146,8 +146,7 @@ namespace FenteLor
             ColumnDefinition[] columns = { relcategorynum, usergroupnum, flags };
             // No secondary indexes; access relies on the primary key.
             IndexDefinition[] indexDefs = { };
-            var tableDefinition = new TableDefinition(@"relcategoryxug", columns, indexDefs, DbSpace.DRANEREL, typeof(relcategoryxug), "dranerel");
-            return tableDefinition;
+            return new TableDefinition(@"relcategoryxug", columns, indexDefs, DbSpace.DRANEREL, typeof(relcategoryxug), "dranerel");
         }
 
         /// <summary>

@@ -94,8 +94,7 @@ namespace FenteLor
             {
                 // The key is drawn from the legacy counter for the given data source instead of
                 // the default generator.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RelCategoryNum);
-                relcategorynum = key;
+                relcategorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RelCategoryNum);
             }
         }
 
@@ -135,8 +134,7 @@ namespace FenteLor
 
             ColumnDefinition[] columns = { relcategorynum, relcategoryname };
             IndexDefinition[] indexDefs = { };
-            var tableDefinition = new TableDefinition(@"releasecategories", columns, indexDefs, DbSpace.DRANEREL, typeof(releasecategories), "dranerel");
-            return tableDefinition;
+            return new TableDefinition(@"releasecategories", columns, indexDefs, DbSpace.DRANEREL, typeof(releasecategories), "dranerel");
         }
 
         /// <summary>

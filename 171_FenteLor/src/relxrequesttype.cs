@@ -126,8 +126,7 @@ internal static TableDefinition initTableDef()
     };
 
     // The table is also placed in TEMPSPACE, unlike the BINARYINDEX tables.
-    TableDefinition tableDef = new TableDefinition("relxrequesttype", columns, indexes, DbSpace.TEMPSPACE, typeof(relxrequesttype), "dranerel");
-    return tableDef;
+    return new TableDefinition("relxrequesttype", columns, indexes, DbSpace.TEMPSPACE, typeof(relxrequesttype), "dranerel");
 }
 
 	}

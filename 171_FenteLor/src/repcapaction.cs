@@ -128,8 +128,7 @@ namespace FenteLor
                 new IndexDefinition(@"repcapaction1", new[] { useractionid }, DbSpace.TXT) };
             // Placed in the TXT space rather than DRANEREL, while still passing "dranerel" as the last
             // argument.
-            var tableDefinition = new TableDefinition(@"repcapaction", columns, indexDefs, DbSpace.TXT, typeof(repcapaction), "dranerel");
-            return tableDefinition;
+            return new TableDefinition(@"repcapaction", columns, indexDefs, DbSpace.TXT, typeof(repcapaction), "dranerel");
         }
 
         /// <summary>

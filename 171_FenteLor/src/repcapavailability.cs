@@ -129,8 +129,7 @@ namespace FenteLor
                 new IndexDefinition(@"repcapavailability1", new[] { availabilityid }, DbSpace.TXT) };
             // Table and index are in the TXT space, with "dranerel" as the last argument as in the
             // other tables.
-            var tableDefinition = new TableDefinition(@"repcapavailability", columns, indexDefs, DbSpace.TXT, typeof(repcapavailability), "dranerel");
-            return tableDefinition;
+            return new TableDefinition(@"repcapavailability", columns, indexDefs, DbSpace.TXT, typeof(repcapavailability), "dranerel");
         }
 
         /// <summary>

@@ -164,8 +164,7 @@ namespace FenteLor
                 // The number is drawn from the legacy key counter for RCBatchNum on the given data
                 // source, so batches written to different data sources draw from separate
                 // counters.
-                long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCBatchNum);
-                this.rcbatchnum = maxnumKey;
+                this.rcbatchnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCBatchNum);
             }
         }
 

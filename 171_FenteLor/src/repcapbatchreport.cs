@@ -78,8 +78,7 @@ public sealed class repcapbatchreport : Meldanix.Data.DataObject
         IndexDefinition[] indices = new IndexDefinition[] { 
             new IndexDefinition("repcapbatchreport1", new ColumnDefinition[] { column0, column1 }, DbSpace.DATA) { IsUnique = true } };
 
-        TableDefinition table = new TableDefinition("repcapbatchreport", new ColumnDefinition[] { column0, column1 }, indices, DbSpace.DATA, typeof(repcapbatchreport), "dranerel");
-        return table;
+        return new TableDefinition("repcapbatchreport", new ColumnDefinition[] { column0, column1 }, indices, DbSpace.DATA, typeof(repcapbatchreport), "dranerel");
     }
 
 

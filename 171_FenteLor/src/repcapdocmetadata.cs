@@ -82,8 +82,7 @@ public sealed class repcapdocmetadata : Meldanix.Data.DataObject
             {
                 // Each call takes the next value from the shared legacy counter for metadata rows,
                 // matching MaxNumKey 750 on the key column below.
-                long _maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMetaDataNum);
-                rcmetadatanum = _maxnum;
+                rcmetadatanum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMetaDataNum);
             }
     }
 
@@ -110,8 +109,7 @@ public sealed class repcapdocmetadata : Meldanix.Data.DataObject
             new IndexDefinition("repcapdocmetadata1", new ColumnDefinition[] { column0 }, DbSpace.DATA) { IsUnique = true },
             new IndexDefinition("repcapdocmetadata2", new ColumnDefinition[] { column1 }, DbSpace.DATA) { IsUnique = false } };
 
-        TableDefinition table = new TableDefinition("repcapdocmetadata", new ColumnDefinition[] { column0, column1, column2, column3 }, indices, DbSpace.DATA, typeof(repcapdocmetadata), "dranerel");
-        return table;
+        return new TableDefinition("repcapdocmetadata", new ColumnDefinition[] { column0, column1, column2, column3 }, indices, DbSpace.DATA, typeof(repcapdocmetadata), "dranerel");
     }
 
 

@@ -201,8 +201,7 @@ public sealed class repcapdocument : Meldanix.Data.DataObject
             {
                 // Draws from the legacy counter for captured documents, which matches MaxNumKey
                 // 749 on the key column.
-                long _maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCDocumentNum);
-                rcdocumentnum = _maxnum;
+                rcdocumentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCDocumentNum);
             }
     }
 
@@ -246,8 +245,7 @@ public sealed class repcapdocument : Meldanix.Data.DataObject
 
         // Column order here follows column0 to column17, matching the map order in
         // InitializeColumns and the order in Columns.All.
-        TableDefinition table = new TableDefinition("repcapdocument", new ColumnDefinition[] { column0, column1, column2, column3, column4, column5, column6, column7, column8, column9, column10, column11, column12, column13, column14, column15, column16, column17 }, indices, DbSpace.DATA, typeof(repcapdocument), "dranerel");
-        return table;
+        return new TableDefinition("repcapdocument", new ColumnDefinition[] { column0, column1, column2, column3, column4, column5, column6, column7, column8, column9, column10, column11, column12, column13, column14, column15, column16, column17 }, indices, DbSpace.DATA, typeof(repcapdocument), "dranerel");
     }
 
 

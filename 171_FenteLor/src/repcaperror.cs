@@ -140,8 +140,7 @@ namespace FenteLor
       {
               // Takes the next value from the legacy counter named by LegacyKeys.RCErrorNum in the
               // given data source. Calling it uses up a key even if the insert later fails.
-              long generatedrcerrornum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCErrorNum);
-              rcerrornum = generatedrcerrornum;
+              rcerrornum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCErrorNum);
       }
     }
 
@@ -220,7 +219,7 @@ namespace FenteLor
                 rcdocumentnum
       }, DbSpace.Relational);
 
-      TableDefinition tableDef = new TableDefinition("repcaperror", new ColumnDefinition[] {
+      return new TableDefinition("repcaperror", new ColumnDefinition[] {
                 rcerrornum, 
                 rcbatchnum, 
                 rcrequestnum, 
@@ -233,7 +232,6 @@ namespace FenteLor
                 repcaperror1, 
                 repcaperror2
       }, DbSpace.Relational, typeof(repcaperror), "dranerel");
-      return tableDef;
     }
 
     public repcaperror()

@@ -221,8 +221,7 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[]{idx_repcaprequestaudit_1};
 			// "dranerel" is passed through with the table name; the same value appears in all three
 			// tables.
-			var retObject = new TableDefinition( "repcaprequestaudit", cols, indexes, DbSpace.DATA, typeof(repcaprequestaudit), "dranerel");
-			return retObject;
+			return new TableDefinition( "repcaprequestaudit", cols, indexes, DbSpace.DATA, typeof(repcaprequestaudit), "dranerel");
 		}
 	}
 }

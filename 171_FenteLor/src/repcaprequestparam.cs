@@ -93,8 +93,7 @@ namespace FenteLor
 		IndexDefinition idx_repcaprequestparam_1 = new IndexDefinition( "repcaprequestparam1", new ColumnDefinition[]{_rcrequestnumColumnDef, _seqnumColumnDef}, DbSpace.INDEX ){IsUnique = true};
 			ColumnDefinition[] cols = new ColumnDefinition[]{_rcrequestnumColumnDef, _seqnumColumnDef, _rcnameColumnDef, _rcvalueColumnDef};
 			IndexDefinition[] indexes = new IndexDefinition[]{idx_repcaprequestparam_1};
-			var retObject = new TableDefinition( "repcaprequestparam", cols, indexes, DbSpace.DATA, typeof(repcaprequestparam), "dranerel");
-			return retObject;
+			return new TableDefinition( "repcaprequestparam", cols, indexes, DbSpace.DATA, typeof(repcaprequestparam), "dranerel");
 		}
 	}
 }

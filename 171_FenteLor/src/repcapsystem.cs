@@ -73,8 +73,7 @@ namespace FenteLor
 		IndexDefinition idx_repcapsystem_1 = new IndexDefinition( "repcapsystem1", new ColumnDefinition[]{_extsystemnumColumnDef}, DbSpace.INDEX ){};
 			ColumnDefinition[] cols = new ColumnDefinition[]{_extsystemnumColumnDef, _ispausedColumnDef};
 			IndexDefinition[] indexes = new IndexDefinition[]{idx_repcapsystem_1};
-			var retObject = new TableDefinition( "repcapsystem", cols, indexes, DbSpace.DATA, typeof(repcapsystem), "dranerel");
-			return retObject;
+			return new TableDefinition( "repcapsystem", cols, indexes, DbSpace.DATA, typeof(repcapsystem), "dranerel");
 		}
 	}
 }

@@ -253,9 +253,7 @@ namespace FenteLor
 
             // The table name is a literal here and is separate from TableName, which comes from
             // the class name, so the two must be kept the same by hand.
-            TableDefinition tableDef = new TableDefinition ( "repitemtimestamp", columnDefs, indexDefs, DbSpace.Table, typeof ( repitemtimestamp ), "dranerel" );         
-
-            return tableDef;
+            return new TableDefinition ( "repitemtimestamp", columnDefs, indexDefs, DbSpace.Table, typeof ( repitemtimestamp ), "dranerel" );
         }
         #endregion // STATIC METHODS AND FIELDS
     }

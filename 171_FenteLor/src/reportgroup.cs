@@ -222,8 +222,7 @@ namespace FenteLor
             {
                 // The legacy generator is given the data source name, so keys come from the
                 // counter of the database being written to.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReportGroupNum);
-                this.reportgroupnum = key;
+                this.reportgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReportGroupNum);
             }
         }
 
@@ -257,9 +256,7 @@ namespace FenteLor
 
             // The literal table name must stay the same as the class name, because TableName is
             // taken from the type name.
-            TableDefinition tableDef = new TableDefinition ( "reportgroup", columnDefs, indexDefs, DbSpace.Table, typeof ( reportgroup ), "dranerel" );         
-
-            return tableDef;
+            return new TableDefinition ( "reportgroup", columnDefs, indexDefs, DbSpace.Table, typeof ( reportgroup ), "dranerel" );
         }
         #endregion // STATIC METHODS AND FIELDS
     }

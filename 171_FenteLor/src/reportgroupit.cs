@@ -253,9 +253,7 @@ namespace FenteLor
             };
 
             // The literal name here must match the class name that TableName returns.
-            TableDefinition tableDef = new TableDefinition ( "reportgroupit", columnDefs, indexDefs, DbSpace.Table, typeof ( reportgroupit ), "dranerel" );         
-
-            return tableDef;
+            return new TableDefinition ( "reportgroupit", columnDefs, indexDefs, DbSpace.Table, typeof ( reportgroupit ), "dranerel" );
         }
         #endregion // STATIC METHODS AND FIELDS
     }

@@ -168,9 +168,7 @@ namespace FenteLor
                   new IndexDefinition ( "reportgroupkey1", new [] { columnDefs[1] }, DbSpace.Table ) 
             };
 
-            TableDefinition tableDef = new TableDefinition ( "reportgroupkey", columnDefs, indexDefs, DbSpace.Table, typeof ( reportgroupkey ), "dranerel" );         
-
-            return tableDef;
+            return new TableDefinition ( "reportgroupkey", columnDefs, indexDefs, DbSpace.Table, typeof ( reportgroupkey ), "dranerel" );
         }
         #endregion // STATIC METHODS AND FIELDS
     }

@@ -171,9 +171,7 @@ namespace FenteLor
 			
 			// An empty index array, not null, is passed, and this table is placed in DbSpace.INDEX
 			// rather than DRANEREL like the other tables.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("reportitmapping", colDefs, new Meldanix.Data.IndexDefinition[0], Meldanix.Data.DbSpace.INDEX, typeof(reportitmapping), "dranerel");
-
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("reportitmapping", colDefs, new Meldanix.Data.IndexDefinition[0], Meldanix.Data.DbSpace.INDEX, typeof(reportitmapping), "dranerel");
 		}
 		
         /// <summary>

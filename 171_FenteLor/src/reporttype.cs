@@ -95,8 +95,7 @@ namespace FenteLor
             // legacy generator, so a key that is already set is never replaced.
             if (reporttypenum == 0)
             {
-                long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReportType);
-                reporttypenum = val;        
+                reporttypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReportType);
             }
         }
 

@@ -917,9 +917,7 @@ namespace FenteLor
 
 			// Every column, both indexes and the table itself go in DbSpace.DATA. The mapped CLR
 			// type is requesttable, so rows load into this class.
-			TableDefinition tableDef = new TableDefinition("requesttable", cols, Indexes, DbSpace.DATA, typeof(requesttable), "dranerel");
-			
-			return tableDef;
+			return new TableDefinition("requesttable", cols, Indexes, DbSpace.DATA, typeof(requesttable), "dranerel");
 		}
 
 		/// <summary>Gets the name of the table.</summary>

@@ -297,7 +297,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition resulttable2 = new Meldanix.Data.IndexDefinition("resulttable2", new Meldanix.Data.ColumnDefinition[] {
                             jobnum,
                             itemnum}, Meldanix.Data.DbSpace.Data);
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("resulttable", new Meldanix.Data.ColumnDefinition[] {
+            return new Meldanix.Data.TableDefinition("resulttable", new Meldanix.Data.ColumnDefinition[] {
                             offset,
                             jobnum,
                             itemnum,
@@ -308,7 +308,6 @@ namespace FenteLor
                             textline,
                             searchheight}, new Meldanix.Data.IndexDefinition[] {
                             resulttable2}, Meldanix.Data.DbSpace.Data, typeof(resulttable), "dranerel");
-            return tableDef;
         }
         #endregion
 

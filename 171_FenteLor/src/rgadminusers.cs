@@ -145,12 +145,11 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition rgadminusers1 = new Meldanix.Data.IndexDefinition("rgadminusers1", new Meldanix.Data.ColumnDefinition[] {
                             usernum,
                             readinggroupnum}, Meldanix.Data.DbSpace.Index);
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rgadminusers", new Meldanix.Data.ColumnDefinition[] {
+            return new Meldanix.Data.TableDefinition("rgadminusers", new Meldanix.Data.ColumnDefinition[] {
                             readinggroupnum,
                             usernum,
                             userprivilege0}, new Meldanix.Data.IndexDefinition[] {
                             rgadminusers1}, Meldanix.Data.DbSpace.Index, typeof(rgadminusers), "dranerel");
-            return tableDef;
         }
         #endregion
 

@@ -173,8 +173,7 @@ namespace FenteLor
              IndexDefinition[] idxs = null;
              idxs = new IndexDefinition[1]{
              new IndexDefinition("rgagusers1", new ColumnDefinition[]{tableCols[1], tableCols[0], tableCols[4]}, DbSpace.Table){IsUnique = (bool)false}};
-             TableDefinition newTableDef = new TableDefinition("rgagusers", tableCols, idxs, DbSpace.Table, typeof(rgagusers), "dranerel");
-             return newTableDef;
+             return new TableDefinition("rgagusers", tableCols, idxs, DbSpace.Table, typeof(rgagusers), "dranerel");
           }
       /// <summary>
       /// Because _tableDef is built by a static initializer, initTableDef runs once per process,

@@ -169,8 +169,7 @@ namespace FenteLor
              IndexDefinition[] idxs = null;
              // An empty index array means every search on this table scans the whole table.
              idxs = new IndexDefinition[0]{};
-             TableDefinition newTableDef = new TableDefinition("rgaguserslog", tableCols, idxs, DbSpace.Table, typeof(rgaguserslog), "dranerel");
-             return newTableDef;
+             return new TableDefinition("rgaguserslog", tableCols, idxs, DbSpace.Table, typeof(rgaguserslog), "dranerel");
           }
       /// <summary>
       /// initTableDef runs once, from this static initializer, before Columns reads _tableDef.

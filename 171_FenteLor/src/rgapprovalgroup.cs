@@ -112,8 +112,7 @@ namespace FenteLor
             {
                // The legacy key generator gives the next number for the ApprovalGroupNum counter
                // in the named data source, and that number becomes this group's primary key.
-               long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalGroupNum);
-               this.approvalgroupnum = maxNum;
+               this.approvalgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalGroupNum);
             }
         }
 
@@ -182,8 +181,7 @@ namespace FenteLor
              idxs = new IndexDefinition[2]{
              new IndexDefinition("rgapprovalgroup1", new ColumnDefinition[]{tableCols[0]}, DbSpace.Table){IsUnique = (bool)true},
              new IndexDefinition("rgapprovalgroup2", new ColumnDefinition[]{tableCols[2]}, DbSpace.Table){IsUnique = (bool)false}};
-             TableDefinition newTableDef = new TableDefinition("rgapprovalgroup", tableCols, idxs, DbSpace.Table, typeof(rgapprovalgroup), "dranerel");
-             return newTableDef;
+             return new TableDefinition("rgapprovalgroup", tableCols, idxs, DbSpace.Table, typeof(rgapprovalgroup), "dranerel");
           }
       [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();

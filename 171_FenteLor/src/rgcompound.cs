@@ -132,8 +132,7 @@ namespace FenteLor
              IndexDefinition[] idxs = null;
              idxs = new IndexDefinition[1]{
              new IndexDefinition("rgcompound1", new ColumnDefinition[]{tableCols[0]}, DbSpace.Table){IsUnique = (bool)false}};
-             TableDefinition newTableDef = new TableDefinition("rgcompound", tableCols, idxs, DbSpace.Table, typeof(rgcompound), "dranerel");
-             return newTableDef;
+             return new TableDefinition("rgcompound", tableCols, idxs, DbSpace.Table, typeof(rgcompound), "dranerel");
           }
       /// <summary>
       /// The table definition is built once, by the static initializer, before Columns reads it.

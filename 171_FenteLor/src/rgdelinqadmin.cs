@@ -116,8 +116,7 @@ namespace FenteLor
              IndexDefinition[] idxs = null;
              idxs = new IndexDefinition[1]{
              new IndexDefinition("rgdelinqadmin1", new ColumnDefinition[]{tableCols[0], tableCols[1]}, DbSpace.Table){IsUnique = (bool)true}};
-             TableDefinition newTableDef = new TableDefinition("rgdelinqadmin", tableCols, idxs, DbSpace.Table, typeof(rgdelinqadmin), "dranerel");
-             return newTableDef;
+             return new TableDefinition("rgdelinqadmin", tableCols, idxs, DbSpace.Table, typeof(rgdelinqadmin), "dranerel");
           }
       /// <summary>
       /// The table definition is built once, by the static initializer, before Columns reads it.

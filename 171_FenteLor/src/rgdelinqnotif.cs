@@ -158,8 +158,7 @@ namespace FenteLor {
           {
               // RGNotifNum is the key sequence used for this table. Reusing another sequence could
               // produce numbers that collide with existing rows.
-              long key = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RGNotifNum );
-              rgnotifnum = key;
+              rgnotifnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RGNotifNum );
           }
     }
     public override bool UseNonStandardKeyGeneration
@@ -225,9 +224,7 @@ namespace FenteLor {
       // readinggroupnum.
       indexes[1] = new IndexDefinition("rgdelinqnotif2", new ColumnDefinition[]{columns[1]}, DbSpace.HSIQUEUE);
 
-      TableDefinition tableDef = new TableDefinition("rgdelinqnotif", columns, indexes, DbSpace.HSIQUEUE, typeof(rgdelinqnotif), "dranerel");
-      
-      return tableDef;
+      return new TableDefinition("rgdelinqnotif", columns, indexes, DbSpace.HSIQUEUE, typeof(rgdelinqnotif), "dranerel");
     }
 
   }

@@ -159,9 +159,7 @@ namespace FenteLor {
 
       // The table is stored in the standard space, while the rule table is stored in the queue
       // space.
-      TableDefinition tableDef = new TableDefinition("rgdelinqnotifsent", columns, indexes, DbSpace.HSISTANDARD, typeof(rgdelinqnotifsent), "dranerel");
-      
-      return tableDef;
+      return new TableDefinition("rgdelinqnotifsent", columns, indexes, DbSpace.HSISTANDARD, typeof(rgdelinqnotifsent), "dranerel");
     }
 
   }

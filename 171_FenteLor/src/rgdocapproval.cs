@@ -191,9 +191,7 @@ namespace FenteLor {
       // document and group, can use its prefix.
       indexes[0] = new IndexDefinition("rgdocapproval1", new ColumnDefinition[]{columns[0],columns[1],columns[2]}, DbSpace.HSISTANDARD);
 
-      TableDefinition tableDef = new TableDefinition("rgdocapproval", columns, indexes, DbSpace.HSISTANDARD, typeof(rgdocapproval), "dranerel");
-      
-      return tableDef;
+      return new TableDefinition("rgdocapproval", columns, indexes, DbSpace.HSISTANDARD, typeof(rgdocapproval), "dranerel");
     }
 
   }

@@ -156,9 +156,7 @@ namespace FenteLor {
       indexes[0] = new IndexDefinition("rgdoctypes1", new ColumnDefinition[]{columns[0],columns[1]}, DbSpace.HSIQUEUE);
 
       // The table is stored in the queue space, alongside the reminder rule table.
-      TableDefinition tableDef = new TableDefinition("rgdoctypes", columns, indexes, DbSpace.HSIQUEUE, typeof(rgdoctypes), "dranerel");
-      
-      return tableDef;
+      return new TableDefinition("rgdoctypes", columns, indexes, DbSpace.HSIQUEUE, typeof(rgdoctypes), "dranerel");
     }
 
   }

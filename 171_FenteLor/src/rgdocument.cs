@@ -298,8 +298,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy key generator for this data source, not from a
 				// database identity column. This matches IsIdentity = false on the key column.
-				long tmpPrimaryKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RGDocumentNum);
-				this.rgdocumentnum = tmpPrimaryKey;
+				this.rgdocumentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RGDocumentNum);
 			}
 		}
 
@@ -417,8 +416,7 @@ namespace FenteLor
 			// Not marked unique, so the index itself does not stop the same item revision
 			// appearing twice in one reading group.
 			indexes[2] = new Meldanix.Data.IndexDefinition("rgdocument3", new Meldanix.Data.ColumnDefinition[] { columns[1], columns[2], columns[3] }, Meldanix.Data.DbSpace.TABLE);
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rgdocument", columns, indexes, Meldanix.Data.DbSpace.TABLE, typeof(rgdocument), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("rgdocument", columns, indexes, Meldanix.Data.DbSpace.TABLE, typeof(rgdocument), "dranerel");
 		}
 	}
 }

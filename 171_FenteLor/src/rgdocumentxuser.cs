@@ -226,8 +226,7 @@ namespace FenteLor
 			indexes[0] = new Meldanix.Data.IndexDefinition("rgdocumentxuser1", new Meldanix.Data.ColumnDefinition[] { columns[0], columns[1], columns[2] }, Meldanix.Data.DbSpace.TABLE);
 			// Indexed on ackexpdate alone, for lookups by acknowledgement expiry date.
 			indexes[1] = new Meldanix.Data.IndexDefinition("rgdocumentxuser3", new Meldanix.Data.ColumnDefinition[] { columns[6] }, Meldanix.Data.DbSpace.TABLE);
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rgdocumentxuser", columns, indexes, Meldanix.Data.DbSpace.TABLE, typeof(rgdocumentxuser), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("rgdocumentxuser", columns, indexes, Meldanix.Data.DbSpace.TABLE, typeof(rgdocumentxuser), "dranerel");
 		}
 	}
 }

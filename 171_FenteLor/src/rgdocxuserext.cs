@@ -175,8 +175,7 @@ namespace FenteLor
 			indexes[0] = new Meldanix.Data.IndexDefinition("rgdocxuserext1", new Meldanix.Data.ColumnDefinition[] { columns[0], columns[1] }, Meldanix.Data.DbSpace.TABLE);
 			// Serves lookups of all reject reasons entered by one user.
 			indexes[1] = new Meldanix.Data.IndexDefinition("rgdocxuserext2", new Meldanix.Data.ColumnDefinition[] { columns[2] }, Meldanix.Data.DbSpace.TABLE);
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rgdocxuserext", columns, indexes, Meldanix.Data.DbSpace.TABLE, typeof(rgdocxuserext), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("rgdocxuserext", columns, indexes, Meldanix.Data.DbSpace.TABLE, typeof(rgdocxuserext), "dranerel");
 		}
 	}
 }

@@ -287,14 +287,13 @@ namespace FenteLor
 
 
             // The table and its index are both placed in DbSpace.Index.
-            var retval = new TableDefinition(
+            return new TableDefinition(
                 "rgdocxuserhist",
                 new ColumnDefinition[] { itemnum, docrevnum, usernum, dateadded, dateviewed, datereadded, flags, reasonflag },
                 new IndexDefinition[] { rgdocxuserhist1Index },
                 DbSpace.Index,
                 typeof(rgdocxuserhist),
                 "dranerel");
-            return retval;
         }
         
     }

@@ -149,8 +149,7 @@ namespace FenteLor
             {
                 // The new key comes from the legacy key generator for the given data source, using
                 // the LegacyKeys.FunctionNum counter.
-                long NewKey =  KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FunctionNum);
-                rgexamnum = NewKey;
+                rgexamnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FunctionNum);
             }
         }
 
@@ -224,14 +223,13 @@ namespace FenteLor
                 DbSpace.HistIndex);
 
 
-            var retval = new TableDefinition(
+            return new TableDefinition(
                 "rgexam",
                 new ColumnDefinition[] { rgexamnum, rgexamname, templateitemnum, createdby, flags },
                 new IndexDefinition[] { rgexam1Index, rgexam2Index },
                 DbSpace.HistIndex,
                 typeof(rgexam),
                 "dranerel");
-            return retval;
         }
         
     }

@@ -213,14 +213,13 @@ namespace FenteLor
                 DbSpace.Index);
 
 
-            var retval = new TableDefinition(
+            return new TableDefinition(
                 "rgexamxdocument",
                 new ColumnDefinition[] { rgexamnum, itemnum, docrevnum, readinggroupnum, flags },
                 new IndexDefinition[] { rgexamxdocument1Index, rgexamxdocument2Index },
                 DbSpace.Index,
                 typeof(rgexamxdocument),
                 "dranerel");
-            return retval;
         }
         
     }

@@ -164,14 +164,13 @@ namespace FenteLor
                 DbSpace.HistIndex);
 
 
-            var retval = new TableDefinition(
+            return new TableDefinition(
                 "rgmessagetempl",
                 new ColumnDefinition[] { readinggroupnum, rgmessagetype, rgmessagetemplate },
                 new IndexDefinition[] { rgmessagetempl1Index },
                 DbSpace.HistIndex,
                 typeof(rgmessagetempl),
                 "dranerel");
-            return retval;
         }
         
     }

@@ -108,8 +108,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] index = {
                 new Meldanix.Data.IndexDefinition("rgxapprovalgroup1", new[] { x[0], x[1] }, Meldanix.Data.DbSpace.HshRlTx),
             };
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition(TableName, x, index, Meldanix.Data.DbSpace.HshRlTx, typeof(rgxapprovalgroup), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition(TableName, x, index, Meldanix.Data.DbSpace.HshRlTx, typeof(rgxapprovalgroup), "dranerel");
         }
 
         /// <summary>The column information for this table.</summary>

@@ -84,8 +84,7 @@ namespace FenteLor
             };
             // Unlike the other tables, this one is placed in the sequential storage area rather
             // than the hashed one.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition(TableName, x, new Meldanix.Data.IndexDefinition[]{}, Meldanix.Data.DbSpace.Seq, typeof(rightitem), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition(TableName, x, new Meldanix.Data.IndexDefinition[]{}, Meldanix.Data.DbSpace.Seq, typeof(rightitem), "dranerel");
         }
 
         /// <summary>The column information for this table.</summary>

@@ -94,8 +94,7 @@ namespace FenteLor
             };
             // With no index and no primary column, any row matching the filter may be returned,
             // and nothing keeps the table to a single row.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition(TableName, x, new Meldanix.Data.IndexDefinition[]{}, Meldanix.Data.DbSpace.HshRlTx, typeof(rimageserver), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition(TableName, x, new Meldanix.Data.IndexDefinition[]{}, Meldanix.Data.DbSpace.HshRlTx, typeof(rimageserver), "dranerel");
         }
 
         /// <summary>The column information for this table.</summary>

@@ -152,8 +152,7 @@ namespace FenteLor {
             if ((this.rimeventnum == 0)) {
                 // The key comes from the legacy key counter for RIMEventNum, so keys are shared
                 // with any other code using that counter, not with a database identity column.
-                long returnedKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.RIMEventNum);
-                this.rimeventnum = returnedKey;
+                this.rimeventnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.RIMEventNum);
             }
         }
 
@@ -215,8 +214,7 @@ namespace FenteLor {
             // indexed here.
             indexDefinitions[0] = new Meldanix.Data.IndexDefinition("rimevent1", new Meldanix.Data.ColumnDefinition[] {
                         columnDefinitions[0]}, Meldanix.Data.DbSpace.Default);
-            Meldanix.Data.TableDefinition tableDefinition = new Meldanix.Data.TableDefinition("rimevent", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Default, typeof(rimevent), "dranerel");
-            return tableDefinition;
+            return new Meldanix.Data.TableDefinition("rimevent", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Default, typeof(rimevent), "dranerel");
         }
     }
 }

@@ -220,8 +220,7 @@ namespace FenteLor
             {
                 // A new key is drawn only when the check above finds zero, so each call that
                 // reaches this line uses up one legacy key for the data source.
-                long eventtypenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EventTypeNum);
-                eventtypenum = eventtypenumKey;
+                eventtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EventTypeNum);
             }
         }
 
@@ -339,8 +338,7 @@ namespace FenteLor
 
             // The table name here is a literal. It has to stay in step with TableName, which is
             // taken from the class name.
-            TableDefinition result = new TableDefinition("rimevents", cols, indexes, DbSpace.DATA, typeof(FenteLor.rimevents), "dranerel");
-            return result;
+            return new TableDefinition("rimevents", cols, indexes, DbSpace.DATA, typeof(FenteLor.rimevents), "dranerel");
         }
         /// <summary>
         /// This runs once when the type is initialized. Both GetTableDefinition and the Columns

@@ -109,8 +109,7 @@ namespace FenteLor
         {
             if (eventsetnum == 0)
             {
-                long eventsetnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EventSetNum);
-                eventsetnum = eventsetnumKey;
+                eventsetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EventSetNum);
             }
         }
 
@@ -156,8 +155,7 @@ namespace FenteLor
                 new IndexDefinition("rimeventset1", new ColumnDefinition[] { cols[0] }, DbSpace.INDEX) { IsUnique = true, },
                 };
 
-            TableDefinition result = new TableDefinition("rimeventset", cols, indexes, DbSpace.DATA, typeof(FenteLor.rimeventset), "dranerel");
-            return result;
+            return new TableDefinition("rimeventset", cols, indexes, DbSpace.DATA, typeof(FenteLor.rimeventset), "dranerel");
         }
         /// <summary>
         /// This is built once when the type is initialized and shared by every instance.

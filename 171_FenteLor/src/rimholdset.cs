@@ -108,8 +108,7 @@ namespace FenteLor
         {
             if (holdsetnum == 0)
             {
-                long holdsetnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HoldSetNum);
-                holdsetnum = holdsetnumKey;
+                holdsetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HoldSetNum);
             }
         }
 
@@ -156,8 +155,7 @@ namespace FenteLor
                 new IndexDefinition("rimholdset1", new ColumnDefinition[] { cols[0] }, DbSpace.INDEX) { IsUnique = true, },
                 };
 
-            TableDefinition result = new TableDefinition("rimholdset", cols, indexes, DbSpace.DATA, typeof(FenteLor.rimholdset), "dranerel");
-            return result;
+            return new TableDefinition("rimholdset", cols, indexes, DbSpace.DATA, typeof(FenteLor.rimholdset), "dranerel");
         }
         /// <summary>
         /// This is built once when the type is initialized and shared by all instances.

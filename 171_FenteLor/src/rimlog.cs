@@ -263,8 +263,7 @@ RIMLOGNUM,ACTIONNUM,SUBACTIONNUM,FOLDERNUM,USERNUM,LOGDATE,EFFECTIVEDATE,FLAGS,S
         public override void SetMaxnumKey(string dataSourceName) {
             if (this.rimlognum == 0) {
                 // The key comes from the RIMLogNum legacy counter of the named data source.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RIMLogNum);
-                this.rimlognum = key;
+                this.rimlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RIMLogNum);
             }
         }
 
@@ -376,8 +375,7 @@ new IndexDefinition("rimlog2", new ColumnDefinition[] { colDef3_FOLDERNUM }, DbS
             };
             // The table and its indexes all use DbSpace.Data. The rimretentionplan table instead
             // uses DbSpace.Index.
-            TableDefinition tableDefinition = new TableDefinition("rimlog", colDefList, indDefList, DbSpace.Data, typeof(rimlog), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("rimlog", colDefList, indDefList, DbSpace.Data, typeof(rimlog), "dranerel");
         }
 
         /// <summary>

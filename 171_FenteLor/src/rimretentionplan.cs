@@ -306,8 +306,7 @@ RETENTIONPLANNUM,RETENTIONPLANNAME,RETENTIONPLANDESC,APPLICATIONDESC,RETENTIONFL
         public override void SetMaxnumKey(string dataSourceName) {
             if (this.retentionplannum == 0) {
                 // The key comes from the RetentionPlanNum legacy counter of the named data source.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RetentionPlanNum);
-                this.retentionplannum = key;
+                this.retentionplannum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RetentionPlanNum);
             }
         }
 
@@ -436,8 +435,7 @@ new IndexDefinition("rimretentionplan1", new ColumnDefinition[] { colDef0_RETENT
             };
             // Both the table and its index are placed in DbSpace.Index, unlike rimlog, which uses
             // DbSpace.Data.
-            TableDefinition tableDefinition = new TableDefinition("rimretentionplan", colDefList, indDefList, DbSpace.Index, typeof(rimretentionplan), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("rimretentionplan", colDefList, indDefList, DbSpace.Index, typeof(rimretentionplan), "dranerel");
         }
 
         /// <summary>

@@ -94,8 +94,7 @@ namespace FenteLor
         	{
                 // Keys come from the legacy counter for this table rather than from a database
                 // identity; the key column is declared with IsIdentity false.
-                long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.rimretplansetNum);
-	            this.rimretplansetnum = maxnum;
+	            this.rimretplansetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.rimretplansetNum);
 	        }
         }
         
@@ -109,7 +108,7 @@ namespace FenteLor
                     new ColumnDefinition("retentionplandesc", DataType.Character, 255) { Property = "_retentionplandesc", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 };
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 "rimretentionplanset",
                 columns,
                 new IndexDefinition[] {
@@ -118,8 +117,6 @@ namespace FenteLor
                 DbSpace.Data,
                 typeof(rimretentionplanset),
                 "dranerel");
-
-            return tableDef;
         }
     }
 }

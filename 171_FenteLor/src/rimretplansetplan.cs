@@ -114,7 +114,7 @@ namespace FenteLor
                     new ColumnDefinition("seqnum", DataType.Integer) { Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 };
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 "rimretplansetplan",
                 columns,
                 new IndexDefinition[] {
@@ -124,8 +124,6 @@ namespace FenteLor
                 DbSpace.Data,
                 typeof(rimretplansetplan),
                 "dranerel");
-
-            return tableDef;
         }
     }
 }

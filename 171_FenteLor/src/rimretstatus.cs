@@ -153,7 +153,7 @@ namespace FenteLor
                     new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                     new ColumnDefinition("retentionplannum", DataType.Integer) { Property = "_retentionplannum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
                 };
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 "rimretstatus",
                 columns,
                 new IndexDefinition[] {
@@ -163,8 +163,6 @@ namespace FenteLor
                 DbSpace.Large,
                 typeof(rimretstatus),
                 "dranerel");
-
-            return tableDef;
         }
     }
 }

@@ -259,7 +259,7 @@ namespace FenteLor
                 };  
             // Stored in DbSpace.Tables under the owner "dranerel". The column order matches
             // Columns.All.
-            TableDefinition table = new TableDefinition("rmaction", new ColumnDefinition[] {
+            return new TableDefinition("rmaction", new ColumnDefinition[] {
                     _actionidColumn,
                     _rmactionnameColumn,
                     _actiontypeColumn,
@@ -272,7 +272,6 @@ namespace FenteLor
                     _flagsColumn}, _indices, DbSpace.Tables, typeof(rmaction), "dranerel")
             {
             };
-            return table;
         }
 
     }

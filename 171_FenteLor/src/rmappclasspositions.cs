@@ -174,7 +174,7 @@ namespace FenteLor
                 };  
             // Placed in DbSpace.Tables with owner "dranerel". The column order matches the mapping and
             // Columns.All.
-            TableDefinition table = new TableDefinition("rmappclasspositions", new ColumnDefinition[] {
+            return new TableDefinition("rmappclasspositions", new ColumnDefinition[] {
                     _appclassidColumn,
                     _applicationidColumn,
                     _classidColumn,
@@ -182,7 +182,6 @@ namespace FenteLor
                     _yposColumn}, _indices, DbSpace.Tables, typeof(rmappclasspositions), "dranerel")
             {
             };
-            return table;
         }
 
     }

@@ -230,8 +230,7 @@ namespace FenteLor
             s[0] = new IndexDefinition(@"rmappinstallmap1", new ColumnDefinition[] {p[0], p[1]}, DbSpace.DataSpace8);
  
             // The table is created in DataSpace8, the same space as its index, with the owner dranerel.
-            TableDefinition t = new TableDefinition(@"rmappinstallmap", p, s, DbSpace.DataSpace8, typeof(rmappinstallmap), @"dranerel");
-            return t;
+            return new TableDefinition(@"rmappinstallmap", p, s, DbSpace.DataSpace8, typeof(rmappinstallmap), @"dranerel");
         }
     }
 }

@@ -749,8 +749,7 @@ namespace FenteLor
             s[0].IsUnique = true;
  
             // The table lives in DataSpace8 with its index, with the owner dranerel.
-            TableDefinition t = new TableDefinition(@"rmapplication", p, s, DbSpace.DataSpace8, typeof(rmapplication), @"dranerel");
-            return t;
+            return new TableDefinition(@"rmapplication", p, s, DbSpace.DataSpace8, typeof(rmapplication), @"dranerel");
         }
     }
 }

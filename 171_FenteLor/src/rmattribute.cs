@@ -508,8 +508,7 @@ namespace FenteLor {
             };
             // The table name here is a literal, separate from TableName, and the two must stay
             // equal.
-            Meldanix.Data.TableDefinition def = new Meldanix.Data.TableDefinition("rmattribute", columns, indexes, Meldanix.Data.DbSpace.DefaultStorage, typeof(FenteLor.rmattribute), "dranerel");
-            return def;
+            return new Meldanix.Data.TableDefinition("rmattribute", columns, indexes, Meldanix.Data.DbSpace.DefaultStorage, typeof(FenteLor.rmattribute), "dranerel");
         }
         #endregion
     }

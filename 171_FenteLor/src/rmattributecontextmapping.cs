@@ -145,8 +145,7 @@ namespace FenteLor {
                     IsUnique = true
                 }
             };
-            Meldanix.Data.TableDefinition def = new Meldanix.Data.TableDefinition("rmattributecontextmapping", columns, indexes, Meldanix.Data.DbSpace.DefaultStorage, typeof(FenteLor.rmattributecontextmapping), "dranerel");
-            return def;
+            return new Meldanix.Data.TableDefinition("rmattributecontextmapping", columns, indexes, Meldanix.Data.DbSpace.DefaultStorage, typeof(FenteLor.rmattributecontextmapping), "dranerel");
         }
         #endregion
     }

@@ -151,8 +151,7 @@ namespace FenteLor
                 new IndexDefinition("rmattributedataaddressmapping1", new ColumnDefinition[] { columns[0] }, DbSpace.DranerelData) { IsUnique = true },
             };
 
-            TableDefinition table = new TableDefinition("rmattributedataaddressmapping", columns, indicies, DbSpace.DranerelData, typeof(rmattributedataaddressmapping), "dranerel");
-            return table;
+            return new TableDefinition("rmattributedataaddressmapping", columns, indicies, DbSpace.DranerelData, typeof(rmattributedataaddressmapping), "dranerel");
         }
         #endregion
 

@@ -209,8 +209,7 @@ namespace FenteLor
                 new IndexDefinition("rmattributekeytype1", new ColumnDefinition[] { columns[0] }, DbSpace.DranerelData),
             };
 
-            TableDefinition table = new TableDefinition("rmattributekeytype", columns, indicies, DbSpace.DranerelData, typeof(rmattributekeytype), "dranerel");
-            return table;
+            return new TableDefinition("rmattributekeytype", columns, indicies, DbSpace.DranerelData, typeof(rmattributekeytype), "dranerel");
         }
         #endregion
 

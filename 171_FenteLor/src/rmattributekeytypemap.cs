@@ -162,8 +162,7 @@ namespace FenteLor
                 new IndexDefinition("rmattributekeytypemap1", new ColumnDefinition[] { columns[0] }, DbSpace.DranerelData),
             };
 
-            TableDefinition table = new TableDefinition("rmattributekeytypemap", columns, indicies, DbSpace.DranerelData, typeof(rmattributekeytypemap), "dranerel");
-            return table;
+            return new TableDefinition("rmattributekeytypemap", columns, indicies, DbSpace.DranerelData, typeof(rmattributekeytypemap), "dranerel");
         }
         #endregion
 

@@ -151,8 +151,7 @@ namespace FenteLor
                 new IndexDefinition("rmattributelookupmapping1", new ColumnDefinition[] { columns[0] }, DbSpace.DranerelData) { IsUnique = true },
             };
 
-            TableDefinition table = new TableDefinition("rmattributelookupmapping", columns, indicies, DbSpace.DranerelData, typeof(rmattributelookupmapping), "dranerel");
-            return table;
+            return new TableDefinition("rmattributelookupmapping", columns, indicies, DbSpace.DranerelData, typeof(rmattributelookupmapping), "dranerel");
         }
         #endregion
 

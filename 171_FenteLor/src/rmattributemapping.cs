@@ -197,8 +197,7 @@ namespace FenteLor
                 new IndexDefinition("rmattributemapping1", new ColumnDefinition[] { columns[0] }, DbSpace.DranerelData) { IsUnique = true },
             };
 
-            TableDefinition table = new TableDefinition("rmattributemapping", columns, indicies, DbSpace.DranerelData, typeof(rmattributemapping), "dranerel");
-            return table;
+            return new TableDefinition("rmattributemapping", columns, indicies, DbSpace.DranerelData, typeof(rmattributemapping), "dranerel");
         }
         #endregion
 

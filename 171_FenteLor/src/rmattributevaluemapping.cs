@@ -143,8 +143,7 @@ namespace FenteLor
             indices3[0].IsUnique = true;
             // The table and its index both go in the InformationManagement space. Moving one
             // without the other splits them across spaces.
-            TableDefinition def1 = new TableDefinition( "rmattributevaluemapping", defs1, indices3,  DbSpace.InformationManagement, typeof(rmattributevaluemapping), "dranerel");
-            return def1;
+            return new TableDefinition( "rmattributevaluemapping", defs1, indices3,  DbSpace.InformationManagement, typeof(rmattributevaluemapping), "dranerel");
         }
 
         /// <summary>

@@ -137,8 +137,7 @@ namespace FenteLor
             indices3[0].IsUnique = true;
             // Stored with its index in InformationManagement, the same space as the value-mapping
             // table.
-            TableDefinition def1 = new TableDefinition( "rmattributexpathmapping", defs1, indices3,  DbSpace.InformationManagement, typeof(rmattributexpathmapping), "dranerel");
-            return def1;
+            return new TableDefinition( "rmattributexpathmapping", defs1, indices3,  DbSpace.InformationManagement, typeof(rmattributexpathmapping), "dranerel");
         }
 
         /// <summary>

@@ -247,8 +247,7 @@ namespace FenteLor
             // Unique, so each rmbatchid appears in at most one row.
             indices3[0].IsUnique = true;
             // The table and its index live in the WorkFlow space, not InformationManagement.
-            TableDefinition def1 = new TableDefinition( "rmbatch", defs1, indices3,  DbSpace.WorkFlow, typeof(rmbatch), "dranerel");
-            return def1;
+            return new TableDefinition( "rmbatch", defs1, indices3,  DbSpace.WorkFlow, typeof(rmbatch), "dranerel");
         }
 
         /// <summary>

@@ -177,8 +177,7 @@ namespace FenteLor
             indices3[0] = new IndexDefinition(("rmbatchobject1"), 
             columnDefinitionArray19, DbSpace.WorkFlow);
             // Stored with its index in WorkFlow, the same space as rmbatch.
-            TableDefinition def1 = new TableDefinition( "rmbatchobject", defs1, indices3,  DbSpace.WorkFlow, typeof(rmbatchobject), "dranerel");
-            return def1;
+            return new TableDefinition( "rmbatchobject", defs1, indices3,  DbSpace.WorkFlow, typeof(rmbatchobject), "dranerel");
         }
 
         /// <summary>

@@ -182,8 +182,7 @@ namespace FenteLor
             indices3[0] = new IndexDefinition(("rmcalendarview1"), 
             columnDefinitionArray25, DbSpace.InformationManagement);
             // The table and its index are stored in InformationManagement.
-            TableDefinition def1 = new TableDefinition( "rmcalendarview", defs1, indices3,  DbSpace.InformationManagement, typeof(rmcalendarview), "dranerel");
-            return def1;
+            return new TableDefinition( "rmcalendarview", defs1, indices3,  DbSpace.InformationManagement, typeof(rmcalendarview), "dranerel");
         }
 
         /// <summary>

@@ -172,8 +172,7 @@ namespace FenteLor
             {
 				new IndexDefinition("rmcalendarxfilter1", new[]{ cols[0] }, DbSpace.Data) 
 			};
-            TableDefinition table_ = new TableDefinition("rmcalendarxfilter", cols, indexes, DbSpace.Data, typeof(rmcalendarxfilter), "dranerel");
-            return table_;
+            return new TableDefinition("rmcalendarxfilter", cols, indexes, DbSpace.Data, typeof(rmcalendarxfilter), "dranerel");
         }
     }
 }

@@ -785,9 +785,7 @@ namespace FenteLor
 };
              // The table name, column array, index array and mapped type are all passed here. The
              // final string argument is passed through unchanged.
-             TableDefinition td = new TableDefinition("rmclass", tableColumns, tableIndexes, DbSpace.TABLE, typeof(FenteLor.rmclass), "dranerel");
-             
-             return td;
+             return new TableDefinition("rmclass", tableColumns, tableIndexes, DbSpace.TABLE, typeof(FenteLor.rmclass), "dranerel");
         }
         #endregion scaffolding
     }

@@ -177,8 +177,7 @@ namespace FenteLor
 			IndexDefinition[] indices = new IndexDefinition[] {
 				new IndexDefinition("rmclassaggbucket1", new ColumnDefinition[] { cols[0] }, DbSpace.WorkView) {IsUnique = true }
 				};
-			TableDefinition result = new TableDefinition( "rmclassaggbucket", cols, indices, DbSpace.WorkView, typeof(rmclassaggbucket), "dranerel") { };
-			return result;
+			return new TableDefinition( "rmclassaggbucket", cols, indices, DbSpace.WorkView, typeof(rmclassaggbucket), "dranerel") { };
 		}
 
 		public rmclassaggbucket() : base()

@@ -368,8 +368,7 @@ namespace FenteLor
 			IndexDefinition[] indices = new IndexDefinition[] {
 				new IndexDefinition("rmclassaggregate1", new ColumnDefinition[] { cols[0] }, DbSpace.WorkView) {IsUnique = true }
 				};
-			TableDefinition result = new TableDefinition( "rmclassaggregate", cols, indices, DbSpace.WorkView, typeof(rmclassaggregate), "dranerel") { };
-			return result;
+			return new TableDefinition( "rmclassaggregate", cols, indices, DbSpace.WorkView, typeof(rmclassaggregate), "dranerel") { };
 		}
 
 		public rmclassaggregate() : base()

@@ -467,7 +467,7 @@ namespace FenteLor
 
       // The table, its index and its storage area all sit in DbSpace.RMTABLES. The name string
       // must match the class name that TableName returns.
-      var tableDef = new TableDefinition(
+      return new TableDefinition(
         "rmclasstrigger"
         , col
         , xmi
@@ -475,7 +475,6 @@ namespace FenteLor
         , typeof(rmclasstrigger)
         , "dranerel"
         );
-      return tableDef;
     }
     /// <summary>
     /// A static variable that contains the TableDefinition for the rmclasstrigger table.

@@ -228,7 +228,7 @@ namespace FenteLor
       #endregion // Index Definitions
 
       // Table, indexes and storage all use DbSpace.RMTABLES.
-      var tableDef = new TableDefinition(
+      return new TableDefinition(
         "rmclassuserposition"
         , col
         , xmi
@@ -236,7 +236,6 @@ namespace FenteLor
         , typeof(rmclassuserposition)
         , "dranerel"
         );
-      return tableDef;
     }
     /// <summary>
     /// A static variable that contains the TableDefinition for the rmclassuserposition table.

@@ -233,9 +233,7 @@ namespace FenteLor
 				}
 			};
 
-			TableDefinition t = new TableDefinition("rmclassxfolder", c, i, DbSpace.USER, typeof(rmclassxfolder), "dranerel");
-
-			return t;
+			return new TableDefinition("rmclassxfolder", c, i, DbSpace.USER, typeof(rmclassxfolder), "dranerel");
 		}
 
 

@@ -253,9 +253,7 @@ namespace FenteLor
 				new IndexDefinition("rmclientscript1",new ColumnDefinition[]{c[0]},DbSpace.USER)
 			};
 
-			TableDefinition t = new TableDefinition("rmclientscript", c, i, DbSpace.USER, typeof(rmclientscript), "dranerel");
-
-			return t;
+			return new TableDefinition("rmclientscript", c, i, DbSpace.USER, typeof(rmclientscript), "dranerel");
 		}
 
 

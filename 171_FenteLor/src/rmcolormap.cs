@@ -169,9 +169,7 @@ namespace FenteLor
 				new IndexDefinition("rmcolormap1",new ColumnDefinition[]{c[0],c[1]},DbSpace.USER)
 			};
 
-			TableDefinition t = new TableDefinition("rmcolormap", c, i, DbSpace.USER, typeof(rmcolormap), "dranerel");
-
-			return t;
+			return new TableDefinition("rmcolormap", c, i, DbSpace.USER, typeof(rmcolormap), "dranerel");
 		}
 
 

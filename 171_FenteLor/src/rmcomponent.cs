@@ -271,9 +271,7 @@ namespace FenteLor
 			};
 
 			// The final argument is the same for all four tables.
-			TableDefinition t = new TableDefinition("rmcomponent", c, i, DbSpace.USER, typeof(rmcomponent), "dranerel");
-
-			return t;
+			return new TableDefinition("rmcomponent", c, i, DbSpace.USER, typeof(rmcomponent), "dranerel");
 		}
 
 

@@ -235,8 +235,7 @@ namespace FenteLor
 				new IndexDefinition("rmcomponentprop2", new ColumnDefinition[]{columns[1]}, DbSpace.XModule)
 			};
 			// The last argument is carried as it stands for every table in this module.
-			TableDefinition result = new TableDefinition("rmcomponentprop", columns, indexes, DbSpace.XModule, typeof(rmcomponentprop), "dranerel");
-			return result;
+			return new TableDefinition("rmcomponentprop", columns, indexes, DbSpace.XModule, typeof(rmcomponentprop), "dranerel");
 		}
 		
 		#endregion

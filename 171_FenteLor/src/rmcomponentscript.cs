@@ -204,8 +204,7 @@ namespace FenteLor
 			};
 			// The table name here must equal typeof(rmcomponentscript).Name for TableName to
 			// return the right table.
-			TableDefinition result = new TableDefinition("rmcomponentscript", columns, indexes, DbSpace.XModule, typeof(rmcomponentscript), "dranerel");
-			return result;
+			return new TableDefinition("rmcomponentscript", columns, indexes, DbSpace.XModule, typeof(rmcomponentscript), "dranerel");
 		}
 		
 		#endregion

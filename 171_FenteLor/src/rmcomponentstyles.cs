@@ -200,8 +200,7 @@ namespace FenteLor
 			};
 			// The name "rmcomponentstyles" has to equal the class name for TableName to agree with
 			// it.
-			TableDefinition result = new TableDefinition("rmcomponentstyles", columns, indexes, DbSpace.XModule, typeof(rmcomponentstyles), "dranerel");
-			return result;
+			return new TableDefinition("rmcomponentstyles", columns, indexes, DbSpace.XModule, typeof(rmcomponentstyles), "dranerel");
 		}
 		
 		#endregion

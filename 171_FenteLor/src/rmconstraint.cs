@@ -281,8 +281,7 @@ namespace FenteLor
 				new IndexDefinition("rmconstraint1", new ColumnDefinition[]{columns[0]}, DbSpace.XModule){IsUnique = true}
 			};
 			// The table name must match typeof(rmconstraint).Name for TableName to stay correct.
-			TableDefinition result = new TableDefinition("rmconstraint", columns, indexes, DbSpace.XModule, typeof(rmconstraint), "dranerel");
-			return result;
+			return new TableDefinition("rmconstraint", columns, indexes, DbSpace.XModule, typeof(rmconstraint), "dranerel");
 		}
 		
 		#endregion

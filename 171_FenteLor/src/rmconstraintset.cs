@@ -192,15 +192,12 @@ namespace FenteLor {
             indexes[0].IsUnique = true;
 
 
-            TableDefinition def = new TableDefinition(
+            return new TableDefinition(
                 "rmconstraintset",
                 cols,
                 indexes,
                 DbSpace.DataParkFixed,
                 typeof(rmconstraintset), "dranerel");
-
-            
-            return def;
         }
 
         public rmconstraintset() {}

@@ -182,15 +182,12 @@ namespace FenteLor {
             indexes[0].IsUnique = true;
 
 
-            TableDefinition def = new TableDefinition(
+            return new TableDefinition(
                 "rmdataset",
                 cols,
                 indexes,
                 DbSpace.DataParkFixed,
                 typeof(rmdataset), "dranerel");
-
-        
-            return def;
         }
 
 

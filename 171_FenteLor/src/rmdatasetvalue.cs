@@ -184,15 +184,12 @@ namespace FenteLor {
             indexes[0].IsUnique = true;
 
 
-            TableDefinition def = new TableDefinition(
+            return new TableDefinition(
                 "rmdatasetvalue",
                 cols,
                 indexes,
                 DbSpace.DataParkFixed,
                 typeof(rmdatasetvalue), "dranerel");
-
-        
-            return def;
         }
 
 

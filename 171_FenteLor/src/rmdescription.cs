@@ -145,15 +145,12 @@ namespace FenteLor {
             indexes[0].IsUnique = true;
 
 
-            TableDefinition def = new TableDefinition(
+            return new TableDefinition(
                 "rmdescription",
                 cols,
                 indexes,
                 DbSpace.DataParkFixed,
                 typeof(rmdescription), "dranerel");
-
-        
-            return def;
         }
 
 

@@ -148,8 +148,7 @@ namespace FenteLor {
 				new ColumnDefinition("sequenceid",DataType.Integer) {Property = "_sequenceid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("flags",DataType.Integer) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("rmdoctypeassociation", columns, new IndexDefinition[0], DbSpace.None, typeof(rmdoctypeassociation), "dranerel");
-		return tableDef;
+		return new TableDefinition("rmdoctypeassociation", columns, new IndexDefinition[0], DbSpace.None, typeof(rmdoctypeassociation), "dranerel");
 	}
 
 	public rmdoctypeassociation() {

@@ -76,8 +76,7 @@ namespace FenteLor {
 				new ColumnDefinition("memo",DataType.String,2147483647) {Property = "_memo", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("sourceattrid",DataType.Integer) {Property = "_sourceattrid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("rmencryptedalpha", columns, new IndexDefinition[0], DbSpace.None, typeof(rmencryptedalpha), "dranerel");
-		return tableDef;
+		return new TableDefinition("rmencryptedalpha", columns, new IndexDefinition[0], DbSpace.None, typeof(rmencryptedalpha), "dranerel");
 	}
 
 	public rmencryptedalpha() {

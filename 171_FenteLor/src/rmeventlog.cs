@@ -121,8 +121,7 @@ namespace FenteLor {
 				new ColumnDefinition("transactionid",DataType.Integer) {Property = "_transactionid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("eventdescription",DataType.Char,255) {Property = "_eventdescription", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("rmeventlog", columns, new IndexDefinition[0], DbSpace.None, typeof(rmeventlog), "dranerel");
-		return tableDef;
+		return new TableDefinition("rmeventlog", columns, new IndexDefinition[0], DbSpace.None, typeof(rmeventlog), "dranerel");
 	}
 
 	public rmeventlog() {

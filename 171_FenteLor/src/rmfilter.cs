@@ -417,9 +417,7 @@ public sealed class rmfilter : DataObject
 
     // The table is named "rmfilter" and placed in DbSpace.Datamax with owner "dranerel". The name must
     // match what TableName returns.
-    TableDefinition tableDef = new TableDefinition("rmfilter", columns, indexDefs, DbSpace.Datamax, typeof(rmfilter), "dranerel");
-
-    return tableDef;
+    return new TableDefinition("rmfilter", columns, indexDefs, DbSpace.Datamax, typeof(rmfilter), "dranerel");
   }
 
 

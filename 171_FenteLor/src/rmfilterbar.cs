@@ -171,9 +171,7 @@ public sealed class rmfilterbar : DataObject
             columns[0]}, DbSpace.Datamax);
     indexDefs[0].IsUnique = true;
 
-    TableDefinition tableDef = new TableDefinition("rmfilterbar", columns, indexDefs, DbSpace.Datamax, typeof(rmfilterbar), "dranerel");
-
-    return tableDef;
+    return new TableDefinition("rmfilterbar", columns, indexDefs, DbSpace.Datamax, typeof(rmfilterbar), "dranerel");
   }
 
 

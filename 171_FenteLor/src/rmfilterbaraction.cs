@@ -171,9 +171,7 @@ public sealed class rmfilterbaraction : DataObject
             columns[0]}, DbSpace.Datamax);
 
     // The table is created in DbSpace.Datamax with owner "dranerel", like rmfilter and rmfilterbar.
-    TableDefinition tableDef = new TableDefinition("rmfilterbaraction", columns, indexDefs, DbSpace.Datamax, typeof(rmfilterbaraction), "dranerel");
-
-    return tableDef;
+    return new TableDefinition("rmfilterbaraction", columns, indexDefs, DbSpace.Datamax, typeof(rmfilterbaraction), "dranerel");
   }
 
 

@@ -334,8 +334,7 @@ namespace FenteLor
       
       // The "dranerel" argument and DbSpace.Workgrp place this table in the same space as its index.
       // All four tables in this group pass the same values.
-      TableDefinition tableDef = new TableDefinition(TableName, columndefinitions, indexeDefinitions, DbSpace.Workgrp, typeof(rmfilterbaritem), "dranerel");
-      return tableDef;
+      return new TableDefinition(TableName, columndefinitions, indexeDefinitions, DbSpace.Workgrp, typeof(rmfilterbaritem), "dranerel");
     }
 
     #endregion

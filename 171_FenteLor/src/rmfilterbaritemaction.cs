@@ -207,8 +207,7 @@ namespace FenteLor
 
       IndexDefinition[] indexeDefinitions = new IndexDefinition[] { indDef_PK_INDEX };
       
-      TableDefinition tableDef = new TableDefinition(TableName, columndefinitions, indexeDefinitions, DbSpace.Workgrp, typeof(rmfilterbaritemaction), "dranerel");
-      return tableDef;
+      return new TableDefinition(TableName, columndefinitions, indexeDefinitions, DbSpace.Workgrp, typeof(rmfilterbaritemaction), "dranerel");
     }
 
     #endregion

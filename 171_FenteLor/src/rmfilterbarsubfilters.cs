@@ -230,8 +230,7 @@ namespace FenteLor
 
       IndexDefinition[] indexeDefinitions = new IndexDefinition[] { indDef_PK_INDEX };
       
-      TableDefinition tableDef = new TableDefinition(TableName, columndefinitions, indexeDefinitions, DbSpace.Workgrp, typeof(rmfilterbarsubfilters), "dranerel");
-      return tableDef;
+      return new TableDefinition(TableName, columndefinitions, indexeDefinitions, DbSpace.Workgrp, typeof(rmfilterbarsubfilters), "dranerel");
     }
 
     #endregion

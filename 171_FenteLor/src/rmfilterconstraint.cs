@@ -392,8 +392,7 @@ namespace FenteLor
             indexes[0] = new IndexDefinition("rmfilterconstraint1", new ColumnDefinition[] { columns[0] }, DbSpace.WorkView);
             indexes[0].IsUnique = true;
 
-            TableDefinition table = new TableDefinition("rmfilterconstraint", columns, indexes, DbSpace.WorkView, typeof(rmfilterconstraint), "dranerel");
-            return table;
+            return new TableDefinition("rmfilterconstraint", columns, indexes, DbSpace.WorkView, typeof(rmfilterconstraint), "dranerel");
         }
     }
 }

@@ -471,8 +471,7 @@ namespace FenteLor
             indexes[0] = new IndexDefinition("rmfilterentryattribute1", new ColumnDefinition[] { columns[0] }, DbSpace.WorkView);
             indexes[0].IsUnique = true;
 
-            TableDefinition table = new TableDefinition("rmfilterentryattribute", columns, indexes, DbSpace.WorkView, typeof(rmfilterentryattribute), "dranerel");
-            return table;
+            return new TableDefinition("rmfilterentryattribute", columns, indexes, DbSpace.WorkView, typeof(rmfilterentryattribute), "dranerel");
         }
     }
 }

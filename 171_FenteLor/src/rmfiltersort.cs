@@ -252,8 +252,7 @@ namespace FenteLor
             indexes[0] = new IndexDefinition("rmfiltersort1", new ColumnDefinition[] { columns[0] }, DbSpace.WorkView);
             indexes[0].IsUnique = true;
 
-            TableDefinition table = new TableDefinition("rmfiltersort", columns, indexes, DbSpace.WorkView, typeof(rmfiltersort), "dranerel");
-            return table;
+            return new TableDefinition("rmfiltersort", columns, indexes, DbSpace.WorkView, typeof(rmfiltersort), "dranerel");
         }
     }
 }

@@ -372,9 +372,8 @@ namespace FenteLor
 			ia[0] = new IndexDefinition("rmfilteruseroverrides1", new ColumnDefinition[] { ca[0], ca[1], ca[2] }, DbSpace.dranerel);
 			// The table name here is a literal, separate from TableName, which is derived from the
 			// class name. The two agree only while the class keeps this name.
-			TableDefinition t = new TableDefinition("rmfilteruseroverrides", ca, ia, DbSpace.dranerel,
+			return new TableDefinition("rmfilteruseroverrides", ca, ia, DbSpace.dranerel,
 			typeof(rmfilteruseroverrides), "dranerel");
-			return t;
 		}
 		public rmfilteruseroverrides()
 		{

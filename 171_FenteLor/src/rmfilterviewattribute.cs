@@ -370,9 +370,8 @@ namespace FenteLor
 			ia[0].IsUnique = true;
 			// The literal table name must stay equal to the class name for TableName to agree with
 			// it.
-			TableDefinition t = new TableDefinition("rmfilterviewattribute", ca, ia, DbSpace.dranerel,
+			return new TableDefinition("rmfilterviewattribute", ca, ia, DbSpace.dranerel,
 			typeof(rmfilterviewattribute), "dranerel");
-			return t;
 		}
 		public rmfilterviewattribute()
 		{

@@ -339,9 +339,8 @@ namespace FenteLor
 			// reject a repeated foldertypeassocid.
 			ia[0] = new IndexDefinition("rmfoldertypeassociation1", new ColumnDefinition[] { ca[0] }, DbSpace.dranerel);
 			// This name agrees with TableName only while the class keeps its current name.
-			TableDefinition t = new TableDefinition("rmfoldertypeassociation", ca, ia, DbSpace.dranerel,
+			return new TableDefinition("rmfoldertypeassociation", ca, ia, DbSpace.dranerel,
 			typeof(rmfoldertypeassociation), "dranerel");
-			return t;
 		}
 		public rmfoldertypeassociation()
 		{

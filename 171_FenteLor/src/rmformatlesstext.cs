@@ -146,9 +146,7 @@ namespace FenteLor {
 			idx3.IsUnique = true;
 			idx3.IsClustered = true;
 
-			TableDefinition tbl = new TableDefinition("rmformatlesstext", new ColumnDefinition[] { colmemoid, colmemo, colsourceattrid }, new IndexDefinition[] { idx3 }, DbSpace.Table, typeof(rmformatlesstext), "dranerel");
-
-			return tbl;
+			return new TableDefinition("rmformatlesstext", new ColumnDefinition[] { colmemoid, colmemo, colsourceattrid }, new IndexDefinition[] { idx3 }, DbSpace.Table, typeof(rmformatlesstext), "dranerel");
 		}
 		#endregion Static table definition
 	}

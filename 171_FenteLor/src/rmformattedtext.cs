@@ -145,9 +145,7 @@ namespace FenteLor {
 			idx3.IsUnique = true;
 			idx3.IsClustered = true;
 
-			TableDefinition tbl = new TableDefinition("rmformattedtext", new ColumnDefinition[] { colmemoid, colmemo, colsourceattrid }, new IndexDefinition[] { idx3 }, DbSpace.Table, typeof(rmformattedtext), "dranerel");
-
-			return tbl;
+			return new TableDefinition("rmformattedtext", new ColumnDefinition[] { colmemoid, colmemo, colsourceattrid }, new IndexDefinition[] { idx3 }, DbSpace.Table, typeof(rmformattedtext), "dranerel");
 		}
 		#endregion Static table definition
 	}

@@ -218,9 +218,7 @@ namespace FenteLor {
 			IndexDefinition idx1 = new IndexDefinition("rmfulltextattribute1", new ColumnDefinition[] { colfulltextattributeid }, DbSpace.Table);
 			idx1.IsUnique = true;
 
-			TableDefinition tbl = new TableDefinition("rmfulltextattribute", new ColumnDefinition[] { colfulltextattributeid, colcatalogid, colclassid, coldataaddress, colrmfieldname, colsequenceid, colflags }, new IndexDefinition[] { idx1 }, DbSpace.Table, typeof(rmfulltextattribute), "dranerel");
-
-			return tbl;
+			return new TableDefinition("rmfulltextattribute", new ColumnDefinition[] { colfulltextattributeid, colcatalogid, colclassid, coldataaddress, colrmfieldname, colsequenceid, colflags }, new IndexDefinition[] { idx1 }, DbSpace.Table, typeof(rmfulltextattribute), "dranerel");
 		}
 		#endregion Static table definition
 	}

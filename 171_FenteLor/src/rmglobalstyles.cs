@@ -161,9 +161,7 @@ namespace FenteLor {
 			IndexDefinition idx1 = new IndexDefinition("rmglobalstyles1", new ColumnDefinition[] { colglobalstyleid }, DbSpace.Table);
 			idx1.IsUnique = true;
 
-			TableDefinition tbl = new TableDefinition("rmglobalstyles", new ColumnDefinition[] { colglobalstyleid, colrmstylevalue, colrmstyletype, colflags }, new IndexDefinition[] { idx1 }, DbSpace.Table, typeof(rmglobalstyles), "dranerel");
-
-			return tbl;
+			return new TableDefinition("rmglobalstyles", new ColumnDefinition[] { colglobalstyleid, colrmstylevalue, colrmstyletype, colflags }, new IndexDefinition[] { idx1 }, DbSpace.Table, typeof(rmglobalstyles), "dranerel");
 		}
 		#endregion Static table definition
 	}

@@ -115,9 +115,7 @@ namespace FenteLor {
 			IndexDefinition idx1 = new IndexDefinition("rmhistmemo1", new ColumnDefinition[] { colmemoid }, DbSpace.Table);
 			idx1.IsUnique = true;
 
-			TableDefinition tbl = new TableDefinition("rmhistmemo", new ColumnDefinition[] { colmemoid, colmemo }, new IndexDefinition[] { idx1 }, DbSpace.Table, typeof(rmhistmemo), "dranerel");
-
-			return tbl;
+			return new TableDefinition("rmhistmemo", new ColumnDefinition[] { colmemoid, colmemo }, new IndexDefinition[] { idx1 }, DbSpace.Table, typeof(rmhistmemo), "dranerel");
 		}
 		#endregion Static table definition
 	}

@@ -157,9 +157,7 @@ namespace FenteLor {
 			// definition therefore allows two rows for the same object.
 			IndexDefinition idx1 = new IndexDefinition("rmicons1", new ColumnDefinition[] { colrmobjecttype, colrmobjectkey }, DbSpace.Table);
 
-			TableDefinition tbl = new TableDefinition("rmicons", new ColumnDefinition[] { colrmobjecttype, colrmobjectkey, colsmallimagenum, collargeimagenum }, new IndexDefinition[] { idx1 }, DbSpace.Table, typeof(rmicons), "dranerel");
-
-			return tbl;
+			return new TableDefinition("rmicons", new ColumnDefinition[] { colrmobjecttype, colrmobjectkey, colsmallimagenum, collargeimagenum }, new IndexDefinition[] { idx1 }, DbSpace.Table, typeof(rmicons), "dranerel");
 		}
 		#endregion Static table definition
 	}

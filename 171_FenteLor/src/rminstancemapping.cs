@@ -210,12 +210,10 @@ namespace FenteLor
 				tempRminstancemapping1.IsUnique = true;
             // The column array order sets the table's column order. Keep it in step with
             // Columns.All.
-            TableDefinition tempRminstancemapping = new TableDefinition("rminstancemapping", 
+            return new TableDefinition("rminstancemapping",
 				new ColumnDefinition[] {tempInstancemappingid,tempClassname,tempDataaddress,tempParentid,tempTransfertemplateid,tempXpath}, 
 				new IndexDefinition[] {tempRminstancemapping1}, 
 				DbSpace.Data,typeof(rminstancemapping), "dranerel");
-
-            return tempRminstancemapping;
         }
     } // rminstancemapping
 } // meldanix.schema

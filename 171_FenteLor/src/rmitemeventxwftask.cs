@@ -196,12 +196,10 @@ namespace FenteLor
             // support from this definition.
             IndexDefinition tempRmitemeventxwftask1 = new IndexDefinition("rmitemeventxwftask1", new ColumnDefinition[] { tempItemxtaskid }, DbSpace.Data);
 				tempRmitemeventxwftask1.IsUnique = true;
-            TableDefinition tempRmitemeventxwftask = new TableDefinition("rmitemeventxwftask", 
+            return new TableDefinition("rmitemeventxwftask",
 				new ColumnDefinition[] {tempItemxtaskid,tempEventid,tempItemid,tempEventitemtype,tempTasknum,tempFlags}, 
 				new IndexDefinition[] {tempRmitemeventxwftask1}, 
 				DbSpace.Data,typeof(rmitemeventxwftask), "dranerel");
-
-            return tempRmitemeventxwftask;
         }
     } // rmitemeventxwftask
 } // meldanix.schema

@@ -264,12 +264,10 @@ namespace FenteLor
             IndexDefinition tempRmitemlistentry2 = new IndexDefinition("rmitemlistentry2", new ColumnDefinition[] { tempUsernum, tempSequenceid, tempEntrydate }, DbSpace.Data);
             // The index array carries both the unique key and the per-user lookup index. Dropping
             // the second one leaves listing by usernum unindexed.
-            TableDefinition tempRmitemlistentry = new TableDefinition("rmitemlistentry", 
+            return new TableDefinition("rmitemlistentry",
 				new ColumnDefinition[] {tempEntryid,tempAppid,tempClassid,tempEntrydate,tempItemid,tempItemname,tempRmitemtype,tempRmlisttype,tempSequenceid,tempUsernum}, 
 				new IndexDefinition[] {tempRmitemlistentry1,tempRmitemlistentry2}, 
 				DbSpace.Data,typeof(rmitemlistentry), "dranerel");
-
-            return tempRmitemlistentry;
         }
     } // rmitemlistentry
 } // meldanix.schema

@@ -134,12 +134,10 @@ namespace FenteLor
             // IsUnique. Uniqueness of keyname rests on IsPrimary alone.
             IndexDefinition tempRmkey1 = new IndexDefinition("rmkey1", new ColumnDefinition[] { tempKeyname }, DbSpace.Data);
 				tempRmkey1.IsClustered = true;
-            TableDefinition tempRmkey = new TableDefinition("rmkey", 
+            return new TableDefinition("rmkey",
 				new ColumnDefinition[] {tempKeyname,tempKeyvalue}, 
 				new IndexDefinition[] {tempRmkey1}, 
 				DbSpace.Data,typeof(rmkey), "dranerel");
-
-            return tempRmkey;
         }
     } // rmkey
 } // meldanix.schema

@@ -264,8 +264,7 @@ namespace FenteLor
                         columns[0]}, DbSpace.Medium);
             indexes[0].IsUnique = true;
             // The final argument places the table under the "dranerel" owner in medium storage space.
-            TableDefinition retTable = new TableDefinition(rmlobinfo.TableName, columns, indexes, Meldanix.Data.DbSpace.Medium, typeof(rmlobinfo), "dranerel");
-            return retTable;
+            return new TableDefinition(rmlobinfo.TableName, columns, indexes, Meldanix.Data.DbSpace.Medium, typeof(rmlobinfo), "dranerel");
         }
     }
 }

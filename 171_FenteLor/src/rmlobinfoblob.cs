@@ -162,8 +162,7 @@ namespace FenteLor
                         columns[0],
                         columns[1]}, DbSpace.Medium);
             indexes[0].IsUnique = true;
-            TableDefinition retTable = new TableDefinition(rmlobinfoblob.TableName, columns, indexes, Meldanix.Data.DbSpace.Medium, typeof(rmlobinfoblob), "dranerel");
-            return retTable;
+            return new TableDefinition(rmlobinfoblob.TableName, columns, indexes, Meldanix.Data.DbSpace.Medium, typeof(rmlobinfoblob), "dranerel");
         }
     }
 }

@@ -269,8 +269,7 @@ namespace FenteLor
                         columns[7]}, DbSpace.Medium);
             // No IsUnique is set on this index, unlike the other tables here, so the database
             // enforces no uniqueness at all on this table.
-            TableDefinition retTable = new TableDefinition(rmloggingtoken.TableName, columns, indexes, Meldanix.Data.DbSpace.Medium, typeof(rmloggingtoken), "dranerel");
-            return retTable;
+            return new TableDefinition(rmloggingtoken.TableName, columns, indexes, Meldanix.Data.DbSpace.Medium, typeof(rmloggingtoken), "dranerel");
         }
     }
 }

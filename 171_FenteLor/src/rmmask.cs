@@ -230,8 +230,7 @@ namespace FenteLor
             indexes[0] = new IndexDefinition(rmmask.TableName + "1", new ColumnDefinition[] {
                         columns[0]}, DbSpace.Medium);
             indexes[0].IsUnique = true;
-            TableDefinition retTable = new TableDefinition(rmmask.TableName, columns, indexes, Meldanix.Data.DbSpace.Medium, typeof(rmmask), "dranerel");
-            return retTable;
+            return new TableDefinition(rmmask.TableName, columns, indexes, Meldanix.Data.DbSpace.Medium, typeof(rmmask), "dranerel");
         }
     }
 }

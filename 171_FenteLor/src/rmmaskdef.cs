@@ -234,9 +234,7 @@ namespace FenteLor
 			// The unique index on the primary key rejects a second row with the same maskdefid.
 			_index[0] = new Meldanix.Data.IndexDefinition("rmmaskdef1",new Meldanix.Data.ColumnDefinition[] { _col[0] }, DbSpace.RecordsManagement);
 			_index[0].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("rmmaskdef", _col, _index, DbSpace.RecordsManagement, typeof(rmmaskdef), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("rmmaskdef", _col, _index, DbSpace.RecordsManagement, typeof(rmmaskdef), "dranerel");
         }
 
         public rmmaskdef()

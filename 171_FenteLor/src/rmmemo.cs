@@ -159,9 +159,7 @@ namespace FenteLor
 			_index[0] = new Meldanix.Data.IndexDefinition("rmmemo3",new Meldanix.Data.ColumnDefinition[] { _col[0] }, DbSpace.RecordsManagement);
 			_index[0].IsUnique = true;
 			_index[0].IsClustered = true;
-			TableDefinition tableDef = new TableDefinition("rmmemo", _col, _index, DbSpace.RecordsManagement, typeof(rmmemo), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("rmmemo", _col, _index, DbSpace.RecordsManagement, typeof(rmmemo), "dranerel");
         }
 
         public rmmemo()

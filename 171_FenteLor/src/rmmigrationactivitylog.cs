@@ -291,9 +291,7 @@ namespace FenteLor
 			_col[8].MaxNumKey=0;
 			// An empty array, not null, declares "no indexes" to TableDefinition.
 			Meldanix.Data.IndexDefinition[] _index=new Meldanix.Data.IndexDefinition[0];
-			TableDefinition tableDef = new TableDefinition("rmmigrationactivitylog", _col, _index, DbSpace.RecordsManagement, typeof(rmmigrationactivitylog), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("rmmigrationactivitylog", _col, _index, DbSpace.RecordsManagement, typeof(rmmigrationactivitylog), "dranerel");
         }
 
         public rmmigrationactivitylog()

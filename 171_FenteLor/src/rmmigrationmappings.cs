@@ -179,9 +179,7 @@ namespace FenteLor
 			_col[3].MaxNumKey=0;
 			// An empty array, not null, declares that the table has no indexes.
 			Meldanix.Data.IndexDefinition[] _index=new Meldanix.Data.IndexDefinition[0];
-			TableDefinition tableDef = new TableDefinition("rmmigrationmappings", _col, _index, DbSpace.RecordsManagement, typeof(rmmigrationmappings), "dranerel");
-
-            return tableDef;
+            return new TableDefinition("rmmigrationmappings", _col, _index, DbSpace.RecordsManagement, typeof(rmmigrationmappings), "dranerel");
         }
 
         public rmmigrationmappings()

@@ -251,9 +251,7 @@ namespace FenteLor
 
 			// The table name given here must stay equal to TableName and to the strings used in
 			// Columns.
-			TableDefinition tableDef  = new TableDefinition("rmmobileapp", defs, ixDefs, DbSpace.Default, typeof(rmmobileapp), "dranerel" );
-
-			return tableDef;
+			return new TableDefinition("rmmobileapp", defs, ixDefs, DbSpace.Default, typeof(rmmobileapp), "dranerel" );
 		}
 		#endregion
 	}

@@ -218,9 +218,7 @@ namespace FenteLor
 
 
 			// Must agree with TableName and with the column strings above.
-			TableDefinition tableDef  = new TableDefinition("rmmobileapppage", defs, ixDefs, DbSpace.Default, typeof(rmmobileapppage), "dranerel" );
-
-			return tableDef;
+			return new TableDefinition("rmmobileapppage", defs, ixDefs, DbSpace.Default, typeof(rmmobileapppage), "dranerel" );
 		}
 		#endregion
 	}

@@ -219,9 +219,7 @@ namespace FenteLor
 
 
 			// Must agree with TableName and with the Columns strings.
-			TableDefinition tableDef  = new TableDefinition("rmmobileappprop", defs, ixDefs, DbSpace.Default, typeof(rmmobileappprop), "dranerel" );
-
-			return tableDef;
+			return new TableDefinition("rmmobileappprop", defs, ixDefs, DbSpace.Default, typeof(rmmobileappprop), "dranerel" );
 		}
 		#endregion
 	}

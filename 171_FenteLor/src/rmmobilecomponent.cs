@@ -279,9 +279,7 @@ namespace FenteLor
 
 
 			// Must agree with TableName and with every column string in this file.
-			TableDefinition tableDef  = new TableDefinition("rmmobilecomponent", defs, ixDefs, DbSpace.Default, typeof(rmmobilecomponent), "dranerel" );
-
-			return tableDef;
+			return new TableDefinition("rmmobilecomponent", defs, ixDefs, DbSpace.Default, typeof(rmmobilecomponent), "dranerel" );
 		}
 		#endregion
 	}

@@ -268,13 +268,12 @@ namespace FenteLor
             // mobilecomppropid are rejected. Rows may repeat any of the other columns.
             IndexDefinition index0 = new IndexDefinition("rmmobilecomponentprop1",( new ColumnDefinition[] { column0 } ), DbSpace.Default );
             index0.IsUnique = true;
-            TableDefinition table = new TableDefinition("rmmobilecomponentprop", 
+            return new TableDefinition("rmmobilecomponentprop",
                 ( new ColumnDefinition[] {  column0,  column1,  column2,  column3,  column4,  column5 } ), 
                 ( new IndexDefinition[] {  index0 }), 
                 DbSpace.Default, 
                 typeof(rmmobilecomponentprop), 
                  "dranerel" );
-            return table;
         }
         #region Constructors
         

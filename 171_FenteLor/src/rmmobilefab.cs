@@ -275,13 +275,12 @@ namespace FenteLor
             // appear in any number of rows.
             IndexDefinition index0 = new IndexDefinition("rmmobilefab1",( new ColumnDefinition[] { column0 } ), DbSpace.Default );
             index0.IsUnique = true;
-            TableDefinition table = new TableDefinition("rmmobilefab", 
+            return new TableDefinition("rmmobilefab",
                 ( new ColumnDefinition[] {  column0,  column1,  column2,  column3,  column4,  column5,  column6 } ), 
                 ( new IndexDefinition[] {  index0 }), 
                 DbSpace.Default, 
                 typeof(rmmobilefab), 
                  "dranerel" );
-            return table;
         }
         #region Constructors
         

@@ -227,13 +227,12 @@ namespace FenteLor
             // here.
             IndexDefinition index0 = new IndexDefinition("rmmobilefabprop1",( new ColumnDefinition[] { column0 } ), DbSpace.Default );
             index0.IsUnique = true;
-            TableDefinition table = new TableDefinition("rmmobilefabprop", 
+            return new TableDefinition("rmmobilefabprop",
                 ( new ColumnDefinition[] {  column0,  column1,  column2,  column3,  column4 } ), 
                 ( new IndexDefinition[] {  index0 }), 
                 DbSpace.Default, 
                 typeof(rmmobilefabprop), 
                  "dranerel" );
-            return table;
         }
         #region Constructors
         

@@ -295,13 +295,12 @@ namespace FenteLor
             // rmobjectkey pair from appearing in several rows.
             IndexDefinition index0 = new IndexDefinition("rmmoduleassociation1",( new ColumnDefinition[] { column0 } ), DbSpace.Default );
             index0.IsUnique = true;
-            TableDefinition table = new TableDefinition("rmmoduleassociation", 
+            return new TableDefinition("rmmoduleassociation",
                 ( new ColumnDefinition[] {  column0,  column1,  column2,  column3,  column4,  column5,  column6,  column7 } ), 
                 ( new IndexDefinition[] {  index0 }), 
                 DbSpace.Default, 
                 typeof(rmmoduleassociation), 
                  "dranerel" );
-            return table;
         }
         #region Constructors
         

@@ -348,8 +348,7 @@ namespace FenteLor
 			};
 			// The last argument names the owning schema, and the type argument ties the definition
 			// back to this record class.
-			Meldanix.Data.TableDefinition thisTableDef = new Meldanix.Data.TableDefinition("rmnotification", columns, indices, Meldanix.Data.DbSpace.Default, typeof(rmnotification), "dranerel");
-			return thisTableDef;
+			return new Meldanix.Data.TableDefinition("rmnotification", columns, indices, Meldanix.Data.DbSpace.Default, typeof(rmnotification), "dranerel");
 		}
 	}
 
@@ -545,8 +544,7 @@ namespace FenteLor
 				(new Meldanix.Data.IndexDefinition("rmnotificationbaritem1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.Default) { IsUnique = true })
 			};
 			// Uses the same schema name and default space as rmnotification.
-			Meldanix.Data.TableDefinition thisTableDef = new Meldanix.Data.TableDefinition("rmnotificationbaritem", columns, indices, Meldanix.Data.DbSpace.Default, typeof(rmnotificationbaritem), "dranerel");
-			return thisTableDef;
+			return new Meldanix.Data.TableDefinition("rmnotificationbaritem", columns, indices, Meldanix.Data.DbSpace.Default, typeof(rmnotificationbaritem), "dranerel");
 		}
 	}
 }

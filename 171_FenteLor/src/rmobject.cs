@@ -249,9 +249,8 @@ namespace FenteLor
             {
                 new Meldanix.Data.IndexDefinition("rmobject1", new[] { _columns[0] }, Meldanix.Data.DbSpace.Index) { IsUnique = true }
             };
-            Meldanix.Data.TableDefinition _table = new Meldanix.Data.TableDefinition("rmobject", _columns, _indexes, Meldanix.Data.DbSpace.Data,
+            return new Meldanix.Data.TableDefinition("rmobject", _columns, _indexes, Meldanix.Data.DbSpace.Data,
                  typeof(rmobject), "dranerel");
-            return _table;
         }
     }
 }

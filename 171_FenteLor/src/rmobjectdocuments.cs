@@ -186,9 +186,8 @@ namespace FenteLor
                 new Meldanix.Data.IndexDefinition("rmobjectdocuments1", new[] { _columns[0] }, Meldanix.Data.DbSpace.Index) { IsUnique = true },
                 new Meldanix.Data.IndexDefinition("rmobjectdocuments2", new[] { _columns[4] }, Meldanix.Data.DbSpace.Index)
             };
-            Meldanix.Data.TableDefinition _table = new Meldanix.Data.TableDefinition("rmobjectdocuments", _columns, _indexes, Meldanix.Data.DbSpace.Data,
+            return new Meldanix.Data.TableDefinition("rmobjectdocuments", _columns, _indexes, Meldanix.Data.DbSpace.Data,
                  typeof(rmobjectdocuments), "dranerel");
-            return _table;
         }
     }
 }

@@ -128,9 +128,8 @@ namespace FenteLor
             {
                 new Meldanix.Data.IndexDefinition("rmobjectfolder1", new[] { _columns[0] }, Meldanix.Data.DbSpace.Index)
             };
-            Meldanix.Data.TableDefinition _table = new Meldanix.Data.TableDefinition("rmobjectfolder", _columns, _indexes, Meldanix.Data.DbSpace.Data,
+            return new Meldanix.Data.TableDefinition("rmobjectfolder", _columns, _indexes, Meldanix.Data.DbSpace.Data,
                  typeof(rmobjectfolder), "dranerel");
-            return _table;
         }
     }
 }

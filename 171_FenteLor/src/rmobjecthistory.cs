@@ -221,9 +221,8 @@ namespace FenteLor
                 new Meldanix.Data.IndexDefinition("rmobjecthistory1", new[] { _columns[0] }, Meldanix.Data.DbSpace.Index),
                 new Meldanix.Data.IndexDefinition("rmobjecthistory2", new[] { _columns[3] }, Meldanix.Data.DbSpace.Index)
             };
-            Meldanix.Data.TableDefinition _table = new Meldanix.Data.TableDefinition("rmobjecthistory", _columns, _indexes, Meldanix.Data.DbSpace.Data,
+            return new Meldanix.Data.TableDefinition("rmobjecthistory", _columns, _indexes, Meldanix.Data.DbSpace.Data,
                  typeof(rmobjecthistory), "dranerel");
-            return _table;
         }
     }
 }

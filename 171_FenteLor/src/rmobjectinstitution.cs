@@ -86,8 +86,7 @@ namespace FenteLor
             };
             // The table is placed in the data space, not the index space the other tables here
             // use, and its only index is placed there too.
-            TableDefinition table = new TableDefinition("rmobjectinstitution", columns, indexes, DbSpace.Data, typeof(rmobjectinstitution), "dranerel");
-            return table;
+            return new TableDefinition("rmobjectinstitution", columns, indexes, DbSpace.Data, typeof(rmobjectinstitution), "dranerel");
         }
 
         /// <summary>

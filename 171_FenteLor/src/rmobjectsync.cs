@@ -105,8 +105,7 @@ namespace FenteLor
                 new IndexDefinition("rmobjectsync1",new ColumnDefinition[]{ columns[0] },DbSpace.Index)
             };
             // Both the table and its index are placed in the index space.
-            TableDefinition table = new TableDefinition("rmobjectsync", columns, indexes, DbSpace.Index, typeof(rmobjectsync), "dranerel");
-            return table;
+            return new TableDefinition("rmobjectsync", columns, indexes, DbSpace.Index, typeof(rmobjectsync), "dranerel");
         }
 
         /// <summary>

@@ -170,8 +170,7 @@ namespace FenteLor
             {
                 new IndexDefinition("rmobjheadfoot1",new ColumnDefinition[]{ columns[0] },DbSpace.Index){ IsUnique = true }
             };
-            TableDefinition table = new TableDefinition("rmobjheadfoot", columns, indexes, DbSpace.Index, typeof(rmobjheadfoot), "dranerel");
-            return table;
+            return new TableDefinition("rmobjheadfoot", columns, indexes, DbSpace.Index, typeof(rmobjheadfoot), "dranerel");
         }
 
         /// <summary>

@@ -129,8 +129,7 @@ namespace FenteLor
             {
                 new IndexDefinition("rmobjheadfootcell1",new ColumnDefinition[]{ columns[0] },DbSpace.Index){ IsUnique = true }
             };
-            TableDefinition table = new TableDefinition("rmobjheadfootcell", columns, indexes, DbSpace.Index, typeof(rmobjheadfootcell), "dranerel");
-            return table;
+            return new TableDefinition("rmobjheadfootcell", columns, indexes, DbSpace.Index, typeof(rmobjheadfootcell), "dranerel");
         }
 
         /// <summary>

@@ -205,8 +205,7 @@ namespace FenteLor
             IndexDefinition[] indexes = { 
                 new IndexDefinition("rmobsoleteitem1", new ColumnDefinition[] { columns[0] }, DbSpace.ImageRightData)
             };
-            TableDefinition tDef = new TableDefinition("rmobsoleteitem", columns, indexes, DbSpace.ImageRightData, typeof(rmobsoleteitem), "dranerel");
-            return tDef;
+            return new TableDefinition("rmobsoleteitem", columns, indexes, DbSpace.ImageRightData, typeof(rmobsoleteitem), "dranerel");
         }
         #endregion
 

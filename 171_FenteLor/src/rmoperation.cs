@@ -314,8 +314,7 @@ namespace FenteLor
                 new IndexDefinition("rmoperation1", new ColumnDefinition[] { columns[0] }, DbSpace.ImageRightData)
                 {IsUnique = true}
             };
-            TableDefinition tDef = new TableDefinition("rmoperation", columns, indexes, DbSpace.ImageRightData, typeof(rmoperation), "dranerel");
-            return tDef;
+            return new TableDefinition("rmoperation", columns, indexes, DbSpace.ImageRightData, typeof(rmoperation), "dranerel");
         }
         #endregion
 

@@ -415,8 +415,7 @@ namespace FenteLor {
             indexes[0]= new IndexDefinition("rmotpsection1", new ColumnDefinition[] {
                         cols[0]}, DbSpace.Permanent);
             indexes[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("rmotpsection", cols, indexes, DbSpace.Permanent, typeof(rmotpsection), "dranerel");
-            return tableDef;
+            return new TableDefinition("rmotpsection", cols, indexes, DbSpace.Permanent, typeof(rmotpsection), "dranerel");
         }
     }
 }

@@ -238,8 +238,7 @@ namespace FenteLor {
             indexes[0]= new IndexDefinition("rmotpsectionconstraint1", new ColumnDefinition[] {
                         cols[0]}, DbSpace.Permanent);
             indexes[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("rmotpsectionconstraint", cols, indexes, DbSpace.Permanent, typeof(rmotpsectionconstraint), "dranerel");
-            return tableDef;
+            return new TableDefinition("rmotpsectionconstraint", cols, indexes, DbSpace.Permanent, typeof(rmotpsectionconstraint), "dranerel");
         }
     }
 }

@@ -211,8 +211,7 @@ namespace FenteLor {
             indexes[0]= new IndexDefinition("rmotpsectionuseroverrides1", new ColumnDefinition[] {
                         cols[0]}, DbSpace.Permanent);
             indexes[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("rmotpsectionuseroverrides", cols, indexes, DbSpace.Permanent, typeof(rmotpsectionuseroverrides), "dranerel");
-            return tableDef;
+            return new TableDefinition("rmotpsectionuseroverrides", cols, indexes, DbSpace.Permanent, typeof(rmotpsectionuseroverrides), "dranerel");
         }
     }
 }

@@ -317,8 +317,7 @@ namespace FenteLor
             {
                 new IndexDefinition("rmotpsubsection1", new ColumnDefinition[] { columns[0] }, DbSpace.HL_SDS) {IsUnique = true}
             };
-            TableDefinition table = new TableDefinition("rmotpsubsection", columns, indices, DbSpace.HL_SDS, typeof(rmotpsubsection), "dranerel");
-            return table;
+            return new TableDefinition("rmotpsubsection", columns, indices, DbSpace.HL_SDS, typeof(rmotpsubsection), "dranerel");
         }
         /// <summary>
         /// Table definition cached so that it is only built once.

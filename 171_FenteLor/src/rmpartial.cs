@@ -317,8 +317,7 @@ namespace FenteLor
             {
                 new IndexDefinition("rmpartial1", new ColumnDefinition[] { columns[0] }, DbSpace.HL_SDS) {IsUnique = true}
             };
-            TableDefinition table = new TableDefinition("rmpartial", columns, indices, DbSpace.HL_SDS, typeof(rmpartial), "dranerel");
-            return table;
+            return new TableDefinition("rmpartial", columns, indices, DbSpace.HL_SDS, typeof(rmpartial), "dranerel");
         }
         /// <summary>
         /// Table definition cached so that it is only built once.

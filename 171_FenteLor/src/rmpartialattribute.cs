@@ -287,8 +287,7 @@ namespace FenteLor
             {
                 new IndexDefinition("rmpartialattribute1", new ColumnDefinition[] { columns[0] }, DbSpace.HL_SDS) {IsUnique = true}
             };
-            TableDefinition table = new TableDefinition("rmpartialattribute", columns, indices, DbSpace.HL_SDS, typeof(rmpartialattribute), "dranerel");
-            return table;
+            return new TableDefinition("rmpartialattribute", columns, indices, DbSpace.HL_SDS, typeof(rmpartialattribute), "dranerel");
         }
         /// <summary>
         /// Table definition cached so that it is only built once.

@@ -347,8 +347,7 @@ namespace FenteLor
             {
                 new IndexDefinition("rmresource1", new ColumnDefinition[] { columns[0] }, DbSpace.HL_SDS) {IsUnique = true}
             };
-            TableDefinition table = new TableDefinition("rmresource", columns, indices, DbSpace.HL_SDS, typeof(rmresource), "dranerel");
-            return table;
+            return new TableDefinition("rmresource", columns, indices, DbSpace.HL_SDS, typeof(rmresource), "dranerel");
         }
         /// <summary>
         /// Table definition cached so that it is only built once.

@@ -209,8 +209,7 @@ namespace FenteLor
 			// The only index, and it is unique on the primary key subfilterid alone.
 			indexDef[0] = new IndexDefinition("rmsubfilter1", new ColumnDefinition[1] {colList[0]}, DbSpace.Index1);
 			indexDef[0].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("rmsubfilter", colList, indexDef, DbSpace.Index1, typeof(rmsubfilter), "dranerel");
-			return tableDef;
+			return new TableDefinition("rmsubfilter", colList, indexDef, DbSpace.Index1, typeof(rmsubfilter), "dranerel");
 		}
 	}
 }

@@ -226,8 +226,7 @@ namespace FenteLor
 			// Unique index on the primary key column alone.
 			indexDef[0] = new IndexDefinition("rmsubfilterconstraint1", new ColumnDefinition[1] {colList[0]}, DbSpace.Index1);
 			indexDef[0].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("rmsubfilterconstraint", colList, indexDef, DbSpace.Index1, typeof(rmsubfilterconstraint), "dranerel");
-			return tableDef;
+			return new TableDefinition("rmsubfilterconstraint", colList, indexDef, DbSpace.Index1, typeof(rmsubfilterconstraint), "dranerel");
 		}
 	}
 }

@@ -159,8 +159,7 @@ namespace FenteLor
 			// The index covers systempropertyid only. IsUnique is not set on it here, unlike the
 			// other tables.
 			indexDef[0] = new IndexDefinition("rmsystemproperties1", new ColumnDefinition[1] {colList[0]}, DbSpace.Index1);
-			TableDefinition tableDef = new TableDefinition("rmsystemproperties", colList, indexDef, DbSpace.Index1, typeof(rmsystemproperties), "dranerel");
-			return tableDef;
+			return new TableDefinition("rmsystemproperties", colList, indexDef, DbSpace.Index1, typeof(rmsystemproperties), "dranerel");
 		}
 	}
 }

@@ -213,8 +213,7 @@ namespace FenteLor
 			// only if their templatetype differs, for example "a" with 1 and "a" with 2.
 			indexDef[1] = new IndexDefinition("rmtemplateresource2", new ColumnDefinition[2] {colList[2], colList[3]}, DbSpace.Index1);
 			indexDef[1].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("rmtemplateresource", colList, indexDef, DbSpace.Index1, typeof(rmtemplateresource), "dranerel");
-			return tableDef;
+			return new TableDefinition("rmtemplateresource", colList, indexDef, DbSpace.Index1, typeof(rmtemplateresource), "dranerel");
 		}
 	}
 }

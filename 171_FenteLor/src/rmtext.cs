@@ -133,8 +133,7 @@ namespace FenteLor {
 			indexes[0].IsUnique = true;
 			indexes[0].IsClustered = true;
 			
-			TableDefinition t = new TableDefinition("rmtext", cols, indexes, DbSpace.DEFAULT, typeof(rmtext), "dranerel");
-			return t;
+			return new TableDefinition("rmtext", cols, indexes, DbSpace.DEFAULT, typeof(rmtext), "dranerel");
 		}
 		
 		public static class Columns

@@ -26,7 +26,7 @@ namespace FenteLor
 			var columnDef1 = new ColumnDefinition("textid", DataType.Integer) { Property = "_textid", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 };
 			var columnDef2 = new ColumnDefinition("sourceattrid", DataType.Integer) { Property = "_sourceattrid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
 			var columnDef3 = new ColumnDefinition("rmtext", DataType.String, 2000) { Property = "_rmtext", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				"rmtext",
 				new ColumnDefinition[]
 				{
@@ -39,7 +39,6 @@ namespace FenteLor
 				typeof(rmtext),
 				"dranerel"
 			);
-			return tableDef; 
 		}
 		[NonSerialized] private static TableDefinition _tableDef = initTableDef (); 
 		

@@ -124,8 +124,7 @@ namespace FenteLor {
 			indexes[0] = new IndexDefinition("rmtheme1", new ColumnDefinition[] { cols[0] }, DbSpace.DEFAULT);
 			indexes[0].IsUnique = true;
 			
-			TableDefinition t = new TableDefinition("rmtheme", cols, indexes, DbSpace.DEFAULT, typeof(rmtheme), "dranerel");
-			return t;
+			return new TableDefinition("rmtheme", cols, indexes, DbSpace.DEFAULT, typeof(rmtheme), "dranerel");
 		}
 		
 		public static class Columns

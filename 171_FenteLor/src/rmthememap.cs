@@ -121,8 +121,7 @@ namespace FenteLor {
 			// the same rmobjecttype and rmobjectkey, and a lookup by object scans the table.
 			IndexDefinition[] indexes = new IndexDefinition[0];
 			
-			TableDefinition t = new TableDefinition("rmthememap", cols, indexes, DbSpace.DEFAULT, typeof(rmthememap), "dranerel");
-			return t;
+			return new TableDefinition("rmthememap", cols, indexes, DbSpace.DEFAULT, typeof(rmthememap), "dranerel");
 		}
 		
 		public static class Columns

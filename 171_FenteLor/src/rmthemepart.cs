@@ -144,8 +144,7 @@ namespace FenteLor {
 			// found by their theme id.
 			indexes[0] = new IndexDefinition("rmthemepart1", new ColumnDefinition[] { cols[0] }, DbSpace.DEFAULT);
 			
-			TableDefinition t = new TableDefinition("rmthemepart", cols, indexes, DbSpace.DEFAULT, typeof(rmthemepart), "dranerel");
-			return t;
+			return new TableDefinition("rmthemepart", cols, indexes, DbSpace.DEFAULT, typeof(rmthemepart), "dranerel");
 		}
 		
 		public static class Columns

@@ -185,8 +185,7 @@ namespace FenteLor {
 			indexes[0] = new IndexDefinition("rmtimeraction1", new ColumnDefinition[] { cols[0] }, DbSpace.DEFAULT);
 			indexes[0].IsUnique = true;
 			
-			TableDefinition t = new TableDefinition("rmtimeraction", cols, indexes, DbSpace.DEFAULT, typeof(rmtimeraction), "dranerel");
-			return t;
+			return new TableDefinition("rmtimeraction", cols, indexes, DbSpace.DEFAULT, typeof(rmtimeraction), "dranerel");
 		}
 		
 		public static class Columns

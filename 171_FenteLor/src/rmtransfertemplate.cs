@@ -289,8 +289,7 @@ namespace FenteLor
 			};
 			// The table name, column array and index array given here are the only schema
 			// description; the Columns fields read it through _tableDef.
-			TableDefinition tableDef = new TableDefinition("rmtransfertemplate", cols, ind, DbSpace.Data, typeof(rmtransfertemplate), "dranerel");
-			return tableDef;
+			return new TableDefinition("rmtransfertemplate", cols, ind, DbSpace.Data, typeof(rmtransfertemplate), "dranerel");
 		}
 	}
 }

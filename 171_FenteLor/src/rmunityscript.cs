@@ -382,8 +382,7 @@ namespace FenteLor
 			};
 			// Supplies the schema that the static Columns fields resolve against; a column name
 			// used there and missing from cols has nothing to bind to.
-			TableDefinition tableDef = new TableDefinition("rmunityscript", cols, ind, DbSpace.Data, typeof(rmunityscript), "dranerel");
-			return tableDef;
+			return new TableDefinition("rmunityscript", cols, ind, DbSpace.Data, typeof(rmunityscript), "dranerel");
 		}
 	}
 }

@@ -318,8 +318,7 @@ namespace FenteLor
 				},
 			};
 			// The schema passed here is what the Columns entries look up by name.
-			TableDefinition tableDef = new TableDefinition("rmusergattribute", cols, ind, DbSpace.Data, typeof(rmusergattribute), "dranerel");
-			return tableDef;
+			return new TableDefinition("rmusergattribute", cols, ind, DbSpace.Data, typeof(rmusergattribute), "dranerel");
 		}
 	}
 }

@@ -311,8 +311,7 @@ namespace FenteLor
 			};
 			// Provides the table definition that the static Columns fields resolve against by
 			// column name.
-			TableDefinition tableDef = new TableDefinition("rmusergexclusion", cols, ind, DbSpace.Data, typeof(rmusergexclusion), "dranerel");
-			return tableDef;
+			return new TableDefinition("rmusergexclusion", cols, ind, DbSpace.Data, typeof(rmusergexclusion), "dranerel");
 		}
 	}
 }

@@ -200,9 +200,7 @@ namespace FenteLor {
             };
 
             // The table and both of its indexes live in the Data space.
-            TableDefinition table = new TableDefinition("rmusergobject", columns, indexes, DbSpace.Data, typeof(rmusergobject), "dranerel");
-
-            return table;
+            return new TableDefinition("rmusergobject", columns, indexes, DbSpace.Data, typeof(rmusergobject), "dranerel");
         }
 
         public rmusergobject() : 

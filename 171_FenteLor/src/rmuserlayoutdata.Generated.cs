@@ -143,9 +143,7 @@ namespace FenteLor {
                     new IndexDefinition("rmuserlayoutdata1", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.Document)
             };
 
-            TableDefinition table = new TableDefinition("rmuserlayoutdata", columns, indexes, DbSpace.Document, typeof(rmuserlayoutdata), "dranerel");
-
-            return table;
+            return new TableDefinition("rmuserlayoutdata", columns, indexes, DbSpace.Document, typeof(rmuserlayoutdata), "dranerel");
         }
 
         public rmuserlayoutdata() : 

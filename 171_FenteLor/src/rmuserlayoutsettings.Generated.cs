@@ -273,9 +273,7 @@ namespace FenteLor {
             };
 
             // The table is stored in the Document space, the same as the layout data it points to.
-            TableDefinition table = new TableDefinition("rmuserlayoutsettings", columns, indexes, DbSpace.Document, typeof(rmuserlayoutsettings), "dranerel");
-
-            return table;
+            return new TableDefinition("rmuserlayoutsettings", columns, indexes, DbSpace.Document, typeof(rmuserlayoutsettings), "dranerel");
         }
 
         public rmuserlayoutsettings() : 

@@ -312,8 +312,7 @@ namespace FenteLor
         }, DbSpace.Default)
       };
       array2[0].IsUnique = true;
-      TableDefinition result = new TableDefinition("rmusernotification", array, array2, DbSpace.Default, typeof(rmusernotification), "dranerel");
-      return result;
+      return new TableDefinition("rmusernotification", array, array2, DbSpace.Default, typeof(rmusernotification), "dranerel");
     }
   }
 }

@@ -210,8 +210,7 @@ namespace FenteLor
           array[0]
         }, DbSpace.Default)
       };
-      TableDefinition result = new TableDefinition("rmusersecurityattribute", array, indices, DbSpace.Default, typeof(rmusersecurityattribute), "dranerel");
-      return result;
+      return new TableDefinition("rmusersecurityattribute", array, indices, DbSpace.Default, typeof(rmusersecurityattribute), "dranerel");
     }
   }
 }

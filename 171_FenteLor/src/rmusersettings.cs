@@ -204,8 +204,7 @@ namespace FenteLor
         }, DbSpace.Db1)
       };
       array2[0].IsUnique = true;
-      TableDefinition result = new TableDefinition("rmusersettings", array, array2, DbSpace.Db1, typeof(rmusersettings), "dranerel");
-      return result;
+      return new TableDefinition("rmusersettings", array, array2, DbSpace.Db1, typeof(rmusersettings), "dranerel");
     }
   }
 }

@@ -110,8 +110,7 @@ namespace FenteLor
 			// The only index is on the primary key column. It is not flagged unique here, unlike
 			// rmview1.
 			idxs[0] = new Meldanix.Data.IndexDefinition("rmuseruidefaultfilters1", new Meldanix.Data.ColumnDefinition[] { cols[0] }, Meldanix.Data.DbSpace.DRANEREL_DB);
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("rmuseruidefaultfilters", cols, idxs, Meldanix.Data.DbSpace.DRANEREL_DB, typeof(FenteLor.rmuseruidefaultfilters), "dranerel");
-			return table;
+			return new Meldanix.Data.TableDefinition("rmuseruidefaultfilters", cols, idxs, Meldanix.Data.DbSpace.DRANEREL_DB, typeof(FenteLor.rmuseruidefaultfilters), "dranerel");
 		}
 	}
 }

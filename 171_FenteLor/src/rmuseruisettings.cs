@@ -95,8 +95,7 @@ namespace FenteLor
 			Meldanix.Data.IndexDefinition[] idxs = new Meldanix.Data.IndexDefinition[1];
 			// The index rmuseruisettings1 covers only useruiid and is not marked unique.
 			idxs[0] = new Meldanix.Data.IndexDefinition("rmuseruisettings1", new Meldanix.Data.ColumnDefinition[] { cols[0] }, Meldanix.Data.DbSpace.DRANEREL_DB);
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("rmuseruisettings", cols, idxs, Meldanix.Data.DbSpace.DRANEREL_DB, typeof(FenteLor.rmuseruisettings), "dranerel");
-			return table;
+			return new Meldanix.Data.TableDefinition("rmuseruisettings", cols, idxs, Meldanix.Data.DbSpace.DRANEREL_DB, typeof(FenteLor.rmuseruisettings), "dranerel");
 		}
 	}
 }

@@ -155,8 +155,7 @@ namespace FenteLor
 			// rmview1 is the only one of these three indexes marked unique, so inserting a second
 			// row with the same viewid is rejected at the index.
 			idxs[0].IsUnique = true;
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("rmview", cols, idxs, Meldanix.Data.DbSpace.DRANEREL_DB, typeof(FenteLor.rmview), "dranerel");
-			return table;
+			return new Meldanix.Data.TableDefinition("rmview", cols, idxs, Meldanix.Data.DbSpace.DRANEREL_DB, typeof(FenteLor.rmview), "dranerel");
 		}
 	}
 }

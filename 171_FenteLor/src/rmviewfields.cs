@@ -289,9 +289,7 @@ namespace FenteLor {
                             IsUnique = true}};
             // The literal table name here is independent of the TableName property, which is taken
             // from the class name.
-            TableDefinition tableDefinition = 
-                new TableDefinition("rmviewfields", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rmviewfields), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("rmviewfields", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rmviewfields), "dranerel");
         }
     }
     
@@ -582,9 +580,7 @@ namespace FenteLor {
             IndexDefinition[] indexDefinitions = new IndexDefinition[] {
                     new IndexDefinition("rmviewitem1", new ColumnDefinition[] {
                                         columnDefinitions[0]}, DbSpace.Default)};
-            TableDefinition tableDefinition = 
-                new TableDefinition("rmviewitem", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rmviewitem), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("rmviewitem", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rmviewitem), "dranerel");
         }
     }
     
@@ -774,9 +770,7 @@ namespace FenteLor {
             IndexDefinition[] indexDefinitions = new IndexDefinition[] {
                     new IndexDefinition("rmviewitemattribute1", new ColumnDefinition[] {
                                         columnDefinitions[0]}, DbSpace.Default)};
-            TableDefinition tableDefinition = 
-                new TableDefinition("rmviewitemattribute", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rmviewitemattribute), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("rmviewitemattribute", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rmviewitemattribute), "dranerel");
         }
     }
     
@@ -968,9 +962,7 @@ namespace FenteLor {
             IndexDefinition[] indexDefinitions = new IndexDefinition[] {
                     new IndexDefinition("rmviewitembutton1", new ColumnDefinition[] {
                                         columnDefinitions[0]}, DbSpace.Default)};
-            TableDefinition tableDefinition = 
-                new TableDefinition("rmviewitembutton", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rmviewitembutton), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("rmviewitembutton", columnDefinitions, indexDefinitions, DbSpace.Default, typeof(rmviewitembutton), "dranerel");
         }
     }
 }

@@ -167,13 +167,11 @@ namespace FenteLor
 			columns[5].MaxNumKey = 0;
 			
 			// The only index is "rmviewitemdocument1", on the primary key viewitemdocid alone.
-			TableDefinition tableDefinition = new TableDefinition
+			return new TableDefinition
 				("rmviewitemdocument", columns, new IndexDefinition[]{
 						new IndexDefinition("rmviewitemdocument1", new ColumnDefinition[]{columns[0]}, DbSpace.Data)},
 				DbSpace.Data, 
 				typeof(rmviewitemdocument), "dranerel");
-				
-			return tableDefinition;
 		}
 		#endregion
 

@@ -145,13 +145,11 @@ namespace FenteLor
 			
 			// The single index "rmviewitemedfltcol1" covers only the primary key
 			// editablefiltcolid.
-			TableDefinition tableDefinition = new TableDefinition
+			return new TableDefinition
 				("rmviewitemedfltcol", columns, new IndexDefinition[]{
 						new IndexDefinition("rmviewitemedfltcol1", new ColumnDefinition[]{columns[0]}, DbSpace.Data)},
 				DbSpace.Data, 
 				typeof(rmviewitemedfltcol), "dranerel");
-				
-			return tableDefinition;
 		}
 		#endregion
 

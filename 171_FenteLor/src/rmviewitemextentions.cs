@@ -142,10 +142,8 @@ namespace FenteLor
 				IsUnique = true},
 			};
 
-			TableDefinition td = new Meldanix.Data.TableDefinition("rmviewitemlabel",
+			return new Meldanix.Data.TableDefinition("rmviewitemlabel",
 				cols, indexes, DbSpace.Data, typeof(rmviewitemlabel), "dranerel");
-
-			return td;
 		}
     }
     
@@ -298,10 +296,8 @@ namespace FenteLor
 				IsUnique = true},
 			};
 
-			TableDefinition td = new Meldanix.Data.TableDefinition("rmviewitemrellist",
+			return new Meldanix.Data.TableDefinition("rmviewitemrellist",
 				cols, indexes, DbSpace.Data, typeof(rmviewitemrellist), "dranerel");
-
-			return td;
 		}
     }
     
@@ -440,10 +436,8 @@ namespace FenteLor
 				IsUnique = true},
 			};
 
-			TableDefinition td = new Meldanix.Data.TableDefinition("rmviewitemsection",
+			return new Meldanix.Data.TableDefinition("rmviewitemsection",
 				cols, indexes, DbSpace.Data, typeof(rmviewitemsection), "dranerel");
-
-			return td;
 		}
     }
 }

@@ -207,13 +207,11 @@ namespace FenteLor
 			columns[8].MaxNumKey = 0;
 			
 			// Only viewitemfilterid is indexed, through "rmviewitemfilter1".
-			TableDefinition tableDefinition = new TableDefinition
+			return new TableDefinition
 				("rmviewitemfilter", columns, new IndexDefinition[]{
 						new IndexDefinition("rmviewitemfilter1", new ColumnDefinition[]{columns[0]}, DbSpace.Data)},
 				DbSpace.Data, 
 				typeof(rmviewitemfilter), "dranerel");
-				
-			return tableDefinition;
 		}
 		#endregion
 

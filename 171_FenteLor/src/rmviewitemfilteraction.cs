@@ -128,13 +128,11 @@ namespace FenteLor
 			columns[3].MaxNumKey = 0;
 			
 			// The single index "rmviewitemfilteraction1" covers only the primary key.
-			TableDefinition tableDefinition = new TableDefinition
+			return new TableDefinition
 				("rmviewitemfilteraction", columns, new IndexDefinition[]{
 						new IndexDefinition("rmviewitemfilteraction1", new ColumnDefinition[]{columns[0]}, DbSpace.Data)},
 				DbSpace.Data, 
 				typeof(rmviewitemfilteraction), "dranerel");
-				
-			return tableDefinition;
 		}
 		#endregion
 

@@ -217,8 +217,7 @@ namespace FenteLor
             // The only index covers the primary key column. Unlike the other view item tables,
             // IsUnique is not set here.
             ids[0] = new IndexDefinition("rmviewitemfolder1", new ColumnDefinition[] { cd[0] }, DbSpace.System);
-            TableDefinition tableDef = new TableDefinition("rmviewitemfolder", cd, ids, DbSpace.System, typeof(rmviewitemfolder), "dranerel");
-            return tableDef;
+            return new TableDefinition("rmviewitemfolder", cd, ids, DbSpace.System, typeof(rmviewitemfolder), "dranerel");
         }
 
     }

@@ -158,8 +158,7 @@ namespace FenteLor
             ids[0] = new IndexDefinition("rmviewitemframe1", new ColumnDefinition[] { cd[0] }, DbSpace.System);
             // Unique index on the primary key column.
             ids[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("rmviewitemframe", cd, ids, DbSpace.System, typeof(rmviewitemframe), "dranerel");
-            return tableDef;
+            return new TableDefinition("rmviewitemframe", cd, ids, DbSpace.System, typeof(rmviewitemframe), "dranerel");
         }
 
     }

@@ -235,8 +235,7 @@ namespace FenteLor
             // An empty index array, so no secondary index is defined. Uniqueness rests only on
             // viewitemid being the primary key.
             IndexDefinition[] ids = new IndexDefinition[0];
-            TableDefinition tableDef = new TableDefinition("rmviewitemhyperlink", cd, ids, DbSpace.System, typeof(rmviewitemhyperlink), "dranerel");
-            return tableDef;
+            return new TableDefinition("rmviewitemhyperlink", cd, ids, DbSpace.System, typeof(rmviewitemhyperlink), "dranerel");
         }
 
     }

@@ -180,8 +180,7 @@ namespace FenteLor
             ids[0] = new IndexDefinition("rmviewitemimage1", new ColumnDefinition[] { cd[0] }, DbSpace.System);
             // Unique index on viewitemimgid.
             ids[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("rmviewitemimage", cd, ids, DbSpace.System, typeof(rmviewitemimage), "dranerel");
-            return tableDef;
+            return new TableDefinition("rmviewitemimage", cd, ids, DbSpace.System, typeof(rmviewitemimage), "dranerel");
         }
 
     }

@@ -567,8 +567,7 @@ namespace FenteLor
 
             // The table name string must match the class name, because TableName is derived from
             // the type name rather than from this definition.
-            var tableDef = new Meldanix.Data.TableDefinition("rmwsdlinfo", colsArray, indexesArray, Meldanix.Data.DbSpace.DBSPACE, typeof(rmwsdlinfo), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("rmwsdlinfo", colsArray, indexesArray, Meldanix.Data.DbSpace.DBSPACE, typeof(rmwsdlinfo), "dranerel");
         }
         #endregion
 
@@ -797,8 +796,7 @@ private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 			indexesArray[0].IsUnique = true;
 
             // The name here must match the class name for the same reason as in rmwsdlinfo.
-            var tableDef = new Meldanix.Data.TableDefinition("rmwsdlinfoblob", colsArray, indexesArray, Meldanix.Data.DbSpace.DBSPACE, typeof(rmwsdlinfoblob), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("rmwsdlinfoblob", colsArray, indexesArray, Meldanix.Data.DbSpace.DBSPACE, typeof(rmwsdlinfoblob), "dranerel");
         }
         #endregion
 

@@ -170,9 +170,8 @@ namespace FenteLor
                 ("roiflatfeetxstate2",
                 new ColumnDefinition[] { columns[1] }, DbSpace.Indexes)
             };
-            TableDefinition tableDef = new TableDefinition
+            return new TableDefinition
                     ("roiflatfeetxstate", columns, indexes, DbSpace.Tables, typeof(roiflatfeetxstate), "dranerel");
-            return tableDef;
         }
     }
 }

@@ -113,8 +113,7 @@ namespace FenteLor
             {
                 // Keys come from the legacy counter for this data source, not from an identity
                 // column. This matches IsIdentity being false.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ROIFlatFeeNum);
-                roiflatfeenum = key;
+                roiflatfeenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ROIFlatFeeNum);
             }
         }
 
@@ -168,9 +167,8 @@ namespace FenteLor
                 }
             };
             // The same Property and positional index rules as the state table apply here.
-            TableDefinition tableDef = new TableDefinition
+            return new TableDefinition
                     ("roiflatfeetype", columns, indexes, DbSpace.Tables, typeof(roiflatfeetype), "dranerel");
-            return tableDef;
         }
     }
 }

@@ -1033,8 +1033,7 @@ ROIREQUESTNUM, ROIPARENTREQNUM, CREATORUSERNUM, WORKUSERNUM, REQUESTITEMNUM, PAY
         {
             // The key comes from the legacy key generator for this data source, not from an
             // identity column, because roirequestnum is declared with IsIdentity = false.
-            long maxNumKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ROIRequestNum);
-            roirequestnum = maxNumKeyValue;
+            roirequestnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ROIRequestNum);
         }
     }
         /// <summary>
@@ -1504,8 +1503,7 @@ ROIREQUESTNUM, ROIPARENTREQNUM, CREATORUSERNUM, WORKUSERNUM, REQUESTITEMNUM, PAY
         };
         // The table name is given here as a literal, separately from TableName, which is derived
         // from the class name. Renaming the class changes TableName but not this definition.
-        TableDefinition tableDefinition = new TableDefinition("roirequest", columns, indexes, DbSpace.Data, typeof(roirequest), "dranerel");
-        return tableDefinition;
+        return new TableDefinition("roirequest", columns, indexes, DbSpace.Data, typeof(roirequest), "dranerel");
     }
     #endregion //DataObject Members
 

@@ -515,8 +515,7 @@ namespace FenteLor {
 
       // Table name and schema owner are fixed strings. The owner is the last argument and the
       // storage space is DbSpace.Dranerel.
-      TableDefinition tableDef = new TableDefinition( "roirequestloc", columns, indexes, DbSpace.Dranerel, typeof(roirequestloc), @"dranerel" );
-      return tableDef;
+      return new TableDefinition( "roirequestloc", columns, indexes, DbSpace.Dranerel, typeof(roirequestloc), @"dranerel" );
     }
   }
 }

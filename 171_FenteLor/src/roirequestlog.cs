@@ -385,8 +385,7 @@ namespace FenteLor {
 
       // Table and owner names are written out here and must match the class name used by
       // TableName.
-      TableDefinition tableDef = new TableDefinition( "roirequestlog", columns, indexes, DbSpace.Dranerel, typeof(roirequestlog), @"dranerel" );
-      return tableDef;
+      return new TableDefinition( "roirequestlog", columns, indexes, DbSpace.Dranerel, typeof(roirequestlog), @"dranerel" );
     }
   }
 }

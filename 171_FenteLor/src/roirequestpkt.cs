@@ -174,8 +174,7 @@ namespace FenteLor
             {
                 // Takes the next value from the legacy key counter for request packets on the
                 // given data source. A key drawn and then not saved is not given back.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReleaseOfInformationRequestPacketNum);
-                this.roirequestpktnum = key;
+                this.roirequestpktnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReleaseOfInformationRequestPacketNum);
             }
         }
 

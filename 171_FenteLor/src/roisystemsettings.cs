@@ -577,9 +577,7 @@ namespace FenteLor {
 			// The table name is a literal here, while TableName is derived from the class name.
 			// Renaming the class changes TableName but not this definition, so the two would no
 			// longer agree. The definition declares no indexes and no primary column.
-			TableDefinition tableDef = new TableDefinition( "roisystemsettings", columnDefs, new IndexDefinition[0], Meldanix.Data.DbSpace.DEFAULT, typeof( roisystemsettings ), "dranerel" );
-
-			return tableDef;
+			return new TableDefinition( "roisystemsettings", columnDefs, new IndexDefinition[0], Meldanix.Data.DbSpace.DEFAULT, typeof( roisystemsettings ), "dranerel" );
 		}
 		#endregion
 	}

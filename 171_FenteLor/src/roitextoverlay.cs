@@ -428,14 +428,12 @@ public sealed class roitextoverlay : DataObject
         };
 
         // The table name string here must agree with TableName above.
-        TableDefinition tableDef = new TableDefinition("roitextoverlay",
+          return new TableDefinition("roitextoverlay",
           columns,
           indexes,
           DbSpace.DRANEREL_DYNAMIC_CIM_BLOB,
           typeof(roitextoverlay),
           "dranerel");
-
-          return tableDef;
     }
 
     public roitextoverlay()

@@ -156,14 +156,12 @@ public sealed class roivpditems : DataObject
             new IndexDefinition("roivpditems2", new ColumnDefinition[]{columns[0]}, DbSpace.DRANEREL_DYNAMIC_CIM),
         };
 
-        TableDefinition tableDef = new TableDefinition("roivpditems",
+          return new TableDefinition("roivpditems",
           columns,
           indexes,
           DbSpace.DRANEREL_DYNAMIC_CIM,
           typeof(roivpditems),
           "dranerel");
-
-          return tableDef;
     }
 
     public roivpditems()

@@ -103,8 +103,7 @@ namespace FenteLor
                 // Draws the next number from the shared role sequence for this data source; each
                 // call uses up a number, so calling it for a role that will not be saved leaves a
                 // gap.
-                long lRoleNum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.RoleNum);
-                rolenum = lRoleNum;
+                rolenum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.RoleNum);
             }
         }
         /// <summary>
@@ -134,8 +133,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] index = {
                 new Meldanix.Data.IndexDefinition("rolestable1", new[] { x[0] }, Meldanix.Data.DbSpace.HshRlTx),
             };
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition(TableName, x, index, Meldanix.Data.DbSpace.HshRlTx, typeof(rolestable), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition(TableName, x, index, Meldanix.Data.DbSpace.HshRlTx, typeof(rolestable), "dranerel");
         }
 
         /// <summary>The column information for this table.</summary>

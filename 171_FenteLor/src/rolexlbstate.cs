@@ -97,8 +97,7 @@ namespace FenteLor
                 new Meldanix.Data.IndexDefinition("rolexlbstate1", new[] { x[0] }, Meldanix.Data.DbSpace.HshRlTx),
                 new Meldanix.Data.IndexDefinition("rolexlbstate2", new[] { x[1] }, Meldanix.Data.DbSpace.HshRlTx),
             };
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition(TableName, x, index, Meldanix.Data.DbSpace.HshRlTx, typeof(rolexlbstate), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition(TableName, x, index, Meldanix.Data.DbSpace.HshRlTx, typeof(rolexlbstate), "dranerel");
         }
 
         /// <summary>The column information for this table.</summary>

@@ -106,8 +106,7 @@ namespace FenteLor
             };
             // No index is defined, so every lookup, even by dashboard number, reads the whole
             // table.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition(TableName, x, new Meldanix.Data.IndexDefinition[]{}, Meldanix.Data.DbSpace.HshRlTx, typeof(rptadmindashboard), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition(TableName, x, new Meldanix.Data.IndexDefinition[]{}, Meldanix.Data.DbSpace.HshRlTx, typeof(rptadmindashboard), "dranerel");
         }
 
         /// <summary>The column information for this table.</summary>

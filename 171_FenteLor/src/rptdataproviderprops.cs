@@ -284,8 +284,7 @@ public long recordinst {
             indArray[0] = new IndexDefinition("rptdataproviderprops2", new ColumnDefinition[] { colArray[0], colArray[3], colArray[1], colArray[4], colArray[6], }, DbSpace.TRANSACTIONAL);
 
             // The trailing argument is passed through as given.
-            TableDefinition defRet = new TableDefinition("rptdataproviderprops", colArray, indArray, DbSpace.TRANSACTIONAL, typeof(rptdataproviderprops), "dranerel");
-            return defRet;
+            return new TableDefinition("rptdataproviderprops", colArray, indArray, DbSpace.TRANSACTIONAL, typeof(rptdataproviderprops), "dranerel");
 
         }		
         public rptdataproviderprops()

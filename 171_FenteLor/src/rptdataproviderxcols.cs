@@ -280,8 +280,7 @@ public string rptcolumnid {
             // provider's columns by mode in sequence order; it is not unique.
             indArray[0] = new IndexDefinition("rptdataproviderxcols2", new ColumnDefinition[] { colArray[0], colArray[3], colArray[6], colArray[4], }, DbSpace.TRANSACTIONAL);
 
-            TableDefinition defRet = new TableDefinition("rptdataproviderxcols", colArray, indArray, DbSpace.TRANSACTIONAL, typeof(rptdataproviderxcols), "dranerel");
-            return defRet;
+            return new TableDefinition("rptdataproviderxcols", colArray, indArray, DbSpace.TRANSACTIONAL, typeof(rptdataproviderxcols), "dranerel");
 
         }		
         public rptdataproviderxcols()

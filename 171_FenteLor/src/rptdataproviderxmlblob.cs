@@ -168,8 +168,7 @@ public string obblobdata {
             // Indexes obblobnum alone so all chunks of one blob are found together.
             indArray[0] = new IndexDefinition("rptdataproviderxmlblob1", new ColumnDefinition[] { colArray[0], }, DbSpace.TRANSACTIONAL);
 
-            TableDefinition defRet = new TableDefinition("rptdataproviderxmlblob", colArray, indArray, DbSpace.TRANSACTIONAL, typeof(rptdataproviderxmlblob), "dranerel");
-            return defRet;
+            return new TableDefinition("rptdataproviderxmlblob", colArray, indArray, DbSpace.TRANSACTIONAL, typeof(rptdataproviderxmlblob), "dranerel");
 
         }		
         public rptdataproviderxmlblob()

@@ -196,8 +196,7 @@ public long flags {
             indArray[0] = new IndexDefinition("rptdataproviderxuser1", new ColumnDefinition[] { colArray[0], colArray[2], colArray[1], }, DbSpace.TRANSACTIONAL);
             // Unique, so inserting a duplicate provider, type and user triple fails.
             indArray[0].IsUnique = true;
-            TableDefinition defRet = new TableDefinition("rptdataproviderxuser", colArray, indArray, DbSpace.TRANSACTIONAL, typeof(rptdataproviderxuser), "dranerel");
-            return defRet;
+            return new TableDefinition("rptdataproviderxuser", colArray, indArray, DbSpace.TRANSACTIONAL, typeof(rptdataproviderxuser), "dranerel");
 
         }		
         public rptdataproviderxuser()

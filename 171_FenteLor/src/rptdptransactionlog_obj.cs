@@ -231,8 +231,7 @@ namespace FenteLor
 				// Draws the next value from the legacy counter for this table in the given data
 				// source. The value is written through the property, so the change is recorded
 				// like any other field change.
-				long iObjectKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReportDataProviderTransactionNum);
-                rptdptransacnum = iObjectKey;
+                rptdptransacnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReportDataProviderTransactionNum);
             }
         }
 
@@ -358,8 +357,7 @@ namespace FenteLor
 
             // The table name literal must stay equal to the class name, because TableName returns
             // typeof(...).Name rather than this string.
-            TableDefinition tblDef = new TableDefinition("rptdptransactionlog", colDefs, indDefs, DbSpace.Default, typeof(rptdptransactionlog), "dranerel");
-            return tblDef;
+            return new TableDefinition("rptdptransactionlog", colDefs, indDefs, DbSpace.Default, typeof(rptdptransactionlog), "dranerel");
         }
     }
 }
@@ -575,8 +573,7 @@ namespace FenteLor
             {
 				// Uses the report log counter, not the transaction log counter. The two tables get
 				// separate key sequences.
-				long iObjectKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RPTReportLogNum);
-                reportlognum = iObjectKey;
+                reportlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RPTReportLogNum);
             }
         }
 
@@ -684,8 +681,7 @@ namespace FenteLor
 
             // The table name literal must stay equal to the class name, because TableName is
             // derived from typeof(rptreportlog).Name.
-            TableDefinition tblDef = new TableDefinition("rptreportlog", colDefs, indDefs, DbSpace.LargeBlob, typeof(rptreportlog), "dranerel");
-            return tblDef;
+            return new TableDefinition("rptreportlog", colDefs, indDefs, DbSpace.LargeBlob, typeof(rptreportlog), "dranerel");
         }
     }
 }

@@ -97,8 +97,7 @@ namespace FenteLor
 				// maps one report.
 				indices[0].IsUnique = true;
 
-			TableDefinition table = new TableDefinition("rptschedreporttask", columns, indices, DbSpace.DRANEREL, typeof(rptschedreporttask), "dranerel");
-			return table;
+			return new TableDefinition("rptschedreporttask", columns, indices, DbSpace.DRANEREL, typeof(rptschedreporttask), "dranerel");
 		}
 		#endregion Table Definition
 

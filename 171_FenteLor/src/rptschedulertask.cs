@@ -94,8 +94,7 @@ namespace FenteLor
 				);
 				indices[0].IsUnique = true;
 
-			TableDefinition table = new TableDefinition("rptschedulertask", columns, indices, DbSpace.Primary, typeof(rptschedulertask), "dranerel");
-			return table;
+			return new TableDefinition("rptschedulertask", columns, indices, DbSpace.Primary, typeof(rptschedulertask), "dranerel");
 		}
 		#endregion Table Definition
 

@@ -124,8 +124,7 @@ namespace FenteLor
 				, new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.Primary
 				);
 
-			TableDefinition table = new TableDefinition("rptschedulerxcols", columns, indices, DbSpace.Primary, typeof(rptschedulerxcols), "dranerel");
-			return table;
+			return new TableDefinition("rptschedulerxcols", columns, indices, DbSpace.Primary, typeof(rptschedulerxcols), "dranerel");
 		}
 		#endregion Table Definition
 

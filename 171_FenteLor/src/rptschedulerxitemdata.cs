@@ -86,8 +86,7 @@ namespace FenteLor
 				, new ColumnDefinition[] { columns[0] }, DbSpace.Primary
 				);
 
-			TableDefinition table = new TableDefinition("rptschedulerxitemdata", columns, indices, DbSpace.Primary, typeof(rptschedulerxitemdata), "dranerel");
-			return table;
+			return new TableDefinition("rptschedulerxitemdata", columns, indices, DbSpace.Primary, typeof(rptschedulerxitemdata), "dranerel");
 		}
 		#endregion Table Definition
 

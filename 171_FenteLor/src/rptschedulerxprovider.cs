@@ -154,8 +154,7 @@ namespace FenteLor
 			// Non-unique index on schedtasknum alone, for fetching every provider row of one task.
 			// The table and index live in the Control space.
 			indexDefinitionsArray[0] = new IndexDefinition("rptschedulerxprovider1", new ColumnDefinition[]{columnsArray[0]}, DbSpace.Control);
-			TableDefinition tableDefinitionObject = new TableDefinition("rptschedulerxprovider", columnsArray, indexDefinitionsArray, DbSpace.Control, typeof(rptschedulerxprovider), "dranerel");
-			return tableDefinitionObject;
+			return new TableDefinition("rptschedulerxprovider", columnsArray, indexDefinitionsArray, DbSpace.Control, typeof(rptschedulerxprovider), "dranerel");
 		}
 
 	}

@@ -171,8 +171,7 @@ namespace FenteLor
 			// Non-unique index on schedtasknum for reading one task's dashboards. The table and
 			// index live in the Work space, not Control.
 			indexDefinitionsArray[0] = new IndexDefinition("rptschedxreport1", new ColumnDefinition[]{columnsArray[0]}, DbSpace.Work);
-			TableDefinition tableDefinitionObject = new TableDefinition("rptschedxreport", columnsArray, indexDefinitionsArray, DbSpace.Work, typeof(rptschedxreport), "dranerel");
-			return tableDefinitionObject;
+			return new TableDefinition("rptschedxreport", columnsArray, indexDefinitionsArray, DbSpace.Work, typeof(rptschedxreport), "dranerel");
 		}
 
 	}

@@ -142,8 +142,7 @@ namespace FenteLor
 			// Unique, so two lists cannot share a selectlistnum. A duplicate fails at the database
 			// rather than here.
 			indexDefinitionsArray[0].IsUnique = true;
-			TableDefinition tableDefinitionObject = new TableDefinition("rptselectlist", columnsArray, indexDefinitionsArray, DbSpace.Control, typeof(rptselectlist), "dranerel");
-			return tableDefinitionObject;
+			return new TableDefinition("rptselectlist", columnsArray, indexDefinitionsArray, DbSpace.Control, typeof(rptselectlist), "dranerel");
 		}
 
 	}

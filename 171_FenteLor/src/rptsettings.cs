@@ -187,8 +187,7 @@ namespace FenteLor
 			// No index is declared, not even on the primary settingnum. The table lives in the
 			// Work space.
 			IndexDefinition[] indexDefinitionsArray = new IndexDefinition[0];
-			TableDefinition tableDefinitionObject = new TableDefinition("rptsettings", columnsArray, indexDefinitionsArray, DbSpace.Work, typeof(rptsettings), "dranerel");
-			return tableDefinitionObject;
+			return new TableDefinition("rptsettings", columnsArray, indexDefinitionsArray, DbSpace.Work, typeof(rptsettings), "dranerel");
 		}
 
 	}

@@ -152,10 +152,7 @@ namespace FenteLor
                         }, Meldanix.Data.DbSpace.DRANEREL) { IsUnique=true }
 				};
 
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rrjobfailedlog", colDefs, idxDefs, Meldanix.Data.DbSpace.DRANEREL, typeof(rrjobfailedlog), "dranerel");
- 
-			
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("rrjobfailedlog", colDefs, idxDefs, Meldanix.Data.DbSpace.DRANEREL, typeof(rrjobfailedlog), "dranerel");
 		}
 		
         /// <summary>

@@ -227,8 +227,7 @@ namespace FenteLor {
         /// </summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if (this.rsaccountnum == 0) {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RSAccountNum);
-                this.rsaccountnum = key;
+                this.rsaccountnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RSAccountNum);
             }
         }
         /// <summary>
@@ -314,8 +313,7 @@ namespace FenteLor {
             // use it, and reordering the columns changes which queries it serves. Both indexes and
             // the table sit in HotData.
             IndexDefinition[] indexes = new IndexDefinition[] { new IndexDefinition("rsaccount1", new ColumnDefinition[] { _rsaccountnum_column }, DbSpace.HotData) { IsUnique = true }, new IndexDefinition("rsaccount2", new ColumnDefinition[] { _rsaccountname_column, _active_column, _defaultpaytype_column }, DbSpace.HotData) };
-            TableDefinition tableDefinition = new TableDefinition("rsaccount", columns, indexes, DbSpace.HotData, typeof(rsaccount), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("rsaccount", columns, indexes, DbSpace.HotData, typeof(rsaccount), "dranerel");
         }
     }
 }

@@ -317,8 +317,7 @@ namespace FenteLor
         {
 			if (grantorgranteenum == 0)
             {
-				Int64 maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GrantorGranteeNum);
-				this.grantorgranteenum = maxNum;
+				this.grantorgranteenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GrantorGranteeNum);
 			}
 		}
 
@@ -443,9 +442,7 @@ namespace FenteLor
 			}; 
 
 			// The table name is a literal here and is independent of TableName.
-			TableDefinition result = new TableDefinition("rsggindex", columnDefs, indexDefs, DbSpace.Primary, typeof(rsggindex), "dranerel"); 
-			
-			return result;
+			return new TableDefinition("rsggindex", columnDefs, indexDefs, DbSpace.Primary, typeof(rsggindex), "dranerel");
 		}		
 		#endregion
     }

@@ -182,8 +182,7 @@ namespace FenteLor
         {
 			if (rsgroupnum == 0)
             {
-				Int64 maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RSGroupNum);
-				this.rsgroupnum = maxNum;
+				this.rsgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RSGroupNum);
 			}
 		}
 
@@ -253,9 +252,7 @@ namespace FenteLor
 			}; 
 
 			// Table and indexes use the Instrument space here, while rsggindex uses Primary.
-			TableDefinition result = new TableDefinition("rsinstgroup", columnDefs, indexDefs, DbSpace.Instrument, typeof(rsinstgroup), "dranerel"); 
-			
-			return result;
+			return new TableDefinition("rsinstgroup", columnDefs, indexDefs, DbSpace.Instrument, typeof(rsinstgroup), "dranerel");
 		}		
 		#endregion
     }

@@ -95,8 +95,7 @@ namespace FenteLor
 			
 			// Stored in the DRANEREL space with no index, so lookups on any counter column scan the
 			// table.
-			Meldanix.Data.TableDefinition retVal = new Meldanix.Data.TableDefinition(nameof(rsinstrnumref), tabCols, tabIndexes, Meldanix.Data.DbSpace.DRANEREL, typeof(rsinstrnumref), "dranerel");
-			return retVal;
+			return new Meldanix.Data.TableDefinition(nameof(rsinstrnumref), tabCols, tabIndexes, Meldanix.Data.DbSpace.DRANEREL, typeof(rsinstrnumref), "dranerel");
 		}
 
 		public static class Columns

@@ -162,8 +162,7 @@ namespace FenteLor
 			tabIndexes[0] = new Meldanix.Data.IndexDefinition("rsinstrrestlist1", new [] { tabCols[0] }, Meldanix.Data.DbSpace.DRANEREL8);
 			
 			// Placed in the DRANEREL8 space, unlike the other two tables here, which use DRANEREL.
-			Meldanix.Data.TableDefinition retVal = new Meldanix.Data.TableDefinition(nameof(rsinstrrestlist), tabCols, tabIndexes, Meldanix.Data.DbSpace.DRANEREL8, typeof(rsinstrrestlist), "dranerel");
-			return retVal;
+			return new Meldanix.Data.TableDefinition(nameof(rsinstrrestlist), tabCols, tabIndexes, Meldanix.Data.DbSpace.DRANEREL8, typeof(rsinstrrestlist), "dranerel");
 		}
 
 		public static class Columns

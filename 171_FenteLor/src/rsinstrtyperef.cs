@@ -152,8 +152,7 @@ namespace FenteLor
 			// insert rather than creating a second row.
 			tabIndexes[0] = new Meldanix.Data.IndexDefinition("rsinstrtyperef1", new [] { tabCols[0] }, Meldanix.Data.DbSpace.DRANEREL) { IsUnique = true };
 			
-			Meldanix.Data.TableDefinition retVal = new Meldanix.Data.TableDefinition(nameof(rsinstrtyperef), tabCols, tabIndexes, Meldanix.Data.DbSpace.DRANEREL, typeof(rsinstrtyperef), "dranerel");
-			return retVal;
+			return new Meldanix.Data.TableDefinition(nameof(rsinstrtyperef), tabCols, tabIndexes, Meldanix.Data.DbSpace.DRANEREL, typeof(rsinstrtyperef), "dranerel");
 		}
 
 		public static class Columns

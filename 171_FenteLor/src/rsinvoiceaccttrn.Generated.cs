@@ -191,8 +191,7 @@ namespace FenteLor
 				// Each call draws the next value from the InvoiceTransNum legacy counter for this
 				// data source. If a save fails after this point, the drawn value is not handed
 				// back to the counter.
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.InvoiceTransNum);
-				this.invoicetranssnum = maxnum;
+				this.invoicetranssnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.InvoiceTransNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -265,8 +264,7 @@ namespace FenteLor
 			// allowed.
 			indexes[1] = new IndexDefinition("rsinvoiceaccttrn2", new ColumnDefinition[] { columns[6], columns[1] }, DbSpace.Data);
 			indexes[2] = new IndexDefinition("rsinvoiceaccttrn3", new ColumnDefinition[] { columns[1], columns[6] }, DbSpace.Data);
-			TableDefinition tableDef = new TableDefinition("rsinvoiceaccttrn", columns, indexes, DbSpace.Data, typeof(rsinvoiceaccttrn), "dranerel");
-			return tableDef;
+			return new TableDefinition("rsinvoiceaccttrn", columns, indexes, DbSpace.Data, typeof(rsinvoiceaccttrn), "dranerel");
 		}
 		#endregion Table Definition
 	}

@@ -143,8 +143,7 @@ namespace FenteLor
 			columns[3].MaxNumKey = 0;
 			// The index array is empty and the table sits in DbSpace.Small. Without a key, updates
 			// cannot target one row by key through this definition.
-			TableDefinition tableDef = new TableDefinition("rsmapnumref", columns, new IndexDefinition[0], DbSpace.Small, typeof(rsmapnumref), "dranerel");
-			return tableDef;
+			return new TableDefinition("rsmapnumref", columns, new IndexDefinition[0], DbSpace.Small, typeof(rsmapnumref), "dranerel");
 		}
 		#endregion Table Definition
 	}

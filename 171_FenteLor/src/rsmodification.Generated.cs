@@ -151,8 +151,7 @@ namespace FenteLor
 			{
 				// Values come from the RSModNum counter, which matches MaxNumKey 417 on the
 				// primary-key column below.
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RSModNum);
-				this.rsmodnum = maxnum;
+				this.rsmodnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RSModNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -210,8 +209,7 @@ namespace FenteLor
 			// rsmodification2 is a non-unique index on modinstrid, so several modifications can
 			// share one modinstrid.
 			indexes[1] = new IndexDefinition("rsmodification2", new ColumnDefinition[] { columns[4] }, DbSpace.Data);
-			TableDefinition tableDef = new TableDefinition("rsmodification", columns, indexes, DbSpace.Data, typeof(rsmodification), "dranerel");
-			return tableDef;
+			return new TableDefinition("rsmodification", columns, indexes, DbSpace.Data, typeof(rsmodification), "dranerel");
 		}
 		#endregion Table Definition
 	}

@@ -79,8 +79,7 @@ namespace FenteLor
 			// keep fixed numbers.
 			if (this.modtypenum == 0)
 			{
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ModTypeNum);
-				this.modtypenum = maxnum;
+				this.modtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ModTypeNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -113,8 +112,7 @@ namespace FenteLor
 			// tables, which use DbSpace.Data.
 			indexes[0] = new IndexDefinition("rsmodtyperef1", new ColumnDefinition[] { columns[0] }, DbSpace.Small);
 			indexes[0].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("rsmodtyperef", columns, indexes, DbSpace.Small, typeof(rsmodtyperef), "dranerel");
-			return tableDef;
+			return new TableDefinition("rsmodtyperef", columns, indexes, DbSpace.Small, typeof(rsmodtyperef), "dranerel");
 		}
 		#endregion Table Definition
 	}

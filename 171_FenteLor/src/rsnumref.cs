@@ -119,11 +119,8 @@ namespace FenteLor
             IndexDefinition[] indices = new IndexDefinition[] {
             };
 
-            TableDefinition ret = new TableDefinition("rsnumref",
+            return new TableDefinition("rsnumref",
                 columns, indices, DbSpace.bookCodeTables, typeof(rsnumref), "dranerel");
-
-
-            return ret;
         }
     }
 }

@@ -165,11 +165,8 @@ namespace FenteLor
                 i1
             };
 
-            TableDefinition ret = new TableDefinition("rsparcelidindex",
+            return new TableDefinition("rsparcelidindex",
                 columns, indices, DbSpace.bookCodeTables, typeof(rsparcelidindex), "dranerel");
-
-
-            return ret;
         }
     }
 }

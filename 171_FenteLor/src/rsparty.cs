@@ -346,11 +346,8 @@ namespace FenteLor
                 i1
             };
 
-            TableDefinition ret = new TableDefinition("rsparty",
+            return new TableDefinition("rsparty",
                 columns, indices, DbSpace.bookCodeTables, typeof(rsparty), "dranerel");
-
-
-            return ret;
         }
     }
 }

@@ -602,10 +602,8 @@ namespace FenteLor
 
             // The table name string, the DbSpace and the mapped type must agree with TableName and
             // with the class. The same columnDefs instances are shared by the indexes.
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 "rspayment", columnDefs, indexDefs, DbSpace.user, typeof(rspayment), "dranerel" );
-
-            return tableDef;
         }
     }
 }

@@ -378,10 +378,8 @@ namespace FenteLor
                 }
             };
 
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 "rsplatlandindex", columnDefs, indexDefs, DbSpace.user, typeof(rsplatlandindex), "dranerel" );
-
-            return tableDef;
         }
     }
 }

@@ -236,8 +236,7 @@ namespace FenteLor
             // would be replaced.
             if(this.lineitemnum == (long)0)
 			{
-				long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LineItemNum);
-				lineitemnum = id;
+				lineitemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LineItemNum);
 			}
 		}
 
@@ -335,8 +334,7 @@ namespace FenteLor
 					new IndexDefinition("rspmtlineitem3", new[] { columns[5], columns[6], columns[3], columns[7] }, DbSpace.Table),
                 };
 
-			TableDefinition td = new TableDefinition("rspmtlineitem", columns, indexes, DbSpace.Table, typeof(rspmtlineitem), "dranerel");
-			return td;
+			return new TableDefinition("rspmtlineitem", columns, indexes, DbSpace.Table, typeof(rspmtlineitem), "dranerel");
 		}
 
 		#endregion // Table Definition

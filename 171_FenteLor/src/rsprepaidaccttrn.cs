@@ -210,8 +210,7 @@ namespace FenteLor
 		{
             if(this.ppaccttransnum == (long)0)
 			{
-				long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PPAcctTransNum);
-				ppaccttransnum = id;
+				ppaccttransnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PPAcctTransNum);
 			}
 		}
 
@@ -300,8 +299,7 @@ namespace FenteLor
 
 			// Table and index go in the Table space, unlike the price model tables, which use the
 			// Constraint space.
-			TableDefinition td = new TableDefinition("rsprepaidaccttrn", columns, indexes, DbSpace.Table, typeof(rsprepaidaccttrn), "dranerel");
-			return td;
+			return new TableDefinition("rsprepaidaccttrn", columns, indexes, DbSpace.Table, typeof(rsprepaidaccttrn), "dranerel");
 		}
 
 		#endregion // Table Definition

@@ -144,8 +144,7 @@ namespace FenteLor
 		{
             if(this.pricemodelnum == (long)0)
 			{
-				long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PricemodelNum);
-				pricemodelnum = id;
+				pricemodelnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PricemodelNum);
 			}
 		}
 
@@ -203,8 +202,7 @@ namespace FenteLor
                 };
 
 			// Table and index both use the Constraint space, as rspricemodeltype does.
-			TableDefinition td = new TableDefinition("rspricemodel", columns, indexes, DbSpace.Constraint, typeof(rspricemodel), "dranerel");
-			return td;
+			return new TableDefinition("rspricemodel", columns, indexes, DbSpace.Constraint, typeof(rspricemodel), "dranerel");
 		}
 
 		#endregion // Table Definition

@@ -115,8 +115,7 @@ namespace FenteLor
 		{
             if(this.pricemodeltypenum == (long)0)
 			{
-				long id = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PriceModelTypeNum);
-				pricemodeltypenum = id;
+				pricemodeltypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PriceModelTypeNum);
 			}
 		}
 
@@ -155,8 +154,7 @@ namespace FenteLor
                     new IndexDefinition("rspricemodeltype1", new[] { columns[0] }, DbSpace.Constraint) {IsUnique = true },
                 };
 
-			TableDefinition td = new TableDefinition("rspricemodeltype", columns, indexes, DbSpace.Constraint, typeof(rspricemodeltype), "dranerel");
-			return td;
+			return new TableDefinition("rspricemodeltype", columns, indexes, DbSpace.Constraint, typeof(rspricemodeltype), "dranerel");
 		}
 
 		#endregion // Table Definition

@@ -247,9 +247,7 @@ namespace FenteLor
 
 				// The table name given here is lower case and must match ColumnNames and
 				// TableName, which lookups by name depend on.
-				TableDefinition tableDefinition = new TableDefinition("rsproplegaldesc", columns, indexes, DbSpace.Standard, typeof(rsproplegaldesc), "dranerel");
-
-			return tableDefinition;
+			return new TableDefinition("rsproplegaldesc", columns, indexes, DbSpace.Standard, typeof(rsproplegaldesc), "dranerel");
 		}
 
 		#endregion Static Schema Initialization

@@ -229,9 +229,7 @@ namespace FenteLor
 				};
 
 				// The table name passed here must match ColumnNames and TableName.
-				TableDefinition tableDefinition = new TableDefinition("rsrecinstrtype", columns, indexes, DbSpace.Standard, typeof(rsrecinstrtype), "dranerel");
-
-			return tableDefinition;
+			return new TableDefinition("rsrecinstrtype", columns, indexes, DbSpace.Standard, typeof(rsrecinstrtype), "dranerel");
 		}
 
 		#endregion Static Schema Initialization

@@ -394,10 +394,8 @@ namespace FenteLor
 			};
 			// Table and index both live in the data space, and the table name passed here must
 			// match ColumnNames and the record's mapped table.
-			TableDefinition tableDef = new TableDefinition( "rsrecorder", colDefs, indDefs,
+			return new TableDefinition( "rsrecorder", colDefs, indDefs,
 				DbSpace.DataDBSpace, typeof( rsrecorder ), "dranerel" );
-
-			return tableDef;
 		}
 
 		/// <summary>

@@ -298,10 +298,8 @@ namespace FenteLor
 			};
 			// This table and its index are placed in the document storage space rather than the
 			// data space.
-			TableDefinition tableDef = new TableDefinition( "rsretiredidref", colDefs, indDefs,
+			return new TableDefinition( "rsretiredidref", colDefs, indDefs,
 				DbSpace.DocumentStorageDBSpace, typeof( rsretiredidref ), "dranerel" );
-
-			return tableDef;
 		}
 
 		/// <summary>
@@ -317,8 +315,7 @@ namespace FenteLor
 				// Key 432 in the column definition and this legacy key both belong to
 				// prioridschemenum; the other tables that hold prioridschemenum point to this
 				// number.
-				long nextKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.PriorIDSchemeNum );
-				this.prioridschemenum = nextKey;
+				this.prioridschemenum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.PriorIDSchemeNum );
 			}
 		}
 

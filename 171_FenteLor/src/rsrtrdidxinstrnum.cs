@@ -293,10 +293,8 @@ namespace FenteLor
 					new ColumnDefinition[] { colDefs[0] }, DbSpace.DataDBSpace ),
 			};
 			// Table and index are both in the data space.
-			TableDefinition tableDef = new TableDefinition( "rsrtrdidxinstrnum", colDefs, indDefs,
+			return new TableDefinition( "rsrtrdidxinstrnum", colDefs, indDefs,
 				DbSpace.DataDBSpace, typeof( rsrtrdidxinstrnum ), "dranerel" );
-
-			return tableDef;
 		}
 
 		/// <summary>
@@ -311,8 +309,7 @@ namespace FenteLor
 			{
 				// Key 464 is drawn for rtrdinstrnum only; prioridschemenum and instrumentnum must
 				// be set by the caller.
-				long nextKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RTrdInstrNum );
-				this.rtrdinstrnum = nextKey;
+				this.rtrdinstrnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RTrdInstrNum );
 			}
 		}
 

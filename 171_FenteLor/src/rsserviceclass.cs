@@ -167,10 +167,8 @@ namespace FenteLor
 				},
 			};
 			// Both the table and its index sit in the document storage space.
-			TableDefinition tableDef = new TableDefinition( "rsserviceclass", colDefs, indDefs,
+			return new TableDefinition( "rsserviceclass", colDefs, indDefs,
 				DbSpace.DocumentStorageDBSpace, typeof( rsserviceclass ), "dranerel" );
-
-			return tableDef;
 		}
 
 		/// <summary>
@@ -184,8 +182,7 @@ namespace FenteLor
 			if( this.serviceclassnum == default( long ) )
 			{
 				// The generator key matches MaxNumKey 429 on serviceclassnum.
-				long nextKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ServiceClassNum );
-				this.serviceclassnum = nextKey;
+				this.serviceclassnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ServiceClassNum );
 			}
 		}
 

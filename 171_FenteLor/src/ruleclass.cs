@@ -151,8 +151,7 @@ namespace FenteLor {
         /// </summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if (ruleclassnum == 0) {
-                long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RuleClassNum);
-                ruleclassnum = keyVal;
+                ruleclassnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RuleClassNum);
             }
         }
 
@@ -213,8 +212,7 @@ namespace FenteLor {
             index[0] = new IndexDefinition("ruleclass1", new ColumnDefinition[] { col[0] }, DbSpace.Data);
             index[0].IsUnique = true;
 
-            TableDefinition tableDef = new TableDefinition("ruleclass", col, index, DbSpace.Data, typeof(ruleclass), "dranerel");
-            return tableDef;
+            return new TableDefinition("ruleclass", col, index, DbSpace.Data, typeof(ruleclass), "dranerel");
         }
         #endregion
     }

@@ -102,8 +102,7 @@ namespace FenteLor {
             index[0] = new IndexDefinition("ruleclassfunction1", new ColumnDefinition[] { col[0], col[1] }, DbSpace.Data);
             index[0].IsUnique = true;
 
-            TableDefinition tableDef = new TableDefinition("ruleclassfunction", col, index, DbSpace.Data, typeof(ruleclassfunction), "dranerel");
-            return tableDef;
+            return new TableDefinition("ruleclassfunction", col, index, DbSpace.Data, typeof(ruleclassfunction), "dranerel");
         }
         #endregion
     }

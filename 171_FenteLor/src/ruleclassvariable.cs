@@ -102,8 +102,7 @@ namespace FenteLor {
             index[0] = new IndexDefinition("ruleclassvariable1", new ColumnDefinition[] { col[0], col[1] }, DbSpace.Data);
             index[0].IsUnique = true;
 
-            TableDefinition tableDef = new TableDefinition("ruleclassvariable", col, index, DbSpace.Data, typeof(ruleclassvariable), "dranerel");
-            return tableDef;
+            return new TableDefinition("ruleclassvariable", col, index, DbSpace.Data, typeof(ruleclassvariable), "dranerel");
         }
         #endregion
     }

@@ -103,8 +103,7 @@ namespace FenteLor {
             if (functionnum == 0) {
                 // The generator is asked for the FunctionNum sequence. ruleclass uses RuleClassNum
                 // instead, so each table has its own counter.
-                long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FunctionNum);
-                functionnum = keyVal;
+                functionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FunctionNum);
             }
         }
 
@@ -144,8 +143,7 @@ namespace FenteLor {
             index[0] = new IndexDefinition("rulefunction1", new ColumnDefinition[] { col[0] }, DbSpace.Data);
             index[0].IsUnique = true;
 
-            TableDefinition tableDef = new TableDefinition("rulefunction", col, index, DbSpace.Data, typeof(rulefunction), "dranerel");
-            return tableDef;
+            return new TableDefinition("rulefunction", col, index, DbSpace.Data, typeof(rulefunction), "dranerel");
         }
         #endregion
     }

@@ -204,8 +204,7 @@ namespace FenteLor {
 
             // The table itself also lives in the Msg space, matching its index. The other rule
             // tables in this set use Data.
-            TableDefinition tableDef = new TableDefinition("ruleprops", col, index, DbSpace.Msg, typeof(ruleprops), "dranerel");
-            return tableDef;
+            return new TableDefinition("ruleprops", col, index, DbSpace.Msg, typeof(ruleprops), "dranerel");
         }
         #endregion
     }

@@ -122,8 +122,7 @@ namespace FenteLor
         {
             if (rulesetnum == 0)
             {
-                long maxKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RuleSetNum);
-                rulesetnum = maxKey;
+                rulesetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RuleSetNum);
             }
         }
 
@@ -193,8 +192,7 @@ namespace FenteLor
             IndexDefinition[] index = new IndexDefinition[1];
             index[0] = new IndexDefinition("ruleset3", new ColumnDefinition[] { coldefs[0], coldefs[7], coldefs[6] }, DbSpace.Table);
             index[0].IsUnique = true;
-            TableDefinition tDef = new TableDefinition("ruleset", coldefs, index, Meldanix.Data.DbSpace.Table, typeof(ruleset), "dranerel");
-            return tDef;
+            return new TableDefinition("ruleset", coldefs, index, Meldanix.Data.DbSpace.Table, typeof(ruleset), "dranerel");
         }
 
         /// <summary>

@@ -133,8 +133,7 @@ namespace FenteLor
             // Non-unique index on rulesetnum then rsversionnum, for fetching every parameter of
             // one rule set version.
             indexDef[0] = new IndexDefinition("rulesetparameter2", new ColumnDefinition[] { coldefs[0], coldefs[4] }, DbSpace.Table);
-            TableDefinition tDef = new TableDefinition("rulesetparameter", coldefs, indexDef, Meldanix.Data.DbSpace.Table, typeof(rulesetparameter), "dranerel");
-            return tDef;
+            return new TableDefinition("rulesetparameter", coldefs, indexDef, Meldanix.Data.DbSpace.Table, typeof(rulesetparameter), "dranerel");
         }
 
         public rulesetparameter() { }

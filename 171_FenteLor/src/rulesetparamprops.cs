@@ -147,8 +147,7 @@ namespace FenteLor
             // Non-unique index ordered rulesetnum, rsversionnum, parametername, matching a lookup
             // of all properties of one parameter in one rule set version.
             indexDef[0] = new IndexDefinition("rulesetparamprops2", new ColumnDefinition[] { coldefs[0], coldefs[5], coldefs[1] }, DbSpace.Table);
-            TableDefinition tDef = new TableDefinition("rulesetparamprops", coldefs, indexDef, Meldanix.Data.DbSpace.Table, typeof(rulesetparamprops), "dranerel");
-            return tDef;
+            return new TableDefinition("rulesetparamprops", coldefs, indexDef, Meldanix.Data.DbSpace.Table, typeof(rulesetparamprops), "dranerel");
         }
 
         public rulesetparamprops() { }

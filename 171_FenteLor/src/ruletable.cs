@@ -423,8 +423,7 @@ namespace FenteLor
       {
           if (this.rulenum == 0)
           {
-              long legacySequenceValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RuleNum);
-              this.rulenum = legacySequenceValue;
+              this.rulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RuleNum);
           }
       }
 
@@ -625,9 +624,7 @@ namespace FenteLor
          };
          
          // The table name here and the class name used by TableName must stay the same.
-         TableDefinition tableDefinition = new TableDefinition(@"ruletable", columns, indexes, DbSpace.Sixteen, typeof(ruletable), @"dranerel");
-
-         return tableDefinition;
+         return new TableDefinition(@"ruletable", columns, indexes, DbSpace.Sixteen, typeof(ruletable), @"dranerel");
       }
    }
 }

@@ -131,8 +131,7 @@ namespace FenteLor
       {
           if (this.variablenum == 0)
           {
-              long legacySequenceValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VariableNum);
-              this.variablenum = legacySequenceValue;
+              this.variablenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VariableNum);
           }
       }
 
@@ -180,9 +179,7 @@ namespace FenteLor
                 { IsUnique = true, },
          };
          
-         TableDefinition tableDefinition = new TableDefinition(@"rulevariable", columns, indexes, DbSpace.Sixteen, typeof(rulevariable), @"dranerel");
-
-         return tableDefinition;
+         return new TableDefinition(@"rulevariable", columns, indexes, DbSpace.Sixteen, typeof(rulevariable), @"dranerel");
       }
    }
 }

@@ -180,9 +180,7 @@ namespace FenteLor {
 			indices[1] = new IndexDefinition("s3dgabadfile2", new ColumnDefinition[] { columnDefinitions[1] }, DbSpace.DRANEREL_OTHER_INDEX);
 
 			//Create the table
-			TableDefinition tableDef = new TableDefinition(TableName, columnDefinitions, indices, DbSpace.DRANEREL_TABLE, typeof(s3dgabadfile), "dranerel");
-
-			return tableDef;
+			return new TableDefinition(TableName, columnDefinitions, indices, DbSpace.DRANEREL_TABLE, typeof(s3dgabadfile), "dranerel");
 		}
 		#endregion
 	}

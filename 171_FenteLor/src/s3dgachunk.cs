@@ -232,9 +232,7 @@ namespace FenteLor {
 			indices[1] = new IndexDefinition("s3dgachunk2", new ColumnDefinition[] { columnDefinitions[1] }, DbSpace.DRANEREL_OTHER_INDEX);
 
 			//Create the table
-			TableDefinition tableDef = new TableDefinition(TableName, columnDefinitions, indices, DbSpace.DRANEREL_TABLE, typeof(s3dgachunk), "dranerel");
-
-			return tableDef;
+			return new TableDefinition(TableName, columnDefinitions, indices, DbSpace.DRANEREL_TABLE, typeof(s3dgachunk), "dranerel");
 		}
 		#endregion
 	}

@@ -156,8 +156,7 @@ namespace FenteLor
                 index.IsUnique = true;
                 indexes[0] = index;
             }
-            TableDefinition tableDef = new TableDefinition("s3dgarulexdg", cols, indexes, DbSpace.Indexes, typeof(s3dgarulexdg), "dranerel");
-            return tableDef;
+            return new TableDefinition("s3dgarulexdg", cols, indexes, DbSpace.Indexes, typeof(s3dgarulexdg), "dranerel");
         }
     }
     

@@ -165,8 +165,7 @@ namespace FenteLor
             {
                 // Takes the next number from the legacy key generator for this data source, using
                 // the chunk key slot.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.S3DGCSChunkNum);
-                this.s3dgcschunknum = key;
+                this.s3dgcschunknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.S3DGCSChunkNum);
             }
         }
 
@@ -232,8 +231,7 @@ namespace FenteLor
                 index.IsUnique = true;
                 indexes[0] = index;
             }
-            TableDefinition tableDef = new TableDefinition("s3dgcschunk", cols, indexes, DbSpace.Data, typeof(s3dgcschunk), "dranerel");
-            return tableDef;
+            return new TableDefinition("s3dgcschunk", cols, indexes, DbSpace.Data, typeof(s3dgcschunk), "dranerel");
         }
     }
     

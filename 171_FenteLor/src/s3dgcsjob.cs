@@ -203,8 +203,7 @@ namespace FenteLor
             {
                 // Uses the job key slot, separate from the chunk key slot, so job and chunk
                 // numbers come from different counters.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.S3DGCSJobNum);
-                this.s3dgcsjobnum = key;
+                this.s3dgcsjobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.S3DGCSJobNum);
             }
         }
 
@@ -290,8 +289,7 @@ namespace FenteLor
                 IndexDefinition index = new IndexDefinition("s3dgcsjob2", new ColumnDefinition[] {cols[1]}, DbSpace.Data);
                 indexes[1] = index;
             }
-            TableDefinition tableDef = new TableDefinition("s3dgcsjob", cols, indexes, DbSpace.Data, typeof(s3dgcsjob), "dranerel");
-            return tableDef;
+            return new TableDefinition("s3dgcsjob", cols, indexes, DbSpace.Data, typeof(s3dgcsjob), "dranerel");
         }
     }
     

@@ -269,8 +269,7 @@ namespace FenteLor
             if (this.s3providernum == 0)
             {
                 // Uses the provider key slot of the legacy generator for this data source.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.S3ProviderNum);
-                this.s3providernum = key;
+                this.s3providernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.S3ProviderNum);
             }
         }
 
@@ -386,8 +385,7 @@ namespace FenteLor
                 index.IsUnique = true;
                 indexes[0] = index;
             }
-            TableDefinition tableDef = new TableDefinition("s3provider", cols, indexes, DbSpace.Indexes, typeof(s3provider), "dranerel");
-            return tableDef;
+            return new TableDefinition("s3provider", cols, indexes, DbSpace.Indexes, typeof(s3provider), "dranerel");
         }
     }
     

@@ -233,7 +233,7 @@ namespace FenteLor
                 new IndexDefinition("sapbarcode2", new ColumnDefinition[] {columnDefBatchnum}, DbSpace.DATA),
             };
 
-            var tableDefinition = new TableDefinition("sapbarcode",
+            return new TableDefinition("sapbarcode",
                 new[] {
                     columnDefItemnum,
                     columnDefBarcode,
@@ -244,9 +244,6 @@ namespace FenteLor
                     columnDefNotified,
 },
                 indexDefinitionList, DbSpace.DATA, typeof(sapbarcode), "dranerel");
-
-
-            return tableDefinition;
         }
     }
 }

@@ -144,15 +144,12 @@ namespace FenteLor
             IndexDefinition[] indexDefinitionList = {
 };
 
-            var tableDefinition = new TableDefinition("sapbarcodeconfig",
+            return new TableDefinition("sapbarcodeconfig",
                 new[] {
                     columnDefProperty,
                     columnDefPropvalue,
 },
                 indexDefinitionList, DbSpace.INDEXES, typeof(sapbarcodeconfig), "dranerel");
-
-
-            return tableDefinition;
         }
     }
 }

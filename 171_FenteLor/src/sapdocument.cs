@@ -204,15 +204,13 @@ namespace FenteLor
         { IsUnique = true, },
       };
 
-      var tblDef = new TableDefinition(
+      return new TableDefinition(
         "sapdocument",
         cols,
         inds,
         DbSpace.Tables,
         typeof( sapdocument ),
         "dranerel" );
-
-      return tblDef;
 
     }
 

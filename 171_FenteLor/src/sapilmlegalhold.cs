@@ -167,15 +167,13 @@ namespace FenteLor
         { IsUnique = true, },
       };
 
-      var tblDef = new TableDefinition(
+      return new TableDefinition(
         "sapilmlegalhold",
         cols,
         inds,
         DbSpace.Tables,
         typeof( sapilmlegalhold ),
         "dranerel" );
-
-      return tblDef;
 
     }
 

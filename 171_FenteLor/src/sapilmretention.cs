@@ -504,8 +504,7 @@ namespace FenteLor
             sapilmretention1.IsUnique = true;
             // The column array order sets the table column order and must match the Columns.All
             // list; "dranerel" is the data space named in the schema comment.
-            TableDefinition tableDef = new TableDefinition( "sapilmretention", new ColumnDefinition[]{archivelinkdocnum,sapdocid,emptybinresource,startofretention,ilmexpirationdate,ilmdestructiondate,legalholdactive,datecreated,datemodified,altable,alstoredate,alcrepid,alobjtype,aldoctype,aldoclass,alobjid,almimetype,ilmorigin,alsid,ilmstatus}, new IndexDefinition[]{sapilmretention1}, DbSpace.UserData, typeof(sapilmretention), "dranerel" );
-            return tableDef;
+            return new TableDefinition( "sapilmretention", new ColumnDefinition[]{archivelinkdocnum,sapdocid,emptybinresource,startofretention,ilmexpirationdate,ilmdestructiondate,legalholdactive,datecreated,datemodified,altable,alstoredate,alcrepid,alobjtype,aldoctype,aldoclass,alobjid,almimetype,ilmorigin,alsid,ilmstatus}, new IndexDefinition[]{sapilmretention1}, DbSpace.UserData, typeof(sapilmretention), "dranerel" );
         } // function initTableDef
 
         #endregion Methods

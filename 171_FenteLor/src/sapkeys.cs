@@ -162,8 +162,7 @@ namespace FenteLor
             keyvalue.MaxNumKey = 0;
             IndexDefinition sapkeys1 = new IndexDefinition( "sapkeys1", new ColumnDefinition[]{keyname}, DbSpace.UserKeys );
             sapkeys1.IsUnique = true;
-            TableDefinition tableDef = new TableDefinition( "sapkeys", new ColumnDefinition[]{keyname,keyvalue}, new IndexDefinition[]{sapkeys1}, DbSpace.UserKeys, typeof(sapkeys), "dranerel" );
-            return tableDef;
+            return new TableDefinition( "sapkeys", new ColumnDefinition[]{keyname,keyvalue}, new IndexDefinition[]{sapkeys1}, DbSpace.UserKeys, typeof(sapkeys), "dranerel" );
         } // function initTableDef
 
         #endregion Methods

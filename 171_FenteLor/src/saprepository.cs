@@ -235,15 +235,13 @@ namespace FenteLor
                 }
             };
 
-            var table = new TableDefinition(
+            return new TableDefinition(
                 "saprepository",
                 columns,
                 indexes,
                 DbSpace.IndexSpace,
                 typeof(saprepository),
                 "dranerel");
-
-            return table;
         }
     }
 }

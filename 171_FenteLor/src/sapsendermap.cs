@@ -116,15 +116,13 @@ namespace FenteLor
                 }
             };
 
-            var table = new TableDefinition(
+            return new TableDefinition(
                 "sapsendermap",
                 columns,
                 indexes,
                 DbSpace.IndexSpace,
                 typeof(sapsendermap),
                 "dranerel");
-
-            return table;
         }
     }
 }

@@ -151,8 +151,7 @@ namespace FenteLor
                 // Takes the next number from the legacy SAPServerNum counter for the given data
                 // source. This keeps numbers from this path in the same sequence as rows inserted
                 // through the other key path.
-                long MaxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SAPServerNum);
-                sapservernum = MaxNumKey;
+                sapservernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SAPServerNum);
             }
         }
 

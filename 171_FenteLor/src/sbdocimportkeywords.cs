@@ -140,8 +140,7 @@ namespace FenteLor {
             // The index is not unique and only covers the monitor number, so lookups are by
             // monitor and duplicates are allowed.
             indexes[0] = new IndexDefinition("sbdocimportkeywords1", new ColumnDefinition[]{cols[0]}, Meldanix.Data.DbSpace.Data);
-            TableDefinition tableDef = new TableDefinition("sbdocimportkeywords", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(sbdocimportkeywords), "dranerel");
-            return tableDef;
+            return new TableDefinition("sbdocimportkeywords", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(sbdocimportkeywords), "dranerel");
         }
     }
 }

@@ -137,8 +137,7 @@ namespace FenteLor {
 			    // The key comes from the legacy counter named ShareBaseMonitorNum, so it must not
 			    // be filled in some other way, or it could clash with keys the counter hands out
 			    // later.
-			    long primary = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ShareBaseMonitorNum);
-			    this.sbmonitornum = primary;
+			    this.sbmonitornum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ShareBaseMonitorNum);
             }
         }
 
@@ -184,8 +183,7 @@ namespace FenteLor {
             // This non-unique index on the profile number supports finding every folder a profile
             // owns.
             indexes[1] = new IndexDefinition("sbmonitorfolder2", new ColumnDefinition[]{cols[1]}, Meldanix.Data.DbSpace.Data);
-            TableDefinition tableDef = new TableDefinition("sbmonitorfolder", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(sbmonitorfolder), "dranerel");
-            return tableDef;
+            return new TableDefinition("sbmonitorfolder", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(sbmonitorfolder), "dranerel");
         }
     }
 }

@@ -320,8 +320,7 @@ namespace FenteLor
                 // The generated key goes through the property setter rather than the field, so
                 // assigning it is recorded as a change to the scanfieldnum column like any other
                 // edit.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanFormatNum);
-                this.scanfieldnum = key;
+                this.scanfieldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanFormatNum);
             }
         }
 
@@ -392,9 +391,7 @@ namespace FenteLor
 
             // The literal "scanfield" must agree with the class name, because TableName derives
             // the name from the type rather than from this definition.
-            TableDefinition tableDefinition = new TableDefinition("scanfield", columnDefinitions, indices, DbSpace.FAST, typeof(scanfield), "dranerel");
-
-            return tableDefinition;
+            return new TableDefinition("scanfield", columnDefinitions, indices, DbSpace.FAST, typeof(scanfield), "dranerel");
         }
 
         #endregion

@@ -189,8 +189,7 @@ namespace FenteLor
 			}; // idxDefs array declaration
 
 			// All instances share the single definition returned here through GetTableDefinition.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("scanfiledesc", fieldDefs, idxDefs, Meldanix.Data.DbSpace.OnBase, typeof(FenteLor.scanfiledesc), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("scanfiledesc", fieldDefs, idxDefs, Meldanix.Data.DbSpace.OnBase, typeof(FenteLor.scanfiledesc), "dranerel");
 		}
 
 		#endregion
@@ -249,8 +248,7 @@ namespace FenteLor
 		{
 			if (this.scanfilenum == 0)
 			{
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanFileDesc);
-				this.scanfilenum = maxnum;
+				this.scanfilenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanFileDesc);
 			}
 		}
 		

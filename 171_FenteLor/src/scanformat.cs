@@ -359,8 +359,7 @@ namespace FenteLor
 				// The new number is drawn from the legacy key counter for scan formats in the
 				// named data source. The value is not checked for overlap with rows that already
 				// exist.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanFormatNum);
-				formatnum = key;
+				formatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanFormatNum);
 			}
 		}
 
@@ -481,9 +480,7 @@ namespace FenteLor
 
 			// Both the table and its index are placed in the Data storage area. The final argument
 			// is passed exactly as the other tables in this group pass it.
-			var tableDef = new TableDefinition("scanformat", ColumnDefs, IndexDefs, DbSpace.Data, typeof(scanformat), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("scanformat", ColumnDefs, IndexDefs, DbSpace.Data, typeof(scanformat), "dranerel");
 		}
 
 		#endregion

@@ -173,9 +173,7 @@ namespace FenteLor
 				}
 			};
 
-			var tableDef = new TableDefinition("scanformatblob", ColumnDefs, IndexDefs, DbSpace.Data, typeof(scanformatblob), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("scanformatblob", ColumnDefs, IndexDefs, DbSpace.Data, typeof(scanformatblob), "dranerel");
 		}
 
 		#endregion

@@ -169,9 +169,7 @@ namespace FenteLor
 
 			// Unlike the two scan format tables, this table and its index are placed in the Onlive
 			// storage area, not Data.
-			var tableDef = new TableDefinition("scanformatimport", ColumnDefs, IndexDefs, DbSpace.Onlive, typeof(scanformatimport), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("scanformatimport", ColumnDefs, IndexDefs, DbSpace.Onlive, typeof(scanformatimport), "dranerel");
 		}
 
 		#endregion

@@ -141,8 +141,7 @@ namespace FenteLor
 			{
 				// Draws the next number from the legacy key sequence for image-processing settings
 				// in the named data source.
-				long result = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageProc);
-				this.imageprocnum = result;
+				this.imageprocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageProc);
 			}
 		}
 
@@ -208,8 +207,7 @@ namespace FenteLor
 
 			// Ties the definition to the data database space and to this class, so rows load as
 			// scanimageproc objects.
-			TableDefinition tableDef = new TableDefinition("scanimageproc", colDefs, idxDefs, DbSpace.DataDatabaseSpace, typeof(scanimageproc), "dranerel");
-			return tableDef;
+			return new TableDefinition("scanimageproc", colDefs, idxDefs, DbSpace.DataDatabaseSpace, typeof(scanimageproc), "dranerel");
 		}
 		#endregion
 	}

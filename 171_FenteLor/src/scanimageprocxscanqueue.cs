@@ -113,8 +113,7 @@ namespace FenteLor
 			// The index covers only queuenum, the first column of the key pair.
 			idxDefs[0] = new IndexDefinition("scanimageprocxscanqueue1", new ColumnDefinition[]{colDefs[0]}, DbSpace.Index);
 
-			TableDefinition tableDef = new TableDefinition("scanimageprocxscanqueue", colDefs, idxDefs, DbSpace.DataDatabaseSpace, typeof(scanimageprocxscanqueue), "dranerel");
-			return tableDef;
+			return new TableDefinition("scanimageprocxscanqueue", colDefs, idxDefs, DbSpace.DataDatabaseSpace, typeof(scanimageprocxscanqueue), "dranerel");
 		}
 		#endregion
 	}

@@ -780,8 +780,7 @@ namespace FenteLor
       index1.IsUnique = true;
       // The column array order sets the table's column order and matches Columns.All. The table
       // name must stay equal to TableName.
-      global::Meldanix.Data.TableDefinition table = new global::Meldanix.Data.TableDefinition("scannersetup", new global::Meldanix.Data.ColumnDefinition[] { col1, col2, col3, col4, col5, col6, col7, col8, col9, col10, col11, col12, col13, col14, col15, col16, col17, col18, col19, col20, col21, col22, col23, col24, col25, col26, col27, col28, col29, col30, col31, col32, col33, col34, col35, col36, col37, col38, col39 }, new global::Meldanix.Data.IndexDefinition[] { index1}, global::Meldanix.Data.DbSpace.CONFIG, typeof(scannersetup), "dranerel");
-      return table;
+      return new global::Meldanix.Data.TableDefinition("scannersetup", new global::Meldanix.Data.ColumnDefinition[] { col1, col2, col3, col4, col5, col6, col7, col8, col9, col10, col11, col12, col13, col14, col15, col16, col17, col18, col19, col20, col21, col22, col23, col24, col25, col26, col27, col28, col29, col30, col31, col32, col33, col34, col35, col36, col37, col38, col39 }, new global::Meldanix.Data.IndexDefinition[] { index1}, global::Meldanix.Data.DbSpace.CONFIG, typeof(scannersetup), "dranerel");
     }
 
     /// <summary>

@@ -533,8 +533,7 @@ namespace FenteLor
                                     tableColumns[5]}, Meldanix.Data.DbSpace.BaseTable)};
             // The table name is given here as a literal, separately from TableName.
             // typeof(scanninglog) ties the definition back to this class.
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("scanninglog", tableColumns, tableIndices, Meldanix.Data.DbSpace.BaseTable, typeof(scanninglog), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("scanninglog", tableColumns, tableIndices, Meldanix.Data.DbSpace.BaseTable, typeof(scanninglog), "dranerel");
         }
     }
 }

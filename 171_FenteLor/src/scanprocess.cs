@@ -306,8 +306,7 @@ namespace FenteLor
                     new Meldanix.Data.IndexDefinition("scanprocess1", new Meldanix.Data.ColumnDefinition[] {
                                     tableColumns[0],
                                     tableColumns[1]}, Meldanix.Data.DbSpace.BaseTable)};
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("scanprocess", tableColumns, tableIndices, Meldanix.Data.DbSpace.BaseTable, typeof(scanprocess), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("scanprocess", tableColumns, tableIndices, Meldanix.Data.DbSpace.BaseTable, typeof(scanprocess), "dranerel");
         }
     }
 }

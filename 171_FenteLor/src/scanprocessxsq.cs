@@ -287,8 +287,7 @@ namespace FenteLor
                                     tableColumns[4]}, Meldanix.Data.DbSpace.BaseTable),
                     new Meldanix.Data.IndexDefinition("scanprocessxsq3", new Meldanix.Data.ColumnDefinition[] {
                                     tableColumns[1]}, Meldanix.Data.DbSpace.BaseTable)};
-            Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("scanprocessxsq", tableColumns, tableIndices, Meldanix.Data.DbSpace.BaseTable, typeof(scanprocessxsq), "dranerel");
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("scanprocessxsq", tableColumns, tableIndices, Meldanix.Data.DbSpace.BaseTable, typeof(scanprocessxsq), "dranerel");
         }
     }
 }

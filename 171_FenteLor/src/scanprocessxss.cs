@@ -355,8 +355,7 @@ namespace FenteLor
             // The table name passed here is also the class name, which TableName returns. The
             // final argument places the table under dranerel, and DbSpace.DATA puts the table in the
             // same space as its index.
-            TableDefinition tableDef = new TableDefinition("scanprocessxss", new ColumnDefinition[] { statusstepnum, scanprocessxsqnum, xpos, ypos, hdrfilltype, hdrfillcolor1, hdrfillcolor2, hdrfillcolor3, hdrfillangle, filltype, fillcolor1, fillcolor2, fillcolor3, fillangle, stroketype, strokethickness, strokecolor, fontsize, fontface, fontcolor, opacity, flags }, new IndexDefinition[] { index0 }, DbSpace.DATA, typeof(scanprocessxss), "dranerel");
-            return tableDef;
+            return new TableDefinition("scanprocessxss", new ColumnDefinition[] { statusstepnum, scanprocessxsqnum, xpos, ypos, hdrfilltype, hdrfillcolor1, hdrfillcolor2, hdrfillcolor3, hdrfillangle, filltype, fillcolor1, fillcolor2, fillcolor3, fillangle, stroketype, strokethickness, strokecolor, fontsize, fontface, fontcolor, opacity, flags }, new IndexDefinition[] { index0 }, DbSpace.DATA, typeof(scanprocessxss), "dranerel");
         }
         
         private static string _tableName;

@@ -576,8 +576,7 @@ namespace FenteLor
 			{
 				// The value is assigned through the property rather than the field, so it goes
 				// through setFieldIfDifferent like any other change to queuenum.
-				long tmpQueuenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanQueueItemNum);
-				this.queuenum = tmpQueuenum;       
+				this.queuenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanQueueItemNum);
 			}
 		}
 
@@ -758,9 +757,7 @@ namespace FenteLor
 
 			// The table name is given literally here, and TableName derives it from the class
 			// name. Both resolve to "scanqueue", so renaming the class would make them disagree.
-			TableDefinition tableDef = new TableDefinition("scanqueue", columns, indexes, DbSpace.Index, typeof(scanqueue),"dranerel");
-
-			return tableDef;
+			return new TableDefinition("scanqueue", columns, indexes, DbSpace.Index, typeof(scanqueue),"dranerel");
 		}
 
 		#endregion

@@ -152,10 +152,7 @@ namespace FenteLor
             };
             // This table and its index are placed in the Users space, unlike the two queue tables
             // that use Index.
-            var td = new TableDefinition("scanqueuelevel", columns, indexes, DbSpace.Users, typeof(scanqueuelevel), "dranerel");
-            
-
-            return td;
+            return new TableDefinition("scanqueuelevel", columns, indexes, DbSpace.Users, typeof(scanqueuelevel), "dranerel");
         }
 
         /// <summary>

@@ -198,10 +198,7 @@ namespace FenteLor
                 new IndexDefinition( "scanqueueprocess1", new ColumnDefinition[] { columns[0] }, DbSpace.Index )
             };
             // Table and index both use the Index space.
-            var td = new TableDefinition("scanqueueprocess", columns, indexes, DbSpace.Index, typeof(scanqueueprocess), "dranerel");
-            
-
-            return td;
+            return new TableDefinition("scanqueueprocess", columns, indexes, DbSpace.Index, typeof(scanqueueprocess), "dranerel");
         }
 
         /// <summary>

@@ -195,10 +195,7 @@ namespace FenteLor
                 new IndexDefinition( "scanqueuesettings1", new ColumnDefinition[] { columns[0] }, DbSpace.Index )
             };
             // Stored in the Index space like scanqueueprocess, whereas scanqueuelevel uses Users.
-            var td = new TableDefinition("scanqueuesettings", columns, indexes, DbSpace.Index, typeof(scanqueuesettings), "dranerel");
-            
-
-            return td;
+            return new TableDefinition("scanqueuesettings", columns, indexes, DbSpace.Index, typeof(scanqueuesettings), "dranerel");
         }
 
         /// <summary>

@@ -332,8 +332,7 @@ namespace FenteLor
 			};
 
 			// This table and its index are placed in DbSpace.Data.
-			var tbl = new TableDefinition("scanqueuexit", _cols, _idx, DbSpace.Data, typeof(scanqueuexit), "dranerel");
-			return tbl;
+			return new TableDefinition("scanqueuexit", _cols, _idx, DbSpace.Data, typeof(scanqueuexit), "dranerel");
 		}
 		
 		#endregion

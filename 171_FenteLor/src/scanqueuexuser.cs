@@ -152,8 +152,7 @@ namespace FenteLor
 				}
 			};
 
-			var tbl = new TableDefinition("scanqueuexuser", _cols, _idx, DbSpace.Data, typeof(scanqueuexuser), "dranerel");
-			return tbl;
+			return new TableDefinition("scanqueuexuser", _cols, _idx, DbSpace.Data, typeof(scanqueuexuser), "dranerel");
 		}
 		
 		#endregion

@@ -209,8 +209,7 @@ namespace FenteLor
 
 			// Unlike the other three tables, this table lives in DbSpace.System, the same space as
 			// its index.
-			var tbl = new TableDefinition("scanqueuexusrxws", _cols, _idx, DbSpace.System, typeof(scanqueuexusrxws), "dranerel");
-			return tbl;
+			return new TableDefinition("scanqueuexusrxws", _cols, _idx, DbSpace.System, typeof(scanqueuexusrxws), "dranerel");
 		}
 		
 		#endregion

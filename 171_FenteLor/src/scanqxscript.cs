@@ -170,8 +170,7 @@ namespace FenteLor
 				}
 			};
 
-			var tbl = new TableDefinition("scanqxscript", _cols, _idx, DbSpace.Data, typeof(scanqxscript), "dranerel");
-			return tbl;
+			return new TableDefinition("scanqxscript", _cols, _idx, DbSpace.Data, typeof(scanqxscript), "dranerel");
 		}
 		
 		#endregion

@@ -128,10 +128,7 @@ namespace FenteLor
             };
 
             // The table and its index both sit in DbSpace.TableSpace.
-            var tableDef = new TableDefinition("scanusergexclude", columns, indexes, DbSpace.TableSpace, typeof(scanusergexclude), "dranerel");
-
-            
-            return tableDef;
+            return new TableDefinition("scanusergexclude", columns, indexes, DbSpace.TableSpace, typeof(scanusergexclude), "dranerel");
         }
     }
 }

@@ -124,10 +124,7 @@ namespace FenteLor
                 new IndexDefinition("scanxitmtyp2", new ColumnDefinition[] { columns[1], columns[0] }, DbSpace.TableSpace),
             };
 
-            var tableDef = new TableDefinition("scanxitmtyp", columns, indexes, DbSpace.TableSpace, typeof(scanxitmtyp), "dranerel");
-
-            
-            return tableDef;
+            return new TableDefinition("scanxitmtyp", columns, indexes, DbSpace.TableSpace, typeof(scanxitmtyp), "dranerel");
         }
     }
 }

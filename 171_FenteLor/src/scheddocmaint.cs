@@ -161,10 +161,7 @@ namespace FenteLor
             };
 
             // The table and its index are placed in DbSpace.TableSpace.
-            var tableDef = new TableDefinition("scheddocmaint", columns, indexes, DbSpace.TableSpace, typeof(scheddocmaint), "dranerel");
-
-            
-            return tableDef;
+            return new TableDefinition("scheddocmaint", columns, indexes, DbSpace.TableSpace, typeof(scheddocmaint), "dranerel");
         }
     }
 }

@@ -133,10 +133,7 @@ namespace FenteLor
             };
 
             // The table also uses DbSpace.Default, matching its index.
-            var tableDef = new TableDefinition("scheddocretention", columns, indexes, DbSpace.Default, typeof(scheddocretention), "dranerel");
-
-            
-            return tableDef;
+            return new TableDefinition("scheddocretention", columns, indexes, DbSpace.Default, typeof(scheddocretention), "dranerel");
         }
     }
 }

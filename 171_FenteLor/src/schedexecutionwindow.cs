@@ -150,10 +150,7 @@ namespace FenteLor
             };
 
             // The table and its index are placed in DbSpace.TableSpace.
-            var tableDef = new TableDefinition("schedexecutionwindow", columns, indexes, DbSpace.TableSpace, typeof(schedexecutionwindow), "dranerel");
-
-            
-            return tableDef;
+            return new TableDefinition("schedexecutionwindow", columns, indexes, DbSpace.TableSpace, typeof(schedexecutionwindow), "dranerel");
         }
     }
 }

@@ -280,8 +280,7 @@ public sealed class schedexecwindtemplate : DataObject
         // Unique index on the key alone, so two templates can never share execwindtemplnum.
         indexes[0] = new IndexDefinition("schedexecwindtemplate1", new ColumnDefinition[] {cols[0]},DbSpace.DRANEREL);
         indexes[0].IsUnique = true;
-        TableDefinition tableDef = new TableDefinition("schedexecwindtemplate", cols, indexes, DbSpace.DRANEREL, typeof(FenteLor.schedexecwindtemplate),"dranerel");
-        return tableDef;
+        return new TableDefinition("schedexecwindtemplate", cols, indexes, DbSpace.DRANEREL, typeof(FenteLor.schedexecwindtemplate),"dranerel");
     }
 }
 }

@@ -220,8 +220,7 @@ public sealed class schedfoldermaint : DataObject
         // space used by the templates.
         indexes[0] = new IndexDefinition("schedfoldermaint1", new ColumnDefinition[] {cols[0]},DbSpace.DRANEREL_HIDDEN_INDEXES);
         indexes[0].IsUnique = true;
-        TableDefinition tableDef = new TableDefinition("schedfoldermaint", cols, indexes, DbSpace.DRANEREL_HIDDEN_INDEXES, typeof(FenteLor.schedfoldermaint),"dranerel");
-        return tableDef;
+        return new TableDefinition("schedfoldermaint", cols, indexes, DbSpace.DRANEREL_HIDDEN_INDEXES, typeof(FenteLor.schedfoldermaint),"dranerel");
     }
 }
 }

@@ -245,8 +245,7 @@ public sealed class schedfolderorphans : DataObject
         // hidden-indexes space.
         indexes[0] = new IndexDefinition("schedfolderorphans1", new ColumnDefinition[] {cols[0]},DbSpace.DRANEREL_HIDDEN_INDEXES);
         indexes[0].IsUnique = true;
-        TableDefinition tableDef = new TableDefinition("schedfolderorphans", cols, indexes, DbSpace.DRANEREL_HIDDEN_INDEXES, typeof(FenteLor.schedfolderorphans),"dranerel");
-        return tableDef;
+        return new TableDefinition("schedfolderorphans", cols, indexes, DbSpace.DRANEREL_HIDDEN_INDEXES, typeof(FenteLor.schedfolderorphans),"dranerel");
     }
 }
 }

@@ -152,8 +152,7 @@ public sealed class schedfolderorphansxtype : DataObject
         IndexDefinition[] indexes = new IndexDefinition[2];
         indexes[0] = new IndexDefinition("schedfolderorphansxtype1", new ColumnDefinition[] {cols[0]},DbSpace.DRANEREL_HIDDEN_INDEXES);
         indexes[1] = new IndexDefinition("schedfolderorphansxtype2", new ColumnDefinition[] {cols[1]},DbSpace.DRANEREL_HIDDEN_INDEXES);
-        TableDefinition tableDef = new TableDefinition("schedfolderorphansxtype", cols, indexes, DbSpace.DRANEREL_HIDDEN_INDEXES, typeof(FenteLor.schedfolderorphansxtype),"dranerel");
-        return tableDef;
+        return new TableDefinition("schedfolderorphansxtype", cols, indexes, DbSpace.DRANEREL_HIDDEN_INDEXES, typeof(FenteLor.schedfolderorphansxtype),"dranerel");
     }
 }
 }

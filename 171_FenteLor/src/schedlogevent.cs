@@ -586,9 +586,7 @@ new IndexDefinition("schedlogevent4", new ColumnDefinition[] { columns[3] }, DbS
             };
             // The table is placed in the "dranerel" schema with the ObjectIndex space, which is also
             // the space used for its indexes.
-            var tableDefinition = new Meldanix.Data.TableDefinition("schedlogevent", columns, indicies, DbSpace.ObjectIndex, typeof(schedlogevent), "dranerel");
-
-            return tableDefinition;
+            return new Meldanix.Data.TableDefinition("schedlogevent", columns, indicies, DbSpace.ObjectIndex, typeof(schedlogevent), "dranerel");
         }
     }
 }

@@ -615,9 +615,7 @@ new IndexDefinition("schedlogprocinst3", new ColumnDefinition[] { columns[1] }, 
             };
             // The table is placed in the "dranerel" schema with the ObjectIndex space, which is also
             // the space used for its indexes.
-            var tableDefinition = new Meldanix.Data.TableDefinition("schedlogprocinst", columns, indicies, DbSpace.ObjectIndex, typeof(schedlogprocinst), "dranerel");
-
-            return tableDefinition;
+            return new Meldanix.Data.TableDefinition("schedlogprocinst", columns, indicies, DbSpace.ObjectIndex, typeof(schedlogprocinst), "dranerel");
         }
     }
 }

@@ -207,9 +207,7 @@ namespace FenteLor
             };
             // Unlike the two log tables, this table uses the OracleSmall space rather than
             // ObjectIndex.
-            var tableDefinition = new Meldanix.Data.TableDefinition("schedlogsettings", columns, indicies, DbSpace.OracleSmall, typeof(schedlogsettings), "dranerel");
-
-            return tableDefinition;
+            return new Meldanix.Data.TableDefinition("schedlogsettings", columns, indicies, DbSpace.OracleSmall, typeof(schedlogsettings), "dranerel");
         }
     }
 }

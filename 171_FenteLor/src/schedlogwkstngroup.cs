@@ -97,8 +97,7 @@ public long flags {
                 {
                     // Draws from the WorkstationGroupNum legacy counter of the given data source,
                     // which matches MaxNumKey 1049 on the key column.
-                    long newKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.WorkstationGroupNum);
-                    this.wkstngroupnum = newKey;
+                    this.wkstngroupnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.WorkstationGroupNum);
                 }
         }
 

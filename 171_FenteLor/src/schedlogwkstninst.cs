@@ -168,8 +168,7 @@ public long peakseverity {
                 {
                     // Uses the WorkstationInstanceNum legacy counter, matching MaxNumKey 1050 on
                     // the key column.
-                    long newKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.WorkstationInstanceNum);
-                    this.wkstninstnum = newKey;
+                    this.wkstninstnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.WorkstationInstanceNum);
                 }
         }
 

@@ -795,8 +795,7 @@ namespace FenteLor
             // exactly once. A missing entry drops that column from the schema, and a repeated one
             // lists it twice. The table name string is written here as its own literal, apart from
             // TableName, so renaming the class changes TableName but not this definition.
-            TableDefinition tableDef = new TableDefinition("scheduleitem", new ColumnDefinition[]{colDef1,colDef2,colDef3,colDef4,colDef5,colDef6,colDef7,colDef8,colDef9,colDef10,colDef11,colDef12,colDef13,colDef14,colDef15,colDef16,colDef17,colDef18,colDef19,colDef20,colDef21,colDef22,colDef23,colDef24,colDef25,colDef26,colDef27,colDef28,colDef29,colDef30,colDef31,colDef32,colDef33,colDef34,colDef35,colDef36,colDef37,colDef38,colDef39,colDef40,colDef41}, new IndexDefinition[]{idxDef1}, DbSpace.Table, typeof(scheduleitem), "dranerel");
-            return tableDef;
+            return new TableDefinition("scheduleitem", new ColumnDefinition[]{colDef1,colDef2,colDef3,colDef4,colDef5,colDef6,colDef7,colDef8,colDef9,colDef10,colDef11,colDef12,colDef13,colDef14,colDef15,colDef16,colDef17,colDef18,colDef19,colDef20,colDef21,colDef22,colDef23,colDef24,colDef25,colDef26,colDef27,colDef28,colDef29,colDef30,colDef31,colDef32,colDef33,colDef34,colDef35,colDef36,colDef37,colDef38,colDef39,colDef40,colDef41}, new IndexDefinition[]{idxDef1}, DbSpace.Table, typeof(scheduleitem), "dranerel");
         }
 
         #endregion

@@ -574,9 +574,7 @@ namespace FenteLor
             };
             // The name, column list, indexes, space and owner passed here all have to agree with
             // TableName and the classes above.
-            Meldanix.Data.TableDefinition schedulerjobTableDef = new Meldanix.Data.TableDefinition("schedulerjob", columns, indexArray_1, Meldanix.Data.DbSpace.Scheduler, typeof(FenteLor.schedulerjob), "dranerel");
-            
-            return schedulerjobTableDef;
+            return new Meldanix.Data.TableDefinition("schedulerjob", columns, indexArray_1, Meldanix.Data.DbSpace.Scheduler, typeof(FenteLor.schedulerjob), "dranerel");
         }
 
         #endregion DataObject

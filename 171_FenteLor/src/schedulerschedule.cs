@@ -371,8 +371,7 @@ namespace FenteLor
 			{
                 // The legacy counter used is ScheduleNum, which is different from the
                 // ScheduleJobNum counter used by schedulerjob.
-                long generatedKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ScheduleNum);
-                this.schedulenum = generatedKey;
+                this.schedulenum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ScheduleNum);
 			}
 		}
 
@@ -493,9 +492,7 @@ namespace FenteLor
                 updateduser, 
                 updateddate
             };
-            Meldanix.Data.TableDefinition schedulerscheduleTableDef = new Meldanix.Data.TableDefinition("schedulerschedule", columns, indexArray_1, Meldanix.Data.DbSpace.Scheduler, typeof(FenteLor.schedulerschedule), "dranerel");
-            
-            return schedulerscheduleTableDef;
+            return new Meldanix.Data.TableDefinition("schedulerschedule", columns, indexArray_1, Meldanix.Data.DbSpace.Scheduler, typeof(FenteLor.schedulerschedule), "dranerel");
         }
 
         #endregion DataObject

@@ -256,8 +256,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter selected by LegacyKeys.ScheduleServiceNum
 				// for the given data source.
-				var service = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScheduleServiceNum);
-				schedservicenum = service;
+				schedservicenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScheduleServiceNum);
 			}
 		}
 
@@ -345,9 +344,7 @@ namespace FenteLor
 			ColumnDefinition[] columnsCollection = { columnschedservicenum, columnschedservicename, columnservername, columndomain, columnworkerpoolnum, columnodbcname, columninstitution, columnusernum, columnlastheartbeat, columnflags };
 
 			//tableDef (dbspace = Reg12)
-			TableDefinition tableDef = new TableDefinition("schedulerservice", columnsCollection, indexCollection, DbSpace.Reg12, typeof(schedulerservice), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("schedulerservice", columnsCollection, indexCollection, DbSpace.Reg12, typeof(schedulerservice), "dranerel");
 		}
 		#endregion
 	}

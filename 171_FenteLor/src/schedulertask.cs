@@ -340,8 +340,7 @@ namespace FenteLor
 			{
 				// Uses the LegacyKeys.ScheduleTaskNum counter, which is separate from the counter
 				// for schedulerservice.
-				var task = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScheduleTaskNum);
-				schedtasknum = task;
+				schedtasknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScheduleTaskNum);
 			}
 		}
 
@@ -458,9 +457,7 @@ namespace FenteLor
 			ColumnDefinition[] columnsCollection = { columnschedtasknum, columnschedtaskname, columnschedtaskdesc, columncreateduser, columncreateddate, columnupdateduser, columnupdateddate, columnschedtasktype, columnschedtaskstatus, columnworkerpoolnum, columneffectivedatestart, columneffectivedateend, columnexecwindtemplnum, columnflags, columnutcoffsetmins, columntzidstring };
 
 			//tableDef (dbspace = Reg05)
-			TableDefinition tableDef = new TableDefinition("schedulertask", columnsCollection, indexCollection, DbSpace.Reg05, typeof(schedulertask), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("schedulertask", columnsCollection, indexCollection, DbSpace.Reg05, typeof(schedulertask), "dranerel");
 		}
 		#endregion
 	}

@@ -203,8 +203,7 @@ namespace FenteLor
 			indexes[2] = new IndexDefinition("schedulertaskhistory3", new ColumnDefinition[] {columns[2]}, DbSpace.BigppData);
 			// The history table is stored in the BigppData space, while the other three scheduler
 			// tables use BigppDataAdmin.
-			TableDefinition tableDefinition = new TableDefinition(TableName, columns, indexes, DbSpace.BigppData, typeof(schedulertaskhistory), "dranerel");
-			return tableDefinition;
+			return new TableDefinition(TableName, columns, indexes, DbSpace.BigppData, typeof(schedulertaskhistory), "dranerel");
         }
 
 
@@ -427,8 +426,7 @@ namespace FenteLor
             {
                 // Each call that reaches this line uses up one value from the
                 // SchedulerTaskHistoryEntryNum counter of the named data source.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedulerTaskHistoryEntryNum);
-                this.sthistentrynum = key;
+                this.sthistentrynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedulerTaskHistoryEntryNum);
             }
         }
 

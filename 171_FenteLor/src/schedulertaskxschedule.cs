@@ -92,8 +92,7 @@ namespace FenteLor
 			// This index covers only schedtasknum and is not marked unique, so a task can link to
 			// many schedules; the pair is not enforced unique by any index shown here.
 			indexes[0] = new IndexDefinition("schedulertaskxschedule1", new ColumnDefinition[] {columns[0]}, DbSpace.BigppDataAdmin);
-			TableDefinition tableDefinition = new TableDefinition(TableName, columns, indexes, DbSpace.BigppDataAdmin, typeof(schedulertaskxschedule), "dranerel");
-			return tableDefinition;
+			return new TableDefinition(TableName, columns, indexes, DbSpace.BigppDataAdmin, typeof(schedulertaskxschedule), "dranerel");
         }
 
 

@@ -94,8 +94,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("schedulerworkerpool1", new ColumnDefinition[] {columns[0]}, DbSpace.BigppDataAdmin);
 			// The unique index is on the number only, so two pools may share a name.
 			indexes[0].IsUnique = true;
-			TableDefinition tableDefinition = new TableDefinition(TableName, columns, indexes, DbSpace.BigppDataAdmin, typeof(schedulerworkerpool), "dranerel");
-			return tableDefinition;
+			return new TableDefinition(TableName, columns, indexes, DbSpace.BigppDataAdmin, typeof(schedulerworkerpool), "dranerel");
         }
 
 
@@ -186,8 +185,7 @@ namespace FenteLor
             // again does not renumber it.
             if (this.workerpoolnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WorkerPoolNum);
-                this.workerpoolnum = key;
+                this.workerpoolnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WorkerPoolNum);
             }
         }
 

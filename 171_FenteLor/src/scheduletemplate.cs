@@ -134,8 +134,7 @@ namespace FenteLor
 			// get no index from this definition.
 			IndexDefinition[] indexes = new IndexDefinition[0];
 			// The array sizes above must stay in step: seven columns, and here zero indexes.
-			TableDefinition tableDefinition = new TableDefinition(TableName, columns, indexes, DbSpace.BigppDataAdmin, typeof(scheduletemplate), "dranerel");
-			return tableDefinition;
+			return new TableDefinition(TableName, columns, indexes, DbSpace.BigppDataAdmin, typeof(scheduletemplate), "dranerel");
         }
 
 
@@ -288,8 +287,7 @@ namespace FenteLor
             // explicit number and keep it.
             if (this.schedtemplatenum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedTemplate);
-                this.schedtemplatenum = key;
+                this.schedtemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedTemplate);
             }
         }
 

@@ -254,8 +254,7 @@ namespace FenteLor {
 			idxs[1] = new IndexDefinition("rcmsplitcheckin2", new ColumnDefinition[] { cols[1] }, DbSpace.Tables);
 			idxs[2] = new IndexDefinition("rcmsplitcheckin3", new ColumnDefinition[] { cols[2] }, DbSpace.Tables);
 			// Both the table and its indexes go in DbSpace.Tables.
-			TableDefinition storage = new TableDefinition("rcmsplitcheckin", cols, idxs, DbSpace.Tables, typeof(rcmsplitcheckin), "dranerel");
-			return storage;
+			return new TableDefinition("rcmsplitcheckin", cols, idxs, DbSpace.Tables, typeof(rcmsplitcheckin), "dranerel");
 		}
 	}
 
@@ -522,8 +521,7 @@ namespace FenteLor {
 			idxs[0].IsUnique = true;
 			idxs[1] = new IndexDefinition("rcmsplitcheckout2", new ColumnDefinition[] { cols[1] }, DbSpace.Tables);
 			idxs[2] = new IndexDefinition("rcmsplitcheckout3", new ColumnDefinition[] { cols[2] }, DbSpace.Tables);
-			TableDefinition storage = new TableDefinition("rcmsplitcheckout", cols, idxs, DbSpace.Tables, typeof(rcmsplitcheckout), "dranerel");
-			return storage;
+			return new TableDefinition("rcmsplitcheckout", cols, idxs, DbSpace.Tables, typeof(rcmsplitcheckout), "dranerel");
 		}
 	}
 	/// <summary>
@@ -698,8 +696,7 @@ namespace FenteLor {
 			idxs[0] = new IndexDefinition("rcmsplitdepsegment1", new ColumnDefinition[] { cols[0] }, DbSpace.Indexes);
 			idxs[0].IsUnique = true;
 			// Unlike the two check tables, this table and its index are placed in DbSpace.Indexes.
-			TableDefinition storage = new TableDefinition("rcmsplitdepsegment", cols, idxs, DbSpace.Indexes, typeof(rcmsplitdepsegment), "dranerel");
-			return storage;
+			return new TableDefinition("rcmsplitdepsegment", cols, idxs, DbSpace.Indexes, typeof(rcmsplitdepsegment), "dranerel");
 		}
 	}
 }

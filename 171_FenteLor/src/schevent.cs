@@ -190,8 +190,7 @@ namespace FenteLor
          if (eventnum == 0)
          {
              //Use the KeyGenerator class to create a unique key.
-            long rand = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.EventNum );
-            eventnum = rand;
+            eventnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.EventNum );
          }
       }
 
@@ -227,8 +226,7 @@ namespace FenteLor
         new IndexDefinition("schevent2", new ColumnDefinition[] { columnsArray[4], columnsArray[5] }, DbSpace.IndexCriticalImmutable)};
         // Table name, owner and storage class here define the physical table; the type ties rows
         // back to this class.
-        TableDefinition theTable = new TableDefinition("schevent", columnsArray, indexArray, DbSpace.TableCriticalImmutable, typeof(schevent), "dranerel");
-        return theTable;
+        return new TableDefinition("schevent", columnsArray, indexArray, DbSpace.TableCriticalImmutable, typeof(schevent), "dranerel");
       }
 
    }

@@ -147,8 +147,7 @@ namespace FenteLor
         // No secondary indexes are declared; lookups go through the composite primary key.
         IndexDefinition[] indexArray = new IndexDefinition[] {
     };
-        TableDefinition theTable = new TableDefinition("scheventitem", columnsArray, indexArray, DbSpace.TableCriticalImmutable, typeof(scheventitem), "dranerel");
-        return theTable;
+        return new TableDefinition("scheventitem", columnsArray, indexArray, DbSpace.TableCriticalImmutable, typeof(scheventitem), "dranerel");
       }
 
    }

@@ -104,8 +104,7 @@ namespace FenteLor
          if (scopeclaimnum == 0)
          {
              //Use the KeyGenerator class to create a unique key.
-            long rand = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ScopeClaimNum );
-            scopeclaimnum = rand;
+            scopeclaimnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ScopeClaimNum );
          }
       }
 
@@ -128,8 +127,7 @@ namespace FenteLor
         IndexDefinition[] indexArray = new IndexDefinition[] {
         new IndexDefinition("scopeclaims1", new ColumnDefinition[] { columnsArray[0] }, DbSpace.IndexCriticalImmutable) { IsUnique = true },
         new IndexDefinition("scopeclaims2", new ColumnDefinition[] { columnsArray[1], columnsArray[2] }, DbSpace.IndexCriticalImmutable)};
-        TableDefinition theTable = new TableDefinition("scopeclaims", columnsArray, indexArray, DbSpace.TableCriticalImmutable, typeof(scopeclaims), "dranerel");
-        return theTable;
+        return new TableDefinition("scopeclaims", columnsArray, indexArray, DbSpace.TableCriticalImmutable, typeof(scopeclaims), "dranerel");
       }
 
    }

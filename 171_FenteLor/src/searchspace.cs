@@ -231,8 +231,7 @@ namespace FenteLor
 				// The key comes from the SearchSpaceNum legacy counter of the given data source,
 				// and this column is the table's primary key, so it must not clash with existing
 				// rows.
-				long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SearchSpaceNum);
-				this.searchspacenum = val;
+				this.searchspacenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SearchSpaceNum);
 			}
 		}
 		/// <summary>
@@ -270,8 +269,7 @@ namespace FenteLor
 
             // The table name here is a literal and must stay equal to TableName, which is derived
             // from the class name.
-            TableDefinition table = new TableDefinition("searchspace", colList, indexList, DbSpace.Space8, typeof(searchspace), "dranerel");
-            return table;
+            return new TableDefinition("searchspace", colList, indexList, DbSpace.Space8, typeof(searchspace), "dranerel");
         }
         #endregion
 

@@ -207,8 +207,7 @@ namespace FenteLor
             IndexDefinition[] indexList = new IndexDefinition[] { new IndexDefinition("searchspacehist1", new ColumnDefinition[] { colList[0] }, DbSpace.Space10) };
 
             // Literal table name must match TableName, which is taken from the class name.
-            TableDefinition table = new TableDefinition("searchspacehist", colList, indexList, DbSpace.Space10, typeof(searchspacehist), "dranerel");
-            return table;
+            return new TableDefinition("searchspacehist", colList, indexList, DbSpace.Space10, typeof(searchspacehist), "dranerel");
         }
         #endregion
 

@@ -244,9 +244,7 @@ namespace FenteLor
 		{
 			if (secanswernum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SecAnswerNum);
-
-				secanswernum = key;
+				secanswernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SecAnswerNum);
 			}
 		}
 

@@ -284,9 +284,7 @@ namespace FenteLor
 		{
 			if (secdomainnum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SecDomainNum);
-
-				secdomainnum = key;
+				secdomainnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SecDomainNum);
 			}
 		}
 

@@ -184,8 +184,7 @@ namespace FenteLor
 		{
 			if (this.secprincipalnum == 0)
 			{
-				long maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SecPrincipalNum);
-				this.secprincipalnum = maxNumKey;
+				this.secprincipalnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SecPrincipalNum);
 			}
 		}
 
@@ -259,9 +258,7 @@ namespace FenteLor
 			indexDefs[0] = new IndexDefinition("secprincipal1", new ColumnDefinition[] {columnDefs[0]}, DbSpace.Data);
 			indexDefs[0].IsUnique = true;
 
-			TableDefinition tableDef = new TableDefinition("secprincipal", columnDefs, indexDefs, DbSpace.Data, typeof(secprincipal), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("secprincipal", columnDefs, indexDefs, DbSpace.Data, typeof(secprincipal), "dranerel");
 		}
 
 	}

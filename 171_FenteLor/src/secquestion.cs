@@ -108,8 +108,7 @@ namespace FenteLor
 		{
 			if (this.secquestionnum == 0)
 			{
-				long maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SecQuestionNum);
-				this.secquestionnum = maxNumKey;
+				this.secquestionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SecQuestionNum);
 			}
 		}
 
@@ -148,9 +147,7 @@ namespace FenteLor
 			indexDefs[0] = new IndexDefinition("secquestion1", new ColumnDefinition[] {columnDefs[0]}, DbSpace.Data);
 			indexDefs[0].IsUnique = true;
 
-			TableDefinition tableDef = new TableDefinition("secquestion", columnDefs, indexDefs, DbSpace.Data, typeof(secquestion), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("secquestion", columnDefs, indexDefs, DbSpace.Data, typeof(secquestion), "dranerel");
 		}
 
 	}

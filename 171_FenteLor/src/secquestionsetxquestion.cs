@@ -139,9 +139,7 @@ namespace FenteLor
 			// twice.
 			indexDefs[0] = new IndexDefinition("secquestionsetxquestion1", new ColumnDefinition[] {columnDefs[0]}, DbSpace.Data);
 
-			TableDefinition tableDef = new TableDefinition("secquestionsetxquestion", columnDefs, indexDefs, DbSpace.Data, typeof(secquestionsetxquestion), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("secquestionsetxquestion", columnDefs, indexDefs, DbSpace.Data, typeof(secquestionsetxquestion), "dranerel");
 		}
 
 	}

@@ -138,9 +138,7 @@ namespace FenteLor
 			// uniqueness is not declared in this schema.
 			indexDefs[0] = new IndexDefinition("secretdata1", new ColumnDefinition[] {columnDefs[0], columnDefs[1]}, DbSpace.Data);
 
-			TableDefinition tableDef = new TableDefinition("secretdata", columnDefs, indexDefs, DbSpace.Data, typeof(secretdata), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("secretdata", columnDefs, indexDefs, DbSpace.Data, typeof(secretdata), "dranerel");
 		}
 
 	}

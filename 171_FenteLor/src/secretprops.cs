@@ -127,8 +127,7 @@ namespace FenteLor
 		{
 			if (this.secretpropnum == 0)
 			{
-				long maxNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SecretPropNum);
-				this.secretpropnum = maxNumKey;
+				this.secretpropnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SecretPropNum);
 			}
 		}
 
@@ -179,9 +178,7 @@ namespace FenteLor
 			// number even though many rows share it.
 			indexDefs[1] = new IndexDefinition("secretprops2", new ColumnDefinition[] {columnDefs[1]}, DbSpace.Data);
 
-			TableDefinition tableDef = new TableDefinition("secretprops", columnDefs, indexDefs, DbSpace.Data, typeof(secretprops), "dranerel");
-
-			return tableDef;
+			return new TableDefinition("secretprops", columnDefs, indexDefs, DbSpace.Data, typeof(secretprops), "dranerel");
 		}
 
 	}

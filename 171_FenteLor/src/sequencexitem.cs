@@ -59,8 +59,7 @@ namespace FenteLor {
 		var columns = new ColumnDefinition[1] {
 				new ColumnDefinition("itemnum",DataType.Integer) {Property = "_itemnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("sequencexitem", columns, new IndexDefinition[0], DbSpace.None, typeof(sequencexitem), "dranerel");
-		return tableDef;
+		return new TableDefinition("sequencexitem", columns, new IndexDefinition[0], DbSpace.None, typeof(sequencexitem), "dranerel");
 	}
 
 	public sequencexitem() {

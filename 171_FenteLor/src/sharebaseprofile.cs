@@ -207,8 +207,7 @@ namespace FenteLor {
             if (this.sbprofilenum == 0) { //if primary key is default value(0)
 			    // Uses the ShareBaseProfileNum legacy counter, which is separate from the counter
 			    // used for monitor numbers.
-			    long primary = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ShareBaseProfileNum);
-			    this.sbprofilenum = primary;
+			    this.sbprofilenum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ShareBaseProfileNum);
             }
         }
 
@@ -277,8 +276,7 @@ namespace FenteLor {
             // The unique index on sbprofilenum is the only thing here that stops two profiles from
             // sharing a number.
             indexes[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("sharebaseprofile", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(sharebaseprofile), "dranerel");
-            return tableDef;
+            return new TableDefinition("sharebaseprofile", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(sharebaseprofile), "dranerel");
         }
     }
 }

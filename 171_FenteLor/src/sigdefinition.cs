@@ -121,8 +121,7 @@ namespace FenteLor
          {
             // Keys come from the legacy counter named SigLocationNum rather than from a database
             // identity, matching IsIdentity being false on the key column.
-            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SigLocationNum);
-            siglocationnum = key;
+            siglocationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SigLocationNum);
          }
       }
 
@@ -171,8 +170,7 @@ namespace FenteLor
          idxSig[0].IsUnique = true;
          // Non-unique index on itemtypenum for finding all locations of one item type.
          idxSig[1] = new IndexDefinition("sigdefinition2", new ColumnDefinition[] { colSig[2] }, DbSpace.DBSPACE8);
-         TableDefinition tblSig = new TableDefinition("sigdefinition", colSig, idxSig, DbSpace.DBSPACE8, typeof(sigdefinition), "dranerel");
-         return tblSig;
+         return new TableDefinition("sigdefinition", colSig, idxSig, DbSpace.DBSPACE8, typeof(sigdefinition), "dranerel");
 		}
 	}
 }

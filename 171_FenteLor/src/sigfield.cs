@@ -121,8 +121,7 @@ namespace FenteLor
          {
             // Draws the next value from the SigFieldNum legacy counter, since the key column is
             // not an identity.
-            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SigFieldNum);
-            sigfieldnum = key;
+            sigfieldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SigFieldNum);
          }
       }
 
@@ -173,8 +172,7 @@ namespace FenteLor
          // or by form item.
          idxSig[1] = new IndexDefinition("sigfield2", new ColumnDefinition[] { colSig[1] }, DbSpace.DBSPACE8);
          idxSig[2] = new IndexDefinition("sigfield3", new ColumnDefinition[] { colSig[2] }, DbSpace.DBSPACE8);
-         TableDefinition tblSig = new TableDefinition("sigfield", colSig, idxSig, DbSpace.DBSPACE8, typeof(sigfield), "dranerel");
-         return tblSig;
+         return new TableDefinition("sigfield", colSig, idxSig, DbSpace.DBSPACE8, typeof(sigfield), "dranerel");
 		}
 	}
 }

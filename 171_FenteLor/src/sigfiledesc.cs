@@ -128,8 +128,7 @@ namespace FenteLor
          // Non-unique lookup index on itemtypenum, placed with the table in DBSPACE1 rather than
          // DBSPACE8.
          idxSig[0] = new IndexDefinition("sigfiledesc1", new ColumnDefinition[] { colSig[0] }, DbSpace.DBSPACE1);
-         TableDefinition tblSig = new TableDefinition("sigfiledesc", colSig, idxSig, DbSpace.DBSPACE1, typeof(sigfiledesc), "dranerel");
-         return tblSig;
+         return new TableDefinition("sigfiledesc", colSig, idxSig, DbSpace.DBSPACE1, typeof(sigfiledesc), "dranerel");
 		}
 	}
 }

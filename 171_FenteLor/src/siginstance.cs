@@ -124,8 +124,7 @@ namespace FenteLor
          {
             // Uses the SigInstanceNum legacy counter; the column is not an identity, so the
             // database will not fill it.
-            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SigInstanceNum);
-            siginstancenum = key;
+            siginstancenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SigInstanceNum);
          }
       }
 
@@ -174,8 +173,7 @@ namespace FenteLor
          // Non-unique index on itemnum for listing every signature on one item; sigfieldnum has no
          // index.
          idxSig[1] = new IndexDefinition("siginstance2", new ColumnDefinition[] { colSig[2] }, DbSpace.DBSPACE8);
-         TableDefinition tblSig = new TableDefinition("siginstance", colSig, idxSig, DbSpace.DBSPACE8, typeof(siginstance), "dranerel");
-         return tblSig;
+         return new TableDefinition("siginstance", colSig, idxSig, DbSpace.DBSPACE8, typeof(siginstance), "dranerel");
 		}
 	}
 }

@@ -113,8 +113,7 @@ namespace FenteLor
          IndexDefinition[] idxSig = new IndexDefinition[1];
          idxSig[0] = new IndexDefinition("sigitemxfile1", new ColumnDefinition[] { colSig[0] }, DbSpace.DBSPACE1);
          idxSig[0].IsUnique = true;
-         TableDefinition tblSig = new TableDefinition("sigitemxfile", colSig, idxSig, DbSpace.DBSPACE1, typeof(sigitemxfile), "dranerel");
-         return tblSig;
+         return new TableDefinition("sigitemxfile", colSig, idxSig, DbSpace.DBSPACE1, typeof(sigitemxfile), "dranerel");
 		}
 	}
 }

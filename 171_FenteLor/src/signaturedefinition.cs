@@ -162,8 +162,7 @@ namespace FenteLor
                 // A new number comes from the legacy key generator for this data source. It is
                 // stored through the property setter, so the key change is recorded like any other
                 // field update.
-                long _sigdefnumKey =  KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SigDefNum);
-                this.sigdefnum = _sigdefnumKey;
+                this.sigdefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SigDefNum);
             }
         }
 

@@ -429,8 +429,7 @@ namespace FenteLor
             };
 
             // The table and its indexes all live in the OPTDATA space.
-            TableDefinition tableDefinition = new TableDefinition("signatureinstance", columns, indices, DbSpace.OPTDATA, typeof(signatureinstance), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("signatureinstance", columns, indices, DbSpace.OPTDATA, typeof(signatureinstance), "dranerel");
         }
     }
 }

@@ -287,8 +287,7 @@ namespace FenteLor
             };
 
             // This table and its indexes go in the DOCIMG space, unlike signatureinstance.
-            TableDefinition tableDefinition = new TableDefinition("signaturelocationimg", columns, indices, DbSpace.DOCIMG, typeof(signaturelocationimg), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("signaturelocationimg", columns, indices, DbSpace.DOCIMG, typeof(signaturelocationimg), "dranerel");
         }
     }
 }

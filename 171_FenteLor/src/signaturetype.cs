@@ -165,8 +165,7 @@ namespace FenteLor
             };
 
             // Stored in DOCIMG with its one unique index on the key.
-            TableDefinition tableDefinition = new TableDefinition("signaturetype", columns, indices, DbSpace.DOCIMG, typeof(signaturetype), "dranerel");
-            return tableDefinition;
+            return new TableDefinition("signaturetype", columns, indices, DbSpace.DOCIMG, typeof(signaturetype), "dranerel");
         }
     }
 }

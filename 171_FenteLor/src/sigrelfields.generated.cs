@@ -28,8 +28,7 @@ namespace FenteLor
 			
 			// No column is marked primary, so rows here carry no generated key and SetMaxnumKey
 			// has nothing to assign.
-			TableDefinition tableDefinition = new TableDefinition("sigrelfields", columnDefinitions, indexDefinitions, DbSpace.ApplicationTable, typeof(sigrelfields), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("sigrelfields", columnDefinitions, indexDefinitions, DbSpace.ApplicationTable, typeof(sigrelfields), "dranerel");
 		}
 	
 		private long _sigfieldnum;

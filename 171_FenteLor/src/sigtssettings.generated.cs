@@ -21,8 +21,7 @@ namespace FenteLor
 			IndexDefinition[] indexDefinitions = new IndexDefinition[]{
 				};
 			
-			TableDefinition tableDefinition = new TableDefinition("sigtssettings", columnDefinitions, indexDefinitions, DbSpace.ApplicationTable, typeof(sigtssettings), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("sigtssettings", columnDefinitions, indexDefinitions, DbSpace.ApplicationTable, typeof(sigtssettings), "dranerel");
 		}
 	
 		/// <summary>

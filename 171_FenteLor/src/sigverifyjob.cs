@@ -100,8 +100,7 @@ namespace FenteLor
       {
         // The data source name selects which database's counter is advanced, so the same object
         // saved to another source gets a key from that source's counter.
-        long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SigJobNum);
-        sigjobnum = keyValue;
+        sigjobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SigJobNum);
       }
     }
 

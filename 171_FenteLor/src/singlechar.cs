@@ -29,7 +29,7 @@ namespace FenteLor
 		/// </summary>
 		internal static TableDefinition initTableDef()
 		{
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				"singlechar",
 				new ColumnDefinition[]
 				{
@@ -40,7 +40,6 @@ namespace FenteLor
 				typeof(singlechar),
 				"dranerel"
 			);
-			return tableDef; 
 		}
 		/// <summary>
 		/// Static initializer used by the nested Columns class. Keep it as a static field

@@ -28,7 +28,7 @@ namespace FenteLor
 		/// </summary>
 		internal static TableDefinition initTableDef()
 		{
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				"singleinteger",
 				new ColumnDefinition[]
 				{
@@ -39,7 +39,6 @@ namespace FenteLor
 				typeof(singleinteger),
 				"dranerel"
 			);
-			return tableDef; 
 		}
 		/// <summary>
 		/// Static initializer read by the nested Columns class when its statics run.

@@ -103,8 +103,7 @@ namespace FenteLor {
 				new ColumnDefinition("tmburl",DataType.Char,255) {Property = "_tmburl", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("flags",DataType.Integer) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("smsprofile", columns, new IndexDefinition[0], DbSpace.None, typeof(smsprofile), "dranerel");
-		return tableDef;
+		return new TableDefinition("smsprofile", columns, new IndexDefinition[0], DbSpace.None, typeof(smsprofile), "dranerel");
 	}
 
 	public smsprofile() {

@@ -146,8 +146,7 @@ namespace FenteLor
         {
             if (this.solutioninfonum == 0)
             {
-                long newKeyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SolutionInformationNum);
-                this.solutioninfonum = newKeyVal;
+                this.solutioninfonum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SolutionInformationNum);
             }
         }
 
@@ -174,9 +173,7 @@ namespace FenteLor
             new IndexDefinition("solutioninfo1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.Default) { IsUnique = true }
             };
 
-            TableDefinition retVal = new TableDefinition("solutioninfo", columnDefs, indexes, DbSpace.Default, typeof(solutioninfo), "dranerel");
-
-            return retVal;
+            return new TableDefinition("solutioninfo", columnDefs, indexes, DbSpace.Default, typeof(solutioninfo), "dranerel");
         }
     } // end class solutioninfo
 }

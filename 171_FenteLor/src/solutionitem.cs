@@ -190,9 +190,7 @@ namespace FenteLor
             {
             };
 
-            TableDefinition retVal = new TableDefinition("solutionitem", columnDefs, indexes, DbSpace.Default, typeof(solutionitem), "dranerel");
-
-            return retVal;
+            return new TableDefinition("solutionitem", columnDefs, indexes, DbSpace.Default, typeof(solutionitem), "dranerel");
         }
     } // end class solutionitem
 }

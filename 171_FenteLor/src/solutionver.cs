@@ -291,8 +291,7 @@ namespace FenteLor
             {
                 // Uses its own legacy counter, separate from the one solutioninfo uses, so version
                 // numbers and solution numbers are counted apart.
-                long newKeyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SolutionVersionNum);
-                this.solutionvernum = newKeyVal;
+                this.solutionvernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SolutionVersionNum);
             }
         }
 
@@ -328,9 +327,7 @@ namespace FenteLor
             new IndexDefinition("solutionver1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.Default) { IsUnique = true }
             };
 
-            TableDefinition retVal = new TableDefinition("solutionver", columnDefs, indexes, DbSpace.Default, typeof(solutionver), "dranerel");
-
-            return retVal;
+            return new TableDefinition("solutionver", columnDefs, indexes, DbSpace.Default, typeof(solutionver), "dranerel");
         }
     } // end class solutionver
 }

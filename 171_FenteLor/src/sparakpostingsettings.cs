@@ -133,9 +133,7 @@ namespace FenteLor
             new IndexDefinition("sparakpostingsettings1", new ColumnDefinition[] { columnDefs[0] }, DbSpace.Default)
             };
 
-            TableDefinition retVal = new TableDefinition("sparakpostingsettings", columnDefs, indexes, DbSpace.Default, typeof(sparakpostingsettings), "dranerel");
-
-            return retVal;
+            return new TableDefinition("sparakpostingsettings", columnDefs, indexes, DbSpace.Default, typeof(sparakpostingsettings), "dranerel");
         }
     } // end class sparakpostingsettings
 }

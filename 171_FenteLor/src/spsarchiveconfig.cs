@@ -240,8 +240,7 @@ namespace FenteLor
 			};
 
 			// Both the table and its index are placed in the Configuration area.
-			TableDefinition tableDef = new TableDefinition("spsarchiveconfig", columnDefs, indexDefs, DbSpace.Configuration, typeof(spsarchiveconfig), "dranerel");
-			return tableDef;
+			return new TableDefinition("spsarchiveconfig", columnDefs, indexDefs, DbSpace.Configuration, typeof(spsarchiveconfig), "dranerel");
 		}
 		#endregion initTableDef
 

@@ -255,8 +255,7 @@ namespace FenteLor
 			};
 
 			// Both the table and its two indexes live in the Configuration area.
-			TableDefinition tableDef = new TableDefinition("spsblaqaction", columnDefs, indexDefs, DbSpace.Configuration, typeof(spsblaqaction), "dranerel");
-			return tableDef;
+			return new TableDefinition("spsblaqaction", columnDefs, indexDefs, DbSpace.Configuration, typeof(spsblaqaction), "dranerel");
 		}
 		#endregion initTableDef
 

@@ -238,8 +238,7 @@ namespace FenteLor
         {
             if (spsdocnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSDocNum);
-                this.spsdocnum = key;
+                this.spsdocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSDocNum);
             }
         }
 
@@ -314,9 +313,7 @@ namespace FenteLor
             IndexDefinition[] idxDefs = new IndexDefinition[1];
             idxDefs[0] = new IndexDefinition("spsdocument1", new ColumnDefinition[] { colDefs[0] }, DbSpace.SemData);
 
-            TableDefinition tabDef = new TableDefinition("spsdocument", colDefs, idxDefs, DbSpace.SemData, typeof(spsdocument), "dranerel");
-
-            return tabDef;
+            return new TableDefinition("spsdocument", colDefs, idxDefs, DbSpace.SemData, typeof(spsdocument), "dranerel");
         }
         #endregion //Definitions
 

@@ -175,8 +175,7 @@ namespace FenteLor
         {
             if (spsfoldsearchnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSFoldSearchNum);
-                this.spsfoldsearchnum = key;
+                this.spsfoldsearchnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSFoldSearchNum);
             }
         }
 
@@ -246,9 +245,7 @@ namespace FenteLor
             idxDefs[0].IsUnique = true;
             idxDefs[1] = new IndexDefinition("spsfoldersearch2", new ColumnDefinition[] { colDefs[1] }, DbSpace.SemPlugin);
 
-            TableDefinition tabDef = new TableDefinition("spsfoldersearch", colDefs, idxDefs, DbSpace.SemPlugin, typeof(spsfoldersearch), "dranerel");
-
-            return tabDef;
+            return new TableDefinition("spsfoldersearch", colDefs, idxDefs, DbSpace.SemPlugin, typeof(spsfoldersearch), "dranerel");
         }
         #endregion //Definitions
 

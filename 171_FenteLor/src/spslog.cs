@@ -318,8 +318,7 @@ namespace FenteLor
         {
             if (spslognum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSLogNum);
-                this.spslognum = key;
+                this.spslognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPSLogNum);
             }
         }
 
@@ -436,9 +435,7 @@ namespace FenteLor
             IndexDefinition[] idxDefs = new IndexDefinition[1];
             idxDefs[0] = new IndexDefinition("spslog1", new ColumnDefinition[] { colDefs[0], colDefs[3] }, DbSpace.SemLog);
 
-            TableDefinition tabDef = new TableDefinition("spslog", colDefs, idxDefs, DbSpace.SemLog, typeof(spslog), "dranerel");
-
-            return tabDef;
+            return new TableDefinition("spslog", colDefs, idxDefs, DbSpace.SemLog, typeof(spslog), "dranerel");
         }
         #endregion //Definitions
 

@@ -152,8 +152,7 @@ namespace FenteLor
             // tempColumns silently changes what each index covers.
             tempIndexes[0] = new Meldanix.Data.IndexDefinition( "spsmappings1", new Meldanix.Data.ColumnDefinition[]{tempColumns[0]}, Meldanix.Data.DbSpace.HSIDATA );
             tempIndexes[1] = new Meldanix.Data.IndexDefinition( "spsmappings2", new Meldanix.Data.ColumnDefinition[]{tempColumns[3]}, Meldanix.Data.DbSpace.HSIDATA );
-            Meldanix.Data.TableDefinition tempTableDef = new Meldanix.Data.TableDefinition("spsmappings", tempColumns, tempIndexes, Meldanix.Data.DbSpace.HSIDATA, typeof(spsmappings), "dranerel");
-            return tempTableDef;
+            return new Meldanix.Data.TableDefinition("spsmappings", tempColumns, tempIndexes, Meldanix.Data.DbSpace.HSIDATA, typeof(spsmappings), "dranerel");
         } //initTableDef
         /// <summary>
         /// Field initializers run in textual order, so _tableDef is built before any instance
@@ -304,8 +303,7 @@ namespace FenteLor
             tempColumns[2].MaxNumKey = 0;
             Meldanix.Data.IndexDefinition[] tempIndexes = new Meldanix.Data.IndexDefinition[ 1 ];
             tempIndexes[0] = new Meldanix.Data.IndexDefinition( "spsrules1", new Meldanix.Data.ColumnDefinition[]{tempColumns[0]}, Meldanix.Data.DbSpace.HSIDATA );
-            Meldanix.Data.TableDefinition tempTableDef = new Meldanix.Data.TableDefinition("spsrules", tempColumns, tempIndexes, Meldanix.Data.DbSpace.HSIDATA, typeof(spsrules), "dranerel");
-            return tempTableDef;
+            return new Meldanix.Data.TableDefinition("spsrules", tempColumns, tempIndexes, Meldanix.Data.DbSpace.HSIDATA, typeof(spsrules), "dranerel");
         } //initTableDef
         /// <summary>
         /// Field initializers run in textual order, so _tableDef is built before any instance
@@ -500,8 +498,7 @@ namespace FenteLor
             // which use HSIDATA. The index space is set separately, so keep it in step with the
             // table's.
             tempIndexes[0] = new Meldanix.Data.IndexDefinition( "spsschedule1", new Meldanix.Data.ColumnDefinition[]{tempColumns[0]}, Meldanix.Data.DbSpace.DICTIONARY );
-            Meldanix.Data.TableDefinition tempTableDef = new Meldanix.Data.TableDefinition("spsschedule", tempColumns, tempIndexes, Meldanix.Data.DbSpace.DICTIONARY, typeof(spsschedule), "dranerel");
-            return tempTableDef;
+            return new Meldanix.Data.TableDefinition("spsschedule", tempColumns, tempIndexes, Meldanix.Data.DbSpace.DICTIONARY, typeof(spsschedule), "dranerel");
         } //initTableDef
         /// <summary>
         /// Field initializers run in textual order, so _tableDef is built before any instance
@@ -676,8 +673,7 @@ namespace FenteLor
             // Only spsweb1 is marked unique. The indexes on the other tables allow duplicates, so
             // several mappings, rules or schedules may share one spsconfignum.
             tempIndexes[0].IsUnique = true;
-            Meldanix.Data.TableDefinition tempTableDef = new Meldanix.Data.TableDefinition("spsweb", tempColumns, tempIndexes, Meldanix.Data.DbSpace.HSIDATA, typeof(spsweb), "dranerel");
-            return tempTableDef;
+            return new Meldanix.Data.TableDefinition("spsweb", tempColumns, tempIndexes, Meldanix.Data.DbSpace.HSIDATA, typeof(spsweb), "dranerel");
         } //initTableDef
         /// <summary>
         /// Field initializers run in textual order, so _tableDef is built before any instance

@@ -144,8 +144,7 @@ namespace FenteLor
             {
                 // Each call consumes a number from the shared counter, so calling it for a row
                 // that will not be saved leaves a gap.
-                long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPTimerNum);
-                this.sptimernum = num;
+                this.sptimernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPTimerNum);
             }
         }
 

@@ -160,8 +160,7 @@ namespace FenteLor
             {
                 // The generated number comes from the data source named by the caller, so the key
                 // sequence is per data source.
-                long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPTimerActionNum);
-                this.sptimeractionnum = num;
+                this.sptimeractionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SPTimerActionNum);
             }
         }
 

@@ -423,8 +423,7 @@ namespace FenteLor
 			// Indexes queue plus sequence so a queue's processes can be read in run order; the
 			// index does not make the sequence unique.
 			indx[0] = new IndexDefinition("sqbatchcustom1", new ColumnDefinition[] {cols[0], cols[3]}, DbSpace.INDEXNAMES);
-			TableDefinition tableDef = new TableDefinition("sqbatchcustom", cols, indx, DbSpace.INDEXNAMES, typeof(FenteLor.sqbatchcustom), "dranerel");
-			return tableDef;
+			return new TableDefinition("sqbatchcustom", cols, indx, DbSpace.INDEXNAMES, typeof(FenteLor.sqbatchcustom), "dranerel");
 		}
 
 	} // FenteLor.sqbatchcustom

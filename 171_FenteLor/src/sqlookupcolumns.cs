@@ -346,8 +346,7 @@ namespace FenteLor
 			// A separate index on sqlookupnum alone, for finding rows by that number without the
 			// queue.
 			indx[1] = new IndexDefinition("sqlookupcolumns2", new ColumnDefinition[] {cols[7]}, DbSpace.INDEXNAMES);
-			TableDefinition tableDef = new TableDefinition("sqlookupcolumns", cols, indx, DbSpace.INDEXNAMES, typeof(FenteLor.sqlookupcolumns), "dranerel");
-			return tableDef;
+			return new TableDefinition("sqlookupcolumns", cols, indx, DbSpace.INDEXNAMES, typeof(FenteLor.sqlookupcolumns), "dranerel");
 		}
 
 	} // FenteLor.sqlookupcolumns

@@ -211,8 +211,7 @@ namespace FenteLor {
                 // The number comes from the legacy key counter named SQLookupNum, which is read
                 // against the given data source. This matches the nonzero MaxNumKey set on the
                 // sqlookupnum column in initTableDef.
-                long tmp = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SQLookupNum);
-                sqlookupnum = tmp;
+                sqlookupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SQLookupNum);
             }
         }
 
@@ -377,8 +376,7 @@ namespace FenteLor {
                         col[14]}, DbSpace.INDEX);
             // The table is placed in the DATA space and its indexes in the INDEX space, under the
             // owner name "dranerel".
-            TableDefinition tableDef = new TableDefinition("sqlookupconfig", col, index, DbSpace.DATA, typeof(sqlookupconfig), "dranerel");
-            return tableDef;
+            return new TableDefinition("sqlookupconfig", col, index, DbSpace.DATA, typeof(sqlookupconfig), "dranerel");
         }
     }
 }

@@ -165,8 +165,7 @@ namespace FenteLor {
                         col[4]}, DbSpace.INDEX);
             // Uses the same DATA and INDEX spaces and the same "dranerel" owner as the other lookup
             // tables.
-            TableDefinition tableDef = new TableDefinition("sqlookupctxexclude", col, index, DbSpace.DATA, typeof(sqlookupctxexclude), "dranerel");
-            return tableDef;
+            return new TableDefinition("sqlookupctxexclude", col, index, DbSpace.DATA, typeof(sqlookupctxexclude), "dranerel");
         }
     }
 }

@@ -184,8 +184,7 @@ namespace FenteLor {
             index[1] = new IndexDefinition("sqlookupexclude2", new ColumnDefinition[] {
                         col[5]}, DbSpace.INDEX);
             // Uses the same DATA and INDEX spaces and the same "dranerel" owner as the config table.
-            TableDefinition tableDef = new TableDefinition("sqlookupexclude", col, index, DbSpace.DATA, typeof(sqlookupexclude), "dranerel");
-            return tableDef;
+            return new TableDefinition("sqlookupexclude", col, index, DbSpace.DATA, typeof(sqlookupexclude), "dranerel");
         }
     }
 }

@@ -29,7 +29,7 @@ namespace FenteLor
 		/// </summary>
 		internal static TableDefinition initTableDef()
 		{
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				"sqluser",
 				new ColumnDefinition[]
 				{
@@ -40,7 +40,6 @@ namespace FenteLor
 				typeof(sqluser),
 				"dranerel"
 			);
-			return tableDef; 
 		}
 		/// <summary>
 		/// Static initializer read by the nested Columns class. Keep it as a static field

@@ -199,8 +199,7 @@ namespace FenteLor
             {
                 // The number comes from the shared legacy key counter for this table, matching
                 // MaxNumKey 540 on the primary column; two data sources each keep their own count.
-                long keynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SQRedirectJobNum);
-                sqredirectjobnum = keynum;
+                sqredirectjobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SQRedirectJobNum);
             }
         }
 
@@ -308,8 +307,7 @@ namespace FenteLor
                 },
             };
 
-            var tableDef = new Meldanix.Data.TableDefinition( "sqredirectjob", columns, indices, Meldanix.Data.DbSpace.Data, typeof( sqredirectjob ), "dranerel" );
-            return tableDef;
+            return new Meldanix.Data.TableDefinition( "sqredirectjob", columns, indices, Meldanix.Data.DbSpace.Data, typeof( sqredirectjob ), "dranerel" );
         }
 
         /// <summary>

@@ -258,8 +258,7 @@ namespace FenteLor
                 },
             };
 
-            var tableDef = new Meldanix.Data.TableDefinition( "sqredirectrule", columns, indices, Meldanix.Data.DbSpace.Data, typeof( sqredirectrule ), "dranerel" );
-            return tableDef;
+            return new Meldanix.Data.TableDefinition( "sqredirectrule", columns, indices, Meldanix.Data.DbSpace.Data, typeof( sqredirectrule ), "dranerel" );
         }
 
         [System.NonSerialized()]

@@ -203,8 +203,7 @@ namespace FenteLor
                 },
             };
 
-            var tableDef = new Meldanix.Data.TableDefinition( "srvcfeedbackdata", columns, indices, Meldanix.Data.DbSpace.Log, typeof( srvcfeedbackdata ), "dranerel" );
-            return tableDef;
+            return new Meldanix.Data.TableDefinition( "srvcfeedbackdata", columns, indices, Meldanix.Data.DbSpace.Log, typeof( srvcfeedbackdata ), "dranerel" );
         }
 
         [System.NonSerialized()]

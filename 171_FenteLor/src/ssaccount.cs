@@ -475,8 +475,7 @@ namespace FenteLor
 			{
 				// The new key comes from the legacy key counter for the given data source, so the
 				// same data source name must be used when the record is saved.
-				long k  = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.SSAccountNum );
-				ssaccountnum = k;
+				ssaccountnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.SSAccountNum );
 			}
 		}
 

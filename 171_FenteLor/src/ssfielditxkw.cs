@@ -203,8 +203,7 @@ namespace FenteLor
         {
             if (ssfieldnum == 0)
             {
-                long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SSField);
-                this.ssfieldnum = maxnumKey;
+                this.ssfieldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SSField);
             }
         }
         public override bool UseNonStandardKeyGeneration

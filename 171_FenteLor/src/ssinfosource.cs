@@ -119,8 +119,7 @@ namespace FenteLor
         {
             if (infosourcenum == 0)
             {
-                long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.InfoSourceNum);
-                this.infosourcenum = maxnumKey;
+                this.infosourcenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.InfoSourceNum);
             }
         }
         public override bool UseNonStandardKeyGeneration

@@ -153,8 +153,7 @@ namespace FenteLor
         {
             if (namedaccountnum == 0)
             {
-                long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.NamedAccountNum);
-                this.namedaccountnum = maxnumKey;
+                this.namedaccountnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.NamedAccountNum);
             }
         }
         public override bool UseNonStandardKeyGeneration

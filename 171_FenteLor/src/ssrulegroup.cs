@@ -296,8 +296,7 @@ namespace FenteLor
 				// Keys come from the legacy key counter for rule groups in the named data source
 				// rather than from a database identity column, which matches IsIdentity = false on
 				// the key column.
-				long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SSRuleGroup);
-				ssrulegroupnum = maxnumKey;
+				ssrulegroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SSRuleGroup);
 			}
 		}
 
@@ -338,8 +337,7 @@ namespace FenteLor
 
 			// The table, its indexes and the "dranerel" argument are all passed to one TableDefinition,
 			// and TableName is derived separately from the class name; the two must stay equal.
-			var tableDef = new TableDefinition("ssrulegroup", colDefs, idxDefs, DbSpace.MeldanixIndex, typeof(ssrulegroup), "dranerel");
-			return tableDef;
+			return new TableDefinition("ssrulegroup", colDefs, idxDefs, DbSpace.MeldanixIndex, typeof(ssrulegroup), "dranerel");
 		}
 
 

@@ -175,8 +175,7 @@ namespace FenteLor
 			{
 				// Rule keys come from their own legacy counter, separate from the one used for
 				// rule groups, so the two key ranges are independent.
-				long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SSRule);
-				ssrulenum = maxnumKey;
+				ssrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SSRule);
 			}
 		}
 
@@ -204,8 +203,7 @@ namespace FenteLor
 					new IndexDefinition("ssrulegroupxrule1", new[] { colDefs[1]},DbSpace.MeldanixIndex)
 				};
 
-			var tableDef = new TableDefinition("ssrulegroupxrule", colDefs, idxDefs, DbSpace.MeldanixIndex, typeof(ssrulegroupxrule), "dranerel");
-			return tableDef;
+			return new TableDefinition("ssrulegroupxrule", colDefs, idxDefs, DbSpace.MeldanixIndex, typeof(ssrulegroupxrule), "dranerel");
 		}
 
 

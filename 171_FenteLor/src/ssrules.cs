@@ -223,8 +223,7 @@ namespace FenteLor
 					new IndexDefinition("ssrules1", new[] { colDefs[0], colDefs[5]},DbSpace.MeldanixIndex)
 				};
 
-			var tableDef = new TableDefinition("ssrules", colDefs, idxDefs, DbSpace.MeldanixIndex, typeof(ssrules), "dranerel");
-			return tableDef;
+			return new TableDefinition("ssrules", colDefs, idxDefs, DbSpace.MeldanixIndex, typeof(ssrules), "dranerel");
 		}
 
 

@@ -225,8 +225,7 @@ namespace FenteLor {
             if ((this.stageddfcynum == 0)) {
                 // The key comes from the shared counter for staged deficiencies in the given data
                 // source, not from the database, because the key column is not an identity column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StagedDfcyNum);
-                this.stageddfcynum = key;
+                this.stageddfcynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StagedDfcyNum);
             }
         }
         
@@ -265,8 +264,7 @@ namespace FenteLor {
                                 columns[0]}, DbSpace.HNAPPS_DBSPACE) { IsUnique = true },
                     new IndexDefinition("stageddocdeficiency2", new ColumnDefinition[] {
                                 columns[3]}, DbSpace.HNAPPS_DBSPACE)};
-            TableDefinition result = new TableDefinition("stageddocdeficiency", columns, indexes, DbSpace.HNAPPS_DBSPACE, typeof(stageddocdeficiency), "dranerel");
-            return result;
+            return new TableDefinition("stageddocdeficiency", columns, indexes, DbSpace.HNAPPS_DBSPACE, typeof(stageddocdeficiency), "dranerel");
         }
 
         protected internal override TableDefinition GetTableDefinition() {

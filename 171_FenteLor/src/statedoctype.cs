@@ -740,9 +740,7 @@ namespace FenteLor
 			};
 
 			// The table is placed in the Statements space, the same as its index.
-			var tbldef = new TableDefinition("statedoctype", cols, indxs, DbSpace.Statements, typeof(statedoctype),"dranerel");
-
-			return tbldef;
+			return new TableDefinition("statedoctype", cols, indxs, DbSpace.Statements, typeof(statedoctype),"dranerel");
 		}
 	}
 }

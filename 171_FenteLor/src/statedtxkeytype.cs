@@ -191,9 +191,7 @@ namespace FenteLor
 				new IndexDefinition("statedtxkeytype1", new ColumnDefinition[2]{cols[0], cols[2]}, DbSpace.Statements)
 			};
 
-			var tbldef = new TableDefinition("statedtxkeytype", cols, indxs, DbSpace.Statements, typeof(statedtxkeytype),"dranerel");
-
-			return tbldef;
+			return new TableDefinition("statedtxkeytype", cols, indxs, DbSpace.Statements, typeof(statedtxkeytype),"dranerel");
 		}
 	}
 }

@@ -1119,8 +1119,7 @@ namespace FenteLor
             // The table name passed here is the literal "statementtype". TableName derives its
             // value from the class name instead, so the two agree only while the class keeps this
             // name.
-            TableDefinition table = new TableDefinition("statementtype", columns, indexes, Meldanix.Data.DbSpace.None, typeof(statementtype), "dranerel");
-            return table;
+            return new TableDefinition("statementtype", columns, indexes, Meldanix.Data.DbSpace.None, typeof(statementtype), "dranerel");
         }
 		
 		/// <summary>

@@ -281,7 +281,7 @@ namespace FenteLor
                     MaxNumKey = 0}};
             // The unique index statusevaluator1 covers columns[0] alone, so two rows with the same
             // evaluatornum cannot both be stored.
-            TableDefinition retVal = new TableDefinition("statusevaluator", columns,
+            return new TableDefinition("statusevaluator", columns,
             new IndexDefinition[] {new IndexDefinition("statusevaluator1", new ColumnDefinition[] {
                             columns[0]}, DbSpace.ONBASE)
                 {
@@ -289,7 +289,6 @@ namespace FenteLor
             DbSpace.ONBASE,
             typeof(statusevaluator),
             "dranerel");
-            return retVal;
         }
     }
 }

@@ -130,13 +130,12 @@ namespace FenteLor
                     MaxNumKey = 0}};
             // statusstepblob1 covers obblobnum alone and leaves out IsUnique, so rows that share
             // an obblobnum can coexist.
-            TableDefinition retVal = new TableDefinition("statusstepblob", columns,
+            return new TableDefinition("statusstepblob", columns,
             new IndexDefinition[] {new IndexDefinition("statusstepblob1", new ColumnDefinition[] {
                             columns[0]}, DbSpace.ONBASE)},
             DbSpace.ONBASE,
             typeof(statusstepblob),
             "dranerel");
-            return retVal;
         }
     }
 }

@@ -83,8 +83,7 @@ namespace FenteLor {
         {
             if (statementaddnum == 0)
             {
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StatementAdd);
-                statementaddnum = newKey;
+                statementaddnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StatementAdd);
             }
         }
 
@@ -149,9 +148,7 @@ namespace FenteLor {
 			var i = new IndexDefinition[1];
 			i[0] = new IndexDefinition("stmtaddsbyinst1", new ColumnDefinition[] { c[1], c[2]}, DbSpace.SA8);
 
-			var t = new TableDefinition("stmtaddsbyinst", c, i, DbSpace.SA8, typeof(stmtaddsbyinst), "dranerel");
-
-			return t;
+			return new TableDefinition("stmtaddsbyinst", c, i, DbSpace.SA8, typeof(stmtaddsbyinst), "dranerel");
 		}
 
 		public static class Columns {

@@ -136,8 +136,7 @@ namespace FenteLor {
         {
             if (stmtdelivinfonum == 0)
             {
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StmtDelivInfoNum);
-                stmtdelivinfonum = newKey;
+                stmtdelivinfonum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StmtDelivInfoNum);
             }
         }
 
@@ -265,9 +264,7 @@ namespace FenteLor {
 			var i = new IndexDefinition[1];
 			i[0] = new IndexDefinition("stmtdeliveryinfo1", new ColumnDefinition[] { c[0]}, DbSpace.MAIN);
 
-			var t = new TableDefinition("stmtdeliveryinfo", c, i, DbSpace.MAIN, typeof(stmtdeliveryinfo), "dranerel");
-
-			return t;
+			return new TableDefinition("stmtdeliveryinfo", c, i, DbSpace.MAIN, typeof(stmtdeliveryinfo), "dranerel");
 		}
 
 		public static class Columns {

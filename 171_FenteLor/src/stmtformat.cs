@@ -71,8 +71,7 @@ namespace FenteLor {
         {
             if (stmtformatnum == 0)
             {
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StmtFormat);
-                stmtformatnum = newKey;
+                stmtformatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StmtFormat);
             }
         }
 
@@ -123,9 +122,7 @@ namespace FenteLor {
 			var i = new IndexDefinition[1];
 			i[0] = new IndexDefinition("stmtformat1", new ColumnDefinition[] { c[0]}, DbSpace.SA8);
 
-			var t = new TableDefinition("stmtformat", c, i, DbSpace.SA8, typeof(stmtformat), "dranerel");
-
-			return t;
+			return new TableDefinition("stmtformat", c, i, DbSpace.SA8, typeof(stmtformat), "dranerel");
 		}
 
 		public static class Columns {

@@ -197,8 +197,7 @@ namespace FenteLor
             IndexDefinition stmtrcptxkeyword_PK = new IndexDefinition("stmtrcptxkeyword1", new ColumnDefinition[] {statementnum, keytypenum}, DbSpace.Keyword);
             // The column array order matches Columns.All and the map action. When a column is
             // added, all three places need to change together.
-            TableDefinition initTableDef = new TableDefinition("stmtrcptxkeyword", new ColumnDefinition[] {statementnum, keytypenum, seqnum}, new IndexDefinition[] {stmtrcptxkeyword_PK }, DbSpace.Keyword, typeof(stmtrcptxkeyword), "dranerel");
-            return initTableDef;
+            return new TableDefinition("stmtrcptxkeyword", new ColumnDefinition[] {statementnum, keytypenum, seqnum}, new IndexDefinition[] {stmtrcptxkeyword_PK }, DbSpace.Keyword, typeof(stmtrcptxkeyword), "dranerel");
         }
     }
 }

@@ -597,8 +597,7 @@ namespace FenteLor
                 // The key is drawn from the legacy key source of the given data source for
                 // StmtRecipient. The generated value replaces the zero placeholder through the
                 // property setter.
-                long recipientnum__generatedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StmtRecipient);
-                recipientnum = recipientnum__generatedKey;
+                recipientnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StmtRecipient);
             }
         }
 
@@ -801,8 +800,7 @@ namespace FenteLor
             // be added in all three places. The trailing comma in the array is legal C# and adds
             // no element. This table sits in DbSpace.DRANEREL, whereas stmtrcptxkeyword uses
             // DbSpace.Keyword.
-            TableDefinition initTableDef = new TableDefinition("stmtrecipient", new ColumnDefinition[] {recipientnum, recipientname, statementnum, address1, address2, address3, faxnum, email, distributionflags, idkeywords, numbercopies, stmtdelivinfonum, emailcc1, emailcc2, faxnumcc1, deliverypriority, deliverytimeframe, pdfpassword, institution, greetingname, lastupdate, lastdistdate, initvectordata, cryptotype, }, new IndexDefinition[] {stmtrecipient1, stmtrecipient2}, DbSpace.DRANEREL, typeof(stmtrecipient), "dranerel");
-            return initTableDef;
+            return new TableDefinition("stmtrecipient", new ColumnDefinition[] {recipientnum, recipientname, statementnum, address1, address2, address3, faxnum, email, distributionflags, idkeywords, numbercopies, stmtdelivinfonum, emailcc1, emailcc2, faxnumcc1, deliverypriority, deliverytimeframe, pdfpassword, institution, greetingname, lastupdate, lastdistdate, initvectordata, cryptotype, }, new IndexDefinition[] {stmtrecipient1, stmtrecipient2}, DbSpace.DRANEREL, typeof(stmtrecipient), "dranerel");
         }
     }
 }

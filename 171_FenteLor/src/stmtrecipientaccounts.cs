@@ -314,9 +314,7 @@ namespace FenteLor
 
             // The type passed here must be this class so that rows read from the table materialize
             // as stmtrecipientaccounts.
-            TableDefinition tDef = new global::Meldanix.Data.TableDefinition("stmtrecipientaccounts", columns, indexes, DbSpace.OnBase_Data, typeof(stmtrecipientaccounts), "dranerel");
-
-            return tDef;
+            return new global::Meldanix.Data.TableDefinition("stmtrecipientaccounts", columns, indexes, DbSpace.OnBase_Data, typeof(stmtrecipientaccounts), "dranerel");
         }
         [NonSerialized()]
         private static TableDefinition _tableDef = initTableDef();
@@ -335,8 +333,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key generator for the given data source rather
                 // than from an identity column, matching IsIdentity = false on the primary key.
-                long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RecipientAcctNum);
-                this.recipientacctnum = keyValue;
+                this.recipientacctnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RecipientAcctNum);
             }
 
         }

@@ -597,9 +597,7 @@ namespace FenteLor
 
             // An empty index array is passed, and no column is marked primary, so the table
             // carries no key and nothing stops a second options row from being inserted.
-            TableDefinition tDef = new global::Meldanix.Data.TableDefinition("stmtserveropts", columns, new global::Meldanix.Data.IndexDefinition[0], DbSpace.OnBase_Data, typeof(stmtserveropts), "dranerel");
-
-            return tDef;
+            return new global::Meldanix.Data.TableDefinition("stmtserveropts", columns, new global::Meldanix.Data.IndexDefinition[0], DbSpace.OnBase_Data, typeof(stmtserveropts), "dranerel");
         }
         [NonSerialized()]
         private static TableDefinition _tableDef = initTableDef();

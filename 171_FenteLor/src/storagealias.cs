@@ -154,8 +154,7 @@ namespace FenteLor
 
             // Placed in DbSpace.Space1, like its index; the literal name must stay equal to
             // TableName.
-            TableDefinition table = new TableDefinition("storagealias", colList, indexList, DbSpace.Space1, typeof(storagealias), "dranerel");
-            return table;
+            return new TableDefinition("storagealias", colList, indexList, DbSpace.Space1, typeof(storagealias), "dranerel");
         }
         #endregion
 

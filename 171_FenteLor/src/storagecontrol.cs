@@ -162,8 +162,7 @@ namespace FenteLor
             {
 				// Draws from the StorageNum legacy counter of the named data source; storagenum is
 				// the primary key, so the value must be unique per source.
-				long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StorageNum);
-				this.storagenum = val;
+				this.storagenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StorageNum);
     
 			}
 		}
@@ -194,8 +193,7 @@ namespace FenteLor
             IndexDefinition[] indexList = new IndexDefinition[] {  };
 
             // The table sits in DbSpace.Space8; the literal name must match TableName.
-            TableDefinition table = new TableDefinition("storagecontrol", colList, indexList, DbSpace.Space8, typeof(storagecontrol), "dranerel");
-            return table;
+            return new TableDefinition("storagecontrol", colList, indexList, DbSpace.Space8, typeof(storagecontrol), "dranerel");
         }
         #endregion
 

@@ -141,7 +141,7 @@ namespace FenteLor
             IndexDefinition _index = new IndexDefinition("storagetemplate1", new ColumnDefinition[] {
             _colStoragetemplatnum}, DbSpace.Index);
             _index.IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("storagetemplate", new ColumnDefinition[] {
+            return new TableDefinition("storagetemplate", new ColumnDefinition[] {
             _colStoragetemplatnum,
             _colDescription,
             _colDiskgroupnum,
@@ -149,7 +149,6 @@ namespace FenteLor
             _colFlags}, new IndexDefinition[] {
                 _index},
           DbSpace.Index, typeof(storagetemplate), "dranerel");
-            return tableDef;
         }
         public storagetemplate()
             : base()

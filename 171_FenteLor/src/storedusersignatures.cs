@@ -152,8 +152,7 @@ namespace FenteLor
       // change.
       if (usersignum == 0)
       {
-        Int64 generatedMaxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserSigNum);
-        usersignum = generatedMaxnumKey;
+        usersignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserSigNum);
       }
     }
 
@@ -200,9 +199,7 @@ namespace FenteLor
       // signature type. A second insert with the same pair is rejected by the database.
       indexes[1] = new IndexDefinition("storedusersignatures2",new ColumnDefinition[]{columns[1], columns[2]}, DbSpace.DRANEREL_DBSPACE);
       indexes[1].IsUnique = true;
-      TableDefinition tableDef = new TableDefinition("storedusersignatures", columns, indexes, DbSpace.DRANEREL_DBSPACE, typeof(storedusersignatures), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("storedusersignatures", columns, indexes, DbSpace.DRANEREL_DBSPACE, typeof(storedusersignatures), "dranerel");
     }
 
     #endregion

@@ -438,9 +438,7 @@ namespace FenteLor
       // The only index covers scanfieldnum alone and is not marked unique. Rows that share a
       // scanfieldnum but differ in keytypenum are therefore allowed by it.
       indexes[0] = new IndexDefinition("subbarcodefield1",new ColumnDefinition[]{columns[0]}, DbSpace.DRANEREL_DBSPACE);
-      TableDefinition tableDef = new TableDefinition("subbarcodefield", columns, indexes, DbSpace.DRANEREL_DBSPACE, typeof(subbarcodefield), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("subbarcodefield", columns, indexes, DbSpace.DRANEREL_DBSPACE, typeof(subbarcodefield), "dranerel");
     }
 
     #endregion

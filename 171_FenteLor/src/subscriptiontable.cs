@@ -226,8 +226,7 @@ namespace FenteLor
       // overwritten. Assigning through the property records the change.
       if (subscriptionnum == 0)
       {
-        Int64 generatedMaxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SubscriptionNum);
-        subscriptionnum = generatedMaxnumKey;
+        subscriptionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SubscriptionNum);
       }
     }
 
@@ -298,9 +297,7 @@ namespace FenteLor
       // insert or rename to an existing name fails in the database.
       indexes[1] = new IndexDefinition("subscriptiontable2",new ColumnDefinition[]{columns[1]}, DbSpace.DRANEREL_DBSPACE);
       indexes[1].IsUnique = true;
-      TableDefinition tableDef = new TableDefinition("subscriptiontable", columns, indexes, DbSpace.DRANEREL_DBSPACE, typeof(subscriptiontable), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("subscriptiontable", columns, indexes, DbSpace.DRANEREL_DBSPACE, typeof(subscriptiontable), "dranerel");
     }
 
     #endregion

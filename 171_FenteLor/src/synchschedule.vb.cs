@@ -145,8 +145,7 @@ namespace FenteLor
 			{
 				// The generated value goes through the property setter, so the object records the
 				// change the same way as any other assignment.
-				long newValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedNum);
-				schednum = newValue;
+				schednum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedNum);
 			}
 		}
 
@@ -254,8 +253,7 @@ namespace FenteLor
 			// This is the unique index on the single primary-key column, so two rows cannot share
 			// a schednum.
 			IndexDefinition synchschedule1 = new IndexDefinition( "synchschedule1", new ColumnDefinition[] { c_schednum }, DbSpace.data ) { IsUnique = true };
-			TableDefinition newTableDef = new TableDefinition( "synchschedule", new ColumnDefinition[] { c_schednum, c_schedname, c_schedtype, c_dtlastprocdate, c_typenum, c_exectime, c_execday, c_idletimeout }, new IndexDefinition[] { synchschedule1 }, DbSpace.data, typeof( synchschedule ), "dranerel" );
-			return newTableDef;
+			return new TableDefinition( "synchschedule", new ColumnDefinition[] { c_schednum, c_schedname, c_schedtype, c_dtlastprocdate, c_typenum, c_exectime, c_execday, c_idletimeout }, new IndexDefinition[] { synchschedule1 }, DbSpace.data, typeof( synchschedule ), "dranerel" );
 		}
 
 		#endregion // TableDef / initTableDef

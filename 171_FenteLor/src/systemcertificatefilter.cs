@@ -168,8 +168,7 @@ namespace FenteLor
             // this path.
             if (this.syscertfilternum == 0)
             {
-                long temp = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SysCertFilterNum);
-                this.syscertfilternum = temp;
+                this.syscertfilternum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SysCertFilterNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -217,8 +216,7 @@ namespace FenteLor
             // are rejected.
             indexes[0] = new IndexDefinition(/*name:*/"systemcertificatefilter1", /*indexColumns*/new ColumnDefinition[]{columns[0]},/*dbspace:*/(DbSpace)DbSpace.DataPrimary);
             indexes[0].IsUnique = true;
-            TableDefinition definiton = new TableDefinition(/*tableName*/"systemcertificatefilter",/*columns*/ columns, /*indexes*/ indexes,/*dbspace*/(DbSpace)DbSpace.DataPrimary, /*dataObjectType*/typeof(systemcertificatefilter),/*owner*/"dranerel");
-            return definiton;
+            return new TableDefinition(/*tableName*/"systemcertificatefilter",/*columns*/ columns, /*indexes*/ indexes,/*dbspace*/(DbSpace)DbSpace.DataPrimary, /*dataObjectType*/typeof(systemcertificatefilter),/*owner*/"dranerel");
         }
         #endregion table definition
     }

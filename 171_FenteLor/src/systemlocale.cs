@@ -156,8 +156,7 @@ namespace FenteLor
             // No indexes are defined, so lookups by primarylcid are not index-backed and duplicate
             // locale ids are not prevented here.
             IndexDefinition[] indexes = new IndexDefinition[0];
-            TableDefinition definiton = new TableDefinition(/*tableName*/"systemlocale",/*columns*/ columns, /*indexes*/ indexes,/*dbspace*/(DbSpace)DbSpace.DataPrimary, /*dataObjectType*/typeof(systemlocale),/*owner*/"dranerel");
-            return definiton;
+            return new TableDefinition(/*tableName*/"systemlocale",/*columns*/ columns, /*indexes*/ indexes,/*dbspace*/(DbSpace)DbSpace.DataPrimary, /*dataObjectType*/typeof(systemlocale),/*owner*/"dranerel");
         }
         #endregion table definition
     }

@@ -174,8 +174,7 @@ namespace FenteLor
             columns[3].MaxNumKey = 0;
             // With no indexes, queries by usernum or registernum scan the table.
             IndexDefinition[] indexes = new IndexDefinition[0];
-            TableDefinition definiton = new TableDefinition(/*tableName*/"systemlockout",/*columns*/ columns, /*indexes*/ indexes,/*dbspace*/(DbSpace)DbSpace.DataPrimary, /*dataObjectType*/typeof(systemlockout),/*owner*/"dranerel");
-            return definiton;
+            return new TableDefinition(/*tableName*/"systemlockout",/*columns*/ columns, /*indexes*/ indexes,/*dbspace*/(DbSpace)DbSpace.DataPrimary, /*dataObjectType*/typeof(systemlockout),/*owner*/"dranerel");
         }
         #endregion table definition
     }

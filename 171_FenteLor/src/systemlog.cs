@@ -242,8 +242,7 @@ namespace FenteLor
             // once this runs.
             if (this.systemlognum == 0)
             {
-                long temp = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SystemLogNum);
-                this.systemlognum = temp;
+                this.systemlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SystemLogNum);
             }
         }
         public override bool UseNonStandardKeyGeneration
@@ -322,8 +321,7 @@ namespace FenteLor
             indexes[2] = new IndexDefinition(/*name:*/"systemlog3", /*indexColumns*/new ColumnDefinition[]{columns[6],columns[3]},/*dbspace:*/(DbSpace)DbSpace.IndexPrimary);
             // None of these indexes is unique and none covers systemlognum, so the key has no
             // unique index in this definition; the table itself is placed in the index space.
-            TableDefinition definiton = new TableDefinition(/*tableName*/"systemlog",/*columns*/ columns, /*indexes*/ indexes,/*dbspace*/(DbSpace)DbSpace.IndexPrimary, /*dataObjectType*/typeof(systemlog),/*owner*/"dranerel");
-            return definiton;
+            return new TableDefinition(/*tableName*/"systemlog",/*columns*/ columns, /*indexes*/ indexes,/*dbspace*/(DbSpace)DbSpace.IndexPrimary, /*dataObjectType*/typeof(systemlog),/*owner*/"dranerel");
         }
         #endregion table definition
     }

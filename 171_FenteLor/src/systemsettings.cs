@@ -155,8 +155,7 @@ namespace FenteLor
             // This primary key index is not marked unique, so uniqueness of settingnum is not
             // enforced by this definition.
             indexes[0] = new IndexDefinition(/*name:*/"systemsettings1", /*indexColumns*/new ColumnDefinition[]{columns[0]},/*dbspace:*/(DbSpace)DbSpace.DataPrimary);
-            TableDefinition definiton = new TableDefinition(/*tableName*/"systemsettings",/*columns*/ columns, /*indexes*/ indexes,/*dbspace*/(DbSpace)DbSpace.DataPrimary, /*dataObjectType*/typeof(systemsettings),/*owner*/"dranerel");
-            return definiton;
+            return new TableDefinition(/*tableName*/"systemsettings",/*columns*/ columns, /*indexes*/ indexes,/*dbspace*/(DbSpace)DbSpace.DataPrimary, /*dataObjectType*/typeof(systemsettings),/*owner*/"dranerel");
         }
         #endregion table definition
     }

@@ -116,8 +116,7 @@ namespace FenteLor {
                     new IndexDefinition("tabxitemtype2", new ColumnDefinition[] {
                                 columns[0],
                                 columns[1]}, DbSpace.Index_DBSPACE) { IsUnique = true }};
-            TableDefinition result = new TableDefinition("tabxitemtype", columns, indexes, DbSpace.Index_DBSPACE, typeof(tabxitemtype), "dranerel");
-            return result;
+            return new TableDefinition("tabxitemtype", columns, indexes, DbSpace.Index_DBSPACE, typeof(tabxitemtype), "dranerel");
         }
 
         protected internal override TableDefinition GetTableDefinition() {

@@ -118,8 +118,7 @@ namespace FenteLor {
                                 columns[0]}, DbSpace.Index_DBSPACE),
                     new IndexDefinition("tabxusergroup2", new ColumnDefinition[] {
                                 columns[0]}, DbSpace.Index_DBSPACE)};
-            TableDefinition result = new TableDefinition("tabxusergroup", columns, indexes, DbSpace.Index_DBSPACE, typeof(tabxusergroup), "dranerel");
-            return result;
+            return new TableDefinition("tabxusergroup", columns, indexes, DbSpace.Index_DBSPACE, typeof(tabxusergroup), "dranerel");
         }
 
         protected internal override TableDefinition GetTableDefinition() {

@@ -193,7 +193,7 @@ namespace FenteLor
             _index.IsUnique = true;
             // The column order in this array is the table's column order, and the mapping and All
             // lists follow it.
-            TableDefinition tableDef = new TableDefinition("tagstorage", new ColumnDefinition[] {
+            return new TableDefinition("tagstorage", new ColumnDefinition[] {
             _colTagstoragenum,
             _colStoragetemplatnum,
             _colDicomtagnum,
@@ -205,7 +205,6 @@ namespace FenteLor
             _colDicomlevel}, new IndexDefinition[] {
                 _index},
           DbSpace.Index, typeof(tagstorage), "dranerel");
-            return tableDef;
         }
         public tagstorage()
             : base()

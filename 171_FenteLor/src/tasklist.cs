@@ -355,8 +355,7 @@ namespace FenteLor
             {
 				// The key comes from the shared legacy counter for task lists in the named data
 				// source, not from an identity column.
-				long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TaskListNum);
-				tasklistnum = value;
+				tasklistnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TaskListNum);
             }
         }
 
@@ -487,8 +486,7 @@ namespace FenteLor
 			};
 
 			// The table lives in the user database space and is owned by the dranerel schema.
-			TableDefinition tableDef = new TableDefinition("tasklist", Columns, Indexes, DbSpace.User, typeof( tasklist ), "dranerel");
-			return tableDef;
+			return new TableDefinition("tasklist", Columns, Indexes, DbSpace.User, typeof( tasklist ), "dranerel");
 		}
 #endregion
 	}

@@ -250,8 +250,7 @@ namespace FenteLor
 				new IndexDefinition("tasklistprops1", new ColumnDefinition[] { Columns[0] }, DbSpace.User),
 			};
 
-			TableDefinition tableDef = new TableDefinition("tasklistprops", Columns, Indexes, DbSpace.User, typeof( tasklistprops ), "dranerel");
-			return tableDef;
+			return new TableDefinition("tasklistprops", Columns, Indexes, DbSpace.User, typeof( tasklistprops ), "dranerel");
 		}
 #endregion
 	}

@@ -233,8 +233,7 @@ namespace FenteLor
 				},
 			};
 
-			TableDefinition tableDef = new TableDefinition("tasklistuseroptions", Columns, Indexes, DbSpace.Trans, typeof( tasklistuseroptions ), "dranerel");
-			return tableDef;
+			return new TableDefinition("tasklistuseroptions", Columns, Indexes, DbSpace.Trans, typeof( tasklistuseroptions ), "dranerel");
 		}
 #endregion
 	}

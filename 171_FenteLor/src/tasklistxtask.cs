@@ -196,13 +196,12 @@ namespace FenteLor
 
       // The column array order matches the field mapping order. The "dranerel" argument is passed
       // through as it stands.
-      TableDefinition rtbl = new TableDefinition("tasklistxtask",
+      return new TableDefinition("tasklistxtask",
                                                  new ColumnDefinition[] { tasklistnum, tasknum, flags, seqnum },
                                                  new IndexDefinition[] { tasklistxtask1, tasklistxtask2 },
                                                  tasklistxtask._dbSpaceType,
                                                  typeof(tasklistxtask),
                                                  "dranerel");
-      return rtbl;
     }
 
     #endregion Initialize TableDefinition

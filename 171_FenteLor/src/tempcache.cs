@@ -313,13 +313,12 @@ namespace FenteLor
       #endregion Table Indexes
 
       // The column and index order follows the field mapping.
-      TableDefinition rtbl = new TableDefinition("tempcache",
+      return new TableDefinition("tempcache",
                                                  new ColumnDefinition[] { tempcachenum, cachename, cachedir, institution, cachetype, subfoldernum, retentionpolicy, flags, keyidentifier },
                                                  new IndexDefinition[] { tempcache1, tempcache2, tempcache3, tempcache4 },
                                                  tempcache._dbSpaceType,
                                                  typeof(tempcache),
                                                  "dranerel");
-      return rtbl;
     }
 
     #endregion Initialize TableDefinition

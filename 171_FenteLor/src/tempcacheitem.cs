@@ -266,13 +266,12 @@ namespace FenteLor
 
       #endregion Table Indexes
 
-      TableDefinition rtbl = new TableDefinition("tempcacheitem",
+      return new TableDefinition("tempcacheitem",
                                                  new ColumnDefinition[] { tempcacheitemnum, originalfilename, fullfilepath, tempcachenum, dateadded, flags, keyidentifier },
                                                  new IndexDefinition[] { tempcacheitem1, tempcacheitem2, tempcacheitem3 },
                                                  tempcacheitem._dbSpaceType,
                                                  typeof(tempcacheitem),
                                                  "dranerel");
-      return rtbl;
     }
 
     #endregion Initialize TableDefinition

@@ -782,8 +782,7 @@ namespace FenteLor {
             // The table name here is a literal, while TableName is built from the class name;
             // renaming the class changes one and not the other. No index definitions are passed,
             // so the table is declared with an empty index list.
-            TableDefinition t = new TableDefinition("terminalprefs", columns, new IndexDefinition[0], DbSpace.Eight, typeof(terminalprefs), "dranerel");
-            return t;
+            return new TableDefinition("terminalprefs", columns, new IndexDefinition[0], DbSpace.Eight, typeof(terminalprefs), "dranerel");
         }
 
         /// <summary>

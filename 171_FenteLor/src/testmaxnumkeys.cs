@@ -113,8 +113,7 @@ namespace FenteLor
         columns[4] = new ColumnDefinition("usernum", DataType.Integer) { Property = "_usernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // An empty index array means the database gets no index for this table. The last two
         // arguments tie the definition to this type and to the "dranerel" schema.
-        TableDefinition definition = new TableDefinition("testmaxnumkeys", columns, new IndexDefinition[] {  }, DbSpace.None, typeof( testmaxnumkeys ), "dranerel");
-        return definition;
+        return new TableDefinition("testmaxnumkeys", columns, new IndexDefinition[] {  }, DbSpace.None, typeof( testmaxnumkeys ), "dranerel");
     }
 
     /// <summary>

@@ -77,8 +77,7 @@ namespace FenteLor
         columns[0] = new ColumnDefinition("keyname", DataType.Char, 40) { Property = "_keyname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         columns[1] = new ColumnDefinition("keyvalue", DataType.Integer) { Property = "_keyvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // No indexes are defined, so a lookup by keyname scans the whole table.
-        TableDefinition definition = new TableDefinition("testrmkey", columns, new IndexDefinition[] {  }, DbSpace.None, typeof( testrmkey ), "dranerel");
-        return definition;
+        return new TableDefinition("testrmkey", columns, new IndexDefinition[] {  }, DbSpace.None, typeof( testrmkey ), "dranerel");
     }
 
     /// <summary>

@@ -104,8 +104,7 @@ namespace FenteLor
         // creation time.
         columns[3] = new ColumnDefinition("datecreated", DataType.DateTime) { Property = "_datecreated", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // Despite the primary key, no separate index is declared.
-        TableDefinition definition = new TableDefinition("testsystemhist", columns, new IndexDefinition[] {  }, DbSpace.None, typeof( testsystemhist ), "dranerel");
-        return definition;
+        return new TableDefinition("testsystemhist", columns, new IndexDefinition[] {  }, DbSpace.None, typeof( testsystemhist ), "dranerel");
     }
 
     [NonSerialized]

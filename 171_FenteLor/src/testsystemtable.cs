@@ -100,8 +100,7 @@ namespace FenteLor
         columns[2] = new ColumnDefinition("sourceguid", DataType.Char, 100) { Property = "_sourceguid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         columns[3] = new ColumnDefinition("status", DataType.Integer) { Property = "_status", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // With no indexes, any lookup by one of these identifiers reads the whole table.
-        TableDefinition definition = new TableDefinition("testsystemtable", columns, new IndexDefinition[] {  }, DbSpace.None, typeof( testsystemtable ), "dranerel");
-        return definition;
+        return new TableDefinition("testsystemtable", columns, new IndexDefinition[] {  }, DbSpace.None, typeof( testsystemtable ), "dranerel");
     }
 
     [NonSerialized]

@@ -70,8 +70,7 @@ namespace FenteLor
         {
             // Draws the next TileGroupNum legacy key for the given data source. Going through the
             // setter marks the field as changed when the value differs.
-            Int64 maxnumKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TileGroupNum);
-            this.tilegroupnum = maxnumKeyValue;
+            this.tilegroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TileGroupNum);
         }
     }
 
@@ -88,8 +87,7 @@ namespace FenteLor
         // The unique index on tilegroupnum rejects a second group with the same number, even when
         // the number was set by hand.
         indexes[0] = new IndexDefinition("tilegroup1", new ColumnDefinition[] { columns[0] }, DbSpace.None) { IsUnique = true } ;
-        TableDefinition definition = new TableDefinition("tilegroup", columns, indexes, DbSpace.None, typeof( tilegroup ), "dranerel");
-        return definition;
+        return new TableDefinition("tilegroup", columns, indexes, DbSpace.None, typeof( tilegroup ), "dranerel");
     }
 
     [NonSerialized]

@@ -393,8 +393,7 @@ namespace FenteLor
             {
                 // A key is generated only when tilegroupitemnum is 0. A key set beforehand by the
                 // caller is kept, and calling this again after a key exists does nothing.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TileGroupItemNum);
-                this.tilegroupitemnum = key;
+                this.tilegroupitemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TileGroupItemNum);
             }
         }
         
@@ -513,9 +512,7 @@ namespace FenteLor
 
             // The table name, index storage space and owner "dranerel" given here are the ones the
             // schema uses.
-            TableDefinition tblDef = new TableDefinition("tilegroupitems", colDefs, indexes, DbSpace.index, typeof(tilegroupitems), "dranerel");
-            
-            return tblDef;
+            return new TableDefinition("tilegroupitems", colDefs, indexes, DbSpace.index, typeof(tilegroupitems), "dranerel");
         }
     }
 }

@@ -219,9 +219,7 @@ namespace FenteLor
                 new IndexDefinition("tilegroupitemsblob1", new ColumnDefinition[] { colDefs[0] }, DbSpace.index)
             };
 
-            TableDefinition tblDef = new TableDefinition("tilegroupitemsblob", colDefs, indexes, DbSpace.index, typeof(tilegroupitemsblob), "dranerel");
-            
-            return tblDef;
+            return new TableDefinition("tilegroupitemsblob", colDefs, indexes, DbSpace.index, typeof(tilegroupitemsblob), "dranerel");
         }
     }
 }

@@ -253,9 +253,7 @@ namespace FenteLor
                 new IndexDefinition("tilegroupitemsparams1", new ColumnDefinition[] { colDefs[0] }, DbSpace.index)
             };
 
-            TableDefinition tblDef = new TableDefinition("tilegroupitemsparams", colDefs, indexes, DbSpace.index, typeof(tilegroupitemsparams), "dranerel");
-            
-            return tblDef;
+            return new TableDefinition("tilegroupitemsparams", colDefs, indexes, DbSpace.index, typeof(tilegroupitemsparams), "dranerel");
         }
     }
 }

@@ -217,9 +217,7 @@ namespace FenteLor
                 new IndexDefinition("tilegroupxusergroup1", new ColumnDefinition[] { colDefs[0] }, DbSpace.index)
             };
 
-            TableDefinition tblDef = new TableDefinition("tilegroupxusergroup", colDefs, indexes, DbSpace.index, typeof(tilegroupxusergroup), "dranerel");
-            
-            return tblDef;
+            return new TableDefinition("tilegroupxusergroup", colDefs, indexes, DbSpace.index, typeof(tilegroupxusergroup), "dranerel");
         }
     }
 }

@@ -244,8 +244,7 @@ namespace FenteLor
             {
                 // Draws the next value from the shared legacy counter for this data source. This
                 // is the only place in the shown code where tilenum is filled in automatically.
-                long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TileNum);
-                this.tilenum = value;
+                this.tilenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TileNum);
             }
         }
         

@@ -126,12 +126,11 @@ namespace FenteLor
             // index, so chunk order comes from sorting, not from the index.
             IndexDefinition tilelayoutitemsblob1 = new IndexDefinition("tilelayoutitemsblob1", new ColumnDefinition[] {
                         OBBLOBNUM}, DbSpace.Configuration);
-            TableDefinition t = new TableDefinition("tilelayoutitemsblob", new ColumnDefinition[] {
+            return new TableDefinition("tilelayoutitemsblob", new ColumnDefinition[] {
                         OBBLOBNUM,
                         SEQNUM,
                         OBBLOBDATA}, new IndexDefinition[] {
                         tilelayoutitemsblob1}, DbSpace.Configuration, typeof(tilelayoutitemsblob), "dranerel");
-            return t;
         }
         
         public static class Columns

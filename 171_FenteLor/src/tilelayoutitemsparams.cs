@@ -173,7 +173,7 @@ namespace FenteLor
             // allowed.
             IndexDefinition tilelayoutitemsparams2 = new IndexDefinition("tilelayoutitemsparams2", new ColumnDefinition[] {
                         TILENUM}, DbSpace.Configuration);
-            TableDefinition t = new TableDefinition("tilelayoutitemsparams", new ColumnDefinition[] {
+            return new TableDefinition("tilelayoutitemsparams", new ColumnDefinition[] {
                         TILEGROUPITEMNUM,
                         TILELAYOUTPARAMNAME,
                         TILELAYOUTPARAMVALUE,
@@ -181,7 +181,6 @@ namespace FenteLor
                         TILENUM}, new IndexDefinition[] {
                         tilelayoutitemsparams1,
                         tilelayoutitemsparams2}, DbSpace.Configuration, typeof(tilelayoutitemsparams), "dranerel");
-            return t;
         }
         
         public static class Columns

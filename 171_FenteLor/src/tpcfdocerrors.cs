@@ -103,8 +103,7 @@ namespace FenteLor {
 				new ColumnDefinition("lasterrorclass",DataType.Integer) {Property = "_lasterrorclass", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("lasterrormessage",DataType.Char,255) {Property = "_lasterrormessage", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("tpcfdocerrors", columns, new IndexDefinition[0], DbSpace.None, typeof(tpcfdocerrors), "dranerel");
-		return tableDef;
+		return new TableDefinition("tpcfdocerrors", columns, new IndexDefinition[0], DbSpace.None, typeof(tpcfdocerrors), "dranerel");
 	}
 
 	public tpcfdocerrors() {

@@ -76,8 +76,7 @@ namespace FenteLor {
 				new ColumnDefinition("diskgroupnum",DataType.Integer) {Property = "_diskgroupnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("priority",DataType.Integer) {Property = "_priority", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("tpcfdocqueue", columns, new IndexDefinition[0], DbSpace.None, typeof(tpcfdocqueue), "dranerel");
-		return tableDef;
+		return new TableDefinition("tpcfdocqueue", columns, new IndexDefinition[0], DbSpace.None, typeof(tpcfdocqueue), "dranerel");
 	}
 
 	public tpcfdocqueue() {

@@ -76,8 +76,7 @@ namespace FenteLor {
 				new ColumnDefinition("childitemnum",DataType.Integer) {Property = "_childitemnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("childorder",DataType.Integer) {Property = "_childorder", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("tpcfdocrelation", columns, new IndexDefinition[0], DbSpace.None, typeof(tpcfdocrelation), "dranerel");
-		return tableDef;
+		return new TableDefinition("tpcfdocrelation", columns, new IndexDefinition[0], DbSpace.None, typeof(tpcfdocrelation), "dranerel");
 	}
 
 	public tpcfdocrelation() {

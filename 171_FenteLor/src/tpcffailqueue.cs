@@ -94,8 +94,7 @@ namespace FenteLor {
 				new ColumnDefinition("failstatus",DataType.Integer) {Property = "_failstatus", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("dateadded",DataType.DateTime) {Property = "_dateadded", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("tpcffailqueue", columns, new IndexDefinition[0], DbSpace.None, typeof(tpcffailqueue), "dranerel");
-		return tableDef;
+		return new TableDefinition("tpcffailqueue", columns, new IndexDefinition[0], DbSpace.None, typeof(tpcffailqueue), "dranerel");
 	}
 
 	public tpcffailqueue() {

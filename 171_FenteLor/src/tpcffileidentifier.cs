@@ -85,8 +85,7 @@ namespace FenteLor {
 				new ColumnDefinition("itempagenum",DataType.Integer) {Property = "_itempagenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("filepath",DataType.Char,255) {Property = "_filepath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("tpcffileidentifier", columns, new IndexDefinition[0], DbSpace.None, typeof(tpcffileidentifier), "dranerel");
-		return tableDef;
+		return new TableDefinition("tpcffileidentifier", columns, new IndexDefinition[0], DbSpace.None, typeof(tpcffileidentifier), "dranerel");
 	}
 
 	public tpcffileidentifier() {

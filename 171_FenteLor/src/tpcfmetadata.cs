@@ -146,10 +146,7 @@ namespace FenteLor {
 
             // This table is placed in the DmsTable storage area, unlike the other tables, which
             // use ONBase areas.
-            TableDefinition retVal = new TableDefinition(TableName, colDefs, indexDefs, DbSpace.DmsTable, typeof(tpcfmetadata), "dranerel");
-            
-            
-            return retVal;
+            return new TableDefinition(TableName, colDefs, indexDefs, DbSpace.DmsTable, typeof(tpcfmetadata), "dranerel");
         }
 
         #endregion Table Definitions

@@ -216,10 +216,7 @@ namespace FenteLor {
 
             // The third argument is the storage area for the table; its indexes use the same
             // ONBaseTable area.
-            TableDefinition retVal = new TableDefinition(TableName, colDefs, indexDefs, DbSpace.ONBaseTable, typeof(tpcfplugin), "dranerel");
-            
-            
-            return retVal;
+            return new TableDefinition(TableName, colDefs, indexDefs, DbSpace.ONBaseTable, typeof(tpcfplugin), "dranerel");
         }
 
         #endregion Table Definitions
@@ -233,8 +230,7 @@ namespace FenteLor {
             if (this.tpcfpluginnum == 0) {
                 // The key comes from the legacy key source named TPCFPluginNum for the given data
                 // source, not from an identity column.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TPCFPluginNum);
-                this.tpcfpluginnum = newKey;
+                this.tpcfpluginnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TPCFPluginNum);
             }
 
         }

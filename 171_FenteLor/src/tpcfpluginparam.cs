@@ -163,10 +163,7 @@ namespace FenteLor {
                 new IndexDefinition("tpcfpluginparam1", new ColumnDefinition[] { colDefs[0], colDefs[1] }, DbSpace.ONBaseTable) { IsUnique = true }
             };
 
-            TableDefinition retVal = new TableDefinition(TableName, colDefs, indexDefs, DbSpace.ONBaseTable, typeof(tpcfpluginparam), "dranerel");
-            
-            
-            return retVal;
+            return new TableDefinition(TableName, colDefs, indexDefs, DbSpace.ONBaseTable, typeof(tpcfpluginparam), "dranerel");
         }
 
         #endregion Table Definitions

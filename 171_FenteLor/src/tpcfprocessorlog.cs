@@ -195,10 +195,7 @@ namespace FenteLor {
 
             // Both the table and its index are placed in the ONBaseVeryBig storage area, separate
             // from the plugin tables.
-            TableDefinition retVal = new TableDefinition(TableName, colDefs, indexDefs, DbSpace.ONBaseVeryBig, typeof(tpcfprocessorlog), "dranerel");
-            
-            
-            return retVal;
+            return new TableDefinition(TableName, colDefs, indexDefs, DbSpace.ONBaseVeryBig, typeof(tpcfprocessorlog), "dranerel");
         }
 
         #endregion Table Definitions

@@ -171,8 +171,7 @@ namespace FenteLor
 			IndexDefinition[] indexDefinitions =
 				new IndexDefinition[]{};
 			// The table and its data are placed in the Data space.
-			TableDefinition td = new TableDefinition("tpcfqueuestatus", columnDefinitions, indexDefinitions /* Indexes */, DbSpace.Data /* Force to the Data Space, override for Index Space */, typeof(tpcfqueuestatus), "dranerel" /* Schema */);
-			return td;
+			return new TableDefinition("tpcfqueuestatus", columnDefinitions, indexDefinitions /* Indexes */, DbSpace.Data /* Force to the Data Space, override for Index Space */, typeof(tpcfqueuestatus), "dranerel" /* Schema */);
 		}
 	}
 }

@@ -129,8 +129,7 @@ namespace FenteLor
 			IndexDefinition[] indexDefinitions =
 				new IndexDefinition[]{new IndexDefinition("tpcfschedulertask1", new ColumnDefinition[]{columnDefinitions[0]}, DbSpace.Index){IsUnique = true}};
 			// Both the table and its index are placed in the Index space.
-			TableDefinition td = new TableDefinition("tpcfschedulertask", columnDefinitions, indexDefinitions /* Indexes */, DbSpace.Index /* Force to the Index Space, override for Index Space */, typeof(tpcfschedulertask), "dranerel" /* Schema */);
-			return td;
+			return new TableDefinition("tpcfschedulertask", columnDefinitions, indexDefinitions /* Indexes */, DbSpace.Index /* Force to the Index Space, override for Index Space */, typeof(tpcfschedulertask), "dranerel" /* Schema */);
 		}
 	}
 }

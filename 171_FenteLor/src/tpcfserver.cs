@@ -131,8 +131,7 @@ namespace FenteLor
 			IndexDefinition[] indexDefinitions =
 				new IndexDefinition[]{};
 			// The table is placed in the Index space, even though it has no indexes.
-			TableDefinition td = new TableDefinition("tpcfserver", columnDefinitions, indexDefinitions /* Indexes */, DbSpace.Index /* Force to the Index Space, override for Index Space */, typeof(tpcfserver), "dranerel" /* Schema */);
-			return td;
+			return new TableDefinition("tpcfserver", columnDefinitions, indexDefinitions /* Indexes */, DbSpace.Index /* Force to the Index Space, override for Index Space */, typeof(tpcfserver), "dranerel" /* Schema */);
 		}
 	}
 }

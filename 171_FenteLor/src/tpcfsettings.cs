@@ -209,8 +209,7 @@ namespace FenteLor
 			IndexDefinition[] indexDefinitions =
 				new IndexDefinition[]{};
 			// The table is placed in the Index space.
-			TableDefinition td = new TableDefinition("tpcfsettings", columnDefinitions, indexDefinitions /* Indexes */, DbSpace.Index /* Force to the Index Space, override for Index Space */, typeof(tpcfsettings), "dranerel" /* Schema */);
-			return td;
+			return new TableDefinition("tpcfsettings", columnDefinitions, indexDefinitions /* Indexes */, DbSpace.Index /* Force to the Index Space, override for Index Space */, typeof(tpcfsettings), "dranerel" /* Schema */);
 		}
 	}
 }

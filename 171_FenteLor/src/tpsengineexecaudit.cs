@@ -238,8 +238,7 @@ namespace FenteLor
 			{
 				// The key is assigned through the property rather than the field, so the base
 				// class sees the change and persists it.
-				Int64 value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ThirdPartyScriptingEngineExecNum);
-				tpsengineexecnum = value;
+				tpsengineexecnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ThirdPartyScriptingEngineExecNum);
 			}
 			#endregion
 		}
@@ -280,8 +279,7 @@ namespace FenteLor
 			IndexDefinition[] indexDefinitions =
 				new IndexDefinition[]{new IndexDefinition("tpsengineexecaudit1", new ColumnDefinition[]{columnDefinitions[0]}, DbSpace.Data){IsUnique = true}};
 			// The table and its unique index are both placed in the Data space.
-			TableDefinition td = new TableDefinition("tpsengineexecaudit", columnDefinitions, indexDefinitions /* Indexes */, DbSpace.Data /* Force to the Data Space, override for Index Space */, typeof(tpsengineexecaudit), "dranerel" /* Schema */);
-			return td;
+			return new TableDefinition("tpsengineexecaudit", columnDefinitions, indexDefinitions /* Indexes */, DbSpace.Data /* Force to the Data Space, override for Index Space */, typeof(tpsengineexecaudit), "dranerel" /* Schema */);
 		}
 	}
 }

@@ -45,8 +45,7 @@ namespace FenteLor
 			// The table lives in the DEFAULT db space under owner "dranerel"; the four column
 			// definitions above are passed in array order, which must match the Columns and
 			// map-action order below.
-			TableDefinition tableDef = new TableDefinition("tpsexecvalueaudit", columnDefs, indexDefs, DbSpace.DEFAULT, typeof(tpsexecvalueaudit), "dranerel");
-			return tableDef;
+			return new TableDefinition("tpsexecvalueaudit", columnDefs, indexDefs, DbSpace.DEFAULT, typeof(tpsexecvalueaudit), "dranerel");
 		}
 		
 		/// <summary>

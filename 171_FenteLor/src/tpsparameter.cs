@@ -61,8 +61,7 @@ namespace FenteLor
 			// across all scripts.
 			indexDefs[0] = new IndexDefinition("tpsparameter1", new ColumnDefinition[] {columnDefs[0]}, DbSpace.DEFAULT);
 			indexDefs[0].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("tpsparameter", columnDefs, indexDefs, DbSpace.DEFAULT, typeof(tpsparameter), "dranerel");
-			return tableDef;
+			return new TableDefinition("tpsparameter", columnDefs, indexDefs, DbSpace.DEFAULT, typeof(tpsparameter), "dranerel");
 		}
 		
 		[NonSerialized()]

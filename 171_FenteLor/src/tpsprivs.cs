@@ -27,8 +27,7 @@ namespace FenteLor
 			// This index is not marked unique, so one user group may appear on several rows; it
 			// sits in the PRIMARY db space like the table.
 			indexDefs[0] = new IndexDefinition("tpsprivs1", new ColumnDefinition[] {columnDefs[0]}, DbSpace.PRIMARY);
-			TableDefinition tableDef = new TableDefinition("tpsprivs", columnDefs, indexDefs, DbSpace.PRIMARY, typeof(tpsprivs), "dranerel");
-			return tableDef;
+			return new TableDefinition("tpsprivs", columnDefs, indexDefs, DbSpace.PRIMARY, typeof(tpsprivs), "dranerel");
 		}
 		
 		[NonSerialized()]

@@ -38,8 +38,7 @@ namespace FenteLor
 			,columnDefs[1]
 			,columnDefs[2]}, DbSpace.PRIMARY);
 			indexDefs[0].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("tpsregendpoint", columnDefs, indexDefs, DbSpace.PRIMARY, typeof(tpsregendpoint), "dranerel");
-			return tableDef;
+			return new TableDefinition("tpsregendpoint", columnDefs, indexDefs, DbSpace.PRIMARY, typeof(tpsregendpoint), "dranerel");
 		}
 		
 		[NonSerialized()]

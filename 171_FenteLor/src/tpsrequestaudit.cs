@@ -317,12 +317,10 @@ namespace FenteLor
             
             // The column array order sets the table layout and must match the Columns.All order.
             // The index lives in the Product space, the same as the table.
-            TableDefinition table = new TableDefinition("tpsrequestaudit", new ColumnDefinition[]{ 
+            return new TableDefinition("tpsrequestaudit", new ColumnDefinition[]{
                     column0, column1, column2, column3, column4, column5, column6, column7, 
                     column8, column9, column10, column11, column12 
                 }, indexes, DbSpace.Product, typeof(tpsrequestaudit), "dranerel");
-            
-            return table;
         }
     }
 }

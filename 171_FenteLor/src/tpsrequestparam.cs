@@ -187,11 +187,9 @@ namespace FenteLor
                 new IndexDefinition("tpsrequestparam3", new ColumnDefinition[]{ column5, column0 }, DbSpace.Product)
             };
             
-            TableDefinition table = new TableDefinition("tpsrequestparam", new ColumnDefinition[]{ 
+            return new TableDefinition("tpsrequestparam", new ColumnDefinition[]{
                     column0, column1, column2, column3, column4, column5 
                 }, indexes, DbSpace.Product, typeof(tpsrequestparam), "dranerel");
-            
-            return table;
         }
     }
 }

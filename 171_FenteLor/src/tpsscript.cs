@@ -117,8 +117,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter shared under ThirdPartyScriptingScriptNum
                 // for this data source. Two objects inserted with key 0 each draw their own value.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ThirdPartyScriptingScriptNum);
-                tpsscriptnum = key;
+                tpsscriptnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ThirdPartyScriptingScriptNum);
             }
         }
 
@@ -168,11 +167,9 @@ namespace FenteLor
                 new IndexDefinition("tpsscript1", new ColumnDefinition[]{ column0 }, DbSpace.Index){ IsUnique = true }
             };
             
-            TableDefinition table = new TableDefinition("tpsscript", new ColumnDefinition[]{ 
+            return new TableDefinition("tpsscript", new ColumnDefinition[]{
                     column0, column1, column2, column3, column4 
                 }, indexes, DbSpace.Index, typeof(tpsscript), "dranerel");
-            
-            return table;
         }
     }
 }

@@ -125,8 +125,7 @@ public sealed class tpsscriptxparameter : DataObject
       indexes[0] = new IndexDefinition("tpsscriptxparameter1", new ColumnDefinition[2] {columns[0], columns[1]}, DbSpace.dbspace01);
       indexes[0].IsUnique = true;
       // The table and its index share dbspace01.
-      var table = new TableDefinition("tpsscriptxparameter", columns, indexes, DbSpace.dbspace01, typeof(tpsscriptxparameter), "dranerel");
-      return table;
+      return new TableDefinition("tpsscriptxparameter", columns, indexes, DbSpace.dbspace01, typeof(tpsscriptxparameter), "dranerel");
    }
 
    #endregion

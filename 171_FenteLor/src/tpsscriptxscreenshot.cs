@@ -119,8 +119,7 @@ public sealed class tpsscriptxscreenshot : DataObject
       indexes[0] = new IndexDefinition("tpsscriptxscreenshot1", new ColumnDefinition[2] {columns[0], columns[1]}, DbSpace.dbspace01);
       indexes[0].IsUnique = true;
       // Table and index are both placed in dbspace01.
-      var table = new TableDefinition("tpsscriptxscreenshot", columns, indexes, DbSpace.dbspace01, typeof(tpsscriptxscreenshot), "dranerel");
-      return table;
+      return new TableDefinition("tpsscriptxscreenshot", columns, indexes, DbSpace.dbspace01, typeof(tpsscriptxscreenshot), "dranerel");
    }
 
    #endregion

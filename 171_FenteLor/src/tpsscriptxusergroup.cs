@@ -138,8 +138,7 @@ public sealed class tpsscriptxusergroup : DataObject
       // than one row, for example with different flags.
       indexes[0] = new IndexDefinition("tpsscriptxusergroup1", new ColumnDefinition[2] {columns[0], columns[1]}, DbSpace.dbspace01);
       // Uses dbspace01 like the other script link tables.
-      var table = new TableDefinition("tpsscriptxusergroup", columns, indexes, DbSpace.dbspace01, typeof(tpsscriptxusergroup), "dranerel");
-      return table;
+      return new TableDefinition("tpsscriptxusergroup", columns, indexes, DbSpace.dbspace01, typeof(tpsscriptxusergroup), "dranerel");
    }
 
    #endregion

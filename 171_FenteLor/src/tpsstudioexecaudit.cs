@@ -215,8 +215,7 @@ public sealed class tpsstudioexecaudit : DataObject
       indexes[0] = new IndexDefinition("tpsstudioexecaudit1", new ColumnDefinition[1] {columns[0]}, DbSpace.dbspace);
       indexes[0].IsUnique = true;
       // Table and index use DbSpace.dbspace, not dbspace01 like the other tables here.
-      var table = new TableDefinition("tpsstudioexecaudit", columns, indexes, DbSpace.dbspace, typeof(tpsstudioexecaudit), "dranerel");
-      return table;
+      return new TableDefinition("tpsstudioexecaudit", columns, indexes, DbSpace.dbspace, typeof(tpsstudioexecaudit), "dranerel");
    }
 
    #endregion

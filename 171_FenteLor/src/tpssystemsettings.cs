@@ -116,8 +116,7 @@ public sealed class tpssystemsettings : DataObject
       // An empty index array is passed rather than null.
       IndexDefinition[] indexes = new IndexDefinition[0];
       // The table is placed in dbspace01.
-      var table = new TableDefinition("tpssystemsettings", columns, indexes, DbSpace.dbspace01, typeof(tpssystemsettings), "dranerel");
-      return table;
+      return new TableDefinition("tpssystemsettings", columns, indexes, DbSpace.dbspace01, typeof(tpssystemsettings), "dranerel");
    }
 
    #endregion

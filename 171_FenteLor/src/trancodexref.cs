@@ -154,8 +154,7 @@ public sealed class trancodexref : DataObject
       // does not enforce the three-column key.
       indexes[0] = new IndexDefinition("trancodexref1", new ColumnDefinition[1] {columns[1]}, DbSpace.dbspace01);
       // The table and its index use dbspace01.
-      var table = new TableDefinition("trancodexref", columns, indexes, DbSpace.dbspace01, typeof(trancodexref), "dranerel");
-      return table;
+      return new TableDefinition("trancodexref", columns, indexes, DbSpace.dbspace01, typeof(trancodexref), "dranerel");
    }
 
    #endregion

@@ -464,8 +464,7 @@ namespace FenteLor
             };
 
             // The name given here is the one used for the table, independent of TableName above.
-            TableDefinition tableDef = new TableDefinition("transactionxlog", columns, indices, dbspace: DbSpace.Default, dataObjectType: typeof(transactionxlog));
-            return tableDef;
+            return new TableDefinition("transactionxlog", columns, indices, dbspace: DbSpace.Default, dataObjectType: typeof(transactionxlog));
         }
 
         #endregion // private_methods

@@ -249,8 +249,7 @@ namespace FenteLor
             {
                 //The object key attribute has no value yet. Set it to a unique value.
 
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSQueueNum);
-                this.tsqueuenum = newKey;
+                this.tsqueuenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSQueueNum);
             }
         }
 
@@ -292,8 +291,7 @@ namespace FenteLor
 
             };
 
-            TableDefinition tableDef = new TableDefinition("transcriptqueue", columns, indices, dbspace: DbSpace.Default, dataObjectType: typeof(transcriptqueue));
-            return tableDef;
+            return new TableDefinition("transcriptqueue", columns, indices, dbspace: DbSpace.Default, dataObjectType: typeof(transcriptqueue));
         }
 
         #endregion // private_methods

@@ -152,8 +152,7 @@ protected override void InitializeColumns(DatabaseColumnBuilder builder) {
     if (this.transitionlognum == 0) {
       // The key comes from the shared legacy counter for transition log numbers, which matches the
       // MaxNumKey set on the primary column below.
-      long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocumentSetTransitionLogNum);
-  this.transitionlognum = key;
+  this.transitionlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocumentSetTransitionLogNum);
     }
   }
 
@@ -175,7 +174,7 @@ protected override void InitializeColumns(DatabaseColumnBuilder builder) {
           new ColumnDefinition("batchnum", DataType.Integer) { Property = "_batchnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
           new ColumnDefinition("documentcount", DataType.Integer) { Property = "_documentcount", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
         };
-    TableDefinition ret = new TableDefinition(
+    return new TableDefinition(
         "transitionlog",
         columns,
         new IndexDefinition[] { 
@@ -184,7 +183,6 @@ protected override void InitializeColumns(DatabaseColumnBuilder builder) {
         DbSpace.DfDefault,
         typeof(FenteLor.transitionlog),
         "dranerel");
-    return ret;
   }
 }
 

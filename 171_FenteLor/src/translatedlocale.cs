@@ -93,7 +93,7 @@ protected override void InitializeColumns(DatabaseColumnBuilder builder) {
           new ColumnDefinition("localename", DataType.Char, 100) { Property = "_localename", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
           new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
         };
-    TableDefinition ret = new TableDefinition(
+    return new TableDefinition(
         "translatedlocale",
         columns,
         new IndexDefinition[] { 
@@ -102,7 +102,6 @@ protected override void InitializeColumns(DatabaseColumnBuilder builder) {
         DbSpace.Secget,
         typeof(FenteLor.translatedlocale),
         "dranerel");
-    return ret;
   }
 }
 

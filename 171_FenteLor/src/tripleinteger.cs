@@ -31,7 +31,7 @@ namespace FenteLor
 		{
 			// The columns are declared in the order intfield3, intfield2, intfield1, and the same
 			// order is repeated in the fields, the mapping and All. Keep every list in this order.
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				"tripleinteger",
 				new ColumnDefinition[]
 				{
@@ -44,7 +44,6 @@ namespace FenteLor
 				typeof(tripleinteger),
 				"dranerel"
 			);
-			return tableDef; 
 		}
 		/// <summary>
 		/// Static initializer that the nested Columns class reads when its statics run.

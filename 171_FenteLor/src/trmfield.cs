@@ -588,8 +588,7 @@ namespace FenteLor
                         _columns[1]}, global::Meldanix.Data.DbSpace.Index);
             // The table name given here matches the class name that TableName returns. The last
             // argument is passed unchanged to TableDefinition.
-            global::Meldanix.Data.TableDefinition _table = new global::Meldanix.Data.TableDefinition("trmfield", _columns, _indexes, global::Meldanix.Data.DbSpace.Data, typeof(trmfield), "dranerel");
-            return _table;
+            return new global::Meldanix.Data.TableDefinition("trmfield", _columns, _indexes, global::Meldanix.Data.DbSpace.Data, typeof(trmfield), "dranerel");
         }
 
         /// <summary>

@@ -230,8 +230,7 @@ namespace FenteLor
             if ((profilenum == 0))
             {
                 // Keys come from the ProfileNum legacy sequence of the given data source.
-                long _maxKey = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ProfileNum);
-                profilenum = _maxKey;
+                profilenum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ProfileNum);
             }
         }
 
@@ -303,8 +302,7 @@ namespace FenteLor
             // Marking the name index unique is what rejects duplicate profile names in the
             // database.
             _indexes[1].IsUnique = true;
-            global::Meldanix.Data.TableDefinition _table = new global::Meldanix.Data.TableDefinition("tscprofile", _columns, _indexes, global::Meldanix.Data.DbSpace.Data, typeof(tscprofile), "dranerel");
-            return _table;
+            return new global::Meldanix.Data.TableDefinition("tscprofile", _columns, _indexes, global::Meldanix.Data.DbSpace.Data, typeof(tscprofile), "dranerel");
         }
 
         /// <summary>

@@ -125,8 +125,7 @@ namespace FenteLor
         {
             if (tsqcategorynum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSQCategoryNum);
-                tsqcategorynum = key;
+                tsqcategorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSQCategoryNum);
             }
         }
 
@@ -157,10 +156,8 @@ namespace FenteLor
 
             // The table name here, the class name and the type argument must agree for TableName
             // and the mapping to refer to the same table.
-            TableDefinition tableDef = new TableDefinition
+            return new TableDefinition
                 ("tsqcategory", columns, indexes, DbSpace.Primary, typeof(tsqcategory),"dranerel");
-
-            return tableDef;
         }
 
 

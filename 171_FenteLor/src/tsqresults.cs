@@ -189,10 +189,8 @@ namespace FenteLor
 
             // This table lives in the standard storage area, not the primary one used by the other
             // three tables.
-            TableDefinition tableDef = new TableDefinition
+            return new TableDefinition
                 ("tsqresults", columns, indexes, DbSpace.Standard, typeof(tsqresults),"dranerel");
-
-            return tableDef;
         }
 
 

@@ -190,8 +190,7 @@ namespace FenteLor
         {
             if (tsquestionnum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSQuestionNum);
-                tsquestionnum = key;
+                tsquestionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSQuestionNum);
             }
         }
 
@@ -231,10 +230,8 @@ namespace FenteLor
 
             // Table name, class name and type argument are spelled alike so that TableName and
             // this definition agree.
-            TableDefinition tableDef = new TableDefinition
+            return new TableDefinition
                 ("tsquestions", columns, indexes, DbSpace.Primary, typeof(tsquestions),"dranerel");
-
-            return tableDef;
         }
 
 

@@ -107,10 +107,8 @@ namespace FenteLor
             };
 
             // Stored in the primary storage area, alongside tsquestions and tsqcategory.
-            TableDefinition tableDef = new TableDefinition
+            return new TableDefinition
                 ("tsquestionsfb", columns, indexes, DbSpace.Primary, typeof(tsquestionsfb),"dranerel");
-
-            return tableDef;
         }
 
 

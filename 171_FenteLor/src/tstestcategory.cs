@@ -155,8 +155,7 @@ namespace FenteLor
     {
       if (this.tstestcategorynum == 0)
       {
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSTestCategoryNum);
-        this.tstestcategorynum = key;
+        this.tstestcategorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSTestCategoryNum);
       }
     }
     
@@ -204,8 +203,7 @@ namespace FenteLor
       // tstestcategorynum.
       indexes[0] = new IndexDefinition("tstestcategory1", new ColumnDefinition[1]{columns[0]}, DbSpace.Dranerel);
       indexes[0].IsUnique = true;
-      Meldanix.Data.TableDefinition tableDefinition = new Meldanix.Data.TableDefinition("tstestcategory", columns, indexes, DbSpace.Dranerel, typeof(tstestcategory), "dranerel");
-      return tableDefinition;
+      return new Meldanix.Data.TableDefinition("tstestcategory", columns, indexes, DbSpace.Dranerel, typeof(tstestcategory), "dranerel");
     }
 
   }

@@ -350,8 +350,7 @@ namespace FenteLor
       {
         // The key comes from the legacy generator for this data source, not from an identity
         // column, which is why IsIdentity stays false on every column below.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSTestNum);
-        this.tstestnum = key;
+        this.tstestnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSTestNum);
       }
     }
     
@@ -468,8 +467,7 @@ namespace FenteLor
       // columns[4] is tstestauthornum; if the column array is reordered, this index silently moves
       // to a different column.
       indexes[2] = new IndexDefinition("tstests3", new ColumnDefinition[1]{columns[4]}, DbSpace.Dranerel);
-      Meldanix.Data.TableDefinition tableDefinition = new Meldanix.Data.TableDefinition("tstests", columns, indexes, DbSpace.Dranerel, typeof(tstests), "dranerel");
-      return tableDefinition;
+      return new Meldanix.Data.TableDefinition("tstests", columns, indexes, DbSpace.Dranerel, typeof(tstests), "dranerel");
     }
   }
 

@@ -240,8 +240,7 @@ namespace FenteLor
 			};
 			// Created in the default permanent space under owner "dranerel". The name string must equal
 			// the class name that TableName returns.
-			TableDefinition returnObject = new TableDefinition("ufattachmapping", ufattachmapping_columns, ufattachmapping_indexDefs, DbSpace.DefaultPERM, typeof(ufattachmapping), schemaName: "dranerel");
-			return returnObject;
+			return new TableDefinition("ufattachmapping", ufattachmapping_columns, ufattachmapping_indexDefs, DbSpace.DefaultPERM, typeof(ufattachmapping), schemaName: "dranerel");
 		}
 
 		#endregion

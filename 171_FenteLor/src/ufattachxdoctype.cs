@@ -237,8 +237,7 @@ namespace FenteLor
 				new IndexDefinition("ufattachxdoctype1", new ColumnDefinition[] { ufattachxdoctype_columns[0] }, dbspace: DbSpace.DefaultPERM) { IsUnique = true },
 				new IndexDefinition("ufattachxdoctype2", new ColumnDefinition[] { ufattachxdoctype_columns[1],ufattachxdoctype_columns[2] }, dbspace: DbSpace.DefaultPERM),
 			};
-			TableDefinition returnObject = new TableDefinition("ufattachxdoctype", ufattachxdoctype_columns, ufattachxdoctype_indexDefs, DbSpace.DefaultPERM, typeof(ufattachxdoctype), schemaName: "dranerel");
-			return returnObject;
+			return new TableDefinition("ufattachxdoctype", ufattachxdoctype_columns, ufattachxdoctype_indexDefs, DbSpace.DefaultPERM, typeof(ufattachxdoctype), schemaName: "dranerel");
 		}
 
 		#endregion

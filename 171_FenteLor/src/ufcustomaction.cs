@@ -207,8 +207,7 @@ namespace FenteLor
 				new IndexDefinition("ufcustomaction1", new ColumnDefinition[] { ufcustomaction_columns[0] }, dbspace: DbSpace.DefaultPERM) { IsUnique = true },
 				new IndexDefinition("ufcustomaction2", new ColumnDefinition[] { ufcustomaction_columns[1],ufcustomaction_columns[2] }, dbspace: DbSpace.DefaultPERM),
 			};
-			TableDefinition returnObject = new TableDefinition("ufcustomaction", ufcustomaction_columns, ufcustomaction_indexDefs, DbSpace.DefaultPERM, typeof(ufcustomaction), schemaName: "dranerel");
-			return returnObject;
+			return new TableDefinition("ufcustomaction", ufcustomaction_columns, ufcustomaction_indexDefs, DbSpace.DefaultPERM, typeof(ufcustomaction), schemaName: "dranerel");
 		}
 
 		#endregion

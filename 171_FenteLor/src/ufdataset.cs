@@ -107,8 +107,7 @@ namespace FenteLor
             {
                 // The key comes from the named data source's counter, so the same data source must
                 // be used when the row is saved.
-                long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFDatasetNum);
-                this.ufdatasetnum = keyValue;
+                this.ufdatasetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFDatasetNum);
             }
         }
         
@@ -136,9 +135,7 @@ namespace FenteLor
 				new Meldanix.Data.IndexDefinition("ufdataset1", new Meldanix.Data.ColumnDefinition[] { columnDefs[0], }, Meldanix.Data.DbSpace.Default) {IsUnique=true, },
 			};
 
-            Meldanix.Data.TableDefinition temp = new Meldanix.Data.TableDefinition("ufdataset", columnDefs, indexDefs, Meldanix.Data.DbSpace.Dranerel, typeof(ufdataset), "dranerel");
-            
-            return temp;
+            return new Meldanix.Data.TableDefinition("ufdataset", columnDefs, indexDefs, Meldanix.Data.DbSpace.Dranerel, typeof(ufdataset), "dranerel");
 		}
 
         /// <summary>

@@ -124,9 +124,7 @@ namespace FenteLor
 
             // The table is placed in the Dranerel space under the "dranerel" schema, while its index uses
             // the default space.
-            Meldanix.Data.TableDefinition temp = new Meldanix.Data.TableDefinition("ufdatasetvalues", columnDefs, indexDefs, Meldanix.Data.DbSpace.Dranerel, typeof(ufdatasetvalues), "dranerel");
-            
-            return temp;
+            return new Meldanix.Data.TableDefinition("ufdatasetvalues", columnDefs, indexDefs, Meldanix.Data.DbSpace.Dranerel, typeof(ufdatasetvalues), "dranerel");
 		}
 
         /// <summary>

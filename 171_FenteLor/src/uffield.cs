@@ -381,9 +381,7 @@ namespace FenteLor
 
             // The table name literal must stay equal to TableName, which comes from the class
             // name.
-            Meldanix.Data.TableDefinition temp = new Meldanix.Data.TableDefinition("uffield", columnDefs, indexDefs, Meldanix.Data.DbSpace.Dranerel, typeof(uffield), "dranerel");
-            
-            return temp;
+            return new Meldanix.Data.TableDefinition("uffield", columnDefs, indexDefs, Meldanix.Data.DbSpace.Dranerel, typeof(uffield), "dranerel");
 		}
 
         [NonSerialized()]

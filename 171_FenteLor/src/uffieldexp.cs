@@ -265,13 +265,9 @@ MaxNumKey=0
 
 // The trailing arguments give the index space and the owner tag for the table. They must agree
 // with the DbSpace used by its index.
-var tableDef = new TableDefinition(
+            return new TableDefinition(
 "uffieldexp",
 columns, secondaryIndexes, DbSpace.Index8, typeof(FenteLor.uffieldexp), "dranerel");
-
-
-
-            return tableDef;
         }
     }
 }

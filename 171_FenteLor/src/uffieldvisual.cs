@@ -309,13 +309,9 @@ MaxNumKey=0
             };
 
 // The index space here matches the one used by uffieldvisual1.
-var tableDef = new TableDefinition(
+            return new TableDefinition(
 "uffieldvisual",
 columns, secondaryIndexes, DbSpace.Index8, typeof(FenteLor.uffieldvisual), "dranerel");
-
-
-
-            return tableDef;
         }
     }
 }

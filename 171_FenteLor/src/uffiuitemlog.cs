@@ -213,13 +213,9 @@ MaxNumKey=0
             };
 
 // This table and its indexes use Index10, unlike the Index8 used by the two field tables.
-var tableDef = new TableDefinition(
+            return new TableDefinition(
 "uffiuitemlog",
 columns, secondaryIndexes, DbSpace.Index10, typeof(FenteLor.uffiuitemlog), "dranerel");
-
-
-
-            return tableDef;
         }
     }
 }

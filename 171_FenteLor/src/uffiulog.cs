@@ -281,8 +281,7 @@ namespace FenteLor
             {
                 // UFFIULogNum is the legacy key counter for this table. It must be the counter
                 // named for this table, or keys would be drawn from another table's sequence.
-                long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFFIULogNum);
-                uffiulognum = keyVal;
+                uffiulognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFFIULogNum);
             }
         }
 

@@ -209,8 +209,7 @@ namespace FenteLor
             {
                 // UFFormNum is this table's legacy counter. The value it returns becomes the
                 // primary key.
-                long keyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFFormNum);
-                ufformnum = keyVal;
+                ufformnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFFormNum);
             }
         }
 
@@ -316,11 +315,8 @@ namespace FenteLor
             // ---------------------------------------------
             // Finally, create the TableDefinition to return
             // ---------------------------------------------
-            TableDefinition tableDef =
-                new TableDefinition("ufform", colDefs, indexes, DbSpace.Config,
+            return new TableDefinition("ufform", colDefs, indexes, DbSpace.Config,
                     typeof(ufform), "dranerel");
-
-            return tableDef;
         }
         #endregion
 

@@ -239,8 +239,7 @@ namespace FenteLor
 				new IndexDefinition("ufforminstance4", new ColumnDefinition[] { UFOBJECTNUM, UFITEMTYPE, UFINSTANCETYPE }, DbSpace.Table),  
 			};
 			// The column array order must match Columns.All and the map action.
-			TableDefinition table = new TableDefinition("ufforminstance", new ColumnDefinition[] { ITEMNUM, UFFORMNUM, FORMREVNUM, UFINSTANCETYPE, UFITEMTYPE, UFOBJECTNUM, UFLANG, ORIGFORMREVNUM, PREVFORMREVNUM }, indexDefs, DbSpace.Table, typeof(ufforminstance), "dranerel");
-			return table;
+			return new TableDefinition("ufforminstance", new ColumnDefinition[] { ITEMNUM, UFFORMNUM, FORMREVNUM, UFINSTANCETYPE, UFITEMTYPE, UFOBJECTNUM, UFLANG, ORIGFORMREVNUM, PREVFORMREVNUM }, indexDefs, DbSpace.Table, typeof(ufforminstance), "dranerel");
 		}
 		public static class ColumnNames
 		{

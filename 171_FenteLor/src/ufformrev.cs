@@ -253,8 +253,7 @@ namespace FenteLor
 			};
 			// This table is placed in DbSpace.Index, unlike the other two tables, which use
 			// DbSpace.Table.
-			TableDefinition table = new TableDefinition("ufformrev", new ColumnDefinition[] { UFFORMNUM, FORMREVNUM, ITEMNUM, FLAGS, LASTMODIFIEDUSER, LASTMODIFIEDDATE, UFTHEMENUM, REVISIONTYPE, UFCOMMENT, IMAGEDOCTYPE }, indexDefs, DbSpace.Index, typeof(ufformrev), "dranerel");
-			return table;
+			return new TableDefinition("ufformrev", new ColumnDefinition[] { UFFORMNUM, FORMREVNUM, ITEMNUM, FLAGS, LASTMODIFIEDUSER, LASTMODIFIEDDATE, UFTHEMENUM, REVISIONTYPE, UFCOMMENT, IMAGEDOCTYPE }, indexDefs, DbSpace.Index, typeof(ufformrev), "dranerel");
 		}
 		public static class ColumnNames
 		{

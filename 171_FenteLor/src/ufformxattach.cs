@@ -213,8 +213,7 @@ namespace FenteLor
 			{
 				new IndexDefinition("ufformxattach1", new ColumnDefinition[] { ITEMNUM }, DbSpace.Table),  
 			};
-			TableDefinition table = new TableDefinition("ufformxattach", new ColumnDefinition[] { UFATTACHDOCTYPENUM, ITEMNUM, UFATTACHMENTITEMNUM, SEQNUM, UFINSTANCETYPE, UFITEMTYPE, UFOBJECTNUM, FLAGS }, indexDefs, DbSpace.Table, typeof(ufformxattach), "dranerel");
-			return table;
+			return new TableDefinition("ufformxattach", new ColumnDefinition[] { UFATTACHDOCTYPENUM, ITEMNUM, UFATTACHMENTITEMNUM, SEQNUM, UFINSTANCETYPE, UFITEMTYPE, UFOBJECTNUM, FLAGS }, indexDefs, DbSpace.Table, typeof(ufformxattach), "dranerel");
 		}
 		public static class ColumnNames
 		{

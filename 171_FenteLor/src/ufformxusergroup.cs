@@ -149,8 +149,7 @@ namespace FenteLor
 		// form plus its permission type. There is no index numbered 1.
 		IndexDefinition ufformxusergroup2 = new IndexDefinition("ufformxusergroup2", new ColumnDefinition[] { usergroupnum, ufformnum }, DbSpace.Default);
 		IndexDefinition ufformxusergroup3 = new IndexDefinition("ufformxusergroup3", new ColumnDefinition[] { ufformnum, ufpermissiontype }, DbSpace.Default);
-		TableDefinition table = new TableDefinition("ufformxusergroup", new ColumnDefinition[] { ufformnum, usergroupnum, flags, ufpermissiontype}, new IndexDefinition[] { ufformxusergroup2,ufformxusergroup3}, DbSpace.Default, typeof(ufformxusergroup), "dranerel");
-		return table;
+		return new TableDefinition("ufformxusergroup", new ColumnDefinition[] { ufformnum, usergroupnum, flags, ufpermissiontype}, new IndexDefinition[] { ufformxusergroup2,ufformxusergroup3}, DbSpace.Default, typeof(ufformxusergroup), "dranerel");
     }
   }
 }

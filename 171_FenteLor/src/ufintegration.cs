@@ -131,8 +131,7 @@ namespace FenteLor
     {
       if (ufintegrationnum == 0)
       {
-        long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityFormIntegrationNum);
-        ufintegrationnum = nextKey;
+        ufintegrationnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityFormIntegrationNum);
       }
     }
 
@@ -172,8 +171,7 @@ namespace FenteLor
 		// DbSpace.Unspecified.
 		IndexDefinition ufintegration1 = new IndexDefinition("ufintegration1", new ColumnDefinition[] { ufintegrationnum }, DbSpace.Unspecified);
 			ufintegration1.IsUnique = true;
-		TableDefinition table = new TableDefinition("ufintegration", new ColumnDefinition[] { ufintegrationnum, ufintegrationname, ufintegrationtoken, flags}, new IndexDefinition[] { ufintegration1}, DbSpace.Unspecified, typeof(ufintegration), "dranerel");
-		return table;
+		return new TableDefinition("ufintegration", new ColumnDefinition[] { ufintegrationnum, ufintegrationname, ufintegrationtoken, flags}, new IndexDefinition[] { ufintegration1}, DbSpace.Unspecified, typeof(ufintegration), "dranerel");
     }
   }
 }

@@ -109,8 +109,7 @@ namespace FenteLor
     {
       if (ufintdefnum == 0)
       {
-        long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityFormIntegrationDefinitionNum);
-        ufintdefnum = nextKey;
+        ufintdefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityFormIntegrationDefinitionNum);
       }
     }
 
@@ -146,8 +145,7 @@ namespace FenteLor
 		// an integration. Index 3 covers lookups by form alone.
 		IndexDefinition ufintegrationdefinition2 = new IndexDefinition("ufintegrationdefinition2", new ColumnDefinition[] { ufintegrationnum, ufformnum }, DbSpace.Default);
 		IndexDefinition ufintegrationdefinition3 = new IndexDefinition("ufintegrationdefinition3", new ColumnDefinition[] { ufformnum }, DbSpace.Default);
-		TableDefinition table = new TableDefinition("ufintegrationdefinition", new ColumnDefinition[] { ufintdefnum, ufintegrationnum, ufformnum}, new IndexDefinition[] { ufintegrationdefinition1,ufintegrationdefinition2,ufintegrationdefinition3}, DbSpace.Default, typeof(ufintegrationdefinition), "dranerel");
-		return table;
+		return new TableDefinition("ufintegrationdefinition", new ColumnDefinition[] { ufintdefnum, ufintegrationnum, ufformnum}, new IndexDefinition[] { ufintegrationdefinition1,ufintegrationdefinition2,ufintegrationdefinition3}, DbSpace.Default, typeof(ufintegrationdefinition), "dranerel");
     }
   }
 }

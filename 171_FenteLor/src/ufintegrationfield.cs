@@ -118,8 +118,7 @@ namespace FenteLor
 		// This is a non-unique index by link, so duplicate field keys for one link are not blocked
 		// here.
 		IndexDefinition ufintegrationfield1 = new IndexDefinition("ufintegrationfield1", new ColumnDefinition[] { ufintdefnum }, DbSpace.Default);
-		TableDefinition table = new TableDefinition("ufintegrationfield", new ColumnDefinition[] { ufintdefnum, uffieldkey}, new IndexDefinition[] { ufintegrationfield1}, DbSpace.Default, typeof(ufintegrationfield), "dranerel");
-		return table;
+		return new TableDefinition("ufintegrationfield", new ColumnDefinition[] { ufintdefnum, uffieldkey}, new IndexDefinition[] { ufintegrationfield1}, DbSpace.Default, typeof(ufintegrationfield), "dranerel");
     }
   }
 }

@@ -171,8 +171,7 @@ namespace FenteLor
 		// here blocks exact duplicates.
 		IndexDefinition uflocale1 = new IndexDefinition("uflocale1", new ColumnDefinition[] { ufformnum, formrevnum }, DbSpace.Default);
 		IndexDefinition uflocale2 = new IndexDefinition("uflocale2", new ColumnDefinition[] { lcid }, DbSpace.Default);
-		TableDefinition table = new TableDefinition("uflocale", new ColumnDefinition[] { ufformnum, formrevnum, lcid, localename, flags}, new IndexDefinition[] { uflocale1,uflocale2}, DbSpace.Default, typeof(uflocale), "dranerel");
-		return table;
+		return new TableDefinition("uflocale", new ColumnDefinition[] { ufformnum, formrevnum, lcid, localename, flags}, new IndexDefinition[] { uflocale1,uflocale2}, DbSpace.Default, typeof(uflocale), "dranerel");
     }
   }
 }

@@ -146,8 +146,7 @@ namespace FenteLor {
 		/// </summary>
 		public override void SetMaxnumKey(String dataSourceName) {
 			if (this.uflognum == 0) {
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFLogNum);
-				this.uflognum = key;
+				this.uflognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFLogNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration { get { return false; } }
@@ -177,8 +176,7 @@ namespace FenteLor {
 				new IndexDefinition("uflog1", new ColumnDefinition[] { colDefs[0] }, DbSpace.Bitmap) {IsUnique = true},
 				new IndexDefinition("uflog2", new ColumnDefinition[] { colDefs[3] }, DbSpace.Bitmap)
 			};
-			TableDefinition tableDef = new TableDefinition("uflog", colDefs, indexDefs, DbSpace.Bitmap, typeof(uflog), "dranerel");
-			return tableDef;
+			return new TableDefinition("uflog", colDefs, indexDefs, DbSpace.Bitmap, typeof(uflog), "dranerel");
 		}
 	}
 }

@@ -90,8 +90,7 @@ namespace FenteLor {
 			var indexDefs = new IndexDefinition[] {
 				new IndexDefinition("ufsecurity2", new ColumnDefinition[] { colDefs[0], colDefs[1], colDefs[3], colDefs[2] }, DbSpace.Mcdb)
 			};
-			TableDefinition tableDef = new TableDefinition("ufsecurity", colDefs, indexDefs, DbSpace.Mcdb, typeof(ufsecurity), "dranerel");
-			return tableDef;
+			return new TableDefinition("ufsecurity", colDefs, indexDefs, DbSpace.Mcdb, typeof(ufsecurity), "dranerel");
 		}
 	}
 }

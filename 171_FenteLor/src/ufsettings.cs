@@ -66,8 +66,7 @@ namespace FenteLor {
 		/// </summary>
 		public override void SetMaxnumKey(String dataSourceName) {
 			if (this.ufsettingnum == 0) {
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFSettingNum);
-				this.ufsettingnum = key;
+				this.ufsettingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFSettingNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration { get { return false; } }
@@ -85,8 +84,7 @@ namespace FenteLor {
 			// stops two rows from sharing one ufsettingid.
 			var indexDefs = new IndexDefinition[] {
 			};
-			TableDefinition tableDef = new TableDefinition("ufsettings", colDefs, indexDefs, DbSpace.Mcdb, typeof(ufsettings), "dranerel");
-			return tableDef;
+			return new TableDefinition("ufsettings", colDefs, indexDefs, DbSpace.Mcdb, typeof(ufsettings), "dranerel");
 		}
 	}
 }

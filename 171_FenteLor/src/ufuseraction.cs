@@ -196,8 +196,7 @@ namespace FenteLor
       {
         // The key comes from the shared generator for the named data source under the
         // UFUserActionNum counter, so keys stay distinct across all writers of that source.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFUserActionNum);
-        this.ufuseractionnum = key;
+        this.ufuseractionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFUserActionNum);
       }
     }
 
@@ -265,8 +264,7 @@ namespace FenteLor
       IndexDefinition index2 = new IndexDefinition("ufuseraction2", new ColumnDefinition[] { column2 }, DbSpace.Data);
       // Columns are listed in the same order as the Columns class and the mapping; the last
       // argument is passed through as given.
-      TableDefinition definition = new TableDefinition("ufuseraction", new ColumnDefinition[] { column1, column2, column3, column4, column5 }, new IndexDefinition[] { index1, index2 }, DbSpace.Data, typeof(ufuseraction), "dranerel");
-      return definition;
+      return new TableDefinition("ufuseraction", new ColumnDefinition[] { column1, column2, column3, column4, column5 }, new IndexDefinition[] { index1, index2 }, DbSpace.Data, typeof(ufuseraction), "dranerel");
     }
   }
 }

@@ -197,8 +197,7 @@ namespace FenteLor
       if (this.ufuseractoptnum == 0)
       {
         // Uses the UFUserActOptNum counter of the shared generator for this data source.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFUserActOptNum);
-        this.ufuseractoptnum = key;
+        this.ufuseractoptnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFUserActOptNum);
       }
     }
 
@@ -265,8 +264,7 @@ namespace FenteLor
       };
       // Non-unique lookup index on the owning user action key.
       IndexDefinition index2 = new IndexDefinition("ufuseractionoption2", new ColumnDefinition[] { column2 }, DbSpace.Data);
-      TableDefinition definition = new TableDefinition("ufuseractionoption", new ColumnDefinition[] { column1, column2, column3, column4, column5 }, new IndexDefinition[] { index1, index2 }, DbSpace.Data, typeof(ufuseractionoption), "dranerel");
-      return definition;
+      return new TableDefinition("ufuseractionoption", new ColumnDefinition[] { column1, column2, column3, column4, column5 }, new IndexDefinition[] { index1, index2 }, DbSpace.Data, typeof(ufuseractionoption), "dranerel");
     }
   }
 }

@@ -240,8 +240,7 @@ namespace FenteLor
       {
         // Draws from the UFUserCondNum counter for this data source, which keeps condition keys
         // apart from the other tables' counters.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFUserCondNum);
-        this.ufusercondnum = key;
+        this.ufusercondnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFUserCondNum);
       }
     }
 
@@ -325,8 +324,7 @@ namespace FenteLor
       IndexDefinition index2 = new IndexDefinition("ufusercondition2", new ColumnDefinition[] { column2 }, DbSpace.Data);
       // Seven columns in the same order as the Columns class; indexes cover only the primary key
       // and the custom action key.
-      TableDefinition definition = new TableDefinition("ufusercondition", new ColumnDefinition[] { column1, column2, column3, column4, column5, column6, column7 }, new IndexDefinition[] { index1, index2 }, DbSpace.Data, typeof(ufusercondition), "dranerel");
-      return definition;
+      return new TableDefinition("ufusercondition", new ColumnDefinition[] { column1, column2, column3, column4, column5, column6, column7 }, new IndexDefinition[] { index1, index2 }, DbSpace.Data, typeof(ufusercondition), "dranerel");
     }
   }
 }

@@ -193,8 +193,7 @@ namespace FenteLor
       if (this.ufusercondoptnum == 0)
       {
         // Uses the UFUserCondOptNum counter of the shared generator for the given data source.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFUserCondOptNum);
-        this.ufusercondoptnum = key;
+        this.ufusercondoptnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFUserCondOptNum);
       }
     }
 
@@ -259,8 +258,7 @@ namespace FenteLor
       };
       // Non-unique index on the owning condition key for fetching all options of one condition.
       IndexDefinition index2 = new IndexDefinition("ufuserconditionoption2", new ColumnDefinition[] { column2 }, DbSpace.Data);
-      TableDefinition definition = new TableDefinition("ufuserconditionoption", new ColumnDefinition[] { column1, column2, column3, column4, column5 }, new IndexDefinition[] { index1, index2 }, DbSpace.Data, typeof(ufuserconditionoption), "dranerel");
-      return definition;
+      return new TableDefinition("ufuserconditionoption", new ColumnDefinition[] { column1, column2, column3, column4, column5 }, new IndexDefinition[] { index1, index2 }, DbSpace.Data, typeof(ufuserconditionoption), "dranerel");
     }
   }
 }

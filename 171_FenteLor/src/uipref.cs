@@ -140,8 +140,7 @@ namespace FenteLor {
             if ((this.uiprefnum == 0)) {
                 // The key comes from the shared counter for this table in the given data source,
                 // because uiprefnum is not an identity column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UIPrefNum);
-                this.uiprefnum = key;
+                this.uiprefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UIPrefNum);
             }
         }
         
@@ -167,8 +166,7 @@ namespace FenteLor {
                     new ColumnDefinition("contextid", DataType.Integer) { Property = "_contextid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
             // An empty index array is passed rather than null, so this table is created with no
             // indexes.
-            TableDefinition result = new TableDefinition("uipref", columns, new IndexDefinition[0], DbSpace.Index_DBSPACE, typeof(uipref), "dranerel");
-            return result;
+            return new TableDefinition("uipref", columns, new IndexDefinition[0], DbSpace.Index_DBSPACE, typeof(uipref), "dranerel");
         }
         
         /// <summary>

@@ -220,8 +220,7 @@ namespace FenteLor
 			{
 				// Draws the next number from the legacy key counter for tab numbers in the named
 				// data source.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TabNum);
-				this.tabnum = key;
+				this.tabnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TabNum);
 			}
 		}		
 		

@@ -207,8 +207,7 @@ namespace FenteLor
                 // The number comes from the shared legacy counter for Unity applications, so it
                 // must not be assigned by hand from another source or the counter and the table
                 // can collide.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityApplicationNum);
-                unityappnum = key;
+                unityappnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityApplicationNum);
             }
             
         }
@@ -282,8 +281,7 @@ namespace FenteLor
 			indexes[0].IsUnique = true;
 
 			// The table and its index are both placed in DATA1.
-			TableDefinition table = new TableDefinition("unityappinfo", columns, indexes, DbSpace.DATA1, typeof(unityappinfo), "dranerel");
-			return table;
+			return new TableDefinition("unityappinfo", columns, indexes, DbSpace.DATA1, typeof(unityappinfo), "dranerel");
         }
         
         /// <summary>

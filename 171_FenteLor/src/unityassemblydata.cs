@@ -213,8 +213,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("unityassemblydata1", new ColumnDefinition[] {columns[0], columns[2], columns[1],}, DbSpace.INDEXES);
 
 			// This table and its index are placed in the INDEXES space.
-			TableDefinition table = new TableDefinition("unityassemblydata", columns, indexes, DbSpace.INDEXES, typeof(unityassemblydata), "dranerel");
-			return table;
+			return new TableDefinition("unityassemblydata", columns, indexes, DbSpace.INDEXES, typeof(unityassemblydata), "dranerel");
         }
         
         /// <summary>

@@ -241,8 +241,7 @@ namespace FenteLor
         {
             if (unityassemblynum == 0)
             {
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityAssemblyNum);
-                unityassemblynum = key;
+                unityassemblynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityAssemblyNum);
             }
             
         }
@@ -321,8 +320,7 @@ namespace FenteLor
 			indexes[0].IsUnique = true;
 			indexes[1] = new IndexDefinition("unityassemblyinfo2", new ColumnDefinition[] {columns[6],}, DbSpace.INDEXES);
 
-			TableDefinition table = new TableDefinition("unityassemblyinfo", columns, indexes, DbSpace.INDEXES, typeof(unityassemblyinfo), "dranerel");
-			return table;
+			return new TableDefinition("unityassemblyinfo", columns, indexes, DbSpace.INDEXES, typeof(unityassemblyinfo), "dranerel");
         }
         
         /// <summary>

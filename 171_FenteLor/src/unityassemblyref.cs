@@ -130,8 +130,7 @@ namespace FenteLor
 			indexes[0] = new IndexDefinition("unityassemblyref1", new ColumnDefinition[] {columns[0],}, DbSpace.INDEXES);
 
 			// Like the chunk table, this table is placed in the INDEXES space.
-			TableDefinition table = new TableDefinition("unityassemblyref", columns, indexes, DbSpace.INDEXES, typeof(unityassemblyref), "dranerel");
-			return table;
+			return new TableDefinition("unityassemblyref", columns, indexes, DbSpace.INDEXES, typeof(unityassemblyref), "dranerel");
         }
         
         /// <summary>

@@ -121,8 +121,7 @@ namespace FenteLor
 			idx0.IsUnique = true;
 			// No column is primary, so rows are found through the unique index pair rather than a
 			// generated key.
-			TableDefinition tblDef = new TableDefinition("unityimglayouts", new ColumnDefinition[]{colDef0, colDef1, colDef2}, new IndexDefinition[]{idx0}, DbSpace.Configuration, typeof(unityimglayouts), "dranerel");
-			return tblDef;
+			return new TableDefinition("unityimglayouts", new ColumnDefinition[]{colDef0, colDef1, colDef2}, new IndexDefinition[]{idx0}, DbSpace.Configuration, typeof(unityimglayouts), "dranerel");
 		}
 		#endregion
 	}

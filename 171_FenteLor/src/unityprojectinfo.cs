@@ -156,8 +156,7 @@ namespace FenteLor
 			{
 				// The next number comes from the legacy key counter for this data source, not from
 				// a database identity column, which is why IsIdentity is false on this column.
-				long currentNumAssigned = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityProjectNum);
-				this.unityprojectnum = currentNumAssigned;
+				this.unityprojectnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityProjectNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration
@@ -221,8 +220,7 @@ namespace FenteLor
 			idx0.IsUnique = true;
 			// This index on usernum is not unique, so one user can own many projects.
 			IndexDefinition idx1 = new IndexDefinition("unityprojectinfo2", new ColumnDefinition[] {colDef5}, DbSpace.Configuration);
-			TableDefinition tblDef = new TableDefinition("unityprojectinfo", new ColumnDefinition[]{colDef0, colDef1, colDef2, colDef3, colDef4, colDef5, colDef6, colDef7, colDef8}, new IndexDefinition[]{idx0, idx1}, DbSpace.Configuration, typeof(unityprojectinfo), "dranerel");
-			return tblDef;
+			return new TableDefinition("unityprojectinfo", new ColumnDefinition[]{colDef0, colDef1, colDef2, colDef3, colDef4, colDef5, colDef6, colDef7, colDef8}, new IndexDefinition[]{idx0, idx1}, DbSpace.Configuration, typeof(unityprojectinfo), "dranerel");
 		}
 		#endregion
 	}

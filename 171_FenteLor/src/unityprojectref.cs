@@ -110,8 +110,7 @@ namespace FenteLor
 			IndexDefinition idx0 = new IndexDefinition("unityprojectref1", new ColumnDefinition[] {colDef0, colDef1}, DbSpace.Configuration);
 			// No column is primary, so updating or deleting a single reference needs all three
 			// values to pick out the row.
-			TableDefinition tblDef = new TableDefinition("unityprojectref", new ColumnDefinition[]{colDef0, colDef1, colDef2}, new IndexDefinition[]{idx0}, DbSpace.Configuration, typeof(unityprojectref), "dranerel");
-			return tblDef;
+			return new TableDefinition("unityprojectref", new ColumnDefinition[]{colDef0, colDef1, colDef2}, new IndexDefinition[]{idx0}, DbSpace.Configuration, typeof(unityprojectref), "dranerel");
 		}
 		#endregion
 	}

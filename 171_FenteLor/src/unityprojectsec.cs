@@ -107,8 +107,7 @@ namespace FenteLor
 			// supported, but the same project and group pair can be stored more than once.
 			IndexDefinition idx0 = new IndexDefinition("unityprojectsec1", new ColumnDefinition[] {colDef0}, DbSpace.Configuration);
 			IndexDefinition idx1 = new IndexDefinition("unityprojectsec2", new ColumnDefinition[] {colDef1}, DbSpace.Configuration);
-			TableDefinition tblDef = new TableDefinition("unityprojectsec", new ColumnDefinition[]{colDef0, colDef1, colDef2}, new IndexDefinition[]{idx0, idx1}, DbSpace.Configuration, typeof(unityprojectsec), "dranerel");
-			return tblDef;
+			return new TableDefinition("unityprojectsec", new ColumnDefinition[]{colDef0, colDef1, colDef2}, new IndexDefinition[]{idx0, idx1}, DbSpace.Configuration, typeof(unityprojectsec), "dranerel");
 		}
 		#endregion
 	}

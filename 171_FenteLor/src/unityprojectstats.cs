@@ -280,15 +280,13 @@ namespace FenteLor
 				new IndexDefinition("unityprojectstats1", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.Primary )
 			};
 
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"unityprojectstats",
 				columns,
 				indexes,
 				DbSpace.Primary,
 				typeof ( unityprojectstats),
 				"dranerel" );
-
-			return tableDef;
 		}
 		#endregion
 	}

@@ -278,15 +278,13 @@ namespace FenteLor
 				new IndexDefinition("unityprojectver2", new ColumnDefinition[] { columns[4] }, DbSpace.Content )
 			};
 
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"unityprojectver",
 				columns,
 				indexes,
 				DbSpace.Content,
 				typeof ( unityprojectver),
 				"dranerel" );
-
-			return tableDef;
 		}
 		#endregion
 	}

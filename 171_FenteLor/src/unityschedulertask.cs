@@ -177,15 +177,13 @@ namespace FenteLor
 					}
 			};
 
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"unityschedulertask",
 				columns,
 				indexes,
 				DbSpace.Content,
 				typeof ( unityschedulertask),
 				"dranerel" );
-
-			return tableDef;
 		}
 		#endregion
 	}

@@ -211,8 +211,7 @@ namespace FenteLor
 			if (unityopernum == 0)
 			{
 				// Uses the legacy counter for this key type, scoped to the given data source.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityOperNum);
-				unityopernum = newKey;
+				unityopernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityOperNum);
 			}
 		}
 
@@ -297,15 +296,13 @@ namespace FenteLor
 					}
 			};
 
-			TableDefinition tableDef = new TableDefinition(
+			return new TableDefinition(
 				"unityscriptedoper",
 				columns,
 				indexes,
 				DbSpace.Content,
 				typeof ( unityscriptedoper),
 				"dranerel" );
-
-			return tableDef;
 		}
 		#endregion
 	}

@@ -177,13 +177,12 @@ namespace FenteLor {
                             _unitysourcenum,
                             _sourceversionnum,
                             _seqnum}, DbSpace.Standard);
-            TableDefinition table = new TableDefinition("unitysourcedata", new ColumnDefinition[] {
+            return new TableDefinition("unitysourcedata", new ColumnDefinition[] {
                             _unitysourcenum,
                             _sourceversionnum,
                             _seqnum,
                             _unitysourcelen,
                             _unitysourcetext}, indexes, DbSpace.Standard, typeof(unitysourcedata), "dranerel");
-            return table;
         }
         
         public static class Columns {

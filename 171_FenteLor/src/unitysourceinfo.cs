@@ -117,11 +117,10 @@ namespace FenteLor {
             // Duplicate (source, version) pairs are refused by the database, not only by the
             // declared primary key.
             indexes[0].IsUnique = true;
-            TableDefinition table = new TableDefinition("unitysourceinfo", new ColumnDefinition[] {
+            return new TableDefinition("unitysourceinfo", new ColumnDefinition[] {
                             _unitysourcenum,
                             _sourceversionnum,
                             _unitysourcename}, indexes, DbSpace.Standard, typeof(unitysourceinfo), "dranerel");
-            return table;
         }
         
         public static class Columns {

@@ -142,12 +142,11 @@ namespace FenteLor {
                             _projectversionnum}, DbSpace.Standard);
             // The column order here sets the table layout. It is independent of the index order
             // above.
-            TableDefinition table = new TableDefinition("unitysrcxproject", new ColumnDefinition[] {
+            return new TableDefinition("unitysrcxproject", new ColumnDefinition[] {
                             _unitysourcenum,
                             _sourceversionnum,
                             _unityprojectnum,
                             _projectversionnum}, indexes, DbSpace.Standard, typeof(unitysrcxproject), "dranerel");
-            return table;
         }
         
         public static class Columns {

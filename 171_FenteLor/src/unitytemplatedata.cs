@@ -143,12 +143,11 @@ namespace FenteLor {
             indexes[0] = new IndexDefinition("unitytemplatedata1", new ColumnDefinition[] {
                             _unitytemplatenum,
                             _seqnum}, DbSpace.Standard);
-            TableDefinition table = new TableDefinition("unitytemplatedata", new ColumnDefinition[] {
+            return new TableDefinition("unitytemplatedata", new ColumnDefinition[] {
                             _unitytemplatenum,
                             _seqnum,
                             _unitytemplatelen,
                             _untiytemplatetext}, indexes, DbSpace.Standard, typeof(unitytemplatedata), "dranerel");
-            return table;
         }
         
         public static class Columns {

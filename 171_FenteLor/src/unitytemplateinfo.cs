@@ -85,8 +85,7 @@ namespace FenteLor {
             if ((this.unitytemplatenum == 0)) {
                 // Draws the next value from the legacy counter for this data source, so numbers
                 // from different data sources are counted separately.
-                long _newKeyunitytemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityTemplateNum);
-                this.unitytemplatenum = _newKeyunitytemplatenum;
+                this.unitytemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UnityTemplateNum);
             }
         }
         
@@ -124,11 +123,10 @@ namespace FenteLor {
                             _unitytemplatenum}, DbSpace.Standard);
             // Unique on the template number alone, so each template has exactly one info row.
             indexes[0].IsUnique = true;
-            TableDefinition table = new TableDefinition("unitytemplateinfo", new ColumnDefinition[] {
+            return new TableDefinition("unitytemplateinfo", new ColumnDefinition[] {
                             _unitytemplatenum,
                             _unitytemplatename,
                             _lastmodified}, indexes, DbSpace.Standard, typeof(unitytemplateinfo), "dranerel");
-            return table;
         }
         
         public static class Columns {

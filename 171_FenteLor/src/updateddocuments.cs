@@ -101,10 +101,9 @@ namespace FenteLor {
                             _datemodified}, DbSpace.Super);
             // The table is in DbSpace.Super. Moving it means changing the table and both indexes
             // together.
-            TableDefinition table = new TableDefinition("updateddocuments", new ColumnDefinition[] {
+            return new TableDefinition("updateddocuments", new ColumnDefinition[] {
                             _itemnum,
                             _datemodified}, indexes, DbSpace.Super, typeof(updateddocuments), "dranerel");
-            return table;
         }
         
         public static class Columns {

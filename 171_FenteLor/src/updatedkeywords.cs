@@ -129,7 +129,7 @@ namespace FenteLor
             // and updatedkeywords2 on datemodified. Index definitions reference entries of the
             // columns array by position, so reordering that array changes which column each index
             // covers.
-            TableDefinition t = new TableDefinition("updatedkeywords", columns, new [] {
+            return new TableDefinition("updatedkeywords", columns, new [] {
                 new IndexDefinition("updatedkeywords1", new ColumnDefinition[] {
                     columns[0],
                 }),
@@ -137,7 +137,6 @@ namespace FenteLor
                     columns[1],
                 }),
             }, dataObjectType: typeof(updatedkeywords), schemaName: "dranerel");
-            return t;
         }
         public updatedkeywords()
         {

@@ -167,7 +167,7 @@ namespace FenteLor
             // externaleventnum and then exteventurlnum (columns[0], columns[1]). These indexes
             // refer to columns by array position, so inserting or reordering entries in the
             // columns array silently moves them onto other columns.
-            TableDefinition t = new TableDefinition("urlxexternalevent", columns, new [] {
+            return new TableDefinition("urlxexternalevent", columns, new [] {
                 new IndexDefinition("urlxexternalevent1", new ColumnDefinition[] {
                     columns[2],
                 }),
@@ -176,7 +176,6 @@ namespace FenteLor
                     columns[1],
                 }),
             }, dataObjectType: typeof(urlxexternalevent), schemaName: "dranerel");
-            return t;
         }
         public urlxexternalevent()
         {

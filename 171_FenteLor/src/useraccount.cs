@@ -1059,9 +1059,7 @@ namespace FenteLor
 
       // The table name passed here is the literal "useraccount", while the TableName property is
       // derived from the class name; renaming the class changes one and not the other.
-      var tableDef = new TableDefinition("useraccount", columns, indexes, TableSpace, typeof(useraccount), "dranerel");
-
-      return tableDef;
+      return new TableDefinition("useraccount", columns, indexes, TableSpace, typeof(useraccount), "dranerel");
     }
 
     #endregion

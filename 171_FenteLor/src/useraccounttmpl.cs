@@ -344,8 +344,7 @@ namespace FenteLor
 
                 // Draws the next number from the legacy key counter for this data source; the 231
                 // in the column definition below is the MaxNumKey tied to this key.
-                long i = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserTmplNum);
-                this.usertmplnum = i;
+                this.usertmplnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserTmplNum);
             }
         }
 	    /// <summary>
@@ -390,15 +389,13 @@ namespace FenteLor
             var indexes = new IndexDefinition[]{
                 new IndexDefinition("useraccounttmpl1", new ColumnDefinition[] { columns[0] }, DbSpace.Data) { IsUnique=true }};
 
-            var table = new TableDefinition(
+            return new TableDefinition(
                 "useraccounttmpl",
                 columns,
                 indexes,
                 DbSpace.Data, typeof(useraccounttmpl)
                 , schemaName: "dranerel"
                 );
-
-            return table;
 
         }
     }

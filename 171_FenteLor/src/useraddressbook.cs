@@ -162,15 +162,13 @@ namespace FenteLor
             var indexes = new IndexDefinition[]{
                 new IndexDefinition("useraddressbook1", new ColumnDefinition[] { columns[0] }, DbSpace.Data) };
 
-            var table = new TableDefinition(
+            return new TableDefinition(
                 "useraddressbook",
                 columns,
                 indexes,
                 DbSpace.Data, typeof(useraddressbook)
                 , schemaName: "dranerel"
                 );
-
-            return table;
 
         }
     }

@@ -152,15 +152,13 @@ namespace FenteLor
             var indexes = new IndexDefinition[]{
                 new IndexDefinition("userautoopen1", new ColumnDefinition[] { columns[0] }, DbSpace.Data) };
 
-            var table = new TableDefinition(
+            return new TableDefinition(
                 "userautoopen",
                 columns,
                 indexes,
                 DbSpace.Data, typeof(userautoopen)
                 , schemaName: "dranerel"
                 );
-
-            return table;
 
         }
     }

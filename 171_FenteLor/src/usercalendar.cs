@@ -173,9 +173,7 @@ namespace FenteLor {
             
             // The last argument is passed through unchanged, and every table in this set uses the
             // same value.
-            TableDefinition _ret = new TableDefinition(@"usercalendar", _cols, _indexes, DbSpace.USER_DATA, typeof(usercalendar), "dranerel");
-            
-            return _ret;
+            return new TableDefinition(@"usercalendar", _cols, _indexes, DbSpace.USER_DATA, typeof(usercalendar), "dranerel");
         }
         #endregion
         #endregion

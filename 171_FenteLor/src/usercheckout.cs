@@ -141,9 +141,7 @@ namespace FenteLor {
             
             _indexes[0] = new IndexDefinition(@"usercheckout1", new ColumnDefinition[] { _cols[0] }, DbSpace.USER_DATA);
             
-            TableDefinition _ret = new TableDefinition(@"usercheckout", _cols, _indexes, DbSpace.USER_DATA, typeof(usercheckout), "dranerel");
-            
-            return _ret;
+            return new TableDefinition(@"usercheckout", _cols, _indexes, DbSpace.USER_DATA, typeof(usercheckout), "dranerel");
         }
         #endregion
         #endregion

@@ -128,8 +128,7 @@ namespace FenteLor {
             if (usercmdnum == 0) {
                 // The key comes from the legacy key source for this data source, and it matches
                 // the nonzero MaxNumKey on column 0.
-                long _maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserCmdNum);
-                this.usercmdnum = _maxNum;
+                this.usercmdnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserCmdNum);
             }
         }
         public override bool UseNonStandardKeyGeneration { get { return false; } }
@@ -180,9 +179,7 @@ namespace FenteLor {
             // on insert.
             _indexes[0].IsUnique = true;
             
-            TableDefinition _ret = new TableDefinition(@"usercmddisplayinfo", _cols, _indexes, DbSpace.USER_DATA, typeof(usercmddisplayinfo), "dranerel");
-            
-            return _ret;
+            return new TableDefinition(@"usercmddisplayinfo", _cols, _indexes, DbSpace.USER_DATA, typeof(usercmddisplayinfo), "dranerel");
         }
         #endregion
         #endregion

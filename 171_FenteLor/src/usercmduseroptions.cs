@@ -212,9 +212,7 @@ namespace FenteLor {
             
             // This table and its index are stored in CONTENT_S_DATA, while every other table here
             // uses USER_DATA.
-            TableDefinition _ret = new TableDefinition(@"usercmduseroptions", _cols, _indexes, DbSpace.CONTENT_S_DATA, typeof(usercmduseroptions), "dranerel");
-            
-            return _ret;
+            return new TableDefinition(@"usercmduseroptions", _cols, _indexes, DbSpace.CONTENT_S_DATA, typeof(usercmduseroptions), "dranerel");
         }
         #endregion
         #endregion

@@ -136,9 +136,7 @@ namespace FenteLor {
             _indexes[1] = new IndexDefinition(@"usercmdxunityscript2", new ColumnDefinition[] { _cols[0] }, DbSpace.USER_DATA);
             
             // The table is stored in USER_DATA, the same space as its indexes.
-            TableDefinition _ret = new TableDefinition(@"usercmdxunityscript", _cols, _indexes, DbSpace.USER_DATA, typeof(usercmdxunityscript), "dranerel");
-            
-            return _ret;
+            return new TableDefinition(@"usercmdxunityscript", _cols, _indexes, DbSpace.USER_DATA, typeof(usercmdxunityscript), "dranerel");
         }
         #endregion
         #endregion

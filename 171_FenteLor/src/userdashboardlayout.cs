@@ -184,7 +184,6 @@ public sealed class userdashboardlayout : Meldanix.Data.DataObject {
             {
                new IndexDefinition("userdashboardlayout1", new ColumnDefinition[] { __dashboardnumColDef[1], __dashboardnumColDef[0]}, Meldanix.Data.DbSpace.Data){IsUnique = true},
             };
-            TableDefinition tdef = new TableDefinition("userdashboardlayout", __dashboardnumColDef, idxDef, Meldanix.Data.DbSpace.Data, typeof(userdashboardlayout), "dranerel");
-            return tdef;
+            return new TableDefinition("userdashboardlayout", __dashboardnumColDef, idxDef, Meldanix.Data.DbSpace.Data, typeof(userdashboardlayout), "dranerel");
      }
 }}

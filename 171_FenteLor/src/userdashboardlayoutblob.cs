@@ -117,7 +117,6 @@ public sealed class userdashboardlayoutblob : Meldanix.Data.DataObject {
             {
                new IndexDefinition("userdashboardlayoutblob1", new ColumnDefinition[] { __obblobnumColDef[0]}, Meldanix.Data.DbSpace.Data),
             };
-            TableDefinition tdef = new TableDefinition("userdashboardlayoutblob", __obblobnumColDef, idxDef, Meldanix.Data.DbSpace.Data, typeof(userdashboardlayoutblob), "dranerel");
-            return tdef;
+            return new TableDefinition("userdashboardlayoutblob", __obblobnumColDef, idxDef, Meldanix.Data.DbSpace.Data, typeof(userdashboardlayoutblob), "dranerel");
      }
 }}

@@ -214,7 +214,6 @@ public sealed class userdashboardxcols : Meldanix.Data.DataObject {
             };
             // The table name, storage space and type given here must match the class; TableName
             // returns the class name, so the two names must stay the same.
-            TableDefinition tdef = new TableDefinition("userdashboardxcols", __dashboardnumColDef, idxDef, Meldanix.Data.DbSpace.Data, typeof(userdashboardxcols), "dranerel");
-            return tdef;
+            return new TableDefinition("userdashboardxcols", __dashboardnumColDef, idxDef, Meldanix.Data.DbSpace.Data, typeof(userdashboardxcols), "dranerel");
      }
 }}

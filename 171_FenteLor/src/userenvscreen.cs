@@ -317,8 +317,7 @@ namespace FenteLor
 
             // The table and both indexes sit in the default storage space, unlike userfolder,
             // which uses the alternate space.
-            Meldanix.Data.TableDefinition _table = new Meldanix.Data.TableDefinition("userenvscreen", _columns, _indexes, Meldanix.Data.DbSpace.Default, typeof(userenvscreen), "dranerel");
-            return _table;
+            return new Meldanix.Data.TableDefinition("userenvscreen", _columns, _indexes, Meldanix.Data.DbSpace.Default, typeof(userenvscreen), "dranerel");
         }
 
         /// <summary>

@@ -145,8 +145,7 @@ namespace FenteLor
             _indexes[2] = new Meldanix.Data.IndexDefinition("userfolder3", new Meldanix.Data.ColumnDefinition[] {_columns[3]}, Meldanix.Data.DbSpace.Alternate);             
 
             // The table and all three indexes use the alternate storage space.
-            Meldanix.Data.TableDefinition _table = new Meldanix.Data.TableDefinition("userfolder", _columns, _indexes, Meldanix.Data.DbSpace.Alternate, typeof(userfolder), "dranerel");
-            return _table;
+            return new Meldanix.Data.TableDefinition("userfolder", _columns, _indexes, Meldanix.Data.DbSpace.Alternate, typeof(userfolder), "dranerel");
         }
 
         public userfolder():base() {

@@ -197,8 +197,7 @@ namespace FenteLor
             {
                 // The key comes from the UserFoldBMNum counter for the given data source.
                 // Different data sources keep separate sequences.
-                long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.UserFoldBMNum);
-                this.userfoldbmnum = key;
+                this.userfoldbmnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.UserFoldBMNum);
             }
         }
 
@@ -237,15 +236,13 @@ namespace FenteLor
             //
             // Create the records definition
             //
-            var tableDef = new TableDefinition( 
+            return new TableDefinition(
                 "userfolderbm",
                 new ColumnDefinition[]{ usercol1, usercol2, usercol3, usercol4, usercol5, usercol6, usercol7, usercol8 },
                 new IndexDefinition[]{ useridx1, useridx2, useridx3 },
                 DbSpace.DEFAULT_DATASPACE, 
                 typeof(userfolderbm), 
                 "dranerel" );
-
-            return tableDef;
         }
         
         #endregion // Generated members

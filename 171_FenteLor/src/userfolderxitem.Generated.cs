@@ -187,15 +187,13 @@ namespace FenteLor
             //
             // Create the records definition
             //
-            var tableDef = new TableDefinition( 
+            return new TableDefinition(
                 "userfolderxitem",
                 new ColumnDefinition[]{ usercol1, usercol2, usercol3, usercol4, usercol5, usercol6 },
                 new IndexDefinition[]{ useridx1 },
                 DbSpace.DEFAULT_DATASPACE, 
                 typeof(userfolderxitem), 
                 "dranerel" );
-
-            return tableDef;
         }
         
         #endregion // Generated members

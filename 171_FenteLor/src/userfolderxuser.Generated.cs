@@ -158,15 +158,13 @@ namespace FenteLor
             //
             // Create the records definition
             //
-            var tableDef = new TableDefinition( 
+            return new TableDefinition(
                 "userfolderxuser",
                 new ColumnDefinition[]{ usercol1, usercol2, usercol3, usercol4 },
                 new IndexDefinition[]{ useridx1, useridx2 },
                 DbSpace.DEFAULT_DATASPACE, 
                 typeof(userfolderxuser), 
                 "dranerel" );
-
-            return tableDef;
         }
         
         #endregion // Generated members

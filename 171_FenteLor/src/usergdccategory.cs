@@ -126,9 +126,7 @@ namespace FenteLor
 
 			IndexDefinition[] tableIndexes = new IndexDefinition[0];
 
-			TableDefinition tableDef = new TableDefinition("usergdccategory",tableColumns, tableIndexes, DbSpace.DATAA, typeof(usergdccategory),"dranerel");
-
-			return tableDef;
+			return new TableDefinition("usergdccategory",tableColumns, tableIndexes, DbSpace.DATAA, typeof(usergdccategory),"dranerel");
 		}
 		#endregion
 		

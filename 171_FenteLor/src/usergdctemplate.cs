@@ -126,9 +126,7 @@ namespace FenteLor
 
 			IndexDefinition[] tableIndexes = new IndexDefinition[0];
 
-			TableDefinition tableDef = new TableDefinition("usergdctemplate",tableColumns, tableIndexes, DbSpace.DATAA, typeof(usergdctemplate),"dranerel");
-
-			return tableDef;
+			return new TableDefinition("usergdctemplate",tableColumns, tableIndexes, DbSpace.DATAA, typeof(usergdctemplate),"dranerel");
 		}
 		#endregion
 		

@@ -106,8 +106,7 @@ namespace FenteLor
             columns[1].IsIdentity = false;
             columns[1].MaxNumKey = 0;
             // No extra indexes are defined; the composite primary key is the only uniqueness rule.
-            TableDefinition _tableDef = new TableDefinition("usergdoctypexml", columns, new IndexDefinition[0], Meldanix.Data.DbSpace.GENERAL, typeof(usergdoctypexml), "dranerel");
-            return _tableDef;
+            return new TableDefinition("usergdoctypexml", columns, new IndexDefinition[0], Meldanix.Data.DbSpace.GENERAL, typeof(usergdoctypexml), "dranerel");
         }
 
         // Nested Types

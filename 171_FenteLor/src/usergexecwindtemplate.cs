@@ -123,8 +123,7 @@ namespace FenteLor
             // This index is not marked unique, so the same group and template pair may be stored
             // more than once, for example with different flags.
             Meldanix.Data.IndexDefinition[] indexes = new IndexDefinition[] { new IndexDefinition("usergexecwindtemplate1", new ColumnDefinition[] { columns[0], columns[1] }, Meldanix.Data.DbSpace.GENERAL) };
-            TableDefinition _tableDef = new TableDefinition("usergexecwindtemplate", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(usergexecwindtemplate), "dranerel");
-            return _tableDef;
+            return new TableDefinition("usergexecwindtemplate", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(usergexecwindtemplate), "dranerel");
         }
 
         // Nested Types

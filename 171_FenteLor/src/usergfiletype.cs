@@ -126,8 +126,7 @@ namespace FenteLor
             // Marked unique, which repeats the primary key rule. Inserting a duplicate pair fails
             // on either constraint.
             indexes[0].IsUnique = true;
-            TableDefinition _tableDef = new TableDefinition("usergfiletype", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(usergfiletype), "dranerel");
-            return _tableDef;
+            return new TableDefinition("usergfiletype", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(usergfiletype), "dranerel");
         }
 
         // Nested Types

@@ -123,8 +123,7 @@ namespace FenteLor
             // Unique, matching the primary key. A second row for the same group and folder type is
             // rejected.
             indexes[0].IsUnique = true;
-            TableDefinition _tableDef = new TableDefinition("usergfoldertype", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(usergfoldertype), "dranerel");
-            return _tableDef;
+            return new TableDefinition("usergfoldertype", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(usergfoldertype), "dranerel");
         }
 
         // Nested Types

@@ -102,8 +102,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] indexes = new IndexDefinition[] { new IndexDefinition("usergftcat1", new ColumnDefinition[] { columns[0], columns[1] }, Meldanix.Data.DbSpace.GENERAL) };
             // The unique index covers the same pair in the same order as the primary key.
             indexes[0].IsUnique = true;
-            TableDefinition _tableDef = new TableDefinition("usergftcat", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(usergftcat), "dranerel");
-            return _tableDef;
+            return new TableDefinition("usergftcat", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(usergftcat), "dranerel");
         }
 
         // Nested Types

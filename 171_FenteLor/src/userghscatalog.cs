@@ -104,8 +104,7 @@ namespace FenteLor
             // Marked unique, so each group can be linked to a given catalog only once, even
             // without a primary key.
             indexes[0].IsUnique = true;
-            TableDefinition _tableDef = new TableDefinition("userghscatalog", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(userghscatalog), "dranerel");
-            return _tableDef;
+            return new TableDefinition("userghscatalog", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(userghscatalog), "dranerel");
         }
 
         // Nested Types

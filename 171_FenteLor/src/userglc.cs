@@ -141,8 +141,7 @@ namespace FenteLor
             // Covers the key pair but is not marked unique. The primary key alone keeps pairs from
             // repeating.
             Meldanix.Data.IndexDefinition[] indexes = new IndexDefinition[] { new IndexDefinition("userglc1", new ColumnDefinition[] { columns[0], columns[1] }, Meldanix.Data.DbSpace.GENERAL) };
-            TableDefinition _tableDef = new TableDefinition("userglc", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(userglc), "dranerel");
-            return _tableDef;
+            return new TableDefinition("userglc", columns, indexes, Meldanix.Data.DbSpace.GENERAL, typeof(userglc), "dranerel");
         }
 
         // Nested Types

@@ -384,8 +384,7 @@ public  sealed  class usergroup: DataObject
         // already holding 42 keeps 42.
         if (usergroupnum == 0L)
         {
-			long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Group);
-			usergroupnum = value;
+			usergroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Group);
             return;
         }
     }
@@ -448,9 +447,7 @@ public  sealed  class usergroup: DataObject
 
         // The table and all its indexes are placed in SystemData space and tied to this type, so
         // the data layer can build usergroup records from rows of this table.
-        TableDefinition tableDef = new TableDefinition("usergroup", colDefs, idxDefs, DbSpace.SystemData, typeof(usergroup), "dranerel");
-
-        return tableDef;
+        return new TableDefinition("usergroup", colDefs, idxDefs, DbSpace.SystemData, typeof(usergroup), "dranerel");
     }
 }
 }

@@ -181,8 +181,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter tied to this table, which lines up with
                 // MaxNumKey=843 on the primary key column below.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UGCertFilterNum);
-                ugcertfilternum = key;
+                ugcertfilternum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UGCertFilterNum);
             }
         }
 
@@ -258,8 +257,7 @@ namespace FenteLor
 
             // Column and index arrays here fix the physical layout; "dranerel" and DbSpace.Security
             // place the table alongside the other user group security tables.
-            TableDefinition tableDef = new TableDefinition("usergroupcertfilter", new ColumnDefinition[] { ugcertfilternum, institution, usergroupnum, certificatefiltertype, certificatefilter, flags}, new IndexDefinition[] { usergroupcertfilter1, usergroupcertfilter2}, DbSpace.Security, typeof(usergroupcertfilter), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergroupcertfilter", new ColumnDefinition[] { ugcertfilternum, institution, usergroupnum, certificatefiltertype, certificatefilter, flags}, new IndexDefinition[] { usergroupcertfilter1, usergroupcertfilter2}, DbSpace.Security, typeof(usergroupcertfilter), "dranerel");
         }
     }
 }

@@ -175,8 +175,7 @@ namespace FenteLor
             // group are not rejected by the table definition.
             IndexDefinition usergroupcertificates1 = new IndexDefinition("usergroupcertificates1", new ColumnDefinition[] { usergroupnum}, DbSpace.Security);
 
-            TableDefinition tableDef = new TableDefinition("usergroupcertificates", new ColumnDefinition[] { usergroupnum, certificatethumbprint, flags}, new IndexDefinition[] { usergroupcertificates1}, DbSpace.Security, typeof(usergroupcertificates), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergroupcertificates", new ColumnDefinition[] { usergroupnum, certificatethumbprint, flags}, new IndexDefinition[] { usergroupcertificates1}, DbSpace.Security, typeof(usergroupcertificates), "dranerel");
         }
     }
 }

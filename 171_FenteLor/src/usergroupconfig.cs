@@ -167,8 +167,7 @@ namespace FenteLor
               IsUnique =true
             };
 
-            TableDefinition tableDef = new TableDefinition("usergroupconfig", new ColumnDefinition[] { usergroupnum, itemtypenum, flags}, new IndexDefinition[] { usergroupconfig2}, DbSpace.Security, typeof(usergroupconfig), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergroupconfig", new ColumnDefinition[] { usergroupnum, itemtypenum, flags}, new IndexDefinition[] { usergroupconfig2}, DbSpace.Security, typeof(usergroupconfig), "dranerel");
         }
     }
 }

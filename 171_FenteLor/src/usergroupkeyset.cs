@@ -168,8 +168,7 @@ namespace FenteLor
             // Non-unique index on usergroupnum speeds lookups of all filters for a group.
             IndexDefinition usergroupkeyset1 = new IndexDefinition("usergroupkeyset1", new ColumnDefinition[] { usergroupnum}, DbSpace.Security);
 
-            TableDefinition tableDef = new TableDefinition("usergroupkeyset", new ColumnDefinition[] { usergroupnum, keysettablenum, flags}, new IndexDefinition[] { usergroupkeyset1}, DbSpace.Security, typeof(usergroupkeyset), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergroupkeyset", new ColumnDefinition[] { usergroupnum, keysettablenum, flags}, new IndexDefinition[] { usergroupkeyset1}, DbSpace.Security, typeof(usergroupkeyset), "dranerel");
         }
     }
 }

@@ -157,8 +157,7 @@ namespace FenteLor
 			// This unique index covers the same two columns in key order. Inserting a duplicate
 			// pair fails here rather than silently adding a second row.
 			IndexDefinition usergrouppackage1 = new IndexDefinition( "usergrouppackage1", new ColumnDefinition[] { c_usergroupnum, c_xferpackagenum }, DbSpace.data ) { IsUnique = true };
-			TableDefinition newTableDef = new TableDefinition( "usergrouppackage", new ColumnDefinition[] { c_usergroupnum, c_xferpackagenum, c_flags }, new IndexDefinition[] { usergrouppackage1 }, DbSpace.data, typeof( usergrouppackage ), "dranerel" );
-			return newTableDef;
+			return new TableDefinition( "usergrouppackage", new ColumnDefinition[] { c_usergroupnum, c_xferpackagenum, c_flags }, new IndexDefinition[] { usergrouppackage1 }, DbSpace.data, typeof( usergrouppackage ), "dranerel" );
 		}
 
 		#endregion // TableDef / initTableDef

@@ -237,8 +237,7 @@ namespace FenteLor
             // key is given by IsPrimary, not by an index here.
             IndexDefinition usergroupseckeys1 = new IndexDefinition("usergroupseckeys1", new ColumnDefinition[] { usergroupnum}, DbSpace.Security);
 
-            TableDefinition tableDef = new TableDefinition("usergroupseckeys", new ColumnDefinition[] { usergroupnum, keytypenum, keysetnum, keyvaluechar, keywordnum, seckeywordflag}, new IndexDefinition[] { usergroupseckeys1}, DbSpace.Security, typeof(usergroupseckeys), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergroupseckeys", new ColumnDefinition[] { usergroupnum, keytypenum, keysetnum, keyvaluechar, keywordnum, seckeywordflag}, new IndexDefinition[] { usergroupseckeys1}, DbSpace.Security, typeof(usergroupseckeys), "dranerel");
         }
     }
 }

@@ -108,8 +108,7 @@ namespace FenteLor
             indexes[0].IsUnique = true;
             // Column array order must match the Columns and map action order only by name, not
             // position, but keep them aligned for readability.
-            TableDefinition tableDef = new TableDefinition("usergroupxfiletype", columns, indexes, DbSpace.Index, typeof(usergroupxfiletype), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergroupxfiletype", columns, indexes, DbSpace.Index, typeof(usergroupxfiletype), "dranerel");
         }
     }
 }

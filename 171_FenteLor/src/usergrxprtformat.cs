@@ -120,8 +120,7 @@ namespace FenteLor
             // Non-unique index on usergroupnum alone, serving lookups of all print formats for one
             // group; uniqueness of the pair comes from the primary key.
             indexes[0] = new IndexDefinition("usergrxprtformat1", new[] {columns[0]}, DbSpace.Index);
-            TableDefinition tableDef = new TableDefinition("usergrxprtformat", columns, indexes, DbSpace.Index, typeof(usergrxprtformat), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergrxprtformat", columns, indexes, DbSpace.Index, typeof(usergrxprtformat), "dranerel");
         }
     }
 }

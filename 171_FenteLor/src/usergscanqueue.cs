@@ -100,8 +100,7 @@ namespace FenteLor
             // Same two columns in the reverse order for lookups by group; not marked unique since
             // index 1 already enforces it.
             indexes[1] = new IndexDefinition("usergscanqueue2", new[] {columns[0], columns[1]}, DbSpace.Index);
-            TableDefinition tableDef = new TableDefinition("usergscanqueue", columns, indexes, DbSpace.Index, typeof(usergscanqueue), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergscanqueue", columns, indexes, DbSpace.Index, typeof(usergscanqueue), "dranerel");
         }
     }
 }

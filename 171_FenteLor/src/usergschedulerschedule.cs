@@ -118,8 +118,7 @@ namespace FenteLor
             // Non-unique (group, schedule) index for lookups by group, or by group and schedule
             // together.
             indexes[0] = new IndexDefinition("usergschedulerschedule1", new[] {columns[0], columns[1]}, DbSpace.Index);
-            TableDefinition tableDef = new TableDefinition("usergschedulerschedule", columns, indexes, DbSpace.Index, typeof(usergschedulerschedule), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergschedulerschedule", columns, indexes, DbSpace.Index, typeof(usergschedulerschedule), "dranerel");
         }
     }
 }

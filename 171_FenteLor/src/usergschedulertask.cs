@@ -115,8 +115,7 @@ namespace FenteLor
             IndexDefinition[] indexes = new IndexDefinition[1];
             // Non-unique index over the key pair; uniqueness rests on the primary key declaration.
             indexes[0] = new IndexDefinition("usergschedulertask1", new[] {columns[0], columns[1]}, DbSpace.Index);
-            TableDefinition tableDef = new TableDefinition("usergschedulertask", columns, indexes, DbSpace.Index, typeof(usergschedulertask), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergschedulertask", columns, indexes, DbSpace.Index, typeof(usergschedulertask), "dranerel");
         }
     }
 }

@@ -121,8 +121,7 @@ namespace FenteLor
             // Reverse order of index 1 so lookups by status step alone can use an index; neither
             // is marked unique, the primary key carries that rule.
             indexes[1] = new IndexDefinition("usergstatusstep2", new[] {columns[1], columns[0]}, DbSpace.Oracle_docrows);
-            TableDefinition tableDef = new TableDefinition("usergstatusstep", columns, indexes, DbSpace.Oracle_docrows, typeof(usergstatusstep), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergstatusstep", columns, indexes, DbSpace.Oracle_docrows, typeof(usergstatusstep), "dranerel");
         }
     }
 }

@@ -98,8 +98,7 @@ namespace FenteLor
             indexes[0] = new IndexDefinition("usergsysnotification1", new[] {columns[1], columns[0]}, DbSpace.Index);
             // Single-column index for lookups of the groups of one notification.
             indexes[1] = new IndexDefinition("usergsysnotification2", new[] {columns[0]}, DbSpace.Index);
-            TableDefinition tableDef = new TableDefinition("usergsysnotification", columns, indexes, DbSpace.Index, typeof(usergsysnotification), "dranerel");
-            return tableDef;
+            return new TableDefinition("usergsysnotification", columns, indexes, DbSpace.Index, typeof(usergsysnotification), "dranerel");
         }
     }
 }

@@ -86,8 +86,7 @@ namespace FenteLor
                 new IndexDefinition(@"usergxdoctrackmessage2", new ColumnDefinition[]{ columns[1] }, DbSpace.Primary)
             };
             // Stored in the primary space, owned by "dranerel".
-            TableDefinition tableDef = new TableDefinition(@"usergxdoctrackmessage", columns, indexes, DbSpace.Primary, typeof(usergxdoctrackmessage), "dranerel");
-            return tableDef;
+            return new TableDefinition(@"usergxdoctrackmessage", columns, indexes, DbSpace.Primary, typeof(usergxdoctrackmessage), "dranerel");
         }
         protected internal override TableDefinition GetTableDefinition()
         {

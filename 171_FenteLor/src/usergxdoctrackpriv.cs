@@ -69,8 +69,7 @@ namespace FenteLor
             IndexDefinition[] indexes = new IndexDefinition[]
             {
             };
-            TableDefinition tableDef = new TableDefinition(@"usergxdoctrackpriv", columns, indexes, DbSpace.Primary, typeof(usergxdoctrackpriv), "dranerel");
-            return tableDef;
+            return new TableDefinition(@"usergxdoctrackpriv", columns, indexes, DbSpace.Primary, typeof(usergxdoctrackpriv), "dranerel");
         }
         protected internal override TableDefinition GetTableDefinition()
         {

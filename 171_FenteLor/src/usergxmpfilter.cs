@@ -146,8 +146,7 @@ namespace FenteLor {
             // but lookups by usergroupnum alone cannot. It is not unique, so duplicate pairs are
             // allowed.
             IndexDefinition[] indexes = new [] {new IndexDefinition("usergxmpfilter1", new ColumnDefinition[] {objTable_1, objTable_2}, Meldanix.Data.DbSpace.DRANEREL)};
-            TableDefinition defs = new TableDefinition("usergxmpfilter", cols, indexes, Meldanix.Data.DbSpace.DRANEREL, typeof(usergxmpfilter), "dranerel");
-            return defs;
+            return new TableDefinition("usergxmpfilter", cols, indexes, Meldanix.Data.DbSpace.DRANEREL, typeof(usergxmpfilter), "dranerel");
         }
 
         public usergxmpfilter()  : 

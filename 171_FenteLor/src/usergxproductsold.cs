@@ -161,8 +161,7 @@ namespace FenteLor
 				}
 			};
 			
-			TableDefinition tableDef = new TableDefinition("usergxproductsold", definitions, indices, DbSpace.Workbench, typeof(usergxproductsold), "dranerel");
-			return tableDef;
+			return new TableDefinition("usergxproductsold", definitions, indices, DbSpace.Workbench, typeof(usergxproductsold), "dranerel");
 		}
 		#endregion
 

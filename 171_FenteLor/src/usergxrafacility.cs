@@ -124,8 +124,7 @@ namespace FenteLor
             // once.
             IndexDefinition PRIMARY = new Meldanix.Data.IndexDefinition("usergxrafacility1", new Meldanix.Data.ColumnDefinition[] { USERGROUPNUM, RAFACILITYNUM }, Meldanix.Data.DbSpace.Data);
             // The flags column is not indexed; filtering on it alone scans the table.
-            TableDefinition table = new Meldanix.Data.TableDefinition("usergxrafacility", new Meldanix.Data.ColumnDefinition[] { USERGROUPNUM, RAFACILITYNUM, FLAGS }, new Meldanix.Data.IndexDefinition[] { PRIMARY }, DbSpace.Data, typeof(usergxrafacility), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("usergxrafacility", new Meldanix.Data.ColumnDefinition[] { USERGROUPNUM, RAFACILITYNUM, FLAGS }, new Meldanix.Data.IndexDefinition[] { PRIMARY }, DbSpace.Data, typeof(usergxrafacility), "dranerel");
         }
         #endregion
         [NonSerialized]

@@ -123,8 +123,7 @@ namespace FenteLor
             // through the group column.
             IndexDefinition INDEX1 = new Meldanix.Data.IndexDefinition("usergxraprivilege2", new Meldanix.Data.ColumnDefinition[] { RACENTITY }, Meldanix.Data.DbSpace.Data);
             // The index array order fixes which index is listed first; both are non-unique.
-            TableDefinition table = new Meldanix.Data.TableDefinition("usergxraprivilege", new Meldanix.Data.ColumnDefinition[] { USERGROUPNUM, RACENTITY, USERPRIVILEGE }, new Meldanix.Data.IndexDefinition[] { PRIMARY, INDEX1 }, DbSpace.Data, typeof(usergxraprivilege), "dranerel");
-            return table;
+            return new Meldanix.Data.TableDefinition("usergxraprivilege", new Meldanix.Data.ColumnDefinition[] { USERGROUPNUM, RACENTITY, USERPRIVILEGE }, new Meldanix.Data.IndexDefinition[] { PRIMARY, INDEX1 }, DbSpace.Data, typeof(usergxraprivilege), "dranerel");
         }
         #endregion
         [NonSerialized]

@@ -119,8 +119,7 @@ namespace FenteLor
 				}
 			};
 			
-			TableDefinition tableDef = new TableDefinition("usergxtasklist", definitions, indices, DbSpace.Workbench, typeof(usergxtasklist), "dranerel");
-			return tableDef;
+			return new TableDefinition("usergxtasklist", definitions, indices, DbSpace.Workbench, typeof(usergxtasklist), "dranerel");
 		}
 		#endregion
 

@@ -114,8 +114,7 @@ namespace FenteLor
 				}, DbSpace.Workbench)
 			};
 			
-			TableDefinition tableDef = new TableDefinition("usergxusercmd", definitions, indices, DbSpace.Workbench, typeof(usergxusercmd), "dranerel");
-			return tableDef;
+			return new TableDefinition("usergxusercmd", definitions, indices, DbSpace.Workbench, typeof(usergxusercmd), "dranerel");
 		}
 		#endregion
 

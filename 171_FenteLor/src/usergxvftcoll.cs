@@ -107,8 +107,7 @@ namespace FenteLor
 			// No secondary index is declared, so lookups rely only on the composite primary key.
 			IndexDefinition[] indices = new IndexDefinition[] {  };
 			
-			TableDefinition tableDef = new TableDefinition("usergxvftcoll", definitions, indices, DbSpace.Workbench, typeof(usergxvftcoll), "dranerel");
-			return tableDef;
+			return new TableDefinition("usergxvftcoll", definitions, indices, DbSpace.Workbench, typeof(usergxvftcoll), "dranerel");
 		}
 		#endregion
 

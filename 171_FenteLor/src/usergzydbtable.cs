@@ -113,8 +113,7 @@ namespace FenteLor
 				}, DbSpace.Workbench)
 			};
 			
-			TableDefinition tableDef = new TableDefinition("usergzydbtable", definitions, indices, DbSpace.Workbench, typeof(usergzydbtable), "dranerel");
-			return tableDef;
+			return new TableDefinition("usergzydbtable", definitions, indices, DbSpace.Workbench, typeof(usergzydbtable), "dranerel");
 		}
 		#endregion
 

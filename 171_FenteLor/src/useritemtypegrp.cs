@@ -118,8 +118,7 @@ namespace FenteLor
 				}
 			};
 			
-			TableDefinition tableDef = new TableDefinition("useritemtypegrp", definitions, indices, DbSpace.Workbench, typeof(useritemtypegrp), "dranerel");
-			return tableDef;
+			return new TableDefinition("useritemtypegrp", definitions, indices, DbSpace.Workbench, typeof(useritemtypegrp), "dranerel");
 		}
 		#endregion
 

@@ -205,8 +205,7 @@ namespace FenteLor
 			
 			// The table and both indexes all use DbSpace.System, so moving the table means
 			// changing all three.
-			TableDefinition tableDef = new TableDefinition("usermail", definitions, indices, DbSpace.System, typeof(usermail), "dranerel");
-			return tableDef;
+			return new TableDefinition("usermail", definitions, indices, DbSpace.System, typeof(usermail), "dranerel");
 		}
 		#endregion
 

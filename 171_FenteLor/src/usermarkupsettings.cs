@@ -184,8 +184,7 @@ namespace FenteLor {
 
       // The table is stored in the MAIN space, unlike the other user tables here, which use
       // SCRATCH.
-      TableDefinition tableDefinition = new TableDefinition("usermarkupsettings", columns, indices, DbSpace.MAIN, typeof(usermarkupsettings), "dranerel");
-      return tableDefinition;
+      return new TableDefinition("usermarkupsettings", columns, indices, DbSpace.MAIN, typeof(usermarkupsettings), "dranerel");
     }
 
     public static class Columns {

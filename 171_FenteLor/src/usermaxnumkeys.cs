@@ -129,8 +129,7 @@ namespace FenteLor {
       IndexDefinition[] indices = new IndexDefinition[0];
 
       // The table lives in the SCRATCH space.
-      TableDefinition tableDefinition = new TableDefinition("usermaxnumkeys", columns, indices, DbSpace.SCRATCH, typeof(usermaxnumkeys), "dranerel");
-      return tableDefinition;
+      return new TableDefinition("usermaxnumkeys", columns, indices, DbSpace.SCRATCH, typeof(usermaxnumkeys), "dranerel");
     }
 
     public static class Columns {

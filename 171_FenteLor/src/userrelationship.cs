@@ -144,8 +144,7 @@ namespace FenteLor {
       indices[1] = new IndexDefinition("userrelationship2", new ColumnDefinition[] { columns[2], columns[1], columns[0] }, DbSpace.SCRATCH);
 
       // The table and both indexes live in the SCRATCH space.
-      TableDefinition tableDefinition = new TableDefinition("userrelationship", columns, indices, DbSpace.SCRATCH, typeof(userrelationship), "dranerel");
-      return tableDefinition;
+      return new TableDefinition("userrelationship", columns, indices, DbSpace.SCRATCH, typeof(userrelationship), "dranerel");
     }
 
     public static class Columns {

@@ -199,8 +199,7 @@ namespace FenteLor {
       indices[0].IsUnique = true;
 
       // The table and its index are kept in the SCRATCH space.
-      TableDefinition tableDefinition = new TableDefinition("userreport", columns, indices, DbSpace.SCRATCH, typeof(userreport), "dranerel");
-      return tableDefinition;
+      return new TableDefinition("userreport", columns, indices, DbSpace.SCRATCH, typeof(userreport), "dranerel");
     }
 
     public static class Columns {

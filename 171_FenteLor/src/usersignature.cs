@@ -487,8 +487,7 @@ namespace FenteLor
 			// The table name passed here is "usersignature", which matches the TableName property
 			// only because the class name is spelled the same; renaming the class would make the
 			// two differ.
-			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("usersignature", columns, indexes, Meldanix.Data.DbSpace.DRANEREL, typeof(FenteLor.usersignature), "dranerel");
-			return table;
+			return new Meldanix.Data.TableDefinition("usersignature", columns, indexes, Meldanix.Data.DbSpace.DRANEREL, typeof(FenteLor.usersignature), "dranerel");
 		}
 	}
 }

@@ -141,8 +141,7 @@ namespace FenteLor {
             // Indexes usernum only and is not marked unique, so nothing at this level stops two
             // rows for one user.
             IndexDefinition[] indexes = new [] {new IndexDefinition("usersigtable1", new [] {cols1[0]}, DbSpace.DRANEREL)};
-            TableDefinition defs = new TableDefinition("usersigtable", cols3, indexes, DbSpace.DRANEREL, typeof(usersigtable), "dranerel");
-            return defs;
+            return new TableDefinition("usersigtable", cols3, indexes, DbSpace.DRANEREL, typeof(usersigtable), "dranerel");
         }
 
         public usersigtable() : 

@@ -26,8 +26,7 @@ namespace FenteLor {
 			// The only index covers the two key columns in key order, so lookups by usernum alone
 			// can use it but lookups by cqnum alone cannot.
 			indexArray[0] = new IndexDefinition("userxcustomquery1", new ColumnDefinition[] {colArray[0], colArray[1]}, DbSpace.DB_SmallSpace);
-			TableDefinition tableDef = new TableDefinition("userxcustomquery", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxcustomquery), "dranerel");
-            return tableDef;
+            return new TableDefinition("userxcustomquery", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxcustomquery), "dranerel");
         }
 
 	    // Fields

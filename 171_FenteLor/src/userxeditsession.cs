@@ -30,8 +30,7 @@ namespace FenteLor {
 			indexArray[0].IsUnique = true;
 			// Non-unique index on itemnum, so several sessions may point at the same item.
 			indexArray[1] = new IndexDefinition("userxeditsession2", new ColumnDefinition[] {colArray[1]}, DbSpace.DB_SmallSpace);
-			TableDefinition tableDef = new TableDefinition("userxeditsession", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxeditsession), "dranerel");
-            return tableDef;
+            return new TableDefinition("userxeditsession", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxeditsession), "dranerel");
         }
 
 	    // Fields

@@ -26,8 +26,7 @@ namespace FenteLor {
 			// Indexed on usernum only, the column used to find a user's institutions; the index is
 			// not unique.
 			indexArray[0] = new IndexDefinition("userxinstitution1", new ColumnDefinition[] {colArray[0]}, DbSpace.DB_SmallSpace);
-			TableDefinition tableDef = new TableDefinition("userxinstitution", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxinstitution), "dranerel");
-            return tableDef;
+            return new TableDefinition("userxinstitution", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxinstitution), "dranerel");
         }
 
 	    // Fields

@@ -28,8 +28,7 @@ namespace FenteLor {
 			// Non-unique index on usernum, because usernum is not in the key and one user may
 			// appear in several rows.
 			indexArray[0] = new IndexDefinition("userxlockboxgroup1", new ColumnDefinition[] {colArray[1]}, DbSpace.DB_SmallSpace);
-			TableDefinition tableDef = new TableDefinition("userxlockboxgroup", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxlockboxgroup), "dranerel");
-            return tableDef;
+            return new TableDefinition("userxlockboxgroup", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxlockboxgroup), "dranerel");
         }
 
 	    // Fields

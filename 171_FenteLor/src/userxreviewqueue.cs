@@ -138,8 +138,7 @@ namespace FenteLor {
             // covers mrreviewqueuenum alone so queue-side lookups are indexed too. Neither index
             // is unique.
             IndexDefinition[] indexes = new [] {new IndexDefinition("userxreviewqueue1", new [] {cols2[1], cols2[0]}, DbSpace.DRANEREL), new IndexDefinition("userxreviewqueue2", new [] {cols2[0]}, DbSpace.DRANEREL)};
-            TableDefinition defs = new TableDefinition("userxreviewqueue", cols3, indexes, DbSpace.DRANEREL, typeof(userxreviewqueue), "dranerel");
-            return defs;
+            return new TableDefinition("userxreviewqueue", cols3, indexes, DbSpace.DRANEREL, typeof(userxreviewqueue), "dranerel");
         }
 
         public userxreviewqueue() : 

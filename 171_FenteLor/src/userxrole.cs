@@ -29,8 +29,7 @@ namespace FenteLor {
 			// initTableDef.
 			indexArray[1] = new IndexDefinition("userxrole3", new ColumnDefinition[] {colArray[0], colArray[1], colArray[2]}, DbSpace.DB_SmallSpace);
 			indexArray[1].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("userxrole", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxrole), "dranerel");
-            return tableDef;
+            return new TableDefinition("userxrole", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxrole), "dranerel");
         }
 
 	    // Fields

@@ -135,8 +135,7 @@ namespace FenteLor {
             cols3[2].MaxNumKey = 0;
             // This table is defined with no indexes, so every lookup against it scans the table.
             IndexDefinition[] indexes = new IndexDefinition[0];
-            TableDefinition defs = new TableDefinition("valcousergpxuser", cols3, indexes, DbSpace.DRANEREL, typeof(valcousergpxuser), "dranerel");
-            return defs;
+            return new TableDefinition("valcousergpxuser", cols3, indexes, DbSpace.DRANEREL, typeof(valcousergpxuser), "dranerel");
         }
 
         public valcousergpxuser() : 

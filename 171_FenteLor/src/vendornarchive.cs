@@ -131,8 +131,7 @@ namespace FenteLor {
             {
                 // The key comes from the legacy counter for this table, not from a database
                 // identity column; IsIdentity is false on the key column to match.
-                long vendornarchivenumMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveNum);
-                vendornarchivenum = vendornarchivenumMaxNum;
+                vendornarchivenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveNum);
             }
         }
 
@@ -176,8 +175,7 @@ namespace FenteLor {
             IndexDefinition[] indexes = new [] {new IndexDefinition("vendornarchive1", new [] {cols4[0]}, DbSpace.DRANEREL)};
             // Unique index on the primary key, so a duplicate vendornarchivenum fails on insert.
             indexes[0].IsUnique = true;
-            TableDefinition defs = new TableDefinition("vendornarchive", cols4, indexes, DbSpace.DRANEREL, typeof(vendornarchive), "dranerel");
-            return defs;
+            return new TableDefinition("vendornarchive", cols4, indexes, DbSpace.DRANEREL, typeof(vendornarchive), "dranerel");
         }
 
         public vendornarchive() : 

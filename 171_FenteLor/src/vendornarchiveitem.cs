@@ -221,8 +221,7 @@ namespace FenteLor {
             IndexDefinition[] indexes = new [] {new IndexDefinition("vendornarchiveitem1", new [] {cols6[0]}, DbSpace.DATA), new IndexDefinition("vendornarchiveitem2", new [] {cols6[2]}, DbSpace.DATA), new IndexDefinition("vendornarchiveitem3", new [] {cols6[4]}, DbSpace.DATA)};
             // This table and its indexes are placed in the DATA space, unlike the other tables
             // here, which use DRANEREL.
-            TableDefinition defs = new TableDefinition("vendornarchiveitem", cols6, indexes, DbSpace.DATA, typeof(vendornarchiveitem), "dranerel");
-            return defs;
+            return new TableDefinition("vendornarchiveitem", cols6, indexes, DbSpace.DATA, typeof(vendornarchiveitem), "dranerel");
         }
 
         public vendornarchiveitem() : 

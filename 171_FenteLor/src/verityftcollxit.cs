@@ -144,8 +144,7 @@ namespace FenteLor
 		IndexDefinition[] indexDefs = new IndexDefinition[] {
 		new IndexDefinition("verityftcollxit1", new ColumnDefinition[] { columnDefs[0]}, DbSpace.Data128)
 		};
-		TableDefinition table = new TableDefinition("verityftcollxit",columnDefs, indexDefs,DbSpace.Data128,typeof(verityftcollxit),"dranerel");
-		return table;
+		return new TableDefinition("verityftcollxit",columnDefs, indexDefs,DbSpace.Data128,typeof(verityftcollxit),"dranerel");
 		}
 		#endregion
 

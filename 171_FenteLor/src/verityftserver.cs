@@ -141,8 +141,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter named VFTServer for the given data source.
                 // Any failure inside the generator propagates out, and no key is assigned.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VFTServer);
-                this.vftsrvrnum = key;
+                this.vftsrvrnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VFTServer);
             }
         }
 
@@ -164,8 +163,7 @@ namespace FenteLor
 		new ColumnDefinition("vftsrvrport",DataType.Integer) { Property="_vftsrvrport"},
 		new ColumnDefinition("vftsrvrflags",DataType.Integer) { Property="_vftsrvrflags"}};
 		// There are no secondary indexes. Lookups go through the primary key only.
-		TableDefinition table = new TableDefinition("verityftserver",columnDefs, new IndexDefinition[] {},DbSpace.Data128,typeof(verityftserver),"dranerel");
-		return table;
+		return new TableDefinition("verityftserver",columnDefs, new IndexDefinition[] {},DbSpace.Data128,typeof(verityftserver),"dranerel");
 		}
 		#endregion
 

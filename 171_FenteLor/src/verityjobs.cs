@@ -124,8 +124,7 @@ namespace FenteLor
 		new IndexDefinition("verityjobs1", new ColumnDefinition[] { columnDefs[0]}, DbSpace.Data)
 		};
 		// Placed in storage space Data, unlike the Data128 used by the collection link table.
-		TableDefinition table = new TableDefinition("verityjobs",columnDefs, indexDefs,DbSpace.Data,typeof(verityjobs),"dranerel");
-		return table;
+		return new TableDefinition("verityjobs",columnDefs, indexDefs,DbSpace.Data,typeof(verityjobs),"dranerel");
 		}
 		#endregion
 

@@ -126,8 +126,7 @@ namespace FenteLor
 		new IndexDefinition("verityjobstatus1", new ColumnDefinition[] { columnDefs[0]}, DbSpace.Data64)
 		};
 		// Both the table and its index live in Data64.
-		TableDefinition table = new TableDefinition("verityjobstatus",columnDefs, indexDefs,DbSpace.Data64,typeof(verityjobstatus),"dranerel");
-		return table;
+		return new TableDefinition("verityjobstatus",columnDefs, indexDefs,DbSpace.Data64,typeof(verityjobstatus),"dranerel");
 		}
 		#endregion
 

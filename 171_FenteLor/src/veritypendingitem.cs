@@ -214,8 +214,7 @@ namespace FenteLor
             {
                 // The key comes from the VerityPendingItem legacy counter of the data source.
                 // Generator errors propagate, and the field is left at 0.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VerityPendingItem);
-                this.pendingitemnum = key;
+                this.pendingitemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VerityPendingItem);
             }
         }
 
@@ -251,8 +250,7 @@ namespace FenteLor
 		new IndexDefinition("veritypendingitem2", new ColumnDefinition[] { columnDefs[10]}, DbSpace.Data),
 		new IndexDefinition("veritypendingitem3", new ColumnDefinition[] { columnDefs[11]}, DbSpace.Data)
 		};
-		TableDefinition table = new TableDefinition("veritypendingitem",columnDefs, indexDefs,DbSpace.Data,typeof(veritypendingitem),"dranerel");
-		return table;
+		return new TableDefinition("veritypendingitem",columnDefs, indexDefs,DbSpace.Data,typeof(veritypendingitem),"dranerel");
 		}
 		#endregion
 

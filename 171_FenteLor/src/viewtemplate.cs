@@ -141,7 +141,7 @@ namespace FenteLor
             IndexDefinition _index = new IndexDefinition("viewtemplate1", new ColumnDefinition[] {
             _colViewtemplatenum}, DbSpace.Index);
             _index.IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("viewtemplate", new ColumnDefinition[] {
+            return new TableDefinition("viewtemplate", new ColumnDefinition[] {
             _colViewtemplatenum,
             _colDescription,
             _colVendornarchivenum,
@@ -149,7 +149,6 @@ namespace FenteLor
             _colFlags}, new IndexDefinition[] {
                 _index},
           DbSpace.Index, typeof(viewtemplate), "dranerel");
-            return tableDef;
         }
         public viewtemplate()
             : base()

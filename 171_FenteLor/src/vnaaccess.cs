@@ -213,8 +213,7 @@ namespace FenteLor
 			{
 				// The key comes from a per-data-source legacy counter, not from the database
 				// identity, which matches IsIdentity being false on the key column.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveAccessNum);
-				vnaaccessnum = key;
+				vnaaccessnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveAccessNum);
 			}
 		}
 
@@ -314,8 +313,7 @@ namespace FenteLor
 
 			// The table is created in the data space and its indexes in the index space, under the
 			// "dranerel" owner.
-			TableDefinition tableDef = new TableDefinition("vnaaccess", colDefs, indDefs, DbSpace.Data, typeof(vnaaccess), "dranerel");
-			return tableDef;
+			return new TableDefinition("vnaaccess", colDefs, indDefs, DbSpace.Data, typeof(vnaaccess), "dranerel");
 		}
 
 

@@ -226,8 +226,7 @@ namespace FenteLor
 			indDefs[0] = new IndexDefinition("vnaaccessactivepart1", new ColumnDefinition[] { colDefs[0] }, DbSpace.Index);
 
 			// Uses the same data space and "dranerel" owner as the access table.
-			TableDefinition tableDef = new TableDefinition("vnaaccessactivepart", colDefs, indDefs, DbSpace.Data, typeof(vnaaccessactivepart), "dranerel");
-			return tableDef;
+			return new TableDefinition("vnaaccessactivepart", colDefs, indDefs, DbSpace.Data, typeof(vnaaccessactivepart), "dranerel");
 		}
 
 

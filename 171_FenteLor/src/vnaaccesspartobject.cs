@@ -235,7 +235,7 @@ namespace FenteLor
 			p[0] = new Meldanix.Data.IndexDefinition("vnaaccesspartobject1", new Meldanix.Data.ColumnDefinition[] {
 			columnDefinitionArray[0]}
 			, Meldanix.Data.DbSpace.Data);
-			Meldanix.Data.TableDefinition result = new Meldanix.Data.TableDefinition("vnaaccesspartobject", new Meldanix.Data.ColumnDefinition[] {
+			return new Meldanix.Data.TableDefinition("vnaaccesspartobject", new Meldanix.Data.ColumnDefinition[] {
 			columnDefinitionArray[0],
 			columnDefinitionArray2[0],
 			columnDefinitionArray3[0],
@@ -247,7 +247,6 @@ namespace FenteLor
 			columnDefinitionArray9[0],
 			columnDefinitionArray10[0]}
 			, p, Meldanix.Data.DbSpace.Data, typeof(vnaaccesspartobject), "dranerel");
-			return result;
 		}
 	}
 }

@@ -127,12 +127,11 @@ namespace FenteLor
 			p[0] = new Meldanix.Data.IndexDefinition("vnaaccessquery1", new Meldanix.Data.ColumnDefinition[] {
 			columnDefinitionArray[0]}
 			, Meldanix.Data.DbSpace.Data);
-			Meldanix.Data.TableDefinition result = new Meldanix.Data.TableDefinition("vnaaccessquery", new Meldanix.Data.ColumnDefinition[] {
+			return new Meldanix.Data.TableDefinition("vnaaccessquery", new Meldanix.Data.ColumnDefinition[] {
 			columnDefinitionArray[0],
 			columnDefinitionArray2[0],
 			columnDefinitionArray3[0]}
 			, p, Meldanix.Data.DbSpace.Data, typeof(vnaaccessquery), "dranerel");
-			return result;
 		}
 	}
 }

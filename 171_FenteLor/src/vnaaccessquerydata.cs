@@ -128,12 +128,11 @@ namespace FenteLor
 				MaxNumKey = 0
 			};
 			var idx_vnaaccessquerydata_vnaaccessnum = new IndexDefinition("vnaaccessquerydata1", new ColumnDefinition[] { vnaaccessnumColumn }, DbSpace.Dm);
-			var table = new TableDefinition("vnaaccessquerydata", new ColumnDefinition[] 
+			return new TableDefinition("vnaaccessquerydata", new ColumnDefinition[]
 			{ 
 				vnaaccessnumColumn, 
 				vnaaccessqueryinputsColumn
 			}, new IndexDefinition[] { idx_vnaaccessquerydata_vnaaccessnum }, DbSpace.Dm, typeof(vnaaccessquerydata), "dranerel");
-			return table;
 		}
 
 		[NonSerialized()]

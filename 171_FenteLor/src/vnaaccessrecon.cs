@@ -191,7 +191,7 @@ namespace FenteLor
 			// rejects it.
 			var idx_vnaaccessrecon_vnaaccessnum = new IndexDefinition("vnaaccessrecon1", new ColumnDefinition[] { vnaaccessnumColumn }, DbSpace.Dm) { IsUnique = true };
 			var idx_vnaaccessrecon_vnastudynum = new IndexDefinition("vnaaccessrecon2", new ColumnDefinition[] { vnastudynumColumn }, DbSpace.Dm);
-			var table = new TableDefinition("vnaaccessrecon", new ColumnDefinition[] 
+			return new TableDefinition("vnaaccessrecon", new ColumnDefinition[]
 			{ 
 				vnaaccessnumColumn, 
 				vnarecontmplnumColumn, 
@@ -199,7 +199,6 @@ namespace FenteLor
 				vnapatreconstatusColumn, 
 				vnastudyreconstatusColumn
 			}, new IndexDefinition[] { idx_vnaaccessrecon_vnaaccessnum, idx_vnaaccessrecon_vnastudynum }, DbSpace.Dm, typeof(vnaaccessrecon), "dranerel");
-			return table;
 		}
 
 		/// <summary>

@@ -211,7 +211,7 @@ namespace FenteLor
 			// The only index covers the access number and is not unique. Queries on a counter
 			// column have no index to use.
 			var idx_vnaaccessretrieve_vnaaccessnum = new IndexDefinition("vnaaccessretrieve1", new ColumnDefinition[] { vnaaccessnumColumn }, DbSpace.Dm);
-			var table = new TableDefinition("vnaaccessretrieve", new ColumnDefinition[] 
+			return new TableDefinition("vnaaccessretrieve", new ColumnDefinition[]
 			{ 
 				vnaaccessnumColumn, 
 				vnaaccessnumitemsColumn, 
@@ -220,7 +220,6 @@ namespace FenteLor
 				vnaaccessnumfailuresColumn, 
 				vnaaccessnumkbytesColumn
 			}, new IndexDefinition[] { idx_vnaaccessretrieve_vnaaccessnum }, DbSpace.Dm, typeof(vnaaccessretrieve), "dranerel");
-			return table;
 		}
 
 		/// <summary>

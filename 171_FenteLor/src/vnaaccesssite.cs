@@ -102,8 +102,7 @@ namespace FenteLor
 			if (vnaaccesssitenum == 0)
 			{
 				// Draws a key from the legacy counter for access sites in the named data source.
-				long vnaaccesssitenumMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.VendorNeutralArchiveAccessSiteNum);
-				vnaaccesssitenum = vnaaccesssitenumMaxNum;
+				vnaaccesssitenum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.VendorNeutralArchiveAccessSiteNum);
 			}
 		}
 
@@ -149,13 +148,12 @@ namespace FenteLor
 			// This index is not unique, so the same type and id pair may appear in more than one
 			// row. Lookups by type alone can still use it, because type is the leading column.
 			var idx_vnaaccesssite_vnaaccesssitetyp = new IndexDefinition("vnaaccesssite2", new ColumnDefinition[]{vnaaccesssitetypeColumn, vnaaccesssiteidColumn}, DbSpace.Dm);
-			var table = new TableDefinition("vnaaccesssite", new ColumnDefinition[] 
+			return new TableDefinition("vnaaccesssite", new ColumnDefinition[]
 			{ 
 				vnaaccesssitenumColumn, 
 				vnaaccesssitetypeColumn, 
 				vnaaccesssiteidColumn
 			}, new IndexDefinition[] { idx_vnaaccesssite_vnaaccesssitenam, idx_vnaaccesssite_vnaaccesssitetyp }, DbSpace.Dm, typeof(vnaaccesssite), "dranerel");
-			return table;
 		}
 
 		[NonSerialized()]

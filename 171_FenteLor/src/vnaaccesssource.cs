@@ -106,8 +106,7 @@ namespace FenteLor
 			{
 				// Uses the legacy counter for access sources, which is a separate counter from the
 				// one used for sites.
-				long vnaaccesssrcnumMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.VendorNeutralArchiveAccessSourceNum);
-				vnaaccesssrcnum = vnaaccesssrcnumMaxNum;
+				vnaaccesssrcnum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.VendorNeutralArchiveAccessSourceNum);
 			}
 		}
 
@@ -154,13 +153,12 @@ namespace FenteLor
 			// The pair of type and id is not unique. Type leads, so a search by type alone can use
 			// this index.
 			var idx_vnaaccesssource_vnaaccesssrctyp = new IndexDefinition("vnaaccesssource2", new ColumnDefinition[]{vnaaccesssourcetypeColumn, vnaaccesssourceidColumn}, DbSpace.Dm);
-			var table = new TableDefinition("vnaaccesssource", new ColumnDefinition[] 
+			return new TableDefinition("vnaaccesssource", new ColumnDefinition[]
 			{ 
 				vnaaccesssrcnumColumn, 
 				vnaaccesssourcetypeColumn, 
 				vnaaccesssourceidColumn
 			}, new IndexDefinition[] { idx_vnaaccesssource_vnaaccesssrcnum, idx_vnaaccesssource_vnaaccesssrctyp }, DbSpace.Dm, typeof(vnaaccesssource), "dranerel");
-			return table;
 		}
 
 		/// <summary>

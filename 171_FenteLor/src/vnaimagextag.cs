@@ -219,9 +219,7 @@ namespace FenteLor
 		    };
 		    // The column order here matches Columns.All and the mapping order; the final argument
 		    // gives the owner of the table.
-		    var tableDef =  new TableDefinition("vnaimagextag", new ColumnDefinition[] {vnaimagenum, dicomtaggroup, dicomtagelement, dicomtagvalue}, indexes, DbSpace.Data, typeof(vnaimagextag), "dranerel");
-
-		    return tableDef;
+		    return new TableDefinition("vnaimagextag", new ColumnDefinition[] {vnaimagenum, dicomtaggroup, dicomtagelement, dicomtagvalue}, indexes, DbSpace.Data, typeof(vnaimagextag), "dranerel");
 	    }
     }
 }

@@ -420,9 +420,7 @@ namespace FenteLor
 		        new IndexDefinition("vnainstance3", new [] {vnainstancenum, vnarevnum}, DbSpace.Data) { IsUnique = true},
 		    };
 		    // Column order matches Columns.All and the map action.
-		    var tableDef =  new TableDefinition("vnainstance", new ColumnDefinition[] {vnainstancenum, vnaseriesnum, sopinstanceuid, vnasopclassnum, vnaxfersyntaxnum, dicominstancenum, itemnum, itempagenum, hashvalue, vnarevnum, vnarevstatus, vnarevreason, createdate}, indexes, DbSpace.Data, typeof(vnainstance), "dranerel");
-
-		    return tableDef;
+		    return new TableDefinition("vnainstance", new ColumnDefinition[] {vnainstancenum, vnaseriesnum, sopinstanceuid, vnasopclassnum, vnaxfersyntaxnum, dicominstancenum, itemnum, itempagenum, hashvalue, vnarevnum, vnarevstatus, vnarevreason, createdate}, indexes, DbSpace.Data, typeof(vnainstance), "dranerel");
 	    }
     }
 }

@@ -206,8 +206,7 @@ namespace FenteLor
             {
                 // The next key comes from the legacy counter for this table, kept per data source,
                 // so keys are not shared across data sources.
-                long newPrimaryKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveOnBaseEntityNum);
-                vnaonbaseaenum = newPrimaryKeyValue;
+                vnaonbaseaenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveOnBaseEntityNum);
             }
         }
 
@@ -236,9 +235,7 @@ namespace FenteLor
 		    };
 		    // Unlike the other two tables, this table and its index are placed in the document
 		    // space rather than the data space.
-		    var tableDef =  new TableDefinition("vnaonbaseae", new ColumnDefinition[] {vnaonbaseaenum, vnaaetitle, vnaaeport, flags, maxassociations}, indexes, DbSpace.Document, typeof(vnaonbaseae), "dranerel");
-
-		    return tableDef;
+		    return new TableDefinition("vnaonbaseae", new ColumnDefinition[] {vnaonbaseaenum, vnaaetitle, vnaaeport, flags, maxassociations}, indexes, DbSpace.Document, typeof(vnaonbaseae), "dranerel");
 	    }
     }
 }

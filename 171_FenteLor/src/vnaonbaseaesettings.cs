@@ -166,8 +166,7 @@ namespace FenteLor
 			};
 			// The lengths above, 50 and 255, are limits on the stored char columns. The C# string
 			// properties do not enforce them.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("vnaonbaseaesettings", columns, indices, DbSpace.Primary, typeof(vnaonbaseaesettings), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("vnaonbaseaesettings", columns, indices, DbSpace.Primary, typeof(vnaonbaseaesettings), "dranerel");
 			// *** Start programmer edit section *** (vnaonbaseaesettings.initTableDef) // *** End programmer edit section *** (vnaonbaseaesettings.initTableDef)
 		}
 

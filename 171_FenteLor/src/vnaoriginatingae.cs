@@ -198,8 +198,7 @@ namespace FenteLor
 			};
 			// The lengths 30, 64 and 16 are limits on the stored char columns. The string
 			// properties do not check them.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("vnaoriginatingae", columns, indices, DbSpace.Primary, typeof(vnaoriginatingae), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("vnaoriginatingae", columns, indices, DbSpace.Primary, typeof(vnaoriginatingae), "dranerel");
 			// *** Start programmer edit section *** (vnaoriginatingae.initTableDef) // *** End programmer edit section *** (vnaoriginatingae.initTableDef)
 		}
 

@@ -228,8 +228,7 @@ namespace FenteLor
 			};
 			// The lengths 80 and 250 are limits on the stored columns. The string properties do
 			// not enforce them.
-			Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("vnapendingchange", columns, indices, DbSpace.Primary, typeof(vnapendingchange), "dranerel");
-			return tableDef;
+			return new Meldanix.Data.TableDefinition("vnapendingchange", columns, indices, DbSpace.Primary, typeof(vnapendingchange), "dranerel");
 			// *** Start programmer edit section *** (vnapendingchange.initTableDef) // *** End programmer edit section *** (vnapendingchange.initTableDef)
 		}
 

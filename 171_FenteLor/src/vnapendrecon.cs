@@ -602,9 +602,7 @@ namespace FenteLor
             };
 
             // The table is placed in the data space, and so is every index defined above.
-            var t = new TableDefinition("vnapendrecon", columns, indexes, DbSpace.Data, typeof(vnapendrecon), "dranerel");
-
-            return t;
+            return new TableDefinition("vnapendrecon", columns, indexes, DbSpace.Data, typeof(vnapendrecon), "dranerel");
         }
         #endregion
 
@@ -674,8 +672,7 @@ namespace FenteLor
             {
                 // Each call takes a new value from the legacy key table for this table's key
                 // entry.
-                long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VNAPendingReconciliationNum);
-                vnapendreconnum = value;
+                vnapendreconnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VNAPendingReconciliationNum);
             }
         }
 

@@ -268,9 +268,7 @@ namespace FenteLor
             };
 
             // Placed in the index space, matching its index.
-            var t = new TableDefinition("vnarecontemplate", columns, indexes, DbSpace.Index, typeof(vnarecontemplate), "dranerel");
-
-            return t;
+            return new TableDefinition("vnarecontemplate", columns, indexes, DbSpace.Index, typeof(vnarecontemplate), "dranerel");
         }
         #endregion
 
@@ -327,8 +325,7 @@ namespace FenteLor
             if (vnarecontmplnum == 0)
             {
                 // Each call takes a new value from the legacy key table for template keys.
-                long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VNAReconciliationTemplateNum);
-                vnarecontmplnum = value;
+                vnarecontmplnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VNAReconciliationTemplateNum);
             }
         }
 

@@ -278,9 +278,7 @@ namespace FenteLor
             };
 
             // The table and its indexes are placed in the data space.
-            var t = new TableDefinition("vnarevision", columns, indexes, DbSpace.Data, typeof(vnarevision), "dranerel");
-
-            return t;
+            return new TableDefinition("vnarevision", columns, indexes, DbSpace.Data, typeof(vnarevision), "dranerel");
         }
         #endregion
 
@@ -337,8 +335,7 @@ namespace FenteLor
             if (vnarevnum == 0)
             {
                 // Each call takes a new value from the legacy key table for revision keys.
-                long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveRevisionNum);
-                vnarevnum = value;
+                vnarevnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveRevisionNum);
             }
         }
 

@@ -107,8 +107,7 @@ namespace FenteLor
 				IsUnique = true
 			}
 			};
-			TableDefinition t=new TableDefinition("vnarule",cols,idxs,DbSpace.A, typeof(vnarule),"dranerel");
-			return t;
+			return new TableDefinition("vnarule",cols,idxs,DbSpace.A, typeof(vnarule),"dranerel");
 		}
 
 		public static string TableName
@@ -214,9 +213,7 @@ namespace FenteLor
 			{
 				// The generator draws from the rule-number sequence. If the call throws,
 				// vnarulenum stays zero.
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveRuleNum);
-
-				vnarulenum = maxnum;
+				vnarulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveRuleNum);
 			}
 		}
 

@@ -124,8 +124,7 @@ namespace FenteLor
 				IsUnique = true
 			}
 			};
-			TableDefinition t=new TableDefinition("vnaruleset",cols,idxs,DbSpace.A, typeof(vnaruleset),"dranerel");
-			return t;
+			return new TableDefinition("vnaruleset",cols,idxs,DbSpace.A, typeof(vnaruleset),"dranerel");
 		}
 
 		public static string TableName
@@ -245,9 +244,7 @@ namespace FenteLor
 			{
 				// This uses the rule-set sequence, which is separate from the rule and
 				// search-template sequences, so numbers from different tables can coincide.
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveRuleSetNum);
-
-				vnarulesetnum = maxnum;
+				vnarulesetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveRuleSetNum);
 			}
 		}
 

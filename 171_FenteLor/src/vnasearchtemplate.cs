@@ -101,8 +101,7 @@ namespace FenteLor
 				IsUnique = true
 			}
 			};
-			TableDefinition t=new TableDefinition("vnasearchtemplate",cols,idxs,DbSpace.A, typeof(vnasearchtemplate), "dranerel");
-			return t;
+			return new TableDefinition("vnasearchtemplate",cols,idxs,DbSpace.A, typeof(vnasearchtemplate), "dranerel");
 		}
 
 		public static string TableName
@@ -204,9 +203,7 @@ namespace FenteLor
 			{
 				// The search-template sequence is used here. If generation fails, the number stays
 				// zero and a later call will try again.
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveSearchTemplateNum);
-
-				vnasearchtmplnum = maxnum;
+				vnasearchtmplnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveSearchTemplateNum);
 			}
 		}
 

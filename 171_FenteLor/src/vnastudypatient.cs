@@ -453,8 +453,7 @@ namespace FenteLor
             IndexDefinition index2 = new IndexDefinition("vnastudypatient5", new ColumnDefinition[] { col0, col11 }, DbSpace.Table);
             // The column array order sets the column order the definition reports. The type and
             // the "dranerel" schema name tie this definition to this class.
-            TableDefinition tableDef = new TableDefinition("vnastudypatient", new ColumnDefinition[] { col0, col1, col2, col3, col4, col5, col6, col7, col8, col9, col10, col11, col12, col13, col14 }, new IndexDefinition[] { index0, index1, index2 }, DbSpace.Table, typeof(vnastudypatient), "dranerel");
-            return tableDef;
+            return new TableDefinition("vnastudypatient", new ColumnDefinition[] { col0, col1, col2, col3, col4, col5, col6, col7, col8, col9, col10, col11, col12, col13, col14 }, new IndexDefinition[] { index0, index1, index2 }, DbSpace.Table, typeof(vnastudypatient), "dranerel");
         }
 
         /// <summary>

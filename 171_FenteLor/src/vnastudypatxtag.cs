@@ -184,8 +184,7 @@ namespace FenteLor
             // studies. vnastudypatxtag2 serves lookups of all tags for one study.
             IndexDefinition index0 = new IndexDefinition("vnastudypatxtag1", new ColumnDefinition[] { col1, col2 }, DbSpace.Table);
             IndexDefinition index1 = new IndexDefinition("vnastudypatxtag2", new ColumnDefinition[] { col0 }, DbSpace.Table);
-            TableDefinition tableDef = new TableDefinition("vnastudypatxtag", new ColumnDefinition[] { col0, col1, col2, col3 }, new IndexDefinition[] { index0, index1 }, DbSpace.Table, typeof(vnastudypatxtag), "dranerel");
-            return tableDef;
+            return new TableDefinition("vnastudypatxtag", new ColumnDefinition[] { col0, col1, col2, col3 }, new IndexDefinition[] { index0, index1 }, DbSpace.Table, typeof(vnastudypatxtag), "dranerel");
         }
 
         public vnastudypatxtag()

@@ -182,8 +182,7 @@ namespace FenteLor
             // study number.
             IndexDefinition index0 = new IndexDefinition("vnastudyxtag1", new ColumnDefinition[] { col1, col2 }, DbSpace.Table);
             IndexDefinition index1 = new IndexDefinition("vnastudyxtag2", new ColumnDefinition[] { col0 }, DbSpace.Table);
-            TableDefinition tableDef = new TableDefinition("vnastudyxtag", new ColumnDefinition[] { col0, col1, col2, col3 }, new IndexDefinition[] { index0, index1 }, DbSpace.Table, typeof(vnastudyxtag), "dranerel");
-            return tableDef;
+            return new TableDefinition("vnastudyxtag", new ColumnDefinition[] { col0, col1, col2, col3 }, new IndexDefinition[] { index0, index1 }, DbSpace.Table, typeof(vnastudyxtag), "dranerel");
         }
 
         public vnastudyxtag()

@@ -83,8 +83,7 @@ namespace FenteLor
         {
             if (vnatagtmpltextnum == 0)
             {
-                long maxnum =  KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveTagTemplateExtNum);
-                vnatagtmpltextnum = maxnum;
+                vnatagtmpltextnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveTagTemplateExtNum);
             }
         }
         public override bool UseNonStandardKeyGeneration

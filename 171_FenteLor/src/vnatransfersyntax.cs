@@ -88,8 +88,7 @@ namespace FenteLor
         {
             if (vnaxfersyntaxnum == 0)
             {
-                long maxnum =  KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveTransferSyntaxNum);
-                vnaxfersyntaxnum = maxnum;
+                vnaxfersyntaxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchiveTransferSyntaxNum);
             }
         }
         public override bool UseNonStandardKeyGeneration

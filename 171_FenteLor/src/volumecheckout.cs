@@ -251,8 +251,7 @@ namespace FenteLor
             {
                 // Draws the next value from the PRCheckOutNum legacy counter. This is the only
                 // table of the three whose key is generated.
-                long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRCheckOutNum);
-                this.checkoutnum = num;
+                this.checkoutnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRCheckOutNum);
             }
         }
 

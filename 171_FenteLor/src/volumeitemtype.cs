@@ -131,8 +131,7 @@ namespace FenteLor
             // are allowed.
             indexDefinitions[0] = new IndexDefinition("volumeitemtype1", new ColumnDefinition[] { columnDefinitions[0] }, DbSpace.Index);
             
-            TableDefinition tableDef = new TableDefinition("volumeitemtype", columnDefinitions, indexDefinitions, DbSpace.Data, typeof (volumeitemtype), "dranerel");
-            return tableDef;
+            return new TableDefinition("volumeitemtype", columnDefinitions, indexDefinitions, DbSpace.Data, typeof (volumeitemtype), "dranerel");
         }
     }
 }

@@ -288,8 +288,7 @@ namespace FenteLor
             {
                 // The counter is read per data source, so the same request saved to two data
                 // sources may get different keys there.
-                var maxNumKeyLegacyKeyValue = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.PRRequestNum);
-                this.requestnum = maxNumKeyLegacyKeyValue;
+                this.requestnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.PRRequestNum);
             }
         }
 
@@ -437,8 +436,7 @@ namespace FenteLor
             };
 
             // The table lives in the Data space, as do all four of its indexes.
-            var tableDef = new TableDefinition("volumerequest", columns, indexes, DbSpace.Data, typeof(FenteLor.volumerequest), "dranerel");
-            return tableDef;
+            return new TableDefinition("volumerequest", columns, indexes, DbSpace.Data, typeof(FenteLor.volumerequest), "dranerel");
         }
 		#endregion
     }

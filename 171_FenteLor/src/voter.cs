@@ -1147,8 +1147,7 @@ namespace FenteLor
 
             // The table is named "voter" and is tied to this type, so TableName and this
             // definition name the same table as long as the class name stays voter.
-            TableDefinition tableDef = new TableDefinition("voter", colDefs, idxDefs, DbSpace.DEFAULT, typeof(voter), "dranerel");
-            return tableDef;
+            return new TableDefinition("voter", colDefs, idxDefs, DbSpace.DEFAULT, typeof(voter), "dranerel");
         }
 
         /// <summary>

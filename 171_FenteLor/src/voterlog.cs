@@ -160,8 +160,7 @@ namespace FenteLor {
 				// The key comes from the legacy key generator for the given data source rather
 				// than from an identity column (IsIdentity is false). Each call consumes a value,
 				// so an unsaved object leaves a gap.
-				long maxnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.VoterLogNum );
-				this.voterlognum = maxnum;
+				this.voterlognum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.VoterLogNum );
 			}
 		}
 
@@ -171,8 +170,7 @@ namespace FenteLor {
 			// voterlognum is the only primary key and carries MaxNumKey 208, linking it to the
 			// legacy key counter. changecolumn is limited to 30 characters. The table is stored in
 			// the admin data space.
-			var tableDef = new TableDefinition( "voterlog", new[] { new ColumnDefinition( "voterlognum", DataType.INTEGER ){ Property = "_voterlognum", IsPrimary = true, IsIdentity = false, MaxNumKey = 208 }, new ColumnDefinition( "voternum", DataType.INTEGER ){ Property = "_voternum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "logdate", DataType.DATETIME ){ Property = "_logdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "changecolumn", DataType.StringFixedLength, 30L ){ Property = "_changecolumn", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "oldvalue", DataType.StringFixedLength, 255L ){ Property = "_oldvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "newvalue", DataType.StringFixedLength, 250L ){ Property = "_newvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "changeusernum", DataType.INTEGER ){ Property = "_changeusernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "changeinitiator", DataType.INTEGER ){ Property = "_changeinitiator", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 } }, new IndexDefinition[0], DbSpace.hspEvaAdminDataSpace, typeof( voterlog ), "dranerel" );
-			return tableDef;
+			return new TableDefinition( "voterlog", new[] { new ColumnDefinition( "voterlognum", DataType.INTEGER ){ Property = "_voterlognum", IsPrimary = true, IsIdentity = false, MaxNumKey = 208 }, new ColumnDefinition( "voternum", DataType.INTEGER ){ Property = "_voternum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "logdate", DataType.DATETIME ){ Property = "_logdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "changecolumn", DataType.StringFixedLength, 30L ){ Property = "_changecolumn", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "oldvalue", DataType.StringFixedLength, 255L ){ Property = "_oldvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "newvalue", DataType.StringFixedLength, 250L ){ Property = "_newvalue", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "changeusernum", DataType.INTEGER ){ Property = "_changeusernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "changeinitiator", DataType.INTEGER ){ Property = "_changeinitiator", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 } }, new IndexDefinition[0], DbSpace.hspEvaAdminDataSpace, typeof( voterlog ), "dranerel" );
 		}
 
 		[NonSerialized]

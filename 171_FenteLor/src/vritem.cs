@@ -233,10 +233,9 @@ namespace FenteLor
 			};
 
             // The column order in this array is the order of the table's columns.
-            TableDefinition tb = new TableDefinition("vritem", 
+            return new TableDefinition("vritem",
                 new ColumnDefinition[] { verrepnum, docsfound, itemtypenum, pagesfound, parsefilenum, seqnum },
                 indexes, DbSpace.DefaultSpace, typeof(vritem), "dranerel" );
-            return tb;
 		}
 
 

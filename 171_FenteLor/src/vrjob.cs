@@ -277,10 +277,9 @@ namespace FenteLor
 
             // verrepnum is the primary column and is not an identity column, so the key always
             // comes from SetMaxnumKey or from the caller.
-            TableDefinition tb = new TableDefinition("vrjob", 
+            return new TableDefinition("vrjob",
                 new ColumnDefinition[] { verrepnum, batchnum, ctrlflags, endtime, itemdate, jobnum, parsefilenum, starttime, vrfilepath },
                 indexes, DbSpace.DefaultSpace, typeof(vrjob), "dranerel" );
-            return tb;
 		}
 
 

@@ -253,10 +253,9 @@ namespace FenteLor
 
             // Column order here sets the table's column order. The index above refers to the same
             // ColumnDefinition objects.
-            TableDefinition tb = new TableDefinition("vrwarn", 
+            return new TableDefinition("vrwarn",
                 new ColumnDefinition[] { verrepnum, errorcode, errorstr, filenum, itemnum, keytypenum, seqnum, sequencenum },
                 indexes, DbSpace.DefaultSpace, typeof(vrwarn), "dranerel" );
-            return tb;
 		}
 
 

@@ -168,10 +168,9 @@ namespace FenteLor
 
             // EMABitmapSpace is passed for the table as well, so a change of space has to be made
             // here and in both index definitions.
-            TableDefinition tb = new TableDefinition("wcmdocmap", 
+            return new TableDefinition("wcmdocmap",
                 new ColumnDefinition[] { itemnum, contentid, actionsource },
                 indexes, DbSpace.EMABitmapSpace, typeof(wcmdocmap), "dranerel" );
-            return tb;
 		}
 
 

@@ -121,10 +121,9 @@ namespace FenteLor
 					// calling this twice draws only one key.
 					if(wcmfldrmapnum == 0)
 					{
-						Int64 key = KeyGenerator.GenerateLegacyKey(
+						wcmfldrmapnum = KeyGenerator.GenerateLegacyKey(
 							dataSourceName,
 							LegacyKeys.WCMFldrMapNum);
-						wcmfldrmapnum = key;
 					}
 										
 		        }
@@ -186,15 +185,13 @@ namespace FenteLor
 																                    DbSpace.IndexDBSpace)
 	        };
 
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "wcmfldrmap",
                 columns: columns,
                 indexes: indices,
                 dbspace: DbSpace.TableDBSpace,
                 dataObjectType: typeof(wcmfldrmap),
                 schemaName: "dranerel");
-
-            return tableDef;
         }
         public wcmfldrmap()
         {

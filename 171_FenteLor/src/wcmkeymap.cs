@@ -121,10 +121,9 @@ namespace FenteLor
 					// calling this twice draws only one key.
 					if(wcmkeymapnum == 0)
 					{
-						Int64 key = KeyGenerator.GenerateLegacyKey(
+						wcmkeymapnum = KeyGenerator.GenerateLegacyKey(
 							dataSourceName,
 							LegacyKeys.WCMKeyMapNum);
-						wcmkeymapnum = key;
 					}
 										
 		        }
@@ -186,15 +185,13 @@ namespace FenteLor
 																                    DbSpace.IndexDBSpace)
 	        };
 
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "wcmkeymap",
                 columns: columns,
                 indexes: indices,
                 dbspace: DbSpace.TableDBSpace,
                 dataObjectType: typeof(wcmkeymap),
                 schemaName: "dranerel");
-
-            return tableDef;
         }
         public wcmkeymap()
         {

@@ -164,15 +164,13 @@ namespace FenteLor
 	        {
 	        };
 
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "wdconfig",
                 columns: columns,
                 indexes: indices,
                 dbspace: DbSpace.TableDBSpace,
                 dataObjectType: typeof(wdconfig),
                 schemaName: "dranerel");
-
-            return tableDef;
         }
         public wdconfig()
         {

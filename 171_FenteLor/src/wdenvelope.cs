@@ -125,15 +125,13 @@ namespace FenteLor
 																                    DbSpace.IndexDBSpace)
 	        };
 
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "wdenvelope",
                 columns: columns,
                 indexes: indices,
                 dbspace: DbSpace.TableDBSpace,
                 dataObjectType: typeof(wdenvelope),
                 schemaName: "dranerel");
-
-            return tableDef;
         }
         public wdenvelope()
         {

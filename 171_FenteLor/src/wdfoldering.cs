@@ -125,15 +125,13 @@ namespace FenteLor
 																                    DbSpace.IndexDBSpace)
 	        };
 
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 tableName: "wdfoldering",
                 columns: columns,
                 indexes: indices,
                 dbspace: DbSpace.TableDBSpace,
                 dataObjectType: typeof(wdfoldering),
                 schemaName: "dranerel");
-
-            return tableDef;
         }
         public wdfoldering()
         {

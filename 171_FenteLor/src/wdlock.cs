@@ -253,9 +253,8 @@ namespace FenteLor
                                                       columnDefinitions[1], 
                                                     }, (DbSpace)1),
                         };
-            TableDefinition definition = new TableDefinition(TableName,
+            return new TableDefinition(TableName,
                             columnDefinitions, indexDefinitions,	(Meldanix.Data.DbSpace)1, typeof(wdlock), "dranerel");
-            return definition;
         }
     }
 }

@@ -151,9 +151,8 @@ namespace FenteLor
                                                       columnDefinitions[0],columnDefinitions[1], 
                                                     }, (DbSpace)1),
                         };
-            TableDefinition definition = new TableDefinition(TableName,
+            return new TableDefinition(TableName,
                             columnDefinitions, indexDefinitions,	(Meldanix.Data.DbSpace)1, typeof(wdlocknull), "dranerel");
-            return definition;
         }
     }
 }

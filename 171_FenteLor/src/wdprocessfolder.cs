@@ -109,8 +109,7 @@ namespace FenteLor
                 // Draws the next number from the legacy key counter for this table on the given
                 // data source. The assignment goes through the setter, so the new key is recorded
                 // as a change.
-                long newvalue =  KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WDProcFolderNum);
-                wdprocfoldernum = newvalue;
+                wdprocfoldernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WDProcFolderNum);
             }
         }
 
@@ -173,9 +172,8 @@ namespace FenteLor
                         	},
                         };
             // Uses the same space, (DbSpace)8, as its index.
-            TableDefinition definition = new TableDefinition(TableName,
+            return new TableDefinition(TableName,
                             columnDefinitions, indexDefinitions,	(Meldanix.Data.DbSpace)8, typeof(wdprocessfolder), "dranerel");
-            return definition;
         }
     }
 }

@@ -117,9 +117,8 @@ namespace FenteLor
             // support from this definition.
             IndexDefinition[] indexDefinitions = new IndexDefinition[] {
                         };
-            TableDefinition definition = new TableDefinition(TableName,
+            return new TableDefinition(TableName,
                             columnDefinitions, indexDefinitions,	(Meldanix.Data.DbSpace)8, typeof(wdprocessuser), "dranerel");
-            return definition;
         }
     }
 }

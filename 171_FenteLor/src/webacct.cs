@@ -237,8 +237,7 @@ namespace FenteLor {
                 // The generated value is assigned through the property rather than the field, so
                 // setFieldIfDifferent can see the change and mark the column as modified before
                 // the record is written.
-                long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WebAcctNum);
-                webacctnum = maxnum;
+                webacctnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WebAcctNum);
             }
         }
 

@@ -144,9 +144,8 @@ namespace FenteLor
             // No column is primary; the unique wfcfg1 index over wfcfgtype and wfcfgtypeid allows
             // only one row per pair, and both the table and the index are stored in the Control
             // space.
-            var tableDef = new TableDefinition("wfcfg", new ColumnDefinition[]{wfcfgtypeDef,wfcfgtypeidDef,flagsDef,configxmlDef,seqnumDef}, new IndexDefinition[]{
+            return new TableDefinition("wfcfg", new ColumnDefinition[]{wfcfgtypeDef,wfcfgtypeidDef,flagsDef,configxmlDef,seqnumDef}, new IndexDefinition[]{
                             new IndexDefinition("wfcfg1", new ColumnDefinition[] {wfcfgtypeDef,wfcfgtypeidDef}, DbSpace.Control){IsUnique = true}}, DbSpace.Control, typeof(wfcfg), "dranerel");
-            return tableDef;
         }
     }
 }

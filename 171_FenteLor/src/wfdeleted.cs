@@ -171,9 +171,8 @@ namespace FenteLor
             // The unique index wfdeleted1 is on wfitemtype and wfitemid rather than on the primary
             // key columns, so one item id may appear only once per item type whatever the user. It
             // is stored in the Security space, not Control.
-            var tableDef = new TableDefinition("wfdeleted", new ColumnDefinition[]{wfitemidDef,wfitemnameDef,wfitemtypeDef,scopeDef,deleteddateDef,usernumDef,flagsDef}, new IndexDefinition[]{
+            return new TableDefinition("wfdeleted", new ColumnDefinition[]{wfitemidDef,wfitemnameDef,wfitemtypeDef,scopeDef,deleteddateDef,usernumDef,flagsDef}, new IndexDefinition[]{
                             new IndexDefinition("wfdeleted1", new ColumnDefinition[] {wfitemtypeDef,wfitemidDef}, DbSpace.Security){IsUnique = true}}, DbSpace.Security, typeof(wfdeleted), "dranerel");
-            return tableDef;
         }
     }
 }

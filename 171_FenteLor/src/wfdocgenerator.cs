@@ -178,10 +178,9 @@ namespace FenteLor
             generatecontentDef.MaxNumKey = 0;
             // wfdocgenerator1 is unique on the key, while wfdocgenerator2 on the name is not
             // unique, so two generators may share a name.
-            var tableDef = new TableDefinition("wfdocgenerator", new ColumnDefinition[]{wfitemgennumDef,docgeneratornameDef,flagsDef,itemtypenumDef,statenumDef,generatecountDef,generatecontentDef}, new IndexDefinition[]{
+            return new TableDefinition("wfdocgenerator", new ColumnDefinition[]{wfitemgennumDef,docgeneratornameDef,flagsDef,itemtypenumDef,statenumDef,generatecountDef,generatecontentDef}, new IndexDefinition[]{
                             new IndexDefinition("wfdocgenerator1", new ColumnDefinition[] {wfitemgennumDef}, DbSpace.Control){IsUnique = true},
                             new IndexDefinition("wfdocgenerator2", new ColumnDefinition[] {docgeneratornameDef}, DbSpace.Control)}, DbSpace.Control, typeof(wfdocgenerator), "dranerel");
-            return tableDef;
         }
     }
 }

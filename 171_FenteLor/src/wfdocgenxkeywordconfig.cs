@@ -155,9 +155,8 @@ namespace FenteLor
             genkeyrangeendDef.MaxNumKey = 0;
             // The only index is on wfitemgennum and is not unique, so it serves lookups by
             // generator and allows many rows per generator.
-            var tableDef = new TableDefinition("wfdocgenxkeywordconfig", new ColumnDefinition[]{wfitemgennumDef,flagsDef,keytypenumDef,genkeyconstantDef,genkeyrangestartDef,genkeyrangeendDef}, new IndexDefinition[]{
+            return new TableDefinition("wfdocgenxkeywordconfig", new ColumnDefinition[]{wfitemgennumDef,flagsDef,keytypenumDef,genkeyconstantDef,genkeyrangestartDef,genkeyrangeendDef}, new IndexDefinition[]{
                             new IndexDefinition("wfdocgenxkeywordconfig1", new ColumnDefinition[] {wfitemgennumDef}, DbSpace.Control)}, DbSpace.Control, typeof(wfdocgenxkeywordconfig), "dranerel");
-            return tableDef;
         }
     }
 }

@@ -158,8 +158,7 @@ namespace FenteLor {
 			if (wfeventnum == 0L) {
 				// Draws the next value from the shared legacy counter for event numbers rather
 				// than from a database identity column.
-				long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WorkflowEventNum);
-				wfeventnum = maxNum;
+				wfeventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WorkflowEventNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration => false;
@@ -266,11 +265,7 @@ namespace FenteLor {
 			IndexDefinition[] indexes = { wfevent1, wfevent2};
 
 			// The table lives in the index space under the "dranerel" owner.
-			TableDefinition tableDef = new TableDefinition("wfevent", columns, indexes, DbSpace.Index, typeof(wfevent), "dranerel");
-			
-
-			
-			return tableDef;
+			return new TableDefinition("wfevent", columns, indexes, DbSpace.Index, typeof(wfevent), "dranerel");
 		}
 
 		public wfevent()

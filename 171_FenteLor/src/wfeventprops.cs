@@ -189,11 +189,7 @@ namespace FenteLor {
 			
 			IndexDefinition[] indexes = { wfeventprops2};
 
-			TableDefinition tableDef = new TableDefinition("wfeventprops", columns, indexes, DbSpace.Index, typeof(wfeventprops), "dranerel");
-			
-
-			
-			return tableDef;
+			return new TableDefinition("wfeventprops", columns, indexes, DbSpace.Index, typeof(wfeventprops), "dranerel");
 		}
 
 		public wfeventprops()

@@ -107,8 +107,7 @@ namespace FenteLor {
 		public override void SetMaxnumKey(string dataSourceName) {
 			if (wfeventtypenum == 0L) {
 				// Uses the event-type counter, not the event counter used by wfevent.
-				long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFEventTypeNum);
-				wfeventtypenum = maxNum;
+				wfeventtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFEventTypeNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration => false;
@@ -174,11 +173,7 @@ namespace FenteLor {
 
 			IndexDefinition[] indexes = { wfeventtype1 };
 
-			TableDefinition tableDef = new TableDefinition("wfeventtype", columns, indexes, DbSpace.Index, typeof(wfeventtype), "dranerel");
-			
-
-			
-			return tableDef;
+			return new TableDefinition("wfeventtype", columns, indexes, DbSpace.Index, typeof(wfeventtype), "dranerel");
 		}
 
 		public wfeventtype()

@@ -310,8 +310,7 @@ namespace FenteLor
             {
                 // Draws the next number from the FormNum legacy sequence of the named data source;
                 // the column's MaxNumKey of 69 ties this key to that generator.
-                long next = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.FormNum );
-                this.formnum = next;
+                this.formnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.FormNum );
             }
         }
         #endregion

@@ -181,9 +181,7 @@ namespace FenteLor
             {
                 // Drawn from the legacy counter LegacyKeys.WFGeneratorNum for this data source.
                 // wfgendocxkeywordconfig rows store this value in their own wfgeneratornum column.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFGeneratorNum);
-
-                wfgeneratornum = nextKey;
+                wfgeneratornum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFGeneratorNum);
             }
         }
 

@@ -196,10 +196,8 @@ namespace FenteLor
             indexes[0].IsUnique = true;
 
             /* Table definition */
-            TableDefinition table = new TableDefinition("wfgeneratordoc", cols, indexes, DbSpace.PRIMARY,
+            return new TableDefinition("wfgeneratordoc", cols, indexes, DbSpace.PRIMARY,
                 typeof(wfgeneratordoc), "dranerel");
-
-            return table;
         }
 
 

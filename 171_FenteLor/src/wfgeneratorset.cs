@@ -110,8 +110,7 @@ namespace FenteLor
             {
                  // The key comes from the legacy key counter for generator sets in the given data
                  // source.
-                 long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFGeneratorSetNum);
-                 this.wfgeneratorsetnum = key;
+                 this.wfgeneratorsetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFGeneratorSetNum);
             }
         }
 
@@ -160,10 +159,8 @@ namespace FenteLor
             indexes[1].IsUnique = true;
 
             /* Table definition */
-            TableDefinition table = new TableDefinition("wfgeneratorset", cols, indexes, DbSpace.PRIMARY,
+            return new TableDefinition("wfgeneratorset", cols, indexes, DbSpace.PRIMARY,
                 typeof(wfgeneratorset), "dranerel");
-
-            return table;
         }
 
 

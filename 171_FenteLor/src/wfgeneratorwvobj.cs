@@ -148,10 +148,8 @@ namespace FenteLor
             indexes[0].IsUnique = true;
 
             /* Table definition */
-            TableDefinition table = new TableDefinition("wfgeneratorwvobj", cols, indexes, DbSpace.PRIMARY,
+            return new TableDefinition("wfgeneratorwvobj", cols, indexes, DbSpace.PRIMARY,
                 typeof(wfgeneratorwvobj), "dranerel");
-
-            return table;
         }
 
 

@@ -137,10 +137,8 @@ namespace FenteLor
             indexes[0].IsUnique = true;
 
             /* Table definition */
-            TableDefinition table = new TableDefinition("wfgensetxgen", cols, indexes, DbSpace.PRIMARY,
+            return new TableDefinition("wfgensetxgen", cols, indexes, DbSpace.PRIMARY,
                 typeof(wfgensetxgen), "dranerel");
-
-            return table;
         }
 
         public wfgensetxgen()

@@ -165,10 +165,8 @@ namespace FenteLor
             indexes[0] = new IndexDefinition("wfgenwvobjbatch1", new ColumnDefinition[] { cols[0] }, DbSpace.HSIVARDATA);
 
             /* Table definition */
-            TableDefinition table = new TableDefinition("wfgenwvobjbatch", cols, indexes, DbSpace.HSIVARDATA,
+            return new TableDefinition("wfgenwvobjbatch", cols, indexes, DbSpace.HSIVARDATA,
                 typeof(wfgenwvobjbatch), "dranerel");
-
-            return table;
         }
 
 

@@ -240,8 +240,7 @@ namespace FenteLor
             };
             // The table name passed here matches the value TableName returns from the class name.
             // Renaming the class changes TableName but not this definition.
-            var tableDef = new global::Meldanix.Data.TableDefinition("wfgenxwvobjattribconfig", newColumns, indexes, global::Meldanix.Data.DbSpace.General, typeof(FenteLor.wfgenxwvobjattribconfig), "dranerel");
-            return tableDef;
+            return new global::Meldanix.Data.TableDefinition("wfgenxwvobjattribconfig", newColumns, indexes, global::Meldanix.Data.DbSpace.General, typeof(FenteLor.wfgenxwvobjattribconfig), "dranerel");
         }
 
         /// <summary>

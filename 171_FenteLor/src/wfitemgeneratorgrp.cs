@@ -234,9 +234,7 @@ namespace FenteLor
             indDef[0].IsUnique = true;
             // The index on the group name is not marked unique, so duplicate names are allowed.
             indDef[1] = new IndexDefinition("wfitemgeneratorgrp2", new ColumnDefinition[] { colDef[1] }, DbSpace.WhiteSpace);
-            TableDefinition tableDef =
-                new TableDefinition("wfitemgeneratorgrp", colDef, indDef, DbSpace.WhiteSpace, typeof(wfitemgeneratorgrp), "dranerel");
-            return tableDef;
+            return new TableDefinition("wfitemgeneratorgrp", colDef, indDef, DbSpace.WhiteSpace, typeof(wfitemgeneratorgrp), "dranerel");
         }
     } // Schema.wfitemgeneratorgrp
 } // FenteLor

@@ -183,9 +183,7 @@ namespace FenteLor
             // This non-unique index covers only the group number, which makes lookups by group
             // cheap and still permits repeated pairs.
             indDef[0] = new IndexDefinition("wfitemgenratorgrpxgen1", new ColumnDefinition[] { colDef[0] }, DbSpace.WhiteSpace);
-            TableDefinition tableDef =
-                new TableDefinition("wfitemgenratorgrpxgen", colDef, indDef, DbSpace.WhiteSpace, typeof(wfitemgenratorgrpxgen), "dranerel");
-            return tableDef;
+            return new TableDefinition("wfitemgenratorgrpxgen", colDef, indDef, DbSpace.WhiteSpace, typeof(wfitemgenratorgrpxgen), "dranerel");
         }
     } // Schema.wfitemgenratorgrpxgen
 } // FenteLor

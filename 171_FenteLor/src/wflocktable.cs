@@ -114,9 +114,7 @@ namespace FenteLor
             // Here an empty array, rather than null, tells TableDefinition that the table has no
             // indexes.
             var indDef = new IndexDefinition[0];
-            TableDefinition tableDef =
-                new TableDefinition("wflocktable", colDef, indDef, DbSpace.WhiteSpace, typeof(wflocktable), "dranerel");
-            return tableDef;
+            return new TableDefinition("wflocktable", colDef, indDef, DbSpace.WhiteSpace, typeof(wflocktable), "dranerel");
         }
     } // Schema.wflocktable
 } // FenteLor

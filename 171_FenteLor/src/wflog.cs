@@ -438,9 +438,7 @@ namespace FenteLor
             // Shares the item and content-class prefix with wflog9 but carries exittime, which
             // suits lookups of the exit times for one item.
             indDef[2] = new IndexDefinition("wflog10", new ColumnDefinition[] { colDef[2], colDef[10], colDef[5], colDef[9] }, DbSpace.LogSpace);
-            TableDefinition tableDef =
-                new TableDefinition("wflog", colDef, indDef, DbSpace.LogSpace, typeof(wflog), "dranerel");
-            return tableDef;
+            return new TableDefinition("wflog", colDef, indDef, DbSpace.LogSpace, typeof(wflog), "dranerel");
         }
     } // Schema.wflog
 } // FenteLor

@@ -370,8 +370,7 @@ namespace FenteLor
         };
       // Placed in DbSpace.Default, unlike the repository tables in this module, which use
       // DbSpace.Workflow.
-      TableDefinition table = new TableDefinition ("wfpersistfilter", columns, indexes, DbSpace.Default, typeof(wfpersistfilter), "dranerel");
-      return table;
+      return new TableDefinition ("wfpersistfilter", columns, indexes, DbSpace.Default, typeof(wfpersistfilter), "dranerel");
     } // initTableDef()
     /// <summary>
     /// Convenience class representing the table columns

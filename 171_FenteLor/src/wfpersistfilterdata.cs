@@ -101,8 +101,7 @@ namespace FenteLor
       {
           // Draws from the legacy key sequence named PostDataID. wfpersistfilter.postdataid holds
           // this same value when a filter points at its data row.
-          long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PostDataID);
-          this.postdataid = maxnum;
+          this.postdataid = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PostDataID);
       }
     }
 
@@ -146,8 +145,7 @@ namespace FenteLor
             IsUnique = true
           }
         };
-      TableDefinition table = new TableDefinition ("wfpersistfilterdata", columns, indexes, DbSpace.Default, typeof(wfpersistfilterdata), "dranerel");
-      return table;
+      return new TableDefinition ("wfpersistfilterdata", columns, indexes, DbSpace.Default, typeof(wfpersistfilterdata), "dranerel");
     } // initTableDef()
     /// <summary>
     /// Convenience class representing the table columns

@@ -236,8 +236,7 @@ namespace FenteLor
           }
         };
       // Table and both indexes are placed in DbSpace.Workflow.
-      TableDefinition table = new TableDefinition ("wfrepositoryitemid", columns, indexes, DbSpace.Workflow, typeof(wfrepositoryitemid), "dranerel");
-      return table;
+      return new TableDefinition ("wfrepositoryitemid", columns, indexes, DbSpace.Workflow, typeof(wfrepositoryitemid), "dranerel");
     } // initTableDef()
     /// <summary>
     /// Convenience class representing the table columns

@@ -150,8 +150,7 @@ namespace FenteLor
       {
           // Draws from the legacy key sequence named WfRepPropNum, the one key source for this
           // table's primary key.
-          long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WfRepPropNum);
-          this.wfreppropnum = maxnum;
+          this.wfreppropnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WfRepPropNum);
       }
     }
 
@@ -222,8 +221,7 @@ namespace FenteLor
             IsUnique = true
           }
         };
-      TableDefinition table = new TableDefinition ("wfrepositoryproperty", columns, indexes, DbSpace.Workflow, typeof(wfrepositoryproperty), "dranerel");
-      return table;
+      return new TableDefinition ("wfrepositoryproperty", columns, indexes, DbSpace.Workflow, typeof(wfrepositoryproperty), "dranerel");
     } // initTableDef()
     /// <summary>
     /// Convenience class representing the table columns

@@ -155,8 +155,7 @@ namespace FenteLor {
 					// configxml is declared as VarChar with a length of 64000.
 					columns[2] = new Meldanix.Data.ColumnDefinition("configxml", Meldanix.Data.DataType.String, 64000) {Property = "_configxml", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 					columns[3] = new Meldanix.Data.ColumnDefinition("seqnum", Meldanix.Data.DataType.Integer) {Property = "_seqnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0};
-			var definition = new Meldanix.Data.TableDefinition( "wfrulecfg", columns, indices, Meldanix.Data.DbSpace.dranerel, typeof( wfrulecfg ), "dranerel" );
-			return definition;
+			return new Meldanix.Data.TableDefinition( "wfrulecfg", columns, indices, Meldanix.Data.DbSpace.dranerel, typeof( wfrulecfg ), "dranerel" );
 		}
 	}
 }

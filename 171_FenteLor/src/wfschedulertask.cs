@@ -149,8 +149,7 @@ namespace FenteLor {
 					columns[1] = new Meldanix.Data.ColumnDefinition("timernum", Meldanix.Data.DataType.Integer) {Property = "_timernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 					columns[2] = new Meldanix.Data.ColumnDefinition("statenum", Meldanix.Data.DataType.Integer) {Property = "_statenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 					columns[3] = new Meldanix.Data.ColumnDefinition("flags", Meldanix.Data.DataType.Integer) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
-			var definition = new Meldanix.Data.TableDefinition( "wfschedulertask", columns, indices, Meldanix.Data.DbSpace.dranerel, typeof( wfschedulertask ), "dranerel" );
-			return definition;
+			return new Meldanix.Data.TableDefinition( "wfschedulertask", columns, indices, Meldanix.Data.DbSpace.dranerel, typeof( wfschedulertask ), "dranerel" );
 		}
 	}
 }

@@ -146,8 +146,7 @@ namespace FenteLor {
 					// The key comes from the named data source under the WorkflowSchedulerTimerNum
 					// legacy counter, and is then assigned through the setter so it is tracked as
 					// a change.
-					long key = FenteLor.KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.WorkflowSchedulerTimerNum);
-					this.wfschedtimernum = key;
+					this.wfschedtimernum = FenteLor.KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.WorkflowSchedulerTimerNum);
 				}
 			}
 
@@ -171,8 +170,7 @@ namespace FenteLor {
 					columns[2] = new Meldanix.Data.ColumnDefinition("tasklistnum", Meldanix.Data.DataType.Integer) {Property = "_tasklistnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 					columns[3] = new Meldanix.Data.ColumnDefinition("scope", Meldanix.Data.DataType.Integer) {Property = "_scope", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 					columns[4] = new Meldanix.Data.ColumnDefinition("flags", Meldanix.Data.DataType.Integer) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
-			var definition = new Meldanix.Data.TableDefinition( "wfschedulertimer", columns, indices, Meldanix.Data.DbSpace.dranerel, typeof( wfschedulertimer ), "dranerel" );
-			return definition;
+			return new Meldanix.Data.TableDefinition( "wfschedulertimer", columns, indices, Meldanix.Data.DbSpace.dranerel, typeof( wfschedulertimer ), "dranerel" );
 		}
 	}
 }

@@ -296,8 +296,7 @@ namespace FenteLor {
 					columns[11] = new Meldanix.Data.ColumnDefinition("propertynameuc", Meldanix.Data.DataType.Char, 64) {Property = "_propertynameuc", IsPrimary = false, IsIdentity = false, MaxNumKey = 0};
 			// The table space is dbo while the last argument is still "dranerel". These are separate
 			// settings and must be kept as they are.
-			var definition = new Meldanix.Data.TableDefinition( "wfscopedpropertybag", columns, indices, Meldanix.Data.DbSpace.dbo, typeof( wfscopedpropertybag ), "dranerel" );
-			return definition;
+			return new Meldanix.Data.TableDefinition( "wfscopedpropertybag", columns, indices, Meldanix.Data.DbSpace.dbo, typeof( wfscopedpropertybag ), "dranerel" );
 		}
 	}
 }

@@ -288,7 +288,7 @@ namespace FenteLor
 				new IndexDefinition("wfsessionpropertybag1", new ColumnDefinition[] { colDefArray[0] }, DbSpace.TableSpace1)
 			};
 			// Table and its index both live in TableSpace1, under the "dranerel" owner.
-			var tableDef = new TableDefinition(
+			return new TableDefinition(
 				"wfsessionpropertybag",
 				colDefArray,
 				indexDefs,
@@ -296,8 +296,6 @@ namespace FenteLor
 				typeof(wfsessionpropertybag),
                 "dranerel"
 			);
-
-			return tableDef;
 		}
 	}
 }

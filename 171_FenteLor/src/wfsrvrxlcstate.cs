@@ -138,7 +138,7 @@ namespace FenteLor
             {
                 new IndexDefinition("wfsrvrxlcstate1", new ColumnDefinition[] { colDefArray[0] }, DbSpace.TableSpace8)
             };
-            var tableDef = new TableDefinition(
+            return new TableDefinition(
                 "wfsrvrxlcstate",
                 colDefArray,
                 indexDefs,
@@ -146,8 +146,6 @@ namespace FenteLor
                 typeof(wfsrvrxlcstate),
                 "dranerel"
             );
-
-            return tableDef;
         }
     }
 }

@@ -94,7 +94,7 @@ namespace FenteLor
             };
             // No index and no primary key, so nothing in this mapping stops the table holding more
             // than one row.
-            var tableDef = new TableDefinition(
+            return new TableDefinition(
                 "wfsystemsettings",
                 colDefArray,
                 new IndexDefinition[] {},
@@ -102,8 +102,6 @@ namespace FenteLor
                 typeof(wfsystemsettings),
                 "dranerel"
             );
-
-            return tableDef;
         }
     }
 }

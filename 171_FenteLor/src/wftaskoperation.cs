@@ -253,8 +253,7 @@ namespace FenteLor {
 			if (taskopnum == 0) {
 				// The key sequence is named by LegacyKeys.TaskOpNum and kept per data source, so
 				// the same data source name must be passed when rows are saved.
-				long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TaskOpNum);
-				taskopnum = keyValue;
+				taskopnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TaskOpNum);
 			}
 		} // End of SetMaxnumKey method
 
@@ -291,9 +290,8 @@ namespace FenteLor {
 			};
 			// Passes the same class type that TableName is derived from, so the definition and the
 			// mapped type stay paired.
-			var tableDef = new TableDefinition(TableName, colDefs, idx, 
-				 DbSpace.Data, typeof(wftaskoperation), "dranerel"); 
-			return tableDef;
+			return new TableDefinition(TableName, colDefs, idx,
+				 DbSpace.Data, typeof(wftaskoperation), "dranerel");
 		}
 	}
 }

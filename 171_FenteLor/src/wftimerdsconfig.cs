@@ -220,8 +220,7 @@ namespace FenteLor {
 			if (wftimerdsnum == 0) {
 				// The key comes from the LegacyKeys.WorkflowTimerDataSourceNum sequence for the
 				// given data source.
-				long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WorkflowTimerDataSourceNum);
-				wftimerdsnum = keyValue;
+				wftimerdsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WorkflowTimerDataSourceNum);
 			}
 		} // End of SetMaxnumKey method
 
@@ -251,9 +250,8 @@ namespace FenteLor {
 			new IndexDefinition("wftimerdsconfig2", new ColumnDefinition[] { colDefs[1] }, 
 					DbSpace.Data ),
 			};
-			var tableDef = new TableDefinition(TableName, colDefs, idx, 
-				 DbSpace.Data, typeof(wftimerdsconfig), "dranerel"); 
-			return tableDef;
+			return new TableDefinition(TableName, colDefs, idx,
+				 DbSpace.Data, typeof(wftimerdsconfig), "dranerel");
 		}
 	}
 }

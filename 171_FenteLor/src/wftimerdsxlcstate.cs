@@ -133,9 +133,8 @@ namespace FenteLor {
 				new IndexDefinition("wftimerdsxlcstate1", new ColumnDefinition[] { colDefs[0] }, 
 					DbSpace.Data ),
 			};
-			var tableDef = new TableDefinition(TableName, colDefs, idx, 
-				 DbSpace.Data, typeof(wftimerdsxlcstate), "dranerel"); 
-			return tableDef;
+			return new TableDefinition(TableName, colDefs, idx,
+				 DbSpace.Data, typeof(wftimerdsxlcstate), "dranerel");
 		}
 	}
 }

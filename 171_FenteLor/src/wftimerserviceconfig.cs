@@ -180,9 +180,7 @@ namespace FenteLor
 
 			//Note that there are no custom index definitions for this table
 
-			TableDefinition t = new TableDefinition( "wftimerserviceconfig", columns, new IndexDefinition[  ] { }, DbSpace.WorkFlow, typeof(wftimerserviceconfig), "dranerel" );
-
-			return t;
+			return new TableDefinition( "wftimerserviceconfig", columns, new IndexDefinition[  ] { }, DbSpace.WorkFlow, typeof(wftimerserviceconfig), "dranerel" );
 		}
 		#endregion
 

@@ -283,8 +283,7 @@ namespace FenteLor
 		{
 			if ( wftransactionnum == 0 )
 			{
-				long keyValue = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.WFTransaction );
-				wftransactionnum = keyValue;
+				wftransactionnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.WFTransaction );
 			}
 		}
 
@@ -391,9 +390,7 @@ namespace FenteLor
 			colIndexes[1] = new Meldanix.Data.IndexDefinition( "wftransactionlog3", new Meldanix.Data.ColumnDefinition[] { columns[6], columns[7], columns[5] }, DbSpace.WorkFlowIndex );
 			colIndexes[2] = new Meldanix.Data.IndexDefinition( "wftransactionlog4", new Meldanix.Data.ColumnDefinition[] { columns[3], columns[13], columns[5], columns[12] }, DbSpace.WorkFlowIndex );
 
-			TableDefinition t = new TableDefinition( "wftransactionlog", columns, colIndexes, DbSpace.WorkFlowIndex, typeof(wftransactionlog), "dranerel" );
-
-			return t;
+			return new TableDefinition( "wftransactionlog", columns, colIndexes, DbSpace.WorkFlowIndex, typeof(wftransactionlog), "dranerel" );
 		}
 		#endregion
 

@@ -167,9 +167,7 @@ namespace FenteLor
 			var colIndexes = new Meldanix.Data.IndexDefinition[1];
 			colIndexes[0] = new Meldanix.Data.IndexDefinition( "wftransactionmsg1", new Meldanix.Data.ColumnDefinition[] { columns[0], columns[1] }, DbSpace.WorkFlowIndex );
 
-			TableDefinition t = new TableDefinition( "wftransactionmsg", columns, colIndexes, DbSpace.WorkFlowIndex, typeof(wftransactionmsg), "dranerel" );
-
-			return t;
+			return new TableDefinition( "wftransactionmsg", columns, colIndexes, DbSpace.WorkFlowIndex, typeof(wftransactionmsg), "dranerel" );
 		}
 		#endregion
 

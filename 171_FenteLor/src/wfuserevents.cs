@@ -366,8 +366,7 @@ public sealed class wfuserevents : DataObject
 			// The number comes from the legacy key counter named WFUserEventsNum in the given data
 			// source, not from the database. Every insert therefore depends on that counter being
 			// reachable.
-			long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFUserEventsNum);
-			wfusereventsnum = num;
+			wfusereventsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFUserEventsNum);
 		}
 	}
 
@@ -527,8 +526,7 @@ public sealed class wfuserevents : DataObject
 		};
 		// The name passed here is what the database uses. TableName only derives the same text
 		// from the class name, so renaming the class makes the two disagree.
-		TableDefinition result = new TableDefinition("wfuserevents", array, indexes, DbSpace.Data, typeof(wfuserevents), "dranerel");
-		return result;
+		return new TableDefinition("wfuserevents", array, indexes, DbSpace.Data, typeof(wfuserevents), "dranerel");
 	}
 
 	public wfuserevents()

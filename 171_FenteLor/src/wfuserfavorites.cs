@@ -192,8 +192,7 @@ public sealed class wfuserfavorites : DataObject
 	{
 		if (wffavoritenum == 0)
 		{
-			long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFFavoriteNum);
-			wffavoritenum = num;
+			wffavoritenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFFavoriteNum);
 		}
 	}
 
@@ -286,8 +285,7 @@ public sealed class wfuserfavorites : DataObject
 		};
 		// The database name is given literally here. TableName only matches it while the class
 		// keeps the same name.
-		TableDefinition result = new TableDefinition("wfuserfavorites", array, indexes, DbSpace.Data, typeof(wfuserfavorites), "dranerel");
-		return result;
+		return new TableDefinition("wfuserfavorites", array, indexes, DbSpace.Data, typeof(wfuserfavorites), "dranerel");
 	}
 
 	public wfuserfavorites()

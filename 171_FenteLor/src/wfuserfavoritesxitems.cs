@@ -170,8 +170,7 @@ public sealed class wfuserfavoritesxitems : DataObject
 				IsUnique = true
 			}
 		};
-		TableDefinition result = new TableDefinition("wfuserfavoritesxitems", array, indexes, DbSpace.Data, typeof(wfuserfavoritesxitems), "dranerel");
-		return result;
+		return new TableDefinition("wfuserfavoritesxitems", array, indexes, DbSpace.Data, typeof(wfuserfavoritesxitems), "dranerel");
 	}
 
 	public wfuserfavoritesxitems()

@@ -132,8 +132,7 @@ namespace FenteLor
 			{
 				// A new key is drawn from the legacy generator under the web service counter for
 				// the named data source.
-				long pk = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WebServiceNum);
-				webservicenum = pk;
+				webservicenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WebServiceNum);
 			}
 		}
 
@@ -174,8 +173,7 @@ namespace FenteLor
 			indexDefinitions[0].IsUnique = true;
 			// The column array order matches the order of Columns.All and of the map action; keep
 			// all three in step when a column is added.
-			TableDefinition tableDefinition = new TableDefinition("wfwebserviceinfo", columnDefArray, indexDefinitions, DbSpace.None, typeof(wfwebserviceinfo), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("wfwebserviceinfo", columnDefArray, indexDefinitions, DbSpace.None, typeof(wfwebserviceinfo), "dranerel");
 		}
 	} // wfwebserviceinfo
 }

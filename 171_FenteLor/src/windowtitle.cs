@@ -94,8 +94,7 @@ namespace FenteLor
 		{
 			if (titlenum == 0)
 			{
-				long pk = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WindowTitle);
-				titlenum = pk;
+				titlenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WindowTitle);
 			}
 		}
 
@@ -120,9 +119,8 @@ namespace FenteLor
 				titletextColumn};
 			// Unlike the other two tables, this one is defined with no indexes at all, so nothing
 			// here enforces unique title numbers.
-			TableDefinition tableDefinition = new TableDefinition("windowtitle", columnDefArray, new IndexDefinition[] {
+			return new TableDefinition("windowtitle", columnDefArray, new IndexDefinition[] {
 			}, DbSpace.None, typeof(windowtitle), "dranerel");
-			return tableDefinition;
 		}
 	} // windowtitle
 }

@@ -196,8 +196,7 @@ namespace FenteLor
 			{
 				// The key comes from the legacy generator under the workstation group counter for
 				// the named data source.
-				long pk = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WkstationGrpNum);
-				wkstationgrpnum = pk;
+				wkstationgrpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WkstationGrpNum);
 			}
 		}
 
@@ -262,8 +261,7 @@ namespace FenteLor
 			indexDefinitions[0].IsUnique = true;
 			// The table name passed here must match the class name, since TableName is derived
 			// from the class name.
-			TableDefinition tableDefinition = new TableDefinition("wkstationgrp", columnDefArray, indexDefinitions, DbSpace.None, typeof(wkstationgrp), "dranerel");
-			return tableDefinition;
+			return new TableDefinition("wkstationgrp", columnDefArray, indexDefinitions, DbSpace.None, typeof(wkstationgrp), "dranerel");
 		}
 	} // wkstationgrp
 }

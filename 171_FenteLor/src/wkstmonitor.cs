@@ -427,8 +427,7 @@ namespace FenteLor
                 // Keys come from the shared generator for the given data source, identified by
                 // LegacyKeys.WkstEntryNum, rather than from a database identity column. IsIdentity
                 // is false for every column.
-                long wkstentrynumValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WkstEntryNum);
-                wkstentrynum = wkstentrynumValue;
+                wkstentrynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WkstEntryNum);
             }
         }
 
@@ -492,9 +491,8 @@ namespace FenteLor
                 new IndexDefinition("wkstmonitor3", new ColumnDefinition[] {cols[5]}, DbSpace.Common)};
             // The table and its indexes live in DbSpace.Common, unlike wkstndalocation, which
             // lives in DbSpace.Installation.
-            TableDefinition tableDef = new TableDefinition(TableName, cols
+            return new TableDefinition(TableName, cols
                 , indexes, DbSpace.Common, typeof(wkstmonitor), "dranerel");
-            return tableDef;
         }
 
         /// <summary>

@@ -141,9 +141,8 @@ namespace FenteLor
             IndexDefinition[] indexes = new IndexDefinition[] {
                 new IndexDefinition("wkstndalocation1", new ColumnDefinition[] {cols[0]}, DbSpace.Installation)};
             // The table is placed in DbSpace.Installation, while wkstmonitor uses DbSpace.Common.
-            TableDefinition tableDef = new TableDefinition(TableName, cols
+            return new TableDefinition(TableName, cols
                 , indexes, DbSpace.Installation, typeof(wkstndalocation), "dranerel");
-            return tableDef;
         }
         #endregion
         /// <summary>

@@ -229,9 +229,7 @@ namespace FenteLor
 
           // The final argument gives the schema owner for the table, shared by all three tables
           // here.
-          var dataTable = new TableDefinition ("workitemapproverstatus1", columns, indices, DbSpace.Default, typeof(workitemapproverstatus1), "dranerel");
-
-          return dataTable;
+          return new TableDefinition ("workitemapproverstatus1", columns, indices, DbSpace.Default, typeof(workitemapproverstatus1), "dranerel");
       }
 
       #region Database column definitions

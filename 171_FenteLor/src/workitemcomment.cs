@@ -170,9 +170,7 @@ namespace FenteLor
           // and wfcontenttype, so queries filtering by owner first can use it.
           indices [0] = new IndexDefinition ("workitemcomment2", new[] { columns[3], columns[1], columns[6], columns[2] }, DbSpace.Default);
 
-          var dataTable = new TableDefinition ("workitemcomment", columns, indices, DbSpace.Default, typeof(workitemcomment), "dranerel");
-
-          return dataTable;
+          return new TableDefinition ("workitemcomment", columns, indices, DbSpace.Default, typeof(workitemcomment), "dranerel");
       }
 
         #region Database column definitions

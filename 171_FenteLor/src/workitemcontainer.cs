@@ -146,9 +146,7 @@ namespace FenteLor
           // content class can use it.
           indices [0] = new IndexDefinition ("workitemcontainer2", new[] { columns[0], columns[4], columns[1] }, DbSpace.Default);
 
-          var dataTable = new TableDefinition ("workitemcontainer", columns, indices, DbSpace.Default, typeof(workitemcontainer), "dranerel");
-
-          return dataTable;
+          return new TableDefinition ("workitemcontainer", columns, indices, DbSpace.Default, typeof(workitemcontainer), "dranerel");
       }
 
         #region Database column definitions

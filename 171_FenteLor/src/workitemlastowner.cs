@@ -194,8 +194,7 @@ namespace FenteLor
                 new IndexDefinition("workitemlastowner2", new ColumnDefinition[] { columns[1], columns[6], columns[2] }, DbSpace.Default),
             };
 
-            TableDefinition tableDef = new TableDefinition(TableName, columns, indexes, DbSpace.Default, typeof(workitemlastowner), "dranerel");
-            return tableDef;
+            return new TableDefinition(TableName, columns, indexes, DbSpace.Default, typeof(workitemlastowner), "dranerel");
         }
         #endregion MetaData
     }

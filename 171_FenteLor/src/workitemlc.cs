@@ -275,8 +275,7 @@ namespace FenteLor
 
             // The schema string "dranerel" is passed for the table owner, and indexes use the default
             // space like the table.
-            TableDefinition tableDef = new TableDefinition(TableName, columns, indexes, DbSpace.Default, typeof(workitemlc), "dranerel");
-            return tableDef;
+            return new TableDefinition(TableName, columns, indexes, DbSpace.Default, typeof(workitemlc), "dranerel");
         }
         #endregion MetaData
     }

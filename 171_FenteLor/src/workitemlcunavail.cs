@@ -308,8 +308,7 @@ namespace FenteLor
                         cols[3]}, DbSpace.Temporary1);
             // The table and its index both go in DbSpace.Temporary1, so the storage area for this
             // table is set in two places and must be changed in both.
-            TableDefinition _tbD = new TableDefinition("workitemlcunavail", cols, idxs, DbSpace.Temporary1, typeof(workitemlcunavail), "dranerel");
-            return _tbD;
+            return new TableDefinition("workitemlcunavail", cols, idxs, DbSpace.Temporary1, typeof(workitemlcunavail), "dranerel");
         }
 
         public static string TableName

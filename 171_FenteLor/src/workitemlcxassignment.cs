@@ -199,8 +199,7 @@ namespace FenteLor
                         cols[3]}, DbSpace.Unspecified);
             // DbSpace.Unspecified is used for the table and both indexes, unlike the
             // unavailable-items table, which is stored in Temporary1.
-            TableDefinition _tbD = new TableDefinition("workitemlcxassignment", cols, idxs, DbSpace.Unspecified, typeof(workitemlcxassignment), "dranerel");
-            return _tbD;
+            return new TableDefinition("workitemlcxassignment", cols, idxs, DbSpace.Unspecified, typeof(workitemlcxassignment), "dranerel");
         }
 
         public static string TableName

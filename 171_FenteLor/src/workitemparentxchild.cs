@@ -341,8 +341,7 @@ namespace FenteLor
           IndexDefinition[] listi = { i1 };
 
           // The table is placed in the same DbSpace.Table as its index, under the "dranerel" owner.
-          TableDefinition t = new TableDefinition("workitemparentxchild",  listc, listi, DbSpace.Table, typeof(workitemparentxchild), "dranerel");   
-          return t;
+          return new TableDefinition("workitemparentxchild",  listc, listi, DbSpace.Table, typeof(workitemparentxchild), "dranerel");
 
       }
    }

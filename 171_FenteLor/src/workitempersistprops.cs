@@ -378,8 +378,7 @@ namespace FenteLor
 
           // The index is created in DbSpace.Table, the same space as the table. The type argument
           // links the definition back to this class.
-          TableDefinition t = new TableDefinition("workitempersistprops",  listc, listi, DbSpace.Table, typeof(workitempersistprops), "dranerel");   
-          return t;
+          return new TableDefinition("workitempersistprops",  listc, listi, DbSpace.Table, typeof(workitempersistprops), "dranerel");
 
       }
    }

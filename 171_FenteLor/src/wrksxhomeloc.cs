@@ -163,8 +163,7 @@ namespace FenteLor
 
             // Table and index sit in the Temporary space, matching its use as a work table rather
             // than lasting storage.
-            var tableDef = new TableDefinition("wrksxhomeloc", columns, indexes, DbSpace.Temporary, typeof(FenteLor.wrksxhomeloc), "dranerel");
-            return tableDef;
+            return new TableDefinition("wrksxhomeloc", columns, indexes, DbSpace.Temporary, typeof(FenteLor.wrksxhomeloc), "dranerel");
         }
 		#endregion
     }

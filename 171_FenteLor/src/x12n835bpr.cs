@@ -559,15 +559,13 @@ namespace FenteLor
 
             // Ties the columns and indexes to the table name "x12n835bpr", the storage space
             // DbSpace.MetaDefs and this class as the type each row becomes.
-            TableDefinition tableDef = new TableDefinition(
+            return new TableDefinition(
                 "x12n835bpr",
                 colDef,
                 idxDef,
                 DbSpace.MetaDefs,
                 typeof(x12n835bpr),
                 "dranerel");
-
-            return tableDef;
         }
 
         /// <summary>

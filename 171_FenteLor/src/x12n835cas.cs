@@ -456,8 +456,7 @@ namespace FenteLor {
 
 			// The table name given here is a literal. It only matches TableName while the class
 			// keeps the name x12n835cas.
-			TableDefinition tbl = new TableDefinition("x12n835cas", columns, indexes, DbSpace.Default, typeof(x12n835cas), "dranerel");
-			return tbl;
+			return new TableDefinition("x12n835cas", columns, indexes, DbSpace.Default, typeof(x12n835cas), "dranerel");
 		}
 
 		#endregion TableDefinition

@@ -508,8 +508,7 @@ namespace FenteLor
             {
                 // The legacy key counter comes from LegacyKeys.CLP835Num. It is the same counter
                 // that MaxNumKey 1006 points to on the primary column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CLP835Num);
-                this.clp835num = key;
+                this.clp835num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CLP835Num);
             }
         }
 

@@ -105,8 +105,7 @@ namespace FenteLor
 			// this twice draws only once.
 			if (iea835num == 0)
 			{
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IEA835Num);
-				iea835num = newKey;
+				iea835num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IEA835Num);
 			}
 		}
 		
@@ -192,10 +191,8 @@ namespace FenteLor
 						}, DbSpace.Default),
 				};
 
-			var tdef = new TableDefinition("x12n835iea", columns, indexes, DbSpace.Default,
+			return new TableDefinition("x12n835iea", columns, indexes, DbSpace.Default,
 				typeof(x12n835iea), "dranerel");
-
-			return tdef;
 		}
 
 		#endregion --- Internal Methods and Constructors ---

@@ -196,8 +196,7 @@ namespace FenteLor
 			// only once.
 			if (isa835num == 0)
 			{
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ISA835Num);
-				isa835num = newKey;
+				isa835num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ISA835Num);
 			}
 		}
 		
@@ -370,10 +369,8 @@ namespace FenteLor
 
 			// The table name string here must match the class name, because TableName is derived
 			// from typeof(x12n835isa).Name; renaming either one on its own breaks that match.
-			var tdef = new TableDefinition("x12n835isa", columns, indexes, DbSpace.Default,
+			return new TableDefinition("x12n835isa", columns, indexes, DbSpace.Default,
 				typeof(x12n835isa), "dranerel");
-
-			return tdef;
 		}
 
 		#endregion --- Internal Methods and Constructors ---

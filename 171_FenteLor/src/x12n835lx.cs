@@ -267,8 +267,7 @@ namespace FenteLor
             {
                 // Every call that reaches this line draws a fresh value from the named legacy key
                 // for this data source.
-                long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LS835Num);
-                this.lx835num = num;
+                this.lx835num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LS835Num);
             }
         }
         

@@ -565,7 +565,7 @@ namespace FenteLor
             // Indexes pick columns by array position, so columns[1] is st835num, columns[2] is
             // clp835num and columns[0] is batchnum; inserting or reordering entries above changes
             // which columns get indexed.
-            var schema = new TableDefinition(
+            return new TableDefinition(
               "x12n835mia",
               columns,
               new IndexDefinition[] {
@@ -577,7 +577,6 @@ namespace FenteLor
               typeof(x12n835mia),
               "dranerel"
             );
-            return schema;
         }
 
     }

@@ -499,8 +499,7 @@ public sealed class x12n835moa : DataObject
         var indexDefinitions = new[] { new IndexDefinition("x12n835moa1", new ColumnDefinition[]{columnDefinitions[1]}, DbSpace.Data), new IndexDefinition("x12n835moa2", new ColumnDefinition[]{columnDefinitions[2]}, DbSpace.Data), new IndexDefinition("x12n835moa3", new ColumnDefinition[]{columnDefinitions[0]}, DbSpace.Data) };
         // The name given here is the real table name. TableName above only matches it while the
         // class name is unchanged.
-        var tableDefinition = new TableDefinition("x12n835moa", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(x12n835moa), "dranerel");
-        return tableDefinition;
+        return new TableDefinition("x12n835moa", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(x12n835moa), "dranerel");
     }
 
     /// <summary>

@@ -331,8 +331,7 @@ public sealed class x12n835n1 : DataObject
         // or reordering definitions shifts these indexes onto other columns.
         var indexDefinitions = new[] { new IndexDefinition("x12n835n11", new ColumnDefinition[]{columnDefinitions[1]}, DbSpace.Data), new IndexDefinition("x12n835n12", new ColumnDefinition[]{columnDefinitions[0]}, DbSpace.Data) };
         // This string is the real table name, while TableName above only follows the class name.
-        var tableDefinition = new TableDefinition("x12n835n1", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(x12n835n1), "dranerel");
-        return tableDefinition;
+        return new TableDefinition("x12n835n1", columnDefinitions, indexDefinitions, DbSpace.Data, typeof(x12n835n1), "dranerel");
     }
 
     /// <summary>

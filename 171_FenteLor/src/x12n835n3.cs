@@ -198,8 +198,7 @@ namespace FenteLor
             IndexDefinition[] indDefs = new IndexDefinition[] { new IndexDefinition("x12n835n31", new ColumnDefinition[] { colDefs[1] }, Meldanix.Data.DbSpace.UserDefined) };
             // The table name is given literally here and must stay equal to the class name that
             // TableName returns.
-            TableDefinition def = new TableDefinition("x12n835n3", colDefs, indDefs, Meldanix.Data.DbSpace.UserDefined, typeof(x12n835n3), "dranerel");
-            return def;
+            return new TableDefinition("x12n835n3", colDefs, indDefs, Meldanix.Data.DbSpace.UserDefined, typeof(x12n835n3), "dranerel");
         }
     } // End of class
 } // End of namespace

@@ -235,8 +235,7 @@ namespace FenteLor
             IndexDefinition[] indDefs = new IndexDefinition[] { new IndexDefinition("x12n835n41", new ColumnDefinition[] { colDefs[1] }, Meldanix.Data.DbSpace.UserDefined)
                 , new IndexDefinition("x12n835n42", new ColumnDefinition[] { colDefs[0] }, Meldanix.Data.DbSpace.UserDefined) };
             // The literal table name must match the class name returned by TableName.
-            TableDefinition def = new TableDefinition("x12n835n4", colDefs, indDefs, Meldanix.Data.DbSpace.UserDefined, typeof(x12n835n4), "dranerel");
-            return def;
+            return new TableDefinition("x12n835n4", colDefs, indDefs, Meldanix.Data.DbSpace.UserDefined, typeof(x12n835n4), "dranerel");
         }
     } // End of class
 } // End of namespace

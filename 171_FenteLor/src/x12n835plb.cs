@@ -336,8 +336,7 @@ namespace FenteLor
             {
                 // The key comes from the generator for the named data source, so the same record
                 // saved to another data source draws from that source's sequence.
-                long result = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.x12n835pblNum);
-                plb835num = result;
+                plb835num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.x12n835pblNum);
             }
         }
 
@@ -588,9 +587,7 @@ namespace FenteLor
             // Builds the table with the same name that TableName returns from the class name, so
             // renaming the class changes TableName but not the table built here. The table is
             // created in the Database space with the "dranerel" argument.
-            TableDefinition table = new TableDefinition("x12n835plb", columns, indexes, DbSpace.Database, typeof(x12n835plb), "dranerel");
-
-            return table;
+            return new TableDefinition("x12n835plb", columns, indexes, DbSpace.Database, typeof(x12n835plb), "dranerel");
         }
 
         #endregion

@@ -223,10 +223,7 @@ namespace FenteLor
 
             // Table "x12n835trn" lives in the table space under owner "dranerel" and is bound to this
             // class type.
-            TableDefinition tableDef = new TableDefinition("x12n835trn", colDef, idxDef, DbSpace.TABLE, typeof(x12n835trn), "dranerel");
-            
-
-            return tableDef;
+            return new TableDefinition("x12n835trn", colDef, idxDef, DbSpace.TABLE, typeof(x12n835trn), "dranerel");
         }
 
         #endregion

@@ -842,15 +842,12 @@ namespace FenteLor
 
 			// The column array order sets the table's column order and must stay in line with
 			// Columns.All and the mapping.
-			Meldanix.Data.TableDefinition returnValue = 
-				new Meldanix.Data.TableDefinition("x12n835ts2", 
+			return new Meldanix.Data.TableDefinition("x12n835ts2",
 					new Meldanix.Data.ColumnDefinition[]{ batchnum, st835num, lx835num, loopid, segposition, setposition, ts201amount, ts202amount, ts203amount, ts204amount, ts205amount, ts206amount, ts207quantity, ts208amount, ts209amount, ts210quantity, ts211quantity, ts212quantity, ts213quantity, ts214quantity, ts215amount, ts216quantity, ts217amount, ts218amount, ts219amount },
 					new Meldanix.Data.IndexDefinition[]{ new Meldanix.Data.IndexDefinition("x12n835ts21", new Meldanix.Data.ColumnDefinition[] { st835num }, Meldanix.Data.DbSpace.Data), new Meldanix.Data.IndexDefinition("x12n835ts22", new Meldanix.Data.ColumnDefinition[] { lx835num }, Meldanix.Data.DbSpace.Data), new Meldanix.Data.IndexDefinition("x12n835ts23", new Meldanix.Data.ColumnDefinition[] { batchnum }, Meldanix.Data.DbSpace.Data) },
 					Meldanix.Data.DbSpace.Data, 
 					typeof(x12n835ts2),
 					"dranerel");
-			
-			return returnValue;
 		}
 	}
 }

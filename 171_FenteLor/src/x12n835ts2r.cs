@@ -701,8 +701,7 @@ namespace FenteLor
 			// The table name, the class type and the "dranerel" argument are registered together with
 			// the columns and indexes. The table and all three indexes are placed in
 			// DbSpace.Database01.
-			var tableDef = new TableDefinition("x12n835ts2r", columns, indexes, DbSpace.Database01, typeof(x12n835ts2r), "dranerel");
-			return tableDef;
+			return new TableDefinition("x12n835ts2r", columns, indexes, DbSpace.Database01, typeof(x12n835ts2r), "dranerel");
 		}
 	}
 }

@@ -584,8 +584,7 @@ namespace FenteLor
                                     colDefs[0]}, DbSpace.Index)};
             // The table name "x12n835ts3" must match the class name, because TableName derives the
             // name from typeof(x12n835ts3). Renaming the class would make the two disagree.
-            TableDefinition retVal = new TableDefinition("x12n835ts3", colDefs, indexDefs, DbSpace.Data, typeof(x12n835ts3), "dranerel");
-            return retVal;
+            return new TableDefinition("x12n835ts3", colDefs, indexDefs, DbSpace.Data, typeof(x12n835ts3), "dranerel");
         }
     }
 }

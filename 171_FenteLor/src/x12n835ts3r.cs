@@ -353,9 +353,7 @@ namespace FenteLor
 			};
 
 			// The table sits in the default storage area under the "dranerel" schema.
-			var resultTableDef = new Meldanix.Data.TableDefinition("x12n835ts3r", colDefs, indDefs, Meldanix.Data.DbSpace.Default, typeof(x12n835ts3r), "dranerel");
-
-			return resultTableDef;
+			return new Meldanix.Data.TableDefinition("x12n835ts3r", colDefs, indDefs, Meldanix.Data.DbSpace.Default, typeof(x12n835ts3r), "dranerel");
 		}
 		
 

@@ -120,9 +120,7 @@ namespace FenteLor
 		   {
 		   };
 
-		   var tableDef = new TableDefinition("x12process", columns, indices, DbSpace.Dranerel, typeof(x12process), "dranerel");
-		   
-		   return tableDef;
+		   return new TableDefinition("x12process", columns, indices, DbSpace.Dranerel, typeof(x12process), "dranerel");
 		}
 
 		public static class Columns

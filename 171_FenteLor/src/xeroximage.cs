@@ -138,9 +138,7 @@ namespace FenteLor
 				new IndexDefinition("xeroximage1", new ColumnDefinition[] {columns[0]}, DbSpace.Dranerel)
 		   };
 
-		   var tableDef = new TableDefinition("xeroximage", columns, indices, DbSpace.Dranerel, typeof(xeroximage), "dranerel");
-		   
-		   return tableDef;
+		   return new TableDefinition("xeroximage", columns, indices, DbSpace.Dranerel, typeof(xeroximage), "dranerel");
 		}
 
 		public static class Columns

@@ -205,8 +205,7 @@ namespace FenteLor
 			// This index is not unique and covers only xferpackagenum. It speeds lookups by
 			// package but does not block duplicates.
 			IndexDefinition xferconditionalkeys1 = new IndexDefinition( "xferconditionalkeys1", new ColumnDefinition[] { c_xferpackagenum }, DbSpace.data );
-			TableDefinition newTableDef = new TableDefinition( "xferconditionalkeys", new ColumnDefinition[] { c_xferpackagenum, c_itemtypenum, c_keytypenum, c_xfercondition, c_keyvaluechar, c_flags }, new IndexDefinition[] { xferconditionalkeys1 }, DbSpace.data, typeof( xferconditionalkeys ), "dranerel" );
-			return newTableDef;
+			return new TableDefinition( "xferconditionalkeys", new ColumnDefinition[] { c_xferpackagenum, c_itemtypenum, c_keytypenum, c_xfercondition, c_keyvaluechar, c_flags }, new IndexDefinition[] { xferconditionalkeys1 }, DbSpace.data, typeof( xferconditionalkeys ), "dranerel" );
 		}
 
 		#endregion // TableDef / initTableDef

@@ -132,8 +132,7 @@ namespace FenteLor
 			// nonauthority pair can occur more than once. Both the index and the table are placed
 			// in DbSpace.indexes, unlike the other tables, which use DbSpace.data.
 			IndexDefinition xferdocattributes1 = new IndexDefinition( "xferdocattributes1", new ColumnDefinition[] { c_itemnum, c_nonauthority }, DbSpace.indexes );
-			TableDefinition newTableDef = new TableDefinition( "xferdocattributes", new ColumnDefinition[] { c_itemnum, c_nonauthority }, new IndexDefinition[] { xferdocattributes1 }, DbSpace.indexes, typeof( xferdocattributes ), "dranerel" );
-			return newTableDef;
+			return new TableDefinition( "xferdocattributes", new ColumnDefinition[] { c_itemnum, c_nonauthority }, new IndexDefinition[] { xferdocattributes1 }, DbSpace.indexes, typeof( xferdocattributes ), "dranerel" );
 		}
 
 		#endregion // TableDef / initTableDef

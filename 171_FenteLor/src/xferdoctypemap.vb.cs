@@ -187,8 +187,7 @@ namespace FenteLor
 			// This index is not unique and covers only xferpackagenum. Nothing here prevents two
 			// rows mapping the same itemtypenum within one package.
 			IndexDefinition xferdoctypemap1 = new IndexDefinition( "xferdoctypemap1", new ColumnDefinition[] { c_xferpackagenum }, DbSpace.data );
-			TableDefinition newTableDef = new TableDefinition( "xferdoctypemap", new ColumnDefinition[] { c_xferpackagenum, c_itemtypenum, c_recitemtypenum, c_recitemtypename, c_fieldrequired }, new IndexDefinition[] { xferdoctypemap1 }, DbSpace.data, typeof( xferdoctypemap ), "dranerel" );
-			return newTableDef;
+			return new TableDefinition( "xferdoctypemap", new ColumnDefinition[] { c_xferpackagenum, c_itemtypenum, c_recitemtypenum, c_recitemtypename, c_fieldrequired }, new IndexDefinition[] { xferdoctypemap1 }, DbSpace.data, typeof( xferdoctypemap ), "dranerel" );
 		}
 
 		#endregion // TableDef / initTableDef

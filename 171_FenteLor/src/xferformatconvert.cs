@@ -123,9 +123,7 @@ namespace FenteLor
 				new IndexDefinition("xferformatconvert1", new ColumnDefinition[] {columns[0]}, DbSpace.Dranerel)
 		   };
 
-		   var tableDef = new TableDefinition("xferformatconvert", columns, indices, DbSpace.Dranerel, typeof(xferformatconvert), "dranerel");
-		   
-		   return tableDef;
+		   return new TableDefinition("xferformatconvert", columns, indices, DbSpace.Dranerel, typeof(xferformatconvert), "dranerel");
 		}
 
 		public static class Columns

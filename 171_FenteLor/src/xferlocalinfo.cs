@@ -90,12 +90,10 @@ namespace FenteLor
 				new ColumnDefinition("dturl", DataType.Char, 255) { Property="_dturl" }};
 			
 			// Initialize our metadata.
-			var tableDef = new TableDefinition("xferlocalinfo", columns,
+			return new TableDefinition("xferlocalinfo", columns,
 				new IndexDefinition[0],
 				DbSpace.Current,
 				typeof(xferlocalinfo), "dranerel");
-			
-			return tableDef;
 		}
 		#endregion
 

@@ -219,9 +219,7 @@ namespace FenteLor
 		   {
 		   };
 
-		   var tableDef = new TableDefinition("xferlocalrecinfo", columns, indices, DbSpace.Dranerel, typeof(xferlocalrecinfo), "dranerel");
-		   
-		   return tableDef;
+		   return new TableDefinition("xferlocalrecinfo", columns, indices, DbSpace.Dranerel, typeof(xferlocalrecinfo), "dranerel");
 		}
 
 		public static class Columns

@@ -78,12 +78,10 @@ namespace FenteLor
 			};
 			
 			// Initialize our metadata.
-			var tableDef = new TableDefinition("xferpackageconfig", columns,
+			return new TableDefinition("xferpackageconfig", columns,
 				indexes,
 				DbSpace.Index,
 				typeof(xferpackageconfig), "dranerel");
-			
-			return tableDef;
 		}
 		#endregion
 

@@ -293,8 +293,7 @@ namespace FenteLor
                 // The key comes from the legacy counter for XFERPackageNum in the given data
                 // source. This column carries MaxNumKey = 300, the only nonzero MaxNumKey in these
                 // tables.
-                long key1 = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XFERPackageNum);
-                xferpackagenum = key1;
+                xferpackagenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XFERPackageNum);
             }
         }
 
@@ -341,9 +340,8 @@ namespace FenteLor
 
             // The table is created in the Data space under the owner "dranerel". Its name must stay
             // equal to TableName and to the class name.
-            TableDefinition def = new TableDefinition(
+            return new TableDefinition(
                     "xferpackageinfo", defs, indexDef, Meldanix.Data.DbSpace.Data, typeof(xferpackageinfo), "dranerel");
-            return def;
         }
 
 		/// <summary>

@@ -157,9 +157,8 @@ namespace FenteLor
 
                               };
 
-            TableDefinition def = new TableDefinition(
+            return new TableDefinition(
                     "xferpackdoctype", defs, indexDef, Meldanix.Data.DbSpace.Data, typeof(xferpackdoctype), "dranerel");
-            return def;
         }
 
 		/// <summary>

@@ -171,9 +171,8 @@ namespace FenteLor
 
                               };
 
-            TableDefinition def = new TableDefinition(
+            return new TableDefinition(
                     "xferpackkeytype", defs, indexDef, Meldanix.Data.DbSpace.Data, typeof(xferpackkeytype), "dranerel");
-            return def;
         }
 
 		/// <summary>

@@ -199,9 +199,8 @@ namespace FenteLor
 
             // Both the table and its index live in the Log space, unlike the package tables, which
             // use Data.
-            TableDefinition def = new TableDefinition(
+            return new TableDefinition(
                     "xferreceivedetails", defs, indexDef, Meldanix.Data.DbSpace.Log, typeof(xferreceivedetails), "dranerel");
-            return def;
         }
 
 		/// <summary>

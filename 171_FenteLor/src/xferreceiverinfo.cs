@@ -154,8 +154,7 @@ namespace FenteLor {
             if (xferreceivernum == 0) {
                 // The key comes from the legacy counter named XFERReceiverNum for the given data
                 // source, not from a database identity column, since IsIdentity is false.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XFERReceiverNum);
-                xferreceivernum = key;
+                xferreceivernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XFERReceiverNum);
             }
         }
         

@@ -231,8 +231,7 @@ namespace FenteLor
 
             // The legacy key counter is read for the given data source, so records saved to
             // different data sources draw from different counters.
-            long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XferSendNum);
-            xfersendnum = maxnumKey; 
+            xfersendnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XferSendNum);
         }
 
         /// <summary>
@@ -348,9 +347,7 @@ namespace FenteLor
             };
 
             // The table is created in the index space and tagged with the "dranerel" owner name.
-            var def = new TableDefinition("xfersendqueue", columns, indexes, DbSpace.Index, typeof(xfersendqueue), "dranerel");
-
-            return def;
+            return new TableDefinition("xfersendqueue", columns, indexes, DbSpace.Index, typeof(xfersendqueue), "dranerel");
         }
     }
 }

@@ -282,8 +282,7 @@ namespace FenteLor
             if (xfersitenum != default(long)) return;
 
             // The key comes from a counter of its own, apart from the one the send queue uses.
-            long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XferSiteNum);
-            xfersitenum = maxnumKey; 
+            xfersitenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XferSiteNum);
         }
 
         /// <summary>
@@ -427,9 +426,7 @@ namespace FenteLor
             };
 
             // The table is created in the index space and tagged with the "dranerel" owner name.
-            var def = new TableDefinition("xfersiteinfo", columns, indexes, DbSpace.Index, typeof(xfersiteinfo), "dranerel");
-
-            return def;
+            return new TableDefinition("xfersiteinfo", columns, indexes, DbSpace.Index, typeof(xfersiteinfo), "dranerel");
         }
     }
 }

@@ -99,8 +99,7 @@ namespace FenteLor {
         /// </summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if (portfmtnum == 0) {
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PortFmtNum);
-                portfmtnum = key;
+                portfmtnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PortFmtNum);
             }
         }
         
@@ -159,8 +158,7 @@ namespace FenteLor {
             };
 
             //Set table name with no prefix, since prefix will be applied at run-time.
-            TableDefinition tableDef = new TableDefinition("xmldataport", columns, indexes, DbSpace.Configuration, typeof(xmldataport), "dranerel");
-            return tableDef;
+            return new TableDefinition("xmldataport", columns, indexes, DbSpace.Configuration, typeof(xmldataport), "dranerel");
         }
             
         #region Constructors

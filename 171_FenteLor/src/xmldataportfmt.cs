@@ -100,8 +100,7 @@ namespace FenteLor {
             };
 
             //Set table name with no prefix, since prefix will be applied at run-time.
-            TableDefinition tableDef = new TableDefinition("xmldataportfmt", columns, indexes, DbSpace.Configuration, typeof(xmldataportfmt), "dranerel");
-            return tableDef;
+            return new TableDefinition("xmldataportfmt", columns, indexes, DbSpace.Configuration, typeof(xmldataportfmt), "dranerel");
         }
             
         #region Constructors

@@ -392,8 +392,7 @@ namespace FenteLor
                     {
                       new IndexDefinition("xmldipparseflds1", new ColumnDefinition[] {columns[0], columns[1]}, DbSpace.Default),
                     };
-      var tableDef = new TableDefinition("xmldipparseflds", columns, indexes, DbSpace.Default, typeof(xmldipparseflds), "dranerel");
-      return tableDef;
+      return new TableDefinition("xmldipparseflds", columns, indexes, DbSpace.Default, typeof(xmldipparseflds), "dranerel");
     }
     protected internal override TableDefinition GetTableDefinition()
     {

@@ -172,8 +172,7 @@ namespace FenteLor
       {
         // The key comes from the legacy counter for XMLDocNum, matching MaxNumKey 288 on the
         // xmldocnum column definition.
-        long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XMLDocNum);
-        xmldocnum = value;
+        xmldocnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XMLDocNum);
       }
     }
 
@@ -203,8 +202,7 @@ namespace FenteLor
                     };
       // The table and both indexes live in the DRANEREL storage area, unlike the other two tables here,
       // which use the default area.
-      var tableDef = new TableDefinition("xmldocument", columns, indexes, DbSpace.DRANEREL, typeof(xmldocument), "dranerel");
-      return tableDef;
+      return new TableDefinition("xmldocument", columns, indexes, DbSpace.DRANEREL, typeof(xmldocument), "dranerel");
     }
     protected internal override TableDefinition GetTableDefinition()
     {

@@ -171,8 +171,7 @@ namespace FenteLor
       // legacy counter, so an explicitly set key is kept.
       if(xmlformatdefnum == 0)
       {
-        long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XMLFormatDefNum);
-        xmlformatdefnum = value;
+        xmlformatdefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.XMLFormatDefNum);
       }
     }
 
@@ -199,8 +198,7 @@ namespace FenteLor
                     {
                       new IndexDefinition("xmlformatdef1", new ColumnDefinition[] {columns[1]}, DbSpace.Default),
                     };
-      var tableDef = new TableDefinition("xmlformatdef", columns, indexes, DbSpace.Default, typeof(xmlformatdef), "dranerel");
-      return tableDef;
+      return new TableDefinition("xmlformatdef", columns, indexes, DbSpace.Default, typeof(xmlformatdef), "dranerel");
     }
     protected internal override TableDefinition GetTableDefinition()
     {

@@ -89,8 +89,7 @@ namespace FenteLor {
 		internal static TableDefinition initTableDef() {
 			// zipcode allows 10 characters, which leaves room for a five-digit code, a hyphen and
 			// a four-digit extension. State and city allow 50 each.
-			var tableDef = new TableDefinition( "zipcodelookup", new[] { new ColumnDefinition( "zipcode", DataType.StringFixedLength, 10L ){ Property = "_zipcode", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "vrstate", DataType.StringFixedLength, 50L ){ Property = "_vrstate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "vrcity", DataType.StringFixedLength, 50L ){ Property = "_vrcity", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 } }, new IndexDefinition[0], DbSpace.dranerel_default, typeof( zipcodelookup ), "dranerel" );
-			return tableDef;
+			return new TableDefinition( "zipcodelookup", new[] { new ColumnDefinition( "zipcode", DataType.StringFixedLength, 10L ){ Property = "_zipcode", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "vrstate", DataType.StringFixedLength, 50L ){ Property = "_vrstate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }, new ColumnDefinition( "vrcity", DataType.StringFixedLength, 50L ){ Property = "_vrcity", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 } }, new IndexDefinition[0], DbSpace.dranerel_default, typeof( zipcodelookup ), "dranerel" );
 		}
 
 		[NonSerialized]

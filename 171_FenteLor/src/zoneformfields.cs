@@ -314,9 +314,7 @@ namespace FenteLor
 
             // The order of this array is the table's column order and should match Columns.All.
             // The last two arguments tie the table to this class and to the "dranerel" space.
-            TableDefinition tDef = new TableDefinition( "zoneformfields", new ColumnDefinition[] { col_zoneformfieldnum, col_zoneocrformnum, col_itempagenum, col_keytypenum, col_zoneleft, col_zonetop, col_zoneright, col_zonebottom, col_filtertype, col_matchexpression, col_applyrules, col_groupid, col_vbscriptnum, col_aggregateguid, col_negexpression, col_trashexpression, col_applyrules2, col_seqnum, col_zonegroupname, col_keysetname, col_omrrules, col_displaycolor, col_suspectcolor, col_extractlocale, col_barcodetype, col_tagdirection, col_tagdistance, col_itemtypenum, col_applyrules3 }, new IndexDefinition[] { ind_zoneformfields1, ind_zoneformfields2 }, DbSpace.dranerel, typeof(zoneformfields), "dranerel" );
-
-            return tDef;
+            return new TableDefinition( "zoneformfields", new ColumnDefinition[] { col_zoneformfieldnum, col_zoneocrformnum, col_itempagenum, col_keytypenum, col_zoneleft, col_zonetop, col_zoneright, col_zonebottom, col_filtertype, col_matchexpression, col_applyrules, col_groupid, col_vbscriptnum, col_aggregateguid, col_negexpression, col_trashexpression, col_applyrules2, col_seqnum, col_zonegroupname, col_keysetname, col_omrrules, col_displaycolor, col_suspectcolor, col_extractlocale, col_barcodetype, col_tagdirection, col_tagdistance, col_itemtypenum, col_applyrules3 }, new IndexDefinition[] { ind_zoneformfields1, ind_zoneformfields2 }, DbSpace.dranerel, typeof(zoneformfields), "dranerel" );
         }
 
         /// <summary>

@@ -250,8 +250,7 @@ namespace FenteLor
 	        {
 		        // The legacy key generator for this data source supplies the next number under
 		        // this key name.
-		        var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ZoneFormIndentNum);
-		        this.zoneformidentnum = key;
+		        this.zoneformidentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ZoneFormIndentNum);
 	        }
         }
 
@@ -376,9 +375,7 @@ namespace FenteLor
 			
 			// The table goes in the data space and its indexes in the index space, under the owner
 			// "dranerel".
-			var retVal = new Meldanix.Data.TableDefinition("zoneformident", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(zoneformident), "dranerel");
-
-			return retVal;
+			return new Meldanix.Data.TableDefinition("zoneformident", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(zoneformident), "dranerel");
 		}
 		#endregion
 

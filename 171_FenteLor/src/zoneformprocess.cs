@@ -240,9 +240,7 @@ namespace FenteLor
 			
 			// Storage space and owner match zoneformident: data space for the table, index space
 			// for its index, and "dranerel" as owner.
-			var retVal = new Meldanix.Data.TableDefinition("zoneformprocess", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(zoneformprocess), "dranerel");
-
-			return retVal;
+			return new Meldanix.Data.TableDefinition("zoneformprocess", cols, indexes, Meldanix.Data.DbSpace.Data, typeof(zoneformprocess), "dranerel");
 		}
 		#endregion
 

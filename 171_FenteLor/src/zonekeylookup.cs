@@ -345,8 +345,7 @@ namespace FenteLor
         new ColumnDefinition("lookuprulename", DataType.Char, 255) { Property = "_lookuprulename", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
       IndexDefinition[] indexes = new IndexDefinition[] { new IndexDefinition("zonekeylookup1", new ColumnDefinition[] { columns[0] }, DbSpace.Index),
         new IndexDefinition("zonekeylookup2", new ColumnDefinition[] { columns[1] }, DbSpace.Index)};
-      TableDefinition tableDefinition = new TableDefinition("zonekeylookup", columns, indexes, DbSpace.Data, typeof(zonekeylookup), "dranerel");
-      return tableDefinition;
+      return new TableDefinition("zonekeylookup", columns, indexes, DbSpace.Data, typeof(zonekeylookup), "dranerel");
     }
 
     public static class Columns

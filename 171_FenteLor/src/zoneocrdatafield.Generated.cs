@@ -585,14 +585,12 @@ namespace FenteLor
 			// above. The column array keeps the same order as the fields, the Columns.All list and
 			// the map action, so a new column should be added in that same place in all four
 			// lists.
-			TableDefinition table = new TableDefinition(
+			return new TableDefinition(
 				"zoneocrdatafield",
 				new ColumnDefinition[]{ itemnum, itempagenum, keytypenum, zoneformfieldnum, ocrreadvalue, confidence1, seqnum, usernum, reviewtime, groupid, aggregateguid, batchnum, usermodified, updatedvalue, zoneleft, zonetop, zoneright, zonebottom, zonesubfieldseq, keywordlink1, keywordlink2, aggregateparent, displaycolor, suspectcolor, extractlocale},
 				new IndexDefinition[]{ index_zoneocrdatafield1, index_zoneocrdatafield2 },
 				DbSpace.OnBaseData,
 				typeof(zoneocrdatafield), "dranerel");
-
-			return table;
 		}
 
 		#endregion

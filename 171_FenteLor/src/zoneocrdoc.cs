@@ -67,8 +67,7 @@ namespace FenteLor {
 				new ColumnDefinition("itemnum",DataType.Integer) {Property = "_itemnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("zoneocrformnum",DataType.Integer) {Property = "_zoneocrformnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
-		var tableDef = new TableDefinition("zoneocrdoc", columns, new IndexDefinition[0], DbSpace.None, typeof(zoneocrdoc), "dranerel");
-		return tableDef;
+		return new TableDefinition("zoneocrdoc", columns, new IndexDefinition[0], DbSpace.None, typeof(zoneocrdoc), "dranerel");
 	}
 
 	public zoneocrdoc() {

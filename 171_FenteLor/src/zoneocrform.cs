@@ -267,11 +267,10 @@ namespace FenteLor
 
                 // The table name passed here must equal the class name, because TableName below is
                 // derived from typeof(...).Name.
-                TableDefinition table = new TableDefinition("zoneocrform",
+            return new TableDefinition("zoneocrform",
                                             columns,
                                             indexes,
                                             DbSpace.Data, typeof(zoneocrform), "dranerel");
-            return table;
         }
         #endregion Table Definition
         #region Properties

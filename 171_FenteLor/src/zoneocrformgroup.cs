@@ -74,11 +74,10 @@ namespace FenteLor
                 indexes[0].IsUnique = true;
 
                 // The name given here must equal the class name that TableName returns.
-                TableDefinition table = new TableDefinition("zoneocrformgroup",
+            return new TableDefinition("zoneocrformgroup",
                                             columns,
                                             indexes,
                                             DbSpace.Data, typeof(zoneocrformgroup), "dranerel");
-            return table;
         }
         #endregion Table Definition
         #region Properties

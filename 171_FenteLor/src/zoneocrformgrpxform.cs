@@ -82,11 +82,10 @@ namespace FenteLor
                 IndexDefinition[] indexes = new IndexDefinition[0];
 
                 // The name must equal the class name used by TableName.
-                TableDefinition table = new TableDefinition("zoneocrformgrpxform",
+            return new TableDefinition("zoneocrformgrpxform",
                                             columns,
                                             indexes,
                                             DbSpace.Data, typeof(zoneocrformgrpxform), "dranerel");
-            return table;
         }
         #endregion Table Definition
         #region Properties

@@ -69,8 +69,7 @@ namespace FenteLor
 
             // The column array sets the table's column order; Columns.All lists the same columns
             // in the same order and must be kept in step when a column is added or removed.
-            TableDefinition tableDef = new TableDefinition("zoneocrformkeys", new[]{ zoneocrformnum,keytypenum,ocrreadvalue,zoneidentitytype,aggregateguid,}, new[] { index1, }, DbSpace.TableSpace, typeof(zoneocrformkeys), "dranerel");
-            return tableDef;
+            return new TableDefinition("zoneocrformkeys", new[]{ zoneocrformnum,keytypenum,ocrreadvalue,zoneidentitytype,aggregateguid,}, new[] { index1, }, DbSpace.TableSpace, typeof(zoneocrformkeys), "dranerel");
         }
         #endregion
 

@@ -80,8 +80,7 @@ namespace FenteLor
 
             // The column array sets the table's column order; Columns.All lists the same columns
             // in the same order and must be kept in step when a column is added or removed.
-            TableDefinition tableDef = new TableDefinition("zoneocrquickformfields", new[]{ queuenum,itemtypenum,keytypenum,zoneregexnum,floatingvalue,aggregateguid,flags,}, new[] { index2, }, DbSpace.TableSpace, typeof(zoneocrquickformfields), "dranerel");
-            return tableDef;
+            return new TableDefinition("zoneocrquickformfields", new[]{ queuenum,itemtypenum,keytypenum,zoneregexnum,floatingvalue,aggregateguid,flags,}, new[] { index2, }, DbSpace.TableSpace, typeof(zoneocrquickformfields), "dranerel");
         }
         #endregion
 

@@ -75,8 +75,7 @@ namespace FenteLor
 
             // The column array sets the table's column order; Columns.All lists the same columns
             // in the same order and must be kept in step when a column is added or removed.
-            TableDefinition tableDef = new TableDefinition("zoneocrquickforms", new[]{ queuenum,itemtypenum,formautoname,formreviewstatus,aggregateguid,flags,}, new[] { index2, }, DbSpace.TableSpace, typeof(zoneocrquickforms), "dranerel");
-            return tableDef;
+            return new TableDefinition("zoneocrquickforms", new[]{ queuenum,itemtypenum,formautoname,formreviewstatus,aggregateguid,flags,}, new[] { index2, }, DbSpace.TableSpace, typeof(zoneocrquickforms), "dranerel");
         }
         #endregion
 

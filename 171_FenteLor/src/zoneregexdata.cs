@@ -282,8 +282,7 @@ namespace FenteLor
             {
                 // Draws from the ZoneRegexNum legacy sequence for the given data source. Two data
                 // sources get independent counters.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ZoneRegexNum);
-                this.zoneregexnum = nextKey;
+                this.zoneregexnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ZoneRegexNum);
             }          
         }
 
@@ -452,12 +451,10 @@ namespace FenteLor
             #endregion define indices
 
             // The table and its index both go in DbSpace.Data. "dranerel" is passed as given.
-            var tblDef = new Meldanix.Data.TableDefinition(TableName,
+            return new Meldanix.Data.TableDefinition(TableName,
                 columnDefs.ToArray(), indices.ToArray(),
                 Meldanix.Data.DbSpace.Data,
                 typeof(zoneregexdata),"dranerel");
-
-            return tblDef;
         }
         #endregion Structural Table Definitions
     }

@@ -156,8 +156,7 @@ namespace FenteLor
             {
                 // Uses the PanelFieldNum legacy sequence. zyxitemtype.zynum refers to these keys,
                 // so they come from the panel-field numbering.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PanelFieldNum);
-                this.zynum = nextKey;
+                this.zynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PanelFieldNum);
             }          
         }
 
@@ -265,12 +264,10 @@ namespace FenteLor
             indices.Add(ind);           
             #endregion define indices
 
-            var tblDef = new Meldanix.Data.TableDefinition(TableName,
+            return new Meldanix.Data.TableDefinition(TableName,
                 columnDefs.ToArray(), indices.ToArray(),
                 Meldanix.Data.DbSpace.Control,
                 typeof(zydbtable),"dranerel");
-
-            return tblDef;
         }
         #endregion Structural Table Definitions
     }

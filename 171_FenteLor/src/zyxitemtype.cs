@@ -212,12 +212,10 @@ namespace FenteLor
             #endregion define indices
 
             // The table is placed in DbSpace.Control, the same space as zydbtable.
-            var tblDef = new Meldanix.Data.TableDefinition(TableName,
+            return new Meldanix.Data.TableDefinition(TableName,
                 columnDefs.ToArray(), indices.ToArray(),
                 Meldanix.Data.DbSpace.Control,
                 typeof(zyxitemtype),"dranerel");
-
-            return tblDef;
         }
         #endregion Structural Table Definitions
     }
