@@ -153,36 +153,36 @@ namespace FenteLor
 		/// </summary>
 		internal static TableDefinition initTableDef()
 		{
-			ColumnDefinition[] array = new ColumnDefinition[3];
-			array[0] = new ColumnDefinition("mwpathnum", DataType.Long);
-			array[0].Property = "_mwpathnum";
-			array[0].IsPrimary = false;
-			array[0].IsIdentity = false;
-			array[0].MaxNumKey = 0;
+			ColumnDefinition[] columns = new ColumnDefinition[3];
+			columns[0] = new ColumnDefinition("mwpathnum", DataType.Long);
+			columns[0].Property = "_mwpathnum";
+			columns[0].IsPrimary = false;
+			columns[0].IsIdentity = false;
+			columns[0].MaxNumKey = 0;
 			// The page settings column holds up to 64000 characters of text, far more than the
 			// varchar columns in these tables.
-			array[1] = new ColumnDefinition("pagesettings", DataType.String, 64000L);
-			array[1].Property = "_pagesettings";
-			array[1].IsPrimary = false;
-			array[1].IsIdentity = false;
-			array[1].MaxNumKey = 0;
-			array[2] = new ColumnDefinition("lastupdateddate", DataType.Datetime);
-			array[2].Property = "_lastupdateddate";
-			array[2].IsPrimary = false;
-			array[2].IsIdentity = false;
-			array[2].MaxNumKey = 0;
+			columns[1] = new ColumnDefinition("pagesettings", DataType.String, 64000L);
+			columns[1].Property = "_pagesettings";
+			columns[1].IsPrimary = false;
+			columns[1].IsIdentity = false;
+			columns[1].MaxNumKey = 0;
+			columns[2] = new ColumnDefinition("lastupdateddate", DataType.Datetime);
+			columns[2].Property = "_lastupdateddate";
+			columns[2].IsPrimary = false;
+			columns[2].IsIdentity = false;
+			columns[2].MaxNumKey = 0;
 			// This index on mwpathnum is not unique, so the same path number can appear on several
 			// rows and nothing here prevents duplicates.
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition("m2wpersonalization1", new ColumnDefinition[]
 				{
-					array[0]
+					columns[0]
 				}, DbSpace.HeavilyReferenced)
 			};
 			// The table is placed in the heavily referenced space, like its index. Every table
 			// here passes the same trailing "dranerel" value.
-			return new TableDefinition("m2wpersonalization", array, indexes, DbSpace.HeavilyReferenced, typeof(m2wpersonalization), "dranerel");
+			return new TableDefinition("m2wpersonalization", columns, indexes, DbSpace.HeavilyReferenced, typeof(m2wpersonalization), "dranerel");
 		}
 	}
 	[Serializable]
@@ -378,54 +378,54 @@ namespace FenteLor
 
 		internal static TableDefinition initTableDef()
 		{
-			ColumnDefinition[] array = new ColumnDefinition[7];
-			array[0] = new ColumnDefinition("mwquerynum", DataType.Long);
-			array[0].Property = "_mwquerynum";
-			array[0].IsPrimary = true;
-			array[0].IsIdentity = false;
+			ColumnDefinition[] columns = new ColumnDefinition[7];
+			columns[0] = new ColumnDefinition("mwquerynum", DataType.Long);
+			columns[0].Property = "_mwquerynum";
+			columns[0].IsPrimary = true;
+			columns[0].IsIdentity = false;
 			// Only the primary key column has a nonzero MaxNumKey. Every other column in these
 			// tables uses 0.
-			array[0].MaxNumKey = 495;
+			columns[0].MaxNumKey = 495;
 			// Query names are limited to 200 characters, and the unique index m2wquery3 allows
 			// each name only once.
-			array[1] = new ColumnDefinition("queryname", DataType.StringFixedLength, 200L);
-			array[1].Property = "_queryname";
-			array[1].IsPrimary = false;
-			array[1].IsIdentity = false;
-			array[1].MaxNumKey = 0;
-			array[2] = new ColumnDefinition("querytypenum", DataType.Long);
-			array[2].Property = "_querytypenum";
-			array[2].IsPrimary = false;
-			array[2].IsIdentity = false;
-			array[2].MaxNumKey = 0;
-			array[3] = new ColumnDefinition("querytext", DataType.String, 64000L);
-			array[3].Property = "_querytext";
-			array[3].IsPrimary = false;
-			array[3].IsIdentity = false;
-			array[3].MaxNumKey = 0;
-			array[4] = new ColumnDefinition("mwconnectionnum", DataType.Long);
-			array[4].Property = "_mwconnectionnum";
-			array[4].IsPrimary = false;
-			array[4].IsIdentity = false;
-			array[4].MaxNumKey = 0;
+			columns[1] = new ColumnDefinition("queryname", DataType.StringFixedLength, 200L);
+			columns[1].Property = "_queryname";
+			columns[1].IsPrimary = false;
+			columns[1].IsIdentity = false;
+			columns[1].MaxNumKey = 0;
+			columns[2] = new ColumnDefinition("querytypenum", DataType.Long);
+			columns[2].Property = "_querytypenum";
+			columns[2].IsPrimary = false;
+			columns[2].IsIdentity = false;
+			columns[2].MaxNumKey = 0;
+			columns[3] = new ColumnDefinition("querytext", DataType.String, 64000L);
+			columns[3].Property = "_querytext";
+			columns[3].IsPrimary = false;
+			columns[3].IsIdentity = false;
+			columns[3].MaxNumKey = 0;
+			columns[4] = new ColumnDefinition("mwconnectionnum", DataType.Long);
+			columns[4].Property = "_mwconnectionnum";
+			columns[4].IsPrimary = false;
+			columns[4].IsIdentity = false;
+			columns[4].MaxNumKey = 0;
 			// Query descriptions are limited to 250 characters.
-			array[5] = new ColumnDefinition("querydesc", DataType.StringFixedLength, 250L);
-			array[5].Property = "_querydesc";
-			array[5].IsPrimary = false;
-			array[5].IsIdentity = false;
-			array[5].MaxNumKey = 0;
-			array[6] = new ColumnDefinition("flags", DataType.Long);
-			array[6].Property = "_flags";
-			array[6].IsPrimary = false;
-			array[6].IsIdentity = false;
-			array[6].MaxNumKey = 0;
+			columns[5] = new ColumnDefinition("querydesc", DataType.StringFixedLength, 250L);
+			columns[5].Property = "_querydesc";
+			columns[5].IsPrimary = false;
+			columns[5].IsIdentity = false;
+			columns[5].MaxNumKey = 0;
+			columns[6] = new ColumnDefinition("flags", DataType.Long);
+			columns[6].Property = "_flags";
+			columns[6].IsPrimary = false;
+			columns[6].IsIdentity = false;
+			columns[6].MaxNumKey = 0;
 			// Two unique indexes cover the key and the name, so both must differ per row. The
 			// mwconnectionnum index is not unique, so many queries can share one connection.
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition("m2wquery1", new ColumnDefinition[]
 				{
-					array[0]
+					columns[0]
 				}, DbSpace.HeavilyReferenced)
 				{
 					// This makes the query number unique as well as the primary key.
@@ -433,18 +433,18 @@ namespace FenteLor
 				},
 				new IndexDefinition("m2wquery2", new ColumnDefinition[]
 				{
-					array[4]
+					columns[4]
 				}, DbSpace.HeavilyReferenced),
 				new IndexDefinition("m2wquery3", new ColumnDefinition[]
 				{
-					array[1]
+					columns[1]
 				}, DbSpace.HeavilyReferenced)
 				{
 					// This unique index on queryname rejects a second query with the same name.
 					IsUnique = true
 				}
 			};
-			return new TableDefinition("m2wquery", array, indexes, DbSpace.HeavilyReferenced, typeof(m2wquery), "dranerel");
+			return new TableDefinition("m2wquery", columns, indexes, DbSpace.HeavilyReferenced, typeof(m2wquery), "dranerel");
 		}
 	}
 	[Serializable]
@@ -548,30 +548,30 @@ namespace FenteLor
 
 		internal static TableDefinition initTableDef()
 		{
-			ColumnDefinition[] array = new ColumnDefinition[2];
-			array[0] = new ColumnDefinition("querycolumnnum", DataType.Long);
-			array[0].Property = "_querycolumnnum";
-			array[0].IsPrimary = true;
-			array[0].IsIdentity = false;
-			array[0].MaxNumKey = 497;
+			ColumnDefinition[] columns = new ColumnDefinition[2];
+			columns[0] = new ColumnDefinition("querycolumnnum", DataType.Long);
+			columns[0].Property = "_querycolumnnum";
+			columns[0].IsPrimary = true;
+			columns[0].IsIdentity = false;
+			columns[0].MaxNumKey = 497;
 			// Query column names are limited to 100 characters. No index is set on them, so
 			// duplicate names are allowed.
-			array[1] = new ColumnDefinition("querycolumnname", DataType.StringFixedLength, 100L);
-			array[1].Property = "_querycolumnname";
-			array[1].IsPrimary = false;
-			array[1].IsIdentity = false;
-			array[1].MaxNumKey = 0;
+			columns[1] = new ColumnDefinition("querycolumnname", DataType.StringFixedLength, 100L);
+			columns[1].Property = "_querycolumnname";
+			columns[1].IsPrimary = false;
+			columns[1].IsIdentity = false;
+			columns[1].MaxNumKey = 0;
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition("m2wquerycolumn1", new ColumnDefinition[]
 				{
-					array[0]
+					columns[0]
 				}, DbSpace.HeavilyReferenced)
 				{
 					IsUnique = true
 				}
 			};
-			return new TableDefinition("m2wquerycolumn", array, indexes, DbSpace.HeavilyReferenced, typeof(m2wquerycolumn), "dranerel");
+			return new TableDefinition("m2wquerycolumn", columns, indexes, DbSpace.HeavilyReferenced, typeof(m2wquerycolumn), "dranerel");
 		}
 	}
 	[Serializable]
@@ -670,27 +670,27 @@ namespace FenteLor
 
 		internal static TableDefinition initTableDef()
 		{
-			ColumnDefinition[] array = new ColumnDefinition[2];
-			array[0] = new ColumnDefinition("webpartnum", DataType.Long);
-			array[0].Property = "_webpartnum";
-			array[0].IsPrimary = false;
-			array[0].IsIdentity = false;
-			array[0].MaxNumKey = 0;
-			array[1] = new ColumnDefinition("mwquerynum", DataType.Long);
-			array[1].Property = "_mwquerynum";
-			array[1].IsPrimary = false;
-			array[1].IsIdentity = false;
-			array[1].MaxNumKey = 0;
+			ColumnDefinition[] columns = new ColumnDefinition[2];
+			columns[0] = new ColumnDefinition("webpartnum", DataType.Long);
+			columns[0].Property = "_webpartnum";
+			columns[0].IsPrimary = false;
+			columns[0].IsIdentity = false;
+			columns[0].MaxNumKey = 0;
+			columns[1] = new ColumnDefinition("mwquerynum", DataType.Long);
+			columns[1].Property = "_mwquerynum";
+			columns[1].IsPrimary = false;
+			columns[1].IsIdentity = false;
+			columns[1].MaxNumKey = 0;
 			// Only webpartnum is indexed, and not uniquely. One web part can map to several
 			// queries, and the same pair can be stored twice.
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition("m2wquerymapping1", new ColumnDefinition[]
 				{
-					array[0]
+					columns[0]
 				}, DbSpace.HeavilyReferenced)
 			};
-			return new TableDefinition("m2wquerymapping", array, indexes, DbSpace.HeavilyReferenced, typeof(m2wquerymapping), "dranerel");
+			return new TableDefinition("m2wquerymapping", columns, indexes, DbSpace.HeavilyReferenced, typeof(m2wquerymapping), "dranerel");
 		}
 	}
 	[Serializable]
@@ -811,35 +811,35 @@ namespace FenteLor
 
 		internal static TableDefinition initTableDef()
 		{
-			ColumnDefinition[] array = new ColumnDefinition[3];
-			array[0] = new ColumnDefinition("querytypenum", DataType.Long);
-			array[0].Property = "_querytypenum";
-			array[0].IsPrimary = true;
-			array[0].IsIdentity = false;
-			array[0].MaxNumKey = 496;
+			ColumnDefinition[] columns = new ColumnDefinition[3];
+			columns[0] = new ColumnDefinition("querytypenum", DataType.Long);
+			columns[0].Property = "_querytypenum";
+			columns[0].IsPrimary = true;
+			columns[0].IsIdentity = false;
+			columns[0].MaxNumKey = 496;
 			// Type names are limited to 100 characters and descriptions to 255. Neither is
 			// indexed, so duplicate names are allowed.
-			array[1] = new ColumnDefinition("querytypename", DataType.StringFixedLength, 100L);
-			array[1].Property = "_querytypename";
-			array[1].IsPrimary = false;
-			array[1].IsIdentity = false;
-			array[1].MaxNumKey = 0;
-			array[2] = new ColumnDefinition("querytypedesc", DataType.StringFixedLength, 255L);
-			array[2].Property = "_querytypedesc";
-			array[2].IsPrimary = false;
-			array[2].IsIdentity = false;
-			array[2].MaxNumKey = 0;
+			columns[1] = new ColumnDefinition("querytypename", DataType.StringFixedLength, 100L);
+			columns[1].Property = "_querytypename";
+			columns[1].IsPrimary = false;
+			columns[1].IsIdentity = false;
+			columns[1].MaxNumKey = 0;
+			columns[2] = new ColumnDefinition("querytypedesc", DataType.StringFixedLength, 255L);
+			columns[2].Property = "_querytypedesc";
+			columns[2].IsPrimary = false;
+			columns[2].IsIdentity = false;
+			columns[2].MaxNumKey = 0;
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition("m2wquerytype1", new ColumnDefinition[]
 				{
-					array[0]
+					columns[0]
 				}, DbSpace.HeavilyReferenced)
 				{
 					IsUnique = true
 				}
 			};
-			return new TableDefinition("m2wquerytype", array, indexes, DbSpace.HeavilyReferenced, typeof(m2wquerytype), "dranerel");
+			return new TableDefinition("m2wquerytype", columns, indexes, DbSpace.HeavilyReferenced, typeof(m2wquerytype), "dranerel");
 		}
 	}
 	[Serializable]
@@ -957,38 +957,38 @@ namespace FenteLor
 
 		internal static TableDefinition initTableDef()
 		{
-			ColumnDefinition[] array = new ColumnDefinition[3];
-			array[0] = new ColumnDefinition("mwquerynum", DataType.Long);
-			array[0].Property = "_mwquerynum";
-			array[0].IsPrimary = false;
-			array[0].IsIdentity = false;
-			array[0].MaxNumKey = 0;
-			array[1] = new ColumnDefinition("querycolumnnum", DataType.Long);
-			array[1].Property = "_querycolumnnum";
-			array[1].IsPrimary = false;
-			array[1].IsIdentity = false;
-			array[1].MaxNumKey = 0;
+			ColumnDefinition[] columns = new ColumnDefinition[3];
+			columns[0] = new ColumnDefinition("mwquerynum", DataType.Long);
+			columns[0].Property = "_mwquerynum";
+			columns[0].IsPrimary = false;
+			columns[0].IsIdentity = false;
+			columns[0].MaxNumKey = 0;
+			columns[1] = new ColumnDefinition("querycolumnnum", DataType.Long);
+			columns[1].Property = "_querycolumnnum";
+			columns[1].IsPrimary = false;
+			columns[1].IsIdentity = false;
+			columns[1].MaxNumKey = 0;
 			// seqnum is a plain long with no index or uniqueness rule, so any ordering of a
 			// query's columns depends on the values the caller stores.
-			array[2] = new ColumnDefinition("seqnum", DataType.Long);
-			array[2].Property = "_seqnum";
-			array[2].IsPrimary = false;
-			array[2].IsIdentity = false;
-			array[2].MaxNumKey = 0;
+			columns[2] = new ColumnDefinition("seqnum", DataType.Long);
+			columns[2].Property = "_seqnum";
+			columns[2].IsPrimary = false;
+			columns[2].IsIdentity = false;
+			columns[2].MaxNumKey = 0;
 			// Query and column numbers are indexed separately and neither index is unique. Nothing
 			// here stops the same column from being linked to a query twice.
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition("m2wqueryxcolumn1", new ColumnDefinition[]
 				{
-					array[0]
+					columns[0]
 				}, DbSpace.HeavilyReferenced),
 				new IndexDefinition("m2wqueryxcolumn2", new ColumnDefinition[]
 				{
-					array[1]
+					columns[1]
 				}, DbSpace.HeavilyReferenced)
 			};
-			return new TableDefinition("m2wqueryxcolumn", array, indexes, DbSpace.HeavilyReferenced, typeof(m2wqueryxcolumn), "dranerel");
+			return new TableDefinition("m2wqueryxcolumn", columns, indexes, DbSpace.HeavilyReferenced, typeof(m2wqueryxcolumn), "dranerel");
 		}
 	}
 }

@@ -156,10 +156,10 @@ namespace FenteLor
             // do not call the generator again.
             if(this.categorynum == 0)
             {
-                var num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CategoryNum);   
+                var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CategoryNum);   
                 // The key is assigned through the property, so it passes through
                 // setFieldIfDifferent like any other change.
-                this.categorynum = num;
+                this.categorynum = newKey;
             }
         }
 

@@ -266,11 +266,11 @@ namespace FenteLor
                 // The key comes from the AMTemplateNum legacy counter of the named data source,
                 // not from an identity column, which matches IsIdentity being false on the key
                 // column.
-                long num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMTemplateNum);
+                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMTemplateNum);
                 // Assigned through the property, so the new key is recorded as a change and is
                 // saved with the row.
                 this.amtemplatenum
- = num;
+ = newKey;
             }
         }
 

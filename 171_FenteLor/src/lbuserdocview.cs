@@ -74,8 +74,8 @@ namespace FenteLor
 		{
 			get
 			{
-				var flag = _tableName == null;
-				if (flag)
+				var tableNameUnset = _tableName == null;
+				if (tableNameUnset)
 				{
 					// The type name is used as the table name, so renaming the class changes what
 					// TableName returns.

@@ -70,8 +70,8 @@ namespace FenteLor
 		{
 			get
 			{
-				var flag = _tableName == null;
-				if (flag)
+				var tableNameUnset = _tableName == null;
+				if (tableNameUnset)
 				{
 					// The class name doubles as the table name, so a rename would change it.
 					_tableName = typeof(lbuseritemview).Name;

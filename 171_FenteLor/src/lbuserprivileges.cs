@@ -73,8 +73,8 @@ namespace FenteLor
 		{
 			get
 			{
-				var flag = _tableName == null;
-				if (flag)
+				var tableNameUnset = _tableName == null;
+				if (tableNameUnset)
 				{
 					// The type name is the table name, so it must stay in step with the name given
 					// in initTableDef.

@@ -206,13 +206,13 @@ namespace FenteLor {
       /// </summary>
       public override void SetMaxnumKey(string dataSourceName)
       {
-         long num = this.lockboxnum;
-         if (num == 0)
+         long key = this.lockboxnum;
+         if (key == 0)
          {
             // Draws the next number from the shared legacy counter for lockboxes in the given data
             // source; the counter, not the table, guarantees uniqueness.
-            num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LockBox);
-            this.lockboxnum = num;
+            key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LockBox);
+            this.lockboxnum = key;
          }
       }
 

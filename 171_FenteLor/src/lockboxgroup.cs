@@ -94,10 +94,10 @@ namespace FenteLor {
       /// an existing number is kept.
       /// </summary>
       public override void SetMaxnumKey(string dataSourceName) {
-         long num = this.lockboxgroupnum;
-         if (num == 0) {
-            num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LockboxGroup);
-            this.lockboxgroupnum = num;
+         long key = this.lockboxgroupnum;
+         if (key == 0) {
+            key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LockboxGroup);
+            this.lockboxgroupnum = key;
          }
       }
 

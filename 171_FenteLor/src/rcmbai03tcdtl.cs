@@ -395,7 +395,7 @@ namespace FenteLor
 			columnDefinition13.IsPrimary = false;
 			columnDefinition13.IsIdentity = false;
 			columnDefinition13.MaxNumKey = 0;
-			IndexDefinition[] array = new IndexDefinition[]
+			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition("rcmbai03tcdtl1", new ColumnDefinition[]
 				{
@@ -432,7 +432,7 @@ namespace FenteLor
 				columnDefinition11,
 				columnDefinition12,
 				columnDefinition13
-			}, array, DbSpace.Default, typeof(rcmbai03tcdtl), "dranerel");
+			}, indexes, DbSpace.Default, typeof(rcmbai03tcdtl), "dranerel");
 		}
 	}
 }

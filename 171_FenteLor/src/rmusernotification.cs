@@ -221,43 +221,43 @@ namespace FenteLor
     /// </summary>
     internal static TableDefinition initTableDef()
     {
-      ColumnDefinition[] array = new ColumnDefinition[13];
+      ColumnDefinition[] columns = new ColumnDefinition[13];
       ColumnDefinition columnDefinition = new ColumnDefinition("usernotificationnum", DataType.Integer);
       columnDefinition.Property = "_usernotificationnum";
       columnDefinition.IsPrimary = true;
       columnDefinition.IsIdentity = false;
       columnDefinition.MaxNumKey = 0;
-      array[0] = columnDefinition;
+      columns[0] = columnDefinition;
       ColumnDefinition columnDefinition2 = new ColumnDefinition("notificationid", DataType.Integer);
       columnDefinition2.Property = "_notificationid";
       columnDefinition2.IsPrimary = false;
       columnDefinition2.IsIdentity = false;
       columnDefinition2.MaxNumKey = 0;
-      array[1] = columnDefinition2;
+      columns[1] = columnDefinition2;
       ColumnDefinition columnDefinition3 = new ColumnDefinition("objectid", DataType.Integer);
       columnDefinition3.Property = "_objectid";
       columnDefinition3.IsPrimary = false;
       columnDefinition3.IsIdentity = false;
       columnDefinition3.MaxNumKey = 0;
-      array[2] = columnDefinition3;
+      columns[2] = columnDefinition3;
       ColumnDefinition columnDefinition4 = new ColumnDefinition("usernum", DataType.Integer);
       columnDefinition4.Property = "_usernum";
       columnDefinition4.IsPrimary = false;
       columnDefinition4.IsIdentity = false;
       columnDefinition4.MaxNumKey = 0;
-      array[3] = columnDefinition4;
+      columns[3] = columnDefinition4;
       ColumnDefinition columnDefinition5 = new ColumnDefinition("opttype", DataType.Integer);
       columnDefinition5.Property = "_opttype";
       columnDefinition5.IsPrimary = false;
       columnDefinition5.IsIdentity = false;
       columnDefinition5.MaxNumKey = 0;
-      array[4] = columnDefinition5;
+      columns[4] = columnDefinition5;
       ColumnDefinition columnDefinition6 = new ColumnDefinition("usernotiftype", DataType.Integer);
       columnDefinition6.Property = "_usernotiftype";
       columnDefinition6.IsPrimary = false;
       columnDefinition6.IsIdentity = false;
       columnDefinition6.MaxNumKey = 0;
-      array[5] = columnDefinition6;
+      columns[5] = columnDefinition6;
       // The three text columns are fixed Char of length 255. Values longer than that may be cut or
       // rejected, depending on the database.
       ColumnDefinition columnDefinition7 = new ColumnDefinition("sourcedataaddress", DataType.Char, 255L);
@@ -265,54 +265,54 @@ namespace FenteLor
       columnDefinition7.IsPrimary = false;
       columnDefinition7.IsIdentity = false;
       columnDefinition7.MaxNumKey = 0;
-      array[6] = columnDefinition7;
+      columns[6] = columnDefinition7;
       ColumnDefinition columnDefinition8 = new ColumnDefinition("sourceop", DataType.Integer);
       columnDefinition8.Property = "_sourceop";
       columnDefinition8.IsPrimary = false;
       columnDefinition8.IsIdentity = false;
       columnDefinition8.MaxNumKey = 0;
-      array[7] = columnDefinition8;
+      columns[7] = columnDefinition8;
       ColumnDefinition columnDefinition9 = new ColumnDefinition("sourcevalue", DataType.Char, 255L);
       columnDefinition9.Property = "_sourcevalue";
       columnDefinition9.IsPrimary = false;
       columnDefinition9.IsIdentity = false;
       columnDefinition9.MaxNumKey = 0;
-      array[8] = columnDefinition9;
+      columns[8] = columnDefinition9;
       ColumnDefinition columnDefinition10 = new ColumnDefinition("prevvalue", DataType.Char, 255L);
       columnDefinition10.Property = "_prevvalue";
       columnDefinition10.IsPrimary = false;
       columnDefinition10.IsIdentity = false;
       columnDefinition10.MaxNumKey = 0;
-      array[9] = columnDefinition10;
+      columns[9] = columnDefinition10;
       ColumnDefinition columnDefinition11 = new ColumnDefinition("sourcefilterid", DataType.Integer);
       columnDefinition11.Property = "_sourcefilterid";
       columnDefinition11.IsPrimary = false;
       columnDefinition11.IsIdentity = false;
       columnDefinition11.MaxNumKey = 0;
-      array[10] = columnDefinition11;
+      columns[10] = columnDefinition11;
       ColumnDefinition columnDefinition12 = new ColumnDefinition("prevfilterid", DataType.Integer);
       columnDefinition12.Property = "_prevfilterid";
       columnDefinition12.IsPrimary = false;
       columnDefinition12.IsIdentity = false;
       columnDefinition12.MaxNumKey = 0;
-      array[11] = columnDefinition12;
+      columns[11] = columnDefinition12;
       ColumnDefinition columnDefinition13 = new ColumnDefinition("flags", DataType.Integer);
       columnDefinition13.Property = "_flags";
       columnDefinition13.IsPrimary = false;
       columnDefinition13.IsIdentity = false;
       columnDefinition13.MaxNumKey = 0;
-      array[12] = columnDefinition13;
+      columns[12] = columnDefinition13;
       // The single unique index covers only the primary key, so lookups by usernum or objectid
       // have no index of their own.
-      IndexDefinition[] array2 = new IndexDefinition[1]
+      IndexDefinition[] indexes = new IndexDefinition[1]
       {
         new IndexDefinition("rmusernotification1", new ColumnDefinition[1]
         {
-          array[0]
+          columns[0]
         }, DbSpace.Default)
       };
-      array2[0].IsUnique = true;
-      return new TableDefinition("rmusernotification", array, array2, DbSpace.Default, typeof(rmusernotification), "dranerel");
+      indexes[0].IsUnique = true;
+      return new TableDefinition("rmusernotification", columns, indexes, DbSpace.Default, typeof(rmusernotification), "dranerel");
     }
   }
 }

@@ -150,37 +150,37 @@ namespace FenteLor
     /// </summary>
     internal static TableDefinition initTableDef()
     {
-      ColumnDefinition[] array = new ColumnDefinition[8];
+      ColumnDefinition[] columns = new ColumnDefinition[8];
       ColumnDefinition columnDefinition = new ColumnDefinition("usersecurityattributeid", DataType.Integer);
       columnDefinition.Property = "_usersecurityattributeid";
       columnDefinition.IsPrimary = true;
       columnDefinition.IsIdentity = false;
       columnDefinition.MaxNumKey = 0;
-      array[0] = columnDefinition;
+      columns[0] = columnDefinition;
       ColumnDefinition columnDefinition2 = new ColumnDefinition("datavalue", DataType.Char, 255L);
       columnDefinition2.Property = "_datavalue";
       columnDefinition2.IsPrimary = false;
       columnDefinition2.IsIdentity = false;
       columnDefinition2.MaxNumKey = 0;
-      array[1] = columnDefinition2;
+      columns[1] = columnDefinition2;
       ColumnDefinition columnDefinition3 = new ColumnDefinition("rmoperator", DataType.Integer);
       columnDefinition3.Property = "_rmoperator";
       columnDefinition3.IsPrimary = false;
       columnDefinition3.IsIdentity = false;
       columnDefinition3.MaxNumKey = 0;
-      array[2] = columnDefinition3;
+      columns[2] = columnDefinition3;
       ColumnDefinition columnDefinition4 = new ColumnDefinition("rights", DataType.Integer);
       columnDefinition4.Property = "_rights";
       columnDefinition4.IsPrimary = false;
       columnDefinition4.IsIdentity = false;
       columnDefinition4.MaxNumKey = 0;
-      array[3] = columnDefinition4;
+      columns[3] = columnDefinition4;
       ColumnDefinition columnDefinition5 = new ColumnDefinition("sequenceid", DataType.Integer);
       columnDefinition5.Property = "_sequenceid";
       columnDefinition5.IsPrimary = false;
       columnDefinition5.IsIdentity = false;
       columnDefinition5.MaxNumKey = 0;
-      array[4] = columnDefinition5;
+      columns[4] = columnDefinition5;
       // tokenname is capped at 100 characters, which is shorter than the 255 allowed for
       // datavalue.
       ColumnDefinition columnDefinition6 = new ColumnDefinition("tokenname", DataType.Char, 100L);
@@ -188,29 +188,29 @@ namespace FenteLor
       columnDefinition6.IsPrimary = false;
       columnDefinition6.IsIdentity = false;
       columnDefinition6.MaxNumKey = 0;
-      array[5] = columnDefinition6;
+      columns[5] = columnDefinition6;
       ColumnDefinition columnDefinition7 = new ColumnDefinition("usergroupnum", DataType.Integer);
       columnDefinition7.Property = "_usergroupnum";
       columnDefinition7.IsPrimary = false;
       columnDefinition7.IsIdentity = false;
       columnDefinition7.MaxNumKey = 0;
-      array[6] = columnDefinition7;
+      columns[6] = columnDefinition7;
       ColumnDefinition columnDefinition8 = new ColumnDefinition("flags", DataType.Integer);
       columnDefinition8.Property = "_flags";
       columnDefinition8.IsPrimary = false;
       columnDefinition8.IsIdentity = false;
       columnDefinition8.MaxNumKey = 0;
-      array[7] = columnDefinition8;
+      columns[7] = columnDefinition8;
       // Unlike the other two tables, this index is not marked IsUnique. Uniqueness of
       // usersecurityattributeid therefore rests only on its IsPrimary flag.
       IndexDefinition[] indices = new IndexDefinition[1]
       {
         new IndexDefinition("rmusersecurityattribute1", new ColumnDefinition[1]
         {
-          array[0]
+          columns[0]
         }, DbSpace.Default)
       };
-      return new TableDefinition("rmusersecurityattribute", array, indices, DbSpace.Default, typeof(rmusersecurityattribute), "dranerel");
+      return new TableDefinition("rmusersecurityattribute", columns, indices, DbSpace.Default, typeof(rmusersecurityattribute), "dranerel");
     }
   }
 }

@@ -145,37 +145,37 @@ namespace FenteLor
     /// </summary>
     internal static TableDefinition initTableDef()
     {
-      ColumnDefinition[] array = new ColumnDefinition[7];
+      ColumnDefinition[] columns = new ColumnDefinition[7];
       ColumnDefinition columnDefinition = new ColumnDefinition("rmobjecttype", DataType.Integer);
       columnDefinition.Property = "_rmobjecttype";
       columnDefinition.IsPrimary = false;
       columnDefinition.IsIdentity = false;
       columnDefinition.MaxNumKey = 0;
-      array[0] = columnDefinition;
+      columns[0] = columnDefinition;
       ColumnDefinition columnDefinition2 = new ColumnDefinition("rmobjectkey", DataType.Integer);
       columnDefinition2.Property = "_rmobjectkey";
       columnDefinition2.IsPrimary = false;
       columnDefinition2.IsIdentity = false;
       columnDefinition2.MaxNumKey = 0;
-      array[1] = columnDefinition2;
+      columns[1] = columnDefinition2;
       ColumnDefinition columnDefinition3 = new ColumnDefinition("usernum", DataType.Integer);
       columnDefinition3.Property = "_usernum";
       columnDefinition3.IsPrimary = false;
       columnDefinition3.IsIdentity = false;
       columnDefinition3.MaxNumKey = 0;
-      array[2] = columnDefinition3;
+      columns[2] = columnDefinition3;
       ColumnDefinition columnDefinition4 = new ColumnDefinition("usergroupnum", DataType.Integer);
       columnDefinition4.Property = "_usergroupnum";
       columnDefinition4.IsPrimary = false;
       columnDefinition4.IsIdentity = false;
       columnDefinition4.MaxNumKey = 0;
-      array[3] = columnDefinition4;
+      columns[3] = columnDefinition4;
       ColumnDefinition columnDefinition5 = new ColumnDefinition("settingtype", DataType.Char, 60L);
       columnDefinition5.Property = "_settingtype";
       columnDefinition5.IsPrimary = false;
       columnDefinition5.IsIdentity = false;
       columnDefinition5.MaxNumKey = 0;
-      array[4] = columnDefinition5;
+      columns[4] = columnDefinition5;
       // The length is int.MaxValue (2147483647), which puts no practical limit on the setting
       // text.
       ColumnDefinition columnDefinition6 = new ColumnDefinition("rmsettingvalue", DataType.Varchar, 2147483647L);
@@ -183,28 +183,28 @@ namespace FenteLor
       columnDefinition6.IsPrimary = false;
       columnDefinition6.IsIdentity = false;
       columnDefinition6.MaxNumKey = 0;
-      array[5] = columnDefinition6;
+      columns[5] = columnDefinition6;
       ColumnDefinition columnDefinition7 = new ColumnDefinition("flags", DataType.Integer);
       columnDefinition7.Property = "_flags";
       columnDefinition7.IsPrimary = false;
       columnDefinition7.IsIdentity = false;
       columnDefinition7.MaxNumKey = 0;
-      array[6] = columnDefinition7;
+      columns[6] = columnDefinition7;
       // The key order is usernum, rmobjecttype, rmobjectkey, settingtype, taken from array
       // positions 2, 0, 1 and 4. Reordering the column array changes which columns this index
       // covers.
-      IndexDefinition[] array2 = new IndexDefinition[1]
+      IndexDefinition[] indexes = new IndexDefinition[1]
       {
         new IndexDefinition("rmusersettings1", new ColumnDefinition[4]
         {
-          array[2],
-          array[0],
-          array[1],
-          array[4]
+          columns[2],
+          columns[0],
+          columns[1],
+          columns[4]
         }, DbSpace.Db1)
       };
-      array2[0].IsUnique = true;
-      return new TableDefinition("rmusersettings", array, array2, DbSpace.Db1, typeof(rmusersettings), "dranerel");
+      indexes[0].IsUnique = true;
+      return new TableDefinition("rmusersettings", columns, indexes, DbSpace.Db1, typeof(rmusersettings), "dranerel");
     }
   }
 }

@@ -374,7 +374,7 @@ public sealed class wfuserevents : DataObject
 
 	internal static TableDefinition initTableDef()
 	{
-		ColumnDefinition[] array = new ColumnDefinition[17]
+		ColumnDefinition[] columns = new ColumnDefinition[17]
 		{
 			new ColumnDefinition("wfusereventsnum", DataType.Integer)
 			{
@@ -506,27 +506,27 @@ public sealed class wfuserevents : DataObject
 		{
 			new IndexDefinition("wfuserevents1", new ColumnDefinition[1]
 			{
-				array[8]
+				columns[8]
 			}, DbSpace.Data),
 			new IndexDefinition("wfuserevents2", new ColumnDefinition[2]
 			{
-				array[4],
-				array[8]
+				columns[4],
+				columns[8]
 			}, DbSpace.Data),
 			new IndexDefinition("wfuserevents3", new ColumnDefinition[2]
 			{
-				array[10],
-				array[8]
+				columns[10],
+				columns[8]
 			}, DbSpace.Data),
 			new IndexDefinition("wfuserevents4", new ColumnDefinition[2]
 			{
-				array[2],
-				array[8]
+				columns[2],
+				columns[8]
 			}, DbSpace.Data)
 		};
 		// The name passed here is what the database uses. TableName only derives the same text
 		// from the class name, so renaming the class makes the two disagree.
-		return new TableDefinition("wfuserevents", array, indexes, DbSpace.Data, typeof(wfuserevents), "dranerel");
+		return new TableDefinition("wfuserevents", columns, indexes, DbSpace.Data, typeof(wfuserevents), "dranerel");
 	}
 
 	public wfuserevents()

@@ -200,7 +200,7 @@ public sealed class wfuserfavorites : DataObject
 
 	internal static TableDefinition initTableDef()
 	{
-		ColumnDefinition[] array = new ColumnDefinition[8]
+		ColumnDefinition[] columns = new ColumnDefinition[8]
 		{
 			new ColumnDefinition("wffavoritenum", DataType.Integer)
 			{
@@ -268,16 +268,16 @@ public sealed class wfuserfavorites : DataObject
 		{
 			new IndexDefinition("wfuserfavorites1", new ColumnDefinition[1]
 			{
-				array[0]
+				columns[0]
 			}, DbSpace.Data)
 			{
 				IsUnique = true
 			},
 			new IndexDefinition("wfuserfavorites2", new ColumnDefinition[3]
 			{
-				array[2],
-				array[3],
-				array[0]
+				columns[2],
+				columns[3],
+				columns[0]
 			}, DbSpace.Data)
 			{
 				IsUnique = true
@@ -285,7 +285,7 @@ public sealed class wfuserfavorites : DataObject
 		};
 		// The database name is given literally here. TableName only matches it while the class
 		// keeps the same name.
-		return new TableDefinition("wfuserfavorites", array, indexes, DbSpace.Data, typeof(wfuserfavorites), "dranerel");
+		return new TableDefinition("wfuserfavorites", columns, indexes, DbSpace.Data, typeof(wfuserfavorites), "dranerel");
 	}
 
 	public wfuserfavorites()

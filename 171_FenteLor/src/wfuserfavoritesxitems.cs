@@ -125,7 +125,7 @@ public sealed class wfuserfavoritesxitems : DataObject
 
 	internal static TableDefinition initTableDef()
 	{
-		ColumnDefinition[] array = new ColumnDefinition[4]
+		ColumnDefinition[] columns = new ColumnDefinition[4]
 		{
 			new ColumnDefinition("wffavoritenum", DataType.Integer)
 			{
@@ -162,15 +162,15 @@ public sealed class wfuserfavoritesxitems : DataObject
 		{
 			new IndexDefinition("wfuserfavoritesxitems1", new ColumnDefinition[3]
 			{
-				array[0],
-				array[1],
-				array[2]
+				columns[0],
+				columns[1],
+				columns[2]
 			}, DbSpace.Data)
 			{
 				IsUnique = true
 			}
 		};
-		return new TableDefinition("wfuserfavoritesxitems", array, indexes, DbSpace.Data, typeof(wfuserfavoritesxitems), "dranerel");
+		return new TableDefinition("wfuserfavoritesxitems", columns, indexes, DbSpace.Data, typeof(wfuserfavoritesxitems), "dranerel");
 	}
 
 	public wfuserfavoritesxitems()

@@ -61,10 +61,10 @@ namespace FenteLor.DynamicDataObjectsBuilders
         {
             Guard.VerifyArgumentNotNull(keytypetable, nameof(keytypetable));
 
-            var obj = new dyn_keytable(keytypetable);
+            var keyTableObject = new dyn_keytable(keytypetable);
             // Returns null when no table definition results, and callers skip that object, so a
             // keyword type may yield two objects instead of three.
-            return obj.TableDefinition == null ? null : obj;
+            return keyTableObject.TableDefinition == null ? null : keyTableObject;
         }
 
 
