@@ -79,16 +79,16 @@ namespace FenteLor {
 			public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
 			/// <summary>
 			/// Revision Number
-			/// HSR-3394: Revision number of hscatalog at the time
+			/// Revision number of hscatalog at the time
 			/// as this hscatalog was exported.  Only populated for
-			/// documents exported after HSR-3394 was fixed.  (Version 3.1.9.1)
+			/// documents exported after the fix.  (Version 3.1.9.1)
 			/// </summary>
 			public static readonly IntegerColumn REVISIONNUM = DatabaseColumn.Create<IntegerColumn>("revisionnum", _tableDef);
 			/// <summary>
 			/// File Type Number
-			/// HSR-3394: File Type Num of hscatalog at the time
+			/// File Type Num of hscatalog at the time
 			/// as this hscatalog was exported.  Only populated for
-			/// documents exported after HSR-3394 was fixed.  (Version 3.1.9.1)
+			/// documents exported after the fix.  (Version 3.1.9.1)
 			/// </summary>
 			public static readonly IntegerColumn FILETYPENUM = DatabaseColumn.Create<IntegerColumn>("filetypenum", _tableDef);
 			/// <summary>

@@ -22,25 +22,20 @@ namespace FenteLor.Migrations
 
         internal override void Migration(IOnBaseMigrationBuilder builder)
         {
-            //IWV-1373
             builder.AddTable<cryptocertderivedkey>();
             builder.AddTable<cryptoencryptionkey>();
             builder.AddTable<cryptoextkeyprovider>();
             builder.AddTable<cryptokeyproviderconfig>();
 
-            //IWV-1370
             builder.IncreaseColumnLength<parsefiledesc>(parsefiledesc.Columns.DEFDIRNAME, 200);
 
-            //IWV-1411
             builder.IncreaseColumnLength<schedugimport>(schedugimport.Columns.DEFDIRNAME, 200);
 
-            //IWV-1403
             builder.IncreaseColumnLength<extmedintegration>(extmedintegration.Columns.DEFDIRNAME, 200);
         }
 
         internal override void PostMigration(IOnBasePostMigrationBuilder builder)
         {
-            //IWV-1373
             builder.AddMaxNumkey(LegacyKeys.CryptoKeyNum);
             // One counter per new crypto table; these are added after the tables exist, in
             // post-migration.

@@ -27,7 +27,6 @@ namespace FenteLor.Migrations
             // rebuilt afterwards.
             builder.DropIndexes(foreignsysdoctypeBuilder);
             
-            //IWV-1507
             builder.IncreaseColumnLength<foreignsysdoctype>(foreignsysdoctype.Columns.HL7DOCCODE, 66);
 
             builder.AddIndexes(foreignsysdoctypeBuilder);

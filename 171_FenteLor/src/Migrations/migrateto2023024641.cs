@@ -27,7 +27,6 @@ namespace FenteLor.Migrations
 
         internal override void PostMigration(IOnBasePostMigrationBuilder builder)
         {
-            //IWV-1489
             builder.AddMaxNumkey(LegacyKeys.KeyRotationNum);
         }
     }

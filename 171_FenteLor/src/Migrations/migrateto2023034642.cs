@@ -25,7 +25,7 @@ namespace FenteLor.Migrations
 
         internal override void PostMigration(IOnBasePostMigrationBuilder builder)
         {
-            //MINT-50379: Added new deficiency type to support Chart->Deficiencies in the EMR UI
+            //Added new deficiency type to support Chart->Deficiencies in the EMR UI
             builder.DataBuilder.SetDefaultData(AddDeficiencyType());
         }
 

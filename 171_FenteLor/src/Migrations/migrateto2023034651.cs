@@ -38,7 +38,6 @@ namespace FenteLor.Migrations
 
         internal override void PostMigration(IOnBasePostMigrationBuilder builder)
         {
-            //IWV-1556
             builder.DataBuilder.SetDefaultData(AddTcpfQueueStatusDefaultRow());
         }
 
