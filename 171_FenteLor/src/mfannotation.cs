@@ -307,83 +307,83 @@ namespace FenteLor
             ColumnDefinition[] tableCols = new ColumnDefinition[12];
             tableCols[0] = new ColumnDefinition("mfannotationnum", DataType.INTEGER);
             tableCols[0].Property = "_mfannotationnum";
-            tableCols[0].IsPrimary = (bool)true;
-            tableCols[0].IsIdentity = (bool)false;
+            tableCols[0].IsPrimary = true;
+            tableCols[0].IsIdentity = false;
             // Only the primary key column carries a nonzero MaxNumKey. Every other column uses 0.
             tableCols[0].MaxNumKey = 340;
             
             tableCols[1] = new ColumnDefinition("itemnum", DataType.INTEGER);
             tableCols[1].Property = "_itemnum";
-            tableCols[1].IsPrimary = (bool)false;
-            tableCols[1].IsIdentity = (bool)false;
+            tableCols[1].IsPrimary = false;
+            tableCols[1].IsIdentity = false;
             tableCols[1].MaxNumKey = 0;
             
             tableCols[2] = new ColumnDefinition("xpos1", DataType.INTEGER);
             tableCols[2].Property = "_xpos1";
-            tableCols[2].IsPrimary = (bool)false;
-            tableCols[2].IsIdentity = (bool)false;
+            tableCols[2].IsPrimary = false;
+            tableCols[2].IsIdentity = false;
             tableCols[2].MaxNumKey = 0;
             
             tableCols[3] = new ColumnDefinition("ypos1", DataType.INTEGER);
             tableCols[3].Property = "_ypos1";
-            tableCols[3].IsPrimary = (bool)false;
-            tableCols[3].IsIdentity = (bool)false;
+            tableCols[3].IsPrimary = false;
+            tableCols[3].IsIdentity = false;
             tableCols[3].MaxNumKey = 0;
             
             tableCols[4] = new ColumnDefinition("xpos2", DataType.INTEGER);
             tableCols[4].Property = "_xpos2";
-            tableCols[4].IsPrimary = (bool)false;
-            tableCols[4].IsIdentity = (bool)false;
+            tableCols[4].IsPrimary = false;
+            tableCols[4].IsIdentity = false;
             tableCols[4].MaxNumKey = 0;
             
             tableCols[5] = new ColumnDefinition("ypos2", DataType.INTEGER);
             tableCols[5].Property = "_ypos2";
-            tableCols[5].IsPrimary = (bool)false;
-            tableCols[5].IsIdentity = (bool)false;
+            tableCols[5].IsPrimary = false;
+            tableCols[5].IsIdentity = false;
             tableCols[5].MaxNumKey = 0;
             
             tableCols[6] = new ColumnDefinition("pagenum", DataType.INTEGER);
             tableCols[6].Property = "_pagenum";
-            tableCols[6].IsPrimary = (bool)false;
-            tableCols[6].IsIdentity = (bool)false;
+            tableCols[6].IsPrimary = false;
+            tableCols[6].IsIdentity = false;
             tableCols[6].MaxNumKey = 0;
             
             // notehtml is limited to 64000 characters. Longer notes will not fit this column.
             tableCols[7] = new ColumnDefinition("notehtml", DataType.VARCHAR, 64000);
             tableCols[7].Property = "_notehtml";
-            tableCols[7].IsPrimary = (bool)false;
-            tableCols[7].IsIdentity = (bool)false;
+            tableCols[7].IsPrimary = false;
+            tableCols[7].IsIdentity = false;
             tableCols[7].MaxNumKey = 0;
             
             tableCols[8] = new ColumnDefinition("mfannotationtype", DataType.INTEGER);
             tableCols[8].Property = "_mfannotationtype";
-            tableCols[8].IsPrimary = (bool)false;
-            tableCols[8].IsIdentity = (bool)false;
+            tableCols[8].IsPrimary = false;
+            tableCols[8].IsIdentity = false;
             tableCols[8].MaxNumKey = 0;
             
             // createdate is stored as a TIMESTAMP column.
             tableCols[9] = new ColumnDefinition("createdate", DataType.TIMESTAMP);
             tableCols[9].Property = "_createdate";
-            tableCols[9].IsPrimary = (bool)false;
-            tableCols[9].IsIdentity = (bool)false;
+            tableCols[9].IsPrimary = false;
+            tableCols[9].IsIdentity = false;
             tableCols[9].MaxNumKey = 0;
             
             tableCols[10] = new ColumnDefinition("usernum", DataType.INTEGER);
             tableCols[10].Property = "_usernum";
-            tableCols[10].IsPrimary = (bool)false;
-            tableCols[10].IsIdentity = (bool)false;
+            tableCols[10].IsPrimary = false;
+            tableCols[10].IsIdentity = false;
             tableCols[10].MaxNumKey = 0;
             
             tableCols[11] = new ColumnDefinition("mfflag", DataType.INTEGER);
             tableCols[11].Property = "_mfflag";
-            tableCols[11].IsPrimary = (bool)false;
-            tableCols[11].IsIdentity = (bool)false;
+            tableCols[11].IsPrimary = false;
+            tableCols[11].IsIdentity = false;
             tableCols[11].MaxNumKey = 0;
             
             IndexDefinition[] indexCols = new IndexDefinition[2];
 // Unique index on the primary key, so a duplicated mfannotationnum is rejected.
 indexCols[0] = new IndexDefinition("mfannotation1", new ColumnDefinition[] {tableCols[0]}, DbSpace.ADMIN);
-indexCols[0].IsUnique = (bool)true;
+indexCols[0].IsUnique = true;
 
 // Index on itemnum without uniqueness, so one item can hold many annotations. It serves lookups of
 // the notes for an item.

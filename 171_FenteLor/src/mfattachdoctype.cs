@@ -151,27 +151,27 @@ namespace FenteLor
             ColumnDefinition[] tableCols = new ColumnDefinition[4];
             tableCols[0] = new ColumnDefinition("mfattachdoctypnum", DataType.INTEGER);
             tableCols[0].Property = "_mfattachdoctypnum";
-            tableCols[0].IsPrimary = (bool)true;
-            tableCols[0].IsIdentity = (bool)false;
+            tableCols[0].IsPrimary = true;
+            tableCols[0].IsIdentity = false;
             // Only the primary key column has a nonzero MaxNumKey.
             tableCols[0].MaxNumKey = 321;
             
             tableCols[1] = new ColumnDefinition("mftemplatenum", DataType.INTEGER);
             tableCols[1].Property = "_mftemplatenum";
-            tableCols[1].IsPrimary = (bool)false;
-            tableCols[1].IsIdentity = (bool)false;
+            tableCols[1].IsPrimary = false;
+            tableCols[1].IsIdentity = false;
             tableCols[1].MaxNumKey = 0;
             
             tableCols[2] = new ColumnDefinition("itemtypenum", DataType.INTEGER);
             tableCols[2].Property = "_itemtypenum";
-            tableCols[2].IsPrimary = (bool)false;
-            tableCols[2].IsIdentity = (bool)false;
+            tableCols[2].IsPrimary = false;
+            tableCols[2].IsIdentity = false;
             tableCols[2].MaxNumKey = 0;
             
             tableCols[3] = new ColumnDefinition("mfincidenttypenum", DataType.INTEGER);
             tableCols[3].Property = "_mfincidenttypenum";
-            tableCols[3].IsPrimary = (bool)false;
-            tableCols[3].IsIdentity = (bool)false;
+            tableCols[3].IsPrimary = false;
+            tableCols[3].IsIdentity = false;
             tableCols[3].MaxNumKey = 0;
             
             // This table and its indexes live in the EXTERN space, unlike the other tables in this
@@ -179,7 +179,7 @@ namespace FenteLor
             IndexDefinition[] indexCols = new IndexDefinition[3];
 // Unique index on the primary key.
 indexCols[0] = new IndexDefinition("mfattachdoctype1", new ColumnDefinition[] {tableCols[0]}, DbSpace.EXTERN);
-indexCols[0].IsUnique = (bool)true;
+indexCols[0].IsUnique = true;
 
 // Non-unique lookups by template (tableCols[1]) and by incident type (tableCols[3]). itemtypenum
 // (tableCols[2]) has no index.

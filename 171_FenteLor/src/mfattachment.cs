@@ -159,33 +159,33 @@ namespace FenteLor
             ColumnDefinition[] tableCols = new ColumnDefinition[5];
             tableCols[0] = new ColumnDefinition("itemnum", DataType.INTEGER);
             tableCols[0].Property = "_itemnum";
-            tableCols[0].IsPrimary = (bool)false;
-            tableCols[0].IsIdentity = (bool)false;
+            tableCols[0].IsPrimary = false;
+            tableCols[0].IsIdentity = false;
             tableCols[0].MaxNumKey = 0;
             
             tableCols[1] = new ColumnDefinition("foldernum", DataType.INTEGER);
             tableCols[1].Property = "_foldernum";
-            tableCols[1].IsPrimary = (bool)false;
-            tableCols[1].IsIdentity = (bool)false;
+            tableCols[1].IsPrimary = false;
+            tableCols[1].IsIdentity = false;
             tableCols[1].MaxNumKey = 0;
             
             // The attachment name is CHAR(255). Longer names will not fit this column.
             tableCols[2] = new ColumnDefinition("mfattachmentname", DataType.CHAR, 255);
             tableCols[2].Property = "_mfattachmentname";
-            tableCols[2].IsPrimary = (bool)false;
-            tableCols[2].IsIdentity = (bool)false;
+            tableCols[2].IsPrimary = false;
+            tableCols[2].IsIdentity = false;
             tableCols[2].MaxNumKey = 0;
             
             tableCols[3] = new ColumnDefinition("mfflag", DataType.INTEGER);
             tableCols[3].Property = "_mfflag";
-            tableCols[3].IsPrimary = (bool)false;
-            tableCols[3].IsIdentity = (bool)false;
+            tableCols[3].IsPrimary = false;
+            tableCols[3].IsIdentity = false;
             tableCols[3].MaxNumKey = 0;
             
             tableCols[4] = new ColumnDefinition("itemtypenum", DataType.INTEGER);
             tableCols[4].Property = "_itemtypenum";
-            tableCols[4].IsPrimary = (bool)false;
-            tableCols[4].IsIdentity = (bool)false;
+            tableCols[4].IsPrimary = false;
+            tableCols[4].IsIdentity = false;
             tableCols[4].MaxNumKey = 0;
             
             IndexDefinition[] indexCols = new IndexDefinition[2];

@@ -131,21 +131,21 @@ namespace FenteLor
             ColumnDefinition[] tableCols = new ColumnDefinition[3];
             tableCols[0] = new ColumnDefinition("mfcolumnnum", DataType.INTEGER);
             tableCols[0].Property = "_mfcolumnnum";
-            tableCols[0].IsPrimary = (bool)true;
-            tableCols[0].IsIdentity = (bool)false;
+            tableCols[0].IsPrimary = true;
+            tableCols[0].IsIdentity = false;
             tableCols[0].MaxNumKey = 342;
             
             // mfcolumnname is CHAR(100). Names longer than 100 characters will not fit.
             tableCols[1] = new ColumnDefinition("mfcolumnname", DataType.CHAR, 100);
             tableCols[1].Property = "_mfcolumnname";
-            tableCols[1].IsPrimary = (bool)false;
-            tableCols[1].IsIdentity = (bool)false;
+            tableCols[1].IsPrimary = false;
+            tableCols[1].IsIdentity = false;
             tableCols[1].MaxNumKey = 0;
             
             tableCols[2] = new ColumnDefinition("mfflag", DataType.INTEGER);
             tableCols[2].Property = "_mfflag";
-            tableCols[2].IsPrimary = (bool)false;
-            tableCols[2].IsIdentity = (bool)false;
+            tableCols[2].IsPrimary = false;
+            tableCols[2].IsIdentity = false;
             tableCols[2].MaxNumKey = 0;
             
             IndexDefinition[] indexCols = new IndexDefinition[1];

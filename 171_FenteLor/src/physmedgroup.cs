@@ -115,7 +115,7 @@ namespace FenteLor
 		{
 			if (physmedgroupnum == 0)
 			{
-				physmedgroupnum = (long)KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PhysMedGroupNum);
+				physmedgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PhysMedGroupNum);
 			}
 		}
 

@@ -139,7 +139,7 @@ namespace FenteLor
 		{
 			if (provspecialtynum == 0)
 			{
-				provspecialtynum = (long)KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ProvSpecialtyNum);
+				provspecialtynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ProvSpecialtyNum);
 			}
 		}
 

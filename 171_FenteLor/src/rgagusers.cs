@@ -138,41 +138,41 @@ namespace FenteLor
                new ColumnDefinition("approvalgroupnum", DataType.Int)
                {
                     Property = "_approvalgroupnum",
-                    IsPrimary = (bool)true,
-                    IsIdentity = (bool)false,
+                    IsPrimary = true,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("usernum", DataType.Int)
                {
                     Property = "_usernum",
-                    IsPrimary = (bool)true,
-                    IsIdentity = (bool)false,
+                    IsPrimary = true,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("dateactivated", DataType.DateTime)
                {
                     Property = "_dateactivated",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("datedeactivated", DataType.DateTime)
                {
                     Property = "_datedeactivated",
-                    IsPrimary = (bool)true,
-                    IsIdentity = (bool)false,
+                    IsPrimary = true,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("status", DataType.Int)
                {
                     Property = "_status",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                }};
              IndexDefinition[] idxs = null;
              idxs = new IndexDefinition[1]{
-             new IndexDefinition("rgagusers1", new ColumnDefinition[]{tableCols[1], tableCols[0], tableCols[4]}, DbSpace.Table){IsUnique = (bool)false}};
+             new IndexDefinition("rgagusers1", new ColumnDefinition[]{tableCols[1], tableCols[0], tableCols[4]}, DbSpace.Table){IsUnique = false}};
              return new TableDefinition("rgagusers", tableCols, idxs, DbSpace.Table, typeof(rgagusers), "dranerel");
           }
       /// <summary>

@@ -134,36 +134,36 @@ namespace FenteLor
                new ColumnDefinition("approvalgroupnum", DataType.Int)
                {
                     Property = "_approvalgroupnum",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("usernum", DataType.Int)
                {
                     Property = "_usernum",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("dateactivated", DataType.DateTime)
                {
                     Property = "_dateactivated",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("datedeactivated", DataType.DateTime)
                {
                     Property = "_datedeactivated",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("status", DataType.Int)
                {
                     Property = "_status",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                }};
              IndexDefinition[] idxs = null;

@@ -143,44 +143,44 @@ namespace FenteLor
                new ColumnDefinition("approvalgroupnum", DataType.Int)
                {
                     Property = "_approvalgroupnum",
-                    IsPrimary = (bool)true,
-                    IsIdentity = (bool)false,
+                    IsPrimary = true,
+                    IsIdentity = false,
                     MaxNumKey = 162
                },
                new ColumnDefinition("approvalgroupname", DataType.Char, 64)
                {
                     Property = "_approvalgroupname",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("readinggroupnum", DataType.Int)
                {
                     Property = "_readinggroupnum",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("datecreated", DataType.DateTime)
                {
                     Property = "_datecreated",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("allowone", DataType.Int)
                {
                     Property = "_allowone",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                }};
              IndexDefinition[] idxs = null;
              // The first index is unique on the key, and the second one serves lookups of approval
              // groups by reading group, where several groups may share the same reading group.
              idxs = new IndexDefinition[2]{
-             new IndexDefinition("rgapprovalgroup1", new ColumnDefinition[]{tableCols[0]}, DbSpace.Table){IsUnique = (bool)true},
-             new IndexDefinition("rgapprovalgroup2", new ColumnDefinition[]{tableCols[2]}, DbSpace.Table){IsUnique = (bool)false}};
+             new IndexDefinition("rgapprovalgroup1", new ColumnDefinition[]{tableCols[0]}, DbSpace.Table){IsUnique = true},
+             new IndexDefinition("rgapprovalgroup2", new ColumnDefinition[]{tableCols[2]}, DbSpace.Table){IsUnique = false}};
              return new TableDefinition("rgapprovalgroup", tableCols, idxs, DbSpace.Table, typeof(rgapprovalgroup), "dranerel");
           }
       [NonSerialized]

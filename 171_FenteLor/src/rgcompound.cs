@@ -111,27 +111,27 @@ namespace FenteLor
                new ColumnDefinition("readinggroupnum", DataType.Int)
                {
                     Property = "_readinggroupnum",
-                    IsPrimary = (bool)true,
-                    IsIdentity = (bool)false,
+                    IsPrimary = true,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("setstring", DataType.Char, 255)
                {
                     Property = "_setstring",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("setstring2", DataType.Varchar, 64000)
                {
                     Property = "_setstring2",
-                    IsPrimary = (bool)false,
-                    IsIdentity = (bool)false,
+                    IsPrimary = false,
+                    IsIdentity = false,
                     MaxNumKey = 0
                }};
              IndexDefinition[] idxs = null;
              idxs = new IndexDefinition[1]{
-             new IndexDefinition("rgcompound1", new ColumnDefinition[]{tableCols[0]}, DbSpace.Table){IsUnique = (bool)false}};
+             new IndexDefinition("rgcompound1", new ColumnDefinition[]{tableCols[0]}, DbSpace.Table){IsUnique = false}};
              return new TableDefinition("rgcompound", tableCols, idxs, DbSpace.Table, typeof(rgcompound), "dranerel");
           }
       /// <summary>

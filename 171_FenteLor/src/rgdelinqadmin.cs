@@ -102,20 +102,20 @@ namespace FenteLor
                new ColumnDefinition("rgnotifnum", DataType.Int)
                {
                     Property = "_rgnotifnum",
-                    IsPrimary = (bool)true,
-                    IsIdentity = (bool)false,
+                    IsPrimary = true,
+                    IsIdentity = false,
                     MaxNumKey = 0
                },
                new ColumnDefinition("usernum", DataType.Int)
                {
                     Property = "_usernum",
-                    IsPrimary = (bool)true,
-                    IsIdentity = (bool)false,
+                    IsPrimary = true,
+                    IsIdentity = false,
                     MaxNumKey = 0
                }};
              IndexDefinition[] idxs = null;
              idxs = new IndexDefinition[1]{
-             new IndexDefinition("rgdelinqadmin1", new ColumnDefinition[]{tableCols[0], tableCols[1]}, DbSpace.Table){IsUnique = (bool)true}};
+             new IndexDefinition("rgdelinqadmin1", new ColumnDefinition[]{tableCols[0], tableCols[1]}, DbSpace.Table){IsUnique = true}};
              return new TableDefinition("rgdelinqadmin", tableCols, idxs, DbSpace.Table, typeof(rgdelinqadmin), "dranerel");
           }
       /// <summary>

@@ -60,7 +60,7 @@ namespace FenteLor
         /// a deserialized object relies on the static initializer, not on carried state.
         /// </summary>
         [NonSerialized]
-        private static TableDefinition _tableDef = (TableDefinition)initTableDef();
+        private static TableDefinition _tableDef = initTableDef();
 
         private long _ugcertfilternum;
         private long _institution;

@@ -53,7 +53,7 @@ namespace FenteLor
         /// Shared, non-serialized table definition used by every instance.
         /// </summary>
         [NonSerialized]
-        private static TableDefinition _tableDef = (TableDefinition)initTableDef();
+        private static TableDefinition _tableDef = initTableDef();
 
         private long _usergroupnum;
         private long _keytypenum;
