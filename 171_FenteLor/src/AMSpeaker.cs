@@ -313,11 +313,9 @@ public sealed class amspeaker : DataObject
         	// Draws the next value from the AMSpeakerNum legacy counter in the named data source.
         	// Each call may move that counter on, so calling twice for one row would skip a
         	// number.
-        	long tmpKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMSpeakerNum);
-
             // Goes through the property, so the new key is recorded as a change and saved with the
             // row.
-            this.amspeakernum = tmpKey;
+            this.amspeakernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMSpeakerNum);
         }
 
 

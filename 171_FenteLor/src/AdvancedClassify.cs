@@ -745,10 +745,9 @@ namespace FenteLor
                 // The key comes from the legacy counter named by LegacyKeys.ClassifyNBDocTypeNum.
                 // It is not an identity column (IsIdentity is false), so the database does not
                 // fill it.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyNBDocTypeNum);
                 // Assigned through the property so the change is recorded like any other field
                 // edit.
-                clnbdoctypenum = key;
+                clnbdoctypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClassifyNBDocTypeNum);
             }
         }
 

@@ -430,10 +430,9 @@ namespace FenteLor
                     if(this.obslabnum==0){
                         // dataSourceName is passed straight through and selects which database the
                         // legacy key counter is read from.
-                        long te = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ObsLabNum);
                         // Assigned through the property rather than the field, so the same
                         // setFieldIfDifferent path runs as for any other change.
-                        this.obslabnum = te;
+                        this.obslabnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ObsLabNum);
                     }
             }
 
@@ -645,10 +644,9 @@ namespace FenteLor
                     // Only a zero key is replaced. A key already present is kept, so repeated
                     // calls draw at most one key.
                     if(this.obsviewnum==0){
-                        long te = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ObsViewNum);
                         // Assigned through the property, so the change goes through
                         // setFieldIfDifferent like any other assignment.
-                        this.obsviewnum = te;
+                        this.obsviewnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ObsViewNum);
                     }
             }
 
@@ -1326,10 +1324,9 @@ namespace FenteLor
                     // Only a zero key is replaced. A key already present is kept, so repeated
                     // calls draw at most one key.
                     if(this.obslabfieldnum==0){
-                        long te = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ObsLabFieldNum);
                         // Assigned through the property, so the change goes through
                         // setFieldIfDifferent like any other assignment.
-                        this.obslabfieldnum = te;
+                        this.obslabfieldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ObsLabFieldNum);
                     }
             }
 

@@ -217,10 +217,8 @@ namespace FenteLor
 
                 // Takes the next number from the shared GISProxyPermissionNum sequence for the
                 // given data source.
-                long holder = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISProxyPermissionNum);
-
                 // Assigned through the property so the new key is recorded as a change.
-                this.gisproxypermisnum = holder;
+                this.gisproxypermisnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GISProxyPermissionNum);
             }
         }
 

@@ -156,10 +156,9 @@ namespace FenteLor
             // do not call the generator again.
             if(this.categorynum == 0)
             {
-                var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CategoryNum);   
                 // The key is assigned through the property, so it passes through
                 // setFieldIfDifferent like any other change.
-                this.categorynum = newKey;
+                this.categorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CategoryNum);
             }
         }
 

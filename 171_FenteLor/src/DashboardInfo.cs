@@ -226,9 +226,8 @@ namespace FenteLor
             // After a nonzero key exists, repeat calls do not call the generator again.
             if(this.dashboardnum == 0)
             {
-                var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DashboardNum);   
                 // Assigned through the property, so the change goes through setFieldIfDifferent.
-                this.dashboardnum = newKey;
+                this.dashboardnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DashboardNum);
             }
         }
 

@@ -417,7 +417,8 @@ namespace FenteLor {
         internal static TableDefinition initTableDef() {
             // The Property strings "_emailarchivenum" and "_domain" must match the field names
             // exactly. The length 255 on domain applies to the Char column only.
-            TableDefinition result = new TableDefinition(
+            // No indexes or primary key are declared for this table.
+            return new TableDefinition(
                 "domaincache",
                 new ColumnDefinition[] {
                     new ColumnDefinition("emailarchivenum", DataType.Integer) { Property = "_emailarchivenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
@@ -429,8 +430,6 @@ namespace FenteLor {
                 typeof(domaincache),
                 "dranerel"
             );
-            // No indexes or primary key are declared for this table.
-            return result;
         }
     } // End domaincache
 }
@@ -541,7 +540,8 @@ namespace FenteLor {
         internal static TableDefinition initTableDef() {
             // The Property strings "_sspath" and "_ssflags" must match the field names. Renaming a
             // field requires changing its string too.
-            TableDefinition result = new TableDefinition(
+            // No indexes or primary key are declared for this table.
+            return new TableDefinition(
                 "ealnstylesheet",
                 new ColumnDefinition[] {
                     new ColumnDefinition("sspath", DataType.Char, 255 ) { Property = "_sspath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
@@ -553,8 +553,6 @@ namespace FenteLor {
                 typeof(ealnstylesheet),
                 "dranerel"
             );
-            // No indexes or primary key are declared for this table.
-            return result;
         }
     } // End ealnstylesheet
 }

@@ -173,11 +173,10 @@ namespace FenteLor
       {
         // Draws the next value for this data source from the legacy key DeletedFileNum. For
         // example, if deletedfilenum is 0 and the generator returns 57, the row gets key 57.
-        long deletedfilenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName,
-                                                                     LegacyKeys.DeletedFileNum);
         // This goes through the property setter rather than the field, so the change is recorded
         // the same way as any other assignment.
-        deletedfilenum = deletedfilenumKey;
+        deletedfilenum = KeyGenerator.GenerateLegacyKey(dataSourceName,
+                                                                     LegacyKeys.DeletedFileNum);
       }
     }
 

@@ -207,10 +207,9 @@ namespace FenteLor
 		{
 			if (this.distrequestnum == 0)
 			{
-				long maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DistRequestNum);
 				// Assigning through the property marks the key as changed, so the generated value
 				// is saved along with the row.
-				this.distrequestnum = maxnum;
+				this.distrequestnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DistRequestNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration

@@ -113,10 +113,9 @@ namespace FenteLor
         {
             if (doctemplatenum == 0)
             {
-                long newVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocTemplate);
                 // This goes through the property setter, so the new key is recorded as a change
                 // and is written on save.
-                doctemplatenum = newVal;
+                doctemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocTemplate);
             }
         }
         

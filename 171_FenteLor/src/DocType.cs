@@ -222,10 +222,9 @@ namespace FenteLor
         {
             if (itemtypenum == 0)
             {
-                long newVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemType);
                 // This goes through the setter, so the generated key is marked as changed and is
                 // persisted with the row.
-                itemtypenum = newVal;
+                itemtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemType);
             }
         }
         

@@ -514,11 +514,10 @@ namespace FenteLor
             {
                 // The workspace number comes from the legacy key sequence of the given data
                 // source, not from a database identity column; IsIdentity is false.
-                var keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName,
-                    LegacyKeys.WorkspaceNum);
                 // Assigned through the property so the change is recorded like any other field
                 // edit.
-                workspacenum = keyValue;
+                workspacenum = KeyGenerator.GenerateLegacyKey(dataSourceName,
+                    LegacyKeys.WorkspaceNum);
             }
         }
 

@@ -616,11 +616,10 @@ namespace FenteLor
 			{
 				if (commnum == 0)
 				{
-				    long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CommNum);
 				    // The key is set through the property rather than the field so that
 				    // setFieldIfDifferent records commnum as changed and the new key is written on
 				    // save.
-				    commnum = key;
+				    commnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CommNum);
 				}
 			}
 

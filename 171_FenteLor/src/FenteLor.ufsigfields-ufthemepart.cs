@@ -383,10 +383,9 @@ namespace FenteLor
         {
             if ((this.ufstringnum == 0))
             {
-                long NewMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFStringNum);
                 // This goes through the property setter, so the new key is recorded like any other
                 // field change.
-                this.ufstringnum = NewMaxNum;
+                this.ufstringnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFStringNum);
             }
         }
         

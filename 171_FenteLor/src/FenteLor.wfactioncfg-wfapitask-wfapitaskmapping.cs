@@ -286,10 +286,9 @@ namespace FenteLor {
             // kept, and only zero triggers generation of the next legacy key for the given data
             // source.
             if (apitasknum == 0) {
-                long nextval = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.APITaskNum);
                 // Assigning through the property, not the field, lets the base class record the
                 // change so the new key is persisted.
-                apitasknum = nextval;
+                apitasknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.APITaskNum);
             }
         }
         public override bool UseNonStandardKeyGeneration {

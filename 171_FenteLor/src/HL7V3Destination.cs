@@ -249,10 +249,9 @@ namespace FenteLor
                 {
                      // The key is taken from the legacy counter for this table on the given data
                      // source.
-                     long hl7v3destnumVal = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3DestNum);
                      // The key is set through the property, so the new key goes through the same
                      // change tracking as any other field.
-                     this.hl7v3destnum = hl7v3destnumVal;
+                     this.hl7v3destnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3DestNum);
                 } 
             }
 

@@ -194,10 +194,9 @@ namespace FenteLor
 			// legacy key.
 			if (mrreviewqueuenum == 0)
 			{
-				long nextKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRReviewQueueNum);
 				// Going through the property rather than the field lets setFieldIfDifferent see
 				// the new key the same way it sees any other edit.
-				mrreviewqueuenum = nextKey;
+				mrreviewqueuenum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRReviewQueueNum);
 			}
 		}
 

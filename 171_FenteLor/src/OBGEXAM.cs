@@ -1071,10 +1071,9 @@ namespace FenteLor
       {
         // The number comes from the legacy ExamNum counter for the given data source, not from the
         // database. That is why examnum is declared with IsIdentity = false.
-        long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExamNum);
         // The value goes through the property setter, so the change is recorded the same way as
         // any other assignment.
-        examnum = value;
+        examnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExamNum);
       }
     }
 

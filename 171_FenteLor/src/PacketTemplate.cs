@@ -143,10 +143,9 @@ namespace FenteLor
             {
                 // The key comes from the data source's legacy counter for packet templates rather
                 // than from an identity column.
-                var packettemplatenum = FenteLor.KeyGenerator.GenerateLegacyKey(
+                this.packettemplatenum = FenteLor.KeyGenerator.GenerateLegacyKey(
                     dataSourceName,
                     LegacyKeys.PacketTemplateNum);
-                this.packettemplatenum = packettemplatenum;
             }
         }
 

@@ -140,10 +140,9 @@ namespace FenteLor
             if (this.pagenum == 0)
             {
                 // The number is drawn from the legacy counter for pages in the named data source.
-                var pagenum = FenteLor.KeyGenerator.GenerateLegacyKey(
+                this.pagenum = FenteLor.KeyGenerator.GenerateLegacyKey(
                     dataSourceName,
                     LegacyKeys.Page);
-                this.pagenum = pagenum;
             }
         }
 

@@ -208,11 +208,10 @@ public sealed class rcmcapturecodes : DataObject
 		};
 
 		// Create and return the resulting table definition
-		TableDefinition tableDef = new TableDefinition("rcmcapturecodes", columns, indexes, DbSpace.Current, typeof(rcmcapturecodes), /*schema*/"dranerel");
 		// Index 1 is unique on codeitemnum (columns[0]). Indexes 2 and 3 are non-unique on
 		// claimitemnum (columns[1]) and clmdetailitemnum (columns[2]). The other columns have no
 		// index here.
-		return tableDef;
+		return new TableDefinition("rcmcapturecodes", columns, indexes, DbSpace.Current, typeof(rcmcapturecodes), /*schema*/"dranerel");
 	 }	
 	#endregion
 

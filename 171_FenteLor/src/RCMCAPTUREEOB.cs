@@ -337,11 +337,10 @@ public sealed class rcmcaptureeob : DataObject
 		};
 
 		// Create and return the resulting table definition
-		TableDefinition tableDef = new TableDefinition("rcmcaptureeob", columns, indexes, DbSpace.Current, typeof(rcmcaptureeob), /*schema*/"dranerel");
 		// Index 1 is unique on rcmcaptureeobnum (columns[0]). Index 2 covers batchnum (columns[2])
 		// and index 3 covers itemnum (columns[3]). payoritemnum (columns[1]) is skipped by
 		// position, and the page, check and date columns have no index.
-		return tableDef;
+		return new TableDefinition("rcmcaptureeob", columns, indexes, DbSpace.Current, typeof(rcmcaptureeob), /*schema*/"dranerel");
 	 }	
 	#endregion
 

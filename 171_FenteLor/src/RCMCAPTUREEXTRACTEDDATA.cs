@@ -144,10 +144,9 @@ public sealed class rcmcaptureextracteddata : DataObject
 		};
 
 		// Create and return the resulting table definition
-		TableDefinition tableDef = new TableDefinition("rcmcaptureextracteddata", columns, indexes, DbSpace.Current, typeof(rcmcaptureextracteddata), /*schema*/"dranerel");
 		// Both indexes are non-unique: one on itemnum and one on batchnum. obblobnum has no index,
 		// so lookups by blob number are not served by these definitions.
-		return tableDef;
+		return new TableDefinition("rcmcaptureextracteddata", columns, indexes, DbSpace.Current, typeof(rcmcaptureextracteddata), /*schema*/"dranerel");
 	 }	
 	#endregion
 

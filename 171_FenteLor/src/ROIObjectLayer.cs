@@ -162,11 +162,10 @@ namespace FenteLor {
 		{
 			if(roirequesttypenum == 0)
 			{
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName,
-															 LegacyKeys.ROIRequestTypeNum);
 				// Assigning through the property, not the field, lets setFieldIfDifferent record
 				// the change like any other edit.
-				roirequesttypenum = newKey;
+				roirequesttypenum = KeyGenerator.GenerateLegacyKey(dataSourceName,
+															 LegacyKeys.ROIRequestTypeNum);
 			}
 		}
 		#endregion
@@ -834,10 +833,9 @@ namespace FenteLor {
 		{
 			if(roiextitemnum == 0)
 			{
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName,
-															 LegacyKeys.ROIExtItemNum);
 				// Assigning through the property lets setFieldIfDifferent record the change.
-				roiextitemnum = newKey;
+				roiextitemnum = KeyGenerator.GenerateLegacyKey(dataSourceName,
+															 LegacyKeys.ROIExtItemNum);
 			}
 		}
 		#endregion

@@ -577,10 +577,9 @@ namespace FenteLor
         {
             if (cqnum == 0)
             {
-                long newNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CustomQueryNum);
                 // Goes through the property so that the new key counts as a change and is saved
                 // with the row.
-                cqnum = newNum;
+                cqnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CustomQueryNum);
             }
         }
 

@@ -140,10 +140,9 @@ namespace FenteLor
             {
                 // Each call draws a new legacy key for the given data source. Calling it with a
                 // different dataSourceName draws from that source instead.
-                long key = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.VendorNeutralArchiveSOPClassNum);
                 // The key goes through the property setter, so the change is recorded like any
                 // other assignment.
-                vnasopclassnum = key;
+                vnasopclassnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.VendorNeutralArchiveSOPClassNum);
             }        
         }
 

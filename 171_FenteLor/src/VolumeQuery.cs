@@ -181,9 +181,8 @@ namespace FenteLor
             {
                 // Draws the next value from the legacy counter for this data source. Each call
                 // consumes a number, so keys can have gaps.
-                Int64 volumequerynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VolumeQueryNum);
                 // Uses the property rather than the field, so the new key is recorded as a change.
-                this.volumequerynum = volumequerynum;
+                this.volumequerynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VolumeQueryNum);
             }
         }
 

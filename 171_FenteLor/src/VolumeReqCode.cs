@@ -161,9 +161,8 @@ namespace FenteLor
             if ((this.volumereqcodenum == 0))
             {
                 // Each call takes a new number from the data source's legacy counter.
-                Int64 volumereqcodenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VolumeReqCodeNum);
                 // Assigning through the property marks the key as changed so it is written.
-                this.volumereqcodenum = volumereqcodenum;
+                this.volumereqcodenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VolumeReqCodeNum);
             }
         }
 

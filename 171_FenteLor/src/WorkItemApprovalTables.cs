@@ -841,10 +841,9 @@ new ColumnDefinition( "approvalpathnum", ((Meldanix.Data.DataType)(1)) ) {Proper
                 // The key comes from the legacy generator for the given data source, so every data
                 // source keeps its own sequence of approval event numbers. Whatever the generator
                 // throws reaches the caller, and approvaleventnum stays zero.
-                System.Int64 val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalEventNum);
                 // Going through the property rather than the field means setFieldIfDifferent sees
                 // the new key, so the change is tracked like any other column value.
-                this.approvaleventnum = val;
+                this.approvaleventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApprovalEventNum);
             }
         }
 

@@ -474,13 +474,11 @@ namespace FenteLor
             };
 
             // Create the table definition
-            TableDefinition tableDef = new TableDefinition("aacompinstaudit", colDefs, indDefs, DbSpace.PermanentData, typeof(aacompinstaudit), "dranerel");
-
             // The index definitions pick columns by array position: 0 is masterauditnum, 1 is
             // aacompinstnum and 2 is aacomponentnum. Reordering colDefs silently moves the
             // indexes. Only masterauditnum is unique, so duplicate values there fail at the
             // database, while instance and component numbers may repeat across audit rows.
-            return tableDef;
+            return new TableDefinition("aacompinstaudit", colDefs, indDefs, DbSpace.PermanentData, typeof(aacompinstaudit), "dranerel");
         }
 
         /// Columns for the table.

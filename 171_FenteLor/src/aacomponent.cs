@@ -307,10 +307,9 @@ namespace FenteLor
                 // The key comes from the legacy generator for the AdvancedAdminComponentNum
                 // counter on the named datasource, where null means the default datasource. Any
                 // exception from the generator propagates and leaves aacomponentnum at 0.
-                long maxID = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdvancedAdminComponentNum);
                 // The assignment goes through the property, so setFieldIfDifferent records the new
                 // value like any other change.
-                this.aacomponentnum = maxID;
+                this.aacomponentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdvancedAdminComponentNum);
             }
         }
 
@@ -434,14 +433,12 @@ namespace FenteLor
             };
 
             // Create the table definition
-            TableDefinition tableDef = new TableDefinition("aacomponent", colDefs, indDefs, DbSpace.PermanentData, typeof(aacomponent), "dranerel");
-
             // Indexes refer to colDefs by position: 0 is aacomponentnum, 1 is componenttype and 2
             // is componentversion. aacomponent2 lists version before type, so that column order is
             // part of the index. Reordering colDefs changes which columns are indexed. Only
             // aacomponent1 is unique, so two components with the same version and type are
             // allowed.
-            return tableDef;
+            return new TableDefinition("aacomponent", colDefs, indDefs, DbSpace.PermanentData, typeof(aacomponent), "dranerel");
         }
 
         /// Columns for the table.

@@ -431,10 +431,9 @@ namespace FenteLor
                 // The key comes from the legacy key sequence for action numbers in the named data
                 // source, not from a database identity, which matches IsIdentity being false on
                 // the key column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ActionNum);
                 // This is assigned through the property, not the field, so the new key is recorded
                 // as a change and is written with the row.
-                actionnum = key;
+                actionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ActionNum);
             }
         }
 

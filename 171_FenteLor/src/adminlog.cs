@@ -212,10 +212,9 @@ namespace FenteLor
             // Zero is the unset marker, so zero can never be kept as a real adminlognum.
             if (adminlognum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdminLogNum);
                 // Assigning through the property instead of the field lets setFieldIfDifferent
                 // record the new key as a changed value.
-                adminlognum = key;
+                adminlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AdminLogNum);
             }
         }
 

@@ -165,10 +165,9 @@ namespace FenteLor
             {
                 // The key comes from the legacy generator for the named data source, not from the
                 // database, because the column is not an identity column.
-                Int64 newId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApplicationEntityTemplateNum);
                 // The assignment goes through the property setter, so the new key is recorded as a
                 // field change before the insert.
-                aetemplatenum = newId;
+                aetemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ApplicationEntityTemplateNum);
             }
         }
 

@@ -223,10 +223,9 @@ namespace FenteLor
             if (aiprocessnum == 0)
             {
                 // Legacy key generation.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AIProcessNum);
                 // This goes through the property setter, so the key change is recorded like any
                 // other field change.
-                this.aiprocessnum = key;
+                this.aiprocessnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AIProcessNum);
             }
         }
 

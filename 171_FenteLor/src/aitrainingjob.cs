@@ -188,10 +188,9 @@ namespace FenteLor
 			{
 				// The local variable has the same name as the property. That is why the assignment
 				// below needs "this." to reach the property and not the local.
-				long aitrainingjobnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.AITrainingjobNum);
 				// This sets the key through the property, so it goes through setFieldIfDifferent
 				// like any other edit.
-				this.aitrainingjobnum = aitrainingjobnum;
+				this.aitrainingjobnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.AITrainingjobNum);
 			}
 		}
 

@@ -225,10 +225,8 @@ internal static TableDefinition initTableDef()
             // The index and the table are both stored in DbSpace.Index1. The columns array order
             // fixes the positions used by columns[n] above, so reordering it would move the index
             // onto another column.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("ammtgtypextexttype", columns, indexes, DbSpace.Index1, typeof(ammtgtypextexttype), "dranerel");
             // END: initialize table definition
-
-            return table;
+            return new Meldanix.Data.TableDefinition("ammtgtypextexttype", columns, indexes, DbSpace.Index1, typeof(ammtgtypextexttype), "dranerel");
         }
         #endregion
 

@@ -188,10 +188,8 @@ internal static TableDefinition initTableDef()
 
             // Unlike ammtgtypextexttype, this table and its index are placed in DbSpace.Primary
             // rather than Index1.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("ammtgtypxpktmpl", columns, indexes, DbSpace.Primary, typeof(ammtgtypxpktmpl), "dranerel");
             // END: initialize table definition
-
-            return table;
+            return new Meldanix.Data.TableDefinition("ammtgtypxpktmpl", columns, indexes, DbSpace.Primary, typeof(ammtgtypxpktmpl), "dranerel");
         }
         #endregion
 

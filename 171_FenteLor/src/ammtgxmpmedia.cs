@@ -279,10 +279,8 @@ internal static TableDefinition initTableDef()
 				};
 
             // The table and its index both sit in DbSpace.Primary.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("ammtgxmpmedia", columns, indexes, DbSpace.Primary, typeof(ammtgxmpmedia), "dranerel");
             // END: initialize table definition
-
-            return table;
+            return new Meldanix.Data.TableDefinition("ammtgxmpmedia", columns, indexes, DbSpace.Primary, typeof(ammtgxmpmedia), "dranerel");
         }
         #endregion
 

@@ -197,10 +197,8 @@ internal static TableDefinition initTableDef()
 				};
 
             // The table and its index are stored in DbSpace.Index1.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("amnumbertype", columns, indexes, DbSpace.Index1, typeof(amnumbertype), "dranerel");
             // END: initialize table definition
-
-            return table;
+            return new Meldanix.Data.TableDefinition("amnumbertype", columns, indexes, DbSpace.Index1, typeof(amnumbertype), "dranerel");
         }
         #endregion
 

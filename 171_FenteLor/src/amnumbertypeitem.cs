@@ -314,10 +314,8 @@ internal static TableDefinition initTableDef()
 				};
 
             // The table and both of its indexes are stored in DbSpace.Index1.
-            Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("amnumbertypeitem", columns, indexes, DbSpace.Index1, typeof(amnumbertypeitem), "dranerel");
             // END: initialize table definition
-
-            return table;
+            return new Meldanix.Data.TableDefinition("amnumbertypeitem", columns, indexes, DbSpace.Index1, typeof(amnumbertypeitem), "dranerel");
         }
         #endregion
 

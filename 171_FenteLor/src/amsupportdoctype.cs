@@ -217,10 +217,8 @@ public sealed class amsupportdoctype : DataObject
         {
         	// Uses its own AMSuppDocTypeNum counter, separate from the speaker counter, so each
         	// table numbers its rows independently.
-        	long tmpKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMSuppDocTypeNum);
-
             // Set through the property so the change is tracked.
-            this.amsuppdoctypenum = tmpKey;
+            this.amsuppdoctypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMSuppDocTypeNum);
         }
 
 

@@ -332,10 +332,9 @@ namespace FenteLor
             {
                 if (textoverlaynum == 0)
                 {
-                  Int64 maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TextOverlayNum);
                   // Written through the property, so the generated key passes through
                   // setFieldIfDifferent like any other column write.
-                  textoverlaynum = maxnumKey;
+                  textoverlaynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TextOverlayNum);
                 }
             }
             #endregion //Max Key Generation

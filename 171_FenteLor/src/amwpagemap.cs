@@ -157,11 +157,9 @@ namespace FenteLor
             // keeps its key.
             if ((this.ampagemapnum == 0))
             {
-                Int64 retValue =
-                    KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMPageMapNum);
                 // Assigned through the property so the new key is marked as changed and gets
                 // saved.
-                ampagemapnum = retValue;
+                ampagemapnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMPageMapNum);
             }
         }
 

@@ -152,10 +152,8 @@ namespace FenteLor
             // Generates a key only while it is zero, so a record that already has one keeps it.
             if ((this.amstylenum == 0))
             {
-                Int64 retValue =
-                    KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMStyleNum);
                 // Assigned through the property so the generated key is tracked as changed.
-                amstylenum = retValue;
+                amstylenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AMStyleNum);
             }
         }
 

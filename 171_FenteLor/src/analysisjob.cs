@@ -413,10 +413,9 @@ namespace FenteLor
                 // The key comes from the legacy generator for this data source under the
                 // AnalysisJobNum entry, not from the database, which matches IsIdentity = false on
                 // the key column.
-                var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AnalysisJobNum);
                 // This goes through the property setter, so the new key is recorded as a changed
                 // field like any other assignment.
-                analysisjobnum = key;
+                analysisjobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AnalysisJobNum);
             }
         }
 

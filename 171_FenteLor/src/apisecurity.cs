@@ -187,10 +187,9 @@ namespace FenteLor
 			{ 
 				// Asks KeyGenerator for a legacy key under LegacyKeys.APISecurityNum, in the data
 				// source passed in.
-				long newValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.@APISecurityNum);  
 				// Assigned through the property, so the new key goes through setFieldIfDifferent
 				// like any other change.
-				apisecuritynum = newValue; 
+				apisecuritynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.@APISecurityNum);
 			} 
 		}
 

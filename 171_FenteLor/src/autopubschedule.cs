@@ -449,8 +449,7 @@ namespace FenteLor {
 				// receive different keys. The primary key column declares MaxNumKey = 115, which
 				// should be the same counter LegacyKeys.AutoPubSchedule names here; change them
 				// together.
-				long newKey = KeyGenerator.GenerateLegacyKey (dataSourceName, LegacyKeys.AutoPubSchedule);
-				this.schedordernum = newKey;
+				this.schedordernum = KeyGenerator.GenerateLegacyKey (dataSourceName, LegacyKeys.AutoPubSchedule);
 			}
 		}
 		/// <summary>

@@ -166,10 +166,9 @@ namespace FenteLor
 			if (blaqappnum == 0L)
 			{
 				// Draws the next value from the legacy key source for this data source.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BlaqAppNum);
 				// Assigned through the property, not the field, so the new key is tracked as a
 				// change and gets saved.
-				blaqappnum = newKey;
+				blaqappnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.BlaqAppNum);
 			}
 		}
 

@@ -115,10 +115,9 @@ namespace FenteLor {
 			// legacy generator, for the data source given. A caller-supplied non-zero wcalnum is
 			// kept as it is, so the same key can be reused for several rows if callers preset it.
 			if (this.wcalnum == 0) {
-				var newKey = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WCalNum);
 				// Assigning through the property rather than the field marks wcalnum as changed,
 				// so the new key is written with the row.
-				this.wcalnum = newKey;
+				this.wcalnum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WCalNum);
 			}
 		}
 

@@ -278,10 +278,9 @@ namespace FenteLor {
         if ((wkstemplatenum == 0)) {
           // The key comes from the generator named by LegacyKeys.WksTemplateNum, not from a
           // database identity column; this matches IsIdentity being false on the key column.
-          long tmpMaxKey = KeyGenerator.GenerateLegacyKey (dataSourceName ,
-                                                          LegacyKeys.WksTemplateNum);
           // Assigned through the property so the new key is recorded as a changed field.
-          this.wkstemplatenum = tmpMaxKey;
+          this.wkstemplatenum = KeyGenerator.GenerateLegacyKey (dataSourceName ,
+                                                          LegacyKeys.WksTemplateNum);
       }
     }
 

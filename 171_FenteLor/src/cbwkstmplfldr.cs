@@ -157,10 +157,9 @@ namespace FenteLor {
         if ((cbwkstmplfldrnum == 0)) {
           // Uses its own generator, LegacyKeys.CBWksTmplFldrNum, separate from the template key
           // sequence. Folder numbers and template numbers are therefore counted independently.
-          long tmpMaxKey = KeyGenerator.GenerateLegacyKey (dataSourceName ,
-                                                          LegacyKeys.CBWksTmplFldrNum);
           // Set through the property so the change is tracked.
-          this.cbwkstmplfldrnum = tmpMaxKey;
+          this.cbwkstmplfldrnum = KeyGenerator.GenerateLegacyKey (dataSourceName ,
+                                                          LegacyKeys.CBWksTmplFldrNum);
       }
     }
 

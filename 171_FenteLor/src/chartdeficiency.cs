@@ -671,10 +671,9 @@ namespace FenteLor
 			// A nonzero dfcynum is left untouched here.
 			if (dfcynum == 0)
 			{
-				long newMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DfcyNum);
 				// Assigning through the property rather than the field routes the new key through
 				// setFieldIfDifferent like any other change.
-				dfcynum = newMaxNum;
+				dfcynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DfcyNum);
 			}
 		}
 

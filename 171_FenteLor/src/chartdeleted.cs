@@ -1660,10 +1660,9 @@ namespace FenteLor
 				// Runs only for the data source passed in, so the caller must pass the same data
 				// source the record will be saved to, or keys from different sources could
 				// collide.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtDelNum);
 				// Goes through the property setter rather than the field so the change is recorded
 				// against the CHTDELNUM column like any other edit.
-				this.chtdelnum = key;
+				this.chtdelnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtDelNum);
 			}
 		}
 

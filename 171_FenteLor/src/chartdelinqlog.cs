@@ -169,8 +169,7 @@ namespace FenteLor
 			// call does not draw another legacy key.
 			if (this.chtdfcynum == 0)
 			{
-				long chtdfcynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtDfcyNum);
-				this.chtdfcynum = chtdfcynum;
+				this.chtdfcynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtDfcyNum);
 			}
 
         }

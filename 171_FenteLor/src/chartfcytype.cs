@@ -162,8 +162,7 @@ namespace FenteLor
 			// A zero key means unassigned; a nonzero key set by the caller is kept unchanged.
 			if (this.dfcytypenum == 0)
 			{
-				long dfcytypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DfcyTypeNum);
-				this.dfcytypenum = dfcytypenum;
+				this.dfcytypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DfcyTypeNum);
 			}
 
         }

@@ -139,8 +139,7 @@ namespace FenteLor
 			// is kept.
 			if (this.chtgroupnum == 0)
 			{
-				long chtgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtGroupNum);
-				this.chtgroupnum = chtgroupnum;
+				this.chtgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtGroupNum);
 			}
 
         }

@@ -269,10 +269,9 @@ namespace FenteLor
             {
                 // Each call takes a new value from the legacy counter for this data source; a key
                 // taken for a record that is never saved is not reused.
-                long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OnUsMappingNum);
                 // Assigning through the property marks onusmappingnum as changed, so the new key
                 // is written with the insert.
-                this.onusmappingnum = maxNum;
+                this.onusmappingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OnUsMappingNum);
             }
         }
         

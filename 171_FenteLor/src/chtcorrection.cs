@@ -284,12 +284,10 @@ namespace FenteLor
 
 			// Unlike the two rule tables, this table and its indexes go in DbSpace.Default, not
 			// DbSpace.SchemaData.
-			TableDefinition tableDefinition = new TableDefinition("chtcorrection", columnDefinitions, indexDefinitions,
-				DbSpace.Default, typeof (chtcorrection), "dranerel");
-
 			// Only chtcorrection1 is declared unique. Lookups by chtnum or status may match many
 			// rows.
-			return tableDefinition;
+			return new TableDefinition("chtcorrection", columnDefinitions, indexDefinitions,
+				DbSpace.Default, typeof (chtcorrection), "dranerel");
 		}
 
 		#endregion

@@ -161,9 +161,8 @@ public sealed class contentlastmod : DataObject
     {
         if (ctlastmodifiednum == 0)
         {
-                long maxKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CTLastModifiedNum);
                 // This assigns through the property rather than the field.
-                ctlastmodifiednum = maxKey;
+                ctlastmodifiednum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CTLastModifiedNum);
         }
     }
 

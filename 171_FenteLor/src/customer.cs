@@ -98,10 +98,9 @@ namespace FenteLor {
       // this twice does not consume a second key.
       if ( customernum == 0 ) 
       {
-          long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Customer);
           // Assigning through the property, not the field, records the change, so the new key is
           // written on save.
-          customernum = keyValue;
+          customernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Customer);
       }
     }
 

@@ -44,11 +44,10 @@ namespace FenteLor
             if (cvswflayoutnum == 0)
             {
                 // maxnum generation ArgumentName=cvswflayoutnum
-                long _inckey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CVSWFLayoutNum);
                 // The key comes from the legacy key generator for this data source, not from a
                 // database identity. That is why the column below has IsIdentity = false and a
                 // MaxNumKey of 707.
-                cvswflayoutnum = _inckey;
+                cvswflayoutnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CVSWFLayoutNum);
             }
         }
 

@@ -232,10 +232,9 @@ namespace FenteLor {
 			// The key comes from the legacy key generator for the named data source under
 			// LegacyKeys.DashboardLogNum, not from the database, because the column is not an
 			// identity.
-			long dashboardlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DashboardLogNum);
 			// Goes through the property setter rather than the field so the new key is recorded as
 			// a changed field.
-			this.dashboardlognum = dashboardlognum;
+			this.dashboardlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DashboardLogNum);
 		}
 	}
 

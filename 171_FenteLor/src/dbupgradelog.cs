@@ -255,10 +255,9 @@ namespace FenteLor
 			if (dbupgradenum == 0)
 			{
 				// This code is automatically generated.
-				long tmpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DBUpgradeNum);
 				// Assigned through the property, so the new key is recorded as a changed field
 				// like any other assignment.
-				dbupgradenum = tmpnum;
+				dbupgradenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DBUpgradeNum);
 				// End of codegen-controlled section.
 			}
 		}

@@ -402,11 +402,9 @@ namespace FenteLor
       {
         // Standard case, single primary key field.
         // Get a new key for the primary key.
-        long newKey =
-          KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocumentCompositionFieldClauseNum);
         // Setting the property, not the field, marks the key column as changed so it is written
         // with the insert.
-        this.dcfieldclausenum = newKey;
+        this.dcfieldclausenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocumentCompositionFieldClauseNum);
       }
     }
 

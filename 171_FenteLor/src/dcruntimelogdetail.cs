@@ -133,10 +133,9 @@ namespace FenteLor
             // use up another counter value.
             if (dcruntimelgdtlnum == 0)
             {
-                long legacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocCompRuntimeDetailLogNum);
                 // The key is set through the property rather than the field, so
                 // setFieldIfDifferent can record the change, as it does for any other field write.
-                dcruntimelgdtlnum = legacyKey;
+                dcruntimelgdtlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocCompRuntimeDetailLogNum);
             }
         }
 

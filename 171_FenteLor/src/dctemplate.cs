@@ -283,10 +283,9 @@ namespace FenteLor
             // drawn. A template that already has a key keeps it when this is called again.
             if (dctemplatenum == 0)
             {
-                long legacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCTemplateNum);
                 // The key is assigned through the property, so setFieldIfDifferent records it as a
                 // changed field.
-                dctemplatenum = legacyKey;
+                dctemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DCTemplateNum);
             }
         }
 

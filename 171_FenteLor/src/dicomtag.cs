@@ -175,10 +175,9 @@ namespace FenteLor
             {
                 // The key is drawn from the legacy generator for the given data source under
                 // LegacyKeys.DiacomTagNum. That spelling must match the member as declared.
-                Int64 newId = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DiacomTagNum);
                 // The key is set through the property so that the change is tracked like any other
                 // field edit.
-                dicomtagnum = newId;
+                dicomtagnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DiacomTagNum);
             }
         }
 

@@ -157,8 +157,7 @@ objectMapper.MapColumn(ref _distprocessnum, Columns.DISTPROCESSNUM);
 			{
 				// Each call takes a new key from the DistProcess sequence for this data source, so
 				// call it once per new row.
-				long distprocessnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.DistProcess );
-				this.distprocessnum = distprocessnum;
+				this.distprocessnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.DistProcess );
 			}
 		}
 

@@ -282,10 +282,9 @@ namespace FenteLor
             {
                 // Draws from the legacy key sequence named by LegacyKeys.DocDistLogNum for the
                 // given data source. Each call that passes the check takes one key from it.
-                long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocDistLogNum);
                 // Assigned through the property, so the change goes through setFieldIfDifferent
                 // like any other field edit.
-                docdistlognum = maxNum;
+                docdistlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DocDistLogNum);
             }
         }
         

@@ -180,11 +180,9 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter for this table, not from a database
 				// identity, which matches IsIdentity being false on the key column below.
-				long packetitemsetnumValue = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.PacketItemSetNum );
-
 				// Assigned through the property so the change is tracked like any other field
 				// change.
-				this.packetitemsetnum = packetitemsetnumValue;
+				this.packetitemsetnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.PacketItemSetNum );
 			}
 
 		}

@@ -231,8 +231,7 @@ namespace FenteLor
 			// counter, so a key set by the caller is kept and repeated calls draw no further keys.
 			if (xmlstylenum == 0)
 			{
-				long key = KeyGenerator.GenerateLegacyKey (dataSourceName, LegacyKeys.DocTypeXMLStyle);
-				this.xmlstylenum = key;
+				this.xmlstylenum = KeyGenerator.GenerateLegacyKey (dataSourceName, LegacyKeys.DocTypeXMLStyle);
 			}
 		}
 

@@ -370,16 +370,14 @@ namespace FenteLor
 
             // The literal table name must stay equal to the class name, because TableName is
             // computed from the type.
-            TableDefinition tableDef = new TableDefinition(
+            // This value is stored once in the static _tableDef and shared by every instance.
+            return new TableDefinition(
                 tableName: "dynfoldfoldertype",
                 columns: columns,
                 indexes: indexes,
                 dbspace: DbSpace.Data,
                 dataObjectType:typeof(dynfoldfoldertype),
                 schemaName: "dranerel");
-
-            // This value is stored once in the static _tableDef and shared by every instance.
-            return tableDef;
         }
     }
 }

@@ -128,10 +128,9 @@ namespace FenteLor
                             // Each call takes a fresh key from the TemplateNum legacy counter for
                             // this data source, so calling this twice on a zero row would burn a
                             // number.
-                            var maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TemplateNum);
                             // Goes through the property setter, so the new key is recorded as a
                             // field change like any other assignment.
-                            this.templatenum = maxnumKey;
+                            this.templatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TemplateNum);
                         }
 				}
 

@@ -235,10 +235,9 @@ namespace FenteLor
                 // Runs only when ssrulegroupnum is 0, so 0 acts as the "no key yet" marker and a
                 // caller-assigned nonzero key is kept. A group can therefore never be stored with
                 // key 0 through this path.
-                long tmpkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SSRuleGroup);
                 // Assigned through the property, so the new key is recorded as a change and
                 // included in the insert.
-                ssrulegroupnum = tmpkey;
+                ssrulegroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SSRuleGroup);
             }
         }
 

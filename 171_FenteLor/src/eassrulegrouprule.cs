@@ -239,10 +239,9 @@ namespace FenteLor
                 // Runs only while ssrulenum is 0, treating 0 as "unassigned"; a preset nonzero
                 // number is never replaced. It uses the SSRule sequence, not the group sequence,
                 // so rule and group numbers are drawn independently.
-                long tmpkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SSRule);
                 // Setting through the property marks the key as changed so it is written on
                 // insert.
-                ssrulenum = tmpkey;
+                ssrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SSRule);
             }
         }
 

@@ -671,10 +671,9 @@ namespace FenteLor
             // through this path.
             if (this.ecaccountnum == 0)
             {
-                long x = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ECAccountNum);
                 // Goes through the property setter rather than the field, so the new key is
                 // recorded through setFieldIfDifferent like any other change.
-                this.ecaccountnum = x;
+                this.ecaccountnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ECAccountNum);
             }
         }
 

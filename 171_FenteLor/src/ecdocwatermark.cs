@@ -268,10 +268,9 @@ namespace FenteLor {
 			if (ecwatermarknum == 0) {
 				// The key comes from the legacy counter named by LegacyKeys.ECWatermarkNum for the
 				// given data source. Each call takes a new value from that counter.
-				long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECWatermarkNum);
 				// This goes through the property setter, so the new key is recorded as a changed
 				// field and is written on save.
-				this.ecwatermarknum = newKey;
+				this.ecwatermarknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECWatermarkNum);
 			}
 		}
 		

@@ -246,10 +246,8 @@ namespace FenteLor
 			if (ecproductnum == 0)
 			{
 				// Requesting a maxnum key for ecproductnum
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECProductNum);
-
 				// Goes through the property setter, so the new key is recorded as a field change.
-				ecproductnum = key;
+				ecproductnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECProductNum);
 			}
 		}
 

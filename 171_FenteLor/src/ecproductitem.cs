@@ -263,10 +263,8 @@ namespace FenteLor
 			if (ecproductitemnum == 0)
 			{
 				// Requesting a maxnum key for ecproductitemnum
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECProductItemNum);
-
 				// Assigned through the property, so the generated key is tracked as a change.
-				ecproductitemnum = key;
+				ecproductitemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECProductItemNum);
 			}
 		}
 

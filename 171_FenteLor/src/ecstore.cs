@@ -342,10 +342,9 @@ namespace FenteLor
 			{
 				// The new number comes from the shared legacy key sequence for store numbers. A
 				// failure there is raised by GenerateLegacyKey before the field is touched.
-				long veNum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECStoreNum );
 				// The number is set through the property, so the change is tracked like any other
 				// edit.
-				this.ecstorenum = veNum;
+				this.ecstorenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ECStoreNum );
 			}
 		}
 		

@@ -390,10 +390,9 @@ namespace FenteLor
       {
         // The key comes from the legacy key sequence named by EISOnRampOptionsNum, scoped to the
         // given data source.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISOnRampOptionsNum);
         // Setting the value through the property passes it to setFieldIfDifferent, the same path
         // every other column setter uses.
-        eisonrampoptnsnum = key;
+        eisonrampoptnsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISOnRampOptionsNum);
 
       }
     }

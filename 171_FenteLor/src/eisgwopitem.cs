@@ -249,10 +249,9 @@ namespace FenteLor {
     /// </summary>
     public override void SetMaxnumKey( string dataSourceName ) {
       if ( eisgwopitemnum == 0 ) {
-        long val = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EISGatewayOperationItemNum );
         // This goes through the property setter, so the new key is tracked as a changed field like
         // any other assignment.
-        eisgwopitemnum = val;
+        eisgwopitemnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EISGatewayOperationItemNum );
       }
     }
     

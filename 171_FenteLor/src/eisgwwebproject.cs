@@ -252,9 +252,8 @@ namespace FenteLor {
     /// </summary>
     public override void SetMaxnumKey( string dataSourceName ) {
       if ( webserviceprojnum == 0 ) {
-        long val = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.WebServiceProjectNum );
         // This goes through the property setter, so the new key is tracked as a changed field.
-        webserviceprojnum = val;
+        webserviceprojnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.WebServiceProjectNum );
       }
     }
     

@@ -207,10 +207,9 @@ using System;
 			// Zero is the "unassigned" marker. A record loaded with key 0 would be given a new key
 			// here.
 			if ( this.eiswebservicenum == 0 ) {
-				long key = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EISWebServiceNum );
 				// Going through the property records the new key as a change, so it is written
 				// with the rest of the insert.
-				this.eiswebservicenum = key;
+				this.eiswebservicenum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EISWebServiceNum );
 			}
 		   
         }
@@ -492,11 +491,9 @@ using System;
             };
 
             // Create the table definition
-            TableDefinition configTable = new TableDefinition( "eisgwwebservice", configColumns, configIndexes, DbSpace.DataSpace, 
-                typeof(FenteLor.eisgwwebservice), "dranerel" );
-            
             // The owner name "dranerel" is the same for all the tables shown.
-            return configTable;
+            return new TableDefinition( "eisgwwebservice", configColumns, configIndexes, DbSpace.DataSpace,
+                typeof(FenteLor.eisgwwebservice), "dranerel" );
         }
 	    #endregion
     }

@@ -203,11 +203,9 @@ using System;
             };
 
             // Create the table definition
-            TableDefinition configTable = new TableDefinition( "eisgwwebsvcxoperation", configColumns, configIndexes, DbSpace.DataSpace, 
-                typeof(FenteLor.eisgwwebsvcxoperation), "dranerel" );
-            
             // No column has IsPrimary set, so the table definition has no declared key.
-            return configTable;
+            return new TableDefinition( "eisgwwebsvcxoperation", configColumns, configIndexes, DbSpace.DataSpace,
+                typeof(FenteLor.eisgwwebsvcxoperation), "dranerel" );
         }
 	    #endregion
     }

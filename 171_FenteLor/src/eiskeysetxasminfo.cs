@@ -199,11 +199,9 @@ using System;
             };
 
             // Create the table definition
-            TableDefinition configTable = new TableDefinition( "eiskeysetxasminfo", configColumns, configIndexes, DbSpace.DataSpace, 
-                typeof(FenteLor.eiskeysetxasminfo), "dranerel" );
-            
             // No column has IsPrimary set, so the table definition has no declared key.
-            return configTable;
+            return new TableDefinition( "eiskeysetxasminfo", configColumns, configIndexes, DbSpace.DataSpace,
+                typeof(FenteLor.eiskeysetxasminfo), "dranerel" );
         }
 	    #endregion
     }

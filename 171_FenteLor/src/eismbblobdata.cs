@@ -202,12 +202,10 @@ using System;
             };
 
             // Create the table definition
-            TableDefinition configTable = new TableDefinition( "eismbblobdata", configColumns, configIndexes, DbSpace.DataSpace, 
-                typeof(FenteLor.eismbblobdata), "dranerel" );
-            
             // Built once during static initialisation. The Columns class reads it, so it must be
             // ready before that class is first touched.
-            return configTable;
+            return new TableDefinition( "eismbblobdata", configColumns, configIndexes, DbSpace.DataSpace,
+                typeof(FenteLor.eismbblobdata), "dranerel" );
         }
 	    #endregion
     }

@@ -438,10 +438,9 @@ namespace FenteLor
             // real key is 0 would be treated as new.
             if(this.eismsgprojectnum == 0L)
             {
-                long eismsgprojectnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessagingProjectNum);
                 // This goes through the property setter rather than the field, so
                 // setFieldIfDifferent sees the new key and records it like any other change.
-                this.eismsgprojectnum = eismsgprojectnum;
+                this.eismsgprojectnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessagingProjectNum);
             }
         }
 

@@ -14,8 +14,7 @@ namespace FenteLor
             if (eismsgitemnum == 0)
             {
                 // Takes the next value of the shared legacy counter for this data source.
-                long eismsgitemnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageItemNum);
-                this.eismsgitemnum = eismsgitemnum;
+                this.eismsgitemnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISMessageItemNum);
             }
         }
 

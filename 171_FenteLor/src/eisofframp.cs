@@ -259,8 +259,7 @@ namespace FenteLor
 			{
 				// Keys come from the LegacyKeys.EISOffRampNum counter for the named data source
 				// rather than from an identity column, which matches IsIdentity=false below.
-				long eisofframpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISOffRampNum);
-				this.eisofframpnum = eisofframpnum;
+				this.eisofframpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISOffRampNum);
 			}
 		}
 

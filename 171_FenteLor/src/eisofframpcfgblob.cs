@@ -121,8 +121,7 @@ namespace FenteLor
 			{
 				// Draws from the LegacyKeys.OffRampConfigBlobNum counter, which is separate from
 				// the counter used for eisofframp keys.
-				long offrampcfgblobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OffRampConfigBlobNum);
-				this.offrampcfgblobnum = offrampcfgblobnum;
+				this.offrampcfgblobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OffRampConfigBlobNum);
 			}
 		}
 

@@ -174,8 +174,7 @@ namespace FenteLor
 			{
 				// Uses the LegacyKeys.EISSerializationRuleNum counter for the given data source.
 				// Each table draws from its own counter.
-				long eisserliznrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISSerializationRuleNum);
-				this.eisserliznrulenum = eisserliznrulenum;
+				this.eisserliznrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EISSerializationRuleNum);
 			}
 		}
 

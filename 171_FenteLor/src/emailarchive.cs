@@ -271,12 +271,11 @@ namespace FenteLor
                 {
                     // The key is requested only when needed, so a record that already has a key
                     // never draws a fresh number from the generator.
-                    Int64 key = KeyGenerator.GenerateLegacyKey(
-                        dataSourceName,
-                        LegacyKeys.EmailArchiveNum);
                     // The key goes through the property rather than the field, so the change is
                     // recorded by setFieldIfDifferent.
-                    this.emailarchivenum = key;
+                    this.emailarchivenum = KeyGenerator.GenerateLegacyKey(
+                        dataSourceName,
+                        LegacyKeys.EmailArchiveNum);
                 }
         }
         

@@ -343,10 +343,9 @@ namespace FenteLor
 		{
 			if( this.emailnum == 0 )
 			{
-				long newKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EmailNum );
 				// Assigning through the property rather than the field records the new key as a
 				// changed column.
-				this.emailnum = newKey;
+				this.emailnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EmailNum );
 			}
 		}
 		

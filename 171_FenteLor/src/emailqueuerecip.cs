@@ -163,10 +163,9 @@ namespace FenteLor	// Namespace of this class.
 			{
 				// Keys are generated only when the key is still zero, so a caller-assigned or
 				// previously loaded key is kept and no generator value is spent on it.
-				long maxKeyValue = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EmailQueuerRecipientNum ) ;
 				// Assigning through the property instead of the field lets setFieldIfDifferent
 				// record the change, so the new key is treated like any other edit.
-				this.emailqueuerecnum = maxKeyValue;
+				this.emailqueuerecnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EmailQueuerRecipientNum );
 			}
 		}
 

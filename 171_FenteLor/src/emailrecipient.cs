@@ -249,9 +249,8 @@ namespace FenteLor
 		{
 			if( this.emailrecipnum == 0 )
 			{
-				long newKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EmailRecipNum );
 				// Setting through the property records the new key as a changed column.
-				this.emailrecipnum = newKey;
+				this.emailrecipnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.EmailRecipNum );
 			}
 		}
 		

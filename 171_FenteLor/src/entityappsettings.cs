@@ -174,8 +174,7 @@ namespace FenteLor
                 // This draws the next number from the legacy counter for this table. The
                 // assignment goes through the property setter, so the new key is recorded as a
                 // change.
-                long maxnumkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ETAppSettingNum);
-                this.etappsettingnum = maxnumkey;
+                this.etappsettingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ETAppSettingNum);
             }
 
             return;

@@ -771,11 +771,10 @@ namespace FenteLor
             {
                 // The key is drawn per data source. The same object saved to two different data
                 // sources may therefore receive different keys.
-                Int64 uniqueKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EntityFieldNum);
                 // Assigning through the property rather than the field means the change goes
                 // through setFieldIfDifferent, the same path as any other edit. Writing
                 // _entityfieldnum directly would skip that call.
-                entityfieldnum = uniqueKey;
+                entityfieldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EntityFieldNum);
             }
         }
 
@@ -940,11 +939,9 @@ namespace FenteLor
 
             // Construct the TableDef. This serves as a static implementation of the columns and indexes in the database
             // to support code-based queries.
-            TableDefinition tableDef = new TableDefinition("entityfield", columns, indexes, DbSpace.Permanent, typeof(entityfield), "dranerel");
-
             // The definition is built exactly once, from the static initializer of _tableDef, and
             // is shared by every instance and by every Columns member.
-            return tableDef;
+            return new TableDefinition("entityfield", columns, indexes, DbSpace.Permanent, typeof(entityfield), "dranerel");
         }
 
         #endregion Table Definition

@@ -421,10 +421,9 @@ namespace FenteLor
 			{
 				// The key comes from the named legacy key sequence for the given data source, not
 				// from a database identity column. IsIdentity is false above.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EntityQuerySrtNum);
 				// This goes through the property so that the new key is change-tracked like any
 				// other edit.
-				this.entityquerysrtnum = key;
+				this.entityquerysrtnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EntityQuerySrtNum);
 			}
 		}
 

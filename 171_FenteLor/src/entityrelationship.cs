@@ -472,10 +472,9 @@ namespace FenteLor
 			{
 				// This draws the next value from the ETRelationshipNum legacy key sequence for
 				// this data source. The column is not an identity column.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ETRelationshipNum);
 				// Assigned through the property so that the generated key counts as a tracked
 				// change.
-				this.etrelationshipnum = key;
+				this.etrelationshipnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ETRelationshipNum);
 			}
 		}
 

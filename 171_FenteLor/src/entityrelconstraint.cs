@@ -351,9 +351,8 @@ namespace FenteLor
 			if (entityrelcstnum == 0)
 			{
 				// The key comes from the EntityRelCstNum legacy sequence for this data source.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EntityRelCstNum);
 				// Assigned through the property so that the new key is change-tracked.
-				this.entityrelcstnum = key;
+				this.entityrelcstnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EntityRelCstNum);
 			}
 		}
 

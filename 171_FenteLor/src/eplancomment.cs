@@ -339,10 +339,9 @@ namespace FenteLor {
                 // The local name shadows the field on purpose of nothing more than holding the
                 // result; the assignment goes through the property below so the change is recorded
                 // like any other set.
-                long _epcommentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPCommentNum);
                 // Setting through the property rather than the field lets setFieldIfDifferent mark
                 // the column as changed, so the new key is written when the record is saved.
-                this.epcommentnum = _epcommentnum;
+                this.epcommentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPCommentNum);
             }
         }
         /// <summary>

@@ -98,10 +98,9 @@ namespace FenteLor
 			if(epdefcommentnum == 0)
 			{
 				// There is no cached MaxNum.  Get one from the database.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPDefCommentNum);
 				// Goes through the property so the key is recorded as a set field, which counts
 				// toward IsPrimaryKeySet.
-				epdefcommentnum = key;
+				epdefcommentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPDefCommentNum);
 			}
 		}
 

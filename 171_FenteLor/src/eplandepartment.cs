@@ -90,10 +90,9 @@ namespace FenteLor
 			if(epdepartmentnum == 0)
 			{
 				// There is no cached MaxNum.  Get one from the database.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPDepartmentNum);
 				// Assigning through the property flags the key field as set, so the row is then
 				// seen as having its primary key.
-				epdepartmentnum = key;
+				epdepartmentnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPDepartmentNum);
 			}
 		}
 

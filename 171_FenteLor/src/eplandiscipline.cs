@@ -90,10 +90,9 @@ namespace FenteLor
 			if(epdisciplinenum == 0)
 			{
 				// There is no cached MaxNum.  Get one from the database.
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPDisciplineNum);
 				// Set through the property rather than the field so the change tracking marks the
 				// key as set.
-				epdisciplinenum = key;
+				epdisciplinenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPDisciplineNum);
 			}
 		}
 

@@ -127,9 +127,8 @@ namespace FenteLor
             {
                 // Draws the next value from the legacy key generator for the given data source,
                 // under the EPPersonNum counter.
-                long _maxnumkey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPPersonNum);
                 // Goes through the property setter, so the new key is tracked as a changed field.
-                eppersonnum = _maxnumkey;
+                eppersonnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EPPersonNum);
             }
         }
 

@@ -178,12 +178,11 @@ namespace FenteLor
             {
                 // The number comes from the legacy key generator for the given data source, not
                 // from a database identity column, because IsIdentity is false.
-                long next = KeyGenerator.GenerateLegacyKey(
-                    dataSourceName,
-                    LegacyKeys.EventLogNum);
                 // This is assigned through the property, so the new key goes through the same
                 // change tracking as any other set.
-                this.eventlognum = next;
+                this.eventlognum = KeyGenerator.GenerateLegacyKey(
+                    dataSourceName,
+                    LegacyKeys.EventLogNum);
             }
         }
         /// <summary>

@@ -123,10 +123,9 @@ namespace FenteLor
             {
                 // The key is drawn from the named data source; two rows therefore never share one
                 // in that source, as long as no caller sets keys by hand.
-                Int64 exindexnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExIndex);
                 // Goes through the setter, so the new key is recorded as a field change and is
                 // saved with the row.
-                this.exindexnum = exindexnum;
+                this.exindexnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExIndex);
             }
         }
 

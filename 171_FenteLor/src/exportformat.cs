@@ -449,10 +449,9 @@ namespace FenteLor
             {
                 // A new number is drawn from the ExportFormat legacy key sequence for the named
                 // data source. This needs a live connection to that data source.
-                long uniqueID = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExportFormat);
                 // This assignment goes through the property rather than the field, so
                 // setFieldIfDifferent records formatnum as changed.
-                this.formatnum = uniqueID;
+                this.formatnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExportFormat);
             }
         }
 

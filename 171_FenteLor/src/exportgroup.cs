@@ -197,10 +197,9 @@ namespace FenteLor
             {
                 // The key comes from the ExportGroup legacy sequence of the named data source and
                 // needs a live connection to it.
-                long uniqueID = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExportGroup);
                 // This is set through the property so the change is tracked like any other field
                 // write.
-                this.exportgroupnum = uniqueID;
+                this.exportgroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExportGroup);
             }
         }
 

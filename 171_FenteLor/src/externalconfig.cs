@@ -273,10 +273,9 @@ namespace FenteLor
                 // Only a record whose key is still 0 gets a generated key. A caller that has
                 // already set externalconfignum keeps its value, so calling this twice does not
                 // replace the key.
-                long newVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalConfigNum);
                 // Assigns through the property, not the field, so the new key goes through
                 // setFieldIfDifferent like any other change.
-                this.externalconfignum = newVal;
+                this.externalconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalConfigNum);
             }
         }
         #endregion

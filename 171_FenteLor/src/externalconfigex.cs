@@ -192,10 +192,9 @@ namespace FenteLor
             if (externalconfignum == 0L)
             {
                 // Draws from the same LegacyKeys.ExternalConfigNum sequence as externalconfig.
-                long newVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalConfigNum);
                 // Only reached when the key is still 0. A key the caller set beforehand is never
                 // replaced.
-                this.externalconfignum = newVal;
+                this.externalconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExternalConfigNum);
             }
         }
         #endregion

@@ -151,10 +151,9 @@ namespace FenteLor
             // existing extractnum is never replaced.
             if (extractnum == 0)
             {
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Extract);
                 // Assigned through the property rather than the field, so the new key is recorded
                 // as a changed column like any other edit.
-                extractnum = newKey;
+                extractnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Extract);
             }
         }
 

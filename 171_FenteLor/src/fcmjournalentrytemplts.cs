@@ -670,10 +670,9 @@ namespace FenteLor
 				// The key comes from the named legacy key sequence for this data source, not from
 				// MAX over the table here. The same sequence must be used for every insert into
 				// this table, or keys could collide.
-				long maxKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCJETemplateNum);
 				// Assigned through the property rather than the field, so the new key is recorded
 				// as a change and is written with the row.
-				fcjetemplatenum = maxKey;
+				fcjetemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCJETemplateNum);
 			}
 		}
 
@@ -750,7 +749,8 @@ namespace FenteLor
 
 			// The column array order must match Columns.All and the map action so positions line
 			// up across the three lists.
-			TableDefinition t = new TableDefinition(
+			// Returns the definition that becomes the shared _tableDef for all instances.
+			return new TableDefinition(
 				"fcmjournalentrytemplts",
 				new[] { _fcjetemplatenum, _fcactivityname, _fcsectionnum, _fccompanynum, _fcstagenum, _fcentrytypeperiod, _fcdescriptionid, _fcentryexplanationid, _fcjournalentrystatus, _preparerusernum, _reviewerusernum, _reviewer2usernum, _fcclosemonthmap, _flags, _fcsecureentry, _fctimestogenerate, _fctestplannum, _reviewer3usernum, _reviewer4usernum, _reviewer5usernum, _fcspecificdatetext, _fcspecificduedate, _fcclassification, _posterusernum, _fcreqreviewlvl, _returntoreviewer, _numaddreviewsreq, _numaddreviewsdone, _fcproposalnum, _fccontroltype, _fcparentnum, _parententitynum, _fcspawnduedays, _fcentitynum, _fclastprocupdate, _fcpriority, _fccreatedfrom, _fcattachmentsreq, _fcrevprocnum, _fcaddlreviewreqmap, _fcsubstitutearmap, _fcreviewthreshold, _fcmateriality, _fcflexnumeric1, _fcflexdate1, _fcflextext1, _fcsequencestr, _fcinitstagenum, _fcidentifier, _fccompleteoffset },
 				new[]{
@@ -762,9 +762,6 @@ namespace FenteLor
 				DbSpace.Data,
 				typeof(fcmjournalentrytemplts),
 				"dranerel");
-
-			// Returns the definition that becomes the shared _tableDef for all instances.
-			return t;
 		}
 
 		/// <summary>

@@ -916,10 +916,9 @@ public sealed class fcmriskctrltemplate : DataObject
 			// The generated value comes from the counter named LegacyKeys.FCRiskCtrlNum for the
 			// given data source. Records that draw on the same counter therefore share one
 			// sequence.
-			long maxNumValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCRiskCtrlNum);
 			// This goes through the property setter rather than the field, so the change is
 			// recorded like any other assignment.
-			this.fcriskctrlnum = maxNumValue;
+			this.fcriskctrlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCRiskCtrlNum);
 		}
 	}
 	
@@ -1407,9 +1406,8 @@ public sealed class fcmriskctrltemplate : DataObject
 		};
 		// The table name here must equal the class name, because TableName derives from the type.
 		// The type argument ties the definition back to this class.
-		var tableDef = new TableDefinition("fcmriskctrltemplate", columnDefs, indexes, DbSpace.Data, typeof(fcmriskctrltemplate), "dranerel");
 		// The same definition instance is returned to every caller through the static field.
-		return tableDef;
+		return new TableDefinition("fcmriskctrltemplate", columnDefs, indexes, DbSpace.Data, typeof(fcmriskctrltemplate), "dranerel");
 	}	
 
 }

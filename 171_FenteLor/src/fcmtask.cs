@@ -818,10 +818,9 @@ namespace FenteLor
             {
                 // The key comes from the FCTaskNum legacy key for the given data source, not from
                 // a database identity column. The key column is declared with IsIdentity = false.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTaskNum);
                 // Goes through the property setter, unlike the mapper, so the new key is recorded
                 // in the same way as any other property change.
-                this.fctasknum = key;
+                this.fctasknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTaskNum);
             }
         }
 

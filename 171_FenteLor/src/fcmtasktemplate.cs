@@ -1147,10 +1147,9 @@ namespace FenteLor
                 // The key comes from the legacy counter named by FCTaskTemplateNum for this data
                 // source, and not from a database identity. fctasktemplatenum is declared with
                 // IsIdentity false, and it is the only column given a nonzero MaxNumKey.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTaskTemplateNum);
                 // The key is assigned through the property, so it goes through setFieldIfDifferent
                 // and is recorded as a change like any other assignment.
-                fctasktemplatenum = key;
+                fctasktemplatenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTaskTemplateNum);
             }
         }
         #endregion //DataObject Methods

@@ -348,10 +348,9 @@ namespace FenteLor
                 // Keys come from the legacy counter named FCTestNum in the given data source, not
                 // from a database identity column. This matches IsIdentity = false on the key
                 // column.
-                long nextKeyID = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTestNum);
                 // Assigning through the property records the key as a changed field, so it is
                 // written out with the rest of the record.
-                fctestnum = nextKeyID;
+                fctestnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTestNum);
             }
         }
 

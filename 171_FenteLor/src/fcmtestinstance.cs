@@ -1092,10 +1092,9 @@ namespace FenteLor
 			{
 				// The primary key column is not an identity column, so the database does not
 				// assign it; the key comes from the key generator for the given data source.
-				long generatedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTINum);
 				// Assigning through the property rather than the field lets setFieldIfDifferent
 				// see the change to the key.
-				fctinum = generatedKey;
+				fctinum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTINum);
 			}
 		}
 

@@ -624,10 +624,9 @@ namespace FenteLor
                 // not from the database. The column is defined with IsIdentity=false, so this call
                 // is the only place in this class that issues a new fctpnum. Running it twice on
                 // the same object does nothing the second time, because fctpnum is no longer zero.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTPNum);
                 // Assigning through the property rather than the field sends the new key through
                 // setFieldIfDifferent, the same path every other column change uses.
-                fctpnum = key;
+                fctpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTPNum);
             }
         }
 

@@ -692,10 +692,9 @@ namespace FenteLor
             {
                 // The key comes from the legacy key generator for the given data source rather
                 // than from an identity column, which matches IsIdentity = false on fctestwpnum.
-                long maxnumkeyVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTestWPNum);
                 // Assigning through the property rather than the field sends the new key through
                 // setFieldIfDifferent, so it is recorded like any other change.
-                this.fctestwpnum = maxnumkeyVal;
+                this.fctestwpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FCTestWPNum);
             }
         }
 

@@ -169,10 +169,9 @@ namespace FenteLor
                 // The key comes from the legacy counter named FhirBinaryNum in the given data
                 // source, not from a database identity. IsIdentity is false on the primary column
                 // for this reason.
-                long fhirbinarynumMaxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FhirBinaryNum);
                 // Assigning through the property rather than the field makes setFieldIfDifferent
                 // record the new key as a change, so it is written on save.
-                this.fhirbinarynum = fhirbinarynumMaxnum;
+                this.fhirbinarynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FhirBinaryNum);
             }
         }
 

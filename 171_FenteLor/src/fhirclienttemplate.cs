@@ -148,10 +148,9 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter named FhirClientTmplNum in the named data
                 // source, not from a database identity.
-                long fhirclienttmplnumMaxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FhirClientTmplNum);
                 // Setting the key through the property marks it as changed, so it is written on
                 // save.
-                this.fhirclienttmplnum = fhirclienttmplnumMaxnum;
+                this.fhirclienttmplnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FhirClientTmplNum);
             }
         }
 

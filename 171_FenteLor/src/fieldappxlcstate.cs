@@ -153,12 +153,10 @@ namespace FenteLor {
             
             // build TableDef list
             
-            var tableDef = new Meldanix.Data.TableDefinition("fieldappxlcstate", new Meldanix.Data.ColumnDefinition[] {fieldappidDef, statenumDef, 
-                flagsDef}, new Meldanix.Data.IndexDefinition[] {fieldappxlcstate1}, Meldanix.Data.DbSpace.Index, typeof(@fieldappxlcstate), "dranerel");
-            
             // No column is primary and the single index is not unique, so duplicate rows with the
             // same fieldappid and statenum are allowed.
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("fieldappxlcstate", new Meldanix.Data.ColumnDefinition[] {fieldappidDef, statenumDef,
+                flagsDef}, new Meldanix.Data.IndexDefinition[] {fieldappxlcstate1}, Meldanix.Data.DbSpace.Index, typeof(@fieldappxlcstate), "dranerel");
         }
         
         /// <summary>

@@ -148,12 +148,10 @@ namespace FenteLor {
             
             // build TableDef list
             
-            var tableDef = new Meldanix.Data.TableDefinition("fieldappxusergroup", new Meldanix.Data.ColumnDefinition[] {fieldappidDef, usergroupnumDef, 
-                flagsDef}, new Meldanix.Data.IndexDefinition[] {fieldappxusergroup1, fieldappxusergroup2}, Meldanix.Data.DbSpace.Index, typeof(@fieldappxusergroup), "dranerel");
-            
             // Neither index is unique and no column is primary, so the same fieldappid and
             // usergroupnum pair may appear more than once.
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("fieldappxusergroup", new Meldanix.Data.ColumnDefinition[] {fieldappidDef, usergroupnumDef,
+                flagsDef}, new Meldanix.Data.IndexDefinition[] {fieldappxusergroup1, fieldappxusergroup2}, Meldanix.Data.DbSpace.Index, typeof(@fieldappxusergroup), "dranerel");
         }
         
         /// <summary>

@@ -483,10 +483,9 @@ namespace FenteLor
 		{
 			// Keys come from the legacy counter named by LegacyKeys.Folder within the given data
 			// source, which matches MaxNumKey=3 on the primary key column.
-			long newKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Folder);
 			// The value is assigned through the property, so the new key is recorded as a changed
 			// column.
-			foldernum = newKeyValue;
+			foldernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.Folder);
 			return;
 		}
 	}

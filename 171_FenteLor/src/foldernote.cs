@@ -338,10 +338,9 @@ namespace FenteLor
                 // The key comes from the legacy counter named FolderNoteNum for this data source,
                 // not from an identity column, which matches IsIdentity being false on
                 // foldernotenum.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FolderNoteNum);
                 // Setting the key through the property instead of the field lets
                 // setFieldIfDifferent record the change, so the new key is written with the row.
-                this.foldernotenum = key;
+                this.foldernotenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FolderNoteNum);
             }
         }
         /// <summary>

@@ -145,12 +145,10 @@ namespace FenteLor {
             
             // build TableDef list
             
-            var tableDef = new Meldanix.Data.TableDefinition("folioxitem", new Meldanix.Data.ColumnDefinition[] {folionumDef, itemnumDef, flagsDef}, 
-                new Meldanix.Data.IndexDefinition[] {folioxitem1, folioxitem2}, Meldanix.Data.DbSpace.Table, typeof(@folioxitem), "dranerel");
-            
             // No primary key or unique index, so the same folder and item may be linked more than
             // once.
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("folioxitem", new Meldanix.Data.ColumnDefinition[] {folionumDef, itemnumDef, flagsDef},
+                new Meldanix.Data.IndexDefinition[] {folioxitem1, folioxitem2}, Meldanix.Data.DbSpace.Table, typeof(@folioxitem), "dranerel");
         }
         
         /// <summary>

@@ -145,12 +145,10 @@ namespace FenteLor {
             
             // build TableDef list
             
-            var tableDef = new Meldanix.Data.TableDefinition("folioxusergroup", new Meldanix.Data.ColumnDefinition[] {folionumDef, usergroupnumDef, 
-                flagsDef}, new Meldanix.Data.IndexDefinition[] {folioxusergroup1, folioxusergroup2}, Meldanix.Data.DbSpace.Table, typeof(@folioxusergroup), "dranerel");
-            
             // Without a unique index, granting the same group access to a folder twice adds a
             // second row.
-            return tableDef;
+            return new Meldanix.Data.TableDefinition("folioxusergroup", new Meldanix.Data.ColumnDefinition[] {folionumDef, usergroupnumDef,
+                flagsDef}, new Meldanix.Data.IndexDefinition[] {folioxusergroup1, folioxusergroup2}, Meldanix.Data.DbSpace.Table, typeof(@folioxusergroup), "dranerel");
         }
         
         /// <summary>

@@ -240,8 +240,7 @@ namespace FenteLor
       {
         // The local variable shares its name with the property. The next line must use this. to
         // reach the property, so the change goes through the setter and is tracked.
-        long fontnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.FontNum );
-        this.fontnum = fontnum;
+        this.fontnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.FontNum );
       }
     }
 

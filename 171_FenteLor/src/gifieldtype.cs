@@ -146,10 +146,9 @@ namespace FenteLor
                 // The key comes from the shared legacy counter named by LegacyKeys.GIFieldTypeNum,
                 // not from the database, because the column is defined with IsIdentity false and
                 // MaxNumKey 801.
-                long keyvalue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIFieldTypeNum);
                 // This assigns through the property rather than the backing field, so the setter
                 // sees the new value just like a caller's own assignment would.
-                gifieldtypenum = keyvalue;
+                gifieldtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIFieldTypeNum);
             }
         }
         /// <summary>

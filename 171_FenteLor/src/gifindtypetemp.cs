@@ -120,9 +120,8 @@ namespace FenteLor
                 // The value comes from the legacy counter LegacyKeys.GIFindTempNum, which matches
                 // MaxNumKey 708 on the primary column. The database does not supply it, because
                 // IsIdentity is false.
-                long keyvalue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIFindTempNum);
                 // This assigns through the property setter rather than the field.
-                gifindtempnum = keyvalue;
+                gifindtempnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.GIFindTempNum);
             }
         }
         /// <summary>

@@ -190,10 +190,9 @@ namespace FenteLor
             {
                 // Takes the next value of the ExtTxEventNum counter in the given data source. This
                 // must agree with the MaxNumKey declared on column 0.
-                long keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtTxEventNum);
                 // Goes through the property setter so that the new key is marked as changed and
                 // gets written.
-                exttxeventnum = keyValue;
+                exttxeventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExtTxEventNum);
             }
         }
 

@@ -410,10 +410,9 @@ namespace FenteLor {
                 // The key comes from the legacy key source for the HL7 process resource, not from
                 // the column definition, so the MaxNumKey on column 0 and this call must name the
                 // same counter for keys to line up.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7Process);
                 // Assigning through the property, not the field, routes the new key through
                 // setFieldIfDifferent like any other change.
-                this.hl7processnum = key;
+                this.hl7processnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7Process);
             }
         }
 
@@ -583,7 +582,9 @@ namespace FenteLor {
             // The table name here is a string literal, while TableName is derived from the class
             // name. Renaming the class changes TableName but not this name, so both must change
             // together.
-            var tableDef = new TableDefinition(
+            // Every column declared here must also appear in InitializeColumns and Columns.All, or
+            // that field is left out of reads and writes.
+            return new TableDefinition(
                 "hl7inputprocess",
                 columns,
                 indexes,
@@ -591,9 +592,6 @@ namespace FenteLor {
                 typeof(hl7inputprocess),
                 "dranerel"
                 );
-            // Every column declared here must also appear in InitializeColumns and Columns.All, or
-            // that field is left out of reads and writes.
-            return tableDef;
         }
 
         #endregion

@@ -80,9 +80,8 @@ namespace FenteLor
 			// path.
 			if( hl7propertysetnum == 0 )
 			{
-				long tmpKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7PropertySetNum);
 				// Goes through the property setter, so the new key is recorded as a changed field.
-				hl7propertysetnum = tmpKey;
+				hl7propertysetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7PropertySetNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration => false;

@@ -65,8 +65,7 @@ namespace FenteLor {
 			// Calling this twice on the same object draws only one key, because the first call
 			// leaves hl7segmentnum nonzero.
 			if (hl7segmentnum == 0) {
-				long key = KeyGenerator.GenerateLegacyKey (dataSourceName, LegacyKeys.HL7Segment);
-				this.hl7segmentnum = key;
+				this.hl7segmentnum = KeyGenerator.GenerateLegacyKey (dataSourceName, LegacyKeys.HL7Segment);
 			}
 		}
 

@@ -98,8 +98,7 @@ namespace FenteLor {
 		/// </summary>
 		public override void SetMaxnumKey (string dataSourceName) {
 			if (hl7fieldnum == 0) {
-				long key = KeyGenerator.GenerateLegacyKey (dataSourceName, LegacyKeys.HL7Field);
-				this.hl7fieldnum = key;
+				this.hl7fieldnum = KeyGenerator.GenerateLegacyKey (dataSourceName, LegacyKeys.HL7Field);
 			}
 		}
 

@@ -780,12 +780,11 @@ namespace FenteLor
 				// The number comes from the counter shared across the data source named by
 				// dataSourceName. Using a different LegacyKeys entry would hand out numbers meant
 				// for another table, which could break uniqueness of the primary key.
-				long generatedKeyToUse = KeyGenerator.GenerateLegacyKey(
-					dataSourceName,
-					LegacyKeys.HL7v3BatchQNum);
 				// Assigning through the property, not the field, keeps the new key going through
 				// setFieldIfDifferent like any other change to this column.
-				hl7v3batchqnum = generatedKeyToUse;
+				hl7v3batchqnum = KeyGenerator.GenerateLegacyKey(
+					dataSourceName,
+					LegacyKeys.HL7v3BatchQNum);
 			}
 		}
 		/// <summary>

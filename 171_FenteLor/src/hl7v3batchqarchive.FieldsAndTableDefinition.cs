@@ -315,10 +315,9 @@ namespace FenteLor
             {
                 // The key comes from the legacy generator for this table's key entry, scoped to
                 // the named data source.
-                var key = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.HL7v3BQArchiveNum);
                 // Assigned through the property, so the change passes through setFieldIfDifferent
                 // like any other edit.
-                hl7v3bqarchivenum = key;
+                hl7v3bqarchivenum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.HL7v3BQArchiveNum);
             }
         }
 

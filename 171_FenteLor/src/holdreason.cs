@@ -120,10 +120,9 @@ namespace FenteLor {
         /// </summary>
         public override void SetMaxnumKey(string dataSourceName) {
             if ((this.holdreasonnum == 0)) {
-                long returnedKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.HoldReasonNum);
                 // Setting the key through the property marks it changed, so the new key is written
                 // when the row is saved.
-                this.holdreasonnum = returnedKey;
+                this.holdreasonnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.HoldReasonNum);
             }
         }
 

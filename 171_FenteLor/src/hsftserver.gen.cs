@@ -264,10 +264,9 @@ namespace FenteLor
 				// The key comes from the legacy key counter for this data source, so it is drawn
 				// from the same sequence as other keys for that data source, not computed in this
 				// class.
-				var ftservernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FTServerNum);
 				// Assigning through the property instead of the field goes through
 				// setFieldIfDifferent, so the change is tracked like any other column update.
-				this.ftservernum = ftservernum;
+				this.ftservernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FTServerNum);
 			}
 		}
 

@@ -140,10 +140,9 @@ namespace FenteLor
 			{
 				// Each call draws a fresh key from the named data source, so calling this on
 				// several unsaved jobs gives each one a distinct number.
-				long dbValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HXCJobNum);
 				// The assignment goes through the property setter, so the field change is recorded
 				// the same way as any other set.
-				hxcjobnum = dbValue; 
+				hxcjobnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HXCJobNum);
 			}
 		}
 		

@@ -338,10 +338,9 @@ namespace FenteLor
                     // The key comes from the legacy key generator for this data source, not from
                     // the database. IsIdentity is false on the key column, so the database does
                     // not assign it.
-                    long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderLogNum);                       
                     // This is set through the property rather than the field, so the change is
                     // reported the same way as any other property change.
-                    idplognum = key;
+                    idplognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IdentityProviderLogNum);
             }
 
         }

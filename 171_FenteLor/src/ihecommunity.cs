@@ -266,10 +266,9 @@ namespace FenteLor
             {
                 // Takes the next key from the legacy counter for this table on the named data
                 // source. Doing it now lets callers know the key before Save.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHECommunityNum);
                 // Goes through the property setter, so the new key counts as a change and is
                 // written on save.
-                this.ihecommunitynum = key;
+                this.ihecommunitynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHECommunityNum);
             }
         }
 

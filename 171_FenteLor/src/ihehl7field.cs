@@ -139,10 +139,9 @@ namespace FenteLor
 						// Draws from the IHEHL7FieldNum counter, which belongs to this table
 						// alone; sharing a counter with another table would give out overlapping
 						// keys.
-						var nextLegacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHEHL7FieldNum);
 						// Goes through the property setter, so the new key is recorded as a change
 						// like any other field.
-						ihehl7fieldnum = nextLegacyKey;
+						ihehl7fieldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHEHL7FieldNum);
 					}
         }
 

@@ -149,10 +149,9 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for this table and is taken per data
                 // source, so keys are unique only within that data source.
-                long mp = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHEMimeTypeNum);
                 // This goes through the setter, so the new key is recorded as a changed field and
                 // is saved with the row.
-                ihemimetypenum = mp;
+                ihemimetypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IHEMimeTypeNum);
             }
         }
 

@@ -192,10 +192,9 @@ namespace FenteLor
       // that already has a key keeps that key and draws no new one.
       if (formdatapropnum == 0L)
       {
-        long propNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FormDataPropNum);
         // Assigning through the property rather than the field lets setFieldIfDifferent record the
         // new key as a change.
-        this.formdatapropnum = propNumKey;
+        this.formdatapropnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FormDataPropNum);
       }
     }
 

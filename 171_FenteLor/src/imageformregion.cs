@@ -449,10 +449,9 @@ namespace FenteLor
       // explicit key keeps that key.
       if (imageformregnum == 0L)
       {
-        long imageFormRegNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageFormRegNum);
         // Assigning through the property rather than the field lets setFieldIfDifferent record the
         // new key as a change.
-        this.imageformregnum = imageFormRegNumKey;
+        this.imageformregnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageFormRegNum);
       }
     }
 

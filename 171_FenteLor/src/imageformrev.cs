@@ -188,10 +188,9 @@ namespace FenteLor
       // replace a key that is already set.
       if (imageformrevnum == 0L)
       {
-        long imageFormRevNumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageFormRevNum);
         // Assigning through the property rather than the field lets setFieldIfDifferent record the
         // new key as a change.
-        this.imageformrevnum = imageFormRevNumKey;
+        this.imageformrevnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ImageFormRevNum);
       }
     }
 

@@ -261,9 +261,8 @@ namespace FenteLor
 				new IndexDefinition("itemlc6", new ColumnDefinition[] { columns[3], columns[1] }, DbSpace.Workflow),
 				new IndexDefinition("itemlc7", new ColumnDefinition[] { columns[3], columns[4], columns[1] }, DbSpace.Workflow)
             };
-            var tableDefinition = new TableDefinition("itemlc", columns, indices, DbSpace.Workflow, typeof(itemlc), "dranerel");
             //generated, do not edit
-            return tableDefinition;
+            return new TableDefinition("itemlc", columns, indices, DbSpace.Workflow, typeof(itemlc), "dranerel");
         }
     }
 }

@@ -221,9 +221,8 @@ namespace FenteLor
 				new IndexDefinition("itemlcowner2", new ColumnDefinition[] { columns[3], columns[2], columns[1] }, DbSpace.Default),
 				new IndexDefinition("itemlcowner3", new ColumnDefinition[] { columns[2], columns[1], columns[3] }, DbSpace.Default)
             };
-            var tableDefinition = new TableDefinition("itemlcowner", columns, indices, DbSpace.Default, typeof(itemlcowner), "dranerel");
             //generated, do not edit
-            return tableDefinition;
+            return new TableDefinition("itemlcowner", columns, indices, DbSpace.Default, typeof(itemlcowner), "dranerel");
         }
     }
 }

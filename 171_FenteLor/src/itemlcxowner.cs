@@ -219,9 +219,8 @@ namespace FenteLor
             var indices = new IndexDefinition[] {
 				new IndexDefinition("itemlcxowner1", new ColumnDefinition[] { columns[3] }, DbSpace.Default)
             };
-            var tableDefinition = new TableDefinition("itemlcxowner", columns, indices, DbSpace.Default, typeof(itemlcxowner), "dranerel");
             //generated, do not edit
-            return tableDefinition;
+            return new TableDefinition("itemlcxowner", columns, indices, DbSpace.Default, typeof(itemlcxowner), "dranerel");
         }
     }
 }

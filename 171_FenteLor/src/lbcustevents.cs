@@ -228,10 +228,9 @@ namespace FenteLor
             {
 				// Only the primary key is generated. The other numeric columns are foreign values
 				// that the caller must fill.
-				var nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LBCustEvents);
 				// Goes through the property rather than the field, so the new key is recorded like
 				// any other change.
-				lbcusteventnum = nextKey;
+				lbcusteventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LBCustEvents);
             }
 		}
 
@@ -287,10 +286,9 @@ namespace FenteLor
 			var tableSpace = DbSpace.TABLE;
 			// The final string argument is passed through as given. Keep it the same as in the
 			// sibling table definitions.
-			var definition = new TableDefinition(tableName, columns, indices, tableSpace, typeof(lbcustevents), "dranerel");
 			// Only the primary key column carries a nonzero MaxNumKey, which ties it to key
 			// generation. Every other column uses 0.
-			return definition;
+			return new TableDefinition(tableName, columns, indices, tableSpace, typeof(lbcustevents), "dranerel");
         }
     }
 }

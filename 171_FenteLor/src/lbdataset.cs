@@ -183,9 +183,8 @@ namespace FenteLor
             {
 				// The key comes from the LBCustKeyValue legacy key rather than one named after
 				// this table. Other tables that use this key space share the same sequence.
-				var nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LBCustKeyValue);
 				// Assigned through the property so the generated key is recorded as a change.
-				lbkeyvaluenum = nextKey;
+				lbkeyvaluenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LBCustKeyValue);
             }
 		}
 

@@ -165,9 +165,8 @@ namespace FenteLor
             if (lbeventnum == 0)
             {
 				// Runs only while lbeventnum is 0. An explicitly assigned key is left as is.
-				var nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LBEvents);
 				// Set through the property so the new key is tracked like other edits.
-				lbeventnum = nextKey;
+				lbeventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LBEvents);
             }
 		}
 

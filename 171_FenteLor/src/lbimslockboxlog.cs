@@ -380,10 +380,9 @@ public sealed class lbimslockboxlog : Meldanix.Data.DataObject {
       {
           // The key comes from the legacy generator for the named data source, so keys are unique
           // per data source rather than per process.
-          long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LBIMSLogNum);
           // Goes through the property setter, so the new key is recorded as a change and written
           // on save.
-          this.lbimslognum = value;
+          this.lbimslognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LBIMSLogNum);
       }
   }
 

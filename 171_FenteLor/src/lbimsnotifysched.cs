@@ -189,10 +189,9 @@ public override void SetMaxnumKey(string dataSourceName)
 														// Keys come from the named legacy sequence for the
 														// given data source, so each data source numbers its
 														// rows independently.
-														long key =  KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IMSSchedNum);
 		// Assigned through the property, so the new key goes through setFieldIfDifferent like any
 		// other edit.
-		this.imsschednum = key;
+		this.imsschednum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.IMSSchedNum);
 	}
 }
 

@@ -98,10 +98,9 @@ namespace FenteLor
 		{
 			if (_itemviewnum == 0)
 			{
-				long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemView);
 				// Assigns through the property rather than the field, so the new key is recorded
 				// as a change and gets saved.
-				itemviewnum = nextKey;
+				itemviewnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemView);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration

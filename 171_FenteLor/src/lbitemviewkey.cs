@@ -106,9 +106,8 @@ namespace FenteLor
 		{
 			if (_itemviewkeynum == 0)
 			{
-				long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemViewKey);
 				// Set via the property so change tracking sees the generated key.
-				itemviewkeynum = nextKey;
+				itemviewkeynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemViewKey);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration

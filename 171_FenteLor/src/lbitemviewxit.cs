@@ -95,9 +95,8 @@ namespace FenteLor
 		{
 			if (_itemviewitnum == 0)
 			{
-				long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemViewXIT);
 				// Uses the property so the new value is flagged as changed.
-				itemviewitnum = nextKey;
+				itemviewitnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ItemViewXIT);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration

@@ -365,11 +365,10 @@ namespace FenteLor {
 				// The legacy key is drawn from the named data source under
 				// LegacyKeys.LDAPSettingsNum; that matches MaxNumKey = 199 on the primary key
 				// column in initTableDef, and the two must be changed together.
-				long generatedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LDAPSettingsNum);
 				// Assigning through the property rather than the field routes the new key through
 				// setFieldIfDifferent, so the primary key column is recorded as changed and
 				// written with the row.
-				ldapsettingsnum = generatedKey;
+				ldapsettingsnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LDAPSettingsNum);
 			}
 		}
 

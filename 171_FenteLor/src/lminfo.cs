@@ -311,9 +311,8 @@ namespace FenteLor
 				columnDefinitions[3]
 			}, DbSpace.Subscription);
 			indexes[0].IsUnique = true;
-			TableDefinition tableDefinition = new TableDefinition("lminfo", columnDefinitions, indexes, DbSpace.Subscription, typeof(lminfo), "dranerel");
 			// The table is placed in the Subscription space, the same space as its index.
-			return tableDefinition;
+			return new TableDefinition("lminfo", columnDefinitions, indexes, DbSpace.Subscription, typeof(lminfo), "dranerel");
 		}
 	}
 }

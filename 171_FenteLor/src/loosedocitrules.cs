@@ -181,10 +181,9 @@ namespace FenteLor
 			{
 				// The generated key comes from the legacy counter for the given data source, so
 				// the same dataSourceName must be used that the row will later be saved to.
-				long m = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LooseDocITRuleNum);
 				// The key is assigned through the property rather than the field so that the
 				// change is recorded by setFieldIfDifferent and the new key is saved.
-				this.loosedocitrulenum = m;				
+				this.loosedocitrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LooseDocITRuleNum);
 			}
 
         }

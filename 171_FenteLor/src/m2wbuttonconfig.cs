@@ -229,10 +229,9 @@ namespace FenteLor
         {
             if (mwbuttonnum == 0)
             {
-                long mwbuttonnum_val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWButtonNum);
                 // Assigned through the property so the new key is recorded as a change and saved
                 // with the row.
-                mwbuttonnum = mwbuttonnum_val;
+                mwbuttonnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWButtonNum);
             }
         }
 

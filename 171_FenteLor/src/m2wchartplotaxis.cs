@@ -223,9 +223,8 @@ namespace FenteLor
         {
             if (plotaxisnum == 0)
             {
-                long plotaxisnum_val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PlotAxisNum);
                 // Set through the property so the generated key counts as a change and is written.
-                plotaxisnum = plotaxisnum_val;
+                plotaxisnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PlotAxisNum);
             }
         }
 

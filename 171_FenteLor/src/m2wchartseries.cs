@@ -204,9 +204,8 @@ namespace FenteLor
         {
             if (chartseriesnum == 0)
             {
-                long chartseriesnum_val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChartSeriesNum);
                 // Written through the property so the new key is tracked and saved.
-                chartseriesnum = chartseriesnum_val;
+                chartseriesnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChartSeriesNum);
             }
         }
 

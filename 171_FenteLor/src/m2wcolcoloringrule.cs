@@ -181,10 +181,9 @@ namespace FenteLor
             {
                 // If the generator returns zero, the key stays unassigned and the next call asks
                 // again.
-                long number = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ColColorRuleNum);
                 // This goes through the property rather than the field, so a generated key takes
                 // the same setFieldIfDifferent path as a caller's edit.
-                this.colcolorrulenum = number;
+                this.colcolorrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ColColorRuleNum);
             }
         }
         /// <summary>Used to check if this type uses a custom GetNextKey method</summary>

@@ -261,10 +261,9 @@ namespace FenteLor
             {
                 // If the generator returns zero, the key stays unassigned and a later call asks
                 // again.
-                long number = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ColumnConfigNum);
                 // This is set through the property, so a generated key passes through
                 // setFieldIfDifferent like any caller edit.
-                this.columnconfignum = number;
+                this.columnconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ColumnConfigNum);
             }
         }
         /// <summary>Used to check if this type uses a custom GetNextKey method</summary>

@@ -247,10 +247,9 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter LegacyKeys.MWParameterNum for the given
 				// data source, not from an identity column; IsIdentity is false for every column.
-				long maxNumKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWParameterNum);
 				// Assigning through the property marks the field changed via setFieldIfDifferent,
 				// so the new key gets written with the row.
-				mwparameternum = maxNumKeyValue;
+				mwparameternum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWParameterNum);
 			}
 		}
 

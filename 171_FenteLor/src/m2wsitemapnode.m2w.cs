@@ -293,10 +293,9 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for this table. The MaxNumKey value on the
                 // primary column in initTableDef refers to that same counter.
-                var key_mwnodenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWNodeNum);
                 // The key is assigned through the property rather than the field, so the new key
                 // is recorded as a change to mwnodenum before saving.
-                mwnodenum = key_mwnodenum;
+                mwnodenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MWNodeNum);
             }
         }
 

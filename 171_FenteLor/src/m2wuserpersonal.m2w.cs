@@ -187,10 +187,9 @@ namespace FenteLor
             {
                 // The legacy counter for UserPersonalNum goes with the MaxNumKey on the primary
                 // column in initTableDef.
-                var key_userpersonalnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserPersonalNum);
                 // The key is assigned through the property, so the new key is tracked as a change
                 // before the row is written.
-                userpersonalnum = key_userpersonalnum;
+                userpersonalnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserPersonalNum);
             }
         }
 

@@ -448,10 +448,9 @@ namespace FenteLor
             {
                 // The key comes from the generator for the named data source. A key drawn for one
                 // source says nothing about free values in another.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserPromptNum);
                 // This goes through the property setter rather than the field, so the change is
                 // recorded like any other edit and gets written on save.
-                userpromptnum = key;
+                userpromptnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserPromptNum);
             }
 
         }

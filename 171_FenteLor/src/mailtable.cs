@@ -399,10 +399,9 @@ namespace FenteLor
                 // The new key comes from the MailNum legacy counter for the given data source, not
                 // from the database. Rows written to another data source draw from that source's
                 // own counter.
-                long nextKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.MailNum );
                 // Assigned through the property so that the change is recorded like any other
                 // column edit and goes out with the insert.
-                mailnum = nextKey;  
+                mailnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.MailNum );
             }
         }
 

@@ -115,12 +115,10 @@ namespace FenteLor
          // if we have non default logic for that table.
          if (caseassignmentnum == 0)
          {
-            long newKey =
-               FenteLor.KeyGenerator.GenerateLegacyKey(
-                  dataSourceName, FenteLor.LegacyKeys.CaseAssignmentNum);
             // Setting through the property records the change, so the new key is saved with the
             // row.
-            caseassignmentnum = newKey;
+            caseassignmentnum = FenteLor.KeyGenerator.GenerateLegacyKey(
+                  dataSourceName, FenteLor.LegacyKeys.CaseAssignmentNum);
          }
        }
        public override bool UseNonStandardKeyGeneration

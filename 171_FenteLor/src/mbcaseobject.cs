@@ -96,11 +96,9 @@ namespace FenteLor
          // if we have non default logic for that table.
          if (caseobjectnum == 0)
          {
-            long newKey =
-               FenteLor.KeyGenerator.GenerateLegacyKey(
-                  dataSourceName, FenteLor.LegacyKeys.CaseObjectNum);
             // Setting through the property records the change, so the key is saved with the row.
-            caseobjectnum = newKey;
+            caseobjectnum = FenteLor.KeyGenerator.GenerateLegacyKey(
+                  dataSourceName, FenteLor.LegacyKeys.CaseObjectNum);
          }
        }
        public override bool UseNonStandardKeyGeneration

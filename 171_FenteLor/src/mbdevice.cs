@@ -306,10 +306,9 @@ namespace FenteLor {
                 // The key comes from the legacy key generator for the given data source, under the
                 // MobileDeviceNum counter. It does not come from a database identity column, which
                 // is why IsIdentity is false for this column.
-                long _next_mobiledevicenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MobileDeviceNum);
                 // Assigned through the property, not the field, so the new key goes through the
                 // same setFieldIfDifferent path as any other change.
-                mobiledevicenum = _next_mobiledevicenum;
+                mobiledevicenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MobileDeviceNum);
             }
         }
 

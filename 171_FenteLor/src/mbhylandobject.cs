@@ -143,10 +143,9 @@ namespace FenteLor {
             if (_hylandobjectnum == 0) {
                 // Uses the MeldanixObjectNum legacy counter for the given data source. It is a
                 // separate counter from the one used by mbdevice.
-                long _next_hylandobjectnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MeldanixObjectNum);
                 // Set through the property, so the new key goes through setFieldIfDifferent like
                 // any other change.
-                hylandobjectnum = _next_hylandobjectnum;
+                hylandobjectnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MeldanixObjectNum);
             }
         }
 

@@ -420,10 +420,9 @@ namespace FenteLor
 			{
 				// The key comes from the legacy counter for MRNum, which matches MaxNumKey = 177
 				// on the mrnum column definition.
-				var maxnumKeyResult = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRNum);
 				// This assignment goes through the property setter, so the new key is recorded as
 				// a change and will be written on save.
-				mrnum = maxnumKeyResult;
+				mrnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRNum);
 			}
 		}
 

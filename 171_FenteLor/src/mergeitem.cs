@@ -90,9 +90,8 @@ namespace FenteLor {
 	/// </summary>
 	public override void SetMaxnumKey(string dataSourceName) {
 		if(mergenum == 0) {
-			long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MergeNum);
 			// Going through the property marks the field as changed, so the new key is saved.
-			mergenum = newKey;
+			mergenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MergeNum);
 		}
 	}
 

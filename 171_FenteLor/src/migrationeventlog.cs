@@ -142,10 +142,9 @@ namespace FenteLor {
             if (lognum == 0) {
                 // The key comes from the LogNum legacy counter of the given data source, not from
                 // an identity column. IsIdentity is false for lognum.
-                var lognumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LogNum);
                 // Goes through the property setter, so the new key is tracked as a change like any
                 // other field.
-                lognum = lognumKey;
+                lognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.LogNum);
             }
         }
 

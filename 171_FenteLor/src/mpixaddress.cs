@@ -207,10 +207,9 @@ public sealed class mpixaddress : DataObject {
     /// </summary>
     public override void SetMaxnumKey(String dataSourceName) {
         if (mpixaddressnum == 0) {
-            var newValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPIxAddressNum);
             // This goes through the property setter rather than the field, so the new key is
             // recorded as a changed field and is written on save.
-            mpixaddressnum = newValue;
+            mpixaddressnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPIxAddressNum);
         }
     }
 

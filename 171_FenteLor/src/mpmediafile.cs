@@ -562,10 +562,9 @@ namespace FenteLor
 				// The key comes from the shared legacy counter for media files, not from an
 				// identity column (IsIdentity is false below). Every insert of a new row therefore
 				// needs this call before it is written.
-				var mpmediafilenumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPMediaFileNum);
 				// Assigning through the property rather than the field lets change tracking see
 				// the new key, so it is written with the row.
-				mpmediafilenum = mpmediafilenumKey;
+				mpmediafilenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPMediaFileNum);
 			}
 		}
 

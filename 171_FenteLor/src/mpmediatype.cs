@@ -194,7 +194,8 @@ namespace FenteLor
 			IndexDefinition mpmediatype1 = new Meldanix.Data.IndexDefinition("mpmediatype1", new Meldanix.Data.ColumnDefinition[] { mpmediatypenum }, DbSpace.REFERENCE);
 			mpmediatype1.IsUnique = true;
 
-			TableDefinition tableDefinition = new Meldanix.Data.TableDefinition
+			// The table uses the REFERENCE storage area, the same as its index.
+			return new Meldanix.Data.TableDefinition
 			(nameof(mpmediatype), new Meldanix.Data.ColumnDefinition[] {
 				mpmediatypenum,
 				mpmediatypename,
@@ -204,8 +205,6 @@ namespace FenteLor
 				mpmediatype1
 				},
 			DbSpace.REFERENCE, typeof(mpmediatype), "dranerel");
-			// The table uses the REFERENCE storage area, the same as its index.
-			return tableDefinition;
 		}
 		#endregion
 		#region Constructors

@@ -298,10 +298,9 @@ namespace FenteLor{
             {
                 // Draws the next key from the legacy generator counter for this table's key,
                 // scoped to the given data source.
-                long generatedKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherResourceNum);
                 // Assigns through the property so the new key is recorded as a change and saved
                 // with the row.
-                this.mpresourcenum = generatedKeyValue;
+                this.mpresourcenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherResourceNum);
             }
         }
         

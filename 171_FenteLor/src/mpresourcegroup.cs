@@ -156,10 +156,9 @@ namespace FenteLor{
             {
                 // Uses the group-number counter, which is distinct from the counter used for
                 // individual resources.
-                long generatedKeyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherResourceGroupNum);
                 // The setter records the change, so the generated key is written when the row is
                 // saved.
-                this.mpresourcegrpnum = generatedKeyValue;
+                this.mpresourcegrpnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MediaPublisherResourceGroupNum);
             }
         }
         

@@ -176,9 +176,8 @@ namespace FenteLor
 			// Zero is the long default, so a freshly built case always gets a generated key.
 			if (this.casenum == 0)
 			{
-				long newCasenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseNum);
 				// Uses the setter so the change is recorded like any other field update.
-				this.casenum = newCasenum;
+				this.casenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.CaseNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration

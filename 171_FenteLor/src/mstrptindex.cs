@@ -314,10 +314,9 @@ public sealed partial class mstrptindex : DataObject {
 		{
 			// Draws the next value from the legacy counter for this data source; each call
 			// consumes a counter value.
-			long newLegacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPINum);
 			// Goes through the property setter so the change is recorded like any other field
 			// edit.
-			this.mpinum = newLegacyKey;
+			this.mpinum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MPINum);
 		}
 
     }

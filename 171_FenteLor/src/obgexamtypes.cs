@@ -165,9 +165,8 @@ namespace FenteLor
             {
                 // The key comes from the legacy key source for ExamTypeNum in the given data
                 // source. Calling this once per new row avoids drawing extra keys.
-                long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExamTypeNum);
                 // Assigned through the property so the base class sees the new key field.
-                this.examtypenum = value;
+                this.examtypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ExamTypeNum);
             }
         }
 

@@ -145,9 +145,8 @@ namespace FenteLor
             {
                 // The key comes from the legacy key source for InterpretingPhysicianTypeNum in the
                 // named data source.
-                long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.InterpretingPhysicianTypeNum);
                 // Set through the property so the base class sees the generated key.
-                this.interpphystypenum = value;
+                this.interpphystypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.InterpretingPhysicianTypeNum);
             }
         }
 

@@ -221,10 +221,9 @@ namespace FenteLor
             {
                 // Takes the next value from the PregnancyNum legacy counter for this data source.
                 // Each call can use up a number, so call this only for rows about to be inserted.
-                long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.PregnancyNum);
                 // Goes through the property, not the field, so the new key is recorded as a
                 // changed value and gets written.
-                this.pregnancynum = maxNum;
+                this.pregnancynum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.PregnancyNum);
             }
         }
 

@@ -177,9 +177,8 @@ namespace FenteLor
             {
                 // Takes the next value from the SystemCommentTypeNum legacy counter for this data
                 // source. Each call can use up a number.
-                long maxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.SystemCommentTypeNum);
                 // Goes through the property so the new key is recorded as a changed value.
-                this.syscommenttypenum = maxNum;
+                this.syscommenttypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.SystemCommentTypeNum);
             }
         }
 

@@ -557,11 +557,10 @@ namespace FenteLor
             // counter value, so a caller-assigned type number is never overwritten.
             if (accesslvltypenum == 0)
             {
-                long nextVal = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AccessLvlTypeNum);
                 // Using the property setter instead of the field means the new key goes through
                 // change tracking like any other edit. Without it, the generated key would not be
                 // seen as changed.
-                this.accesslvltypenum = nextVal;
+                this.accesslvltypenum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AccessLvlTypeNum);
             }
         }
 

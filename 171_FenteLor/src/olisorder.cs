@@ -596,10 +596,9 @@ namespace FenteLor
 				// The number comes from the shared legacy key sequence for this data source, so it
 				// has to stay unique across every record that draws from that sequence, not just
 				// this table.
-				long olisordernumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OLISOrderNum);
 				// Assigning through the property rather than the field lets the base class see the
 				// new primary key as a changed value.
-				this.olisordernum = olisordernumKey;
+				this.olisordernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OLISOrderNum);
 			}
 		}
 		///<Summary>True if class implements non-standard maxnum key generation (not using KeyGenerator.GenerateLegacyKey)</Summary>

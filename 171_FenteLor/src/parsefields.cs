@@ -427,10 +427,9 @@ namespace FenteLor
 			// nothing in the constructor sets it.
 			if (parsefieldnum == 0)
             {                
-                long generatedValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ParseFieldNum);
                 // Going through the property rather than the field records the new number as a
                 // change, so it is saved along with the other changed values.
-                parsefieldnum = generatedValue;
+                parsefieldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ParseFieldNum);
             }
 		}
 

@@ -635,10 +635,9 @@ namespace FenteLor
 			// "no key yet". A real key of 0 would be replaced.
 			if (this.portalsettingnum == 0)
 			{
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PortalSettingNum);
 				// Goes through the setter so the key change is recorded like any other field
 				// change.
-				this.portalsettingnum = key;
+				this.portalsettingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PortalSettingNum);
 			}
 		}
 

@@ -136,12 +136,10 @@ namespace FenteLor
          // if we have non default logic for that table.
          if (portaltabnum == 0)
          {
-            long newKey =
-               FenteLor.KeyGenerator.GenerateLegacyKey(
-                  dataSourceName, FenteLor.LegacyKeys.PortalTabNum);
             // Going through the property marks portaltabnum as changed, so the new key is written
             // with the record.
-            portaltabnum = newKey;
+            portaltabnum = FenteLor.KeyGenerator.GenerateLegacyKey(
+                  dataSourceName, FenteLor.LegacyKeys.PortalTabNum);
          }
        }
        public override bool UseNonStandardKeyGeneration

@@ -293,10 +293,9 @@ namespace FenteLor
             {
                 // Zero means "not yet assigned": an explicitly set nonzero key is kept, and only
                 // new rows draw the next legacy key for this table.
-                var generatedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PrintSetConfig);
                 // Goes through the property, so the new key is recorded as a change by
                 // setFieldIfDifferent.
-                this.printsetnum = generatedKey;
+                this.printsetnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PrintSetConfig);
             }
         }
 

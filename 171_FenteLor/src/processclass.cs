@@ -278,9 +278,8 @@ namespace FenteLor
             {
                 // Only runs while the key is still zero, so an existing processclassnum is never
                 // replaced.
-                var generatedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ProcessClass);
                 // Assigning through the property marks the key field as changed.
-                this.processclassnum = generatedKey;
+                this.processclassnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ProcessClass);
             }
         }
 

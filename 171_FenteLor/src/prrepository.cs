@@ -860,10 +860,9 @@ namespace FenteLor
       {
         // The key comes from the legacy generator for the PRRepository entry and the given data
         // source. Each call for a new object asks the generator for a fresh value.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRRepository);
         // The key is assigned through the property rather than the field, so the change goes
         // through setFieldIfDifferent like any other edit.
-        this.repositorynum = key;
+        this.repositorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRRepository);
       }
     }
 

@@ -167,10 +167,9 @@ namespace FenteLor
 			{
 				// The value comes from the PRRequestNum legacy counter for the given data source,
 				// so each data source draws its own key.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRRequestNum);
 				// This goes through the property setter, so the change is recorded like any other
 				// field update.
-				this.requestnum = key;
+				this.requestnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PRRequestNum);
 			}
 		}
 		public override bool UseNonStandardKeyGeneration { get { return false; } }

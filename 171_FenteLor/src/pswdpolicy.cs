@@ -143,8 +143,7 @@ namespace FenteLor
 		{
             if (this.pswdpolicynum == default)
             {
-                long pswdpolicynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PswdPolicyNum);
-                this.pswdpolicynum = pswdpolicynum;
+                this.pswdpolicynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PswdPolicyNum);
             }
         }
         

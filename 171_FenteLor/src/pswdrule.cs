@@ -118,8 +118,7 @@ namespace FenteLor
 		{
             if (this.pswdrulenum == default)
             {
-                long pswdrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PswdRuleNum);
-                this.pswdrulenum = pswdrulenum;
+                this.pswdrulenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PswdRuleNum);
             }
         }
         

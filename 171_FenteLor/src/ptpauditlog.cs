@@ -188,10 +188,9 @@ namespace FenteLor
       {
         // The key comes from the legacy key counter named by LegacyKeys.PTPAuditLogNum for the
         // given data source, not from a database identity column.
-        long autoNumber = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PTPAuditLogNum);
         // Going through the property marks the field as changed, so the new key is written on
         // save.
-        this.ptpauditlognum = autoNumber;
+        this.ptpauditlognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PTPAuditLogNum);
       }
     }
 

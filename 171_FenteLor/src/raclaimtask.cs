@@ -441,10 +441,9 @@ namespace FenteLor
             {
                 // The key comes from the legacy generator under LegacyKeys.RACClaimtaskNum, per
                 // data source, so the primary key is never an identity column.
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACClaimtaskNum);
                 // Assigned through the property so setFieldIfDifferent can record the change
                 // before the row is written.
-                this.racclaimtasknum = newKey;
+                this.racclaimtasknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RACClaimtaskNum);
             }
         }
                 

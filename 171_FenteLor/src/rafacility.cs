@@ -214,10 +214,9 @@ namespace FenteLor
             if ((rafacilitynum == 0)) {
                 // The key comes from the data source's legacy counter for RAFacilityNum. For a new
                 // facility with rafacilitynum 0, the generated value replaces the 0.
-                long legacyKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAFacilityNum);
                 // Setting the key through the property, not the field, lets setFieldIfDifferent
                 // record the change.
-                this.rafacilitynum = legacyKey;
+                this.rafacilitynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RAFacilityNum);
             }
         }
         public override bool UseNonStandardKeyGeneration {

@@ -68,8 +68,7 @@ namespace FenteLor
 			// new one.
 			if (this.rafinalreasonnum == 0)
 			{
-				long rafinalreasonnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RAFinalReasonNum);
-				this.rafinalreasonnum = rafinalreasonnum;
+				this.rafinalreasonnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RAFinalReasonNum);
 			}
 		}
 

@@ -239,8 +239,7 @@ namespace FenteLor
 			if (this.raletternum == 0)
 			{
 				// Draws the next number from the legacy key counter for letters.
-				long raletternum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RALetterNum);
-				this.raletternum = raletternum;
+				this.raletternum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RALetterNum);
 			}
 		}
 

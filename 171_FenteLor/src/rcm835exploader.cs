@@ -168,10 +168,9 @@ namespace FenteLor
 			if (rcm835expldrnum == 0L)
 			{
 				//always use legacy key generation
-				long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagement835ExportLoaderNum);
 				// Assigned through the property so the change goes through setFieldIfDifferent
 				// like any other edit.
-				rcm835expldrnum = key;
+				rcm835expldrnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagement835ExportLoaderNum);
 			}
 		}
 		

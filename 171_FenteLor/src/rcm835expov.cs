@@ -329,10 +329,9 @@ namespace FenteLor
             {
                 // Draws the next number for this table from the key generator of the given data
                 // source.
-                var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCM835ExpOvNum);
                 // Assigned through the property rather than the field so the new key is recorded
                 // as a change and saved with the row.
-                rcm835expovnum = newKey;
+                rcm835expovnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCM835ExpOvNum);
             }
         }
         

@@ -337,10 +337,9 @@ namespace FenteLor
             {
                 // Uses this table's own key entry, not the one used by rcm835expov, so the two
                 // tables draw separate numbers.
-                var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCM835ExpovelNum);
                 // Set through the property so the change is tracked and the key is written when
                 // the row is saved.
-                rcm835expovelnum = newKey;
+                rcm835expovelnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCM835ExpovelNum);
             }
         }
         

@@ -243,10 +243,9 @@ namespace FenteLor
             {
                 // Keys come from the legacy generator for this data source, not from a database
                 // identity. This agrees with IsIdentity being false on the key column.
-                System.Int64 i = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementActivityHistoryNum);
                 // Assigned through the property rather than the field, so the new key goes through
                 // setFieldIfDifferent like any other edit.
-                rcmacthistorynum = i;
+                rcmacthistorynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementActivityHistoryNum);
             }
         }
 

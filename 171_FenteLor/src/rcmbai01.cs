@@ -377,9 +377,8 @@ public sealed class rcmbai01 : DataObject
                return;
             // Draws the next number from the legacy key counter for this table in the named data
             // source.
-            var tmpKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankAdministrationInstitute1Num);
             // Set through the property so the new key is tracked as a change.
-            rcmbai01num = tmpKey;
+            rcmbai01num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankAdministrationInstitute1Num);
         }
 
         /// <summary>

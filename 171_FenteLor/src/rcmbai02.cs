@@ -355,9 +355,8 @@ public sealed class rcmbai02 : DataObject
                return;
             // Uses a separate legacy counter from rcmbai01, so keys of the two tables are numbered
             // independently.
-            var tmpKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankAdministrationInstitute2Num);
             // Set through the property so the new key is tracked as a change.
-            rcmbai02num = tmpKey;
+            rcmbai02num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementBankAdministrationInstitute2Num);
         }
 
         /// <summary>

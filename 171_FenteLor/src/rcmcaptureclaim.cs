@@ -744,11 +744,10 @@ namespace FenteLor
                 // the database. No column is marked as an identity, so nothing else in this
                 // definition fills claimitemnum. The key must be set before the record is written,
                 // or it would collide on the unique index with any other row still holding zero.
-                long maxKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClaimItemNum);
                 // The key is written through the property rather than the field, so the change
                 // goes through setFieldIfDifferent like any other edit and is tracked with the
                 // "claimitemnum" name.
-                this.claimitemnum = maxKey;
+                this.claimitemnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ClaimItemNum);
             }
         }
         /// <summary>

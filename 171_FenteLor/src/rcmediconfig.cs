@@ -409,10 +409,9 @@ RCMSEFCONFIGNUM
                 // The key comes from the legacy counter for this table.
                 // UseNonStandardKeyGeneration is false, so this override handles key assignment
                 // when saving.
-                long result = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEDIConfigurationNum);
 			    // The key is assigned through the property setter, so the change goes through the
 			    // same tracking as any other edit.
-			    rcmediconfignum = result;
+			    rcmediconfignum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementEDIConfigurationNum);
             }
 		}
 		

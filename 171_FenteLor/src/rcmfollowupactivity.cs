@@ -291,9 +291,8 @@ namespace FenteLor
             {
                 // The key comes from the legacy generator under this table's own key name, not
                 // from a database identity column. The definition sets IsIdentity to false.
-                long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementFollowupActivityNum);
                 // The key goes through the property, so it is assigned like any other change.
-                rcmfollowupactnum = tempKey;
+                rcmfollowupactnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementFollowupActivityNum);
             }
         }
 

@@ -186,10 +186,9 @@ public sealed class rcmfwlpanelconstraint
     {
       if(this.rcmfwlpnlconstnum == 0)
       {
-        long rcmfwlpnlconstnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMFWLPanelConstraintNum);
         // Assigning through the property, not the field, marks the key column as changed so the
         // new value is written.
-        this.rcmfwlpnlconstnum = rcmfwlpnlconstnum;
+        this.rcmfwlpnlconstnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCMFWLPanelConstraintNum);
       }
 		
     }

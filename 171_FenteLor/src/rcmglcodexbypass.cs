@@ -182,9 +182,8 @@ public sealed class rcmglcodexbypass
     {
       if(this.glcodexbypassnum == 0)
       {
-        long glcodexbypassnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementGlCodeXBypassNum);
         // Goes through the setter so the key is tracked as a changed field and saved.
-        this.glcodexbypassnum = glcodexbypassnum;
+        this.glcodexbypassnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementGlCodeXBypassNum);
       }
 		
     }

@@ -323,10 +323,9 @@ public sealed class rcmgllwsndetail
     {
       if(this.rcmgllwsnnum == 0)
       {
-        long rcmgllwsnnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementGeneralLedgerLawsonNum);
         // The setter flags the key column as changed; writing the field directly would leave the
         // new key unsaved.
-        this.rcmgllwsnnum = rcmgllwsnnum;
+        this.rcmgllwsnnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementGeneralLedgerLawsonNum);
       }
 		
     }

@@ -167,10 +167,9 @@ namespace FenteLor
 			{
 				// The legacy key name must match this table; using another table's key would hand
 				// out numbers from the wrong counter and could collide with existing rows.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementHostCptCodeXRefNum);
 				// Goes through the property setter, so the change is recorded by
 				// setFieldIfDifferent like any other edit.
-				rcmhostcptxrefnum = key;
+				rcmhostcptxrefnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementHostCptCodeXRefNum);
 			}
 		}
 		public override Boolean UseNonStandardKeyGeneration

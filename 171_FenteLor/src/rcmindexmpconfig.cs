@@ -338,10 +338,9 @@ namespace FenteLor {
 				// The key comes from the named legacy counter, not from an identity column. This
 				// matches IsIdentity = false and MaxNumKey = 970 on the primary key column in
 				// initTableDef.
-				long tempValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementInsurnaceCompanyNum);
 				// This goes through the property setter rather than the field, so
 				// setFieldIfDifferent records the change in the same way as any other column edit.
-				this.rcminsuranceconum = tempValue;
+				this.rcminsuranceconum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementInsurnaceCompanyNum);
 			}
 		}
 		

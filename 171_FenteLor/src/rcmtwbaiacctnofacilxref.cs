@@ -97,11 +97,10 @@ namespace FenteLor
             {
                 // The local shadows the property; the assignment below uses this. to write the
                 // generated key back through the property setter.
-                long baiacctnofacxnum = KeyGenerator.GenerateLegacyKey(dataSourceName,
-                    LegacyKeys.BankAccountNoFacilityXNum);
                 // Going through the setter records the change under ColumnNames.BAIACCTNOFACXNUM,
                 // and a save needs that to pick up the new id.
-                this.baiacctnofacxnum = baiacctnofacxnum;
+                this.baiacctnofacxnum = KeyGenerator.GenerateLegacyKey(dataSourceName,
+                    LegacyKeys.BankAccountNoFacilityXNum);
             }
         }
 

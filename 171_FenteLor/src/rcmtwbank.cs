@@ -382,10 +382,9 @@ namespace FenteLor
             {
                 // The key comes from the legacy key generator for the given data source, not from
                 // a database identity; this matches IsIdentity = false on the primary column.
-                long v = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWBankNum);
                 // Assigning through the property instead of the field sends the new key through
                 // setFieldIfDifferent, like any other property change.
-                rcmtwbanknum = v;
+                rcmtwbanknum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWBankNum);
             }
         }
 

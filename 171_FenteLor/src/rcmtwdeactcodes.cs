@@ -230,10 +230,9 @@ namespace FenteLor {
             // The generated key comes from the legacy counter named by
             // LegacyKeys.DeactivatedCodeNum for this data source, not from the database. The
             // column is not an identity column.
-            long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DeactivatedCodeNum);
             // The value is assigned through the property, not the field, so the new key goes
             // through setFieldIfDifferent like any other change.
-            this.deactivatedcodnum = key;
+            this.deactivatedcodnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DeactivatedCodeNum);
          }
       }
       

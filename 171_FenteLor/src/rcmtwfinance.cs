@@ -576,10 +576,9 @@ namespace FenteLor
       {
         // dataSourceName is passed straight through to the key generator; this method neither
         // checks nor alters it.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWFinanceNum);
         // Assigned through the property, so the change goes through setFieldIfDifferent like any
         // other edit.
-        rcmtwfinancenum = key;
+        rcmtwfinancenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWFinanceNum);
       }
     }
 

@@ -335,11 +335,9 @@ namespace FenteLor
             {
                 // Set key from RCMTWFINANCEDETAIL_NUM 
                 // Legacy key for table rcmtwfinancedetail.
-                long rcmtwfinancdtlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWFinanceDetailNum);
-
                 // Assigning through the property, rather than the field, keeps this change
                 // recorded the same way as any other property set.
-                this.rcmtwfinancdtlnum = rcmtwfinancdtlnum;
+                this.rcmtwfinancdtlnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWFinanceDetailNum);
             }
         }
 

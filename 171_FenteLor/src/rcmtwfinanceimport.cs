@@ -277,10 +277,8 @@ namespace FenteLor
             {
                 // Set key from RCMTWFINANCEIMPORT_NUM 
                 // Legacy key for table rcmtwfinanceimport.
-                long rcmtwfinimportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationFinanceImportNum);
-
                 // Setting the key through the property records it like any other change.
-                this.rcmtwfinimportnum = rcmtwfinimportnum;
+                this.rcmtwfinimportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationFinanceImportNum);
             }
         }
 

@@ -471,10 +471,9 @@ namespace FenteLor
                 // The key comes from the generator registered under this LegacyKeys entry for the
                 // given data source. The entry must be unique to this table, or keys could collide
                 // with another table's.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationGLNum);
                 // The value goes through the property setter rather than the field, so the change
                 // is recorded like any other edit.
-                rcmtwglnum = key;
+                rcmtwglnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTreasuryWorkstationGLNum);
             }
         }
 

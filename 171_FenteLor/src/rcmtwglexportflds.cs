@@ -379,11 +379,9 @@ namespace FenteLor
 
             //Create the Table Definition:
             //----------------------------
-            var tblDef = new TableDefinition("rcmtwglexportflds", colDefs, idxDefs, FORES.DbSpace.Data, typeof(rcmtwglexportflds), "dranerel");
-
             //Return the Table Definition for the RCMTwGLExportFlds Table:
             //-----------------------------------------------------------
-            return tblDef;
+            return new TableDefinition("rcmtwglexportflds", colDefs, idxDefs, FORES.DbSpace.Data, typeof(rcmtwglexportflds), "dranerel");
         }
         
     }

@@ -374,11 +374,9 @@ namespace FenteLor
 
             //Create the Table Definition:
             //----------------------------
-            var tblDef = new TableDefinition("rcmtwglrule", colDefs, idxDefs, FORES.DbSpace.Data, typeof(rcmtwglrule), "dranerel");
-
             //Return the Table Definition for the RCMTwGLRule Table:
             //-----------------------------------------------------------
-            return tblDef;
+            return new TableDefinition("rcmtwglrule", colDefs, idxDefs, FORES.DbSpace.Data, typeof(rcmtwglrule), "dranerel");
         }
         
     }

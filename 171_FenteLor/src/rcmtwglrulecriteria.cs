@@ -340,11 +340,9 @@ namespace FenteLor
 
             //Create the Table Definition:
             //----------------------------
-            var tblDef = new TableDefinition("rcmtwglrulecriteria", colDefs, idxDefs, FORES.DbSpace.Data, typeof(rcmtwglrulecriteria), "dranerel");
-
             //Return the Table Definition for the RCMTwGLRuleCriteria Table:
             //-----------------------------------------------------------
-            return tblDef;
+            return new TableDefinition("rcmtwglrulecriteria", colDefs, idxDefs, FORES.DbSpace.Data, typeof(rcmtwglrulecriteria), "dranerel");
         }
         
     }

@@ -479,11 +479,10 @@ namespace FenteLor
 				// LegacyKeys.RevenueCycleManagementTWHostNum for the given data source. The value
 				// is drawn before any insert happens, so a key taken for an object that is never
 				// saved is not handed back.
-				long newKey = KeyGenerator.GenerateLegacyKey (dataSourceName, LegacyKeys.RevenueCycleManagementTWHostNum);
 				// The key is assigned through the property rather than the field. This way it goes
 				// through setFieldIfDifferent with the RCMTWHOSTNUM column name, like any other
 				// edit.
-				rcmtwhostnum = newKey;
+				rcmtwhostnum = KeyGenerator.GenerateLegacyKey (dataSourceName, LegacyKeys.RevenueCycleManagementTWHostNum);
 			}
 		}
 

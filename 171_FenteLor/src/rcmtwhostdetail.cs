@@ -328,10 +328,9 @@ public override void SetMaxnumKey(string dataSourceName)
 {
 if(rcmtwhostdtlnum==0)
 {
-long maxNumKey=KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.RevenueCycleManagementTreasuryWorkstationHostDetailNum);
 // Goes through the property setter, not the field, so the assignment is recorded by
 // setFieldIfDifferent like any other change.
-rcmtwhostdtlnum=maxNumKey;
+rcmtwhostdtlnum = KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.RevenueCycleManagementTreasuryWorkstationHostDetailNum);
 }
 }
 /// <summary>

@@ -299,10 +299,9 @@ namespace FenteLor {
                 // LegacyKeys.ReadingGroupNum, not from a database identity column, so column 0 is
                 // declared with IsIdentity false. Rows inserted outside this path must keep that
                 // counter in step, or later drawn keys can collide with them.
-                long maxValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReadingGroupNum);
                 // Goes through the property setter rather than the field, so the new key follows
                 // the same change path as any other assignment.
-                this.readinggroupnum = maxValue;
+                this.readinggroupnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ReadingGroupNum);
             }
         }
 

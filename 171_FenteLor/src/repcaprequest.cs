@@ -332,10 +332,9 @@ public sealed class repcaprequest : DataObject
 				// The generated value comes from the legacy key counter named by
 				// LegacyKeys.RCRequestNum for the given data source, and it becomes the primary
 				// key, which index repcaprequest1 requires to be unique.
-				var key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCRequestNum);
 				// Assigning through the property rather than the field lets setFieldIfDifferent
 				// record the change under RCREQUESTNUM.
-				rcrequestnum = key;
+				rcrequestnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RCRequestNum);
 			}
 		}
 

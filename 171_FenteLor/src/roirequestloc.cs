@@ -463,10 +463,9 @@ namespace FenteLor {
       if ( roilocationnum == 0 ) {
         // The key comes from a legacy counter kept for each data source. Keys from different data
         // sources are not coordinated.
-        long legacyKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ROILocationNum );
         // Goes through the property setter, so the new key is recorded as a change and is saved
         // with the row.
-        roilocationnum = legacyKey;
+        roilocationnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ROILocationNum );
       }
     }
 

@@ -339,9 +339,8 @@ namespace FenteLor {
       // A key the caller already set is left alone, and repeated calls do not use up more keys.
       if ( roirequestlognum == 0 ) {
         // The key comes from a separate legacy counter, not from the one used by roirequestloc.
-        long legacyKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ROIRequestLogNum );
         // Set through the property, so the generated key counts as a change and is saved.
-        roirequestlognum = legacyKey;
+        roirequestlognum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ROIRequestLogNum );
       }
     }
 

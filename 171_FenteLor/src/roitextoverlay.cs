@@ -296,9 +296,8 @@ public sealed class roitextoverlay : DataObject
         {
                 // The key comes from the legacy counter named by LegacyKeys.RoiTextOverlayNum for
                 // the given data source.
-                long maxKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RoiTextOverlayNum);
                 // This assigns through the property rather than the field, unlike the map action.
-                roitextoverlaynum = maxKey;
+                roitextoverlaynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RoiTextOverlayNum);
         }
     }
 

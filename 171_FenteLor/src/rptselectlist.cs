@@ -102,10 +102,9 @@ namespace FenteLor
 			// calling this twice, or on a loaded row, never changes the key.
 			if (selectlistnum == 0)
 			{
-				long uniqueKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RPTSelectListNum);
 				// Assigned through the property, so the new key is recorded as a change like any
 				// caller-set value.
-				selectlistnum = uniqueKey;
+				selectlistnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RPTSelectListNum);
 			}
 		}
 

@@ -430,11 +430,10 @@ namespace FenteLor
                 // The key comes from the legacy generator for the named data source, not from the
                 // database, because the jobnum column is defined with IsIdentity false and the
                 // database will not fill it in.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName,
-                                                          LegacyKeys.JobNum);
                 // Going through the property rather than the field marks jobnum as changed, so the
                 // new key is written with the insert.
-                this.jobnum = key;
+                this.jobnum = KeyGenerator.GenerateLegacyKey(dataSourceName,
+                                                          LegacyKeys.JobNum);
                 
             }
             

@@ -425,10 +425,9 @@ namespace FenteLor
                 // The key comes from the data source named by the caller under the AccountAddrNum
                 // legacy key, so records saved to different data sources draw from their own
                 // sources.
-                long accountaddrnumKey = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AccountAddrNum);
                 // Assigned through the property rather than the field so the change goes through
                 // setFieldIfDifferent like any other edit to the record.
-                this.accountaddrnum = accountaddrnumKey;
+                this.accountaddrnum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.AccountAddrNum);
             }
         }
 

@@ -86,10 +86,9 @@ namespace FenteLor
             {
                 // Draws the next value of the InstrumentTypeNum legacy counter for the given data
                 // source; each call may consume a number even if the insert later fails.
-                long number = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.InstrumentTypeNum);
                 // Assigning through the property marks the key column as changed, so the new
                 // number is written with the row.
-                instrumenttypenum = number;
+                instrumenttypenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.InstrumentTypeNum);
             }
 		}
 

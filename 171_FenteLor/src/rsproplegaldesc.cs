@@ -196,8 +196,7 @@ namespace FenteLor
 			{
 				// Each call takes the next value from the legacy counter, so calling this on two
 				// new records gives each its own key.
-				long pldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PldNum);
-				this.pldnum = pldnum;
+				this.pldnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PldNum);
 			}
 		}
 		#endregion

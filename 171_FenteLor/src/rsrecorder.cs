@@ -412,10 +412,9 @@ namespace FenteLor
 				// The key comes from the legacy generator for this table rather than from the
 				// database, because the key column is defined with IsIdentity false and the
 				// database will not fill it in.
-				long nextKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RecorderNum );
 				// Going through the property rather than the field lets setFieldIfDifferent record
 				// the change, so the new key is saved along with the other fields.
-				this.recordernum = nextKey;
+				this.recordernum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RecorderNum );
 			}
 		}
 

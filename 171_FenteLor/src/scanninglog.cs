@@ -411,10 +411,9 @@ namespace FenteLor
             {
                 // The key is drawn before it is assigned. If generation throws, the row stays at 0
                 // and a later call tries again.
-                long scanninglognumNKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScaningLogNum);
                 // Assigned through the property, so the new key passes through setFieldIfDifferent
                 // like any other edit.
-                this.scanninglognum = scanninglognumNKey;
+                this.scanninglognum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScaningLogNum);
             }
         }
 

@@ -240,9 +240,8 @@ namespace FenteLor
             // if generation throws, scanprocessnum stays 0.
             if ((this.scanprocessnum == 0))
             {
-                long scanprocessnumNKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanProcessNum);
                 // Set through the property, so the change passes through setFieldIfDifferent.
-                this.scanprocessnum = scanprocessnumNKey;
+                this.scanprocessnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanProcessNum);
             }
         }
 

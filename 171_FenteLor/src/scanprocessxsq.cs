@@ -218,9 +218,8 @@ namespace FenteLor
             // 0.
             if ((this.scanprocessxsqnum == 0))
             {
-                long scanprocessxsqnumNKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanProcessXScanQueueNum);
                 // Set through the property, so the new key passes through setFieldIfDifferent.
-                this.scanprocessxsqnum = scanprocessxsqnumNKey;
+                this.scanprocessxsqnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ScanProcessXScanQueueNum);
             }
         }
 

@@ -434,11 +434,9 @@ namespace FenteLor
             // so a caller that assigns a nonzero key first keeps it, and zero is never a stored
             // key value under this path. LegacyKeys.SchedulingLogEventNum selects the counter used
             // for this table.
-            long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedulingLogEventNum);
-
             // Setting the key through the property rather than the field marks the key column as
             // changed, so the new value is sent with the insert.
-            schedlogeventnum = newKey;
+            schedlogeventnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedulingLogEventNum);
         } 
 
         }

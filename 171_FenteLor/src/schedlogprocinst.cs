@@ -457,11 +457,9 @@ namespace FenteLor
             // A key is generated only while procinstnum is zero, so a key assigned by the caller
             // is kept. LegacyKeys.SchedulingProcessingInstanceNum selects the counter used for
             // this table.
-            long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedulingProcessingInstanceNum);
-
             // The property setter is used so the newly drawn key is marked as changed and written
             // on insert.
-            procinstnum = newKey;
+            procinstnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SchedulingProcessingInstanceNum);
         } 
 
         }

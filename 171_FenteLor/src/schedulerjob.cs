@@ -426,10 +426,9 @@ namespace FenteLor
 			{
                 // The legacy counter used is ScheduleJobNum. This is separate from the
                 // schedulerschedule table, which uses ScheduleNum.
-                long generatedKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ScheduleJobNum);
                 // The assignment goes through the property setter, so the new key is recorded as a
                 // change to the schedjobnum column.
-                this.schedjobnum = generatedKey;
+                this.schedjobnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ScheduleJobNum);
 			}
 		}
 

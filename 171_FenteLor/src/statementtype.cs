@@ -1135,10 +1135,9 @@ namespace FenteLor
                  // The key comes from the legacy generator for the named data source under
                  // LegacyKeys.StatementNum. The table definition marks statementnum as
                  // non-identity, so the database does not fill it in.
-                 long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StatementNum);
                  // This goes through the property setter rather than the field, so the new key is
                  // reported under the "statementnum" name like any other change.
-                 this.statementnum = key;
+                 this.statementnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.StatementNum);
             }
         }
 		

@@ -1001,12 +1001,11 @@ namespace FenteLor {
                     // of any kind. DbSpace.Systemtables and the trailing "dranerel" argument are passed
                     // as they stand. The name "systemtableex" must match TableName, which comes
                     // from the class name.
-                    Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("systemtableex", columns, new Meldanix.Data.IndexDefinition[0 ]
-                    , Meldanix.Data.DbSpace.Systemtables, typeof(FenteLor.systemtableex), "dranerel");
                     // The caller stores this result once in _tableDef. Nothing else calls this
                     // method in the code shown, and it is internal, so other code in the assembly
                     // can build a fresh copy.
-                    return tableDef;
+                    return new Meldanix.Data.TableDefinition("systemtableex", columns, new Meldanix.Data.IndexDefinition[0 ]
+                    , Meldanix.Data.DbSpace.Systemtables, typeof(FenteLor.systemtableex), "dranerel");
         }
     }
 }

@@ -210,10 +210,9 @@ namespace FenteLor
 			{
 				// The key comes from the legacy key counter for the given data source rather than
 				// from a database identity column, matching IsIdentity = false on the key column.
-				long value = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TPSParameterNum);
 				// Going through the property marks the key as changed so it is written with the
 				// insert.
-				tpsparameternum = value;
+				tpsparameternum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TPSParameterNum);
 			}
 		}
 

@@ -151,9 +151,8 @@ public sealed class tpsstudioexecaudit : DataObject
       {
          // Uses the legacy counter for this table from the given data source; each call uses up a
          // number, which is why the zero check comes first.
-         long tmp = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ThirdPartyScriptingStudioExecNum);
          // Goes through the property so the new key is recorded as a change.
-         this.tpsstudioexecnum = tmp;
+         this.tpsstudioexecnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ThirdPartyScriptingStudioExecNum);
        }
    }
 

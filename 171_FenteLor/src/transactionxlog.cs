@@ -408,10 +408,9 @@ namespace FenteLor
             {
                 //The object key attribute has no value yet. Set it to a unique value.
 
-                long newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TransactionLog);
                 // Set through the property so the change goes through setFieldIfDifferent like any
                 // other edit.
-                this.transactionnum = newKey;
+                this.transactionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TransactionLog);
             }
         }
 

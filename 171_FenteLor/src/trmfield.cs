@@ -444,10 +444,9 @@ namespace FenteLor
             {
                 // The key comes from the legacy generator for the named data source. Objects bound
                 // for different data sources get keys from different sequences.
-                long _maxKey = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.TrmFieldNum);
                 // The key is assigned through the property, so it is tracked as a change like any
                 // other value.
-                trmfieldnum = _maxKey;
+                trmfieldnum = global::FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.TrmFieldNum);
             }
         }
 

@@ -278,9 +278,8 @@ namespace FenteLor
             if (this.tstestinstancenum == 0)
             {
                 // tstestinstancenum
-                long maxnum1 = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSTestInstanceNum);
                 // Goes through the property setter, so the new key is recorded as a changed field.
-                this.tstestinstancenum = maxnum1;
+                this.tstestinstancenum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.TSTestInstanceNum);
             }
             // End of set MaxNum keys key
         }

@@ -166,10 +166,9 @@ namespace FenteLor
 									// preset ufattachdtnum is kept and a second call draws no new
 									// key.
 									if (this.ufattachdtnum == 0) {
-													long ufattachdtnum_val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFAttachDtNum);
 						// Set through the property, not the field, so the new key passes through
 						// setFieldIfDifferent like any other edit.
-						ufattachdtnum = ufattachdtnum_val;
+						ufattachdtnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFAttachDtNum);
 					}
 
 									}

@@ -144,9 +144,8 @@ namespace FenteLor
 									// LegacyKeys.UFCustomActionNum, so a preset number survives
 									// repeated calls.
 									if (this.ufcustomactionnum == 0) {
-													long ufcustomactionnum_val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFCustomActionNum);
 						// Set through the property so the change is recorded like any other edit.
-						ufcustomactionnum = ufcustomactionnum_val;
+						ufcustomactionnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UFCustomActionNum);
 					}
 
 									}

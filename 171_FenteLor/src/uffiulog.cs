@@ -435,13 +435,10 @@ namespace FenteLor
             // ---------------------------------------------
             // Finally, create the TableDefinition to return
             // ---------------------------------------------
-            TableDefinition tableDef =
-                new TableDefinition("uffiulog", colDefs, indexes, DbSpace.Index,
-                    typeof(uffiulog), "dranerel");
-
             // Both the table and its indexes are placed in DbSpace.Index, unlike ufform, which
             // uses DbSpace.Config.
-            return tableDef;
+            return new TableDefinition("uffiulog", colDefs, indexes, DbSpace.Index,
+                    typeof(uffiulog), "dranerel");
         }
         #endregion
 

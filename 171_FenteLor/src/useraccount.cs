@@ -1080,10 +1080,9 @@ namespace FenteLor
       {
         // The generator is called with the data source name, so keys are drawn per data source.
         // The same record saved to two sources can receive different numbers.
-        long maxnumVal = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserAccount);
         // This goes through the property setter, not the field, so the new key is marked as a
         // change and is written on save.
-        this.usernum = (long)maxnumVal;
+        this.usernum = (long)KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserAccount);
       }
     }
 

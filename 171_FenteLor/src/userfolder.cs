@@ -115,10 +115,9 @@ namespace FenteLor
                 // The number comes from the legacy key generator for the given data source, not
                 // from the database; MaxNumKey on the userfoldernum column ties that column to the
                 // same legacy key.
-                long _maxnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserFolderNum);
                 // Assigned through the property, so the change is recorded for the userfoldernum
                 // column like any other edit.
-                userfoldernum = _maxnum;
+                userfoldernum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserFolderNum);
             }
         }
 

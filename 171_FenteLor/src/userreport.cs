@@ -123,10 +123,9 @@ namespace FenteLor {
       if (reportnum == 0) {
         // The key comes from the RelReport legacy counter for the given data source, so numbers
         // are sequenced per data source rather than per process.
-        long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RelReport);
         // This goes through the property setter, so the change is recorded like any other field
         // update.
-        reportnum = key;
+        reportnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RelReport);
       }
     }
 

@@ -134,9 +134,8 @@ namespace FenteLor
             {
                 // Draws the next number from the legacy counter for scripts, matching the
                 // MaxNumKey of 81 declared on the key column below.
-                var keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VBScriptNum);
                 // Assigned through the property so the key change is tracked like any other edit.
-                vbscriptnum = keyValue;
+                vbscriptnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VBScriptNum);
             }
         }
 

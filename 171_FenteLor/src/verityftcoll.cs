@@ -134,9 +134,8 @@ namespace FenteLor
             if (vftcollnum == 0)
             {
                 // Uses the legacy collection counter, matching MaxNumKey 112 on the key column.
-                var keyValue = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VFTCollection);
                 // Goes through the setter so the new key is marked as changed before insert.
-                vftcollnum = keyValue;
+                vftcollnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VFTCollection);
             }
         }
 

@@ -148,10 +148,9 @@ namespace FenteLor
 				// A key is only drawn when origaenum is still 0, so a value set earlier, for
 				// example by a load or by the caller, is never replaced. This means 0 cannot be
 				// used as a real key.
-				long origaenum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OriginatingApplicationEntityNum);
 				// The value is assigned through the property, so the change goes through
 				// setFieldIfDifferent like any other write.
-				this.origaenum = origaenum;
+				this.origaenum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.OriginatingApplicationEntityNum);
 			}
             // *** End programmer edit section *** (vnaoriginatingae.SetMaxnumKey)
         }

@@ -177,10 +177,9 @@ namespace FenteLor
 			{
 				// A key is generated only when vnapendingchgnum is 0, so an existing key survives
 				// a repeat call. 0 is therefore never a usable key.
-				long vnapendingchgnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchivePendingChangeNum);
 				// The value is assigned through the property, so it is tracked like any caller
 				// write.
-				this.vnapendingchgnum = vnapendingchgnum;
+				this.vnapendingchgnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VendorNeutralArchivePendingChangeNum);
 			}
             // *** End programmer edit section *** (vnapendingchange.SetMaxnumKey)
         }

@@ -921,10 +921,9 @@ namespace FenteLor
             // is left unchanged.
             if ((this.voternum == 0))
             {
-                long val = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VoterNum);
                 // Goes through the property setter rather than the field, so the new key takes the
                 // same path as any other change to voternum.
-                this.voternum = val;
+                this.voternum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.VoterNum);
             }
 
         }

@@ -657,10 +657,8 @@ namespace FenteLor {
 			};
 
 			// construct the table
-			TableDefinition table = new TableDefinition("webacct", columns, indexes, DbSpace.LargeBlock, typeof(webacct), "dranerel");
-
 			// now return the complete table
-			return table;
+			return new TableDefinition("webacct", columns, indexes, DbSpace.LargeBlock, typeof(webacct), "dranerel");
 		}
 
 		/// <summary>

@@ -218,10 +218,8 @@ namespace FenteLor {
 			};
 
 			// construct the table
-			TableDefinition table = new TableDefinition("webacctxuser", columns, indexes, DbSpace.LargeBlock, typeof(webacctxuser), "dranerel");
-
 			// now return the complete table
-			return table;
+			return new TableDefinition("webacctxuser", columns, indexes, DbSpace.LargeBlock, typeof(webacctxuser), "dranerel");
 		}
 
 		/// <summary>

@@ -125,9 +125,8 @@ namespace FenteLor
             {
                 // Each call takes a key from the WFItemGenNum legacy counter for the given data
                 // source, so skipping this step would leave the row with key 0.
-                long generatedKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFItemGenNum);
                 // Going through the property marks the field as changed, so the new key is saved.
-                wfitemgennum = generatedKey;
+                wfitemgennum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WFItemGenNum);
             }
         }
 

@@ -203,11 +203,9 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter named by LegacyKeys.WorkflowGenDocXKeyNum
                 // for the given data source. Nothing here checks it against existing rows.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WorkflowGenDocXKeyNum);
-
                 // Set through the property, so the new key is tracked as a change like any other
                 // field.
-                wfgendocxkeynum = nextKey;
+                wfgendocxkeynum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WorkflowGenDocXKeyNum);
             }
         }
 

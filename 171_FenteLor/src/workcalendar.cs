@@ -398,7 +398,9 @@ namespace FenteLor
         		};
         	// Index workcalendar1 is built from columns[0] by position. Reordering the array would
         	// move the index onto a different column without any error.
-        	var tableDef = new TableDefinition(
+        	// The Columns class binds to this definition on first use. The column names there must
+        	// match the names given here.
+        	return new TableDefinition(
         		"workcalendar", 
         		columns,
         		new IndexDefinition[] { 
@@ -410,10 +412,6 @@ namespace FenteLor
         		typeof(workcalendar),
 				"dranerel"
         	);
-        	
-        	// The Columns class binds to this definition on first use. The column names there must
-        	// match the names given here.
-        	return tableDef;
         }
 		#endregion
 

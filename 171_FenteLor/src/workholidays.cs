@@ -210,7 +210,9 @@ namespace FenteLor
         		};
         	// Index workholidays1 covers columns[0] and columns[1], in that order, meaning wcalnum
         	// then holidaydate. Reordering the array changes which columns are indexed.
-        	var tableDef = new TableDefinition(
+        	// Columns members bind to this definition by name on first use, so names must stay in
+        	// step.
+        	return new TableDefinition(
         		"workholidays", 
         		columns,
         		new IndexDefinition[] { 
@@ -223,10 +225,6 @@ namespace FenteLor
         		typeof(workholidays),
 				"dranerel"
         	);
-        	
-        	// Columns members bind to this definition by name on first use, so names must stay in
-        	// step.
-        	return tableDef;
         }
 		#endregion
 

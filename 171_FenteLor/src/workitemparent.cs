@@ -338,10 +338,9 @@ namespace FenteLor
             {
                 // Draws the next value from the shared legacy counter for child batches. Each call
                 // consumes a number, so a value drawn for a row that is never saved leaves a gap.
-                long wfchildbatchnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WorkflowChildBatchNum);
                 // Assigned through the property, so the new key is recorded as a change like any
                 // other edit.
-                this.wfchildbatchnum = wfchildbatchnumKey;
+                this.wfchildbatchnum = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.WorkflowChildBatchNum);
             }
         }
 

@@ -375,11 +375,10 @@ namespace FenteLor
                         batchnum_column}, DbSpace.IndexDbSpace);
             indexes[2] = x12n835lq3_index;
             // Creates table definition for the table.
-            TableDefinition tableDef = new TableDefinition("x12n835lq", columns, indexes, DbSpace.DataDbSpace, 
-                    typeof(FenteLor.x12n835lq), "dranerel");
             // The owner is given as "dranerel", and the data and its indexes go in separate database
             // spaces.
-            return tableDef;
+            return new TableDefinition("x12n835lq", columns, indexes, DbSpace.DataDbSpace,
+                    typeof(FenteLor.x12n835lq), "dranerel");
         }
     }
 }

@@ -357,10 +357,9 @@ namespace FenteLor
                         batchnum_column}, DbSpace.IndexDbSpace);
             indexes[2] = x12n835lx3_index;
             // Creates table definition for the table.
-            TableDefinition tableDef = new TableDefinition("x12n835lx", columns, indexes, DbSpace.DataDbSpace, 
-                    typeof(FenteLor.x12n835lx), "dranerel");
             // The owner is "dranerel", with separate database spaces for data and indexes.
-            return tableDef;
+            return new TableDefinition("x12n835lx", columns, indexes, DbSpace.DataDbSpace,
+                    typeof(FenteLor.x12n835lx), "dranerel");
         }
     }
 }

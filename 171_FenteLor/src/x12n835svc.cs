@@ -703,10 +703,9 @@ namespace FenteLor
                 // The key is drawn from the legacy key counter named by LegacyKeys.SVC835Num for
                 // the given data source, not from a database identity column, which is why
                 // IsIdentity is false on the primary column.
-                long nextKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SVC835Num);
                 // Assigning through the property rather than the field routes the change through
                 // setFieldIfDifferent, so the new key is recorded as a change to the row.
-                svc835num = nextKey;
+                svc835num = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.SVC835Num);
             }
         }
         /// <summary>

@@ -243,9 +243,8 @@ namespace FenteLor {
             };
 
             //Set table name with no prefix, since prefix will be applied at run-time.
-            TableDefinition tableDef = new TableDefinition("xferreceiverinfo", columns, indexes, DbSpace.Configuration, typeof(xferreceiverinfo), "dranerel");
             // The returned definition still lacks the run-time prefix noted above.
-            return tableDef;
+            return new TableDefinition("xferreceiverinfo", columns, indexes, DbSpace.Configuration, typeof(xferreceiverinfo), "dranerel");
         }
             
         #region Constructors

@@ -233,12 +233,11 @@ namespace FenteLor
                 // The key comes from the legacy generator under the XMLOpLogNum entry rather than
                 // from the database, because the key column is not an identity column. The primary
                 // column's MaxNumKey of 290 in initTableDef belongs to the same legacy key scheme.
-                long keyval = KeyGenerator.GenerateLegacyKey(
-                dataSourceName,
-                LegacyKeys.XMLOpLogNum);
                 // This goes through the property setter, not the field, so the new key is recorded
                 // like any other field assignment.
-                this.xmloplognum = keyval;
+                this.xmloplognum = KeyGenerator.GenerateLegacyKey(
+                dataSourceName,
+                LegacyKeys.XMLOpLogNum);
             }
         }
 

@@ -811,10 +811,9 @@ namespace FenteLor
                 // The key comes from the shared legacy key source named by
                 // LegacyKeys.ZoneFormFieldNum for this data source, not from the database, because
                 // the key column is not an identity column.
-                long maxKey = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ZoneFormFieldNum );
                 // The key goes through the property, not the field, so setFieldIfDifferent sees
                 // the new key the same way it sees any other edit.
-                zoneformfieldnum = maxKey;
+                zoneformfieldnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.ZoneFormFieldNum );
             }
         }
 
