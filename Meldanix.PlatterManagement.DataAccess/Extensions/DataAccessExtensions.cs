@@ -1,51 +1,97 @@
-using System.Collections.Generic;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.PlatterManagement.DataObjects;
-using FenteLor;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Meldanix.PlatterManagement.DataAccess.Extensions
 {
-    public static class DataAccessExtensions
+    /// <summary>
+    /// Provides a set of static methods for querying a <see cref="DatabaseContext"/>.
+    /// </summary>
+    internal static class DataAccessExtensions
     {
         /// <summary>
-        /// Runs the query and maps every row to the given data-object type.
+        /// Executes the query and returns the query results.
         /// </summary>
-        public static List<PlatterManagementDataObject> ExecuteList<PlatterManagementDataObject>(this DatabaseContext dbContext, IQuery query, params object[] parameters)
-            where PlatterManagementDataObject : DataObject, new()
+        /// <typeparam name="DataObjectT">The type of <see cref="DataObject"/> to create.</typeparam>
+        /// <typeparam name="DataObjectWrapperT">The type of <see cref="DataObjectWrapper{DataObjectT}"/> to create.</typeparam>
+        /// <param name="dbContext">The database context.</param>
+        /// <param name="query">The <see cref="IQuery"/> to execute.</param>
+        /// <param name="parameters">Object parameters to pass to the query.</param>
+        /// <returns>A list of wrappers, one for each result row.</returns>
+        internal static List<DataObjectWrapperT> ExecuteListAs<DataObjectT, DataObjectWrapperT>(this DatabaseContext dbContext, IQuery query, params object[] parameters)
+            where DataObjectT : DataObject
+            where DataObjectWrapperT : DataObjectWrapper<DataObjectT>, new()
+        {
+            // ToList forces the whole query to run now, so the returned list stays valid after the
+            // results are gone.
+            return dbContext.Execute(query, parameters)
+                        .Select(
+                            ado => new DataObjectWrapperT { DataObject = ado.GetDataObject<DataObjectT>() }
+                            ).ToList();
+        }
+
+        internal static List<DataObjectT> ExecuteList<DataObjectT>(this DatabaseContext dbContext, IQuery query, params object[] parameters)
+            where DataObjectT : DataObject
         {
             return dbContext.Execute(query, parameters)
-                .GetDataObjectList<PlatterManagementDataObject>();
+                        .Select(ado => ado.GetDataObject<DataObjectT>()).ToList();
         }
 
-        /// <summary>
-        /// Wraps each raw row object in its typed model TOuter, using the CreateNew factory.
-        /// </summary>
-        public static List<TOuter> ExecuteListAs<TInner, TOuter>(this DatabaseContext dbContext, IQuery query, params object[] parameters)
-            where TInner : DataObject, new()
-            where TOuter : PlatterManagementDataObject<TInner>
+        internal static IEnumerable<DataObjectWrapperT> ExecuteEnumerableAs<DataObjectT, DataObjectWrapperT>(this DatabaseContext dbContext, IQuery query, params object[] parameters)
+            where DataObjectT : DataObject
+            where DataObjectWrapperT : DataObjectWrapper<DataObjectT>, new()
         {
-            return ExecuteList<TInner>(dbContext, query, parameters)
-                .ConvertAll(o => new PlatterManagementDataObject<TOuter>().CreateNew<PlatterManagementDataObject<TInner>>(o) as TOuter);
+            // The query is deferred. Nothing runs until the caller enumerates, and each further
+            // enumeration runs the query again.
+            return dbContext.Execute(query, parameters)
+                        .Select(
+                            ado => new DataObjectWrapperT { DataObject = ado.GetDataObject<DataObjectT>() }
+                            );
         }
 
-        /// <summary>
-        /// Expects at most one row. When the query finds nothing, the result passed on to the
-        /// factory is null.
-        /// </summary>
-        public static TOuter ExecuteAs<TInner, TOuter>(this DatabaseContext dbContext, IQuery query, params object[] parameters)
-            where TInner : DataObject, new()
-            where TOuter : PlatterManagementDataObject<TInner>
+        internal static DataObjectT ExecuteAs<DataObjectT>(this DatabaseContext dbContext, IQuery query, params object[] parameters)
+            where DataObjectT : DataObject
         {
-            TInner result = dbContext.Execute(query, parameters).GetSingleDataObject<TInner>();
-            return new PlatterManagementDataObject<TOuter>().CreateNew<PlatterManagementDataObject<TInner>>(result) as TOuter;
+            // This returns only the first row, or null when the query has no rows.
+            return dbContext.Execute(query, parameters)
+                        .Select(
+                            ado => ado.GetDataObject<DataObjectT>()
+                            ).FirstOrDefault();
         }
 
-        public static TDataObject ExecuteAs<TDataObject>(this DatabaseContext dbContext, IQuery query, params object[] parameters)
-            where TDataObject : DataObject, new()
+        internal static DataObjectWrapperT ExecuteAs<DataObjectT, DataObjectWrapperT>(this DatabaseContext dbContext, IQuery query, params object[] parameters)
+            where DataObjectT : DataObject
+            where DataObjectWrapperT : DataObjectWrapper<DataObjectT>, new()
         {
-            return dbContext.Execute(query, parameters).GetSingleDataObject<TDataObject>();
+            return dbContext.Execute(query, parameters)
+                        .Select(
+                            ado => new DataObjectWrapperT { DataObject = ado.GetDataObject<DataObjectT>() }
+                            ).FirstOrDefault();
+        }
+        internal static long Update<DataObjectT>(this DatabaseContext dbContext, DataObjectWrapper<DataObjectT> wrapper)
+            where DataObjectT : DataObject
+        {
+            return dbContext.Update(wrapper.DataObject);
         }
 
+        internal static bool Insert<DataObjectT>(this DatabaseContext dbContext, DataObjectWrapper<DataObjectT> wrapper)
+            where DataObjectT : DataObject
+        {
+            return dbContext.Insert(wrapper.DataObject);
+        }
+
+        internal static long GetSqlCount(this DatabaseContext dbContext, DatabaseColumn column, IQuery query, params object[] parameters)
+        {
+            // When the query returns no row, the result is 0 rather than null.
+            return dbContext.Execute(query, parameters).FirstOrDefault()?.GetSqlCount(column) ?? 0;
+        }
+
+        internal static long GetSqlDistinctCount(this DatabaseContext dbContext, DatabaseColumn column, IQuery query, params object[] parameters)
+        {
+            // As with GetSqlCount, no row gives 0.
+            return dbContext.Execute(query, parameters).FirstOrDefault()?.GetSqlDistinctCount(column) ?? 0;
+        }
     }
 }
