@@ -94,18 +94,18 @@ namespace Meldanix.Drawing
             Guard.VerifyArgumentNotZero(hdc.ToInt64(), nameof(hdc));
             // The style is reinterpreted as unsigned, so a negative style becomes a large value
             // and takes the ExtCreatePen path below.
-            uint num = (uint)penStyle;
+            uint penStyleAsUInt = (uint)penStyle;
             try
             {
                 // Styles above 8 go through ExtCreatePen with a solid brush, and 0 through 8 go to
                 // plain CreatePen. Either way the pen is deleted in the finally block.
-                gdiObject = num > 8U ? Utils.createPen((long)num, (uint)penColor, (uint)penWidth) : GDI32.CreatePen(penStyle, penWidth, (uint)penColor);
+                gdiObject = penStyleAsUInt > 8U ? Utils.createPen((long)penStyleAsUInt, (uint)penColor, (uint)penWidth) : GDI32.CreatePen(penStyle, penWidth, (uint)penColor);
                 // Forces copy-pen mixing for the line. The previous mix mode is not saved or
                 // restored, so the DC keeps it after this call.
                 GDI32.SetROP2(hdc, 13);
                 if (gdiObject != IntPtr.Zero)
                 {
-                    IntPtr num2 = GDI32.SelectObject(hdc, gdiObject);
+                    IntPtr previousObject = GDI32.SelectObject(hdc, gdiObject);
                     // Only the LineTo result survives in returnval. A failed MoveToEx is
                     // overwritten.
                     Utils.returnval = GDI32.MoveToEx(hdc, rectLine.Left, rectLine.Top, IntPtr.Zero) ? 1 : 0;
@@ -113,7 +113,7 @@ namespace Meldanix.Drawing
                     // The previous pen must be reselected before the finally block deletes this
                     // one, because a GDI object should not be deleted while it is selected into a
                     // DC.
-                    GDI32.SelectObject(hdc, num2);
+                    GDI32.SelectObject(hdc, previousObject);
                 }
             }
             finally
@@ -152,9 +152,9 @@ namespace Meldanix.Drawing
                 gdiObject = GDI32.CreatePen(penStyle, penWidth, (uint)penColor);
                 if (gdiObject != IntPtr.Zero)
                 {
-                    IntPtr num = GDI32.SelectObject(hdc, gdiObject);
+                    IntPtr previousPen = GDI32.SelectObject(hdc, gdiObject);
                     Utils.returnval = GDI32.Ellipse(hdc, rectEllipse.Left, rectEllipse.Top, rectEllipse.Right, rectEllipse.Bottom) ? 1 : 0;
-                    GDI32.SelectObject(hdc, num);
+                    GDI32.SelectObject(hdc, previousPen);
                     // The background mode and the earlier object are restored only when the pen
                     // was created. If CreatePen fails, the DC keeps the transparent mode and the
                     // stock object.
@@ -193,12 +193,12 @@ namespace Meldanix.Drawing
             {
                 // The brush fills the arrowhead triangle in the same colour as the pen.
                 gdiObject1 = GDI32.CreateSolidBrush((uint)penColor);
-                IntPtr num1 = GDI32.SelectObject(hdc, gdiObject1);
-                int num2 = GDI32.SetROP2(hdc, 13);
+                IntPtr previousBrush = GDI32.SelectObject(hdc, gdiObject1);
+                int previousMixMode = GDI32.SetROP2(hdc, 13);
                 gdiObject = GDI32.CreatePen(penStyle, penWidth, (uint)penColor);
                 if (gdiObject != IntPtr.Zero)
                 {
-                    IntPtr num3 = GDI32.SelectObject(hdc, gdiObject);
+                    IntPtr previousPen = GDI32.SelectObject(hdc, gdiObject);
                     Utils.returnval = GDI32.MoveToEx(hdc, rectArrow.Left, rectArrow.Top, IntPtr.Zero) ? 1 : 0;
                     Utils.returnval = GDI32.LineTo(hdc, rectArrow.Right, rectArrow.Bottom) ? 1 : 0;
                     POINT[] lpPoints = new POINT[3];
@@ -215,15 +215,15 @@ namespace Meldanix.Drawing
                     // The head is 36 units long from its tip to its base, with the base reaching 9
                     // units to each side of the shaft, which makes it 18 wide. The squared values
                     // are used in the sloped case.
-                    double num4 = 36.0;
-                    double num5 = 9.0;
-                    double num6 = num4 * num4;
-                    double num7 = num5 * num5;
-                    float num9 = 0.0f;
-                    float num10 = 0.0f;
-                    float num11 = 0.0f;
-                    float num12 = 0.0f;
-                    float num13 = 0.0f;
+                    double headLength = 36.0;
+                    double headHalfWidth = 9.0;
+                    double headLengthSquared = headLength * headLength;
+                    double headHalfWidthSquared = headHalfWidth * headHalfWidth;
+                    float corner1Y = 0.0f;
+                    float corner2Y = 0.0f;
+                    float corner1X = 0.0f;
+                    float corner2X = 0.0f;
+                    float perpendicularIntercept = 0.0f;
                     // A horizontal shaft gets separate handling, because its perpendicular would
                     // be vertical with an infinite slope.
                     if (point1.Y == point2.Y)
@@ -232,55 +232,55 @@ namespace Meldanix.Drawing
                         // tip at (100,50) reached from the left gives a base at x = 64 and corners
                         // at y = 41 and y = 59.
                         if (point1.X > point2.X)
-                            num4 = -num4;
-                        num9 = (float)((double)point2.Y - num5);
-                        num10 = (float)((double)point2.Y + num5);
-                        num11 = (float)((double)point2.X - num4);
-                        num12 = (float)((double)point2.X - num4);
+                            headLength = -headLength;
+                        corner1Y = (float)((double)point2.Y - headHalfWidth);
+                        corner2Y = (float)((double)point2.Y + headHalfWidth);
+                        corner1X = (float)((double)point2.X - headLength);
+                        corner2X = (float)((double)point2.X - headLength);
                     }
                     else if (point1.X == point2.X)
                     {
                         // The same steps for a vertical shaft, where a slope would mean dividing
                         // by zero.
                         if (point1.Y > point2.Y)
-                            num4 = -num4;
-                        num11 = (float)((double)point2.X - num5);
-                        num12 = (float)((double)point2.X + num5);
-                        num9 = (float)((double)point2.Y - num4);
-                        num10 = (float)((double)point2.Y - num4);
+                            headLength = -headLength;
+                        corner1X = (float)((double)point2.X - headHalfWidth);
+                        corner2X = (float)((double)point2.X + headHalfWidth);
+                        corner1Y = (float)((double)point2.Y - headLength);
+                        corner2Y = (float)((double)point2.Y - headLength);
                     }
                     else
                     {
                         // General case. Here m is the shaft slope and the base centre lies 36
                         // units back along the shaft, at dx = 36 / sqrt(m² + 1). For m = 1 that
                         // gives dx ≈ 25.5.
-                        float num14 = (float)((double)point1.Y - (double)point2.Y) / (float)((double)point1.X - (double)point2.X);
-                        float num15 = point1.Y - num14 * point1.X;
-                        float num16 = (float)Math.Sqrt(num6 / ((double)num14 * (double)num14 + 1.0));
-                        float x = point2.X - (float)point1.X >= 0.0 ? point2.X - num16 : point2.X + num16;
-                        float num17 = x * num14 + num15;
+                        float shaftSlope = (float)((double)point1.Y - (double)point2.Y) / (float)((double)point1.X - (double)point2.X);
+                        float shaftIntercept = point1.Y - shaftSlope * point1.X;
+                        float baseOffsetX = (float)Math.Sqrt(headLengthSquared / ((double)shaftSlope * (double)shaftSlope + 1.0));
+                        float x = point2.X - (float)point1.X >= 0.0 ? point2.X - baseOffsetX : point2.X + baseOffsetX;
+                        float baseCentreY = x * shaftSlope + shaftIntercept;
                         // Each base corner lies 9 units from the base centre along the
                         // perpendicular, whose slope is -1/m. Its x offset is sqrt(81 / (1/m² +
                         // 1)), which is about 6.4 for m = 1.
-                        num11 = -(float)Math.Sqrt(num7 / (1.0 / ((double)num14 * (double)num14) + 1.0)) + x;
-                        num12 = (float)Math.Sqrt(num7 / (1.0 / ((double)num14 * (double)num14) + 1.0)) + x;
-                        num13 = num17 + 1f / num14 * x;
-                        num9 = (float)-(double)num11 * (1f / num14) + num13;
-                        num10 = (float)-(double)num12 * (1f / num14) + num13;
+                        corner1X = -(float)Math.Sqrt(headHalfWidthSquared / (1.0 / ((double)shaftSlope * (double)shaftSlope) + 1.0)) + x;
+                        corner2X = (float)Math.Sqrt(headHalfWidthSquared / (1.0 / ((double)shaftSlope * (double)shaftSlope) + 1.0)) + x;
+                        perpendicularIntercept = baseCentreY + 1f / shaftSlope * x;
+                        corner1Y = (float)-(double)corner1X * (1f / shaftSlope) + perpendicularIntercept;
+                        corner2Y = (float)-(double)corner2X * (1f / shaftSlope) + perpendicularIntercept;
                     }
                     lpPoints[0] = point2;
                     // Corners are truncated to whole device units, so small heads can come out
                     // slightly uneven.
-                    lpPoints[1] = new POINT((int)num11, (int)num9);
-                    lpPoints[2] = new POINT((int)num12, (int)num10);
+                    lpPoints[1] = new POINT((int)corner1X, (int)corner1Y);
+                    lpPoints[2] = new POINT((int)corner2X, (int)corner2Y);
                     GDI32.Polygon(hdc, lpPoints, 3);
                     // These lines change only the method's local copy of the rectangle; the caller
                     // never sees it.
                     rectArrow.Height = 0;
                     rectArrow.Width = 0;
-                    GDI32.SelectObject(hdc, num3);
-                    GDI32.SetROP2(hdc, num2);
-                    GDI32.SelectObject(hdc, num1);
+                    GDI32.SelectObject(hdc, previousPen);
+                    GDI32.SetROP2(hdc, previousMixMode);
+                    GDI32.SelectObject(hdc, previousBrush);
                 }
             }
             finally
@@ -318,12 +318,12 @@ namespace Meldanix.Drawing
                 // target through the raster operation. With the default SrcAND, light areas take
                 // on the highlight colour and dark content stays visible.
                 compatibleDc = GDI32.CreateCompatibleDC(hdc);
-                int num1 = GDI32.SetBkMode(compatibleDc, 2);
-                uint num2 = GDI32.SetBkColor(compatibleDc, (uint)System.Drawing.ColorTranslator.ToWin32(System.Drawing.Color.White));
+                int previousBkMode = GDI32.SetBkMode(compatibleDc, 2);
+                uint previousBkColor = GDI32.SetBkColor(compatibleDc, (uint)System.Drawing.ColorTranslator.ToWin32(System.Drawing.Color.White));
                 gdiObject2 = GDI32.CreateCompatibleBitmap(hdc, rectHighlight.Width, rectHighlight.Height);
                 if (gdiObject2 != IntPtr.Zero)
                 {
-                    IntPtr num3 = GDI32.SelectObject(compatibleDc, gdiObject2);
+                    IntPtr previousBitmap = GDI32.SelectObject(compatibleDc, gdiObject2);
                     gdiObject1 = GDI32.CreateSolidBrush((uint)highlightColor);
                     RECT lpRect = RECT.FromRectangle(rectHighlight);
                     // Fills from the bitmap's own origin, because the memory bitmap starts at 0,0
@@ -334,10 +334,10 @@ namespace Meldanix.Drawing
                     lpRect.Bottom = rectHighlight.Bottom - rectHighlight.Top;
                     Utils.returnval = (int)User32.FillRect(compatibleDc, ref lpRect, gdiObject1);
                     Utils.returnval = GDI32.BitBlt(hdc, rectHighlight.Left, rectHighlight.Top, rectHighlight.Right - rectHighlight.Left, rectHighlight.Bottom - rectHighlight.Top, compatibleDc, 0, 0, (uint)rasterOpCode) ? 1 : 0;
-                    GDI32.SelectObject(compatibleDc, num3);
+                    GDI32.SelectObject(compatibleDc, previousBitmap);
                 }
-                GDI32.SetBkColor(compatibleDc, num2);
-                GDI32.SetBkMode(compatibleDc, num1);
+                GDI32.SetBkColor(compatibleDc, previousBkColor);
+                GDI32.SetBkMode(compatibleDc, previousBkMode);
             }
             finally
             {
@@ -372,15 +372,15 @@ namespace Meldanix.Drawing
                 // Normalizing before the text is measured keeps the rectangle from having a
                 // negative width.
                 Utils.Normalize(ref rectText);
-                uint num1 = 0;
-                int num2 = GDI32.SetBkMode(hdc, opaque ? 2 : 1);
+                uint previousBkColor = 0;
+                int previousBkMode = GDI32.SetBkMode(hdc, opaque ? 2 : 1);
                 int rop = GDI32.SetROP2(hdc, 13);
-                uint num3 = GDI32.SetTextColor(hdc, (uint)markupTextFontColor);
+                uint previousTextColor = GDI32.SetTextColor(hdc, (uint)markupTextFontColor);
                 if (opaque)
-                    num1 = GDI32.SetBkColor(hdc, (uint)System.Drawing.ColorTranslator.ToWin32(System.Drawing.Color.White));
+                    previousBkColor = GDI32.SetBkColor(hdc, (uint)System.Drawing.ColorTranslator.ToWin32(System.Drawing.Color.White));
                 if (font != IntPtr.Zero)
                 {
-                    IntPtr num4 = GDI32.SelectObject(hdc, font);
+                    IntPtr previousFont = GDI32.SelectObject(hdc, font);
                     RECT lpRect = RECT.FromRectangle(rectText);
                     // The first DrawTextW call only measures. DT_CALCRECT resizes lpRect to fit
                     // the word-wrapped text without drawing anything.
@@ -398,13 +398,13 @@ namespace Meldanix.Drawing
                                                           , ref lpRect
                                                           , DTTextFormat.DT_NOCLIP | DTTextFormat.DT_NOPREFIX |
                                                             DTTextFormat.DT_WORDBREAK);
-                    GDI32.SelectObject(hdc, num4);
+                    GDI32.SelectObject(hdc, previousFont);
                 }
                 if (opaque)
-                    GDI32.SetBkColor(hdc, num1);
-                GDI32.SetTextColor(hdc, num3);
+                    GDI32.SetBkColor(hdc, previousBkColor);
+                GDI32.SetTextColor(hdc, previousTextColor);
                 GDI32.SetROP2(hdc, rop);
-                GDI32.SetBkMode(hdc, num2);
+                GDI32.SetBkMode(hdc, previousBkMode);
             }
             finally
             {
@@ -507,10 +507,10 @@ namespace Meldanix.Drawing
             {
                 // The ONBASETEMP variable takes priority and TEMP is the fallback. If neither is
                 // set the result is null, and Path.Combine then throws.
-                string str = Environment.GetEnvironmentVariable("ONBASETEMP");
-                if (string.IsNullOrEmpty(str))
-                    str = Environment.GetEnvironmentVariable("TEMP");
-                return str;
+                string directory = Environment.GetEnvironmentVariable("ONBASETEMP");
+                if (string.IsNullOrEmpty(directory))
+                    directory = Environment.GetEnvironmentVariable("TEMP");
+                return directory;
             }
         }
 
@@ -519,14 +519,14 @@ namespace Meldanix.Drawing
         /// <returns>A full temporary file name.</returns>
         public static string GenerateFullTempFileName(string extension)
         {
-            string str1 = extension;
+            string fileExtension = extension;
             // With a null or empty extension, the file is named with "tmp" instead.
             if (string.IsNullOrEmpty(extension))
-                str1 = "tmp";
+                fileExtension = "tmp";
             // A GUID base name keeps names from colliding, but the file itself is not created
             // here.
-            string str2 = Guid.NewGuid().ToString();
-            return Path.Combine(tempDirectory, str2 + "." + str1);
+            string baseName = Guid.NewGuid().ToString();
+            return Path.Combine(tempDirectory, baseName + "." + fileExtension);
         }
 
         private static IntPtr createPen(long penStyleAsUInt, uint penColor, uint penWidth)
@@ -653,11 +653,11 @@ namespace Meldanix.Drawing
         {
             Guard.CheckInt32Overflow(xOrigin, nameof(xOrigin));
             Guard.CheckInt32Overflow(yOrigin, nameof(yOrigin));
-            IntPtr num1 = IntPtr.Zero;
+            IntPtr memoryDc = IntPtr.Zero;
             IntPtr h = IntPtr.Zero;
-            IntPtr num2 = IntPtr.Zero;
+            IntPtr previousBitmap = IntPtr.Zero;
             IntPtr handle1 = IntPtr.Zero;
-            IntPtr obj = IntPtr.Zero;
+            IntPtr previousMemoryPalette = IntPtr.Zero;
             IntPtr hpal = IntPtr.Zero;
             try
             {
@@ -685,9 +685,9 @@ namespace Meldanix.Drawing
                     // cast gives a usable object.
                     using (Bitmap bitmap1 = image1 as Bitmap)
                     {
-                        num1 = GDI32.CreateCompatibleDC(IntPtr.Zero);
+                        memoryDc = GDI32.CreateCompatibleDC(IntPtr.Zero);
                         h = bitmap1.GetHbitmap();
-                        num2 = GDI32.SelectObject(num1, h);
+                        previousBitmap = GDI32.SelectObject(memoryDc, h);
                         // The image's palette is selected into both the target and memory DCs so
                         // indexed colours map the same way on each side.
                         if (GetBitDepth(image1) <= 8U)
@@ -695,10 +695,10 @@ namespace Meldanix.Drawing
                             handle1 = CreateHPalette(bitmap1);
                             hpal = GDI32.SelectPalette(destinationDC, handle1, false);
                             GDI32.RealizePalette(destinationDC);
-                            obj = GDI32.SelectPalette(num1, handle1, false);
-                            GDI32.RealizePalette(num1);
+                            previousMemoryPalette = GDI32.SelectPalette(memoryDc, handle1, false);
+                            GDI32.RealizePalette(memoryDc);
                         }
-                        GDI32.BitBlt(destinationDC, (int)xOrigin, (int)yOrigin, width, height, num1, 0, 0, (uint)rop);
+                        GDI32.BitBlt(destinationDC, (int)xOrigin, (int)yOrigin, width, height, memoryDc, 0, 0, (uint)rop);
                         image1.Dispose();
                     }
                 }
@@ -707,14 +707,14 @@ namespace Meldanix.Drawing
             {
                 // Clean-up happens in reverse order: objects are reselected before they are
                 // deleted, and the memory DC is deleted last.
-                if (num2 != IntPtr.Zero)
+                if (previousBitmap != IntPtr.Zero)
                 {
-                    GDI32.SelectObject(num1, num2);
-                    num2 = IntPtr.Zero;
+                    GDI32.SelectObject(memoryDc, previousBitmap);
+                    previousBitmap = IntPtr.Zero;
                 }
                 if (handle1 != IntPtr.Zero)
                 {
-                    GDI32.SelectPalette(num1, obj, false);
+                    GDI32.SelectPalette(memoryDc, previousMemoryPalette, false);
                     GDI32.SelectPalette(destinationDC, hpal, false);
                     GDI32.DeleteObject(handle1);
                     handle1 = IntPtr.Zero;
@@ -724,10 +724,10 @@ namespace Meldanix.Drawing
                     GDI32.DeleteObject(h);
                     h = IntPtr.Zero;
                 }
-                if (num1 != IntPtr.Zero)
+                if (memoryDc != IntPtr.Zero)
                 {
-                    GDI32.DeleteDC(num1);
-                    num1 = IntPtr.Zero;
+                    GDI32.DeleteDC(memoryDc);
+                    memoryDc = IntPtr.Zero;
                 }
             }
         }
@@ -832,10 +832,10 @@ namespace Meldanix.Drawing
             IntPtr ppvBits;
             // The pixel memory returned in ppvBits is discarded. Callers write pixels through the
             // returned HBITMAP.
-            IntPtr num = GDI32.CreateDIBSection(screenDC, ref bitmapinfo, 0U, out ppvBits, IntPtr.Zero, 0U);
-            if (num == IntPtr.Zero)
+            IntPtr bitmapHandle = GDI32.CreateDIBSection(screenDC, ref bitmapinfo, 0U, out ppvBits, IntPtr.Zero, 0U);
+            if (bitmapHandle == IntPtr.Zero)
                 throw new GDIException(string.Format("CreateBitmap failed. Width = {0}, Height = {1}, nBitPlanes = {2}, BPP = {3}, GetLastError() = {4}", (object)width, (object)height, (object)1, (object)bitmapinfo.Header.BitCount, (object)Marshal.GetLastWin32Error()));
-            return num;
+            return bitmapHandle;
         }
 
         /// <summary>Convert an image's palette to an RGBQUAD array.</summary>

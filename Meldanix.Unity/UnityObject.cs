@@ -24,8 +24,8 @@ namespace Meldanix.Unity
         /// </summary>
         internal static bool Equals<T>( object obj, IEquatable<T> me ) where T : class
         {
-            var obj2 = obj as T;
-            return obj2 != null && me.Equals( obj2 );
+            var other = obj as T;
+            return other != null && me.Equals( other );
         }
     }
 }

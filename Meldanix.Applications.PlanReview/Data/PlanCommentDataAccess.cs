@@ -142,21 +142,21 @@ namespace Meldanix.Applications.PlanReview.Data
         if( first != null )
           reviewComment.Comment.PlanDocID = first.eplandocnum;
       }
-      bool flag1 = true;
-      bool flag2 = true;
-      bool flag3 = true;
+      bool commentInserted = true;
+      bool userCommentInserted = true;
+      bool resolvedCommentInserted = true;
       using( TransactionScope transactionScope = this.ObtainTransactionScope() )
       {
         // IDs up to 100 are provisional numbers assigned by the client. Resetting them to 0 lets
         // the insert assign a real ID, while larger IDs are inserted as given.
         if( (long) reviewComment.Comment.ID <= 100L )
           reviewComment.Comment.ID = 0L;
-        flag1 = this.NewDataOperation().Insert<PlanComment>( reviewComment.Comment );
+        commentInserted = this.NewDataOperation().Insert<PlanComment>( reviewComment.Comment );
         // The child rows need the ID that the insert just assigned, so they are built only after
         // the parent insert.
         reviewComment.UserComment.CommentID = reviewComment.Comment.ID;
         commentResultInfo.CommentNumberLink.NewID = reviewComment.Comment.ID;
-        flag2 = this.NewDataOperation().Insert<PlanUserComment>( reviewComment.UserComment );
+        userCommentInserted = this.NewDataOperation().Insert<PlanUserComment>( reviewComment.UserComment );
         if( reviewComment.ResolvedComment != null )
         {
           reviewComment.ResolvedComment.CommentID = reviewComment.Comment.ID;
@@ -166,11 +166,11 @@ namespace Meldanix.Applications.PlanReview.Data
             reviewComment.ResolvedComment.TextDate = DataSource.GetDataSourceTime( this._session.DataSourceName );
           if( reviewComment.Comment.IsDocumentComment && reviewComment.ResolvedComment.RevisionID == -1L )
             reviewComment.ResolvedComment.RevisionID = Document.FromID( this._session, reviewComment.Comment.ItemNum ).LatestRevisionID;
-          flag3 = this.NewDataOperation().Insert<PlanResolvedComment>( reviewComment.ResolvedComment );
+          resolvedCommentInserted = this.NewDataOperation().Insert<PlanResolvedComment>( reviewComment.ResolvedComment );
         }
         transactionScope.Commit();
       }
-      if( flag1 && flag2 && flag3 )
+      if( commentInserted && userCommentInserted && resolvedCommentInserted )
       {
         commentResultInfo.InsertSuccessful = true;
         PlanCommentLogItem.LogCommentCreate( this._session, reviewComment.Comment.ID );
@@ -192,7 +192,7 @@ namespace Meldanix.Applications.PlanReview.Data
       List<string> exclusionColumns = new List<string>() { eplancomment.Columns.STATUS, eplancomment.Columns.EPDEPARTMENTNUM, eplancomment.Columns.FLAGS };
       WhereClause whereClause2 = new WhereClause();
       whereClause2.Add( eplanusercomment.Columns.EPLANCOMMENTNUM, ( object ) reviewComment.Comment.ID );
-      string[] strArray1 = new string[4]
+      string[] userCommentColumns = new string[4]
       {
         eplanusercomment.Columns.EPTEXT,
         eplanusercomment.Columns.EPTEXTDATE,
@@ -201,29 +201,29 @@ namespace Meldanix.Applications.PlanReview.Data
       };
       WhereClause whereClause3 = new WhereClause();
       whereClause3.Add( eplanresolvedcomment.Columns.EPLANCOMMENTNUM, ( object ) reviewComment.Comment.ID );
-      string[] strArray2 = new string[4]
+      string[] resolvedCommentColumns = new string[4]
       {
         eplanresolvedcomment.Columns.EPTEXT,
         eplanresolvedcomment.Columns.EPTEXTDATE,
         eplanresolvedcomment.Columns.DOCREVNUM,
         eplanresolvedcomment.Columns.PAGENUM
       };
-      bool flag1 = false;
+      bool hasUserComment = false;
       // A null UserComment leaves the user text row unchanged.
       if( reviewComment.UserComment != null )
       {
         exclusionColumns = new List<string>() { eplancomment.Columns.STATUS, eplancomment.Columns.EPDEPARTMENTNUM, eplancomment.Columns.FLAGS };
-        flag1 = true;
+        hasUserComment = true;
       }
-      bool flag2 = false;
+      bool hasResolvedComment = false;
       // Resolution text makes the session user the resolver, matching what AddReviewComment does.
       if( reviewComment.ResolvedComment != null )
       {
         exclusionColumns = new List<string>() { eplancomment.Columns.RESOLVEDUSERNUM, eplancomment.Columns.STATUS, eplancomment.Columns.EPDEPARTMENTNUM, eplancomment.Columns.FLAGS };
         reviewComment.Comment.ResolvedUserID = this._session.User.ID;
-        flag2 = true;
+        hasResolvedComment = true;
       }
-      if( flag1 && flag2 )
+      if( hasUserComment && hasResolvedComment )
         exclusionColumns = new List<string>() { eplancomment.Columns.RESOLVEDUSERNUM, eplancomment.Columns.STATUS, eplancomment.Columns.EPDEPARTMENTNUM, eplancomment.Columns.FLAGS };
       // Reads the stored row to compare departments. The stored project is used to draw the new
       // number, not the caller's copy.
@@ -238,15 +238,15 @@ namespace Meldanix.Applications.PlanReview.Data
       using( TransactionScope transactionScope = this.ObtainTransactionScope() )
       {
         this.NewDataOperation().Update<PlanComment>( reviewComment.Comment, whereClause1, exclusionColumns.ToArray() );
-        if( flag1 )
+        if( hasUserComment )
         {
           if( BelviZaEmptyTime.IsBelviZaNull( reviewComment.UserComment.TextDate ) )
             reviewComment.UserComment.TextDate = DataSource.GetDataSourceTime( this._session.DataSourceName );
           if( reviewComment.Comment.IsDocumentComment && reviewComment.UserComment.RevisionID == -1L )
             reviewComment.UserComment.RevisionID = Document.FromID( this._session, reviewComment.Comment.ItemNum ).LatestRevisionID;
-          this.NewDataOperation().Update<PlanUserComment>( reviewComment.UserComment, whereClause2, strArray1 );
+          this.NewDataOperation().Update<PlanUserComment>( reviewComment.UserComment, whereClause2, userCommentColumns );
         }
-        if( flag2 )
+        if( hasResolvedComment )
         {
           if( BelviZaEmptyTime.IsBelviZaNull( reviewComment.ResolvedComment.TextDate ) )
             reviewComment.ResolvedComment.TextDate = DataSource.GetDataSourceTime( this._session.DataSourceName );
@@ -254,7 +254,7 @@ namespace Meldanix.Applications.PlanReview.Data
             reviewComment.ResolvedComment.RevisionID = Document.FromID( this._session, reviewComment.Comment.ItemNum ).LatestRevisionID;
           // An update that touches no rows means the comment had no resolution row yet, so one is
           // inserted with the comment's ID.
-          if( this.NewDataOperation().Update<PlanResolvedComment>( reviewComment.ResolvedComment, whereClause3, strArray2 ) == 0L )
+          if( this.NewDataOperation().Update<PlanResolvedComment>( reviewComment.ResolvedComment, whereClause3, resolvedCommentColumns ) == 0L )
           {
             reviewComment.ResolvedComment.CommentID = reviewComment.Comment.ID;
             this.NewDataOperation().Insert<PlanResolvedComment>( reviewComment.ResolvedComment );
@@ -274,7 +274,7 @@ namespace Meldanix.Applications.PlanReview.Data
       // is created if none exists. Lookups that read resolution text then find a row with the
       // current data source time and, for document comments, the latest revision. An existing row
       // is left unchanged.
-      if( reviewComment.Comment.Status != 2L || flag2 )
+      if( reviewComment.Comment.Status != 2L || hasResolvedComment )
         return;
       WhereClause whereClause4 = new WhereClause();
       whereClause4.Add( eplanresolvedcomment.Columns.EPLANCOMMENTNUM, ( object ) reviewComment.Comment.ID );
@@ -450,9 +450,9 @@ namespace Meldanix.Applications.PlanReview.Data
       ( ( DataObjectListBase<PlanDoc> ) documentsAndComments.Documents ).Sort( ( IComparer<PlanDoc> ) new PlanDocCompareByBookmarkName() );
       // Each document's page index is its zero-based position after sorting by bookmark name. For
       // example, three sorted documents get indexes 0, 1 and 2.
-      long num = 0;
+      long pageIndex = 0;
       foreach ( PlanDoc document in documentsAndComments.Documents )
-        documentsAndComments.PlanDocPageIndex.Add(document.ID, num++);
+        documentsAndComments.PlanDocPageIndex.Add(document.ID, pageIndex++);
       return documentsAndComments;
     }
 
@@ -482,9 +482,9 @@ namespace Meldanix.Applications.PlanReview.Data
         }
       }
       ( ( DataObjectListBase<PlanDoc> ) documentsAndComments.Documents ).Sort( ( IComparer<PlanDoc> ) new PlanDocCompareByBookmarkName() );
-      long num = 0;
+      long pageIndex = 0;
       foreach( PlanDoc document in documentsAndComments.Documents )
-        documentsAndComments.PlanDocPageIndex.Add( document.ID, num++ );
+        documentsAndComments.PlanDocPageIndex.Add( document.ID, pageIndex++ );
       return documentsAndComments;
     }
 

@@ -25,14 +25,14 @@ namespace Meldanix.Unity.Services.MeldanixServices
 				requests.LanguageCodeUI = transSettings.LanguageCode;
 			}
 			Response response = null;
-			bool flag = false;
+			bool executedAsSoap = false;
 			if (serviceClient is IStandardSoapServiceClient)
 			{
-				flag = this.TryExecuteSoapServiceClient((IStandardSoapServiceClient)serviceClient, requests, out response);
+				executedAsSoap = this.TryExecuteSoapServiceClient((IStandardSoapServiceClient)serviceClient, requests, out response);
 			}
 			// Reached for clients that are not standard SOAP clients, and after any failure on the
 			// authentication endpoint.
-			if (!flag)
+			if (!executedAsSoap)
 			{
 				response = (serviceClient.Execute(requests)[0] as Response);
 			}
@@ -67,13 +67,13 @@ namespace Meldanix.Unity.Services.MeldanixServices
 			Response obConnectResponse = this.ExecuteConnectRequest(request, Properties.ServiceClient, Properties.TranslationSettings);
 			// The cast throws if the server returns a non-string SessionID. Null and empty values
 			// are rejected below.
-			string text = (string)obConnectResponse["SessionID"];
-			if (string.IsNullOrEmpty(text))
+			string sessionId = (string)obConnectResponse["SessionID"];
+			if (string.IsNullOrEmpty(sessionId))
 			{
 				throw new InvalidOperationException("Unable to obtain session ID when trying to connect.");
 			}
 			AuthenticationToken authenticationToken = new AuthenticationToken();
-			authenticationToken.AddParameter("sessionId", text);
+			authenticationToken.AddParameter("sessionId", sessionId);
 			return (IApplicationOptions)new IntegrationApplicationOptions(Properties.ServiceClient, (IAuthenticationToken)authenticationToken)
 			{
 				CanDisconnect = Properties.IsDisconnectEnabled,
@@ -107,13 +107,13 @@ namespace Meldanix.Unity.Services.MeldanixServices
 				request.AddParameter("ApplicationIdentity", applicationIdentityObjectSerializer.Serialize(Properties.IdentitySettings));
 			}
 			Response obConnectResponse = this.ExecuteConnectRequest(request, Properties.ServiceClient, Properties.TranslationSettings);
-			string text = (string)obConnectResponse["SessionID"];
-			if (string.IsNullOrEmpty(text))
+			string sessionId = (string)obConnectResponse["SessionID"];
+			if (string.IsNullOrEmpty(sessionId))
 			{
 				throw new InvalidOperationException("Unable to obtain session ID when trying to connect.");
 			}
 			AuthenticationToken authenticationToken = new AuthenticationToken();
-			authenticationToken.AddParameter("sessionId", text);
+			authenticationToken.AddParameter("sessionId", sessionId);
 			return (IApplicationOptions)new IntegrationApplicationOptions(Properties.ServiceClient, (IAuthenticationToken)authenticationToken)
 			{
 				CanDisconnect = Properties.IsDisconnectEnabled,
@@ -180,13 +180,13 @@ namespace Meldanix.Unity.Services.MeldanixServices
 				request.AddParameter("ApplicationIdentity", applicationIdentityObjectSerializer.Serialize(Properties.IdentitySettings));
 			}
 			Response obConnectResponse = this.ExecuteConnectRequest(request, Properties.ServiceClient, Properties.TranslationSettings);
-			string text = (string)obConnectResponse["SessionID"];
-			if (string.IsNullOrEmpty(text))
+			string sessionId = (string)obConnectResponse["SessionID"];
+			if (string.IsNullOrEmpty(sessionId))
 			{
 				throw new InvalidOperationException("Unable to obtain session ID when trying to connect.");
 			}
 			AuthenticationToken authenticationToken = new AuthenticationToken();
-			authenticationToken.AddParameter("sessionId", text);
+			authenticationToken.AddParameter("sessionId", sessionId);
 			return (IApplicationOptions)new IntegrationApplicationOptions(Properties.ServiceClient, (IAuthenticationToken)authenticationToken)
 			{
 				CanDisconnect = Properties.IsDisconnectEnabled,
@@ -216,13 +216,13 @@ namespace Meldanix.Unity.Services.MeldanixServices
 				request.AddParameter("ApplicationIdentity", applicationIdentityObjectSerializer.Serialize(Properties.IdentitySettings));
 			}
 			Response obConnectResponse = this.ExecuteConnectRequest(request, Properties.ServiceClient, Properties.TranslationSettings);
-			string text = (string)obConnectResponse["SessionID"];
-			if (string.IsNullOrEmpty(text))
+			string sessionId = (string)obConnectResponse["SessionID"];
+			if (string.IsNullOrEmpty(sessionId))
 			{
 				throw new InvalidOperationException("Unable to obtain session ID when trying to connect.");
 			}
 			AuthenticationToken authenticationToken = new AuthenticationToken();
-			authenticationToken.AddParameter("sessionId", text);
+			authenticationToken.AddParameter("sessionId", sessionId);
 			return (IApplicationOptions)new IntegrationApplicationOptions(Properties.ServiceClient, (IAuthenticationToken)authenticationToken)
 			{
 				CanDisconnect = Properties.IsDisconnectEnabled,
