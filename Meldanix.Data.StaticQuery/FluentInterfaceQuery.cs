@@ -83,7 +83,6 @@ namespace Meldanix.Data.StaticQuery
       /// which ended up breaking product code because the queries were built for one database (currently a mock...) and then that
       /// cached query was then used against other database types.  This key is used by the dictionary of cached queries to
       /// use a query for a specific
-      /// This fixes bugs tracked in F#100828, F#100829, F#100831, etc.
       /// </remarks>
       protected internal struct QueryKey : IEquatable<QueryKey>
       {

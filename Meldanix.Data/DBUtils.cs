@@ -258,7 +258,7 @@ namespace Meldanix.Data
                     // This method replaces the old AccessUtility.ConvertDatetimeToSQLValue that also defaulted SQL Server datetime range
                     if (properties.IsODBC)
                     {
-                        // JIRA OB-6310 - need to handle scenario of passing offset datetime in on ODBC
+                        // need to handle scenario of passing offset datetime in on ODBC
                         if (t == typeof(DateTime))
                         {
                             // Produces an ODBC timestamp escape with milliseconds, e.g. {ts
@@ -272,7 +272,7 @@ namespace Meldanix.Data
                     }
                     else
                     {
-                        // JIRA OB-19829 ocic datetime parameters allow all formats that are valid for the targeted column, so we
+                        // ocic datetime parameters allow all formats that are valid for the targeted column, so we
                         // need 3 distinct scenarios instead of 2.
 
                         switch (properties.DatabaseProvider)

@@ -62,7 +62,7 @@ namespace Meldanix.Unity
                 // document type.  We need it for the call to get keywords and
                 // a document must have one.  Don't throw an exception, document
                 // type is handled within some of the functions that call this but 
-                // we need to make sure this doesn't crash or get held up.  Bug:22343
+                // we need to make sure this doesn't crash or get held up.
                 if (DocumentType == null)
                     return null;
 

@@ -426,10 +426,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         RuleOnFalseTaskList         = (ulong)0x0000000001000000, // [7.3.1]
         TimerTaskList               = (ulong)0x0000000002000000, // [7.3.1]
         GenericSystemTask           = (ulong)0x0000000004000000, // [7.3.1]
-        PreAssignmentWorkTaskList   = (ulong)0x0000000008000000, // [SM-34538] Work Tasks that are executed before assignment.
-        PostAssignmentWorkTaskList  = (ulong)0x0000000010000000, // [SM-34538] Work Tasks that are executed after assignment.
-        EventTaskList               = (ulong)0x0000000020000000, // [WF10-23102] Tasklist tasks that are executed by Events.
-        HasContentTypeSet           = (ulong)0x0000000040000000, // [WF16-459] used to control if a content type has been specified for use during expand autofill. 
+        PreAssignmentWorkTaskList   = (ulong)0x0000000008000000, // Work Tasks that are executed before assignment.
+        PostAssignmentWorkTaskList  = (ulong)0x0000000010000000, // Work Tasks that are executed after assignment.
+        EventTaskList               = (ulong)0x0000000020000000, // Tasklist tasks that are executed by Events.
+        HasContentTypeSet           = (ulong)0x0000000040000000, // used to control if a content type has been specified for use during expand autofill. 
 
         // The names under which callers test and set the flags above.
         SetBreakpoint               = Breakpoint,
@@ -492,8 +492,8 @@ namespace Meldanix.Workflow.DatabaseFlags
     [Flags]
     public enum TaskListFlags2 : ulong
     {
-        ApiTaskOnFoundTaskList      = (ulong)0x0000000000000001, // [AAG-216] Whether the tasklist that this task list task exists in is specifically designed for onFound. SYSTEM ONLY.
-        ApiTaskOnNotFoundTaskList   = (ulong)0x0000000000000002, // [AAG-216] Whether the tasklist that this task list task exists in is specifically designed for onNotFound. SYSTEM ONLY.
+        ApiTaskOnFoundTaskList      = (ulong)0x0000000000000001, // Whether the tasklist that this task list task exists in is specifically designed for onFound. SYSTEM ONLY.
+        ApiTaskOnNotFoundTaskList   = (ulong)0x0000000000000002, // Whether the tasklist that this task list task exists in is specifically designed for onNotFound. SYSTEM ONLY.
         TriggerOnFoundObjectFlag = 4,
         TriggerOnNotFoundObjectFlag = 8,
         // The names the configuration repository (120) reads these bits under.
@@ -767,11 +767,11 @@ namespace Meldanix.Workflow.DatabaseFlags
         Hidden                                  = (long)0x00000100 << 6,                   // 3.0  This is TRUE, if this is a hidden work-queue.
         NoLogging                               = (long)0x00000100 << 7,                   // 3.0  
         Institutional                           = (long)0x00000100 << 17,                  // 3.3.1  This queue available to everyone, but is shared
-        HideCount                               = (long)0x00000100 * (1 << 18),            // [7.0] [WF6-571]
+        HideCount                               = (long)0x00000100 * (1 << 18),            // [7.0]
         RespectSecurityKeywords                 = (long)0x00000100 * (1 << 19),            // 7.0 leaving open spot in case we need it after we respect TRIM privs
-        ExclusiveView                           = (long)0x00000100 * (1 << 20),            // [SM-31624]
-        ShowDisabled                            = (long)0x00000100 * (1 << 21),            // [WF10-23189] reclaiming old flags that we don't end up using now.
-        DoubleClickExecution                    = (long)0x00000100 * (1 << 22),            // [WF10-23246]
+        ExclusiveView                           = (long)0x00000100 * (1 << 20),
+        ShowDisabled                            = (long)0x00000100 * (1 << 21),            // reclaiming old flags that we don't end up using now.
+        DoubleClickExecution                    = (long)0x00000100 * (1 << 22),
         /// <summary>
         /// 0x100 * (1 &lt;&lt; 23) is 0x80000000 and overflows int to a negative value, hence the
         /// unchecked. The long then sign-extends to 0xFFFFFFFF80000000.
@@ -885,7 +885,7 @@ namespace Meldanix.Workflow.DatabaseFlags
         AfterDocBusinessDays                    = 0x00200000,
         RuleQueueTimer                          = 0x00400000,
         RespectSortOrder                        = 0x00800000,
-        ExWindowImmediateStop                   = 0x01000000,           // [SM-4588] This timer will run through all items when executed.  Even if it has completed and reached it's end time, it will continue to process until it has completed all items, regardless of time window restrictions.
+        ExWindowImmediateStop                   = 0x01000000,           // This timer will run through all items when executed.  Even if it has completed and reached it's end time, it will continue to process until it has completed all items, regardless of time window restrictions.
         RespectOwnership                        = 0x02000000,
         SchedulerTimer                          = 0x04000000,           // This timer has been reconstructed into a scheduler timer.
         SchedulerTimerAfterItemInQueue          = 0x08000000,           // This is a scheduler timer with AfterDocInQueueBased scheduling time.

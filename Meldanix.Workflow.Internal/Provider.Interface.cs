@@ -94,7 +94,7 @@ namespace Meldanix.Workflow.Internal
         ICoreObjectList<ICoreAbsScriptedOperation> GetWorkflowUnityScripts(string dataSourceName);
         ICoreObjectList<ICoreAbsScriptedOperation> GetClientWorkflowUnityScripts(string dataSourceName);
         ICoreObjectList<IRepositoryProperty> GetRepositoryProperties(string dataSourceName);
-        IEnumerable<IWorkItemTypexWorkflowEvent> GetWorkItemTypexWFEventList(string dataSourceName);//WF12-665
+        IEnumerable<IWorkItemTypexWorkflowEvent> GetWorkItemTypexWFEventList(string dataSourceName);
         IReadOnlyDictionary<long, FenteLor.portfoliorelation> GetAdHocPortfolioRelationDataObjectMap(string dataSourceName);
         IReadOnlyDictionary<long, IEnumerable<FenteLor.portfoliorelmapping>> GetAdHocPortfolioRelationMappingDataObjectsMap(string dataSourceName);
 

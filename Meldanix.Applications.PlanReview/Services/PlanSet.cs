@@ -41,7 +41,7 @@ namespace Meldanix.Applications.PlanReview.Services
 
             using (IDisposable pdfLibrary = PDFLibrary.GetPDFLibrary())
             {
-                PDFLibrary.SetBehavior(PlanReviewMgr.EDIT_BYPASS_KEY); //TFS 80270: force page burnin to bypass field markup checks
+                PDFLibrary.SetBehavior(PlanReviewMgr.EDIT_BYPASS_KEY); // force page burnin to bypass field markup checks
 
                 using (PDFDocument pMaster = new PDFDocument())
                 {
@@ -160,7 +160,7 @@ namespace Meldanix.Applications.PlanReview.Services
 
             using (IDisposable pdfLibrary = PDFLibrary.GetPDFLibrary())
             {
-                PDFLibrary.SetBehavior(PlanReviewMgr.EDIT_BYPASS_KEY); //TFS 80270: force page burnin to bypass field markup checks
+                PDFLibrary.SetBehavior(PlanReviewMgr.EDIT_BYPASS_KEY); // force page burnin to bypass field markup checks
 
                 using (PDFDocument pMaster = new PDFDocument())
                 {
@@ -274,7 +274,7 @@ namespace Meldanix.Applications.PlanReview.Services
         /// <param name="planDocList">ordered list of documents to add; pages added in same order as the list</param>
         /// <param name="burnMarkups">flag to burn markups on the latest revision</param>
         /// <param name="errors">error records, if any</param>
-        //TFS 12506: return revision number and page count for the merged documents
+        // return revision number and page count for the merged documents
         private static Dictionary<long, DocInfo> MergeDocumentsIntoMasterPDF(Session session, PDFDocument pMaster,
             PlanDocList planDocList, bool burnMarkups, DocumentMergeErrors errors)
         {
@@ -334,7 +334,7 @@ namespace Meldanix.Applications.PlanReview.Services
             return docInfoDictionary;
         }
 
-        //TFS 12506: an object to provide page count for document merge (for error tracking)
+        // an object to provide page count for document merge (for error tracking)
         class DocInfo
         {
             public long RevisionNumber { get; set; }
@@ -378,7 +378,7 @@ namespace Meldanix.Applications.PlanReview.Services
             var documentID = planDoc.ItemNum;
             var name = GetDocumentName(planDoc, null);
             ErrorViewerWriter.WriteMessage($"{nameof(MergeDocumentsIntoMasterPDF)}: Document {{0}} not found.", new object[] { documentID });
-            //TFS 12506: record errors by document (not just ID)
+            // record errors by document (not just ID)
             errors.AddDocumentNotFoundError(name, documentID);
         }
 
@@ -397,7 +397,7 @@ namespace Meldanix.Applications.PlanReview.Services
             ErrorViewerWriter.Write(ex);
             ErrorViewerWriter.WriteMessage($"{nameof(MergeDocumentsIntoMasterPDF)}: Document {{0}} failed to load.",
                 new object[] { documentId });
-            //TFS 12506: record errors by document (not just ID)
+            // record errors by document (not just ID)
             errors.AddDocuementMergeError(name, documentId);
         }
 
@@ -425,7 +425,6 @@ namespace Meldanix.Applications.PlanReview.Services
         }
 
 
-        //FRA-193
         private static string GetTextForPDFComment(
             ProjectCommentWithUserAndResolved comment,
             string commentIdentifier)

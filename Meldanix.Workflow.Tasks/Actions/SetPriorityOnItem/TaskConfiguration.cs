@@ -332,7 +332,7 @@ namespace Meldanix.Workflow.Tasks.Actions.SetPriorityOnItem
             // For the time being we can have keyword type here be zero.
             // After adding this forward compatibility flag catch we can get back to
             // requiring all of them to be non zero as this indicates a configuration issue.
-            // Requires having FCO-55439 in 10.1 Update 4.
+            // Requires 10.1 Update 4.
             if (KeywordTypeID > 0)
             {
                 configuration.Set(TaskConfigurationConstants.KeywordType,
