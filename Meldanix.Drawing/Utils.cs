@@ -464,7 +464,7 @@ namespace Meldanix.Drawing
             // The bytes are reordered so blue is lowest, then green, red and finally 0xFF.
             // Formatting with "X" gives AARRGGBB, so the result is eight hex digits such as
             // #FF0080FF.
-            return string.Format("#{0}", (object)BitConverter.ToUInt32(new byte[4]
+            return string.Format("#{0}", BitConverter.ToUInt32(new byte[4]
             {
         bytes[2],
         bytes[1],
@@ -827,14 +827,14 @@ namespace Meldanix.Drawing
             // A bitmap of 8 bits per pixel or fewer cannot be created without a colour table, so
             // that case throws before any GDI call.
             if (palette == null && bpp <= 8U)
-                throw new GDIException(string.Format("CreateBitmap failed. BPP = {0}, Indexed Mode Image Requires a Palette! GetLastError() = {1}", (object)bitmapinfo.Header.BitCount, (object)Marshal.GetLastWin32Error()));
+                throw new GDIException(string.Format("CreateBitmap failed. BPP = {0}, Indexed Mode Image Requires a Palette! GetLastError() = {1}", bitmapinfo.Header.BitCount, Marshal.GetLastWin32Error()));
             bitmapinfo.Colors = palette;
             IntPtr ppvBits;
             // The pixel memory returned in ppvBits is discarded. Callers write pixels through the
             // returned HBITMAP.
             IntPtr bitmapHandle = GDI32.CreateDIBSection(screenDC, ref bitmapinfo, 0U, out ppvBits, IntPtr.Zero, 0U);
             if (bitmapHandle == IntPtr.Zero)
-                throw new GDIException(string.Format("CreateBitmap failed. Width = {0}, Height = {1}, nBitPlanes = {2}, BPP = {3}, GetLastError() = {4}", (object)width, (object)height, (object)1, (object)bitmapinfo.Header.BitCount, (object)Marshal.GetLastWin32Error()));
+                throw new GDIException(string.Format("CreateBitmap failed. Width = {0}, Height = {1}, nBitPlanes = {2}, BPP = {3}, GetLastError() = {4}", width, height, 1, bitmapinfo.Header.BitCount, Marshal.GetLastWin32Error()));
             return bitmapHandle;
         }
 

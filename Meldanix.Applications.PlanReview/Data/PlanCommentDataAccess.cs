@@ -52,7 +52,7 @@ namespace Meldanix.Applications.PlanReview.Data
     {
       AggregateDataObject result1 = StaticQueryExt.Execute( PlanCommentDataAccess._reviewCommentQueryByCommentID, this.NewDataOperation(), new object[1]
       {
-        ( object ) commentID
+        commentID
       } );
       PlanComment result2 = new PlanComment( this._session, result1.GetDataObject<eplancomment>() );
 
@@ -299,11 +299,11 @@ namespace Meldanix.Applications.PlanReview.Data
     {
       StaticQueryExt.Execute( ( IModifierQuery ) PlanCommentDataAccess._markReviewCommentDeleted, this.NewDataOperation(), new object[1]
       {
-        ( object ) reviewCommentNumber
+        reviewCommentNumber
       } );
       StaticQueryExt.Execute( ( IModifierQuery ) PlanCommentDataAccess._deleteCommentxStandardComment, this.NewDataOperation(), new object[1]
       {
-        ( object ) reviewCommentNumber
+        reviewCommentNumber
       } );
       PlanCommentLogItem.LogCommentDelete( this._session, reviewCommentNumber );
     }
@@ -320,7 +320,7 @@ namespace Meldanix.Applications.PlanReview.Data
       DateTime lastDateInReviewCycle = reviewDataAccess.GetEndDateTimeOfLastClosedReviewCycle(projectID);
       foreach ( AggregateDataObject result in StaticQueryExt.ExecuteList(PlanCommentDataAccess._documentCommentsQuery, this.NewDataOperation(), new object[1]
       {
-        ( object ) projectID
+        projectID
       }) )
       {
         DocumentCommentDetails commentDetails = new DocumentCommentDetails( this._session, result, lastDateInReviewCycle);
@@ -339,7 +339,7 @@ namespace Meldanix.Applications.PlanReview.Data
       List<CommentDetails> commentDetailsList = new List<CommentDetails>();
       PlanReviewDataAccess reviewDataAccess = new PlanReviewDataAccess(_session);
       DateTime lastDateInReviewCycle = reviewDataAccess.GetEndDateTimeOfLastClosedReviewCycle(projectID);
-      foreach ( AggregateDataObject result in StaticQueryExt.ExecuteList(PlanCommentDataAccess._projectCommentsQuery, this.NewDataOperation(), new object[1]{( object ) projectID}))
+      foreach ( AggregateDataObject result in StaticQueryExt.ExecuteList(PlanCommentDataAccess._projectCommentsQuery, this.NewDataOperation(), new object[1]{projectID}))
       {
         CommentDetails commentDetails = new CommentDetails( this._session, result, lastDateInReviewCycle );
         commentDetails.ReviewCycle = this.GetCommentReviewCycle( reviewCycleList, commentDetails.UserComment.TextDate );
@@ -359,8 +359,8 @@ namespace Meldanix.Applications.PlanReview.Data
       DateTime lastDateInReviewCycle = reviewDataAccess.GetEndDateTimeOfLastClosedReviewCycle(projectID);
       foreach ( AggregateDataObject result in StaticQueryExt.ExecuteList(PlanCommentDataAccess._projReviewCommentsQueryForDocument, this.NewDataOperation(), new object[2]
       {
-        ( object ) projectID,
-        ( object ) documentID
+        projectID,
+        documentID
       }) )
       {
         DocumentCommentDetails commentDetails = new DocumentCommentDetails( this._session, result, lastDateInReviewCycle );
@@ -378,7 +378,7 @@ namespace Meldanix.Applications.PlanReview.Data
     {
       return StaticQueryExt.Execute( PlanCommentDataAccess._markupRevisionQuery, this.NewDataOperation(), new object[1]
       {
-        ( object ) commentID
+        commentID
       } ).GetDataObject<markupitem>().mindocrev;
     }
 
@@ -388,7 +388,7 @@ namespace Meldanix.Applications.PlanReview.Data
     /// </summary>
     public string RenderCommentID( PlanComment comment, PlanDepartment department )
     {
-      return string.Format( "{0}{1}", ( object ) department.Prefix, ( object ) comment.DisplayIDPart );
+      return string.Format( "{0}{1}", department.Prefix, comment.DisplayIDPart );
     }
 
     /// <summary>
@@ -399,7 +399,7 @@ namespace Meldanix.Applications.PlanReview.Data
     {
       AggregateDataObject result = StaticQueryExt.Execute( PlanCommentDataAccess._commentAndDepartmentQuery, this.NewDataOperation(), new object[1]
       {
-        ( object ) commentID
+        commentID
       } );
       PlanComment comment = new PlanComment( this._session, result );
       PlanDepartment department = new PlanDepartment( result.GetDataObject<eplandepartment>() );
@@ -420,7 +420,7 @@ namespace Meldanix.Applications.PlanReview.Data
       {
         foreach ( AggregateDataObject result in StaticQueryExt.ExecuteList( PlanCommentDataAccess._selectedDocumentReviewCommentsQuery, this.NewDataOperation(), new object[2]
         {
-          ( object ) projectID,
+          projectID,
           ( object ) new InClauseList( ( IEnumerable ) values )
         } ) )
         {
@@ -466,7 +466,7 @@ namespace Meldanix.Applications.PlanReview.Data
       ProjectDocumentsAndComments documentsAndComments = new ProjectDocumentsAndComments();
       foreach( AggregateDataObject result in StaticQueryExt.ExecuteList( PlanCommentDataAccess._documentReviewCommentsQuery, this.NewDataOperation(), new object[ 1 ]
        {
-        ( object ) projectID
+        projectID
        } ) )
       {
         PlanComment planComment = new PlanComment( this._session, result.GetDataObject<eplancomment>() );
@@ -501,7 +501,7 @@ namespace Meldanix.Applications.PlanReview.Data
       {
         foreach ( AggregateDataObject result in StaticQueryExt.ExecuteList(PlanCommentDataAccess._openCommentsForApprovedDocsQuery, this.NewDataOperation(),  new object[2]
         {
-          ( object ) projectID,
+          projectID,
           ( object ) new InClauseList( ( IEnumerable ) values )
         } ) )
         {
@@ -535,7 +535,7 @@ namespace Meldanix.Applications.PlanReview.Data
       {
         foreach ( AggregateDataObject result in StaticQueryExt.ExecuteList( PlanCommentDataAccess._openCommentsQuery, this.NewDataOperation(), new object[2]
         {
-          ( object ) projectID,
+          projectID,
           ( object ) new InClauseList( ( IEnumerable ) values )
         } ) )
         {
@@ -576,7 +576,7 @@ namespace Meldanix.Applications.PlanReview.Data
       List<long> commentIDs = new List<long>();
       foreach ( AggregateDataObject result in StaticQueryExt.ExecuteList( PlanCommentDataAccess._queryGetPlanCommentsByIdList, this.NewDataOperation(), new object[1]
       {
-        ( object ) planDocID
+        planDocID
       } ) )
       {
         PlanComment planComment = new PlanComment( this._session, result.GetDataObject<eplancomment>() );
@@ -601,7 +601,7 @@ namespace Meldanix.Applications.PlanReview.Data
       InClauseList inClauseList = new InClauseList( ( ICollection ) commentIDs );
       StaticQueryExt.Execute( query, this.NewDataOperation(), new object[1]
       {
-        ( object ) inClauseList
+        inClauseList
       } );
     }
 
@@ -622,7 +622,7 @@ namespace Meldanix.Applications.PlanReview.Data
       PlanDCxCommentList dcxCommentList = new PlanDCxCommentList();
       foreach ( AggregateDataObject result in StaticQueryExt.ExecuteList( PlanCommentDataAccess._standardCommentsInUseQuery, this.NewDataOperation(), new object[2]
       {
-        ( object ) projectID,
+        projectID,
         ( object ) new InClauseList( ( IEnumerable ) planDocIDs )
       } ) )
       {
@@ -681,8 +681,8 @@ namespace Meldanix.Applications.PlanReview.Data
       PlanPredefinedCommentList predefinedCommentList = new PlanPredefinedCommentList();
       foreach ( AggregateDataObject result in StaticQueryExt.ExecuteList( PlanCommentDataAccess._getFilteredStandardComments, this.NewDataOperation(), new object[2]
       {
-        ( object ) reviewTypeID,
-        ( object ) departmentID
+        reviewTypeID,
+        departmentID
       } ) )
       {
         PlanPredefinedComment comment = new PlanPredefinedComment( result.GetDataObject<eplandefcomment>() );
@@ -696,9 +696,9 @@ namespace Meldanix.Applications.PlanReview.Data
     {
       StaticQueryExt.Execute( ( IModifierQuery ) PlanCommentDataAccess._deleteCommentMarkupLink, this.NewDataOperation(), new object[3]
       {
-        ( object ) commentID,
-        ( object ) markupFileID,
-        ( object ) markupID
+        commentID,
+        markupFileID,
+        markupID
       } );
     }
 
@@ -710,8 +710,8 @@ namespace Meldanix.Applications.PlanReview.Data
     {
       PlanCommentXMarkup linkedToMarkup = StaticQueryExt.ExecuteAs<PlanCommentXMarkup>( PlanCommentDataAccess._findCommentLinkedToMarkup, this.NewDataOperation(), new object[2]
       {
-        ( object ) markupFileID,
-        ( object ) markupID
+        markupFileID,
+        markupID
       } );
       if( linkedToMarkup != null )
       {
@@ -740,8 +740,8 @@ namespace Meldanix.Applications.PlanReview.Data
     {
       return StaticQueryExt.ExecuteAs<PlanCommentXMarkup>( PlanCommentDataAccess._findCommentLinkedToMarkup, this.NewDataOperation(), new object[2]
       {
-        ( object ) markupFileID,
-        ( object ) markupID
+        markupFileID,
+        markupID
       } );
     }
 
@@ -753,7 +753,7 @@ namespace Meldanix.Applications.PlanReview.Data
     {
       DataObjectList<eplancommentxmarkup> dataObjectList = StaticQueryExt.ExecuteList<eplancommentxmarkup>( PlanCommentDataAccess._findCommentsLinkedToMarkups, this.NewDataOperation(), new object[2]
       {
-        ( object ) markupFileID,
+        markupFileID,
         ( object ) new InClauseList( ( IEnumerable ) markupIDs )
       } );
       PlanCommentXMarkupList commentXmarkupList = new PlanCommentXMarkupList();
@@ -766,7 +766,7 @@ namespace Meldanix.Applications.PlanReview.Data
     {
       DataObjectList<eplancommentxmarkup> dataObjectList = StaticQueryExt.ExecuteList<eplancommentxmarkup>( PlanCommentDataAccess._findCommentsLinkedToMarkupLayer, this.NewDataOperation(), new object[1]
       {
-        ( object ) markupFileID
+        markupFileID
       } );
       PlanCommentXMarkupList commentXmarkupList = new PlanCommentXMarkupList();
       foreach ( eplancommentxmarkup dataObject in dataObjectList )
@@ -783,7 +783,7 @@ namespace Meldanix.Applications.PlanReview.Data
     /// </summary>
     private string GetCommentReviewCycle( PlanReviewCycleList reviewCycles, DateTime commentDate )
     {
-      string commentReviewCycle = (string) null;
+      string commentReviewCycle = null;
       foreach ( PlanReviewCycle reviewCycle in ( DataObjectListBase<PlanReviewCycle> ) reviewCycles )
       {
         if( commentDate <= reviewCycle.EndDate )
@@ -791,7 +791,7 @@ namespace Meldanix.Applications.PlanReview.Data
           commentReviewCycle = reviewCycle.ReviewCycleNumber.ToString();
           if( commentDate < reviewCycle.StartDate )
           {
-            commentReviewCycle = string.Format( "{0}*", ( object ) commentReviewCycle );
+            commentReviewCycle = string.Format( "{0}*", commentReviewCycle );
             break;
           }
           break;
@@ -809,10 +809,10 @@ namespace Meldanix.Applications.PlanReview.Data
         {
           commentReviewCycle = planReviewCycle.ReviewCycleNumber.ToString();
           if( commentDate < planReviewCycle.StartDate )
-            commentReviewCycle = string.Format( "{0}*", ( object ) commentReviewCycle );
+            commentReviewCycle = string.Format( "{0}*", commentReviewCycle );
         }
         else
-          commentReviewCycle = string.Format( "{0}*", ( object ) ( reviewCycles.Count + 1 ) );
+          commentReviewCycle = string.Format( "{0}*", ( reviewCycles.Count + 1 ) );
       }
       return commentReviewCycle;
     }

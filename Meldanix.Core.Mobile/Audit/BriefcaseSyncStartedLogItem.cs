@@ -16,7 +16,7 @@ namespace Meldanix.Core.Mobile.Audit
         protected override string FormatMessage()
         {
             // The ID is cast to object so it goes to string.Format as a single argument.
-            return string.Format(Localization.Strings.GetString("STR_RC_BRIEFCASE_CASESYNCSTARTED"), (object)_caseObjectId);
+            return string.Format(Localization.Strings.GetString("STR_RC_BRIEFCASE_CASESYNCSTARTED"), _caseObjectId);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace Meldanix.Workflow.Tasks.Rules.ItemInWorkflow {
         // Queues are numbered from 1. For example, QueueCount 3 reads Queue1..Queue3, and any
         // entry that is 0 or missing is skipped.
         for (int index = 1; (long) index <= queueCount; ++index) {
-          long queueId = reader.Get(string.Format("Queue{0}", (object) index), 0L);
+          long queueId = reader.Get(string.Format("Queue{0}", index), 0L);
           if (queueId != 0L)
             longList.Add(queueId);
         }
@@ -92,7 +92,7 @@ namespace Meldanix.Workflow.Tasks.Rules.ItemInWorkflow {
         long[] array = this.QueueIDs.ToArray<long>();
         for (int index = 0; index < array.Length; ++index) {
           long queueId = array[index];
-          writer.Set(string.Format("Queue{0}", (object) (index + 1)), queueId);
+          writer.Set(string.Format("Queue{0}", (index + 1)), queueId);
         }
         // The count is written after the entries and must match them. Read stops at this count, so
         // any leftover higher-numbered QueueN values are ignored.

@@ -57,7 +57,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Serializers
             continue;
           // Any record type other than the three handled above throws instead of being skipped.
           default:
-            throw new InvalidOperationException(string.Format((IFormatProvider)CultureInfo.CurrentCulture, "Failed to serialize KeywordRecord: {0}", (object)keywordRecord.KeywordRecordType.Name));
+            throw new InvalidOperationException(string.Format((IFormatProvider)CultureInfo.CurrentCulture, "Failed to serialize KeywordRecord: {0}", keywordRecord.KeywordRecordType.Name));
         }
       }
       return elementList;

@@ -97,7 +97,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Serialize
                     default:
                         // An unknown type fails the whole serialization instead of silently
                         // dropping the value.
-                        throw new ArgumentOutOfRangeException("item", string.Format("Attribute.AttributeType not supported: {0}", (object)attributeType));
+                        throw new ArgumentOutOfRangeException("item", string.Format("Attribute.AttributeType not supported: {0}", attributeType));
                 }
             }
             return serializedItem;
