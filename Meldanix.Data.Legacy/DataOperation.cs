@@ -467,8 +467,7 @@ namespace Meldanix.Data.Legacy
 			TableDefinition tableDef = LegacyTableDefinitionManager.GetTableDefinition<T>();
 			CompiledOperation cop = QueryBuilder.GenerateSelectSql(Database, tableDef, whereClause, (OrderClause)null,
 				SelectType.SelectMax, columnName, _distinct);
-			long value = SelectCount(cop);
-			return value;
+			return SelectCount(cop);
 		}
 
 		#region Select Methods

@@ -102,8 +102,7 @@ namespace Meldanix.Data
 
                 // The stored ELSE is a plain DatabaseColumn; it must also implement ICaseColumn,
                 // which the guard enforces.
-                var caseColumn = Guard.CastDatabaseColumnTo<ICaseColumn>(ElseDatabaseColumn, "ELSE Column");
-                return caseColumn;
+                return Guard.CastDatabaseColumnTo<ICaseColumn>(ElseDatabaseColumn, "ELSE Column");
             }
         }
     }

@@ -14,8 +14,7 @@ namespace Meldanix.Logging
             consoleRoute["minimum-level"] = "Trace";
             defaultRouteConfig["Console"] = consoleRoute;
 
-            var provider = RoutedLoggerFactory.FromConfiguration(defaultRouteConfig, "logging");
-            return provider;
+            return RoutedLoggerFactory.FromConfiguration(defaultRouteConfig, "logging");
         }
     }
 }

@@ -225,8 +225,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 			// Only the sorted query orders by DISKSEARCHORDER. The unsorted one leaves row order
 			// to the database.
 			IQuery query = sortByDiskSearchOrder ? _getPhysicalPlattersForLogicalPlatterWithOrderByQuery : _getPhysicalPlattersForLogicalPlatterQuery;
-			var ppl = query.ExecuteListAs<PhysicalPlatterList>(NewDataOperation(), diskgroupnum, logicalplatternum);
-			return ppl;
+			return query.ExecuteListAs<PhysicalPlatterList>(NewDataOperation(), diskgroupnum, logicalplatternum);
 		}
 
 		#endregion

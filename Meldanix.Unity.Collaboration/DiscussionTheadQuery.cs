@@ -53,8 +53,7 @@ namespace Meldanix.Unity.Collaboration
             // Validation comes first, so an unrestricted query never reaches the server.
             ValidateQueryRestrictions();
             var collaborationAccess = Application.CoreContext.CollaborationServiceAccess;
-            var discussionThreadQuery = collaborationAccess.QueryDiscussionThreads(this, cacheQueryResults);
-            return discussionThreadQuery;
+            return collaborationAccess.QueryDiscussionThreads(this, cacheQueryResults);
         }
 
         /// <summary>

@@ -14,8 +14,7 @@ namespace Meldanix.WebBrowser.HtmlObjects
             {
                 MaxJsonLength = Int32.MaxValue
             };
-            string jsonstring = jss.Serialize(this);
-            return jsonstring;
+            return jss.Serialize(this);
         }
 
         public static T DeserializeJSON<T>(string jsonstring) where T : JSONObjectBase
@@ -24,8 +23,7 @@ namespace Meldanix.WebBrowser.HtmlObjects
             {
                 MaxJsonLength = Int32.MaxValue
             };
-            T returnObject = jss.Deserialize<T>(jsonstring);
-            return returnObject;
+            return jss.Deserialize<T>(jsonstring);
         }
     }
 }

@@ -117,8 +117,7 @@ namespace Meldanix.Applications.PlanReview.Data
             WhereClause whereClause = new WhereClause();
             // Looks up by item number rather than plan document number.
             whereClause.Add(eplandoc.Columns.ITEMNUM, documentID);
-            var retVal = this.NewDataOperation().Select<PlanDoc>(whereClause);
-            return retVal;
+            return this.NewDataOperation().Select<PlanDoc>(whereClause);
         }
 
         public PlanDocList GetPlanDocumentsForPlanReviewDocuments(List<long> documentIDs)

@@ -65,8 +65,7 @@ namespace Meldanix.Applications.PlanReview.Data
         public PlanConfiguration GetConfiguration()
         {
             // Reads the single config row. null means the table is empty.
-            PlanConfiguration config = _configQuery.ExecuteAs<PlanConfiguration>(NewDataOperation());
-            return config;
+            return _configQuery.ExecuteAs<PlanConfiguration>(NewDataOperation());
         }
 
         /// <summary>
@@ -376,8 +375,7 @@ namespace Meldanix.Applications.PlanReview.Data
             // Ordered by discipline name ascending. The null where clause selects every row.
             var order = new OrderClause();
             order.Add(eplandiscipline.Columns.DISCIPLINENAME, Meldanix.Data.OrderType.Ascending);
-            PlanDisciplineList disclineList = NewDataOperation().SelectList<PlanDisciplineList>((WhereClause)null, order);
-            return disclineList;
+            return NewDataOperation().SelectList<PlanDisciplineList>((WhereClause)null, order);
         }
 
         static IQuery _sessionDisciplinesQuery = Select.Columns(eplanuserxdiscipline.Columns.USERNUM, eplandiscipline.Columns.EPDISCIPLINENUM)
@@ -473,8 +471,7 @@ namespace Meldanix.Applications.PlanReview.Data
         {
             var order = new OrderClause();
             order.Add(eplansubtype.Columns.EPSUBTYPENAME, Meldanix.Data.OrderType.Ascending);
-            PlanSheetTypeList sheetTypeList = NewDataOperation().SelectList<PlanSheetTypeList>((WhereClause)null, order);
-            return sheetTypeList;
+            return NewDataOperation().SelectList<PlanSheetTypeList>((WhereClause)null, order);
         }
 
         /// <summary>
@@ -1150,8 +1147,7 @@ namespace Meldanix.Applications.PlanReview.Data
             // Ordered by project date.
             planProjectListOrderClause.Add(projectJt[eplanproject.Columns.EPPROJDATE]);
             //-------------------
-            PlanProjectList projs = planProjectListDataOp.SelectList<PlanProjectList>(planProjectListJoin, planProjListWhereClause, planProjectListOrderClause);
-            return projs;
+            return planProjectListDataOp.SelectList<PlanProjectList>(planProjectListJoin, planProjListWhereClause, planProjectListOrderClause);
         }
 
         #endregion
@@ -1217,8 +1213,7 @@ namespace Meldanix.Applications.PlanReview.Data
             JoinOrderClause extAcctOrderClause = new JoinOrderClause();
             extAcctOrderClause.Add(userJt[ecuser.Columns.ECUSERNAME]);
             //--
-            EcUserList externalAccounts = externalAccountsDataOp.SelectList<EcUserList>(planExternalAccountsJoin, extAcctWhereClause, extAcctOrderClause);
-            return externalAccounts;
+            return externalAccountsDataOp.SelectList<EcUserList>(planExternalAccountsJoin, extAcctWhereClause, extAcctOrderClause);
 
         }
         /// <summary>
@@ -1249,8 +1244,7 @@ namespace Meldanix.Applications.PlanReview.Data
             JoinOrderClause extAcctOrderClause = new JoinOrderClause();
             extAcctOrderClause.Add(userJt[ecuser.Columns.ECUSERNAME]);
             //--
-            EcUserList externalAccounts = externalAccountsDataOp.SelectList<EcUserList>(planExternalAccountsJoin, extAcctWhereClause, extAcctOrderClause);
-            return externalAccounts;
+            return externalAccountsDataOp.SelectList<EcUserList>(planExternalAccountsJoin, extAcctWhereClause, extAcctOrderClause);
 
         }
         public EcUserList GetInactiveExternalAccounts()
@@ -1278,8 +1272,7 @@ namespace Meldanix.Applications.PlanReview.Data
             JoinOrderClause extAcctOrderClause = new JoinOrderClause();
             extAcctOrderClause.Add(userJt[ecuser.Columns.ECUSERNAME]);
             //--
-            EcUserList externalAccounts = externalAccountsDataOp.SelectList<EcUserList>(planExternalAccountsJoin, extAcctWhereClause, extAcctOrderClause);
-            return externalAccounts;
+            return externalAccountsDataOp.SelectList<EcUserList>(planExternalAccountsJoin, extAcctWhereClause, extAcctOrderClause);
 
         }
         #endregion

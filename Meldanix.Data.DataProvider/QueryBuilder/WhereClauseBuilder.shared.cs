@@ -450,8 +450,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 				var whereColumn = getAliasedWhereColumn(c, databaseColumn);
 				// The subquery is built anew on every Build against the same TableMap as the outer
 				// clause. A multi-column SelectQuery throws at that point, not when it is added.
-				var inQueryCondition = new ColumnNotInQueryCondition(whereColumn, createInSelectQuery(builder, c));
-				return inQueryCondition;
+				return new ColumnNotInQueryCondition(whereColumn, createInSelectQuery(builder, c));
 			});
 			return this;
 		}
@@ -470,8 +469,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 			_whereItems.Add(c =>
 			{
 				var whereColumn = getAliasedWhereColumn(c, databaseColumn);
-				var inQueryCondition = new ColumnInQueryCondition(whereColumn, createInSelectQuery(builder, c));
-				return inQueryCondition;
+				return new ColumnInQueryCondition(whereColumn, createInSelectQuery(builder, c));
 			});
 			return this;
 		}

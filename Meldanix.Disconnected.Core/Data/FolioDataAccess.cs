@@ -53,8 +53,7 @@ namespace Meldanix.Disconnected.Core.Data
         {
             // since we're an offline database, with only one user, the UserID field has no bearing
             // on the query needed below
-            var folioData = DataContexts.OnBaseDataContext.Current.Folios.Select(ConvertToCoreDataObject);
-            return folioData;
+            return DataContexts.OnBaseDataContext.Current.Folios.Select(ConvertToCoreDataObject);
         }
 
         internal static folio ConvertToCoreDataObject(Briefcase.FolioDataObject dataObject)
@@ -76,8 +75,7 @@ namespace Meldanix.Disconnected.Core.Data
 
         public IEnumerable<long> GetItemNumsForFolio(long folioID)
         {
-            var itemNums = QueryForFolioItems(DataContexts.OnBaseDataContext.Current, folioID);
-            return itemNums;
+            return QueryForFolioItems(DataContexts.OnBaseDataContext.Current, folioID);
         }
 
         public IEnumerable<long> GetItemNumsForWorkflowQueue(long workflowQueueID)
@@ -85,8 +83,7 @@ namespace Meldanix.Disconnected.Core.Data
             var context = DataContexts.OnBaseDataContext.Current;
             var folioID = FindFolioViaWorkflowQueue(context, workflowQueueID);
 
-            var itemNums = QueryForFolioItems(context, folioID);
-            return itemNums;
+            return QueryForFolioItems(context, folioID);
         }
 
         public string GetWorkflowQueueName(long workflowQueueID)
@@ -115,8 +112,7 @@ namespace Meldanix.Disconnected.Core.Data
             var context = DataContexts.OnBaseDataContext.Current;
             var folioID = FindFolioViaWorkflowQueue(context, workflowQueueID);
 
-            var groups = GetUserGroupsForFolio(folioID);
-            return groups;
+            return GetUserGroupsForFolio(folioID);
         }
 
         public IEnumerable<Meldanix.IDocument> GetWorkflowQueueDocuments(long workflowQueueID)
@@ -125,14 +121,12 @@ namespace Meldanix.Disconnected.Core.Data
             var folioID = FindFolioViaWorkflowQueue(context, workflowQueueID);
 
             // Each row is wrapped in a Document only as the sequence is enumerated.
-            var documents = QueryForFolioDocuments(context, folioID).Select(ddo => { return new Document(ddo); });
-            return documents;
+            return QueryForFolioDocuments(context, folioID).Select(ddo => { return new Document(ddo); });
         }
 
         public IEnumerable<folio> GetAllFolioData()
         {
-            var folioData = DataContexts.OnBaseDataContext.Current.Folios.Select(ConvertToCoreDataObject);
-            return folioData;
+            return DataContexts.OnBaseDataContext.Current.Folios.Select(ConvertToCoreDataObject);
         }
 
         /// <summary>

@@ -182,8 +182,7 @@ namespace Meldanix.Expressions.Core.Impl
 
         private ILanguage CreateLanguage(IReadOnlyLanguageDefinition langDef, Data data)
         {
-            var language = new Language(langDef, data._constantList.ToArray(), data._variableList.ToArray(), data._functionList.ToArray(), _expressionUtils);
-            return language;
+            return new Language(langDef, data._constantList.ToArray(), data._variableList.ToArray(), data._functionList.ToArray(), _expressionUtils);
         }
 
         public IReadOnlyLanguageDefinition AsReadOnly()

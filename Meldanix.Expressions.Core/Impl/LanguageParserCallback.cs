@@ -64,8 +64,7 @@ namespace Meldanix.Expressions.Core.Impl
             if (!_language.Functions.TryFindByTokenName(tokenName, out function))
                 throw new Exception("Unknown function token " + tokenName);
 
-            object result = function.Invoke(Context, args ?? new object[0]);
-            return result;
+            return function.Invoke(Context, args ?? new object[0]);
         }
 
         private int GetTokenId(string tokenName)

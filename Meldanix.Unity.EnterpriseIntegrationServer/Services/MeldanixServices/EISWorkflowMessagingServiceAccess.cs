@@ -13,8 +13,7 @@ namespace Meldanix.Unity.EnterpriseIntegrationServer.Services.MeldanixServices
             Response response = ServiceClient.Execute(request);
             // If the value is not a string, the "as" cast yields null, which GetMessageData treats
             // as an empty payload.
-            string messageData = response.Parameters.Values["msgItemData"] as string;
-            return messageData;
+            return response.Parameters.Values["msgItemData"] as string;
         }
     }
 }

@@ -25,8 +25,7 @@ namespace Meldanix.Unity.Healthcare.Services.MeldanixServices
             {
                 Element chartMetaData = (Element)response.Parameters.AccessElement("ChartMetaData");
                 ChartDataFieldDeserializer deserializer = new ChartDataFieldDeserializer(this.Application);
-                ChartDataField chartDataField = deserializer.Deserialize(chartMetaData);
-                return chartDataField;
+                return deserializer.Deserialize(chartMetaData);
             }
 
             return null;

@@ -188,8 +188,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices
             var theElements = this.ServiceClient.Execute(request);
             ElementList elementList = theElements.Parameters.AccessList("list") as ElementList;
 
-            var t = new ApplicationDeserializer(Application).DeserializeList(elementList);
-            return t;
+            return new ApplicationDeserializer(Application).DeserializeList(elementList);
         }
 
         FullTextCatalogList IWorkViewServiceAccess.GetCatalogs()
