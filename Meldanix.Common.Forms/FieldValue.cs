@@ -132,12 +132,12 @@ namespace Meldanix.Common.Forms
                     typed = DataType == FieldDataType.Date ? date.Date : date;
                     break;
                 case FieldDataType.Boolean:
-                    bool flag;
-                    if (!bool.TryParse(text.Trim(), out flag))
+                    bool boolValue;
+                    if (!bool.TryParse(text.Trim(), out boolValue))
                     {
                         return SetValueResult.Failure;
                     }
-                    typed = flag;
+                    typed = boolValue;
                     break;
                 default:
                     typed = text;

@@ -930,11 +930,11 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public bool TryGetQueuesForForm(DataSourceIdentifier formIdentifier, out IList<long> queues)
         {
             // As of 16.x, Briefcase and Unity Client do not support Document Queues settings on the document type form
-            bool flag = false;
+            bool hasQueues = false;
             // queues is null rather than empty, so callers must check the return value before
             // using it.
             queues = null;
-            return flag;
+            return hasQueues;
         }
 
         #endregion Document Queues

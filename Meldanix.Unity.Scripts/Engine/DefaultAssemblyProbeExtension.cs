@@ -128,7 +128,7 @@ namespace Meldanix.Unity.Scripts.Engine
             /// </summary>
             private bool isAssemblyReference(IEnumerable<AssemblyName> dependencies, AssemblyName referenceName, HashSet<string> alreadyLookedAtAssemblies)
             {
-                bool flag = false;
+                bool isReference = false;
                 foreach (AssemblyName dependency in dependencies)
                 {
                     if (!alreadyLookedAtAssemblies.Contains(dependency.FullName))
@@ -151,14 +151,14 @@ namespace Meldanix.Unity.Scripts.Engine
                             AssemblyRecord assemblyRecord = _extension.AssemblyRecordService.GetRecord(dependency);
                             assemblies = (assemblyRecord == null) ? Enumerable.Empty<AssemblyName>() : assemblyRecord.Dependencies;
                         }
-                        flag |= isAssemblyReference(assemblies, referenceName, alreadyLookedAtAssemblies);
-                        if (flag)
+                        isReference |= isAssemblyReference(assemblies, referenceName, alreadyLookedAtAssemblies);
+                        if (isReference)
                         {
                             break;
                         }
                     }
                 }
-                return flag;
+                return isReference;
             }
             private bool areFullNamesEqual(AssemblyName name, AssemblyName other)
             {

@@ -38,13 +38,13 @@ namespace Meldanix.Unity.Scripts.Engine
         {
             ResolveAssemblyResults assemblyResults = null;
             AssemblyName resolveName;
-            bool flag = TryCreateFullReferenceAssemblyName(name, out resolveName);
-            if (flag)
+            bool nameResolved = TryCreateFullReferenceAssemblyName(name, out resolveName);
+            if (nameResolved)
             {
-                flag = TryResolvePartialAssemblyReference(resolveName, requester.AssemblyName, out resolveName);
+                nameResolved = TryResolvePartialAssemblyReference(resolveName, requester.AssemblyName, out resolveName);
             }
             Stream assemblyStream, symbolStoreStream;
-            if (flag && ExternalService.TryGetAssemblyData(resolveName, out assemblyStream, out symbolStoreStream))
+            if (nameResolved && ExternalService.TryGetAssemblyData(resolveName, out assemblyStream, out symbolStoreStream))
             {
                 assemblyResults = new ResolveAssemblyResults(assemblyStream, symbolStoreStream);
             }
@@ -76,13 +76,13 @@ namespace Meldanix.Unity.Scripts.Engine
         }
         private static bool IsFullAssemblyReferenceBindCandidate(AssemblyName name)
         {
-            bool flag = true;
-            flag &= !String.IsNullOrEmpty(name.Name);
-            flag &= name.Version != null;
-            flag &= name.CultureInfo != null;
-            flag &= name.GetPublicKeyToken() != null;
-            if (flag) UnityScriptTraceLogWriter.Write("'{0}' is a candidate for full name binding", name.FullName);
-            return flag;
+            bool isCandidate = true;
+            isCandidate &= !String.IsNullOrEmpty(name.Name);
+            isCandidate &= name.Version != null;
+            isCandidate &= name.CultureInfo != null;
+            isCandidate &= name.GetPublicKeyToken() != null;
+            if (isCandidate) UnityScriptTraceLogWriter.Write("'{0}' is a candidate for full name binding", name.FullName);
+            return isCandidate;
         }
     }
 }

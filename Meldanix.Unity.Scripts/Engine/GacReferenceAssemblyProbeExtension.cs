@@ -29,11 +29,11 @@ namespace Meldanix.Unity.Scripts.Engine
         public bool TryResolveAssembly(string name, RequestingAssemblyInfo requester, out ResolveAssemblyResults results)
         {
             AssemblyName assemblyName;
-            bool flag = TryCreateReferenceAssemblyName(name, out assemblyName);
-            if (flag) flag = IsGacReference(assemblyName, requester.AssemblyName);
+            bool gacReferenceFound = TryCreateReferenceAssemblyName(name, out assemblyName);
+            if (gacReferenceFound) gacReferenceFound = IsGacReference(assemblyName, requester.AssemblyName);
             // This step runs only after the full and partial strategies have failed, which is why
             // the message says the assembly is missing.
-            if (flag) WarnMissingGacReference(assemblyName);
+            if (gacReferenceFound) WarnMissingGacReference(assemblyName);
             results = new ResolveAssemblyResults();
             // Always reports failure, so the host goes on to its own resolution.
             return false;

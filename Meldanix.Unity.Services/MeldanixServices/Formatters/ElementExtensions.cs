@@ -26,9 +26,9 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 			{
 				// The number check runs first so "0" and "1" are handled numerically before the
 				// word parse is tried.
-				if (long.TryParse(propObj.ToString(), out long num))
+				if (long.TryParse(propObj.ToString(), out long number))
 				{
-					return Convert.ToBoolean(num);
+					return Convert.ToBoolean(number);
 				}
 				else if (bool.TryParse(propObj.ToString(), out bool boolValue))
 				{
@@ -53,14 +53,14 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 
 		public static decimal GetDecimal(this Meldanix.Types.Element element, string propertyName, decimal defaultValue = 0M)
 		{
-			decimal num;
+			decimal parsed;
 
-			if (element.Properties[propertyName] == null || !decimal.TryParse(element.Properties[propertyName].ToString(), out num))
+			if (element.Properties[propertyName] == null || !decimal.TryParse(element.Properties[propertyName].ToString(), out parsed))
 			{
 				return defaultValue;
 			}
 
-			return num;
+			return parsed;
 		}
 
 		/// <summary>
@@ -83,14 +83,14 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 
 		public static double GetDouble(this Meldanix.Types.Element element, string propertyName, double defaultValue = (double)0)
 		{
-			double num;
+			double parsed;
 			
-			if (element.Properties[propertyName] == null || !double.TryParse(element.Properties[propertyName].ToString(), out num))
+			if (element.Properties[propertyName] == null || !double.TryParse(element.Properties[propertyName].ToString(), out parsed))
 			{
 				return defaultValue;
 			}
 
-			return num;
+			return parsed;
 		}
 
 		public static TEnum GetEnum<TEnum>(this Meldanix.Types.Element element, string propertyName, TEnum defaultValue = default(TEnum)) 
@@ -139,44 +139,44 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 		/// </summary>
 		public static long GetID(this Meldanix.Types.Element element, string propertyName, long defaultValue = 0L)
 		{
-			long num;
+			long id;
 			const long zero = (long)0;
 
-			if (element.Properties[propertyName] == null || !long.TryParse(element.Properties[propertyName].ToString(), out num))
+			if (element.Properties[propertyName] == null || !long.TryParse(element.Properties[propertyName].ToString(), out id))
 			{
 				return defaultValue;
 			}
 
-			if (num < zero)
+			if (id < zero)
 			{
 				return defaultValue;
 			}
 
-			return num;
+			return id;
 		}
 
 		public static int GetInt(this Meldanix.Types.Element element, string propertyName, int defaultValue = 0)
 		{
-			int num;
+			int parsed;
 
-			if (element.Properties[propertyName] == null || !int.TryParse(element.Properties[propertyName].ToString(), out num))
+			if (element.Properties[propertyName] == null || !int.TryParse(element.Properties[propertyName].ToString(), out parsed))
 			{
 				return defaultValue;
 			}
 
-			return num;
+			return parsed;
 		}
 
 		public static long GetLong(this Meldanix.Types.Element element, string propertyName, long defaultValue = 0L)
 		{
-			long num;
+			long parsed;
 
-			if (element.Properties[propertyName] == null || !long.TryParse(element.Properties[propertyName].ToString(), out num))
+			if (element.Properties[propertyName] == null || !long.TryParse(element.Properties[propertyName].ToString(), out parsed))
 			{
 				return defaultValue;
 			}
 
-			return num;
+			return parsed;
 		}
 
 		/// <summary>
@@ -230,10 +230,10 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 			where TObjectList : class, IList<TObject>
 		{
 			TObjectList items = deserializer.CreateItemList();
-			string str = element.GetString(propertyName, null);
-			if (!string.IsNullOrEmpty(str))
+			string delimitedIds = element.GetString(propertyName, null);
+			if (!string.IsNullOrEmpty(delimitedIds))
 			{
-				foreach (long iD in str.Split(new char[] { delimiter }).Select(id => Convert.ToInt64(id)))
+				foreach (long iD in delimitedIds.Split(new char[] { delimiter }).Select(id => Convert.ToInt64(id)))
 				{
 					TObject obj = candidates.Find(iD) as TObject;
 					if ((TObject)obj != null)
@@ -260,9 +260,9 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 
 			if (propObj != null)
 			{
-				if (long.TryParse(propObj.ToString(), out long num))
+				if (long.TryParse(propObj.ToString(), out long number))
 				{
-					return Convert.ToBoolean(num);
+					return Convert.ToBoolean(number);
 				}
 				else if (bool.TryParse(propObj.ToString(), out bool boolValue))
 				{
@@ -297,32 +297,32 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 
 		public static decimal? GetNullableDecimal(this Meldanix.Types.Element element, string propertyName)
 		{
-			if (element.Properties[propertyName] == null || !decimal.TryParse(element.Properties[propertyName].ToString(), out decimal num))
+			if (element.Properties[propertyName] == null || !decimal.TryParse(element.Properties[propertyName].ToString(), out decimal parsed))
 			{
 				return null;
 			}
 
-			return num;
+			return parsed;
 		}
 
 		public static double? GetNullableDouble(this Meldanix.Types.Element element, string propertyName)
 		{
-			if (element.Properties[propertyName] == null || !double.TryParse(element.Properties[propertyName].ToString(), out double num))
+			if (element.Properties[propertyName] == null || !double.TryParse(element.Properties[propertyName].ToString(), out double parsed))
 			{
 				return null;
 			}
 
-			return num;
+			return parsed;
 		}
 
 		public static long? GetNullableLong(this Meldanix.Types.Element element, string propertyName)
 		{
-			if (element.Properties[propertyName] == null || !long.TryParse(element.Properties[propertyName].ToString(), out long num))
+			if (element.Properties[propertyName] == null || !long.TryParse(element.Properties[propertyName].ToString(), out long parsed))
 			{
 				return null;
 			}
 
-			return num;
+			return parsed;
 		}
 
 		public static string GetString(this Meldanix.Types.Element element, string propertyName, string defaultValue = null)
@@ -336,8 +336,8 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 		{
 			foreach (Meldanix.Types.Element idElement in idElements)
 			{
-				long num = idElement.GetID(IDPropertyName, 0L);
-				TObject obj = candidates.Find(num) as TObject;
+				long id = idElement.GetID(IDPropertyName, 0L);
+				TObject obj = candidates.Find(id) as TObject;
 				if ((TObject)obj != null)
 				{
 					items.Add(obj);

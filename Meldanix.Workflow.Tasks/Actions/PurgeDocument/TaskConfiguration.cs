@@ -63,9 +63,9 @@ namespace Meldanix.Workflow.Tasks.Actions.PurgeDocument {
         protected override void ConvertFromStudioTaskConfigurationOverride(ITaskConfigurationSerializationContext ctx, ITaskConfiguration configuration) {
             Guard.VerifyArgumentNotNull(configuration, "configuration");
 
-            bool flag;
-            if (configuration.TryGetValue(TaskConfigurationConstants.PurgeAllDocuments, out flag)) {
-                this.PurgeAllDocuments = flag;
+            bool purgeAllDocuments;
+            if (configuration.TryGetValue(TaskConfigurationConstants.PurgeAllDocuments, out purgeAllDocuments)) {
+                this.PurgeAllDocuments = purgeAllDocuments;
             }
 
             bool breakProcessing;

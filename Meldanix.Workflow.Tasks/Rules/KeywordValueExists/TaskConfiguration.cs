@@ -65,8 +65,8 @@ namespace Meldanix.Workflow.Tasks.Rules.KeywordValueExists {
       ITaskTypeConfigurationInternalReader configurationAs = this.GetReaderAs<ITaskTypeConfigurationInternalReader>(reader);
       // Only the first keyword type in the list is kept. An empty list gives 0, meaning none.
       this.KeywordTypeID = configurationAs.GetTaskxKeywordTypes(true).FirstOrDefault<long>();
-      string str;
-      if (reader.TryGetValue("PropertyName", out str)) {
+      string propertyName;
+      if (reader.TryGetValue("PropertyName", out propertyName)) {
         this.IsKeywordTypeFromProperty = true;
         this.KeywordTypePropertyName = reader.Get("PropertyName", string.Empty);
       }

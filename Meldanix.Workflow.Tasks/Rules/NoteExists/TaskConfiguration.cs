@@ -53,10 +53,10 @@ namespace Meldanix.Workflow.Tasks.Rules.NoteExists {
       Guard.VerifyArgumentNotNull<ITaskTypeConfigurationReader>(reader, nameof (reader));
       ITaskTypeConfigurationInternalReader configurationAs = this.GetReaderAs<ITaskTypeConfigurationInternalReader>(reader);
       this.NoteTypeID = configurationAs.ReadColumn<long>(ruletable.Columns.NOTETYPENUM);
-      string str;
+      string propertyName;
       // The mere presence of "PropertyName" marks the note type as coming from a property. Its
       // value is fetched again with an empty-string default.
-      if (reader.TryGetValue("PropertyName", out str)) {
+      if (reader.TryGetValue("PropertyName", out propertyName)) {
         this.IsNoteTypeIDFromProperty = true;
         this.NoteTypeIDPropertyName = reader.Get("PropertyName", string.Empty);
       }

@@ -113,8 +113,8 @@ namespace Meldanix.Workflow.Tasks.Rules.PromptUserWithQuestionBox {
       // The flags start from zero, so any bit other than HideCancel and AbortTaskListOnly is
       // cleared on write even if it was set when read.
       long value = 0;
-      long num = FlagUtility.SetFlag<RuleTableFlags>(FlagUtility.SetFlag<RuleTableFlags>(value, RuleTableFlags.HideCancel, this.HideCancelButton), RuleTableFlags.AbortTaskListOnly, this.AbortTaskListOnly);
-      configurationAs.WriteColumn<long>(ruletable.Columns.FLAGS, num);
+      long flags = FlagUtility.SetFlag<RuleTableFlags>(FlagUtility.SetFlag<RuleTableFlags>(value, RuleTableFlags.HideCancel, this.HideCancelButton), RuleTableFlags.AbortTaskListOnly, this.AbortTaskListOnly);
+      configurationAs.WriteColumn<long>(ruletable.Columns.FLAGS, flags);
       configurationAs.WriteColumn<long>(ruletable.Columns.ANSWERKEYTYPE, this.AnswerKeywordTypeID);
     }
 
