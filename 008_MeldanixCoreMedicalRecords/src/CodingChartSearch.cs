@@ -56,28 +56,28 @@ namespace Meldanix.Core.MedicalRecords
 			CodingChartSearchDataAccess dataAccess = new CodingChartSearchDataAccess(base.Session);
 			dataAccess.MaxResultsAllowed = base.MaximumResults;
 			ChartList chartList = null;
-			long num = 0;
+			long resultCount = 0;
 			// In workflow coding, the oldest-discharge charts fill the result first and the
 			// oldest-admit charts take what is left of MaximumResults.
 			if (IsWorkflowCodingSystem)
 			{
-				bool flag = false;
+				bool maxCountExceeded = false;
 				using (ChartResults chartResults = dataAccess.GetOldestDischargeDateUnassignedChartResults(fields))
 				{
 					if (fields.GetSubsetHasValue<OptionField>(ChartMetaDataType.DataSourceObjectId).TryGetFirstItem(out var item))
 					{
 						// A flag of true means load balancing held back charts, so the real total
 						// is unknown and the count is set to -1.
-						chartList = WorkflowUtility.ApplyLoadBalanceRules(base.Session, chartResults, item.Value.Value, base.MaximumResults, out flag);
+						chartList = WorkflowUtility.ApplyLoadBalanceRules(base.Session, chartResults, item.Value.Value, base.MaximumResults, out maxCountExceeded);
 						if (chartList != null)
 						{
-							if (flag)
+							if (maxCountExceeded)
 							{
-								num = -1;
+								resultCount = -1;
 							}
 							else
 							{
-								num = chartList.Count;
+								resultCount = chartList.Count;
 							}
 						}
 					}
@@ -88,26 +88,26 @@ namespace Meldanix.Core.MedicalRecords
 				{
 					chartList = new ChartList();
 				}
-				if (!flag)
+				if (!maxCountExceeded)
 				{
-					using (ChartResults chartResults2 = dataAccess.GetOldestAdmitDateUnassignedChartResults(fields))
+					using (ChartResults oldestAdmitResults = dataAccess.GetOldestAdmitDateUnassignedChartResults(fields))
 					{
 						if (fields.GetSubsetHasValue<OptionField>(ChartMetaDataType.DataSourceObjectId).TryGetFirstItem(out var item2))
 						{
 							// Only the room left over goes to the second pass, e.g. MaximumResults
 							// 50 with 20 taken leaves 30.
-							long num2 = base.MaximumResults - num;
-							ChartList chartList2 = WorkflowUtility.ApplyLoadBalanceRules(base.Session, chartResults2, item2.Value.Value, num2, out flag);
-							if (chartList2 != null)
+							long remainingCount = base.MaximumResults - resultCount;
+							ChartList oldestAdmitCharts = WorkflowUtility.ApplyLoadBalanceRules(base.Session, oldestAdmitResults, item2.Value.Value, remainingCount, out maxCountExceeded);
+							if (oldestAdmitCharts != null)
 							{
-								chartList.AddRange(chartList2);
-								if (flag)
+								chartList.AddRange(oldestAdmitCharts);
+								if (maxCountExceeded)
 								{
-									num = -1;
+									resultCount = -1;
 								}
 								else
 								{
-									num += chartList2.Count;
+									resultCount += oldestAdmitCharts.Count;
 								}
 							}
 						}
@@ -116,15 +116,15 @@ namespace Meldanix.Core.MedicalRecords
 			}
 			else
 			{
-				num = GetUnassignedChartsTotalCount(fields);
+				resultCount = GetUnassignedChartsTotalCount(fields);
 				chartList = dataAccess.GetUnassignedCharts(fields);
 			}
 			// The count is taken before the confidentiality filter, so truncation is judged on
 			// what the search returned and not on what survived the filter.
 			int count = chartList.Count;
 			MRMConfidentialityHelper.FilterCharts(base.Session, chartList);
-			chartList.SearchResultsCount = num;
-			if (num > count || num == -1)
+			chartList.SearchResultsCount = resultCount;
+			if (resultCount > count || resultCount == -1)
 			{
 				chartList.IsTruncated = true;
 			}
@@ -187,9 +187,9 @@ namespace Meldanix.Core.MedicalRecords
 			}
 			if (chartList.Count > 1)
 			{
-				ChartList chartList2 = new ChartList();
-				chartList2.Add(chartList[0]);
-				return chartList2;
+				ChartList firstChart = new ChartList();
+				firstChart.Add(chartList[0]);
+				return firstChart;
 			}
 			return chartList;
 		}

@@ -57,8 +57,8 @@ namespace Meldanix.Core.MedicalRecords
 			{
 				using ChartResults chartResults = legacyAnalysisChartSearchDataAccess.GetUnassignedChartResults(properties);
 				// The truncation flag is not used here.
-				bool flag = default(bool);
-				result = WorkflowUtility.ApplyLoadBalanceRules(base.Session, chartResults, properties.WorkflowQueueID.Value, properties.MaximumSearchResults, out flag);
+				bool maxCountExceeded = default(bool);
+				result = WorkflowUtility.ApplyLoadBalanceRules(base.Session, chartResults, properties.WorkflowQueueID.Value, properties.MaximumSearchResults, out maxCountExceeded);
 			}
 			return result;
 		}

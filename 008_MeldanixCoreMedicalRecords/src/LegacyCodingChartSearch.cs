@@ -50,8 +50,8 @@ namespace Meldanix.Core.MedicalRecords
 			else
 			{
 				using ChartResults chartResults = legacyCodingChartSearchDataAccess.GetUnassignedChartResults(properties);
-				bool flag = default(bool);
-				result = WorkflowUtility.ApplyLoadBalanceRules(base.Session, chartResults, properties.WorkflowQueueID.Value, properties.MaximumSearchResults, out flag);
+				bool maxCountExceeded = default(bool);
+				result = WorkflowUtility.ApplyLoadBalanceRules(base.Session, chartResults, properties.WorkflowQueueID.Value, properties.MaximumSearchResults, out maxCountExceeded);
 			}
 			return result;
 		}

@@ -36,10 +36,10 @@ namespace Meldanix.Core.MedicalRecords
 			// once. The count is taken after dedupe but before the cap.
 			chartList = removeDuplicateCharts(chartList);
 			actualResultsCount = chartList.Count;
-			ChartList chartList2 = new ChartList();
+			ChartList cappedCharts = new ChartList();
 			// Convert.ToInt32 throws if MaximumResults does not fit in an int.
-			chartList2.AddRange(chartList.Take(Convert.ToInt32(base.MaximumResults)));
-			return chartList2;
+			cappedCharts.AddRange(chartList.Take(Convert.ToInt32(base.MaximumResults)));
+			return cappedCharts;
 		}
 
 		internal override ChartList SearchUnassigned(IEnumerable<SearchField> fields)
@@ -56,18 +56,18 @@ namespace Meldanix.Core.MedicalRecords
 		/// </summary>
 		private static ChartList removeDuplicateCharts(ChartList chartList)
 		{
-			Dictionary<Tuple<long, long>, Chart> dictionary = new Dictionary<Tuple<long, long>, Chart>();
-			ChartList chartList2 = new ChartList();
+			Dictionary<Tuple<long, long>, Chart> seenCharts = new Dictionary<Tuple<long, long>, Chart>();
+			ChartList uniqueCharts = new ChartList();
 			foreach (Chart item in chartList)
 			{
 				Tuple<long, long> key = Tuple.Create(item.ID, item.ReanalystID);
-				if (!dictionary.ContainsKey(key))
+				if (!seenCharts.ContainsKey(key))
 				{
-					chartList2.Add(item);
-					dictionary.Add(key, item);
+					uniqueCharts.Add(item);
+					seenCharts.Add(key, item);
 				}
 			}
-			return chartList2;
+			return uniqueCharts;
 		}
 	}
 }

@@ -22,34 +22,34 @@ namespace Meldanix.Core.MedicalRecords.Data
 		/// </summary>
 		private static string getOrderByClause(WorkOrder order, string chartAlias, string chartCodeFlowAlias)
 		{
-			string empty = string.Empty;
+			string orderByClause = string.Empty;
 			switch (order)
 			{
 				case WorkOrder.FirstAvailable:
-					empty = string.Format("ORDER BY {0}.{1} DESC", (object)chartAlias, (object)chart.Columns.DISCHARGEDATE);
+					orderByClause = string.Format("ORDER BY {0}.{1} DESC", (object)chartAlias, (object)chart.Columns.DISCHARGEDATE);
 					break;
 				case WorkOrder.OldestDischargeDate:
-					empty = string.Format("ORDER BY {0}.{1} ASC", (object)chartAlias, (object)chart.Columns.DISCHARGEDATE);
+					orderByClause = string.Format("ORDER BY {0}.{1} ASC", (object)chartAlias, (object)chart.Columns.DISCHARGEDATE);
 					break;
 				case WorkOrder.ShortestLengthOfStay:
-					empty = string.Format("ORDER BY {0}.{1} ASC", (object)chartAlias, (object)chart.Columns.LENGTHOFSTAY);
+					orderByClause = string.Format("ORDER BY {0}.{1} ASC", (object)chartAlias, (object)chart.Columns.LENGTHOFSTAY);
 					break;
 				case WorkOrder.LongestLengthOfStay:
-					empty = string.Format("ORDER BY {0}.{1} DESC", (object)chartAlias, (object)chart.Columns.LENGTHOFSTAY);
+					orderByClause = string.Format("ORDER BY {0}.{1} DESC", (object)chartAlias, (object)chart.Columns.LENGTHOFSTAY);
 					break;
 				case WorkOrder.CodingEntryDate:
 					// Highest process priority first, then the oldest entry date within each
 					// priority.
-					empty = string.Format("ORDER BY {0}.{1} DESC, {0}.{2} ASC", (object)chartCodeFlowAlias, (object)chartcodeflow.Columns.PROCESSPRIORITY, (object)chartcodeflow.Columns.ENTRYDATE);
+					orderByClause = string.Format("ORDER BY {0}.{1} DESC, {0}.{2} ASC", (object)chartCodeFlowAlias, (object)chartcodeflow.Columns.PROCESSPRIORITY, (object)chartcodeflow.Columns.ENTRYDATE);
 					break;
 				case WorkOrder.NoSort:
 				// NoSort and any unknown order still sort by patient number, so the queue order
 				// stays stable.
 				default:
-					empty = string.Format("ORDER BY {0}.{1}", (object)chartAlias, (object)chart.Columns.MPINUMBER);
+					orderByClause = string.Format("ORDER BY {0}.{1}", (object)chartAlias, (object)chart.Columns.MPINUMBER);
 					break;
 			}
-			return empty;
+			return orderByClause;
 		}
 
 		protected internal override void OnSessionAttach(ISessionState obj)

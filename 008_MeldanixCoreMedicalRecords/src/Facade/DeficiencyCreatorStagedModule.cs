@@ -98,13 +98,13 @@ namespace Meldanix.Core.MedicalRecords.Facade
 			StagedDocumentDeficiency deficiency = StagedDocumentDeficiency.GetDeficiency(Session, stagedDeficiencyID);
 			// A null deficiency makes both flags false, so only the system setting decides which
 			// physicians are offered.
-			bool flag = deficiency != null && deficiency.IsDualEditableTranscription;
-			bool flag2 = deficiency != null && (deficiency.Type == DeficiencyType.TranscriptionCorrection || deficiency.Type == DeficiencyType.EditableTranscriptionError || flag);
+			bool isDualEditableTranscription = deficiency != null && deficiency.IsDualEditableTranscription;
+			bool isTranscriptionType = deficiency != null && (deficiency.Type == DeficiencyType.TranscriptionCorrection || deficiency.Type == DeficiencyType.EditableTranscriptionError || isDualEditableTranscription);
 			physicians = new PhysicianList();
 			// Transcription-type deficiencies, or a system that allows secondary-only
 			// deficiencies, get every physician including inactive ones. Otherwise only
 			// nonresident physicians are offered.
-			if (flag2 || MedicalSystemSettings.GetMedicalSystemSettings(Session.DataSourceName).AllowSecondaryOnlyDeficiencies)
+			if (isTranscriptionType || MedicalSystemSettings.GetMedicalSystemSettings(Session.DataSourceName).AllowSecondaryOnlyDeficiencies)
 			{
 				physicians = Physician.GetAllPhysicians(Session, includeDeactivated: true);
 			}

@@ -74,12 +74,12 @@ namespace Meldanix.Core.MedicalRecords.Facade
 		internal SearchResultsWrapper<List<IDeficiency>> ExecuteDeficiencySearch(IEnumerable<SearchField> fields)
 		{
 			ReanalysisDeficiencySearch reanalysisDeficiencySearch = new ReanalysisDeficiencySearch(Session);
-			long num;
-			List<IDeficiency> list = reanalysisDeficiencySearch.SearchAssigned(fields, out num);
+			long initialResultsCount;
+			List<IDeficiency> list = reanalysisDeficiencySearch.SearchAssigned(fields, out initialResultsCount);
 			// Captured before filtering, because the filter removes items from the list in place.
-			long num2 = list.Count;
+			long unfilteredCount = list.Count;
 			MRMConfidentialityHelper.FilterDeficiencies(Session, list, ConfidentialityFilterType.PatientsChartsandDocuments);
-			return new SearchResultsWrapper<List<IDeficiency>>(num, num2, list.Count, list);
+			return new SearchResultsWrapper<List<IDeficiency>>(initialResultsCount, unfilteredCount, list.Count, list);
 		}
 
 		internal ElementList NewSearch(out ChartMetaDataList searchableMetaData)

@@ -52,11 +52,11 @@ namespace Meldanix.Core.MedicalRecords.Facade
 		internal SearchResultsWrapper<IList<IDeficiency>> GetMoreDeficiencies(IEnumerable<SearchField> fields)
 		{
 			ReanalysisDeficiencySearch reanalysisDeficiencySearch = new ReanalysisDeficiencySearch(Session);
-			long num;
-			IList<IDeficiency> list = reanalysisDeficiencySearch.SearchUnassigned(fields, out num);
-			long num2 = list.Count;
+			long initialResultsCount;
+			IList<IDeficiency> list = reanalysisDeficiencySearch.SearchUnassigned(fields, out initialResultsCount);
+			long unfilteredCount = list.Count;
 			MRMConfidentialityHelper.FilterDeficiencies(Session, list, ConfidentialityFilterType.PatientsChartsandDocuments);
-			return new SearchResultsWrapper<IList<IDeficiency>>(num, num2, list.Count, list);
+			return new SearchResultsWrapper<IList<IDeficiency>>(initialResultsCount, unfilteredCount, list.Count, list);
 		}
 
 		internal List<ChangeDeficiencyFailureReason> UnassignDeficiencies(ElementList deficiencyList)
@@ -211,12 +211,12 @@ namespace Meldanix.Core.MedicalRecords.Facade
 		{
 			return deficiencies.Convert(delegate(Element element)
 			{
-				long num = Convert.ToInt64(element.GetProperty(Deficiency.ColumnName.ID));
+				long deficiencyID = Convert.ToInt64(element.GetProperty(Deficiency.ColumnName.ID));
 				if (!Enum<DeficiencyType>.TryParse(element.GetProperty(Deficiency.ColumnName.Type).ToString(), out var enumEntry))
 				{
 					enumEntry = (DeficiencyType)(-1);
 				}
-				return Tuple.Create(num, enumEntry);
+				return Tuple.Create(deficiencyID, enumEntry);
 			});
 		}
 	}

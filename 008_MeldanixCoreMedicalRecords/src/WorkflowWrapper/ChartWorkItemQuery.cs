@@ -334,18 +334,18 @@ namespace Meldanix.Core.MedicalRecords.WorkflowWrapper
             cop.SuppressParameterization = true;
             // The compiled operation is rendered to plain SQL text so it can be run and rewritten
             // later without parameters.
-            string str = cop.GetDebugString(OnBaseDatabase.GetOnBaseDatabaseProperties(_session.DataSourceName));
+            string sql = cop.GetDebugString(OnBaseDatabase.GetOnBaseDatabaseProperties(_session.DataSourceName));
             // Results are sorted by content number only when the default sort is wanted and no
             // explicit sort was asked for.
             if (!_queueQueryStrategy.Settings.AddSort && _queueQueryStrategy.Settings.AddDefaultSort)
             {
-                str += " ORDER BY itlc.contentnum";
+                sql += " ORDER BY itlc.contentnum";
             }
 
             // These setters do nothing; the getters keep returning their fixed values.
             EnforceUserGroupSecurity = false;
             AllowDefaultSort = false;
-            return str;
+            return sql;
         }
 
         /// <summary>

@@ -631,11 +631,11 @@ namespace Meldanix.Core.MedicalRecords.IHE.Processing
                else if (dataObjectPI.PropertyType == typeof(long))
                {
                   var s = value.ToString();
-                  long num;
+                  long longValue;
                   // A value that does not parse as a long is only logged, leaving the column
                   // unchanged.
-                  if (long.TryParse(s, out num))
-                     dataObjectPI.SetValue(dataObject, num, null);
+                  if (long.TryParse(s, out longValue))
+                     dataObjectPI.SetValue(dataObject, longValue, null);
                   else
                      IHEWriter.WriteWarning(Invariant($"Unable to convert value: {s} to an integer type when populating column: {propertyName}"));
                }

@@ -62,11 +62,11 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
       // number can also be claimed. Without it, such requests could never be assigned through this
       // method.
       inClause.Add(0L);
-      long num = 0;
+      long rowsAffected = 0;
       // The facility list is sent in batches, one UPDATE per batch. The request ID is fixed, so at
       // most one batch can match the row. The counts from all batches are summed.
       foreach (InClauseList inClauseList in inClause.Slice<long>().AsInClauseList<long>())
-        num += (long) StaticQueryExt.Execute((IModifierQuery) RequestDataAccess._assignRequestToSelf, this.NewDataOperation(), new object[3]
+        rowsAffected += (long) StaticQueryExt.Execute((IModifierQuery) RequestDataAccess._assignRequestToSelf, this.NewDataOperation(), new object[3]
         {
           (object) this._session.User.ID,
           (object) id,
@@ -75,7 +75,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
       // Exactly one affected row means success. The query only matches while WORKUSERNUM is 0, so
       // a request already held by anyone (including this user) returns false rather than being
       // taken over.
-      return num == 1L;
+      return rowsAffected == 1L;
     }
 
     internal bool AssignRequest(long id, long reAssignUserID)
@@ -491,15 +491,15 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
       ROIRequest.VerifyNotLocked(this._session, request.ID);
       ROIRequestStatus roiRequestStatus = ROIRequestStatus.Approved;
       ROIFacility facility = ROIFacility.GetAuthorizedFacilities(this._session).SingleOrDefault<ROIFacility>((Func<ROIFacility, bool>) (f => f.ID == request.FacilityID));
-      bool flag = false;
+      bool requireApproval = false;
       // A facility-level override wins over the system setting. For example, if the facility has
       // OverrideRequireApproval on and RequireApproval off, the request is approved even when the
       // system setting requires approval.
       if (facility != null && facility.OverrideRequireApproval)
-        flag = facility.RequireApproval;
+        requireApproval = facility.RequireApproval;
       else
-        flag = ROISystemSettings.GetROISystemSettings(this._session.DataSourceName).RequireApproval;
-      if (flag)
+        requireApproval = ROISystemSettings.GetROISystemSettings(this._session.DataSourceName).RequireApproval;
+      if (requireApproval)
         roiRequestStatus = ROIRequestStatus.PendingApproval;
       // When no approval is required, the request goes straight to Approved, and the facility must
       // already have a packet document type and a packet template. A facility outside the user's

@@ -226,19 +226,19 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
                 return (ISchedulerTaskConfiguration)attachmentTaskConfig;
             foreach (IDocumentAttachmentJob job in documentAttachmentJobList)
             {
-                bool flag = job.AttachmentMode == DocumentAttachmentJobAttachmentMode.DIPFormat;
+                bool isDIPFormat = job.AttachmentMode == DocumentAttachmentJobAttachmentMode.DIPFormat;
                 // Only the DIP-format job itself is listed. Other jobs in DIP mode appear only
                 // once Completed, labelled by their batch number, which is held in DocumentTypeID.
-                if (job.JobType == DocumentAttachmentJobType.DIPFormat & flag)
+                if (job.JobType == DocumentAttachmentJobType.DIPFormat & isDIPFormat)
                 {
                     attachmentJobs.Add(new DocumentAttachmentTaskJobModel(job, string.Empty));
                 }
-                else if (flag)
+                else if (isDIPFormat)
                 {
                     if (job.Status == DocumentAttachmentJobStatus.Completed)
                     {
-                        string str = Localization.Strings.GetString("STR_RC_DOCUMENTSFORBATCHNUMBER") + job.DocumentTypeID.ToString();
-                        attachmentJobs.Add(new DocumentAttachmentTaskJobModel(job, str));
+                        string batchLabel = Localization.Strings.GetString("STR_RC_DOCUMENTSFORBATCHNUMBER") + job.DocumentTypeID.ToString();
+                        attachmentJobs.Add(new DocumentAttachmentTaskJobModel(job, batchLabel));
                     }
                 }
                 else
@@ -286,23 +286,23 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
             Guard.VerifyArgumentNotNull(report, nameof(report));
             // These hold the values of the most recent DocumentIDLoad job. They are merged into
             // the following attach job, so one report section covers the load-and-attach pair.
-            DateTime dateTime = BelviZaEmptyTime.Value;
+            DateTime loadStartTime = BelviZaEmptyTime.Value;
             DocumentAttachmentJobStatus attachmentJobStatus = 0;
-            long num = 0;
+            long loadElapsedTime = 0;
             foreach (DocumentAttachmentTaskJobModel attachmentJob in (ModelListBase<DocumentAttachmentTaskJobModel>)((DocumentAttachmentTaskConfiguration)this.GetTaskConfiguration(session, taskID)).DocumentAttachmentJobs)
             {
                 if (attachmentJob.JobType == DocumentAttachmentJobType.DocumentAttachment)
                 {
                     DocumentAttachmentTaskJobModel taskJobModel = new DocumentAttachmentTaskJobModel((IDocumentAttachmentTaskJob)attachmentJob);
-                    if (!BelviZaEmptyTime.IsBelviZaNull(dateTime))
-                        taskJobModel.StartTime = dateTime;
+                    if (!BelviZaEmptyTime.IsBelviZaNull(loadStartTime))
+                        taskJobModel.StartTime = loadStartTime;
                     // A running load phase makes the pair show as Running even if the attach job
                     // is still pending.
                     if (attachmentJobStatus == DocumentAttachmentJobStatus.Running)
                         taskJobModel.Status = attachmentJobStatus;
                     // Elapsed time is the load time plus the attach time, for example 1500 ms plus
                     // 2500 ms gives 4000 ms.
-                    taskJobModel.ElapsedTime += num;
+                    taskJobModel.ElapsedTime += loadElapsedTime;
                     ReportItemSection reportItemSection;
                     if (attachmentJob.AttachmentMode == DocumentAttachmentJobAttachmentMode.DIPFormat)
                     {
@@ -339,9 +339,9 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
                 }
                 else if (attachmentJob.JobType == DocumentAttachmentJobType.DocumentIDLoad)
                 {
-                    dateTime = attachmentJob.StartTime;
+                    loadStartTime = attachmentJob.StartTime;
                     attachmentJobStatus = attachmentJob.Status;
-                    num = attachmentJob.ElapsedTime;
+                    loadElapsedTime = attachmentJob.ElapsedTime;
                 }
             }
         }

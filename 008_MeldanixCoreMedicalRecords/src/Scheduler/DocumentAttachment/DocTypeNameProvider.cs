@@ -31,11 +31,11 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
         /// </summary>
         public string GetDocumentTypeName(long docTypeID)
         {
-            string empty = string.Empty;
+            string documentTypeName = string.Empty;
             DocumentType documentType = DocumentType.FromID(this._session.DataSourceName, docTypeID);
             if (documentType != null)
-                empty = documentType.Name;
-            return empty;
+                documentTypeName = documentType.Name;
+            return documentTypeName;
         }
     }
 }
