@@ -546,12 +546,12 @@ namespace Meldanix.Workflow.Core
 				CoverageType result = CoverageType.None;
 				if (QueueType != QueueType.ApprovalQueue && IsCoveredByAnyone)
 				{
-					bool flag = SupportsOwnership;
-					if (!flag && LoadBalanceType != 0 && LoadBalanceType != Meldanix.Workflow.LoadBalancer.LoadBalanceType.MatchKeywordToUserName && LoadBalanceMemberType == Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.User)
+					bool supportsCoverage = SupportsOwnership;
+					if (!supportsCoverage && LoadBalanceType != 0 && LoadBalanceType != Meldanix.Workflow.LoadBalancer.LoadBalanceType.MatchKeywordToUserName && LoadBalanceMemberType == Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.User)
 					{
-						flag = true;
+						supportsCoverage = true;
 					}
-					if (flag)
+					if (supportsCoverage)
 					{
 						if (FlagUtility.IsFlagSet(base.dataObject.flags, DatabaseFlags.QueueFlags.QUEUE_COVERAGE_ASSIST))
 						{
@@ -932,16 +932,16 @@ namespace Meldanix.Workflow.Core
 			}
 			foreach (ICustomQuery item in customQueries)
 			{
-				bool flag = true;
+				bool include = true;
 				if (item.Type != CustomQueryType.SavedQuery && item.Type != CustomQueryType.UQLPreDefined && item.Type != CustomQueryType.Private && !item.WorkflowFilterOnly)
 				{
-					flag = false;
+					include = false;
 				}
-				if (flag && UseAssignedFiltersForInbox && !list.Contains(item.ID))
+				if (include && UseAssignedFiltersForInbox && !list.Contains(item.ID))
 				{
-					flag = false;
+					include = false;
 				}
-				if (flag)
+				if (include)
 				{
 					coreObjectList.Add(item);
 				}
@@ -1252,11 +1252,11 @@ namespace Meldanix.Workflow.Core
 				};
 				PortfolioQuery portfolioQuery = new PortfolioQuery(session, (PortfolioType)portfolioType, portfolioQueryOptions, portfolioRelationIds);
 				Dictionary<long, IRelatedWorkItemResults> allItems = portfolioQuery.GetAllItems(primaryItem);
-				bool flag = folderTemplate != null && !documentQuery.HasCustomFilter;
+				bool applyTemplate = folderTemplate != null && !documentQuery.HasCustomFilter;
 				foreach (PortfolioRelation portfolioRelation in portfolioQuery.PortfolioRelations)
 				{
 					IRelatedWorkItemResults all = allItems[portfolioRelation.ID];
-					IEnumerable<IWorkItem> value = ((!flag) ? ((IEnumerable<IWorkItem>)all) : ApplyTemplate(session, all, folderTemplate));
+					IEnumerable<IWorkItem> value = ((!applyTemplate) ? ((IEnumerable<IWorkItem>)all) : ApplyTemplate(session, all, folderTemplate));
 					dictionary.Add(portfolioRelation.ID, value);
 				}
 				if (portfolioRelationIds != null && portfolioRelationIds.HasItems())
@@ -1391,16 +1391,16 @@ namespace Meldanix.Workflow.Core
 			Guard.VerifyArgumentNotNull(workItem, "workItem");
 			if (DoesLoadBalancerModifyKeywords && LoadBalanceType != Meldanix.Workflow.LoadBalancer.LoadBalanceType.MatchKeywordToUserName && workItem is IWorkItemWithKeywords && WorkflowUtils.IsKeywordTypeOnDocument(workItem, LoadBalanceAssignedToKeywordTypeID))
 			{
-				bool flag = false;
-				flag = DeleteLoadBalancedAssigneeKeyword(session, workItem, 0L, deleteAllOfType: true, storeDocument: false);
+				bool keywordsChanged = false;
+				keywordsChanged = DeleteLoadBalancedAssigneeKeyword(session, workItem, 0L, deleteAllOfType: true, storeDocument: false);
 				foreach (long assignmentID in GetAssignmentIDs(session, workItem))
 				{
-					if (InsertLoadBalancedAssigneeKeyword(session, workItem, assignmentID, storeDocument: false) && !flag)
+					if (InsertLoadBalancedAssigneeKeyword(session, workItem, assignmentID, storeDocument: false) && !keywordsChanged)
 					{
-						flag = true;
+						keywordsChanged = true;
 					}
 				}
-				if (flag)
+				if (keywordsChanged)
 				{
 					Meldanix.Core.WorkflowServerUtils.StoreDocument(session, workItem);
 				}
@@ -1420,20 +1420,20 @@ namespace Meldanix.Workflow.Core
 			bool result = false;
 			if (DoesLoadBalancerModifyKeywords && workItem is IWorkItemWithKeywords workItemWithKeywords && WorkflowUtils.IsKeywordTypeOnDocument(workItem, LoadBalanceAssignedToKeywordTypeID))
 			{
-				string text = string.Empty;
+				string memberName = string.Empty;
 				if (!deleteAllOfType)
 				{
-					text = GetLoadBalancedMemberName(session.DataSourceName, memberID);
+					memberName = GetLoadBalancedMemberName(session.DataSourceName, memberID);
 				}
 				IKeywordType keywordType = _queueFacade.KeywordTypeProvider.GetKeywordTypes(session.DataSourceName).Find(LoadBalanceAssignedToKeywordTypeID);
 				foreach (IKeyword item in workItemWithKeywords.GetKeywordsOfType(keywordType))
 				{
-					bool flag = false;
-					if (!string.IsNullOrWhiteSpace(text) && WorkflowUtils.CompareKeyword(session, (Meldanix.Common.Core.Keywords.Keyword)item, OperatorType.EQ, text, false, 0L, true))
+					bool matchesMember = false;
+					if (!string.IsNullOrWhiteSpace(memberName) && WorkflowUtils.CompareKeyword(session, (Meldanix.Common.Core.Keywords.Keyword)item, OperatorType.EQ, memberName, false, 0L, true))
 					{
-						flag = true;
+						matchesMember = true;
 					}
-					if (flag || deleteAllOfType)
+					if (matchesMember || deleteAllOfType)
 					{
 						item.SetBlank();
 						result = true;
@@ -1740,10 +1740,10 @@ namespace Meldanix.Workflow.Core
 			Guard.VerifyArgumentNotNull(workItem, "workItem");
 			Guard.DoNotVerify(existingID);
 			Guard.VerifyArgumentNotNull(newIDs, "newIDs");
-			int num = 0;
+			int reassignedCount = 0;
 			foreach (long newID in newIDs)
 			{
-				if (num == 0)
+				if (reassignedCount == 0)
 				{
 					ReassignWorkItem(session, workItem, existingID, newID, reassignType);
 				}
@@ -1751,7 +1751,7 @@ namespace Meldanix.Workflow.Core
 				{
 					ReassignWorkItem(session, workItem, 0L, newID, ReassignType.Assign);
 				}
-				num++;
+				reassignedCount++;
 			}
 		}
 
@@ -1808,55 +1808,55 @@ namespace Meldanix.Workflow.Core
 			{
 				return;
 			}
-			IUserInfo userInfo = null;
-			IUserInfo userInfo2 = null;
+			IUserInfo existingUser = null;
+			IUserInfo newUser = null;
 			// Users are looked up first among the members of the load-balancing groups and then in
 			// the general user cache. An existing user who is unknown in both is left null, while
 			// an unknown new user throws.
 			ICoreObjectList<IUserInfo> matchKeywordToUserNameByUserGroupUsers = GetMatchKeywordToUserNameByUserGroupUsers(session);
 			if (existingUserID > 0)
 			{
-				userInfo = matchKeywordToUserNameByUserGroupUsers.Find(existingUserID);
-				if (userInfo == null)
+				existingUser = matchKeywordToUserNameByUserGroupUsers.Find(existingUserID);
+				if (existingUser == null)
 				{
-					userInfo = _queueFacade.CachedUserInfoProvider.GetUserInfo(session.DataSourceName, existingUserID);
+					existingUser = _queueFacade.CachedUserInfoProvider.GetUserInfo(session.DataSourceName, existingUserID);
 				}
 			}
 			if (newUserID > 0)
 			{
-				userInfo2 = matchKeywordToUserNameByUserGroupUsers.Find(newUserID);
-				if (userInfo2 == null)
+				newUser = matchKeywordToUserNameByUserGroupUsers.Find(newUserID);
+				if (newUser == null)
 				{
-					userInfo2 = _queueFacade.CachedUserInfoProvider.GetUserInfo(session.DataSourceName, newUserID);
+					newUser = _queueFacade.CachedUserInfoProvider.GetUserInfo(session.DataSourceName, newUserID);
 				}
-				if (userInfo2 == null)
+				if (newUser == null)
 				{
 					throw new Exception($"Invalid assign to user ID {newUserID}");
 				}
 			}
 			// Revert is the only type allowed with neither user resolved, because it blanks every
 			// value whatever the IDs are.
-			if (userInfo == null && userInfo2 == null && reassignType != ReassignType.Revert)
+			if (existingUser == null && newUser == null && reassignType != ReassignType.Revert)
 			{
 				throw new InvalidOperationException($"Invalid existing User Id {existingUserID} and New User Id {newUserID}");
 			}
 			IWorkflowTrace workflowTrace = _queueFacade.WorkflowTraceProvider.GetWorkflowTrace(session);
-			if (userInfo != null)
+			if (existingUser != null)
 			{
-				if (userInfo2 != null)
+				if (newUser != null)
 				{
-					workflowTrace.Write(string.Format("Reassigning work item {0} in queue {1} from user [{2}] {3} to user [{4}] {5}", workItem.IdentificationStringShort, this, userInfo.ID, userInfo.Name, userInfo2.ID, userInfo2.Name));
+					workflowTrace.Write(string.Format("Reassigning work item {0} in queue {1} from user [{2}] {3} to user [{4}] {5}", workItem.IdentificationStringShort, this, existingUser.ID, existingUser.Name, newUser.ID, newUser.Name));
 				}
 				else
 				{
-					workflowTrace.Write(string.Format("Unassigning work item {0} in queue {1} from user [{2}] {3}", workItem.IdentificationStringShort, this, userInfo.ID, userInfo.Name));
+					workflowTrace.Write(string.Format("Unassigning work item {0} in queue {1} from user [{2}] {3}", workItem.IdentificationStringShort, this, existingUser.ID, existingUser.Name));
 				}
 			}
-			else if (userInfo == null && userInfo2 != null)
+			else if (existingUser == null && newUser != null)
 			{
-				workflowTrace.Write(string.Format("Assigning work item {0} in queue {1} to user [{2}] {3}", workItem.IdentificationStringShort, this, userInfo2.ID, userInfo2.Name));
+				workflowTrace.Write(string.Format("Assigning work item {0} in queue {1} to user [{2}] {3}", workItem.IdentificationStringShort, this, newUser.ID, newUser.Name));
 			}
-			bool flag = false;
+			bool keywordsChanged = false;
 			long defaultRecipientKeywordtypeNum = LoadBalanceConfiguration.DefaultRecipient?.KeywordTypeID ?? 0;
 			// Revert blanks every value of the keyword type, not only the existing user's.
 			if (reassignType == ReassignType.Revert)
@@ -1866,10 +1866,10 @@ namespace Meldanix.Workflow.Core
 				foreach (IKeyword item in keywordsOfType)
 				{
 					item.SetBlank();
-					flag = true;
+					keywordsChanged = true;
 				}
 			}
-			else if (reassignType == ReassignType.Reassign && userInfo != null)
+			else if (reassignType == ReassignType.Reassign && existingUser != null)
 			{
 				IKeywordType keywordType2 = _queueFacade.KeywordTypeProvider.GetKeywordType(session.DataSourceName, defaultRecipientKeywordtypeNum);
 				IEnumerable<IKeyword> keywordsOfType2 = document.GetKeywordsOfType(keywordType2);
@@ -1877,41 +1877,41 @@ namespace Meldanix.Workflow.Core
 				{
 					// Names are matched case-insensitively in the current culture. A Reassign that
 					// matches nothing throws LBERR_ITEM_NOT_ASSIGNED_TO, and nothing is stored.
-					if (string.Equals(item2.GetLocalizedString(ForceSecurityMask.Bit1), userInfo.Name, StringComparison.CurrentCultureIgnoreCase))
+					if (string.Equals(item2.GetLocalizedString(ForceSecurityMask.Bit1), existingUser.Name, StringComparison.CurrentCultureIgnoreCase))
 					{
 						item2.SetBlank();
-						flag = true;
+						keywordsChanged = true;
 					}
 				}
-				if (!flag)
+				if (!keywordsChanged)
 				{
 					throw new MeldanixException(string.Format("Work item {0} is not currently assigned to user ID {1}", workItem.IdentificationStringShort, existingUserID), "LBERR_ITEM_NOT_ASSIGNED_TO");
 				}
 			}
-			if (userInfo2 != null)
+			if (newUser != null)
 			{
-				bool flag2 = false;
+				bool alreadyHasNewName = false;
 				IKeywordType keywordType3 = _queueFacade.KeywordTypeProvider.GetKeywordType(session.DataSourceName, defaultRecipientKeywordtypeNum);
 				IEnumerable<IKeyword> keywordsOfType3 = document.GetKeywordsOfType(keywordType3);
 				foreach (IKeyword item3 in keywordsOfType3)
 				{
-					if (string.Equals(item3.GetLocalizedString(ForceSecurityMask.Bit1), userInfo2.Name, StringComparison.CurrentCultureIgnoreCase))
+					if (string.Equals(item3.GetLocalizedString(ForceSecurityMask.Bit1), newUser.Name, StringComparison.CurrentCultureIgnoreCase))
 					{
-						flag2 = true;
+						alreadyHasNewName = true;
 						break;
 					}
 				}
 				// The new name is added only if it is not already there, so there are no duplicate
 				// values. The result of TryAddKeyword replaces the flag, so a failed add after
 				// blanking leaves the blanked values unstored.
-				if (!flag2)
+				if (!alreadyHasNewName)
 				{
 					IKeyword keyword = keywordType3.CreateKeyword(session);
-					keyword.SetValue(userInfo2.Name);
-					flag = document.TryAddKeyword(keyword);
+					keyword.SetValue(newUser.Name);
+					keywordsChanged = document.TryAddKeyword(keyword);
 				}
 			}
-			if (flag)
+			if (keywordsChanged)
 			{
 				// Every validation option is turned on except the bit with value 8, and then the
 				// keywords are stored.
@@ -1927,7 +1927,7 @@ namespace Meldanix.Workflow.Core
 				optionsAndProps.StorageOptions = StorageOptions.SO_KEEPLOCK;
 				Meldanix.Core.StorageHandler.StoreDocument((Meldanix.Core.Session)session, (Meldanix.Core.Document)document, optionsAndProps);
 				// The event carries the new user ID, or 0 when the item was only unassigned.
-				AssignmentChangedEvent assignmentChangedEvent = new AssignmentChangedEvent(session, workItem, this, (userInfo2 == null) ? 0 : userInfo2.ID);
+				AssignmentChangedEvent assignmentChangedEvent = new AssignmentChangedEvent(session, workItem, this, (newUser == null) ? 0 : newUser.ID);
 				WorkflowEvent.ExecuteQueueEvent(session, workItem, new TaskExecutorSettings(), this, (QueueWorkflowEventCategory)assignmentChangedEvent.WorkflowEventCategory, assignmentChangedEvent.Callback);
 			}
 		}
@@ -2076,57 +2076,57 @@ namespace Meldanix.Workflow.Core
 			ICoreObjectList<ITaskList> adHocUserTasks = GetAdHocUserTasks(session);
 			// This walks backward so entries can be removed while iterating. Entries whose flags
 			// are exactly 1 are dropped, so their task is written fresh with flags 1.
-			for (int num = tasklistUserOptionsForUser.Count - 1; num >= 0; num--)
+			for (int index = tasklistUserOptionsForUser.Count - 1; index >= 0; index--)
 			{
-				tasklistuseroptions tasklistuseroptions = tasklistUserOptionsForUser[num];
+				tasklistuseroptions tasklistuseroptions = tasklistUserOptionsForUser[index];
 				if (adHocUserTasks.Find(tasklistuseroptions.tasklistnum) == null || tasklistuseroptions.flags == 1)
 				{
 					tasklistUserOptionsForUser.Remove(tasklistuseroptions);
 				}
 			}
-			bool flag = false;
+			bool isCustomOrder = false;
 			if (sortedTaskIDs.Count() == adHocUserTasks.Count())
 			{
 				for (int i = 0; i < adHocUserTasks.Count(); i++)
 				{
 					if (adHocUserTasks.ElementAt(i).ID != sortedTaskIDs.ElementAt(i))
 					{
-						flag = true;
+						isCustomOrder = true;
 						break;
 					}
 				}
 			}
 			else
 			{
-				flag = true;
+				isCustomOrder = true;
 			}
 			// The position is the index in sortedTaskIDs. For IDs A, B, C, A is 0, B is 1 and C is
 			// 2, even when a row is skipped.
-			long num2 = 0L;
+			long taskPosition = 0L;
 			foreach (long curTaskID in sortedTaskIDs)
 			{
-				tasklistuseroptions tasklistuseroptions2 = (from tuo in tasklistUserOptionsForUser
+				tasklistuseroptions existingOptions = (from tuo in tasklistUserOptionsForUser
 					where tuo.tasklistnum == curTaskID
 					select tuo).FirstOrDefault();
-				long num3 = 0L;
-				if (flag)
+				long optionFlags = 0L;
+				if (isCustomOrder)
 				{
-					if (tasklistuseroptions2 == null)
+					if (existingOptions == null)
 					{
-						num3 = 1L;
+						optionFlags = 1L;
 					}
 					else
 					{
-						num3 = tasklistuseroptions2.flags | 1;
+						optionFlags = existingOptions.flags | 1;
 					}
-					wFDataAccess.AddTasklistUserOptions(session.UserID, ID, curTaskID, (int)num2, num3);
+					wFDataAccess.AddTasklistUserOptions(session.UserID, ID, curTaskID, (int)taskPosition, optionFlags);
 				}
-				else if (tasklistuseroptions2 != null)
+				else if (existingOptions != null)
 				{
-					num3 = tasklistuseroptions2.flags & -2;
-					wFDataAccess.AddTasklistUserOptions(session.UserID, ID, curTaskID, (int)num2, num3);
+					optionFlags = existingOptions.flags & -2;
+					wFDataAccess.AddTasklistUserOptions(session.UserID, ID, curTaskID, (int)taskPosition, optionFlags);
 				}
-				num2++;
+				taskPosition++;
 			}
 		}
 
@@ -2181,33 +2181,33 @@ namespace Meldanix.Workflow.Core
 				return;
 			}
 			DateTime now = _queueFacade.DataSourceProvider.GetDataSource(session.DataSourceName).GetDataSourceTime();
-			long num = 0L;
+			long memberFlags = 0L;
 			if (LoadBalanceMemberType == Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.User)
 			{
-				num = FlagUtility.SetFlag(num, DatabaseFlags.LoadBalancingLogFlags.LBL_OBJECT_MEMBER, value: true);
+				memberFlags = FlagUtility.SetFlag(memberFlags, DatabaseFlags.LoadBalancingLogFlags.LBL_OBJECT_MEMBER, value: true);
 			}
 			else if (LoadBalanceMemberType == Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Group)
 			{
-				num = FlagUtility.SetFlag(num, DatabaseFlags.LoadBalancingLogFlags.LBL_USERGROUP_MEMBER, value: true);
+				memberFlags = FlagUtility.SetFlag(memberFlags, DatabaseFlags.LoadBalancingLogFlags.LBL_USERGROUP_MEMBER, value: true);
 			}
 			else if (LoadBalanceMemberType == Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Role)
 			{
-				num = FlagUtility.SetFlag(num, DatabaseFlags.LoadBalancingLogFlags.LBL_ROLE_MEMBER, value: true);
+				memberFlags = FlagUtility.SetFlag(memberFlags, DatabaseFlags.LoadBalancingLogFlags.LBL_ROLE_MEMBER, value: true);
 			}
 			if (operation == Meldanix.Workflow.LoadBalancer.LoadBalancingOperations.Reassignment)
 			{
-				long addFlags = FlagUtility.SetFlag(num, DatabaseFlags.LoadBalancingLogFlags.LBL_REASSIGNMENT, value: true);
+				long addFlags = FlagUtility.SetFlag(memberFlags, DatabaseFlags.LoadBalancingLogFlags.LBL_REASSIGNMENT, value: true);
 				_queueFacade.TransactionLogService.CreateEntryWithSpecDate(session, LifeCycleID, ID, workItem.ID, workItem.ClassID, workItem.WorkItemType, now, ObjectType.LoadBalancingLogEntry, 0L, string.Empty, 0L, 0L, addFlags, string.Empty, false);
 				return;
 			}
 			if (addedAssignments != null)
 			{
-				long addFlags2 = FlagUtility.SetFlag(num, DatabaseFlags.LoadBalancingLogFlags.LBL_ADD_ASSIGNMENT, value: true);
+				long addAssignmentFlags = FlagUtility.SetFlag(memberFlags, DatabaseFlags.LoadBalancingLogFlags.LBL_ADD_ASSIGNMENT, value: true);
 				foreach (long addedAssignment in addedAssignments)
 				{
 					if (addedAssignment > 0)
 					{
-						_queueFacade.TransactionLogService.CreateEntryWithSpecDate(session, LifeCycleID, ID, workItem.ID, workItem.ClassID, workItem.WorkItemType, now, ObjectType.LoadBalancingLogEntry, 0L, string.Empty, addedAssignment, 0L, addFlags2, string.Empty, false);
+						_queueFacade.TransactionLogService.CreateEntryWithSpecDate(session, LifeCycleID, ID, workItem.ID, workItem.ClassID, workItem.WorkItemType, now, ObjectType.LoadBalancingLogEntry, 0L, string.Empty, addedAssignment, 0L, addAssignmentFlags, string.Empty, false);
 					}
 				}
 			}
@@ -2215,12 +2215,12 @@ namespace Meldanix.Workflow.Core
 			{
 				return;
 			}
-			long addFlags3 = FlagUtility.SetFlag(num, DatabaseFlags.LoadBalancingLogFlags.LBL_REMOVE_ASSIGNMENT, value: true);
+			long removeAssignmentFlags = FlagUtility.SetFlag(memberFlags, DatabaseFlags.LoadBalancingLogFlags.LBL_REMOVE_ASSIGNMENT, value: true);
 			foreach (long removedAssignment in removedAssignments)
 			{
 				if (removedAssignment > 0)
 				{
-					_queueFacade.TransactionLogService.CreateEntryWithSpecDate(session, LifeCycleID, ID, workItem.ID, workItem.ClassID, workItem.WorkItemType, now, ObjectType.LoadBalancingLogEntry, 0L, string.Empty, removedAssignment, 0L, addFlags3, string.Empty, false);
+					_queueFacade.TransactionLogService.CreateEntryWithSpecDate(session, LifeCycleID, ID, workItem.ID, workItem.ClassID, workItem.WorkItemType, now, ObjectType.LoadBalancingLogEntry, 0L, string.Empty, removedAssignment, 0L, removeAssignmentFlags, string.Empty, false);
 				}
 			}
 		}
@@ -2272,50 +2272,50 @@ namespace Meldanix.Workflow.Core
 			}
 			else
 			{
-				IWorkItemInQueue workItem2 = GetWorkItem(session, workItem);
+				IWorkItemInQueue workItemInQueue = GetWorkItem(session, workItem);
 				// A PreviousQueue means the item is being moved within the life cycle rather than
 				// added to it for the first time.
-				bool flag = workItem2.PreviousQueue != null;
+				bool isMove = workItemInQueue.PreviousQueue != null;
 				// An item that is already in this queue is refused, and no entry or exit events
 				// run.
-				if (flag && workItem2.PreviousQueue.ID == ID)
+				if (isMove && workItemInQueue.PreviousQueue.ID == ID)
 				{
 					workflowTrace.Write(WorkflowTraceLevel.Information, string.Format("Can't Add Work Item {0} to Lifecycle Id {1} Queue {2} (already in Queue)", workItem.IdentificationStringShort, LifeCycleID, this));
 					addWorkItemResult = AddWorkItemResult.Failure_ItemAlreadyInLifeCycle;
 				}
-				else if (flag && workItem2.IsParentItem)
+				else if (isMove && workItemInQueue.IsParentItem)
 				{
 					addWorkItemResult = AddWorkItemResult.Failure_ItemHasChildren;
 				}
 				else
 				{
 					OnEntry(session, workItem);
-					if (flag)
+					if (isMove)
 					{
-						((Queue)workItem2.PreviousQueue).OnExit(session, workItem);
+						((Queue)workItemInQueue.PreviousQueue).OnExit(session, workItem);
 						// Rules-based assignments on the old queue are always removed. Standard
 						// assignments are kept only when KeepUserAssignments is set.
 						bool removeStandardAssignments = !addItemToQueueSettings.KeepUserAssignments;
-						workItem2.PreviousQueue.RemoveAllWorkItemRulesBasedLoadBalancingAssignments(session, workItem, removeStandardAssignments);
+						workItemInQueue.PreviousQueue.RemoveAllWorkItemRulesBasedLoadBalancingAssignments(session, workItem, removeStandardAssignments);
 					}
 					// Load balancing runs before Persist, so the stored row carries the new
 					// assignment and the transition time together.
-					workItem2.LoadBalance(true);
+					workItemInQueue.LoadBalance(true);
 					if (addItemToQueueSettings.EntryDateTime.HasValue)
 					{
-						workItem2.TransitionDateTime = addItemToQueueSettings.EntryDateTime.Value;
+						workItemInQueue.TransitionDateTime = addItemToQueueSettings.EntryDateTime.Value;
 					}
 					else
 					{
-						workItem2.TransitionDateTime = _queueFacade.DataSourceProvider.GetDataSource(DataSourceName).GetDataSourceTime();
+						workItemInQueue.TransitionDateTime = _queueFacade.DataSourceProvider.GetDataSource(DataSourceName).GetDataSourceTime();
 					}
-					workItem2.Persist(flag);
-					if (flag)
+					workItemInQueue.Persist(isMove);
+					if (isMove)
 					{
 						// The exit log is written before the entry log, so the old queue's
 						// watermark log is updated before this queue's.
-						workItem2.PreviousQueue.LogWorkItemExitingQueue(session, workItem, this);
-						workflowTrace.Write(WorkflowTraceLevel.All, string.Format("Moving work item {0} from queue {1} to {2}", workItem.IdentificationStringShort, workItem2.PreviousQueue, this));
+						workItemInQueue.PreviousQueue.LogWorkItemExitingQueue(session, workItem, this);
+						workflowTrace.Write(WorkflowTraceLevel.All, string.Format("Moving work item {0} from queue {1} to {2}", workItem.IdentificationStringShort, workItemInQueue.PreviousQueue, this));
 					}
 					LogWorkItemEnteringQueue(session, workItem);
 					ISuspendedTask suspendedTask = null;
@@ -2422,9 +2422,9 @@ namespace Meldanix.Workflow.Core
 
 		/// <summary>
 		/// This runs before the item is persisted into this queue, so the item is not counted yet
-		/// and one is added. With a count of 4 and a low mark of 5, num is 5 and LowWatermarkMet
-		/// fires. With a count of 10 and a high mark of 10, num is 11 and HighWatermarkExceeded
-		/// fires.
+		/// and one is added. With a count of 4 and a low mark of 5, newCount is 5 and
+		/// LowWatermarkMet fires. With a count of 10 and a high mark of 10, newCount is 11 and
+		/// HighWatermarkExceeded fires.
 		/// </summary>
 		protected virtual void OnEntry(ISession session, IWorkItem workItem)
 		{
@@ -2439,34 +2439,34 @@ namespace Meldanix.Workflow.Core
 				ListType = QueueQueryListType.All,
 				RespectSecurityKeywords = false
 			});
-			long num = workItemCount + 1;
-			long propertyAsLong = Properties.GetPropertyAsLong("QueueLowWaterMark");
-			long propertyAsLong2 = Properties.GetPropertyAsLong("QueueHighWaterMark");
+			long newCount = workItemCount + 1;
+			long lowWatermark = Properties.GetPropertyAsLong("QueueLowWaterMark");
+			long highWatermark = Properties.GetPropertyAsLong("QueueHighWaterMark");
 			// No event is raised unless an enabled mark is hit exactly. A count that jumps past a
 			// mark raises nothing.
-			if ((num != propertyAsLong || !UseLowWatermark) && (num != propertyAsLong2 + 1 || !UseHighWatermark))
+			if ((newCount != lowWatermark || !UseLowWatermark) && (newCount != highWatermark + 1 || !UseHighWatermark))
 			{
 				return;
 			}
 			WatermarkHitTypes watermarkHitTypes = WatermarkHitTypes.None;
 			// If one entry matches both marks, the high mark wins.
-			if (num == propertyAsLong2 + 1)
+			if (newCount == highWatermark + 1)
 			{
 				watermarkHitTypes = WatermarkHitTypes.HighWatermarkExceeded;
 			}
-			else if (num == propertyAsLong)
+			else if (newCount == lowWatermark)
 			{
 				watermarkHitTypes = WatermarkHitTypes.LowWatermarkMet;
 			}
-			WatermarkLimitReachedEvent watermarkLimitReachedEvent = new WatermarkLimitReachedEvent(session, workItem, this, num, watermarkHitTypes);
+			WatermarkLimitReachedEvent watermarkLimitReachedEvent = new WatermarkLimitReachedEvent(session, workItem, this, newCount, watermarkHitTypes);
 			WorkflowEvent.ExecuteQueueEvent(session, workItem, new TaskExecutorSettings(), this, (QueueWorkflowEventCategory)watermarkLimitReachedEvent.WorkflowEventCategory, watermarkLimitReachedEvent.Callback);
 		}
 
 		/// <summary>
 		/// AddWorkItem calls this on the previous queue before Persist, so the item is still
-		/// counted here and one is taken away. With a count of 5 and a low mark of 5, num is 4 and
-		/// LowWatermarkExceeded fires. With a count of 11 and a high mark of 10, num is 10 and
-		/// HighWatermarkMet fires.
+		/// counted here and one is taken away. With a count of 5 and a low mark of 5, newCount is 4
+		/// and LowWatermarkExceeded fires. With a count of 11 and a high mark of 10, newCount is 10
+		/// and HighWatermarkMet fires.
 		/// </summary>
 		public virtual void OnExit(ISession session, IWorkItem workItem)
 		{
@@ -2485,24 +2485,24 @@ namespace Meldanix.Workflow.Core
 				ListType = QueueQueryListType.All,
 				RespectSecurityKeywords = false
 			});
-			long num = workItemCount - 1;
-			long propertyAsLong = Properties.GetPropertyAsLong("QueueLowWaterMark");
-			long propertyAsLong2 = Properties.GetPropertyAsLong("QueueHighWaterMark");
-			if ((num != propertyAsLong - 1 || !UseLowWatermark) && (num != propertyAsLong2 || !UseHighWatermark))
+			long newCount = workItemCount - 1;
+			long lowWatermark = Properties.GetPropertyAsLong("QueueLowWaterMark");
+			long highWatermark = Properties.GetPropertyAsLong("QueueHighWaterMark");
+			if ((newCount != lowWatermark - 1 || !UseLowWatermark) && (newCount != highWatermark || !UseHighWatermark))
 			{
 				return;
 			}
 			WatermarkHitTypes watermarkHitTypes = WatermarkHitTypes.None;
 			// If one exit matches both marks, the high mark wins.
-			if (num == propertyAsLong2)
+			if (newCount == highWatermark)
 			{
 				watermarkHitTypes = WatermarkHitTypes.HighWatermarkMet;
 			}
-			else if (num == propertyAsLong - 1)
+			else if (newCount == lowWatermark - 1)
 			{
 				watermarkHitTypes = WatermarkHitTypes.LowWatermarkExceeded;
 			}
-			WatermarkLimitReachedEvent watermarkLimitReachedEvent = new WatermarkLimitReachedEvent(session, workItem, this, num, watermarkHitTypes);
+			WatermarkLimitReachedEvent watermarkLimitReachedEvent = new WatermarkLimitReachedEvent(session, workItem, this, newCount, watermarkHitTypes);
 			WorkflowEvent.ExecuteQueueEvent(session, workItem, new TaskExecutorSettings(), this, (QueueWorkflowEventCategory)watermarkLimitReachedEvent.WorkflowEventCategory, watermarkLimitReachedEvent.Callback);
 		}
 
@@ -2584,14 +2584,14 @@ namespace Meldanix.Workflow.Core
 			{
 				relatedItemsDisplayInfo.Reset();
 			}
-			long num = relatedItemsDisplayInfo.FolderTemplateID;
-			if (num <= 0 && num != -2 && FolderTemplateID > 0)
+			long folderTemplateID = relatedItemsDisplayInfo.FolderTemplateID;
+			if (folderTemplateID <= 0 && folderTemplateID != -2 && FolderTemplateID > 0)
 			{
-				num = FolderTemplateID;
+				folderTemplateID = FolderTemplateID;
 			}
-			if (num > 0)
+			if (folderTemplateID > 0)
 			{
-				folderTemplate = FolderTemplate.GetFolderTemplates(session.DataSourceName).Find(num);
+				folderTemplate = FolderTemplate.GetFolderTemplates(session.DataSourceName).Find(folderTemplateID);
 			}
 			return folderTemplate;
 		}

@@ -447,22 +447,22 @@ namespace Meldanix.Workflow.Core.Events
               workflowEvent);
         }
       }
-      // The list is never null here, so num is just the match count. For example, two matching
-      // links give num = 2.
-      long num = workflowEventList == null ? 0L : (long) workflowEventList.Count<WorkflowEvent>();
+      // The list is never null here, so matchCount is just the number of matching links. For
+      // example, two matching links give matchCount = 2.
+      long matchCount = workflowEventList == null ? 0L : (long) workflowEventList.Count<WorkflowEvent>();
       // Some source and category pairs require exactly one event per subcategory. For those, both
       // zero and two or more matches are configuration errors.
-      if (num != 1L && WFEventCommonUtils.AssociatedItemsAreRequiredToBeAssignedToOneEventInstance(
+      if (matchCount != 1L && WFEventCommonUtils.AssociatedItemsAreRequiredToBeAssignedToOneEventInstance(
             source, category))
         throw new InvalidConfigurationException(
           string.Format("Workflow Event Source {0} Category {1} Subcategory {2}: Expected 1 Event, Actual ({3})",
-            (object) source, (object) category, (object) subCategory, (object) num));
+            (object) source, (object) category, (object) subCategory, (object) matchCount));
       // Thick and Notification sources allow at most one event per subcategory. Zero matches is
       // accepted for them unless the rule above also applies.
-      if (num > 1L && WorkflowEvent.zeroOrOneEventsPerSubcategory(source))
+      if (matchCount > 1L && WorkflowEvent.zeroOrOneEventsPerSubcategory(source))
         throw new InvalidConfigurationException(
           string.Format("Workflow Event Source {0} Category {1} Subcategory {2}: too many events ({3})",
-            (object) source, (object) category, (object) subCategory, (object) num));
+            (object) source, (object) category, (object) subCategory, (object) matchCount));
       return workflowEventList;
     }
 

@@ -194,7 +194,7 @@ namespace Meldanix.Workflow.Core.ReportServices
             CreateUserUserGroupAccessMaps(userNames, out var users, out var userGroups);
             // The user group join columns are read only when report users exist. With groups
             // alone, the query has no userxusergroup columns.
-            bool flag = users.HasItems();
+            bool hasUsers = users.HasItems();
             using (Meldanix.Data.IDisposableResults results = ExecuteQueueAccessQuery(ReportingDashboardsProvider.GetRequiredService<IDataProviderExecutionDataAccess>(), session.DataSourceName, ids.Select((string id) => Convert.ToInt64(id)), users.Keys, userGroups.Keys))
             {
                 foreach (AggregateDataObject item in results)
@@ -205,7 +205,7 @@ namespace Meldanix.Workflow.Core.ReportServices
                     {
                         value.Add(dataObject.statenum);
                     }
-                    if (flag)
+                    if (hasUsers)
                     {
                         userxusergroup dataObject2 = item.GetDataObject<userxusergroup>();
                         // A user gains access to a queue through membership in a group that has
@@ -364,7 +364,7 @@ namespace Meldanix.Workflow.Core.ReportServices
             }
             ElementList userNames = (ElementList)commandData["users"];
             CreateUserUserGroupAccessMaps(userNames, out var users, out var userGroups);
-            bool flag = users.HasItems();
+            bool hasUsers = users.HasItems();
             using (Meldanix.Data.IDisposableResults results = ExecuteTaskAccessQuery(ReportingDashboardsProvider.GetRequiredService<IDataProviderExecutionDataAccess>(), session.DataSourceName, dictionary3.Keys, users.Keys, userGroups.Keys))
             {
                 foreach (AggregateDataObject item2 in results)
@@ -376,7 +376,7 @@ namespace Meldanix.Workflow.Core.ReportServices
                     {
                         value2.Add(dataObject.tasklistnum);
                     }
-                    if (flag)
+                    if (hasUsers)
                     {
                         userxusergroup dataObject2 = item2.GetDataObject<userxusergroup>();
                         if (users.TryGetValue(dataObject2.usernum, out var value3) && !value3.Contains(dataObject.tasklistnum))
@@ -794,40 +794,40 @@ namespace Meldanix.Workflow.Core.ReportServices
                 Guard.DoNotVerify(lifecycle);
                 Guard.DoNotVerify(configuredIDs);
                 Element result = null;
-                // flag means at least one child node exists. flag2 means every child is fully
-                // checked. flag3 means no child is checked at all.
-                bool flag = false;
-                bool flag2 = true;
-                bool flag3 = true;
+                // hasChildren means at least one child node exists. allChecked means every child
+                // is fully checked. noneChecked means no child is checked at all.
+                bool hasChildren = false;
+                bool allChecked = true;
+                bool noneChecked = true;
                 ElementList elementList = new ElementList("QueueList");
                 foreach (IQueue queue in lifecycle.GetQueues(session))
                 {
                     Element element = CreateQueueElement((Session)session, queue, configuredIDs, includeTasks, includeLoadBalanceInfo, out var isChecked);
                     if (element != null)
                     {
-                        flag = true;
+                        hasChildren = true;
                         elementList.Add(element);
-                        // A null isChecked (a partly checked queue) clears flag2 but leaves flag3
-                        // set. The queue is treated as not checked when deciding whether the life
-                        // cycle shows "false".
+                        // A null isChecked (a partly checked queue) clears allChecked but leaves
+                        // noneChecked set. The queue is treated as not checked when deciding whether
+                        // the life cycle shows "false".
                         if (isChecked == true)
                         {
-                            flag3 = false;
+                            noneChecked = false;
                         }
                         else
                         {
-                            flag2 = false;
+                            allChecked = false;
                         }
                     }
                     configuredIDs.RemoveAll((KeyValuePair<long, long> kvp) => kvp.Key == queue.ID);
                 }
-                if (flag)
+                if (hasChildren)
                 {
                     // If no child is checked the result is "false", if all are checked it is
                     // "true", and otherwise it is "intermediate". For example, queues that are
                     // checked, unchecked and checked give "intermediate".
-                    string isChecked2 = (flag3 ? "false" : (flag2 ? "true" : "intermediate"));
-                    result = CreateElement(lifecycle.ID, lifecycle.NameLocalized, isChecked2);
+                    string checkState = (noneChecked ? "false" : (allChecked ? "true" : "intermediate"));
+                    result = CreateElement(lifecycle.ID, lifecycle.NameLocalized, checkState);
                     result["QueueList"] = elementList;
                 }
                 return result;
@@ -843,28 +843,28 @@ namespace Meldanix.Workflow.Core.ReportServices
                 Guard.DoNotVerify(session);
                 Guard.DoNotVerify(queue);
                 Guard.DoNotVerify(configuredIDs);
-                bool flag = false;
-                bool flag2 = true;
-                bool flag3 = true;
+                bool hasChildren = false;
+                bool allChecked = true;
+                bool noneChecked = true;
                 ElementList elementList = new ElementList("TaskList");
                 Element element;
                 if (includeTasks)
                 {
                     foreach (ITaskList adHocUserTask in queue.GetAdHocUserTasks(session))
                     {
-                        flag = true;
+                        hasChildren = true;
                         // Removing the pair marks it as used, so the same selection is not added
                         // again as an extra task below.
-                        bool flag4 = configuredIDs.Remove(new KeyValuePair<long, long>(queue.ID, adHocUserTask.ID));
-                        Element element2 = CreateElement(adHocUserTask.ID, adHocUserTask.NameLocalized, flag4 ? "true" : "false");
+                        bool taskSelected = configuredIDs.Remove(new KeyValuePair<long, long>(queue.ID, adHocUserTask.ID));
+                        Element element2 = CreateElement(adHocUserTask.ID, adHocUserTask.NameLocalized, taskSelected ? "true" : "false");
                         elementList.Add(element2);
-                        if (flag4)
+                        if (taskSelected)
                         {
-                            flag3 = false;
+                            noneChecked = false;
                         }
                         else
                         {
-                            flag2 = false;
+                            allChecked = false;
                         }
                     }
                     ITaskListProvider requiredService = ServiceProvider.GetRequiredService<ITaskListProvider>();
@@ -876,9 +876,9 @@ namespace Meldanix.Workflow.Core.ReportServices
                         // its tasks show.
                         if (item.Value == 0L)
                         {
-                            flag = true;
-                            flag3 = false;
-                            flag2 = true;
+                            hasChildren = true;
+                            noneChecked = false;
+                            allChecked = true;
                             continue;
                         }
                         ITaskList taskList = requiredService.GetTaskList(session.DataSourceName, item.Value);
@@ -886,35 +886,35 @@ namespace Meldanix.Workflow.Core.ReportServices
                         {
                             Element element3 = CreateElement(taskList.ID, taskList.NameLocalized, "true");
                             elementList.Add(element3);
-                            flag = true;
-                            flag3 = false;
+                            hasChildren = true;
+                            noneChecked = false;
                         }
                     }
                     // This uses the same three-state rule as for life cycles, applied to the
                     // queue's tasks.
-                    string isChecked2 = (flag3 ? "false" : (flag2 ? "true" : "intermediate"));
-                    element = CreateElement(queue.ID, queue.NameLocalized, isChecked2);
+                    string checkState = (noneChecked ? "false" : (allChecked ? "true" : "intermediate"));
+                    element = CreateElement(queue.ID, queue.NameLocalized, checkState);
                 }
                 else
                 {
-                    flag = true;
-                    flag2 = configuredIDs.Remove(new KeyValuePair<long, long>(queue.ID, 0L));
-                    element = CreateElement(queue.ID, queue.NameLocalized, flag2 ? "true" : "false");
+                    hasChildren = true;
+                    allChecked = configuredIDs.Remove(new KeyValuePair<long, long>(queue.ID, 0L));
+                    element = CreateElement(queue.ID, queue.NameLocalized, allChecked ? "true" : "false");
                 }
                 // Queue nodes always get a TaskList, even an empty one. GetConfiguration checks
                 // only for null before adding tasks.
                 element["TaskList"] = elementList;
                 // When the node is not fully checked, isChecked becomes false if nothing is
                 // checked and null if it is partial.
-                if (!flag2)
+                if (!allChecked)
                 {
-                    isChecked = (flag3 ? new bool?(false) : ((bool?)null));
+                    isChecked = (noneChecked ? new bool?(false) : ((bool?)null));
                 }
                 else
                 {
                     // A fully checked queue reports true only if it had at least one child or was
                     // selected itself.
-                    bool value = flag;
+                    bool value = hasChildren;
                     isChecked = value;
                 }
                 if (includeLoadBalanceInfo && element != null)
