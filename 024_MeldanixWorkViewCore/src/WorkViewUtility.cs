@@ -1479,8 +1479,8 @@ namespace Meldanix.WorkView.Core
 
 			foreach(string str in pieces)
 			{
-				long num = 0;
-				if(Int64.TryParse(str, out num) == false)
+				long parsedSegment = 0;
+				if(Int64.TryParse(str, out parsedSegment) == false)
 				{
 					retVal = true;
 					break;

@@ -100,13 +100,13 @@ namespace Meldanix.WorkView.Core.Data
             // True only for a class that extends nothing. Only that class's table gets
             // objectinstanceid, active status and revision columns; tables of extending classes
             // hold just objectid and their own attributes.
-            bool flag = wvClass.ExtendsClassID == 0L;
+            bool isBaseClass = wvClass.ExtendsClassID == 0L;
             TableDefinition tableDefinition = _objectFacade.ObjectService.GetTableDefinition(session, wvClass);
             var dataObject = new GenericDataObject(tableDefinition);
             IObjectInstance instanceData = wvObject.InstanceData;
             dataObject["objectid"] = wvObject.ID;
             dataObject.TableDefinition.GetColumnDefinition("objectid").Property = Convert.ToString(wvObject.ID);
-            if (flag)
+            if (isBaseClass)
             {
                 dataObject["objectinstanceid"] = wvObject.ID;
                 dataObject["activestatus"] = Convert.ToInt64(instanceData.ActiveStatus);
@@ -155,8 +155,8 @@ namespace Meldanix.WorkView.Core.Data
             if (dataOperation.Update(dataObjectCopy) > 0L)
             {
                 // Class ids are part of table names, e.g. class 42 gives dranerel.rmobjectinstance_42.
-                string text = $"delete from dranerel.rmobjectinstance_{originalClassId} where objectid = {wvObject.ID}";
-                dataOperation.ExecuteNonQuery(text);
+                string sql = $"delete from dranerel.rmobjectinstance_{originalClassId} where objectid = {wvObject.ID}";
+                dataOperation.ExecuteNonQuery(sql);
             }
         }
 
@@ -174,8 +174,8 @@ namespace Meldanix.WorkView.Core.Data
             {
                 InsertObjectInstance(session, dataOperation, wvObject);
                 long ID = wvObject.ID;
-                string text = $"delete from dranerel.rmobjectinstance_{originalSiblingClassId} where objectid = {ID}";
-                dataOperation.ExecuteNonQuery(text);
+                string sql = $"delete from dranerel.rmobjectinstance_{originalSiblingClassId} where objectid = {ID}";
+                dataOperation.ExecuteNonQuery(sql);
             }
         }
 
@@ -297,7 +297,7 @@ namespace Meldanix.WorkView.Core.Data
         public long GetObjectIdForDefaultRelationship(ISession session, long classID, string dataAddressToMatch, string value)
         {
             long result = 0L;
-            string text = value;
+            string matchValue = value;
             IClass @class = _dataObjectHelper.ProviderAccess.ClassProvider.FromID(session.DataSourceName, classID);
             // A dotted address is only split when the class extends an ODBC external class. For
             // "A.B", the external row whose B equals value is found, and its ID is then matched
@@ -307,9 +307,9 @@ namespace Meldanix.WorkView.Core.Data
                 IClass externalClassThatThisExtends = @class.GetExternalClassThatThisExtends(session.DataSourceName);
                 if (externalClassThatThisExtends != null && externalClassThatThisExtends.IsODBCExternal)
                 {
-                    string[] array = dataAddressToMatch.Split(new char[1] { '.' });
-                    dataAddressToMatch = array[0];
-                    string dataAddress = array[1];
+                    string[] addressParts = dataAddressToMatch.Split(new char[1] { '.' });
+                    dataAddressToMatch = addressParts[0];
+                    string dataAddress = addressParts[1];
                     IFilter classFilter = _dataObjectHelper.ProviderAccess.FilterProvider.GetClassFilter(session.DataSourceName, _dataObjectHelper, externalClassThatThisExtends.ID);
                     IFilterQuery filterQuery = _dataObjectHelper.ServiceAccess.FilterQueryService.CreateFilterQuery(new CreateFilterQueryProps(session, classFilter));
                     filterQuery.AddConstraint(new FilterQueryConstraintProps(dataAddress, wvOperator.wvOperatorEQ, value));
@@ -326,7 +326,7 @@ namespace Meldanix.WorkView.Core.Data
                         // row is found, the original value is matched instead.
                         if (nextViewData.ID != 0)
                         {
-                            text = nextViewData.ID.ToString();
+                            matchValue = nextViewData.ID.ToString();
                         }
                         else
                         {
@@ -338,7 +338,7 @@ namespace Meldanix.WorkView.Core.Data
 
             IFilter filter = _dataObjectHelper.ServiceAccess.FilterService.CreateFilterInstance(session.DataSourceName, classID);
             IFilterQuery matchQuery = _dataObjectHelper.ServiceAccess.FilterQueryService.CreateFilterQuery(new CreateFilterQueryProps(session, filter));
-            matchQuery.AddConstraint(new FilterQueryConstraintProps(dataAddressToMatch, wvOperator.wvOperatorEQ, text));
+            matchQuery.AddConstraint(new FilterQueryConstraintProps(dataAddressToMatch, wvOperator.wvOperatorEQ, matchValue));
             if (@class.HasCompositeKey)
             {
                 matchQuery.AddViewAttribute("1", "");

@@ -772,7 +772,7 @@ namespace Meldanix.WorkView.Core.Services
                     IAttribute attribute = wvObject.Class.Attributes.Find(_notification.AttributeDataAddress);
                     if (attribute != null)
                     {
-                        IAttributeValue value2 = wvObject.GetAttributeValue(attribute);
+                        IAttributeValue attributeValue = wvObject.GetAttributeValue(attribute);
                         if (FlagUtility.IsFlagSet(oTestType, NotificationTestType.AttrDelta))
                         {
                             return false;
@@ -799,16 +799,16 @@ namespace Meldanix.WorkView.Core.Services
                             case AttributeType.Relation:
                             case AttributeType.OL_ID:
                                 {
-                                    string str3;
+                                    string valueText;
                                     // A non-empty character-type value is parsed as a whole
                                     // number. A non-numeric value throws a FormatException here.
-                                    if (!string.IsNullOrEmpty(str3 = value2?.Value))
+                                    if (!string.IsNullOrEmpty(valueText = attributeValue?.Value))
                                     {
-                                        comparisonValue = Convert.ToInt64(str3) - Convert.ToInt64(testValue);
+                                        comparisonValue = Convert.ToInt64(valueText) - Convert.ToInt64(testValue);
                                     }
                                     else
                                     {
-                                        comparisonValue = string.Compare(str3, testValue);
+                                        comparisonValue = string.Compare(valueText, testValue);
                                     }
                                     break;
                                 }
@@ -816,34 +816,34 @@ namespace Meldanix.WorkView.Core.Services
                             // integers.
                             case AttributeType.Boolean:
                                 {
-                                    long num3 = Convert.ToInt64(WorkViewUtility.NormalizeBooleanLiteral(value2?.Value));
-                                    comparisonValue = num3 - Convert.ToInt64(WorkViewUtility.NormalizeBooleanLiteral(testValue));
+                                    long attributeBoolean = Convert.ToInt64(WorkViewUtility.NormalizeBooleanLiteral(attributeValue?.Value));
+                                    comparisonValue = attributeBoolean - Convert.ToInt64(WorkViewUtility.NormalizeBooleanLiteral(testValue));
                                     break;
                                 }
                             case AttributeType.Date:
                                 {
-                                    string str4;
-                                    if (!string.IsNullOrEmpty(str4 = value2?.Value))
+                                    string valueText;
+                                    if (!string.IsNullOrEmpty(valueText = attributeValue?.Value))
                                     {
-                                        comparisonValue = Convert.ToDouble(str4) - Convert.ToDouble(testValue);
+                                        comparisonValue = Convert.ToDouble(valueText) - Convert.ToDouble(testValue);
                                     }
                                     else
                                     {
-                                        comparisonValue = string.Compare(str4, testValue, true);
+                                        comparisonValue = string.Compare(valueText, testValue, true);
                                     }
                                     break;
                                 }
                             case AttributeType.Numeric:
                             case AttributeType.Currency:
                                 {
-                                    string str5;
-                                    if (!string.IsNullOrEmpty(str5 = value2?.Value))
+                                    string valueText;
+                                    if (!string.IsNullOrEmpty(valueText = attributeValue?.Value))
                                     {
-                                        comparisonValue = Convert.ToDouble((Convert.ToDecimal(str5) - Convert.ToDecimal(testValue)));
+                                        comparisonValue = Convert.ToDouble((Convert.ToDecimal(valueText) - Convert.ToDecimal(testValue)));
                                     }
                                     else
                                     {
-                                        comparisonValue = string.Compare(str5, testValue, true);
+                                        comparisonValue = string.Compare(valueText, testValue, true);
                                     }
                                     break;
                                 }
@@ -853,17 +853,17 @@ namespace Meldanix.WorkView.Core.Services
                             case AttributeType.Text:
                             case AttributeType.FormattedText:
                                 {
-                                    string str6;
+                                    string valueText;
                                     // Equal and NotEqual use a wildcard match against the test
                                     // value. The ordering operators use a case-insensitive string
                                     // compare.
                                     if ((_notification.AttributeOperator == wvOperator.None) || (this._notification.AttributeOperator == wvOperator.NotEqual))
                                     {
-                                        comparisonValue = Meldanix.Core.CoreUtility.StringCompareToWildcard(testValue, str6 = value2?.Value);
+                                        comparisonValue = Meldanix.Core.CoreUtility.StringCompareToWildcard(testValue, valueText = attributeValue?.Value);
                                     }
                                     else
                                     {
-                                        comparisonValue = string.Compare(str6 = value2?.Value, testValue, true);
+                                        comparisonValue = string.Compare(valueText = attributeValue?.Value, testValue, true);
                                     }
                                     break;
                                 }
@@ -893,10 +893,10 @@ namespace Meldanix.WorkView.Core.Services
                             // NullOrEmpty and NotNullOrEmpty ignore comparisonValue and look only
                             // at the attribute value.
                             case wvOperator.NullOrEmpty:
-                                bShouldExecute = string.IsNullOrEmpty(value2?.Value);
+                                bShouldExecute = string.IsNullOrEmpty(attributeValue?.Value);
                                 break;
                             case wvOperator.NotNullOrEmpty:
-                                bShouldExecute = !string.IsNullOrEmpty(value2?.Value);
+                                bShouldExecute = !string.IsNullOrEmpty(attributeValue?.Value);
                                 break;
                             default:
                                 throw new ApplicationException(string.Format("The notification [{0} - {1}] is configured with an invalid operator for the condition test.", _notification.Name, _notification.ID));
@@ -1091,13 +1091,13 @@ namespace Meldanix.WorkView.Core.Services
                                 query.AddConstraint(new Meldanix.WorkView.Core.FilterQuery.FilterQueryConstraintProps(Convert.ToString(1), wvOperator.None, itmDocID.ToString()));
                             }
                             long count = query.ExecuteForCount();
-                            long num3 = 0L;
+                            long testCount = 0L;
                             // An empty TestValue compares the count against 0.
                             if (_notification.TestValue.Length > 0)
                             {
-                                num3 = Convert.ToInt64(_notification.TestValue);
+                                testCount = Convert.ToInt64(_notification.TestValue);
                             }
-                            long returnCount = count - num3;
+                            long returnCount = count - testCount;
                             switch (_notification.TestOP)
                             {
                                 case wvOperator.None:

@@ -451,13 +451,13 @@ namespace Meldanix.WorkView.Core.Services
                                                                     KeywordOperator.Equal)));
                             continue;
                         }
-                        long num;
-                        if (!long.TryParse(keytypeMapValue.Value, out num))
+                        long documentHandle;
+                        if (!long.TryParse(keytypeMapValue.Value, out documentHandle))
                         {
                             throw new ArgumentException("Invalid keyword Value (" + keytypeMapValue.Value + ") specified for Document Handle", "keyword value");
                         }
                         // The handle constrains the query to that single document ID.
-                        documentQuery.AddIDList(num.AsEnumerable<long>());
+                        documentQuery.AddIDList(documentHandle.AsEnumerable<long>());
                         add3rdKeywordMatch = true;
 					}
 					else if (keytypeMapValue.KeytypeNum == DocumentTypeKeywordTypeNum)
