@@ -1626,7 +1626,7 @@ namespace Meldanix.Core.MedicalRecords
         /// <returns></returns>
         internal static long GetReanalystIDForNewDeficiency(Session session)
         {
-            //See Story 233363, Test Scenarios > 3. IF the setting to auto-assign reanalyst, use-deficiecny based reanalysis
+            //IF the setting to auto-assign reanalyst, use-deficiecny based reanalysis
             //The deifciency should have the reanalystid as its value and appear in the reanalysis bucket
             //The setting AutoAssignOnReanalysis is no longer used
             if (MedicalSystemSettings.GetMedicalSystemSettings(session.DataSourceName).AutoAssignReanalyst &&
@@ -2885,7 +2885,7 @@ namespace Meldanix.Core.MedicalRecords
         /// and note. Used by the save method to centralize/refactor code.
         ///
         /// NOTE: Physician note will be updated after the chart analysis is updated. This is intentional as the
-        /// mrms_signature_constants table needs to be updated first. See WI 250893 for additional details.
+        /// mrms_signature_constants table needs to be updated first.
         /// </summary>
         /// <param name="controlSystem"></param>
         /// <param name="userID">User ID to update the signer ID. This could be a physician or a resident</param>

@@ -175,7 +175,7 @@ namespace Meldanix.Core.MedicalRecords
                 {
                     dataObject.itemnum = value;
                     
-                    // bug 15718 - reset backing document when the underlying document ID changes.
+                    // Reset backing document when the underlying document ID changes.
                     _document = null;
                 }
             }
@@ -289,7 +289,7 @@ namespace Meldanix.Core.MedicalRecords
             {
                 dataObject.notenum = value;
                 
-                // bug 15718 - reset backing note when the underlying note ID changes.  
+                // Reset backing note when the underlying note ID changes.  
                 _note = null;
             }
         }

@@ -342,7 +342,7 @@ namespace Meldanix.Core.MedicalRecords
             // only.
             if (this.IsOtherTab)
             {
-                //Check to see if there are meaningful documents types associated with other tab, if documentTypes count is zero do not execute the query. MED-7138
+                //Check to see if there are meaningful documents types associated with other tab, if documentTypes count is zero do not execute the query.
                 DocumentTypeList otherTabDocumentTypes = this.UIPreference.GetOtherTabDocumentTypes(this.Session);
                 // With no document types configured, the query is not run at all, and the empty
                 // list created above is returned.

@@ -579,7 +579,7 @@ namespace Meldanix.Workflow.Core
                 {
                     for ( int index = 0; index < foundWords.Count; index++ )
                     {
-                        // per DEVL-43269 Keyword and KeywordRecord should not be reference
+                        // Keyword and KeywordRecord should not be reference
                         // equatable through IKeyword, so this bit of casting is necessary
                         // for this functionality
                         Keyword guaranteedNonBlank = ( Keyword )foundWords[index];

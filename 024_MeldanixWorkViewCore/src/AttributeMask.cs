@@ -100,7 +100,6 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 	/// <returns></returns>
 	public string AttributeMaskPlaceholder {
 		get {
-			// This is to ensure weird behavior like that expressed in WV-116932
 			var len = DataObject?.maskpattern?.Length ?? 0;
 			
 			// A null pattern gives an empty string, because len is 0 there.

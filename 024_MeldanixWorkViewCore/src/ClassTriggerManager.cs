@@ -1297,7 +1297,6 @@ namespace Meldanix.WorkView.Core
 
                     var av = this.Object.GetAttributeValue(aggregate.TestDataAddress);
 
-                    //bug #62940
                     //this method doesn't check whether the attribute value being tested on was changed to then decide whether to perform the aggregate delta
                     // IE: 
                     // attr A matches condition, attr B does not, attr B is changed, class aggregrate is executed when it shouldn't be, because, A did not change.

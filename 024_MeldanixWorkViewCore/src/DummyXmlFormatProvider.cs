@@ -93,7 +93,7 @@ namespace Meldanix.WorkView.Core
                 case AttributeType.DateTime: 
                     {
                       // Our iWP WebApi device does not allways return local system time, 
-                      // so lets be consitent with what we get back (ds-134096)
+                      // so lets be consitent with what we get back
                         DateTime value;
                         // Same UTC handling as Julian dates but with no ERP-format fallback.
                         if (DateTime.TryParse(valueToFormat.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out value)) 

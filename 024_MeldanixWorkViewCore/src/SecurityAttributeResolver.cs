@@ -154,14 +154,14 @@ namespace Meldanix.WorkView.Core {
                 // association parent when its class is an association.
                 if (wvObject.ClassID != _wvClass.ID) {
                     if (wvObject.Class.CanExtend(_wvClass.ID)) {
-                        // WorkView Case# 325752 - Certain security attributes were not being
+                        // Certain security attributes were not being
                         // applied to workbins because SecurityAttributeResolver assumes that the object
                         // being tested always has a starting point of *itself*.  If the object's class
                         // extends the token class id, then this is true.
 
                         // In this case do nothing
                     }
-                    // WorkView Case# 478415 - When looking at an association object, test against the 
+                    // When looking at an association object, test against the 
                     // template objects and not the association object itself.
                     else {
                         if (wvObject.Class.IsAssociation) {
@@ -396,7 +396,7 @@ namespace Meldanix.WorkView.Core {
                 }
                 
             } else {
-                // Unity Case#341100 - Check to make sure we are using a valid attribute of @. To do this, we can make sure the match field exists
+                // Check to make sure we are using a valid attribute of @. To do this, we can make sure the match field exists
                 // on the parent object.
 
                 // This case is for class securities only, which will happen whenever isParentObject == true
@@ -599,7 +599,6 @@ namespace Meldanix.WorkView.Core {
                             // If the string is in the format: "value:x" then we
                             // strip off the "value:" and we have the value.  This allows
                             // runtime variables to contain more expressions than just a value
-                            // WorkView Case# 233710
                         string TokenValue = Convert.ToString(value);
                         if (!String.IsNullOrEmpty(TokenValue)) {
                             if (TokenValue.StartsWith("value:")) {
@@ -848,7 +847,7 @@ namespace Meldanix.WorkView.Core {
                     throw new ApplicationException(string.Format("Unable to find an Attribute with name: '{0}', in the Class: '{1}'", identityAttributeName, identityClassName));
                 }
 
-                // WorkView Case# 454725 - A setting in WorkView/Identity String did not match the user object,
+                // A setting in WorkView/Identity String did not match the user object,
                 // however would have been a case-insensitive match in an underlying SimpleSearch query execution.
                 List<Int64> identityObjectIds = LegacyWorkView.Module_GetObjectIDsByValue(this._session, identityAttribute, this._session.User.Name, 2);
                 if (identityObjectIds.Count == 0) {

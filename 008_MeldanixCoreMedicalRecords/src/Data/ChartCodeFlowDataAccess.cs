@@ -438,7 +438,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             // this is more restrictive than the default logging process, since it has the additional criteria of entry date and user num
             // the reason it has these criteria is so that it is not deleting any history records/rows that are not being added as a in
-            // this process, COD-31327
+            // this process
 
             WhereClause whereClause = new WhereClause();
             // Entry date and current user are matched as well, so only history written by this

@@ -196,7 +196,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 		/// <returns></returns>
 		public ChartList GetChartsByMRNNoSecurity(IEnumerable<long> mrnNumbers)
 		{
-			// EPC-243783: For a SQL IN clause, 
+			// For a SQL IN clause, 
 			//  any value in the list will be defined in the query string.
 			//  We need to split up the long number list into small slices to avoid failing 
 			//  when there are >1000 mrn numbers in the list.

@@ -230,7 +230,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
 
             MedicalRecordsDocumentList printDocs = chart.GetPrintTemplateChartDocuments(templateID, chart.UIPreferenceID);
 
-            // APHD-675 - remove non-print docs that haven't been reviewed in review queue filtering
+            // Remove non-print docs that haven't been reviewed in review queue filtering
             if( contextType == MedicalRecordsContextType.ReviewQueue )
             {
                 printDocs.FilterReviewQueue(Session, reviewQueueID);
@@ -266,7 +266,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
             MedicalRecordsDocumentList printDocs = chart.GetDocuments();
             printDocs = printDocs.GetAuthorizedDocuments( Session, Session.User.ID, chart.UIPreferenceID );
 
-            // APHD-675 - remove non-print docs that haven't been reviewed in review queue filtering
+            // Remove non-print docs that haven't been reviewed in review queue filtering
             if (contextType == MedicalRecordsContextType.ReviewQueue)
             {
                 printDocs.FilterReviewQueue(Session, reviewQueueID);
@@ -837,7 +837,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
             var docList = chart.GetDocumentsForTab( tabID, Session.User.ID );
             var docs = docList.GetAuthorizedDocuments( Session, Session.User.ID, chart.UIPreferenceID );
 
-            // APHD-675 - remove non-print docs that haven't been reviewed in review queue filtering
+            // Remove non-print docs that haven't been reviewed in review queue filtering
             if( contextType == MedicalRecordsContextType.ReviewQueue )
             {
                 docs.FilterReviewQueue(Session, reviewQueueID);

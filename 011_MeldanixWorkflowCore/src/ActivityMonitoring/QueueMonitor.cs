@@ -219,7 +219,7 @@ namespace Meldanix.Workflow.Core.ActivityMonitoring
 
                 if (monitorGroupBy == MonitorGroupBy.keywordValue)
                 {
-                    //Check to see if it's a Float type, which can't be a group by item (defect 126547)
+                    //Check to see if it's a Float type, which can't be a group by item
                     IKeywordType keytype = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(this._session.DataSourceName).Find(keywordTypeID);
                     // Float keywords are rejected because they cannot be used as a group-by value.
                     if (keytype.DataType == KeywordDataType.Float)
@@ -382,7 +382,7 @@ namespace Meldanix.Workflow.Core.ActivityMonitoring
                 
                 if (monitorGroupBy == MonitorGroupBy.keywordValue)
                 {
-                    //Cannot group by float keywords (defect 126547)
+                    //Cannot group by float keywords
                     var groupKeyType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(this._session.DataSourceName).Find(groupByKeyTypeID);
                     if (groupKeyType.DataType == KeywordDataType.Float)
                     {
@@ -392,7 +392,7 @@ namespace Meldanix.Workflow.Core.ActivityMonitoring
                     // When the total and group keywords are the same type, adding it twice would
                     // duplicate the display column, so it is only sorted on. The group value then
                     // falls back to the first display item.
-                    if (totalByKeyTypeID != groupByKeyTypeID) //don't add same keywordtype twice (defect 123741)
+                    if (totalByKeyTypeID != groupByKeyTypeID) //don't add same keywordtype twice
                     { 
                         query.AddDisplayKeywordType(groupByKeyTypeID);
                         query.AddSortKeywordType(groupByKeyTypeID);

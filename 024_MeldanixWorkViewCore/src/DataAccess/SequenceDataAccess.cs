@@ -50,7 +50,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         /// </summary>
         public long GetSequenceCurrentDBValue(string dataSourceName, ISequence sequence)
         {
-            // Bug 148104: Generate sequence value is not atomic
+            // Generate sequence value is not atomic
             // lookup the next # in the database and update it.
 
             var query = Select.Columns(rmsequences.Columns.KEYVALUE)
@@ -106,7 +106,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         public long GetSequenceValueFromObject(string dataSourceName, IClass wvClass, string seqAttributeName, long seqSourceObjectID,
                                                 bool doNotIncrement = false)
         {
-            // Bug 138560: Add ability to use 2 sequences
+            // Add ability to use 2 sequences
             // the code below looks like too many lookups but we need to verify security and make dynamic table names
             var attribute = wvClass.Attributes.Find(seqAttributeName);
             // The attribute may belong to a base class, so its own class is loaded to find the

@@ -468,7 +468,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             // sort object is still returned to the caller.
             if (!classFilterQueryValidator.ValidateDistinctSort(dottedAddress, ViewAttributes))
             {
-                //#7363059 - Ad-hoc filter related module crash on search - code added here initially to handle the cases where the query constructed for distinct ad-hoc query
+                //Ad-hoc filter related module crash on search - code added here initially to handle the cases where the query constructed for distinct ad-hoc query
                 //fails to return any result due to inconsistency in sorting and select columns. Currently hot fix is added for the same.
                 WVGuard.VerifyIsConstrainableRelationshipAttribute(Session.DataSourceName,dottedAddress,DataObjectHelper.ProviderAccess.AttributeProvider);
                 _sorts.Add(fSort);
@@ -1668,7 +1668,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                             if (string.Compare("~Today", 0, value, 0, 6, StringComparison.InvariantCultureIgnoreCase) == 0 ||
                                 string.Compare("%D", 0, value, 0, 2, StringComparison.InvariantCultureIgnoreCase) == 0)
                             {
-                                // Handle "smart" dates (like MMM-DD-YYYY, Sql15/14/13 and ODBC) to strip the time - IP #5852408
+                                // Handle "smart" dates (like MMM-DD-YYYY, Sql15/14/13 and ODBC) to strip the time
                                 // First, chew off the time and replace with NULL (resolves to the present date at midnight)
                                 // Oracle will fail if you pass the current culture in to ToString (since converting a date to a
                                 // string isnt culture-specific in .net)

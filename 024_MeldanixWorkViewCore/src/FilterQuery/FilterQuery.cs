@@ -493,7 +493,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             bool isUsingDistinct = _dataObjectHelper.CoreProviderAccess.OnBaseDatabase.GetDatabaseProvider(this.Session.DataSourceName) == DatabaseProvider.Oracle && this.UseDistinct;
             foreach (IFilterViewAttribute viewAttribute in this.Filter.ViewAttributes)
             {
-                // Wi848019: DISTINCT doesn't work with text or clob attributes in Oracle
+                // DISTINCT doesn't work with text or clob attributes in Oracle
                 if (isUsingDistinct)
                 {
                     if (viewAttribute.AttributeType == AttributeType.TextMultiline || viewAttribute.AttributeType == AttributeType.TextWordProcessing || viewAttribute.AttributeType == AttributeType.Framed)

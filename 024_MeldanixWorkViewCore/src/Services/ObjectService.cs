@@ -410,7 +410,7 @@ namespace Meldanix.WorkView.Core.Services
                 wvObject.OldAttributeValues = new AttributeValueList();
             }
 
-            // [RM-144516] for any input attribute value of updating an aggregate of an object,
+            // for any input attribute value of updating an aggregate of an object,
             // check if we need to allow updating this value:
             // allow updating if the systemEvent is TRIGGERED instead of USERUPDATED/WORKFLOWUPDATED
             bool allowSettingAggregateValues =
@@ -1087,7 +1087,7 @@ namespace Meldanix.WorkView.Core.Services
                 // to solution usage, it needs to be checked to see if it has been put into objectcache
                 // due to a scripting operation loading it.  As noted below, there is no way to easily
                 // determine if it is in the cache currently, but if our class is flagged for it
-                // we need to check so we can avoid stale cache objects. [Jira 14150]
+                // we need to check so we can avoid stale cache objects.
                 if (wvObject.Class.Flags.HasFlag(ClassFlags.GetObjectCacheable))
                 {
                     // This sort of processing is really only applicable in the default case use scenario (big legacy apps)
@@ -2713,7 +2713,7 @@ namespace Meldanix.WorkView.Core.Services
                 // object's revision date] so we were erroring out with a change
                 // count of zero... we just always add an update query for the
                 // base Class, since change counts are physically unimportant, and
-                // what we want in [RM 104169] is to only update the full-text
+                // what we want is to only update the full-text
                 // index, not the object, when necessary...
                 if (baseClass)
                 {
@@ -2767,7 +2767,7 @@ namespace Meldanix.WorkView.Core.Services
 
                     targetHelper.WriteToLog(1,
                         () => string.Format("NOTE: Class trigger target attribute set via API: its value may be overwritten by event execution. Class: {0},  Attribute: {1}", wvClass.Name, val.Attribute.Name));
-                    // [RM-145136] This behavior is 'ok' now for attributes of updating trigger target attribute
+                    // This behavior is 'ok' now for attributes of updating trigger target attribute
                 }
             }
         }
@@ -3319,7 +3319,7 @@ namespace Meldanix.WorkView.Core.Services
                 wvObject.OldAttributeValues = wvObject.AttributeValues.Clone();
             }
 
-            //[AL-217763] Clear old attribute values can cause unexpected behavior when setting unique attributes
+            //Clear old attribute values can cause unexpected behavior when setting unique attributes
 
             // Only perform the following operations if this object is not new and the store was called
             // from a call to UpdateObject
@@ -3364,7 +3364,7 @@ namespace Meldanix.WorkView.Core.Services
                 wvObject.OldAttributeValues = new AttributeValueList();
             }
 
-            // [RM-144516] for any input attribute value of updating an aggregate of an object,
+            // for any input attribute value of updating an aggregate of an object,
             // check if we need to allow updating this value:
             // allow updating if the systemEvent is TRIGGERED instead of USERUPDATED/WORKFLOWUPDATED
             bool allowSettingAggregateValues =

@@ -122,7 +122,6 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
               ColumnDefinition columnDefinition;
               
               // Workaround for DataSourceSchema bug.
-              // Tracked with WVDEV-1025 and WV-103694.
               if (DynamicQueryUtility.IsAttributeRelatedToNonLinkedExternalClass(_dataObjectHelper, attribute.DataSourceName, attribute))
               {
                 // A non-linked external attribute gets a "_$" prefix, so attribute 12 becomes

@@ -1914,7 +1914,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
         {
             if (this._viewItemID2StructComp.ContainsKey(viewItem.ID))
             {
-                // For some reason user has dupliate viewitems, this related to WV-15127 Duplicate ViewItems when using copy and paste with clipboard using samve view
+                // For some reason user has dupliate viewitems, this related to Duplicate ViewItems when using copy and paste with clipboard using samve view
                 if (_doctorMode == WorkViewDoctorMode.SaveChanges)
                 {
                     throw new Exception($"Another ViewItem with ID {viewItem.ID} has already been added to the collection.");
