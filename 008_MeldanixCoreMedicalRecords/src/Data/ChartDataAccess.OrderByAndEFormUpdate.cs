@@ -26,27 +26,27 @@ namespace Meldanix.Core.MedicalRecords.Data
 			switch (order)
 			{
 				case WorkOrder.FirstAvailable:
-					orderByClause = string.Format("ORDER BY {0}.{1} DESC", (object)chartAlias, (object)chart.Columns.DISCHARGEDATE);
+					orderByClause = string.Format("ORDER BY {0}.{1} DESC", chartAlias, chart.Columns.DISCHARGEDATE);
 					break;
 				case WorkOrder.OldestDischargeDate:
-					orderByClause = string.Format("ORDER BY {0}.{1} ASC", (object)chartAlias, (object)chart.Columns.DISCHARGEDATE);
+					orderByClause = string.Format("ORDER BY {0}.{1} ASC", chartAlias, chart.Columns.DISCHARGEDATE);
 					break;
 				case WorkOrder.ShortestLengthOfStay:
-					orderByClause = string.Format("ORDER BY {0}.{1} ASC", (object)chartAlias, (object)chart.Columns.LENGTHOFSTAY);
+					orderByClause = string.Format("ORDER BY {0}.{1} ASC", chartAlias, chart.Columns.LENGTHOFSTAY);
 					break;
 				case WorkOrder.LongestLengthOfStay:
-					orderByClause = string.Format("ORDER BY {0}.{1} DESC", (object)chartAlias, (object)chart.Columns.LENGTHOFSTAY);
+					orderByClause = string.Format("ORDER BY {0}.{1} DESC", chartAlias, chart.Columns.LENGTHOFSTAY);
 					break;
 				case WorkOrder.CodingEntryDate:
 					// Highest process priority first, then the oldest entry date within each
 					// priority.
-					orderByClause = string.Format("ORDER BY {0}.{1} DESC, {0}.{2} ASC", (object)chartCodeFlowAlias, (object)chartcodeflow.Columns.PROCESSPRIORITY, (object)chartcodeflow.Columns.ENTRYDATE);
+					orderByClause = string.Format("ORDER BY {0}.{1} DESC, {0}.{2} ASC", chartCodeFlowAlias, chartcodeflow.Columns.PROCESSPRIORITY, chartcodeflow.Columns.ENTRYDATE);
 					break;
 				case WorkOrder.NoSort:
 				// NoSort and any unknown order still sort by patient number, so the queue order
 				// stays stable.
 				default:
-					orderByClause = string.Format("ORDER BY {0}.{1}", (object)chartAlias, (object)chart.Columns.MPINUMBER);
+					orderByClause = string.Format("ORDER BY {0}.{1}", chartAlias, chart.Columns.MPINUMBER);
 					break;
 			}
 			return orderByClause;

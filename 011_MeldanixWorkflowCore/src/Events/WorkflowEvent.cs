@@ -97,8 +97,8 @@ namespace Meldanix.Workflow.Core.Events
           .GetTaskList(this.DataSourceName, this.dataObject.tasklistnum);
         // A missing task list is treated as bad configuration and throws, instead of returning
         // null.
-        return taskList != null ? taskList : throw new InvalidConfigurationException(string.Format("Workflow Event {0} Invalid Task List Id {1}", (object) this.ToString(),
-              (object) this.dataObject.tasklistnum));
+        return taskList != null ? taskList : throw new InvalidConfigurationException(string.Format("Workflow Event {0} Invalid Task List Id {1}", this.ToString(),
+              this.dataObject.tasklistnum));
       }
     }
 
@@ -124,7 +124,7 @@ namespace Meldanix.Workflow.Core.Events
           }
           // Throws on every read while the provider keeps returning null, because the null is
           // never cached as a miss.
-          return this._queue != null ? this._queue : throw new InvalidConfigurationException(string.Format("Workflow Event {0} Invalid Queue Id {1}", (object) this.ToString(), (object) this.Scope));
+          return this._queue != null ? this._queue : throw new InvalidConfigurationException(string.Format("Workflow Event {0} Invalid Queue Id {1}", this.ToString(), this.Scope));
         }
         return this._queue;
       }
@@ -144,7 +144,7 @@ namespace Meldanix.Workflow.Core.Events
               this._lifeCycle = this._lifeCycleProvider.GetLifeCycle(
                 this.DataSourceName, this.Scope);
           }
-          return this._lifeCycle != null ? this._lifeCycle : throw new InvalidConfigurationException(string.Format("Workflow Event {0} Invalid LifeCycle Id {1}", (object) this.ToString(), (object) this.Scope));
+          return this._lifeCycle != null ? this._lifeCycle : throw new InvalidConfigurationException(string.Format("Workflow Event {0} Invalid LifeCycle Id {1}", this.ToString(), this.Scope));
         }
         return this._lifeCycle;
       }
@@ -254,8 +254,8 @@ namespace Meldanix.Workflow.Core.Events
       if (eventSource == WorkflowEventSource.Queue ||
           eventSource == WorkflowEventSource.LifeCycle)
       {
-        string message = string.Format("Invalid Workflow Event Source {0} Category {1}", (object) eventSource,
-            (object) eventCategory);
+        string message = string.Format("Invalid Workflow Event Source {0} Category {1}", eventSource,
+            eventCategory);
         WorkflowTrace.GetWorkflowTrace((Meldanix.ISession) session)
           .WriteAlways(WorkflowTraceLevel.Minimum, message, new object[0]);
         throw new InvalidConfigurationException(message);
@@ -281,8 +281,8 @@ namespace Meldanix.Workflow.Core.Events
         WorkflowTrace.GetWorkflowTrace(
             (Meldanix.ISession) session)
           .Write(WorkflowTraceLevel.Basic, "{0} Events For Event Source {1} Category {2} Item Type {3}",
-            (object) source1.Count<WorkflowEvent>(), (object) eventSource, (object) eventCategory,
-            (object) eventSubCategory);
+            source1.Count<WorkflowEvent>(), eventSource, eventCategory,
+            eventSubCategory);
         // Every matching event runs in turn against the same item set. Results are returned in
         // event order, one per event.
         foreach (WorkflowEvent workflowEvent in source1)
@@ -338,8 +338,8 @@ namespace Meldanix.Workflow.Core.Events
       {
         WorkflowTrace.GetWorkflowTrace(
             (Meldanix.ISession) session)
-          .Write(WorkflowTraceLevel.Basic, "Got category {0} Event For Queue {1}: {2}", (object) eventCategory,
-            (object) queue.ToString(), (object) workflowEvent.ToString());
+          .Write(WorkflowTraceLevel.Basic, "Got category {0} Event For Queue {1}: {2}", eventCategory,
+            queue.ToString(), workflowEvent.ToString());
         none = workflowEvent.execute((Meldanix.Core.Session) session, workItems, options, queue, callback);
       }
       return none;
@@ -394,8 +394,8 @@ namespace Meldanix.Workflow.Core.Events
         WorkflowTrace.GetWorkflowTrace(
             (Meldanix.ISession) session)
           .Write(WorkflowTraceLevel.Basic, "Got category {0} Event For LifeCycle {1}: {2}",
-            (object) eventCategory,
-            (object) queue.LifeCycle.ToString(), (object) workflowEvent.ToString());
+            eventCategory,
+            queue.LifeCycle.ToString(), workflowEvent.ToString());
         none = workflowEvent.execute((Meldanix.Core.Session) session, items, options, queue, callback);
       }
       return none;
@@ -456,13 +456,13 @@ namespace Meldanix.Workflow.Core.Events
             source, category))
         throw new InvalidConfigurationException(
           string.Format("Workflow Event Source {0} Category {1} Subcategory {2}: Expected 1 Event, Actual ({3})",
-            (object) source, (object) category, (object) subCategory, (object) matchCount));
+            source, category, subCategory, matchCount));
       // Thick and Notification sources allow at most one event per subcategory. Zero matches is
       // accepted for them unless the rule above also applies.
       if (matchCount > 1L && WorkflowEvent.zeroOrOneEventsPerSubcategory(source))
         throw new InvalidConfigurationException(
           string.Format("Workflow Event Source {0} Category {1} Subcategory {2}: too many events ({3})",
-            (object) source, (object) category, (object) subCategory, (object) matchCount));
+            source, category, subCategory, matchCount));
       return workflowEventList;
     }
 
@@ -532,7 +532,7 @@ namespace Meldanix.Workflow.Core.Events
       if (count > 1L)
         throw new InvalidConfigurationException(
           string.Format("Found {0} Workflow Queue Events Category {1} Queue Id {2} (expecting only 1)",
-            (object) count, (object) category, (object) ((ICoreObjectIndexedById) queue).ID));
+            count, category, ((ICoreObjectIndexedById) queue).ID));
       workflowEvent = source.FirstOrDefault<WorkflowEvent>();
       return count == 1L;
     }
@@ -561,7 +561,7 @@ namespace Meldanix.Workflow.Core.Events
       if (count > 1L)
         throw new InvalidConfigurationException(
           string.Format("Found {0} Workflow LifeCycle Events Category {1} Lifecycle Id {2} (expecting only 1)",
-            (object) count, (object) category, (object) ((ICoreObjectIndexedById) lifecycle).ID));
+            count, category, ((ICoreObjectIndexedById) lifecycle).ID));
       workflowEvent = source.FirstOrDefault<WorkflowEvent>();
       return count == 1L;
     }
@@ -629,7 +629,7 @@ namespace Meldanix.Workflow.Core.Events
             (Meldanix.ISession) session)
           .Write(
             WorkflowTraceLevel.Medium, "Event {0} is disabled",
-            (object) this.ToString());
+            this.ToString());
       }
       else
       {
@@ -678,7 +678,7 @@ namespace Meldanix.Workflow.Core.Events
               (Meldanix.ISession) session)
             .Write(
               WorkflowTraceLevel.Medium,
-              "Event {0}: No valid Work Items", (object) this.ToString());
+              "Event {0}: No valid Work Items", this.ToString());
         }
         else
         {
@@ -732,8 +732,8 @@ namespace Meldanix.Workflow.Core.Events
           WorkflowTrace.GetWorkflowTrace(
               (Meldanix.ISession) session)
             .Write(WorkflowTraceLevel.Medium,
-              "Event {0}: Execute Task List {1}", (object) this.ToString(),
-              (object) this.TaskList.ToString());
+              "Event {0}: Execute Task List {1}", this.ToString(),
+              this.TaskList.ToString());
           // The suspended task produced here is discarded. SuspendedTask, TransitionedWorkItems,
           // ModifiedWorkItems and ExecutionMessage are never set by this method.
           executionResult = TaskExecutor.Execute(
@@ -749,9 +749,9 @@ namespace Meldanix.Workflow.Core.Events
     {
       // Used in trace and exception messages, so it must not throw. It reads only fields of the
       // data object.
-      return string.Format("{0} '{1}' Source {2} Category {3}", (object) this.ID,
-        (object) this.Name, (object) this.EventSource,
-        (object) this.EventCategory);
+      return string.Format("{0} '{1}' Source {2} Category {3}", this.ID,
+        this.Name, this.EventSource,
+        this.EventCategory);
     }
   }
 }

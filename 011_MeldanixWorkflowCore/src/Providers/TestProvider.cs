@@ -37,7 +37,7 @@ namespace Meldanix.Workflow.Core.Providers
     {
       IEnumerable<Type> source = this._reflectionData.GetTypesImplementingInterface<Tiface>();
       if (source.Count<Type>() > 1)
-        throw new Exception(string.Format("Found multiple types implementing interface {0}", (object) typeof (Tiface)));
+        throw new Exception(string.Format("Found multiple types implementing interface {0}", typeof (Tiface)));
       return source.FirstOrDefault<Type>();
     }
 

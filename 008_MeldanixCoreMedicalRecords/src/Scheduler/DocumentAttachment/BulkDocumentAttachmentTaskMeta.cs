@@ -333,7 +333,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
                         TimeSpan timeSpan = TimeSpan.FromMilliseconds((double)taskJobModel.ElapsedTime);
                         // Hours are taken from TotalHours so they are not cut off at 24. For
                         // example 90061001 ms shows as 25:01:01.001.
-                        reportItemSection.Add<ReportItemNameValue>(ReportItemNameValue.Create(Localization.Strings.GetString("STR_RS_ELAPSED_TIME"), string.Format("{0:00}:{1:00}:{2:00}.{3:000}", (object)(long)timeSpan.TotalHours, (object)timeSpan.Minutes, (object)timeSpan.Seconds, (object)timeSpan.Milliseconds)));
+                        reportItemSection.Add<ReportItemNameValue>(ReportItemNameValue.Create(Localization.Strings.GetString("STR_RS_ELAPSED_TIME"), string.Format("{0:00}:{1:00}:{2:00}.{3:000}", (long)timeSpan.TotalHours, timeSpan.Minutes, timeSpan.Seconds, timeSpan.Milliseconds)));
                     }
                     report.Add<ReportItemSection>(reportItemSection);
                 }
