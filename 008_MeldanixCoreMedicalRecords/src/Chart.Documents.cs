@@ -81,8 +81,7 @@ namespace Meldanix.Core.MedicalRecords
         internal IChartExternalID GetExternalMedicalIdentifer(Session session)
         {
             ChartMetaData chartIdAssigningAuth = ChartMetaData.GetChartMetaData(session.DataSourceName)[ChartMetaDataType.ChartIDNumberAssigningAuthority];
-            var externalMedID = new ChartExternalIdentifier(new LoadExternalIDsFromChart(this, chartIdAssigningAuth));
-            return externalMedID;
+            return new ChartExternalIdentifier(new LoadExternalIDsFromChart(this, chartIdAssigningAuth));
         }
 
         #endregion

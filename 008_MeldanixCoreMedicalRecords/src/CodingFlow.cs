@@ -106,8 +106,7 @@ namespace Meldanix.Core.MedicalRecords
 		{
 			// Reads from the data store instead of the cache.
 			var dao = new CodingFlowDataAccess(session);
-			var lifecycle = dao.GetLifecycleForAdmitType(admitTypeID);
-			return lifecycle;
+			return dao.GetLifecycleForAdmitType(admitTypeID);
 		}
 
 		/// <summary>Returns the type of a Lifecycle</summary>

@@ -87,8 +87,7 @@ namespace Meldanix.Core.MedicalRecords
 		/// <returns>A list of the available queues on the server</returns>
 		public static CodingQueueList GetQueues(string datasource)
 		{
-			var list = CoreUtility.GetDatasourceCollection(datasource, _queuesLoader, CacheKey.MedicalRecordsQueues);
-			return list;
+			return CoreUtility.GetDatasourceCollection(datasource, _queuesLoader, CacheKey.MedicalRecordsQueues);
 		}
 
 		private static CodingQueueList QueuesLoader(string datasource)

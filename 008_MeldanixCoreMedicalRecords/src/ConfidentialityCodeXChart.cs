@@ -41,22 +41,19 @@ namespace Meldanix.Core.MedicalRecords
         internal static ConfidentialityCodeXChartList GetConfidentialityCodesByChartID( string dataSourceName, long chartID )
         {
             var da = new Data.ConfidentialityCodeXChartDataAccess( dataSourceName );
-            var list = da.GetConfidentialityCodesByChartID( chartID );
-            return list;
+            return da.GetConfidentialityCodesByChartID( chartID );
         }
 
         internal static ChartList GetChartsByMpiID(string dataSourceName, long mpiID)
         {
             var da = new Data.ConfidentialityCodeXChartDataAccess(dataSourceName);
-            var list = da.GetChartsByMpiID(mpiID);
-            return list;
+            return da.GetChartsByMpiID(mpiID);
         }
 
         internal static ConfidentialityCodesByChartID GetAllConfidentialityCodesByChartIDs(string dataSourceName, IEnumerable<long> chartIDs)
         {
             var da = new Data.ConfidentialityCodeXChartDataAccess(dataSourceName);
-            var list = da.GetAllConfidentialityCodesByChartIDs(chartIDs);
-            return list;
+            return da.GetAllConfidentialityCodesByChartIDs(chartIDs);
         }
 
         /// <summary>
@@ -65,8 +62,7 @@ namespace Meldanix.Core.MedicalRecords
         internal static ConfidentialityCodesByChartID GetConfidentialityCodesByChartIDs( string dataSourceName, IEnumerable<long> chartIDs )
         {
             var da = new Data.ConfidentialityCodeXChartDataAccess( dataSourceName );
-            var dto = da.GetConfidentialityCodesByChartIDs( chartIDs );
-            return dto;
+            return da.GetConfidentialityCodesByChartIDs( chartIDs );
         }
 
         /// <summary>

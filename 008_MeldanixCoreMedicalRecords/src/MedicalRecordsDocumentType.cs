@@ -36,8 +36,7 @@ namespace Meldanix.Core.MedicalRecords
 
         public static DocumentType GetResidentSignatureDocumentType(string datasource, long documentTypeID)
         {
-            var docType = GetResidentSignatureDocumentTypes(datasource).Find(documentTypeID);
-            return docType;
+            return GetResidentSignatureDocumentTypes(datasource).Find(documentTypeID);
         }
 
         public static DocumentTypeList GetResidentSignatureDocumentTypes(string datasource)

@@ -1723,8 +1723,7 @@ namespace Meldanix.Workflow.Core
 			}
 			if (coreObjectList == null)
 			{
-				ICoreObjectList<IUser> coreObjectList2 = new CoreObjectList<IUser>();
-				return coreObjectList2;
+				return new CoreObjectList<IUser>();
 			}
 			return coreObjectList;
 		}
@@ -1917,9 +1916,8 @@ namespace Meldanix.Workflow.Core
 				// keywords are stored.
 				KeywordStorageValidationOptions options = unchecked((KeywordStorageValidationOptions)(-1L));
 				options = (KeywordStorageValidationOptions)FlagUtility.SetFlag((long)options, 8L, value: false);
-				DSPKeywordProperties dSPKeywordProperties = new DSPKeywordProperties();
-				dSPKeywordProperties.KeywordStorageValidationOptions = options;
-				DSPKeywordProperties properties = dSPKeywordProperties;
+				DSPKeywordProperties properties = new DSPKeywordProperties();
+				properties.KeywordStorageValidationOptions = options;
 				document.StoreKeywords(properties);
 				DocumentStorageProperties optionsAndProps = new DocumentStorageProperties();
 				optionsAndProps.DocumentProperties.StorageType = StorageType.ST_KEYWORDS;

@@ -586,8 +586,7 @@ namespace Meldanix.Workflow.Core
             // portfolio type exists; otherwise null is passed on.
             var folderTemplate = applyTemplate && portfolioType != null ? GetRelatedDocumentFolderTemplate(session) : null;
 
-            var relatedWorkItems = GetRelatedWorkItems(session, primaryItem, documentquery, portfolioType, portfolioRelationIds, folderTemplate);
-            return relatedWorkItems;
+            return GetRelatedWorkItems(session, primaryItem, documentquery, portfolioType, portfolioRelationIds, folderTemplate);
         }
 
         public override IReadOnlyDictionary<long, IEnumerable<IWorkItem>> GetRelatedWorkItems(
@@ -667,8 +666,7 @@ namespace Meldanix.Workflow.Core
                     .Find(portfolioTypeID);
             }
 
-            var relatedWorkItems = GetRelatedWorkItems(session, primaryItem, documentQuery, portfolioType, portfolioRelationIds, folderTemplate);
-            return relatedWorkItems;
+            return GetRelatedWorkItems(session, primaryItem, documentQuery, portfolioType, portfolioRelationIds, folderTemplate);
         }
 
         /// <summary>

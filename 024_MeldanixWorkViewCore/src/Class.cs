@@ -1131,8 +1131,7 @@ namespace Meldanix.WorkView.Core
 
         private AccessRight getRights(ISession session)
         {
-            var userRights = this.UserSecurityService.AccessRightsForUserAndTypeAndID(session, ObjectType.Class, ID);
-            return userRights;
+            return this.UserSecurityService.AccessRightsForUserAndTypeAndID(session, ObjectType.Class, ID);
         }
 
         private void queueDependentsToFullText(ISession session, FtCatalog catalog, string relatedAttr, long dependentClassID, long objectID, List<long> handledObjectIDs)

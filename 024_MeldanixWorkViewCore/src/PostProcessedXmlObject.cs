@@ -189,8 +189,7 @@ namespace Meldanix.WorkView.Core
             var obj = _objectServicePrivate.CreateInMemoryObject(session, cls.ID, objectIDForFilter, GetAttributeValues(session, true));
             var macroStringManager = _macroStringManagerFactory.CreateMacroStringManager(obj);
             var constraintWrapper = new CoreObjectListWrapper<ITruthTableConstraint, IFilterConstraint>(constraints);
-            var result = AdvancedTruthTableEvaulator.EvaluateConstraintsForObject(session, obj, System.Linq.Enumerable.ToList(constraintWrapper), macroStringManager) == TruthTableResult.Pass;
-            return result;
+            return AdvancedTruthTableEvaulator.EvaluateConstraintsForObject(session, obj, System.Linq.Enumerable.ToList(constraintWrapper), macroStringManager) == TruthTableResult.Pass;
         }
 
         private void setIdentifiers(ISession session, IClass cls, Dictionary<string, object> columns, bool resolveIdForCompositeKey)

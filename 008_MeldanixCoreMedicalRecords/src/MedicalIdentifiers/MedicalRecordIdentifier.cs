@@ -69,8 +69,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
         internal static MedicalRecordList FromMPIID(Session session, long mpiID)
         {
             // Matches by internal MPI ID, not by the entered number.
-            var mrIdList = FromID<MedicalRecordList, mstrptindex>(session, mpiID);
-            return mrIdList;
+            return FromID<MedicalRecordList, mstrptindex>(session, mpiID);
         }
 
         /// <summary>

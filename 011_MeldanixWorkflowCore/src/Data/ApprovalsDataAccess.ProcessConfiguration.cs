@@ -379,8 +379,7 @@ namespace Meldanix.Workflow.Core.Data
 
             // The next number is one past the highest, for example a highest seqnum of 3 gives 4;
             // gaps left by deletions are not reused.
-            var pathseq = maxpath.GetDataObject<approvalpath>().seqnum + 1;
-            return pathseq;
+            return maxpath.GetDataObject<approvalpath>().seqnum + 1;
         }
 
         /// <inheritdoc />
@@ -431,8 +430,7 @@ namespace Meldanix.Workflow.Core.Data
             }
 
             // Same scheme as approval paths: highest seqnum plus one, for example 5 gives 6.
-            var pathseq = maxpath.GetDataObject<approvalautopath>().seqnum + 1;
-            return pathseq;
+            return maxpath.GetDataObject<approvalautopath>().seqnum + 1;
         }
 
         /// <inheritdoc />
@@ -477,8 +475,7 @@ namespace Meldanix.Workflow.Core.Data
 
             // For example a path whose highest level seqnum is 2 gets 3 next; the process ID takes
             // no part in the query.
-            var levelseq = maxlevel.GetDataObject<approvallevel1>().seqnum + 1;
-            return levelseq;
+            return maxlevel.GetDataObject<approvallevel1>().seqnum + 1;
         }
 
         /// <inheritdoc />

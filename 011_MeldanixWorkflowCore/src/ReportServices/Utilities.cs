@@ -914,8 +914,7 @@ namespace Meldanix.Workflow.Core.ReportServices
                 {
                     // A fully checked queue reports true only if it had at least one child or was
                     // selected itself.
-                    bool value = hasChildren;
-                    isChecked = value;
+                    isChecked = hasChildren;
                 }
                 if (includeLoadBalanceInfo && element != null)
                 {

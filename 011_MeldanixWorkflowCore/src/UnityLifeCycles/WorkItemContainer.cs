@@ -218,8 +218,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
             Guard.DoNotVerify(classid);
 
             var genericWFDataAccess = new GenericWFDataAccess(session);
-            var unityContainer = genericWFDataAccess.GetWorkItemForContent(contentid, classid, contenttype);
-            return unityContainer;
+            return genericWFDataAccess.GetWorkItemForContent(contentid, classid, contenttype);
         }
 
         internal bool Save(bool newitem, bool saveworkiteminlifecyclecollection)

@@ -79,8 +79,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
             Guard.DoNotVerify(classid);
 
             var genericWFDataAccess = new GenericWFDataAccess(session);
-            var workItemInLifecycleDeletedCollection = genericWFDataAccess.GetWorkItemInLifecycleDeletedCollection(contentid, classid, contenttype);
-            return workItemInLifecycleDeletedCollection;
+            return genericWFDataAccess.GetWorkItemInLifecycleDeletedCollection(contentid, classid, contenttype);
         }
 
         /// <summary>

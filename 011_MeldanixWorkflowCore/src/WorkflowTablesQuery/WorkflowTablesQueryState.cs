@@ -40,8 +40,7 @@ namespace Meldanix.Workflow.Core.WorkflowTablesQuery
         {
             Guard.DoNotVerify(session);
             Guard.DoNotVerify(qcd);
-            var queryElement = _queueQueryStrategy.CreateStandardQueryElement(session);
-            return queryElement;
+            return _queueQueryStrategy.CreateStandardQueryElement(session);
         }
 
         #endregion

@@ -42,8 +42,7 @@ namespace Meldanix.WorkView.Core.DataAccess
       if (dataObj != null)
       {
         Schema.rmformatlesstext formatlessTextSchema = dataObj.GetDataObject<Schema.rmformatlesstext>();
-        var formatlessText = new FormatlessText(dataSourceName, formatlessTextSchema);
-        return formatlessText;
+        return new FormatlessText(dataSourceName, formatlessTextSchema);
       }
 
       // A missing row gives null rather than an exception, so callers must check the result.

@@ -42,8 +42,7 @@ namespace Meldanix.WorkView.Core.DataAccess
       if (dataObj != null)
       {
         Schema.rmmemo memoSchema = dataObj.GetDataObject<Schema.rmmemo>();
-        var memo = new Memo(dataSourceName, memoSchema);
-        return memo;
+        return new Memo(dataSourceName, memoSchema);
       }
 
       // A missing memo gives null rather than an exception.

@@ -504,8 +504,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         {
             // This returns the number the purge reports, which can differ from
             // totalCountOfObjects.
-            var numOfObjectsPurged = _legacyWorkView.PurgeObjects(session, classIDs, objectIDQuery, queryParams, totalCountOfObjects);
-            return numOfObjectsPurged;
+            return _legacyWorkView.PurgeObjects(session, classIDs, objectIDQuery, queryParams, totalCountOfObjects);
         }
 
         /// <summary>

@@ -308,8 +308,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     {
       Guard.StringIsNotNullOrWhitespace( dataSourceName, nameof( dataSourceName ) );
 
-      var retList = retrieveComponentListForType( dataSourceName, ComponentType.ProfileScreen );
-      return retList;
+      return retrieveComponentListForType( dataSourceName, ComponentType.ProfileScreen );
     }
 
     /// <summary>
@@ -370,8 +369,7 @@ namespace Meldanix.WorkView.Core.DataAccess
       Func<AggregateDataObject, ILegacyView> createFn =
         delegate ( AggregateDataObject aggObj )
         {
-          var item = _helperObjectFactory.CreateLegacyView( dataSourceName, aggObj.GetDataObject<rmview>() );
-          return item;
+          return _helperObjectFactory.CreateLegacyView( dataSourceName, aggObj.GetDataObject<rmview>() );
         };
 
       return _dBCommandDataAccess.GetDataObjects<ILegacyView, rmview>( dataSourceName, createFn );
@@ -386,8 +384,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     {
       Guard.StringIsNotNullOrWhitespace( dataSourceName, nameof( dataSourceName ) );
 
-      var retList = retrieveComponentListForType( dataSourceName, ComponentType.SavedView );
-      return retList;
+      return retrieveComponentListForType( dataSourceName, ComponentType.SavedView );
     }
 
     /// <summary>
@@ -571,8 +568,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     #region Private Members
     private IV3Component CreateComponent( string dataSourceName, AggregateDataObject aggObj )
     {
-      var component = _helperObjectFactory.CreateV3Component( dataSourceName, aggObj.GetDataObject<rmcomponent>() );
-      return component;
+      return _helperObjectFactory.CreateV3Component( dataSourceName, aggObj.GetDataObject<rmcomponent>() );
     }
 
     /// <summary>

@@ -76,8 +76,7 @@ namespace Meldanix.WorkView.Core.Services
         filterIds = new List<string>();
       }
 
-      var validFilters = this.GetCalendarEvents(session, allFilters, startDate, endDate, filterIds);
-      return validFilters;
+      return this.GetCalendarEvents(session, allFilters, startDate, endDate, filterIds);
     }
 
 

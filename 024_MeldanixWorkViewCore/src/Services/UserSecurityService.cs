@@ -153,8 +153,7 @@ namespace Meldanix.WorkView.Core.Services
 			// Cached security is cleared after the insert so the new rights are seen by the next
 			// access check.
 			UserSecurityRepositoryProvider.ClearUserSecurityRepository( dataSourceName );
-			var wrapper = new UserGroupObject( dataSourceName, userObjectDao );
-			return wrapper;
+			return new UserGroupObject( dataSourceName, userObjectDao );
 		}
 
 		/// <summary>

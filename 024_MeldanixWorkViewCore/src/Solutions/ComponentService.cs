@@ -442,8 +442,7 @@ namespace Meldanix.WorkView.Core.Solutions
         /// </remarks>
         public ICoreObjectList<IViewItem> GetActiveViewItemsForTemplatedComponent(string dataSourceName, ITemplatedComponent templatedComponent)
         {
-            var activeItems = GetActiveComponentsAsViewItems(dataSourceName, templatedComponent, _componentFactory);
-            return activeItems;
+            return GetActiveComponentsAsViewItems(dataSourceName, templatedComponent, _componentFactory);
         }
 
         public IScreen GetActiveScreenByID(string dataSourceName, long screenId)
@@ -474,8 +473,7 @@ namespace Meldanix.WorkView.Core.Solutions
 
         internal ICoreObjectList<IViewItem> GetActiveAdaptedViewItems(string dataSourceName, ViewComponent viewComponent)
         {
-            var activeItems = GetActiveComponentsAsViewItems(dataSourceName, viewComponent, _componentFactory);
-            return activeItems;
+            return GetActiveComponentsAsViewItems(dataSourceName, viewComponent, _componentFactory);
         }
 
         public IV3Component GetActiveTemplateByUUID(string dataSourceName, Guid contentTemplateUUID)

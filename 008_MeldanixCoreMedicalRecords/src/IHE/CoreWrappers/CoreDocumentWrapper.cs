@@ -384,8 +384,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
 
         private RenditionList getRenditions()
         {
-            var renditions = _document.GetRenditions();
-            return renditions;
+            return _document.GetRenditions();
         }
 
         private Rendition getRendition(long revisionID, long fileTypeID)

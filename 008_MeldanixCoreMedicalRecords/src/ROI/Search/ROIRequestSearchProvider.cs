@@ -22,8 +22,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search
         internal static ROIRequestList Search(Session session, ROISearchFieldList fields, out bool isTruncated)
         {
             var searchProvider = new ROIRequestSearchProviderDataAccess(session);
-            var results = searchProvider.Search(fields, out isTruncated);
-            return results;
+            return searchProvider.Search(fields, out isTruncated);
         }
 
         /// <summary>

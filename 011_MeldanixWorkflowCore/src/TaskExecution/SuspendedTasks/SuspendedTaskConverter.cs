@@ -328,8 +328,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 Guard.VerifyArgumentNotNull(suspendedTask, "suspendedTask");
                 // Display pauses return nothing from the client. The twin is handed back without
                 // changes, and even Result is not copied.
-                var typedSuspendedTask = (Meldanix.Workflow.SuspendedTasks.DisplaySuspendedTask)suspendedTask.TypedSuspendedTask;
-                return typedSuspendedTask;
+                return (Meldanix.Workflow.SuspendedTasks.DisplaySuspendedTask)suspendedTask.TypedSuspendedTask;
             }
         }
     
@@ -352,8 +351,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
             public override ISuspendedTask ConvertToTypedSuspendedTask(SuspendedTask suspendedTask)
             {
                 Guard.VerifyArgumentNotNull(suspendedTask, "suspendedTask");
-                var typedSuspendedTask = (Meldanix.Workflow.SuspendedTasks.DisplaySeparateSuspendedTask)suspendedTask.TypedSuspendedTask;
-                return typedSuspendedTask;
+                return (Meldanix.Workflow.SuspendedTasks.DisplaySeparateSuspendedTask)suspendedTask.TypedSuspendedTask;
             }
         }
 
@@ -375,8 +373,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
             public override ISuspendedTask ConvertToTypedSuspendedTask(SuspendedTask suspendedTask)
             {
                 Guard.VerifyArgumentNotNull(suspendedTask, "suspendedTask");
-                var typedSuspendedTask = (Meldanix.Workflow.SuspendedTasks.MessageSuspendedTask)suspendedTask.TypedSuspendedTask;
-                return typedSuspendedTask;
+                return (Meldanix.Workflow.SuspendedTasks.MessageSuspendedTask)suspendedTask.TypedSuspendedTask;
             }
         }
 
@@ -604,8 +601,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
             public override ISuspendedTask ConvertToTypedSuspendedTask(SuspendedTask suspendedTask)
             {
                 Guard.VerifyArgumentNotNull(suspendedTask, "suspendedTask");
-                var typedSuspendedTask = (Meldanix.Workflow.SuspendedTasks.DisplayWorkViewObjectSuspendedTask)suspendedTask.TypedSuspendedTask;
-                return typedSuspendedTask;
+                return (Meldanix.Workflow.SuspendedTasks.DisplayWorkViewObjectSuspendedTask)suspendedTask.TypedSuspendedTask;
             }
         }
 
@@ -1250,8 +1246,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
             public override ISuspendedTask ConvertToTypedSuspendedTask(SuspendedTask suspendedTask)
             {
                 Guard.VerifyArgumentNotNull(suspendedTask, "suspendedTask");
-                var typedSuspendedTask = (Meldanix.Workflow.SuspendedTasks.DisplayCustomWebInterfaceSuspendedTask)suspendedTask.TypedSuspendedTask;
-                return typedSuspendedTask;
+                return (Meldanix.Workflow.SuspendedTasks.DisplayCustomWebInterfaceSuspendedTask)suspendedTask.TypedSuspendedTask;
             }
         }
 
@@ -1929,8 +1924,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
             public override ISuspendedTask ConvertToTypedSuspendedTask(SuspendedTask suspendedTask)
             {
                 Guard.VerifyArgumentNotNull(suspendedTask, "suspendedTask");
-                var typedSuspendedTask = (Meldanix.Workflow.SuspendedTasks.CloseWorkViewObjectSuspendedTask)suspendedTask.TypedSuspendedTask;
-                return typedSuspendedTask;
+                return (Meldanix.Workflow.SuspendedTasks.CloseWorkViewObjectSuspendedTask)suspendedTask.TypedSuspendedTask;
             }
         }
 

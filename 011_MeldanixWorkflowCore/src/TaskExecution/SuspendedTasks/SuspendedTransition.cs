@@ -142,8 +142,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
             var suspendedTask = DoTransition();
             if (null != suspendedTask)
             {
-                var result = new TaskExecutionResult { SuspendedTask = suspendedTask };
-                return result;
+                return new TaskExecutionResult { SuspendedTask = suspendedTask };
             }
             return TaskExecutionResult.None;
         }

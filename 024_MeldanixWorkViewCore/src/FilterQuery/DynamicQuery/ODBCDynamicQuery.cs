@@ -55,8 +55,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
                 buildQueryTree = false;
             }
 
-            var externalResults = DataAccess.ExecuteOdbcExternalQuery(Class, _table, _whereClause, _orderClause, maxResults, _externalDatabaseType, ObjectIDIsDisplayColumn, _session);
-            return externalResults;
+            return DataAccess.ExecuteOdbcExternalQuery(Class, _table, _whereClause, _orderClause, maxResults, _externalDatabaseType, ObjectIDIsDisplayColumn, _session);
         }
         public Meldanix.Data.Legacy.GenericDataObjectList ExecuteCursor()
         {
@@ -66,8 +65,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
                 buildQueryTree = false;
             }
 
-            var externalResults = DataAccess.ExecuteCursorOdbcExternalQuery(Class, _table, _whereClause, _orderClause, _externalDatabaseType, _session);
-            return externalResults;
+            return DataAccess.ExecuteCursorOdbcExternalQuery(Class, _table, _whereClause, _orderClause, _externalDatabaseType, _session);
         }
         public override long ExecuteForCount(bool suppressParameterization = false)
         {
@@ -77,8 +75,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
                 buildQueryTree = false;
             }
             string countWhereClause = buildExternalQueryWhereClauseString();
-            var externalResults = DataAccess.ExecuteOdbcExternalQueryForCount(Class, _table, countWhereClause);
-            return externalResults;
+            return DataAccess.ExecuteOdbcExternalQueryForCount(Class, _table, countWhereClause);
         }
 
         /// <summary>

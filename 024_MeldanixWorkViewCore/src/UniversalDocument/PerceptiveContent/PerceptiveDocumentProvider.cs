@@ -295,8 +295,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
             {
                 throw new ArgumentException(@"Unable to find AttributeKeytypeMap with ID: " + keymapID.ToString());
             }
-            var result = ktm.ResolveObjectData(session, wvObject);
-            return result;
+            return ktm.ResolveObjectData(session, wvObject);
         }
 
         private ICoreObjectList<IObjectDocument> getDocumentList(ISession session, long objectId, string queryString)

@@ -934,8 +934,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
             if (columnID.StartsWith("keyword"))
             {
                 // Check for the updated column id.
-                var updatedColumnID = GetUpdatedColumnIDHelper(modifiedObjectList, columnID, out var om);
-                return updatedColumnID;
+                return GetUpdatedColumnIDHelper(modifiedObjectList, columnID, out var om);
             }
             else
             {

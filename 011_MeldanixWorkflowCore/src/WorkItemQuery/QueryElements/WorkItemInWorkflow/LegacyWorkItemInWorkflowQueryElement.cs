@@ -43,8 +43,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.WorkItemInWorkflow
 
         public override object Clone()
         {
-            var newElem = base.Clone() as LegacyWorkItemInWorkflowQueryElement;
-            return newElem;
+            return base.Clone() as LegacyWorkItemInWorkflowQueryElement;
         }
 
     }

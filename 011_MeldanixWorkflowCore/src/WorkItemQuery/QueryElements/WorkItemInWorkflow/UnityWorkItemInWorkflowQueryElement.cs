@@ -58,8 +58,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.WorkItemInWorkflow
 		/// </summary>
 		public override object Clone()
 		{
-			var cloned = base.Clone() as UnityWorkItemInWorkflowQueryElement;
-			return cloned;
+			return base.Clone() as UnityWorkItemInWorkflowQueryElement;
 		}
 
 		#endregion WorkItemInWorkflowQueryElementBase

@@ -139,8 +139,7 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.ReplaceApprovalUser
 				// failed.
 				if (args.IsSuspendedTaskTypeSupportedByClient(SuspendedTaskType.PrepareData_Generic))
 				{
-					var suspTask = GenerateSuspendedTask(session, approvalQueue.ApprovalProcess, item, showReplacedApproverUserDialog, showReplacedByUserDialog, configuration.PromptUserOnly);
-					return suspTask;
+					return GenerateSuspendedTask(session, approvalQueue.ApprovalProcess, item, showReplacedApproverUserDialog, showReplacedByUserDialog, configuration.PromptUserOnly);
 				}
 			}
 
@@ -463,8 +462,7 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.ReplaceApprovalUser
 				replaceTargetApprovers?.OrderBy(o => o.Item1)
 			);
 
-			var result = new ExecutionResult(new DisplayHTMLSuspendedTask(item) { HTML = replaceDialogContents });
-			return result;
+			return new ExecutionResult(new DisplayHTMLSuspendedTask(item) { HTML = replaceDialogContents });
 		}
 
 		/// <summary>
