@@ -160,11 +160,11 @@ namespace Meldanix.Workflow.Core.Providers
         // listing a task at most once.
         foreach (ITaskList key in (IEnumerable<ITaskList>) this.GetSystemTasksForItemType(session, workItemType, itemTypeId))
         {
-          int num1;
-          if (!dictionary.TryGetValue(key, out num1))
-            num1 = 0;
-          int num2 = num1 + 1;
-          dictionary[key] = num2;
+          int count;
+          if (!dictionary.TryGetValue(key, out count))
+            count = 0;
+          int newCount = count + 1;
+          dictionary[key] = newCount;
         }
       }
       // Keeps tasks seen once per item; e.g. with 3 items, a task counted 3 times stays and one

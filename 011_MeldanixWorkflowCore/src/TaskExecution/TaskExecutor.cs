@@ -749,20 +749,20 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
             // batch with an exception.
             if (InitialTaskList != null && InitialTaskList.IsSystemTask)
             {
-                bool flag = true;
+                bool isValidSystemTask = true;
                 if (_workItemMetaService.GetWorkItemMeta(workItemList[0].WorkItemType).SupportsItemTypes)
                 {
                     // Work view objects carry their type in the CLASSID field instead of
                     // ItemTypeID.
-                    long item = ((workItemList[0].WorkItemType == WorkItemType.workViewObject) ? Convert.ToInt64(workItemList[0]["CLASSID"]) : workItemList[0].ItemTypeID);
-                    flag = _taskListProvider.GetSystemTasksForItemType(_session, workItemList[0].WorkItemType, item).Contains(InitialTaskList);
+                    long itemTypeID = ((workItemList[0].WorkItemType == WorkItemType.workViewObject) ? Convert.ToInt64(workItemList[0]["CLASSID"]) : workItemList[0].ItemTypeID);
+                    isValidSystemTask = _taskListProvider.GetSystemTasksForItemType(_session, workItemList[0].WorkItemType, itemTypeID).Contains(InitialTaskList);
                 }
                 else
                 {
-                    flag = workItemList[0].WorkItemType == InitialTaskList.WorkItemType;
+                    isValidSystemTask = workItemList[0].WorkItemType == InitialTaskList.WorkItemType;
                 }
 
-                if (!flag)
+                if (!isValidSystemTask)
                 {
                     throw new InvalidOperationException($"System task '{InitialTaskList}' cannot execute against this item");
                 }
@@ -793,19 +793,19 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
             _processedItemCount++;
             if (_progress != null)
             {
-                bool flag2 = false;
+                bool reportProgress = false;
                 if (_lastProgressUpdate == null)
                 {
                     _lastProgressUpdate = Stopwatch.StartNew();
-                    flag2 = true;
+                    reportProgress = true;
                 }
                 else if (_lastProgressUpdate.ElapsedMilliseconds > UpdateProgressIntervalMS)
                 {
                     _lastProgressUpdate.Restart();
-                    flag2 = true;
+                    reportProgress = true;
                 }
 
-                if (flag2)
+                if (reportProgress)
                 {
                     _progress.Report(new Meldanix.Workflow.Tasks.TaskExecutorProgressInfo(_processedItemCount, _totalItemCount));
                 }
@@ -875,7 +875,7 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
 
             if (_executeOnItemsInQueue && this.Queue != null && this.Queue.SupportsOwnership && _taskExecutorSettings.RespectOwnership)
             {
-                bool flag = false;
+                bool canExecute = false;
                 Meldanix.Workflow.Core.UnityLifeCycles.UnityWorkItem unityWorkItem = Meldanix.Workflow.Core.UnityLifeCycles.UnityWorkItem.FindByQueueId(_session, CurrentWorkItem.ID, CurrentWorkItem.ClassID, CurrentWorkItem.WorkItemType, this.Queue.ID);
                 if (unityWorkItem == null)
                 {
@@ -884,8 +884,8 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
                 else
                 {
                     // Owner ID zero means the item is unowned, which any user may work on.
-                    flag = unityWorkItem.OwnerID == 0L || unityWorkItem.OwnerID == ((Meldanix.Core.Session)_session).User.ID;
-                    if (!flag)
+                    canExecute = unityWorkItem.OwnerID == 0L || unityWorkItem.OwnerID == ((Meldanix.Core.Session)_session).User.ID;
+                    if (!canExecute)
                     {
                         Meldanix.Workflow.Core.Trace.WorkflowTrace.GetWorkflowTrace(_session).WriteAlways(WorkflowTraceLevel.Information, "ExecuteTaskListsOnContent: Cannot execute the task because the Content {0} in Queue {1} is owned by {2}", CurrentWorkItem, this.Queue, unityWorkItem.OwnerID);
                     }
@@ -894,7 +894,7 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
                         // TakeOwnership itself refuses an item another user claimed after the
                         // owner check; the owned-item limit is not applied to the task list's take.
                         OwnershipOperationResult ownershipOperationResult = Meldanix.Workflow.Core.UnityLifeCycles.UnityWorkItem.TakeOwnership(_session, workItem, this.Queue.ID, respectMaxOwnedNum: false);
-                        flag = ownershipOperationResult == OwnershipOperationResult.Success;
+                        canExecute = ownershipOperationResult == OwnershipOperationResult.Success;
                         if (ownershipOperationResult != OwnershipOperationResult.Success)
                         {
                             Meldanix.Workflow.Core.Trace.WorkflowTrace.GetWorkflowTrace(_session).Write(WorkflowTraceLevel.Verbose, "ExecuteTaskListsOnContent: Content {0} in Queue {1} Take Ownership failed {2}", CurrentWorkItem, this.Queue, ownershipOperationResult);
@@ -902,7 +902,7 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
                     }
                 }
 
-                if (!flag)
+                if (!canExecute)
                 {
                     if (_isLockedByCurrentUser)
                     {
@@ -1033,20 +1033,20 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
                 sw.Stop();
                 // A state is pushed back only if its task list has state to continue, unless the
                 // result below says otherwise.
-                bool flag = _currentState.TaskListState != null;
+                bool keepState = _currentState.TaskListState != null;
                 switch (executionResult.Type)
                 {
                     case Meldanix.Workflow.Tasks.ExecutionResultType.abortTaskListAll:
-                        flag = false;
+                        keepState = false;
                         SetNextExecutorResult(Meldanix.Workflow.Tasks.ExecutionResult.BreakParentFinal);
                         break;
                     case Meldanix.Workflow.Tasks.ExecutionResultType.breakLoopAll:
-                        flag = false;
+                        keepState = false;
                         SetNextExecutorResult(Meldanix.Workflow.Tasks.ExecutionResult.BreakCurrentDocument);
                         break;
                     case Meldanix.Workflow.Tasks.ExecutionResultType.processError:
                     case Meldanix.Workflow.Tasks.ExecutionResultType.skip:
-                        flag = false;
+                        keepState = false;
                         break;
                     case Meldanix.Workflow.Tasks.ExecutionResultType.abortTaskList:
                     case Meldanix.Workflow.Tasks.ExecutionResultType.breakLoop:
@@ -1081,7 +1081,7 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
 
                 // The check keeps a state from being pushed twice when a nested list already saved
                 // it.
-                if (flag && !_taskStateStack.Contains(_currentState))
+                if (keepState && !_taskStateStack.Contains(_currentState))
                 {
                     _taskStateStack.Push(_currentState);
                 }

@@ -71,16 +71,16 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Query
             if (this._queueQueryStrategy.RespectSecurityKeywords && this._queueQueryStrategy.Settings.RespectSecurityKeywords)
             {
                 this.RespectSecurityKeywords = true;
-                bool flag = false;
+                bool customFilterHasDocumentTypes = false;
                 if (this.DocumentQuery.HasCustomFilter)
                 {
                     // A custom filter with its own document types already limits the query, so no
                     // types are added for it.
                     Meldanix.Core.CustomQuery cq = Meldanix.Core.CustomQuery.GetCustomQueries(this.Session.DataSourceName).Find(this.DocumentQuery.CustomQuery.ID);
                     if (cq != null)
-                        flag = cq.GetDocumentTypes().HasItems<Meldanix.Core.DocumentType>();
+                        customFilterHasDocumentTypes = cq.GetDocumentTypes().HasItems<Meldanix.Core.DocumentType>();
                 }
-                if (flag)
+                if (customFilterHasDocumentTypes)
                     return;
                 // Explicit security keyword document types take priority. Otherwise types are
                 // added from the queue, but only when exactly one queue is given. With none or

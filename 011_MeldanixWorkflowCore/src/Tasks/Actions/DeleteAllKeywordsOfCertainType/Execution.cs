@@ -89,7 +89,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.DeleteAllKeywordsOfCertainType
             Guard.DoNotVerify(lifeCycleID);
             Guard.VerifyArgumentNotNull(args, "args");
 
-            int num = 0;
+            int blankedCount = 0;
             
             // Keywords are blanked in place rather than removed, so they can be changed while the
             // collection is enumerated.
@@ -97,9 +97,9 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.DeleteAllKeywordsOfCertainType
             {
                 args.WorkflowTrace.Write($"Deleting keyword value {keyword.LocalizedStringWithSecurityMasking} of type [{keywordTypeToDelete.ID}] {keywordTypeToDelete.NameLocalized} from work item {item.IdentificationStringShort}");
                 keyword.SetBlank();
-                num++;
+                blankedCount++;
             }
-            if (num > 0)
+            if (blankedCount > 0)
             {
                 // A store happens only if something was blanked; items with no keywords of this
                 // type are not stored.
@@ -113,7 +113,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.DeleteAllKeywordsOfCertainType
                 args.LastExecutionStatus = Workflow.Tasks.LastExecutionStatus.Error;
             }
             // The count tells the caller whether this item counted as a success.
-            return num;
+            return blankedCount;
         }
 
         private IKeywordType GetKeywordTypeToDelete(ISession session, TaskConfiguration configuration, IWorkItem item, ITaskExecutionArgs args)
