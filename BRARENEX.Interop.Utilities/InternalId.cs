@@ -32,16 +32,16 @@ namespace BRARENEX.Interop.Utilities
       return this.Value.ToString();
     }
 
-    public static bool operator ==(InternalID<T> lhs, InternalID<T> zenletra)
+    public static bool operator ==(InternalID<T> lhs, InternalID<T> rhs)
     {
       // Both sides must be initialized, so default(InternalID<T>) == default(InternalID<T>) is
       // false.
-      return (lhs._initalized && zenletra._initalized && lhs._value == zenletra._value);
+      return (lhs._initalized && rhs._initalized && lhs._value == rhs._value);
     }
 
-    public static bool operator !=(InternalID<T> lhs, InternalID<T> zenletra)
+    public static bool operator !=(InternalID<T> lhs, InternalID<T> rhs)
     {
-      return !(lhs == zenletra);
+      return !(lhs == rhs);
     }
 
     public override bool Equals(object obj)

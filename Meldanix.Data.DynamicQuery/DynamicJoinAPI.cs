@@ -13,10 +13,10 @@ namespace Meldanix.Data.DynamicQuery
 		IDynamicJoin,
 		IDynamicStartJoinCondition,
 		IDynamicJoinColumn<IDynamicJoinOperator>,
-		IDynamicZENLETRAJoin,
-		IDynamicJoinColumn<IDynamicPostZENLETRAJoin>,
+		IDynamicRHSJoin,
+		IDynamicJoinColumn<IDynamicPostRHSJoin>,
 		IDynamicJoinOperator,
-		IDynamicPostZENLETRAJoin,
+		IDynamicPostRHSJoin,
 		IDynamicJoinConnector,
 		IEndJoin,
 		IDynamicJoinEndScopedConstraint,
@@ -71,10 +71,10 @@ namespace Meldanix.Data.DynamicQuery
 				string actualAlias = generateKeyTableAlias(alias, keywordObject);
 				DatabaseColumn lhs = DatabaseColumn.Create(actualAlias,
 							DatabaseColumn.Create(dualTable.TableDefinition.Columns[0].ColumnName, dualTable.TableDefinition));
-				DatabaseColumn zenletra = DatabaseColumn.Create(alias,
+				DatabaseColumn rhs = DatabaseColumn.Create(alias,
 							DatabaseColumn.Create(keywordObject.TableDefinition.Columns[1].ColumnName, keywordObject.TableDefinition));
 				rtn = new JoinClauseBuilder(dualTable, actualAlias, internalJoinType, Logger.Instance);
-				rtn.AddEqualsColumnCondition(zenletra, lhs);
+				rtn.AddEqualsColumnCondition(rhs, lhs);
 			}
 			
 			return rtn;
@@ -136,9 +136,9 @@ namespace Meldanix.Data.DynamicQuery
 			get { return this; }
 		}
 
-		#region IDynamicZENLETRAJoin Implementation
+		#region IDynamicRHSJoin Implementation
 
-		IDynamicPostZENLETRAJoin IDynamicZENLETRAJoin.Value
+		IDynamicPostRHSJoin IDynamicRHSJoin.Value
 		{
 			get
 			{
@@ -149,36 +149,36 @@ namespace Meldanix.Data.DynamicQuery
 			}
 		}
 
-		IDynamicPostZENLETRAJoin IDynamicZENLETRAJoin.ConstantValue(object constval)
+		IDynamicPostRHSJoin IDynamicRHSJoin.ConstantValue(object constval)
 		{
 			Guard.VerifyArgumentNotNull(constval);
 
 			_fluentJoinClauseBuilder.Build(constval, _joinClauseBuilder);
 			return this;
 		}
-		#endregion IDynamicZENLETRAJoin Implementation
+		#endregion IDynamicRHSJoin Implementation
 
-		#region IDynamicPostZENLETRAJoin Implementation
+		#region IDynamicPostRHSJoin Implementation
 
 		/// <summary>
 		/// The right-hand column completes the pending condition. This relies on Column and an
 		/// operator having been called first.
 		/// </summary>
-		IDynamicPostZENLETRAJoin IDynamicJoinColumn<IDynamicPostZENLETRAJoin>.Column(DatabaseColumn column)
+		IDynamicPostRHSJoin IDynamicJoinColumn<IDynamicPostRHSJoin>.Column(DatabaseColumn column)
 		{
 			_fluentJoinClauseBuilder.Build(column, _joinClauseBuilder);
 			return this;
 		}
 
-		IDynamicPostZENLETRAJoin IDynamicJoinColumn<IDynamicPostZENLETRAJoin>.Column(string tableAlias, DatabaseColumn column)
+		IDynamicPostRHSJoin IDynamicJoinColumn<IDynamicPostRHSJoin>.Column(string tableAlias, DatabaseColumn column)
 		{
-			return ((IDynamicJoinColumn<IDynamicPostZENLETRAJoin>)this).Column(DatabaseColumn.Create(tableAlias, column));
+			return ((IDynamicJoinColumn<IDynamicPostRHSJoin>)this).Column(DatabaseColumn.Create(tableAlias, column));
 		}
-		#endregion IDynamicPostZENLETRAJoin Implementation
+		#endregion IDynamicPostRHSJoin Implementation
 
 		#region IDynamicJoinOperator Implementation
 
-		IDynamicZENLETRAJoin IDynamicJoinOperator.Equals
+		IDynamicRHSJoin IDynamicJoinOperator.Equals
 		{
 			get
 			{
@@ -187,7 +187,7 @@ namespace Meldanix.Data.DynamicQuery
 			}
 		}
 
-		IDynamicZENLETRAJoin IDynamicJoinOperator.GreaterThanEquals
+		IDynamicRHSJoin IDynamicJoinOperator.GreaterThanEquals
 		{
 			get
 			{
@@ -196,7 +196,7 @@ namespace Meldanix.Data.DynamicQuery
 			}
 		}
 
-		IDynamicZENLETRAJoin IDynamicJoinOperator.LessThanEquals
+		IDynamicRHSJoin IDynamicJoinOperator.LessThanEquals
 		{
 			get
 			{
@@ -205,7 +205,7 @@ namespace Meldanix.Data.DynamicQuery
 			}
 		}
 
-		IDynamicZENLETRAJoin IDynamicJoinOperator.LessThan
+		IDynamicRHSJoin IDynamicJoinOperator.LessThan
 		{
 			get
 			{
@@ -214,7 +214,7 @@ namespace Meldanix.Data.DynamicQuery
 			}
 		}
 
-		IDynamicZENLETRAJoin IDynamicJoinOperator.GreaterThan
+		IDynamicRHSJoin IDynamicJoinOperator.GreaterThan
 		{
 			get
 			{
@@ -223,7 +223,7 @@ namespace Meldanix.Data.DynamicQuery
 			}
 		}
 
-		IDynamicZENLETRAJoin IDynamicJoinOperator.NotEquals
+		IDynamicRHSJoin IDynamicJoinOperator.NotEquals
 		{
 			get
 			{
@@ -232,7 +232,7 @@ namespace Meldanix.Data.DynamicQuery
 			}
 		}
 
-		IDynamicZENLETRAJoin IDynamicJoinOperator.Like
+		IDynamicRHSJoin IDynamicJoinOperator.Like
 		{
 			get
 			{
@@ -283,7 +283,7 @@ namespace Meldanix.Data.DynamicQuery
 		}
 		#endregion IDynamicJoinBeginScopedConstraint Implementation
 
-		IDynamicPostZENLETRAJoin IDynamicJoinEndScopedConstraint.EndScope
+		IDynamicPostRHSJoin IDynamicJoinEndScopedConstraint.EndScope
 		{
 			get
 			{
@@ -293,7 +293,7 @@ namespace Meldanix.Data.DynamicQuery
 		}
 
 		#region IDynamicJoinCondition Implementation
-		IDynamicPostZENLETRAJoin IDynamicJoinCondition.Condition(JoinCondition cond)
+		IDynamicPostRHSJoin IDynamicJoinCondition.Condition(JoinCondition cond)
 		{
 			Guard.VerifyArgumentNotNull(cond);
 

@@ -7,7 +7,7 @@ namespace Meldanix.Data.DynamicQuery
 	/// Builds a standalone join condition that is merged into a join later, through
 	/// IDynamicJoinCondition.Condition.
 	/// </summary>
-	internal class DynamicJoinConditionAPI : IDynamicJoinCondOperator, IDynamicPostZENLETRAJoinCond, IEndJoinCondition, IDynamicJoinColumn<IDynamicPostZENLETRAJoinCond>, IDynamicZENLETRAJoinCond
+	internal class DynamicJoinConditionAPI : IDynamicJoinCondOperator, IDynamicPostRHSJoinCond, IEndJoinCondition, IDynamicJoinColumn<IDynamicPostRHSJoinCond>, IDynamicRHSJoinCond
 	{
 		private FluentJoinClauseBuilder _fluentBuilder;
 
@@ -17,7 +17,7 @@ namespace Meldanix.Data.DynamicQuery
 		}
 
 		#region IDynamicJoinCondOperator Implementation
-		IDynamicZENLETRAJoinCond IDynamicJoinCondOperator.Equals
+		IDynamicRHSJoinCond IDynamicJoinCondOperator.Equals
 		{
 			get
 			{
@@ -28,32 +28,32 @@ namespace Meldanix.Data.DynamicQuery
 		#endregion IDynamicJoinCondOperator Implementation
 
 		#region IDynamicJoinColumn Implementation
-		public IDynamicPostZENLETRAJoinCond Column(DatabaseColumn databaseColumn)
+		public IDynamicPostRHSJoinCond Column(DatabaseColumn databaseColumn)
 		{
 			_fluentBuilder.SetColumn(databaseColumn);
 			return this;
 		}
 
-		public IDynamicPostZENLETRAJoinCond Column(string tableAlias, DatabaseColumn databaseColumn)
+		public IDynamicPostRHSJoinCond Column(string tableAlias, DatabaseColumn databaseColumn)
 		{
 			_fluentBuilder.SetColumn(DatabaseColumn.Create(tableAlias, databaseColumn));
 			return this;
 		}
 		#endregion IDynamicJoinColumn Implementation
 
-		#region IDynamicZENLETRAJoinCond Implementation
-		public IDynamicPostZENLETRAJoinCond ConstantValue(object constval)
+		#region IDynamicRHSJoinCond Implementation
+		public IDynamicPostRHSJoinCond ConstantValue(object constval)
 		{
 			_fluentBuilder.SetConstantValue(constval);
 			return this;
 		}
-		#endregion IDynamicZENLETRAJoinCond Implementation
+		#endregion IDynamicRHSJoinCond Implementation
 
-		#region IDynamicPostZENLETRAJoinCond Implementation
+		#region IDynamicPostRHSJoinCond Implementation
 		/// <summary>
 		/// Does not change the builder. It only moves the chain on.
 		/// </summary>
-		public IDynamicPostZENLETRAJoinCond Value
+		public IDynamicPostRHSJoinCond Value
 		{
 			get
 			{
@@ -61,7 +61,7 @@ namespace Meldanix.Data.DynamicQuery
 			}
 		}
 
-		#endregion IDynamicPostZENLETRAJoinCond Implementation
+		#endregion IDynamicPostRHSJoinCond Implementation
 
 		#region IEndJoinCondition Implementation
 		public JoinCondition End

@@ -100,11 +100,11 @@ namespace Meldanix.Data.DynamicQuery
 				columns = lcol;
 
 				DatabaseColumn lhs = DatabaseColumn.Create(dualTable.TableDefinition.Columns[0].ColumnName, dualTable.TableDefinition);
-				DatabaseColumn zenletra = DatabaseColumn.Create(dynamicKeywordTable.TableDefinition.Columns[1].ColumnName,  dynamicKeywordTable.TableDefinition);
+				DatabaseColumn rhs = DatabaseColumn.Create(dynamicKeywordTable.TableDefinition.Columns[1].ColumnName,  dynamicKeywordTable.TableDefinition);
 				// The join has no alias. Unlike the joins made by DynamicJoinAPI, its condition is
 				// written as keyword table column equals dual table column.
 				JoinClauseBuilder jb = new JoinClauseBuilder(dualTable, null, InternalJoinType.Inner, Logger.Instance);
-				jb.AddEqualsColumnCondition(lhs, zenletra);
+				jb.AddEqualsColumnCondition(lhs, rhs);
 				_selectBuilder.AddJoinClause(jb);
 			}
 

@@ -16,14 +16,14 @@ namespace Meldanix.Data.DynamicQuery {
     }
 
     /// <summary>
-    /// Interface for having an operator and ZENLETRA in a join condition
+    /// Interface for having an operator and RHS in a join condition
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
     public interface IDynamicJoinCondOperator {
         /// <summary>
         /// Hides object.Equals for this type; this property starts a join condition.
         /// </summary>
-        IDynamicZENLETRAJoinCond Equals { get; }
+        IDynamicRHSJoinCond Equals { get; }
     }
 
     /// <summary>
@@ -34,7 +34,7 @@ namespace Meldanix.Data.DynamicQuery {
         /// <summary>
         /// Adds a predefined JoinCondition to the join.
         /// </summary>
-        IDynamicPostZENLETRAJoin Condition(JoinCondition cond);
+        IDynamicPostRHSJoin Condition(JoinCondition cond);
     }
 
     /// <summary>
@@ -57,7 +57,7 @@ namespace Meldanix.Data.DynamicQuery {
         /// <summary>
         /// Closes the scope opened by BeginScope, so scopes must stay balanced.
         /// </summary>
-        IDynamicPostZENLETRAJoin EndScope { get; }
+        IDynamicPostRHSJoin EndScope { get; }
     }
 
     /// <summary>
@@ -68,13 +68,13 @@ namespace Meldanix.Data.DynamicQuery {
         /// <summary>
         /// Equals hides object.Equals; each operator leads to the right-hand side step.
         /// </summary>
-        IDynamicZENLETRAJoin Equals { get; }
-        IDynamicZENLETRAJoin GreaterThanEquals { get; }
-        IDynamicZENLETRAJoin LessThanEquals { get; }
-        IDynamicZENLETRAJoin GreaterThan { get; }
-        IDynamicZENLETRAJoin LessThan { get; }
-        IDynamicZENLETRAJoin NotEquals { get; }
-        IDynamicZENLETRAJoin Like { get; }
+        IDynamicRHSJoin Equals { get; }
+        IDynamicRHSJoin GreaterThanEquals { get; }
+        IDynamicRHSJoin LessThanEquals { get; }
+        IDynamicRHSJoin GreaterThan { get; }
+        IDynamicRHSJoin LessThan { get; }
+        IDynamicRHSJoin NotEquals { get; }
+        IDynamicRHSJoin Like { get; }
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ using System.ComponentModel;
 
 namespace Meldanix.Data.DynamicQuery {
     /// <summary>
-    /// Interface for having a NULL ZENLETRA in a where clause
+    /// Interface for having a NULL RHS in a where clause
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
     public interface IDynamicNullWhereValue {

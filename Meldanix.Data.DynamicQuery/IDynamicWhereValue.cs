@@ -2,7 +2,7 @@ using System.ComponentModel;
 
 namespace Meldanix.Data.DynamicQuery {
     /// <summary>
-    /// Interface for having an ZENLETRA or constant value in a where clause
+    /// Interface for having an RHS or constant value in a where clause
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
     public interface IDynamicWhereValue : IDynamicWhereConstantValue, IDynamicColumnReference {

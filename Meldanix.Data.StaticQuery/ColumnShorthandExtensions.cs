@@ -53,12 +53,12 @@ namespace Meldanix.Data.StaticQuery
                 _operator = joinOperator;
             }
 
-            public IPostZENLETRAJoin Equals(DatabaseColumn column)
+            public IPostRHSJoin Equals(DatabaseColumn column)
             {
                 return _operator.Equals.Column(column);
             }
 
-            public IPostZENLETRAJoin Equals<T>(DatabaseColumn column) where T : DataObject
+            public IPostRHSJoin Equals<T>(DatabaseColumn column) where T : DataObject
             {
                 return Equals(column);
             }

@@ -54,6 +54,6 @@ namespace Meldanix.Data.StaticQuery {
         /// <summary>
         /// Must match an earlier BeginScope.
         /// </summary>
-        IPostZENLETRAJoin EndScope { get; }
+        IPostRHSJoin EndScope { get; }
     }
 }

@@ -11,11 +11,11 @@ namespace Meldanix.Data.StaticQuery
     [EditorBrowsable(EditorBrowsableState.Never)]
     public interface IJoinOnColumn
     {
-        IPostZENLETRAJoin Equals(DatabaseColumn column);
+        IPostRHSJoin Equals(DatabaseColumn column);
 
         /// <summary>
         /// T names the table of the right column; the column itself carries its table.
         /// </summary>
-        IPostZENLETRAJoin Equals<T>(DatabaseColumn column) where T : DataObject;
+        IPostRHSJoin Equals<T>(DatabaseColumn column) where T : DataObject;
     }
 }

@@ -145,13 +145,13 @@ namespace Meldanix.Data.StaticQuery
     public interface INullWhereValue
     {
         /// <summary>
-        /// ZENLETRA specify a passthrough of the Column or Value to only Null.
+        /// RHS specify a passthrough of the Column or Value to only Null.
         /// </summary>
         /// <returns>IPostWhereValue</returns>
         IPostWhereValue Null { get; }
 
         /// <summary>
-        /// ZENLETRA specify a passthrough of the Column or Value to null or empty.
+        /// RHS specify a passthrough of the Column or Value to null or empty.
         /// This is to apply to string datatypes.
         /// </summary>
         /// <returns>IPostWhereValue</returns>
@@ -166,13 +166,13 @@ namespace Meldanix.Data.StaticQuery
     public interface IWhereConstantValue
     {
         /// <summary>
-        /// ZENLETRA specify a constant value to the query.
+        /// RHS specify a constant value to the query.
         /// </summary>
         /// <param name="constval">Object to use as a constant value.</param>
         IPostWhereValue ConstantValue(object constval);
 
         /// <summary>
-        /// ZENLETRA specify a constant value of the given type to the query.
+        /// RHS specify a constant value of the given type to the query.
         /// </summary>
         IPostWhereValue ConstantValue<T>(T constval);
     }
@@ -236,35 +236,35 @@ namespace Meldanix.Data.StaticQuery
     public interface IWhereColumnValue
     {
         /// <summary>
-        /// ZENLETRA specify the column to use for comparisons to the LHS column.
+        /// RHS specify the column to use for comparisons to the LHS column.
         /// </summary>
         IPostWhereValue Column(DatabaseColumn column);
 
         /// <summary>
-        /// ZENLETRA specify the column to use for comparisons to the LHS column.
+        /// RHS specify the column to use for comparisons to the LHS column.
         /// </summary>
         /// <param name="tableAlias">Alias to use for the associated DatabaseTable to Column</param>
         IPostWhereValue Column(string tableAlias, DatabaseColumn column);
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public interface IRHSJoin : IJoinColumn<IPostZENLETRAJoin>
+    public interface IRHSJoin : IJoinColumn<IPostRHSJoin>
     {
         /// <summary>
         /// Value takes the right side without a column or a constant, in the same way the where
         /// value step does.
         /// </summary>
-        IPostZENLETRAJoin Value { get; }
+        IPostRHSJoin Value { get; }
         /// <summary>
-        /// ZENLETRA specify a constant value to the query.
+        /// RHS specify a constant value to the query.
         /// </summary>
         /// <param name="constval">Object to use as a constant value.</param>
-        IPostZENLETRAJoin ConstantValue(object constval);
+        IPostRHSJoin ConstantValue(object constval);
 
         /// <summary>
-        /// ZENLETRA specify a constant value of the given type to the query.
+        /// RHS specify a constant value of the given type to the query.
         /// </summary>
-        IPostZENLETRAJoin ConstantValue<T>(T constval);
+        IPostRHSJoin ConstantValue<T>(T constval);
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
@@ -285,7 +285,7 @@ namespace Meldanix.Data.StaticQuery
     public interface IWhereValue : IWhereConstantValue, IWhereColumnValue
     {
         /// <summary>
-        /// ZENLETRA specify a passthrough of the Column or Value to only Null.
+        /// RHS specify a passthrough of the Column or Value to only Null.
         /// </summary>
         /// <returns>IPostWhereValue</returns>
         IPostWhereValue Value { get; }
@@ -313,7 +313,7 @@ namespace Meldanix.Data.StaticQuery
         IPostWhereValue Values { get; }
 
         /// <summary>
-        /// ZENLETRA specify a constant value to the query.
+        /// RHS specify a constant value to the query.
         /// </summary>
         /// <param name="constValues">Collection of constant values.</param>
         IPostWhereValue ConstantValues(params object[] constValues);

@@ -161,111 +161,111 @@ namespace Meldanix.Data
 		/// Passes another value to the right hand side of the statement for evaluation
 		/// </summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(int value);
+		ICaseWhenRHS ConstantValue(int value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(long value);
+		ICaseWhenRHS ConstantValue(long value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(short value);
+		ICaseWhenRHS ConstantValue(short value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(ushort value);
+		ICaseWhenRHS ConstantValue(ushort value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(uint value);
+		ICaseWhenRHS ConstantValue(uint value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(ulong value);
+		ICaseWhenRHS ConstantValue(ulong value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(decimal value);
+		ICaseWhenRHS ConstantValue(decimal value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(double value);
+		ICaseWhenRHS ConstantValue(double value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(DateTime value);
+		ICaseWhenRHS ConstantValue(DateTime value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(DateTimeOffset value);
+		ICaseWhenRHS ConstantValue(DateTimeOffset value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(string value);
+		ICaseWhenRHS ConstantValue(string value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(char value);
+		ICaseWhenRHS ConstantValue(char value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(bool value);
+		ICaseWhenRHS ConstantValue(bool value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
 		/// <remarks>Needed for passing enum values as constant values.</remarks>
-		ICaseWhenZENLETRA ConstantValue(Enum value);
+		ICaseWhenRHS ConstantValue(Enum value);
 
 		/// <summary>
 		/// Passes another value to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="value">input</param>
-		ICaseWhenZENLETRA ConstantValue(float value);
+		ICaseWhenRHS ConstantValue(float value);
 
 		/// <summary>
 		/// Passes another column to the right hand side of the statement for evaluation
 		///</summary>
 		/// <param name="column">input</param>
-		ICaseWhenZENLETRA Column(DatabaseColumn column);
+		ICaseWhenRHS Column(DatabaseColumn column);
 
 		/// <summary>
 		/// Placehold for value
 		/// </summary>
-		ICaseWhenZENLETRA Value {get;}
+		ICaseWhenRHS Value {get;}
 	}
 
 	/// <summary>
-	/// Interface methods defined in ICaseWhenZENLETRA
+	/// Interface methods defined in ICaseWhenRHS
 	/// </summary>
 	/// <remarks>Not meant to be consumed directly by product teams. Ignore.</remarks>
 	[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-	public interface ICaseWhenZENLETRA
+	public interface ICaseWhenRHS
 	{
 		/// <summary>
 		/// Passes to then state for processing

@@ -10,6 +10,6 @@ namespace Meldanix.Data
 		/// <summary>
 		/// Initializes null state checking for the previous column
 		/// </summary>
-		ICaseWhenZENLETRA Null {get;}
+		ICaseWhenRHS Null {get;}
 	}
 }

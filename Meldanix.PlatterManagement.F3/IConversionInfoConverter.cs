@@ -9,7 +9,7 @@ namespace Meldanix.PlatterManagement.F3
     public interface IConversionInfoConverter
     {
         /// <summary>
-        /// Gets the current values of the ZENLETRAConversionInfo global data structure and and writes them into an Element List.
+        /// Gets the current values of the RHSConversionInfo global data structure and and writes them into an Element List.
         ///</summary>
         ElementList GetElementListFromConversionOptionalInfo(ConversionOptionalInfo optionalInfo);
 

@@ -616,18 +616,18 @@ namespace Meldanix.WorkView.Core
             if ((fullTrigger.TestType == 1) && StringUtils.IsNotNullOrEmpty(fullTrigger.TestDataAddress))
             {
                 sb.Append(" WHERE t0.activestatus = 0");
-                string testZENLETRA = "";
+                string testRHS = "";
                 // IsBlank and IsNotBlank take no right-hand side, so the quoted literal is left
                 // out for them.
-                if ((fullTrigger.TestOperator != wvOperator.IsBlank) && (fullTrigger.TestOperator != wvOperator.IsNotBlank)) // ZENLETRA is not a constant for these two operators :: Bug 70020
+                if ((fullTrigger.TestOperator != wvOperator.IsBlank) && (fullTrigger.TestOperator != wvOperator.IsNotBlank)) // RHS is not a constant for these two operators :: Bug 70020
                 {
                     // Single quotes are doubled so that a resolved test value containing an
                     // apostrophe stays inside its SQL literal, e.g. O'Neil becomes 'O''Neil'.
-                    testZENLETRA = " '" + (DataObjectHelper.WorkViewUtility.ResolveStringValue(Object, fullTrigger.TestValue, false) ?? "").Replace("'", "''") + "'";
+                    testRHS = " '" + (DataObjectHelper.WorkViewUtility.ResolveStringValue(Object, fullTrigger.TestValue, false) ?? "").Replace("'", "''") + "'";
                 }
 
                 sb.AppendFormat(" AND {0} {1}{2}",
-                    getAttributeColumnName(fullTrigger.TestDataAddress, mapSourceNameToColumnAlias), WorkViewUtilities.OperatorToString(fullTrigger.TestOperator), testZENLETRA);
+                    getAttributeColumnName(fullTrigger.TestDataAddress, mapSourceNameToColumnAlias), WorkViewUtilities.OperatorToString(fullTrigger.TestOperator), testRHS);
 
             }
             else if (fullTrigger.TestType == 3)

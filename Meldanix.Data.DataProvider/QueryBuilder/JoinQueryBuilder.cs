@@ -291,85 +291,85 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
             return copiedLeftJoinBuilder;
         }
 
-        internal void AddEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+        internal void AddEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
         {
             Guard.VerifyArgumentNotNull(lhsDatabaseColumn, "lhsDatabaseColumn");
-            Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, "zenletraDatabaseColumn");
+            Guard.VerifyArgumentNotNull(rhsDatabaseColumn, "rhsDatabaseColumn");
             _joinItems.Add(tableMap =>
             {
                 // Both columns are resolved through the table map, and either one being aliased
                 // rejects the whole condition.
                 var mappedLhsJoinColumn = validateColumnForJoinClause(lhsDatabaseColumn, tableMap);
-                var mappedZenletraJoinColumn = validateColumnForJoinClause(zenletraDatabaseColumn, tableMap);
+                var mappedRhsJoinColumn = validateColumnForJoinClause(rhsDatabaseColumn, tableMap);
                 // The type comparison only logs at debug level and never stops the build, so
                 // mismatched column types still produce a join condition.
-                validateColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
-                return new JoinColumnEqualsColumnCondition(mappedLhsJoinColumn, mappedZenletraJoinColumn);
+                validateColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
+                return new JoinColumnEqualsColumnCondition(mappedLhsJoinColumn, mappedRhsJoinColumn);
             });
         }
 
-        internal void AddGreaterThanColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+        internal void AddGreaterThanColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
         {
             Guard.VerifyArgumentNotNull(lhsDatabaseColumn, "lhsDatabaseColumn");
-            Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, "zenletraDatabaseColumn");
+            Guard.VerifyArgumentNotNull(rhsDatabaseColumn, "rhsDatabaseColumn");
             _joinItems.Add(tableMap =>
             {
                 var mappedLhsJoinColumn = validateColumnForJoinClause(lhsDatabaseColumn, tableMap);
-                var mappedZenletraJoinColumn = validateColumnForJoinClause(zenletraDatabaseColumn, tableMap);
-                validateColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
-                return new JoinColumnGreaterThanColumnCondition(mappedLhsJoinColumn, mappedZenletraJoinColumn);
+                var mappedRhsJoinColumn = validateColumnForJoinClause(rhsDatabaseColumn, tableMap);
+                validateColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
+                return new JoinColumnGreaterThanColumnCondition(mappedLhsJoinColumn, mappedRhsJoinColumn);
             });
         }
 
-        internal void AddGreaterThanOrEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+        internal void AddGreaterThanOrEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
         {
             Guard.VerifyArgumentNotNull(lhsDatabaseColumn, "lhsDatabaseColumn");
-            Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, "zenletraDatabaseColumn");
+            Guard.VerifyArgumentNotNull(rhsDatabaseColumn, "rhsDatabaseColumn");
             _joinItems.Add(tableMap =>
             {
                 var mappedLhsJoinColumn = validateColumnForJoinClause(lhsDatabaseColumn, tableMap);
-                var mappedZenletraJoinColumn = validateColumnForJoinClause(zenletraDatabaseColumn, tableMap);
-                validateColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
-                return new JoinColumnGreaterThanEqualsColumnCondition(mappedLhsJoinColumn, mappedZenletraJoinColumn);
+                var mappedRhsJoinColumn = validateColumnForJoinClause(rhsDatabaseColumn, tableMap);
+                validateColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
+                return new JoinColumnGreaterThanEqualsColumnCondition(mappedLhsJoinColumn, mappedRhsJoinColumn);
             });
         }
 
-        internal void AddLessThanColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+        internal void AddLessThanColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
         {
             Guard.VerifyArgumentNotNull(lhsDatabaseColumn, "lhsDatabaseColumn");
-            Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, "zenletraDatabaseColumn");
+            Guard.VerifyArgumentNotNull(rhsDatabaseColumn, "rhsDatabaseColumn");
             _joinItems.Add(tableMap =>
             {
                 var mappedLhsJoinColumn = validateColumnForJoinClause(lhsDatabaseColumn, tableMap);
-                var mappedZenletraJoinColumn = validateColumnForJoinClause(zenletraDatabaseColumn, tableMap);
-                validateColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
-                return new JoinColumnLessThanColumnCondition(mappedLhsJoinColumn, mappedZenletraJoinColumn);
+                var mappedRhsJoinColumn = validateColumnForJoinClause(rhsDatabaseColumn, tableMap);
+                validateColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
+                return new JoinColumnLessThanColumnCondition(mappedLhsJoinColumn, mappedRhsJoinColumn);
             });
         }
 
-        internal void AddLessThanOrEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+        internal void AddLessThanOrEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
         {
             Guard.VerifyArgumentNotNull(lhsDatabaseColumn, "lhsDatabaseColumn");
-            Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, "zenletraDatabaseColumn");
+            Guard.VerifyArgumentNotNull(rhsDatabaseColumn, "rhsDatabaseColumn");
             _joinItems.Add(tableMap =>
             {
                 var mappedLhsJoinColumn = validateColumnForJoinClause(lhsDatabaseColumn, tableMap);
-                var mappedZenletraJoinColumn = validateColumnForJoinClause(zenletraDatabaseColumn, tableMap);
-                validateColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
-                return new JoinColumnLessThanEqualsColumnCondition(mappedLhsJoinColumn, mappedZenletraJoinColumn);
+                var mappedRhsJoinColumn = validateColumnForJoinClause(rhsDatabaseColumn, tableMap);
+                validateColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
+                return new JoinColumnLessThanEqualsColumnCondition(mappedLhsJoinColumn, mappedRhsJoinColumn);
             });
         }
 
-        internal void AddNotEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+        internal void AddNotEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
         {
             Guard.VerifyArgumentNotNull(lhsDatabaseColumn, "lhsDatabaseColumn");
-            Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, "zenletraDatabaseColumn");
+            Guard.VerifyArgumentNotNull(rhsDatabaseColumn, "rhsDatabaseColumn");
             _joinItems.Add(tableMap =>
             {
                 var mappedLhsJoinColumn = validateColumnForJoinClause(lhsDatabaseColumn, tableMap);
-                var mappedZenletraJoinColumn = validateColumnForJoinClause(zenletraDatabaseColumn, tableMap);
-                validateColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
-                return new JoinColumnNotEqualsColumnCondition(mappedLhsJoinColumn, mappedZenletraJoinColumn);
+                var mappedRhsJoinColumn = validateColumnForJoinClause(rhsDatabaseColumn, tableMap);
+                validateColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
+                return new JoinColumnNotEqualsColumnCondition(mappedLhsJoinColumn, mappedRhsJoinColumn);
             });
         }
 

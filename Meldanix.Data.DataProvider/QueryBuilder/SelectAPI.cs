@@ -45,10 +45,10 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
     IJoinType,
     IWhere,
     IRHSJoin,
-    IJoinColumn<IPostZENLETRAJoin>,
+    IJoinColumn<IPostRHSJoin>,
     IJoinColumn<IJoinOperator>,
     IJoinColumn<IPostSort>,
-    IPostZENLETRAJoin,
+    IPostRHSJoin,
     IJoinConnector,
     IJoinEndScopedConstraint,
     IPostSort,
@@ -185,7 +185,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 
     #region IRHSJoin
 
-    IPostZENLETRAJoin IRHSJoin.Value
+    IPostRHSJoin IRHSJoin.Value
     {
       get
       {
@@ -210,7 +210,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
       get { _joinClauseBuilder.AddOrConnector(); return this; }
     }
 
-    IPostZENLETRAJoin IJoinEndScopedConstraint.EndScope
+    IPostRHSJoin IJoinEndScopedConstraint.EndScope
     {
       get { _joinClauseBuilder.AddEndScope(); return this; }
     }
@@ -402,24 +402,24 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
       return new JoinClauseBuilder( inlineView, alias, internalJoinType, Logger.Instance );
     }
 
-    IPostZENLETRAJoin IRHSJoin.ConstantValue( object constval )
+    IPostRHSJoin IRHSJoin.ConstantValue( object constval )
     {
       _fluentJoinClauseBuilder.Build( constval, _joinClauseBuilder );
       return this;
     }
 
-    IPostZENLETRAJoin IRHSJoin.ConstantValue<T>( T constval )
+    IPostRHSJoin IRHSJoin.ConstantValue<T>( T constval )
     {
       return ( (IRHSJoin)this ).ConstantValue( (object)constval );
     }
 
-    IPostZENLETRAJoin IJoinColumn<IPostZENLETRAJoin>.Column( DatabaseColumn column )
+    IPostRHSJoin IJoinColumn<IPostRHSJoin>.Column( DatabaseColumn column )
     {
       _fluentJoinClauseBuilder.Build( column, _joinClauseBuilder );
       return this;
     }
 
-    IPostZENLETRAJoin IJoinColumn<IPostZENLETRAJoin>.Column( string tableAlias, DatabaseColumn column )
+    IPostRHSJoin IJoinColumn<IPostRHSJoin>.Column( string tableAlias, DatabaseColumn column )
     {
       _fluentJoinClauseBuilder.Build( DatabaseColumn.Create( tableAlias, column ), _joinClauseBuilder );
       return this;
@@ -427,7 +427,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 
     /// <summary>
     /// Starts a new join condition with this column on the left. The
-    /// IJoinColumn&lt;IPostZENLETRAJoin&gt; overloads instead complete the pending condition with a
+    /// IJoinColumn&lt;IPostRHSJoin&gt; overloads instead complete the pending condition with a
     /// column on the right.
     /// </summary>
     IJoinOperator IJoinColumn<IJoinOperator>.Column( DatabaseColumn column )

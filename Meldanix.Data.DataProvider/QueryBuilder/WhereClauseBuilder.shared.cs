@@ -559,38 +559,38 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 		/// <remarks>
 		/// Use this when using the value of another column.
 		/// </remarks>
-		internal WhereClauseBuilder AddEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn,
+		internal WhereClauseBuilder AddEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn,
 			bool isCaseInsensitive)
 		{
 			Guard.VerifyArgumentNotNull(lhsDatabaseColumn, nameof(lhsDatabaseColumn));
-			Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, nameof(zenletraDatabaseColumn));
+			Guard.VerifyArgumentNotNull(rhsDatabaseColumn, nameof(rhsDatabaseColumn));
 			// The data-type check runs when the condition is added, using the unaliased columns. A
 			// mismatch throws ArgumentException immediately, not at Build.
-			guardColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
+			guardColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
 
 			_whereItems.Add(tableMap =>
 			{
 				// Both sides are aliased first, so the self-comparison warning compares the
 				// columns as they will appear in the query, table alias included.
 				var aliasedLhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(lhsDatabaseColumn);
-				var aliasedZenletraDatabaseColumn = tableMap.GetAliasedDatabaseColumn(zenletraDatabaseColumn);
+				var aliasedRhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(rhsDatabaseColumn);
 				// Comparing a column to itself only logs a warning. The condition is still added
 				// and built.
-				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedZenletraDatabaseColumn);
+				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedRhsDatabaseColumn);
 
 				return new ColumnEqualsColumnCondition(
 					castWhereColumn(aliasedLhsDatabaseColumn),
-					castWhereColumn(aliasedZenletraDatabaseColumn),
+					castWhereColumn(aliasedRhsDatabaseColumn),
 					isCaseInsensitive);
 			});
 			return this;
 		}
 
-		void warnIfColumnsAreTheSame(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+		void warnIfColumnsAreTheSame(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
 		{
 			// The comparer is created with the All option, so every compared property must match
 			// before the warning is logged.
-			if (_columnComparer.Equals(lhsDatabaseColumn, zenletraDatabaseColumn))
+			if (_columnComparer.Equals(lhsDatabaseColumn, rhsDatabaseColumn))
 			{
 				var message = "Unnecessary operation performed in WHERE clause." +
 					" Column " + lhsDatabaseColumn.TableAlias + "." + lhsDatabaseColumn.Name + " is being compared to itself.";
@@ -604,15 +604,15 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 		/// <remarks>
 		/// Use this when using the value of another column.
 		/// </remarks>
-		internal WhereClauseBuilder AddFlagNotSetColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+		internal WhereClauseBuilder AddFlagNotSetColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
 		{
 			Guard.VerifyArgumentNotNull(lhsDatabaseColumn, nameof(lhsDatabaseColumn));
-			Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, nameof(zenletraDatabaseColumn));
-			guardColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
+			Guard.VerifyArgumentNotNull(rhsDatabaseColumn, nameof(rhsDatabaseColumn));
+			guardColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
 
 			// Unlike the other column-to-column conditions, the flag conditions never log a
 			// self-comparison warning.
-			_whereItems.Add(c => new FlagNotSetColumnCondition(getAliasedWhereColumn(c, lhsDatabaseColumn), getAliasedWhereColumn(c, zenletraDatabaseColumn)));
+			_whereItems.Add(c => new FlagNotSetColumnCondition(getAliasedWhereColumn(c, lhsDatabaseColumn), getAliasedWhereColumn(c, rhsDatabaseColumn)));
 			return this;
 		}
 
@@ -622,21 +622,21 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 		/// <remarks>
 		/// Use this when using the value of another column.
 		/// </remarks>
-		internal WhereClauseBuilder AddGreaterThanColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+		internal WhereClauseBuilder AddGreaterThanColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
 		{
 			Guard.VerifyArgumentNotNull(lhsDatabaseColumn, nameof(lhsDatabaseColumn));
-			Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, nameof(zenletraDatabaseColumn));
-			guardColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
+			Guard.VerifyArgumentNotNull(rhsDatabaseColumn, nameof(rhsDatabaseColumn));
+			guardColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
 
 			_whereItems.Add(tableMap =>
 			{
 				var aliasedLhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(lhsDatabaseColumn);
-				var aliasedZenletraDatabaseColumn = tableMap.GetAliasedDatabaseColumn(zenletraDatabaseColumn);
-				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedZenletraDatabaseColumn);
+				var aliasedRhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(rhsDatabaseColumn);
+				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedRhsDatabaseColumn);
 
 				return new ColumnGreaterThanColumnCondition(
 					castWhereColumn(aliasedLhsDatabaseColumn),
-					castWhereColumn(aliasedZenletraDatabaseColumn));
+					castWhereColumn(aliasedRhsDatabaseColumn));
 			});
 			return this;
 		}
@@ -647,21 +647,21 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 		/// <remarks>
 		/// Use this when using the value of another column.
 		/// </remarks>
-		internal WhereClauseBuilder AddGreaterThanOrEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+		internal WhereClauseBuilder AddGreaterThanOrEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
 		{
 			Guard.VerifyArgumentNotNull(lhsDatabaseColumn, nameof(lhsDatabaseColumn));
-			Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, nameof(zenletraDatabaseColumn));
-			guardColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
+			Guard.VerifyArgumentNotNull(rhsDatabaseColumn, nameof(rhsDatabaseColumn));
+			guardColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
 
 			_whereItems.Add(tableMap =>
 			{
 				var aliasedLhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(lhsDatabaseColumn);
-				var aliasedZenletraDatabaseColumn = tableMap.GetAliasedDatabaseColumn(zenletraDatabaseColumn);
-				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedZenletraDatabaseColumn);
+				var aliasedRhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(rhsDatabaseColumn);
+				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedRhsDatabaseColumn);
 
 				return new ColumnGreaterThanEqualsColumnCondition(
 					castWhereColumn(aliasedLhsDatabaseColumn),
-					castWhereColumn(aliasedZenletraDatabaseColumn));
+					castWhereColumn(aliasedRhsDatabaseColumn));
 			});
 			return this;
 		}
@@ -672,13 +672,13 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 		/// <remarks>
 		/// Use this when using the value of another column.
 		/// </remarks>
-		internal WhereClauseBuilder AddHasFlagSetColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+		internal WhereClauseBuilder AddHasFlagSetColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
 		{
 			Guard.VerifyArgumentNotNull(lhsDatabaseColumn, nameof(lhsDatabaseColumn));
-			Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, nameof(zenletraDatabaseColumn));
-			guardColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
+			Guard.VerifyArgumentNotNull(rhsDatabaseColumn, nameof(rhsDatabaseColumn));
+			guardColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
 
-			_whereItems.Add(c => new HasFlagSetColumnCondition(getAliasedWhereColumn(c, lhsDatabaseColumn), getAliasedWhereColumn(c, zenletraDatabaseColumn)));
+			_whereItems.Add(c => new HasFlagSetColumnCondition(getAliasedWhereColumn(c, lhsDatabaseColumn), getAliasedWhereColumn(c, rhsDatabaseColumn)));
 			return this;
 		}
 
@@ -688,21 +688,21 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 		/// <remarks>
 		/// Use this when using the value of another column.
 		/// </remarks>
-		internal WhereClauseBuilder AddLessThanColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+		internal WhereClauseBuilder AddLessThanColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
 		{
 			Guard.VerifyArgumentNotNull(lhsDatabaseColumn, nameof(lhsDatabaseColumn));
-			Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, nameof(zenletraDatabaseColumn));
-			guardColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
+			Guard.VerifyArgumentNotNull(rhsDatabaseColumn, nameof(rhsDatabaseColumn));
+			guardColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
 
 			_whereItems.Add(tableMap =>
 			{
 				var aliasedLhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(lhsDatabaseColumn);
-				var aliasedZenletraDatabaseColumn = tableMap.GetAliasedDatabaseColumn(zenletraDatabaseColumn);
-				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedZenletraDatabaseColumn);
+				var aliasedRhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(rhsDatabaseColumn);
+				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedRhsDatabaseColumn);
 
 				return new ColumnLessThanColumnCondition(
 					castWhereColumn(aliasedLhsDatabaseColumn),
-					castWhereColumn(aliasedZenletraDatabaseColumn));
+					castWhereColumn(aliasedRhsDatabaseColumn));
 			});
 			return this;
 		}
@@ -713,21 +713,21 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 		/// <remarks>
 		/// Use this when using the value of another column.
 		/// </remarks>
-		internal WhereClauseBuilder AddLessThanOrEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn)
+		internal WhereClauseBuilder AddLessThanOrEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn)
 		{
 			Guard.VerifyArgumentNotNull(lhsDatabaseColumn, nameof(lhsDatabaseColumn));
-			Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, nameof(zenletraDatabaseColumn));
-			guardColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
+			Guard.VerifyArgumentNotNull(rhsDatabaseColumn, nameof(rhsDatabaseColumn));
+			guardColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
 
 			_whereItems.Add(tableMap =>
 			{
 				var aliasedLhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(lhsDatabaseColumn);
-				var aliasedZenletraDatabaseColumn = tableMap.GetAliasedDatabaseColumn(zenletraDatabaseColumn);
-				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedZenletraDatabaseColumn);
+				var aliasedRhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(rhsDatabaseColumn);
+				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedRhsDatabaseColumn);
 
 				return new ColumnLessThanEqualsColumnCondition(
 					castWhereColumn(aliasedLhsDatabaseColumn),
-					castWhereColumn(aliasedZenletraDatabaseColumn));
+					castWhereColumn(aliasedRhsDatabaseColumn));
 			});
 			return this;
 		}
@@ -738,22 +738,22 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
 		/// <remarks>
 		/// Use this when using the value of another column.
 		/// </remarks>
-		internal WhereClauseBuilder AddNotEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn zenletraDatabaseColumn,
+		internal WhereClauseBuilder AddNotEqualsColumnCondition(DatabaseColumn lhsDatabaseColumn, DatabaseColumn rhsDatabaseColumn,
 			bool isCaseInsensitive)
 		{
 			Guard.VerifyArgumentNotNull(lhsDatabaseColumn, nameof(lhsDatabaseColumn));
-			Guard.VerifyArgumentNotNull(zenletraDatabaseColumn, nameof(zenletraDatabaseColumn));
-			guardColumnDataTypes(lhsDatabaseColumn, zenletraDatabaseColumn);
+			Guard.VerifyArgumentNotNull(rhsDatabaseColumn, nameof(rhsDatabaseColumn));
+			guardColumnDataTypes(lhsDatabaseColumn, rhsDatabaseColumn);
 
 			_whereItems.Add(tableMap =>
 			{
 				var aliasedLhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(lhsDatabaseColumn);
-				var aliasedZenletraDatabaseColumn = tableMap.GetAliasedDatabaseColumn(zenletraDatabaseColumn);
-				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedZenletraDatabaseColumn);
+				var aliasedRhsDatabaseColumn = tableMap.GetAliasedDatabaseColumn(rhsDatabaseColumn);
+				warnIfColumnsAreTheSame(aliasedLhsDatabaseColumn, aliasedRhsDatabaseColumn);
 
 				return new ColumnNotEqualsColumnCondition(
 					castWhereColumn(aliasedLhsDatabaseColumn),
-					castWhereColumn(aliasedZenletraDatabaseColumn),
+					castWhereColumn(aliasedRhsDatabaseColumn),
 					isCaseInsensitive);
 			});
 			return this;

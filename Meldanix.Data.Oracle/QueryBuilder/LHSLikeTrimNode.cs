@@ -3,7 +3,7 @@ namespace Meldanix.Data.Oracle.QueryBuilder
     using System.Collections.Generic;
 
     /// <summary>
-    /// Opens the trim before the left-hand value; it must pair with ZENLETRALikeTrimNode, which closes
+    /// Opens the trim before the left-hand value; it must pair with RHSLikeTrimNode, which closes
     /// it.
     /// </summary>
     internal class LHSLikeTrimNode : LikeTrimNode

@@ -113,7 +113,7 @@ namespace Meldanix.Data.Oracle.QueryBuilder
             // The cast throws InvalidCastException when likeValue is not a string or null.
             Nodes.Add(new LHSLikeTrimNode(dataType, (string)likeValue));
             column.Accept(whereColumnVisitor);
-            Nodes.Add(new ZENLETRALikeTrimNode(dataType, (string)likeValue));
+            Nodes.Add(new RHSLikeTrimNode(dataType, (string)likeValue));
             return this;
         }
 
@@ -122,7 +122,7 @@ namespace Meldanix.Data.Oracle.QueryBuilder
         {
             Nodes.Add(new LHSLikeTrimNode(dataType, (string)likeValue));
             column.Accept(joinColumnVisitor);
-            Nodes.Add(new ZENLETRALikeTrimNode(dataType, (string)likeValue));
+            Nodes.Add(new RHSLikeTrimNode(dataType, (string)likeValue));
             return this;
         }
 

@@ -15,7 +15,7 @@ internal sealed class SearchedCaseAPI :
   ICaseStatement,
   ICaseWhenLHS,
   ICaseWhenOperator,
-  ICaseWhenZENLETRA,
+  ICaseWhenRHS,
   ISearchedThen,
   ISearchedThenValue,
   ICaseElse,
@@ -43,7 +43,7 @@ internal sealed class SearchedCaseAPI :
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.Column(DatabaseColumn column)
+  ICaseWhenRHS ICaseWhenOperator.Column(DatabaseColumn column)
   {
     Guard.VerifyArgumentNotNull(column);
     _fluentExpressionBuilder.SetRightColumn(column);
@@ -76,7 +76,7 @@ internal sealed class SearchedCaseAPI :
   /// <summary>
   /// Then adds nothing, because the branch is only completed when the THEN value is given.
   /// </summary>
-  ISearchedThen ICaseWhenZENLETRA.Then => this;
+  ISearchedThen ICaseWhenRHS.Then => this;
 
   ICaseWhen ISearchedThenValue.When => this;
 
@@ -133,13 +133,13 @@ internal sealed class SearchedCaseAPI :
     }
   }
 
-  ICaseWhenZENLETRA INullCheck.Null => this;
+  ICaseWhenRHS INullCheck.Null => this;
 
   /// <summary>
   /// Value records nothing by itself. The right side stays unset, so a comparison operator then
   /// builds its single-column condition.
   /// </summary>
-  ICaseWhenZENLETRA ICaseWhenOperator.Value => this;
+  ICaseWhenRHS ICaseWhenOperator.Value => this;
 
   /// <summary>
   /// A THEN of SQL NULL is stored as a literal of type object with a null value, and the branch is
@@ -440,86 +440,86 @@ internal sealed class SearchedCaseAPI :
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(int value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(int value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(long value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(long value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(short value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(short value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(ushort value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(ushort value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(uint value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(uint value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(ulong value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(ulong value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(decimal value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(decimal value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(double value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(double value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(DateTime value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(DateTime value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(DateTimeOffset value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(DateTimeOffset value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(string value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(string value)
   {
     Guard.VerifyArgumentNotNull(value);
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(char value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(char value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(bool value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(bool value)
   {
     setRightColumn(value);
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(Enum value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(Enum value)
   {
     Guard.VerifyArgumentNotNull(value);
     setRightColumn(value);
@@ -547,7 +547,7 @@ internal sealed class SearchedCaseAPI :
     return this;
   }
 
-  ICaseWhenZENLETRA ICaseWhenOperator.ConstantValue(float value)
+  ICaseWhenRHS ICaseWhenOperator.ConstantValue(float value)
   {
     setRightColumn(value);
     return this;

@@ -5,7 +5,7 @@ namespace Meldanix.Data.SqlServer.QueryBuilder
 {
   /// <summary>
   /// Writes the opening "RTRIM(" before the column text; it must use the same check as
-  /// ZENLETRALikeTrimNode so the parentheses balance.
+  /// RHSLikeTrimNode so the parentheses balance.
   /// </summary>
   internal class LHSLikeTrimNode : LikeTrimNode
   {

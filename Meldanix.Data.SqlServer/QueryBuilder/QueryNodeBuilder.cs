@@ -87,7 +87,7 @@ namespace Meldanix.Data.SqlServer.QueryBuilder
       // both written or both left out.
       Nodes.Add(new LHSLikeTrimNode(dbType, (string)likeValue));
       column.Accept(visitor);
-      Nodes.Add(new ZENLETRALikeTrimNode(dbType, (string)likeValue));
+      Nodes.Add(new RHSLikeTrimNode(dbType, (string)likeValue));
       return this;
     }
 
@@ -95,7 +95,7 @@ namespace Meldanix.Data.SqlServer.QueryBuilder
     {
       Nodes.Add(new LHSLikeTrimNode(dbType, (string)likeValue));
       column.Accept(visitor);
-      Nodes.Add(new ZENLETRALikeTrimNode(dbType, (string)likeValue));
+      Nodes.Add(new RHSLikeTrimNode(dbType, (string)likeValue));
       return this;
     }
 

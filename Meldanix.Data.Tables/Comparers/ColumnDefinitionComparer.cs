@@ -20,20 +20,20 @@ namespace Meldanix.Data.Tables.Comparers
         /// Determines whether the to comparable objects are equal
         /// </summary>
         /// <param name="lhs">Left side of the comparison</param>
-        /// <param name="zenletra">Right side of the comparison</param>
+        /// <param name="rhs">Right side of the comparison</param>
         /// <returns></returns> 
-        public bool Equals(ColumnDefinition lhs, ColumnDefinition zenletra)
+        public bool Equals(ColumnDefinition lhs, ColumnDefinition rhs)
         {
             bool result = true;
 
             // Two nulls, or the same instance, are equal. A null compared with a non-null is never
             // equal.
-            if (Object.ReferenceEquals(lhs, zenletra))
+            if (Object.ReferenceEquals(lhs, rhs))
             {
                 return true;
             }
 
-            if (lhs == null || zenletra == null)
+            if (lhs == null || rhs == null)
             {
                 return false;
             }
@@ -41,52 +41,52 @@ namespace Meldanix.Data.Tables.Comparers
             // Fields are compared in the order name, type, length, precision, scale, sort
             // direction. The first mismatch stops the comparison.
             result = result
-                && ColumnNameEqual(lhs, zenletra)
-                && DataTypeEqual(lhs, zenletra)
-                && LengthEqual(lhs, zenletra)
-                && PrecisionEqual(lhs, zenletra)
-                && ScaleEqual(lhs, zenletra)
-                && ColumnIsDescending(lhs, zenletra);
+                && ColumnNameEqual(lhs, rhs)
+                && DataTypeEqual(lhs, rhs)
+                && LengthEqual(lhs, rhs)
+                && PrecisionEqual(lhs, rhs)
+                && ScaleEqual(lhs, rhs)
+                && ColumnIsDescending(lhs, rhs);
 
             return result;
         }
 
-        internal bool ColumnNameEqual(ColumnDefinition lhs, ColumnDefinition zenletra)
+        internal bool ColumnNameEqual(ColumnDefinition lhs, ColumnDefinition rhs)
         {
             // Names are compared case-insensitively, matching the case-insensitive string hash
             // used in GetHashCode.
             return ((_options & ColumnDefinitionOption.ColumnName) != ColumnDefinitionOption.ColumnName ||
-                string.Equals(lhs.ColumnName, zenletra.ColumnName, StringComparison.OrdinalIgnoreCase));
+                string.Equals(lhs.ColumnName, rhs.ColumnName, StringComparison.OrdinalIgnoreCase));
         }
 
-        internal bool DataTypeEqual(ColumnDefinition lhs, ColumnDefinition zenletra)
+        internal bool DataTypeEqual(ColumnDefinition lhs, ColumnDefinition rhs)
         {
             return ((_options & ColumnDefinitionOption.ColumnDataType) != ColumnDefinitionOption.ColumnDataType ||
-                lhs.DataType == zenletra.DataType);
+                lhs.DataType == rhs.DataType);
         }
 
-        internal bool LengthEqual(ColumnDefinition lhs, ColumnDefinition zenletra)
+        internal bool LengthEqual(ColumnDefinition lhs, ColumnDefinition rhs)
         {
             return ((_options & ColumnDefinitionOption.ColumnLength) != ColumnDefinitionOption.ColumnLength ||
-                lhs.ColumnLength == zenletra.ColumnLength);
+                lhs.ColumnLength == rhs.ColumnLength);
         }
 
-        internal bool PrecisionEqual(ColumnDefinition lhs, ColumnDefinition zenletra)
+        internal bool PrecisionEqual(ColumnDefinition lhs, ColumnDefinition rhs)
         {
             return ((_options & ColumnDefinitionOption.ColumnPrecision) != ColumnDefinitionOption.ColumnPrecision ||
-                lhs.Precision == zenletra.Precision);
+                lhs.Precision == rhs.Precision);
         }
 
-        internal bool ScaleEqual(ColumnDefinition lhs, ColumnDefinition zenletra)
+        internal bool ScaleEqual(ColumnDefinition lhs, ColumnDefinition rhs)
         {
             return ((_options & ColumnDefinitionOption.ColumnScale) != ColumnDefinitionOption.ColumnScale ||
-                lhs.Scale == zenletra.Scale);
+                lhs.Scale == rhs.Scale);
         }
 
-        internal bool ColumnIsDescending(ColumnDefinition lhs, ColumnDefinition zenletra)
+        internal bool ColumnIsDescending(ColumnDefinition lhs, ColumnDefinition rhs)
         {
             return ((_options & ColumnDefinitionOption.ColumnIndexSortDirection) != ColumnDefinitionOption.ColumnIndexSortDirection ||
-                lhs.IndexSortDirection == zenletra.IndexSortDirection);
+                lhs.IndexSortDirection == rhs.IndexSortDirection);
         }
 
         /// <summary>

@@ -20,70 +20,70 @@ namespace Meldanix.Data.Tables.Comparers
             _options = indexDefinitionComparerOptions;
         }
 
-        public bool Equals(IndexDefinition lhs, IndexDefinition zenletra)
+        public bool Equals(IndexDefinition lhs, IndexDefinition rhs)
         {
             bool equal = true;
 
-            if (ReferenceEquals(lhs, zenletra))
+            if (ReferenceEquals(lhs, rhs))
             {
                 return true;
             }
 
-            if (lhs == null && zenletra == null)
+            if (lhs == null && rhs == null)
             {
                 return true;
             }
-            else if(lhs == null || zenletra == null)
+            else if(lhs == null || rhs == null)
             {
                 return false;
             }
 
             // The non-short-circuit & runs every part check even after one has already failed.
             return equal
-                & IndexNameEqual(lhs, zenletra)
-                & UniqueEqual(lhs, zenletra)
-                & ClusteredEqual(lhs, zenletra)
-                & ColumnOnIndexEqual(lhs, zenletra);
+                & IndexNameEqual(lhs, rhs)
+                & UniqueEqual(lhs, rhs)
+                & ClusteredEqual(lhs, rhs)
+                & ColumnOnIndexEqual(lhs, rhs);
         }
 
         #region Compare Methods
 
         /// <summary>
-        /// compares index name between lhs and zenletra.
+        /// compares index name between lhs and rhs.
         /// </summary>
-        internal bool IndexNameEqual(IndexDefinition lhs, IndexDefinition zenletra)
+        internal bool IndexNameEqual(IndexDefinition lhs, IndexDefinition rhs)
         {
             // Index names match case-insensitively, and the hash uses the same comparer so the two
             // stay consistent.
             return ((_options.IndexDefinitionOptions & IndexDefinitionOption.IndexName) != IndexDefinitionOption.IndexName)
-                || String.Equals(lhs.IndexName, zenletra.IndexName, StringComparison.OrdinalIgnoreCase);
+                || String.Equals(lhs.IndexName, rhs.IndexName, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
-        /// compares unique attribute between lhs and zenletra.
+        /// compares unique attribute between lhs and rhs.
         /// </summary>
-        internal bool UniqueEqual(IndexDefinition lhs, IndexDefinition zenletra)
+        internal bool UniqueEqual(IndexDefinition lhs, IndexDefinition rhs)
         {
             return ((_options.IndexDefinitionOptions & IndexDefinitionOption.IsIndexUnique) != IndexDefinitionOption.IsIndexUnique)
-                || lhs.IsUnique == zenletra.IsUnique;
+                || lhs.IsUnique == rhs.IsUnique;
         }
 
         /// <summary>
-        /// compares clustered attribute between lhs and zenletra.
+        /// compares clustered attribute between lhs and rhs.
         /// </summary>
-        internal bool ClusteredEqual(IndexDefinition lhs, IndexDefinition zenletra)
+        internal bool ClusteredEqual(IndexDefinition lhs, IndexDefinition rhs)
         {
             return ((_options.IndexDefinitionOptions & IndexDefinitionOption.IsIndexClustered) != IndexDefinitionOption.IsIndexClustered)
-                || lhs.IsClustered == zenletra.IsClustered;
+                || lhs.IsClustered == rhs.IsClustered;
         }
 
         /// <summary>
         /// compares columns on both index definitions.
         /// </summary>
-        internal bool ColumnOnIndexEqual(IndexDefinition lhs, IndexDefinition zenletra)
+        internal bool ColumnOnIndexEqual(IndexDefinition lhs, IndexDefinition rhs)
         {
             ColumnDefinition[] lhsColumns = lhs.Columns;
-            ColumnDefinition[] zenletraColumns = zenletra.Columns;
+            ColumnDefinition[] rhsColumns = rhs.Columns;
 
             // With no column options set, the columns are skipped entirely, so different column
             // lists still count as equal.
@@ -93,14 +93,14 @@ namespace Meldanix.Data.Tables.Comparers
 
                 // Columns are matched by position, so the same columns in a different order are
                 // not equal.
-                if (lhsColumns.Length != zenletraColumns.Length)
+                if (lhsColumns.Length != rhsColumns.Length)
                 {
                     return false;
                 }
 
                 for (int i = 0; i < lhsColumns.Length; i++)
                 {
-                    if(columndefinitionComparer.Equals(lhsColumns[i], zenletraColumns[i]) == false)
+                    if(columndefinitionComparer.Equals(lhsColumns[i], rhsColumns[i]) == false)
                     {
                         return false;
                     }

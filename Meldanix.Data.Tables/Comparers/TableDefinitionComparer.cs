@@ -20,63 +20,63 @@ namespace Meldanix.Data.Tables.Comparers
             _options = tableDefinitionOption;
         }
 
-        public bool Equals(TableDefinition lhs, TableDefinition zenletra)
+        public bool Equals(TableDefinition lhs, TableDefinition rhs)
         {
             bool equal = true;
 
-            if (ReferenceEquals(lhs, zenletra))
+            if (ReferenceEquals(lhs, rhs))
             {
                 return true;
             }
 
-            if (lhs == null && zenletra == null)
+            if (lhs == null && rhs == null)
             {
                 return true;
             }
-            else if (lhs == null || zenletra == null)
+            else if (lhs == null || rhs == null)
             {
                 return false;
             }
 
             // All part checks run, and the result is true only if every enabled check passes.
             return equal
-                & TableNameEqual(lhs, zenletra)
-                & TableSpaceEqual(lhs, zenletra)
-                & TableSchemaEqual(lhs, zenletra)
-                & CompareIndexes(lhs, zenletra)
-                & CompareColumns(lhs, zenletra);
+                & TableNameEqual(lhs, rhs)
+                & TableSpaceEqual(lhs, rhs)
+                & TableSchemaEqual(lhs, rhs)
+                & CompareIndexes(lhs, rhs)
+                & CompareColumns(lhs, rhs);
         }
         #region Compare And Getter Methods
 
-        internal bool TableNameEqual(TableDefinition lhs, TableDefinition zenletra)
+        internal bool TableNameEqual(TableDefinition lhs, TableDefinition rhs)
         {
             // Table names are compared case-sensitively, while schema names are compared
             // case-insensitively.
             return ((_options.TableDefinitionOption & TableDefinitionOption.TableName) != TableDefinitionOption.TableName)
-                || String.Equals(lhs.TableName, zenletra.TableName, StringComparison.Ordinal);
+                || String.Equals(lhs.TableName, rhs.TableName, StringComparison.Ordinal);
         }
 
-        internal bool TableSpaceEqual(TableDefinition lhs, TableDefinition zenletra)
+        internal bool TableSpaceEqual(TableDefinition lhs, TableDefinition rhs)
         {
             return ((_options.TableDefinitionOption & TableDefinitionOption.DbSpace) != TableDefinitionOption.DbSpace)
-                || lhs.DbSpace == zenletra.DbSpace;
+                || lhs.DbSpace == rhs.DbSpace;
         }
 
-        internal bool TableSchemaEqual(TableDefinition lhs, TableDefinition zenletra)
+        internal bool TableSchemaEqual(TableDefinition lhs, TableDefinition rhs)
         {
             return ((_options.TableDefinitionOption & TableDefinitionOption.SchemaName) != TableDefinitionOption.SchemaName)
-                || String.Equals(lhs.SchemaName, zenletra.SchemaName, StringComparison.OrdinalIgnoreCase);
+                || String.Equals(lhs.SchemaName, rhs.SchemaName, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
         /// comparing the columns defined on two table definitions with <see cref="ColumnDefinitionComparer"/> column definitions comparer
         /// </summary>
         /// <param name="lhs"> Table definition</param>
-        /// <param name="zenletra">Old Table definition</param>
-        internal bool CompareColumns(TableDefinition lhs, TableDefinition zenletra)
+        /// <param name="rhs">Old Table definition</param>
+        internal bool CompareColumns(TableDefinition lhs, TableDefinition rhs)
         {
             ColumnDefinition[] lhsColumns = lhs.Columns;
-            ColumnDefinition[] zenletraColumns = zenletra.Columns;
+            ColumnDefinition[] rhsColumns = rhs.Columns;
 
             // Column options of 0 turn off the column comparison, so the column arrays are not
             // even length-checked.
@@ -84,14 +84,14 @@ namespace Meldanix.Data.Tables.Comparers
             {
                 ColumnDefinitionComparer columndefinitionComparer = new ColumnDefinitionComparer(_options.ColumnDefinitionOptions);
 
-                if (lhsColumns.Length != zenletraColumns.Length)
+                if (lhsColumns.Length != rhsColumns.Length)
                 {
                     return false;
                 }
 
                 for (int i = 0; i < lhsColumns.Length; i++)
                 {
-                    if (columndefinitionComparer.Equals(lhsColumns[i], zenletraColumns[i]) == false)
+                    if (columndefinitionComparer.Equals(lhsColumns[i], rhsColumns[i]) == false)
                     {
                         return false;
                     }
@@ -104,11 +104,11 @@ namespace Meldanix.Data.Tables.Comparers
         /// Comparing table Indexes with <see cref="IndexDefinitionComparer"/> index definitions comparer.
         /// </summary>
         /// <param name="lhs">Table definition</param>
-        /// <param name="zenletra">Old table definition</param>
-        internal bool CompareIndexes(TableDefinition lhs, TableDefinition zenletra)
+        /// <param name="rhs">Old table definition</param>
+        internal bool CompareIndexes(TableDefinition lhs, TableDefinition rhs)
         {
             IndexDefinition[] lhsIndexes = lhs.Indexes;
-            IndexDefinition[] zenletraIndexes = zenletra.Indexes;
+            IndexDefinition[] rhsIndexes = rhs.Indexes;
 
             // Indexes are compared only if some index or index-column option is set. Either one on
             // its own is enough to require equal index counts and a positional match.
@@ -117,7 +117,7 @@ namespace Meldanix.Data.Tables.Comparers
             {
                 IndexDefinitionComparer indexDefinitionComparer = new IndexDefinitionComparer(_options.IndexDefinitionComparerOptions);
 
-                if (lhsIndexes.Length != zenletraIndexes.Length)
+                if (lhsIndexes.Length != rhsIndexes.Length)
                 {
                     return false;
                 }
@@ -126,7 +126,7 @@ namespace Meldanix.Data.Tables.Comparers
                 // equal.
                 for (int i = 0; i < lhsIndexes.Length; i++)
                 {
-                    if (indexDefinitionComparer.Equals(lhsIndexes[i], zenletraIndexes[i]) == false)
+                    if (indexDefinitionComparer.Equals(lhsIndexes[i], rhsIndexes[i]) == false)
                     {
                         return false;
                     }

@@ -196,7 +196,7 @@ namespace Meldanix.ReportingDashboards.Core.Data
 
       // First placeholder: matches a user through group membership, because only group rows
       // (usertype 1) join to userxusergroup.
-      Where zenletraWhere1 = Where.Column(userxusergroup.Columns.USERNUM).Equals.Value.End;
+      Where rhsWhere1 = Where.Column(userxusergroup.Columns.USERNUM).Equals.Value.End;
       // Second placeholder: matches a direct user row. flagsNot limits this to usertype 0, so a
       // group whose number equals the usernum is not taken as the user.
       Where lhsWhere1 = Where.Column(dashboardcategoryxuser.Columns.USERNUM).Equals.Value.End;
@@ -211,7 +211,7 @@ namespace Meldanix.ReportingDashboards.Core.Data
       // Builds (uxug.usernum = ? OR (dbcxu.usernum = ? AND usertype = 0)). The nested parentheses
       // keep the OR from swallowing the AND.
       resultDynamicQuery.AddWhereLeftParenthesis();
-      resultDynamicQuery.Add(zenletraWhere1);
+      resultDynamicQuery.Add(rhsWhere1);
       resultDynamicQuery.AddWhereLeftParenthesis();
       resultDynamicQuery.Add(lhsWhere1, Connector.Or);
       resultDynamicQuery.Add(flagsNot, Connector.And);

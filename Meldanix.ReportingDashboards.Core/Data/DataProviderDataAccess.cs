@@ -112,14 +112,14 @@ namespace Meldanix.ReportingDashboards.Core.Data
 		private static IQuery _getDataProviderForUserCompiledQuery(DynamicQuery.Where restrictTo = null)
 		{
 			var select = DynamicQuery.Select.From<rptdataprovider>().End;
-			var zenletraUserID = DynamicQuery.Where.Column(rptdataprovider.Columns.USERNUM).Equals.Value.End;
-			var zenletraUserInUserGroup = DynamicQuery.Where.Column(rptdataprovider.Columns.RPTPROVIDERNUM).InQuery(select_dataprovidernum_from_dataproviderxuser_left_outer_join_userxusergroup).End;
+			var rhsUserID = DynamicQuery.Where.Column(rptdataprovider.Columns.USERNUM).Equals.Value.End;
+			var rhsUserInUserGroup = DynamicQuery.Where.Column(rptdataprovider.Columns.RPTPROVIDERNUM).InQuery(select_dataprovidernum_from_dataproviderxuser_left_outer_join_userxusergroup).End;
 
 			var result = new DynamicQuery.DynamicQuery();
 			result.Add(select);
 			result.AddWhereLeftParenthesis();
-			result.Add(zenletraUserID);
-			result.Add(zenletraUserInUserGroup, Connector.Or);
+			result.Add(rhsUserID);
+			result.Add(rhsUserInUserGroup, Connector.Or);
 			result.AddWhereRightParenthesis();
 			if (restrictTo != null)
 				result.Add(restrictTo, Connector.And);

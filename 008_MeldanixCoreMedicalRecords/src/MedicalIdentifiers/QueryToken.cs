@@ -110,24 +110,24 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
             return 0;
         }
 
-        public bool Equals(IQueryToken zenletra)
+        public bool Equals(IQueryToken rhs)
         {
-            if (zenletra == null)
+            if (rhs == null)
             {
                 return false;
             }
 
-            if (zenletra.Table.GetType() != typeof(T))
+            if (rhs.Table.GetType() != typeof(T))
             {
                 return false;
             }
 
-            if (!zenletra.Column.Equals(Column))
+            if (!rhs.Column.Equals(Column))
             {
                 return false;
             }
 
-            if (zenletra.Operator != Operator || zenletra.StrictForeignKey != StrictForeignKey)
+            if (rhs.Operator != Operator || rhs.StrictForeignKey != StrictForeignKey)
             {
                 return false;
             }

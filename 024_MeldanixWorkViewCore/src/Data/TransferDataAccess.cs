@@ -34,7 +34,7 @@ internal class TransferDataAccess : DataAccessBase, ITransferDataAccess
     {
         // Appends the filter to whichever subtype join it is given, so one predicate serves all
         // five subtype queries.
-        Func<StaticQuery.IPostZENLETRAJoin, StaticQuery.IQuery> fnFinishQuery = (StaticQuery.IPostZENLETRAJoin partial) => {
+        Func<StaticQuery.IPostRHSJoin, StaticQuery.IQuery> fnFinishQuery = (StaticQuery.IPostRHSJoin partial) => {
             // The single Value placeholder is bound to instanceMappingID, passed as the only
             // params value.
             return partial.Where.Column(rmattributemapping.Columns.INSTANCEMAPPINGID).Equals.Value.EndQuery;
@@ -44,7 +44,7 @@ internal class TransferDataAccess : DataAccessBase, ITransferDataAccess
 
     public ICoreObjectList<IAttributeMapping> GetAttributesMappingsByParent(string dataSourceName, long parentAttributeMappingID)
     {
-        Func<StaticQuery.IPostZENLETRAJoin, StaticQuery.IQuery> fnFinishQuery = (StaticQuery.IPostZENLETRAJoin partial) => {
+        Func<StaticQuery.IPostRHSJoin, StaticQuery.IQuery> fnFinishQuery = (StaticQuery.IPostRHSJoin partial) => {
             // The single Value placeholder is bound to parentAttributeMappingID.
             return partial.Where.Column(rmattributemapping.Columns.PARENTID).Equals.Value.EndQuery;
         };
@@ -57,7 +57,7 @@ internal class TransferDataAccess : DataAccessBase, ITransferDataAccess
     /// are concatenated in a fixed order: context, data address, lookup, value, XPath. The same
     /// placeholder values feed every query.
     /// </summary>
-    private ICoreObjectList<IAttributeMapping> GetAttributeMappingsCore(string dataSourceName, Func<StaticQuery.IPostZENLETRAJoin, StaticQuery.IQuery> fnFinishQuery, params object[] placeholderValues)
+    private ICoreObjectList<IAttributeMapping> GetAttributeMappingsCore(string dataSourceName, Func<StaticQuery.IPostRHSJoin, StaticQuery.IQuery> fnFinishQuery, params object[] placeholderValues)
     {
         CoreObjectList<IAttributeMapping> retVal = new();
         Func<StaticQuery.AggregateDataObject, IAttributeMapping> fnCreateContextMapping = (StaticQuery.AggregateDataObject aggObj) => {
@@ -65,7 +65,7 @@ internal class TransferDataAccess : DataAccessBase, ITransferDataAccess
         };
         // Both sides of the join use ATTRIBUTEMAPPINGID, so each result row pairs a base mapping
         // with its context row.
-        StaticQuery.IPostZENLETRAJoin partialContextQuery = StaticQuery.Select.From<rmattributemapping>().InnerJoin<rmattributecontextmapping>().On.Column(rmattributecontextmapping.Columns.ATTRIBUTEMAPPINGID).Equals.Column(rmattributemapping.Columns.ATTRIBUTEMAPPINGID);
+        StaticQuery.IPostRHSJoin partialContextQuery = StaticQuery.Select.From<rmattributemapping>().InnerJoin<rmattributecontextmapping>().On.Column(rmattributecontextmapping.Columns.ATTRIBUTEMAPPINGID).Equals.Column(rmattributemapping.Columns.ATTRIBUTEMAPPINGID);
         StaticQuery.IQuery finishedContextQuery = fnFinishQuery(partialContextQuery);
         // AddRange keeps prior results; an empty subtype query adds nothing and does not stop the
         // remaining queries.
@@ -74,25 +74,25 @@ internal class TransferDataAccess : DataAccessBase, ITransferDataAccess
         {
             return CreateDataAddressMapping(dataSourceName, aggObj);
         };
-        StaticQuery.IPostZENLETRAJoin partialDataAddressQuery = StaticQuery.Select.From<rmattributemapping>().InnerJoin<rmattributedataaddressmapping>().On.Column(rmattributedataaddressmapping.Columns.ATTRIBUTEMAPPINGID).Equals.Column(rmattributemapping.Columns.ATTRIBUTEMAPPINGID);
+        StaticQuery.IPostRHSJoin partialDataAddressQuery = StaticQuery.Select.From<rmattributemapping>().InnerJoin<rmattributedataaddressmapping>().On.Column(rmattributedataaddressmapping.Columns.ATTRIBUTEMAPPINGID).Equals.Column(rmattributemapping.Columns.ATTRIBUTEMAPPINGID);
         StaticQuery.IQuery finishedDataAddressQuery = fnFinishQuery(partialDataAddressQuery);
         retVal.AddRange(_metadataListDataAccess.GetDataObjects(dataSourceName, finishedDataAddressQuery, fnCreateDataAddressMapping, placeholderValues));
         Func<StaticQuery.AggregateDataObject, IAttributeMapping> fnCreateLookupMapping = (StaticQuery.AggregateDataObject aggObj) => {
             return CreateLookupMapping(dataSourceName, aggObj);
         };
-        StaticQuery.IPostZENLETRAJoin partialLookupQuery = StaticQuery.Select.From<rmattributemapping>().InnerJoin<rmattributelookupmapping>().On.Column(rmattributelookupmapping.Columns.ATTRIBUTEMAPPINGID).Equals.Column(rmattributemapping.Columns.ATTRIBUTEMAPPINGID);
+        StaticQuery.IPostRHSJoin partialLookupQuery = StaticQuery.Select.From<rmattributemapping>().InnerJoin<rmattributelookupmapping>().On.Column(rmattributelookupmapping.Columns.ATTRIBUTEMAPPINGID).Equals.Column(rmattributemapping.Columns.ATTRIBUTEMAPPINGID);
         StaticQuery.IQuery finishedLookupQuery = fnFinishQuery(partialLookupQuery);
         retVal.AddRange(_metadataListDataAccess.GetDataObjects(dataSourceName, finishedLookupQuery, fnCreateLookupMapping, placeholderValues));
         Func<StaticQuery.AggregateDataObject, IAttributeMapping> fnCreateValueMapping = (StaticQuery.AggregateDataObject aggObj) => {
             return CreateValueMapping(dataSourceName, aggObj);
         };
-        StaticQuery.IPostZENLETRAJoin partialValueQuery = StaticQuery.Select.From<rmattributemapping>().InnerJoin<rmattributevaluemapping>().On.Column(rmattributevaluemapping.Columns.ATTRIBUTEMAPPINGID).Equals.Column(rmattributemapping.Columns.ATTRIBUTEMAPPINGID);
+        StaticQuery.IPostRHSJoin partialValueQuery = StaticQuery.Select.From<rmattributemapping>().InnerJoin<rmattributevaluemapping>().On.Column(rmattributevaluemapping.Columns.ATTRIBUTEMAPPINGID).Equals.Column(rmattributemapping.Columns.ATTRIBUTEMAPPINGID);
         StaticQuery.IQuery finishedValueQuery = fnFinishQuery(partialValueQuery);
         retVal.AddRange(_metadataListDataAccess.GetDataObjects(dataSourceName, finishedValueQuery, fnCreateValueMapping, placeholderValues));
         Func<StaticQuery.AggregateDataObject, IAttributeMapping> fnCreateXPathMapping = (StaticQuery.AggregateDataObject aggObj) => {
             return CreateXPathMapping(dataSourceName, aggObj);
         };
-        StaticQuery.IPostZENLETRAJoin partialXPathQuery = StaticQuery.Select.From<rmattributemapping>().InnerJoin<rmattributexpathmapping>().On.Column(rmattributexpathmapping.Columns.ATTRIBUTEMAPPINGID).Equals.Column(rmattributemapping.Columns.ATTRIBUTEMAPPINGID);
+        StaticQuery.IPostRHSJoin partialXPathQuery = StaticQuery.Select.From<rmattributemapping>().InnerJoin<rmattributexpathmapping>().On.Column(rmattributexpathmapping.Columns.ATTRIBUTEMAPPINGID).Equals.Column(rmattributemapping.Columns.ATTRIBUTEMAPPINGID);
         StaticQuery.IQuery finishedXPathQuery = fnFinishQuery(partialXPathQuery);
         retVal.AddRange(_metadataListDataAccess.GetDataObjects(dataSourceName, finishedXPathQuery, fnCreateXPathMapping, placeholderValues));
         return retVal;

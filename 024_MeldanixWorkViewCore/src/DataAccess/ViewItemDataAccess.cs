@@ -24,7 +24,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         /// Every part table is left joined on VIEWITEMID, so a view item with no attribute, button,
         /// label or other part row still appears, with null columns for that part.
         /// </summary>
-        private IPostZENLETRAJoin viewItemsJoin() => Select.Columns(rmviewitem.Columns.All,
+        private IPostRHSJoin viewItemsJoin() => Select.Columns(rmviewitem.Columns.All,
             rmviewitemattribute.Columns.All,
             rmviewitembutton.Columns.All, 
             rmviewitemdocument.Columns.All, 

@@ -539,7 +539,7 @@ namespace Meldanix.Core.Data
         /// <summary>
         /// A generated data access IQuery object for the oprpt_pseaudit880HistoryQuery static query.
         /// </summary>
-        private static IQuery _PS880HistoryQuery = (IQuery)((IEndOfQuery)((ISortOrder)((ISortOrder)((IWhereConnector)((IWhereConnector)((IWhereConnector)((IWhereConnector)((IWhereEndScopedConstraint)((IWhereConnector)((IWhereColumn<IWhereOperator>)((IWhereBeginScopedConstraint)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.From<transactionxlog>((string)null).InnerJoin<itemdata>((string)null).
+        private static IQuery _PS880HistoryQuery = (IQuery)((IEndOfQuery)((ISortOrder)((ISortOrder)((IWhereConnector)((IWhereConnector)((IWhereConnector)((IWhereConnector)((IWhereEndScopedConstraint)((IWhereConnector)((IWhereColumn<IWhereOperator>)((IWhereBeginScopedConstraint)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)Select.From<transactionxlog>((string)null).InnerJoin<itemdata>((string)null).
                 On).Column(itemdata.Columns.ITEMNUM).
                 Equals).Column(transactionxlog.Columns.ITEMNUM)).
                 Where).BeginScope).Column(transactionxlog.Columns.ACTION).Equals.Value).Or.Column(transactionxlog.Columns.ACTION).Equals.Value).EndScope).

@@ -1214,7 +1214,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			DataOperation dataOperation = base.NewDataOperation();
 			// This joins lifecycle to lcstate on lcstate.scope so the queue's owning life cycle
 			// can be found from the queue ID alone.
-			IQuery lifeCycleForQueueQuery = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
+			IQuery lifeCycleForQueueQuery = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)Select
 					.From<lifecycle>(null).InnerJoin<lcstate>(null).On)
 				.Column(lifecycle.Columns.LCNUM).Equals).Column(lcstate.Columns.SCOPE)).Where
 				.Column(lcstate.Columns.STATENUM).Equals.Value).EndQuery;
@@ -1231,7 +1231,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			// This query looks for another group, other than userGroupID, that is linked to the
 			// queue and contains the user. Its parameters are queue, user and excluded group, in
 			// that order. A null result means the user's only path to the queue is userGroupID.
-			IQuery query2 = ((IEndOfQuery)((IWhereConnector)((IWhereConnector)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
+			IQuery query2 = ((IEndOfQuery)((IWhereConnector)((IWhereConnector)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)Select
 						.From<userxusergroup>(null).InnerJoin<userglcstate>(null).On)
 					.Column(userxusergroup.Columns.USERGROUPNUM).Equals).Column(userglcstate.Columns.USERGROUPNUM)).Where
 					.Column(userglcstate.Columns.STATENUM).Equals.Value).And
@@ -1524,7 +1524,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			List<lcstate> list = new List<lcstate>();
 			DataOperation dataOperation = base.NewDataOperation();
-			IQuery query = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
+			IQuery query = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)Select
 					.From<lcstate>(null).InnerJoin<rolexlbstate>(null).On)
 				.Column(lcstate.Columns.STATENUM).Equals).Column(rolexlbstate.Columns.STATENUM)).Where
 				.Column(rolexlbstate.Columns.ROLENUM).Equals.Value).EndQuery;
@@ -2705,26 +2705,26 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// InsertExternalSQLConfiguartion.
 		/// </summary>
 		private static readonly IQuery _getExternalSqlConfigById =
-			((IEndOfQuery)((IWhereConnector)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn
+			((IEndOfQuery)((IWhereConnector)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn
 					<IJoinOperator>)Select.From<externalconfigsql>(null)
 				.InnerJoin<externalconfigex>(null).On).Column(externalconfigex.Columns.EXTERNALCONFIGNUM).Equals).Column(externalconfigsql.Columns.EXTERNALCONFIGNUM)).Where
 				.Column(externalconfigex.Columns.CONFIGTYPE).Equals).ConstantValue(1L)).And.Column(
 				externalconfigex.Columns.EXTERNALCONFIGNUM).Equals.Value).EndQuery;
 
 		private static readonly IQuery _getAllExternalSqlConfig =
-			((IEndOfQuery)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn
+			((IEndOfQuery)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn
 					<IJoinOperator>)Select.From<externalconfigsql>(null)
 				.InnerJoin<externalconfigex>(null).On).Column(externalconfigex.Columns.EXTERNALCONFIGNUM).Equals).Column(externalconfigsql.Columns.EXTERNALCONFIGNUM)).Where
 				.Column(externalconfigex.Columns.CONFIGTYPE).Equals).ConstantValue(1L)).EndQuery;
 
 		private static readonly IQuery _getQueueTaskLists =
-			((IEndOfQuery)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.Columns(
+			((IEndOfQuery)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)Select.Columns(
 					FenteLor.lcstatextasklist.Columns.STATENUM, FenteLor.lcstatextasklist.Columns.SEQNUM, tasklist.Columns.TASKLISTNUM,
 					tasklist.Columns.FLAGS).From<lcstatextasklist>(null).InnerJoin<tasklist>(null).On)
 				.Column(FenteLor.lcstatextasklist.Columns.TASKLISTNUM).Equals).Column(tasklist.Columns.TASKLISTNUM)).EndQuery;
 
 		private static readonly IQuery _getQueueTimers =
-			((IEndOfQuery)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.Columns(
+			((IEndOfQuery)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)Select.Columns(
 					lcstatextimer.Columns.STATENUM, lctimer.Columns.All).From<lcstatextimer>(null).InnerJoin<lctimer>(
 					null).On).Column(lcstatextimer.Columns.TIMERNUM).Equals).Column(lctimer.Columns.TIMERNUM)).EndQuery;
 
@@ -2743,10 +2743,10 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// user.
 		/// </summary>
 		private static readonly IQuery _getLBQueuesUserIsAssignedToViaOtherRoles =
-			((IEndOfQuery)((IWhereConnector)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn
-						<IJoinOperator>)((IJoinType)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)((IJoinType
-										)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
-														IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
+			((IEndOfQuery)((IWhereConnector)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn
+						<IJoinOperator>)((IJoinType)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)((IJoinType
+										)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
+														IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)Select
 														.From<lcstate>(null).InnerJoin<userglcstate>(null).On)
 													.Column(lcstate.Columns.STATENUM).Equals).Column(
 													userglcstate.Columns.STATENUM)).InnerJoin<userxusergroup>(null)
@@ -2765,7 +2765,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 				approvalprocess.Columns.APPROVALPROCNUM).Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalLevelsForProcessIDQuery =
-			((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.From<
+			((IEndOfQuery)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)Select.From<
 				approvallevel1>(null).InnerJoin<approvalpath>(null).On).Column(approvallevel1.Columns
 				.APPROVALPATHNUM).Equals).Column(approvalpath.Columns.APPROVALPATHNUM)).Where
 			.Column(approvalpath.Columns.APPROVALPROCNUM).Equals.Value).EndQuery;
@@ -2775,7 +2775,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// process.
 		/// </summary>
 		private static readonly IQuery _getApprovalConditionIDsForProcessQuery =
-			((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.Distinct.Columns(
+			((IEndOfQuery)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)Select.Distinct.Columns(
 						approvalcondition.Columns.APPROVALCONDNUM).From<approvalcondition>(null).InnerJoin<approvalrule1>(
 						null)
 					.On).Column(approvalcondition.Columns.APPROVALRULENUM).Equals).Column(
@@ -2784,8 +2784,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 				.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalUserRuleIDsForProcessQuery =
-			((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
-									IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
+			((IEndOfQuery)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
+									IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)Select
 									.From<approvaluserrule>(null).InnerJoin<approvallevel1>(null)
 								.On).Column(approvaluserrule.Columns.APPROVALLEVELNUM).Equals).Column(
 								approvallevel1.Columns.APPROVALLEVELNUM)).InnerJoin<approvalpath>(null)
@@ -2795,9 +2795,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 				.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalUserRuleXApproverIDsForProcessQuery =
-			((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
-									IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
-													IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
+			((IEndOfQuery)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
+									IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
+													IJoinColumn<IPostRHSJoin>)((IJoinColumn<IJoinOperator>)Select
 													.From<approvuserrulexapprover>(null).InnerJoin<approvaluserrule>(null)
 												.On).Column(approvaluserrule.Columns.APPROVUSERRULENUM).
 											Equals).Column(approvuserrulexapprover.Columns.APPROVUSERRULENUM))
@@ -2826,7 +2826,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// joining wfevent.scope to lcxstate.statenum.
 		/// </summary>
 		private static readonly IQuery _getWFEventsWithNameQuery =
-			((IEndOfQuery)((IWhereConnector)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn
+			((IEndOfQuery)((IWhereConnector)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostRHSJoin>)((IJoinColumn
 						<IJoinOperator>)Select.From<wfevent>(null).InnerJoin<lcxstate>(null).On)
 					.Column(wfevent.Columns.SCOPE).Equals).Column(FenteLor.lcxstate.Columns.STATENUM))
 				.Where.Column(wfevent.Columns.SCOPETYPE).Equals).ConstantValue(2L)).And.Column(
@@ -2839,7 +2839,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 
 		private readonly TransactionScope _transactionScope;
 
-		private static readonly IQuery _getLifeCycleIDForTaskIdQuery = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((
+		private static readonly IQuery _getLifeCycleIDForTaskIdQuery = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostRHSJoin>)((
 					IJoinColumn<IJoinOperator>)Select.Columns(wfschedulertask.Columns.All, lctimer.Columns.All).From<
 					wfschedulertask>(null).InnerJoin<lctimer>(null).On)
 				.Column(wfschedulertask.Columns.TIMERNUM).Equals).Column(lctimer.Columns.TIMERNUM)).Where

@@ -385,7 +385,7 @@ namespace Meldanix.Core.Canvas.UserOptions
 			return GetPolicyListWithUserOptionsFromAggregateDataObjects( policies );
 		}
 
-		private static IPostZENLETRAJoin GetPolicyJoinWithoutWhere()
+		private static IPostRHSJoin GetPolicyJoinWithoutWhere()
 		{
 			return
 				Select
@@ -407,7 +407,7 @@ namespace Meldanix.Core.Canvas.UserOptions
 		/// <summary>
 		/// The columns are listed one by one so Distinct compares exactly these fields.
 		/// </summary>
-		private static IPostZENLETRAJoin GetDistincPolicyJoinWithoutWhere()
+		private static IPostRHSJoin GetDistincPolicyJoinWithoutWhere()
 		{
 			return Select.Distinct
 					.Columns(

@@ -195,9 +195,9 @@ namespace Meldanix.Workflow.Core.WAM.Conditions
                     {
                         if (!lhs.IsBlank)
                         {
-                            foreach (IKeyword zenletra in iwk.GetKeywordsOfType(comparedToKeyType))
+                            foreach (IKeyword rhs in iwk.GetKeywordsOfType(comparedToKeyType))
                             {
-                                if (!zenletra.IsBlank)
+                                if (!rhs.IsBlank)
                                 {
                                     if (false == bFoundComparedToKeyword)
                                     {
@@ -206,7 +206,7 @@ namespace Meldanix.Workflow.Core.WAM.Conditions
 
                                     // The casts assume both keywords are the concrete Keyword
                                     // class; any other IKeyword implementation makes this throw.
-                                    bResult = WorkflowUtils.CompareKeyword(session, (Meldanix.Common.Core.Keywords.Keyword)lhs, op, (Meldanix.Common.Core.Keywords.Keyword)zenletra, false);
+                                    bResult = WorkflowUtils.CompareKeyword(session, (Meldanix.Common.Core.Keywords.Keyword)lhs, op, (Meldanix.Common.Core.Keywords.Keyword)rhs, false);
 
                                     if ((false == bSeekFalse) && bResult)
                                     {

@@ -254,10 +254,10 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
         /// Concatenates two lists into a clone of lhs without removing duplicates; neither operand
         /// is modified.
         /// </summary>
-        public static DocumentList operator +(DocumentList lhs, DocumentList zenletra)
+        public static DocumentList operator +(DocumentList lhs, DocumentList rhs)
         {
             DocumentList newList = (DocumentList)(lhs.Clone());
-            newList.AddRange(zenletra);
+            newList.AddRange(rhs);
             return newList;
         }
     }

@@ -5,9 +5,9 @@ namespace Meldanix.Data.Oracle.QueryBuilder
     /// <summary>
     /// Closes the RTRIM opened by LHSLikeTrimNode after the right-hand value.
     /// </summary>
-    internal class ZENLETRALikeTrimNode : LikeTrimNode
+    internal class RHSLikeTrimNode : LikeTrimNode
     {
-        public ZENLETRALikeTrimNode(OracleDataType dataType, string value)
+        public RHSLikeTrimNode(OracleDataType dataType, string value)
             : base(dataType, value)
         {
         }

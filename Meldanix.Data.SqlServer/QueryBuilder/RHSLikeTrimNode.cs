@@ -7,9 +7,9 @@ namespace Meldanix.Data.SqlServer.QueryBuilder
   /// Writes the closing parenthesis after the column text, using the same check as the opening node
   /// so the parentheses balance.
   /// </summary>
-  internal class ZENLETRALikeTrimNode : LikeTrimNode
+  internal class RHSLikeTrimNode : LikeTrimNode
   {
-    public ZENLETRALikeTrimNode(SqlDbType dbType, string value)
+    public RHSLikeTrimNode(SqlDbType dbType, string value)
       : base(dbType, value)
     {
     }

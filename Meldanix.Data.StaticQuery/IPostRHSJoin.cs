@@ -6,7 +6,7 @@ namespace Meldanix.Data.StaticQuery
     /// Follows a completed join condition: another condition, the end of a scope, or the rest of the query.
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public interface IPostZENLETRAJoin : IJoinType, IJoinConnector, IJoinEndScopedConstraint
+    public interface IPostRHSJoin : IJoinType, IJoinConnector, IJoinEndScopedConstraint
     {
     }
 }

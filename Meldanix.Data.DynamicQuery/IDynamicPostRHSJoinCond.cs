@@ -6,7 +6,7 @@ namespace Meldanix.Data.DynamicQuery
     /// Follows the right-hand side of a stand-alone join condition.
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public interface IDynamicPostZENLETRAJoinCond : IEndJoinCondition
+    public interface IDynamicPostRHSJoinCond : IEndJoinCondition
     {
     }
 }

@@ -6,7 +6,7 @@ namespace Meldanix.Data.DynamicQuery
     /// Follows a completed join condition: another condition, the end of a scope, or the end of the join.
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public interface IDynamicPostZENLETRAJoin : IDynamicJoinConnector, IDynamicJoinEndScopedConstraint, IEndJoin
+    public interface IDynamicPostRHSJoin : IDynamicJoinConnector, IDynamicJoinEndScopedConstraint, IEndJoin
     {
     }
 }
