@@ -143,7 +143,7 @@ namespace Meldanix.Canvas.Services
 					if (aq.Status == BatchStatus.Accepted && aq.ScanQueue != null && aq.ScanQueue.RestrictedQARescan)
 					{
 						// Restricted QA Rescan - do not allow if any documents are marked for rescan, exceptions, or pages added before/after an existing page is completed (a shortcut for replace)
-						// DESWEB-24536 - added logic to also not allow reorder if for each doc if any of the pages are deleted.
+						// added logic to also not allow reorder if for each doc if any of the pages are deleted.
 						var reorderAllowed = true;
 						foreach (var doc in aq.Documents)
 						{

@@ -498,7 +498,7 @@ namespace Meldanix.Canvas.Services
 
         /// <summary>
         /// Updates an existing signature location
-        /// ODT-2718 - Added regionUnits
+        /// Added regionUnits
         /// </summary>
         [ServiceMethod("UpdateSignatureLocation")]
         [ServiceParameter("siglocationnum", true, ServiceParameterDirection.IN)]

@@ -532,7 +532,7 @@ namespace Meldanix.Core.Workview
 
             void buildNewDisplayColumns(IFilterQuery query, SQLString sqlstrFilter)
             {
-                //new column order for ONBASE-949; columns start at 0
+                //new column order; columns start at 0
                 List<QueryDisplayItem> displaylist = new List<QueryDisplayItem>();
                 // The map is cleared first because Dictionary.Add throws on a duplicate alias.
                 // Without the clear, building the columns a second time would fail.

@@ -131,7 +131,7 @@ namespace Meldanix.Entity
 					string sName = info.elementKey;
 					if (info.isStaticColumn)
 					{
-						// H21-10331: make sure static column name is unique.
+						// make sure static column name is unique.
 						sName = "static." + iAttrib.ToString();
 					}
 					write('~'); //1

@@ -210,7 +210,7 @@ namespace Meldanix.Entity
                 // Check to see if a summarization is being performed
                 if (!String.IsNullOrEmpty(summarizeForDataAddress))
                 {
-                    // Issue:340686 - With summarizations, group by is allowed as in 8.1.5 - so we want to
+                    // With summarizations, group by is allowed as in 8.1.5 - so we want to
                     // always have the names we are summarizing / grouping before the count.
                     foreach (var da in summarizeDataAddresses)
                     {
@@ -1417,7 +1417,7 @@ namespace Meldanix.Entity
 
         private string checkAndFixInListForQuotes(string value)
         {
-            // Issue 355277 - The type conversion from BigInt to DateTime is not valid for InList operation.  This is reproducible in
+            // The type conversion from BigInt to DateTime is not valid for InList operation.  This is reproducible in
             // just Query View, but not other areas of the application testing.  Prior builds of 2007 are fine.
 
             string val = value;

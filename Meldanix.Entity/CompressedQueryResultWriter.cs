@@ -142,7 +142,7 @@ namespace Meldanix.Entity
 					string sName = info.elementKey;
 					if (info.isStaticColumn)
 					{
-						// H21-10331: make sure static column name is unique.
+						// make sure static column name is unique.
 						sName = "static." + iAttrib.ToString();
 					}
 					write("~");  //1
@@ -183,7 +183,7 @@ namespace Meldanix.Entity
 
 			//security ID
 			write("!");
-			// H21-07122 - Security ID should be object ID if not specified.
+			// Security ID should be object ID if not specified.
 			write(result.ID, false);
 
 			// Object Rights

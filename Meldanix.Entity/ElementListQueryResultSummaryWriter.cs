@@ -38,7 +38,7 @@ namespace Meldanix.Entity
 			_result.SetProperty("Class", new Element("Class"));
 			_result.SetProperty("DisplayColumns", new ElementList("DisplayColumn"));
 			_result.SetProperty("Results", new ElementList("Result"));
-			// H21-12894 - Though added as a property inside summarize by, don't set EntityResults = false. 
+			// Though added as a property inside summarize by, don't set EntityResults = false. 
 			// The ElementListQueryResultSummaryWriter is replacing the default summary writer.
 			_result.SetProperty("EntityResults", true);
 		}

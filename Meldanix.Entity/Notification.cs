@@ -492,7 +492,7 @@ namespace Meldanix.Entity
 			//put optional stuff here
 			recipients = adjustForOptionalRecipients(item, recipients, actionType);
 
-			// H21-06483, trim off spaces around email addresses and remove empty email addresses
+			// trim off spaces around email addresses and remove empty email addresses
 			if (StringUtils.IsNotNullOrEmpty(recipients))
 			{
 				char delimiter = ';';
@@ -594,7 +594,7 @@ namespace Meldanix.Entity
 		private bool evaluateMatches(EntityItem subscription, EntityItem item, EventLogType actionType, bool defaultMatch)
 		{
 			bool result = defaultMatch;
-			//H21-05819: if the item ID is specified, then the email is only going to the person if it is the subscription for the relevant change
+			//if the item ID is specified, then the email is only going to the person if it is the subscription for the relevant change
 			long subscriptionItemId = subscription.GetLongValue("etitemid");
 			// A subscription tied to an item ID only applies to that item. An ID of 0 applies to
 			// all items.
@@ -639,7 +639,6 @@ namespace Meldanix.Entity
 		{
 			long flags = 0;
 
-			// H21-02336, #F23304
 			if (body.Length > 63998)
 			{
 				// Bodies over 63998 characters are flagged so the queue is allowed to truncate

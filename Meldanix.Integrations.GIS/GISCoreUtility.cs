@@ -2003,7 +2003,7 @@ namespace Meldanix.Integrations.GIS
 
                     foreach (long docId in docTypeValues.IDList)
                     {
-                        // CLSDEV-2465 - document types are shared and CM routes can prevent presence of some info
+                        // document types are shared and CM routes can prevent presence of some info
                         if (query.AddDocumentType(docId))
                         {
                             if (queryCountForDocType == 0)
@@ -2013,7 +2013,7 @@ namespace Meldanix.Integrations.GIS
                                 // Get the document type the user is looking to retrieve.
                                 DocumentType docType = desiredDocTypes.Find(docId);
 
-                                // CLSDEV-2465 - prevent duplicate keyword per doc type..   
+                                // prevent duplicate keyword per doc type..   
                                 System.Collections.Generic.Dictionary<long, System.Collections.Generic.List<string>> addedKeywords = new System.Collections.Generic.Dictionary<long, System.Collections.Generic.List<string>>();
 
                                 // For each keyword, add it to the doc type query...

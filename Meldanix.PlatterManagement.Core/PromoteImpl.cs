@@ -180,7 +180,7 @@ namespace Meldanix.PlatterManagement.Core
 		/// </summary>
 		private void PromoteVolume(Diskgroup diskgroup, LogicalPlatter newLogicalPlatter, PhysicalPlatterList newPlatters)
 		{
-			//NOTE: OBS-476, we no longer use an ID file lock because messing with ID files can
+			//NOTE: we no longer use an ID file lock because messing with ID files can
 			//potentially cause problems with residing volumes.
 			//we also do not append the ID file information to the log file because it would
 			//make the log file a contention point

@@ -418,7 +418,7 @@ namespace Meldanix.Applications.Sharepoint.Services
                                 // revision.
                                 if (spsDoc.IsRevisable && spsDoc.Version <= currentsps.SharepointRevision)
                                 {
-                                    //  SPS-35-	Content Connector archives duplicate items if no version-number metadata is archived
+                                    //  Content Connector archives duplicate items if no version-number metadata is archived
                                     results.LastRevision = currentsps.SharepointRevision;
                                     results.DocId = 0;
                                     auditLogEntryText = string.Format("{0} SKIPPED archive of '{1}' [id:{2} v:{3}] because version already archived.", _session.User.DisplayName, spsDoc.Name, spsDoc.ListItemID.ToString(), spsDoc.Version);
@@ -454,7 +454,7 @@ namespace Meldanix.Applications.Sharepoint.Services
                         throw new Exception(_invalidKeywordDataMessage);
                     }
                 }
-                // SCA-324: Add document to search
+                // Add document to search
                 if (results.SuccessfulArchive && isAddingToSearch)
                 {
                     // Runs only after a successful store. Without isAddingToSearch the document is
@@ -678,7 +678,7 @@ namespace Meldanix.Applications.Sharepoint.Services
                 return null;
             else if (hasBeenDeleted(mapping.Itemnum, itemtypenum))
             {
-                // SCA-354: fix error when deleted item and onserver missing.
+                // fix error when deleted item and onserver missing.
                 // remove invalid record from SPSDocuments table
                 //
                 // The record for the deleted document along with all its versions will get deleted. 
@@ -1225,7 +1225,7 @@ namespace Meldanix.Applications.Sharepoint.Services
                 parameters.OwnerName,
                 parameters.OwnerEmail,
                 parameters.UseUniquePermissions,
-                true, // SCA-73: Hardcode to match client level value
+                true, // Hardcode to match client level value
                 parameters.OwnersGroupName,
                 parameters.MembersGroupName,
                 parameters.VistorsGroupName,
@@ -1308,7 +1308,7 @@ namespace Meldanix.Applications.Sharepoint.Services
             // message.
             if (keyType.DataLength > 0 && keywordValue.Length > keyType.DataLength)
             {
-                // SPS-35 - truncate values that are too long
+                // truncate values that are too long
                 results.KeywordTruncationMessage += string.Format("\r\n------------------------------------\r\n{0} is an invalid length for keyword {1} (id: {2})",
                     keywordValue.ToString(), keyType.Name, keyTypeID);
                     
@@ -1320,7 +1320,7 @@ namespace Meldanix.Applications.Sharepoint.Services
             // this is for Alpha keywords only after a Sync
             if (keywordValue.Contains("\\'"))
             {
-                return keywordValue.Replace("\\'", "'"); // SPS-37
+                return keywordValue.Replace("\\'", "'");
             }
 
             return keywordValue;
@@ -1488,10 +1488,10 @@ namespace Meldanix.Applications.Sharepoint.Services
                     if (tempKw.IsMasked && !string.IsNullOrEmpty(keyvalue))
                     {
                         MaskedString mstring = new MaskedString();
-#pragma warning disable CS0618 // [SCA-261]
+#pragma warning disable CS0618
                         mstring.SetMask(keyType.Mask, keyType.Static, MaskedString.Style.Blank);
                         mstring.SetValue(keyvalue);
-#pragma warning restore CS0618 // END-[SCA-261]
+#pragma warning restore CS0618
                         keyvalue = mstring.GetString(MaskedString.Format.ViewMask);
                     }
                     
@@ -1520,7 +1520,7 @@ namespace Meldanix.Applications.Sharepoint.Services
             StorageProvider localStorageProvider = new StorageProvider(_session);
             DocumentStorageProperties props = new DocumentStorageProperties();
 
-            // SPS-94: Document Date is hardcoded in SAA
+            // Document Date is hardcoded in SAA
             // including try/catch here since invalid document dates will cause archive to fail.
             DateTime docDateKw = DateTime.Now;
             // An unparsable create date falls back to the current time and is flagged in the
@@ -1556,7 +1556,7 @@ namespace Meldanix.Applications.Sharepoint.Services
             KeywordList keywords = CreateKeywordList(spsdocprops, results);
 
             // Keywords cannot be null if there was invalid data
-            // SCA-321: Keyword Error messages are lost Start
+            // Keyword Error messages are lost Start
             //We are still passing the error msg for error handling, but returning the error flag.
             if(keywords == null)
             {
@@ -1564,7 +1564,7 @@ namespace Meldanix.Applications.Sharepoint.Services
                 results.SuccessfulArchive = false;
                 return;
             }
-            // SCA-321: End
+            // Keyword Error messages are lost End
 
             props.KeywordProperties.Keywords = keywords;
 
@@ -1579,7 +1579,7 @@ namespace Meldanix.Applications.Sharepoint.Services
             }
 
             results.DocId = newDoc.ID;
-            // SCA-321: Set return value before leaving this function
+            // Set return value before leaving this function
             results.SuccessfulArchive = true;
 
             // Recorded after storing so that the next archive of this list item is found as a
@@ -1608,14 +1608,14 @@ namespace Meldanix.Applications.Sharepoint.Services
             KeywordList keywords = CreateKeywordList(spsdocprops, results);
 
             // Keywords cannot be null if there was invalid data
-            // SCA-321: Keyword Error messages are lost Start
+            // Keyword Error messages are lost Start
             if (keywords == null)
             {
                 results.FailedArchiveErrorMessage = _invalidKeywordDataMessage;
                 results.SuccessfulArchive = false;
                 return;
             }
-            // SCA-321: End
+            // Keyword Error messages are lost End
 
             props.KeywordProperties.Keywords = keywords;
 
@@ -1694,7 +1694,7 @@ namespace Meldanix.Applications.Sharepoint.Services
             }
             else
             {
-                // SCA-326: Empty Date Rule Processing
+                // Empty Date Rule Processing
                 // return true if rule was "NotEqual" and the keyword value rule passed in is not empty (has some text)
                 // return true if rule was "Equal" and the keyword value rule passed in is empty (no text present)
                 // otherwise return false.

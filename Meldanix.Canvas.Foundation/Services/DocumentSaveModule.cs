@@ -216,7 +216,7 @@ namespace Meldanix.Canvas.Foundation.Services
 		{
 			if( !document.TryLock( LockTypes.Checkout, out lockStatus ) )
 			{
-				// CANVAS-11921 No need to throw a "Locked by user" exception if a user is trying to modify a document
+				// No need to throw a "Locked by user" exception if a user is trying to modify a document
 				// already locked by that same user. If the lock status is "Locked" or "LockedByUser" then we can
 				// continue. 
 				if( lockStatus.Status != DocumentLock.Locked &&
@@ -248,7 +248,7 @@ namespace Meldanix.Canvas.Foundation.Services
 		/// </summary>
 		private Core.Document HandleMarkupsState( Rendition sourceRendition, Core.DocumentType documentType, MarkupSaveStateModel model, DocumentStorageProperties storageProperties )
 		{
-			// CANVAS-40286 Ensure we only allow valid file types
+			// Ensure we only allow valid file types
 			if( !_markupsAllowedFileTypes.Value.Contains( sourceRendition.FileType.FileTypeID ) )
 			{
 				throw new InvalidOperationException( $"Burning of markups is not allowed for a rendition that is of file type {sourceRendition.FileType.FileTypeID.ToString()}." );

@@ -37,7 +37,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
     /// </summary>
     public ElementList DocumentList { get; private set; }
 
-    // IPP-943: Provide indication to Canvas that it could not process a given file type
+    // Provide indication to Canvas that it could not process a given file type
     public bool ContainsIncorrectFormat { get; set; }
   }
 }

@@ -600,7 +600,7 @@ class QAReviewProcessService : ServiceClassBase
                 bool isLocked = processHelper.StartProcess(ManualProcess.QAReview, batch, GetRequestProperty("statusStepID", (long)0), batchStatusOfQaRequest);
 
                 //If the current user has already started a QA process, the start process call would exit without changing the state of the action manager.
-                //Add these parameters to the SOA response even in this case. Case 203656.
+                //Add these parameters to the SOA response even in this case.
                 if (!isLocked && processHelper.CurrentQAReviewProcess != null && processHelper.CurrentQAReviewProcess.IsQAReview())
                 {
                     SoaResponse.AddParameter("autoScrollState", processHelper.CurrentQAReviewProcess.GetQAProcessAutoScrollState());

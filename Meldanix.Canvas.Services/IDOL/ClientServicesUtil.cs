@@ -871,7 +871,7 @@ namespace Meldanix.Canvas.Services.IDOL
 			// must hold at least one element.
 			long docID = Convert.ToInt64(docHits[0].Properties["id"]);
 
-			// Bug 120094 - Refresh the item cache before creating our document object 
+			// Refresh the item cache before creating our document object 
 			// to ensure that we get a new copy of the NotificationState
 			Meldanix.Services.ItemCacher.RemoveDocument(session, docID);
 

@@ -486,7 +486,7 @@ namespace Meldanix.Core.ReportServices.Configuration
             {
                 var userDashboardLayoutQueryResult = dataAccess.GetAll_New<userdashboardlayout>(Where.Column(userdashboardlayout.Columns.DASHBOARDNUM).Equals.ConstantValue(item.ID).End.AsEnumerable()).ToList();
 
-                // OB-10273 Handle OB blobs
+                // Handle OB blobs
                 var userDashboardLayoutBlobIds = new List<long>();
                 // Blob ids must be collected before the layout rows are deleted, because those
                 // rows are the only reference to them. A value of 0 means the layout has no blob

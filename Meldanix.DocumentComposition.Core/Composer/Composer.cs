@@ -385,7 +385,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
                     continue;
                 }
 
-                // INS-31487 Check to see if the placeholder needs to be a form field
+                // Check to see if the placeholder needs to be a form field
                 placeholder.IsInsertAsFormField = placeholderData.IsAllowFormFieldsOnMainTemplate && placeholderDataItem.Field.TemplateFieldFormat.IsExclusiveEdit;
 
                 if (OpenXMLTools.IsRepeatingTableContentControl(placeholder))

@@ -54,7 +54,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal {
         public override string HelpText => Strings.GetString("STR_RS_PLANREVIEW_QUERY_ENGINE_HELPTEXT");
 
         /// <summary>
-		/// Determines whether the specified configuration has parameters. [NG-66737]
+		/// Determines whether the specified configuration has parameters.
 		/// </summary>
 		public override bool AlwaysPromptForParameters(DataProviderConfiguration config) => true;
 

@@ -49,7 +49,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ThirdPartyEcm
       // lookups are not remembered and repeat.
       var resultList = new List<Tuple<IDocumentPagePM, long>>(pages.Count);
 
-      // NSDEF NSCOR-1035: (PERF) Don't repat the lookups.
+      // (PERF) Don't repat the lookups.
       var traversed = new Dictionary<Tuple<long, long>, long>();
 
       foreach (var dp in pages)

@@ -1000,7 +1000,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                 bool recomputeResults = false;
                 var constraints = new List<JSONFilterConstraint>();
 
-                //Bug 140073 - Added same class association parameters to this and TheFilterBeingExecutedIsConsideredASameClassAssociationFilter method. This
+                //Added same class association parameters to this and TheFilterBeingExecutedIsConsideredASameClassAssociationFilter method. This
                 //method is no longer using static dotted addresses to determine if this filter is a parent constrain filter or a sameclass association.
                 bool isSameClassAssociation = WorkViewUtility.IsSameClassAssociation(session.DataSourceName, strSourceDottedAddress, strLinkedDottedAddress, filterId);
 

@@ -118,7 +118,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
 
 			switch(command) {
 				case RepositoryCommandType.CreateItem:
-					//Defaults for new records per SCR #18441
+					//Defaults for new records
 					msgProject.archiveafternumsecs = 0;
 					msgProject.deleteafternumsecs = 0;
 					msgProject.purgeafternumsecs = 0;

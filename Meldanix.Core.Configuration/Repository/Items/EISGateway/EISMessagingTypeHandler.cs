@@ -369,7 +369,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
 				bool should_delete = commandData.HasBlobStream( propName );
 
 				// When site customizations are removed, the blob is not replaced by a new one. The propName is set to an empty string though.
-				// The originally existed blob must be deleted - SCR #75589
+				// The originally existed blob must be deleted
 				if(!should_delete) {
 					// Without a stream, any non-blank value stored under propName also triggers
 					// the purge. This is how the delete flags and removed customizations reach the

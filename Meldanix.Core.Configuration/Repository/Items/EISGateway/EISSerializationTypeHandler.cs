@@ -139,7 +139,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
                 // keep using the stale list and reject the newly added types.
                 Globals.GetCache(context.Session.DataSourceName).RemoveItem(CacheKeys.EisSerializationType, true);
 
-                // VP-25470 - for rare cases when user has added new SerializationType 
+                // for rare cases when user has added new SerializationType 
                 // the current session might already have the old types loaded in cache, used for validation 
                 // and the new SerTypes are throwing errors(errored out). 
                 // remove the old cache for the type

@@ -152,7 +152,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 		public override CommandValidationError Validate(RepositoryItemType commandItemType, RepositoryCommandType command,
 			SaveContext context, RepositoryCommandData commandData)
 		{
-			//Check for duplicates added for Bug 31372
+			//Check for duplicates
 			if (command == RepositoryCommandType.AddClassAggregate || command == RepositoryCommandType.UpdateClassAggregate)
 			{
 				// For add and update, names must be unique among the aggregates of the same class.

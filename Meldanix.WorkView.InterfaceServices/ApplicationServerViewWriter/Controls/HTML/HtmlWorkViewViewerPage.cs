@@ -81,7 +81,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                 // output has no indentation.
                 using (HtmlTextWriter textWriter = new HtmlTextWriter(stringWriter, Settings.Debugging ? "    " : System.String.Empty))
                 {
-                    //CUA-315894 - reduce outputted data by ~25% when not debugging, by removing extra white space.
+                    //reduce outputted data by ~25% when not debugging, by removing extra white space.
                     if (!Settings.Debugging)
                     {
                         // An empty NewLine together with the empty indent removes the whitespace
