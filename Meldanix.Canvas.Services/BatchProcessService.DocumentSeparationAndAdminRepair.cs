@@ -346,69 +346,69 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("chkExcls", false, ServiceParameterDirection.Output)]
     internal void GetReverseKeysets()
     {
-      Keyset fromId = Keyset.GetKeysets(this.Session.DataSourceName).Find(this.GetRequestProperty("ksId", 0L));
+      Keyset keyset = Keyset.GetKeysets(this.Session.DataSourceName).Find(this.GetRequestProperty("ksId", 0L));
       Meldanix.Common.Core.Keywords.KeywordList keywordListFromElementList = BatchProcessService.GetKeywordListFromElementList(this.Session, this.SoaRequest.Parameters.AccessList("keywords") as ElementList);
       Element requestProperty = this.GetRequestProperty("revKSLookupConfig", (Element) null);
       if (requestProperty == null)
         throw new ArgumentException("revKSLookupConfig", "revKSLookupConfig cannot be null");
-      ReverseKeysetLookupConfiguration lookupConfiguration1 = ReverseKeysetLookupConfiguration.GetReverseKeysetLookupConfigurations(this.Session.DataSourceName).Find((Predicate<ReverseKeysetLookupConfiguration>) (revKSLookup => revKSLookup.ScanQueueID == Convert.ToInt64(requestProperty.GetProperty("queuenum")) && revKSLookup.SequenceNumber == Convert.ToInt64(requestProperty.GetProperty("seqnum")) && revKSLookup.PrimaryKeysetID == Convert.ToInt64(requestProperty.GetProperty("keysetnum1"))));
+      ReverseKeysetLookupConfiguration lookupConfiguration = ReverseKeysetLookupConfiguration.GetReverseKeysetLookupConfigurations(this.Session.DataSourceName).Find((Predicate<ReverseKeysetLookupConfiguration>) (revKSLookup => revKSLookup.ScanQueueID == Convert.ToInt64(requestProperty.GetProperty("queuenum")) && revKSLookup.SequenceNumber == Convert.ToInt64(requestProperty.GetProperty("seqnum")) && revKSLookup.PrimaryKeysetID == Convert.ToInt64(requestProperty.GetProperty("keysetnum1"))));
       ReverseKeysetLookupExclusionList configurations = ReverseKeysetLookupExclusion.GetReverseKeysetLookupExclusions(this.Session.DataSourceName);
       // "chkExcls" is true when any exclusion exists for the data source, whatever configuration
       // it belongs to.
       int num1 = configurations != null ? (configurations.Count > 0 ? 1 : 0) : 0;
-      bool flag1 = num1 != 0;
-      bool flag2 = false;
-      bool requestProperty2 = this.GetRequestProperty("allowExpensiveQuery", false);
+      bool hasExclusions = num1 != 0;
+      bool hasRows = false;
+      bool allowExpensiveQuery = this.GetRequestProperty("allowExpensiveQuery", false);
       // Keysets that are not standard, chart, medical record or master patient index based always
       // skip the result count check.
-      if (!fromId.Standard && !fromId.ChartBased && !fromId.MedicalRecordBased && !fromId.MasterPatientIndexBased)
-        requestProperty2 = true;
+      if (!keyset.Standard && !keyset.ChartBased && !keyset.MedicalRecordBased && !keyset.MasterPatientIndexBased)
+        allowExpensiveQuery = true;
       // More than 200 matching rows without "allowExpensiveQuery" returns only
       // "resultLimitExceeded". No rows are sent in that case.
-      if (!requestProperty2 && fromId.CountResults(this.Session, keywordListFromElementList, true) > 200L)
+      if (!allowExpensiveQuery && keyset.CountResults(this.Session, keywordListFromElementList, true) > 200L)
       {
         this.SoaResponse.AddParameter("resultLimitExceeded", true);
       }
       else
       {
-        using (KeysetDataResults keysetDataResults = fromId.FindData(this.Session, keywordListFromElementList, true))
+        using (KeysetDataResults keysetDataResults = keyset.FindData(this.Session, keywordListFromElementList, true))
         {
-          this.SoaResponse.AddParameter("chkExcls", flag1);
+          this.SoaResponse.AddParameter("chkExcls", hasExclusions);
           ElementList listFromKeysetDataResults = this.ElementListFromKeysetDataResults(keysetDataResults);
-          flag2 = ((ServiceObjectList<Element>) listFromKeysetDataResults).Count > 0;
+          hasRows = ((ServiceObjectList<Element>) listFromKeysetDataResults).Count > 0;
           this.SoaResponse.AddParameter("KeywordSets", (ServiceObject) listFromKeysetDataResults);
         }
         // With no rows, "columns", "priId" and the name IDs are not sent.
-        if (!flag2)
+        if (!hasRows)
           return;
         // -1 means no result column is flagged for last or first name extended search. If several
         // are flagged, the last one wins.
-        long int64_1 = Convert.ToInt64(-1);
-        long int64_2 = Convert.ToInt64(-1);
+        long lastNameKeywordTypeId = Convert.ToInt64(-1);
+        long firstNameKeywordTypeId = Convert.ToInt64(-1);
         DisplayColumnList displayColumnList = new DisplayColumnList();
-        foreach (ReverseKeysetLookupColumn lookupColumn in (DataObjectListBase<ReverseKeysetLookupColumn>) lookupConfiguration1.LookupColumns)
+        foreach (ReverseKeysetLookupColumn lookupColumn in (DataObjectListBase<ReverseKeysetLookupColumn>) lookupConfiguration.LookupColumns)
         {
           if (lookupColumn.IsResultKeyword)
           {
             KeywordType fromID = KeywordType.FromID(this.Session.DataSourceName, lookupColumn.KeywordTypeID);
             ((ElementList) displayColumnList).Add((IElement) new DisplayColumn(fromID.NameLocalized, fromID.NameLocalized, lookupColumn.ColumnWidth != 0L ? lookupColumn.ColumnWidth : 100L, fromID.IsDate(), fromID.IsDateTime(), false, false, false, false, false, false));
             if (lookupColumn.IsLastNameExtendedSearch)
-              int64_1 = lookupColumn.KeywordTypeID;
+              lastNameKeywordTypeId = lookupColumn.KeywordTypeID;
             if (lookupColumn.IsFirstNameExtendedSearch)
-              int64_2 = lookupColumn.KeywordTypeID;
+              firstNameKeywordTypeId = lookupColumn.KeywordTypeID;
           }
         }
         // When the configuration has no result columns, every keyword type of the keyset is shown
         // at width 100. Only DateTime keyword types are flagged as date-time there.
         if (((ServiceObjectList<Element>) displayColumnList).Count == 0)
         {
-          foreach (KeywordType keywordType in (DataObjectListBase<KeywordType>) fromId.KeywordTypes)
+          foreach (KeywordType keywordType in (DataObjectListBase<KeywordType>) keyset.KeywordTypes)
             ((ElementList) displayColumnList).Add((IElement) new DisplayColumn(keywordType.NameLocalized, keywordType.NameLocalized, 100L, false, keywordType.DataType == KeywordDataType.DateTime, false, false, false, false, false, false));
         }
         this.SoaResponse.AddParameter("columns", (ServiceObject) displayColumnList);
-        this.SoaResponse.AddParameter("lastNameKTId", int64_1);
-        this.SoaResponse.AddParameter("firstNameKTId", int64_2);
-        this.SoaResponse.AddParameter("priId", fromId.PrimaryKeywordTypeID);
+        this.SoaResponse.AddParameter("lastNameKTId", lastNameKeywordTypeId);
+        this.SoaResponse.AddParameter("firstNameKTId", firstNameKeywordTypeId);
+        this.SoaResponse.AddParameter("priId", keyset.PrimaryKeywordTypeID);
       }
     }
 

@@ -83,36 +83,36 @@ namespace Meldanix.Canvas.Services
         {
             // Stays false unless both ids parse and the batch exists, so bad input reports as not
             // locked instead of raising an error.
-            bool flag = false;
-            long result1;
-            long result2;
+            bool isLocked = false;
+            long batchNum;
+            long docSetId;
 
             // Both values must parse as whole numbers. An empty or missing docsetid fails the
             // parse, so the request does nothing even though 0 would mean "lock the whole batch".
-            if (long.TryParse(GetRequestProperty("batchnum", string.Empty), out result1) && long.TryParse(GetRequestProperty("docsetid", string.Empty), out result2))
+            if (long.TryParse(GetRequestProperty("batchnum", string.Empty), out batchNum) && long.TryParse(GetRequestProperty("docsetid", string.Empty), out docSetId))
             {
-                var batch = Meldanix.Core.Batch.BatchScan.FromID(Session, result1);
+                var batch = Meldanix.Core.Batch.BatchScan.FromID(Session, batchNum);
 
                 if (batch != null)
                 {
                     // A positive document set id locks only that set. Zero or a negative id locks
                     // the whole batch for document preparation.
-                    if (result2 > 0)
+                    if (docSetId > 0)
                     {
                         Meldanix.Core.LockableItem lockedBy;
 
-                        flag = Meldanix.Core.Batch.Routing.BatchDocumentSet.FromID(Session, result2).TryLock(Session, out lockedBy);
+                        isLocked = Meldanix.Core.Batch.Routing.BatchDocumentSet.FromID(Session, docSetId).TryLock(Session, out lockedBy);
                     }
                     else
                     {
                         Meldanix.Core.Batch.BatchLockStatus lockStatus;
 
-                        flag = batch.TryLock(Meldanix.Common.Core.LockType.DocumentPreparation, out lockStatus);
+                        isLocked = batch.TryLock(Meldanix.Common.Core.LockType.DocumentPreparation, out lockStatus);
                     }
                 }
             }
 
-            SoaResponse.AddParameter("isLocked", flag);
+            SoaResponse.AddParameter("isLocked", isLocked);
         }
 
         [Meldanix.Services.ServiceMethod("UnlockBatch")]
@@ -120,22 +120,22 @@ namespace Meldanix.Canvas.Services
         [Meldanix.Services.ServiceParameter("docsetid", true, Meldanix.Services.ServiceParameterDirection.Input)]
         private void UnlockBatch()
         {
-            long result1;
-            long result2;
+            long batchNum;
+            long docSetId;
 
             // Uses the same parse rules as LockBatch, so input that could not lock cannot unlock
             // either. The service sends no result back to the client.
-            if (long.TryParse(GetRequestProperty("batchnum", string.Empty), out result1) && long.TryParse(GetRequestProperty("docsetid", string.Empty), out result2))
+            if (long.TryParse(GetRequestProperty("batchnum", string.Empty), out batchNum) && long.TryParse(GetRequestProperty("docsetid", string.Empty), out docSetId))
             {
-                var batch = Meldanix.Core.Batch.BatchScan.FromID(Session, result1);
+                var batch = Meldanix.Core.Batch.BatchScan.FromID(Session, batchNum);
 
                 if (batch != null)
                 {
                     // The unlock must target the same thing LockBatch locked: the document set
                     // when the id is positive, otherwise the batch lock of the DocumentPreparation
                     // type.
-                    if (result2 > 0)
-                        Meldanix.Core.Batch.Routing.BatchDocumentSet.FromID(Session, result2).TryUnlock(Session);
+                    if (docSetId > 0)
+                        Meldanix.Core.Batch.Routing.BatchDocumentSet.FromID(Session, docSetId).TryUnlock(Session);
                     else
                         batch.TryUnlock(Meldanix.Common.Core.LockType.DocumentPreparation);
                 }

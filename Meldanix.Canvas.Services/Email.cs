@@ -50,26 +50,26 @@ namespace Meldanix.Canvas.Services
 		[ServiceParameter("HasImages", true, ServiceParameterDirection.Response)]
 		public void CheckForImages()
 		{
-			bool flag = false;
+			bool hasImages = false;
 			foreach (Element element in GetRequestElementList("Docs"))
 			{
 				long documentID = Convert.ToInt64(element["documentId"]);
-				long num = -1L;
-				long.TryParse(Convert.ToString(element["revisionId"]), out num);
-				long num2;
-				long.TryParse(Convert.ToString(element["renditionId"]), out num2);
-				if (num2 == 0L)
+				long revisionId = -1L;
+				long.TryParse(Convert.ToString(element["revisionId"]), out revisionId);
+				long renditionId;
+				long.TryParse(Convert.ToString(element["renditionId"]), out renditionId);
+				if (renditionId == 0L)
 				{
-					num2 = -1L;
+					renditionId = -1L;
 				}
-				Rendition renditionFromIds = Meldanix.Core.Canvas.DocumentHelper.GetRenditionFromIds(base.Session, documentID, num, num2, false, false);
+				Rendition renditionFromIds = Meldanix.Core.Canvas.DocumentHelper.GetRenditionFromIds(base.Session, documentID, revisionId, renditionId, false, false);
 				if ((renditionFromIds.Document.DocumentTypeID != 55L || !renditionFromIds.FileExtension.EndsWith("xml", true, CultureInfo.InvariantCulture)) && (renditionFromIds.FileType.DisplayType == DisplayType.Image || renditionFromIds.FileType.DisplayType == DisplayType.ImageMultiPage || renditionFromIds.FileType.IsPrintStreamFileType))
 				{
-					flag = true;
+					hasImages = true;
 					break;
 				}
 			}
-			SoaResponse.AddParameter("HasImages", flag);
+			SoaResponse.AddParameter("HasImages", hasImages);
 		}
 		private string AttachDocuments(EmailRequest request, long[] ids)
 		{

@@ -100,20 +100,20 @@ namespace Meldanix.Canvas.Services
 				DocumentPrivilege documentPrivileges = DocumentUtility.GetDocumentPrivileges(Session, document);
 				bool overrideReindexDocumentPriv = GetRequestProperty("overrideReindexDocumentPriv", false);
 				bool isReindex = GetRequestProperty("isReindexing", false) && (overrideReindexDocumentPriv || (documentPrivileges & DocumentPrivilege.DPRIV_REINDEX) == DocumentPrivilege.DPRIV_REINDEX);
-				bool flag = false;
-				long num = -1L;
-				flag = Session.Cache.TryGetItem(CacheKey.ImportController, out object cachedItem) || Session.Cache.TryGetItem(CacheKey.QAController, out cachedItem);
+				bool hasCaptureController = false;
+				long processBatchId = -1L;
+				hasCaptureController = Session.Cache.TryGetItem(CacheKey.ImportController, out object cachedItem) || Session.Cache.TryGetItem(CacheKey.QAController, out cachedItem);
 				if (cachedItem is IndexProcess indexProcess)
 				{
-					num = indexProcess.Batch.ID;
+					processBatchId = indexProcess.Batch.ID;
 				}
 				else if (cachedItem is QAReviewProcess qAReviewProcess)
 				{
-					num = qAReviewProcess.Batch.ID;
+					processBatchId = qAReviewProcess.Batch.ID;
 				}
 				long parameter = base.SoaRequest.GetParameter<long>("context", 0L);
-				bool flag2 = FlagUtility.IsFlagSet(parameter, KeywordDisplayContext.KDC_IMPORT);
-				if ((isReindex || (flag && num == document.BatchID) || (documentPrivileges & DocumentPrivilege.DPRIV_ENABLE_INDEXING_DOCUMENTS) == DocumentPrivilege.DPRIV_ENABLE_INDEXING_DOCUMENTS) | flag2)
+				bool isImportContext = FlagUtility.IsFlagSet(parameter, KeywordDisplayContext.KDC_IMPORT);
+				if ((isReindex || (hasCaptureController && processBatchId == document.BatchID) || (documentPrivileges & DocumentPrivilege.DPRIV_ENABLE_INDEXING_DOCUMENTS) == DocumentPrivilege.DPRIV_ENABLE_INDEXING_DOCUMENTS) | isImportContext)
 				{
 					bool fetchReverseKeysetLookups = base.SoaRequest.GetParameter<bool>("getReverseKeysetLookups", false);
 					KeywordFetchOptions keywordFetchOptions = new KeywordFetchOptions
@@ -124,7 +124,7 @@ namespace Meldanix.Canvas.Services
 					};
 					HashedKeywordDataCache keywordDataCache = GetKeywordDataCache();
 					var keywordDataCacheKey = string.Empty;
-                    if (isReindex || flag2)
+                    if (isReindex || isImportContext)
 					{
 						keywordDataCacheKey = keywordDataCache.CreateAndStoreRestrictedKeywordData(document.DocumentType, document.KeywordRecords, document.ID);
 					}
@@ -135,14 +135,14 @@ namespace Meldanix.Canvas.Services
 					base.SoaResponse.AddParameter("keywordGUID", keywordDataCacheKey);
 					ElementList keywordsWithStructure = getKeywordsWithStructure(document, ContainerType.CT_DOCUMENT, keywordFetchOptions);
 					base.SoaResponse.AddParameter("keywords", keywordsWithStructure);
-					bool flag3;
+					bool canEditKeywords;
 					if (isReindex || cachedItem is IndexProcess || cachedItem is QAReviewProcess)
 					{
-						flag3 = true;
+						canEditKeywords = true;
 					}
 					else
 					{
-						flag3 = FlagUtility.IsFlagSet(documentPrivileges, DocumentPrivilege.DPRIV_EDIT_KEYWORDS);
+						canEditKeywords = FlagUtility.IsFlagSet(documentPrivileges, DocumentPrivilege.DPRIV_EDIT_KEYWORDS);
 					}
 					ISecurityOverride security = Session.Security;
 					List<DocumentPrivilege> privileges = new List<DocumentPrivilege>
@@ -154,10 +154,10 @@ namespace Meldanix.Canvas.Services
 					{
 						if ((long)document.DefaultRenditionOfLatestRevision.Pages[0].ImageType == -126877696L)
 						{
-							flag3 = false;
+							canEditKeywords = false;
 						}
 					}
-					if (flag3 && applyKWLock)
+					if (canEditKeywords && applyKWLock)
 					{
 						if (document.TryLock(LockTypes.KeywordLock, out var currentLock) || currentLock.Status == DocumentLock.KeywordLock)
 						{
@@ -165,21 +165,21 @@ namespace Meldanix.Canvas.Services
 						}
 						else
 						{
-							flag3 = false;
+							canEditKeywords = false;
 							base.SoaResponse.AddParameter("keywordLockAcquired", false);
 						}
 					}
-					base.SoaResponse.AddParameter("canEditKeywords", flag3);
-					bool flag4 = true;
+					base.SoaResponse.AddParameter("canEditKeywords", canEditKeywords);
+					bool blockReindexDocRetentionDocType = true;
 					if (User.AccessPermissions(Session, ClientPrivilege.CPRIV_ADMIN_MODULE))
 					{
-						flag4 = false;
+						blockReindexDocRetentionDocType = false;
 					}
 					else if ((overrideReindexDocumentPriv ? DocumentType.FromID(Session.DataSourceName, document.DocumentTypeID) : DocumentType.FromID(Session, document.DocumentTypeID)) != null && document.GetRetentionType() == RetentionType.RT_NONE)
 					{
-						flag4 = false;
+						blockReindexDocRetentionDocType = false;
 					}
-					base.SoaResponse.AddParameter("BlockReindexDocRetentionDocType", flag4);
+					base.SoaResponse.AddParameter("BlockReindexDocRetentionDocType", blockReindexDocRetentionDocType);
 					base.SoaResponse.AddParameter("hasDocRetention", document.GetRetentionType() != RetentionType.RT_NONE);
 					DocumentKeywordsViewed documentKeywordsViewed = AuditEntry.NewEntry<DocumentKeywordsViewed>(Session);
 					documentKeywordsViewed.Document = document;
@@ -203,8 +203,8 @@ namespace Meldanix.Canvas.Services
 				{
 					ElementList keywordsWithStructure2 = getKeywordsWithStructure(folder, ContainerType.CT_FOLDER, KeywordFetchOptions.Default);
 					base.SoaResponse.AddParameter("keywords", keywordsWithStructure2);
-					bool flag5 = !folder.DisableKeywordEditing && (!folder.IsManaged || !(folder.FolderManagedStatus != FolderManagedStatus.Managed));
-					if (flag5 && applyKWLock)
+					bool canEditFolderKeywords = !folder.DisableKeywordEditing && (!folder.IsManaged || !(folder.FolderManagedStatus != FolderManagedStatus.Managed));
+					if (canEditFolderKeywords && applyKWLock)
 					{
 						if (folder.TryLock(Folder.LockTypes.KeywordLock, out FolderLockStatus currentLock2) || currentLock2.Status == FolderLockStatus.FolderLock.KeywordLock)
 						{
@@ -212,11 +212,11 @@ namespace Meldanix.Canvas.Services
 						}
 						else
 						{
-							flag5 = false;
+							canEditFolderKeywords = false;
 							base.SoaResponse.AddParameter("keywordLockAcquired", false);
 						}
 					}
-					base.SoaResponse.AddParameter("canEditKeywords", flag5);
+					base.SoaResponse.AddParameter("canEditKeywords", canEditFolderKeywords);
 					FolderKeywordsViewed folderKeywordsViewed = AuditEntry.NewEntry<FolderKeywordsViewed>(Session);
 					folderKeywordsViewed.Folder = folder;
 					folderKeywordsViewed.Save();
@@ -294,24 +294,24 @@ namespace Meldanix.Canvas.Services
 		{
 			bool fetchReverseKeysetLookups = base.SoaRequest.GetParameter<bool>("getReverseKeysetLookups", false);
 			KeywordDisplayContext keywordDisplayContext = (KeywordDisplayContext)base.SoaRequest.GetParameter<long>("context", 0L);
-			bool flag = keywordDisplayContext.HasFlag(KeywordDisplayContext.KDC_INLINE_BATCH_KEYWORDS);
-			bool flag2 = keywordDisplayContext.HasFlag(KeywordDisplayContext.KDC_INLINE_DOCUMENT_EDIT_KEYWORDS);
-			bool flag3 = flag2 || keywordDisplayContext.HasFlag(KeywordDisplayContext.KDC_REINDEX);
+			bool isInlineBatchKeywords = keywordDisplayContext.HasFlag(KeywordDisplayContext.KDC_INLINE_BATCH_KEYWORDS);
+			bool isInlineDocumentEditKeywords = keywordDisplayContext.HasFlag(KeywordDisplayContext.KDC_INLINE_DOCUMENT_EDIT_KEYWORDS);
+			bool isInlineEditOrReindex = isInlineDocumentEditKeywords || keywordDisplayContext.HasFlag(KeywordDisplayContext.KDC_REINDEX);
 			KeywordFetchOptions options = new KeywordFetchOptions
 			{
 				FetchReverseKeysetLookups = fetchReverseKeysetLookups,
 				KeywordDisplayContext = keywordDisplayContext,
-				FetchHiddenKeywords = !(flag || flag2)
+				FetchHiddenKeywords = !(isInlineBatchKeywords || isInlineDocumentEditKeywords)
 			};
-			long parameter = base.SoaRequest.GetParameter<long>("documentTypeId", 0L);
-			DocumentType documentType = addDocumentDateDisplayNameToResponse(parameter);
-			bool setting = Meldanix.Core.SystemSettings.GetSystemSettings(Session.DataSourceName).GetSetting(SystemSetting.IndexingDefaultsKeywordValues, false);
-			if (!flag3)
+			long documentTypeId = base.SoaRequest.GetParameter<long>("documentTypeId", 0L);
+			DocumentType documentType = addDocumentDateDisplayNameToResponse(documentTypeId);
+			bool keepsKeywordValues = Meldanix.Core.SystemSettings.GetSystemSettings(Session.DataSourceName).GetSetting(SystemSetting.IndexingDefaultsKeywordValues, false);
+			if (!isInlineEditOrReindex)
 			{
-				createImportKeywordHash(flag ? documentType : null);
+				createImportKeywordHash(isInlineBatchKeywords ? documentType : null);
 			}
 			getKeywordTypes(options);
-			base.SoaResponse.AddParameter("KeywordPanelKeepsKeywordValues", setting);
+			base.SoaResponse.AddParameter("KeywordPanelKeepsKeywordValues", keepsKeywordValues);
 		}
 
         private void createImportKeywordHash(DocumentType documentType)

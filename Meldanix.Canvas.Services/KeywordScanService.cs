@@ -32,22 +32,22 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("SelectedFormID", false, ServiceParameterDirection.Out)]
     private void GetUnityFormsForKeywordPanel()
     {
-      long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
-      long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
+      long scanQueueId = this.GetRequestProperty("ScanQueueID", 0L);
+      long itemTypeId = this.GetRequestProperty("ItemTypeID", 0L);
       // An ID of 0 means the parameter was missing, because 0 is the default passed to
       // GetRequestProperty.
-      if (requestProperty1 == 0L)
+      if (scanQueueId == 0L)
         throw new ArgumentException("scanQueueId", "scanQueueId cannot be null");
-      if (requestProperty2 == 0L)
+      if (itemTypeId == 0L)
         throw new ArgumentException("itemTypeId", "itemTypeId cannot be null");
       ElementList elist = new ElementList("forms");
       // Forms are listed only when the document type belongs to the queue. Otherwise the forms
       // list is empty and SelectedFormID is left out. Find is given an ID the session may not be
       // able to see, and its result is used without a null check.
-      if (ScanQueue.GetScanQueues(this.Session).Find(requestProperty1).GetScanQueueDocumentTypes(this.Session).Any<ScanQueueDocumentType>((Func<ScanQueueDocumentType, bool>) (o => o.DocumentTypeID == requestProperty2)))
+      if (ScanQueue.GetScanQueues(this.Session).Find(scanQueueId).GetScanQueueDocumentTypes(this.Session).Any<ScanQueueDocumentType>((Func<ScanQueueDocumentType, bool>) (o => o.DocumentTypeID == itemTypeId)))
       {
         // Only form templates accessible to this session for the document type are listed.
-        foreach (UnityForm unityForm in (IEnumerable<UnityForm>) ((IUnityFormRepository) new FormTemplateRepository(this.Session)).GetAccessibleFormTemplatesForFormType(requestProperty2, new FormType[1]))
+        foreach (UnityForm unityForm in (IEnumerable<UnityForm>) ((IUnityFormRepository) new FormTemplateRepository(this.Session)).GetAccessibleFormTemplatesForFormType(itemTypeId, new FormType[1]))
         {
           Element element = new Element("Form");
           element["id"] = (object) unityForm.ID;
@@ -58,7 +58,7 @@ namespace Meldanix.Canvas.Services
         }
         // The current user's chosen form wins; if none is stored, the shared default saved under
         // user ID -1 is used. SelectedFormID is 0 when neither exists.
-        UFKeywordPosition uFkeywordPosition = UFKeywordPosition.GetUFKeywordPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, requestProperty2) ?? UFKeywordPosition.GetUFKeywordPosition(this.Session.DataSourceName, -1L, requestProperty1, requestProperty2);
+        UFKeywordPosition uFkeywordPosition = UFKeywordPosition.GetUFKeywordPosition(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId) ?? UFKeywordPosition.GetUFKeywordPosition(this.Session.DataSourceName, -1L, scanQueueId, itemTypeId);
         this.SoaResponse.AddParameter("SelectedFormID", (object) (uFkeywordPosition != null ? uFkeywordPosition.UFFormNum : 0L));
       }
       this.SoaResponse.AddParameter("forms", (ServiceObject) elist);
@@ -74,29 +74,29 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("ItmTypInSQ", false, ServiceParameterDirection.Out)]
     private void GetKeywordPanelData()
     {
-      long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
-      long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
+      long scanQueueId = this.GetRequestProperty("ScanQueueID", 0L);
+      long itemTypeId = this.GetRequestProperty("ItemTypeID", 0L);
       // The flag is kept as 1 or 0 and is only compared with 0.
-      long num1 = this.GetRequestProperty("ForceStdKWPanel", false) ? 1L : 0L;
-      if (requestProperty1 == 0L)
+      long forceStandardPanel = this.GetRequestProperty("ForceStdKWPanel", false) ? 1L : 0L;
+      if (scanQueueId == 0L)
         throw new ArgumentException("scanQueueId", "scanQueueId cannot be null");
-      if (requestProperty2 == 0L)
+      if (itemTypeId == 0L)
         throw new ArgumentException("itemTypeId", "itemTypeId cannot be null");
-      long num2 = 0;
-      if (ScanQueue.GetScanQueues(this.Session).Find(requestProperty1).GetScanQueueDocumentTypes(this.Session).Any<ScanQueueDocumentType>((Func<ScanQueueDocumentType, bool>) (o => o.DocumentTypeID == requestProperty2)))
+      long context = 0;
+      if (ScanQueue.GetScanQueues(this.Session).Find(scanQueueId).GetScanQueueDocumentTypes(this.Session).Any<ScanQueueDocumentType>((Func<ScanQueueDocumentType, bool>) (o => o.DocumentTypeID == itemTypeId)))
       {
         // ForceStdKWPanel makes the context 0, so standard keyword positions are read even if a
         // form context is stored for this user.
-        num2 = num1 != 0L ? 0L : KeywordScanPosition.GetContext(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, requestProperty2);
-        ElementList forUser = this.GetKeywordPositionElementsForUser(this.Session.User.ID, requestProperty1, requestProperty2, num2);
+        context = forceStandardPanel != 0L ? 0L : KeywordScanPosition.GetContext(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId);
+        ElementList forUser = this.GetKeywordPositionElementsForUser(this.Session.User.ID, scanQueueId, itemTypeId, context);
         // An empty result counts the same as none, so a user with no saved positions falls back to
         // the shared defaults under user ID -1, and the context reported is then the shared one.
         if (forUser == null || forUser.Count == 0)
         {
           // The context is read again for the shared defaults because it can differ from the
           // user's own; Context in the response always matches the list actually returned.
-          num2 = num1 != 0L ? 0L : KeywordScanPosition.GetContext(this.Session.DataSourceName, -1L, requestProperty1, requestProperty2);
-          forUser = this.GetKeywordPositionElementsForUser(-1L, requestProperty1, requestProperty2, num2);
+          context = forceStandardPanel != 0L ? 0L : KeywordScanPosition.GetContext(this.Session.DataSourceName, -1L, scanQueueId, itemTypeId);
+          forUser = this.GetKeywordPositionElementsForUser(-1L, scanQueueId, itemTypeId, context);
         }
         this.SoaResponse.AddParameter("ItmTypInSQ", (object) true);
         this.SoaResponse.AddParameter("KWPositions", (ServiceObject) forUser);
@@ -105,7 +105,7 @@ namespace Meldanix.Canvas.Services
         this.SoaResponse.AddParameter("ItmTypInSQ", (object) false);
       // Context is 0 when the document type is not in the queue, and KWPositions is then left out
       // of the response.
-      this.SoaResponse.AddParameter("Context", (object) num2);
+      this.SoaResponse.AddParameter("Context", (object) context);
     }
 
     [ServiceMethod("AddKeywordScanPositions")]
@@ -116,11 +116,11 @@ namespace Meldanix.Canvas.Services
     {
       try
       {
-        long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
-        long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
+        long scanQueueId = this.GetRequestProperty("ScanQueueID", 0L);
+        long itemTypeId = this.GetRequestProperty("ItemTypeID", 0L);
         // The queue must appear among the queues returned for this session; a missing one is only
         // logged. The request still succeeds, and nothing tells the client the save was skipped.
-        ScanQueue scanQueue = ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty1));
+        ScanQueue scanQueue = ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == scanQueueId));
         KeywordScanPositionList scanList = this.CreateScanPositionListFromElementList(this.GetRequestElementList("list"));
         if (scanQueue != null)
         {
@@ -128,10 +128,10 @@ namespace Meldanix.Canvas.Services
           // positions; RemoveKeywordScanPositions does that.
           if (scanList.Count <= 0)
             return;
-          KeywordScanPosition.SaveKeywordScanPositions(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, requestProperty2, scanList);
+          KeywordScanPosition.SaveKeywordScanPositions(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId, scanList);
         }
         else
-          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) requestProperty1));
+          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
       }
       catch
       {
@@ -150,18 +150,18 @@ namespace Meldanix.Canvas.Services
     {
       try
       {
-        long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
-        if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty1)) != null)
+        long scanQueueId = this.GetRequestProperty("ScanQueueID", 0L);
+        if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == scanQueueId)) != null)
         {
-          long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
+          long itemTypeId = this.GetRequestProperty("ItemTypeID", 0L);
           long num = this.GetRequestProperty("KeyTypeID", 0L);
-          long requestProperty3 = this.GetRequestProperty("hPos", 0L);
-          long requestProperty4 = this.GetRequestProperty("vPos", 0L);
+          long hPos = this.GetRequestProperty("hPos", 0L);
+          long vPos = this.GetRequestProperty("vPos", 0L);
           // Changes only the user's own position for a single key type, even for administrators.
-          KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, requestProperty2, num, requestProperty3, requestProperty4);
+          KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId, num, hPos, vPos);
         }
         else
-          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) requestProperty1));
+          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
       }
       catch
       {
@@ -177,14 +177,14 @@ namespace Meldanix.Canvas.Services
     {
       try
       {
-        long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
-        ScanQueue scanQueue = ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty1));
+        long scanQueueId = this.GetRequestProperty("ScanQueueID", 0L);
+        ScanQueue scanQueue = ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == scanQueueId));
         KeywordScanPositionList scanList = this.CreateScanPositionListFromElementList(this.GetRequestElementList("PositionList"));
         if (scanQueue != null)
         {
           if (scanList.Count <= 0)
             return;
-          KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, this.GetRequestProperty("ItemTypeID", 0L), scanList);
+          KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, this.GetRequestProperty("ItemTypeID", 0L), scanList);
           if (!User.AccessPermissions(this.Session, ClientPrivilege.AdministerScanners))
             return;
           // Scanner administrators also overwrite the shared defaults (user ID -1) with the same
@@ -193,7 +193,7 @@ namespace Meldanix.Canvas.Services
           KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, -1L, this.GetRequestProperty("ScanQueueID", 0L), this.GetRequestProperty("ItemTypeID", 0L), scanList);
         }
         else
-          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) requestProperty1));
+          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
       }
       catch
       {
@@ -209,17 +209,17 @@ namespace Meldanix.Canvas.Services
     {
       try
       {
-        long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
-        if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty1)) != null)
+        long scanQueueId = this.GetRequestProperty("ScanQueueID", 0L);
+        if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == scanQueueId)) != null)
         {
-          long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
-          long requestProperty3 = this.GetRequestProperty("KeyTypeID", 0L);
+          long itemTypeId = this.GetRequestProperty("ItemTypeID", 0L);
+          long keywordTypeId = this.GetRequestProperty("KeyTypeID", 0L);
           // Removes only the user's own entry for one key type; the shared defaults are left
           // alone.
-          KeywordScanPosition.RemoveKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, requestProperty2, requestProperty3);
+          KeywordScanPosition.RemoveKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId, keywordTypeId);
         }
         else
-          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) requestProperty1));
+          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
       }
       catch
       {
@@ -234,24 +234,24 @@ namespace Meldanix.Canvas.Services
     {
       try
       {
-        long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
-        if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty1)) != null)
+        long scanQueueId = this.GetRequestProperty("ScanQueueID", 0L);
+        if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == scanQueueId)) != null)
         {
-          long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
+          long itemTypeId = this.GetRequestProperty("ItemTypeID", 0L);
           // The user's stored list is read first because the removal call takes the positions to
           // delete, not just the queue and document type.
-          KeywordScanPositionList scanPositionList = KeywordScanPosition.GetKeywordScanPositions(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, requestProperty2);
+          KeywordScanPositionList scanPositionList = KeywordScanPosition.GetKeywordScanPositions(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId);
           if (scanPositionList != null)
-            KeywordScanPosition.RemoveKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, requestProperty2, scanPositionList);
+            KeywordScanPosition.RemoveKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId, scanPositionList);
           if (!User.AccessPermissions(this.Session, ClientPrivilege.AdministerScanners))
             return;
           // For administrators the shared defaults are removed using the list read for the current
           // user, so only the key types this user had stored are removed from the defaults. When
           // the user had none, the list passed here is null.
-          KeywordScanPosition.RemoveKeywordScanPosition(this.Session.DataSourceName, -1L, requestProperty1, this.GetRequestProperty("ItemTypeID", 0L), scanPositionList);
+          KeywordScanPosition.RemoveKeywordScanPosition(this.Session.DataSourceName, -1L, scanQueueId, this.GetRequestProperty("ItemTypeID", 0L), scanPositionList);
         }
         else
-          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) requestProperty1));
+          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
       }
       catch
       {
@@ -267,19 +267,19 @@ namespace Meldanix.Canvas.Services
     {
       // Saves only the user's own form choice; unlike update and rollback, this never touches the
       // shared default.
-      long requestProperty1 = this.GetRequestProperty("FormID", 0L);
-      long requestProperty2 = this.GetRequestProperty("ScanQueueID", 0L);
-      long requestProperty3 = this.GetRequestProperty("ItemTypeID", 0L);
-      if (requestProperty2 == 0L)
+      long formId = this.GetRequestProperty("FormID", 0L);
+      long scanQueueId = this.GetRequestProperty("ScanQueueID", 0L);
+      long itemTypeId = this.GetRequestProperty("ItemTypeID", 0L);
+      if (scanQueueId == 0L)
         throw new ArgumentException("scanQueueId", "scanQueueId cannot be null");
-      if (requestProperty3 == 0L)
+      if (itemTypeId == 0L)
         throw new ArgumentException("itemTypeId", "itemTypeId cannot be null");
-      if (requestProperty1 == 0L)
+      if (formId == 0L)
         throw new ArgumentException("formId", "formId cannot be null");
-      if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty2)) != null)
-        UFKeywordPosition.SaveUFKeywordPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty2, requestProperty3, requestProperty1);
+      if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == scanQueueId)) != null)
+        UFKeywordPosition.SaveUFKeywordPosition(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId, formId);
       else
-        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) requestProperty2));
+        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
     }
 
     [ServiceMethod("UpdateUFKeywordPosition")]
@@ -289,27 +289,27 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("Success", false, ServiceParameterDirection.Out)]
     private void UpdateUFKeywordPosition()
     {
-      long requestProperty1 = this.GetRequestProperty("FormID", 0L);
-      long requestProperty2 = this.GetRequestProperty("ScanQueueID", 0L);
-      long requestProperty3 = this.GetRequestProperty("ItemTypeID", 0L);
+      long formId = this.GetRequestProperty("FormID", 0L);
+      long scanQueueId = this.GetRequestProperty("ScanQueueID", 0L);
+      long itemTypeId = this.GetRequestProperty("ItemTypeID", 0L);
       bool parameterValue;
-      if (requestProperty2 == 0L)
+      if (scanQueueId == 0L)
         throw new ArgumentException("scanQueueId", "scanQueueId cannot be null");
-      if (requestProperty3 == 0L)
+      if (itemTypeId == 0L)
         throw new ArgumentException("itemTypeId", "itemTypeId cannot be null");
-      if (requestProperty1 == 0L)
+      if (formId == 0L)
         throw new ArgumentException("formId", "formId cannot be null");
-      if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty2)) != null)
+      if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == scanQueueId)) != null)
       {
         // For an administrator, Success reports only the second update, the one to the shared
         // defaults; the result for the user's own row is overwritten.
-        parameterValue = UFKeywordPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty2, requestProperty3, requestProperty1);
+        parameterValue = UFKeywordPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId, formId);
         if (User.AccessPermissions(this.Session, ClientPrivilege.AdministerScanners))
-          parameterValue = UFKeywordPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, -1L, requestProperty2, requestProperty3, requestProperty1);
+          parameterValue = UFKeywordPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, -1L, scanQueueId, itemTypeId, formId);
       }
       else
       {
-        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) requestProperty2));
+        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
         parameterValue = false;
       }
       this.SoaResponse.AddParameter("Success", (object) parameterValue);
@@ -321,26 +321,26 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("FormID", true, ServiceParameterDirection.In)]
     private void RollbackUFKeywordPosition()
     {
-      long requestProperty1 = this.GetRequestProperty("FormID", 0L);
-      long requestProperty2 = this.GetRequestProperty("ScanQueueID", 0L);
-      long requestProperty3 = this.GetRequestProperty("ItemTypeID", 0L);
-      if (requestProperty2 == 0L)
+      long formId = this.GetRequestProperty("FormID", 0L);
+      long scanQueueId = this.GetRequestProperty("ScanQueueID", 0L);
+      long itemTypeId = this.GetRequestProperty("ItemTypeID", 0L);
+      if (scanQueueId == 0L)
         throw new ArgumentException("scanQueueId", "scanQueueId cannot be null");
-      if (requestProperty3 == 0L)
+      if (itemTypeId == 0L)
         throw new ArgumentException("itemTypeId", "itemTypeId cannot be null");
-      if (requestProperty1 == 0L)
+      if (formId == 0L)
         throw new ArgumentException("formId", "formId cannot be null");
-      if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty2)) != null)
+      if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == scanQueueId)) != null)
       {
         // Resetting a form choice resets the user's own row and, for scanner administrators, the
         // shared default as well.
-        UFKeywordPosition.RollbackKeywordPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty2, requestProperty3, requestProperty1);
+        UFKeywordPosition.RollbackKeywordPosition(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId, formId);
         if (!User.AccessPermissions(this.Session, ClientPrivilege.AdministerScanners))
           return;
-        UFKeywordPosition.RollbackKeywordPosition(this.Session.DataSourceName, -1L, requestProperty2, requestProperty3, requestProperty1);
+        UFKeywordPosition.RollbackKeywordPosition(this.Session.DataSourceName, -1L, scanQueueId, itemTypeId, formId);
       }
       else
-        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) requestProperty2));
+        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
     }
 
     private Element CreateElement(

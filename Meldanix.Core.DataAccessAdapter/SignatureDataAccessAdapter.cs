@@ -105,7 +105,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// </summary>
         public bool DeleteSignatureDefinitionAndRelatedLocations(Session session, long sigDefNum)
         {
-            bool flag = false;
+            bool deleted = false;
             if (sigDefNum > 0L)
             {
                 if (this._context.GetSignatureLocationImgCount(sigDefNum) > 0L)
@@ -114,7 +114,7 @@ namespace Meldanix.Core.DataAccessAdapter
                     {
                         if ((this._context.RemoveSignatureLocationImageByDef(sigDefNum) > 0L) && (this._context.RemoveSignatureDefinitionByDef(sigDefNum) == 1L))
                         {
-                            flag = true;
+                            deleted = true;
                         }
                         else
                         {
@@ -127,10 +127,10 @@ namespace Meldanix.Core.DataAccessAdapter
                 {
                     // With no locations there is nothing to keep in step, so the definition is
                     // removed without a transaction.
-                    flag = this._context.RemoveSignatureDefinitionByDef(sigDefNum) == 1L;
+                    deleted = this._context.RemoveSignatureDefinitionByDef(sigDefNum) == 1L;
                 }
             }
-            return flag;
+            return deleted;
         }
 
         public signaturelocationimg StoreSignatureLocation(Session session, long sigDefNum, long sigTop, long sigLeft, long sigBottom, long sigRight, long pageNum, long regionUnits)
@@ -176,8 +176,8 @@ namespace Meldanix.Core.DataAccessAdapter
         /// </summary>
         public bool UpdateSignatureLocationAndLinkNewDef(Session session, SignatureImageLocations sigLocImg, long sigDefNum, long sigTop, long sigLeft, long sigBottom, long sigRight, long pageNum, long regionUnits, out signaturelocationimg sli)
         {
-            bool flag = false;
-            bool flag2 = sigLocImg.SignatureDefinitionID != sigDefNum;
+            bool succeeded = false;
+            bool definitionChanged = sigLocImg.SignatureDefinitionID != sigDefNum;
             sli = null;
             using (DatabaseTransaction transaction = this._context.ObtainDatabaseTransaction())
             {
@@ -195,11 +195,11 @@ namespace Meldanix.Core.DataAccessAdapter
                 // When no row is updated the result stays false and nothing else is changed.
                 if (this._context.UpdateSignatureLocationImg(sigLocImgObj, sigLocImg.SignatureLocationNum) > 0L)
                 {
-                    if (flag2 && (this._context.GetSignatureLocationImgCount(sigLocImg.SignatureDefinitionID) == 0L))
+                    if (definitionChanged && (this._context.GetSignatureLocationImgCount(sigLocImg.SignatureDefinitionID) == 0L))
                     {
                         if (this._context.RemoveSignatureDefinitionByDef(sigLocImg.SignatureDefinitionID) == 1L)
                         {
-                            flag = true;
+                            succeeded = true;
                         }
                         else
                         {
@@ -208,14 +208,14 @@ namespace Meldanix.Core.DataAccessAdapter
                     }
                     else
                     {
-                        flag = true;
+                        succeeded = true;
                     }
                 }
                 transaction.Commit();
             }
             // Read after the transaction, so sli reflects the database whatever the outcome.
             sli = this._context.GetSignatureLocationImg(sigLocImg.SignatureLocationNum);
-            return flag;
+            return succeeded;
         }
 
         public bool UpdateSignatureDefinition(Session sesion, long sigDefNum, long signatureTypeNum, string sigDefName, long flags, string sigText, long hashType)
@@ -384,17 +384,17 @@ namespace Meldanix.Core.DataAccessAdapter
         /// </summary>
         public bool DeleteSignatureType(long signatureTypeNum)
         {
-            bool flag = false;
+            bool deleted = false;
             if (signatureTypeNum > 2L)
             {
-                long num = this._context.GetStoredUserSignatureCount(signatureTypeNum);
-                if (num > 0L)
+                long storedSignatureCount = this._context.GetStoredUserSignatureCount(signatureTypeNum);
+                if (storedSignatureCount > 0L)
                 {
                     using (DatabaseTransaction transaction = this._context.ObtainDatabaseTransaction())
                     {
-                        if ((this._context.RemoveStoredUserSignature(signatureTypeNum) == num) && (this._context.RemoveSignatureType(signatureTypeNum) == 1L))
+                        if ((this._context.RemoveStoredUserSignature(signatureTypeNum) == storedSignatureCount) && (this._context.RemoveSignatureType(signatureTypeNum) == 1L))
                         {
-                            flag = true;
+                            deleted = true;
                         }
                         else
                         {
@@ -405,10 +405,10 @@ namespace Meldanix.Core.DataAccessAdapter
                 }
                 else
                 {
-                    flag = this._context.RemoveSignatureType(signatureTypeNum) == 1L;
+                    deleted = this._context.RemoveSignatureType(signatureTypeNum) == 1L;
                 }
             }
-            return flag;
+            return deleted;
         }
 
         public void UpdateOrInsertUserSignature(Session session, long docId, long signatureTypeNum, long userNum)
@@ -469,18 +469,18 @@ namespace Meldanix.Core.DataAccessAdapter
         /// </summary>
         public void UpdateOrInsertUserSignature(long userId, long docId, long signatureTypeNum, long userNum)
         {
-            long num = userNum;
+            long effectiveUserNum = userNum;
             if (userNum < 0L)
             {
-                num = userId;
+                effectiveUserNum = userId;
             }
             storedusersignatures storedusersignatures = new storedusersignatures
             {
                 itemnum = docId,
                 signaturetypenum = signatureTypeNum,
-                usernum = num
+                usernum = effectiveUserNum
             };
-            if (this._context.UpdateStoredUserSignature(docId, num, signatureTypeNum) == 0L)
+            if (this._context.UpdateStoredUserSignature(docId, effectiveUserNum, signatureTypeNum) == 0L)
             {
                 this._context.SaveStoredUserSignature(storedusersignatures);
             }

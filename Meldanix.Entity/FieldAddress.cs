@@ -219,15 +219,15 @@ namespace Meldanix.Entity
           ref string localKey,
           ref string assocKey)
         {
-            int num1 = sourceAddress.LastIndexOf(':');
-            if (num1 == -1)
+            int colonIndex = sourceAddress.LastIndexOf(':');
+            if (colonIndex == -1)
                 return false;
-            fieldName = sourceAddress.Substring(num1 + 1);
-            // num1 - 1 also drops the character just before ':', and it throws if ':' is the first
+            fieldName = sourceAddress.Substring(colonIndex + 1);
+            // colonIndex - 1 also drops the character just before ':', and it throws if ':' is the first
             // character.
-            string sourceAddress1 = sourceAddress.Substring(0, num1 - 1);
-            int num2 = sourceAddress1.IndexOf('@');
-            if (num2 == -1)
+            string sourceAddress1 = sourceAddress.Substring(0, colonIndex - 1);
+            int atIndex = sourceAddress1.IndexOf('@');
+            if (atIndex == -1)
             {
                 typeName = sourceAddress1;
                 localKey = baseType.PrimaryKey.Name;
@@ -235,11 +235,11 @@ namespace Meldanix.Entity
             }
             else
             {
-                typeName = sourceAddress1.Substring(num2 + 1);
-                localKey = sourceAddress1.Substring(0, num2);
+                typeName = sourceAddress1.Substring(atIndex + 1);
+                localKey = sourceAddress1.Substring(0, atIndex);
                 // An explicit "local/assoc" pair avoids the ambiguous-key lookup below.
-                int num3 = localKey.IndexOf('/');
-                if (num3 == -1)
+                int slashIndex = localKey.IndexOf('/');
+                if (slashIndex == -1)
                 {
                     EntityFieldList entityFieldList = baseType.Repository.GetType(typeName).FindRelationshipFields(baseType);
                     if (entityFieldList.Count > 1)
@@ -250,8 +250,8 @@ namespace Meldanix.Entity
                 }
                 else
                 {
-                    assocKey = localKey.Substring(num3 + 1);
-                    localKey = localKey.Substring(0, num3);
+                    assocKey = localKey.Substring(slashIndex + 1);
+                    localKey = localKey.Substring(0, slashIndex);
                 }
             }
             return true;

@@ -85,17 +85,17 @@ namespace Meldanix.SAPIntegration.BIC
       try
       {
         session = pool.Acquire();
-        int num = 0;
-        int length = 1;
-        string str1 = DateTime.Now.ToString();
+        int pageIndex = 0;
+        int lineOnPage = 1;
+        string reportDate = DateTime.Now.ToString();
         string name = session.User.Name;
-        string str2 = Dns.GetHostName();
+        string hostName = Dns.GetHostName();
         BICProcessLogQuery processLogQuery = new BICProcessLogQuery(ConfigurationManager.AppSettings["dmsDataSource"]);
         processLogQuery.AddDateRange(purgeDate);
         Meldanix.SAPIntegration.Common.Data.BicProcessInfoList sqlResults = processLogQuery.Execute();
-        string str3 = string.Format("-----------------------------------------------------------------------------------------------------------------------\nTLGRPT003 PAGE: {0}\n{1}   BIC Process Log Report File\nCreated by: {2}        Workstation: {3} (AUTO)\n-----------------------------------------------------------------------------------------------------------------------\n", (object) (num + 1), (object) str1, (object) name, (object) str2);
+        string firstPageHeader = string.Format("-----------------------------------------------------------------------------------------------------------------------\nTLGRPT003 PAGE: {0}\n{1}   BIC Process Log Report File\nCreated by: {2}        Workstation: {3} (AUTO)\n-----------------------------------------------------------------------------------------------------------------------\n", (object) (pageIndex + 1), (object) reportDate, (object) name, (object) hostName);
         StringBuilder stringBuilder = new StringBuilder();
-        stringBuilder.Append(str3);
+        stringBuilder.Append(firstPageHeader);
         stringBuilder.Append("QUEUENUM          SAPOBJECTID              Date                                  BICFILENAME\n-----------------------------------------------------------------------------------------------------------------------\n");
         if (sqlResults != null)
         {
@@ -103,24 +103,24 @@ namespace Meldanix.SAPIntegration.BIC
           {
             // A new page header is written every 65 lines. Because line starts at 1 and is reset
             // to 0, the first page holds 64 rows and later pages 65.
-            if (length % 65 == 0)
+            if (lineOnPage % 65 == 0)
             {
-              length = 0;
-              ++num;
-              stringBuilder.Append(string.Format(_header, (object) (num + 1), (object) str1, (object) name, (object) str2));
+              lineOnPage = 0;
+              ++pageIndex;
+              stringBuilder.Append(string.Format(_header, (object) (pageIndex + 1), (object) reportDate, (object) name, (object) hostName));
             }
-            string str4 = bicProcessInfo.BICQueue.ToString();
-            string str5 = bicProcessInfo.SAPObject;
-            string str6 = bicProcessInfo.TransactionDate.ToString();
-            string str7 = bicProcessInfo.BICFileName;
+            string queue = bicProcessInfo.BICQueue.ToString();
+            string sapObject = bicProcessInfo.SAPObject;
+            string transactionDate = bicProcessInfo.TransactionDate.ToString();
+            string fileName = bicProcessInfo.BICFileName;
             // The columns are padded to fixed widths of 14, 25, 28 and 20. A longer value is not
             // cut off, so it pushes the following columns to the right.
-            stringBuilder.Append(str4.PadRight(14, ' '));
-            stringBuilder.Append(str5.PadRight(25, ' '));
-            stringBuilder.Append(str6.PadRight(28, ' '));
-            stringBuilder.Append(str7.PadRight(20, ' '));
+            stringBuilder.Append(queue.PadRight(14, ' '));
+            stringBuilder.Append(sapObject.PadRight(25, ' '));
+            stringBuilder.Append(transactionDate.PadRight(28, ' '));
+            stringBuilder.Append(fileName.PadRight(20, ' '));
             stringBuilder.Append('\n');
-            ++length;
+            ++lineOnPage;
           }
         }
         else

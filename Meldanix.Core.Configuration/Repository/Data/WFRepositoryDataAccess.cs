@@ -1710,53 +1710,53 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			{
 				return;
 			}
-			List<long> list = new List<long>();
+			List<long> approvalLevelIds = new List<long>();
 			foreach (AggregateDataObject aggregateDataObject in _getApprovalLevelsForProcessIDQuery.ExecuteList(dataOperation, new object[] { processID }))
 			{
-				approvallevel1 dataObject = aggregateDataObject.GetDataObject<approvallevel1>(null);
-				list.Add(dataObject.approvallevelnum);
+				approvallevel1 approvalLevel = aggregateDataObject.GetDataObject<approvallevel1>(null);
+				approvalLevelIds.Add(approvalLevel.approvallevelnum);
 			}
-			List<long> list2 = new List<long>();
+			List<long> approvalConditionIds = new List<long>();
 			foreach (AggregateDataObject aggregateDataObject2 in _getApprovalConditionIDsForProcessQuery.ExecuteList(dataOperation, new object[] { processID }))
 			{
-				approvalcondition dataObject2 = aggregateDataObject2.GetDataObject<approvalcondition>(null);
-				list2.Add(dataObject2.approvalcondnum);
+				approvalcondition approvalCondition = aggregateDataObject2.GetDataObject<approvalcondition>(null);
+				approvalConditionIds.Add(approvalCondition.approvalcondnum);
 			}
-			List<long> list3 = new List<long>();
+			List<long> externalConfigIds = new List<long>();
 			// The delegation and escalation configurations are only listed when they are non-zero.
 			// A value of 0 means the configuration is not set.
 			if (approvalprocess.delegationconfnum != 0L)
 			{
-				list3.Add(approvalprocess.delegationconfnum);
+				externalConfigIds.Add(approvalprocess.delegationconfnum);
 			}
 			if (approvalprocess.escalationconfnum != 0L)
 			{
-				list3.Add(approvalprocess.escalationconfnum);
+				externalConfigIds.Add(approvalprocess.escalationconfnum);
 			}
-			List<long> list4 = new List<long>();
+			List<long> approvalUserRuleIds = new List<long>();
 			foreach (AggregateDataObject aggregateDataObject3 in _getApprovalUserRuleIDsForProcessQuery.ExecuteList(dataOperation, new object[] { processID }))
 			{
-				approvaluserrule dataObject3 = aggregateDataObject3.GetDataObject<approvaluserrule>(null);
-				list4.Add(dataObject3.approvuserrulenum);
+				approvaluserrule approvalUserRule = aggregateDataObject3.GetDataObject<approvaluserrule>(null);
+				approvalUserRuleIds.Add(approvalUserRule.approvuserrulenum);
 			}
-			List<long> list5 = new List<long>();
+			List<long> approverUserRuleIds = new List<long>();
 			// The approver IDs are gathered through joins across approvallevel1 and approvalpath.
 			// Those rows still have to exist at this point.
 			foreach (AggregateDataObject aggregateDataObject4 in _getApprovalUserRuleXApproverIDsForProcessQuery.ExecuteList(dataOperation, new object[] { processID }))
 			{
-				approvuserrulexapprover dataObject4 = aggregateDataObject4.GetDataObject<approvuserrulexapprover>(null);
-				list5.Add(dataObject4.approvuserrulenum);
+				approvuserrulexapprover userRuleXApprover = aggregateDataObject4.GetDataObject<approvuserrulexapprover>(null);
+				approverUserRuleIds.Add(userRuleXApprover.approvuserrulenum);
 			}
-			foreach (long num in list4)
+			foreach (long approvalUserRuleId in approvalUserRuleIds)
 			{
 				WhereClause whereClause = new WhereClause();
-				whereClause.Add(approvaluserrule.Columns.APPROVUSERRULENUM.ColumnName, num);
+				whereClause.Add(approvaluserrule.Columns.APPROVUSERRULENUM.ColumnName, approvalUserRuleId);
 				dataOperation.Delete<approvaluserrule>(whereClause);
 			}
-			foreach (long num2 in list5)
+			foreach (long approverUserRuleId in approverUserRuleIds)
 			{
 				WhereClause whereClause2 = new WhereClause();
-				whereClause2.Add(approvuserrulexapprover.Columns.APPROVUSERRULENUM.ColumnName, num2);
+				whereClause2.Add(approvuserrulexapprover.Columns.APPROVUSERRULENUM.ColumnName, approverUserRuleId);
 				dataOperation.Delete<approvuserrulexapprover>(whereClause2);
 			}
 			WhereClause whereClause3 = new WhereClause();
@@ -1768,13 +1768,13 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			whereClause3 = new WhereClause();
 			whereClause3.Add(approvalpath.Columns.APPROVALPROCNUM.ColumnName, processID);
 			dataOperation.Delete<approvalpath>(whereClause3);
-			foreach (long num3 in list)
+			foreach (long approvalLevelId in approvalLevelIds)
 			{
 				whereClause3 = new WhereClause();
-				whereClause3.Add(approvallevel1.Columns.APPROVALLEVELNUM.ColumnName, num3);
+				whereClause3.Add(approvallevel1.Columns.APPROVALLEVELNUM.ColumnName, approvalLevelId);
 				dataOperation.Delete<approvallevel1>(whereClause3);
 				whereClause3 = new WhereClause();
-				whereClause3.Add(approvlevelxapprovuser.Columns.APPROVALLEVELNUM.ColumnName, num3);
+				whereClause3.Add(approvlevelxapprovuser.Columns.APPROVALLEVELNUM.ColumnName, approvalLevelId);
 				dataOperation.Delete<approvlevelxapprovuser>(whereClause3);
 			}
 			whereClause3 = new WhereClause();
@@ -1791,28 +1791,28 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			dataOperation.Delete<approvalnotification1>(whereClause3);
 			// The delegation and escalation configurations remove their header, SQL row and
 			// parameters. Unlike DeleteExternalConfiguration, no blob is deleted here.
-			foreach (long num4 in list3)
+			foreach (long externalConfigId in externalConfigIds)
 			{
 				whereClause3 = new WhereClause();
-				whereClause3.Add(externalconfigex.Columns.EXTERNALCONFIGNUM.ColumnName, num4);
+				whereClause3.Add(externalconfigex.Columns.EXTERNALCONFIGNUM.ColumnName, externalConfigId);
 				dataOperation.Delete<externalconfigex>(whereClause3);
 				whereClause3 = new WhereClause();
-				whereClause3.Add(externalconfigsql.Columns.EXTERNALCONFIGNUM.ColumnName, num4);
+				whereClause3.Add(externalconfigsql.Columns.EXTERNALCONFIGNUM.ColumnName, externalConfigId);
 				dataOperation.Delete<externalconfigsql>(whereClause3);
-				this.DeleteAllApprovalRoleSQLParameters(num4);
+				this.DeleteAllApprovalRoleSQLParameters(externalConfigId);
 			}
 			// approvalrule1 is deleted after the condition IDs were read through it. The
 			// conditions themselves are then deleted by ID.
 			whereClause3 = new WhereClause();
 			whereClause3.Add(approvalrule1.Columns.APPROVALPROCNUM.ColumnName, processID);
 			dataOperation.Delete<approvalrule1>(whereClause3);
-			foreach (long num5 in list2)
+			foreach (long approvalConditionId in approvalConditionIds)
 			{
 				whereClause3 = new WhereClause();
-				whereClause3.Add(approvalcondition.Columns.APPROVALCONDNUM.ColumnName, num5);
+				whereClause3.Add(approvalcondition.Columns.APPROVALCONDNUM.ColumnName, approvalConditionId);
 				dataOperation.Delete<approvalcondition>(whereClause3);
 				whereClause3 = new WhereClause();
-				whereClause3.Add(approvalconditionprops.Columns.APPROVALCONDNUM.ColumnName, num5);
+				whereClause3.Add(approvalconditionprops.Columns.APPROVALCONDNUM.ColumnName, approvalConditionId);
 				dataOperation.Delete<approvalconditionprops>(whereClause3);
 			}
 			whereClause3 = new WhereClause();
@@ -2288,9 +2288,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// </summary>
 		internal bool UpdateReferencesInActions(long ignoreItemsInLifeCycleID, Dictionary<ItemID, ItemID> oldId2NewId)
 		{
-			bool flag = false;
+			bool anyRowUpdated = false;
 			DataOperation dataOperation = base.NewDataOperation();
-			HashSet<long> hashSet = new HashSet<long>();
+			HashSet<long> skippedActionNums = new HashSet<long>();
 			IEnumerable<action> enumerable = _getAllActionsQuery.ExecuteList<action>(dataOperation, Array.Empty<object>());
 			foreach (action action in enumerable)
 			{
@@ -2298,11 +2298,11 @@ namespace Meldanix.Core.Configuration.Repository.Data
 				// runs as a separate query and can only exclude them by actionnum.
 				if (action.scope == ignoreItemsInLifeCycleID)
 				{
-					hashSet.Add(action.actionnum);
+					skippedActionNums.Add(action.actionnum);
 				}
 				else
 				{
-					bool flag2 = false;
+					bool actionChanged = false;
 					ActionType actionType = (ActionType)action.actiontype;
 					// These action types store a life cycle ID in lcnum. The raw type 128 is also
 					// included, compared as a number.
@@ -2312,7 +2312,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 						if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE, action.lcnum), out lifeCycleID))
 						{
 							action.lcnum = lifeCycleID.DatabaseID;
-							flag2 = true;
+							actionChanged = true;
 						}
 					}
 					// These types, including the raw type 154, store a source queue in
@@ -2323,7 +2323,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 						if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE_STATE, action.statenumfrom), out fromQueueID))
 						{
 							action.statenumfrom = fromQueueID.DatabaseID;
-							flag2 = true;
+							actionChanged = true;
 						}
 					}
 					// These types store a destination queue in statenumto. CHANGE_LIFE_CYCLE and
@@ -2334,10 +2334,10 @@ namespace Meldanix.Core.Configuration.Repository.Data
 						if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE_STATE, action.statenumto), out toQueueID))
 						{
 							action.statenumto = toQueueID.DatabaseID;
-							flag2 = true;
+							actionChanged = true;
 						}
 					}
-					if (flag2)
+					if (actionChanged)
 					{
 						WhereClause whereClause = new WhereClause();
 						whereClause.Add(action.Columns.ACTIONNUM.ColumnName, action.actionnum);
@@ -2350,21 +2350,21 @@ namespace Meldanix.Core.Configuration.Repository.Data
 							action.Columns.STATENUMTO.ColumnName,
 							action.Columns.LCNUM.ColumnName
 						});
-						flag = true;
+						anyRowUpdated = true;
 					}
 				}
 			}
 			IEnumerable<actionprops> enumerable2 = _getAllActionPropsQuery.ExecuteList<actionprops>(dataOperation, Array.Empty<object>());
 			foreach (actionprops actionprops in enumerable2)
 			{
-				long num;
-				if (!hashSet.Contains(actionprops.actionnum))
+				long referencedId;
+				if (!skippedActionNums.Contains(actionprops.actionnum))
 				{
 					// Only values that parse as a long can be IDs. Text property values are
 					// skipped without error.
-					if (long.TryParse(actionprops.propertyvalue, out num))
+					if (long.TryParse(actionprops.propertyvalue, out referencedId))
 					{
-						bool flag3 = false;
+						bool propertyChanged = false;
 						// When the AP_PROPTYPE flag is set, propertytype names the kind of item
 						// the value refers to, so no name matching is needed. Only LIFE_CYCLE and
 						// LIFE_CYCLE_STATE are remapped.
@@ -2374,41 +2374,41 @@ namespace Meldanix.Core.Configuration.Repository.Data
 							ItemID itemID;
 							if (repositoryItemType == RepositoryItemType.LIFE_CYCLE)
 							{
-								if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE, num), out itemID))
+								if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE, referencedId), out itemID))
 								{
 									actionprops.propertyvalue = Convert.ToString(itemID.DatabaseID);
-									flag3 = true;
+									propertyChanged = true;
 								}
 							}
 							else
 							{
 								ItemID itemID2;
-								if (repositoryItemType == RepositoryItemType.LIFE_CYCLE_STATE && oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE_STATE, num), out itemID2))
+								if (repositoryItemType == RepositoryItemType.LIFE_CYCLE_STATE && oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE_STATE, referencedId), out itemID2))
 								{
 									actionprops.propertyvalue = Convert.ToString(itemID2.DatabaseID);
-									flag3 = true;
+									propertyChanged = true;
 								}
 							}
 						}
 						else if (string.Equals(actionprops.propertyname, "LifeCycleSelected%d", StringComparison.Ordinal))
 						{
 							ItemID itemID3;
-							if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE, num), out itemID3))
+							if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE, referencedId), out itemID3))
 							{
 								actionprops.propertyvalue = Convert.ToString(itemID3.DatabaseID);
-								flag3 = true;
+								propertyChanged = true;
 							}
 						}
 						else if (string.Equals(actionprops.propertyname, "StateNum", StringComparison.Ordinal) || string.Equals(actionprops.propertyname, "DefaultQueueID", StringComparison.Ordinal) || string.Equals(actionprops.propertyname, "ErrorQueueID", StringComparison.Ordinal) || string.Equals(actionprops.propertyname, "ApprovedQueueID", StringComparison.Ordinal) || string.Equals(actionprops.propertyname, "RejectedQueueID", StringComparison.Ordinal) || string.Equals(actionprops.propertyname, "DefaultDestinationQueueID", StringComparison.Ordinal) || string.Equals(actionprops.propertyname, "AutoApprovedQueueID", StringComparison.Ordinal) || actionprops.propertyname.ToUpperInvariant().StartsWith("QUEUE"))
 						{
 							ItemID itemID4;
-							if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE_STATE, num), out itemID4))
+							if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE_STATE, referencedId), out itemID4))
 							{
 								actionprops.propertyvalue = Convert.ToString(itemID4.DatabaseID);
-								flag3 = true;
+								propertyChanged = true;
 							}
 						}
-						if (flag3)
+						if (propertyChanged)
 						{
 							// Property rows are keyed by actionnum together with propertyname, so
 							// only the one property is rewritten.
@@ -2416,12 +2416,12 @@ namespace Meldanix.Core.Configuration.Repository.Data
 							whereClause.Add(actionprops.Columns.ACTIONNUM.ColumnName, actionprops.actionnum);
 							whereClause.Add(actionprops.Columns.PROPERTYNAME.ColumnName, actionprops.propertyname);
 							dataOperation.Update<actionprops>(actionprops, whereClause, new string[] { actionprops.Columns.PROPERTYVALUE.ColumnName });
-							flag = true;
+							anyRowUpdated = true;
 						}
 					}
 				}
 			}
-			return flag;
+			return anyRowUpdated;
 		}
 
 		/// <summary>
@@ -2431,18 +2431,18 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// </summary>
 		internal bool UpdateReferencesInRules(long ignoreItemsInLifeCycleID, Dictionary<ItemID, ItemID> oldId2NewId)
 		{
-			bool flag = false;
+			bool anyRowUpdated = false;
 			DataOperation dataOperation = base.NewDataOperation();
-			HashSet<long> hashSet = new HashSet<long>();
+			HashSet<long> skippedRuleNums = new HashSet<long>();
 			foreach (ruletable ruletable in _getAllRulesQuery.ExecuteList<ruletable>(dataOperation, Array.Empty<object>()))
 			{
 				if (ruletable.scope == ignoreItemsInLifeCycleID)
 				{
-					hashSet.Add(ruletable.rulenum);
+					skippedRuleNums.Add(ruletable.rulenum);
 				}
 				else
 				{
-					bool flag2 = false;
+					bool ruleChanged = false;
 					long ruleType = ruletable.ruletype;
 					// For these rule type numbers, statenum holds a life cycle ID and is looked up
 					// as LIFE_CYCLE.
@@ -2452,7 +2452,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 						if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE, ruletable.statenum), out itemID))
 						{
 							ruletable.statenum = itemID.DatabaseID;
-							flag2 = true;
+							ruleChanged = true;
 						}
 					}
 					// For these rule type numbers, statenum holds a queue ID and is looked up as
@@ -2464,26 +2464,26 @@ namespace Meldanix.Core.Configuration.Repository.Data
 						if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE_STATE, ruletable.statenum), out itemID2))
 						{
 							ruletable.statenum = itemID2.DatabaseID;
-							flag2 = true;
+							ruleChanged = true;
 						}
 					}
-					if (flag2)
+					if (ruleChanged)
 					{
 						WhereClause whereClause = new WhereClause();
 						whereClause.Add(ruletable.Columns.RULENUM.ColumnName, ruletable.rulenum);
 						dataOperation.Update<ruletable>(ruletable, whereClause, new string[] { ruletable.Columns.STATENUM.ColumnName });
-						flag = true;
+						anyRowUpdated = true;
 					}
 				}
 			}
 			foreach (ruleprops ruleprops in _getAllRulePropsQuery.ExecuteList<ruleprops>(dataOperation, Array.Empty<object>()))
 			{
-				long num;
-				if (!hashSet.Contains(ruleprops.rulenum))
+				long referencedId;
+				if (!skippedRuleNums.Contains(ruleprops.rulenum))
 				{
-					if (long.TryParse(ruleprops.propertyvalue, out num))
+					if (long.TryParse(ruleprops.propertyvalue, out referencedId))
 					{
-						bool flag3 = false;
+						bool propertyChanged = false;
 						// Rule properties are checked with ActionPropsFlags.AP_PROPTYPE, the same
 						// flag used for action properties.
 						if (FlagUtility.IsFlagSet(ruleprops.flags, ActionPropsFlags.AP_PROPTYPE))
@@ -2492,52 +2492,52 @@ namespace Meldanix.Core.Configuration.Repository.Data
 							ItemID itemID5;
 							if (repositoryItemType == RepositoryItemType.LIFE_CYCLE)
 							{
-								if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE, num), out itemID5))
+								if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE, referencedId), out itemID5))
 								{
 									ruleprops.propertyvalue = Convert.ToString(itemID5.DatabaseID);
-									flag3 = true;
+									propertyChanged = true;
 								}
 							}
 							else
 							{
 								ItemID itemID6;
-								if (repositoryItemType == RepositoryItemType.LIFE_CYCLE_STATE && oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE_STATE, num), out itemID6))
+								if (repositoryItemType == RepositoryItemType.LIFE_CYCLE_STATE && oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE_STATE, referencedId), out itemID6))
 								{
 									ruleprops.propertyvalue = Convert.ToString(itemID6.DatabaseID);
-									flag3 = true;
+									propertyChanged = true;
 								}
 							}
 						}
 						else if (string.Equals(ruleprops.propertyname, "LifeCycleSelected%d", StringComparison.Ordinal))
 						{
 							ItemID itemID7;
-							if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE, num), out itemID7))
+							if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE, referencedId), out itemID7))
 							{
 								ruleprops.propertyvalue = Convert.ToString(itemID7.DatabaseID);
-								flag3 = true;
+								propertyChanged = true;
 							}
 						}
 						else if (string.Equals(ruleprops.propertyname, "StateNum", StringComparison.Ordinal) || string.Equals(ruleprops.propertyname, "DefaultQueueID", StringComparison.Ordinal) || string.Equals(ruleprops.propertyname, "ErrorQueueID", StringComparison.Ordinal) || string.Equals(ruleprops.propertyname, "ApprovedQueueID", StringComparison.Ordinal) || string.Equals(ruleprops.propertyname, "RejectedQueueID", StringComparison.Ordinal) || string.Equals(ruleprops.propertyname, "DefaultDestinationQueueID", StringComparison.Ordinal) || string.Equals(ruleprops.propertyname, "AutoApprovedQueueID", StringComparison.Ordinal) || ruleprops.propertyname.ToUpperInvariant().StartsWith("QUEUE"))
 						{
 							ItemID itemID8;
-							if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE_STATE, num), out itemID8))
+							if (oldId2NewId.TryGetValue(new ItemID(RepositoryItemType.LIFE_CYCLE_STATE, referencedId), out itemID8))
 							{
 								ruleprops.propertyvalue = Convert.ToString(itemID8.DatabaseID);
-								flag3 = true;
+								propertyChanged = true;
 							}
 						}
-						if (flag3)
+						if (propertyChanged)
 						{
 							WhereClause whereClause = new WhereClause();
 							whereClause.Add(ruleprops.Columns.RULENUM.ColumnName, ruleprops.rulenum);
 							whereClause.Add(ruleprops.Columns.PROPERTYNAME.ColumnName, ruleprops.propertyname);
 							dataOperation.Update<ruleprops>(ruleprops, whereClause, new string[] { ruleprops.Columns.PROPERTYVALUE.ColumnName });
-							flag = true;
+							anyRowUpdated = true;
 						}
 					}
 				}
 			}
-			return flag;
+			return anyRowUpdated;
 		}
 
 		/// <summary>
@@ -2618,14 +2618,14 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DatabaseContext databaseContext = new DatabaseContext(base.DataSourceName);
 			systemtableex dataObject = databaseContext.Execute(_getSystemTableExQuery, Array.Empty<object>()).FirstOrDefault<AggregateDataObject>().GetDataObject<systemtableex>(null);
-			long flag = FlagUtility.SetFlag<SystemExFlags>(dataObject.flags, SystemExFlags.USEWFSECOVERRIDECONFIGRIGHTS, workflowOptions.UseWFConfigRights);
-			flag = FlagUtility.SetFlag<SystemExFlags>(flag, SystemExFlags.ALWAYS_INIT_WF_ON_IMPORT, workflowOptions.AlwaysInitWFOnImport);
+			long newFlags = FlagUtility.SetFlag<SystemExFlags>(dataObject.flags, SystemExFlags.USEWFSECOVERRIDECONFIGRIGHTS, workflowOptions.UseWFConfigRights);
+			newFlags = FlagUtility.SetFlag<SystemExFlags>(newFlags, SystemExFlags.ALWAYS_INIT_WF_ON_IMPORT, workflowOptions.AlwaysInitWFOnImport);
 			// This is inverted: AlwaysInitWFOnReindex = true clears the flag.
-			long num = FlagUtility.SetFlag<SystemExFlags2>(dataObject.flags2, SystemExFlags2.WF_ALWAYS_INITIALIZE, !workflowOptions.AlwaysInitWFOnReindex);
-			long flag2 = FlagUtility.SetFlag<SystemExFlags3>(dataObject.flags3, SystemExFlags3.WF_SUPPRESS_AUTOFILL_DURING_INIT, workflowOptions.SuppressAutofillInReindex);
+			long newFlags2 = FlagUtility.SetFlag<SystemExFlags2>(dataObject.flags2, SystemExFlags2.WF_ALWAYS_INITIALIZE, !workflowOptions.AlwaysInitWFOnReindex);
+			long newFlags3 = FlagUtility.SetFlag<SystemExFlags3>(dataObject.flags3, SystemExFlags3.WF_SUPPRESS_AUTOFILL_DURING_INIT, workflowOptions.SuppressAutofillInReindex);
 			// The update has no WHERE clause, so it writes the flag words to every systemtableex
 			// row.
-			databaseContext.Execute(_updateSystemTableExQuery, new object[] { flag, num, flag2 });
+			databaseContext.Execute(_updateSystemTableExQuery, new object[] { newFlags, newFlags2, newFlags3 });
 		}
 
 		public WorkflowOptions GetWorkflowOptionsFromSystemTableEx()

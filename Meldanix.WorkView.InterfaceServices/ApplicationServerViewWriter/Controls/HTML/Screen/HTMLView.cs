@@ -105,8 +105,8 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 		{
 			HtmlDocument htmlDocument = new HtmlDocument();
 			Meldanix.WorkView.Core.Solutions.View view = (View as Meldanix.WorkView.Core.Solutions.View);
-			string text = view.StyleSheet.Trim().Replace("\r\n", string.Empty);
-			if (string.IsNullOrWhiteSpace(text))
+			string templateHtml = view.StyleSheet.Trim().Replace("\r\n", string.Empty);
+			if (string.IsNullOrWhiteSpace(templateHtml))
 			{
 				throw new Exception(string.Format(@"View '{0}'({1}) template is corrupt or missing.", ((IComponent)View).Name, View.ID));
 			}
@@ -115,9 +115,9 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 			{
 				// The label class is swapped only where it appears as the unquoted text
 				// "class=dranerel_wv_label " with a trailing space. Quoted forms are left unchanged.
-				text = text.Replace(string.Format(@"class={0} ", @"dranerel_wv_label"), string.Format(@"class={0} ", globalStyle.Style));
+				templateHtml = templateHtml.Replace(string.Format(@"class={0} ", @"dranerel_wv_label"), string.Format(@"class={0} ", globalStyle.Style));
 			}
-			htmlDocument.LoadHtml(text);
+			htmlDocument.LoadHtml(templateHtml);
 			HtmlNode documentNode = htmlDocument.DocumentNode;
 			// Only the attributes of the first top-level node go onto the view container. "id" is
 			// skipped because the container's ID is set in PreRender.
@@ -125,18 +125,18 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 			{
 				if (!DESIGNER_TAG_ATTRIBUTES.Contains(htmlAttribute.Name.ToLowerInvariant()) && htmlAttribute.Name.ToLowerInvariant() != @"id")
 				{
-					string text2 = htmlAttribute.Value;
+					string attributeValue = htmlAttribute.Value;
 					if (htmlAttribute.Name.ToLowerInvariant().Equals(@"class"))
 					{
 						// This guarantees the container always carries the dranerel_wv_view class,
 						// whether the template supplies a class or not.
-						if (!text2.ToLowerInvariant().Contains(@"dranerel_wv_view"))
+						if (!attributeValue.ToLowerInvariant().Contains(@"dranerel_wv_view"))
 						{
-							text2 = string.Format(@"{0} {1}", @"dranerel_wv_view", htmlAttribute.Value);
+							attributeValue = string.Format(@"{0} {1}", @"dranerel_wv_view", htmlAttribute.Value);
 						}
 						_hasViewClassBeenAdded = true;
 					}
-					_attributes.Add(htmlAttribute.Name, text2, false);
+					_attributes.Add(htmlAttribute.Name, attributeValue, false);
 				}
 			}
 			if (!_hasViewClassBeenAdded)
@@ -518,23 +518,23 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 		private void ProcessV3Template(ITemplate template)
 		{
 			_componentHtmlElementFactory = new ComponentHtmlElementFactory(Settings);
-			string text = "";
+			string alignmentClass = "";
 			if (FlagUtility.IsFlagSet(template.Behaviors, ComponentTemplateBehaviors.AlignLeft))
 			{
-				text = "left";
+				alignmentClass = "left";
 			}
 			else if (FlagUtility.IsFlagSet(template.Behaviors, ComponentTemplateBehaviors.AlignCenter))
 			{
-				text = "center";
+				alignmentClass = "center";
 			}
 			else if (FlagUtility.IsFlagSet(template.Behaviors, ComponentTemplateBehaviors.AlignRight))
 			{
-				text = "right";
+				alignmentClass = "right";
 			}
 			// Class order is dranerel_wv_view, then the alignment, then the view's CSS class, then the
 			// template's. Empty parts leave extra spaces in the attribute.
-			string text2 = View?.CSSClass ?? "";
-			setAttributeValue("class", "dranerel_wv_view " + text + " " + text2 + " " + template.CSSClass);
+			string viewCssClass = View?.CSSClass ?? "";
+			setAttributeValue("class", "dranerel_wv_view " + alignmentClass + " " + viewCssClass + " " + template.CSSClass);
 			// Template styles are added after view styles, so which value wins for a shared key
 			// depends on how AddRange handles duplicate keys.
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
