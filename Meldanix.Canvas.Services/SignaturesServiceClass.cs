@@ -387,7 +387,7 @@ namespace Meldanix.Canvas.Services
                 Element curdtel = new Element("DocType");
                 DocumentType dt = DocumentType.FromID(s, pair.Key);
 
-                //GZ#17195 add check to determine if document type is valid
+                //add check to determine if document type is valid
                 //there was an exception during conversion indicating that no explicit value is there
                 if (dt != null && dt.FileTypeID != FileTypeConstants.Email && dt.FileTypeID != FileTypeConstants.EmailAttachment)
                 {
@@ -1072,7 +1072,7 @@ namespace Meldanix.Canvas.Services
             long revisionId = GetRequestProperty("revisionId", (long)-1);
             long renditionId = GetRequestProperty("renditionId", (long)-1);
             
-            //GZ #6479; remove document cache, revision may become obsolete during editing,
+            //remove document cache, revision may become obsolete during editing,
             //and it is needed later in this method.
            
             ItemCacher.RemoveDocument(base.Session, documentId);

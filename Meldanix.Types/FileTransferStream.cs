@@ -15,7 +15,7 @@ namespace Meldanix.Types
         /// This is the most any single upload request carries: 4194304 bytes, which is 4 * 1024 *
         /// 1024.
         /// </summary>
-        private const int MAX_LENGTH_PER_REQUEST = 4194304; // 4MB chunks!  See Rapport port #164908
+        private const int MAX_LENGTH_PER_REQUEST = 4194304; // 4MB chunks!
         private const string URL_UPLOAD_HANDLER = "OptUploadHandler.ashx";
         private const string URL_DOWNLOAD_FORMAT = "DownloadHandler.ashx?guid=";
         private const string CONTENT_TYPE = "application/octet-stream";

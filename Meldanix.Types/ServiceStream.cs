@@ -10,7 +10,7 @@ namespace Meldanix.Types
         /// <summary>
         /// This stream does not own the client and never disposes it.
         /// </summary>
-        private IServiceClient _client; //Do not dispose of see Rapport #151419
+        private IServiceClient _client; //Do not dispose of
         private long _position;
         private Guid _id;
 

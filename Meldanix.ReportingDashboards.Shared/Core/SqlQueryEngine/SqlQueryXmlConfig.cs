@@ -950,7 +950,7 @@ namespace Meldanix.ReportingDashboards.Shared.Core.SqlQueryEngine
 
                 string dataType = param["DataType"]?.InnerText;
 
-                // below addresses #10016 - @YStart and @YEnd create different parameters that the SQL formatter cannot recognize; this handles that
+                // @YStart and @YEnd create different parameters that the SQL formatter cannot recognize; this handles that
                 if ((dataType == "DateRange") || (dataType == "DateTimeRange"))
                 {
                     // Range parameters become "BETWEEN @{sym}"; the formatter later expands that
@@ -1008,7 +1008,7 @@ namespace Meldanix.ReportingDashboards.Shared.Core.SqlQueryEngine
                         {
                             string macroParameterSymbol = m.Groups["paramSymbol"].Value;
 
-                            // specifc case #3335 .. if the RawSQL is using RS' allOption() macro on this input parameter,
+                            // specifc case .. if the RawSQL is using RS' allOption() macro on this input parameter,
                             // the buildSql regex matching messes things up. so need to see if we need to change things here.
                             if (this.RawSqlText.Contains(allOptionMacro(macroParameterSymbol)))
                                 selectListSource = selectListSource.Replace(string.Concat('@', macroParameterSymbol), allOptionMacro(macroParameterSymbol));
