@@ -131,7 +131,7 @@ namespace Meldanix.Canvas.Services
           KeywordScanPosition.SaveKeywordScanPositions(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId, scanList);
         }
         else
-          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
+          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", scanQueueId));
       }
       catch
       {
@@ -161,7 +161,7 @@ namespace Meldanix.Canvas.Services
           KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId, num, hPos, vPos);
         }
         else
-          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
+          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", scanQueueId));
       }
       catch
       {
@@ -193,7 +193,7 @@ namespace Meldanix.Canvas.Services
           KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, -1L, this.GetRequestProperty("ScanQueueID", 0L), this.GetRequestProperty("ItemTypeID", 0L), scanList);
         }
         else
-          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
+          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", scanQueueId));
       }
       catch
       {
@@ -219,7 +219,7 @@ namespace Meldanix.Canvas.Services
           KeywordScanPosition.RemoveKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId, keywordTypeId);
         }
         else
-          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
+          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", scanQueueId));
       }
       catch
       {
@@ -251,7 +251,7 @@ namespace Meldanix.Canvas.Services
           KeywordScanPosition.RemoveKeywordScanPosition(this.Session.DataSourceName, -1L, scanQueueId, this.GetRequestProperty("ItemTypeID", 0L), scanPositionList);
         }
         else
-          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
+          DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", scanQueueId));
       }
       catch
       {
@@ -279,7 +279,7 @@ namespace Meldanix.Canvas.Services
       if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == scanQueueId)) != null)
         UFKeywordPosition.SaveUFKeywordPosition(this.Session.DataSourceName, this.Session.User.ID, scanQueueId, itemTypeId, formId);
       else
-        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
+        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", scanQueueId));
     }
 
     [ServiceMethod("UpdateUFKeywordPosition")]
@@ -309,7 +309,7 @@ namespace Meldanix.Canvas.Services
       }
       else
       {
-        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
+        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", scanQueueId));
         parameterValue = false;
       }
       this.SoaResponse.AddParameter("Success", (object) parameterValue);
@@ -340,7 +340,7 @@ namespace Meldanix.Canvas.Services
         UFKeywordPosition.RollbackKeywordPosition(this.Session.DataSourceName, -1L, scanQueueId, itemTypeId, formId);
       }
       else
-        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) scanQueueId));
+        DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", scanQueueId));
     }
 
     private Element CreateElement(
@@ -424,7 +424,7 @@ namespace Meldanix.Canvas.Services
       {
         UFKeywordPosition uFkeywordPosition = UFKeywordPosition.GetUFKeywordPosition(this.Session.DataSourceName, userID, scanQueueId, itemTypeId);
         IUnityFormRepository unityFormRepository = (IUnityFormRepository) new FormTemplateRepository(this.Session);
-        UnityForm unityForm = (UnityForm) null;
+        UnityForm unityForm = null;
         if (uFkeywordPosition != null)
         {
           // Document-type privilege checks are relaxed to StoreDocument only while the form is

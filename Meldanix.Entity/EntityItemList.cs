@@ -40,7 +40,7 @@ namespace Meldanix.Entity
         /// </summary>
         public EntityItem Find(long id)
         {
-            EntityItem entityItem = (EntityItem)null;
+            EntityItem entityItem = null;
             this._mapByID.TryGetValue(id, out entityItem);
             return entityItem;
         }

@@ -8,7 +8,7 @@ namespace Meldanix.Entity
     public class EntityItemNotFoundException : Exception
     {
         public EntityItemNotFoundException(string type, long id)
-          : base(string.Format("Unable to find the specified item (Type: {0} - ID: {1}).", (object)type, (object)id))
+          : base(string.Format("Unable to find the specified item (Type: {0} - ID: {1}).", type, id))
         {
         }
     }

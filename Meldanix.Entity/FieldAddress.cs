@@ -111,7 +111,7 @@ namespace Meldanix.Entity
                 {
                     Relationship relationship = currentType.Relationships.Find(component);
                     if (relationship == null)
-                        throw new Exception(string.Format("Failed to locate the specified relationship '{0}' on the current Type '{1}'.", (object)component, (object)currentType.Name));
+                        throw new Exception(string.Format("Failed to locate the specified relationship '{0}' on the current Type '{1}'.", component, currentType.Name));
                     string relatedTypeName = relationship.RelatedTypeName;
                     entityType = repository.GetType(relatedTypeName);
                 }
@@ -152,8 +152,8 @@ namespace Meldanix.Entity
           EntityType currentType,
           string fieldName)
         {
-            EntityType entityType = (EntityType)null;
-            EntityField field = (EntityField)null;
+            EntityType entityType = null;
+            EntityField field = null;
             // getTypeOfComponent handles ':' parts itself, so this branch is reached only when
             // fieldName has no ':' prefix.
             if (fieldName.Length > 0 && fieldName[0] == ':')
@@ -165,10 +165,10 @@ namespace Meldanix.Entity
             else
             {
                 if (!currentType.TryGetField(fieldName, out field))
-                    throw new InvalidOperationException(string.Format("Failed to locate the specified Field '{0}' on the current Type '{1}'.", (object)fieldName, (object)currentType.Name));
+                    throw new InvalidOperationException(string.Format("Failed to locate the specified Field '{0}' on the current Type '{1}'.", fieldName, currentType.Name));
                 // A plain field can be followed by more parts only if it points to another type.
                 if (!repository.TryGetEntityType(field.RelatedTypeID, out entityType))
-                    throw new InvalidOperationException(string.Format("Invalid TypeID '{0}' specified on Field '{1}' - field is not defined as a relationship and cannot have dot-fields appearing after it.", (object)field.RelatedTypeID, (object)field.DisplayName));
+                    throw new InvalidOperationException(string.Format("Invalid TypeID '{0}' specified on Field '{1}' - field is not defined as a relationship and cannot have dot-fields appearing after it.", field.RelatedTypeID, field.DisplayName));
             }
             return entityType;
         }
@@ -185,7 +185,7 @@ namespace Meldanix.Entity
                 EntityType finalFieldType = this.ResolveFinalFieldType(repository);
                 string[] strArray = this.Address.Split('.');
                 string str = strArray[strArray.Length - 1];
-                throw new InvalidOperationException(string.Format("Failed to locate Field '{0}' on Type '{1}'.", (object)str, (object)finalFieldType.Name));
+                throw new InvalidOperationException(string.Format("Failed to locate Field '{0}' on Type '{1}'.", str, finalFieldType.Name));
             }
             return entityField;
         }
@@ -202,7 +202,7 @@ namespace Meldanix.Entity
             // string.
             string[] strArray = this.Address.Split('.');
             string address = strArray[strArray.Length - 1];
-            EntityField field = (EntityField)null;
+            EntityField field = null;
             finalFieldType.TryGetField(address, out field);
             return field;
         }
@@ -243,9 +243,9 @@ namespace Meldanix.Entity
                 {
                     EntityFieldList entityFieldList = baseType.Repository.GetType(typeName).FindRelationshipFields(baseType);
                     if (entityFieldList.Count > 1)
-                        throw new InvalidOperationException(string.Format("Ambiguous association foreign key for data address '{0}'.", (object)sourceAddress1));
+                        throw new InvalidOperationException(string.Format("Ambiguous association foreign key for data address '{0}'.", sourceAddress1));
                     if (entityFieldList.Count == 0)
-                        throw new InvalidOperationException(string.Format("No matching foreign key found in association table for data address '{0}'.", (object)sourceAddress1));
+                        throw new InvalidOperationException(string.Format("No matching foreign key found in association table for data address '{0}'.", sourceAddress1));
                     assocKey = entityFieldList[0].Name;
                 }
                 else

@@ -459,7 +459,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
 
         public override bool CheckUserAccess(global::Meldanix.ISession iSession, string dataSource, global::Meldanix.ReportingDashboards.QueryEngines.QueryEngineUserAccess access, out string message)
         {
-            message = (string)null;
+            message = null;
             global::Meldanix.Core.Session session = (object)iSession as global::Meldanix.Core.Session;
             // A request that includes the All access flag is always refused. Any other access
             // level is granted when the user holds either EIS configuration right.

@@ -80,7 +80,7 @@ namespace Meldanix.SAPIntegration.BIC
 
     public void GenerateReport(string purgeDate)
     {
-      Session session = (Session) null;
+      Session session = null;
       Pool<Session> pool = BICProcessLogQuery.GetPool();
       try
       {
@@ -93,7 +93,7 @@ namespace Meldanix.SAPIntegration.BIC
         BICProcessLogQuery processLogQuery = new BICProcessLogQuery(ConfigurationManager.AppSettings["dmsDataSource"]);
         processLogQuery.AddDateRange(purgeDate);
         Meldanix.SAPIntegration.Common.Data.BicProcessInfoList sqlResults = processLogQuery.Execute();
-        string firstPageHeader = string.Format("-----------------------------------------------------------------------------------------------------------------------\nTLGRPT003 PAGE: {0}\n{1}   BIC Process Log Report File\nCreated by: {2}        Workstation: {3} (AUTO)\n-----------------------------------------------------------------------------------------------------------------------\n", (object) (pageIndex + 1), (object) reportDate, (object) name, (object) hostName);
+        string firstPageHeader = string.Format("-----------------------------------------------------------------------------------------------------------------------\nTLGRPT003 PAGE: {0}\n{1}   BIC Process Log Report File\nCreated by: {2}        Workstation: {3} (AUTO)\n-----------------------------------------------------------------------------------------------------------------------\n", (pageIndex + 1), reportDate, name, hostName);
         StringBuilder stringBuilder = new StringBuilder();
         stringBuilder.Append(firstPageHeader);
         stringBuilder.Append("QUEUENUM          SAPOBJECTID              Date                                  BICFILENAME\n-----------------------------------------------------------------------------------------------------------------------\n");
@@ -107,7 +107,7 @@ namespace Meldanix.SAPIntegration.BIC
             {
               lineOnPage = 0;
               ++pageIndex;
-              stringBuilder.Append(string.Format(_header, (object) (pageIndex + 1), (object) reportDate, (object) name, (object) hostName));
+              stringBuilder.Append(string.Format(_header, (pageIndex + 1), reportDate, name, hostName));
             }
             string queue = bicProcessInfo.BICQueue.ToString();
             string sapObject = bicProcessInfo.SAPObject;
@@ -201,7 +201,7 @@ namespace Meldanix.SAPIntegration.BIC
         {
           // Each name is joined to the configured bicPath folder. Names whose file no longer
           // exists are skipped, not treated as errors.
-          string path = string.Format("{0}\\{1}", (object) DataAccess.ConfigInfo["bicPath"], (object) path1);
+          string path = string.Format("{0}\\{1}", DataAccess.ConfigInfo["bicPath"], path1);
           if (System.IO.File.Exists(path))
             System.IO.File.Delete(path);
         }

@@ -507,7 +507,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
                 // recorded and nothing is deleted.
                 if (dataAccess.BatchExistsForGeneratorSet(id1))
                 {
-                  string message = string.Format("Unable to delete item generator set '{0}' because there is currently a linked item generator batch", (object) id1);
+                  string message = string.Format("Unable to delete item generator set '{0}' because there is currently a linked item generator batch", id1);
                   Meldanix.Logging.ErrorViewerWriter.Write(0, message, Microsoft.Extensions.Logging.LogLevel.Error);
                   throw new InvalidOperationException("One or more item generator sets have associated item generator batches and cannot be deleted");
                 }

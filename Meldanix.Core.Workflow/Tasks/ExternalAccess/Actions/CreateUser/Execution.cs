@@ -102,7 +102,7 @@ namespace Meldanix.Core.Workflow.Tasks.ExternalAccess.Actions.CreateUser
       }
       catch (UserNameTooLargeException ex)
       {
-        throw new ApplicationException(string.Format(Strings.GetString("STR_RC_ERRORUSERNAMETOOLONG"), (object) User.UsernameMaxLength));
+        throw new ApplicationException(string.Format(Strings.GetString("STR_RC_ERRORUSERNAMETOOLONG"), User.UsernameMaxLength));
       }
     }
 

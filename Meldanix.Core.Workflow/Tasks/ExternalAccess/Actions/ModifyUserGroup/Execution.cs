@@ -31,7 +31,7 @@ namespace Meldanix.Core.Workflow.Tasks.ExternalAccess.Actions.ModifyUserGroup
       if (externalUser != null)
       {
         long id;
-        UserGroup userGroup = (UserGroup) null;
+        UserGroup userGroup = null;
         UserGroupList userGroups = adminServices.UserGroups;
         // The selected group may be stored either as a plain database id or as an ItemID, so the
         // numeric form is tried first.
