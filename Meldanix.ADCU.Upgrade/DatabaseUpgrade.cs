@@ -40,8 +40,7 @@ namespace Meldanix.ADCU.Upgrade
       var migrationManager = new LoggedMigrationManager(new LockingMigrationManager(new MigrationManager(configurationMigrationRepository, eventDispatcher), updateLockFactory), loggingAdapter);
       migrationManager.LoggingEvent = LoggingEvents.Upgrade;
 
-      DatabaseUpgrade databaseUpgrade = new DatabaseUpgrade(upgradeConfiguration.MigrationLoader, migrationManager);
-      return databaseUpgrade;
+      return new DatabaseUpgrade(upgradeConfiguration.MigrationLoader, migrationManager);
     }
 
     private Common.MigrationLoader _migrationLoader;

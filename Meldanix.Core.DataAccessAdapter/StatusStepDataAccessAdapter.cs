@@ -709,8 +709,7 @@ namespace Meldanix.Core.DataAccessAdapter
             // This is only used as a fallback for blobs that the DataContractSerializer cannot
             // read.
             var xmlSerializer = new System.Xml.Serialization.XmlSerializer(typeof(BatchDocumentStepSettings));
-            var deserializedStepSettings = xmlSerializer.Deserialize(reader);
-            return deserializedStepSettings;
+            return xmlSerializer.Deserialize(reader);
         }
     }
 }

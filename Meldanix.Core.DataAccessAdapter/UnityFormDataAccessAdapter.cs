@@ -1873,8 +1873,7 @@ namespace Meldanix.Core.DataAccessAdapter
                 status = AttachmentDocumentStatus.Missing;
             }
 
-            var attachmentFieldValue = new AttachmentFieldValue(configuration, id, name, status, seqNum, AttachmentSourceType.TABLE, false, false);
-            return attachmentFieldValue;
+            return new AttachmentFieldValue(configuration, id, name, status, seqNum, AttachmentSourceType.TABLE, false, false);
         }
         #endregion
 
@@ -2010,8 +2009,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public DataObjectList<usergroup> GetRestrictedUserGroupsName(long formnum)
         {
             var query = this._context.GetRestrictedUserGroupsName(formnum);
-            var map = query.ConvertTo<usergroup, DataObjectList<usergroup>>(this._dataSourceName);
-            return map;
+            return query.ConvertTo<usergroup, DataObjectList<usergroup>>(this._dataSourceName);
         }
         #endregion
 

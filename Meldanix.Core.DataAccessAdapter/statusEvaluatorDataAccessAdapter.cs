@@ -88,8 +88,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public EvaluatorList GetEvaluatorsByTargetStep(long targetStepID)
         {
             var query = _context.GetEvaluatorsByTargetStep(targetStepID);
-            var dataObjectList = query.ConvertTo<statusevaluator, EvaluatorList>(_dataSourceName, thisSession: _session);
-            return dataObjectList;
+            return query.ConvertTo<statusevaluator, EvaluatorList>(_dataSourceName, thisSession: _session);
         }
 
         public Evaluator GetEvaluatorByID(long id)

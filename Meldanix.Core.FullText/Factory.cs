@@ -85,8 +85,7 @@ namespace Meldanix.Core.FullText
 			}
 			// nonPublic true allows non-public constructors. A new instance is built on every
 			// call, and 'as' yields null if the type is not a provider.
-			FullTextDataProvider prov =  System.Activator.CreateInstance(System.Type.GetType(_providers[type]), true) as FullTextDataProvider;
-            return prov;
+            return System.Activator.CreateInstance(System.Type.GetType(_providers[type]), true) as FullTextDataProvider;
 		}
 
 		/// <summary>
@@ -100,8 +99,7 @@ namespace Meldanix.Core.FullText
 			{
                 throw new Exception(string.Format("Handler filter not registered for {0}.", type.ToString()));
 			}
-			FullTextHandler handler =  System.Activator.CreateInstance(System.Type.GetType(_handlers[type]), true) as FullTextHandler;
-            return handler;
+            return System.Activator.CreateInstance(System.Type.GetType(_handlers[type]), true) as FullTextHandler;
 		}
 
 		private static readonly Dictionary<string, string> _tagToProviderMap = new Dictionary<string, string>();

@@ -122,8 +122,7 @@ namespace Meldanix.Core.Healthcare
                 {
                     // The list is built once per session key and then served from the session
                     // cache, so banner changes only show up after that cache entry is refreshed.
-                    var bannerList = new Healthcare.Data.BannerDataAccess(s).GetBanners();
-                    return bannerList;
+                    return new Healthcare.Data.BannerDataAccess(s).GetBanners();
                 },
                 (CacheKey)CoreData.BannerList);
         }

@@ -108,8 +108,7 @@ namespace Meldanix.Core.Healthcare
                 mostRecentPatientBirthday = mostRecentPatientBirthday.AddYears(-1);
             }
 
-            var days = (_currentDate - mostRecentPatientBirthday).Days;
-            return days;
+            return (_currentDate - mostRecentPatientBirthday).Days;
         }
 
         private int getPatientAgeInYears()

@@ -239,8 +239,7 @@ namespace Meldanix.Core.Workview
             {
                 // A count request uses CountSQL, which is built from the cached _sql. A list
                 // request regenerates the SQL fresh.
-                var op = new CompiledOperation((count ? CountSQL : generateSQL()), new List<ParameterInfo>());
-                return op;
+                return new CompiledOperation((count ? CountSQL : generateSQL()), new List<ParameterInfo>());
             }
 
 	        #endregion

@@ -68,8 +68,7 @@ namespace Meldanix.Fhir.SmartOnFhir
             i.Parameters.AddOptional(OidcConstants.TokenRequest.ActorToken, request.ActorToken);
             i.Parameters.AddOptional(OidcConstants.TokenRequest.ActorTokenType, request.ActorTokenType);
 
-            var evol = await client.RequestTokenAsync(i, cancellationToken).ConfigureAwait(false);
-            return evol;
+            return await client.RequestTokenAsync(i, cancellationToken).ConfigureAwait(false);
         }
 
         /// <summary>

@@ -23,8 +23,7 @@ namespace Meldanix.Integrations.LOBBroker
 		public static LOBBrokerConfigSection GetConfiguration()
 		{
 			// get the Configuration 
-			var config = (LOBBrokerConfigSection)ConfigurationManager.GetSection("Meldanix.Integrations.LOBBroker.LOBBrokerConfigSection");
-			return config;
+			return (LOBBrokerConfigSection)ConfigurationManager.GetSection("Meldanix.Integrations.LOBBroker.LOBBrokerConfigSection");
 		}
 		#endregion
 

@@ -506,8 +506,7 @@ namespace Meldanix.Integrations.LOBBroker
 				// refresh can start in between. The reader then simply waits for it.
 				if (IsCacheLoaded)
 				{
-					CacheAccessor ca = new CacheAccessor (_cache, _cacheLock);
-					return ca;
+					return new CacheAccessor (_cache, _cacheLock);
 				}
 				else
 				{

@@ -49,8 +49,7 @@ namespace Meldanix.Unity.Configuration
         public virtual CodeSkeleton GenerateSkeleton(string name, ScriptLanguage language, string description, bool isLibrary)
         {
             CodeNamespace generated_namespace = createCodeNamespace(name, language, description, Meldanix.Unity.Common.Properties.Resources.STR_SKELETON_GENERATED_ON, isLibrary);
-            CodeSkeleton cs = new CodeSkeleton(name, language, generated_namespace);
-            return cs;
+            return new CodeSkeleton(name, language, generated_namespace);
         }
 
         /// <summary>

@@ -427,8 +427,7 @@ namespace Meldanix.WebBrowser.Common
             // MarginType is this library's wrapper enum and must be converted to CefSharp's value.
             pdfSettings.MarginType = ExtensionMethods.GetCefMarginTypeFromWrapper(marginType);
 
-            var completionCallback = ChromiumWebBrowserInstance.PrintToPdfAsync(pdfWritePath, pdfSettings);
-            return completionCallback;
+            return ChromiumWebBrowserInstance.PrintToPdfAsync(pdfWritePath, pdfSettings);
         }
 
         #endregion

@@ -50,8 +50,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 		{
 			// Reverses the base-table lookup; a type listed under two base tables would make
 			// ToDictionary throw.
-			var enumMapResult = _baseToEnum.SelectMany(pair => pair, (pair, type) => new { type, pair }).ToDictionary(pair => pair.type, pair => pair.pair.Key);
-			return enumMapResult;
+			return _baseToEnum.SelectMany(pair => pair, (pair, type) => new { type, pair }).ToDictionary(pair => pair.type, pair => pair.pair.Key);
 		}
 
 		public IEnumerable<IETypeDefinitionBase> GetBaseTypesForAssociatedTable(string tableName)

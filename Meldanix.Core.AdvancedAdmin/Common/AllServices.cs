@@ -98,8 +98,7 @@ namespace Meldanix.Core.AdvancedAdmin.Common
 
 			// Enumerates every service on the remote machine on each call, so repeated lookups
 			// each cost a round trip.
-			var result = ServiceController.GetServices(machinename).FirstOrDefault(o => o != null && StringComparer.OrdinalIgnoreCase.Equals(o.ServiceName, servicename));
-			return result;
+			return ServiceController.GetServices(machinename).FirstOrDefault(o => o != null && StringComparer.OrdinalIgnoreCase.Equals(o.ServiceName, servicename));
 		}
 
 

@@ -148,8 +148,7 @@ public class DocumentPacketJob : ILockable
     {
         Guard.VerifyArgumentNotNull(session);
         var dataAccess = new DocumentPacketDataAccess(session);
-        var nextJob = dataAccess.GetNextWaitingJob();
-        return nextJob;
+        return dataAccess.GetNextWaitingJob();
     }
 
 
@@ -167,8 +166,7 @@ public class DocumentPacketJob : ILockable
         Guard.VerifyArgumentNotNull(session);
         var dataAccess = new DocumentPacketDataAccess(session);
 
-        var userJobs = dataAccess.GetAllDocumentPacketJobs();
-        return userJobs;
+        return dataAccess.GetAllDocumentPacketJobs();
     }
 
     /// <summary>

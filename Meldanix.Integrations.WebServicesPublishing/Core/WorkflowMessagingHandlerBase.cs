@@ -391,8 +391,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
             {
                 // InnerXml keeps the child markup, so the message item's root element is handed on
                 // unchanged.
-                var returnValue = xmlNode.InnerXml;
-                return returnValue;
+                return xmlNode.InnerXml;
             }
 
             throw new BadRequestException( "Workflow Messaging SubmitMessageItem request is not well formed." );

@@ -94,8 +94,7 @@ namespace Meldanix.PlatterManagement.Core.PlatterAccess
         public virtual AccessPath FormatPath(IPMSessionContext pmContext, MountInfo mountInfo,
             DGFileInfo fileInfo)
         {
-            var ret = new UNCAccessPath(this, Paths.Combine(MountPath, fileInfo.FilePath), fileInfo); 
-            return ret;
+            return new UNCAccessPath(this, Paths.Combine(MountPath, fileInfo.FilePath), fileInfo);
         }
 
         public virtual bool Exists(IPMSessionContext context, AccessPath filePath, bool cachedAllowed = true)

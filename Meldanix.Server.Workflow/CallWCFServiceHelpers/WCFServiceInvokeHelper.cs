@@ -508,8 +508,7 @@ namespace Meldanix.Server.Workflow.CallWCFServiceHelpers
                     faultMessage = fx.Message;
                 }
 
-                var result = new InvokeResult() { Success = false, XmlMethod = xmlMethod, Exception = e, FaultException = fx, FaultExceptionDetailTypeName = faultExceptionDetailTypeName, FaultMessage = faultMessage };
-                return result;
+                return new InvokeResult() { Success = false, XmlMethod = xmlMethod, Exception = e, FaultException = fx, FaultExceptionDetailTypeName = faultExceptionDetailTypeName, FaultMessage = faultMessage };
             }
         }
 

@@ -218,8 +218,7 @@ namespace Meldanix.Canvas.Common.Modules.DocumentViewer
             }
 
             var initializer = initializerFactory(dataProvider);
-            var content = initializer.Initialize();
-            return content;
+            return initializer.Initialize();
         }
 
         private IElement CreateNoPermissionElement()

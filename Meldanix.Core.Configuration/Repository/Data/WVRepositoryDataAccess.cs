@@ -206,14 +206,12 @@ namespace Meldanix.Core.Configuration.Repository.Data
             var dataOp = this.NewDataOperation();
             var whereClause = new WhereClause();
             whereClause.Add(primaryKeyName, value);
-            var ret = dataOp.Select<T>(whereClause);
-            return ret;
+            return dataOp.Select<T>(whereClause);
         }
 
         public T GetWVConfigurationObject<T>(WhereClause whereClause) where T : DataObject, new()
         {
-            var returnObject = this.NewDataOperation().Select<T>(whereClause);
-            return returnObject;
+            return this.NewDataOperation().Select<T>(whereClause);
         }
 
         /// <summary>
@@ -579,8 +577,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
             var sequenceIDColumn = DatabaseColumn.Create("sequenceid", tableDef);
             var result = Select.Columns(sequenceIDColumn.SQLMaxOf()).From<T>()
                 .Where.Column(columnName).Equals.Value.EndQuery.Execute(this.NewDataOperation(), columnValue);
-            var dbCalcSeqID = Convert.ToInt64(result.GetSqlMax(sequenceIDColumn));
-            return dbCalcSeqID;
+            return Convert.ToInt64(result.GetSqlMax(sequenceIDColumn));
         }
 
         /// <summary>

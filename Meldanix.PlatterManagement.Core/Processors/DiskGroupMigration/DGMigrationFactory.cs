@@ -41,8 +41,7 @@ namespace Meldanix.PlatterManagement.Core.Processors.DiskGroupMigration
         {
             // The mount cache is shared within the session under one key, so every caller gets the
             // same instance; the other getters build a new object on every call.
-            var mountCache = _dependencyFactory.GetSessionCache().GetOrAddItem<IDGMigrationMountCache>("DGMigrationMountCache", () => new DGMigrationMountCache(_context));
-            return mountCache;
+            return _dependencyFactory.GetSessionCache().GetOrAddItem<IDGMigrationMountCache>("DGMigrationMountCache", () => new DGMigrationMountCache(_context));
         }
 
         public IFileMigrationStrategy GetFullFileMigrationStrategy()

@@ -400,8 +400,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       public long[] GetDeletedRuleIdsReferencedByTaskListxTaskRows_APITask(IEnumerable<long> apiTaskIds)
       {
          // Minus two selects API task scope, as in the action variant.
-         var ruleIds = GetDeletedRuleIdsReferencedByTaskListxTaskRows(-2, apiTaskIds);
-         return ruleIds;
+         return GetDeletedRuleIdsReferencedByTaskListxTaskRows(-2, apiTaskIds);
       }
       #endregion GetDeletedRuleIdsReferencedByTaskListxTaskRows
       #endregion Delete_Rule_OrphanData

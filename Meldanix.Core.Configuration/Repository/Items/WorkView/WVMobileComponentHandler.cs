@@ -182,8 +182,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         /// </summary>
         public override RepositoryRelationshipItemDataList SerializeRelationships(Session session, RepositoryDataAccess dataAccess, SerializationContext context, RepositoryRelationshipKey relationshipKey)
         {
-            RepositoryRelationshipItemDataList list = new RepositoryRelationshipItemDataList(ItemType, relationshipKey);
-            return list;
+            return new RepositoryRelationshipItemDataList(ItemType, relationshipKey);
         }
 
         public override IEnumerable<RepositoryRelationshipItemDataList> SerializeRelatedOnDemandItemsRelationships(Session session, RepositoryDataAccess dataAccess, SerializationContext context, IEnumerable<Common.Core.Configuration.ItemID> relatedToItemList)
