@@ -228,15 +228,15 @@ namespace Meldanix.Types
                         }
                         case '!':
                             { // Boolean
-                                long num3 = ElementTable.getNumber(rowData, ref index);
+                                long booleanValue = ElementTable.getNumber(rowData, ref index);
                                 // Stored as the strings "True"/"False", not as a bool.
-                                elemData[index2++] = ((num3 == 0L) ? "False" : "True");
+                                elemData[index2++] = ((booleanValue == 0L) ? "False" : "True");
                                 break;
                             }
                         case '=':
                             { // Integer
-                                long num4 = ElementTable.getNumber(rowData, ref index);
-                                elemData[index2++] = num4;
+                                long integerValue = ElementTable.getNumber(rowData, ref index);
+                                elemData[index2++] = integerValue;
                                 break;
                             }
                         case '/':
@@ -311,15 +311,15 @@ namespace Meldanix.Types
                             }
                         case '~':
                             { // This is a column name
-                                int num7 = (int)ElementTable.getNumber(rowData, ref index);
-                                curData = rowData.Substring(++index, num7);
+                                int columnNameLength = (int)ElementTable.getNumber(rowData, ref index);
+                                curData = rowData.Substring(++index, columnNameLength);
 
                                 if (!bHasHeaders)
                                 {
                                     _mapPropertyToIndex.Add(curData, this._mapPropertyToIndex.Keys.Count);
                                 }
 
-                                index += num7;
+                                index += columnNameLength;
 
                                 // After the last column name, the value buffer is resized for the
                                 // new column count.

@@ -216,10 +216,10 @@ namespace Meldanix.Server.Workflow.CallWebServiceHelpers
                             {
                                 using (StreamReader streamReader = new StreamReader(stream))
                                 {
-                                    string str1 = streamReader.ReadToEnd();
+                                    string schemaText = streamReader.ReadToEnd();
                                     // The same resolved schema URI imported twice, whether by one
                                     // schema or by different schemas in the WSDL, is stored once.
-                                    wsdlInfo.Schemas[uri1] = str1;
+                                    wsdlInfo.Schemas[uri1] = schemaText;
                                 }
                             }
                         }
@@ -398,9 +398,9 @@ namespace Meldanix.Server.Workflow.CallWebServiceHelpers
                     }
                     else
                     {
-                        string str1 = "Failed to find service class";
-                        Trace(str1);
-                        throw new Exception(str1);
+                        string message = "Failed to find service class";
+                        Trace(message);
+                        throw new Exception(message);
                     }
                 }
             }

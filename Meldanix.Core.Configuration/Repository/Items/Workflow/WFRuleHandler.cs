@@ -267,10 +267,10 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 					}
 				}
 			}
-			// The incoming flags are kept in num2 because the configuration save can change
+			// The incoming flags are kept in incomingRuleFlags because the configuration save can change
 			// dbObject.flags. The three rule flags read below are copied back from this copy
 			// afterwards.
-			long num2 = dbObject.flags & 671744L;
+			long incomingRuleFlags = dbObject.flags & 671744L;
 			// addintypeid must be a valid GUID here; the rule type number is derived from it.
 			Guid ruleTypeID = new Guid(dbObject.addintypeid);
 			dbObject.ruletype = (int)global::Meldanix.Workflow.Core.WorkflowUtils.GetRuleTypeFromRuleTypeID(ruleTypeID);
@@ -323,9 +323,9 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 			{
 				throw new SetRuleConfigurationException(dbObject.rulenum, dbObject.rulename, ex);
 			}
-			dbObject.flags = FlagUtility.SetFlag(dbObject.flags, DatabaseFlags.RuleTableFlags.CONTINUEIFRULECHANGES, FlagUtility.IsFlagSet(num2, DatabaseFlags.RuleTableFlags.CONTINUEIFRULECHANGES));
-			dbObject.flags = FlagUtility.SetFlag(dbObject.flags, DatabaseFlags.RuleTableFlags.SKIPACTIONSONFAILURE, FlagUtility.IsFlagSet(num2, DatabaseFlags.RuleTableFlags.SKIPACTIONSONFAILURE));
-			dbObject.flags = FlagUtility.SetFlag(dbObject.flags, DatabaseFlags.RuleTableFlags.WAITFORACTIONTOFINISH, FlagUtility.IsFlagSet(num2, DatabaseFlags.RuleTableFlags.WAITFORACTIONTOFINISH));
+			dbObject.flags = FlagUtility.SetFlag(dbObject.flags, DatabaseFlags.RuleTableFlags.CONTINUEIFRULECHANGES, FlagUtility.IsFlagSet(incomingRuleFlags, DatabaseFlags.RuleTableFlags.CONTINUEIFRULECHANGES));
+			dbObject.flags = FlagUtility.SetFlag(dbObject.flags, DatabaseFlags.RuleTableFlags.SKIPACTIONSONFAILURE, FlagUtility.IsFlagSet(incomingRuleFlags, DatabaseFlags.RuleTableFlags.SKIPACTIONSONFAILURE));
+			dbObject.flags = FlagUtility.SetFlag(dbObject.flags, DatabaseFlags.RuleTableFlags.WAITFORACTIONTOFINISH, FlagUtility.IsFlagSet(incomingRuleFlags, DatabaseFlags.RuleTableFlags.WAITFORACTIONTOFINISH));
 			// Add and import-copy record creation of the rule and both its task lists; update
 			// records only the rule as modified.
 			if (command == RepositoryCommandType.AddRule || command == RepositoryCommandType.ImportCopyRule)
