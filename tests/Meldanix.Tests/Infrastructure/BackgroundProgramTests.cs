@@ -33,11 +33,11 @@ namespace Meldanix.Tests.Infrastructure
         }
 
         /// <summary>Runs a program under mono; gives its exit code, console output and log file.</summary>
-        private static (int ExitCode, string Console, string Log) Run(string part, string program, string log)
+        private static (int ExitCode, string Console, string Log) Run(string program, string log)
         {
             string directory = AppDomain.CurrentDomain.BaseDirectory;
             string configuration = new DirectoryInfo(directory).Parent.Name;
-            while (!Directory.Exists(Path.Combine(directory, part)))
+            while (!Directory.Exists(Path.Combine(directory, program)))
             {
                 directory = Path.GetDirectoryName(directory.TrimEnd(Path.DirectorySeparatorChar));
             }
@@ -47,7 +47,7 @@ namespace Meldanix.Tests.Infrastructure
             }
             var start = new ProcessStartInfo("mono", program + ".exe")
             {
-                WorkingDirectory = Path.Combine(directory, part, "host", "bin", configuration, "net48"),
+                WorkingDirectory = Path.Combine(directory, program, "bin", configuration, "net48"),
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
@@ -75,7 +75,7 @@ namespace Meldanix.Tests.Infrastructure
         [Fact]
         public void TheSchedulerStopsAtItsFirstSessionWithoutALicence()
         {
-            var run = Run("112_MeldanixCoreScheduler", "Meldanix.SchedulerHost", "/tmp/meldanix-scheduler/Scheduler.log");
+            var run = Run("Meldanix.SchedulerHost", "/tmp/meldanix-scheduler/Scheduler.log");
 
             Assert.Equal(1, run.ExitCode);
             Assert.Contains("Code=\"SessionCreationFailed\"", run.Console);
@@ -87,7 +87,7 @@ namespace Meldanix.Tests.Infrastructure
         [Fact]
         public void TheTimerServerHasNoValidRegistrationWithoutALicence()
         {
-            var run = Run("048_MeldanixCoreTimers", "Meldanix.TimerServer", "/tmp/meldanix-timers/Timers.log");
+            var run = Run("Meldanix.TimerServer", "/tmp/meldanix-timers/Timers.log");
 
             Assert.Equal(1, run.ExitCode);
             Assert.Contains("Registration: OnBase", run.Console);
@@ -99,7 +99,7 @@ namespace Meldanix.Tests.Infrastructure
         [Fact]
         public void TheFullTextServerIsRefusedByTheLicenceManagerBeforeItRegisters()
         {
-            var run = Run("046_MeldanixFullText", "Meldanix.FullTextServer", "/tmp/meldanix-fulltext/FullText.log");
+            var run = Run("Meldanix.FullTextServer", "/tmp/meldanix-fulltext/FullText.log");
 
             Assert.Equal(1, run.ExitCode);
             Assert.Contains("Full-Text server is starting.", run.Log);
@@ -111,7 +111,7 @@ namespace Meldanix.Tests.Infrastructure
         [Fact]
         public void TheEventRelayServiceStopsAtItsSessionPoolWithoutALicence()
         {
-            var run = Run("125_MeldanixCore", "Meldanix.EventRelayServer", "/tmp/meldanix-eventrelay/EventRelay.log");
+            var run = Run("Meldanix.EventRelayServer", "/tmp/meldanix-eventrelay/EventRelay.log");
 
             Assert.Equal(1, run.ExitCode);
             Assert.Contains("Failed to start due to an unrecoverable error.", run.Log);
