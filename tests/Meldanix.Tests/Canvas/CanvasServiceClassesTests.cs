@@ -51,7 +51,7 @@ namespace Meldanix.Tests.Canvas
             // The test's own configuration (its binding redirects) with the sections the
             // application server's Web.config declares.
             XDocument site = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-                "..", "..", "..", "..", "..", "020_MeldanixServices", "site", "Web.config"));
+                "..", "..", "..", "..", "..", "Meldanix.Services", "site", "Web.config"));
             XDocument xml = XDocument.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
             XElement sections = xml.Root.Element("configSections");
             if (sections == null)

@@ -25,9 +25,9 @@ namespace Meldanix.Tests.Infrastructure
             public IPlatformRuntimeServicesConfiguration CreateConfiguration()
             {
                 string dir = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(dir, "020_MeldanixServices", "site", "Web.config")))
+                while (!File.Exists(Path.Combine(dir, "Meldanix.Services", "site", "Web.config")))
                     dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-                var map = new ExeConfigurationFileMap { ExeConfigFilename = Path.Combine(dir, "020_MeldanixServices", "site", "Web.config") };
+                var map = new ExeConfigurationFileMap { ExeConfigFilename = Path.Combine(dir, "Meldanix.Services", "site", "Web.config") };
                 return (IPlatformRuntimeServicesConfiguration)ConfigurationManager
                     .OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).GetSection(PlatformRuntimeServicesConfigurationSection.SectionName);
             }

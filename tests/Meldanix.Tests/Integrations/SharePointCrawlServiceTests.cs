@@ -20,7 +20,7 @@ namespace Meldanix.Tests.Integrations
             // The test's own configuration (its binding redirects) with the site's sections, search
             // adapter settings and service model.
             XElement site = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-                "..", "..", "..", "..", "..", "020_MeldanixServices", "site", "Web.config")).Root;
+                "..", "..", "..", "..", "..", "Meldanix.Services", "site", "Web.config")).Root;
             XDocument xml = XDocument.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
             XElement sections = xml.Root.Element("configSections");
             if (sections == null)

@@ -24,7 +24,7 @@ namespace Meldanix.Tests.Unity
         public const string Url = "http://appserver.inprocess/Service.asmx";
 
         private static readonly string SiteFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-            "..", "..", "..", "..", "..", "020_MeldanixServices", "site");
+            "..", "..", "..", "..", "..", "Meldanix.Services", "site");
 
         /// <summary>The file names requested, in order.</summary>
         public static readonly List<string> Requested = new List<string>();

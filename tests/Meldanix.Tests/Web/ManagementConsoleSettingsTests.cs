@@ -22,7 +22,7 @@ namespace Meldanix.Tests.Web
         public void ASettingHoldingAnAmpersandIsSavedAsItsText()
         {
             var doc = new XmlDocument();
-            doc.Load(Path.Combine(Root, "020_MeldanixServices", "site", "Web.config"));
+            doc.Load(Path.Combine(Root, "Meldanix.Services", "site", "Web.config"));
             XmlNodeList nodes = doc.SelectSingleNode("configuration/appSettings").ChildNodes;
 
             new XmlEditor(null, null, new List<CustomConfigSection>()).ChangeValueAttribute(doc, nodes, "dmsDataSource", "R&D <East>");

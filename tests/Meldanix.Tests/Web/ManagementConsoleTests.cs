@@ -35,7 +35,7 @@ namespace Meldanix.Tests.Web
                 Assert.Equal(
                     new[]
                     {
-                        "AppServer " + Path.Combine(Root, "020_MeldanixServices", "site"),
+                        "AppServer " + Path.Combine(Root, "Meldanix.Services", "site"),
                         "ArchiveLink " + Path.Combine(Root, "013_Meldanix", "site"),
                     },
                     console.VirtualDirectories());
@@ -55,7 +55,7 @@ namespace Meldanix.Tests.Web
             Directory.CreateDirectory(sitePath);
             try
             {
-                File.Copy(Path.Combine(Root, "020_MeldanixServices", "site", "Web.config"), Path.Combine(sitePath, "Web.config"));
+                File.Copy(Path.Combine(Root, "Meldanix.Services", "site", "Web.config"), Path.Combine(sitePath, "Web.config"));
                 var configuration = new ApplicationConfiguration("AppServer", sitePath);
                 var editor = new XmlEditor(configuration.WebConfigPath, null, configuration.CustomSections);
                 Assert.Equal("false", editor.GetWebConfigValue("AllowSharingAppPool", null));
@@ -78,7 +78,7 @@ namespace Meldanix.Tests.Web
             Directory.CreateDirectory(Path.Combine(sitePath, "bin"));
             try
             {
-                File.Copy(Path.Combine(Root, "020_MeldanixServices", "site", "Web.config"), Path.Combine(sitePath, "Web.config"));
+                File.Copy(Path.Combine(Root, "Meldanix.Services", "site", "Web.config"), Path.Combine(sitePath, "Web.config"));
                 File.Copy(typeof(AdminConsole).Assembly.Location, Path.Combine(sitePath, "bin", "Meldanix.Core.dll"));
 
                 var configuration = new ApplicationConfiguration("AppServer", sitePath);
