@@ -36,7 +36,7 @@ namespace Meldanix.Tests.Web
                     new[]
                     {
                         "AppServer " + Path.Combine(Root, "Meldanix.Services", "site"),
-                        "ArchiveLink " + Path.Combine(Root, "013_Meldanix", "site"),
+                        "ArchiveLink " + Path.Combine(Root, "ArchiveLink", "site"),
                     },
                     console.VirtualDirectories());
             }
