@@ -21,7 +21,7 @@ namespace Meldanix.Tests.Web
     public class ClientLoginTests
     {
         private static readonly string SiteFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-            "..", "..", "..", "..", "..", "080_MeldanixApplicationsWeb", "site");
+            "..", "..", "..", "..", "..", "Meldanix.Applications.Web", "site");
 
         public ClientLoginTests(CreatedDatabase database)
         {
