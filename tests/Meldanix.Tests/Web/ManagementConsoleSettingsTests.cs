@@ -34,7 +34,7 @@ namespace Meldanix.Tests.Web
         public void APreferenceStoredByTheConsoleIsReadBackInTheSameRun()
         {
             string configPath = Path.Combine(Path.GetTempPath(), "console-" + Guid.NewGuid().ToString("N") + ".config");
-            File.Copy(Path.Combine(Root, "089_MeldanixWebManagementConsole", "App.config"), configPath);
+            File.Copy(Path.Combine(Root, "Meldanix.Web.ManagementConsole", "App.config"), configPath);
             AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
             setup.ConfigurationFile = configPath;
             AppDomain domain = AppDomain.CreateDomain("console", null, setup);

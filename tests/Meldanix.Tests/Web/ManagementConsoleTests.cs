@@ -17,7 +17,7 @@ namespace Meldanix.Tests.Web
         private static readonly string Root = Path.GetFullPath(Path.Combine(
             AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", ".."));
 
-        private static readonly string ConsoleFolder = Path.Combine(Root, "089_MeldanixWebManagementConsole");
+        private static readonly string ConsoleFolder = Path.Combine(Root, "Meldanix.Web.ManagementConsole");
 
         [Fact]
         public void TheApplicationsListedFromTheShippedApplicationHostAreTheTwoSites()
