@@ -86,19 +86,19 @@ namespace FenteLor
         internal static TableDefinition initTableDef() 
 		{ 
 			ColumnDefinition[] columnDefinitions = new ColumnDefinition[3];
-			columnDefinitions[0] = new ColumnDefinition(@"obblobnum", (Meldanix.Data.DataType)1);
+			columnDefinitions[0] = new ColumnDefinition(@"obblobnum", Meldanix.Data.DataType.Integer);
 			columnDefinitions[0].Property = "_obblobnum";
 			columnDefinitions[0].IsPrimary = false;
 			columnDefinitions[0].IsIdentity = false;
 			columnDefinitions[0].MaxNumKey = 0;
-			columnDefinitions[1] = new ColumnDefinition(@"seqnum", (Meldanix.Data.DataType)1);
+			columnDefinitions[1] = new ColumnDefinition(@"seqnum", Meldanix.Data.DataType.Integer);
 			columnDefinitions[1].Property = "_seqnum";
 			columnDefinitions[1].IsPrimary = false;
 			columnDefinitions[1].IsIdentity = false;
 			columnDefinitions[1].MaxNumKey = 0;
 			// Blob text is stored as type 2 with a length of 64000; longer content has no other
 			// column to go into.
-			columnDefinitions[2] = new ColumnDefinition(@"obblobdata", (Meldanix.Data.DataType)2, 64000);
+			columnDefinitions[2] = new ColumnDefinition(@"obblobdata", Meldanix.Data.DataType.String, 64000);
 			columnDefinitions[2].Property = "_obblobdata";
 			columnDefinitions[2].IsPrimary = false;
 			columnDefinitions[2].IsIdentity = false;

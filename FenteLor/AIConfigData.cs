@@ -75,21 +75,21 @@ namespace FenteLor
         internal static TableDefinition initTableDef() 
 		{ 
 			ColumnDefinition[] columnDefinitions = new ColumnDefinition[3];
-			columnDefinitions[0] = new ColumnDefinition(@"aiconfignum", (Meldanix.Data.DataType)1);
+			columnDefinitions[0] = new ColumnDefinition(@"aiconfignum", Meldanix.Data.DataType.Integer);
 			columnDefinitions[0].Property = "_aiconfignum";
 			// This is the single primary key, and its MaxNumKey of 982 marks it as taking a
 			// generated key.
 			columnDefinitions[0].IsPrimary = true;
 			columnDefinitions[0].IsIdentity = false;
 			columnDefinitions[0].MaxNumKey = 982;
-			columnDefinitions[1] = new ColumnDefinition(@"obblobdata", (Meldanix.Data.DataType)2, 64000);
+			columnDefinitions[1] = new ColumnDefinition(@"obblobdata", Meldanix.Data.DataType.String, 64000);
 			columnDefinitions[1].Property = "_obblobdata";
 			columnDefinitions[1].IsPrimary = false;
 			columnDefinitions[1].IsIdentity = false;
 			columnDefinitions[1].MaxNumKey = 0;
 			// The aggregate GUID is a fixed char column of 50 so values shorter than that may come
 			// back padded.
-			columnDefinitions[2] = new ColumnDefinition(@"aggregateguid", (Meldanix.Data.DataType)3, 50);
+			columnDefinitions[2] = new ColumnDefinition(@"aggregateguid", Meldanix.Data.DataType.StringFixedLength, 50);
 			columnDefinitions[2].Property = "_aggregateguid";
 			columnDefinitions[2].IsPrimary = false;
 			columnDefinitions[2].IsIdentity = false;

@@ -180,7 +180,7 @@ namespace FenteLor
                 {
                 global::Meldanix.Data.ColumnDefinition[] columnDefinitions = 
                 {
-                        new global::Meldanix.Data.ColumnDefinition("obmacronum", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("obmacronum", Meldanix.Data.DataType.Integer)
                         {
 
                             // Property names the private field, not the public property. It must
@@ -190,7 +190,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("action", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("action", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_action",
@@ -198,7 +198,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("virtkey", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("virtkey", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_virtkey",
@@ -206,7 +206,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("seqnum", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("seqnum", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_seqnum",
@@ -214,7 +214,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("flags", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("flags", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_flags",
@@ -457,7 +457,7 @@ namespace FenteLor
                 {
                 global::Meldanix.Data.ColumnDefinition[] columnDefinitions = 
                 {
-                        new global::Meldanix.Data.ColumnDefinition("obslabnum", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("obslabnum", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_obslabnum",
@@ -465,7 +465,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 352
                         },
-                        new global::Meldanix.Data.ColumnDefinition("obslabname", (Meldanix.Data.DataType)3, 255)
+                        new global::Meldanix.Data.ColumnDefinition("obslabname", Meldanix.Data.DataType.StringFixedLength, 255)
                         {
 
                             Property = "_obslabname",
@@ -671,7 +671,7 @@ namespace FenteLor
                 {
                 global::Meldanix.Data.ColumnDefinition[] columnDefinitions = 
                 {
-                        new global::Meldanix.Data.ColumnDefinition("obsviewnum", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("obsviewnum", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_obsviewnum",
@@ -679,7 +679,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 351
                         },
-                        new global::Meldanix.Data.ColumnDefinition("obsviewname", (Meldanix.Data.DataType)3, 255)
+                        new global::Meldanix.Data.ColumnDefinition("obsviewname", Meldanix.Data.DataType.StringFixedLength, 255)
                         {
 
                             Property = "_obsviewname",
@@ -976,7 +976,7 @@ namespace FenteLor
                 {
                 global::Meldanix.Data.ColumnDefinition[] columnDefinitions = 
                 {
-                        new global::Meldanix.Data.ColumnDefinition("itemnum", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("itemnum", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_itemnum",
@@ -984,7 +984,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("obslabnum", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("obslabnum", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_obslabnum",
@@ -992,7 +992,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("obslabfieldnum", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("obslabfieldnum", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_obslabfieldnum",
@@ -1000,7 +1000,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("obslabdatavalue", (Meldanix.Data.DataType)3, 255)
+                        new global::Meldanix.Data.ColumnDefinition("obslabdatavalue", Meldanix.Data.DataType.StringFixedLength, 255)
                         {
 
                             Property = "_obslabdatavalue",
@@ -1008,7 +1008,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("emrviewid", (Meldanix.Data.DataType)8)
+                        new global::Meldanix.Data.ColumnDefinition("emrviewid", Meldanix.Data.DataType.Numeric)
                         {
 
                             Property = "_emrviewid",
@@ -1016,7 +1016,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("emrtermid", (Meldanix.Data.DataType)8)
+                        new global::Meldanix.Data.ColumnDefinition("emrtermid", Meldanix.Data.DataType.Numeric)
                         {
 
                             Property = "_emrtermid",
@@ -1024,7 +1024,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("iscompleted", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("iscompleted", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_iscompleted",
@@ -1032,7 +1032,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("datecompleted", (Meldanix.Data.DataType)5)
+                        new global::Meldanix.Data.ColumnDefinition("datecompleted", Meldanix.Data.DataType.DateTime)
                         {
 
                             Property = "_datecompleted",
@@ -1351,7 +1351,7 @@ namespace FenteLor
                 {
                 global::Meldanix.Data.ColumnDefinition[] columnDefinitions = 
                 {
-                        new global::Meldanix.Data.ColumnDefinition("obslabfieldnum", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("obslabfieldnum", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_obslabfieldnum",
@@ -1359,7 +1359,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 353
                         },
-                        new global::Meldanix.Data.ColumnDefinition("obslabnum", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("obslabnum", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_obslabnum",
@@ -1367,7 +1367,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("obslabfield", (Meldanix.Data.DataType)3, 255)
+                        new global::Meldanix.Data.ColumnDefinition("obslabfield", Meldanix.Data.DataType.StringFixedLength, 255)
                         {
 
                             Property = "_obslabfield",
@@ -1375,7 +1375,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("obslabunits", (Meldanix.Data.DataType)3, 100)
+                        new global::Meldanix.Data.ColumnDefinition("obslabunits", Meldanix.Data.DataType.StringFixedLength, 100)
                         {
 
                             Property = "_obslabunits",
@@ -1383,7 +1383,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("seqnum", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("seqnum", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_seqnum",
@@ -1391,7 +1391,7 @@ namespace FenteLor
                             IsIdentity = false,
                             MaxNumKey = 0
                         },
-                        new global::Meldanix.Data.ColumnDefinition("flags", (Meldanix.Data.DataType)1)
+                        new global::Meldanix.Data.ColumnDefinition("flags", Meldanix.Data.DataType.Integer)
                         {
 
                             Property = "_flags",

@@ -17,19 +17,19 @@ namespace FenteLor
 			// Builds the table definition once for the type. It must not touch Columns, because
 			// Columns reads _tableDef and would find it still null while this method runs.
 			ColumnDefinition[] aclsColumns = new ColumnDefinition[3];
-			aclsColumns[0] = new ColumnDefinition("usergroupnum", (DataType)1);
+			aclsColumns[0] = new ColumnDefinition("usergroupnum", DataType.Integer);
 			// Property names the private backing field, not the public property. Renaming
 			// _usergroupnum means changing this string as well.
 			aclsColumns[0].Property = "_usergroupnum";
 			aclsColumns[0].IsPrimary = false;
 			aclsColumns[0].IsIdentity = false;
 			aclsColumns[0].MaxNumKey = 0;
-			aclsColumns[1] = new ColumnDefinition("sysactionnum", (DataType)1);
+			aclsColumns[1] = new ColumnDefinition("sysactionnum", DataType.Integer);
 			aclsColumns[1].Property = "_sysactionnum";
 			aclsColumns[1].IsPrimary = false;
 			aclsColumns[1].IsIdentity = false;
 			aclsColumns[1].MaxNumKey = 0;
-			aclsColumns[2] = new ColumnDefinition("flags", (DataType)1);
+			aclsColumns[2] = new ColumnDefinition("flags", DataType.Integer);
 			aclsColumns[2].Property = "_flags";
 			aclsColumns[2].IsPrimary = false;
 			aclsColumns[2].IsIdentity = false;
@@ -37,9 +37,9 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[2];
 			// Two single-column indexes, neither marked unique. Nothing in this definition stops a
 			// usergroupnum and sysactionnum pair from appearing twice.
-			indexes[0] = new IndexDefinition("usergsystemactions1", new ColumnDefinition[]{aclsColumns[1]}, (DbSpace)1);
-			indexes[1] = new IndexDefinition("usergsystemactions2", new ColumnDefinition[]{aclsColumns[0]}, (DbSpace)1);
-			return new TableDefinition("usergsystemactions", aclsColumns, indexes, (DbSpace)1, typeof(usergsystemactions), "dranerel");
+			indexes[0] = new IndexDefinition("usergsystemactions1", new ColumnDefinition[]{aclsColumns[1]}, DbSpace.DbSpace1);
+			indexes[1] = new IndexDefinition("usergsystemactions2", new ColumnDefinition[]{aclsColumns[0]}, DbSpace.DbSpace1);
+			return new TableDefinition("usergsystemactions", aclsColumns, indexes, DbSpace.DbSpace1, typeof(usergsystemactions), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
@@ -184,17 +184,17 @@ namespace FenteLor
 			// result, so the names given here must stay identical to those in Columns, ColumnNames
 			// and the setters.
 			ColumnDefinition[] aclsColumns = new ColumnDefinition[3];
-			aclsColumns[0] = new ColumnDefinition("usergroupnum", (DataType)1);
+			aclsColumns[0] = new ColumnDefinition("usergroupnum", DataType.Integer);
 			aclsColumns[0].Property = "_usergroupnum";
 			aclsColumns[0].IsPrimary = false;
 			aclsColumns[0].IsIdentity = false;
 			aclsColumns[0].MaxNumKey = 0;
-			aclsColumns[1] = new ColumnDefinition("apitasknum", (DataType)1);
+			aclsColumns[1] = new ColumnDefinition("apitasknum", DataType.Integer);
 			aclsColumns[1].Property = "_apitasknum";
 			aclsColumns[1].IsPrimary = false;
 			aclsColumns[1].IsIdentity = false;
 			aclsColumns[1].MaxNumKey = 0;
-			aclsColumns[2] = new ColumnDefinition("flags", (DataType)1);
+			aclsColumns[2] = new ColumnDefinition("flags", DataType.Integer);
 			aclsColumns[2].Property = "_flags";
 			aclsColumns[2].IsPrimary = false;
 			aclsColumns[2].IsIdentity = false;
@@ -202,8 +202,8 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[1];
 			// This composite index is not marked unique, so it does not stop the same usergroupnum
 			// and apitasknum pair from being stored more than once.
-			indexes[0] = new IndexDefinition("usergwfapitask1", new ColumnDefinition[]{aclsColumns[0], aclsColumns[1]}, (DbSpace)8);
-			return new TableDefinition("usergwfapitask", aclsColumns, indexes, (DbSpace)8, typeof(usergwfapitask), "dranerel");
+			indexes[0] = new IndexDefinition("usergwfapitask1", new ColumnDefinition[]{aclsColumns[0], aclsColumns[1]}, DbSpace.DbSpace8);
+			return new TableDefinition("usergwfapitask", aclsColumns, indexes, DbSpace.DbSpace8, typeof(usergwfapitask), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
@@ -312,27 +312,27 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] aclsColumns = new ColumnDefinition[3];
-			aclsColumns[0] = new ColumnDefinition("usergroupnum", (DataType)1);
+			aclsColumns[0] = new ColumnDefinition("usergroupnum", DataType.Integer);
 			aclsColumns[0].Property = "_usergroupnum";
 			aclsColumns[0].IsPrimary = false;
 			aclsColumns[0].IsIdentity = false;
 			aclsColumns[0].MaxNumKey = 0;
-			aclsColumns[1] = new ColumnDefinition("bpnum", (DataType)1);
+			aclsColumns[1] = new ColumnDefinition("bpnum", DataType.Integer);
 			aclsColumns[1].Property = "_bpnum";
 			aclsColumns[1].IsPrimary = false;
 			aclsColumns[1].IsIdentity = false;
 			aclsColumns[1].MaxNumKey = 0;
-			aclsColumns[2] = new ColumnDefinition("flags", (DataType)1);
+			aclsColumns[2] = new ColumnDefinition("flags", DataType.Integer);
 			aclsColumns[2].Property = "_flags";
 			aclsColumns[2].IsPrimary = false;
 			aclsColumns[2].IsIdentity = false;
 			aclsColumns[2].MaxNumKey = 0;
 			IndexDefinition[] indexes = new IndexDefinition[1];
-			indexes[0] = new IndexDefinition("usergxbusinessprocess1", new ColumnDefinition[]{aclsColumns[0], aclsColumns[1]}, (DbSpace)8);
+			indexes[0] = new IndexDefinition("usergxbusinessprocess1", new ColumnDefinition[]{aclsColumns[0], aclsColumns[1]}, DbSpace.DbSpace8);
 			// Unique over usergroupnum and bpnum. A group can hold only one row per business
 			// process, so a change of flags must update the existing row, not insert a new one.
 			indexes[0].IsUnique = true;
-			return new TableDefinition("usergxbusinessprocess", aclsColumns, indexes, (DbSpace)8, typeof(usergxbusinessprocess), "dranerel");
+			return new TableDefinition("usergxbusinessprocess", aclsColumns, indexes, DbSpace.DbSpace8, typeof(usergxbusinessprocess), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
@@ -442,22 +442,22 @@ namespace FenteLor
 		{
 			// Only two columns; this table has no flags column, unlike usergsystemactions.
 			ColumnDefinition[] aclsColumns = new ColumnDefinition[2];
-			aclsColumns[0] = new ColumnDefinition("usergroupnum", (DataType)1);
+			aclsColumns[0] = new ColumnDefinition("usergroupnum", DataType.Integer);
 			aclsColumns[0].Property = "_usergroupnum";
 			// Both columns are primary, forming a composite key. The unique index below covers the
 			// same pair, so a duplicate grant is rejected.
 			aclsColumns[0].IsPrimary = true;
 			aclsColumns[0].IsIdentity = false;
 			aclsColumns[0].MaxNumKey = 0;
-			aclsColumns[1] = new ColumnDefinition("distprocessnum", (DataType)1);
+			aclsColumns[1] = new ColumnDefinition("distprocessnum", DataType.Integer);
 			aclsColumns[1].Property = "_distprocessnum";
 			aclsColumns[1].IsPrimary = true;
 			aclsColumns[1].IsIdentity = false;
 			aclsColumns[1].MaxNumKey = 0;
 			IndexDefinition[] indexes = new IndexDefinition[1];
-			indexes[0] = new IndexDefinition("usergxdistproc1", new ColumnDefinition[]{aclsColumns[0], aclsColumns[1]}, (DbSpace)8);
+			indexes[0] = new IndexDefinition("usergxdistproc1", new ColumnDefinition[]{aclsColumns[0], aclsColumns[1]}, DbSpace.DbSpace8);
 			indexes[0].IsUnique = true;
-			return new TableDefinition("usergxdistproc", aclsColumns, indexes, (DbSpace)8, typeof(usergxdistproc), "dranerel");
+			return new TableDefinition("usergxdistproc", aclsColumns, indexes, DbSpace.DbSpace8, typeof(usergxdistproc), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
@@ -551,12 +551,12 @@ namespace FenteLor
 		{
 			// No flags column. A row's only meaning is that the group is linked to the template.
 			ColumnDefinition[] aclsColumns = new ColumnDefinition[2];
-			aclsColumns[0] = new ColumnDefinition("usergroupnum", (DataType)1);
+			aclsColumns[0] = new ColumnDefinition("usergroupnum", DataType.Integer);
 			aclsColumns[0].Property = "_usergroupnum";
 			aclsColumns[0].IsPrimary = false;
 			aclsColumns[0].IsIdentity = false;
 			aclsColumns[0].MaxNumKey = 0;
-			aclsColumns[1] = new ColumnDefinition("templatenum", (DataType)1);
+			aclsColumns[1] = new ColumnDefinition("templatenum", DataType.Integer);
 			aclsColumns[1].Property = "_templatenum";
 			aclsColumns[1].IsPrimary = false;
 			aclsColumns[1].IsIdentity = false;
@@ -565,9 +565,9 @@ namespace FenteLor
 			// Unlike the other usergroupnum tables, templatenum comes first in this index. Lookups
 			// on templatenum alone can use it. Swapping the two changes which single-column lookup
 			// it covers.
-			indexes[0] = new IndexDefinition("usergxfoldertemplate1", new ColumnDefinition[]{aclsColumns[1], aclsColumns[0]}, (DbSpace)8);
+			indexes[0] = new IndexDefinition("usergxfoldertemplate1", new ColumnDefinition[]{aclsColumns[1], aclsColumns[0]}, DbSpace.DbSpace8);
 			indexes[0].IsUnique = true;
-			return new TableDefinition("usergxfoldertemplate", aclsColumns, indexes, (DbSpace)8, typeof(usergxfoldertemplate), "dranerel");
+			return new TableDefinition("usergxfoldertemplate", aclsColumns, indexes, DbSpace.DbSpace8, typeof(usergxfoldertemplate), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
@@ -660,29 +660,29 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] aclsColumns = new ColumnDefinition[3];
-			aclsColumns[0] = new ColumnDefinition("usergroupnum", (DataType)1);
+			aclsColumns[0] = new ColumnDefinition("usergroupnum", DataType.Integer);
 			aclsColumns[0].Property = "_usergroupnum";
 			// usergroupnum and geolayerid together form the primary key. geolayerprivs is not part
 			// of the key, so changing it updates the row and does not create a new one.
 			aclsColumns[0].IsPrimary = true;
 			aclsColumns[0].IsIdentity = false;
 			aclsColumns[0].MaxNumKey = 0;
-			aclsColumns[1] = new ColumnDefinition("geolayerid", (DataType)1);
+			aclsColumns[1] = new ColumnDefinition("geolayerid", DataType.Integer);
 			aclsColumns[1].Property = "_geolayerid";
 			aclsColumns[1].IsPrimary = true;
 			aclsColumns[1].IsIdentity = false;
 			aclsColumns[1].MaxNumKey = 0;
 			// geolayerprivs takes the place of flags in this table. Code shared across these
 			// tables cannot rely on a column named flags.
-			aclsColumns[2] = new ColumnDefinition("geolayerprivs", (DataType)1);
+			aclsColumns[2] = new ColumnDefinition("geolayerprivs", DataType.Integer);
 			aclsColumns[2].Property = "_geolayerprivs";
 			aclsColumns[2].IsPrimary = false;
 			aclsColumns[2].IsIdentity = false;
 			aclsColumns[2].MaxNumKey = 0;
 			IndexDefinition[] indexes = new IndexDefinition[1];
-			indexes[0] = new IndexDefinition("usergxgeolayer1", new ColumnDefinition[]{aclsColumns[0], aclsColumns[1]}, (DbSpace)8);
+			indexes[0] = new IndexDefinition("usergxgeolayer1", new ColumnDefinition[]{aclsColumns[0], aclsColumns[1]}, DbSpace.DbSpace8);
 			indexes[0].IsUnique = true;
-			return new TableDefinition("usergxgeolayer", aclsColumns, indexes, (DbSpace)8, typeof(usergxgeolayer), "dranerel");
+			return new TableDefinition("usergxgeolayer", aclsColumns, indexes, DbSpace.DbSpace8, typeof(usergxgeolayer), "dranerel");
 		}
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();

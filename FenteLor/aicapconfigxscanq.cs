@@ -70,12 +70,12 @@ namespace FenteLor
         internal static TableDefinition initTableDef() 
 		{ 
 			ColumnDefinition[] columnDefinitions = new ColumnDefinition[2];
-			columnDefinitions[0] = new ColumnDefinition(@"aicapconfignum", (Meldanix.Data.DataType)1);
+			columnDefinitions[0] = new ColumnDefinition(@"aicapconfignum", Meldanix.Data.DataType.Integer);
 			columnDefinitions[0].Property = "_aicapconfignum";
 			columnDefinitions[0].IsPrimary = false;
 			columnDefinitions[0].IsIdentity = false;
 			columnDefinitions[0].MaxNumKey = 0;
-			columnDefinitions[1] = new ColumnDefinition(@"scanqueuenum", (Meldanix.Data.DataType)1);
+			columnDefinitions[1] = new ColumnDefinition(@"scanqueuenum", Meldanix.Data.DataType.Integer);
 			columnDefinitions[1].Property = "_scanqueuenum";
 			columnDefinitions[1].IsPrimary = false;
 			columnDefinitions[1].IsIdentity = false;

@@ -84,28 +84,28 @@ namespace FenteLor
 				// this string breaks the binding. DataType 1 matches the IntegerColumn declared in
 				// Columns.
 				ColumnDefinition[] colDefs = new ColumnDefinition[]{
-					new ColumnDefinition("gifindtypenum",	(DataType)1)
+					new ColumnDefinition("gifindtypenum",	DataType.Integer)
 					{
 						Property = "_gifindtypenum",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("gifieldtypenum",	(DataType)1)
+					new ColumnDefinition("gifieldtypenum",	DataType.Integer)
 					{
 						Property = "_gifieldtypenum",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("seqnum",	(DataType)1)
+					new ColumnDefinition("seqnum",	DataType.Integer)
 					{
 						Property = "_seqnum",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("flags",	(DataType)1)
+					new ColumnDefinition("flags",	DataType.Integer)
 					{
 						Property = "_flags",
 						IsPrimary = false,
@@ -117,13 +117,13 @@ namespace FenteLor
 				IndexDefinition[] idxDefs = new IndexDefinition[]{
 				new IndexDefinition("gifindtypxfldtyp1", new ColumnDefinition[] {
 						colDefs[0]
-				}, (DbSpace)8) {
+				}, DbSpace.DbSpace8) {
 				},
 				new IndexDefinition("gifindtypxfldtyp2", new ColumnDefinition[] {
 						colDefs[1]
-				}, (DbSpace)8) {
+				}, DbSpace.DbSpace8) {
 				}				};
-				return new TableDefinition("gifindtypxfldtyp",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gifindtypxfldtyp), "dranerel");
+				return new TableDefinition("gifindtypxfldtyp",	colDefs, idxDefs, DbSpace.DbSpace8, typeof(FenteLor.gifindtypxfldtyp), "dranerel");
 		}
 
 		/// <summary>

@@ -74,21 +74,21 @@ namespace FenteLor
 				// The Property strings must match the backing field names exactly, since they are
 				// not checked at compile time.
 				ColumnDefinition[] colDefs = new ColumnDefinition[]{
-					new ColumnDefinition("gifindtypenum",	(DataType)1)
+					new ColumnDefinition("gifindtypenum",	DataType.Integer)
 					{
 						Property = "_gifindtypenum",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("giplaceholdernum",	(DataType)1)
+					new ColumnDefinition("giplaceholdernum",	DataType.Integer)
 					{
 						Property = "_giplaceholdernum",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("flags",	(DataType)1)
+					new ColumnDefinition("flags",	DataType.Integer)
 					{
 						Property = "_flags",
 						IsPrimary = false,
@@ -100,9 +100,9 @@ namespace FenteLor
 				IndexDefinition[] idxDefs = new IndexDefinition[]{
 				new IndexDefinition("gifindtypxplchldr1", new ColumnDefinition[] {
 						colDefs[0]
-				}, (DbSpace)8) {
+				}, DbSpace.DbSpace8) {
 				}				};
-				return new TableDefinition("gifindtypxplchldr",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gifindtypxplchldr), "dranerel");
+				return new TableDefinition("gifindtypxplchldr",	colDefs, idxDefs, DbSpace.DbSpace8, typeof(FenteLor.gifindtypxplchldr), "dranerel");
 		}
 
 		[NonSerialized()]

@@ -83,7 +83,7 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		        		{
 				ColumnDefinition[] colDefs = new ColumnDefinition[]{
-					new ColumnDefinition("gifragmentnum",	(DataType)1)
+					new ColumnDefinition("gifragmentnum",	DataType.Integer)
 					{
 						// MaxNumKey 756 links this primary column to its counter. Non-key columns
 						// carry 0.
@@ -92,14 +92,14 @@ namespace FenteLor
 						IsIdentity = false,
 						MaxNumKey = 756
 					},
-					new ColumnDefinition("gifragmenttext",	(DataType)2, 64000)
+					new ColumnDefinition("gifragmenttext",	DataType.String, 64000)
 					{
 						Property = "_gifragmenttext",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("flags",	(DataType)1)
+					new ColumnDefinition("flags",	DataType.Integer)
 					{
 						Property = "_flags",
 						IsPrimary = false,
@@ -111,8 +111,8 @@ namespace FenteLor
 				IndexDefinition[] idxDefs = new IndexDefinition[]{
 				 new IndexDefinition("gifragment1", new ColumnDefinition[] {
 						colDefs[0]
-				}, (DbSpace)8) {IsUnique = true}				};
-				return new TableDefinition("gifragment",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gifragment), "dranerel");
+				}, DbSpace.DbSpace8) {IsUnique = true}				};
+				return new TableDefinition("gifragment",	colDefs, idxDefs, DbSpace.DbSpace8, typeof(FenteLor.gifragment), "dranerel");
 		}
 
 		[NonSerialized()]

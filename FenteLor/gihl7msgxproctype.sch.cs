@@ -93,35 +93,35 @@ namespace FenteLor
 		        		{
 				// All five columns are integers with MaxNumKey 0. None is primary or identity.
 				ColumnDefinition[] colDefs = new ColumnDefinition[]{
-					new ColumnDefinition("giproctypenum",	(DataType)1)
+					new ColumnDefinition("giproctypenum",	DataType.Integer)
 					{
 						Property = "_giproctypenum",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("hl7messagenum",	(DataType)1)
+					new ColumnDefinition("hl7messagenum",	DataType.Integer)
 					{
 						Property = "_hl7messagenum",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("hl7destnum",	(DataType)1)
+					new ColumnDefinition("hl7destnum",	DataType.Integer)
 					{
 						Property = "_hl7destnum",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("flags",	(DataType)1)
+					new ColumnDefinition("flags",	DataType.Integer)
 					{
 						Property = "_flags",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("msgtrigger",	(DataType)1)
+					new ColumnDefinition("msgtrigger",	DataType.Integer)
 					{
 						Property = "_msgtrigger",
 						IsPrimary = false,
@@ -133,10 +133,10 @@ namespace FenteLor
 				IndexDefinition[] idxDefs = new IndexDefinition[]{
 				new IndexDefinition("gihl7msgxproctype1", new ColumnDefinition[] {
 						colDefs[0]
-				}, (DbSpace)8) {
+				}, DbSpace.DbSpace8) {
 				}				};
 				// Uses the same DbSpace and owner value as the other tables in this set.
-				return new TableDefinition("gihl7msgxproctype",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gihl7msgxproctype), "dranerel");
+				return new TableDefinition("gihl7msgxproctype",	colDefs, idxDefs, DbSpace.DbSpace8, typeof(FenteLor.gihl7msgxproctype), "dranerel");
 		}
 
 		/// <summary>

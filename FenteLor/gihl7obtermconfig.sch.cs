@@ -105,7 +105,7 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		        		{
 				ColumnDefinition[] colDefs = new ColumnDefinition[]{
-					new ColumnDefinition("obtermnum",	(DataType)1)
+					new ColumnDefinition("obtermnum",	DataType.Integer)
 					{
 						// MaxNumKey 752 ties this primary column to its counter.
 						Property = "_obtermnum",
@@ -113,35 +113,35 @@ namespace FenteLor
 						IsIdentity = false,
 						MaxNumKey = 752
 					},
-					new ColumnDefinition("obtermcode",	(DataType)3, 24)
+					new ColumnDefinition("obtermcode",	DataType.StringFixedLength, 24)
 					{
 						Property = "_obtermcode",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("obtermdescription",	(DataType)3, 50)
+					new ColumnDefinition("obtermdescription",	DataType.StringFixedLength, 50)
 					{
 						Property = "_obtermdescription",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("gidatatypeid",	(DataType)1)
+					new ColumnDefinition("gidatatypeid",	DataType.Integer)
 					{
 						Property = "_gidatatypeid",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("flags",	(DataType)1)
+					new ColumnDefinition("flags",	DataType.Integer)
 					{
 						Property = "_flags",
 						IsPrimary = false,
 						IsIdentity = false,
 						MaxNumKey = 0
 					},
-					new ColumnDefinition("giproctypenum",	(DataType)1)
+					new ColumnDefinition("giproctypenum",	DataType.Integer)
 					{
 						Property = "_giproctypenum",
 						IsPrimary = false,
@@ -153,14 +153,14 @@ namespace FenteLor
 				IndexDefinition[] idxDefs = new IndexDefinition[]{
 				 new IndexDefinition("gihl7obtermconfig1", new ColumnDefinition[] {
 						colDefs[0]
-				}, (DbSpace)8) {IsUnique = true},
+				}, DbSpace.DbSpace8) {IsUnique = true},
 				new IndexDefinition("gihl7obtermconfig2", new ColumnDefinition[] {
 						colDefs[5]
-				}, (DbSpace)8) {
+				}, DbSpace.DbSpace8) {
 				}				};
 				// The type passed here must be this class so that rows materialize as
 				// gihl7obtermconfig.
-				return new TableDefinition("gihl7obtermconfig",	colDefs, idxDefs, (DbSpace)8, typeof(FenteLor.gihl7obtermconfig), "dranerel");
+				return new TableDefinition("gihl7obtermconfig",	colDefs, idxDefs, DbSpace.DbSpace8, typeof(FenteLor.gihl7obtermconfig), "dranerel");
 		}
 
 		[NonSerialized()]

@@ -104,17 +104,17 @@ namespace FenteLor
     internal static TableDefinition initTableDef()
     {
       var columns = new ColumnDefinition[] {
-              new ColumnDefinition(ColumnNames.STATENUM,(DataType)1) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.ROLENUM,(DataType)1) { Property = "_rolenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.FLAGS,(DataType)1) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
+              new ColumnDefinition(ColumnNames.STATENUM,DataType.Integer) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.ROLENUM,DataType.Integer) { Property = "_rolenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.FLAGS,DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
       // Two primary columns with a unique index on the same pair, so a state can hold a given role
       // only once; flags is payload and may change freely.
       return new TableDefinition("lcstatexrole", columns,
           new IndexDefinition[]
           {
-              new IndexDefinition("lcstatexrole1",new ColumnDefinition[] {columns[0], columns[1]},(DbSpace)8){IsUnique=true}
+              new IndexDefinition("lcstatexrole1",new ColumnDefinition[] {columns[0], columns[1]},DbSpace.DbSpace8){IsUnique=true}
           },
-          (DbSpace)8, typeof (lcstatexrole), "dranerel");
+          DbSpace.DbSpace8, typeof (lcstatexrole), "dranerel");
     }
 
     

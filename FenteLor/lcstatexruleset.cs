@@ -101,17 +101,17 @@ namespace FenteLor
     internal static TableDefinition initTableDef()
     {
       var columns = new ColumnDefinition[] {
-              new ColumnDefinition(ColumnNames.STATENUM,(DataType)1) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.RULESETNUM,(DataType)1) { Property = "_rulesetnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.INSTITUTION,(DataType)1) { Property = "_institution", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 }};
+              new ColumnDefinition(ColumnNames.STATENUM,DataType.Integer) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.RULESETNUM,DataType.Integer) { Property = "_rulesetnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.INSTITUTION,DataType.Integer) { Property = "_institution", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 }};
       // Unique index covers every key column in key order, so a duplicate triple is rejected by
       // both key and index.
       return new TableDefinition("lcstatexruleset", columns,
           new IndexDefinition[]
           {
-              new IndexDefinition("lcstatexruleset1",new ColumnDefinition[] {columns[0], columns[1], columns[2]},(DbSpace)8){IsUnique=true}
+              new IndexDefinition("lcstatexruleset1",new ColumnDefinition[] {columns[0], columns[1], columns[2]},DbSpace.DbSpace8){IsUnique=true}
           },
-          (DbSpace)8, typeof (lcstatexruleset), "dranerel");
+          DbSpace.DbSpace8, typeof (lcstatexruleset), "dranerel");
     }
 
     

@@ -109,18 +109,18 @@ namespace FenteLor
     internal static TableDefinition initTableDef()
     {
       var columns = new ColumnDefinition[] {
-              new ColumnDefinition(ColumnNames.STATENUM,(DataType)1) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.TASKLISTNUM,(DataType)1) { Property = "_tasklistnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.SEQNUM,(DataType)1) { Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.FLAGS,(DataType)1) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
+              new ColumnDefinition(ColumnNames.STATENUM,DataType.Integer) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.TASKLISTNUM,DataType.Integer) { Property = "_tasklistnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.SEQNUM,DataType.Integer) { Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.FLAGS,DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
       // Unlike the role and rule set tables, this index is not marked unique; uniqueness of the
       // pair rests on the primary key alone.
       return new TableDefinition("lcstatextasklist", columns,
           new IndexDefinition[]
           {
-              new IndexDefinition("lcstatextasklist1",new ColumnDefinition[] {columns[0], columns[1]},(DbSpace)8)
+              new IndexDefinition("lcstatextasklist1",new ColumnDefinition[] {columns[0], columns[1]},DbSpace.DbSpace8)
           },
-          (DbSpace)8, typeof (lcstatextasklist), "dranerel");
+          DbSpace.DbSpace8, typeof (lcstatextasklist), "dranerel");
     }
 
     

@@ -87,16 +87,16 @@ namespace FenteLor
     internal static TableDefinition initTableDef()
     {
       var columns = new ColumnDefinition[] {
-              new ColumnDefinition(ColumnNames.TIMERNUM,(DataType)1) { Property = "_timernum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.STATENUM,(DataType)1) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 }};
+              new ColumnDefinition(ColumnNames.TIMERNUM,DataType.Integer) { Property = "_timernum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.STATENUM,DataType.Integer) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 }};
       // The index covers only statenum (columns[1]) and is not unique, giving lookups of all
       // timers for one state.
       return new TableDefinition("lcstatextimer", columns,
           new IndexDefinition[]
           {
-              new IndexDefinition("lcstatextimer1",new ColumnDefinition[] {columns[1]},(DbSpace)8)
+              new IndexDefinition("lcstatextimer1",new ColumnDefinition[] {columns[1]},DbSpace.DbSpace8)
           },
-          (DbSpace)8, typeof (lcstatextimer), "dranerel");
+          DbSpace.DbSpace8, typeof (lcstatextimer), "dranerel");
     }
 
     

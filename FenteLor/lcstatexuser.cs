@@ -86,16 +86,16 @@ namespace FenteLor
     internal static TableDefinition initTableDef()
     {
       var columns = new ColumnDefinition[] {
-              new ColumnDefinition(ColumnNames.STATENUM,(DataType)1) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.USERNUM,(DataType)1) { Property = "_usernum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 }};
+              new ColumnDefinition(ColumnNames.STATENUM,DataType.Integer) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.USERNUM,DataType.Integer) { Property = "_usernum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 }};
       // Index lists usernum before statenum, reversing key order, so lookups starting from a user
       // can use it; it is not unique.
       return new TableDefinition("lcstatexuser", columns,
           new IndexDefinition[]
           {
-              new IndexDefinition("lcstatexuser1",new ColumnDefinition[] {columns[1], columns[0]},(DbSpace)8)
+              new IndexDefinition("lcstatexuser1",new ColumnDefinition[] {columns[1], columns[0]},DbSpace.DbSpace8)
           },
-          (DbSpace)8, typeof (lcstatexuser), "dranerel");
+          DbSpace.DbSpace8, typeof (lcstatexuser), "dranerel");
     }
 
     

@@ -95,16 +95,16 @@ namespace FenteLor
     internal static TableDefinition initTableDef()
     {
       var columns = new ColumnDefinition[] {
-              new ColumnDefinition(ColumnNames.STATENUM,(DataType)1) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.RULECLASSNUM,(DataType)1) { Property = "_ruleclassnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.VARIABLENUM,(DataType)1) { Property = "_variablenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 }};
+              new ColumnDefinition(ColumnNames.STATENUM,DataType.Integer) { Property = "_statenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.RULECLASSNUM,DataType.Integer) { Property = "_ruleclassnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.VARIABLENUM,DataType.Integer) { Property = "_variablenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 }};
       // Unique index over all three key columns in key order, so each triple may exist only once.
       return new TableDefinition("lcstatexvariable", columns,
           new IndexDefinition[]
           {
-              new IndexDefinition("lcstatexvariable1",new ColumnDefinition[] {columns[0], columns[1], columns[2]},(DbSpace)8){IsUnique=true}
+              new IndexDefinition("lcstatexvariable1",new ColumnDefinition[] {columns[0], columns[1], columns[2]},DbSpace.DbSpace8){IsUnique=true}
           },
-          (DbSpace)8, typeof (lcstatexvariable), "dranerel");
+          DbSpace.DbSpace8, typeof (lcstatexvariable), "dranerel");
     }
 
     

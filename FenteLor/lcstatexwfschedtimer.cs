@@ -101,17 +101,17 @@ namespace FenteLor
     {
       // Every column has IsPrimary false, so identical rows can coexist.
       var columns = new ColumnDefinition[] {
-              new ColumnDefinition(ColumnNames.WFSCHEDTIMERNUM,(DataType)1) { Property = "_wfschedtimernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.STATENUM,(DataType)1) { Property = "_statenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-              new ColumnDefinition(ColumnNames.FLAGS,(DataType)1) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
+              new ColumnDefinition(ColumnNames.WFSCHEDTIMERNUM,DataType.Integer) { Property = "_wfschedtimernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.STATENUM,DataType.Integer) { Property = "_statenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+              new ColumnDefinition(ColumnNames.FLAGS,DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
       // Uses storage area 1 for table and index, unlike the other state tables which use 8; the
       // non-unique index on statenum serves per-state lookups.
       return new TableDefinition("lcstatexwfschedtimer", columns,
           new IndexDefinition[]
           {
-              new IndexDefinition("lcstatexwfschedtimer1",new ColumnDefinition[] {columns[1]},(DbSpace)1)
+              new IndexDefinition("lcstatexwfschedtimer1",new ColumnDefinition[] {columns[1]},DbSpace.DbSpace1)
           },
-          (DbSpace)1, typeof (lcstatexwfschedtimer), "dranerel");
+          DbSpace.DbSpace1, typeof (lcstatexwfschedtimer), "dranerel");
     }
 
     

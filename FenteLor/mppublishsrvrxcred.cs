@@ -87,11 +87,11 @@ namespace FenteLor
 
 			IndexDefinition[] indexes = new IndexDefinition[]
 				{
-					new IndexDefinition("mppublishsrvrxcred1", new ColumnDefinition[] { columns[0] }, (DbSpace)8){ },
+					new IndexDefinition("mppublishsrvrxcred1", new ColumnDefinition[] { columns[0] }, DbSpace.DbSpace8){ },
 
 				};
 
-			return new TableDefinition("mppublishsrvrxcred", columns, indexes, (DbSpace)8, typeof(mppublishsrvrxcred), "dranerel");
+			return new TableDefinition("mppublishsrvrxcred", columns, indexes, DbSpace.DbSpace8, typeof(mppublishsrvrxcred), "dranerel");
 		}
 		#endregion //Generated Table Defintion
 		/// <summary>

@@ -198,13 +198,13 @@ namespace FenteLor
 
 			IndexDefinition[] indexes = new IndexDefinition[]
 				{
-					new IndexDefinition("mppublishstate1", new ColumnDefinition[] { columns[0] }, (DbSpace)1){IsUnique = true, },
-					new IndexDefinition("mppublishstate2", new ColumnDefinition[] { columns[2] }, (DbSpace)1){ },
+					new IndexDefinition("mppublishstate1", new ColumnDefinition[] { columns[0] }, DbSpace.DbSpace1){IsUnique = true, },
+					new IndexDefinition("mppublishstate2", new ColumnDefinition[] { columns[2] }, DbSpace.DbSpace1){ },
 
 				};
 
 			// This table and mprequest use space 1, while the credential link table uses space 8.
-			return new TableDefinition("mppublishstate", columns, indexes, (DbSpace)1, typeof(mppublishstate), "dranerel");
+			return new TableDefinition("mppublishstate", columns, indexes, DbSpace.DbSpace1, typeof(mppublishstate), "dranerel");
 		}
 		#endregion //Generated Table Defintion
 		/// <summary>

@@ -115,11 +115,11 @@ namespace FenteLor
 
 			IndexDefinition[] indexes = new IndexDefinition[]
 				{
-					new IndexDefinition("mprequest1", new ColumnDefinition[] { columns[0] }, (DbSpace)1){IsUnique = true, },
+					new IndexDefinition("mprequest1", new ColumnDefinition[] { columns[0] }, DbSpace.DbSpace1){IsUnique = true, },
 
 				};
 
-			return new TableDefinition("mprequest", columns, indexes, (DbSpace)1, typeof(mprequest), "dranerel");
+			return new TableDefinition("mprequest", columns, indexes, DbSpace.DbSpace1, typeof(mprequest), "dranerel");
 		}
 		#endregion //Generated Table Defintion
 		/// <summary>

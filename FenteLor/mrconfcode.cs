@@ -269,13 +269,13 @@ namespace FenteLor
             IndexDefinition[] idx1 = new IndexDefinition[2];
             // The first index covers the key column alone and is marked unique. The second, on
             // confcode, is left non-unique.
-            idx1[0] = new IndexDefinition("mrconfcode1", new ColumnDefinition[]{cd1}, (DbSpace)8);
+            idx1[0] = new IndexDefinition("mrconfcode1", new ColumnDefinition[]{cd1}, DbSpace.DbSpace8);
         idx1[0].IsUnique = true;
-        idx1[1] = new IndexDefinition("mrconfcode2", new ColumnDefinition[]{cd2}, (DbSpace)8);
+        idx1[1] = new IndexDefinition("mrconfcode2", new ColumnDefinition[]{cd2}, DbSpace.DbSpace8);
         IndexDefinition[] idx = idx1;
             // The table name string here and the class name returned by TableName are the same
             // text, so the two must stay identical.
-            return new TableDefinition( "mrconfcode", col, idx, (DbSpace)8, typeof( mrconfcode ), "dranerel" );
+            return new TableDefinition( "mrconfcode", col, idx, DbSpace.DbSpace8, typeof( mrconfcode ), "dranerel" );
         }
     }
     #endregion

@@ -575,17 +575,17 @@ namespace FenteLor
             IndexDefinition[] idx1 = new IndexDefinition[5];
             // None of the five indexes is marked unique. Uniqueness of the log key rests on the
             // primary key alone.
-            idx1[0] = new IndexDefinition("mrconfcodelog1", new ColumnDefinition[]{cd7}, (DbSpace)10);
-        idx1[1] = new IndexDefinition("mrconfcodelog2", new ColumnDefinition[]{cd8}, (DbSpace)10);
-        idx1[2] = new IndexDefinition("mrconfcodelog3", new ColumnDefinition[]{cd9}, (DbSpace)10);
-        idx1[3] = new IndexDefinition("mrconfcodelog4", new ColumnDefinition[]{cd2}, (DbSpace)10);
+            idx1[0] = new IndexDefinition("mrconfcodelog1", new ColumnDefinition[]{cd7}, DbSpace.DbSpace10);
+        idx1[1] = new IndexDefinition("mrconfcodelog2", new ColumnDefinition[]{cd8}, DbSpace.DbSpace10);
+        idx1[2] = new IndexDefinition("mrconfcodelog3", new ColumnDefinition[]{cd9}, DbSpace.DbSpace10);
+        idx1[3] = new IndexDefinition("mrconfcodelog4", new ColumnDefinition[]{cd2}, DbSpace.DbSpace10);
         // This index is composite with logdate first and actionnum second. Its column order
         // follows this array, so keep cd3 ahead of cd4.
-        idx1[4] = new IndexDefinition("mrconfcodelog5", new ColumnDefinition[]{cd3, cd4}, (DbSpace)10);
+        idx1[4] = new IndexDefinition("mrconfcodelog5", new ColumnDefinition[]{cd3, cd4}, DbSpace.DbSpace10);
         IndexDefinition[] idx = idx1;
             // This table and its indexes use DbSpace 10, while the other tables in this group use
             // 8.
-            return new TableDefinition( "mrconfcodelog", col, idx, (DbSpace)10, typeof( mrconfcodelog ), "dranerel" );
+            return new TableDefinition( "mrconfcodelog", col, idx, DbSpace.DbSpace10, typeof( mrconfcodelog ), "dranerel" );
         }
     }
     #endregion

@@ -221,9 +221,9 @@ namespace FenteLor
             IndexDefinition[] idx1 = new IndexDefinition[1];
             // The single index covers chtnum then confcodenum, the same order as the primary key
             // in the table definition.
-            idx1[0] = new IndexDefinition("mrconfcodexchart1", new ColumnDefinition[]{cd1, cd2}, (DbSpace)8);
+            idx1[0] = new IndexDefinition("mrconfcodexchart1", new ColumnDefinition[]{cd1, cd2}, DbSpace.DbSpace8);
         IndexDefinition[] idx = idx1;
-            return new TableDefinition( "mrconfcodexchart", col, idx, (DbSpace)8, typeof( mrconfcodexchart ), "dranerel" );
+            return new TableDefinition( "mrconfcodexchart", col, idx, DbSpace.DbSpace8, typeof( mrconfcodexchart ), "dranerel" );
         }
     }
     #endregion

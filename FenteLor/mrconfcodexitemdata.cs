@@ -220,9 +220,9 @@ namespace FenteLor
             IndexDefinition[] idx1 = new IndexDefinition[1];
             // The index lists cd2 (itemnum) before cd1 (confcodenum) to follow the key order
             // (itemnum, confcodenum). This differs from the column array order.
-            idx1[0] = new IndexDefinition("mrconfcodexitemdata1", new ColumnDefinition[]{cd2, cd1}, (DbSpace)8);
+            idx1[0] = new IndexDefinition("mrconfcodexitemdata1", new ColumnDefinition[]{cd2, cd1}, DbSpace.DbSpace8);
         IndexDefinition[] idx = idx1;
-            return new TableDefinition( "mrconfcodexitemdata", col, idx, (DbSpace)8, typeof( mrconfcodexitemdata ), "dranerel" );
+            return new TableDefinition( "mrconfcodexitemdata", col, idx, DbSpace.DbSpace8, typeof( mrconfcodexitemdata ), "dranerel" );
         }
     }
     #endregion

@@ -154,8 +154,8 @@ namespace FenteLor
                  MaxNumKey = (long)0 };
             var idxDef = new IndexDefinition[1];
             // The index covers ocrtypenum alone. It is not declared as primary.
-            idxDef[0] = new IndexDefinition("prosarsetting1", new[] { colDefs[0], }, (DbSpace)8);
-            return new TableDefinition("prosarsetting", colDefs, idxDef, (DbSpace)8, typeof(prosarsetting), "dranerel");
+            idxDef[0] = new IndexDefinition("prosarsetting1", new[] { colDefs[0], }, DbSpace.DbSpace8);
+            return new TableDefinition("prosarsetting", colDefs, idxDef, DbSpace.DbSpace8, typeof(prosarsetting), "dranerel");
         }
 
 

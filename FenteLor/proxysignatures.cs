@@ -105,8 +105,8 @@ namespace FenteLor
             // The index is on (usernum, proxyusernum) in that order, so lookups by usernum alone
             // can use it but lookups by proxyusernum alone cannot. It is not marked unique or
             // primary.
-            idxDef[0] = new IndexDefinition("proxysignatures1", new[] { colDefs[0], colDefs[1], }, (DbSpace)8);
-            return new TableDefinition("proxysignatures", colDefs, idxDef, (DbSpace)8, typeof(proxysignatures), "dranerel");
+            idxDef[0] = new IndexDefinition("proxysignatures1", new[] { colDefs[0], colDefs[1], }, DbSpace.DbSpace8);
+            return new TableDefinition("proxysignatures", colDefs, idxDef, DbSpace.DbSpace8, typeof(proxysignatures), "dranerel");
         }
 
 

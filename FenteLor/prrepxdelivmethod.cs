@@ -86,7 +86,7 @@ namespace FenteLor
                  MaxNumKey = (long)0 };
             // An empty index array is passed rather than null, so the table is declared with no
             // indexes.
-            return new TableDefinition("prrepxdelivmethod", colDefs, new IndexDefinition[0], (DbSpace)8, typeof(prrepxdelivmethod), "dranerel");
+            return new TableDefinition("prrepxdelivmethod", colDefs, new IndexDefinition[0], DbSpace.DbSpace8, typeof(prrepxdelivmethod), "dranerel");
         }
 
 

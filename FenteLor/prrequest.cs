@@ -272,14 +272,14 @@ namespace FenteLor
             var idxDef = new IndexDefinition[3];
             // prrequest1 is on (itemnum, pending, requestnum), so it serves per-item lookups
             // filtered by pending.
-            idxDef[0] = new IndexDefinition("prrequest1", new[] { colDefs[1], colDefs[4], colDefs[0], }, (DbSpace)1);
+            idxDef[0] = new IndexDefinition("prrequest1", new[] { colDefs[1], colDefs[4], colDefs[0], }, DbSpace.DbSpace1);
             // prrequest2 is on (repositorynum, recordtype).
-            idxDef[1] = new IndexDefinition("prrequest2", new[] { colDefs[2], colDefs[3], }, (DbSpace)1);
+            idxDef[1] = new IndexDefinition("prrequest2", new[] { colDefs[2], colDefs[3], }, DbSpace.DbSpace1);
             // prrequest3 is on (requestingusernum, pending), so it serves per-user lookups
             // filtered by pending.
-            idxDef[2] = new IndexDefinition("prrequest3", new[] { colDefs[7], colDefs[4], }, (DbSpace)1);
+            idxDef[2] = new IndexDefinition("prrequest3", new[] { colDefs[7], colDefs[4], }, DbSpace.DbSpace1);
             // The table and its indexes are given the same DbSpace value.
-            return new TableDefinition("prrequest", colDefs, idxDef, (DbSpace)1, typeof(prrequest), "dranerel");
+            return new TableDefinition("prrequest", colDefs, idxDef, DbSpace.DbSpace1, typeof(prrequest), "dranerel");
         }
 
 

@@ -182,7 +182,7 @@ namespace FenteLor
         {
             ColumnDefinition[] columnDefinitions = new ColumnDefinition[] {
                           			new ColumnDefinition(ColumnNames.ITEMNUM,
-                            (Meldanix.Data.DataType)1)
+                            Meldanix.Data.DataType.Integer)
                         	{
                             // Property must match the private field name exactly, because it ties
                             // the column to its field by name.
@@ -192,7 +192,7 @@ namespace FenteLor
                             MaxNumKey = (long)0,
                         	},
                           			new ColumnDefinition(ColumnNames.WDTOKEN,
-                            (Meldanix.Data.DataType)3, 36)
+                            Meldanix.Data.DataType.StringFixedLength, 36)
                         	{
                             Property = "_wdtoken",
                             IsPrimary = false,
@@ -200,7 +200,7 @@ namespace FenteLor
                             MaxNumKey = (long)0,
                         	},
                           			new ColumnDefinition(ColumnNames.LOCKSHARED,
-                            (Meldanix.Data.DataType)1)
+                            Meldanix.Data.DataType.Integer)
                         	{
                             Property = "_lockshared",
                             IsPrimary = false,
@@ -208,7 +208,7 @@ namespace FenteLor
                             MaxNumKey = (long)0,
                         	},
                           			new ColumnDefinition(ColumnNames.DEEP,
-                            (Meldanix.Data.DataType)1)
+                            Meldanix.Data.DataType.Integer)
                         	{
                             Property = "_deep",
                             IsPrimary = false,
@@ -224,7 +224,7 @@ namespace FenteLor
                             MaxNumKey = (long)0,
                         	},
                           			new ColumnDefinition(ColumnNames.USERNUM,
-                            (Meldanix.Data.DataType)1)
+                            Meldanix.Data.DataType.Integer)
                         	{
                             Property = "_usernum",
                             IsPrimary = false,
@@ -232,7 +232,7 @@ namespace FenteLor
                             MaxNumKey = (long)0,
                         	},
                           			new ColumnDefinition(ColumnNames.WDHANDLERNAME,
-                            (Meldanix.Data.DataType)3, 100)
+                            Meldanix.Data.DataType.StringFixedLength, 100)
                         	{
                             Property = "_wdhandlername",
                             IsPrimary = false,
@@ -247,14 +247,14 @@ namespace FenteLor
                           				new IndexDefinition("wdlock1", new ColumnDefinition[]
                                                     { 
                                                       columnDefinitions[0],columnDefinitions[6], 
-                                                    }, (DbSpace)1),
+                                                    }, DbSpace.DbSpace1),
                           				new IndexDefinition("wdlock2", new ColumnDefinition[]
                                                     { 
                                                       columnDefinitions[1], 
-                                                    }, (DbSpace)1),
+                                                    }, DbSpace.DbSpace1),
                         };
             return new TableDefinition(TableName,
-                            columnDefinitions, indexDefinitions,	(Meldanix.Data.DbSpace)1, typeof(wdlock), "dranerel");
+                            columnDefinitions, indexDefinitions,	Meldanix.Data.DbSpace.DbSpace1, typeof(wdlock), "dranerel");
         }
     }
 }

@@ -119,7 +119,7 @@ namespace FenteLor
         {
             ColumnDefinition[] columnDefinitions = new ColumnDefinition[] {
                           			new ColumnDefinition(ColumnNames.WDHANDLERNAME,
-                            (Meldanix.Data.DataType)3, 100)
+                            Meldanix.Data.DataType.StringFixedLength, 100)
                         	{
                             Property = "_wdhandlername",
                             IsPrimary = false,
@@ -127,7 +127,7 @@ namespace FenteLor
                             MaxNumKey = (long)0,
                         	},
                           			new ColumnDefinition(ColumnNames.NEWOBJECTNAME,
-                            (Meldanix.Data.DataType)3, 255)
+                            Meldanix.Data.DataType.StringFixedLength, 255)
                         	{
                             Property = "_newobjectname",
                             IsPrimary = false,
@@ -135,7 +135,7 @@ namespace FenteLor
                             MaxNumKey = (long)0,
                         	},
                           			new ColumnDefinition(ColumnNames.PARENTID,
-                            (Meldanix.Data.DataType)1)
+                            Meldanix.Data.DataType.Integer)
                         	{
                             Property = "_parentid",
                             IsPrimary = false,
@@ -149,10 +149,10 @@ namespace FenteLor
                           				new IndexDefinition("wdlocknull1", new ColumnDefinition[]
                                                     { 
                                                       columnDefinitions[0],columnDefinitions[1], 
-                                                    }, (DbSpace)1),
+                                                    }, DbSpace.DbSpace1),
                         };
             return new TableDefinition(TableName,
-                            columnDefinitions, indexDefinitions,	(Meldanix.Data.DbSpace)1, typeof(wdlocknull), "dranerel");
+                            columnDefinitions, indexDefinitions,	Meldanix.Data.DbSpace.DbSpace1, typeof(wdlocknull), "dranerel");
         }
     }
 }

@@ -126,7 +126,7 @@ namespace FenteLor
             // The column order here is what the index below refers to by position.
             ColumnDefinition[] columnDefinitions = new ColumnDefinition[] {
                           			new ColumnDefinition(ColumnNames.WDPROCFOLDERNUM,
-                            (Meldanix.Data.DataType)1)
+                            Meldanix.Data.DataType.Integer)
                         	{
                             // This is the primary key. Its MaxNumKey value must stay the same
                             // number that the key counter in SetMaxnumKey uses.
@@ -136,7 +136,7 @@ namespace FenteLor
                             MaxNumKey = (long)335,
                         	},
                           			new ColumnDefinition(ColumnNames.PROCFOLDERNAME,
-                            (Meldanix.Data.DataType)3, 255)
+                            Meldanix.Data.DataType.StringFixedLength, 255)
                         	{
                             Property = "_procfoldername",
                             IsPrimary = false,
@@ -144,7 +144,7 @@ namespace FenteLor
                             MaxNumKey = (long)0,
                         	},
                           			new ColumnDefinition(ColumnNames.DATECREATED,
-                            (Meldanix.Data.DataType)5)
+                            Meldanix.Data.DataType.DateTime)
                         	{
                             Property = "_datecreated",
                             IsPrimary = false,
@@ -152,7 +152,7 @@ namespace FenteLor
                             MaxNumKey = (long)0,
                         	},
                           			new ColumnDefinition(ColumnNames.DATEMODIFIED,
-                            (Meldanix.Data.DataType)5)
+                            Meldanix.Data.DataType.DateTime)
                         	{
                             Property = "_datemodified",
                             IsPrimary = false,
@@ -166,14 +166,14 @@ namespace FenteLor
                           				new IndexDefinition("wdprocessfolder1", new ColumnDefinition[]
                                                     { 
                                                       columnDefinitions[0], 
-                                                    }, (DbSpace)8)
+                                                    }, DbSpace.DbSpace8)
                         	{
                                 IsUnique = (true),
                         	},
                         };
-            // Uses the same space, (DbSpace)8, as its index.
+            // Uses the same space, DbSpace.DbSpace8, as its index.
             return new TableDefinition(TableName,
-                            columnDefinitions, indexDefinitions,	(Meldanix.Data.DbSpace)8, typeof(wdprocessfolder), "dranerel");
+                            columnDefinitions, indexDefinitions,	Meldanix.Data.DbSpace.DbSpace8, typeof(wdprocessfolder), "dranerel");
         }
     }
 }

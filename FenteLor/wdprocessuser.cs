@@ -97,7 +97,7 @@ namespace FenteLor
             // Both columns are plain integers; only usernum is marked primary.
             ColumnDefinition[] columnDefinitions = new ColumnDefinition[] {
                           			new ColumnDefinition(ColumnNames.USERNUM,
-                            (Meldanix.Data.DataType)1)
+                            Meldanix.Data.DataType.Integer)
                         	{
                             Property = "_usernum",
                             IsPrimary = true,
@@ -105,7 +105,7 @@ namespace FenteLor
                             MaxNumKey = (long)0,
                         	},
                           			new ColumnDefinition(ColumnNames.FLAGS,
-                            (Meldanix.Data.DataType)1)
+                            Meldanix.Data.DataType.Integer)
                         	{
                             Property = "_flags",
                             IsPrimary = false,
@@ -118,7 +118,7 @@ namespace FenteLor
             IndexDefinition[] indexDefinitions = new IndexDefinition[] {
                         };
             return new TableDefinition(TableName,
-                            columnDefinitions, indexDefinitions,	(Meldanix.Data.DbSpace)8, typeof(wdprocessuser), "dranerel");
+                            columnDefinitions, indexDefinitions,	Meldanix.Data.DbSpace.DbSpace8, typeof(wdprocessuser), "dranerel");
         }
     }
 }
