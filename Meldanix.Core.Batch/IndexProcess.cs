@@ -83,8 +83,8 @@ namespace Meldanix.Core.Batch
             IDisposable processClearance = _session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege>
             {
                 DocumentPrivilege.DOC_PRIV_QA_METADATA_MODIFY,
-                (DocumentPrivilege)1073741824,
-                (DocumentPrivilege)32
+                DocumentPrivilege.DocDeletePage,
+                DocumentPrivilege.ReindexDocument
             });
             // Clearances are kept in the base class lists so they stay active for the whole
             // session.

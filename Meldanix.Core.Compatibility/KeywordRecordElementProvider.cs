@@ -73,7 +73,7 @@ namespace Meldanix.Core.Compatibility
 			TelementList result = ElementProvider.MakeList<TelementList>(session, "KeywordRecord");
 			bool localize = false;
 			// With no properties, values are not localized and masking uses the zero value.
-			ForceSecurityMask blockMasked = (ForceSecurityMask)0;
+			ForceSecurityMask blockMasked = ForceSecurityMask.Default;
 			if (properties != null)
 			{
 				localize = properties.LocalizeKeywordValue;
@@ -121,7 +121,7 @@ namespace Meldanix.Core.Compatibility
 				{
 					// Audit entries are written only under mask mode 4, before the element is
 					// created.
-					if (blockMasked == (ForceSecurityMask)4)
+					if (blockMasked == ForceSecurityMask.Unmask)
 					{
 						// Distinct makes one audit entry per masked keyword type per record, even
 						// when that type holds several values.

@@ -261,12 +261,12 @@ public static class Utility
             {
                 case DocPacketFileType.Pdf:
                     {
-                        storageProp.SystemProperties.FileType = FileType.FromID(session.DataSourceName, (Meldanix.FileTypes)16);
+                        storageProp.SystemProperties.FileType = FileType.FromID(session.DataSourceName, Meldanix.FileTypes.Pdf);
                         break;
                     }
                 case DocPacketFileType.ImageRenderedPdf:
                     {
-                        storageProp.SystemProperties.FileType = FileType.FromID(session.DataSourceName, (Meldanix.FileTypes)59);
+                        storageProp.SystemProperties.FileType = FileType.FromID(session.DataSourceName, Meldanix.FileTypes.ImageRenderedPdf);
                         break;
                     }
                 default:

@@ -695,7 +695,7 @@ namespace Meldanix.Core.Forms
                                    fieldtype = (long)FormsFieldType.DocumentAttachment,
                                    flags =
                                        (long)
-                                       attachment.AttachmentFlags.ConvertToFieldFlags((FieldFlags)0),
+                                       attachment.AttachmentFlags.ConvertToFieldFlags(FieldFlags.None),
                                    sigdefnum = 0,
                                    ufparentkey = null,
                                    fielddatatype = 0,

@@ -44,7 +44,7 @@ namespace Meldanix.Core.MedicalRecords
                 new DatasourceLoader<EpicSD4EConfig>((ds) =>
                 {
                     return EpicSD4EConfig.Instance;
-                }), (CacheKey)4856);
+                }), CacheKey.SD4EConfig);
         }
 
         internal EpicSD4EConfig(string filePath)

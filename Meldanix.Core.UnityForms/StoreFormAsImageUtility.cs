@@ -89,7 +89,7 @@ namespace Meldanix.Core.UnityForms
                 SystemProperties =
                 {
                     //File type TIFF
-                    FileType = FileType.FromID(session.DataSourceName, (Meldanix.FileTypes)2)
+                    FileType = FileType.FromID(session.DataSourceName, Meldanix.FileTypes.Image)
                 }
             };
 

@@ -86,13 +86,13 @@ namespace Meldanix.Core
       List<CacheKey> cacheKeyList = new List<CacheKey>();
       // Keys are tried in this order, and the first process that accepts the key stops the search,
       // so reordering changes which process receives the grant.
-      cacheKeyList.Add((CacheKey) 310L);
-      cacheKeyList.Add((CacheKey) 170L);
-      cacheKeyList.Add((CacheKey) 423L);
-      cacheKeyList.Add((CacheKey) 5032L);
-      cacheKeyList.Add((CacheKey) 5031L);
-      cacheKeyList.Add((CacheKey) 169L);
-      cacheKeyList.Add((CacheKey) 102L);
+      cacheKeyList.Add(CacheKey.IndexProcess);
+      cacheKeyList.Add(CacheKey.DocumentReviewProcess);
+      cacheKeyList.Add(CacheKey.QAReviewProcess);
+      cacheKeyList.Add(CacheKey.RescanProcess);
+      cacheKeyList.Add(CacheKey.ImageQualityReviewProcess);
+      cacheKeyList.Add(CacheKey.DocumentSeparationProcess);
+      cacheKeyList.Add(CacheKey.DocumentPreparationProcess);
       foreach (CacheKey manualProcessCacheKey in cacheKeyList)
       {
         if (BatchStorageUtility.TryAddSecurityMapKeyToSpecificManualProcess(session, manualProcessCacheKey, source, securityMapKey))

@@ -168,7 +168,7 @@ namespace Meldanix.Core
 			{
 				// Set to -1 before anything can fail; isImageFileTypeAnImageType treats -1 as not
 				// an image, and this method never assigns a real type.
-				ift = (ImageFileType)(-1);
+				ift = ImageFileType.Unknown;
 				using (var image = RenderEngine.Image.FromStream(stream, offset, physicalPage, false, null))
 				{
 					BITMAPINFOHEADER bs = image.GetBitmapInfoHeader();
@@ -349,7 +349,7 @@ namespace Meldanix.Core
 					case ImageFileType.Xpm:
 					case ImageFileType.Jpeg2000Partial:
 					case ImageFileType.TiffJpegComp:
-					case (ImageFileType)(-1):
+					case ImageFileType.Unknown:
 						return false;
 
 				}

@@ -72,39 +72,39 @@ namespace Meldanix.Core
 			// and 35 also need a matching file type ID.
 			switch (type.DisplayType)
 			{
-				case (DisplayType)1:
-				case (DisplayType)2:
-				case (DisplayType)10:
-				case (DisplayType)16:
-				case (DisplayType)17:
-				case (DisplayType)21:
-				case (DisplayType)24:
-				case (DisplayType)27:
-				case (DisplayType)28:
-				case (DisplayType)29:
-				case (DisplayType)30:
-				case (DisplayType)31:
-				case (DisplayType)32:
-				case (DisplayType)36:
-				case (DisplayType)37:
-				case (DisplayType)43:
-				case (DisplayType)46:
-				case (DisplayType)56:
-				case (DisplayType)63:
+				case DisplayType.Text:
+				case DisplayType.Image:
+				case DisplayType.HPPcl:
+				case DisplayType.Pdf:
+				case DisplayType.HTML:
+				case DisplayType.PclFilter:
+				case DisplayType.ElectronicForm:
+				case DisplayType.VirtualElectronicForm:
+				case DisplayType.DynamicDocument:
+				case DisplayType.AFP:
+				case DisplayType.PclDictionary:
+				case DisplayType.DJDE:
+				case DisplayType.PclFullSize:
+				case DisplayType.PclSelfContain:
+				case DisplayType.PclOld:
+				case DisplayType.HTMLUnicode:
+				case DisplayType.HPPcl2:
+				case DisplayType.UnityForm_html:
+				case DisplayType.EML:
 					return true;
 
-				case (DisplayType)12:
-				case (DisplayType)14:
-				case (DisplayType)35:
+				case DisplayType.OleServer:
+				case DisplayType.OleActivePage:
+				case DisplayType.Outlook:
 					switch (type.FileTypeID)
 					{
-						case (FileTypes)12:
-						case (FileTypes)13:
-						case (FileTypes)14:
-						case (FileTypes)15:
-						case (FileTypes)16:
-						case (FileTypes)35:
-						case (FileTypes)63:
+						case FileTypes.MsWord:
+						case FileTypes.MsExcel:
+						case FileTypes.MsPowerPoint:
+						case FileTypes.Rtf:
+						case FileTypes.Pdf:
+						case FileTypes.MsOutlook:
+						case FileTypes.EML:
 							return true;
 						default:
 							return false;
@@ -419,13 +419,13 @@ namespace Meldanix.Core
 		{
 			switch (rend.DisplayType)
 			{
-				case (DisplayType)12:
-				case (DisplayType)14:
-				case (DisplayType)17:
-				case (DisplayType)24:
-				case (DisplayType)27:
-				case (DisplayType)33:
-				case (DisplayType)43:
+				case DisplayType.OleServer:
+				case DisplayType.OleActivePage:
+				case DisplayType.HTML:
+				case DisplayType.ElectronicForm:
+				case DisplayType.VirtualElectronicForm:
+				case DisplayType.XML:
+				case DisplayType.HTMLUnicode:
 					return PageRangeSet.AllPages();
 				default:
 					return prs;

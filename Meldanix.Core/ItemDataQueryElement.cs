@@ -303,7 +303,7 @@ namespace Meldanix.Core
 
                 bool addedStatus = false;
                 // Active documents are matched by a stored status of zero.
-                checkAndAddStatus(queryState, DocumentQuery.DocumentStatusOption.Active, (DocumentStatus)0, ref addedStatus);
+                checkAndAddStatus(queryState, DocumentQuery.DocumentStatusOption.Active, DocumentStatus.Active, ref addedStatus);
                 checkAndAddStatus(queryState, DocumentQuery.DocumentStatusOption.Deleted, DocumentStatus.Deleted, ref addedStatus);
                 checkAndAddStatus(queryState, DocumentQuery.DocumentStatusOption.LockBoxDecisioning, DocumentStatus.LockBoxDecisioning, ref addedStatus);
                 checkAndAddStatus(queryState, DocumentQuery.DocumentStatusOption.LockBoxError, DocumentStatus.LockBoxError, ref addedStatus);

@@ -56,7 +56,7 @@ namespace Meldanix.Core {
 		internal override DisplayItemAttribute Token {
 			// A keyword column has no DisplayItemAttribute, so -1 marks "none"; TokenType is
 			// Keyword.
-			get { return (DisplayItemAttribute)(-1L); }
+			get { return DisplayItemAttribute.Invalid; }
 		}
 
 		/// <summary>

@@ -92,7 +92,7 @@ namespace Meldanix.Core
                             l_userFolderNoteTypes.Add(l_folderNoteType);
                             // Full privileges replace, not merge with, anything gathered from the
                             // rows.
-                            l_dic[l_folderNoteType.ID] = (FolderNoteTypePrivilege)7; // read, write and delete
+                            l_dic[l_folderNoteType.ID] = FolderNoteTypePrivilege.AllPrivileges; // read, write and delete
                         }
                         else if (l_curOemMode == Meldanix.Oem.OemUser.AccessMode.AllowAccessAndDeferPrivileges)
                         {

@@ -220,7 +220,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 					// A work order of zero means none was chosen, and only then does the work
 					// rule's sort take over. A caller's explicit order always wins.
-					if (((WorkOrder)0) == order)
+					if (WorkOrder.NoSort == order)
 					{
 						order = workRule.SortType;
 					}

@@ -185,13 +185,13 @@ namespace Meldanix.Core.ReportServices.QueryEngines
         }
 
         /// <summary>
-        /// The cast of -1 means "no attribute"; such columns go only into the id dictionary.
+        /// Invalid (-1) means "no attribute"; such columns go only into the id dictionary.
         /// </summary>
         private ColumnInfo AddColumn(
                           Meldanix.ReportingDashboards.Shared.Enumerations.InputDataType dataType,
                           string id, string displayName,
                           bool addToXmlConfigOnInitNew,
-                          Meldanix.DisplayItemAttribute docQueryAttribute = ((Meldanix.DisplayItemAttribute)(-1)),
+                          Meldanix.DisplayItemAttribute docQueryAttribute = Meldanix.DisplayItemAttribute.Invalid,
                           bool allowToBeParameter = true)
         {
             ColumnInfo column = new ColumnInfo(dataType, id, displayName, addToXmlConfigOnInitNew, docQueryAttribute);
@@ -201,7 +201,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines
             // touched, so a failed add leaves both dictionaries unchanged.
             _id2Column.Add(id, column);
 
-            if (docQueryAttribute != ((Meldanix.DisplayItemAttribute)(-1)) && _useDisplayItemAttributeDictionary)
+            if (docQueryAttribute != Meldanix.DisplayItemAttribute.Invalid && _useDisplayItemAttributeDictionary)
             {
                 // A duplicate attribute throws here after the id has already been added, which
                 // leaves the column reachable by id only.
@@ -226,7 +226,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines
                                     Meldanix.ReportingDashboards.Shared.Enumerations.InputDataType dataType,
                                     string id, string nameKey,
                                     bool addToXmlConfigOnInitNew,
-                                    Meldanix.DisplayItemAttribute docQueryAttribute = ((Meldanix.DisplayItemAttribute)(-1)),
+                                    Meldanix.DisplayItemAttribute docQueryAttribute = Meldanix.DisplayItemAttribute.Invalid,
                                     bool allowToBeParameter = true)
         {
             ColumnInfo column = new ColumnInfo(nameKey, dataType, id, addToXmlConfigOnInitNew, docQueryAttribute);
@@ -236,7 +236,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines
 
             // Same rules as AddColumn: -1 means no attribute, and a duplicate attribute throws
             // after the id entry has already been stored.
-            if (docQueryAttribute != ((Meldanix.DisplayItemAttribute)(-1)) && _useDisplayItemAttributeDictionary)
+            if (docQueryAttribute != Meldanix.DisplayItemAttribute.Invalid && _useDisplayItemAttributeDictionary)
             {
                 _docQueryAttribute2ColumnInfo.Add(docQueryAttribute, column);
             }

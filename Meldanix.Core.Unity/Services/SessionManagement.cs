@@ -412,7 +412,7 @@ namespace Meldanix.Core.Unity.Services
 			// callers get the same Guid rather than each creating one.
 			lock (_staticLock)
 			{
-				Guid datasourceCollection = CoreUtility.GetDatasourceCollection<Guid>(Session.DataSourceName, (string ds) => Guid.NewGuid(), (CacheKey)4914L);
+				Guid datasourceCollection = CoreUtility.GetDatasourceCollection<Guid>(Session.DataSourceName, (string ds) => Guid.NewGuid(), CacheKey.UnityAPICacheContext);
 				dbConfigCacheKey = ("ds|" + datasourceCollection);
 			}
 			// Result is "ds|<guid>~<user part>". The Guid is stored in the datasource collection

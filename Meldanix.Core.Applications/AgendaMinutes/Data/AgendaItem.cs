@@ -5,10 +5,10 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
     /// in private fields named by Property and filled from the joined meeting-item and item-type
     /// rows.
     /// </summary>
-    [Meldanix.Data.Legacy.VirtualColumnAttribute("ammeetingnum", (Meldanix.Data.DataType)1, Property = "_meetingId")]
-    [Meldanix.Data.Legacy.VirtualColumnAttribute("agendasectionnum", (Meldanix.Data.DataType)1, Property = "_sectionId")]
-    [Meldanix.Data.Legacy.VirtualColumnAttribute("seqnum", (Meldanix.Data.DataType)1, Property = "_sequence")]
-    [Meldanix.Data.Legacy.VirtualColumnAttribute("agendaitemtypname", (Meldanix.Data.DataType)3, 255, Property = "_agendaItemTypeName")]
+    [Meldanix.Data.Legacy.VirtualColumnAttribute("ammeetingnum", Meldanix.Data.DataType.Integer, Property = "_meetingId")]
+    [Meldanix.Data.Legacy.VirtualColumnAttribute("agendasectionnum", Meldanix.Data.DataType.Integer, Property = "_sectionId")]
+    [Meldanix.Data.Legacy.VirtualColumnAttribute("seqnum", Meldanix.Data.DataType.Integer, Property = "_sequence")]
+    [Meldanix.Data.Legacy.VirtualColumnAttribute("agendaitemtypname", Meldanix.Data.DataType.StringFixedLength, 255, Property = "_agendaItemTypeName")]
     public class AgendaItem : Meldanix.Data.Legacy.DataObjectContainer<FenteLor.amagendaitem>, System.ICloneable
     {
         private long _meetingId;

@@ -9,12 +9,12 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             // The list is cached per session, so changes to status types made after the first load
             // are not seen through this session's cache.
             AgendaItemStatusTypeList statusTypes = null;
-            session.Cache.TryGetItem<AgendaItemStatusTypeList>((CacheKey)5000L, out statusTypes);
+            session.Cache.TryGetItem<AgendaItemStatusTypeList>(CacheKey.AgendaItemStatusTypeList, out statusTypes);
             if (statusTypes == null)
             {
                 MeetingDataAccess dataAccess = new MeetingDataAccess(session);
                 statusTypes = dataAccess.GetAgendaItemStatusTypeList();
-                session.Cache.AddItem((CacheKey)5000L, statusTypes);
+                session.Cache.AddItem(CacheKey.AgendaItemStatusTypeList, statusTypes);
             }
             return statusTypes;
         }

@@ -4,9 +4,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
     /// Item type id, text type id and description come from joined rows and are held in private
     /// fields, not in the mapping row.
     /// </summary>
-    [Meldanix.Data.Legacy.VirtualColumnAttribute("agendaitemtypenum", (Meldanix.Data.DataType)1, 0, Property = "_agendaItemTypeId")]
-    [Meldanix.Data.Legacy.VirtualColumnAttribute("texttypenum", (Meldanix.Data.DataType)1, 0, Property = "_textTypeId")]
-    [Meldanix.Data.Legacy.VirtualColumnAttribute("agendatextdesc", (Meldanix.Data.DataType)2, Property = "_textTypeDescription")]
+    [Meldanix.Data.Legacy.VirtualColumnAttribute("agendaitemtypenum", Meldanix.Data.DataType.Integer, 0, Property = "_agendaItemTypeId")]
+    [Meldanix.Data.Legacy.VirtualColumnAttribute("texttypenum", Meldanix.Data.DataType.Integer, 0, Property = "_textTypeId")]
+    [Meldanix.Data.Legacy.VirtualColumnAttribute("agendatextdesc", Meldanix.Data.DataType.String, Property = "_textTypeDescription")]
     public class AgendaItemTextTypeKeywordMapping : Meldanix.Data.Legacy.CoreDataObjectContainerDataSourceBased<FenteLor.amtexttypexkeymap>
     {
         private long _agendaItemTypeId;

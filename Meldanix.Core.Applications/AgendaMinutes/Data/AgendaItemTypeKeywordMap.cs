@@ -3,7 +3,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
     /// <summary>
     /// Serialised through the element fields marked on its properties.
     /// </summary>
-    [Meldanix.Types.Emit.ElementClassAttribute((Meldanix.Types.Emit.ElementSerialization)0)]
+    [Meldanix.Types.Emit.ElementClassAttribute(Meldanix.Types.Emit.ElementSerialization.Both)]
     public class AgendaItemTypeKeywordMap : Meldanix.Data.Legacy.CoreDataObjectContainerDataSourceBased<FenteLor.amaitypekeymap>
     {
         /// <summary>

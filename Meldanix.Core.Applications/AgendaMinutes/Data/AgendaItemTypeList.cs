@@ -21,12 +21,12 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             AgendaItemTypeList itemTypes = null;
             // Cached per session; the first call loads from the database and later calls reuse
             // that list.
-            session.Cache.TryGetItem<AgendaItemTypeList>((CacheKey)12L, out itemTypes);
+            session.Cache.TryGetItem<AgendaItemTypeList>(CacheKey.AgendaItemTypeList, out itemTypes);
             if (itemTypes == null)
             {
                 MeetingDataAccess dataAccess = new MeetingDataAccess(session);
                 itemTypes = dataAccess.GetAgendaItemTypeList();
-                session.Cache.AddItem((CacheKey)12L, itemTypes);
+                session.Cache.AddItem(CacheKey.AgendaItemTypeList, itemTypes);
             }
             return itemTypes;
         }

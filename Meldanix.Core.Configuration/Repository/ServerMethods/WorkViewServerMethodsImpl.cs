@@ -2138,7 +2138,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                             IAttribute att = attribute.GetAttribute();
                             long attributeLength = 0;
                             // -1 marks an unknown type when the attribute cannot be resolved.
-                            AttributeType attributeType = (AttributeType)(-1);
+                            AttributeType attributeType = AttributeType.Unknown;
                             if (att != null)
                             {
                                 attributeLength = att.DataLen;

@@ -437,7 +437,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
         {
             ServiceProvider.GetRequiredService<IPermissionService>().VerifyCanConfigureWorkflow(_session);
 
-            const CacheKey xmlReportDocIDListCacheKey = unchecked((CacheKey)(446));
+            const CacheKey xmlReportDocIDListCacheKey = CacheKey.ReportDocumentIDListKey;
             var documentIDs = new List<long>();
             _session.Cache.TryAddItem(xmlReportDocIDListCacheKey, () => new List<long>(), out documentIDs);
             if(documentIDs.Contains(reportDocumentID))

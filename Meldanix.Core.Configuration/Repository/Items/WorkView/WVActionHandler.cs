@@ -281,7 +281,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                   break;
                  case ActionType.ReportAction: //4
                  // Type 5 is remapped against the same report item type as ReportAction.
-                 case (ActionType)5:
+                 case ActionType.AutoSaveEForm:
                     oldCommandData = idFinder.Replace(dataObject.cmdtext, (Match match) =>
                     {
                         String olddId = match.ToString();
@@ -309,11 +309,11 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                         return olddId;
                     });
                     break;
-                case (ActionType)8:
+                case ActionType.SendNotification:
                       oldCommandData = idFinder.Replace(dataObject.cmdtext, (Match match) =>
                       {
                           string oldId = match.ToString();
-                          String newId = Convert.ToString(context.AllocateIDIfRequired((RepositoryItemType)69, 0L, Convert.ToInt64(oldId)));
+                          String newId = Convert.ToString(context.AllocateIDIfRequired(RepositoryItemType.WVNotification, 0L, Convert.ToInt64(oldId)));
                           if (Convert.ToInt64(newId) > 0)
                           {
                               return newId;
@@ -321,12 +321,12 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                           return oldId;
                       });
                     break;
-                case (ActionType)12:
+                case ActionType.AddToWFLifecycle:
                       oldCommandData = idFinder.Replace(dataObject.cmdtext, (Match match) =>
                       {
                           string oldScriptId = match.ToString();
 
-                          String newScriptId = Convert.ToString(context.AllocateIDIfRequired((RepositoryItemType)1, 0L, Convert.ToInt64(oldScriptId)));
+                          String newScriptId = Convert.ToString(context.AllocateIDIfRequired(RepositoryItemType.LifeCycle, 0L, Convert.ToInt64(oldScriptId)));
 
                           if (Convert.ToInt64(newScriptId) > 0)
                           {
@@ -336,11 +336,11 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                           return oldScriptId;
                       });
                    break;
-                  case (ActionType)13:
+                  case ActionType.ExecuteWFSystemTask:
                       oldCommandData = idFinder.Replace(dataObject.cmdtext, (Match match) =>
                       {
                           string oldScriptId = match.ToString();
-                          String newScriptId = Convert.ToString(context.AllocateIDIfRequired((RepositoryItemType)3, 0L, Convert.ToInt64(oldScriptId)));
+                          String newScriptId = Convert.ToString(context.AllocateIDIfRequired(RepositoryItemType.TaskList, 0L, Convert.ToInt64(oldScriptId)));
                           if (Convert.ToInt64(newScriptId) > 0)
                           {
                               return newScriptId;

@@ -707,7 +707,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
 			// A data address that starts with a digit is taken as numeric and turned into its
 			// symbolic form through the class found by _classId; if the class cannot be found, the
 			// numeric address is shown as it stands.
-			if (char.IsDigit(source[0]) && WVClass.TryFindByID((Meldanix.Configuration.Repository.Repository)_repository, new ItemID((RepositoryItemType)62, _classId), out wvClass))
+			if (char.IsDigit(source[0]) && WVClass.TryFindByID((Meldanix.Configuration.Repository.Repository)_repository, new ItemID(RepositoryItemType.WVClass, _classId), out wvClass))
 			{
 				return wvClass.ToSymbolicAddress(source);
 			}
@@ -742,7 +742,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
 				// The class and application IDs are kept as raw longs and wrapped in ItemIDs of
 				// repository item types 62 and 61 each time they are read, so every read gives a
 				// new ItemID.
-				return new ItemID((RepositoryItemType)62, _classID);
+				return new ItemID(RepositoryItemType.WVClass, _classID);
 			}
 		}
 
@@ -750,7 +750,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
 		{
 			get
 			{
-				return new ItemID((RepositoryItemType)61, _applicationID);
+				return new ItemID(RepositoryItemType.WVApplication, _applicationID);
 			}
 		}
 

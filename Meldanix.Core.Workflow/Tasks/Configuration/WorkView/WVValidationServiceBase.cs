@@ -160,7 +160,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
             Boolean bEditAttributeFound = false;
             // -1 marks "no type found". If it survived to the switch it would fall into the
             // default case, but the not-found return prevents that.
-            Meldanix.WorkView.AttributeType dataType = (Meldanix.WorkView.AttributeType)(-1);
+            Meldanix.WorkView.AttributeType dataType = Meldanix.WorkView.AttributeType.Unknown;
             string attributeName = string.Empty;
 
             // Only the last element of the data address names the attribute being set. Any earlier

@@ -24,7 +24,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentComposition.Actions
 		/// <summary>
 		/// Action type 149 is the identifier under which this task type is registered.
 		/// </summary>
-		public static readonly Guid ActionTypeID = WorkflowUtils.GetActionTypeID((ActionType)149);
+		public static readonly Guid ActionTypeID = WorkflowUtils.GetActionTypeID(ActionType.Sys_ComposeDocument);
 
 		public Service(ConfigurationModule module)
 			: base(module, ActionTypeID, Strings.GetString("STR_RC_WFACTION_SYS_COMPOSE_DOCUMENT"), TaskType.Action)

@@ -72,7 +72,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.ReplaceApproval
             return new ConfigReportSettingEnumNameValue<StatusEnum>(
                 label,
                 (StatusEnum)fromStatus,
-                new KeyValuePair<StatusEnum, string>((StatusEnum)(-1),
+                new KeyValuePair<StatusEnum, string>(StatusEnum.All,
                                                      Strings.GetString("STR_RC_ALL")),
                 new KeyValuePair<StatusEnum, string>(StatusEnum.Pending,
                                                      Strings.GetString("STR_RC_PENDING")),
