@@ -1,8 +1,0 @@
-using Meldanix.Data.Legacy;
-
-namespace Meldanix.Core.Data
-{
-    public partial class DataCaptureDataAccess : DataAccessBase
-    {
-    }
-}
