@@ -14,7 +14,7 @@ namespace Meldanix.Entity
         /// The SessionData instance is stored in the session's own cache under this fixed key, so
         /// there is one per session.
         /// </summary>
-        private const CacheKey SessionDataCacheKey = (CacheKey)4873;
+        private const CacheKey SessionDataCacheKey = CacheKey.SessionDataEntity;
 
         private TimeSpan _clientTimeOffset = new TimeSpan(0);
         private CacheMap _cache;

@@ -1128,9 +1128,9 @@ namespace Meldanix.Integrations.GIS
             bool isAdmin = Core.User.AccessPermissionsWithOverrides(session, ClientPrivilege.SCRIPT_ADMIN);
             if (!isAdmin)
             {
-                // If the user lacks SCRIPT_ADMIN, privilege 118 is tried next. Either one allows
+                // If the user lacks SCRIPT_ADMIN, WorkviewConfiguration is tried next. Either one allows
                 // writing the class config.
-                isAdmin = Core.User.AccessPermissionsWithOverrides(session, (ClientPrivilege)118); //Configuration Admin Category Privilege
+                isAdmin = Core.User.AccessPermissionsWithOverrides(session, ClientPrivilege.WorkviewConfiguration); //Configuration Admin Category Privilege
             }
             if (isAdmin) //write access on UNWTB
             {

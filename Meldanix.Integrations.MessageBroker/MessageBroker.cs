@@ -73,7 +73,7 @@ namespace Meldanix.Integrations.MessageBroker
             return CoreUtility.GetDatasourceCollection<MessageBroker>(
                     dataSourceName, 
                     (string dsn) => load (dsn),
-                    (CacheKey)355);
+                    CacheKey.MessageBroker);
         }
 
         private MessageBroker(string dataSourceName)

@@ -1914,7 +1914,7 @@ namespace Meldanix.Workflow.Core
 			{
 				// Every validation option is turned on except the bit with value 8, and then the
 				// keywords are stored.
-				KeywordStorageValidationOptions options = unchecked((KeywordStorageValidationOptions)(-1L));
+				KeywordStorageValidationOptions options = KeywordStorageValidationOptions.ValidateAll;
 				options = (KeywordStorageValidationOptions)FlagUtility.SetFlag((long)options, 8L, value: false);
 				DSPKeywordProperties properties = new DSPKeywordProperties();
 				properties.KeywordStorageValidationOptions = options;

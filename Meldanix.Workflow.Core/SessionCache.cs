@@ -16,28 +16,28 @@ namespace Meldanix.Workflow.Core
     [DependencyInjected(Microsoft.Extensions.DependencyInjection.ServiceLifetime.Singleton, typeof(ISessionCache))]
     internal class SessionCache : CacheBase, ISessionCache
     {
-        private const CacheKey SystemTasksKey = (CacheKey)4894;
-        private const CacheKey WorkflowPropertiesKey = (CacheKey)4977;
-        private const CacheKey HTMLPropertiesKey = (CacheKey)266;
-        private const CacheKey AllLifeCyclesKey = (CacheKey)32;
-        private const CacheKey IntermediateKeywordRecordsKey = (CacheKey)314;
-        private const CacheKey LastExecutionStatusKey = (CacheKey)329;
-        private const CacheKey CombinedInboxQueuesKey = (CacheKey)109;
+        private const CacheKey SystemTasksKey = CacheKey.SystemTasks;
+        private const CacheKey WorkflowPropertiesKey = CacheKey.WorkflowProperties;
+        private const CacheKey HTMLPropertiesKey = CacheKey.HTMLProperties;
+        private const CacheKey AllLifeCyclesKey = CacheKey.AllLifeCycles;
+        private const CacheKey IntermediateKeywordRecordsKey = CacheKey.IntermediateKeywordRecords;
+        private const CacheKey LastExecutionStatusKey = CacheKey.LastExecutionStatus;
+        private const CacheKey CombinedInboxQueuesKey = CacheKey.CombinedInboxQueues;
         private const CacheKey OwnedQueuesKey = (CacheKey)80;
-        private const CacheKey MRMQueuesKey = (CacheKey)374;
-        private const CacheKey RelatedItemsDisplayInfoKey = (CacheKey)441;
-        private const CacheKey AutoOpenQueueOfCurrentUserKey = (CacheKey)85;
-        private const CacheKey CookieContainerKey = (CacheKey)121;
-        private const CacheKey AllApprovalProcessesKey = (CacheKey)26;
-        private const CacheKey QueuesKey = (CacheKey)427;
-        private const CacheKey AdhocTasksKey = (CacheKey)7;
-        private const CacheKey SessionUserPropertiesKey = (CacheKey)4878;
-        private const CacheKey TraceKey = (CacheKey)4907;
-        private const CacheKey TaskOperationIDToTaskExecutorStateMapKey = (CacheKey)4898;
-        private const CacheKey TaskListsKey = (CacheKey)4897;
-        private const CacheKey ActionsKey = (CacheKey)2;
-        private const CacheKey RulesKey = (CacheKey)4853;
-        private const CacheKey ApiTasksKey = (CacheKey)5107;
+        private const CacheKey MRMQueuesKey = CacheKey.MRMQueues;
+        private const CacheKey RelatedItemsDisplayInfoKey = CacheKey.RelatedItemsDisplayInfo;
+        private const CacheKey AutoOpenQueueOfCurrentUserKey = CacheKey.AutoOpenQueueOfCurrentUser;
+        private const CacheKey CookieContainerKey = CacheKey.CookieContainer;
+        private const CacheKey AllApprovalProcessesKey = CacheKey.AllApprovalProcesses;
+        private const CacheKey QueuesKey = CacheKey.Queues;
+        private const CacheKey AdhocTasksKey = CacheKey.AdhocTasks;
+        private const CacheKey SessionUserPropertiesKey = CacheKey.SessionUserProperties;
+        private const CacheKey TraceKey = CacheKey.Trace;
+        private const CacheKey TaskOperationIDToTaskExecutorStateMapKey = CacheKey.TaskOperationIDToTaskExecutorStateMap;
+        private const CacheKey TaskListsKey = CacheKey.TaskLists;
+        private const CacheKey ActionsKey = CacheKey.Actions;
+        private const CacheKey RulesKey = CacheKey.Rules;
+        private const CacheKey ApiTasksKey = CacheKey.WorkflowApiTasks;
 
         private readonly ISessionCacheFacade _sessionCacheFacade;
         private readonly IApiTaskDataAccess _apiTaskDataAccess;

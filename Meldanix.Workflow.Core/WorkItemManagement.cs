@@ -640,8 +640,8 @@ namespace Meldanix.Workflow.Core
 				}
 				if (keywordsAdded)
 				{
-					// Casting -1 sets every validation flag. Only NonUniqueKwType is then cleared.
-					KeywordStorageValidationOptions validationOptions = (KeywordStorageValidationOptions)(-1L);
+					// ValidateAll sets every validation flag. Only NonUniqueKwType is then cleared.
+					KeywordStorageValidationOptions validationOptions = KeywordStorageValidationOptions.ValidateAll;
 					validationOptions = FlagUtility.SetFlag<KeywordStorageValidationOptions>(validationOptions, KeywordStorageValidationOptions.NonUniqueKwType, false);
 					document.StoreKeywords(new DocumentStorageProperties.DSPKeywordProperties()
 					{

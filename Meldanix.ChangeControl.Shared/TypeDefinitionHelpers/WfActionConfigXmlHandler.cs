@@ -41,7 +41,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
             { (ActionType.CallWSActivity, string.Empty), EnvironmentValueType.WebServicesActivityUrl },
             { (ActionType.XmlQuery, string.Empty), EnvironmentValueType.XmlQueryUrl },
             { (ActionType.SqlQuery, string.Empty), EnvironmentValueType.SqlQueryUrl },
-            { ((ActionType)10000, "FD66FD86-1EE8-401E-AAB6-8C1B52E4C7B9".ToLower()), EnvironmentValueType.ExternalServiceUrl },
+            { (ActionType.AddIn, "FD66FD86-1EE8-401E-AAB6-8C1B52E4C7B9".ToLower()), EnvironmentValueType.ExternalServiceUrl },
         };
 
         /// <summary>

@@ -547,9 +547,9 @@ namespace Meldanix.Configuration.Repository.Items
 
 		public static async Task<AttributeType> ResolveAttributeTypeAsync(Repository repository, long attributeID)
 		{
-			// -1 is not a defined type, and it is returned when the ID matches neither a
+			// Unknown is returned when the ID matches neither a
 			// repository attribute nor a stock attribute.
-			AttributeType attrType = (AttributeType)(-1);
+			AttributeType attrType = AttributeType.Unknown;
             var attr = await FromIDAsync(repository, new ItemID(RepositoryItemType.WVAttribute, attributeID), CancellationToken.None);
 			if (attr != null)
 			{

@@ -199,7 +199,7 @@ namespace Meldanix.Workflow.Core.Services
 
                 // An inactive object is stored with no options, so it is neither written as a file
                 // to the content server nor given overwritten page types.
-                var opts = apiTask.IsCreatedAsInactiveObject ? (Meldanix.WorkView.StoreObjectOptions)0 : Meldanix.WorkView.StoreObjectOptions.CreateObjectFileToContentServer | Meldanix.WorkView.StoreObjectOptions.OverwriteSelectedPageTypes;
+                var opts = apiTask.IsCreatedAsInactiveObject ? Meldanix.WorkView.StoreObjectOptions.None : Meldanix.WorkView.StoreObjectOptions.CreateObjectFileToContentServer | Meldanix.WorkView.StoreObjectOptions.OverwriteSelectedPageTypes;
                 var result = objectService.UpdateObject(session, wvObj.Class, wvObj, av, opts);
 
                 // Any return code other than SuccessNoWarnings, including success with warnings,

@@ -705,9 +705,9 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
             // always released.
             UnlockCurrentWorkItem();
             AutoCheckInDocuments();
-            if (((Meldanix.Core.Session)_session).Cache.ContainsKey((Meldanix.Core.CacheKey)4920L))
+            if (((Meldanix.Core.Session)_session).Cache.ContainsKey(Meldanix.Core.CacheKey.UnityAPIWorkflowClientScriptCount))
             {
-                ((Meldanix.Core.Session)_session).Cache.RemoveItem((Meldanix.Core.CacheKey)4920L, true);
+                ((Meldanix.Core.Session)_session).Cache.RemoveItem(Meldanix.Core.CacheKey.UnityAPIWorkflowClientScriptCount, true);
             }
         }
     }

@@ -14,7 +14,7 @@ public class UpdateEISGWOpItemsCommand
   /// </summary>
   /// <param name="WebOperation">EIS GW Operation</param>
   public UpdateEISGWOpItemsCommand(EISGWOperation WebOperation) :
-    base((RepositoryCommandType)255, WebOperation, true)
+    base(RepositoryCommandType.UpdateEISGWWSOperationOpItems, WebOperation, true)
   {
   }
 }

@@ -14,7 +14,7 @@ public class UpdateEISGWWebOperationCommand
   /// </summary>
   /// <param name="WebOperation">EIS GW Operation</param>
   public UpdateEISGWWebOperationCommand(EISGWOperation WebOperation) :
-    base((RepositoryCommandType)254, WebOperation, true)
+    base(RepositoryCommandType.UpdateEISGWWebSvcOperation, WebOperation, true)
   {
   }
 }

@@ -14,7 +14,7 @@ public class UpdateEISGWWebProjectCommand
   /// </summary>
   /// <param name="WebProject">EIS GW WebProject.</param>
   public UpdateEISGWWebProjectCommand(EISGWWebProject WebProject) :
-    base((RepositoryCommandType)248, WebProject, true)
+    base(RepositoryCommandType.UpdateEISGWWebProject, WebProject, true)
   {
   }
 }

@@ -14,7 +14,7 @@ public class UpdateEISGWWebServiceCommand
   /// </summary>
   /// <param name="WebService">The Web Service</param>
   public UpdateEISGWWebServiceCommand(EISGWWebService WebService) :
-    base((RepositoryCommandType)251, WebService, true)
+    base(RepositoryCommandType.UpdateEISGWWebService, WebService, true)
   {
   }
 }

@@ -22,7 +22,7 @@ public class UpdateEISMsgTypeMappingCommand
   /// </summary>
   /// <param name="mapping">The EIS Serialization Type Mapping.</param>
   public UpdateEISMsgTypeMappingCommand(EISMsgTypeMapping mapping) :
-    base((RepositoryCommandType)276, mapping, true)
+    base(RepositoryCommandType.UpdateEisMsgTypeMapping, mapping, true)
   {
   }
 

@@ -114,9 +114,9 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl
                     }
                     else if (string.Equals(errCode, "REPOSITORY_ITEM_DOES_NOT_EXIST", StringComparison.Ordinal))
                     {
-                        // The item type is passed as the raw value 1 cast to RepositoryItemType,
+                        // The item type is passed as WFLifeCycle,
                         // together with the lifecycle id that failed.
-                        throw new RepositoryItemNotFoundException((RepositoryItemType)1, lifeCycleID,
+                        throw new RepositoryItemNotFoundException(RepositoryItemType.WFLifeCycle, lifeCycleID,
                             thrownException);
                     }
                 }
