@@ -428,8 +428,8 @@ namespace Meldanix.Canvas.Services
 
                 long iStattus = GetRequestProperty("status", -1L);
                 // A status value not defined in BatchStatus, including the default -1, is passed
-                // on as the cast -1, and StartProcess must handle it.
-                BatchStatus status = (BatchStatus)(-1);
+                // on as Unknown (-1), and StartProcess must handle it.
+                BatchStatus status = BatchStatus.Unknown;
                 if (Enum.IsDefined(typeof(BatchStatus), iStattus))
                 {
                     status = (BatchStatus)iStattus;

@@ -77,7 +77,7 @@ namespace Meldanix.Controls.Web
                 {
                     // An empty or null printer name is replaced by the localized local-printer
                     // label.
-                    printerName = !string.IsNullOrEmpty(printerName) ? printerName : Localize(STR_RC_LOCAL_PRINTER, (EscapeType)(-1));
+                    printerName = !string.IsNullOrEmpty(printerName) ? printerName : Localize(STR_RC_LOCAL_PRINTER, EscapeType.None);
                     pageCount = pageCount > DEFAULT_PAGECOUNT ? pageCount : DEFAULT_PAGECOUNT;
 
                     string sessionID = HttpContext.Current.Session["sessionId"] as string;

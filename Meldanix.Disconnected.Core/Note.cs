@@ -89,7 +89,7 @@ namespace Meldanix.Disconnected.Core {
     public NoteDisplayFlags NoteFlags {
       get {
         // No display flags are set.
-        return (NoteDisplayFlags)0;
+        return NoteDisplayFlags.None;
       }
     }
 

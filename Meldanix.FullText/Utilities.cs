@@ -68,14 +68,13 @@ namespace Meldanix.FullText
 		#region Properties
 
 		/// <summary>
-		/// File type IDs whose renditions may hold several pages; the casts give numeric IDs with
-		/// no named enum member.
+		/// File type IDs whose renditions may hold several pages.
 		/// </summary>
 		internal static List<FileTypes> PossiblePaginatedTypes { get; } = new List<FileTypes>()
 		{
-			(FileTypes)2,
-			(FileTypes)16,
-			(FileTypes)59
+			FileTypes.Image,
+			FileTypes.Pdf,
+			FileTypes.ImageRenderedPdf
 		};
 
 		/// <summary>

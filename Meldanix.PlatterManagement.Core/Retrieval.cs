@@ -111,15 +111,15 @@ namespace Meldanix.PlatterManagement.Core
 			size   = -1;
 			switch (pageInfo.DisplayTypeID)
 			{
-				case (DisplayType)10:
-				case (DisplayType)21:
-				case (DisplayType)29:
-				case (DisplayType)30:
-				case (DisplayType)31:
-				case (DisplayType)32:
-				case (DisplayType)36:
-				case (DisplayType)37:
-				case (DisplayType)46:
+				case DisplayType.HPPcl:
+				case DisplayType.PclFilter:
+				case DisplayType.AFP:
+				case DisplayType.PclDictionary:
+				case DisplayType.DJDE:
+				case DisplayType.PclFullSize:
+				case DisplayType.PclSelfContain:
+				case DisplayType.PclOld:
+				case DisplayType.HPPcl2:
 					break;
 				default:
 					offset = pageInfo.Offset;

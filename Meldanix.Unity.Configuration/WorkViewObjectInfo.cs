@@ -7,9 +7,9 @@ namespace Meldanix.Unity.Configuration
     private long _id;
     private string _name = string.Empty;
     /// <summary>
-    /// -1 marks an unset type, outside the enum's declared values.
+    /// None (-1) marks an unset type.
     /// </summary>
-    private SelectedWorkViewObjectType _type = (SelectedWorkViewObjectType)(-1);
+    private SelectedWorkViewObjectType _type = SelectedWorkViewObjectType.None;
 
     internal WorkViewObjectInfo(long id, string name, SelectedWorkViewObjectType type)
     {

@@ -55,7 +55,7 @@ namespace Meldanix.WorkView.Core
                 // -1 marks "not loaded yet". The first read resolves the attribute; if GetAttribute
                 // returns null, -1 is returned and the lookup is retried on a later read.
                 // A value set directly is kept without a lookup.
-                if (_attributeType == (AttributeType)(-1))
+                if (_attributeType == AttributeType.Unknown)
                 {
                     var attribute = GetAttribute();
                     if (attribute != null)
@@ -216,7 +216,7 @@ namespace Meldanix.WorkView.Core
         /// <summary>
         /// This sentinel must not collide with a real AttributeType value.
         /// </summary>
-        private AttributeType _attributeType = (AttributeType)(-1);
+        private AttributeType _attributeType = AttributeType.Unknown;
 
         private IDottedAddress _dottedAddress;
 

@@ -1618,7 +1618,7 @@ namespace Meldanix.WorkView.Core
 			{
 				DateTimeFormat newFormat = DateTimeFormatUtility.GetDateFormatNoException(format);
 				// A format this utility cannot name falls back to the legacy format conversion.
-				if (newFormat != (DateTimeFormat)(-1))
+				if (newFormat != DateTimeFormat.UnknownDateTimeFormat)
 					return DateTimeFormatUtility.ToString(dateTime, newFormat);
 
 				return WorkViewUtilities.ConvertLegacyDateFormat(format, dateTime);

@@ -11,7 +11,7 @@ namespace Meldanix.WorkView.Core
     /// </summary>
     class UserGroupMap : Dictionary<long, UserGroupObjectList>, IUserGroupMap
     {
-        private readonly ObjectType _type = (ObjectType)(-1);
+        private readonly ObjectType _type = ObjectType.AllObjects;
         private readonly object _lock;
         private readonly IClassProvider _classProvider;
 

@@ -26,7 +26,7 @@ namespace Meldanix.WorkView.Core
             : base()
         {
             _classProvider = classProvider;
-            _objectType = (ObjectType)(-1);
+            _objectType = ObjectType.AllObjects;
             init(false);
         }
 
@@ -68,7 +68,7 @@ namespace Meldanix.WorkView.Core
 
         public void Add(IUserGroupObject item)
         {
-            if (_objectType != (ObjectType)(-1))
+            if (_objectType != ObjectType.AllObjects)
             {
                 if (_objectType != item.ObjectType)
                 {
@@ -93,7 +93,7 @@ namespace Meldanix.WorkView.Core
                 if (isFirstItem)
                 {
                     isFirstItem = false;
-                    if (_objectType != (ObjectType)(-1))
+                    if (_objectType != ObjectType.AllObjects)
                     {
                         if (_objectType != uuaEntry.ObjectType)
                         {
@@ -153,7 +153,7 @@ namespace Meldanix.WorkView.Core
         /// </summary>
         public AccessRight GetRights(Int64 ID)
         {
-            var xx = (AccessRight)0;
+            var xx = AccessRight.None;
 
             if (null != _idToRights)
             {

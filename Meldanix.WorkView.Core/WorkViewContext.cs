@@ -123,7 +123,7 @@ namespace Meldanix.WorkView.Core
 #pragma warning disable CS0618
                 Meldanix.Core.Globals.GetCache(datasourceName)
                                    .TryAddItem(
-                        (CacheKey)311L,
+                        CacheKey.InitializedApplicationsCache,
                         () => new InitializedApplicationsCache(_sessionStateService),
                         out InitializedApplicationsCache cache);
 #pragma warning restore CS0618

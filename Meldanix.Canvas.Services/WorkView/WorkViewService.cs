@@ -51,7 +51,7 @@ namespace Meldanix.Canvas.Services.WorkView
 			if ( Cache[cacheKey] == null ) // Grab from the database if it's not in the cache
 			{
 				var provider = ServiceProvider.GetRequiredService<IObjectProvider>();
-				IObject wvObject = provider.GetObject(Session, objectID, (GetObjectFlags)8);
+				IObject wvObject = provider.GetObject(Session, objectID, GetObjectFlags.Full);
 
 				// If the provider returns null, the null is stored and the lookup is repeated on
 				// the next call.
@@ -194,7 +194,7 @@ namespace Meldanix.Canvas.Services.WorkView
 			// -- Get the WVObject so that we can get its keyword values
 			var objectProvider = ServiceProvider.GetRequiredService<IObjectProvider>();
 			// Unlike GetObject, this path does not use the cache.
-			IObject wvObject = objectProvider.GetObject( Session, clazz, objectID, (GetObjectFlags)8);
+			IObject wvObject = objectProvider.GetObject( Session, clazz, objectID, GetObjectFlags.Full);
 
 			// -- Get the Object's keyword values mapped based on the specified (or default) Class' DocType Association
 			//    otherwise we should use the DefaultAttributeKeyTypeMap on the Class

@@ -69,17 +69,17 @@ namespace Meldanix.Disconnected.Core.Storage
 			// Only the listed display types get the delete-then-update treatment.
 			switch (properties.FileType.DisplayType)
 			{
-				case (DisplayType)12:
-				case (DisplayType)14:
-				case (DisplayType)17:
-				case (DisplayType)24:
-				case (DisplayType)27:
-				case (DisplayType)33:
-				case (DisplayType)43:
-				case (DisplayType)44:
-				case (DisplayType)51:
-				case (DisplayType)54:
-				case (DisplayType)56:
+				case DisplayType.OleServer:
+				case DisplayType.OleActivePage:
+				case DisplayType.HTML:
+				case DisplayType.ElectronicForm:
+				case DisplayType.VirtualElectronicForm:
+				case DisplayType.XML:
+				case DisplayType.HTMLUnicode:
+				case DisplayType.SpicerDocument:
+				case DisplayType.XDP:
+				case DisplayType.EngineeringDrawing:
+				case DisplayType.UnityForm_html:
 				// These display types need to be deleted and then updated rather than just updated
 				// because different storage configurations have to be used between the local file cache
 				// and the database cache.

@@ -687,7 +687,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         /// -1 is a sentinel meaning "not yet looked up". The type is resolved once from the first
         /// row and reused for every later row, which assumes that all rows share the same class.
         /// </summary>
-        private AttributeType _attrType = (AttributeType)(-1);
+        private AttributeType _attrType = AttributeType.Unknown;
         private EntityFieldType _fieldType = (EntityFieldType)(-1);
 
         /// <summary>
@@ -698,7 +698,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         /// <returns>The AttributeType of the Control Break source attribute.</returns>
         private AttributeType getSourceAttributeType(IObject obj)
         {
-            if (_attrType == (AttributeType)(-1))
+            if (_attrType == AttributeType.Unknown)
             {
                 IClass c = obj.Class;
                 IAttribute attr = WorkViewUtility.GetLastAttributeFromDottedAddress(_rptProcessor.ProviderAccess, Session.DataSourceName, c, Source);
@@ -716,7 +716,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
         private AttributeType getSourceAttributeType(IViewData obj)
         {
-            if (_attrType == (AttributeType)(-1))
+            if (_attrType == AttributeType.Unknown)
             {
                 IClass c = obj.GetClass();
                 IAttribute attr = WorkViewUtility.GetLastAttributeFromDottedAddress(_rptProcessor.ProviderAccess, Session.DataSourceName, c, Source);

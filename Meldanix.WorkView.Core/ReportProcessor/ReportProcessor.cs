@@ -982,7 +982,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
         internal AggregateNameValueMap CreateAggregateNameValueMap(string name)
         {
-            AggregateNameValueMap avMap = new AggregateNameValueMap(unchecked((AttributeType)(-1)));
+            AggregateNameValueMap avMap = new AggregateNameValueMap(AttributeType.Unknown);
             // Names are trimmed, and a duplicate name throws.
             _mapNameToValueMap.Add( name.Trim(), avMap);
             

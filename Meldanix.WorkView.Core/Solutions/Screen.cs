@@ -87,7 +87,7 @@ namespace Meldanix.WorkView.Core.Solutions
         public string HelpTextLocalized => null;
 
         /// <inheritdoc/>
-        ComponentScreenBehaviors IScreen.Behaviors => (ComponentScreenBehaviors)1; // Standard Screen
+        ComponentScreenBehaviors IScreen.Behaviors => ComponentScreenBehaviors.Default; // Standard Screen
 
         /// <inheritdoc/>
         bool IScreen.IsDefault => true;
