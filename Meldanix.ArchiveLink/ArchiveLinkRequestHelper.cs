@@ -118,8 +118,7 @@ namespace Meldanix.ArchiveLink
                 //
                 // It's important to do this because it sets a property
                 // getter/setter somewhere causing the Position variable
-                // to reset when it is set to 0.  This solves 
-                // TC bug #225928.
+                // to reset when it is set to 0.
 
                 string wx = Request.QueryString[0].ToString().ToUpper();
                 // The command is the first query-string item, compared in upper case.
@@ -204,7 +203,7 @@ namespace Meldanix.ArchiveLink
                 }
             }
             //raw query string.
-            //per TFS 122535 7/10/2019, raw query string does NOT include URL Fragment
+            //raw query string does NOT include URL Fragment
             arlRequest.RawParameters = RawQueryStringSplitter.ParseQueryString(Request.Url.Query);
 
             //Add data archive because we're already in a data archive, don't accidently go back for more uploads!

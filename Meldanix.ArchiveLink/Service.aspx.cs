@@ -208,7 +208,7 @@ namespace Meldanix.ArchiveLink
                         Logger.ILogger.LogTraceProfile(
                             Microsoft.Extensions.Logging.LogLevel.Trace,
                             "Bypassing operation " + (string)rawParameters["operation"]);
-                        /// Bug 4047:34618 - If we were sent an operation we don't understand, we should ignore it and see if
+                        /// If we were sent an operation we don't understand, we should ignore it and see if
                         /// there are additional ones.  That way, when SAP calls us from their GUI with both an operation 
                         /// of "B" and "E", we can handle the E*R logic.
                         return;

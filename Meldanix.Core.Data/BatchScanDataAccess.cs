@@ -1603,7 +1603,7 @@ namespace Meldanix.Core.Data
                 // static, so it serialises every batch, not only the same batch.
                 lock (_batchSeqLock)
                 {
-                    //DE4864: the delete does not need to be added to the sequence as if it fails the transaction with get rolled back
+                    //the delete does not need to be added to the sequence as if it fails the transaction with get rolled back
                     //adding the delete to the batch seq will cause nested deadlocks.
                     op.Delete<batchdocsseq>(wc);
 
@@ -1654,7 +1654,7 @@ namespace Meldanix.Core.Data
                 lock (_batchSeqLock)
                 {
 
-                    //DE4864: the delete does not need to be added to the sequence as if it fails the transaction with get rolled back
+                    //the delete does not need to be added to the sequence as if it fails the transaction with get rolled back
                     //adding the delete to the batch seq will cause nested deadlocks.                    
                     op.Delete<batchdocsseq>(wc);
 

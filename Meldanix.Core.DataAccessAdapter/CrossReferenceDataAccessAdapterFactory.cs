@@ -34,7 +34,7 @@ namespace Meldanix.Core.DataAccessAdapter
 
             public  CrossReferenceInfoList GetCrossReferenceInfo()
             {
-                //show all crossreferences  (bug 15343)
+                //show all crossreferences
                 return _context.GetCrossReferenceInfo().ConvertTo<itxrefkeytype, CrossReferenceInfoList>(dataSource: _dataSourceName);
             }
 

@@ -503,7 +503,7 @@ namespace Meldanix.Core
 					value = value.TrimEnd();
 				}
 
-				// #140619[1] Flush autoname to pick up new or changed notetext in autoname processing
+				// Flush autoname to pick up new or changed notetext in autoname processing
 				bool NoteTextChanged = (string.Compare(this.Text, value) != 0);
 				dataObject.notetext = value;
 				if (NoteTextChanged) AutoName();

@@ -335,7 +335,7 @@ namespace Meldanix.Core
 				// from the source pages are then placed at the insert position.
 				if (props.PageLayoutProperties.InsertNewPageBeforePage != -1)
 				{
-					// CR23755: Copy existing notes over the notes on the new revision accounting for the new page(s)
+					// Copy existing notes over the notes on the new revision accounting for the new page(s)
 					Note.CopyNotesToNewRevisionWithInsertedPage(oldRev.DefaultRendition, newRevision.DefaultRendition, props.PageLayoutProperties.InsertNewPageBeforePage);
 					if (props.DocumentProperties.SourceDocument != null)
 					{
@@ -1245,7 +1245,7 @@ namespace Meldanix.Core
 			if (FlagUtility.IsFlagSet(properties.StorageOptions,
 				StorageOptions.SkipKeywordLogging) || properties.DocumentProperties.StorageType == StorageType.New)
 			{
-				// Per CR 23177, setting the LogKeywordChanges to true if there is a ScanQueue
+				// Setting the LogKeywordChanges to true if there is a ScanQueue
 				// and its LogKeywordModifications is true.
 				document.LogKeywordChanges = properties.BatchProperties.ScanQueue != null
 											 && properties.BatchProperties.ScanQueue.LogKeywordModifications;
@@ -1958,7 +1958,7 @@ namespace Meldanix.Core
 			prn.itemnum = document.ID;
 			prn.docrevnum = 0;
 			//
-			// CR24574: use the document creation date as the revision date.
+			// Use the document creation date as the revision date.
 			prn.docrevdate = docCreationDate;
 
 			// Allow bypassing of normal security permissions (don't throw exceptions)
@@ -2230,7 +2230,7 @@ namespace Meldanix.Core
 				KeywordRecordUtility.RecoverMaskedKeywords(_session, properties.DocumentProperties.Document, krl);
 				// Make sure all keywords are allowed in this document type
 				//
-				// 24602 -- CR24602 ApplyKeywordRecords will only take the keywords upon success. So we'll make sure that
+				// ApplyKeywordRecords will only take the keywords upon success. So we'll make sure that
 				// we invoke this method so that we actually get the correct transfer.
 				//
 				KeywordRecordUtility.TransferKeywordRecords(_session, properties.DocumentProperties.Document.DocumentType, krl,
@@ -2281,7 +2281,7 @@ namespace Meldanix.Core
 					// this snapshot.
 					DocumentPageList originalPages = docPageList.Clone() as DocumentPageList;
 
-					// tfs 15843 -- see if it was committed, if so commit it after we're moved it
+					// see if it was committed, if so commit it after we're moved it
 					bool originallyCommitted = document.IsCommitted;
 
 					IArchival archival = Factory.GetArchival(document.Session);

@@ -111,7 +111,7 @@ namespace Meldanix.Services
                     // Ensure this message gets recorded before killing the process.
                     ErrorViewerWriter.WriteMessage(message);
                     WriteToEventLog(message, EventLogEntryType.Error);
-                    // Forces log files to flush -see ticket #71033
+                    // Forces log files to flush
                     Logger.CloseLoggers();
                     Process.GetCurrentProcess().Kill();
                 }

@@ -619,7 +619,7 @@ namespace Meldanix.WorkView.Core
                 string testRHS = "";
                 // IsBlank and IsNotBlank take no right-hand side, so the quoted literal is left
                 // out for them.
-                if ((fullTrigger.TestOperator != wvOperator.IsBlank) && (fullTrigger.TestOperator != wvOperator.IsNotBlank)) // RHS is not a constant for these two operators :: Bug 70020
+                if ((fullTrigger.TestOperator != wvOperator.IsBlank) && (fullTrigger.TestOperator != wvOperator.IsNotBlank)) // RHS is not a constant for these two operators
                 {
                     // Single quotes are doubled so that a resolved test value containing an
                     // apostrophe stays inside its SQL literal, e.g. O'Neil becomes 'O''Neil'.

@@ -1057,7 +1057,7 @@ namespace Meldanix.Applications.Web.Handlers
                     }
                     else
                     {
-                        // do not redirect if a new form - redirect only if an existing form. See bug # 169655
+                        // do not redirect if a new form - redirect only if an existing form.
                         bool redirect = true;
                         if (this.FromWorkflow)
                             redirect = false;

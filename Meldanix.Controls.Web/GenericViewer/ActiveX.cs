@@ -162,7 +162,7 @@ namespace Meldanix.Controls.Web.GenericViewer
 			onInitControlScript.AppendFormat("DRANERELActiveXViewer.SetViewerProperty(\"ReadOnlyKeywords\", \"{0}\");", readOnly);
 			onInitControlScript.Append(Environment.NewLine);
 			//NoteProcessing15not13 is pulled from the legacy WebViewerNoteProcessing15not13 web.config var.  Not sure when/why we should run something other than the
-			//default (true).  But the need for this web.config var was eliminated with bug 76560.  This is just here in case it's still needed and required.
+			//default (true).  But the need for this web.config var was eliminated.  This is just here in case it's still needed and required.
 			if (!_viewerModel.Configuration.NoteProcessing15not13)
 			{
 				onInitControlScript.AppendFormat("DRANERELActiveXViewer.SetViewerProperty(\"DirectZControl\", \"FALSE\");");
@@ -400,7 +400,7 @@ namespace Meldanix.Controls.Web.GenericViewer
 		}
 		#endregion
 		#region Private Methods
-		//Note: Bug 76085 the new VM code is properly populating an error in _viewerModel.DocumentRequest.ApiResponse.Object.ErrorMessage, so we don't need these anymore.
+		//Note: the new VM code is properly populating an error in _viewerModel.DocumentRequest.ApiResponse.Object.ErrorMessage, so we don't need these anymore.
 		protected override void SetDocumentPrivileges()
 		{
 		}

@@ -382,7 +382,6 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		/// There are ways to get around this, if one needed a single-annotation-only form, or even
 		/// a no-annotation-form. But generally, when rejections are permitted, a rejection
 		/// form indicates the desire for a Document Rejection Workflow.
-		/// Ref #76552, #105078
 		/// </summary>
 		public long RejectionForm
 		{
@@ -402,7 +401,6 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		/// This is useful to know because you should not send documents to "You are returning this document" if they view
 		/// instead returning the document for rework when in fact they they are just going to be
 		/// redirected to the rejection form.
-		/// Ref #76552, #105078
 		/// </summary>
 		public bool RejectionReasonRequired
 		{

@@ -674,7 +674,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
                 nativeExtension = "zip";
             }
 
-            //(Bug 249310) Force document handle to be fully encoded.
+            //Force document handle to be fully encoded.
             var encodedDocID = HttpUtility.UrlEncode(this.DocumentID);
             var docParam = isMultipleDocuments ? $"docIDs={encodedDocID}" : $"docID={encodedDocID}";
 
@@ -732,7 +732,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
             // the model reports.
             if(documentModel.MimeType.Equals("text/plain"))
             {
-                NativeExtension = "txt"; // AB#233988 SendToFile.aspx not using .txt on export of text file.
+                NativeExtension = "txt"; // SendToFile.aspx not using .txt on export of text file.
             }
 
             PageCount = documentModel.PageCount;

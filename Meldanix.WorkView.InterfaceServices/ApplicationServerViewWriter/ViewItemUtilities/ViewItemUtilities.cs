@@ -1078,7 +1078,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                     //Build a new filter query
                     
                     var fq = ServiceProvider.GetRequiredService<IFilterQueryService>().CreateFilterQuery(new CreateFilterQueryProps(session, wvFilter, baseClassId, baseObjectId));
-                    // bug 51256: class for source is null on a parent query being loaded
+                    // class for source is null on a parent query being loaded
                     long sourceClassId = 0;
                     // "0" is treated the same as no source address; sourceClassId then stays 0.
                     if (StringUtils.IsNotNullOrEmpty(strSourceDottedAddress) && !strSourceDottedAddress.Equals("0"))
