@@ -355,8 +355,8 @@ namespace Meldanix.Canvas.Services
       ReverseKeysetLookupExclusionList configurations = ReverseKeysetLookupExclusion.GetReverseKeysetLookupExclusions(this.Session.DataSourceName);
       // "chkExcls" is true when any exclusion exists for the data source, whatever configuration
       // it belongs to.
-      int num1 = configurations != null ? (configurations.Count > 0 ? 1 : 0) : 0;
-      bool hasExclusions = num1 != 0;
+      int anyExclusions = configurations != null ? (configurations.Count > 0 ? 1 : 0) : 0;
+      bool hasExclusions = anyExclusions != 0;
       bool hasRows = false;
       bool allowExpensiveQuery = this.GetRequestProperty("allowExpensiveQuery", false);
       // Keysets that are not standard, chart, medical record or master patient index based always

@@ -417,9 +417,9 @@ namespace Meldanix.Canvas.Services
                 IEnumerable<Int64> docIDs = context.Storage.StoredDocIDsWithBatchIDs.Keys;
                 // The two flags passed to NotifyAcquisitionComplete: whether the scan targets an
                 // existing batch (BatchID > 0) and whether the operation is Index.
-                Boolean flag = context.Storage.ScanStart.BatchID > 0L;
-                Boolean flag2 = context.Storage.ScanStart.ScanOperation == ScanOperation.Index;
-                BatchProcessService.NotifyAcquisitionComplete(this.Session, batch, docIDs, flag, flag2);
+                Boolean addsToExistingBatch = context.Storage.ScanStart.BatchID > 0L;
+                Boolean isIndexOperation = context.Storage.ScanStart.ScanOperation == ScanOperation.Index;
+                BatchProcessService.NotifyAcquisitionComplete(this.Session, batch, docIDs, addsToExistingBatch, isIndexOperation);
                 var scanCompletedMessage = new ScanCompletedMessage
                 {
                     ScanWasSuccessful = true,

@@ -53,10 +53,10 @@ namespace Meldanix.Core.Compatibility
 			{
 				case "compounddocument":
 					{
-						PageDataList list1 = document.MarkUpData;
+						PageDataList markupData = document.MarkUpData;
 						// The whole markup data list becomes a single element, not one element per
 						// page.
-						ElementProviderUtility<Telement, Telementlist>.CreateElement(session, list1, list);
+						ElementProviderUtility<Telement, Telementlist>.CreateElement(session, markupData, list);
 						break;
 					}
 

@@ -1155,8 +1155,8 @@ namespace Meldanix.Core.Text
 
 			if (m.Success)
 			{
-				string str1 = m.Groups["fnumber"].Captures[0].Value.Trim();
-				string rv = discoverFormat(str1, 0); // This method builds the digit pattern of the number, It also sets _lowEnd == lowest end of search term
+				string lowNumber = m.Groups["fnumber"].Captures[0].Value.Trim();
+				string rv = discoverFormat(lowNumber, 0); // This method builds the digit pattern of the number, It also sets _lowEnd == lowest end of search term
 				if (String.IsNullOrEmpty(rv))
 				{
 					_skipSearch = true;
@@ -1164,12 +1164,12 @@ namespace Meldanix.Core.Text
 				}
 				_lowOp = operators[m.Groups["operator"].Captures[0].Value];
 				var con = m.Groups["connector"];
-				string str2 = null;
+				string highNumber = null;
 				if (con.Success) // If the connectors aren't blank ; example 9510380-1 Or 9510380-2
 				{
 					setConnector(con.Value.Trim());
-					str2 = m.Groups["fnumber"].Captures[1].Value.Trim();
-					string rv2 = discoverFormat(str2, 1); // This method builds the digit pattern of the number, It also sets _highEnd == highest end of search term
+					highNumber = m.Groups["fnumber"].Captures[1].Value.Trim();
+					string rv2 = discoverFormat(highNumber, 1); // This method builds the digit pattern of the number, It also sets _highEnd == highest end of search term
 					// A "to" range needs both numbers in the same layout, e.g. "9510380-1 To
 					// 9510380-20" fails because the digit patterns differ, and the search is
 					// skipped.
@@ -1183,7 +1183,7 @@ namespace Meldanix.Core.Text
 				}
 
 				// This is the maximum size of the search expression in bytes, This adds 1 byte to avoid a pathological case. string.EndsWith(String.Empty) == true 
-				_copySizeBytes = (short)(_encoding.GetByteCount("0" + str1));
+				_copySizeBytes = (short)(_encoding.GetByteCount("0" + lowNumber));
 
 				if (_lowOp == Operator.None || _lowOp == Operator.Equals)
 				{
@@ -1191,11 +1191,11 @@ namespace Meldanix.Core.Text
 					{
                         // An exact formatted number is matched literally and must be delimited by
                         // whitespace, a bracket or the line ends.
-                        return @"(?<=\s|\[|\(|\{|^)" + Regex.Escape(str1) + @"(?=\s|\)|\}|\]|$)";
+                        return @"(?<=\s|\[|\(|\{|^)" + Regex.Escape(lowNumber) + @"(?=\s|\)|\}|\]|$)";
                     }
 				}
 				if (_connector == Connector.And || _connector == Connector.Or)
-					return "(?<=\\s|\\[|\\(|\\{|^)(" + Regex.Escape(str1) + @"|" + Regex.Escape(str2) + @")(?=\s|\)|\}|\]|$)";
+					return "(?<=\\s|\\[|\\(|\\{|^)(" + Regex.Escape(lowNumber) + @"|" + Regex.Escape(highNumber) + @")(?=\s|\)|\}|\]|$)";
 				else
 					return "(?<=\\s|\\[|\\(|\\{|^)" + rv + @"(?=\s|\)|\}|\]|$)";
 			}

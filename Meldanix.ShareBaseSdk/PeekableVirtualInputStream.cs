@@ -58,11 +58,11 @@ namespace Meldanix.ShareBaseSdk
                 _peekaboo = null;
                 index = 1;
             }
-            int num2 = _stream.Read(buffer, offset + index, num - index);
+            int bytesRead = _stream.Read(buffer, offset + index, num - index);
             // Position counts the peeked byte only when Read delivers it, never when Peek buffers
             // it, so Peek does not change Position.
-            _position = _position + num2 + index;
-            return num2 + index;
+            _position = _position + bytesRead + index;
+            return bytesRead + index;
         }
 
         public int Peek()

@@ -72,8 +72,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
             {
                 results.TruncateTextFields = _rptProcessor.TruncateHTMLText;
                 HTMLGenerator gen = new HTMLGenerator(_rptProcessor.DataObjectHelper, results, _filterQuery, -1, updateLatest, "", this.UPopLinks);
-                string str1 = gen.ToHTML(false, false);
-                sbCurrent.Append(str1);
+                sbCurrent.Append(gen.ToHTML(false, false));
             }
         }
 

@@ -1080,10 +1080,10 @@ namespace Meldanix.WorkView.Core.Services
                             IFilterQuery query = _dataObjectHelper.ServiceAccess.FilterQueryService.CreateFilterQuery(new Meldanix.WorkView.Core.FilterQuery.CreateFilterQueryProps(session, filter, 0L, itmDocID));
                             if (wvObject != null && _notification.TestType == NotificationTestType.FilterRelatedExists)
                             {
-                                IObject obj2 = (IObject)wvObject;
-                                if (obj2.ClassID != 0)
+                                IObject relatedObject = (IObject)wvObject;
+                                if (relatedObject.ClassID != 0)
                                 {
-                                    query.ConstrainToRelatedObject(obj2.ClassID, itmDocID);
+                                    query.ConstrainToRelatedObject(relatedObject.ClassID, itmDocID);
                                 }
                             }
                             else if (_notification.TestType == NotificationTestType.FilterExists)

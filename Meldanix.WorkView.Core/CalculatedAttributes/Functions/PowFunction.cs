@@ -21,9 +21,9 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
 
             // Unparsable text becomes 0, so a bad base gives 0 and a bad exponent gives 1; parsing
             // follows the current culture.
-            double.TryParse(System.Convert.ToString(functionParams[0]), out double num);
-            double.TryParse(System.Convert.ToString(functionParams[1]), out double num2);
-            return Math.Pow(num, num2);
+            double.TryParse(System.Convert.ToString(functionParams[0]), out double baseValue);
+            double.TryParse(System.Convert.ToString(functionParams[1]), out double exponent);
+            return Math.Pow(baseValue, exponent);
         }
     }
 }

@@ -20,14 +20,14 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
             }
 
             // Unconvertible divisors become 0 and are caught by the zero test.
-            decimal num2 = EquationProcessor.ConvertToDecimal(functionParams[1], 0.0M);
-            if (num2 == 0.0M)
+            decimal divisor = EquationProcessor.ConvertToDecimal(functionParams[1], 0.0M);
+            if (divisor == 0.0M)
             {
                 // The exception is returned as the value, not thrown.
                 return new Exception("Divide by zero detected while executing Remainder function.");
             }
             // The sign follows the dividend; for example -7 % 3 gives -1.
-            return System.Convert.ToDecimal(functionParams[0]) % num2;
+            return System.Convert.ToDecimal(functionParams[0]) % divisor;
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
                 return this.DefaultValue;
             }
 
-            double.TryParse(System.Convert.ToString(functionParams[0]), out double num);
+            double.TryParse(System.Convert.ToString(functionParams[0]), out double number);
             int.TryParse(System.Convert.ToString(functionParams[1]), out int decimalPlace);
             // The exception is returned as the value, not thrown.
             if (decimalPlace < 0)
@@ -30,9 +30,9 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
             // Truncating at one extra place keeps float noise from pushing exact values up; for
             // example 2.11 with 1 place becomes 2.11 then ceiling(21.1) / 10 = 2.2.
             double value = Math.Pow(10.0D, System.Convert.ToDouble(decimalPlace + 1));
-            double num3 = Math.Truncate(num * value) / value;
+            double truncated = Math.Truncate(number * value) / value;
             double value2 = Math.Pow(10.0D, System.Convert.ToDouble(decimalPlace));
-            return System.Convert.ToDecimal(Math.Ceiling(System.Convert.ToDouble(num3) * value2) / value2);
+            return System.Convert.ToDecimal(Math.Ceiling(System.Convert.ToDouble(truncated) * value2) / value2);
         }
     }
 }

@@ -80,9 +80,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 					{
 						continue;
 					}
-					ItemID[] array = (ItemID[])value;
-					ItemID[] array2 = array;
-					foreach (ItemID itemID2 in array2)
+					ItemID[] itemIDs = (ItemID[])value;
+					foreach (ItemID itemID2 in itemIDs)
 					{
 						UpdateRepositoryItemIDWithAllocatedDatabaseID(context, itemID2);
 					}

@@ -36,9 +36,9 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView.Utilities
             {
                 System.Collections.Generic.IDictionary<string, object> operationsHolder = expandoObjectDictionary[key] as System.Collections.Generic.IDictionary<string, object>;
                 //Rule Operations
-                foreach (object obj1 in operationsHolder[OPERATIONS] as System.Collections.Generic.IEnumerable<object>)
+                foreach (object operationObject in operationsHolder[OPERATIONS] as System.Collections.Generic.IEnumerable<object>)
                 {
-                    System.Collections.Generic.IDictionary<string, object> operation = obj1 as System.Collections.Generic.IDictionary<string, object>;
+                    System.Collections.Generic.IDictionary<string, object> operation = operationObject as System.Collections.Generic.IDictionary<string, object>;
                     //Used to find the operation type that belongs to this rule, this contains the attribute id mappings.
                     object operationType = operation[TYPE];
                     object properties = operation[PROPERTIES];
