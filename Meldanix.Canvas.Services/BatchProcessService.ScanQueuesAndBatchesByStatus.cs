@@ -142,8 +142,8 @@ namespace Meldanix.Canvas.Services
 			long maxBatchNum = GetRequestProperty("maxbatchnum", (long)0);
 			string batchName = GetRequestProperty("batchname", string.Empty);
 			string queueName = GetRequestProperty("queueName", string.Empty);
-			bool getDocCounts = GetRequestProperty("getDocCounts", (bool)true);
-			bool returnLockData = GetRequestProperty("returnLockData", (bool)true);
+			bool getDocCounts = GetRequestProperty("getDocCounts", true);
+			bool returnLockData = GetRequestProperty("returnLockData", true);
 
 			//If they didn't supply a Queue go get them all.
 			if (queueID > 0)

@@ -1266,7 +1266,7 @@ namespace Meldanix.Workflow.Core
 					{
 						if (!dictionary.Keys.Contains(portfolioRelationID))
 						{
-							workflowTrace.Write(WorkflowTraceLevel.Information, string.Format("Relation Id {0} not found in portfolio {1}", portfolioRelationID, ((object)portfolioType).ToString()));
+							workflowTrace.Write(WorkflowTraceLevel.Information, string.Format("Relation Id {0} not found in portfolio {1}", portfolioRelationID, portfolioType.ToString()));
 						}
 					}
 				}
@@ -1437,7 +1437,7 @@ namespace Meldanix.Workflow.Core
 					{
 						item.SetBlank();
 						result = true;
-						_queueFacade.WorkflowTraceProvider.GetWorkflowTrace(session).Write(WorkflowTraceLevel.All, string.Format("Assignee name keyword of type {0} removed from item {1} in queue {2}", ((object)keywordType).ToString(), workItem.IdentificationStringLong, this));
+						_queueFacade.WorkflowTraceProvider.GetWorkflowTrace(session).Write(WorkflowTraceLevel.All, string.Format("Assignee name keyword of type {0} removed from item {1} in queue {2}", keywordType.ToString(), workItem.IdentificationStringLong, this));
 					}
 					if (!deleteAllOfType && result)
 					{

@@ -109,7 +109,7 @@ namespace Meldanix.Applications.PlanReview.Data
                                                                     .EndScope.And
                                                                     .Column(eplandoc.Columns.ISPUBLISHED)
                                                                             .Equals
-                                                                            .ConstantValue((int)0).EndQuery;
+                                                                            .ConstantValue(0).EndQuery;
 
         /// <summary>
         /// Same as the unpublished delete, but without the ISPUBLISHED filter, so published Markup
@@ -753,7 +753,7 @@ namespace Meldanix.Applications.PlanReview.Data
                                                 .Where.Column(itemdata.Columns.STATUS)
                                                         .NotEquals.ConstantValue(DocumentStatus.Online)
                                                             .Or.Column(eplandoc.Columns.DELETEDITEM)
-                                                                .NotEquals.ConstantValue((int)0)
+                                                                .NotEquals.ConstantValue(0)
                                                 .EndQuery;
 
         /// <summary>
@@ -1208,7 +1208,7 @@ namespace Meldanix.Applications.PlanReview.Data
 
             JoinWhereClause extAcctWhereClause = new JoinWhereClause();
             // User 0 is excluded from every external account list.
-            extAcctWhereClause.Add(userJt[ecuser.Columns.ECUSERNUM], (int)0, Meldanix.Data.Operator.NotEqualTo);
+            extAcctWhereClause.Add(userJt[ecuser.Columns.ECUSERNUM], 0, Meldanix.Data.Operator.NotEqualTo);
 
             JoinOrderClause extAcctOrderClause = new JoinOrderClause();
             extAcctOrderClause.Add(userJt[ecuser.Columns.ECUSERNAME]);
@@ -1237,9 +1237,9 @@ namespace Meldanix.Applications.PlanReview.Data
             planExternalAccountsJoin.AddSelectColumns(userJt.Columns);
 
             JoinWhereClause extAcctWhereClause = new JoinWhereClause();
-            extAcctWhereClause.Add(userJt[ecuser.Columns.ECUSERNUM], (int)0, Meldanix.Data.Operator.NotEqualTo);
+            extAcctWhereClause.Add(userJt[ecuser.Columns.ECUSERNUM], 0, Meldanix.Data.Operator.NotEqualTo);
             // Active accounts are those with DELETEDITEM 0.
-            extAcctWhereClause.Add(userJt[ecuser.Columns.DELETEDITEM], (int)0, Meldanix.Data.Operator.EqualTo);
+            extAcctWhereClause.Add(userJt[ecuser.Columns.DELETEDITEM], 0, Meldanix.Data.Operator.EqualTo);
 
             JoinOrderClause extAcctOrderClause = new JoinOrderClause();
             extAcctOrderClause.Add(userJt[ecuser.Columns.ECUSERNAME]);
@@ -1264,10 +1264,10 @@ namespace Meldanix.Applications.PlanReview.Data
             planExternalAccountsJoin.AddSelectColumns(userJt.Columns);
 
             JoinWhereClause extAcctWhereClause = new JoinWhereClause();
-            extAcctWhereClause.Add(userJt[ecuser.Columns.ECUSERNUM], (int)0, Meldanix.Data.Operator.NotEqualTo);
+            extAcctWhereClause.Add(userJt[ecuser.Columns.ECUSERNUM], 0, Meldanix.Data.Operator.NotEqualTo);
             // Inactive accounts are those with DELETEDITEM 1, matching what
             // UpdateUserToggleIsActive writes.
-            extAcctWhereClause.Add(userJt[ecuser.Columns.DELETEDITEM], (int)1, Meldanix.Data.Operator.EqualTo);
+            extAcctWhereClause.Add(userJt[ecuser.Columns.DELETEDITEM], 1, Meldanix.Data.Operator.EqualTo);
 
             JoinOrderClause extAcctOrderClause = new JoinOrderClause();
             extAcctOrderClause.Add(userJt[ecuser.Columns.ECUSERNAME]);

@@ -25,7 +25,7 @@ namespace Meldanix.Core.Configuration.Repository.Items
 			WhereClause whereClause = BuildInitialSerializeWhereClause(context);
 			// Keeps only rows whose ISKEYTYPEGROUP is non-zero, the opposite of the filter in
 			// KeywordSetHandler, so no keyword set is exported by both handlers.
-			whereClause.Add(keywordset.Columns.ISKEYTYPEGROUP, (int)0, Operator.NotEquals);
+			whereClause.Add(keywordset.Columns.ISKEYTYPEGROUP, 0, Operator.NotEquals);
 
 			foreach (keywordset dbObject in dataAccess.LoadAll2<keywordset>(whereClause))
 			{

@@ -21,7 +21,7 @@ namespace Meldanix.Core.Configuration.Repository.Items
 			WhereClause whereClause = BuildInitialSerializeWhereClause(context);
 			// Keeps only rows whose ISKEYTYPEGROUP is zero; the non-zero rows are exported by
 			// KeywordRecordTypeHandler.
-			whereClause.Add(keywordset.Columns.ISKEYTYPEGROUP, (int)0, Operator.Equals);
+			whereClause.Add(keywordset.Columns.ISKEYTYPEGROUP, 0, Operator.Equals);
 
             //Licensing filters
             KeysetList rights = Keyset.GetKeysets(session);
