@@ -45,16 +45,14 @@ namespace FenteLor.DynamicDataObjectsBuilders
         {
             Guard.VerifyArgumentNotNull(keytypetable, nameof(keytypetable));
 
-            var obj = new dyn_keyitem(keytypetable);
-            return obj;
+            return new dyn_keyitem(keytypetable);
         }
 
         internal virtual DataObject BuildFolderObject(keytypetable keytypetable)
         {
             Guard.VerifyArgumentNotNull(keytypetable, nameof(keytypetable));
 
-            var obj = new dyn_folderkey(keytypetable);
-            return obj;
+            return new dyn_folderkey(keytypetable);
         }
 
         internal virtual DataObject BuildKeyTableObject(keytypetable keytypetable)

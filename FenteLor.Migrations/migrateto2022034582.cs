@@ -147,8 +147,7 @@ namespace FenteLor.Migrations
             IEnumerable<AggregateDataObject> codedEntriesToCheck =
                 context.Execute(_getUniqueCodedEntriesWithTypes, validEntryTypesInClauseList);
 
-            IEnumerable<htmltransallowlist> allowlistItemsFromCodedEntryMap = getHtmlTransAllowlistItemsFromCodedEntryMaps(codedEntriesToCheck);
-            return allowlistItemsFromCodedEntryMap;
+            return getHtmlTransAllowlistItemsFromCodedEntryMaps(codedEntriesToCheck);
         }
 
         private bool isHtmlEntityMatching(htmltransallowlist item1, htmltransallowlist item2)

@@ -480,8 +480,7 @@ namespace FenteLor
                 new ColumnDefinition("RTRIM(NLS_UPPER(" + columnName + "))", dbDataType, attrLength, "_" + classID) :
                 currentCd;
             // The index name has only the attribute id in it, for example "i_42", and no class id.
-            var idx = new IndexDefinition("i_" + attributeId, new ColumnDefinition[] { indexColumn }, DbSpace.Index);
-            return idx;
+            return new IndexDefinition("i_" + attributeId, new ColumnDefinition[] { indexColumn }, DbSpace.Index);
         }
 
         /// <summary>

@@ -363,8 +363,7 @@ namespace FenteLor
 
 			// The table is placed in the data space and tied to this type, so the row mapper can
 			// build ecpurchasejob instances from it.
-			var def = new TableDefinition( "ecpurchasejob", columns, indexes, DbSpace.Data, typeof( ecpurchasejob ), "dranerel" );
-			return def;
+			return new TableDefinition( "ecpurchasejob", columns, indexes, DbSpace.Data, typeof( ecpurchasejob ), "dranerel" );
 		}
 		#endregion Table Information
 	}

@@ -170,8 +170,7 @@ namespace FenteLor
 							new IndexDefinition( "ecpurchasejoblineitem1", new ColumnDefinition[] { columns[ 0 ] }, DbSpace.Data )
 						};
 
-			var def = new TableDefinition( "ecpurchasejoblineitem", columns, indexes, DbSpace.Data, typeof( ecpurchasejoblineitem ), "dranerel" );
-			return def;
+			return new TableDefinition( "ecpurchasejoblineitem", columns, indexes, DbSpace.Data, typeof( ecpurchasejoblineitem ), "dranerel" );
 		}
 		#endregion Table Information
 	}

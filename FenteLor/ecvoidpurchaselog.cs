@@ -25,8 +25,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] indexes = new Meldanix.Data.IndexDefinition[]{new Meldanix.Data.IndexDefinition("ecvoidpurchaselog1", new Meldanix.Data.ColumnDefinition[]{columns[0]}, Meldanix.Data.DbSpace.MELDANIX_DOCDATA)};
             // This table and its index are placed in MELDANIX_DOCDATA, unlike the link tables in
             // the system data space.
-            Meldanix.Data.TableDefinition tdef = new Meldanix.Data.TableDefinition("ecvoidpurchaselog", columns, indexes, Meldanix.Data.DbSpace.MELDANIX_DOCDATA, typeof(ecvoidpurchaselog), "dranerel");
-            return tdef;
+            return new Meldanix.Data.TableDefinition("ecvoidpurchaselog", columns, indexes, Meldanix.Data.DbSpace.MELDANIX_DOCDATA, typeof(ecvoidpurchaselog), "dranerel");
         }
 
         protected internal override Meldanix.Data.TableDefinition GetTableDefinition()

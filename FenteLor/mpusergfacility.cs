@@ -130,8 +130,7 @@ namespace FenteLor {
                 new D.IndexDefinition("mpusergfacility1", new D.ColumnDefinition[] { columns[1], columns[0], }, D.DbSpace.Medical ),
                 new D.IndexDefinition("mpusergfacility3", new D.ColumnDefinition[] { columns[4], }, D.DbSpace.Medical ),
             };
-            var tableDef = new D.TableDefinition("mpusergfacility", columns, indexes, Meldanix.Data.DbSpace.Medical, typeof(mpusergfacility),schemaName: "dranerel" );
-            return tableDef;
+            return new D.TableDefinition("mpusergfacility", columns, indexes, Meldanix.Data.DbSpace.Medical, typeof(mpusergfacility),schemaName: "dranerel" );
         }
         #endregion
     }

@@ -126,8 +126,7 @@ namespace FenteLor {
                 new D.IndexDefinition("mpusergfacunit1", new D.ColumnDefinition[] { columns[0], columns[1], columns[2], }, D.DbSpace.Medical ),
                 new D.IndexDefinition("mpusergfacunit3", new D.ColumnDefinition[] { columns[4], }, D.DbSpace.Medical ),
             };
-            var tableDef = new D.TableDefinition("mpusergfacunit", columns, indexes, Meldanix.Data.DbSpace.Medical, typeof(mpusergfacunit),schemaName: "dranerel" );
-            return tableDef;
+            return new D.TableDefinition("mpusergfacunit", columns, indexes, Meldanix.Data.DbSpace.Medical, typeof(mpusergfacunit),schemaName: "dranerel" );
         }
         #endregion
     }

@@ -91,8 +91,7 @@ namespace FenteLor {
             var indexes = new D.IndexDefinition[] {
                 new D.IndexDefinition("mpusergfacunitxfacility1", new D.ColumnDefinition[] { columns[0], }, D.DbSpace.Medical ),
             };
-            var tableDef = new D.TableDefinition("mpusergfacunitxfacility", columns, indexes, Meldanix.Data.DbSpace.Medical, typeof(mpusergfacunitxfacility),schemaName: "dranerel" );
-            return tableDef;
+            return new D.TableDefinition("mpusergfacunitxfacility", columns, indexes, Meldanix.Data.DbSpace.Medical, typeof(mpusergfacunitxfacility),schemaName: "dranerel" );
         }
         #endregion
     }

@@ -91,8 +91,7 @@ namespace FenteLor {
             var indexes = new D.IndexDefinition[] {
                 new D.IndexDefinition("mpusergfacxfacility1", new D.ColumnDefinition[] { columns[0], }, D.DbSpace.Medical ),
             };
-            var tableDef = new D.TableDefinition("mpusergfacxfacility", columns, indexes, Meldanix.Data.DbSpace.Medical, typeof(mpusergfacxfacility),schemaName: "dranerel" );
-            return tableDef;
+            return new D.TableDefinition("mpusergfacxfacility", columns, indexes, Meldanix.Data.DbSpace.Medical, typeof(mpusergfacxfacility),schemaName: "dranerel" );
         }
         #endregion
     }

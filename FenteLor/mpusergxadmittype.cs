@@ -102,8 +102,7 @@ namespace FenteLor {
             var indexes = new D.IndexDefinition[] {
                 new D.IndexDefinition("mpusergxadmittype1", new D.ColumnDefinition[] { columns[1], columns[0], }, D.DbSpace.Medical ),
             };
-            var tableDef = new D.TableDefinition("mpusergxadmittype", columns, indexes, Meldanix.Data.DbSpace.Medical, typeof(mpusergxadmittype),schemaName: "dranerel" );
-            return tableDef;
+            return new D.TableDefinition("mpusergxadmittype", columns, indexes, Meldanix.Data.DbSpace.Medical, typeof(mpusergxadmittype),schemaName: "dranerel" );
         }
         #endregion
     }

@@ -147,8 +147,7 @@ namespace FenteLor {
 			};
 			// Purchases are placed in the DYNTAB storage area, not the MAIN area used by
 			// customers.
-			TableDefinition tableDef = new TableDefinition( "postagepurchase", columns, new IndexDefinition[]{ }, DbSpace.DYNTAB, typeof(postagepurchase), "dranerel" );
-			return tableDef;
+			return new TableDefinition( "postagepurchase", columns, new IndexDefinition[]{ }, DbSpace.DYNTAB, typeof(postagepurchase), "dranerel" );
 		}
 	}
 }

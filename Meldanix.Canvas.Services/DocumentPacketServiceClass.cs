@@ -758,8 +758,7 @@ namespace Meldanix.Canvas.Services
         {
             DocumentPacketModule packetModule = new(Session);
             // Only the completion state is used; progress and cancellation are discarded.
-            bool generationComplete = packetModule.IsGenerationComplete(cacheGuid, out double _, out bool _);
-            return generationComplete;
+            return packetModule.IsGenerationComplete(cacheGuid, out double _, out bool _);
         }
 
         /// <summary>

@@ -1359,8 +1359,7 @@ namespace Meldanix.Core.Batch
         public static Dictionary<long, string> GetLockedBatches(Session session, bool includeCustomQueues)
         {
             var lockManager = new LockManager(session);
-            Dictionary<long, string> listing = lockManager.GetLockedBatches(includeCustomQueues);
-            return listing;
+            return lockManager.GetLockedBatches(includeCustomQueues);
         }
 
 
@@ -1368,8 +1367,7 @@ namespace Meldanix.Core.Batch
         public static Dictionary<long, string> GetLockedDocSets(Session session)
         {
             var lockManager = new LockManager(session);
-            Dictionary<long, string> listing = lockManager.GetLockedDocSets();
-            return listing;
+            return lockManager.GetLockedDocSets();
         }
 
         /// <summary>

@@ -108,8 +108,7 @@ namespace Meldanix.Core.Data
             OrderClause order = new OrderClause();
             order.Add(usergroupxfiletype.Columns.USERGROUPNUM, OrderType.Ascending);
             // A null where clause selects every row for every group.
-            UserGroupFileTypeList utypes = this.NewDataOperation().SelectList<UserGroupFileTypeList>(null, order);
-            return utypes;
+            return this.NewDataOperation().SelectList<UserGroupFileTypeList>(null, order);
         }
 
     }

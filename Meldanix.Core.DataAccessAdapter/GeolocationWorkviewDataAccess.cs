@@ -132,8 +132,7 @@ namespace Meldanix.Core.DataAccessAdapter
     private long ConvertDoubleCoordToLong(double coordinate)
     {
       const double timesTenToTheSixth = 1_000_000;
-      long coordinateConverted = Convert.ToInt64(coordinate * timesTenToTheSixth);
-      return coordinateConverted;
+      return Convert.ToInt64(coordinate * timesTenToTheSixth);
     }
   }
 }

@@ -108,8 +108,7 @@ namespace Meldanix.Core.DataAccessAdapter
             var schemaMPMedia = _context.GetCaptionFileList(mediaID, 4L);
             // Unlike the media file and live stream lists, the caption list is returned without
             // any filtering on IsLive.
-            var list = schemaMPMedia.ConvertTo<mpmediafile, MediaFileList>(_dataSourceName);
-            return list;
+            return schemaMPMedia.ConvertTo<mpmediafile, MediaFileList>(_dataSourceName);
         }
 
         public long GetMediaFileCount(long mediaID)

@@ -72,14 +72,12 @@ namespace Meldanix.Core.DataAccessAdapter
         public bool RemoveEntry(WorkstationMonitor monitorentry)
         {
             // True when the context reports a nonzero count for the removed heartbeat id.
-            bool returnValue = (_context.RemoveEntry(monitorentry.HeartbeatId) != 0);
-            return returnValue;
+            return (_context.RemoveEntry(monitorentry.HeartbeatId) != 0);
         }
 
         public bool ClearOldEntries()
         {
-            bool returnValue = (_context.ClearOldEntries() > 0);
-            return returnValue;
+            return (_context.ClearOldEntries() > 0);
         }
 
         /// <summary>

@@ -682,8 +682,7 @@ namespace Meldanix.Core.DataAccessAdapter
             // Reads always target the BatchDocumentStepSettings contract, whatever type was used
             // when the blob was written.
             var dataConSerializer = new DataContractSerializer(typeof(BatchDocumentStepSettings));
-            var deserializedStepSettings = dataConSerializer.ReadObject(stream);
-            return deserializedStepSettings;
+            return dataConSerializer.ReadObject(stream);
         }
         public virtual void WriteObject(Type type,Stream stream, object graph)
         {

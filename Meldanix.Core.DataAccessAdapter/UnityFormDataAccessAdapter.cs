@@ -225,8 +225,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public DataObjectList<ufsigfields> GetSignatureFields(long ufFormNum, long formRevNum)
         {
             IEnumerable<ufsigfields> aggregateDOList = this._context.GetSignatureFieldsByFormNumAndRevisionNum(ufFormNum, formRevNum);
-            DataObjectList<ufsigfields> dataObjectList = aggregateDOList.ConvertTo<ufsigfields, DataObjectList<ufsigfields>>(this._dataSourceName);
-            return dataObjectList;
+            return aggregateDOList.ConvertTo<ufsigfields, DataObjectList<ufsigfields>>(this._dataSourceName);
         }
 
         /// <summary>
@@ -238,8 +237,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public DataObjectList<ufsecurity> GetFormSecurityFormIDandFormRev(long formNum, long revNum)
         {
             var aggregateDOList = this._context.GetAllFieldsSecurityRightByFormNumAndRevisionNum(formNum, revNum);
-            DataObjectList<ufsecurity> dataObjectList = aggregateDOList.ConvertTo<ufsecurity, DataObjectList<ufsecurity>>(this._dataSourceName);
-            return dataObjectList;
+            return aggregateDOList.ConvertTo<ufsecurity, DataObjectList<ufsecurity>>(this._dataSourceName);
         }
 
         /// <summary>
@@ -287,8 +285,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public DataObjectList<uffieldvisual> GetFieldVisuals(long formNum, long revNum)
         {
             var aggregateDOList = this._context.GetFieldVisualsByFormNumAndRevisionNum(formNum, revNum);
-            DataObjectList<uffieldvisual> dataObjectList = aggregateDOList.ConvertTo<uffieldvisual, DataObjectList<uffieldvisual>>(this._dataSourceName);
-            return dataObjectList;
+            return aggregateDOList.ConvertTo<uffieldvisual, DataObjectList<uffieldvisual>>(this._dataSourceName);
         }
 
         /// <summary>
@@ -300,8 +297,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public DataObjectList<ufattachxdoctype> GetConfiguredAttachedDocuments(long formNum, long revNum)
         {
             var aggregateDOList = this._context.GetConfiguredAttachedDocumentsByFormNumAndRevisionNum(formNum, revNum);
-            DataObjectList<ufattachxdoctype> dataObjectList = aggregateDOList.ConvertTo<ufattachxdoctype, DataObjectList<ufattachxdoctype>>(this._dataSourceName);
-            return dataObjectList;
+            return aggregateDOList.ConvertTo<ufattachxdoctype, DataObjectList<ufattachxdoctype>>(this._dataSourceName);
         }
 
         /// <summary>
@@ -313,8 +309,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public DataObjectList<ufattachmapping> GetMappedAttachmentKeywords(long formNum, long revNum)
         {
             var aggregateDOList = this._context.GetAttachmentKeywordMappingByFormNumAndRevisionNum(formNum, revNum);
-            DataObjectList<ufattachmapping> dataObjectList = aggregateDOList.ConvertTo<ufattachmapping, DataObjectList<ufattachmapping>>(this._dataSourceName);
-            return dataObjectList;
+            return aggregateDOList.ConvertTo<ufattachmapping, DataObjectList<ufattachmapping>>(this._dataSourceName);
         }
 
         /// <summary>
@@ -459,8 +454,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public DataObjectList<uffield> GetApplicationEnablerFormFieldsByFormIDandFormRev(long formNum, long revNum)
         {
             var aggregateDOList = this._context.GetFormFieldsByFormNumAndRevisionNumAndFieldSource(formNum, revNum, (long)FieldSource.Application);
-            DataObjectList<uffield> dataObjectList = aggregateDOList.ConvertTo<uffield, DataObjectList<uffield>>(this._dataSourceName);
-            return dataObjectList;
+            return aggregateDOList.ConvertTo<uffield, DataObjectList<uffield>>(this._dataSourceName);
         }
 
         /// <summary>
@@ -495,8 +489,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public DataObjectList<ufaction> GetFormActionsByFormIDandFormRev(long formNum, long revNum)
         {
             var aggregateDOList = this._context.GetFormActionsByFormNumAndRevisionNum(formNum, revNum);
-            DataObjectList<ufaction> dataObjectList = aggregateDOList.ConvertTo<ufaction, DataObjectList<ufaction>>(this._dataSourceName);
-            return dataObjectList;
+            return aggregateDOList.ConvertTo<ufaction, DataObjectList<ufaction>>(this._dataSourceName);
         }
 
         /// <summary>
@@ -545,15 +538,13 @@ namespace Meldanix.Core.DataAccessAdapter
         private DataObjectList<itemlc> getLegacyWorkItemInLifecycleCollection(long documentID)
         {
             var aggregateDOList = this._context.GetLegacyWorkItems(documentID, (long)LegacyWorkItemStatus.Active);
-            DataObjectList<itemlc> dataObjectList = aggregateDOList.ConvertTo<itemlc, DataObjectList<itemlc>>(this._dataSourceName);
-            return dataObjectList;
+            return aggregateDOList.ConvertTo<itemlc, DataObjectList<itemlc>>(this._dataSourceName);
         }
 
         private DataObjectList<workitemlc> getWorkItemInLifecycleCollection(long contentID, long classID, WorkItemType contentType)
         {
             var aggregateDOList = this._context.GetGenericWorkItemsByUniqueContentNum(contentID, (long)contentType);
-            DataObjectList<workitemlc> dataObjectList = aggregateDOList.ConvertTo<workitemlc, DataObjectList<workitemlc>>(this._dataSourceName);
-            return dataObjectList;
+            return aggregateDOList.ConvertTo<workitemlc, DataObjectList<workitemlc>>(this._dataSourceName);
         }
 
         /// <summary>

@@ -81,8 +81,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public EvaluatorList GetEvaluatorsBySourceStepInOrder(long sourceStepID)
         {
             var query = _context.GetEvaluatorsBySourceStepInOrder(sourceStepID);
-            var dataObjectList = query.ConvertTo<statusevaluator, EvaluatorList>(_dataSourceName, thisSession: _session);
-            return dataObjectList;
+            return query.ConvertTo<statusevaluator, EvaluatorList>(_dataSourceName, thisSession: _session);
         }
 
         public EvaluatorList GetEvaluatorsByTargetStep(long targetStepID)

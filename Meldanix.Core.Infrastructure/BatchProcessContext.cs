@@ -44,8 +44,7 @@ namespace Meldanix.Core.Infrastructure
         #endregion
         public IEnumerable<parsefiledesc> GetBatchProcessors()
         {
-            IEnumerable<parsefiledesc> results = _context.Execute(_getParseFileDescList).Select(x => x.GetDataObject<parsefiledesc>());
-            return results;
+            return _context.Execute(_getParseFileDescList).Select(x => x.GetDataObject<parsefiledesc>());
         }
         public parsedqueue GetBatchByID(long batchID)
         {

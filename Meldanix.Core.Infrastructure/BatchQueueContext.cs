@@ -58,8 +58,7 @@ namespace Meldanix.Core.Infrastructure
         #endregion
         public IEnumerable<scanqueue> GetScanQueues(long queueId)
         {
-            IEnumerable<scanqueue> results = _context.Execute(_getAllScanQueuesQuery, queueId).Select(x => x.GetDataObject<scanqueue>());
-            return results;
+            return _context.Execute(_getAllScanQueuesQuery, queueId).Select(x => x.GetDataObject<scanqueue>());
         }
 
         public scanqueue GetScanQueueByID(long scanQueueID)

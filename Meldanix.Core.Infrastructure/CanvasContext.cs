@@ -165,8 +165,7 @@ namespace Meldanix.Core.Infrastructure
 
         public long DeleteOption(string optionName, long userName)
         {
-            var result = _context.Execute(_deleteOption, optionName, userName);
-            return result;
+            return _context.Execute(_deleteOption, optionName, userName);
         }
 
         private static IQuery _getUserOptionProperties = Select

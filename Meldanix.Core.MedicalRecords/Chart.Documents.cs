@@ -627,16 +627,14 @@ namespace Meldanix.Core.MedicalRecords
         {
             checkAccess();
             var dataAccess = new ChartDataAccess(Session);
-            GenericDataObjectList list = dataAccess.GetNonCompleteCodingDocumentsForOtherTabGeneric(this, userID);
-            return list;
+            return dataAccess.GetNonCompleteCodingDocumentsForOtherTabGeneric(this, userID);
         }
 
         internal GenericDataObjectList GetNonCompleteCodingDocumentsForPersonalTabGeneric(long userID)
         {
             checkAccess();
             var dataAccess = new ChartDataAccess(Session);
-            GenericDataObjectList list = dataAccess.GetNonCompleteCodingDocumentsForPersonalTabGeneric(this, userID);
-            return list;
+            return dataAccess.GetNonCompleteCodingDocumentsForPersonalTabGeneric(this, userID);
         }
 
         internal GenericDataObjectList GetDocumentsForOtherTabGeneric(long userID)

@@ -1211,8 +1211,7 @@ namespace Meldanix.Core.MedicalRecords
         public static ChartDeficiencyList GetDeficienciesForReanalysisDeficiencyView(Session session, long chartID)
         {
             ChartDeficiencyDataAccess dataAccess = new ChartDeficiencyDataAccess(session);
-            ChartDeficiencyList deficiencyList = dataAccess.GetDeficienciesForReanalysisDeficiencyView(chartID);
-            return deficiencyList;
+            return dataAccess.GetDeficienciesForReanalysisDeficiencyView(chartID);
         }
 
         /// <summary>
@@ -1224,8 +1223,7 @@ namespace Meldanix.Core.MedicalRecords
         public static ChartDeficiency GetDeficiencyInReanalysisDeficiencyView(Session session, long deficiencyID)
         {
             ChartDeficiencyDataAccess dataAccess = new ChartDeficiencyDataAccess(session);
-            ChartDeficiency chartDeficiency = dataAccess.GetDeficiencyInReanalysisDeficiencyView(deficiencyID);
-            return chartDeficiency;
+            return dataAccess.GetDeficiencyInReanalysisDeficiencyView(deficiencyID);
         }
 
         /// <summary>

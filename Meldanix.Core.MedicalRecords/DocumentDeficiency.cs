@@ -2551,8 +2551,7 @@ namespace Meldanix.Core.MedicalRecords
             // path; DeleteSigned skips the check.
             CheckStatusBeforeDelete();
 
-            bool wasDeleted = DeleteCommon(controlSystem);
-            return wasDeleted;
+            return DeleteCommon(controlSystem);
         }
 
         /// <summary>

@@ -452,8 +452,7 @@ namespace Meldanix.Core.MedicalRecords
 		{
 			var cmd = ChartMetaData.GetChartMetaData( session.DataSourceName )[ ChartMetaDataType.MedicalRecordNumber ];
 			IExternalIDProvider _ILoadExternalID = new LoadExternalIDFromMRN( this, cmd );
-			IMedRecExternalID mrEID = new MedRecExternalIdentifier( _ILoadExternalID );
-			return mrEID;
+			return new MedRecExternalIdentifier( _ILoadExternalID );
 		}
 
 

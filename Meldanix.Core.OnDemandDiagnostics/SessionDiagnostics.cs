@@ -446,8 +446,7 @@ namespace Meldanix.Core.OnDemandDiagnostics
 		{
 			var assembly = System.Reflection.Assembly.GetExecutingAssembly();
 			var fvi = FileVersionInfo.GetVersionInfo(assembly.Location);
-			string version = fvi.FileVersion;
-			return version;
+			return fvi.FileVersion;
 		}
 
 		public static bool ShouldCheckForLogging

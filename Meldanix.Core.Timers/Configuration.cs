@@ -92,8 +92,7 @@ namespace Meldanix.Core.Timers
 		/// </summary>
 		public static Configuration Read(string configFile)
 		{
-            Configuration config = null;
-			return config;
+            return null;
 		}
 
 		public static void Write(string configFile,Configuration config)

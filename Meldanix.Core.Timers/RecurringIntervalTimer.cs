@@ -27,8 +27,7 @@ namespace Meldanix.Core.Timers
 			}
 	        TimeSpan timeSpan=now-LastExecutionTime;
 			double elapsed=timeSpan.TotalSeconds;
-			bool execute=(elapsed>xx && Info.ShouldExecute(now,registration.Info));
-			return execute;
+			return (elapsed>xx && Info.ShouldExecute(now,registration.Info));
 		}
 		#endregion
 	}

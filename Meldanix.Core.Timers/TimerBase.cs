@@ -743,8 +743,7 @@ namespace Meldanix.Core.Timers
 				case typeNotification:
 					return typeNotification;
 				case typeFilterCount:
-					long filterCount = ExecuteFilterForCount(ctx, timerAction.ActionID);
-					return filterCount;
+					return ExecuteFilterForCount(ctx, timerAction.ActionID);
 			}
 			return 0;
 		}

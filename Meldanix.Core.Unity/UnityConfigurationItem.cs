@@ -328,8 +328,7 @@ namespace Meldanix.Core.Unity
 		private static IList<UnityConfigurationItem> GetItems(Session session, long scopeId)
 		{
 			ConfigurationItemDataAccess cisda = new ConfigurationItemDataAccess(session);
-			IList<UnityConfigurationItem> foundConfigurationItems = cisda.GetConfigurationItemsByScopeId(scopeId);
-			return foundConfigurationItems;
+			return cisda.GetConfigurationItemsByScopeId(scopeId);
 		}
 		#endregion
 

@@ -1012,8 +1012,7 @@ namespace Meldanix.Core
                 isp.FileName = TempFileStorage.GetFullTempFileName("tif");
                 isp.FileType = ImageFileType.Tiff;
                 // The file stream outlives the image; disposing the image does not close it.
-                FileStream stream = image.SaveToFileStream(isp);
-                return stream;
+                return image.SaveToFileStream(isp);
             }
         }
 

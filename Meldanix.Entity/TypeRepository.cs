@@ -1195,8 +1195,7 @@ namespace Meldanix.Entity
 			{
 				qd = this._queryDefinitions[queryName];
 			}
-			Query query = Query.CreateFromQueryDef(this, session, qd, namedParameters);
-			return query;
+			return Query.CreateFromQueryDef(this, session, qd, namedParameters);
 		}
 
 		public Query CreateQueryFromSQL(ISession session, string typeName, string sql)

@@ -34,8 +34,7 @@ namespace Meldanix.Fhir.SmartOnFhir
             // to empty.
             i.Parameters.AddOptional(OidcConstants.TokenRequest.SubjectTokenType, request.SubjectTokenType);
 
-            var evol = await client.RequestTokenAsync(i, cancellationToken).ConfigureAwait(false);
-            return evol;
+            return await client.RequestTokenAsync(i, cancellationToken).ConfigureAwait(false);
         }
         internal static async Task<TokenResponse> RequestJWTBearerTokenAsync(this HttpMessageInvoker client, JWTBearerTokenRequest request, CancellationToken cancellationToken = default)
         {
@@ -47,8 +46,7 @@ namespace Meldanix.Fhir.SmartOnFhir
             i.Parameters.AddRequired("fhir_auth_client_id", request.FhirAuthClientId);
             i.Parameters.AddRequired("fhir_auth_scope", request.FhirAuthScope);
 
-            var evol = await client.RequestTokenAsync(i, cancellationToken).ConfigureAwait(false);
-            return evol;
+            return await client.RequestTokenAsync(i, cancellationToken).ConfigureAwait(false);
         }
 
         internal static async Task<TokenResponse> RequestTokenExchangeTokenAsync(this HttpMessageInvoker client, TokenExchangeTokenRequest request, CancellationToken cancellationToken = default)

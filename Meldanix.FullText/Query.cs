@@ -87,8 +87,7 @@ namespace Meldanix.FullText
             job.IsPreFiltered = isPreFiltered;
             job.CachedDocumentNames = request.DocumentNames;
             job.PagesWithHits = request.PagesWithHits;
-            var results = _engine.Search(job, request.Count, new StandardDocumentSecurityFilter(_session, request));
-            return results;
+            return _engine.Search(job, request.Count, new StandardDocumentSecurityFilter(_session, request));
         }
 
         #endregion

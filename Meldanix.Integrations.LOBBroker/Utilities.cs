@@ -113,8 +113,7 @@ namespace Meldanix.Integrations.LOBBroker
 
                     using (var reader = XmlReader.Create(streamReader, xmlSettings))
                     {
-                        object xmlObj = ser.Deserialize(reader);
-                        return xmlObj;
+                        return ser.Deserialize(reader);
                     }
                 }
             }

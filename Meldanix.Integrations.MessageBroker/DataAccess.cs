@@ -664,8 +664,7 @@ namespace Meldanix.Integrations.MessageBroker
             WhereClause wc = new WhereClause();
             wc.Add(FenteLor.eismbsendqueue.Columns.EISMSGNUM, msgId);
             wc.Add(FenteLor.eismbsendqueue.Columns.STATUS, (int)status);
-            MessageInstance messageInstanceToReturn = NewDataOperation().Select<MessageInstance>(wc);
-            return messageInstanceToReturn;
+            return NewDataOperation().Select<MessageInstance>(wc);
         }
 
         /// <summary>

@@ -478,8 +478,7 @@ namespace Meldanix.Integrations.MessageBroker
             MessageBrokerUtility.VerifyArgumentNotNull(blobnum, "blobnum", blobnum);
 
             DataAccess da = new DataAccess(_dataSourceName);
-            string blobString = da.GetBlobDataAsString(blobnum);
-            return blobString;
+            return da.GetBlobDataAsString(blobnum);
         }
 
         /// <summary>

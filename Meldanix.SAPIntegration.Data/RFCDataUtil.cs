@@ -760,8 +760,7 @@ namespace Meldanix.SAPIntegration.Data
         // match the SAP structure's field order.
         var fieldNameMetadata = table.GetElementMetadata(Convert.ToInt32(fieldName));
         string returnFieldName = fieldNameMetadata.Name;
-        var value = row.GetValue(returnFieldName);
-        return  value;
+        return row.GetValue(returnFieldName);
     }
     #endregion
 

@@ -73,8 +73,7 @@ namespace Meldanix.Scanning.OnBase
                 // intact.
                 using (StreamReader reader = new StreamReader(stream))
                 {
-                    string documentInfoList_Serialized = reader.ReadToEnd();
-                    return documentInfoList_Serialized;
+                    return reader.ReadToEnd();
                 }
             }
         }

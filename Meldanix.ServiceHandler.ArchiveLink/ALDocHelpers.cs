@@ -194,8 +194,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
         {
             System.IO.Stream stream = GetTextDocStream(session, onbaseDocId);
 
-            byte[] bytes = new BinaryReader(stream).ReadBytes(Convert.ToInt32(stream.Length));
-            return bytes;
+            return new BinaryReader(stream).ReadBytes(Convert.ToInt32(stream.Length));
         }
 
     }

@@ -238,8 +238,7 @@ namespace Meldanix.Services
 		/// </summary>
 		public Types.ResponseList DispatchAll(Types.IAuthenticator authenticator, Types.RequestList requestList, out Types.ServiceProfileCollection serviceProfiles)
 		{
-			var responses = dispatchAll((rl, r) => new AuthenticationContext(authenticator, true), requestList, out serviceProfiles);
-			return responses;
+			return dispatchAll((rl, r) => new AuthenticationContext(authenticator, true), requestList, out serviceProfiles);
 		}
 
 		private Types.ResponseList dispatchAll(

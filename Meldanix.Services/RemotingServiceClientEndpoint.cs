@@ -92,8 +92,7 @@ namespace Meldanix.Services
 
                 var finalizationDispatcher = new Dispatcher();
 
-                ResponseList responseList = finalizationDispatcher.DispatchAll(requestList);
-                return responseList;
+                return finalizationDispatcher.DispatchAll(requestList);
             }
             finally
             {

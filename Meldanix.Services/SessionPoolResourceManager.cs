@@ -22,8 +22,7 @@ namespace Meldanix.Services
     public override Session Create()
     {
       // Create the session
-      Session session = Session.Connect(getAuthenticationProperties());
-      return session;
+      return Session.Connect(getAuthenticationProperties());
     }
 
     public override void Destroy(Session pooledObject)

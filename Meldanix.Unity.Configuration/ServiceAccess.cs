@@ -286,8 +286,7 @@ namespace Meldanix.Unity.Configuration
 			request.AddParameter("connectionDescription", description);
 			request.AddParameter("scopeId", scopeId);
 			Response response = executeRequest(request);
-			long psId = Convert.ToInt64(response.Parameters.Values["id"]);
-			return psId;
+			return Convert.ToInt64(response.Parameters.Values["id"]);
 		}
 
         internal void DeleteConnectionString(long id)
@@ -302,8 +301,7 @@ namespace Meldanix.Unity.Configuration
 			Request request = getRequest("TestConnectionInfo");
 			request.AddParameter("id", id);
 			Response response = executeRequest(request);
-			bool value = Convert.ToBoolean(response.Parameters.Values["result"]);
-			return value;
+			return Convert.ToBoolean(response.Parameters.Values["result"]);
 		}
 
         internal void UpdateConnectionString(long id, ConnectionTypeEnum connectionType, string connectionName,
@@ -370,8 +368,7 @@ namespace Meldanix.Unity.Configuration
 			request.AddParameter("desc", desc);
 			request.AddParameter("isMasked", isMasked);
 			Response response = executeRequest(request);
-			long id = Convert.ToInt64(response.Parameters.Values["Id"]);
-			return id;
+			return Convert.ToInt64(response.Parameters.Values["Id"]);
 		}
 
 		internal void DeleteConfigurationItem(long id)

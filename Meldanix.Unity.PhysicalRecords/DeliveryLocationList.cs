@@ -143,8 +143,7 @@ namespace Meldanix.Unity.PhysicalRecords
         /// <inheritdoc />
         public override IEnumerator<DeliveryLocation> GetEnumerator()
         {
-            var cur = GetDeliveryLocationList().GetEnumerator();
-            return cur;
+            return GetDeliveryLocationList().GetEnumerator();
         }
 
         /// <inheritdoc />

@@ -442,8 +442,7 @@ namespace Meldanix.Web.ManagementConsole
             {
                 tabString.Append("\t");
             }
-            XmlWhitespace retVal = parentNode.OwnerDocument.CreateWhitespace(tabString.ToString());
-            return retVal;
+            return parentNode.OwnerDocument.CreateWhitespace(tabString.ToString());
         }
 
         /// <summary>

@@ -1009,8 +1009,7 @@ namespace Meldanix.WorkView.Core
             if (aggregate.AggregateType == AggregateType.DBProduct)
             {
                 var dbProps = OnBaseDatabase.GetOnBaseDatabaseProperties(Session.DataSourceName);
-                string productString = WorkViewUtility.CreateDBAggregateProductString(sourceColumnName, dbProps.DatabaseProvider, string.Format("_{0}", aggregate.ID));
-                return productString;
+                return WorkViewUtility.CreateDBAggregateProductString(sourceColumnName, dbProps.DatabaseProvider, string.Format("_{0}", aggregate.ID));
             }
             else
                 return string.Format("{0}({3}{1}) as \"_{2}\"", func, sourceColumnName, aggregate.ID, funcPrefix);

@@ -617,8 +617,7 @@ namespace Meldanix.WorkView.Core
             // Dots become underscores and a leading underscore is added, so "12.34" maps to the
             // column "_12_34". This is the same "_" + id form used for the plain attribute
             // columns.
-            string alias = "_" + dottedAddress.Replace( ".", "_" );
-            return alias;
+            return "_" + dottedAddress.Replace( ".", "_" );
         }
 
         private void checkForObjectIDAdjustments()

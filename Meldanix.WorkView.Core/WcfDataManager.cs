@@ -228,8 +228,7 @@ namespace Meldanix.WorkView.Core
         {
             XmlDocument serviceXmlDoc = new XmlDocument { XmlResolver = null };
             SecureXmlDocument.SecureLoadXml(serviceXmlDoc, properties.XmlConfigurationString);
-            string serviceClient = serviceXmlDoc.SelectSingleNode(String.Format("/WebServiceInformation/Contracts/Contract[@name = \"{0}\"]", properties.ContractName)).Attributes["serviceClient"].Value;
-            return serviceClient;
+            return serviceXmlDoc.SelectSingleNode(String.Format("/WebServiceInformation/Contracts/Contract[@name = \"{0}\"]", properties.ContractName)).Attributes["serviceClient"].Value;
         }
 
         /// <summary>

@@ -203,8 +203,7 @@ namespace Meldanix.Workflow.Core
 				{
 					if (!_memberUsersByInst.ContainsKey(session.User.InstitutionID))
 					{
-						ICoreObjectList<IUserInfo> users = new CoreObjectList<IUserInfo>();
-						return users;
+						return new CoreObjectList<IUserInfo>();
 					}
 
 					return _memberUsersByInst[session.User.InstitutionID];

@@ -20,8 +20,7 @@ namespace Meldanix.Workflow.Core
         /// <returns></returns>
         public DocumentEventHandler GetDocumentEventHandler()
         {
-            DocumentEventHandler docEventHandler = new DocumentEventHandler(DocumentEventHandler);
-            return docEventHandler;
+            return new DocumentEventHandler(DocumentEventHandler);
         }
 
         /// <summary>

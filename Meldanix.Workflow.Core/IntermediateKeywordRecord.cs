@@ -58,8 +58,7 @@ namespace Meldanix.Workflow.Core
         {
             Guard.DoNotVerify(session);
             var cache = ServiceProvider.GetRequiredService<ISessionCache>();
-            IIntermediateKeywordRecordList list = cache.GetIntermediateKeywordRecords(session);
-            return list;
+            return cache.GetIntermediateKeywordRecords(session);
         }
 
         /// <summary>

@@ -45,8 +45,7 @@ namespace Meldanix.Workflow.Core
             IWCFServiceClientProxyCache wcfServiceClientProxyCache = dataSourceCache.GetWCFServiceClientProxyCache(dataSourceName);
             // The direct cast throws if the data source cache holds a different
             // IWCFServiceClientProxyCache implementation.
-            WCFServiceClientProxyCache result = (WCFServiceClientProxyCache)wcfServiceClientProxyCache;
-            return result;
+            return (WCFServiceClientProxyCache)wcfServiceClientProxyCache;
         } // End:GetCache
 
         /// <summary>

@@ -59,8 +59,7 @@ namespace Meldanix.Workflow.Core
 
             IDataSourceCache dataSourceCache = ServiceProvider.GetRequiredService<IDataSourceCache>();
             IWebServiceClientProxyCache wcfServiceClientProxyCache = dataSourceCache.GetWebServiceClientProxyCache(dataSourceName);
-            WebServiceClientProxyCache result = (WebServiceClientProxyCache)wcfServiceClientProxyCache;
-            return result;
+            return (WebServiceClientProxyCache)wcfServiceClientProxyCache;
         } // End:GetCache
 
         /// <summary>

@@ -1253,8 +1253,7 @@ namespace Meldanix.Workflow.Core
         {
             Guard.DoNotVerify( dataSourceName );
 
-            bool bResult = SystemProperties.GetSystemProperties(dataSourceName).InstitutionLevel > InstitutionLevel.None;
-            return bResult;
+            return SystemProperties.GetSystemProperties(dataSourceName).InstitutionLevel > InstitutionLevel.None;
         }
 
 
@@ -1304,8 +1303,7 @@ namespace Meldanix.Workflow.Core
             var docType = DocumentType.FromID( session.DataSourceName, documentTypeID );
             Guard.VerifyArgumentNotNull( docType, "documentTypeID" );
 
-            KeywordRecordList keyRecordList = GetKeywordRecordsFromElementList_WithSIKGConversion( session, docType, elementList, isLocalized );
-            return keyRecordList;
+            return GetKeywordRecordsFromElementList_WithSIKGConversion( session, docType, elementList, isLocalized );
         }
 
         /// <summary>

@@ -850,8 +850,7 @@ namespace Meldanix.Applications.Sharepoint.Services
 
         public ElementList GetBlaqApplications()
         {
-            ElementList result = new QueueManager(_session).GetApplicationList();
-            return result;
+            return new QueueManager(_session).GetApplicationList();
         }
 
         /// <summary>

@@ -77,8 +77,7 @@ namespace Meldanix.Applications.Web.ConnectionStrings
       // is not validated.
       string format = string.Format("Data Source={0}; User Id= /", dataSource);
 
-      OnbaseConnectionString connection = new OnbaseConnectionString(Name, providerName, format, format);
-      return connection;
+      return new OnbaseConnectionString(Name, providerName, format, format);
     }
 
     private OnbaseConnectionString createIntegratedSecurityConnectionString(string dataSource, string additionalOptions)
@@ -88,8 +87,7 @@ namespace Meldanix.Applications.Web.ConnectionStrings
 
       validateConnectionStringOptions(format);
 
-      OnbaseConnectionString connection = new OnbaseConnectionString(Name, providerName, format, format, additionalOptions);
-      return connection;
+      return new OnbaseConnectionString(Name, providerName, format, format, additionalOptions);
     }
 
     private OnbaseConnectionString createConnectionString(string dataSource, bool integratedSecurity, string userId, string password, string additionalOptions)

@@ -62,16 +62,14 @@ namespace Meldanix.Applications.Web.ConnectionStrings
       // user-supplied.
       validateConnectionStringOptions(format);
 
-      OnbaseConnectionString connection = new OnbaseConnectionString(this.Name, this.providerName, format, format, additionalOptions);
-      return connection;
+      return new OnbaseConnectionString(this.Name, this.providerName, format, format, additionalOptions);
     }
     private OnbaseConnectionString createIntegratedSecurityConnectionString(string dataSource, string database)
     {
       // This path builds the string without validating it.
       string format = @"Data Source={0}; database={1};Integrated Security=True";
       format = string.Format(format, quoteValue(dataSource), quoteValue(database));
-      OnbaseConnectionString integratedSecurityConnection = new OnbaseConnectionString(this.Name, this.providerName, format, format);
-      return integratedSecurityConnection;
+      return new OnbaseConnectionString(this.Name, this.providerName, format, format);
     }
 
     private OnbaseConnectionString createConnectionString(string dataSource, string database, bool integratedSecurity, string userId, string password, string additionalOptions)

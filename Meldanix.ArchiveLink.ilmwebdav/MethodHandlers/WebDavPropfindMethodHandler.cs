@@ -294,8 +294,7 @@ namespace Meldanix.ArchiveLink.ilmwebdav.MethodHandlers
 
 			// The wrapper written in ResponseDocument already declares the D prefix, so the
 			// repeated declaration on the fragment is removed.
-			var innerXml = responseElt.OuterXml.Replace("xmlns:D=\"DAV:\"", "");
-			return innerXml;
+			return responseElt.OuterXml.Replace("xmlns:D=\"DAV:\"", "");
 		}
 
 		/// <summary>

@@ -133,8 +133,7 @@ namespace Meldanix.Canvas.Controls.Entity
       request.AuthenticationToken.AddParameter("sessionID", System.Web.HttpContext.Current.Session["sessionId"] as string);
 
 
-      var requestList = new RequestList { request };
-      return requestList;
+      return new RequestList { request };
     }
 
   }

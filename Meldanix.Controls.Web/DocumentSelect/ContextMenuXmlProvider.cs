@@ -1372,8 +1372,7 @@ namespace Meldanix.Controls.Web.DocumentSelect
       /// </summary>
       private bool IsMenuItemAlreadyAdded(string key)
       {
-         bool bRes = _menuItems.ContainsKey(key);
-         return bRes;
+         return _menuItems.ContainsKey(key);
       }
 
       /// <summary>

@@ -664,8 +664,7 @@ namespace Meldanix.Controls.Web.FileUpload
                 df.Add(Convert.ToString(e["ID"]), index);
                 index++;
             }
-            long foundIndex = Convert.ToInt64(df[defaultID.ToString()]);
-            return foundIndex;
+            return Convert.ToInt64(df[defaultID.ToString()]);
         }
 
 

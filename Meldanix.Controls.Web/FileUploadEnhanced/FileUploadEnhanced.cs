@@ -636,8 +636,7 @@ namespace Meldanix.Controls.Web.FileUploadEnhanced
             // If the default ID is not in the list, or is zero or negative, the Hashtable lookup
             // yields null and Convert gives 0. In that case the first entry is reported as the
             // default index. For example, with IDs [7, 9, 12] and default 12, the index is 2.
-            long returnIndex = Convert.ToInt64(hashIDs[defaultID.ToString()]);
-            return returnIndex;
+            return Convert.ToInt64(hashIDs[defaultID.ToString()]);
         }
 
         private void InitWorkflowValues(IResponse responseWorkflowInfo)

@@ -137,8 +137,7 @@ namespace Meldanix.Controls.Web.GenericViewer
             // own in the rendered markup.
             string result = String.Format("{1}<link id='{2}IDOLDocumentStyle' rel='stylesheet' type='text/css' href='{0}' />{1}",
                 documentStyleSheetURL, Environment.NewLine, ClientID);
-            Control css = new LiteralControl(result);
-            return css;
+            return new LiteralControl(result);
         }
 
         #endregion

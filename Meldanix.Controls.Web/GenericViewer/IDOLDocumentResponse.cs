@@ -89,8 +89,7 @@ namespace Meldanix.Controls.Web.GenericViewer
         private IDOLDocumentHandler.IDOLPageDataResponse RequestPageData(long pageNumber, HighlightNavigation navigation)
         {
             IDOLDocumentHandler.IDOLPageDataRequest idolPageDataRequest = new IDOLDocumentHandler.IDOLPageDataRequest(_documentId, _revisionId, _renditionId, _searchString, pageNumber, navigation, _idolFlags);
-            IDOLDocumentHandler.IDOLPageDataResponse response = idolPageDataRequest.Execute();
-            return response;
+            return idolPageDataRequest.Execute();
         }
 
 		/// <summary>

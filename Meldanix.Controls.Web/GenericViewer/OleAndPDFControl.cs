@@ -760,8 +760,7 @@ namespace Meldanix.Controls.Web.GenericViewer
                 defaultOverflow,
                 frameSource);
 
-            LiteralControl litContPdf = new LiteralControl(frameHtml);
-            return litContPdf;
+            return new LiteralControl(frameHtml);
         }
 
         /// <summary>

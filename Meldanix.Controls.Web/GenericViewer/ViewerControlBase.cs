@@ -304,8 +304,7 @@ namespace Meldanix.Controls.Web.GenericViewer
             </script>");
             // The query string goes into a single-quoted JS literal, so the tokens must not
             // contain quotes.
-            var cleanupScript = String.Format(scriptBody.ToString(), _ViewerModel.Configuration.VirtualRoot, urlQueryString);
-            return cleanupScript;
+            return String.Format(scriptBody.ToString(), _ViewerModel.Configuration.VirtualRoot, urlQueryString);
         }
 
         protected virtual string GetSaveNotesScript()

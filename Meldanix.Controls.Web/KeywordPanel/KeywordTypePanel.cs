@@ -998,8 +998,7 @@ namespace Meldanix.Controls.Web.KeywordPanel
             public string IsoCurrencyName { get; private set; }
             public NumberFormatInfo CurrencyFormatInfo { get
                 {
-                    var info = CurrencyFormatUtility.GetNumberFormatInfo(this);
-                    return info;
+                    return CurrencyFormatUtility.GetNumberFormatInfo(this);
                 }
             }
             public long CurrencyFormatId { get; private set; }

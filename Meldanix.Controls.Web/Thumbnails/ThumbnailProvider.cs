@@ -121,8 +121,7 @@ namespace Meldanix.Controls.Web.Thumbnails
         request.AddParameter("thumbnailSize", true);
       }
 
-      Response response = (Response)_soa.ExecuteRequest(request);
-      return response;
+      return (Response)_soa.ExecuteRequest(request);
     }
   }
 }

@@ -67,8 +67,7 @@ namespace Meldanix.Controls.Web.Viewer
             string str = string.Format("{1}<link id='{2}IDOLToolbarStyle' rel='stylesheet' type='text/css' href='{0}' />{1}",
                                        resource, Environment.NewLine, ClientID);
 
-            Control styleSheetLink = new LiteralControl(str);
-            return styleSheetLink;
+            return new LiteralControl(str);
         }
 
         private string GetImageURL(string imageFileName)

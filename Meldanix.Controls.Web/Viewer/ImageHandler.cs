@@ -192,8 +192,7 @@ namespace Meldanix.Controls.Web.Viewer
       {
         // The Bitmap type converter decodes the icon bytes in any format GDI+ can read.
         TypeConverter tc = TypeDescriptor.GetConverter(typeof(Bitmap));
-        Bitmap b = (Bitmap)tc.ConvertFrom(bmp);
-        return b;
+        return (Bitmap)tc.ConvertFrom(bmp);
       }
       return null;
     }

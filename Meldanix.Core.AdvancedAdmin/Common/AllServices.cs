@@ -23,8 +23,7 @@ namespace Meldanix.Core.AdvancedAdmin.Common
 
 			// EndsWith here is culture-sensitive and case-sensitive, unlike Find, which matches
 			// names ordinally ignoring case.
-			List<ServiceController> result = ServiceController.GetServices().Where(o => o.ServiceName.EndsWith(suffix)).ToList();
-			return result;
+			return ServiceController.GetServices().Where(o => o.ServiceName.EndsWith(suffix)).ToList();
 		}
 
 		/// <summary>
@@ -40,8 +39,7 @@ namespace Meldanix.Core.AdvancedAdmin.Common
 
 			// Queries the remote service manager, so it needs access rights on that machine and
 			// can throw if it is unreachable.
-			List<ServiceController> result = ServiceController.GetServices(machinename).Where(o => o.ServiceName.EndsWith(suffix)).ToList();
-			return result;
+			return ServiceController.GetServices(machinename).Where(o => o.ServiceName.EndsWith(suffix)).ToList();
 		}
 
 		#endregion
@@ -83,8 +81,7 @@ namespace Meldanix.Core.AdvancedAdmin.Common
 			Guard.StringIsNotNullOrEmpty(servicename, nameof(servicename));
 
 			// Case-insensitive ordinal match; returns the first match, or null when none is found.
-			var result = ServiceController.GetServices().FirstOrDefault(o => o != null && StringComparer.OrdinalIgnoreCase.Equals(o.ServiceName, servicename));
-			return result;
+			return ServiceController.GetServices().FirstOrDefault(o => o != null && StringComparer.OrdinalIgnoreCase.Equals(o.ServiceName, servicename));
 		}
 
 		/// <summary>Find  if service "service name" is installed its ServiceController object will be returned otherwise null service exists</summary>

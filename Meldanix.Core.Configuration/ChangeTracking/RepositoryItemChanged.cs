@@ -209,8 +209,7 @@ namespace Meldanix.Core.Configuration.ChangeTracking
 			string baseTable = command.Handler.ItemType.GetTable();
 			// Selects the data object whose table matches the item type's table, ignoring case.
 			// SingleOrDefault throws if more than one object matches.
-			DataObject baseDataObject = ((Meldanix.Configuration.Repository.RepositoryItemData)command.CommandData).DataObjects.SingleOrDefault(d => GetTableName(d).Equals(baseTable, StringComparison.OrdinalIgnoreCase));
-			return baseDataObject;
+			return ((Meldanix.Configuration.Repository.RepositoryItemData)command.CommandData).DataObjects.SingleOrDefault(d => GetTableName(d).Equals(baseTable, StringComparison.OrdinalIgnoreCase));
 		}
 
 		private static string GetName(string nameColumn, DataObject baseDataObject, Func<string> queryName)

@@ -157,8 +157,7 @@ public class DocumentPacketJob : ILockable
         Guard.VerifyArgumentNotNull(session);
         var dataAccess = new DocumentPacketDataAccess(session);
 
-        var userJobs = dataAccess.GetDocumentPacketJobsForCurrentUser();
-        return userJobs;
+        return dataAccess.GetDocumentPacketJobsForCurrentUser();
     }
 
     public static IEnumerable<DocumentPacketJob> GetAllDocumentPacketJobs(Session session)

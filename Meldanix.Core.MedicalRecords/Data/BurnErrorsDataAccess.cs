@@ -359,8 +359,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             WhereClause where = new WhereClause();
             where.Add(mrfailedtoburn.Columns.FAILEDBURNNUM, burnErrorId);
 
-            BurnError burnError = NewDataOperation().Select<BurnError>(where);
-            return burnError;
+            return NewDataOperation().Select<BurnError>(where);
         }
 
         /// <summary>
@@ -369,8 +368,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         internal BurnErrorList GetFailedToBurnErrorsByNoteID(long noteId)
         {
-            BurnErrorList burnErrors = _getBurnErrorsByNoteID.ExecuteListAs<BurnErrorList>(NewDataOperation(), noteId);
-            return burnErrors;
+            return _getBurnErrorsByNoteID.ExecuteListAs<BurnErrorList>(NewDataOperation(), noteId);
         }
 
         internal void Save(BurnError data)

@@ -522,9 +522,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 
 			DataOperation dataOperation = this.NewDataOperation();
-			GenericDataObjectList genericResult =
-				dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
-			return genericResult;
+			return dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
 		}
 		
 		/// <summary>
@@ -656,9 +654,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             sb.Append(DocListOrderByHelper.GetMultiTabOrderByClause("tabitem", "item", "chartitem"));
 
             DataOperation dataOperation = this.NewDataOperation();
-            GenericDataObjectList genericResult =
-                dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
-            return genericResult;
+            return dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
         }
 		
 		/// <summary>
@@ -827,9 +823,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			sb.Append(DocListOrderByHelper.GetSingleTabOrderByClause("item", "chartitem"));
 
 			DataOperation dataOperation = this.NewDataOperation();
-			GenericDataObjectList genericResult =
-				dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
-			return genericResult;
+			return dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
 		}
 		#endregion
 

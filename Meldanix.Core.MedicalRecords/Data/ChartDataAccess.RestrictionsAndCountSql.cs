@@ -92,8 +92,7 @@ namespace Meldanix.Core.MedicalRecords.Data
          cmdText.Append( "GROUP BY item.itemnum, item.itemname, item.status, item.itemtypenum, item.itemdate, chartitem.analysisstatus, chartitem.seqnum, useritem.viewstatus, useritem.lastpageviewed " );
          cmdText.Append( DocListOrderByHelper.GetSingleTabOrderByClause( "item", "chartitem" ) );
 
-         GenericDataObjectList list = NewDataOperation().SelectList<GenericDataObjectList>( cmdText.ToString() );
-         return list;
+         return NewDataOperation().SelectList<GenericDataObjectList>( cmdText.ToString() );
       }
 
       /// <summary>
@@ -155,8 +154,7 @@ namespace Meldanix.Core.MedicalRecords.Data
          cmdText.Append( "GROUP BY item.itemnum, item.itemname, item.status, item.itemtypenum, item.itemdate, chartitem.analysisstatus, chartitem.seqnum " );
          cmdText.Append( DocListOrderByHelper.GetSingleTabOrderByClause( "item", "chartitem" ) );
 
-         GenericDataObjectList list = NewDataOperation().SelectList<GenericDataObjectList>( cmdText.ToString() );
-         return list;
+         return NewDataOperation().SelectList<GenericDataObjectList>( cmdText.ToString() );
       }
 
       /// <summary>
@@ -217,8 +215,7 @@ namespace Meldanix.Core.MedicalRecords.Data
          cmdText.Append( "GROUP BY item.itemnum, item.itemname, item.status, item.itemtypenum, item.itemdate, chartitem.analysisstatus, chartitem.seqnum, useritem.viewstatus, useritem.lastpageviewed  " );
          cmdText.Append( DocListOrderByHelper.GetSingleTabOrderByClause( "item", "chartitem" ) );
 
-         GenericDataObjectList list = NewDataOperation().SelectList<GenericDataObjectList>( cmdText.ToString() );
-         return list;
+         return NewDataOperation().SelectList<GenericDataObjectList>( cmdText.ToString() );
       }
 
       #endregion

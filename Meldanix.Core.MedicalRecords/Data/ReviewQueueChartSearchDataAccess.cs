@@ -48,8 +48,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			GetChartsJoin(fields, out useDistinct, out join, out joinWhereClause, out distinctCountTable);
 
-			ChartList chartList = this.GetChartList(join, joinWhereClause, useDistinct, this.MaxResultsAllowed);
-			return chartList;
+			return this.GetChartList(join, joinWhereClause, useDistinct, this.MaxResultsAllowed);
 		}
 
 		/// <summary>
@@ -65,8 +64,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			GetChartsJoin(fields, out useDistinct, out join, out joinWhereClause, out distinctCountTable);
 
-			long actualResultsCount = GetChartCount(join, joinWhereClause, useDistinct, distinctCountTable, chart.Columns.CHTNUM);
-			return actualResultsCount;
+			return GetChartCount(join, joinWhereClause, useDistinct, distinctCountTable, chart.Columns.CHTNUM);
 		}
 
 		public ChartResults GetChartResults(IEnumerable<SearchField> fields)

@@ -130,8 +130,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
     public static ROIRequestRejectionList GetRequestRejections(Session session, long requestID)
     {
       ROIRequestRejectionDataAccess da = new ROIRequestRejectionDataAccess(session);
-      ROIRequestRejectionList rejection = da.GetRequestRejections(requestID);
-      return rejection;
+      return da.GetRequestRejections(requestID);
     }
 
     /// <summary>

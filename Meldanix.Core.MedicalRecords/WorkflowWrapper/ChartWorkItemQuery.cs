@@ -373,8 +373,7 @@ namespace Meldanix.Core.MedicalRecords.WorkflowWrapper
             // throws.
             int fromIndex = sql.IndexOf(" FROM");
 
-            string countSQL = "SELECT count(distinct itlc.contentnum)" + sql.Substring(fromIndex);
-            return countSQL;
+            return "SELECT count(distinct itlc.contentnum)" + sql.Substring(fromIndex);
         }
 
 

@@ -239,8 +239,7 @@ namespace Meldanix.Core.XML.FormatProvider
 		/// <returns>The selected xml format namespace list.</returns>
 		internal XmlFormatNSList GetFormatNamespaces()
 		{
-			XmlFormatNSList results = selectList<XmlFormatNSList>();
-			return results;
+			return selectList<XmlFormatNSList>();
 		}
 		
 		/// <summary>
@@ -418,8 +417,7 @@ namespace Meldanix.Core.XML.FormatProvider
 
 		internal XmlDataPortFmtList GetPortFormats()
 		{
-			XmlDataPortFmtList results = selectList<XmlDataPortFmtList>();
-			return results;
+			return selectList<XmlDataPortFmtList>();
 		}
 
 		internal XmlDataPortList GetPorts()

@@ -97,8 +97,7 @@ namespace Meldanix.DocumentComposition.Core.Modules
                 // the cast result or the lookup is null and this throws.
                 String s1 = (e1 as Element)["name"].ToString();
                 String s2 = (e2 as Element)["name"].ToString();
-                int retVal = String.Compare(s1, s2, StringComparison.InvariantCulture);
-                return retVal;
+                return String.Compare(s1, s2, StringComparison.InvariantCulture);
             }
         }
 
@@ -469,8 +468,7 @@ namespace Meldanix.DocumentComposition.Core.Modules
         /// <returns>An ElementList of the clauses for the given template</returns>
         public FieldClauseList GetFieldClausesForTemplate(long templateID)
         {
-            FieldClauseList clauses = ConfigDataAccess.GetFieldClausesForTemplate(templateID);
-            return clauses;
+            return ConfigDataAccess.GetFieldClausesForTemplate(templateID);
         }
 
         /// <summary>
@@ -2222,8 +2220,7 @@ namespace Meldanix.DocumentComposition.Core.Modules
 
         public TemplateField GetTemplateField(long id)
         {
-            TemplateField tf = ConfigDataAccess.GetTemplateField(id);
-            return tf;
+            return ConfigDataAccess.GetTemplateField(id);
         }
         public void DeleteField(long fieldID)
         {

@@ -121,8 +121,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
 			bool preventLeadingWildcardInKeywordQueries = systemProperties.PreventLeadingWildcardsInKeywordQueries;
 
 			// Non-short-circuit OR of two bools; the result is the same as ||.
-			bool queryNeedsToBeCheckedForWildCardErrors = preventTrailingWildcardInKeywordQueries | preventLeadingWildcardInKeywordQueries;
-			return queryNeedsToBeCheckedForWildCardErrors;
+			return preventTrailingWildcardInKeywordQueries | preventLeadingWildcardInKeywordQueries;
 
 		}
 

@@ -366,8 +366,7 @@ namespace Meldanix.Integrations.WebServicesPublishing.Core
             {
                 // InnerText drops any markup, so this path is only suitable for payloads sent as
                 // text.
-                var returnValue = xmlNode.InnerText;
-                return returnValue;
+                return xmlNode.InnerText;
             }
 
             throw new BadRequestException( "Workflow Messaging SubmitMessageItem request is not well formed." );

@@ -231,8 +231,7 @@ namespace Meldanix.Web.ManagementConsole.Logging
         private HashSet<string> CSVStringToHashSet(string text)
         {
             char[] seperators = new char[] { ' ', ',' };
-            var result = new HashSet<string>(text.Split(seperators, StringSplitOptions.RemoveEmptyEntries));
-            return result;
+            return new HashSet<string>(text.Split(seperators, StringSplitOptions.RemoveEmptyEntries));
         }
 
         /// <summary>

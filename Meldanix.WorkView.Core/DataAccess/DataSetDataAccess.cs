@@ -302,8 +302,7 @@ namespace Meldanix.WorkView.Core.DataAccess
       {
         Tuple.Create(extColumnName, DataType.Text)
       };
-      DynamicExternalObject extObj = new DynamicExternalObject(extTableName, extTableColumns, serverName, escapedLinkedServerDBName);
-      return extObj;
+      return new DynamicExternalObject(extTableName, extTableColumns, serverName, escapedLinkedServerDBName);
     }
   }
 }

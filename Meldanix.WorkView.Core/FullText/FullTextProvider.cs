@@ -103,8 +103,7 @@ namespace Meldanix.WorkView.Core.FullText
             FilterQueryConstraintProps constraintProps = new FilterQueryConstraintProps(Convert.ToString(1), wvOperator.Equal, objectID.ToString());
             ftQuery.AddConstraint(constraintProps);
 
-            IViewData viewData = ftQuery.Execute().GetNextViewData();
-            return viewData;
+            return ftQuery.Execute().GetNextViewData();
         }
 
         /// <summary>

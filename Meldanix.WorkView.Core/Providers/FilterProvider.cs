@@ -375,8 +375,7 @@ namespace Meldanix.WorkView.Core.Providers
         private IDictionary<long, List<KeyValuePair<long, long>>> GetFiltersByCalendarIDMap(string dataSourceName)
         {
             IDataSourceCachePrivate dataSourceCache = GetPrivateDataSourceCacheInterface(dataSourceName);
-            IDictionary<long, List<KeyValuePair<long, long>>> map = dataSourceCache.GetFiltersByCalendarIDMap();
-            return map;
+            return dataSourceCache.GetFiltersByCalendarIDMap();
         }
 
         #endregion //Private Methods

@@ -649,8 +649,7 @@ namespace Meldanix.Workflow.Core.Data
 
             DatabaseContext dbContext = NewDatabaseContext(_dataSourceName);
             // The queue ID is passed first because STATENUM precedes ITEMNUM in the query.
-            long results = dbContext.Execute(_deleteAllAssignmentsForDocumentInLegacyQueueQuery, queueid, documentid);
-            return results;
+            return dbContext.Execute(_deleteAllAssignmentsForDocumentInLegacyQueueQuery, queueid, documentid);
         }
 
         internal long RemoveLoadBalanceAssignmentsForDocumentInLegacyLC(long documentid, long lifecycleID)
@@ -659,8 +658,7 @@ namespace Meldanix.Workflow.Core.Data
             Guard.DoNotVerify(lifecycleID);
 
             DatabaseContext dbContext = NewDatabaseContext(_dataSourceName);
-            long results = dbContext.Execute(_deleteAllAssignmentsForDocumentInLegacyLCQuery, lifecycleID, documentid);
-            return results;
+            return dbContext.Execute(_deleteAllAssignmentsForDocumentInLegacyLCQuery, lifecycleID, documentid);
         }
 
         /// <summary>

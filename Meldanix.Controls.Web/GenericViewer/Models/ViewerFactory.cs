@@ -30,8 +30,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models
         public static IViewerModel GetViewerModel(DocumentRequest documentRequest, ViewerConfiguration configuration)
         {
             var displayControl = DetermineDisplayControl(documentRequest, configuration);
-            IViewerModel viewerModel = CreateViewerModel(documentRequest, configuration, displayControl);
-            return viewerModel;
+            return CreateViewerModel(documentRequest, configuration, displayControl);
         }
 
         /// <summary>

@@ -591,8 +591,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
             var result = Select.Columns(seqNumIDColumn.SQLMaxOf()).From<T>()
                 .Where.Column(columnName).Equals.Value.EndQuery.Execute(this.NewDataOperation(), columnValue);
             decimal? dMaxSeqNum = Convert.ToDecimal(result.GetSqlMax(seqNumIDColumn));
-            long lMaxSeqNum = dMaxSeqNum.HasValue ? Convert.ToInt64(dMaxSeqNum.Value) : 0;
-            return lMaxSeqNum;
+            return dMaxSeqNum.HasValue ? Convert.ToInt64(dMaxSeqNum.Value) : 0;
         }
 
         /// <summary>
@@ -876,8 +875,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 
         public Meldanix.Data.Legacy.DataOperation GetDataoperator()
         {
-            var dataOp = this.NewDataOperation();
-            return dataOp;
+            return this.NewDataOperation();
         }
 
         internal List<long> GetClassDocTypeByID(long classId, ICollection docIdList)

@@ -32,15 +32,11 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups.PluginIntfImpl
 			// takes effect for the next handler created.
 			if (_settings.UseWorkerProcess)
 			{
-				ITPCFFileAccessLogic fileAccessLogic =
-					_factoryImpl.GetWorkerFileAccessLogic(diskGroupNum, documentID, tempDataManager, fileAccessPluginLogger);
-				return fileAccessLogic;
+				return _factoryImpl.GetWorkerFileAccessLogic(diskGroupNum, documentID, tempDataManager, fileAccessPluginLogger);
 			}
 			else
 			{
-				ITPCFFileAccessLogic fileAccessLogic =
-					_factoryImpl.GetLocalFileAccessLogic(diskGroupNum, documentID, tempDataManager, fileAccessPluginLogger);
-				return fileAccessLogic;
+				return _factoryImpl.GetLocalFileAccessLogic(diskGroupNum, documentID, tempDataManager, fileAccessPluginLogger);
 			}
 		}
 

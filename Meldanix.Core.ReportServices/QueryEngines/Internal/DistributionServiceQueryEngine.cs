@@ -79,8 +79,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 			ISession session,
 			DataProviderConfiguration config)
 		{
-			IEnumerable<QueryColumn> retVal = AllColumns();
-			return retVal;
+			return AllColumns();
 		}
 		/// <summary>
 		/// Column IDs carry a numeric prefix for their source table: 1 for the distribution history

@@ -513,8 +513,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
             DataTable commitResults = this.ExecuteCommittedBatchPreQuery(spQueryEngineDataAccess);
             DataTable creationResults = this.ExecuteBatchCreationPreQuery(spQueryEngineDataAccess, dateRange);
 
-            DataTable matchedResults = this.BuildScanToCommitResults(commitResults, creationResults);
-            return matchedResults;
+            return this.BuildScanToCommitResults(commitResults, creationResults);
         }
 
         /// <summary>
@@ -551,8 +550,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 
             IQuery query2 = query.Compile();
 
-            DataTable resultsTable = spQueryEngineDataAccess.GetQueryResults(query2);
-            return resultsTable;
+            return spQueryEngineDataAccess.GetQueryResults(query2);
         }
 
         /// <summary>

@@ -83,8 +83,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
 
             string queryToken = Convert.ToString(response["queryToken"]);
             string fileToken = Convert.ToString(response["fileToken"]);
-            Tuple<string, string> tup = new Tuple<string, string>(queryToken, fileToken);
-            return tup;
+            return new Tuple<string, string>(queryToken, fileToken);
         }
 
         /// <summary>

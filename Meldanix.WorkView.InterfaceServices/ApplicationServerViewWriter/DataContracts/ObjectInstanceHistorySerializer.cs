@@ -53,8 +53,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataCo
 			// JavaScriptSerializer rejects output longer than MaxJsonLength. Raising the limit to
 			// int.MaxValue lets a long change history serialize instead of throwing.
 			var offSerializer = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
-			string json = offSerializer.Serialize(objectInstanceHistory);
-			return json;
+			return offSerializer.Serialize(objectInstanceHistory);
 		}
 	}
 }

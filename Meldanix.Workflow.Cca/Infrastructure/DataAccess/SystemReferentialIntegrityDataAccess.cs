@@ -253,22 +253,19 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       {
          // Zero is the scope value this class passes for system task scoped lists. It selects
          // which scope the shared query searches for the given owner ids.
-         var actionIds = GetDeletedActionIdsReferencedByTaskListxTaskRows(0, systemTaskIds);
-         return actionIds;
+         return GetDeletedActionIdsReferencedByTaskListxTaskRows(0, systemTaskIds);
       }
 
       public long[] GetDeletedActionIdsReferencedByTaskListxTaskRows_SystemEvent(IEnumerable<long> systemEventIds)
       {
          // Minus one is the scope value passed for system event scoped lists.
-         var actionIds = GetDeletedActionIdsReferencedByTaskListxTaskRows(-1, systemEventIds);
-         return actionIds;
+         return GetDeletedActionIdsReferencedByTaskListxTaskRows(-1, systemEventIds);
       }
 
       public long[] GetDeletedActionIdsReferencedByTaskListxTaskRows_APITask(IEnumerable<long> apiTaskIds)
       {
          // Minus two is the scope value passed for API task scoped lists.
-         var actionIds = GetDeletedActionIdsReferencedByTaskListxTaskRows(-2, apiTaskIds);
-         return actionIds;
+         return GetDeletedActionIdsReferencedByTaskListxTaskRows(-2, apiTaskIds);
       }
 
       /// <summary>
@@ -386,15 +383,13 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       public long[] GetDeletedRuleIdsReferencedByTaskListxTaskRows_SystemTask(IEnumerable<long> systemTaskIds)
       {
          // Zero selects system task scope, as in the action variant.
-         var ruleIds = GetDeletedRuleIdsReferencedByTaskListxTaskRows(0, systemTaskIds);
-         return ruleIds;
+         return GetDeletedRuleIdsReferencedByTaskListxTaskRows(0, systemTaskIds);
       }
 
       public long[] GetDeletedRuleIdsReferencedByTaskListxTaskRows_SystemEvent(IEnumerable<long> systemEventIds)
       {
          // Minus one selects system event scope, as in the action variant.
-         var ruleIds = GetDeletedRuleIdsReferencedByTaskListxTaskRows(-1, systemEventIds);
-         return ruleIds;
+         return GetDeletedRuleIdsReferencedByTaskListxTaskRows(-1, systemEventIds);
       }
 
       public long[] GetDeletedRuleIdsReferencedByTaskListxTaskRows_APITask(IEnumerable<long> apiTaskIds)

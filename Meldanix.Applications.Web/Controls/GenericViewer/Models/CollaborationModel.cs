@@ -30,8 +30,7 @@ namespace Meldanix.Applications.Web.Controls.GenericViewer.Models
         public static Element Serialize(CollaborationModel d)
         {
             // Only fields marked ElementField are written, here just ThreadCount.
-            var element = _collaborationModelBuilder.CreateElement(d);
-            return element;
+            return _collaborationModelBuilder.CreateElement(d);
         }
 
         /// <summary>

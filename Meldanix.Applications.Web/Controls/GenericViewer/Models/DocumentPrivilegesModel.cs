@@ -45,8 +45,7 @@ namespace Meldanix.Applications.Web.Controls.GenericViewer.Models
         public static Element Serialize(DocumentPrivilegesModel d)
         {
             // _Privileges has no ElementField, so only the raw Privileges number is sent.
-            var element = _documentPrivilegesModelBuilder.CreateElement(d);
-            return element;
+            return _documentPrivilegesModelBuilder.CreateElement(d);
         }
 
         /// <summary>

@@ -43,8 +43,7 @@ namespace Meldanix.Applications.Web.Controls.GenericViewer.Models
         /// <returns>The serialized EnvelopeModel.</returns>
         public static Element Serialize(EnvelopeModel d)
         {
-            var element = _envelopeModelBuilder.CreateElement(d);
-            return element;
+            return _envelopeModelBuilder.CreateElement(d);
         }
 
         /// <summary>

@@ -97,8 +97,7 @@ namespace Meldanix.Applications.Web.Controls.GenericViewer.Models
         {
             // Only ElementField properties are written; a new permission without the attribute
             // never reaches the client.
-            var element = _userAccessPermissionsModelBuilder.CreateElement(model);
-            return element;
+            return _userAccessPermissionsModelBuilder.CreateElement(model);
         }
 
         /// <summary>

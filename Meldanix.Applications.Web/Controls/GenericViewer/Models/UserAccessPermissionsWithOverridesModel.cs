@@ -94,8 +94,7 @@ namespace Meldanix.Applications.Web.Controls.GenericViewer.Models
         {
             // The obsolete AdvancedDocumentSplitter still carries ElementField, so it is still
             // written with the other flags.
-            var element = _userAccessPermissionsWithOverridesModelBuilder.CreateElement(model);
-            return element;
+            return _userAccessPermissionsWithOverridesModelBuilder.CreateElement(model);
         }
 
         /// <summary>

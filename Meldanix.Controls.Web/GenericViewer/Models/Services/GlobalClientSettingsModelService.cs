@@ -13,8 +13,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.Services
     {
         public IRequest CreateRequest(DocumentRequest documentInfo)
         {
-            IRequest request = Utilities._soa.CreateRequest("GenericViewer", "GenericViewer\\GetGlobalClientSettingsModel");
-            return request;
+            return Utilities._soa.CreateRequest("GenericViewer", "GenericViewer\\GetGlobalClientSettingsModel");
         }
 
         public object ParseResponse(IResponse response)

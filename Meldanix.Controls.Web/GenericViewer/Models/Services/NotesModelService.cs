@@ -10,8 +10,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.Services
 		{
 			// No parameters are sent, so the notes returned do not depend on the document in the
 			// request.
-			IRequest request = Utilities._soa.CreateRequest("GenericViewer", "GenericViewer\\GetNotes");
-			return request;
+			return Utilities._soa.CreateRequest("GenericViewer", "GenericViewer\\GetNotes");
 		}
 
 		public object ParseResponse(IResponse response)

@@ -9,8 +9,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.Services
 		public IRequest CreateRequest(DocumentRequest documentInfo)
 		{
 			// No document parameters are sent; the permissions belong to the calling user.
-			IRequest request = Utilities._soa.CreateRequest("GenericViewer", "GenericViewer\\GetUserAccessPermissions");
-			return request;
+			return Utilities._soa.CreateRequest("GenericViewer", "GenericViewer\\GetUserAccessPermissions");
 		}
 
 		public object ParseResponse(IResponse response)

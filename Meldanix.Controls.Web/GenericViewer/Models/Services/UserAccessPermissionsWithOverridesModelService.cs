@@ -10,8 +10,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.Services
 		{
 			// No parameters are sent, so the result depends only on the calling user, not on any
 			// document.
-			IRequest request = Utilities._soa.CreateRequest("GenericViewer", "GenericViewer\\GetUserAccessPermissionsWithOverrides");
-			return request;
+			return Utilities._soa.CreateRequest("GenericViewer", "GenericViewer\\GetUserAccessPermissionsWithOverrides");
 		}
 
 		public object ParseResponse(IResponse response)

@@ -12,8 +12,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.Services
     {
         public IRequest CreateRequest(DocumentRequest documentInfo)
         {
-            IRequest request = Utilities._soa.CreateRequest("GenericViewer", "GenericViewer\\GetUserPreferences");
-            return request;
+            return Utilities._soa.CreateRequest("GenericViewer", "GenericViewer\\GetUserPreferences");
         }
 
         public object ParseResponse(IResponse response)

@@ -158,8 +158,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent.DataContrac
         /// </summary>
         private long textDataTypeToEnum(string source)
         {
-            long enumvalue = 0;
-            return enumvalue;
+            return 0;
         }
 
         public List<object> ToObjectDocumentList()

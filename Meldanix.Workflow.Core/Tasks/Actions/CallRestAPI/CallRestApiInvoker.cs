@@ -39,8 +39,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallRestAPI
                         client.Timeout = TimeSpan.FromSeconds((double) requestTimeout.Value);
                     }
 
-                    var responseAsync = await client.SendAsync(request, cancellationToken);
-                    return responseAsync;
+                    return await client.SendAsync(request, cancellationToken);
                 }
             }
         }
