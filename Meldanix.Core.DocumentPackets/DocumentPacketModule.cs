@@ -48,15 +48,7 @@ namespace Meldanix.Core.DocumentPackets
                 throw new ApplicationException("Invalid Licensing.");
             }
 
-            // These flags are combined into one privilege value; what HasPermission requires of a
-            // combined value is decided by Session.
-            if (!_session.HasPermission(ClientPrivilege.ViewFaxServer |
-                                             ClientPrivilege.WorkflowManager |
-                                             ClientPrivilege.WorkflowQueueMaintenance |
-                                             ClientPrivilege.Administration |
-                                             ClientPrivilege.WorkflowDefinition |
-                                             ClientPrivilege.WorkflowProcessManagement |
-                                             ClientPrivilege.WorkflowImport))
+            if (!_session.HasPermission(ClientPrivilege.DocumentPackets))
             {
                 ErrorViewerWriter.WriteMessage("Current user does not have the Document Packets user group privilege.");
                 throw new ApplicationException("Insufficient permissions.");
