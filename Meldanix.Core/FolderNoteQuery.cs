@@ -31,19 +31,20 @@ namespace Meldanix.Core
 			}
 
 			// Service accounts always bypass note type security, whatever Secure was set to.
+			bool secure = _secure;
 			if (_session.User.Settings.ServiceAccount)
 			{
-				_secure = false;
+				secure = false;
 			}
 
 			FolderNoteDataAccess dataAccess = new FolderNoteDataAccess(_session);
 			// A note type ID of zero means every note type.
 			if (_folderNoteTypeID == 0)
 			{
-				return dataAccess.GetNoteResults(_folderID, _secure);
+				return dataAccess.GetNoteResults(_folderID, secure);
 			}
 
-			return dataAccess.GetNoteResultsForNoteType(_folderID, _folderNoteTypeID, _secure);
+			return dataAccess.GetNoteResultsForNoteType(_folderID, _folderNoteTypeID, secure);
 		}
 
 		#region Query Members

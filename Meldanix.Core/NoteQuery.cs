@@ -43,15 +43,16 @@ namespace Meldanix.Core
                 throw new InvalidOperationException("No documents have been specified for the note query.");
             }
 
-            // Service accounts always run unsecured, overriding any value set through Secure. The
-            // flag stays false on this query after that.
+            // Service accounts always run unsecured, overriding any value set through Secure for
+            // this run only.
+            bool secure = _secure;
             if (_session.User.Settings.ServiceAccount)
             {
-                _secure = false;
+                secure = false;
             }
 
             NoteDataAccess accessor = new NoteDataAccess(_session);
-            return accessor.GetNoteResults(_documentIDList, _secure);
+            return accessor.GetNoteResults(_documentIDList, secure);
         }
 
         /// <summary>
