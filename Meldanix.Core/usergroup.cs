@@ -45,10 +45,9 @@ namespace Meldanix.Core
         /// </summary>
         private const long USERPRIV_4_CONTROL_BIT = (long)0x00000080;
         /// <summary>
-        /// Casting through int sign-extends, so the long value has all upper 32 bits set as well as
-        /// bit 1; setting it on UserPrivilege6 also sets those high bits.
+        /// Bits 31 and 1 of column 6; the upper 32 bits stay clear.
         /// </summary>
-        private const long USERPRIV_6_CONTROL_BIT = (long)unchecked((int)0x80000002);
+        private const long USERPRIV_6_CONTROL_BIT = (long)0x80000002;
 
         //product type values for client Named Users and Concurrent Named Users
         private const long USER_LICENSE = 223;
