@@ -75,7 +75,7 @@ namespace Meldanix.Fhir.SmartOnFhir
             _accessTokenValidator = accessTokenValidator ?? new DefaultTokenValidator(logger);
             // The identity validator receives the client once here, so a supplied factory is
             // called a single time for it while other requests call the factory each time.
-            _identityTokenValidator = identityTokenValidator ?? new IdentityTokenValidator(logger, config.ApprovedTokenIssuers, _getHttpClient(), _tokenValidationEndpoints);
+            _identityTokenValidator = identityTokenValidator ?? new IdentityTokenValidator(logger, config.ApprovedTokenIssuers, config.ClientId, _getHttpClient(), _tokenValidationEndpoints);
         }
 
         public virtual async Task<EhrAuthorizationResponse> AuthorizeAsync(string issuer, string launch)

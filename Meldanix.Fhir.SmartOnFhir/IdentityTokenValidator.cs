@@ -12,19 +12,21 @@ namespace Meldanix.Fhir.SmartOnFhir
 {
 
     /// <summary>
-    /// Checks an identity token has a subject, an approved issuer and a signature matching a key
-    /// from the issuer's JWKS.
+    /// Checks an identity token has a subject, an approved issuer, the client as its audience and a
+    /// signature matching a key from the issuer's JWKS.
     /// </summary>
     internal sealed class IdentityTokenValidator : TokenValidatorBase
     {
 
         private readonly IEnumerable<string> _approvedTokenIssuers;
+        private readonly string _clientId;
         private readonly HttpClient _httpClient;
         private readonly ITokenValidationEndpoints _tokenValidationEndpoints;
 
-        public IdentityTokenValidator(ILogger logger, IEnumerable<string> approvedTokenIssuers, HttpClient httpClient, ITokenValidationEndpoints tokenValidationEndpoints) : base(logger)
+        public IdentityTokenValidator(ILogger logger, IEnumerable<string> approvedTokenIssuers, string clientId, HttpClient httpClient, ITokenValidationEndpoints tokenValidationEndpoints) : base(logger)
         {
             _approvedTokenIssuers = approvedTokenIssuers ?? throw new ArgumentNullException(nameof(approvedTokenIssuers));
+            _clientId = clientId;
             _httpClient = httpClient;
             _tokenValidationEndpoints = tokenValidationEndpoints;
         }
@@ -43,22 +45,22 @@ namespace Meldanix.Fhir.SmartOnFhir
 
             var jwks = await GetJwks(bearerToken.Issuer).ConfigureAwait(false);
 
-            // Issuer and audience checks are turned off here; the issuer was matched against the
-            // list above and only the signing key is checked.
+            // The issuer check is turned off here, as the issuer was matched against the list
+            // above; the signing key and the audience, which must be this client, are checked.
             var validationParameters = new TokenValidationParameters()
             {
                 ValidateIssuerSigningKey = true,
                 IssuerSigningKeys = jwks.GetSigningKeys(),
                 ValidateIssuer = false,
-                ValidateAudience = false
+                ValidAudience = _clientId
             };
 
             var tokenHandler = new JwtSecurityTokenHandler();
 
             _logger.LogInformation("Attempting to validate identity token signature");
             SecurityToken tokenValidationResult;
-            // Throws if the signature does not match any key; the result is discarded and the
-            // method returns only on success.
+            // Throws if the signature does not match any key or the audience is another client;
+            // the result is discarded and the method returns only on success.
             tokenHandler.ValidateToken(token, validationParameters, out tokenValidationResult);
         }
 
