@@ -156,6 +156,11 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <returns></returns>
         internal CrossFacilityDocumentList GetOtherTabDocuments(string masterPatientIndexNumber, string medicalRecordNumber, DocumentTypeList documentTypes)
         {
+            // This is the same identifier rule as for the personal tab.
+            if (StringUtils.IsNullOrEmpty(medicalRecordNumber) && StringUtils.IsNullOrEmpty(masterPatientIndexNumber))
+            {
+                throw new ArgumentException("medicalRecordNumber or masterPatientIndexNumber must be not null or empty");
+            }
             Join joinItemDataToChartxItemData = new Join(_chartJoinTable, _chartxitemdataJoinTable, JoinType.Inner);
             joinItemDataToChartxItemData.AddSelectColumns(_chartJoinColumns);
 
