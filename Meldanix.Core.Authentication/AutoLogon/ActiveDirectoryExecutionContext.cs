@@ -34,7 +34,7 @@ namespace Meldanix.Core.Authentication.AutoLogon
                     result = "(&(objectClass=user)(userPrincipalName=" + LdapFilterValue.Escape(foreignUserName) + "))";
                     break;
                 case DirectoryServiceAttribute.guid:
-                    result = "(&(objectClass=user)(" + foreignUserName + "))";
+                    result = "(&(objectClass=user)(" + LdapFilterValue.Escape(foreignUserName) + "))";
                     break;
                 case DirectoryServiceAttribute.custom:
                     result = "(&(objectClass=user)(" + this.CustomDirectoryServiceAttribute + "=" + LdapFilterValue.Escape(foreignUserName) + "))";
