@@ -50,8 +50,8 @@ namespace Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions
     }
 
     /// <summary>
-    /// The client secret is read like the other identity provider columns. No sensitive flag is set
-    /// here, unlike the mailbox password.
+    /// The client secret is read like the other identity provider columns, and flagged sensitive
+    /// like the mailbox password.
     /// </summary>
     public class IdpAuthenticationClientSecret : StaticGlobalValueDefinition
     {
@@ -59,6 +59,8 @@ namespace Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions
             : base(EnvironmentValueType.IDPClientSecret, idptcconfig.TableName, "clientsecret")
         {
         }
+
+        public override bool IsSensitiveValue => true;
     }
 
     public class IdpAuthenticationChallengeMethod : StaticGlobalValueDefinition
