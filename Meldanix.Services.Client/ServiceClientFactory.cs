@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -25,6 +26,7 @@ namespace Meldanix.Services.Client
         private static string url;
 
         private static object lockObject;
+        private static readonly ConcurrentDictionary<string, bool> serviceHosts = new ConcurrentDictionary<string, bool>( StringComparer.OrdinalIgnoreCase );
 
         #endregion //Fields
 
@@ -40,11 +42,14 @@ namespace Meldanix.Services.Client
             {
                 if (ServiceClientConfiguration.Instance.AllowAllSSLCertificates)
                 {
+                    // Any certificate is accepted from the hosts of the service URLs this factory makes clients for;
+                    // every other connection of the process keeps the usual validation.
                     ServicePointManager.ServerCertificateValidationCallback = delegate( Object obj, X509Certificate cert,
                                                                        X509Chain chain,
                                                                        SslPolicyErrors errors )
                     {
-                        return true; // Always accept
+                        WebRequest request = obj as WebRequest;
+                        return errors == SslPolicyErrors.None || (request != null && serviceHosts.ContainsKey( request.RequestUri.Host ));
                     };
                 }
 
@@ -152,6 +157,11 @@ namespace Meldanix.Services.Client
 
         private static IServiceClientInternal GetServiceClient( string url, ServiceClientType type, bool isForwarding, ClientState clientState, string OBToken = "" )
         {
+            Uri serviceUri;
+            if (Uri.TryCreate( url, UriKind.Absolute, out serviceUri ))
+            {
+                serviceHosts[serviceUri.Host] = true;
+            }
             switch (type)
             {
                 case ServiceClientType.Local:
