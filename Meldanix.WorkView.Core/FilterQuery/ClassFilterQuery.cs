@@ -537,13 +537,22 @@ namespace Meldanix.WorkView.Core.FilterQuery
         /// </summary>
         public override string GenerateSQL(long maxResults = -1, bool bypassSecurityAttributes = false)
         {
-            // Security constraints are left out only for the duration of this call.
+            // Security constraints are left out only for the duration of this call. When the
+            // once-only preparation ran inside it, the system constraints are applied again
+            // afterwards, so a later Execute or count still has the security constraints.
             if (bypassSecurityAttributes)
             {
+                bool wasPrepared = _isOnBeforeExecuteCoreExecuted;
+                string sql;
                 using (new SecurityAttributeOverride(this))
                 {
-                    return generateSQL(maxResults);
+                    sql = generateSQL(maxResults);
                 }
+                if (!wasPrepared)
+                {
+                    applySystemConstraints();
+                }
+                return sql;
             }
             else
             {
@@ -1509,7 +1518,9 @@ namespace Meldanix.WorkView.Core.FilterQuery
         }
 
         /// <summary>
-        /// Runs once, at the end of OnBeforeExecuteCore. The last existing constraint's connector
+        /// Runs at the end of OnBeforeExecuteCore, and once more after a GenerateSQL whose
+        /// preparation left the security constraints out (the institution constraint is then
+        /// added twice, which selects the same rows). The last existing constraint's connector
         /// is forced to And before anything is appended, so the security and institution
         /// constraints are always ANDed onto the user's conditions and never ORed onto them.
         /// </summary>
