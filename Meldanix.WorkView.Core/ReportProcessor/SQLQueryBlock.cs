@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using System.Linq;
 using System.Text;
 
 using Meldanix;
@@ -84,7 +85,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 			if ( !Char.IsLetter( sqlToExecute[ 0 ] ) )
 				sqlToExecute = resolveValue( sourceObject, sqlToExecute );
 
-			sqlToExecute = replaceParameters( sourceObject, sqlToExecute ).Trim();
+			sqlToExecute = replaceParameters( sourceObject, sqlToExecute, parameterList ).Trim();
 			checkSQLForBadThings( sqlToExecute );
 			_reader = dataOperation.ExecuteReader
 				( new CompiledOperation( sqlToExecute, parameterList.ToArray() ) );
@@ -134,7 +135,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 			return item;
 		}
 
-		private string replaceParameters( object sourceObject, string source )
+		private string replaceParameters( object sourceObject, string source, List<ParameterInfo> parameterList )
 		{
 			int nextStartOfBackfill = 0;
 			int ixNextParameter = source.IndexOf( '{' );
@@ -150,7 +151,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 					case '%':
 					case '@':
 					case '~':
-						nextStartOfBackfill = appendParameter( sourceObject, sb, source, ixNextParameter );
+						nextStartOfBackfill = appendParameter( sourceObject, sb, source, ixNextParameter, parameterList );
 						break;
 					default:
 						sb.Append( '{' );
@@ -163,7 +164,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 			return sb.ToString();
 		}
 
-		private int appendParameter( object sourceObject, StringBuilder sb, string source, int ix )
+		private int appendParameter( object sourceObject, StringBuilder sb, string source, int ix, List<ParameterInfo> parameterList )
 		{
 			int endParam = source.IndexOf( '}', ix );
 			if ( endParam == -1 )
@@ -173,7 +174,21 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 				return ix;
 			}
 			string paramToResolve = source.Substring( ( ix + 1 ), ( endParam - ix - 1 ) );
+			char valueSource = paramToResolve[ 0 ];
 			paramToResolve = resolveValue( sourceObject, paramToResolve );
+			if ( valueSource == '@' || valueSource == '#' )
+			{
+				// A value from the report data or a variable is bound as a parameter, taking its
+				// place among the "?"s written before it. Quotes written around the placeholder
+				// are dropped, as the parameter is a string.
+				if ( sb.Length > 0 && sb[ sb.Length - 1 ] == '\'' && endParam + 1 < source.Length && source[ endParam + 1 ] == '\'' )
+				{
+					sb.Length--;
+					endParam++;
+				}
+				parameterList.Insert( sb.ToString().Count( c => c == '?' ), new ParameterInfo( DataType.Varchar, 0, paramToResolve ) );
+				paramToResolve = "?";
+			}
 			sb.Append( paramToResolve );
 			return ++endParam;
 		}
