@@ -1,5 +1,6 @@
 using Meldanix.Core.ReportServices.ServiceErrors;
 using Meldanix.Data;
+using Meldanix.ReportingDashboards.Services;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
 using Meldanix.Types;
@@ -30,6 +31,13 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.Categories
 
 		internal override void PreExecute(ExecuteCommandArgs args)
 		{
+			// The row is written by the category number in the data, which must be the category
+			// the user has rights on.
+			ICategoryService requiredService = ReportingDashboardsProvider.GetRequiredService<ICategoryService>();
+			if (!requiredService.HasAccessLevel(args.Session, _categoryID, CategoryXUserFlags.Share) || _dbObject.categorynum != _categoryID)
+			{
+				throw new MeldanixException(Strings.GetString("STR_RS_USER_DOES_NOT_HAVE_MODIFY_RIGHTS"), "NO_RIGHTS");
+			}
 			if (StringUtils.IsNullOrEmpty(_dbObject.categoryname))
 			{
 				throw new MeldanixException(Strings.GetString("STR_RS_CATEGORY_NAME_CANNOT_BE_EMPTY"), "CATEGORY_CONFIG_ERR");

@@ -2,6 +2,7 @@ using Meldanix.ReportingDashboards.Providers;
 using Meldanix.ReportingDashboards.Services;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Meldanix.Common.Core;
 using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Common.Core.ReportServices;
@@ -13,6 +14,7 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.ReportingDashboards;
+using Meldanix.Localization;
 
 namespace Meldanix.Core.ReportServices.Configuration.Commands.DataProviders
 {
@@ -34,6 +36,17 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.DataProviders
             foreach ( Element xuser in users )
             {
                 _dbObjects.Add( xuser.ToDataObject<rptdataproviderxuser>() );
+            }
+        }
+
+        internal override void PreExecute( ExecuteCommandArgs args )
+        {
+            // The rows are written by their own provider numbers, which must be the provider the
+            // user has full control of.
+            if ( !ReportingDashboardsProvider.GetRequiredService<IDataProviderService>().CheckUserPermissions( args.Session, _dataProviderID, DataProviderXUserFlags.FullControl )
+                || _dbObjects.Any( dbObj => dbObj.rptprovidernum != _dataProviderID ) )
+            {
+                throw new InsufficientPrivilegeError( Strings.GetString( "STR_RS_NO_PRIV_TO_DATA_PROVIDER" ) );
             }
         }
 

@@ -9,6 +9,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Core.ReportServices.Audit;
+using Meldanix.Core.ReportServices.ServiceErrors;
 using Meldanix.Data.Legacy;
 using Meldanix.Public.Generic;
 using Meldanix.ReportingDashboards.Shared;
@@ -18,6 +19,7 @@ using Meldanix.Types;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.Providers;
+using Meldanix.ReportingDashboards.Services;
 
 // ReportServices->RemoveUserFromDataProvider
 // Remove user from data provider
@@ -39,6 +41,17 @@ internal class RemoveUserFromDataProviderCommand : CommandHandler
         foreach (var element in data)
         {
             _dbObjects.Add(DataObjectUtils.ToDataObject<rptdataproviderxuser>(element));
+        }
+    }
+
+    internal override void PreExecute(ExecuteCommandArgs args)
+    {
+        // The rows are deleted by their own provider numbers, which must be the provider the
+        // user has full control of.
+        if (!ReportingDashboardsProvider.GetRequiredService<IDataProviderService>().CheckUserPermissions(args.Session, _dataProviderID, DataProviderXUserFlags.FullControl)
+            || _dbObjects.Any(dbObject => dbObject.rptprovidernum != _dataProviderID))
+        {
+            throw new InsufficientPrivilegeError(Strings.GetString("STR_RS_NO_PRIV_TO_DATA_PROVIDER"));
         }
     }
 

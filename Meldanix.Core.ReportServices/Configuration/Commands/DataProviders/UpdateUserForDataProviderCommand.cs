@@ -9,12 +9,15 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Core.ReportServices.Audit;
+using Meldanix.Core.ReportServices.ServiceErrors;
 using Meldanix.Data.Legacy;
 using Meldanix.Public.Generic;
+using Meldanix.ReportingDashboards.Services;
 using Meldanix.ReportingDashboards.Shared;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
 using Meldanix.Types;
+using Meldanix.Localization;
 
 [CommandHandler(CommandType.UpdateUserForDataProvider)]
 internal class UpdateUserForDataProviderCommand : CommandHandler
@@ -35,6 +38,17 @@ internal class UpdateUserForDataProviderCommand : CommandHandler
         foreach (var element in data)
         {
             _dbObjects.Add(DataObjectUtils.ToDataObject<rptdataproviderxuser>(element));
+        }
+    }
+
+    internal override void PreExecute(ExecuteCommandArgs args)
+    {
+        // The rows are written by their own provider numbers, which must be the provider the
+        // user has full control of.
+        if (!ReportingDashboardsProvider.GetRequiredService<IDataProviderService>().CheckUserPermissions(args.Session, _dataProviderID, DataProviderXUserFlags.FullControl)
+            || _dbObjects.Any(dbObject => dbObject.rptprovidernum != _dataProviderID))
+        {
+            throw new InsufficientPrivilegeError(Strings.GetString("STR_RS_NO_PRIV_TO_DATA_PROVIDER"));
         }
     }
 
