@@ -520,8 +520,12 @@ namespace Meldanix.Core.Scheduler
       Guard.VerifyArgumentNotZero(id, "id");
       Guard.VerifyArgumentNotNull(info, "info");
 
-      // The group ID is checked with the task permission check.
-      VerifyUserCanConfigureTask(id);
+      // A group is shared by the tasks of every user, so changing it takes the right to
+      // configure all tasks.
+      if (!PermissionsManager.CanConfigureAllTasks(_session))
+      {
+        throw new PermissionsException("User does not have permissions to configure the task group");
+      }
 
       info.Validate();
       // The clash check ignores info.ID, while the update itself targets id. The two are expected
