@@ -26,8 +26,8 @@ namespace Meldanix.Core.Scheduler.Tasks.SystemSchedulerTasks.RemoveExpiredSessio
         /// <returns>True if the user can see this task type in the client, false otherwise.</returns>
         public bool IsAvailableToUser(Session session)
         {
-            // Visibility of this task type is tied to this client privilege.
-            return session.HasPermission(ClientPrivilege.DOCUMENT_DEATTACHFROMCASE);
+            // Like the other system cleanup tasks, this task type needs no privilege of its own.
+            return true;
         }
 
 		/// <summary>
