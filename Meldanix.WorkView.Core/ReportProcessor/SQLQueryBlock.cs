@@ -180,14 +180,24 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 			{
 				// A value from the report data or a variable is bound as a parameter, taking its
 				// place among the "?"s written before it. Quotes written around the placeholder
-				// are dropped, as the parameter is a string.
-				if ( sb.Length > 0 && sb[ sb.Length - 1 ] == '\'' && endParam + 1 < source.Length && source[ endParam + 1 ] == '\'' )
+				// are dropped, as the parameter is a string. Inside a longer literal a value
+				// cannot be bound, so its quotes are doubled and it stays within that literal.
+				bool inLiteral = sb.ToString().Count( c => c == '\'' ) % 2 == 1;
+				if ( inLiteral && sb[ sb.Length - 1 ] == '\'' && endParam + 1 < source.Length && source[ endParam + 1 ] == '\'' )
 				{
 					sb.Length--;
 					endParam++;
+					inLiteral = false;
 				}
-				parameterList.Insert( sb.ToString().Count( c => c == '?' ), new ParameterInfo( DataType.Varchar, 0, paramToResolve ) );
-				paramToResolve = "?";
+				if ( inLiteral )
+				{
+					paramToResolve = paramToResolve.Replace( "'", "''" );
+				}
+				else
+				{
+					parameterList.Insert( sb.ToString().Count( c => c == '?' ), new ParameterInfo( DataType.Varchar, 0, paramToResolve ) );
+					paramToResolve = "?";
+				}
 			}
 			sb.Append( paramToResolve );
 			return ++endParam;

@@ -22,8 +22,10 @@ namespace Meldanix.Tests.WorkView
             Assert.True(database.Created);
         }
 
-        [Fact]
-        public void AVariableInTheQueryIsReadAsItsValue()
+        [Theory]
+        [InlineData("SELECT CAST('{#name}' AS VARCHAR(40)) AS name FROM dranerel.systemtable", "O'Neill")]
+        [InlineData("SELECT CAST('Mr {#name}' AS VARCHAR(40)) AS name FROM dranerel.systemtable", "Mr O'Neill")]
+        public void AVariableInTheQueryIsReadAsItsValue(string sql, string expected)
         {
             Assembly core = typeof(ReportManager).Assembly;
             Type processorType = core.GetType("Meldanix.WorkView.Core.ReportProcessor.ReportProcessor", true);
@@ -37,14 +39,14 @@ namespace Meldanix.Tests.WorkView
             blockType.GetMethod("AddVariable", Internal).Invoke(report, new object[] { new Meldanix.WorkView.Core.ReportProcessor.Variable("name", "", "O'Neill") });
             queryType.GetField("_strSQLQueryBlockEnabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, "true");
             object query = Activator.CreateInstance(queryType, Internal, null,
-                new[] { report, "SELECT CAST('{#name}' AS VARCHAR(40)) AS name FROM dranerel.systemtable" }, null);
+                new[] { report, sql }, null);
             blockType.GetField("_components", Internal).SetValue(query, Activator.CreateInstance(core.GetType("Meldanix.WorkView.Core.ReportProcessor.TemplateBlockList", true), true));
 
             queryType.GetMethod("InitializeIteration", Internal).Invoke(query, new object[] { null });
             try
             {
                 var row = (IDictionary<string, object>)queryType.GetMethod("GetNextObject", Internal).Invoke(query, null);
-                Assert.Equal("O'Neill", row["name"]);
+                Assert.Equal(expected, row["name"]);
             }
             finally
             {
