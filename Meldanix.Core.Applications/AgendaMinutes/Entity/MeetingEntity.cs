@@ -135,7 +135,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity {
                     // Puts the has-been-run flag back when the stored row has it but the incoming
                     // flags do not, so saving an edited meeting cannot clear the "already run"
                     // state.
-                    SetValue("flags", (long)AgendaMeetingFlags.kHasBeenRun);
+                    SetValue("flags", newFlagsValue | (long)AgendaMeetingFlags.kHasBeenRun);
                 }
             }
         }
