@@ -404,16 +404,15 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 
 			StorageProvider provider = new StorageProvider(_session);
 			PageData pageData;
-			// The override grants AddPage and UpdateIndexValues only while the page data is
-			// created; StoreRevision below runs after the using block has ended, outside the
-			// override.
+			// The override grants AddPage and UpdateIndexValues while the page data is created
+			// and the revision is stored.
 			using (_session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege> { Meldanix.DocumentPrivilege.AddPage, Meldanix.DocumentPrivilege.UpdateIndexValues }))
 			{
 				// The extension comes from the latest revision's default rendition, not from
 				// fileTypeId, so the new revision's stream is read as the old file type.
 				pageData = PageData.CreatePageDataOnStream(documentStream, document.DefaultRenditionOfLatestRevision.FileExtension);
+				provider.StoreRevision(pageData, storageProperties);
 			}
-			provider.StoreRevision(pageData, storageProperties);
 			pageData.Dispose();
 		}
 
