@@ -24,9 +24,10 @@ namespace Meldanix.Core.Applications.Marketplace
 
             EntityType type = repo.GetType(DataConstants.Entity.RiApp.TypeName);
 
-            // The "as" cast yields null if the repository returns some other item type, and the
-            // next line would then throw.
-            Case c = repo.GetItem(session, type, ID) as Case;
+            // The loaded item's values are copied into a new case, whatever item class the
+            // repository returns for the type.
+            Case c = new Case(session);
+            repo.GetItem(session, type, ID).Copy(c);
             c.Session = session;
 
             return c;
