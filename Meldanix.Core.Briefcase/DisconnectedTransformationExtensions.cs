@@ -355,8 +355,7 @@ namespace Meldanix.Core.Briefcase
             if (displayOverlay)
             {
                 var overlay = document.GetOverlayItem();
-                FontUtility.GetFontInfo(session.DataSourceName, overlay.FontIDView);
-                var fontSize = new System.Drawing.Size();
+                var fontSize = FontUtility.GetFontInfo(session.DataSourceName, overlay.FontIDView).GetFontSizeForDPI(dpiY);
                 fontHeight = fontSize.Height;
             }
             else
@@ -372,8 +371,7 @@ namespace Meldanix.Core.Briefcase
             if (displayOverlay)
             {
                 var overlay = document.GetOverlayItem();
-                FontUtility.GetFontInfo(session.DataSourceName, overlay.FontIDView);
-                var fontSize = new System.Drawing.Size();
+                var fontSize = FontUtility.GetFontInfo(session.DataSourceName, overlay.FontIDView).GetFontSizeForDPI(dpiX);
                 fontWidth = fontSize.Width;
             }
             else
