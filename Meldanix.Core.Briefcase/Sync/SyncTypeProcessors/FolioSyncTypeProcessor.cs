@@ -1,5 +1,6 @@
 using Meldanix.Core.Audit;
 using System.Collections.Generic;
+using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.Briefcase;
 using Meldanix.Core.Briefcase.Sync.Wrapper;
@@ -124,8 +125,8 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             FieldApplication fapp = Factory.GetFieldApplication(query);
             foreach (var doc in item.Documents)
             {
-                // Only documents that pass the check are audited and sent, but the document type
-                // and folio link are sent for every document.
+                // Only documents that pass the check are audited and sent. The document type and
+                // folio link are sent for those and for documents kept offline unchanged.
                 if (CanSyncDocument(fapp, doc))
                 {
                     AuditBriefcaseFieldApplication fieldApplicationAudit = null;
@@ -141,6 +142,13 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
                     auditItem.Save();
 
                     yield return doc;
+                }
+                // A document that fails the check stays offline only when it was offline before
+                // and passed the field application's filters (it is then no left-over document);
+                // any other is not offline after the sync, so it gets no link.
+                else if (Factory.GetLeftOverExistingDocuments().Contains(doc.ID) || Factory.FindDocumentExists(doc.ID) == null)
+                {
+                    continue;
                 }
 
                 yield return new ObjectWrapper(doc.DocumentType, ObjectWrapper.WrapperOptions.AsInstance);
