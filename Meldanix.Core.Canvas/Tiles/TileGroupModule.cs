@@ -178,6 +178,11 @@ namespace Meldanix.Core.Canvas.Tiles
         /// </summary>
         public AdminTileGroupModel CreateTileGroup(TileGroup tileGroup)
         {
+            if (!User.AccessPermissions(Session, ClientPrivilege.AccessTileGroupXML))
+            {
+                throw new System.NotSupportedException("Unable to create tile group.");
+            }
+
             if (tileGroupExists(tileGroup.Name))
             {
                 throw new DuplicateNameException("A Tile Group with that name already exists.");
