@@ -312,11 +312,15 @@ namespace Meldanix.Core.Canvas.Tiles
 
             foreach (var tileGroup in requiredTileGroups)
             {
-                AdminTileGroupModel newTileGroup = GetUninitializedAdminTileGroupModel(tileGroup.TileGroupId);
-                // Tiles are snapshotted before clearing, because the list is rebuilt while
-                // iterating.
-                var modifiableList = newTileGroup.Tiles.ToArray();
-                newTileGroup.Tiles.Clear();
+                AdminTileGroupModel cachedTileGroup = GetUninitializedAdminTileGroupModel(tileGroup.TileGroupId);
+                // The user's read-only group is a new model, so the session's cached group keeps
+                // its own tiles and stays editable for the admin reads.
+                AdminTileGroupModel newTileGroup = new AdminTileGroupModel
+                {
+                    TileGroupId = cachedTileGroup.TileGroupId,
+                    TileGroupTitle = cachedTileGroup.TileGroupTitle
+                };
+                var modifiableList = cachedTileGroup.Tiles.ToArray();
 
                 foreach (var tile in modifiableList)
                 {

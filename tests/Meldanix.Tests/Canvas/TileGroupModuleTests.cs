@@ -41,5 +41,26 @@ namespace Meldanix.Tests.Canvas
             Assert.NotNull(byName);
             Assert.IsType(byName.GetType(), byObject);
         }
+
+        [Fact]
+        public void LoadingTheUsersRequiredGroupsLeavesTheCachedGroupEditable()
+        {
+            using (var context = new DatabaseContext(CreatedDatabase.DataSourceName))
+            {
+                Assert.True(context.Insert(new usergroup { usergroupnum = 7301, usergroupname = "CLAIMS" }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new userxusergroup { usernum = 7301, usergroupnum = 7301 }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new tilegroup { tilegroupnum = 7301, tilegrouptitle = "Claims" }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new tilegroupxusergroup { tilegroupnum = 7301, usergroupnum = 7301, flags = 0 }, overrideMaxNumKey: true));
+            }
+            Session session = NewSession(7301, "ADJUSTER");
+            var module = new TileGroupModule(session);
+
+            using (session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.CanEditAndHideInMyTiles))
+            {
+                module.GetTileGroupsForUser();
+            }
+
+            Assert.False(module.GetUninitializedAdminTileGroupModel(7301).IsReadOnly);
+        }
     }
 }
