@@ -35,8 +35,13 @@ namespace NamedPipeCore
             _pipeName = pipename;
             _messageAction = messageAction;
 
-            _sid = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
-            _par = new PipeAccessRule(_sid, PipeAccessRights.ReadWrite, AccessControlType.Allow);
+            // The rule serves only the Windows pipe security (see Start). The pipe's clients are
+            // processes of the account that runs this server, so that account alone is allowed.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                _sid = WindowsIdentity.GetCurrent().User;
+                _par = new PipeAccessRule(_sid, PipeAccessRights.ReadWrite, AccessControlType.Allow);
+            }
         }
 
         public void Start()
