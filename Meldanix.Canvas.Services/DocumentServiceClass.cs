@@ -1611,26 +1611,25 @@ namespace Meldanix.Canvas.Services
 
                     // In DocumentScanManager (client counterpart) we allow overriding security in this case... but you can't for some reason when using the SOA
                     // even though both calls attain the same privileges. If we ever allow for adding pages to a doc SOA wide, we'll need to make this change
-                    if (allPageTypesOverride)
+                    // The overrides last for this deletion only, as the client counterpart's do.
+                    using (allPageTypesOverride ? Session.Security.OverrideDocumentTypeOverwriteConfiguration() : null)
+                    using (allPageTypesOverride ? Session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.PersistentCheckout) : null)
                     {
-                        Session.Security.AddKeyToSecurityMapList(Session.Security.OverrideDocumentTypeOverwriteConfiguration());
-                        Session.Security.AddKeyToSecurityMapList(Session.Security.OverrideDocumentTypePrivilegeChecks(DocumentPrivilege.PersistentCheckout));
-                    }
+                        Rendition rendition;
+                        using (Session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege>() { DocumentPrivilege.AllowDynamicTables, DocumentPrivilege.Modify }))
+                        {
+                            rendition = doc.DefaultRenditionOfLatestRevision;
+                        }
 
-                    Rendition rendition;
-                    using (Session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege>() { DocumentPrivilege.AllowDynamicTables, DocumentPrivilege.Modify }))
-                    {
-                        rendition = doc.DefaultRenditionOfLatestRevision;
-                    }
-
-                    if (rendition.Document.Status == DocumentStatus.Indexed)
-                    {
-                        // MTN Types will fail on the delete so we're splitting up the delete handling between unindexed and indexed docs
-                        StorageHandler.DeletePagesFromRevision(Session, rendition, pages, Strings.GetString("STR_ADDITIONAL_SCANNED_PAGES_DISCARDED"));
-                    }
-                    else
-                    {
-                        StorageHandler.DeletePagesFromRendition(Session, rendition, pages);
+                        if (rendition.Document.Status == DocumentStatus.Indexed)
+                        {
+                            // MTN Types will fail on the delete so we're splitting up the delete handling between unindexed and indexed docs
+                            StorageHandler.DeletePagesFromRevision(Session, rendition, pages, Strings.GetString("STR_ADDITIONAL_SCANNED_PAGES_DISCARDED"));
+                        }
+                        else
+                        {
+                            StorageHandler.DeletePagesFromRendition(Session, rendition, pages);
+                        }
                     }
                 }
             }
