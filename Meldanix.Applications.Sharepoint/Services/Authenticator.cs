@@ -225,6 +225,7 @@ namespace Meldanix.Applications.Sharepoint.Services
 		#region Private Fields
 		private Session _session;
 		private static Pool<Session> _pool;
+		private static AuthenticationProperties _poolProps;
 		private AuthenticationToken _authToken;
 		private bool _useSSO;
 		#endregion
@@ -236,7 +237,7 @@ namespace Meldanix.Applications.Sharepoint.Services
 				_authToken = oAuthToken as AuthenticationToken;
 
 			// The pool is built once per process from the first caller's username and password;
-			// later callers reuse it with those credentials.
+			// later callers are served from it only with those same credentials.
 			if (_pool == null)
 			{
 				AuthenticationProperties proto = new AuthenticationProperties();
@@ -244,6 +245,7 @@ namespace Meldanix.Applications.Sharepoint.Services
 				proto.Password = _authToken["password"]?.ToString();
 				proto.Datasource = Configuration.Settings.DataSourceName;
 				proto.SignedProperties.ServiceLogin = true;
+				_poolProps = proto;
 
 				int maxPoolSize = Configuration.Settings.MaxPoolSize;
 				int minPoolSize = Configuration.Settings.MinPoolSize;
@@ -308,6 +310,9 @@ namespace Meldanix.Applications.Sharepoint.Services
 					{
 						_useSSO = false;
 						// Depends on the static pool having been initialised in the constructor.
+						if (!String.Equals(_authToken["username"]?.ToString(), _poolProps.Username, StringComparison.OrdinalIgnoreCase)
+							|| _authToken["password"]?.ToString() != _poolProps.Password)
+							throw new AuthenticationException(new UnauthorizedAccessException("The credentials do not match those of the session pool."));
 						_session = SessionPool.Acquire();
 						return _session;
 					}
