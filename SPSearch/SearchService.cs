@@ -18,6 +18,7 @@ namespace SPSearch
         private static DataAccess _da;
         private List<CrawlableItem> documents = new List<CrawlableItem>();
         private static readonly string start_url;
+        private const string UserNameNotDomainQualified = "The user name must be given as domain\\user.";
 
         static SearchService()
         {
@@ -113,7 +114,8 @@ namespace SPSearch
         }
         public List<DocType> DocTypeIdEnumerator(DateTime DateLastModified, string username)
         {
-            CheckDataAccessForAuthentication(username);
+            if (!CheckDataAccessForAuthentication(username))
+                throw new FaultException(UserNameNotDomainQualified);
  
             List<DocType> aLinks = new List<DocType>();
             string url = start_url;
@@ -129,7 +131,8 @@ namespace SPSearch
 
         public Folder GetFolder(int FolderId, string username)
         {
-            CheckDataAccessForAuthentication(username);
+            if (!CheckDataAccessForAuthentication(username))
+                throw new FaultException(UserNameNotDomainQualified);
             Folder aFolder = new Folder(FolderId)
             {
                 FolderId = FolderId
@@ -145,7 +148,8 @@ namespace SPSearch
         public List<Folder> FolderIdEnumerator(int DocTypeId, string username)
         {
 
-            CheckDataAccessForAuthentication(username);
+            if (!CheckDataAccessForAuthentication(username))
+                throw new FaultException(UserNameNotDomainQualified);
             return Folders_helper(DocTypeId);
             
         }
@@ -157,7 +161,8 @@ namespace SPSearch
         /// <returns></returns>
         public List<Folder> GetFoldersFromDocType(int DocTypeId, string username)
         {
-            CheckDataAccessForAuthentication(username);
+            if (!CheckDataAccessForAuthentication(username))
+                throw new FaultException(UserNameNotDomainQualified);
             return Folders_helper(DocTypeId);
 
         }
@@ -171,7 +176,8 @@ namespace SPSearch
         public List<CrawlableItem> DocIDEnumerator(int FolderId, string username)
         {
           
-            CheckDataAccessForAuthentication(username);
+            if (!CheckDataAccessForAuthentication(username))
+                throw new FaultException(UserNameNotDomainQualified);
             return Docs_helper(FolderId);
 
         }
@@ -184,7 +190,8 @@ namespace SPSearch
         public List<CrawlableItem> GetDocsFromFolders(int FolderId, string username)
         {
 
-            CheckDataAccessForAuthentication(username);
+            if (!CheckDataAccessForAuthentication(username))
+                throw new FaultException(UserNameNotDomainQualified);
             return Docs_helper(FolderId);
 
         }
@@ -197,7 +204,8 @@ namespace SPSearch
         /// <returns></returns>
         public Stream GetDocumentStream(int id, string username)
         {
-            CheckDataAccessForAuthentication(username);
+            if (!CheckDataAccessForAuthentication(username))
+                throw new FaultException(UserNameNotDomainQualified);
             string url = string.Format("{0}100/{1}", start_url, id);
 
             Stream byteStream;
@@ -213,7 +221,8 @@ namespace SPSearch
         /// <returns></returns>
         public CrawlableItem GetDocument(int id, string username)
         {
-            CheckDataAccessForAuthentication(username);
+            if (!CheckDataAccessForAuthentication(username))
+                throw new FaultException(UserNameNotDomainQualified);
             string url = string.Format("{0}100/{1}", start_url, id);
             CrawlableItem CI = _da.GetCrawlableDocument(url, false);
             if (CI != null)

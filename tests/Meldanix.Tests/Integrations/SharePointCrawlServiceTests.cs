@@ -15,7 +15,7 @@ namespace Meldanix.Tests.Integrations
     public class SharePointCrawlServiceTests
     {
         [Fact]
-        public void TheCrawlServiceAnswersAFolderLookup()
+        public void TheCrawlServiceAnswersAFolderLookupOfADomainUserOnly()
         {
             // The test's own configuration (its binding redirects) with the site's sections, search
             // adapter settings and service model.
@@ -38,7 +38,9 @@ namespace Meldanix.Tests.Integrations
                 probe.Start();
                 int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
                 probe.Stop();
-                Assert.Equal(7, host.GetFolderThroughTheService("http://127.0.0.1:" + port + "/SearchService.svc", 7));
+                string address = "http://127.0.0.1:" + port + "/SearchService.svc";
+                Assert.Throws<InvalidOperationException>(() => host.GetFolderThroughTheService(address, 7, "crawler"));
+                Assert.Equal(7, host.GetFolderThroughTheService(address, 7, @"DOMAIN\crawler"));
             }
             finally
             {
@@ -50,16 +52,21 @@ namespace Meldanix.Tests.Integrations
         /// <summary>Runs inside the site's configuration.</summary>
         public class Host : MarshalByRefObject
         {
-            public int GetFolderThroughTheService(string address, int folderId)
+            public int GetFolderThroughTheService(string address, int folderId, string userName)
             {
                 var host = new ServiceHost(typeof(SearchService), new Uri(address));
                 host.Open();
                 try
                 {
                     var factory = new ChannelFactory<ISearchService>(new BasicHttpBinding(), address);
-                    Folder folder = factory.CreateChannel().GetFolder(folderId, @"DOMAIN\crawler");
+                    Folder folder = factory.CreateChannel().GetFolder(folderId, userName);
                     factory.Close();
                     return folder.FolderId;
+                }
+                catch (FaultException e)
+                {
+                    // A fault does not cross to the calling domain; its message does.
+                    throw new InvalidOperationException(e.Message);
                 }
                 finally
                 {
