@@ -11,6 +11,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using IdentityModel.Client;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.IO;
 using Newtonsoft.Json;
@@ -27,6 +28,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallRestAPI
     {
         private const string MediaType_Application_Json = "application/json";
         private const string MediaType_Application_ProblemJson = "application/problem+json";
+        private const string ApiKeyAuthNameProperty = "ApiKeyAuthName";
 
         /// <summary>
         /// .NET Framework has no built-in HttpMethod for PATCH, so one shared instance is created
@@ -295,7 +297,12 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallRestAPI
 
             var sb = new StringBuilder();
 
-            sb.AppendLine($"{request.Method} {request.RequestUri.PathAndQuery} HTTP/{request.Version}");
+            // An API key added as a query parameter or header is masked like the Authorization
+            // value below.
+            var apiKeyName = request.Properties.TryGetValue(ApiKeyAuthNameProperty, out var name) ? (string)name : null;
+            var pathAndQuery = apiKeyName == null ? request.RequestUri.PathAndQuery
+                : Regex.Replace(request.RequestUri.PathAndQuery, "([?&]" + Regex.Escape(apiKeyName) + "=)[^&]*", "$1***");
+            sb.AppendLine($"{request.Method} {pathAndQuery} HTTP/{request.Version}");
             sb.AppendLine();
 
             var anyHeaderAdded = false;
@@ -304,9 +311,9 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallRestAPI
                 anyHeaderAdded = true;
                 foreach (var value in header.Value)
                 {
-                    // Authorization values are masked so that credentials do not appear in trace
-                    // output. Cookie values are masked below for the same reason.
-                    sb.AppendLine($"{header.Key}: {(string.Equals(header.Key, "Authorization", StringComparison.OrdinalIgnoreCase) ? "***" : value)}");
+                    // Authorization and API key values are masked so that credentials do not appear
+                    // in trace output. Cookie values are masked below for the same reason.
+                    sb.AppendLine($"{header.Key}: {(string.Equals(header.Key, "Authorization", StringComparison.OrdinalIgnoreCase) || string.Equals(header.Key, apiKeyName, StringComparison.OrdinalIgnoreCase) ? "***" : value)}");
                 }
             }
 
@@ -390,6 +397,8 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallRestAPI
                 return;
             }
 
+            // Kept on the request so that RequestMessageToStringAsync masks the key in trace output.
+            request.Properties[ApiKeyAuthNameProperty] = configuration.ApiKeyAuthName;
             switch (configuration.ApiKeyAuthFormat)
             {
                 case ApiKeyAuthFormat.QueryParameter:
