@@ -92,11 +92,11 @@ namespace Meldanix.Workflow.Core
             Guard.VerifyArgumentNotNull(session, "session");
             Guard.VerifyArgumentNotNull(user, "user");
 
-            // User ID 1 bypasses the privilege check. The session's user is tested, not the user
-            // argument.
-            bool hasSecurity = (((Session)session).User.ID == 1);
+            // User ID 1 bypasses the privilege check. The privilege is read through the session,
+            // so it is granted only when the user argument is the session's user.
+            bool hasSecurity = (user.ID == 1);
             if (!hasSecurity)
-                hasSecurity = User.AccessPermissions(( (Session)session ), ClientPrivilege.DOC_EDIT_QUEUE_ITEM_TYPE);
+                hasSecurity = user.ID == ((Session)session).User.ID && User.AccessPermissions(( (Session)session ), ClientPrivilege.DOC_EDIT_QUEUE_ITEM_TYPE);
             return hasSecurity;
 
         }
@@ -1280,10 +1280,11 @@ namespace Meldanix.Workflow.Core
             Guard.DoNotVerify( session );
             Guard.DoNotVerify( user );
 
-            // User ID 1 bypasses the privilege check; the user argument is not consulted.
-            bool hasSecurity = (session.User.ID == 1);
+            // User ID 1 bypasses the privilege check. The privilege is read through the session,
+            // so it is granted only when the user argument is the session's user.
+            bool hasSecurity = (user.ID == 1);
             if (!hasSecurity)
-                hasSecurity = User.AccessPermissions((Session)session, ClientPrivilege.SERVERADMIN_CREATE_QUEUE_ADMIN);
+                hasSecurity = user.ID == session.User.ID && User.AccessPermissions((Session)session, ClientPrivilege.SERVERADMIN_CREATE_QUEUE_ADMIN);
             return hasSecurity;
 
         }
