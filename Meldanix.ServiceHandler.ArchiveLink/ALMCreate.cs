@@ -62,7 +62,7 @@ namespace Meldanix.ServiceHandler.ArchiveLink
                 try
                 {
                     string currentPath = (string)values["FilePath"];
-                    FilePath = new FileAndPathUrlDecoder().SafeDecodeFullFilePath(new string[] { Path.GetDirectoryName(currentPath) }, (string)values["FilePath"]);
+                    FilePath = new FileAndPathUrlDecoder().SafeDecodeFullFilePath(new string[] { Path.GetTempPath() }, currentPath);
                 }
                 catch (Exception e) when (e is ArgumentNullException || e is ArgumentException)
                 {

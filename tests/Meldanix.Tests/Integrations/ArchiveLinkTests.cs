@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Meldanix.ServiceHandler.ArchiveLink;
 using Meldanix.Types;
 using Xunit;
@@ -41,6 +43,28 @@ namespace Meldanix.Tests.Integrations
                 () => ArchiveLinkMethodDefinition.GetMethod("info").ValidateAgainstDefinedParameters(info));
             Assert.Equal(ArchiveLinkStatus.BadRequest, error.Status);
             Assert.Contains("(libraryName)", error.Message);
+        }
+
+        [Fact]
+        public void ACreateTakesItsCachedUploadOnlyFromTheTemporaryFolder()
+        {
+            Func<string, ArchiveLinkRequest> create = path =>
+            {
+                var request = new ArchiveLinkRequest { Name = "create", ServiceProvider = "ARCHIVELINK" };
+                request.AddParameter("contRep", "A1");
+                request.AddParameter("docId", "4711");
+                request.AddParameter("pVersion", "0047");
+                request.AddParameter("docProt", "rcud");
+                request.AddParameter("FilePath", path);
+                return request;
+            };
+
+            var error = Assert.Throws<ArchiveLinkException>(
+                () => ALMCreate.Execute(create(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "invoice.tif")), new Response()));
+            Assert.Equal(ArchiveLinkStatus.BadRequest, error.Status);
+
+            var uploaded = Record.Exception(() => ALMCreate.Execute(create(Path.Combine(Path.GetTempPath(), "invoice.tif")), new Response()));
+            Assert.False(uploaded is ArchiveLinkException && ((ArchiveLinkException)uploaded).Status == ArchiveLinkStatus.BadRequest);
         }
     }
 }
