@@ -185,7 +185,7 @@ namespace Meldanix.Integrations.GIS.Services
 
         public GeocoderServiceProviderFactory.GeocoderApiType GeocoderType
         {
-            get { return GeocoderServiceProviderFactory.GeocoderApiType.Fake;}
+            get { return GeocoderServiceProviderFactory.GeocoderApiType.Esri;}
         }
 
         /// <summary>
