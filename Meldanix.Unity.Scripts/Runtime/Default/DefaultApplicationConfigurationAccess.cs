@@ -51,7 +51,7 @@ namespace Meldanix.Unity.Scripts.Runtime.Default
         public override void UpdateConfiguration(ApplicationConfigurationAccess.Update update)
         {
             // Turns the access-level update into a service update. Each part that comes back null
-            // is left unchanged by the service, except system properties.
+            // is left unchanged by the service.
             var supportUpdate = new ApplicationConfigurationService.Update
             {
                 SystemProperties = CreateUnitySystemPropertiesUpdate(update.SystemProperties),

@@ -122,9 +122,12 @@ namespace Meldanix.Unity.Scripts.Runtime.Default
 
         private void MaybeUpdateSystemProperties(SystemProperties? systemProperties)
         {
-            // Unlike the two methods below, there is no null check here: a null update sets
-            // SystemProperties to null.
-            this.SystemProperties = systemProperties!;
+            if (systemProperties == null)
+            {
+                return;
+            }
+
+            this.SystemProperties = systemProperties;
         }
 
         private void MaybeUpdateConfigurationItems(ConfigurationItemCollection? configurationItems)
