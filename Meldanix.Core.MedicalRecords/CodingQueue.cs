@@ -18,7 +18,7 @@ namespace Meldanix.Core.MedicalRecords
 {
 	/// <summary><see cref="codingqueue">Coding Accounts and Coding Coding Accounts</see> used to create lifecycles</summary>
 	/// <seealso cref="Meldanix.Core.MedicalRecords.CodingFlow">CodingFlow Class</seealso>
-	public class CodingQueue : CoreDataObjectContainerSessionBased<codingqueue>, IDataIndexed
+	public class CodingQueue : CoreDataObjectContainerSessionBased<codingqueue>, IDataIndexed, IDataIndexedById
 	{
 		#region Ctor
 
@@ -68,12 +68,11 @@ namespace Meldanix.Core.MedicalRecords
 		/// <returns>Returns a <see cref="CodingQueue">Queue</see> object, or null if not found</returns>
 		public static CodingQueue GetQueue(Session session, long queueID)
 		{
-			// The session is set on the cached instance, so other callers of the same data source
-			// see it as well.
+			// Each caller gets its own queue over the cached data, holding the caller's session.
 			var queue = GetQueues(session.DataSourceName).Find(queueID);
 			if (queue != null)
 			{
-				queue.Session = session;
+				queue = new CodingQueue { dataObject = queue.dataObject, Session = session };
 			}
 			return queue;
 		}
