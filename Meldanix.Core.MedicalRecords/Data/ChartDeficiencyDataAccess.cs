@@ -192,11 +192,16 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <param name="dictationJobId">The dictation job id.</param>
         internal void UpdateDeficiencyMessageAndDictationJobID(long deficiencyID, string deficiencyText, string dictationJobID)
         {
-            _updateDeficiencyMessage.Execute(NewDataOperation(), deficiencyText, dictationJobID, deficiencyID);
+            _updateDeficiencyMessageAndDictationJobID.Execute(NewDataOperation(), deficiencyText, dictationJobID, deficiencyID);
         }
 
         private static IModifierQuery<chartdeficiency> _updateDeficiencyMessage = Meldanix.Data.Update<chartdeficiency>
             .Set.Column(chartdeficiency.Columns.DFCYMESSAGE).Equals.Value
+            .Where.Column(chartdeficiency.Columns.DFCYNUM).Equals.Value.EndQuery;
+
+        private static IModifierQuery<chartdeficiency> _updateDeficiencyMessageAndDictationJobID = Meldanix.Data.Update<chartdeficiency>
+            .Set.Column(chartdeficiency.Columns.DFCYMESSAGE).Equals.Value
+            .Column(chartdeficiency.Columns.DICTATIONJOBID).Equals.Value
             .Where.Column(chartdeficiency.Columns.DFCYNUM).Equals.Value.EndQuery;
 
         /// <summary>
