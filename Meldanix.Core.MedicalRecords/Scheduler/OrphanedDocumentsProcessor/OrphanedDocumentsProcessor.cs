@@ -429,8 +429,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor
         }
 
         /// <summary>
-        /// This runs on a queue worker thread. It is only called for tasks that did not throw,
-        /// because a failed task never reaches FinishProcessing.
+        /// This runs on a queue worker thread, once for each task, whether it succeeded or threw.
         /// </summary>
         private void ItemFinishedProcessingCallbackDelegate(BulkDocumentAttachmentTask task)
         {

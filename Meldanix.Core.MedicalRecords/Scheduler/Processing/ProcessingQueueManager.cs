@@ -246,16 +246,20 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.Processing
                             try
                             {                        
                                 nextItem.ProcessingTask.Process(trustedSession);
-                                nextItem.FinishProcessing();
 
-                                // An item counts as processed only when both the task and
-                                // FinishProcessing complete; a failed task is logged and never
-                                // counted.
+                                // An item counts as processed only when the task completes; a
+                                // failed task is logged and never counted.
                                 Interlocked.Increment(ref this._itemsProcessed);
                             }
                             catch (Exception ex)
                             {
                                 ErrorViewerWriter.Write(ex, null, Microsoft.Extensions.Logging.LogLevel.Error);
+                            }
+                            finally
+                            {
+                                // The finish callback runs for a failed task too, so its owner
+                                // stops waiting for it.
+                                nextItem.FinishProcessing();
                             }
                         }                
                     }
