@@ -27,7 +27,7 @@ namespace Meldanix.Core.MedicalRecords
     /// </summary>
     [VirtualColumn( "ptfirstname", DataType.VarChar, 40, Property = "_patientFirstName" )]
     [VirtualColumn( "ptlastname", DataType.VarChar, 100, Property = "_patientLastName" )]
-    public class CompletedDocumentDeficiency : CoreDataObjectContainerSessionBased<Schema.completeddocdfcy> , IDeficiency
+    public class CompletedDocumentDeficiency : CoreDataObjectContainerSessionBased<Schema.completeddocdfcy> , IDeficiency, IDataIndexedById
     {
         private MedicalRecordsDocument _document;
         private Chart

@@ -144,14 +144,15 @@ namespace Meldanix.Core.MedicalRecords.TranscriptionEditor
         }
 
         /// <summary>
-        /// Returns the last reburn deficiency recorded on the document, or null if there is none.
+        /// Returns the last completed transcription deficiency recorded on the document, the one
+        /// that burned it, or null if there is none.
         /// </summary>
         internal CompletedDocumentDeficiency getCompletedDocumentDeficiency(long documentID)
         {
             CompletedDocumentDeficiencyDataAccess completedDocumentDeficiencyDataAccess = new CompletedDocumentDeficiencyDataAccess((Session)_session);
 
             CompletedDocumentDeficiency incurredDeficiency = completedDocumentDeficiencyDataAccess
-                .GetDeficienciesOnDocument(documentID, DeficiencyType.TranscriptionReburned).LastOrDefault();
+                .GetDeficienciesOnDocument(documentID, DeficiencyType.Transcription).LastOrDefault();
             return incurredDeficiency;
         }
     }
