@@ -210,11 +210,11 @@ namespace Meldanix.Core.MedicalRecords
         {
             // The flags are checked in order and only the first match runs; a note delete takes
             // priority over a note update or a reattach.
-            if (FlagUtility.IsFlagSet(flags, EventManager.DocumentEventFlags.ModifyDocumentNote))
+            if (FlagUtility.IsFlagSet(flags, EventManager.DocumentEventFlags.DeleteNote))
             {
                 OnDeleteNote(session, properties);
             }
-            else if (FlagUtility.IsFlagSet(flags, EventManager.DocumentEventFlags.ModifyNote))
+            else if (FlagUtility.IsFlagSet(flags, EventManager.DocumentEventFlags.UpdateNote))
             {
                 OnUpdateNote(session, properties);
             }
