@@ -697,8 +697,8 @@ namespace Meldanix.Core.MedicalRecords.Data
             foreach (string SSNFieldValue in SSNFieldValues)
             {
                 joinWhereSSN.Add(chartJoinTable[chart.Columns.PTSSN], SSNFieldValue, Connector.Or);
-                // Only 11-character values get extra forms; for 9-digit input nothing besides the
-                // exact value is added.
+                // 11-character values also get the 9-digit form, and 9-character values the dashed
+                // form.
                 if (SSNFieldValue.Length == DspSSN_StringLength)
                 {
                     // Without a dash at index 3 the value is read as 11 characters with separators
@@ -706,11 +706,15 @@ namespace Meldanix.Core.MedicalRecords.Data
                     // 7-11.
                     if (!String.Equals(SSNFieldValue.Substring(3, 1), "-"))
                     {
-                        // Create a string with the DSP Value for SSN should we have a SSN without dashes.
                         joinWhereSSN.Add(chartJoinTable[chart.Columns.PTSSN], (SSNFieldValue.Substring(0, 3) + "-" + SSNFieldValue.Substring(4, 2) + "-" + SSNFieldValue.Substring(7, 4)), Connector.Or);
                     }
                     // Create a string with the 9 digit DSP Value we have a SSN with dashes.
                     joinWhereSSN.Add(chartJoinTable[chart.Columns.PTSSN], (SSNFieldValue.Substring(0, 3) + SSNFieldValue.Substring(4, 2) + SSNFieldValue.Substring(7, 4)), Connector.Or);
+                }
+                else if (SSNFieldValue.Length == DspSSN_StringLength - 2)
+                {
+                    // Create a string with the DSP Value for SSN should we have a SSN without dashes.
+                    joinWhereSSN.Add(chartJoinTable[chart.Columns.PTSSN], (SSNFieldValue.Substring(0, 3) + "-" + SSNFieldValue.Substring(3, 2) + "-" + SSNFieldValue.Substring(5, 4)), Connector.Or);
                 }
             }
             joinWhereClause.Add(joinWhereSSN, Connector.And);
