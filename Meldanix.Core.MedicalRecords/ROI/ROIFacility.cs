@@ -131,12 +131,11 @@ namespace Meldanix.Core.MedicalRecords.ROI
             get { return (dataObject.daysuntildue == -1) ? (long?)null : dataObject.daysuntildue; }
         }
         /// <summary>
-        /// Returns true when IGNORE_BUSINESS_CALENDAR is set, so callers get the raw flag state
-        /// under this name.
+        /// Returns true unless IGNORE_BUSINESS_CALENDAR is set.
         /// </summary>
         public bool RespectBusinessCalendar
         {
-            get { return FlagUtility.IsFlagSet(Flags, ROIFacilityFlags.IGNORE_BUSINESS_CALENDAR); }
+            get { return !FlagUtility.IsFlagSet(Flags, ROIFacilityFlags.IGNORE_BUSINESS_CALENDAR); }
         }
 
         /// <summary>
