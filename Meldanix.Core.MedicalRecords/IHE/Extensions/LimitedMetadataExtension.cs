@@ -29,9 +29,8 @@ namespace Meldanix.Core.MedicalRecords.IHE.Extensions
         /// </param>
         public static void UpdateLimitedMetadata(this ILimitedMetadata limitedMetadata)
         {
-            // Any value other than Limited, including one already Full, is set to Full; a Limited
-            // value is left unchanged.
-            if (!limitedMetadata.IsLimited())
+            // Only a Limited value is changed; any other value is left as it is.
+            if (limitedMetadata.IsLimited())
             {
                 limitedMetadata.LimitedMetadataType = IHEMetadataType.Full;
             }
