@@ -47,7 +47,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.Processing
             throw new RepositoryException(
                 FormattableString.Invariant(
                     $"A database error prevented the storage of metadata for a transaction with submission set unique ID: [{TransactionData.SubmissionSet.UniqueId}]."),
-                IHEStatusType.OperationAlreadyInProgress);
+                IHEStatusType.RepositoryError);
         }
     }
 }
