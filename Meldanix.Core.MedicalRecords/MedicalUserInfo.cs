@@ -409,9 +409,7 @@ namespace Meldanix.Core.MedicalRecords
         /// </summary>
         public static UserInfoList GetActiveReanalysts(Session session)
         {
-            // This uses the analyst cache key, so whichever of the analyst or reanalyst lists is
-            // loaded first in a session may be served for both.
-            return CoreUtility.GetSessionCollection(session, _reanalystsLoader, CacheKey.ActiveAnalysts);
+            return CoreUtility.GetSessionCollection(session, _reanalystsLoader, CacheKey.ActiveReanalysts);
         }
 
         private static UserInfoList loadReanalysts(Session session)

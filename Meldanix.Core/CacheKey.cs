@@ -986,6 +986,8 @@ namespace Meldanix.Core
       GisApplicationCacheMap = 5396,
       SD4ECacheMap = 5398,
       DatasourceRepositorySaveWriteTransactionInfo = 5399,
+      // The session's list of active reanalysts, beside ActiveAnalysts.
+      ActiveReanalysts = 5400,
       // The Unity document service's paged results: document query results and full-text
       // result groups, each in a cache of its own. No caller or data gives their numbers.
       AcrossServersUser1_Levy2004Min = 5392,
