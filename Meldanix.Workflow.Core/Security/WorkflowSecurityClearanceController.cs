@@ -56,12 +56,11 @@ namespace Meldanix.Workflow.Core.Security
         {
             Guard.DoNotVerify(clearance);
 
-            // A null clearance yields no rights, but the Dispose call below still runs on it, so
-            // callers must pass a non-null clearance.
+            // A null clearance yields no rights.
             var rights = clearance != null ? (long)clearance.ReEvaluate() : 0L;
             // The clearance is disposed as soon as its rights are recalculated, so this callback
             // runs once per clearance.
-            clearance.Dispose();
+            clearance?.Dispose();
 
             return (DocumentPrivilege)rights;
         }
