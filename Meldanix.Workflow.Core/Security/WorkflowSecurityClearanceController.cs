@@ -399,14 +399,19 @@ namespace Meldanix.Workflow.Core.Security
             {
                 Guard.DoNotVerify(obj);
 
-                // GetHashCode is not overridden, so this compares reference hashes; two separately
-                // created values usually differ here and so do not compare equal.
+                // The hash is taken from the same content type and identifiers, so unequal hashes
+                // rule a match out early.
                 if (!(obj is WorkflowSecurityClearanceMapValue otherValue) || otherValue.GetHashCode() != GetHashCode())
                 {
                     return false;
                 }
 
                 return _contenttype == otherValue._contenttype && _properties.SequenceEqual(otherValue._properties);
+            }
+
+            public override int GetHashCode()
+            {
+                return _properties.Aggregate((int)_contenttype, (hash, property) => hash * 31 + (property?.GetHashCode() ?? 0));
             }
         }
 
