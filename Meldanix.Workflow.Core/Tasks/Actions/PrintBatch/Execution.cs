@@ -85,7 +85,12 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.PrintBatch
       Guard.VerifyArgumentNotNull(args, nameof(args));
       Guard.VerifyArgumentNotNull(resumedTask, nameof(resumedTask));
 
-      // Nothing is checked on resume, so a failed batch print does not change the status.
+      // Resume only reports failure; a successful resume keeps the status already set by Execute.
+      if (((Meldanix.Workflow.SuspendedTasks.PrintSuspendedTask)resumedTask).Result == Meldanix.Workflow.Tasks.SuspendedTaskResult.Failed)
+      {
+        args.LastExecutionStatus = LastExecutionStatus.Error;
+      }
+
       return ExecutionResult.None;
     }
 
