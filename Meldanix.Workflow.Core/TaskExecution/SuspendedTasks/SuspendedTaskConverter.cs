@@ -862,7 +862,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 newSuspendedTask.Properties.Add("ForceDocType", suspendedTask.ForceDocumentType ? 1 : 0);
                 newSuspendedTask.Properties.Add("DisableImportDlg", suspendedTask.DisableImportDialog ? 1 : 0);
                 newSuspendedTask.Properties.Add("ViewAfterArchiving", suspendedTask.ViewAfterArchiving ? 1 : 0);
-                newSuspendedTask.Properties.Add("Interactive", suspendedTask.Interactive ? 0:1);
+                newSuspendedTask.Properties.Add("Interactive", suspendedTask.Interactive ? 1 : 0);
                 newSuspendedTask.Properties.Add("OverrideTemplateOptions", suspendedTask.OverrideTemplateOptions ? 1 : 0);
                 newSuspendedTask.Properties.Add("UseBatchServices", suspendedTask.UseBatchServices ? 1 : 0);
                 newSuspendedTask.Properties.Add("Synchronous", suspendedTask.Synchronous ? 1 : 0);
