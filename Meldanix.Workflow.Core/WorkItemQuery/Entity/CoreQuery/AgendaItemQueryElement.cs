@@ -265,8 +265,8 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Entity.CoreQuery
 				// off.
 				long retVal = 0;
 				var whereClause = new WhereClause();
-				// Only a settings row whose agenda flags are below zero is selected.
-				whereClause.Add(amsettings.Columns.AMAGENDAFLAGS, 0, Operator.LessThan);
+				// Only a settings row whose agenda flags are set (zero or above) is selected.
+				whereClause.Add(amsettings.Columns.AMAGENDAFLAGS, 0, Operator.GreaterThanEqual);
 				var amSettings = NewDataOperation().Select<amsettings>(whereClause);
 				if (amSettings != null)
 				{
