@@ -156,10 +156,6 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Results
                     _isDisposed = true;
                     if (_finalResultsCollection != null)
                     {
-                        // The enumerator's Dispose calls back into this wrapper's
-                        // IDisposable.Dispose. The inner sets therefore get a second Dispose call,
-                        // and this method is entered again. _isDisposed is set before this line,
-                        // so the re-entry stops at the guard instead of recursing.
                         _finalResultsCollection.Dispose();
                         _finalResultsCollection = null;
                     }
@@ -286,9 +282,14 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Results
 
             #endregion
 
+            /// <summary>
+            /// Ends this walk over the sets only; the wrapper and its sets stay usable, as the
+            /// wrapper owns them and disposes them in its own Dispose. A foreach disposes its
+            /// enumerator at the end, so the wrapper can be refreshed and walked again.
+            /// </summary>
             public void Dispose()
             {
-                ((IDisposable)_compoundResultObj).Dispose();
+                _resultSets.Dispose();
             }
 
             public bool MoveNext()
