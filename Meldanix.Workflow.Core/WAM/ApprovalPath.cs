@@ -103,9 +103,9 @@ namespace Meldanix.Workflow.Core.WAM
         {
             Guard.VerifyArgumentNotNull(session, nameof(session));
             Guard.VerifyArgumentNotNull(rule, nameof(rule));
-            // Only Path-type rules may create a level; other types are rejected here as an
+            // Only Level-type rules may create a level; other types are rejected here as an
             // argument error.
-            Guard.VerifyArgumentNotFalse(rule.ApprovalRuleType.Equals(ApprovalRuleType.Path), nameof(rule));
+            Guard.VerifyArgumentNotFalse(rule.ApprovalRuleType.Equals(ApprovalRuleType.Level), nameof(rule));
             // Levels may only use rules from this path's own process.
             if (rule.ApprovalProcessID != ApprovalProcessID)
             {
