@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 using Meldanix.Workflow.WorkItemQuery;
@@ -28,9 +29,10 @@ namespace Meldanix.Workflow.Core.WorkItemMeta.Entity
 
         /// <summary>
         /// Caches table info per entity type, so the registrar lookup and name-column choice run
-        /// once per type for the life of the process.
+        /// once per type for the life of the process. A concurrent dictionary, because the first
+        /// lookup runs outside the lock while another thread may be adding a type.
         /// </summary>
-        private static readonly IDictionary<IEntityType, WorkItemTypeTableInfo> _entityType2TableInfo = new Dictionary<IEntityType, WorkItemTypeTableInfo>();
+        private static readonly IDictionary<IEntityType, WorkItemTypeTableInfo> _entityType2TableInfo = new ConcurrentDictionary<IEntityType, WorkItemTypeTableInfo>();
 
         private EntityWorkItemMeta() { }
 
