@@ -398,8 +398,8 @@ namespace Meldanix.Core.XML.Archiver
 
         /// <summary>
         /// Stores the XML bytes re-encoded in the document's declared encoding. On failure it
-        /// retries once under the unidentified document type; the first exception is still thrown
-        /// even when the retry succeeds, after the IDs have been set on the result.
+        /// retries once under the unidentified document type; the first exception is thrown only
+        /// when the retry fails too, and a successful retry returns its IDs.
         /// </summary>
         private Meldanix.Core.XML.FormatProvider.XmlDocument ArchiveXml(XmlDocument xmlDoc, Meldanix.Core.XML.FormatProvider.XmlIndexData indexData)
         {
@@ -473,13 +473,13 @@ namespace Meldanix.Core.XML.Archiver
                 }
             }
 
-            // The IDs are set before the rethrow below, so a caller that catches it can still read
-            // where the document went.
+            // A document the retry stored is returned under the unknown format, not reported as a
+            // failure.
             archivedDoc.ItemID = results.ItemID;
             archivedDoc.DocRevID = results.DocRevID;
             archivedDoc.DocTypeID = results.DocTypeID;
             archivedDoc.FileTypeID = results.FileTypeID;
-            if (outEx != null)
+            if (results.IsError)
             {
                 throw outEx;
             }
