@@ -549,7 +549,8 @@ namespace Meldanix.Core.XML.Archiver
 
         /// <summary>
         /// Returns null when the keyset type is not found, and that null is added to the list
-        /// unchanged. Text and Clob values are set, while Date values are added.
+        /// unchanged. A keyword group's record holds one value a type, so its values are set;
+        /// standalone values are added.
         /// </summary>
         private Meldanix.Common.Core.Keywords.KeywordRecord GetKeywordRecord(Meldanix.Core.XML.FormatProvider.XmlKeysetValues curKeyset)
         {
@@ -565,12 +566,12 @@ namespace Meldanix.Core.XML.Archiver
                 Meldanix.Core.XML.FormatProvider.XmlIndexValue curTag = curKeyset.Records[a];
                 switch (kr.Type)
                 {
-                    case (KeywordStorageType.Clob):
-                    case (KeywordStorageType.Text):
+                    case (KeywordStorageType.SingleInstance):
+                    case (KeywordStorageType.MultiInstance):
                         {
                             kr.SetKeywordLocalized(KeywordType.GetKeywordTypes(_session.DataSourceName).Find(curTag.ID), curTag.Value.ToString());
                         } break;
-                    case (KeywordStorageType.Date):
+                    case (KeywordStorageType.StandAlone):
                         {
                             kr.AddKeywordLocalized(KeywordType.GetKeywordTypes(_session.DataSourceName).Find(curTag.ID), curTag.Value.ToString());
                         } break;

@@ -17,8 +17,8 @@ using Xunit;
 namespace Meldanix.Tests.Core
 {
     /// <summary>
-    /// XML archive indexing's format recognition (016) and the on-demand diagnostics console's grants
-    /// (028), over the configuration rows of the created database.
+    /// XML archive indexing's format recognition and keyword records (016) and the on-demand
+    /// diagnostics console's grants (028), over the configuration rows of the created database.
     /// </summary>
     [Collection(Meldanix.Tests.Data.CreatedDatabaseCollection.Name)]
     public class XmlArchiveAndDiagnosticsTests
@@ -80,6 +80,28 @@ namespace Meldanix.Tests.Core
             XmlKeysetValues line = Assert.Single(data.KeyGroups);
             Assert.Null(line.PrimaryValue);
             Assert.Equal("5", Assert.Single(line.Records).Value);
+        }
+
+        [Fact]
+        public void TheValuesOfAKeywordGroupAreArchivedInItsRecord()
+        {
+            using (var context = new DatabaseContext(CreatedDatabase.DataSourceName))
+            {
+                Assert.True(context.Insert(new keytypetable { keytypenum = 9501, keytype = "Line Amount", datatype = 2, keytypelen = 20 }, overrideMaxNumKey: true));
+                Assert.True(context.Insert(new keywordset { keysettablenum = 9501, keysetname = "Receipt Line", iskeytypegroup = 1 }, overrideMaxNumKey: true));
+            }
+            Meldanix.Core.CoreUtility.DropCache(CreatedDatabase.DataSourceName);
+            var session = (Meldanix.Core.Session)System.Activator.CreateInstance(typeof(Meldanix.Core.Session), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null,
+                new object[] { CreatedDatabase.DataSourceName, 1L, System.Guid.NewGuid().ToString(), null }, null);
+            var indexData = new XmlIndexData
+            {
+                KeyGroups = new[] { new XmlKeysetValues { KeysetTypeID = 9501, Records = new[] { new XmlIndexValue { ID = 9501, Value = "5" } } } },
+            };
+
+            var records = new Meldanix.Core.XML.Archiver.XmlArchiveEngine(session).GetKeywords(null, indexData);
+
+            Assert.Equal(9501L, records[0].KeywordRecordTypeID);
+            Assert.Equal("5", Assert.Single(records[0].Keywords.Cast<Meldanix.Common.Core.Keywords.Keyword>()).LocalizedString);
         }
 
         [Fact]
