@@ -114,7 +114,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
             // to its allocated ID so the stored link points at a real row.
             if (webService.webserviceprojnum < 0)
             {
-                webService.webserviceprojnum = context.AllocateIDIfRequired(RepositoryItemType.Project, 0, webService.webserviceprojnum);
+                webService.webserviceprojnum = context.AllocateIDIfRequired(RepositoryItemType.EISGWWebProject, 0, webService.webserviceprojnum);
             }
 
             // The timestamp comes from the database clock rather than the server's, so
