@@ -13,6 +13,7 @@ using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
 {
+    [RepositoryItem(RepositoryItemTypeGroup.ServerConfiguration, RepositoryItemType.EISGWOperation, typeof(eisgwoperation), "eisgwoperationnum", "weboperationname")]
     [RepositoryCommand(RepositoryCommandType.CreateEISGWWebSvcOperation)]
     [RepositoryCommand(RepositoryCommandType.UpdateEISGWWebSvcOperation)]
     [RepositoryCommand(RepositoryCommandType.UpdateEISGWWSOperationOpItems)]
