@@ -19,6 +19,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
     /// Notes:
     ///		1) The ID field is eismsgitemtypenum.
     /// </summary>
+    [RepositoryItemAttribute(RepositoryItemTypeGroup.EIS, RepositoryItemType.EISMessageItemType, typeof(eismsgitemtype), "eismsgitemtypenum", "eismsgitemtypename")]
     [RepositoryCommandAttribute(RepositoryCommandType.AddEISMessageItemType)]
     [RepositoryCommandAttribute(RepositoryCommandType.UpdateEISMessageItemType)]
     [RepositoryCommandAttribute(RepositoryCommandType.DeleteEISMessageItemType)]
