@@ -1,12 +1,11 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords;
+using Meldanix.Tests.Workflow;
 using Xunit;
 
 namespace Meldanix.Tests.Healthcare
@@ -24,9 +23,9 @@ namespace Meldanix.Tests.Healthcare
         {
             Type managerType = Core.GetType("Meldanix.Core.MedicalRecords.Scheduler.Processing.ProcessingQueueManager", true);
             Type taskType = Core.GetType("Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.BulkDocumentAttachmentTask", true);
-            object runner = Stub.Of(Core.GetType("Meldanix.Core.MedicalRecords.Scheduler.Processing.IProcessQueueRunner", true),
-                call => Task.Run((Action)call.Args[0]));
-            object attachmentSession = Stub.Of(Core.GetType("Meldanix.Core.MedicalRecords.Scheduler.IAttachmentSession", true), call => null);
+            object runner = Fakes.Of(Core.GetType("Meldanix.Core.MedicalRecords.Scheduler.Processing.IProcessQueueRunner", true),
+                (name, args) => Task.Run((Action)args[0]));
+            object attachmentSession = Fakes.Of(Core.GetType("Meldanix.Core.MedicalRecords.Scheduler.IAttachmentSession", true));
 
             // Processing without a session throws.
             Array tasks = Array.CreateInstance(taskType, 1);
@@ -52,27 +51,6 @@ namespace Meldanix.Tests.Healthcare
             public readonly ManualResetEventSlim Signal = new ManualResetEventSlim(false);
 
             public void OnFinished(object task) => Signal.Set();
-        }
-
-        /// <summary>
-        /// An object of an interface whose every call is answered by one function.
-        /// </summary>
-        private sealed class Stub : RealProxy
-        {
-            private readonly Func<IMethodCallMessage, object> _answer;
-
-            private Stub(Type type, Func<IMethodCallMessage, object> answer) : base(type)
-            {
-                _answer = answer;
-            }
-
-            public static object Of(Type type, Func<IMethodCallMessage, object> answer) => new Stub(type, answer).GetTransparentProxy();
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                return new ReturnMessage(_answer(call), null, 0, call.LogicalCallContext, call);
-            }
         }
     }
 }
