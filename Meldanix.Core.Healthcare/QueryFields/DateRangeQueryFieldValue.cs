@@ -91,13 +91,12 @@ namespace Meldanix.Core.Healthcare.QueryFields
 			switch(Type)
 			{
 				case DateRangeQueryFieldType.Last60Days:
-					// Last60Days actually reaches back one year.
-					FromDate = DateTime.Now.Date.AddYears(-1).Date; //Instead of 365days uses a year to be concious of daylight savings.
+					FromDate = DateTime.Now.Date.AddDays(-60);
 					ToDate = DateTime.Now.Date;
 					break;
 				case DateRangeQueryFieldType.Last120Days:
-					// Last120Days reaches back three calendar months, and Last30Days one month.
-					FromDate = DateTime.Now.AddMonths(-3).Date;
+					// Last120Days reaches back 120 days, and Last30Days one calendar month.
+					FromDate = DateTime.Now.Date.AddDays(-120);
 					ToDate = DateTime.Now.Date;
 					break;
 				case DateRangeQueryFieldType.Last30Days:
