@@ -62,13 +62,14 @@ namespace Meldanix.Unity.Logging.Messages
 
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.AppendLine("[");
+            bool first = true;
             foreach (IMessage message in messages)
             {
-                stringBuilder.AppendLine("{");
+                // Entries are separated by commas, with none after the last.
+                stringBuilder.AppendLine(first ? "{" : ",{");
+                first = false;
                 AddMessageToStringBuilder(message, stringBuilder);
-                // Every entry ends with a comma, including the last, so the output is not strict
-                // JSON.
-                stringBuilder.AppendLine("},");
+                stringBuilder.AppendLine("}");
             }
 
             stringBuilder.AppendLine("]");
@@ -121,6 +122,9 @@ namespace Meldanix.Unity.Logging.Messages
                     }
                 }
             }
+
+            // The last property takes no comma.
+            builder.Remove(builder.Length - Environment.NewLine.Length - 1, 1);
         }
     }
 }
