@@ -36,15 +36,16 @@ namespace Meldanix.WorkView.Core.DataAccess
         public NotificationBarItemDataAccess(Meldanix.WorkView.Data.IDBCommandDataAccess dbCommandDataAccess)
         {
             // The left outer joins keep items that have no matching sender or filter. The where
-            // clause on the joined user type still drops rows whose sender is a System user, and
-            // for rows with no matching sender the comparison is against a null user type.
+            // clause on the joined user type drops rows whose sender is a System user, and keeps
+            // rows with no matching sender, whose user type is null.
             _notificationBarItemsQuery = Select.Columns(rmnotificationbaritem.Columns.All, useraccount.Columns.All, rmfilter.Columns.All)
                 .From<rmnotificationbaritem>().LeftOuterJoin<useraccount>()
                 .On.Column(rmnotificationbaritem.Columns.FROMUSERNUM).Equals.Column(useraccount.Columns.USERNUM)
                 .LeftOuterJoin<rmfilter>()
                 .On.Column(rmnotificationbaritem.Columns.OBJECTKEY).Equals.Column(rmfilter.Columns.FILTERID)
                 .Where.Column(rmnotificationbaritem.Columns.TOUSERNUM).Equals.Value
-                .And.Column(useraccount.Columns.USERTYPE).NotEquals.ConstantValue(UserType.System)
+                .And.BeginScope.Column(useraccount.Columns.USERTYPE).NotEquals.ConstantValue(UserType.System)
+                .Or.Column(useraccount.Columns.USERTYPE).Is.Null.EndScope
                 .EndQuery;
 
             // Removes at most the one row whose NBIID equals the supplied value.
