@@ -37,10 +37,10 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
         /// </summary>
         private const long MAXPARAMETERIZATIONLIMIT = 1000;
         /// <summary>
-        /// Shared builder: compile appends to it, so compiling both the row query and the count
-        /// query on one instance adds two SELECT statements to the same builder.
+        /// Builder of the query being compiled: each compile starts a new one, so the row query
+        /// and the count query of one instance do not share joins or where clauses.
         /// </summary>
-        private readonly Meldanix.Data.DynamicQuery.DynamicQuery _dynamicQuery = new Meldanix.Data.DynamicQuery.DynamicQuery();
+        private Meldanix.Data.DynamicQuery.DynamicQuery _dynamicQuery;
         private QueryTreeNode _root;
         private List<IDynamicClass> _sortedDynamicClassList;
         private IQuery _compiledExecuteDynamicQuery;
@@ -222,6 +222,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
             // Rebuilds the tree and root alias on every compile. Aliases keep counting up because
             // _aliasCount is never reset, e.g. a second compile's root becomes t{n} instead of t0.
             compileQueryTree();
+            _dynamicQuery = new Meldanix.Data.DynamicQuery.DynamicQuery();
             
             Select select = null;
 
