@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 
 using Meldanix.WorkView.Services;
 
@@ -7,7 +7,7 @@ namespace Meldanix.WorkView.Core {
     /// Hands out one lock object per cache key so that callers can serialize work on the same key.
     /// </summary>
     internal class LockObjectManager {
-        private Dictionary<string, object> _lockObjectMap = new Dictionary<string, object>();
+        private ConcurrentDictionary<string, object> _lockObjectMap = new ConcurrentDictionary<string, object>();
 
         internal object GetLockObjectForCacheKey(string cacheKey) {
             object lockObject = null;
@@ -19,7 +19,7 @@ namespace Meldanix.WorkView.Core {
                         lockObject = new object();
 
                         // Entries are never removed, so the map grows with every distinct key.
-                        _lockObjectMap.Add(cacheKey, lockObject);
+                        _lockObjectMap.TryAdd(cacheKey, lockObject);
                     }
                 }
             }
