@@ -259,8 +259,8 @@ namespace Meldanix.WorkView.Core.Query
         }
 
         /// <summary>
-        /// MemberwiseClone shares the condition object with the original, so assigning its columns
-        /// below also changes the source's condition.
+        /// The clone gets its own condition, whose columns point at the cloned tables; the
+        /// source's condition is left as it was.
         /// </summary>
         public object Clone()
         {
@@ -318,8 +318,9 @@ namespace Meldanix.WorkView.Core.Query
             }
 
             //Add in the join condition
-            clone._joinCondition.LeftColumn = getJoinColumnForClonedJoinCondition(clone, _joinCondition.LeftColumn);
-            clone._joinCondition.RightColumn = getJoinColumnForClonedJoinCondition(clone, _joinCondition.RightColumn);
+            clone._joinCondition = new QueryJoinCondition();
+            clone._joinCondition.Add(getJoinColumnForClonedJoinCondition(clone, _joinCondition.LeftColumn),
+                getJoinColumnForClonedJoinCondition(clone, _joinCondition.RightColumn), _joinCondition.Op);
 
             return clone;
         }
