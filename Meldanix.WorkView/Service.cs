@@ -2267,14 +2267,7 @@ namespace Meldanix.WorkView
         /// This is the highest bit used so far. A new test should take 0x02000000 or an unused
         /// lower bit.
         /// </summary>
-        CheckPaddingInCompositeKey_Oracle = 0x01000000,
-
-        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
-        CheckForPaddingInCompositeKey = 0x2,
-        ComponentScripts_RemoveOrphans = 0x4,
-        ComponentScripts_RemoveWhitespace = 0x8,
-        ComponentStyles_AddPXWhenNoUnitsUpdate = 0x10,
-        FieldsCheckForMismatchedDatasetValueDatasource = 0x20,
+        CheckPaddingInCompositeKey_Oracle = 0x01000000
     }
 
     /// <summary>

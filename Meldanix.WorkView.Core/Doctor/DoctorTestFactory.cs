@@ -154,11 +154,11 @@ namespace Meldanix.WorkView.Core.Doctor
             // reaching this switch throws NotSupportedException.
             switch (test)
             {
-                case WorkViewDoctorTests.ComponentScripts_RemoveOrphans:
+                case WorkViewDoctorTests.RemoveOrphanedScripts:
                     return new ComponentScripts_RemoveOrphans(_strings);
-                case WorkViewDoctorTests.ComponentScripts_RemoveWhitespace:
+                case WorkViewDoctorTests.RemoveUnnecessaryWhiteSpaceFromScripts:
                     return new ComponentScripts_RemoveWhitespace(_strings);
-                case WorkViewDoctorTests.ComponentStyles_AddPXWhenNoUnitsUpdate:
+                case WorkViewDoctorTests.ComponentStyles_AddPXWhenNoUnits:
                     return new ComponentStyles_AddPXWhenNoUnitsUpdate(_strings);
                 default:
                     throw new NotSupportedException(string.Format("Could not resolve data object update test for {0}.", test));
@@ -186,7 +186,7 @@ namespace Meldanix.WorkView.Core.Doctor
                         ProviderAccess.ApplicationProvider,
                         ProviderAccess.AttributeProvider,
                         ProviderAccess.ClassProvider);
-                case WorkViewDoctorTests.FieldsCheckForMismatchedDatasetValueDatasource:
+                case WorkViewDoctorTests.CheckForAttributesWithMismatchedDatasetValueDatasource:
                     return new FieldsCheckForMismatchedDatasetValueDatasource(session, _strings,
                         ProviderAccess.AttributeProvider,
                        _dataAccessFacade.ComponentDataAccess,
@@ -205,7 +205,7 @@ namespace Meldanix.WorkView.Core.Doctor
                     return new FixSetMultiplePropertyActionsWithSymbolicDataAddresses(session, _strings, ProviderAccess.DottedAddressProvider, ProviderAccess.ClassProvider);
                 case WorkViewDoctorTests.FixExternalDbViews:
                     return new FixExternalDbViews(session, _strings, ProviderAccess.ClassProvider,  _tableFactory);
-                case WorkViewDoctorTests.CheckForPaddingInCompositeKey:
+                case WorkViewDoctorTests.CheckPaddingInCompositeKey_Oracle:
                     return new CheckForPaddingInCompositeKey(session, _strings, _metaDataAccess);
                 // Adding an enum value without a case here makes the runner log an error for that
                 // test instead of running it.
