@@ -68,13 +68,13 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 					                      _currentProgress);
 					if (mode == WorkViewDoctorMode.CheckOnly)
 					{
-						// This replaces the item added to the log above, so the children added
-						// below attach to an item that is never put into the log.
-						currentTestLog = new WVResultsLogItem(Strings.GetString("STR_WV_VU_NOTIF_CHECK"));
+						// The check or save item goes under the item added to the log above, and
+						// the per-notification entries below go under it.
+						currentTestLog.Children.Add(currentTestLog = new WVResultsLogItem(Strings.GetString("STR_WV_VU_NOTIF_CHECK")));
 					}
 					else
 					{
-						currentTestLog = new WVResultsLogItem(Strings.GetString("STR_WV_VU_NOTIF_SAVE"));
+						currentTestLog.Children.Add(currentTestLog = new WVResultsLogItem(Strings.GetString("STR_WV_VU_NOTIF_SAVE")));
 					}
 					// Update Notifications
 					String templatesPath = Path.Combine(SystemPropertyProvider.GetResourcePath(_session.DataSourceName), "templates");
@@ -128,7 +128,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 								// The flag must be set before the copy is taken for the update,
 								// otherwise the notification would be picked up again on the next
 								// run.
-								FlagUtility.SetFlag(notification.NotificationFlags, NotificationFlags.TemplateStoredInResource, true);
+								notification.NotificationFlags = FlagUtility.SetFlag(notification.NotificationFlags, NotificationFlags.TemplateStoredInResource, true);
 								NotificationDataAccess.Update(_session.DataSourceName, notification.GetDataObjectCopy());
 							}
 						}
