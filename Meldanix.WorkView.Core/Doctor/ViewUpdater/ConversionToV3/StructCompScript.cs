@@ -60,16 +60,14 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3
                         case "OnLoad":
                             EventType = ComponentScriptEventType.Load;
                             break;
-                        // At view level, OnClick is mapped to the Enter event type, not Click,
-                        // while OnEnter itself is rejected.
-                        case "OnClick":
+                        case "OnEnter":
                             EventType = ComponentScriptEventType.Enter;
                             break;
                         case "OnLeave":
                             EventType = ComponentScriptEventType.Leave;
                             break;
 
-                        case "OnEnter":
+                        case "OnClick":
                         case "OnChange":
                         case "OnBeforeLookup":
                         case "OnBeforeOpenRelatedObject":
