@@ -199,17 +199,23 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
 
                         if (resource != null)
                         {
-                            // Update is called whichever side, file or database, is newer; note
-                            // that the log keys appear swapped relative to the case labels.
+                            // Whichever side, file or database, is newer is logged; in Fix mode
+                            // Update then brings the other side in line.
                             switch (resource.GetLastModifiedResourceType())
                             {
                                 case LastModifiedResourceType.Database:
-                                    logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_RC_WV_VU_FILEIMAGENEWER", resource.ID), WVLogIconType.Information));
-                                    resource.Update();
+                                    logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_DATABASEIMAGENEWER", resource.ID), WVLogIconType.Information));
+                                    if (mode == WorkViewDoctorMode.SaveChanges)
+                                    {
+                                        resource.Update();
+                                    }
                                     break;
                                 case LastModifiedResourceType.File:
-                                    logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_DATABASEIMAGENEWER", resource.ID), WVLogIconType.Information));
-                                    resource.Update();
+                                    logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_RC_WV_VU_FILEIMAGENEWER", resource.ID), WVLogIconType.Information));
+                                    if (mode == WorkViewDoctorMode.SaveChanges)
+                                    {
+                                        resource.Update();
+                                    }
                                     break;
                             }
                         }
