@@ -63,9 +63,9 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 // Instead, only the IDs and sequence are serialized
                 dbObject = new rmclassxfolder();
                 dbObject.classxfolderid = context.AllocateIDIfRequired(WVRepositoryItemType.ClassFolder, 0, commandData.GetProperty("ID", 0L));
-                // When only IDs are sent, the class ID goes through the ClassFolder allocation
-                // type, not the Class type used above.
-                dbObject.classid = context.AllocateIDIfRequired(WVRepositoryItemType.ClassFolder, 0, commandData.GetProperty("ClassID", 0L));
+                // When only IDs are sent, the class ID goes through the same Class allocation
+                // type used above.
+                dbObject.classid = context.AllocateIDIfRequired(WVRepositoryItemType.Class, 0, commandData.GetProperty("ClassID", 0L));
             }
             // This runs for every command, so an update writes the link back with a sequence one
             // past the class's current highest value.
