@@ -214,13 +214,15 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 
             // Second, we will load the filter records
             DynamicQuery filterDynamicQuery = BuildInitialSerializeWhereClause<rmfilter>(context);
-            // These two conditions are joined with And. Combined with the initial where clause,
-            // they restrict the export to filters whose USERNUM is 0 or null, which keeps
-            // user-owned filters out of the repository export.
+            // These two conditions are joined with Or inside parentheses. Combined with the initial
+            // where clause, they restrict the export to filters whose USERNUM is 0 or null, which
+            // keeps user-owned filters out of the repository export.
+            filterDynamicQuery.AddWhereLeftParenthesis();
             filterDynamicQuery.Add(Where.Column(rmfilter.Columns.USERNUM).Equals.ConstantValue(0).End,
                                  Connector.And);
             filterDynamicQuery.Add(Where.Column(rmfilter.Columns.USERNUM).Is.Null.End,
-                Connector.And);
+                Connector.Or);
+            filterDynamicQuery.AddWhereRightParenthesis();
             foreach (var filter in dataAccess.LoadAll2<rmfilter>(filterDynamicQuery, dataAccess.DataSourceName))
             {
                 // A failing filter is logged with its ID and then rethrown. One bad filter aborts
