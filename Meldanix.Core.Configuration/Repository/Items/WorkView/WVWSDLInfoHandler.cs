@@ -117,8 +117,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             WVRepositoryDataAccess dataAccess = context.GetDataAccess<WVRepositoryDataAccess>();
             rmwsdlinfo wsdlInfo = commandData.GetDataObject<rmwsdlinfo>();
             bool dataUpdated = false;
-            // When this flag is false the incoming password fields are saved exactly as the client
-            // sent them, without encryption.
+            // When this flag is false the stored password fields are kept, because the client was
+            // sent them blanked.
             bool hasPassword = commandData.GetProperty<bool>("WSDLPasswordChanged", false);
 
             // Allocate new IDs as necessary, this will tell us (via our DataAccess) which ID
@@ -141,6 +141,16 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 // Encryption runs before the switch, so inserts and updates both store the
                 // encrypted form.
                 resolveWsdlPassword(wsdlInfo, dataAccess.DataSourceName);
+            }
+            else
+            {
+                rmwsdlinfo storedInfo = dataAccess.GetWVConfigurationObjectByID<rmwsdlinfo>(rmwsdlinfo.Columns.WSDLCONFIGID, wsdlInfo.wsdlconfigid);
+                if (storedInfo != null)
+                {
+                    wsdlInfo.wsdlpassword = storedInfo.wsdlpassword;
+                    wsdlInfo.cryptotype = storedInfo.cryptotype;
+                    wsdlInfo.initvectordata = storedInfo.initvectordata;
+                }
             }
 
             // Execute commands dependent upon command type
