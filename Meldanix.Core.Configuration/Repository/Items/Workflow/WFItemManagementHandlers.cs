@@ -404,6 +404,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
           }
         }
 
+        [RepositoryItem(default(RepositoryItemTypeGroup), RepositoryItemType.ItemGeneratorSet, typeof (wfgeneratorset), "wfgeneratorsetnum", "generatorsetname")]
         [RepositoryCommand(RepositoryCommandType.AddGeneratorSet)]
         [RepositoryCommand(RepositoryCommandType.UpdateGeneratorSet)]
         [RepositoryCommand(RepositoryCommandType.AddItemGeneratorToItemGeneratorSet)]
