@@ -86,7 +86,7 @@ namespace Meldanix.Core.Configuration.ItemGenerators.WorkView
 
         /// <summary>
         /// Flags are tested in this order and the first match wins. The UseDataSet flag maps to
-        /// RandomDate, and no flag at all maps to SelectByRandomValueFromDataSet.
+        /// SelectByRandomValueFromDataSet, and no flag at all maps to RandomDate.
         /// </summary>
         public GeneratorValueTypes ValueType 
         {
@@ -101,9 +101,9 @@ namespace Meldanix.Core.Configuration.ItemGenerators.WorkView
                 else if (_dataObject.flags.IsFlagSet(WFGenXWVObjAttribConfig.UseDateRange))
                     return GeneratorValueTypes.DateRange;
                 else if (_dataObject.flags.IsFlagSet(WFGenXWVObjAttribConfig.UseDataSet))
-                    return GeneratorValueTypes.RandomDate;
-                else
                     return GeneratorValueTypes.SelectByRandomValueFromDataSet;
+                else
+                    return GeneratorValueTypes.RandomDate;
             }
         }
 
