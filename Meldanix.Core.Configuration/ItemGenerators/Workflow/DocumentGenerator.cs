@@ -313,9 +313,12 @@ namespace Meldanix.Core.Configuration.ItemGenerators.Workflow
             }
             int num = _random.Next(possibleValues.Count);
             generatedValue = possibleValues[num];
-            // A data-set value always gets the prefix when one is present, whether or not
-            // PrefixSet is on. A null prefix counts as none.
-            keywordValue = (config.Prefix ?? string.Empty) + generatedValue;
+            // A data-set value gets the prefix only when PrefixSet is on, as the other value types
+            // do.
+            if (config.PrefixSet)
+                keywordValue = config.Prefix + generatedValue;
+            else
+                keywordValue = generatedValue;
 
             return true;
         }
