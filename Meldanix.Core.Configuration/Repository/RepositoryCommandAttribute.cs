@@ -33,9 +33,9 @@ namespace Meldanix.Core.Configuration.Repository
         /// <param name="command"> Command being executed.</param>
         public RepositoryCommandAttribute( RepositoryCommandType command )
         {
-            // -1 marks "no item type given"; it is outside the declared item types, so code
-            // reading this attribute has to treat it as a separate case.
-            this.RepositoryItemType = (RepositoryItemType)(-1);
+            // None marks "no item type given", the same type a saved command without an item
+            // type is read back with, so the handler is found for it.
+            this.RepositoryItemType = RepositoryItemType.None;
             this.Command = command;
         }
 
