@@ -223,8 +223,8 @@ namespace Meldanix.Core.Configuration.Repository.WorkView
 					yield return new AddExternalLinkedServerViewColumnQuery(
 						wvClass,
 						extendedAttributes.ToArray(),
-						preImportAttributes.ToArray(),
 						newAttributes.ToArray(),
+						preImportAttributes.ToArray(),
 						linkedServerDatabaseInformation,
 						dataSourceName
 					).Execute;
